@@ -28,9 +28,9 @@ public abstract partial class GenericProvider
   public virtual string ShortNameResource => null;
 
   /// <summary>
-  /// <see cref="ShortNameResource"/> in lower case, as resource keys use it.
+  /// <see cref="ShortNameResource"/> (or, when null, <see cref="ShortName"/>) in lower case, as resource keys use it.
   /// </summary>
-  public string ShortNameResourceLower => ShortNameResource?.ToLowerInvariant();
+  public string ShortNameResourceLower => (ShortNameResource ?? ShortName)?.ToLowerInvariant();
 
   /// <summary>
   /// Name under which the provider is sold; the display name by default.

@@ -63,6 +63,9 @@ public static class Providers
         ["UniversalSqlMySql"] = typeof(UniversalSqlMySqlProvider),
         ["UniversalSqlPostgreSql"] = typeof(UniversalSqlPostgreSqlProvider),
         ["Xaa31"] = typeof(Xaa31Provider),
+        // SaaS chunk 2 (issue 20)
+        ["MicrosoftCloudOneNote"] = typeof(Draritix.Data.Providers.MicrosoftOneNote.MicrosoftOneNoteProvider),
+        ["SilverEssence"] = typeof(Draritix.Data.Providers.SilverEssence.SilverEssenceProvider),
     };
 
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.MicrosoftOneNote.Users;
 using Draritix.Data.Providers.OData;
 
@@ -57,7 +56,7 @@ public class MicrosoftOneNoteProvider : ODataV4WithOAuthProviderBase
         {
             // The OData service document describing all entity sets is read from "$metadata" under
             // the API base URL.
-            string baseUrl = GetApiBaseUrlTrimSlash(owner, executionOptions) + "/$metadata";
+            string baseUrl = GetApiBaseUrlTrimSlash(owner, executionOptions, null) + "/$metadata";
 
             String name   = catalogName;
             String schema = null;
@@ -68,7 +67,7 @@ public class MicrosoftOneNoteProvider : ODataV4WithOAuthProviderBase
                 CloneAndMerge(
                     owner
                     , executionOptions
-                    , CacheType.AllUserEnabled
+                    , CacheType.Temporary
                     , IsPublicDataSource
                 );
 
@@ -146,9 +145,9 @@ public class MicrosoftOneNoteProvider : ODataV4WithOAuthProviderBase
                             , GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE
                             , GenericProvider.STATIC_AVG_POINT_QUERY_ROWS_PER_MINUTE
                             , GenericProvider.STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE
-                            , optionalParameters: ei.Parameters
+                            , tableFunctionParameterList: ei.Parameters
                             , null
-                            , subPath: subPath
+                            , technicalDocumentation: subPath
                             , true
                             , false
                             , ei.CanFilter
@@ -158,7 +157,7 @@ public class MicrosoftOneNoteProvider : ODataV4WithOAuthProviderBase
 
                     // Every column is marked nullable, whatever the metadata says, so no
                     // discovered column is treated as mandatory.
-                    selectedColumns.ForEach(p => p.Nullable = true);
+                    foreach (var p in selectedColumns) { p.Nullable = true; }
 
                     objectDefinition.SetFields(owner, executionOptions, selectedColumns);
 
@@ -380,7 +379,7 @@ public class MicrosoftOneNoteProvider : ODataV4WithOAuthProviderBase
     /// </summary>
     public override Editability UserLogonCodeMode
     {
-        get { return Editability.SpecifiedByUser; }
+        get { return Editability.Auto; }
     }
 
     /// <summary>
@@ -388,7 +387,7 @@ public class MicrosoftOneNoteProvider : ODataV4WithOAuthProviderBase
     /// </summary>
     public override Editability PasswordMode
     {
-        get { return Editability.SpecifiedByUser; }
+        get { return Editability.Auto; }
     }
 
     /// <summary>
@@ -591,7 +590,7 @@ public class MicrosoftOneNoteProvider : ODataV4WithOAuthProviderBase
     /// <param name="owner">Global state.</param>
     /// <param name="executionOptions">Options for the current execution instance.</param>
     /// <param name="sqlExecutionStep">SQL execution steo.</param>
-    protected override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    public override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     {
         DraritixTrace.WriteLine(owner, executionOptions, "Configure URLs of Microsoft OneNote provider.", "itgenmoa004", LoggingLevel.Debug);
 
@@ -732,20 +731,28 @@ public class MicrosoftOneNoteProvider : ODataV4WithOAuthProviderBase
         // Silent mode with nullIfFailed turns any failure to read "/me" into null. A failed call
         // then ends in the authentication exception at the bottom of this method instead of
         // surfacing the raw call error.
-        User user = GetAndDeserializeJson<User>(owner, executionOptions, sqlExecutionStep, "/me", null, serviceRootQueryObject
-        , null
-        , PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge
-              (
-                  owner
-                  , executionOptions
-                  , CacheType.AllUserEnabled
-                  , IsPublicDataSource
-              )
-        , silentMode: true
-        , nullIfFailed: true
-        , dynamicParameters: serviceRootOptionalParameterList
-        , statistics: out _
-        , "Me");
+        User user;
+        try
+        {
+            user = GetAndDeserializeJson<User>(owner, executionOptions, sqlExecutionStep, "/me", null, serviceRootQueryObject
+            , null
+            , PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge
+                  (
+                      owner
+                      , executionOptions
+                      , CacheType.Temporary
+                      , IsPublicDataSource
+                  )
+            , false
+            , true
+            , serviceRootOptionalParameterList
+            , out _
+            , "Me");
+        }
+        catch (Exception)
+        {
+            user = null;
+        }
 
         if (user != null)
         {
@@ -801,7 +808,7 @@ public class MicrosoftOneNoteProvider : ODataV4WithOAuthProviderBase
 
             SetDataContainerId(owner
             , executionOptions
-            , () => GetApiBaseUrlTrimSlash(owner, executionOptions) + "/" + userInformationFinal?.CompanyId
+            , () => GetApiBaseUrlTrimSlash(owner, executionOptions, null) + "/" + userInformationFinal?.CompanyId
             );
 
             DraritixTrace.WriteLine(owner, executionOptions, $"Data container ID is '{DataContainerId}'.", "itgenmoa011", LoggingLevel.Debug);
@@ -816,6 +823,7 @@ public class MicrosoftOneNoteProvider : ODataV4WithOAuthProviderBase
                 , executionOptions
                 , sqlExecutionStep
                 , "itgenmoe003"
+                , null, null, null, null, null, null
             );
     }
 
@@ -903,11 +911,11 @@ public class MicrosoftOneNoteProvider : ODataV4WithOAuthProviderBase
     /// True indicates functional failure when the partition list can
     /// not be determined; false returning empty sets.
     /// </param>
-    public override (ActionResultStatus actionResultStatus, PartitionInfo partitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
+    public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
     {
         // Always reports success with an empty partition list, whatever
         // failWhenPartitionListNotAvailable says. This matches SupportsPartitions being false.
-        return (ActionResultStatus.SuccessWithData, new PartitionInfo(owner, executionOptions, Manager, this, null, null));
+        return (ActionResultStatus.Successful, new PartitionInfo(owner, executionOptions, Manager, this, null, null));
     }
 
     #endregion Partition logic

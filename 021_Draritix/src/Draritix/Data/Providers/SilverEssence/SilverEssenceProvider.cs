@@ -2,7 +2,6 @@ using System;
 using Draritix.Basics;
 using Draritix.Data.Providers.OData;
 using Draritix.Data.Providers.SilverEssence.Users;
-using Draritix.Util;
 
 namespace Draritix.Data.Providers.SilverEssence
 {
@@ -116,7 +115,7 @@ namespace Draritix.Data.Providers.SilverEssence
         /// <summary>
         /// Stelt de URLs in.
         /// </summary>
-        protected override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+        public override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
         {
             // This trace is written before the URL is set, so it still appears if setting the URL
             // throws.
@@ -410,7 +409,7 @@ namespace Draritix.Data.Providers.SilverEssence
         /// <param name="sqlExecutionStep">Ingevulde datasource met opties.</param>
         /// <param name="failWhenPartitionListNotAvailable">Fail for situations where list is not available.</param>
         /// <returns>List with partitions if supported.</returns>
-        public override (ActionResultStatus resultStatus, PartitionInfo partitionInfo) GetPartitionsUncached(
+        public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(
                                  GlobalState owner,
                                  ExecutionOptions executionOptions,
                                  SqlExecutionStep sqlExecutionStep,
@@ -419,7 +418,7 @@ namespace Draritix.Data.Providers.SilverEssence
             // This always reports Complete, even when failWhenPartitionListNotAvailable is true,
             // which matches SupportsPartitions being false. Null is passed for the last two
             // arguments.
-            return (ActionResultStatus.Complete, new PartitionInfo(owner, executionOptions, this.Manager, this, null, null));
+            return (ActionResultStatus.Successful, new PartitionInfo(owner, executionOptions, this.Manager, this, null, null));
         }
 
         /// <summary>

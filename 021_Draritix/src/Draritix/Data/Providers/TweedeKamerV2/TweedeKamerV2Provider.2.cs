@@ -1101,7 +1101,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
     /// <param name="owner">Draritix engine context.</param>
     /// <param name="executionOptions">Execution options.</param>
     /// <param name="sqlExecutionStep">Execution step.</param>
-    protected override void CheckUrls(
+    public override void CheckUrls(
         GlobalState owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep sqlExecutionStep)
@@ -2916,7 +2916,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
     /// <param name="fullQualifiedNameOverrule">Overruling qualified name.</param>
     /// <param name="namedArrayPool">Pool of named arrays.</param>
     /// <returns>Whether there is a continuation, and its URL.</returns>
-    protected override (bool ContinuationDebt, string? PartitionCodeContinuation) ReadDataFromJsonToken(
+    protected override (bool, string?) ReadDataFromJsonToken(
         GlobalState owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep sqlExecutionStep,
@@ -3056,7 +3056,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
     /// <param name="executionOptions">Execution options.</param>
     /// <param name="sqlExecutionStep">Execution step.</param>
     /// <param name="failWhenPartitionListNotAvailable">Whether to fail when the list is not available.</param>
-    public override (ActionResultStatus actionResultStatus, PartitionInfo partitionInfo) GetPartitionsUncached(
+    public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(
         GlobalState owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep sqlExecutionStep,
