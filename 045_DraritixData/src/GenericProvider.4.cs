@@ -479,7 +479,7 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   public virtual IEnumerable<SlotbasedRateLimit> GetSlotBasedRateLimiters(GlobalState owner, ExecutionOptions executionOptions) => Array.Empty<SlotbasedRateLimit>();
 
   /// <inheritdoc/>
-  public virtual PredefinedPackages GetPsqlPackages(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => null;
+  public virtual PredefinedPackages GetPsqlPackages(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => new PredefinedPackages();
 
   /// <inheritdoc/>
   /// <remarks>

@@ -64,6 +64,7 @@ public static class Providers
         ["UniversalSqlPostgreSql"] = typeof(UniversalSqlPostgreSqlProvider),
         ["Xaa31"] = typeof(Xaa31Provider),
         // SaaS chunk 2 (issue 20)
+        ["Matomo"] = typeof(Draritix.Data.Providers.Matomo.MatomoProvider),
         ["MicrosoftCloudOneNote"] = typeof(Draritix.Data.Providers.MicrosoftOneNote.MicrosoftOneNoteProvider),
         ["SilverEssence"] = typeof(Draritix.Data.Providers.SilverEssence.SilverEssenceProvider),
     };

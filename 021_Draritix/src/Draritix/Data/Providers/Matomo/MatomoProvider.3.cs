@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Literals;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Filter;
-using Draritix.Basics.Exceptions;
 
 namespace Draritix.Data.Providers.Matomo
 {

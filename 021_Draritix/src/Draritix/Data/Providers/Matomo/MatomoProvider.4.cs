@@ -63,7 +63,7 @@ namespace Draritix.Data.Providers.Matomo
         public override bool IsPublicDataSource => false;
 
         public override IReadOnlyDictionary<string, DiscretionType> AssessedDiscretionTypes =>
-            DiscretionTypeCatalog.MatomoDiscretionTypes;
+            null;
 
         /// <summary>
         ///     'Matomo' is available for free.
@@ -122,7 +122,7 @@ namespace Draritix.Data.Providers.Matomo
             // A single partition with no code stands for the whole server, because partitions are
             // not supported.
             return (
-                ActionResultStatus.Executed,
+                ActionResultStatus.Successful,
                 new PartitionInfo(owner, executionOptions, Manager, this, null, null));
         }
 
@@ -133,9 +133,9 @@ namespace Draritix.Data.Providers.Matomo
         /// <summary>
         /// Only the token is asked for; the user logon code is hidden and has no default.
         /// </summary>
-        public override Editability UserLogonCodeMode => Editability.Invisible;
+        public override Editability UserLogonCodeMode => Editability.Hidden;
 
-        public override Editability PasswordMode => Editability.Invisible;
+        public override Editability PasswordMode => Editability.Hidden;
 
         public override Guid DefaultConnectionId => new("353D9CCD-B16B-4DB2-A88C-269F2B1DE130");
 
@@ -203,7 +203,7 @@ namespace Draritix.Data.Providers.Matomo
                 // The cache is persistent and marked unchangeable, so such a day is fetched from
                 // the server once.
                 return PredefinedCacheSettings.AllUserInmutableSettings.ClonePredefinedAndMerge(
-                    owner, executionOptions, CacheType.Persistent, IsPublicDataSource);
+                    owner, executionOptions, CacheType.Permanent, IsPublicDataSource);
             }
 
             // All other periods keep the settings of the base provider.
@@ -231,7 +231,7 @@ namespace Draritix.Data.Providers.Matomo
             return result;
         }
 
-        protected override void CheckUrls(
+        public override void CheckUrls(
             GlobalState owner,
             ExecutionOptions executionOptions,
             Draritix.Basics.SqlExecutionStep sqlExecutionStep)
@@ -554,7 +554,7 @@ namespace Draritix.Data.Providers.Matomo
                 .AllUserDisabledSettings
                 .ClonePredefinedAndMerge(
                     owner, executionOptions,
-                    CacheType.None, IsPublicDataSource);
+                    CacheType.Temporary, IsPublicDataSource);
 
             var response = PostFormUrlEncoded(
                 owner,
@@ -581,7 +581,7 @@ namespace Draritix.Data.Providers.Matomo
 
             // One row is always reported, and the raw response is passed back as the insert
             // message.
-            return (ActionResultStatus.Executed, new InsertResponse(null, 1, response));
+            return (ActionResultStatus.Successful, new InsertResponse(null, 1, response));
         }
 
         protected override (ActionResultStatus, long) UpdateReturningMessage(
@@ -627,7 +627,7 @@ namespace Draritix.Data.Providers.Matomo
                 .AllUserDisabledSettings
                 .ClonePredefinedAndMerge(
                     owner, executionOptions,
-                    CacheType.None, IsPublicDataSource);
+                    CacheType.Temporary, IsPublicDataSource);
 
             try
             {
@@ -663,7 +663,7 @@ namespace Draritix.Data.Providers.Matomo
             }
 
             // One row is always reported, matching the single-key rule in BuildUpdateUrl.
-            return (ActionResultStatus.Executed, 1);
+            return (ActionResultStatus.Successful, 1);
         }
 
         protected override string DeleteDataOnePartition(
@@ -689,7 +689,7 @@ namespace Draritix.Data.Providers.Matomo
                 .AllUserDisabledSettings
                 .ClonePredefinedAndMerge(
                     owner, executionOptions,
-                    CacheType.None, IsPublicDataSource);
+                    CacheType.Temporary, IsPublicDataSource);
 
             var result =
                 PostFormUrlEncoded(

@@ -218,10 +218,10 @@ namespace Draritix.Data.Providers.Matomo
                             // applied on the client side.
                             operatorText = segmentType == "dimension" ? "=@" : null;
                             break;
-                        case CompareOperator.Greater:
+                        case CompareOperator.MoreThan:
                             operatorText = segmentType == "metric" ? ">" : null;
                             break;
-                        case CompareOperator.Less:
+                        case CompareOperator.LessThan:
                             operatorText = segmentType == "metric" ? "<" : null;
                             break;
                         case CompareOperator.Equals:

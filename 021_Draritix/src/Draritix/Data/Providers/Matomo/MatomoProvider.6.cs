@@ -2,10 +2,8 @@ namespace Draritix.Data.Providers.Matomo;
 
 using ArgumentAccess;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.OData;
 
-using Microsoft.Data.Edm;
 using Microsoft.OData.Edm;
 using Microsoft.OData.Edm.Csdl;
 
@@ -372,7 +370,7 @@ public partial class MatomoProvider : JsonProviderFromHttpBase
           .AllUserDisabledSettings
           .ClonePredefinedAndMerge(owner
                                   , executionOptions
-                                  , CacheType.None
+                                  , CacheType.Temporary
                                   , matomoProvider.IsPublicDataSource
                                   );
 
@@ -516,7 +514,7 @@ public partial class MatomoProvider : JsonProviderFromHttpBase
           .AllUserDisabledSettings
           .ClonePredefinedAndMerge(owner
                                   , executionOptions
-                                  , CacheType.None
+                                  , CacheType.Temporary
                                   , matomoProvider.IsPublicDataSource
                                   );
 

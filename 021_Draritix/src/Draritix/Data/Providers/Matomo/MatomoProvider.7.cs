@@ -117,9 +117,9 @@ public partial class MatomoProvider : JsonProviderFromHttpBase
                 parameters
                     .Select(
                         x
-                            => HttpUtility.UrlEncode(x.Key, Encoding.UTF8)
+                            => System.Web.HttpUtility.UrlEncode(x.Key, Encoding.UTF8)
                                + "="
-                               + HttpUtility.UrlEncode(x.Value, Encoding.UTF8))));
+                               + System.Web.HttpUtility.UrlEncode(x.Value, Encoding.UTF8))));
 
         // The same cache settings are built in all three procedures from the predefined settings,
         // merged with the memory-and-persisted type and whether the source is public. Keep the
@@ -129,7 +129,7 @@ public partial class MatomoProvider : JsonProviderFromHttpBase
                             .ClonePredefinedAndMerge(
                                 owner,
                                 executionOptions,
-                                CacheType.MemoryAndPersisted,
+                                CacheType.Permanent,
                                 callingProvider.IsPublicDataSource);
 
         // Module and method go in the query string while every other parameter goes in the posted
@@ -282,7 +282,7 @@ public partial class MatomoProvider : JsonProviderFromHttpBase
                             .ClonePredefinedAndMerge(
                                 owner,
                                 executionOptions,
-                                CacheType.MemoryAndPersisted,
+                                CacheType.Permanent,
                                 callingProvider.IsPublicDataSource);
 
         // format=json is what makes the reply JSON for the parse below. The two byte-returning
@@ -331,7 +331,7 @@ public partial class MatomoProvider : JsonProviderFromHttpBase
         // The only key, id_report, has the same name as the required argument of
         // GenerateScheduledReport, so the output of this procedure can be passed straight into
         // that one.
-        var result = new ListDictionary<string?, object?>();
+        var result = new Dictionary<string?, object?>();
         result.Add("id_report", idReport);
 
         return result;
@@ -406,9 +406,9 @@ public partial class MatomoProvider : JsonProviderFromHttpBase
                 parameters
                     .Select(
                         x
-                            => HttpUtility.UrlEncode(x.Key, Encoding.UTF8)
+                            => System.Web.HttpUtility.UrlEncode(x.Key, Encoding.UTF8)
                                + "="
-                               + HttpUtility.UrlEncode(x.Value, Encoding.UTF8))));
+                               + System.Web.HttpUtility.UrlEncode(x.Value, Encoding.UTF8))));
 
         // Same cache settings as in GetImageGraph.
         var cacheSettings = PredefinedCacheSettings
@@ -416,7 +416,7 @@ public partial class MatomoProvider : JsonProviderFromHttpBase
                             .ClonePredefinedAndMerge(
                                 owner,
                                 executionOptions,
-                                CacheType.MemoryAndPersisted,
+                                CacheType.Permanent,
                                 callingProvider.IsPublicDataSource);
 
         // No format parameter: the response is the report file itself, read as raw bytes.
