@@ -63,6 +63,9 @@ public static class Providers
         ["UniversalSqlMySql"] = typeof(UniversalSqlMySqlProvider),
         ["UniversalSqlPostgreSql"] = typeof(UniversalSqlPostgreSqlProvider),
         ["Xaa31"] = typeof(Xaa31Provider),
+        // issue 22: 021's SaaS families, chunk 4
+        ["Autotask"] = typeof(Draritix.Data.Providers.AutoTask.AutoTaskProvider),
+        ["GitLab"] = typeof(Draritix.Data.Providers.GitLab.GitLabProvider),
     };
 
     /// <summary>

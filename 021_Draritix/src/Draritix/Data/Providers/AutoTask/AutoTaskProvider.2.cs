@@ -41,7 +41,7 @@ public partial class AutoTaskProvider : SwaggerHttpProvider, IFileManagementProv
       AutoTaskFilterModel? filterExpression;
 
       switch (simpleFilter.CompareOperator) {
-         case CompareOperator.Equal: {
+         case CompareOperator.Equals: {
                filterExpression = CreateFieldFilter(fieldName, "eq", objectValue);
 
                break;
@@ -61,12 +61,12 @@ public partial class AutoTaskProvider : SwaggerHttpProvider, IFileManagementProv
 
                break;
             }
-         case CompareOperator.GreaterThan: {
+         case CompareOperator.MoreThan: {
                filterExpression = CreateFieldFilter(fieldName, "gt", objectValue);
 
                break;
             }
-         case CompareOperator.GreaterThanOrEqual: {
+         case CompareOperator.MoreThanOrEqual: {
                filterExpression = CreateFieldFilter(fieldName, "gte", objectValue);
 
                break;
@@ -249,6 +249,18 @@ public partial class AutoTaskProvider : SwaggerHttpProvider, IFileManagementProv
    }
 
    /// <summary>
+   /// The condition of the service on a field with an operator, such as { "op": "eq", "field": "id", "value": 12 }.
+   /// </summary>
+   private static AutoTaskFilterModel CreateFieldFilter(string fieldName, string operatorName, object? value)
+      => new AutoTaskFieldFilterModel { Operator = operatorName, Field = fieldName, Value = value };
+
+   /// <summary>
+   /// The condition of the service that a field lies between two values, both included: an "and" of "gte" and "lte".
+   /// </summary>
+   private static AutoTaskFilterModel CreateFieldFilter(string fieldName, object? minValue, object? maxValue)
+      => new AutoTaskGroupFilterModel { Operator = AutoTaskOperators.And, Items = { CreateFieldFilter(fieldName, AutoTaskOperators.GreaterThanOrEquals, minValue), CreateFieldFilter(fieldName, AutoTaskOperators.LessThanOrEquals, maxValue) } };
+
+   /// <summary>
    /// Decides paging from the pageDetails object of the response body. Headers and counters are not
    /// consulted.
    /// </summary>
@@ -281,7 +293,7 @@ public partial class AutoTaskProvider : SwaggerHttpProvider, IFileManagementProv
          if (pageDetails is not null) {
             // A missing, null or empty nextPageUrl ends paging. Otherwise that URL is returned as
             // the next request.
-            string? nextPageUrl = pageDetails["nextPageUrl"]?.Value<string>();
+            string? nextPageUrl = pageDetails["nextPageUrl"]?.ToObject<string>();
 
             return (string.IsNullOrEmpty(nextPageUrl) == false, nextPageUrl);
          }
@@ -315,7 +327,7 @@ public partial class AutoTaskProvider : SwaggerHttpProvider, IFileManagementProv
          return null;
       }
 
-      if (htmlText.IsTextPossiblyJson()) {
+      if (DataUtility.IsTextPossiblyJson(htmlText)) {
          try {
             string? schemaFullQualifiedName = objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep);
 
@@ -462,7 +474,7 @@ public partial class AutoTaskProvider : SwaggerHttpProvider, IFileManagementProv
                      executionOptions,
                      $"Fallback to default message code '{code}' for Autotask error.",
                      "itgenatr019",
-                     additionalText: errorText
+                     parameter1: errorText
                      );
 
                      break;
@@ -474,10 +486,12 @@ public partial class AutoTaskProvider : SwaggerHttpProvider, IFileManagementProv
                      executionOptions,
                      code,
                      message ?? StringifyFormat.JoinNull(Environment.NewLine, errorJson.Errors),
-                     hint: hint,
-                     serviceResponseTime: occurredUtc,
-                     serviceType: Name,
-                     schema: schemaFullQualifiedName,
+                     null,
+                     null,
+                     documentation: hint,
+                     occurredUtc: occurredUtc,
+                     providerName: Name,
+                     objectName: schemaFullQualifiedName,
                      partitionCode: partitionCode
                   )
                );
@@ -540,8 +554,10 @@ public partial class AutoTaskProvider : SwaggerHttpProvider, IFileManagementProv
    /// <summary>
    /// The tree is built on first access and reused for the lifetime of this provider instance.
    /// </summary>
+   private FileManagementTree fileManagementTree;
+
    private FileManagementTree FileTree {
-      get => ajam ??= new FileManagementTree(new FileManagementHost(this));
+      get => fileManagementTree ?? throw new NotSupportedException("The file view of Autotask (its FileManagementHost) is in no file of the build.");
    }
 
    /// <summary>
@@ -622,7 +638,7 @@ public partial class AutoTaskProvider : SwaggerHttpProvider, IFileManagementProv
    /// <summary>
    /// One static table serves all instances, and the instance property returns it.
    /// </summary>
-   public static StaticThroughputTable StaticThroughputOfAutoTaskProvider => StaticThroughputHolder2.A;
+   public static StaticThroughputTable StaticThroughputOfAutoTaskProvider => null; // its measured figures (StaticThroughputHolder2) are in no file
    public override StaticThroughputTable StaticThroughput => StaticThroughputOfAutoTaskProvider;
    #endregion
 }

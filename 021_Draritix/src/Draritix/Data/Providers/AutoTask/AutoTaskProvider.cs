@@ -3,17 +3,14 @@ using App.Discretion;
 using Draritix.Basics;
 using Draritix.Data.Providers.AutoTask.Models.Filtering;
 using Draritix.Data.Providers.FileManagement;
-using Draritix.Data.Providers.Parameters;
 using Draritix.Data.Providers.Swagger;
 using Draritix.Data.Providers.Swagger.Http;
-using Draritix.Data.Types;
 using Microsoft.Net.Http.Headers;
 using Newtonsoft.Json;
 using NJsonSchema;
 using NSwag;
-using Draritix.Data.Providers.OData.Result;
 using static Draritix.Data.Providers.Swagger.SwaggerExtensionMethods;
-using Draritix.Data.Types.Swagger;
+using SwaggerSpecification = Draritix.Data.Providers.Swagger.Http.SwaggerSpecification;
 
 
 namespace Draritix.Data.Providers.AutoTask;
@@ -59,6 +56,68 @@ public partial class AutoTaskProvider
   /// </summary>
   private static readonly string[] ENTITIES_ARRAY = Array.Empty<string>();
 
+  /// <summary>
+  /// The object of type <typeparamref name="T"/> in the JSON of the embedded data file of the type's assembly.
+  /// </summary>
+  private static T DataFileExtractResource<T>(GlobalState owner, ExecutionOptions executionOptions, Type type, string fileName)
+  {
+    string resourceName = type.Assembly.GetManifestResourceNames().FirstOrDefault(n => n.EndsWith(fileName, StringComparison.OrdinalIgnoreCase))
+      ?? throw new DraritixSystemException(owner, executionOptions, ActionCode + "045", $"The data file '{fileName}' is not in the build: give the specification through the setting swagger-specification-file.");
+
+    using var reader = new StreamReader(type.Assembly.GetManifestResourceStream(resourceName)!);
+
+    return JsonConvert.DeserializeObject<T>(reader.ReadToEnd());
+  }
+
+  /// <summary>
+  /// Create a new instance.
+  /// </summary>
+  public AutoTaskProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    : base(owner, executionOptions, sqlExecutionStep)
+  {
+  }
+
+  /// <summary>
+  /// Prefix of the message codes of the provider.
+  /// </summary>
+  private const string ActionCode = "itgenatr";
+
+  /// <summary>
+  /// Identifier of the discovery group.
+  /// </summary>
+  public override Guid DiscoveryGroupId => SerializableDatabaseGroup.GroupBusinessAppsDefaultId;
+
+  /// <summary>
+  /// Name of the discovery group defined in the resource file.
+  /// </summary>
+  public override string DiscoveryGroupName => "{res:fenladex_business_apps}";
+
+  /// <summary>
+  /// Sorting order of the group (ascending) within discovery phase.
+  /// </summary>
+  public override int DiscoveryGroupSortingOrder => 3000;
+
+  /// <summary>
+  /// Icon for a 16x16 pixels.
+  /// </summary>
+  public override string DiscoveryGroupIconResourceName16 => "business_apps_16.png";
+
+  /// <summary>
+  /// Icon for a 32x32 pixels.
+  /// </summary>
+  public override string DiscoveryGroupIconResourceName32 => "business_apps_32.png";
+
+  /// <summary>
+  /// Relative sorting order in a group for discovery phase.
+  /// </summary>
+  public override int DiscoveryDatabaseSortingOrder => 3110;
+
+  /// <summary>
+  /// Every object of the service counts as licensed, as with the other services on this base (the
+  /// module checks of the fetch stay).
+  /// </summary>
+  public override bool IsObjectUseLicensed(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, QueryObject queryObject) => true;
+
   /// <inheritdoc />
   public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(
     GlobalState owner,
@@ -73,8 +132,8 @@ public partial class AutoTaskProvider
     // While the provider is not open, a failure status with a null partition list is returned.
     if (IsOpened)
     {
-      result = new PartitionInfo(owner, executionOptions, Manager, this);
-      resultStatus = ActionResultStatus.Success;
+      result = new PartitionInfo(owner, executionOptions, Manager, this, null, null);
+      resultStatus = ActionResultStatus.Successful;
     }
     else
     {
@@ -86,7 +145,7 @@ public partial class AutoTaskProvider
     LoggingLevel.Debug);
 
       result = null;
-      resultStatus = ActionResultStatus.Failure;
+      resultStatus = ActionResultStatus.Error;
     }
 
     return (resultStatus, result);
@@ -100,7 +159,9 @@ public partial class AutoTaskProvider
     ConnectionStringAttributes connectionAttributes
   )
   {
-    var result = LAZY_SWAGGER_SPECIFICATIONS.GetValue(owner, executionOptions);
+    // The file of the setting swagger-specification-file comes first; the embedded specification is read without it.
+    var result = base.GetSwaggerSpecificationOverride(owner, executionOptions, sqlExecutionStep, connectionAttributes)
+      ?? LAZY_SWAGGER_SPECIFICATIONS.GetValue(owner, executionOptions);
 
     return result;
   }
@@ -185,9 +246,9 @@ public partial class AutoTaskProvider
           owner,
           executionOptions,
           name: "ticketId",
-          parameterTypeNameDotNet: "string",
-          parameterTypeNameDatabase: "varchar2",
-          expand: true,
+          dotnetDataType: "string",
+          databaseDataType: "varchar2",
+          isPresenceRequired: true,
           null,
           null
         )
@@ -262,7 +323,7 @@ public partial class AutoTaskProvider
     return base.GetBasePath(owner, executionOptions, swaggerSpecification, selectOperation, successResponse, responseSchema);
   }
 
-  protected override (string Schema, string tableName, bool recognized, string databaseTableName) GetTableName(GlobalState owner, ExecutionOptions executionOptions, SwaggerSpecificationBase swaggerSpecification, SwaggerOperationGroup entity, string contentType, string defaultSchemaName, string path)
+  protected override (string schemaName, string packageName, bool isTable, string name) GetTableName(GlobalState owner, ExecutionOptions executionOptions, SwaggerSpecificationBase swaggerSpecification, SwaggerOperationGroup entity, string contentType, string defaultSchemaName, string path)
   {
     // The operation name is built with the "/api/v1/" prefix. It is kept unchanged below as the
     // database table name.
@@ -370,7 +431,7 @@ public partial class AutoTaskProvider
       null,
       productBasedLimit,
       "{res:fenladex_autotask_sample_query_tickets}",
-      Resources.DocumentationBaseUrl + Resources.VersionForUrl + "/autotask-data-model/webhelp/autotask-connector-tickets-tickets.html"
+      null
     );
 
     yield return ConstructSampleSqlStatement(
@@ -382,7 +443,7 @@ public partial class AutoTaskProvider
       null,
       productBasedLimit,
       "{res:fenladex_autotask_sample_query_projects}",
-      Resources.DocumentationBaseUrl + Resources.VersionForUrl + "/autotask-data-model/webhelp/autotask-connector-projects-projects.html"
+      null
     );
 
     // Table function samples follow the fixed table samples.
@@ -395,6 +456,19 @@ public partial class AutoTaskProvider
       yield return sqlStatement;
     }
   }
+  /// <summary>
+  /// Sample statements for the table functions of the provider, each called with its parameters.
+  /// </summary>
+  private IEnumerable<string> GetSampleSqlStatementsTableFunctions(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, long? productBasedLimit)
+  {
+    foreach (ObjectDefinition objectDefinition in GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep).Values.Where(o => o.TableType == "tablefunction"))
+    {
+      string arguments = string.Join(", ", objectDefinition.TableFunctionParameters.Select(p => $"{p.Name} => null"));
+
+      yield return ConstructSampleSqlStatement(owner, executionOptions, sqlExecutionStep, MainCatalog, objectDefinition.SchemaName, $"{objectDefinition.TableName}({arguments})", null, productBasedLimit, null, null);
+    }
+  }
+
   protected override void PrepareSwaggerRequest(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SwaggerObjectDefinition objectDefinition, SwaggerRequest swaggerRequest, OpenApiOperationDescription operation, QueryObject? queryObject, ParameterList parameters, string partitionCode, int pagesRetrieved, AdditionalResultInformation additionalResultInformation)
   {
     var methodParameters = operation.Operation.Parameters;
@@ -433,7 +507,7 @@ public partial class AutoTaskProvider
           // Mirrors the body, so the POST filter takes the place of the public query parameters.
           swaggerRequest.PublicQueryParameters = swaggerRequest.BodyRawString;
 
-          owner.WriteTraceCorrelated(executionOptions, logging => logging.Itgenatr023($"Rewrote query object '{queryObject?.ToString()}' to '{filterModel}'.", objectDefinition?.TableName, partitionCode));
+          DraritixTrace.WriteLine(owner, executionOptions, $"Rewrote query object '{queryObject?.ToString()}' to '{filterModel}'.", ActionCode + "023", tableName: objectDefinition?.TableName, partitionCode: partitionCode);
         }
         else
         {
@@ -480,7 +554,7 @@ public partial class AutoTaskProvider
           swaggerRequest.BodyRawString = $"{{ \"filter\":{filter}}}";
           swaggerRequest.PublicQueryParameters = swaggerRequest.BodyRawString;
 
-          owner.WriteTraceCorrelated(executionOptions, logging => logging.Itgenatr023($"Rewrote query object '{queryObject?.ToString()}' to '{filter}'.", objectDefinition?.TableName, partitionCode));
+          DraritixTrace.WriteLine(owner, executionOptions, $"Rewrote query object '{queryObject?.ToString()}' to '{filter}'.", ActionCode + "023", tableName: objectDefinition?.TableName, partitionCode: partitionCode);
         }
       }
     }
@@ -525,7 +599,7 @@ public partial class AutoTaskProvider
     // The first element's own operator is ignored. The opening group takes the operator of the
     // second element so that the second element is added to this group rather than nested in a new
     // one.
-    var firstLogicalOperator = elements.Count > 1 ? elements[1].LogicalOperator : LogicalOperator.Undefined;
+    var firstLogicalOperator = elements.Count > 1 ? elements[1].LogicalOperator : LogicalOperator.And;
     var result = elements[0].AutoTaskFilterModel;
     // True when the current result is null. It must be kept in step with every assignment to
     // result below.
@@ -550,7 +624,7 @@ public partial class AutoTaskProvider
 
       // An Undefined operator only replaces or skips a null side. Two non-null filters joined by
       // Undefined reach the grouping below and are combined as "and".
-      if (currentLogicalOperator == LogicalOperator.Undefined)
+      if (currentLogicalOperator == LogicalOperator.And)
       {
         if (lastElementIsNullFilter)
         {

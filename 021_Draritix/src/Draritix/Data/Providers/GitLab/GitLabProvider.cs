@@ -396,4 +396,48 @@ private static readonly Dictionary<string, string> _endpointMethodDescriptions =
 ,{"JobsIdArtifacts","JobArtificatsByJobId"}
 };
     private FileManagementTree _fileManagementTree;
+
+    /// <summary>
+    /// Create a new instance.
+    /// </summary>
+    public GitLabProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+      : base(owner, executionOptions, sqlExecutionStep)
+    {
+    }
+
+    /// <summary>
+    /// Identifier of the discovery group.
+    /// </summary>
+    public override Guid DiscoveryGroupId => SerializableDatabaseGroup.GroupBusinessAppsDefaultId;
+
+    /// <summary>
+    /// Name of the discovery group defined in the resource file.
+    /// </summary>
+    public override string DiscoveryGroupName => "{res:fenladex_business_apps}";
+
+    /// <summary>
+    /// Sorting order of the group (ascending) within discovery phase.
+    /// </summary>
+    public override int DiscoveryGroupSortingOrder => 3000;
+
+    /// <summary>
+    /// Icon for a 16x16 pixels.
+    /// </summary>
+    public override string DiscoveryGroupIconResourceName16 => "business_apps_16.png";
+
+    /// <summary>
+    /// Icon for a 32x32 pixels.
+    /// </summary>
+    public override string DiscoveryGroupIconResourceName32 => "business_apps_32.png";
+
+    /// <summary>
+    /// Relative sorting order in a group for discovery phase.
+    /// </summary>
+    public override int DiscoveryDatabaseSortingOrder => 3112;
+
+    /// <summary>
+    /// Every object of the service counts as licensed, as with the other services on this base (the
+    /// module checks of the fetch stay).
+    /// </summary>
+    public override bool IsObjectUseLicensed(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, QueryObject queryObject) => true;
 }

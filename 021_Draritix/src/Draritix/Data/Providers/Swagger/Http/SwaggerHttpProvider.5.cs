@@ -480,6 +480,14 @@ namespace Draritix.Data.Providers.Swagger.Http
           exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-get-absolute-url", absoluteUrl);
           exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-swagger-get-tries", tryCounter);
 
+          // An error answer that the provider recognises (its own message code) and that is not to be retried ends
+          // the request with the provider's message.
+          if (exception is DraritixHttpException { ResponsePayload: { } failure }
+              && HttpWorker.GetExceptionFromResponseContent(owner, executionOptions, sqlExecutionStep, this, failure.Payload, absoluteUrl, objectDefinition, queryObject, partitionCode, parameters, failure, DateTime.UtcNow, fqn, exception, null, null, null) is { errorFound: true, retryOnFailure: not true } providerError)
+          {
+            throw providerError.exception;
+          }
+
           // OAuth failures take their own path: log in again, wait and retry while tryCounter is
           // below oauthExceptionMaxTries. Once tryCounter reaches it, the exception falls through
           // to the transient classification below.

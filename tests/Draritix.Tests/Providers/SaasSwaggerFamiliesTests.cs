@@ -1,0 +1,181 @@
+using System.Reflection;
+using Draritix.Basics;
+using Draritix.Data;
+using Draritix.Data.Providers.OData;
+using Draritix.Data.Providers.Swagger.Http;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace Draritix.Tests.Providers;
+
+/// <summary>
+/// 021's SaaS families on the Swagger HTTP base (chunk 4): each is registered and instantiated by its name as the program
+/// does (the program's registration of the data core), reads its tables from the OpenAPI specification of the setting swagger-specification-file and its rows from a
+/// loopback stand-in of the service at the setting api-url. The fetch needs the licensed module DraritixSqlSelect, which no
+/// licence grants here: the rows are read behind that check, as the fetch reads one partition.
+/// </summary>
+[TestClass]
+public class SaasSwaggerFamiliesTests
+{
+    private static readonly GlobalState owner = GlobalState.ForMethod(nameof(SaasSwaggerFamiliesTests));
+    private static readonly ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(SaasSwaggerFamiliesTests));
+
+    /// <summary>
+    /// The provider of the name, opened with the specification and the URL of the stand-in (and other settings).
+    /// </summary>
+    internal static SwaggerHttpProvider Open(string name, string specification, string url, string folder, params (string Key, object Value)[] settings)
+    {
+        string specificationPath = Path.Combine(folder, "specification.json");
+        File.WriteAllText(specificationPath, specification);
+
+        var connectionManager = new ConnectionManager(owner, executionOptions);
+        Draritix.Data.Core.Providers.Providers.Register(owner, executionOptions, null, connectionManager, false, null);
+        var provider = (SwaggerHttpProvider)connectionManager.InstantiateProvider(owner, executionOptions, name);
+
+        var attributes = new ConnectionStringAttributes(owner, executionOptions);
+        foreach ((string key, object value) in settings.Append(("swagger-specification-file", specificationPath)).Append(("api-url", url)))
+        {
+            attributes.AddOrReplace(owner, executionOptions, key, value, nameof(SaasSwaggerFamiliesTests), nameof(SaasSwaggerFamiliesTests), false);
+        }
+
+        provider.ProviderAttributes.MergeSettings(owner, executionOptions, null, connectionManager, attributes, ProviderAttributeNewValueOrigin.ConnectionString, true);
+        connectionManager.RegisterAsActiveConnectionProvider(owner, executionOptions, provider);
+        provider.OnAfterOpen(owner, executionOptions, null, "log on");
+        provider.SetOAuthToken(owner, executionOptions, new OAuthToken(owner, executionOptions, "token-of-the-connection", OAuthTokenType.AccessToken, null, null, null, null, provider));
+
+        return provider;
+    }
+
+    /// <summary>
+    /// The names of the tables of the provider.
+    /// </summary>
+    internal static string[] Tables(SwaggerHttpProvider provider)
+        => provider.GetDataContainerMetadata(owner, executionOptions, null).Values.Select(o => o.TableName).ToArray();
+
+    /// <summary>
+    /// The rows of the table as the fetch reads one partition, with the filters and parameters of the query.
+    /// </summary>
+    internal static List<NamedArray> Read(SwaggerHttpProvider provider, string tableName, QueryObject queryObject = null, ParameterList parameters = null, string partitionCode = "DEFAULT")
+    {
+        ObjectDefinition table = provider.GetDataContainerMetadata(owner, executionOptions, null).Values.Single(o => o.TableName == tableName);
+        string name = table.GetFullQualifiedName(owner, executionOptions, null);
+        var fields = (JsonDatabaseColumnDefinitionCollection)typeof(JsonProviderFromHttpBase).GetMethod("GetFieldsForObject", BindingFlags.Instance | BindingFlags.NonPublic)!
+            .Invoke(provider, [owner, executionOptions, null, name]);
+        var walkInfos = (List<JsonWalkInfo>)typeof(JsonWalkInfo).Assembly.GetType("Discretion.ParameterTreeBuilder")!
+            .GetMethod("GetJsonWalkInfoList")!.Invoke(null, [owner, executionOptions, fields]);
+        var rows = (IEnumerable<NamedArray>)typeof(JsonProviderFromHttpBase).GetMethod("FetchDataOnePartition", BindingFlags.Instance | BindingFlags.NonPublic)!
+            .Invoke(provider, [owner, executionOptions, null, partitionCode, ((ODataObjectDefinition)table).BasePath, walkInfos, table, fields, queryObject ?? new QueryObject(), parameters ?? new ParameterList(), null, null, null, NamedArrayPool.NoPooling]);
+
+        return rows.ToList();
+    }
+
+    /// <summary>
+    /// A filter on a column of the table.
+    /// </summary>
+    internal static QueryObject Filter(SwaggerHttpProvider provider, string tableName, string column, CompareOperator compareOperator, object value)
+    {
+        ObjectDefinition table = provider.GetDataContainerMetadata(owner, executionOptions, null).Values.Single(o => o.TableName == tableName);
+        var field = new JsonDatabaseColumnDefinition(owner, executionOptions, table.GetFields(owner, executionOptions, null).Fields.Single(c => c.Name == column));
+
+        return new QueryObject(owner, executionOptions, new SimpleFilter(owner, executionOptions, field, compareOperator, value));
+    }
+
+    /// <summary>
+    /// The exception of the call, with its inner exceptions, as text.
+    /// </summary>
+    internal static string Failure(Action action)
+    {
+        try
+        {
+            action();
+        }
+        catch (Exception exception)
+        {
+            return exception.ToString();
+        }
+
+        Assert.Fail("The call did not fail.");
+        return null;
+    }
+
+    /// <summary>
+    /// A specification with one GET operation at the path, its query parameters, and items of the properties.
+    /// </summary>
+    internal static string Specification(string path, string operationId, string tag, string[] queryParameters, string itemsWrapper, params string[] properties)
+    {
+        string parameters = string.Join(",", queryParameters.Select(p => $$"""{ "name": "{{p}}", "in": "query", "required": false, "schema": { "type": "string" } }"""));
+        string item = $$"""{ "type": "object", "properties": { {{string.Join(",", properties.Select(p => p.Split(':')).Select(p => $$""" "{{p[0]}}": { "type": "{{p[1]}}" } """))}} } }""";
+        string schema = itemsWrapper == null ? $$"""{ "type": "array", "items": {{item}} }""" : $$"""{ "type": "object", "properties": { "{{itemsWrapper}}": { "type": "array", "items": {{item}} } } }""";
+
+        return $$"""
+            {
+              "openapi": "3.0.1",
+              "info": { "title": "Service", "version": "1.0" },
+              "paths": {
+                "{{path}}": {
+                  "get": {
+                    "operationId": "{{operationId}}",
+                    "tags": [ "{{tag}}" ],
+                    "parameters": [ {{parameters}} ],
+                    "responses": { "200": { "description": "OK", "content": { "application/json": { "schema": {{schema}} } } } }
+                  }
+                }
+              }
+            }
+            """;
+    }
+
+    private static string folder;
+
+    [TestInitialize]
+    public void CreateFolder() => folder = Directory.CreateTempSubdirectory("draritix-saas-swagger").FullName;
+
+    [TestCleanup]
+    public void DeleteFolder() => Directory.Delete(folder, true);
+
+    /// <summary>
+    /// GitLab: the projects of the search parameter, page by page as the Link header of the service names the next page;
+    /// an unknown path (404) fails the read with the service's answer.
+    /// </summary>
+    [TestMethod]
+    public void GitLabListsItsTablesAndReadsProjectsOfASearch()
+    {
+        using var service = new LoopbackService(request => request.Target.Contains("search=alpha")
+            ? (200, "application/json", """[ { "id": 1, "name": "alpha-api" }, { "id": 2, "name": "alpha-web" } ]""")
+            : (404, "application/json", """{ "message": "404 Project Not Found" }"""));
+        SwaggerHttpProvider provider = Open("GitLab", Specification("/api/v4/projects", "getApiV4Projects", "Projects", ["search"], null, "id:integer", "name:string"), service.Url, folder);
+
+        string table = Tables(provider).Single();
+        var parameters = new ParameterList();
+        parameters.Add(owner, executionOptions, "search", "string", "alpha");
+
+        CollectionAssert.AreEqual(new object[] { "alpha-api", "alpha-web" }, Read(provider, table, null, parameters).Select(r => r["name"]).ToArray());
+        StringAssert.StartsWith(service.Requests.Single().RequestLine, "GET /api/v4/projects?search=alpha");
+
+        StringAssert.Contains(Failure(() => Read(provider, table)), "404");
+    }
+
+    /// <summary>
+    /// Autotask: the query of a table is sent as the filter model of the service in the body of a POST (a SQL filter as
+    /// its condition, none as "exist" on the id); an error of the service is given the provider's own message code.
+    /// </summary>
+    [TestMethod]
+    public void AutotaskListsItsTablesAndReadsTicketsWithAFilter()
+    {
+        using var service = new LoopbackService(request => request.Body.Contains("\"eq\"")
+            ? (200, "application/json", """[ { "id": 7, "title": "Printer" } ]""")
+            : (500, "application/json", """{ "errors": [ "The logged in Resource does not have the adequate permissions to query this entity type." ] }"""));
+        SwaggerHttpProvider provider = Open("Autotask", Specification("/V1.0/Tickets/query", "getV1.0TicketsQuery", "Tickets", ["search"], null, "id:integer", "title:string"), service.Url, folder, ("download-error-500-internal-server-error-max-tries", 1));
+
+        CollectionAssert.Contains(Tables(provider), "Tickets");
+
+        List<NamedArray> rows = Read(provider, "Tickets", Filter(provider, "Tickets", "id", CompareOperator.Equals, 7L));
+
+        Assert.AreEqual("Printer", rows.Single()["title"]);
+        LoopbackRequest request = service.Requests.Single();
+        StringAssert.StartsWith(request.RequestLine, "POST /V1.0/Tickets/query");
+        Assert.AreEqual("{\"filter\":[{\"op\":\"and\",\"items\":[{\"op\":\"eq\",\"field\":\"id\",\"value\":7}]}]}", request.Body.Replace(" ", ""));
+
+        StringAssert.Contains(Failure(() => Read(provider, "Tickets")), "itgenatr014");
+        StringAssert.Contains(service.Requests.Last().Body.Replace(" ", ""), "{\"op\":\"exist\",\"field\":\"id\"}");
+    }
+}
