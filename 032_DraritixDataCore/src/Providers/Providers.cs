@@ -69,6 +69,9 @@ public static class Providers
         ["Matomo"] = typeof(Draritix.Data.Providers.Matomo.MatomoProvider),
         ["MicrosoftCloudOneNote"] = typeof(Draritix.Data.Providers.MicrosoftOneNote.MicrosoftOneNoteProvider),
         ["SilverEssence"] = typeof(Draritix.Data.Providers.SilverEssence.SilverEssenceProvider),
+        // issue 22: 021's SaaS families, chunk 4
+        ["Autotask"] = typeof(Draritix.Data.Providers.AutoTask.AutoTaskProvider),
+        ["GitLab"] = typeof(Draritix.Data.Providers.GitLab.GitLabProvider),
     };
 
     /// <summary>
