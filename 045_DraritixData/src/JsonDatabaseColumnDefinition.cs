@@ -162,6 +162,9 @@ public class JsonDatabaseColumnDefinition
     // A non-null getter makes IsVirtualField true. It also puts the column into PostProcessFields
     // when it is added to a JsonDatabaseColumnDefinitionCollection.
     GetValue   = getValue;
+    this.sourceAdditionalInfo1 = sourceAdditionalInfo1;
+    this.sourceAdditionalInfo2 = sourceAdditionalInfo2;
+    this.sourceAdditionalInfo3 = sourceAdditionalInfo3;
   }
 
   /// <summary>

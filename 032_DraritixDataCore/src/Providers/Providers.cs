@@ -5,6 +5,7 @@ using Draritix.Data.Providers.Dummy;
 using Draritix.Data.Providers.IbmDb2;
 using Draritix.Data.Providers.Inspectlet;
 using Draritix.Data.Providers.Kdbx;
+using Draritix.Data.Providers.KoopNl;
 using Draritix.Data.Providers.LinkedIn;
 using Draritix.Data.Providers.Mkg;
 using Draritix.Data.Providers.MySql;
@@ -63,6 +64,18 @@ public static class Providers
         ["UniversalSqlMySql"] = typeof(UniversalSqlMySqlProvider),
         ["UniversalSqlPostgreSql"] = typeof(UniversalSqlPostgreSqlProvider),
         ["Xaa31"] = typeof(Xaa31Provider),
+        ["KoopNlBwb"] = typeof(KoopNlBwbProvider),
+        ["KoopNlCvdr"] = typeof(KoopNlCvdrProvider),
+        ["KoopNlEuropeseRichtlijnen"] = typeof(KoopNlEuropeseRichtlijnenProvider),
+        ["KoopNlOfficielePublicaties"] = typeof(KoopNlOfficielePublicatiesProvider),
+        ["KoopNlPlooi"] = typeof(KoopNlPlooiProvider),
+        ["KoopNlPucOpenData"] = typeof(KoopNlPucOpenDataProvider),
+        ["KoopNlSamenwerkendeCatalogi"] = typeof(KoopNlSamenwerkendeCatalogiProvider),
+        ["KoopNlSgDigitaal"] = typeof(KoopNlSgDigitaalProvider),
+        ["KoopNlStaatsalmanak"] = typeof(KoopNlStaatsalmanakProvider),
+        ["KoopNlTuchtrecht"] = typeof(KoopNlTuchtrechtProvider),
+        ["KoopNlVerdragenbank"] = typeof(KoopNlVerdragenbankProvider),
+        ["KoopNlWetgevingskader"] = typeof(KoopNlWetgevingskaderProvider),
     };
 
     /// <summary>

@@ -6,13 +6,7 @@ using System.Net.Http;
 using System.Text;
 using System.Text.Json;
 using Draritix.Basics;
-using Draritix.Data.ADO;
-using Draritix.Data.Expression;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Plan;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Querying;
-using Draritix.Data.SqlClient;
 
 namespace Draritix.Data.Providers.KoopNl;
 
@@ -47,6 +41,74 @@ public abstract partial class KoopNlBaseProvider
   protected const string CQL_OPERATOR_LT = "<";
   protected const string CQL_OPERATOR_NOT = "not";
   protected const string CQL_OPERATOR_OR = "or";
+
+  protected KoopNlBaseProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    : base(owner, executionOptions, sqlExecutionStep)
+  {
+  }
+
+  /// <summary>
+  /// The registers of KOOP are public data: they are found in the group of public data sources.
+  /// </summary>
+  public override Guid DiscoveryGroupId => SerializableDatabaseGroup.GroupPublicDataDefaultId;
+
+  public override string DiscoveryGroupName => "{res:fenladex_public_data}";
+
+  public override int DiscoveryGroupSortingOrder => 8000;
+
+  public override string DiscoveryGroupIconResourceName16 => "open_data_16.png";
+
+  public override string DiscoveryGroupIconResourceName32 => "open_data_32.png";
+
+  public override bool IsPublicDataSource => true;
+
+  /// <summary>
+  /// Every register is open to all: each object counts as licensed.
+  /// </summary>
+  public override bool IsObjectUseLicensed(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, QueryObject queryObject) => true;
+
+  /// <summary>
+  /// The SRU service takes no log on.
+  /// </summary>
+  protected override bool Login(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Credentials credentials) => true;
+
+  /// <summary>
+  /// No OData interface.
+  /// </summary>
+  public override int? SupportedEdmVersion => null;
+
+  /// <summary>
+  /// Characters that separate the words of a filter value; a contains filter sends its longest word.
+  /// </summary>
+  private static readonly char[] specialChars = { ' ', '\t', '\r', '\n', '"', '\'', '*', '?', '^', '\\', '(', ')', '=', '<', '>', '/', '%', ',', '.', ';', ':', '!' };
+
+  /// <summary>
+  /// Appends the CQL "and" between two filter clauses.
+  /// </summary>
+  private static void AddAndWhenNeeded(StringBuilder filterBuilder)
+  {
+    if (filterBuilder.Length > 0)
+    {
+      filterBuilder.Append(' ').Append(CQL_OPERATOR_AND).Append(' ');
+    }
+  }
+
+  /// <summary>
+  /// Appends the CQL "and" between two parameter clauses.
+  /// </summary>
+  private static void AddParameterAndWhenNeeded(StringBuilder filterBuilder) => AddAndWhenNeeded(filterBuilder);
+
+  /// <summary>
+  /// The value as a quoted CQL term: a backslash and a double quote in it are escaped.
+  /// </summary>
+  protected static string GetEscapedFilterValue(GlobalState owner, ExecutionOptions executionOptions, string value)
+    => "\"" + value.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
+
+  /// <summary>
+  /// The date as the SRU indexes write it (year-month-day).
+  /// </summary>
+  protected static string ToSruDateString(GlobalState owner, ExecutionOptions executionOptions, DateTime value)
+    => value.ToString(SruDateFormat, System.Globalization.CultureInfo.InvariantCulture);
 
   /// <summary>
   /// Get the CQL compatible filter string.
@@ -105,7 +167,7 @@ public abstract partial class KoopNlBaseProvider
                 = field.CanFilterServerSideEquals;
               
               // A null capability counts as unsupported.
-              if (canFilter.GetValueOrDefault())
+              if (canFilter)
               {
                 string?
                   sruValue
@@ -143,7 +205,7 @@ public abstract partial class KoopNlBaseProvider
               var canFilter
                 = field.CanFilterServerSideContains;
               
-              if (canFilter.GetValueOrDefault())
+              if (canFilter)
               {
                 string?
                   sruValue
@@ -208,12 +270,12 @@ public abstract partial class KoopNlBaseProvider
               break;
             }
         
-            case CompareOperator.GreaterThan:
+            case CompareOperator.MoreThan:
             {
               var canFilter
                 = field.CanFilterServerSideGreaterThan;
               
-              if (canFilter.GetValueOrDefault())
+              if (canFilter)
               {
                 // A strict "greater than" on a date becomes ">=" the following day. Any time on
                 // day D gives ">= D+1", so the rest of day D is excluded. Values that are not
@@ -252,12 +314,12 @@ public abstract partial class KoopNlBaseProvider
               break;
             }
             
-            case CompareOperator.GreaterThanOrEqual:
+            case CompareOperator.MoreThanOrEqual:
             {
               var canFilter
                 = field.CanFilterServerSideGreaterThanOrEqual;
               
-              if (canFilter.GetValueOrDefault())
+              if (canFilter)
               {
                 // The time of day is discarded: any time on day D gives ">= D".
                 string? theValue 
@@ -298,7 +360,7 @@ public abstract partial class KoopNlBaseProvider
               var canFilter
                 = field.CanFilterServerSideLessThan;
               
-              if (canFilter.GetValueOrDefault())
+              if (canFilter)
               {
                 // Midnight on day D gives D-1; any later time on day D gives D.
                 string? theValue 
@@ -339,7 +401,7 @@ public abstract partial class KoopNlBaseProvider
               var canFilter
                 = field.CanFilterServerSideLessThanOrEqual;
               
-              if (canFilter.GetValueOrDefault())
+              if (canFilter)
               {
                 // Midnight on day D gives D; any later time on day D gives D+1.
                 string? theValue 

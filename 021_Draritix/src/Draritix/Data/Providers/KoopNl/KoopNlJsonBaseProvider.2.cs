@@ -1,7 +1,6 @@
 namespace Draritix.Data.Providers.KoopNl
 {
     using Draritix.Basics;
-    using Draritix.Data.Interfaces;
     using Draritix.Data.Providers.OData;
     using System;
     using System.Collections.Generic;
@@ -88,9 +87,8 @@ namespace Draritix.Data.Providers.KoopNl
                         isPresenceRequired: false,
                         defaultValue: null,
                         "Search across all text fields.",
-                        dataFormat: null,
-                        conversionPattern: null,
-                        supportedSqlOperator: CQL_OPERATOR_CONTAINS_TEXT)
+                        format: null,
+                        source: CQL_OPERATOR_CONTAINS_TEXT)
                 };
 
             {
@@ -106,17 +104,22 @@ namespace Draritix.Data.Providers.KoopNl
                     executionOptions,
                     sqlExecutionStep,
                     dataContainerMetadata,
-                    catalog: catalog,
-                    schema: schemaName,
+                    catalogName: catalog,
+                    schemaName: schemaName,
                     tableName: tableName,
                     tableType: "tablefunction",
-                    labelSingular: "{res:fenladex_koopnl_entries}",
+                    labelPlural: "{res:fenladex_koopnl_entries}",
                     serviceUrl: ApiBaseUrl,
-                    rootSource: null,
-                    rowSource: null,
-                    requiresIndex: false,
-                    filterDefinitions: null,
+                    metadataUrl: null,
+                    serverSideFields: null,
+                    isPartitionSpecific: false,
+                    primaryKeyField: null,
                     fieldSelectionMethod: ODataFieldSelectionMethod.NotAllowed,
+                    defaultFilters: null,
+                    staticAverageAccessLatencyMs: null,
+                    staticAverageFullScanRowsPerMinute: null,
+                    staticAveragePointQueryRowsPerMinute: null,
+                    staticAverageWriteRowsPerMinute: null,
                     basePath: "searchRetrieveResponse.records.record[*].recordData.gzd",
                     tableFunctionParameters: searchTextTableFunctionParameterList);
 
@@ -142,17 +145,22 @@ namespace Draritix.Data.Providers.KoopNl
                      executionOptions,
                      sqlExecutionStep,
                      dataContainerMetadata,
-                     catalog: MainCatalog,
-                     schema: DEFAULT_SCHEMA_NAME,
+                     catalogName: MainCatalog,
+                     schemaName: DEFAULT_SCHEMA_NAME,
                      tableName: KOOP_ENTRY_ENRICHMENTS_TABLE_NAME,
                      tableType: "tablefunction",
-                     labelSingular: "{res:fenladex_koopnl_entry_enrichments}",
+                     labelPlural: "{res:fenladex_koopnl_entry_enrichments}",
                      serviceUrl: ApiBaseUrl,
-                     rootSource: null,
-                     rowSource: null,
-                     requiresIndex: false,
-                     filterDefinitions: null,
+                     metadataUrl: null,
+                     serverSideFields: null,
+                     isPartitionSpecific: false,
+                     primaryKeyField: null,
                      fieldSelectionMethod: ODataFieldSelectionMethod.NotAllowed,
+                     defaultFilters: null,
+                     staticAverageAccessLatencyMs: null,
+                     staticAverageFullScanRowsPerMinute: null,
+                     staticAveragePointQueryRowsPerMinute: null,
+                     staticAverageWriteRowsPerMinute: null,
                      basePath: "searchRetrieveResponse.records.record[*].recordData.gzd.enrichedData.itemUrl[*]",
                      tableFunctionParameters: searchTextTableFunctionParameterList);
 
@@ -166,16 +174,16 @@ namespace Draritix.Data.Providers.KoopNl
                   nullable: false,
                   labelSingular: "{res:fenladex_koopnl_manifestation}",
                   sourcePath: "manifestation",
-                  canSearch: true,
-                  filterName: null,
-                  supportsContains: null,
-                  supportsEquals: null,
-                  supportsNotEquals: null,
-                  supportsLessThan: null,
-                  supportsGreaterThan: null,
-                  supportsAny: null,
-                  supportsAll: null,
-                  supportsAdjacent: null);
+                  canFilterServerSide: true,
+                  sourceAdditionalInfo1: null,
+                  canFilterServerSideContains: null,
+                  canFilterServerSideEquals: null,
+                  canFilterServerSideNotEquals: null,
+                  canFilterServerSideLessThan: null,
+                  canFilterServerSideGreaterThan: null,
+                  canFilterServerSideAnyTerm: null,
+                  canFilterServerSideAllTerms: null,
+                  canFilterServerSideAdjacentTerms: null);
 
                 // Url takes the text of the itemUrl item under "$". Manifestation is read from the
                 // same item.
@@ -189,16 +197,16 @@ namespace Draritix.Data.Providers.KoopNl
                   nullable: false,
                   labelSingular: "{res:fenladex_koopnl_url}",
                   sourcePath: ".$",
-                  canSearch: true,
-                  filterName: null,
-                  supportsContains: null,
-                  supportsEquals: null,
-                  supportsNotEquals: null,
-                  supportsLessThan: null,
-                  supportsGreaterThan: null,
-                  supportsAny: null,
-                  supportsAll: null,
-                  supportsAdjacent: null);
+                  canFilterServerSide: true,
+                  sourceAdditionalInfo1: null,
+                  canFilterServerSideContains: null,
+                  canFilterServerSideEquals: null,
+                  canFilterServerSideNotEquals: null,
+                  canFilterServerSideLessThan: null,
+                  canFilterServerSideGreaterThan: null,
+                  canFilterServerSideAnyTerm: null,
+                  canFilterServerSideAllTerms: null,
+                  canFilterServerSideAdjacentTerms: null);
 
                 // Entry columns are prefixed "Entry" here (EntryTitle, EntryType, and so on). Each
                 // path starts with two ancestor steps that lead from the itemUrl item back to the
@@ -229,10 +237,8 @@ namespace Draritix.Data.Providers.KoopNl
                             isPresenceRequired: true,
                             defaultValue: null,
                             "Date for which events are requested.",
-                            dataFormat: null,
-                            conversionPattern: null,
-                            supportedSqlOperator: "date",
-                            sortable: false)
+                            format: null,
+                        source: "date")
                 };
 
                 // The events feed is XML. The base path is an XPath that selects every event
@@ -244,20 +250,25 @@ namespace Draritix.Data.Providers.KoopNl
                         executionOptions,
                         sqlExecutionStep,
                         dataContainerMetadata,
-                        catalog: catalog,
-                        schema: schemaName,
+                        catalogName: catalog,
+                        schemaName: schemaName,
                         tableName: tableName,
                         tableType: "tablefunction",
-                        labelSingular: "{res:fenladex_koopnl_events_by_date}",
+                        labelPlural: "{res:fenladex_koopnl_events_by_date}",
                         serviceUrl: "https://repository.officiele-overheidspublicaties.nl/officielepublicaties/_events/{date}.xml",
-                        rootSource: null,
-                        rowSource: null,
-                        requiresIndex: false,
-                        filterDefinitions: null,
+                        metadataUrl: null,
+                        serverSideFields: null,
+                        isPartitionSpecific: false,
+                        primaryKeyField: null,
                         fieldSelectionMethod: ODataFieldSelectionMethod.NotAllowed,
+                        defaultFilters: null,
+                        staticAverageAccessLatencyMs: null,
+                        staticAverageFullScanRowsPerMinute: null,
+                        staticAveragePointQueryRowsPerMinute: null,
+                        staticAverageWriteRowsPerMinute: null,
                         basePath: "/events/event",
                         tableFunctionParameters: tableFunctionParameterList,
-                        applyAddingSelectStarColumns: true);
+                        serviceReturnsXml: true);
 
                 // Event columns are attributes of the event element and are read with single-step
                 // paths, the only kind the XML row reader accepts.
@@ -271,16 +282,16 @@ namespace Draritix.Data.Providers.KoopNl
                   nullable: true,
                   labelSingular: null,
                   sourcePath: "@itempath",
-                  canSearch: false,
-                  filterName: null,
-                  supportsContains: null,
-                  supportsEquals: null,
-                  supportsNotEquals: null,
-                  supportsLessThan: null,
-                  supportsGreaterThan: null,
-                  supportsAny: null,
-                  supportsAll: null,
-                  supportsAdjacent: null);
+                  canFilterServerSide: false,
+                  sourceAdditionalInfo1: null,
+                  canFilterServerSideContains: null,
+                  canFilterServerSideEquals: null,
+                  canFilterServerSideNotEquals: null,
+                  canFilterServerSideLessThan: null,
+                  canFilterServerSideGreaterThan: null,
+                  canFilterServerSideAnyTerm: null,
+                  canFilterServerSideAllTerms: null,
+                  canFilterServerSideAdjacentTerms: null);
 
                 AddField(
                   owner,
@@ -292,16 +303,16 @@ namespace Draritix.Data.Providers.KoopNl
                   nullable: true,
                   labelSingular: null,
                   sourcePath: "@itemname",
-                  canSearch: false,
-                  filterName: null,
-                  supportsContains: null,
-                  supportsEquals: null,
-                  supportsNotEquals: null,
-                  supportsLessThan: null,
-                  supportsGreaterThan: null,
-                  supportsAny: null,
-                  supportsAll: null,
-                  supportsAdjacent: null);
+                  canFilterServerSide: false,
+                  sourceAdditionalInfo1: null,
+                  canFilterServerSideContains: null,
+                  canFilterServerSideEquals: null,
+                  canFilterServerSideNotEquals: null,
+                  canFilterServerSideLessThan: null,
+                  canFilterServerSideGreaterThan: null,
+                  canFilterServerSideAnyTerm: null,
+                  canFilterServerSideAllTerms: null,
+                  canFilterServerSideAdjacentTerms: null);
 
                 AddField(
                   owner,
@@ -313,16 +324,16 @@ namespace Draritix.Data.Providers.KoopNl
                   nullable: true,
                   labelSingular: null,
                   sourcePath: "@time_created",
-                  canSearch: false,
-                  filterName: null,
-                  supportsContains: null,
-                  supportsEquals: null,
-                  supportsNotEquals: null,
-                  supportsLessThan: null,
-                  supportsGreaterThan: null,
-                  supportsAny: null,
-                  supportsAll: null,
-                  supportsAdjacent: null);
+                  canFilterServerSide: false,
+                  sourceAdditionalInfo1: null,
+                  canFilterServerSideContains: null,
+                  canFilterServerSideEquals: null,
+                  canFilterServerSideNotEquals: null,
+                  canFilterServerSideLessThan: null,
+                  canFilterServerSideGreaterThan: null,
+                  canFilterServerSideAnyTerm: null,
+                  canFilterServerSideAllTerms: null,
+                  canFilterServerSideAdjacentTerms: null);
 
                 AddField(
                   owner,
@@ -334,16 +345,16 @@ namespace Draritix.Data.Providers.KoopNl
                   nullable: true,
                   labelSingular: null,
                   sourcePath: "@action",
-                  canSearch: false,
-                  filterName: null,
-                  supportsContains: null,
-                  supportsEquals: null,
-                  supportsNotEquals: null,
-                  supportsLessThan: null,
-                  supportsGreaterThan: null,
-                  supportsAny: null,
-                  supportsAll: null,
-                  supportsAdjacent: null);
+                  canFilterServerSide: false,
+                  sourceAdditionalInfo1: null,
+                  canFilterServerSideContains: null,
+                  canFilterServerSideEquals: null,
+                  canFilterServerSideNotEquals: null,
+                  canFilterServerSideLessThan: null,
+                  canFilterServerSideGreaterThan: null,
+                  canFilterServerSideAnyTerm: null,
+                  canFilterServerSideAllTerms: null,
+                  canFilterServerSideAdjacentTerms: null);
             }
         }
 
@@ -4759,9 +4770,9 @@ namespace Draritix.Data.Providers.KoopNl
                                 sqlExecutionStep,
                                 catalogName: MainCatalog,
                                 schemaName: VIEWS_SCHEMA,
-                                tableName: "Events",
-                                virtualTable: false,
-                                definition:
+                                name: "Events",
+                                isPartitionSpecific: false,
+                                query:
                                 @"
 select clr.day_date
        Date
@@ -4772,7 +4783,7 @@ join   EventsByDate(clr.day_date) ets
 where  clr.day_date >= add_months(trunc(sysdateutc), -120)
 and    clr.day_date <= trunc(sysdateutc)
 ",
-                                labelSingular: "{res:fenladex_koopnl_events}");
+                                labelPlural: "{res:fenladex_koopnl_events}");
 
                         // Published last, once the view set is complete.
                         this.views = views;
@@ -4803,25 +4814,23 @@ and    clr.day_date <= trunc(sysdateutc)
                         owner,
                         executionOptions,
                         sqlExecutionStep,
-                        url: urlUsed,
-                        acceptMimeTypes: "application/json;charset=utf-8",
-                        headers: null,
-                        credentials: null,
-                        body: null,
+                        relativeUrl: urlUsed,
+                        mimeType: "application/json;charset=utf-8",
+                        objectDefinition: null,
+                        queryObject: null,
+                        partitionCode: null,
                         cacheSettings:
                         PredefinedCacheSettings.AllUserEnabledMax30DaysSettings
                         .ClonePredefinedAndMerge(
                             owner,
                             executionOptions,
-                            CacheType.ProviderDiskAndMemory,
+                            CacheType.Temporary,
                             IsPublicDataSource),
-                        returnHeaders: true,
-                        false,
-                        null,
-                        out Basics.ExecutionStatistics _,
-                        metaDataName: "SruMetadata",
-                        httpWebRequest: null,
-                        ignoreUsageLimits: true);
+                        allowRetry: true,
+                        preventRetryOnAuthenticationFailure: false,
+                        parameters: null,
+                        out ExecutionStatistics _,
+                        callSafeNameOverrule: "SruMetadata");
 
                 // An empty body and an unreadable body get different error codes, so the two cases
                 // can be told apart.
@@ -4836,7 +4845,7 @@ and    clr.day_date <= trunc(sysdateutc)
                                 owner,
                                 executionOptions,
                                 "fenladex_kor001_msg"),
-                        urlUsed: urlUsed);
+                        parameter1: urlUsed);
                 }
 
                 var indexesJsonRoot
@@ -4855,7 +4864,7 @@ and    clr.day_date <= trunc(sysdateutc)
                                 owner,
                                 executionOptions,
                                 "fenladex_kor002_msg"),
-                        urlUsed: urlUsed);
+                        parameter1: urlUsed);
                 }
 
                 // Any level of this path may be missing. A null anywhere leads to the kor006 error
@@ -4959,7 +4968,7 @@ and    clr.day_date <= trunc(sysdateutc)
                                     nullable: true,
                                     labelSingular: null,
                                     sourcePath: "originalData.meta.*." + index.Map.Name.Value,
-                                    canSearch: true);
+                                    canFilterServerSide: true);
 
                                 // One tab-separated line per index: id, scan, search, sort, title,
                                 // set, name, then the nine operator flags, ending with a newline.
@@ -5081,8 +5090,8 @@ and    clr.day_date <= trunc(sysdateutc)
                         nullable: nullable,
                         labelSingular: null,
                         sourcePath: sourcePath + ".scheme",
-                        canSearch: true,
-                        filterName: null);
+                        canFilterServerSide: true,
+                        sourceAdditionalInfo1: null);
 
                     AddField(
                         owner,
@@ -5094,18 +5103,18 @@ and    clr.day_date <= trunc(sysdateutc)
                         nullable: nullable,
                         labelSingular: labelSingular,
                         sourcePath: sourcePath + ".$",
-                        canScan: canScan,
-                        canSearch: canSearch,
-                        canSort: canSort,
-                        filterName: filterName,
-                        supportsLessThan: supportsLessThan,
-                        supportsAdjacent: supportsAdjacent,
-                        supportsEquals: supportsEquals,
-                        supportsNotEquals: supportsNotEquals,
-                        supportsGreaterThan: supportsGreaterThan,
-                        supportsContains: supportsContains,
-                        supportsAll: supportsAll,
-                        supportsAny: supportsAny);
+                        canScanServerSide: canScan,
+                        canFilterServerSide: canSearch,
+                        canSortServerSide: canSort,
+                        sourceAdditionalInfo1: filterName,
+                        canFilterServerSideLessThan: supportsLessThan,
+                        canFilterServerSideAdjacentTerms: supportsAdjacent,
+                        canFilterServerSideEquals: supportsEquals,
+                        canFilterServerSideNotEquals: supportsNotEquals,
+                        canFilterServerSideGreaterThan: supportsGreaterThan,
+                        canFilterServerSideContains: supportsContains,
+                        canFilterServerSideAllTerms: supportsAll,
+                        canFilterServerSideAnyTerm: supportsAny);
                 }
                 else
                 {
@@ -5122,9 +5131,9 @@ and    clr.day_date <= trunc(sysdateutc)
                        nullable: nullable,
                        labelSingular: null,
                        sourcePath: sourcePath,
-                       canSearch: true,
-                       filterName: null,
-                       getValueFunction: GetSchemedFieldSchemeGrouped);
+                       canFilterServerSide: true,
+                       sourceAdditionalInfo1: null,
+                       getValue: GetSchemedFieldSchemeGrouped);
 
                     // The grouped value column is a string even when edmDataType is not, because
                     // it holds several values joined into one text. Its label gets " (grouped)".
@@ -5138,19 +5147,19 @@ and    clr.day_date <= trunc(sysdateutc)
                         nullable: nullable,
                         labelSingular: labelSingular + " (grouped)",
                         sourcePath: sourcePath,
-                        canScan: canScan,
-                        canSearch: canSearch,
-                        canSort: canSort,
-                        filterName: filterName,
-                        getValueFunction: GetSchemedFieldDollarGrouped,
-                        supportsLessThan: supportsLessThan,
-                        supportsAdjacent: supportsAdjacent,
-                        supportsEquals: supportsEquals,
-                        supportsNotEquals: supportsNotEquals,
-                        supportsGreaterThan: supportsGreaterThan,
-                        supportsContains: supportsContains,
-                        supportsAll: supportsAll,
-                        supportsAny: supportsAny);
+                        canScanServerSide: canScan,
+                        canFilterServerSide: canSearch,
+                        canSortServerSide: canSort,
+                        sourceAdditionalInfo1: filterName,
+                        getValue: GetSchemedFieldDollarGrouped,
+                        canFilterServerSideLessThan: supportsLessThan,
+                        canFilterServerSideAdjacentTerms: supportsAdjacent,
+                        canFilterServerSideEquals: supportsEquals,
+                        canFilterServerSideNotEquals: supportsNotEquals,
+                        canFilterServerSideGreaterThan: supportsGreaterThan,
+                        canFilterServerSideContains: supportsContains,
+                        canFilterServerSideAllTerms: supportsAll,
+                        canFilterServerSideAnyTerm: supportsAny);
 
                     // Indexed columns are numbered from 0 in their names and from 1 in their
                     // labels, so Subject0 is labelled "... #1". Values past the split count only
@@ -5170,8 +5179,8 @@ and    clr.day_date <= trunc(sysdateutc)
                             nullable: nullable,
                             labelSingular: null,
                             sourcePath: sourcePath + $"[{colToAdd}].scheme",
-                            canSearch: true,
-                            filterName: null);
+                            canFilterServerSide: true,
+                            sourceAdditionalInfo1: null);
 
                         AddField(
                             owner,
@@ -5183,18 +5192,18 @@ and    clr.day_date <= trunc(sysdateutc)
                             nullable: nullable,
                             labelSingular: labelSingular + " #" + (colToAdd + 1),
                             sourcePath: sourcePath + $"[{colToAdd}].$",
-                            canScan: canScan,
-                            canSearch: canSearch,
-                            canSort: canSort,
-                            filterName: filterName,
-                            supportsLessThan: supportsLessThan,
-                            supportsAdjacent: supportsAdjacent,
-                            supportsEquals: supportsEquals,
-                            supportsNotEquals: supportsNotEquals,
-                            supportsGreaterThan: supportsGreaterThan,
-                            supportsContains: supportsContains,
-                            supportsAll: supportsAll,
-                            supportsAny: supportsAny);
+                            canScanServerSide: canScan,
+                            canFilterServerSide: canSearch,
+                            canSortServerSide: canSort,
+                            sourceAdditionalInfo1: filterName,
+                            canFilterServerSideLessThan: supportsLessThan,
+                            canFilterServerSideAdjacentTerms: supportsAdjacent,
+                            canFilterServerSideEquals: supportsEquals,
+                            canFilterServerSideNotEquals: supportsNotEquals,
+                            canFilterServerSideGreaterThan: supportsGreaterThan,
+                            canFilterServerSideContains: supportsContains,
+                            canFilterServerSideAllTerms: supportsAll,
+                            canFilterServerSideAnyTerm: supportsAny);
                     }
                 }
             }
@@ -5252,8 +5261,8 @@ and    clr.day_date <= trunc(sysdateutc)
                    nullable: nullable,
                    labelSingular: null,
                    sourcePath: sourcePath + ".resourceIdentifier",
-                   canSearch: true,
-                   filterName: null);
+                   canFilterServerSide: true,
+                   sourceAdditionalInfo1: null);
 
                 AddField(
                     owner,
@@ -5265,18 +5274,18 @@ and    clr.day_date <= trunc(sysdateutc)
                     nullable: nullable,
                     labelSingular: labelSingular,
                     sourcePath: sourcePath + ".$",
-                    canScan: canScan,
-                    canSearch: canSearch,
-                    canSort: canSort,
-                    filterName: filterName,
-                    supportsLessThan: supportsLessThan,
-                    supportsAdjacent: supportsAdjacent,
-                    supportsEquals: supportsEquals,
-                    supportsNotEquals: supportsNotEquals,
-                    supportsGreaterThan: supportsGreaterThan,
-                    supportsContains: supportsContains,
-                    supportsAll: supportsAll,
-                    supportsAny: supportsAny);
+                    canScanServerSide: canScan,
+                    canFilterServerSide: canSearch,
+                    canSortServerSide: canSort,
+                    sourceAdditionalInfo1: filterName,
+                    canFilterServerSideLessThan: supportsLessThan,
+                    canFilterServerSideAdjacentTerms: supportsAdjacent,
+                    canFilterServerSideEquals: supportsEquals,
+                    canFilterServerSideNotEquals: supportsNotEquals,
+                    canFilterServerSideGreaterThan: supportsGreaterThan,
+                    canFilterServerSideContains: supportsContains,
+                    canFilterServerSideAllTerms: supportsAll,
+                    canFilterServerSideAnyTerm: supportsAny);
             }
             catch (Exception ex)
             {
@@ -5333,18 +5342,18 @@ and    clr.day_date <= trunc(sysdateutc)
                         nullable: nullable,
                         labelSingular: labelSingular,
                         sourcePath: sourcePath,
-                        canScan: canScan,
-                        canSearch: canSearch,
-                        canSort: canSort,
-                        filterName: filterName,
-                        supportsLessThan: supportsLessThan,
-                        supportsAdjacent: supportsAdjacent,
-                        supportsEquals: supportsEquals,
-                        supportsNotEquals: supportsNotEquals,
-                        supportsGreaterThan: supportsGreaterThan,
-                        supportsContains: supportsContains,
-                        supportsAll: supportsAll,
-                        supportsAny: supportsAny);
+                        canScanServerSide: canScan,
+                        canFilterServerSide: canSearch,
+                        canSortServerSide: canSort,
+                        sourceAdditionalInfo1: filterName,
+                        canFilterServerSideLessThan: supportsLessThan,
+                        canFilterServerSideAdjacentTerms: supportsAdjacent,
+                        canFilterServerSideEquals: supportsEquals,
+                        canFilterServerSideNotEquals: supportsNotEquals,
+                        canFilterServerSideGreaterThan: supportsGreaterThan,
+                        canFilterServerSideContains: supportsContains,
+                        canFilterServerSideAllTerms: supportsAll,
+                        canFilterServerSideAnyTerm: supportsAny);
                 }
                 else
                 {
@@ -5360,19 +5369,19 @@ and    clr.day_date <= trunc(sysdateutc)
                         nullable: nullable,
                         labelSingular: labelSingular + " (grouped)",
                         sourcePath: sourcePath,
-                        canScan: canScan,
-                        canSearch: canSearch,
-                        canSort: canSort,
-                        filterName: filterName,
-                        getValueFunction: GetRegularFieldGrouped,
-                        supportsLessThan: supportsLessThan,
-                        supportsAdjacent: supportsAdjacent,
-                        supportsEquals: supportsEquals,
-                        supportsNotEquals: supportsNotEquals,
-                        supportsGreaterThan: supportsGreaterThan,
-                        supportsContains: supportsContains,
-                        supportsAll: supportsAll,
-                        supportsAny: supportsAny);
+                        canScanServerSide: canScan,
+                        canFilterServerSide: canSearch,
+                        canSortServerSide: canSort,
+                        sourceAdditionalInfo1: filterName,
+                        getValue: GetRegularFieldGrouped,
+                        canFilterServerSideLessThan: supportsLessThan,
+                        canFilterServerSideAdjacentTerms: supportsAdjacent,
+                        canFilterServerSideEquals: supportsEquals,
+                        canFilterServerSideNotEquals: supportsNotEquals,
+                        canFilterServerSideGreaterThan: supportsGreaterThan,
+                        canFilterServerSideContains: supportsContains,
+                        canFilterServerSideAllTerms: supportsAll,
+                        canFilterServerSideAnyTerm: supportsAny);
 
                     // Indexed columns keep the declared type and the filter name, so a filter on
                     // any of them goes to the same service index as the grouped column.
@@ -5390,18 +5399,18 @@ and    clr.day_date <= trunc(sysdateutc)
                             nullable: nullable,
                             labelSingular: labelSingular + " #" + (colToAdd + 1),
                             sourcePath: sourcePath + $"[{colToAdd}]",
-                            canScan: canScan,
-                            canSearch: canSearch,
-                            canSort: canSort,
-                            filterName: filterName,
-                            supportsLessThan: supportsLessThan,
-                            supportsAdjacent: supportsAdjacent,
-                            supportsEquals: supportsEquals,
-                            supportsNotEquals: supportsNotEquals,
-                            supportsGreaterThan: supportsGreaterThan,
-                            supportsContains: supportsContains,
-                            supportsAll: supportsAll,
-                            supportsAny: supportsAny);
+                            canScanServerSide: canScan,
+                            canFilterServerSide: canSearch,
+                            canSortServerSide: canSort,
+                            sourceAdditionalInfo1: filterName,
+                            canFilterServerSideLessThan: supportsLessThan,
+                            canFilterServerSideAdjacentTerms: supportsAdjacent,
+                            canFilterServerSideEquals: supportsEquals,
+                            canFilterServerSideNotEquals: supportsNotEquals,
+                            canFilterServerSideGreaterThan: supportsGreaterThan,
+                            canFilterServerSideContains: supportsContains,
+                            canFilterServerSideAllTerms: supportsAll,
+                            canFilterServerSideAnyTerm: supportsAny);
                     }
                 }
             }
@@ -5456,19 +5465,19 @@ and    clr.day_date <= trunc(sysdateutc)
                     nullable: nullable,
                     labelSingular: labelSingular,
                     sourcePath: sourcePath,
-                    canScan: canScan,
-                    canSearch: canSearch,
-                    canSort: canSort,
-                    filterName: filterName,
-                    getValueFunction: GetTextWithOptionalLangText,
-                    supportsLessThan: supportsLessThan,
-                    supportsAdjacent: supportsAdjacent,
-                    supportsEquals: supportsEquals,
-                    supportsNotEquals: supportsNotEquals,
-                    supportsGreaterThan: supportsGreaterThan,
-                    supportsContains: supportsContains,
-                    supportsAll: supportsAll,
-                    supportsAny: supportsAny);
+                    canScanServerSide: canScan,
+                    canFilterServerSide: canSearch,
+                    canSortServerSide: canSort,
+                    sourceAdditionalInfo1: filterName,
+                    getValue: GetTextWithOptionalLangText,
+                    canFilterServerSideLessThan: supportsLessThan,
+                    canFilterServerSideAdjacentTerms: supportsAdjacent,
+                    canFilterServerSideEquals: supportsEquals,
+                    canFilterServerSideNotEquals: supportsNotEquals,
+                    canFilterServerSideGreaterThan: supportsGreaterThan,
+                    canFilterServerSideContains: supportsContains,
+                    canFilterServerSideAllTerms: supportsAll,
+                    canFilterServerSideAnyTerm: supportsAny);
 
                 // The language column is searchable but has no filter name and no label. It takes
                 // the data type of the value column.
@@ -5482,8 +5491,8 @@ and    clr.day_date <= trunc(sysdateutc)
                     nullable: nullable,
                     labelSingular: null,
                     sourcePath: sourcePath,
-                    canSearch: true,
-                    getValueFunction: GetTextWithOptionalLangLanguage);
+                    canFilterServerSide: true,
+                    getValue: GetTextWithOptionalLangLanguage);
             }
             catch (Exception ex)
             {
@@ -5703,10 +5712,10 @@ and    clr.day_date <= trunc(sysdateutc)
 
                         if (langToken is not null)
                         {
-                            return langToken.Value<String>();
+                            return langToken.ToObject<String>();
                         }
 
-                        return jsonValueRef.Value<String>();
+                        return jsonValueRef.ToObject<String>();
                     }
 
                     // Array elements are joined with a single space, so ["a","b"] gives "a b".
@@ -5719,10 +5728,10 @@ and    clr.day_date <= trunc(sysdateutc)
                                     jsonValueRef
                                         .Children
                                         .Select(
-                                            t => t.Value<String>()));
+                                            t => t.ToObject<String>()));
                     }
 
-                    return jsonValueRef.Value<String>();
+                    return jsonValueRef.ToObject<String>();
                 }
             }
 
@@ -5747,7 +5756,7 @@ and    clr.day_date <= trunc(sysdateutc)
 
                         if (langToken is not null)
                         {
-                            return langToken.Value<String>();
+                            return langToken.ToObject<String>();
                         }
 
                         return null;
@@ -5795,7 +5804,7 @@ and    clr.day_date <= trunc(sysdateutc)
 
                             if (child.IsObject)
                             {
-                                resultChild = child["scheme"]?.Value<String>();
+                                resultChild = child["scheme"]?.ToObject<String>();
                             }
                             else
                             if (child.IsScalar)
@@ -5827,7 +5836,7 @@ and    clr.day_date <= trunc(sysdateutc)
                     if (jsonValueRef.IsObject)
                     {
                         // A single object gives its scheme directly, with no separator involved.
-                        return jsonValueRef["scheme"]?.Value<String>();
+                        return jsonValueRef["scheme"]?.ToObject<String>();
                     }
                     else
                     if (jsonValueRef.IsScalar)
@@ -5882,14 +5891,14 @@ and    clr.day_date <= trunc(sysdateutc)
 
                             if (child.IsObject)
                             {
-                                resultChild = child["$"]?.Value<String>();
+                                resultChild = child["$"]?.ToObject<String>();
                             }
                             else
                             if (child.IsScalar)
                             {
                                 // A plain element counts as text with no scheme, unlike the scheme
                                 // getter, where it gives null.
-                                resultChild = child.Value<String>();
+                                resultChild = child.ToObject<String>();
                             }
                             else
                             {
@@ -5913,12 +5922,12 @@ and    clr.day_date <= trunc(sysdateutc)
                     else
                     if (jsonValueRef.IsObject)
                     {
-                        return jsonValueRef["$"]?.Value<String>();
+                        return jsonValueRef["$"]?.ToObject<String>();
                     }
                     else
                     if (jsonValueRef.IsScalar)
                     {
-                        return jsonValueRef.Value<String>();
+                        return jsonValueRef.ToObject<String>();
                     }
                     else
                     {
@@ -5938,7 +5947,7 @@ and    clr.day_date <= trunc(sysdateutc)
         /// Sealed, so subclasses cannot point the search tables anywhere but the SRU base URL. The
         /// events table keeps its own absolute URL template.
         /// </summary>
-        protected sealed override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+        public sealed override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
         {
             SetApiBaseUrl(owner, executionOptions, SRU_BASE_URL);
         }
@@ -6088,7 +6097,7 @@ and    clr.day_date <= trunc(sysdateutc)
                                 if (tableFunctionParameter.DotnetDataType == "datetime")
                                 {
                                     var dateTimeValue = DataUtility.ConvertToDateTime(owner, executionOptions, parameter.Value);
-                                    urlToInsert = ToSruDateString(owner, executionOptions, dateTimeValue);
+                                    urlToInsert = ToSruDateString(owner, executionOptions, dateTimeValue.Value);
                                 }
                                 else
                                 {
@@ -6162,7 +6171,7 @@ and    clr.day_date <= trunc(sysdateutc)
         /// the search tables returns the next page URL taken from nextRecordPosition. A null token
         /// adds no rows and ends paging.
         /// </summary>
-        protected override (Boolean followNext, String? nextUrl) ReadDataFromJsonToken(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, JsonValueRef token, ExecutionStatistics executionStatistics, String? basePath, List<JsonWalkInfo> allFieldTypes, List<NamedArray> rows, ObjectDefinition objectDefinition, JsonDatabaseColumnDefinitionCollection fields, QueryObject queryObject, ParameterList parameters, ref Int64 rowsRetrieved, AdditionalResultInformation additionalResultInformation, String url, String partitionCode, HashSet<String>? selectFields, String? fullQualifiedNameOverrule, NamedArrayPool namedArrayPool)
+        protected override (Boolean, String?) ReadDataFromJsonToken(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, JsonValueRef token, ExecutionStatistics executionStatistics, String? basePath, List<JsonWalkInfo> allFieldTypes, List<NamedArray> rows, ObjectDefinition objectDefinition, JsonDatabaseColumnDefinitionCollection fields, QueryObject queryObject, ParameterList parameters, ref Int64 rowsRetrieved, AdditionalResultInformation additionalResultInformation, String url, String partitionCode, HashSet<String>? selectFields, String? fullQualifiedNameOverrule, NamedArrayPool namedArrayPool)
         {
             try
             {
@@ -6192,7 +6201,7 @@ and    clr.day_date <= trunc(sysdateutc)
                                          executionOptions,
                                          "itgenkop022",
                                          tokenText,
-                                         urlUsed: url);
+                                         url: url);
                         }
 
                         throw ex;
@@ -6249,12 +6258,12 @@ and    clr.day_date <= trunc(sysdateutc)
                     // the URL and row count.
                     if (objectDefinition?.TableName == KOOP_ENTRIES_TABLE_NAME)
                     {
-                        nextRecordPosition = token["searchRetrieveResponse"]?["nextRecordPosition"]?.Value<Int32>();
+                        nextRecordPosition = token["searchRetrieveResponse"]?["nextRecordPosition"]?.ToObject<Int32>();
                     }
                     else
                     if (objectDefinition?.TableName == KOOP_ENTRY_ENRICHMENTS_TABLE_NAME)
                     {
-                        nextRecordPosition = token["searchRetrieveResponse"]?["nextRecordPosition"]?.Value<Int32>();
+                        nextRecordPosition = token["searchRetrieveResponse"]?["nextRecordPosition"]?.ToObject<Int32>();
                     }
                     else
                     if (objectDefinition?.TableName == KOOP_EVENTS_BY_DATE_TABLE_NAME)
@@ -6283,11 +6292,10 @@ and    clr.day_date <= trunc(sysdateutc)
                         // startRecord=51.
                         var nextUrl
                              = HttpHelper
-                                .GetNextPageUrl(
+                                .AddQueryParameterToUrl(
                                     url,
                                     SRU_PARAMETER_START_RECORD,
-                                    null,
-                                    (_ => nextRecordPosition.Value));
+                                    nextRecordPosition.Value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
                         return (followNext: true, nextUrl);
                     }
@@ -6311,7 +6319,7 @@ and    clr.day_date <= trunc(sysdateutc)
         /// <summary>
         /// XML path, used by the events table. The whole document is read at once and never pages.
         /// </summary>
-        protected override (Boolean followNext, String? nextUrl) ReadDataFromXmlDocument(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, XmlDocument xmlDocument, ExecutionStatistics executionStatistics, String? basePath, List<JsonWalkInfo> allFieldTypes, List<NamedArray> rows, ObjectDefinition objectDefinition, JsonDatabaseColumnDefinitionCollection fields, QueryObject queryObject, ParameterList parameters, ref Int64 rowsRetrieved, AdditionalResultInformation additionalResultInformation, String url, String partitionCode, HashSet<String>? selectFields, NamedArrayPool namedArrayPool)
+        protected override (Boolean, String?) ReadDataFromXmlDocument(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, XmlDocument xmlDocument, ExecutionStatistics executionStatistics, String? basePath, List<JsonWalkInfo> allFieldTypes, List<NamedArray> rows, ObjectDefinition objectDefinition, JsonDatabaseColumnDefinitionCollection fields, QueryObject queryObject, ParameterList parameters, ref Int64 rowsRetrieved, AdditionalResultInformation additionalResultInformation, String url, String partitionCode, HashSet<String>? selectFields, NamedArrayPool namedArrayPool)
         {
             try
             {
@@ -6553,12 +6561,12 @@ and    clr.day_date <= trunc(sysdateutc)
                             executionOptions,
                             code: code,
                             message: resultText,
-                            resource: null,
-                            activityIdentifier: null,
-                            remoteStackTrace: null,
+                            innerErrorCode: null,
+                            description: null,
+                            documentation: null,
                             occurredUtc: occurredUtc,
                             providerName: Name,
-                            tableName: fullQualifiedTableName,
+                            objectName: fullQualifiedTableName,
                             partitionCode: partitionCode);
 
                     var result

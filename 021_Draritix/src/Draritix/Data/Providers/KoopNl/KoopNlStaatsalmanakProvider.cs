@@ -3,9 +3,6 @@ using System.Data.Common;
 
 using Draritix.Basics;
 using Draritix.Data.Providers;
-using Draritix.Data.Providers.Common;
-using Draritix.Data.Providers.KoopNl.Entities;
-using Draritix.Data.Providers.Sru;
 
 namespace Draritix.Data.Providers.KoopNl;
 

@@ -3,8 +3,6 @@ using System.Data.Common;
 
 using Draritix.Basics;
 using Draritix.Data.Providers;
-using Draritix.Data.Providers.Common;
-using Draritix.Data.Providers.KoopNl.Entities;
 
 namespace Draritix.Data.Providers.KoopNl;
 

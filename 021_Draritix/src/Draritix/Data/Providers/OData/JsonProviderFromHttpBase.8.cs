@@ -362,6 +362,11 @@ namespace Draritix.Data.Providers.OData
         }
 
         /// <summary>
+        /// The number of rows that a request of the service asks for: the page size of the provider.
+        /// </summary>
+        protected int GetCalculatedPageSize(GlobalState owner, ExecutionOptions executionOptions) => PageSize;
+
+        /// <summary>
         /// The number of offset probes allowed in flight at once.
         /// </summary>
         protected virtual int RowCountProbeInitialPages

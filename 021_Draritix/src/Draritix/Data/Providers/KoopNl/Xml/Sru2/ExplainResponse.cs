@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using System.Linq.Expressions;
 
-using Draritix.Data.Providers.KoopNl.Sru;
 
 
 
