@@ -8,6 +8,7 @@ using Draritix.Data.Providers.Kdbx;
 using Draritix.Data.Providers.KoopNl;
 using Draritix.Data.Providers.LinkedIn;
 using Draritix.Data.Providers.Mkg;
+using Draritix.Data.Providers.Mollie;
 using Draritix.Data.Providers.MySql;
 using Draritix.Data.Providers.Nasa;
 using Draritix.Data.Providers.NmbrsRest;
@@ -76,6 +77,7 @@ public static class Providers
         ["KoopNlTuchtrecht"] = typeof(KoopNlTuchtrechtProvider),
         ["KoopNlVerdragenbank"] = typeof(KoopNlVerdragenbankProvider),
         ["KoopNlWetgevingskader"] = typeof(KoopNlWetgevingskaderProvider),
+        ["Mollie"] = typeof(MollieProvider),
     };
 
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.Mollie.Errors;
 using Draritix.Data.Providers.Mollie.Profiles;
 using Draritix.Data.Providers.OData;
@@ -11,12 +10,12 @@ using Profile = Draritix.Data.Providers.Mollie.Profiles.Profile;
 
 namespace Draritix.Data.Providers.Mollie
 {
-    public partial class MollieProvider : ODataProvider
+    public partial class MollieProvider : JsonProviderFromHttpBase
     {
         /// <summary>
         /// Gets the essential information of the partitions.
         /// </summary>
-        protected override (ActionResultStatus result, PartitionInfo partitions) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
+        public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
         {
             // Partitions are listed only once the provider is both opened and past its after-open
             // step; otherwise the result is NotSucceeded with null info, whatever
@@ -34,7 +33,7 @@ namespace Draritix.Data.Providers.Mollie
                     QueryObject queryObject = null;
                     // The execution options are merged onto a clone of the all-caching-disabled
                     // predefined settings.
-                    CacheSettings cacheSettings = PredefinedCacheSettings.AllDisabledSettings.ClonePredefinedAndMerge(executionOptions);
+                    CacheSettings cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
                     // A null result or a missing embedded list leaves the collection empty, and
                     // the method still returns Succeeded with zero partitions.
@@ -51,7 +50,6 @@ namespace Draritix.Data.Providers.Mollie
                         , false
                         , parameterList
                         , out var _
-                        , "ProfilesList"
                     );
 
                     if (profiles?.Embedded?.Profiles != null)
@@ -149,10 +147,10 @@ namespace Draritix.Data.Providers.Mollie
                     , null
                   );
 
-                return (ActionResultStatus.Succeeded, partitionInfo);
+                return (ActionResultStatus.Successful, partitionInfo);
             }
 
-            return (ActionResultStatus.NotSucceeded, null);
+            return (ActionResultStatus.Disconnected, null);
         }
 
         /// <summary>
@@ -160,11 +158,11 @@ namespace Draritix.Data.Providers.Mollie
         /// batch, anything else row by row with pseudo columns filled, in parallel when allowed.
         /// Paging continues while _links.next.href is present.
         /// </summary>
-        protected override (bool MoreRows, string? UrlNextOverrule) ReadDataFromJsonToken(
+        protected override (bool, string) ReadDataFromJsonToken(
             GlobalState owner
             , ExecutionOptions executionOptions
             , SqlExecutionStep sqlExecutionStep
-            , JToken token
+            , JsonValueRef token
             , ExecutionStatistics executionStatistics
             , string basePath
             , List<JsonWalkInfo> allFieldTypes
@@ -179,13 +177,14 @@ namespace Draritix.Data.Providers.Mollie
             , string partitionCode,
             HashSet<string> selectFields
             , string fullQualifiedNameOverrule
+            , NamedArrayPool namedArrayPool
         )
         {
             try
             {
                 // The array path hands fields, selectFields and additionalResultInformation to
                 // ExtractRowsFromJsonData, so there is no separate pseudo-column step here.
-                if (token is JArray tokenArray)
+                if (token.IsArray)
                 {
                     long addedRowCount =
                         ExtractRowsFromJsonData(
@@ -198,19 +197,17 @@ namespace Draritix.Data.Providers.Mollie
                           , rows
                           , basePath
                           , allFieldTypes
-                          , tokenArray
+                          , token
                           , fields
                           , additionalResultInformation
                           , partitionCode
                           , selectFields
                           , url
                           , fullQualifiedNameOverrule
+                          , namedArrayPool
                         );
 
-                    executionStatistics?.IncreaseLogicalSessionIORows(
-                        owner
-                      , executionOptions
-                      , addedRowCount
+                    IncreaseLogicalSessionIORows(owner, executionOptions, sqlExecutionStep, executionStatistics, addedRowCount
                     );
 
                     rowsRetrieved += addedRowCount;
@@ -249,6 +246,7 @@ namespace Draritix.Data.Providers.Mollie
                               , partitionCode
                               , url
                               , fullQualifiedNameOverrule
+                          , namedArrayPool
                             )
                           , parallelOptions
                           , (pair, _, _) =>
@@ -289,13 +287,13 @@ namespace Draritix.Data.Providers.Mollie
                         throw ErrorConstants.SimplifyAggregateException(owner, executionOptions, e);
                     }
 
-                    executionStatistics?.IncreaseLogicalSessionIORows(owner, executionOptions, rows.Count);
+                    IncreaseLogicalSessionIORows(owner, executionOptions, sqlExecutionStep, executionStatistics, rows.Count);
                     rowsRetrieved += rows.Count;
                 }
                 else
                 {
                     // O(n) loop.
-                    foreach ((NamedArray row, JToken jToken) in ExtractRowFromJsonData(
+                    foreach ((NamedArray row, JsonValueRef jToken) in ExtractRowFromJsonData(
                         owner
                       , executionOptions
                       , sqlExecutionStep
@@ -308,6 +306,7 @@ namespace Draritix.Data.Providers.Mollie
                       , partitionCode
                       , url
                       , fullQualifiedNameOverrule
+                          , namedArrayPool
                     ))
                     {
                         // Pseudo columns are filled before the row is added, so rows only ever
@@ -325,20 +324,16 @@ namespace Draritix.Data.Providers.Mollie
                           , fullQualifiedNameOverrule
                         );
                         rows.Add(row);
-                        executionStatistics?.IncreaseLogicalSessionIORows(owner, executionOptions, 1L);
+                        IncreaseLogicalSessionIORows(owner, executionOptions, sqlExecutionStep, executionStatistics, 1L);
                         rowsRetrieved += 1L;
                     }
                 }
 
                 // A missing or empty next href ends paging; otherwise that URL is used for the
                 // following request.
-                string urlNext = token.SelectToken("_links.next.href")?.Value<string>();
-
-                long preDelayMs = 0;
+                string urlNext = token.Select("_links.next.href")?.ToObject<string>();
 
                 bool moreRows = !string.IsNullOrEmpty(urlNext);
-
-                ReduceNextPreRequestDelayMs(owner, executionOptions, preDelayMs);
 
                 return (moreRows, urlNext);
             }
@@ -522,7 +517,8 @@ namespace Draritix.Data.Providers.Mollie
             ExecutionOptions executionOptions,
             string partitionCode,
             Dictionary<string, string> headers,
-            ObjectDefinition objectDefinition
+            ObjectDefinition objectDefinition,
+            string remoteCorrelationIds
         )
         {
             // Without headers no rate-limit info is reported.
@@ -555,12 +551,24 @@ namespace Draritix.Data.Providers.Mollie
             // Each response counts as one consumed request; the limit header feeds availableMinute
             // and the remaining header feeds totalRequestsLast24h.
             return new RateLimitInfo(
-                consumedMinute: 1,
-                availableMinute: rateLimitLimit,
-                totalRequestsLast24h: rateLimitRemaining,
-                resetAt: rateLimitReset,
+                owner,
+                executionOptions,
+                consumptionLastCall: 1,
+                dailyLimit: null,
+                dailyLastRemaining: null,
+                dailyLimitResetDateUtc: null,
+                hourlyLimit: null,
+                hourlyLastRemaining: null,
+                hourlyLimitResetDateUtc: null,
+                minutelyLimit: rateLimitLimit,
+                minutelyLastRemaining: rateLimitRemaining,
+                minutelyResetDateUtc: rateLimitReset,
+                secondlyLimit: null,
+                secondlyLastRemaining: null,
+                secondlyResetDateUtc: null,
                 partitionCode: partitionCode,
-                objectDefinition: objectDefinition
+                objectDefinition: objectDefinition,
+                remoteCorrelationIds: remoteCorrelationIds
             );
         }
 

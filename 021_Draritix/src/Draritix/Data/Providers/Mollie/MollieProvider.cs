@@ -3,15 +3,10 @@ using System.Linq;
 using System.Security;
 using System.Text.Json;
 using Draritix.Basics;
-using Draritix.Data.ErrorHandling.Exceptions;
-using Draritix.Data.ErrorHandling.Warnings;
-using Draritix.Data.Exceptions;
-using Draritix.Data.Providers.Functions;
-using Draritix.Data.Providers.Hierarchical;
 using Draritix.Data.Providers.OData;
-using Draritix.Tools;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Profile = Draritix.Data.Providers.Mollie.Profiles.Profile;
 
 namespace Draritix.Data.Providers.Mollie;
 
@@ -49,9 +44,9 @@ namespace Draritix.Data.Providers.Mollie;
 ///
 /// |===
 /// </summary>
-public partial class MollieProvider : ODataProvider
+public partial class MollieProvider : JsonProviderFromHttpBase
 {
-    #region Overrides of ODataProvider
+    #region Overrides of JsonProviderFromHttpBase
 
     /// <summary>
     /// Registers resources in the virtual Draritix SQL database.
@@ -103,7 +98,7 @@ public partial class MollieProvider : ODataProvider
                     "orderId",
                     "string",
                     "varchar2",
-                    isMandatory: true
+                    isPresenceRequired: true
                 )
         };
 
@@ -119,7 +114,7 @@ public partial class MollieProvider : ODataProvider
                 "balanceId",
                 "string",
                 "varchar2",
-                isMandatory: true
+                isPresenceRequired: true
             )
         };
         
@@ -134,8 +129,9 @@ public partial class MollieProvider : ODataProvider
             "table",
             "{res:fenladex_mollie_payments}",
             "payments",
-            identifier: "id",
-            navigationRoot: "_embedded.payments[*]"
+            metadataUrl: null, serverSideFields: null, isPartitionSpecific: false, primaryKeyField: "id", fieldSelectionMethod: ODataFieldSelectionMethod.NotRequired, defaultFilters: null,
+            staticAverageAccessLatencyMs: null, staticAverageFullScanRowsPerMinute: null, staticAveragePointQueryRowsPerMinute: null, staticAverageWriteRowsPerMinute: null,
+            basePath: "_embedded.payments[*]"
         );
 
         // Each entity pairs a SQL table name with an endpoint path and a navigation root, which
@@ -148,8 +144,9 @@ public partial class MollieProvider : ODataProvider
             "table",
             "{res:fenladex_mollie_methods}",
             "methods",
-            identifier: "id",
-            navigationRoot: "_embedded.methods[*]"
+            metadataUrl: null, serverSideFields: null, isPartitionSpecific: false, primaryKeyField: "id", fieldSelectionMethod: ODataFieldSelectionMethod.NotRequired, defaultFilters: null,
+            staticAverageAccessLatencyMs: null, staticAverageFullScanRowsPerMinute: null, staticAveragePointQueryRowsPerMinute: null, staticAverageWriteRowsPerMinute: null,
+            basePath: "_embedded.methods[*]"
         );
 
         AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata,
@@ -159,8 +156,9 @@ public partial class MollieProvider : ODataProvider
             "table",
             "{res:fenladex_mollie_refunds}",
             "refunds",
-            identifier: "id",
-            navigationRoot: "_embedded.refunds[*]"
+            metadataUrl: null, serverSideFields: null, isPartitionSpecific: false, primaryKeyField: "id", fieldSelectionMethod: ODataFieldSelectionMethod.NotRequired, defaultFilters: null,
+            staticAverageAccessLatencyMs: null, staticAverageFullScanRowsPerMinute: null, staticAveragePointQueryRowsPerMinute: null, staticAverageWriteRowsPerMinute: null,
+            basePath: "_embedded.refunds[*]"
         );
 
         AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata,
@@ -170,8 +168,9 @@ public partial class MollieProvider : ODataProvider
             "table",
             "{res:fenladex_mollie_chargebacks}",
             "chargebacks",
-            identifier: "id",
-            navigationRoot: "_embedded.chargebacks[*]"
+            metadataUrl: null, serverSideFields: null, isPartitionSpecific: false, primaryKeyField: "id", fieldSelectionMethod: ODataFieldSelectionMethod.NotRequired, defaultFilters: null,
+            staticAverageAccessLatencyMs: null, staticAverageFullScanRowsPerMinute: null, staticAveragePointQueryRowsPerMinute: null, staticAverageWriteRowsPerMinute: null,
+            basePath: "_embedded.chargebacks[*]"
         );
 
         // The endpoint path is spelled with a hyphen ("payment-links"), while the embedded
@@ -185,8 +184,9 @@ public partial class MollieProvider : ODataProvider
             "table",
             "{res:fenladex_mollie_paymentlinks}",
             "payment-links",
-            identifier: "id",
-            navigationRoot: "_embedded.payment_links[*]"
+            metadataUrl: null, serverSideFields: null, isPartitionSpecific: false, primaryKeyField: "id", fieldSelectionMethod: ODataFieldSelectionMethod.NotRequired, defaultFilters: null,
+            staticAverageAccessLatencyMs: null, staticAverageFullScanRowsPerMinute: null, staticAveragePointQueryRowsPerMinute: null, staticAverageWriteRowsPerMinute: null,
+            basePath: "_embedded.payment_links[*]"
         );
 
         // The SQL name "SalesOrders" differs from the endpoint "orders". Queries and the field
@@ -198,8 +198,9 @@ public partial class MollieProvider : ODataProvider
             "table",
             "{res:fenladex_mollie_sales_orders}",
             "orders",
-            identifier: "id",
-            navigationRoot: "_embedded.orders[*]"
+            metadataUrl: null, serverSideFields: null, isPartitionSpecific: false, primaryKeyField: "id", fieldSelectionMethod: ODataFieldSelectionMethod.NotRequired, defaultFilters: null,
+            staticAverageAccessLatencyMs: null, staticAverageFullScanRowsPerMinute: null, staticAveragePointQueryRowsPerMinute: null, staticAverageWriteRowsPerMinute: null,
+            basePath: "_embedded.orders[*]"
         );
 
         // Uses the same "orders" endpoint as SalesOrders; only the navigation root differs.
@@ -213,8 +214,9 @@ public partial class MollieProvider : ODataProvider
             "table",
             "{res:fenladex_mollie_sales_order_lines}",
             "orders",
-            identifier: "id",
-            navigationRoot: "_embedded.orders[*].lines[*]"
+            metadataUrl: null, serverSideFields: null, isPartitionSpecific: false, primaryKeyField: "id", fieldSelectionMethod: ODataFieldSelectionMethod.NotRequired, defaultFilters: null,
+            staticAverageAccessLatencyMs: null, staticAverageFullScanRowsPerMinute: null, staticAveragePointQueryRowsPerMinute: null, staticAverageWriteRowsPerMinute: null,
+            basePath: "_embedded.orders[*].lines[*]"
         );
 
         // A table function rather than a table: rows exist only for the order whose id is
@@ -226,9 +228,9 @@ public partial class MollieProvider : ODataProvider
             "tablefunction",
             "{res:fenladex_mollie_shipments_by_sales_order_id}",
             "orders/{orderId}/shipments",
-            identifier: "id",
-            navigationRoot: "_embedded.shipments[*]",
-            pathParameters: parametersSalesOrdersShipmentsByOrderId
+            metadataUrl: null, serverSideFields: null, isPartitionSpecific: false, primaryKeyField: "id", fieldSelectionMethod: ODataFieldSelectionMethod.NotRequired, defaultFilters: null,
+            staticAverageAccessLatencyMs: null, staticAverageFullScanRowsPerMinute: null, staticAveragePointQueryRowsPerMinute: null, staticAverageWriteRowsPerMinute: null,
+            basePath: "_embedded.shipments[*]", tableFunctionParameters: parametersSalesOrdersShipmentsByOrderId
         );
 
         // Shares both the path and the parameter list with ShipmentsByOrderId, so both functions
@@ -242,9 +244,9 @@ public partial class MollieProvider : ODataProvider
             "tablefunction",
             "{res:fenladex_mollie_shipment_lines_by_sales_order_id}",
             "orders/{orderId}/shipments",
-            identifier: "id",
-            pathParameters: parametersSalesOrdersShipmentsByOrderId,
-            navigationRoot: "_embedded.shipments[*].lines[*]"
+            metadataUrl: null, serverSideFields: null, isPartitionSpecific: false, primaryKeyField: "id", fieldSelectionMethod: ODataFieldSelectionMethod.NotRequired, defaultFilters: null,
+            staticAverageAccessLatencyMs: null, staticAverageFullScanRowsPerMinute: null, staticAveragePointQueryRowsPerMinute: null, staticAverageWriteRowsPerMinute: null,
+            basePath: "_embedded.shipments[*].lines[*]", tableFunctionParameters: parametersSalesOrdersShipmentsByOrderId
         );
 
         AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata,
@@ -254,8 +256,10 @@ public partial class MollieProvider : ODataProvider
             "table",
             "{res:fenladex_mollie_customers}",
             "customers",
-            identifier: "id",
-            navigationRoot: "_embedded.customers[*]");
+            metadataUrl: null, serverSideFields: null, isPartitionSpecific: false, primaryKeyField: "id", fieldSelectionMethod: ODataFieldSelectionMethod.NotRequired, defaultFilters: null,
+            staticAverageAccessLatencyMs: null, staticAverageFullScanRowsPerMinute: null, staticAveragePointQueryRowsPerMinute: null, staticAverageWriteRowsPerMinute: null,
+            basePath: "_embedded.customers[*]"
+        );
 
         AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata,
             mainCatalog,
@@ -264,8 +268,10 @@ public partial class MollieProvider : ODataProvider
             "table",
             "{res:fenladex_mollie_mandates}",
             "mandates",
-            identifier: "id",
-            navigationRoot: "_embedded.mandates[*]");
+            metadataUrl: null, serverSideFields: null, isPartitionSpecific: false, primaryKeyField: "id", fieldSelectionMethod: ODataFieldSelectionMethod.NotRequired, defaultFilters: null,
+            staticAverageAccessLatencyMs: null, staticAverageFullScanRowsPerMinute: null, staticAveragePointQueryRowsPerMinute: null, staticAverageWriteRowsPerMinute: null,
+            basePath: "_embedded.mandates[*]"
+        );
 
         AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata,
             mainCatalog,
@@ -274,8 +280,9 @@ public partial class MollieProvider : ODataProvider
             "table",
             "{res:fenladex_mollie_subscriptions}",
             "subscriptions",
-            identifier: "id",
-            navigationRoot: "_embedded.subscriptions[*]"
+            metadataUrl: null, serverSideFields: null, isPartitionSpecific: false, primaryKeyField: "id", fieldSelectionMethod: ODataFieldSelectionMethod.NotRequired, defaultFilters: null,
+            staticAverageAccessLatencyMs: null, staticAverageFullScanRowsPerMinute: null, staticAveragePointQueryRowsPerMinute: null, staticAverageWriteRowsPerMinute: null,
+            basePath: "_embedded.subscriptions[*]"
         );
         
         AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata,
@@ -285,8 +292,9 @@ public partial class MollieProvider : ODataProvider
             "table",
             "{res:fenladex_mollie_permissions}",
             "permissions",
-            identifier: "id",
-            navigationRoot: "_embedded.permissions[*]"
+            metadataUrl: null, serverSideFields: null, isPartitionSpecific: false, primaryKeyField: "id", fieldSelectionMethod: ODataFieldSelectionMethod.NotRequired, defaultFilters: null,
+            staticAverageAccessLatencyMs: null, staticAverageFullScanRowsPerMinute: null, staticAveragePointQueryRowsPerMinute: null, staticAverageWriteRowsPerMinute: null,
+            basePath: "_embedded.permissions[*]"
         );
         
         AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata,
@@ -296,8 +304,9 @@ public partial class MollieProvider : ODataProvider
             "table",
             "{res:fenladex_mollie_profiles}",
             "profiles",
-            identifier: "id",
-            navigationRoot: "_embedded.profiles[*]"
+            metadataUrl: null, serverSideFields: null, isPartitionSpecific: false, primaryKeyField: "id", fieldSelectionMethod: ODataFieldSelectionMethod.NotRequired, defaultFilters: null,
+            staticAverageAccessLatencyMs: null, staticAverageFullScanRowsPerMinute: null, staticAveragePointQueryRowsPerMinute: null, staticAverageWriteRowsPerMinute: null,
+            basePath: "_embedded.profiles[*]"
         );
         
         AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata,
@@ -307,8 +316,9 @@ public partial class MollieProvider : ODataProvider
             "table",
             "{res:fenladex_mollie_balances}",
             "balances",
-            identifier: "id",
-            navigationRoot: "_embedded.balances[*]"
+            metadataUrl: null, serverSideFields: null, isPartitionSpecific: false, primaryKeyField: "id", fieldSelectionMethod: ODataFieldSelectionMethod.NotRequired, defaultFilters: null,
+            staticAverageAccessLatencyMs: null, staticAverageFullScanRowsPerMinute: null, staticAveragePointQueryRowsPerMinute: null, staticAverageWriteRowsPerMinute: null,
+            basePath: "_embedded.balances[*]"
         );
 
         // A table function over one balance. The response collection is named
@@ -321,9 +331,9 @@ public partial class MollieProvider : ODataProvider
             "tablefunction",
             "{res:fenladex_mollie_financial_transactions}",
             "balances/{balanceId}/transactions",
-            identifier: "id",
-            navigationRoot: "_embedded.balance_transactions[*]",
-            pathParameters: parametersBalanceTransactions
+            metadataUrl: null, serverSideFields: null, isPartitionSpecific: false, primaryKeyField: "id", fieldSelectionMethod: ODataFieldSelectionMethod.NotRequired, defaultFilters: null,
+            staticAverageAccessLatencyMs: null, staticAverageFullScanRowsPerMinute: null, staticAveragePointQueryRowsPerMinute: null, staticAverageWriteRowsPerMinute: null,
+            basePath: "_embedded.balance_transactions[*]", tableFunctionParameters: parametersBalanceTransactions
         );
 
         /*
@@ -636,6 +646,98 @@ public partial class MollieProvider : ODataProvider
         AddV2Field("BalanceTransactions", "deductions_value", "decimal", true, "deductions.value");
         AddV2Field("BalanceTransactions", "createdAt", "datetime", false);
         AddV2Field("BalanceTransactions", "context", "string", true);
+    }
+
+    #endregion
+
+    #region Connection
+
+    /// <summary>
+    /// The type of the token in the password: an organization access token (access_...) lists all profiles of the
+    /// organization as partitions; an API key (live_... or test_...) reads the one profile it belongs to.
+    /// </summary>
+    private string TokenType => Password?.Split('_')[0];
+
+    /// <summary>
+    /// The profile of an API key, read after the open.
+    /// </summary>
+    private Profile User { get; set; }
+
+    public MollieProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+        : base(owner, executionOptions, sqlExecutionStep)
+    {
+    }
+
+    public override string Name => "Mollie";
+
+    public override string DisplayName => "Mollie";
+
+    public override string ShortName => "mollie";
+
+    public override string Abbreviation => "mle";
+
+    public override string Description => "{res:fenladex_product_description_mollie}";
+
+    public override Guid DefaultConnectionId => new Guid("5f0f3c55-4c1e-4d0b-9a43-5b8e3f0b6d21");
+
+    public override string IconResourceName16 => "mollie_16.png";
+
+    public override string IconResourceName32 => "mollie_32.png";
+
+    public override Guid DiscoveryGroupId => SerializableDatabaseGroup.GroupBusinessAppsDefaultId;
+
+    public override string DiscoveryGroupName => "{res:fenladex_business_apps}";
+
+    public override int DiscoveryGroupSortingOrder => 3000;
+
+    public override string DiscoveryGroupIconResourceName16 => "business_apps_16.png";
+
+    public override string DiscoveryGroupIconResourceName32 => "business_apps_32.png";
+
+    public override int DiscoveryDatabaseSortingOrder => 4400;
+
+    protected override string MainCatalog => "Mollie";
+
+    protected override bool UseNewJsonPathSyntax => true;
+
+    public override int? SupportedEdmVersion => null;
+
+    public override bool IsObjectUseLicensed(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, QueryObject queryObject) => true;
+
+    public override bool SupportsPartitions => true;
+
+    public override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    {
+        SetApiBaseUrl(owner, executionOptions, "https://api.mollie.com/v2");
+
+        base.CheckUrls(owner, executionOptions, sqlExecutionStep);
+    }
+
+    /// <summary>
+    /// The token is sent with each request: no log on.
+    /// </summary>
+    protected override bool Login(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Credentials credentials) => true;
+
+    protected override void AddAuthenticationToRequest(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IDraritixHttpRequest request)
+    {
+        request.Headers.Add(Microsoft.Net.Http.Headers.HeaderNames.Authorization, "Bearer " + Password);
+    }
+
+    /// <summary>
+    /// After the open, an API key reads its own profile (profiles/me), which is its one partition.
+    /// </summary>
+    protected override void OnAfterOpenInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string context)
+    {
+        base.OnAfterOpenInternal(owner, executionOptions, sqlExecutionStep, context);
+
+        if (TokenType != MollieTokenTypes.Access)
+        {
+            User = GetAndDeserializeJson<Profile>(owner, executionOptions, sqlExecutionStep, "/profiles/me", null, null, null,
+                PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource),
+                true, false, null, out _);
+        }
+
+        SetDataContainerId(owner, executionOptions, () => GetApiBaseUrlTrimSlash(owner, executionOptions, null) + "/" + (User?.Id ?? TokenType));
     }
 
     #endregion
