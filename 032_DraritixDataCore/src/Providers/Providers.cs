@@ -6,8 +6,10 @@ using Draritix.Data.Providers.Dummy;
 using Draritix.Data.Providers.IbmDb2;
 using Draritix.Data.Providers.Inspectlet;
 using Draritix.Data.Providers.Kdbx;
+using Draritix.Data.Providers.KoopNl;
 using Draritix.Data.Providers.LinkedIn;
 using Draritix.Data.Providers.Mkg;
+using Draritix.Data.Providers.Mollie;
 using Draritix.Data.Providers.MySql;
 using Draritix.Data.Providers.Nasa;
 using Draritix.Data.Providers.NmbrsRest;
@@ -72,6 +74,19 @@ public static class Providers
         // issue 22: 021's SaaS families, chunk 4
         ["Autotask"] = typeof(Draritix.Data.Providers.AutoTask.AutoTaskProvider),
         ["GitLab"] = typeof(Draritix.Data.Providers.GitLab.GitLabProvider),
+        ["KoopNlBwb"] = typeof(KoopNlBwbProvider),
+        ["KoopNlCvdr"] = typeof(KoopNlCvdrProvider),
+        ["KoopNlEuropeseRichtlijnen"] = typeof(KoopNlEuropeseRichtlijnenProvider),
+        ["KoopNlOfficielePublicaties"] = typeof(KoopNlOfficielePublicatiesProvider),
+        ["KoopNlPlooi"] = typeof(KoopNlPlooiProvider),
+        ["KoopNlPucOpenData"] = typeof(KoopNlPucOpenDataProvider),
+        ["KoopNlSamenwerkendeCatalogi"] = typeof(KoopNlSamenwerkendeCatalogiProvider),
+        ["KoopNlSgDigitaal"] = typeof(KoopNlSgDigitaalProvider),
+        ["KoopNlStaatsalmanak"] = typeof(KoopNlStaatsalmanakProvider),
+        ["KoopNlTuchtrecht"] = typeof(KoopNlTuchtrechtProvider),
+        ["KoopNlVerdragenbank"] = typeof(KoopNlVerdragenbankProvider),
+        ["KoopNlWetgevingskader"] = typeof(KoopNlWetgevingskaderProvider),
+        ["Mollie"] = typeof(MollieProvider),
     };
 
     /// <summary>
