@@ -185,3 +185,5 @@ namespace Infragistics.Documents.Report.Report { }
 namespace Infragistics.Documents.Report.Section { }
 namespace Infragistics.Documents.Report.Text { }
 namespace Microsoft.WindowsAPICodePack.Dialogs { }
+namespace Fluent { }
+namespace AvalonDock { }
