@@ -10,7 +10,6 @@ using Draritix.Producer.Data;
 using Draritix.Producer.Data.Factories;
 using Draritix.Producer.Design;
 
-using ILSA = Draritix.Producer.CSharpDataLayer.ListAttribute;
 
 namespace Draritix.Producer.Windows.Forms
 {
