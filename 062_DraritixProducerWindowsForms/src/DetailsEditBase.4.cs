@@ -207,6 +207,11 @@ namespace Draritix.Producer.Windows.Forms
                   }
                }
 
+               if (!RaiseItemSavingCompatible(entity))
+               {
+                  return false;
+               }
+
                // Subscribers to ItemSaving2 run before this call, so they can still change the
                // entity or veto the save.
                entity.Save();
@@ -215,6 +220,8 @@ namespace Draritix.Producer.Windows.Forms
                {
                   Boolean valueFromParent = ItemSaved2(this, new ItemSavedEventArgs<E>(entity));
                }
+
+               RaiseItemSavedCompatible(entity);
 
                // True means the entity was saved and the after-save notification, if any, has
                // already run.

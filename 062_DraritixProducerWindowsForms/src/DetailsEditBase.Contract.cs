@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Draritix.Basics;
+using Draritix.Data;
 
 namespace Draritix.Producer.Windows.Forms
 {
@@ -32,5 +33,34 @@ namespace Draritix.Producer.Windows.Forms
                 Disposed += (sender, e) => remove();
             }
         }
+
+        private ItemSavingEventHandler itemSavingCompatible;
+        private ItemSavedEventHandler itemSavedCompatible;
+
+        /// <summary>Raised before the item is saved, for those that know the editor by IDetailsEditBase.</summary>
+        event ItemSavingEventHandler IDetailsEditBase.ItemSaving
+        {
+            add { itemSavingCompatible += value; }
+            remove { itemSavingCompatible -= value; }
+        }
+
+        /// <summary>Raised when the item is saved, for those that know the editor by IDetailsEditBase.</summary>
+        event ItemSavedEventHandler IDetailsEditBase.ItemSaved
+        {
+            add { itemSavedCompatible += value; }
+            remove { itemSavedCompatible -= value; }
+        }
+
+        /// <summary>Tells the IDetailsEditBase listeners that the item is about to be saved; false when one cancels.</summary>
+        private bool RaiseItemSavingCompatible(IEntity item)
+        {
+            if (itemSavingCompatible == null)
+                return true;
+            var e = new ItemSavingEventArgs(item);
+            itemSavingCompatible(this, e);
+            return !e.Cancel;
+        }
+
+        private void RaiseItemSavedCompatible(IEntity item) => itemSavedCompatible?.Invoke(this, new ItemSavedEventArgs(item));
     }
 }
