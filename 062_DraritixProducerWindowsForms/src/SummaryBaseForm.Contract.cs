@@ -32,5 +32,23 @@ namespace Draritix.Producer.Windows.Forms
                 Disposed += (sender, e) => remove();
             }
         }
+
+        /// <summary>Shows the tab whose document has the function code; false when no tab has it.</summary>
+        public bool SelectTab(string functionCode)
+        {
+            foreach (System.Windows.Forms.TabPage page in summaryBase.TabControl.TabPages)
+            {
+                foreach (System.Windows.Forms.Control control in page.Controls)
+                {
+                    if (control is IGenericUIComponent component && string.Equals(component.FunctionCode, functionCode, StringComparison.OrdinalIgnoreCase))
+                    {
+                        summaryBase.TabControl.SelectTab(page);
+                        return true;
+                    }
+                }
+            }
+
+            return false;
+        }
     }
 }
