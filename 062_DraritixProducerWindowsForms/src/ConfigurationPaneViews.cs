@@ -22,6 +22,8 @@ namespace Draritix.Producer.Windows.Forms
 
         public IDocumentManager DocumentManager { get; private set; }
 
+        PreferencePanes IConfigurationPane.Pane => PreferencePanes.Assembly;
+
         public string Title
 		{ get { return DataContext.Current.Translations.fenladex_assemblies; } }
 
@@ -87,6 +89,8 @@ namespace Draritix.Producer.Windows.Forms
 
         public IDocumentManager DocumentManager { get; private set; }
 
+        PreferencePanes IConfigurationPane.Pane => PreferencePanes.Connection;
+
         public string Title
         { get { return DataContext.Current.Translations.fenladex_connection; } }
 
@@ -142,6 +146,8 @@ namespace Draritix.Producer.Windows.Forms
 		{   }
 
         public IDocumentManager DocumentManager { get; private set; }
+
+        PreferencePanes IConfigurationPane.Pane => PreferencePanes.General;
 
         public string Title
         { get { return DataContext.Current.Translations.fenladex_general; } }

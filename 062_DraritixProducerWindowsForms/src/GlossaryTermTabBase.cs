@@ -16,6 +16,19 @@ namespace Draritix.Producer.Windows.Forms;
 public abstract class GlossaryTermTabBase : AdvancedControl
 {
   /// <summary>
+  ///   Runs the add action now, and the remove action when the tab is disposed (IEventHandlerHelper of the tabs).
+  /// </summary>
+  public void RegisterEventHandler(Action add, Action remove = null)
+  {
+    add?.Invoke();
+
+    if (remove != null)
+    {
+      Disposed += (sender, e) => remove();
+    }
+  }
+
+  /// <summary>
   ///   Caption label above the grid.
   /// </summary>
   private readonly Label _caption;

@@ -31,6 +31,8 @@ namespace Draritix.Producer.Windows.Forms
             get; private set;
         }
 
+        PreferencePanes IConfigurationPane.Pane => PreferencePanes.Installation;
+
         public string Title
         {
             get
