@@ -12,7 +12,7 @@ namespace Draritix.Authenticator
         /// <summary>
         /// Using a DependencyProperty as the backing store for BindPassword.This enables animation, styling, binding, etc...
         /// </summary>
-        public static readonly DependencyProperty BoundPassword = DependencyProperty.RegisterAttached("BoundPassword", typeof(string), typeof(PasswordBoxHelper), new PropertyMetadata(string.Empty, OnBoundPasswordChanged));
+        public static readonly DependencyProperty BoundPasswordProperty = DependencyProperty.RegisterAttached("BoundPassword", typeof(string), typeof(PasswordBoxHelper), new PropertyMetadata(string.Empty, OnBoundPasswordChanged));
 
         /// <summary>
         /// Using a DependencyProperty as the backing store for _updatingPassword.  This enables animation, styling, binding, etc...
@@ -120,7 +120,7 @@ namespace Draritix.Authenticator
         /// <param name="value">The value.</param>
         public static void SetBoundPassword(DependencyObject dp, string value)
         {
-            dp.SetValue(BoundPassword, value);
+            dp.SetValue(BoundPasswordProperty, value);
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace Draritix.Authenticator
         {
             // A null from a binding is passed on as null; the registered default is an empty
             // string.
-            return (string?)dp.GetValue(BoundPassword);
+            return (string?)dp.GetValue(BoundPasswordProperty);
         }
 
         private static bool IsUpdatingPassword(DependencyObject dp)
