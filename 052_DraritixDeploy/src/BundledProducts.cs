@@ -153,7 +153,7 @@ namespace Draritix.Deploy
 
             // A null default namespace is passed to ToXml, so the XML is written without a default
             // namespace.
-            File.WriteAllText(fileName, this.ToXml(true, defaultNamespace: defNs));
+            File.WriteAllText(fileName, this.ToXml(true));
         }
 
         /// <summary>

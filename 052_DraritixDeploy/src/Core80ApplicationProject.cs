@@ -127,7 +127,7 @@ namespace Draritix.Deploy
         {
             // Only DEPR, PROD, RC and BETA states merge on major and minor version; every other
             // state string falls through to merging on all version parts.
-            if (productSpecification.ProductVersion.State == nameof(ProductState.DEPR) || productSpecification.ProductVersion.State == nameof(ProductState.PROD) || productSpecification.ProductVersion.State == nameof(ProductState.RC) || productSpecification.ProductVersion.State == nameof(ProductState.BETA))
+            if (productSpecification.ProductVersion.State == Specification.ProductState.Deprecated || productSpecification.ProductVersion.State == Specification.ProductState.Production || productSpecification.ProductVersion.State == Specification.ProductState.ReleaseCandidate || productSpecification.ProductVersion.State == Specification.ProductState.Beta)
             {
                 Product.MsiMergeVersionApproach = Specification.MergeVersionApproach.MajorMinorVersion;
             }

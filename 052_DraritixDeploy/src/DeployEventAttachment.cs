@@ -16,7 +16,7 @@ namespace Draritix.Deploy
             string title,
             string bundledComponentsHtml,
             string releaseNotesText,
-            string thumbnailUrl)
+            string thumbnailUrl = null)
         {
             // Values are stored as given with no null checks.
             this.Title = title;

@@ -9,6 +9,7 @@ namespace Draritix.Deploy
     using System.Reflection;
     using Runtime;
     using WixSharp;
+    using File = System.IO.File;
 
     /// <summary>
     /// Utility functions for digital signatures.

@@ -203,7 +203,7 @@ namespace Draritix.Deploy
                 }
 
                 var digitalSignatureTimeStamper = DigitalSignatures.Get(sessionState, Product);
-                var timestamperUri = DigitalSignatures.GetBestAvailableTimestamperUri(sessionState, digitalSignatureTimeStamper);
+                var timestamperUri = DigitalSignatures.GetPseudoRandomTimeStamp(sessionState, digitalSignatureTimeStamper);
 
                 string timestamperUrl = timestamperUri?.ToString();
 
@@ -320,7 +320,7 @@ namespace Draritix.Deploy
                     {
                         new DeployEventAttachment(
                             "Release Notes",
-                            DeployEventAttachment.ContentType.Markdown,
+                            null,
                             markupContent)
                     };
 
@@ -435,7 +435,7 @@ namespace Draritix.Deploy
                 {
                     new DeployEventAttachment(
                         "Release Notes",
-                        DeployEventAttachment.ContentType.Markdown,
+                        null,
                         markupContent)
                 };
 

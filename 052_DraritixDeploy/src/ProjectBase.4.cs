@@ -21,6 +21,7 @@ using Newtonsoft.Json;
 using WixSharp;
 using WixSharp.CommonTasks;
 using Encoding = System.Text.Encoding;
+using File = System.IO.File;
 
 namespace Draritix.Deploy
 {
@@ -264,7 +265,7 @@ namespace Draritix.Deploy
                   // Confidential notes are excluded because the text goes out with a public
                   // release event.
                   var releaseNotesText = Product.ReleaseNotes.GetAsTextPerVersion(sessionState, false, false,
-                    Product.ProductName, showConfidential: false,
+                    Product.ProductName, asHtml: false,
                     Product.GetHeadSemanticVersionLabel(sessionState));
 
                   var attachements = new List<DeployEventAttachment>
@@ -402,7 +403,7 @@ namespace Draritix.Deploy
               "itgenmsi641");
 
             var releaseNotesText = Product.ReleaseNotes.GetAsTextPerVersion(sessionState, false, false,
-              Product.ProductName, showConfidential: false,
+              Product.ProductName, asHtml: false,
               Product.GetHeadSemanticVersionLabel(sessionState));
 
             var attachements = new List<DeployEventAttachment>

@@ -119,7 +119,7 @@ namespace Draritix.Deploy
     public void Save(string fileName)
     {
       string xsiSchemaLocation = null;
-      File.WriteAllText(fileName, this.ToXml<ReleaseNotes>(suppressXmlDeclaration: true, xsiSchemaLocation: xsiSchemaLocation));
+      File.WriteAllText(fileName, this.ToXml<ReleaseNotes>());
     }
 
     /// <summary>

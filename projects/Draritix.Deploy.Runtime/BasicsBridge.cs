@@ -34,6 +34,11 @@ namespace Draritix.Deploy.Runtime
         }
 
         public string ToJson() => ToJson(BasicsContext.Owner, BasicsContext.Options());
+
+        /// <summary>
+        /// The id of the process, as the names of the log files carry it.
+        /// </summary>
+        public static int CurrentProcessId { get; } = System.Diagnostics.Process.GetCurrentProcess().Id;
     }
 
     /// <summary>

@@ -6,27 +6,22 @@ namespace Draritix.Deploy.Runtime
     /// </summary>
     public class DeployException : Exception
     {
-        public DeployException(SessionState sessionState, string messageCode, string message)
-            : this(sessionState, messageCode, message, null, null)
-        {
-        }
-
-        public DeployException(SessionState sessionState, string messageCode, string message, string hint)
-            : this(sessionState, messageCode, message, hint, null)
-        {
-        }
-
         public DeployException(SessionState sessionState, string messageCode, string message, Exception innerException)
-            : this(sessionState, messageCode, message, null, innerException)
+            : this(sessionState, messageCode, message, null, null, null, innerException)
         {
         }
 
-        public DeployException(SessionState sessionState, string messageCode, string message, string hint, Exception innerException)
+        /// <param name="hint">What the user can do about it.</param>
+        /// <param name="helpLink">Where the user reads more about it.</param>
+        /// <param name="reference">The reference of the case, for the support desk.</param>
+        public DeployException(SessionState sessionState, string messageCode, string message, string hint = null, string helpLink = null, string reference = null, Exception innerException = null)
             : base(message, innerException)
         {
             SessionState = sessionState;
             MessageCode = messageCode;
             Hint = hint;
+            HelpLink = helpLink;
+            Reference = reference;
             Data["MessageCode"] = messageCode;
         }
 
@@ -35,6 +30,8 @@ namespace Draritix.Deploy.Runtime
         public string MessageCode { get; }
 
         public string Hint { get; }
+
+        public string Reference { get; }
 
         public override string ToString() => $"{MessageCode}: {base.ToString()}";
     }

@@ -42,7 +42,7 @@ namespace Draritix.Deploy.Nuget
 
             // Blocks until the push finishes, with a 30-second timeout and no API key. Any failure
             // comes out wrapped in an AggregateException.
-            _resource.Push(fileNamePath, null, 30, false, s => null, null, false, false, null, logger).Wait();
+            _resource.Push(new System.Collections.Generic.List<string> { fileNamePath }, null, 30, false, s => null, null, false, false, null, logger).Wait();
         }
     }
 }
