@@ -66,10 +66,26 @@ namespace Draritix.Deploy
         }
 
         /// <summary>
-        /// Completes the project once its specification is set: the installer project of each target platform.
+        /// Completes the project once its specification is set: the names of its NuGet specification and package,
+        /// and the installer project of each target platform, from the build output of the platform.
         /// </summary>
         public virtual void Complete(SessionState sessionState)
         {
+            if (Product.CreateNuGetPackage)
+            {
+                string versionLabel = Product.GetNuGetPackageVersionLabel(sessionState);
+                Product.NuGetNuspecFileName = $"{Product.NuGetPackageId}.nuspec";
+                Product.NuGetNupkgFileName = $"{Product.NuGetPackageId}.{versionLabel}.nupkg";
+            }
+
+            if (Product.CreateMsi)
+            {
+                foreach (string platform in MsiTargetPlatforms)
+                {
+                    string binFolder = GetPlatformBinFolder(sessionState, platform);
+                    WixManagedProjects[platform] = GetWixManagedProject(sessionState, binFolder, binFolder, null, platform);
+                }
+            }
         }
     }
 }
@@ -114,9 +130,9 @@ namespace Draritix.Deploy
         public bool ShortcutAutoStart { get; set; }
 
         /// <summary>
-        /// The platforms (sub-folders of the bin folder) for which an installer is built; null is the bin folder itself.
+        /// The platforms (sub-folders of the bin folder) for which an installer is built; the empty name is the bin folder itself.
         /// </summary>
-        public List<string> MsiTargetPlatforms { get; set; } = new List<string> { null };
+        public List<string> MsiTargetPlatforms { get; set; } = new List<string> { string.Empty };
 
         /// <summary>
         /// The condition under which an action runs on removal of the product.
