@@ -22,8 +22,26 @@ namespace Draritix.Deploy.Example
 
             var sessionState = new SessionState();
             var project = ExampleRelease.Create(sessionState, root);
-            project.Complete(sessionState);
-            project.Build(sessionState);
+
+            // The installer is published to S3: here to a stand-in on loopback, reached as the web proxy of the
+            // process (the library addresses the bucket as a host name under the service's).
+            using (var s3 = new S3StandIn())
+            {
+                System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy(s3.Url);
+                DeploymentConfiguration.Current.DownloadS3ServiceUrl = "http://s3.example.invalid";
+                DeploymentConfiguration.Current.DownloadS3AccessKeyName = "example-key";
+                DeploymentConfiguration.Current.DownloadS3SecretKey = "example-secret";
+                DeploymentConfiguration.Current.RemoveAfterS3Upload = false;
+                project.Product.PublishMsiOnS3 = true;
+
+                project.Complete(sessionState);
+                project.Build(sessionState);
+
+                foreach (var uploaded in s3.Objects)
+                {
+                    Console.WriteLine($"Uploaded to S3: {uploaded.Key} ({uploaded.Value.Content.Length:N0} bytes, {uploaded.Value.Headers["Content-Encoding"]})");
+                }
+            }
 
             string definition = project.Product.GetMsiOutFilePath(sessionState, string.Empty);
             Console.WriteLine($"Version: {project.Product.ProductVersion.GetLabel(sessionState)}");
