@@ -66,8 +66,9 @@ namespace Draritix.Deploy
         }
 
         /// <summary>
-        /// Completes the project once its specification is set: the names of its NuGet specification and package,
-        /// and the installer project of each target platform, from the build output of the platform.
+        /// Completes the project once its specification is set: the names of its NuGet specification and package and
+        /// the specification itself, and the installer project of each target platform, from the build output of the
+        /// platform.
         /// </summary>
         public virtual void Complete(SessionState sessionState)
         {
@@ -76,6 +77,9 @@ namespace Draritix.Deploy
                 string versionLabel = Product.GetNuGetPackageVersionLabel(sessionState);
                 Product.NuGetNuspecFileName = $"{Product.NuGetPackageId}.nuspec";
                 Product.NuGetNupkgFileName = $"{Product.NuGetPackageId}.{versionLabel}.nupkg";
+
+                // The specification that CreateNuGetPackage packs, from the projects of the product's solution.
+                new Nuget.Package().GenerateSpecification(sessionState, this, GetPlatformBinFolder(sessionState, string.Empty));
             }
 
             if (Product.CreateMsi)
