@@ -7,8 +7,9 @@ using Draritix.Deploy.Specification;
 namespace Draritix.Deploy.Example
 {
     /// <summary>
-    /// Builds the release of a small Windows application: its version, release notes and the installer definition
-    /// that the WixSharp stand-in writes where the MSI would be. The upload to S3 goes to a loopback stand-in.
+    /// Builds the release of a small Windows application: its version, release notes, NuGet package and the installer
+    /// definition that the WixSharp stand-in writes where the MSI would be. The upload to S3 goes to a loopback
+    /// stand-in.
     /// </summary>
     public static class Program
     {
@@ -33,8 +34,23 @@ namespace Draritix.Deploy.Example
                 DeploymentConfiguration.Current.DownloadS3SecretKey = "example-secret";
                 DeploymentConfiguration.Current.RemoveAfterS3Upload = false;
                 project.Product.PublishMsiOnS3 = true;
+                project.Product.CreateNuGetPackage = true;
 
                 project.Complete(sessionState);
+
+                // The NuGet package is packed with nuget.exe; signing it then needs a code signing certificate and a
+                // timestamp server, which this machine has not, so that step ends the first build.
+                try
+                {
+                    project.Build(sessionState);
+                }
+                catch (DeployException ex) when (ex.Message.StartsWith("Could not sign NuGet package"))
+                {
+                    Console.WriteLine($"NuGet package: {Path.Combine(project.Product.NuGetNupkgTargetFolder, project.Product.NuGetNupkgFileName)} (not signed: {ex.Message.Split('\n')[0].Trim()})");
+                }
+
+                // The installer, without the NuGet step.
+                project.Product.CreateNuGetPackage = false;
                 project.Build(sessionState);
 
                 foreach (var uploaded in s3.Objects)
@@ -59,6 +75,22 @@ namespace Draritix.Deploy.Example
     /// </summary>
     public static class ExampleRelease
     {
+        /// <summary>
+        /// A script that runs nuget.exe (beside this program) with Mono, as the library runs the NuGet executable.
+        /// </summary>
+        private static string NuGetScript(string root)
+        {
+            string script = Path.Combine(root, "nuget.sh");
+            string nugetExe = Path.Combine(Path.GetDirectoryName(typeof(ExampleRelease).Assembly.Location), "NuGet.exe");
+            File.WriteAllText(script, $"#!/bin/sh\nexec mono \"{nugetExe}\" \"$@\"\n");
+            using (var chmod = System.Diagnostics.Process.Start("chmod", $"+x \"{script}\""))
+            {
+                chmod.WaitForExit();
+            }
+
+            return script;
+        }
+
         public static WindowsApplicationProject Create(SessionState sessionState, string root)
         {
             string application = Path.Combine(root, "Example.App");
@@ -72,6 +104,7 @@ namespace Draritix.Deploy.Example
 
             DeploymentConfiguration.Current = new DeploymentConfiguration
             {
+                NugetExecutablePath = NuGetScript(root),
                 TemporaryFolder = Path.Combine(root, "temp"),
                 LogFolder = Path.Combine(root, "log"),
                 // The installer is signed with the certificate of this subject (the stand-in compiler signs nothing).
@@ -97,6 +130,17 @@ namespace Draritix.Deploy.Example
             product.SetWixLicenceFileNamePath("licence.rtf");
             product.ReleaseNotes.Notes.Add(new ReleaseNote("EX-1", "The application starts.", "1.2.3", ProductState.Internal, ReleaseNoteCategory.Enhancement,
                 null, null, null, null, "Start", null, ReleaseNoteStatus.Production, false, null, DateTime.UtcNow, null, null, null, true));
+
+            // A solution with the application's project, for the NuGet specification.
+            File.WriteAllText(Path.Combine(application, "Example.App.csproj"), "<Project Sdk=\"Microsoft.NET.Sdk\"><PropertyGroup><TargetFramework>net48</TargetFramework></PropertyGroup></Project>");
+            Directory.CreateDirectory(Path.Combine(application, "Properties"));
+            File.WriteAllText(Path.Combine(application, "Properties", "AssemblyInfo.cs"), "[assembly: AssemblyFileVersion(\"1.2.3-INTERNAL+44\")]\n");
+            File.WriteAllText(Path.Combine(root, "Example.sln"), "\nMicrosoft Visual Studio Solution File, Format Version 12.00\n# Visual Studio Version 17\nProject(\"{9A19103F-16F7-4668-BE54-9A1E7A4F7556}\") = \"Example.App\", \"Example.App/Example.App.csproj\", \"{11111111-2222-3333-4444-555555555555}\"\nEndProject\nGlobal\nEndGlobal\n");
+            product.SolutionFile = "Example.sln";
+            product.NuGetPackageId = "Example.App";
+            product.NuGetNuspecTargetFolder = Path.Combine(root, "nuget");
+            product.NuGetNupkgTargetFolder = Path.Combine(root, "nuget");
+            Directory.CreateDirectory(product.NuGetNuspecTargetFolder);
 
             return new WindowsApplicationProject(sessionState, product)
             {

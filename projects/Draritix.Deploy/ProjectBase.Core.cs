@@ -74,7 +74,8 @@ namespace Draritix.Deploy
         {
             if (Product.CreateNuGetPackage)
             {
-                string versionLabel = Product.GetNuGetPackageVersionLabel(sessionState);
+                // The package's version as the specification names it: the label with the state's postfix.
+                string versionLabel = Product.GetNuGetPackageVersionLabel(sessionState) + ProductState.GetStateReleaseVersionPostfix(sessionState, Product.ProductVersion.State);
                 Product.NuGetNuspecFileName = $"{Product.NuGetPackageId}.nuspec";
                 Product.NuGetNupkgFileName = $"{Product.NuGetPackageId}.{versionLabel}.nupkg";
 
