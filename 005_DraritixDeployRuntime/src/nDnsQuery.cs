@@ -380,7 +380,8 @@ public static class nDnsQuery
             ex.Data.Add("draritix-dns-host-name", hostName);
             // Every failure, including the unsupported-platform and unsupported-type cases,
             // reaches the caller as a DeployException that wraps the original error.
-            throw new DeployException(sessionState, "itgenmsi876", "Could not retrieve DNS-information.", ex);
+            throw new DeployException(sessionState, "itgenmsi876", "Could not retrieve DNS-information.", null, null,
+                null, ex);
         }
     }
 
