@@ -109,3 +109,13 @@ namespace Draritix.Deploy
         internal static string EncodeToHex(this byte[] bytes) => string.Concat(System.Linq.Enumerable.Select(bytes, b => b.ToString("x2")));
     }
 }
+
+// Namespaces of WixSharp that 052's ProjectBase.2.cs and .4.cs import and of which they use nothing; declared here,
+// empty, for the imports to bind.
+namespace WixSharp.CommonTasks
+{
+}
+
+namespace WixSharp.Bootstrapper
+{
+}

@@ -12,14 +12,6 @@ namespace Microsoft.Deployment.WindowsInstaller
     {
         private readonly Dictionary<string, string> properties = new Dictionary<string, string>(StringComparer.Ordinal);
 
-        public Session() : this(new Database())
-        {
-        }
-
-        public Session(Database database)
-        {
-            Database = database;
-        }
 
         /// <summary>
         /// A property's value; an unset property reads as the empty string, as in Windows Installer.
@@ -32,7 +24,7 @@ namespace Microsoft.Deployment.WindowsInstaller
 
         public CustomActionData CustomActionData { get; set; } = new CustomActionData();
 
-        public Database Database { get; }
+        public Database Database { get; } = new Database();
 
         /// <summary>
         /// The lines logged, in order.
@@ -42,11 +34,6 @@ namespace Microsoft.Deployment.WindowsInstaller
         public void Log(string msg)
         {
             LogLines.Add(msg);
-        }
-
-        public void Log(string format, params object[] args)
-        {
-            Log(string.Format(format, args));
         }
     }
 

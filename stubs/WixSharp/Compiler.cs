@@ -13,15 +13,12 @@ namespace WixSharp
 {
     public enum InstallScope
     {
-        perMachine,
-        perUser
+        perMachine
     }
 
     public enum SignOutputLevel
     {
-        minimal,
-        verbose,
-        debug
+        verbose
     }
 
     /// <summary>
@@ -29,9 +26,7 @@ namespace WixSharp
     /// </summary>
     public class MajorUpgradeStrategy
     {
-        public static MajorUpgradeStrategy Default => new MajorUpgradeStrategy { RemoveExistingProductAfter = "InstallInitialize" };
-
-        public string RemoveExistingProductAfter { get; set; }
+        public static MajorUpgradeStrategy Default => new MajorUpgradeStrategy();
     }
 
     /// <summary>
@@ -82,7 +77,6 @@ namespace WixSharp
 
     public enum HashAlgorithmType
     {
-        sha1,
         sha256
     }
 
@@ -419,33 +413,5 @@ namespace WixSharp
     {
         public string[] SupportedFileFormats { get; set; } = { ".exe", ".dll" };
         public bool SkipSignedFiles { get; set; }
-    }
-}
-
-namespace WixSharp.CommonTasks
-{
-    /// <summary>
-    /// Common tasks around projects.
-    /// </summary>
-    public static class Tasks
-    {
-        /// <summary>
-        /// Adds the property to the project.
-        /// </summary>
-        public static Project AddProperty(this Project project, Property property)
-        {
-            project.Properties = project.Properties.Concat(new[] { property }).ToArray();
-            return project;
-        }
-    }
-}
-
-namespace WixSharp.Bootstrapper
-{
-    /// <summary>
-    /// A bundle of installers (not built here).
-    /// </summary>
-    public class Bundle : WixEntity
-    {
     }
 }

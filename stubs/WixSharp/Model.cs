@@ -42,10 +42,6 @@ namespace WixSharp
 
         public Feature Feature { get; set; }
 
-        public Dictionary<string, string> Attributes { get; set; } = new Dictionary<string, string>();
-
-        public string AttributesDefinition { get; set; }
-
         protected void SetId(Id value)
         {
             id = value?.Value;
@@ -66,16 +62,6 @@ namespace WixSharp
             Name = name;
         }
 
-        public Feature(string name, string description) : this(name)
-        {
-            Description = description;
-        }
-
-        public string Description { get; set; }
-
-        public bool IsEnabled { get; set; } = true;
-
-        public List<Feature> Children { get; set; } = new List<Feature>();
     }
 
     /// <summary>
@@ -146,9 +132,7 @@ namespace WixSharp
 
     public enum NativeImagePlatform
     {
-        all,
-        x86,
-        x64
+        all
     }
 
     /// <summary>
@@ -162,11 +146,8 @@ namespace WixSharp
     [Flags]
     public enum GenericPermission
     {
-        None = 0,
         Read = 1,
-        Write = 2,
-        Execute = 4,
-        All = Read | Write | Execute
+        Execute = 4
     }
 
     /// <summary>
@@ -218,19 +199,12 @@ namespace WixSharp
 
         public override string ToString() => Value;
 
-        public static Condition Create(string value) => new Condition(value);
-
         public static readonly Condition Always = new Condition("1");
-        public static readonly Condition Installed = new Condition("Installed");
         public static readonly Condition NOT_Installed = new Condition("NOT Installed");
         public static readonly Condition BeingRemoved = new Condition("REMOVE=\"ALL\"");
         public static readonly Condition NOT_BeingRemoved = new Condition("NOT (REMOVE=\"ALL\")");
 
         public static Condition NOT(Condition condition) => new Condition($"NOT ({condition})");
-
-        public Condition And(Condition condition) => new Condition($"({this}) AND ({condition})");
-
-        public Condition Or(Condition condition) => new Condition($"({this}) OR ({condition})");
     }
 
     /// <summary>
@@ -282,28 +256,15 @@ namespace WixSharp
 
         public override string ToString() => Value;
 
-        public static readonly Step InstallInitialize = new Step("InstallInitialize");
         public static readonly Step InstallValidate = new Step("InstallValidate");
-        public static readonly Step InstallFiles = new Step("InstallFiles");
         public static readonly Step InstallFinalize = new Step("InstallFinalize");
-        public static readonly Step InstallExecute = new Step("InstallExecute");
         public static readonly Step RemoveFiles = new Step("RemoveFiles");
-        public static readonly Step LaunchConditions = new Step("LaunchConditions");
-        public static readonly Step PreviousAction = new Step("PreviousAction");
     }
 
     public enum Execute
     {
         immediate,
-        deferred,
-        rollback,
-        commit
-    }
-
-    public enum Sequence
-    {
-        InstallExecuteSequence,
-        InstallUISequence
+        deferred
     }
 
     /// <summary>
@@ -315,15 +276,13 @@ namespace WixSharp
 
         public When When { get; set; } = When.After;
 
-        public Step Step { get; set; } = Step.InstallFiles;
+        public Step Step { get; set; } = Step.InstallFinalize;
 
         public Condition Condition { get; set; } = Condition.Always;
 
         public Execute Execute { get; set; } = Execute.immediate;
 
         public bool Impersonate { get; set; } = true;
-
-        public Sequence Sequence { get; set; } = Sequence.InstallExecuteSequence;
 
         protected void Schedule(Id id, Return returnType, When when, Step step, Condition condition)
         {
@@ -346,10 +305,6 @@ namespace WixSharp
             PropName = propName;
             Value = value;
             Name = propName;
-        }
-
-        public SetPropertyAction(string propName, string value) : this(null, propName, value, Return.check, When.After, Step.InstallInitialize, Condition.Always)
-        {
         }
 
         public string PropName { get; set; }
@@ -393,8 +348,6 @@ namespace WixSharp
         public string ActionAssembly { get; set; }
 
         public string UsesProperties { get; set; }
-
-        public string RollbackArg { get; set; }
     }
 
     /// <summary>
