@@ -241,26 +241,26 @@ namespace Draritix.Basics
             this.releaseCounter = 0;
             this.timeoutCounter = 0;
 
-            this.PoolIdentityId = executionOptions.PoolIdentityId;
+            this.PoolIdentityId = executionOptions?.PoolIdentityId;
 
-            this.RequestId = executionOptions.RequestId;
+            this.RequestId = executionOptions?.RequestId;
             this.TraceId = TraceActivity.GetTraceId();
             // A non-empty alias passed for the data container takes precedence over the alias
             // carried by the execution options. For example, "dc1" wins over the request's alias,
             // while null or "" falls back to it.
             this.CallingProviderAlias = !string.IsNullOrEmpty(dataContainerAlias)
                                             ? dataContainerAlias
-                                            : executionOptions.CallingProviderAlias;
+                                            : executionOptions?.CallingProviderAlias;
 
-            this.BillingId = executionOptions.BillingId;
-            this.GuiAction = executionOptions.GuiAction;
-            this.GuiOsUser = executionOptions.GuiOsUser;
-            this.GuiExternalIpV6Address = executionOptions.GuiExternalIpV6Address;
-            this.GuiExternalIpV6Port = executionOptions.GuiExternalIpV6Port;
-            this.GuiUser = executionOptions.GuiUser;
+            this.BillingId = executionOptions?.BillingId;
+            this.GuiAction = executionOptions?.GuiAction;
+            this.GuiOsUser = executionOptions?.GuiOsUser;
+            this.GuiExternalIpV6Address = executionOptions?.GuiExternalIpV6Address;
+            this.GuiExternalIpV6Port = executionOptions?.GuiExternalIpV6Port;
+            this.GuiUser = executionOptions?.GuiUser;
 
-            this.GuiModuleName = executionOptions.GuiModuleName;
-            this.GuiModuleVersion = executionOptions.GuiModuleVersion;
+            this.GuiModuleName = executionOptions?.GuiModuleName;
+            this.GuiModuleVersion = executionOptions?.GuiModuleVersion;
 
             this.GuiMachine = DeviceInfoUtility.MachineNameFull;
             this.ProcessId = BaseSystemHelper.GetCurrentProcessId(owner, executionOptions);
@@ -331,11 +331,11 @@ namespace Draritix.Basics
             DateLastAcquisitionUtc = dateAcquiredUtc;
             LastAcquisitionCategoryCode = "itgenrwd024";
 
-            RequestIdLastAcquisition = executionOptions.RequestId;
-            PoolIdentityIdLastAcquisition = executionOptions.PoolIdentityId;
-            GuiExternalIpV6AddressLastAcquisition = executionOptions.GuiExternalIpV6Address;
-            GuiExternalIpV6PortLastAcquisition = executionOptions.GuiExternalIpV6Port;
-            BillingIdLastAcquisition = executionOptions.BillingId;
+            RequestIdLastAcquisition = executionOptions?.RequestId;
+            PoolIdentityIdLastAcquisition = executionOptions?.PoolIdentityId;
+            GuiExternalIpV6AddressLastAcquisition = executionOptions?.GuiExternalIpV6Address;
+            GuiExternalIpV6PortLastAcquisition = executionOptions?.GuiExternalIpV6Port;
+            BillingIdLastAcquisition = executionOptions?.BillingId;
         }
 
         /// <summary>
@@ -355,11 +355,11 @@ namespace Draritix.Basics
             DateLastTimeoutUtc = dateTimeoutUtc;
             LastTimeoutCategoryCode = "itgenrwd025";
 
-            RequestIdLastTimeout = executionOptions.RequestId;
-            PoolIdentityIdLastTimeout = executionOptions.PoolIdentityId;
-            GuiExternalIpV6AddressLastTimeout = executionOptions.GuiExternalIpV6Address;
-            GuiExternalIpV6PortLastTimeout = executionOptions.GuiExternalIpV6Port;
-            BillingIdLastTimeout = executionOptions.BillingId;
+            RequestIdLastTimeout = executionOptions?.RequestId;
+            PoolIdentityIdLastTimeout = executionOptions?.PoolIdentityId;
+            GuiExternalIpV6AddressLastTimeout = executionOptions?.GuiExternalIpV6Address;
+            GuiExternalIpV6PortLastTimeout = executionOptions?.GuiExternalIpV6Port;
+            BillingIdLastTimeout = executionOptions?.BillingId;
         }
 
         /// <summary>

@@ -25,7 +25,7 @@ namespace Draritix.Producer.Web.Host
             string address = args.Length > 1 ? args[1] : "127.0.0.1";
             string port = args.Length > 2 ? args[2] : "8080";
 
-            var site = (SiteRequestHandler)ApplicationHost.CreateApplicationHost(typeof(SiteRequestHandler), "/", root);
+            site = (SiteRequestHandler)ApplicationHost.CreateApplicationHost(typeof(SiteRequestHandler), "/", root);
 
             var listener = new HttpListener();
             listener.Prefixes.Add($"http://{address}:{port}/");
@@ -35,13 +35,32 @@ namespace Draritix.Producer.Web.Host
             while (listener.IsListening)
             {
                 HttpListenerContext context = listener.GetContext();
-                Task.Run(() => Answer(site, context));
+                Task.Run(() => Answer(root, context));
             }
 
             return 0;
         }
 
-        private static void Answer(SiteRequestHandler site, HttpListenerContext context)
+        /// <summary>
+        /// The site's request handler; ASP.NET unloads the site's application domain when a file of the site changes,
+        /// and the next request then starts it again.
+        /// </summary>
+        private static SiteRequestHandler site;
+
+        private static SiteResponse Process(string root, SiteRequest request)
+        {
+            try
+            {
+                return site.Process(request);
+            }
+            catch (AppDomainUnloadedException)
+            {
+                site = (SiteRequestHandler)ApplicationHost.CreateApplicationHost(typeof(SiteRequestHandler), "/", root);
+                return site.Process(request);
+            }
+        }
+
+        private static void Answer(string root, HttpListenerContext context)
         {
             try
             {
@@ -55,7 +74,7 @@ namespace Draritix.Producer.Web.Host
                     headers.Add(new[] { name, request.Headers[name] });
                 }
 
-                SiteResponse response = site.Process(new SiteRequest
+                SiteResponse response = Process(root, new SiteRequest
                 {
                     Verb = request.HttpMethod,
                     RawUrl = request.RawUrl,

@@ -26,7 +26,11 @@ namespace Draritix.Producer.Web
         {
             GlobalState owner = GlobalState.FromAspNetFramework(Session.SessionID, nameof(Session_Start));
 
-            DataContext.Current.ConnectionManager.SetDatabaseFullName(owner, null, ConfigurationManager.AppSettings["draritix:database"]);
+            ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(Session_Start));
+            ConnectionManager connectionManager = DataContext.Current.ConnectionManager;
+
+            connectionManager.ReadSettingsFromFiles(owner, executionOptions, SerializableDefinedDatabases.SearchSettingsFiles(owner, executionOptions), false, false, true, false);
+            connectionManager.SetDatabaseFullName(owner, executionOptions, ConfigurationManager.AppSettings["draritix:database"]);
         }
 
         /// <summary>
