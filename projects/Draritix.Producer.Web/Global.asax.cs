@@ -29,6 +29,7 @@ namespace Draritix.Producer.Web
             ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(Session_Start));
             ConnectionManager connectionManager = DataContext.Current.ConnectionManager;
 
+            Draritix.Data.Core.Providers.Providers.Register(owner, executionOptions, null, connectionManager, false, null);
             connectionManager.ReadSettingsFromFiles(owner, executionOptions, SerializableDefinedDatabases.SearchSettingsFiles(owner, executionOptions), false, false, true, false);
             connectionManager.SetDatabaseFullName(owner, executionOptions, ConfigurationManager.AppSettings["draritix:database"]);
         }
