@@ -49,4 +49,23 @@ public static class MimeType
             .ThenBy(extension => extension, StringComparer.Ordinal)
             .FirstOrDefault();
     }
+
+    /// <summary>
+    /// Whether a content type such as "text/html; charset=utf-8" holds text: the text types and the JSON, XML and
+    /// JavaScript types (with their "+json" and "+xml" suffixes); null for no content type.
+    /// </summary>
+    public static bool? IsTextMimeType(GlobalState owner, ExecutionOptions executionOptions, string mimeType)
+    {
+        if (string.IsNullOrWhiteSpace(mimeType))
+        {
+            return null;
+        }
+
+        string type = mimeType.Split(';')[0].Trim().ToLowerInvariant();
+
+        return type.StartsWith("text/", StringComparison.Ordinal)
+            || type is "application/json" or "application/xml" or "application/javascript" or "application/x-www-form-urlencoded"
+            || type.EndsWith("+json", StringComparison.Ordinal)
+            || type.EndsWith("+xml", StringComparison.Ordinal);
+    }
 }

@@ -67,6 +67,7 @@ public static class Providers
         ["Matomo"] = typeof(Draritix.Data.Providers.Matomo.MatomoProvider),
         ["MicrosoftCloudOneNote"] = typeof(Draritix.Data.Providers.MicrosoftOneNote.MicrosoftOneNoteProvider),
         ["SilverEssence"] = typeof(Draritix.Data.Providers.SilverEssence.SilverEssenceProvider),
+        ["TweedeKamerV2"] = typeof(Draritix.Data.Providers.TweedeKamerV2.TweedeKamerV2Provider),
     };
 
     /// <summary>

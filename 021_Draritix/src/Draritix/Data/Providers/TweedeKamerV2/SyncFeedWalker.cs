@@ -157,7 +157,7 @@ public static class TweedeKamerV2SyncFeedWalker
             executionOptions,
             $"Walked {result.PageCount:N0} SyncFeed page(s) holding {result.EntryCount:N0} entries, of which {result.WithdrawalCount:N0} withdrawn.",
             "itgentkv034", LoggingLevel.Warning,
-            rowsAffected: result.EntryCount
+            quantity: result.EntryCount
         );
 
         if (String.IsNullOrEmpty(result.ResumeUrl))

@@ -526,7 +526,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                                 , DATA_SCHEMA_NAME
                                 , f.ReferencedTable
                                 , ["Id"]
-                                , KeyGuarantee.None)))
+                                , KeyGuarantee.Declared)))
                     .Concat(
                         TEXTUAL_FOREIGN_KEYS.Select(
                             f => (f.ReferencingTable
@@ -536,7 +536,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                                     , DATA_SCHEMA_NAME
                                     , f.ReferencedTable
                                     , ["Id"]
-                                    , KeyGuarantee.None
+                                    , KeyGuarantee.Declared
                                     , ForeignKeyKind.Textual
                                     , $"Holds for every {f.ReferencedKind} that is read. A {f.ReferencedKind} the register has withdrawn is hidden by default, so a row that refers to one finds none unless withdrawn rows are included."))))
                     .Concat(
@@ -548,7 +548,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                                       , DATA_SCHEMA_NAME
                                       , f.ReferencedTable
                                       , [f.ReferencedColumn]
-                                      , KeyGuarantee.None
+                                      , KeyGuarantee.Declared
                                       , ForeignKeyKind.Candidate
                                       , "Follows from the name of the column and held in a sample of 1000 filled rows on 2026-10-31; the register does not state it."))))
                     .GroupBy(f => f.ReferencingTable))
@@ -867,7 +867,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
     {
         get
         {
-            return Editability.Disabled;
+            return Editability.ReadOnly;
         }
     }
 
@@ -878,7 +878,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
     {
         get
         {
-            return Editability.Disabled;
+            return Editability.ReadOnly;
         }
     }
 
@@ -1092,7 +1092,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
             owner,
             executionOptions,
             $"Data container ID is '{DataContainerId}'.",
-            tracepoint: "itgentkv001");
+            messageId: "itgentkv001");
     }
 
     /// <summary>
@@ -1148,7 +1148,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                 true,
                 true,
                 false,
-                ProviderAttributeValueDisplaySecurityLevel.Safe,
+                ProviderAttributeValueDisplaySecurityLevel.Show,
                 null,
                 null,
                 null,
@@ -1157,7 +1157,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                 false,
                 false,
                 false,
-                ProviderAttributeValueKind.Variable,
+                ProviderAttributeValueKind.Text,
                 null,
                 false)
         );
@@ -1210,7 +1210,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                             owner,
                             executionOptions,
                             $"Loaded {predefinedDomains.Values.Count:N0} predefined code value tables.",
-                            tracepoint: "itgentkv027",
+                            messageId: "itgentkv027",
                             rows: predefinedDomains.Values.Count);
                 }
             }
@@ -1335,7 +1335,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
             owner,
             executionOptions,
             $"Retrieve metadata for '{defaultCatalog}' on URL '{dataSetUrl}'.",
-            tracepoint: "itgentkv004");
+            messageId: "itgentkv004");
 
         var tablesRetrieved = 0;
         var tablesSkipped = 0;
@@ -1357,7 +1357,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                     , $"{dataSetUrl}$metadata"
                     , $"Metadata{MainCatalog}{DATA_SCHEMA_NAME}"
                     , GetMetadataCacheSettings(owner, executionOptions)
-                        .CloneAndMerge(owner, executionOptions, CacheType.All, IsPublicDataSource)
+                        .CloneAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource)
                     , GetTableNameFuncs(owner, executionOptions)
                     , 5)
                     .ToArray();
@@ -1462,7 +1462,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                         , null
                         , null
                         , null
-                        , ODataFieldSelectionMethod.SelectedIncludeExpand
+                        , ODataFieldSelectionMethod.RequiredExpanded
                         , null
                         , MainCatalog
                         , DATA_SCHEMA_NAME
@@ -1552,7 +1552,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                     null,
                     null,
                     lastFailure,
-                    objectName: lastFailedTable);
+                    tableName: lastFailedTable);
 
             exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-tkv2-get-metadata-data-set-url", dataSetUrl);
             exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-tkv2-get-metadata-default-catalog", defaultCatalog);
@@ -1564,7 +1564,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
             owner,
             executionOptions,
             $"Retrieved {tablesRetrieved:N0} tables for '{defaultCatalog}' on URL '{dataSetUrl}'. {tablesFailed:N0} tables failed retrieval and {tablesSkipped:N0} were skipped as not readable directly.",
-            tracepoint: "itgentkv009",
+            messageId: "itgentkv009",
             rows: tablesRetrieved);
 
         // A partial failure is logged but does not stop registration.
@@ -1574,17 +1574,17 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                 owner,
                 executionOptions,
                 $"{tablesFailed:N0} of the {tablesRetrieved + tablesFailed:N0} entity sets of '{defaultCatalog}' could not be built into a table and are absent from the model; the last was '{lastFailedTable}'.",
-                tracepoint: "itgentkv038",
+                messageId: "itgentkv038",
                 loggingLevel: LoggingLevel.Warning,
                 rows: tablesFailed,
-                objectName: lastFailedTable);
+                tableName: lastFailedTable);
         }
 
         DraritixTrace.WriteLine(
             owner,
             executionOptions,
             $"Collection-valued navigation properties: {joinableNavigations:N0} joinable from the child, {expandOnlyNavigations:N0} readable only by expanding from the parent, of which {selfReferencingNavigations:N0} point back at their own entity type.",
-            tracepoint: "itgentkv010",
+            messageId: "itgentkv010",
             rows: expandOnlyNavigations);
 
         // Relationships that carry no key on either side are offered as junction tables.
@@ -1736,18 +1736,18 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                         false,
                         false,
                         null,
-                        null,
-                        null,
-                        null,
-                        null,
-                        null,
-                        null,
                         false,
                         false,
                         false,
                         false,
-                        null,
-                        null,
+                        false,
+                        false,
+                        false,
+                        false,
+                        false,
+                        false,
+                        false,
+                        false,
                         null
                     ));
 
@@ -1787,18 +1787,18 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                         false,
                         false,
                         null,
-                        null,
-                        null,
-                        null,
-                        null,
-                        null,
-                        null,
-                        null,
-                        null,
-                        null,
-                        null,
-                        null,
-                        null,
+                        false,
+                        false,
+                        false,
+                        false,
+                        false,
+                        false,
+                        false,
+                        false,
+                        false,
+                        false,
+                        false,
+                        false,
                         null
                     ));
 
@@ -1812,7 +1812,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                     null,
                     null,
                     null,
-                    ODataFieldSelectionMethod.None,
+                    ODataFieldSelectionMethod.NotAllowed,
                     null,
                     catalogName,
                     schemaName,
@@ -2113,12 +2113,12 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                     switch (jsonField.DotnetDataType)
                     {
                         case "datetime":
-                            jsonField.DataFormat = DataFormat.WindowsFileTimeTicks;
+                            jsonField.DataFormat = DataFormat.DateTimeAsRfc3339;
                             dateApplied++;
                             break;
 
                         case "datetimeoffset":
-                            jsonField.DataFormat = DataFormat.WindowsFileTimeTicksWithNonZeroOffset;
+                            jsonField.DataFormat = DataFormat.DateTimeAsRfc3339;
                             dateTimeApplied++;
                             break;
 
@@ -2243,7 +2243,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
             };
         }
 
-        result.A(owner, executionOptions);
+        result.CalculateLengthAndProbability(owner, executionOptions);
 
         return result;
     }
@@ -2324,7 +2324,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                     , "*/*"
                     , null
                     , PredefinedCacheSettings.AllUserEnabledMax90DaysSettings
-                        .ClonePredefinedAndMerge(owner, executionOptions, CacheType.All, IsPublicDataSource)
+                        .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource)
                     , true
                     , true
                     , false
@@ -2510,7 +2510,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
         // and a title without a status gives the title alone.
         if (string.IsNullOrEmpty(errorMessageText))
         {
-            var title = tree["title"]?.Value<string>();
+            var title = tree["title"]?.ToObject<string>();
             var status = tree["status"]?.Value<int?>();
 
             if (!string.IsNullOrEmpty(title))
@@ -2754,7 +2754,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
             }
 
             // Follow the continuation of the children of this parent.
-            var nextLink = row[junctionTableInfo.NavigationName + "@odata.nextLink"]?.Value<string>();
+            var nextLink = row[junctionTableInfo.NavigationName + "@odata.nextLink"]?.ToObject<string>();
 
             // The service can page the expanded children of one parent. The first continuation
             // sits on the parent row as the navigation name followed by @odata.nextLink, and each
@@ -2779,7 +2779,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                     AppendPairs(results, parentKey.AsTokenOrRefuse(owner, executionOptions, nameof(AppendPairs)), nestedArray, junctionTableInfo);
                 }
 
-                nextLink = nestedToken["@odata.nextLink"]?.Value<string>();
+                nextLink = nestedToken["@odata.nextLink"]?.ToObject<string>();
             }
         }
 
@@ -2789,7 +2789,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                 owner,
                 executionOptions,
                 $"Followed {followedLinks:N0} continuations for children of a single parent on '{junctionTableInfo.ParentPath}/{junctionTableInfo.NavigationName}'.",
-                tracepoint: "itgentkv012",
+                messageId: "itgentkv012",
                 rows: followedLinks);
         }
 
@@ -2856,7 +2856,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                     , "application/json"
                     , null
                     , PredefinedCacheSettings.AllUserEnabledMax90DaysSettings
-                        .ClonePredefinedAndMerge(owner, executionOptions, CacheType.All, IsPublicDataSource)
+                        .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource)
                     , true
                     , true
                     , false
@@ -2886,7 +2886,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                 owner,
                 executionOptions,
                 $"Could not retrieve the continuation '{url}': {exception.Message}",
-                tracepoint: "itgentkv013",
+                messageId: "itgentkv013",
                 loggingLevel: LoggingLevel.Warning);
 
             return null;
@@ -2978,7 +2978,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
 
             // The page-level nextLink continues the parents themselves. The continuations of each
             // parent's children were already followed during flattening.
-            var nextLink = token["@odata.nextLink"]?.Value<string>();
+            var nextLink = token["@odata.nextLink"]?.ToObject<string>();
 
             return (!string.IsNullOrEmpty(nextLink), nextLink);
         }
@@ -3064,7 +3064,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
     {
         return
             (
-                ActionResultStatus.WithOutcome,
+                ActionResultStatus.Successful,
                 new PartitionInfo(owner, executionOptions, Manager, this, null, null)
             );
     }
@@ -3329,9 +3329,9 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                             executionOptions,
                             new (string, CompareOperator, object)[]
                             {
-                                ("Datum", CompareOperator.GreaterThanOrEqual, monthStart),
+                                ("Datum", CompareOperator.MoreThanOrEqual, monthStart),
                                 ("Datum", CompareOperator.LessThan, monthEnd),
-                                ("Soort", CompareOperator.Equal, folder.Id),
+                                ("Soort", CompareOperator.Equals, folder.Id),
                             })
                             .OrderBy(v => ToUtc(v[6]))
                             .ThenBy(v => ToText(v[1]), StringComparer.Ordinal)
@@ -3411,7 +3411,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
 
             var changedSince = new (string, CompareOperator, object)[]
             {
-                ("ApiGewijzigdOp", CompareOperator.GreaterThan, sinceLocal),
+                ("ApiGewijzigdOp", CompareOperator.MoreThan, sinceLocal),
             };
 
             foreach (var row in Fetch(owner, executionOptions, DocumentsTable, ["Id", "Datum", "Soort", "ApiGewijzigdOp"], null, null, changedSince, true, null))
@@ -3563,7 +3563,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                 thousand.HasValue
                     ? new (string, CompareOperator, object)[]
                     {
-                        ("Nummer", CompareOperator.GreaterThanOrEqual, thousand.Value),
+                        ("Nummer", CompareOperator.MoreThanOrEqual, thousand.Value),
                         ("Nummer", CompareOperator.LessThan, thousand.Value + 1000),
                     }
                     : null;
@@ -3589,7 +3589,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                     null,
                     new (string, CompareOperator, object)[]
                     {
-                        ("Nummer", CompareOperator.GreaterThanOrEqual, hundred),
+                        ("Nummer", CompareOperator.MoreThanOrEqual, hundred),
                         ("Nummer", CompareOperator.LessThan, hundred + 100),
                     },
                     true,
@@ -3626,7 +3626,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                     null,
                     new (string, CompareOperator, object)[]
                     {
-                        ("Kamerstukdossier_Id", CompareOperator.Equal, dossierKey.Value),
+                        ("Kamerstukdossier_Id", CompareOperator.Equals, dossierKey.Value),
                     },
                     true,
                     null)
@@ -3703,7 +3703,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                     new (string, CompareOperator, object)[]
                     {
                         ("Datum", CompareOperator.LessThan, MonthStart(FirstFullYear, 1)),
-                        ("ContentLength", CompareOperator.GreaterThan, 0),
+                        ("ContentLength", CompareOperator.MoreThan, 0),
                     },
                     true,
                     null)
@@ -3753,9 +3753,9 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                     null,
                     new (string, CompareOperator, object)[]
                     {
-                        ("Datum", CompareOperator.GreaterThanOrEqual, monthStart),
+                        ("Datum", CompareOperator.MoreThanOrEqual, monthStart),
                         ("Datum", CompareOperator.LessThan, monthEnd),
-                        ("ContentLength", CompareOperator.GreaterThan, 0),
+                        ("ContentLength", CompareOperator.MoreThan, 0),
                     },
                     true,
                     null)
@@ -3784,7 +3784,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                     DocumentColumns,
                     null,
                     null,
-                    filters.Concat(new (string, CompareOperator, object)[] { ("ContentLength", CompareOperator.GreaterThan, 0) }).ToList(),
+                    filters.Concat(new (string, CompareOperator, object)[] { ("ContentLength", CompareOperator.MoreThan, 0) }).ToList(),
                     true,
                     null);
         }
@@ -4092,7 +4092,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                 , "application/atom+xml"
                 , null
                 , PredefinedCacheSettings.AllUserEnabledMax0MinuteSettings
-                    .ClonePredefinedAndMerge(owner, executionOptions, CacheType.All, IsPublicDataSource)
+                    .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource)
                 , true
                 , true
                 , false

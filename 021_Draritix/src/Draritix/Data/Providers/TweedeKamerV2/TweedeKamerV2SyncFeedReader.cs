@@ -222,7 +222,7 @@ public static class TweedeKamerV2SyncFeedReader
             executionOptions,
             $"Read a SyncFeed page of {entries.Count:N0} entries, of which {CountDeleted(entries):N0} withdrawn; page continues: {!page.IsLastPage}.",
             "itgentkv025", LoggingLevel.Warning,
-            rowsAffected: entries.Count
+            quantity: entries.Count
         );
 
         return page;
