@@ -117,4 +117,27 @@ public class TweedeKamerV2ProviderTests
 
         Assert.AreEqual("The counterparty answered 'Not found' (HTTP 404).", refusal.Message);
     }
+
+    [TestMethod]
+    public async Task FiltersOnATimeWithItsOffsetAndFollowsTheNextPages()
+    {
+        using var service = new LoopbackService(request => request.Target.EndsWith("/$metadata")
+            ? (200, "application/xml", Metadata)
+            : request.Target.Contains("skiptoken")
+                ? (200, "application/json", """{"value":[{"Id":"5f0e1a2b-0000-4000-8000-000000000002","Achternaam":"Visser","GewijzigdOp":"2024-07-01T08:00:00Z","Verwijderd":false}]}""")
+                : (200, "application/json", $$"""{"value":[{"Id":"5f0e1a2b-0000-4000-8000-000000000001","Achternaam":"Jansen","GewijzigdOp":"2024-03-01T10:15:00+01:00","Verwijderd":false}],"@odata.nextLink":"{{LoopbackTweedeKamerV2Provider.BaseUrl}}Persoon?$skiptoken=2"}"""));
+        LoopbackTweedeKamerV2Provider provider = Open(service);
+        var table = provider.GetDataContainerMetadata(owner, executionOptions, null).Values.Single(o => o.TableName == "Personen");
+        var changed = new JsonDatabaseColumnDefinition(owner, executionOptions, table.GetFields(owner, executionOptions, null).Fields.Single(c => c.Name == "GewijzigdOp"));
+        var since = new DateTimeOffset(2024, 2, 1, 0, 0, 0, TimeSpan.FromHours(1));
+        var queryObject = new QueryObject(owner, executionOptions, new SimpleFilter(owner, executionOptions, changed, CompareOperator.MoreThanOrEqual, since.LocalDateTime));
+
+        (List<NamedArray> rows, _) = await Task.Run(() => provider.Read("Personen", queryObject));
+
+        CollectionAssert.AreEqual(new[] { "Jansen", "Visser" }, rows.Select(r => r["Achternaam"]).ToArray());
+        Assert.AreEqual(new DateTimeOffset(2024, 3, 1, 9, 15, 0, TimeSpan.Zero), (DateTimeOffset)rows[0]["GewijzigdOp"]);
+        string first = Uri.UnescapeDataString(service.Requests[1].RequestLine);
+        StringAssert.Contains(first, "GewijzigdOp ge " + since.ToLocalTime().ToString("yyyy-MM-ddTHH:mm:sszzz"));
+        StringAssert.Contains(service.Requests[2].RequestLine, "$skiptoken=2");
+    }
 }
