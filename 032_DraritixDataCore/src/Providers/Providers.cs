@@ -87,6 +87,7 @@ public static class Providers
         ["KoopNlVerdragenbank"] = typeof(KoopNlVerdragenbankProvider),
         ["KoopNlWetgevingskader"] = typeof(KoopNlWetgevingskaderProvider),
         ["Mollie"] = typeof(MollieProvider),
+        ["TweedeKamerV2"] = typeof(Draritix.Data.Providers.TweedeKamerV2.TweedeKamerV2Provider),
     };
 
     /// <summary>
