@@ -66,6 +66,7 @@ public static class Providers
         // issue 22: 021's SaaS families, chunk 4
         ["Autotask"] = typeof(Draritix.Data.Providers.AutoTask.AutoTaskProvider),
         ["GitLab"] = typeof(Draritix.Data.Providers.GitLab.GitLabProvider),
+        ["Discourse"] = typeof(Draritix.Data.Providers.Discourse.DiscourseProvider),
     };
 
     /// <summary>

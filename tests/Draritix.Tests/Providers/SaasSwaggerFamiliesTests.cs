@@ -178,4 +178,23 @@ public class SaasSwaggerFamiliesTests
         StringAssert.Contains(Failure(() => Read(provider, "Tickets")), "itgenatr014");
         StringAssert.Contains(service.Requests.Last().Body.Replace(" ", ""), "{\"op\":\"exist\",\"field\":\"id\"}");
     }
+
+    /// <summary>
+    /// Discourse: the table of an operation is named without the "get" and ".json" of its operation (getGroups.json gives
+    /// Groups), and its rows are read with the parameter of the query.
+    /// </summary>
+    [TestMethod]
+    public void DiscourseListsItsTablesAndReadsGroupsOfAFilter()
+    {
+        using var service = new LoopbackService(request => (200, "application/json", """[ { "id": 3, "name": "staff" } ]"""));
+        SwaggerHttpProvider provider = Open("Discourse", Specification("/groups.json", "getGroups.json", "Groups", ["filter"], null, "id:integer", "name:string"), service.Url, folder);
+
+        CollectionAssert.AreEqual(new[] { "Groups" }, Tables(provider));
+
+        var parameters = new ParameterList();
+        parameters.Add(owner, executionOptions, "filter", "string", "staff");
+
+        Assert.AreEqual("staff", Read(provider, "Groups", null, parameters).Single()["name"]);
+        Assert.AreEqual("/groups.json?filter=staff", service.Requests.Single().Target);
+    }
 }

@@ -79,7 +79,7 @@ public partial class DiscourseProvider
   /// <summary>
   /// How to create the operation groups / entities, like Users.
   /// </summary>
-  protected override (string? schemaName, string tableName, bool wrapWithDefaultSchemaName, string tableNameFull) GetTableName(GlobalState owner, ExecutionOptions executionOptions, SwaggerSpecificationBase swaggerSpecification, SwaggerOperationGroup entity, string? contentType, string? defaultSchemaName, string path)
+  protected override (string schemaName, string packageName, bool isTable, string name) GetTableName(GlobalState owner, ExecutionOptions executionOptions, SwaggerSpecificationBase swaggerSpecification, SwaggerOperationGroup entity, string? contentType, string? defaultSchemaName, string path)
     {
     // The unaltered name is kept in rawTableNameVerbose for the trace and is returned as the full
     // table name, even when the short name is mapped or stripped.
@@ -165,7 +165,7 @@ public partial class DiscourseProvider
   protected override DuplicateRowHandlingMode GetDuplicateRowHandlingModeUlt(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SwaggerObjectDefinition objectDefinition)
     {
     // A duplicate handling mode forced through the options always wins over the suffix rule below.
-    var forceDuplicateRowHandlingMode = GetForcedDuplicateRowHandlingMode(owner, executionOptions);
+    var forceDuplicateRowHandlingMode = ForcedDuplicateRowHandlingMode == null ? (DuplicateRowHandlingMode?)null : Enum.Parse<DuplicateRowHandlingMode>(ForcedDuplicateRowHandlingMode, true);
 
     if (forceDuplicateRowHandlingMode is null)
       {
@@ -182,7 +182,7 @@ public partial class DiscourseProvider
     }
 
 
-  protected override (bool more, string? requestUrl) HasMoreResults(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SwaggerObjectDefinition objectDefinition, SwaggerRequest swaggerRequest, OpenApiOperationDescription operation, string requestUrl, string partitionCode, int pageNumber, long rowsRetrieved, JsonValueRef resultToken, Dictionary<string, string> headers, AdditionalResultInformation additionalResultInformation)
+  protected override (bool hasMoreResults, string? forcedNextPageUrl) HasMoreResults(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SwaggerObjectDefinition objectDefinition, SwaggerRequest swaggerRequest, OpenApiOperationDescription operation, string requestUrl, string partitionCode, int pageNumber, long rowsRetrieved, JsonValueRef resultToken, Dictionary<string, string> headers, AdditionalResultInformation additionalResultInformation)
     {
     // A continuation indicator is a property of an object, so a missing or array response ends
     // paging.
@@ -271,7 +271,7 @@ public partial class DiscourseProvider
         || propertyValue.IsNull)
       return null;
 
-    var propertyValueAsString = propertyValue.Value<string>();
+    var propertyValueAsString = propertyValue.ToObject<string>();
     if (string.IsNullOrEmpty(propertyValueAsString))
       return null;
 
@@ -445,6 +445,26 @@ public partial class DiscourseProvider
         LazyThreadSafetyMode.PublicationOnly);
 
   /// <summary>
+  /// Name of the query parameter of the page number.
+  /// </summary>
+  private const string PageParameterName = "page";
+
+  /// <summary>
+  /// Name of the property with the URL of the next page of topics.
+  /// </summary>
+  private const string MoreTopicsUrlProperty = "more_topics_url";
+
+  /// <summary>
+  /// The current page token.
+  /// </summary>
+  private string pageToken;
+
+  /// <summary>
+  /// The number of rows to retrieve per HTTP call.
+  /// </summary>
+  private Int32 NumberOfRowsPerPage { get; set; }
+
+  /// <summary>
   /// Field names of the bounce score.
   /// </summary>
   private static readonly string[] BounceScoreFieldNames
@@ -509,7 +529,7 @@ public partial class DiscourseProvider
   /// </summary>
   private string GetPageToken(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    return lx_;
+    return pageToken;
     }
 
   /// <summary>
@@ -517,7 +537,7 @@ public partial class DiscourseProvider
   /// </summary>
   private void SetPageToken(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, String value)
     {
-    lx_ = value;
+    pageToken = value;
     }
 
   /// <summary>

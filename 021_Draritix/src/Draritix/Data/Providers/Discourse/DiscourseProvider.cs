@@ -1,9 +1,6 @@
 using System.Linq;
 using Draritix.Basics;
 using Draritix.Data.Providers.Swagger.Http;
-using Draritix.Data.Providers.Swagger.OpenApi;
-using Draritix.Data.Streaming;
-using Draritix.Data.Streaming.Http;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -11,6 +8,50 @@ namespace Draritix.Data.Providers.Discourse;
 
 public partial class DiscourseProvider : SwaggerHttpProvider
 {
+    /// <summary>
+    /// Create a new instance.
+    /// </summary>
+    public DiscourseProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+      : base(owner, executionOptions, sqlExecutionStep)
+    {
+    }
+
+    /// <summary>
+    /// Identifier of the discovery group.
+    /// </summary>
+    public override Guid DiscoveryGroupId => SerializableDatabaseGroup.GroupBusinessAppsDefaultId;
+
+    /// <summary>
+    /// Name of the discovery group defined in the resource file.
+    /// </summary>
+    public override string DiscoveryGroupName => "{res:fenladex_business_apps}";
+
+    /// <summary>
+    /// Sorting order of the group (ascending) within discovery phase.
+    /// </summary>
+    public override int DiscoveryGroupSortingOrder => 3000;
+
+    /// <summary>
+    /// Icon for a 16x16 pixels.
+    /// </summary>
+    public override string DiscoveryGroupIconResourceName16 => "business_apps_16.png";
+
+    /// <summary>
+    /// Icon for a 32x32 pixels.
+    /// </summary>
+    public override string DiscoveryGroupIconResourceName32 => "business_apps_32.png";
+
+    /// <summary>
+    /// Relative sorting order in a group for discovery phase.
+    /// </summary>
+    public override int DiscoveryDatabaseSortingOrder => 3114;
+
+    /// <summary>
+    /// Every object of the service counts as licensed, as with the other services on this base (the
+    /// module checks of the fetch stay).
+    /// </summary>
+    public override bool IsObjectUseLicensed(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, QueryObject queryObject) => true;
+
     private static string NormalizeSwaggerJson(
         string jsonSchema,
         string pathToSchemaJson)
@@ -143,11 +184,56 @@ public partial class DiscourseProvider : SwaggerHttpProvider
         SqlExecutionStep sqlExecutionStep,
         ConnectionStringAttributes connectionAttributes)
     {
-        return LazySwaggerSpecifications.GetValue(owner, executionOptions);
+        // The file of the setting swagger-specification-file comes first; the embedded specification is read without it.
+        return base.GetSwaggerSpecificationOverride(owner, executionOptions, sqlExecutionStep, connectionAttributes)
+            ?? LazySwaggerSpecifications.GetValue(owner, executionOptions);
     }
 
     protected override IgnoreRuleForType[] JsonPathsNotToBeDescended => ignoreRules;
 
+
+    /// <summary>
+    /// Paths in the responses that are not descended into; the rules of the service are in no file.
+    /// </summary>
+    private static readonly IgnoreRuleForType[] ignoreRules = [];
+
+    /// <summary>
+    /// The specification in the text, parsed.
+    /// </summary>
+    private static SwaggerSpecification[] GetSwaggerSpecificationFromConstant(GlobalState owner, ExecutionOptions executionOptions, string specification)
+    {
+        var document = App.Discretion.SwaggerSchemaImporter.LoadDocumentWithVersion(owner, executionOptions, null, null, specification).Item1;
+
+        return [new SwaggerSpecification(nameof(DiscourseProvider), null, specification, document, null)];
+    }
+
+    /// <summary>
+    /// The joins between the badge tables and between the topic tables of the API, as foreign keys of the tables.
+    /// </summary>
+    private static void ModifyMetadataIntersectApi(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata dataContainerMetadata)
+        => AddForeignKeys(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, BadgeTopicJoins);
+
+    /// <summary>
+    /// The relations between posts, topics and categories that the API does not state, as foreign keys of the tables.
+    /// </summary>
+    private static void ModifyMetadataPotentialIssues(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata dataContainerMetadata)
+        => AddForeignKeys(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, ForeignKeyRelations);
+
+    /// <summary>
+    /// Adds each relation whose two tables are registered: the key column of the first table refers to the key column of
+    /// the second.
+    /// </summary>
+    private static void AddForeignKeys(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata dataContainerMetadata, (string parentTable, string parentOperationId, string parentKey, string childTable, string childOperationId, string childKey)[] relations)
+    {
+        foreach (var relation in relations)
+        {
+            if (dataContainerMetadata.GetObjectDefinitionByName(owner, executionOptions, sqlExecutionStep, $"{relation.parentTable}.{relation.parentOperationId}") is ObjectDefinition table
+                && dataContainerMetadata.GetObjectDefinitionByName(owner, executionOptions, sqlExecutionStep, $"{relation.childTable}.{relation.childOperationId}") is ObjectDefinition referenced)
+            {
+                table.ForeignKeys = (table.ForeignKeys ?? []).Append(new ForeignKeyDefinition($"fk_{table.TableName}_{relation.parentKey}", [relation.parentKey], referenced.SchemaName, referenced.TableName, [relation.childKey], KeyGuarantee.Declared)).ToArray();
+            }
+        }
+    }
 
     protected override void RegisterDataContainerMetadata(
         GlobalState owner,
