@@ -67,6 +67,7 @@ public static class Providers
         ["Autotask"] = typeof(Draritix.Data.Providers.AutoTask.AutoTaskProvider),
         ["GitLab"] = typeof(Draritix.Data.Providers.GitLab.GitLabProvider),
         ["Discourse"] = typeof(Draritix.Data.Providers.Discourse.DiscourseProvider),
+        ["VismaEAccounting"] = typeof(Draritix.Data.Providers.VismaEAccounting.VismaEAccountingProvider),
     };
 
     /// <summary>

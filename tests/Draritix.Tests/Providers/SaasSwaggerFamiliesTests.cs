@@ -39,8 +39,8 @@ public class SaasSwaggerFamiliesTests
 
         provider.ProviderAttributes.MergeSettings(owner, executionOptions, null, connectionManager, attributes, ProviderAttributeNewValueOrigin.ConnectionString, true);
         connectionManager.RegisterAsActiveConnectionProvider(owner, executionOptions, provider);
-        provider.OnAfterOpen(owner, executionOptions, null, "log on");
         provider.SetOAuthToken(owner, executionOptions, new OAuthToken(owner, executionOptions, "token-of-the-connection", OAuthTokenType.AccessToken, null, null, null, null, provider));
+        provider.OnAfterOpen(owner, executionOptions, null, "log on");
 
         return provider;
     }
@@ -196,5 +196,32 @@ public class SaasSwaggerFamiliesTests
 
         Assert.AreEqual("staff", Read(provider, "Groups", null, parameters).Single()["name"]);
         Assert.AreEqual("/groups.json?filter=staff", service.Requests.Single().Target);
+    }
+
+    /// <summary>
+    /// Visma eAccounting: the open reads the company settings of the signed-in user (its company number names the data
+    /// container); the table of an operation is named without its "getV2" and its rows are read with the query parameter;
+    /// the error code of the service (3000: an object that does not exist) gives the provider's own message code.
+    /// </summary>
+    [TestMethod]
+    public void VismaEAccountingListsItsTablesAndReadsCustomersOfAFilter()
+    {
+        using var service = new LoopbackService(request => request.Target switch
+        {
+            "/v2/companysettings" => (200, "application/json", """{ "Name": "Bakkerij Jansen", "Email": "info@example.org", "CorporateIdentityNumber": "12345678" }"""),
+            "/v2/customers?filter=Jansen" => (200, "application/json", """[ { "Id": "c1", "Name": "Jansen" } ]"""),
+            _ => (404, "application/json", """{ "ErrorCode": 3000, "DeveloperErrorMessage": "The customer does not exist.", "ErrorId": "e1" }"""),
+        });
+        SwaggerHttpProvider provider = Open("VismaEAccounting", Specification("/v2/customers", "getV2Customers", "Customers", ["filter"], null, "Id:string", "Name:string"), service.Url + "/", folder);
+
+        Assert.AreEqual("/v2/companysettings", service.Requests.First().Target);
+        Assert.AreEqual(service.Url + "/12345678", provider.DataContainerId);
+        CollectionAssert.AreEqual(new[] { "Customers" }, Tables(provider));
+
+        var parameters = new ParameterList();
+        parameters.Add(owner, executionOptions, "filter", "string", "Jansen");
+        Assert.AreEqual("Jansen", Read(provider, "Customers", null, parameters).Single()["Name"]);
+
+        StringAssert.Contains(Failure(() => Read(provider, "Customers")), "itgenveg006");
     }
 }

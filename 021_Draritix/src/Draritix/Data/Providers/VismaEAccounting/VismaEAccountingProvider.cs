@@ -14,6 +14,8 @@ using Newtonsoft.Json;
 
 using NSwag;
 using NJsonSchema;
+using SwaggerSources = Draritix.Data.Providers.Swagger.Http.SwaggerSources;
+using SwaggerSource = Draritix.Data.Providers.Swagger.Http.SwaggerSource;
 
 /// <summary>
 /// Data provider for Visma e-accounting, see https://developer.visma.com/api/eaccounting/.
@@ -62,7 +64,7 @@ public class VismaEAccountingProvider
     /// <summary>
     /// Discovery group identifier (string version).
     /// </summary>
-    public override Guid DiscoveryGroupId => SerializableDatabaseGroup.GroupVismaDefaultId;
+    public override Guid DiscoveryGroupId => SerializableDatabaseGroup.GroupBusinessAppsDefaultId;
 
     /// <summary>
     /// Visual Studio discover group name.
@@ -123,11 +125,11 @@ public class VismaEAccountingProvider
         // includePostLogOnInformation is not used, so the table model is the same before and after
         // sign-in.
         return new SwaggerSources(
-            new SwaggerSource(
+            [new SwaggerSource(
                 null,
                 "https://eaccountingapi.vismaonline.com/swagger/docs/v2",
                 null,
-                null));
+                null)]);
     }
 
     /// <summary>
@@ -191,7 +193,7 @@ public class VismaEAccountingProvider
     /// <param name="owner">   The global state owner.         </param>
     /// <param name="executionOptions">        Execution options.          </param>
     /// <param name="sqlExecutionStep">     Optional execution step in SQL script.</param>
-    protected override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep)
+    public override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep)
     {
         DraritixTrace.WriteLine(owner, executionOptions, "Configure URLs of Visma eAccounting provider.", "itgenveg042");
 
@@ -461,11 +463,11 @@ public class VismaEAccountingProvider
 
     /// <inheritdoc />
     public override Editability UserLogonCodeMode =>
-        Editability.Denied;
+        Editability.Never;
 
     /// <inheritdoc />
     public override Editability PasswordMode =>
-        Editability.Denied;
+        Editability.Never;
 
     /// <summary>
     /// Default connection identifier.
@@ -839,7 +841,7 @@ public class VismaEAccountingProvider
 
         // Caching is disabled so that each open reads the company settings afresh rather than
         // reusing an earlier response.
-        var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.NoCache, IsPublicDataSource);
+        var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
         // The path is relative to the API base set in CheckUrls. A null result is treated below as
         // a failed sign-in.
@@ -916,7 +918,7 @@ public class VismaEAccountingProvider
             SetDataContainerId(
                 owner,
                 executionOptions,
-                () => GetApiBaseUrlTrimSlash(owner, executionOptions) + "/" + userInformation.CompanyId);
+                () => GetApiBaseUrlTrimSlash(owner, executionOptions, null) + "/" + userInformation.CompanyId);
 
             DraritixTrace.WriteLine(owner, executionOptions, $"Data container ID is '{DataContainerId}'.", "itgenveg048");
         }
@@ -1059,7 +1061,7 @@ public class VismaEAccountingProvider
     public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, Boolean failWhenPartitionListNotAvailable)
     {
         // Always fails with empty partition info, matching SupportsPartitions being false.
-        return (ActionResultStatus.Failure, new PartitionInfo(owner, executionOptions, Manager, this, null, null));
+        return (ActionResultStatus.Error, new PartitionInfo(owner, executionOptions, Manager, this, null, null));
     }
 
     /// <inheritdoc />
@@ -1074,7 +1076,7 @@ public class VismaEAccountingProvider
     }
 
     /// <inheritdoc />
-    protected override (String database, String? schemaVersion, Boolean useSchema, String tableName) GetTableName(GlobalState owner, ExecutionOptions executionOptions, SwaggerSpecificationBase swaggerSpecification, SwaggerOperationGroup entity, String contentType, String defaultSchemaName, String path)
+    protected override (string schemaName, string packageName, bool isTable, string name) GetTableName(GlobalState owner, ExecutionOptions executionOptions, SwaggerSpecificationBase swaggerSpecification, SwaggerOperationGroup entity, String contentType, String defaultSchemaName, String path)
     {
         // An empty name skips prefix stripping and is used as it is.
         String method = SwaggerSchemaImporter.BuildOperationName(owner, executionOptions, entity.SelectOperation, path, false, null);
