@@ -88,6 +88,8 @@ public static class Providers
         ["KoopNlWetgevingskader"] = typeof(KoopNlWetgevingskaderProvider),
         ["Mollie"] = typeof(MollieProvider),
         ["TweedeKamerV2"] = typeof(Draritix.Data.Providers.TweedeKamerV2.TweedeKamerV2Provider),
+        ["Discourse"] = typeof(Draritix.Data.Providers.Discourse.DiscourseProvider),
+        ["VismaEAccounting"] = typeof(Draritix.Data.Providers.VismaEAccounting.VismaEAccountingProvider),
     };
 
     /// <summary>
