@@ -112,6 +112,11 @@ public class PredefinedQueryDefinition
   public IReadOnlyList<string> PrimaryKeyColumns { get; private set; }
 
   /// <summary>
+  /// Foreign keys from columns of the view to tables of the provider.
+  /// </summary>
+  public List<ForeignKeyDefinition> ForeignKeys { get; } = new List<ForeignKeyDefinition>();
+
+  /// <summary>
   /// Definition of a predefined query.
   /// </summary>
   /// <param name="owner">

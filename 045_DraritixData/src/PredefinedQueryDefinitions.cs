@@ -126,4 +126,20 @@ public class PredefinedQueryDefinitions : Dictionary<string, PredefinedQueryDefi
         }
       }
   }
+
+  /// <summary>
+  /// Adds the foreign keys to the views of the catalog and schema that they start from (a view not in the set is
+  /// skipped); each key is named after its view, columns and referenced table.
+  /// </summary>
+  public void SetForeignKeys(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, string catalogName, string schemaName,
+      IEnumerable<(string fromTable, IReadOnlyList<string> fromColumns, string toSchema, string toTable, IReadOnlyList<string> toColumns, ForeignKeyKind foreignKeyKind, string foreignKeyCondition)> foreignKeys)
+  {
+    foreach (var foreignKey in foreignKeys)
+    {
+      PredefinedQueryDefinition? view = Values.FirstOrDefault(v => v.CatalogName == catalogName && v.SchemaName == schemaName && v.Name == foreignKey.fromTable);
+
+      view?.ForeignKeys.Add(new ForeignKeyDefinition($"{foreignKey.fromTable}_{string.Join("_", foreignKey.fromColumns)}_{foreignKey.toTable}_fk",
+        foreignKey.fromColumns, foreignKey.toSchema, foreignKey.toTable, foreignKey.toColumns, KeyGuarantee.Declared, foreignKey.foreignKeyKind, foreignKey.foreignKeyCondition));
+    }
+  }
 }

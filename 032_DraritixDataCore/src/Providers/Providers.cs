@@ -7,6 +7,7 @@ using Draritix.Data.Providers.Inspectlet;
 using Draritix.Data.Providers.Kdbx;
 using Draritix.Data.Providers.KoopNl;
 using Draritix.Data.Providers.LinkedIn;
+using Draritix.Data.Providers.Localazy;
 using Draritix.Data.Providers.Mkg;
 using Draritix.Data.Providers.Mollie;
 using Draritix.Data.Providers.MySql;
@@ -78,6 +79,7 @@ public static class Providers
         ["KoopNlVerdragenbank"] = typeof(KoopNlVerdragenbankProvider),
         ["KoopNlWetgevingskader"] = typeof(KoopNlWetgevingskaderProvider),
         ["Mollie"] = typeof(MollieProvider),
+        ["Localazy"] = typeof(LocalazyProvider),
     };
 
     /// <summary>

@@ -39,7 +39,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TBL_PROJECTS,
+                Projects,
                 "table",
                 "{res:fenladex_localazy_projects}",
                 "/projects?organization=true&languages=true",
@@ -121,7 +121,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TBL_PROJECT_LANGUAGES,
+                ProjectLanguages,
                 "table",
                 "{res:fenladex_localazy_project_languages}",
                 "/projects?organization=true&languages=true",
@@ -191,7 +191,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TF_PROJECT_WEBHOOKS_BY_PROJECT_ID,
+                ProjectWebhooksByProjectId,
                 "tablefunction",
                 "{res:fenladex_localazy_project_webhooks_by_project_id}",
                 "/projects/{id}/webhooks",
@@ -222,7 +222,7 @@ public partial class LocalazyProvider
         AddField(owner, executionOptions, sqlExecutionStep, eProjectWebHooks, "url",           "string" , false, null, null, null, null, null                                      , null, null, null, true, null, "URL which is invoked on the webhook event.");
         // The events array is put into one Csv-formatted string column, so each webhook stays one
         // row. The events table function returns the same data with one row per event.
-        AddField(owner, executionOptions, sqlExecutionStep, eProjectWebHooks, "events",        "string" , false, null, null, null, null, DataFormat.Csv                            , null, null, null, true, null, "The list of event types for which this webhook is invoked.");
+        AddField(owner, executionOptions, sqlExecutionStep, eProjectWebHooks, "events",        "string" , false, null, null, null, null, DataFormat.ArrayAsCommaSeparatedString                            , null, null, null, true, null, "The list of event types for which this webhook is invoked.");
 
         TableFunctionParameterList tfdContextParams2 =
             new TableFunctionParameterList(1)
@@ -238,7 +238,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TF_PROJECT_WEBHOOK_EVENTS_BY_PROJECT_ID,
+                ProjectWebhookEventsByProjectId,
                 "tablefunction",
                 "{res:fenladex_localazy_project_webhook_events_by_project_id}",
                 "/projects/{id}/webhooks",
@@ -289,7 +289,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TF_PROJECT_WEBHOOK_SECRETS_BY_PROJECT_ID,
+                ProjectWebhookSecretsByProjectId,
                 "tablefunction",
                 "{res:fenladex_localazy_project_webhook_secrets_by_project_id}",
                 "/projects/{id}/webhooks/secret",
@@ -327,7 +327,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TBL_IMPORTFORMATS,
+                ImportFormats,
                 "table",
                 "{res:fenladex_localazy_import_formats}",
                 "/import/formats",
@@ -372,7 +372,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TBL_IMPORTFORMATPLURALS,
+                ImportFormatPlurals,
                 "table",
                 "{res:fenladex_localazy_import_format_plurals}",
                 "/import/formats",
@@ -416,7 +416,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TBL_IMPORTFORMATPLURALS_REQUIRED_PARAMETERS,
+                ImportFormatPluralRequiredParameters,
                 "table",
                 "{res:fenladex_localazy_import_format_plural_required_parameters}",
                 "/import/formats",
@@ -466,7 +466,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TBL_IMPORTFORMATARRAYS,
+                ImportFormatArrays,
                 "table",
                 "{res:fenladex_localazy_import_format_arrays}",
                 "/import/formats",
@@ -508,7 +508,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TBL_IMPORTFORMATTRANSFORMERS,
+                ImportFormatTransformers,
                 "table",
                 "{res:fenladex_localazy_import_format_transformers}",
                 "/import/formats",
@@ -557,7 +557,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TF_PROJECT_FILES_BY_PROJECT_ID,
+                ProjectFilesByProjectId,
                 "tablefunction",
                 "{res:fenladex_localazy_project_files_by_project_id}",
                 "/projects/{id}/files",
@@ -610,7 +610,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TF_PROJECT_FILE_FLAVOURS_BY_PROJECT_ID,
+                ProjectFileFlavoursByProjectId,
                 "tablefunction",
                 "{res:fenladex_localazy_project_file_flavours_by_project_id}",
                 "/projects/{id}/files",
@@ -665,7 +665,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TF_PROJECT_FILE_KEYS_BY_PROJECT_FILE_AND_LANGUAGE,
+                ProjectFileKeysByProjectFileAndLanguage,
                 "tablefunction",
                 "{res:fenladex_localazy_project_file_keys_by_project_file_and_language}",
                 "/projects/{id}/files/{fileId}/keys/{lang}"+
@@ -697,7 +697,7 @@ public partial class LocalazyProvider
         // The column is named "keys", but it reads the JSON member "key". That member is an array
         // of key components: one item for a simple key and one item per level for a nested key. It
         // is stored as a single Csv-formatted string.
-        AddField(owner, executionOptions, sqlExecutionStep, eProjectFileKeys, "keys"                , "string"                , false, null, null, null           , "key", DataFormat.Csv , null, null, null, true, null, "Aray of key components. For nested keys it contains the separate levels. " +
+        AddField(owner, executionOptions, sqlExecutionStep, eProjectFileKeys, "keys"                , "string"                , false, null, null, null           , "key", DataFormat.ArrayAsCommaSeparatedString , null, null, null, true, null, "Aray of key components. For nested keys it contains the separate levels. " +
                                                                                                         "For simple string keys it contains just one item.");
         // This is nullable and typed as string because the value may be a plain string, an array
         // or a plural object.
@@ -734,7 +734,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TF_PROJECT_FILE_DOWNLOADS_BY_PROJECT_FILE_AND_LANGUAGE,
+                ProjectFileDownloadsByProjectFileAndLanguage,
                 "tablefunction",
                 "{res:fenladex_localazy_project_file_downloads_by_project_file_and_language}",
                 "/projects/{id}/files/{fileId}/download/{lang}",
@@ -780,7 +780,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TF_PROJECT_LINKS_BY_PROJECT_ID,
+                ProjectLinksByProjectId,
                 "tablefunction",
                 "{res:fenladex_localazy_project_links_by_project_id}",
                 "/projects/{id}/links?limit=1000",
@@ -828,7 +828,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TF_PROJECT_GLOSSARY_TERMS_BY_PROJECT_ID,
+                ProjectGlossaryTermsByProjectId,
                 "tablefunction",
                 "{res:fenladex_localazy_project_glossary_terms_by_project_id}",
                 "/projects/{id}/glossary",
@@ -877,7 +877,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TF_PROJECT_GLOSSARY_TERM_TRANSLATIONS_BY_PROJECT_ID,
+                ProjectGlossaryTermTranslationsByProjectId,
                 "tablefunction",
                 "{res:fenladex_localazy_project_glossary_term_translations_by_project_id}",
                 "/projects/{id}/glossary",
@@ -925,7 +925,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TF_PROJECT_SCREENSHOTS_BY_PROJECT_ID,
+                ProjectScreenshotsByProjectId,
                 "tablefunction",
                 "{res:fenladex_localazy_project_screenshots_by_project_id}",
                 "/projects/{id}/screenshots",
@@ -979,7 +979,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TF_PROJECT_SCREENSHOT_TAGS_BY_PROJECT_ID,
+                ProjectScreenshotTagsByProjectId,
                 "tablefunction",
                 "{res:fenladex_localazy_project_screenshot_tags_by_project_id}",
                 "/projects/{id}/screenshots",
@@ -1026,7 +1026,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TF_PROJECT_SCREENSHOT_PHRASES_BY_PROJECT_ID,
+                ProjectScreenshotPhrasesByProjectId,
                 "tablefunction",
                 "{res:fenladex_localazy_project_screenshot_phrases_by_project_id}",
                 "/projects/{id}/screenshots",
@@ -1073,7 +1073,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TF_PROJECT_SCREENSHOT_AVAILABLE_TAGS_BY_PROJECT_ID,
+                ProjectScreenshotAvailableTagsByProjectId,
                 "tablefunction",
                 "{res:fenladex_localazy_project_screenshot_available_tags_by_project_id}",
                 "/projects/{id}/screenshots/tags",
@@ -1117,7 +1117,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TF_PROJECT_CDN_BY_PROJECT_ID,
+                ProjectCdnByProjectId,
                 "tablefunction",
                 "{res:fenladex_localazy_project_cdn_by_project_id}",
                 "/projects/{id}/cdn",
@@ -1163,7 +1163,7 @@ public partial class LocalazyProvider
                 dataContainerMetadata,
                 catalog,
                 "Localazy",
-                TF_PROJECT_CDN_FILES_BY_PROJECT_ID,
+                ProjectCdnFilesByProjectId,
                 "tablefunction",
                 "{res:fenladex_localazy_project_cdn_files_by_project_id}",
                 "/projects/{id}/cdn",
@@ -1196,6 +1196,6 @@ public partial class LocalazyProvider
         #endregion
 
         // This runs after every entity and field in this method has been registered.
-        RegisterAdditionalDataContainerMetadata(owner, executionOptions, sqlExecutionStep, dataContainerMetadata);
+        AddForeignKeys(owner, executionOptions, sqlExecutionStep, dataContainerMetadata);
     }
 }

@@ -1,12 +1,5 @@
 using Draritix.Data.Providers.OData;
-using Draritix.Util.Dictionary;
 using Draritix.Basics;
-using Draritix.Elements;
-using Draritix.Interfaces;
-using Draritix.Models;
-using Draritix.Systems.Core;
-using Draritix.Systems.Data.Dictionary;
-using Draritix.Systems.Events;
 
 namespace Draritix.Data.Providers.Localazy;
 
@@ -53,6 +46,74 @@ public partial class LocalazyProvider : JsonProviderFromHttpBase
     private PredefinedDomains predefinedDomains;
 
     /// <summary>
+    /// Guard the one-time building of the views and of the code lists.
+    /// </summary>
+    private readonly object viewsLock = new object();
+    private readonly object domainsLock = new object();
+
+    public LocalazyProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+        : base(owner, executionOptions, sqlExecutionStep)
+    {
+    }
+
+    public override string Name => ProviderName;
+
+    public override string DisplayName => ProviderName;
+
+    public override string ShortName => "localazy";
+
+    public override string Abbreviation => "lcz";
+
+    public override string Description => "{res:fenladex_product_description_localazy}";
+
+    public override Guid DefaultConnectionId => new Guid("b3d4c2a1-8f6e-4c57-9e0a-2d61f4a7c3b8");
+
+    public override string IconResourceName16 => "localazy_16.png";
+
+    public override string IconResourceName32 => "localazy_32.png";
+
+    public override Guid DiscoveryGroupId => SerializableDatabaseGroup.GroupBusinessAppsDefaultId;
+
+    public override string DiscoveryGroupName => "{res:fenladex_business_apps}";
+
+    public override int DiscoveryGroupSortingOrder => 3000;
+
+    public override string DiscoveryGroupIconResourceName16 => "business_apps_16.png";
+
+    public override string DiscoveryGroupIconResourceName32 => "business_apps_32.png";
+
+    public override int DiscoveryDatabaseSortingOrder => 4380;
+
+    public override int? SupportedEdmVersion => null;
+
+    protected override bool UseNewJsonPathSyntax => true;
+
+    public override bool IsObjectUseLicensed(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, QueryObject queryObject) => true;
+
+    /// <summary>
+    /// The API of Localazy, unless the connection's api-url names another.
+    /// </summary>
+    public override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    {
+        if (string.IsNullOrEmpty(ApiBaseUrl))
+        {
+            SetApiBaseUrl(owner, executionOptions, "https://api.localazy.com");
+        }
+
+        base.CheckUrls(owner, executionOptions, sqlExecutionStep);
+    }
+
+    /// <summary>
+    /// The project or organization token in the password is sent with each request: no log on.
+    /// </summary>
+    protected override bool Login(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Credentials credentials) => true;
+
+    protected override void AddAuthenticationToRequest(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IDraritixHttpRequest request)
+    {
+        request.Headers.Add(Microsoft.Net.Http.Headers.HeaderNames.Authorization, "Bearer " + Password);
+    }
+
+    /// <summary>
     /// Returns the glossary for this provider.
     /// </summary>
     /// <param name="owner">For administration.</param>
@@ -85,6 +146,7 @@ public partial class LocalazyProvider : JsonProviderFromHttpBase
                             , f.Item4
                             , f.Item5
                             , f.Item6
+                            , KeyGuarantee.Declared
                         )
                     )
                 );
@@ -170,6 +232,7 @@ public partial class LocalazyProvider : JsonProviderFromHttpBase
 ,      pjt.slug project_slug
 from   Projects pjt
 join   ProjectFilesByProjectId(pjt.id) pfe"
+                            , null
                         );
 
                     predefinedObjects
@@ -187,6 +250,7 @@ join   ProjectFilesByProjectId(pjt.id) pfe"
 ,      pjt.slug project_slug
 from   Projects pjt
 join   ProjectFileFlavoursByProjectId(pjt.id) pfe"
+                            , null
                         );
 
                     // This view starts from ProjectLanguages instead of Projects because the key
@@ -216,6 +280,7 @@ join   ProjectFileFlavoursByProjectId(pjt.id) pfe"
 from   ProjectLanguages ple
 join   ProjectFilesByProjectId(ple.project_id) pfe
 join   ProjectFileKeysByProjectFileAndLanguage(ple.project_id, pfe.id, ple.code) pfk"
+                            , null
                         );
 
                     // The glossary, webhook, CDN, screenshot and link views below all repeat the
@@ -235,6 +300,7 @@ join   ProjectFileKeysByProjectFileAndLanguage(ple.project_id, pfe.id, ple.code)
 ,      pjt.slug project_slug
 from   Projects pjt
 join   ProjectGlossaryTermsByProjectId(pjt.id) d"
+                            , null
                         );
 
                     predefinedObjects
@@ -252,6 +318,7 @@ join   ProjectGlossaryTermsByProjectId(pjt.id) d"
 ,      pjt.slug project_slug
 from   Projects pjt
 join   ProjectGlossaryTermTranslationsByProjectId(pjt.id) d"
+                            , null
                         );
 
                     predefinedObjects
@@ -269,6 +336,7 @@ join   ProjectGlossaryTermTranslationsByProjectId(pjt.id) d"
 ,      pjt.slug project_slug
 from   Projects pjt
 join   ProjectWebhooksByProjectId(pjt.id) d"
+                            , null
                         );
 
                     predefinedObjects
@@ -286,6 +354,7 @@ join   ProjectWebhooksByProjectId(pjt.id) d"
 ,      pjt.slug project_slug
 from   Projects pjt
 join   ProjectWebhookEventsByProjectId(pjt.id) d"
+                            , null
                         );
 
                     predefinedObjects
@@ -303,6 +372,7 @@ join   ProjectWebhookEventsByProjectId(pjt.id) d"
 ,      pjt.slug project_slug
 from   Projects pjt
 join   ProjectWebhookSecretsByProjectId(pjt.id) d"
+                            , null
                         );
 
                     predefinedObjects
@@ -320,6 +390,7 @@ join   ProjectWebhookSecretsByProjectId(pjt.id) d"
 ,      pjt.slug project_slug
 from   Projects pjt
 join   ProjectCdnFilesByProjectId(pjt.id) d"
+                            , null
                         );
 
                     // The view is named ProjectCdns while the function it calls is
@@ -339,6 +410,7 @@ join   ProjectCdnFilesByProjectId(pjt.id) d"
 ,      pjt.slug project_slug
 from   Projects pjt
 join   ProjectCdnByProjectId(pjt.id) d"
+                            , null
                         );
 
                     predefinedObjects
@@ -356,6 +428,7 @@ join   ProjectCdnByProjectId(pjt.id) d"
 ,      pjt.slug project_slug
 from   Projects pjt
 join   ProjectScreenshotsByProjectId(pjt.id) d"
+                            , null
                         );
 
                     predefinedObjects
@@ -373,6 +446,7 @@ join   ProjectScreenshotsByProjectId(pjt.id) d"
 ,      pjt.slug project_slug
 from   Projects pjt
 join   ProjectScreenshotTagsByProjectId(pjt.id) d"
+                            , null
                         );
 
                     predefinedObjects
@@ -390,6 +464,7 @@ join   ProjectScreenshotTagsByProjectId(pjt.id) d"
 ,      pjt.slug project_slug
 from   Projects pjt
 join   ProjectScreenshotPhrasesByProjectId(pjt.id) d"
+                            , null
                         );
 
                     predefinedObjects
@@ -407,6 +482,7 @@ join   ProjectScreenshotPhrasesByProjectId(pjt.id) d"
 ,      pjt.slug project_slug
 from   Projects pjt
 join   ProjectScreenshotAvailableTagsByProjectId(pjt.id) d"
+                            , null
                         );
 
                     predefinedObjects
@@ -424,6 +500,7 @@ join   ProjectScreenshotAvailableTagsByProjectId(pjt.id) d"
 ,      pjt.slug project_slug
 from   Projects pjt
 join   ProjectLinksByProjectId(pjt.id) d"
+                            , null
                         );
 
                     // Runs after all views are added, so every view in ViewsFolder is present when

@@ -1,5 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.OData;
 using Newtonsoft.Json;
 using System.Collections.Generic;
@@ -95,7 +94,7 @@ namespace Draritix.Data.Providers.Localazy
                     "ProjectFiles", "ProjectFileFlavours", "ProjectFileKeys", "ProjectGlossaryTerms", "ProjectGlossaryTermTranslations", "ProjectWebhooks", "ProjectWebhookEvents", "ProjectWebhookSecrets", "ProjectCdnFiles", "ProjectCdns", "ProjectScreenshots", "ProjectScreenshotTags", "ProjectScreenshotPhrases", "ProjectScreenshotAvailableTags", "ProjectLinks"
                 }.Select(
                     n => (n, (IReadOnlyList<string>)ProjectIdKeys, "Localazy", "Projects",
-                             (IReadOnlyList<string>)IdKeys, ForeignKeyKind.ChildType,
+                             (IReadOnlyList<string>)IdKeys, ForeignKeyKind.Key,
                              (string)null)).ToArray();
 
         /// <summary>
@@ -103,9 +102,9 @@ namespace Draritix.Data.Providers.Localazy
         /// null arguments. The provider therefore never fails here, and
         /// failWhenPartitionListNotAvailable is not consulted.
         /// </summary>
-        public override (ActionResultStatus actionResultStatus, PartitionInfo partitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, Draritix.Basics.SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
+        public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, Draritix.Basics.SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
         {
-            return (ActionResultStatus.Executed, //
+            return (ActionResultStatus.Successful, //
                     new PartitionInfo //
                         (owner, //
                          executionOptions, //
@@ -121,7 +120,7 @@ namespace Draritix.Data.Providers.Localazy
         /// These names are plain text, so renaming a table or column means changing the matching
         /// text here by hand.
         /// </summary>
-        private static readonly ProviderGlossary Glossary = new(
+        private static readonly ProviderGlossary Glossary = new(new[] {
             new ProviderGlossaryTerm(
                 "Project",
                 "The translation project of one app, website or product, holding its source texts, languages, translations and settings.",
@@ -246,7 +245,7 @@ namespace Draritix.Data.Providers.Localazy
                 "Webhook",
                 "An address Localazy calls when something happens in a project, such as a finished import or a published project.",
                 "A webhook has an address, a description, an optional custom id passed along with each call, a flag for being enabled and the events it reacts to: a comment added, an import finished, with or without content, the project published or a release tag promoted. "
-                + "A secret per project lets the receiver check that a call really comes from Localazy (tables Localazy.ProjectWebhooksByProjectId, Localazy.ProjectWebhookEventsByProjectId and Localazy.ProjectWebhookSecretsByProjectId; code values in CodeValues.WebhookEventTypes)."));
+                + "A secret per project lets the receiver check that a call really comes from Localazy (tables Localazy.ProjectWebhooksByProjectId, Localazy.ProjectWebhookEventsByProjectId and Localazy.ProjectWebhookSecretsByProjectId; code values in CodeValues.WebhookEventTypes).")});
         static readonly System.DateTime DRIVER_CREATED_ON = new System.DateTime(2024, 9, 17);
         static readonly System.DateTime DRIVER_LAST_FULL_REVIEW_ON = new System.DateTime(2024, 9, 17);
 
