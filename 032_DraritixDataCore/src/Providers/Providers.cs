@@ -8,6 +8,7 @@ using Draritix.Data.Providers.Inspectlet;
 using Draritix.Data.Providers.Kdbx;
 using Draritix.Data.Providers.KoopNl;
 using Draritix.Data.Providers.LinkedIn;
+using Draritix.Data.Providers.Localazy;
 using Draritix.Data.Providers.Mkg;
 using Draritix.Data.Providers.Mollie;
 using Draritix.Data.Providers.MySql;
@@ -90,6 +91,7 @@ public static class Providers
         ["TweedeKamerV2"] = typeof(Draritix.Data.Providers.TweedeKamerV2.TweedeKamerV2Provider),
         ["Discourse"] = typeof(Draritix.Data.Providers.Discourse.DiscourseProvider),
         ["VismaEAccounting"] = typeof(Draritix.Data.Providers.VismaEAccounting.VismaEAccountingProvider),
+        ["Localazy"] = typeof(LocalazyProvider),
     };
 
     /// <summary>
