@@ -203,7 +203,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                             owner, executionOptions,
                             sqlExecutionStep,
                             Manager,
-                            provider);
+                            provider,
+                            true, false);
 
                         (ActionResultStatus actionResultStatus, resultSet, long _) = provider.Fetch(
                             owner, executionOptions, sqlExecutionStep,

@@ -1,0 +1,155 @@
+using System.Reflection;
+using Draritix.Basics;
+using Draritix.Data;
+using Draritix.Data.Providers.DataCache;
+using Draritix.Data.Providers.PostgreSql;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Npgsql;
+
+namespace Draritix.Tests.DataCache;
+
+/// <summary>
+/// The data cache on the PostgreSQL test database (DRARITIX_TEST_POSTGRESQL). Its open refuses at the licence check of the
+/// backing database's connection (itgenlic545), which no licence passes here: the backing provider is opened with the
+/// steps its open takes after its licence check, and the data cache then takes the steps of its open that follow that
+/// open (its data model, the load of its definitions).
+/// </summary>
+[TestClass]
+public class DataCacheProviderTests
+{
+    private static readonly GlobalState owner = GlobalState.ForMethod(nameof(DataCacheProviderTests));
+    private static readonly ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(DataCacheProviderTests));
+
+    [ClassInitialize]
+    public static void StartAsDataHub(TestContext context)
+    {
+        Draritix.Tests.Data.DataLayerStart.NameTestHostAsDataHub(owner, executionOptions);
+    }
+
+    private static string PostgreSqlConnectionString
+        => Environment.GetEnvironmentVariable("DRARITIX_TEST_POSTGRESQL") is { Length: > 0 } value ? value : "Host=127.0.0.1;Port=5432;Database=draritix_test;Username=draritix;Password=draritix;SSL Mode=Disable";
+
+    private static void RunOnPostgreSql(string sql)
+    {
+        using var connection = new NpgsqlConnection(PostgreSqlConnectionString);
+        connection.Open();
+        using var command = new NpgsqlCommand(sql, connection);
+        command.ExecuteNonQuery();
+    }
+
+    private sealed class PostgreSql(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) : PostgreSqlProvider(owner, executionOptions, sqlExecutionStep)
+    {
+        public void OpenBehindLicenceCheck(SerializableDatabase database, DataContainer dataContainer)
+        {
+            Database = database;
+            DataContainer = dataContainer;
+            OnOpen(owner, executionOptions, null, database, dataContainer, null);
+            IsOpened = true;
+            OnAfterOpen(owner, executionOptions, null, "log on");
+            IsAfterOpened = true;
+        }
+    }
+
+    private static PostgreSql OpenPostgreSql(ConnectionManager connectionManager, string alias)
+    {
+        var provider = (PostgreSql)connectionManager.InstantiateProvider(owner, executionOptions, "PostgreSql");
+        var dataContainer = new SerializableDataContainer(owner, executionOptions, 10, "PostgreSql", PostgreSqlConnectionString, true, true, alias, null, Editability.Auto, Editability.Auto, null, null, null, null);
+        var database = new SerializableDatabase(owner, executionOptions, Guid.NewGuid(), "test", null, null, 0, AuthenticationMode.Default, AuthenticationMode.Default, null, false, [dataContainer]);
+
+        provider.OpenBehindLicenceCheck(database, dataContainer);
+
+        return provider;
+    }
+
+    private static object? Invoke(DataCacheProvider provider, string method, params object?[] arguments)
+        => typeof(DataCacheProvider).GetMethods(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)
+               .Single(m => m.Name == method && m.GetParameters().Length == arguments.Length)
+               .Invoke(provider, arguments);
+
+    private static void SetMember(DataCacheProvider provider, string name, object? value)
+    {
+        if (typeof(DataCacheProvider).GetProperty(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance) is { } property)
+        {
+            property.SetValue(provider, value);
+        }
+        else
+        {
+            typeof(DataCacheProvider).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance)!.SetValue(provider, value);
+        }
+    }
+
+    /// <summary>
+    /// The data cache on its backing database, opened with the steps that its open takes after the backing database's
+    /// open (the licence check of its connection, itgenlic545).
+    /// </summary>
+    private static DataCacheProvider OpenDataCache(ConnectionManager connectionManager, PostgreSql backing)
+    {
+        // A service provider, made and initialized for the connection manager as the manager makes its providers.
+        var dataCache = new DataCacheProvider(owner, executionOptions, null);
+        dataCache.Initialize(owner, executionOptions, null, connectionManager, null);
+        dataCache.BackingProvider = "PostgreSql";
+        dataCache.BackingConnectionString = PostgreSqlConnectionString;
+        SetMember(dataCache, "BackingDatabaseProvider", backing);
+
+        return dataCache;
+    }
+
+    private static ConnectionManager CreateConnectionManager()
+    {
+        var connectionManager = new ConnectionManager(owner, executionOptions);
+        connectionManager.RegisterProviders(owner, executionOptions, null, connectionManager.GetProviderRegistrations(owner, executionOptions, new Dictionary<string, Type> { ["PostgreSql"] = typeof(PostgreSql) }));
+
+        return connectionManager;
+    }
+
+    /// <summary>
+    /// The data cache creates the tables of its data model in the backing database. The next step of the model reads its
+    /// settings row through the backing database's fetch, which refuses without the licensed module DraritixSqlSelect
+    /// (itgenlic306): the refusal stays in force.
+    /// </summary>
+    [TestMethod]
+    public void CreatesTheTablesOfItsDataModelUpToTheSelectLicenceCheck()
+    {
+        RunOnPostgreSql("drop table if exists dc_data_containers, dc_event_log, dc_incoming_messages, dc_partitions, dc_settings, dc_table_partition_versions, dc_tables, dc_versions cascade");
+        ConnectionManager connectionManager = CreateConnectionManager();
+        PostgreSql backing = OpenPostgreSql(connectionManager, "dcbacking");
+        DataCacheProvider dataCache = OpenDataCache(connectionManager, backing);
+
+        var refusal = Assert.ThrowsExactly<TargetInvocationException>(() => Invoke(dataCache, "EnsureDataModel", owner, executionOptions, null, backing));
+
+        Assert.AreEqual("itgenlic306", ((ValidationException)refusal.InnerException!).MessageCode);
+        using var connection = new NpgsqlConnection(PostgreSqlConnectionString);
+        connection.Open();
+        using var command = new NpgsqlCommand("select string_agg(table_name || ':' || (select string_agg(column_name, ',' order by column_name) from information_schema.columns c where c.table_name = t.table_name and c.column_name in ('id', 'code', 'date_created', 'state', 'facts_table_name')), ' ' order by table_name) from information_schema.tables t where table_name like 'dc\\_%'", connection);
+        Assert.AreEqual("dc_data_containers:date_created,id dc_event_log:date_created,id dc_incoming_messages:date_created,id dc_partitions:date_created,id dc_settings:date_created,id dc_table_partition_versions:date_created,facts_table_name,id,state dc_tables:date_created,id dc_versions:date_created,id", (string)command.ExecuteScalar()!);
+    }
+
+    /// <summary>
+    /// ALTER PERSISTENT CACHE parses into the DDL statement of the cache, and its execution (behind the engine's licence
+    /// check of a statement's rows, itgenfrt026) reaches the step of the data cache, which looks for the data cache of the
+    /// connection: a connection without one refuses the statement with the engine's message for it.
+    /// </summary>
+    [TestMethod]
+    public void AlterPersistentCacheReachesTheDataCacheStep()
+    {
+        ConnectionManager connectionManager = CreateConnectionManager();
+        connectionManager.RegisterAsActiveConnectionProvider(owner, executionOptions, OpenPostgreSql(connectionManager, "db"));
+        var batch = (Draritix.Sql.DraritixSQL.SqlBatchContext)connectionManager.SqlEngine.GetParseTrees(owner, executionOptions, "alter persistent cache load")[0];
+        var ddl = batch.sqlOrPSqlStatement()[0].sqlStatement().ddlStatement();
+
+        Type treeType = typeof(ConnectionManager).Assembly.GetType("Draritix.Sql.V1.DdlStatementTree", true)!;
+        ConstructorInfo constructor = treeType.GetConstructors().Single();
+        Type environmentType = constructor.GetParameters()[4].ParameterType;
+        ConstructorInfo environmentConstructor = environmentType.GetConstructors().First(c => c.GetParameters().Length == 5 && c.GetParameters()[3].ParameterType.IsEnum);
+        object environment = environmentConstructor.Invoke([owner, executionOptions, null, Enum.Parse(environmentConstructor.GetParameters()[3].ParameterType, "SQL"), null]);
+        object tree = constructor.Invoke([owner, executionOptions, null, connectionManager, environment, Activator.CreateInstance(constructor.GetParameters()[5].ParameterType)]);
+        treeType.GetMethods().First(m => m.Name == "Prepare" && m.GetParameters().Length == 4).Invoke(tree, [owner, executionOptions, null, ddl]);
+
+        var rows = (IAsyncEnumerable<ISparseArray>)treeType.GetMethod("EvaluateCacheAlter", BindingFlags.NonPublic | BindingFlags.Instance)!
+            .Invoke(tree, [owner, executionOptions, null, null, executionOptions.GetSparseArrayObjectPool()])!;
+        var ex = Assert.ThrowsExactly<DraritixSqlException>(() => rows.GetAsyncEnumerator().MoveNextAsync().AsTask().GetAwaiter().GetResult());
+
+        Assert.AreEqual("AlterPersistentCacheLoadStatement", treeType.GetProperty("SubAction", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(tree)!.ToString());
+        Assert.AreEqual("itgensql092", ex.MessageCode);
+    }
+}
