@@ -16,12 +16,6 @@ namespace Draritix.Data.Providers.DataCache
                 "Run after upgrade. Typically remove data elements superfluous after upgrade.",
                 "itgendci314");
 
-            // These two corrections run after the upgrade and also in BeforeUpgradeV24 and
-            // BeforeUpgradeV25, so they must give the same result when applied again to data they
-            // already corrected.
-            CorrectConfigurationTablesWithEventModified();
-
-            CorrectNkAtrDseData();
             List<DataCacheProvider.RepositoryAction> settings;
             // The direct cast throws InvalidCastException when the provider does not derive from
             // GenericProvider, before the unsupported-provider error below can be raised.
@@ -72,22 +66,6 @@ namespace Draritix.Data.Providers.DataCache
                 executionOptions,
                 "Run before upgrade. Typically enable changes by removing derived views and indexes. Also corrects data types from definitions used in previous releases where possible.",
                 "itgendci315");
-
-            // Derived views and indexes are dropped first, so that the corrections below and the
-            // actual upgrade can alter columns that those objects depend on.
-            RemoveDerivedViewsAndIndexes();
-
-            RemoveVersionIndexes();
-
-            CorrectNkAtrDseData();
-
-            CorrectIncomingMessageTables();
-
-            CorrectConfigurationTablesWithEventModified();
-
-            RemoveCrossReferenceDseState();
-
-            RemovePartitionColumnFromDataContainer();
 
             List<DataCacheProvider.RepositoryAction> settings;
             string name = ((GenericProvider) backingDatabaseProvider).Name;
@@ -313,9 +291,6 @@ namespace Draritix.Data.Providers.DataCache
                 "Run after upgrade. Typically remove data elements superfluous after upgrade.",
                 "itgendci318");
 
-            CorrectConfigurationTablesWithEventModified();
-
-            CorrectNkAtrDseData();
             List<DataCacheProvider.RepositoryAction> settings;
             string name = ((GenericProvider) backingDatabaseProvider).Name;
             switch (name)
@@ -352,22 +327,6 @@ namespace Draritix.Data.Providers.DataCache
                 executionOptions,
                 "Run before upgrade. Typically enable changes by removing derived views and indexes. Also corrects data types from definitions used in previous releases where possible.",
                 "itgendci319");
-
-            // The preparation list is the same as for V24. Every step in it must cope with a
-            // database where V24 preparation already removed or corrected the same objects.
-            RemoveDerivedViewsAndIndexes();
-
-            RemoveVersionIndexes();
-
-            CorrectNkAtrDseData();
-
-            CorrectIncomingMessageTables();
-
-            CorrectConfigurationTablesWithEventModified();
-
-            RemoveCrossReferenceDseState();
-
-            RemovePartitionColumnFromDataContainer();
 
             List<DataCacheProvider.RepositoryAction> settings;
             string name = ((GenericProvider) backingDatabaseProvider).Name;

@@ -75,11 +75,6 @@ namespace Draritix.Data.Providers.DataCache
                 "Run after upgrade. Typically remove data elements superfluous after upgrade.",
                 "itgendci322");
 
-            // These two removals also run in BeforeUpgradeV26, in the opposite order there. Each
-            // therefore has to succeed when the earlier phase already left nothing to remove.
-            RemoveSessionPartitionsTransferredToPartitionsUnderV6();
-            RemoveSessionTablesTransferredToTablesUnderV6();
-
             List<RepositoryAction> queryablesInCorrectOrder;
 
             // The provider check comes after the removals above. With an unsupported provider they
@@ -136,23 +131,6 @@ namespace Draritix.Data.Providers.DataCache
                 executionOptions,
                 "Run before upgrade. Typically enable changes by removing derived views and indexes. Also corrects data types from definitions used in previous releases where possible.",
                 "itgendci323");
-
-            // These steps run strictly in sequence, each to completion before the next. As the
-            // trace text above says, derived views are removed so that the later table changes can
-            // go through. As in AfterUpgradeV26, they all run before the provider check.
-            DropQueryViewsWithNotNullBehaviorForDeletionFlagV21();
-
-            DropQueryViewsWithStatisticsUnderV12();
-
-            RemoveSessionTablesTransferredToTablesUnderV6();
-
-            DropQueryViewsWithStartsAsAndEndsAtUnderV6();
-
-            RemoveSessionPartitionsTransferredToPartitionsUnderV6();
-
-            DropQueryViewsWithVersioningBehaviorForDeletionFlagV12();
-
-            DropLegacyViewsUnderV6();
 
             List<RepositoryAction> queryablesInCorrectOrder;
 

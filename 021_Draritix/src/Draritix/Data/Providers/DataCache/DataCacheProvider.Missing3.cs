@@ -88,37 +88,4 @@ public partial class DataCacheProvider
     {
         public bool LastAttempt { get; } = lastAttempt;
     }
-
-    // Hooks with no body: no file shows their work, and the other version of the chain (DataCacheProvider.50.cs/50.2.cs) runs without them.
-    partial void ActualFixV797();
-    partial void BeforeActualAndAfterTryEnsureDataFederationAndSecurityDefinitionsV22();
-    partial void ActualFixOverallViewSingleV198();
-    partial void ActualFixBackingDatabaseV633();
-    partial void ActualFixMyIncomingMessagesV641();
-    partial void ActualFixPartitionVersionsV1353();
-    partial void FixPartitionViewPrefixV1749();
-    partial void FixOverallViewV576();
-    partial void BeforeCreatingAndAfterRemovingTablePartitionVersionsIndexesV22();
-    partial void BeforeCreatingAndAfterRemovingDcTablePartitionsIndexesV22();
-    partial void BeforeCreatingAndAfterRemovingDcTablesIndexesV22();
-    partial void BeforeCreatingAndAfterRemovingDcPartitionsIndexesV22();
-    partial void BeforeCreatingAndAfterRemovingDcDataContainersIndexesV22();
-    partial void BeforeCreatingAndAfterRemovingDcVersionsIndexesV22();
-    partial void BeforeCreatingAndAfterRemovingDcSettingsIndexesV22();
-    partial void EnsureDcTablesViewV22(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider);
-    partial void EnsureDataModelV03Views(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider, string nonStandardizedPartitionCode);
-    partial void CorrectConfigurationTablesWithEventModified();
-    partial void CorrectNkAtrDseData();
-    partial void RemoveDerivedViewsAndIndexes();
-    partial void RemoveVersionIndexes();
-    partial void CorrectIncomingMessageTables();
-    partial void RemoveCrossReferenceDseState();
-    partial void RemovePartitionColumnFromDataContainer();
-    partial void DropQueryViewsWithNotNullBehaviorForDeletionFlagV21();
-    partial void DropQueryViewsWithStatisticsUnderV12();
-    partial void DropQueryViewsWithStartsAsAndEndsAtUnderV6();
-    partial void DropQueryViewsWithVersioningBehaviorForDeletionFlagV12();
-    partial void DropLegacyViewsUnderV6();
-    partial void RemoveSessionTablesTransferredToTablesUnderV6();
-    partial void RemoveSessionPartitionsTransferredToPartitionsUnderV6();
 }

@@ -33,9 +33,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     {
         Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, "Run actual upgrade.", "itgendci305");
         // Each lambda is one action. Actions may run at the same time, up to parallelismDataModel
-        // of them, in no fixed order. The method group
-        // BeforeActualAndAfterTryEnsureDataFederationAndSecurityDefinitionsV22 is also one action,
-        // so it has no ordering relative to the table steps.
+        // of them, in no fixed order.
         Parallel.Invoke(
           new ParallelOptions
           { MaxDegreeOfParallelism = parallelismDataModel },
@@ -67,18 +65,12 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           },
           () =>
           {
-              EnsureDcTablesViewV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-          },
-          () =>
-          {
               EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcIncomingMessageStatisticsTableSpecificationV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
           },
           () =>
           {
               EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcMyIncomingMessagesTableSpecificationV22(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
-          },
-          () => BeforeActualAndAfterTryEnsureDataFederationAndSecurityDefinitionsV22(),
-          () => EnsureDataModelV03Views(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode));
+          });
     }
 
     /// <summary>
@@ -130,16 +122,6 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 }
         }
 
-        // Unlike BeforeUpgradeV22, this sequence includes the DcPartitions helper and leaves out
-        // the federation and security call.
-        BeforeCreatingAndAfterRemovingTablePartitionVersionsIndexesV22();
-        BeforeCreatingAndAfterRemovingDcTablePartitionsIndexesV22();
-        BeforeCreatingAndAfterRemovingDcTablesIndexesV22();
-        BeforeCreatingAndAfterRemovingDcPartitionsIndexesV22();
-        BeforeCreatingAndAfterRemovingDcDataContainersIndexesV22();
-        BeforeCreatingAndAfterRemovingDcVersionsIndexesV22();
-        BeforeCreatingAndAfterRemovingDcSettingsIndexesV22();
-
         foreach (var afterStep in afterSteps)
         {
             afterStep.Execute(owner, executionOptions, backingDatabaseProvider, this, sqlExecutionStep);
@@ -160,19 +142,6 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     )
     {
         Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, "Run before upgrade. Typically enable changes by removing derived views and indexes. Also corrects data types from definitions used in previous releases where possible.", "itgendci307");
-        // These helpers run before the provider check below. For an unsupported provider they have
-        // already run when the exception is thrown.
-        BeforeCreatingAndAfterRemovingTablePartitionVersionsIndexesV22();
-        BeforeCreatingAndAfterRemovingDcTablePartitionsIndexesV22();
-        BeforeCreatingAndAfterRemovingDcTablesIndexesV22();
-
-        // Here the federation and security call runs strictly between the index helpers. In
-        // ActualUpgradeV22 it runs in parallel with the table steps instead.
-        BeforeActualAndAfterTryEnsureDataFederationAndSecurityDefinitionsV22();
-
-        BeforeCreatingAndAfterRemovingDcDataContainersIndexesV22();
-        BeforeCreatingAndAfterRemovingDcVersionsIndexesV22();
-        BeforeCreatingAndAfterRemovingDcSettingsIndexesV22();
 
         var beforeSteps = new List<RepositoryAction>();
 
@@ -423,8 +392,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           () =>
           {
               EnsureTableExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode, GetDcMyIncomingMessagesTableSpecificationV23(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider));
-          },
-          () => EnsureDataModelV03Views(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, nonStandardizedPartitionCode));
+          });
     }
 
     /// <summary>
@@ -536,13 +504,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     )
     {
         Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, "Run before upgrade. Typically enable changes by removing derived views and indexes. Also corrects data types from definitions used in previous releases where possible.", "itgendci311");
-        BeforeCreatingAndAfterRemovingTablePartitionVersionsIndexesV22();
-        BeforeCreatingAndAfterRemovingDcTablePartitionsIndexesV22();
-        BeforeCreatingAndAfterRemovingDcTablesIndexesV22();
-        BeforeActualAndAfterTryEnsureDataFederationAndSecurityDefinitionsV22();
-        BeforeCreatingAndAfterRemovingDcDataContainersIndexesV22();
-        BeforeCreatingAndAfterRemovingDcVersionsIndexesV22();
-        BeforeCreatingAndAfterRemovingDcSettingsIndexesV22();
+
         List<RepositoryAction> beforeSteps;
 
         switch (backingDatabaseProvider.Name)

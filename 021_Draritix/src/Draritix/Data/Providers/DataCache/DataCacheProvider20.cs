@@ -320,15 +320,7 @@ public partial class DataCacheProvider
         ;
     }
 
-    // These fixes run before the provider queries below. Compared with BeforeUpgradeV20, this list
-    // also runs ActualFixBackingDatabaseV633 and leaves out FixOverallViewV576.
-    ActualFixV797();
-    ActualFixOverallViewSingleV198();
     GetTablesTableName();
-    ActualFixBackingDatabaseV633();
-    ActualFixMyIncomingMessagesV641();
-    ActualFixPartitionVersionsV1353();
-    FixPartitionViewPrefixV1749();
 
     // Queries run one at a time in list order. An exception from one stops the rest.
     foreach (RepositoryAction query in queries)
@@ -359,28 +351,10 @@ public partial class DataCacheProvider
   {
     DraritixTrace.WriteLine(owner, executionOptions, "Run before upgrade. Typically enable changes by removing derived views and indexes. Also corrects data types from definitions used in previous releases where possible.", "itgendci299" );
 
-    // These fixes run before the provider switch, so they have already been applied when an
-    // unsupported provider makes the switch throw.
-    ActualFixV797();
-
-    ActualFixOverallViewSingleV198();
-
-
     // The returned name is the table targeted by the retention update below, so this call must
     // stay before that query is built.
     string repositoryOverallView =
       GetTablesTableName();
-
-    FixOverallViewV576();
-
-
-    ActualFixMyIncomingMessagesV641();
-
-    ActualFixPartitionVersionsV1353();
-
-    FixPartitionViewPrefixV1749();
-
-
 
     List<RepositoryAction> queries;
 
@@ -901,14 +875,7 @@ public partial class DataCacheProvider
         ;
     }
 
-    // Same fixes in the same order as AfterUpgradeV20, run before the provider queries.
-    ActualFixV797();
-    ActualFixOverallViewSingleV198();
     GetTablesTableName();
-    ActualFixBackingDatabaseV633();
-    ActualFixMyIncomingMessagesV641();
-    ActualFixPartitionVersionsV1353();
-    FixPartitionViewPrefixV1749();
 
     foreach (RepositoryAction query in queries)
     {
@@ -938,27 +905,9 @@ public partial class DataCacheProvider
   {
     DraritixTrace.WriteLine(owner, executionOptions, "Run before upgrade. Typically enable changes by removing derived views and indexes. Also corrects data types from definitions used in previous releases where possible.", "itgendci303" );
 
-    // These fixes run before the provider switch, so they are already applied when an unsupported
-    // provider makes the switch throw.
-    ActualFixV797();
-
-    ActualFixOverallViewSingleV198();
-
-
     // The returned name is not used here. Unlike BeforeUpgradeV20, V21 appends no retention
     // update.
     GetTablesTableName();
-
-    FixOverallViewV576();
-
-
-    ActualFixMyIncomingMessagesV641();
-
-    ActualFixPartitionVersionsV1353();
-
-    FixPartitionViewPrefixV1749();
-
-
 
     List<RepositoryAction> queries;
 
