@@ -367,6 +367,26 @@ public class ColumnSpecification
     private string _example;
     private DiscretionType? _discretionType;
 
+    /// <summary>
+    /// The identity of a data model's column: "always", "by_default" or null.
+    /// </summary>
+    public string Identity { get; set; }
+
+    /// <summary>
+    /// Whether a data model's column keeps its value after the insert.
+    /// </summary>
+    public bool Immutable { get; set; }
+
+    /// <summary>
+    /// The default function of a data model's column, as written in the model, or null.
+    /// </summary>
+    public string DefaultFunction { get; set; }
+
+    /// <summary>
+    /// The sequence whose next value is the default of a data model's column, or null.
+    /// </summary>
+    public string DefaultSequenceName { get; set; }
+
     public string DatabaseDataType
     {
         get

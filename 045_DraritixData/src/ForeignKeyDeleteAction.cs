@@ -19,4 +19,9 @@ public enum ForeignKeyDeleteAction
     /// Deleting the referenced row sets its referencing columns to null.
     /// </summary>
     SetNull,
+
+    /// <summary>
+    /// Deleting a referenced row is refused at once, before the end of the statement.
+    /// </summary>
+    Restrict,
 }

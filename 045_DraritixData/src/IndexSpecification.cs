@@ -41,6 +41,11 @@ namespace Draritix.Data
 
     public string Predicate { get; set; }
 
+    /// <summary>
+    /// Whether a data model's index is built without locking its table.
+    /// </summary>
+    public bool Online { get; set; }
+
     public List<string> IncludedColumns
     {
       get { return _includedColumns; }

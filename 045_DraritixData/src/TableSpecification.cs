@@ -100,6 +100,31 @@ namespace Draritix.Data
         public List<CheckConstraintSpecification> CheckConstraints { get; private set; }
 
         /// <summary>
+        /// The name of the primary key constraint of a data model, or null for the database's own name.
+        /// </summary>
+        public string PrimaryKeyName { get; set; }
+
+        /// <summary>
+        /// The columns of the primary key of a data model, in their order.
+        /// </summary>
+        public List<string> PrimaryKeyColumns { get; } = new List<string>();
+
+        /// <summary>
+        /// The unique keys of a data model, besides the primary key.
+        /// </summary>
+        public List<UniqueKeySpecification> UniqueKeys { get; } = new List<UniqueKeySpecification>();
+
+        /// <summary>
+        /// The partitioning of a data model's table, or null.
+        /// </summary>
+        public PartitioningSpecification Partitioning { get; set; }
+
+        /// <summary>
+        /// The reference rows of a data model's table, or null.
+        /// </summary>
+        public TableRowsSpecification Rows { get; set; }
+
+        /// <summary>
         /// Text representation of the specification with counts.
         /// </summary>
         /// <returns>Text.</returns>

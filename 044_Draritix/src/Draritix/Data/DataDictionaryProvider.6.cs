@@ -613,7 +613,7 @@ namespace Draritix.Data
         /// estimate fails. Failures are traced at debug level and not raised, except when
         /// cancellation was requested.
         /// </summary>
-        private static string GetCallingProvider(
+        internal static string GetCallingProvider(
             GlobalState      owner,
             ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep,
@@ -640,7 +640,7 @@ namespace Draritix.Data
         /// Same contract as GetCallingProvider: null when unknown or when estimation fails without
         /// cancellation.
         /// </summary>
-        private static int? GetRowsPerCall(
+        internal static int? GetRowsPerCall(
             GlobalState      owner,
             ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep,

@@ -60,7 +60,7 @@ public sealed class DataModelBundle
 	/// </remarks>
 	public static bool IsBundle(JsonObject node)
 	{
-		return Text(node["format"]) == "draritix-data-model-bundle";
+		return DataModelWriter.Text(node["format"]) == "draritix-data-model-bundle";
 	}
 
 	/// <summary>
@@ -77,12 +77,12 @@ public sealed class DataModelBundle
 		}
 
 		// Checked after the member scan, so an unknown member is reported before a wrong format.
-		if (Text(bundle["format"]) != "draritix-data-model-bundle")
+		if (DataModelWriter.Text(bundle["format"]) != "draritix-data-model-bundle")
 		{
 			BundleError(owner, executionOptions, "The format of a bundle is 'draritix-data-model-bundle'.");
 		}
 
-		if (Text(bundle["formatVersion"]) != "1")
+		if (DataModelWriter.Text(bundle["formatVersion"]) != "1")
 		{
 			BundleError(owner, executionOptions, "The formatVersion of a bundle of this version is '1'.");
 		}
@@ -103,8 +103,8 @@ public sealed class DataModelBundle
 
 		foreach (JsonNode? item in files)
 		{
-			string? path = Text((item as JsonObject)?["path"]);
-			string? content = Text((item as JsonObject)?["content"]);
+			string? path = DataModelWriter.Text((item as JsonObject)?["path"]);
+			string? content = DataModelWriter.Text((item as JsonObject)?["content"]);
 
 			if (path == null || content == null)
 			{
@@ -202,7 +202,7 @@ public sealed class DataModelBundle
 			return;
 		}
 
-		string? file = Text(statement["file"]);
+		string? file = DataModelWriter.Text(statement["file"]);
 
 		if (file != null)
 		{

@@ -347,7 +347,7 @@ public static class DataModelChangeSets
                 // object.
                 foreach (JsonObject values in (step["values"] as JsonArray)?.OfType<JsonObject>() ?? [])
                 {
-                    statements.Add($"insert into {table} ({string.Join(", ", values.Select(m => m.Key))}) values ({string.Join(", ", values.Select(n => DataModelPostgreSqlStatements.Literal(DataModelProjection.S(n.Value))))})");
+                    statements.Add($"insert into {table} ({string.Join(", ", values.Select(m => m.Key))}) values ({string.Join(", ", values.Select(n => DataModelPostgreSqlStatements.Literal(DataModelProjection.GetNativeValue(n.Value))))})");
                 }
 
                 break;
@@ -355,7 +355,7 @@ public static class DataModelChangeSets
                 string? updateWhere = context.U(step["where"]);
 
                 IEnumerable<string>? set = (step["set"] as JsonObject)?
-                                           .Select(q => q.Key + " = " + DataModelPostgreSqlStatements.Literal(DataModelProjection.S(q.Value)));
+                                           .Select(q => q.Key + " = " + DataModelPostgreSqlStatements.Literal(DataModelProjection.GetNativeValue(q.Value)));
 
                 // An update step without 'set' gives an update with an empty set list.
                 statements.Add($"update {table} set {string.Join(", ", set ?? Enumerable.Empty<string>())}{(updateWhere == null ? "" : " where " + updateWhere)}");

@@ -1048,7 +1048,7 @@ public static class DataModelCompare
 
                     foreach (var property in row)
                     {
-                        values[property.Key] = DataModelProjection.ToValue(property.Value);
+                        values[property.Key] = DataModelProjection.GetNativeValue(property.Value);
                     }
 
                     fetched.Values.Add(values);
@@ -1086,7 +1086,7 @@ public static class DataModelCompare
 
                 if (value is not null)
                 {
-                    sequence.CurrentValue = DataModelProjection.ToValue(value) as decimal?;
+                    sequence.CurrentValue = DataModelProjection.GetNativeValue(value) as decimal?;
                 }
             }
         }

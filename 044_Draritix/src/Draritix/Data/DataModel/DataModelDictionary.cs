@@ -74,6 +74,26 @@ public sealed partial class DataModelDictionary
     }
 
     /// <summary>
+    /// Projects the imported document for the platform and indexes the semantics of its tables and views by name.
+    /// </summary>
+    private static DataModelDictionary Build(
+        GlobalState        owner,
+        ExecutionOptions   executionOptions,
+        ImportedDataModel  document,
+        string?            platform)
+    {
+        var dictionary = new DataModelDictionary();
+        var specification = DataModelProjection.Project(owner, executionOptions, document.Model, null, platform!, null, document.Files);
+
+        foreach (var members in specification.ObjectMembers)
+        {
+            dictionary._byTable[members.Name] = new DataModelTableSemantics(members);
+        }
+
+        return dictionary;
+    }
+
+    /// <summary>
     /// The semantics the imported model gives the table, or null when the
     /// model does not describe it.
     /// </summary>

@@ -316,7 +316,7 @@ public static class DataModelDriverExport
 						"itgendmj055"
 						, // Message text not translated by design
 						LoggingLevel
-							.WARNING
+							.Warning
 					);
 
 				// The skipped list is optional. Without it the duplicate is only traced.
@@ -1018,7 +1018,7 @@ public static class DataModelDriverExport
 			"rowCountCost"
 			,
 			DataDictionaryProvider
-				.GetEstimatedRowCountCost
+				.GetCallingProvider
 				(
 					owner
 					,
@@ -1040,7 +1040,7 @@ public static class DataModelDriverExport
 			,
 			(long?)
 			DataDictionaryProvider
-				.GetNumberOfRowsPerCall
+				.GetRowsPerCall
 				(
 					owner
 					,
@@ -1583,7 +1583,7 @@ public static class DataModelDriverExport
 							n.Kind
 							==
 							UniqueKeyKind
-								.PrimaryKey
+								.Key
 					);
 
 		// A declared primary key is the unique key flagged as primary that also has the
@@ -2192,7 +2192,7 @@ public static class DataModelDriverExport
 				"itgendmj055"
 					, // Message text not translated by design
 				LoggingLevel
-					.WARNING
+					.Warning
 			);
 
 		return
@@ -2813,7 +2813,7 @@ public static class DataModelDriverExport
 							"itgendmj055"
 								, // Internal labeling - no translations
 							LoggingLevel
-								.WARNING
+								.Warning
 						);
 				}
 			}
@@ -3339,7 +3339,7 @@ public static class DataModelDriverExport
 					"itgendmj055"
 						, // Message text not translated by design
 					LoggingLevel
-						.WARNING
+						.Warning
 				);
 		}
 		else
@@ -3497,7 +3497,7 @@ public static class DataModelDriverExport
 		discretionType
 		!=
 		DiscretionType
-			.None
+			.Unclassified
 		)
 		{
 			columnObject
@@ -3811,9 +3811,6 @@ public static class DataModelDriverExport
 			,
 			databaseColumn
 				.CanScanServerSide
-				.GetValueOrDefault
-				(
-				)
 		);
 
 		AddOptionalElement
@@ -3824,9 +3821,6 @@ public static class DataModelDriverExport
 			,
 			databaseColumn
 				.CanSortServerSide
-				.GetValueOrDefault
-				(
-				)
 		);
 
 		AddOptionalElement

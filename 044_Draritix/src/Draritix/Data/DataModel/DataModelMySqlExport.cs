@@ -65,7 +65,7 @@ public static class DataModelMySqlExport
 
         // Assembly is shared with the PostgreSQL export; the MySQL behaviour comes in only through
         // Dialect.
-        var export = DataModelPostgreSqlExport.Assemble(rows, schema, productName, statistics, measuredAtUtc, Dialect);
+        var export = DataModelPostgreSqlExport.Export(rows, schema, productName, statistics, measuredAtUtc, Dialect);
 
         if (rows["routines"].Count > 0)
         {
@@ -354,7 +354,7 @@ order  by g.event_object_table, g.trigger_name";
             return;
         }
 
-        DataModelPostgreSqlExport.Classify(column, Prepare(text), text, Platform);
+        DataModelPostgreSqlExport.classifyExpressionDefault(column, Prepare(text), text, Platform);
     }
 
     /// <summary>

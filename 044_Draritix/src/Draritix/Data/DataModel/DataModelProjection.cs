@@ -1275,7 +1275,7 @@ public static class DataModelProjection
 
                     // The file text is parsed with DataModelBundle. A result that is not an array
                     // of objects yields no rows.
-                    values = DataModelBundle.Read(this.owner, this.executionOptions, file, text);
+                    values = DataModelBundle.RowsFromText(this.owner, this.executionOptions, file, text);
                 }
             }
 

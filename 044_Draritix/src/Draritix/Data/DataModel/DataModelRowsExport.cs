@@ -77,11 +77,11 @@ public static class DataModelRowsExport
         }
 
         DataModelProductSpecification specification
-            = DataModelProjection.Project(owner, executionOptions, model, null, platform);
+            = DataModelProjection.Project(owner, executionOptions, model, null, platform, null, null);
 
         DataModelProductSpecification? baseSpecification = baseModel is null
             ? null
-            : DataModelProjection.Project(owner, executionOptions, baseModel, null, platform);
+            : DataModelProjection.Project(owner, executionOptions, baseModel, null, platform, null, null);
 
         // The position of a table in this list is the index used in the query's kinds, so the
         // query and the line buckets must both be built from this same list.

@@ -282,7 +282,7 @@ public sealed class DataModelSeedWriter
                   _globalState
                 , _executionOptions
                 , column
-                , CompareOperator.EqualsTo
+                , CompareOperator.Equals
                 , ConvertValue(seed, column, row.TryGetValue(keyColumn, out object value) ? value : null)
                 , null);
         }

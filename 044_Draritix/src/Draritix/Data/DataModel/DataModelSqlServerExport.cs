@@ -355,7 +355,7 @@ namespace Draritix.Data.DataModel
         return;
       }
 
-      DataModelPostgreSqlExport.ClassifyExpression(column, Prepare(text), text, Platform);
+      DataModelPostgreSqlExport.classifyExpressionDefault(column, Prepare(text), text, Platform);
     }
 
     /// <summary>

@@ -131,7 +131,7 @@ public static class DataModelWriter
     foreach (var pair in o)
     {
       if (priority == null
-       || Array.IndexOf(priority, pair.Key) < 0)
+       || System.Array.IndexOf(priority, pair.Key) < 0)
         result.Add(pair.Key);
     }
 
@@ -465,6 +465,90 @@ public static class DataModelWriter
     }
 
     sb.Append('"');
+  }
+
+  /// <summary>
+  /// The text of a value: a string as it is, a number or boolean as its JSON text; null for a JSON null, an
+  /// absent member, an object or an array.
+  /// </summary>
+  public static string? Text(JsonNode? node)
+  {
+    if (node is not JsonValue value)
+      return null;
+
+    return value.GetValueKind() switch
+    {
+      JsonValueKind.String => value.GetValue<string>(),
+      JsonValueKind.Number or JsonValueKind.True or JsonValueKind.False => value.ToJsonString(),
+      _ => null
+    };
+  }
+
+  public static string? AsString(JsonNode? node) => Text(node);
+
+  public static string? OptionalName(JsonNode? node) => Text(node);
+
+  public static string? ReadString(JsonNode? node) => Text(node);
+
+  public static string? GetText(JsonNode? node) => Text(node);
+
+  public static string? TextOf(JsonNode? node) => Text(node);
+
+  public static string? S(JsonNode? node) => Text(node);
+
+  public static string? String(JsonNode? node) => Text(node);
+
+  public static string? GetString(JsonNode? node) => Text(node);
+
+  /// <summary>The text of a scalar value, as <see cref="Text"/>.</summary>
+  public static string? AsScalarText(this JsonValue? value) => Text(value);
+
+  /// <summary>A JSON boolean; null for anything else.</summary>
+  public static bool? Logical(this JsonNode? node)
+  {
+    return node is JsonValue value && value.GetValueKind() is JsonValueKind.True or JsonValueKind.False
+      ? value.GetValueKind() == JsonValueKind.True
+      : null;
+  }
+
+  /// <summary>A JSON number; null for anything else.</summary>
+  public static decimal? Number(this JsonNode? node)
+  {
+    return node is JsonValue value && value.GetValueKind() == JsonValueKind.Number
+        && decimal.TryParse(value.ToJsonString(), NumberStyles.Float, CultureInfo.InvariantCulture, out decimal number)
+      ? number
+      : null;
+  }
+
+  /// <summary>A JSON number that is a whole number within the range of an int; null for anything else.</summary>
+  public static int? Whole(JsonNode? node)
+  {
+    return node.Number() is { } number && number == decimal.Truncate(number) && number is >= int.MinValue and <= int.MaxValue
+      ? (int)number
+      : null;
+  }
+
+  /// <summary>
+  /// The names of a list of column references, in the order of their positions; see <see cref="ResolveKey"/>.
+  /// </summary>
+  public static IReadOnlyList<string> Names(JsonNode? columns) => ResolveKey(columns);
+
+  public static IReadOnlyList<string> GetNames(JsonNode? columns) => ResolveKey(columns);
+
+  /// <summary>
+  /// The elements of a list of column references in the order of their positions: of an object its name, of
+  /// anything else the element itself.
+  /// </summary>
+  public static IEnumerable<JsonNode?> Array(JsonNode? columns)
+  {
+    if (columns is not JsonArray array)
+      return [];
+
+    return array.Select((entry, index) => (Entry: entry is JsonObject o && o.ContainsKey("name") ? o["name"] : entry,
+                                           Position: entry is JsonObject p ? ScalarText(p["position"]) : null,
+                                           Ordinal: (index + 1).ToString("D4", CultureInfo.InvariantCulture)))
+                .OrderBy(item => item.Position ?? item.Ordinal, StringComparer.Ordinal)
+                .Select(item => item.Entry);
   }
 
   private sealed class RecordKeyComparer : IComparer<string[]>

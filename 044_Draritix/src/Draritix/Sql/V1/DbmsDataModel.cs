@@ -2695,8 +2695,8 @@ public static class DbmsDataModel
     string @alias)
   {
     // The text is tried as an alias first and then as a data container ID.
-    return manager.GetActiveDataProviderByDataContainerAlias(owner, executionOptions, sqlExecutionStep, @alias)
-      ?? manager.GetActiveDataProviderByDataContainerId(owner, executionOptions, sqlExecutionStep, @alias);
+    return manager.GetActiveDataProviderByDataContainerAlias(owner, executionOptions, @alias)
+      ?? manager.GetActiveDataProviderByDataContainerId(owner, executionOptions, @alias);
   }
 
   private static ValidationException NoDataContainer(

@@ -52,6 +52,7 @@ namespace Draritix.Sql.V1
       DbmsException.RegisterPackage(glblst, executionOptions, result);
       DbmsOutput.RegisterPackage(glblst, executionOptions, result);
       DbmsSync.RegisterPackage(glblst, executionOptions, result);
+      DbmsDataModel.RegisterPackage(glblst, executionOptions, result);
       CloudHttp.RegisterPackage(glblst, executionOptions, result);
       CloudMetadata.RegisterPackage(glblst, executionOptions, result);
 
