@@ -156,6 +156,7 @@ namespace Microsoft.Office.Tools.Ribbon
 
         public IList<RibbonControl> Items { get; }
         public bool Dynamic { get; set; }
+        public string Title { get; set; }
         public Microsoft.Office.Core.RibbonControlSize ItemSize { get; set; }
     }
 
