@@ -156,12 +156,13 @@ public class SaasSwaggerFamiliesTests
 
     /// <summary>
     /// Autotask: the query of a table is sent as the filter model of the service in the body of a POST (a SQL filter as
-    /// its condition, none as "exist" on the id); an error of the service is given the provider's own message code.
+    /// its condition, an IN of more than 500 values as their range, none as "exist" on the id); an error of the service
+    /// is given the provider's own message code.
     /// </summary>
     [TestMethod]
     public void AutotaskListsItsTablesAndReadsTicketsWithAFilter()
     {
-        using var service = new LoopbackService(request => request.Body.Contains("\"eq\"")
+        using var service = new LoopbackService(request => request.Body.Contains("\"eq\"") || request.Body.Contains("\"gte\"")
             ? (200, "application/json", """[ { "id": 7, "title": "Printer" } ]""")
             : (500, "application/json", """{ "errors": [ "The logged in Resource does not have the adequate permissions to query this entity type." ] }"""));
         SwaggerHttpProvider provider = Open("Autotask", Specification("/V1.0/Tickets/query", "getV1.0TicketsQuery", "Tickets", ["search"], null, "id:integer", "title:string"), service.Url, folder, ("download-error-500-internal-server-error-max-tries", 1));
@@ -174,6 +175,12 @@ public class SaasSwaggerFamiliesTests
         LoopbackRequest request = service.Requests.Single();
         StringAssert.StartsWith(request.RequestLine, "POST /V1.0/Tickets/query");
         Assert.AreEqual("{\"filter\":[{\"op\":\"and\",\"items\":[{\"op\":\"eq\",\"field\":\"id\",\"value\":7}]}]}", request.Body.Replace(" ", ""));
+
+        // More than 500 values in an IN are sent as the range of their smallest and largest (the service refuses more
+        // than 500 conditions).
+        string[] titles = Enumerable.Range(0, 501).Select(i => $"t{i:000}").Reverse().ToArray();
+        Read(provider, "Tickets", Filter(provider, "Tickets", "title", CompareOperator.In, titles));
+        Assert.AreEqual("{\"filter\":[{\"op\":\"and\",\"items\":[{\"op\":\"and\",\"items\":[{\"op\":\"gte\",\"field\":\"title\",\"value\":\"t000\"},{\"op\":\"lte\",\"field\":\"title\",\"value\":\"t500\"}]}]}]}", service.Requests.Last().Body.Replace(" ", ""));
 
         StringAssert.Contains(Failure(() => Read(provider, "Tickets")), "itgenatr014");
         StringAssert.Contains(service.Requests.Last().Body.Replace(" ", ""), "{\"op\":\"exist\",\"field\":\"id\"}");
