@@ -163,9 +163,9 @@ public class SaasSwaggerFamiliesTests
     public void AutotaskListsItsTablesAndReadsTicketsWithAFilter()
     {
         using var service = new LoopbackService(request => request.Body.Contains("\"eq\"") || request.Body.Contains("\"gte\"")
-            ? (200, "application/json", """[ { "id": 7, "title": "Printer" } ]""")
+            ? (200, "application/json", """{ "items": [ { "id": 7, "title": "Printer" } ], "pageDetails": { "count": 1, "nextPageUrl": null } }""")
             : (500, "application/json", """{ "errors": [ "The logged in Resource does not have the adequate permissions to query this entity type." ] }"""));
-        SwaggerHttpProvider provider = Open("Autotask", Specification("/V1.0/Tickets/query", "getV1.0TicketsQuery", "Tickets", ["search"], null, "id:integer", "title:string"), service.Url, folder, ("download-error-500-internal-server-error-max-tries", 1));
+        SwaggerHttpProvider provider = Open("Autotask", Specification("/V1.0/Tickets/query", "getV1.0TicketsQuery", "Tickets", ["search"], "items", "id:integer", "title:string"), service.Url, folder, ("download-error-500-internal-server-error-max-tries", 1));
 
         CollectionAssert.Contains(Tables(provider), "Tickets");
 
@@ -187,22 +187,24 @@ public class SaasSwaggerFamiliesTests
     }
 
     /// <summary>
-    /// Discourse: the table of an operation is named without the "get" and ".json" of its operation (getGroups.json gives
-    /// Groups), and its rows are read with the parameter of the query.
+    /// Discourse: the table of an operation is named without the "get" and ".json" of its operation (getTags.json gives
+    /// Tags), and its rows (the elements of the tags array of the answer) are read page by page as long as the answer
+    /// announces more (load_more_tags) and the list of the page is not empty; the next page keeps the path of the request.
     /// </summary>
     [TestMethod]
-    public void DiscourseListsItsTablesAndReadsGroupsOfAFilter()
+    public void DiscourseListsItsTablesAndReadsTagsPageByPage()
     {
-        using var service = new LoopbackService(request => (200, "application/json", """[ { "id": 3, "name": "staff" } ]"""));
-        SwaggerHttpProvider provider = Open("Discourse", Specification("/groups.json", "getGroups.json", "Groups", ["filter"], null, "id:integer", "name:string"), service.Url, folder);
+        using var service = new LoopbackService(request => request.Target.Contains("page=1")
+            ? (200, "application/json", """{ "tags": [ { "id": "b", "text": "beta" } ], "load_more_tags": "/tags?page=2" }""")
+            : request.Target.Contains("page=2")
+                ? (200, "application/json", """{ "tags": [], "load_more_tags": "/tags?page=3" }""")
+                : (200, "application/json", """{ "tags": [ { "id": "a", "text": "alpha" } ], "load_more_tags": "/tags?page=1" }"""));
+        SwaggerHttpProvider provider = Open("Discourse", Specification("/tags.json", "getTags.json", "Tags", [], "tags", "id:string", "text:string"), service.Url, folder);
 
-        CollectionAssert.AreEqual(new[] { "Groups" }, Tables(provider));
+        CollectionAssert.AreEqual(new[] { "Tags" }, Tables(provider));
 
-        var parameters = new ParameterList();
-        parameters.Add(owner, executionOptions, "filter", "string", "staff");
-
-        Assert.AreEqual("staff", Read(provider, "Groups", null, parameters).Single()["name"]);
-        Assert.AreEqual("/groups.json?filter=staff", service.Requests.Single().Target);
+        CollectionAssert.AreEqual(new object[] { "alpha", "beta" }, Read(provider, "Tags").Select(r => r["text"]).ToArray());
+        CollectionAssert.AreEqual(new[] { "/tags.json", "/tags.json?page=1", "/tags.json?page=2" }, service.Requests.Select(r => r.Target).ToArray());
     }
 
     /// <summary>

@@ -547,13 +547,20 @@ public abstract partial class SwaggerHttpProvider
 
                         var packingsRetrieved = new List<NamedArray>(typicalRowsPerPage);
 
+                        // "X[*]": the rows are the elements of the array at X of the answer (such as {"items": [...], "pageDetails": ...}),
+                        // read as an answer that is itself the array of rows; the fields' paths are within each element. No array at X:
+                        // no rows.
+                        bool rowsAreArrayElements = basePath != null && basePath.EndsWith("[*]", StringComparison.Ordinal);
+                        JsonValueRef rowsToken = rowsAreArrayElements && basePath.Length > 3 ? resultToken?.Select(basePath.Substring(0, basePath.Length - 3)) : resultToken;
+
+                        if (rowsToken != null)
                         ReadDataFromJsonToken(
                             owner, 
                             executionOptions, 
                             sqlExecutionStep,
-                            resultToken,
+                            rowsToken,
                             HttpStatistics,
-                            basePath == "[*]" ? null : basePath, // "[*]": the answer itself is the array of rows, as JsonProviderFromHttpBase reads it; the row walk takes the path within each element
+                            rowsAreArrayElements ? null : basePath, // "[*]": the answer itself is the array of rows, as JsonProviderFromHttpBase reads it; the row walk takes the path within each element
                             allFieldTypes,
                             packingsRetrieved,
                             objectDefinition,
