@@ -1261,8 +1261,9 @@ namespace Draritix.Producer
 
       try
       {
-        // The data cache (DataCacheTextForm) is not in this build.
-        ReportMessage(owner, executionOptions, null, "The data cache is not available.", null, null, MessageType.Warning, "itgencun047");
+        DataCacheTextForm dialog = new DataCacheTextForm(owner, executionOptions);
+
+        dialog.Show(owner, executionOptions);
       }
       catch (Exception ex)
       {

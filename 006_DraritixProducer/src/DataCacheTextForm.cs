@@ -426,7 +426,7 @@ public class DataCacheTextForm : ConsoleMenuForm
                                       .fenladex_new_data_model_version
                          , 600
                          , 100
-                         , "itgendcm002"
+                         , messageCode: "itgendcm002"
                          ))
     {
       // The answer is free text; how a non-numeric entry converts depends on
@@ -483,7 +483,7 @@ public class DataCacheTextForm : ConsoleMenuForm
                                       .fenladex_data_container_alias_empty_for_all
                          , 600
                          , 100
-                         , "itgendcm007"
+                         , messageCode: "itgendcm007"
                          ))
     {
       _dataCacheProvider
@@ -494,7 +494,8 @@ public class DataCacheTextForm : ConsoleMenuForm
                , includeNonObsoleteTables == QuestionResult.Yes
                , container
                , null
-               , DcUpdateStrategy.Incremental
+               , DcUpdateStrategy.Default
+               , null
                );
     }
   }

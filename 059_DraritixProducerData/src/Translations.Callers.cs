@@ -5525,5 +5525,271 @@ namespace Draritix.Producer.Data
         {
             get { return GetTranslation("fenladex_your_last_name"); }
         }
+    
+
+        public string fenladex_activate_auto_upgrade_once
+        {
+            get { return GetTranslation("fenladex_activate_auto_upgrade_once"); }
+        }
+
+        public string fenladex_activated_auto_upgrade_once
+        {
+            get { return GetTranslation("fenladex_activated_auto_upgrade_once"); }
+        }
+
+        public string fenladex_allow_auto_upgrade
+        {
+            get { return GetTranslation("fenladex_allow_auto_upgrade"); }
+        }
+
+        public string fenladex_auto_upgrade_once
+        {
+            get { return GetTranslation("fenladex_auto_upgrade_once"); }
+        }
+
+        public string fenladex_backing_database_connection_string
+        {
+            get { return GetTranslation("fenladex_backing_database_connection_string"); }
+        }
+
+        public string fenladex_backing_database_data_provider_name
+        {
+            get { return GetTranslation("fenladex_backing_database_data_provider_name"); }
+        }
+
+        public string fenladex_change_model_version_par1
+        {
+            get { return GetTranslation("fenladex_change_model_version_par1"); }
+        }
+
+        public string fenladex_change_registered_data_model_version
+        {
+            get { return GetTranslation("fenladex_change_registered_data_model_version"); }
+        }
+
+        public string fenladex_characters_processed
+        {
+            get { return GetTranslation("fenladex_characters_processed"); }
+        }
+
+        public string fenladex_connection
+        {
+            get { return GetTranslation("fenladex_connection"); }
+        }
+
+        public string fenladex_cs_authentication_token
+        {
+            get { return GetTranslation("fenladex_cs_authentication_token"); }
+        }
+
+        public string fenladex_data_cache
+        {
+            get { return GetTranslation("fenladex_data_cache"); }
+        }
+
+        public string fenladex_data_cache_replicator_not_active
+        {
+            get { return GetTranslation("fenladex_data_cache_replicator_not_active"); }
+        }
+
+        public string fenladex_data_container_alias_empty_for_all
+        {
+            get { return GetTranslation("fenladex_data_container_alias_empty_for_all"); }
+        }
+
+        public string fenladex_data_containers
+        {
+            get { return GetTranslation("fenladex_data_containers"); }
+        }
+
+        public string fenladex_data_model_version_installed
+        {
+            get { return GetTranslation("fenladex_data_model_version_installed"); }
+        }
+
+        public string fenladex_dimension
+        {
+            get { return GetTranslation("fenladex_dimension"); }
+        }
+
+        public string fenladex_draritix_data_cache
+        {
+            get { return GetTranslation("fenladex_draritix_data_cache"); }
+        }
+
+        public string fenladex_dropped
+        {
+            get { return GetTranslation("fenladex_dropped"); }
+        }
+
+        public string fenladex_event_log_entries
+        {
+            get { return GetTranslation("fenladex_event_log_entries"); }
+        }
+
+        public string fenladex_inactivated
+        {
+            get { return GetTranslation("fenladex_inactivated"); }
+        }
+
+        public string fenladex_include_non_obsolete_tables
+        {
+            get { return GetTranslation("fenladex_include_non_obsolete_tables"); }
+        }
+
+        public string fenladex_incoming_messages
+        {
+            get { return GetTranslation("fenladex_incoming_messages"); }
+        }
+
+        public string fenladex_initial_replication_available_data
+        {
+            get { return GetTranslation("fenladex_initial_replication_available_data"); }
+        }
+
+        public string fenladex_initializing
+        {
+            get { return GetTranslation("fenladex_initializing"); }
+        }
+
+        public string fenladex_loading
+        {
+            get { return GetTranslation("fenladex_loading"); }
+        }
+
+        public string fenladex_logical_overall_view_active
+        {
+            get { return GetTranslation("fenladex_logical_overall_view_active"); }
+        }
+
+        public string fenladex_logical_overall_view_postfix
+        {
+            get { return GetTranslation("fenladex_logical_overall_view_postfix"); }
+        }
+
+        public string fenladex_logical_overall_view_prefix
+        {
+            get { return GetTranslation("fenladex_logical_overall_view_prefix"); }
+        }
+
+        public string fenladex_logical_partition_view_active
+        {
+            get { return GetTranslation("fenladex_logical_partition_view_active"); }
+        }
+
+        public string fenladex_logical_partition_view_postfix
+        {
+            get { return GetTranslation("fenladex_logical_partition_view_postfix"); }
+        }
+
+        public string fenladex_logical_partition_view_prefix
+        {
+            get { return GetTranslation("fenladex_logical_partition_view_prefix"); }
+        }
+
+        public string fenladex_logical_view
+        {
+            get { return GetTranslation("fenladex_logical_view"); }
+        }
+
+        public string fenladex_memory
+        {
+            get { return GetTranslation("fenladex_memory"); }
+        }
+
+        public string fenladex_most_recent_log_entries
+        {
+            get { return GetTranslation("fenladex_most_recent_log_entries"); }
+        }
+
+        public string fenladex_my_incoming_messages
+        {
+            get { return GetTranslation("fenladex_my_incoming_messages"); }
+        }
+
+        public string fenladex_new_data_model_version
+        {
+            get { return GetTranslation("fenladex_new_data_model_version"); }
+        }
+
+        public string fenladex_obsoleted
+        {
+            get { return GetTranslation("fenladex_obsoleted"); }
+        }
+
+        public string fenladex_prepared
+        {
+            get { return GetTranslation("fenladex_prepared"); }
+        }
+
+        public string fenladex_ready
+        {
+            get { return GetTranslation("fenladex_ready"); }
+        }
+
+        public string fenladex_refresh_replicated_data
+        {
+            get { return GetTranslation("fenladex_refresh_replicated_data"); }
+        }
+
+        public string fenladex_rows_processed
+        {
+            get { return GetTranslation("fenladex_rows_processed"); }
+        }
+
+        public string fenladex_seconds_before_droppable
+        {
+            get { return GetTranslation("fenladex_seconds_before_droppable"); }
+        }
+
+        public string fenladex_seconds_before_metadata_droppable
+        {
+            get { return GetTranslation("fenladex_seconds_before_metadata_droppable"); }
+        }
+
+        public string fenladex_seconds_before_obsolete
+        {
+            get { return GetTranslation("fenladex_seconds_before_obsolete"); }
+        }
+
+        public string fenladex_seconds_retention_forwarded_incoming_messages
+        {
+            get { return GetTranslation("fenladex_seconds_retention_forwarded_incoming_messages"); }
+        }
+
+        public string fenladex_seeding
+        {
+            get { return GetTranslation("fenladex_seeding"); }
+        }
+
+        public string fenladex_table_partition_versions
+        {
+            get { return GetTranslation("fenladex_table_partition_versions"); }
+        }
+
+        public string fenladex_table_partitions
+        {
+            get { return GetTranslation("fenladex_table_partitions"); }
+        }
+
+        public string fenladex_time_travel
+        {
+            get { return GetTranslation("fenladex_time_travel"); }
+        }
+
+        public string fenladex_trickle_loader
+        {
+            get { return GetTranslation("fenladex_trickle_loader"); }
+        }
+
+        public string fenladex_trickle_loading
+        {
+            get { return GetTranslation("fenladex_trickle_loading"); }
+        }
+
+        public string fenladex_view_creation
+        {
+            get { return GetTranslation("fenladex_view_creation"); }
+        }
     }
 }

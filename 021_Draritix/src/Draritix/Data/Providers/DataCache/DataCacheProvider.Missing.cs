@@ -108,11 +108,11 @@ public partial class DataCacheProvider
     // The state of the provider: the backing database it keeps its repository in, the repository
     // version found there, and the definitions loaded from it into memory.
     internal AnsiSqlProviderBase? BackingDatabaseProvider { get; private set; }
-    private string? BackingDatabaseConnectionStringAnonymized { get; set; }
+    internal string? BackingDatabaseConnectionStringAnonymized { get; private set; }
     internal int DataModelVersionInstalled { get; private set; }
     private string? SqlEngineVersionLastUsed { get; set; }
-    private bool AllowAutoUpgrade { get; set; }
-    private bool AutoUpgradeOnce { get; set; }
+    internal bool AllowAutoUpgrade { get; private set; }
+    internal bool AutoUpgradeOnce { get; private set; }
 
     // What the last successful EnsureBackingDatabaseOpened did (2.2.cs), set under its lock, and
     // the session row it registered.
@@ -137,10 +137,10 @@ public partial class DataCacheProvider
 
     // The retention settings of the repository (dc_settings: loaded by 12.cs, changed by 22.cs/23.cs);
     // null stands for the default that 12.cs gives an empty column.
-    private decimal? SettingsSecondsBeforeObsolete;
-    private decimal? SettingsSecondsBeforeDroppable;
-    private long? SettingsSecondsRetentionForwardedIncomingMessages;
-    private decimal? SettingsSecondsMetadataIsDroppable;
+    internal decimal? SettingsSecondsBeforeObsolete;
+    internal decimal? SettingsSecondsBeforeDroppable;
+    internal long? SettingsSecondsRetentionForwardedIncomingMessages;
+    internal decimal? SettingsSecondsMetadataIsDroppable;
     private decimal SettingsSecondsBeforeObsoleteDefaulted => SettingsSecondsBeforeObsolete ?? 72000m;
     private decimal SecondsBeforeDroppableDefaulted => SettingsSecondsBeforeDroppable ?? 28800m;
     private long SecondsRetentionForwardedIncomingMessagesDefaulted => SettingsSecondsRetentionForwardedIncomingMessages ?? 691200L;
@@ -152,7 +152,7 @@ public partial class DataCacheProvider
     private void SetSettingsSecondsMetadataIsDroppable(GlobalState owner, ExecutionOptions executionOptions, decimal? seconds) => SettingsSecondsMetadataIsDroppable = seconds;
 
     // The access token of the settings row (12.cs loads it; 5.cs falls back to it when no deviating token is given).
-    private string? Token;
+    internal string? Token;
     private void SetToken(GlobalState owner, ExecutionOptions executionOptions, string? token) => Token = token;
 
     // The flags the data model steps set (6.cs: schema ensured; 12.cs: definitions loaded), and the event
@@ -253,7 +253,7 @@ public partial class DataCacheProvider
     /// <summary>
     /// The provider's name as its messages show it.
     /// </summary>
-    private string ProviderName => Name;
+    internal string ProviderName => Name;
 
     /// <summary>
     /// When the forwarded incoming messages are purged next (UTC); null until the first purge.
