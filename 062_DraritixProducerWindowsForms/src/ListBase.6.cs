@@ -10,7 +10,6 @@ using Draritix.Producer.Data;
 using Infragistics.Win.UltraWinDataSource;
 using Infragistics.Win.UltraWinGrid;
 using Draritix.Windows.Forms;
-using ColumnStyle = Draritix.Producer.Data.ColumnStyle;
 
 namespace Draritix.Producer.Windows.Forms
 {

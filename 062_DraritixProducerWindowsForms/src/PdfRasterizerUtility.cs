@@ -17,7 +17,6 @@ using Draritix.Producer.Data;
 using TallComponents.Licensing;
 using TallComponents.PDF.Rasterizer;
 using TallComponents.PDF.Rasterizer.Configuration;
-using TallComponents.PDF.Rasterizer.Logging;
 
 namespace Draritix.Producer.Windows.Forms
 {

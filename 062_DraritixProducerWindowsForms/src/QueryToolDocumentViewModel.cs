@@ -1324,7 +1324,7 @@ public class QueryToolDocumentViewModel:
     private string GetFunctionStatement(
         GlobalState owner
       , ExecutionOptions executionOptions
-      , Draritix.Sql.IDmlObjectSpec objectDefinition
+      , Draritix.Data.IDmlObjectSpec objectDefinition
       , bool omitBegin
       , bool tableFunction)
     {

@@ -13,7 +13,6 @@ using static Draritix.Producer.Windows.Forms.Plugin;
 using Draritix.Windows.Forms;
 
 
-using LocalIdentity = Draritix.Data.Identity;
 using LocalIEntity = Draritix.Data.IEntity;
 
 namespace Draritix.Producer.Windows.Forms

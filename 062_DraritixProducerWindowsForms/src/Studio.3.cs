@@ -17,7 +17,6 @@ using Draritix.Producer.Windows.Forms.Integration;
 using Draritix.Data.Providers;
 using Draritix.Producer.Windows.Forms.Controls;
 using Infragistics.Win;
-using Microsoft.SqlServer.Management.Smo.RegisteredServers;
 using Microsoft.Win32;
 using System.Reflection;
 using Microsoft.SqlServer.Management.Common;

@@ -34,7 +34,7 @@ namespace Draritix.Producer.Windows.Forms
     /// </summary>
     public bool IsPreparing => _isPreparing;
 
-    private static Translations Repository => DataContext.Current.Translations;
+    private static Draritix.Producer.Data.Translations Repository => DataContext.Current.Translations;
 
     private readonly ITranslationWorkbenchRowSource _source;
     private readonly TranslationWorkbenchFilter _filter;
