@@ -31,7 +31,7 @@ namespace Draritix.Producer.Windows.Forms
             if (mainWindow == null)
             {
                 IStudioForm ifrm = UtilityBase.Current.FindParentOrSelf<IStudioForm>(this);
-                mainWindow = ifrm as StudioWindow;
+                mainWindow = ifrm;
             }
 
             if (treeView1.Nodes.Count > 2)

@@ -166,7 +166,7 @@ namespace Draritix.Producer.Windows.Forms
 
         private const int PAGING_STEPS = 50000;
 
-        private StudioWindow mainWindow;
+        private IStudioForm mainWindow;
         private TreeNode toCopy;
         private IDocumentManager documentManagerCP;
         private IDocumentManager documentManagerSCP;
@@ -261,8 +261,6 @@ namespace Draritix.Producer.Windows.Forms
         /// <summary>
         /// Static layouts are shared by every Studio instance, not set per control.
         /// </summary>
-        private static nodeLayout LeftNodeLayout;
-        private static nodeLayout RightNodeLayout;
 
         /// <summary> 
         /// Creates a new Studio control
