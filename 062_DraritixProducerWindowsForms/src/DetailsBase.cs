@@ -208,6 +208,11 @@ namespace Draritix.Producer.Windows.Forms
         public bool PreventAddToolbars { get; set; }
 
         /// <summary>
+        /// The default fields as the contract of the newer screens takes them.
+        /// </summary>
+        DatabaseColumnList IDetailsBase.GetDefaultFields() => new DatabaseColumnList(GetDefaultFields());
+
+        /// <summary>
         /// Method for returning visible fields.
         /// </summary>
         /// <returns>Return visible fields.</returns>

@@ -400,6 +400,11 @@ namespace Draritix.Producer.Windows.Forms
         }
 
         /// <summary>
+        /// The default fields as the contract of the newer screens takes them.
+        /// </summary>
+        DatabaseColumnList IDetailsEditBase.GetDefaultFields() => new DatabaseColumnList(GetDefaultFields());
+
+        /// <summary>
         /// Retourneert de meegegeven velden dat opgevraagd moeten worden, rekening
         /// houdend met de zichtbaarheid van de velden en de definitie in de 
         /// meldingenformulier definitie.

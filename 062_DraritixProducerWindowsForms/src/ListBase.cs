@@ -249,6 +249,11 @@ namespace Draritix.Producer.Windows.Forms
         }
 
         /// <summary>
+        /// The default fields as the contract of the newer screens takes them.
+        /// </summary>
+        DatabaseColumnList IListBase.GetDefaultFields() => new DatabaseColumnList(GetDefaultFields());
+
+        /// <summary>
         /// Provides the default fields to be queried.
         /// </summary>
         public virtual List<EntityField> GetDefaultFields()
@@ -583,6 +588,11 @@ namespace Draritix.Producer.Windows.Forms
                 return this.dataItem2;
             }
         }
+
+        /// <summary>
+        /// The number of rows as the contract of the newer screens takes it.
+        /// </summary>
+        long IListBase.RowCount => RowCount;
 
         /// <summary>
         /// Gets the number of rows.

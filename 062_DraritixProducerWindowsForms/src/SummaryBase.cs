@@ -102,6 +102,11 @@ public abstract partial class SummaryBase<C, E, F, EF, R> : UserControl, IDocume
   }
 
   /// <summary>
+  /// The default fields as the contract of the newer screens takes them.
+  /// </summary>
+  DatabaseColumnList ISummaryBase.GetDefaultFields() => new DatabaseColumnList(GetDefaultFields());
+
+  /// <summary>
   /// Haalt de standaard velden op die altijd in de query zitten.
   /// </summary>
   /// <returns>De benodigde velden.</returns>
