@@ -2016,6 +2016,14 @@ namespace Draritix.Producer.Windows.Forms
         /// </summary>
         private Draritix.Windows.Forms.IDocumentManager documentManager;
 
+        /// <summary>
+        /// The newer contract's document manager, handed on as the control library's.
+        /// </summary>
+        void IDetailsBase.Initialize(IDocumentManager documentManager)
+        {
+            Initialize(OlderScreenDocumentManager.For(documentManager));
+        }
+
         public virtual void Initialize(Draritix.Windows.Forms.IDocumentManager documentManager)
         {
             try

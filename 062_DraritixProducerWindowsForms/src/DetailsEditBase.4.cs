@@ -384,6 +384,42 @@ namespace Draritix.Producer.Windows.Forms
       }
 
       /// <summary>
+      /// The edit control as the newer contract asks for it: by the column's field name, else by the
+      /// key, in the same order as <see cref="GetEditControl(EntityField, string)"/>.
+      /// </summary>
+      Control IDetailsEditBase.GetEditControl(DatabaseColumn entityField, string fieldName)
+      {
+         foreach (DetailsEditGroupDefinition cellDefinitionForGroup in cellDefinitions.Values)
+         {
+            foreach (DetailsEditColumnDefinition cellDefinitionForColumn in cellDefinitionForGroup)
+            {
+               foreach (DetailsEditFieldDefinition cellDefinitionDescription in cellDefinitionForColumn.Values)
+               {
+                  if (entityField != null && cellDefinitionDescription.EntityField != null && cellDefinitionDescription.EntityField.Name == entityField.Name)
+                  {
+                     return cellDefinitionDescription.Control;
+                  }
+                  else if (cellDefinitionDescription.Key == fieldName)
+                  {
+                     return cellDefinitionDescription.Control;
+                  }
+               }
+            }
+         }
+
+         return null;
+      }
+
+      /// <summary>
+      /// The control library's document contract: its document manager is handed on as the newer
+      /// contract's.
+      /// </summary>
+      void Draritix.Windows.Forms.IDocument.Initialize(Draritix.Windows.Forms.IDocumentManager documentManager)
+      {
+         Initialize(NewerScreenDocumentManager.For(documentManager));
+      }
+
+      /// <summary>
       /// Returns the specified edit control based on entity property and field name.
       /// </summary>
       public Control GetEditControl(EntityField entityField, string fieldName = null)

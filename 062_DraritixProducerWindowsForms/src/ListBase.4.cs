@@ -511,11 +511,12 @@ namespace Draritix.Producer.Windows.Forms
         {
             if (SelectedRow != null)
             {
-                if (selectedHandler != null)
+                if (selectedHandler != null || untypedSelectedHandler != null)
                 {
-                    selectedHandler(
+                    selectedHandler?.Invoke(
                         this,
                         new ItemSelectedEventArgs<E>(SelectedRow));
+                    untypedSelectedHandler?.Invoke(this, new ItemSelectedEventArgs(SelectedRow));
                 }
                 else
                 {
@@ -534,6 +535,11 @@ namespace Draritix.Producer.Windows.Forms
                         this,
                         new ItemActivatedEventArgs<E>(SelectedRow));
                 }
+            }
+
+            if (untypedActivatedHandler != null && SelectedRow != null)
+            {
+                untypedActivatedHandler(this, new ItemActivatedEventArgs(SelectedRow));
             }
 
             // Ends edit mode on every row change so the previous row's pending cell edit is

@@ -590,6 +590,77 @@ namespace Draritix.Producer.Windows.Forms
         }
 
         /// <summary>
+        /// The older lists hold no default query, as the newer base by default.
+        /// </summary>
+        QueryObject IListBase.DefaultQueryObject => null;
+
+        /// <summary>
+        /// Declared for the newer contract, as in the newer base.
+        /// </summary>
+        public event EventHandler ItemsDeleted;
+
+        private ItemSelectedEventHandler untypedSelectedHandler;
+        private ItemActivatedEventHandler untypedActivatedHandler;
+
+        /// <summary>
+        /// The newer contract's selection event, raised beside the typed one.
+        /// </summary>
+        event ItemSelectedEventHandler IListBase.ItemSelected
+        {
+            add { untypedSelectedHandler += value; }
+            remove { untypedSelectedHandler -= value; }
+        }
+
+        /// <summary>
+        /// The newer contract's activation event, raised beside the typed one.
+        /// </summary>
+        event ItemActivatedEventHandler IListBase.ItemActivated
+        {
+            add { untypedActivatedHandler += value; }
+            remove { untypedActivatedHandler -= value; }
+        }
+
+        /// <summary>
+        /// The column definitions as the newer contract takes them, by the same keys.
+        /// </summary>
+        DisplayColumnDefinitionCollection IListBase.ColumnDefinitions
+        {
+            get
+            {
+                DisplayColumnDefinitionCollection definitions = new DisplayColumnDefinitionCollection(ColumnDefinitions.Count);
+
+                foreach (KeyValuePair<string, ColumnDefinition> definition in ColumnDefinitions)
+                {
+                    ColumnDefinition column = definition.Value;
+                    GetDataSourceEventHandler getDataSource = column.GetDataSource;
+
+                    definitions.Add(definition.Key, new DisplayColumnDefinition
+                    {
+                        Key                       = column.Key,
+                        DatabaseColumn            = (DatabaseColumn)column.EntityField,
+                        Label                     = column.Label,
+                        DisplayControl            = column.DisplayControl,
+                        Options                   = column.Options,
+                        Width                     = column.Width,
+                        Position                  = column.Position,
+                        Format                    = column.Format,
+                        Mandatory                 = column.Mandatory,
+                        ShowFilter                = column.ShowFilter,
+                        ShowGroupBy               = column.ShowGroupBy,
+                        ShowSummary               = column.ShowSummary,
+                        CustomDataFilter          = column.CustomDataFilter,
+                        GroupedValueSortSeperator = column.GroupedValueSortSeperator,
+                        GetDataSource             = getDataSource == null ? null : () => getDataSource(this, EventArgs.Empty),
+                        PickListFactory           = column.PickListFactory,
+                        PickListDisplayMember     = column.PickListDisplayMember,
+                    });
+                }
+
+                return definitions;
+            }
+        }
+
+        /// <summary>
         /// The number of rows as the contract of the newer screens takes it.
         /// </summary>
         long IListBase.RowCount => RowCount;
