@@ -12,7 +12,7 @@ using Draritix.Data;
 
 namespace Draritix.Producer.Windows.Forms
 {
-    public abstract class PropertyGridBase<C, E, F, EF, R>
+    public abstract partial class PropertyGridBase<C, E, F, EF, R>
         : UserControl
         , IDocument
         , IPropertyGridBase
