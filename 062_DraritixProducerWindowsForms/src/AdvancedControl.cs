@@ -1,12 +1,25 @@
 using System.Windows.Forms;
 
+using Draritix.Basics;
+using Draritix.Data;
+
 namespace Draritix.Producer.Windows.Forms
 {
     /// <summary>
     /// The user control that the Producer's documents, lists, details and editors derive from (written from its
-    /// callers; none asks more of it than a UserControl has).
+    /// callers): the state and the shared execution options that the control's own work (its events, its loading)
+    /// runs under, made when the control is created.
     /// </summary>
     public class AdvancedControl : UserControl
     {
+        protected readonly GlobalState ownerClass;
+
+        protected readonly ExecutionOptions executionOptionsClass;
+
+        public AdvancedControl()
+        {
+            ownerClass            = GlobalState.ForAuto(GetType().Name, nameof(ownerClass));
+            executionOptionsClass = ProducerExecutionOptions.GetExecutionOptions(ownerClass, null);
+        }
     }
 }

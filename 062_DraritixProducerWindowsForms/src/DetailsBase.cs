@@ -21,7 +21,7 @@ using Infragistics.Win;
 
 namespace Draritix.Producer.Windows.Forms
 {
-    public abstract partial class DetailsBase<C, E, F, EF, R> : System.Windows.Forms.UserControl
+    public abstract partial class DetailsBase<C, E, F, EF, R> : AdvancedControl
         , IDataSourceEntity<C, E, F, EF, R>
         , Draritix.Windows.Forms.IDocument
         , IDetailsBase

@@ -13,7 +13,7 @@ using Draritix.Windows.Forms;
 
 namespace Draritix.Producer.Windows.Forms
 {
-  public abstract partial class DetailsEditBase<C, E, F, EF, R> : UserControl, IDataSourceEntity<C, E, F, EF, R>, IDocument, IDetailsEditBase, IGenericUIComponent
+  public abstract partial class DetailsEditBase<C, E, F, EF, R> : AdvancedControl, IDataSourceEntity<C, E, F, EF, R>, IDocument, IDetailsEditBase, IGenericUIComponent
     where C : EntityCollectionBase<E>
     where E : EntityBase
     where F : FactoryBase<E, C, EF, R>, new()

@@ -18,7 +18,7 @@ using System.Runtime.CompilerServices;
 
 namespace Draritix.Producer.Windows.Forms
 {
-    public abstract partial class DetailsEditBase<C, E, F, EF, R> : UserControl, IDataSourceEntity<C,E,F,EF, R>, Draritix.Windows.Forms.IDocument, IDetailsEditBase, IGenericUIComponent
+    public abstract partial class DetailsEditBase<C, E, F, EF, R> : AdvancedControl, IDataSourceEntity<C,E,F,EF, R>, Draritix.Windows.Forms.IDocument, IDetailsEditBase, IGenericUIComponent
         where C : EntityCollectionBase<E>
         where E : EntityBase
         where F : FactoryBase<E, C, EF, R>, new()

@@ -17,7 +17,7 @@ namespace Draritix.Producer.Windows.Forms
    /// <summary>
    /// Composite control: Each field in a details pane per entity an be a DetailsEditBase.
    /// </summary>
-   public abstract partial class DetailsEditBase<C, E, F, EF, R> : UserControl,  IDataSourceEntity<C, E, F, EF, R>, IDocument, IDetailsEditBase
+   public abstract partial class DetailsEditBase<C, E, F, EF, R> : AdvancedControl,  IDataSourceEntity<C, E, F, EF, R>, IDocument, IDetailsEditBase
       where C : EntityCollectionBase<E>
       where E : EntityBase
       where F : FactoryBase<E, C, EF, R>, new()

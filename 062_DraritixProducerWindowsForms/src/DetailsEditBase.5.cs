@@ -18,7 +18,7 @@ namespace Draritix.Producer.Windows.Forms
     /// <typeparam name="F">The Factory type.</typeparam>
     /// <typeparam name="EF">The EntityFields type.</typeparam>
     /// <typeparam name="R">The Relations type.</typeparam>
-    public abstract partial class DetailsEditBase<C, E, F, EF, R> : UserControl, IDataSourceEntity<C, E, F, EF, R>, IDocument, IDetailsEditBase, IGenericUIComponent
+    public abstract partial class DetailsEditBase<C, E, F, EF, R> : AdvancedControl, IDataSourceEntity<C, E, F, EF, R>, IDocument, IDetailsEditBase, IGenericUIComponent
         where C : EntityCollectionBase<E>
         where E : EntityBase
         where F : FactoryBase<E, C, EF, R>, new()

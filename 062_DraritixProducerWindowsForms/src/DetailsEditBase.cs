@@ -21,7 +21,7 @@ namespace Draritix.Producer.Windows.Forms
     /// De basis voor een detail-control.
     /// </summary>
     public abstract partial class DetailsEditBase<C, E, F, EF, R> :
-            UserControl,
+            AdvancedControl,
             IDataSourceEntity<C, E, F, EF, R>,
             IDocument,
             IDetailsEditBase,

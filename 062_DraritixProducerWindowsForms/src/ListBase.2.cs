@@ -22,7 +22,7 @@ namespace Draritix.Producer.Windows.Forms
   /// <typeparam name="F">Entity factory.</typeparam>
   /// <typeparam name="EF">Entity fields factory.</typeparam>
   /// <typeparam name="R">Relations.</typeparam>
-  public abstract partial class ListBase<C, E, F, EF, R> : UserControl, IDataSourceCollection<C, E, F, EF, R>, IDocument, IListBase, IGenericUIComponent
+  public abstract partial class ListBase<C, E, F, EF, R> : AdvancedControl, IDataSourceCollection<C, E, F, EF, R>, IDocument, IListBase, IGenericUIComponent
     where C : EntityCollectionBase<E>
     where E : EntityBase
     where F : FactoryBase<E, C, EF, R>, new()

@@ -34,7 +34,7 @@ namespace Draritix.Producer.Windows.Forms
   /// <typeparam name="F">Factory type.</typeparam> 
   /// <typeparam name="EF">Entity fields collection type.</typeparam>
   /// <typeparam name="R">Relations collection type.</typeparam>
-  public abstract partial class ListBase<C, E, F, EF, R> : UserControl, IDataSourceCollection<C, E, F, EF, R>, IDocument, IListBase, IGenericUIComponent
+  public abstract partial class ListBase<C, E, F, EF, R> : AdvancedControl, IDataSourceCollection<C, E, F, EF, R>, IDocument, IListBase, IGenericUIComponent
     where C : EntityCollectionBase<E>
     where E : EntityBase
     where F : FactoryBase<E, C, EF, R>, new()

@@ -20,7 +20,7 @@ namespace Draritix.Producer.Windows.Forms
     /// Basis voor list-only forms.
     /// </summary>
     public abstract partial class ListBase<C, E, F, EF, R>
-        : UserControl, 
+        : AdvancedControl, 
           IDataSourceCollection<C, E, F, EF, R>,
           IDocument,
           IListBase,

@@ -25,7 +25,7 @@ namespace Draritix.Producer.Windows.Forms
   /// <summary>
   /// Base class for lists with all standard functionalities.
   /// </summary>
-  public abstract partial class ListBase<C, E, F, EF, R> : System.Windows.Forms.UserControl, IDataSourceCollection<C, E, F, EF, R>, IDocument, IListBase, IGenericUIComponent
+  public abstract partial class ListBase<C, E, F, EF, R> : AdvancedControl, IDataSourceCollection<C, E, F, EF, R>, IDocument, IListBase, IGenericUIComponent
     where C : EntityCollectionBase<E>
     where E : EntityBase
     where F : FactoryBase<E, C, EF, R>, new()

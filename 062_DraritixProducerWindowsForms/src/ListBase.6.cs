@@ -14,7 +14,7 @@ using Draritix.Windows.Forms;
 namespace Draritix.Producer.Windows.Forms
 {
    public abstract partial class ListBase<C, E, F, EF, R>
-     : System.Windows.Forms.UserControl
+     : AdvancedControl
      , IDataSourceCollection<C, E, F, EF, R>, IDocument, IListBase, IGenericUIComponent
      where C : EntityCollectionBase<E>
      where E : EntityBase

@@ -27,7 +27,7 @@ namespace Draritix.Producer.Windows.Forms
     /// A grid for viewing, editing, adding and previewing collections.
     /// </summary>
     public abstract partial class
-        ListBase<C, E, F, EF, R> : System.Windows.Forms.UserControl, IDataSourceCollection<C, E, F, EF, R>, IDocument, IListBase, IGenericUIComponent
+        ListBase<C, E, F, EF, R> : AdvancedControl, IDataSourceCollection<C, E, F, EF, R>, IDocument, IListBase, IGenericUIComponent
         where C : EntityCollectionBase<E>
         where E : EntityBase
         where F : FactoryBase<E, C, EF, R>, new()

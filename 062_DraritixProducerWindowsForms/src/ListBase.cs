@@ -21,7 +21,7 @@ namespace Draritix.Producer.Windows.Forms
     /// A list can have two modes: based on a Collection or on a RelationObject. In the latter case the list will 
     /// create the resultset by itself.
     /// </summary>
-    public abstract partial class ListBase<C, E, F, EF, R> : UserControl, IDataSourceCollection<C, E, F, EF, R>,
+    public abstract partial class ListBase<C, E, F, EF, R> : AdvancedControl, IDataSourceCollection<C, E, F, EF, R>,
                                                      IDocument, IListBase, IGenericUIComponent
         where C : EntityCollectionBase<E>
         where E : EntityBase

@@ -13,7 +13,7 @@ using Draritix.Data;
 namespace Draritix.Producer.Windows.Forms
 {
     public abstract partial class PropertyGridBase<C, E, F, EF, R>
-        : UserControl
+        : AdvancedControl
         , IDocument
         , IPropertyGridBase
         where C : EntityCollectionBase<E>

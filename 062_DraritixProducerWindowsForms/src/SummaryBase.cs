@@ -12,7 +12,7 @@ namespace Draritix.Producer.Windows.Forms;
 /// Activate; Activate throws if no data source was set. Tabs are built once and rebuilt only when
 /// the data source changes.
 /// </summary>
-public abstract partial class SummaryBase<C, E, F, EF, R> : UserControl, IDocumentManager, IDocument, ISummaryBase
+public abstract partial class SummaryBase<C, E, F, EF, R> : AdvancedControl, IDocumentManager, IDocument, ISummaryBase
   where C : EntityCollectionBase<E>
   where E : EntityBase
   where F : FactoryBase<E, C, EF, R>, new()
