@@ -9,6 +9,11 @@ namespace Draritix.Producer.Windows.Forms
     /// </summary>
     public abstract partial class UtilityBase
     {
+        /// <summary>
+        /// The application's utility, as the program set it (UtilityBaseCore.SetCurrent), with the members of this layer.
+        /// </summary>
+        public static new UtilityBase Current => (UtilityBase)UtilityBaseCore.Current;
+
         private static readonly GlobalState applicationServiceOwner = GlobalState.ForAuto(nameof(UtilityBase), "owner");
 
         private static ExecutionOptions ApplicationServiceOptions =>

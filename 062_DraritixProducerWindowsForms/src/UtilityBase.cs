@@ -4,7 +4,7 @@ using Lookups;
 
 namespace Draritix.Producer.Windows.Forms
 {
-  public abstract partial class UtilityBase : IApplicationService
+  public abstract partial class UtilityBase : UtilityBaseCore, IApplicationService
   {
     /// <summary>
     /// Creates a new instance.
