@@ -80,6 +80,26 @@ namespace Draritix.Producer.Windows.Forms
         }
 
         /// <summary>
+        /// Constructor for a view model whose work runs under the given state and execution options.
+        /// </summary>
+        protected ViewModelBase(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
+            : this()
+        {
+            Owner            = owner;
+            ExecutionOptions = executionOptions;
+        }
+
+        /// <summary>
+        /// The state that the view model's work runs under.
+        /// </summary>
+        protected Draritix.Basics.GlobalState Owner { get; private set; }
+
+        /// <summary>
+        /// The execution options that the view model's work runs under.
+        /// </summary>
+        protected Draritix.Basics.ExecutionOptions ExecutionOptions { get; private set; }
+
+        /// <summary>
         /// The <see cref="Dispatcher"/> associated with this ViewModel.
         /// </summary>
         protected Dispatcher CurrentDispatcher { get; private set; }
