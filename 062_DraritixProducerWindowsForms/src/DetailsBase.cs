@@ -21,7 +21,7 @@ using Infragistics.Win;
 
 namespace Draritix.Producer.Windows.Forms
 {
-    public abstract partial class DetailsBase<C, E, F, EF, R> : System.Windows.Forms.UserControl
+    public abstract partial class DetailsBase<C, E, F, EF, R> : AdvancedControl
         , IDataSourceEntity<C, E, F, EF, R>
         , Draritix.Windows.Forms.IDocument
         , IDetailsBase
@@ -206,6 +206,11 @@ namespace Draritix.Producer.Windows.Forms
 
         [DefaultValue(false)]
         public bool PreventAddToolbars { get; set; }
+
+        /// <summary>
+        /// The default fields as the contract of the newer screens takes them.
+        /// </summary>
+        DatabaseColumnList IDetailsBase.GetDefaultFields() => new DatabaseColumnList(GetDefaultFields());
 
         /// <summary>
         /// Method for returning visible fields.
@@ -2010,6 +2015,14 @@ namespace Draritix.Producer.Windows.Forms
         /// Document manager.
         /// </summary>
         private Draritix.Windows.Forms.IDocumentManager documentManager;
+
+        /// <summary>
+        /// The newer contract's document manager, handed on as the control library's.
+        /// </summary>
+        void IDetailsBase.Initialize(IDocumentManager documentManager)
+        {
+            Initialize(OlderScreenDocumentManager.For(documentManager));
+        }
 
         public virtual void Initialize(Draritix.Windows.Forms.IDocumentManager documentManager)
         {

@@ -17,7 +17,7 @@ namespace Draritix.Producer.Windows.Forms
    /// <summary>
    /// Composite control: Each field in a details pane per entity an be a DetailsEditBase.
    /// </summary>
-   public abstract partial class DetailsEditBase<C, E, F, EF, R> : UserControl,  IDataSourceEntity<C, E, F, EF, R>, IDocument, IDetailsEditBase
+   public abstract partial class DetailsEditBase<C, E, F, EF, R> : AdvancedControl,  IDataSourceEntity<C, E, F, EF, R>, IDocument, IDetailsEditBase
       where C : EntityCollectionBase<E>
       where E : EntityBase
       where F : FactoryBase<E, C, EF, R>, new()
@@ -381,6 +381,42 @@ namespace Draritix.Producer.Windows.Forms
 
          // Null means no cell has a matching field or key.
          return null;
+      }
+
+      /// <summary>
+      /// The edit control as the newer contract asks for it: by the column's field name, else by the
+      /// key, in the same order as <see cref="GetEditControl(EntityField, string)"/>.
+      /// </summary>
+      Control IDetailsEditBase.GetEditControl(DatabaseColumn entityField, string fieldName)
+      {
+         foreach (DetailsEditGroupDefinition cellDefinitionForGroup in cellDefinitions.Values)
+         {
+            foreach (DetailsEditColumnDefinition cellDefinitionForColumn in cellDefinitionForGroup)
+            {
+               foreach (DetailsEditFieldDefinition cellDefinitionDescription in cellDefinitionForColumn.Values)
+               {
+                  if (entityField != null && cellDefinitionDescription.EntityField != null && cellDefinitionDescription.EntityField.Name == entityField.Name)
+                  {
+                     return cellDefinitionDescription.Control;
+                  }
+                  else if (cellDefinitionDescription.Key == fieldName)
+                  {
+                     return cellDefinitionDescription.Control;
+                  }
+               }
+            }
+         }
+
+         return null;
+      }
+
+      /// <summary>
+      /// The control library's document contract: its document manager is handed on as the newer
+      /// contract's.
+      /// </summary>
+      void Draritix.Windows.Forms.IDocument.Initialize(Draritix.Windows.Forms.IDocumentManager documentManager)
+      {
+         Initialize(NewerScreenDocumentManager.For(documentManager));
       }
 
       /// <summary>

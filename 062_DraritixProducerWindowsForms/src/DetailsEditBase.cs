@@ -21,7 +21,7 @@ namespace Draritix.Producer.Windows.Forms
     /// De basis voor een detail-control.
     /// </summary>
     public abstract partial class DetailsEditBase<C, E, F, EF, R> :
-            UserControl,
+            AdvancedControl,
             IDataSourceEntity<C, E, F, EF, R>,
             IDocument,
             IDetailsEditBase,
@@ -398,6 +398,11 @@ namespace Draritix.Producer.Windows.Forms
                 return entity == null ? false : entity.IsDirty;
             }
         }
+
+        /// <summary>
+        /// The default fields as the contract of the newer screens takes them.
+        /// </summary>
+        DatabaseColumnList IDetailsEditBase.GetDefaultFields() => new DatabaseColumnList(GetDefaultFields());
 
         /// <summary>
         /// Retourneert de meegegeven velden dat opgevraagd moeten worden, rekening

@@ -10,12 +10,11 @@ using Draritix.Producer.Data;
 using Infragistics.Win.UltraWinDataSource;
 using Infragistics.Win.UltraWinGrid;
 using Draritix.Windows.Forms;
-using ColumnStyle = Draritix.Producer.Data.ColumnStyle;
 
 namespace Draritix.Producer.Windows.Forms
 {
    public abstract partial class ListBase<C, E, F, EF, R>
-     : System.Windows.Forms.UserControl
+     : AdvancedControl
      , IDataSourceCollection<C, E, F, EF, R>, IDocument, IListBase, IGenericUIComponent
      where C : EntityCollectionBase<E>
      where E : EntityBase

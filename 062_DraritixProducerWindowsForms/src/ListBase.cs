@@ -21,7 +21,7 @@ namespace Draritix.Producer.Windows.Forms
     /// A list can have two modes: based on a Collection or on a RelationObject. In the latter case the list will 
     /// create the resultset by itself.
     /// </summary>
-    public abstract partial class ListBase<C, E, F, EF, R> : UserControl, IDataSourceCollection<C, E, F, EF, R>,
+    public abstract partial class ListBase<C, E, F, EF, R> : AdvancedControl, IDataSourceCollection<C, E, F, EF, R>,
                                                      IDocument, IListBase, IGenericUIComponent
         where C : EntityCollectionBase<E>
         where E : EntityBase
@@ -247,6 +247,11 @@ namespace Draritix.Producer.Windows.Forms
 
             base.Dispose(disposing);
         }
+
+        /// <summary>
+        /// The default fields as the contract of the newer screens takes them.
+        /// </summary>
+        DatabaseColumnList IListBase.GetDefaultFields() => new DatabaseColumnList(GetDefaultFields());
 
         /// <summary>
         /// Provides the default fields to be queried.
@@ -583,6 +588,82 @@ namespace Draritix.Producer.Windows.Forms
                 return this.dataItem2;
             }
         }
+
+        /// <summary>
+        /// The older lists hold no default query, as the newer base by default.
+        /// </summary>
+        QueryObject IListBase.DefaultQueryObject => null;
+
+        /// <summary>
+        /// Declared for the newer contract, as in the newer base.
+        /// </summary>
+        public event EventHandler ItemsDeleted;
+
+        private ItemSelectedEventHandler untypedSelectedHandler;
+        private ItemActivatedEventHandler untypedActivatedHandler;
+
+        /// <summary>
+        /// The newer contract's selection event, raised beside the typed one.
+        /// </summary>
+        event ItemSelectedEventHandler IListBase.ItemSelected
+        {
+            add { untypedSelectedHandler += value; }
+            remove { untypedSelectedHandler -= value; }
+        }
+
+        /// <summary>
+        /// The newer contract's activation event, raised beside the typed one.
+        /// </summary>
+        event ItemActivatedEventHandler IListBase.ItemActivated
+        {
+            add { untypedActivatedHandler += value; }
+            remove { untypedActivatedHandler -= value; }
+        }
+
+        /// <summary>
+        /// The column definitions as the newer contract takes them, by the same keys.
+        /// </summary>
+        DisplayColumnDefinitionCollection IListBase.ColumnDefinitions
+        {
+            get
+            {
+                DisplayColumnDefinitionCollection definitions = new DisplayColumnDefinitionCollection(ColumnDefinitions.Count);
+
+                foreach (KeyValuePair<string, ColumnDefinition> definition in ColumnDefinitions)
+                {
+                    ColumnDefinition column = definition.Value;
+                    GetDataSourceEventHandler getDataSource = column.GetDataSource;
+
+                    definitions.Add(definition.Key, new DisplayColumnDefinition
+                    {
+                        Key                       = column.Key,
+                        DatabaseColumn            = (DatabaseColumn)column.EntityField,
+                        Label                     = column.Label,
+                        DisplayControl            = column.DisplayControl,
+                        Options                   = column.Options,
+                        Width                     = column.Width,
+                        Position                  = column.Position,
+                        Format                    = column.Format,
+                        Mandatory                 = column.Mandatory,
+                        ShowFilter                = column.ShowFilter,
+                        ShowGroupBy               = column.ShowGroupBy,
+                        ShowSummary               = column.ShowSummary,
+                        CustomDataFilter          = column.CustomDataFilter,
+                        GroupedValueSortSeperator = column.GroupedValueSortSeperator,
+                        GetDataSource             = getDataSource == null ? null : () => getDataSource(this, EventArgs.Empty),
+                        PickListFactory           = column.PickListFactory,
+                        PickListDisplayMember     = column.PickListDisplayMember,
+                    });
+                }
+
+                return definitions;
+            }
+        }
+
+        /// <summary>
+        /// The number of rows as the contract of the newer screens takes it.
+        /// </summary>
+        long IListBase.RowCount => RowCount;
 
         /// <summary>
         /// Gets the number of rows.

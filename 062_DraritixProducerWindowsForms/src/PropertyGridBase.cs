@@ -12,8 +12,8 @@ using Draritix.Data;
 
 namespace Draritix.Producer.Windows.Forms
 {
-    public abstract class PropertyGridBase<C, E, F, EF, R>
-        : UserControl
+    public abstract partial class PropertyGridBase<C, E, F, EF, R>
+        : AdvancedControl
         , IDocument
         , IPropertyGridBase
         where C : EntityCollectionBase<E>
