@@ -94,6 +94,12 @@ public class DataModelPackageTests
             OnAfterOpen(owner, executionOptions, null, "log on");
             IsAfterOpened = true;
         }
+
+        /// <summary>
+        /// The level the manager of the data container grants: DD7, so native SQL is not refused (no file here declares
+        /// where a data container keeps its level; the provider's default answers DD0).
+        /// </summary>
+        public override DiscretionLevel GetMaximumDiscretionLevel(ExecutionOptions executionOptions) => DiscretionLevel.Secret;
     }
 
     /// <summary>
@@ -167,5 +173,46 @@ public class DataModelPackageTests
         Assert.AreEqual("itgendmj011", issues[0]!["code"]!.GetValue<string>());
         StringAssert.StartsWith(issues[0]!["message"]!.GetValue<string>(), "'text' is not a data type of the model; use one of blob, boolean, char");
         Assert.IsNull(DataModelSession.Get(manager));
+    }
+
+    /// <summary>
+    /// On an empty PostgreSQL schema, compare lists the tables and the view as missing; plan and apply create them,
+    /// status then reports the synchronisation succeeded and compare finds nothing missing.
+    /// </summary>
+    [TestMethod]
+    public void CompareListsMissingThenApplyCreatesAndStatusIsCurrent()
+    {
+        RunOnPostgreSql("drop schema if exists dm_shop cascade; create schema dm_shop");
+
+        ConnectionManager manager = ManagerWithPostgreSql();
+        var parameters = "{ \"schema\": \"dm_shop\" }";
+
+        // The reference rows are left out: the PostgreSQL driver of the build answers their bulk insert Incapable.
+        JsonObject model = Model();
+        model["products"]![0]!["tables"]![1]!.AsObject().Remove("rows");
+        model["products"]![0]!["parameters"] = new JsonArray(new JsonObject { ["name"] = "schema", ["position"] = "0010", ["default"] = "dm_shop" });
+
+        Assert.AreEqual("[]\r\n", Call(manager, "import_model", new() { ["model"] = model.ToJsonString(), ["data_container_alias"] = "db" }));
+
+        var arguments = new Dictionary<string, object> { ["data_container_alias"] = "db", ["parameters"] = parameters };
+        var missing = JsonNode.Parse(Call(manager, "compare", arguments))!["differences"]!.AsArray()
+            .Where(difference => difference!["difference"]!.GetValue<string>() == "missing")
+            .Select(difference => difference!["object"]!.GetValue<string>());
+        CollectionAssert.AreEquivalent(new[] { "dm_customer", "dm_customer_orders", "dm_order" }, missing.ToArray());
+
+        StringAssert.Contains(Call(manager, "plan", arguments), "create table dm_customer");
+        Call(manager, "apply", arguments);
+
+        using (var connection = new NpgsqlConnection(PostgreSqlConnectionString))
+        {
+            connection.Open();
+            using var command = new NpgsqlCommand("select count(*) from dm_shop.dm_customer_orders", connection);
+            Assert.AreEqual(0L, command.ExecuteScalar());
+        }
+
+        var status = JsonNode.Parse(Call(manager, "status", arguments))!;
+        Assert.AreEqual("succeeded", status["lastSynchronisation"]!["outcome"]!.GetValue<string>());
+        Assert.IsFalse(JsonNode.Parse(Call(manager, "compare", arguments))!["differences"]!.AsArray()
+            .Any(difference => difference!["difference"]!.GetValue<string>() == "missing"));
     }
 }
