@@ -35,10 +35,12 @@ public class ServerTests
     private const string ServerSection = """
         { "Server": { "NodeName": "test", "HostName": "localhost", "TdsListenIpAddress": "127.0.0.1", "TdsListenIpPort": 0,
           "IpValidation": { "UseCustomerService": false, "AllowedIpV6Addresses": [ "127.0.0.1" ] },
-          "Local": { "TdsUsers": { "List": [ { "LogOnCode": "draritix", "Password": "Draritix2026Local" } ] }, "AvailableDatabases": [ "Local\\draritix_test" ] } } }
+          "Local": { "TdsUsers": { "List": [ { "LogOnCode": "draritix", "Password": "Draritix2026Local" } ] }, "AvailableDatabases": [ "Local\\draritix_test" ] },
+          "Demo": { "DemoUserName": "demo", "DemoUserPassword": "Demo2026" } } }
         """;
 
     private static int port;
+    private static int demoPort;
     private static CancellationTokenSource stop;
 
     // The program names itself at its start by its assembly: the server is the application here.
@@ -55,7 +57,8 @@ public class ServerTests
     {
         NameTheApplication();
 
-        new ConfigurationBuilder().AddJsonStream(new MemoryStream(Encoding.UTF8.GetBytes(ServerSection))).Build().GetSection("Server").Bind(StaticContext.Config);
+        IConfigurationSection section = new ConfigurationBuilder().AddJsonStream(new MemoryStream(Encoding.UTF8.GetBytes(ServerSection))).Build().GetSection("Server");
+        section.Bind(StaticContext.Config);
         typeof(Startup).GetMethod("RegisterDependencies", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, [owner, executionOptions, StaticContext.Config, false]);
 
         string folder = Directory.CreateTempSubdirectory("draritix-server").FullName;
@@ -69,15 +72,29 @@ public class ServerTests
         StaticContext.definedDatabases = manager.DefinedDatabases.DatabaseGroups.SelectMany(c => c.Databases).Where(c => StaticContext.Config.Local.AvailableDatabaseFullNames.Contains(c.FullName)).ToList();
         StaticContext.statistics = new ServerConnectionStatisticsList(owner, executionOptions);
 
+        stop = new CancellationTokenSource();
+        port = Listen(StaticContext.Config);
+
+        // A second listener in demo mode, whose settings are the same but for the mode.
+        var demoConfig = new ServerConfig { IsDemoMode = true };
+        section.Bind(demoConfig);
+        demoPort = Listen(demoConfig);
+    }
+
+    /// <summary>
+    /// Starts a listener on a loopback port with the given settings, as RunServerAsync starts it; returns the port.
+    /// </summary>
+    private static int Listen(ServerConfig config)
+    {
         var socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
         socket.Bind(new IPEndPoint(IPAddress.Loopback, 0));
         socket.Listen(16);
-        port = ((IPEndPoint)socket.LocalEndPoint!).Port;
-        stop = new CancellationTokenSource();
 
-        object exitInfo = Nested("ExitContext", ("owner", owner), ("executionOptions", executionOptions), ("serverConfig", StaticContext.Config), ("isInteractive", false));
+        object exitInfo = Nested("ExitContext", ("owner", owner), ("executionOptions", executionOptions), ("serverConfig", config), ("isInteractive", false));
         object server = Nested("ServerInstance", ("serverHostName", "localhost"), ("socket", socket), ("tokenSource", stop), ("packetSize", (ushort)4096), ("ExitInfo", exitInfo), ("runnerTasks", new ConcurrentDictionary<Guid, Task>()));
         server.GetType().GetMethod("StartAcceptLoop", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(server, [0]);
+
+        return ((IPEndPoint)socket.LocalEndPoint!).Port;
     }
 
     [ClassCleanup]
@@ -98,9 +115,9 @@ public class ServerTests
         return instance;
     }
 
-    private static SqlConnection Connect(string password = "Draritix2026Local")
+    private static SqlConnection Connect(string password = "Draritix2026Local", string user = "draritix", int? listenerPort = null)
     {
-        var connection = new SqlConnection($"Server=127.0.0.1,{port};Database=draritix_test;User ID=draritix;Password={password};Encrypt=false;TrustServerCertificate=true;Connect Timeout=120");
+        var connection = new SqlConnection($"Server=127.0.0.1,{listenerPort ?? port};Database=draritix_test;User ID={user};Password={password};Encrypt=false;TrustServerCertificate=true;Connect Timeout=120");
         connection.Open();
 
         return connection;
@@ -126,6 +143,40 @@ public class ServerTests
         }
 
         Assert.AreEqual(System.Data.ConnectionState.Open, connection.State);
+    }
+
+    /// <summary>
+    /// A parameterised command (sent as sp_executesql), the same command prepared (sp_prepexec) and a transaction's begin
+    /// (a transaction manager request) each reach the server, which first opens the database's connections: each is
+    /// refused with the licence check (itgenlic545) and the session goes on.
+    /// </summary>
+    [TestMethod]
+    public void RpcAndTransactionRequestsAreRefusedWithoutLicence()
+    {
+        using SqlConnection connection = Connect();
+        SqlCommand command = Command(connection, "select * from pgmy_orders where id = @id");
+        command.Parameters.Add("@id", System.Data.SqlDbType.Int).Value = 1;
+
+        StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() => command.ExecuteReader()).Message, "itgenlic545");
+
+        command.Prepare();
+        StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() => command.ExecuteReader()).Message, "itgenlic545");
+
+        StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() => connection.BeginTransaction()).Message, "itgenlic545");
+
+        Assert.AreEqual(System.Data.ConnectionState.Open, connection.State);
+    }
+
+    /// <summary>
+    /// In demo mode the one user of the Demo settings logs on; the configured users of local mode do not.
+    /// </summary>
+    [TestMethod]
+    public void DemoModeLogsOnItsConfiguredUserAlone()
+    {
+        using SqlConnection connection = Connect("Demo2026", "demo", demoPort);
+
+        Assert.AreEqual(System.Data.ConnectionState.Open, connection.State);
+        Assert.AreEqual(18456, Assert.ThrowsExactly<SqlException>(() => Connect(listenerPort: demoPort)).Number);
     }
 
     /// <summary>
