@@ -6,11 +6,17 @@ using System.Text;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.UniversalSQL.Server;
+using Draritix.UniversalSQL.Server.Integration;
 using Draritix.UniversalSQL.Server.Models.Configuration;
 using Draritix.UniversalSQL.Server.Statistics;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.Data.SqlClient;
+using Microsoft.Data.Tools.TdsLib;
+using Microsoft.Data.Tools.TdsLib.Buffer;
+using Microsoft.Data.Tools.TdsLib.Payloads.RpcRequest;
+using Microsoft.Data.Tools.TdsLib.Tokens;
+using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
 using Microsoft.Extensions.Configuration;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
@@ -165,6 +171,58 @@ public class ServerTests
         StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() => connection.BeginTransaction()).Message, "itgenlic545");
 
         Assert.AreEqual(System.Data.ConnectionState.Open, connection.State);
+    }
+
+    /// <summary>
+    /// RPC requests written with the stand-in TdsLib, as ODBC and ADO send them, read back as the session reads them and
+    /// handed to the RPC handler of a session as HandleQuery hands them after the data context's check: sp_execute (which
+    /// the code does not serve) and an sp_executesql without a statement are refused with their own errors; the statement
+    /// of sp_executesql and the query of sp_cursoropen, with their parameters, go on to the statement's run, which opens
+    /// the database's connections (itgenlic545).
+    /// </summary>
+    [TestMethod]
+    public async Task RpcRequestsAreBoundAndHandedOnOrRefused()
+    {
+        var pool = new ByteBufferPools(64);
+        var statistics = new ServerConnectionStatistics(owner, executionOptions, Guid.NewGuid(), "localhost", "READY");
+        var mapper = new StandardTdsObjectNameMapper(owner, executionOptions, new StandardTdsObjectNameMapperOptions(owner, executionOptions, "test"));
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        using var client = new TcpClient();
+        await client.ConnectAsync((IPEndPoint)listener.LocalEndpoint);
+        ITdsServerHelper helper = new TdsLogon.LocalTdsServer(owner, executionOptions, "localhost", null, statistics, mapper);
+        var session = new TdsServer(owner, executionOptions, Guid.NewGuid(), "localhost", new TcpServerConnectionOptions(), await listener.AcceptSocketAsync(), helper);
+        Assert.IsTrue(await helper.ValidateUser(owner, executionOptions, new SqlExecutionStep(owner, executionOptions, "TDS Log-on", "draritix"), "localhost", "127.0.0.1", "draritix", "Draritix2026Local", "us_english"));
+        var context = new TdsServerContext("localhost", "draritix", "test", "draritix_test");
+
+        TableValuedParameter Text(string name, string value) => new(name, false, false, false, null, new ColumnTypeInfo(ColumnDataType.NVarChar, 8000, Collation.Default, null, null, null, null), value, null);
+        TableValuedParameter Number(string name, int? value) => new(name, false, false, false, null, new ColumnTypeInfo(ColumnDataType.IntN, 4, null, null, null, null, null), value, null);
+
+        async Task<string> Run(SqlProcId procedure, params TableValuedParameter[] parameters)
+        {
+            var written = new RpcRequestPayload(owner, executionOptions, [new RpcBatch((ushort)procedure, null, false, false, false, null, new TableValuedParameters(parameters), false)]);
+            RpcRequestPayload read = await RpcRequestPayload.FromBufferData(owner, executionOptions, pool, written.BuildBuffer(owner, executionOptions, pool, TdsVersion.V7_4), TdsVersion.V7_4);
+            var tokens = (IAsyncEnumerable<Token>)typeof(TdsServer).GetMethod("ExecuteRpcRequestInternal", BindingFlags.NonPublic | BindingFlags.Instance)!
+                .Invoke(session, [owner, executionOptions, new SqlExecutionStep(owner, executionOptions, "TDS Request", "RPCRequest"), pool, context, 1u, read, CancellationToken.None, null, null, null, null])!;
+
+            try
+            {
+                await foreach (Token token in tokens)
+                {
+                }
+
+                return null;
+            }
+            catch (Exception exception)
+            {
+                return ValidationException.GetMessageCodeDefaulted(exception, null);
+            }
+        }
+
+        Assert.AreEqual("itgenusr075", await Run(SqlProcId.Sp_Execute, Number("@handle", 1)));
+        Assert.AreEqual("itgenusr005", await Run(SqlProcId.Sp_ExecuteSql, Text("@stmt", ""), Text("@params", "")));
+        Assert.AreEqual("itgenlic545", await Run(SqlProcId.Sp_ExecuteSql, Text("@stmt", "select * from pgmy_orders where id = @id"), Text("@params", "@id int"), Number("", 1)));
+        Assert.AreEqual("itgenlic545", await Run(SqlProcId.Sp_CursorOpen, Number("@cursor", null), Text("@stmt", "select * from pgmy_orders"), Number("@scrollopt", 8), Number("@ccopt", 1), Number("@rowcount", null)));
     }
 
     /// <summary>
