@@ -14,9 +14,13 @@ using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.Data.SqlClient;
 using Microsoft.Data.Tools.TdsLib;
 using Microsoft.Data.Tools.TdsLib.Buffer;
+using Microsoft.Data.Tools.TdsLib.Payloads.MessageStreams;
 using Microsoft.Data.Tools.TdsLib.Payloads.RpcRequest;
+using Microsoft.Data.Tools.TdsLib.Payloads.TransactionManager;
 using Microsoft.Data.Tools.TdsLib.Tokens;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
+using Microsoft.Data.Tools.TdsLib.Tokens.Done;
+using Microsoft.Data.Tools.TdsLib.Tokens.EnvChange;
 using Microsoft.Extensions.Configuration;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
@@ -174,6 +178,59 @@ public class ServerTests
     }
 
     /// <summary>
+    /// A session of the configured user on an accepted loopback socket, logged on as Login logs it on, with its context.
+    /// </summary>
+    private static async Task<(TdsServer Session, TdsServerContext Context)> LoggedOnSession()
+    {
+        var statistics = new ServerConnectionStatistics(owner, executionOptions, Guid.NewGuid(), "localhost", "READY");
+        var mapper = new StandardTdsObjectNameMapper(owner, executionOptions, new StandardTdsObjectNameMapperOptions(owner, executionOptions, "test"));
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var client = new TcpClient();
+        await client.ConnectAsync((IPEndPoint)listener.LocalEndpoint);
+        ITdsServerHelper helper = new TdsLogon.LocalTdsServer(owner, executionOptions, "localhost", null, statistics, mapper);
+        var session = new TdsServer(owner, executionOptions, Guid.NewGuid(), "localhost", new TcpServerConnectionOptions(), await listener.AcceptSocketAsync(), helper);
+        listener.Stop();
+        Assert.IsTrue(await helper.ValidateUser(owner, executionOptions, new SqlExecutionStep(owner, executionOptions, "TDS Log-on", "draritix"), "localhost", "127.0.0.1", "draritix", "Draritix2026Local", "us_english"));
+
+        return (session, new TdsServerContext("localhost", "draritix", "test", "draritix_test"));
+    }
+
+    /// <summary>
+    /// The transaction manager's requests as the session's handler answers them: the address of a distributed
+    /// transaction coordinator is answered with an empty address and done; a begin, a commit and a rollback each first
+    /// reach the engine's transaction through the database's connections (itgenlic545).
+    /// </summary>
+    [TestMethod]
+    public async Task TransactionManagerRequestsAreAnswered()
+    {
+        var pool = new ByteBufferPools(64);
+        (TdsServer session, TdsServerContext context) = await LoggedOnSession();
+        var headers = new AllHeaders([]);
+
+        async Task<List<Token>> Run(TransactionManagerPayload payload)
+        {
+            var tokens = new List<Token>();
+
+            await foreach (Token token in session.GetTransactionEnvChangeTokensAsync(owner, executionOptions, payload, pool, context, new SqlExecutionStep(owner, executionOptions, "TDS Request", "TransactionManagerRequest")))
+            {
+                tokens.Add(token);
+            }
+
+            return tokens;
+        }
+
+        List<Token> address = await Run(new GetDtcAddressTransactionManagerPayload(headers, null));
+        Assert.IsInstanceOfType<TransactionManagerAddressEnvChangeToken>(address[0]);
+        Assert.IsInstanceOfType<DoneToken>(address[1]);
+
+        foreach (TransactionManagerPayload payload in new TransactionManagerPayload[] { new BeginTransactionManagerPayload(headers, null, 0, ""), new CommitTransactionManagerPayload(headers, null, "", false, 0, ""), new RollbackTransactionManagerPayload(headers, null, "", false, 0, "") })
+        {
+            Assert.AreEqual("itgenlic545", (await Assert.ThrowsExactlyAsync<DraritixLicenceException>(() => Run(payload))).MessageCode);
+        }
+    }
+
+    /// <summary>
     /// RPC requests written with the stand-in TdsLib, as ODBC and ADO send them, read back as the session reads them and
     /// handed to the RPC handler of a session as HandleQuery hands them after the data context's check: sp_execute (which
     /// the code does not serve) and an sp_executesql without a statement are refused with their own errors; the statement
@@ -184,16 +241,7 @@ public class ServerTests
     public async Task RpcRequestsAreBoundAndHandedOnOrRefused()
     {
         var pool = new ByteBufferPools(64);
-        var statistics = new ServerConnectionStatistics(owner, executionOptions, Guid.NewGuid(), "localhost", "READY");
-        var mapper = new StandardTdsObjectNameMapper(owner, executionOptions, new StandardTdsObjectNameMapperOptions(owner, executionOptions, "test"));
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        using var client = new TcpClient();
-        await client.ConnectAsync((IPEndPoint)listener.LocalEndpoint);
-        ITdsServerHelper helper = new TdsLogon.LocalTdsServer(owner, executionOptions, "localhost", null, statistics, mapper);
-        var session = new TdsServer(owner, executionOptions, Guid.NewGuid(), "localhost", new TcpServerConnectionOptions(), await listener.AcceptSocketAsync(), helper);
-        Assert.IsTrue(await helper.ValidateUser(owner, executionOptions, new SqlExecutionStep(owner, executionOptions, "TDS Log-on", "draritix"), "localhost", "127.0.0.1", "draritix", "Draritix2026Local", "us_english"));
-        var context = new TdsServerContext("localhost", "draritix", "test", "draritix_test");
+        (TdsServer session, TdsServerContext context) = await LoggedOnSession();
 
         TableValuedParameter Text(string name, string value) => new(name, false, false, false, null, new ColumnTypeInfo(ColumnDataType.NVarChar, 8000, Collation.Default, null, null, null, null), value, null);
         TableValuedParameter Number(string name, int? value) => new(name, false, false, false, null, new ColumnTypeInfo(ColumnDataType.IntN, 4, null, null, null, null, null), value, null);
