@@ -6,11 +6,21 @@ using System.Text;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.UniversalSQL.Server;
+using Draritix.UniversalSQL.Server.Integration;
 using Draritix.UniversalSQL.Server.Models.Configuration;
 using Draritix.UniversalSQL.Server.Statistics;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.Data.SqlClient;
+using Microsoft.Data.Tools.TdsLib;
+using Microsoft.Data.Tools.TdsLib.Buffer;
+using Microsoft.Data.Tools.TdsLib.Payloads.MessageStreams;
+using Microsoft.Data.Tools.TdsLib.Payloads.RpcRequest;
+using Microsoft.Data.Tools.TdsLib.Payloads.TransactionManager;
+using Microsoft.Data.Tools.TdsLib.Tokens;
+using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
+using Microsoft.Data.Tools.TdsLib.Tokens.Done;
+using Microsoft.Data.Tools.TdsLib.Tokens.EnvChange;
 using Microsoft.Extensions.Configuration;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
@@ -23,7 +33,9 @@ namespace Draritix.Tests.Server;
 /// ConfigureServices registers them, the local mode's published databases read from a settings file, and the
 /// listening socket handed to Startup's ServerInstance, whose accept loops serve each client through
 /// HandleServerConnection. Opening a database's connections needs a licence, which no key grants here. The server's
-/// calls to the maker's Customer Service go to the run's stand-in (stubs/CustomerService).
+/// calls to the maker's Customer Service go to the run's stand-in (stubs/CustomerService). A second listener serves the
+/// same settings in demo mode; the handlers of RPC and transaction requests are also called on a session directly, as
+/// HandleQuery calls them after the data context's check.
 /// </summary>
 [TestClass]
 public class ServerTests
@@ -35,10 +47,12 @@ public class ServerTests
     private const string ServerSection = """
         { "Server": { "NodeName": "test", "HostName": "localhost", "TdsListenIpAddress": "127.0.0.1", "TdsListenIpPort": 0,
           "IpValidation": { "UseCustomerService": false, "AllowedIpV6Addresses": [ "127.0.0.1" ] },
-          "Local": { "TdsUsers": { "List": [ { "LogOnCode": "draritix", "Password": "Draritix2026Local" } ] }, "AvailableDatabases": [ "Local\\draritix_test" ] } } }
+          "Local": { "TdsUsers": { "List": [ { "LogOnCode": "draritix", "Password": "Draritix2026Local" } ] }, "AvailableDatabases": [ "Local\\draritix_test" ] },
+          "Demo": { "DemoUserName": "demo", "DemoUserPassword": "Demo2026" } } }
         """;
 
     private static int port;
+    private static int demoPort;
     private static CancellationTokenSource stop;
 
     // The program names itself at its start by its assembly: the server is the application here.
@@ -55,7 +69,8 @@ public class ServerTests
     {
         NameTheApplication();
 
-        new ConfigurationBuilder().AddJsonStream(new MemoryStream(Encoding.UTF8.GetBytes(ServerSection))).Build().GetSection("Server").Bind(StaticContext.Config);
+        IConfigurationSection section = new ConfigurationBuilder().AddJsonStream(new MemoryStream(Encoding.UTF8.GetBytes(ServerSection))).Build().GetSection("Server");
+        section.Bind(StaticContext.Config);
         typeof(Startup).GetMethod("RegisterDependencies", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, [owner, executionOptions, StaticContext.Config, false]);
 
         string folder = Directory.CreateTempSubdirectory("draritix-server").FullName;
@@ -69,15 +84,29 @@ public class ServerTests
         StaticContext.definedDatabases = manager.DefinedDatabases.DatabaseGroups.SelectMany(c => c.Databases).Where(c => StaticContext.Config.Local.AvailableDatabaseFullNames.Contains(c.FullName)).ToList();
         StaticContext.statistics = new ServerConnectionStatisticsList(owner, executionOptions);
 
+        stop = new CancellationTokenSource();
+        port = Listen(StaticContext.Config);
+
+        // A second listener in demo mode, whose settings are the same but for the mode.
+        var demoConfig = new ServerConfig { IsDemoMode = true };
+        section.Bind(demoConfig);
+        demoPort = Listen(demoConfig);
+    }
+
+    /// <summary>
+    /// Starts a listener on a loopback port with the given settings, as RunServerAsync starts it; returns the port.
+    /// </summary>
+    private static int Listen(ServerConfig config)
+    {
         var socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
         socket.Bind(new IPEndPoint(IPAddress.Loopback, 0));
         socket.Listen(16);
-        port = ((IPEndPoint)socket.LocalEndPoint!).Port;
-        stop = new CancellationTokenSource();
 
-        object exitInfo = Nested("ExitContext", ("owner", owner), ("executionOptions", executionOptions), ("serverConfig", StaticContext.Config), ("isInteractive", false));
+        object exitInfo = Nested("ExitContext", ("owner", owner), ("executionOptions", executionOptions), ("serverConfig", config), ("isInteractive", false));
         object server = Nested("ServerInstance", ("serverHostName", "localhost"), ("socket", socket), ("tokenSource", stop), ("packetSize", (ushort)4096), ("ExitInfo", exitInfo), ("runnerTasks", new ConcurrentDictionary<Guid, Task>()));
         server.GetType().GetMethod("StartAcceptLoop", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(server, [0]);
+
+        return ((IPEndPoint)socket.LocalEndPoint!).Port;
     }
 
     [ClassCleanup]
@@ -98,9 +127,9 @@ public class ServerTests
         return instance;
     }
 
-    private static SqlConnection Connect(string password = "Draritix2026Local")
+    private static SqlConnection Connect(string password = "Draritix2026Local", string user = "draritix", int? listenerPort = null)
     {
-        var connection = new SqlConnection($"Server=127.0.0.1,{port};Database=draritix_test;User ID=draritix;Password={password};Encrypt=false;TrustServerCertificate=true;Connect Timeout=120");
+        var connection = new SqlConnection($"Server=127.0.0.1,{listenerPort ?? port};Database=draritix_test;User ID={user};Password={password};Encrypt=false;TrustServerCertificate=true;Connect Timeout=120");
         connection.Open();
 
         return connection;
@@ -126,6 +155,136 @@ public class ServerTests
         }
 
         Assert.AreEqual(System.Data.ConnectionState.Open, connection.State);
+    }
+
+    /// <summary>
+    /// A parameterised command (sent as sp_executesql), the same command prepared (sp_prepexec) and a transaction's begin
+    /// (a transaction manager request) each reach the server, which first opens the database's connections: each is
+    /// refused with the licence check (itgenlic545) and the session goes on.
+    /// </summary>
+    [TestMethod]
+    public void RpcAndTransactionRequestsAreRefusedWithoutLicence()
+    {
+        using SqlConnection connection = Connect();
+        SqlCommand command = Command(connection, "select * from pgmy_orders where id = @id");
+        command.Parameters.Add("@id", System.Data.SqlDbType.Int).Value = 1;
+
+        StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() => command.ExecuteReader()).Message, "itgenlic545");
+
+        command.Prepare();
+        StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() => command.ExecuteReader()).Message, "itgenlic545");
+
+        StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() => connection.BeginTransaction()).Message, "itgenlic545");
+
+        Assert.AreEqual(System.Data.ConnectionState.Open, connection.State);
+    }
+
+    /// <summary>
+    /// A session of the configured user on an accepted loopback socket, logged on as Login logs it on, with its context.
+    /// </summary>
+    private static async Task<(TdsServer Session, TdsServerContext Context)> LoggedOnSession()
+    {
+        var statistics = new ServerConnectionStatistics(owner, executionOptions, Guid.NewGuid(), "localhost", "READY");
+        var mapper = new StandardTdsObjectNameMapper(owner, executionOptions, new StandardTdsObjectNameMapperOptions(owner, executionOptions, "test"));
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var client = new TcpClient();
+        await client.ConnectAsync((IPEndPoint)listener.LocalEndpoint);
+        ITdsServerHelper helper = new TdsLogon.LocalTdsServer(owner, executionOptions, "localhost", null, statistics, mapper);
+        var session = new TdsServer(owner, executionOptions, Guid.NewGuid(), "localhost", new TcpServerConnectionOptions(), await listener.AcceptSocketAsync(), helper);
+        listener.Stop();
+        Assert.IsTrue(await helper.ValidateUser(owner, executionOptions, new SqlExecutionStep(owner, executionOptions, "TDS Log-on", "draritix"), "localhost", "127.0.0.1", "draritix", "Draritix2026Local", "us_english"));
+
+        return (session, new TdsServerContext("localhost", "draritix", "test", "draritix_test"));
+    }
+
+    /// <summary>
+    /// The transaction manager's requests as the session's handler answers them: the address of a distributed
+    /// transaction coordinator is answered with an empty address and done; a begin, a commit and a rollback each first
+    /// reach the engine's transaction through the database's connections (itgenlic545).
+    /// </summary>
+    [TestMethod]
+    public async Task TransactionManagerRequestsAreAnswered()
+    {
+        var pool = new ByteBufferPools(64);
+        (TdsServer session, TdsServerContext context) = await LoggedOnSession();
+        var headers = new AllHeaders([]);
+
+        async Task<List<Token>> Run(TransactionManagerPayload payload)
+        {
+            var tokens = new List<Token>();
+
+            await foreach (Token token in session.GetTransactionEnvChangeTokensAsync(owner, executionOptions, payload, pool, context, new SqlExecutionStep(owner, executionOptions, "TDS Request", "TransactionManagerRequest")))
+            {
+                tokens.Add(token);
+            }
+
+            return tokens;
+        }
+
+        List<Token> address = await Run(new GetDtcAddressTransactionManagerPayload(headers, null));
+        Assert.IsInstanceOfType<TransactionManagerAddressEnvChangeToken>(address[0]);
+        Assert.IsInstanceOfType<DoneToken>(address[1]);
+
+        foreach (TransactionManagerPayload payload in new TransactionManagerPayload[] { new BeginTransactionManagerPayload(headers, null, 0, ""), new CommitTransactionManagerPayload(headers, null, "", false, 0, ""), new RollbackTransactionManagerPayload(headers, null, "", false, 0, "") })
+        {
+            Assert.AreEqual("itgenlic545", (await Assert.ThrowsExactlyAsync<DraritixLicenceException>(() => Run(payload))).MessageCode);
+        }
+    }
+
+    /// <summary>
+    /// RPC requests written with the stand-in TdsLib, as ODBC and ADO send them, read back as the session reads them and
+    /// handed to the RPC handler of a session as HandleQuery hands them after the data context's check: sp_execute (which
+    /// the code does not serve) and an sp_executesql without a statement are refused with their own errors; the statement
+    /// of sp_executesql and the query of sp_cursoropen, with their parameters, go on to the statement's run, which opens
+    /// the database's connections (itgenlic545).
+    /// </summary>
+    [TestMethod]
+    public async Task RpcRequestsAreBoundAndHandedOnOrRefused()
+    {
+        var pool = new ByteBufferPools(64);
+        (TdsServer session, TdsServerContext context) = await LoggedOnSession();
+
+        TableValuedParameter Text(string name, string value) => new(name, false, false, false, null, new ColumnTypeInfo(ColumnDataType.NVarChar, 8000, Collation.Default, null, null, null, null), value, null);
+        TableValuedParameter Number(string name, int? value) => new(name, false, false, false, null, new ColumnTypeInfo(ColumnDataType.IntN, 4, null, null, null, null, null), value, null);
+
+        async Task<string> Run(SqlProcId procedure, params TableValuedParameter[] parameters)
+        {
+            var written = new RpcRequestPayload(owner, executionOptions, [new RpcBatch((ushort)procedure, null, false, false, false, null, new TableValuedParameters(parameters), false)]);
+            RpcRequestPayload read = await RpcRequestPayload.FromBufferData(owner, executionOptions, pool, written.BuildBuffer(owner, executionOptions, pool, TdsVersion.V7_4), TdsVersion.V7_4);
+            var tokens = (IAsyncEnumerable<Token>)typeof(TdsServer).GetMethod("ExecuteRpcRequestInternal", BindingFlags.NonPublic | BindingFlags.Instance)!
+                .Invoke(session, [owner, executionOptions, new SqlExecutionStep(owner, executionOptions, "TDS Request", "RPCRequest"), pool, context, 1u, read, CancellationToken.None, null, null, null, null])!;
+
+            try
+            {
+                await foreach (Token token in tokens)
+                {
+                }
+
+                return null;
+            }
+            catch (Exception exception)
+            {
+                return ValidationException.GetMessageCodeDefaulted(exception, null);
+            }
+        }
+
+        Assert.AreEqual("itgenusr075", await Run(SqlProcId.Sp_Execute, Number("@handle", 1)));
+        Assert.AreEqual("itgenusr005", await Run(SqlProcId.Sp_ExecuteSql, Text("@stmt", ""), Text("@params", "")));
+        Assert.AreEqual("itgenlic545", await Run(SqlProcId.Sp_ExecuteSql, Text("@stmt", "select * from pgmy_orders where id = @id"), Text("@params", "@id int"), Number("", 1)));
+        Assert.AreEqual("itgenlic545", await Run(SqlProcId.Sp_CursorOpen, Number("@cursor", null), Text("@stmt", "select * from pgmy_orders"), Number("@scrollopt", 8), Number("@ccopt", 1), Number("@rowcount", null)));
+    }
+
+    /// <summary>
+    /// In demo mode the one user of the Demo settings logs on; the configured users of local mode do not.
+    /// </summary>
+    [TestMethod]
+    public void DemoModeLogsOnItsConfiguredUserAlone()
+    {
+        using SqlConnection connection = Connect("Demo2026", "demo", demoPort);
+
+        Assert.AreEqual(System.Data.ConnectionState.Open, connection.State);
+        Assert.AreEqual(18456, Assert.ThrowsExactly<SqlException>(() => Connect(listenerPort: demoPort)).Number);
     }
 
     /// <summary>
