@@ -37,23 +37,50 @@ public class DataHubOptionsTests
     }
 
     /// <summary>
-    /// /licenseinfo prints the licence report, which says that no key is present here, and ends with 0.
+    /// Runs the Hub's Main in a process of its own (its licence refusal exits the process), with no console input.
     /// </summary>
-    [TestMethod]
-    public void LicenseInfoReportsNoLicence()
+    private static (int ExitCode, string Output, string Error) Run(params string[] arguments)
     {
         var start = new System.Diagnostics.ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
         start.ArgumentList.Add(hub.Location);
-        start.ArgumentList.Add("/licenseinfo");
+        arguments.ToList().ForEach(start.ArgumentList.Add);
 
         using var process = System.Diagnostics.Process.Start(start);
         process.StandardInput.Close();
         Task<string> output = process.StandardOutput.ReadToEndAsync(), error = process.StandardError.ReadToEndAsync();
         process.WaitForExit();
+        return (process.ExitCode, output.Result, error.Result);
+    }
 
-        Assert.AreEqual(0, process.ExitCode, output.Result + error.Result);
-        StringAssert.Contains(output.Result, "\"present\": false");
-        StringAssert.Contains(output.Result, "\"contractCode\": null");
+    /// <summary>
+    /// /licenseinfo prints the licence report, which says that no key is present here, and ends with 0.
+    /// </summary>
+    [TestMethod]
+    public void LicenseInfoReportsNoLicence()
+    {
+        var (exitCode, output, error) = Run("/licenseinfo");
+
+        Assert.AreEqual(0, exitCode, output + error);
+        StringAssert.Contains(output, "\"present\": false");
+        StringAssert.Contains(output, "\"contractCode\": null");
+    }
+
+    /// <summary>
+    /// /silent leaves the title off the standard output; the licence refusal still reaches the standard error.
+    /// </summary>
+    [TestMethod]
+    public void SilentKeepsErrorsOnStandardError()
+    {
+        string script = Path.Combine(Directory.CreateTempSubdirectory("draritix-hub").FullName, "sample.sql");
+        File.WriteAllText(script, "select * from dual\n");
+
+        var loud = Run("/f:" + script);
+        var silent = Run("/silent", "/f:" + script);
+
+        StringAssert.Contains(loud.Output, "Draritix Data Hub (");
+        Assert.IsFalse(silent.Output.Contains("Draritix Data Hub ("), silent.Output);
+        Assert.AreEqual(1, silent.ExitCode);
+        StringAssert.Contains(silent.Error, "itgenlic681");
     }
 
     /// <summary>
