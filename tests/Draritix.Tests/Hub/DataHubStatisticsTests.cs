@@ -1,0 +1,119 @@
+using System.Reflection;
+using App.Explain;
+using Draritix.Basics;
+using Draritix.Data;
+using Draritix.Producer;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace Draritix.Tests.Hub;
+
+/// <summary>
+/// What the Data Hub prints about a statement behind its licence check: the explain tree of an explain result, the step
+/// statistics file of /steps and the progress lines of /progress, on a query engine that read these switches as the
+/// run reads them. (A statement's own steps and rows wait on the SQL engine behind its own check: the steps here are
+/// the statement's root step, as the run begins it, and the explain rows are made here.)
+/// </summary>
+[TestClass]
+public class DataHubStatisticsTests
+{
+    private static readonly GlobalState owner = GlobalState.ForMethod(nameof(DataHubStatisticsTests));
+    private static readonly ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(DataHubStatisticsTests));
+
+    private static Draritix.Producer.Data.Hub.QueryEngine Parse(params string[] arguments)
+    {
+        GenericUIHelper.UserInteraction = new ConsoleUserInteraction(owner, executionOptions);
+        var engine = new Draritix.Producer.Data.Hub.QueryEngine();
+        object[] values = [owner, executionOptions, arguments, new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Exit, 6, null, ScriptingLanguageStatementType.Exit), false, null, null, null, null, false, true, new CredentialsContainer(), new List<string>()];
+        typeof(Draritix.Producer.Data.Hub.QueryEngine).GetMethod("ParseArguments", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(engine, values);
+        return engine;
+    }
+
+    private static object Call(object engine, string name, params object[] arguments) =>
+        engine.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(engine, arguments);
+
+    /// <summary>
+    /// An explain result prints as a tree of its steps with their rows, in the box and the compact layout; a result of
+    /// another statement is not an explain.
+    /// </summary>
+    [TestMethod]
+    public void ExplainPrintsTheStepTree()
+    {
+        string[] names = ["STEP_ID", "PARENT_STEP_ID", "DEPTH", "KIND", "OPERATION", "ROWS_IN", "ROWS_OUT"];
+        var fields = new DatabaseColumnDefinitionCollection();
+        for (int i = 0; i < names.Length; i++)
+        {
+            fields.Add(new DatabaseColumn(owner, executionOptions, i, names[i], i < 3 || i > 4 ? "int64" : "string", null));
+        }
+
+        var rows = new List<ISparseArray>
+        {
+            SparseArray.CreateWithPooling(owner, executionOptions, null, new object[] { 1L, null, 0L, "Statement", "SELECT", 1L, 1L }),
+            SparseArray.CreateWithPooling(owner, executionOptions, null, new object[] { 2L, 1L, 1L, "TableRead", "DUAL", 0L, 1L }),
+        };
+        var result = new ResultSet(owner, executionOptions, null, fields, rows);
+
+        string box = ExplainFormatter.FormatExplain(owner, executionOptions, "explain select * from dual", result, ToggleState.Off);
+        string compact = ExplainFormatter.FormatExplain(owner, executionOptions, "explain select * from dual", result, ToggleState.On);
+
+        StringAssert.Contains(box, "DUAL");
+        StringAssert.Contains(compact, "DUAL");
+        Assert.IsTrue(box.IndexOf("SELECT") < box.IndexOf("DUAL"), box);
+        Assert.AreNotEqual(box, compact);
+        Assert.IsNull(ExplainFormatter.FormatExplain(owner, executionOptions, "select * from dual", result, ToggleState.Off));
+    }
+
+    /// <summary>
+    /// /steps writes one line of JSON a step of each statement to its file, numbered by statement; an empty /steps is
+    /// refused.
+    /// </summary>
+    [TestMethod]
+    public void StepsAreWrittenPerStatement()
+    {
+        string path = Path.Combine(Directory.CreateTempSubdirectory("draritix-hub").FullName, "steps.ndjson");
+        var engine = Parse("/steps:" + path);
+
+        foreach (long rows in new[] { 1L, 3L })
+        {
+            object root = Call(engine, "BeginStatementStep", owner, executionOptions, "select * from dual");
+            Call(engine, "WriteStepStatistics", owner, executionOptions, root, rows);
+        }
+
+        string[] lines = File.ReadAllLines(path);
+        Assert.AreEqual(2, lines.Length, string.Join("\n", lines));
+        StringAssert.Contains(lines[1], "select * from dual");
+        StringAssert.Contains(lines[1], "3");
+        Assert.Throws<TargetInvocationException>(() => Parse("/steps:"));
+    }
+
+    /// <summary>
+    /// /progress:1 gives a statement a root step that counts its rows and prints a progress line on the standard error
+    /// each second, and a last one when it is done; /progress:0 gives none.
+    /// </summary>
+    [TestMethod]
+    public void ProgressLinesGoToStandardError()
+    {
+        TextWriter error = Console.Error;
+        using var printed = new StringWriter();
+        Console.SetError(printed);
+
+        try
+        {
+            var root = (SqlExecutionStep)Call(Parse("/progress:1"), "BeginStatementStep", owner, executionOptions, "select * from dual");
+            using (StatementProgressReporter progress = StatementProgressReporter.CreateReporter(owner, executionOptions, root, "select * from dual", 1))
+            {
+                Thread.Sleep(1500);
+                progress.Finish(7);
+            }
+
+            Assert.IsNull(Call(Parse("/progress:0"), "BeginStatementStep", owner, executionOptions, "select 1"));
+        }
+        finally
+        {
+            Console.SetError(error);
+        }
+
+        StringAssert.Contains(printed.ToString(), "progress: elapsed");
+        StringAssert.Contains(printed.ToString(), "progress: done");
+        StringAssert.Contains(printed.ToString(), "rows returned 7");
+    }
+}
