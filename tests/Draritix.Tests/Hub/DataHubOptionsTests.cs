@@ -17,6 +17,18 @@ public class DataHubOptionsTests
     private static readonly GlobalState owner = GlobalState.ForMethod(nameof(DataHubOptionsTests));
     private static readonly ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(DataHubOptionsTests));
 
+    // The parse sets the console as the user interaction of the process (and /l hooks the log file to it): each test
+    // leaves the one it found.
+    private readonly IUserInteraction userInteraction = GenericUIHelper.UserInteraction;
+    private readonly string logFileNamePath = ErrorConstants.LogFileNamePath;
+
+    [TestCleanup]
+    public void Restore()
+    {
+        GenericUIHelper.UserInteraction = userInteraction;
+        ErrorConstants.LogFileNamePath = logFileNamePath;
+    }
+
     private static readonly Assembly hub = Assembly.Load("Draritix.Producer.Data.Hub");
     private static readonly Type queryEngine = hub.GetType("Draritix.Producer.Data.Hub.QueryEngine");
 

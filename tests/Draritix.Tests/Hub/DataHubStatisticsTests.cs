@@ -19,6 +19,16 @@ public class DataHubStatisticsTests
     private static readonly GlobalState owner = GlobalState.ForMethod(nameof(DataHubStatisticsTests));
     private static readonly ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(DataHubStatisticsTests));
 
+    // The parse sets the console as the user interaction of the process: each test
+    // leaves the one it found.
+    private readonly IUserInteraction userInteraction = GenericUIHelper.UserInteraction;
+
+    [TestCleanup]
+    public void Restore()
+    {
+        GenericUIHelper.UserInteraction = userInteraction;
+    }
+
     private static Draritix.Producer.Data.Hub.QueryEngine Parse(params string[] arguments)
     {
         GenericUIHelper.UserInteraction = new ConsoleUserInteraction(owner, executionOptions);
