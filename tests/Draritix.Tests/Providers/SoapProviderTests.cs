@@ -38,6 +38,13 @@ public class SoapProviderTests
         public override string GetApiBaseUrlTrimSlash(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition) => BaseUrl;
 
         public override string GetNamespaceUrl(GlobalState owner, ExecutionOptions executionOptions, string serviceUrl) => ApiNamespace;
+
+        // The XML reading of the base is not asked of this provider: only its posting is.
+        protected override string NamespaceUrl => ApiNamespace;
+        public override string TopLevelDefaultNamespacePrefix => null;
+        public override System.Xml.Schema.XmlSchema GetXmlSchema(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, XmlObjectDefinition xmlObjectDefinition) => throw new NotSupportedException();
+        protected override IEnumerable<ServiceRequest> ConstructServiceRequests(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string dataTopic, string requestedTable, XmlObjectDefinition xmlObjectDefinition, QueryObject queryObject, XmlDatabaseColumnDefinitionCollection fields, string urlFilter, ParameterList parameters, ServerSideFilters serverSideFilters) => throw new NotSupportedException();
+        protected override IAsyncEnumerable<ISparseArray> GetRowsDataFromWebService(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, ServiceRequest serviceRequest, string topic, XmlObjectDefinition objectDefinition, XmlDatabaseColumnDefinitionCollection allFields, QueryObject queryObject, ParameterList parameters, SharedResultSetObjects sharedObjects) => throw new NotSupportedException();
     }
 
     /// <summary>

@@ -1,9 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Security.Cryptography;
+using System.Text;
 
 using Draritix.Basics;
 using Draritix.Data.Providers.Http;
+using Draritix.Data.Providers.OData;
 
 namespace Draritix.Data;
 
@@ -11,10 +16,11 @@ namespace Draritix.Data;
 /// XML data provider for XML documents served over HTTP, the XML twin of the JSON provider from
 /// HTTP: a derived provider builds the requests of an object (one a partition), reads the rows of
 /// each answer and logs on; this base asks for the server-side filters, hands each request's rows
-/// on as the rows of its partition, and logs on when a connection opens.
+/// on as the rows of its partition, and logs on when a connection opens. It is what the HTTP worker asks of a
+/// provider (<see cref="IHttpBasedProvider"/>), with the behaviour of <see cref="HttpBasedProvider"/> for a provider that has no rules of its own.
 /// </summary>
 #nullable disable
-public abstract class XmlProviderFromHttpBase : XmlProviderBase
+public abstract class XmlProviderFromHttpBase : XmlProviderBase, IHttpBasedProvider
 {
     /// <summary>
     /// New XML provider over HTTP.
@@ -166,5 +172,110 @@ public abstract class XmlProviderFromHttpBase : XmlProviderBase
             .Select(serviceRequest => new PartitionData(owner, executionOptions, DataContainerId, Abbreviation, serviceRequest.PartitionCode, this,
                 GetRowsDataFromWebService(owner, executionOptions, sqlExecutionStep, sparseArrayPool, serviceRequest, topic, xmlObjectDefinition, allAvailableFields, queryObject, parameters, sharedObjects)))
             .ToArray();
+    }
+
+    private readonly DraritixHttpClientHolder httpClientHolder = new DraritixHttpClientHolder(() => new DraritixHttpClientSettings());
+
+    HttpWorkerConfig IHttpBasedProvider.HttpWorkerConfig => HttpWorkerConfig;
+
+    HttpFetchAndCacheStatistics IHttpBasedProvider.HttpFetchAndCacheStatistics => (HttpFetchAndCacheStatistics)HttpFetchAndCacheStatistics;
+
+    /// <summary>
+    /// Bounds the calls running at the same time on the source; none unless the provider sets one.
+    /// </summary>
+    public Draritix.Data.Providers.NativeCallSemaphore MaxParallelNativeCallSemaphore { get; protected set; }
+
+    /// <summary>
+    /// Whether a disk cache file that cannot be decrypted is removed.
+    /// </summary>
+    public bool RemoveFileOnCryptographicException { get; set; }
+
+    public virtual HttpClient GetHttpClient(GlobalState owner, ExecutionOptions executionOptions) => httpClientHolder.GetClient(owner, executionOptions);
+
+    void IHttpBasedProvider.AddAuthenticationToRequest(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IDraritixHttpRequest request)
+        => AddAuthenticationToRequest(owner, executionOptions, sqlExecutionStep, request);
+
+    bool IHttpBasedProvider.Reauthenticate(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+        => Reauthenticate(owner, executionOptions, sqlExecutionStep);
+
+    RateLimitInfo IHttpBasedProvider.GetRateLimitInfo(GlobalState owner, ExecutionOptions executionOptions, string partitionCode, Dictionary<string, string> headers, ObjectDefinition objectDefinition, string remoteCorrelationIds)
+        => GetRateLimitInfo(owner, executionOptions, partitionCode, headers, objectDefinition, remoteCorrelationIds);
+
+    void IHttpBasedProvider.ValidateResponseUrl(GlobalState owner, ExecutionOptions executionOptions, string url, string returnUrl, string payload)
+    {
+    }
+
+    double IHttpBasedProvider.DelayBeforeRequestWhenRequired(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string url, string partitionCode, ObjectDefinition objectDefinition) => 0;
+
+    double IHttpBasedProvider.DelayAfterRequestWhenRequired(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string url, string partitionCode, ObjectDefinition objectDefinition, ExecutionStatistics executionStatistics) => 0;
+
+    void IHttpBasedProvider.UpdatePartitionRateLimitInfo(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string partitionCode, RateLimitInfo rateLimitInfoSoll, string url, ObjectDefinition objectDefinition, string remoteCorrelationIds)
+    {
+    }
+
+    void IHttpBasedProvider.RaiseWhenOutOfHardApiUseLimits(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string partitionCode, RateLimitInfo rateLimitInfo, string payload, ObjectDefinition objectDefinition, Dictionary<string, string> headers)
+    {
+    }
+
+    /// <summary>
+    /// Whether a failure may be tried again: a transient or throttled one; a lost connection without an answer only
+    /// when <paramref name="allowRetryOnConnectionLoss"/>. The exception to recover is null when no retry is possible.
+    /// </summary>
+    public virtual (bool retryPossible, Exception exceptionToRecover) GetRecoveryInformationFromException(GlobalState owner, ExecutionOptions executionOptions, Exception ex, bool allowRetryOnConnectionLoss)
+    {
+        bool retryPossible = FailureClassifier.IsTransient(owner, executionOptions, ex)
+                             && (allowRetryOnConnectionLoss || FailureClassifier.GetHttpStatus(ex).HasValue);
+
+        return (retryPossible, retryPossible ? ex : null);
+    }
+
+    /// <summary>
+    /// The instructions for an error that the answer's content holds; null when the status code tells it all.
+    /// </summary>
+    public virtual ODataErrorProcessingInstructions GetErrorFromResponseContent(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string htmlText, ObjectDefinition objectDefinition, QueryObject queryObject, string partitionCode, HttpWebResponsePayload httpWebResponse, ParameterList parameters, string url, DateTime occurredUtc)
+        => null;
+
+    /// <summary>
+    /// The exception for an unsuccessful answer of the source.
+    /// </summary>
+    public virtual Exception GetExceptionForHttpReason(GlobalState owner, ExecutionOptions executionOptions, HttpStatusCode? httpStatusCode, string reason, string anonymizedUrl, ObjectDefinition objectDefinition, QueryObject queryObject, string partitionCode, Exception ex)
+        => new ValidationException(owner, executionOptions, "itgenhbr272", $"{Name} answered HTTP {(int?)httpStatusCode} {reason} on '{anonymizedUrl}'.", null, null, null, ex, partitionCode: partitionCode, tableName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, null));
+
+    /// <summary>
+    /// The exception for a failed sign-on.
+    /// </summary>
+    public virtual Exception CreateAuthenticationException(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string messageCode, Exception ex, string errorMessage, string kindRequest, string url, ObjectDefinition objectDefinition, string partitionCode)
+        => new ValidationException(owner, executionOptions, messageCode, errorMessage, kindRequest, null, null, ex, url: url, partitionCode: partitionCode, tableName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
+
+    /// <summary>
+    /// Adds the partition, object, query and parameters of a call to its exception.
+    /// </summary>
+    public virtual void AddPartitionPropertiesToException(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Exception ex, string partitionCode, ObjectDefinition objectDefinition, QueryObject queryObject, ParameterList parameters)
+    {
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-partition-code", partitionCode);
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-object-name", objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-query-object", queryObject?.ToString());
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-parameters", parameters?.ToString());
+    }
+
+    /// <summary>
+    /// The key of an answer in the caches: the provider, data container, partition, object and URL, hashed.
+    /// </summary>
+    string IHttpBasedProvider.GetResultCacheId(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, CacheSettings cacheSettings, string absoluteUrl, ObjectDefinition objectDefinition, string partitionCode, string dataContainerId, string prefix, string postfix, string fullQualifiedNameOverrule, string originalAbsoluteUrl, bool eatIdenticalPrefixes)
+    {
+        string objectName = fullQualifiedNameOverrule ?? objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep);
+        string key = string.Join("\n", Name, dataContainerId, partitionCode, objectName, absoluteUrl);
+
+        return prefix + Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(key))).ToLowerInvariant() + postfix;
+    }
+
+    /// <summary>
+    /// The base settings, followed by those of the HTTP worker.
+    /// </summary>
+    public override ProviderAttributes GetProviderAttributes(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    {
+        ProviderAttributes result = base.GetProviderAttributes(owner, executionOptions, sqlExecutionStep);
+        HttpWorker.RegisterProviderAttributes(owner, executionOptions, sqlExecutionStep, result, typeof(XmlProviderFromHttpBase), HttpWorkerConfig);
+        return result;
     }
 }

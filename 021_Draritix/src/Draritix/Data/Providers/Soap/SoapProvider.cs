@@ -14,7 +14,7 @@ namespace Draritix.Data.Providers.Soap;
 /// Base of the SOAP-based providers: posts a SOAP envelope for an operation of the service through the HTTP worker
 /// and returns the answer; a SOAP fault in the answer becomes the error of the provider.
 /// </summary>
-public abstract partial class SoapProvider : HttpBasedProvider
+public abstract partial class SoapProvider : XmlProviderFromHttpBase
 {
   /// <summary>
   /// Envelope namespace of SOAP 1.1, sent with content type 'text/xml'.
