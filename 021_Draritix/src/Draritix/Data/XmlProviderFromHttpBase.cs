@@ -222,12 +222,7 @@ public abstract class XmlProviderFromHttpBase : XmlProviderBase, IHttpBasedProvi
     /// when <paramref name="allowRetryOnConnectionLoss"/>. The exception to recover is null when no retry is possible.
     /// </summary>
     public virtual (bool retryPossible, Exception exceptionToRecover) GetRecoveryInformationFromException(GlobalState owner, ExecutionOptions executionOptions, Exception ex, bool allowRetryOnConnectionLoss)
-    {
-        bool retryPossible = FailureClassifier.IsTransient(owner, executionOptions, ex)
-                             && (allowRetryOnConnectionLoss || FailureClassifier.GetHttpStatus(ex).HasValue);
-
-        return (retryPossible, retryPossible ? ex : null);
-    }
+        => HttpBasedProvider.GetDefaultRecoveryInformation(owner, executionOptions, ex, allowRetryOnConnectionLoss);
 
     /// <summary>
     /// The instructions for an error that the answer's content holds; null when the status code tells it all.
@@ -251,12 +246,7 @@ public abstract class XmlProviderFromHttpBase : XmlProviderBase, IHttpBasedProvi
     /// Adds the partition, object, query and parameters of a call to its exception.
     /// </summary>
     public virtual void AddPartitionPropertiesToException(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Exception ex, string partitionCode, ObjectDefinition objectDefinition, QueryObject queryObject, ParameterList parameters)
-    {
-        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-partition-code", partitionCode);
-        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-object-name", objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
-        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-query-object", queryObject?.ToString());
-        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-parameters", parameters?.ToString());
-    }
+        => HttpBasedProvider.AddDefaultPartitionProperties(owner, executionOptions, sqlExecutionStep, ex, partitionCode, objectDefinition, queryObject, parameters);
 
     /// <summary>
     /// The key of an answer in the caches: the provider, data container, partition, object and URL, hashed.

@@ -98,6 +98,12 @@ public abstract partial class HttpBasedProvider
     /// is null when no retry is possible.
     /// </summary>
     public virtual (bool retryPossible, Exception exceptionToRecover) GetRecoveryInformationFromException(GlobalState owner, ExecutionOptions executionOptions, Exception ex, bool allowRetryOnConnectionLoss)
+        => GetDefaultRecoveryInformation(owner, executionOptions, ex, allowRetryOnConnectionLoss);
+
+    /// <summary>
+    /// The recovery of a provider without rules of its own, for <see cref="GetRecoveryInformationFromException"/> and the other HTTP bases.
+    /// </summary>
+    internal static (bool retryPossible, Exception exceptionToRecover) GetDefaultRecoveryInformation(GlobalState owner, ExecutionOptions executionOptions, Exception ex, bool allowRetryOnConnectionLoss)
     {
         bool retryPossible = FailureClassifier.IsTransient(owner, executionOptions, ex)
                              && (allowRetryOnConnectionLoss || FailureClassifier.GetHttpStatus(ex).HasValue);
@@ -121,6 +127,12 @@ public abstract partial class HttpBasedProvider
     /// Adds the partition, object, query and parameters of a call to its exception.
     /// </summary>
     public virtual void AddPartitionPropertiesToException(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Exception ex, string partitionCode, ObjectDefinition objectDefinition, QueryObject queryObject, ParameterList parameters)
+        => AddDefaultPartitionProperties(owner, executionOptions, sqlExecutionStep, ex, partitionCode, objectDefinition, queryObject, parameters);
+
+    /// <summary>
+    /// The partition properties of a provider without rules of its own, for <see cref="AddPartitionPropertiesToException"/> and the other HTTP bases.
+    /// </summary>
+    internal static void AddDefaultPartitionProperties(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Exception ex, string partitionCode, ObjectDefinition objectDefinition, QueryObject queryObject, ParameterList parameters)
     {
         ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-partition-code", partitionCode);
         ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-object-name", objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
