@@ -75,6 +75,7 @@ public static class Providers
         // issue 22: 021's SaaS families, chunk 4
         ["Autotask"] = typeof(Draritix.Data.Providers.AutoTask.AutoTaskProvider),
         ["GitLab"] = typeof(Draritix.Data.Providers.GitLab.GitLabProvider),
+        ["Simplicate"] = typeof(Draritix.Data.Providers.Simplicate.SimplicateProvider),
         ["KoopNlBwb"] = typeof(KoopNlBwbProvider),
         ["KoopNlCvdr"] = typeof(KoopNlCvdrProvider),
         ["KoopNlEuropeseRichtlijnen"] = typeof(KoopNlEuropeseRichtlijnenProvider),

@@ -233,4 +233,28 @@ public class SaasSwaggerFamiliesTests
 
         StringAssert.Contains(Failure(() => Read(provider, "Customers")), "itgenveg006");
     }
+
+    /// <summary>
+    /// Simplicate: the table of an operation is named as the provider's map names it (getProjectsProject gives Projects);
+    /// its rows are the elements of the data array of the answer, read with the query parameter; a full page (100 rows)
+    /// asks for the next one, a shorter page ends the read; a refused key (401) fails the read.
+    /// </summary>
+    [TestMethod]
+    public void SimplicateListsItsTablesAndReadsProjectsPageByPage()
+    {
+        static string Page(int first, int count) => "{ \"data\": [" + string.Join(",", Enumerable.Range(first, count).Select(i => $$"""{ "id": "p{{i}}", "name": "alpha {{i}}" }""")) + "] }";
+        using var service = new LoopbackService(request => !request.Target.Contains("q=alpha")
+            ? (401, "application/json", """{ "errors": [ { "message": "Unauthorized" } ] }""")
+            : (200, "application/json", request.Target.Contains("offset=100") ? Page(100, 1) : Page(0, 100)));
+        SwaggerHttpProvider provider = Open("Simplicate", Specification("/projects/project", "getProjectsProject", "Projects", ["q"], "data", "id:string", "name:string"), service.Url, folder);
+
+        CollectionAssert.AreEqual(new[] { "Projects" }, Tables(provider));
+        var parameters = new ParameterList();
+        parameters.Add(owner, executionOptions, "q", "string", "alpha");
+        var rows = Read(provider, "Projects", null, parameters);
+        Assert.AreEqual(101, rows.Count);
+        CollectionAssert.AreEqual(new[] { "0", "100" }, service.Requests.Select(r => System.Web.HttpUtility.ParseQueryString(new Uri(service.Url + r.Target).Query)["offset"]).ToArray());
+
+        StringAssert.Contains(Failure(() => Read(provider, "Projects")), "401");
+    }
 }

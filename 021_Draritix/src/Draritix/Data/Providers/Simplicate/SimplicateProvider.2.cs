@@ -11,17 +11,10 @@ using System.Web;
 using System.Xml;
 
 using Draritix.Basics;
-using Draritix.Data.Interfaces.Http;
-using Draritix.Data.Providers.Basics;
-using Draritix.Data.Providers.For.Http.WinHttp;
 using Draritix.Data.Providers.Http;
-using Draritix.Data.Providers.Interfaces;
-using Draritix.Data.Providers.Metadata;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.Simplicate.Configuration;
 using Draritix.Data.Providers.Swagger;
 using Draritix.Data.Providers.Swagger.Http;
-using Draritix.Metrics.Interfaces;
 using Microsoft.OData.Edm;
 
 using Newtonsoft.Json;
@@ -31,7 +24,6 @@ using NJsonSchema;
 
 using NSwag;
 
-using ParameterList = System.Collections.Generic.List<Draritix.Data.Properties.ParameterDefinition>;
 
 namespace Draritix.Data.Providers.Simplicate
 {
@@ -98,7 +90,7 @@ namespace Draritix.Data.Providers.Simplicate
             // integer, then number, then string.
             if(objectType.HasFlag(JsonObjectType.Boolean))
             {
-                return new JValue(DataBasicUtility.ConvertToBoolean(gs, eo, value));
+                return new JValue(value is bool booleanValue ? booleanValue : DataBasicUtility.ConvertToBoolean(gs, eo, DataBasicUtility.ConvertToString(gs, eo, value)));
             }
 
             if(objectType.HasFlag(JsonObjectType.Integer))
@@ -137,7 +129,7 @@ namespace Draritix.Data.Providers.Simplicate
                     .AllUserDisabledSettings.ClonePredefinedAndMerge(
                         gs
                         , eo
-                        , CacheType.System
+                        , CacheType.Temporary
                         , IsPublicDataSource);
 
             // The body is sent as compact UTF-8 JSON with no byte order mark.
@@ -226,7 +218,7 @@ namespace Draritix.Data.Providers.Simplicate
             foreach (var filter in queryObject.GetAllFilters())
             {
                 // The first equality filter on the column wins. The name comparison ignores case.
-                if (filter.CompareOperator == CompareOperator.Equal 
+                if (filter.CompareOperator == CompareOperator.Equals 
                     && string.Equals(filter.Field?.Name, columnName, StringComparison.OrdinalIgnoreCase))
                 {
                     return DataBasicUtility.ConvertToString(gs, eo, filter.Value);

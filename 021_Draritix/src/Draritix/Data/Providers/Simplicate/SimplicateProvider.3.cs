@@ -3,10 +3,6 @@ using System.Text.Json;
 using Draritix.Basics;
 using Draritix.Data.Providers.Properties;
 using Draritix.Data.Providers.Swagger.Http;
-using Draritix.Data.Providers.Util;
-using Draritix.Data.Providers.SqlParsing;
-using Draritix.Data.Rows;
-using Draritix.Execution.Contract;
 
 namespace Draritix.Data.Providers.Simplicate
 {

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
-using Draritix.Data.Frameworks;
 using Draritix.Data.Providers.FileManagement;
 using Draritix.Data.Providers.Swagger;
-using Draritix.Data.Providers.Swagger.Frameworks;
 using Draritix.Data.Providers.Swagger.Http;
 
 namespace Draritix.Data.Providers.Simplicate;
@@ -20,8 +19,54 @@ public partial class SimplicateProvider
         :
         FileTreeSource
     {
+        private const string DocumentsTable = "Documents.Documents";
+        private const string DocumentDownloadTable = "Documents.DocumentDownloadById";
+        private const string DocumentKind = "Document";
+
+        public SimplicateFileStore(SimplicateProvider provider) : base(provider, "Simplicate")
+        {
+        }
+
+        /// <summary>
+        /// The root holds the documents of the environment, one file each, named by its title.
+        /// </summary>
+        public override IEnumerable<FileTreeItem> ListChildren(GlobalState owner, ExecutionOptions executionOptions, FileTreeNode folder)
+        {
+            if (folder != null)
+            {
+                return [];
+            }
+
+            var items = new List<FileTreeItem>();
+            foreach (var row in Fetch(owner, executionOptions, DocumentsTable, ["id", "title"]))
+            {
+                items.Add(new FileTreeItem(FileManagementTree.SafeName(ToText(row[1]) ?? ToText(row[0]) ?? string.Empty), false, DocumentKind) { Id = ToText(row[0]) });
+            }
+
+            return items;
+        }
+
+        /// <summary>
+        /// The content of a document is the answer of its download operation.
+        /// </summary>
+        public override byte[] ReadContent(GlobalState owner, ExecutionOptions executionOptions, FileTreeNode file)
+        {
+            var row = Fetch(owner, executionOptions, DocumentDownloadTable, ["content"], null, [("id", file.Id)], null, false, 1).FirstOrDefault();
+
+            return row?[0] switch
+            {
+                null => null,
+                byte[] bytes => bytes,
+                var value => System.Text.Encoding.UTF8.GetBytes(ToText(value))
+            };
+        }
+
         private sealed partial class TreeNodeKey
         {
+            private string sourceName;
+            private string sourcePath;
+            private string sourceKind;
+
             public string Name7 =>
                 sourceName;
 

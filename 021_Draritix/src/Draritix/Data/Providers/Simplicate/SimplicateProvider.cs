@@ -28,7 +28,7 @@ namespace Draritix.Data.Providers.Simplicate
         /// DefaultMaximumNumberOfRowsInPage rows. The reference is always null, so further pages
         /// are requested by page number alone.
         /// </summary>
-        protected override (bool hasMore, string? referenceInResult) HasMoreResults(
+        protected override (bool hasMoreResults, string? forcedNextPageUrl) HasMoreResults(
             GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SwaggerObjectDefinition objectDefinition, SwaggerRequest swaggerRequest, OpenApiOperationDescription operation, 
             string requestUrl, string partitionCode, int pageNumber, long rowsRetrieved, JsonValueRef resultToken, Dictionary<string, string> headers, AdditionalResultInformation additionalResultInformation)
         {
@@ -68,7 +68,7 @@ namespace Draritix.Data.Providers.Simplicate
             return (false, null);
         }
 
-        protected override (bool hasMore, string referenceInResult) ReadDataFromJsonToken(
+        protected override (bool, string?) ReadDataFromJsonToken(
             GlobalState                        owner,
             ExecutionOptions                   executionOptions,
             SqlExecutionStep                   sqlExecutionStep,
@@ -282,7 +282,7 @@ namespace Draritix.Data.Providers.Simplicate
             var dotIdx = src.LastIndexOf('.');
             var seg    = dotIdx < 0 ? src : src[(dotIdx + 1)..];
 
-            if (!neg.Contains(seg))
+            if (!_columnNamesForDateFormatManuallySet.Contains(seg))
             {
                 return null;
             }
@@ -395,7 +395,7 @@ namespace Draritix.Data.Providers.Simplicate
             throw ex;
         }
 
-        protected override (ActionResultStatus actionResult, InsertResponse? insertResponse) InsertReturningMessage(
+        protected override (ActionResultStatus, InsertResponse?) InsertReturningMessage(
             GlobalState       owner,
             ExecutionOptions  executionOptions,
             SqlExecutionStep  sqlExecutionStep,
@@ -440,10 +440,10 @@ namespace Draritix.Data.Providers.Simplicate
             // reports one record, with the response serialized without indentation.
             var resultId = responseToken?[DataKey]?[IdKey]?.Value<string>() ?? responseToken?[DataKey]?.Value<string>();
 
-            return (ActionResultStatus.Success, new InsertResponse(resultId, 1L, responseToken?.ToString(Newtonsoft.Json.Formatting.None)));
+            return (ActionResultStatus.Successful, new InsertResponse(resultId, 1L, responseToken?.ToString(Newtonsoft.Json.Formatting.None)));
         }
 
-        protected override (ActionResultStatus actionResult, long recordCount) UpdateReturningMessage(
+        protected override (ActionResultStatus, long) UpdateReturningMessage(
             GlobalState      owner,
             ExecutionOptions executionOptions,
             EntityFieldCollection? entityFields,
@@ -491,7 +491,7 @@ namespace Draritix.Data.Providers.Simplicate
             // value.
             if (!body.HasValues)
             {
-                return (ActionResultStatus.Success, 1L);
+                return (ActionResultStatus.Successful, 1L);
             }
 
             // The key is escaped for a path segment, for example "a/b" becomes "a%2Fb".
@@ -501,7 +501,7 @@ namespace Draritix.Data.Providers.Simplicate
 
             // Simplicate responses on success do not have a record count line. Assumed all
             // records updated have been identified to have success.
-            return (ActionResultStatus.Success, 1L);
+            return (ActionResultStatus.Successful, 1L);
         }
 
         private SwaggerObjectDefinition? GetDataObjectDefinition(
@@ -736,5 +736,169 @@ namespace Draritix.Data.Providers.Simplicate
 
             return null;
         }
-    }
+    
+        /// <summary>
+        /// Property of an answer that holds its rows or its record.
+        /// </summary>
+        private const string DataKey = "data";
+
+        /// <summary>
+        /// Property of a record that holds its key.
+        /// </summary>
+        private const string IdKey = "id";
+
+        /// <summary>
+        /// Placeholder of the key in the path of an operation on one record.
+        /// </summary>
+        private const string IdPlaceholder = "{id}";
+
+        /// <summary>
+        /// Path of the operation that downloads the content of a document.
+        /// </summary>
+        private const string DownloadPathTemplate = "/documents/download/{id}";
+
+        /// <summary>
+        /// Header of an answer that carries the identifier of the request at the service's edge.
+        /// </summary>
+        private const string CorrelationHeaderName = "cf-ray";
+
+        /// <summary>
+        /// Largest number of rows the service gives in one page.
+        /// </summary>
+        private const int DefaultMaximumNumberOfRowsInPage = 100;
+
+        /// <summary>
+        /// The (schema, table, column) of dateTimeColumnFormats, built on first use.
+        /// </summary>
+        private static HashSet<(string, string, string)>? textDateFormatColumns;
+
+        protected override Swagger.Http.SwaggerSpecification[] GetSwaggerSpecificationOverride(
+            GlobalState owner,
+            ExecutionOptions executionOptions,
+            SqlExecutionStep sqlExecutionStep,
+            ConnectionStringAttributes connectionAttributes)
+        {
+            // The file of the setting swagger-specification-file comes first; the embedded specification is read without it.
+            return base.GetSwaggerSpecificationOverride(owner, executionOptions, sqlExecutionStep, connectionAttributes)
+                ?? lazySwaggerSpecifications.GetValue(owner, executionOptions);
+        }
+
+        /// <summary>
+        /// The specification in the text, parsed.
+        /// </summary>
+        private static Swagger.Http.SwaggerSpecification[] GetSwaggerSpecificationFromConstant(GlobalState owner, ExecutionOptions executionOptions, string specification)
+        {
+            var document = App.Discretion.SwaggerSchemaImporter.LoadDocumentWithVersion(owner, executionOptions, null, null, specification).Item1;
+
+            return [new Swagger.Http.SwaggerSpecification(nameof(SimplicateProvider), null, specification, document, null)];
+        }
+
+        /// <summary>
+        /// A table is named by its operation as endpointToTableNames gives it, in the schema of its tag (getProjectsProject
+        /// gives Projects.Projects); an operation the map lacks keeps the name of the base.
+        /// </summary>
+        protected override (string schemaName, string packageName, bool isTable, string name) GetTableName(
+            GlobalState owner,
+            ExecutionOptions executionOptions,
+            SwaggerSpecificationBase swaggerSpecification,
+            SwaggerOperationGroup entity,
+            string responseContentType,
+            string defaultSchemaName,
+            string path)
+        {
+            var result = base.GetTableName(owner, executionOptions, swaggerSpecification, entity, responseContentType, defaultSchemaName, path);
+
+            if (entity.SelectOperation?.Operation.OperationId is string operationId && endpointToTableNames.TryGetValue(operationId, out var tableName))
+            {
+                return (entity.SelectOperation.Operation.Tags.FirstOrDefault() ?? defaultSchemaName, tableName, true, tableName);
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// After the tables of the specification: the text date formats of their columns and the links between them.
+        /// </summary>
+        protected override void RegisterDataContainerMetadata(
+            GlobalState owner,
+            ExecutionOptions executionOptions,
+            SqlExecutionStep sqlExecutionStep,
+            IConnection connection,
+            DataContainerMetadata dataContainerMetadata)
+        {
+            base.RegisterDataContainerMetadata(owner, executionOptions, sqlExecutionStep, connection, dataContainerMetadata);
+
+            ApplyTextDateFormats(owner, executionOptions, sqlExecutionStep, dataContainerMetadata);
+
+            // Each link refers to the key (id) of the referenced table; a link whose tables are not registered is skipped.
+            foreach (var (schema, table, column, toSchema, toTable) in foreignKeyRelations.Concat(additionalForeignKeyRelations))
+            {
+                if (dataContainerMetadata.GetObjectDefinitionByName(owner, executionOptions, sqlExecutionStep, $"{schema}.{table}") is ObjectDefinition definition
+                    && dataContainerMetadata.GetObjectDefinitionByName(owner, executionOptions, sqlExecutionStep, $"{toSchema}.{toTable}") is ObjectDefinition referenced)
+                {
+                    definition.ForeignKeys = (definition.ForeignKeys ?? []).Append(new ForeignKeyDefinition($"fk_{table}_{column}", [column], referenced.SchemaName, referenced.TableName, [IdKey], KeyGuarantee.Declared)).ToArray();
+                }
+            }
+        }
+
+        public override ProviderGlossary GetGlossary(GlobalState owner, ExecutionOptions executionOptions) => providerGlossary;
+
+        /// <summary>
+        /// Each page asks for DefaultMaximumNumberOfRowsInPage rows (limit) after the rows of the pages already read
+        /// (offset): the page number alone decides the page, as HasMoreResults gives no reference.
+        /// </summary>
+        protected override void PrepareSwaggerRequest(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SwaggerObjectDefinition objectDefinition,
+            SwaggerRequest swaggerRequest, OpenApiOperationDescription operation, QueryObject? queryObject, ParameterList? parameters,
+            string? partition, int pagesRetrieved, AdditionalResultInformation additionalResultInformation)
+        {
+            swaggerRequest.QueryString["limit"] = DefaultMaximumNumberOfRowsInPage.ToString(CultureInfo.InvariantCulture);
+            swaggerRequest.QueryString["offset"] = (pagesRetrieved * DefaultMaximumNumberOfRowsInPage).ToString(CultureInfo.InvariantCulture);
+        }
+
+        private FileManagementTree? fileManagementTree;
+
+        /// <summary>
+        /// Create a new instance.
+        /// </summary>
+        public SimplicateProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+            : base(owner, executionOptions, sqlExecutionStep)
+        {
+        }
+
+        /// <summary>
+        /// Identifier of the discovery group.
+        /// </summary>
+        public override Guid DiscoveryGroupId => SerializableDatabaseGroup.GroupBusinessAppsDefaultId;
+
+        /// <summary>
+        /// Name of the discovery group defined in the resource file.
+        /// </summary>
+        public override string DiscoveryGroupName => "{res:fenladex_business_apps}";
+
+        /// <summary>
+        /// Sorting order of the group (ascending) within discovery phase.
+        /// </summary>
+        public override int DiscoveryGroupSortingOrder => 3000;
+
+        /// <summary>
+        /// Icon for a 16x16 pixels.
+        /// </summary>
+        public override string DiscoveryGroupIconResourceName16 => "business_apps_16.png";
+
+        /// <summary>
+        /// Icon for a 32x32 pixels.
+        /// </summary>
+        public override string DiscoveryGroupIconResourceName32 => "business_apps_32.png";
+
+        /// <summary>
+        /// Relative sorting order in a group for discovery phase.
+        /// </summary>
+        public override int DiscoveryDatabaseSortingOrder => 3116;
+
+        /// <summary>
+        /// Every object of the service counts as licensed, as with the other services on this base (the
+        /// module checks of the fetch stay).
+        /// </summary>
+        public override bool IsObjectUseLicensed(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, QueryObject queryObject) => true;
+}
 }
