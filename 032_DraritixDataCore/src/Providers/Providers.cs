@@ -76,6 +76,7 @@ public static class Providers
         ["Autotask"] = typeof(Draritix.Data.Providers.AutoTask.AutoTaskProvider),
         ["GitLab"] = typeof(Draritix.Data.Providers.GitLab.GitLabProvider),
         ["Simplicate"] = typeof(Draritix.Data.Providers.Simplicate.SimplicateProvider),
+        ["VismaNet"] = typeof(Draritix.Data.Providers.VismaNet.VismaNetProvider),
         ["KoopNlBwb"] = typeof(KoopNlBwbProvider),
         ["KoopNlCvdr"] = typeof(KoopNlCvdrProvider),
         ["KoopNlEuropeseRichtlijnen"] = typeof(KoopNlEuropeseRichtlijnenProvider),

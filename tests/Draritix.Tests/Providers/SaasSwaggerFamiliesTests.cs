@@ -257,4 +257,28 @@ public class SaasSwaggerFamiliesTests
 
         StringAssert.Contains(Failure(() => Read(provider, "Projects")), "401");
     }
+
+    /// <summary>
+    /// Visma.net: each page asks for pageSize rows at pageNumber (from 1); the rows of an array answer whose first record
+    /// carries the metadata are followed by the next page while a page is full, and a short page ends the read; a refused
+    /// token (401) fails the read.
+    /// </summary>
+    [TestMethod]
+    public void VismaNetListsItsTablesAndReadsCustomersPageByPage()
+    {
+        static string Page(int first, int count) => "[" + string.Join(",", Enumerable.Range(first, count).Select(i => $$"""{ "number": "c{{i}}", "name": "Customer {{i}}", "metadata": { "totalCount": 101 } }""")) + "]";
+        using var service = new LoopbackService(request => !request.Target.Contains("name=Customer")
+            ? (401, "application/json", """{ "message": "Authorization has been denied for this request." }""")
+            : (200, "application/json", request.Target.Contains("pageNumber=2") ? Page(100, 1) : Page(0, 100)));
+        SwaggerHttpProvider provider = Open("VismaNet", Specification("/controller/api/v1/customer", "Customer_GetAll", "Customer", ["name", "pageSize", "pageNumber"], null, "number:string", "name:string"), service.Url, folder);
+
+        string table = Tables(provider).Single();
+        var parameters = new ParameterList();
+        parameters.Add(owner, executionOptions, "name", "string", "Customer");
+
+        Assert.AreEqual(101, Read(provider, table, null, parameters).Count);
+        CollectionAssert.AreEqual(new[] { "1", "2" }, service.Requests.Select(r => System.Web.HttpUtility.ParseQueryString(new Uri(service.Url + r.Target).Query)["pageNumber"]).ToArray());
+
+        StringAssert.Contains(Failure(() => Read(provider, table)), "401");
+    }
 }

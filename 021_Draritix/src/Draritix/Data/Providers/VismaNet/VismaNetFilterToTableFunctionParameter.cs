@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Draritix.Data.Interfaces.Precompile;
 
 namespace Draritix.Data.Providers.VismaNet
 {
@@ -39,7 +38,7 @@ namespace Draritix.Data.Providers.VismaNet
       _closedDomain = closedDomain;
     }
 
-    public static VismaNetFilterToTableFunctionParameter ForRange(string sourceColumnName, string fromParameterName, string toParameterName, string documentation = default)
+    public static VismaNetFilterToTableFunctionParameter ForRange(string sourceColumnName, string fromParameterName, string toParameterName = default, string documentation = default)
     {
       return new VismaNetFilterToTableFunctionParameter(sourceColumnName, fromParameterName, toParameterName, default, default, default, documentation);
     }
@@ -91,8 +90,8 @@ namespace Draritix.Data.Providers.VismaNet
         return false;
       }
 
-      if (filter.CompareOperator != CompareOperator.EqualTo
-          && filter.CompareOperator != CompareOperator.EqualToAny)
+      if (filter.CompareOperator != CompareOperator.Equals
+          && filter.CompareOperator != CompareOperator.In)
       {
         return false;
       }
@@ -101,7 +100,7 @@ namespace Draritix.Data.Providers.VismaNet
 
       // A string is itself IEnumerable, so without the string check a single value would be split
       // into characters.
-      if (filter.CompareOperator == CompareOperator.EqualToAny
+      if (filter.CompareOperator == CompareOperator.In
           && filter.Value is IEnumerable exclusionValues
           && filter.Value is not string)
       {

@@ -1,5 +1,3 @@
-using Draritix.Data.Contracts.FileManagement;
-using Draritix.Data.FunctionExecution;
 using Draritix.Data.Providers.Swagger.Http;
 using System;
 using System.Collections.Generic;

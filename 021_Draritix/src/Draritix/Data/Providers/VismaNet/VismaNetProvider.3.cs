@@ -20,6 +20,86 @@ public partial class VismaNetProvider : SwaggerHttpProvider,
     }
 
     /// <summary>
+    /// The tenant (company) of the connection: its data container.
+    /// </summary>
+    private string? Tenant => DataContainerId;
+
+    private FileManagementTree? fileManagementTree;
+
+    /// <summary>
+    /// Create a new instance.
+    /// </summary>
+    public VismaNetProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+        : base(owner, executionOptions, sqlExecutionStep)
+    {
+    }
+
+    /// <summary>
+    /// Identifier of the discovery group.
+    /// </summary>
+    public override Guid DiscoveryGroupId => SerializableDatabaseGroup.GroupBusinessAppsDefaultId;
+
+    /// <summary>
+    /// Name of the discovery group defined in the resource file.
+    /// </summary>
+    public override string DiscoveryGroupName => "{res:fenladex_business_apps}";
+
+    /// <summary>
+    /// Sorting order of the group (ascending) within discovery phase.
+    /// </summary>
+    public override int DiscoveryGroupSortingOrder => 3000;
+
+    /// <summary>
+    /// Icon for a 16x16 pixels.
+    /// </summary>
+    public override string DiscoveryGroupIconResourceName16 => "business_apps_16.png";
+
+    /// <summary>
+    /// Icon for a 32x32 pixels.
+    /// </summary>
+    public override string DiscoveryGroupIconResourceName32 => "business_apps_32.png";
+
+    /// <summary>
+    /// Relative sorting order in a group for discovery phase.
+    /// </summary>
+    public override int DiscoveryDatabaseSortingOrder => 3118;
+
+    /// <summary>
+    /// No file gives the licence answer of this service's objects: none counts as licensed (the fetch refuses them
+    /// with the licence message).
+    /// </summary>
+    public override bool IsObjectUseLicensed(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, QueryObject queryObject) => false;
+
+    /// <summary>
+    /// The file tree of the documents and their attachments, made on the first file operation and kept.
+    /// </summary>
+    private FileManagementTree FileManagement => fileManagementTree ??= new FileManagementTree(new VismaFileTreeSource(this));
+
+    public IReadOnlyList<FileManagementEntry> ListFolder(GlobalState owner, ExecutionOptions executionOptions, string folderPath)
+        => FileManagement.ListFolder(owner, executionOptions, folderPath);
+
+    public byte[] ReadFile(GlobalState owner, ExecutionOptions executionOptions, string filePath, string version, long offset, int length)
+        => FileManagement.ReadFile(owner, executionOptions, filePath, version, offset, length);
+
+    public FileManagementEntry WriteFile(GlobalState owner, ExecutionOptions executionOptions, string filePath, long offset, long size, byte[] data, bool newVersion)
+        => FileManagement.WriteFile(owner, executionOptions, filePath, offset, size, data, newVersion);
+
+    public FileManagementEntry CreateFolder(GlobalState owner, ExecutionOptions executionOptions, string folderPath)
+        => FileManagement.CreateFolder(owner, executionOptions, folderPath);
+
+    public void Delete(GlobalState owner, ExecutionOptions executionOptions, string path)
+        => FileManagement.Delete(owner, executionOptions, path);
+
+    public FileManagementEntry Move(GlobalState owner, ExecutionOptions executionOptions, string sourcePath, string targetPath)
+        => FileManagement.Move(owner, executionOptions, sourcePath, targetPath);
+
+    public FileManagementChanges GetChanges(GlobalState owner, ExecutionOptions executionOptions, string cursor)
+        => FileManagement.GetChanges(owner, executionOptions, cursor);
+
+    public bool IsReadOnly(GlobalState owner, ExecutionOptions executionOptions)
+        => FileManagement.IsReadOnly;
+
+    /// <summary>
     ///     Exposes the Visma.net documents with attachments as a file tree: company, document kind, document and attachment.
     /// </summary>
     private sealed class VismaFileTreeSource : FileTreeSource
@@ -146,7 +226,7 @@ public partial class VismaNetProvider : SwaggerHttpProvider,
             return row?[0] as byte[];
         }
 
-        public override (IReadOnlyCollection<string> Paths, DateTime ChangedThroughUtc)? GetChangedFolders(
+        public override (IReadOnlyCollection<string> Paths, DateTime AskedUtc)? GetChangedFolders(
             GlobalState            owner,
             ExecutionOptions       executionOptions,
             DateTime               sinceUtc,

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net.Http;
 
 using Draritix.Basics;
-using Draritix.Data.Providers.AzureSql;
 using Draritix.Data.Providers.Swagger;
 using Draritix.Data.Providers.Swagger.Http;
 
@@ -17,10 +16,49 @@ namespace Draritix.Data.Providers.VismaNet
     public partial class VismaNetProvider : SwaggerHttpProvider
     {
         /// <summary>
+        /// Catalog of the sales orders of the NextGen API, which page by the nextPage link of their answer.
+        /// </summary>
+        private const string salesOrdersCatalogName = "NgSalesOrders";
+
+        /// <summary>
+        /// Query parameter of the number of rows in a page.
+        /// </summary>
+        private const string pageSizeQueryKey = "pageSize";
+
+        /// <summary>
+        /// Query parameter of the number of the page, the first being 1.
+        /// </summary>
+        private const string pageNumberQueryKey = "pageNumber";
+
+        /// <summary>
+        /// Number of rows asked for in a page.
+        /// </summary>
+        private int GetMaximumNumberOfRowsPerPage(GlobalState owner, ExecutionOptions executionOptions)
+            => GetCalculatedPageSize(owner, executionOptions);
+
+        /// <summary>
+        /// Each page of an operation that declares the page parameters asks for a full page after the pages already read.
+        /// </summary>
+        protected override void PrepareSwaggerRequest(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SwaggerObjectDefinition objectDefinition,
+            SwaggerRequest swaggerRequest, OpenApiOperationDescription operation, QueryObject? queryObject, ParameterList? parameters,
+            string? partition, int pagesRetrieved, AdditionalResultInformation additionalResultInformation)
+        {
+            if (operation.Operation.Parameters.Any(i => i.Name == pageSizeQueryKey && i.Kind == OpenApiParameterKind.Query))
+            {
+                swaggerRequest.QueryString[pageSizeQueryKey] = GetMaximumNumberOfRowsPerPage(owner, executionOptions).ToString(System.Globalization.CultureInfo.InvariantCulture);
+
+                if (operation.Operation.Parameters.Any(i => i.Name == pageNumberQueryKey && i.Kind == OpenApiParameterKind.Query))
+                {
+                    swaggerRequest.QueryString[pageNumberQueryKey] = (pagesRetrieved + 1).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                }
+            }
+        }
+
+        /// <summary>
         /// Decides after each fetched page whether another page must be requested. The second tuple
         /// element is always null here.
         /// </summary>
-        protected override (bool hasMoreResults, string nextPage) HasMoreResults(
+        protected override (bool hasMoreResults, string? forcedNextPageUrl) HasMoreResults(
             GlobalState owner,
             ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep,
@@ -60,7 +98,7 @@ namespace Draritix.Data.Providers.VismaNet
                     hasNextPage =
                         nextPage != null &&
                         !nextPage.IsNull &&
-                        !String.IsNullOrEmpty(nextPage.Value<string>());
+                        !String.IsNullOrEmpty(nextPage.ToObject<string>());
                 }
                 
                 if (hasNextPage)
@@ -146,7 +184,7 @@ namespace Draritix.Data.Providers.VismaNet
                                 if (totalNumberOfRowsAsJsonValue != null)
                                 {
                                     var totalNumberOfRows
-                                        = totalNumberOfRowsAsJsonValue.Value<long>();
+                                        = totalNumberOfRowsAsJsonValue.ToObject<long>();
 
                                     // Reaching this check means rowsRetrieved has already been set
                                     // from this page's item count, or from the count of expanded
