@@ -343,14 +343,14 @@ public abstract partial class GenericProvider
   /// <summary>
   /// Checks that a statement on the object may use the partition: a provider that knows its partitions must know it, and its
   /// first use must be allowed by <see cref="ValidateNewPartitionUseForBillingId"/>. Returns the partition (null when the provider
-  /// knows no partitions); a refusal throws, or gives null without <paramref name="exceptionOnFail"/>.
+  /// knows no partitions, or when no partition is named and the provider supports reading without one); a refusal throws, or gives null without <paramref name="exceptionOnFail"/>.
   /// </summary>
   public virtual Partition ValidatePartitionUse(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string partitionCode, ObjectDefinition objectDefinition, QueryObject queryObject, ParameterList parameters, bool exceptionOnFail = true)
   {
     Partition partition = null;
     PartitionCollection partitions = SupportsPartitions ? GetPartitionInfo(owner, executionOptions, sqlExecutionStep, true)?.Partitions : null;
 
-    if (partitions != null && (string.IsNullOrEmpty(partitionCode) || !partitions.TryGet(owner, executionOptions, partitionCode, out partition)))
+    if (partitions != null && (string.IsNullOrEmpty(partitionCode) ? !SupportsNoSelectedPartitions : !partitions.TryGet(owner, executionOptions, partitionCode, out partition)))
     {
       return exceptionOnFail ? throw new DraritixSqlException(owner, executionOptions, "itgengpr421", $"The partition '{partitionCode}' is not available.", partitionCode: partitionCode) : null;
     }

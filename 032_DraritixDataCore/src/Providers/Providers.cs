@@ -77,6 +77,7 @@ public static class Providers
         ["GitLab"] = typeof(Draritix.Data.Providers.GitLab.GitLabProvider),
         ["Simplicate"] = typeof(Draritix.Data.Providers.Simplicate.SimplicateProvider),
         ["VismaNet"] = typeof(Draritix.Data.Providers.VismaNet.VismaNetProvider),
+        ["LeadDesk"] = typeof(Draritix.Data.Providers.LeadDesk.LeadDeskProvider),
         ["KoopNlBwb"] = typeof(KoopNlBwbProvider),
         ["KoopNlCvdr"] = typeof(KoopNlCvdrProvider),
         ["KoopNlEuropeseRichtlijnen"] = typeof(KoopNlEuropeseRichtlijnenProvider),

@@ -40,6 +40,8 @@ public class SaasSwaggerFamiliesTests
         provider.ProviderAttributes.MergeSettings(owner, executionOptions, null, connectionManager, attributes, ProviderAttributeNewValueOrigin.ConnectionString, true);
         connectionManager.RegisterAsActiveConnectionProvider(owner, executionOptions, provider);
         provider.SetOAuthToken(owner, executionOptions, new OAuthToken(owner, executionOptions, "token-of-the-connection", OAuthTokenType.AccessToken, null, null, null, null, provider));
+        // As the program's open: the provider counts as opened before its after-open steps.
+        typeof(GenericProvider).GetProperty(nameof(GenericProvider.IsOpened))!.SetValue(provider, true);
         provider.OnAfterOpen(owner, executionOptions, null, "log on");
 
         return provider;
@@ -280,5 +282,28 @@ public class SaasSwaggerFamiliesTests
         CollectionAssert.AreEqual(new[] { "1", "2" }, service.Requests.Select(r => System.Web.HttpUtility.ParseQueryString(new Uri(service.Url + r.Target).Query)["pageNumber"]).ToArray());
 
         StringAssert.Contains(Failure(() => Read(provider, table)), "401");
+    }
+
+    /// <summary>
+    /// LeadDesk: the table of an operation is named without its "Get"; its rows are the elements of the _embedded array of
+    /// the answer, read in one page of pageSize rows without a partition (the service lists none); a refused token (401)
+    /// fails the read with the service's description.
+    /// </summary>
+    [TestMethod]
+    public void LeadDeskListsItsTablesAndReadsCallsOfAFilter()
+    {
+        using var service = new LoopbackService(request => request.Target.Contains("agent=7")
+            ? (200, "application/json", """{ "_embedded": [ { "id": 1, "number": "+31201234567" }, { "id": 2, "number": "+31207654321" } ] }""")
+            : (401, "application/json", """{ "error": "invalid_token", "error_description": "The access token is invalid." }"""));
+        SwaggerHttpProvider provider = Open("LeadDesk", Specification("/calls", "GetCalls", "Calls", ["agent", "pageSize"], "_embedded", "id:integer", "number:string"), service.Url, folder);
+
+        CollectionAssert.AreEqual(new[] { "Calls" }, Tables(provider));
+        var parameters = new ParameterList();
+        parameters.Add(owner, executionOptions, "agent", "string", "7");
+
+        CollectionAssert.AreEqual(new object[] { "+31201234567", "+31207654321" }, Read(provider, "Calls", null, parameters, null).Select(r => r["number"]).ToArray());
+
+        StringAssert.Contains(Failure(() => Read(provider, "Calls", null, null, null)), "The access token is invalid.");
+        StringAssert.Contains(service.Requests.First().Target, "pageSize=1000");
     }
 }

@@ -178,7 +178,7 @@ public class LeadDeskProvider : SwaggerHttpProvider
           (i, j, _sqlExecutionStep) => { return ATTRIBUTE_USE_TEST_ENVIRONMENT_value; },
           (i, j, _sqlExecutionStep, k) => { ATTRIBUTE_USE_TEST_ENVIRONMENT_value = k; },
           false, true, true, true,
-          ProviderAttributeValueDisplaySecurityLevel.None, Array.Empty<string>(), 100,
+          ProviderAttributeValueDisplaySecurityLevel.Show, Array.Empty<string>(), 100,
           ProviderAttributeCategories.Advanced)
     );
 
@@ -620,7 +620,7 @@ public class LeadDeskProvider : SwaggerHttpProvider
   /// <param name="owner">Global state.</param>
   /// <param name="executionOptions">Execution options.</param>
   /// <param name="sqlExecutionStep">If part of query processing, the execution step.</param>
-  protected override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep)
+  public override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep)
   {
     DraritixTrace.WriteLine(
       owner, executionOptions, "Configure URLs of LeadDesk provider.", "itgenldr002",
@@ -752,7 +752,7 @@ public class LeadDeskProvider : SwaggerHttpProvider
 
       PartitionInfo result = new PartitionInfo(owner, executionOptions, Manager!, this, partitionList, UserInitialPartitions);
 
-      return new ValueTuple<ActionResultStatus, PartitionInfo?>(ActionResultStatus.Succeeded, result);
+      return new ValueTuple<ActionResultStatus, PartitionInfo?>(ActionResultStatus.Successful, result);
     }
     else
     {
@@ -762,7 +762,7 @@ public class LeadDeskProvider : SwaggerHttpProvider
         "itgenldr006",
         LoggingLevel.Warning);
 
-      return new ValueTuple<ActionResultStatus, PartitionInfo?>(ActionResultStatus.Failed, null);
+      return new ValueTuple<ActionResultStatus, PartitionInfo?>(ActionResultStatus.Disconnected, null);
     }
   }
 
@@ -881,12 +881,12 @@ public class LeadDeskProvider : SwaggerHttpProvider
   /// <param name="connectionAttributes">Attributes of the connection.</param>
   /// <param name="includePostLogOnInformation">Whether to include information available after logging on.</param>
   /// <returns>Swagger sources.</returns>
-  protected override SwaggerSources GetSwaggerSpecificationUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, ConnectionStringAttributes connectionAttributes, bool includePostLogOnInformation)
+  protected override Swagger.Http.SwaggerSources GetSwaggerSpecificationUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, ConnectionStringAttributes connectionAttributes, bool includePostLogOnInformation)
   {
     // There is a single specification source, read from the service itself; the other source
     // arguments are null.
-    return new SwaggerSources(
-      new SwaggerSource(null, "https://api.cloud.leaddesk.com/stable/doc", null, null));
+    return new Swagger.Http.SwaggerSources(
+      [new Swagger.Http.SwaggerSource(null, "https://api.cloud.leaddesk.com/stable/doc", null, null)]);
   }
 
   /// <summary>
@@ -916,7 +916,7 @@ public class LeadDeskProvider : SwaggerHttpProvider
   /// <remarks>
   /// Provider specific for LeadDesk.
   /// </remarks>
-  protected override (string? schemaName, string tableName, bool splitCapitalizedTableName, string capitalizedName) GetTableName(GlobalState owner, ExecutionOptions executionOptions, SwaggerSpecificationBase swaggerSpecification, SwaggerOperationGroup entity, string contentType, string? defaultSchemaName, string path)
+  protected override (string schemaName, string packageName, bool isTable, string name) GetTableName(GlobalState owner, ExecutionOptions executionOptions, SwaggerSpecificationBase swaggerSpecification, SwaggerOperationGroup entity, string contentType, string? defaultSchemaName, string path)
   {
     // The untrimmed name is kept as the fourth tuple item. For example, "GetCalls" gives the table
     // "Calls" and keeps "GetCalls".
@@ -1023,13 +1023,13 @@ public class LeadDeskProvider : SwaggerHttpProvider
     // operations get no paging arguments.
     if (operation.Operation.Parameters.Any(i => i.Name == "pageSize" && i.Kind == OpenApiParameterKind.Query))
     {
-      swaggerRequest.QueryString.AddOrReplace(owner, executionOptions, $"pageSize", $"{maxRows}");
+      swaggerRequest.QueryString["pageSize"] = $"{maxRows}";
 
       // pageNumber is only added together with pageSize, and its value is the count of pages read
       // so far.
       if (operation.Operation.Parameters.Any(i => i.Name == "pageNumber" && i.Kind == OpenApiParameterKind.Query))
       {
-        swaggerRequest.QueryString.AddOrReplace(owner, executionOptions, $"pageNumber", $"{pagesRetrieved}");
+        swaggerRequest.QueryString["pageNumber"] = $"{pagesRetrieved}";
       }
     }
   }
@@ -1074,7 +1074,7 @@ public class LeadDeskProvider : SwaggerHttpProvider
   /// <param name="resultToken">Resulting JSON token.</param>
   /// <param name="headers">Headers from the call.</param>
   /// <param name="additionalResultInformation">Additional information retrieved from an API call.</param>
-  protected override (bool hasMore, string? nextUrl) HasMoreResults(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, SwaggerObjectDefinition objectDefinition, SwaggerRequest swaggerRequest, OpenApiOperationDescription operation, string requestUrl, string partitionCode, Int32 pageNumber, Int64 rowsRetrieved, JsonValueRef resultToken, Dictionary<string, string> headers, AdditionalResultInformation? additionalResultInformation)
+  protected override (bool hasMoreResults, string? forcedNextPageUrl) HasMoreResults(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, SwaggerObjectDefinition objectDefinition, SwaggerRequest swaggerRequest, OpenApiOperationDescription operation, string requestUrl, string partitionCode, Int32 pageNumber, Int64 rowsRetrieved, JsonValueRef resultToken, Dictionary<string, string> headers, AdditionalResultInformation? additionalResultInformation)
   {
     // This never reports more pages and gives no next URL, so each query reads only the first
     // response, for example up to 1000 rows when pageSize is sent.
