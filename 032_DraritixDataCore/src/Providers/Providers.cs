@@ -75,6 +75,9 @@ public static class Providers
         // issue 22: 021's SaaS families, chunk 4
         ["Autotask"] = typeof(Draritix.Data.Providers.AutoTask.AutoTaskProvider),
         ["GitLab"] = typeof(Draritix.Data.Providers.GitLab.GitLabProvider),
+        ["Simplicate"] = typeof(Draritix.Data.Providers.Simplicate.SimplicateProvider),
+        ["VismaNet"] = typeof(Draritix.Data.Providers.VismaNet.VismaNetProvider),
+        ["LeadDesk"] = typeof(Draritix.Data.Providers.LeadDesk.LeadDeskProvider),
         ["KoopNlBwb"] = typeof(KoopNlBwbProvider),
         ["KoopNlCvdr"] = typeof(KoopNlCvdrProvider),
         ["KoopNlEuropeseRichtlijnen"] = typeof(KoopNlEuropeseRichtlijnenProvider),

@@ -40,6 +40,8 @@ public class SaasSwaggerFamiliesTests
         provider.ProviderAttributes.MergeSettings(owner, executionOptions, null, connectionManager, attributes, ProviderAttributeNewValueOrigin.ConnectionString, true);
         connectionManager.RegisterAsActiveConnectionProvider(owner, executionOptions, provider);
         provider.SetOAuthToken(owner, executionOptions, new OAuthToken(owner, executionOptions, "token-of-the-connection", OAuthTokenType.AccessToken, null, null, null, null, provider));
+        // As the program's open: the provider counts as opened before its after-open steps.
+        typeof(GenericProvider).GetProperty(nameof(GenericProvider.IsOpened))!.SetValue(provider, true);
         provider.OnAfterOpen(owner, executionOptions, null, "log on");
 
         return provider;
@@ -232,5 +234,76 @@ public class SaasSwaggerFamiliesTests
         Assert.AreEqual("Jansen", Read(provider, "Customers", null, parameters).Single()["Name"]);
 
         StringAssert.Contains(Failure(() => Read(provider, "Customers")), "itgenveg006");
+    }
+
+    /// <summary>
+    /// Simplicate: the table of an operation is named as the provider's map names it (getProjectsProject gives Projects);
+    /// its rows are the elements of the data array of the answer, read with the query parameter; a full page (100 rows)
+    /// asks for the next one, a shorter page ends the read; a refused key (401) fails the read.
+    /// </summary>
+    [TestMethod]
+    public void SimplicateListsItsTablesAndReadsProjectsPageByPage()
+    {
+        static string Page(int first, int count) => "{ \"data\": [" + string.Join(",", Enumerable.Range(first, count).Select(i => $$"""{ "id": "p{{i}}", "name": "alpha {{i}}" }""")) + "] }";
+        using var service = new LoopbackService(request => !request.Target.Contains("q=alpha")
+            ? (401, "application/json", """{ "errors": [ { "message": "Unauthorized" } ] }""")
+            : (200, "application/json", request.Target.Contains("offset=100") ? Page(100, 1) : Page(0, 100)));
+        SwaggerHttpProvider provider = Open("Simplicate", Specification("/projects/project", "getProjectsProject", "Projects", ["q"], "data", "id:string", "name:string"), service.Url, folder);
+
+        CollectionAssert.AreEqual(new[] { "Projects" }, Tables(provider));
+        var parameters = new ParameterList();
+        parameters.Add(owner, executionOptions, "q", "string", "alpha");
+        var rows = Read(provider, "Projects", null, parameters);
+        Assert.AreEqual(101, rows.Count);
+        CollectionAssert.AreEqual(new[] { "0", "100" }, service.Requests.Select(r => System.Web.HttpUtility.ParseQueryString(new Uri(service.Url + r.Target).Query)["offset"]).ToArray());
+
+        StringAssert.Contains(Failure(() => Read(provider, "Projects")), "401");
+    }
+
+    /// <summary>
+    /// Visma.net: each page asks for pageSize rows at pageNumber (from 1); the rows of an array answer whose first record
+    /// carries the metadata are followed by the next page while a page is full, and a short page ends the read; a refused
+    /// token (401) fails the read.
+    /// </summary>
+    [TestMethod]
+    public void VismaNetListsItsTablesAndReadsCustomersPageByPage()
+    {
+        static string Page(int first, int count) => "[" + string.Join(",", Enumerable.Range(first, count).Select(i => $$"""{ "number": "c{{i}}", "name": "Customer {{i}}", "metadata": { "totalCount": 101 } }""")) + "]";
+        using var service = new LoopbackService(request => !request.Target.Contains("name=Customer")
+            ? (401, "application/json", """{ "message": "Authorization has been denied for this request." }""")
+            : (200, "application/json", request.Target.Contains("pageNumber=2") ? Page(100, 1) : Page(0, 100)));
+        SwaggerHttpProvider provider = Open("VismaNet", Specification("/controller/api/v1/customer", "Customer_GetAll", "Customer", ["name", "pageSize", "pageNumber"], null, "number:string", "name:string"), service.Url, folder);
+
+        string table = Tables(provider).Single();
+        var parameters = new ParameterList();
+        parameters.Add(owner, executionOptions, "name", "string", "Customer");
+
+        Assert.AreEqual(101, Read(provider, table, null, parameters).Count);
+        CollectionAssert.AreEqual(new[] { "1", "2" }, service.Requests.Select(r => System.Web.HttpUtility.ParseQueryString(new Uri(service.Url + r.Target).Query)["pageNumber"]).ToArray());
+
+        StringAssert.Contains(Failure(() => Read(provider, table)), "401");
+    }
+
+    /// <summary>
+    /// LeadDesk: the table of an operation is named without its "Get"; its rows are the elements of the _embedded array of
+    /// the answer, read in one page of pageSize rows without a partition (the service lists none); a refused token (401)
+    /// fails the read with the service's description.
+    /// </summary>
+    [TestMethod]
+    public void LeadDeskListsItsTablesAndReadsCallsOfAFilter()
+    {
+        using var service = new LoopbackService(request => request.Target.Contains("agent=7")
+            ? (200, "application/json", """{ "_embedded": [ { "id": 1, "number": "+31201234567" }, { "id": 2, "number": "+31207654321" } ] }""")
+            : (401, "application/json", """{ "error": "invalid_token", "error_description": "The access token is invalid." }"""));
+        SwaggerHttpProvider provider = Open("LeadDesk", Specification("/calls", "GetCalls", "Calls", ["agent", "pageSize"], "_embedded", "id:integer", "number:string"), service.Url, folder);
+
+        CollectionAssert.AreEqual(new[] { "Calls" }, Tables(provider));
+        var parameters = new ParameterList();
+        parameters.Add(owner, executionOptions, "agent", "string", "7");
+
+        CollectionAssert.AreEqual(new object[] { "+31201234567", "+31207654321" }, Read(provider, "Calls", null, parameters, null).Select(r => r["number"]).ToArray());
+
+        StringAssert.Contains(Failure(() => Read(provider, "Calls", null, null, null)), "The access token is invalid.");
+        StringAssert.Contains(service.Requests.First().Target, "pageSize=1000");
     }
 }
