@@ -11,7 +11,7 @@ namespace Draritix.Producer.Windows.Forms.Properties {
     // with the /str option, or rebuild your VS project.
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    public class Resources {
+    public partial class Resources {
         
         /// <summary>
         /// Holds the shared manager for every lookup in this class. It stays null until the
