@@ -1128,7 +1128,7 @@ namespace Draritix.Producer.Windows.Forms
 					// The code is read from the item at the moment the filter is built. If
 					// apn_code is null, the filter compares against null.
 					String apn_code = detailsEdit.Item.GetField<string>(FenladexApplicationsVFields.Current.apn_code);
-					filterObject.Add(FenladexApnLanguagesVFields.Current.apn_code, CompareOperator.Equal, apn_code);
+					filterObject.Add(FenladexApnLanguagesVFields.Current.apn_code, CompareOperator.Equals, apn_code);
 				}
 			}
 			// The sort is added in every case, so the list is always ordered by lge_code

@@ -158,7 +158,7 @@ namespace Draritix.Producer.Windows.Forms
 
             // Only rows whose usable-in-interface flag equals true are offered; rows where the
             // flag is false or null never show up in the language picklist.
-            Draritix.Data.Filter filter = result.Add(Draritix.Producer.Data.FenladexApnLanguagesVFields.Current.ale_usable_in_ui_flag, Draritix.Data.CompareOperator.Equal, (object) true, (object) null, default(Draritix.Data.LogicalOperator), default(Draritix.Data.EquationOperation));
+            Draritix.Data.Filter filter = result.Add(Draritix.Producer.Data.FenladexApnLanguagesVFields.Current.ale_usable_in_ui_flag, Draritix.Data.CompareOperator.Equals, (object) true, (object) null, default(Draritix.Data.LogicalOperator), default(Draritix.Data.EquationOperation));
             // Sorting by code keeps the picklist order stable regardless of the order in which the
             // view returns rows.
             result.AddSort(Draritix.Producer.Data.FenladexApnLanguagesVFields.Current.lge_code, Draritix.Data.SortDirection.Ascending);

@@ -123,7 +123,7 @@ namespace Draritix.Producer.Windows.Forms
             // still sorted.
             if(e.PropertyGridBase.Item != null) 
             {
-                filterObject.Add(FenladexApnLanguagesVFields.Current.apn_code, CompareOperator.Equal,
+                filterObject.Add(FenladexApnLanguagesVFields.Current.apn_code, CompareOperator.Equals,
                                                        e.PropertyGridBase.Item.GetField(FenladexApnLanguagesVFields.Current.apn_code));
             }
 

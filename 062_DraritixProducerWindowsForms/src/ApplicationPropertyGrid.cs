@@ -347,7 +347,7 @@ namespace Draritix.Producer.Windows.Forms
         string currentProperty = e.PropertyGridBase.Item.GetField<string>(Draritix.Producer.Data.FenladexApplicationsVFields.Current.apn_code);
         // Only language rows whose apn_code equals the shown application's code are offered. The
         // code is read as a string, so a null code becomes an equality filter against null.
-        result.Add(Draritix.Producer.Data.FenladexApnLanguagesVFields.Current.apn_code, CompareOperator.Equal, currentProperty);
+        result.Add(Draritix.Producer.Data.FenladexApnLanguagesVFields.Current.apn_code, CompareOperator.Equals, currentProperty);
       }
 
       // The sort is added whether or not an item is present, so the list is always ordered by

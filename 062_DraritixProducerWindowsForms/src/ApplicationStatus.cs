@@ -110,7 +110,7 @@ namespace Draritix.Producer.Windows.Forms
             try
             {
                 FilterObject tableFilter = new FilterObject();
-                tableFilter.Add(FenladexModulesVFields.Current.apn_code, CompareOperator.Equal, application.apn_code);
+                tableFilter.Add(FenladexModulesVFields.Current.apn_code, CompareOperator.Equals, application.apn_code);
 
                 FenladexModulesVCollection tables = DataContext.Current.FenladexModulesVFactory.FetchMulti(tableFilter);
 
@@ -140,7 +140,7 @@ where  app.apn_code = '{0}'
 
                 //----------------------------
                 FilterObject viewFilter = new FilterObject();
-                viewFilter.Add(FenladexViewsVFields.Current.apn_code, CompareOperator.Equal, application.apn_code);
+                viewFilter.Add(FenladexViewsVFields.Current.apn_code, CompareOperator.Equals, application.apn_code);
                 viewFilter.Add(FenladexViewsVFields.Current.viw_hard_coded_flag, CompareOperator.NotEqual, true);    // Post-1.4.7 include NULL.
 
                 FenladexViewsVCollection views = DataContext.Current.FenladexViewsVFactory.FetchMulti(viewFilter);
@@ -151,7 +151,7 @@ where  app.apn_code = '{0}'
 
                 //----------------------------
                 FilterObject reportFilter = new FilterObject();
-                reportFilter.Add(FenladexViewsVFields.Current.apn_code, CompareOperator.Equal, application.apn_code);
+                reportFilter.Add(FenladexViewsVFields.Current.apn_code, CompareOperator.Equals, application.apn_code);
                 reportFilter.Add(FenladexViewsVFields.Current.viw_hard_coded_flag, CompareOperator.NotEqual, true);    // Post-1.4.7 include NULL.
 
                 FenladexViewsVCollection reports = DataContext.Current.FenladexViewsVFactory.FetchMulti(reportFilter);
@@ -160,7 +160,7 @@ where  app.apn_code = '{0}'
 
                 //----------------------------
                 FilterObject attributeRuleFilter = new FilterObject();
-                attributeRuleFilter.Add(FenladexAttributeRulesVFields.Current.apn_code, CompareOperator.Equal, application.apn_code);
+                attributeRuleFilter.Add(FenladexAttributeRulesVFields.Current.apn_code, CompareOperator.Equals, application.apn_code);
 
                 FenladexAttributeRulesVCollection attributeRules = DataContext.Current.FenladexAttributeRulesVFactory.FetchMulti(attributeRuleFilter);
 
@@ -170,7 +170,7 @@ where  app.apn_code = '{0}'
 
                 //----------------------------
                 FilterObject dataObjectFilter = new FilterObject();
-                dataObjectFilter.Add(FenladexTablesVFields.Current.apn_code, CompareOperator.Equal, application.apn_code);
+                dataObjectFilter.Add(FenladexTablesVFields.Current.apn_code, CompareOperator.Equals, application.apn_code);
 
                 FenladexTablesVCollection dataObjects = DataContext.Current.FenladexTablesVFactory.FetchMulti(dataObjectFilter);
 
@@ -178,7 +178,7 @@ where  app.apn_code = '{0}'
 
                 //----------------------------
                 FilterObject columnFilter = new FilterObject();
-                columnFilter.Add(FenladexTableColumnsVFields.Current.apn_code, CompareOperator.Equal, application.apn_code);
+                columnFilter.Add(FenladexTableColumnsVFields.Current.apn_code, CompareOperator.Equals, application.apn_code);
 
                 FenladexTableColumnsVCollection columns = DataContext.Current.FenladexTableColumnsVFactory.FetchMulti(columnFilter);
 

@@ -230,8 +230,8 @@ namespace Draritix.Producer.Windows.Forms
             {
                 var filter = new FilterObject();
                 // Matches only deployed views whose name equals the factory's table name.
-                filter.Add(FenladexViewsVFields.Current.apn_deployed_flag, CompareOperator.Equal, true, null, LogicalOperator.And, EquationOperation.None);
-                filter.Add(FenladexViewsVFields.Current.viw_name, CompareOperator.Equal, factory.EntityFields.TableName, null, LogicalOperator.And, EquationOperation.None);
+                filter.Add(FenladexViewsVFields.Current.apn_deployed_flag, CompareOperator.Equals, true, null, LogicalOperator.And, EquationOperation.None);
+                filter.Add(FenladexViewsVFields.Current.viw_name, CompareOperator.Equals, factory.EntityFields.TableName, null, LogicalOperator.And, EquationOperation.None);
 
                 FenladexViewsVEntity viewEntity = DataContext.Current.FenladexViewsVFactory.FetchSingle(filter);
 

@@ -104,7 +104,7 @@ namespace Draritix.Producer.Windows.Forms
 
             QueryObject result = new();
 
-            result.AddFilter(ownerClass, executionOptionsClass, FenladexCodesVFields.Current.cde_id, CompareOperator.Equal, source.cde_id);
+            result.AddFilter(ownerClass, executionOptionsClass, FenladexCodesVFields.Current.cde_id, CompareOperator.Equals, source.cde_id);
 
             return result;
         }

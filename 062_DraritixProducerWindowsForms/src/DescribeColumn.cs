@@ -103,7 +103,7 @@ namespace Draritix.Producer.Windows.Forms
 
                 var fo = new FilterObject();
                 // Table names are matched in upper case, so callers may pass any casing.
-                fo.Add(FenladexColumnsRFields.Current.tbl_name, CompareOperator.Equal, queryTable.ToUpper());
+                fo.Add(FenladexColumnsRFields.Current.tbl_name, CompareOperator.Equals, queryTable.ToUpper());
 
                     // Sorting on column_id lists the rows in column position order.
                     fo.AddSort(FenladexColumnsRFields.Current.column_id);

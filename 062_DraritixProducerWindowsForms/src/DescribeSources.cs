@@ -72,14 +72,14 @@ namespace Draritix.Producer.Windows.Forms
                 if (isViewOrTable)
 
                 {
-                    filter.Add(FenladexSourcesRFields.Current.apn_code, CompareOperator.Equal, apn_code.ToLower());
-                    filter.Add(FenladexSourcesRFields.Current.tbe_code, CompareOperator.Equal, queryTable.ToLower());
+                    filter.Add(FenladexSourcesRFields.Current.apn_code, CompareOperator.Equals, apn_code.ToLower());
+                    filter.Add(FenladexSourcesRFields.Current.tbe_code, CompareOperator.Equals, queryTable.ToLower());
                 }
 
                 else
 
                 {
-                    filter.Add(FenladexSourcesRFields.Current.name, CompareOperator.Equal, queryTable.ToUpper());
+                    filter.Add(FenladexSourcesRFields.Current.name, CompareOperator.Equals, queryTable.ToUpper());
                 }
 
                 fenladexSourcesRCollection = DataContext.Current.FenladexSourcesRFactory.FetchMulti(filter, true, 0, true);

@@ -685,7 +685,7 @@ namespace Draritix.Producer.Windows.Forms
                                         return m_entity;
                                     }
 
-                                    query.AddFilter(ownerClass, executionOptionsClass, targetColumn, CompareOperator.Equal, value);
+                                    query.AddFilter(ownerClass, executionOptionsClass, targetColumn, CompareOperator.Equals, value);
                                 }
                             }
                             else

@@ -388,7 +388,7 @@ namespace Draritix.Producer.Windows.Forms
 
                                         filter.Add(
                                              fieldsTarget[i]
-                                            , CompareOperator.Equal
+                                            , CompareOperator.Equals
                                             , entityObj.GetField(entityField));
                                     }
                                 }

@@ -707,7 +707,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                                         ownerClass,
                                         executionOptionsClass,
                                         parentField[i],
-                                        CompareOperator.Equal,
+                                        CompareOperator.Equals,
                                         parentItem.GetFieldValue(ownerClass, executionOptionsClass, relationField[i])
                                                 );
                                 }

@@ -705,7 +705,7 @@ namespace Draritix.Producer.Windows.Forms
                                         // needs both values to match.
                                         Filter filter = dataSourceConstraints.Add(
                                                     targetEntityFields[i],
-                                                    CompareOperator.Equal,
+                                                    CompareOperator.Equals,
                                                     wi.GetField(sourceEntityFields[i])
                                                     );
                                     }

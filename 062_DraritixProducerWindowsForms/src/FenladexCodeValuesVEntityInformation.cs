@@ -85,7 +85,7 @@ namespace Draritix.Producer.Windows.Forms
       result.AddFilter( owner,
                         executionOptions,
                         FenladexCodeValuesVFields.Current.cve_code,
-                        CompareOperator.EqualTo,
+                        CompareOperator.Equals,
                         entity.cve_code );
 
       // Sort by apn_code first and then cde_code, so matches are grouped per apn_code and ordered

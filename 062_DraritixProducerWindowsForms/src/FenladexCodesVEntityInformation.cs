@@ -72,7 +72,7 @@ namespace Draritix.Producer.Windows.Forms
       result.AddFilter( owner,
                         executionOptions,
                         FenladexCodesVFields.Current.cde_code,
-                        CompareOperator.EqualTo,
+                        CompareOperator.Equals,
                         entity.cde_code );
 
       result.AddSort( owner, executionOptions, FenladexCodesVFields.Current.apn_code );

@@ -70,7 +70,7 @@ namespace Draritix.Producer.Windows.Forms
       result.AddFilter( owner,
                         executionOptions,
                         FenladexGlossariesVFields.Current.gsy_code,
-                        CompareOperator.EqualTo,
+                        CompareOperator.Equals,
                         entity.gsy_code );
 
       result.AddSort( owner, executionOptions, FenladexGlossariesVFields.Current.apn_code );

@@ -70,7 +70,7 @@ namespace Draritix.Producer.Windows.Forms
       result.AddFilter( owner,
                         executionOptions,
                         FenladexGlossaryTermsVFields.Current.gtm_term,
-                        CompareOperator.EqualTo,
+                        CompareOperator.Equals,
                         entity.gtm_term );
 
       // Ordered by apn_code and then gsy_code, so matches are grouped per apn_code and then per

@@ -88,7 +88,7 @@ namespace Draritix.Producer.Windows.Forms
       result.AddFilter( owner,
                         executionOptions,
                         FenladexIndexesVFields.Current.idx_name,
-                        CompareOperator.EqualTo,
+                        CompareOperator.Equals,
                         entity.idx_name );
 
       // Ordered by apn_code and then tbe_code, grouping equal index names per apn_code and then

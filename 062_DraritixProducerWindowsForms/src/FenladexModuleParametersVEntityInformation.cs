@@ -79,7 +79,7 @@ public class FenladexModuleParametersVEntityInformation
     {
         QueryObject result = new QueryObject();
 
-        result.AddFilter(owner, executionOptions, FenladexModuleParametersVFields.Current.mpr_name, CompareOperator.Equal, entity.mpr_name);
+        result.AddFilter(owner, executionOptions, FenladexModuleParametersVFields.Current.mpr_name, CompareOperator.Equals, entity.mpr_name);
 
         // Sorted first by apn_code, then by mde_code within it.
         result.AddSort(owner, executionOptions, FenladexModuleParametersVFields.Current.apn_code);

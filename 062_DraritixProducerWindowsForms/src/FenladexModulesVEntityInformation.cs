@@ -60,7 +60,7 @@ public class FenladexModulesVEntityInformation
     {
         QueryObject result = new QueryObject();
 
-        result.AddFilter(owner, executionOptions, FenladexModulesVFields.Current.mde_code, CompareOperator.Equal, entity.mde_code);
+        result.AddFilter(owner, executionOptions, FenladexModulesVFields.Current.mde_code, CompareOperator.Equals, entity.mde_code);
 
         result.AddSort(owner, executionOptions, FenladexModulesVFields.Current.apn_code);
 

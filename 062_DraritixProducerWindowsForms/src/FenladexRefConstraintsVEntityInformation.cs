@@ -63,7 +63,7 @@ public class FenladexRefConstraintsVEntityInformation
     {
         QueryObject result = new QueryObject();
 
-        result.AddFilter(owner, executionOptions, FenladexRefConstraintsVFields.Current.rct_name, CompareOperator.Equal, entity.rct_name);
+        result.AddFilter(owner, executionOptions, FenladexRefConstraintsVFields.Current.rct_name, CompareOperator.Equals, entity.rct_name);
 
         // Sorted by the source apn_from_code first, then by apn_to_code.
         result.AddSort(owner, executionOptions, FenladexRefConstraintsVFields.Current.apn_from_code);

@@ -63,7 +63,7 @@ public class FenladexRefConstraintsVvREntityInformation
     {
         QueryObject result = new QueryObject();
 
-        result.AddFilter(owner, executionOptions, FenladexRefConstraintsVvRFields.Current.rct_name, CompareOperator.Equal, entity.rct_name);
+        result.AddFilter(owner, executionOptions, FenladexRefConstraintsVvRFields.Current.rct_name, CompareOperator.Equals, entity.rct_name);
         result.AddFilter(owner, executionOptions, FenladexRefConstraintsVvRFields.Current.id, CompareOperator.NotEqual, entity.id);
 
         // One sort key, apn_code; records with equal codes come back in no order set here.

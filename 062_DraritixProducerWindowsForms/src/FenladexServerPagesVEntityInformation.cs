@@ -47,7 +47,7 @@ public class FenladexServerPagesVEntityInformation
     {
         QueryObject result = new QueryObject();
 
-        result.AddFilter(owner, executionOptions, FenladexServerPagesVFields.Current.spe_code, CompareOperator.Equal, entity.spe_code);
+        result.AddFilter(owner, executionOptions, FenladexServerPagesVFields.Current.spe_code, CompareOperator.Equals, entity.spe_code);
 
         result.AddSort(owner, executionOptions, FenladexServerPagesVFields.Current.apn_code);
 

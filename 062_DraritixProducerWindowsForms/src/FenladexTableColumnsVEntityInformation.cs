@@ -65,7 +65,7 @@ public class FenladexTableColumnsVEntityInformation
     {
         QueryObject result = new QueryObject();
 
-        result.AddFilter(owner, executionOptions, FenladexTableColumnsVFields.Current.tcn_name, CompareOperator.Equal, entity.tcn_name);
+        result.AddFilter(owner, executionOptions, FenladexTableColumnsVFields.Current.tcn_name, CompareOperator.Equals, entity.tcn_name);
 
         // Sorted by apn_code, then by tbe_code within it.
         result.AddSort(owner, executionOptions, FenladexTableColumnsVFields.Current.apn_code);

@@ -65,7 +65,7 @@ public class FenladexTablesVEntityInformation
     {
         QueryObject result = new QueryObject();
 
-        result.AddFilter(owner, executionOptions, FenladexTablesVFields.Current.tbe_code, CompareOperator.Equal, entity.tbe_code);
+        result.AddFilter(owner, executionOptions, FenladexTablesVFields.Current.tbe_code, CompareOperator.Equals, entity.tbe_code);
 
         result.AddSort(owner, executionOptions, FenladexTablesVFields.Current.apn_code);
 

@@ -51,7 +51,7 @@ namespace Draritix.Producer.Windows.Forms
 
       // An exact match on vcn_name. A column named "amount" only matches other columns named
       // "amount".
-      result.AddFilter(owner, executionOptions, FenladexViewColumnsVFields.Current.vcn_name, CompareOperator.Is, entity.vcn_name);
+      result.AddFilter(owner, executionOptions, FenladexViewColumnsVFields.Current.vcn_name, CompareOperator.Equals, entity.vcn_name);
       // Results are ordered by apn_viw_code first, then by viw_code. Swapping these two sorts
       // changes the grouping shown to the user.
       result.AddSort(owner, executionOptions, FenladexViewColumnsVFields.Current.apn_viw_code);

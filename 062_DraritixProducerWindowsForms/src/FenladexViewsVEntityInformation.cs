@@ -62,7 +62,7 @@ namespace Draritix.Producer.Windows.Forms
       QueryObject result = new QueryObject();
 
       // An exact match on viw_code, so only views with the identical code are returned.
-      result.AddFilter(owner, executionOptions, FenladexViewsVFields.Current.viw_code, CompareOperator.Is, entity.viw_code);
+      result.AddFilter(owner, executionOptions, FenladexViewsVFields.Current.viw_code, CompareOperator.Equals, entity.viw_code);
       result.AddSort(owner, executionOptions, FenladexViewsVFields.Current.apn_code);
 
       return result;

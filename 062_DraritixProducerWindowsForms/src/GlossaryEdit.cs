@@ -168,7 +168,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     Filter entityField = entity.Add(
                         FenladexApnLanguagesVFields.Current.apn_code,
-                        CompareOperator.Equal,
+                        CompareOperator.Equals,
                         apiCode);
                 }
             }

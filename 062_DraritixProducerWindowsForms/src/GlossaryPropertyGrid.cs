@@ -122,7 +122,7 @@ public override string HelpTopic
 
                 Filter filter = filterObject.Add(
                     FenladexApnLanguagesVFields.Current.apn_code,
-                    CompareOperator.EqualTo,
+                    CompareOperator.Equals,
                     apn_code,
                     null,
                     LogicalOperator.None,

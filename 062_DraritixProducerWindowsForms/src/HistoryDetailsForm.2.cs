@@ -187,7 +187,7 @@ namespace Draritix.Producer.Windows.Forms
                     owner,
                     executionOptions,
                     m_entity.Factory.EntityFields.GetPrimaryKeyField(owner, executionOptions),
-                    CompareOperator.Equal,
+                    CompareOperator.Equals,
                     m_entity.GetFieldValue(owner, executionOptions, m_entity.Factory.EntityFields.GetPrimaryKeyField(owner, executionOptions)));
 
                 // This asks the query for the record as it was at the chosen moment.

@@ -159,8 +159,8 @@ namespace Draritix.Producer.Windows.Forms
       {
         FenladexIndexColumnsVEntity item = (FenladexIndexColumnsVEntity)e.PropertyGridBase.Item;
 
-        toReturn.Add( FenladexTableColumnsVFields.Current.apn_code, CompareOperator.Equal, item.apn_idx_code );
-        toReturn.Add( FenladexTableColumnsVFields.Current.tbe_code, CompareOperator.Equal, item.tbe_idx_code );
+        toReturn.Add( FenladexTableColumnsVFields.Current.apn_code, CompareOperator.Equals, item.apn_idx_code );
+        toReturn.Add( FenladexTableColumnsVFields.Current.tbe_code, CompareOperator.Equals, item.tbe_idx_code );
       }
 
       toReturn.AddSort( FenladexTableColumnsVFields.Current.tcn_name

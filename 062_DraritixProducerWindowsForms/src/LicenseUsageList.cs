@@ -124,7 +124,7 @@ namespace Draritix.Producer.Windows.Forms
 
             // The usage rows are matched on their id field against the licence lce_id, so one
             // licence shows only its own usage.
-            rto.AddFilter(ownerClass, executionOptionsClass, FenladexLceUsageRFields.Current.id, CompareOperator.Equal, source.lce_id);
+            rto.AddFilter(ownerClass, executionOptionsClass, FenladexLceUsageRFields.Current.id, CompareOperator.Equals, source.lce_id);
 
             return rto;
         }

@@ -561,7 +561,7 @@ namespace Draritix.Producer.Windows.Forms
                   ownerClass,
                   executionOptionsClass,
                   field,
-                  CompareOperator.Equal,
+                  CompareOperator.Equals,
                   value);
               }
             }

@@ -440,7 +440,7 @@ namespace Draritix.Producer.Windows.Forms
                                         for (int i = 0; i < source.Length; i++)
                                         {
                                             EntityField field = eb.Factory.EntityFields.GetField(source[i].FieldName);
-                                            Filter filterClause = filter.Add(target[i], CompareOperator.Equal, eb.GetField(source[i]), null,
+                                            Filter filterClause = filter.Add(target[i], CompareOperator.Equals, eb.GetField(source[i]), null,
                                                                   LogicalOperator.And, EquationOperation.None);
                                         }
                                     }

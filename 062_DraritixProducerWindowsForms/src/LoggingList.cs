@@ -161,8 +161,8 @@ namespace Draritix.Producer.Windows.Forms
             // Both filters are needed, because lgg_ref_key is only a user id when lgg_ref_table is
             // "USR"; filtering on the key alone would also match entries of other tables with the
             // same key.
-            rto.AddFilter(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_ref_table, CompareOperator.Equal, "USR");
-            rto.AddFilter(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_ref_key, CompareOperator.Equal, source.usr_id);
+            rto.AddFilter(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_ref_table, CompareOperator.Equals, "USR");
+            rto.AddFilter(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_ref_key, CompareOperator.Equals, source.usr_id);
 
             return rto;
         }

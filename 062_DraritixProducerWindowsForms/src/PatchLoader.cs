@@ -597,7 +597,7 @@ namespace Draritix.Producer.Windows.Forms
                     FilterObject entityHyperlinkFilter = new FilterObject();
                     foreach (EntityField y in x.Source.Fields)
                     {
-                        entityHyperlinkFilter.Add(new Filter(y, CompareOperator.Equal, entity.GetField(y)));
+                        entityHyperlinkFilter.Add(new Filter(y, CompareOperator.Equals, entity.GetField(y)));
                     }
 
                     // Required references are deleted depth-first before their parent, so the
@@ -624,7 +624,7 @@ namespace Draritix.Producer.Windows.Forms
             }
 
             FilterObject keyFilter = new FilterObject();
-            keyFilter.Add(new Filter(entity.Factory.EntityFields.PK, CompareOperator.Equal, entity.PK));
+            keyFilter.Add(new Filter(entity.Factory.EntityFields.PK, CompareOperator.Equals, entity.PK));
 
             // Runs only after all children are gone, and the row is matched on its PK alone.
             int rowsDeleted = entity.Factory.Delete(keyFilter, false);
@@ -845,11 +845,11 @@ namespace Draritix.Producer.Windows.Forms
                 {
                     PatchIdentifier pi = pentity.identifier.Find(x => x.fieldname.Equals(identity.FieldName));
 
-                    foIdentity.Add(new Filter(identity, CompareOperator.Equal, pi.content));
+                    foIdentity.Add(new Filter(identity, CompareOperator.Equals, pi.content));
                 }
                 else
                 {
-                    foIdentity.Add(new Filter(identity, CompareOperator.Equal, refValue));
+                    foIdentity.Add(new Filter(identity, CompareOperator.Equals, refValue));
                 }
             }
 

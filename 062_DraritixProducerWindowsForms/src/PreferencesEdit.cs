@@ -123,7 +123,7 @@ namespace Draritix.Producer.Windows.Forms
 			var filter = new global::Draritix.Data.FilterObject(
 				  new Filter(
 							 FenladexApnLanguagesVFields.Current.ale_usable_in_ui_flag
-							, CompareOperator.Equal
+							, CompareOperator.Equals
 							, true));
 			filter.AddSort(
 				FenladexApnLanguagesVFields.Current.lge_code

@@ -55,8 +55,8 @@ namespace Draritix.Producer.Windows.Forms
             var columnFilter = new FilterObject();
             // The table name is upper-cased before comparing, so the stored names are expected in
             // upper case.
-            columnFilter.Add(FenladexGuiColumnsRFields.Current.tbl_name, CompareOperator.Equal, current.TableName.ToUpper());
-            columnFilter.Add(FenladexGuiColumnsRFields.Current.klm_display_order, CompareOperator.GreaterThan, 0);
+            columnFilter.Add(FenladexGuiColumnsRFields.Current.tbl_name, CompareOperator.Equals, current.TableName.ToUpper());
+            columnFilter.Add(FenladexGuiColumnsRFields.Current.klm_display_order, CompareOperator.MoreThan, 0);
             columnFilter.AddSort(FenladexGuiColumnsRFields.Current.klm_display_order);
 
             var columnFields = columnFilter.SelectFields;
@@ -92,8 +92,8 @@ namespace Draritix.Producer.Windows.Forms
         public void AddGuiColumnsVcn(IFactory factory, EntityFieldCollection current)
         {
             var viewFilter = new FilterObject();
-            viewFilter.Add(FenladexViewColumnsVFields.Current.viw_code, CompareOperator.Equal, current.TableShortKey);
-            viewFilter.Add(FenladexViewColumnsVFields.Current.vcn_display_order, CompareOperator.GreaterThan, 0);
+            viewFilter.Add(FenladexViewColumnsVFields.Current.viw_code, CompareOperator.Equals, current.TableShortKey);
+            viewFilter.Add(FenladexViewColumnsVFields.Current.vcn_display_order, CompareOperator.MoreThan, 0);
             viewFilter.AddSort(FenladexViewColumnsVFields.Current.vcn_display_order);
 
             var columnFields = viewFilter.SelectFields;

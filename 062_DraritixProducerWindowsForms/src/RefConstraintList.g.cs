@@ -138,14 +138,14 @@ namespace Draritix.Producer.Windows.Forms
                 ownerClass
                 , executionOptionsClass
                 , FenladexRefConstraintsVFields.Current.tbe_from_id
-                , CompareOperator.Equal
+                , CompareOperator.Equals
                 , source.tbe_id
                 , LogicalOperator.And);
             filterGroup.Add(
                 ownerClass
                 , executionOptionsClass
                 , FenladexRefConstraintsVFields.Current.tbe_to_id
-                , CompareOperator.Equal
+                , CompareOperator.Equals
                 , source.tbe_id
                 , LogicalOperator.And);
 

@@ -158,7 +158,7 @@ namespace Draritix.Producer.Windows.Forms
             // The filter field comes from FenladexRefConstraintsVFields, not from the VvR fields
             // shown in the grid, and matches the constraint's from-application against the source
             // apn_id.
-            q.AddFilter(ownerClass,executionOptionsClass, FenladexRefConstraintsVFields.Current.apn_from_id, CompareOperator.Equal, source.apn_id);
+            q.AddFilter(ownerClass,executionOptionsClass, FenladexRefConstraintsVFields.Current.apn_from_id, CompareOperator.Equals, source.apn_id);
             return q;
         }
     }

@@ -112,7 +112,7 @@ namespace Draritix.Producer.Windows.Forms
             // language entity.
             QueryObject result = new QueryObject();
 
-            result.AddFilter(this.ownerClass,this.executionOptionsClass,FenladexSettingsVFields.Current.lge_id,CompareOperator.Equal,source.lge_id);
+            result.AddFilter(this.ownerClass,this.executionOptionsClass,FenladexSettingsVFields.Current.lge_id,CompareOperator.Equals,source.lge_id);
 
             return result;
         }

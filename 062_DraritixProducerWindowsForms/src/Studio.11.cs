@@ -75,7 +75,7 @@ namespace Draritix.Producer.Windows.Forms
                                 // added as an equality test.
                                 if (foo != null)
                                 {
-                                    Filter filter = f.Add(collectionFilterStrings[i].Right, CompareOperator.Equal, foo, null, LogicalOperator.And, EquationOperation.None);
+                                    Filter filter = f.Add(collectionFilterStrings[i].Right, CompareOperator.Equals, foo, null, LogicalOperator.And, EquationOperation.None);
                                 }
                             }
                         }

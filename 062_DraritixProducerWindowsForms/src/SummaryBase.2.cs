@@ -362,7 +362,7 @@ namespace Draritix.Producer.Windows.Forms
                                         ownerClass,
                                         executionOptionsClass,
                                         qTarget[i],
-                                        CompareOperator.Equal,
+                                        CompareOperator.Equals,
                                         v);
                             }
                         }

@@ -223,7 +223,7 @@ public abstract partial class SummaryBase<C, E, F, EF, R> : AdvancedControl, IDo
                   {
                     var filter = selectionFilter.Add(
                       fields2[i],
-                      CompareOperator.Equal,
+                      CompareOperator.Equals,
                       parentIEntity.GetField(fields1[i]),
                       null,
                       LogicalOperator.And

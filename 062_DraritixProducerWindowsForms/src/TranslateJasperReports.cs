@@ -816,8 +816,8 @@ namespace Draritix.Producer.Windows.Forms
 						};
 
 						FilterGroup filterGroup = new FilterGroup(owner, executionOptions, LogicalOperator.And);
-						filterGroup.Add(owner, executionOptions, new SimpleFilter(owner, executionOptions, FenladexTranslationsVFields.Current.lge_code, CompareOperator.Equal, languageCode));
-						filterGroup.Add(owner, executionOptions, new SimpleFilter(owner, executionOptions, FenladexTranslationsVFields.Current.apn_code, CompareOperator.Equal, applicationCode));
+						filterGroup.Add(owner, executionOptions, new SimpleFilter(owner, executionOptions, FenladexTranslationsVFields.Current.lge_code, CompareOperator.Equals, languageCode));
+						filterGroup.Add(owner, executionOptions, new SimpleFilter(owner, executionOptions, FenladexTranslationsVFields.Current.apn_code, CompareOperator.Equals, applicationCode));
 
 						queryObject.FilterGroups = new FilterGroups
 						{

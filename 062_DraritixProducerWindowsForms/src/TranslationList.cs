@@ -107,8 +107,8 @@ namespace Draritix.Producer.Windows.Forms
             QueryObject filters = new QueryObject();
             // Filters on application id and resource code only, not language, so every language
             // version of the resource is listed.
-            filters.AddFilter(ownerClass, executionOptionsClass, FenladexTranslationsVFields.Current.apn_id, CompareOperator.Equal, source.apn_id);
-            filters.AddFilter(ownerClass, executionOptionsClass, FenladexTranslationsVFields.Current.tln_resource_code, CompareOperator.Equal, source.tln_resource_code);
+            filters.AddFilter(ownerClass, executionOptionsClass, FenladexTranslationsVFields.Current.apn_id, CompareOperator.Equals, source.apn_id);
+            filters.AddFilter(ownerClass, executionOptionsClass, FenladexTranslationsVFields.Current.tln_resource_code, CompareOperator.Equals, source.tln_resource_code);
             return filters;
         }
 

@@ -1565,8 +1565,8 @@ namespace Draritix.Producer.Windows.Forms
       try
       {
         QueryObject query = new QueryObject();
-        query.AddFilter(ownerClass, executionOptionsClass, new SimpleFilter(ownerClass, executionOptionsClass, FenladexGlossaryTermsVFields.Current.apn_code, CompareOperator.Equal, _filter.ApplicationCode));
-        query.AddFilter(ownerClass, executionOptionsClass, new SimpleFilter(ownerClass, executionOptionsClass, FenladexGlossaryTermsVFields.Current.gtm_term, CompareOperator.Equal, term));
+        query.AddFilter(ownerClass, executionOptionsClass, new SimpleFilter(ownerClass, executionOptionsClass, FenladexGlossaryTermsVFields.Current.apn_code, CompareOperator.Equals, _filter.ApplicationCode));
+        query.AddFilter(ownerClass, executionOptionsClass, new SimpleFilter(ownerClass, executionOptionsClass, FenladexGlossaryTermsVFields.Current.gtm_term, CompareOperator.Equals, term));
 
         return DataContext.Current.FenladexGlossaryTermsVFactory.FetchSingle(ownerClass, executionOptionsClass, query);
       }
@@ -2799,9 +2799,9 @@ namespace Draritix.Producer.Windows.Forms
       try
       {
         QueryObject query = new QueryObject();
-        query.AddFilter(ownerClass, executionOptionsClass, new SimpleFilter(ownerClass, executionOptionsClass, FenladexTranslationsVFields.Current.apn_code, CompareOperator.Equal, _filter.ApplicationCode));
-        query.AddFilter(ownerClass, executionOptionsClass, new SimpleFilter(ownerClass, executionOptionsClass, FenladexTranslationsVFields.Current.lge_code, CompareOperator.Equal, _filter.TargetLanguageCode));
-        query.AddFilter(ownerClass, executionOptionsClass, new SimpleFilter(ownerClass, executionOptionsClass, FenladexTranslationsVFields.Current.tln_resource_code, CompareOperator.Equal, resourceCode));
+        query.AddFilter(ownerClass, executionOptionsClass, new SimpleFilter(ownerClass, executionOptionsClass, FenladexTranslationsVFields.Current.apn_code, CompareOperator.Equals, _filter.ApplicationCode));
+        query.AddFilter(ownerClass, executionOptionsClass, new SimpleFilter(ownerClass, executionOptionsClass, FenladexTranslationsVFields.Current.lge_code, CompareOperator.Equals, _filter.TargetLanguageCode));
+        query.AddFilter(ownerClass, executionOptionsClass, new SimpleFilter(ownerClass, executionOptionsClass, FenladexTranslationsVFields.Current.tln_resource_code, CompareOperator.Equals, resourceCode));
 
         return DataContext.Current.FenladexTranslationsVFactory.FetchSingle(ownerClass, executionOptionsClass, query);
       }

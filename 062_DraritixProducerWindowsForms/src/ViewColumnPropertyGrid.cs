@@ -466,7 +466,7 @@ public class ViewColumnPropertyGrid
             filterObject.Add
                 (
                     FenladexTablesVFields.Current.apn_code,
-                    CompareOperator.Equal,
+                    CompareOperator.Equals,
                     e.PropertyGridBase.Item.GetField
                         (
                             FenladexViewColumnsVFields

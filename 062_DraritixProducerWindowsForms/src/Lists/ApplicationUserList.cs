@@ -168,7 +168,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
 
             // Filters on apn_id, not apn_code, so the match is by key. With an application whose
             // apn_id is 12, only rows with apn_id equal to 12 are listed.
-            result.Add(FenladexApplicationUsersVFields.Current.apn_id, CompareOperator.Equal, source.apn_id);
+            result.Add(FenladexApplicationUsersVFields.Current.apn_id, CompareOperator.Equals, source.apn_id);
 
             // Sorts first by application code, then by user name, so users of one application stay
             // together.
@@ -201,7 +201,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
 
             // Filters on usr_id, so only the rows of this one user are listed. The sort order is
             // the same as in the application overload.
-            result.Add(FenladexApplicationUsersVFields.Current.usr_id, CompareOperator.Equal, source.usr_id);
+            result.Add(FenladexApplicationUsersVFields.Current.usr_id, CompareOperator.Equals, source.usr_id);
 
             result.AddSort(FenladexApplicationUsersVFields.Current.apn_code);
             result.AddSort(FenladexApplicationUsersVFields.Current.usr_name);

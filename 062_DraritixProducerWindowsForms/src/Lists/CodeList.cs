@@ -169,7 +169,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
             filterObject.
                 Add(
                     FenladexCodesVFields.Current.cde_id,
-                    CompareOperator.Equal,
+                    CompareOperator.Equals,
                     source.cde_id);
 
             // The sort by code has no effect on which rows match, since the id filter allows at

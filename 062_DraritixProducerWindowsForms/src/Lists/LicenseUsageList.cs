@@ -116,7 +116,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
             // column must hold the owning license id for the list to show only that license's
             // rows.
             Filter filter = filterObject.Add(FenladexLceUsageRFields.Current.id
-                , CompareOperator.Equal
+                , CompareOperator.Equals
                 , source.lce_id
                 , null
                 , LogicalOperator.And

@@ -139,10 +139,10 @@ namespace Draritix.Producer.Windows.Forms.Lists
                 FilterObject filterObject = new FilterObject();
                 // The table name is compared as an exact string, so it has to match the value
                 // stored in lgg_ref_table character for character.
-                filterObject.Add(FenladexLoggingVFields.Current.lgg_ref_table, CompareOperator.Equal, "FENLADEX_USERS_V");
+                filterObject.Add(FenladexLoggingVFields.Current.lgg_ref_table, CompareOperator.Equals, "FENLADEX_USERS_V");
                 // Joined to the table condition with And, so an entry is shown only when both the
                 // table and the key match.
-                filterObject.Add(FenladexLoggingVFields.Current.lgg_ref_key, CompareOperator.Equal, source.usr_id, null, LogicalOperator.And);
+                filterObject.Add(FenladexLoggingVFields.Current.lgg_ref_key, CompareOperator.Equals, source.usr_id, null, LogicalOperator.And);
                 // Rows for one user come back in ascending lgg_id order. This is independent of
                 // the lgg_seq key that the constructor passes to the base list.
                 filterObject.AddSort(FenladexLoggingVFields.Current.lgg_id, SortDirection.Ascending);

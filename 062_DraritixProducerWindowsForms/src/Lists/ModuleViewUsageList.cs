@@ -141,7 +141,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
                 result = new FilterObject();
 
                 // Add filter on key
-                Filter filter = result.Add(FenladexModuleViewUsagesVFields.Current.mde_id, CompareOperator.Equal, source.mde_id);
+                Filter filter = result.Add(FenladexModuleViewUsagesVFields.Current.mde_id, CompareOperator.Equals, source.mde_id);
 
                 // Add Sorts
                 result.AddSort(FenladexModuleViewUsagesVFields.Current.apn_mde_code);
@@ -180,7 +180,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
                 result = new FilterObject();
 
                 // Add filter on key
-                Filter filter = result.Add(FenladexModuleViewUsagesVFields.Current.viw_id, CompareOperator.Equal, source.viw_id);
+                Filter filter = result.Add(FenladexModuleViewUsagesVFields.Current.viw_id, CompareOperator.Equals, source.viw_id);
 
                 // Add Sorts
                 result.AddSort(FenladexModuleViewUsagesVFields.Current.apn_mde_code);

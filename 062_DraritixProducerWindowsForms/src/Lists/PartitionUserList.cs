@@ -122,7 +122,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
       }
 
       var result = new FilterObject();
-      result.Add(Draritix.Producer.Data.FenladexPartitionUsersVFields.Current.ptn_id, CompareOperator.Equal, source.ptn_id, null, LogicalOperator.And, EquationOperation.None);
+      result.Add(Draritix.Producer.Data.FenladexPartitionUsersVFields.Current.ptn_id, CompareOperator.Equals, source.ptn_id, null, LogicalOperator.And, EquationOperation.None);
       result.AddSort(Draritix.Producer.Data.FenladexPartitionUsersVFields.Current.ptn_partition_number);
       result.AddSort(Draritix.Producer.Data.FenladexPartitionUsersVFields.Current.usr_name);
       return result;
@@ -146,7 +146,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
       }
 
       var result = new FilterObject();
-      result.Add(Draritix.Producer.Data.FenladexApplicationUsersVFields.Current.usr_id, CompareOperator.Equal, source.usr_id, null, LogicalOperator.And, EquationOperation.None);
+      result.Add(Draritix.Producer.Data.FenladexApplicationUsersVFields.Current.usr_id, CompareOperator.Equals, source.usr_id, null, LogicalOperator.And, EquationOperation.None);
       result.AddSort(Draritix.Producer.Data.FenladexPartitionUsersVFields.Current.ptn_partition_number);
       result.AddSort(Draritix.Producer.Data.FenladexPartitionUsersVFields.Current.usr_name);
       return result;

@@ -94,8 +94,8 @@ namespace Draritix.Producer.Windows.Forms.Lists
 
             // Both conditions are added to one FilterObject, so a row must match the application
             // and the resource code together.
-            Filter filter = filterObject.Add(FenladexTranslationsVFields.Current.apn_id, CompareOperator.Equal, source.apn_id);
-            filter = filterObject.Add(FenladexTranslationsVFields.Current.tln_resource_code, CompareOperator.Equal, source.tln_resource_code);
+            Filter filter = filterObject.Add(FenladexTranslationsVFields.Current.apn_id, CompareOperator.Equals, source.apn_id);
+            filter = filterObject.Add(FenladexTranslationsVFields.Current.tln_resource_code, CompareOperator.Equals, source.tln_resource_code);
 
             // Translations flagged usable in the UI sort first, then by application, language and
             // resource code.

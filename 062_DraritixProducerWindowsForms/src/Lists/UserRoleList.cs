@@ -97,7 +97,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
 
       FilterObject filterObject = new FilterObject();
       // Restricts the list to rows of this one role, compared by id rather than code.
-      filterObject.Add(FenladexUserRolesVFields.Current.rle_id, CompareOperator.Equal, source.rle_id, (object)null);
+      filterObject.Add(FenladexUserRolesVFields.Current.rle_id, CompareOperator.Equals, source.rle_id, (object)null);
       // Rows sort by role code first, then user name, so within one role the users read
       // alphabetically.
       filterObject.AddSort(FenladexUserRolesVFields.Current.rle_code);
@@ -113,7 +113,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
 
       FilterObject filterObject = new FilterObject();
       // Restricts the list to rows of this one user, compared by id rather than code.
-      filterObject.Add(FenladexUserRolesVFields.Current.usr_id, CompareOperator.Equal, source.usr_id, (object)null);
+      filterObject.Add(FenladexUserRolesVFields.Current.usr_id, CompareOperator.Equals, source.usr_id, (object)null);
       filterObject.AddSort(FenladexUserRolesVFields.Current.rle_code);
       filterObject.AddSort(FenladexUserRolesVFields.Current.usr_name);
       return (filterObject);

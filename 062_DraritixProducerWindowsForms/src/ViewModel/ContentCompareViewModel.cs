@@ -1655,7 +1655,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
                 }
               }
               if (filterValue != null)
-                filter.Add(settings.CollectionFilterStrings[index].Right, CompareOperator.Equal, filterValue, null);
+                filter.Add(settings.CollectionFilterStrings[index].Right, CompareOperator.Equals, filterValue, null);
             }
           }
         // A new FilterObject is not expected to carry sorts yet, so this loop may add nothing.
