@@ -16,6 +16,16 @@ namespace Draritix.Producer.Windows.Forms
 
         protected readonly ExecutionOptions executionOptionsClass;
 
+        /// <summary>
+        /// The control's state under the name that its subclasses' work uses.
+        /// </summary>
+        protected GlobalState owner => ownerClass;
+
+        /// <summary>
+        /// The control's execution options under the name that its subclasses' work uses.
+        /// </summary>
+        protected ExecutionOptions executionOptions => executionOptionsClass;
+
         public AdvancedControl()
         {
             ownerClass            = GlobalState.ForAuto(GetType().Name, nameof(ownerClass));

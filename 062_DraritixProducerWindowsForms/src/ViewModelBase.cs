@@ -100,6 +100,16 @@ namespace Draritix.Producer.Windows.Forms
         protected Draritix.Basics.ExecutionOptions ExecutionOptions { get; private set; }
 
         /// <summary>
+        /// The state under the name that the view models' work uses.
+        /// </summary>
+        protected Draritix.Basics.GlobalState owner => Owner;
+
+        /// <summary>
+        /// The execution options under the name that the view models' work uses.
+        /// </summary>
+        protected Draritix.Basics.ExecutionOptions executionOptions => ExecutionOptions;
+
+        /// <summary>
         /// The <see cref="Dispatcher"/> associated with this ViewModel.
         /// </summary>
         protected Dispatcher CurrentDispatcher { get; private set; }

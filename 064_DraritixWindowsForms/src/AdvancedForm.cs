@@ -16,10 +16,23 @@ namespace Draritix.Windows.Forms
         private string originalText;
 
         /// <summary>
+        /// The state that the form's own work runs under, made when the form is created.
+        /// </summary>
+        protected readonly Draritix.Basics.GlobalState owner;
+
+        /// <summary>
+        /// The shared execution options that the form's own work runs under.
+        /// </summary>
+        protected readonly Draritix.Basics.ExecutionOptions executionOptions;
+
+        /// <summary>
         /// Constructor
         /// </summary>
         public AdvancedForm()
         {
+            owner            = Draritix.Basics.GlobalState.ForAuto(GetType().Name, nameof(owner));
+            executionOptions = ProducerExecutionOptions.GetExecutionOptions(owner, null);
+
             // Subscription errors are ignored, so the form can still be created when the data
             // context provider cannot be reached.
             try
