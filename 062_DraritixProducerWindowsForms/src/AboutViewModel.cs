@@ -403,7 +403,7 @@ namespace Draritix.Producer.Windows.Forms
             catch (Exception ex)
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
-                    Owner, executionOptions, ex);
+                    Owner, executionOptions, null, ex);
             }
         }
 
@@ -429,7 +429,7 @@ namespace Draritix.Producer.Windows.Forms
             catch (Exception ex)
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
-                    Owner, executionOptions, ex);
+                    Owner, executionOptions, null, ex);
             }
         }
 
@@ -455,7 +455,7 @@ namespace Draritix.Producer.Windows.Forms
             catch (Exception ex)
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
-                    Owner, executionOptions, ex);
+                    Owner, executionOptions, null, ex);
             }
         }
 
@@ -479,7 +479,7 @@ namespace Draritix.Producer.Windows.Forms
             catch (Exception ex)
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
-                    Owner, executionOptions, ex);
+                    Owner, executionOptions, null, ex);
             }
         }
 
@@ -501,7 +501,7 @@ namespace Draritix.Producer.Windows.Forms
             catch (Exception ex)
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
-                    Owner, executionOptions, ex);
+                    Owner, executionOptions, null, ex);
             }
         }
 

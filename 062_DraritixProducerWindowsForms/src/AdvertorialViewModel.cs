@@ -165,7 +165,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 // Exceptions are reported, not rethrown. The caller still gets a view model,
                 // possibly half filled and without running timers.
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, e);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, e);
             }
         }
 
@@ -365,7 +365,7 @@ namespace Draritix.Producer.Windows.Forms
                     }
                     catch (Exception e)
                     {
-                        ApplicationErrorHelper.HandleUnexpectedException(Owner, executionOptions, e);
+                        ApplicationErrorHelper.HandleUnexpectedException(Owner, executionOptions, null, e);
                     }
                 }, null));
             }
@@ -386,7 +386,7 @@ namespace Draritix.Producer.Windows.Forms
                     }
                     catch (Exception e)
                     {
-                        ApplicationErrorHelper.HandleUnexpectedException(Owner, executionOptions, e);
+                        ApplicationErrorHelper.HandleUnexpectedException(Owner, executionOptions, null, e);
                     }
                 }, null));
             }
@@ -407,7 +407,7 @@ namespace Draritix.Producer.Windows.Forms
                     }
                     catch (Exception e)
                     {
-                        ApplicationErrorHelper.HandleUnexpectedException(Owner, executionOptions, e);
+                        ApplicationErrorHelper.HandleUnexpectedException(Owner, executionOptions, null, e);
                     }
                 }, null));
             }
@@ -437,7 +437,7 @@ namespace Draritix.Producer.Windows.Forms
                 }
                 catch (Exception e)
                 {
-                    ApplicationErrorHelper.HandleUnexpectedException(Owner, executionOptions, e);
+                    ApplicationErrorHelper.HandleUnexpectedException(Owner, executionOptions, null, e);
                 }
             });
         }
@@ -461,7 +461,7 @@ namespace Draritix.Producer.Windows.Forms
                 }
                 catch (Exception e)
                 {
-                    ApplicationErrorHelper.HandleUnexpectedException(Owner, executionOptions, e);
+                    ApplicationErrorHelper.HandleUnexpectedException(Owner, executionOptions, null, e);
                 }
             });
         }

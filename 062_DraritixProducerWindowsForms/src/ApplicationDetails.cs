@@ -159,7 +159,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 // Any failure while building the toolbar is reported, and every button added
                 // before the failure stays in place.
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, e);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, e);
             }
         }
 
@@ -173,7 +173,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
             }
         }
 
@@ -185,7 +185,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
             }
         }
 
@@ -201,7 +201,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
             }
         }
 
@@ -228,7 +228,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception e)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, e);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, e);
             }
         }
 
@@ -286,7 +286,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
             }
         }
 
@@ -316,7 +316,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
             }
         }
     }

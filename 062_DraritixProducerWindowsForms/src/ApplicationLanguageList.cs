@@ -78,7 +78,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception ex)
             {
-               ApplicationErrorHelper.HandleUnexpectedException(ownerClass,executionOptionsClass, ex);
+               ApplicationErrorHelper.HandleUnexpectedException(ownerClass,executionOptionsClass, null, ex);
             }
 
             // Runs after the column adjustments so activation sees the reduced column definitions.

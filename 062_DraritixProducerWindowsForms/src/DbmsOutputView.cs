@@ -653,7 +653,7 @@ public sealed class DbmsOutputView
       }
       catch (Exception exception)
       {
-         ApplicationErrorHelper.HandleUnexpectedException(_globalState, _executionOptions, exception);
+         ApplicationErrorHelper.HandleUnexpectedException(_globalState, _executionOptions, null, exception);
       }
    }
 
@@ -694,7 +694,7 @@ public sealed class DbmsOutputView
       }
       catch (Exception exception)
       {
-         ApplicationErrorHelper.HandleUnexpectedException(_globalState, _executionOptions, exception);
+         ApplicationErrorHelper.HandleUnexpectedException(_globalState, _executionOptions, null, exception);
       }
    }
 
@@ -737,7 +737,7 @@ public sealed class DbmsOutputView
       }
       catch (Exception exception)
       {
-         ApplicationErrorHelper.HandleUnexpectedException(_globalState, _executionOptions, exception);
+         ApplicationErrorHelper.HandleUnexpectedException(_globalState, _executionOptions, null, exception);
       }
    }
 
@@ -769,7 +769,7 @@ public sealed class DbmsOutputView
       }
       catch (Exception exception)
       {
-         ApplicationErrorHelper.HandleUnexpectedException(_globalState, _executionOptions, exception);
+         ApplicationErrorHelper.HandleUnexpectedException(_globalState, _executionOptions, null, exception);
       }
    }
 
@@ -914,7 +914,7 @@ public sealed class DbmsOutputView
       }
       catch (Exception exception)
       {
-         ApplicationErrorHelper.HandleUnexpectedException(_globalState, _executionOptions, exception);
+         ApplicationErrorHelper.HandleUnexpectedException(_globalState, _executionOptions, null, exception);
       }
    }
 
@@ -970,7 +970,7 @@ public sealed class DbmsOutputView
          // The timer stops before reporting so a source that keeps failing does not raise the same
          // error every 250 milliseconds.
          _pollTimer.Stop();
-         ApplicationErrorHelper.HandleUnexpectedException(_globalState, _executionOptions, exception);
+         ApplicationErrorHelper.HandleUnexpectedException(_globalState, _executionOptions, null, exception);
       }
    }
 
@@ -1004,7 +1004,7 @@ public sealed class DbmsOutputView
       catch (Exception exception)
       {
          _autoScrollTimer.Stop();
-         ApplicationErrorHelper.HandleUnexpectedException(_globalState, _executionOptions, exception);
+         ApplicationErrorHelper.HandleUnexpectedException(_globalState, _executionOptions, null, exception);
       }
    }
 

@@ -83,7 +83,7 @@ public class GlossaryList : ListBase<
     }
     catch (Exception exception)
     {
-      ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception);
+      ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception);
     }
   }
 
@@ -103,7 +103,7 @@ public class GlossaryList : ListBase<
     }
     catch (Exception exception)
     {
-      ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception);
+      ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception);
     }
   }
 
@@ -128,7 +128,7 @@ public class GlossaryList : ListBase<
     }
     catch (Exception exception)
     {
-      ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception);
+      ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception);
     }
 
     base.Activate();

@@ -66,7 +66,7 @@ public class GlossaryTermList : ListBase<
     }
     catch (Exception exception)
     {
-      ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception);
+      ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception);
     }
 
     base.Activate();

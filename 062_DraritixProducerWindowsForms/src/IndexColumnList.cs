@@ -74,7 +74,7 @@ public class IndexColumnList : ListBase<
     }
     catch (Exception exception)
     {
-      ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception);
+      ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception);
     }
 
     base.Activate();

@@ -64,7 +64,7 @@ public class IndexList : ListBase<
     }
     catch (Exception exception)
     {
-      ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception);
+      ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception);
     }
 
     base.Activate();

@@ -965,7 +965,7 @@ public class QueryToolViewModel : ViewModelBase,
                 ProducerExecutionOptions.GetExecutionOptions(owner);
 
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, eoToolPane, ex);
+                Owner, eoToolPane, null, ex);
         }
     }
 
@@ -1283,7 +1283,7 @@ public class QueryToolViewModel : ViewModelBase,
                 ProducerExecutionOptions.GetExecutionOptions(owner);
 
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, eoDocuments_OnCollectionChanged, ex);
+                Owner, eoDocuments_OnCollectionChanged, null, ex);
         }
     }
 
@@ -1305,7 +1305,7 @@ public class QueryToolViewModel : ViewModelBase,
                 ProducerExecutionOptions.GetExecutionOptions(owner);
 
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, eoDocuments_IsExecutingChanged, ex);
+                Owner, eoDocuments_IsExecutingChanged, null, ex);
         }
     }
 
@@ -1681,7 +1681,7 @@ public class QueryToolViewModel : ViewModelBase,
                    ProducerExecutionOptions.GetExecutionOptions(owner);
 
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, eoClosing, ex);
+                Owner, eoClosing, null, ex);
         }
     }
 
@@ -1705,7 +1705,7 @@ public class QueryToolViewModel : ViewModelBase,
                 ProducerExecutionOptions.GetExecutionOptions(owner);
 
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, eoClose, ex);
+                Owner, eoClose, null, ex);
         }
     }
 
@@ -1752,7 +1752,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, eoClose, ex);
+                Owner, eoClose, null, ex);
         }
 
         // Reached only after an exception has been reported. The close is then allowed.
@@ -3719,7 +3719,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, ex);
+                Owner, executionOptions, null, ex);
         }
     }
 
@@ -3826,7 +3826,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                owner, executionOptions, ex);
+                owner, executionOptions, null, ex);
         }
     }
 
@@ -3857,7 +3857,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, ex);
+                Owner, executionOptions, null, ex);
         }
     }
 
@@ -3927,7 +3927,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, eoSave, ex);
+                Owner, eoSave, null, ex);
             return false;
         }
     }
@@ -3946,7 +3946,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, ex);
+                Owner, executionOptions, null, ex);
         }
     }
 
@@ -3966,7 +3966,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, ex);
+                Owner, executionOptions, null, ex);
         }
         finally
         {
@@ -3980,7 +3980,7 @@ public class QueryToolViewModel : ViewModelBase,
             catch (Exception ex)
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
-                    Owner, executionOptions, ex);
+                    Owner, executionOptions, null, ex);
             }
         }
     }
@@ -3996,7 +3996,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, ex);
+                Owner, executionOptions, null, ex);
         }
     }
 
@@ -4015,7 +4015,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, ex);
+                Owner, executionOptions, null, ex);
         }
         finally
         {
@@ -4027,7 +4027,7 @@ public class QueryToolViewModel : ViewModelBase,
             catch (Exception ex)
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
-                    Owner, executionOptions, ex);
+                    Owner, executionOptions, null, ex);
             }
         }
     }
@@ -4095,7 +4095,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, eoSetConnectionLabel, ex);
+                Owner, eoSetConnectionLabel, null, ex);
         }
     }
 
@@ -4110,7 +4110,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, ex);
+                Owner, executionOptions, null, ex);
         }
     }
 
@@ -4127,7 +4127,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, ex);
+                Owner, executionOptions, null, ex);
         }
     }
 
@@ -4147,7 +4147,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, ex);
+                Owner, executionOptions, null, ex);
         }
     }
     private void PreferencesCommand_Executed(
@@ -4161,7 +4161,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, ex);
+                Owner, executionOptions, null, ex);
         }
     }
 
@@ -4176,7 +4176,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, ex);
+                Owner, executionOptions, null, ex);
         }
     }
 
@@ -4191,7 +4191,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, ex);
+                Owner, executionOptions, null, ex);
         }
     }
     private void KeychainCommand_Executed(
@@ -4205,7 +4205,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, ex);
+                Owner, executionOptions, null, ex);
         }
     }
     private void DraritixWebsiteCommand_Executed(
@@ -4219,7 +4219,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, ex);
+                Owner, executionOptions, null, ex);
         }
     }
     private void ReleaseNotesCommand_Executed(
@@ -4233,7 +4233,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, ex);
+                Owner, executionOptions, null, ex);
         }
     }
     private void LicenseCommand_Executed(
@@ -4247,7 +4247,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, ex);
+                Owner, executionOptions, null, ex);
         }
     }
     private void SendFeedbackCommand_Executed(
@@ -4261,7 +4261,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, ex);
+                Owner, executionOptions, null, ex);
         }
     }
 
@@ -4278,7 +4278,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                owner, executionOptions, ex);
+                owner, executionOptions, null, ex);
         }
     }
 
@@ -4293,7 +4293,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                owner, executionOptions, ex);
+                owner, executionOptions, null, ex);
         }
     }
 
@@ -4308,7 +4308,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                owner, executionOptions, ex);
+                owner, executionOptions, null, ex);
         }
     }
 
@@ -4323,7 +4323,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                owner, executionOptions, ex);
+                owner, executionOptions, null, ex);
         }
     }
 
@@ -4338,7 +4338,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                owner, executionOptions, ex);
+                owner, executionOptions, null, ex);
         }
     }
 
@@ -4353,7 +4353,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                owner, executionOptions, ex);
+                owner, executionOptions, null, ex);
         }
     }
 
@@ -4368,7 +4368,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                owner, executionOptions, ex);
+                owner, executionOptions, null, ex);
         }
     }
 
@@ -4383,7 +4383,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                owner, executionOptions, ex);
+                owner, executionOptions, null, ex);
         }
     }
 
@@ -4398,7 +4398,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                owner, executionOptions, ex);
+                owner, executionOptions, null, ex);
         }
     }
 
@@ -4413,7 +4413,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                owner, executionOptions, ex);
+                owner, executionOptions, null, ex);
         }
     }
 
@@ -4428,7 +4428,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                owner, executionOptions, ex);
+                owner, executionOptions, null, ex);
         }
     }
 
@@ -4443,7 +4443,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                owner, executionOptions, ex);
+                owner, executionOptions, null, ex);
         }
     }
 
@@ -4458,7 +4458,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                owner, executionOptions, ex);
+                owner, executionOptions, null, ex);
         }
     }
 
@@ -4473,7 +4473,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                owner, executionOptions, ex);
+                owner, executionOptions, null, ex);
         }
     }
 
@@ -4488,7 +4488,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                owner, executionOptions, ex);
+                owner, executionOptions, null, ex);
         }
     }
 
@@ -4503,7 +4503,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                owner, executionOptions, ex);
+                owner, executionOptions, null, ex);
         }
     }
 
@@ -4518,7 +4518,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                owner, executionOptions, ex);
+                owner, executionOptions, null, ex);
         }
     }
 
@@ -4533,7 +4533,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                owner, executionOptions, ex);
+                owner, executionOptions, null, ex);
         }
     }
 
@@ -4557,7 +4557,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, ex);
+                Owner, executionOptions, null, ex);
         }
     }
 
@@ -4589,7 +4589,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, ex);
+                Owner, executionOptions, null, ex);
         }
     }
 
@@ -4607,7 +4607,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, ex);
+                Owner, executionOptions, null, ex);
         }
     }
 
@@ -4630,7 +4630,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, ex);
+                Owner, executionOptions, null, ex);
         }
     }
 

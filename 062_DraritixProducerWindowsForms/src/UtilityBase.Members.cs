@@ -40,6 +40,22 @@ namespace Draritix.Producer.Windows.Forms
     }
 
     /// <summary>
+    /// Whether the current user may use the function, under the utility's state and execution options.
+    /// </summary>
+    public bool IsUserPrivileged(string functionCode)
+    {
+      return IsUserPrivileged(owner, executionOptions, functionCode);
+    }
+
+    /// <summary>
+    /// Whether the current user may use the function, and whether he may change its data.
+    /// </summary>
+    public bool IsUserPrivileged(string functionCode, out bool allowEdit)
+    {
+      return IsUserPrivileged(owner, executionOptions, functionCode, out allowEdit, out bool? _);
+    }
+
+    /// <summary>
     /// Handles an unexpected exception of a screen under the utility's state and execution options, as 006's ApplicationErrorHelper does.
     /// </summary>
     public bool HandleUnexpectedException(Exception exceptionRaised, bool askContinue = false, string customErrorMessage = null, bool showErrorToUser = true, string parameters = null)

@@ -53,7 +53,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception exception)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, exception);
       }
     }
 
@@ -72,7 +72,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception ex)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
     }
 
@@ -90,7 +90,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception exception)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, exception);
       }
     }
 

@@ -110,6 +110,22 @@ namespace Draritix.Producer.Windows.Forms
         protected Draritix.Basics.ExecutionOptions executionOptions => ExecutionOptions;
 
         /// <summary>
+        /// The value of a dependency property of this view model, as its type.
+        /// </summary>
+        protected T GetValue<T>(DependencyProperty property)
+        {
+            return (T)GetValue(property);
+        }
+
+        /// <summary>
+        /// Sets the value of a dependency property of this view model.
+        /// </summary>
+        protected void SetValue<T>(DependencyProperty property, T value)
+        {
+            SetValue(property, value);
+        }
+
+        /// <summary>
         /// The <see cref="Dispatcher"/> associated with this ViewModel.
         /// </summary>
         protected Dispatcher CurrentDispatcher { get; private set; }

@@ -63,7 +63,7 @@ public class WindowsUsers
         }
         catch (Exception e)
         {
-            ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, e);
+            ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, e);
         }
 
         return null;
@@ -261,7 +261,7 @@ public class WindowsUsers
         }
         catch (Exception e)
         {
-            ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, e);
+            ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, e);
         }
 
         return result;
