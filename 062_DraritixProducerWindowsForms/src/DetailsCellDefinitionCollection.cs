@@ -9,7 +9,7 @@ namespace Draritix.Producer.Windows.Forms
     /// Dictionary of detail groups keyed by group key; a fresh instance always holds the default
     /// group under DEFAULT_GROUP_KEY.
     /// </summary>
-    public class DetailsCellDefinitionCollection : Dictionary<string, DetailsGroupDefinition>
+    public partial class DetailsCellDefinitionCollection : Dictionary<string, DetailsGroupDefinition>
     {
         public const string DEFAULT_GROUP_KEY = "DEFAULT";
 

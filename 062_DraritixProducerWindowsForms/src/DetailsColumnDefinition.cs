@@ -9,7 +9,7 @@ namespace Draritix.Producer.Windows.Forms
     /// Fields of one read-only details column keyed by unique field key; the order counter and
     /// empty counter keep running across adds so keys and order stay distinct.
     /// </summary>
-    public class DetailsColumnDefinition : Dictionary<string, DetailsFieldDefinition>
+    public partial class DetailsColumnDefinition : Dictionary<string, DetailsFieldDefinition>
         {
         public DetailsColumnDefinition()
             {}

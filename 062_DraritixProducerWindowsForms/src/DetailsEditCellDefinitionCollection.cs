@@ -8,7 +8,7 @@ namespace Draritix.Producer.Windows.Forms
     /// Maps the column identifier to a details column definition.
     /// </summary>
     /// <see cref="SelectDetails"/>
-    public class DetailsEditCellDefinitionCollection : Dictionary<string, DetailsEditGroupDefinition>
+    public partial class DetailsEditCellDefinitionCollection : Dictionary<string, DetailsEditGroupDefinition>
         {
         public const string DEFAULT_CATEGORY_KEY = "DEFAULT";
 

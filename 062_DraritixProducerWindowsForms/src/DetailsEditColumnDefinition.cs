@@ -9,7 +9,7 @@ namespace Draritix.Producer.Windows.Forms
     /// <summary>
     /// Fields of one editable details column keyed by unique field key.
     /// </summary>
-    public class DetailsEditColumnDefinition : Dictionary<string, DetailsEditFieldDefinition>
+    public partial class DetailsEditColumnDefinition : Dictionary<string, DetailsEditFieldDefinition>
         {
         public DetailsEditColumnDefinition()
             {}

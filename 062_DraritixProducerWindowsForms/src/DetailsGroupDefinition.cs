@@ -9,7 +9,7 @@ namespace Draritix.Producer.Windows.Forms
     /// Contains the properties of an (database prefetch) entity field group to display on the detail screen
     /// when using the visual layer WINDOWS.FORMS.
     /// </summary>
-    public class DetailsGroupDefinition : Dictionary<int, DetailsColumnDefinition>
+    public partial class DetailsGroupDefinition : Dictionary<int, DetailsColumnDefinition>
     {
         #region Private members
         /// <summary>
