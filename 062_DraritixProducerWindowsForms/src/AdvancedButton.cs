@@ -34,7 +34,7 @@ public class AdvancedButton : Button
         _executionOptions =
             ProducerExecutionOptions
                 .GetExecutionOptions(
-                    _globalState);
+                    _globalState, null);
 
         ((DataContextBase)DataContext.Current)
             .GetConnectionManager(_globalState, _executionOptions)

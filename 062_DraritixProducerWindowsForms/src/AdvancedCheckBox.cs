@@ -40,7 +40,7 @@ public class AdvancedCheckBox : CheckBox
         _executionOptions =
             ProducerExecutionOptions
                 .GetExecutionOptions(
-                    _globalState);
+                    _globalState, null);
 
         // If subscribing fails, a warning is traced and the exception is ignored, so the check box
         // is still created. In that case it does not follow language changes.

@@ -26,6 +26,16 @@ namespace Draritix.Producer.Windows.Forms
         /// </summary>
         protected ExecutionOptions executionOptions => executionOptionsClass;
 
+        /// <summary>Runs the add action now, and the remove action when the control is disposed.</summary>
+        public void RegisterEventHandler(System.Action add, System.Action remove = null)
+        {
+            add?.Invoke();
+            if (remove != null)
+            {
+                Disposed += (sender, e) => remove();
+            }
+        }
+
         public AdvancedControl()
         {
             ownerClass            = GlobalState.ForAuto(GetType().Name, nameof(ownerClass));

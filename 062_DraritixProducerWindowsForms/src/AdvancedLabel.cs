@@ -27,7 +27,7 @@ public class AdvancedLabel : Label
     public AdvancedLabel()
     {
         _globalState = GlobalState.ForWinForms(this, "AdvancedLabel");
-        _executionOptions = ProducerExecutionOptions.GetExecutionOptions(_globalState);
+        _executionOptions = ProducerExecutionOptions.GetExecutionOptions(_globalState, null);
     }
 
     protected override void OnHandleCreated(EventArgs e)

@@ -30,7 +30,7 @@ public class AdvancedRichTextBox : RichTextBox
     public AdvancedRichTextBox()
     {
         _globalState = GlobalState.ForWinForms(this, "AdvancedRichTextBox");
-        _executionOptions = ProducerExecutionOptions.GetExecutionOptions(_globalState);
+        _executionOptions = ProducerExecutionOptions.GetExecutionOptions(_globalState, null);
     }
 
     [DefaultValue(false)]

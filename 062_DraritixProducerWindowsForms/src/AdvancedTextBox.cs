@@ -44,7 +44,7 @@ public class AdvancedTextBox : TextBox
     public AdvancedTextBox()
     {
         _globalState = GlobalState.ForAuto();
-        _executionOptions = ProducerExecutionOptions.GetExecutionOptions(_globalState);
+        _executionOptions = ProducerExecutionOptions.GetExecutionOptions(_globalState, null);
         // Removed again in Dispose.
         Resize += HandleResize;
     }

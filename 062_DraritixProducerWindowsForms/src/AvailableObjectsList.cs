@@ -2213,7 +2213,7 @@ public class AvailableObjectsList : AdvancedControl, IDocument
   {
     // Works on a clone of the application options, so the cancellation token set below applies
     // only to this retrieval.
-    var applicationGlobalOptions = ProducerExecutionOptions.GetExecutionOptions(ownerClass);
+    var applicationGlobalOptions = ProducerExecutionOptions.GetExecutionOptions(ownerClass, null);
     var executionOptions = applicationGlobalOptions.Clone(ownerClass, applicationGlobalOptions);
     executionOptions.CancellationToken = availableObjectsListStaticCancellationTokenSource.Token;
 

@@ -21,7 +21,7 @@ public class CachedViewModelToToolPanelConverter : IValueConverter
         GlobalState.ForAuto(nameof(CachedViewModelToToolPanelConverter));
 
     private static readonly ExecutionOptions executionOptions =
-        ProducerExecutionOptions.GetExecutionOptions(owner);
+        ProducerExecutionOptions.GetExecutionOptions(owner, null);
 
     /// <summary>
     /// Keyed by view model instance, and nothing is ever removed, so an entry lives as long as this

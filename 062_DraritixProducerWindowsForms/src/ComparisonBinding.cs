@@ -14,7 +14,7 @@ public class ComparisonBinding : Binding
         GlobalState.ForAuto();
 
     private static readonly ExecutionOptions executionOptions =
-        ProducerExecutionOptions.GetExecutionOptions(owner);
+        ProducerExecutionOptions.GetExecutionOptions(owner, null);
 
     private ComparisonOperators _operator;
 

@@ -35,7 +35,7 @@ public static class ControlExtensions
     private static void Control_Disposed(object? sender, EventArgs e)
     {
         GlobalState globalState = GlobalState.ForWinForms(_control, nameof(Control_Disposed));
-        ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(globalState);
+        ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(globalState, null);
 
         DataContext.Current.GetConnectionManager(globalState, executionOptions).StatusChange -= LanguageChanged;
         _control!.Disposed -= Control_Disposed;

@@ -149,7 +149,7 @@ public sealed class DbmsOutputView
    public DbmsOutputView()
    {
       _globalState = GlobalState.ForWinForms(this, nameof(DbmsOutputView));
-      _executionOptions = ProducerExecutionOptions.GetExecutionOptions(_globalState);
+      _executionOptions = ProducerExecutionOptions.GetExecutionOptions(_globalState, null);
 
       SetStyle(
          ControlStyles.UserPaint

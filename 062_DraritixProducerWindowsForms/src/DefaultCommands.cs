@@ -16,7 +16,7 @@ public static class DefaultCommands
   private static readonly GlobalState owner = GlobalState.ForAuto();
 
   private static readonly ExecutionOptions executionOptions =
-    ProducerExecutionOptions.GetExecutionOptions(owner);
+    ProducerExecutionOptions.GetExecutionOptions(owner, null);
 
   private static readonly ICommand openUri =
     new RelayCommand(

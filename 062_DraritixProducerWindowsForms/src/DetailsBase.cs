@@ -759,11 +759,11 @@ namespace Draritix.Producer.Windows.Forms
 
                                             // The label keeps its field in Tag so the shared hover
                                             // handler can read which documentation to show.
-                                            lblText.Tag = detailsFieldDefinition.EntityField;
+                                            lblText.Tag = detailsFieldDefinition.DatabaseColumn;
 
-                                            if (detailsFieldDefinition.EntityField != null)
+                                            if (detailsFieldDefinition.DatabaseColumn != null)
                                             {
-                                                if (!string.IsNullOrEmpty(detailsFieldDefinition.EntityField.Documentation))
+                                                if (!string.IsNullOrEmpty(detailsFieldDefinition.DatabaseColumn.Documentation))
                                                 {
                                                     lblText.MouseHover += (sender, e) =>
                                                     {
@@ -810,7 +810,7 @@ namespace Draritix.Producer.Windows.Forms
                                             // chosen by display kind. A field without one may
                                             // provide its own control through the GetContent
                                             // callback.
-                                            if (detailsFieldDefinition.EntityField != null)
+                                            if (detailsFieldDefinition.DatabaseColumn != null)
                                             {
                                                 switch (detailsFieldDefinition.DisplayControl)
                                                 {
@@ -987,7 +987,7 @@ namespace Draritix.Producer.Windows.Forms
 
                                                         // A null database value is shown as unchecked. The
                                                         // box is disabled, so it is display only.
-                                                        c3.Checked = Item.GetField<bool?>(detailsFieldDefinition.EntityField) ?? false;
+                                                        c3.Checked = Item.GetField<bool?>(detailsFieldDefinition.DatabaseColumn) ?? false;
                                                         c3.Enabled = false;
 
                                                         break;
@@ -1009,7 +1009,7 @@ namespace Draritix.Producer.Windows.Forms
 
                                                         else
                                                         {
-                                                            lblInt.Format = String.Format(UtilityBase.Current.DecimalPlacesFormatStringPascal, detailsFieldDefinition.EntityField.Scale);
+                                                            lblInt.Format = String.Format(UtilityBase.Current.DecimalPlacesFormatStringPascal, detailsFieldDefinition.DatabaseColumn.Scale);
 
                                                             if (!string.IsNullOrEmpty(detailsFieldDefinition.Format))
                                                             {
@@ -1017,7 +1017,7 @@ namespace Draritix.Producer.Windows.Forms
                                                             }
                                                         }
 
-                                                        lblInt.Text = Convert.ToString(Item.GetField(detailsFieldDefinition.EntityField));
+                                                        lblInt.Text = Convert.ToString(Item.GetField(detailsFieldDefinition.DatabaseColumn));
 
                                                         break;
                                                     }
@@ -1027,14 +1027,14 @@ namespace Draritix.Producer.Windows.Forms
                                                         var lblLong = this.CreateLabelControl(true);
                                                         c = lblLong;
 
-                                                        lblLong.Format = String.Format(UtilityBase.Current.DecimalPlacesFormatStringPascal, detailsFieldDefinition.EntityField.Scale);
+                                                        lblLong.Format = String.Format(UtilityBase.Current.DecimalPlacesFormatStringPascal, detailsFieldDefinition.DatabaseColumn.Scale);
 
                                                         if (!string.IsNullOrEmpty(detailsFieldDefinition.Format))
                                                         {
                                                             lblLong.Format = detailsFieldDefinition.Format;
                                                         }
 
-                                                        lblLong.Text = Convert.ToString(Item.GetField(detailsFieldDefinition.EntityField));
+                                                        lblLong.Text = Convert.ToString(Item.GetField(detailsFieldDefinition.DatabaseColumn));
 
                                                         break;
                                                     }
@@ -1044,14 +1044,14 @@ namespace Draritix.Producer.Windows.Forms
                                                         var lblDecimal = this.CreateLabelControl(true);
                                                         c = lblDecimal;
 
-                                                        lblDecimal.Format = String.Format(UtilityBase.Current.DecimalPlacesFormatStringPascal, detailsFieldDefinition.EntityField.Scale);
+                                                        lblDecimal.Format = String.Format(UtilityBase.Current.DecimalPlacesFormatStringPascal, detailsFieldDefinition.DatabaseColumn.Scale);
 
                                                         if (!string.IsNullOrEmpty(detailsFieldDefinition.Format))
                                                         {
                                                             lblDecimal.Format = detailsFieldDefinition.Format;
                                                         }
 
-                                                        lblDecimal.Text = Convert.ToString(Item.GetField(detailsFieldDefinition.EntityField));
+                                                        lblDecimal.Text = Convert.ToString(Item.GetField(detailsFieldDefinition.DatabaseColumn));
 
                                                         break;
                                                     }
@@ -1070,7 +1070,7 @@ namespace Draritix.Producer.Windows.Forms
                                                             lblDateTime.Format = UtilityBase.Current.DefaultDateTimeFormat;
                                                         }
 
-                                                        lblDateTime.Text = Convert.ToString(Item.GetField(detailsFieldDefinition.EntityField));
+                                                        lblDateTime.Text = Convert.ToString(Item.GetField(detailsFieldDefinition.DatabaseColumn));
 
                                                         break;
                                                     }
@@ -1089,7 +1089,7 @@ namespace Draritix.Producer.Windows.Forms
                                                             lblTime.Format = UtilityBase.Current.DefaultTimeFormat;
                                                         }
 
-                                                        lblTime.Text = Convert.ToString(Item.GetField(detailsFieldDefinition.EntityField));
+                                                        lblTime.Text = Convert.ToString(Item.GetField(detailsFieldDefinition.DatabaseColumn));
 
                                                         break;
                                                     }
@@ -1108,7 +1108,7 @@ namespace Draritix.Producer.Windows.Forms
                                                             lblTimeSpan.Format = UtilityBase.Current.DefaultTimeSpanFormat;
                                                         }
 
-                                                        lblTimeSpan.Text = Convert.ToString(Item.GetField(detailsFieldDefinition.EntityField));
+                                                        lblTimeSpan.Text = Convert.ToString(Item.GetField(detailsFieldDefinition.DatabaseColumn));
 
                                                         break;
                                                     }
@@ -1126,7 +1126,7 @@ namespace Draritix.Producer.Windows.Forms
                                                         // entity while the layout is shown.
                                                         c.DataBindings.Add("Text"
                                                           , Item
-                                                          , detailsFieldDefinition.EntityField.FieldName
+                                                          , detailsFieldDefinition.DatabaseColumn.FieldName
                                                           , false
                                                           , DataSourceUpdateMode.OnPropertyChanged);
 
@@ -1144,7 +1144,7 @@ namespace Draritix.Producer.Windows.Forms
 
                                                         c.DataBindings.Add("Text"
                                                           , Item
-                                                          , detailsFieldDefinition.EntityField.FieldName
+                                                          , detailsFieldDefinition.DatabaseColumn.FieldName
                                                           , false
                                                           , DataSourceUpdateMode.OnPropertyChanged);
 
@@ -1160,7 +1160,7 @@ namespace Draritix.Producer.Windows.Forms
 
                                                         c.DataBindings.Add("Text"
                                                           , Item
-                                                          , detailsFieldDefinition.EntityField.FieldName
+                                                          , detailsFieldDefinition.DatabaseColumn.FieldName
                                                           , false
                                                           , DataSourceUpdateMode.OnPropertyChanged);
 
@@ -1177,7 +1177,7 @@ namespace Draritix.Producer.Windows.Forms
                                                         var lblUrl = this.CreateLinkLabelControl();
                                                         c = lblUrl;
 
-                                                        c.Text = Convert.ToString(Item.GetField(detailsFieldDefinition.EntityField));
+                                                        c.Text = Convert.ToString(Item.GetField(detailsFieldDefinition.DatabaseColumn));
 
                                                         lblUrl.Click += (sender2, e2) =>
                                                         {
@@ -1198,7 +1198,7 @@ namespace Draritix.Producer.Windows.Forms
                                                         var lblEmail = this.CreateLinkLabelControl();
                                                         c = lblEmail;
 
-                                                        c.Text = Convert.ToString(Item.GetField(detailsFieldDefinition.EntityField));
+                                                        c.Text = Convert.ToString(Item.GetField(detailsFieldDefinition.DatabaseColumn));
 
                                                         lblEmail.Click += (sender2, e2) =>
                                                         {
@@ -1218,7 +1218,7 @@ namespace Draritix.Producer.Windows.Forms
                                                         var lblPhone = this.CreateLinkLabelControl();
                                                         c = lblPhone;
 
-                                                        c.Text = Convert.ToString(Item.GetField(detailsFieldDefinition.EntityField));
+                                                        c.Text = Convert.ToString(Item.GetField(detailsFieldDefinition.DatabaseColumn));
 
                                                         lblPhone.Click += (sender2, e2) =>
                                                         {
@@ -1239,7 +1239,7 @@ namespace Draritix.Producer.Windows.Forms
                                                         // The field value is read as image bytes and
                                                         // decoded. Image.FromStream throws on data it cannot
                                                         // decode, and the exception ends the whole rebuild.
-                                                        var byteArr = DataUtility.ConvertToByteArr(Item.GetField(detailsFieldDefinition.EntityField));
+                                                        var byteArr = DataUtility.ConvertToByteArr(Item.GetField(detailsFieldDefinition.DatabaseColumn));
 
                                                         using (var arrImage = new MemoryStream(byteArr))
                                                         {
@@ -1286,7 +1286,7 @@ namespace Draritix.Producer.Windows.Forms
                                                     {
                                                         // PICTURE (URL).
                                                         Image image = null;
-                                                        var imageUrl = Convert.ToString(Item.GetField(detailsFieldDefinition.EntityField));
+                                                        var imageUrl = Convert.ToString(Item.GetField(detailsFieldDefinition.DatabaseColumn));
 
                                                         // No image is shown for an empty URL, not even the
                                                         // placeholder. A URL that cannot be loaded falls
@@ -1339,7 +1339,7 @@ namespace Draritix.Producer.Windows.Forms
                                                 // shown to the left of the value. The value is then
                                                 // wrapped in a two-column table with an 80px image
                                                 // column.
-                                                Image imgFromField = UtilityBase.Current.GetImageForField(detailsFieldDefinition.ImageEntityField, detailsFieldDefinition.EntityField, Item, detailsFieldDefinition.EmptyImage, null);
+                                                Image imgFromField = UtilityBase.Current.GetImageForField(detailsFieldDefinition.ImageEntityField, detailsFieldDefinition.DatabaseColumn, Item, detailsFieldDefinition.EmptyImage, null);
 
                                                 if (imgFromField != null)
                                                 {

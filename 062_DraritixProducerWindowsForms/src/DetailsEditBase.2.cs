@@ -271,8 +271,8 @@ namespace Draritix.Producer.Windows.Forms
 
                       cellDefinition.LabelControl = al;
 
-                      if (cellDefinition.EntityField != null) {
-                        if (!cellDefinition.EntityField.Nullable) {
+                      if (cellDefinition.DatabaseColumn != null) {
+                        if (!cellDefinition.DatabaseColumn.Nullable) {
                           // Labels of non-nullable fields are shown bold, except for the display
                           // control checked here.
                           if (cellDefinition.DisplayControl != "Variables:MemoBox") {
@@ -283,7 +283,7 @@ namespace Draritix.Producer.Windows.Forms
 
                       // The label's Tag holds the entity field. The documentation tip handler uses
                       // it on hover.
-                      al.Tag = cellDefinition.EntityField;
+                      al.Tag = cellDefinition.DatabaseColumn;
                       al.MouseHover += new EventHandler(tipHandler.ShowDocumentationTip);
                       al.MouseLeave += new EventHandler(tipHandler.HideDocumentationTip);
 
@@ -291,19 +291,19 @@ namespace Draritix.Producer.Windows.Forms
                       //
                       Control e;
 
-                      if (cellDefinition.EntityField != null) {
+                      if (cellDefinition.DatabaseColumn != null) {
                         if (cellDefinition.ReadOnly) {
                           switch (cellDefinition.DisplayControl) {
                             case FieldDisplayControl.CheckBox: {
                                 var control = CreateCheckBoxControl();
                                 control.Enabled = false;
                                 e = control;
-                                control.DataBindings.Add("Checked", Item, cellDefinition.EntityField.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                control.DataBindings.Add("Checked", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
 
                                 // On a new record, the read-only check box's field is set to true.
                                 // The binding above then shows the box checked.
                                 if (Item.IsNew)
-                                  Item.SetField(cellDefinition.EntityField, true);
+                                  Item.SetField(cellDefinition.DatabaseColumn, true);
 
                                 break;
                               }
@@ -323,14 +323,14 @@ namespace Draritix.Producer.Windows.Forms
                                   // The format is built from the field's scale. Example: scale 2
                                   // gives "0.00". With no scale it gives "0.", which shows no
                                   // decimals. An explicit Format on the definition replaces it.
-                                  format = string.Format(CultureInfo.CurrentCulture, "0.{0}", new string('0', cellDefinition.EntityField.Scale ?? 0));
+                                  format = string.Format(CultureInfo.CurrentCulture, "0.{0}", new string('0', cellDefinition.DatabaseColumn.Scale ?? 0));
 
                                   if (!string.IsNullOrEmpty(cellDefinition.Format)) {
                                     format = cellDefinition.Format;
                                   }
                                 }
 
-                                control.DataBindings.Add("Text", Item, cellDefinition.EntityField.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
+                                control.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
 
                                 break;
                               }
@@ -339,13 +339,13 @@ namespace Draritix.Producer.Windows.Forms
                                 var control = CreateLabelControl(true);
                                 e = control;
 
-                                string format = string.Format(CultureInfo.CurrentCulture, "0.{0}", new string('0', cellDefinition.EntityField.Scale ?? 0));
+                                string format = string.Format(CultureInfo.CurrentCulture, "0.{0}", new string('0', cellDefinition.DatabaseColumn.Scale ?? 0));
 
                                 if (!string.IsNullOrEmpty(cellDefinition.Format)) {
                                   format = cellDefinition.Format;
                                 }
 
-                                control.DataBindings.Add("Text", Item, cellDefinition.EntityField.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
+                                control.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
 
                                 break;
                               }
@@ -361,7 +361,7 @@ namespace Draritix.Producer.Windows.Forms
                                   format = @"fenladex_datetime_fmt";
                                 }
 
-                                control.DataBindings.Add("Text", Item, cellDefinition.EntityField.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
+                                control.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
 
                                 break;
                               }
@@ -375,7 +375,7 @@ namespace Draritix.Producer.Windows.Forms
                                   format = @"fenladex_date_fmt";
                                 }
 
-                                control.DataBindings.Add("Text", Item, cellDefinition.EntityField.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
+                                control.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
 
                                 break;
                               }
@@ -389,7 +389,7 @@ namespace Draritix.Producer.Windows.Forms
                                   format = @"fenladex_time_fmt";
                                 }
 
-                                control.DataBindings.Add("Text", Item, cellDefinition.EntityField.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
+                                control.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
 
                                 break;
                               }
@@ -403,14 +403,14 @@ namespace Draritix.Producer.Windows.Forms
                                 // bound to the field.
                                 AdvancedLabel labelWithLinkSupport = CreateLabelControl(true);
                                 e = labelWithLinkSupport;
-                                labelWithLinkSupport.DataBindings.Add("Text", Item, cellDefinition.EntityField.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                labelWithLinkSupport.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
                                 break;
                               }
                             case FieldDisplayControl.TextBox: {
                                 int? height = cellDefinition.Height;
-                                Control tb = CreateTextBoxControl(cellDefinition.EntityField, height ?? 1, true);
+                                Control tb = CreateTextBoxControl(cellDefinition.DatabaseColumn, height ?? 1, true);
                                 e = tb;
-                                tb.DataBindings.Add("Text", Item, cellDefinition.EntityField.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                tb.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
                                 tb.Tag = cellDefinition;
 
                                 // Height is the number of text lines times the rounded-up font
@@ -421,9 +421,9 @@ namespace Draritix.Producer.Windows.Forms
                               }
                             case FieldDisplayControl.TextBoxCode: {
                                 int? height = cellDefinition.Height;
-                                Control tb = CreateTextBoxControl(cellDefinition.EntityField, height ?? 1, true);
+                                Control tb = CreateTextBoxControl(cellDefinition.DatabaseColumn, height ?? 1, true);
                                 e = tb;
-                                tb.DataBindings.Add("Text", Item, cellDefinition.EntityField.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                tb.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
                                 tb.Tag = cellDefinition;
 
                                 // The code variant differs from TextBox only in its monospace
@@ -445,17 +445,17 @@ namespace Draritix.Producer.Windows.Forms
                             case FieldDisplayControl.PasswordBox:
                             case FieldDisplayControl.MemoBox:
                             case FieldDisplayControl.EmailBox: {
-                                Control control = CreateTextBoxControl(cellDefinition.EntityField, cellDefinition.DisplayControl);
+                                Control control = CreateTextBoxControl(cellDefinition.DatabaseColumn, cellDefinition.DisplayControl);
                                 e = control;
-                                control.DataBindings.Add("Text", Item, cellDefinition.EntityField.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                control.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
                                 control.Tag = cellDefinition;
                                 break;
                               }
                             case FieldDisplayControl.TextBox: {
                                 int? height = cellDefinition.Height;
-                                Control tb = CreateTextBoxControl(cellDefinition.EntityField, height ?? 1, false);
+                                Control tb = CreateTextBoxControl(cellDefinition.DatabaseColumn, height ?? 1, false);
                                 e = tb;
-                                tb.DataBindings.Add("Text", Item, cellDefinition.EntityField.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                tb.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
                                 tb.Tag = cellDefinition;
 
                                 tb.Height = (height ?? 1) * Convert.ToInt32(Math.Ceiling(tb.Font.GetHeight())) + tb.Padding.Top + tb.Padding.Bottom;
@@ -463,9 +463,9 @@ namespace Draritix.Producer.Windows.Forms
                               }
                             case FieldDisplayControl.TextBoxCode: {
                                 int? height = cellDefinition.Height;
-                                Control tb = CreateTextBoxControl(cellDefinition.EntityField, height ?? 1, false);
+                                Control tb = CreateTextBoxControl(cellDefinition.DatabaseColumn, height ?? 1, false);
                                 e = tb;
-                                tb.DataBindings.Add("Text", Item, cellDefinition.EntityField.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                tb.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
                                 tb.Tag = cellDefinition;
 
                                 tb.Font = new Font(FontFamily.GenericMonospace, tb.Font.Size);
@@ -485,7 +485,7 @@ namespace Draritix.Producer.Windows.Forms
                                 TextWithButtonOptions textWithButtonOptions = selectorHandler.textWithButtonOptions;
 
                                 var textWithButton = new TextWithButton(
-                                    cellDefinition.EntityField.MaxLength, Item, cellDefinition.EntityField, textWithButtonOptions.ReferenceFactory,
+                                    cellDefinition.DatabaseColumn.MaxLength, Item, cellDefinition.DatabaseColumn, textWithButtonOptions.ReferenceFactory,
                                     textWithButtonOptions.ReferenceImageField, textWithButtonOptions.ReferenceLabelField, textWithButtonOptions.LabelField,
                                     textWithButtonOptions.ImageEntityField, textWithButtonOptions.EmptyImage, textWithButtonOptions.CouldNotFindImage,
                                     textWithButtonOptions.ReferenceField, new Action<TextWithButton>(selectorHandler.OpenDefaultSelector)
@@ -512,26 +512,26 @@ namespace Draritix.Producer.Windows.Forms
                                   control.CustomFormat = cellDefinition.Format;
                                 }
 
-                                if (cellDefinition.EntityField != null) {
+                                if (cellDefinition.DatabaseColumn != null) {
                                   // The picker's check box is only offered for nullable fields,
                                   // where unchecking it means no value.
-                                  control.ShowCheckBox = cellDefinition.EntityField.Nullable;
+                                  control.ShowCheckBox = cellDefinition.DatabaseColumn.Nullable;
 
-                                  if (!cellDefinition.EntityField.Nullable) {
+                                  if (!cellDefinition.DatabaseColumn.Nullable) {
                                     if (Item.IsNew) {
                                       // A new record gets the current time in a non-nullable date
                                       // field before binding, so the bound picker starts from a
                                       // real value.
-                                      Item.SetField(cellDefinition.EntityField, DateTime.Now);
+                                      Item.SetField(cellDefinition.DatabaseColumn, DateTime.Now);
                                     }
                                   }
 
                                   // Non-nullable pickers are always checked. Nullable ones start
                                   // unchecked until binding supplies a value.
-                                  control.Checked = !cellDefinition.EntityField.Nullable;
+                                  control.Checked = !cellDefinition.DatabaseColumn.Nullable;
                                 }
 
-                                control.DataBindings.Add("Value", Item, cellDefinition.EntityField.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                control.DataBindings.Add("Value", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
 
                                 break;
                               }
@@ -544,18 +544,18 @@ namespace Draritix.Producer.Windows.Forms
                                   control.CustomFormat = cellDefinition.Format;
                                 }
 
-                                if (cellDefinition.EntityField != null) {
-                                  control.ShowCheckBox = cellDefinition.EntityField.Nullable;
+                                if (cellDefinition.DatabaseColumn != null) {
+                                  control.ShowCheckBox = cellDefinition.DatabaseColumn.Nullable;
 
-                                  if (!cellDefinition.EntityField.Nullable) {
+                                  if (!cellDefinition.DatabaseColumn.Nullable) {
                                     if (Item.IsNew) {
-                                      Item.SetField(cellDefinition.EntityField, DateTime.Now);
+                                      Item.SetField(cellDefinition.DatabaseColumn, DateTime.Now);
                                     }
                                   }
 
-                                  control.Checked = !cellDefinition.EntityField.Nullable;
+                                  control.Checked = !cellDefinition.DatabaseColumn.Nullable;
                                 }
-                                control.DataBindings.Add("Value", Item, cellDefinition.EntityField.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                control.DataBindings.Add("Value", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
 
                                 break;
                               }
@@ -568,19 +568,19 @@ namespace Draritix.Producer.Windows.Forms
                                   control.CustomFormat = cellDefinition.Format;
                                 }
 
-                                if (cellDefinition.EntityField != null) {
-                                  control.ShowCheckBox = cellDefinition.EntityField.Nullable;
+                                if (cellDefinition.DatabaseColumn != null) {
+                                  control.ShowCheckBox = cellDefinition.DatabaseColumn.Nullable;
 
-                                  if (!cellDefinition.EntityField.Nullable) {
+                                  if (!cellDefinition.DatabaseColumn.Nullable) {
                                     if (Item.IsNew) {
-                                      Item.SetField(cellDefinition.EntityField, DateTime.Now);
+                                      Item.SetField(cellDefinition.DatabaseColumn, DateTime.Now);
                                     }
                                   }
 
-                                  control.Checked = !cellDefinition.EntityField.Nullable;
+                                  control.Checked = !cellDefinition.DatabaseColumn.Nullable;
                                 }
 
-                                control.DataBindings.Add("Value", Item, cellDefinition.EntityField.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                control.DataBindings.Add("Value", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
 
                                 break;
                               }
@@ -589,7 +589,7 @@ namespace Draritix.Producer.Windows.Forms
 
                                 e = control;
 
-                                control.DataBindings.Add("SelectedValue", Item, cellDefinition.EntityField.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                control.DataBindings.Add("SelectedValue", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
                                 control.Tag = cellDefinition;
 
                                 // Changes to the pick list are handled when the control loses
@@ -601,7 +601,7 @@ namespace Draritix.Producer.Windows.Forms
                                 var control = CreateCheckBoxControl();
 
                                 e = control;
-                                control.DataBindings.Add("Checked", Item, cellDefinition.EntityField.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                control.DataBindings.Add("Checked", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
 
                                 break;
                               }
@@ -612,12 +612,12 @@ namespace Draritix.Producer.Windows.Forms
                                 control.Anchor = AnchorStyles.Left;
                                 control.Margin = new System.Windows.Forms.Padding(0, 4, 0, 4);
 
-                                control.DecimalPlaces = Convert.ToDecimal(cellDefinition.EntityField.Scale);
+                                control.DecimalPlaces = Convert.ToDecimal(cellDefinition.DatabaseColumn.Scale);
 
                                 // precision is the number of integer digits: total precision minus
                                 // scale. Example: precision 5 and scale 2 give 3, so the range is
                                 // -999.9 to 999.9. With PositiveValues the range is 0 to 999.9.
-                                int precision = (cellDefinition.EntityField.Precision ?? 0) - (cellDefinition.EntityField.Scale ?? 0);
+                                int precision = (cellDefinition.DatabaseColumn.Precision ?? 0) - (cellDefinition.DatabaseColumn.Scale ?? 0);
 
                                 if ((cellDefinition.Options & DetailsEditFieldDefinitionOptions.PositiveValues) != 0) {
                                   control.Minimum = 0;
@@ -629,12 +629,12 @@ namespace Draritix.Producer.Windows.Forms
                                   control.Maximum = Convert.ToDecimal(Math.Pow(10, precision) - 0.1);
                                 }
 
-                                string format = string.Format(CultureInfo.CurrentCulture, "0.{0}", new string('0', cellDefinition.EntityField.Scale ?? 0));
+                                string format = string.Format(CultureInfo.CurrentCulture, "0.{0}", new string('0', cellDefinition.DatabaseColumn.Scale ?? 0));
                                 if (!string.IsNullOrEmpty(cellDefinition.Format)) {
                                   format = cellDefinition.Format;
                                 }
 
-                                control.DataBindings.Add("Value", Item, cellDefinition.EntityField.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
+                                control.DataBindings.Add("Value", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
                                 break;
                               }
                             case FieldDisplayControl.SpinEditPercentage: {
@@ -648,9 +648,9 @@ namespace Draritix.Producer.Windows.Forms
                                 control.Anchor = AnchorStyles.Left;
                                 control.Margin = new System.Windows.Forms.Padding(0, 4, 0, 4);
 
-                                control.DecimalPlaces = Convert.ToDecimal(cellDefinition.EntityField.Scale);
+                                control.DecimalPlaces = Convert.ToDecimal(cellDefinition.DatabaseColumn.Scale);
 
-                                int precision = (cellDefinition.EntityField.Precision ?? 0) - (cellDefinition.EntityField.Scale ?? 0);
+                                int precision = (cellDefinition.DatabaseColumn.Precision ?? 0) - (cellDefinition.DatabaseColumn.Scale ?? 0);
 
                                 if ((cellDefinition.Options & DetailsEditFieldDefinitionOptions.PositiveValues) != 0) {
                                   control.Minimum = 0;
@@ -660,12 +660,12 @@ namespace Draritix.Producer.Windows.Forms
                                   control.Maximum = Convert.ToDecimal(Math.Pow(10, precision) - 0.1);
                                 }
 
-                                string format = string.Format(CultureInfo.CurrentCulture, "0.{0}", new string('0', cellDefinition.EntityField.Scale ?? 0));
+                                string format = string.Format(CultureInfo.CurrentCulture, "0.{0}", new string('0', cellDefinition.DatabaseColumn.Scale ?? 0));
                                 if (!string.IsNullOrEmpty(cellDefinition.Format)) {
                                   format = cellDefinition.Format;
                                 }
 
-                                control.DataBindings.Add("Value", Item, cellDefinition.EntityField.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
+                                control.DataBindings.Add("Value", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
                                 break;
                               }
                             case FieldDisplayControl.SpinEditBillableDay: {
@@ -674,9 +674,9 @@ namespace Draritix.Producer.Windows.Forms
                                 control.Anchor = AnchorStyles.Left;
                                 control.Margin = new System.Windows.Forms.Padding(0, 4, 0, 4);
 
-                                control.DecimalPlaces = Convert.ToDecimal(cellDefinition.EntityField.Scale);
+                                control.DecimalPlaces = Convert.ToDecimal(cellDefinition.DatabaseColumn.Scale);
 
-                                int precision = (cellDefinition.EntityField.Precision ?? 0) - (cellDefinition.EntityField.Scale ?? 0);
+                                int precision = (cellDefinition.DatabaseColumn.Precision ?? 0) - (cellDefinition.DatabaseColumn.Scale ?? 0);
 
                                 if (((cellDefinition.Options) & DetailsEditFieldDefinitionOptions.PositiveValues) != 0) {
                                   control.Minimum = 0;
@@ -686,12 +686,12 @@ namespace Draritix.Producer.Windows.Forms
                                   control.Maximum = Convert.ToDecimal(Math.Pow(10, precision) - 0.1);
                                 }
 
-                                string format = string.Format(CultureInfo.CurrentCulture, "0.{0}", new string('0', cellDefinition.EntityField.Scale ?? 0));
+                                string format = string.Format(CultureInfo.CurrentCulture, "0.{0}", new string('0', cellDefinition.DatabaseColumn.Scale ?? 0));
                                 if (!string.IsNullOrEmpty(cellDefinition.Format)) {
                                   format = cellDefinition.Format;
                                 }
 
-                                control.DataBindings.Add("Value", Item, cellDefinition.EntityField.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
+                                control.DataBindings.Add("Value", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
                                 break;
                               }
                             case FieldDisplayControl.BildBox: {
@@ -704,7 +704,7 @@ namespace Draritix.Producer.Windows.Forms
                                 // The field's bytes are decoded into an image. The copy into a new
                                 // Bitmap lets the stream and the decoded image be disposed at
                                 // once, which Image.FromStream would otherwise need kept open.
-                                using (var stream = new MemoryStream(DataUtility.ConvertToByteArr(Item.GetField(cellDefinition.EntityField)))) {
+                                using (var stream = new MemoryStream(DataUtility.ConvertToByteArr(Item.GetField(cellDefinition.DatabaseColumn)))) {
                                   using (Image loadedImage = Image.FromStream(stream)) {
                                     image = new Bitmap(loadedImage);
                                   }
@@ -745,8 +745,8 @@ namespace Draritix.Producer.Windows.Forms
                               }
                             case FieldDisplayControl.CompanyLogoImage:
                             case FieldDisplayControl.GuidImage: {
-                                TextBox control = CreateTextBoxControl(cellDefinition.EntityField, cellDefinition.DisplayControl);
-                                control.DataBindings.Add("Text", Item, cellDefinition.EntityField.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                TextBox control = CreateTextBoxControl(cellDefinition.DatabaseColumn, cellDefinition.DisplayControl);
+                                control.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
                                 // The text box uses a custom auto-complete source instead of a
                                 // built-in one.
                                 control.AutoCompleteSource = AutoCompleteSource.CustomSource;
@@ -767,7 +767,7 @@ namespace Draritix.Producer.Windows.Forms
                                 break;
                               }
                             case FieldDisplayControl.FileUploadControl: {
-                                var control = CreateFileUploadControl(cellDefinition.EntityField);
+                                var control = CreateFileUploadControl(cellDefinition.DatabaseColumn);
                                 control.Tag = cellDefinition;
 
                                 e = control;
@@ -778,7 +778,7 @@ namespace Draritix.Producer.Windows.Forms
                               // rebuild. The inner catch reports it, and the finally block still
                               // resumes layout and painting.
                               throw new Exception(string.Format(DataContext.Current.Translations.fenladex_unknown_displaycontrol_on_detailspanebase,
-                                  GetType().ToString(), cellDefinition.EntityField.FieldName, cellDefinition.DisplayControl ?? cellDefinition.EntityField.DisplayControl));
+                                  GetType().ToString(), cellDefinition.DatabaseColumn.FieldName, cellDefinition.DisplayControl ?? cellDefinition.DatabaseColumn.DisplayControl));
                           }
                         }
                       } else if (cellDefinition.GetContent != null) {

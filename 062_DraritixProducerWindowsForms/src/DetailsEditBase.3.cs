@@ -71,12 +71,12 @@ namespace Draritix.Producer.Windows.Forms
                     if (String.IsNullOrEmpty(picklistOptions.ValueMember)) { comboBox.ValueMember = picklistOptions.DisplayMember; }
                     else { comboBox.ValueMember = picklistOptions.ValueMember; }
 
-                    if (null != cellDefinition.EntityField)
+                    if (null != cellDefinition.DatabaseColumn)
                     {
                         // A nullable field with exactly one candidate is preselected with that
                         // candidate's value. ValueMember is looked up by reflection on the
                         // element's runtime type.
-                        if (cellDefinition.EntityField.Nullable
+                        if (cellDefinition.DatabaseColumn.Nullable
                         && null != data
                         && data.Count() == 1)
                         {
@@ -88,7 +88,7 @@ namespace Draritix.Producer.Windows.Forms
 
                                 if (null != prop)
                                 {
-                                    Item.SetField(cellDefinition.EntityField, prop.GetValue(elem, null));
+                                    Item.SetField(cellDefinition.DatabaseColumn, prop.GetValue(elem, null));
 
                                     // Returning here skips the clear-on-empty step, so the
                                     // preselected value stays.
@@ -103,7 +103,7 @@ namespace Draritix.Producer.Windows.Forms
                     if (null == data
                     || data.Count() == 0)
                     {
-                        Item.SetField(cellDefinition.EntityField, null);
+                        Item.SetField(cellDefinition.DatabaseColumn, null);
                     }
                 }
                 else if (null != picklistOptions.Factory)
@@ -127,7 +127,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     if (null != picklistOptions.GetFilterObject)
                     {
-                        filterObject = picklistOptions.GetFilterObject(this, new GetFilterObjectEventArgs(this, cellDefinition.EntityField, cellDefinition.Key));
+                        filterObject = picklistOptions.GetFilterObject(this, new GetFilterObjectEventArgs(this, cellDefinition.DatabaseColumn, cellDefinition.Key));
                     }
 
                     // A callback may return null. An empty FilterObject then means an unfiltered
@@ -159,7 +159,7 @@ namespace Draritix.Producer.Windows.Forms
                     // Int32.MaxValue as the limit fetches every matching row.
                     IEntityCollection catalogData = picklistOptions.Factory.FetchMulti(filterObject, false, Int32.MaxValue, false);
 
-                    if (cellDefinition.EntityField.Nullable)
+                    if (cellDefinition.DatabaseColumn.Nullable)
                     {
                         // Nullable fields get an empty item whose value is null, so the user can
                         // pick "no value".
@@ -174,7 +174,7 @@ namespace Draritix.Producer.Windows.Forms
                     // Preselection here is the reverse of the callback path: it applies only to
                     // non-nullable fields. The empty item inserted above would otherwise make the
                     // count at least 2.
-                    if (!cellDefinition.EntityField.Nullable
+                    if (!cellDefinition.DatabaseColumn.Nullable
                     && null != catalogData)
                     {
                         if (catalogData.Count == 1)
@@ -182,7 +182,7 @@ namespace Draritix.Producer.Windows.Forms
                             // If there is only one available use that one for the initial selection.
                             IEntity entity = catalogData[0];
 
-                            Item.SetField(cellDefinition.EntityField, entity.GetField(picklistOptions.ValueField));
+                            Item.SetField(cellDefinition.DatabaseColumn, entity.GetField(picklistOptions.ValueField));
 
                             return;
                         }
@@ -193,7 +193,7 @@ namespace Draritix.Producer.Windows.Forms
                     if (null == catalogData
                     || catalogData.Count == 0)
                     {
-                        Item.SetField(cellDefinition.EntityField, null);
+                        Item.SetField(cellDefinition.DatabaseColumn, null);
                     }
                 }
             }

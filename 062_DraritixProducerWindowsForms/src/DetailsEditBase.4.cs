@@ -257,7 +257,7 @@ namespace Draritix.Producer.Windows.Forms
                   {
                      foreach (DetailsEditFieldDefinition cellDefinitionDescription in cellDefinitionForColumn.Values)
                      {
-                        if (cellDefinitionDescription.EntityField == entityField)
+                        if (cellDefinitionDescription.DatabaseColumn == entityField)
                         {
                            // Found a match.
                            //
@@ -363,7 +363,7 @@ namespace Draritix.Producer.Windows.Forms
                   // then matches a cell whose Key is null.
                   if ((entityField != null)
                      &&
-                     (cellDefinitionDescription.EntityField == entityField))
+                     (cellDefinitionDescription.DatabaseColumn == entityField))
                   {
                      // Found a match.
                      //
@@ -395,7 +395,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                foreach (DetailsEditFieldDefinition cellDefinitionDescription in cellDefinitionForColumn.Values)
                {
-                  if (entityField != null && cellDefinitionDescription.EntityField != null && cellDefinitionDescription.EntityField.Name == entityField.Name)
+                  if (entityField != null && cellDefinitionDescription.DatabaseColumn != null && cellDefinitionDescription.DatabaseColumn.Name == entityField.Name)
                   {
                      return cellDefinitionDescription.Control;
                   }
@@ -434,7 +434,7 @@ namespace Draritix.Producer.Windows.Forms
                   // returns the edit control.
                   if ((entityField != null)
                      &&
-                     (cellDefinitionDescription.EntityField == entityField))
+                     (cellDefinitionDescription.DatabaseColumn == entityField))
                   {
                      // Found a match.
                      //
@@ -468,7 +468,7 @@ namespace Draritix.Producer.Windows.Forms
                   // returns the whole definition.
                   if ((entityField != null)
                       &&
-                      (cellDefinitionDescription.EntityField == entityField))
+                      (cellDefinitionDescription.DatabaseColumn == entityField))
                   {
                      // Found a match.
                      //

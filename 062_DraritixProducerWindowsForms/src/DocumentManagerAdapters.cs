@@ -29,7 +29,7 @@ namespace Draritix.Producer.Windows.Forms
     public void RefreshContent()
     {
       GlobalState owner = GlobalState.ForAuto();
-      documentManager.RefreshContent(owner, ProducerExecutionOptions.GetExecutionOptions(owner));
+      documentManager.RefreshContent(owner, ProducerExecutionOptions.GetExecutionOptions(owner, null));
     }
 
     /// <summary>

@@ -42,7 +42,7 @@ namespace Draritix.Producer.Windows.Forms
     public FindResult()
     {
       _gs = GlobalState.ForAuto();
-      _eo = ProducerExecutionOptions.GetExecutionOptions( _gs );
+      _eo = ProducerExecutionOptions.GetExecutionOptions( _gs , null);
     }
 
     public FindResult(

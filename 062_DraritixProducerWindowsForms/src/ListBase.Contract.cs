@@ -22,15 +22,5 @@ namespace Draritix.Producer.Windows.Forms
         public string FunctionCode => Function;
 
         public void RefreshContent(GlobalState owner, ExecutionOptions executionOptions) => RefreshContent();
-
-        /// <summary>Runs the add action now, and the remove action when the control is disposed.</summary>
-        public void RegisterEventHandler(Action add, Action remove = null)
-        {
-            add?.Invoke();
-            if (remove != null)
-            {
-                Disposed += (sender, e) => remove();
-            }
-        }
     }
 }

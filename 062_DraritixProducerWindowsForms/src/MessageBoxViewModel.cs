@@ -158,7 +158,7 @@ namespace Draritix.Producer.Windows.Forms
             // rather than the instance options.
             get
             {
-                ExecutionOptions executionOptions2 = ProducerExecutionOptions.GetExecutionOptions(owner);
+                ExecutionOptions executionOptions2 = ProducerExecutionOptions.GetExecutionOptions(owner, null);
 
                 // 64 is only the initial capacity. The builder grows if needed.
                 StringBuilder versionBuilder = new StringBuilder(64);

@@ -60,7 +60,7 @@ namespace Draritix.Producer.Windows.Forms
             // Trace calls in this control use this state and these options, so both are fetched
             // once per instance.
             glo = GlobalState.ForAuto();
-            exeOpt = ProducerExecutionOptions.GetExecutionOptions(glo);
+            exeOpt = ProducerExecutionOptions.GetExecutionOptions(glo, null);
 
             // Completion draws on the same item list that ValidateInput searches with FindString,
             // so a completed entry also passes validation.

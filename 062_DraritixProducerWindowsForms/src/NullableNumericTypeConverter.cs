@@ -18,7 +18,7 @@ namespace Draritix.Producer.Windows.Forms
     /// Shared by every instance; created once when the class is first used.
     /// </summary>
     private static readonly GlobalState _owner          = GlobalState.ForAuto("UserMessageTextConverter");
-    private static readonly ExecutionOptions _executionOptions = ProducerExecutionOptions.GetExecutionOptions(_owner);
+    private static readonly ExecutionOptions _executionOptions = ProducerExecutionOptions.GetExecutionOptions(_owner, null);
 
     /// <summary>
     /// Each block first passes through a value already of the target type, then maps empty inputs,

@@ -15,7 +15,7 @@ namespace Draritix.Producer.Windows.Forms
   public class NumericToDecimalConverter : IValueConverter
   {
     private static readonly GlobalState owner          = GlobalState.ForAuto();
-    private static readonly ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(owner);
+    private static readonly ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(owner, null);
 
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {

@@ -20,7 +20,7 @@ namespace Draritix.Producer.Windows.Forms
     /// the editor it opens.
     /// </summary>
     private static readonly GlobalState owner = GlobalState.ForAuto();
-    private static readonly ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(owner);
+    private static readonly ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(owner, null);
     
     /// <summary>
     /// Default constructor.

@@ -16,7 +16,7 @@ namespace Draritix.Producer.Windows.Forms
     {
         private static readonly GlobalState _owner = GlobalState.ForAuto();
 
-        private static readonly ExecutionOptions _executionOptions = ProducerExecutionOptions.GetExecutionOptions(_owner);
+        private static readonly ExecutionOptions _executionOptions = ProducerExecutionOptions.GetExecutionOptions(_owner, null);
 
         public DataTemplate DefaultTemplate { get; set; }
 

@@ -87,7 +87,7 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
       // still leaves a usable control.
       try
       {
-          Draritix.Basics.ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(ownerClass);
+          Draritix.Basics.ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(ownerClass, null);
 
           SetupSampleMenu();
           
@@ -150,7 +150,7 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
     /// exist before the static constructor body runs.
     /// </summary>
     private static readonly GlobalState _ = GlobalState.ForAuto("c:\\smoke\\ws-27.0\\Draritix.Producer\\src\\Draritix.Producer.Windows.Forms\\QueryTool\\QueryTool2.cs", ".cctor");
-    private static readonly ExecutionOptions __ = ProducerExecutionOptions.GetExecutionOptions(_);
+    private static readonly ExecutionOptions __ = ProducerExecutionOptions.GetExecutionOptions(_, null);
 
     /// <summary>
     /// Create the necessary locations to store promoted SQL and scripts.

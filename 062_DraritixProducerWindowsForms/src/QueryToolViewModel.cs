@@ -962,7 +962,7 @@ public class QueryToolViewModel : ViewModelBase,
             // Execution options are looked up from the owner on the spot, because this method
             // receives none.
             var eoToolPane =
-                ProducerExecutionOptions.GetExecutionOptions(owner);
+                ProducerExecutionOptions.GetExecutionOptions(owner, null);
 
             ApplicationErrorHelper.HandleUnexpectedException(
                 Owner, eoToolPane, null, ex);
@@ -1280,7 +1280,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             var eoDocuments_OnCollectionChanged =
-                ProducerExecutionOptions.GetExecutionOptions(owner);
+                ProducerExecutionOptions.GetExecutionOptions(owner, null);
 
             ApplicationErrorHelper.HandleUnexpectedException(
                 Owner, eoDocuments_OnCollectionChanged, null, ex);
@@ -1302,7 +1302,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             var eoDocuments_IsExecutingChanged =
-                ProducerExecutionOptions.GetExecutionOptions(owner);
+                ProducerExecutionOptions.GetExecutionOptions(owner, null);
 
             ApplicationErrorHelper.HandleUnexpectedException(
                 Owner, eoDocuments_IsExecutingChanged, null, ex);
@@ -1502,7 +1502,7 @@ public class QueryToolViewModel : ViewModelBase,
     private void SetPrivileges()
     {
         var eoNew =
-            ProducerExecutionOptions.GetExecutionOptions(owner);
+            ProducerExecutionOptions.GetExecutionOptions(owner, null);
 
         // Run and Run All share a single privilege, so they are always shown or hidden together.
         var userPrivileges
@@ -1589,7 +1589,7 @@ public class QueryToolViewModel : ViewModelBase,
         get
         {
             var eoPartitionInfos =
-                ProducerExecutionOptions.GetExecutionOptions(owner);
+                ProducerExecutionOptions.GetExecutionOptions(owner, null);
 
             return ((DataContextBase)DataContext.Current).
                       GetConnectionManager(owner, eoPartitionInfos).
@@ -1619,7 +1619,7 @@ public class QueryToolViewModel : ViewModelBase,
         try
         {
             var eoOnClosing =
-                ProducerExecutionOptions.GetExecutionOptions(owner);
+                ProducerExecutionOptions.GetExecutionOptions(owner, null);
 
             var swToStopAll = DateTime.UtcNow;
 
@@ -1678,7 +1678,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             var eoClosing =
-                   ProducerExecutionOptions.GetExecutionOptions(owner);
+                   ProducerExecutionOptions.GetExecutionOptions(owner, null);
 
             ApplicationErrorHelper.HandleUnexpectedException(
                 Owner, eoClosing, null, ex);
@@ -1702,7 +1702,7 @@ public class QueryToolViewModel : ViewModelBase,
         catch (Exception ex)
         {
             var eoClose =
-                ProducerExecutionOptions.GetExecutionOptions(owner);
+                ProducerExecutionOptions.GetExecutionOptions(owner, null);
 
             ApplicationErrorHelper.HandleUnexpectedException(
                 Owner, eoClose, null, ex);
@@ -1717,7 +1717,7 @@ public class QueryToolViewModel : ViewModelBase,
     public bool CanCloseDocument(QueryToolDocumentViewModel document)
     {
         var eoClose =
-            ProducerExecutionOptions.GetExecutionOptions(owner);
+            ProducerExecutionOptions.GetExecutionOptions(owner, null);
 
         try
         {
@@ -3874,7 +3874,7 @@ public class QueryToolViewModel : ViewModelBase,
         string filePath;
 
         var eoSave =
-            ProducerExecutionOptions.GetExecutionOptions(owner);
+            ProducerExecutionOptions.GetExecutionOptions(owner, null);
 
         // A document never saved must get a path from the dialog even on a plain Save. Save As
         // always asks.
@@ -4052,7 +4052,7 @@ public class QueryToolViewModel : ViewModelBase,
     private void SetConnectionLabel()
     {
         var eoSetConnectionLabel =
-            ProducerExecutionOptions.GetExecutionOptions(owner);
+            ProducerExecutionOptions.GetExecutionOptions(owner, null);
 
         try
         {

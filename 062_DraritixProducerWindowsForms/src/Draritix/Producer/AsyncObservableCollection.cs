@@ -65,7 +65,7 @@ namespace Draritix.Producer
                 // A failing handler goes to central error handling instead of out of Add or
                 // Remove, so the item change itself stays done.
                 GlobalState processingState = GlobalState.ForAuto();
-                ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(processingState);
+                ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(processingState, null);
                 ApplicationErrorHelper.HandleUnexpectedException(processingState, executionOptions, null, ex);
             }
         }
@@ -90,7 +90,7 @@ namespace Draritix.Producer
             catch (Exception ex)
             {
                 GlobalState processingState = GlobalState.ForAuto();
-                ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(processingState);
+                ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(processingState, null);
                 ApplicationErrorHelper.HandleUnexpectedException(processingState, executionOptions, null, ex);
             }
         }
