@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Draritix.Basics;
 using Draritix.Base.Implementation;
 using Draritix.Data;
+using Draritix.Producer.Data;
 
 namespace Draritix.Producer.Windows.Forms;
 

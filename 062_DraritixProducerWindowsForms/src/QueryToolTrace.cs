@@ -1,6 +1,7 @@
 using Infragistics.Win.UltraWinGrid;
 
 using Draritix.Basics;
+using Draritix.Producer.Data;
 
 using System;
 using System.Linq;
