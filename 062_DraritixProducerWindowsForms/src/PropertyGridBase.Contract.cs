@@ -45,7 +45,7 @@ namespace Draritix.Producer.Windows.Forms
         public List<string> GetKeywords(ExecutionOptions executionOptions)
         {
             List<string> result = new List<string>();
-            string keyword = Data.DataContext.Current.GetTranslation(Factory.EntityFields.LabelPlural);
+            string keyword = Producer.Data.DataContext.Current.GetTranslation(Factory.EntityFields.LabelPlural);
 
             if (!string.IsNullOrEmpty(keyword))
             {

@@ -606,7 +606,7 @@ namespace Draritix.Producer.Windows.Forms
                 // when that fetch returns null.
                 if (!datasourceSet || Item == null)
                 {
-                    throw new Exception(string.Format(Data.DataContext.Current.Translations.fenladex_datasource_not_set_on_propertygridbase, this.GetType().ToString()));
+                    throw new Exception(string.Format(Producer.Data.DataContext.Current.Translations.fenladex_datasource_not_set_on_propertygridbase, this.GetType().ToString()));
                 }
 
                 // The grid and toolbar are rebuilt only on first activation or after a data source
@@ -706,7 +706,7 @@ namespace Draritix.Producer.Windows.Forms
                                 UtilityBase.Current.AddSeperatorIfNeeded(toolStrip);
 
                                 ToolStripDropDownButton reportButtonMenu =
-                                    new ToolStripDropDownButton(Data.DataContext.Current.Translations.fenladex_reports, global::Draritix.Producer.Windows.Forms.Properties.Resources.report_16);
+                                    new ToolStripDropDownButton(Producer.Data.DataContext.Current.Translations.fenladex_reports, global::Draritix.Producer.Windows.Forms.Properties.Resources.report_16);
 
                                 toolStrip.Items.Add(reportButtonMenu);
                                 CreateReportMenu(tree, reportButtonMenu, null);
@@ -717,7 +717,7 @@ namespace Draritix.Producer.Windows.Forms
                     // Audit info
                     if (UtilityBase.Current.IsUserPrivileged("AU"))
                     {
-                        ToolStripButton auditButton = new ToolStripButton(Data.DataContext.Current.Translations.fenladex_audit, global::Draritix.Producer.Windows.Forms.Properties.Resources.agent);
+                        ToolStripButton auditButton = new ToolStripButton(Producer.Data.DataContext.Current.Translations.fenladex_audit, global::Draritix.Producer.Windows.Forms.Properties.Resources.agent);
                         auditButton.Click += delegate
                         {
                             AuditForm aF = new AuditForm();
@@ -733,7 +733,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     // Clicking the main part of the split button sets interval 0, which refreshes
                     // once and stops automatic refresh.
-                    refreshToolStripButton = new ToolStripSplitButton(Data.DataContext.Current.Translations.fenladex_refresh_button, global::Draritix.Producer.Windows.Forms.Properties.Resources.Refresh);
+                    refreshToolStripButton = new ToolStripSplitButton(Producer.Data.DataContext.Current.Translations.fenladex_refresh_button, global::Draritix.Producer.Windows.Forms.Properties.Resources.Refresh);
                     refreshToolStripButton.Click += new EventHandler(delegate(object sender, EventArgs e)
                         {
                             RefreshInterval = 0;
@@ -755,7 +755,7 @@ namespace Draritix.Producer.Windows.Forms
                     // Compare properties.
                     UtilityBase.Current.AddSeperatorIfNeeded(toolStrip);
 
-                    ToolStripButton compareToolStripButton = new ToolStripButton(Data.DataContext.Current.Translations.fenladex_compare);
+                    ToolStripButton compareToolStripButton = new ToolStripButton(Producer.Data.DataContext.Current.Translations.fenladex_compare);
                     compareToolStripButton.Click += new EventHandler(compareToolStripButton_Click);
                     toolStrip.Items.Add(compareToolStripButton);
    
@@ -827,16 +827,16 @@ namespace Draritix.Producer.Windows.Forms
             {
                 case 10:
                 case 30:
-                    refreshMenuOption = new ToolStripMenuItem(string.Format(Data.DataContext.Current.Translations.fenladex_every_x_seconds, refreshInterval.ToString()));
+                    refreshMenuOption = new ToolStripMenuItem(string.Format(Producer.Data.DataContext.Current.Translations.fenladex_every_x_seconds, refreshInterval.ToString()));
                     break;
                 
                 case 60:
                 case 5 * 60:
-                    refreshMenuOption = new ToolStripMenuItem(string.Format(Data.DataContext.Current.Translations.fenladex_every_x_minutes, (refreshInterval / 60).ToString()));
+                    refreshMenuOption = new ToolStripMenuItem(string.Format(Producer.Data.DataContext.Current.Translations.fenladex_every_x_minutes, (refreshInterval / 60).ToString()));
                     break;
                 
                 default:
-                    refreshMenuOption = new ToolStripMenuItem(Data.DataContext.Current.Translations.fenladex_refresh_once);
+                    refreshMenuOption = new ToolStripMenuItem(Producer.Data.DataContext.Current.Translations.fenladex_refresh_once);
                     break;
             }
 
@@ -1067,7 +1067,7 @@ namespace Draritix.Producer.Windows.Forms
         {
             get
             {
-                return Data.DataContext.Current.GetTranslation(Factory.EntityFields.LabelPlural);
+                return Producer.Data.DataContext.Current.GetTranslation(Factory.EntityFields.LabelPlural);
             }
         }
 

@@ -73,14 +73,14 @@ namespace Draritix.Producer.Windows.Forms
       Text = string.Format(
         Properties.Resources.WindowNameFormat,
         UtilityBase.Current.ApplicationName,
-        Data.DataContext.Current.Translations.fenladex_variables);
+        Producer.Data.DataContext.Current.Translations.fenladex_variables);
 
-      dataTypeLabel.Text = Data.DataContext.Current.Translations.fenladex_data_type;
-      valueLabel.Text = Data.DataContext.Current.Translations.fenladex_value;
-      dataTypeLabel.Text = Data.DataContext.Current.Translations.fenladex_data_type;
+      dataTypeLabel.Text = Producer.Data.DataContext.Current.Translations.fenladex_data_type;
+      valueLabel.Text = Producer.Data.DataContext.Current.Translations.fenladex_value;
+      dataTypeLabel.Text = Producer.Data.DataContext.Current.Translations.fenladex_data_type;
 
-      okButton.Text = Data.DataContext.Current.Translations.fenladex_ok_button;
-      cancelButton.Text = Data.DataContext.Current.Translations.fenladex_cancel_button;
+      okButton.Text = Producer.Data.DataContext.Current.Translations.fenladex_ok_button;
+      cancelButton.Text = Producer.Data.DataContext.Current.Translations.fenladex_cancel_button;
 
       parametersListBox.SelectedIndexChanged += parametersListBox_SelectedIndexChanged;
       dataTypeComboBox.SelectedIndexChanged += dataTypeComboBox_SelectedIndexChanged;

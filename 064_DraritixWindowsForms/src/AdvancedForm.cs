@@ -49,6 +49,16 @@ namespace Draritix.Windows.Forms
         }
 
         /// <summary>
+        /// Constructor for a form whose work runs under the state and execution options of its creator.
+        /// </summary>
+        public AdvancedForm(Draritix.Basics.GlobalState parentOwner, Draritix.Basics.ExecutionOptions executionOptions)
+            : this()
+        {
+            owner                 = parentOwner;
+            this.executionOptions = executionOptions;
+        }
+
+        /// <summary>
         /// Removes the subscription when the form is disposed, so the provider does not keep
         /// calling the closed form.
         /// </summary>
