@@ -46,12 +46,12 @@ namespace Draritix.Producer.Windows.Forms
 
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ApplicationLanguageSummaryForm(owner, executionOptions);
+            return new ApplicationLanguageSummaryForm();
         }
 
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ApplicationLanguageEditForm(owner, executionOptions);
+            return new ApplicationLanguageEditForm();
         }
 
         public override void Activate()

@@ -60,12 +60,12 @@ namespace Draritix.Producer.Windows.Forms
 
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ApplicationUserSummaryForm(owner, executionOptions);
+            return new ApplicationUserSummaryForm();
         }
         
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ApplicationUserEditForm(owner, executionOptions);
+            return new ApplicationUserEditForm();
         }
 
         /// <summary>

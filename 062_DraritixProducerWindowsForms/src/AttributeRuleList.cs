@@ -75,12 +75,12 @@ namespace Draritix.Producer.Windows.Forms
 
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new AttributeRuleSummaryForm(owner, executionOptions);
+            return new AttributeRuleSummaryForm();
         }
         
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new AttributeRuleEditForm(owner, executionOptions);
+            return new AttributeRuleEditForm();
         }
 
         public override void Activate()

@@ -586,7 +586,7 @@ public class AvailableObjectsList : AdvancedControl, IDocument
               : objectName + "@" + tag.Key;
 
             // ReSharper disable once UseObjectOrCollectionInitializer
-            var describeForm = new DescribeForm(ownerClass, executionOptionsClass);
+            var describeForm = new DescribeForm();
 
             describeForm.SetDataSource(ownerClass, executionOptionsClass, null, fullyQualifiedName, true);
             describeForm.Show(this);
@@ -596,7 +596,7 @@ public class AvailableObjectsList : AdvancedControl, IDocument
               PredefinedPackageFunction predefinedPackageFunction))
           {
             // ReSharper disable once UseObjectOrCollectionInitializer
-            var describeForm = new DescribeForm(ownerClass, executionOptionsClass);
+            var describeForm = new DescribeForm();
 
             describeForm.SetDataSource(predefinedPackage, predefinedPackageFunction, null);
             describeForm.Show(this);

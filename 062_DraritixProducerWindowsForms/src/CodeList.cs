@@ -66,12 +66,12 @@ namespace Draritix.Producer.Windows.Forms
 
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new CodeSummaryForm(owner, executionOptions);
+            return new CodeSummaryForm();
         }
         
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new CodeEditForm(owner, executionOptions);
+            return new CodeEditForm();
         }
 
         /// <summary>

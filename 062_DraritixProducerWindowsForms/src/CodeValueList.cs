@@ -47,12 +47,12 @@ namespace Draritix.Producer.Windows.Forms
 
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new CodeValueSummaryForm(owner, executionOptions);
+            return new CodeValueSummaryForm();
         }
         
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new CodeValueEditForm(owner, executionOptions);
+            return new CodeValueEditForm();
         }
 
         public override void Activate()

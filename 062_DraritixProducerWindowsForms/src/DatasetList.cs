@@ -68,12 +68,12 @@ namespace Draritix.Producer.Windows.Forms
 
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new DatasetSummaryForm(owner, executionOptions);
+            return new DatasetSummaryForm();
         }
 
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new DatasetEditForm(owner, executionOptions);
+            return new DatasetEditForm();
         }
 
         /// <summary>

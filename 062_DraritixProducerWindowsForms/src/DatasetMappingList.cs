@@ -70,12 +70,12 @@ namespace Draritix.Producer.Windows.Forms
 
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new DatasetMappingSummaryForm(owner, executionOptions);
+            return new DatasetMappingSummaryForm();
         }
 
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new DatasetMappingEditForm(owner, executionOptions);
+            return new DatasetMappingEditForm();
         }
 
         /// <summary>

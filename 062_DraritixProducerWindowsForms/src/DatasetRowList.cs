@@ -79,12 +79,12 @@ namespace Draritix.Producer.Windows.Forms
 
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new DatasetRowSummaryForm(owner, executionOptions);
+            return new DatasetRowSummaryForm();
         }
 
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new DatasetRowEditForm(owner, executionOptions);
+            return new DatasetRowEditForm();
         }
 
         /// <summary>

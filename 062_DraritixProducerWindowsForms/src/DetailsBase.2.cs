@@ -3343,9 +3343,7 @@ namespace Draritix.Producer.Windows.Forms
                         out activeState);
 
                 var form =
-                    new AuditForm(
-                        owner,
-                        executionOptions);
+                    new AuditForm();
 
                 form.SetDataSource(
                     Item,

@@ -69,12 +69,12 @@ namespace Draritix.Producer.Windows.Forms
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-      return new ApplicationLanguageEditForm(owner, executionOptions);
+      return new ApplicationLanguageEditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-      return new ApplicationLanguageSummaryForm(owner, executionOptions);
+      return new ApplicationLanguageSummaryForm();
     }
   }
 }

@@ -64,12 +64,12 @@ namespace Draritix.Producer.Windows.Forms
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-      return new ApplicationUserEditForm(owner, executionOptions);
+      return new ApplicationUserEditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-      return new ApplicationUserSummaryForm(owner, executionOptions);
+      return new ApplicationUserSummaryForm();
     }
   }
 }

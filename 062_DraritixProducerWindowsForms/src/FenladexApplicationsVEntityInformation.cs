@@ -244,12 +244,12 @@ namespace Draritix.Producer.Windows.Forms
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-      return new ApplicationEditForm(owner, executionOptions);
+      return new ApplicationEditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-      return new ApplicationSummaryForm(owner, executionOptions);
+      return new ApplicationSummaryForm();
     }
   }
 }

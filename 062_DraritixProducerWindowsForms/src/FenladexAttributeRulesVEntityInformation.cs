@@ -91,12 +91,12 @@ namespace Draritix.Producer.Windows.Forms
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-      return new AttributeRuleEditForm(owner, executionOptions);
+      return new AttributeRuleEditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-      return new AttributeRuleSummaryForm(owner, executionOptions);
+      return new AttributeRuleSummaryForm();
     }
   }
 }

@@ -103,14 +103,14 @@ namespace Draritix.Producer.Windows.Forms
       CreateEditForm( GlobalState owner,
                       ExecutionOptions executionOptions )
     {
-      return new CodeValueEditForm( owner, executionOptions );
+      return new CodeValueEditForm();
     }
 
     public override ISummaryBaseForm
       CreateSummaryForm( GlobalState owner,
                          ExecutionOptions executionOptions )
     {
-      return new CodeValueSummaryForm( owner, executionOptions );
+      return new CodeValueSummaryForm();
     }
   }
 }

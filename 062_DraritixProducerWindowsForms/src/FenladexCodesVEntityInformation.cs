@@ -88,14 +88,14 @@ namespace Draritix.Producer.Windows.Forms
                       ExecutionOptions executionOptions )
     {
       // Each call returns a new form instance bound to the given state and options.
-      return new CodeEditForm( owner, executionOptions );
+      return new CodeEditForm();
     }
 
     public override ISummaryBaseForm
       CreateSummaryForm( GlobalState owner,
                          ExecutionOptions executionOptions )
     {
-      return new CodeSummaryForm( owner, executionOptions );
+      return new CodeSummaryForm();
     }
   }
 }

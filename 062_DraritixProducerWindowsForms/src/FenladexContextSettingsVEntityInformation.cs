@@ -60,14 +60,14 @@ namespace Draritix.Producer.Windows.Forms
     {
       // Opens the preferences edit form for context settings, so the record type and form names
       // differ.
-      return new PreferencesEditForm( owner, executionOptions );
+      return new PreferencesEditForm();
     }
 
     public override ISummaryBaseForm
       CreateSummaryForm( GlobalState owner,
                          ExecutionOptions executionOptions )
     {
-      return new PreferencesSummaryForm( owner, executionOptions );
+      return new PreferencesSummaryForm();
     }
   }
 }

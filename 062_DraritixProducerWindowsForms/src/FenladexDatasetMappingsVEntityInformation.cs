@@ -34,14 +34,14 @@ namespace Draritix.Producer.Windows.Forms
                       ExecutionOptions executionOptions )
     {
       // Each call returns a new edit form bound to the given state and options.
-      return new DatasetMappingEditForm( owner, executionOptions );
+      return new DatasetMappingEditForm();
     }
 
     public override ISummaryBaseForm
       CreateSummaryForm( GlobalState owner,
                          ExecutionOptions executionOptions )
     {
-      return new DatasetMappingSummaryForm( owner, executionOptions );
+      return new DatasetMappingSummaryForm();
     }
   }
 }

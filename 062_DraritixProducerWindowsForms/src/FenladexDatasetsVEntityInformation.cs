@@ -56,14 +56,14 @@ namespace Draritix.Producer.Windows.Forms
                       ExecutionOptions executionOptions )
     {
       // Each call returns a new edit form bound to the given state and options.
-      return new DatasetEditForm( owner, executionOptions );
+      return new DatasetEditForm();
     }
 
     public override ISummaryBaseForm
       CreateSummaryForm( GlobalState owner,
                          ExecutionOptions executionOptions )
     {
-      return new DatasetSummaryForm( owner, executionOptions );
+      return new DatasetSummaryForm();
     }
   }
 }

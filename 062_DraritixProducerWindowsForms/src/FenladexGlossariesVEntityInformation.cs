@@ -86,14 +86,14 @@ namespace Draritix.Producer.Windows.Forms
                       ExecutionOptions executionOptions )
     {
       // Each call returns a new edit form bound to the given state and options.
-      return new GlossaryEditForm( owner, executionOptions );
+      return new GlossaryEditForm();
     }
 
     public override ISummaryBaseForm
       CreateSummaryForm( GlobalState owner,
                          ExecutionOptions executionOptions )
     {
-      return new GlossarySummaryForm( owner, executionOptions );
+      return new GlossarySummaryForm();
     }
   }
 }

@@ -89,14 +89,14 @@ namespace Draritix.Producer.Windows.Forms
                       ExecutionOptions executionOptions )
     {
       // Each call returns a new edit form bound to the given state and options.
-      return new GlossaryTermEditForm( owner, executionOptions );
+      return new GlossaryTermEditForm();
     }
 
     public override ISummaryBaseForm
       CreateSummaryForm( GlobalState owner,
                          ExecutionOptions executionOptions )
     {
-      return new GlossaryTermSummaryForm( owner, executionOptions );
+      return new GlossaryTermSummaryForm();
     }
   }
 }

@@ -58,14 +58,14 @@ namespace Draritix.Producer.Windows.Forms
                       ExecutionOptions executionOptions )
     {
       // Each call returns a new edit form bound to the given state and options.
-      return new IndexColumnEditForm( owner, executionOptions );
+      return new IndexColumnEditForm();
     }
 
     public override ISummaryBaseForm
       CreateSummaryForm( GlobalState owner,
                          ExecutionOptions executionOptions )
     {
-      return new IndexColumnSummaryForm( owner, executionOptions );
+      return new IndexColumnSummaryForm();
     }
   }
 }

@@ -107,14 +107,14 @@ namespace Draritix.Producer.Windows.Forms
                       ExecutionOptions executionOptions )
     {
       // Each call returns a new edit form bound to the given state and options.
-      return new IndexEditForm( owner, executionOptions );
+      return new IndexEditForm();
     }
 
     public override ISummaryBaseForm
       CreateSummaryForm( GlobalState owner,
                          ExecutionOptions executionOptions )
     {
-      return new IndexSummaryForm( owner, executionOptions );
+      return new IndexSummaryForm();
     }
   }
 }

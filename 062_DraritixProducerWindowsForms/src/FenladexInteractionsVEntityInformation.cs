@@ -58,14 +58,14 @@ namespace Draritix.Producer.Windows.Forms
                       ExecutionOptions executionOptions )
     {
       // Each call returns a new edit form bound to the given state and options.
-      return new InteractionEditForm( owner, executionOptions );
+      return new InteractionEditForm();
     }
 
     public override ISummaryBaseForm
       CreateSummaryForm( GlobalState owner,
                          ExecutionOptions executionOptions )
     {
-      return new InteractionSummaryForm( owner, executionOptions );
+      return new InteractionSummaryForm();
     }
   }
 }

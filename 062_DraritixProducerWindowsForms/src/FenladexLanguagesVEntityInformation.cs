@@ -57,14 +57,14 @@ namespace Draritix.Producer.Windows.Forms
                       ExecutionOptions executionOptions )
     {
       // Each call returns a new edit form bound to the given state and options.
-      return new LanguageEditForm( owner, executionOptions );
+      return new LanguageEditForm();
     }
 
     public override ISummaryBaseForm
       CreateSummaryForm( GlobalState owner,
                          ExecutionOptions executionOptions )
     {
-      return new LanguageSummaryForm( owner, executionOptions );
+      return new LanguageSummaryForm();
     }
   }
 }

@@ -34,14 +34,14 @@ namespace Draritix.Producer.Windows.Forms
                       ExecutionOptions executionOptions )
     {
       // Each call returns a new edit form bound to the given state and options.
-      return new LoggingEditForm( owner, executionOptions );
+      return new LoggingEditForm();
     }
 
     public override ISummaryBaseForm
       CreateSummaryForm( GlobalState owner,
                          ExecutionOptions executionOptions )
     {
-      return new LoggingSummaryForm( owner, executionOptions );
+      return new LoggingSummaryForm();
     }
   }
 }

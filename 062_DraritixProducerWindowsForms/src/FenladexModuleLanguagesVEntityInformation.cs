@@ -58,14 +58,14 @@ namespace Draritix.Producer.Windows.Forms
                       ExecutionOptions executionOptions )
     {
       // Each call returns a new edit form bound to the given state and options.
-      return new ModuleLanguageEditForm( owner, executionOptions );
+      return new ModuleLanguageEditForm();
     }
 
     public override ISummaryBaseForm
       CreateSummaryForm( GlobalState owner,
                          ExecutionOptions executionOptions )
     {
-      return new ModuleLanguageSummaryForm( owner, executionOptions );
+      return new ModuleLanguageSummaryForm();
     }
   }
 }

@@ -90,11 +90,11 @@ public class FenladexModuleParametersVEntityInformation
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new ModuleParameterEditForm(owner, executionOptions);
+        return new ModuleParameterEditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new ModuleParameterSummaryForm(owner, executionOptions);
+        return new ModuleParameterSummaryForm();
     }
 }

@@ -59,11 +59,11 @@ public class FenladexModuleViewUsagesVEntityInformation
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new ModuleViewUsageEditForm(owner, executionOptions);
+        return new ModuleViewUsageEditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new ModuleViewUsageSummaryForm(owner, executionOptions);
+        return new ModuleViewUsageSummaryForm();
     }
 }

@@ -69,11 +69,11 @@ public class FenladexModulesVEntityInformation
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new ModuleEditForm(owner, executionOptions);
+        return new ModuleEditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new ModuleSummaryForm(owner, executionOptions);
+        return new ModuleSummaryForm();
     }
 }

@@ -25,11 +25,11 @@ public class FenladexPartitionUsersVEntityInformation
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new PartitionUserEditForm(owner, executionOptions);
+        return new PartitionUserEditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new PartitionUserSummaryForm(owner, executionOptions);
+        return new PartitionUserSummaryForm();
     }
 }

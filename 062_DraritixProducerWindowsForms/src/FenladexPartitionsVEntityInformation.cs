@@ -42,11 +42,11 @@ public class FenladexPartitionsVEntityInformation
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new PartitionEditForm(owner, executionOptions);
+        return new PartitionEditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new PartitionSummaryForm(owner, executionOptions);
+        return new PartitionSummaryForm();
     }
 }

@@ -74,11 +74,11 @@ public class FenladexRefConstraintsVEntityInformation
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new RefConstraintEditForm(owner, executionOptions);
+        return new RefConstraintEditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new RefConstraintSummaryForm(owner, executionOptions);
+        return new RefConstraintSummaryForm();
     }
 }

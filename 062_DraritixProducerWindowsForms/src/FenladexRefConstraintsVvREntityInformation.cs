@@ -74,11 +74,11 @@ public class FenladexRefConstraintsVvREntityInformation
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new RefConstraintVvREditForm(owner, executionOptions);
+        return new RefConstraintVvREditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new RefConstraintVvRSummaryForm(owner, executionOptions);
+        return new RefConstraintVvRSummaryForm();
     }
 }

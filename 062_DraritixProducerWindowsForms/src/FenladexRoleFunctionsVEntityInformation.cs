@@ -42,11 +42,11 @@ public class FenladexRoleFunctionsVEntityInformation
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new RoleFunctionEditForm(owner, executionOptions);
+        return new RoleFunctionEditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new RoleFunctionSummaryForm(owner, executionOptions);
+        return new RoleFunctionSummaryForm();
     }
 }

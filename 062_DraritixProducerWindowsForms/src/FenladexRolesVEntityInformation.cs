@@ -42,11 +42,11 @@ public class FenladexRolesVEntityInformation
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new RoleEditForm(owner, executionOptions);
+        return new RoleEditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new RoleSummaryForm(owner, executionOptions);
+        return new RoleSummaryForm();
     }
 }

@@ -56,11 +56,11 @@ public class FenladexServerPagesVEntityInformation
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new ServerPageEditForm(owner, executionOptions);
+        return new ServerPageEditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new ServerPageSummaryForm(owner, executionOptions);
+        return new ServerPageSummaryForm();
     }
 }

@@ -41,11 +41,11 @@ public class FenladexSettingsVEntityInformation
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new SettingsEditForm(owner, executionOptions);
+        return new SettingsEditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new SettingsSummaryForm(owner, executionOptions);
+        return new SettingsSummaryForm();
     }
 }

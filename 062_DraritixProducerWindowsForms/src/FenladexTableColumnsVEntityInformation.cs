@@ -76,11 +76,11 @@ public class FenladexTableColumnsVEntityInformation
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new TableColumnEditForm(owner, executionOptions);
+        return new TableColumnEditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new TableColumnSummaryForm(owner, executionOptions);
+        return new TableColumnSummaryForm();
     }
 }

@@ -74,11 +74,11 @@ public class FenladexTablesVEntityInformation
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new TableEditForm(owner, executionOptions);
+        return new TableEditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new TableSummaryForm(owner, executionOptions);
+        return new TableSummaryForm();
     }
 }

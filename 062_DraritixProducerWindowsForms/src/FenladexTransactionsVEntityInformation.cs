@@ -53,11 +53,11 @@ namespace Draritix.Producer.Windows.Forms
     /// </summary>
     public override IDetailsEditBaseForm CreateEditForm(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
     {
-      return new TransactionEditForm(owner, executionOptions);
+      return new TransactionEditForm();
     }
     public override ISummaryBaseForm CreateSummaryForm(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
     {
-      return new TransactionSummaryForm(owner, executionOptions);
+      return new TransactionSummaryForm();
     }
   }
 }

@@ -53,11 +53,11 @@ namespace Draritix.Producer.Windows.Forms
     /// </summary>
     public override IDetailsEditBaseForm CreateEditForm(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
     {
-      return new TranslationEditForm(owner, executionOptions);
+      return new TranslationEditForm();
     }
     public override ISummaryBaseForm CreateSummaryForm(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
     {
-      return new TranslationSummaryForm(owner, executionOptions);
+      return new TranslationSummaryForm();
     }
   }
 }

@@ -52,11 +52,11 @@ namespace Draritix.Producer.Windows.Forms
     /// </summary>
     public override IDetailsEditBaseForm CreateEditForm(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
     {
-      return new UserRoleEditForm(owner, executionOptions);
+      return new UserRoleEditForm();
     }
     public override ISummaryBaseForm CreateSummaryForm(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
     {
-      return new UserRoleSummaryForm(owner, executionOptions);
+      return new UserRoleSummaryForm();
     }
   }
 }

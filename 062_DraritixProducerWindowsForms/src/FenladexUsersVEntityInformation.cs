@@ -57,11 +57,11 @@ namespace Draritix.Producer.Windows.Forms
     }
     public override IDetailsEditBaseForm CreateEditForm(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
     {
-      return new UserEditForm(owner, executionOptions);
+      return new UserEditForm();
     }
     public override ISummaryBaseForm CreateSummaryForm(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
     {
-      return new UserSummaryForm(owner, executionOptions);
+      return new UserSummaryForm();
     }
   }
 }

@@ -61,11 +61,11 @@ namespace Draritix.Producer.Windows.Forms
     }
     public override IDetailsEditBaseForm CreateEditForm(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
     {
-      return new ViewColumnEditForm(owner, executionOptions);
+      return new ViewColumnEditForm();
     }
     public override ISummaryBaseForm CreateSummaryForm(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
     {
-      return new ViewColumnSummaryForm(owner, executionOptions);
+      return new ViewColumnSummaryForm();
     }
   }
 }

@@ -53,11 +53,11 @@ namespace Draritix.Producer.Windows.Forms
     /// </summary>
     public override IDetailsEditBaseForm CreateEditForm(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
     {
-      return new ViewElementEditForm(owner, executionOptions);
+      return new ViewElementEditForm();
     }
     public override ISummaryBaseForm CreateSummaryForm(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
     {
-      return new ViewElementSummaryForm(owner, executionOptions);
+      return new ViewElementSummaryForm();
     }
   }
 }

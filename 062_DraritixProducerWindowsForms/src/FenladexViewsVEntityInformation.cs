@@ -69,11 +69,11 @@ namespace Draritix.Producer.Windows.Forms
     }
     public override IDetailsEditBaseForm CreateEditForm(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
     {
-      return new ViewEditForm(owner, executionOptions);
+      return new ViewEditForm();
     }
     public override ISummaryBaseForm CreateSummaryForm(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
     {
-      return new ViewSummaryForm(owner, executionOptions);
+      return new ViewSummaryForm();
     }
   }
 }

@@ -29,11 +29,11 @@ namespace Draritix.Producer.Windows.Forms
     }
     public override IDetailsEditBaseForm CreateEditForm(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
     {
-      return new WsCacheEditForm(owner, executionOptions);
+      return new WsCacheEditForm();
     }
     public override ISummaryBaseForm CreateSummaryForm(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
     {
-      return new WsCacheSummaryForm(owner, executionOptions);
+      return new WsCacheSummaryForm();
     }
   }
 }

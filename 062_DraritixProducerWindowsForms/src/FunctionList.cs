@@ -39,11 +39,11 @@ public class FunctionList : ListBase<
 
   protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
   {
-    return new FunctionSummaryForm(owner, executionOptions);
+    return new FunctionSummaryForm();
   }
   
   protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
   {
-    return new FunctionEditForm(owner, executionOptions);
+    return new FunctionEditForm();
   }
 }

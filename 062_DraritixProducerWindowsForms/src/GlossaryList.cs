@@ -57,12 +57,12 @@ public class GlossaryList : ListBase<
 
   protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
   {
-    return new GlossarySummaryForm(owner, executionOptions);
+    return new GlossarySummaryForm();
   }
   
   protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
   {
-    return new GlossaryEditForm(owner, executionOptions);
+    return new GlossaryEditForm();
   }
 
   /// <summary>

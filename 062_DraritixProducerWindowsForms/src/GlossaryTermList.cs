@@ -37,12 +37,12 @@ public class GlossaryTermList : ListBase<
 
   protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
   {
-    return new GlossaryTermSummaryForm(owner, executionOptions);
+    return new GlossaryTermSummaryForm();
   }
   
   protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
   {
-    return new GlossaryTermEditForm(owner, executionOptions);
+    return new GlossaryTermEditForm();
   }
 
   /// <summary>

@@ -38,12 +38,12 @@ public class IndexColumnList : ListBase<
 
   protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
   {
-    return new IndexColumnSummaryForm(owner, executionOptions);
+    return new IndexColumnSummaryForm();
   }
   
   protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
   {
-    return new IndexColumnEditForm(owner, executionOptions);
+    return new IndexColumnEditForm();
   }
 
   /// <summary>

@@ -35,12 +35,12 @@ public class IndexList : ListBase<
 
   protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
   {
-    return new IndexSummaryForm(owner, executionOptions);
+    return new IndexSummaryForm();
   }
   
   protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
   {
-    return new IndexEditForm(owner, executionOptions);
+    return new IndexEditForm();
   }
 
   /// <summary>

@@ -43,11 +43,11 @@ public class InteractionList : ListBase<
 
   protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
   {
-    return new InteractionSummaryForm(owner, executionOptions);
+    return new InteractionSummaryForm();
   }
   
   protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
   {
-    return new InteractionEditForm(owner, executionOptions);
+    return new InteractionEditForm();
   }
 }

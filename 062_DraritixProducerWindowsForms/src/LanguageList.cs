@@ -40,11 +40,11 @@ public class LanguageList : ListBase<
 
   protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
   {
-    return new LanguageSummaryForm(owner, executionOptions);
+    return new LanguageSummaryForm();
   }
   
   protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
   {
-    return new LanguageEditForm(owner, executionOptions);
+    return new LanguageEditForm();
   }
 }

@@ -85,7 +85,7 @@ namespace Draritix.Producer.Windows.Forms
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
             // The summary form opened from this list is always a LicenseSummaryForm.
-            return new LicenseSummaryForm(owner, executionOptions);
+            return new LicenseSummaryForm();
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace Draritix.Producer.Windows.Forms
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
             // Adding or editing a licence from this list always opens a LicenseEditForm.
-            return new LicenseEditForm (owner, executionOptions);
+            return new LicenseEditForm ();
         }
     }
 }

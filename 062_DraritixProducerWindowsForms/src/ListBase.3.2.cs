@@ -405,7 +405,7 @@ namespace Draritix.Producer.Windows.Forms
                                 // behaves the same way.
                                 var eventHandler = new EventHandler((sender, e) =>
                                     {
-                                        var dialog = new AuditForm(ownerClass, executionOptionsClass);
+                                        var dialog = new AuditForm();
                                         dialog.SetDataSource(SelectedRow, Factory, FunctionCode, allowView, allowEdit, EnableAdd, EnableEdit, EnableDelete);
                                         dialog.Show(this);
                                     });
@@ -548,7 +548,7 @@ namespace Draritix.Producer.Windows.Forms
                                 // privilege and unsaved-rows checks.
                                 var eventHandler = new EventHandler((sender, e) =>
                                     {
-                                        var dialog = new AuditForm(ownerClass, executionOptionsClass);
+                                        var dialog = new AuditForm();
                                         dialog.SetDataSource(SelectedRow, Factory, FunctionCode, allowView, allowEdit, EnableAdd, EnableEdit, EnableDelete);
                                         dialog.Show(this);
                                     });

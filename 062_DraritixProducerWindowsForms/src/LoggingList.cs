@@ -102,7 +102,7 @@ namespace Draritix.Producer.Windows.Forms
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
             // The summary form opened from this list is always a LoggingSummaryForm.
-            return new LoggingSummaryForm(owner, executionOptions);
+            return new LoggingSummaryForm();
         }
 
         /// <summary>
@@ -113,7 +113,7 @@ namespace Draritix.Producer.Windows.Forms
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
             // Adding or editing an entry from this list always opens a LoggingEditForm.
-            return new LoggingEditForm (owner, executionOptions);
+            return new LoggingEditForm ();
         }
 
         /// <summary>

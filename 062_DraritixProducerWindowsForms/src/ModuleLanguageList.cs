@@ -46,7 +46,7 @@ namespace Draritix.Producer.Windows.Forms
         {
             // Each call hands back a new summary form built on the same global state and execution
             // options as this list.
-            return new ModuleLanguageSummaryForm(owner, executionOptions);
+            return new ModuleLanguageSummaryForm();
         }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace Draritix.Producer.Windows.Forms
         {
             // Each call hands back a new edit form built on the same global state and execution
             // options, so adding and editing share the same context.
-            return new ModuleLanguageEditForm(owner, executionOptions);
+            return new ModuleLanguageEditForm();
         }
     }
 }

@@ -53,7 +53,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <returns></returns>
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ModuleSummaryForm(owner, executionOptions);
+            return new ModuleSummaryForm();
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <returns></returns>
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ModuleEditForm(owner, executionOptions);
+            return new ModuleEditForm();
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <returns></returns>
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ModuleParameterSummaryForm(owner, executionOptions);
+            return new ModuleParameterSummaryForm();
         }
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <returns></returns>
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ModuleParameterEditForm(owner, executionOptions);
+            return new ModuleParameterEditForm();
         }
 
         /// <summary>

@@ -78,7 +78,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <returns></returns>
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ModuleViewUsageSummaryForm(owner, executionOptions);
+            return new ModuleViewUsageSummaryForm();
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <returns></returns>
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ModuleViewUsageEditForm(owner, executionOptions);
+            return new ModuleViewUsageEditForm();
         }
 
         /// <summary>

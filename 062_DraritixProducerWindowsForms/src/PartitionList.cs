@@ -47,7 +47,7 @@ namespace Draritix.Producer.Windows.Forms
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
             // Each call creates a new summary form that shares this list's global state.
-            return new PartitionSummaryForm(owner, executionOptions);
+            return new PartitionSummaryForm();
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <returns></returns>
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new PartitionEditForm(owner, executionOptions);
+            return new PartitionEditForm();
         }
     }
 }

@@ -86,14 +86,14 @@ namespace Draritix.Producer.Windows.Forms
         protected override ISummaryBaseForm CreateSummaryForm(
             GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new PartitionUserSummaryForm(owner, executionOptions);
+            return new PartitionUserSummaryForm();
         }
 
         /// <summary>creates a add edit form</summary>
         protected override IDetailsEditBaseForm CreateAddEditForm(
             GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new PartitionUserEditForm(owner, executionOptions);
+            return new PartitionUserEditForm();
         }
 
         #endregion

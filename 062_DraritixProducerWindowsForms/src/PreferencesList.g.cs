@@ -74,14 +74,14 @@ namespace Draritix.Producer.Windows.Forms
         protected override ISummaryBaseForm CreateSummaryForm(
             GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new PreferencesSummaryForm(owner, executionOptions);
+            return new PreferencesSummaryForm();
         }
 
         /// <summary>creates a add edit form</summary>
         protected override IDetailsEditBaseForm CreateAddEditForm(
             GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new PreferencesEditForm(owner, executionOptions);
+            return new PreferencesEditForm();
         }
 
         #endregion

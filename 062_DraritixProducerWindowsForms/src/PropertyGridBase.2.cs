@@ -1687,7 +1687,7 @@ namespace Draritix.Producer.Windows.Forms
                     var isUserPrivileged = UtilityBase.Current.IsUserPrivileged(owner, executionOptions,
                         functionCode2, out var isUserPrivilegedForChanges, out _);
 
-                    AuditForm auditForm = new AuditForm(owner, executionOptions);
+                    AuditForm auditForm = new AuditForm();
                     auditForm.SetDataSource(entity2, (IFactory)Factory, functionCode2, isUserPrivileged, isUserPrivilegedForChanges,
                         Factory.EntityFields.CanInsert,
                         Factory.EntityFields.CanUpdate,

@@ -1797,7 +1797,7 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
     {
       try
       {
-        var form = new QueryToolViewForm(ownerClass, executionOptionsClass);
+        var form = new QueryToolViewForm();
 
         form.SetDataSource();
         form.Show();
@@ -1893,7 +1893,7 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
         }
         else
         {
-          var form = new DebugTraceListenerForm(ownerClass, executionOptionsClass);
+          var form = new DebugTraceListenerForm();
 
           form.Show();
         }

@@ -76,14 +76,14 @@ namespace Draritix.Producer.Windows.Forms
         protected override ISummaryBaseForm CreateSummaryForm(
             GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new RefConstraintSummaryForm(owner, executionOptions);
+            return new RefConstraintSummaryForm();
         }
 
         /// <summary>creates a add edit form</summary>
         protected override IDetailsEditBaseForm CreateAddEditForm(
             GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new RefConstraintEditForm(owner, executionOptions);
+            return new RefConstraintEditForm();
         }
 
         #endregion

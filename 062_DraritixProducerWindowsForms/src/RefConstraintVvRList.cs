@@ -130,12 +130,12 @@ namespace Draritix.Producer.Windows.Forms
         
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new RefConstraintVvRSummaryForm(owner,executionOptions);
+            return new RefConstraintVvRSummaryForm();
         }
         
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new RefConstraintVvREditForm(owner,executionOptions);
+            return new RefConstraintVvREditForm();
         }
         
         /// <summary>

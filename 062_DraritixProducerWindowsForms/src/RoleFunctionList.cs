@@ -74,12 +74,12 @@ namespace Draritix.Producer.Windows.Forms
         
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new RoleFunctionSummaryForm(owner,executionOptions);
+            return new RoleFunctionSummaryForm();
         }
         
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new RoleFunctionEditForm(owner,executionOptions);
+            return new RoleFunctionEditForm();
         }
         
         /// <summary>

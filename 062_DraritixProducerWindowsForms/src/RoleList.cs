@@ -71,12 +71,12 @@ namespace Draritix.Producer.Windows.Forms
         
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new RoleSummaryForm(owner,executionOptions);
+            return new RoleSummaryForm();
         }
         
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new RoleEditForm(owner,executionOptions);
+            return new RoleEditForm();
         }
     }
 }

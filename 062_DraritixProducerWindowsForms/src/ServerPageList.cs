@@ -77,12 +77,12 @@ namespace Draritix.Producer.Windows.Forms
         
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ServerPageSummaryForm(owner,executionOptions);
+            return new ServerPageSummaryForm();
         }
         
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ServerPageEditForm(owner,executionOptions);
+            return new ServerPageEditForm();
         }
         
         /// <summary>

@@ -51,7 +51,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <returns>The view used for detail display and entry.</returns>
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new SettingsSummaryForm(owner, executionOptions);
+            return new SettingsSummaryForm();
         }
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <returns>The view used for detail display and entry.</returns>
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new SettingsEditForm(owner, executionOptions);
+            return new SettingsEditForm();
         }
 
         /// <summary>

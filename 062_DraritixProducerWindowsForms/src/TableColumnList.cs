@@ -110,7 +110,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <returns>The view used for detail display and entry.</returns>
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new TableColumnSummaryForm(owner, executionOptions);
+            return new TableColumnSummaryForm();
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <returns>The view used for detail display and entry.</returns>
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new TableColumnEditForm(owner, executionOptions);
+            return new TableColumnEditForm();
         }
 
         /// <summary>

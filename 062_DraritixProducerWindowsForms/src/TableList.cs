@@ -67,12 +67,12 @@ namespace Draritix.Producer.Windows.Forms
 
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new TableSummaryForm(owner, executionOptions);
+            return new TableSummaryForm();
         }
 
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new TableEditForm(owner, executionOptions);
+            return new TableEditForm();
         }
 
         /// <summary>

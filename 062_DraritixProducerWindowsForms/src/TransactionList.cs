@@ -43,12 +43,12 @@ namespace Draritix.Producer.Windows.Forms
 
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new TransactionSummaryForm(owner, executionOptions);
+            return new TransactionSummaryForm();
         }
 
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new TransactionEditForm(owner, executionOptions);
+            return new TransactionEditForm();
         }
     }
 }

@@ -62,12 +62,12 @@ namespace Draritix.Producer.Windows.Forms
 
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new TranslationSummaryForm(owner, executionOptions);
+            return new TranslationSummaryForm();
         }
 
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new TranslationEditForm(owner, executionOptions);
+            return new TranslationEditForm();
         }
 
         /// <summary>

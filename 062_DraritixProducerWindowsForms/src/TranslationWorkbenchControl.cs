@@ -1513,7 +1513,7 @@ namespace Draritix.Producer.Windows.Forms
           return;
         }
 
-        using GlossaryTermEditForm form = new GlossaryTermEditForm(ownerClass, executionOptionsClass);
+        using GlossaryTermEditForm form = new GlossaryTermEditForm();
 
         form.SetDataSource(entity, null);
 
@@ -2537,7 +2537,7 @@ namespace Draritix.Producer.Windows.Forms
         entity.gsy_code = glossaryCode;
       }
 
-      using GlossaryTermEditForm form = new GlossaryTermEditForm(ownerClass, executionOptionsClass);
+      using GlossaryTermEditForm form = new GlossaryTermEditForm();
 
       form.SetDataSource(entity, null);
 
@@ -2770,7 +2770,7 @@ namespace Draritix.Producer.Windows.Forms
         existing.tln_resource_code = resourceCode;
       }
 
-      using TranslationEditForm form = new TranslationEditForm(ownerClass, executionOptionsClass);
+      using TranslationEditForm form = new TranslationEditForm();
 
       form.SetDataSource(existing, null);
 

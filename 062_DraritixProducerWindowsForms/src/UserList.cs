@@ -39,12 +39,12 @@ namespace Draritix.Producer.Windows.Forms
 
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new UserSummaryForm(owner, executionOptions);
+            return new UserSummaryForm();
         }
 
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new UserEditForm(owner, executionOptions);
+            return new UserEditForm();
         }
     }
 }

@@ -59,12 +59,12 @@ namespace Draritix.Producer.Windows.Forms
 
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new UserRoleSummaryForm(owner, executionOptions);
+            return new UserRoleSummaryForm();
         }
 
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new UserRoleEditForm(owner, executionOptions);
+            return new UserRoleEditForm();
         }
 
         /// <summary>

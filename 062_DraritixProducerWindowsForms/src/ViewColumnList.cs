@@ -115,12 +115,12 @@ namespace Draritix.Producer.Windows.Forms
 
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ViewColumnSummaryForm(owner, executionOptions);
+            return new ViewColumnSummaryForm();
         }
 
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ViewColumnEditForm(owner, executionOptions);
+            return new ViewColumnEditForm();
         }
 
         /// <summary>
@@ -192,7 +192,7 @@ namespace Draritix.Producer.Windows.Forms
                             // row.
                             if (_entityTableColumn != null)
                             {
-                                TableColumnSummaryForm _tableColumnSummaryForm = new TableColumnSummaryForm(ownerClass, executionOptionsClass);
+                                TableColumnSummaryForm _tableColumnSummaryForm = new TableColumnSummaryForm();
                                 _tableColumnSummaryForm.SetDataSource(_entityTableColumn);
                                 _tableColumnSummaryForm.Show();
                             }

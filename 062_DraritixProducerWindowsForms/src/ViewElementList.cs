@@ -65,12 +65,12 @@ namespace Draritix.Producer.Windows.Forms
 
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ViewElementSummaryForm(owner, executionOptions);
+            return new ViewElementSummaryForm();
         }
 
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ViewElementEditForm(owner, executionOptions);
+            return new ViewElementEditForm();
         }
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace Draritix.Producer.Windows.Forms
                         // A selected row whose table is not found is skipped without notice.
                         if (_entityTable != null)
                         {
-                            TableSummaryForm _tableSummaryForm = new TableSummaryForm(ownerClass, executionOptionsClass);
+                            TableSummaryForm _tableSummaryForm = new TableSummaryForm();
                             _tableSummaryForm.SetDataSource(_entityTable);
                             _tableSummaryForm.Show();
                         }

@@ -84,7 +84,7 @@ namespace Draritix.Producer.Windows.Forms
         /// </summary>
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ViewSummaryForm(owner, executionOptions);
+            return new ViewSummaryForm();
         }
 
         /// <summary>
@@ -92,7 +92,7 @@ namespace Draritix.Producer.Windows.Forms
         /// </summary>
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ViewEditForm(owner, executionOptions);
+            return new ViewEditForm();
         }
 
         public override void Activate()
@@ -168,7 +168,7 @@ namespace Draritix.Producer.Windows.Forms
         /// </summary>
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new WsCacheSummaryForm(owner, executionOptions);
+            return new WsCacheSummaryForm();
         }
 
         /// <summary>
@@ -176,7 +176,7 @@ namespace Draritix.Producer.Windows.Forms
         /// </summary>
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new WsCacheEditForm(owner, executionOptions);
+            return new WsCacheEditForm();
         }
     }
 }
