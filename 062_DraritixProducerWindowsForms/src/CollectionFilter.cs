@@ -28,6 +28,16 @@ namespace Draritix.Producer.Windows.Forms
             Right = right;
         }
 
+        // The newer screens' form, with the state and execution options that their calls pass first.
+        public CollectionFilter(
+            Draritix.Basics.GlobalState owner,
+            Draritix.Basics.ExecutionOptions executionOptions,
+            EntityField left,
+            EntityField right)
+            : this(left, right)
+        {
+        }
+
         /// <summary>
         /// Constructor for filter on value of column.
         /// </summary>
