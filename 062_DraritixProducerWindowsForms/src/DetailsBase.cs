@@ -1126,7 +1126,7 @@ namespace Draritix.Producer.Windows.Forms
                                                         // entity while the layout is shown.
                                                         c.DataBindings.Add("Text"
                                                           , Item
-                                                          , detailsFieldDefinition.DatabaseColumn.FieldName
+                                                          , detailsFieldDefinition.DatabaseColumn.Name
                                                           , false
                                                           , DataSourceUpdateMode.OnPropertyChanged);
 
@@ -1144,7 +1144,7 @@ namespace Draritix.Producer.Windows.Forms
 
                                                         c.DataBindings.Add("Text"
                                                           , Item
-                                                          , detailsFieldDefinition.DatabaseColumn.FieldName
+                                                          , detailsFieldDefinition.DatabaseColumn.Name
                                                           , false
                                                           , DataSourceUpdateMode.OnPropertyChanged);
 
@@ -1160,7 +1160,7 @@ namespace Draritix.Producer.Windows.Forms
 
                                                         c.DataBindings.Add("Text"
                                                           , Item
-                                                          , detailsFieldDefinition.DatabaseColumn.FieldName
+                                                          , detailsFieldDefinition.DatabaseColumn.Name
                                                           , false
                                                           , DataSourceUpdateMode.OnPropertyChanged);
 
@@ -1358,8 +1358,8 @@ namespace Draritix.Producer.Windows.Forms
 
                                                     // Status images whose field names contain these
                                                     // fragments get a border.
-                                                    if (detailsFieldDefinition.ImageEntityField.FieldName.Contains("active_bitmap")
-                                                        || detailsFieldDefinition.ImageEntityField.FieldName.Contains("ball_type"))
+                                                    if (detailsFieldDefinition.ImageEntityField.Name.Contains("active_bitmap")
+                                                        || detailsFieldDefinition.ImageEntityField.Name.Contains("ball_type"))
                                                     {
                                                         picture.Image = UtilityBase.Current.AddBorderToImage(imgFromField);
                                                     }

@@ -298,7 +298,7 @@ namespace Draritix.Producer.Windows.Forms
                                 var control = CreateCheckBoxControl();
                                 control.Enabled = false;
                                 e = control;
-                                control.DataBindings.Add("Checked", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                control.DataBindings.Add("Checked", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged);
 
                                 // On a new record, the read-only check box's field is set to true.
                                 // The binding above then shows the box checked.
@@ -330,7 +330,7 @@ namespace Draritix.Producer.Windows.Forms
                                   }
                                 }
 
-                                control.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
+                                control.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
 
                                 break;
                               }
@@ -345,7 +345,7 @@ namespace Draritix.Producer.Windows.Forms
                                   format = cellDefinition.Format;
                                 }
 
-                                control.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
+                                control.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
 
                                 break;
                               }
@@ -361,7 +361,7 @@ namespace Draritix.Producer.Windows.Forms
                                   format = @"fenladex_datetime_fmt";
                                 }
 
-                                control.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
+                                control.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
 
                                 break;
                               }
@@ -375,7 +375,7 @@ namespace Draritix.Producer.Windows.Forms
                                   format = @"fenladex_date_fmt";
                                 }
 
-                                control.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
+                                control.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
 
                                 break;
                               }
@@ -389,7 +389,7 @@ namespace Draritix.Producer.Windows.Forms
                                   format = @"fenladex_time_fmt";
                                 }
 
-                                control.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
+                                control.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
 
                                 break;
                               }
@@ -403,14 +403,14 @@ namespace Draritix.Producer.Windows.Forms
                                 // bound to the field.
                                 AdvancedLabel labelWithLinkSupport = CreateLabelControl(true);
                                 e = labelWithLinkSupport;
-                                labelWithLinkSupport.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                labelWithLinkSupport.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged);
                                 break;
                               }
                             case FieldDisplayControl.TextBox: {
                                 int? height = cellDefinition.Height;
                                 Control tb = CreateTextBoxControl(cellDefinition.DatabaseColumn, height ?? 1, true);
                                 e = tb;
-                                tb.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                tb.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged);
                                 tb.Tag = cellDefinition;
 
                                 // Height is the number of text lines times the rounded-up font
@@ -423,7 +423,7 @@ namespace Draritix.Producer.Windows.Forms
                                 int? height = cellDefinition.Height;
                                 Control tb = CreateTextBoxControl(cellDefinition.DatabaseColumn, height ?? 1, true);
                                 e = tb;
-                                tb.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                tb.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged);
                                 tb.Tag = cellDefinition;
 
                                 // The code variant differs from TextBox only in its monospace
@@ -447,7 +447,7 @@ namespace Draritix.Producer.Windows.Forms
                             case FieldDisplayControl.EmailBox: {
                                 Control control = CreateTextBoxControl(cellDefinition.DatabaseColumn, cellDefinition.DisplayControl);
                                 e = control;
-                                control.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                control.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged);
                                 control.Tag = cellDefinition;
                                 break;
                               }
@@ -455,7 +455,7 @@ namespace Draritix.Producer.Windows.Forms
                                 int? height = cellDefinition.Height;
                                 Control tb = CreateTextBoxControl(cellDefinition.DatabaseColumn, height ?? 1, false);
                                 e = tb;
-                                tb.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                tb.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged);
                                 tb.Tag = cellDefinition;
 
                                 tb.Height = (height ?? 1) * Convert.ToInt32(Math.Ceiling(tb.Font.GetHeight())) + tb.Padding.Top + tb.Padding.Bottom;
@@ -465,7 +465,7 @@ namespace Draritix.Producer.Windows.Forms
                                 int? height = cellDefinition.Height;
                                 Control tb = CreateTextBoxControl(cellDefinition.DatabaseColumn, height ?? 1, false);
                                 e = tb;
-                                tb.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                tb.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged);
                                 tb.Tag = cellDefinition;
 
                                 tb.Font = new Font(FontFamily.GenericMonospace, tb.Font.Size);
@@ -531,7 +531,7 @@ namespace Draritix.Producer.Windows.Forms
                                   control.Checked = !cellDefinition.DatabaseColumn.Nullable;
                                 }
 
-                                control.DataBindings.Add("Value", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                control.DataBindings.Add("Value", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged);
 
                                 break;
                               }
@@ -555,7 +555,7 @@ namespace Draritix.Producer.Windows.Forms
 
                                   control.Checked = !cellDefinition.DatabaseColumn.Nullable;
                                 }
-                                control.DataBindings.Add("Value", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                control.DataBindings.Add("Value", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged);
 
                                 break;
                               }
@@ -580,7 +580,7 @@ namespace Draritix.Producer.Windows.Forms
                                   control.Checked = !cellDefinition.DatabaseColumn.Nullable;
                                 }
 
-                                control.DataBindings.Add("Value", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                control.DataBindings.Add("Value", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged);
 
                                 break;
                               }
@@ -589,7 +589,7 @@ namespace Draritix.Producer.Windows.Forms
 
                                 e = control;
 
-                                control.DataBindings.Add("SelectedValue", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                control.DataBindings.Add("SelectedValue", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged);
                                 control.Tag = cellDefinition;
 
                                 // Changes to the pick list are handled when the control loses
@@ -601,7 +601,7 @@ namespace Draritix.Producer.Windows.Forms
                                 var control = CreateCheckBoxControl();
 
                                 e = control;
-                                control.DataBindings.Add("Checked", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                control.DataBindings.Add("Checked", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged);
 
                                 break;
                               }
@@ -634,7 +634,7 @@ namespace Draritix.Producer.Windows.Forms
                                   format = cellDefinition.Format;
                                 }
 
-                                control.DataBindings.Add("Value", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
+                                control.DataBindings.Add("Value", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
                                 break;
                               }
                             case FieldDisplayControl.SpinEditPercentage: {
@@ -665,7 +665,7 @@ namespace Draritix.Producer.Windows.Forms
                                   format = cellDefinition.Format;
                                 }
 
-                                control.DataBindings.Add("Value", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
+                                control.DataBindings.Add("Value", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
                                 break;
                               }
                             case FieldDisplayControl.SpinEditBillableDay: {
@@ -691,7 +691,7 @@ namespace Draritix.Producer.Windows.Forms
                                   format = cellDefinition.Format;
                                 }
 
-                                control.DataBindings.Add("Value", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
+                                control.DataBindings.Add("Value", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged, null, format);
                                 break;
                               }
                             case FieldDisplayControl.BildBox: {
@@ -746,7 +746,7 @@ namespace Draritix.Producer.Windows.Forms
                             case FieldDisplayControl.CompanyLogoImage:
                             case FieldDisplayControl.GuidImage: {
                                 TextBox control = CreateTextBoxControl(cellDefinition.DatabaseColumn, cellDefinition.DisplayControl);
-                                control.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.FieldName, false, DataSourceUpdateMode.OnPropertyChanged);
+                                control.DataBindings.Add("Text", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged);
                                 // The text box uses a custom auto-complete source instead of a
                                 // built-in one.
                                 control.AutoCompleteSource = AutoCompleteSource.CustomSource;
@@ -778,7 +778,7 @@ namespace Draritix.Producer.Windows.Forms
                               // rebuild. The inner catch reports it, and the finally block still
                               // resumes layout and painting.
                               throw new Exception(string.Format(DataContext.Current.Translations.fenladex_unknown_displaycontrol_on_detailspanebase,
-                                  GetType().ToString(), cellDefinition.DatabaseColumn.FieldName, cellDefinition.DisplayControl ?? cellDefinition.DatabaseColumn.DisplayControl));
+                                  GetType().ToString(), cellDefinition.DatabaseColumn.Name, cellDefinition.DisplayControl ?? cellDefinition.DatabaseColumn.DisplayControl));
                           }
                         }
                       } else if (cellDefinition.GetContent != null) {

@@ -163,13 +163,13 @@ namespace Draritix.Producer.Windows.Forms
                     {
                         // Nullable fields get an empty item whose value is null, so the user can
                         // pick "no value".
-                        catalogData.InsertEmptyItem(-1, picklistOptions.ValueField.FieldName, null, selectShowField.FieldName);
+                        catalogData.InsertEmptyItem(-1, picklistOptions.ValueField.Name, null, selectShowField.FieldName);
                     }
 
                     comboBox.DataSource = catalogData;
 
                     comboBox.DisplayMember = selectShowField.FieldName;
-                    comboBox.ValueMember = picklistOptions.ValueField.FieldName;
+                    comboBox.ValueMember = picklistOptions.ValueField.Name;
 
                     // Preselection here is the reverse of the callback path: it applies only to
                     // non-nullable fields. The empty item inserted above would otherwise make the

@@ -303,7 +303,7 @@ namespace Draritix.Producer.Windows.Forms
       // Only one statement or script at a time; a second request is dropped, not queued.
       if (!TryBeginStatementExecution())
       {
-        owner.DraritixTrace(
+        owner.Trace(
           executionOptions,
           "A statement or script is already being executed on these results; the request to execute a script is dropped.",
           "itgenqtl282");
@@ -751,7 +751,7 @@ namespace Draritix.Producer.Windows.Forms
         }
         else
         {
-          ownerClass.DraritixTrace(
+          ownerClass.Trace(
             executionOptionsClass,
             "{0}: already waiting. Update timer.".FormatSafe(this.Name),
             "itgenqtl241");
@@ -773,7 +773,7 @@ namespace Draritix.Producer.Windows.Forms
         }
         else
         {
-          ownerClass.DraritixTrace(
+          ownerClass.Trace(
             executionOptionsClass,
             "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), this.Name, "Action skipped!"),
             "itgenqtl242");
@@ -793,7 +793,7 @@ namespace Draritix.Producer.Windows.Forms
     {
       try
       {
-        ownerClass.DraritixTrace(
+        ownerClass.Trace(
           executionOptionsClass,
           "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), this.Name, "Worker completed..."),
           "itgenqtl243");
@@ -846,7 +846,7 @@ namespace Draritix.Producer.Windows.Forms
         // button until the due time passes.
         if (DateTime.UtcNow > applyRefreshTime)
         {
-          ownerClass.DraritixTrace(
+          ownerClass.Trace(
             executionOptionsClass,
             "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), this.Name, "Waiting done. Apply filter..."),
             "itgenqtl245");
@@ -860,7 +860,7 @@ namespace Draritix.Producer.Windows.Forms
         }
         else if (!IsDisposed && !Disposing)
         {
-          ownerClass.DraritixTrace(
+          ownerClass.Trace(
             executionOptionsClass,
             "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), this.Name, "Waiting done. Keep waiting..."),
             "itgenqtl246");
@@ -874,7 +874,7 @@ namespace Draritix.Producer.Windows.Forms
 
           if (!refreshWorker.IsBusy && IsHandleCreated && (refreshInterval > 0))
           {
-            ownerClass.DraritixTrace(
+            ownerClass.Trace(
               executionOptionsClass,
               "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), this.Name, "Waiting done. Keep still waiting..."),
               "itgenqtl247");
@@ -883,7 +883,7 @@ namespace Draritix.Producer.Windows.Forms
           }
           else
           {
-            ownerClass.DraritixTrace(
+            ownerClass.Trace(
               executionOptionsClass,
               "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), this.Name, "Wait completed... Just update timer"),
               "itgenqtl248");
@@ -896,7 +896,7 @@ namespace Draritix.Producer.Windows.Forms
         }
         else
         {
-          ownerClass.DraritixTrace(
+          ownerClass.Trace(
             executionOptionsClass,
             "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), this.Name, "Disposed!"),
             "itgenqtl249");
@@ -912,7 +912,7 @@ namespace Draritix.Producer.Windows.Forms
     {
       try
       {
-        ownerClass.DraritixTrace(
+        ownerClass.Trace(
           executionOptionsClass,
           "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), this.Name, "Start waiting..."),
           "itgenqtl250");
@@ -1196,7 +1196,7 @@ namespace Draritix.Producer.Windows.Forms
     {
       if (!TryBeginStatementExecution())
       {
-        owner.DraritixTrace(
+        owner.Trace(
           executionOptions,
           "A statement or script is already being executed on these results; the request to execute the statement under the cursor is dropped.",
           "itgenqtl282");
@@ -1256,7 +1256,7 @@ namespace Draritix.Producer.Windows.Forms
                                    {
                                      // Thread abort exception is normal behaviour.
                                      //
-                                     owner.DraritixTrace(
+                                     owner.Trace(
                                        clonedOptions,
                                        "Fetch data was aborted. Silently ignoring.",
                                        "itgenqtl252");
@@ -1265,7 +1265,7 @@ namespace Draritix.Producer.Windows.Forms
                                    {
                                      // User cancelled, silently ignore.
                                      //
-                                     owner.DraritixTrace(
+                                     owner.Trace(
                                        clonedOptions,
                                        "Fetch data was cancelled. Silently ignoring.",
                                        "itgenqtl269");
@@ -1532,7 +1532,7 @@ namespace Draritix.Producer.Windows.Forms
           }
           catch (ThreadAbortException)
           {
-            tailOwner.DraritixTrace(
+            tailOwner.Trace(
               tailExecutionOptions,
               "Background read-ahead was aborted. Silently ignoring.",
               "itgenqtl277");
@@ -1541,14 +1541,14 @@ namespace Draritix.Producer.Windows.Forms
           {
             // User cancelled or a newer run superseded this one.
             //
-            tailOwner.DraritixTrace(
+            tailOwner.Trace(
               tailExecutionOptions,
               "Background read-ahead was cancelled. Silently ignoring.",
               "itgenqtl277");
           }
           catch (Exception e)
           {
-            tailOwner.DraritixTrace(
+            tailOwner.Trace(
               tailExecutionOptions,
               "Background read-ahead stopped: " + e.Message,
               "itgenqtl277");
@@ -1741,7 +1741,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception exceptioninfo) when (OperationAbort.IsAbortException(exceptioninfo) && IsCancelled(readForLiveCancellation))
       {
-        owner.DraritixTrace(
+        owner.Trace(
           executionOptions,
           "Fetching further rows ended after {0:N0} rows: {1}.".FormatSafe(SqlResults?.Data.Count ?? resultsRead, exceptioninfo.Message),
           "itgenqtl252");
@@ -1829,7 +1829,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       else
       {
-        owner.DraritixTrace(
+        owner.Trace(
           executionOptions,
           "The cursor of the statement showing could not be claimed within {0:N0} ms of the stop; it is left to the next statement to dispose of.".FormatSafe(CURSOR_CLAIM_TIMEOUT_MILLISECONDS),
           "itgenqtl252");
@@ -1852,7 +1852,7 @@ namespace Draritix.Producer.Windows.Forms
       // this may take long for large results.
       if (isSelectsResults && isFetchingMore)
       {
-        ownerClass.DraritixTrace(
+        ownerClass.Trace(
           executionOptionsClass,
           "Fetching the remaining rows beyond the {0:N0} read so far before export.".FormatSafe(resultsRead),
           "itgenqtl273");
@@ -2192,7 +2192,7 @@ namespace Draritix.Producer.Windows.Forms
       {
         // Thread abort exception is normal behaviour.
         //
-        owner.DraritixTrace(
+        owner.Trace(
           executionOptions,
           "Fetch SQL results was aborted. Silently ignoring.",
           "itgenqtl254");
@@ -2212,7 +2212,7 @@ namespace Draritix.Producer.Windows.Forms
       {
         // Can be caused by the stop button during execution; no error is reported.
         //
-        owner.DraritixTrace(
+        owner.Trace(
           executionOptions,
           "Fetch SQL results was cancelled. Silently ignoring.",
           "itgenqtl268");
@@ -2345,7 +2345,7 @@ namespace Draritix.Producer.Windows.Forms
           TimeSpan? statementExecutionTime = null;
           DateTime startMoment = DateTime.UtcNow;
 
-          owner.DraritixTrace(
+          owner.Trace(
             executionOptions,
             "Execute '" + statement.CutOutWithEllipsis(100) + "'.",
             "itgenqtl255");
@@ -2492,7 +2492,7 @@ namespace Draritix.Producer.Windows.Forms
 
                 if (!SqlUtility.IsPlSqlStatement(statement) && !isSelect)
                 {
-                  owner.DraritixTrace(
+                  owner.Trace(
                     executionOptions,
                     "Unknown type of SQL statement, just hand it over to back end.",
                     "itgenqtl256");
@@ -2549,7 +2549,7 @@ namespace Draritix.Producer.Windows.Forms
                         StartLiveTailReadAhead(owner, liveExecutionOptions);
                       }
 
-                      owner.DraritixTrace(
+                      owner.Trace(
                         executionOptions,
                         isFetchingMore
                           ? String.Format("Read the first {0:N0} rows of the statement; more may follow as the grid scrolls.", resultsRead)
@@ -2838,7 +2838,7 @@ namespace Draritix.Producer.Windows.Forms
       string? textToRun = null,
       bool showTimeMessageBox = true)
     {
-      owner.DraritixTrace(
+      owner.Trace(
         executionOptions,
         "Execute all statements as a script.",
         "itgenqtl260");
@@ -2896,7 +2896,7 @@ namespace Draritix.Producer.Windows.Forms
 
         numberOfStatements = statementsIndexed.Count;
 
-        owner.DraritixTrace(
+        owner.Trace(
           executionOptions,
           String.Format("Execute {0:N0} statements.", numberOfStatements),
           "itgenqtl261",
@@ -2923,7 +2923,7 @@ namespace Draritix.Producer.Windows.Forms
 
             var statement = kvp.Value;
 
-            owner.DraritixTrace(
+            owner.Trace(
               executionOptions,
               String.Format("Execute statement #{0:N0}.", UserSettings.NumberOfStatementsExecuted),
               "itgenqtl262",
@@ -3083,7 +3083,7 @@ namespace Draritix.Producer.Windows.Forms
       {
         // Thread abort exception is normal behaviour.
         //
-        owner.DraritixTrace(
+        owner.Trace(
           executionOptions,
           "Execute all statements was aborted. Silently ignoring.",
           "itgenqtl263");
@@ -3103,7 +3103,7 @@ namespace Draritix.Producer.Windows.Forms
       {
         // User cancelled the script (e.g., the stop button).
         //
-        owner.DraritixTrace(
+        owner.Trace(
           executionOptions,
           "Execute all statements was cancelled. Silently ignoring.",
           "itgenqtl267");
@@ -3310,7 +3310,7 @@ namespace Draritix.Producer.Windows.Forms
       // Uses the execution gate so the columns are not rebuilt while a statement fills the grid.
       if (!TryBeginStatementExecution())
       {
-        ownerClass.DraritixTrace(
+        ownerClass.Trace(
           executionOptionsClass,
           "A statement or script is being executed on these results; the request to change the visibility of the empty columns is dropped.",
           "itgenqtl282");
@@ -3630,7 +3630,7 @@ namespace Draritix.Producer.Windows.Forms
     /// <param name="successful">Whether the statement was executed successfully.</param>
     private void StatementIsExecutedAjax(bool successful)
     {
-      ownerClass.DraritixTrace(
+      ownerClass.Trace(
         executionOptionsClass,
         String.Format("Grid contains SQL select results: {0}", isSelectsResults),
         "itgenqtl253");
@@ -3653,7 +3653,7 @@ namespace Draritix.Producer.Windows.Forms
 
         if (needsRefetch)
         {
-          ownerClass.DraritixTrace(
+          ownerClass.Trace(
             executionOptionsClass,
             "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), this.Name, "Needs refetch..."),
             "itgenqtl244");

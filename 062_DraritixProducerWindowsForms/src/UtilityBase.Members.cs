@@ -40,6 +40,14 @@ namespace Draritix.Producer.Windows.Forms
     }
 
     /// <summary>
+    /// The WPF image of a bitmap, as ImagingUtility makes it.
+    /// </summary>
+    public System.Windows.Media.Imaging.BitmapSource ConvertBitmapToBitmapImage(System.Drawing.Bitmap bitmap)
+    {
+      return ImagingUtility.ConvertBitmapToBitmapImage(bitmap);
+    }
+
+    /// <summary>
     /// Whether the current user may use the function, under the utility's state and execution options.
     /// </summary>
     public bool IsUserPrivileged(string functionCode)
