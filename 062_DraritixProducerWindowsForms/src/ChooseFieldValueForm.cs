@@ -108,7 +108,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception ex)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: ex);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
     }
 
@@ -336,7 +336,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception ex)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: ex);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
     }
 
@@ -361,7 +361,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception ex)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: ex);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
     }
 
@@ -386,7 +386,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception ex)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: ex);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
     }
 
@@ -423,7 +423,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception ex)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: ex);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
     }
     private void searchTextBox_Enter(object sender, EventArgs e)
@@ -446,7 +446,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception ex)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: ex);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
     }
 
@@ -468,7 +468,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception ex)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: ex);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
     }
 
@@ -502,7 +502,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception ex)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: ex);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
     }
 
@@ -533,7 +533,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception ex)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: ex);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
     }
 
@@ -1087,7 +1087,7 @@ namespace Draritix.Producer.Windows.Forms
         ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-choose-field-value-search-text", searchText);
         ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-choose-field-value-sql-query", sqlQuery);
 
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: ex);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
     }
 
@@ -1099,7 +1099,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception ex)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: ex);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
     }
 
@@ -1125,7 +1125,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception ex)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: ex);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
     }
 
@@ -1164,7 +1164,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception ex)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: ex);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
     }
 
@@ -1178,7 +1178,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception ex)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: ex);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
     }
 
@@ -1195,7 +1195,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception ex)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: ex);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
     }
 
@@ -1211,7 +1211,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception ex)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: ex);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
     }
 
@@ -1227,7 +1227,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception ex)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: ex);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
     }
 
@@ -1239,7 +1239,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception ex)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: ex);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
     }
 

@@ -85,7 +85,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception exception)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception: exception);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception);
             }
         }
 
@@ -123,7 +123,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception exception)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception: exception);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception);
             }
 
             base.Activate();

@@ -69,7 +69,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception exception)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception: exception);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception);
             }
 
             // Always activates the base, even after a handled error above, so the list still

@@ -43,7 +43,7 @@ namespace Draritix.Producer.Windows.Forms
                     columnDefinition.DatabaseColumn.Name == columnDefinition.Key &&
                     !containedFields.TryGetField(ownerClass, executionOptionsClass, columnDefinition.Key, out containedField))
                 {
-                    ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception: new DraritixSystemException(ownerClass, executionOptionsClass, "itgenlbe002", StringifyFormat.FormatSafe("The field '{0}' cannot be found in list for entity type '{1}'.", columnDefinition.Key, rowDescriptionSourcesCommaSeparated)));
+                    ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, new DraritixSystemException(ownerClass, executionOptionsClass, "itgenlbe002", StringifyFormat.FormatSafe("The field '{0}' cannot be found in list for entity type '{1}'.", columnDefinition.Key, rowDescriptionSourcesCommaSeparated)));
 
                     continue;
                 }
@@ -499,7 +499,7 @@ namespace Draritix.Producer.Windows.Forms
                             // event.
                             exx.Data.AddOrKeepUntyped(ownerClass, executionOptionsClass, "draritix-exception-gui-module", FunctionCode, false);
 
-                            ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception: exx);
+                            ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exx);
                         }
                     };
                 }

@@ -102,7 +102,7 @@ namespace Draritix.Producer.Windows.Forms
         ApplicationErrorHelper.HandleUnexpectedException(
           _owner,
           _executionOptions,
-          exception: ex,
+          null, ex,
           throwFurther: false);
       }
 
