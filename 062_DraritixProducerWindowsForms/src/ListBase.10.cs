@@ -780,8 +780,8 @@ namespace Draritix.Producer.Windows.Forms
 
                         RefreshContent(ownerClass, executionOptionsClass);
 
-                        // dku is raised only after the deletions and the refresh.
-                        dku?.Invoke(this, EventArgs.Empty);
+                        // ItemsDeleted is raised only after the deletions and the refresh.
+                        ItemsDeleted?.Invoke(this, EventArgs.Empty);
                     }
                 }
             }

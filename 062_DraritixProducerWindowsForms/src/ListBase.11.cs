@@ -35,7 +35,7 @@ namespace Draritix.Producer.Windows.Forms
         /// </summary>
         private void OnTitleChanged()
         {
-            dli(
+            TitleChanged(
                 this,
                 new TitleChangedEventArgs(this));
         }

@@ -543,10 +543,10 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
                 return;
             }
 
-            if (dks != null) {
+            if (ItemSaving != null) {
                 ItemSavingEventArgs<T1> eventArgs = new ItemSavingEventArgs<T1>(item);
 
-                dks(this, eventArgs);
+                ItemSaving(this, eventArgs);
 
                 // When a handler cancels the save, the row goes back into edit mode and stays
                 // marked as modified by the user, so the grid keeps the pending add row instead of
@@ -581,10 +581,10 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
                     UltraGrid.Rows.Refresh(RefreshRow.FireInitializeRow);
                 }
 
-                if (dkt != null) {
+                if (ItemSaved != null) {
                     ItemSavedEventArgs<T1> eventArgsPost = new ItemSavedEventArgs<T1>(item);
 
-                    dkt(this, eventArgsPost);
+                    ItemSaved(this, eventArgsPost);
                 }
 			}
 		}

@@ -814,7 +814,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
         // thread with BeginInvoke and then raised there by the same method.
         try
         {
-            if (dli != null &&
+            if (TitleChanged != null &&
                 !IsDisposed &&
                 !Disposing)
             {
@@ -826,7 +826,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
                 }
                 else
                 {
-                    dli(this, new TitleChangedEventArgs(this));
+                    TitleChanged(this, new TitleChangedEventArgs(this));
                 } // if
             } // if
         }

@@ -42,10 +42,10 @@ namespace Draritix.Producer.Windows.Forms
       {
          bool? preserveOriginalAction = null;
 
-         if (dkq != null)
+         if (ItemSelected != null)
          {
             var args = new ItemSelectedEventArgs<T1>(item);
-            dkq(this, args);
+            ItemSelected(this, args);
             // The typed handler's answer is stored negated; a null here means this handler did not
             // run.
             preserveOriginalAction = !args.PreserveOriginalAction;
@@ -209,8 +209,8 @@ namespace Draritix.Producer.Windows.Forms
          // A new empty dictionary replaces the old one before listeners are notified.
          dmk = new Dictionary<long, Object>();
 
-         if (dkv != null)
-            dkv(this, EventArgs.Empty);
+         if (DataSourceChanged != null)
+            DataSourceChanged(this, EventArgs.Empty);
       }
 
       /// <inheritdoc />
