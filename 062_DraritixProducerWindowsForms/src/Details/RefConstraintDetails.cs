@@ -38,70 +38,70 @@ namespace Draritix.Producer.Windows.Forms.Details
 
             colGeneral
                 .Add(FenladexRefConstraintsVFields.Current.rct_name
-                , null, null, DetailsFieldOptions.Default
+                , null, null, DetailsFieldOptions.None
                 );
 
             colGeneral
                 .Add(FenladexRefConstraintsVFields.Current.rct_role_code
-                , null, null, DetailsFieldOptions.Default
+                , null, null, DetailsFieldOptions.None
                 );
 
             colGeneral
                 .Add(FenladexRefConstraintsVFields.Current.rct_sorting_order
-                , null, null, DetailsFieldOptions.Default
+                , null, null, DetailsFieldOptions.None
                 );
 
             colGeneral
                 .Add(FenladexRefConstraintsVFields.Current.apn_from_code
-                , null, null, DetailsFieldOptions.Default
+                , null, null, DetailsFieldOptions.None
                 );
 
             colGeneral
                 .Add(FenladexRefConstraintsVFields.Current.tbe_from_code
-                , null, null, DetailsFieldOptions.Default
+                , null, null, DetailsFieldOptions.None
                 );
 
             colGeneral
                 .Add(FenladexRefConstraintsVFields.Current.tcn_from_name
-                , null, null, DetailsFieldOptions.Default
+                , null, null, DetailsFieldOptions.None
                );
             colGeneral
                 .Add(FenladexRefConstraintsVFields.Current.rct_role_label_from
-                , null, null, DetailsFieldOptions.Default
+                , null, null, DetailsFieldOptions.None
                 );
             colGeneral
                 .Add(FenladexRefConstraintsVFields.Current.apn_to_code
-                , null, null, DetailsFieldOptions.Default
+                , null, null, DetailsFieldOptions.None
                 );
 
             colGeneral
                 .Add(FenladexRefConstraintsVFields.Current.tbe_to_code
-                , null, null, DetailsFieldOptions.Default
+                , null, null, DetailsFieldOptions.None
                 );
 
             colGeneral
                 .Add(FenladexRefConstraintsVFields.Current.tcn_to_name
-                , null, null, DetailsFieldOptions.Default
+                , null, null, DetailsFieldOptions.None
                 );
 
             colGeneral
                 .Add(FenladexRefConstraintsVFields.Current.rct_role_label_to
-                , null, null, DetailsFieldOptions.Default
+                , null, null, DetailsFieldOptions.None
                 );
 
             colGeneral
                 .Add(FenladexRefConstraintsVFields.Current.rct_create_flag
-                , null, null, DetailsFieldOptions.Default
+                , null, null, DetailsFieldOptions.None
                 );
 
             colGeneral
                 .Add(FenladexRefConstraintsVFields.Current.rct_display_flag
-                , null, null, DetailsFieldOptions.Default
+                , null, null, DetailsFieldOptions.None
                 ); 
 
             colGeneral
                 .Add(FenladexRefConstraintsVFields.Current.rct_documentation
-                , null, null, DetailsFieldOptions.Default
+                , null, null, DetailsFieldOptions.None
                 );
         }
 

@@ -31,37 +31,37 @@ namespace Draritix.Producer.Windows.Forms.Details
 
             colGeneral
                 .Add(FenladexRolesVFields.Current.rle_code
-                , null, null, DetailsFieldOptions.Default
+                , null, null, DetailsFieldOptions.None
                 );
 
             colGeneral
                 .Add(FenladexRolesVFields.Current.rle_description
-                , null, null, DetailsFieldOptions.Default
+                , null, null, DetailsFieldOptions.None
                 );
 
             colGeneral
                 .Add(FenladexRolesVFields.Current.rle_ldap_group
-                , null, null, DetailsFieldOptions.Default
+                , null, null, DetailsFieldOptions.None
                 );
 
             colGeneral
                 .Add(FenladexRolesVFields.Current.rle_change_all_apn_flag
-                , null, null, DetailsFieldOptions.Default
+                , null, null, DetailsFieldOptions.None
                 );
 
             colGeneral
                 .Add(FenladexRolesVFields.Current.rle_see_all_apn_flag
-                , null, null, DetailsFieldOptions.Default
+                , null, null, DetailsFieldOptions.None
                 );
 
             colGeneral
                 .Add(FenladexRolesVFields.Current.rle_ldap_group
-                , null, null, DetailsFieldOptions.Default
+                , null, null, DetailsFieldOptions.None
                 );
 
             colGeneral
                 .Add(FenladexRolesVFields.Current.rle_documentation
-                , null, null, DetailsFieldOptions.Default
+                , null, null, DetailsFieldOptions.None
                 );
         }
 
