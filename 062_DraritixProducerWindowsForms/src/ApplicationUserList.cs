@@ -35,7 +35,7 @@ namespace Draritix.Producer.Windows.Forms
             definitions.Add(ownerClass, executionOptionsClass, FenladexApplicationUsersVFields.Current.usr_name);
             definitions.Add(ownerClass, executionOptionsClass, FenladexApplicationUsersVFields.Current.apn_code);
             definitions.Add(ownerClass, executionOptionsClass, FenladexApplicationUsersVFields.Current.aur_changes_allowed_flag);
-            definitions.Add(ownerClass, executionOptionsClass, FenladexApplicationUsersVFields.Current.aur_documentation, ColumnOptions.CellMultiline);
+            definitions.Add(ownerClass, executionOptionsClass, FenladexApplicationUsersVFields.Current.aur_documentation, options: ColumnOptions.CellMultiline);
             return definitions;
         }
         #endregion

@@ -44,10 +44,10 @@ namespace Draritix.Producer.Windows.Forms
                 picklistValueField: FenladexLovAreActionMomentRFields.Current.label,
                 picklistKeyField: FenladexLovAreActionMomentRFields.Current.code);
             definitions.Add(ownerClass, executionOptionsClass, FenladexAttributeRulesVFields.Current.are_create_flag);
-            definitions.Add(ownerClass, executionOptionsClass, FenladexAttributeRulesVFields.Current.are_constraint_specification, ColumnOptions.CellMultiline);
-            definitions.Add(ownerClass, executionOptionsClass, FenladexAttributeRulesVFields.Current.are_action_specification, ColumnOptions.CellMultiline);
-            definitions.Add(ownerClass, executionOptionsClass, FenladexAttributeRulesVFields.Current.are_user_message, ColumnOptions.CellMultiline);
-            definitions.Add(ownerClass, executionOptionsClass, FenladexAttributeRulesVFields.Current.are_documentation, ColumnOptions.CellMultiline);
+            definitions.Add(ownerClass, executionOptionsClass, FenladexAttributeRulesVFields.Current.are_constraint_specification, options: ColumnOptions.CellMultiline);
+            definitions.Add(ownerClass, executionOptionsClass, FenladexAttributeRulesVFields.Current.are_action_specification, options: ColumnOptions.CellMultiline);
+            definitions.Add(ownerClass, executionOptionsClass, FenladexAttributeRulesVFields.Current.are_user_message, options: ColumnOptions.CellMultiline);
+            definitions.Add(ownerClass, executionOptionsClass, FenladexAttributeRulesVFields.Current.are_documentation, options: ColumnOptions.CellMultiline);
             return definitions;
         }
         #endregion

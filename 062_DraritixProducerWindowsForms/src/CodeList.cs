@@ -43,7 +43,7 @@ namespace Draritix.Producer.Windows.Forms
             definitions.Add(ownerClass, executionOptionsClass, FenladexCodesVFields.Current.apn_code);
             definitions.Add(ownerClass, executionOptionsClass, FenladexCodesVFields.Current.cde_code);
             definitions.Add(ownerClass, executionOptionsClass, FenladexCodesVFields.Current.cde_description);
-            definitions.Add(ownerClass, executionOptionsClass, FenladexCodesVFields.Current.cde_documentation, ColumnOptions.CellMultiline);
+            definitions.Add(ownerClass, executionOptionsClass, FenladexCodesVFields.Current.cde_documentation, options: ColumnOptions.CellMultiline);
             definitions.Add(ownerClass, executionOptionsClass, FenladexCodesVFields.Current.cde_icon_url);
             return definitions;
         }

@@ -32,10 +32,10 @@ namespace Draritix.Producer.Windows.Forms
             DisplayColumnDefinitionCollection definitions = [];
             definitions.Add(ownerClass, executionOptionsClass, FenladexCodeValuesVFields.Current.cde_code);
             definitions.Add(ownerClass, executionOptionsClass, FenladexCodeValuesVFields.Current.cve_code);
-            definitions.Add(ownerClass, executionOptionsClass, FenladexCodeValuesVFields.Current.cve_description, ColumnOptions.CellMultiline);
+            definitions.Add(ownerClass, executionOptionsClass, FenladexCodeValuesVFields.Current.cve_description, options: ColumnOptions.CellMultiline);
             definitions.Add(ownerClass, executionOptionsClass, FenladexCodeValuesVFields.Current.cve_sorting_order);
             definitions.Add(ownerClass, executionOptionsClass, FenladexCodeValuesVFields.Current.cve_icon_url);
-            definitions.Add(ownerClass, executionOptionsClass, FenladexCodeValuesVFields.Current.cve_documentation, ColumnOptions.CellMultiline);
+            definitions.Add(ownerClass, executionOptionsClass, FenladexCodeValuesVFields.Current.cve_documentation, options: ColumnOptions.CellMultiline);
             return definitions;
         }
         #endregion

@@ -33,13 +33,13 @@ namespace Draritix.Producer.Windows.Forms
 
             // All usage columns use ColumnOptions.None, so none of them wraps text or restricts
             // the sign of numbers.
-            rto.Add (ownerClass, executionOptionsClass, FenladexLceUsageRFields.Current.code,           ColumnOptions.None);
-            rto.Add (ownerClass, executionOptionsClass, FenladexLceUsageRFields.Current.lue_description, ColumnOptions.None);
+            rto.Add (ownerClass, executionOptionsClass, FenladexLceUsageRFields.Current.code,           options: ColumnOptions.None);
+            rto.Add (ownerClass, executionOptionsClass, FenladexLceUsageRFields.Current.lue_description, options: ColumnOptions.None);
             // lue_max and lue_now sit next to each other so the limit can be read against the
             // current usage in one row.
-            rto.Add (ownerClass, executionOptionsClass, FenladexLceUsageRFields.Current.lue_max,       ColumnOptions.None);
-            rto.Add (ownerClass, executionOptionsClass, FenladexLceUsageRFields.Current.lue_now,       ColumnOptions.None);
-            rto.Add (ownerClass, executionOptionsClass, FenladexLceUsageRFields.Current.lue_now_type,  ColumnOptions.None);
+            rto.Add (ownerClass, executionOptionsClass, FenladexLceUsageRFields.Current.lue_max,       options: ColumnOptions.None);
+            rto.Add (ownerClass, executionOptionsClass, FenladexLceUsageRFields.Current.lue_now,       options: ColumnOptions.None);
+            rto.Add (ownerClass, executionOptionsClass, FenladexLceUsageRFields.Current.lue_now_type,  options: ColumnOptions.None);
 
             return rto;
         }

@@ -35,30 +35,30 @@ namespace Draritix.Producer.Windows.Forms
 
             // lgg_date_created and lgg_seq come first so each entry can be placed in time at a
             // glance.
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_date_created,       ColumnOptions.None);
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_seq,                ColumnOptions.None);
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_lvl,           ColumnOptions.None);
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_forwarded_flag, ColumnOptions.None);
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_acknowledged_flag,  ColumnOptions.None);
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_gui_os_user,        ColumnOptions.None);
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_gui_machine,   ColumnOptions.None);
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_caller_user,   ColumnOptions.None);
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_caller_os_user,   ColumnOptions.None);
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_caller_machine,   ColumnOptions.None);
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_caller_module,    ColumnOptions.None);
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_caller_action,    ColumnOptions.None);
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_caller_client_info,  ColumnOptions.None);
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_last_nk,            ColumnOptions.None);
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_message_code,       ColumnOptions.None);
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_ref_key,         ColumnOptions.None);
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_ref_table,             ColumnOptions.None);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_date_created,       options: ColumnOptions.None);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_seq,                options: ColumnOptions.None);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_lvl,           options: ColumnOptions.None);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_forwarded_flag, options: ColumnOptions.None);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_acknowledged_flag,  options: ColumnOptions.None);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_gui_os_user,        options: ColumnOptions.None);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_gui_machine,   options: ColumnOptions.None);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_caller_user,   options: ColumnOptions.None);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_caller_os_user,   options: ColumnOptions.None);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_caller_machine,   options: ColumnOptions.None);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_caller_module,    options: ColumnOptions.None);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_caller_action,    options: ColumnOptions.None);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_caller_client_info,  options: ColumnOptions.None);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_last_nk,            options: ColumnOptions.None);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_message_code,       options: ColumnOptions.None);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_ref_key,         options: ColumnOptions.None);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_ref_table,             options: ColumnOptions.None);
             // Long texts such as the message, caller context, SQL statement, parameters and stack
             // use CellMultiline so they wrap inside the cell.
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_txt,         ColumnOptions.CellMultiline);
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_caller_context, ColumnOptions.CellMultiline);
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_sql_statement,          ColumnOptions.CellMultiline);
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_sql_parameters, ColumnOptions.CellMultiline);
-            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_caller_stack,     ColumnOptions.CellMultiline);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_txt,         options: ColumnOptions.CellMultiline);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_caller_context, options: ColumnOptions.CellMultiline);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_sql_statement,          options: ColumnOptions.CellMultiline);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_sql_parameters, options: ColumnOptions.CellMultiline);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLoggingVFields.Current.lgg_caller_stack,     options: ColumnOptions.CellMultiline);
 
             return rto;
         }

@@ -53,7 +53,7 @@ namespace Draritix.Producer.Windows.Forms
             columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexPartitionUsersVFields.Current.usr_name);
             columnDefinitions.Add(
                 ownerClass, executionOptionsClass, FenladexPartitionUsersVFields.Current.pur_documentation,
-                ColumnOptions.CellMultiline);
+                options: ColumnOptions.CellMultiline);
 
             return columnDefinitions;
         }

@@ -54,8 +54,8 @@ namespace Draritix.Producer.Windows.Forms
             columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexQtViewlistRFields.Current.viw_name);
             columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexQtViewlistRFields.Current.viw_label_singular_i18n);
             columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexQtViewlistRFields.Current.viw_label_plural_i18n);
-            columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexQtViewlistRFields.Current.tbl_definition, ColumnOptions.CellMultiline);
-            columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexQtViewlistRFields.Current.tbl_example, ColumnOptions.CellMultiline);
+            columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexQtViewlistRFields.Current.tbl_definition, options: ColumnOptions.CellMultiline);
+            columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexQtViewlistRFields.Current.tbl_example, options: ColumnOptions.CellMultiline);
 
             return columnDefinitions;
         }

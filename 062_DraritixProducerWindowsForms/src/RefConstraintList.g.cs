@@ -60,7 +60,7 @@ namespace Draritix.Producer.Windows.Forms
             columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexRefConstraintsVFields.Current.rct_create_flag);
             columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexRefConstraintsVFields.Current.rct_display_flag);
             columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexRefConstraintsVFields.Current.rct_on_delete_ind);
-            columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexRefConstraintsVFields.Current.rct_documentation, ColumnOptions.CellMultiline);
+            columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexRefConstraintsVFields.Current.rct_documentation, options: ColumnOptions.CellMultiline);
 
             return columnDefinitions;
         }

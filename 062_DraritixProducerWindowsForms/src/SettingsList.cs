@@ -28,7 +28,7 @@ namespace Draritix.Producer.Windows.Forms
             displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexSettingsVFields.Current.stg_max_age_password_days);
             // The documentation column can hold long text, so its cells are shown multiline
             // instead of being cut to one line.
-            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexSettingsVFields.Current.stg_documentation,ColumnOptions.CellMultiline);
+            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexSettingsVFields.Current.stg_documentation,options: ColumnOptions.CellMultiline);
 
             return displayColumnDefinitions;
         }

@@ -28,27 +28,27 @@ namespace Draritix.Producer.Windows.Forms
             displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_name);
             // Free-text columns (legacy name, definitions, example, conversion, documentation,
             // default expression) use multiline cells so long values stay readable.
-            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_legacy_name, ColumnOptions.CellMultiline);
+            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_legacy_name, options: ColumnOptions.CellMultiline);
             displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_data_type);
             // Length and scale must be greater than zero when entered.
-            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_data_length, ColumnOptions.NumberRequirePositive);
+            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_data_length, options: ColumnOptions.NumberRequirePositive);
             displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_data_length_type);
             // Precision allows zero but no negative value. This differs from length and scale,
             // which require a positive number.
-            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_data_precision, ColumnOptions.NumberDisallowNegative);
-            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_data_scale, ColumnOptions.NumberRequirePositive);
+            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_data_precision, options: ColumnOptions.NumberDisallowNegative);
+            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_data_scale, options: ColumnOptions.NumberRequirePositive);
             displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_label_singular);
             displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_label_plural);
             displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_label_singular_ref);
             displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_label_plural_ref);
             displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_label_heading);
             displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_create_flag);
-            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_definition, ColumnOptions.CellMultiline);
-            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_definition_manual, ColumnOptions.CellMultiline);
-            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_example, ColumnOptions.CellMultiline);
+            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_definition, options: ColumnOptions.CellMultiline);
+            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_definition_manual, options: ColumnOptions.CellMultiline);
+            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_example, options: ColumnOptions.CellMultiline);
             displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_add_order);
-            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_conversion, ColumnOptions.CellMultiline);
-            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_documentation, ColumnOptions.CellMultiline);
+            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_conversion, options: ColumnOptions.CellMultiline);
+            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_documentation, options: ColumnOptions.CellMultiline);
             displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_nullable_flag);
             displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_user_changeable_flag);
             displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_confidential_flag);
@@ -63,7 +63,7 @@ namespace Draritix.Producer.Windows.Forms
             displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_display_results_flag);
             displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_display_lov_flag);
             displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_display_record_flag);
-            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_default_value_expression, ColumnOptions.CellMultiline);
+            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexTableColumnsVFields.Current.tcn_default_value_expression, options: ColumnOptions.CellMultiline);
 
             return displayColumnDefinitions;
         }

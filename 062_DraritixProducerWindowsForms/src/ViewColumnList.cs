@@ -53,11 +53,11 @@ namespace Draritix.Producer.Windows.Forms
 
             _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewColumnsVFields.Current.vcn_display_length_sd);
 
-            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewColumnsVFields.Current.vcn_definition, ColumnOptions.CellMultiline);
+            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewColumnsVFields.Current.vcn_definition, options: ColumnOptions.CellMultiline);
 
-            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewColumnsVFields.Current.vcn_example, ColumnOptions.CellMultiline);
+            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewColumnsVFields.Current.vcn_example, options: ColumnOptions.CellMultiline);
 
-            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewColumnsVFields.Current.vcn_conversion, ColumnOptions.CellMultiline);
+            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewColumnsVFields.Current.vcn_conversion, options: ColumnOptions.CellMultiline);
 
             _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewColumnsVFields.Current.vcn_create_flag);
 
@@ -81,9 +81,9 @@ namespace Draritix.Producer.Windows.Forms
 
             _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewColumnsVFields.Current.vcn_influences_insert_flag);
 
-            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewColumnsVFields.Current.vcn_select_clause, ColumnOptions.CellMultiline);
+            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewColumnsVFields.Current.vcn_select_clause, options: ColumnOptions.CellMultiline);
 
-            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewColumnsVFields.Current.vcn_documentation, ColumnOptions.CellMultiline);
+            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewColumnsVFields.Current.vcn_documentation, options: ColumnOptions.CellMultiline);
             #endregion
 
             return _columnDefinitions;

@@ -43,13 +43,13 @@ namespace Draritix.Producer.Windows.Forms
 
             _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewElementsVFields.Current.vet_joined_column_name);
 
-            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewElementsVFields.Current.vet_additional_where_clause, ColumnOptions.CellMultiline);
+            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewElementsVFields.Current.vet_additional_where_clause, options: ColumnOptions.CellMultiline);
 
-            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewElementsVFields.Current.vet_ref_columns, ColumnOptions.CellMultiline);
+            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewElementsVFields.Current.vet_ref_columns, options: ColumnOptions.CellMultiline);
 
             _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewElementsVFields.Current.vet_left_outer_join_flag);
 
-            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewElementsVFields.Current.vet_documentation, ColumnOptions.CellMultiline);
+            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewElementsVFields.Current.vet_documentation, options: ColumnOptions.CellMultiline);
             #endregion
 
             return _columnDefinitions;

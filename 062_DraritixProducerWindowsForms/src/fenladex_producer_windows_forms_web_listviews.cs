@@ -32,16 +32,16 @@ namespace Draritix.Producer.Windows.Forms
             result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_label_plural_ref);
             // Clause, hint, definition and documentation fields can hold several lines of SQL or
             // text, so their cells are multiline; the flag and label columns stay single-line.
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_additional_where_clause, ColumnOptions.CellMultiline);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_additional_select_clause, ColumnOptions.CellMultiline);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_order_by_clause, ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_additional_where_clause, options: ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_additional_select_clause, options: ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_order_by_clause, options: ColumnOptions.CellMultiline);
             result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_create_flag);
             result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_create_temp_table_flag);
             result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_flag);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_optimizer_hint, ColumnOptions.CellMultiline);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_definition, ColumnOptions.CellMultiline);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_example, ColumnOptions.CellMultiline);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_documentation, ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_optimizer_hint, options: ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_definition, options: ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_example, options: ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_documentation, options: ColumnOptions.CellMultiline);
             result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_grant_select_flag);
             result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_grant_insert_flag);
             result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_grant_update_flag);
@@ -49,22 +49,22 @@ namespace Draritix.Producer.Windows.Forms
             // The hard-coded definition is split over sixteen fields, from definition through
             // definition16. Each part is added in sequence so the SQL reads in the right order
             // across columns.
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition, ColumnOptions.CellMultiline);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition2, ColumnOptions.CellMultiline);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition3, ColumnOptions.CellMultiline);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition4, ColumnOptions.CellMultiline);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition5, ColumnOptions.CellMultiline);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition6, ColumnOptions.CellMultiline);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition7, ColumnOptions.CellMultiline);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition8, ColumnOptions.CellMultiline);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition9, ColumnOptions.CellMultiline);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition10, ColumnOptions.CellMultiline);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition11, ColumnOptions.CellMultiline);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition12, ColumnOptions.CellMultiline);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition13, ColumnOptions.CellMultiline);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition14, ColumnOptions.CellMultiline);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition15, ColumnOptions.CellMultiline);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition16, ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition, options: ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition2, options: ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition3, options: ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition4, options: ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition5, options: ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition6, options: ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition7, options: ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition8, options: ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition9, options: ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition10, options: ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition11, options: ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition12, options: ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition13, options: ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition14, options: ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition15, options: ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexViewsVFields.Current.viw_hard_coded_definition16, options: ColumnOptions.CellMultiline);
 
             return result;
         }
@@ -143,13 +143,13 @@ namespace Draritix.Producer.Windows.Forms
             // The sequence number comes first as the row identifier. The request, answer, URL and
             // checksum can be long, so they are multiline.
             result.Add(this.ownerClass, this.executionOptionsClass, FenladexWsCacheVFields.Current.wce_seq);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexWsCacheVFields.Current.wce_request_url, ColumnOptions.CellMultiline);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexWsCacheVFields.Current.wce_request, ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexWsCacheVFields.Current.wce_request_url, options: ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexWsCacheVFields.Current.wce_request, options: ColumnOptions.CellMultiline);
             result.Add(this.ownerClass, this.executionOptionsClass, FenladexWsCacheVFields.Current.wce_response_code);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexWsCacheVFields.Current.wce_answer, ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexWsCacheVFields.Current.wce_answer, options: ColumnOptions.CellMultiline);
             // Shows the last moment the cached answer may be used.
             result.Add(this.ownerClass, this.executionOptionsClass, FenladexWsCacheVFields.Current.wce_date_answer_valid_till);
-            result.Add(this.ownerClass, this.executionOptionsClass, FenladexWsCacheVFields.Current.wce_checksum, ColumnOptions.CellMultiline);
+            result.Add(this.ownerClass, this.executionOptionsClass, FenladexWsCacheVFields.Current.wce_checksum, options: ColumnOptions.CellMultiline);
 
             return result;
         }
