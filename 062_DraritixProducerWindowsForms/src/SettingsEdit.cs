@@ -33,19 +33,19 @@ namespace Draritix.Producer.Windows.Forms
 
       // Each field's options come from embedded data, with offsets 8 apart from 28396 to 28492; a
       // field added here needs its own offset.
-      defaultGroup.Add(FenladexSettingsVFields.Current.stg_shared_flag, (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28396));
-      defaultGroup.Add(FenladexSettingsVFields.Current.stg_register_tan_flag, (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28404));
-      defaultGroup.Add(FenladexSettingsVFields.Current.stg_register_ian_flag, (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28412));
-      defaultGroup.Add(FenladexSettingsVFields.Current.stg_max_age_password_days, (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28420));
-      defaultGroup.Add(FenladexSettingsVFields.Current.stg_authentication_order, (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28428));
-      defaultGroup.Add(FenladexSettingsVFields.Current.stg_ldap_dn_system, (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28436));
-      defaultGroup.Add(FenladexSettingsVFields.Current.stg_ldap_dn, (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28444));
-      defaultGroup.Add(FenladexSettingsVFields.Current.stg_ldap_host, (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28452));
-      defaultGroup.Add(FenladexSettingsVFields.Current.stg_ldap_port, (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28460));
-      defaultGroup.Add(FenladexSettingsVFields.Current.stg_ldap_ssl_flag, (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28468));
-      defaultGroup.Add(FenladexSettingsVFields.Current.stg_ldap_wallet_file, (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28476));
-      defaultGroup.Add(FenladexSettingsVFields.Current.stg_ldap_wallet_pwd, (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28484));
-      defaultGroup.Add(FenladexSettingsVFields.Current.stg_logon_message, (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28492));
+      defaultGroup.Add(FenladexSettingsVFields.Current.stg_shared_flag, options: (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28396));
+      defaultGroup.Add(FenladexSettingsVFields.Current.stg_register_tan_flag, options: (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28404));
+      defaultGroup.Add(FenladexSettingsVFields.Current.stg_register_ian_flag, options: (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28412));
+      defaultGroup.Add(FenladexSettingsVFields.Current.stg_max_age_password_days, options: (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28420));
+      defaultGroup.Add(FenladexSettingsVFields.Current.stg_authentication_order, options: (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28428));
+      defaultGroup.Add(FenladexSettingsVFields.Current.stg_ldap_dn_system, options: (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28436));
+      defaultGroup.Add(FenladexSettingsVFields.Current.stg_ldap_dn, options: (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28444));
+      defaultGroup.Add(FenladexSettingsVFields.Current.stg_ldap_host, options: (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28452));
+      defaultGroup.Add(FenladexSettingsVFields.Current.stg_ldap_port, options: (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28460));
+      defaultGroup.Add(FenladexSettingsVFields.Current.stg_ldap_ssl_flag, options: (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28468));
+      defaultGroup.Add(FenladexSettingsVFields.Current.stg_ldap_wallet_file, options: (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28476));
+      defaultGroup.Add(FenladexSettingsVFields.Current.stg_ldap_wallet_pwd, options: (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28484));
+      defaultGroup.Add(FenladexSettingsVFields.Current.stg_logon_message, options: (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(28492));
     }
     
     /// <summary>

@@ -19,19 +19,19 @@ namespace Draritix.Producer.Windows.Forms.Details
 
       DetailsColumnDefinition detailsColumnDefinition = cellDefinitions.DefaultGroup.Add();
 
-      detailsColumnDefinition.Add(FenladexModulesVFields.Current.apn_code, DetailsFieldOptions.None);
-      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mle_code, DetailsFieldOptions.None);
-      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_code, DetailsFieldOptions.None);
-      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_description, DetailsFieldOptions.None);
-      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_implementation_name, DetailsFieldOptions.None);
-      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_legacy_name, DetailsFieldOptions.None);
-      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_autocompleted_flag, DetailsFieldOptions.None);
-      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_create_flag, DetailsFieldOptions.None);
-      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_definition, DetailsFieldOptions.None);
-      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_documentation, DetailsFieldOptions.None);
-      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_source_code, DetailsFieldOptions.None);
-      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_binary_code, DetailsFieldOptions.None);
-      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_icon_url, DetailsFieldOptions.None);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.apn_code, options: DetailsFieldOptions.None);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mle_code, options: DetailsFieldOptions.None);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_code, options: DetailsFieldOptions.None);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_description, options: DetailsFieldOptions.None);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_implementation_name, options: DetailsFieldOptions.None);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_legacy_name, options: DetailsFieldOptions.None);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_autocompleted_flag, options: DetailsFieldOptions.None);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_create_flag, options: DetailsFieldOptions.None);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_definition, options: DetailsFieldOptions.None);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_documentation, options: DetailsFieldOptions.None);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_source_code, options: DetailsFieldOptions.None);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_binary_code, options: DetailsFieldOptions.None);
+      detailsColumnDefinition.Add(FenladexModulesVFields.Current.mde_icon_url, options: DetailsFieldOptions.None);
     }
 
     /// <summary>

@@ -19,9 +19,9 @@ namespace Draritix.Producer.Windows.Forms.Details
 
       DetailsColumnDefinition detailsColumnDefinition = cellDefinitions.DefaultGroup.Add();
 
-      detailsColumnDefinition.Add(FenladexModuleLanguagesVFields.Current.mle_code, DetailsFieldOptions.None);
-      detailsColumnDefinition.Add(FenladexModuleLanguagesVFields.Current.mle_description, DetailsFieldOptions.None);
-      detailsColumnDefinition.Add(FenladexModuleLanguagesVFields.Current.mle_icon_url, DetailsFieldOptions.None);
+      detailsColumnDefinition.Add(FenladexModuleLanguagesVFields.Current.mle_code, options: DetailsFieldOptions.None);
+      detailsColumnDefinition.Add(FenladexModuleLanguagesVFields.Current.mle_description, options: DetailsFieldOptions.None);
+      detailsColumnDefinition.Add(FenladexModuleLanguagesVFields.Current.mle_icon_url, options: DetailsFieldOptions.None);
     }
 
     /// <summary>
