@@ -150,7 +150,7 @@ namespace Draritix.Producer.Windows.Forms
             var executionOptions =
                 Draritix.Data.ProducerExecutionOptions.GetExecutionOptions(
                     Owner,
-                    "CreateBitmapImage");
+                    null, callerMemberName: "CreateBitmapImage");
 
             var result = new System.Windows.Media.Imaging.BitmapImage();
             // StreamSource may only be set between BeginInit and EndInit; EndInit is where the
@@ -255,7 +255,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 var executionOptions =
                     ProducerExecutionOptions.GetExecutionOptions(
-                        Owner, "LicensorWebsite");
+                        Owner, null, callerMemberName: "LicensorWebsite");
 
                 LicenseInfo info =
                     LicenseUtility.GetLicenseInfo(Owner, executionOptions);
@@ -284,7 +284,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 var executionOptions =
                     ProducerExecutionOptions.GetExecutionOptions(
-                        Owner, "SalesEmailAddress");
+                        Owner, null, callerMemberName: "SalesEmailAddress");
 
                 LicenseInfo info =
                     LicenseUtility.GetLicenseInfo(Owner, executionOptions);
@@ -309,7 +309,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 var executionOptions =
                     ProducerExecutionOptions.GetExecutionOptions(
-                        Owner, "LicensorPhone");
+                        Owner, null, callerMemberName: "LicensorPhone");
 
                 LicenseInfo info =
                     LicenseUtility.GetLicenseInfo(Owner, executionOptions);
@@ -335,7 +335,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 var executionOptions =
                     ProducerExecutionOptions.GetExecutionOptions(
-                        Owner, "SupporterPhone");
+                        Owner, null, callerMemberName: "SupporterPhone");
 
                 LicenseInfo info =
                     LicenseUtility.GetLicenseInfo(Owner, executionOptions);
@@ -364,7 +364,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 var executionOptions =
                     ProducerExecutionOptions.GetExecutionOptions(
-                        Owner, "LicensorForumWeb");
+                        Owner, null, callerMemberName: "LicensorForumWeb");
 
                 return Product.GetCommunityForumsUrl(Owner, executionOptions);
             }
@@ -384,7 +384,7 @@ namespace Draritix.Producer.Windows.Forms
         {
             var executionOptions =
                 ProducerExecutionOptions.GetExecutionOptions(
-                    Owner, "OpenLicensorWebsite");
+                    Owner, null, callerMemberName: "OpenLicensorWebsite");
 
             // Any failure while resolving or opening the target goes to the application error
             // handler, so a click never lets the exception escape the command.
@@ -411,7 +411,7 @@ namespace Draritix.Producer.Windows.Forms
         {
             var executionOptions =
                 ProducerExecutionOptions.GetExecutionOptions(
-                    Owner, "OpenSalesEmailAddress");
+                    Owner, null, callerMemberName: "OpenSalesEmailAddress");
 
             try
             {
@@ -437,7 +437,7 @@ namespace Draritix.Producer.Windows.Forms
         {
             var executionOptions =
                 ProducerExecutionOptions.GetExecutionOptions(
-                    Owner, "OpenLicensorPhone");
+                    Owner, null, callerMemberName: "OpenLicensorPhone");
 
             try
             {
@@ -463,7 +463,7 @@ namespace Draritix.Producer.Windows.Forms
         {
             var executionOptions =
                 ProducerExecutionOptions.GetExecutionOptions(
-                    Owner, "OpenSupporterPhone");
+                    Owner, null, callerMemberName: "OpenSupporterPhone");
 
             try
             {
@@ -487,7 +487,7 @@ namespace Draritix.Producer.Windows.Forms
         {
             var executionOptions =
                 ProducerExecutionOptions.GetExecutionOptions(
-                    Owner, "OpenLicensorForumWeb");
+                    Owner, null, callerMemberName: "OpenLicensorForumWeb");
 
             try
             {
