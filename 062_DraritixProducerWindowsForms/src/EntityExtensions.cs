@@ -1,0 +1,28 @@
+using Draritix.Basics;
+using Draritix.Data;
+
+namespace Draritix.Producer.Windows.Forms
+{
+    /// <summary>
+    /// An entity's values in the call forms of the newer screens (with the state and execution options), read through
+    /// the members that IEntity has.
+    /// </summary>
+    public static class EntityExtensions
+    {
+        /// <summary>
+        /// The entity's natural key value (NK).
+        /// </summary>
+        public static object GetNaturalKeyValue(this IEntity entity, GlobalState owner, ExecutionOptions executionOptions)
+        {
+            return entity.NK;
+        }
+
+        /// <summary>
+        /// The entity's value of the column, by the column's name.
+        /// </summary>
+        public static object GetFieldValue(this IEntity entity, GlobalState owner, ExecutionOptions executionOptions, DatabaseColumn column)
+        {
+            return column == null ? null : entity.GetField(new EntityField(column.Name));
+        }
+    }
+}
