@@ -40,6 +40,14 @@ namespace Draritix.Producer.Windows.Forms
     }
 
     /// <summary>
+    /// The image with the overlay drawn over one corner, as WindowsUIHelper draws it under the utility's state.
+    /// </summary>
+    public System.Drawing.Image CreateOverlay(System.Drawing.Image originalImage, System.Drawing.Image overlay, bool topLeft)
+    {
+      return WindowsUIHelper.CreateOverlay(owner, executionOptions, originalImage, overlay, topLeft, null, null);
+    }
+
+    /// <summary>
     /// The WPF image of a bitmap, as ImagingUtility makes it.
     /// </summary>
     public System.Windows.Media.Imaging.BitmapSource ConvertBitmapToBitmapImage(System.Drawing.Bitmap bitmap)
