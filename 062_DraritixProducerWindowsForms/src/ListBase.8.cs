@@ -62,11 +62,11 @@ namespace Draritix.Producer.Windows.Forms
         catch(Exception ex2)
         {
           ex2.Data.AddOrKeepUntyped(this.ownerClass, this.executionOptionsClass, "draritix-exception-gui-module", this.FunctionCode);
-          ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex2, showPopup: false);
+          ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex2, showErrorToUser: false);
         }
 
         ex.Data.AddOrKeepUntyped(this.ownerClass, this.executionOptionsClass, "draritix-exception-gui-module", this.FunctionCode);
-        ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex, showPopup: true);
+        ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex, showErrorToUser: true);
 
         throw;
       }
@@ -86,7 +86,7 @@ namespace Draritix.Producer.Windows.Forms
       catch (Exception ex)
       {
         ex.Data.AddOrKeepUntyped(this.ownerClass, this.executionOptionsClass, "draritix-exception-gui-module", this.FunctionCode);
-        ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex, false, showPopup: true);
+        ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex, false, showErrorToUser: true);
       }
     }
 
@@ -118,7 +118,7 @@ namespace Draritix.Producer.Windows.Forms
       catch (Exception ex)
       {
         LogUnexpectedException(this.ownerClass, this.executionOptionsClass, ex);
-        ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex, showPopup: true);
+        ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex, showErrorToUser: true);
       }
     }
 
@@ -238,7 +238,7 @@ namespace Draritix.Producer.Windows.Forms
             catch (Exception exImg)
             {
               exImg.Data.AddOrKeepUntyped(this.ownerClass, this.executionOptionsClass, "draritix-exception-gui-module", this.FunctionCode);
-              ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, exImg, showPopup: false);
+              ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, exImg, showErrorToUser: false);
             }
 
             try
@@ -289,7 +289,7 @@ namespace Draritix.Producer.Windows.Forms
           dmi = DateTime.UtcNow;
 
           ex.Data.AddOrKeepUntyped(this.ownerClass, this.executionOptionsClass, "draritix-exception-gui-module", this.FunctionCode);
-          ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex, showPopup: exceptionLast);
+          ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex, showErrorToUser: exceptionLast);
         }
       }
     }
@@ -337,7 +337,7 @@ namespace Draritix.Producer.Windows.Forms
                   $"The primary key values of the list are not in a valid position. Got '{originalKey}', expected '{instanceId}'.");
 
               ex.Data.AddOrKeepUntyped(this.ownerClass, this.executionOptionsClass, "draritix-exception-gui-module", this.FunctionCode);
-              ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex, showPopup: true);
+              ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex, showErrorToUser: true);
             }
             else
             {
@@ -508,7 +508,7 @@ namespace Draritix.Producer.Windows.Forms
       catch (Exception ex)
       {
         ex.Data.AddOrKeepUntyped(this.ownerClass, this.executionOptionsClass, "draritix-exception-gui-module", this.FunctionCode);
-        ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex, showPopup: true);
+        ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex, showErrorToUser: true);
       }
     }
     private void UltraGrid_MouseMove(object sender, UIElementEventArgs e)
@@ -553,7 +553,7 @@ namespace Draritix.Producer.Windows.Forms
       catch (Exception ex)
       {
         ex.Data.AddOrKeepUntyped(this.ownerClass, this.executionOptionsClass, "draritix-exception-gui-module", this.FunctionCode);
-        ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex, showPopup: true);
+        ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex, showErrorToUser: true);
       }
     }
 
@@ -570,7 +570,7 @@ namespace Draritix.Producer.Windows.Forms
       catch (Exception ex)
       {
         ex.Data.AddOrKeepUntyped(this.ownerClass, this.executionOptionsClass, "draritix-exception-gui-module", this.FunctionCode);
-        ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex, showPopup: true);
+        ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex, showErrorToUser: true);
       }
     }
 
@@ -619,7 +619,7 @@ namespace Draritix.Producer.Windows.Forms
       catch (Exception ex)
       {
         ex.Data.AddOrKeepUntyped(this.ownerClass, this.executionOptionsClass, "draritix-exception-gui-module", this.FunctionCode);
-        ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex, showPopup: true);
+        ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex, showErrorToUser: true);
       }
     }
 
@@ -638,7 +638,7 @@ namespace Draritix.Producer.Windows.Forms
       catch (Exception ex)
       {
         ex.Data.AddOrKeepUntyped(this.ownerClass, this.executionOptionsClass, "draritix-exception-gui-module", this.FunctionCode);
-        ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex, showPopup: true);
+        ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex, showErrorToUser: true);
       }
     }
 

@@ -115,7 +115,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
                     ownerClass, executionOptionsClass, null, theException, false
-                    , useMessageBox: true);
+                    , showErrorToUser: true);
             }
         }
 
@@ -133,7 +133,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
                     ownerClass, executionOptionsClass, null, theException, false
-                    , useMessageBox: true);
+                    , showErrorToUser: true);
             }
         }
 
@@ -168,7 +168,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
                     ownerClass, executionOptionsClass, null, theException, false
-                    , useMessageBox: true);
+                    , showErrorToUser: true);
             }
 
             base.Activate();

@@ -125,7 +125,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
                     ownerClass, executionOptionsClass, null, theException, false
-                    , useMessageBox: true);
+                    , showErrorToUser: true);
             }
         }
 
@@ -152,7 +152,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
                     ownerClass, executionOptionsClass, null, theException, false
-                    , useMessageBox: true);
+                    , showErrorToUser: true);
             }
         }
 
@@ -175,7 +175,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
                     ownerClass, executionOptionsClass, null, theException, false
-                    , useMessageBox: true);
+                    , showErrorToUser: true);
             }
         }
 

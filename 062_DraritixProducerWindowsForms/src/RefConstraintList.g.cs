@@ -104,7 +104,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
                     ownerClass, executionOptionsClass, null, theException, false
-                    , useMessageBox: true);
+                    , showErrorToUser: true);
             }
         }
 
@@ -187,7 +187,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
                     ownerClass, executionOptionsClass, null, theException, false
-                    , useMessageBox: true);
+                    , showErrorToUser: true);
             }
 
             base.Activate();
