@@ -22,27 +22,27 @@ namespace Draritix.Producer.Windows.Forms
 			DetailsColumnDefinition defaultGroup = result.DefaultGroup.Add(ownerClass, executionOptionsClass);
 			// The view identity comes first (application view code, view code and name), followed
 			// by the element sequence number.
-			DetailsColumnDefinition detailsDataGridViewColumn0 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.apn_viw_code);
-	        DetailsColumnDefinition detailsDataGridViewColumn1 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.viw_code);
-	        DetailsColumnDefinition detailsDataGridViewColumn2 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.viw_name);
-	        DetailsColumnDefinition detailsDataGridViewColumn3 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.vet_seq);
+			DetailsFieldDefinition detailsDataGridViewColumn0 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.apn_viw_code);
+	        DetailsFieldDefinition detailsDataGridViewColumn1 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.viw_code);
+	        DetailsFieldDefinition detailsDataGridViewColumn2 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.viw_name);
+	        DetailsFieldDefinition detailsDataGridViewColumn3 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.vet_seq);
 	        // Next come the element's table fields: its application table code, table code and
 	        // table name, then the alias.
-	        DetailsColumnDefinition detailsDataGridViewColumn4 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.apn_tbe_code);
-	        DetailsColumnDefinition detailsDataGridViewColumn5 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.tbe_code);
-	        DetailsColumnDefinition detailsDataGridViewColumn6 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.tbe_name);
-	        DetailsColumnDefinition detailsDataGridViewColumn7 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.vet_alias);
+	        DetailsFieldDefinition detailsDataGridViewColumn4 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.apn_tbe_code);
+	        DetailsFieldDefinition detailsDataGridViewColumn5 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.tbe_code);
+	        DetailsFieldDefinition detailsDataGridViewColumn6 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.tbe_name);
+	        DetailsFieldDefinition detailsDataGridViewColumn7 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.vet_alias);
 	        // Each column name is followed by the joined table code and the joined column name.
-	        DetailsColumnDefinition detailsDataGridViewColumn8 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.vet_column_name);
-	        DetailsColumnDefinition detailsDataGridViewColumn9 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.vet_tbe_joined_code);
-	        DetailsColumnDefinition detailsDataGridViewColumn10 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.vet_joined_column_name);
-	        DetailsColumnDefinition detailsDataGridViewColumn11 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.vet_additional_where_clause);
-	        DetailsColumnDefinition detailsDataGridViewColumn12 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.vet_ref_columns);
+	        DetailsFieldDefinition detailsDataGridViewColumn8 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.vet_column_name);
+	        DetailsFieldDefinition detailsDataGridViewColumn9 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.vet_tbe_joined_code);
+	        DetailsFieldDefinition detailsDataGridViewColumn10 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.vet_joined_column_name);
+	        DetailsFieldDefinition detailsDataGridViewColumn11 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.vet_additional_where_clause);
+	        DetailsFieldDefinition detailsDataGridViewColumn12 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.vet_ref_columns);
 	        // The element's own reference columns are shown directly above the table's default
 	        // reference columns so the two can be compared.
-	        DetailsColumnDefinition detailsDataGridViewColumn13 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.tbe_default_ref_columns);
-	        DetailsColumnDefinition detailsDataGridViewColumn14 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.vet_left_outer_join_flag);
-	        DetailsColumnDefinition detailsDataGridViewColumn15 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.vet_documentation);
+	        DetailsFieldDefinition detailsDataGridViewColumn13 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.tbe_default_ref_columns);
+	        DetailsFieldDefinition detailsDataGridViewColumn14 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.vet_left_outer_join_flag);
+	        DetailsFieldDefinition detailsDataGridViewColumn15 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexViewElementsVFields.Current.vet_documentation);
 
 			return result;
 		}

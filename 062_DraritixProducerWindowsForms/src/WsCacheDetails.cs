@@ -20,15 +20,15 @@ namespace Draritix.Producer.Windows.Forms
 			DetailsCellDefinitionCollection result = new DetailsCellDefinitionCollection(ownerClass, executionOptionsClass);
 
 			DetailsColumnDefinition defaultGroup = result.DefaultGroup.Add(ownerClass, executionOptionsClass);
-			DetailsColumnDefinition detailsDataGridViewColumn0 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexWsCacheVFields.Current.wce_seq);
+			DetailsFieldDefinition detailsDataGridViewColumn0 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexWsCacheVFields.Current.wce_seq);
 	        // The request URL and request body are shown before the response code and the answer.
-	        DetailsColumnDefinition detailsDataGridViewColumn1 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexWsCacheVFields.Current.wce_request_url);
-	        DetailsColumnDefinition detailsDataGridViewColumn2 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexWsCacheVFields.Current.wce_request);
-	        DetailsColumnDefinition detailsDataGridViewColumn3 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexWsCacheVFields.Current.wce_response_code);
-	        DetailsColumnDefinition detailsDataGridViewColumn4 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexWsCacheVFields.Current.wce_answer);
+	        DetailsFieldDefinition detailsDataGridViewColumn1 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexWsCacheVFields.Current.wce_request_url);
+	        DetailsFieldDefinition detailsDataGridViewColumn2 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexWsCacheVFields.Current.wce_request);
+	        DetailsFieldDefinition detailsDataGridViewColumn3 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexWsCacheVFields.Current.wce_response_code);
+	        DetailsFieldDefinition detailsDataGridViewColumn4 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexWsCacheVFields.Current.wce_answer);
 	        // The validity date and the checksum come last, after the answer they describe.
-	        DetailsColumnDefinition detailsDataGridViewColumn5 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexWsCacheVFields.Current.wce_date_answer_valid_till);
-	        DetailsColumnDefinition detailsDataGridViewColumn6 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexWsCacheVFields.Current.wce_checksum);
+	        DetailsFieldDefinition detailsDataGridViewColumn5 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexWsCacheVFields.Current.wce_date_answer_valid_till);
+	        DetailsFieldDefinition detailsDataGridViewColumn6 = defaultGroup.Add(ownerClass, executionOptionsClass, Draritix.Producer.Data.FenladexWsCacheVFields.Current.wce_checksum);
 
 			return result;
 		}
