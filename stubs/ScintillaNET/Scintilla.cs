@@ -175,6 +175,9 @@ namespace ScintillaNET
         private readonly Dictionary<string, string> properties = new Dictionary<string, string>();
         private readonly Dictionary<int, string> keywords = new Dictionary<int, string>();
 
+        /// <summary>Whether the text can't be edited (the editor's older name for ReadOnly).</summary>
+        public bool IsReadOnly { get => ReadOnly; set => ReadOnly = value; }
+
         public Scintilla()
         {
             Multiline = true;
