@@ -28,14 +28,14 @@ namespace Draritix.Producer.Windows.Forms
 
       var propertyCategoryDefinitionFENLADEX_GENERAL = cellDefinitions.Add("FENLADEX_GENERAL", Draritix.Producer.Data.DataContext.Current.TranslationKeys.fenladex_general);
 
-      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodesVFields.Current.apn_code, null, Draritix.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert,
+      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodesVFields.Current.apn_code, null, Draritix.Producer.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert,
                                            null, null, null, null, null,
                                            Draritix.Producer.Data.DataContext.Current.FenladexApnPicklistRFactory, Draritix.Producer.Data.FenladexApnPicklistRFields.Current.apn_label, Draritix.Producer.Data.FenladexApnPicklistRFields.Current.apn_code,
                                            null, (bool?) null, false, null);
-      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodesVFields.Current.cde_code, null, Draritix.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert, null, null, null, null, null, null, null, null, null, (bool?) null, false, null);
-      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodesVFields.Current.cde_description, null, Draritix.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert, null, null, null, null, null, null, null, null, null, (bool?) null, false, null);
-      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodesVFields.Current.cde_icon_url, null, Draritix.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert, null, null, null, null, null, null, null, null, null, (bool?) null, false, null);
-      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodesVFields.Current.cde_documentation, null, Draritix.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert, null, null, null, null, null, null, null, null, null, (bool?) null, false, null);
+      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodesVFields.Current.cde_code, null, Draritix.Producer.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert, null, null, null, null, null, null, null, null, null, (bool?) null, false, null);
+      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodesVFields.Current.cde_description, null, Draritix.Producer.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert, null, null, null, null, null, null, null, null, null, (bool?) null, false, null);
+      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodesVFields.Current.cde_icon_url, null, Draritix.Producer.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert, null, null, null, null, null, null, null, null, null, (bool?) null, false, null);
+      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodesVFields.Current.cde_documentation, null, Draritix.Producer.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert, null, null, null, null, null, null, null, null, null, (bool?) null, false, null);
     }
 
     /// <summary>

@@ -28,15 +28,15 @@ namespace Draritix.Producer.Windows.Forms
 
       var propertyCategoryDefinitionFENLADEX_GENERAL = cellDefinitions.Add("FENLADEX_GENERAL", Draritix.Producer.Data.DataContext.Current.TranslationKeys.fenladex_general);
 
-      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodeValuesVFields.Current.cde_code, null, Draritix.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert,
+      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodeValuesVFields.Current.cde_code, null, Draritix.Producer.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert,
                                            null, null, null, null, null,
                                            Draritix.Producer.Data.DataContext.Current.FenladexCdePicklistRFactory, Draritix.Producer.Data.FenladexCdePicklistRFields.Current.cde_label, Draritix.Producer.Data.FenladexCdePicklistRFields.Current.cde_code,
                                            null, (bool?) null, false, null);
-      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodeValuesVFields.Current.cve_code, null, Draritix.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert, null, null, null, null, null, null, null, null, null, (bool?) null, false, null);
-      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodeValuesVFields.Current.cve_description, null, Draritix.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert, null, null, null, null, null, null, null, null, null, (bool?) null, false, null);
-      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodeValuesVFields.Current.cve_sorting_order, null, Draritix.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert, null, null, null, null, null, null, null, null, null, (bool?) null, false, null);
-      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodeValuesVFields.Current.cve_icon_url, null, Draritix.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert, null, null, null, null, null, null, null, null, null, (bool?) null, false, null);
-      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodeValuesVFields.Current.cve_documentation, null, Draritix.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert, null, null, null, null, null, null, null, null, null, (bool?) null, false, null);
+      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodeValuesVFields.Current.cve_code, null, Draritix.Producer.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert, null, null, null, null, null, null, null, null, null, (bool?) null, false, null);
+      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodeValuesVFields.Current.cve_description, null, Draritix.Producer.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert, null, null, null, null, null, null, null, null, null, (bool?) null, false, null);
+      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodeValuesVFields.Current.cve_sorting_order, null, Draritix.Producer.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert, null, null, null, null, null, null, null, null, null, (bool?) null, false, null);
+      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodeValuesVFields.Current.cve_icon_url, null, Draritix.Producer.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert, null, null, null, null, null, null, null, null, null, (bool?) null, false, null);
+      propertyCategoryDefinitionFENLADEX_GENERAL.Add(Draritix.Producer.Data.FenladexCodeValuesVFields.Current.cve_documentation, null, Draritix.Producer.Windows.Forms.PropertyFieldOptions.MustBePresentOnBlankInsert, null, null, null, null, null, null, null, null, null, (bool?) null, false, null);
     }
 
     /// <summary>

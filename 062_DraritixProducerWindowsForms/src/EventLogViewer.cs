@@ -411,7 +411,7 @@ namespace Draritix.Producer.Windows.Forms
       //
       tableLayoutPanel1.AutoScroll = true;
       tableLayoutPanel1.ColumnCount = 1;
-      tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
+      tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(SizeType.Percent, 100F));
       tableLayoutPanel1.Controls.Add(flowLayoutPanel1, 0, 0);
       tableLayoutPanel1.Controls.Add(ultraGrid, 0, 1);
       tableLayoutPanel1.Dock = DockStyle.Fill;

@@ -90,13 +90,13 @@ namespace Draritix.Producer.Windows.Forms
                             CheckEditor ce = new CheckEditor();
                             ce.CheckAlign       = ContentAlignment.MiddleCenter;
                             column.Editor       = ce;
-                            column.Style        = ColumnStyle.CheckBox;
+                            column.Style        = Infragistics.Win.UltraWinGrid.ColumnStyle.CheckBox;
                             column.GroupByEvaluator = new BooleanGroupByEvaluator(ownerClass, executionOptionsClass);
 
                             break;
                         case "date":
                         case "datetime":
-                            column.Style        = columnDefinition.DisplayControl == "date" ? ColumnStyle.Date : ColumnStyle.DateTime;
+                            column.Style        = columnDefinition.DisplayControl == "date" ? Infragistics.Win.UltraWinGrid.ColumnStyle.Date : Infragistics.Win.UltraWinGrid.ColumnStyle.DateTime;
                             column.GroupByEvaluator = new DateTimeGroupByEvaluator(ownerClass, executionOptionsClass);
 
                             column.CellAppearance.TextHAlign = HAlign.Center;
@@ -114,7 +114,7 @@ namespace Draritix.Producer.Windows.Forms
                             column.Format   = columnDefinition.Format;
                             break;
                         case "time":
-                            column.Style        = ColumnStyle.Time;
+                            column.Style        = Infragistics.Win.UltraWinGrid.ColumnStyle.Time;
                             column.GroupByEvaluator = new DateTimeGroupByEvaluator(ownerClass, executionOptionsClass);
 
                             column.CellAppearance.TextHAlign = HAlign.Center;
@@ -129,7 +129,7 @@ namespace Draritix.Producer.Windows.Forms
                             break;
                         case "amount":
                         case "currency":
-                            column.Style                = ColumnStyle.Double;
+                            column.Style                = Infragistics.Win.UltraWinGrid.ColumnStyle.Double;
                             column.CellAppearance.TextHAlign = HAlign.Right;
 
                             int precision = columnDefinition.DatabaseColumn.Precision ?? 15;
@@ -163,7 +163,7 @@ namespace Draritix.Producer.Windows.Forms
                             column.Format = columnDefinition.Format;
                             break;
                         case "integer":
-                            column.Style                = ColumnStyle.Double;
+                            column.Style                = Infragistics.Win.UltraWinGrid.ColumnStyle.Double;
                             column.CellAppearance.TextHAlign = HAlign.Right;
 
                             precision = columnDefinition.DatabaseColumn.Precision ?? 15;
@@ -200,7 +200,7 @@ namespace Draritix.Producer.Windows.Forms
                             column.Format = columnDefinition.Format;
                             break;
                         case "percentage":
-                            column.Style                = ColumnStyle.Double;
+                            column.Style                = Infragistics.Win.UltraWinGrid.ColumnStyle.Double;
                             column.CellAppearance.TextHAlign = HAlign.Right;
 
                             // Percentages default to 3 digits and no decimals, so "N0" yields the
@@ -355,11 +355,11 @@ namespace Draritix.Producer.Windows.Forms
 
                             if (columnDefinition.DisplayControl == "picklist")
                             {
-                                column.Style = ColumnStyle.DropDownList;
+                                column.Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DropDownList;
                             }
                             else if (columnDefinition.DisplayControl == "picklistwithtext")
                             {
-                                column.Style = ColumnStyle.DropDown;
+                                column.Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DropDown;
                             }
 
                             column.ValueList = ultraDropDown;

@@ -777,9 +777,9 @@ namespace Draritix.Producer.Windows.Forms
       _checkPanel = boxes;
       boxes.Paint += (sender, e) => PaintEditorBorder(e);
       boxes.SizeChanged += (sender, e) => boxes.Invalidate();
-      boxes.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 34f));
-      boxes.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 33f));
-      boxes.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 33f));
+      boxes.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(SizeType.Percent, 34f));
+      boxes.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(SizeType.Percent, 33f));
+      boxes.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(SizeType.Percent, 33f));
       boxes.RowStyles.Add(new RowStyle(SizeType.Absolute, 22f));
       boxes.RowStyles.Add(new RowStyle(SizeType.Percent, 100f));
       boxes.RowStyles.Add(new RowStyle(SizeType.Absolute, 22f));
@@ -792,8 +792,8 @@ namespace Draritix.Producer.Windows.Forms
       boxes.Controls.Add(new Label { Text = sourceCaption, Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleLeft }, 0, 0);
 
       TableLayoutPanel targetHeader = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = 1, Margin = Padding.Empty };
-      targetHeader.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
-      targetHeader.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
+      targetHeader.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(SizeType.AutoSize));
+      targetHeader.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(SizeType.Percent, 100f));
       _targetCaption = new Label
       {
         Text = targetCaption,
@@ -807,8 +807,8 @@ namespace Draritix.Producer.Windows.Forms
       boxes.Controls.Add(targetHeader, 1, 0);
 
       TableLayoutPanel machineHeader = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = 1, Margin = Padding.Empty };
-      machineHeader.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
-      machineHeader.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
+      machineHeader.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(SizeType.AutoSize));
+      machineHeader.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(SizeType.Percent, 100f));
       machineHeader.Controls.Add(new Label
       {
         Text = machineCaption,
@@ -904,9 +904,9 @@ namespace Draritix.Producer.Windows.Forms
       boxes.Controls.Add(_machineBox, 2, 1);
 
       TableLayoutPanel buttonRow = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 3, RowCount = 1, Margin = Padding.Empty };
-      buttonRow.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
-      buttonRow.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
-      buttonRow.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
+      buttonRow.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(SizeType.AutoSize));
+      buttonRow.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(SizeType.Percent, 100f));
+      buttonRow.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(SizeType.AutoSize));
 
       FlowLayoutPanel middleButtons = new FlowLayoutPanel
       {

@@ -171,12 +171,12 @@ namespace Draritix.Producer.Windows.Forms
             // Int32 keep their existing style.
             if (typeof(System.Boolean) == (oColumn).DataType)
             {
-              oColumn.Style = ColumnStyle.CheckBox;
+              oColumn.Style = Infragistics.Win.UltraWinGrid.ColumnStyle.CheckBox;
             }
             else if (typeof(System.Double) == (oColumn).DataType || typeof(System.Decimal) == oColumn.DataType)
-            { oColumn.Style = ColumnStyle.Double; }
+            { oColumn.Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Double; }
             else if (typeof(System.Int32) == oColumn.DataType)
-            { oColumn.Style = ColumnStyle.Integer; }
+            { oColumn.Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Integer; }
 
             ColumnDefinition columnDefinition;
 

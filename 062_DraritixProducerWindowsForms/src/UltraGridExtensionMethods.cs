@@ -133,12 +133,12 @@ namespace Draritix.Producer.Windows.Forms
                         // style.
                         if (column.DataType == typeof(bool?))
                            {
-                              column.Style                   = ColumnStyle.CheckBox;
+                              column.Style                   = Infragistics.Win.UltraWinGrid.ColumnStyle.CheckBox;
                               column.GroupByEvaluator        = new BooleanGroupByEvaluator();
                            }
                         else if (column.DataType == typeof(decimal?))
                            {
-                              column.Style                   = ColumnStyle.Integer;
+                              column.Style                   = Infragistics.Win.UltraWinGrid.ColumnStyle.Integer;
                               column.CellAppearance.TextHAlign = HAlign.Right;
                               if (string.IsNullOrEmpty(column.Format))
                                  {
@@ -162,7 +162,7 @@ namespace Draritix.Producer.Windows.Forms
                            }
                         else if (column.DataType == typeof(DateTime?))
                            {
-                              column.Style                   = ColumnStyle.DateWithDropDownCalendar;
+                              column.Style                   = Infragistics.Win.UltraWinGrid.ColumnStyle.DateWithDropDownCalendar;
                               column.GroupByEvaluator        = new DateTimeGroupByEvaluator();
                               column.CellAppearance.TextHAlign = HAlign.Center;
                               if (string.IsNullOrEmpty(column.Format))

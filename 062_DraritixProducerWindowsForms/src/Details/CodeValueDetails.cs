@@ -37,7 +37,7 @@ namespace Draritix.Producer.Windows.Forms.Details
       detailsColumnDefinition.Add(
         FenladexCodeValuesVFields.Current.cde_code,
         null, null,
-        (Draritix.Windows.Forms.DetailsFieldOptions)
+        (Draritix.Producer.Windows.Forms.DetailsFieldOptions)
           EmbeddedDataReader.ReadInt32(48328)
         ,
         null,
@@ -48,7 +48,7 @@ namespace Draritix.Producer.Windows.Forms.Details
       detailsColumnDefinition.Add(
         FenladexCodeValuesVFields.Current.cve_code,
         null, null,
-        (Draritix.Windows.Forms.DetailsFieldOptions)
+        (Draritix.Producer.Windows.Forms.DetailsFieldOptions)
           EmbeddedDataReader.ReadInt32(48332)
         ,
         null,
@@ -59,7 +59,7 @@ namespace Draritix.Producer.Windows.Forms.Details
       detailsColumnDefinition.Add(
         FenladexCodeValuesVFields.Current.cve_description,
         null, null,
-        (Draritix.Windows.Forms.DetailsFieldOptions)
+        (Draritix.Producer.Windows.Forms.DetailsFieldOptions)
           EmbeddedDataReader.ReadInt32(48336)
         ,
         null,
@@ -70,7 +70,7 @@ namespace Draritix.Producer.Windows.Forms.Details
       detailsColumnDefinition.Add(
         FenladexCodeValuesVFields.Current.cve_sorting_order,
         null, null,
-        (Draritix.Windows.Forms.DetailsFieldOptions)
+        (Draritix.Producer.Windows.Forms.DetailsFieldOptions)
           EmbeddedDataReader.ReadInt32(48340)
         ,
         null,
@@ -81,7 +81,7 @@ namespace Draritix.Producer.Windows.Forms.Details
       detailsColumnDefinition.Add(
         FenladexCodeValuesVFields.Current.cve_icon_url,
         null, null,
-        (Draritix.Windows.Forms.DetailsFieldOptions)
+        (Draritix.Producer.Windows.Forms.DetailsFieldOptions)
           EmbeddedDataReader.ReadInt32(48344)
         ,
         null,
@@ -92,7 +92,7 @@ namespace Draritix.Producer.Windows.Forms.Details
       detailsColumnDefinition.Add(
         FenladexCodeValuesVFields.Current.cve_documentation,
         null, null,
-        (Draritix.Windows.Forms.DetailsFieldOptions)
+        (Draritix.Producer.Windows.Forms.DetailsFieldOptions)
           EmbeddedDataReader.ReadInt32(48348)
         ,
         null,

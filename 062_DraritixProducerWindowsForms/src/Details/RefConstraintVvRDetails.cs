@@ -42,7 +42,7 @@ namespace Draritix.Producer.Windows.Forms.Details
       detailsColumnDefinition.Add(
         FenladexRefConstraintsVFields.Current.rct_name,
         null, null,
-        (Draritix.Windows.Forms.DetailsFieldOptions)
+        (Draritix.Producer.Windows.Forms.DetailsFieldOptions)
           EmbeddedDataReader.ReadInt32(48364)
         ,
         null,
@@ -54,7 +54,7 @@ namespace Draritix.Producer.Windows.Forms.Details
       detailsColumnDefinition.Add(
         FenladexRefConstraintsVFields.Current.rct_role_code,
         null, null,
-        (Draritix.Windows.Forms.DetailsFieldOptions)
+        (Draritix.Producer.Windows.Forms.DetailsFieldOptions)
           EmbeddedDataReader.ReadInt32(48368)
         ,
         null,
@@ -66,7 +66,7 @@ namespace Draritix.Producer.Windows.Forms.Details
       detailsColumnDefinition.Add(
         FenladexRefConstraintsVFields.Current.rct_sorting_order,
         null, null,
-        (Draritix.Windows.Forms.DetailsFieldOptions)
+        (Draritix.Producer.Windows.Forms.DetailsFieldOptions)
           EmbeddedDataReader.ReadInt32(48372)
         ,
         null,
@@ -78,7 +78,7 @@ namespace Draritix.Producer.Windows.Forms.Details
       detailsColumnDefinition.Add(
         FenladexRefConstraintsVFields.Current.apn_from_code,
         null, null,
-        (Draritix.Windows.Forms.DetailsFieldOptions)
+        (Draritix.Producer.Windows.Forms.DetailsFieldOptions)
           EmbeddedDataReader.ReadInt32(48376)
         ,
         null,
@@ -90,7 +90,7 @@ namespace Draritix.Producer.Windows.Forms.Details
       detailsColumnDefinition.Add(
         FenladexRefConstraintsVFields.Current.tbe_from_code,
         null, null,
-        (Draritix.Windows.Forms.DetailsFieldOptions)
+        (Draritix.Producer.Windows.Forms.DetailsFieldOptions)
           EmbeddedDataReader.ReadInt32(48380)
         ,
         null,
@@ -102,7 +102,7 @@ namespace Draritix.Producer.Windows.Forms.Details
       detailsColumnDefinition.Add(
         FenladexRefConstraintsVFields.Current.tcn_from_name,
         null, null,
-        (Draritix.Windows.Forms.DetailsFieldOptions)
+        (Draritix.Producer.Windows.Forms.DetailsFieldOptions)
           EmbeddedDataReader.ReadInt32(48384)
         ,
         null,
@@ -115,7 +115,7 @@ namespace Draritix.Producer.Windows.Forms.Details
         FenladexRefConstraintsVFields.Current.
           rct_role_label_from,
         null, null,
-        (Draritix.Windows.Forms.DetailsFieldOptions)
+        (Draritix.Producer.Windows.Forms.DetailsFieldOptions)
           EmbeddedDataReader.ReadInt32(48388)
         ,
         null,
@@ -129,7 +129,7 @@ namespace Draritix.Producer.Windows.Forms.Details
       detailsColumnDefinition.Add(
         FenladexRefConstraintsVFields.Current.apn_to_code,
         null, null,
-        (Draritix.Windows.Forms.DetailsFieldOptions)
+        (Draritix.Producer.Windows.Forms.DetailsFieldOptions)
           EmbeddedDataReader.ReadInt32(48392)
         ,
         null,
@@ -141,7 +141,7 @@ namespace Draritix.Producer.Windows.Forms.Details
       detailsColumnDefinition.Add(
         FenladexRefConstraintsVFields.Current.tbe_to_code,
         null, null,
-        (Draritix.Windows.Forms.DetailsFieldOptions)
+        (Draritix.Producer.Windows.Forms.DetailsFieldOptions)
           EmbeddedDataReader.ReadInt32(48396)
         ,
         null,
@@ -153,7 +153,7 @@ namespace Draritix.Producer.Windows.Forms.Details
       detailsColumnDefinition.Add(
         FenladexRefConstraintsVFields.Current.tcn_to_name,
         null, null,
-        (Draritix.Windows.Forms.DetailsFieldOptions)
+        (Draritix.Producer.Windows.Forms.DetailsFieldOptions)
           EmbeddedDataReader.ReadInt32(48400)
         ,
         null,
@@ -165,7 +165,7 @@ namespace Draritix.Producer.Windows.Forms.Details
       detailsColumnDefinition.Add(
         FenladexRefConstraintsVFields.Current.rct_role_label_to, null,
         null,
-        (Draritix.Windows.Forms.DetailsFieldOptions)
+        (Draritix.Producer.Windows.Forms.DetailsFieldOptions)
           EmbeddedDataReader.ReadInt32(48404)
         ,
         null,
@@ -179,7 +179,7 @@ namespace Draritix.Producer.Windows.Forms.Details
       detailsColumnDefinition.Add(
         FenladexRefConstraintsVFields.Current.rct_create_flag, null,
         null,
-        (Draritix.Windows.Forms.DetailsFieldOptions)
+        (Draritix.Producer.Windows.Forms.DetailsFieldOptions)
           EmbeddedDataReader.ReadInt32(48408)
         ,
         null,
@@ -191,7 +191,7 @@ namespace Draritix.Producer.Windows.Forms.Details
       detailsColumnDefinition.Add(
         FenladexRefConstraintsVFields.Current.rct_display_flag, null,
         null,
-        (Draritix.Windows.Forms.DetailsFieldOptions)
+        (Draritix.Producer.Windows.Forms.DetailsFieldOptions)
           EmbeddedDataReader.ReadInt32(48412)
         ,
         null,
@@ -204,7 +204,7 @@ namespace Draritix.Producer.Windows.Forms.Details
         FenladexRefConstraintsVFields.Current.
           rct_documentation,
         null, null,
-        (Draritix.Windows.Forms.DetailsFieldOptions)
+        (Draritix.Producer.Windows.Forms.DetailsFieldOptions)
           EmbeddedDataReader.ReadInt32(48416)
         , null,
         default(int?),
