@@ -295,7 +295,7 @@ public class AdvancedRichTextBox : RichTextBox
     {
         // The system checks below are used only when this property cannot be found.
         var property =
-        typeof(Application).GetProperty("RenderWithVisualStyles");
+        typeof(System.Windows.Forms.Application).GetProperty("RenderWithVisualStyles");
         if (property == null)
         {
             OperatingSystem osInfo = Environment.OSVersion;

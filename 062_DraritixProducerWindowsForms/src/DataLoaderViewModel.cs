@@ -455,7 +455,7 @@ namespace Draritix.Producer.Windows.Forms
             Dictionary<DependencyProperty, bool> visibilityProperties = new Dictionary<DependencyProperty, bool>
             {
                 {QueryToolVisibilityProperty, UtilityBase.Current.IsUserPrivileged(owner, minimalExecutionOptions, "fenladex_querytool") &&
-                        LicenseUtility.IsModuleLicensed(owner, minimalExecutionOptions, "ProdDraritixQueryTool")},
+                        Draritix.Basics.LicenseUtility.IsModuleLicensed(owner, minimalExecutionOptions, "ProdDraritixQueryTool")},
                 {AboutVisibilityProperty, UtilityBase.Current.IsUserPrivileged(owner, minimalExecutionOptions, "fenladex_about")},
                 {CloseVisibilityProperty, true},
                 {DiagnosticsVisibilityProperty, UtilityBase.Current.IsUserPrivilegedDiagnostics(owner, minimalExecutionOptions)},
@@ -539,7 +539,7 @@ namespace Draritix.Producer.Windows.Forms
                 // as the query tool visibility. When either fails, only a warning is traced and
                 // nothing is shown to the user.
                 if (UtilityBase.Current.IsUserPrivileged(owner, executionOptions, "fenladex_querytool") &&
-                    LicenseUtility.IsModuleLicensed(owner, executionOptions, "ProdDraritixQueryTool"))
+                    Draritix.Basics.LicenseUtility.IsModuleLicensed(owner, executionOptions, "ProdDraritixQueryTool"))
                 {
                     UtilityBase.Current.OpenQueryTool(owner, executionOptions);
                 }

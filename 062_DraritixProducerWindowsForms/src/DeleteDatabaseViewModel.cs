@@ -183,7 +183,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception exception)
       {
-        DraritixTrace.WriteLine(Owner, ExecutionOptions, $"The favourite of '{_database.Name}' could not be removed: {exception.Message}", "itgendbd002", loggingLevel: LoggingLevel.Warning, handlerId: ExtensionMethods.GetNoExecutionOptionsHandlerId(exception));
+        DraritixTrace.WriteLine(Owner, ExecutionOptions, $"The favourite of '{_database.Name}' could not be removed: {exception.Message}", "itgendbd002", loggingLevel: LoggingLevel.Warning, handlerId: Draritix.Basics.ExtensionMethods.GetNoExecutionOptionsHandlerId(exception));
       }
     }
 
@@ -198,7 +198,7 @@ namespace Draritix.Producer.Windows.Forms
       }
       catch (Exception exception)
       {
-        DraritixTrace.WriteLine(Owner, ExecutionOptions, $"The credentials of '{_database.Name}' could not be forgotten: {exception.Message}", "itgendbd003", loggingLevel: LoggingLevel.Warning, handlerId: ExtensionMethods.GetNoExecutionOptionsHandlerId(exception));
+        DraritixTrace.WriteLine(Owner, ExecutionOptions, $"The credentials of '{_database.Name}' could not be forgotten: {exception.Message}", "itgendbd003", loggingLevel: LoggingLevel.Warning, handlerId: Draritix.Basics.ExtensionMethods.GetNoExecutionOptionsHandlerId(exception));
       }
     }
   }

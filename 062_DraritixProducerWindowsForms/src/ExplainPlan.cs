@@ -347,7 +347,7 @@ namespace Draritix.Producer.Windows.Forms
       string filename = "";
       var saveFileDialog = new SaveFileDialog();
       // The suggested name lies in the application folder, for example "plan.xml".
-      filename = Path.Combine(Application.StartupPath, "plan." + export);
+      filename = Path.Combine(System.Windows.Forms.Application.StartupPath, "plan." + export);
 
       saveFileDialog.Title = string.Format("Save {0} file", export.ToUpper());
       // For "xml" this gives the filter "XML files (*.xml)|*.xml".

@@ -82,7 +82,7 @@ namespace Draritix.Producer.Windows.Forms
         }
         catch (Exception exception)
         {
-          DraritixTrace.WriteLine(owner, executionOptions, $"The group '{groupName}' could not be read from '{fileNamePath}': {exception.Message}", "itgengre002", loggingLevel: LoggingLevel.Error, handlerId: ExtensionMethods.GetNoExecutionOptionsHandlerId(exception));
+          DraritixTrace.WriteLine(owner, executionOptions, $"The group '{groupName}' could not be read from '{fileNamePath}': {exception.Message}", "itgengre002", loggingLevel: LoggingLevel.Error, handlerId: Draritix.Basics.ExtensionMethods.GetNoExecutionOptionsHandlerId(exception));
         }
       }
     }

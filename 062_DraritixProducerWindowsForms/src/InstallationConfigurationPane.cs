@@ -91,7 +91,7 @@ tableLayoutPanel4.RowStyles.Add(new RowStyle(SizeType.Absolute, 22F));
                 textBox35.Dock = DockStyle.Fill;
                 textBox35.ReadOnly = true;
                 textBox35.Multiline = false;
-                textBox35.Text = Application.ExecutablePath;
+                textBox35.Text = System.Windows.Forms.Application.ExecutablePath;
 
                 tableLayoutPanel4.Controls.Add(textBox35, 1, 0);
 

@@ -67,7 +67,7 @@ namespace Draritix.Producer.Windows.Forms
 
             UtilityBase.Current.CheckFormFunctionAccess(owner, executionOptions, "fenladex_connect", false, null);
 
-            var ai = LicenseUtility.GetLicenseInfo(owner, executionOptions);
+            var ai = Draritix.Basics.LicenseUtility.GetLicenseInfo(owner, executionOptions);
 
             var ts = DateTime.UtcNow - sw;
 
@@ -157,17 +157,17 @@ namespace Draritix.Producer.Windows.Forms
 
                 // License key hint for date approaching when chosen databases are requiring an established license key.
                 //
-                IsLicenseExpiringSoon = LicenseUtility.GetIsCurrentLicenseExpiringSoon(owner, executionOptions);
+                IsLicenseExpiringSoon = Draritix.Basics.LicenseUtility.GetIsCurrentLicenseExpiringSoon(owner, executionOptions);
 
                 var productInstallationUserSettings = ProductInstallationUserSettings.GetCurrent(owner, executionOptions);
 
                 // The licence key is decrypted only when expiry is near, so the usual start-up
                 // skips that work.
                 LicenseCodeStatusText = IsLicenseExpiringSoon
-                    ? LicenseUtility.GetLicenseStatusText(
+                    ? Draritix.Basics.LicenseUtility.GetLicenseStatusText(
                         owner,
                         executionOptions,
-                        LicenseUtility.DecryptLicenseKey(
+                        Draritix.Basics.LicenseUtility.DecryptLicenseKey(
                             owner,
                             executionOptions,
                             UserSettings.GetEncryptedLicenseKey(owner, executionOptions)?.Bytes,
@@ -1586,7 +1586,7 @@ namespace Draritix.Producer.Windows.Forms
                         code = "itgenlic055";
                     }
 
-                    var licenseInfo = LicenseUtility.GetLicenseInfo(owner, executionOptions);
+                    var licenseInfo = Draritix.Basics.LicenseUtility.GetLicenseInfo(owner, executionOptions);
 
                     throw new DraritixLicenceException(
                         owner,

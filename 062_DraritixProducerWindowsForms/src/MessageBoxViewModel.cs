@@ -166,7 +166,7 @@ namespace Draritix.Producer.Windows.Forms
 
                 // Missing licence info or an empty contract code leaves the plain label. Label L
                 // with code C gives "L (C)".
-                string contractCode = LicenseUtility.GetLicenseInfo(owner, executionOptions2)?.LicenseContractCode;
+                string contractCode = Draritix.Basics.LicenseUtility.GetLicenseInfo(owner, executionOptions2)?.LicenseContractCode;
 
                 if (!string.IsNullOrEmpty(contractCode))
                 {

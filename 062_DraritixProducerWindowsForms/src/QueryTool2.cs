@@ -247,10 +247,10 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
       dataCacheToolStripMenuItem.Visible = dataCacheToolStripMenuItem.Enabled;
 
       // Studio and the data loader need both the privilege and a licensed module.
-      studioToolStripMenuItem.Enabled = UtilityBase.Current.IsUserPrivileged( ownerClass, executionOptionsClass, WindowsFunctions.fenladex_studio.ToString()) && LicenseUtility.IsModuleLicensed( ownerClass, executionOptionsClass, "ProdDraritixStudio");
+      studioToolStripMenuItem.Enabled = UtilityBase.Current.IsUserPrivileged( ownerClass, executionOptionsClass, WindowsFunctions.fenladex_studio.ToString()) && Draritix.Basics.LicenseUtility.IsModuleLicensed( ownerClass, executionOptionsClass, "ProdDraritixStudio");
       studioToolStripMenuItem.Visible = studioToolStripMenuItem.Enabled;
 
-      dataLoaderToolStripMenuItem.Enabled = UtilityBase.Current.IsUserPrivileged( ownerClass, executionOptionsClass, WindowsFunctions.fenladex_data_loader.ToString()) && LicenseUtility.IsModuleLicensed( ownerClass, executionOptionsClass, "ProdObtaRelLoader");
+      dataLoaderToolStripMenuItem.Enabled = UtilityBase.Current.IsUserPrivileged( ownerClass, executionOptionsClass, WindowsFunctions.fenladex_data_loader.ToString()) && Draritix.Basics.LicenseUtility.IsModuleLicensed( ownerClass, executionOptionsClass, "ProdObtaRelLoader");
       dataLoaderToolStripMenuItem.Visible = dataLoaderToolStripMenuItem.Enabled;
 
       traceToolStripMenuItem.Enabled = UtilityBase.Current.IsUserPrivileged( ownerClass, executionOptionsClass, WindowsFunctions.fenladex_trace.ToString());
@@ -303,7 +303,7 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
 
       // Within the product network, the menu strip visibility is adjusted further by
       // WindowsUIHelper. This can change the values set above.
-      if (LicenseUtility.IsWithinDraritixNetwork(ownerClass, executionOptionsClass, connectionManager, draretro, iuid))
+      if (Draritix.Basics.LicenseUtility.IsWithinDraritixNetwork(ownerClass, executionOptionsClass, connectionManager, draretro, iuid))
       {
           WindowsUIHelper.MaintainVisibilityMenuStrip(ownerClass, executionOptionsClass, menuStrip1);
       }

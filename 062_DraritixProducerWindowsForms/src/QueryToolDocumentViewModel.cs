@@ -902,7 +902,7 @@ public class QueryToolDocumentViewModel:
             // using results that are about to go away.
             resultsViewModel.QueryToolResults = null;
 
-            var diapatcher = Application.Current;
+            var diapatcher = System.Windows.Application.Current;
             // Without a WPF application there is no dispatcher to post to, and
             // discardUnderlyingData asks for an immediate stop. Both cases dispose right away.
             if (diapatcher == null ||

@@ -21,7 +21,7 @@ public static class UiThreadDiagnostics
         {
             var currentThread = Thread.CurrentThread;
             var userInterfaceThread = UIHelper.UIThread;
-            var application = Application.Current;
+            var application = System.Windows.Application.Current;
             // Application.Current is null when no WPF application exists in the domain, which
             // makes the dispatcher null and the description "no WPF application".
             var applicationDispatcher = (application as DispatcherObject)?.Dispatcher;
@@ -66,7 +66,7 @@ public static class UiThreadDiagnostics
         {
             // A null dispatcher counts as not on another thread, so the absence of a WPF
             // application never raises the warning.
-            return IsOnAnotherThread((Application.Current as DispatcherObject)?.Dispatcher);
+            return IsOnAnotherThread((System.Windows.Application.Current as DispatcherObject)?.Dispatcher);
         }
         catch (Exception)
         {

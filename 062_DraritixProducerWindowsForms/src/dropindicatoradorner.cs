@@ -74,7 +74,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 // If the application has no accent resource, or the lookup throws, DodgerBlue is
                 // used.
-                if (Application.Current?.TryFindResource("Palette_Accent") is Brush brush)
+                if (System.Windows.Application.Current?.TryFindResource("Palette_Accent") is Brush brush)
                     return brush;
             }
             catch (Exception)
