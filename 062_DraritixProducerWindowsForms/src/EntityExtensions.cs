@@ -22,7 +22,31 @@ namespace Draritix.Producer.Windows.Forms
         /// </summary>
         public static object GetFieldValue(this IEntity entity, GlobalState owner, ExecutionOptions executionOptions, DatabaseColumn column)
         {
+            return entity.GetField(column);
+        }
+
+        /// <summary>
+        /// The entity's value of the column, by the column's name (the field definitions hold columns).
+        /// </summary>
+        public static object GetField(this IEntity entity, DatabaseColumn column)
+        {
             return column == null ? null : entity.GetField(new EntityField(column.Name));
+        }
+
+        /// <summary>
+        /// The entity's value of the column as the type asked for.
+        /// </summary>
+        public static T GetField<T>(this IEntity entity, DatabaseColumn column)
+        {
+            return entity.GetField<T>(new EntityField(column.Name));
+        }
+
+        /// <summary>
+        /// Sets the entity's value of the column, by the column's name.
+        /// </summary>
+        public static void SetField(this IEntity entity, DatabaseColumn column, object value)
+        {
+            entity.SetField(column.Name, value);
         }
     }
 }
