@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Draritix.Basics;
 using Draritix.Base.Implementation;
 using Draritix.Data;
+using Draritix.Producer.Data;
 
 namespace Draritix.Producer.Windows.Forms;
 
@@ -34,7 +35,7 @@ public class AdvancedButton : Button
         _executionOptions =
             ProducerExecutionOptions
                 .GetExecutionOptions(
-                    _globalState);
+                    _globalState, null);
 
         ((DataContextBase)DataContext.Current)
             .GetConnectionManager(_globalState, _executionOptions)

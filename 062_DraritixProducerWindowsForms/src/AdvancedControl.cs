@@ -16,6 +16,26 @@ namespace Draritix.Producer.Windows.Forms
 
         protected readonly ExecutionOptions executionOptionsClass;
 
+        /// <summary>
+        /// The control's state under the name that its subclasses' work uses.
+        /// </summary>
+        protected GlobalState owner => ownerClass;
+
+        /// <summary>
+        /// The control's execution options under the name that its subclasses' work uses.
+        /// </summary>
+        protected ExecutionOptions executionOptions => executionOptionsClass;
+
+        /// <summary>Runs the add action now, and the remove action when the control is disposed.</summary>
+        public void RegisterEventHandler(System.Action add, System.Action remove = null)
+        {
+            add?.Invoke();
+            if (remove != null)
+            {
+                Disposed += (sender, e) => remove();
+            }
+        }
+
         public AdvancedControl()
         {
             ownerClass            = GlobalState.ForAuto(GetType().Name, nameof(ownerClass));

@@ -30,7 +30,7 @@ public class AdvancedRichTextBox : RichTextBox
     public AdvancedRichTextBox()
     {
         _globalState = GlobalState.ForWinForms(this, "AdvancedRichTextBox");
-        _executionOptions = ProducerExecutionOptions.GetExecutionOptions(_globalState);
+        _executionOptions = ProducerExecutionOptions.GetExecutionOptions(_globalState, null);
     }
 
     [DefaultValue(false)]
@@ -295,7 +295,7 @@ public class AdvancedRichTextBox : RichTextBox
     {
         // The system checks below are used only when this property cannot be found.
         var property =
-        typeof(Application).GetProperty("RenderWithVisualStyles");
+        typeof(System.Windows.Forms.Application).GetProperty("RenderWithVisualStyles");
         if (property == null)
         {
             OperatingSystem osInfo = Environment.OSVersion;

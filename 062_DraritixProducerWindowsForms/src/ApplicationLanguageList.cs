@@ -46,12 +46,12 @@ namespace Draritix.Producer.Windows.Forms
 
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ApplicationLanguageSummaryForm(owner, executionOptions);
+            return new ApplicationLanguageSummaryForm();
         }
 
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ApplicationLanguageEditForm(owner, executionOptions);
+            return new ApplicationLanguageEditForm();
         }
 
         public override void Activate()
@@ -78,7 +78,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception ex)
             {
-               ApplicationErrorHelper.HandleUnexpectedException(ownerClass,executionOptionsClass, ex);
+               ApplicationErrorHelper.HandleUnexpectedException(ownerClass,executionOptionsClass, null, ex);
             }
 
             // Runs after the column adjustments so activation sees the reduced column definitions.

@@ -35,7 +35,7 @@ namespace Draritix.Producer.Windows.Forms
             definitions.Add(ownerClass, executionOptionsClass, FenladexApplicationUsersVFields.Current.usr_name);
             definitions.Add(ownerClass, executionOptionsClass, FenladexApplicationUsersVFields.Current.apn_code);
             definitions.Add(ownerClass, executionOptionsClass, FenladexApplicationUsersVFields.Current.aur_changes_allowed_flag);
-            definitions.Add(ownerClass, executionOptionsClass, FenladexApplicationUsersVFields.Current.aur_documentation, ColumnOptions.CellMultiline);
+            definitions.Add(ownerClass, executionOptionsClass, FenladexApplicationUsersVFields.Current.aur_documentation, options: ColumnOptions.CellMultiline);
             return definitions;
         }
         #endregion
@@ -60,12 +60,12 @@ namespace Draritix.Producer.Windows.Forms
 
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ApplicationUserSummaryForm(owner, executionOptions);
+            return new ApplicationUserSummaryForm();
         }
         
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ApplicationUserEditForm(owner, executionOptions);
+            return new ApplicationUserEditForm();
         }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception exception)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception: exception);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception);
             }
         }
 
@@ -95,7 +95,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception exception)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception: exception);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception);
             }
         }
 
@@ -125,7 +125,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception exception)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception: exception);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception);
             }
 
             // The base is still activated when column trimming fails, so the grid opens with all

@@ -44,10 +44,10 @@ namespace Draritix.Producer.Windows.Forms
                 picklistValueField: FenladexLovAreActionMomentRFields.Current.label,
                 picklistKeyField: FenladexLovAreActionMomentRFields.Current.code);
             definitions.Add(ownerClass, executionOptionsClass, FenladexAttributeRulesVFields.Current.are_create_flag);
-            definitions.Add(ownerClass, executionOptionsClass, FenladexAttributeRulesVFields.Current.are_constraint_specification, ColumnOptions.CellMultiline);
-            definitions.Add(ownerClass, executionOptionsClass, FenladexAttributeRulesVFields.Current.are_action_specification, ColumnOptions.CellMultiline);
-            definitions.Add(ownerClass, executionOptionsClass, FenladexAttributeRulesVFields.Current.are_user_message, ColumnOptions.CellMultiline);
-            definitions.Add(ownerClass, executionOptionsClass, FenladexAttributeRulesVFields.Current.are_documentation, ColumnOptions.CellMultiline);
+            definitions.Add(ownerClass, executionOptionsClass, FenladexAttributeRulesVFields.Current.are_constraint_specification, options: ColumnOptions.CellMultiline);
+            definitions.Add(ownerClass, executionOptionsClass, FenladexAttributeRulesVFields.Current.are_action_specification, options: ColumnOptions.CellMultiline);
+            definitions.Add(ownerClass, executionOptionsClass, FenladexAttributeRulesVFields.Current.are_user_message, options: ColumnOptions.CellMultiline);
+            definitions.Add(ownerClass, executionOptionsClass, FenladexAttributeRulesVFields.Current.are_documentation, options: ColumnOptions.CellMultiline);
             return definitions;
         }
         #endregion
@@ -75,12 +75,12 @@ namespace Draritix.Producer.Windows.Forms
 
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new AttributeRuleSummaryForm(owner, executionOptions);
+            return new AttributeRuleSummaryForm();
         }
         
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new AttributeRuleEditForm(owner, executionOptions);
+            return new AttributeRuleEditForm();
         }
 
         public override void Activate()
@@ -98,7 +98,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception exception)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception: exception);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception);
             }
 
             // Activation of the base runs even if the removal threw, since the error is handled

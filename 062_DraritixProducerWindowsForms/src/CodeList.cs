@@ -43,7 +43,7 @@ namespace Draritix.Producer.Windows.Forms
             definitions.Add(ownerClass, executionOptionsClass, FenladexCodesVFields.Current.apn_code);
             definitions.Add(ownerClass, executionOptionsClass, FenladexCodesVFields.Current.cde_code);
             definitions.Add(ownerClass, executionOptionsClass, FenladexCodesVFields.Current.cde_description);
-            definitions.Add(ownerClass, executionOptionsClass, FenladexCodesVFields.Current.cde_documentation, ColumnOptions.CellMultiline);
+            definitions.Add(ownerClass, executionOptionsClass, FenladexCodesVFields.Current.cde_documentation, options: ColumnOptions.CellMultiline);
             definitions.Add(ownerClass, executionOptionsClass, FenladexCodesVFields.Current.cde_icon_url);
             return definitions;
         }
@@ -66,12 +66,12 @@ namespace Draritix.Producer.Windows.Forms
 
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new CodeSummaryForm(owner, executionOptions);
+            return new CodeSummaryForm();
         }
         
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new CodeEditForm(owner, executionOptions);
+            return new CodeEditForm();
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception exception)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception: exception);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception);
             }
         }
 
@@ -104,7 +104,7 @@ namespace Draritix.Producer.Windows.Forms
 
             QueryObject result = new();
 
-            result.AddFilter(ownerClass, executionOptionsClass, FenladexCodesVFields.Current.cde_id, CompareOperator.Equal, source.cde_id);
+            result.AddFilter(ownerClass, executionOptionsClass, FenladexCodesVFields.Current.cde_id, CompareOperator.Equals, source.cde_id);
 
             return result;
         }
@@ -123,7 +123,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception exception)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception: exception);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception);
             }
 
             base.Activate();

@@ -32,10 +32,10 @@ namespace Draritix.Producer.Windows.Forms
             DisplayColumnDefinitionCollection definitions = [];
             definitions.Add(ownerClass, executionOptionsClass, FenladexCodeValuesVFields.Current.cde_code);
             definitions.Add(ownerClass, executionOptionsClass, FenladexCodeValuesVFields.Current.cve_code);
-            definitions.Add(ownerClass, executionOptionsClass, FenladexCodeValuesVFields.Current.cve_description, ColumnOptions.CellMultiline);
+            definitions.Add(ownerClass, executionOptionsClass, FenladexCodeValuesVFields.Current.cve_description, options: ColumnOptions.CellMultiline);
             definitions.Add(ownerClass, executionOptionsClass, FenladexCodeValuesVFields.Current.cve_sorting_order);
             definitions.Add(ownerClass, executionOptionsClass, FenladexCodeValuesVFields.Current.cve_icon_url);
-            definitions.Add(ownerClass, executionOptionsClass, FenladexCodeValuesVFields.Current.cve_documentation, ColumnOptions.CellMultiline);
+            definitions.Add(ownerClass, executionOptionsClass, FenladexCodeValuesVFields.Current.cve_documentation, options: ColumnOptions.CellMultiline);
             return definitions;
         }
         #endregion
@@ -47,12 +47,12 @@ namespace Draritix.Producer.Windows.Forms
 
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new CodeValueSummaryForm(owner, executionOptions);
+            return new CodeValueSummaryForm();
         }
         
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new CodeValueEditForm(owner, executionOptions);
+            return new CodeValueEditForm();
         }
 
         public override void Activate()
@@ -69,7 +69,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception exception)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception: exception);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception);
             }
 
             // Always activates the base, even after a handled error above, so the list still

@@ -685,7 +685,7 @@ namespace Draritix.Producer.Windows.Forms
                                         return m_entity;
                                     }
 
-                                    query.AddFilter(ownerClass, executionOptionsClass, targetColumn, CompareOperator.Equal, value);
+                                    query.AddFilter(ownerClass, executionOptionsClass, targetColumn, CompareOperator.Equals, value);
                                 }
                             }
                             else
@@ -3343,9 +3343,7 @@ namespace Draritix.Producer.Windows.Forms
                         out activeState);
 
                 var form =
-                    new AuditForm(
-                        owner,
-                        executionOptions);
+                    new AuditForm();
 
                 form.SetDataSource(
                     Item,

@@ -70,7 +70,7 @@ namespace Draritix.Producer.Windows.Forms
       result.AddFilter( owner,
                         executionOptions,
                         FenladexGlossariesVFields.Current.gsy_code,
-                        CompareOperator.EqualTo,
+                        CompareOperator.Equals,
                         entity.gsy_code );
 
       result.AddSort( owner, executionOptions, FenladexGlossariesVFields.Current.apn_code );
@@ -86,14 +86,14 @@ namespace Draritix.Producer.Windows.Forms
                       ExecutionOptions executionOptions )
     {
       // Each call returns a new edit form bound to the given state and options.
-      return new GlossaryEditForm( owner, executionOptions );
+      return new GlossaryEditForm();
     }
 
     public override ISummaryBaseForm
       CreateSummaryForm( GlobalState owner,
                          ExecutionOptions executionOptions )
     {
-      return new GlossarySummaryForm( owner, executionOptions );
+      return new GlossarySummaryForm();
     }
   }
 }

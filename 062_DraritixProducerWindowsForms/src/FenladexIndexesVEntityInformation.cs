@@ -88,7 +88,7 @@ namespace Draritix.Producer.Windows.Forms
       result.AddFilter( owner,
                         executionOptions,
                         FenladexIndexesVFields.Current.idx_name,
-                        CompareOperator.EqualTo,
+                        CompareOperator.Equals,
                         entity.idx_name );
 
       // Ordered by apn_code and then tbe_code, grouping equal index names per apn_code and then
@@ -107,14 +107,14 @@ namespace Draritix.Producer.Windows.Forms
                       ExecutionOptions executionOptions )
     {
       // Each call returns a new edit form bound to the given state and options.
-      return new IndexEditForm( owner, executionOptions );
+      return new IndexEditForm();
     }
 
     public override ISummaryBaseForm
       CreateSummaryForm( GlobalState owner,
                          ExecutionOptions executionOptions )
     {
-      return new IndexSummaryForm( owner, executionOptions );
+      return new IndexSummaryForm();
     }
   }
 }

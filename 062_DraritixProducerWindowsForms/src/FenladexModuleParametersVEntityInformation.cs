@@ -79,7 +79,7 @@ public class FenladexModuleParametersVEntityInformation
     {
         QueryObject result = new QueryObject();
 
-        result.AddFilter(owner, executionOptions, FenladexModuleParametersVFields.Current.mpr_name, CompareOperator.Equal, entity.mpr_name);
+        result.AddFilter(owner, executionOptions, FenladexModuleParametersVFields.Current.mpr_name, CompareOperator.Equals, entity.mpr_name);
 
         // Sorted first by apn_code, then by mde_code within it.
         result.AddSort(owner, executionOptions, FenladexModuleParametersVFields.Current.apn_code);
@@ -90,11 +90,11 @@ public class FenladexModuleParametersVEntityInformation
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new ModuleParameterEditForm(owner, executionOptions);
+        return new ModuleParameterEditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new ModuleParameterSummaryForm(owner, executionOptions);
+        return new ModuleParameterSummaryForm();
     }
 }

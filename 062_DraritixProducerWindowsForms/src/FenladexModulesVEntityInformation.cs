@@ -60,7 +60,7 @@ public class FenladexModulesVEntityInformation
     {
         QueryObject result = new QueryObject();
 
-        result.AddFilter(owner, executionOptions, FenladexModulesVFields.Current.mde_code, CompareOperator.Equal, entity.mde_code);
+        result.AddFilter(owner, executionOptions, FenladexModulesVFields.Current.mde_code, CompareOperator.Equals, entity.mde_code);
 
         result.AddSort(owner, executionOptions, FenladexModulesVFields.Current.apn_code);
 
@@ -69,11 +69,11 @@ public class FenladexModulesVEntityInformation
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new ModuleEditForm(owner, executionOptions);
+        return new ModuleEditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new ModuleSummaryForm(owner, executionOptions);
+        return new ModuleSummaryForm();
     }
 }

@@ -63,7 +63,7 @@ public class FenladexRefConstraintsVEntityInformation
     {
         QueryObject result = new QueryObject();
 
-        result.AddFilter(owner, executionOptions, FenladexRefConstraintsVFields.Current.rct_name, CompareOperator.Equal, entity.rct_name);
+        result.AddFilter(owner, executionOptions, FenladexRefConstraintsVFields.Current.rct_name, CompareOperator.Equals, entity.rct_name);
 
         // Sorted by the source apn_from_code first, then by apn_to_code.
         result.AddSort(owner, executionOptions, FenladexRefConstraintsVFields.Current.apn_from_code);
@@ -74,11 +74,11 @@ public class FenladexRefConstraintsVEntityInformation
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new RefConstraintEditForm(owner, executionOptions);
+        return new RefConstraintEditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new RefConstraintSummaryForm(owner, executionOptions);
+        return new RefConstraintSummaryForm();
     }
 }

@@ -47,7 +47,7 @@ public class FenladexServerPagesVEntityInformation
     {
         QueryObject result = new QueryObject();
 
-        result.AddFilter(owner, executionOptions, FenladexServerPagesVFields.Current.spe_code, CompareOperator.Equal, entity.spe_code);
+        result.AddFilter(owner, executionOptions, FenladexServerPagesVFields.Current.spe_code, CompareOperator.Equals, entity.spe_code);
 
         result.AddSort(owner, executionOptions, FenladexServerPagesVFields.Current.apn_code);
 
@@ -56,11 +56,11 @@ public class FenladexServerPagesVEntityInformation
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new ServerPageEditForm(owner, executionOptions);
+        return new ServerPageEditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new ServerPageSummaryForm(owner, executionOptions);
+        return new ServerPageSummaryForm();
     }
 }

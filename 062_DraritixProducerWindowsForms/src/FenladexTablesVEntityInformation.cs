@@ -65,7 +65,7 @@ public class FenladexTablesVEntityInformation
     {
         QueryObject result = new QueryObject();
 
-        result.AddFilter(owner, executionOptions, FenladexTablesVFields.Current.tbe_code, CompareOperator.Equal, entity.tbe_code);
+        result.AddFilter(owner, executionOptions, FenladexTablesVFields.Current.tbe_code, CompareOperator.Equals, entity.tbe_code);
 
         result.AddSort(owner, executionOptions, FenladexTablesVFields.Current.apn_code);
 
@@ -74,11 +74,11 @@ public class FenladexTablesVEntityInformation
 
     public override IDetailsEditBaseForm CreateEditForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new TableEditForm(owner, executionOptions);
+        return new TableEditForm();
     }
 
     public override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return new TableSummaryForm(owner, executionOptions);
+        return new TableSummaryForm();
     }
 }

@@ -57,12 +57,12 @@ public class GlossaryList : ListBase<
 
   protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
   {
-    return new GlossarySummaryForm(owner, executionOptions);
+    return new GlossarySummaryForm();
   }
   
   protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
   {
-    return new GlossaryEditForm(owner, executionOptions);
+    return new GlossaryEditForm();
   }
 
   /// <summary>
@@ -83,7 +83,7 @@ public class GlossaryList : ListBase<
     }
     catch (Exception exception)
     {
-      ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception);
+      ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception);
     }
   }
 
@@ -103,7 +103,7 @@ public class GlossaryList : ListBase<
     }
     catch (Exception exception)
     {
-      ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception);
+      ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception);
     }
   }
 
@@ -128,7 +128,7 @@ public class GlossaryList : ListBase<
     }
     catch (Exception exception)
     {
-      ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception);
+      ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception);
     }
 
     base.Activate();

@@ -158,7 +158,7 @@ namespace Draritix.Producer.Windows.Forms
             // rather than the instance options.
             get
             {
-                ExecutionOptions executionOptions2 = ProducerExecutionOptions.GetExecutionOptions(owner);
+                ExecutionOptions executionOptions2 = ProducerExecutionOptions.GetExecutionOptions(owner, null);
 
                 // 64 is only the initial capacity. The builder grows if needed.
                 StringBuilder versionBuilder = new StringBuilder(64);
@@ -166,7 +166,7 @@ namespace Draritix.Producer.Windows.Forms
 
                 // Missing licence info or an empty contract code leaves the plain label. Label L
                 // with code C gives "L (C)".
-                string contractCode = LicenseUtility.GetLicenseInfo(owner, executionOptions2)?.LicenseContractCode;
+                string contractCode = Draritix.Basics.LicenseUtility.GetLicenseInfo(owner, executionOptions2)?.LicenseContractCode;
 
                 if (!string.IsNullOrEmpty(contractCode))
                 {

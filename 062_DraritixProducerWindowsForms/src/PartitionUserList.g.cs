@@ -53,7 +53,7 @@ namespace Draritix.Producer.Windows.Forms
             columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexPartitionUsersVFields.Current.usr_name);
             columnDefinitions.Add(
                 ownerClass, executionOptionsClass, FenladexPartitionUsersVFields.Current.pur_documentation,
-                ColumnOptions.CellMultiline);
+                options: ColumnOptions.CellMultiline);
 
             return columnDefinitions;
         }
@@ -86,14 +86,14 @@ namespace Draritix.Producer.Windows.Forms
         protected override ISummaryBaseForm CreateSummaryForm(
             GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new PartitionUserSummaryForm(owner, executionOptions);
+            return new PartitionUserSummaryForm();
         }
 
         /// <summary>creates a add edit form</summary>
         protected override IDetailsEditBaseForm CreateAddEditForm(
             GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new PartitionUserEditForm(owner, executionOptions);
+            return new PartitionUserEditForm();
         }
 
         #endregion
@@ -115,7 +115,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
                     ownerClass, executionOptionsClass, null, theException, false
-                    , useMessageBox: true);
+                    , showErrorToUser: true);
             }
         }
 
@@ -133,7 +133,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
                     ownerClass, executionOptionsClass, null, theException, false
-                    , useMessageBox: true);
+                    , showErrorToUser: true);
             }
         }
 
@@ -168,7 +168,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
                     ownerClass, executionOptionsClass, null, theException, false
-                    , useMessageBox: true);
+                    , showErrorToUser: true);
             }
 
             base.Activate();

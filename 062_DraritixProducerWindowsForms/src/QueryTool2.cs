@@ -87,7 +87,7 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
       // still leaves a usable control.
       try
       {
-          Draritix.Basics.ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(ownerClass);
+          Draritix.Basics.ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(ownerClass, null);
 
           SetupSampleMenu();
           
@@ -150,7 +150,7 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
     /// exist before the static constructor body runs.
     /// </summary>
     private static readonly GlobalState _ = GlobalState.ForAuto("c:\\smoke\\ws-27.0\\Draritix.Producer\\src\\Draritix.Producer.Windows.Forms\\QueryTool\\QueryTool2.cs", ".cctor");
-    private static readonly ExecutionOptions __ = ProducerExecutionOptions.GetExecutionOptions(_);
+    private static readonly ExecutionOptions __ = ProducerExecutionOptions.GetExecutionOptions(_, null);
 
     /// <summary>
     /// Create the necessary locations to store promoted SQL and scripts.
@@ -247,10 +247,10 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
       dataCacheToolStripMenuItem.Visible = dataCacheToolStripMenuItem.Enabled;
 
       // Studio and the data loader need both the privilege and a licensed module.
-      studioToolStripMenuItem.Enabled = UtilityBase.Current.IsUserPrivileged( ownerClass, executionOptionsClass, WindowsFunctions.fenladex_studio.ToString()) && LicenseUtility.IsModuleLicensed( ownerClass, executionOptionsClass, "ProdDraritixStudio");
+      studioToolStripMenuItem.Enabled = UtilityBase.Current.IsUserPrivileged( ownerClass, executionOptionsClass, WindowsFunctions.fenladex_studio.ToString()) && Draritix.Basics.LicenseUtility.IsModuleLicensed( ownerClass, executionOptionsClass, "ProdDraritixStudio");
       studioToolStripMenuItem.Visible = studioToolStripMenuItem.Enabled;
 
-      dataLoaderToolStripMenuItem.Enabled = UtilityBase.Current.IsUserPrivileged( ownerClass, executionOptionsClass, WindowsFunctions.fenladex_data_loader.ToString()) && LicenseUtility.IsModuleLicensed( ownerClass, executionOptionsClass, "ProdObtaRelLoader");
+      dataLoaderToolStripMenuItem.Enabled = UtilityBase.Current.IsUserPrivileged( ownerClass, executionOptionsClass, WindowsFunctions.fenladex_data_loader.ToString()) && Draritix.Basics.LicenseUtility.IsModuleLicensed( ownerClass, executionOptionsClass, "ProdObtaRelLoader");
       dataLoaderToolStripMenuItem.Visible = dataLoaderToolStripMenuItem.Enabled;
 
       traceToolStripMenuItem.Enabled = UtilityBase.Current.IsUserPrivileged( ownerClass, executionOptionsClass, WindowsFunctions.fenladex_trace.ToString());
@@ -303,7 +303,7 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
 
       // Within the product network, the menu strip visibility is adjusted further by
       // WindowsUIHelper. This can change the values set above.
-      if (LicenseUtility.IsWithinDraritixNetwork(ownerClass, executionOptionsClass, connectionManager, draretro, iuid))
+      if (Draritix.Basics.LicenseUtility.IsWithinDraritixNetwork(ownerClass, executionOptionsClass, connectionManager, draretro, iuid))
       {
           WindowsUIHelper.MaintainVisibilityMenuStrip(ownerClass, executionOptionsClass, menuStrip1);
       }
@@ -1797,7 +1797,7 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
     {
       try
       {
-        var form = new QueryToolViewForm(ownerClass, executionOptionsClass);
+        var form = new QueryToolViewForm();
 
         form.SetDataSource();
         form.Show();
@@ -1893,7 +1893,7 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
         }
         else
         {
-          var form = new DebugTraceListenerForm(ownerClass, executionOptionsClass);
+          var form = new DebugTraceListenerForm();
 
           form.Show();
         }

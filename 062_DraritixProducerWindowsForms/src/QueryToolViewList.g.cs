@@ -54,8 +54,8 @@ namespace Draritix.Producer.Windows.Forms
             columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexQtViewlistRFields.Current.viw_name);
             columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexQtViewlistRFields.Current.viw_label_singular_i18n);
             columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexQtViewlistRFields.Current.viw_label_plural_i18n);
-            columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexQtViewlistRFields.Current.tbl_definition, ColumnOptions.CellMultiline);
-            columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexQtViewlistRFields.Current.tbl_example, ColumnOptions.CellMultiline);
+            columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexQtViewlistRFields.Current.tbl_definition, options: ColumnOptions.CellMultiline);
+            columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexQtViewlistRFields.Current.tbl_example, options: ColumnOptions.CellMultiline);
 
             return columnDefinitions;
         }
@@ -125,7 +125,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
                     ownerClass, executionOptionsClass, null, theException, false
-                    , useMessageBox: true);
+                    , showErrorToUser: true);
             }
         }
 
@@ -152,7 +152,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
                     ownerClass, executionOptionsClass, null, theException, false
-                    , useMessageBox: true);
+                    , showErrorToUser: true);
             }
         }
 
@@ -175,7 +175,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
                     ownerClass, executionOptionsClass, null, theException, false
-                    , useMessageBox: true);
+                    , showErrorToUser: true);
             }
         }
 

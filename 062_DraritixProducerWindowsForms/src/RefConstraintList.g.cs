@@ -60,7 +60,7 @@ namespace Draritix.Producer.Windows.Forms
             columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexRefConstraintsVFields.Current.rct_create_flag);
             columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexRefConstraintsVFields.Current.rct_display_flag);
             columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexRefConstraintsVFields.Current.rct_on_delete_ind);
-            columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexRefConstraintsVFields.Current.rct_documentation, ColumnOptions.CellMultiline);
+            columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexRefConstraintsVFields.Current.rct_documentation, options: ColumnOptions.CellMultiline);
 
             return columnDefinitions;
         }
@@ -76,14 +76,14 @@ namespace Draritix.Producer.Windows.Forms
         protected override ISummaryBaseForm CreateSummaryForm(
             GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new RefConstraintSummaryForm(owner, executionOptions);
+            return new RefConstraintSummaryForm();
         }
 
         /// <summary>creates a add edit form</summary>
         protected override IDetailsEditBaseForm CreateAddEditForm(
             GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new RefConstraintEditForm(owner, executionOptions);
+            return new RefConstraintEditForm();
         }
 
         #endregion
@@ -104,7 +104,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
                     ownerClass, executionOptionsClass, null, theException, false
-                    , useMessageBox: true);
+                    , showErrorToUser: true);
             }
         }
 
@@ -138,14 +138,14 @@ namespace Draritix.Producer.Windows.Forms
                 ownerClass
                 , executionOptionsClass
                 , FenladexRefConstraintsVFields.Current.tbe_from_id
-                , CompareOperator.Equal
+                , CompareOperator.Equals
                 , source.tbe_id
                 , LogicalOperator.And);
             filterGroup.Add(
                 ownerClass
                 , executionOptionsClass
                 , FenladexRefConstraintsVFields.Current.tbe_to_id
-                , CompareOperator.Equal
+                , CompareOperator.Equals
                 , source.tbe_id
                 , LogicalOperator.And);
 
@@ -187,7 +187,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
                     ownerClass, executionOptionsClass, null, theException, false
-                    , useMessageBox: true);
+                    , showErrorToUser: true);
             }
 
             base.Activate();

@@ -28,7 +28,7 @@ namespace Draritix.Producer.Windows.Forms
             displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexSettingsVFields.Current.stg_max_age_password_days);
             // The documentation column can hold long text, so its cells are shown multiline
             // instead of being cut to one line.
-            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexSettingsVFields.Current.stg_documentation,ColumnOptions.CellMultiline);
+            displayColumnDefinitions.Add(this.ownerClass,this.executionOptionsClass,FenladexSettingsVFields.Current.stg_documentation,options: ColumnOptions.CellMultiline);
 
             return displayColumnDefinitions;
         }
@@ -51,7 +51,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <returns>The view used for detail display and entry.</returns>
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new SettingsSummaryForm(owner, executionOptions);
+            return new SettingsSummaryForm();
         }
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <returns>The view used for detail display and entry.</returns>
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new SettingsEditForm(owner, executionOptions);
+            return new SettingsEditForm();
         }
 
         /// <summary>
@@ -112,7 +112,7 @@ namespace Draritix.Producer.Windows.Forms
             // language entity.
             QueryObject result = new QueryObject();
 
-            result.AddFilter(this.ownerClass,this.executionOptionsClass,FenladexSettingsVFields.Current.lge_id,CompareOperator.Equal,source.lge_id);
+            result.AddFilter(this.ownerClass,this.executionOptionsClass,FenladexSettingsVFields.Current.lge_id,CompareOperator.Equals,source.lge_id);
 
             return result;
         }

@@ -43,13 +43,13 @@ namespace Draritix.Producer.Windows.Forms
 
             _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewElementsVFields.Current.vet_joined_column_name);
 
-            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewElementsVFields.Current.vet_additional_where_clause, ColumnOptions.CellMultiline);
+            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewElementsVFields.Current.vet_additional_where_clause, options: ColumnOptions.CellMultiline);
 
-            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewElementsVFields.Current.vet_ref_columns, ColumnOptions.CellMultiline);
+            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewElementsVFields.Current.vet_ref_columns, options: ColumnOptions.CellMultiline);
 
             _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewElementsVFields.Current.vet_left_outer_join_flag);
 
-            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewElementsVFields.Current.vet_documentation, ColumnOptions.CellMultiline);
+            _columnDefinitions.Add(ownerClass, executionOptionsClass, FenladexViewElementsVFields.Current.vet_documentation, options: ColumnOptions.CellMultiline);
             #endregion
 
             return _columnDefinitions;
@@ -65,12 +65,12 @@ namespace Draritix.Producer.Windows.Forms
 
         protected override ISummaryBaseForm CreateSummaryForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ViewElementSummaryForm(owner, executionOptions);
+            return new ViewElementSummaryForm();
         }
 
         protected override IDetailsEditBaseForm CreateAddEditForm(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return new ViewElementEditForm(owner, executionOptions);
+            return new ViewElementEditForm();
         }
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace Draritix.Producer.Windows.Forms
                         // A selected row whose table is not found is skipped without notice.
                         if (_entityTable != null)
                         {
-                            TableSummaryForm _tableSummaryForm = new TableSummaryForm(ownerClass, executionOptionsClass);
+                            TableSummaryForm _tableSummaryForm = new TableSummaryForm();
                             _tableSummaryForm.SetDataSource(_entityTable);
                             _tableSummaryForm.Show();
                         }
