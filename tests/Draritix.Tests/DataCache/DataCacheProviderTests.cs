@@ -48,6 +48,25 @@ public class DataCacheProviderTests
             OnAfterOpen(owner, executionOptions, null, "log on");
             IsAfterOpened = true;
         }
+
+        /// <summary>
+        /// The fetch behind its select licence check (itgenlic306): the step the fetch takes after it, its select on a
+        /// pooled connection.
+        /// </summary>
+        protected override (ActionResultStatus, ResultSet, long) FetchInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, bool fetchSingle, bool fetchCountFirst, int pagingSteps, bool fetchCount)
+        {
+            Connection connection = AcquirePooledConnection(owner, executionOptions, sqlExecutionStep, new ConnectionContext(GetUserLogOnCode(owner, executionOptions), DataContainerAlias, "FetchInternal", 0));
+            try
+            {
+                ActionResultStatus status = FetchInternal(owner, executionOptions, sqlExecutionStep, connection, entityFields, queryObject ?? new QueryObject(), parameters, fetchSingle, fetchCountFirst, pagingSteps, fetchCount, out ResultSet result, out long count);
+
+                return (status, result, count);
+            }
+            finally
+            {
+                ReleasePooledConnection(owner, executionOptions, sqlExecutionStep, connection);
+            }
+        }
     }
 
     private static PostgreSql OpenPostgreSql(ConnectionManager connectionManager, string alias)
@@ -103,12 +122,13 @@ public class DataCacheProviderTests
     }
 
     /// <summary>
-    /// The data cache creates the tables of its data model in the backing database. The next step of the model reads its
-    /// settings row through the backing database's fetch, which refuses without the licensed module DraritixSqlSelect
-    /// (itgenlic306): the refusal stays in force.
+    /// The data cache creates the tables of its data model in the backing database and reads its settings through the
+    /// backing database's fetch (behind its select licence check, itgenlic306). The next step writes the first row of a
+    /// model table through the backing database's insert, which refuses without the licensed module DraritixSqlInsert
+    /// (itgenlic431): the refusal stays in force.
     /// </summary>
     [TestMethod]
-    public void CreatesTheTablesOfItsDataModelUpToTheSelectLicenceCheck()
+    public void CreatesTheTablesOfItsDataModelUpToTheInsertLicenceCheck()
     {
         RunOnPostgreSql("drop table if exists dc_data_containers, dc_event_log, dc_incoming_messages, dc_partitions, dc_settings, dc_table_partition_versions, dc_tables, dc_versions cascade");
         ConnectionManager connectionManager = CreateConnectionManager();
@@ -117,7 +137,7 @@ public class DataCacheProviderTests
 
         var refusal = Assert.ThrowsExactly<TargetInvocationException>(() => Invoke(dataCache, "EnsureDataModel", owner, executionOptions, null, backing));
 
-        Assert.AreEqual("itgenlic306", ((ValidationException)refusal.InnerException!).MessageCode);
+        Assert.AreEqual("itgenlic431", ((ValidationException)refusal.InnerException!).MessageCode);
         using var connection = new NpgsqlConnection(PostgreSqlConnectionString);
         connection.Open();
         using var command = new NpgsqlCommand("select string_agg(table_name || ':' || (select string_agg(column_name, ',' order by column_name) from information_schema.columns c where c.table_name = t.table_name and c.column_name in ('id', 'code', 'date_created', 'state', 'facts_table_name')), ' ' order by table_name) from information_schema.tables t where table_name like 'dc\\_%'", connection);
