@@ -43,7 +43,9 @@ public class DataCacheProviderTests
         {
             Database = database;
             DataContainer = dataContainer;
-            OnOpen(owner, executionOptions, null, database, dataContainer, null);
+            // The log-on of the connection, as the open hands it on.
+            var logOn = new NpgsqlConnectionStringBuilder(PostgreSqlConnectionString);
+            OnOpen(owner, executionOptions, null, database, dataContainer, new Credentials(owner, executionOptions, logOn.Username, logOn.Password, null));
             IsOpened = true;
             OnAfterOpen(owner, executionOptions, null, "log on");
             IsAfterOpened = true;
@@ -66,6 +68,18 @@ public class DataCacheProviderTests
             {
                 ReleasePooledConnection(owner, executionOptions, sqlExecutionStep, connection);
             }
+        }
+
+        /// <summary>
+        /// The insert behind its licence check (itgenlic431): the row is written with the provider's own passthrough, as
+        /// the provider tests write rows.
+        /// </summary>
+        public override (ActionResultStatus actionResultStatus, InsertResponse insertResponse) InsertReturnAffectedCount(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, ParameterList parameterValues, string partitionCode, object identifiedBy, object attachTo)
+        {
+            string sql = $"insert into {entityFields.FullQualifiedName} ({string.Join(", ", parameterValues.Select(p => p.Name))}) values ({string.Join(", ", parameterValues.Select(p => ":" + p.Name))})";
+            (ActionResultStatus status, long rows) = PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, sql, parameterValues, null);
+
+            return (status, new InsertResponse(null, rows, null));
         }
     }
 
@@ -122,13 +136,14 @@ public class DataCacheProviderTests
     }
 
     /// <summary>
-    /// The data cache creates the tables of its data model in the backing database and reads its settings through the
-    /// backing database's fetch (behind its select licence check, itgenlic306). The next step writes the first row of a
-    /// model table through the backing database's insert, which refuses without the licensed module DraritixSqlInsert
-    /// (itgenlic431): the refusal stays in force.
+    /// The data cache creates the tables of its data model (V1) in the backing database, reads its settings through the
+    /// backing fetch and seeds its settings row with the audit columns through the backing insert (both behind their
+    /// licence checks, itgenlic306 and itgenlic431). The migration of the model's version then updates its version row
+    /// through the backing database's update, which refuses without the licensed module DraritixSqlUpdate (itgenlic316):
+    /// the refusal stays in force.
     /// </summary>
     [TestMethod]
-    public void CreatesTheTablesOfItsDataModelUpToTheInsertLicenceCheck()
+    public void CreatesItsDataModelUpToTheUpdateLicenceCheck()
     {
         RunOnPostgreSql("drop table if exists dc_data_containers, dc_event_log, dc_incoming_messages, dc_partitions, dc_settings, dc_table_partition_versions, dc_tables, dc_versions cascade");
         ConnectionManager connectionManager = CreateConnectionManager();
@@ -137,10 +152,14 @@ public class DataCacheProviderTests
 
         var refusal = Assert.ThrowsExactly<TargetInvocationException>(() => Invoke(dataCache, "EnsureDataModel", owner, executionOptions, null, backing));
 
-        Assert.AreEqual("itgenlic431", ((ValidationException)refusal.InnerException!).MessageCode);
+        Assert.AreEqual("itgenlic316", ((ValidationException)refusal.InnerException!).MessageCode);
         using var connection = new NpgsqlConnection(PostgreSqlConnectionString);
         connection.Open();
         using var command = new NpgsqlCommand("select string_agg(table_name || ':' || (select string_agg(column_name, ',' order by column_name) from information_schema.columns c where c.table_name = t.table_name and c.column_name in ('id', 'code', 'date_created', 'state', 'facts_table_name')), ' ' order by table_name) from information_schema.tables t where table_name like 'dc\\_%'", connection);
+        using (var settings = new NpgsqlCommand("select count(*) from dc_settings where dummy = 'X' and created_by is not null and transaction_modified = '-'", connection))
+        {
+            Assert.AreEqual(1L, (long)settings.ExecuteScalar()!);
+        }
         Assert.AreEqual("dc_data_containers:date_created,id dc_event_log:date_created,id dc_incoming_messages:date_created,id dc_partitions:date_created,id dc_settings:date_created,id dc_table_partition_versions:date_created,facts_table_name,id,state dc_tables:date_created,id dc_versions:date_created,id", (string)command.ExecuteScalar()!);
     }
 

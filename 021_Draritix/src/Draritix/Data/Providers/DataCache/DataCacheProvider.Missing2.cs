@@ -160,6 +160,11 @@ public partial class DataCacheProvider
         if (!update)
         {
             string transaction = parameters.FirstOrDefault(x => x.Name == GetTransactionModifiedColumnName(owner, executionOptions))?.Value as string ?? "-";
+            // A row written outside a transaction gets the same mark in both transaction columns (not null in the model).
+            if (!parameters.Any(x => x.Name == GetTransactionModifiedColumnName(owner, executionOptions)))
+            {
+                parameters.Add(owner, executionOptions, GetTransactionModifiedColumnName(owner, executionOptions), "string", transaction);
+            }
             parameters.Add(owner, executionOptions, GetDateCreatedColumnName(owner, executionOptions), "datetime", now);
             parameters.Add(owner, executionOptions, GetCreatedByColumnName(owner, executionOptions), "string", user);
             parameters.Add(owner, executionOptions, GetCreatedAtColumnName(owner, executionOptions), "string", host);
