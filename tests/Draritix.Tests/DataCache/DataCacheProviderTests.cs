@@ -81,6 +81,20 @@ public class DataCacheProviderTests
 
             return (status, new InsertResponse(null, rows, null));
         }
+
+        /// <summary>
+        /// The update of all rows of a table behind its licence check (itgenlic316), with the provider's own passthrough;
+        /// an update with a filter meets the check.
+        /// </summary>
+        public override (ActionResultStatus ResultStatus, long RowCount) Update(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameterValues, ResultSet sourceContext)
+        {
+            if (queryObject?.HasAnyFilter == true)
+            {
+                return base.Update(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameterValues, sourceContext);
+            }
+
+            return PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, $"update {entityFields.FullQualifiedName} set {string.Join(", ", parameterValues.Select(p => p.Name + " = :" + p.Name))}", parameterValues, null);
+        }
     }
 
     private static PostgreSql OpenPostgreSql(ConnectionManager connectionManager, string alias)
@@ -136,23 +150,23 @@ public class DataCacheProviderTests
     }
 
     /// <summary>
-    /// The data cache creates the tables of its data model (V1) in the backing database, reads its settings through the
-    /// backing fetch and seeds its settings row with the audit columns through the backing insert (both behind their
-    /// licence checks, itgenlic306 and itgenlic431). The migration of the model's version then updates its version row
-    /// through the backing database's update, which refuses without the licensed module DraritixSqlUpdate (itgenlic316):
-    /// the refusal stays in force.
+    /// The data cache creates its data model in the backing database and upgrades it: V1's tables with its settings row,
+    /// read and written through the backing fetch and insert (behind their licence checks, itgenlic306 and itgenlic431),
+    /// then the steps up to V5, whose version row is updated through the backing update (behind its licence check,
+    /// itgenlic316, where the update takes all rows). V6 updates the rows of a filter, which meet the update licence check
+    /// (itgenlic316): the refusal stays in force.
     /// </summary>
     [TestMethod]
-    public void CreatesItsDataModelUpToTheUpdateLicenceCheck()
+    public void CreatesAndUpgradesItsDataModelUpToTheUpdateLicenceCheck()
     {
-        RunOnPostgreSql("drop table if exists dc_data_containers, dc_event_log, dc_incoming_messages, dc_partitions, dc_settings, dc_table_partition_versions, dc_tables, dc_versions cascade");
+        RunOnPostgreSql("drop table if exists dc_data_containers, dc_event_log, dc_incoming_messages, dc_my_incoming_messages, dc_partitions, dc_table_partitions, dc_settings, dc_table_partition_versions, dc_tables, dc_versions cascade");
         ConnectionManager connectionManager = CreateConnectionManager();
         PostgreSql backing = OpenPostgreSql(connectionManager, "dcbacking");
         DataCacheProvider dataCache = OpenDataCache(connectionManager, backing);
 
         var refusal = Assert.ThrowsExactly<TargetInvocationException>(() => Invoke(dataCache, "EnsureDataModel", owner, executionOptions, null, backing));
 
-        Assert.AreEqual("itgenlic316", ((ValidationException)refusal.InnerException!).MessageCode);
+        Assert.AreEqual("itgenlic316", ((ValidationException)(refusal.InnerException is AggregateException steps ? steps.InnerException : refusal.InnerException)!).MessageCode);
         using var connection = new NpgsqlConnection(PostgreSqlConnectionString);
         connection.Open();
         using var command = new NpgsqlCommand("select string_agg(table_name || ':' || (select string_agg(column_name, ',' order by column_name) from information_schema.columns c where c.table_name = t.table_name and c.column_name in ('id', 'code', 'date_created', 'state', 'facts_table_name')), ' ' order by table_name) from information_schema.tables t where table_name like 'dc\\_%'", connection);
@@ -160,7 +174,11 @@ public class DataCacheProviderTests
         {
             Assert.AreEqual(1L, (long)settings.ExecuteScalar()!);
         }
-        Assert.AreEqual("dc_data_containers:date_created,id dc_event_log:date_created,id dc_incoming_messages:date_created,id dc_partitions:date_created,id dc_settings:date_created,id dc_table_partition_versions:date_created,facts_table_name,id,state dc_tables:date_created,id dc_versions:date_created,id", (string)command.ExecuteScalar()!);
+        using (var version = new NpgsqlCommand("select data_model_version from dc_versions", connection))
+        {
+            Assert.AreEqual(5, Convert.ToInt32(version.ExecuteScalar()));
+        }
+        Assert.AreEqual("dc_data_containers:date_created,id dc_event_log:date_created,id dc_incoming_messages:date_created,id dc_my_incoming_messages:date_created,id dc_partitions:date_created,id dc_settings:date_created,id dc_table_partition_versions:date_created,id,state dc_table_partitions:date_created,id dc_tables:date_created,facts_table_name,id dc_versions:date_created,id", (string)command.ExecuteScalar()!);
     }
 
     /// <summary>

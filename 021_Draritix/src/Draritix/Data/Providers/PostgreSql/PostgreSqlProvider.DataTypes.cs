@@ -42,9 +42,10 @@ public partial class PostgreSqlProvider
             case "timespan": databaseDataType = "interval"; break;
             case "null":
             case "string":
-                // Without a length the column is text: varchar(n) holds at most n characters.
-                databaseDataType = column.MaximumLengthCharacters is null or 0 ? "text" : "varchar";
-                length = column.MaximumLengthCharacters is null or 0 ? null : $"{column.MaximumLengthCharacters}";
+                // Without a length, or one above varchar's limit in PostgreSQL (10485760), the column is text: varchar(n)
+                // holds at most n characters.
+                databaseDataType = column.MaximumLengthCharacters is null or 0 or > 10485760 ? "text" : "varchar";
+                length = column.MaximumLengthCharacters is null or 0 or > 10485760 ? null : $"{column.MaximumLengthCharacters}";
                 break;
             default:
                 throw new DraritixSystemException(owner, executionOptions, "itgenpsr225", $"Unmapped .NET data type for PostgreSQL: '{column.DotnetDataType}' of column '{tableName}.{column.Name}'.");
