@@ -43,10 +43,57 @@ public class DataCacheProviderTests
         {
             Database = database;
             DataContainer = dataContainer;
-            OnOpen(owner, executionOptions, null, database, dataContainer, null);
+            // The log-on of the connection, as the open hands it on.
+            var logOn = new NpgsqlConnectionStringBuilder(PostgreSqlConnectionString);
+            OnOpen(owner, executionOptions, null, database, dataContainer, new Credentials(owner, executionOptions, logOn.Username, logOn.Password, null));
             IsOpened = true;
             OnAfterOpen(owner, executionOptions, null, "log on");
             IsAfterOpened = true;
+        }
+
+        /// <summary>
+        /// The fetch behind its select licence check (itgenlic306): the step the fetch takes after it, its select on a
+        /// pooled connection.
+        /// </summary>
+        protected override (ActionResultStatus, ResultSet, long) FetchInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, bool fetchSingle, bool fetchCountFirst, int pagingSteps, bool fetchCount)
+        {
+            Connection connection = AcquirePooledConnection(owner, executionOptions, sqlExecutionStep, new ConnectionContext(GetUserLogOnCode(owner, executionOptions), DataContainerAlias, "FetchInternal", 0));
+            try
+            {
+                ActionResultStatus status = FetchInternal(owner, executionOptions, sqlExecutionStep, connection, entityFields, queryObject ?? new QueryObject(), parameters, fetchSingle, fetchCountFirst, pagingSteps, fetchCount, out ResultSet result, out long count);
+
+                return (status, result, count);
+            }
+            finally
+            {
+                ReleasePooledConnection(owner, executionOptions, sqlExecutionStep, connection);
+            }
+        }
+
+        /// <summary>
+        /// The insert behind its licence check (itgenlic431): the row is written with the provider's own passthrough, as
+        /// the provider tests write rows.
+        /// </summary>
+        public override (ActionResultStatus actionResultStatus, InsertResponse insertResponse) InsertReturnAffectedCount(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, ParameterList parameterValues, string partitionCode, object identifiedBy, object attachTo)
+        {
+            string sql = $"insert into {entityFields.FullQualifiedName} ({string.Join(", ", parameterValues.Select(p => p.Name))}) values ({string.Join(", ", parameterValues.Select(p => ":" + p.Name))})";
+            (ActionResultStatus status, long rows) = PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, sql, parameterValues, null);
+
+            return (status, new InsertResponse(null, rows, null));
+        }
+
+        /// <summary>
+        /// The update of all rows of a table behind its licence check (itgenlic316), with the provider's own passthrough;
+        /// an update with a filter meets the check.
+        /// </summary>
+        public override (ActionResultStatus ResultStatus, long RowCount) Update(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameterValues, ResultSet sourceContext)
+        {
+            if (queryObject?.HasAnyFilter == true)
+            {
+                return base.Update(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameterValues, sourceContext);
+            }
+
+            return PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, $"update {entityFields.FullQualifiedName} set {string.Join(", ", parameterValues.Select(p => p.Name + " = :" + p.Name))}", parameterValues, null);
         }
     }
 
@@ -103,25 +150,35 @@ public class DataCacheProviderTests
     }
 
     /// <summary>
-    /// The data cache creates the tables of its data model in the backing database. The next step of the model reads its
-    /// settings row through the backing database's fetch, which refuses without the licensed module DraritixSqlSelect
-    /// (itgenlic306): the refusal stays in force.
+    /// The data cache creates its data model in the backing database and upgrades it: V1's tables with its settings row,
+    /// read and written through the backing fetch and insert (behind their licence checks, itgenlic306 and itgenlic431),
+    /// then the steps up to V5, whose version row is updated through the backing update (behind its licence check,
+    /// itgenlic316, where the update takes all rows). V6 updates the rows of a filter, which meet the update licence check
+    /// (itgenlic316): the refusal stays in force.
     /// </summary>
     [TestMethod]
-    public void CreatesTheTablesOfItsDataModelUpToTheSelectLicenceCheck()
+    public void CreatesAndUpgradesItsDataModelUpToTheUpdateLicenceCheck()
     {
-        RunOnPostgreSql("drop table if exists dc_data_containers, dc_event_log, dc_incoming_messages, dc_partitions, dc_settings, dc_table_partition_versions, dc_tables, dc_versions cascade");
+        RunOnPostgreSql("drop table if exists dc_data_containers, dc_event_log, dc_incoming_messages, dc_my_incoming_messages, dc_partitions, dc_table_partitions, dc_settings, dc_table_partition_versions, dc_tables, dc_versions cascade");
         ConnectionManager connectionManager = CreateConnectionManager();
         PostgreSql backing = OpenPostgreSql(connectionManager, "dcbacking");
         DataCacheProvider dataCache = OpenDataCache(connectionManager, backing);
 
         var refusal = Assert.ThrowsExactly<TargetInvocationException>(() => Invoke(dataCache, "EnsureDataModel", owner, executionOptions, null, backing));
 
-        Assert.AreEqual("itgenlic306", ((ValidationException)refusal.InnerException!).MessageCode);
+        Assert.AreEqual("itgenlic316", ((ValidationException)(refusal.InnerException is AggregateException steps ? steps.InnerException : refusal.InnerException)!).MessageCode);
         using var connection = new NpgsqlConnection(PostgreSqlConnectionString);
         connection.Open();
         using var command = new NpgsqlCommand("select string_agg(table_name || ':' || (select string_agg(column_name, ',' order by column_name) from information_schema.columns c where c.table_name = t.table_name and c.column_name in ('id', 'code', 'date_created', 'state', 'facts_table_name')), ' ' order by table_name) from information_schema.tables t where table_name like 'dc\\_%'", connection);
-        Assert.AreEqual("dc_data_containers:date_created,id dc_event_log:date_created,id dc_incoming_messages:date_created,id dc_partitions:date_created,id dc_settings:date_created,id dc_table_partition_versions:date_created,facts_table_name,id,state dc_tables:date_created,id dc_versions:date_created,id", (string)command.ExecuteScalar()!);
+        using (var settings = new NpgsqlCommand("select count(*) from dc_settings where dummy = 'X' and created_by is not null and transaction_modified = '-'", connection))
+        {
+            Assert.AreEqual(1L, (long)settings.ExecuteScalar()!);
+        }
+        using (var version = new NpgsqlCommand("select data_model_version from dc_versions", connection))
+        {
+            Assert.AreEqual(5, Convert.ToInt32(version.ExecuteScalar()));
+        }
+        Assert.AreEqual("dc_data_containers:date_created,id dc_event_log:date_created,id dc_incoming_messages:date_created,id dc_my_incoming_messages:date_created,id dc_partitions:date_created,id dc_settings:date_created,id dc_table_partition_versions:date_created,id,state dc_table_partitions:date_created,id dc_tables:date_created,facts_table_name,id dc_versions:date_created,id", (string)command.ExecuteScalar()!);
     }
 
     /// <summary>
