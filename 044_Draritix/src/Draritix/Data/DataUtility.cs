@@ -1260,8 +1260,7 @@ public static partial class DataUtility
     }
 
     /// <summary>
-    /// A name made safe as the name of a parameter, like <see cref="NormalizeObjectName"/>, without the parameter prefix
-    /// of the platform.
+    /// A name made safe as the name of a parameter, with the prefix "p" where it does not start with a letter.
     /// </summary>
     public static string NormalizeParameterName(GlobalState owner, ExecutionOptions executionOptions, string name, ISet<string> usedNames, char sqlPrefixParameter)
     {
@@ -1269,12 +1268,13 @@ public static partial class DataUtility
     }
 
     /// <summary>
-    /// A name made safe as the name of a parameter, like <see cref="NormalizeObjectName"/>, without the parameter prefix
-    /// of the platform.
+    /// A name made safe as the name of a parameter, like <see cref="NormalizeObjectName"/>; the parameter prefix of the
+    /// platform that the name starts with is kept, as the statement's text names the parameter with it.
     /// </summary>
     public static string NormalizeParameterName(GlobalState owner, ExecutionOptions executionOptions, string name, ISet<string> usedNames, char sqlPrefixParameter, string prefix)
     {
-        return NormalizeName(name?.TrimStart(sqlPrefixParameter), usedNames, sqlPrefixParameter, prefix);
+        string result = NormalizeName(name?.TrimStart(sqlPrefixParameter), usedNames, sqlPrefixParameter, prefix);
+        return name?.Length > 0 && name[0] == sqlPrefixParameter ? sqlPrefixParameter + result : result;
     }
 
     private static string NormalizeName(string name, ISet<string> usedNames, char? sqlPrefixParameter, string prefix)
