@@ -323,7 +323,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
         out QueryObject? whereQueryObject,
         out bool whereIsSimpleFiltersOnly)
     {
-        var compiledExpr = expressionParser.ParseWhere(owner, executionOptions, sqlExecutionStep, this.Manager, null, condition, out whereQueryObject, out whereIsSimpleFiltersOnly, out var indexColumns);
+        var compiledExpr = expressionParser.ParseWhere(owner, executionOptions, sqlExecutionStep, this.Manager, SqlEngine, condition, out whereQueryObject, out whereIsSimpleFiltersOnly, out var indexColumns);
         var isConstant = compiledExpr.IsConstant;
 
         DraritixTrace.WriteLine(owner, executionOptions, $"Where predicate '{condition.GetOriginalText()}' is constant: {isConstant}");
@@ -579,7 +579,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
                     executionOptions,
                     sqlExecutionStep,
                     this.Manager,
-                    null,
+                    SqlEngine,
                     context,
                     out var queryObject,
                     out var _,

@@ -9,6 +9,9 @@ using static Draritix.Sql.DraritixSQL;
 
 #pragma warning disable 1591
 
+// The engine tests take a statement's steps after its licence check (ExecuteAfterLicenceCheck), which is internal.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Draritix.Tests")]
+
 namespace Draritix.Sql.V1
 {
   internal partial class SelectStatementTree
@@ -46,6 +49,14 @@ namespace Draritix.Sql.V1
             "fenladex_cloud_lic211_hint"));
       }
 
+      return ExecuteAfterLicenceCheck(owner, executionOptions, sqlExecutionStep, sparseArrayPool, parameters, additionalFilters, expressionParser, queryStatePerExecution);
+    }
+
+    /// <summary>
+    /// The steps of the execution after the licence check of <see cref="OnExecute"/>.
+    /// </summary>
+    internal FirehoseResultSet ExecuteAfterLicenceCheck(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, ParameterList parameters, QueryObject additionalFilters, ExpressionParser expressionParser, IQueryStatePerExecution queryStatePerExecution)
+    {
       FirehoseResultSet result = null;
       FirehoseResultSet selectResultSet = null;
       var combineMethod = CombineMethod.None;

@@ -181,6 +181,14 @@ internal partial class SelectStatementTree
             throw exception;
         }
 
+        return VisitJoinStatementsAfterLicenceCheck(context);
+    }
+
+    /// <summary>
+    /// The steps of <see cref="VisitJoinStatements"/> after its licence checks: visits all children.
+    /// </summary>
+    internal QueryTree VisitJoinStatementsAfterLicenceCheck(JoinStatementsContext context)
+    {
         // The counter is raised before visiting the joins and lowered in the finally block, so it
         // stays balanced even when a join visit throws.
         evaluatingJoinCounter++;
