@@ -265,7 +265,7 @@ namespace Draritix.Sql.V1
                             valueL,
                             OwnerParameterExpression,
                             ExecutionOptionsParameterExpression,
-                            Expression.Constant(spacer)));
+                            Expression.Constant(new[] { spacer })));
             }
 
             return (rewrittenExpression, null, calculatedValue, evaluateAtRuntime);

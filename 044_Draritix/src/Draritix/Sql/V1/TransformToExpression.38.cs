@@ -1011,7 +1011,7 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
                     typeof(string),
                     typeof(GlobalState),
                     typeof(ExecutionOptions),
-                    typeof(char)
+                    typeof(char[])
                 ],
                 null),
             nameof(stringToCamelMethodInfo));
