@@ -130,7 +130,7 @@ public static class Coerce
                 "ConvertToString",
                 BindingFlags.Public | BindingFlags.Static,
                 null,
-                [typeof(GlobalState), typeof(ExecutionOptions), typeof(object), typeof(IFormatProvider)],
+                [typeof(GlobalState), typeof(ExecutionOptions), typeof(object)],
                 null)
             .ThrowIfNull("convertToStringMethodInfo");
 
@@ -638,8 +638,7 @@ public static class Coerce
             convertToStringMethodInfo,
             TransformToExpression.OwnerParameterExpression,
             TransformToExpression.ExecutionOptionsParameterExpression,
-            value,
-            Expression.Constant(null, typeof(IFormatProvider)));
+            value);
     }
 
     /// <summary>
