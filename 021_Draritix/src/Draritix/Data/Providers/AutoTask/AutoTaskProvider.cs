@@ -113,10 +113,10 @@ public partial class AutoTaskProvider
   public override int DiscoveryDatabaseSortingOrder => 3110;
 
   /// <summary>
-  /// Every object of the service counts as licensed, as with the other services on this base (the
-  /// module checks of the fetch stay).
+  /// No file gives the licence answer of this service's objects: none counts as licensed (the fetch refuses them
+  /// with the licence message).
   /// </summary>
-  public override bool IsObjectUseLicensed(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, QueryObject queryObject) => true;
+  public override bool IsObjectUseLicensed(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, QueryObject queryObject) => false;
 
   /// <inheritdoc />
   public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(

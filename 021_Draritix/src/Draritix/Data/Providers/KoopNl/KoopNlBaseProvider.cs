@@ -63,9 +63,10 @@ public abstract partial class KoopNlBaseProvider
   public override bool IsPublicDataSource => true;
 
   /// <summary>
-  /// Every register is open to all: each object counts as licensed.
+  /// No file gives the licence answer of this service's objects: none counts as licensed (the fetch refuses them
+  /// with the licence message).
   /// </summary>
-  public override bool IsObjectUseLicensed(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, QueryObject queryObject) => true;
+  public override bool IsObjectUseLicensed(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, QueryObject queryObject) => false;
 
   /// <summary>
   /// The SRU service takes no log on.

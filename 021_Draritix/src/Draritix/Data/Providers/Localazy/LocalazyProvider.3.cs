@@ -88,7 +88,11 @@ public partial class LocalazyProvider : JsonProviderFromHttpBase
 
     protected override bool UseNewJsonPathSyntax => true;
 
-    public override bool IsObjectUseLicensed(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, QueryObject queryObject) => true;
+    /// <summary>
+    /// No file gives the licence answer of this service's objects: none counts as licensed (the fetch refuses them
+    /// with the licence message).
+    /// </summary>
+    public override bool IsObjectUseLicensed(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, QueryObject queryObject) => false;
 
     /// <summary>
     /// The API of Localazy, unless the connection's api-url names another.

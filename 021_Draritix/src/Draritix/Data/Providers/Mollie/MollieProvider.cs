@@ -702,7 +702,11 @@ public partial class MollieProvider : JsonProviderFromHttpBase
 
     public override int? SupportedEdmVersion => null;
 
-    public override bool IsObjectUseLicensed(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, QueryObject queryObject) => true;
+    /// <summary>
+    /// No file gives the licence answer of this service's objects: none counts as licensed (the fetch refuses them
+    /// with the licence message).
+    /// </summary>
+    public override bool IsObjectUseLicensed(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, QueryObject queryObject) => false;
 
     public override bool SupportsPartitions => true;
 
