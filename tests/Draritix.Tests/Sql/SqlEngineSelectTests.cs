@@ -33,6 +33,8 @@ public class SqlEngineSelectTests
     /// </summary>
     internal static (string[] Columns, List<object[]> Rows) Select(ConnectionManager connectionManager, string sql)
     {
+        // The built-in functions are licensed to the application that runs them (itgenapp001 without one).
+        Draritix.Tests.Data.DataLayerStart.NameTestHostAsDataHub(owner, executionOptions);
         var step = new SqlExecutionStep(owner, executionOptions, "Execute", sql);
         var batch = (DraritixSQL.SqlBatchContext)connectionManager.SqlEngine.GetParseTrees(owner, executionOptions, sql)[0];
         var tree = new SelectBehindJoinCheck(new ExecutionEnvironment(owner, executionOptions, step, QueryMode.SQL, (PSqlScope)null), step, connectionManager);
@@ -55,7 +57,7 @@ public class SqlEngineSelectTests
     /// row, and the rows come ordered by the expression, descending.
     /// </summary>
     [TestMethod]
-    [Ignore("Blocked behind further licence checks: the rows of a result set are read through FirehoseResultSet.GetCheckedDataEnumerator (LicenseGuard, itgenfrt026) and functions pass TransformToExpression.CheckIsLicensed; GROUP BY of an alias gives itgensql037")]
+    [Ignore("Blocked behind further licence checks: every result set of the tree reads its rows through FirehoseResultSet.GetCheckedDataEnumerator or its Iterator (LicenseGuard, itgenfrt026), nested ones included; functions pass TransformToExpression.CheckIsLicensed")]
     public void SelectFiltersComputesAndOrders()
     {
         var (columns, rows) = Select(new ConnectionManager(owner, executionOptions), "select day * 10 + 1 as code, upper(day_name) as name from weekdays@datadictionary where day between 2 and 4 order by code desc");
@@ -70,7 +72,7 @@ public class SqlEngineSelectTests
     /// nulls where DUAL has no match.
     /// </summary>
     [TestMethod]
-    [Ignore("Blocked behind further licence checks: the rows of a result set are read through FirehoseResultSet.GetCheckedDataEnumerator (LicenseGuard, itgenfrt026) and functions pass TransformToExpression.CheckIsLicensed; GROUP BY of an alias gives itgensql037")]
+    [Ignore("Blocked behind further licence checks: every result set of the tree reads its rows through FirehoseResultSet.GetCheckedDataEnumerator or its Iterator (LicenseGuard, itgenfrt026), nested ones included; functions pass TransformToExpression.CheckIsLicensed")]
     public void InnerAndOuterJoinMatchRows()
     {
         var connectionManager = new ConnectionManager(owner, executionOptions);
@@ -83,13 +85,13 @@ public class SqlEngineSelectTests
     }
 
     /// <summary>
-    /// Rows are grouped by the alias of an expression, with their count and sum; the having clause drops the smaller group.
+    /// Rows are grouped by an expression (the grammar refuses grouping by an alias, itgensql037), with their count and sum; the having clause drops the smaller group.
     /// </summary>
     [TestMethod]
-    [Ignore("Blocked behind further licence checks: the rows of a result set are read through FirehoseResultSet.GetCheckedDataEnumerator (LicenseGuard, itgenfrt026) and functions pass TransformToExpression.CheckIsLicensed; GROUP BY of an alias gives itgensql037")]
+    [Ignore("Blocked behind further licence checks: every result set of the tree reads its rows through FirehoseResultSet.GetCheckedDataEnumerator or its Iterator (LicenseGuard, itgenfrt026), nested ones included; functions pass TransformToExpression.CheckIsLicensed")]
     public void GroupByCountsSumsAndFiltersWithHaving()
     {
-        var (columns, rows) = Select(new ConnectionManager(owner, executionOptions), "select case when day <= 5 then 'work' else 'weekend' end as kind, count(*) as days, sum(day) as total from weekdays@datadictionary group by kind having count(*) > 2");
+        var (columns, rows) = Select(new ConnectionManager(owner, executionOptions), "select case when day <= 5 then 'work' else 'weekend' end as kind, count(*) as days, sum(day) as total from weekdays@datadictionary group by case when day <= 5 then 'work' else 'weekend' end having count(*) > 2");
 
         CollectionAssert.AreEqual(new[] { "kind", "days", "total" }, columns);
         Assert.AreEqual("work 5 15", string.Join(";", rows.Select(r => $"{r[0]} {r[1]} {r[2]}")));
@@ -99,7 +101,7 @@ public class SqlEngineSelectTests
     /// A union gives each row of both terms once; a distinct gives each value once.
     /// </summary>
     [TestMethod]
-    [Ignore("Blocked behind further licence checks: the rows of a result set are read through FirehoseResultSet.GetCheckedDataEnumerator (LicenseGuard, itgenfrt026) and functions pass TransformToExpression.CheckIsLicensed; GROUP BY of an alias gives itgensql037")]
+    [Ignore("Blocked behind further licence checks: every result set of the tree reads its rows through FirehoseResultSet.GetCheckedDataEnumerator or its Iterator (LicenseGuard, itgenfrt026), nested ones included; functions pass TransformToExpression.CheckIsLicensed")]
     public void UnionAndDistinctGiveEachRowOnce()
     {
         var connectionManager = new ConnectionManager(owner, executionOptions);
