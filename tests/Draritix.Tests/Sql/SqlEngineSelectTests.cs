@@ -57,7 +57,7 @@ public class SqlEngineSelectTests
     /// row, and the rows come ordered by the expression, descending.
     /// </summary>
     [TestMethod]
-    [Ignore("Blocked behind further licence checks: every result set of the tree reads its rows through FirehoseResultSet.GetCheckedDataEnumerator or its Iterator (LicenseGuard, itgenfrt026), nested ones included; functions pass TransformToExpression.CheckIsLicensed")]
+    [Ignore("Blocked behind further licence checks: every result set of the tree reads its rows through FirehoseResultSet.GetCheckedDataEnumerator or its Iterator (LicenseGuard, itgenfrt026), nested ones included; functions pass TransformToExpression.CheckIsLicensed, which refuses each unlicensed function (itgenlic364)")]
     public void SelectFiltersComputesAndOrders()
     {
         var (columns, rows) = Select(new ConnectionManager(owner, executionOptions), "select day * 10 + 1 as code, upper(day_name) as name from weekdays@datadictionary where day between 2 and 4 order by code desc");
@@ -72,7 +72,7 @@ public class SqlEngineSelectTests
     /// nulls where DUAL has no match.
     /// </summary>
     [TestMethod]
-    [Ignore("Blocked behind further licence checks: every result set of the tree reads its rows through FirehoseResultSet.GetCheckedDataEnumerator or its Iterator (LicenseGuard, itgenfrt026), nested ones included; functions pass TransformToExpression.CheckIsLicensed")]
+    [Ignore("Blocked behind further licence checks: every result set of the tree reads its rows through FirehoseResultSet.GetCheckedDataEnumerator or its Iterator (LicenseGuard, itgenfrt026), nested ones included; functions pass TransformToExpression.CheckIsLicensed, which refuses each unlicensed function (itgenlic364)")]
     public void InnerAndOuterJoinMatchRows()
     {
         var connectionManager = new ConnectionManager(owner, executionOptions);
@@ -85,13 +85,13 @@ public class SqlEngineSelectTests
     }
 
     /// <summary>
-    /// Rows are grouped by an expression (the grammar refuses grouping by an alias, itgensql037), with their count and sum; the having clause drops the smaller group.
+    /// Rows are grouped by a column of an inline view (the grammar groups by columns only, itgensql037), with their count and sum; the having clause drops the smaller group.
     /// </summary>
     [TestMethod]
-    [Ignore("Blocked behind further licence checks: every result set of the tree reads its rows through FirehoseResultSet.GetCheckedDataEnumerator or its Iterator (LicenseGuard, itgenfrt026), nested ones included; functions pass TransformToExpression.CheckIsLicensed")]
+    [Ignore("Blocked behind further licence checks: an inline view is refused by SelectStatementTree.VisitDataSource (itgenlic334), and the rows by FirehoseResultSet.GetCheckedDataEnumerator (itgenfrt026)")]
     public void GroupByCountsSumsAndFiltersWithHaving()
     {
-        var (columns, rows) = Select(new ConnectionManager(owner, executionOptions), "select case when day <= 5 then 'work' else 'weekend' end as kind, count(*) as days, sum(day) as total from weekdays@datadictionary group by case when day <= 5 then 'work' else 'weekend' end having count(*) > 2");
+        var (columns, rows) = Select(new ConnectionManager(owner, executionOptions), "select kind, count(*) as days, sum(day) as total from (select case when day <= 5 then 'work' else 'weekend' end as kind, day from weekdays@datadictionary) k group by kind having count(*) > 2");
 
         CollectionAssert.AreEqual(new[] { "kind", "days", "total" }, columns);
         Assert.AreEqual("work 5 15", string.Join(";", rows.Select(r => $"{r[0]} {r[1]} {r[2]}")));
@@ -101,7 +101,7 @@ public class SqlEngineSelectTests
     /// A union gives each row of both terms once; a distinct gives each value once.
     /// </summary>
     [TestMethod]
-    [Ignore("Blocked behind further licence checks: every result set of the tree reads its rows through FirehoseResultSet.GetCheckedDataEnumerator or its Iterator (LicenseGuard, itgenfrt026), nested ones included; functions pass TransformToExpression.CheckIsLicensed")]
+    [Ignore("Blocked behind further licence checks: every result set of the tree reads its rows through FirehoseResultSet.GetCheckedDataEnumerator or its Iterator (LicenseGuard, itgenfrt026), nested ones included; functions pass TransformToExpression.CheckIsLicensed, which refuses each unlicensed function (itgenlic364)")]
     public void UnionAndDistinctGiveEachRowOnce()
     {
         var connectionManager = new ConnectionManager(owner, executionOptions);
