@@ -13,6 +13,16 @@ namespace Draritix.Producer.Windows.Forms
         public const string DEFAULT_CATEGORY_KEY = "DEFAULT";
 
         /// <summary>
+        /// The label length of a field whose label has no fixed length: no width, so the field takes the layout's default span.
+        /// </summary>
+        public static readonly int? LABEL_LENGTH_DIFFUSE = null;
+
+        /// <summary>
+        /// A content length of 200 characters, in the lines of 80 characters that the height counts.
+        /// </summary>
+        public static readonly int? CONTENT_LENGTH_200 = 200 / 80;
+
+        /// <summary>
         /// A resource placeholder used as the default group's caption.
         /// </summary>
         private static readonly string DEFAULT_CATEGORY_NAME = "{res:fenladex_general}";
