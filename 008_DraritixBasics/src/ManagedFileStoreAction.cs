@@ -5,6 +5,6 @@ namespace Draritix.Basics
     /// </summary>
     public enum ManagedFileStoreAction
     {
-        Read, Write, Delete
+        Read, Write, Delete, StorageOnly
     }
 }

@@ -29,6 +29,16 @@ namespace Draritix.Basics
         ResultSet = 21,
         SelectPartitions = 22,
         Platform = 20,
-        Folded = 23
+        Folded = 23,
+
+        /// <summary>
+        /// A view folded into its partitions, run per partition.
+        /// </summary>
+        FoldedView = 24,
+
+        /// <summary>
+        /// An aggregate computed by parallel workers and combined.
+        /// </summary>
+        ParallelAggregate = 25
     }
 }

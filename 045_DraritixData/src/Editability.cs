@@ -15,6 +15,11 @@ namespace Draritix.Data {
         /// <summary>
         /// Column is hidden and not returned by queries on an 'all' view.
         /// </summary>
-        Hidden
+        Hidden,
+
+        /// <summary>
+        /// The user can change the value.
+        /// </summary>
+        Editable
     }
 }

@@ -103,7 +103,42 @@ namespace Draritix.Data {
         /// <summary>
         /// A broken connection was recovered by logging on again.
         /// </summary>
-        LogOnRecovered
+        LogOnRecovered,
+
+        /// <summary>
+        /// The language is about to change; LanguageChanged follows once it has.
+        /// </summary>
+        LanguageChanging,
+
+        /// <summary>
+        /// The translations were asked to be set; the user may still cancel.
+        /// </summary>
+        SetTranslationsCalled,
+
+        /// <summary>
+        /// The shown data should be read anew.
+        /// </summary>
+        Refresh,
+
+        /// <summary>
+        /// An export wrote a line.
+        /// </summary>
+        ExportLine,
+
+        /// <summary>
+        /// An export ended.
+        /// </summary>
+        ExportTerminated,
+
+        /// <summary>
+        /// The status of a provider is about to change.
+        /// </summary>
+        ProviderStatusChanging,
+
+        /// <summary>
+        /// The status of a provider changed.
+        /// </summary>
+        ProviderStatusChanged
     }
 
     /// <summary>

@@ -7,5 +7,10 @@ public enum ProviderAttributeValueDisplaySecurityLevel
 
   Obfuscate,
 
-  Hide
+  Hide,
+
+  /// <summary>
+  /// Shown masked as a password, which the user can unmask.
+  /// </summary>
+  BlackPasswordUnmaskable
 }

@@ -15,5 +15,15 @@ public enum ProviderAttributeValueKind
   UrlList,
   Choice,
   ChoiceList,
-  List
+  List,
+
+  /// <summary>
+  /// A directory that only this access may use.
+  /// </summary>
+  ACCESS_SPECIFIC_DIRECTORY_PATH,
+
+  /// <summary>
+  /// A list of directories that only this access may use.
+  /// </summary>
+  ACCESS_SPECIFIC_DIRECTORY_PATH_LIST
 }

@@ -10,5 +10,10 @@ public enum SlotbasedRateLimitType
 
   ProviderInstance,
 
-  Other
+  Other,
+
+  /// <summary>
+  /// One limit for the whole platform.
+  /// </summary>
+  Platform
 }

@@ -13,6 +13,11 @@ namespace Draritix.Producer.Data
     public class FenladexRefConstraintsVEntity
         : EntityBase
     {
+        /// <summary>
+        /// The fields of the entity, with its table's name and keys.
+        /// </summary>
+        public static FenladexRefConstraintsVFields Metadata { get { return FenladexRefConstraintsVFields.Current; } }
+
 
         /// <summary>
         /// Construct the <i>entity</i> typed around a database view for correct field typing at compile time.

@@ -11,6 +11,11 @@ namespace Draritix.Producer.Data
    public class FenladexFunctionsVEntity : EntityBase
    {
       /// <summary>
+      /// The fields of the entity, with its table's name and keys.
+      /// </summary>
+      public static FenladexFunctionsVFields Metadata { get { return FenladexFunctionsVFields.Current; } }
+
+      /// <summary>
       /// The factory is taken from DataContext.Current at construction, so a context must be
       /// current then.
       /// </summary>

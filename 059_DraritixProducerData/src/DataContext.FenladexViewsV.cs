@@ -12,6 +12,11 @@ namespace Draritix.Producer.Data {
 /// </summary>
 public class FenladexViewsVEntity : EntityBase {
 	/// <summary>
+	/// The fields of the entity, with its table's name and keys.
+	/// </summary>
+	public static FenladexViewsVFields Metadata { get { return FenladexViewsVFields.Current; } }
+
+	/// <summary>
 	/// The factory comes from DataContext.Current, so an instance can only be built while a current
 	/// data context exists. The fields and values lists come from the caller, and pointInTime may
 	/// be null.

@@ -10,6 +10,11 @@ namespace Draritix.Producer.Data
     /// </summary>
     public class FenladexApnLanguagesVEntity : EntityBase
     {
+        /// <summary>
+        /// The fields of the entity, with its table's name and keys.
+        /// </summary>
+        public static FenladexApnLanguagesVFields Metadata { get { return FenladexApnLanguagesVFields.Current; } }
+
         #region Constructor
 
         /// <summary>

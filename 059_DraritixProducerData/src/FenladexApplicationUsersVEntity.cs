@@ -10,6 +10,11 @@ namespace Draritix.Producer.Data
     /// </summary>
     public class FenladexApplicationUsersVEntity : EntityBase
     {
+        /// <summary>
+        /// The fields of the entity, with its table's name and keys.
+        /// </summary>
+        public static FenladexApplicationUsersVFields Metadata { get { return FenladexApplicationUsersVFields.Current; } }
+
         #region Constructor
 
         /// <summary>

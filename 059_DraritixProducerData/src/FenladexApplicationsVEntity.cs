@@ -14,6 +14,11 @@ namespace Draritix.Producer.Data
     public class FenladexApplicationsVEntity : EntityBase
     {
         /// <summary>
+        /// The fields of the entity, with its table's name and keys.
+        /// </summary>
+        public static FenladexApplicationsVFields Metadata { get { return FenladexApplicationsVFields.Current; } }
+
+        /// <summary>
         /// The factory comes from DataContext.Current when the row is built, so a current data
         /// context must exist before any row is created. The fields and values lists are passed to
         /// the base class as given, so they should line up one-to-one. pointInTime may be null.

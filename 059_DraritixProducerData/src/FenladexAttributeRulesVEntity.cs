@@ -10,6 +10,11 @@ namespace Draritix.Producer.Data {
     /// Entity for FENLADEX_ATTRIBUTE_RULES_V.
     /// </summary>
     public class FenladexAttributeRulesVEntity : EntityBase {
+        /// <summary>
+        /// The fields of the entity, with its table's name and keys.
+        /// </summary>
+        public static FenladexAttributeRulesVFields Metadata { get { return FenladexAttributeRulesVFields.Current; } }
+
 
 
         /// <summary>

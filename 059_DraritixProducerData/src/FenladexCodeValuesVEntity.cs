@@ -12,6 +12,11 @@ namespace Draritix.Producer.Data
 	public class FenladexCodeValuesVEntity : EntityBase
 	{
 		/// <summary>
+		/// The fields of the entity, with its table's name and keys.
+		/// </summary>
+		public static FenladexCodeValuesVFields Metadata { get { return FenladexCodeValuesVFields.Current; } }
+
+		/// <summary>
 		/// Rows always bind to the factory on DataContext.Current, so a current data context must
 		/// exist before a row is built; the field list and the value list are passed through to
 		/// EntityBase unchanged.

@@ -12,6 +12,11 @@ namespace Draritix.Producer.Data
 	public class FenladexCodesVEntity : EntityBase
 	{
 		/// <summary>
+		/// The fields of the entity, with its table's name and keys.
+		/// </summary>
+		public static FenladexCodesVFields Metadata { get { return FenladexCodesVFields.Current; } }
+
+		/// <summary>
 		/// Needs DataContext.Current to be set, because the factory is taken from it when the row
 		/// is built.
 		/// </summary>

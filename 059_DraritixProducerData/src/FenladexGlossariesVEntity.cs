@@ -12,6 +12,11 @@ namespace Draritix.Producer.Data
     /// </summary>
     public class FenladexGlossariesVEntity: EntityBase
     {
+        /// <summary>
+        /// The fields of the entity, with its table's name and keys.
+        /// </summary>
+        public static FenladexGlossariesVFields Metadata { get { return FenladexGlossariesVFields.Current; } }
+
         #region Constructor.
 
         /// <summary>

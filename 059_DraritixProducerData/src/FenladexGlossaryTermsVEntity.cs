@@ -12,6 +12,11 @@ namespace Draritix.Producer.Data
     /// </summary>
     public class FenladexGlossaryTermsVEntity: EntityBase
     {
+        /// <summary>
+        /// The fields of the entity, with its table's name and keys.
+        /// </summary>
+        public static FenladexGlossaryTermsVFields Metadata { get { return FenladexGlossaryTermsVFields.Current; } }
+
         #region Constructor.
 
         /// <summary>

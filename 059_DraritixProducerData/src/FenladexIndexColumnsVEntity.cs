@@ -6,6 +6,11 @@ namespace Draritix.Producer.Data
 {
     public class FenladexIndexColumnsVEntity : EntityBase
     {
+        /// <summary>
+        /// The fields of the entity, with its table's name and keys.
+        /// </summary>
+        public static FenladexIndexColumnsVFields Metadata { get { return FenladexIndexColumnsVFields.Current; } }
+
         #region constructor
         /// <summary>
         /// Binds the record to the factory of whatever DataContext.Current is when it is built, so

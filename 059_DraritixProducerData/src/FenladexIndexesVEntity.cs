@@ -13,6 +13,11 @@ namespace Draritix.Producer.Data
   public class FenladexIndexesVEntity : EntityBase
   {
     /// <summary>
+    /// The fields of the entity, with its table's name and keys.
+    /// </summary>
+    public static FenladexIndexesVFields Metadata { get { return FenladexIndexesVFields.Current; } }
+
+    /// <summary>
     /// The factory comes from DataContext.Current, so a data context must be current before any
     /// entity is built; the fields and values lists are handed to the base as given, paired by
     /// position.

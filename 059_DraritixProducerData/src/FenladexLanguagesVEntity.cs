@@ -12,6 +12,11 @@ using System.Transactions;
     public class FenladexLanguagesVEntity : EntityBase
     {
         /// <summary>
+        /// The fields of the entity, with its table's name and keys.
+        /// </summary>
+        public static FenladexLanguagesVFields Metadata { get { return FenladexLanguagesVFields.Current; } }
+
+        /// <summary>
         /// Constructor.
         /// </summary>
         /// <param name="pointInTime">Point in time at which the data is retrieved or null for current data.</param>

@@ -12,6 +12,16 @@ namespace Draritix.Producer.Data
   public class FenladexModuleLanguagesVEntity : EntityBase
   {
     /// <summary>
+    /// The fields of the entity, with its table's name and keys.
+    /// </summary>
+    public static FenladexModuleLanguagesVFields Metadata { get { return FenladexModuleLanguagesVFields.Current; } }
+
+    /// <summary>
+    /// The fields of the entity, with its table's name and keys.
+    /// </summary>
+    public static FenladexModuleLanguagesVFields Meta { get { return FenladexModuleLanguagesVFields.Current; } }
+
+    /// <summary>
     /// Takes its factory from DataContext.Current when built. The values list must line up with the
     /// fields list by position.
     /// </summary>

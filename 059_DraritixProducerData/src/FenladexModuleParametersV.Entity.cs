@@ -11,6 +11,11 @@ namespace Draritix.Producer.Data
 	public class FenladexModuleParametersVEntity : EntityBase
 	{
 		/// <summary>
+		/// The fields of the entity, with its table's name and keys.
+		/// </summary>
+		public static FenladexModuleParametersVFields Metadata { get { return FenladexModuleParametersVFields.Current; } }
+
+		/// <summary>
 		/// The factory comes from DataContext.Current when the entity is built, so a current
 		/// context must exist at that moment. The entity stays tied to that factory even if the
 		/// current context changes later.

@@ -10,6 +10,11 @@ namespace Draritix.Producer.Data
     /// </summary>
     public class FenladexModuleViewUsagesVEntity : EntityBase
     {
+        /// <summary>
+        /// The fields of the entity, with its table's name and keys.
+        /// </summary>
+        public static FenladexModuleViewUsagesVFields Metadata { get { return FenladexModuleViewUsagesVFields.Current; } }
+
 
         /// <summary>
         /// Initializes a new instance of <see cref="FenladexModuleViewUsagesVEntity"/>.

@@ -16,6 +16,11 @@ namespace Draritix.Producer.Data
     public class FenladexModulesVEntity : EntityBase
     {
         /// <summary>
+        /// The fields of the entity, with its table's name and keys.
+        /// </summary>
+        public static FenladexModulesVFields Metadata { get { return FenladexModulesVFields.Current; } }
+
+        /// <summary>
         /// The factory is read from DataContext.Current when the record is built, so a data context
         /// must be current at that point. The fields list and the values list are passed on
         /// together, so they are expected to line up entry by entry.

@@ -13,6 +13,11 @@ namespace Draritix.Producer.Data
   /// </summary>
   public class FenladexRoleFunctionsVEntity : EntityBase
   {
+    /// <summary>
+    /// The fields of the entity, with its table's name and keys.
+    /// </summary>
+    public static FenladexRoleFunctionsVFields Metadata { get { return FenladexRoleFunctionsVFields.Current; } }
+
     
     /// <summary>
     /// The factory is always taken from DataContext.Current, so a current data context must exist

@@ -12,6 +12,11 @@ namespace Draritix.Producer.Data
   /// </summary>
   public class FenladexRolesVEntity : EntityBase
   {
+    /// <summary>
+    /// The fields of the entity, with its table's name and keys.
+    /// </summary>
+    public static FenladexRolesVFields Metadata { get { return FenladexRolesVFields.Current; } }
+
     
     /// <summary>
     /// The factory comes from DataContext.Current at construction time, so an entity built under

@@ -7,6 +7,11 @@ namespace Draritix.Producer.Data
     public class FenladexSettingsVEntity : Draritix.Data.EntityBase
     {
         /// <summary>
+        /// The fields of the entity, with its table's name and keys.
+        /// </summary>
+        public static FenladexSettingsVFields Meta { get { return FenladexSettingsVFields.Current; } }
+
+        /// <summary>
         /// Create typed entity for 'FENLADEX_SETTINGS_V'.
         /// </summary>
         /// 

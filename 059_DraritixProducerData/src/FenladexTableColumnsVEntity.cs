@@ -9,6 +9,11 @@ namespace Draritix.Producer.Data
     public class FenladexTableColumnsVEntity : EntityBase
     {
         /// <summary>
+        /// The fields of the entity, with its table's name and keys.
+        /// </summary>
+        public static FenladexTableColumnsVFields Metadata { get { return FenladexTableColumnsVFields.Current; } }
+
+        /// <summary>
         /// Create a new entity instance from values.
         /// </summary>
         /// <param name="pointInTime">Point in time value to use.</param>

@@ -11,6 +11,11 @@ namespace Draritix.Producer.Data
     public class FenladexTablesVEntity : EntityBase
     {
         /// <summary>
+        /// The fields of the entity, with its table's name and keys.
+        /// </summary>
+        public static FenladexTablesVFields Metadata { get { return FenladexTablesVFields.Current; } }
+
+        /// <summary>
         /// Constructor.
         /// </summary>
         /// <param name="pointInTime">

@@ -10,6 +10,11 @@ namespace Draritix.Producer.Data
     public class FenladexTranslationsVEntity : EntityBase
     {
         /// <summary>
+        /// The fields of the entity, with its table's name and keys.
+        /// </summary>
+        public static FenladexTranslationsVFields Metadata { get { return FenladexTranslationsVFields.Current; } }
+
+        /// <summary>
         /// The factory is taken from DataContext.Current at construction time, so a DataContext
         /// must be current before any instance is built. The fields and values lists are handed to
         /// the base as they stand, and each value is read through the field definition at the same

@@ -10,6 +10,16 @@ namespace Draritix.Producer.Data
     public class FenladexUserRolesVEntity : EntityBase
     {
         /// <summary>
+        /// The fields of the entity, with its table's name and keys.
+        /// </summary>
+        public static FenladexUserRolesVFields Metadata { get { return FenladexUserRolesVFields.Current; } }
+
+        /// <summary>
+        /// The fields of the entity, with its table's name and keys.
+        /// </summary>
+        public static FenladexUserRolesVFields Meta { get { return FenladexUserRolesVFields.Current; } }
+
+        /// <summary>
         /// This constructor has the same requirement as the other entities: DataContext.Current
         /// must be set and must expose FenladexUserRolesVFactory. Otherwise construction fails before
         /// any field is read.

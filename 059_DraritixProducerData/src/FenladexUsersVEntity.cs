@@ -9,6 +9,11 @@ namespace Draritix.Producer.Data {
 /// </summary> 
 public class FenladexUsersVEntity : EntityBase { 
    /// <summary>
+   /// The fields of the entity, with its table's name and keys.
+   /// </summary>
+   public static FenladexUsersVFields Metadata { get { return FenladexUsersVFields.Current; } }
+
+   /// <summary>
    /// The factory is taken from DataContext.Current when the entity is built, so an entity created
    /// with no current context set fails here rather than on first field access.
    /// </summary>

@@ -190,6 +190,11 @@ namespace Draritix.Producer.Data
     /// </summary>
     public class FenladexViewColumnsVEntity : Draritix.Data.EntityBase
     {
+        /// <summary>
+        /// The fields of the entity, with its table's name and keys.
+        /// </summary>
+        public static FenladexViewColumnsVFields Metadata { get { return FenladexViewColumnsVFields.Current; } }
+
         public FenladexViewColumnsVEntity(DateTime? pointInTime,
                     List<FieldDefinition> fields,
          List<Object> values) : base(DataContext.Current.FenladexViewColumnsVFactory, pointInTime, fields, values)

@@ -11,6 +11,11 @@ namespace Draritix.Producer.Data
     public class FenladexViewElementsVEntity : EntityBase
     {
         /// <summary>
+        /// The fields of the entity, with its table's name and keys.
+        /// </summary>
+        public static FenladexViewElementsVFields Metadata { get { return FenladexViewElementsVFields.Current; } }
+
+        /// <summary>
         /// The factory always comes from the ambient DataContext.Current, so that context must be
         /// set before any row is built. The fields and values lists are passed to the base as given
         /// and are paired by position.

@@ -7,6 +7,11 @@ namespace Draritix.Producer.Data
     public class FenladexPartitionUsersVEntity
       : EntityBase
     {
+        /// <summary>
+        /// The fields of the entity, with its table's name and keys.
+        /// </summary>
+        public static FenladexPartitionUsersVFields Metadata { get { return FenladexPartitionUsersVFields.Current; } }
+
         public FenladexPartitionUsersVEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<object> values)
             : base(DataContext.Current.FenladexPartitionUsersVFactory, pointInTime, fields, values)
         {

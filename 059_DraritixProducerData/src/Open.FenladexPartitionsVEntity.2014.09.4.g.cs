@@ -7,6 +7,11 @@ namespace Draritix.Producer.Data
     public class FenladexPartitionsVEntity
       : EntityBase
     {
+        /// <summary>
+        /// The fields of the entity, with its table's name and keys.
+        /// </summary>
+        public static FenladexPartitionsVFields Metadata { get { return FenladexPartitionsVFields.Current; } }
+
         public FenladexPartitionsVEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<object> values)
             : base(DataContext.Current.FenladexPartitionsVFactory, pointInTime, fields, values)
         {

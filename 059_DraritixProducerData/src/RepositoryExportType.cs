@@ -23,5 +23,15 @@ public enum RepositoryExportType
     /// <summary>
     /// Everything.
     /// </summary>
-    All
+    All,
+
+    /// <summary>
+    /// The specification of the repository.
+    /// </summary>
+    Specification,
+
+    /// <summary>
+    /// The data of the repository, as loader files.
+    /// </summary>
+    Data
 }

@@ -251,7 +251,7 @@ namespace Draritix.Producer.Windows.Forms
                         ToolStripMenuItem ts;
 
                         ts = new ToolStripMenuItem(DataContext.Current.Translations.fenladex_metadata, Properties.Resources.sql_loader_16);
-                        ts.Tag = new KeyValuePair<RepositoryExportType, FenladexApplicationsVEntity>(RepositoryExportType.metadata, repository);
+                        ts.Tag = new KeyValuePair<RepositoryExportType, FenladexApplicationsVEntity>(RepositoryExportType.Metadata, repository);
 
                         // Handlers go through RegisterEventHandler with a matching unsubscribe
                         // lambda, so each Click subscription has a paired removal.
@@ -265,18 +265,18 @@ namespace Draritix.Producer.Windows.Forms
                         RegisterEventHandler(() => ts.Click += SQLLoaderButton_Click,
                             () => ts.Click -= SQLLoaderButton_Click);
 
-                        ts.Tag = new KeyValuePair<RepositoryExportType, FenladexApplicationsVEntity>(RepositoryExportType.seeds, repository);
+                        ts.Tag = new KeyValuePair<RepositoryExportType, FenladexApplicationsVEntity>(RepositoryExportType.Seed, repository);
                         button.DropDownItems.Add(ts);
 
                         ts = new ToolStripMenuItem(DataContext.Current.Translations.fenladex_translations, Properties.Resources.sql_loader_16);
-                        ts.Tag = new KeyValuePair<RepositoryExportType, FenladexApplicationsVEntity>(RepositoryExportType.translations, repository);
+                        ts.Tag = new KeyValuePair<RepositoryExportType, FenladexApplicationsVEntity>(RepositoryExportType.Translations, repository);
                         RegisterEventHandler(() => ts.Click += SQLLoaderButton_Click,
                             () => ts.Click -= SQLLoaderButton_Click);
 
                         button.DropDownItems.Add(ts);
 
                         ts = new ToolStripMenuItem(DataContext.Current.Translations.fenladex_all, Properties.Resources.sql_loader_16);
-                        ts.Tag = new KeyValuePair<RepositoryExportType, FenladexApplicationsVEntity>(RepositoryExportType.all, repository);
+                        ts.Tag = new KeyValuePair<RepositoryExportType, FenladexApplicationsVEntity>(RepositoryExportType.All, repository);
                         RegisterEventHandler(() => ts.Click += SQLLoaderButton_Click,
                             () => ts.Click -= SQLLoaderButton_Click);
 

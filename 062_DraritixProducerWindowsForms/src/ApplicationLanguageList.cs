@@ -35,8 +35,8 @@ namespace Draritix.Producer.Windows.Forms
                 var result= new QueryObject();
                 // Descending on the flag puts usable-in-interface languages first; language code
                 // then orders rows within each group.
-                result.AddSort(ownerClass, executionOptionsClass, FenladexApnLanguagesVFields.Current.ale_usable_in_ui_flag, SortDirection.Desc);
-                result.AddSort(ownerClass, executionOptionsClass, FenladexApnLanguagesVFields.Current.lge_code, SortDirection.Asc);
+                result.AddSort(ownerClass, executionOptionsClass, FenladexApnLanguagesVFields.Current.ale_usable_in_ui_flag, SortDirection.Descending);
+                result.AddSort(ownerClass, executionOptionsClass, FenladexApnLanguagesVFields.Current.lge_code, SortDirection.Ascending);
                 return result;
             }
         }

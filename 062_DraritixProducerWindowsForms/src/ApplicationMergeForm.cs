@@ -38,7 +38,7 @@ namespace Draritix.Producer.Windows.Forms
             FilterObject filter = new FilterObject();
             // Sorting ascending on the first natural key field gives all three lists the same
             // order.
-            filter.AddSort(factory.EntityFields.NK[0], SortDirection.Asc);
+            filter.AddSort(factory.EntityFields.NK[0], SortDirection.Ascending);
 
             FenladexApplicationsVCollection collection = factory.FetchMulti(filter, false, 0, false);
 

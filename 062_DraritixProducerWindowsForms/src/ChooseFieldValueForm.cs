@@ -55,8 +55,8 @@ namespace Draritix.Producer.Windows.Forms
       cancelButton.Text = DataContext.Current.Translations.fenladex_cancel_button;
 
       Dictionary<ChooseValueSearchMode, string> searchModes = new Dictionary<ChooseValueSearchMode, string>(2);
-      searchModes.AddSafe(owner, executionOptions, ChooseValueSearchMode.ContainsText, DataContext.Current.Translations.fenladex_contains_text);
-      searchModes.AddSafe(owner, executionOptions, ChooseValueSearchMode.StartWith, DataContext.Current.Translations.fenladex_starts_with);
+      searchModes.AddSafe(owner, executionOptions, ChooseValueSearchMode.Contains, DataContext.Current.Translations.fenladex_contains_text);
+      searchModes.AddSafe(owner, executionOptions, ChooseValueSearchMode.StartsWith, DataContext.Current.Translations.fenladex_starts_with);
       searchModeComboBox.DataSource    = new BindingSource(searchModes, String.Empty);
       searchModeComboBox.DisplayMember = "Value";
       searchModeComboBox.ValueMember   = "Key";
@@ -606,7 +606,7 @@ namespace Draritix.Producer.Windows.Forms
         {
           parameters  = null;
           keyWords    = null;
-          searchMode  = ChooseValueSearchMode.ContainsText;
+          searchMode  = ChooseValueSearchMode.Contains;
         }
         else
         {
@@ -614,7 +614,7 @@ namespace Draritix.Producer.Windows.Forms
 
           switch (searchMode)
           {
-            case ChooseValueSearchMode.ContainsText:
+            case ChooseValueSearchMode.Contains:
               // Contains mode splits on spaces and each word gets its own parameter. The words are
               // joined by "and", so "red car" matches rows containing both words in any order.
               // Starts-with mode keeps the whole text, spaces included, as one prefix.
@@ -631,7 +631,7 @@ namespace Draritix.Producer.Windows.Forms
                 parameters  = new ParameterList(keyWords.Length);
               }
               break;
-            case ChooseValueSearchMode.StartWith:
+            case ChooseValueSearchMode.StartsWith:
               keyWords = new string[] { searchTextBox.Text };
               parameters = new ParameterList(keyWords.Length);
               break;
@@ -846,7 +846,7 @@ namespace Draritix.Producer.Windows.Forms
 
             switch (searchMode)
             {
-              case ChooseValueSearchMode.ContainsText:
+              case ChooseValueSearchMode.Contains:
                 if (connectionDataProvider.Supports(owner, executionOptions, sqlExecutionStep: null,
                     "ANSI_SQL_SURROUND_WITH_LIKE_WILDCARD"))
                 {
@@ -864,7 +864,7 @@ namespace Draritix.Producer.Windows.Forms
                   keyWordAz = "%" + keyWord + "%";
                 }
                 break;
-              case ChooseValueSearchMode.StartWith:
+              case ChooseValueSearchMode.StartsWith:
                 if (connectionDataProvider.Supports(owner, executionOptions, sqlExecutionStep: null,
                     "ANSI_SQL_POSTFIX_WITH_LIKE_WILDCARD"))
                 {

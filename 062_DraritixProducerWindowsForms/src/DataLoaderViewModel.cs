@@ -1081,8 +1081,8 @@ namespace Draritix.Producer.Windows.Forms
                // hinted, one partition narrows the hint to that partition.
                PreemptiveLoadPartitionScope preemptiveLoadPartitionScope =
                    sourcePartition == null
-                       ? PreemptiveLoadPartitionScope.Database
-                       : PreemptiveLoadPartitionScope.Partition;
+                       ? PreemptiveLoadPartitionScope.All
+                       : PreemptiveLoadPartitionScope.One;
 
                ConnectionManager connectionManager
                    = DataContext.Current.GetConnectionManager(owner, executionOptions);

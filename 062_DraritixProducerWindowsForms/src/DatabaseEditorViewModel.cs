@@ -676,7 +676,7 @@ namespace Draritix.Producer.Windows.Forms
                                     , StringifyFormat.FormatSafe(TranslationsManual.Untranslated(Owner, ExecutionOptions, "fenladex_dde_side_ok_par1", "{0} was opened and closed again."), label)
                                     , null
                                     , null
-                                    , MessageType.Info
+                                    , MessageType.Information
                                     , "itgendle009"
                                      );
       }
@@ -1261,7 +1261,7 @@ namespace Draritix.Producer.Windows.Forms
                                                                  , saved.Snapshot.FileNamePath)
                                       , null
                                       , null
-                                      , MessageType.Info
+                                      , MessageType.Information
                                       , "itgendle003"
                                        );
         }

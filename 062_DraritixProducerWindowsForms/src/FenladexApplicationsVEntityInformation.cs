@@ -110,7 +110,7 @@ namespace Draritix.Producer.Windows.Forms
               description = $"{application.apn_prefix}_{DataContext.Current.Translations.fenladex_seed.ToLower()}{deployedStatus}";
               representationType = DataContext.Current.Translations.fenladex_seed;
               break;
-            case RepositoryExportType.Translation:
+            case RepositoryExportType.Translations:
               fd.Title = DataContext.Current.Translations.fenladex_provide_file_prefix_for_translation_files;
               prefix = DataContext.Current.Translations.fenladex_translation_file_prefix;
               // The translation export builds its name from the seed word plus "_i18n", not from a

@@ -125,7 +125,7 @@ public override string HelpTopic
                     CompareOperator.Equals,
                     apn_code,
                     null,
-                    LogicalOperator.None,
+                    LogicalOperator.And,
                     EquationOperation.None);
             } // if (e.PropertyGridBase.Item != null)
 

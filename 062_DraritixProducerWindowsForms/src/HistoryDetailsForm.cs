@@ -98,7 +98,7 @@ namespace Draritix.Producer.Windows.Forms
 	    var filterObject = new FilterObject();
 	    Filter filter =
 		filterObject
-		    .Add(entity.Factory.EntityFields.PK, CompareOperator.Equals, entity.GetField(entity.Factory.EntityFields.PK), null, LogicalOperator.And, EquationOperation.Normal)
+		    .Add(entity.Factory.EntityFields.PK, CompareOperator.Equals, entity.GetField(entity.Factory.EntityFields.PK), null, LogicalOperator.And, EquationOperation.None)
 	      ;
 
 	    // The fetch returns the row as it stood at this moment, matched only by the entity's

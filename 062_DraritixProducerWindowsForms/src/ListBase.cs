@@ -190,11 +190,11 @@ namespace Draritix.Producer.Windows.Forms
             // follows a Before event seen by this control.
             switch (e.EventType)
             {
-                case EventType.BeforeChangeCurrentLanguageCode:
+                case EventType.LanguageChanging:
                     languageChanged = true;
                     break;
 
-                case EventType.AfterChangeCurrentLanguageCode:
+                case EventType.LanguageChanged:
                     if (languageChanged)
                     {
                         try

@@ -1127,7 +1127,7 @@ namespace Draritix.Producer.Windows.Forms
                 target,
                 dataSourceManager,
                 everything,
-                FavoriteDatabaseKind.Favorite,
+                FavoriteDatabaseKind.Pinned,
                 TranslationHelper.Translations?.fenladex_favorites,
                 "/Resources/favourite_16.png"
             );
@@ -1191,7 +1191,7 @@ namespace Draritix.Producer.Windows.Forms
 
                 // Only entries in the Favorites group show as pinned. The same database in
                 // Recently used is shown unpinned.
-                connection.IsPinned = kind == FavoriteDatabaseKind.Favorite;
+                connection.IsPinned = kind == FavoriteDatabaseKind.Pinned;
 
                 group.Databases.Add(connection);
             }
@@ -3563,7 +3563,7 @@ namespace Draritix.Producer.Windows.Forms
                 g.Value,
                 g.ValueSource,
                 "Login",
-                g.ValueDisplaySecurityLevel != ProviderAttributeValueDisplaySecurityLevel.Visible
+                g.ValueDisplaySecurityLevel != ProviderAttributeValueDisplaySecurityLevel.Show
             );
         }
 

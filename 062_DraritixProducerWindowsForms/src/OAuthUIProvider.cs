@@ -167,7 +167,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 // Obtaining OAuth token through stored one.
                 return
-                    (Draritix.Data.ActionResultStatus.NotApplicable,
+                    (Draritix.Data.ActionResultStatus.Incapable,
                         null
                     );
             }
@@ -292,7 +292,7 @@ namespace Draritix.Producer.Windows.Forms
 
             // When no exception escapes, retval is never null. The only normal return in
             // GetOAuthTokenInternal hands back a token that was checked to be non-null.
-            return (Draritix.Data.ActionResultStatus.Success, retval);
+            return (Draritix.Data.ActionResultStatus.Successful, retval);
         }
 
         /// <summary>
@@ -883,7 +883,7 @@ namespace Draritix.Producer.Windows.Forms
                 string baseObject, string actionSql, Draritix.Data.ParameterList parameters)
         {
             // This provider has no queryable objects, so metadata requests are never applicable.
-            return (Draritix.Data.ActionResultStatus.NotApplicable, null);
+            return (Draritix.Data.ActionResultStatus.Incapable, null);
         }
     }
 }

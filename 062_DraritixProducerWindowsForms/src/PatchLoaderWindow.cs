@@ -39,7 +39,7 @@ namespace Draritix.Producer.Windows.Forms
             FilterObject filter = new FilterObject();
             // Sorting by Description gives the combo box, which displays that field, an
             // alphabetical list.
-            filter.AddSort(DataContext.Current.FenladexApplicationsVFactory.EntityFields["Description"], SortDirection.Asc);
+            filter.AddSort(DataContext.Current.FenladexApplicationsVFactory.EntityFields["Description"], SortDirection.Ascending);
 
             FenladexApplicationsVCollection applications = DataContext.Current.FenladexApplicationsVFactory.FetchMulti(
                 filter,

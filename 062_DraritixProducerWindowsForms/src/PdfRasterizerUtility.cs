@@ -138,7 +138,7 @@ namespace Draritix.Producer.Windows.Forms
           bitmap.Dispose();
 
           ManagedFilesUtility.RegisterFileAction(
-            owner, executionOptions, ManagedFileStoreAction.Written, ManagedFileTypes.Local, "itgenutz344",
+            owner, executionOptions, ManagedFileStoreAction.Write, ManagedFileTypes.Local, "itgenutz344",
             filename,
             payloadSize,
             null,

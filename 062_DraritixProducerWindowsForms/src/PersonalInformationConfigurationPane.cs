@@ -179,21 +179,21 @@ namespace Draritix.Producer.Windows.Forms
                     // is the same form Activate compares against when loading.
                     if (rbtnGenderMale.Checked)
                     {
-                        persistedUserSettings.PersonGender = $"{PersonGender.Male}";
+                        persistedUserSettings.PersonGender = $"{PersonGender.M}";
                     }
                     else if (rbtnGenderFemale.Checked)
                     {
-                        persistedUserSettings.PersonGender = $"{PersonGender.Female}";
+                        persistedUserSettings.PersonGender = $"{PersonGender.F}";
                     }
                     else if (rbtnGenderUnspecified.Checked)
                     {
-                        persistedUserSettings.PersonGender = $"{PersonGender.Unspecified}";
+                        persistedUserSettings.PersonGender = $"{PersonGender.X}";
                     }
                     else
                     {
                         // If no button is checked, Unspecified is stored, so the setting never
                         // holds an empty gender after a change.
-                        persistedUserSettings.PersonGender = $"{PersonGender.Unspecified}";
+                        persistedUserSettings.PersonGender = $"{PersonGender.X}";
                     }
                 }
 
@@ -535,17 +535,17 @@ namespace Draritix.Producer.Windows.Forms
                 // The stored gender is matched against the enum names, the same form Save writes.
                 string genderAsString = userSettings.PersonGender;
                 
-                if (genderAsString == $"{PersonGender.Male}")
+                if (genderAsString == $"{PersonGender.M}")
                 {
                     // Setting Checked on one button also sets the snapshot flag. The other two
                     // flags stay false.
                     persistedGenderMale = rbtnGenderMale.Checked = true;
                 }
-                else if (genderAsString == $"{PersonGender.Female}")
+                else if (genderAsString == $"{PersonGender.F}")
                 {
                     persistedGenderFemale = rbtnGenderFemale.Checked = true;
                 }
-                else if (genderAsString == $"{PersonGender.Unspecified}")
+                else if (genderAsString == $"{PersonGender.X}")
                 {
                     persistedGenderUnspecified = rbtnGenderUnspecified.Checked = true;
                 }
@@ -555,7 +555,7 @@ namespace Draritix.Producer.Windows.Forms
                     // independently of Save. Because the snapshot matches the repaired value, Save
                     // later sees no gender change.
                     persistedGenderUnspecified = rbtnGenderUnspecified.Checked = true;
-                    userSettings.PersonGender = $"{PersonGender.Unspecified}";
+                    userSettings.PersonGender = $"{PersonGender.X}";
                     userSettings.Save(ownerClass, executionOptionsClass);
 
                     // The missing value is recorded as an error and raised only after the layout
@@ -573,7 +573,7 @@ namespace Draritix.Producer.Windows.Forms
                     // the original stored text is lost. The code is kept only in the error
                     // message.
                     persistedGenderUnspecified = rbtnGenderUnspecified.Checked = true;
-                    userSettings.PersonGender = $"{PersonGender.Unspecified}";
+                    userSettings.PersonGender = $"{PersonGender.X}";
                     userSettings.Save(ownerClass, executionOptionsClass);
 
                     exceptions.Add(
@@ -1010,7 +1010,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <summary>
         /// Which preference panes to use.
         /// </summary>
-        PreferencePanes IConfigurationPane.Pane => PreferencePanes.PersonalInformation;
+        PreferencePanes IConfigurationPane.Pane => PreferencePanes.PersonalInfo;
 
         #endregion
     }

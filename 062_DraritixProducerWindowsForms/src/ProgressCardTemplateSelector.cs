@@ -16,7 +16,7 @@ namespace Draritix.Producer.Windows.Forms
     {
       // Only PlatformStage nodes get the platform card. Every other kind, and any item that is not
       // a ProgressGraphNodeViewModel, gets the step card.
-      if (item is ProgressGraphNodeViewModel node && node.Kind == Draritix.Basics.ProgressOperatorKind.PlatformStage)
+      if (item is ProgressGraphNodeViewModel node && node.Kind == Draritix.Basics.ProgressOperatorKind.Platform)
       {
         return PlatformTemplate;
       }

@@ -86,11 +86,11 @@ public static class ProgressGlyphKeys
       ProgressOperatorKind.Statement           => "ProgressGlyph_Statement",
       ProgressOperatorKind.Platform            => "ProgressGlyph_Platform",
       ProgressOperatorKind.Folded              => FOLDED,
-      ProgressOperatorKind.TableAccess         => "ProgressGlyph_TableRead",
+      ProgressOperatorKind.TableRead         => "ProgressGlyph_TableRead",
       ProgressOperatorKind.TableFunction       => "ProgressGlyph_TableFunction",
       ProgressOperatorKind.FoldedView          => LIMITER_PER_PARTITION,
       ProgressOperatorKind.Operator            => "ProgressGlyph_Operator",
-      ProgressOperatorKind.Parallel            => "ProgressGlyph_Worker",
+      ProgressOperatorKind.Worker            => "ProgressGlyph_Worker",
       ProgressOperatorKind.Join                => node.Description switch
                                                   {
                                                     string descriptionValue when descriptionValue.StartsWith("LeftOuter", StringComparison.OrdinalIgnoreCase) => "ProgressGlyph_JoinLeft",
@@ -112,7 +112,7 @@ public static class ProgressGlyphKeys
       ProgressOperatorKind.Top                 => "ProgressGlyph_Top",
       ProgressOperatorKind.SetOperator         => "ProgressGlyph_SetOperator",
       ProgressOperatorKind.Pivot               => "ProgressGlyph_Pivot",
-      ProgressOperatorKind.ScalarSubQuery      => "ProgressGlyph_ScalarSubquery",
+      ProgressOperatorKind.ScalarSubquery      => "ProgressGlyph_ScalarSubquery",
       ProgressOperatorKind.Projection          => "ProgressGlyph_Projection",
       ProgressOperatorKind.Render              => node.Description switch
                                                   {

@@ -24,9 +24,9 @@ namespace Draritix.Producer.Windows.Forms
             // Any scope other than Partitions or Platform, including DataSource, falls back to the
             // generic limit glyph.
             scopeGlyphKey =
-                limiter.Scope == ProgressLimiterScope.Partitions
+                limiter.Scope == ProgressLimiterScope.Partition
                     ? "ProgressGlyph_Partitions"
-                    : limiter.Scope == ProgressLimiterScope.Platform
+                    : limiter.Scope == ProgressLimiterScope.SystemWide
                         ? "ProgressGlyph_Platform"
                         : "ProgressGlyph_Limit";
 

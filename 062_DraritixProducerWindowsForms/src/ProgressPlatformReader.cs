@@ -37,15 +37,15 @@ namespace Draritix.Producer.Windows.Forms
                 foreach (var slotBasedRateLimit in provider.GetSlotBasedRateLimiters(owner, executionOptions))
                 {
                     var scope =
-                        slotBasedRateLimit.Type == SlotbasedRateLimitType.PartitionRateLimit
-                            ? ProgressLimiterScope.Partitions
-                            : slotBasedRateLimit.Type == SlotbasedRateLimitType.PlatformRateLimit
-                                ? ProgressLimiterScope.Platform
-                                : ProgressLimiterScope.DataSource;
+                        slotBasedRateLimit.Type == SlotbasedRateLimitType.Partition
+                            ? ProgressLimiterScope.Partition
+                            : slotBasedRateLimit.Type == SlotbasedRateLimitType.Platform
+                                ? ProgressLimiterScope.SystemWide
+                                : ProgressLimiterScope.Other;
 
                     // A concurrent repartitioning of N partitions registers N identical limiters; aggregate them
                     // into one progress limiter rather than listing each partition separately.
-                    if (scope == ProgressLimiterScope.Partitions)
+                    if (scope == ProgressLimiterScope.Partition)
                     {
                         partitionLimiterCount++;
 
@@ -57,7 +57,7 @@ namespace Draritix.Producer.Windows.Forms
                                 new ProgressLimiter
                                 {
                                     Label = DataContext.Current.Translations.fenladex_querytool_progress_limiter_per_partition,
-                                    Scope = ProgressLimiterScope.Partitions,
+                                    Scope = ProgressLimiterScope.Partition,
                                     PeriodSeconds = slotBasedRateLimit.DurationPeriodMs / 1000.0,
                                     Allowance = slotBasedRateLimit.NumberOfSlotsInPeriod
                                 };
@@ -157,7 +157,7 @@ namespace Draritix.Producer.Windows.Forms
 
             var code = slotBasedRateLimit.Code ?? string.Empty;
 
-            if (slotBasedRateLimit.Type != SlotbasedRateLimitType.PartitionRateLimit)
+            if (slotBasedRateLimit.Type != SlotbasedRateLimitType.Partition)
             {
                 return code;
             }

@@ -316,20 +316,20 @@ public static class ProgressToolTipWriter
         // and choosing parts are not shown either.
         switch (fileReads.IndexUse)
         {
-            case SqlExecutionFileIndexUse.Pruned:
+            case SqlExecutionFileIndexUse.Consulted:
                 AddLine(lines, "Index",
                     $"{fileReads.FilesSkippedByIndex:N0} files ({ProgressGraphViewModel.FormatBytes(owner, executionOptions, fileReads.BytesSkippedByIndex)}) skipped, as they cannot hold a matching row{unindexed}{described}{choosing}");
                 break;
 
-            case SqlExecutionFileIndexUse.Inapplicable:
+            case SqlExecutionFileIndexUse.NoFilter:
                 AddLine(lines, "Index", $"no filter of the statement can rule a file out{unindexed}{described}{choosing}");
                 break;
 
-            case SqlExecutionFileIndexUse.Disabled:
+            case SqlExecutionFileIndexUse.Off:
                 AddLine(lines, "Index", $"switched off{unindexed}{described}{choosing}");
                 break;
 
-            case SqlExecutionFileIndexUse.Answered:
+            case SqlExecutionFileIndexUse.Aggregate:
                 AddLine(lines, "Index", $"answers the aggregate{unindexed}{described}{choosing}");
                 break;
         }

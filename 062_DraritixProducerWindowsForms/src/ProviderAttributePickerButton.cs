@@ -44,13 +44,13 @@ namespace Draritix.Producer.Windows.Forms
       
       switch (wrapper.ValueKind)
       {
-        case ProviderAttributeValueKind.LocalDirectory:
+        case ProviderAttributeValueKind.Directory:
           tooltipFormat = TranslationsManual.Untranslated(owner, executionOptions, "fenladex_dde_pick_folder_par1", "Choose a folder for {0}");
           break;
-        case ProviderAttributeValueKind.LocalFileExisting:
+        case ProviderAttributeValueKind.File:
           tooltipFormat = TranslationsManual.Untranslated(owner, executionOptions, "fenladex_dde_pick_file_par1", "Choose a file for {0}");
           break;
-        case ProviderAttributeValueKind.LocalFilesMultiple:
+        case ProviderAttributeValueKind.FileList:
           tooltipFormat = TranslationsManual.Untranslated(owner, executionOptions, "fenladex_dde_edit_files_par1", "Edit the files of {0}");
           break;
         // LocalDirectoriesMultiple and any other kind fall back to the folder-editing text,
@@ -79,14 +79,14 @@ namespace Draritix.Producer.Windows.Forms
       {
         switch (wrapper.ValueKind)
         {
-          case ProviderAttributeValueKind.LocalDirectory:
+          case ProviderAttributeValueKind.Directory:
             PickLocalDirectoryValue(wrapper);
             break;
-          case ProviderAttributeValueKind.LocalFileExisting:
+          case ProviderAttributeValueKind.File:
             PickLocalFileValue(wrapper);
             break;
-          case ProviderAttributeValueKind.LocalDirectoriesMultiple:
-          case ProviderAttributeValueKind.LocalFilesMultiple:
+          case ProviderAttributeValueKind.DirectoryList:
+          case ProviderAttributeValueKind.FileList:
             EditLocalFilesMultiple(wrapper);
             break;
           default:
@@ -145,7 +145,7 @@ namespace Draritix.Producer.Windows.Forms
 
       DirectoryListEditorViewModel model = new DirectoryListEditorViewModel(owner, executionOptions
         , wrapper.Label, wrapper.ToolTip, wrapper.Value as string
-        , wrapper.ValueKind == ProviderAttributeValueKind.LocalFilesMultiple
+        , wrapper.ValueKind == ProviderAttributeValueKind.FileList
         );
 
       DirectoryListEditorWindow editor = new DirectoryListEditorWindow(owner, executionOptions, model);

@@ -39,7 +39,7 @@ namespace Draritix.Producer.Windows.Forms
             if (item is ProviderAttributeWrapper pa)
             {
                 // Hidden values never get an editor, whatever their type.
-                if (pa.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.HIDDEN)
+                if (pa.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.Hide)
                 {
                     return null;
                 }
@@ -49,10 +49,10 @@ namespace Draritix.Producer.Windows.Forms
                 {
                     switch (pa.ValueDisplaySecurityLevel)
                     {
-                        case ProviderAttributeValueDisplaySecurityLevel.CLEAR:
+                        case ProviderAttributeValueDisplaySecurityLevel.Show:
                             return BooleanTemplate;
 
-                        case ProviderAttributeValueDisplaySecurityLevel.OBFUSCATED:
+                        case ProviderAttributeValueDisplaySecurityLevel.Obfuscate:
                             throw new DraritixSystemException(_owner,
                                                                _executionOptions,
                                                                "itgenpwr001",
@@ -66,12 +66,12 @@ namespace Draritix.Producer.Windows.Forms
 
                 // Integer types are kept out so that a numeric setting with a directory or choice
                 // value kind still gets the integer editor further down.
-                if (pa.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.CLEAR
+                if (pa.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.Show
                     && !IsIntegerType(pa.Type))
                 {
                     switch (pa.ValueKind)
                     {
-                        case ProviderAttributeValueKind.BASIC_DIRECTORY_PATH:
+                        case ProviderAttributeValueKind.Directory:
                         case ProviderAttributeValueKind.ACCESS_SPECIFIC_DIRECTORY_PATH:
                             // An unset template falls back to the later checks rather than
                             // returning null.
@@ -82,7 +82,7 @@ namespace Draritix.Producer.Windows.Forms
 
                             break;
 
-                        case ProviderAttributeValueKind.BASIC_DIRECTORY_PATH_LIST:
+                        case ProviderAttributeValueKind.DirectoryList:
                         case ProviderAttributeValueKind.ACCESS_SPECIFIC_DIRECTORY_PATH_LIST:
                             if (DirectoryListTemplate != null)
                             {
@@ -91,7 +91,7 @@ namespace Draritix.Producer.Windows.Forms
 
                             break;
 
-                        case ProviderAttributeValueKind.ALLOWED_VALUES:
+                        case ProviderAttributeValueKind.Choice:
                             // A choice editor is only offered when there is at least one allowed
                             // value; an empty or null list falls through to the default editor.
                             if (ChoiceTemplate != null
@@ -108,7 +108,7 @@ namespace Draritix.Producer.Windows.Forms
                 // This runs before the integer check, so a type that IsFractional accepts gets the
                 // fraction editor even when IsIntegerType also accepts it.
                 if (FractionTemplate != null
-                    && pa.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.CLEAR
+                    && pa.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.Show
                     && FractionTextUtility.IsFractional(pa.Type))
                 {
                     return FractionTemplate;
@@ -118,10 +118,10 @@ namespace Draritix.Producer.Windows.Forms
                 {
                     switch (pa.ValueDisplaySecurityLevel)
                     {
-                        case ProviderAttributeValueDisplaySecurityLevel.CLEAR:
+                        case ProviderAttributeValueDisplaySecurityLevel.Show:
                             return IntegerTemplate;
 
-                        case ProviderAttributeValueDisplaySecurityLevel.OBFUSCATED:
+                        case ProviderAttributeValueDisplaySecurityLevel.Obfuscate:
                             throw new DraritixSystemException(_owner,
                                                                _executionOptions,
                                                                "itgenpwr002",
@@ -135,10 +135,10 @@ namespace Draritix.Producer.Windows.Forms
 
                 switch (pa.ValueDisplaySecurityLevel)
                 {
-                    case ProviderAttributeValueDisplaySecurityLevel.CLEAR:
+                    case ProviderAttributeValueDisplaySecurityLevel.Show:
                         return DefaultTemplate;
 
-                    case ProviderAttributeValueDisplaySecurityLevel.OBFUSCATED:
+                    case ProviderAttributeValueDisplaySecurityLevel.Obfuscate:
                         return PasswordTemplate;
 
                     default:

@@ -2172,7 +2172,7 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
 
       try
       {
-        UtilityBase.Current.OpenPreferencesDialog(ownerClass, optionsInstance, PreferencePanes.None);
+        UtilityBase.Current.OpenPreferencesDialog(ownerClass, optionsInstance, PreferencePanes.Default);
       }
       catch (Exception ex)
       {

@@ -2393,7 +2393,7 @@ namespace Draritix.Producer.Windows.Forms
               }
 
               // A script "exit" closes the hosting form.
-              if (nextStep != null && nextStep.ScriptingLanguageNextStep == ScriptingLanguageNextStep.exit && ParentForm != null)
+              if (nextStep != null && nextStep.ScriptingLanguageNextStep == ScriptingLanguageNextStep.Exit && ParentForm != null)
               {
                 ParentForm.Close();
               }
@@ -2980,12 +2980,12 @@ namespace Draritix.Producer.Windows.Forms
               // With "continue anyway" or "ignore statement" errors are collected and shown
               // together at the end; otherwise each is shown immediately.
               if (onErrorBehavior != null
-                  && (onErrorBehavior.ScriptingLanguageNextStep == ScriptingLanguageNextStep.continue_anyway
-                      || onErrorBehavior.ScriptingLanguageNextStep == ScriptingLanguageNextStep.ignore_statement))
+                  && (onErrorBehavior.ScriptingLanguageNextStep == ScriptingLanguageNextStep.Continue
+                      || onErrorBehavior.ScriptingLanguageNextStep == ScriptingLanguageNextStep.Ignore))
               {
                 errorsStatements.Add(comprehensibleException);
 
-                if (onErrorBehavior.ScriptingLanguageNextStep == ScriptingLanguageNextStep.continue_anyway)
+                if (onErrorBehavior.ScriptingLanguageNextStep == ScriptingLanguageNextStep.Continue)
                 {
                   UserSettings.NumberOfErrorsContinue++;
                 }
@@ -3010,8 +3010,8 @@ namespace Draritix.Producer.Windows.Forms
                 QuestionResult? answer;
 
                 if (onErrorBehavior != null
-                    && (onErrorBehavior.ScriptingLanguageNextStep == ScriptingLanguageNextStep.continue_anyway
-                        || onErrorBehavior.ScriptingLanguageNextStep == ScriptingLanguageNextStep.ignore_statement))
+                    && (onErrorBehavior.ScriptingLanguageNextStep == ScriptingLanguageNextStep.Continue
+                        || onErrorBehavior.ScriptingLanguageNextStep == ScriptingLanguageNextStep.Ignore))
                 {
                   // Just continue
                   answer = QuestionResult.Yes;

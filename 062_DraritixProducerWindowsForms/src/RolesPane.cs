@@ -151,5 +151,5 @@ public class RolesPane : AdvancedControl, IConfigurationPane, IDocument
     /// <summary>
     /// This is the key by which the preferences window finds this pane.
     /// </summary>
-    PreferencePanes IConfigurationPane.Pane => PreferencePanes.MyRoles;
+    PreferencePanes IConfigurationPane.Pane => PreferencePanes.Roles;
 }

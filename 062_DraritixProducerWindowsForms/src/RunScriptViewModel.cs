@@ -755,7 +755,7 @@ namespace Draritix.Producer.Windows.Forms
 
             // Returning here or falling through reaches the same end, because nothing follows
             // inside this method.
-            if (nextStep.ScriptingLanguageNextStep == ScriptingLanguageNextStep.ContinueWithNextPart)
+            if (nextStep.ScriptingLanguageNextStep == ScriptingLanguageNextStep.Continue)
             {
               return;
             }

@@ -168,7 +168,7 @@ namespace Draritix.Producer.Windows.Forms
             // discovery removed is described by its kind even when it has a problem.
             switch (fileInfo.Kind)
             {
-                case SettingsFileKind.YourDatabases:
+                case SettingsFileKind.User:
                     return ((ITranslator)Helpers.Translations).GetTranslationOfKey(
                         owner,
                         executionOptions,

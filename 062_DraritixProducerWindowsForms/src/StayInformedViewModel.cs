@@ -193,7 +193,7 @@ namespace Draritix.Producer.Windows.Forms
 
             switch (RequestType)
             {
-                case PersonalInformationRequestType.Information:
+                case PersonalInformationRequestType.StayInformedEmailAddress:
 
                     BitmapImage iconInformation = new BitmapImage();
                     iconInformation.BeginInit();
@@ -207,7 +207,7 @@ namespace Draritix.Producer.Windows.Forms
                     SaveButtonText = Draritix.Producer.Data.DataContext.Current.Translations.fenladex_register;
                     break;
 
-                case PersonalInformationRequestType.OnlineAssistance:
+                case PersonalInformationRequestType.OnlineAssistanceEmailAddressIsRequired:
 
                     BitmapImage iconSupport = new BitmapImage();
                     iconSupport.BeginInit();
@@ -228,7 +228,7 @@ namespace Draritix.Producer.Windows.Forms
                     SaveButtonText = Draritix.Producer.Data.DataContext.Current.Translations.fenladex_get_assistance_now;
                     break;
 
-                case PersonalInformationRequestType.RegisterFreeTenant:
+                case PersonalInformationRequestType.FreeLicenseEmailAddressIsRequired:
 
                     BitmapImage iconDevelopment = new BitmapImage();
                     iconDevelopment.BeginInit();
@@ -242,7 +242,7 @@ namespace Draritix.Producer.Windows.Forms
                     SaveButtonText = Draritix.Producer.Data.DataContext.Current.Translations.fenladex_use_free_license;
                     break;
 
-                case PersonalInformationRequestType.RegisterFreeTenantPublicDataOnly:
+                case PersonalInformationRequestType.PublicDataLicenseEmailAddressIsRequired:
 
                     BitmapImage iconFreeWeb = new BitmapImage();
                     iconFreeWeb.BeginInit();
@@ -256,7 +256,7 @@ namespace Draritix.Producer.Windows.Forms
                     SaveButtonText = Draritix.Producer.Data.DataContext.Current.Translations.fenladex_use_public_data_license;
                     break;
 
-                case PersonalInformationRequestType.RegisterTrialTenant:
+                case PersonalInformationRequestType.TrialLicenseEmailAddressIsRequired:
 
                     BitmapImage iconTrial = new BitmapImage();
                     iconTrial.BeginInit();
@@ -310,9 +310,9 @@ namespace Draritix.Producer.Windows.Forms
                 {
                     switch (RequestType)
                     {
-                        case PersonalInformationRequestType.RegisterFreeTenant:
-                        case PersonalInformationRequestType.RegisterFreeTenantPublicDataOnly:
-                        case PersonalInformationRequestType.RegisterTrialTenant:
+                        case PersonalInformationRequestType.FreeLicenseEmailAddressIsRequired:
+                        case PersonalInformationRequestType.PublicDataLicenseEmailAddressIsRequired:
+                        case PersonalInformationRequestType.TrialLicenseEmailAddressIsRequired:
 
                             // Checked again on save because CanExecute only checks the format;
                             // this call may apply stricter rules and reject the address.
@@ -321,7 +321,7 @@ namespace Draritix.Producer.Windows.Forms
                             settings.PersonEmailAddress = EmailAddress;
                             break;
 
-                        case PersonalInformationRequestType.OnlineAssistance:
+                        case PersonalInformationRequestType.OnlineAssistanceEmailAddressIsRequired:
                             Validation.CheckAcceptableEmailAddress(owner, executionOptions, EmailAddress, true, true, settings.LastLanguage);
 
                             settings.PersonEmailAddress                 = EmailAddress;
@@ -332,7 +332,7 @@ namespace Draritix.Producer.Windows.Forms
                             settings.DateTimePersonSendSupportMessagesLastAskedUtc = CustomerServiceClientUtility.GetUtcNowCorrected(owner, executionOptions);
                             break;
 
-                        case PersonalInformationRequestType.Information:
+                        case PersonalInformationRequestType.StayInformedEmailAddress:
                             Validation.CheckAcceptableEmailAddress(owner, executionOptions, EmailAddress, true, true, settings.LastLanguage);
 
                             settings.PersonEmailAddress                 = EmailAddress;

@@ -13,7 +13,7 @@ namespace Draritix.Producer.Windows.Forms
   {
     private void RefreshConnection()
     {
-      if (DataContext.Current.ConnectionManager.ConnectionType == ConnectionType.None)
+      if (DataContext.Current.ConnectionManager.ConnectionType == ConnectionType.Disconnected)
       {
         var toolTip = DataContext.Current.Translations.fenladex_studio_connect;
         var image   = Properties.Resources.connect_disconnected_32;
@@ -30,13 +30,13 @@ namespace Draritix.Producer.Windows.Forms
         Bitmap image;
         switch (connectionType)
         {
-          case ConnectionType.Webservice:
+          case ConnectionType.Provider:
             image = Properties.Resources.connect_webservice_32;
             break;
           default:
             // Every connection type other than None needs a case in this switch, because any other
             // type throws here before the tooltip and image are set.
-            throw new NotImplementedException(String.Format("Connection type '{0}' not yet supported for GUI - only '{1}' is available.", DataContext.Current.ConnectionManager.ConnectionType.ToString(), ConnectionType.Webservice.ToString()));
+            throw new NotImplementedException(String.Format("Connection type '{0}' not yet supported for GUI - only '{1}' is available.", DataContext.Current.ConnectionManager.ConnectionType.ToString(), ConnectionType.Provider.ToString()));
         }
 
         this.connection.ToolTip = toolTip;

@@ -474,7 +474,7 @@ public class ViewColumnPropertyGrid
                         ),
                     null,
                     LogicalOperator.Or,
-                    EquationOperation.Equal
+                    EquationOperation.None
                 );
         }
 

@@ -1933,11 +1933,11 @@ namespace Draritix.Producer.Windows.Forms
     {
       switch (ProductBrand.GetApplicationBrand(owner, executionOptions).KnownProductBrand)
       {
-        case KnownProductBrand.UnnamedProduct:
+        case KnownProductBrand.Zenlalix:
           return Resources.logo_zenlalix_16x16;
-        case KnownProductBrand.SampleProduct:
+        case KnownProductBrand.CyteMex:
           return Resources.cytemex_16;
-        case KnownProductBrand.SubjectSpecific:
+        case KnownProductBrand.Exact:
           return Resources.exact_online_16;
         default:
           return ChooseSeasonalBitmap(Resources.sql_query_16, Resources.sql_query_16_christmas, Resources.sql_query_16_newyear);
@@ -1955,11 +1955,11 @@ namespace Draritix.Producer.Windows.Forms
     {
       switch (ProductBrand.GetApplicationBrand(owner, executionOptions).KnownProductBrand)
       {
-        case KnownProductBrand.UnnamedProduct:
+        case KnownProductBrand.Zenlalix:
           return Resources.logo_zenlalix_32x32;
-        case KnownProductBrand.SampleProduct:
+        case KnownProductBrand.CyteMex:
           return Resources.cytemex_32;
-        case KnownProductBrand.SubjectSpecific:
+        case KnownProductBrand.Exact:
           return Resources.exact_online_32;
         default:
           return ChooseSeasonalBitmap(Resources.sql_query_32, Resources.sql_query_32_christmas, Resources.sql_query_32_newyear);
@@ -1970,11 +1970,11 @@ namespace Draritix.Producer.Windows.Forms
     {
       switch (ProductBrand.GetApplicationBrand(owner, executionOptions).KnownProductBrand)
       {
-        case KnownProductBrand.UnnamedProduct:
+        case KnownProductBrand.Zenlalix:
           return Resources.logo_zenlalix_64x64;
-        case KnownProductBrand.SampleProduct:
+        case KnownProductBrand.CyteMex:
           return Resources.cytemex_64;
-        case KnownProductBrand.SubjectSpecific:
+        case KnownProductBrand.Exact:
           return Resources.exact_online_64;
         default:
           return ChooseSeasonalBitmap(Resources.sql_query_64, Resources.sql_query_64_christmas, Resources.sql_query_64_newyear);

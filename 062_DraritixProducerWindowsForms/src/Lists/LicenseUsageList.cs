@@ -120,7 +120,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
                 , source.lce_id
                 , null
                 , LogicalOperator.And
-                , EquationOperation.And);
+                , EquationOperation.None);
             return filterObject;
         }
 

@@ -121,7 +121,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
             FilterObject output = new FilterObject();
             // Restricts the list to rows for this role; the single condition makes the logical
             // operator irrelevant here.
-            output.Add(FenladexRoleFunctionsVFields.Current.rle_id, CompareOperator.Equals, source.rle_id, null, LogicalOperator.And, EquationOperation.Add);
+            output.Add(FenladexRoleFunctionsVFields.Current.rle_id, CompareOperator.Equals, source.rle_id, null, LogicalOperator.And, EquationOperation.None);
             // Sort is by role code first, then function code; for a single role this effectively
             // orders by function code.
             output.AddSort(FenladexRoleFunctionsVFields.Current.rle_code);
@@ -148,7 +148,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
             FilterObject output = new FilterObject();
             // Restricts the list to rows for this function; the same two-level sort as the role
             // overload is kept so both views order rows identically.
-            output.Add(FenladexRoleFunctionsVFields.Current.ftn_id, CompareOperator.Equals, source.ftn_id, null, LogicalOperator.And, EquationOperation.Add);
+            output.Add(FenladexRoleFunctionsVFields.Current.ftn_id, CompareOperator.Equals, source.ftn_id, null, LogicalOperator.And, EquationOperation.None);
             output.AddSort(FenladexRoleFunctionsVFields.Current.rle_code);
             output.AddSort(FenladexRoleFunctionsVFields.Current.ftn_code);
             return output;

@@ -36,6 +36,28 @@ namespace Draritix.Data
     public const string Custom = "custom";
     public const string PicklistWithText = "picklistwithtext";
 
+    // The names of the controls that show these kinds, as the older lists name them
+    public const string EditBox = Text;
+    public const string Button = TextWithButton;
+    public const string ComboBox = Picklist;
+    public const string AutoCompleteBox = PicklistWithText;
+    public const string CheckBox = Checkbox;
+    public const string NumberField = Integer;
+    public const string CurrencyField = Currency;
+    public const string PercentageField = Percentage;
+    public const string DurationField = "timespan";
+    public const string DateField = Date;
+    public const string DateTimeField = DateTime;
+    public const string DateTimeSecondsField = "datetimeseconds";
+    public const string ExpandedTextArea = "expandedtextarea";
+    public const string HyperLink = Url;
+    public const string HyperLinkCoupled = "hyperlinkcoupled";
+    public const string PictureBox = Icon;
+    public const string PictureLink = ImageFromUrl;
+    public const string MultipleValueField = "multiplevaluefield";
+    public const string MultipleValueGrid = "multiplevaluegrid";
+    public const string OptionButtons = "optionbuttons";
+
     /// <summary>
     /// An empty or null displayControl defers to the field's stored type, but only for a
     /// PhysicalEntityField with a non-empty FieldType; anything else yields object.

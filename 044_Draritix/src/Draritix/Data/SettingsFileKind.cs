@@ -33,5 +33,10 @@ public enum SettingsFileKind
     /// <summary>
     /// A file that cannot be read.
     /// </summary>
-    NotReadable
+    NotReadable,
+
+    /// <summary>
+    /// The databases that discovery found before and no longer finds.
+    /// </summary>
+    WhatDiscoveryRemoved
 }
