@@ -24,5 +24,10 @@ public enum Editability
     /// Element is never asked for, such as the user logon code and password of a connection which
     /// signs in otherwise.
     /// </summary>
-    Never
+    Never,
+
+    /// <summary>
+    /// Element is always editable.
+    /// </summary>
+    Editable
 }

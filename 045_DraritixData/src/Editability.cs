@@ -15,11 +15,6 @@ namespace Draritix.Data {
         /// <summary>
         /// Column is hidden and not returned by queries on an 'all' view.
         /// </summary>
-        Hidden,
-
-        /// <summary>
-        /// The user can change the value.
-        /// </summary>
-        Editable
+        Hidden
     }
 }

@@ -40,5 +40,17 @@ public enum
   NonDeterministicTableValuedFunction,
   META_DATA_UPDATABLE_VARIABLE,
   DataProviderRow,
-  ActionBasedDML
+  ActionBasedDML,
+  /// <summary>A result set that a screen fills itself.</summary>
+  Gui,
+  /// <summary>A result set filled while it is read.</summary>
+  Asynchronous,
+  /// <summary>A result set of a statement in Draritix's own select language.</summary>
+  DraritixSelect,
+  /// <summary>A result set with information on the functions.</summary>
+  FunctionInformation,
+  /// <summary>A result set of a statement run at once, outside a transaction.</summary>
+  Immediate,
+  /// <summary>A result set filled from outside a data provider.</summary>
+  Unmanaged
 }

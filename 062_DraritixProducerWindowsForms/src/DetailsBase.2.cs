@@ -3296,7 +3296,7 @@ namespace Draritix.Producer.Windows.Forms
                 // Only an explicit yes deletes. A cancelled or unanswered question leaves the row
                 // alone.
                 if (questionResult.HasValue &&
-                    questionResult == QuestionResult.Positive)
+                    questionResult == QuestionResult.Yes)
                 {
                     // The delete result is ignored; failures arrive as exceptions in the catch.
                     _ = Item.Delete(owner, executionOptions);

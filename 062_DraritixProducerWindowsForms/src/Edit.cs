@@ -28,6 +28,46 @@ namespace Draritix.Producer.Windows.Forms
         /// <summary>
         /// The replace
         /// </summary>
-        Replace
+        Replace,
+
+        /// <summary>
+        /// No change
+        /// </summary>
+        None,
+
+        /// <summary>
+        /// The unchanged
+        /// </summary>
+        Unchanged,
+
+        /// <summary>
+        /// The new, only in the actual
+        /// </summary>
+        New,
+
+        /// <summary>
+        /// The updated
+        /// </summary>
+        Updated,
+
+        /// <summary>
+        /// The added at another location
+        /// </summary>
+        AddedAtOtherLocation,
+
+        /// <summary>
+        /// The delete, only in the original
+        /// </summary>
+        Delete,
+
+        /// <summary>
+        /// The insert
+        /// </summary>
+        Insert,
+
+        /// <summary>
+        /// The skip, in both
+        /// </summary>
+        Skip
     }
 }

@@ -366,7 +366,7 @@ namespace Draritix.Producer.Windows.Forms
                                     {
                                         // add on empty field.
                                         var pc = new PatchChange();
-                                        pc.action = PatchChange.Operation.Add;
+                                        pc.action = PatchChange.Operation.Insert;
                                         pc.order = 1;
                                         pc.content = actual;
                                         var pcs = new PatchChangeSet();
@@ -418,7 +418,7 @@ namespace Draritix.Producer.Windows.Forms
                                         if (editblock.Actual.GetField(ef) != null)
                                         {
                                             var acition = new PatchChange();
-                                            acition.action = PatchChange.Operation.Add;
+                                            acition.action = PatchChange.Operation.Insert;
                                             acition.order = order++;
                                             acition.content = editblock.Actual.GetField(ef).ToString();
                                             changeset.change.Add(acition);

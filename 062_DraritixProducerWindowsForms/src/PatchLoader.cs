@@ -554,11 +554,11 @@ namespace Draritix.Producer.Windows.Forms
                         {
                             DeepDelete(entity);
                         }
-                        else if (x.Value.Item1 == PatchEntityInformation.EntityOperation.SaveNew)
+                        else if (x.Value.Item1 == PatchEntityInformation.EntityOperation.Insert)
                         {
                             IEntity newEntity = entity.Factory.Insert(entity);
                         }
-                        else if (x.Value.Item1 == PatchEntityInformation.EntityOperation.SaveOverwrite)
+                        else if (x.Value.Item1 == PatchEntityInformation.EntityOperation.Update)
                         {
                             entity.Save();
                         }
@@ -664,7 +664,7 @@ namespace Draritix.Producer.Windows.Forms
                 int patchstart_loc = patchChanges.startPoint + diffMod; // match should roughly be in this location 
                 // The DELETE side is the text this set expects to find. On an exact match, the
                 // INSERT side replaces it in one splice.
-                string leftSide = patchChanges.CalculateValue(PatchChange.Operation.DELETE);
+                string leftSide = patchChanges.CalculateValue(PatchChange.Operation.Delete);
                 int patchIndex = PatchMatcher.match(patchedValue, leftSide, patchstart_loc);
 
                 if (patchIndex == -1)
@@ -702,7 +702,7 @@ namespace Draritix.Producer.Windows.Forms
                     {
                         patchedValue = string.Concat(
                             patchedValue.Substring(0, patchIndex),
-                            patchChanges.CalculateValue(PatchChange.Operation.INSERT),
+                            patchChanges.CalculateValue(PatchChange.Operation.Insert),
                             patchedValue.Substring(patchIndex + leftSide.Length));
                     }
                     else
@@ -729,16 +729,16 @@ namespace Draritix.Producer.Windows.Forms
                             // patchIndex.
                             foreach (var c in patchChanges.change)
                             {
-                                if (c.action != PatchChange.Operation.UPSERT)
+                                if (c.action != PatchChange.Operation.Copy)
                                 {
                                     // find a position relative to the change current given the pattern embedded in the document
                                     int locDiffModifier = DiffXIndex(patchChanges.change, patchInsert_loc);
 
-                                    if (c.action == PatchChange.Operation.INSERT)
+                                    if (c.action == PatchChange.Operation.Insert)
                                     {
                                         patchedValue = patchedValue.Insert(patchIndex + locDiffModifier, c.content);
                                     }
-                                    else if (c.action == PatchChange.Operation.DELETE)
+                                    else if (c.action == PatchChange.Operation.Delete)
                                     {
                                         int locDiffModifierEnd = DiffXIndex(patchChanges.change, patchInsert_loc + c.content.Length);
                                         patchedValue = patchedValue.Remove(patchIndex + locDiffModifier, locDiffModifierEnd - locDiffModifier);
@@ -746,7 +746,7 @@ namespace Draritix.Producer.Windows.Forms
                                 }
 
                                 // if the action is not a deletion, this part of v1 and therefore of the value after editing may be changed, so we add to sum
-                                if (c.action != PatchChange.Operation.DELETE)
+                                if (c.action != PatchChange.Operation.Delete)
                                 {
                                     patchInsert_loc += c.content.Length;
                                 }
@@ -787,12 +787,12 @@ namespace Draritix.Producer.Windows.Forms
             // gives 5, and loc 7, past the end, gives 6 + 2 = 8.
             foreach (PatchChange aDiff in diffs)
             {
-                if (aDiff.action != PatchChange.Operation.INSERT)
+                if (aDiff.action != PatchChange.Operation.Insert)
                 {
                     // Equality or a deletion.
                     chars1 += aDiff.content.Length;
                 }
-                if (aDiff.action != PatchChange.Operation.DELETE)
+                if (aDiff.action != PatchChange.Operation.Delete)
                 {
                     // Equality or an insertion.
                     chars2 += aDiff.content.Length;
@@ -810,7 +810,7 @@ namespace Draritix.Producer.Windows.Forms
             // text.
             if (lastDelta != null)
             {
-                if (lastDelta.action == PatchChange.Operation.DELETE)
+                if (lastDelta.action == PatchChange.Operation.Delete)
                 {
                     // The location was deleted.
                     return last_chars2;

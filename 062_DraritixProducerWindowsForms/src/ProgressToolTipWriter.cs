@@ -56,7 +56,7 @@ public static class ProgressToolTipWriter
         => state switch
         {
             ProgressNodeState.Running => "▶",
-            ProgressNodeState.Completed => "✓",
+            ProgressNodeState.Done => "✓",
             ProgressNodeState.Failed => "✗",
             _ => "○"
         };
@@ -133,7 +133,7 @@ public static class ProgressToolTipWriter
 
         // What the step does to the flow it is given: what it holds back on purpose, where it
         // stops, and what it copies aside.
-        if (node.Pace != ProgressPace.Optimal)
+        if (node.Pace != ProgressPace.Inherited)
             AddLine(lines, "Pace",
                 node.Pace == ProgressPace.Frozen
                     ? "frozen: this step hands on nothing until it is released"

@@ -142,7 +142,7 @@ namespace Draritix.Producer.Windows.Forms
                             "fenladex_dde_state_denied",
                             "Your account may not write it."),
 
-                    SettingsFileWritableCause.Remote
+                    SettingsFileWritableCause.LocatesRemotely
                         => TranslationsManual.Untranslated(
                             owner,
                             executionOptions,

@@ -226,7 +226,7 @@ namespace Draritix.Producer.Windows.Forms
 			{
 				// The tab's own privilege is looked up only for these three outcomes; for
 				// NoFunction, Condition, KeyFieldEmpty, NoRow and Error it is not consulted.
-				if (this.Outcome == SummaryTabOutcome.Success ||
+				if (this.Outcome == SummaryTabOutcome.Granted ||
 				    this.Outcome == SummaryTabOutcome.EditControlNotGranted ||
 				    this.Outcome == SummaryTabOutcome.NotGranted)
 				{

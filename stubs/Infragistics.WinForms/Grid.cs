@@ -210,7 +210,7 @@ namespace Infragistics.Win.UltraWinGrid
     public enum PerformAutoSizeType { None, VisibleRows, AllRowsInBand }
 
     [Flags]
-    public enum PropertyCategories { All = -1, Bands = 1, Groups = 2, SortedColumns = 4, ColumnFilters = 8, General = 16 }
+    public enum PropertyCategories { All = -1, Bands = 1, Groups = 2, SortedColumns = 4, ColumnFilters = 8, General = 16, HiddenColumns = 32, Nested = 64, SortIndicators = 128, Sorting = 256, Style = 512, Summary = 1024 }
 
     public class BandsCollection : IEnumerable
     {

@@ -89,7 +89,7 @@ namespace Draritix.Producer.Windows.Forms.Model
                     return System.Windows.Visibility.Visible;
                 }
 
-                if (NodeEdit.Change == Edit.Added || NodeEdit.Change == Edit.Deleted)
+                if (NodeEdit.Change == Edit.New || NodeEdit.Change == Edit.Delete)
                 {
                     return System.Windows.Visibility.Hidden;
                 }
