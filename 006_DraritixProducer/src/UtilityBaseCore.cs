@@ -27,6 +27,11 @@ namespace Draritix.Producer
         protected static ExecutionOptions executionOptions => ProducerExecutionOptions.GetExecutionOptionsWithoutWaiting(owner);
 
         /// <summary>
+        /// The execution options of the Producer for work under the given state, as the helpers here take them.
+        /// </summary>
+        public static ExecutionOptions GetDefaultExecutionOptions(GlobalState owner) => ProducerExecutionOptions.GetExecutionOptionsWithoutWaiting(owner);
+
+        /// <summary>
         /// Dictionary with variables in the underlying method 'SystemVariable' which may not be changed within this instance of the UtilityBase.
         /// This prevents unpredictable behavior, especially in interactive applications as Excel.
         /// </summary>

@@ -24,6 +24,14 @@ public static class BuildValidator
     private static readonly char[] _commaSeparator = new char[] { ',' };
 
     /// <summary>
+    /// Whether this software is a debugging build: its assembly was built with the JIT optimizer switched off.
+    /// </summary>
+    public static bool IsDebuggingSoftware { get; } =
+        typeof(BuildValidator).Assembly.GetCustomAttributes(typeof(System.Diagnostics.DebuggableAttribute), false)
+            .OfType<System.Diagnostics.DebuggableAttribute>()
+            .Any(debuggable => debuggable.IsJITOptimizerDisabled);
+
+    /// <summary>
     /// Created lazily on first use, because construction needs the owner and execution options of
     /// the first caller.
     /// </summary>

@@ -131,5 +131,32 @@ namespace Draritix.Data
       {
          return this.Clone();
       }
+
+      /// <summary>
+      /// A new empty filter, which selects all rows, for a caller that has no filter to give.
+      /// </summary>
+      public static FilterObject SafeEmpty => new FilterObject();
+
+      /// <summary>
+      /// A filter that a row meets when it meets both: a copy of the first, with the groups of the second added
+      /// after its own, the first of them joined with And. Neither filter is changed.
+      /// </summary>
+      public static FilterObject Merge(FilterObject first, FilterObject second)
+      {
+         var result = first.Clone();
+         var added = second.FilterGroups.Clone();
+
+         for (int i = 0; i < added.Count; i++)
+         {
+            if (i == 0)
+            {
+               added[i].LogicalOperator = LogicalOperator.And;
+            }
+
+            result.FilterGroups.Add(added[i]);
+         }
+
+         return result;
+      }
    }
 }

@@ -11,6 +11,9 @@ namespace Draritix.Producer.Data
 /// <summary> Represents the factory to create new FenladexTransactionsVCollection objects. </summary>
 public class FenladexTransactionsVFactory : FactoryBase<FenladexTransactionsVEntity, FenladexTransactionsVCollection, FenladexTransactionsVFields, FenladexTransactionsVRelations>
 {
+	/// <summary> The name of the table that the factory reads, which the privileges on it are named by.</summary>
+	public static string DefaultTableName => FenladexTransactionsVFields.Current.TableName;
+
 	/// <summary> CTor</summary>
 	public FenladexTransactionsVFactory()
 	{

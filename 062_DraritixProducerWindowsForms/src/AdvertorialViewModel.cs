@@ -103,7 +103,7 @@ namespace Draritix.Producer.Windows.Forms
 
                 ApplicationTitle = GenericUIHelper.FormatWindowTitle(owner, executionOptions, Draritix.Producer.Data.DataContext.Current.Translations.fenladex_advertorial);
 
-                ApplicationIcon = WindowsUIHelper.ApplicationIconSourceLarge;
+                ApplicationIcon = WindowsUIHelper.GetApplicationIconSourceLarge(owner, executionOptions);
 
                 Advertorial = advertorial;
 

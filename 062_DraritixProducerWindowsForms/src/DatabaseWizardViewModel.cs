@@ -51,7 +51,7 @@ namespace Draritix.Producer.Windows.Forms
         private readonly ICommand _finishPresentationCommand;
 
         public DatabaseWizardViewModel(GlobalState owner, ExecutionOptions executionOptions, string groupName)
-            : this(owner, executionOptions, groupName, SettingsFileService.Current(owner, executionOptions))
+            : this(owner, executionOptions, groupName, SettingsFileServiceFactory.Create(owner, executionOptions))
         {
         }
 

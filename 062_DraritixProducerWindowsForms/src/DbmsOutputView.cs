@@ -173,7 +173,7 @@ public sealed class DbmsOutputView
       _autoScrollTimer.Tick += OnAutoScrollTick;
 
       MeasureFontCharacteristics();
-      AppTheme.SetThemedVisualStyle(this);
+      WindowsUIHelper.ApplyThemeToControlTree(this);
    }
 
    /// <summary>

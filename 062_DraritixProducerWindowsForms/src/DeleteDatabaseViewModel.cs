@@ -42,7 +42,7 @@ namespace Draritix.Producer.Windows.Forms
       // never see null.
       _fileNamePath = fileNamePath ?? string.Empty;
 
-      _service = SettingsFileService.GetInstance(owner, executionOptions);
+      _service = SettingsFileServiceFactory.Create(owner, executionOptions);
 
       // A file counts as discovery only by its own name, so an empty path is never treated as one.
       _isFromDiscovery = !string.IsNullOrEmpty(_fileNamePath) &&

@@ -2046,7 +2046,7 @@ namespace Draritix.Producer.Windows.Forms
         private void CompareButton_Click(object sender, EventArgs e)
         {
             // Comparing needs a source chosen elsewhere. Without one the user gets a warning.
-            if (Studio.PropertyCompareSource == null)
+            if (Studio.ComparedEntities == null)
             {
                 GenericUIHelper.ReportMessage(
                     ownerClass,
@@ -2059,7 +2059,7 @@ namespace Draritix.Producer.Windows.Forms
                 return;
             }
 
-            UtilityBase.Current.ShowPropertyDifferences(ownerClass, executionOptionsClass, Studio.PropertyCompareSource, Studio.PropertyCompareTarget);
+            UtilityBase.Current.ShowPropertyDifferences(ownerClass, executionOptionsClass, Studio.ComparedEntities, Studio.CellDefinition);
         }
 
         private Control CreateControlForColumn(

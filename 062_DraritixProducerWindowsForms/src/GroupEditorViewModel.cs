@@ -26,7 +26,7 @@ namespace Draritix.Producer.Windows.Forms
     /// CTOR.
     /// </summary>
     public GroupEditorViewModel(GlobalState owner, ExecutionOptions executionOptions, string groupName)
-      : this(owner, executionOptions, groupName, SettingsFileService.GetInstance(owner, executionOptions))
+      : this(owner, executionOptions, groupName, SettingsFileServiceFactory.Create(owner, executionOptions))
     {
     }
 

@@ -4,8 +4,8 @@ using System.Runtime.InteropServices;
 namespace Draritix.Producer.Windows.Forms;
 
 /// <summary>
-/// The Windows calls of the themed rich text box and of the window placement (written from AdvancedRichTextBox and
-/// WindowPlacementPersistence). They are served on Windows only; the callers reach them there, as their own checks of
+/// The Windows calls of the themed rich text box, of the window placement and of the images' GDI handles (written
+/// from AdvancedRichTextBox, WindowPlacementPersistence, ImagingUtility and WindowsUIHelper). They are served on Windows only; the callers reach them there, as their own checks of
 /// the operating system and of the theme decide.
 /// </summary>
 internal static class NativeMethods
@@ -120,4 +120,10 @@ internal static class NativeMethods
 
     [DllImport("uxtheme.dll")]
     public static extern int DrawThemeParentBackground(IntPtr hWnd, IntPtr hdc, ref RECT rect);
+
+    [DllImport("gdi32.dll")]
+    public static extern bool DeleteObject(IntPtr hObject);
+
+    [DllImport("user32.dll", SetLastError = true)]
+    public static extern bool DestroyIcon(IntPtr hIcon);
 }

@@ -345,7 +345,7 @@ namespace Draritix.Producer.Windows.Forms
           (float)bitmap.Height / (float)page.Height
         );
 
-        job.Start(bitmap, renderSettings, PageBoundary.MediaBox, scale);
+        job.Start(bitmap, renderSettings, PageBoundary.Media, scale);
         // Wait blocks until rendering completes. The bitmap is read only after that, and the job
         // is disposed by the using block.
         job.Wait();

@@ -1591,7 +1591,7 @@ namespace Draritix.Producer.Windows.Forms
 
         private void CompareMenuItemClick(object sender, EventArgs e)
         {
-            if (Studio.CompareEntities == null)
+            if (Studio.ComparedEntities == null)
             {
                 GenericUIHelper.ReportMessage(
                     ownerClass,
@@ -1606,7 +1606,7 @@ namespace Draritix.Producer.Windows.Forms
                 return;
             }
 
-            UtilityBase.Current.ShowPropertyDifferences(ownerClass, executionOptionsClass, Studio.CompareEntities, Studio.CompareEntitiesSource);
+            UtilityBase.Current.ShowPropertyDifferences(ownerClass, executionOptionsClass, Studio.ComparedEntities, Studio.CellDefinition);
         }
 
         #endregion

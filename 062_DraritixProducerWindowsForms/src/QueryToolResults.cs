@@ -1720,7 +1720,7 @@ namespace Draritix.Producer.Windows.Forms
                   }
                 };
 
-              OperationAbort.Singleton.Abort += abort;
+              OperationAbort.Progress.Aborted += abort;
 
               try
               {
@@ -1730,7 +1730,7 @@ namespace Draritix.Producer.Windows.Forms
               }
               finally
               {
-                OperationAbort.Singleton.Abort -= abort;
+                OperationAbort.Progress.Aborted -= abort;
               }
             });
 

@@ -59,6 +59,15 @@ namespace Draritix.Windows.Forms
         }
 
         /// <summary>
+        /// The client size that an edit form and the editor on it start with (DetailsEditBaseForm lays its panel,
+        /// buttons and editor out from it).
+        /// </summary>
+        public static System.Drawing.Size GetDesiredSizeStatic(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
+        {
+            return new System.Drawing.Size(600, 400);
+        }
+
+        /// <summary>
         /// Removes the subscription when the form is disposed, so the provider does not keep
         /// calling the closed form.
         /// </summary>

@@ -75,7 +75,7 @@ namespace Infragistics.Win.UltraWinTree
     public enum ViewStyle { Default, Standard, OutlookExpress, Grid, FreeForm }
     public enum NodeLayoutLabelPosition { Default, None, Left, Top, Right, Bottom }
     public enum TipStyleCell { Default, Show, Hide }
-    public enum ShowBandNodes { Default, Always, Never, OnlyIfSiblingsExist }
+    public enum ShowBandNodes { Default, Always, Never, OnlyIfSiblingsExist, RootLevelOnly }
     public enum ColumnAutoSizeMode { Default, None, Header, VisibleNodes, AllNodes, AllNodesWithDescendants }
 
     public class UltraTreeNodeColumn

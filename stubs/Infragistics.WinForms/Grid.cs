@@ -712,7 +712,7 @@ namespace Infragistics.Win.UltraWinGrid
         }
     }
 
-    public enum RefreshRow { RefreshDisplay, FireInitializeRow, ReloadData }
+    public enum RefreshRow { RefreshDisplay, FireInitializeRow, ReloadData, RepopulateCellData }
 
     /// <summary>A row that stands for a group of rows with one group-by value of a column.</summary>
     public class UltraGridGroupByRow : UltraGridRow

@@ -15,7 +15,7 @@ namespace ScintillaNET
     public enum MarkerSymbol { Circle, RoundRect, Arrow, SmallRect, ShortArrow, Empty, ArrowDown, Minus, Plus, VLine, LCorner, TCorner, BoxPlus, BoxPlusConnected, BoxMinus, BoxMinusConnected, LCornerCurve, TCornerCurve, CirclePlus, CirclePlusConnected, CircleMinus, CircleMinusConnected, Background }
     [Flags]
     public enum AutomaticFold { None = 0, Show = 1, Click = 2, Change = 4 }
-    public enum Lexer { Null = 1, Sql = 7, Cpp = 3, Xml = 5 }
+    public enum Lexer { Container = 0, Null = 1, Sql = 7, Cpp = 3, Xml = 5 }
 
     public class Style
     {

@@ -30,7 +30,20 @@ namespace TallComponents.PDF.Rasterizer.Configuration
 {
     public class RenderSettings
     {
+        /// <summary>What the pages are drawn for; the blank pages of the stand-in are the same for each.</summary>
+        public RenderPurpose RenderPurpose { get; set; }
+
+        public ColorSettings ColorSettings { get; } = new ColorSettings();
     }
+
+    public enum RenderPurpose { Screen, Print }
+
+    public class ColorSettings
+    {
+        public ColorTransformationMode TransformationMode { get; set; }
+    }
+
+    public enum ColorTransformationMode { None, DeviceIndependentRGB }
 }
 
 namespace TallComponents.PDF.Rasterizer

@@ -29,6 +29,29 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
       public string ParentCode = string.Empty;
 
       private static Dictionary<Type, BusinessNodeSettings> businessSettings = new Dictionary<Type, BusinessNodeSettings>();
+
+      /// <summary>
+      /// The settings of the entity's type, as the Producer's BusinessNodeSettings holds them, kept per type (an entity
+      /// of a type that cannot be compared is reported there each time and gets empty settings, kept nowhere).
+      /// </summary>
+      public static BusinessNodeSettings GetBusinessSettings(IEntity data)
+      {
+        if (data != null && businessSettings.TryGetValue(data.GetType(), out var known))
+        {
+          return known;
+        }
+
+        var owner = Draritix.Basics.GlobalState.ForAuto(nameof(ContentCompareViewModel), nameof(GetBusinessSettings));
+        var settings = global::Draritix.Producer.Windows.Forms.BusinessNodeSettings.GetBusinessSettings(owner, ProducerExecutionOptions.GetExecutionOptions(owner, null), data);
+        var result = new BusinessNodeSettings { DisplayField = settings.DisplayField, CellDefinitions = settings.CellDefinitions, ChildCollections = settings.ChildCollections, ParentCode = settings.ParentCode };
+
+        if (data != null && settings.CellDefinitions != null)
+        {
+          businessSettings[data.GetType()] = result;
+        }
+
+        return result;
+      }
     }
 
 
