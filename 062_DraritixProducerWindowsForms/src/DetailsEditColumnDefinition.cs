@@ -46,8 +46,13 @@ namespace Draritix.Producer.Windows.Forms
              , IGenericUIComponentOptions controlOptions = null
             )
             {
-            // Without an explicit value, a field is read-only when its entity field is not
-            // user-changeable; an explicit value always wins.
+            // Without an explicit value, the options' ReadOnly or Editable decides, then the entity
+            // field: read-only when it is not user-changeable; an explicit value always wins.
+            if (readOnly == null && (options & (DetailsEditFieldOptions.ReadOnly | DetailsEditFieldOptions.Editable)) != DetailsEditFieldOptions.None)
+                {
+                readOnly = (options & DetailsEditFieldOptions.ReadOnly) != DetailsEditFieldOptions.None;
+                }
+
             if (readOnly == null && entityField != null)
                 {
                 readOnly = !entityField.UserChangeable;

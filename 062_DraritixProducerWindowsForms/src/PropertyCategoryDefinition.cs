@@ -136,6 +136,19 @@ namespace Draritix.Producer.Windows.Forms
             , IGenericUIComponentOptions controlOptions = null
             )
         {
+            // The options name the field's editability and need of a value as well: ReadOnly or
+            // EnforceReadonly make it read-only; Required, EnforceMandatory or IsNotNullable make it
+            // mandatory, IsNullable or Optional not, where no mandatory value is given.
+            if ((options & (PropertyFieldOptions.ReadOnly | PropertyFieldOptions.EnforceReadonly)) != PropertyFieldOptions.None)
+            {
+                readOnly = true;
+            }
+
+            mandatory = mandatory
+                        ?? ((options & (PropertyFieldOptions.Required | PropertyFieldOptions.EnforceMandatory | PropertyFieldOptions.IsNotNullable)) != PropertyFieldOptions.None ? true
+                            : (options & (PropertyFieldOptions.IsNullable | PropertyFieldOptions.Optional)) != PropertyFieldOptions.None ? false
+                            : (bool?)null);
+
             // Post-increment: the first field gets position 0 and the next gets 1. The counter
             // advances before the field is stored, whatever AddSafe then does.
             PropertyFieldDefinition field = new PropertyFieldDefinition(entityField
