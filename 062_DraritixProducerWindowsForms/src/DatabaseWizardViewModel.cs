@@ -405,7 +405,7 @@ namespace Draritix.Producer.Windows.Forms
             container.Order = order;
             container.ProviderName = SelectedDriver?.Name;
             // From the second data container on, the alias carries its number.
-            container.Alias = DatabaseEditorViewModel.GetDefaultAlias(Owner, ExecutionOptions, SelectedDriver?.Name) + (order > 10 ? (order / 10).ToString(CultureInfo.InvariantCulture) : string.Empty);
+            container.Alias = DatabaseEditorViewModel.DefaultPrefixFor(Owner, ExecutionOptions, SelectedDriver?.Name) + (order > 10 ? (order / 10).ToString(CultureInfo.InvariantCulture) : string.Empty);
 
             _dataContainer = container;
             DataContainerBeingMade = container;

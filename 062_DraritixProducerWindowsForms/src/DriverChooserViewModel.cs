@@ -27,7 +27,7 @@ namespace Draritix.Producer.Windows.Forms
       : base(owner, executionOptions)
     {
       // The full list is kept apart from Drivers, which filtering empties and refills.
-      _drivers = DatabaseWizardViewModel.AvailableDrivers(owner, executionOptions);
+      _drivers = DatabaseWizardViewModel.LoadDrivers(owner, executionOptions);
       Drivers = new System.Collections.ObjectModel.ObservableCollection<DriverChoiceViewModel>(_drivers);
 
       // Only a licensed driver can be chosen; an unlicensed one may be selected but not confirmed.
