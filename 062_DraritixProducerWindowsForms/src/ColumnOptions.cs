@@ -110,6 +110,16 @@ namespace Draritix.Producer.Windows.Forms
         /// <summary>
         /// Every behaviour of a column (no format or binding option): all allowed, shown in the list, on selection and on the details.
         /// </summary>
-        All = AllAllowed | Visible | ShowForSelect | OnDetails
+        All = AllAllowed | Visible | ShowForSelect | OnDetails,
+
+        /// <summary>
+        /// The value holds its own prefix, so the input mask adds no sign.
+        /// </summary>
+        ValueIncludesPrefix = 262144,
+
+        /// <summary>
+        /// The column is the key of a pick list; the list is sorted on it.
+        /// </summary>
+        IsPickListKey = 524288
     }
 }

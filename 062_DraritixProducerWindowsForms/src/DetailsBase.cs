@@ -729,7 +729,7 @@ namespace Draritix.Producer.Windows.Forms
                                             var lblText = this.CreateLabelControl();
 
                                             if (string.IsNullOrEmpty(detailsFieldDefinition.Label)
-                                                || (detailsFieldDefinition.Options & DetailsCellOptions.NoLabel) != 0)
+                                                || (detailsFieldDefinition.Options & DetailsFieldOptions.HideLabel) != 0)
                                             {
                                                 lblText.Text = string.Empty;
                                             }
@@ -1002,7 +1002,7 @@ namespace Draritix.Producer.Windows.Forms
                                                         // BigNumber values skip the scale-based format.
                                                         // Otherwise the entity field's scale is used, and an
                                                         // explicit Format on the definition replaces it.
-                                                        if ((detailsFieldDefinition.Options & DetailsCellOptions.BigNumber) != 0)
+                                                        if ((detailsFieldDefinition.Options & DetailsFieldOptions.BigNumber) != 0)
                                                         {
                                                             lblInt.IsCurrency = false;
                                                         }

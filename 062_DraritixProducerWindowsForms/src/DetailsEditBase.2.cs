@@ -263,7 +263,7 @@ namespace Draritix.Producer.Windows.Forms
                       // A missing label or the HideLabel option leaves an empty label, so the cell
                       // still takes its grid position.
                       if (string.IsNullOrEmpty(cellDefinition.Label) ||
-                        (cellDefinition.Options & DetailsEditFieldDefinitionOptions.HideLabel) != 0) {
+                        (cellDefinition.Options & DetailsEditFieldOptions.HideLabel) != 0) {
                         al.Text = string.Empty;
                       } else {
                         al.Text = DataContext.Current.GetTranslation(cellDefinition.Label);
@@ -313,7 +313,7 @@ namespace Draritix.Producer.Windows.Forms
                                 e = control;
 
                                 string format;
-                                if ((cellDefinition.Options & DetailsEditFieldDefinitionOptions.ShowAsCurrency) != 0) {
+                                if ((cellDefinition.Options & DetailsEditFieldOptions.Currency) != 0) {
                                   // No format string is passed for currency. The label's
                                   // IsCurrency flag is used instead.
                                   format = null;
@@ -619,7 +619,7 @@ namespace Draritix.Producer.Windows.Forms
                                 // -999.9 to 999.9. With PositiveValues the range is 0 to 999.9.
                                 int precision = (cellDefinition.DatabaseColumn.Precision ?? 0) - (cellDefinition.DatabaseColumn.Scale ?? 0);
 
-                                if ((cellDefinition.Options & DetailsEditFieldDefinitionOptions.PositiveValues) != 0) {
+                                if ((cellDefinition.Options & DetailsEditFieldOptions.NumberDisallowNegative) != 0) {
                                   control.Minimum = 0;
                                   control.Maximum = Convert.ToDecimal(Math.Pow(10, precision) - 0.1);
                                 } else {
@@ -652,7 +652,7 @@ namespace Draritix.Producer.Windows.Forms
 
                                 int precision = (cellDefinition.DatabaseColumn.Precision ?? 0) - (cellDefinition.DatabaseColumn.Scale ?? 0);
 
-                                if ((cellDefinition.Options & DetailsEditFieldDefinitionOptions.PositiveValues) != 0) {
+                                if ((cellDefinition.Options & DetailsEditFieldOptions.NumberDisallowNegative) != 0) {
                                   control.Minimum = 0;
                                   control.Maximum = Convert.ToDecimal(Math.Pow(10, precision) - 0.1);
                                 } else {
@@ -678,7 +678,7 @@ namespace Draritix.Producer.Windows.Forms
 
                                 int precision = (cellDefinition.DatabaseColumn.Precision ?? 0) - (cellDefinition.DatabaseColumn.Scale ?? 0);
 
-                                if (((cellDefinition.Options) & DetailsEditFieldDefinitionOptions.PositiveValues) != 0) {
+                                if (((cellDefinition.Options) & DetailsEditFieldOptions.NumberDisallowNegative) != 0) {
                                   control.Minimum = 0;
                                   control.Maximum = Convert.ToDecimal(Math.Pow(10, precision) - 0.1);
                                 } else {

@@ -100,6 +100,11 @@ namespace Draritix.Producer.Windows.Forms
         /// <summary>
         /// The field is the item's title.
         /// </summary>
-        TitleField = 65536
+        TitleField = 65536,
+
+        /// <summary>
+        /// The number is shown without the format of its scale.
+        /// </summary>
+        BigNumber = 131072
     }
 }

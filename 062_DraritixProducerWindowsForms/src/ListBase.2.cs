@@ -170,7 +170,7 @@ namespace Draritix.Producer.Windows.Forms
             // For non-custom columns whose key equals the entity field name, the key must exist in
             // the factory's field set. A missing field is reported and the column is skipped
             // instead of aborting the whole list.
-            if ((localColumnDefinition2.Options & ColumnDefinitionOptions.CustomField) == 0)
+            if ((localColumnDefinition2.Options & ColumnOptions.Unbound) == 0)
             {
               // When the key differs from the field name, entityField stays null. Such a column
               // still gets a data column, but the display-control specific setup below is skipped.
@@ -193,7 +193,7 @@ namespace Draritix.Producer.Windows.Forms
             // Custom-field columns are unbound grid columns with no backing data-source column.
             // Every other column is created on the data source and then fetched from the grid band
             // by the same key.
-            if ((localColumnDefinition2.Options & ColumnDefinitionOptions.CustomField) != 0)
+            if ((localColumnDefinition2.Options & ColumnOptions.Unbound) != 0)
             {
               column1 = primaryBand.Columns.Add(localColumnDefinition2.Key);
             }
@@ -403,7 +403,7 @@ namespace Draritix.Producer.Windows.Forms
                     {
                       column1.MaskInput =
                         "{double:"
-                        + ((localColumnDefinition2.Options & ColumnDefinitionOptions.ValueIncludesPrefix) != 0 ? 
+                        + ((localColumnDefinition2.Options & ColumnOptions.ValueIncludesPrefix) != 0 ? 
                           "" : "-")
                         + (decimal1 - ss)
                         + "."
@@ -438,7 +438,7 @@ namespace Draritix.Producer.Windows.Forms
                     {
                       column1.MaskInput =
                         "{double:"
-                        + ((localColumnDefinition2.Options & ColumnDefinitionOptions.ValueIncludesPrefix) != 0 ? 
+                        + ((localColumnDefinition2.Options & ColumnOptions.ValueIncludesPrefix) != 0 ? 
                           "" : "-")
                         + (p2 - ss4)
                         + "."
@@ -478,7 +478,7 @@ namespace Draritix.Producer.Windows.Forms
                     {
                       column1.MaskInput =
                         "{double:"
-                        + ((localColumnDefinition2.Options & ColumnDefinitionOptions.ValueIncludesPrefix) != 0 ? 
+                        + ((localColumnDefinition2.Options & ColumnOptions.ValueIncludesPrefix) != 0 ? 
                           "" : "-")
                         + (p1 - ss3)
                         + "."
@@ -663,7 +663,7 @@ namespace Draritix.Producer.Windows.Forms
 
             // Pick-list key columns become an ascending sort column. The two false arguments add
             // the column without turning on group-by for it.
-            if ((localColumnDefinition2.Options & ColumnDefinitionOptions.IsPickListKey) != 0)
+            if ((localColumnDefinition2.Options & ColumnOptions.IsPickListKey) != 0)
             {
               primaryBand.SortedColumns.Add(column1, false, false);
             }
@@ -967,7 +967,7 @@ namespace Draritix.Producer.Windows.Forms
           foreach (KeyValuePair<string, ColumnDefinition> kvp in columnDefinitions)
           {
             ColumnDefinition cd = kvp.Value;
-            if ((cd.Options & ColumnDefinitionOptions.IsPickListKey) != 0)
+            if ((cd.Options & ColumnOptions.IsPickListKey) != 0)
             {
               UltraGridBand primaryBand = this.UltraGrid.DisplayLayout.Bands[0];
               UltraGridColumn column1 = primaryBand.Columns[cd.Key];
