@@ -670,4 +670,30 @@ public sealed class SqlEngine
     }
 
     #endregion
+
+    /// <summary>
+    /// A sample statement that calls a function of a predefined package, with its parameters as binds (":name"): a
+    /// function returning a table is selected from (in the given data container), a function is selected and a
+    /// procedure executed.
+    /// </summary>
+    public static string GetPackageFunctionSampleStatement(GlobalState owner, ExecutionOptions executionOptions, PredefinedPackage package, PredefinedPackageFunction function, string? dataContainerAlias)
+    {
+        string parameters = function.Parameters?.ToString(", ", ":", string.Empty, string.Empty, false) ?? string.Empty;
+        string name = $"{package.Name}.{function.Name}";
+
+        return function.ObjectType switch
+        {
+            "function" => $"select {name}({parameters})",
+            "procedure" => $"exec {name}({parameters})",
+            _ => $"select *{Environment.NewLine}from   {name}{(string.IsNullOrEmpty(dataContainerAlias) ? string.Empty : "@" + dataContainerAlias)}({parameters})"
+        };
+    }
+
+    /// <summary>
+    /// A sample statement that calls a function (selected) or a procedure (executed) of a data container.
+    /// </summary>
+    public static string GetDmlFunctionOrProcedureSampleStatement(GlobalState owner, ExecutionOptions executionOptions, IDmlObjectSpec dmlObject)
+    {
+        return dmlObject.ObjectType == "function" ? $"select {dmlObject.Name}()" : $"exec {dmlObject.Name}";
+    }
 }
