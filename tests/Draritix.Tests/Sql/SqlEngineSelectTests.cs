@@ -126,4 +126,16 @@ public class SqlEngineSelectTests
         Assert.AreEqual("itgengpr004", unknownTable.MessageCode);
         StringAssert.Contains(unknownTable.Message, "NO_SUCH_TABLE");
     }
+
+    /// <summary>
+    /// A text that is no number, multiplied in an expression, gives the message code of the engine's conversion.
+    /// </summary>
+    [TestMethod]
+    public void TypeErrorInExpressionGivesItsMessageCode()
+    {
+        var typeError = Assert.Throws<ValidationException>(() => Select(new ConnectionManager(owner, executionOptions), "select 'ten' * 2 as code from dual@datadictionary"));
+
+        Assert.AreEqual("itgendut002", typeError.MessageCode);
+        StringAssert.Contains(typeError.Message, "ten");
+    }
 }
