@@ -183,13 +183,14 @@ internal sealed class PSqlStatementTree : QueryTree<ParserRuleContext>, IPSqlExe
                    };
 
         // The code ends with a typed null unless it returns a value itself, so any code fits the
-        // projection; it declares the parameters of PSQL code which its expressions refer to.
+        // projection; a RETURN jumps to the scope's return label at its end with its value. The
+        // lambda declares the parameters of PSQL code which its expressions refer to.
         var bodyType = body.Type == typeof(void) ? typeof(object) : body.Type;
 
         var lambda = Expression.Lambda<Projection>(
             body.Type == typeof(void)
-                ? Expression.Block(typeof(object), body, Expression.Constant(null, typeof(object)))
-                : Expression.Convert(body, typeof(object)),
+                ? Expression.Block(typeof(object), body, Expression.Label(scope.ReturnLabelTarget, Expression.Constant(null, typeof(object))))
+                : Expression.Label(scope.ReturnLabelTarget, Expression.Convert(body, typeof(object))),
             nameof(PSqlStatementTree),
             [
                 TransformToExpression.OwnerParameterExpression,
