@@ -49,4 +49,44 @@ public class SqlEnginePSqlTests
 
         Assert.AreEqual(30L, Convert.ToInt64(value));
     }
+
+    /// <summary>
+    /// A cursor loop adds a column of each row of a select to a variable.
+    /// </summary>
+    [TestMethod]
+    [Ignore("Blocked behind the select's licence check: the compile of the cursor loop plans its select (PSqlParser.GetFieldsForSelectStatement, QueryPlan.ForcePlan), whose execution is refused by SelectStatementTree.OnExecute (itgenlic211), and its rows pass FirehoseResultSet's row check (itgenfrt026)")]
+    public void BlockLoopsOverCursorRows()
+    {
+        object value = Run(new ConnectionManager(owner, executionOptions), "declare total int := 0; begin for r in (select day from weekdays@datadictionary) loop total := total + r.day; end loop; return total; end;");
+
+        Assert.AreEqual(28L, Convert.ToInt64(value));
+    }
+
+    /// <summary>
+    /// A while loop ends at its exit condition, before its own condition fails, and only the branch of the if
+    /// statement that holds runs; an error raised while the code runs is caught by the handler that names it, which
+    /// returns in its place.
+    /// </summary>
+    [TestMethod]
+    public void WhileLoopExitsAndHandlerCatchesItsError()
+    {
+        var connectionManager = new ConnectionManager(owner, executionOptions);
+
+        object exited = Run(connectionManager, "declare n int := 0; s varchar(20) := ''; begin while n < 10 loop n := n + 1; if n = 2 or n = 4 then s := s || n; end if; exit when n >= 7; end loop; return s || ':' || n; end;");
+        object handled = Run(connectionManager, "declare n int := 0; begin n := 5 / n; return 'divided'; exception when no_data_found then return 'no data'; when zero_divide then return 'zero divide'; end;");
+
+        Assert.AreEqual("24:7", exited);
+        Assert.AreEqual("zero divide", handled);
+    }
+
+    /// <summary>
+    /// An assignment to a variable that no scope declares gives the message code of the PSQL parser.
+    /// </summary>
+    [TestMethod]
+    public void UnknownVariableGivesItsMessageCode()
+    {
+        var unknownVariable = Assert.Throws<DraritixSqlException>(() => Run(new ConnectionManager(owner, executionOptions), "declare total int := 0; begin totl := 1; end;"));
+
+        Assert.AreEqual("itgenpse004", unknownVariable.MessageCode);
+    }
 }
