@@ -37,7 +37,7 @@ public class SqlDatabaseProviderTests
 
     // The server on loopback has no certificate this machine trusts, so the provider's default of a verified
     // encrypted connection is switched off.
-    private static string PostgreSqlConnectionString
+    internal static string PostgreSqlConnectionString
         => ConnectionString("DRARITIX_TEST_POSTGRESQL", "Host=127.0.0.1;Port=5432;Database=draritix_test;Username=draritix;Password=draritix;SSL Mode=Disable");
 
     private static string MySqlConnectionString
@@ -57,9 +57,9 @@ public class SqlDatabaseProviderTests
     /// The provider, made by a connection manager it is registered with, opened on the data container with the steps
     /// the open of a connection provider takes after its licence check.
     /// </summary>
-    private static T OpenBehindLicenceCheck<T>(string providerName, string connectionString) where T : IOpenableBehindLicenceCheck
+    internal static T OpenBehindLicenceCheck<T>(string providerName, string connectionString, ConnectionManager connectionManager = null) where T : IOpenableBehindLicenceCheck
     {
-        var connectionManager = new ConnectionManager(owner, executionOptions);
+        connectionManager ??= new ConnectionManager(owner, executionOptions);
         connectionManager.RegisterProviders(owner, executionOptions, null, connectionManager.GetProviderRegistrations(owner, executionOptions, new Dictionary<string, Type> { [providerName] = typeof(T) }));
 
         var provider = (T)connectionManager.InstantiateProvider(owner, executionOptions, providerName);
@@ -70,18 +70,19 @@ public class SqlDatabaseProviderTests
         return provider;
     }
 
-    private interface IOpenableBehindLicenceCheck
+    internal interface IOpenableBehindLicenceCheck
     {
         void OpenBehindLicenceCheck(SerializableDatabase database, DataContainer dataContainer);
     }
 
-    private sealed class PostgreSql(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) : PostgreSqlProvider(owner, executionOptions, sqlExecutionStep), IOpenableBehindLicenceCheck
+    internal sealed class PostgreSql(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) : PostgreSqlProvider(owner, executionOptions, sqlExecutionStep), IOpenableBehindLicenceCheck
     {
         public void OpenBehindLicenceCheck(SerializableDatabase database, DataContainer dataContainer)
         {
             Database = database;
             DataContainer = dataContainer;
             OnOpen(owner, executionOptions, null, database, dataContainer, null);
+            Manager.RegisterAsActiveConnectionProvider(owner, executionOptions, this);
             IsOpened = true;
             OnAfterOpen(owner, executionOptions, null, "log on");
             IsAfterOpened = true;
@@ -101,7 +102,7 @@ public class SqlDatabaseProviderTests
         }
     }
 
-    private static void RunOnPostgreSql(string sql)
+    internal static void RunOnPostgreSql(string sql)
     {
         using var connection = new NpgsqlConnection(PostgreSqlConnectionString);
         connection.Open();

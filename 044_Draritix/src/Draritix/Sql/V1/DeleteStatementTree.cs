@@ -90,6 +90,14 @@ internal class DeleteStatementTree
           Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_lic209_hint"));
       }
 
+      return ExecuteAfterLicenceCheck(owner, executionOptions, sqlExecutionStep, sparseArrayPool, parameters, additionalFilters, expressionParser, queryStatePerExecution);
+    }
+
+    /// <summary>
+    /// The steps of the execution after the licence check of <see cref="OnExecute"/>.
+    /// </summary>
+    internal FirehoseResultSet ExecuteAfterLicenceCheck(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, ParameterList parameters, QueryObject additionalFilters, ExpressionParser expressionParser, IQueryStatePerExecution queryStatePerExecution)
+    {
       DatabaseColumn pkField;
 
       // This provider is used only for metadata. With a rotator, the write provider fetched later

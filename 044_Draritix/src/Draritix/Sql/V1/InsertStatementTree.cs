@@ -103,6 +103,14 @@ namespace Draritix.Sql.V1
                     );
             }
 
+            return ExecuteAfterLicenceCheck(owner, executionOptions, sqlExecutionStep, sparseArrayPool, parameters, additionalFilters, expressionParser, queryStatePerExecution);
+        }
+
+        /// <summary>
+        /// The steps of the execution after the licence check of <see cref="OnExecute"/>.
+        /// </summary>
+        internal FirehoseResultSet ExecuteAfterLicenceCheck(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, ParameterList parameters, QueryObject additionalFilters, ExpressionParser expressionParser, IQueryStatePerExecution queryStatePerExecution)
+        {
             // A parser is only created when none was passed in; it gets an empty symbol table, so
             // value expressions cannot refer to columns of a row.
             if (expressionParser == null)

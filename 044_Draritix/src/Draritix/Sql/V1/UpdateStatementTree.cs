@@ -64,6 +64,14 @@ namespace Draritix.Sql.V1
           Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_lic212_hint"));
       }
 
+      return ExecuteAfterLicenceCheck(owner, executionOptions, sqlExecutionStep, sparseArrayPool, parameters, additionalFilters, expressionParser, queryStatePerExecution);
+    }
+
+    /// <summary>
+    /// The steps of the execution after the licence check of <see cref="OnExecute"/>.
+    /// </summary>
+    internal FirehoseResultSet ExecuteAfterLicenceCheck(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, ParameterList parameters, QueryObject additionalFilters, ExpressionParser expressionParser, IQueryStatePerExecution queryStatePerExecution)
+    {
       // This also resolves and caches the default provider when no rotator is given. That
       // resolution throws early if no data container is active.
       RotatedDataContainer containerRotator = GetNextProvider(owner, executionOptions, sqlExecutionStep);

@@ -1,0 +1,131 @@
+using Draritix.Basics;
+using Draritix.Data;
+using Draritix.Sql;
+using Draritix.Sql.V1;
+using Draritix.Tests.Providers;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace Draritix.Tests.Sql;
+
+/// <summary>
+/// Insert, update and delete statements of the SQL engine on a table of the PostgreSQL test database, whose data
+/// container is opened as the program defines it, behind the open's licence check (see
+/// <see cref="SqlDatabaseProviderTests"/>). Each statement needs its licensed module (DraritixSqlInsert, DraritixSqlUpdate,
+/// DraritixSqlDelete), which no licence grants here: the statement is parsed by the engine of the connection manager,
+/// prepared as the batch tree prepares it, and the steps its execution takes after its check run.
+/// </summary>
+[TestClass]
+public class SqlEngineDmlTests
+{
+    private static readonly GlobalState owner = GlobalState.ForMethod(nameof(SqlEngineDmlTests));
+    private static readonly ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(SqlEngineDmlTests));
+
+    [ClassInitialize]
+    public static void StartAsDataHub(TestContext context)
+    {
+        Draritix.Tests.Data.DataLayerStart.NameTestHostAsDataHub(owner, executionOptions);
+    }
+
+    /// <summary>
+    /// A connection manager with the PostgreSQL test database open as its data container "db".
+    /// </summary>
+    private static ConnectionManager OpenPostgreSql()
+    {
+        var connectionManager = new ConnectionManager(owner, executionOptions);
+        SqlDatabaseProviderTests.OpenBehindLicenceCheck<SqlDatabaseProviderTests.PostgreSql>("PostgreSql", SqlDatabaseProviderTests.PostgreSqlConnectionString, connectionManager);
+
+        return connectionManager;
+    }
+
+    private static DraritixSQL.SqlStatementContext Parse(ConnectionManager connectionManager, string sql)
+        => ((DraritixSQL.SqlBatchContext)connectionManager.SqlEngine.GetParseTrees(owner, executionOptions, sql)[0]).sqlOrPSqlStatement().Single().sqlStatement();
+
+    /// <summary>
+    /// The result set of a statement of the engine, executed behind its licence check.
+    /// </summary>
+    private static FirehoseResultSet Execute(ConnectionManager connectionManager, string sql)
+    {
+        var step = new SqlExecutionStep(owner, executionOptions, "Execute", sql);
+        var environment = new ExecutionEnvironment(owner, executionOptions, step, QueryMode.SQL, (PSqlScope)null);
+        var statement = Parse(connectionManager, sql);
+        var queryState = new QueryStatePerExecution(owner, executionOptions, connectionManager, nameof(SqlEngineDmlTests));
+
+        if (statement.insertStatement() is { } insert)
+        {
+            var tree = new InsertStatementTree(owner, executionOptions, step, connectionManager, environment, new QueryPlanState());
+            tree.Prepare(owner, executionOptions, step, insert);
+            return tree.ExecuteAfterLicenceCheck(owner, executionOptions, step, SparseArrayPool.NoPooling, null, null, null, queryState);
+        }
+
+        if (statement.updateStatement() is { } update)
+        {
+            var tree = new UpdateStatementTree(owner, executionOptions, step, connectionManager, environment, new QueryPlanState());
+            tree.Prepare(owner, executionOptions, step, update);
+            return tree.ExecuteAfterLicenceCheck(owner, executionOptions, step, SparseArrayPool.NoPooling, null, null, null, queryState);
+        }
+
+        var deleteTree = new DeleteStatementTree(owner, executionOptions, step, connectionManager, environment, new QueryPlanState());
+        deleteTree.Prepare(owner, executionOptions, step, statement.deleteStatement());
+        return deleteTree.ExecuteAfterLicenceCheck(owner, executionOptions, step, SparseArrayPool.NoPooling, null, null, null, queryState);
+    }
+
+    /// <summary>
+    /// The number of rows a statement of the engine affects.
+    /// </summary>
+    private static long RowsAffected(ConnectionManager connectionManager, string sql)
+    {
+        var queryState = new QueryStatePerExecution(owner, executionOptions, connectionManager, nameof(SqlEngineDmlTests));
+        var step = new SqlExecutionStep(owner, executionOptions, "Read", sql);
+
+        return Execute(connectionManager, sql)
+            .GetDataEnumerator(owner, executionOptions, queryState, step, executionOptions.GetSparseArrayObjectPool(), null, null, null, null, null, null)
+            .ToBlockingEnumerable()
+            .Sum(row => Convert.ToInt64(row[0]));
+    }
+
+    private static string ReadBack()
+    {
+        using var connection = new Npgsql.NpgsqlConnection(SqlDatabaseProviderTests.PostgreSqlConnectionString);
+        connection.Open();
+        using var command = new Npgsql.NpgsqlCommand("select string_agg(id || ' ' || customer || ' ' || amount, ';' order by id) from engine_orders", connection);
+
+        return (string)command.ExecuteScalar();
+    }
+
+    /// <summary>
+    /// An insert adds a row of values, an update changes the rows its where clause picks with an expression of their
+    /// own columns, and a delete removes the rows its where clause picks; the table read back holds the result.
+    /// </summary>
+    [TestMethod]
+    [Ignore("Blocked behind a further licence check: a statement's writes run as the rows of its result set are read, and every result set's rows pass FirehoseResultSet's Iterator (FirehoseResultSet.cs:2256, LicenseGuard, itgenfrt026); the steps before it (the table's metadata from the PostgreSQL data container, its insert/update/delete capability) run")]
+    public void InsertUpdateAndDeleteWriteThePostgreSqlTable()
+    {
+        SqlDatabaseProviderTests.RunOnPostgreSql("drop table if exists engine_orders; create table engine_orders (id integer primary key, customer text not null, amount numeric(10, 2) not null); insert into engine_orders values (1, 'b', 20), (2, 'a', 5)");
+        var connectionManager = OpenPostgreSql();
+
+        long inserted = RowsAffected(connectionManager, "insert into engine_orders@db (id, customer, amount) values (3, 'c', 7.5)");
+        long updated = RowsAffected(connectionManager, "update engine_orders@db set amount = amount * 2 where amount < 10");
+        long deleted = RowsAffected(connectionManager, "delete from engine_orders@db where customer = 'b'");
+
+        Assert.AreEqual("1 2 1", $"{inserted} {updated} {deleted}");
+        Assert.AreEqual("2 a 10.00;3 c 15.00", ReadBack());
+    }
+
+    /// <summary>
+    /// Each statement asks the data container its table names (here "db", the PostgreSQL test database) for the
+    /// table's metadata after its check: a table the database does not have is refused with the PostgreSQL provider's
+    /// message code, naming the table.
+    /// </summary>
+    [TestMethod]
+    public void UnknownPostgreSqlTableIsRefusedByItsDataContainer()
+    {
+        var connectionManager = OpenPostgreSql();
+
+        var insert = Assert.Throws<ValidationException>(() => Execute(connectionManager, "insert into no_such_table@db (id) values (1)"));
+        var update = Assert.Throws<ValidationException>(() => Execute(connectionManager, "update no_such_table@db set id = 1"));
+        var delete = Assert.Throws<ValidationException>(() => Execute(connectionManager, "delete from no_such_table@db"));
+
+        CollectionAssert.AreEqual(new[] { "itgenpsr060", "itgenpsr060", "itgenpsr060" }, new[] { insert.MessageCode, update.MessageCode, delete.MessageCode });
+        StringAssert.Contains(delete.Message, "NO_SUCH_TABLE");
+    }
+}
