@@ -428,7 +428,8 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   public virtual IReadOnlyDictionary<string, DiscretionType> AssessedDiscretionTypes => null;
 
   /// <inheritdoc/>
-  public virtual DiscretionLevel GetMaximumDiscretionLevel(ExecutionOptions executionOptions) => default;
+  /// <remarks>Set by nobody, the level puts no ceiling (as <see cref="DiscretionSettings.Ceiling"/> reads an unset level).</remarks>
+  public virtual DiscretionLevel GetMaximumDiscretionLevel(ExecutionOptions executionOptions) => DiscretionLevel.Secret;
 
   /// <inheritdoc/>
   public virtual string GetDatabaseVersion(GlobalState owner, ExecutionOptions executionOptions) => databaseVersion;

@@ -97,7 +97,7 @@ public class SqlEngineDmlTests
     /// own columns, and a delete removes the rows its where clause picks; the table read back holds the result.
     /// </summary>
     [TestMethod]
-    [Ignore("Blocked behind a further licence check: a statement's writes run as the rows of its result set are read, and every result set's rows pass FirehoseResultSet's Iterator (FirehoseResultSet.cs:2256, LicenseGuard, itgenfrt026); the steps before it (the table's metadata from the PostgreSQL data container, its insert/update/delete capability) run")]
+    [Ignore("Blocked behind a further licence check: a statement's writes run as the rows of its result set are read, and every result set's rows pass FirehoseResultSet's Iterator (FirehoseResultSet.cs:2256, LicenseGuard, itgenfrt026); the steps before it run (StatementsFindTheirPostgreSqlTable)")]
     public void InsertUpdateAndDeleteWriteThePostgreSqlTable()
     {
         SqlDatabaseProviderTests.RunOnPostgreSql("drop table if exists engine_orders; create table engine_orders (id integer primary key, customer text not null, amount numeric(10, 2) not null); insert into engine_orders values (1, 'b', 20), (2, 'a', 5)");
@@ -112,20 +112,27 @@ public class SqlEngineDmlTests
     }
 
     /// <summary>
-    /// Each statement asks the data container its table names (here "db", the PostgreSQL test database) for the
-    /// table's metadata after its check: a table the database does not have is refused with the PostgreSQL provider's
-    /// message code, naming the table.
+    /// Each statement, after its check, finds its table in the data container it names (here "db", the PostgreSQL test
+    /// database) and hands on the result set of the rows it affects, whose reading writes; its where clause may name any
+    /// column, as no discretion level is set on the data container. A table the database does not have is refused with
+    /// the PostgreSQL provider's message code, naming the table.
     /// </summary>
     [TestMethod]
-    public void UnknownPostgreSqlTableIsRefusedByItsDataContainer()
+    public void StatementsFindTheirPostgreSqlTable()
     {
+        SqlDatabaseProviderTests.RunOnPostgreSql("drop table if exists engine_orders; create table engine_orders (id integer primary key, customer text not null, amount numeric(10, 2) not null)");
         var connectionManager = OpenPostgreSql();
 
-        var insert = Assert.Throws<ValidationException>(() => Execute(connectionManager, "insert into no_such_table@db (id) values (1)"));
-        var update = Assert.Throws<ValidationException>(() => Execute(connectionManager, "update no_such_table@db set id = 1"));
-        var delete = Assert.Throws<ValidationException>(() => Execute(connectionManager, "delete from no_such_table@db"));
+        var resultSets = new[]
+        {
+            "insert into engine_orders@db (id, customer, amount) values (3, 'c', 7.5)",
+            "update engine_orders@db set amount = amount * 2 where amount < 10",
+            "delete from engine_orders@db where customer = 'b'",
+        }.Select(sql => Execute(connectionManager, sql)).ToList();
+        var unknownTable = Assert.Throws<ValidationException>(() => Execute(connectionManager, "delete from no_such_table@db where id = 1"));
 
-        CollectionAssert.AreEqual(new[] { "itgenpsr060", "itgenpsr060", "itgenpsr060" }, new[] { insert.MessageCode, update.MessageCode, delete.MessageCode });
-        StringAssert.Contains(delete.Message, "NO_SUCH_TABLE");
+        CollectionAssert.AreEqual(new[] { "rows_affected", "rows_affected", "rows_affected" }, resultSets.Select(r => r.Fields.ToDatabaseColumnDefinitionCollection(owner, executionOptions).Single().Name).ToArray());
+        Assert.AreEqual("itgenpsr060", unknownTable.MessageCode);
+        StringAssert.Contains(unknownTable.Message, "NO_SUCH_TABLE");
     }
 }
