@@ -89,4 +89,16 @@ public class SqlEnginePSqlTests
 
         Assert.AreEqual("itgenpse004", unknownVariable.MessageCode);
     }
+
+    /// <summary>
+    /// A SQL statement in a block is handed to the tree of its kind, whose licence check stays in force: a delete is
+    /// refused without the licensed module DraritixSqlDelete.
+    /// </summary>
+    [TestMethod]
+    public void StatementInBlockMeetsItsOwnLicenceCheck()
+    {
+        var refused = Assert.Throws<DraritixLicenceException>(() => Run(new ConnectionManager(owner, executionOptions), "begin delete from weekdays@datadictionary where day = 9; end;"));
+
+        Assert.AreEqual("itgenlic209", refused.MessageCode);
+    }
 }

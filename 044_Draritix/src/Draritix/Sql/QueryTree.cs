@@ -210,6 +210,9 @@ internal abstract partial class QueryTree : DraritixSQLBaseVisitor<QueryTree>
                        }
                        .Prepare(owner, executionOptions, sqlExecutionStep, selectStatement);
 
+            case DraritixSQL.SqlStatementContext sqlStatement:
+                return CreateFrom(owner, executionOptions, sqlExecutionStep, manager, (ParserRuleContext)sqlStatement.GetChild(0), executionEnvironment, queryPlanState, enclosingSymbolTable);
+
             case DraritixSQL.EmbeddedSelectContext embeddedSelect:
                 return CreateFrom(owner, executionOptions, sqlExecutionStep, manager, embeddedSelect.selectStatement(), executionEnvironment, queryPlanState, enclosingSymbolTable);
 
