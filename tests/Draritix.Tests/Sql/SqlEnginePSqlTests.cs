@@ -1,0 +1,104 @@
+using Antlr4.Runtime;
+using Draritix.Basics;
+using Draritix.Data;
+using Draritix.Sql;
+using Draritix.Sql.V1;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace Draritix.Tests.Sql;
+
+/// <summary>
+/// PSQL code run by the SQL engine. The tree of PSQL code compiles the code when it is executed and hands its value on
+/// as the row of a result set, whose rows pass the licence check of FirehoseResultSet's Iterator (itgenfrt026), which
+/// no licence grants here; the tests begin behind that check with the steps the row takes after it
+/// (PSqlStatementTree.Run): the compiled code runs on a fresh row of variables.
+/// </summary>
+[TestClass]
+public class SqlEnginePSqlTests
+{
+    private static readonly GlobalState owner = GlobalState.ForMethod(nameof(SqlEnginePSqlTests));
+    private static readonly ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(SqlEnginePSqlTests));
+
+    /// <summary>
+    /// The value of PSQL code, parsed by the engine of the connection manager and prepared and executed as the batch
+    /// tree prepares and executes it, then run behind the check of the result set's rows.
+    /// </summary>
+    private static object Run(ConnectionManager connectionManager, string code)
+    {
+        var step = new SqlExecutionStep(owner, executionOptions, "Execute", code);
+        var batch = (DraritixSQL.SqlBatchContext)connectionManager.SqlEngine.GetParseTrees(owner, executionOptions, code)[0];
+        var statement = batch.sqlOrPSqlStatement().Single();
+        var tree = new PSqlStatementTree(owner, executionOptions, step, connectionManager, new ExecutionEnvironment(owner, executionOptions, step, QueryMode.SQL, (PSqlScope)null), new QueryPlanState());
+        tree.Prepare(owner, executionOptions, step, (ParserRuleContext)statement.pSqlStatement() ?? statement.pSqlBlockNoBatchSeparator());
+        var queryState = new QueryStatePerExecution(owner, executionOptions, connectionManager, nameof(SqlEnginePSqlTests));
+
+        tree.Execute(owner, executionOptions, step, null, null, null, queryState);
+
+        var variableRow = SparseArray.CreateWithPooling(owner, executionOptions, tree.VariableIndex, tree.VariableIndex, SparseArrayPool.NoPooling);
+
+        return tree.GetProjection(owner, executionOptions).Projection(owner, executionOptions, step, SparseArrayPool.NoPooling, queryState, null, variableRow, null, null, null, null, null);
+    }
+
+    /// <summary>
+    /// A block declares a variable, adds the squares of a numeric loop's index to it, and returns it.
+    /// </summary>
+    [TestMethod]
+    public void BlockWithVariableAndLoopReturnsItsValue()
+    {
+        object value = Run(new ConnectionManager(owner, executionOptions), "declare total int := 0; begin for i in 1..4 loop total := total + i * i; end loop; return total; end;");
+
+        Assert.AreEqual(30L, Convert.ToInt64(value));
+    }
+
+    /// <summary>
+    /// A cursor loop adds a column of each row of a select to a variable.
+    /// </summary>
+    [TestMethod]
+    [Ignore("Blocked behind the select's licence check: the compile of the cursor loop plans its select (PSqlParser.GetFieldsForSelectStatement, QueryPlan.ForcePlan), whose execution is refused by SelectStatementTree.OnExecute (itgenlic211), and its rows pass FirehoseResultSet's row check (itgenfrt026)")]
+    public void BlockLoopsOverCursorRows()
+    {
+        object value = Run(new ConnectionManager(owner, executionOptions), "declare total int := 0; begin for r in (select day from weekdays@datadictionary) loop total := total + r.day; end loop; return total; end;");
+
+        Assert.AreEqual(28L, Convert.ToInt64(value));
+    }
+
+    /// <summary>
+    /// A while loop ends at its exit condition, before its own condition fails, and only the branch of the if
+    /// statement that holds runs; an error raised while the code runs is caught by the handler that names it, which
+    /// returns in its place.
+    /// </summary>
+    [TestMethod]
+    public void WhileLoopExitsAndHandlerCatchesItsError()
+    {
+        var connectionManager = new ConnectionManager(owner, executionOptions);
+
+        object exited = Run(connectionManager, "declare n int := 0; s varchar(20) := ''; begin while n < 10 loop n := n + 1; if n = 2 or n = 4 then s := s || n; end if; exit when n >= 7; end loop; return s || ':' || n; end;");
+        object handled = Run(connectionManager, "declare n int := 0; begin n := 5 / n; return 'divided'; exception when no_data_found then return 'no data'; when zero_divide then return 'zero divide'; end;");
+
+        Assert.AreEqual("24:7", exited);
+        Assert.AreEqual("zero divide", handled);
+    }
+
+    /// <summary>
+    /// An assignment to a variable that no scope declares gives the message code of the PSQL parser.
+    /// </summary>
+    [TestMethod]
+    public void UnknownVariableGivesItsMessageCode()
+    {
+        var unknownVariable = Assert.Throws<DraritixSqlException>(() => Run(new ConnectionManager(owner, executionOptions), "declare total int := 0; begin totl := 1; end;"));
+
+        Assert.AreEqual("itgenpse004", unknownVariable.MessageCode);
+    }
+
+    /// <summary>
+    /// A SQL statement in a block is handed to the tree of its kind, whose licence check stays in force: a delete is
+    /// refused without the licensed module DraritixSqlDelete.
+    /// </summary>
+    [TestMethod]
+    public void StatementInBlockMeetsItsOwnLicenceCheck()
+    {
+        var refused = Assert.Throws<DraritixLicenceException>(() => Run(new ConnectionManager(owner, executionOptions), "begin delete from weekdays@datadictionary where day = 9; end;"));
+
+        Assert.AreEqual("itgenlic209", refused.MessageCode);
+    }
+}
