@@ -95,6 +95,8 @@ public static class Providers
         ["Discourse"] = typeof(Draritix.Data.Providers.Discourse.DiscourseProvider),
         ["VismaEAccounting"] = typeof(Draritix.Data.Providers.VismaEAccounting.VismaEAccountingProvider),
         ["Localazy"] = typeof(LocalazyProvider),
+        // issue 22 (i22c): Nextcloud
+        ["Nextcloud"] = typeof(Draritix.Data.Providers.Nextcloud.NextcloudProvider),
     };
 
     /// <summary>

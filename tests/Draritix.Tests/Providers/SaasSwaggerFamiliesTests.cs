@@ -23,6 +23,12 @@ public class SaasSwaggerFamiliesTests
     /// The provider of the name, opened with the specification and the URL of the stand-in (and other settings).
     /// </summary>
     internal static SwaggerHttpProvider Open(string name, string specification, string url, string folder, params (string Key, object Value)[] settings)
+        => OpenConfigured(Configure(name, specification, url, folder, settings));
+
+    /// <summary>
+    /// The provider of the name with the specification, the URL of the stand-in and the other settings, not yet opened.
+    /// </summary>
+    internal static SwaggerHttpProvider Configure(string name, string specification, string url, string folder, params (string Key, object Value)[] settings)
     {
         string specificationPath = Path.Combine(folder, "specification.json");
         File.WriteAllText(specificationPath, specification);
@@ -39,6 +45,15 @@ public class SaasSwaggerFamiliesTests
 
         provider.ProviderAttributes.MergeSettings(owner, executionOptions, null, connectionManager, attributes, ProviderAttributeNewValueOrigin.ConnectionString, true);
         connectionManager.RegisterAsActiveConnectionProvider(owner, executionOptions, provider);
+
+        return provider;
+    }
+
+    /// <summary>
+    /// The configured provider, opened as the program opens it.
+    /// </summary>
+    internal static SwaggerHttpProvider OpenConfigured(SwaggerHttpProvider provider)
+    {
         provider.SetOAuthToken(owner, executionOptions, new OAuthToken(owner, executionOptions, "token-of-the-connection", OAuthTokenType.AccessToken, null, null, null, null, provider));
         // As the program's open: the provider counts as opened before its after-open steps.
         typeof(GenericProvider).GetProperty(nameof(GenericProvider.IsOpened))!.SetValue(provider, true);
@@ -305,5 +320,38 @@ public class SaasSwaggerFamiliesTests
 
         StringAssert.Contains(Failure(() => Read(provider, "Calls", null, null, null)), "The access token is invalid.");
         StringAssert.Contains(service.Requests.First().Target, "pageSize=1000");
+    }
+
+    /// <summary>
+    /// Nextcloud: the open reads the server's capabilities (version 33 or later) and the enabled applications with the
+    /// user's app password (basic authentication and the OCS header); the rows of a table are the elements of the data
+    /// array of the OCS envelope, read with the search parameter; a refused sign-in (401) fails the read.
+    /// </summary>
+    [TestMethod]
+    public void NextcloudListsItsTablesAndReadsGroupsOfASearch()
+    {
+        using var service = new LoopbackService(request => request.Target switch
+        {
+            var t when t.Contains("/cloud/capabilities") => (200, "application/json", """{ "ocs": { "meta": { "statuscode": 200 }, "data": { "version": { "major": 33, "string": "33.0.1" } } } }"""),
+            var t when t.Contains("/config/apps") => (200, "application/json", """{ "ocs": { "meta": { "statuscode": 200 }, "data": { "data": [ "provisioning_api" ] } } }"""),
+            var t when t.Contains("search=adm") => (200, "application/json", """{ "ocs": { "meta": { "statuscode": 200 }, "data": [ { "id": "admin", "usercount": 2 }, { "id": "admin-readers", "usercount": 5 } ] } }"""),
+            _ => (401, "application/json", """{ "ocs": { "meta": { "status": "failure", "statuscode": 997, "message": "Current user is not logged in" }, "data": [] } }"""),
+        });
+        SwaggerHttpProvider provider = Configure("Nextcloud", Specification("/ocs/v2.php/cloud/groups/details", "getGroupsDetails", "Groups", ["search"], "data", "id:string", "usercount:integer")
+            .Replace("""{ "type": "object", "properties": { "data": """, """{ "type": "object", "properties": { "ocs": { "type": "object", "properties": { "data": """).Replace("""} } } } } } }""", """} } } } } } } } }"""), service.Url, folder);
+        typeof(GenericProvider).GetMethod("SetUserLogOnCode", BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(provider, [owner, executionOptions, "alice"]);
+        typeof(GenericProvider).GetProperty(nameof(GenericProvider.Password))!.SetValue(provider, "app-password");
+        OpenConfigured(provider);
+
+        string table = Tables(provider).Single();
+        var parameters = new ParameterList();
+        parameters.Add(owner, executionOptions, "search", "string", "adm");
+
+        CollectionAssert.AreEqual(new object[] { "admin", "admin-readers" }, Read(provider, table, null, parameters).Select(r => r["id"]).ToArray());
+        LoopbackRequest request = service.Requests.Single(r => r.Target.Contains("search=adm"));
+        Assert.AreEqual("Basic YWxpY2U6YXBwLXBhc3N3b3Jk", request.Headers["Authorization"]);
+        Assert.AreEqual("true", request.Headers["OCS-APIRequest"]);
+
+        StringAssert.Contains(Failure(() => Read(provider, table)), "(HTTP 401)");
     }
 }

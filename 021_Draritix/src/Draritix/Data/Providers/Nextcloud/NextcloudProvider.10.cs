@@ -299,6 +299,20 @@ public partial class NextcloudProvider: SwaggerHttpProvider, IFileManagementProv
         public string Path => this.path;
     }
 
+    /// <summary>
+    /// Kinds of the objects whose reads, inserts, updates and deletes take their own path (avatars, table row values,
+    /// query actions, column sets, request and connection scopes, response buffers, tables of the Tables app): the tag
+    /// of the object definition says which. No definition of the provider is tagged with them yet.
+    /// </summary>
+    internal sealed class TokenScope;
+    internal sealed class ValueCache;
+    internal sealed class QueryActionTag;
+    internal sealed class ColumnDescriptorSet;
+    internal sealed class RequestBuffer;
+    internal sealed class ConnectionScope;
+    internal sealed class ResponseBuffer;
+    internal sealed class NextcloudTableTag;
+
     private static readonly string[] KnownAppIds = new[]
     {
         "core",
@@ -349,6 +363,66 @@ public partial class NextcloudProvider: SwaggerHttpProvider, IFileManagementProv
     /// first use may each run Catalog and only one result is kept, so Catalog must not rely on
     /// running exactly once.
     /// </summary>
+    /// <summary>
+    /// The application of a schema: its folder name (Notes, Deck), else the schema as a known application id; null for
+    /// the others.
+    /// </summary>
+    private static string ResolveApp(GlobalState owner, ExecutionOptions executionOptions, string schemaName)
+    {
+        if (string.IsNullOrEmpty(schemaName))
+        {
+            return null;
+        }
+
+        return AppFolderNames.TryGetValue(schemaName, out string folderName)
+            ? folderName
+            : KnownAppIds.FirstOrDefault(id => string.Equals(id, schemaName, StringComparison.OrdinalIgnoreCase));
+    }
+
+    /// <summary>
+    /// The specifications of the server API embedded in the assembly (resources of Nextcloud ending in .json), each under
+    /// its name after SpecUriPrefix.
+    /// </summary>
+    private static SwaggerSpecification[] Catalog(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        var assembly = typeof(NextcloudProvider).Assembly;
+        var specifications = new List<SwaggerSpecification>();
+
+        foreach (string resourceName in assembly.GetManifestResourceNames().Where(n => n.Contains(".Nextcloud.", StringComparison.Ordinal) && n.EndsWith(".json", StringComparison.OrdinalIgnoreCase)))
+        {
+            using var reader = new System.IO.StreamReader(assembly.GetManifestResourceStream(resourceName)!);
+            string specification = reader.ReadToEnd();
+            var document = App.Discretion.SwaggerSchemaImporter.LoadDocumentWithVersion(owner, executionOptions, null, null, specification).Item1;
+
+            specifications.Add(new SwaggerSpecification(SpecUriPrefix + resourceName, null, specification, document, null));
+        }
+
+        return specifications.Count > 0
+            ? specifications.ToArray()
+            : throw new DraritixSystemException(owner, executionOptions, "itgenncl060", "The specifications of the Nextcloud API are not in the build: give one through the setting swagger-specification-file.");
+    }
+
+    /// <summary>
+    /// The file of the setting swagger-specification-file comes first; the embedded specifications are read without it.
+    /// </summary>
+    protected override SwaggerSpecification[] GetSwaggerSpecificationOverride(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ConnectionStringAttributes connectionAttributes)
+        => base.GetSwaggerSpecificationOverride(owner, executionOptions, sqlExecutionStep, connectionAttributes)
+           ?? Specifications.GetValue(owner, executionOptions);
+
+    /// <summary>
+    /// The rows of an OCS answer are the elements of the data array of its envelope (OcsDataKey); other answers as the
+    /// base reads them.
+    /// </summary>
+    protected override string GetBasePath(GlobalState owner, ExecutionOptions executionOptions, Swagger.SwaggerSpecificationBase swaggerSpecification, NSwag.OpenApiOperationDescription selectOperation, NSwag.OpenApiResponse successResponse, NJsonSchema.JsonSchema responseSchema)
+    {
+        var ocs = responseSchema?.ActualSchema is { } schema ? Swagger.SwaggerExtensionMethods.GetActualPropertiesSafe(schema)?.FirstOrDefault(p => p.Key == "ocs").Value?.ActualSchema : null;
+        var data = ocs != null ? Swagger.SwaggerExtensionMethods.GetActualPropertiesSafe(ocs)?.FirstOrDefault(p => p.Key == "data").Value?.ActualSchema : null;
+
+        return data?.IsArray == true
+            ? $"{OcsDataKey}[*]"
+            : base.GetBasePath(owner, executionOptions, swaggerSpecification, selectOperation, successResponse, responseSchema);
+    }
+
     private static readonly LazyEx<SwaggerSpecification[]> Specifications =
         new LazyEx<SwaggerSpecification[]>(
             new Func<GlobalState, ExecutionOptions, SwaggerSpecification[]>(Catalog),
@@ -694,7 +768,7 @@ public partial class NextcloudProvider: SwaggerHttpProvider, IFileManagementProv
         {
             Delete(
                 owner, executionOptions, FileContentsTable, null,
-                new[] { ("path", CompareOperator.Equal, (object)node.Id) });
+                new[] { ("path", CompareOperator.Equals, (object)node.Id) });
         }
 
         /// <summary>
@@ -709,7 +783,7 @@ public partial class NextcloudProvider: SwaggerHttpProvider, IFileManagementProv
 
             Update(
                 owner, executionOptions, FileContentsTable, null,
-                new[] { ("path", CompareOperator.Equal, (object)node.Id) },
+                new[] { ("path", CompareOperator.Equals, (object)node.Id) },
                 new[] { ("path", (object)newPath) });
 
             return FindItemByPath(owner, executionOptions, newPath, targetPath);
@@ -720,7 +794,7 @@ public partial class NextcloudProvider: SwaggerHttpProvider, IFileManagementProv
         /// by the caller's paths, together with the latest modification time seen. That time is
         /// never earlier than sinceUtc.
         /// </summary>
-        public override (IReadOnlyCollection<string> changedFolderPaths, DateTime latestUtc)? GetChangedFolders(
+        public override (IReadOnlyCollection<string> Paths, DateTime AskedUtc)? GetChangedFolders(
             GlobalState owner,
             ExecutionOptions executionOptions,
             DateTime sinceUtc,

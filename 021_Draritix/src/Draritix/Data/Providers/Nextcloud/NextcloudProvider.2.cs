@@ -5,7 +5,6 @@ namespace Draritix.Data.Providers.Nextcloud;
 
 public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementProvider
 {
-  private const string NotesAppName = "Notes";
   /// <summary>
   /// Column order here is the order the fields are added, so inserting a field in the middle shifts
   /// every later column.

@@ -1,12 +1,8 @@
 using Draritix.Basics;
 using Draritix.Data.Providers.FileManagement;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.HttpHelpers;
 using Draritix.Data.Providers.Swagger;
 using Draritix.Data.Providers.Swagger.Http;
-using Draritix.Logging;
-using Draritix.Messaging;
-using Draritix.Util.Bytes;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,15 +1,7 @@
-using Draritix.Validation;
 using Newtonsoft.Json.Linq;
 using NJsonSchema;
 using Draritix.Basics;
-using Draritix.Types;
-using Draritix.Generic.Collections;
-using Draritix.Execution.Jit;
-using Draritix.Common.Collections;
-using Draritix.Data.Providers.Common;
-using Draritix.Data.Providers.Exceptions;
 using Draritix.Data.Providers.Http;
-using Draritix.Data.Providers.Postgre;
 using Draritix.Data.Providers.Swagger;
 using Draritix.Data.Providers.Swagger.Http;
 
@@ -20,7 +12,6 @@ namespace Draritix.Data.Providers.Nextcloud
     /// </summary>
     public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementWebAddressProvider
     {
-        private const string NotesAppName = "Notes";
 
         /// <summary>
         /// Declares the note columns. Column names are snake_case, while the seventh argument keeps

@@ -3,7 +3,6 @@ using System.Globalization;
 using Draritix.Basics;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.Swagger.Http;
-using Draritix.Data.Providers.User;
 using Newtonsoft.Json.Linq;
 using NJsonSchema;
 using NSwag;
@@ -151,12 +150,12 @@ namespace Draritix.Data.Providers.Nextcloud
         /// <summary>
         /// User logon code mode.
         /// </summary>
-        public override Editability UserLogonCodeMode => Editability.Editable;
+        public override Editability UserLogonCodeMode => Editability.Auto;
 
         /// <summary>
         /// Password mode.
         /// </summary>
-        public override Editability PasswordMode => Editability.Editable;
+        public override Editability PasswordMode => Editability.Auto;
 
         /// <summary>
         /// Unique identifier for the default connection.
@@ -360,7 +359,7 @@ namespace Draritix.Data.Providers.Nextcloud
         }
 
         /// <inheritdoc />
-        protected override void CheckUrls(
+        public override void CheckUrls(
             GlobalState owner,
             ExecutionOptions executionOptions,
             SqlExecutionStep? sqlExecutionStep)
@@ -434,7 +433,7 @@ namespace Draritix.Data.Providers.Nextcloud
                     true,
                     true,
                     false,
-                    ProviderAttributeValueDisplaySecurityLevel.NotConfidential,
+                    ProviderAttributeValueDisplaySecurityLevel.Show,
                     null,
                     100,
                     ProviderAttributeCategories.Advanced)
@@ -461,7 +460,7 @@ namespace Draritix.Data.Providers.Nextcloud
                     true,
                     true,
                     false,
-                    ProviderAttributeValueDisplaySecurityLevel.NotConfidential,
+                    ProviderAttributeValueDisplaySecurityLevel.Show,
                     null,
                     101,
                     ProviderAttributeCategories.Advanced)
@@ -485,7 +484,7 @@ namespace Draritix.Data.Providers.Nextcloud
                     true,
                     true,
                     true,
-                    ProviderAttributeValueDisplaySecurityLevel.NotConfidential,
+                    ProviderAttributeValueDisplaySecurityLevel.Show,
                     null,
                     1,
                     null,

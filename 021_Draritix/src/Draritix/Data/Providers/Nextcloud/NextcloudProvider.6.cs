@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using System.Xml;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.MetaData;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
 using Draritix.Data.Providers.Swagger;
@@ -82,9 +81,9 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
               "fenladex_nextcloud_ncl008_hint"));
       }
 
-      ServerVersion = capabilitiesToken["version"]?["string"]?.Value<String>();
+      ServerVersion = capabilitiesToken["version"]?["string"]?.ToObject<String>();
 
-      Int32 major = capabilitiesToken["version"]?["major"]?.Value<Int32?>() ?? 0;
+      Int32 major = capabilitiesToken["version"]?["major"]?.ToObject<Int32?>() ?? 0;
 
       // A missing major version counts as 0 and is refused like any version below 33. The message
       // shows the version string, or the major number when the server gave no string.
@@ -178,7 +177,7 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
         $"Nextcloud server reports version '{ServerVersion}' with {applications.Count:N0} enabled applications.",
         "itgenncl010",
         LoggingLevel.Debug,
-        logicalConnectionSize: Convert.ToInt64(applications.Count));
+        quantity: Convert.ToInt64(applications.Count));
     }
 
     /// <summary>
@@ -230,7 +229,7 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
     /// <param name="namedArrayPool">Pool for named arrays to reduce GC pressure, or null.</param>
     ///
     /// <returns>Next page to retrieve (if any).</returns>
-    protected override (Boolean DataFetchCompleted, String? NextUrlOrCursorOrNull) GetAndReadTextFromServiceResponse(
+    protected override (Boolean, String?) GetAndReadTextFromServiceResponse(
       GlobalState owner,
       ExecutionOptions executionOptions,
       SqlExecutionStep sqlExecutionStep,
@@ -294,7 +293,7 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
           PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(
             owner,
             executionOptions,
-            CacheType.Disk,
+            CacheType.Temporary,
             IsPublicDataSource);
 
         Byte[] avatarBytes =
@@ -385,13 +384,13 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
     /// <param name="fullQualifiedNameOverrule">Optional full qualified name overrule, for example to rename the table.</param>
     /// <param name="namedArrayPool">Pool for named arrays to reduce GC pressure, or null.</param>
     /// <returns>Filled record.</returns>
-    protected override (Boolean DataFetchCompleted, String? NextUrlOrCursorOrNull)
+    protected override (Boolean, String?)
       ReadDataFromJsonToken(
         GlobalState owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep sqlExecutionStep,
         JsonValueRef? token,
-        Draritix.Basics.ExecutionStatistics executionStatistics,
+        ExecutionStatistics executionStatistics,
         String basePath,
         List<JsonWalkInfo> allFieldTypes,
         List<NamedArray> rows,
@@ -882,13 +881,13 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
     /// <param name="selectFields">Select fields or null if all should be retrieved.</param>
     /// <param name="namedArrayPool">Pool for named arrays to reduce GC pressure, or null.</param>
     /// <returns>No further page (this object does not page).</returns>
-    protected override (Boolean DataFetchCompleted, String? NextUrlOrCursorOrNull)
+    protected override (Boolean, String?)
       ReadDataFromXmlDocument(
         GlobalState owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep sqlExecutionStep,
         XmlDocument xmlDocument,
-        Draritix.Basics.ExecutionStatistics executionStatistics,
+        ExecutionStatistics executionStatistics,
         String basePath,
         List<JsonWalkInfo> allFieldTypes,
         List<NamedArray> rows,
@@ -1142,7 +1141,7 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
         PredefinedCacheSettings.AllUserInmutableSettings.ClonePredefinedAndMerge(
           owner,
           executionOptions,
-          CacheType.MemoryAndDisk,
+          CacheType.Temporary,
           IsPublicDataSource);
 
       // The new settings copy the encryption requirement, disk cache root, prefix, compression and
@@ -1230,13 +1229,13 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
       // A missing token, JSON null and 0 all mean "no value" and give null rather than the epoch
       // start.
       if (epochToken == null || epochToken.IsNull
-          || epochToken.Value<Int64?>() is null or 0)
+          || epochToken.ToObject<Int64?>() is null or 0)
       {
         return null; // 0 means no value -> null
       }
 
       // The value is not null here because the check above returned for null.
-      Int64 epoch = epochToken.Value<Int64?>() !.Value;
+      Int64 epoch = epochToken.ToObject<Int64?>() !.Value;
 
       DateTime datum = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
@@ -1244,7 +1243,7 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
       // seconds adds one day, while the same number read as milliseconds adds only 86.4 seconds.
       // Columns without the milliseconds format are read as seconds.
       DateTime converted =
-        jsonDatabaseColumnDefinition.DataFormat == DataFormat.EpochMilliseconds
+        jsonDatabaseColumnDefinition.DataFormat == DataFormat.DateTimeAsUnixMilliEpoch
           ? datum.AddMilliseconds(epoch)
           : datum.AddSeconds(epoch);
 

@@ -444,7 +444,7 @@ namespace Draritix.Data.Providers.Nextcloud
                             var searchTerm
                                 = filter.CompareOperator switch
                                   {
-                                      CompareOperator.Equal
+                                      CompareOperator.Equals
                                           => text,
                                       CompareOperator.Like
                                           => ExtractLikeLiteral(text),

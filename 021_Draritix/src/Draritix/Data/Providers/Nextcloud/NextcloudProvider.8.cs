@@ -166,11 +166,11 @@ public partial class NextcloudProvider:
     var url = GetDeleteUrlFromFilter(owner, executionOptions, objectDefinition, queryObject, oDataObjectDefinition.ServiceUrlForDelete);
 
     DeleteDataOnePartition(
-      owner, executionOptions, sqlExecutionStep, url, objectDefinition, queryObject, allowRetryOnConnectionLoss, partitionCode
+      owner, executionOptions, sqlExecutionStep, url, objectDefinition, queryObject, allowRetryOnConnectionLoss, partitionCode, null, null
     );
 
     // Always reports one row, because the URL names a single key.
-    return (ActionResultStatus.Executed, 1L);
+    return (ActionResultStatus.Successful, 1L);
   }
 
   /// <summary>
@@ -216,7 +216,7 @@ public partial class NextcloudProvider:
 
     var serialized = JsonConvert.SerializeObject(json);
 
-    var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.NoCache, IsPublicDataSource);
+    var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
     Http.HttpWorker.Post(
       owner,
@@ -246,7 +246,7 @@ public partial class NextcloudProvider:
       null // httpHeaders
     );
 
-    return (ActionResultStatus.Executed, 1L);
+    return (ActionResultStatus.Successful, 1L);
   }
 
   /// <summary>
@@ -326,7 +326,7 @@ public partial class NextcloudProvider:
   {
     var parameter = BuildPropertiesJson(owner, executionOptions, parameters);
 
-    var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.NoCache, IsPublicDataSource);
+    var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
     Http.HttpWorker.Post(
       owner,
@@ -356,7 +356,7 @@ public partial class NextcloudProvider:
       null // httpHeaders
     );
 
-    return (ActionResultStatus.Executed, new InsertResponse(null, 1, null));
+    return (ActionResultStatus.Successful, new InsertResponse(null, 1, null));
   }
 
   /// <summary>
@@ -376,7 +376,7 @@ public partial class NextcloudProvider:
 
     var parameter = BuildPropertiesJson(owner, executionOptions, parameters);
 
-    var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.NoCache, IsPublicDataSource);
+    var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
     Http.HttpWorker.Post(
       owner,
@@ -406,7 +406,7 @@ public partial class NextcloudProvider:
       null // httpHeaders
     );
 
-    return (ActionResultStatus.Executed, 1L);
+    return (ActionResultStatus.Successful, 1L);
   }
 
   /// <summary>
@@ -423,7 +423,7 @@ public partial class NextcloudProvider:
   {
     var primaryKeyValue = GetPrimaryKeyValue(owner, executionOptions, objectDefinition, queryObject);
 
-    var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.NoCache, IsPublicDataSource);
+    var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
     Http.HttpWorker.Post(
       owner,
@@ -451,7 +451,7 @@ public partial class NextcloudProvider:
       null // httpHeaders
     );
 
-    return (ActionResultStatus.Executed, 1L);
+    return (ActionResultStatus.Successful, 1L);
   }
 
   /// <summary>
@@ -517,7 +517,7 @@ public partial class NextcloudProvider:
       = InsertDataOnePartition(
         owner, executionOptions, sqlExecutionStep, oDataObjectDefinition.ServiceUrlForInsert, objectDefinition, null, allowRetryOnConnectionLoss, partitionCode, parameter, "application/json; charset=utf-8", null, parameters);
 
-    return (ActionResultStatus.Executed, new InsertResponse(null, 1, result));
+    return (ActionResultStatus.Successful, new InsertResponse(null, 1, result));
   }
 
   protected override (ActionResultStatus, long) UpdateReturningMessage(GlobalState owner, ExecutionOptions executionOptions, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList? parameters, SqlExecutionStep sqlExecutionStep, string partition)
@@ -577,7 +577,7 @@ public partial class NextcloudProvider:
         throw;
       }
 
-      return (ActionResultStatus.Executed, 1L);
+      return (ActionResultStatus.Successful, 1L);
     }
     else
     {
@@ -642,7 +642,7 @@ public partial class NextcloudProvider:
         throw;
       }
 
-      return (ActionResultStatus.Executed, 1L);
+      return (ActionResultStatus.Successful, 1L);
     }
   }
 
@@ -687,7 +687,7 @@ public partial class NextcloudProvider:
   {
     var url = GetResourceUrl(owner, executionOptions, fullPath);
 
-    var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.NoCache, IsPublicDataSource);
+    var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
     Http.HttpWorker.Post(
       owner,
@@ -715,6 +715,6 @@ public partial class NextcloudProvider:
       null // httpHeaders
     );
 
-    return (ActionResultStatus.Executed, 1L);
+    return (ActionResultStatus.Successful, 1L);
   }
 }

@@ -6,18 +6,13 @@ using System.Globalization;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Data.Providers.ExecutionStatistics;
 using Draritix.Data.Providers.FileManagement;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.Schema;
 using Draritix.Data.Providers.Swagger.Http;
-using Draritix.Data.Utility;
 
-using Specification;
 using Newtonsoft.Json;
 
-using Parameter = Draritix.Data.Providers.Parameter;
 
 namespace Draritix.Data.Providers.Nextcloud;
 
@@ -105,7 +100,7 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
     // the duration cache type and the public-data-source flag.
     CacheSettings coachSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(
       owner, executionOptions,
-      CacheType.Duration, IsPublicDataSource);
+      CacheType.Temporary, IsPublicDataSource);
 
     // Post sends the verb given further down, here MKCOL, instead of a plain POST.
     HttpWorker.Post(
@@ -121,7 +116,7 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
       null, true, null, null);
 
     // The result is always Ok with one row once Post returns; the response is not inspected.
-    return (ActionResultStatus.Ok, 1L);
+    return (ActionResultStatus.Successful, 1L);
   }
 
   /// <summary>
@@ -197,7 +192,7 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
     }
 
     // One row is reported whenever the steps above complete without an exception.
-    return (ActionResultStatus.Ok, 1L);
+    return (ActionResultStatus.Successful, 1L);
   }
 
   /// <summary>
@@ -220,7 +215,7 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
 
     CacheSettings coachSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(
       owner, executionOptions,
-      CacheType.Duration, IsPublicDataSource);
+      CacheType.Temporary, IsPublicDataSource);
 
     // Overwrite "F" is the WebDAV rule that the move fails when the target already exists, rather
     // than replacing it.
@@ -289,7 +284,7 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
 
     CacheSettings coachSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(
       owner, executionOptions,
-      CacheType.Duration, IsPublicDataSource);
+      CacheType.Temporary, IsPublicDataSource);
 
     // A DELETE on a WebDAV folder removes the folder together with its contents.
     HttpWorker.Post(
@@ -304,7 +299,7 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
       "DELETE",
       null, true, null, null);
 
-    return (ActionResultStatus.Ok, 1L);
+    return (ActionResultStatus.Successful, 1L);
   }
 
   /// <summary>
@@ -326,7 +321,7 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
   {
     // A missing meta block or statuscode gives null, which the next check treats as success, so
     // responses without OCS meta pass unchecked.
-    var noEntityStatusCode = json["meta"]?["statuscode"]?.Value<int?>();
+    var noEntityStatusCode = json["meta"]?["statuscode"]?.ToObject<int?>();
 
     // OCS meta statuscode: 100 (v1) / 200 (v2) are the success codes. 403 and the legacy 997 / 998 codes
     // denote insufficient rights on the request.
@@ -335,7 +330,7 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
       return;
     }
 
-    var message = json["meta"]?["message"]?.Value<string>();
+    var message = json["meta"]?["message"]?.ToObject<string>();
 
     // Only the rights codes can be downgraded to a warning; every other non-success code goes
     // straight to the exception below.
@@ -350,8 +345,8 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
           $"OCS status {noEntityStatusCode}: {message}. Answering no rows; set 'fail-on-insufficient-rights' to fail instead.",
           "itgenncl019",
           LoggingLevel.Warning,
-          anonymizedUrl: HttpHelper.AnonymizeUrl(owner, executionOptions, url, false),
-          objectName   : objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
+          parameter1: HttpHelper.AnonymizeUrl(owner, executionOptions, url, false),
+          tableName    : objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
 
         return;
       }
@@ -363,8 +358,8 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
         ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_ncl012_msg_par2"),
         noEntityStatusCode.Value.ToString(CultureInfo.InvariantCulture),
         message ?? ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_unknown_error_sentence")),
-      anonymizedUrl: HttpHelper.AnonymizeUrl(owner, executionOptions, url, false),
-      objectName   : objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
+      parameter1: HttpHelper.AnonymizeUrl(owner, executionOptions, url, false),
+      tableName    : objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
   }
 
   /// <summary>
@@ -404,7 +399,7 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
     Boolean                                               failWhenPartitionListNotAvailable)
   {
     // Nextcloud has no partitions, so both partition lists are null.
-    return (ActionResultStatus.Ok, new PartitionInfo(owner, executionOptions, Manager, this, null, null));
+    return (ActionResultStatus.Successful, new PartitionInfo(owner, executionOptions, Manager, this, null, null));
   }
 
   /// Provides simple statements to execute against this provider.
