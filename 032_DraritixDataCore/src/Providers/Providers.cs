@@ -95,8 +95,9 @@ public static class Providers
         ["Discourse"] = typeof(Draritix.Data.Providers.Discourse.DiscourseProvider),
         ["VismaEAccounting"] = typeof(Draritix.Data.Providers.VismaEAccounting.VismaEAccountingProvider),
         ["Localazy"] = typeof(LocalazyProvider),
-        // issue 22 (i22c): Nextcloud
+        // issue 22 (i22c): Nextcloud, ActiveCampaign
         ["Nextcloud"] = typeof(Draritix.Data.Providers.Nextcloud.NextcloudProvider),
+        ["ActiveCampaign"] = typeof(Draritix.Data.Providers.ActiveCampaign.ActiveCampaignProvider),
     };
 
     /// <summary>

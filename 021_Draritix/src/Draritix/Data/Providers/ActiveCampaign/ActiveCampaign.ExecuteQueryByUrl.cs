@@ -3,11 +3,9 @@ using System.Collections.Concurrent;
 using System.Linq;
 using System.Text;
 using Draritix.Basics;
-using Draritix.Cloud;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
 using Newtonsoft.Json;
-using Draritix.Basics.Helpers;
 
 namespace Draritix.Data.Providers.ActiveCampaign;
 

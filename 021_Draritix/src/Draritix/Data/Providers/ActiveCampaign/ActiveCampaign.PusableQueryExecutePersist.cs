@@ -1,7 +1,6 @@
 using System.Collections.Concurrent;
 using System.Threading.Tasks;
 using Draritix.Basics;
-using Draritix.Cloud;
 using Draritix.Data.Providers.Http;
 using Newtonsoft.Json;
 using System.Threading;

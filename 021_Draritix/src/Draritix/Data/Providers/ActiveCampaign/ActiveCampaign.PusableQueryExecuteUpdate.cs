@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Draritix.Basics;
-using Draritix.Basics.Helpers;
-using Draritix.Cloud;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
 using Newtonsoft.Json;
@@ -75,7 +73,7 @@ public partial class ActiveCampaignProvider
 
             foreach (var columnDefinition in allFields.Fields)
             {
-                nameAndType.AddSafe(owner, executionOptions, columnDefinition.Name, columnDefinition.DotnetDataTypeChecked.GetType(owner, executionOptions));
+                nameAndType.AddSafe(owner, executionOptions, columnDefinition.Name, Draritix.Data.DotnetDataType.GetType(owner, executionOptions, columnDefinition.DotnetDataTypeChecked, false));
             }
 
             var postData = new Dictionary<string, string>(values.Count);
@@ -96,13 +94,13 @@ public partial class ActiveCampaignProvider
                     if (databaseColumn == null || string.IsNullOrEmpty(name))
                     {
                         var hint
-                            = provider.GetHintsForColumn(owner, executionOptions, allFields, originalFieldName);
+                            = JsonProviderFromHttpBase.GetHintsForColumn(owner, executionOptions, allFields, originalFieldName);
 
                         throw new ValidationException(owner, executionOptions, "itgenacn033"
-                            , Translations.Get("fenladex_unknown_column_with_tip_par3"
+                            , Translate(owner, executionOptions, "fenladex_unknown_column_with_tip_par3"
                                 , originalFieldName
                                 , objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)
-                                , string.IsNullOrEmpty(hint) ? string.Empty : " " + Translations.Get("fenladex_unknown_column_tip_par1", hint)));
+                                , string.IsNullOrEmpty(hint) ? string.Empty : " " + Translate(owner, executionOptions, "fenladex_unknown_column_tip_par1", hint)));
                     }
 
                     object? value;
@@ -119,15 +117,15 @@ public partial class ActiveCampaignProvider
                                 if (string.IsNullOrEmpty(stringValue) || stringValue.Length != 40)
                                 {
                                     throw new ValidationException(owner, executionOptions, "itgenacn036"
-                                        , Translations.Get("fenladex_sql_acn036_user_message")
-                                        , Translations.Get("fenladex_sql_acn036_hint"));
+                                        , Translate(owner, executionOptions, "fenladex_sql_acn036_user_message")
+                                        , Translate(owner, executionOptions, "fenladex_sql_acn036_hint"));
                                 }
 
                                 if (!DataUtility.IsHexaDecimal(owner, executionOptions, stringValue))
                                 {
                                     throw new ValidationException(owner, executionOptions, "itgenacn037"
-                                        , Translations.Get("fenladex_sql_acn037_user_message")
-                                        , Translations.Get("fenladex_sql_acn037_hint"));
+                                        , Translate(owner, executionOptions, "fenladex_sql_acn037_user_message")
+                                        , Translate(owner, executionOptions, "fenladex_sql_acn037_hint"));
                                 }
                                 break;
                             }
@@ -139,7 +137,7 @@ public partial class ActiveCampaignProvider
                                 if (string.IsNullOrEmpty(stringValue))
                                 {
                                     throw new ValidationException(owner, executionOptions, "itgenacn060"
-                                        , Translations.Get("fenladex_acn060_msg_par1"
+                                        , Translate(owner, executionOptions, "fenladex_acn060_msg_par1"
                                             , TRACK_EVENT_COLUMN_KEY));
                                 }
 
@@ -164,8 +162,8 @@ public partial class ActiveCampaignProvider
                                     }
 
                                     throw new ValidationException(owner, executionOptions, "itgenacn038"
-                                        , Translations.Get("fenladex_sql_acn038_user_message_par1", c)
-                                        , Translations.Get("fenladex_sql_acn038_hint"));
+                                        , Translate(owner, executionOptions, "fenladex_sql_acn038_user_message_par1", c)
+                                        , Translate(owner, executionOptions, "fenladex_sql_acn038_hint"));
                                 }
 
                                 break;
@@ -179,7 +177,7 @@ public partial class ActiveCampaignProvider
                                 if (string.IsNullOrEmpty(stringValue) || !stringValue.Contains("@"))
                                 {
                                     throw new ValidationException(owner, executionOptions, "itgenacn040"
-                                        , Translations.Get("fenladex_sql_acn040_user_message_par1", stringValue));
+                                        , Translate(owner, executionOptions, "fenladex_sql_acn040_user_message_par1", stringValue));
                                 }
 
                                 break;
@@ -246,9 +244,9 @@ public partial class ActiveCampaignProvider
             var cacheSettings
                 = provider.IsPublicDataSource
                 ? PredefinedCacheSettings
-                    .PublicDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Persistent, provider.IsPublicDataSource)
+                    .AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Permanent, provider.IsPublicDataSource)
                 : PredefinedCacheSettings
-                    .AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Persistent, provider.IsPublicDataSource);
+                    .AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Permanent, provider.IsPublicDataSource);
 
             var resultString
                 = provider.PostFormUrlEncoded(
@@ -263,13 +261,14 @@ public partial class ActiveCampaignProvider
                     objectDefinition,
                     queryObject,
                     provider.RetryEventUpload,
+                    null,
+                    partitionCode,
                     out _,
                     out _,
+                    "application/json",
                     true,
                     false,
-                    partitionCode,
                     null,
-                    "application/json",
                     null,
                     true);
 
@@ -282,7 +281,7 @@ public partial class ActiveCampaignProvider
                 && responseObject.Success != 1)
             {
                 throw new ValidationException(owner, executionOptions, "itgenacn039"
-                    , Translations.Get("fenladex_sql_acn039_user_message_par1"
+                    , Translate(owner, executionOptions, "fenladex_sql_acn039_user_message_par1"
                         , responseObject.Message));
             }
         }

@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Draritix.Basics;
-using Draritix.Data.Query.Expressions;
 using Draritix.Data.Providers.Http;
-using Draritix.Data.Providers.Json;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Query.QueryPlan;
-using Draritix.Data.Types;
-using Draritix.Data.Types.DataProviders;
 
 namespace Draritix.Data.Providers.ActiveCampaign;
 
@@ -588,7 +583,7 @@ public partial class ActiveCampaignProvider : JsonProviderFromHttpBase
 	                      , null
 	                      , null
 	                      , relativeField
-	                      , DataFormat.CommaSeparatedString
+	                      , DataFormat.ArrayAsCommaSeparatedString
 	                      , null
 	                      , null
 	                      , null
@@ -691,7 +686,7 @@ public partial class ActiveCampaignProvider : JsonProviderFromHttpBase
 	              , null
 	              , null
 	              , $"relationships.{relationshipIdentifier}"
-	              , DataFormat.CommaSeparatedString
+	              , DataFormat.ArrayAsCommaSeparatedString
 	              , null
 	              , null
 	              , null

@@ -32,9 +32,96 @@ public partial class ActiveCampaignProvider: JsonProviderFromHttpBase
     private bool paginationEnabled = true;
     private readonly object syncRoot = new();
     /// <summary>
-    /// Guards ajre and the replacement of SlotbasedRateLimit in UpdateSlotbasedRateLimit.
+    /// Guards appliedRateLimit and the replacement of SlotbasedRateLimit in UpdateSlotbasedRateLimit.
     /// </summary>
     private readonly object rateLimitLock = new();
+
+    /// <summary>
+    /// The rate limit that the service last announced and that the slot-based limiter now applies.
+    /// </summary>
+    private long? appliedRateLimit;
+
+    private Draritix.Data.Providers.ActiveCampaign.Me.RootObject? cachedMe;
+    private string accountName;
+    private string accountId;
+    private string eventKey;
+    private bool retryEventUpload;
+
+    /// <summary>
+    /// The PSQL packages of the provider, built once.
+    /// </summary>
+    private static PredefinedPackages PredefinedPackagesCache;
+
+    /// <summary>
+    /// Names of the tables (as in the throughput figures of the provider) and of the objects and keys of the service.
+    /// </summary>
+    private const string AccountsTable = "Accounts";
+    private const string AddressesTable = "Addresses";
+    private const string AssociationsTable = "Associations";
+    private const string CalendarsTable = "Calendars";
+    private const string ConnectionsTable = "Connections";
+    private const string ContactAutomationsTable = "ContactAutomations";
+    private const string ContactListsByContactIdName = "ContactListsByContactId";
+    private const string ContactsTable = "Contacts";
+    private const string ContactTagsByContactIdTable = "ContactTagsByContactId";
+    private const string CustomFieldOptionsTable = "CustomFieldOptions";
+    private const string CustomFieldRelationsTable = "CustomFieldRelations";
+    private const string CustomFieldsPath = "CustomFields";
+    private const string CustomFieldValuesTable = "CustomFieldValues";
+    private const string CustomObjectSchemasTableName = "CustomObjectSchemas";
+    private const string DealCustomFieldsTable = "DealCustomFields";
+    private const string DealCustomFieldValuesTable = "DealCustomFieldValues";
+    private const string DealRolesTable = "DealRoles";
+    private const string DealsTable = "Deals";
+    private const string EcomCustomersTable = "eComCustomers";
+    private const string EcomOrdersTable = "eComOrders";
+    private const string EventsTable = "Events";
+    private const string GroupsTable = "Groups";
+    private const string ListsTable = "Lists";
+    private const string MeObjectName = "Me";
+    private const string MessagesTable = "Messages";
+    private const string NotesTable = "Notes";
+    private const string PipelinesTable = "Pipelines";
+    private const string SavedResponsesTable = "SavedResponses";
+    private const string SecondaryContactsTable = "SecondaryContacts";
+    private const string SegmentsTable = "Segments";
+    private const string StagesTable = "Stages";
+    private const string TagsTable = "Tags";
+    private const string TasksTable = "Tasks";
+    private const string TaskTypesTable = "TaskTypes";
+    private const string TrackEventsTable = "TrackEvents";
+    private const string UsersTable = "Users";
+    private const string WebhooksTable = "Webhooks";
+    private const string ContactsKey = "contacts";
+
+    /// <summary>
+    /// Fields of an event of the event tracking API.
+    /// </summary>
+    private const string TRACK_EVENT_COLUMN_ACTID = "actid";
+    private const string TRACK_EVENT_COLUMN_KEY = "key";
+    private const string TRACK_EVENT_COLUMN_EVENT = "event";
+    private const string TRACK_EVENT_COLUMN_EMAIL = "email";
+
+    /// <summary>
+    /// Headers of the answers: the rate limit (see GetRateLimitInfo) and the request identifier of the service's proxy.
+    /// </summary>
+    private const string RateLimitLimitHeaderName = "RateLimit-Limit";
+    private const string rateLimitRemainingHeader = "RateLimit-Remaining";
+    private const string RayHeaderName = "CF-RAY";
+
+    /// <summary>
+    /// The catalog of the tables (ActiveCampaign.V3.Contacts and the others of the throughput figures).
+    /// </summary>
+    protected override string MainCatalog => "ActiveCampaign";
+
+    /// <summary>
+    /// The custom objects of the account, as tables (LoadCustomObjects).
+    /// </summary>
+    protected override void RegisterDataContainerMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IConnection connection, DataContainerMetadata dataContainerMetadata)
+    {
+        base.RegisterDataContainerMetadata(owner, executionOptions, sqlExecutionStep, connection, dataContainerMetadata);
+        LoadCustomObjects(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, MainCatalog);
+    }
 
     /// <summary>
     /// A single instance per provider, returned by HttpWorkerConfig.
@@ -54,11 +141,11 @@ public partial class ActiveCampaignProvider: JsonProviderFromHttpBase
     /// </summary>
     public override
     (
-        ActionResultStatus result,
-        DataContainerColumnMetadata? columnMetadataByFullyQualifiedName,
-        string? nonFatalErrorCode,
-        string? nonFatalErrorMessage,
-        string? nonFatalErrorHint
+        ActionResultStatus,
+        DataContainerColumnMetadata?,
+        string?,
+        string?,
+        string?
     ) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string fullyQualifiedName, bool raiseErrorIfNotFound)
     {
         try
@@ -140,7 +227,7 @@ public partial class ActiveCampaignProvider: JsonProviderFromHttpBase
                 throw new DraritixSystemException(owner, executionOptions, "itgenacn015", $"The columns of the table '{fullyQualifiedName}' could not be determined.", null, null, fullyQualifiedName);
             }
 
-            return (ActionResultStatus.Succes, tabelDefinitions, null, null, null);
+            return (ActionResultStatus.Successful, tabelDefinitions, null, null, null);
         }
         catch (Exception e)
         {
@@ -157,11 +244,11 @@ public partial class ActiveCampaignProvider: JsonProviderFromHttpBase
     /// </summary>
     public override
         (
-            ActionResultStatus result,
-            DataContainerColumnMetadata? columnMetadataByFullyQualifiedName,
-            string? nonFatalErrorCode,
-            string? nonFatalErrorMessage,
-            string? nonFatalErrorHint
+            ActionResultStatus,
+            DataContainerColumnMetadata?,
+            string?,
+            string?,
+            string?
             )
     GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectSpecification objectSpecification, bool raiseErrorIfNotFound)
     {
@@ -206,7 +293,7 @@ public partial class ActiveCampaignProvider: JsonProviderFromHttpBase
                 }
             }
 
-            return (ActionResultStatus.Succes, tabelDefinitions, null, null, null);
+            return (ActionResultStatus.Successful, tabelDefinitions, null, null, null);
         }
         catch (Exception e)
         {
@@ -296,9 +383,9 @@ public partial class ActiveCampaignProvider: JsonProviderFromHttpBase
 
     void UpdateSlotbasedRateLimit(GlobalState owner, ExecutionOptions executionOptions, long? hourlyRateLimit)
     {
-        // Ignores missing or non-positive limits and values equal to ajre, so a response repeating
+        // Ignores missing or non-positive limits and values equal to appliedRateLimit, so a response repeating
         // the same limit costs no lock and does not rebuild the limiter.
-        if (hourlyRateLimit is null or <= 0 || hourlyRateLimit == ajre)
+        if (hourlyRateLimit is null or <= 0 || hourlyRateLimit == appliedRateLimit)
         {
             return;
         }
@@ -316,12 +403,12 @@ public partial class ActiveCampaignProvider: JsonProviderFromHttpBase
             // Checked again under the lock because another response may have installed the same
             // limit between the first check and taking the lock. Without it, concurrent requests
             // would each replace SlotbasedRateLimit.
-            if (hourlyRateLimit == ajre)
+            if (hourlyRateLimit == appliedRateLimit)
             {
                 return;
             }
 
-            ajre = hourlyRateLimit;
+            appliedRateLimit = hourlyRateLimit;
 
             // The limit header value becomes both the slot count and the limit of a sliding window
             // of 1000 ms. A response with RateLimit-Limit 250 gives 250 slots per second,
@@ -329,7 +416,7 @@ public partial class ActiveCampaignProvider: JsonProviderFromHttpBase
             SlotbasedRateLimit = new SlotbasedRateLimit(
                 owner,
                 executionOptions,
-                SlotbasedRateLimitType.Sliding,
+                SlotbasedRateLimitType.ProviderInstance,
                 $"slots-{Name}",
                 1000,
                 DefaultSlotbasedRateLimitLengthSpecificationMs,
@@ -422,7 +509,7 @@ public partial class ActiveCampaignProvider: JsonProviderFromHttpBase
     /// <param name="owner">Global internal state. Available in all method calls.</param>
     /// <param name="executionOptions">Activation technical options. Available in all method calls.</param>
     /// <param name="sqlExecutionStep">Execution step within a SQL statement if applicable.</param>
-    protected override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    public override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     {
         DraritixTrace.WriteLine(owner, executionOptions, "Configure URLs of ActiveCampaign provider.", "itgenacn050", LoggingLevel.Debug);
 
@@ -451,15 +538,15 @@ public partial class ActiveCampaignProvider: JsonProviderFromHttpBase
     {
         ProviderAttributes result = base.GetProviderAttributes(owner, executionOptions, sqlExecutionStep);
 
-        result.Add(owner, executionOptions, new ProviderAttribute<string>(owner, executionOptions, sqlExecutionStep, typeof(ActiveCampaignProvider), "account-name", "{res:fenladex_acn_account_name}", "{res:fenladex_acn_account_name_description}", null, null, GetAccountName, SetAccountName, false, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Public, null, 10, null, true, false, false, false, false, ProviderAttributeValueKind.Default, null, false));
+        result.Add(owner, executionOptions, new ProviderAttribute<string>(owner, executionOptions, sqlExecutionStep, typeof(ActiveCampaignProvider), "account-name", "{res:fenladex_acn_account_name}", "{res:fenladex_acn_account_name_description}", null, null, GetAccountName, SetAccountName, false, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Show, null, 10, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
 
-        result.Add(owner, executionOptions, new ProviderAttribute<string>(owner, executionOptions, sqlExecutionStep, typeof(ActiveCampaignProvider), "account-id", "{res:fenladex_acn_event_account_id}", "{res:fenladex_pae_account_id}", null, null, GetAccountId, SetAccountId, false, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Public, null, 20, null, true, false, false, false, false, ProviderAttributeValueKind.Default, null, false));
+        result.Add(owner, executionOptions, new ProviderAttribute<string>(owner, executionOptions, sqlExecutionStep, typeof(ActiveCampaignProvider), "account-id", "{res:fenladex_acn_event_account_id}", "{res:fenladex_pae_account_id}", null, null, GetAccountId, SetAccountId, false, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Show, null, 20, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
 
         // The event key is displayed at the confidential level, while account name and account id
         // are public.
-        result.Add(owner, executionOptions, new ProviderAttribute<string>(owner, executionOptions, sqlExecutionStep, typeof(ActiveCampaignProvider), "event-key", "{res:fenladex_acn_event_key}", "{res:fenladex_pae_event_key}", null, null, GetEventKey, SetEventKey, false, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Confidential, null, 30, null, true, false, false, false, false, ProviderAttributeValueKind.Default, null, false));
+        result.Add(owner, executionOptions, new ProviderAttribute<string>(owner, executionOptions, sqlExecutionStep, typeof(ActiveCampaignProvider), "event-key", "{res:fenladex_acn_event_key}", "{res:fenladex_pae_event_key}", null, null, GetEventKey, SetEventKey, false, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Obfuscate, null, 30, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
 
-        result.Add(owner, executionOptions, new ProviderAttribute<bool>(owner, executionOptions, sqlExecutionStep, typeof(ActiveCampaignProvider), "retry-event-upload", "{res:fenladex_acn_retry_event_upload}", "{res:fenladex_pae_retry_event_upload}", null, (_, _, _) => true, GetRetryEventUpload, SetRetryEventUpload, false, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Secret, null, 40, null, true, false, false, false, false, ProviderAttributeValueKind.Default, null, false));
+        result.Add(owner, executionOptions, new ProviderAttribute<bool>(owner, executionOptions, sqlExecutionStep, typeof(ActiveCampaignProvider), "retry-event-upload", "{res:fenladex_acn_retry_event_upload}", "{res:fenladex_pae_retry_event_upload}", null, (_, _, _) => true, GetRetryEventUpload, SetRetryEventUpload, false, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Hide, null, 40, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
 
         return result;
     }
@@ -515,12 +602,12 @@ public partial class ActiveCampaignProvider: JsonProviderFromHttpBase
 
     public override string DefaultPassword => null;
 
-    public override Editability UserLogonCodeMode => Editability.Protected;
+    public override Editability UserLogonCodeMode => Editability.Auto;
 
     /// <summary>
     /// The password holds the API key, as its label shows, and must be supplied.
     /// </summary>
-    public override Editability PasswordMode => Editability.Mandatory;
+    public override Editability PasswordMode => Editability.Auto;
 
     public override Guid DefaultConnectionId => new (@"350B7CFD-9D44-4164-A49E-F3F815B0BCC8");
 
@@ -581,8 +668,8 @@ public partial class ActiveCampaignProvider: JsonProviderFromHttpBase
     /// </remarks>
     protected override
         (
-            bool isTextResponse,
-            string? text
+            bool,
+            string?
             )
         GetAndReadTextFromServiceResponse(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, List<NamedArray> rows, string basePath, List<JsonWalkInfo>? allFieldTypes, string url, string partitionCode, ObjectDefinition objectDefinition, JsonDatabaseColumnDefinitionCollection fields, QueryObject? queryObject, ParameterList parameters, ref int pagesRetrieved, ref long rowsRetrieved, AdditionalResultInformation additionalInfo, string? callSafeNameOverrule, bool allowRetry, bool preventRetryOnAuthenticationFailure, HashSet<string>? selectFields, out ExecutionStatistics? executionStatistics, out ODataErrorProcessingInstructions oDataErrorProcessingInstructions, NamedArrayPool? namedArrayPool)
     {

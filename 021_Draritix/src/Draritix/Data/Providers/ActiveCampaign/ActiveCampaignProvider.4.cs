@@ -7,10 +7,7 @@ using System.Net;
 using System.Net.Http;
 using System.Text;
 using Draritix.Basics;
-using Draritix.Data.Interfaces.Queries;
-using Draritix.Data.Providers.ActiveCampaign.Context;
 using Draritix.Data.Providers.ActiveCampaign.Errors;
-using Draritix.Data.Providers.ActiveCampaign.V3.Contacts;
 using Draritix.Data.Providers.OData;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -423,7 +420,7 @@ namespace Draritix.Data.Providers.ActiveCampaign
                   .ClonePredefinedAndMerge(
                                            owner
                                          , executionOptions
-                                         , CacheType.AutomaticOncePerExecution
+                                         , CacheType.Temporary
                                          , IsPublicDataSource
                                           );
 
@@ -443,7 +440,7 @@ namespace Draritix.Data.Providers.ActiveCampaign
                                                          , false
                                                          , parameters
                                                          , out ExecutionStatistics executionStatistics
-                                                         , nameContextOverrule: MeObjectName
+                                                         , callSafeNameOverrule: MeObjectName
                                                           );
             }
             catch (ValidationException validationException) when (validationException.MessageCode == "itgenoda220")
@@ -455,7 +452,7 @@ namespace Draritix.Data.Providers.ActiveCampaign
                                               Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_acn017_user_message"),
                                               Translations.
                                                   GetTranslationOfKey(owner, executionOptions, "fenladex_sql_acn017_hint")
-                                              , inner: validationException
+                                              , innerException: validationException
                                              );
 
                 transformed.Data
@@ -536,6 +533,12 @@ namespace Draritix.Data.Providers.ActiveCampaign
                                         , executionOptions
                                         , sqlExecutionStep
                                         , "itgenacn002"
+                                        , null
+                                        , Translations.GetTranslationOfKey(owner, executionOptions, GetInvalidPasswordMessage())
+                                        , null
+                                        , null
+                                        , null
+                                        , null
                                        );
         }
 
@@ -571,8 +574,8 @@ namespace Draritix.Data.Providers.ActiveCampaign
         /// <param name="namedArrayPool">The row pool to re-use row instances.</param>
         /// <returns>Indicator additional records exist and the URL to retrieve the next set.</returns>
         protected override (
-            bool   hasNext
-          , string withOutNextUrl
+            bool
+          , string
         ) ReadDataFromJsonToken(
             GlobalState                     owner,
             ExecutionOptions                executionOptions,
@@ -799,7 +802,7 @@ namespace Draritix.Data.Providers.ActiveCampaign
         /// <remarks>
         /// To be overridden by an implementation in case retry/other exception is possible.
         /// </remarks>
-        protected override (bool allowRetry, Exception ExceptionToReport) GetRecoveryInformationFromException(
+        public override (bool retryPossible, Exception exceptionToRecover) GetRecoveryInformationFromException(
             GlobalState      owner,
             ExecutionOptions executionOptions,
             Exception        ex,

@@ -13,14 +13,8 @@ using System.Xml.XPath;
 using Discretion;
 
 using Draritix.Basics;
-using Draritix.Data.ADO.NET.Impl.Core;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Source.PSql;
-using Draritix.Data.Source.PSql.Functions;
-using Draritix.Data.Source.PSql.Tables;
-using Draritix.Hosting.SSH;
-using Draritix.Query;
 
 using Newtonsoft.Json.Linq;
 
@@ -153,13 +147,13 @@ namespace Draritix.Data.Providers.ActiveCampaign
                     else
                     {
                         astrPartitionIdsToQuery =
-                            GetPartitionsToQuery(owner, executionOptions, sqlExecutionStep, od);
+                            GetPartitionsToQuery(owner, executionOptions, sqlExecutionStep, od).ToArray();
                     }
                 }
                 else
                 {
                     astrPartitionIdsToQuery =
-                        GetPartitionsToQuery(owner, executionOptions, sqlExecutionStep, od);
+                        GetPartitionsToQuery(owner, executionOptions, sqlExecutionStep, od).ToArray();
                 }
 
                 // Together with the two checks that follow, this leaves exactly one non-empty
@@ -280,7 +274,7 @@ namespace Draritix.Data.Providers.ActiveCampaign
                         ExceptionDispatchInfo.Capture(ErrorConstants.SimplifyAggregateException(owner, executionOptions, ex)).Throw();
                     }
 
-                    par = ActionResultStatus.Success;
+                    par = ActionResultStatus.Successful;
                     // Always 1 here, as exactly one partition id passed the checks above.
                     insertResponse.RowsInserted = astrPartitionIdsToQuery.Length;
                 }
@@ -320,12 +314,12 @@ namespace Draritix.Data.Providers.ActiveCampaign
                     // this method.
                     if (state.successfulCount > 0)
                     {
-                        par = ActionResultStatus.Success;
+                        par = ActionResultStatus.Successful;
                         insertResponse.RowsInserted = state.successfulCount;
                     }
                     else
                     {
-                        par = ActionResultStatus.Failure;
+                        par = ActionResultStatus.Error;
                         insertResponse.RowsInserted = 0;
                     }
                 }
@@ -417,7 +411,7 @@ namespace Draritix.Data.Providers.ActiveCampaign
         }
 
         /// <inheritdoc/>
-        protected override (string ServiceUrl, string FirstResource) GetUpdateUrlFromFilter(
+        protected override (string serviceUrl, string primaryKeyValue) GetUpdateUrlFromFilter(
             GlobalState      owner
             , ExecutionOptions executionOptions
             , ObjectDefinition objectDefinition
@@ -542,7 +536,7 @@ namespace Draritix.Data.Providers.ActiveCampaign
             // failWhenPartitionListNotAvailable is not consulted. This always reports success,
             // with null for the last two arguments of the partition info.
             return (
-                ActionResultStatus.Success
+                ActionResultStatus.Successful
               , new PartitionInfo(
                     owner
                   , executionOptions
@@ -665,7 +659,7 @@ namespace Draritix.Data.Providers.ActiveCampaign
                 string strRootObjectName =
                     GetEntityTypeName(owner, executionOptions, sqlExecutionStep, objectDefinition);
 
-                jcdData.Add(owner, executionOptions, strRootObjectName, jcdParameters);
+                jcdData.Add(strRootObjectName, jcdParameters);
             }
 
             return Newtonsoft.Json.JsonConvert.SerializeObject(
@@ -951,7 +945,7 @@ namespace Draritix.Data.Providers.ActiveCampaign
                   );
 
             CacheSettings opties =
-                PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Persistent, connection.IsPublicDataSource);
+                PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Permanent, connection.IsPublicDataSource);
 
             // The base URL is trimmed of its trailing slash before "/import/bulk_import" is
             // appended, so the path never holds a double slash.

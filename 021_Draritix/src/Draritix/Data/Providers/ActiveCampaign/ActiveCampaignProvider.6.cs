@@ -7,24 +7,14 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 
 using Draritix.Basics;
-using Draritix.Cryptography;
 using Draritix.Data;
 using Draritix.Data.Providers;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.Parsing.SqlQueryParser;
-using Draritix.Data.Providers.Parsing.SqlQueryParser.Query;
-using Draritix.Data.ScriptAnalysis;
-using Draritix.Data.Streams;
-using Draritix.Host;
-using Draritix.Host.Settings;
-using Draritix.Host.Settings.Secure;
-using Draritix.Serialization;
 
 using Microsoft.OData.Edm;
 
 using NJsonSchema.Infrastructure;
 
-using static Draritix.Data.Providers.ActiveCampaign.ActiveCampaignProviderFactory;
 
 namespace Draritix.Data.Providers.ActiveCampaign;
 
@@ -65,7 +55,7 @@ public partial class ActiveCampaignProvider
             {
                 switch (jsonWalk.DataFormat)
                 {
-                    case DataFormat.UNIX_EPOCH_SECONDS:
+                    case DataFormat.DateTimeAsUnixEpoch:
                         // ToObject<long?> lets a JSON null through as null, so the conversion
                         // receives no value rather than zero. This case reads seconds and the next
                         // reads milliseconds: 1700000000 seconds and 1700000000000 milliseconds
@@ -77,7 +67,7 @@ public partial class ActiveCampaignProvider
                                 jsonValue.ToObject<long?>());
                         break;
 
-                    case DataFormat.UNIX_EPOCH_MILLIS:
+                    case DataFormat.DateTimeAsUnixMilliEpoch:
                         result =
                             ConvertUnixEpochMilliToDateTime(
                                 owner,
@@ -85,7 +75,7 @@ public partial class ActiveCampaignProvider
                                 jsonValue.ToObject<long?>());
                         break;
 
-                    case DataFormat.DECIMAL_SECOND:
+                    case DataFormat.DecimalCommaAsSeparator:
                         {
                             // Null or empty text yields null without parsing. Other text is parsed
                             // with the nl-nl culture, where the comma is the decimal separator and
@@ -104,7 +94,7 @@ public partial class ActiveCampaignProvider
 
                         break;
 
-                    case DataFormat.CSV:
+                    case DataFormat.ArrayAsCommaSeparatedString:
                         result =
                             jsonValue is not { IsArray: true }
                                 ? null
@@ -113,8 +103,7 @@ public partial class ActiveCampaignProvider
                                     jsonValue.Values<string>());
                         break;
 
-                    case DataFormat.CSV_DISTINCT:
-                    case DataFormat.CSV_DISTINCT_SORTED:
+                    case DataFormat.ArrayAsSortedCommaSeparatedString:
                         if (jsonValue is not { IsArray: true })
                         {
                             result = null;
@@ -123,7 +112,7 @@ public partial class ActiveCampaignProvider
                         {
                             List<long?> numberValues = jsonValue.Values<long?>().ToList();
 
-                            if (jsonWalk.DataFormat == DataFormat.CSV_DISTINCT_SORTED)
+                            if (jsonWalk.DataFormat == DataFormat.ArrayAsSortedCommaSeparatedString)
                             {
                                 // The default ordering of long? puts null entries before all
                                 // numbers, then sorts the numbers ascending.
@@ -138,7 +127,7 @@ public partial class ActiveCampaignProvider
 
                         break;
 
-                    case DataFormat.SMART_BOOL:
+                    case DataFormat.BooleanAs01String:
                         {
                             // Only "0" and "1" are accepted, and null or empty text gives null.
                             // Any other text, such as "true" or "2", throws itgenacn071 with the
@@ -241,7 +230,7 @@ public partial class ActiveCampaignProvider
                             // error is not hidden.
                             try
                             {
-                                fieldValue = jsonValue.Value<String>();
+                                fieldValue = jsonValue.ToObject<String>();
                             }
                             catch (Exception)
                             {
@@ -398,14 +387,14 @@ public partial class ActiveCampaignProvider
         {
                 // The name of the column points at Deals; on 2026-12-05 each of the 65 filled values
                 // (32 distinct) in the test environment was found there.
-                ("DealActivitiesNonEmail", new[] { "deal" }, "V3", "Deals", new[] { "id" }, ForeignKeyKind.NameExceptionOnPartialMatch, "The name of the column points at Deals; on 2026-12-05 each of the 65 filled values (32 distinct) in the test environment was found there."),
+                ("DealActivitiesNonEmail", new[] { "deal" }, "V3", "Deals", new[] { "id" }, ForeignKeyKind.Candidate, "The name of the column points at Deals; on 2026-12-05 each of the 65 filled values (32 distinct) in the test environment was found there."),
 
-                ("ContactNotes", new[] { "contact_id" }, "V3", "Contacts", new[] { "id" }, ForeignKeyKind.AlwaysApply, null),
-                ("ContactGeoIps", new[] { "contact_id" }, "V3", "Contacts", new[] { "id" }, ForeignKeyKind.AlwaysApply, null),
-                ("ContactWithAutomations", new[] { "contact_id" }, "V3", "Contacts", new[] { "id" }, ForeignKeyKind.AlwaysApply, null),
-                ("ContactTrackingLogs", new[] { "contact_id" }, "V3", "Contacts", new[] { "id" }, ForeignKeyKind.AlwaysApply, null),
-                ("ContactAutomationEntryCounts", new[] { "contact_id" }, "V3", "Contacts", new[] { "id" }, ForeignKeyKind.AlwaysApply, null),
-                ("ContactBounceLogs", new[] { "contact_id" }, "V3", "Contacts", new[] { "id" }, ForeignKeyKind.AlwaysApply, null),
+                ("ContactNotes", new[] { "contact_id" }, "V3", "Contacts", new[] { "id" }, ForeignKeyKind.Key, null),
+                ("ContactGeoIps", new[] { "contact_id" }, "V3", "Contacts", new[] { "id" }, ForeignKeyKind.Key, null),
+                ("ContactWithAutomations", new[] { "contact_id" }, "V3", "Contacts", new[] { "id" }, ForeignKeyKind.Key, null),
+                ("ContactTrackingLogs", new[] { "contact_id" }, "V3", "Contacts", new[] { "id" }, ForeignKeyKind.Key, null),
+                ("ContactAutomationEntryCounts", new[] { "contact_id" }, "V3", "Contacts", new[] { "id" }, ForeignKeyKind.Key, null),
+                ("ContactBounceLogs", new[] { "contact_id" }, "V3", "Contacts", new[] { "id" }, ForeignKeyKind.Key, null),
         };
 
     /// <summary>

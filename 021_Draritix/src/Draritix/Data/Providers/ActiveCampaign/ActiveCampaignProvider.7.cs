@@ -1,7 +1,6 @@
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using Draritix.Basics;
-using Draritix.Cloud;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
 using Newtonsoft.Json;

@@ -202,7 +202,7 @@ public partial class ActiveCampaignProvider : JsonProviderFromHttpBase
                                 }
 
                                 break;
-                            case CompareOperator.LikeEnsuringWildcardAtBeginningAndEnd:
+                            case CompareOperator.Contains:
                                 queryString = filter.Field.SourceAdditionalInfo1;
 
                                 if (!string.IsNullOrEmpty(queryString))
@@ -228,7 +228,7 @@ public partial class ActiveCampaignProvider : JsonProviderFromHttpBase
                                 }
 
                                 break;
-                            case CompareOperator.Less:
+                            case CompareOperator.LessThan:
                                 (string? field, _) = EvaluateFieldSoftFilter(filter.Field.SourceAdditionalInfo3);
 
                                 if (!string.IsNullOrEmpty(field))
@@ -268,7 +268,7 @@ public partial class ActiveCampaignProvider : JsonProviderFromHttpBase
                                 }
 
                                 break;
-                            case CompareOperator.Greater:
+                            case CompareOperator.MoreThan:
                                 field = EvaluateFieldSoftFilter(filter.Field.SourceAdditionalInfo3).Item2;
 
                                 if (!string.IsNullOrEmpty(field))
@@ -330,8 +330,8 @@ public partial class ActiveCampaignProvider : JsonProviderFromHttpBase
                         }
 
                         owner.WriteTrace(
-                            executionOptions, $"Skipping field '{filter.Field?.Name}' from object '{dataObject}' for server-side filtering, since it is not a server side filterable field.",
-                            "itgenacn054");
+                            executionOptions, () => $"Skipping field '{filter.Field?.Name}' from object '{dataObject}' for server-side filtering, since it is not a server side filterable field.",
+                            "itgenacn054", LoggingLevel.Debug);
 
                         // Known columns the service cannot filter on are evaluated locally after
                         // retrieval, so the result stays correct but more rows may be fetched.
@@ -393,5 +393,65 @@ public partial class ActiveCampaignProvider : JsonProviderFromHttpBase
         // A null value becomes an empty argument value, so 'name=' is sent rather than the filter
         // being skipped.
         return WebUtility.UrlEncode(Convert.ToString(value)) ?? string.Empty;
+    }
+
+    /// <summary>
+    /// The query parameters of the lower and upper bound of a range filter on a field, as its source information names
+    /// them ("lower,upper"); none without it.
+    /// </summary>
+    private static (string?, string?) EvaluateFieldSoftFilter(string? rangeParameterNames)
+    {
+        if (string.IsNullOrEmpty(rangeParameterNames))
+        {
+            return (null, null);
+        }
+
+        var parts = rangeParameterNames.Split(',');
+
+        return (parts[0], parts.Length > 1 ? parts[1] : null);
+    }
+
+    /// <summary>
+    /// The translation of the key, formatted with the arguments.
+    /// </summary>
+    private static string Translate(GlobalState owner, ExecutionOptions executionOptions, string key, params object[] arguments)
+        => StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, key), arguments);
+
+    /// <summary>
+    /// The rows of the token under the base path.
+    /// </summary>
+    private IEnumerable<NamedArray> GetNamedArrays(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string basePath, List<JsonWalkInfo> allFieldTypes, JsonValueRef token, ObjectDefinition objectDefinition, string url, string fullQualifiedNameOverrule, NamedArrayPool namedArrayPool)
+        => ExtractRowFromJsonData(owner, executionOptions, sqlExecutionStep, objectDefinition, null, null, basePath, allFieldTypes, token, null, url, fullQualifiedNameOverrule, null, namedArrayPool).Select(row => row.Item1);
+
+    /// <summary>
+    /// A sample statement for each other table of the provider.
+    /// </summary>
+    private IEnumerable<string> GetSampleStatements(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, long? productBasedLimit)
+        => GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep).Values
+            .Where(table => table.TableName != ContactsTable)
+            .Select(table => ConstructSampleSqlStatement(owner, executionOptions, sqlExecutionStep, MainCatalog, table.SchemaName, table.TableName, null, productBasedLimit, null, null));
+}
+
+/// <summary>
+/// The separator before the next argument of a URL under construction.
+/// </summary>
+internal static class ActiveCampaignUrlBuilderExtensions
+{
+    /// <summary>
+    /// Appends '?' before the first argument and '&amp;' before each next one.
+    /// </summary>
+    internal static void AppendSeparator(this StringBuilder builder, ref bool containsQuestionMark, ref bool nextIsAmpersand)
+    {
+        if (!containsQuestionMark)
+        {
+            builder.Append('?');
+            containsQuestionMark = true;
+        }
+        else if (nextIsAmpersand)
+        {
+            builder.Append('&');
+        }
+
+        nextIsAmpersand = true;
     }
 }

@@ -1,17 +1,12 @@
 using System;
 using System.Data.Common;
 using Draritix.Basics;
-using Draritix.Data.Format;
-using Draritix.Data.Stateful;
-using Draritix.Data.Subqueries;
-using Draritix.Data.Trace;
 using Draritix.Data;
 using Newtonsoft.Json;
 using NSwag;
 
 using System.Net.Http.Headers;
 
-using Convert = Draritix.Data.Format.Convert;
 
 namespace Draritix.Data.Providers.ActiveCampaign.Me
 {

@@ -1,8 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.Format;
-using Draritix.Data.Stateful;
-using Draritix.Data.Subqueries;
-using Draritix.Data.Trace;
 using Newtonsoft.Json;
 
 namespace Draritix.Data.Providers.ActiveCampaign.TrackEvent
