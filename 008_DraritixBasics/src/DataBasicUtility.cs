@@ -105,6 +105,21 @@ public static class DataBasicUtility
     }
 
     /// <summary>
+    /// A value as text in the culture given; null for null.
+    /// </summary>
+    public static string? ConvertToString(GlobalState owner, ExecutionOptions executionOptions, object? value, IFormatProvider formatProvider)
+    {
+        return value switch
+        {
+            null => null,
+            string text => text,
+            DateTime dateTime => dateTime.ToString("O", formatProvider),
+            IFormattable formattable => formattable.ToString(null, formatProvider),
+            _ => value.ToString()
+        };
+    }
+
+    /// <summary>
     /// Name of a type without namespace, with its declaring types and the names of its type
     /// arguments, such as "Outer.Inner" or "List&lt;String&gt;".
     /// </summary>

@@ -8,6 +8,7 @@ using Draritix.Data.Providers.Inspectlet;
 using Draritix.Data.Providers.Kdbx;
 using Draritix.Data.Providers.KoopNl;
 using Draritix.Data.Providers.LinkedIn;
+using Draritix.Data.Providers.DraritixStatuspage;
 using Draritix.Data.Providers.Localazy;
 using Draritix.Data.Providers.Mkg;
 using Draritix.Data.Providers.Mollie;
@@ -95,6 +96,7 @@ public static class Providers
         ["Discourse"] = typeof(Draritix.Data.Providers.Discourse.DiscourseProvider),
         ["VismaEAccounting"] = typeof(Draritix.Data.Providers.VismaEAccounting.VismaEAccountingProvider),
         ["Localazy"] = typeof(LocalazyProvider),
+        ["DraritixStatuspage"] = typeof(DraritixStatuspageProvider),
     };
 
     /// <summary>

@@ -12,20 +12,15 @@ using System.Web;
 using System.Xml.Linq;
 using Newtonsoft.Json;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.Http;
-using Draritix.Data.Providers.Http.Encoding;
 using Draritix.Data.Providers.OData;
 using Draritix.Data.Providers.Rest;
-using Draritix.Data.Providers.Rest.Metadata;
-using Draritix.Data.Providers.Status.Persistence;
-using Draritix.Data.Providers.Status.Remote;
-using Draritix.Types.Security;
 using Microsoft.Net.Http.Headers;
 using NJsonSchema;
 using Discretion;
 
 namespace Draritix.Data.Providers.DraritixStatuspage {
+  using JsonUtility = Discretion.JsonUtility;
   /// <summary>
   /// Provider for Draritix Statuspage, the status page service of Draritix.
   /// </summary>
@@ -168,10 +163,10 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
     /// <summary>
     /// Does not answer aggregates for the lists that do not take the query options.
     /// </summary>
-    protected override (ActionResultStatus, object[] resultValues) FetchAggregatesInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, AggregateRequest[] aggregateRequests)
+    protected override (ActionResultStatus status, object[] values) FetchAggregatesInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, AggregateRequest[] aggregateRequests)
     {
       if (!PushesAggregates(owner, executionOptions, entityFields)) {
-        return (ActionResultStatus.NotAvailable, null);
+        return (ActionResultStatus.Incapable, null);
       }
 
       return base.FetchAggregatesInternal(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters, aggregateRequests);
@@ -180,10 +175,10 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
     /// <summary>
     /// Does not answer grouped aggregates for the lists that do not take the query options.
     /// </summary>
-    protected override (ActionResultStatus, IReadOnlyList<object[]> resultValues) FetchGroupedAggregatesInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, DatabaseColumn[] groupingColumns, AggregateRequest[] aggregateRequests)
+    protected override (ActionResultStatus status, IReadOnlyList<object[]> rows) FetchGroupedAggregatesInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, DatabaseColumn[] groupingColumns, AggregateRequest[] aggregateRequests)
     {
       if (!PushesAggregates(owner, executionOptions, entityFields)) {
-        return (ActionResultStatus.NotAvailable, null);
+        return (ActionResultStatus.Incapable, null);
       }
 
       return base.FetchGroupedAggregatesInternal(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters, groupingColumns, aggregateRequests);
@@ -210,8 +205,8 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
         $"No aggregate pushed to '{objectName}': Draritix Statuspage counts and groups only the lists that take the query options, not a table function, a list of the public API version 2 or an object (6.6).",
         "itgenics324",
         LoggingLevel.Debug,
-        caller: Name,
-        entity: objectName
+        providerName: Name,
+        tableName: objectName
       );
 
       return false;
@@ -325,7 +320,7 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
       foreach (IGrouping<(string Schema, string Table), (string Schema, string Table, string[] Columns, string ReferencingSchema, string ReferencingTable, string[] ReferencingColumns)> byTable in FOREIGN_KEYS.Where(f => schemas.Contains(f.Item1) && schemas.Contains(f.Item4)).GroupBy(f => (f.Item1, f.Item2))) {
         ObjectDefinition objectDefinition = dataContainerMetadata.GetObjectDefinitionByName(owner, executionOptions, sqlExecutionStep, CATALOG, byTable.Key.Schema, byTable.Key.Table);
         if (objectDefinition != null) {
-          objectDefinition.ForeignKeys = byTable.Select(f => new ForeignKeyDefinition(f.Item2 + "_" + String.Join("_", f.Item3) + "_fk", f.Item3, f.Item4, f.Item5, f.Item6, KeyGuarantee.None)).ToArray();
+          objectDefinition.ForeignKeys = byTable.Select(f => new ForeignKeyDefinition(f.Item2 + "_" + String.Join("_", f.Item3) + "_fk", f.Item3, f.Item4, f.Item5, f.Item6, KeyGuarantee.Declared)).ToArray();
         }
       }
     }
@@ -1036,7 +1031,7 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
         $"Registered {registered:N0} tables of Draritix Statuspage in the schemas {String.Join(", ", schemas.OrderBy(s => s, StringComparer.Ordinal))}.",
         "itgenics322",
         LoggingLevel.Debug,
-        rowcount: registered
+        quantity: registered
       );
     }
 
@@ -1072,7 +1067,7 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
         null,
         false,
         table.KeyColumns.Length == 1 ? table.KeyColumns[0] : null,
-        ODataFieldSelectionMethod.Select,
+        ODataFieldSelectionMethod.NotRequired,
         null,
         GenericProvider.STATIC_AVG_LATENCY_MS,
         GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE,
@@ -1386,7 +1381,7 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
 
     public override Editability UserLogonCodeMode => Editability.Hidden;
 
-    public override Editability PasswordMode => Editability.Optional;
+    public override Editability PasswordMode => Editability.Auto;
 
     /// <summary>
     /// This identifier is used to isolate user settings between connections.
@@ -1475,7 +1470,7 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
         true,
         true,
         true,
-        ProviderAttributeValueDisplaySecurityLevel.Editable,
+        ProviderAttributeValueDisplaySecurityLevel.Show,
         null,
         ProviderAttributeCategories.Connection.DisplayOrderBandStart + 10,
         ProviderAttributeCategories.Connection,
@@ -1505,7 +1500,7 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
         true,
         true,
         true,
-        ProviderAttributeValueDisplaySecurityLevel.Editable,
+        ProviderAttributeValueDisplaySecurityLevel.Show,
         null,
         ProviderAttributeCategories.Authentication.DisplayOrderBandStart + 20,
         ProviderAttributeCategories.Authentication,
@@ -1527,7 +1522,7 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
     ///
     /// {gen}
     /// </summary>
-    protected override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    public override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     {
       DraritixTrace.WriteLine(
         owner,
@@ -1653,7 +1648,7 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
           Me = SendJson(owner, executionOptions, sqlExecutionStep, "GET", Url("/api/v1/tenant/me", isPublic: false), body: null, headers: null, isWrite: false, allowRetry: true, objectDefinition: null, parameters: null, callSafeName: "tenant/me");
           Role = JsonUtility.GetPropertyText(Me, "role");
         }
-        catch (Exception e) when (String.Equals(e.GetMessageCode(owner, executionOptions), "itgensts005", StringComparison.Ordinal))
+        catch (Exception e) when (String.Equals(e.GetMessageCode(owner, executionOptions, null), "itgensts005", StringComparison.Ordinal))
         {
           // A token of scope superuser reaches /api/v1/tenant/me only with a tenant through Status-Tenant.
 
@@ -1711,7 +1706,7 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
     internal CacheSettings GetUncachedSettings(GlobalState owner, ExecutionOptions executionOptions) => PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(
       owner,
       executionOptions,
-      CacheType.None,
+      CacheType.Temporary,
       IsPublicDataSource);
 
     /// <summary>
@@ -1739,9 +1734,9 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
             allowRetry,
             false,
             parameters,
-            mockResult: null,
-            statisticsCallback: null,
-            returnAllErrors: true,
+            dataContainerIdOverrule: null,
+            dataContainerAliasOverrule: null,
+            throwExceptionOnNonSuccessfulStatusCode: true,
             out _,
             out ODataErrorProcessingInstructions _,
             null,
@@ -1765,13 +1760,13 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
           parameters,
           out _,
           out ODataErrorProcessingInstructions _,
-          accept: "application/json",
+          acceptMimeType: "application/json",
           contentType: body == null ? null : "application/json; charset=utf-8",
-          useMediaType: true,
-          false /* enableTransactions */,
-          httpWebResponsePayloadReadTimeout: null,
+          authenticate: true,
+          preventRetryOnAuthenticationFailure: false,
+          partitionCode: null,
           method: method,
-          callSafeName: callSafeName,
+          callSafeNameOverrule: callSafeName,
           true,
           null,
           null);
@@ -1809,10 +1804,10 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
           owner,
           executionOptions,
           $"Draritix Statuspage answered no calls left in this window; the next request waits {waitMs:N0} ms until the window ends.",
-          code: "itgenics308",
+          messageId: "itgenics308",
           loggingLevel: LoggingLevel.Info,
-          duration: waitMs,
-          caller: Name
+          durationMs: waitMs,
+          providerName: Name
         );
 
         SetNextPreRequestDelayMs(owner, executionOptions, Math.Max(GetNextPreRequestDelayMs(owner, executionOptions), waitMs));
@@ -1821,23 +1816,23 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
       return new RateLimitInfo(
         owner,
         executionOptions,
-        minuteRetrievalsSecondLimit: null,
-        minuteRetrievalsSecondLast: null,
-        minuteRetrievalsSecondActual: null,
-        minuteRetrievalsSecondReset: null,
-        minuteRetrievalsMinuteLimit: null,
-        minuteRetrievalsMinuteLast: null,
-        minuteRetrievalsMinuteReset: null,
+        consumptionLastCall: null,
+        dailyLimit: null,
+        dailyLastRemaining: null,
+        dailyLimitResetDateUtc: null,
+        hourlyLimit: null,
+        hourlyLastRemaining: null,
+        hourlyLimitResetDateUtc: null,
 
         limit,
         remaining,
         resetTime,
 
-        retrievalsMinuteLimit: null,
-        retrievalsMinuteRemaining: null,
-        retrievalsMinuteReset: null,
+        secondlyLimit: null,
+        secondlyLastRemaining: null,
+        secondlyResetDateUtc: null,
 
-        partitionName: partitionCode,
+        partitionCode: partitionCode,
         objectDefinition,
         remoteCorrelationIds
       );
@@ -1868,14 +1863,14 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
       OData4Error error = new OData4Error(
         owner,
         executionOptions,
-        messageCode: messageCode,
+        code: messageCode,
         message: messageText,
-        remoteMessage: null,
-        correlationId: null,
-        requestId: null,
-        timestampUtc: occurredUtc,
-        caller: Name,
-        entity: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
+        innerErrorCode: null,
+        description: null,
+        documentation: null,
+        occurredUtc: occurredUtc,
+        providerName: Name,
+        objectName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
         partitionCode: partitionCode
       );
 
@@ -1883,9 +1878,9 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
 
       return new ODataErrorProcessingInstructions(
         error,
-        isLimitReached: isTooManyRequests,
-        isTimeoutRetryable: isTooManyRequests,
-        isDataMissing: false
+        isApiOverload: isTooManyRequests,
+        isRecoverable: isTooManyRequests,
+        isIgnorable: false
       );
     }
 
@@ -1949,7 +1944,7 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
 
     public override bool IsDataModelStatic => false;
 
-    public override (ActionResultStatus result, PartitionInfo partitions) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable) => (ActionResultStatus.Data, new PartitionInfo(owner, executionOptions, Manager, this, collection: null, defaultUsedPartitionNames: null));
+    public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable) => (ActionResultStatus.Successful, new PartitionInfo(owner, executionOptions, Manager, this, partitions: null, defaultPartitions: null));
 
     #endregion
 
@@ -1995,7 +1990,7 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
     /// <summary>
     /// Shapes an answer into one row per element and follows the next page of a paged list.
     /// </summary>
-    protected override (bool additionalResultInformation, string nextPageServiceUrl) ReadDataFromJsonToken(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, JsonValueRef token, ExecutionStatistics executionStatistics, string basePath, List<JsonWalkInfo> allFieldTypes, List<NamedArray> rows, ObjectDefinition objectDefinition, JsonDatabaseColumnDefinitionCollection fields, QueryObject queryObject, ParameterList parameters, ref long rowsRetrieved, AdditionalResultInformation additionalResultInformation, string url, string partitionCode, HashSet<string> selectFields, string fullQualifiedNameOverrule, NamedArrayPool namedArrayPool)
+    protected override (bool, string) ReadDataFromJsonToken(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, JsonValueRef token, ExecutionStatistics executionStatistics, string basePath, List<JsonWalkInfo> allFieldTypes, List<NamedArray> rows, ObjectDefinition objectDefinition, JsonDatabaseColumnDefinitionCollection fields, QueryObject queryObject, ParameterList parameters, ref long rowsRetrieved, AdditionalResultInformation additionalResultInformation, string url, string partitionCode, HashSet<string> selectFields, string fullQualifiedNameOverrule, NamedArrayPool namedArrayPool)
     {
       if (GetTable(objectDefinition) is not StatuspageTable table)
       {
@@ -2528,7 +2523,7 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
 
       string key = InsertOne(owner, executionOptions, sqlExecutionStep, table, objectDefinition, ToValues(parameters).ToList());
 
-      return (ActionResultStatus.Data, new InsertResponse(key, 1));
+      return (ActionResultStatus.Successful, new InsertResponse(key, 1, null));
     }
 
     /// <summary>One insert per row, or one upload of all rows for the upload table.</summary>
@@ -2546,7 +2541,7 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
         throw Refused(owner, executionOptions, "itgenics316", "fenladex_ics_write_not_supported_par2", "insert", table.Name);
       }
 
-      ValidateObjectUse(owner, executionOptions, sqlExecutionStep, objectDefinition);
+      ValidateObjectUse(owner, executionOptions, sqlExecutionStep, objectDefinition, queryObject: null);
 
       DatabaseColumn[] columns = inputResultSet.Fields.ToArray();
       var rows = (inputResultSet.Data ?? new List<ISparseArray>()) as IList<ISparseArray>;
@@ -2567,7 +2562,7 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
           rows.Select(row => columns.Select(column => (column.Name, row[column.Position])).ToList()).ToList()
         );
 
-        return (ActionResultStatus.Data, new InsertResponse(null, uploaded));
+        return (ActionResultStatus.Successful, new InsertResponse(null, uploaded, null));
       }
 
       long inserted = 0;
@@ -2581,7 +2576,7 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
         inserted++;
       }
 
-      return (ActionResultStatus.Data, new InsertResponse(null, inserted));
+      return (ActionResultStatus.Successful, new InsertResponse(null, inserted, null));
     }
 
     /// <summary>Whether a table is the upload of parties.</summary>
@@ -2628,7 +2623,7 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
         $"Uploaded {rows.Count:N0} parties to Draritix Statuspage: outcome '{JsonUtility.GetPropertyText(answer, "outcome")}', {JsonUtility.GetPropertyText(answer, "tenantsAdded")} added, {JsonUtility.GetPropertyText(answer, "tenantsChanged")} changed, {JsonUtility.GetPropertyText(answer, "partiesAbsent")} absent.",
         "itgenics321",
         LoggingLevel.Info,
-        rowcount: rows.Count
+        quantity: rows.Count
       );
 
       return rows.Count;
@@ -2650,7 +2645,7 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
 
       foreach (SimpleFilter filter in queryObject.GetAllFilters())
       {
-        if (filter.CompareOperator != CompareOperator.Equal || filter.Field == null || filter.Value is DatabaseColumn)
+        if (filter.CompareOperator != CompareOperator.Equals || filter.Field == null || filter.Value is DatabaseColumn)
         {
           return null;
         }
@@ -2761,7 +2756,7 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
 
       SendWrite(owner, executionOptions, sqlExecutionStep, table, route.Method, path, body, headers, allowRetry: IsIdempotent(route.Method) && !route.IfMatch, objectDefinition);
 
-      return (ActionResultStatus.Data, 1);
+      return (ActionResultStatus.Successful, 1);
     }
 
     /// <summary>A deletion by the path of its record.</summary>
@@ -2780,7 +2775,7 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
 
       SendWrite(owner, executionOptions, sqlExecutionStep, table, route.Method, FillPath(owner, executionOptions, table, route.Path, key), null, null, allowRetry: true, objectDefinition);
 
-      return (ActionResultStatus.Data, 1);
+      return (ActionResultStatus.Successful, 1);
     }
 
     #endregion

@@ -57,9 +57,29 @@ public abstract partial class HttpBasedProvider
         => DelayBeforeRequestWhenRequired(owner, executionOptions, sqlExecutionStep, url, partitionCode, objectDefinition);
 
     /// <summary>
-    /// Waits before a request when the source asks for it; returns the milliseconds waited.
+    /// Waits before a request when the source asks for it (the delay that <see cref="SetNextPreRequestDelayMs"/> set, once); returns the milliseconds waited.
     /// </summary>
-    protected virtual double DelayBeforeRequestWhenRequired(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string url, string partitionCode, ObjectDefinition objectDefinition) => 0;
+    protected virtual double DelayBeforeRequestWhenRequired(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string url, string partitionCode, ObjectDefinition objectDefinition)
+    {
+        long delayMs = System.Threading.Interlocked.Exchange(ref nextPreRequestDelayMs, 0L);
+
+        if (delayMs > 0L)
+        {
+            executionOptions.CancellationToken.WaitHandle.WaitOne(TimeSpan.FromMilliseconds(delayMs));
+            executionOptions.CancellationToken.ThrowIfCancellationRequested();
+        }
+
+        return delayMs;
+    }
+
+    private long nextPreRequestDelayMs;
+
+    /// <summary>
+    /// The milliseconds the next request waits before it is sent, as the source asked.
+    /// </summary>
+    protected long GetNextPreRequestDelayMs(GlobalState owner, ExecutionOptions executionOptions) => System.Threading.Interlocked.Read(ref nextPreRequestDelayMs);
+
+    protected void SetNextPreRequestDelayMs(GlobalState owner, ExecutionOptions executionOptions, long delayMs) => System.Threading.Interlocked.Exchange(ref nextPreRequestDelayMs, delayMs);
 
     double IHttpBasedProvider.DelayAfterRequestWhenRequired(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string url, string partitionCode, ObjectDefinition objectDefinition, ExecutionStatistics executionStatistics)
         => DelayAfterRequestWhenRequired(owner, executionOptions, sqlExecutionStep, url, partitionCode, objectDefinition, executionStatistics);

@@ -742,6 +742,22 @@ public class ODataFilterCollection: List<ODataFilter>
     }
 
     /// <summary>
+    /// Checks that each filter, at every level, is of one kind: a condition in text or a group of child filters.
+    /// </summary>
+    public void CheckTypes(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        foreach (ODataFilter filter in this)
+        {
+            if (string.IsNullOrEmpty(filter.FilterText) == (filter.ChildFilters == null))
+            {
+                throw new DraritixSystemException(owner, executionOptions, "itgenoda941", $"An OData filter must be either a condition or a group of filters: '{filter}'.");
+            }
+
+            filter.ChildFilters?.CheckTypes(owner, executionOptions);
+        }
+    }
+
+    /// <summary>
     /// Simplifies the OData filters by reducing all nested child filters to a single filter,
     /// then collapsing stretches of consecutive filters that use the same logical operator into one
     /// filter made of all their children combined with them.
