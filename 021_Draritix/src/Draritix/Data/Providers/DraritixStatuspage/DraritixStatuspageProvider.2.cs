@@ -1717,6 +1717,7 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
 
       string answer;
 
+      try {
       if (String.Equals(method, "GET", StringComparison.Ordinal)) {
         answer = HttpWorker.GetInternal(
             owner,
@@ -1770,6 +1771,19 @@ namespace Draritix.Data.Providers.DraritixStatuspage {
           true,
           null,
           null);
+      }
+      }
+      catch (DraritixHttpException exception) when (exception.ResponsePayload != null)
+      {
+        // An error answer of the service is raised with its message code and text (GetErrorFromResponseContent); one it gives none for as it came.
+        Exception refusal = GetErrorFromResponseContent(owner, executionOptions, sqlExecutionStep, exception.ResponsePayload.Payload, objectDefinition, null, null, exception.ResponsePayload, parameters, url, DateTime.UtcNow)?.GetException(owner, executionOptions, objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep) ?? callSafeName);
+
+        if (refusal == null)
+        {
+          throw;
+        }
+
+        throw refusal;
       }
 
       return JsonUtility.ParseJson(answer);
