@@ -10,6 +10,7 @@ using Draritix.Data.Providers.KoopNl;
 using Draritix.Data.Providers.LinkedIn;
 using Draritix.Data.Providers.DraritixStatuspage;
 using Draritix.Data.Providers.Localazy;
+using Draritix.Data.Providers.Smartsheet;
 using Draritix.Data.Providers.Mkg;
 using Draritix.Data.Providers.Mollie;
 using Draritix.Data.Providers.MySql;
@@ -97,6 +98,7 @@ public static class Providers
         ["VismaEAccounting"] = typeof(Draritix.Data.Providers.VismaEAccounting.VismaEAccountingProvider),
         ["Localazy"] = typeof(LocalazyProvider),
         ["DraritixStatuspage"] = typeof(DraritixStatuspageProvider),
+        ["Smartsheet"] = typeof(SmartsheetProvider),
     };
 
     /// <summary>

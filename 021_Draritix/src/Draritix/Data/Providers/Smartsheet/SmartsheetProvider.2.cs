@@ -5,7 +5,6 @@ using System.Text.Json.Nodes;
 
 using App.Discretion;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.REST;
 using Draritix.Basics;
 
 public partial class SmartsheetProvider
@@ -110,7 +109,7 @@ public partial class SmartsheetProvider
         foreach (
             System.Linq.IGrouping<(string, string), (string, string, ForeignKeyDefinition)> igFk
                 in
-                 keyRelations
+                 _dependencyColumns
                     .Select(
                         relation =>
                         (
@@ -122,12 +121,12 @@ public partial class SmartsheetProvider
                                 , relation.Item4
                                 , relation.Item5
                                 , relation.Item6
-                                , KeyGuarantee.None
+                                , KeyGuarantee.Declared
                             )
                         )
                     )
                     .Concat(
-                        documentedRelations
+                        _foreignKeyColumns
                             .Select(
                 pseudoRelation =>
                     (
@@ -139,8 +138,8 @@ public partial class SmartsheetProvider
                             , pseudoRelation.Item4
                             , pseudoRelation.Item5
                             , pseudoRelation.Item6
-                            , KeyGuarantee.None
-                            , ForeignKeyKind.PseudoForeignKey
+                            , KeyGuarantee.Declared
+                            , ForeignKeyKind.Textual
                             , pseudoRelation.Item7
                         )
                     ))).GroupBy(fk => (fk.Item1, fk.Item2))
@@ -173,7 +172,7 @@ public partial class SmartsheetProvider
     /// </summary>
     public override ProviderGlossary GetGlossary(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return glossary;
+        return _providerGlossary;
     }
 
     /// <summary>
@@ -278,7 +277,7 @@ public partial class SmartsheetProvider
                           null,
                           false,
                           primaryKeyField,
-                          ODataFieldSelectionMethod.AllowFieldSelectWithQueryParameterSFEmulatedThroughFieldFiltering,
+                          ODataFieldSelectionMethod.NotRequired,
                           null,
                           GetSheetRateLimits(predefinedDomain).NQueriesPerTokenGivenPerWindow,
                           GetSheetRateLimits(predefinedDomain).WindowDurationInMillisecondsOfQueryThrottling,

@@ -1,5 +1,3 @@
-using Draritix.Data.Concrete;
-using Draritix.Data.Providers.OData.Formatters;
 
 using System;
 using System.Data.Common;
@@ -10,20 +8,7 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 using App.Discretion;
 using Draritix.Data.Providers;
-using Draritix.Data.Providers.Exceptions;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.APIs.Json;
-using Draritix.Data.Providers.OData.Expressions;
-using Draritix.Data.Providers.OData.Expressions.Json;
-using Draritix.Data.Providers.OData.Expressions.SyntaxNode.Predicates.LogicalOperators;
-using Draritix.Data.Providers.OData.Expressions.SyntaxNode.Predicates.LogicalOperators.LogicalComparisonOperators;
-using Draritix.Data.Providers.OData.Materialize;
-using Draritix.Data.Remote.Json.Grids.rfc7159;
-using Draritix.Data.Providers.UserInterfaces.ProviderAttributes;
-using Draritix.Data.Providers.Validators.Adl;
-using Draritix.JsonPathLite;
-using Draritix.LogicalExpression.LogicalOperators;
-using Draritix.LogicalExpression.LogicalOperators.LogicalComparisonOperators;
 using Draritix.Basics;
 
 namespace Draritix.Data.Providers.Smartsheet
@@ -778,7 +763,7 @@ namespace Draritix.Data.Providers.Smartsheet
             get
             {
                 return
-                    Editability.Yes;
+                    Editability.Auto;
             }
         }
 
@@ -1012,9 +997,9 @@ namespace Draritix.Data.Providers.Smartsheet
                         return
                             REGION_US;
                     },
-                    (_owner, _executionOptions, _sqlExecutionStep) => { return this.GetRegionValue(_owner, _executionOptions, _sqlExecutionStep); },
-                    (_owner, _executionOptions, _sqlExecutionStep, _) => this.SetRegionValue(_owner, _executionOptions, _sqlExecutionStep, _),
-                    true, true, true, false, ProviderAttributeValueDisplaySecurityLevel.Public,
+                    (_owner, _executionOptions, _sqlExecutionStep) => { return this.Region; },
+                    (_owner, _executionOptions, _sqlExecutionStep, _) => this.Region = _,
+                    true, true, true, false, ProviderAttributeValueDisplaySecurityLevel.Show,
                     null,
                     ProviderAttributeCategories.Connection.DisplayOrderBandStart + 10,
                     ProviderAttributeCategories.Connection,
@@ -1023,7 +1008,7 @@ namespace Draritix.Data.Providers.Smartsheet
                     false,
                     false,
                     false, 
-                    ProviderAttributeValueKind.Arbitrary, null, false
+                    ProviderAttributeValueKind.Text, null, false
                 )
             );
 
@@ -1046,7 +1031,7 @@ namespace Draritix.Data.Providers.Smartsheet
         /// <summary>
         /// May be overridden to check the URLs before executing.
         /// </summary>
-        protected override void CheckUrls(
+        public override void CheckUrls(
             GlobalState owner,
             ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep)
@@ -1058,7 +1043,7 @@ namespace Draritix.Data.Providers.Smartsheet
             // An unknown region therefore fails the connection even when the region would not be
             // used to build the URL. The comparison is ordinal, so it is case-sensitive: a region
             // that differs from a listed code only in case is rejected.
-            if (!regionCodes.Contains(Region, StringComparer.Ordinal))
+            if (!REGIONS.Contains(Region, StringComparer.Ordinal))
             {
                 throw
                     new ValidationException(owner, executionOptions,

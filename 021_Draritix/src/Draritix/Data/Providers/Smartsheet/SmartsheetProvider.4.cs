@@ -241,7 +241,7 @@ public partial class SmartsheetProvider
     return
       PredefinedCacheSettings
         .AllUserDisabledSettings
-        .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Default, IsPublicDataSource);
+        .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
   }
 
   /// <summary>
@@ -782,7 +782,7 @@ public partial class SmartsheetProvider
   /// <summary>
   /// Smartsheet provider does not support partitions.
   /// </summary>
-  public override (ActionResultStatus Status,PartitionInfo PartitionInfo) GetPartitionsUncached(
+  public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(
     GlobalState                owner,
     ExecutionOptions           executionOptions,
     SqlExecutionStep?          sqlExecutionStep,
@@ -791,7 +791,7 @@ public partial class SmartsheetProvider
   {
     // Success with an empty partition description, so callers proceed without any partition.
     return
-      (ActionResultStatus.Success,
+      (ActionResultStatus.Successful,
         new PartitionInfo(
           owner,
           executionOptions,
@@ -964,7 +964,7 @@ public partial class SmartsheetProvider
     // knownEndpoints. For example, "/sheets" becomes "/sheets?page=1&pageSize=1". A base URL that
     // already has a query string would not match.
     if (string.IsNullOrEmpty(filterQueryParameter)
-        && knownEndpoints.Contains(baseUrl)
+        && _functionRoutesWithoutRegion.Contains(baseUrl)
        )
     {
       return
@@ -1062,7 +1062,7 @@ public partial class SmartsheetProvider
         parameters
       );
 
-    return GetSheetRows(all, allFieldTypes, fields, serviceUrl, partitionCode, selectFields, namedArrayPool);
+    return ReadRowsFromJsonArray(all, new JsonArray(ReadObjects(all).Select(row => row.Parent == null ? row : row.DeepClone()).ToArray()), allFieldTypes, fields, serviceUrl, partitionCode, selectFields, namedArrayPool);
   }
 
   /// <summary>
@@ -1298,9 +1298,6 @@ public partial class SmartsheetProvider
 
       case ObjectKind.Locale:
         return GetLocales(all);
-
-      case ObjectKind.Node:
-        return GetNodeRows(all);
 
       default:
         throw new DraritixSystemException(all.GlobalState, all.ExecutionOptions, "itgensmk313", $"No reader for Smartsheet object '{all.Session}'.");

@@ -5,7 +5,6 @@ using System.Text.Json.Nodes;
 
 using App.Discretion;
 using Draritix.Basics;
-using Draritix.Data.Providers.Background;
 using Draritix.Data.Providers.OData;
 
 namespace Draritix.Data.Providers.Smartsheet;
@@ -24,8 +23,8 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase {
         // The first matching filter wins. Greater-than and greater-or-equal return the same value,
         // and filters on other fields or with other operators are passed over.
         foreach (SimpleFilter filter in queryObject.GetAllFilters()) {
-            if ((filter.CompareOperator == CompareOperator.GreaterThanOrEqual ||
-                 filter.CompareOperator == CompareOperator.GreaterThan) &&
+            if ((filter.CompareOperator == CompareOperator.MoreThanOrEqual ||
+                 filter.CompareOperator == CompareOperator.MoreThan) &&
                 string.Equals(filter.Field?.Name,
                               fieldName,
                               StringComparison.OrdinalIgnoreCase)) {
@@ -369,7 +368,7 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase {
 
     #endregion Insert helper functions
 
-    protected override (ActionResultStatus ActionResultCode, InsertResponse InsertResponse) InsertReturningMessage(GlobalState owner,
+    protected override (ActionResultStatus, InsertResponse) InsertReturningMessage(GlobalState owner,
                                                                                                                    ExecutionOptions executionOptions,
                                                                                                                    SqlExecutionStep sqlExecutionStep,
                                                                                                                    EntityFieldCollection entityFields,
@@ -495,7 +494,7 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase {
 
         // The affected count is always 1, since each branch sends a single create or update.
         return (
-                   ActionResultStatus.Ok,
+                   ActionResultStatus.Successful,
                    new InsertResponse(rowId,
                                       1,
                                       answer?.ToJsonString())

@@ -7,7 +7,6 @@ using System.Text.Json.Nodes;
 using App.Discretion;
 
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.OData;
 
 namespace Draritix.Data.Providers.Smartsheet;
@@ -15,7 +14,7 @@ namespace Draritix.Data.Providers.Smartsheet;
 // Smartsheet
 public partial class SmartsheetProvider : JsonProviderFromHttpBase
 {
-    public override (ActionResultStatus status, InsertResponse response) InsertBulk(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, EntityFieldCollection fields, ResultSet? inputResultSet, long? maxBatchSizeRows, string partitionCode, int maxBatchRetryCount, int retryBatchIntervalMs, long retryMaxBatchAcceptableFailedRows)
+    public override (ActionResultStatus, InsertResponse) InsertBulk(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, EntityFieldCollection fields, ResultSet? inputResultSet, long? maxBatchSizeRows, string partitionCode, int maxBatchRetryCount, int retryBatchIntervalMs, long retryMaxBatchAcceptableFailedRows)
     {
         // A request context is only built on an open connection. Otherwise the null falls back to
         // the base implementation below.
@@ -23,7 +22,7 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
 
         // Anything other than cell or row inserts, or input with no data or fields, goes to the
         // generic path.
-        if (queryObject == null || (queryObject.LogicalObject != ObjectKind.Cell && queryObject.LogicalObject != ObjectKind.Row2) || inputResultSet?.Data == null || inputResultSet.Fields == null)
+        if (queryObject == null || (queryObject.Kind != ObjectKind.Cell && queryObject.Kind != ObjectKind.Row2) || inputResultSet?.Data == null || inputResultSet.Fields == null)
         {
             return base.InsertBulk(owner, executionOptions, sqlExecutionStep, fields, inputResultSet, maxBatchSizeRows, partitionCode, maxBatchRetryCount, retryBatchIntervalMs, retryMaxBatchAcceptableFailedRows);
         }
@@ -32,10 +31,10 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
         // returned.
         if (!LicenseUtility.IsModuleLicensed(owner, executionOptions, "DraritixSqlInsert"))
         {
-            throw new DraritixLicenceException(owner, executionOptions, "itgenlic433", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_lic433_user_message"), Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_lic433_hint"), null, null, queryObject.QueryObject.CallSafeName);
+            throw new DraritixLicenceException(owner, executionOptions, "itgenlic433", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_lic433_user_message"), Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_lic433_hint"), null, null, queryObject.ObjectDefinition.CallSafeName);
         }
         
-        ValidateObjectUse(owner, executionOptions, sqlExecutionStep, queryObject.QueryObject, null);
+        ValidateObjectUse(owner, executionOptions, sqlExecutionStep, queryObject.ObjectDefinition, null);
 
         // Clamps the batch to 1..500 rows; null means 500. For example, 0 becomes 1 and 2000
         // becomes 500, so the int cast cannot overflow.
@@ -44,7 +43,7 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
 
         var logicalBulkElements = inputResultSet
             .Data
-            .Select(i => new SheetRequestContext(this, owner, executionOptions, sqlExecutionStep, queryObject.LogicalObject, queryObject.QueryObject, null, BuildParameters(owner, executionOptions, inputResultSet, i)))
+            .Select(i => new SheetRequestContext(this, owner, executionOptions, sqlExecutionStep, queryObject.Kind, queryObject.ObjectDefinition, null, BuildParameters(owner, executionOptions, inputResultSet, i)))
             .ToList();
         
         long rowsWritten = 0;
@@ -52,7 +51,7 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
 
         try
         {
-            if (queryObject.LogicalObject == ObjectKind.Cell)
+            if (queryObject.Kind == ObjectKind.Cell)
             {
                 UpsertRowsBySheet(logicalBulkElements, batchSize, ref rowsWritten, ref requests);
             }
@@ -73,13 +72,9 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
 
         // The statistics are only updated when every request succeeded.
         var durationMs = (DateTime.UtcNow - start).TotalMilliseconds;
-        BulkInsertRowCount += rowsWritten;
-        BulkInsertDurationTotalMs += durationMs;
-        BulkInsertDurationMaxMs = Math.Max(BulkInsertDurationMaxMs, durationMs);
-        BulkInsertCount++;
-        BulkInsertPageCount += requests;
+        RegisterBulkInsert(rowsWritten, requests, (long)durationMs);
 
-        return (ActionResultStatus.Succeeded, new InsertResponse(null, rowsWritten, null));
+        return (ActionResultStatus.Successful, new InsertResponse(null, rowsWritten, null));
     }
 
     private static ParameterList BuildParameters(
@@ -124,7 +119,7 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
     {
         // Each sheet needs its own request URL, so inputs are split by sheet_id, compared
         // case-sensitively.
-        foreach (var queriesPerSheet in logicalBulkElements.GroupBy(o => o.GetParameterSafe("sheet_id"), StringComparer.Ordinal))
+        foreach (var queriesPerSheet in logicalBulkElements.GroupBy(o => o.GetString("sheet_id"), StringComparer.Ordinal))
         {
             var cellsByRow = new Dictionary<long, Dictionary<long, JsonNode?>>();
             // Keeps rows in the order they were first seen, so batches follow input order without
@@ -140,8 +135,8 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
 
                 // Row and column ids are required for every cell. A missing id fails the whole
                 // insert before anything is sent for later sheets.
-                var rowId = query.GetParameterNullableLongSafe("row_id") ?? throw query.CreateError("fenladex_smk_column_required_par1", "row_id");
-                var columnId = query.GetParameterNullableLongSafe("column_id") ?? throw query.CreateError("fenladex_smk_column_required_par1", "column_id");
+                var rowId = query.GetLong("row_id") ?? throw query.CreateException("fenladex_smk_column_required_par1", "row_id");
+                var columnId = query.GetLong("column_id") ?? throw query.CreateException("fenladex_smk_column_required_par1", "column_id");
 
                 if (!cellsByRow.TryGetValue(rowId, out var cellsByColumn))
                 {
@@ -181,7 +176,7 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
                     })
                     .ToArray());
 
-                transmitter.CallODataJsonBodyRelativeAsObject(
+                transmitter.SendJson(
                     "PUT"
                     , $"/sheets/{UrlEncode(queriesPerSheet.Key)}/rows"
                     , rows                    
@@ -212,8 +207,8 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
             var transmitter = logicalBulkElements[offset];
             transmitter.ValidateKnownParameters(["sheet_id", "to_top"]);
 
-            var sheetId = transmitter.GetParameterSafe("sheet_id");
-            var toTop = transmitter.GetParameterBooleanNullableSafe("to_top") ?? false;
+            var sheetId = transmitter.GetString("sheet_id");
+            var toTop = transmitter.GetBoolean("to_top") ?? false;
 
             // The first input of a run is always included, so each pass moves offset forward by at
             // least 1.
@@ -225,12 +220,12 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
                 var query = logicalBulkElements[end];
                 query.ValidateKnownParameters(["sheet_id", "to_top"]);
 
-                if (query.GetParameterSafe("sheet_id") != sheetId)
+                if (query.GetString("sheet_id") != sheetId)
                 {
                     break;
                 }
 
-                if ((query.GetParameterBooleanNullableSafe("to_top") ?? false) != toTop)
+                if ((query.GetBoolean("to_top") ?? false) != toTop)
                 {
                     break;
                 }
@@ -246,7 +241,7 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
                 .Select(_ => toTop ? (JsonNode?)new JsonObject { ["toTop"] = true } : new JsonObject { ["toBottom"] = true })
                 .ToArray());
 
-            var response = transmitter.CallODataJsonBodyRelativeAsObject(
+            var response = transmitter.SendJson(
                 "POST"
                 , $"/sheets/{UrlEncode(sheetId)}/rows"
                 , rows
@@ -259,7 +254,7 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
             if (created != batchCount)
             {
                 throw new DraritixSystemException(
-                    transmitter.GlobalState
+                    transmitter.Owner
                     , transmitter.ExecutionOptions
                     , "itgensmk316"
                     , $"Smartsheet was asked to add {batchCount:N0} rows to sheet {sheetId} but answered {created:N0}."
@@ -273,7 +268,7 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
         }
     }
 
-    protected override (ActionResultStatus status, long count) UpdateReturningMessage(GlobalState owner, ExecutionOptions executionOptions, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList? parameters, SqlExecutionStep sqlExecutionStep, string partition)
+    protected override (ActionResultStatus, long) UpdateReturningMessage(GlobalState owner, ExecutionOptions executionOptions, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList? parameters, SqlExecutionStep sqlExecutionStep, string partition)
     {
         var queryObject2 = CreateRequestContext(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters);
 
@@ -282,16 +277,16 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
             return base.UpdateReturningMessage(owner, executionOptions, entityFields, queryObject, parameters, sqlExecutionStep, partition);
         }
 
-        switch (queryObject2.LogicalObject)
+        switch (queryObject2.Kind)
         {
             case ObjectKind.Sheet:
                 queryObject2.ValidateKnownParameters(["name"]);
-                queryObject2.CallODataJsonBodyRelativeAsObject(
+                queryObject2.SendJson(
                     "PUT"
-                    , $"/sheets/{UrlEncode(queryObject2.GetRequiredParameterSafe("sheet_id"))}"
+                    , $"/sheets/{UrlEncode(queryObject2.GetRequiredString("sheet_id"))}"
                     , new JsonObject
                     {
-                        ["name"] = queryObject2.GetParameterSafe("name")
+                        ["name"] = queryObject2.GetString("name")
                     }
                 );
                 break;
@@ -302,12 +297,12 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
 
                 if (queryObject2.HasParameter("title"))
                 {
-                    columnPayload["title"] = queryObject2.GetParameterSafe("title");
+                    columnPayload["title"] = queryObject2.GetString("title");
                 }
 
                 // The index is only sent when a value is given. A null index leaves the column
                 // position as it is.
-                var index = queryObject2.GetParameterNullableLongSafe("index");
+                var index = queryObject2.GetLong("index");
 
                 if (index != null)
                 {
@@ -318,12 +313,12 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
                 // which clears it. An absent one is not sent.
                 if (queryObject2.HasParameter("description"))
                 {
-                    columnPayload["description"] = queryObject2.GetParameterNullableSafe("description") ?? string.Empty;
+                    columnPayload["description"] = queryObject2.GetString("description") ?? string.Empty;
                 }
 
-                queryObject2.CallODataJsonBodyRelativeAsObject(
+                queryObject2.SendJson(
                     "PUT"
-                    , $"/sheets/{UrlEncode(queryObject2.GetRequiredParameterSafe("sheet_id"))}/columns/{UrlEncode(queryObject2.GetRequiredParameterSafe("column_id"))}"
+                    , $"/sheets/{UrlEncode(queryObject2.GetRequiredString("sheet_id"))}/columns/{UrlEncode(queryObject2.GetRequiredString("column_id"))}"
                     , columnPayload
                 );
                 break;
@@ -332,42 +327,42 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
                 queryObject2.ValidateKnownParameters(["value", "value_number", "value_date", "value_boolean"]);
                 // Row and column ids must parse as invariant-culture integers, or long.Parse
                 // throws before any request is made.
-                UpdateCellValue(queryObject2, queryObject2.GetRequiredParameterSafe("sheet_id"), long.Parse(queryObject2.GetRequiredParameterSafe("row_id"), CultureInfo.InvariantCulture), long.Parse(queryObject2.GetRequiredParameterSafe("column_id"), CultureInfo.InvariantCulture), GetCellValueNode(queryObject2));
+                UpdateCellValue(queryObject2, queryObject2.GetRequiredString("sheet_id"), long.Parse(queryObject2.GetRequiredString("row_id"), CultureInfo.InvariantCulture), long.Parse(queryObject2.GetRequiredString("column_id"), CultureInfo.InvariantCulture), GetCellValueNode(queryObject2));
                 break;
 
             case ObjectKind.Workspace:
                 queryObject2.ValidateKnownParameters(["name"]);
-                queryObject2.CallODataJsonBodyRelativeAsObject(
+                queryObject2.SendJson(
                     "PUT"
-                    , $"/workspaces/{UrlEncode(queryObject2.GetRequiredParameterSafe("workspace_id"))}"
+                    , $"/workspaces/{UrlEncode(queryObject2.GetRequiredString("workspace_id"))}"
                     , new JsonObject
                     {
-                        ["name"] = queryObject2.GetParameterSafe("name")
+                        ["name"] = queryObject2.GetString("name")
                     }
                 );
                 break;
 
             case ObjectKind.Folder:
                 queryObject2.ValidateKnownParameters(["name"]);
-                queryObject2.CallODataJsonBodyRelativeAsObject(
+                queryObject2.SendJson(
                     "PUT"
-                    , $"/folders/{UrlEncode(queryObject2.GetRequiredParameterSafe("folder_id"))}"
+                    , $"/folders/{UrlEncode(queryObject2.GetRequiredString("folder_id"))}"
                     , new JsonObject
                     {
-                        ["name"] = queryObject2.GetParameterSafe("name")
+                        ["name"] = queryObject2.GetString("name")
                     }
                 );
                 break;
 
             default:
-                throw queryObject2.CreateError("fenladex_smk_update_not_supported_par1", queryObject2.QueryObject.CallSafeName);
+                throw queryObject2.CreateException("fenladex_smk_update_not_supported_par1", queryObject2.ObjectDefinition.CallSafeName);
         }
 
         // Reports exactly one affected object whatever the call changed.
-        return (ActionResultStatus.Succeeded, 1);
+        return (ActionResultStatus.Successful, 1);
     }
 
-    protected override (ActionResultStatus status, long count) DeleteReturningMessage(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, bool allowRetryOnConnectionLoss, string partitionCode)
+    protected override (ActionResultStatus status, long affected) DeleteReturningMessage(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, bool allowRetryOnConnectionLoss, string partitionCode)
     {
         var queryObject2 = CreateRequestContext(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, null);
 
@@ -376,58 +371,58 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
             return base.DeleteReturningMessage(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, allowRetryOnConnectionLoss, partitionCode);
         }
 
-        switch (queryObject2.LogicalObject)
+        switch (queryObject2.Kind)
         {
             case ObjectKind.Sheet:
-                queryObject2.CallODataJsonBodyRelativeAsObject(
+                queryObject2.SendJson(
                     "DELETE"
-                    , $"/sheets/{UrlEncode(queryObject2.GetRequiredParameterSafe("sheet_id"))}"
+                    , $"/sheets/{UrlEncode(queryObject2.GetRequiredString("sheet_id"))}"
                     , null
                 );
                 break;
 
             case ObjectKind.Column:
-                queryObject2.CallODataJsonBodyRelativeAsObject(
+                queryObject2.SendJson(
                     "DELETE"
-                    , $"/sheets/{UrlEncode(queryObject2.GetRequiredParameterSafe("sheet_id"))}/columns/{UrlEncode(queryObject2.GetRequiredParameterSafe("column_id"))}"
+                    , $"/sheets/{UrlEncode(queryObject2.GetRequiredString("sheet_id"))}/columns/{UrlEncode(queryObject2.GetRequiredString("column_id"))}"
                     , null
                 );
                 break;
 
             case ObjectKind.Row2:
                 // Deletes the single row passed in the ids query parameter.
-                queryObject2.CallODataJsonBodyRelativeAsObject(
+                queryObject2.SendJson(
                     "DELETE"
-                    , $"/sheets/{UrlEncode(queryObject2.GetRequiredParameterSafe("sheet_id"))}/rows?ids={UrlEncode(queryObject2.GetRequiredParameterSafe("row_id"))}"
+                    , $"/sheets/{UrlEncode(queryObject2.GetRequiredString("sheet_id"))}/rows?ids={UrlEncode(queryObject2.GetRequiredString("row_id"))}"
                     , null
                 );
                 break;
 
             case ObjectKind.Cell:
                 // Deleting a cell sends an empty string as its value instead of removing the cell.
-                UpdateCellValue(queryObject2, queryObject2.GetRequiredParameterSafe("sheet_id"), long.Parse(queryObject2.GetRequiredParameterSafe("row_id"), CultureInfo.InvariantCulture), long.Parse(queryObject2.GetRequiredParameterSafe("column_id"), CultureInfo.InvariantCulture), JsonValue.Create(string.Empty));
+                UpdateCellValue(queryObject2, queryObject2.GetRequiredString("sheet_id"), long.Parse(queryObject2.GetRequiredString("row_id"), CultureInfo.InvariantCulture), long.Parse(queryObject2.GetRequiredString("column_id"), CultureInfo.InvariantCulture), JsonValue.Create(string.Empty));
                 break;
 
             case ObjectKind.Workspace:
-                queryObject2.CallODataJsonBodyRelativeAsObject(
+                queryObject2.SendJson(
                     "DELETE"
-                    , $"/workspaces/{UrlEncode(queryObject2.GetRequiredParameterSafe("workspace_id"))}"
+                    , $"/workspaces/{UrlEncode(queryObject2.GetRequiredString("workspace_id"))}"
                     , null
                 );
                 break;
 
             case ObjectKind.Folder:
-                queryObject2.CallODataJsonBodyRelativeAsObject(
+                queryObject2.SendJson(
                     "DELETE"
-                    , $"/folders/{UrlEncode(queryObject2.GetRequiredParameterSafe("folder_id"))}"
+                    , $"/folders/{UrlEncode(queryObject2.GetRequiredString("folder_id"))}"
                     , null
                 );
                 break;
 
             default:
-                throw queryObject2.CreateError("fenladex_smk_delete_not_supported_par1", queryObject2.QueryObject.CallSafeName);
+                throw queryObject2.CreateException("fenladex_smk_delete_not_supported_par1", queryObject2.ObjectDefinition.CallSafeName);
         }
 
-        return (ActionResultStatus.Succeeded, 1);
+        return (ActionResultStatus.Successful, 1);
     }
 }

@@ -14,33 +14,6 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
 {
 
     /// <summary>
-    /// Returns data for the specified table.
-    /// </summary>
-    private IEnumerable<NamedArray> GetSheetRows(
-        SheetQueryContext context,
-        List<JsonWalkInfo> allFieldTypes,
-        JsonDatabaseColumnDefinitionCollection fields,
-        string serviceUrl,
-        string partitionCode,
-        HashSet<string> selectFields,
-        NamedArrayPool namedArrayPool
-    )
-    {
-        foreach (var jsonNode in GetPagedData(context, $"{serviceUrl}s/{partitionCode}/rows"))
-        {
-            var jsonRootNode = (JsonObject)jsonNode;
-
-            var traversed = Traverse(serviceUrl, context, jsonRootNode, fields, allFieldTypes);
-
-            var namedArray = ExtractRecord(
-                traversed!,
-                selectFields,
-                namedArrayPool);
-
-            yield return namedArray;
-        }
-    }
-    /// <summary>
     /// Lists all JSON nodes by reading from the default list detail endpoint.
     /// </summary>
     private IEnumerable<JsonNode> GetPagedData(SheetQueryContext context, string path, int pageSize = 100)

@@ -8,7 +8,7 @@ namespace Draritix.Data.Providers.Smartsheet;
 /// <summary>
 /// Driver for Smartsheet, a platform to plan, track, automate and report on work, through its REST API.
 /// </summary>
-public class SmartsheetProvider : JsonProviderFromHttpBase
+public partial class SmartsheetProvider : JsonProviderFromHttpBase
 {
     /// <summary>
     /// Abbreviation of this driver: Smartsheet.
@@ -96,26 +96,6 @@ public class SmartsheetProvider : JsonProviderFromHttpBase
     private const string URL_ARGUMENT_REGION = "region";
 
     /// <summary>
-    /// Region of the API of the United States.
-    /// </summary>
-    public const string REGION_US = "com";
-
-    /// <summary>
-    /// Region of the European API.
-    /// </summary>
-    public const string REGION_EU = "eu";
-
-    /// <summary>
-    /// Region of the Australian API.
-    /// </summary>
-    public const string REGION_AU = "au";
-
-    /// <summary>
-    /// Checksum of the provider.
-    /// </summary>
-    internal const string ProviderChecksum = "b4268c5426d11c2bed27f20aa4c1c9e05d884672d98a4f1da3a977dfa12006d5";
-
-    /// <summary>
     /// Latest JSON of the container.
     /// </summary>
     private JsonNode? _lastJsonNode;
@@ -134,11 +114,6 @@ public class SmartsheetProvider : JsonProviderFromHttpBase
     /// Rows per enable.
     /// </summary>
     private const int MAX_ROWS_PER_ENABLE = 500;
-
-    /// <summary>
-    /// Rows returned by the API in a single request for a list.
-    /// </summary>
-    public const int MAX_ROWS_PER_REQUEST = 500;
 
     /// <summary>
     /// Relations between the columns and the parent columns of the tables.
