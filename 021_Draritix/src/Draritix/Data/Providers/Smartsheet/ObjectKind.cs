@@ -12,12 +12,10 @@ public enum ObjectKind
     Cell,
     Attachment,
     Discussion,
-    DiscussionComments,
     Comment,
     AutomationRule,
     CrossSheetReference,
     SummaryField,
-    SheetSummaryField,
     Share,
     Workspace,
     Folder,
@@ -34,5 +32,4 @@ public enum ObjectKind
     Webhook,
     SearchResult,
     ServerInfo,
-    Locale,
 }

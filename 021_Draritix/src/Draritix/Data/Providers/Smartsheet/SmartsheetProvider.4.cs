@@ -309,6 +309,8 @@ public partial class SmartsheetProvider
 
     // The comparison is ordinal and case-sensitive: "get" takes the POST route below. A non-GET
     // request with changesData false is labelled READ there.
+    try
+    {
     if (string.Equals(method, "GET", StringComparison.Ordinal))
     {
       // Read methods (GET, e.g. /users/me) go through the standard GET machinery.
@@ -379,6 +381,20 @@ public partial class SmartsheetProvider
 
     executionStatistics = executionStatistics2;
     return responseText;
+    }
+    catch (DraritixHttpException exception) when (exception.ResponsePayload != null)
+    {
+      // An error answer of Smartsheet is raised with its message code and text (GetErrorFromResponseContent, which
+      // IsSmartsheetAccessError reads back); one it gives none for as it came.
+      Exception refusal = GetErrorFromResponseContent(owner, executionOptions, sqlExecutionStep, exception.ResponsePayload.Payload, objectDefinition, queryObject, "DEFAULT", exception.ResponsePayload, parameters, url, DateTime.UtcNow)?.GetException(owner, executionOptions, objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep) ?? path);
+
+      if (refusal == null)
+      {
+        throw;
+      }
+
+      throw refusal;
+    }
   }
 
   /// <summary>
@@ -1196,7 +1212,7 @@ public partial class SmartsheetProvider
       case ObjectKind.CrossSheetReference:
         return GetRowsPerSheet(all, ReadCrossSheetReferences);
 
-      case ObjectKind.SheetSummaryField:
+      case ObjectKind.SummaryField:
         return GetRowsPerSheet(all, GetSheetSummary);
 
       case ObjectKind.Share:
@@ -1296,7 +1312,7 @@ public partial class SmartsheetProvider
             MapTemplate
           );
 
-      case ObjectKind.Locale:
+      case ObjectKind.ServerInfo:
         return GetLocales(all);
 
       default:

@@ -101,7 +101,7 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
       var sheetNumericId = long.Parse(sheetId, CultureInfo.InvariantCulture);
       // In comments mode each discussion expands to one row per comment, so a discussion with an
       // empty comments array contributes no rows. Otherwise it gives exactly one row.
-      var includeComments = sheet.Session == ObjectKind.DiscussionComments;
+      var includeComments = sheet.Session == ObjectKind.Comment;
 
       // The comments query string is only added in comments mode; the null branch interpolates as
       // an empty string.
