@@ -69,13 +69,13 @@ public class SmartsheetProviderTests
         => "{\"totalPages\":" + totalPages + ",\"data\":[" + string.Join(",", Enumerable.Range(first, count).Select(i => $$"""{"id":{{i}},"name":"Plan {{i}}","accessLevel":"OWNER"}""")) + "]}";
 
     [TestMethod]
-    public void ListsItsTablesAndReadsTheSheetsPageByPageAndOneSheetByItsId()
+    public void ListsItsTablesAndReadsTheSheetsPageByPageAndOneSheetByItsIdWithItsTimeInUtc()
     {
         using var service = new LoopbackService(request => (200, "application/json", request.Target switch
         {
             "/sheets?page=1&pageSize=100" => Sheets(1, 100, 2),
             "/sheets?page=2&pageSize=100" => Sheets(101, 1, 2),
-            _ => """{"id":42,"name":"Budget","accessLevel":"VIEWER"}"""
+            _ => """{"id":42,"name":"Budget","accessLevel":"VIEWER","modifiedAt":"2026-03-01T10:15:00+01:00"}"""
         }));
         LoopbackSmartsheetProvider provider = Open(service);
 
@@ -89,6 +89,7 @@ public class SmartsheetProviderTests
         Assert.HasCount(101, all);
         Assert.AreEqual("Plan 101", all.Last()["name"]);
         Assert.AreEqual("Budget", one.Single()["name"]);
+        Assert.AreEqual(new DateTime(2026, 3, 1, 9, 15, 0), one.Single()["modified_at"]);
         CollectionAssert.AreEqual(new[] { "/sheets?page=1&pageSize=100", "/sheets?page=2&pageSize=100", "/sheets/42?page=1&pageSize=1" },
             service.Requests.Select(r => r.Target).ToArray());
         Assert.AreEqual("Bearer token-1", service.Requests.Last().Headers["Authorization"]);
