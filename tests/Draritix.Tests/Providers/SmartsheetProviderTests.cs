@@ -49,6 +49,9 @@ public class SmartsheetProviderTests
             => new QueryObject(owner, executionOptions, new SimpleFilter(owner, executionOptions,
                 GetFieldsForObject(owner, executionOptions, null, table.GetFullQualifiedName(owner, executionOptions, null)).Fields.Single(f => f.Name == columnName), CompareOperator.Equals, value));
 
+        internal long Update(ODataObjectDefinition table, QueryObject queryObject, ParameterList values)
+            => UpdateReturningMessage(owner, executionOptions, new DynamicEntityFieldCollection(table.GetFullQualifiedName(owner, executionOptions, null)), queryObject, values, null, null).Item2;
+
         internal InsertResponse Insert(ODataObjectDefinition table, ParameterList values)
             => InsertReturningMessage(owner, executionOptions, null, new DynamicEntityFieldCollection(table.GetFullQualifiedName(owner, executionOptions, null)), false, values, null, null).Item2;
     }
@@ -108,6 +111,26 @@ public class SmartsheetProviderTests
         Assert.AreEqual(9001L, response.PrimaryKey);
         Assert.AreEqual("POST /sheets/42/rows HTTP/1.1", service.Requests.Single().RequestLine);
         Assert.AreEqual("""[{"toBottom":true}]""", service.Requests.Single().Body);
+    }
+
+    [TestMethod]
+    public void RenamesTheSheetOfTheFilterOfItsUpdateAndRefusesAColumnItDoesNotTake()
+    {
+        using var service = new LoopbackService(_ => (200, "application/json", """{"message":"SUCCESS","resultCode":0,"result":{"id":42,"name":"Budget 2027"}}"""));
+        LoopbackSmartsheetProvider provider = Open(service);
+        ODataObjectDefinition sheets = provider.Table("Sheets", "Sheets");
+        var name = new ParameterList();
+        name.Add(owner, executionOptions, "name", "string", "Budget 2027");
+        var accessLevel = new ParameterList();
+        accessLevel.Add(owner, executionOptions, "access_level", "string", "OWNER");
+
+        long updated = provider.Update(sheets, provider.Where(sheets, "sheet_id", 42L), name);
+        var refusal = Assert.ThrowsExactly<ValidationException>(() => provider.Update(sheets, provider.Where(sheets, "sheet_id", 42L), accessLevel));
+
+        Assert.AreEqual(1L, updated);
+        Assert.AreEqual("PUT /sheets/42 HTTP/1.1", service.Requests.Single().RequestLine);
+        Assert.AreEqual("""{"name":"Budget 2027"}""", service.Requests.Single().Body);
+        Assert.AreEqual("itgensmk320", refusal.MessageCode);
     }
 
     [TestMethod]
