@@ -8,7 +8,9 @@ using Draritix.Data.Providers.Inspectlet;
 using Draritix.Data.Providers.Kdbx;
 using Draritix.Data.Providers.KoopNl;
 using Draritix.Data.Providers.LinkedIn;
+using Draritix.Data.Providers.DraritixStatuspage;
 using Draritix.Data.Providers.Localazy;
+using Draritix.Data.Providers.Smartsheet;
 using Draritix.Data.Providers.Mkg;
 using Draritix.Data.Providers.Mollie;
 using Draritix.Data.Providers.MySql;
@@ -98,6 +100,8 @@ public static class Providers
         // issue 22 (i22c): Nextcloud, ActiveCampaign
         ["Nextcloud"] = typeof(Draritix.Data.Providers.Nextcloud.NextcloudProvider),
         ["ActiveCampaign"] = typeof(Draritix.Data.Providers.ActiveCampaign.ActiveCampaignProvider),
+        ["DraritixStatuspage"] = typeof(DraritixStatuspageProvider),
+        ["Smartsheet"] = typeof(SmartsheetProvider),
     };
 
     /// <summary>

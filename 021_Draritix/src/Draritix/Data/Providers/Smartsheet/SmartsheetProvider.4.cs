@@ -241,7 +241,7 @@ public partial class SmartsheetProvider
     return
       PredefinedCacheSettings
         .AllUserDisabledSettings
-        .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Default, IsPublicDataSource);
+        .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
   }
 
   /// <summary>
@@ -309,6 +309,8 @@ public partial class SmartsheetProvider
 
     // The comparison is ordinal and case-sensitive: "get" takes the POST route below. A non-GET
     // request with changesData false is labelled READ there.
+    try
+    {
     if (string.Equals(method, "GET", StringComparison.Ordinal))
     {
       // Read methods (GET, e.g. /users/me) go through the standard GET machinery.
@@ -379,6 +381,20 @@ public partial class SmartsheetProvider
 
     executionStatistics = executionStatistics2;
     return responseText;
+    }
+    catch (DraritixHttpException exception) when (exception.ResponsePayload != null)
+    {
+      // An error answer of Smartsheet is raised with its message code and text (GetErrorFromResponseContent, which
+      // IsSmartsheetAccessError reads back); one it gives none for as it came.
+      Exception refusal = GetErrorFromResponseContent(owner, executionOptions, sqlExecutionStep, exception.ResponsePayload.Payload, objectDefinition, queryObject, "DEFAULT", exception.ResponsePayload, parameters, url, DateTime.UtcNow)?.GetException(owner, executionOptions, objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep) ?? path);
+
+      if (refusal == null)
+      {
+        throw;
+      }
+
+      throw refusal;
+    }
   }
 
   /// <summary>
@@ -782,7 +798,7 @@ public partial class SmartsheetProvider
   /// <summary>
   /// Smartsheet provider does not support partitions.
   /// </summary>
-  public override (ActionResultStatus Status,PartitionInfo PartitionInfo) GetPartitionsUncached(
+  public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(
     GlobalState                owner,
     ExecutionOptions           executionOptions,
     SqlExecutionStep?          sqlExecutionStep,
@@ -791,7 +807,7 @@ public partial class SmartsheetProvider
   {
     // Success with an empty partition description, so callers proceed without any partition.
     return
-      (ActionResultStatus.Success,
+      (ActionResultStatus.Successful,
         new PartitionInfo(
           owner,
           executionOptions,
@@ -964,7 +980,7 @@ public partial class SmartsheetProvider
     // knownEndpoints. For example, "/sheets" becomes "/sheets?page=1&pageSize=1". A base URL that
     // already has a query string would not match.
     if (string.IsNullOrEmpty(filterQueryParameter)
-        && knownEndpoints.Contains(baseUrl)
+        && _functionRoutesWithoutRegion.Contains(baseUrl)
        )
     {
       return
@@ -1062,7 +1078,7 @@ public partial class SmartsheetProvider
         parameters
       );
 
-    return GetSheetRows(all, allFieldTypes, fields, serviceUrl, partitionCode, selectFields, namedArrayPool);
+    return ReadRowsFromJsonArray(all, new JsonArray(ReadObjects(all).Select(row => row.Parent == null ? row : row.DeepClone()).ToArray()), allFieldTypes, fields, serviceUrl, partitionCode, selectFields, namedArrayPool);
   }
 
   /// <summary>
@@ -1196,7 +1212,7 @@ public partial class SmartsheetProvider
       case ObjectKind.CrossSheetReference:
         return GetRowsPerSheet(all, ReadCrossSheetReferences);
 
-      case ObjectKind.SheetSummaryField:
+      case ObjectKind.SummaryField:
         return GetRowsPerSheet(all, GetSheetSummary);
 
       case ObjectKind.Share:
@@ -1296,11 +1312,8 @@ public partial class SmartsheetProvider
             MapTemplate
           );
 
-      case ObjectKind.Locale:
+      case ObjectKind.ServerInfo:
         return GetLocales(all);
-
-      case ObjectKind.Node:
-        return GetNodeRows(all);
 
       default:
         throw new DraritixSystemException(all.GlobalState, all.ExecutionOptions, "itgensmk313", $"No reader for Smartsheet object '{all.Session}'.");
