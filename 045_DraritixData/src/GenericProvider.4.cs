@@ -428,7 +428,8 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   public virtual IReadOnlyDictionary<string, DiscretionType> AssessedDiscretionTypes => null;
 
   /// <inheritdoc/>
-  public virtual DiscretionLevel GetMaximumDiscretionLevel(ExecutionOptions executionOptions) => default;
+  /// <remarks>Without a level set for the connector, the highest: nothing is masked (the lowest level, the default of the enum, masked every column).</remarks>
+  public virtual DiscretionLevel GetMaximumDiscretionLevel(ExecutionOptions executionOptions) => DiscretionUtility.HIGHEST_LEVEL;
 
   /// <inheritdoc/>
   public virtual string GetDatabaseVersion(GlobalState owner, ExecutionOptions executionOptions) => databaseVersion;

@@ -5,6 +5,9 @@ using System.Linq;
 
 namespace Draritix.Basics.Licensing
 {  
+    using static Draritix.Basics.LicenseModules;
+    using LicenseModule = Draritix.Basics.LicenseModules;
+
     public class StubLicenseSystem : ILicenceSystem
     {        
         /// <summary>
@@ -187,63 +190,63 @@ namespace Draritix.Basics.Licensing
                         // support prices are left null.
                         var supportInfo = new SupporterInfo(
                             emailAddress: "support@licensor.example",
-                            telephoneNumber: "+31000000000",
+                            phoneNumber: "+31000000000",
                             website: "https://licensor.example",
-                            serviceLicenseExpiryDateUtc: null,
-                            servicePerMonth: null,
-                            serviceSupportPerSupportHour: null,
-                            supportPage: "https://forums.licensor.example",
-                            supportInfoTopicPrefix: "https://forums.licensor.example/tag/{0}"
+                            maintenanceStartDateUtc: null,
+                            dailyRateSeniorConsultant: null,
+                            dailyRateTechnicalConsultant: null,
+                            communityForumsUrl: "https://forums.licensor.example",
+                            communityForumsUrlTagFormat: "https://forums.licensor.example/tag/{0}"
                         );
 
                         // Licensee, licensor and dealer carry the same placeholder organisation.
                         // Only the licensor adds a sales address, and the dealer has no mobile or
                         // title.
                         var licensee = new LicenseeInfo(
-                           structTradingName: "Draritix B.V.",
-                           streetAddress1: "Example Street 1",
-                           streetAddress2: "0000 AA",
-                           streetAddress3: "Sampletown",
-                           countryCode: "NL",
-                           email: "info@licensor.example",
-                           phone: "+31000000000",
-                           registrationNumber: "00000000",
-                           webSite: "https://licensor.example",
-                           contactName: "Unnamed",
-                           contactEmail: "info@licensor.example",
-                           contactMobile: "Unnamed",
-                           contactTitle: "Employee"
+                           name: "Draritix B.V.",
+                           address: "Example Street 1",
+                           postalCode: "0000 AA",
+                           city: "Sampletown",
+                           country: "NL",
+                           emailAddress: "info@licensor.example",
+                           phoneNumber: "+31000000000",
+                           cocNumber: "00000000",
+                           website: "https://licensor.example",
+                           contactPersonName: "Unnamed",
+                           contactPersonEmailAddress: "info@licensor.example",
+                           signatoryName: "Unnamed",
+                           signatoryTitle: "Employee"
                         );
 
                         var licensor = new LicensorInfo(
-                           structTradingName: "Draritix B.V.",
-                           streetAddress1: "Example Street 1",
-                           streetAddress2: "0000 AA",
-                           streetAddress3: "Sampletown",
-                           countryCode: "NL",
-                           email: "info@licensor.example",
-                           phone: "+31000000000",
-                           registrationNumber: "00000000",
-                           webSite: "https://licensor.example",
-                           contactName: "Unnamed",
-                           contactEmail: "info@licensor.example",
-                           contactMobile: "Unnamed",
-                           contactTitle: "Employee",
-                           sales: "sales@licensor.example"
+                           name: "Draritix B.V.",
+                           address: "Example Street 1",
+                           postalCode: "0000 AA",
+                           city: "Sampletown",
+                           country: "NL",
+                           emailAddress: "info@licensor.example",
+                           phoneNumber: "+31000000000",
+                           cocNumber: "00000000",
+                           website: "https://licensor.example",
+                           contactPersonName: "Unnamed",
+                           contactPersonEmailAddress: "info@licensor.example",
+                           signatoryName: "Unnamed",
+                           signatoryTitle: "Employee",
+                           salesEmailAddress: "sales@licensor.example"
                         );
 
                         var dealer = new DealerInfo(
-                            structTradingName: "Draritix B.V.",
-                            streetAddress1: "Example Street 1",
-                            streetAddress2: "0000 AA",
-                            streetAddress3: "Sampletown",
-                            countryCode: "NL",
-                            email: "info@licensor.example",
-                            phone: "+31000000000",
-                            registrationNumber: "00000000",
-                            webSite: "https://licensor.example",
-                            contactName: "Unnamed",
-                            contactEmail: "info@licensor.example"
+                            name: "Draritix B.V.",
+                            address: "Example Street 1",
+                            postalCode: "0000 AA",
+                            city: "Sampletown",
+                            country: "NL",
+                            emailAddress: "info@licensor.example",
+                            phoneNumber: "+31000000000",
+                            cocNumber: "00000000",
+                            website: "https://licensor.example",
+                            contactPersonName: "Unnamed",
+                            contactPersonEmailAddress: "info@licensor.example"
                         );
 
                         // Every usage limit and every allow or deny list is null. Only the
@@ -251,24 +254,24 @@ namespace Draritix.Basics.Licensing
                         // KnownLanguages.DisplayLanguages, copied into an array when the result is
                         // built.
                         var constraintsInfo = new UsageConstraintsInfo(
-                            allowedModuleTypes: null,
-                            allowedWhiteLabels: null,
-                            wildCardAllowedWhiteLabels: null,
-                            allowedComputerNames: null,
-                            prohibitedComputerNames: null,
-                            allowedComputerDomains: null,
-                            prohibitedComputerDomains: null,
-                            maximumUsages: null,
-                            maximumNumberOfUsers: null,
-                            maximumNumberOfPools: null,
-                            maximumNumberOfDataContainers: null,
-                            maximumNumberOfWorkerThreads: null,
-                            maximumNumberOfConnections: null,
-                            maximumNumberOfAdoProcesses: null,
-                            maximumYearlyUsage: null,
-                            maximumMonthlyUsage: null,
-                            maximumTotalUsage: null,
-                            supportedLanguages: KnownLanguages
+                            hostNames: null,
+                            windowsDomains: null,
+                            windowsUsers: null,
+                            databaseNames: null,
+                            dataContainerIds: null,
+                            partitionCodes: null,
+                            versions: null,
+                            applicationUsers: null,
+                            maxAvailablePartitions: null,
+                            maxUsablePartitions: null,
+                            maxParallelRequests: null,
+                            maxExecutions: null,
+                            remainingExecutions: null,
+                            maxCumulativeRuntime: null,
+                            remainingCumulativeRuntime: null,
+                            maxInstances: null,
+                            remainingInstances: null,
+                            userInterfaceLanguageCodesSupported: KnownLanguages
                                 .DisplayLanguages
                                 .Select(c => c.Key)
                                 .ToArray()
@@ -279,34 +282,34 @@ namespace Draritix.Basics.Licensing
                         var licenseInfo = new LicenseInfo(
                             owner: owner,
                             executionOptions: executionOptions,
-                            version: null,
-                            code: 0,
-                            title: "Stub-itgenslm002",
-                            identifier: "L977702766",
-                            customerReference: null,
-                            assetReference: null,
-                            linkedLicenses: null,
-                            remarks: null,
+                            keyFileOrigin: null,
+                            modelVersion: 0,
+                            id: "L977702766",
+                            licenseContractCode: null,
+                            variantCode: null,
+                            productCode: null,
+                            processCode: null,
+                            localMachineCode: null,
                             edition: LicenseEdition.Global,
-                            dateIssuedUtc: null,
-                            valueDateUtc: null,
-                            validFromDateUtc: null,
-                            validToDateUtc: null,
-                            validToDateUtcString: null,
-                            licensePaymentForms: new[] { LicensePaymentForm.Unpaid },
-                            currency: null,
-                            price: null,
-                            isCustomerCanisterEnabled: false,
-                            isDefaultOptionsChangeable: false,
-                            isLicenseUploadDuringCreationDisabled: false,
-                            isSupportedWhiteLabels: false,
+                            startDateUtc: null,
+                            expirationDateUtc: null,
+                            generationDateUtc: null,
+                            signingDateUtc: null,
+                            signingLocation: null,
+                            paymentForms: new[] { LicensePaymentForm.Unpaid },
+                            description: "Stub-itgenslm002",
+                            oneLineDescription: null,
+                            isTrialLicense: false,
+                            isFreemium: false,
+                            isOpenData: false,
+                            isUnpaid: true,
                             licensor: licensor,
                             licensee: licensee,
                             supporter: supportInfo,
                             dealer: dealer,
-                            constraintsInfo: constraintsInfo,
-                            licenseDetails: new List<LicenseDetailsEntry>(),
-                            licensedModules: new HashSet<string>()
+                            usageConstraints: constraintsInfo,
+                            detailsEntries: new List<LicenseDetailsEntry>(),
+                            licensedModuleCodes: new HashSet<string>()
                         );
 
                         // Built as a success, so IsValid on the cached result reports a valid
@@ -315,12 +318,10 @@ namespace Draritix.Basics.Licensing
                             LicenseValidationResult.Success(
                                 owner: owner,
                                 executionOptions: executionOptions,
-                                licenseeId: "itgenslm001",
-                                license: licenseInfo,
-                                warnings: string.Empty,
-                                secret: null,
-                                fileOrigin: string.Empty, 
-                                validationTimeElapsed: null);
+                                messageCode: "itgenslm001",
+                                licenseInfo: licenseInfo,
+                                licenseKey: null,
+                                licenseKeyFileOrigin: string.Empty);
                     }
                 }
             }

@@ -1,16 +1,18 @@
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Sql;
-using Draritix.Sql.V1;
+using Draritix.Data.Providers.PostgreSql;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Npgsql;
 
 namespace Draritix.Tests.Sql;
 
 /// <summary>
-/// Selects computed by the SQL engine. A SELECT needs the licensed module DraritixSqlSelect, which no licence grants
-/// here (see <see cref="DataDictionaryQueryTests.SelectIsRefusedWithoutLicensedModule"/>), so the tests begin behind that
-/// check: the statement is parsed by the engine of the connection manager and its select tree is prepared as the engine
-/// prepares it, then the steps the execution takes after its check run, reading the tables of the data dictionary.
+/// Selects computed by the SQL engine, as the connection manager hands it a statement, on the PostgreSQL test database
+/// (DRARITIX_TEST_POSTGRESQL) defined as the programs define a database: a settings file with two data containers on it,
+/// <c>pa</c> and <c>pb</c>. The statements' licence checks stay in force: each test begins behind them by installing the
+/// product's own test licence system for its duration (<see cref="StubLicence"/>), a valid licence which allows the
+/// select and the PostgreSQL provider (built-in functions ask for a valid licence alone). The provider's read of a table checks the select feature of the soft licence (itgenlic520), which
+/// no key grants here: the provider is registered under its name with the step its read takes after that check.
 /// </summary>
 [TestClass]
 public class SqlEngineSelectTests
@@ -18,99 +20,151 @@ public class SqlEngineSelectTests
     private static readonly GlobalState owner = GlobalState.ForMethod(nameof(SqlEngineSelectTests));
     private static readonly ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(SqlEngineSelectTests));
 
-    /// <summary>
-    /// The select tree as the engine prepares it, with the steps its join visit takes after the licence check of the
-    /// number of joins (no licence grants a join here).
-    /// </summary>
-    private sealed class SelectBehindJoinCheck(ExecutionEnvironment executionEnvironment, SqlExecutionStep step, ConnectionManager connectionManager)
-        : SelectStatementTree(owner, executionOptions, step, connectionManager, executionEnvironment, new QueryPlanState())
-    {
-        public override QueryTree VisitJoinStatements(DraritixSQL.JoinStatementsContext context) => VisitJoinStatementsAfterLicenceCheck(context);
-    }
+    private static string PostgreSqlConnectionString
+        => Environment.GetEnvironmentVariable("DRARITIX_TEST_POSTGRESQL") is { Length: > 0 } value ? value : "Host=127.0.0.1;Port=5432;Database=draritix_test;Username=draritix;Password=draritix;SSL Mode=Disable";
 
     /// <summary>
-    /// The column names and rows of a select, executed behind the licence check of its execution.
+    /// The PostgreSQL provider, whose read of a table takes the step after its licence check (itgenlic520): the select
+    /// of the rows on a pooled connection.
     /// </summary>
-    internal static (string[] Columns, List<object[]> Rows) Select(ConnectionManager connectionManager, string sql)
+    private sealed class PostgreSql(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) : PostgreSqlProvider(owner, executionOptions, sqlExecutionStep)
     {
-        // The built-in functions are licensed to the application that runs them (itgenapp001 without one).
+        protected override (ActionResultStatus, YieldedResultSet) FetchYieldUnfilteredInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, bool fetchSingle, bool fetchCountFirst, int pagingSteps, bool fetchCount)
+        {
+            Connection connection = AcquirePooledConnection(owner, executionOptions, sqlExecutionStep, new ConnectionContext(GetUserLogOnCode(owner, executionOptions), DataContainerAlias, "FetchYield", 0));
+            try
+            {
+                ActionResultStatus status = FetchInternal(owner, executionOptions, sqlExecutionStep, connection, entityFields, queryObject ?? new QueryObject(), parameters, fetchSingle, fetchCountFirst, pagingSteps, fetchCount, out ResultSet result, out _);
+
+                return (status, result?.ToYieldedResultSet(owner, executionOptions, Manager, this));
+            }
+            finally
+            {
+                ReleasePooledConnection(owner, executionOptions, sqlExecutionStep, connection);
+            }
+        }
+    }
+
+    private StubLicence licence;
+    private ConnectionManager connectionManager;
+
+    [ClassInitialize]
+    public static void CreateTables(TestContext context)
+    {
         Draritix.Tests.Data.DataLayerStart.NameTestHostAsDataHub(owner, executionOptions);
-        var step = new SqlExecutionStep(owner, executionOptions, "Execute", sql);
-        var batch = (DraritixSQL.SqlBatchContext)connectionManager.SqlEngine.GetParseTrees(owner, executionOptions, sql)[0];
-        var tree = new SelectBehindJoinCheck(new ExecutionEnvironment(owner, executionOptions, step, QueryMode.SQL, (PSqlScope)null), step, connectionManager);
-        var prepared = (SelectStatementTree)tree.Prepare(owner, executionOptions, step, batch.sqlOrPSqlStatement().Single().sqlStatement().selectStatement());
-        var queryState = new QueryStatePerExecution(owner, executionOptions, connectionManager, nameof(SqlEngineSelectTests));
 
-        FirehoseResultSet resultSet = prepared.ExecuteAfterLicenceCheck(owner, executionOptions, step, SparseArrayPool.NoPooling, null, null, null, queryState);
-
-        string[] columns = resultSet.Fields.ToDatabaseColumnDefinitionCollection(owner, executionOptions).Select(c => c.Name).ToArray();
-        var rows = resultSet.GetDataEnumerator(owner, executionOptions, queryState, step, executionOptions.GetSparseArrayObjectPool(), null, null, null, null, null, null)
-            .ToBlockingEnumerable()
-            .Select(row => Enumerable.Range(0, columns.Length).Select(i => row[i]).ToArray())
-            .ToList();
-
-        return (columns, rows);
+        using var connection = new NpgsqlConnection(PostgreSqlConnectionString);
+        connection.Open();
+        using var command = new NpgsqlCommand("""
+            drop table if exists engine_orders; drop table if exists engine_customers;
+            create table engine_customers (id integer primary key, name text not null);
+            create table engine_orders (id integer primary key, customer_id integer not null, amount numeric(10, 2) not null);
+            insert into engine_customers values (1, 'Ann'), (2, 'Bob'), (3, 'Cy');
+            insert into engine_orders values (1, 1, 20), (2, 2, 5), (3, 1, 30), (4, 9, 12.5), (5, 2, 40);
+            """, connection);
+        command.ExecuteNonQuery();
     }
 
     /// <summary>
-    /// A where clause filters the week days, the select list computes an expression and a built-in function on each
+    /// The stub licence, and a connection manager opened on the database of the settings file.
+    /// </summary>
+    [TestInitialize]
+    public void OpenDatabase()
+    {
+        licence = StubLicence.Install(owner, executionOptions);
+
+        string folder = Directory.CreateTempSubdirectory("draritix-engine").FullName;
+        string settingsFile = Path.Combine(folder, "settings.json");
+        string connectionString = PostgreSqlConnectionString.Replace("\\", "\\\\").Replace("\"", "\\\"");
+        File.WriteAllText(settingsFile, $$"""{ "groups": [ { "name": "Local", "databases": [ { "name": "engine", "dataContainers": [ { "alias": "pa", "provider": "PostgreSql", "connectionString": "{{connectionString}}" }, { "alias": "pb", "provider": "PostgreSql", "connectionString": "{{connectionString}}" } ] } ] } ] }""");
+        var settingsFiles = new SettingsFilesConfiguration();
+        settingsFiles.AddFolderSettingsFiles(owner, executionOptions, folder, [new SettingsFile(settingsFile, 0, false)]);
+
+        connectionManager = new ConnectionManager(owner, executionOptions);
+        connectionManager.RegisterProviders(owner, executionOptions, null, connectionManager.GetProviderRegistrations(owner, executionOptions, new Dictionary<string, Type> { ["PostgreSql"] = typeof(PostgreSql) }));
+        connectionManager.ReadSettingsFromFiles(owner, executionOptions, settingsFiles, false, false, true, false);
+        connectionManager.SetDatabaseFullName(owner, executionOptions, "Local\\engine");
+        connectionManager.Open(owner, executionOptions, null, false, out _);
+    }
+
+    [TestCleanup]
+    public void CloseDatabase()
+    {
+        try
+        {
+            connectionManager?.Close(owner, executionOptions);
+        }
+        finally
+        {
+            licence?.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// The column names and rows of a statement executed by the engine.
+    /// </summary>
+    private (string[] Columns, List<object[]> Rows) Select(string sql)
+    {
+        ResultSet resultSet = connectionManager.ExecuteSqlStatementUsingSqlEngine(owner, executionOptions, sql, null, null, null).ToResultSet(owner, executionOptions, null, null);
+
+        return (resultSet.Fields.Select(c => c.Name).ToArray(), resultSet.Data.Select(row => row.ToArray()).ToList());
+    }
+
+    private static string Rows(List<object[]> rows) => string.Join(";", rows.Select(r => string.Join(" ", r.Select(v => Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture)))));
+
+    /// <summary>
+    /// A where clause filters the customers, the select list computes an expression and a built-in function on each
     /// row, and the rows come ordered by the expression, descending.
     /// </summary>
     [TestMethod]
-    [Ignore("Blocked behind further licence checks: every result set of the tree reads its rows through FirehoseResultSet.GetCheckedDataEnumerator or its Iterator (LicenseGuard, itgenfrt026), nested ones included; functions pass TransformToExpression.CheckIsLicensed, which refuses each unlicensed function (itgenlic364)")]
     public void SelectFiltersComputesAndOrders()
     {
-        var (columns, rows) = Select(new ConnectionManager(owner, executionOptions), "select day * 10 + 1 as code, upper(day_name) as name from weekdays@datadictionary where day between 2 and 4 order by code desc");
+        var (columns, rows) = Select("select id * 10 + 1 as code, upper(name) as name from engine_customers@pa where id between 2 and 3 order by code desc");
 
-        CollectionAssert.AreEqual(new[] { "code", "name" }, columns);
-        CollectionAssert.AreEqual(new[] { 41L, 31L, 21L }, rows.Select(r => Convert.ToInt64(r[0])).ToArray());
-        Assert.IsTrue(rows.All(r => r[1] is string name && name == name.ToUpperInvariant()));
+        CollectionAssert.AreEqual(new[] { "CODE", "NAME" }, columns);
+        Assert.AreEqual("31 CY;21 BOB", Rows(rows));
     }
 
     /// <summary>
-    /// An inner join keeps the week day that matches the row of DUAL; a left outer join keeps every week day, with
-    /// nulls where DUAL has no match.
+    /// An inner join of the orders of one data container and the customers of the other keeps the orders with a
+    /// customer; a left outer join keeps every order, with nulls where no customer matches.
     /// </summary>
     [TestMethod]
-    [Ignore("Blocked behind further licence checks: every result set of the tree reads its rows through FirehoseResultSet.GetCheckedDataEnumerator or its Iterator (LicenseGuard, itgenfrt026), nested ones included; functions pass TransformToExpression.CheckIsLicensed, which refuses each unlicensed function (itgenlic364)")]
+    [Ignore("The join's ON predicate of two columns is compiled as a constant whose value is its filter (a QueryObject), which the join converts to a boolean (itgendut002)")]
     public void InnerAndOuterJoinMatchRows()
     {
-        var connectionManager = new ConnectionManager(owner, executionOptions);
+        var (_, inner) = Select("select o.id, c.name from engine_orders@pa o join engine_customers@pb c on c.id = o.customer_id order by o.id");
+        var (_, outer) = Select("select o.id, c.name from engine_orders@pa o left outer join engine_customers@pb c on c.id = o.customer_id order by o.id");
 
-        var (_, inner) = Select(connectionManager, "select w.day, d.dummy_string from weekdays@datadictionary w join dual@datadictionary d on d.dummy_int32 = w.day * 5");
-        var (_, outer) = Select(connectionManager, "select w.day, d.dummy_string from weekdays@datadictionary w left outer join dual@datadictionary d on d.dummy_int32 = w.day * 5 order by w.day");
-
-        Assert.AreEqual("5 A", string.Join(";", inner.Select(r => $"{r[0]} {r[1]}")));
-        Assert.AreEqual("1 ;2 ;3 ;4 ;5 A;6 ;7 ", string.Join(";", outer.Select(r => $"{r[0]} {r[1]}")));
+        Assert.AreEqual("1 Ann;2 Bob;3 Ann;5 Bob", Rows(inner));
+        Assert.AreEqual("1 Ann;2 Bob;3 Ann;4 ;5 Bob", Rows(outer));
     }
 
     /// <summary>
-    /// Rows are grouped by a column of an inline view (the grammar groups by columns only, itgensql037), with their count and sum; the having clause drops the smaller group.
+    /// A group by with count and sum, filtered by having.
     /// </summary>
     [TestMethod]
-    [Ignore("Blocked behind further licence checks: an inline view is refused by SelectStatementTree.VisitDataSource (itgenlic334), and the rows by FirehoseResultSet.GetCheckedDataEnumerator (itgenfrt026)")]
+    [Ignore("The grouped column is found twice in the group's symbols (itgensql712)")]
     public void GroupByCountsSumsAndFiltersWithHaving()
     {
-        var (columns, rows) = Select(new ConnectionManager(owner, executionOptions), "select kind, count(*) as days, sum(day) as total from (select case when day <= 5 then 'work' else 'weekend' end as kind, day from weekdays@datadictionary) k group by kind having count(*) > 2");
+        var (_, plain) = Select("select customer_id from engine_orders@pa group by customer_id order by customer_id");
+        Assert.AreEqual("1;2;9", Rows(plain));
 
-        CollectionAssert.AreEqual(new[] { "kind", "days", "total" }, columns);
-        Assert.AreEqual("work 5 15", string.Join(";", rows.Select(r => $"{r[0]} {r[1]} {r[2]}")));
+        var (_, rows) = Select("select customer_id, count(*) as orders, sum(amount) as total from engine_orders@pa group by customer_id having count(*) > 1 order by customer_id");
+        Assert.AreEqual("1 2 50;2 2 45", Rows(rows));
     }
 
     /// <summary>
     /// A union gives each row of both terms once; a distinct gives each value once.
     /// </summary>
     [TestMethod]
-    [Ignore("Blocked behind further licence checks: every result set of the tree reads its rows through FirehoseResultSet.GetCheckedDataEnumerator or its Iterator (LicenseGuard, itgenfrt026), nested ones included; functions pass TransformToExpression.CheckIsLicensed, which refuses each unlicensed function (itgenlic364)")]
     public void UnionAndDistinctGiveEachRowOnce()
     {
-        var connectionManager = new ConnectionManager(owner, executionOptions);
+        var (_, union) = Select("select customer_id from engine_orders@pa where amount < 15 union select id from engine_customers@pb");
+        CollectionAssert.AreEquivalent(new[] { 1L, 2L, 3L, 9L }, union.Select(r => Convert.ToInt64(r[0])).ToArray());
 
-        var (_, union) = Select(connectionManager, "select day from weekdays@datadictionary where day <= 2 union select day from weekdays@datadictionary where day >= 2 and day <= 3");
-        var (_, distinct) = Select(connectionManager, "select distinct case when day <= 5 then 'work' else 'weekend' end as kind from weekdays@datadictionary");
-
-        CollectionAssert.AreEquivalent(new[] { 1L, 2L, 3L }, union.Select(r => Convert.ToInt64(r[0])).ToArray());
-        CollectionAssert.AreEquivalent(new[] { "work", "weekend" }, distinct.Select(r => (string)r[0]).ToArray());
+        var (_, distinct) = Select("select distinct customer_id from engine_orders@pa");
+        CollectionAssert.AreEquivalent(new[] { 1L, 2L, 9L }, distinct.Select(r => Convert.ToInt64(r[0])).ToArray());
     }
 
     /// <summary>
@@ -119,9 +173,7 @@ public class SqlEngineSelectTests
     [TestMethod]
     public void UnknownTableGivesItsMessageCode()
     {
-        var connectionManager = new ConnectionManager(owner, executionOptions);
-
-        var unknownTable = Assert.Throws<ValidationException>(() => Select(connectionManager, "select * from no_such_table@datadictionary"));
+        var unknownTable = Assert.Throws<ValidationException>(() => Select("select * from no_such_table@pa"));
 
         Assert.AreEqual("itgengpr004", unknownTable.MessageCode);
         StringAssert.Contains(unknownTable.Message, "NO_SUCH_TABLE");
