@@ -130,7 +130,6 @@ public class SqlEngineSelectTests
     /// customer; a left outer join keeps every order, with nulls where no customer matches.
     /// </summary>
     [TestMethod]
-    [Ignore("The join's ON predicate of two columns is compiled as a constant whose value is its filter (a QueryObject), which the join converts to a boolean (itgendut002)")]
     public void InnerAndOuterJoinMatchRows()
     {
         var (_, inner) = Select("select o.id, c.name from engine_orders@pa o join engine_customers@pb c on c.id = o.customer_id order by o.id");

@@ -378,7 +378,8 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
         var expression = GetExpressionForField(owner, executionOptions, sqlExecutionStep, context, alias, name, out _, out var nullable, out _, out var field);
 
-        return new ExpressionAndFilter(owner, executionOptions, expression, field, true, true, nullable, null, null, field == null ? null : [field]);
+        // Whether the column can hold null is its data type's nullability, not a value that is always null.
+        return new ExpressionAndFilter(owner, executionOptions, expression, field, true, true, null, nullable, null, field == null ? null : [field]);
     }
 
     /// <summary>
