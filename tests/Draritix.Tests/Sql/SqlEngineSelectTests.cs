@@ -143,7 +143,6 @@ public class SqlEngineSelectTests
     /// A group by with count and sum, filtered by having.
     /// </summary>
     [TestMethod]
-    [Ignore("The grouped column is found twice in the group's symbols (itgensql712)")]
     public void GroupByCountsSumsAndFiltersWithHaving()
     {
         var (_, plain) = Select("select customer_id from engine_orders@pa group by customer_id order by customer_id");

@@ -20,6 +20,7 @@ internal static class SymbolTableFactory
     /// <param name="resultName">Name of the result the columns come from; null for the alias of the result set.</param>
     /// <param name="enclosingSymbolTable">Symbol table of the query around; null for none.</param>
     /// <param name="offsetInJoinedRow">Position of the first column in the row the expressions are evaluated on.</param>
+    /// <param name="firstProjectionPosition">Position of the first column that a select list computes (a projection); none by default.</param>
     public static SqlSymbolTable Create(
         FirehoseResultSet resultSet,
         GlobalState       owner,
@@ -27,7 +28,8 @@ internal static class SymbolTableFactory
         string            alias = null,
         string            resultName = null,
         SqlSymbolTable    enclosingSymbolTable = null,
-        int               offsetInJoinedRow = 0)
+        int               offsetInJoinedRow = 0,
+        int               firstProjectionPosition = int.MaxValue)
     {
         var symbolTable = new SqlSymbolTable();
 
@@ -62,7 +64,7 @@ internal static class SymbolTableFactory
                     field.Name,
                     field,
                     offsetInJoinedRow + position,
-                    false));
+                    position >= firstProjectionPosition));
 
             position++;
         }

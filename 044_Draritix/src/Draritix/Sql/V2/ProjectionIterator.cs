@@ -68,6 +68,8 @@ public class ProjectionIterator : ChainedFirehose
         _positions = selectParts.Select(c => c.Position).ToArray();
         miProjectionFieldCount = _positions.Length;
         _sourceFieldCount = sourceFirehoseResultSet.FieldCount;
+        // The computed columns are the select list's: a source column of the same name stays reachable by its name.
+        SymbolTable = SymbolTableFactory.Create(this, owner, executionOptions, Alias, null, null, 0, _sourceFieldCount);
         _sourcePositions =
             selectParts
                 .Select(c => c.Meta.IsField ? sourceFirehoseResultSet.IndexOf(owner, executionOptions, c.Meta.SourceAlias, c.Meta.Name, false) : -1)
