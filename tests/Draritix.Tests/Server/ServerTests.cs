@@ -127,9 +127,9 @@ public class ServerTests
         return instance;
     }
 
-    private static SqlConnection Connect(string password = "Draritix2026Local", string user = "draritix", int? listenerPort = null)
+    private static SqlConnection Connect(string password = "Draritix2026Local", string user = "draritix", int? listenerPort = null, string database = "draritix_test")
     {
-        var connection = new SqlConnection($"Server=127.0.0.1,{listenerPort ?? port};Database=draritix_test;User ID={user};Password={password};Encrypt=false;TrustServerCertificate=true;Connect Timeout=120");
+        var connection = new SqlConnection($"Server=127.0.0.1,{listenerPort ?? port};Database={database};User ID={user};Password={password};Encrypt=false;TrustServerCertificate=true;Connect Timeout=120");
         connection.Open();
 
         return connection;
@@ -155,6 +155,64 @@ public class ServerTests
         }
 
         Assert.AreEqual(System.Data.ConnectionState.Open, connection.State);
+    }
+
+    /// <summary>
+    /// Behind the licence checks of the session's connections (the product's own test licence system installed for the
+    /// test, see <see cref="Sql.StubLicence"/>), a catalog query that tools send (the schemas of INFORMATION_SCHEMA.TABLES) answers from the database's metadata, and a select on
+    /// the PostgreSQL database reaches the provider's read of the table, which checks the select feature of the soft
+    /// licence (itgenlic520) that no key grants; the session goes on.
+    /// </summary>
+    [TestMethod]
+    public void CatalogQueryAnswersAndSelectReachesTheProvidersCheckBehindTheLicenceChecks()
+    {
+        using (var pg = new Npgsql.NpgsqlConnection("Host=127.0.0.1;Port=5432;Database=draritix_test;Username=draritix;Password=draritix;SSL Mode=Disable"))
+        {
+            pg.Open();
+            using var create = new Npgsql.NpgsqlCommand("drop table if exists tds_planets; create table tds_planets (id integer primary key, name text not null); insert into tds_planets values (1, 'Mercury'), (2, 'Venus'), (3, 'Earth')", pg);
+            create.ExecuteNonQuery();
+        }
+
+        ForgetDataContexts();
+
+        try
+        {
+            using var licence = Sql.StubLicence.Install(owner, executionOptions);
+            using SqlConnection connection = Connect(database: "pg");
+
+            var schemas = new List<string>();
+            using (SqlDataReader reader = Command(connection, "select distinct TABLE_SCHEMA from INFORMATION_SCHEMA.TABLES order by TABLE_SCHEMA").ExecuteReader())
+            {
+                while (reader.Read())
+                {
+                    schemas.Add(Convert.ToString(reader[0]));
+                }
+            }
+
+            CollectionAssert.Contains(schemas, "public", string.Join(", ", schemas));
+            StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() =>
+            {
+                using SqlDataReader reader = Command(connection, "select name from tds_planets").ExecuteReader();
+                while (reader.Read())
+                {
+                }
+            }).Message, "itgenlic520");
+            Assert.AreEqual(System.Data.ConnectionState.Open, connection.State);
+        }
+        finally
+        {
+            ForgetDataContexts();
+        }
+    }
+
+    /// <summary>
+    /// Empties the server's cache of the data contexts of its users, whose connections were opened behind the licence
+    /// checks: the other tests' sessions open theirs again, as the licence in use allows.
+    /// </summary>
+    private static void ForgetDataContexts()
+    {
+        object cache = typeof(TdsServerHelper).GetMethod("GetDataContextCache", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, [owner, executionOptions, CancellationToken.None])!;
+        ((System.Collections.IDictionary)cache.GetType().GetProperty("Result")!.GetValue(cache)!).Clear();
     }
 
     /// <summary>

@@ -235,7 +235,8 @@ public static partial class DataUtility
             executionOptions,
             Uuid7Utility.CreateNew(),
             loggedSessionGalvoDor.LastUsedSessionIOId + 1,
-            dataContainerId ?? provider?.DataContainerId,
+            // An I/O of no data container (such as the server's pre-processor) is booked on the default one.
+            dataContainerId ?? provider?.DataContainerId ?? DraretroBasicUtility.GetDefaultDataContainerId(owner, executionOptions),
             dataContainerAlias ?? provider?.DataContainerAlias,
             action,
             executionDateUtc,
