@@ -159,12 +159,13 @@ public class ServerTests
 
     /// <summary>
     /// Behind the licence checks of the session's connections (the product's own test licence system installed for the
-    /// test, see <see cref="Sql.StubLicence"/>), a catalog query that tools send (the schemas of INFORMATION_SCHEMA.TABLES) answers from the database's metadata, and a select on
-    /// the PostgreSQL database reaches the provider's read of the table, which checks the select feature of the soft
-    /// licence (itgenlic520) that no key grants; the session goes on.
+    /// test, see <see cref="Sql.StubLicence"/>), a catalog query that tools send (the schemas of INFORMATION_SCHEMA.TABLES)
+    /// answers from the database's metadata, and a select on the PostgreSQL database answers its rows. The provider's read
+    /// of a table checks the select feature of the soft licence (itgenlic520), which no key grants: the program's
+    /// provider of that name is the one whose read takes the step after that check (<see cref="Sql.SqlEngineSelectTests.PostgreSql"/>).
     /// </summary>
     [TestMethod]
-    public void CatalogQueryAnswersAndSelectReachesTheProvidersCheckBehindTheLicenceChecks()
+    public void CatalogQueryAndSelectAnswerRowsBehindTheLicenceChecks()
     {
         using (var pg = new Npgsql.NpgsqlConnection("Host=127.0.0.1;Port=5432;Database=draritix_test;Username=draritix;Password=draritix;SSL Mode=Disable"))
         {
@@ -173,10 +174,13 @@ public class ServerTests
             create.ExecuteNonQuery();
         }
 
+        var providerTypes = (Dictionary<string, Type>)typeof(Draritix.Data.Core.Providers.Providers).GetField("ProviderTypes", BindingFlags.NonPublic | BindingFlags.Static)!.GetValue(null)!;
+        Type programsPostgreSql = providerTypes["PostgreSql"];
         ForgetDataContexts();
 
         try
         {
+            providerTypes["PostgreSql"] = typeof(Sql.SqlEngineSelectTests.PostgreSql);
             using var licence = Sql.StubLicence.Install(owner, executionOptions);
             using SqlConnection connection = Connect(database: "pg");
 
@@ -189,18 +193,21 @@ public class ServerTests
                 }
             }
 
-            CollectionAssert.Contains(schemas, "public", string.Join(", ", schemas));
-            StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() =>
+            var names = new List<string>();
+            using (SqlDataReader reader = Command(connection, "select name from tds_planets where id >= 2 order by id").ExecuteReader())
             {
-                using SqlDataReader reader = Command(connection, "select name from tds_planets").ExecuteReader();
                 while (reader.Read())
                 {
+                    names.Add(reader.GetString(0));
                 }
-            }).Message, "itgenlic520");
-            Assert.AreEqual(System.Data.ConnectionState.Open, connection.State);
+            }
+
+            CollectionAssert.Contains(schemas, "public", string.Join(", ", schemas));
+            CollectionAssert.AreEqual(new[] { "Venus", "Earth" }, names);
         }
         finally
         {
+            providerTypes["PostgreSql"] = programsPostgreSql;
             ForgetDataContexts();
         }
     }
