@@ -165,7 +165,53 @@ public class ServerTests
     /// provider of that name is the one whose read takes the step after that check (<see cref="Sql.SqlEngineSelectTests.PostgreSql"/>).
     /// </summary>
     [TestMethod]
-    public void CatalogQueryAndSelectAnswerRowsBehindTheLicenceChecks()
+    public void CatalogQueryAndSelectAnswerRowsBehindTheLicenceChecks() => BehindTheLicenceChecks(connection =>
+    {
+        CollectionAssert.Contains(Names(Command(connection, "select distinct TABLE_SCHEMA from INFORMATION_SCHEMA.TABLES order by TABLE_SCHEMA")), "public");
+        CollectionAssert.AreEqual(new[] { "Venus", "Earth" }, Names(Command(connection, "select name from tds_planets where id >= 2 order by id")));
+    });
+
+    /// <summary>
+    /// Behind the licence checks (as <see cref="CatalogQueryAndSelectAnswerRowsBehindTheLicenceChecks"/>), a command with
+    /// parameters, which SqlClient sends as sp_executesql, answers the rows its parameter selects; prepared, its first run
+    /// (sp_prepexec) answers the same rows, and its second (sp_execute with the handle) is refused by the code
+    /// (itgenusr075).
+    /// </summary>
+    [TestMethod]
+    public void ParameterisedAndPreparedCommandsAnswerRowsBehindTheLicenceChecks() => BehindTheLicenceChecks(connection =>
+    {
+        SqlCommand command = Command(connection, "select name from tds_planets where id >= @id order by id");
+        command.Parameters.Add("@id", System.Data.SqlDbType.Int).Value = 2;
+
+        CollectionAssert.AreEqual(new[] { "Venus", "Earth" }, Names(command));
+
+        command.Prepare();
+        CollectionAssert.AreEqual(new[] { "Venus", "Earth" }, Names(command));
+        StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() => Names(command)).Message, "itgenusr075");
+    });
+
+    /// <summary>
+    /// The first column of the rows a command answers, as text.
+    /// </summary>
+    private static List<string> Names(SqlCommand command)
+    {
+        var names = new List<string>();
+        using SqlDataReader reader = command.ExecuteReader();
+
+        while (reader.Read())
+        {
+            names.Add(Convert.ToString(reader[0]));
+        }
+
+        return names;
+    }
+
+    /// <summary>
+    /// Runs a test on a session of the PostgreSQL database (data container pg, with the table tds_planets) behind the
+    /// licence checks: the product's own test licence system installed for the test, and the program's PostgreSql
+    /// provider replaced for the test by the one whose read takes the step after its soft-licence check.
+    /// </summary>
+    private static void BehindTheLicenceChecks(Action<SqlConnection> test)
     {
         using (var pg = new Npgsql.NpgsqlConnection("Host=127.0.0.1;Port=5432;Database=draritix_test;Username=draritix;Password=draritix;SSL Mode=Disable"))
         {
@@ -184,26 +230,7 @@ public class ServerTests
             using var licence = Sql.StubLicence.Install(owner, executionOptions);
             using SqlConnection connection = Connect(database: "pg");
 
-            var schemas = new List<string>();
-            using (SqlDataReader reader = Command(connection, "select distinct TABLE_SCHEMA from INFORMATION_SCHEMA.TABLES order by TABLE_SCHEMA").ExecuteReader())
-            {
-                while (reader.Read())
-                {
-                    schemas.Add(Convert.ToString(reader[0]));
-                }
-            }
-
-            var names = new List<string>();
-            using (SqlDataReader reader = Command(connection, "select name from tds_planets where id >= 2 order by id").ExecuteReader())
-            {
-                while (reader.Read())
-                {
-                    names.Add(reader.GetString(0));
-                }
-            }
-
-            CollectionAssert.Contains(schemas, "public", string.Join(", ", schemas));
-            CollectionAssert.AreEqual(new[] { "Venus", "Earth" }, names);
+            test(connection);
         }
         finally
         {
