@@ -250,26 +250,39 @@ public class ServerTests
     }
 
     /// <summary>
-    /// A parameterised command (sent as sp_executesql), the same command prepared (sp_prepexec) and a transaction's begin
-    /// (a transaction manager request) each reach the server, which first opens the database's connections: each is
-    /// refused with the licence check (itgenlic545) and the session goes on.
+    /// Behind the licence checks, transactions through the client: SqlClient's begin, commit and rollback (transaction
+    /// manager requests) and the statements BEGIN TRANSACTION, COMMIT and ROLLBACK in a batch, each with a select inside,
+    /// are answered as the code answers them, and the session goes on.
     /// </summary>
     [TestMethod]
-    public void RpcAndTransactionRequestsAreRefusedWithoutLicence()
+    public void TransactionsAreAnsweredBehindTheLicenceChecks() => BehindTheLicenceChecks(connection =>
     {
-        using SqlConnection connection = Connect();
-        SqlCommand command = Command(connection, "select * from pgmy_orders where id = @id");
-        command.Parameters.Add("@id", System.Data.SqlDbType.Int).Value = 1;
+        foreach (bool commit in new[] { true, false })
+        {
+            using SqlTransaction transaction = connection.BeginTransaction();
+            SqlCommand command = Command(connection, "select name from tds_planets where id = 1");
+            command.Transaction = transaction;
+            CollectionAssert.AreEqual(new[] { "Mercury" }, Names(command));
 
-        StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() => command.ExecuteReader()).Message, "itgenlic545");
+            if (commit)
+            {
+                transaction.Commit();
+            }
+            else
+            {
+                transaction.Rollback();
+            }
+        }
 
-        command.Prepare();
-        StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() => command.ExecuteReader()).Message, "itgenlic545");
-
-        StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() => connection.BeginTransaction()).Message, "itgenlic545");
+        foreach (string end in new[] { "commit", "rollback" })
+        {
+            Command(connection, "begin transaction").ExecuteNonQuery();
+            CollectionAssert.AreEqual(new[] { "Mercury" }, Names(Command(connection, "select name from tds_planets where id = 1")));
+            Command(connection, end).ExecuteNonQuery();
+        }
 
         Assert.AreEqual(System.Data.ConnectionState.Open, connection.State);
-    }
+    });
 
     /// <summary>
     /// A session of the configured user on an accepted loopback socket, logged on as Login logs it on, with its context.
