@@ -21,6 +21,8 @@ using Microsoft.Data.Tools.TdsLib.Tokens;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
 using Microsoft.Data.Tools.TdsLib.Tokens.Done;
 using Microsoft.Data.Tools.TdsLib.Tokens.EnvChange;
+using Microsoft.Data.Tools.TdsLib.Tokens.ReturnValue;
+using Microsoft.Data.Tools.TdsLib.Tokens.Row;
 using Microsoft.Extensions.Configuration;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
@@ -211,7 +213,18 @@ public class ServerTests
     /// licence checks: the product's own test licence system installed for the test, and the program's PostgreSql
     /// provider replaced for the test by the one whose read takes the step after its soft-licence check.
     /// </summary>
-    private static void BehindTheLicenceChecks(Action<SqlConnection> test)
+    private static void BehindTheLicenceChecks(Action<SqlConnection> test) => BehindTheLicenceChecks(() =>
+    {
+        using SqlConnection connection = Connect(database: "pg");
+        test(connection);
+
+        return Task.CompletedTask;
+    }).GetAwaiter().GetResult();
+
+    /// <summary>
+    /// Runs a test behind the licence checks, as <see cref="BehindTheLicenceChecks(Action{SqlConnection})"/>.
+    /// </summary>
+    private static async Task BehindTheLicenceChecks(Func<Task> test)
     {
         using (var pg = new Npgsql.NpgsqlConnection("Host=127.0.0.1;Port=5432;Database=draritix_test;Username=draritix;Password=draritix;SSL Mode=Disable"))
         {
@@ -228,9 +241,7 @@ public class ServerTests
         {
             providerTypes["PostgreSql"] = typeof(Sql.SqlEngineSelectTests.PostgreSql);
             using var licence = Sql.StubLicence.Install(owner, executionOptions);
-            using SqlConnection connection = Connect(database: "pg");
-
-            test(connection);
+            await test();
         }
         finally
         {
@@ -300,7 +311,7 @@ public class ServerTests
         listener.Stop();
         Assert.IsTrue(await helper.ValidateUser(owner, executionOptions, new SqlExecutionStep(owner, executionOptions, "TDS Log-on", "draritix"), "localhost", "127.0.0.1", "draritix", "Draritix2026Local", "us_english"));
 
-        return (session, new TdsServerContext("localhost", "draritix", "test", "draritix_test"));
+        return (session, new TdsServerContext("localhost", "draritix", "test", "pg"));
     }
 
     /// <summary>
@@ -337,48 +348,74 @@ public class ServerTests
         }
     }
 
+    private static TableValuedParameter Text(string name, string value) => new(name, false, false, false, null, new ColumnTypeInfo(ColumnDataType.NVarChar, 8000, Collation.Default, null, null, null, null), value, null);
+
+    private static TableValuedParameter Number(string name, int? value, bool output = false) => new(name, output, false, false, null, new ColumnTypeInfo(ColumnDataType.IntN, 4, null, null, null, null, null), value, null);
+
     /// <summary>
-    /// RPC requests written with the stand-in TdsLib, as ODBC and ADO send them, read back as the session reads them and
-    /// handed to the RPC handler of a session as HandleQuery hands them after the data context's check: sp_execute (which
-    /// the code does not serve) and an sp_executesql without a statement are refused with their own errors; the statement
-    /// of sp_executesql and the query of sp_cursoropen, with their parameters, go on to the statement's run, which opens
-    /// the database's connections (itgenlic545).
+    /// An RPC request of one procedure written with the stand-in TdsLib, as ODBC and ADO send it, read back as the session
+    /// reads it and handed to the RPC handler of a session as HandleQuery hands it after the data context's check; returns
+    /// the tokens of the answer.
     /// </summary>
-    [TestMethod]
-    public async Task RpcRequestsAreBoundAndHandedOnOrRefused()
+    private static async Task<List<Token>> Rpc(TdsServer session, TdsServerContext context, SqlProcId procedure, params TableValuedParameter[] parameters)
     {
         var pool = new ByteBufferPools(64);
-        (TdsServer session, TdsServerContext context) = await LoggedOnSession();
+        var written = new RpcRequestPayload(owner, executionOptions, [new RpcBatch((ushort)procedure, null, false, false, false, null, new TableValuedParameters(parameters), false)]);
+        RpcRequestPayload read = await RpcRequestPayload.FromBufferData(owner, executionOptions, pool, written.BuildBuffer(owner, executionOptions, pool, TdsVersion.V7_4), TdsVersion.V7_4);
+        var tokens = (IAsyncEnumerable<Token>)typeof(TdsServer).GetMethod("ExecuteRpcRequestInternal", BindingFlags.NonPublic | BindingFlags.Instance)!
+            .Invoke(session, [owner, executionOptions, new SqlExecutionStep(owner, executionOptions, "TDS Request", "RPCRequest"), pool, context, 1u, read, CancellationToken.None, null, null, null, null])!;
+        var answer = new List<Token>();
 
-        TableValuedParameter Text(string name, string value) => new(name, false, false, false, null, new ColumnTypeInfo(ColumnDataType.NVarChar, 8000, Collation.Default, null, null, null, null), value, null);
-        TableValuedParameter Number(string name, int? value) => new(name, false, false, false, null, new ColumnTypeInfo(ColumnDataType.IntN, 4, null, null, null, null, null), value, null);
-
-        async Task<string> Run(SqlProcId procedure, params TableValuedParameter[] parameters)
+        await foreach (Token token in tokens)
         {
-            var written = new RpcRequestPayload(owner, executionOptions, [new RpcBatch((ushort)procedure, null, false, false, false, null, new TableValuedParameters(parameters), false)]);
-            RpcRequestPayload read = await RpcRequestPayload.FromBufferData(owner, executionOptions, pool, written.BuildBuffer(owner, executionOptions, pool, TdsVersion.V7_4), TdsVersion.V7_4);
-            var tokens = (IAsyncEnumerable<Token>)typeof(TdsServer).GetMethod("ExecuteRpcRequestInternal", BindingFlags.NonPublic | BindingFlags.Instance)!
-                .Invoke(session, [owner, executionOptions, new SqlExecutionStep(owner, executionOptions, "TDS Request", "RPCRequest"), pool, context, 1u, read, CancellationToken.None, null, null, null, null])!;
-
-            try
-            {
-                await foreach (Token token in tokens)
-                {
-                }
-
-                return null;
-            }
-            catch (Exception exception)
-            {
-                return ValidationException.GetMessageCodeDefaulted(exception, null);
-            }
+            answer.Add(token);
         }
 
-        Assert.AreEqual("itgenusr075", await Run(SqlProcId.Sp_Execute, Number("@handle", 1)));
-        Assert.AreEqual("itgenusr005", await Run(SqlProcId.Sp_ExecuteSql, Text("@stmt", ""), Text("@params", "")));
-        Assert.AreEqual("itgenlic545", await Run(SqlProcId.Sp_ExecuteSql, Text("@stmt", "select * from pgmy_orders where id = @id"), Text("@params", "@id int"), Number("", 1)));
-        Assert.AreEqual("itgenlic545", await Run(SqlProcId.Sp_CursorOpen, Number("@cursor", null), Text("@stmt", "select * from pgmy_orders"), Number("@scrollopt", 8), Number("@ccopt", 1), Number("@rowcount", null)));
+        return answer;
     }
+
+    /// <summary>
+    /// RPC requests refused by the code with their own errors: sp_execute (which the code does not serve) and an
+    /// sp_executesql without a statement.
+    /// </summary>
+    [TestMethod]
+    public async Task RpcRequestsAreRefusedWithTheirErrors()
+    {
+        (TdsServer session, TdsServerContext context) = await LoggedOnSession();
+
+        async Task<string> Refusal(SqlProcId procedure, params TableValuedParameter[] parameters)
+            => ValidationException.GetMessageCodeDefaulted(await Assert.ThrowsAsync<Exception>(() => Rpc(session, context, procedure, parameters)), null);
+
+        Assert.AreEqual("itgenusr075", await Refusal(SqlProcId.Sp_Execute, Number("@handle", 1)));
+        Assert.AreEqual("itgenusr005", await Refusal(SqlProcId.Sp_ExecuteSql, Text("@stmt", ""), Text("@params", "")));
+    }
+
+    /// <summary>
+    /// Behind the licence checks, a server cursor as ODBC and ADO open it (RPC requests written with the stand-in TdsLib):
+    /// sp_cursoropen gives the cursor's handle, sp_cursorfetch of the next two rows fetches the rows in blocks, and
+    /// sp_cursorclose closes it.
+    /// </summary>
+    [TestMethod]
+    public Task ServerCursorFetchesRowsInBlocksBehindTheLicenceChecks() => BehindTheLicenceChecks(async () =>
+    {
+        (TdsServer session, TdsServerContext context) = await LoggedOnSession();
+
+        List<Token> open = await Rpc(session, context, SqlProcId.Sp_CursorOpen, Number("@cursor", null, true), Text("@stmt", "select name from tds_planets order by id"), Number("@scrollopt", 16), Number("@ccopt", 1), Number("@rowcount", null, true));
+        int handle = Convert.ToInt32(open.OfType<ReturnValueToken>().First().Value);
+
+        var blocks = new List<string>();
+
+        for (int block = 0; block < 3; block++)
+        {
+            List<Token> fetch = await Rpc(session, context, SqlProcId.Sp_CursorFetch, Number("@cursor", handle), Number("@fetchtype", 2), Number("@rownum", null), Number("@nrows", 2));
+            blocks.Add(string.Join(" ", fetch.OfType<RowToken>().Select(row => row.Data[0])));
+        }
+
+        List<Token> close = await Rpc(session, context, SqlProcId.Sp_CursorClose, Number("@cursor", handle));
+        Assert.IsFalse(close.Any(token => token.Type == TokenType.Error), string.Join(", ", close));
+
+        CollectionAssert.AreEqual(new[] { "Mercury Venus", "Earth", "" }, blocks);
+    });
 
     /// <summary>
     /// In demo mode the one user of the Demo settings logs on; the configured users of local mode do not.

@@ -195,6 +195,7 @@ public partial class TdsServer : IDisposable
 
 				Draritix.Data.YieldedResultSet queryResult;
 				bool queryFailed;
+				ErrorToken? queryError = null;
 
 				try
 				{
@@ -241,6 +242,7 @@ public partial class TdsServer : IDisposable
 					// and send DoneError.
 					queryResult = null!;
 					queryFailed = true;
+					queryError = errorToken;
 				}
 
 				// A null result with no exception falls through to the last branch. In that case
@@ -612,6 +614,7 @@ public partial class TdsServer : IDisposable
 				}
 				else if (queryFailed)
 				{
+					yield return queryError!;
 					yield return new DoneToken(Microsoft.Data.Tools.TdsLib.Tokens.Done.DoneStatus.DoneError, 0, 0);
 				}
 				else
