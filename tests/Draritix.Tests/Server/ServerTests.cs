@@ -296,6 +296,40 @@ public class ServerTests
     });
 
     /// <summary>
+    /// Behind the licence checks, a client's cancel (attention) during a long select ends it with the acknowledgement
+    /// (SqlClient's reader then fails with the cancel), and the session answers its next statement.
+    /// </summary>
+    [TestMethod]
+    public void CancelEndsALongStatementWithTheAcknowledgement() => BehindTheLicenceChecks(connection =>
+    {
+        using (var pg = new Npgsql.NpgsqlConnection("Host=127.0.0.1;Port=5432;Database=draritix_test;Username=draritix;Password=draritix;SSL Mode=Disable"))
+        {
+            pg.Open();
+            using var create = new Npgsql.NpgsqlCommand("drop table if exists tds_numbers; create table tds_numbers as select n, repeat('x', 100) as filler from generate_series(1, 200000) n", pg);
+            create.ExecuteNonQuery();
+        }
+
+        SqlCommand command = Command(connection, "select n, filler from tds_numbers");
+        int read = 0;
+
+        using (SqlDataReader reader = command.ExecuteReader())
+        {
+            Assert.IsTrue(reader.Read());
+            command.Cancel();
+            StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() =>
+            {
+                while (reader.Read())
+                {
+                    read++;
+                }
+            }).Message, "cancel");
+        }
+
+        Assert.IsTrue(read < 199999, $"{read}");
+        CollectionAssert.AreEqual(new[] { "Mercury" }, Names(Command(connection, "select name from tds_planets where id = 1")));
+    });
+
+    /// <summary>
     /// A session of the configured user on an accepted loopback socket, logged on as Login logs it on, with its context.
     /// </summary>
     private static async Task<(TdsServer Session, TdsServerContext Context)> LoggedOnSession()

@@ -238,7 +238,8 @@ public partial class TdsServer : IDisposable
                                     nextToken = null;
                                 }
                             }
-                            catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested)
+                            // The engine ends a cancelled statement with its own exception (itgenpmr038).
+                            catch (Exception) when (cancellationToken.IsCancellationRequested)
                             {
                                 nextToken = null;
 
@@ -375,7 +376,8 @@ public partial class TdsServer : IDisposable
 
                                 nextToken = hasColumns ? tokenEnumerator.Current : null;
                             }
-                            catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested)
+                            // The engine ends a cancelled statement with its own exception (itgenpmr038).
+                            catch (Exception) when (cancellationToken.IsCancellationRequested)
                             {
                                 nextToken = null;
                                 isDone = true;

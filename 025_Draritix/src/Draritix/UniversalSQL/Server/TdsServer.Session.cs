@@ -112,9 +112,11 @@ public partial class TdsServer : IServerConnection
 
     statistics.Phase = "READY";
 
+    Task<Message?> receive = messageHandler.ReceiveMessage(owner, executionOptions, pool, cancellationToken)!;
+
     while (!cancellationToken.IsCancellationRequested)
     {
-      Message? message = await messageHandler.ReceiveMessage(owner, executionOptions, pool, cancellationToken).ConfigureAwait(false);
+      Message? message = await receive.ConfigureAwait(false);
 
       if (message == null)
       {
@@ -132,9 +134,23 @@ public partial class TdsServer : IServerConnection
 
       var sqlExecutionStep = new SqlExecutionStep(owner, executionOptions, "TDS Request", message.PacketType.ToString());
 
+      // While a request runs, the client sends nothing but an attention (its cancel): it cancels the request, whose
+      // handler ends the statement with the acknowledgement.
+      using var attention = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
+      receive = messageHandler.ReceiveMessage(owner, executionOptions, pool, cancellationToken)!;
+
       try
       {
-        await GetResultTokensAsync(owner, executionOptions, sqlExecutionStep, pool, tdsServerContext!, message.PacketType, (RawPayload)message.Payload, monitoring, null, cancellationToken).ConfigureAwait(false);
+        Task request = GetResultTokensAsync(owner, executionOptions, sqlExecutionStep, pool, tdsServerContext!, message.PacketType, (RawPayload)message.Payload, monitoring, null, attention.Token);
+
+        if (await Task.WhenAny(request, receive).ConfigureAwait(false) == receive && receive.IsCompletedSuccessfully && receive.Result?.PacketType == PacketType.Attention)
+        {
+          statistics.AttentionCount++;
+          attention.Cancel();
+          receive = messageHandler.ReceiveMessage(owner, executionOptions, pool, cancellationToken)!;
+        }
+
+        await request.ConfigureAwait(false);
       }
       catch (Exception exception) when (!cancellationToken.IsCancellationRequested)
       {
