@@ -34,10 +34,11 @@ namespace Draritix.Tests.Server;
 /// "Server" section bound into StaticContext.Config as ConfigureServices binds it, the helpers registered as
 /// ConfigureServices registers them, the local mode's published databases read from a settings file, and the
 /// listening socket handed to Startup's ServerInstance, whose accept loops serve each client through
-/// HandleServerConnection. Opening a database's connections needs a licence, which no key grants here. The server's
-/// calls to the maker's Customer Service go to the run's stand-in (stubs/CustomerService). A second listener serves the
-/// same settings in demo mode; the handlers of RPC and transaction requests are also called on a session directly, as
-/// HandleQuery calls them after the data context's check.
+/// HandleServerConnection. Opening a database's connections needs a licence, which no key grants here; the tests of rows
+/// begin behind the licence checks (<see cref="BehindTheLicenceChecks(Func{Task})"/>). The server's calls to the maker's
+/// Customer Service go to the run's stand-in (stubs/CustomerService). A second listener serves the same settings in demo
+/// mode; the handlers of RPC requests that no served client sends (the server cursor's) and of transaction requests are
+/// also called on a session directly, as HandleQuery calls them after the data context's check.
 /// </summary>
 [TestClass]
 public class ServerTests
