@@ -21,6 +21,8 @@ using Microsoft.Data.Tools.TdsLib.Tokens;
 using Microsoft.Data.Tools.TdsLib.Tokens.ColMetadata;
 using Microsoft.Data.Tools.TdsLib.Tokens.Done;
 using Microsoft.Data.Tools.TdsLib.Tokens.EnvChange;
+using Microsoft.Data.Tools.TdsLib.Tokens.ReturnValue;
+using Microsoft.Data.Tools.TdsLib.Tokens.Row;
 using Microsoft.Extensions.Configuration;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
@@ -32,10 +34,11 @@ namespace Draritix.Tests.Server;
 /// "Server" section bound into StaticContext.Config as ConfigureServices binds it, the helpers registered as
 /// ConfigureServices registers them, the local mode's published databases read from a settings file, and the
 /// listening socket handed to Startup's ServerInstance, whose accept loops serve each client through
-/// HandleServerConnection. Opening a database's connections needs a licence, which no key grants here. The server's
-/// calls to the maker's Customer Service go to the run's stand-in (stubs/CustomerService). A second listener serves the
-/// same settings in demo mode; the handlers of RPC and transaction requests are also called on a session directly, as
-/// HandleQuery calls them after the data context's check.
+/// HandleServerConnection. Opening a database's connections needs a licence, which no key grants here; the tests of rows
+/// begin behind the licence checks (<see cref="BehindTheLicenceChecks(Func{Task})"/>). The server's calls to the maker's
+/// Customer Service go to the run's stand-in (stubs/CustomerService). A second listener serves the same settings in demo
+/// mode; the handlers of RPC requests that no served client sends (the server cursor's) and of transaction requests are
+/// also called on a session directly, as HandleQuery calls them after the data context's check.
 /// </summary>
 [TestClass]
 public class ServerTests
@@ -127,9 +130,9 @@ public class ServerTests
         return instance;
     }
 
-    private static SqlConnection Connect(string password = "Draritix2026Local", string user = "draritix", int? listenerPort = null)
+    private static SqlConnection Connect(string password = "Draritix2026Local", string user = "draritix", int? listenerPort = null, string database = "draritix_test")
     {
-        var connection = new SqlConnection($"Server=127.0.0.1,{listenerPort ?? port};Database=draritix_test;User ID={user};Password={password};Encrypt=false;TrustServerCertificate=true;Connect Timeout=120");
+        var connection = new SqlConnection($"Server=127.0.0.1,{listenerPort ?? port};Database={database};User ID={user};Password={password};Encrypt=false;TrustServerCertificate=true;Connect Timeout=120");
         connection.Open();
 
         return connection;
@@ -158,26 +161,174 @@ public class ServerTests
     }
 
     /// <summary>
-    /// A parameterised command (sent as sp_executesql), the same command prepared (sp_prepexec) and a transaction's begin
-    /// (a transaction manager request) each reach the server, which first opens the database's connections: each is
-    /// refused with the licence check (itgenlic545) and the session goes on.
+    /// Behind the licence checks of the session's connections (the product's own test licence system installed for the
+    /// test, see <see cref="Sql.StubLicence"/>), a catalog query that tools send (the schemas of INFORMATION_SCHEMA.TABLES)
+    /// answers from the database's metadata, and a select on the PostgreSQL database answers its rows. The provider's read
+    /// of a table checks the select feature of the soft licence (itgenlic520), which no key grants: the program's
+    /// provider of that name is the one whose read takes the step after that check (<see cref="Sql.SqlEngineSelectTests.PostgreSql"/>).
     /// </summary>
     [TestMethod]
-    public void RpcAndTransactionRequestsAreRefusedWithoutLicence()
+    public void CatalogQueryAndSelectAnswerRowsBehindTheLicenceChecks() => BehindTheLicenceChecks(connection =>
     {
-        using SqlConnection connection = Connect();
-        SqlCommand command = Command(connection, "select * from pgmy_orders where id = @id");
-        command.Parameters.Add("@id", System.Data.SqlDbType.Int).Value = 1;
+        CollectionAssert.Contains(Names(Command(connection, "select distinct TABLE_SCHEMA from INFORMATION_SCHEMA.TABLES order by TABLE_SCHEMA")), "public");
+        CollectionAssert.AreEqual(new[] { "Venus", "Earth" }, Names(Command(connection, "select name from tds_planets where id >= 2 order by id")));
+    });
 
-        StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() => command.ExecuteReader()).Message, "itgenlic545");
+    /// <summary>
+    /// Behind the licence checks (as <see cref="CatalogQueryAndSelectAnswerRowsBehindTheLicenceChecks"/>), a command with
+    /// parameters, which SqlClient sends as sp_executesql, answers the rows its parameter selects; prepared, its first run
+    /// (sp_prepexec) answers the same rows, and its second (sp_execute with the handle) is refused by the code
+    /// (itgenusr075).
+    /// </summary>
+    [TestMethod]
+    public void ParameterisedAndPreparedCommandsAnswerRowsBehindTheLicenceChecks() => BehindTheLicenceChecks(connection =>
+    {
+        SqlCommand command = Command(connection, "select name from tds_planets where id >= @id order by id");
+        command.Parameters.Add("@id", System.Data.SqlDbType.Int).Value = 2;
+
+        CollectionAssert.AreEqual(new[] { "Venus", "Earth" }, Names(command));
 
         command.Prepare();
-        StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() => command.ExecuteReader()).Message, "itgenlic545");
+        CollectionAssert.AreEqual(new[] { "Venus", "Earth" }, Names(command));
+        StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() => Names(command)).Message, "itgenusr075");
+    });
 
-        StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() => connection.BeginTransaction()).Message, "itgenlic545");
+    /// <summary>
+    /// The first column of the rows a command answers, as text.
+    /// </summary>
+    private static List<string> Names(SqlCommand command)
+    {
+        var names = new List<string>();
+        using SqlDataReader reader = command.ExecuteReader();
+
+        while (reader.Read())
+        {
+            names.Add(Convert.ToString(reader[0]));
+        }
+
+        return names;
+    }
+
+    /// <summary>
+    /// Runs a test on a session of the PostgreSQL database (data container pg, with the table tds_planets) behind the
+    /// licence checks: the product's own test licence system installed for the test, and the program's PostgreSql
+    /// provider replaced for the test by the one whose read takes the step after its soft-licence check.
+    /// </summary>
+    private static void BehindTheLicenceChecks(Action<SqlConnection> test) => BehindTheLicenceChecks(() =>
+    {
+        using SqlConnection connection = Connect(database: "pg");
+        test(connection);
+
+        return Task.CompletedTask;
+    }).GetAwaiter().GetResult();
+
+    /// <summary>
+    /// Runs a test behind the licence checks, as <see cref="BehindTheLicenceChecks(Action{SqlConnection})"/>.
+    /// </summary>
+    private static async Task BehindTheLicenceChecks(Func<Task> test)
+    {
+        using (var pg = new Npgsql.NpgsqlConnection("Host=127.0.0.1;Port=5432;Database=draritix_test;Username=draritix;Password=draritix;SSL Mode=Disable"))
+        {
+            pg.Open();
+            using var create = new Npgsql.NpgsqlCommand("drop table if exists tds_planets; create table tds_planets (id integer primary key, name text not null); insert into tds_planets values (1, 'Mercury'), (2, 'Venus'), (3, 'Earth')", pg);
+            create.ExecuteNonQuery();
+        }
+
+        var providerTypes = (Dictionary<string, Type>)typeof(Draritix.Data.Core.Providers.Providers).GetField("ProviderTypes", BindingFlags.NonPublic | BindingFlags.Static)!.GetValue(null)!;
+        Type programsPostgreSql = providerTypes["PostgreSql"];
+        ForgetDataContexts();
+
+        try
+        {
+            providerTypes["PostgreSql"] = typeof(Sql.SqlEngineSelectTests.PostgreSql);
+            using var licence = Sql.StubLicence.Install(owner, executionOptions);
+            await test();
+        }
+        finally
+        {
+            providerTypes["PostgreSql"] = programsPostgreSql;
+            ForgetDataContexts();
+        }
+    }
+
+    /// <summary>
+    /// Empties the server's cache of the data contexts of its users, whose connections were opened behind the licence
+    /// checks: the other tests' sessions open theirs again, as the licence in use allows.
+    /// </summary>
+    private static void ForgetDataContexts()
+    {
+        object cache = typeof(TdsServerHelper).GetMethod("GetDataContextCache", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, [owner, executionOptions, CancellationToken.None])!;
+        ((System.Collections.IDictionary)cache.GetType().GetProperty("Result")!.GetValue(cache)!).Clear();
+    }
+
+    /// <summary>
+    /// Behind the licence checks, transactions through the client: SqlClient's begin, commit and rollback (transaction
+    /// manager requests) and the statements BEGIN TRANSACTION, COMMIT and ROLLBACK in a batch, each with a select inside,
+    /// are answered as the code answers them, and the session goes on.
+    /// </summary>
+    [TestMethod]
+    public void TransactionsAreAnsweredBehindTheLicenceChecks() => BehindTheLicenceChecks(connection =>
+    {
+        foreach (bool commit in new[] { true, false })
+        {
+            using SqlTransaction transaction = connection.BeginTransaction();
+            SqlCommand command = Command(connection, "select name from tds_planets where id = 1");
+            command.Transaction = transaction;
+            CollectionAssert.AreEqual(new[] { "Mercury" }, Names(command));
+
+            if (commit)
+            {
+                transaction.Commit();
+            }
+            else
+            {
+                transaction.Rollback();
+            }
+        }
+
+        foreach (string end in new[] { "commit", "rollback" })
+        {
+            Command(connection, "begin transaction").ExecuteNonQuery();
+            CollectionAssert.AreEqual(new[] { "Mercury" }, Names(Command(connection, "select name from tds_planets where id = 1")));
+            Command(connection, end).ExecuteNonQuery();
+        }
 
         Assert.AreEqual(System.Data.ConnectionState.Open, connection.State);
-    }
+    });
+
+    /// <summary>
+    /// Behind the licence checks, a client's cancel (attention) during a long select ends it with the acknowledgement
+    /// (SqlClient's reader then fails with the cancel), and the session answers its next statement.
+    /// </summary>
+    [TestMethod]
+    public void CancelEndsALongStatementWithTheAcknowledgement() => BehindTheLicenceChecks(connection =>
+    {
+        using (var pg = new Npgsql.NpgsqlConnection("Host=127.0.0.1;Port=5432;Database=draritix_test;Username=draritix;Password=draritix;SSL Mode=Disable"))
+        {
+            pg.Open();
+            using var create = new Npgsql.NpgsqlCommand("drop table if exists tds_numbers; create table tds_numbers as select n, repeat('x', 100) as filler from generate_series(1, 200000) n", pg);
+            create.ExecuteNonQuery();
+        }
+
+        SqlCommand command = Command(connection, "select n, filler from tds_numbers");
+        int read = 0;
+
+        using (SqlDataReader reader = command.ExecuteReader())
+        {
+            Assert.IsTrue(reader.Read());
+            command.Cancel();
+            StringAssert.Contains(Assert.ThrowsExactly<SqlException>(() =>
+            {
+                while (reader.Read())
+                {
+                    read++;
+                }
+            }).Message, "cancel");
+        }
+
+        Assert.IsTrue(read < 199999, $"{read}");
+        CollectionAssert.AreEqual(new[] { "Mercury" }, Names(Command(connection, "select name from tds_planets where id = 1")));
+    });
 
     /// <summary>
     /// A session of the configured user on an accepted loopback socket, logged on as Login logs it on, with its context.
@@ -195,7 +346,7 @@ public class ServerTests
         listener.Stop();
         Assert.IsTrue(await helper.ValidateUser(owner, executionOptions, new SqlExecutionStep(owner, executionOptions, "TDS Log-on", "draritix"), "localhost", "127.0.0.1", "draritix", "Draritix2026Local", "us_english"));
 
-        return (session, new TdsServerContext("localhost", "draritix", "test", "draritix_test"));
+        return (session, new TdsServerContext("localhost", "draritix", "test", "pg"));
     }
 
     /// <summary>
@@ -232,48 +383,74 @@ public class ServerTests
         }
     }
 
+    private static TableValuedParameter Text(string name, string value) => new(name, false, false, false, null, new ColumnTypeInfo(ColumnDataType.NVarChar, 8000, Collation.Default, null, null, null, null), value, null);
+
+    private static TableValuedParameter Number(string name, int? value, bool output = false) => new(name, output, false, false, null, new ColumnTypeInfo(ColumnDataType.IntN, 4, null, null, null, null, null), value, null);
+
     /// <summary>
-    /// RPC requests written with the stand-in TdsLib, as ODBC and ADO send them, read back as the session reads them and
-    /// handed to the RPC handler of a session as HandleQuery hands them after the data context's check: sp_execute (which
-    /// the code does not serve) and an sp_executesql without a statement are refused with their own errors; the statement
-    /// of sp_executesql and the query of sp_cursoropen, with their parameters, go on to the statement's run, which opens
-    /// the database's connections (itgenlic545).
+    /// An RPC request of one procedure written with the stand-in TdsLib, as ODBC and ADO send it, read back as the session
+    /// reads it and handed to the RPC handler of a session as HandleQuery hands it after the data context's check; returns
+    /// the tokens of the answer.
     /// </summary>
-    [TestMethod]
-    public async Task RpcRequestsAreBoundAndHandedOnOrRefused()
+    private static async Task<List<Token>> Rpc(TdsServer session, TdsServerContext context, SqlProcId procedure, params TableValuedParameter[] parameters)
     {
         var pool = new ByteBufferPools(64);
-        (TdsServer session, TdsServerContext context) = await LoggedOnSession();
+        var written = new RpcRequestPayload(owner, executionOptions, [new RpcBatch((ushort)procedure, null, false, false, false, null, new TableValuedParameters(parameters), false)]);
+        RpcRequestPayload read = await RpcRequestPayload.FromBufferData(owner, executionOptions, pool, written.BuildBuffer(owner, executionOptions, pool, TdsVersion.V7_4), TdsVersion.V7_4);
+        var tokens = (IAsyncEnumerable<Token>)typeof(TdsServer).GetMethod("ExecuteRpcRequestInternal", BindingFlags.NonPublic | BindingFlags.Instance)!
+            .Invoke(session, [owner, executionOptions, new SqlExecutionStep(owner, executionOptions, "TDS Request", "RPCRequest"), pool, context, 1u, read, CancellationToken.None, null, null, null, null])!;
+        var answer = new List<Token>();
 
-        TableValuedParameter Text(string name, string value) => new(name, false, false, false, null, new ColumnTypeInfo(ColumnDataType.NVarChar, 8000, Collation.Default, null, null, null, null), value, null);
-        TableValuedParameter Number(string name, int? value) => new(name, false, false, false, null, new ColumnTypeInfo(ColumnDataType.IntN, 4, null, null, null, null, null), value, null);
-
-        async Task<string> Run(SqlProcId procedure, params TableValuedParameter[] parameters)
+        await foreach (Token token in tokens)
         {
-            var written = new RpcRequestPayload(owner, executionOptions, [new RpcBatch((ushort)procedure, null, false, false, false, null, new TableValuedParameters(parameters), false)]);
-            RpcRequestPayload read = await RpcRequestPayload.FromBufferData(owner, executionOptions, pool, written.BuildBuffer(owner, executionOptions, pool, TdsVersion.V7_4), TdsVersion.V7_4);
-            var tokens = (IAsyncEnumerable<Token>)typeof(TdsServer).GetMethod("ExecuteRpcRequestInternal", BindingFlags.NonPublic | BindingFlags.Instance)!
-                .Invoke(session, [owner, executionOptions, new SqlExecutionStep(owner, executionOptions, "TDS Request", "RPCRequest"), pool, context, 1u, read, CancellationToken.None, null, null, null, null])!;
-
-            try
-            {
-                await foreach (Token token in tokens)
-                {
-                }
-
-                return null;
-            }
-            catch (Exception exception)
-            {
-                return ValidationException.GetMessageCodeDefaulted(exception, null);
-            }
+            answer.Add(token);
         }
 
-        Assert.AreEqual("itgenusr075", await Run(SqlProcId.Sp_Execute, Number("@handle", 1)));
-        Assert.AreEqual("itgenusr005", await Run(SqlProcId.Sp_ExecuteSql, Text("@stmt", ""), Text("@params", "")));
-        Assert.AreEqual("itgenlic545", await Run(SqlProcId.Sp_ExecuteSql, Text("@stmt", "select * from pgmy_orders where id = @id"), Text("@params", "@id int"), Number("", 1)));
-        Assert.AreEqual("itgenlic545", await Run(SqlProcId.Sp_CursorOpen, Number("@cursor", null), Text("@stmt", "select * from pgmy_orders"), Number("@scrollopt", 8), Number("@ccopt", 1), Number("@rowcount", null)));
+        return answer;
     }
+
+    /// <summary>
+    /// RPC requests refused by the code with their own errors: sp_execute (which the code does not serve) and an
+    /// sp_executesql without a statement.
+    /// </summary>
+    [TestMethod]
+    public async Task RpcRequestsAreRefusedWithTheirErrors()
+    {
+        (TdsServer session, TdsServerContext context) = await LoggedOnSession();
+
+        async Task<string> Refusal(SqlProcId procedure, params TableValuedParameter[] parameters)
+            => ValidationException.GetMessageCodeDefaulted(await Assert.ThrowsAsync<Exception>(() => Rpc(session, context, procedure, parameters)), null);
+
+        Assert.AreEqual("itgenusr075", await Refusal(SqlProcId.Sp_Execute, Number("@handle", 1)));
+        Assert.AreEqual("itgenusr005", await Refusal(SqlProcId.Sp_ExecuteSql, Text("@stmt", ""), Text("@params", "")));
+    }
+
+    /// <summary>
+    /// Behind the licence checks, a server cursor as ODBC and ADO open it (RPC requests written with the stand-in TdsLib):
+    /// sp_cursoropen gives the cursor's handle, sp_cursorfetch of the next two rows fetches the rows in blocks, and
+    /// sp_cursorclose closes it.
+    /// </summary>
+    [TestMethod]
+    public Task ServerCursorFetchesRowsInBlocksBehindTheLicenceChecks() => BehindTheLicenceChecks(async () =>
+    {
+        (TdsServer session, TdsServerContext context) = await LoggedOnSession();
+
+        List<Token> open = await Rpc(session, context, SqlProcId.Sp_CursorOpen, Number("@cursor", null, true), Text("@stmt", "select name from tds_planets order by id"), Number("@scrollopt", 16), Number("@ccopt", 1), Number("@rowcount", null, true));
+        int handle = Convert.ToInt32(open.OfType<ReturnValueToken>().First().Value);
+
+        var blocks = new List<string>();
+
+        for (int block = 0; block < 3; block++)
+        {
+            List<Token> fetch = await Rpc(session, context, SqlProcId.Sp_CursorFetch, Number("@cursor", handle), Number("@fetchtype", 2), Number("@rownum", null), Number("@nrows", 2));
+            blocks.Add(string.Join(" ", fetch.OfType<RowToken>().Select(row => row.Data[0])));
+        }
+
+        List<Token> close = await Rpc(session, context, SqlProcId.Sp_CursorClose, Number("@cursor", handle));
+        Assert.IsFalse(close.Any(token => token.Type == TokenType.Error), string.Join(", ", close));
+
+        CollectionAssert.AreEqual(new[] { "Mercury Venus", "Earth", "" }, blocks);
+    });
 
     /// <summary>
     /// In demo mode the one user of the Demo settings logs on; the configured users of local mode do not.
