@@ -3,6 +3,7 @@ using System;
 using Draritix.Producer.Data;
 using Draritix.Producer.Misc;
 using Draritix.Producer.Windows.Forms.Integration;
+using Draritix.Producer.Windows.Forms.Properties;
 
 namespace Draritix.Producer.Windows.Forms
     {

@@ -612,8 +612,8 @@ namespace Draritix.Producer.Windows.Forms
               Constants.XlIsFenladexApnApplicationsManage,
               Constants.FetchFenladexApplicationRootTreeNodes,
               "",
-              Draritix.Producer.Properties.Resources.applications_16,
-              Draritix.Producer.Properties.Resources.applications_32);
+              Properties.Resources.applications_16,
+              Properties.Resources.applications_32);
 
             // The placeholder is added before the node goes into the tree, so it shows as
             // expandable at once.
@@ -631,8 +631,8 @@ namespace Draritix.Producer.Windows.Forms
               Constants.XlIsFenladexApnSecurityManage,
               Constants.FetchFenladexApplicationSecurityRootTreeNodes,
               "",
-              Draritix.Producer.Properties.Resources.key_16,
-              Draritix.Producer.Properties.Resources.key_32);
+              Properties.Resources.key_16,
+              Properties.Resources.key_32);
 
             TreeNode tempSecurity = securityTreeNode.Nodes.Add(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_studio_loading);
 
@@ -647,8 +647,8 @@ namespace Draritix.Producer.Windows.Forms
               Constants.XlIsFenladexSetupManage,
               Constants.FetchFenladexApplicationSetupRootTreeNodes,
               "",
-              Draritix.Producer.Properties.Resources.setup_16,
-              Draritix.Producer.Properties.Resources.setup_32);
+              Properties.Resources.setup_16,
+              Properties.Resources.setup_32);
 
             TreeNode tempSetup = setupTreeNode.Nodes.Add(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_studio_loading);
 
@@ -664,8 +664,8 @@ namespace Draritix.Producer.Windows.Forms
               Constants.XlIsFenladexSetupManage,
               Constants.FetchFenladexApplicationAdministrationRootTreeNodes,
               "",
-              Draritix.Producer.Properties.Resources.administration_16,
-              Draritix.Producer.Properties.Resources.administration_32);
+              Properties.Resources.administration_16,
+              Properties.Resources.administration_32);
 
             TreeNode tempAdministration = administrationTreeNode.Nodes.Add(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_studio_loading);
 

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Draritix.Data;
 using Draritix.Producer.Data;
 using Draritix.Windows.Forms;
+using Draritix.Producer.Windows.Forms.Properties;
 
 namespace Draritix.Producer.Windows.Forms
 {

@@ -7,6 +7,7 @@ using Draritix.Producer.Windows.Forms.Menus;
 using Draritix.Data;
 using Draritix.Producer.Data;
 using Draritix.Producer.Windows.Forms;
+using Draritix.Producer.Windows.Forms.Properties;
 
 
 

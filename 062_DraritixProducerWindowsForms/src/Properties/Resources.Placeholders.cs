@@ -511,5 +511,84 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         public static System.Drawing.Bitmap views_16 => BlankBitmap;
 
         public static System.Drawing.Bitmap vision_16 => BlankBitmap;
+
+        // The Studio's object tree (Studio.7) tags the folders of an object with these images.
+        public static System.Drawing.Bitmap CODE_SYNTAX => BlankBitmap;
+
+        public static System.Drawing.Bitmap COG_GRID => BlankBitmap;
+
+        public static System.Drawing.Bitmap DATA_DICTIONARY => BlankBitmap;
+
+        public static System.Drawing.Bitmap IMPACT_ANALYSIS => BlankBitmap;
+
+        public static System.Drawing.Bitmap LANGUAGE => BlankBitmap;
+
+        public static System.Drawing.Bitmap LIST => BlankBitmap;
+
+        public static System.Drawing.Bitmap ROLE => BlankBitmap;
+
+        public static System.Drawing.Bitmap SELECTION => BlankBitmap;
+
+        public static System.Drawing.Bitmap SELECTION_LIST => BlankBitmap;
+
+        public static System.Drawing.Bitmap TABLE => BlankBitmap;
+
+        public static System.Drawing.Bitmap TABLE_ARE => BlankBitmap;
+
+        public static System.Drawing.Bitmap TABLE_BO => BlankBitmap;
+
+        public static System.Drawing.Bitmap TABLE_CDE => BlankBitmap;
+
+        public static System.Drawing.Bitmap TABLE_IDX => BlankBitmap;
+
+        public static System.Drawing.Bitmap TABLE_LGE => BlankBitmap;
+
+        public static System.Drawing.Bitmap TABLE_MDE => BlankBitmap;
+
+        public static System.Drawing.Bitmap TABLE_RCT => BlankBitmap;
+
+        public static System.Drawing.Bitmap TABLE_REP => BlankBitmap;
+
+        public static System.Drawing.Bitmap TABLE_TCN => BlankBitmap;
+
+        public static System.Drawing.Bitmap TABLE_VET => BlankBitmap;
+
+        public static System.Drawing.Bitmap TRANSLATION_GRID => BlankBitmap;
+
+        public static System.Drawing.Bitmap USERS => BlankBitmap;
+
+        public static System.Drawing.Bitmap USER_GRID => BlankBitmap;
+
+        public static System.Drawing.Bitmap VARIABLE_LIST => BlankBitmap;
+
+        public static System.Drawing.Bitmap administration_16 => BlankBitmap;
+
+        public static System.Drawing.Bitmap administration_32 => BlankBitmap;
+
+        public static System.Drawing.Bitmap applications_16 => BlankBitmap;
+
+        public static System.Drawing.Bitmap applications_32 => BlankBitmap;
+
+        public static System.Drawing.Bitmap key_16 => BlankBitmap;
+
+        public static System.Drawing.Bitmap key_32 => BlankBitmap;
+
+        public static System.Drawing.Bitmap setup_16 => BlankBitmap;
+
+        public static System.Drawing.Bitmap setup_32 => BlankBitmap;
+
+        public static string FormFolderLabelAll => ResourceManager.GetString("FormFolderLabelAll", resourceCulture);
+
+        public static string msgAdministratorAssistance => ResourceManager.GetString("msgAdministratorAssistance", resourceCulture);
+
+        // The indices in the Studio's tree image list (Studio's constructor adds the images in that order: its
+        // DEFAULT_FOLDER and APPLICATION_UNSELECTED/SELECTED constants), which the Studio's application nodes read.
+        public static int FolderImageIndex => 29;
+
+        public static int FolderImageSelectIndex => 29;
+
+        public static int ApplicationImageIndex => 1;
+
+        public static int ApplicationImageSelectIndex => 1;
     }
 }
