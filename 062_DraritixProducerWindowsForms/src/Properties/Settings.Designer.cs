@@ -1555,5 +1555,17 @@ namespace Draritix.Producer.Windows.Forms.Properties {
                 this["RoleSeeAllApplicationsFlag"] = value;
             }
         }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool UserInterfaceTranslateColumnNames {
+            get {
+                return ((bool)(this["UserInterfaceTranslateColumnNames"]));
+            }
+            set {
+                this["UserInterfaceTranslateColumnNames"] = value;
+            }
+        }
     }
 }
