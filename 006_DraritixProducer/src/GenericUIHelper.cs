@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Draritix.Basics;
 
 namespace Draritix.Producer;
@@ -277,5 +278,33 @@ public static class GenericUIHelper
     public static void DisableApplication(GlobalState owner, ExecutionOptions executionOptions, string messageCode)
     {
         UserInteraction.HardExitApplication(owner, executionOptions, messageCode, null, 1, null);
+    }
+
+    /// <summary>
+    /// The title of a window: the application's name, then the text and the parameters that are not empty, each after a space.
+    /// </summary>
+    public static string FormatWindowTitle(GlobalState owner, ExecutionOptions executionOptions, string text, params string[] parameters)
+    {
+        string title = ApplicationHelper.GetApplicationName(owner, executionOptions);
+
+        foreach (string part in new[] { text }.Concat(parameters ?? new string[0]))
+        {
+            if (!string.IsNullOrEmpty(part))
+            {
+                title += " " + part;
+            }
+        }
+
+        return title;
+    }
+
+    /// <summary>
+    /// The title of a screen that shows an entity: the screen's title and the entity's label, else the title alone.
+    /// </summary>
+    public static string GetDefaultGenericTitle(GlobalState owner, ExecutionOptions executionOptions, string title, Draritix.Data.IEntity entity)
+    {
+        string label = entity?.Label;
+
+        return string.IsNullOrEmpty(label) ? title : StringifyFormat.FormatSafe("{0} - {1}", title, label);
     }
 }

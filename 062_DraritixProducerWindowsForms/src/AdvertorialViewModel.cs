@@ -357,7 +357,7 @@ namespace Draritix.Producer.Windows.Forms
                     // Each click resolves fresh execution options. The URL is translated again at
                     // click time and may differ from the value that decided the button's
                     // visibility in the constructor.
-                    ExecutionOptions executionOptions = UtilityBaseCore.GetDefaultExecutionOptions(owner);
+                    ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner);
 
                     try
                     {
@@ -378,7 +378,7 @@ namespace Draritix.Producer.Windows.Forms
                 // Same pattern as button 1, using the second landing page.
                 return _advertorialButton2Command ?? (_advertorialButton2Command = new RelayCommand(p =>
                 {
-                    ExecutionOptions executionOptions = UtilityBaseCore.GetDefaultExecutionOptions(owner);
+                    ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner);
 
                     try
                     {
@@ -399,7 +399,7 @@ namespace Draritix.Producer.Windows.Forms
                 // Same pattern as button 1, using the third landing page.
                 return _advertorialButton3Command ?? (_advertorialButton3Command = new RelayCommand(p =>
                 {
-                    ExecutionOptions executionOptions = UtilityBaseCore.GetDefaultExecutionOptions(owner);
+                    ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner);
 
                     try
                     {
@@ -424,7 +424,7 @@ namespace Draritix.Producer.Windows.Forms
         {
             Task.Run(() =>
             {
-                ExecutionOptions executionOptions = UtilityBaseCore.GetDefaultExecutionOptions(owner);
+                ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner);
 
                 try
                 {
@@ -450,7 +450,7 @@ namespace Draritix.Producer.Windows.Forms
         {
             Task.Run(() =>
             {
-                ExecutionOptions executionOptions = UtilityBaseCore.GetDefaultExecutionOptions(owner);
+                ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner);
 
                 try
                 {

@@ -370,7 +370,7 @@ public partial class ConfigureBatchScriptForm : AdvancedForm
                     sqlFileLocationTextBox.Text =
                         openFileDialog.FileName;
 
-                    UserSettings.ProductQueryToolEditorLastOpenedSqlFileLocation = openFileDialog.FileName;
+                    Producer.UserSettings.ProductQueryToolEditorLastOpenedSqlFileLocation = openFileDialog.FileName;
                 }
             }
         }
@@ -410,7 +410,7 @@ public partial class ConfigureBatchScriptForm : AdvancedForm
                 {
                     logFileLocationTextBox.Text = openFileDialog.FileName;
 
-                    UserSettings.ProductQueryToolEditorLastOpenedLogFileLocation = openFileDialog.FileName;
+                    Producer.UserSettings.ProductQueryToolEditorLastOpenedLogFileLocation = openFileDialog.FileName;
                 }
             }
         }

@@ -194,7 +194,7 @@ namespace Draritix.Producer.Windows.Forms
     {
       try
       {
-        UserSettings.GetCredentialsCache(Owner, ExecutionOptions).ForgetDatabaseCredentials(Owner, ExecutionOptions, _groupName, _database.Name);
+        Producer.UserSettings.GetCredentialsCache(Owner, ExecutionOptions).ForgetDatabaseCredentials(Owner, ExecutionOptions, _groupName, _database.Name);
       }
       catch (Exception exception)
       {

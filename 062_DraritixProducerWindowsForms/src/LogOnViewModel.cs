@@ -170,7 +170,7 @@ namespace Draritix.Producer.Windows.Forms
                         Draritix.Basics.LicenseUtility.DecryptLicenseKey(
                             owner,
                             executionOptions,
-                            UserSettings.GetEncryptedLicenseKey(owner, executionOptions)?.Bytes,
+                            Producer.UserSettings.GetEncryptedLicenseKey(owner, executionOptions)?.Bytes,
                             true,
                             null
                         ),
@@ -2074,7 +2074,7 @@ namespace Draritix.Producer.Windows.Forms
                 var dataContainers = CurrentDatabase.DataContainers;
                 var numberOfDataContainers = dataContainers.Count;
 
-                var credentialsForDataContainers = UserSettings.GetCredentialsCache(owner, executionOptions)
+                var credentialsForDataContainers = Producer.UserSettings.GetCredentialsCache(owner, executionOptions)
                     .GetDatabaseCredentialsForDataContainers(
                         owner,
                         executionOptions,
@@ -3297,7 +3297,7 @@ namespace Draritix.Producer.Windows.Forms
 
                 var logOnViaLogOnWindow = false;
 
-                UserSettings.SetAutoLogOn(owner, executionOptions, logOnViaLogOnWindow);
+                Producer.UserSettings.SetAutoLogOn(owner, executionOptions, logOnViaLogOnWindow);
 
                 DraritixTrace.WriteLine(
                     owner,
@@ -3345,7 +3345,7 @@ namespace Draritix.Producer.Windows.Forms
                     productInstallationUserSettings.LastUsedUltimateConnectionProviderName
                         = DataContext.Current.GetConnectionManager(owner, executionOptions).GetUltimateConnectionProviderName(owner, executionOptions);
 
-                    Dispatcher.Invoke(() => UserSettings.SetAutoLogOn(owner, executionOptions, AutoLogOn));
+                    Dispatcher.Invoke(() => Producer.UserSettings.SetAutoLogOn(owner, executionOptions, AutoLogOn));
 
                     // Store the credentials of the logged-on database for subsequent logon.
 
@@ -3391,7 +3391,7 @@ namespace Draritix.Producer.Windows.Forms
                                     )?.DataContainerId;
                                 }
 
-                                UserSettings.GetCredentialsCache(owner,executionOptions).MaintainDataContainerCredentials(
+                                Producer.UserSettings.GetCredentialsCache(owner,executionOptions).MaintainDataContainerCredentials(
                                     owner,
                                     executionOptions,
                                     preparedLogOnDatabase.Parent.Name,

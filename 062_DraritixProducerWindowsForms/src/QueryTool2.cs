@@ -1183,7 +1183,7 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
 
         sqlEditor.FullEditor = sqlEditor.Editor;
 
-        string lastOpenedFile = UserSettings.ProductQueryToolEditorLastOpenedSqlFileLocation;
+        string lastOpenedFile = Producer.UserSettings.ProductQueryToolEditorLastOpenedSqlFileLocation;
 
         // A previously opened file is reopened only if it still exists. In that case the content
         // of the document is not placed in the editor.
@@ -1199,9 +1199,9 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
 
           // The setting is cleared and the settings are saved only when a stale value is actually
           // stored, which avoids a write on every start.
-          if (UserSettings.ProductQueryToolEditorLastOpenedSqlFileLocation != lastOpenedFile)
+          if (Producer.UserSettings.ProductQueryToolEditorLastOpenedSqlFileLocation != lastOpenedFile)
           {
-            UserSettings.ProductQueryToolEditorLastOpenedSqlFileLocation = lastOpenedFile;
+            Producer.UserSettings.ProductQueryToolEditorLastOpenedSqlFileLocation = lastOpenedFile;
             UtilityBase.Current.SaveApplicationSettings(owner, executionOptions, false);
           }
 

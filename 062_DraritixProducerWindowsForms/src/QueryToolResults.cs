@@ -2848,10 +2848,10 @@ namespace Draritix.Producer.Windows.Forms
 
       DateTime durationFrom = DateTime.UtcNow;
 
-      UserSettings.NumberOfStatementsExecuted = 0;
-      UserSettings.NumberOfErrorsContinue = 0;
-      UserSettings.NumberOfErrorsIgnored = 0;
-      UserSettings.NumberOfErrorsDefaulted = 0;
+      Producer.UserSettings.NumberOfStatementsExecuted = 0;
+      Producer.UserSettings.NumberOfErrorsContinue = 0;
+      Producer.UserSettings.NumberOfErrorsIgnored = 0;
+      Producer.UserSettings.NumberOfErrorsDefaulted = 0;
 
       int numberOfStatements = 0;
 
@@ -2925,9 +2925,9 @@ namespace Draritix.Producer.Windows.Forms
 
             owner.Trace(
               executionOptions,
-              String.Format("Execute statement #{0:N0}.", UserSettings.NumberOfStatementsExecuted),
+              String.Format("Execute statement #{0:N0}.", Producer.UserSettings.NumberOfStatementsExecuted),
               "itgenqtl262",
-              numberOfItems: UserSettings.NumberOfStatementsExecuted);
+              numberOfItems: Producer.UserSettings.NumberOfStatementsExecuted);
 
             try
             {
@@ -2941,7 +2941,7 @@ namespace Draritix.Producer.Windows.Forms
               {
                 // Counted in finally so the number includes failed statements; messages below use
                 // it as the 1-based statement number.
-                UserSettings.NumberOfStatementsExecuted++;
+                Producer.UserSettings.NumberOfStatementsExecuted++;
               }
             }
             catch (ThreadAbortException)
@@ -2968,7 +2968,7 @@ namespace Draritix.Producer.Windows.Forms
                   executionOptions,
                   "itgenqtl056",
                   DataContext.Current.Translations.fenladex_qtl056_user_message_par3.FormatSafe(
-                    UserSettings.NumberOfStatementsExecuted,
+                    Producer.UserSettings.NumberOfStatementsExecuted,
                     FlattenStatement(statement),
                     statementLine + 1),
                   null,
@@ -2987,11 +2987,11 @@ namespace Draritix.Producer.Windows.Forms
 
                 if (onErrorBehavior.ScriptingLanguageNextStep == ScriptingLanguageNextStep.continue_anyway)
                 {
-                  UserSettings.NumberOfErrorsContinue++;
+                  Producer.UserSettings.NumberOfErrorsContinue++;
                 }
                 else
                 {
-                  UserSettings.NumberOfErrorsIgnored++;
+                  Producer.UserSettings.NumberOfErrorsIgnored++;
                 }
               }
               else
@@ -3005,7 +3005,7 @@ namespace Draritix.Producer.Windows.Forms
               }));
 
               // After a failing last statement nothing is asked and the script ends with false.
-              if (UserSettings.NumberOfStatementsExecuted != numberOfStatements)
+              if (Producer.UserSettings.NumberOfStatementsExecuted != numberOfStatements)
               {
                 QuestionResult? answer;
 
@@ -3157,7 +3157,7 @@ namespace Draritix.Producer.Windows.Forms
         {
           if (numberOfErrors == 0)
           {
-            if (UserSettings.NumberOfStatementsExecuted == 1)
+            if (Producer.UserSettings.NumberOfStatementsExecuted == 1)
             {
               messageText = DataContext.Current.Translations.fenladex_qt_statement_exec_success_par1.FormatSafe(duration.TotalSeconds);
               messageCode = "itgenqtl181";
@@ -3166,7 +3166,7 @@ namespace Draritix.Producer.Windows.Forms
             else
             {
               messageText = DataContext.Current.Translations.fenladex_qt_statements_exec_success_par2.FormatSafe(
-                UserSettings.NumberOfStatementsExecuted,
+                Producer.UserSettings.NumberOfStatementsExecuted,
                 duration.TotalSeconds);
 
               messageCode = "itgenqtl105";
@@ -3175,7 +3175,7 @@ namespace Draritix.Producer.Windows.Forms
           }
           else if (numberOfErrors == 1)
           {
-            if (UserSettings.NumberOfStatementsExecuted == 1)
+            if (Producer.UserSettings.NumberOfStatementsExecuted == 1)
             {
               messageText = DataContext.Current.Translations.fenladex_qt_statement_exec_fail_par1.FormatSafe(duration.TotalSeconds);
               messageCode = "itgenqtl179";
@@ -3183,14 +3183,14 @@ namespace Draritix.Producer.Windows.Forms
             }
             else
             {
-              messageText = DataContext.Current.Translations.fenladex_qt_statement_exec_fail_par2.FormatSafe(UserSettings.NumberOfStatementsExecuted, duration.TotalSeconds);
+              messageText = DataContext.Current.Translations.fenladex_qt_statement_exec_fail_par2.FormatSafe(Producer.UserSettings.NumberOfStatementsExecuted, duration.TotalSeconds);
               messageCode = "itgenqtl182";
               messageType = MessageType.Error;
             }
           }
           else
           {
-            messageText = DataContext.Current.Translations.fenladex_qt_statements_exec_fail_par3.FormatSafe(numberOfErrors, UserSettings.NumberOfStatementsExecuted, duration.TotalSeconds);
+            messageText = DataContext.Current.Translations.fenladex_qt_statements_exec_fail_par3.FormatSafe(numberOfErrors, Producer.UserSettings.NumberOfStatementsExecuted, duration.TotalSeconds);
             messageCode = "itgenqtl109";
             messageType = MessageType.Error;
           }
@@ -3199,7 +3199,7 @@ namespace Draritix.Producer.Windows.Forms
         {
           if (numberOfErrors == 0)
           {
-            if (UserSettings.NumberOfStatementsExecuted == 1)
+            if (Producer.UserSettings.NumberOfStatementsExecuted == 1)
             {
               messageText = DataContext.Current.Translations.fenladex_qt_statement_exec_success_par2.FormatSafe(fileToRun, duration.TotalSeconds);
               messageCode = "itgenqtl183";
@@ -3207,7 +3207,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             else
             {
-              messageText = DataContext.Current.Translations.fenladex_qt_statements_exec_success_par3.FormatSafe(fileToRun, UserSettings.NumberOfStatementsExecuted, duration.TotalSeconds);
+              messageText = DataContext.Current.Translations.fenladex_qt_statements_exec_success_par3.FormatSafe(fileToRun, Producer.UserSettings.NumberOfStatementsExecuted, duration.TotalSeconds);
               messageCode = "itgenqtl110";
               messageType = MessageType.Information;
             }
@@ -3215,7 +3215,7 @@ namespace Draritix.Producer.Windows.Forms
           else if (numberOfErrors == 1)
           {
             // A file run with one error uses an information message, unlike the editor case.
-            if (UserSettings.NumberOfStatementsExecuted == 1)
+            if (Producer.UserSettings.NumberOfStatementsExecuted == 1)
             {
               messageText = DataContext.Current.Translations.fenladex_qt_statement_exec_success_par2b.FormatSafe(fileToRun, duration.TotalSeconds);
               messageCode = "itgenqtl184";
@@ -3223,14 +3223,14 @@ namespace Draritix.Producer.Windows.Forms
             }
             else
             {
-              messageText = DataContext.Current.Translations.fenladex_qt_statement_exec_success_par3.FormatSafe(fileToRun, UserSettings.NumberOfStatementsExecuted, duration.TotalSeconds);
+              messageText = DataContext.Current.Translations.fenladex_qt_statement_exec_success_par3.FormatSafe(fileToRun, Producer.UserSettings.NumberOfStatementsExecuted, duration.TotalSeconds);
               messageCode = "itgenqtl180";
               messageType = MessageType.Information;
             }
           }
           else
           {
-            if (UserSettings.NumberOfStatementsExecuted == 1)
+            if (Producer.UserSettings.NumberOfStatementsExecuted == 1)
             {
               messageText = DataContext.Current.Translations.fenladex_qt_statement_exec_fail_par3.FormatSafe(fileToRun, numberOfErrors, duration.TotalSeconds);
               messageCode = "itgenqtl185";
@@ -3238,7 +3238,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             else
             {
-              messageText = DataContext.Current.Translations.fenladex_qt_statements_exec_fail_par4.FormatSafe(fileToRun, numberOfErrors, UserSettings.NumberOfStatementsExecuted, duration.TotalSeconds);
+              messageText = DataContext.Current.Translations.fenladex_qt_statements_exec_fail_par4.FormatSafe(fileToRun, numberOfErrors, Producer.UserSettings.NumberOfStatementsExecuted, duration.TotalSeconds);
               messageCode = "itgenqtl111";
               messageType = MessageType.Error;
             }
