@@ -55,6 +55,11 @@ namespace Lookups
         internal static Draritix.Data.EntityRelation Value { get { throw HiddenResource.NotAvailable(nameof(EntityRelationHolder)); } }
     }
 
+    internal static class EntityFieldHolder
+    {
+        internal static Draritix.Data.EntityField Value { get { throw HiddenResource.NotAvailable(nameof(EntityFieldHolder)); } }
+    }
+
     internal static class StringHolder
     {
         internal static string Value { get { throw HiddenResource.NotAvailable(nameof(StringHolder)); } }
