@@ -36,6 +36,30 @@ namespace Draritix.Producer.Windows.Forms
             }
         }
 
+        /// <summary>
+        /// Names the user interface action that the control's work runs under (its function), as the logging reports it.
+        /// </summary>
+        protected void NameGuiAction(string functionCode)
+        {
+            executionOptionsClass.GuiAction = functionCode;
+        }
+
+        /// <summary>
+        /// Runs a step of the control's life (its creation, its first reading); an error is handled as an unexpected one that
+        /// names the step, so the control still comes up.
+        /// </summary>
+        protected void GuardLifecycleStep(System.Action step, string stepDescription)
+        {
+            try
+            {
+                step();
+            }
+            catch (System.Exception exception)
+            {
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception, parameters: stepDescription);
+            }
+        }
+
         public AdvancedControl()
         {
             ownerClass            = GlobalState.ForAuto(GetType().Name, nameof(ownerClass));
