@@ -41,7 +41,7 @@ namespace Draritix.Producer.Windows.Forms
     {
       try
       {
-        var grantedForUpdates = Producer.UtilityBase.Current.IsUserPrivilegedForChanges(this.ownerClass, this.executionOptionsClass, this.FunctionCode);
+        var grantedForUpdates = UtilityBase.Current.IsUserPrivilegedForChanges(this.ownerClass, this.executionOptionsClass, this.FunctionCode);
 
         if (EnableEdit & grantedForUpdates && !DisableAutoSave)
         {
@@ -581,7 +581,7 @@ namespace Draritix.Producer.Windows.Forms
     {
       try
       {
-        var grantedForUpdates = Producer.UtilityBase.Current.IsUserPrivilegedForChanges(this.ownerClass, this.executionOptionsClass, this.FunctionCode);
+        var grantedForUpdates = UtilityBase.Current.IsUserPrivilegedForChanges(this.ownerClass, this.executionOptionsClass, this.FunctionCode);
         var activeForUpdates = this.EnableAdd || this.EnableEdit;
 
         // Edit settings apply only when the user has change rights and adding or editing is

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
-using Draritix.Producer.Windows.Properties;
+using Draritix.Producer.Windows.Forms.Properties;
 
 
 namespace Draritix.Producer.Windows.Forms

@@ -287,8 +287,8 @@ namespace Draritix.Producer.Windows.Forms
                                 using (var streamThumbnailRaw = new MemoryStream())
                                 {
                                     // For now, we do not use the supplied presenter backgrounds.
-                                    var sizeHeightMin = Int32.Parse(Configuration.Settings.Default.ThumbnailPdfHeightMin);
-                                    var sizeWidthMin  = Int32.Parse(Configuration.Settings.Default.ThumbnailPdfWidthMin);
+                                    var sizeHeightMin = Int32.Parse(Properties.Settings.Default.ThumbnailPdfHeightMin);
+                                    var sizeWidthMin  = Int32.Parse(Properties.Settings.Default.ThumbnailPdfWidthMin);
 
                                     var renderSettings       = new TallComponents.PDF.Rasterizer.Configuration.RenderSettings();
                                     // Only the first page, index 0, is drawn, at 150 dpi, and then
@@ -299,8 +299,8 @@ namespace Draritix.Producer.Windows.Forms
                                         GetResizedImage(
                                             thumbnailBitmapRaw
                                             , new Size(sizeWidthMin, sizeHeightMin)
-                                            , Int32.Parse(Configuration.Settings.Default.ThumbnailSmoothingOff) == 0
-                                            , Int32.Parse(Configuration.Settings.Default.ThumbnailPaddingOn) == 0);
+                                            , Int32.Parse(Properties.Settings.Default.ThumbnailSmoothingOff) == 0
+                                            , Int32.Parse(Properties.Settings.Default.ThumbnailPaddingOn) == 0);
 
                                     // The thumbnail is always returned as PNG bytes, whatever the
                                     // source type.
@@ -325,15 +325,15 @@ namespace Draritix.Producer.Windows.Forms
                                     var bitmap = new Bitmap(new MemoryStream(fileBytes));
 
                                     // For now, we do not use the supplied presenter backgrounds.
-                                    var sizeHeightMin = Int32.Parse(Configuration.Settings.Default.ThumbnailOtherHeightMin);
-                                    var sizeWidthMin  = Int32.Parse(Configuration.Settings.Default.ThumbnailOtherWidthMin);
+                                    var sizeHeightMin = Int32.Parse(Properties.Settings.Default.ThumbnailOtherHeightMin);
+                                    var sizeWidthMin  = Int32.Parse(Properties.Settings.Default.ThumbnailOtherWidthMin);
 
                                     var thumbnailBitmapTiny =
                                         GetResizedImage(
                                             bitmap
                                             , new Size(sizeWidthMin, sizeHeightMin)
-                                            , Int32.Parse(Configuration.Settings.Default.ThumbnailSmoothingOff) == 0
-                                            , Int32.Parse(Configuration.Settings.Default.ThumbnailPaddingOn) == 0);
+                                            , Int32.Parse(Properties.Settings.Default.ThumbnailSmoothingOff) == 0
+                                            , Int32.Parse(Properties.Settings.Default.ThumbnailPaddingOn) == 0);
 
                                     thumbnailBitmapTiny.Save(streamThumbnailRaw, System.Drawing.Imaging.ImageFormat.Png);
 

@@ -151,13 +151,13 @@ namespace Draritix.Producer.Windows.Forms.Lists
 		    {
 		        bool isPrivileged = false;
 		        // Checks whether the current user belongs to the fenladex_administrators group.
-		        bool privileged = Draritix.Windows.Forms.UtilityBase.Current.IsUserPrivileged("fenladex_administrators", out isPrivileged);
+		        bool privileged = UtilityBase.Current.IsUserPrivileged("fenladex_administrators", out isPrivileged);
 		    }
 		    catch (Exception ex)
 		    {
 		        // Any exception from the privilege check goes to the shared handler rather than
 		        // escaping document initialisation. The method ends after the handler either way.
-		        if (! Draritix.Windows.Forms.UtilityBase.Current.HandleUnexpectedException(ex))
+		        if (! UtilityBase.Current.HandleUnexpectedException(ex))
 		        {
 		            return;
 		        }

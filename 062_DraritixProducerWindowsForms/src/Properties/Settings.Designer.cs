@@ -1567,5 +1567,91 @@ namespace Draritix.Producer.Windows.Forms.Properties {
                 this["UserInterfaceTranslateColumnNames"] = value;
             }
         }
+        
+        // The name of the Query Tool's result grid layout file; the minimum size of the thumbnails of documents, drawn
+        // smoothed and unpadded (0).
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("query-result-layout")]
+        public string ProducerSqlEditorResultLayout {
+            get {
+                return ((string)(this["ProducerSqlEditorResultLayout"]));
+            }
+            set {
+                this["ProducerSqlEditorResultLayout"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("128")]
+        public string ThumbnailPdfHeightMin {
+            get {
+                return ((string)(this["ThumbnailPdfHeightMin"]));
+            }
+            set {
+                this["ThumbnailPdfHeightMin"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("128")]
+        public string ThumbnailPdfWidthMin {
+            get {
+                return ((string)(this["ThumbnailPdfWidthMin"]));
+            }
+            set {
+                this["ThumbnailPdfWidthMin"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("128")]
+        public string ThumbnailOtherHeightMin {
+            get {
+                return ((string)(this["ThumbnailOtherHeightMin"]));
+            }
+            set {
+                this["ThumbnailOtherHeightMin"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("128")]
+        public string ThumbnailOtherWidthMin {
+            get {
+                return ((string)(this["ThumbnailOtherWidthMin"]));
+            }
+            set {
+                this["ThumbnailOtherWidthMin"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("0")]
+        public string ThumbnailSmoothingOff {
+            get {
+                return ((string)(this["ThumbnailSmoothingOff"]));
+            }
+            set {
+                this["ThumbnailSmoothingOff"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("0")]
+        public string ThumbnailPaddingOn {
+            get {
+                return ((string)(this["ThumbnailPaddingOn"]));
+            }
+            set {
+                this["ThumbnailPaddingOn"] = value;
+            }
+        }
     }
 }
