@@ -1,56 +1,57 @@
+using Draritix.Data;
+
 namespace Draritix.Producer.Data
 {
     /// <summary>
-    /// The display controls that a field's DisplayControl names, as the details edit screens and the image fields of the
-    /// screens compare them. A name is written as "Variables:" and the control, the form in which the details edit screen
-    /// compares its memo box.
+    /// The display controls of a field under the names of the older details edit screen: the same names that a field's
+    /// DisplayControl holds (DisplayControls), and for the controls that only this screen knows, their name in lower case.
     /// </summary>
     public static class FieldDisplayControl
     {
-        public const string BildBox = "Variables:BildBox";
+        public const string BildBox = "bildbox";
 
-        public const string CheckBox = "Variables:CheckBox";
+        public const string CheckBox = DisplayControls.CheckBox;
 
-        public const string CompanyLogoImage = "Variables:CompanyLogoImage";
+        public const string CompanyLogoImage = "companylogoimage";
 
-        public const string ControlBase64ImageData = "Variables:ControlBase64ImageData";
+        public const string ControlBase64ImageData = "controlbase64imagedata";
 
-        public const string ControlUrlForImage = "Variables:ControlUrlForImage";
+        public const string ControlUrlForImage = DisplayControls.ImageFromUrl;
 
-        public const string CustomControl = "Variables:CustomControl";
+        public const string CustomControl = DisplayControls.Custom;
 
-        public const string DateDropDown = "Variables:DateDropDown";
+        public const string DateDropDown = DisplayControls.Date;
 
-        public const string DateTimeDropDown = "Variables:DateTimeDropDown";
+        public const string DateTimeDropDown = DisplayControls.DateTime;
 
-        public const string EmailBox = "Variables:EmailBox";
+        public const string EmailBox = DisplayControls.EmailAddress;
 
-        public const string FileUploadControl = "Variables:FileUploadControl";
+        public const string FileUploadControl = DisplayControls.File;
 
-        public const string GuidImage = "Variables:GuidImage";
+        public const string GuidImage = "guidimage";
 
-        public const string MemoBox = "Variables:MemoBox";
+        public const string MemoBox = DisplayControls.TextArea;
 
-        public const string PasswordBox = "Variables:PasswordBox";
+        public const string PasswordBox = "passwordbox";
 
-        public const string Picklist = "Variables:Picklist";
+        public const string Picklist = DisplayControls.Picklist;
 
-        public const string SpinEditBillableDay = "Variables:SpinEditBillableDay";
+        public const string SpinEditBillableDay = "spineditbillableday";
 
-        public const string SpinEditNumber = "Variables:SpinEditNumber";
+        public const string SpinEditNumber = DisplayControls.Integer;
 
-        public const string SpinEditNumberKilometer = "Variables:SpinEditNumberKilometer";
+        public const string SpinEditNumberKilometer = "spineditnumberkilometer";
 
-        public const string SpinEditPercentage = "Variables:SpinEditPercentage";
+        public const string SpinEditPercentage = DisplayControls.Percentage;
 
-        public const string TextBox = "Variables:TextBox";
+        public const string TextBox = DisplayControls.Text;
 
-        public const string TextBoxCode = "Variables:TextBoxCode";
+        public const string TextBoxCode = DisplayControls.PlSql;
 
-        public const string TextWithButton = "Variables:TextWithButton";
+        public const string TextWithButton = DisplayControls.TextWithButton;
 
-        public const string TimeDropDown = "Variables:TimeDropDown";
+        public const string TimeDropDown = DisplayControls.Time;
 
-        public const string WebsiteBox = "Variables:WebsiteBox";
+        public const string WebsiteBox = DisplayControls.Url;
     }
 }

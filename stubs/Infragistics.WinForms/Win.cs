@@ -377,6 +377,23 @@ namespace Infragistics.Win
 
     public class EditorWithText : EmbeddableEditorBase { }
     public class EditorWithCombo : EmbeddableEditorBase { }
+
+    /// <summary>The editor that shows a column's values as check boxes, aligned within the cell.</summary>
+    public class CheckEditor : EmbeddableEditorBase
+    {
+        public ContentAlignment CheckAlign { get; set; } = ContentAlignment.MiddleLeft;
+    }
+
+    /// <summary>When an image renderer scales the image to its cell.</summary>
+    public enum ScaleImage { Never, OnlyWhenNeeded, Always }
+
+    /// <summary>The editor that shows a column's values as images, scaled to the cell as asked.</summary>
+    public class EmbeddableImageRenderer : EmbeddableEditorBase
+    {
+        public ScaleImage ScaleImage { get; set; } = ScaleImage.OnlyWhenNeeded;
+
+        public bool DrawBorderShadow { get; set; } = true;
+    }
 }
 
 namespace Infragistics.Win
