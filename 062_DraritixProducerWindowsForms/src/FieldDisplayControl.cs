@@ -10,7 +10,7 @@ namespace Draritix.Producer.Data
     {
         public const string BildBox = "bildbox";
 
-        public const string CheckBox = DisplayControls.CheckBox;
+        public const string CheckBox = DisplayControls.Checkbox;
 
         public const string CompanyLogoImage = "companylogoimage";
 
