@@ -2850,7 +2850,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                               };
 
         var newFontHeight  = toReturn.Font.Height;
-        var newCharacterWidth = ImageUtility.GetAverageWidthOfCharacter(ownerClass, executionOptionsClass, toReturn.Font);
+        var newCharacterWidth = ImageUtility.AverageWidthOfCharacter(ownerClass, executionOptionsClass, toReturn.Font);
 
         // Only new items get the full requested line count. Existing items start at two lines and
         // grow through ContentsResized.
@@ -2971,7 +2971,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
 
         // Single-line boxes are fixed to the font height plus 5 px.
         var newFontHeight     = toReturn.Font.Height + 5;
-        var perCharacterWidth = ImageUtility.GetAverageWidthOfCharacter(ownerClass, executionOptionsClass, toReturn.Font);
+        var perCharacterWidth = ImageUtility.AverageWidthOfCharacter(ownerClass, executionOptionsClass, toReturn.Font);
         toReturn.MinimumSize = new Size(0, newFontHeight);
         toReturn.MaximumSize = new Size(0, newFontHeight);
         toReturn.AutoHeight  = false;

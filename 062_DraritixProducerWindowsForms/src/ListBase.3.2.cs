@@ -94,7 +94,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     // Retranslate and rewidth.
                     UltraGridBand band = UltraGrid.DisplayLayout.Bands[0];
-                    int averageWidthOfCharacter = ImageUtility.GetAverageWidthOfCharacter(ownerClass, executionOptionsClass, UltraGrid.Font);
+                    int averageWidthOfCharacter = ImageUtility.AverageWidthOfCharacter(ownerClass, executionOptionsClass, UltraGrid.Font);
 
                     if (band != null)
                     {

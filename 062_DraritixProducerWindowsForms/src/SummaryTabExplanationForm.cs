@@ -383,7 +383,7 @@ public class SummaryTabExplanationForm: AdvancedForm
 				band =
 					e.Layout.Bands[ 0 ];
 
-			int charWidth = ImageUtility.GetAverageWidthOfCharacter( owner, executionOptions, _grid.Font );
+			int charWidth = ImageUtility.AverageWidthOfCharacter( owner, executionOptions, _grid.Font );
 
 			// Each configured column gets the next position; a missing column skips its call but
 			// still consumes a number, so later columns keep their order.

@@ -180,11 +180,30 @@ namespace Draritix.Producer.Windows.Forms
     /// A cache with special persistence because instantiating image objects is an expensive operation.
     /// </summary>
     public class UrlLobCacheList :
-        Dictionary<string, UrlLobCacheElement>,
+        Dictionary<string, Draritix.Data.UrlLobCacheElement>,
         System.Xml.Serialization.IXmlSerializable
     {
         public UrlLobCacheList()
         {
+        }
+
+        /// <summary>
+        /// The cache that the file holds, without the content that has expired; empty when there is no such file.
+        /// </summary>
+        public static UrlLobCacheList LoadFromFile(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, string file)
+        {
+            var result = new UrlLobCacheList();
+
+            if (System.IO.File.Exists(file))
+            {
+                using (var reader = System.Xml.XmlReader.Create(file))
+                {
+                    reader.MoveToContent();
+                    result.ReadXml(reader);
+                }
+            }
+
+            return result;
         }
 
         #region IXmlSerializable Members
@@ -210,7 +229,7 @@ namespace Draritix.Producer.Windows.Forms
                 list_type,
                 new[]
                     {
-                        typeof (UrlLobCacheElement)
+                        typeof (Draritix.Data.UrlLobCacheElement)
                     }
                 );
 
@@ -226,15 +245,15 @@ namespace Draritix.Producer.Windows.Forms
 
             // The time is taken once so that every entry is compared against the same moment; an
             // entry whose expiry equals that moment counts as expired.
-            var now = DateTime.Now;
+            var now = DateTime.UtcNow;
 
             var added = 0;
             var addedSize = 0;
             var expired = 0;
             var expiredSize = 0;
-            foreach (UrlLobCacheElement e in xmlList)
+            foreach (Draritix.Data.UrlLobCacheElement e in xmlList)
             {
-                if (e.ExpirationDate > now)
+                if (e.ExpirationDateUtc > now)
                 {
                     // The URL is the dictionary key; duplicate URLs in the file go through AddSafe
                     // rather than Add.
@@ -248,14 +267,14 @@ namespace Draritix.Producer.Windows.Forms
                     addedSize += e.Content.Length;
 
                     Trace.WriteLine(string.Format(@"Loaded {0:N0} '{1}' with length {2:N0} from cache, which expires at {3:yyyy-MM-dd HH:mm:ss}",
-                        added, e.Url, e.Content.Length, e.ExpirationDate));
+                        added, e.Url, e.Content.Length, e.ExpirationDateUtc));
                 }
                 else
                 {
                     expired++;
                     expiredSize += e.Content.Length;
                     Trace.WriteLine(string.Format(@"Did not load {0:N0} '{1}' with length {2:N0} from cache, which expired at {3:yyyy-MM-dd HH:mm:ss}",
-                        expired, e.Url, e.Content.Length, e.ExpirationDate));
+                        expired, e.Url, e.Content.Length, e.ExpirationDateUtc));
                 }
             }
 
@@ -273,7 +292,7 @@ namespace Draritix.Producer.Windows.Forms
                 list_type,
                 new[]
                     {
-                        typeof (UrlLobCacheElement)
+                        typeof (Draritix.Data.UrlLobCacheElement)
                     }
                 );
 

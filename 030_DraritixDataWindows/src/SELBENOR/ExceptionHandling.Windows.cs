@@ -346,6 +346,9 @@ namespace Draritix.Data {
                 }
                 return __urlLobCache;
             }
+            private set {
+                __urlLobCache = value;
+            }
         }
         
         /// <summary>
