@@ -60,6 +60,40 @@ namespace Draritix.Producer.Windows.Forms
             }
         }
 
+        /// <summary>
+        /// Writes a warning, an error or a debugging message of the control to the trace, under its message code.
+        /// </summary>
+        protected void TraceWarning(GlobalState owner, ExecutionOptions executionOptions, string message, string messageCode)
+        {
+            DraritixTrace.WriteLine(owner, executionOptions, message, messageCode, LoggingLevel.Warning);
+        }
+
+        protected void TraceError(GlobalState owner, ExecutionOptions executionOptions, string message, string messageCode)
+        {
+            DraritixTrace.WriteLine(owner, executionOptions, message, messageCode, LoggingLevel.Error);
+        }
+
+        protected void TraceDebug(GlobalState owner, ExecutionOptions executionOptions, string message, string messageCode)
+        {
+            DraritixTrace.WriteLine(owner, executionOptions, message, messageCode, LoggingLevel.Debug);
+        }
+
+        /// <summary>
+        /// Writes an error that the control met to the trace, before it is handled.
+        /// </summary>
+        protected void LogUnexpectedException(GlobalState owner, ExecutionOptions executionOptions, System.Exception exception)
+        {
+            DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("{0} met an unexpected error: {1}", GetType().Name, exception), "itgenadc001", LoggingLevel.Error);
+        }
+
+        /// <summary>
+        /// Adds the type of the control to the data of an error, so that its report shows which screen failed.
+        /// </summary>
+        protected void AddLogExceptionData(GlobalState owner, ExecutionOptions executionOptions, System.Exception exception)
+        {
+            exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-type", GetType().Name, false);
+        }
+
         public AdvancedControl()
         {
             ownerClass            = GlobalState.ForAuto(GetType().Name, nameof(ownerClass));
