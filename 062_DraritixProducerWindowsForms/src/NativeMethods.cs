@@ -120,4 +120,14 @@ internal static class NativeMethods
 
     [DllImport("uxtheme.dll")]
     public static extern int DrawThemeParentBackground(IntPtr hWnd, IntPtr hdc, ref RECT rect);
+
+    /// <summary>Frees an icon's handle (made by GetHicon); false when it fails.</summary>
+    [DllImport("user32.dll", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool DestroyIcon(IntPtr hIcon);
+
+    /// <summary>Frees a GDI object's handle (a bitmap made by GetHbitmap); false when it fails.</summary>
+    [DllImport("gdi32.dll")]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    public static extern bool DeleteObject(IntPtr hObject);
 }
