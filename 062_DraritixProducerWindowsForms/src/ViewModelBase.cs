@@ -165,6 +165,14 @@ namespace Draritix.Producer.Windows.Forms
         }
 
         /// <summary>
+        /// Asks the view's window to close with the dialog result given.
+        /// </summary>
+        protected void Close(bool? dialogResult = null)
+        {
+            OnRequestClose(dialogResult);
+        }
+
+        /// <summary>
         /// Determines if the ViewModel can be closed.
         /// </summary>
         /// <returns></returns>
