@@ -12,6 +12,11 @@ namespace Draritix.Producer.Windows.Forms
     /// </summary>
     public class AdvancedControl : UserControl
     {
+        /// <summary>
+        /// The components of the control (its tool tip managers and timers), disposed with it.
+        /// </summary>
+        protected System.ComponentModel.IContainer components = new System.ComponentModel.Container();
+
         protected readonly GlobalState ownerClass;
 
         protected readonly ExecutionOptions executionOptionsClass;
@@ -92,6 +97,16 @@ namespace Draritix.Producer.Windows.Forms
         protected void AddLogExceptionData(GlobalState owner, ExecutionOptions executionOptions, System.Exception exception)
         {
             exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-type", GetType().Name, false);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                components?.Dispose();
+            }
+
+            base.Dispose(disposing);
         }
 
         public AdvancedControl()
