@@ -68,7 +68,7 @@ namespace Draritix.Producer.Windows.Forms.Details
 		protected override IDetailsEditBaseForm CreateEditForm()
 		{
 			// A new edit form is created on every call; none is cached here.
-			return new Forms.DatasetEditForm();
+			return new DatasetEditForm();
 		}
 		
 		/// <summary>
@@ -76,7 +76,7 @@ namespace Draritix.Producer.Windows.Forms.Details
 		/// </summary>
 		protected override ISummaryBaseForm CreateSummaryForm()
 		{
-			return new Forms.DatasetSummaryForm();
+			return new DatasetSummaryForm();
 		}
         
 		/// <summary>

@@ -70,7 +70,7 @@ namespace Draritix.Producer.Windows.Forms.Details
 		protected override IDetailsEditBaseForm CreateEditForm()
 		{
 			// Each call returns a new edit form.
-			return new Forms.DatasetMappingEditForm();
+			return new DatasetMappingEditForm();
 		}
 		
 		/// <summary>
@@ -78,7 +78,7 @@ namespace Draritix.Producer.Windows.Forms.Details
 		/// </summary>
 		protected override ISummaryBaseForm CreateSummaryForm()
 		{
-			return new Forms.DatasetMappingSummaryForm();
+			return new DatasetMappingSummaryForm();
 		}
         
 		/// <summary>

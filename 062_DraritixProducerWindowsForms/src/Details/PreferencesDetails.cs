@@ -65,7 +65,7 @@ namespace Draritix.Producer.Windows.Forms.Details
 		/// </summary>
 		protected override IDetailsEditBaseForm CreateEditForm()
 		{
-			return new Forms.PreferencesEditForm();
+			return new PreferencesEditForm();
 		}
 		
 		/// <summary>
@@ -73,7 +73,7 @@ namespace Draritix.Producer.Windows.Forms.Details
 		/// </summary>
 		protected override ISummaryBaseForm CreateSummaryForm()
 		{
-			return new Forms.PreferencesSummaryForm();
+			return new PreferencesSummaryForm();
 		}
         
 		/// <summary>

@@ -444,7 +444,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
 		/// </summary>
 		protected override ISummaryBaseForm CreateSummaryForm()
 		{
-			return new Draritix.Producer.Windows.Forms.Lists.RefConstraintSummaryForm();
+			return new RefConstraintSummaryForm();
 		}
 		
 		/// <summary>
@@ -453,7 +453,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
 		/// </summary>
 		protected override IDetailsEditBaseForm CreateAddEditForm()
 		{
-			return new Draritix.Producer.Windows.Forms.Lists.RefConstraintEditForm();
+			return new RefConstraintEditForm();
 		}
 		
 		/// <summary>
