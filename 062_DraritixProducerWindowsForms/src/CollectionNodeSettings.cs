@@ -6,6 +6,7 @@ using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
 using Draritix.Producer.Windows.Forms;
+using Draritix.Producer.Windows.Forms.Lists;
 
 namespace Draritix.Producer.Windows.Forms
 {

@@ -29,7 +29,7 @@ namespace Draritix.Producer.Windows.Forms
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.copyToolStripContextMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
             this.dbmsOutputTabPage = new System.Windows.Forms.TabPage();
-            this.dbms_outputRichTextBox = new Draritix.Windows.Forms.AdvancedRichTextBox();
+            this.dbms_outputRichTextBox = new AdvancedRichTextBox();
             this.explainPlanTabPage = new System.Windows.Forms.TabPage();
             this.traceTabPage = new System.Windows.Forms.TabPage();
             this.historyTabPage = new System.Windows.Forms.TabPage();
