@@ -26,6 +26,11 @@ namespace Draritix.Producer.Windows.Forms
         where R : RelationCollection
     {
         /// <summary>
+        /// The handler that every link label of the editor raises, made with the first link label.
+        /// </summary>
+        private EventHandler linkClickHandler;
+
+        /// <summary>
         /// Collapses an expandable group box to a 17-pixel header strip, or restores the height it
         /// had when expanded. The width is always kept.
         /// </summary>
