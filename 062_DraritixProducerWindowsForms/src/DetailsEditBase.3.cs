@@ -28,7 +28,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <summary>
         /// The handler that every link label of the editor raises, made with the first link label.
         /// </summary>
-        private EventHandler linkClickHandler;
+        private static EventHandler linkClickHandler;
 
         /// <summary>
         /// Collapses an expandable group box to a 17-pixel header strip, or restores the height it
