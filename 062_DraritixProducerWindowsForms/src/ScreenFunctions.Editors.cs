@@ -17,4 +17,12 @@ namespace Draritix.Producer.Windows.Forms
     {
         internal const string DetailsEditViews = KnownFunctions.fenladex_view_details;
     }
+
+    /// <summary>
+    /// The function of the preferences editor, under the label that the editor passes and checks.
+    /// </summary>
+    internal static class UserSpecificRf
+    {
+        internal const string Label = KnownFunctions.fenladex_preferences_details;
+    }
 }
