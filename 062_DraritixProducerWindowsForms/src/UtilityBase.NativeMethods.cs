@@ -5,7 +5,7 @@ namespace Draritix.Producer.Windows.Forms
 {
   /// <summary>
   /// The Windows calls of UtilityBase: the messages that switch a window's painting off and on and put the administrator
-  /// shield on a button, and the loading of the editor's native library. Windows serves them alone; the code reaches them
+  /// shield on a button, the loading of the editor's native library and the release of an icon's handle. Windows serves them alone; the code reaches them
   /// only on Windows.
   /// </summary>
   public abstract partial class UtilityBase
@@ -18,6 +18,10 @@ namespace Draritix.Producer.Windows.Forms
 
     [DllImport("kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
     private static extern IntPtr LoadLibrary(string fileName);
+
+    [DllImport("user32.dll", SetLastError = true)]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    private static extern bool DestroyIcon(IntPtr hIcon);
   }
 
   /// <summary>
