@@ -170,5 +170,20 @@ namespace Draritix.Windows.Forms
                 base.Text = text;
             }
         }
+
+        /// <summary>
+        /// Whether the Escape key is kept from the form, so that it does not close it through its cancel button.
+        /// </summary>
+        public bool DisableEscapeKey { get; set; }
+
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            if (DisableEscapeKey && keyData == Keys.Escape)
+            {
+                return true;
+            }
+
+            return base.ProcessDialogKey(keyData);
+        }
     }
 }
