@@ -28,8 +28,24 @@ namespace TallComponents.Licensing
 
 namespace TallComponents.PDF.Rasterizer.Configuration
 {
+    /// <summary>What a page is drawn for.</summary>
+    public enum RenderPurpose { Screen, Print }
+
+    /// <summary>How the colours of a page are transformed when it is drawn.</summary>
+    public enum ColorTransformationMode { None, DeviceIndependentRGB }
+
+    /// <summary>The colour settings of the drawing of a page.</summary>
+    public class ColorSettings
+    {
+        public ColorTransformationMode TransformationMode { get; set; }
+    }
+
+    /// <summary>The settings of the drawing of a page (the stand-in draws blank pages whatever they say).</summary>
     public class RenderSettings
     {
+        public RenderPurpose RenderPurpose { get; set; }
+
+        public ColorSettings ColorSettings { get; } = new ColorSettings();
     }
 }
 
