@@ -51,12 +51,14 @@ public class SqlEnginePSqlTests
     }
 
     /// <summary>
-    /// A cursor loop adds a column of each row of a select to a variable.
+    /// A cursor loop adds a column of each row of a select to a variable; the select is planned and read while the
+    /// code compiles and runs, behind its licence checks (the select's module and the result set's rows) by the
+    /// product's test licence system installed for the test (<see cref="StubLicence"/>).
     /// </summary>
     [TestMethod]
-    [Ignore("Blocked behind the select's licence check: the compile of the cursor loop plans its select (PSqlParser.GetFieldsForSelectStatement, QueryPlan.ForcePlan), whose execution is refused by SelectStatementTree.OnExecute (itgenlic211), and its rows pass FirehoseResultSet's row check (itgenfrt026)")]
     public void BlockLoopsOverCursorRows()
     {
+        using var licence = StubLicence.Install(owner, executionOptions);
         object value = Run(new ConnectionManager(owner, executionOptions), "declare total int := 0; begin for r in (select day from weekdays@datadictionary) loop total := total + r.day; end loop; return total; end;");
 
         Assert.AreEqual(28L, Convert.ToInt64(value));
