@@ -13,6 +13,15 @@ namespace Draritix.Data
     public abstract class EntityFieldCollection : Dictionary<string, EntityField>, ICloneable
     {
         /// <summary>
+        /// The fields stand under their names, which compare as column names: the providers look a field up by the
+        /// name a statement gives it.
+        /// </summary>
+        protected EntityFieldCollection()
+            : base(SqlUtility.ColumnNameComparer)
+        {
+        }
+
+        /// <summary>
         /// Surrogate primary key field.
         /// </summary>
         public abstract EntityField PK { get; }

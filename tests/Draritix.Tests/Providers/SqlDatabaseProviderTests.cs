@@ -75,7 +75,7 @@ public class SqlDatabaseProviderTests
         void OpenBehindLicenceCheck(SerializableDatabase database, DataContainer dataContainer);
     }
 
-    internal sealed class PostgreSql(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) : PostgreSqlProvider(owner, executionOptions, sqlExecutionStep), IOpenableBehindLicenceCheck
+    internal class PostgreSql(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) : PostgreSqlProvider(owner, executionOptions, sqlExecutionStep), IOpenableBehindLicenceCheck
     {
         public void OpenBehindLicenceCheck(SerializableDatabase database, DataContainer dataContainer)
         {

@@ -12,7 +12,9 @@ namespace Draritix.Tests.Sql;
 /// container is opened as the program defines it, behind the open's licence check (see
 /// <see cref="SqlDatabaseProviderTests"/>). Each statement needs its licensed module (DraritixSqlInsert, DraritixSqlUpdate,
 /// DraritixSqlDelete), which no licence grants here: the statement is parsed by the engine of the connection manager,
-/// prepared as the batch tree prepares it, and the steps its execution takes after its check run.
+/// prepared as the batch tree prepares it, and the steps its execution takes after its check run. The writes run behind
+/// the checks with the product's test licence system installed by the test (<see cref="StubLicence"/>), as the
+/// connection manager hands the engine a statement.
 /// </summary>
 [TestClass]
 public class SqlEngineDmlTests
@@ -27,12 +29,53 @@ public class SqlEngineDmlTests
     }
 
     /// <summary>
+    /// The PostgreSQL provider, whose read and writes take the steps after their checks of the soft licence
+    /// (itgenlic520, itgenlic431, itgenlic316, itgenlic321), which no key grants here: the select of the rows on a
+    /// pooled connection, and the provider's own write statements with parameters.
+    /// </summary>
+    private sealed class PostgreSql(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) : SqlDatabaseProviderTests.PostgreSql(owner, executionOptions, sqlExecutionStep)
+    {
+        protected override (ActionResultStatus, YieldedResultSet) FetchYieldUnfilteredInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, bool fetchSingle, bool fetchCountFirst, int pagingSteps, bool fetchCount)
+        {
+            Connection connection = AcquirePooledConnection(owner, executionOptions, sqlExecutionStep, new ConnectionContext(GetUserLogOnCode(owner, executionOptions), DataContainerAlias, "FetchYield", 0));
+            try
+            {
+                ActionResultStatus status = FetchInternal(owner, executionOptions, sqlExecutionStep, connection, entityFields, queryObject ?? new QueryObject(), parameters, fetchSingle, fetchCountFirst, pagingSteps, fetchCount, out ResultSet result, out _);
+
+                return (status, result?.ToYieldedResultSet(owner, executionOptions, Manager, this));
+            }
+            finally
+            {
+                ReleasePooledConnection(owner, executionOptions, sqlExecutionStep, connection);
+            }
+        }
+
+        public override (ActionResultStatus actionResultStatus, InsertResponse insertResponse) InsertReturnAffectedCount(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, ParameterList parameterValues, string partitionCode, object identifiedBy, object attachTo)
+        {
+            string tableName = entityFields.FullQualifiedName, sql = null;
+            return InsertReturnAffectedCountAfterLicenceCheck(owner, executionOptions, sqlExecutionStep, entityFields, parameterValues, partitionCode, identifiedBy, attachTo, ref tableName, ref sql);
+        }
+
+        public override (ActionResultStatus ResultStatus, long RowCount) Update(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameterValues, ResultSet sourceContext)
+        {
+            string tableName = entityFields.FullQualifiedName, sql = null;
+            return UpdateAfterLicenceCheck(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameterValues, sourceContext, ref tableName, ref sql);
+        }
+
+        public override (ActionResultStatus ResultStatus, long RowCount) Delete(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject)
+        {
+            string tableName = entityFields.FullQualifiedName, sql = null;
+            return DeleteAfterLicenceCheck(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, ref tableName, ref sql);
+        }
+    }
+
+    /// <summary>
     /// A connection manager with the PostgreSQL test database open as its data container "db".
     /// </summary>
     private static ConnectionManager OpenPostgreSql()
     {
         var connectionManager = new ConnectionManager(owner, executionOptions);
-        SqlDatabaseProviderTests.OpenBehindLicenceCheck<SqlDatabaseProviderTests.PostgreSql>("PostgreSql", SqlDatabaseProviderTests.PostgreSqlConnectionString, connectionManager);
+        SqlDatabaseProviderTests.OpenBehindLicenceCheck<PostgreSql>("PostgreSql", SqlDatabaseProviderTests.PostgreSqlConnectionString, connectionManager);
 
         return connectionManager;
     }
@@ -70,18 +113,10 @@ public class SqlEngineDmlTests
     }
 
     /// <summary>
-    /// The number of rows a statement of the engine affects.
+    /// The number of rows a statement affects, executed by the engine as the connection manager hands it a statement.
     /// </summary>
     private static long RowsAffected(ConnectionManager connectionManager, string sql)
-    {
-        var queryState = new QueryStatePerExecution(owner, executionOptions, connectionManager, nameof(SqlEngineDmlTests));
-        var step = new SqlExecutionStep(owner, executionOptions, "Read", sql);
-
-        return Execute(connectionManager, sql)
-            .GetDataEnumerator(owner, executionOptions, queryState, step, executionOptions.GetSparseArrayObjectPool(), null, null, null, null, null, null)
-            .ToBlockingEnumerable()
-            .Sum(row => Convert.ToInt64(row[0]));
-    }
+        => connectionManager.ExecuteSqlStatementUsingSqlEngine(owner, executionOptions, sql, null, null, null).ToResultSet(owner, executionOptions, null, null).Data.Sum(row => Convert.ToInt64(row[0]));
 
     private static string ReadBack()
     {
@@ -94,12 +129,13 @@ public class SqlEngineDmlTests
 
     /// <summary>
     /// An insert adds a row of values, an update changes the rows its where clause picks with an expression of their
-    /// own columns, and a delete removes the rows its where clause picks; the table read back holds the result.
+    /// own columns, and a delete removes the rows its where clause picks; the table read back holds the result. The
+    /// rows are written by the PostgreSQL provider's own statements (a delete is "delete from" there).
     /// </summary>
     [TestMethod]
-    [Ignore("Blocked behind a further licence check: a statement's writes run as the rows of its result set are read, and every result set's rows pass FirehoseResultSet's Iterator (FirehoseResultSet.cs:2256, LicenseGuard, itgenfrt026); the steps before it run (StatementsFindTheirPostgreSqlTable)")]
     public void InsertUpdateAndDeleteWriteThePostgreSqlTable()
     {
+        using var licence = StubLicence.Install(owner, executionOptions);
         SqlDatabaseProviderTests.RunOnPostgreSql("drop table if exists engine_orders; create table engine_orders (id integer primary key, customer text not null, amount numeric(10, 2) not null); insert into engine_orders values (1, 'b', 20), (2, 'a', 5)");
         var connectionManager = OpenPostgreSql();
 

@@ -126,6 +126,51 @@ namespace Draritix.Data
           // The interface is for some sources not transactional. We would really like to wrap this method in a transaction.
           // However, that would complete violate the contract as specified, since in many cases we can not roll back.
 
+          return InsertReturnAffectedCountAfterLicenceCheck(owner, executionOptions, sqlExecutionStep, entityFields, parameterValues, partitionCode, identifiedBy, attachTo, ref fullQualifiedTableName, ref insertSqlStatement);
+        }
+      }
+      catch (Exception ex)
+      {
+        // The failing table, parameters and SQL are attached under fixed keys. A bare throw then
+        // rethrows with the original stack.
+        ex.Data
+          .AddOrKeepUntyped(
+            owner, executionOptions,
+            @"draritix-ansi-insert-return-table-name",
+            fullQualifiedTableName);
+
+        ex.Data
+          .AddOrKeepUntyped(
+            owner, executionOptions,
+            @"draritix-ansi-insert-return-parameter-values",
+            parameterValues + "");
+
+        ex.Data
+          .AddOrKeepUntyped(
+            owner, executionOptions,
+            @"draritix-ansi-insert-return-sql",
+            insertSqlStatement);
+
+        throw;
+      }
+
+      // This is reached only when IsOpened is false, because every opened path returns or throws
+      // inside the try.
+      DraritixTrace.WriteLine(
+        owner,
+        executionOptions,
+        @"Insert return count not possible since provider not open.",
+        @"itgenase424");
+
+      return (ActionResultStatus.Error, InsertResponse.ACTION_FAILED);
+    }
+
+    /// <summary>
+    /// The steps of <see cref="InsertReturnAffectedCount"/> after its licence check (itgenlic431): the base's write, else the
+    /// statement built here; the table name and the statement are handed back for the error data of the caller.
+    /// </summary>
+    internal (ActionResultStatus actionResultStatus, InsertResponse insertResponse) InsertReturnAffectedCountAfterLicenceCheck(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, ParameterList parameterValues, string partitionCode, object identifiedBy, object attachTo, ref string fullQualifiedTableName, ref string insertSqlStatement)
+    {
           var insertResult =
             base.InsertReturnAffectedCount(
               owner,
@@ -401,42 +446,6 @@ namespace Draritix.Data
           }
 
           return (response, insertResult.insertResponse);
-        }
-      }
-      catch (Exception ex)
-      {
-        // The failing table, parameters and SQL are attached under fixed keys. A bare throw then
-        // rethrows with the original stack.
-        ex.Data
-          .AddOrKeepUntyped(
-            owner, executionOptions,
-            @"draritix-ansi-insert-return-table-name",
-            fullQualifiedTableName);
-
-        ex.Data
-          .AddOrKeepUntyped(
-            owner, executionOptions,
-            @"draritix-ansi-insert-return-parameter-values",
-            parameterValues + "");
-
-        ex.Data
-          .AddOrKeepUntyped(
-            owner, executionOptions,
-            @"draritix-ansi-insert-return-sql",
-            insertSqlStatement);
-
-        throw;
-      }
-
-      // This is reached only when IsOpened is false, because every opened path returns or throws
-      // inside the try.
-      DraritixTrace.WriteLine(
-        owner,
-        executionOptions,
-        @"Insert return count not possible since provider not open.",
-        @"itgenase424");
-
-      return (ActionResultStatus.Error, InsertResponse.ACTION_FAILED);
     }
 
     /// <summary>
@@ -517,6 +526,55 @@ namespace Draritix.Data
               fullQualifiedTableName);
           }
 
+          return UpdateAfterLicenceCheck(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameterValues, sourceContext, ref fullQualifiedTableName, ref updateSqlStatement);
+        }
+      }
+      catch (Exception ex)
+      {
+        ex.Data
+          .AddOrKeepUntyped(
+            owner, executionOptions,
+            @"draritix-ansi-update-table-name",
+            fullQualifiedTableName);
+
+        ex.Data
+          .AddOrKeepUntyped(
+            owner, executionOptions,
+            @"draritix-ansi-update-parameter-values",
+            parameterValues + "");
+
+        ex.Data
+          .AddOrKeepUntyped(
+            owner, executionOptions,
+            @"draritix-ansi-update-query-object",
+            queryObject + "");
+
+        ex.Data
+          .AddOrKeepUntyped(
+            owner, executionOptions,
+            @"draritix-ansi-update-sql",
+            updateSqlStatement);
+
+        throw;
+      }
+
+      DraritixTrace.WriteLine(
+        owner,
+        executionOptions,
+        @"Update not possible since provider not open.",
+        messageId: @"itgenase425");
+
+      // A count of -1 marks that nothing ran because the provider was not opened.
+      return (ActionResultStatus.Error, -1);
+    }
+
+    /// <summary>
+    /// The steps of <see cref="Update"/> after its licence check (itgenlic316): the base's write, else the
+    /// statement built here; the table name and the statement are handed back for the error data of the caller.
+    /// </summary>
+    internal (ActionResultStatus ResultStatus, long RowCount) UpdateAfterLicenceCheck(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameterValues, ResultSet sourceContext, ref string fullQualifiedTableName, ref string updateSqlStatement)
+    {
+      const bool allowSamplingInUpdateAndDelete = true;
           var updateResult =
             base.Update(
               owner,
@@ -777,45 +835,6 @@ namespace Draritix.Data
 
           // The base result is returned as is when it succeeded.
           return (response, affectedRowCount);
-        }
-      }
-      catch (Exception ex)
-      {
-        ex.Data
-          .AddOrKeepUntyped(
-            owner, executionOptions,
-            @"draritix-ansi-update-table-name",
-            fullQualifiedTableName);
-
-        ex.Data
-          .AddOrKeepUntyped(
-            owner, executionOptions,
-            @"draritix-ansi-update-parameter-values",
-            parameterValues + "");
-
-        ex.Data
-          .AddOrKeepUntyped(
-            owner, executionOptions,
-            @"draritix-ansi-update-query-object",
-            queryObject + "");
-
-        ex.Data
-          .AddOrKeepUntyped(
-            owner, executionOptions,
-            @"draritix-ansi-update-sql",
-            updateSqlStatement);
-
-        throw;
-      }
-
-      DraritixTrace.WriteLine(
-        owner,
-        executionOptions,
-        @"Update not possible since provider not open.",
-        messageId: @"itgenase425");
-
-      // A count of -1 marks that nothing ran because the provider was not opened.
-      return (ActionResultStatus.Error, -1);
     }
 
     /// <summary>
@@ -878,6 +897,51 @@ namespace Draritix.Data
               fullQualifiedTableName);
           }
 
+          return DeleteAfterLicenceCheck(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, ref fullQualifiedTableName, ref deleteSqlStatement);
+        }
+      }
+      catch (Exception ex)
+      {
+        // Unlike update, no parameter values are attached here, only the table, the query object
+        // and the SQL.
+        ex.Data
+          .AddOrKeepUntyped(
+            owner, executionOptions,
+            @"draritix-ansi-delete-table-name",
+            fullQualifiedTableName);
+
+        ex.Data
+          .AddOrKeepUntyped(
+            owner, executionOptions,
+            @"draritix-ansi-delete-query-object",
+            queryObject + "");
+
+        ex.Data
+          .AddOrKeepUntyped(
+            owner, executionOptions,
+            @"draritix-ansi-delete-sql",
+            deleteSqlStatement);
+
+        throw;
+      }
+
+      DraritixTrace.WriteLine(
+        owner,
+        executionOptions,
+        @"Delete not possible since provider not open.",
+        messageId: @"itgenase426");
+
+      // A count of -1 marks that nothing ran because the provider was not opened.
+      return (ActionResultStatus.Error, -1);
+    }
+
+    /// <summary>
+    /// The steps of <see cref="Delete"/> after its licence check (itgenlic321): the base's write, else the
+    /// statement built here; the table name and the statement are handed back for the error data of the caller.
+    /// </summary>
+    internal (ActionResultStatus ResultStatus, long RowCount) DeleteAfterLicenceCheck(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ref string fullQualifiedTableName, ref string deleteSqlStatement)
+    {
+      const bool allowSamplingInUpdateAndDelete = true;
           var deleteResult =
             base.Delete(
               owner,
@@ -1007,41 +1071,6 @@ namespace Draritix.Data
           }
 
           return (response, affectedRowCount);
-        }
-      }
-      catch (Exception ex)
-      {
-        // Unlike update, no parameter values are attached here, only the table, the query object
-        // and the SQL.
-        ex.Data
-          .AddOrKeepUntyped(
-            owner, executionOptions,
-            @"draritix-ansi-delete-table-name",
-            fullQualifiedTableName);
-
-        ex.Data
-          .AddOrKeepUntyped(
-            owner, executionOptions,
-            @"draritix-ansi-delete-query-object",
-            queryObject + "");
-
-        ex.Data
-          .AddOrKeepUntyped(
-            owner, executionOptions,
-            @"draritix-ansi-delete-sql",
-            deleteSqlStatement);
-
-        throw;
-      }
-
-      DraritixTrace.WriteLine(
-        owner,
-        executionOptions,
-        @"Delete not possible since provider not open.",
-        messageId: @"itgenase426");
-
-      // A count of -1 marks that nothing ran because the provider was not opened.
-      return (ActionResultStatus.Error, -1);
     }
 
     /// <summary>

@@ -1027,4 +1027,12 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
             sessionIOScope.Complete(owner, executionOptions, durationMs, durationCpuMs, durationIoMs, durationOtherMs, successful, null, messageText, messageCode, null, bytesReceived, bytesSent, pagesProcessed, insertResponse.RowsInserted);
         }
     }
+
+    /// <summary>
+    /// PostgreSQL knows a delete only as "delete from", followed by the table.
+    /// </summary>
+    protected override string GetSqlPrefixDelete(GlobalState owner, ExecutionOptions executionOptions, QueryObject queryObject)
+    {
+        return "delete from";
+    }
 }
