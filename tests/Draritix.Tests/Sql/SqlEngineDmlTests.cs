@@ -148,6 +148,22 @@ public class SqlEngineDmlTests
     }
 
     /// <summary>
+    /// The statements of a PSQL block are handed to the trees of their kinds: an insert in a loop takes its values from
+    /// the block's variable and the loop's index, and a delete after the loop removes the rows its where clause picks.
+    /// </summary>
+    [TestMethod]
+    public void StatementsInPSqlBlockWriteThePostgreSqlTable()
+    {
+        using var licence = StubLicence.Install(owner, executionOptions);
+        SqlDatabaseProviderTests.RunOnPostgreSql("drop table if exists engine_orders; create table engine_orders (id integer primary key, customer text not null, amount numeric(10, 2) not null); insert into engine_orders values (1, 'b', 20), (2, 'a', 5)");
+        var connectionManager = OpenPostgreSql();
+
+        connectionManager.ExecuteSqlStatementUsingSqlEngine(owner, executionOptions, "declare first int := 3; begin for i in 1..2 loop insert into engine_orders@db (id, customer, amount) values (first + i, 'x', i * 1.5); end loop; delete from engine_orders@db where customer = 'b'; end;", null, null, null).ToResultSet(owner, executionOptions, null, null);
+
+        Assert.AreEqual("2 a 5.00;4 x 1.50;5 x 3.00", ReadBack());
+    }
+
+    /// <summary>
     /// Each statement, after its check, finds its table in the data container it names (here "db", the PostgreSQL test
     /// database) and hands on the result set of the rows it affects, whose reading writes; its where clause may name any
     /// column, as no discretion level is set on the data container. A table the database does not have is refused with

@@ -8,43 +8,38 @@ using Draritix.Data;
 /// The parameters of compiled PSQL code after the ones it shares with every compiled expression
 /// (owner up to the row), in the order of <see cref="Projection"/>: the row of variables and the
 /// fields and rows of the trigger records. The code refers to these very objects, so every lambda
-/// of PSQL code declares them.
+/// of PSQL code declares them; they are those of <see cref="ExpressionParameters"/>, which the
+/// expressions of the SQL statements in the code use.
 /// </summary>
 internal static class PSqlRuntimeParameters
 {
     /// <summary>
     /// Row holding the variables of the code.
     /// </summary>
-    internal static readonly ParameterExpression SparseArrayParameter =
-        Expression.Parameter(typeof(ISparseArray), "$variableRow");
+    internal static readonly ParameterExpression SparseArrayParameter = ExpressionParameters.PSqlVariableRow;
 
     /// <summary>
     /// Fields of the :old and :new records of a trigger.
     /// </summary>
-    internal static readonly ParameterExpression JsonSchemasParameter =
-        Expression.Parameter(typeof(SqlColumnDefinitionCollection), "$oldNewTriggerFields");
+    internal static readonly ParameterExpression JsonSchemasParameter = ExpressionParameters.OldNewTriggerFields;
 
     /// <summary>
     /// Row of the :old record of a trigger.
     /// </summary>
-    internal static readonly ParameterExpression ObjectArraysParameter =
-        Expression.Parameter(typeof(ISparseArray), "$oldTriggerRow");
+    internal static readonly ParameterExpression ObjectArraysParameter = ExpressionParameters.OldTriggerRow;
 
     /// <summary>
     /// Row of the :new record of a trigger.
     /// </summary>
-    internal static readonly ParameterExpression AwsS3ClientParameter =
-        Expression.Parameter(typeof(ISparseArray), "$newTriggerRow");
+    internal static readonly ParameterExpression AwsS3ClientParameter = ExpressionParameters.NewTriggerRow;
 
     /// <summary>
     /// Fields of the :source record of a trigger.
     /// </summary>
-    internal static readonly ParameterExpression BufferPoolParameter =
-        Expression.Parameter(typeof(SqlColumnDefinitionCollection), "$sourceTriggerFields");
+    internal static readonly ParameterExpression BufferPoolParameter = ExpressionParameters.SourceTriggerFields;
 
     /// <summary>
     /// Row of the :source record of a trigger.
     /// </summary>
-    internal static readonly ParameterExpression CsvShimQueryStateParameter =
-        Expression.Parameter(typeof(ISparseArray), "$sourceTriggerRow");
+    internal static readonly ParameterExpression CsvShimQueryStateParameter = ExpressionParameters.SourceTriggerRow;
 }
