@@ -53,6 +53,73 @@ public class DataHubTests
     }
 
     /// <summary>
+    /// Behind the licence checks (the product's own test licence system installed for the test, see
+    /// <see cref="Sql.StubLicence"/>), the Hub takes the steps its run takes: its utility starts and reads the arguments;
+    /// it logs on to the PostgreSQL database of the settings with the steps after the log-on's own licence check
+    /// (LicenseHelper.CheckLicense reads the key stored for the licence system in use and knows none for this one,
+    /// itgenusg017); it reads the script of two statements and runs them, printing their rows. (The run's report of its
+    /// settings in between is left out: its texts are the hidden strings of 059's Translations.)
+    /// </summary>
+    [TestMethod]
+    public void ScriptPrintsTheRowsOfItsStatements()
+    {
+        string folder = Directory.CreateTempSubdirectory("draritix-hub").FullName;
+        Environment.SetEnvironmentVariable(EnvironmentVariableNames.ENVIRONMENT_VARIABLE_DATABASES_FOLDER, folder);
+        File.WriteAllText(Path.Combine(folder, "settings.json"), """
+            {"version": "5", "default": "Local\\draritix_test", "groups": [{"name": "Local", "databases": [{"name": "draritix_test", "dataContainers": [
+             {"alias": "pg", "provider": "PostgreSql", "connectionString": "Host=127.0.0.1;Port=5432;Database=draritix_test;Username=draritix;Password=draritix;SSL Mode=Disable"}]}]}]}
+            """);
+        using (var connection = new Npgsql.NpgsqlConnection("Host=127.0.0.1;Port=5432;Database=draritix_test;Username=draritix;Password=draritix;SSL Mode=Disable"))
+        {
+            connection.Open();
+            using var command = new Npgsql.NpgsqlCommand("drop table if exists hub_planets; create table hub_planets (id integer primary key, name text not null); insert into hub_planets values (1, 'Mercury'), (2, 'Venus'), (3, 'Earth')", connection);
+            command.ExecuteNonQuery();
+        }
+        string script = Path.Combine(folder, "planets.sql");
+        File.WriteAllText(script, "select name from hub_planets where id >= 2 order by id\n\nselect count(*) as planets from hub_planets\n");
+
+        TextWriter output = Console.Out;
+        using var printed = new StringWriter();
+        IUserInteraction userInteraction = GenericUIHelper.UserInteraction;
+        Console.SetOut(printed);
+
+        try
+        {
+            using (Sql.StubLicence.Install(owner, executionOptions))
+            {
+                Type queryEngineType = hub.GetType("Draritix.Producer.Data.Hub.QueryEngine");
+                object engine = Activator.CreateInstance(queryEngineType, true);
+                MethodInfo Method(string name) => queryEngineType.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance);
+
+                GenericUIHelper.UserInteraction = new ConsoleUserInteraction(owner, executionOptions);
+                var utility = Draritix.Producer.Data.Hub.Utility.GetCurrent(owner, executionOptions);
+                object[] parsed = [owner, executionOptions, new[] { @"/d:Local\draritix_test", "/f:" + script }, new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Exit, 6, null, ScriptingLanguageStatementType.Exit), false, utility, null, null, null, false, true, new CredentialsContainer(), new List<string>()];
+                Method("ParseArguments").Invoke(engine, parsed);
+
+                // The log-on as CheckConnection takes it after its licence check (LicenseHelper.CheckLicense): the settings
+                // read, the database opened, the utility initialized.
+                Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions).ReadSettingsFromFiles(owner, executionOptions, SerializableDefinedDatabases.SearchSettingsFiles(owner, executionOptions), false, true, true, true);
+                utility.OpenDatabase(owner, executionOptions, (string)parsed[6], (CredentialsContainer)parsed[11], true, out _);
+                typeof(UtilityBaseCore).GetMethod("Initialize", BindingFlags.NonPublic | BindingFlags.Instance, [typeof(GlobalState), typeof(ExecutionOptions)]).Invoke(utility, [owner, executionOptions]);
+                object statements = Method("ReadStatementsFromFile").Invoke(engine, [owner, executionOptions, script]);
+                object[] processed = [owner, executionOptions, executionOptions.GetSparseArrayObjectPool(), (Action<GlobalState, ExecutionOptions, long>)((_, _, _) => { }), (Action<GlobalState, ExecutionOptions, IProgressNotifier, string, ParameterList, bool, bool, bool, bool>)((_, _, _, _, _, _, _, _, _) => { }), statements, script, null];
+                Method("ProcessStatements").Invoke(engine, processed);
+            }
+        }
+        finally
+        {
+            Console.SetOut(output);
+            GenericUIHelper.UserInteraction = userInteraction;
+            Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions).Close(owner, executionOptions);
+        }
+
+        StringAssert.Contains(printed.ToString(), "│ Venus │\n│ Earth │\n└", printed.ToString());
+        Assert.IsFalse(printed.ToString().Contains("Mercury"), printed.ToString());
+        StringAssert.Contains(printed.ToString(), "│ planets │", printed.ToString());
+        StringAssert.Contains(printed.ToString(), "│       3 │", printed.ToString());
+    }
+
+    /// <summary>
     /// /? prints the usage and ends with 0 before any licence or settings work. (Every other start meets the licence
     /// check first, in the utility's start-up, before its arguments are read.)
     /// </summary>
