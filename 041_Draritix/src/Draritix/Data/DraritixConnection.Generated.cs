@@ -101,6 +101,9 @@ namespace Draritix.Data
           executionOptions,
           null);
 
+        // The providers by the names that data containers give them, as the programs register them at their start.
+        Draritix.Data.Core.Providers.Providers.Register(owner, executionOptions, null, _dataContext.ConnectionManager, false, null);
+
         // Translations are loaded for the last resort language, so messages such as the licence
         // errors in Open can be translated before any connection settings are known.
         string language = LastResortProvider.GetLastResortLanguage(owner, executionOptions);
