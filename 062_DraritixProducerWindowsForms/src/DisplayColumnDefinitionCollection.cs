@@ -26,7 +26,7 @@ namespace Draritix.Producer.Windows.Forms
         public DisplayColumnDefinition Add(
             GlobalState owner,
             ExecutionOptions executionOptions,
-            DatabaseColumn entityField,
+            DatabaseColumn entityField = null,
             string key = null,
             string label = null,
             string displayControl = null,
@@ -50,14 +50,24 @@ namespace Draritix.Producer.Windows.Forms
             GetListQueryObjectEventHandler getPickListQueryObject = null,
             DatabaseColumn imageEntityField = null,
             Image emptyImage = null,
-            bool? readOnly = null)
+            bool? readOnly = null,
+            // The names of another version's calls: a column by its property name and title, the width and cell options,
+            // sortability (every column sorts) and the pick list by factory, label field and key field
+            string nameField = null,
+            string title = null,
+            int? columnWidth = null,
+            ColumnOptions cellOptions = ColumnOptions.None,
+            bool isSortable = true,
+            IFactory picklist = null,
+            DatabaseColumn picklistValueField = null,
+            DatabaseColumn picklistKeyField = null)
         {
             // _order advances even when the definition is not stored or the add fails, so
             // positions can have gaps.
-            DisplayColumnDefinition result = new DisplayColumnDefinition(entityField, key, label, displayControl, width, options, this._order++, format, mandatory,
+            DisplayColumnDefinition result = new DisplayColumnDefinition(entityField, key ?? nameField, label ?? title, displayControl, width ?? columnWidth, options | cellOptions, this._order++, format, mandatory,
                 showFilter, showGroupBy, showSummary, customDataFilter, groupedValueSortSeperator, customDataType,
-                getDataSource, pickListFactory, pickListDisplayMember, pickListValueMember, pickListDisplayField,
-                pickListValueField, pickListImageField, getPickListQueryObject, imageEntityField, emptyImage, readOnly);
+                getDataSource, pickListFactory ?? picklist, pickListDisplayMember, pickListValueMember, pickListDisplayField ?? picklistValueField,
+                pickListValueField ?? picklistKeyField, pickListImageField, getPickListQueryObject, imageEntityField, emptyImage, readOnly);
 
             try
             {

@@ -97,6 +97,42 @@ namespace Draritix.Producer.Windows.Forms
     }
 
     /// <summary>
+    /// The forms of Add that the lists of other versions call (named headerText, forceload or integerColumnWidth),
+    /// handed on to the Add above with the values that a column definition holds here; the reuse, relation and
+    /// visibility flags have no place in it.
+    /// </summary>
+    public ColumnDefinition Add(
+      EntityField field, Boolean allowReuse, Boolean allowFilter, Boolean allowEditing, Int32? width, String headerText, String toolTip, String format,
+      ColumnOptions options, Int32? documentColumnWeigth, Boolean? columnAllowSummary, CustomDataFilterEventHandler dataFilterHandler,
+      String customAspect, Type customType, GetDataSourceEventHandler customDataSourceHandler, IFactory customFactory, String forRelation,
+      String customPropertyName, String multipleRecordsToPropertyRelation, String customFilterSortColumn, Boolean? resolveData,
+      String forParameter, Image imageResource, Boolean? readOnly)
+    {
+      return Add(field, name: headerText, width: width, options: options, format: format, showFilter: allowFilter,
+        showSummary: columnAllowSummary ?? true, customDataFilter: dataFilterHandler, customDataType: customType,
+        getDataSource: customDataSourceHandler, pickListFactory: customFactory, emptyImage: imageResource, readOnly: readOnly ?? !allowEditing);
+    }
+
+    public ColumnDefinition Add(
+      EntityField field, Boolean forceload, String parameterList, Boolean visible, Boolean readOnly, Int32? width, ColumnOptions columnOptions,
+      CustomDataFilterEventHandler customFilter, String fieldLabel, String displayFormat, String editorType, GetDataSourceEventHandler getDataSourceHandler,
+      IFactory nodeFactory, EntityField optimisticLockEntityField, EntityField uniqueIdentityEntityField, GetListFilterObjectEventHandler filterHandler,
+      Boolean? fixedColumn, Image image, Boolean? nullable)
+    {
+      return Add(field, name: fieldLabel, displayControl: editorType, width: width, options: columnOptions, format: displayFormat,
+        mandatory: nullable.HasValue ? !nullable : null, customDataFilter: customFilter, getDataSource: getDataSourceHandler,
+        pickListFactory: nodeFactory, getPickListFilterObject: filterHandler, emptyImage: image, readOnly: readOnly);
+    }
+
+    /// <summary>
+    /// The license usage list's form; its filter text transform has no place in a column definition here.
+    /// </summary>
+    public ColumnDefinition Add(EntityField field, Int32 integerColumnWidth, Boolean isRequired, Boolean isVisibleDefault, Func<string, string> transform = null)
+    {
+      return Add(field, width: integerColumnWidth, mandatory: isRequired);
+    }
+
+    /// <summary>
     /// Collects every bound field and image field; a field used by two columns appears twice.
     /// </summary>
     public List<EntityField> GetFields()
