@@ -72,9 +72,10 @@ namespace Draritix.Producer.Windows.Forms
 
     public partial class DetailsEditColumnDefinition
     {
-        public DetailsEditFieldDefinition Add(DatabaseColumn entityField, string label = null, string key = null, string displayControl = null, DetailsEditFieldOptions options = DetailsEditFieldOptions.None, int? width = null, int? height = null, string format = null, string postText = null, GetContentEventHandler getContent = null, Func<IEnumerable<object>> getDataSource = null, bool? readOnly = null, LabelPrefixImageType? labelPrefixImageType = null, IGenericUIComponentOptions controlOptions = null)
+        public DetailsEditFieldDefinition Add(DatabaseColumn entityField, string label = null, string key = null, string displayControl = null, DetailsEditFieldOptions options = DetailsEditFieldOptions.None, int? width = null, int? height = null, string format = null, string postText = null, GetContentEventHandler getContent = null, Func<IEnumerable<object>> getDataSource = null, bool? readOnly = null, LabelPrefixImageType? labelPrefixImageType = null, IGenericUIComponentOptions controlOptions = null,
+            DetailsEditFieldOptions preferredControlStyle = DetailsEditFieldOptions.None, bool defaultEmbeddingOnRequest = false, IGenericUIComponentOptions uiComponentOptions = null) // another version's names; embedding has no place here
         {
-            return Add(DefinitionState.Owner, DefinitionState.ExecutionOptions, entityField, label, key, displayControl, options, width, height, format, postText, getContent, getDataSource, readOnly, labelPrefixImageType, controlOptions);
+            return Add(DefinitionState.Owner, DefinitionState.ExecutionOptions, entityField, label, key, displayControl, options | preferredControlStyle, width, height, format, postText, getContent, getDataSource, readOnly, labelPrefixImageType, controlOptions ?? uiComponentOptions);
         }
     }
 }

@@ -473,7 +473,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                 executionOptionsClass,
                 null,
 				ex,
-                reportUnexpectedException: true
+                showErrorToUser: true
 																  );
         }
     }
@@ -510,7 +510,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                 executionOptionsClass,
                 null,
 				ex,
-                reportUnexpectedException: true
+                showErrorToUser: true
 																  );
         }
     }
@@ -550,7 +550,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                 executionOptionsClass,
                 null,
 				ex,
-                reportUnexpectedException: true
+                showErrorToUser: true
 			);
         }
     }
@@ -588,7 +588,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                 executionOptionsClass,
                 null,
 				ex,
-                reportUnexpectedException: true
+                showErrorToUser: true
 			);
         }
     }
@@ -624,7 +624,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                 executionOptionsClass,
                 null,
 				ex,
-                reportUnexpectedException: true
+                showErrorToUser: true
 			);
         }
     }
@@ -1370,7 +1370,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                         executionOptionsClass,
                         null,
 						ex,
-                        reportUnexpectedException: true
+                        showErrorToUser: true
 			);
                 }
                 finally
@@ -1490,7 +1490,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                 executionOptionsClass,
                 null,
 				ex,
-                reportUnexpectedException: true
+                showErrorToUser: true
 			);
         }
     }
@@ -3196,7 +3196,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                 executionOptionsClass,
                 null,
 				ex,
-                reportUnexpectedException: true
+                showErrorToUser: true
 			);
         }
     }
@@ -3444,7 +3444,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                                 executionOptions,
                                 null,
                                 exceptionError,
-                                reportUnexpectedException: true
+                                showErrorToUser: true
 			);
 
                             return false;
@@ -3694,7 +3694,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
             executionOptionsClass,
             null,
 			ex,
-            reportUnexpectedException: true
+            showErrorToUser: true
 															  );
     }
 
@@ -3797,7 +3797,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                 executionOptions,
                 null,
 				ex,
-                reportUnexpectedException: true
+                showErrorToUser: true
 															  );
         }
     }
@@ -3833,7 +3833,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                 executionOptionsClass,
                 null,
 				ex,
-                reportUnexpectedException: true
+                showErrorToUser: true
 															  );
         }
     }
@@ -3959,7 +3959,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                 executionOptionsClass,
                 null,
 				ex,
-                reportUnexpectedException: true
+                showErrorToUser: true
 															  );
         }
 
@@ -3985,7 +3985,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                 executionOptionsClass,
                 null,
 				ex,
-                reportUnexpectedException: true
+                showErrorToUser: true
 															  );
         }
     }
@@ -4041,7 +4041,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                 executionOptions,
                 null,
 				ex,
-                reportUnexpectedException: true
+                showErrorToUser: true
 															  );
         }
     }

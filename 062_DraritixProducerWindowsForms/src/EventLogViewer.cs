@@ -136,7 +136,7 @@ namespace Draritix.Producer.Windows.Forms
           executionOptionsClass,
           null,
           ex,
-          isBlocking: false);
+          askContinue: false);
       }
     }
 

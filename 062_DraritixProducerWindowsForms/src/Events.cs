@@ -148,7 +148,7 @@ namespace Draritix.Producer.Windows.Forms
           executionOptions,
           null,
           exception,
-          isBlocking: false);
+          askContinue: false);
       }
 
       // Reached when there is no handler, no cell, or an exception; every such case gives null.

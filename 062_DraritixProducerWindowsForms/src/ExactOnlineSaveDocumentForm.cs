@@ -25,7 +25,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(this.owner, this.executionOptions, default, ex, exceptionIsCritical: false);
+                ApplicationErrorHelper.HandleUnexpectedException(this.owner, this.executionOptions, default, ex, askContinue: false);
             }
         }
 
@@ -43,7 +43,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(this.owner, this.executionOptions, default, ex, exceptionIsCritical: false);
+                ApplicationErrorHelper.HandleUnexpectedException(this.owner, this.executionOptions, default, ex, askContinue: false);
             }
         }
 

@@ -198,8 +198,8 @@ public abstract class GlossaryTermTabBase : AdvancedControl
     {
       ApplicationErrorHelper.HandleUnexpectedException(ownerClass,
                                                        executionOptionsClass,
-                                                       exceptionReportReference: null,
-                                                       cause: ex);
+                                                       messageId: null,
+                                                       exceptionRaised: ex);
     }
   }
 

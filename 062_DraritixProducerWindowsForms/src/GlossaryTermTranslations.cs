@@ -287,8 +287,8 @@ public class GlossaryTermTranslations: GlossaryTermTabBase,
     {
       ApplicationErrorHelper.HandleUnexpectedException(ownerClass,
                                                        executionOptionsClass,
-                                                       exceptionReportReference: null,
-                                                       cause: ex);
+                                                       messageId: null,
+                                                       exceptionRaised: ex);
     }
   }
 

@@ -268,8 +268,8 @@ public class GlossaryTermUsages: GlossaryTermTabBase,
     {
       ApplicationErrorHelper.HandleUnexpectedException(ownerClass,
                                                        executionOptionsClass,
-                                                       exceptionReportReference: null,
-                                                       cause: ex);
+                                                       messageId: null,
+                                                       exceptionRaised: ex);
     }
   }
 

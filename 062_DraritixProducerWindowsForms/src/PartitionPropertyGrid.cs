@@ -122,8 +122,7 @@ namespace Draritix.Producer.Windows.Forms
       catch (Exception key)
       {
         Boolean handled = UtilityBase.Current.HandleUnexpectedException(
-          key,
-          handleAllExceptions: true);
+          key);
       }
 
       return null;
@@ -150,8 +149,7 @@ namespace Draritix.Producer.Windows.Forms
       catch (Exception key)
       {
         Boolean handled = UtilityBase.Current.HandleUnexpectedException(
-          key,
-          handleAllExceptions: false);
+          key);
       }
     }
   }

@@ -129,8 +129,7 @@ namespace Draritix.Producer.Windows.Forms
       {
         // All exceptions are handled here, unlike InitializeDocument, which passes false.
         Boolean handled = UtilityBase.Current.HandleUnexpectedException(
-          key,
-          handleAllExceptions: true);
+          key);
       }
 
       return null;
@@ -157,8 +156,7 @@ namespace Draritix.Producer.Windows.Forms
       catch (Exception key)
       {
         Boolean handled = UtilityBase.Current.HandleUnexpectedException(
-          key,
-          handleAllExceptions: false);
+          key);
       }
     }
   }

@@ -57,7 +57,7 @@ public class PrivilegeMatrixControl : AdvancedControl, IDocument
             ApplicationErrorHelper.HandleUnexpectedException(
                 ownerClass,
                 executionOptionsClass,
-                parentGlobalState: null,
+                messageId: null,
                 ex
             );
         }
@@ -81,7 +81,7 @@ public class PrivilegeMatrixControl : AdvancedControl, IDocument
             ApplicationErrorHelper.HandleUnexpectedException(
                 ownerClass,
                 executionOptionsClass,
-                parentGlobalState: null,
+                messageId: null,
                 ex
             );
         }

@@ -3781,7 +3781,7 @@ public class QueryToolViewModel : ViewModelBase,
                                          filePath);
 
                 ApplicationErrorHelper.HandleUnexpectedException(
-                    owner, executionOptions, ex, loggingLevel: LoggingLevel.Warning);
+                    owner, executionOptions, null, ex, level: LoggingLevel.Warning);
             }
         }
 

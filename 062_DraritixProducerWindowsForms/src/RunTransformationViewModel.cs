@@ -411,7 +411,7 @@ public class RunTransformationViewModel : DataLoaderViewModelBase
                         catch (Exception dataLoaderException) when (dataLoaderException is not OperationCanceledException)
                         {
                             ApplicationErrorHelper.HandleUnexpectedException(
-                                Owner, executionOptions, callback: false, comment: null, exceptionToHandle: dataLoaderException);
+                                Owner, executionOptions, null, askContinue: false, customErrorMessage: null, exceptionRaised: dataLoaderException);
 
                             LogMessage(owner, executionOptions, dataLoaderException.Message);
                         }
@@ -454,7 +454,7 @@ public class RunTransformationViewModel : DataLoaderViewModelBase
         catch (Exception dataLoaderException) when (dataLoaderException is not OperationCanceledException)
         {
             ApplicationErrorHelper.HandleUnexpectedException(
-                Owner, executionOptions, callback: false, comment: null, exceptionToHandle: dataLoaderException);
+                Owner, executionOptions, null, askContinue: false, customErrorMessage: null, exceptionRaised: dataLoaderException);
 
             LogMessage(owner, executionOptions, dataLoaderException.Message);
         }

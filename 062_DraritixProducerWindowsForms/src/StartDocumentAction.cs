@@ -111,7 +111,7 @@ namespace Draritix.Producer.Windows.Forms
                 {
                     // Exceptions from the action are reported as non-critical and never reach the
                     // code that changed the selection.
-                    ApplicationErrorHelper.HandleUnexpectedException(startDocumentAction.owner, startDocumentAction.executionOptions, default, ex, exceptionIsCritical: false);
+                    ApplicationErrorHelper.HandleUnexpectedException(startDocumentAction.owner, startDocumentAction.executionOptions, default, ex, askContinue: false);
                 }
             }
         }

@@ -2101,7 +2101,7 @@ namespace Draritix.Producer.Windows.Forms
             catch (Exception x)
             {
                 // The result is kept only in a local variable and is not used.
-                bool ignored = UtilityBase.Current.HandleUnexpectedException(x, rethrow: false, promptMessage: false, logMessage: false);
+                bool ignored = UtilityBase.Current.HandleUnexpectedException(x, showErrorToUser: false);
             }
         }
 	}

@@ -493,7 +493,7 @@ namespace Draritix.Producer.Windows.Forms
 				}
 				else
 				{
-					ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex, showDialog: false);
+					ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex, showErrorToUser: false);
 				}
 			}
 		}

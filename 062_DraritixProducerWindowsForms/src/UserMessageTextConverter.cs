@@ -102,8 +102,7 @@ namespace Draritix.Producer.Windows.Forms
         ApplicationErrorHelper.HandleUnexpectedException(
           _owner,
           _executionOptions,
-          null, ex,
-          throwFurther: false);
+          null, ex);
       }
 
       return null;

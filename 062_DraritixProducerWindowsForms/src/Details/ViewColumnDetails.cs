@@ -273,7 +273,7 @@ namespace Draritix.Producer.Windows.Forms.Details
         // The return value is not used; the call is made for its reporting side effect, flagged as
         // occurring during job initiation.
         bool ignore =
-          UtilityBase.Current.HandleUnexpectedException(exception, jobInitiation: true, reportToUser: true, overallMessage: Draritix.Producer.Windows.Forms.Properties.Resources.UnexpectedExceptionWhenDisplayingScreen);
+          UtilityBase.Current.HandleUnexpectedException(exception, showErrorToUser: true, customErrorMessage: Draritix.Producer.Windows.Forms.Properties.Resources.UnexpectedExceptionWhenDisplayingScreen);
       }
     }
 

@@ -155,7 +155,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
                 // instead of propagating to the caller.
                 UtilityBase.Current.HandleUnexpectedException(
                                         ex,
-                                        showMessageBox: true);
+                                        showErrorToUser: true);
             }
         }
 

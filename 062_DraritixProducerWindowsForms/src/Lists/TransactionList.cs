@@ -104,7 +104,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
             {
                 // The exception is logged, with no extra context, and the handler is told to
                 // resume, so a failed check is reported in one central place.
-                UtilityBase.Current.HandleUnexpectedException(exception, writeToLogging: true, contextInformation: null, throwResume: true);
+                UtilityBase.Current.HandleUnexpectedException(exception, parameters: null, askContinue: true);
             }
         }
 
