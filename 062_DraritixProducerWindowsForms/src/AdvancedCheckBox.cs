@@ -60,7 +60,7 @@ public class AdvancedCheckBox : CheckBox
                 _executionOptions,
                 StringifyFormat.FormatSafe("Ignoring exception {0}", e),
                 "itgenacx001",
-                traceEntryType: LoggingLevel.Warning);
+                loggingLevel: LoggingLevel.Warning);
         }
     }
 

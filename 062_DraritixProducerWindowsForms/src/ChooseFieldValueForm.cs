@@ -565,7 +565,7 @@ namespace Draritix.Producer.Windows.Forms
           if (String.IsNullOrEmpty(searchText) ||
               searchText.Length < minNumberOfCharsBeforeFetch)
           {
-            DraritixTrace.WriteLine(owner, executionOptions, $"End fetch. Not enough characters. Currently: {searchText?.Length ?? 0:N0}, min. required: {minNumberOfCharsBeforeFetch:N0}.", "itgencfv010", searchCount: searchText?.Length ?? 0);
+            DraritixTrace.WriteLine(owner, executionOptions, $"End fetch. Not enough characters. Currently: {searchText?.Length ?? 0:N0}, min. required: {minNumberOfCharsBeforeFetch:N0}.", "itgencfv010", quantity: searchText?.Length ?? 0);
 
             return;
           }
@@ -991,7 +991,7 @@ namespace Draritix.Producer.Windows.Forms
             DataContext.Current.Translations.fenladex_cannot_add_duplicate_keys.FormatSafe(10, StringifyFormat.JoinNull(Environment.NewLine, checkDuplicatesKeys)));
         }
 
-        DraritixTrace.WriteLine(owner, executionOptions, $"There are no duplicates in value chooser with {resultSet.Data.Count:N0} values.", "itgencfv011", searchCount: resultSet.Data.Count);
+        DraritixTrace.WriteLine(owner, executionOptions, $"There are no duplicates in value chooser with {resultSet.Data.Count:N0} values.", "itgencfv011", quantity: resultSet.Data.Count);
 
         long pos = 0;
 
@@ -1029,7 +1029,7 @@ namespace Draritix.Producer.Windows.Forms
               executionOptions,
               "itgencfv006",
               DataContext.Current.Translations.fenladex_cfv006_user_message_par3.FormatSafe(key, pos, codeFieldPosition),
-              exception: ex);
+              innerException: ex);
 
             exOuter.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-choose-field-value-add-key", key);
             exOuter.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-choose-field-value-add-row", pos);

@@ -719,9 +719,9 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                             throw new ValidationException(
                                 ownerClass,
                                 executionOptionsClass,
-                                bugIdentifier:
+                                messageCode:
                                 "itgendee015",
-                                bugMessage:
+                                errorMessage:
                                 StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_entity_datasource_not_converted_to_entity_on_eb,
                                               GetType().ToString()
                                              )
@@ -829,9 +829,9 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                 throw new ValidationException(
                     ownerClass,
                     executionOptionsClass,
-					bugIdentifier:
+					messageCode:
                     "itgendee016",
-                    bugMessage:
+                    errorMessage:
                     StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_datasource_not_set_on_detailspanebase,
                                   GetType().ToString()
                                  )
@@ -1893,9 +1893,9 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                             throw new DraritixSystemException(
                                 owner
                                 , executionOptions
-                                , bugId:
+                                , validationCode:
                                 "itgendee003"
-                                , bugMessage:
+                                , errorMessage:
                                 "Text with button options must be present when the display control is 'TextWithButton'."
                                                               );
                         }
@@ -2261,9 +2261,9 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                         throw new ValidationException(
                             owner,
                             executionOptions,
-                            bugIdentifier:
+                            messageCode:
                             "itgendee017",
-                            bugMessage:
+                            errorMessage:
                             StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_unknown_displaycontrol_on_detailspanebase,
                                           GetType().ToString(),
                                           cellDefinition.DatabaseColumn.Name,
@@ -2466,9 +2466,9 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
             throw new ValidationException(
                 owner,
                 executionOptions,
-                bugIdentifier:
+                messageCode:
                 "itgendee018",
-                bugMessage:
+                errorMessage:
                 StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_picklist_must_be_present_control_is_picklist_par2,
                               cellDefinition.Label,
                               cellDefinition.Key
@@ -2485,9 +2485,9 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
             throw new DraritixSystemException(
                 owner,
                 executionOptions,
-                bugId:
+                validationCode:
                 "itgendee004",
-                bugMessage:
+                errorMessage:
                 StringifyFormat.FormatSafe("A value member must be defined for the picklist on '{0}' (column '{1}').",
                                            cellDefinition.Label,
                                            cellDefinition.Key
@@ -2537,9 +2537,9 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                                 throw new DraritixSystemException(
                                     owner,
                                     executionOptions,
-                                    bugId:
+                                    validationCode:
                                     "itgendee005",
-                                    bugMessage:
+                                    errorMessage:
                                     StringifyFormat.FormatSafe("Cannot find field for the value member of the picklist '{0}'.",
                                                                cellDefinition.Key
                                                               )
@@ -2551,9 +2551,9 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                             throw new DraritixSystemException(
                                 owner,
                                 executionOptions,
-                                bugId:
+                                validationCode:
                                 "itgendee006",
-                                bugMessage:
+                                errorMessage:
                                 StringifyFormat.FormatSafe("Cannot determine the only item of the picklist '{0}'.",
                                                            cellDefinition.Key
                                                           )
@@ -2565,9 +2565,9 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                         throw new DraritixSystemException(
                             owner,
                             executionOptions,
-                            bugId:
+                            validationCode:
                             "itgendee007",
-                            bugMessage:
+                            errorMessage:
                             StringifyFormat.FormatSafe("A value field must be defined for the picklist '{0}'.",
                                                        cellDefinition.Key
                                                       )
@@ -2591,9 +2591,9 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                         throw new DraritixSystemException(
                             owner,
                             executionOptions,
-                            bugId:
+                            validationCode:
                             "itgendee023",
-                            bugMessage:
+                            errorMessage:
                             DataContext.Current.Translations.fenladex_details_edit_base_picklist_requires_value_field
                                                                          );
                     }
@@ -2654,9 +2654,9 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                         throw new DraritixSystemException(
                             owner,
                             executionOptions,
-                            bugId:
+                            validationCode:
                             "itgendee008",
-                            bugMessage:
+                            errorMessage:
                             StringifyFormat.FormatSafe("A display field must be defined for the nullable picklist '{0}'.",
                                                        cellDefinition.Key)
                                                                          );
@@ -2667,9 +2667,9 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                         throw new DraritixSystemException(
                             owner,
                             executionOptions,
-                            bugId:
+                            validationCode:
                             "itgendee009",
-                            bugMessage:
+                            errorMessage:
                             StringifyFormat.FormatSafe("A value field must be defined for the nullable picklist '{0}'.",
                                                        cellDefinition.Key)
                                                                          );
@@ -3435,8 +3435,8 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                                 ,
                                 reasonError
                                 , reasonHuman
-                                , subject: value as string
-                                , label1: label
+                                , parameter1: value as string
+                                , parameter2: label
                                                                                         );
 
                             ApplicationErrorHelper.HandleUnexpectedException(
@@ -3741,9 +3741,9 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                                         throw new DraritixSystemException(
                                             owner,
                                             executionOptions,
-                                            bugId:
+                                            validationCode:
                                             "itgendee011",
-                                            bugMessage:
+                                            errorMessage:
                                             StringifyFormat.FormatSafe("Cannot refresh this type of display control ({0}).",
                                                                        definition.DisplayControl.ToString())
                                                                          );
@@ -3760,9 +3760,9 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                                             throw new DraritixSystemException(
                                                 owner,
                                                 executionOptions,
-                                                bugId:
+                                                validationCode:
                                                 "itgendee012",
-                                                bugMessage:
+                                                errorMessage:
                                                 StringifyFormat.FormatSafe("Cannot refresh combobox. Combobox is null for field '{0}'.",
                                                                            definition.DatabaseColumn.Name)
                                                                              );
@@ -3774,9 +3774,9 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                                         throw new DraritixSystemException(
                                             owner,
                                             executionOptions,
-                                            bugId:
+                                            validationCode:
                                             "itgendee013",
-                                            bugMessage:
+                                            errorMessage:
                                             StringifyFormat.FormatSafe("Cannot refresh this type of display control ({0}).",
                                                                        definition.DisplayControl.ToString())
                                                                          );
@@ -4064,9 +4064,9 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
         throw new DraritixSystemException(
             ownerClass,
             executionOptionsClass,
-            bugId:
+            validationCode:
             "itgendee048",
-            bugMessage:
+            errorMessage:
             "Details edit pane could not be instantiated."
 			);
     }

@@ -726,7 +726,7 @@ namespace Draritix.Producer.Windows.Forms
                 // This trace runs before Name is copied back, so it logs the name the plug-in had
                 // before this edit.
                 Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions,
-                    $"Save plug-in '{Plugin.Name}'.", "itgenevm019", traceType: Draritix.Basics.LoggingLevel.Debug);
+                    $"Save plug-in '{Plugin.Name}'.", "itgenevm019", loggingLevel: Draritix.Basics.LoggingLevel.Debug);
 
                 // These assignments must all come before SaveAsJson. A field assigned after the
                 // write would change the object but not the file.

@@ -124,7 +124,7 @@ namespace Draritix.Producer.Windows.Forms
         DraritixTrace.WriteLine(_globalState,
           _executionOptions,
           $"Starting or stopping the executing indicator of a document tab failed with: {oException}. The indicator keeps the state it was in.",
-          "itgenexi001", exception: oException, logLoggingLevel: LoggingLevel.Error, loggingTags: LoggingTags.ExceptionHandlingTags);
+          "itgenexi001", parameter1: oException, loggingLevel: LoggingLevel.Error, loggingTags: LoggingTags.ExceptionHandlingTags);
       }
     }
 
@@ -145,7 +145,7 @@ namespace Draritix.Producer.Windows.Forms
         DraritixTrace.WriteLine(_globalState,
           _executionOptions,
           $"Stopping the executing indicator of a document tab failed with: {oException}.",
-          "itgenexi002", logLoggingLevel: LoggingLevel.Error, loggingTags: LoggingTags.ExceptionHandlingTags);
+          "itgenexi002", loggingLevel: LoggingLevel.Error, loggingTags: LoggingTags.ExceptionHandlingTags);
       }
     }
   }

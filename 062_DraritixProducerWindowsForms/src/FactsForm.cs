@@ -618,9 +618,9 @@ namespace Draritix.Producer.Windows.Forms
                         ? $"Show facts: read the first {fullResultSet.Data.Count:N0} rows in {stopwatch.ElapsedMilliseconds:N0} ms; more may follow as the grid scrolls."
                         : $"Show facts: read all {fullResultSet.Data.Count:N0} rows in {stopwatch.ElapsedMilliseconds:N0} ms; nothing more to fetch.",
                     "itgenffm008",
-                    incompleteActionCount:
+                    quantity:
                     fullResultSet.Data.Count,
-                    actionTimeMilliseconds:
+                    durationMs:
                     (int)stopwatch.ElapsedMilliseconds);
 
             // Binding happens last so that the grid's first row count already includes the first
@@ -742,9 +742,9 @@ namespace Draritix.Producer.Windows.Forms
                     executionOptions,
                     $"Show facts: {(toEnd ? "read all rows" : "read further rows")}, now {FactResults.Data.Count:N0} rows in {stopwatch.ElapsedMilliseconds:N0} ms, {(more ? "more may follow" : "nothing more to fetch")}.",
                     "itgenffm009",
-                    incompleteActionCount:
+                    quantity:
                     FactResults.Data.Count,
-                    actionTimeMilliseconds:
+                    durationMs:
                     (int)stopwatch.ElapsedMilliseconds);
 
             // The grid row count must follow the new row total. Otherwise the slack rows stay in

@@ -410,7 +410,7 @@ namespace Draritix.Producer.Windows.Forms
                     }
                     catch (Exception ex)
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"A pasted value for column '{column.Key}' of the list with function '{FunctionCode}' was not placed: {ex}", "itgenlbe044", functionCode: FunctionCode, provider: null, level: LoggingLevel.Warning);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"A pasted value for column '{column.Key}' of the list with function '{FunctionCode}' was not placed: {ex}", "itgenlbe044", parameter1: FunctionCode, provider: null, level: LoggingLevel.Warning);
 
                         valuesNotPlaced    += 1;
                         firstReason        ??= ex.Message;
@@ -461,7 +461,7 @@ namespace Draritix.Producer.Windows.Forms
 
             RefreshTitle();
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Pasted {valuesPasted:N0} values into {rowsChanged.Count:N0} rows of the list with function '{FunctionCode}'; {valuesNotPlaced:N0} values were not placed.", "itgenlbe043", functionCode: FunctionCode, provider: null, level: LoggingLevel.Info, count: valuesPasted);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Pasted {valuesPasted:N0} values into {rowsChanged.Count:N0} rows of the list with function '{FunctionCode}'; {valuesNotPlaced:N0} values were not placed.", "itgenlbe043", parameter1: FunctionCode, provider: null, level: LoggingLevel.Info, count: valuesPasted);
 
             // Saving happens after the grid is refreshed and traced, one entity at a time, so
             // every changed or new row is stored separately. With DisableAutoSave set, changes
@@ -494,7 +494,7 @@ namespace Draritix.Producer.Windows.Forms
                 // The clipboard was locked by another process; a subsequent attempt may succeed.
                 DraritixTrace.WriteLine(ownerClass, executionOptionsClass,
                                          $"The clipboard could not be inspected for the list with function '{FunctionCode}': {externalException}",
-                                         "itgenlbe046", functionCode: FunctionCode, provider: null, level: LoggingLevel.Warning);
+                                         "itgenlbe046", parameter1: FunctionCode, provider: null, level: LoggingLevel.Warning);
 
                 return false;
             }
@@ -523,7 +523,7 @@ namespace Draritix.Producer.Windows.Forms
                 // DraritixSystemException: the requested data was not found in the clipboard.
                 DraritixTrace.WriteLine(ownerClass, executionOptionsClass,
                                          $"The clipboard could not be read for the list with function '{FunctionCode}': {caught}",
-                                         "itgenlbe047", functionCode: FunctionCode, provider: null, level: LoggingLevel.Warning);
+                                         "itgenlbe047", parameter1: FunctionCode, provider: null, level: LoggingLevel.Warning);
 
                 return null;
             }

@@ -358,7 +358,7 @@ namespace Draritix.Producer.Windows.Forms
           executionOptions,
           StringifyFormat.FormatSafe("Rendering page {0:N0} of PDF took {1:N0} ms.", index + 1, duration),
           "itgenutz147",
-          durationInclusiveMilliseconds: duration
+          optionalAdditionalNumericValue1: duration
         );
 
         return job.GetBitmap();

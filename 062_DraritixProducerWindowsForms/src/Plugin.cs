@@ -231,7 +231,7 @@ namespace Draritix.Producer.Windows.Forms
             throw new ValidationException(owner, executionOptions,
                                           "itgenpgn001",
                                           DataContext.Current.Translations.fenladex_pgn001_user_message,
-                                          exception: jre);
+                                          innerException: jre);
           }
           else
           {

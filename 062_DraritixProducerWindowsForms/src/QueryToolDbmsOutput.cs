@@ -454,8 +454,8 @@ public class QueryToolDbmsOutput : AdvancedControl, DrabeDexDbmsOutputHelper
                                      executionOptionsClass,
                                      $"Saved {bytesWritten:N0} bytes of DBMS output of document '{Document?.Title}' to '{fileName}' in {durationInMs:N0} ms.",
                                      "itgenqtl291",
-                                     duration_ms_dbl: durationInMs,
-                                     rows_num_lng: bytesWritten);
+                                     durationMs: durationInMs,
+                                     quantity: bytesWritten);
         }
         finally
         {

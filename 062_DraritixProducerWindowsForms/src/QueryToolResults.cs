@@ -2555,7 +2555,7 @@ namespace Draritix.Producer.Windows.Forms
                           ? String.Format("Read the first {0:N0} rows of the statement; more may follow as the grid scrolls.", resultsRead)
                           : String.Format("Read all {0:N0} rows of the statement in the first step; nothing more to fetch.", resultsRead),
                         "itgenqtl276",
-                        numberOfItems: resultsRead);
+                        optionalAdditionalNumericValue1: resultsRead);
 
                       UpdateFetchingStatus(owner, executionOptions);
 
@@ -2900,7 +2900,7 @@ namespace Draritix.Producer.Windows.Forms
           executionOptions,
           String.Format("Execute {0:N0} statements.", numberOfStatements),
           "itgenqtl261",
-          numberOfItems: numberOfStatements);
+          optionalAdditionalNumericValue1: numberOfStatements);
 
         var errorsStatements = new List<Exception>();
         string targetForLog = String.IsNullOrEmpty(fileToRun) ? "INTERACTIVE" : "FILE";

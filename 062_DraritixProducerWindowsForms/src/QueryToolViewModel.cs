@@ -1638,7 +1638,7 @@ public class QueryToolViewModel : ViewModelBase,
 
             DraritixTrace.WriteLine(Owner, eoOnClosing, $"Requested the abort of what {Documents.Count:N0} document(s) were executing in {msToStopAll:N0} ms.", "itgenqtl279",
                elapsedMilliseconds: msToStopAll,
-               localCount: Documents.Count);
+               quantity: Documents.Count);
 
             // This also iterates over a snapshot. Controls are released only after every document
             // has been asked to stop, so no execution still running writes into a control that has

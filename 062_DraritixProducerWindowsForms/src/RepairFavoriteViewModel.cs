@@ -197,7 +197,7 @@ namespace Draritix.Producer.Windows.Forms
 
                 DraritixTrace.WriteLine(Owner, ExecutionOptions,
                     $@"Favorite '{_favorite.FullName}' now points at database '{candidate.FullName}'.", "itgenrfv002",
-                    levelMessage: LoggingLevel.Info);
+                    loggingLevel: LoggingLevel.Info);
 
                 // Set before closing, so the caller reads true once the dialog returns.
                 Changed = true;
@@ -223,7 +223,7 @@ namespace Draritix.Producer.Windows.Forms
 
                 DraritixTrace.WriteLine(Owner, ExecutionOptions,
                     $@"Favorite '{_favorite.FullName}' is taken off the list on request.", "itgenrfv003",
-                    levelMessage: LoggingLevel.Info);
+                    loggingLevel: LoggingLevel.Info);
 
                 Changed = true;
 

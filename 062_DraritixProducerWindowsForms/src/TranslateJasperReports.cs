@@ -175,7 +175,7 @@ namespace Draritix.Producer.Windows.Forms
 					, executionOptions
 					, $"There are {_files.Length:N0} files that match the search pattern '{searchPattern}' in the folder."
 					, "itgentjs021"
-					, numericalResult: _files.Length
+					, quantity: _files.Length
 					, loggingLevel: LoggingLevel.Info
 				);
 
@@ -262,7 +262,7 @@ namespace Draritix.Producer.Windows.Forms
 						, executionOptions
 						, $"Retrieving possible translatable text segments in {_files.Length:N0} files..."
 						, "itgentjs022"
-						, numericalResult: _files.Length
+						, quantity: _files.Length
 						, loggingLevel: LoggingLevel.Info);
 
 					foreach (var file in files)
@@ -409,7 +409,7 @@ namespace Draritix.Producer.Windows.Forms
 						, executionOptions
 						, $"Added {count:N0} translatable text segments in file '{filename}'."
 						, "itgentjs025"
-						, numericalResult: count
+						, quantity: count
 						, loggingLevel: LoggingLevel.Info
 					);
 				}
@@ -576,7 +576,7 @@ namespace Draritix.Producer.Windows.Forms
 					, executionOptions
 					, $"Save changed XML document as '{fullFileName}' with {_numberOfReplacementsInFile:N0} replacements."
 					, "itgentjs026"
-					, numericalResult: _numberOfReplacementsInFile
+					, quantity: _numberOfReplacementsInFile
 					, loggingLevel: LoggingLevel.Info);
 
 				reportDocument.Save(fullFileName);
@@ -874,7 +874,7 @@ namespace Draritix.Producer.Windows.Forms
 						, executionOptions
 						, $"Retrieved {translations.Count:N0} translations from database for application '{applicationCode}', language '{languageCode}'."
 						, "itgentjs030"
-						, numericalResult: translations.Count
+						, quantity: translations.Count
 						, loggingLevel: LoggingLevel.Info
 					);
 
@@ -936,7 +936,7 @@ namespace Draritix.Producer.Windows.Forms
 									, executionOptions
 									, $"Successfully added translation #{counter:N0}: {translationVEntity.tln_resource_code}."
 									, "itgentjs031"
-									, numericalResult: counter
+									, quantity: counter
 									, loggingLevel: LoggingLevel.Info
 								);
 

@@ -52,7 +52,7 @@ public static class WindowPlacementPersistence {
                     executionOptions,
                     $"Main window '{mainForm.Name}' already has a handle when attaching placement persistence; the pass before handle creation is skipped and only the pass on Load applies.",
                     "itgenwpp001",
-                    messageLevel: LoggingLevel.Warning);
+                    loggingLevel: LoggingLevel.Warning);
             } else {
                 // Earlier push (handle not yet created): the window can arrange itself directly at the position
                 // where it opens; pass 2 on Load is mainly safety net.
@@ -74,7 +74,7 @@ public static class WindowPlacementPersistence {
                     executionOptions,
                     $"Main window '{mainForm.Name}' placement pass 1 (before handle creation): Bounds={mainForm.Bounds}, WindowState={mainForm.WindowState}, StartPosition={mainForm.StartPosition}.",
                     "itgenwpp003",
-                    messageLevel: LoggingLevel.Debug);
+                    loggingLevel: LoggingLevel.Debug);
             }
         }
 
@@ -111,7 +111,7 @@ public static class WindowPlacementPersistence {
                     executionOptions,
                     $"Main window '{mainForm.Name}' placement pass 2 (Load): Bounds={mainForm.Bounds}, WindowState={mainForm.WindowState}, RestoreBounds={mainForm.RestoreBounds}.",
                     "itgenwpp003",
-                    messageLevel: LoggingLevel.Debug);
+                    loggingLevel: LoggingLevel.Debug);
             }
 
             // Arm only after the restore; the later intermediate steps during Show (Normal with provisional
@@ -125,7 +125,7 @@ public static class WindowPlacementPersistence {
                 executionOptions,
                 $"Main window '{mainForm.Name}' shown at Bounds={mainForm.Bounds}, WindowState={mainForm.WindowState}.",
                 "itgenwpp004",
-                messageLevel: LoggingLevel.Debug);
+                loggingLevel: LoggingLevel.Debug);
 
         System.Windows.Forms.Timer? debounce = null;
 
@@ -310,7 +310,7 @@ public static class WindowPlacementPersistence {
             $"Remembered screen found: {rememberedScreen != null} (bounds={rememberedScreen?.Bounds}). Fits (with {FitTolerancePixels}px tolerance): {fits}. " +
             $"All current screens: {string.Join("; ", System.Windows.Forms.Screen.AllScreens.Select(e => $"'{e.DeviceName}'={e.Bounds}"))}.",
             "itgenwpp002",
-            messageLevel: LoggingLevel.Debug);
+            loggingLevel: LoggingLevel.Debug);
 
         if (fits) {
             return (remembered, settings.MainWindowIsMaximized ?? false);
@@ -363,7 +363,7 @@ public static class WindowPlacementPersistence {
             executionOptions,
             $"Saved main window placement: bounds={rememberedBounds}, screen='{screen.DeviceName}', maximized={settings.MainWindowIsMaximized}, currentWindowState={mainForm.WindowState}.",
             "itgenwpp005",
-            messageLevel: LoggingLevel.Debug);
+            loggingLevel: LoggingLevel.Debug);
     }
 
     /// <summary>
