@@ -87,6 +87,8 @@ namespace Draritix.Data {
     global::Draritix.Data.IFactory Factory {get;}
     T GetOriginalValue<T>(global::Draritix.Data.EntityField entityField);
     object GetOriginalValue(global::Draritix.Data.EntityField entityField);
+    decimal GetPrimaryKeyValue(global::Draritix.Basics.GlobalState owner, global::Draritix.Basics.ExecutionOptions executionOptions);
+    decimal? GetPrimaryKeyValueNullable(global::Draritix.Basics.GlobalState owner, global::Draritix.Basics.ExecutionOptions executionOptions);
   }
   
   public interface IEntityCollection : global::System.Collections.IList

@@ -176,7 +176,110 @@ namespace Draritix.Data
             Fields[field] = theValue;
             ChangedFields[field] = theValue;
 
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(field));
+            Notify(() =>
+            {
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(field));
+                FieldChanged?.Invoke(this, new FieldChangedEventArgs(this, factory?.EntityFields?.Values.FirstOrDefault(f => string.Equals(f.FieldName, field, StringComparison.OrdinalIgnoreCase)), theValue));
+            });
+        }
+
+        /// <summary>
+        /// Fires when a field changes, with the field and its new value.
+        /// </summary>
+        public event FieldChangedEventHandler FieldChanged;
+
+        /// <summary>
+        /// Runs the change notifications where the screen that shows the entity wants them (its UI thread); null runs
+        /// them where the change is made.
+        /// </summary>
+        public Action<Action> NotificationDispatcher { get; set; }
+
+        /// <summary>
+        /// Whether the entity is not saved yet: it has no primary key value, as Save inserts it then.
+        /// </summary>
+        public bool IsNew => PK == null;
+
+        /// <summary>
+        /// Whether the entity is a copy of another one made by CloneAsNew and not saved yet.
+        /// </summary>
+        public bool IsCopy { get; private set; }
+
+        /// <summary>
+        /// The primary key value of a saved entity; a new one has none.
+        /// </summary>
+        public decimal GetPrimaryKeyValue(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            return PK ?? throw new InvalidOperationException("A new entity has no primary key value.");
+        }
+
+        /// <summary>
+        /// The primary key value; null for a new entity.
+        /// </summary>
+        public decimal? GetPrimaryKeyValueNullable(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            return PK;
+        }
+
+        /// <summary>
+        /// Puts back the values as read or last saved.
+        /// </summary>
+        public void UndoChanges(GlobalState owner = null, ExecutionOptions executionOptions = null)
+        {
+            Fields = new Dictionary<string, object>(OriginalValues, StringComparer.OrdinalIgnoreCase);
+            ChangedFields.Clear();
+
+            Notify(() => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(string.Empty)));
+        }
+
+        /// <summary>
+        /// Deletes the saved row of the entity through its factory; returns the number of rows deleted (none for a new
+        /// entity).
+        /// </summary>
+        public int Delete(GlobalState owner = null, ExecutionOptions executionOptions = null)
+        {
+            if (PK == null)
+            {
+                return 0;
+            }
+
+            var filter = new FilterObject();
+
+            filter.Add(factory.EntityFields.PK, CompareOperator.Equals, PK);
+
+            return factory.Delete(filter);
+        }
+
+        /// <summary>
+        /// A new entity with the values of this one, all of them changed and no primary key, so that Save inserts it.
+        /// </summary>
+        public EntityBase CloneAsNew(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            var copy = (EntityBase)Clone();
+            EntityField pk = factory?.EntityFields?.PK;
+
+            if (pk != null)
+            {
+                copy.Fields.Remove(pk.FieldName);
+            }
+
+            copy.OriginalValues.Clear();
+            copy.ChangedFields = new Dictionary<string, object>(copy.Fields, StringComparer.OrdinalIgnoreCase);
+            copy.FieldChanged = null;
+            copy.IsCopy = true;
+
+            return copy;
+        }
+
+        private void Notify(Action notification)
+        {
+            if (NotificationDispatcher != null)
+            {
+                NotificationDispatcher(notification);
+            }
+            else
+            {
+                notification();
+            }
         }
 
         /// <inheritdoc/>
@@ -226,6 +329,7 @@ namespace Draritix.Data
 
             OriginalValues = new Dictionary<string, object>(Fields, StringComparer.OrdinalIgnoreCase);
             ChangedFields.Clear();
+            IsCopy = false;
         }
 
         /// <summary>
