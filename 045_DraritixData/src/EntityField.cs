@@ -167,6 +167,19 @@ namespace Draritix.Data
          return field.Column ?? new DatabaseColumn(null, null, field.FieldId, field.FieldName, field.FieldType, field.InternalFieldType, field.MaxLength, field.FetchByDefault, field.Documentation, field.Example, field.DisplayControl, field.Precision, field.Scale, field.LabelSingular, field.LabelPlural, field.LabelSingularPrefix, null, field.LabelPluralPrefix, null, field.Nullable, field.DerivedValue, field.InfluencesInsert, field.UserChangeable, field.LabelHeading, field.DisplayOrder, field.DisplayLengthAverage, field.DisplayLengthSD, field.DisplayInFilter, field.DisplayInLOV, field.DisplayInRecord, field.DisplayInResults);
       }
 
+      /// <summary>
+      /// The database column as a field, for the calls of the older API: the field of its name, made from it.
+      /// </summary>
+      public static implicit operator EntityField(DatabaseColumn column)
+      {
+         if (column == null)
+         {
+            return null;
+         }
+
+         return new EntityField(column.Name) { Column = column, FieldType = column.DotnetDataType, InternalFieldType = column.DatabaseDataType, MaxLength = column.MaximumLengthCharacters ?? 0, Documentation = column.Documentation, Example = column.Example, DisplayControl = column.DisplayControl, Precision = column.Precision, Scale = column.Scale, LabelSingular = column.LabelSingular, LabelPlural = column.LabelPlural, LabelSingularPrefix = column.LabelSingularPrefix };
+      }
+
       #region Equals & Co
 
       /// <summary>

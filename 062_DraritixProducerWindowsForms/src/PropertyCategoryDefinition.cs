@@ -118,6 +118,18 @@ namespace Draritix.Producer.Windows.Forms
             }
         }
 
+        /// <summary>
+        /// The positional form whose unset values are typed otherwise (default(decimal?) in the place of the name,
+        /// default(bool?) in those of the format, content, display control, pick list members and filter): handed on to
+        /// the Add below.
+        /// </summary>
+        public PropertyFieldDefinition Add(EntityField entityField, Decimal? name, PropertyFieldOptions options, bool? format, bool? getContent, bool? displayControl,
+            bool? pickListDisplayMember, bool? pickListValueMember, IFactory pickListFactory, EntityField pickListDisplayField, EntityField pickListValueField,
+            bool? getPickListFilterObject, bool? mandatory, bool readOnly, IGenericUIComponentOptions controlOptions)
+        {
+            return Add(entityField, null, options, null, null, null, null, null, pickListFactory, pickListDisplayField, pickListValueField, null, mandatory, readOnly, controlOptions);
+        }
+
         /// <summary />
         public PropertyFieldDefinition Add(EntityField entityField
             , String name = null

@@ -125,6 +125,14 @@ namespace Draritix.Producer.Windows.Forms
     }
 
     /// <summary>
+    /// The server page list's positional form, with the options as their number.
+    /// </summary>
+    public ColumnDefinition Add(EntityField field, Int32? width, Int32 options, Boolean? mandatory, Boolean showFilter, Boolean showGroupBy, Boolean showSummary, Boolean? readOnly)
+    {
+      return Add(field, width: width, options: (ColumnOptions)options, mandatory: mandatory, showFilter: showFilter, showGroupBy: showGroupBy, showSummary: showSummary, readOnly: readOnly);
+    }
+
+    /// <summary>
     /// The license usage list's form; its filter text transform has no place in a column definition here.
     /// </summary>
     public ColumnDefinition Add(EntityField field, Int32 integerColumnWidth, Boolean isRequired, Boolean isVisibleDefault, Func<string, string> transform = null)
