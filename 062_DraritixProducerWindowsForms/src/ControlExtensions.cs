@@ -16,6 +16,23 @@ public static class ControlExtensions
     private static Control? _control;
     private static string? _lastRequestedValue;
 
+    /// <summary>
+    /// Runs the action on the control's thread and waits for it, in the call form of the screens (with the state and
+    /// execution options).
+    /// </summary>
+    public static void Invoke(this Control control, GlobalState owner, ExecutionOptions executionOptions, Action action)
+    {
+        control.Invoke(action);
+    }
+
+    /// <summary>
+    /// The value of the function, run on the control's thread.
+    /// </summary>
+    public static T Invoke<T>(this Control control, GlobalState owner, ExecutionOptions executionOptions, Func<T> function)
+    {
+        return (T)control.Invoke(function);
+    }
+
     public static void SetText(GlobalState owner, ExecutionOptions executionOptions, Control control, string text)
     {
         try

@@ -125,6 +125,15 @@ namespace Draritix.Data
         else
           tmpFilter = new FilterObject();
 
+        // The sort order that the screens give the query object applies where the filter has none.
+        if (tmpFilter.SortExpressions.Count == 0 && QueryObject?.SortExpressions != null)
+        {
+          foreach (SortExpression sortExpression in QueryObject.SortExpressions)
+          {
+            tmpFilter.AddSort(sortExpression.Field, sortExpression.SortDirection);
+          }
+        }
+
         if (this.PagingSteps > 0)
         {
           // On the first load with paging, only the full count is taken and no rows are added, so
@@ -568,6 +577,52 @@ namespace Draritix.Data
         return this.FetchedRows.Count;
       }
     }
+
+    /// <summary>
+    /// The query that the screens build for the collection; its sort order applies when the collection fetches with
+    /// a filter that has none.
+    /// </summary>
+    [Browsable(false)]
+    public QueryObject QueryObject { get; set; }
+
+    /// <summary>
+    /// Whether the full number of rows is known: the collection takes it when it fetches, so it is known once fetched
+    /// (or when there is nothing to fetch).
+    /// </summary>
+    [Browsable(false)]
+    public bool IsCountKnown => this.filterObject == null || this.lastUpdate != default(DateTime);
+
+    /// <summary>
+    /// Whether rows that the count holds are not fetched yet (paging).
+    /// </summary>
+    [Browsable(false)]
+    public bool HasMoreRows => this.pagingSteps > 0 && this.list.Count < this.fetchedCount;
+
+    /// <summary>
+    /// Fetches the rows up to the number given (at most all of them).
+    /// </summary>
+    public void EnsureRowsFetched(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, long numberOfRows)
+    {
+      long last = Math.Min(numberOfRows, this.fetchedCount) - 1;
+
+      if (last >= 0)
+      {
+        this.EnsureFetchedUntil((int)last);
+      }
+    }
+
+    /// <summary>
+    /// Fetches the number of rows given beyond those fetched already.
+    /// </summary>
+    public void BeginReadAhead(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, long numberOfRows)
+    {
+      EnsureRowsFetched(owner, executionOptions, this.FetchedRowsCount + numberOfRows);
+    }
+
+    /// <summary>
+    /// The row at a position given as a long.
+    /// </summary>
+    public E this[long index] => this[(int)index];
 
     #region IBindingList Members
 
