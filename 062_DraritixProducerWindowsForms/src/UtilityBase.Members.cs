@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using Draritix.Basics;
+using Draritix.Data;
 
 namespace Draritix.Producer.Windows.Forms
 {
@@ -77,6 +79,276 @@ namespace Draritix.Producer.Windows.Forms
     public bool HandleUnexpectedException(Exception exceptionRaised, bool askContinue = false, string customErrorMessage = null, bool showErrorToUser = true, string parameters = null)
     {
       return ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, exceptionRaised, askContinue, customErrorMessage, showErrorToUser, parameters);
+    }
+
+    // The members that the screens call on the utility in the forms of the program's utilities (057's and 060's
+    // overrides give their forms): what each program holds itself is abstract, the rest hands on to the helpers
+    // that do the work under the utility's state.
+
+    /// <summary>
+    /// The report menus of a function, as the program's utility holds them.
+    /// </summary>
+    public abstract Tree<string, ReportingMenuItem> GetMenusByFunction(GlobalState owner, ExecutionOptions executionOptions, string function);
+
+    public virtual Tree<string, ReportingMenuItem> GetMenusByFunction(string function)
+    {
+      return GetMenusByFunction(owner, executionOptions, function);
+    }
+
+    /// <summary>
+    /// Opens a report of the program's utility for the entity.
+    /// </summary>
+    public abstract void OpenReport(GlobalState owner, ExecutionOptions executionOptions, ReportingMenuItem reportingMenuItem, IEntity entity);
+
+    public virtual void OpenReport(ReportingMenuItem reportingMenuItem, IEntity entity)
+    {
+      OpenReport(owner, executionOptions, reportingMenuItem, entity);
+    }
+
+    /// <summary>
+    /// Opens a web page in the program's way.
+    /// </summary>
+    public abstract void OpenWebUrl(GlobalState owner, ExecutionOptions executionOptions, string url);
+
+    public virtual void OpenWebUrl(string url)
+    {
+      OpenWebUrl(owner, executionOptions, url);
+    }
+
+    /// <summary>
+    /// The function whose privilege opens web pages; null where the program opens none.
+    /// </summary>
+    public abstract string OpenWebFunction { get; }
+
+    /// <summary>
+    /// The prefix of the program's server addresses; null where it has no server.
+    /// </summary>
+    public abstract string ServerPrefixUrl { get; }
+
+    /// <summary>
+    /// The program's logos and icon, as the program's utility holds them.
+    /// </summary>
+    public abstract System.Drawing.Bitmap GetApplicationLogoSmall(GlobalState owner, ExecutionOptions executionOptions);
+
+    public abstract System.Drawing.Bitmap GetApplicationLogoMedium(GlobalState owner, ExecutionOptions executionOptions);
+
+    public abstract System.Drawing.Bitmap GetApplicationLogoLarge(GlobalState owner, ExecutionOptions executionOptions);
+
+    public abstract System.Drawing.Bitmap GetApplicationVariantLogoMedium(GlobalState owner, ExecutionOptions executionOptions, string ultimateProvider = null);
+
+    /// <summary>
+    /// The icon of the program's windows: that of its executable unless the program gives its own.
+    /// </summary>
+    public virtual System.Drawing.Icon ApplicationIcon => System.Drawing.Icon.ExtractAssociatedIcon(System.Windows.Forms.Application.ExecutablePath);
+
+    /// <summary>
+    /// The large logo of the program (the about box's), unless the program gives another.
+    /// </summary>
+    public virtual System.Drawing.Bitmap ApplicationLogoLarge => GetApplicationLogoLarge(owner, executionOptions);
+
+    /// <summary>
+    /// The logo of the feedback form: the large logo unless the program gives another.
+    /// </summary>
+    public virtual System.Drawing.Bitmap ApplicationFeedbackLogo => ApplicationLogoLarge;
+
+    /// <summary>
+    /// Whether the program is connected to its repository.
+    /// </summary>
+    public virtual bool IsConnected { get; set; }
+
+    /// <summary>
+    /// Ends the connection to the repository.
+    /// </summary>
+    public virtual void DisconnectConnection()
+    {
+      IsConnected = false;
+    }
+
+    public void DisconnectConnection(GlobalState owner, ExecutionOptions executionOptions)
+    {
+      DisconnectConnection();
+    }
+
+    /// <summary>
+    /// The configuration panes that the program adds to the configuration dialog; none unless it adds some.
+    /// </summary>
+    public virtual IEnumerable<IConfigurationPane> GetCustomConfigurationPanes(GlobalState owner, ExecutionOptions executionOptions)
+    {
+      return new IConfigurationPane[0];
+    }
+
+    public IEnumerable<IConfigurationPane> GetCustomConfigurationPanes()
+    {
+      return GetCustomConfigurationPanes(owner, executionOptions);
+    }
+
+    /// <summary>
+    /// Whether the program has a summary of a function's authorizations, and that summary; none unless it has one.
+    /// </summary>
+    public virtual bool HasFunctionAuthorizationsSummaryForm => false;
+
+    public virtual ISummaryBaseForm CreateFunctionAuthorizationsSummaryForm(GlobalState owner, ExecutionOptions executionOptions, string functionCode)
+    {
+      return null;
+    }
+
+    /// <summary>
+    /// The value as the type asked for; null when it is of another type.
+    /// </summary>
+    public T AsType<T>(object value) where T : class
+    {
+      return value as T;
+    }
+
+    /// <summary>
+    /// The image with a border, in the frame size, as WindowsUIHelper draws it under the utility's state.
+    /// </summary>
+    public System.Drawing.Image AddBorderToImage(System.Drawing.Image originalImage, System.Drawing.Size frameSize)
+    {
+      return WindowsUIHelper.AddBorderToImage(owner, executionOptions, originalImage, frameSize);
+    }
+
+    /// <summary>
+    /// The size made to fit within the maximum size, as WindowsUIHelper computes it.
+    /// </summary>
+    public System.Drawing.Size ShrinkToMaximumSize(System.Drawing.Size size, System.Drawing.Size maximumSize)
+    {
+      return WindowsUIHelper.ShrinkToMaximumSize(owner, executionOptions, size, maximumSize);
+    }
+
+    /// <summary>
+    /// Adds the help button of the topic to the form's tool strip, as WindowsUIHelper does.
+    /// </summary>
+    public void CreateHelpToolstripButton(System.Windows.Forms.Form parentForm, System.Windows.Forms.ToolStrip toolStrip, string helpTopicName)
+    {
+      WindowsUIHelper.CreateHelpToolstripButton(owner, executionOptions, parentForm, toolStrip, helpTopicName, out System.Action _);
+    }
+
+    /// <summary>
+    /// The folders and files of the program, as FileLocations and FileBasicUtility give them under the utility's state.
+    /// </summary>
+    public string GetApplicationFolder()
+    {
+      return FileLocations.GetApplicationFolder(owner, executionOptions);
+    }
+
+    public string GetApplicationDirectory()
+    {
+      return GetApplicationFolder();
+    }
+
+    public string GetInstallationFolder()
+    {
+      return GetApplicationFolder();
+    }
+
+    public string DraritixQueryToolCentralDirectory => FileLocations.GetDraritixProductQueryToolCentralDirectory(owner, executionOptions);
+
+    public string DraritixUserLayoutDirectory => FileBasicUtility.GetUserLayoutDirectory(owner, executionOptions);
+
+    public string CreateTempFileName(string extension)
+    {
+      return FileLocations.CreateTempFileName(owner, executionOptions, extension);
+    }
+
+    public bool EnsureDirectoryExists(string directory)
+    {
+      return FileBasicUtility.EnsureDirectoryExists(owner, executionOptions, directory);
+    }
+
+    public string GetNormalizedFileName(string originalFileName)
+    {
+      return FileBasicUtility.GetNormalizedFileName(owner, executionOptions, originalFileName);
+    }
+
+    /// <summary>
+    /// The text on the clipboard, whether it holds text, and setting it (clearing it for no text).
+    /// </summary>
+    public string GetClipboardText(GlobalState owner, ExecutionOptions executionOptions, string messageCode)
+    {
+      return System.Windows.Forms.Clipboard.GetText();
+    }
+
+    public bool ClipboardContainsText(GlobalState owner, ExecutionOptions executionOptions, string messageCode)
+    {
+      return System.Windows.Forms.Clipboard.ContainsText();
+    }
+
+    public void SetClipboardText(GlobalState owner, ExecutionOptions executionOptions, string messageCode, string value)
+    {
+      if (string.IsNullOrEmpty(value))
+      {
+        System.Windows.Forms.Clipboard.Clear();
+      }
+      else
+      {
+        System.Windows.Forms.Clipboard.SetText(value, System.Windows.Forms.TextDataFormat.UnicodeText);
+      }
+    }
+
+    /// <summary>
+    /// The text cut to the maximum length.
+    /// </summary>
+    public string TruncateString(string value, int maximumLength)
+    {
+      return value == null || value.Length <= maximumLength ? value : value.Substring(0, maximumLength);
+    }
+
+    /// <summary>
+    /// Calls the phone number or writes a mail to the address, through the addresses (tel:, mailto:) that the
+    /// program opens.
+    /// </summary>
+    public void Call(GlobalState owner, ExecutionOptions executionOptions, string phoneNumber)
+    {
+      OpenUrl(owner, executionOptions, "tel:" + phoneNumber);
+    }
+
+    public void Call(string phoneNumber)
+    {
+      Call(owner, executionOptions, phoneNumber);
+    }
+
+    public void CreateNewMail(GlobalState owner, ExecutionOptions executionOptions, string emailAddress)
+    {
+      OpenUrl(owner, executionOptions, "mailto:" + emailAddress);
+    }
+
+    public void CreateEmail(string emailAddress)
+    {
+      CreateNewMail(owner, executionOptions, emailAddress);
+    }
+
+    /// <summary>
+    /// Whether the program runs as an Office add-in, as ApplicationHelper decides.
+    /// </summary>
+    public bool IsVstoApplication => ApplicationHelper.IsVstoApplication(owner, executionOptions);
+
+    /// <summary>
+    /// The user settings that the utility reads and writes: the connection's name, the last measured bandwidth and
+    /// latency, the cached log lines.
+    /// </summary>
+    public string ConnectionName => Properties.Settings.Default.ConnectionName;
+
+    public decimal LastAvailableBandwidth
+    {
+      get { return Properties.Settings.Default.LastAvailableBandwidth; }
+      set { Properties.Settings.Default.LastAvailableBandwidth = value; }
+    }
+
+    public double LastAvailableLatency
+    {
+      get { return Properties.Settings.Default.LastAvailableLatency; }
+      set { Properties.Settings.Default.LastAvailableLatency = value; }
+    }
+
+    public LoggingCacheList LoggingCache => Properties.Settings.Default.LoggingCache;
+
+    /// <summary>
+    /// The WPF image of a resource of this assembly, by its path (such as "/Resources/x.png").
+    /// </summary>
+    public System.Windows.Media.ImageSource CreateWpfImageSourceFromResourceUri(GlobalState owner, ExecutionOptions executionOptions, string uri)
+    {
+      return string.IsNullOrEmpty(uri) ? null : new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/" + typeof(UtilityBase).Assembly.GetName().Name + ";component" + uri));
     }
   }
 }
