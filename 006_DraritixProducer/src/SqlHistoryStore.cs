@@ -418,6 +418,25 @@ public class SqlHistoryStore
     }
 
     /// <summary>
+    /// The number of statements in the history, and the statement at a position (the oldest first), as the Query
+    /// Tool's older screens read them.
+    /// </summary>
+    public int Count => Items.Count;
+
+    public SqlHistoryEntry this[int index] => Items[index];
+
+    /// <summary>
+    /// Stores a statement that completed, in the form of the Query Tool's older screens: its duration, the rows it
+    /// affected, its start (local time) and name.
+    /// </summary>
+    public SqlHistoryEntry Add(double clockTimeMilliSeconds, long rowsAffected, DateTime started, string sql, string name)
+    {
+        GlobalState owner = GlobalState.ForMethod(nameof(Add));
+
+        return Memorize(owner, new ExecutionOptions(nameof(Add)), (long)clockTimeMilliSeconds, 0, 0, 0, rowsAffected, 0, 0, started.ToUniversalTime(), sql, name, true, true, false);
+    }
+
+    /// <summary>
     /// Stores the new SQL statement.
     /// </summary>
     public SqlHistoryEntry Memorize(

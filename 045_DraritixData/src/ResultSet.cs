@@ -157,6 +157,13 @@ public class ResultSet : IAuditable
     public List<ISparseArray> Data { get; set; }
 
     /// <summary>
+    /// The rows, under the name that the callers of another version read them by.
+    /// </summary>
+    [Newtonsoft.Json.JsonIgnore]
+    [System.Text.Json.Serialization.JsonIgnore]
+    public List<ISparseArray> Result => Data;
+
+    /// <summary>
     /// Audit information of the result set: the statement, the user and connection it ran under, and
     /// how it was retrieved.
     /// </summary>

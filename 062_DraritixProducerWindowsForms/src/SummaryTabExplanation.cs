@@ -132,6 +132,14 @@ namespace Draritix.Producer.Windows.Forms
 		}
 
 		/// <summary>
+		/// Set outcome, in the form that the summary's tab checks call (no detail).
+		/// </summary>
+		internal void AddOutcome(SummaryTabOutcome state)
+		{
+			SetOutcome(state);
+		}
+
+		/// <summary>
 		/// Mark the tab as visible.
 		/// </summary>
 		/// <param name="control"></param>

@@ -14,6 +14,36 @@ namespace Draritix.Data
     public abstract class ActionProceduresBase : IActionProcedures
     {
         /// <summary>
+        /// Runs a statement of the caller (the screens' pass-through statements) through the connection manager of the
+        /// current data context: its rows, its single value as the type asked for, or the number of rows it changed.
+        /// </summary>
+        public ResultSet PassthroughSqlActionTable(GlobalState owner, ExecutionOptions executionOptions, string actionSql, ParameterList parameters)
+        {
+            return DataContextBase.GetCurrent(owner, executionOptions).GetConnectionManager(owner, executionOptions).PassthroughSqlActionTable(owner, executionOptions, actionSql, parameters);
+        }
+
+        public ResultSet PassthroughSqlActionTable(string actionSql, ParameterList parameters = null)
+        {
+            return PassthroughSqlActionTable(GlobalState.ForMethod(nameof(PassthroughSqlActionTable)), new ExecutionOptions(nameof(PassthroughSqlActionTable)), actionSql, parameters);
+        }
+
+        public T PassthroughSqlActionScalar<T>(string actionSql, ParameterList parameters = null)
+        {
+            GlobalState owner = GlobalState.ForMethod(nameof(PassthroughSqlActionScalar));
+            var executionOptions = new ExecutionOptions(nameof(PassthroughSqlActionScalar));
+
+            return DataUtility.ConvertTo<T>(owner, executionOptions, DataContextBase.GetCurrent(owner, executionOptions).GetConnectionManager(owner, executionOptions).PassthroughSqlActionScalar(owner, executionOptions, actionSql, parameters, null, null));
+        }
+
+        public int PassthroughSqlAction(string actionSql, ParameterList parameters = null)
+        {
+            GlobalState owner = GlobalState.ForMethod(nameof(PassthroughSqlAction));
+            var executionOptions = new ExecutionOptions(nameof(PassthroughSqlAction));
+
+            return checked((int)DataContextBase.GetCurrent(owner, executionOptions).GetConnectionManager(owner, executionOptions).PassthroughSqlAction(owner, executionOptions, actionSql, parameters, null, null));
+        }
+
+        /// <summary>
         /// Executes an action through the connection manager of the current data context: the first provider that
         /// knows the action executes it.
         /// </summary>
