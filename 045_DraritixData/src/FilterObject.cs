@@ -98,6 +98,15 @@ namespace Draritix.Data
       }
 
       /// <summary>
+      /// Adds a filter on a field with a second value (the upper bound of a range) and a logical operator to the
+      /// default group; returns the filter.
+      /// </summary>
+      public Filter Add(EntityField field, CompareOperator compareOperator, object val, object val2, LogicalOperator logicalOperator, EquationOperation equationOperation)
+      {
+         return Add(new Filter(field, compareOperator, val, val2, logicalOperator, null, equationOperation));
+      }
+
+      /// <summary>
       /// Adds a filter on a field whose values come from a sub-filter on another entity.
       /// </summary>
       public void AddWithSubFilter(EntityField field, CompareOperator compareOperator, SubFilterObject subFilterObject, LogicalOperator logicalOperator = LogicalOperator.And)

@@ -88,6 +88,18 @@ public class ParameterList : IEnumerable<Parameter>
     }
 
     /// <summary>
+    /// Adds a parameter by its name and value, in the form of the Query Tool's older screens: its type is the one its
+    /// value has.
+    /// </summary>
+    public void Add(string name, object value)
+    {
+        GlobalState owner = GlobalState.ForMethod(nameof(Add));
+        var executionOptions = new ExecutionOptions(nameof(Add));
+
+        Add(owner, executionOptions, name, DotnetDataType.GetGuessedDotnetDataTypeFromValue(owner, executionOptions, value), value);
+    }
+
+    /// <summary>
     /// Adds a parameter from its values with what the caller keeps with it; a parameter of the same name may not be
     /// in the list.
     /// </summary>

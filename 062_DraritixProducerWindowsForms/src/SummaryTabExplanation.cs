@@ -132,11 +132,11 @@ namespace Draritix.Producer.Windows.Forms
 		}
 
 		/// <summary>
-		/// Set outcome, in the form that the summary's tab checks call (no detail).
+		/// Set outcome, in the form that the summary's tab checks call.
 		/// </summary>
-		internal void AddOutcome(SummaryTabOutcome state)
+		internal void AddOutcome(SummaryTabOutcome state, string detail = null)
 		{
-			SetOutcome(state);
+			SetOutcome(state, detail);
 		}
 
 		/// <summary>

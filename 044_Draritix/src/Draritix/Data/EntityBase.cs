@@ -184,6 +184,34 @@ namespace Draritix.Data
         }
 
         /// <summary>
+        /// The field set, read again and saved in the call forms of the newer screens (with the state and execution
+        /// options); Save tells whether there were changes to save.
+        /// </summary>
+        public void SetField(GlobalState owner, ExecutionOptions executionOptions, string field, object theValue)
+        {
+            SetField(field, theValue);
+        }
+
+        public void SetField(GlobalState owner, ExecutionOptions executionOptions, EntityField field, object theValue)
+        {
+            SetField(field, theValue);
+        }
+
+        public void Refresh(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            Refresh();
+        }
+
+        public bool Save(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            bool changed = IsDirty;
+
+            Save();
+
+            return changed;
+        }
+
+        /// <summary>
         /// Fires when a field changes, with the field and its new value.
         /// </summary>
         public event FieldChangedEventHandler FieldChanged;

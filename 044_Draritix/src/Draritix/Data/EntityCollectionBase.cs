@@ -599,6 +599,19 @@ namespace Draritix.Data
     public bool HasMoreRows => this.pagingSteps > 0 && this.list.Count < this.fetchedCount;
 
     /// <summary>
+    /// Fetches the rows again and saves the changed ones, in the call forms of the newer screens.
+    /// </summary>
+    public void Refresh(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
+    {
+      Refresh();
+    }
+
+    public void Save(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
+    {
+      Save();
+    }
+
+    /// <summary>
     /// Fetches the rows up to the number given (at most all of them).
     /// </summary>
     public void EnsureRowsFetched(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, long numberOfRows)
