@@ -100,67 +100,67 @@ namespace Draritix.Producer.Windows.Forms
                                     // Defaults for a new application come from user settings. They
                                     // are copied one by one, so a setting added later has no
                                     // effect until it is assigned here.
-                                    application.apn_ansi_joins_flag = Settings.Default.ApplicationCreateAnsiJoinsFlag;
-                                    application.apn_autocompleted_flag = Settings.Default.ApplicationCreateAutocompletedFlag;
-                                    application.apn_c_column_prefix = Settings.Default.ApplicationCreateColumnPrefix;
-                                    application.apn_c_column_type = Settings.Default.ApplicationCreateColumnType;
-                                    application.apn_c_created_by = Settings.Default.ApplicationCreateCreatedBy;
-                                    application.apn_c_created_in = Settings.Default.ApplicationCreateCreatedIn;
-                                    application.apn_c_date_created = Settings.Default.ApplicationCreateDateCreated;
-                                    application.apn_c_date_intrf_created = Settings.Default.ApplicationCreateDateInterfaceCreated;
-                                    application.apn_c_date_intrf_last_updated = Settings.Default.ApplicationCreateDateInterfaceLastUpdated;
-                                    application.apn_c_date_last_updated = Settings.Default.ApplicationCreateDateLastUpdated;
-                                    application.apn_c_h_active_when_filled = Settings.Default.ApplicationCreateHActiveWhenFilled;
-                                    application.apn_c_h_date_ends = Settings.Default.ApplicationCreateHDateEnds;
-                                    application.apn_c_h_date_starts = Settings.Default.ApplicationCreateHDateStarts;
-                                    application.apn_c_h_event = Settings.Default.ApplicationCreateHEvent;
-                                    application.apn_c_h_identity = Settings.Default.ApplicationCreateHIdentity;
-                                    application.apn_c_h_identity = Settings.Default.ApplicationCreateHIdentity;
-                                    application.apn_c_icon = Settings.Default.ApplicationCreateIcon;
-                                    application.apn_c_identity = Settings.Default.ApplicationCreateIdentity;
-                                    application.apn_c_label = Settings.Default.ApplicationCreateLabel;
-                                    application.apn_c_nk = Settings.Default.ApplicationCreateNk;
-                                    application.apn_code_column_postfix = Settings.Default.ApplicationCreateCodeColumnPostFix;
-                                    application.apn_code_view_name_template = Settings.Default.ApplicationCreateCodeViewNameTemplate;
-                                    application.apn_code_view_template = Settings.Default.ApplicationCreateCodeViewTemplate;
-                                    application.apn_c_orig_system_group = Settings.Default.ApplicationCreateOriginatingSystemGroup;
-                                    application.apn_c_orig_system_reference = Settings.Default.ApplicationCreateOriginatingSystemReference;
-                                    application.apn_c_partition = Settings.Default.ApplicationCreatePartition;
-                                    application.apn_c_session_created = Settings.Default.ApplicationCreateSessionCreated;
-                                    application.apn_c_session_updated = Settings.Default.ApplicationCreateSessionUpdated;
-                                    application.apn_c_transaction_created = Settings.Default.ApplicationCreateTransactionCreated;
-                                    application.apn_c_transaction_updated = Settings.Default.ApplicationCreateTransactionUpdated;
-                                    application.apn_c_updated_by = Settings.Default.ApplicationCreateUpdatedBy;
-                                    application.apn_c_updated_in = Settings.Default.ApplicationCreateUpdatedIn;
-                                    application.apn_cvs_header = Settings.Default.ApplicationCreateCvsHeader;
-                                    application.apn_deployed_flag = Settings.Default.ApplicationCreateDeployedFlag;
-                                    application.apn_expr_effective_date = Settings.Default.ApplicationCompileExprParameterEffectiveDate;
-                                    application.apn_expression_point_in_time = Settings.Default.ApplicationCompileExprParameterPointInTime;
-                                    application.apn_expr_get_all_translations = Settings.Default.ApplicationCompileExprParameterGetAllTranslations;
-                                    application.apn_expr_get_last_identity = Settings.Default.ApplicationCompileExprParameterGetLastIdentity;
-                                    application.apn_expr_register_interaction = Settings.Default.ApplicationCompileExprParameterRegisterInteraction;
-                                    application.apn_expr_restricted_logon = Settings.Default.ApplicationCompileExprParameterRestrictedLogon;
-                                    application.apn_expr_session_user_identity = Settings.Default.ApplicationCompileExprParameterSessionUserIdentity;
-                                    application.apn_expr_set_session_info = Settings.Default.ApplicationCompileExprParameterSetSessionInfo;
-                                    application.apn_expr_translate_keys = Settings.Default.ApplicationCompileExprParameterTranslateKeys;
-                                    application.apn_expr_unset_session_info = Settings.Default.ApplicationCompileExprParameterUnsetSessionInfo;
-                                    application.apn_flag_column_postfix = Settings.Default.ApplicationCreateFlagColumnPostfix;
-                                    application.apn_flag_value_no = Settings.Default.ApplicationFlagValueNo;
-                                    application.apn_flag_value_yes = Settings.Default.ApplicationFlagValueYes;
-                                    application.apn_include_calc_value_flag = Settings.Default.ApplicationCreateIncludeCalcValueFlag;
-                                    application.apn_include_nk_column_flag = Settings.Default.ApplicationCreateIncludeNkColumnFlag;
+                                    application.apn_ansi_joins_flag = Properties.Settings.Default.ApplicationCreateAnsiJoinsFlag;
+                                    application.apn_autocompleted_flag = Properties.Settings.Default.ApplicationCreateAutocompletedFlag;
+                                    application.apn_c_column_prefix = Properties.Settings.Default.ApplicationCreateColumnPrefix;
+                                    application.apn_c_column_type = Properties.Settings.Default.ApplicationCreateColumnType;
+                                    application.apn_c_created_by = Properties.Settings.Default.ApplicationCreateCreatedBy;
+                                    application.apn_c_created_in = Properties.Settings.Default.ApplicationCreateCreatedIn;
+                                    application.apn_c_date_created = Properties.Settings.Default.ApplicationCreateDateCreated;
+                                    application.apn_c_date_intrf_created = Properties.Settings.Default.ApplicationCreateDateInterfaceCreated;
+                                    application.apn_c_date_intrf_last_updated = Properties.Settings.Default.ApplicationCreateDateInterfaceLastUpdated;
+                                    application.apn_c_date_last_updated = Properties.Settings.Default.ApplicationCreateDateLastUpdated;
+                                    application.apn_c_h_active_when_filled = Properties.Settings.Default.ApplicationCreateHActiveWhenFilled;
+                                    application.apn_c_h_date_ends = Properties.Settings.Default.ApplicationCreateHDateEnds;
+                                    application.apn_c_h_date_starts = Properties.Settings.Default.ApplicationCreateHDateStarts;
+                                    application.apn_c_h_event = Properties.Settings.Default.ApplicationCreateHEvent;
+                                    application.apn_c_h_identity = Properties.Settings.Default.ApplicationCreateHIdentity;
+                                    application.apn_c_h_identity = Properties.Settings.Default.ApplicationCreateHIdentity;
+                                    application.apn_c_icon = Properties.Settings.Default.ApplicationCreateIcon;
+                                    application.apn_c_identity = Properties.Settings.Default.ApplicationCreateIdentity;
+                                    application.apn_c_label = Properties.Settings.Default.ApplicationCreateLabel;
+                                    application.apn_c_nk = Properties.Settings.Default.ApplicationCreateNk;
+                                    application.apn_code_column_postfix = Properties.Settings.Default.ApplicationCreateCodeColumnPostFix;
+                                    application.apn_code_view_name_template = Properties.Settings.Default.ApplicationCreateCodeViewNameTemplate;
+                                    application.apn_code_view_template = Properties.Settings.Default.ApplicationCreateCodeViewTemplate;
+                                    application.apn_c_orig_system_group = Properties.Settings.Default.ApplicationCreateOriginatingSystemGroup;
+                                    application.apn_c_orig_system_reference = Properties.Settings.Default.ApplicationCreateOriginatingSystemReference;
+                                    application.apn_c_partition = Properties.Settings.Default.ApplicationCreatePartition;
+                                    application.apn_c_session_created = Properties.Settings.Default.ApplicationCreateSessionCreated;
+                                    application.apn_c_session_updated = Properties.Settings.Default.ApplicationCreateSessionUpdated;
+                                    application.apn_c_transaction_created = Properties.Settings.Default.ApplicationCreateTransactionCreated;
+                                    application.apn_c_transaction_updated = Properties.Settings.Default.ApplicationCreateTransactionUpdated;
+                                    application.apn_c_updated_by = Properties.Settings.Default.ApplicationCreateUpdatedBy;
+                                    application.apn_c_updated_in = Properties.Settings.Default.ApplicationCreateUpdatedIn;
+                                    application.apn_cvs_header = Properties.Settings.Default.ApplicationCreateCvsHeader;
+                                    application.apn_deployed_flag = Properties.Settings.Default.ApplicationCreateDeployedFlag;
+                                    application.apn_expr_effective_date = Properties.Settings.Default.ApplicationCompileExprParameterEffectiveDate;
+                                    application.apn_expression_point_in_time = Properties.Settings.Default.ApplicationCompileExprParameterPointInTime;
+                                    application.apn_expr_get_all_translations = Properties.Settings.Default.ApplicationCompileExprParameterGetAllTranslations;
+                                    application.apn_expr_get_last_identity = Properties.Settings.Default.ApplicationCompileExprParameterGetLastIdentity;
+                                    application.apn_expr_register_interaction = Properties.Settings.Default.ApplicationCompileExprParameterRegisterInteraction;
+                                    application.apn_expr_restricted_logon = Properties.Settings.Default.ApplicationCompileExprParameterRestrictedLogon;
+                                    application.apn_expr_session_user_identity = Properties.Settings.Default.ApplicationCompileExprParameterSessionUserIdentity;
+                                    application.apn_expr_set_session_info = Properties.Settings.Default.ApplicationCompileExprParameterSetSessionInfo;
+                                    application.apn_expr_translate_keys = Properties.Settings.Default.ApplicationCompileExprParameterTranslateKeys;
+                                    application.apn_expr_unset_session_info = Properties.Settings.Default.ApplicationCompileExprParameterUnsetSessionInfo;
+                                    application.apn_flag_column_postfix = Properties.Settings.Default.ApplicationCreateFlagColumnPostfix;
+                                    application.apn_flag_value_no = Properties.Settings.Default.ApplicationFlagValueNo;
+                                    application.apn_flag_value_yes = Properties.Settings.Default.ApplicationFlagValueYes;
+                                    application.apn_include_calc_value_flag = Properties.Settings.Default.ApplicationCreateIncludeCalcValueFlag;
+                                    application.apn_include_nk_column_flag = Properties.Settings.Default.ApplicationCreateIncludeNkColumnFlag;
                                     // The name is the translated word for "application". Using
                                     // lower and upper case of the same word below lets a new node
                                     // be told apart in the tree.
                                     application.apn_name = DataContext.Current.Translations.fenladex_application;
-                                    application.apn_nk_separator_value = Settings.Default.ApplicationCreateNkSeparator;
-                                    application.apn_number_free_columns = Settings.Default.ApplicationCreateNumberFreeColums;
-                                    application.apn_table_name_code_cache = Settings.Default.ApplicationCreateTableNameCodeCache;
-                                    application.apn_table_name_codes = Settings.Default.ApplicationCreateTableNameCodes;
-                                    application.apn_table_name_code_values = Settings.Default.ApplicationCreateTableNameCodeValues;
-                                    application.apn_table_name_interactions = Settings.Default.ApplicationCreateTableNameInteractions;
-                                    application.apn_table_name_transactions = Settings.Default.ApplicationCreateTableNameTransactions;
-                                    application.lge_code = Settings.Default.ApplicationCreateTranslationLanguage;
+                                    application.apn_nk_separator_value = Properties.Settings.Default.ApplicationCreateNkSeparator;
+                                    application.apn_number_free_columns = Properties.Settings.Default.ApplicationCreateNumberFreeColums;
+                                    application.apn_table_name_code_cache = Properties.Settings.Default.ApplicationCreateTableNameCodeCache;
+                                    application.apn_table_name_codes = Properties.Settings.Default.ApplicationCreateTableNameCodes;
+                                    application.apn_table_name_code_values = Properties.Settings.Default.ApplicationCreateTableNameCodeValues;
+                                    application.apn_table_name_interactions = Properties.Settings.Default.ApplicationCreateTableNameInteractions;
+                                    application.apn_table_name_transactions = Properties.Settings.Default.ApplicationCreateTableNameTransactions;
+                                    application.lge_code = Properties.Settings.Default.ApplicationCreateTranslationLanguage;
 
                                     // The label is the translated word in lower case, a colon,
                                     // then the same word in upper case. For example, "application"
@@ -305,18 +305,18 @@ namespace Draritix.Producer.Windows.Forms
                                         table.apn_code = application.apn_code;
                                     }
 
-                                    table.tbe_create_flag = Settings.Default.TableCreateFlag;
-                                    table.tbe_autocompleted_flag = Settings.Default.TableCreateAutocompletedFlag;
-                                    table.tbe_derived_flag = Settings.Default.TableCreateDerivedFlag;
-                                    table.tbe_is_interface_flag = Settings.Default.TableCreateIsInterfaceFlag;
-                                    table.tbe_create_history_flag = Settings.Default.TableCreateCreateHistoryFlag;
-                                    table.tbe_show_history_flag = Settings.Default.TableCreateShowHistoryFlag;
-                                    table.tbe_grant_select_flag = Settings.Default.TableCreateGrantSelectFlag;
-                                    table.tbe_grant_insert_flag = Settings.Default.TableCreateGrantInsertFlag;
-                                    table.tbe_grant_update_flag = Settings.Default.TableCreateGrantUpdateFlag;
-                                    table.tbe_grant_delete_flag = Settings.Default.TableCreateGrantDeleteFlag;
-                                    table.tbe_default_ref_columns = Settings.Default.TableCreateDefaultRefColumns;
-                                    table.tbe_partition_flag = Settings.Default.TableCreatePartitionFlag;
+                                    table.tbe_create_flag = Properties.Settings.Default.TableCreateFlag;
+                                    table.tbe_autocompleted_flag = Properties.Settings.Default.TableCreateAutocompletedFlag;
+                                    table.tbe_derived_flag = Properties.Settings.Default.TableCreateDerivedFlag;
+                                    table.tbe_is_interface_flag = Properties.Settings.Default.TableCreateIsInterfaceFlag;
+                                    table.tbe_create_history_flag = Properties.Settings.Default.TableCreateCreateHistoryFlag;
+                                    table.tbe_show_history_flag = Properties.Settings.Default.TableCreateShowHistoryFlag;
+                                    table.tbe_grant_select_flag = Properties.Settings.Default.TableCreateGrantSelectFlag;
+                                    table.tbe_grant_insert_flag = Properties.Settings.Default.TableCreateGrantInsertFlag;
+                                    table.tbe_grant_update_flag = Properties.Settings.Default.TableCreateGrantUpdateFlag;
+                                    table.tbe_grant_delete_flag = Properties.Settings.Default.TableCreateGrantDeleteFlag;
+                                    table.tbe_default_ref_columns = Properties.Settings.Default.TableCreateDefaultRefColumns;
+                                    table.tbe_partition_flag = Properties.Settings.Default.TableCreatePartitionFlag;
 
                                     // For example, if the translation is "Table", the label
                                     // becomes "table:TABLE".
@@ -460,19 +460,19 @@ namespace Draritix.Producer.Windows.Forms
                                     // default. All others get ViewCreateHardCodedFlag.
                                     if (cache.FetchTag.ToString().Equals(DraritixProducerFormsSharedModel.FenladexUsersTableName))
                                     {
-                                        view.viw_hard_coded_flag = Settings.Default.ViewHardCodedFlag;
+                                        view.viw_hard_coded_flag = Properties.Settings.Default.ViewHardCodedFlag;
                                     }
                                     else
                                     {
-                                        view.viw_hard_coded_flag = Settings.Default.ViewCreateHardCodedFlag;
+                                        view.viw_hard_coded_flag = Properties.Settings.Default.ViewCreateHardCodedFlag;
                                     }
 
-                                    view.viw_create_flag = Settings.Default.ViewCreateFlag;
-                                    view.viw_grant_select_flag = Settings.Default.ViewGrantSelectFlag;
-                                    view.viw_grant_insert_flag = Settings.Default.ViewGrantInsertFlag;
-                                    view.viw_grant_update_flag = Settings.Default.ViewGrantUpdateFlag;
-                                    view.viw_grant_delete_flag = Settings.Default.ViewGrantDeleteFlag;
-                                    view.viw_create_temp_table_flag = Settings.Default.ViewCreateTempTableFlag;
+                                    view.viw_create_flag = Properties.Settings.Default.ViewCreateFlag;
+                                    view.viw_grant_select_flag = Properties.Settings.Default.ViewGrantSelectFlag;
+                                    view.viw_grant_insert_flag = Properties.Settings.Default.ViewGrantInsertFlag;
+                                    view.viw_grant_update_flag = Properties.Settings.Default.ViewGrantUpdateFlag;
+                                    view.viw_grant_delete_flag = Properties.Settings.Default.ViewGrantDeleteFlag;
+                                    view.viw_create_temp_table_flag = Properties.Settings.Default.ViewCreateTempTableFlag;
 
                                     string label = string.Concat(DataContext.Current.Translations.fenladex_view.ToLower(), ":", DataContext.Current.Translations.fenladex_view.ToUpper());
 
@@ -569,8 +569,8 @@ namespace Draritix.Producer.Windows.Forms
                                         module.apn_code = application.apn_code;
                                     }
 
-                                    module.mde_autocompleted_flag = Settings.Default.ModuleCreateAutocompletedFlag;
-                                    module.mde_create_flag = Settings.Default.ModuleCreateFlag;
+                                    module.mde_autocompleted_flag = Properties.Settings.Default.ModuleCreateAutocompletedFlag;
+                                    module.mde_create_flag = Properties.Settings.Default.ModuleCreateFlag;
 
                                     string label = string.Concat(DataContext.Current.Translations.fenladex_module.ToLower(), ":", DataContext.Current.Translations.fenladex_module.ToUpper());
 
@@ -691,7 +691,7 @@ namespace Draritix.Producer.Windows.Forms
                                         language.apn_code = application.apn_code;
                                     }
 
-                                    language.ale_usable_in_ui_flag = Settings.Default.ApplicationLanguageUsableInUiFlag;
+                                    language.ale_usable_in_ui_flag = Properties.Settings.Default.ApplicationLanguageUsableInUiFlag;
 
                                     string label = string.Concat(DataContext.Current.Translations.fenladex_language.ToLower(), ":", DataContext.Current.Translations.fenladex_language.ToUpper());
 
@@ -847,8 +847,8 @@ namespace Draritix.Producer.Windows.Forms
                                         table.tbe_code = tablesV.tbe_code;
                                     }
 
-                                    table.idx_unique_flag = Settings.Default.IndexUniqueFlag;
-                                    table.idx_create_flag = Settings.Default.IndexCreateFlag;
+                                    table.idx_unique_flag = Properties.Settings.Default.IndexUniqueFlag;
+                                    table.idx_create_flag = Properties.Settings.Default.IndexCreateFlag;
 
                                     string label = string.Concat(DataContext.Current.Translations.fenladex_index.ToLower(), ":", DataContext.Current.Translations.fenladex_index.ToUpper());
 
@@ -906,18 +906,18 @@ namespace Draritix.Producer.Windows.Forms
                                     }
 
                                     tableColumn.tcn_name = DataContext.Current.Translations.fenladex_table_column.ToLower();
-                                    tableColumn.tcn_translatable_flag = Settings.Default.TableColumnTranslatableFlag;
-                                    tableColumn.tcn_create_flag = Settings.Default.TableColumnCreateFlag;
-                                    tableColumn.tcn_nullable_flag = Settings.Default.TableColumnNullableFlag;
-                                    tableColumn.tcn_display_filter_flag = Settings.Default.TableColumnDisplayFilterFlag;
-                                    tableColumn.tcn_display_results_flag = Settings.Default.TableColumnDisplayResultsFlag;
-                                    tableColumn.tcn_display_lov_flag = Settings.Default.TableColumnDisplayLovFlag;
-                                    tableColumn.tcn_display_record_flag = Settings.Default.TableColumnDisplayRecordFlag;
-                                    tableColumn.tcn_conversion = Settings.Default.TableColumnConversion;
-                                    tableColumn.tcn_user_changeable_flag = Settings.Default.TableColumnUserChangeableFlag;
-                                    tableColumn.tcn_confidential_flag = Settings.Default.TableColumnConfidentialFlag;
-                                    tableColumn.tcn_derived_flag = Settings.Default.TableColumnDerivedFlag;
-                                    tableColumn.tcn_spell_check_flag = Settings.Default.TableColumnSpellCheckFlag;
+                                    tableColumn.tcn_translatable_flag = Properties.Settings.Default.TableColumnTranslatableFlag;
+                                    tableColumn.tcn_create_flag = Properties.Settings.Default.TableColumnCreateFlag;
+                                    tableColumn.tcn_nullable_flag = Properties.Settings.Default.TableColumnNullableFlag;
+                                    tableColumn.tcn_display_filter_flag = Properties.Settings.Default.TableColumnDisplayFilterFlag;
+                                    tableColumn.tcn_display_results_flag = Properties.Settings.Default.TableColumnDisplayResultsFlag;
+                                    tableColumn.tcn_display_lov_flag = Properties.Settings.Default.TableColumnDisplayLovFlag;
+                                    tableColumn.tcn_display_record_flag = Properties.Settings.Default.TableColumnDisplayRecordFlag;
+                                    tableColumn.tcn_conversion = Properties.Settings.Default.TableColumnConversion;
+                                    tableColumn.tcn_user_changeable_flag = Properties.Settings.Default.TableColumnUserChangeableFlag;
+                                    tableColumn.tcn_confidential_flag = Properties.Settings.Default.TableColumnConfidentialFlag;
+                                    tableColumn.tcn_derived_flag = Properties.Settings.Default.TableColumnDerivedFlag;
+                                    tableColumn.tcn_spell_check_flag = Properties.Settings.Default.TableColumnSpellCheckFlag;
 
                                     string label = string.Concat(DataContext.Current.Translations.fenladex_table_column.ToLower(), ":", DataContext.Current.Translations.fenladex_table_column.ToUpper());
 
@@ -980,8 +980,8 @@ namespace Draritix.Producer.Windows.Forms
                                     // The on-delete indicator is always set to the literal "I"
                                     // here, not read from settings.
                                     constraint.rct_on_delete_ind = "I";
-                                    constraint.rct_create_flag = Settings.Default.RefConstraintCreateFlag;
-                                    constraint.rct_display_flag = Settings.Default.RefConstraintDisplayFlag;
+                                    constraint.rct_create_flag = Properties.Settings.Default.RefConstraintCreateFlag;
+                                    constraint.rct_display_flag = Properties.Settings.Default.RefConstraintDisplayFlag;
 
                                     string label = string.Concat(DataContext.Current.Translations.fenladex_referential_constraint.ToLower(), ":", DataContext.Current.Translations.fenladex_referential_constraint.ToUpper());
 
@@ -1045,7 +1045,7 @@ namespace Draritix.Producer.Windows.Forms
                                         rule.tbe_code = table.tbe_code;
                                     }
 
-                                    rule.are_create_flag = Settings.Default.AttributeRuleCreateFlag;
+                                    rule.are_create_flag = Properties.Settings.Default.AttributeRuleCreateFlag;
 
                                     string label = string.Concat(DataContext.Current.Translations.fenladex_attribute_rule.ToLower(), ":", DataContext.Current.Translations.fenladex_attribute_rule.ToUpper());
 
@@ -1098,7 +1098,7 @@ namespace Draritix.Producer.Windows.Forms
                                         element.apn_tbe_code = viewsV.apn_code;
                                     }
 
-                                    element.vet_left_outer_join_flag = Settings.Default.ViewElementLeftOuterJoin;
+                                    element.vet_left_outer_join_flag = Properties.Settings.Default.ViewElementLeftOuterJoin;
 
                                     string label = string.Concat(DataContext.Current.Translations.fenladex_view_element.ToLower(), ":", DataContext.Current.Translations.fenladex_view_element.ToUpper());
 
@@ -1184,8 +1184,8 @@ namespace Draritix.Producer.Windows.Forms
                                         }
                                     }
 
-                                    viewColumn.vcn_autocompleted_flag = Settings.Default.ViewColumnAutocompletedFlag;
-                                    viewColumn.vcn_create_flag = Settings.Default.ViewColumnCreateFlag;
+                                    viewColumn.vcn_autocompleted_flag = Properties.Settings.Default.ViewColumnAutocompletedFlag;
+                                    viewColumn.vcn_create_flag = Properties.Settings.Default.ViewColumnCreateFlag;
 
                                     string label = string.Concat(DataContext.Current.Translations.fenladex_view_column.ToLower(), ":", DataContext.Current.Translations.fenladex_view_column.ToUpper());
 
@@ -1236,13 +1236,13 @@ namespace Draritix.Producer.Windows.Forms
                                         usage.mde_code = module.mde_code;
                                     }
 
-                                    usage.mve_autocompleted_flag = Settings.Default.ModuleViewUsageAutocompletedFlag;
-                                    usage.mve_select_flag = Settings.Default.ModuleViewUsageSelectFlag;
-                                    usage.mve_insert_flag = Settings.Default.ModuleViewUsageInsertFlag;
-                                    usage.mve_update_flag = Settings.Default.ModuleViewUsageUpdateFlag;
-                                    usage.mve_delete_flag = Settings.Default.ModuleViewUsageDeleteFlag;
-                                    usage.mve_lookup_flag = Settings.Default.ModuleViewUsageLookupFlag;
-                                    usage.mve_create_flag = Settings.Default.ModuleViewUsageCreateFlag;
+                                    usage.mve_autocompleted_flag = Properties.Settings.Default.ModuleViewUsageAutocompletedFlag;
+                                    usage.mve_select_flag = Properties.Settings.Default.ModuleViewUsageSelectFlag;
+                                    usage.mve_insert_flag = Properties.Settings.Default.ModuleViewUsageInsertFlag;
+                                    usage.mve_update_flag = Properties.Settings.Default.ModuleViewUsageUpdateFlag;
+                                    usage.mve_delete_flag = Properties.Settings.Default.ModuleViewUsageDeleteFlag;
+                                    usage.mve_lookup_flag = Properties.Settings.Default.ModuleViewUsageLookupFlag;
+                                    usage.mve_create_flag = Properties.Settings.Default.ModuleViewUsageCreateFlag;
 
                                     var label = string.Concat(DataContext.Current.Translations.fenladex_module_view_usage.ToLower(), ":", DataContext.Current.Translations.fenladex_module_view_usage.ToUpper());
 
@@ -1292,7 +1292,7 @@ namespace Draritix.Producer.Windows.Forms
                                         parameter.mde_code = module.mde_code;
                                     }
 
-                                    parameter.mpr_autocompleted_flag = Settings.Default.ModuleParameterAutocompletedFlag;
+                                    parameter.mpr_autocompleted_flag = Properties.Settings.Default.ModuleParameterAutocompletedFlag;
 
                                     var label = string.Concat(DataContext.Current.Translations.fenladex_module_parameter.ToLower(), ":", DataContext.Current.Translations.fenladex_module_parameter.ToUpper());
 
@@ -1342,7 +1342,7 @@ namespace Draritix.Producer.Windows.Forms
                                         term.gsy_code = glossary.gsy_code;
                                     }
 
-                                    term.gtm_language_independent_flag = Settings.Default.GlossaryTermTranslationLanguageIndependentFlag;
+                                    term.gtm_language_independent_flag = Properties.Settings.Default.GlossaryTermTranslationLanguageIndependentFlag;
 
                                     var label = string.Concat(DataContext.Current.Translations.fenladex_glossary_term.ToLower(), ":", DataContext.Current.Translations.fenladex_glossary_term.ToUpper());
 
@@ -1396,9 +1396,9 @@ namespace Draritix.Producer.Windows.Forms
                                         translation.apn_code = applicationLanguage.apn_code;
                                     }
 
-                                    translation.tln_resource_flag = Settings.Default.TranslationResourceFlag;
-                                    translation.tln_glossary_flag = Settings.Default.TranslationGlossaryFlag;
-                                    translation.tln_language_independent_flag = Settings.Default.TranslationLanguageIndependentFlag;
+                                    translation.tln_resource_flag = Properties.Settings.Default.TranslationResourceFlag;
+                                    translation.tln_glossary_flag = Properties.Settings.Default.TranslationGlossaryFlag;
+                                    translation.tln_language_independent_flag = Properties.Settings.Default.TranslationLanguageIndependentFlag;
 
                                     var label = string.Concat(DataContext.Current.Translations.fenladex_translation.ToLower(), ":", DataContext.Current.Translations.fenladex_translation.ToUpper());
                                     TreeNode node = CreateNode(label, Draritix.Producer.Data.FenladexTranslationsVEntity.Metadata.TableName, translation, parentNodeName, UtilityBase.Current.GetRandomInt(999999), UtilityBase.Current.GetRandomInt(999999));
@@ -1738,7 +1738,7 @@ namespace Draritix.Producer.Windows.Forms
                                         applicationUser.apn_code = DataContext.Current.Translations.fenladex_application.ToLower();
                                     }
 
-                                    applicationUser.aur_changes_allowed_flag = Settings.Default.ApplicationUserChangesAllowedFlag;
+                                    applicationUser.aur_changes_allowed_flag = Properties.Settings.Default.ApplicationUserChangesAllowedFlag;
 
 
                                     var label = string.Concat(DataContext.Current.Translations.fenladex_application_user.ToLower(), ":", DataContext.Current.Translations.fenladex_application_user.ToUpper());
@@ -1777,8 +1777,8 @@ namespace Draritix.Producer.Windows.Forms
                                     Draritix.Producer.Data.FenladexRolesVEntity role = new Draritix.Producer.Data.FenladexRolesVEntity();
                                     role.rle_description = DataContext.Current.Translations.fenladex_role;
                                     role.rle_code = DataContext.Current.Translations.fenladex_role;
-                                    role.rle_change_all_apn_flag = Settings.Default.RoleChangeAllApplicationsFlag;
-                                    role.rle_see_all_apn_flag = Settings.Default.RoleSeeAllApplicationsFlag;
+                                    role.rle_change_all_apn_flag = Properties.Settings.Default.RoleChangeAllApplicationsFlag;
+                                    role.rle_see_all_apn_flag = Properties.Settings.Default.RoleSeeAllApplicationsFlag;
 
 
                                     var label = string.Concat(DataContext.Current.Translations.fenladex_role.ToLower(), ":", DataContext.Current.Translations.fenladex_role.ToUpper());

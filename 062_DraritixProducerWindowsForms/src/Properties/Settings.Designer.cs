@@ -185,5 +185,1262 @@ namespace Draritix.Producer.Windows.Forms.Properties {
                 this["AddInCache"] = value;
             }
         }
+        
+        // The defaults of the Studio's new objects (applications, tables, views, columns, modules, constraints,
+        // translations...): not set until the user sets them, so that the new object keeps the column's default.
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ApplicationCreateAnsiJoinsFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ApplicationCreateAnsiJoinsFlag"]));
+            }
+            set {
+                this["ApplicationCreateAnsiJoinsFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ApplicationCreateAutocompletedFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ApplicationCreateAutocompletedFlag"]));
+            }
+            set {
+                this["ApplicationCreateAutocompletedFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateColumnPrefix {
+            get {
+                return ((string)(this["ApplicationCreateColumnPrefix"]));
+            }
+            set {
+                this["ApplicationCreateColumnPrefix"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateColumnType {
+            get {
+                return ((string)(this["ApplicationCreateColumnType"]));
+            }
+            set {
+                this["ApplicationCreateColumnType"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateCreatedBy {
+            get {
+                return ((string)(this["ApplicationCreateCreatedBy"]));
+            }
+            set {
+                this["ApplicationCreateCreatedBy"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateCreatedIn {
+            get {
+                return ((string)(this["ApplicationCreateCreatedIn"]));
+            }
+            set {
+                this["ApplicationCreateCreatedIn"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateDateCreated {
+            get {
+                return ((string)(this["ApplicationCreateDateCreated"]));
+            }
+            set {
+                this["ApplicationCreateDateCreated"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateDateInterfaceCreated {
+            get {
+                return ((string)(this["ApplicationCreateDateInterfaceCreated"]));
+            }
+            set {
+                this["ApplicationCreateDateInterfaceCreated"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateDateInterfaceLastUpdated {
+            get {
+                return ((string)(this["ApplicationCreateDateInterfaceLastUpdated"]));
+            }
+            set {
+                this["ApplicationCreateDateInterfaceLastUpdated"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateDateLastUpdated {
+            get {
+                return ((string)(this["ApplicationCreateDateLastUpdated"]));
+            }
+            set {
+                this["ApplicationCreateDateLastUpdated"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateHActiveWhenFilled {
+            get {
+                return ((string)(this["ApplicationCreateHActiveWhenFilled"]));
+            }
+            set {
+                this["ApplicationCreateHActiveWhenFilled"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateHDateEnds {
+            get {
+                return ((string)(this["ApplicationCreateHDateEnds"]));
+            }
+            set {
+                this["ApplicationCreateHDateEnds"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateHDateStarts {
+            get {
+                return ((string)(this["ApplicationCreateHDateStarts"]));
+            }
+            set {
+                this["ApplicationCreateHDateStarts"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateHEvent {
+            get {
+                return ((string)(this["ApplicationCreateHEvent"]));
+            }
+            set {
+                this["ApplicationCreateHEvent"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateHIdentity {
+            get {
+                return ((string)(this["ApplicationCreateHIdentity"]));
+            }
+            set {
+                this["ApplicationCreateHIdentity"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateIcon {
+            get {
+                return ((string)(this["ApplicationCreateIcon"]));
+            }
+            set {
+                this["ApplicationCreateIcon"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateIdentity {
+            get {
+                return ((string)(this["ApplicationCreateIdentity"]));
+            }
+            set {
+                this["ApplicationCreateIdentity"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateLabel {
+            get {
+                return ((string)(this["ApplicationCreateLabel"]));
+            }
+            set {
+                this["ApplicationCreateLabel"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateNk {
+            get {
+                return ((string)(this["ApplicationCreateNk"]));
+            }
+            set {
+                this["ApplicationCreateNk"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateCodeColumnPostFix {
+            get {
+                return ((string)(this["ApplicationCreateCodeColumnPostFix"]));
+            }
+            set {
+                this["ApplicationCreateCodeColumnPostFix"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateCodeViewNameTemplate {
+            get {
+                return ((string)(this["ApplicationCreateCodeViewNameTemplate"]));
+            }
+            set {
+                this["ApplicationCreateCodeViewNameTemplate"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateCodeViewTemplate {
+            get {
+                return ((string)(this["ApplicationCreateCodeViewTemplate"]));
+            }
+            set {
+                this["ApplicationCreateCodeViewTemplate"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateOriginatingSystemGroup {
+            get {
+                return ((string)(this["ApplicationCreateOriginatingSystemGroup"]));
+            }
+            set {
+                this["ApplicationCreateOriginatingSystemGroup"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateOriginatingSystemReference {
+            get {
+                return ((string)(this["ApplicationCreateOriginatingSystemReference"]));
+            }
+            set {
+                this["ApplicationCreateOriginatingSystemReference"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreatePartition {
+            get {
+                return ((string)(this["ApplicationCreatePartition"]));
+            }
+            set {
+                this["ApplicationCreatePartition"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateSessionCreated {
+            get {
+                return ((string)(this["ApplicationCreateSessionCreated"]));
+            }
+            set {
+                this["ApplicationCreateSessionCreated"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateSessionUpdated {
+            get {
+                return ((string)(this["ApplicationCreateSessionUpdated"]));
+            }
+            set {
+                this["ApplicationCreateSessionUpdated"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateTransactionCreated {
+            get {
+                return ((string)(this["ApplicationCreateTransactionCreated"]));
+            }
+            set {
+                this["ApplicationCreateTransactionCreated"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateTransactionUpdated {
+            get {
+                return ((string)(this["ApplicationCreateTransactionUpdated"]));
+            }
+            set {
+                this["ApplicationCreateTransactionUpdated"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateUpdatedBy {
+            get {
+                return ((string)(this["ApplicationCreateUpdatedBy"]));
+            }
+            set {
+                this["ApplicationCreateUpdatedBy"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateUpdatedIn {
+            get {
+                return ((string)(this["ApplicationCreateUpdatedIn"]));
+            }
+            set {
+                this["ApplicationCreateUpdatedIn"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateCvsHeader {
+            get {
+                return ((string)(this["ApplicationCreateCvsHeader"]));
+            }
+            set {
+                this["ApplicationCreateCvsHeader"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ApplicationCreateDeployedFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ApplicationCreateDeployedFlag"]));
+            }
+            set {
+                this["ApplicationCreateDeployedFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCompileExprParameterEffectiveDate {
+            get {
+                return ((string)(this["ApplicationCompileExprParameterEffectiveDate"]));
+            }
+            set {
+                this["ApplicationCompileExprParameterEffectiveDate"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCompileExprParameterPointInTime {
+            get {
+                return ((string)(this["ApplicationCompileExprParameterPointInTime"]));
+            }
+            set {
+                this["ApplicationCompileExprParameterPointInTime"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCompileExprParameterGetAllTranslations {
+            get {
+                return ((string)(this["ApplicationCompileExprParameterGetAllTranslations"]));
+            }
+            set {
+                this["ApplicationCompileExprParameterGetAllTranslations"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCompileExprParameterGetLastIdentity {
+            get {
+                return ((string)(this["ApplicationCompileExprParameterGetLastIdentity"]));
+            }
+            set {
+                this["ApplicationCompileExprParameterGetLastIdentity"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCompileExprParameterRegisterInteraction {
+            get {
+                return ((string)(this["ApplicationCompileExprParameterRegisterInteraction"]));
+            }
+            set {
+                this["ApplicationCompileExprParameterRegisterInteraction"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCompileExprParameterRestrictedLogon {
+            get {
+                return ((string)(this["ApplicationCompileExprParameterRestrictedLogon"]));
+            }
+            set {
+                this["ApplicationCompileExprParameterRestrictedLogon"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCompileExprParameterSessionUserIdentity {
+            get {
+                return ((string)(this["ApplicationCompileExprParameterSessionUserIdentity"]));
+            }
+            set {
+                this["ApplicationCompileExprParameterSessionUserIdentity"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCompileExprParameterSetSessionInfo {
+            get {
+                return ((string)(this["ApplicationCompileExprParameterSetSessionInfo"]));
+            }
+            set {
+                this["ApplicationCompileExprParameterSetSessionInfo"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCompileExprParameterTranslateKeys {
+            get {
+                return ((string)(this["ApplicationCompileExprParameterTranslateKeys"]));
+            }
+            set {
+                this["ApplicationCompileExprParameterTranslateKeys"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCompileExprParameterUnsetSessionInfo {
+            get {
+                return ((string)(this["ApplicationCompileExprParameterUnsetSessionInfo"]));
+            }
+            set {
+                this["ApplicationCompileExprParameterUnsetSessionInfo"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateFlagColumnPostfix {
+            get {
+                return ((string)(this["ApplicationCreateFlagColumnPostfix"]));
+            }
+            set {
+                this["ApplicationCreateFlagColumnPostfix"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationFlagValueNo {
+            get {
+                return ((string)(this["ApplicationFlagValueNo"]));
+            }
+            set {
+                this["ApplicationFlagValueNo"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationFlagValueYes {
+            get {
+                return ((string)(this["ApplicationFlagValueYes"]));
+            }
+            set {
+                this["ApplicationFlagValueYes"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ApplicationCreateIncludeCalcValueFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ApplicationCreateIncludeCalcValueFlag"]));
+            }
+            set {
+                this["ApplicationCreateIncludeCalcValueFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ApplicationCreateIncludeNkColumnFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ApplicationCreateIncludeNkColumnFlag"]));
+            }
+            set {
+                this["ApplicationCreateIncludeNkColumnFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateNkSeparator {
+            get {
+                return ((string)(this["ApplicationCreateNkSeparator"]));
+            }
+            set {
+                this["ApplicationCreateNkSeparator"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<decimal> ApplicationCreateNumberFreeColums {
+            get {
+                return ((global::System.Nullable<decimal>)(this["ApplicationCreateNumberFreeColums"]));
+            }
+            set {
+                this["ApplicationCreateNumberFreeColums"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateTableNameCodeCache {
+            get {
+                return ((string)(this["ApplicationCreateTableNameCodeCache"]));
+            }
+            set {
+                this["ApplicationCreateTableNameCodeCache"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateTableNameCodes {
+            get {
+                return ((string)(this["ApplicationCreateTableNameCodes"]));
+            }
+            set {
+                this["ApplicationCreateTableNameCodes"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateTableNameCodeValues {
+            get {
+                return ((string)(this["ApplicationCreateTableNameCodeValues"]));
+            }
+            set {
+                this["ApplicationCreateTableNameCodeValues"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateTableNameInteractions {
+            get {
+                return ((string)(this["ApplicationCreateTableNameInteractions"]));
+            }
+            set {
+                this["ApplicationCreateTableNameInteractions"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateTableNameTransactions {
+            get {
+                return ((string)(this["ApplicationCreateTableNameTransactions"]));
+            }
+            set {
+                this["ApplicationCreateTableNameTransactions"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string ApplicationCreateTranslationLanguage {
+            get {
+                return ((string)(this["ApplicationCreateTranslationLanguage"]));
+            }
+            set {
+                this["ApplicationCreateTranslationLanguage"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableCreateFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableCreateFlag"]));
+            }
+            set {
+                this["TableCreateFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableCreateAutocompletedFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableCreateAutocompletedFlag"]));
+            }
+            set {
+                this["TableCreateAutocompletedFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableCreateDerivedFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableCreateDerivedFlag"]));
+            }
+            set {
+                this["TableCreateDerivedFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableCreateIsInterfaceFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableCreateIsInterfaceFlag"]));
+            }
+            set {
+                this["TableCreateIsInterfaceFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableCreateCreateHistoryFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableCreateCreateHistoryFlag"]));
+            }
+            set {
+                this["TableCreateCreateHistoryFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableCreateShowHistoryFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableCreateShowHistoryFlag"]));
+            }
+            set {
+                this["TableCreateShowHistoryFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableCreateGrantSelectFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableCreateGrantSelectFlag"]));
+            }
+            set {
+                this["TableCreateGrantSelectFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableCreateGrantInsertFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableCreateGrantInsertFlag"]));
+            }
+            set {
+                this["TableCreateGrantInsertFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableCreateGrantUpdateFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableCreateGrantUpdateFlag"]));
+            }
+            set {
+                this["TableCreateGrantUpdateFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableCreateGrantDeleteFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableCreateGrantDeleteFlag"]));
+            }
+            set {
+                this["TableCreateGrantDeleteFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string TableCreateDefaultRefColumns {
+            get {
+                return ((string)(this["TableCreateDefaultRefColumns"]));
+            }
+            set {
+                this["TableCreateDefaultRefColumns"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableCreatePartitionFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableCreatePartitionFlag"]));
+            }
+            set {
+                this["TableCreatePartitionFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ViewHardCodedFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ViewHardCodedFlag"]));
+            }
+            set {
+                this["ViewHardCodedFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ViewCreateHardCodedFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ViewCreateHardCodedFlag"]));
+            }
+            set {
+                this["ViewCreateHardCodedFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ViewCreateFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ViewCreateFlag"]));
+            }
+            set {
+                this["ViewCreateFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ViewGrantSelectFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ViewGrantSelectFlag"]));
+            }
+            set {
+                this["ViewGrantSelectFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ViewGrantInsertFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ViewGrantInsertFlag"]));
+            }
+            set {
+                this["ViewGrantInsertFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ViewGrantUpdateFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ViewGrantUpdateFlag"]));
+            }
+            set {
+                this["ViewGrantUpdateFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ViewGrantDeleteFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ViewGrantDeleteFlag"]));
+            }
+            set {
+                this["ViewGrantDeleteFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ViewCreateTempTableFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ViewCreateTempTableFlag"]));
+            }
+            set {
+                this["ViewCreateTempTableFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ModuleCreateAutocompletedFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ModuleCreateAutocompletedFlag"]));
+            }
+            set {
+                this["ModuleCreateAutocompletedFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ModuleCreateFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ModuleCreateFlag"]));
+            }
+            set {
+                this["ModuleCreateFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ApplicationLanguageUsableInUiFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ApplicationLanguageUsableInUiFlag"]));
+            }
+            set {
+                this["ApplicationLanguageUsableInUiFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> IndexUniqueFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["IndexUniqueFlag"]));
+            }
+            set {
+                this["IndexUniqueFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> IndexCreateFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["IndexCreateFlag"]));
+            }
+            set {
+                this["IndexCreateFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableColumnTranslatableFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableColumnTranslatableFlag"]));
+            }
+            set {
+                this["TableColumnTranslatableFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableColumnCreateFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableColumnCreateFlag"]));
+            }
+            set {
+                this["TableColumnCreateFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableColumnNullableFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableColumnNullableFlag"]));
+            }
+            set {
+                this["TableColumnNullableFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableColumnDisplayFilterFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableColumnDisplayFilterFlag"]));
+            }
+            set {
+                this["TableColumnDisplayFilterFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableColumnDisplayResultsFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableColumnDisplayResultsFlag"]));
+            }
+            set {
+                this["TableColumnDisplayResultsFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableColumnDisplayLovFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableColumnDisplayLovFlag"]));
+            }
+            set {
+                this["TableColumnDisplayLovFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableColumnDisplayRecordFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableColumnDisplayRecordFlag"]));
+            }
+            set {
+                this["TableColumnDisplayRecordFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string TableColumnConversion {
+            get {
+                return ((string)(this["TableColumnConversion"]));
+            }
+            set {
+                this["TableColumnConversion"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableColumnUserChangeableFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableColumnUserChangeableFlag"]));
+            }
+            set {
+                this["TableColumnUserChangeableFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableColumnConfidentialFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableColumnConfidentialFlag"]));
+            }
+            set {
+                this["TableColumnConfidentialFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableColumnDerivedFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableColumnDerivedFlag"]));
+            }
+            set {
+                this["TableColumnDerivedFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TableColumnSpellCheckFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TableColumnSpellCheckFlag"]));
+            }
+            set {
+                this["TableColumnSpellCheckFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> RefConstraintCreateFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["RefConstraintCreateFlag"]));
+            }
+            set {
+                this["RefConstraintCreateFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> RefConstraintDisplayFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["RefConstraintDisplayFlag"]));
+            }
+            set {
+                this["RefConstraintDisplayFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> AttributeRuleCreateFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["AttributeRuleCreateFlag"]));
+            }
+            set {
+                this["AttributeRuleCreateFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ViewElementLeftOuterJoin {
+            get {
+                return ((global::System.Nullable<bool>)(this["ViewElementLeftOuterJoin"]));
+            }
+            set {
+                this["ViewElementLeftOuterJoin"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ViewColumnAutocompletedFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ViewColumnAutocompletedFlag"]));
+            }
+            set {
+                this["ViewColumnAutocompletedFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ViewColumnCreateFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ViewColumnCreateFlag"]));
+            }
+            set {
+                this["ViewColumnCreateFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ModuleViewUsageAutocompletedFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ModuleViewUsageAutocompletedFlag"]));
+            }
+            set {
+                this["ModuleViewUsageAutocompletedFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ModuleViewUsageSelectFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ModuleViewUsageSelectFlag"]));
+            }
+            set {
+                this["ModuleViewUsageSelectFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ModuleViewUsageInsertFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ModuleViewUsageInsertFlag"]));
+            }
+            set {
+                this["ModuleViewUsageInsertFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ModuleViewUsageUpdateFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ModuleViewUsageUpdateFlag"]));
+            }
+            set {
+                this["ModuleViewUsageUpdateFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ModuleViewUsageDeleteFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ModuleViewUsageDeleteFlag"]));
+            }
+            set {
+                this["ModuleViewUsageDeleteFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ModuleViewUsageLookupFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ModuleViewUsageLookupFlag"]));
+            }
+            set {
+                this["ModuleViewUsageLookupFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ModuleViewUsageCreateFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ModuleViewUsageCreateFlag"]));
+            }
+            set {
+                this["ModuleViewUsageCreateFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ModuleParameterAutocompletedFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ModuleParameterAutocompletedFlag"]));
+            }
+            set {
+                this["ModuleParameterAutocompletedFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> GlossaryTermTranslationLanguageIndependentFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["GlossaryTermTranslationLanguageIndependentFlag"]));
+            }
+            set {
+                this["GlossaryTermTranslationLanguageIndependentFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TranslationResourceFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TranslationResourceFlag"]));
+            }
+            set {
+                this["TranslationResourceFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TranslationGlossaryFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TranslationGlossaryFlag"]));
+            }
+            set {
+                this["TranslationGlossaryFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> TranslationLanguageIndependentFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["TranslationLanguageIndependentFlag"]));
+            }
+            set {
+                this["TranslationLanguageIndependentFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> ApplicationUserChangesAllowedFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["ApplicationUserChangesAllowedFlag"]));
+            }
+            set {
+                this["ApplicationUserChangesAllowedFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> RoleChangeAllApplicationsFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["RoleChangeAllApplicationsFlag"]));
+            }
+            set {
+                this["RoleChangeAllApplicationsFlag"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::System.Nullable<bool> RoleSeeAllApplicationsFlag {
+            get {
+                return ((global::System.Nullable<bool>)(this["RoleSeeAllApplicationsFlag"]));
+            }
+            set {
+                this["RoleSeeAllApplicationsFlag"] = value;
+            }
+        }
     }
 }
