@@ -16,7 +16,7 @@ namespace Draritix.Producer.Data
       /// be current at that point. The fields and values lists are passed on to the base as given,
       /// and the base pairs them up.
       /// </summary>
-      public FenladexDocumentsREntity(DateTime? pointInTime, List<FieldDefinition> fields, List<object> values)
+      public FenladexDocumentsREntity(DateTime? pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null)
          : base(
             DataContext.Current.FenladexDocumentsRFactory,
             pointInTime,

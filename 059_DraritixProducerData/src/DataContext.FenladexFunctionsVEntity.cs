@@ -14,7 +14,7 @@ namespace Draritix.Producer.Data
       /// The factory is taken from DataContext.Current at construction, so a context must be
       /// current then.
       /// </summary>
-      public FenladexFunctionsVEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<object> values)
+      public FenladexFunctionsVEntity(DateTime? pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null)
          : base(
             DataContext.Current.FenladexFunctionsVFactory,
             pointInTime,

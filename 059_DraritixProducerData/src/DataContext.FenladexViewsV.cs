@@ -17,8 +17,8 @@ public class FenladexViewsVEntity : EntityBase {
 	/// be null.
 	/// </summary>
 	public FenladexViewsVEntity(
-		DateTime? pointInTime,
-		List<FieldDefinition> fields, List<object> values) :
+		DateTime? pointInTime = null,
+		List<FieldDefinition> fields = null, List<object> values = null) :
 		base(DataContext.Current.FenladexViewsVFactory, pointInTime, fields, values) {
 
 	}

@@ -15,7 +15,7 @@ namespace Draritix.Producer.Data
         /// <summary>
         /// Constructor to create a relation with initial values.
         /// </summary>
-        public FenladexApnLanguagesVEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<object> values)
+        public FenladexApnLanguagesVEntity(DateTime? pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null)
             : base(DataContext.Current.FenladexApnLanguagesVFactory, pointInTime, fields, values)
         {
             // Do nothing.

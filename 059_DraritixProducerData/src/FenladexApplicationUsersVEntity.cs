@@ -15,7 +15,7 @@ namespace Draritix.Producer.Data
         /// <summary>
         /// Constructor to create a relation with initial values.
         /// </summary>
-        public FenladexApplicationUsersVEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<object> values)
+        public FenladexApplicationUsersVEntity(DateTime? pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null)
             : base(DataContext.Current.FenladexApplicationUsersVFactory, pointInTime, fields, values)
         {
             // Do nothing.

@@ -18,7 +18,7 @@ namespace Draritix.Producer.Data
         /// context must exist before any row is created. The fields and values lists are passed to
         /// the base class as given, so they should line up one-to-one. pointInTime may be null.
         /// </summary>
-        public FenladexApplicationsVEntity(Nullable<DateTime> pointInTime, List<FieldDefinition> fields, List<object> values)
+        public FenladexApplicationsVEntity(Nullable<DateTime> pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null)
              : base(DataContext.Current.FenladexApplicationsVFactory, pointInTime, fields, values)
          {
         } // FenladexApplicationsVEntity

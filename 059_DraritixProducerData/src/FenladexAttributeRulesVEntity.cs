@@ -16,7 +16,7 @@ namespace Draritix.Producer.Data {
         /// The factory always comes from DataContext.Current, so a data context must be active on
         /// this thread before any row is built; fields and values are paired by position.
         /// </summary>
-        public FenladexAttributeRulesVEntity (DateTime? pointInTime, List<FieldDefinition> fields, List<object> values)
+        public FenladexAttributeRulesVEntity (DateTime? pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null)
             : base (DataContext.Current.FenladexAttributeRulesVFactory, pointInTime, fields, values)
         {}
 

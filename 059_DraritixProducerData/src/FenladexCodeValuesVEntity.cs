@@ -16,7 +16,7 @@ namespace Draritix.Producer.Data
 		/// exist before a row is built; the field list and the value list are passed through to
 		/// EntityBase unchanged.
 		/// </summary>
-		public FenladexCodeValuesVEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<object> values) :
+		public FenladexCodeValuesVEntity(DateTime? pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null) :
             base(DataContext.Current.FenladexCodeValuesVFactory, pointInTime, fields, values)
 		{
 		}

@@ -15,7 +15,7 @@ namespace Draritix.Producer.Data
 		/// Needs DataContext.Current to be set, because the factory is taken from it when the row
 		/// is built.
 		/// </summary>
-		public FenladexCodesVEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<object> values) :
+		public FenladexCodesVEntity(DateTime? pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null) :
             base(DataContext.Current.FenladexCodesVFactory, pointInTime, fields, values)
 		{
 		}

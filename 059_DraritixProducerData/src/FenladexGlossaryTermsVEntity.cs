@@ -20,7 +20,7 @@ namespace Draritix.Producer.Data
         /// <param name="pointInTime">Point in time in the past or null for current values.</param>
         /// <param name="fields">Fields to create entity for.</param>
         /// <param name="values">Values for fields.</param>
-        public FenladexGlossaryTermsVEntity(System.Nullable<DateTime> pointInTime, List<FieldDefinition> fields, List<object> values) : base(DataContext.Current.FenladexGlossaryTermsVFactory, pointInTime, fields, values)
+        public FenladexGlossaryTermsVEntity(System.Nullable<DateTime> pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null) : base(DataContext.Current.FenladexGlossaryTermsVFactory, pointInTime, fields, values)
         {
         }
 

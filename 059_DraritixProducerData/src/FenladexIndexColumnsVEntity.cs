@@ -13,9 +13,9 @@ namespace Draritix.Producer.Data
         /// as given; each value is presumably matched to the field definition at the same position.
         /// </summary>
         public FenladexIndexColumnsVEntity(
-            DateTime? pointInTime,
-            List<FieldDefinition> fields,
-            List<object> values) : base(DataContext.Current.FenladexIndexColumnsVFactory, pointInTime, fields, values)
+            DateTime? pointInTime = null,
+            List<FieldDefinition> fields = null,
+            List<object> values = null) : base(DataContext.Current.FenladexIndexColumnsVFactory, pointInTime, fields, values)
         {
         }
         #endregion

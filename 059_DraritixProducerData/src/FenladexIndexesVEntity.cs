@@ -17,7 +17,7 @@ namespace Draritix.Producer.Data
     /// entity is built; the fields and values lists are handed to the base as given, paired by
     /// position.
     /// </summary>
-    public FenladexIndexesVEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<object> values)
+    public FenladexIndexesVEntity(DateTime? pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null)
       : base(DataContext.Current.FenladexIndexesVFactory, pointInTime, fields, values)
     {
     }

@@ -17,7 +17,7 @@ using System.Transactions;
         /// <param name="pointInTime">Point in time at which the data is retrieved or null for current data.</param>
         /// <param name="fields">All field definitions as projected in the cursor.</param>
         /// <param name="values">Values as available.</param>
-        public FenladexLanguagesVEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<object> values)
+        public FenladexLanguagesVEntity(DateTime? pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null)
             : base(DataContext.Current.FenladexLanguagesVFactory, pointInTime, fields, values)
         {
         }

@@ -15,7 +15,7 @@ namespace Draritix.Producer.Data
     /// Takes its factory from DataContext.Current when built. The values list must line up with the
     /// fields list by position.
     /// </summary>
-    public FenladexModuleLanguagesVEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<Object> values) : base (DataContext.Current.FenladexModuleLanguagesVFactory, pointInTime, fields, values)
+    public FenladexModuleLanguagesVEntity(DateTime? pointInTime = null, List<FieldDefinition> fields = null, List<Object> values = null) : base (DataContext.Current.FenladexModuleLanguagesVFactory, pointInTime, fields, values)
     {
     } // FenladexModuleLanguagesVEntity
     

@@ -15,7 +15,7 @@ namespace Draritix.Producer.Data
 		/// context must exist at that moment. The entity stays tied to that factory even if the
 		/// current context changes later.
 		/// </summary>
-		public FenladexModuleParametersVEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<object> values) : base(DataContext.Current.FenladexModuleParametersVFactory, pointInTime, fields, values)
+		public FenladexModuleParametersVEntity(DateTime? pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null) : base(DataContext.Current.FenladexModuleParametersVFactory, pointInTime, fields, values)
 		{
 		}
 

@@ -14,7 +14,7 @@ namespace Draritix.Producer.Data
         /// <summary>
         /// Initializes a new instance of <see cref="FenladexModuleViewUsagesVEntity"/>.
         /// </summary>
-        public FenladexModuleViewUsagesVEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<object> values)
+        public FenladexModuleViewUsagesVEntity(DateTime? pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null)
             : base(DataContext.Current.FenladexModuleViewUsagesVFactory, pointInTime, fields, values)
         {
 

@@ -21,9 +21,9 @@ namespace Draritix.Producer.Data
         /// together, so they are expected to line up entry by entry.
         /// </summary>
         public FenladexModulesVEntity(
-                DateTime? pointInTime,
-                List<FieldDefinition> fields,
-                List<object> values
+                DateTime? pointInTime = null,
+                List<FieldDefinition> fields = null,
+                List<object> values = null
             )
         : base(DataContext.Current.FenladexModulesVFactory, pointInTime, fields, values)
           {

@@ -19,7 +19,7 @@ namespace Draritix.Producer.Data
     /// before construction; fields and values are handed to the base unchanged, and their matching
     /// is left to EntityBase.
     /// </summary>
-    public FenladexRoleFunctionsVEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<object> values) : base(DataContext.Current.FenladexRoleFunctionsVFactory, pointInTime, fields, values)
+    public FenladexRoleFunctionsVEntity(DateTime? pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null) : base(DataContext.Current.FenladexRoleFunctionsVFactory, pointInTime, fields, values)
     {
     }
 

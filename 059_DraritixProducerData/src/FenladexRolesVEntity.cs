@@ -17,7 +17,7 @@ namespace Draritix.Producer.Data
     /// The factory comes from DataContext.Current at construction time, so an entity built under
     /// one context keeps that context's factory even if the current context later changes.
     /// </summary>
-    public FenladexRolesVEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<object> values) : base(DataContext.Current.FenladexRolesVFactory, pointInTime, fields, values)
+    public FenladexRolesVEntity(DateTime? pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null) : base(DataContext.Current.FenladexRolesVFactory, pointInTime, fields, values)
     {
     }
 

@@ -14,7 +14,7 @@ namespace Draritix.Producer.Data
         /// <param name="pointInTime">Point in time value to use.</param>
         /// <param name="fields">Contents for fields part.</param>
         /// <param name="values">Values for fields part.</param>
-        public FenladexTableColumnsVEntity(DateTime? pointInTime, System.Collections.Generic.List<FieldDefinition> fields, System.Collections.Generic.List<object> values) :
+        public FenladexTableColumnsVEntity(DateTime? pointInTime = null, System.Collections.Generic.List<FieldDefinition> fields = null, System.Collections.Generic.List<object> values = null) :
             base(DataContext.Current.FenladexTableColumnsVFactory, pointInTime, fields, values)
         { }
 

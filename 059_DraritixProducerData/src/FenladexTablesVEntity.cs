@@ -22,7 +22,7 @@ namespace Draritix.Producer.Data
         /// <param name="values">
         /// Values of the row, corresponding to the position in <paramref name="fields"/>.
         /// </param>
-        public FenladexTablesVEntity( DateTime? pointInTime, List<FieldDefinition> fields, List<object> values ) : 
+        public FenladexTablesVEntity( DateTime? pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null ) : 
             base(DataContext.Current.FenladexTablesVFactory, pointInTime, fields, values)
         {
         }

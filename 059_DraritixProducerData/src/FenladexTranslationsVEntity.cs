@@ -15,7 +15,7 @@ namespace Draritix.Producer.Data
         /// the base as they stand, and each value is read through the field definition at the same
         /// position.
         /// </summary>
-        public FenladexTranslationsVEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<object> values)
+        public FenladexTranslationsVEntity(DateTime? pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null)
             : base(DataContext.Current.FenladexTranslationsVFactory, pointInTime, fields, values)
         {
         }

@@ -14,7 +14,7 @@ namespace Draritix.Producer.Data
         /// must be set and must expose FenladexUserRolesVFactory. Otherwise construction fails before
         /// any field is read.
         /// </summary>
-        public FenladexUserRolesVEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<object> values)
+        public FenladexUserRolesVEntity(DateTime? pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null)
             : base(DataContext.Current.FenladexUserRolesVFactory, pointInTime, fields, values)
         {
         }

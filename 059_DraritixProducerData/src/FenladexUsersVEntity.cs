@@ -12,7 +12,7 @@ public class FenladexUsersVEntity : EntityBase {
    /// The factory is taken from DataContext.Current when the entity is built, so an entity created
    /// with no current context set fails here rather than on first field access.
    /// </summary>
-   public FenladexUsersVEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<object> values)
+   public FenladexUsersVEntity(DateTime? pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null)
              : base(DataContext.Current.FenladexUsersVFactory, pointInTime, fields, values) { }
 
         /// <summary>

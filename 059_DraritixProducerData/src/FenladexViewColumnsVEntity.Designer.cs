@@ -190,9 +190,9 @@ namespace Draritix.Producer.Data
     /// </summary>
     public class FenladexViewColumnsVEntity : Draritix.Data.EntityBase
     {
-        public FenladexViewColumnsVEntity(DateTime? pointInTime,
-                    List<FieldDefinition> fields,
-         List<Object> values) : base(DataContext.Current.FenladexViewColumnsVFactory, pointInTime, fields, values)
+        public FenladexViewColumnsVEntity(DateTime? pointInTime = null,
+                    List<FieldDefinition> fields = null,
+         List<Object> values = null) : base(DataContext.Current.FenladexViewColumnsVFactory, pointInTime, fields, values)
         {
         }
 

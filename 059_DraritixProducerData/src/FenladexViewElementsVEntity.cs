@@ -15,7 +15,7 @@ namespace Draritix.Producer.Data
         /// set before any row is built. The fields and values lists are passed to the base as given
         /// and are paired by position.
         /// </summary>
-        public FenladexViewElementsVEntity(Nullable<DateTime> pointInTime, List<FieldDefinition> fields, List<Object> values) : 
+        public FenladexViewElementsVEntity(Nullable<DateTime> pointInTime = null, List<FieldDefinition> fields = null, List<Object> values = null) : 
                 base(DataContext.Current.FenladexViewElementsVFactory, pointInTime, fields, values)
         {
         }

@@ -7,7 +7,7 @@ namespace Draritix.Producer.Data
     public class FenladexPartitionUsersVEntity
       : EntityBase
     {
-        public FenladexPartitionUsersVEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<object> values)
+        public FenladexPartitionUsersVEntity(DateTime? pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null)
             : base(DataContext.Current.FenladexPartitionUsersVFactory, pointInTime, fields, values)
         {
             // Default empty.

@@ -7,7 +7,7 @@ namespace Draritix.Producer.Data
     public class FenladexPartitionsVEntity
       : EntityBase
     {
-        public FenladexPartitionsVEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<object> values)
+        public FenladexPartitionsVEntity(DateTime? pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null)
             : base(DataContext.Current.FenladexPartitionsVFactory, pointInTime, fields, values)
         {
             // Default empty.
