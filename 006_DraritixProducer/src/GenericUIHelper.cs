@@ -150,6 +150,14 @@ public static class GenericUIHelper
     }
 
     /// <summary>
+    /// Opens a file or address (a web page, mailto: or tel:) with the program the system gives it, without waiting.
+    /// </summary>
+    public static void OpenFile(GlobalState owner, ExecutionOptions executionOptions, string fileName)
+    {
+        OpenFile(owner, executionOptions, fileName, null, false);
+    }
+
+    /// <summary>
     /// Opens a file or a URL with the program the operating system associates with it, optionally
     /// waiting until that program ends.
     /// </summary>

@@ -43,6 +43,11 @@ public class BooleanGroupByEvaluator: IGroupByEvaluator
 
   /// </summary>
 
+  public BooleanGroupByEvaluator()
+    : this(GlobalState.ForMethod(nameof(BooleanGroupByEvaluator)), new ExecutionOptions(nameof(BooleanGroupByEvaluator)))
+  {
+  }
+
   public BooleanGroupByEvaluator(GlobalState owner, ExecutionOptions executionOptions)
 
   {

@@ -34,6 +34,11 @@ public class CheckTabShowEventArgs: EventArgs
 
   /// <param name="executionOptions">Options to control the execution instance.</param>
 
+  public CheckTabShowEventArgs(IGenericUIComponent control)
+    : this(GlobalState.ForMethod(nameof(CheckTabShowEventArgs)), new ExecutionOptions(nameof(CheckTabShowEventArgs)), control)
+  {
+  }
+
   public CheckTabShowEventArgs(GlobalState owner, ExecutionOptions executionOptions, IGenericUIComponent control)
 
   {

@@ -41,6 +41,11 @@ public class DateTimeGroupByEvaluator: IGroupByEvaluator
 
   /// </summary>
 
+  public DateTimeGroupByEvaluator()
+    : this(GlobalState.ForMethod(nameof(DateTimeGroupByEvaluator)), new ExecutionOptions(nameof(DateTimeGroupByEvaluator)))
+  {
+  }
+
   public DateTimeGroupByEvaluator(GlobalState owner, ExecutionOptions executionOptions)
 
   {

@@ -8,6 +8,14 @@ namespace Draritix.Producer.Windows.Forms
     public static class Extensions
     {
         /// <summary>
+        /// Whether the text is null or empty, in the call form of the older screens.
+        /// </summary>
+        public static bool IsNullOrEmpty(this string value)
+        {
+            return string.IsNullOrEmpty(value);
+        }
+
+        /// <summary>
         /// Determins is is given type implements the given interface type.
         /// </summary>
         /// <param name="type">Type to check.</param>

@@ -25,6 +25,14 @@ public class ToolStripButtonCollection : IList<ToolStripItem>, INotifyPropertyCh
   
     /// <summary>   Constructor.    </summary>
     /// <param name="uiComponent">  The user interface component. </param>
+    /// <summary>
+    /// A collection whose buttons register their click handlers nowhere (no component to register them with).
+    /// </summary>
+    public ToolStripButtonCollection()
+      : this(null)
+    {
+    }
+
     public ToolStripButtonCollection(IEventHandlerHelper uiComponent)
     {
       _uiComponent = uiComponent;
