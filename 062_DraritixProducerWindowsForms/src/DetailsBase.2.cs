@@ -2054,7 +2054,7 @@ namespace Draritix.Producer.Windows.Forms
                     null,
                     DataContext.Current.Translations.fenladex_select_multiple_objects_of_same_type,
                     messageType: MessageType.Warning,
-                    logReference: "itgendee022");
+                    messageCode: "itgendee022");
 
                 return;
             }
@@ -3291,7 +3291,7 @@ namespace Draritix.Producer.Windows.Forms
                         executionOptions,
                         null,
                         DataContext.Current.Translations.fenladex_confirm_delete_row,
-                        logReference: "itgendee020");
+                        messageCode: "itgendee020");
 
                 // Only an explicit yes deletes. A cancelled or unanswered question leaves the row
                 // alone.

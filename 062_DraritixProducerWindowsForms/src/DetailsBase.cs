@@ -1558,7 +1558,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     if (summaryForm != null)
                     {
-                        if (UtilityBase.Current.IsUserPrivileged(summaryForm.Function))
+                        if (UtilityBase.Current.IsUserPrivileged(summaryForm.FunctionCode))
                         {
                             var summaryBase = UtilityBase.Current.FindParentOrSelf<ISummaryBase>(this);
 
@@ -1567,7 +1567,7 @@ namespace Draritix.Producer.Windows.Forms
                             // (compared by primary key only when both have one), or when the
                             // summary always asks for it.
                             if (summaryBase == null
-                                || !string.IsNullOrEmpty(summaryBase.Function) && !string.Equals(this.function, summaryBase.Function)
+                                || !string.IsNullOrEmpty(summaryBase.FunctionCode) && !string.Equals(this.function, summaryBase.FunctionCode)
                                 || summaryBase.Entity != null && summaryBase.Entity.PK.HasValue
                                     && this.entity != null && this.entity.PK.HasValue
                                     && summaryBase.Entity.PK != this.entity.PK
@@ -1611,7 +1611,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     if (editForm != null)
                     {
-                        if (UtilityBase.Current.IsUserPrivileged(editForm.Function, out isDefaultFunction))
+                        if (UtilityBase.Current.IsUserPrivileged(editForm.FunctionCode, out isDefaultFunction))
                         {
                             // Only the default function privilege enables editing. Other
                             // privileges that IsUserPrivileged grants do not show the button.

@@ -449,8 +449,8 @@ public class DetailsEditBaseForm<T0, E, F, EF, R, EI, DB> : AdvancedForm, IDataS
             executionOptions,
             null,
             DataContext.Current.Translations.fenladex_want_to_save_before_closing,
-            defaultAnswer: QuestionResult.No,
-            uiMode: "itgendee021");
+            defaultDecision: QuestionResult.No,
+            messageCode: "itgendee021");
 
           if (answer == QuestionResult.Yes)
           {

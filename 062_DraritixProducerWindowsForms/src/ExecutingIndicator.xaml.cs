@@ -38,10 +38,9 @@ namespace Draritix.Producer.Windows.Forms
       _executionOptions =
         Basics.ExecutionOptions.GetDefaultExecutionOptions(
           _globalState,
-          executionOptions: null,
-          procedureAssemblyOfCaller: null,
-          debugThisRequest: false,
-          returnMemberName: ".ctor");
+          parent: null,
+          assembly: null,
+          methodName: ".ctor");
 
       // Resources in the .xml also used by various tabs; merge to use.
       ThemeBootstrap.MergeDarkOverlay(Resources);

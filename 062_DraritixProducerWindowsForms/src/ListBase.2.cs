@@ -759,7 +759,7 @@ namespace Draritix.Producer.Windows.Forms
 
           if (summaryForm != null)
           {
-            if (UtilityBase.Current.IsUserPrivileged(summaryForm.Function))
+            if (UtilityBase.Current.IsUserPrivileged(summaryForm.FunctionCode))
             {
               ToolStripMenuItem cmos = new ToolStripMenuItem(
                 DataContext.Current.Translations.fenladex_open,
@@ -779,7 +779,7 @@ namespace Draritix.Producer.Windows.Forms
 
             // The add button and the edit menu item appear only when the add/edit form's function
             // is privileged and the out flag also allows it.
-            if (UtilityBase.Current.IsUserPrivileged(addEditForm.Function, out userAllowed))
+            if (UtilityBase.Current.IsUserPrivileged(addEditForm.FunctionCode, out userAllowed))
             {
               if (userAllowed)
               {

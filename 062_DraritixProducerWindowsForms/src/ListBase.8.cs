@@ -357,8 +357,8 @@ namespace Draritix.Producer.Windows.Forms
                     null,
                     DataContext.Current.Translations.fenladex_suppress_pk_error_messages_question,
                     messageType: MessageType.Warning,
-                    defaultResult: QuestionResult.Yes,
-                    questionId: "itgenlbe012") == QuestionResult.Yes;
+                    defaultDecision: QuestionResult.Yes,
+                    messageCode: "itgenlbe012") == QuestionResult.Yes;
             }
           }
 
@@ -494,8 +494,8 @@ namespace Draritix.Producer.Windows.Forms
               null,
               question,
               messageType: MessageType.Warning,
-              defaultResult: QuestionResult.No,
-              questionId: "itgenlbe013");
+              defaultDecision: QuestionResult.No,
+              messageCode: "itgenlbe013");
 
         if (result == QuestionResult.No)
         {

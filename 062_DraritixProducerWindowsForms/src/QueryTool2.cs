@@ -159,12 +159,12 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
     {
       try
       {
-        FileBasicUtility.EnsureDirectoryExists(_, __, directoryName: FileLocations.GetDraritixProductQueryToolCentralDirectory(_, __), useCached: false);
+        FileBasicUtility.EnsureDirectoryExists(_, __, directory: FileLocations.GetDraritixProductQueryToolCentralDirectory(_, __));
 
         string draritixQueryToolScriptsDirectory = FileLocations.GetDraritixQueryToolScriptsDirectory(_, __);
 
         // The scripts folder must exist before SetupScriptMenus enumerates it.
-        FileBasicUtility.EnsureDirectoryExists(_, __, draritixQueryToolScriptsDirectory, useCached: false);
+        FileBasicUtility.EnsureDirectoryExists(_, __, draritixQueryToolScriptsDirectory);
 
         string draritixProductQueryToolCentralDirectory = Path.Combine( FileLocations.GetDraritixProductQueryToolCentralDirectory( _, __ ), FileNameSqlHistory );
 

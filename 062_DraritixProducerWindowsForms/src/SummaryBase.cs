@@ -556,8 +556,8 @@ public abstract partial class SummaryBase<C, E, F, EF, R> : AdvancedControl, IDo
             // A tab is skipped when it has a function the user lacks and either all access is
             // denied or it is not an edit control. So a user without the privilege still sees an
             // edit control unless denyAll is set. The same rule is repeated in each branch below.
-            if (!string.IsNullOrEmpty(dataSourceEntity.Function) &&
-              !UtilityBase.Current.IsUserPrivileged(dataSourceEntity.Function, out var denyAll) && (denyAll || !dataSourceEntity.IsEditControl))
+            if (!string.IsNullOrEmpty(dataSourceEntity.FunctionCode) &&
+              !UtilityBase.Current.IsUserPrivileged(dataSourceEntity.FunctionCode, out var denyAll) && (denyAll || !dataSourceEntity.IsEditControl))
             { // Tab niet laden
               continue;
             }
@@ -662,8 +662,8 @@ public abstract partial class SummaryBase<C, E, F, EF, R> : AdvancedControl, IDo
           else if (c as IDataSourceEntityToCollection<C, E, F, EF, R> != null)
           {
             var dataSourceEntity = (IDataSourceEntityToCollection<C, E, F, EF, R>)c;
-            if (!string.IsNullOrEmpty(dataSourceEntity.Function) &&
-              !UtilityBase.Current.IsUserPrivileged(dataSourceEntity.Function, out var denyAll) && (denyAll || !dataSourceEntity.IsEditControl))
+            if (!string.IsNullOrEmpty(dataSourceEntity.FunctionCode) &&
+              !UtilityBase.Current.IsUserPrivileged(dataSourceEntity.FunctionCode, out var denyAll) && (denyAll || !dataSourceEntity.IsEditControl))
             { // Tab niet laden
               continue;
             }
@@ -733,8 +733,8 @@ public abstract partial class SummaryBase<C, E, F, EF, R> : AdvancedControl, IDo
           else if (c as IDetailsBase != null)
           {
             var details = (IDetailsBase)c;
-            if (!string.IsNullOrEmpty(details.Function) &&
-              !UtilityBase.Current.IsUserPrivileged(details.Function, out var denyAll) && (denyAll || !details.IsEditControl))
+            if (!string.IsNullOrEmpty(details.FunctionCode) &&
+              !UtilityBase.Current.IsUserPrivileged(details.FunctionCode, out var denyAll) && (denyAll || !details.IsEditControl))
             { // Tab niet laden
               continue;
             }
@@ -831,8 +831,8 @@ public abstract partial class SummaryBase<C, E, F, EF, R> : AdvancedControl, IDo
           else if (c as IListBase != null)
           {
             var listBase = (IListBase)c;
-            if (!string.IsNullOrEmpty(listBase.Function) &&
-              !UtilityBase.Current.IsUserPrivileged(listBase.Function, out var denyAll) && (denyAll || !listBase.IsEditControl))
+            if (!string.IsNullOrEmpty(listBase.FunctionCode) &&
+              !UtilityBase.Current.IsUserPrivileged(listBase.FunctionCode, out var denyAll) && (denyAll || !listBase.IsEditControl))
             { // Tab niet laden
               continue;
             }

@@ -135,13 +135,13 @@ namespace Draritix.Producer.Windows.Forms
                                         {
                                             // Controls with a null or empty Function are
                                             // constructed but never registered.
-                                            if (!string.IsNullOrEmpty(ucu1.Function))
+                                            if (!string.IsNullOrEmpty(ucu1.FunctionCode))
                                             {
                                                 // When a function code is already registered, an
                                                 // ArgumentException is swallowed. The type
                                                 // registered first keeps the code, so the result
                                                 // depends on assembly and type order.
-                                                functionTypes.AddSafe(ucu1.Function, type);
+                                                functionTypes.AddSafe(ucu1.FunctionCode, type);
                                                 foundFunctions += 1;
                                             }
                                         }
@@ -217,9 +217,9 @@ namespace Draritix.Producer.Windows.Forms
                                     
                                     try
                                     {
-                                        if (!string.IsNullOrEmpty(dcu1.Function))
+                                        if (!string.IsNullOrEmpty(dcu1.FunctionCode))
                                         {
-                                            functionTypes.AddSafe(dcu1.Function, type);
+                                            functionTypes.AddSafe(dcu1.FunctionCode, type);
                                             foundFunctions += 1;
                                         }
 
