@@ -12,6 +12,8 @@ namespace Draritix.Producer.Data
         private FenladexAttributeRulesVRelations()
             : base()
         {
+            // The relations that the screens follow: to the rows that hold this row's key, and from the row whose key this row holds.
+            this.AddSafe("AreFromFenladexTablesVUsingTbeId", new EntityRelation("AreFromFenladexTablesVUsingTbeId", false, DataContext.Current.FenladexAttributeRulesVFactory, new EntityField[] { FenladexAttributeRulesVFields.Current.tbe_id }, "FenladexAttributeRulesV", DataContext.Current.FenladexTablesVFactory, new EntityField[] { FenladexTablesVFields.Current.tbe_id }, "FenladexTablesV"));
         }
 
         public static FenladexAttributeRulesVRelations Current
@@ -26,5 +28,11 @@ namespace Draritix.Producer.Data
                 return current;
             }
         }
+
+        /// <summary>
+        /// The relation from FenladexAttributeRulesV to the FenladexTablesV row whose tbe_id it holds.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public EntityRelation AreFromFenladexTablesVUsingTbeId => this["AreFromFenladexTablesVUsingTbeId"];
     }
 }

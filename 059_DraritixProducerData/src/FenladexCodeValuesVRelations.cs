@@ -12,6 +12,8 @@ namespace Draritix.Producer.Data
         private FenladexCodeValuesVRelations()
             : base()
         {
+            // The relations that the screens follow: to the rows that hold this row's key, and from the row whose key this row holds.
+            this.AddSafe("CveFromFenladexCodesVUsingCdeId", new EntityRelation("CveFromFenladexCodesVUsingCdeId", false, DataContext.Current.FenladexCodeValuesVFactory, new EntityField[] { FenladexCodeValuesVFields.Current.cde_id }, "FenladexCodeValuesV", DataContext.Current.FenladexCodesVFactory, new EntityField[] { FenladexCodesVFields.Current.cde_id }, "FenladexCodesV"));
         }
 
         public static FenladexCodeValuesVRelations Current
@@ -26,5 +28,11 @@ namespace Draritix.Producer.Data
                 return current;
             }
         }
+
+        /// <summary>
+        /// The relation from FenladexCodeValuesV to the FenladexCodesV row whose cde_id it holds.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public EntityRelation CveFromFenladexCodesVUsingCdeId => this["CveFromFenladexCodesVUsingCdeId"];
     }
 }

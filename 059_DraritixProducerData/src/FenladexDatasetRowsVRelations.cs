@@ -12,6 +12,8 @@ namespace Draritix.Producer.Data
         private FenladexDatasetRowsVRelations()
             : base()
         {
+            // The relations that the screens follow: to the rows that hold this row's key, and from the row whose key this row holds.
+            this.AddSafe("DrwFromFenladexDatasetsVUsingDstId", new EntityRelation("DrwFromFenladexDatasetsVUsingDstId", false, DataContext.Current.FenladexDatasetRowsVFactory, new EntityField[] { FenladexDatasetRowsVFields.Current.dst_id }, "FenladexDatasetRowsV", DataContext.Current.FenladexDatasetsVFactory, new EntityField[] { FenladexDatasetsVFields.Current.dst_id }, "FenladexDatasetsV"));
         }
 
         public static FenladexDatasetRowsVRelations Current
@@ -26,5 +28,11 @@ namespace Draritix.Producer.Data
                 return current;
             }
         }
+
+        /// <summary>
+        /// The relation from FenladexDatasetRowsV to the FenladexDatasetsV row whose dst_id it holds.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public EntityRelation DrwFromFenladexDatasetsVUsingDstId => this["DrwFromFenladexDatasetsVUsingDstId"];
     }
 }

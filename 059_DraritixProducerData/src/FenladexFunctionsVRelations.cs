@@ -12,6 +12,8 @@ namespace Draritix.Producer.Data
         private FenladexFunctionsVRelations()
             : base()
         {
+            // The relations that the screens follow: to the rows that hold this row's key, and from the row whose key this row holds.
+            this.AddSafe("FtnToFenladexRoleFunctionsVUsingFtnId", new EntityRelation("FtnToFenladexRoleFunctionsVUsingFtnId", true, DataContext.Current.FenladexFunctionsVFactory, new EntityField[] { FenladexFunctionsVFields.Current.ftn_id }, "FenladexFunctionsV", DataContext.Current.FenladexRoleFunctionsVFactory, new EntityField[] { FenladexRoleFunctionsVFields.Current.ftn_id }, "FenladexRoleFunctionsV"));
         }
 
         public static FenladexFunctionsVRelations Current
@@ -26,5 +28,11 @@ namespace Draritix.Producer.Data
                 return current;
             }
         }
+
+        /// <summary>
+        /// The relation from FenladexFunctionsV to the FenladexRoleFunctionsV rows that hold its ftn_id.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public EntityRelation FtnToFenladexRoleFunctionsVUsingFtnId => this["FtnToFenladexRoleFunctionsVUsingFtnId"];
     }
 }

@@ -12,6 +12,8 @@ namespace Draritix.Producer.Data
         private FenladexIndexesVRelations()
             : base()
         {
+            // The relations that the screens follow: to the rows that hold this row's key, and from the row whose key this row holds.
+            this.AddSafe("IdxFromFenladexTablesVUsingTbeId", new EntityRelation("IdxFromFenladexTablesVUsingTbeId", false, DataContext.Current.FenladexIndexesVFactory, new EntityField[] { FenladexIndexesVFields.Current.tbe_id }, "FenladexIndexesV", DataContext.Current.FenladexTablesVFactory, new EntityField[] { FenladexTablesVFields.Current.tbe_id }, "FenladexTablesV"));
         }
 
         public static FenladexIndexesVRelations Current
@@ -26,5 +28,11 @@ namespace Draritix.Producer.Data
                 return current;
             }
         }
+
+        /// <summary>
+        /// The relation from FenladexIndexesV to the FenladexTablesV row whose tbe_id it holds.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public EntityRelation IdxFromFenladexTablesVUsingTbeId => this["IdxFromFenladexTablesVUsingTbeId"];
     }
 }

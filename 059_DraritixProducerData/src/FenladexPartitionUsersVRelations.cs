@@ -12,6 +12,8 @@ namespace Draritix.Producer.Data
         private FenladexPartitionUsersVRelations()
             : base()
         {
+            // The relations that the screens follow: to the rows that hold this row's key, and from the row whose key this row holds.
+            this.AddSafe("PurFromFenladexUsersVUsingUsrId", new EntityRelation("PurFromFenladexUsersVUsingUsrId", false, DataContext.Current.FenladexPartitionUsersVFactory, new EntityField[] { FenladexPartitionUsersVFields.Current.usr_id }, "FenladexPartitionUsersV", DataContext.Current.FenladexUsersVFactory, new EntityField[] { FenladexUsersVFields.Current.usr_id }, "FenladexUsersV"));
         }
 
         public static FenladexPartitionUsersVRelations Current
@@ -26,5 +28,11 @@ namespace Draritix.Producer.Data
                 return current;
             }
         }
+
+        /// <summary>
+        /// The relation from FenladexPartitionUsersV to the FenladexUsersV row whose usr_id it holds.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public EntityRelation PurFromFenladexUsersVUsingUsrId => this["PurFromFenladexUsersVUsingUsrId"];
     }
 }

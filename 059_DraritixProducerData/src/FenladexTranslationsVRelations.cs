@@ -12,6 +12,8 @@ namespace Draritix.Producer.Data
         private FenladexTranslationsVRelations()
             : base()
         {
+            // The relations that the screens follow: to the rows that hold this row's key, and from the row whose key this row holds.
+            this.AddSafe("TlnFromFenladexApnLanguagesVUsingAleId", new EntityRelation("TlnFromFenladexApnLanguagesVUsingAleId", false, DataContext.Current.FenladexTranslationsVFactory, new EntityField[] { FenladexTranslationsVFields.Current.ale_id }, "FenladexTranslationsV", DataContext.Current.FenladexApnLanguagesVFactory, new EntityField[] { FenladexApnLanguagesVFields.Current.ale_id }, "FenladexApnLanguagesV"));
         }
 
         public static FenladexTranslationsVRelations Current
@@ -26,5 +28,11 @@ namespace Draritix.Producer.Data
                 return current;
             }
         }
+
+        /// <summary>
+        /// The relation from FenladexTranslationsV to the FenladexApnLanguagesV row whose ale_id it holds.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public EntityRelation TlnFromFenladexApnLanguagesVUsingAleId => this["TlnFromFenladexApnLanguagesVUsingAleId"];
     }
 }
