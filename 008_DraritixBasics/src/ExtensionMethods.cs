@@ -297,6 +297,13 @@ public static class ExtensionMethods
         => value == null || value.Length <= maxLength ? value : value.Substring(0, maxLength);
 
     /// <summary>
+    /// The text cut to at most <paramref name="maxLength"/> characters, ending with an ellipsis when it was cut; null
+    /// stays null.
+    /// </summary>
+    public static string TruncateWithEllipsis(this string value, int maxLength)
+        => value.Truncate(maxLength, "...");
+
+    /// <summary>
     /// The text cut to at most <paramref name="maxLength"/> characters, ending with
     /// <paramref name="suffix"/> when it was cut, such as "A long na (fitted)"; null stays null.
     /// </summary>

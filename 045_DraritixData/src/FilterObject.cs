@@ -101,7 +101,7 @@ namespace Draritix.Data
       /// Adds a filter on a field with a second value (the upper bound of a range) and a logical operator to the
       /// default group; returns the filter.
       /// </summary>
-      public Filter Add(EntityField field, CompareOperator compareOperator, object val, object val2, LogicalOperator logicalOperator, EquationOperation equationOperation)
+      public Filter Add(EntityField field, CompareOperator compareOperator, object val, object val2, LogicalOperator logicalOperator = LogicalOperator.And, EquationOperation equationOperation = EquationOperation.None)
       {
          return Add(new Filter(field, compareOperator, val, val2, logicalOperator, null, equationOperation));
       }

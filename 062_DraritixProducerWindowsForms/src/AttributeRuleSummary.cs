@@ -25,7 +25,6 @@ namespace Draritix.Producer.Windows.Forms {
         dataSources.AddEntity<Draritix.Producer.Windows.Forms.Details.AttributeRuleDetails>(
             null, null
           , true
-          , "AttributeRulesV entity - 0" 
           );
 
       // Reaches the table that owns the rule through the TbeId relation and opens it in

@@ -25,7 +25,6 @@ namespace Draritix.Producer.Windows.Forms {
         dataSources.AddEntity<Draritix.Producer.Windows.Forms.Details.CodeValueDetails>(
             null, null
           , true
-          , "CodeValuesV entity - 0" 
           );
 
       // Adds the owning code through the CdeId relation, so a row can open its parent in

@@ -25,7 +25,6 @@ namespace Draritix.Producer.Windows.Forms {
         dataSources.AddEntity<Draritix.Producer.Windows.Forms.Details.DatasetMappingDetails>(
             null, null
           , true
-          , "DatasetMappingsV entity - 0" 
           );
 
       // The first parent is the dataset, reached through the DstId relation and opened in

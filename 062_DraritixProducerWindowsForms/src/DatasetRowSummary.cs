@@ -32,7 +32,6 @@ namespace Draritix.Producer.Windows.Forms {
         dataSources.AddEntity<Draritix.Producer.Windows.Forms.Details.DatasetRowDetails>(
             null, null
           , true
-          , "DatasetRowsV entity - 0" 
           );
     }
 

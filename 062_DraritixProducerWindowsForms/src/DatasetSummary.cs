@@ -24,7 +24,6 @@ namespace Draritix.Producer.Windows.Forms {
         dataSources.AddEntity<Draritix.Producer.Windows.Forms.Details.DatasetDetails>(
             null, null
           , true
-          , "DatasetsV entity - 0" 
           );
 
       // Parent application, reached through the ApnId relation and opened in ApplicationDetails.

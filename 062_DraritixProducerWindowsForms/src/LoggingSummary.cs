@@ -24,7 +24,6 @@ namespace Draritix.Producer.Windows.Forms {
         dataSources.AddEntity<Draritix.Producer.Windows.Forms.Details.LoggingDetails>(
             null, null
           , true
-          , "LoggingV entity - 0" 
           );
     }
 

@@ -25,7 +25,6 @@ namespace Draritix.Producer.Windows.Forms {
         dataSources.AddEntity<Draritix.Producer.Windows.Forms.Details.PreferencesDetails>(
             null, null
           , true
-          , "ContextSettingsV entity - 0" 
           );
     }
 

@@ -28,6 +28,14 @@ namespace Draritix.Producer.Windows.Forms
             return definition;
         }
 
+        /// <summary>
+        /// A category of the entity type's grid, keyed by its name (the grids of that form name each category once).
+        /// </summary>
+        public PropertyCategoryDefinition Add(Type entityType, String name)
+        {
+            return Add(name, name);
+        }
+
         /// <summary />
         public PropertyCategoryDefinition DefaultCategory
         {

@@ -25,7 +25,6 @@ namespace Draritix.Producer.Windows.Forms {
         dataSources.AddEntity<Draritix.Producer.Windows.Forms.Details.RefConstraintVvRDetails>(
             null, null
           , true
-          , "RefConstraintsV entity - 0" 
           );
     }
 

@@ -81,6 +81,14 @@ namespace Draritix.Producer.Windows.Forms
       return ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, exceptionRaised, askContinue, customErrorMessage, showErrorToUser, parameters);
     }
 
+    /// <summary>
+    /// Handles an unexpected error known by its message only (as the program's hook mediators pass it on).
+    /// </summary>
+    public bool HandleUnexpectedException(string message, bool askContinue = false, string customErrorMessage = null, bool showErrorToUser = true)
+    {
+      return HandleUnexpectedException(new Exception(message), askContinue, customErrorMessage, showErrorToUser);
+    }
+
     // The members that the screens call on the utility in the forms of the program's utilities (057's and 060's
     // overrides give their forms): what each program holds itself is abstract, the rest hands on to the helpers
     // that do the work under the utility's state.
@@ -170,6 +178,31 @@ namespace Draritix.Producer.Windows.Forms
     }
 
     /// <summary>
+    /// Connects to the repository when not connected yet, as UtilityBaseCore does under the utility's state, unless
+    /// the program connects in its own way.
+    /// </summary>
+    public virtual bool CheckConnection(bool forceReconnect = false, bool silent = false)
+    {
+      return CheckConnection(owner, executionOptions, forceReconnect, silent);
+    }
+
+    /// <summary>
+    /// Shows the configuration dialog; true when the user confirms it.
+    /// </summary>
+    public virtual bool OpenConfigurationDialog()
+    {
+      using (var form = new ConfigurationForm())
+      {
+        return form.ShowDialog() == System.Windows.Forms.DialogResult.OK;
+      }
+    }
+
+    public bool OpenConfigurationDialog(GlobalState owner, ExecutionOptions executionOptions)
+    {
+      return OpenConfigurationDialog();
+    }
+
+    /// <summary>
     /// The configuration panes that the program adds to the configuration dialog; none unless it adds some.
     /// </summary>
     public virtual IEnumerable<IConfigurationPane> GetCustomConfigurationPanes(GlobalState owner, ExecutionOptions executionOptions)
@@ -190,6 +223,52 @@ namespace Draritix.Producer.Windows.Forms
     public virtual ISummaryBaseForm CreateFunctionAuthorizationsSummaryForm(GlobalState owner, ExecutionOptions executionOptions, string functionCode)
     {
       return null;
+    }
+
+    /// <summary>
+    /// Shows the about box of the program.
+    /// </summary>
+    public void ShowAboutDialog()
+    {
+      using (var about = new AboutBox())
+      {
+        about.ShowDialog();
+      }
+    }
+
+    public void ShowAboutDialog(GlobalState owner, ExecutionOptions executionOptions)
+    {
+      ShowAboutDialog();
+    }
+
+    /// <summary>
+    /// The address of the function's icon, as the repository's functions hold it; null for none.
+    /// </summary>
+    public string GetIconUrlFromFunction(GlobalState owner, ExecutionOptions executionOptions, string function)
+    {
+      if (string.IsNullOrEmpty(function))
+      {
+        return null;
+      }
+
+      var filter = new FilterObject();
+
+      filter.Add(Draritix.Producer.Data.FenladexFunctionsVFields.Current.ftn_code, CompareOperator.Equals, function);
+
+      return Draritix.Producer.Data.DataContext.Current.FenladexFunctionsVFactory.FetchSingle(filter)?.ftn_icon_url;
+    }
+
+    public string GetIconUrlFromFunction(string function)
+    {
+      return GetIconUrlFromFunction(owner, executionOptions, function);
+    }
+
+    /// <summary>
+    /// The icon of the bitmap (a form's icon made of an entity's image); null for none.
+    /// </summary>
+    public System.Drawing.Icon ConvertBitmapToIcon(System.Drawing.Image image)
+    {
+      return image == null ? null : System.Drawing.Icon.FromHandle((image as System.Drawing.Bitmap ?? new System.Drawing.Bitmap(image)).GetHicon());
     }
 
     /// <summary>

@@ -293,6 +293,7 @@ namespace Infragistics.Win.UltraWinListView
     {
         public string Key { get; set; }
         public object Tag { get; set; }
+        public Infragistics.Win.Appearance Appearance { get; } = new Infragistics.Win.Appearance();
     }
 
     public class UltraListViewItem : UltraListViewItemBase

@@ -16,6 +16,9 @@ namespace Infragistics.Win.UltraWinDataSource
         public Type DataType { get; set; }
         public object Tag { get; set; }
         public object DefaultValue { get; set; }
+        internal UltraDataColumnsCollection Collection { get; set; }
+        /// <summary>The position of the column in its band's columns; -1 when in none.</summary>
+        public int Index => Collection?.IndexOf(this) ?? -1;
     }
 
     public class UltraDataColumnsCollection : IEnumerable<UltraDataColumn>
@@ -31,11 +34,13 @@ namespace Infragistics.Win.UltraWinDataSource
 
         public bool Exists(string key) => this[key] != null;
 
+        public int IndexOf(UltraDataColumn column) => columns.IndexOf(column);
+
         public UltraDataColumn Add(string key) => Add(key, typeof(string));
 
         public UltraDataColumn Add(string key, Type dataType)
         {
-            var column = new UltraDataColumn(key, dataType);
+            var column = new UltraDataColumn(key, dataType) { Collection = this };
             columns.Add(column);
             owner.OnChanged();
             return column;

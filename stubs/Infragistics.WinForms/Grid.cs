@@ -750,6 +750,8 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridRow this[int index] => rows[index];
         public int FilteredInRowCount => rows.Count(r => !r.IsFilteredOut);
         public int VisibleRowCount => rows.Count(r => !r.Hidden);
+        /// <summary>Whether the user changed the add row (kept as the screens set it).</summary>
+        public bool AddRowModifiedByUser { get; set; }
 
         internal void Add(UltraGridRow row) => rows.Add(row);
 

@@ -49,6 +49,10 @@ namespace ScintillaNET
         public int Count => styles.Length;
         public Style Default => styles[Style.Default];
         public Style LineNumber => styles[Style.LineNumber];
+        public Style BraceLight => styles[Style.BraceLight];
+        public Style BraceBad => styles[Style.BraceBad];
+        public Style ControlChar => styles[Style.ControlChar];
+        public Style IndentGuide => styles[Style.IndentGuide];
         public Style LastPredefined => styles[Style.LastPredefined];
         public Style Max => styles[Style.Max];
 

@@ -91,6 +91,14 @@ namespace Draritix.Data
         }
 
         /// <summary>
+        /// The entities that a filter selects, with the paging steps left unset (null) for none.
+        /// </summary>
+        public C FetchMulti(FilterObject filterObject, bool fetchCountFirst, int? pagingSteps, bool fetchCount)
+        {
+            return FetchMulti(filterObject, fetchCountFirst, pagingSteps ?? 0, fetchCount);
+        }
+
+        /// <summary>
         /// Reads the single entity that a query object selects, through the connection manager of the current data context.
         /// </summary>
         public E FetchSingle(GlobalState owner, ExecutionOptions executionOptions, QueryObject queryObject)
@@ -256,6 +264,14 @@ namespace Draritix.Data
         }
 
         public abstract E CreateEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<Object> values);
+
+        /// <summary>
+        /// A new entity (of no row), in the call form of the newer screens.
+        /// </summary>
+        public E CreateEntity(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            return CreateEntity(null, null, null);
+        }
 
         private E GetSingleFromDataReader(ResultSet result, FilterObject filterObject)
         {
