@@ -426,6 +426,19 @@ public class SqlHistoryStore
     public SqlHistoryEntry this[int index] => Items[index];
 
     /// <summary>
+    /// Loads the history from the file and saves it, in the call forms of the Query Tool's older screens.
+    /// </summary>
+    public void LoadHistory(string fileName)
+    {
+        LoadHistory(GlobalState.ForMethod(nameof(LoadHistory)), new ExecutionOptions(nameof(LoadHistory)), fileName);
+    }
+
+    public void SaveHistory()
+    {
+        SaveHistory(GlobalState.ForMethod(nameof(SaveHistory)), new ExecutionOptions(nameof(SaveHistory)));
+    }
+
+    /// <summary>
     /// Stores a statement that completed, in the form of the Query Tool's older screens: its duration, the rows it
     /// affected, its start (local time) and name.
     /// </summary>

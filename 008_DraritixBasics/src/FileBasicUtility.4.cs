@@ -11,6 +11,14 @@ namespace Draritix.Basics;
 public static partial class FileBasicUtility
 {
   /// <summary>
+  /// Reads the bytes of a file, sharing it for reading only, in the call form of the screens.
+  /// </summary>
+  public static byte[] ReadAllBytesFromFile(GlobalState owner, ExecutionOptions executionOptions, string path)
+  {
+    return ReadAllBytesFromFile(owner, executionOptions, path, FileShare.Read);
+  }
+
+  /// <summary>
   /// Read from file.
   /// </summary>
   /// <param name="owner">Technical owner of all spawned resources.</param>

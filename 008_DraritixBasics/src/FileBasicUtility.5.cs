@@ -313,6 +313,14 @@ namespace Draritix.Basics
         }
 
         /// <summary>
+        /// Writes the bytes to a file that is kept (no temporary file), in the call form of the screens.
+        /// </summary>
+        public static void WriteAllBytesToFile(GlobalState owner, ExecutionOptions executionOptions, string path, byte[] contents)
+        {
+            WriteAllBytesToFile(owner, executionOptions, path, contents, false);
+        }
+
+        /// <summary>
         /// Writes the bytes to the specified physical file, contains retries to bolster resilience under high-concurrency scenarios.
         /// </summary>
         /// <param name="owner">Stateful information </param>

@@ -272,6 +272,38 @@ namespace Draritix.Producer.Windows.Forms
     }
 
     /// <summary>
+    /// Opens an address, the maker's website and the preferences dialog, and raises an add-in event, under the
+    /// utility's state (the older screens' call forms).
+    /// </summary>
+    public void OpenUrl(string url)
+    {
+      OpenUrl(owner, executionOptions, url);
+    }
+
+    public void OpenDraritixWebsite()
+    {
+      OpenDraritixWebsite(owner, executionOptions);
+    }
+
+    public bool OpenPreferencesDialog()
+    {
+      return OpenPreferencesDialog(owner, executionOptions);
+    }
+
+    public void RaiseAddInEvent(string eventCode, string functionCode, object control, IEntity entity = null, IEntityCollection collection = null)
+    {
+      RaiseAddInEvent(owner, executionOptions, eventCode, functionCode, control, entity, collection);
+    }
+
+    /// <summary>
+    /// The image with a border, as WindowsUIHelper draws it under the utility's state.
+    /// </summary>
+    public System.Drawing.Image AddBorderToImage(System.Drawing.Image originalImage)
+    {
+      return WindowsUIHelper.AddBorderToImage(owner, executionOptions, originalImage);
+    }
+
+    /// <summary>
     /// The value as the type asked for; null when it is of another type.
     /// </summary>
     public T AsType<T>(object value) where T : class
