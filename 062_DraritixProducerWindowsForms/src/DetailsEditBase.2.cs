@@ -249,11 +249,11 @@ namespace Draritix.Producer.Windows.Forms
                       //
                       AdvancedLabel al = CreateLabelControl(true);
 
-                      if (cellDefinition.LabelPrefixImageType != LabelPrefixImageType.None) {
+                      if (cellDefinition.LabelPrefixImage != LabelPrefixImageType.None) {
                         // With a prefix image, the returned wrapper control goes into the grid
                         // instead of the bare label. al is still configured and kept as
                         // LabelControl.
-                        Control controlWithImagePrefix = UtilityBase.Current.CreateLabelWithImagePrefix(al, cellDefinition.LabelPrefixImageType);
+                        Control controlWithImagePrefix = UtilityBase.Current.CreateLabelWithImagePrefix(al, cellDefinition.LabelPrefixImage);
 
                         l.Controls.Add(controlWithImagePrefix, colPosition, rowPosition);
                       } else {

@@ -28,6 +28,11 @@ namespace Draritix.Producer.Windows.Forms
         public Image Image { get; set; }
         public object Tag { get; set; }
         public string TipText { get; set; }
+
+        /// <summary>
+        /// The handler of a click on the entry's menu item; null for the list's shared handler.
+        /// </summary>
+        public System.EventHandler ClickEventHandler { get; set; }
     }
 
     /// <summary>

@@ -21,7 +21,7 @@ namespace Draritix.Windows.Forms
         /// </summary>
         /// <param name="control">Control to set the text of</param>
         /// <param name="text">Value to translate and set as text</param>
-        public static void SetText(Control control, string text)
+        public static void SetText(this Control control, string text)
         {
             // Every call adds another subscription and another Disposed handler, and errors during
             // this are swallowed.
