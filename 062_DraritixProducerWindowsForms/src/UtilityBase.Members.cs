@@ -304,6 +304,40 @@ namespace Draritix.Producer.Windows.Forms
     }
 
     /// <summary>
+    /// The title of a window: the program's name with the text and, when given, the parameter (such as the object
+    /// shown), in the window name formats of the resources.
+    /// </summary>
+    public string FormatWindowTitle(string text, string parameter = null)
+    {
+      if (!string.IsNullOrEmpty(parameter))
+      {
+        return string.Format(Properties.Resources.WindowNameFormatWithName, ApplicationName, text, parameter);
+      }
+
+      return string.IsNullOrEmpty(text) ? ApplicationName : string.Format(Properties.Resources.WindowNameFormat, ApplicationName, text);
+    }
+
+    /// <summary>
+    /// The title of a screen's window for an entity: its title with the entity's label.
+    /// </summary>
+    public string GetDefaultGenericTitle(string title, IEntity item)
+    {
+      return FormatWindowTitle(title, item?.Label);
+    }
+
+    /// <summary>
+    /// The image that stands for no image (one instance, so that the screens can tell it by reference), the one
+    /// shown for an image that could not be found, and that of the information buttons unless the program gives its own.
+    /// </summary>
+    public System.Drawing.Image DefaultEmptyImage => defaultEmptyImage ?? (defaultEmptyImage = new System.Drawing.Bitmap(1, 1));
+
+    private System.Drawing.Image defaultEmptyImage;
+
+    public System.Drawing.Image DefaultCouldNotFindImage => Properties.Resources.unknown_image_32;
+
+    public virtual System.Drawing.Image InformationButtonImage => Properties.Resources.help_16;
+
+    /// <summary>
     /// The value as the type asked for; null when it is of another type.
     /// </summary>
     public T AsType<T>(object value) where T : class
