@@ -3365,6 +3365,11 @@ namespace Draritix.Producer.Windows.Forms
       }
     }
 
+    /// <summary>
+    /// The container of the components (data source, menus, timers) that InitializeComponent creates.
+    /// </summary>
+    private System.ComponentModel.IContainer components = new System.ComponentModel.Container();
+
     private void InitializeComponent()
     {
       this.statusStrip = new System.Windows.Forms.StatusStrip();

@@ -2,6 +2,11 @@ namespace Draritix.Producer.Windows.Forms
 {
   partial class QueryToolTrace
   {
+    /// <summary>
+    /// The container of the components (binding source, timer) of the trace view.
+    /// </summary>
+    private System.ComponentModel.IContainer components = new System.ComponentModel.Container();
+
     #region Component Designer generated code
 
     private void InitializeComponent()
