@@ -57,6 +57,7 @@ namespace Draritix.Producer.Windows.Forms
             string title = null,
             int? columnWidth = null,
             ColumnOptions cellOptions = ColumnOptions.None,
+            ColumnOptions columnOptions = ColumnOptions.None,
             bool isSortable = true,
             IFactory picklist = null,
             DatabaseColumn picklistValueField = null,
@@ -64,7 +65,7 @@ namespace Draritix.Producer.Windows.Forms
         {
             // _order advances even when the definition is not stored or the add fails, so
             // positions can have gaps.
-            DisplayColumnDefinition result = new DisplayColumnDefinition(entityField, key ?? nameField, label ?? title, displayControl, width ?? columnWidth, options | cellOptions, this._order++, format, mandatory,
+            DisplayColumnDefinition result = new DisplayColumnDefinition(entityField, key ?? nameField, label ?? title, displayControl, width ?? columnWidth, options | cellOptions | columnOptions, this._order++, format, mandatory,
                 showFilter, showGroupBy, showSummary, customDataFilter, groupedValueSortSeperator, customDataType,
                 getDataSource, pickListFactory ?? picklist, pickListDisplayMember, pickListValueMember, pickListDisplayField ?? picklistValueField,
                 pickListValueField ?? picklistKeyField, pickListImageField, getPickListQueryObject, imageEntityField, emptyImage, readOnly);

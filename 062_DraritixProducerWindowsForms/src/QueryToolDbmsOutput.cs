@@ -183,7 +183,7 @@ public class QueryToolDbmsOutput : AdvancedControl, DrabeDexDbmsOutputHelper
         // Any open filter was built from the replaced store, so drop it.
         dbmsOutputLineFilter = null;
         // Reset the scroll because the new store has no relation to the old scroll position.
-        dbmsOutputView.SetSource(model.DbmsOutputStore, resetScroll: true);
+        dbmsOutputView.SetSource(model.DbmsOutputStore, follow: true);
     }
 
     private void dbmsOutputTab_Disposed(object sender, EventArgs e)
@@ -295,7 +295,7 @@ public class QueryToolDbmsOutput : AdvancedControl, DrabeDexDbmsOutputHelper
         if (restoredStoreSource)
         {
             dbmsOutputLineFilter = null;
-            dbmsOutputView.SetSource(Model.DbmsOutputStore, resetScroll: true);
+            dbmsOutputView.SetSource(Model.DbmsOutputStore, follow: true);
         }
 
         // An empty search only clears the highlight; it still counts as success.
@@ -317,7 +317,7 @@ public class QueryToolDbmsOutput : AdvancedControl, DrabeDexDbmsOutputHelper
             if (dbmsOutputLineFilter is not null)
             {
                 dbmsOutputLineFilter = null;
-                dbmsOutputView.SetSource(store, resetScroll: true);
+                dbmsOutputView.SetSource(store, follow: true);
             }
 
             return true;
@@ -332,7 +332,7 @@ public class QueryToolDbmsOutput : AdvancedControl, DrabeDexDbmsOutputHelper
             // large store.
             dbmsOutputLineFilter.Scan(dbmsOutputFilterBatchSize);
             // Keep the scroll position so retyping the search does not jump the view to the top.
-            dbmsOutputView.SetSource(dbmsOutputLineFilter, resetScroll: false);
+            dbmsOutputView.SetSource(dbmsOutputLineFilter, follow: false);
         }
 
         // An incomplete scan may still find matches, so it counts as success even with no hits
@@ -579,7 +579,7 @@ public class QueryToolDbmsOutput : AdvancedControl, DrabeDexDbmsOutputHelper
             {
                 // The new filter is not scanned here, since the store it reads was just emptied.
                 dbmsOutputLineFilter = new DbmsOutputLineFilter(Model.DbmsOutputStore, dbmsOutputLineFilter.Text);
-                dbmsOutputView.SetSource(dbmsOutputLineFilter, resetScroll: false);
+                dbmsOutputView.SetSource(dbmsOutputLineFilter, follow: false);
             }
         }
         catch (Exception x)

@@ -3961,7 +3961,7 @@ public class QueryToolViewModel : ViewModelBase,
     {
         try
         {
-            UtilityBase.Current.CheckConnection(owner, executionOptions, true, false, captionsToReplace: null);
+            UtilityBase.Current.CheckConnection(owner, executionOptions, true, false);
         }
         catch (Exception ex)
         {

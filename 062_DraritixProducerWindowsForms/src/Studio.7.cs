@@ -2079,14 +2079,14 @@ namespace Draritix.Producer.Windows.Forms
                             // This message appears whenever no privileged branch ran, either
                             // because no branch matched the selected kind or because the privilege
                             // lookup returned false.
-                            ShowMessage(DataContext.Current.Translations.fenladex_update_is_not_allowed, title: null, buttons: MessageBoxButtons.OK, instanceName: null, icon: MessageBoxIcon.Information);
+                            ShowMessage(DataContext.Current.Translations.fenladex_update_is_not_allowed, caption: null, buttons: MessageBoxButtons.OK, messageImage: MessageBoxIcon.Information);
                         }
                     }
                     else
                     {
                         // This message appears when the selected collection or entity's factory
                         // reports that inserts are not allowed.
-                        ShowMessage(DataContext.Current.Translations.fenladex_insert_is_not_allowed, title: null, buttons: MessageBoxButtons.OK, instanceName: null, icon: MessageBoxIcon.Information);
+                        ShowMessage(DataContext.Current.Translations.fenladex_insert_is_not_allowed, caption: null, buttons: MessageBoxButtons.OK, messageImage: MessageBoxIcon.Information);
                     }
                 }
                 else

@@ -280,11 +280,11 @@ namespace Draritix.Producer.Windows.Forms
                     }
 
                     UtilityBase.Current.ShowContentDifferences(
-                        leftReference: ((DisplayCache)checkedNodesList[0].Tag).Tag,
-                        leftVersionDate: null,
-                        rightReference: ((DisplayCache)checkedNodesList[1].Tag).Tag,
-                        rightVersionDate: null,
-                        leftLabel: groupDisplayName);
+                        left: ((DisplayCache)checkedNodesList[0].Tag).Tag,
+                        leftdate: null,
+                        right: ((DisplayCache)checkedNodesList[1].Tag).Tag,
+                        rightdate: null,
+                        nodeName: groupDisplayName);
                 }
                 else
                 {
