@@ -781,15 +781,15 @@ public static class SqlUtility
     /// <summary>
     /// Whether the statement is a query: it starts with SELECT or WITH, possibly after parentheses.
     /// </summary>
-    public static bool IsSelectStatement(string statement) => FirstWord(statement, true) is "select" or "with";
+    public static bool IsSelectStatement(this string statement) => FirstWord(statement, true) is "select" or "with";
 
-    public static bool IsInsertStatement(string statement) => FirstWord(statement, false) == "insert";
+    public static bool IsInsertStatement(this string statement) => FirstWord(statement, false) == "insert";
 
-    public static bool IsUpdateStatement(string statement) => FirstWord(statement, false) == "update";
+    public static bool IsUpdateStatement(this string statement) => FirstWord(statement, false) == "update";
 
-    public static bool IsDeleteStatement(string statement) => FirstWord(statement, false) == "delete";
+    public static bool IsDeleteStatement(this string statement) => FirstWord(statement, false) == "delete";
 
-    public static bool IsSetStatement(string statement) => FirstWord(statement, false) == "set";
+    public static bool IsSetStatement(this string statement) => FirstWord(statement, false) == "set";
 
     public static bool IsUseStatement(string statement) => FirstWord(statement, false) == "use";
 
@@ -797,7 +797,7 @@ public static class SqlUtility
     /// Whether the statement is procedural SQL: a block starting with BEGIN or DECLARE, or the creation of a procedure,
     /// function, package or trigger.
     /// </summary>
-    public static bool IsPlSqlStatement(string statement)
+    public static bool IsPlSqlStatement(this string statement)
     {
         var words = Words(statement, false).Take(4).ToList();
 
@@ -887,7 +887,7 @@ public static class SqlUtility
     /// The statements of a text as <see cref="SplitTextInSqlStatements"/>, each with the number of lines before the
     /// line on which it starts.
     /// </summary>
-    public static IEnumerable<(string statement, int lineOffset)> SplitTextInSqlStatementsWithLineNumbers(string text, int statementSeparatorLineEnds)
+    public static IEnumerable<(string statement, int lineOffset)> SplitTextInSqlStatementsWithLineNumbers(this string text, int statementSeparatorLineEnds)
     {
         if (string.IsNullOrEmpty(text))
         {

@@ -803,5 +803,86 @@ namespace Draritix.Producer.Data
         {
             get { return GetTranslation("fenladex_ug_alldayeventareadayuielementaccessibleobject_displayname");}
         }
+
+        // The texts that the Query Tool's trace and editors and the connection activity read by these names.
+        public string fenladex_connection_activity_gui_action
+        {
+            get { return GetTranslation("fenladex_connection_activity_gui_action");}
+        }
+
+        public string fenladex_data_type
+        {
+            get { return GetTranslation("fenladex_data_type");}
+        }
+
+        public string fenladex_parameter_par1
+        {
+            get { return GetTranslation("fenladex_parameter_par1");}
+        }
+
+        public string fenladex_provider
+        {
+            get { return GetTranslation("fenladex_provider");}
+        }
+
+        public string fenladex_provider_alias
+        {
+            get { return GetTranslation("fenladex_provider_alias");}
+        }
+
+        public string fenladex_quantity
+        {
+            get { return GetTranslation("fenladex_quantity");}
+        }
+
+        public string fenladex_querytool_trace_clear_supertip
+        {
+            get { return GetTranslation("fenladex_querytool_trace_clear_supertip");}
+        }
+
+        public string fenladex_querytool_trace_cpu_time_ns
+        {
+            get { return GetTranslation("fenladex_querytool_trace_cpu_time_ns");}
+        }
+
+        public string fenladex_querytool_trace_enable_limit_par1
+        {
+            get { return GetTranslation("fenladex_querytool_trace_enable_limit_par1");}
+        }
+
+        public string fenladex_querytool_trace_enable_scope
+        {
+            get { return GetTranslation("fenladex_querytool_trace_enable_scope");}
+        }
+
+        public string fenladex_querytool_trace_enable_supertip
+        {
+            get { return GetTranslation("fenladex_querytool_trace_enable_supertip");}
+        }
+
+        public string fenladex_querytool_trace_heap_allocated_bytes
+        {
+            get { return GetTranslation("fenladex_querytool_trace_heap_allocated_bytes");}
+        }
+
+        public string fenladex_querytool_trace_occurred_utc
+        {
+            get { return GetTranslation("fenladex_querytool_trace_occurred_utc");}
+        }
+
+        public string fenladex_tags
+        {
+            get { return GetTranslation("fenladex_tags");}
+        }
+
+        public string fenladex_thread
+        {
+            get { return GetTranslation("fenladex_thread");}
+        }
+
+        public string fenladex_uid
+        {
+            get { return GetTranslation("fenladex_uid");}
+        }
     }
 }

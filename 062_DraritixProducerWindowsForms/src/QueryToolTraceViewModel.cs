@@ -40,16 +40,16 @@ public sealed class QueryToolTraceRecord
         ProviderAlias = traceContext.CallingProviderAlias;
         RemoteCorrelationIds = traceContext.RemoteCorrelationIds;
         Uid = traceContext.Uid.ToString();
-        Parameter1 = traceContext.Parameter1String;
-        Parameter2 = traceContext.Parameter2String;
-        Parameter3 = traceContext.Parameter3String;
-        Parameter4 = traceContext.Parameter4String;
-        Parameter5 = traceContext.Parameter5String;
-        Parameter6 = traceContext.Parameter6String;
-        Parameter7 = traceContext.Parameter7String;
-        Parameter8 = traceContext.Parameter8String;
-        Parameter9 = traceContext.Parameter9String;
-        Parameter10 = traceContext.Parameter10String;
+        Parameter1 = traceContext.Parameter1;
+        Parameter2 = traceContext.Parameter2;
+        Parameter3 = traceContext.Parameter3;
+        Parameter4 = traceContext.Parameter4;
+        Parameter5 = traceContext.Parameter5;
+        Parameter6 = traceContext.Parameter6;
+        Parameter7 = traceContext.Parameter7;
+        Parameter8 = traceContext.Parameter8;
+        Parameter9 = traceContext.Parameter9;
+        Parameter10 = traceContext.Parameter10;
         GuiAction = traceContext.GuiAction;
     }
 
