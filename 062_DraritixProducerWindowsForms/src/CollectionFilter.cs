@@ -38,6 +38,15 @@ namespace Draritix.Producer.Windows.Forms
         {
         }
 
+        public CollectionFilter(
+            Draritix.Basics.GlobalState owner,
+            Draritix.Basics.ExecutionOptions executionOptions,
+            EntityField left,
+            object value)
+            : this(left, value)
+        {
+        }
+
         /// <summary>
         /// Constructor for filter on value of column.
         /// </summary>

@@ -141,6 +141,8 @@ namespace Infragistics.Win.UltraWinGrid
 
         public void SaveAsXml(Stream stream, PropertyCategories categories) => SaveAsXml(stream);
 
+        public void SaveAsXml(string fileName, PropertyCategories categories) => SaveAsXml(fileName);
+
         public void LoadFromXml(string fileName)
         {
             using (var stream = File.OpenRead(fileName))
@@ -150,6 +152,8 @@ namespace Infragistics.Win.UltraWinGrid
         public void LoadFromXml(Stream stream) => FromXml(XDocument.Load(stream));
 
         public void LoadFromXml(Stream stream, PropertyCategories categories) => LoadFromXml(stream);
+
+        public void LoadFromXml(string fileName, PropertyCategories categories) => LoadFromXml(fileName);
 
         public void Load(Stream stream, PropertyCategories categories) => LoadFromXml(stream);
 

@@ -26,9 +26,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
 
         public static System.Drawing.Icon Draritix => BlankIcon;
 
-        public static string GoToNextMessage => ResourceManager.GetString("GoToNextMessage", resourceCulture);
+        public static System.Drawing.Bitmap GoToNextMessage => BlankBitmap;
 
-        public static string GoToPreviousMessage => ResourceManager.GetString("GoToPreviousMessage", resourceCulture);
+        public static System.Drawing.Bitmap GoToPreviousMessage => BlankBitmap;
 
         public static string RasterizerLicenseKey => ResourceManager.GetString("RasterizerLicenseKey", resourceCulture);
 
