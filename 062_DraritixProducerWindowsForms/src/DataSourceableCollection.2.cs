@@ -19,9 +19,9 @@ public class DataSourceableEntity<C, E, F, EF, R, EI> : ICloneable
     public DataSourceableEntity(
         Type controlType,
         CheckTabShowEventHandler checkTabShow,
-        CustomDataSourceEventHandler<C, E, F, EF, R, EI> customDataSource,
-        bool isDefault,
-        EntityRelation relation)
+        CustomDataSourceEventHandler<C, E, F, EF, R, EI> customDataSource = null,
+        bool isDefault = false,
+        EntityRelation relation = null)
     {
         CustomDataSource = customDataSource;
         ControlType = controlType;

@@ -16,7 +16,7 @@ namespace Draritix.Producer.Windows.Forms
 		where EF : EntityFieldCollection
 		where R : RelationCollection
 	{
-		public DataSourceableEntity(Type controlType, CheckTabShowEventHandler checkTabShow, CustomDataSourceEventHandler<C, E, F, EF, R> customDataSource, bool isDefault, EntityRelation relation)
+		public DataSourceableEntity(Type controlType, CheckTabShowEventHandler checkTabShow, CustomDataSourceEventHandler<C, E, F, EF, R> customDataSource = null, bool isDefault = false, EntityRelation relation = null)
 		{
 			CustomDataSource = customDataSource;
 			ControlType = controlType;

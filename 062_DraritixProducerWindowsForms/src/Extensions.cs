@@ -8,6 +8,45 @@ namespace Draritix.Producer.Windows.Forms
     public static class Extensions
     {
         /// <summary>
+        /// The refresh, comparison and keywords of the screens and documents, and a new entity of a factory, in the
+        /// call forms of the Studio's older code (no state): under a state of their own.
+        /// </summary>
+        public static void RefreshContent(this IPropertyGridBase propertyGrid)
+        {
+            propertyGrid.RefreshContent(Draritix.Basics.GlobalState.ForMethod(nameof(RefreshContent)), new Draritix.Basics.ExecutionOptions(nameof(RefreshContent)));
+        }
+
+        public static void RefreshContent(this IListBase list)
+        {
+            list.RefreshContent(Draritix.Basics.GlobalState.ForMethod(nameof(RefreshContent)), new Draritix.Basics.ExecutionOptions(nameof(RefreshContent)));
+        }
+
+        public static void RefreshContent(this IDocumentManager documentManager)
+        {
+            documentManager.RefreshContent(Draritix.Basics.GlobalState.ForMethod(nameof(RefreshContent)), new Draritix.Basics.ExecutionOptions(nameof(RefreshContent)));
+        }
+
+        public static object CompareEntities(this IPropertyGridBase propertyGrid, Draritix.Data.IEntityCollection compareEntities)
+        {
+            return propertyGrid.CompareEntities(Draritix.Basics.GlobalState.ForMethod(nameof(CompareEntities)), new Draritix.Basics.ExecutionOptions(nameof(CompareEntities)), compareEntities);
+        }
+
+        public static System.Collections.Generic.List<string> GetKeywords(this IGenericUIComponent component)
+        {
+            return component.GetKeywords(new Draritix.Basics.ExecutionOptions(nameof(GetKeywords)));
+        }
+
+        public static System.Collections.Generic.List<string> GetKeywords(this ISummaryBaseForm summaryForm)
+        {
+            return summaryForm.GetKeywords(new Draritix.Basics.ExecutionOptions(nameof(GetKeywords)));
+        }
+
+        public static Draritix.Data.IEntity CreateEntity(this Draritix.Data.IFactory factory)
+        {
+            return factory.CreateEntity(null, null, null);
+        }
+
+        /// <summary>
         /// Whether the text is null or empty, in the call form of the older screens.
         /// </summary>
         public static bool IsNullOrEmpty(this string value)
