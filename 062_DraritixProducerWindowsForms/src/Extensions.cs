@@ -46,6 +46,16 @@ namespace Draritix.Producer.Windows.Forms
             return factory.CreateEntity(null, null, null);
         }
 
+        public static Draritix.Data.IEntity CreateEntity(this Draritix.Data.IFactory factory, DateTime? pointInTime)
+        {
+            return factory.CreateEntity(pointInTime, null, null);
+        }
+
+        public static void InsertEmptyItem(this Draritix.Data.IEntityCollection collection, Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, int index, string valueField, object valueValue, string displayField, object displayValue)
+        {
+            collection.InsertEmptyItem(index, valueField, valueValue, displayField, displayValue);
+        }
+
         /// <summary>
         /// Whether the text is null or empty, in the call form of the older screens.
         /// </summary>

@@ -266,11 +266,21 @@ namespace Draritix.Data
         public abstract E CreateEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<Object> values);
 
         /// <summary>
-        /// A new entity (of no row), in the call form of the newer screens.
+        /// A new entity (of no row, or at a point in time), in the call forms of the screens.
         /// </summary>
         public E CreateEntity(GlobalState owner, ExecutionOptions executionOptions)
         {
             return CreateEntity(null, null, null);
+        }
+
+        public E CreateEntity(DateTime? pointInTime)
+        {
+            return CreateEntity(pointInTime, null, null);
+        }
+
+        public E CreateEntity(GlobalState owner, ExecutionOptions executionOptions, DateTime? pointInTime, List<FieldDefinition> fields, List<Object> values)
+        {
+            return CreateEntity(pointInTime, fields, values);
         }
 
         private E GetSingleFromDataReader(ResultSet result, FilterObject filterObject)

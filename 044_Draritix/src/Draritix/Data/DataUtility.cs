@@ -148,11 +148,27 @@ public static partial class DataUtility
     }
 
     /// <summary>
+    /// Converts a value to a double, parsing a text in the notation of the format provider; null for no value.
+    /// </summary>
+    public static double? ConvertToDouble(GlobalState owner, ExecutionOptions executionOptions, object value, IFormatProvider formatProvider)
+    {
+        return ConvertToNumber(owner, executionOptions, value, "double", s => double.Parse(s, RealStyles, formatProvider), v => Convert.ToDouble(v, formatProvider));
+    }
+
+    /// <summary>
     /// Converts a value to a float; null for no value.
     /// </summary>
     public static float? ConvertToFloat(GlobalState owner, ExecutionOptions executionOptions, object value)
     {
         return ConvertToNumber(owner, executionOptions, value, "float", s => float.Parse(s, RealStyles, CultureInfo.InvariantCulture), v => Convert.ToSingle(v, CultureInfo.InvariantCulture));
+    }
+
+    /// <summary>
+    /// Converts a value to a float, parsing a text in the notation of the format provider; null for no value.
+    /// </summary>
+    public static float? ConvertToFloat(GlobalState owner, ExecutionOptions executionOptions, object value, IFormatProvider formatProvider)
+    {
+        return ConvertToNumber(owner, executionOptions, value, "float", s => float.Parse(s, RealStyles, formatProvider), v => Convert.ToSingle(v, formatProvider));
     }
 
     /// <summary>
@@ -471,6 +487,22 @@ public static partial class DataUtility
             }
 
             throw new ValidationException(owner, executionOptions, "itgendut006", StringifyFormat.FormatSafe(MSG_INVARIANT_CULTURE_NOTATION_PAR2, text, "date and time"), $"Use the notation {format}.");
+        }
+
+        return ConvertToDateTime(owner, executionOptions, value);
+    }
+
+    /// <summary>
+    /// Converts a value to a moment, reading a text in the notation of the format provider (in the format given, when
+    /// given); null for no value.
+    /// </summary>
+    public static DateTime? ConvertToDateTime(GlobalState owner, ExecutionOptions executionOptions, object value, string format, IFormatProvider formatProvider)
+    {
+        if (value is string text && !string.IsNullOrWhiteSpace(text))
+        {
+            return string.IsNullOrEmpty(format)
+                ? DateTime.Parse(text.Trim(), formatProvider)
+                : DateTime.ParseExact(text.Trim(), format, formatProvider);
         }
 
         return ConvertToDateTime(owner, executionOptions, value);

@@ -49,6 +49,14 @@ namespace Draritix.Data
       OnListChanged(ListChangedType.ItemAdded, newIndex, newIndex);
     }
 
+    /// <summary>
+    /// Inserts the empty item in the call form of the newer screens.
+    /// </summary>
+    public void InsertEmptyItem(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, int index, string valueField, object valueValue, string displayField, object displayValue)
+    {
+      InsertEmptyItem(index, valueField, valueValue, displayField, displayValue);
+    }
+
     public void InsertEmptyItem(int index, string valueField, object valueValue, string displayField, object displayValue)
     {
       // The empty entity gets only the value and display fields given. A field name that is null
