@@ -12,7 +12,7 @@ public static class AutomationNaming
     /// <summary>
     /// Sets the name once, on a control that has no accessible name yet, and the role when it has none yet.
     /// </summary>
-    public static void SetName(Control? control, string? name, AccessibleRole role = AccessibleRole.Default)
+    public static void SetName(this Control? control, string? name, AccessibleRole role = AccessibleRole.Default)
     {
         if (control == null) return;
 
@@ -36,7 +36,7 @@ public static class AutomationNaming
     /// <summary>
     /// Sets the name eenmalig op een item aan het lint.
     /// </summary>
-    public static void SetName(ToolStripItem? item, string? name)
+    public static void SetName(this ToolStripItem? item, string? name)
     {
         var text = name?.Trim();
 

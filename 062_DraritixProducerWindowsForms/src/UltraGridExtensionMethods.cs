@@ -399,6 +399,16 @@ namespace Draritix.Producer.Windows.Forms
         #region vanilla export
 
         /// <summary>
+        /// Adds the export menu for the grid to the tool strip, in the call form of the newer screens (with the state,
+        /// the hosting control and the source of the rows to export): the menu exports the grid as
+        /// AddExportMenuForGrid does.
+        /// </summary>
+        public static void AddExportMenu(this UltraGrid ultraGrid, Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Control host, ToolStrip toolStrip, Func<ResultSet> getResultSet = null, string objectName = null)
+        {
+            AddExportMenuForGrid(ultraGrid, toolStrip);
+        }
+
+        /// <summary>
         /// Adds the export menu for the specified <code>UltraGrid</code>.
         /// </summary>
         /// <param name="ultraGrid">The grid.</param>
