@@ -82,19 +82,19 @@ namespace Draritix.Data
       }
 
       /// <summary>
-      /// Adds a filter on a field to the default group.
+      /// Adds a filter on a field to the default group; returns the filter.
       /// </summary>
-      public void Add(EntityField field, CompareOperator compareOperator, object val, EquationOperation equationOperation = EquationOperation.None)
+      public Filter Add(EntityField field, CompareOperator compareOperator, object val, EquationOperation equationOperation = EquationOperation.None)
       {
-         FilterGroups.Default.Add(field, compareOperator, val, equationOperation);
+         return Add(new Filter(field, compareOperator, val, null, LogicalOperator.And, null, equationOperation));
       }
 
       /// <summary>
-      /// Adds a filter on a field with a logical operator to the default group.
+      /// Adds a filter on a field with a logical operator to the default group; returns the filter.
       /// </summary>
-      public void Add(EntityField field, CompareOperator compareOperator, object val, LogicalOperator logicalOperator, EquationOperation equationOperation = EquationOperation.None)
+      public Filter Add(EntityField field, CompareOperator compareOperator, object val, LogicalOperator logicalOperator, EquationOperation equationOperation = EquationOperation.None)
       {
-         FilterGroups.Default.Add(field, compareOperator, val, logicalOperator, equationOperation);
+         return Add(new Filter(field, compareOperator, val, null, logicalOperator, null, equationOperation));
       }
 
       /// <summary>

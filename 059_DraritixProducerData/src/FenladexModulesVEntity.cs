@@ -159,6 +159,18 @@ namespace Draritix.Producer.Data
             SetField(FenladexModulesVFields.Current.mde_code, value);
           }
         }
+
+        public Nullable<decimal> mde_id
+        {
+          get
+          {
+            return GetField<Nullable<decimal>>(FenladexModulesVFields.Current.mde_id);
+          }
+          set
+          {
+            SetField(FenladexModulesVFields.Current.mde_id, value);
+          }
+        }
         
         /// <summary>
         /// Columns 1 to 10 are declared in text order, so mde_column10 comes before mde_column2.

@@ -13,6 +13,9 @@ namespace Draritix.Data {
   public interface IActionProcedures
   {
     string GetTranslation(string key);
+    global::Draritix.Data.ResultSet PassthroughSqlActionTable(string actionSql, global::Draritix.Data.ParameterList parameters = null);
+    T PassthroughSqlActionScalar<T>(string actionSql, global::Draritix.Data.ParameterList parameters = null);
+    int PassthroughSqlAction(string actionSql, global::Draritix.Data.ParameterList parameters = null);
     /// <summary>
     /// The hash is passed in and a new hash and translation text come back through out parameters.
     /// </summary>
