@@ -216,7 +216,7 @@ namespace Infragistics.Win.UltraWinGrid
     [Flags]
     public enum PropertyCategories { All = -1, Bands = 1, Groups = 2, SortedColumns = 4, ColumnFilters = 8, General = 16 }
 
-    public class BandsCollection : IEnumerable
+    public class BandsCollection : IEnumerable<UltraGridBand>
     {
         private readonly List<UltraGridBand> bands = new List<UltraGridBand>();
         private readonly UltraGridLayout layout;
@@ -246,7 +246,9 @@ namespace Infragistics.Win.UltraWinGrid
 
         internal void Clear() => bands.Clear();
 
-        public IEnumerator GetEnumerator() => bands.GetEnumerator();
+        public IEnumerator<UltraGridBand> GetEnumerator() => bands.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => bands.GetEnumerator();
     }
 
     public class ColumnFilter
