@@ -202,6 +202,14 @@ public static class StringifyFormat
     }
 
     /// <summary>
+    /// The duration in words, for a time span.
+    /// </summary>
+    public static string GetHumanReadableDurationMs(GlobalState owner, ExecutionOptions executionOptions, TimeSpan duration)
+    {
+        return GetHumanReadableDurationMs(owner, executionOptions, duration.TotalMilliseconds);
+    }
+
+    /// <summary>
     /// A duration in milliseconds as text for people, such as "2 days 3 hours" or "4.2 seconds";
     /// null for null.
     /// </summary>

@@ -51,6 +51,11 @@ namespace Draritix.Producer.Windows.Forms
             return factory.CreateEntity(pointInTime, null, null);
         }
 
+        public static Draritix.Data.IEntity CreateEntity(this Draritix.Data.IFactory factory, Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, DateTime? pointInTime)
+        {
+            return factory.CreateEntity(pointInTime, null, null);
+        }
+
         public static void InsertEmptyItem(this Draritix.Data.IEntityCollection collection, Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, int index, string valueField, object valueValue, string displayField, object displayValue)
         {
             collection.InsertEmptyItem(index, valueField, valueValue, displayField, displayValue);
