@@ -787,7 +787,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
             // together between separators.
             var sortedVaues =
                 child.Values.OrderBy(m => m.Value.Group)
-                    .ThenBy(n => n.Value.SortSequence);
+                    .ThenBy(n => n.Value.SortingOrder);
 
             string newGroup = null;
 

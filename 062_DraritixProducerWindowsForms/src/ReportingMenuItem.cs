@@ -110,6 +110,11 @@ namespace Draritix.Producer.Windows.Forms
       }
     }
 
+    /// <summary>
+    /// The description of the report, shown as the tip of its menu item; none unless set.
+    /// </summary>
+    public string Description { get; set; }
+
       public string IconUrl
     {
       get

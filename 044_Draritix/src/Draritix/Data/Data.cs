@@ -37,6 +37,11 @@ namespace Draritix.Data
             }
         }
 
+        /// <summary>
+        /// The field as a database column (the newer screens read it so).
+        /// </summary>
+        public DatabaseColumn DatabaseColumn => this.entityField;
+
         public object Value
         {
             get
