@@ -26,6 +26,14 @@ namespace Draritix.Producer.Windows.Forms
         }
 
         /// <summary>
+        /// The entity's value of the column as the type asked for.
+        /// </summary>
+        public static T GetFieldValue<T>(this IEntity entity, GlobalState owner, ExecutionOptions executionOptions, DatabaseColumn column)
+        {
+            return entity.GetField<T>(column);
+        }
+
+        /// <summary>
         /// The entity's value of the column, by the column's name (the field definitions hold columns).
         /// </summary>
         public static object GetField(this IEntity entity, DatabaseColumn column)

@@ -1282,7 +1282,7 @@ namespace Draritix.Producer.Windows.Forms
 
                             TabControl.Controls.Add(tabPage);
                             tabExplanation?
-                                .AssignTabPage(
+                                .SetVisible(
                                     ctrl as IGenericUIComponent,
                                     tabPage);
 
@@ -1309,7 +1309,7 @@ namespace Draritix.Producer.Windows.Forms
                             tabExplanation ??= CreateTabExplanation(dataSourceableEntity, null, null);
 
                             tabExplanation
-                                .NotifyException(
+                                .SetException(
                                     ownerClass,
                                     executionOptionsClass,
                                     ex);

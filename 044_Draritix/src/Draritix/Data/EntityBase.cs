@@ -202,6 +202,11 @@ namespace Draritix.Data
             Refresh();
         }
 
+        public Dictionary<string, object> GetChangedFields(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            return ChangedFields;
+        }
+
         public bool Save(GlobalState owner, ExecutionOptions executionOptions)
         {
             bool changed = IsDirty;
