@@ -26,9 +26,9 @@ namespace Draritix.Producer.Data
         /// together, so they are expected to line up entry by entry.
         /// </summary>
         public FenladexModulesVEntity(
-                DateTime? pointInTime,
-                List<FieldDefinition> fields,
-                List<object> values
+                DateTime? pointInTime = null,
+                List<FieldDefinition> fields = null,
+                List<object> values = null
             )
         : base(DataContext.Current.FenladexModulesVFactory, pointInTime, fields, values)
           {
@@ -162,6 +162,18 @@ namespace Draritix.Producer.Data
           set
           {
             SetField(FenladexModulesVFields.Current.mde_code, value);
+          }
+        }
+
+        public Nullable<decimal> mde_id
+        {
+          get
+          {
+            return GetField<Nullable<decimal>>(FenladexModulesVFields.Current.mde_id);
+          }
+          set
+          {
+            SetField(FenladexModulesVFields.Current.mde_id, value);
           }
         }
         

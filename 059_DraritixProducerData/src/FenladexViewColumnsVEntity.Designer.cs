@@ -195,9 +195,9 @@ namespace Draritix.Producer.Data
         /// </summary>
         public static FenladexViewColumnsVFields Metadata { get { return FenladexViewColumnsVFields.Current; } }
 
-        public FenladexViewColumnsVEntity(DateTime? pointInTime,
-                    List<FieldDefinition> fields,
-         List<Object> values) : base(DataContext.Current.FenladexViewColumnsVFactory, pointInTime, fields, values)
+        public FenladexViewColumnsVEntity(DateTime? pointInTime = null,
+                    List<FieldDefinition> fields = null,
+         List<Object> values = null) : base(DataContext.Current.FenladexViewColumnsVFactory, pointInTime, fields, values)
         {
         }
 

@@ -12,7 +12,7 @@ namespace Draritix.Producer.Data
         /// </summary>
         public static FenladexPartitionUsersVFields Metadata { get { return FenladexPartitionUsersVFields.Current; } }
 
-        public FenladexPartitionUsersVEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<object> values)
+        public FenladexPartitionUsersVEntity(DateTime? pointInTime = null, List<FieldDefinition> fields = null, List<object> values = null)
             : base(DataContext.Current.FenladexPartitionUsersVFactory, pointInTime, fields, values)
         {
             // Default empty.

@@ -2080,14 +2080,14 @@ namespace Draritix.Producer.Windows.Forms
                             // This message appears whenever no privileged branch ran, either
                             // because no branch matched the selected kind or because the privilege
                             // lookup returned false.
-                            ShowMessage(DataContext.Current.Translations.fenladex_update_is_not_allowed, title: null, buttons: MessageBoxButtons.OK, instanceName: null, icon: MessageBoxIcon.Information);
+                            ShowMessage(DataContext.Current.Translations.fenladex_update_is_not_allowed, caption: null, buttons: MessageBoxButtons.OK, messageImage: MessageBoxIcon.Information);
                         }
                     }
                     else
                     {
                         // This message appears when the selected collection or entity's factory
                         // reports that inserts are not allowed.
-                        ShowMessage(DataContext.Current.Translations.fenladex_insert_is_not_allowed, title: null, buttons: MessageBoxButtons.OK, instanceName: null, icon: MessageBoxIcon.Information);
+                        ShowMessage(DataContext.Current.Translations.fenladex_insert_is_not_allowed, caption: null, buttons: MessageBoxButtons.OK, messageImage: MessageBoxIcon.Information);
                     }
                 }
                 else
@@ -2102,7 +2102,7 @@ namespace Draritix.Producer.Windows.Forms
             catch (Exception x)
             {
                 // The result is kept only in a local variable and is not used.
-                bool ignored = UtilityBase.Current.HandleUnexpectedException(x, rethrow: false, promptMessage: false, logMessage: false);
+                bool ignored = UtilityBase.Current.HandleUnexpectedException(x, showErrorToUser: false);
             }
         }
 	}

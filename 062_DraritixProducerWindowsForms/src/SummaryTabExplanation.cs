@@ -132,6 +132,14 @@ namespace Draritix.Producer.Windows.Forms
 		}
 
 		/// <summary>
+		/// Set outcome, in the form that the summary's tab checks call.
+		/// </summary>
+		internal void AddOutcome(SummaryTabOutcome state, string detail = null)
+		{
+			SetOutcome(state, detail);
+		}
+
+		/// <summary>
 		/// Mark the tab as visible.
 		/// </summary>
 		/// <param name="control"></param>

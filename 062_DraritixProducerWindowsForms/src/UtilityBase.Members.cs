@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using Draritix.Basics;
+using Draritix.Data;
 
 namespace Draritix.Producer.Windows.Forms
 {
@@ -77,6 +79,421 @@ namespace Draritix.Producer.Windows.Forms
     public bool HandleUnexpectedException(Exception exceptionRaised, bool askContinue = false, string customErrorMessage = null, bool showErrorToUser = true, string parameters = null)
     {
       return ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, exceptionRaised, askContinue, customErrorMessage, showErrorToUser, parameters);
+    }
+
+    /// <summary>
+    /// Handles an unexpected error known by its message only (as the program's hook mediators pass it on).
+    /// </summary>
+    public bool HandleUnexpectedException(string message, bool askContinue = false, string customErrorMessage = null, bool showErrorToUser = true)
+    {
+      return HandleUnexpectedException(new Exception(message), askContinue, customErrorMessage, showErrorToUser);
+    }
+
+    // The members that the screens call on the utility in the forms of the program's utilities (057's and 060's
+    // overrides give their forms): what each program holds itself is abstract, the rest hands on to the helpers
+    // that do the work under the utility's state.
+
+    /// <summary>
+    /// The report menus of a function, as the program's utility holds them.
+    /// </summary>
+    public abstract Tree<string, ReportingMenuItem> GetMenusByFunction(GlobalState owner, ExecutionOptions executionOptions, string function);
+
+    public virtual Tree<string, ReportingMenuItem> GetMenusByFunction(string function)
+    {
+      return GetMenusByFunction(owner, executionOptions, function);
+    }
+
+    /// <summary>
+    /// Opens a report of the program's utility for the entity.
+    /// </summary>
+    public abstract void OpenReport(GlobalState owner, ExecutionOptions executionOptions, ReportingMenuItem reportingMenuItem, IEntity entity);
+
+    public virtual void OpenReport(ReportingMenuItem reportingMenuItem, IEntity entity)
+    {
+      OpenReport(owner, executionOptions, reportingMenuItem, entity);
+    }
+
+    /// <summary>
+    /// Opens a web page in the program's way.
+    /// </summary>
+    public abstract void OpenWebUrl(GlobalState owner, ExecutionOptions executionOptions, string url);
+
+    public virtual void OpenWebUrl(string url)
+    {
+      OpenWebUrl(owner, executionOptions, url);
+    }
+
+    /// <summary>
+    /// The function whose privilege opens web pages; null where the program opens none.
+    /// </summary>
+    public abstract string OpenWebFunction { get; }
+
+    /// <summary>
+    /// The prefix of the program's server addresses; null where it has no server.
+    /// </summary>
+    public abstract string ServerPrefixUrl { get; }
+
+    /// <summary>
+    /// The program's logos and icon, as the program's utility holds them.
+    /// </summary>
+    public abstract System.Drawing.Bitmap GetApplicationLogoSmall(GlobalState owner, ExecutionOptions executionOptions);
+
+    public abstract System.Drawing.Bitmap GetApplicationLogoMedium(GlobalState owner, ExecutionOptions executionOptions);
+
+    public abstract System.Drawing.Bitmap GetApplicationLogoLarge(GlobalState owner, ExecutionOptions executionOptions);
+
+    public abstract System.Drawing.Bitmap GetApplicationVariantLogoMedium(GlobalState owner, ExecutionOptions executionOptions, string ultimateProvider = null);
+
+    /// <summary>
+    /// The icon of the program's windows: that of its executable unless the program gives its own.
+    /// </summary>
+    public virtual System.Drawing.Icon ApplicationIcon => System.Drawing.Icon.ExtractAssociatedIcon(System.Windows.Forms.Application.ExecutablePath);
+
+    /// <summary>
+    /// The large logo of the program (the about box's), unless the program gives another.
+    /// </summary>
+    public virtual System.Drawing.Bitmap ApplicationLogoLarge => GetApplicationLogoLarge(owner, executionOptions);
+
+    /// <summary>
+    /// The logo of the feedback form: the large logo unless the program gives another.
+    /// </summary>
+    public virtual System.Drawing.Bitmap ApplicationFeedbackLogo => ApplicationLogoLarge;
+
+    /// <summary>
+    /// Whether the program is connected to its repository.
+    /// </summary>
+    public virtual bool IsConnected { get; set; }
+
+    /// <summary>
+    /// Ends the connection to the repository.
+    /// </summary>
+    public virtual void DisconnectConnection()
+    {
+      IsConnected = false;
+    }
+
+    public void DisconnectConnection(GlobalState owner, ExecutionOptions executionOptions)
+    {
+      DisconnectConnection();
+    }
+
+    /// <summary>
+    /// Connects to the repository when not connected yet, as UtilityBaseCore does under the utility's state, unless
+    /// the program connects in its own way.
+    /// </summary>
+    public virtual bool CheckConnection(bool forceReconnect = false, bool silent = false)
+    {
+      return CheckConnection(owner, executionOptions, forceReconnect, silent);
+    }
+
+    /// <summary>
+    /// Shows the configuration dialog; true when the user confirms it.
+    /// </summary>
+    public virtual bool OpenConfigurationDialog()
+    {
+      using (var form = new ConfigurationForm())
+      {
+        return form.ShowDialog() == System.Windows.Forms.DialogResult.OK;
+      }
+    }
+
+    public bool OpenConfigurationDialog(GlobalState owner, ExecutionOptions executionOptions)
+    {
+      return OpenConfigurationDialog();
+    }
+
+    /// <summary>
+    /// The configuration panes that the program adds to the configuration dialog; none unless it adds some.
+    /// </summary>
+    public virtual IEnumerable<IConfigurationPane> GetCustomConfigurationPanes(GlobalState owner, ExecutionOptions executionOptions)
+    {
+      return new IConfigurationPane[0];
+    }
+
+    public IEnumerable<IConfigurationPane> GetCustomConfigurationPanes()
+    {
+      return GetCustomConfigurationPanes(owner, executionOptions);
+    }
+
+    /// <summary>
+    /// Whether the program has a summary of a function's authorizations, and that summary; none unless it has one.
+    /// </summary>
+    public virtual bool HasFunctionAuthorizationsSummaryForm => false;
+
+    public virtual ISummaryBaseForm CreateFunctionAuthorizationsSummaryForm(GlobalState owner, ExecutionOptions executionOptions, string functionCode)
+    {
+      return null;
+    }
+
+    /// <summary>
+    /// Shows the about box of the program.
+    /// </summary>
+    public void ShowAboutDialog()
+    {
+      using (var about = new AboutBox())
+      {
+        about.ShowDialog();
+      }
+    }
+
+    public void ShowAboutDialog(GlobalState owner, ExecutionOptions executionOptions)
+    {
+      ShowAboutDialog();
+    }
+
+    /// <summary>
+    /// The address of the function's icon, as the repository's functions hold it; null for none.
+    /// </summary>
+    public string GetIconUrlFromFunction(GlobalState owner, ExecutionOptions executionOptions, string function)
+    {
+      if (string.IsNullOrEmpty(function))
+      {
+        return null;
+      }
+
+      var filter = new FilterObject();
+
+      filter.Add(Draritix.Producer.Data.FenladexFunctionsVFields.Current.ftn_code, CompareOperator.Equals, function);
+
+      return Draritix.Producer.Data.DataContext.Current.FenladexFunctionsVFactory.FetchSingle(filter)?.ftn_icon_url;
+    }
+
+    public string GetIconUrlFromFunction(string function)
+    {
+      return GetIconUrlFromFunction(owner, executionOptions, function);
+    }
+
+    /// <summary>
+    /// The icon of the bitmap (a form's icon made of an entity's image); null for none.
+    /// </summary>
+    public System.Drawing.Icon ConvertBitmapToIcon(System.Drawing.Image image)
+    {
+      return image == null ? null : System.Drawing.Icon.FromHandle((image as System.Drawing.Bitmap ?? new System.Drawing.Bitmap(image)).GetHicon());
+    }
+
+    /// <summary>
+    /// Opens an address, the maker's website and the preferences dialog, and raises an add-in event, under the
+    /// utility's state (the older screens' call forms).
+    /// </summary>
+    public void OpenUrl(string url)
+    {
+      OpenUrl(owner, executionOptions, url);
+    }
+
+    public void OpenDraritixWebsite()
+    {
+      OpenDraritixWebsite(owner, executionOptions);
+    }
+
+    public bool OpenPreferencesDialog()
+    {
+      return OpenPreferencesDialog(owner, executionOptions);
+    }
+
+    public void RaiseAddInEvent(string eventCode, string functionCode, object control, IEntity entity = null, IEntityCollection collection = null)
+    {
+      RaiseAddInEvent(owner, executionOptions, eventCode, functionCode, control, entity, collection);
+    }
+
+    /// <summary>
+    /// The image with a border, as WindowsUIHelper draws it under the utility's state.
+    /// </summary>
+    public System.Drawing.Image AddBorderToImage(System.Drawing.Image originalImage)
+    {
+      return WindowsUIHelper.AddBorderToImage(owner, executionOptions, originalImage);
+    }
+
+    /// <summary>
+    /// The title of a window: the program's name with the text and, when given, the parameter (such as the object
+    /// shown), in the window name formats of the resources.
+    /// </summary>
+    public string FormatWindowTitle(string text, string parameter = null)
+    {
+      if (!string.IsNullOrEmpty(parameter))
+      {
+        return string.Format(Properties.Resources.WindowNameFormatWithName, ApplicationName, text, parameter);
+      }
+
+      return string.IsNullOrEmpty(text) ? ApplicationName : string.Format(Properties.Resources.WindowNameFormat, ApplicationName, text);
+    }
+
+    /// <summary>
+    /// The title of a screen's window for an entity: its title with the entity's label.
+    /// </summary>
+    public string GetDefaultGenericTitle(string title, IEntity item)
+    {
+      return FormatWindowTitle(title, item?.Label);
+    }
+
+    /// <summary>
+    /// The image that stands for no image (one instance, so that the screens can tell it by reference), the one
+    /// shown for an image that could not be found, and that of the information buttons unless the program gives its own.
+    /// </summary>
+    public System.Drawing.Image DefaultEmptyImage => defaultEmptyImage ?? (defaultEmptyImage = new System.Drawing.Bitmap(1, 1));
+
+    private System.Drawing.Image defaultEmptyImage;
+
+    public System.Drawing.Image DefaultCouldNotFindImage => Properties.Resources.unknown_image_32;
+
+    public virtual System.Drawing.Image InformationButtonImage => Properties.Resources.help_16;
+
+    /// <summary>
+    /// The value as the type asked for; null when it is of another type.
+    /// </summary>
+    public T AsType<T>(object value) where T : class
+    {
+      return value as T;
+    }
+
+    /// <summary>
+    /// The image with a border, in the frame size, as WindowsUIHelper draws it under the utility's state.
+    /// </summary>
+    public System.Drawing.Image AddBorderToImage(System.Drawing.Image originalImage, System.Drawing.Size frameSize)
+    {
+      return WindowsUIHelper.AddBorderToImage(owner, executionOptions, originalImage, frameSize);
+    }
+
+    /// <summary>
+    /// The size made to fit within the maximum size, as WindowsUIHelper computes it.
+    /// </summary>
+    public System.Drawing.Size ShrinkToMaximumSize(System.Drawing.Size size, System.Drawing.Size maximumSize)
+    {
+      return WindowsUIHelper.ShrinkToMaximumSize(owner, executionOptions, size, maximumSize);
+    }
+
+    /// <summary>
+    /// Adds the help button of the topic to the form's tool strip, as WindowsUIHelper does.
+    /// </summary>
+    public void CreateHelpToolstripButton(System.Windows.Forms.Form parentForm, System.Windows.Forms.ToolStrip toolStrip, string helpTopicName)
+    {
+      WindowsUIHelper.CreateHelpToolstripButton(owner, executionOptions, parentForm, toolStrip, helpTopicName, out System.Action _);
+    }
+
+    /// <summary>
+    /// The folders and files of the program, as FileLocations and FileBasicUtility give them under the utility's state.
+    /// </summary>
+    public string GetApplicationFolder()
+    {
+      return FileLocations.GetApplicationFolder(owner, executionOptions);
+    }
+
+    public string GetApplicationDirectory()
+    {
+      return GetApplicationFolder();
+    }
+
+    public string GetInstallationFolder()
+    {
+      return GetApplicationFolder();
+    }
+
+    public string DraritixQueryToolCentralDirectory => FileLocations.GetDraritixProductQueryToolCentralDirectory(owner, executionOptions);
+
+    public string DraritixUserLayoutDirectory => FileBasicUtility.GetUserLayoutDirectory(owner, executionOptions);
+
+    public string CreateTempFileName(string extension)
+    {
+      return FileLocations.CreateTempFileName(owner, executionOptions, extension);
+    }
+
+    public bool EnsureDirectoryExists(string directory)
+    {
+      return FileBasicUtility.EnsureDirectoryExists(owner, executionOptions, directory);
+    }
+
+    public string GetNormalizedFileName(string originalFileName)
+    {
+      return FileBasicUtility.GetNormalizedFileName(owner, executionOptions, originalFileName);
+    }
+
+    /// <summary>
+    /// The text on the clipboard, whether it holds text, and setting it (clearing it for no text).
+    /// </summary>
+    public string GetClipboardText(GlobalState owner, ExecutionOptions executionOptions, string messageCode)
+    {
+      return System.Windows.Forms.Clipboard.GetText();
+    }
+
+    public bool ClipboardContainsText(GlobalState owner, ExecutionOptions executionOptions, string messageCode)
+    {
+      return System.Windows.Forms.Clipboard.ContainsText();
+    }
+
+    public void SetClipboardText(GlobalState owner, ExecutionOptions executionOptions, string messageCode, string value)
+    {
+      if (string.IsNullOrEmpty(value))
+      {
+        System.Windows.Forms.Clipboard.Clear();
+      }
+      else
+      {
+        System.Windows.Forms.Clipboard.SetText(value, System.Windows.Forms.TextDataFormat.UnicodeText);
+      }
+    }
+
+    /// <summary>
+    /// The text cut to the maximum length.
+    /// </summary>
+    public string TruncateString(string value, int maximumLength)
+    {
+      return value == null || value.Length <= maximumLength ? value : value.Substring(0, maximumLength);
+    }
+
+    /// <summary>
+    /// Calls the phone number or writes a mail to the address, through the addresses (tel:, mailto:) that the
+    /// program opens.
+    /// </summary>
+    public void Call(GlobalState owner, ExecutionOptions executionOptions, string phoneNumber)
+    {
+      OpenUrl(owner, executionOptions, "tel:" + phoneNumber);
+    }
+
+    public void Call(string phoneNumber)
+    {
+      Call(owner, executionOptions, phoneNumber);
+    }
+
+    public void CreateNewMail(GlobalState owner, ExecutionOptions executionOptions, string emailAddress)
+    {
+      OpenUrl(owner, executionOptions, "mailto:" + emailAddress);
+    }
+
+    public void CreateEmail(string emailAddress)
+    {
+      CreateNewMail(owner, executionOptions, emailAddress);
+    }
+
+    /// <summary>
+    /// Whether the program runs as an Office add-in, as ApplicationHelper decides.
+    /// </summary>
+    public bool IsVstoApplication => ApplicationHelper.IsVstoApplication(owner, executionOptions);
+
+    /// <summary>
+    /// The user settings that the utility reads and writes: the connection's name, the last measured bandwidth and
+    /// latency, the cached log lines.
+    /// </summary>
+    public string ConnectionName => Properties.Settings.Default.ConnectionName;
+
+    public decimal LastAvailableBandwidth
+    {
+      get { return Properties.Settings.Default.LastAvailableBandwidth; }
+      set { Properties.Settings.Default.LastAvailableBandwidth = value; }
+    }
+
+    public double LastAvailableLatency
+    {
+      get { return Properties.Settings.Default.LastAvailableLatency; }
+      set { Properties.Settings.Default.LastAvailableLatency = value; }
+    }
+
+    public LoggingCacheList LoggingCache => Properties.Settings.Default.LoggingCache;
+
+    /// <summary>
+    /// The WPF image of a resource of this assembly, by its path (such as "/Resources/x.png").
+    /// </summary>
+    public System.Windows.Media.ImageSource CreateWpfImageSourceFromResourceUri(GlobalState owner, ExecutionOptions executionOptions, string uri)
+    {
+      return string.IsNullOrEmpty(uri) ? null : new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/" + typeof(UtilityBase).Assembly.GetName().Name + ";component" + uri));
     }
   }
 }

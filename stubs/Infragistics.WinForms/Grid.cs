@@ -141,6 +141,8 @@ namespace Infragistics.Win.UltraWinGrid
 
         public void SaveAsXml(Stream stream, PropertyCategories categories) => SaveAsXml(stream);
 
+        public void SaveAsXml(string fileName, PropertyCategories categories) => SaveAsXml(fileName);
+
         public void LoadFromXml(string fileName)
         {
             using (var stream = File.OpenRead(fileName))
@@ -150,6 +152,8 @@ namespace Infragistics.Win.UltraWinGrid
         public void LoadFromXml(Stream stream) => FromXml(XDocument.Load(stream));
 
         public void LoadFromXml(Stream stream, PropertyCategories categories) => LoadFromXml(stream);
+
+        public void LoadFromXml(string fileName, PropertyCategories categories) => LoadFromXml(fileName);
 
         public void Load(Stream stream, PropertyCategories categories) => LoadFromXml(stream);
 
@@ -212,7 +216,7 @@ namespace Infragistics.Win.UltraWinGrid
     [Flags]
     public enum PropertyCategories { All = -1, Bands = 1, Groups = 2, SortedColumns = 4, ColumnFilters = 8, General = 16, HiddenColumns = 32, Nested = 64, SortIndicators = 128, Sorting = 256, Style = 512, Summary = 1024 }
 
-    public class BandsCollection : IEnumerable
+    public class BandsCollection : IEnumerable<UltraGridBand>
     {
         private readonly List<UltraGridBand> bands = new List<UltraGridBand>();
         private readonly UltraGridLayout layout;
@@ -242,7 +246,9 @@ namespace Infragistics.Win.UltraWinGrid
 
         internal void Clear() => bands.Clear();
 
-        public IEnumerator GetEnumerator() => bands.GetEnumerator();
+        public IEnumerator<UltraGridBand> GetEnumerator() => bands.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => bands.GetEnumerator();
     }
 
     public class ColumnFilter
@@ -750,6 +756,8 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridRow this[int index] => rows[index];
         public int FilteredInRowCount => rows.Count(r => !r.IsFilteredOut);
         public int VisibleRowCount => rows.Count(r => !r.Hidden);
+        /// <summary>Whether the user changed the add row (kept as the screens set it).</summary>
+        public bool AddRowModifiedByUser { get; set; }
 
         internal void Add(UltraGridRow row) => rows.Add(row);
 

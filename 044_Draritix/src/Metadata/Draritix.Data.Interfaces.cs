@@ -13,6 +13,9 @@ namespace Draritix.Data {
   public interface IActionProcedures
   {
     string GetTranslation(string key);
+    global::Draritix.Data.ResultSet PassthroughSqlActionTable(string actionSql, global::Draritix.Data.ParameterList parameters = null);
+    T PassthroughSqlActionScalar<T>(string actionSql, global::Draritix.Data.ParameterList parameters = null);
+    int PassthroughSqlAction(string actionSql, global::Draritix.Data.ParameterList parameters = null);
     /// <summary>
     /// The hash is passed in and a new hash and translation text come back through out parameters.
     /// </summary>
@@ -87,6 +90,8 @@ namespace Draritix.Data {
     global::Draritix.Data.IFactory Factory {get;}
     T GetOriginalValue<T>(global::Draritix.Data.EntityField entityField);
     object GetOriginalValue(global::Draritix.Data.EntityField entityField);
+    decimal GetPrimaryKeyValue(global::Draritix.Basics.GlobalState owner, global::Draritix.Basics.ExecutionOptions executionOptions);
+    decimal? GetPrimaryKeyValueNullable(global::Draritix.Basics.GlobalState owner, global::Draritix.Basics.ExecutionOptions executionOptions);
   }
   
   public interface IEntityCollection : global::System.Collections.IList

@@ -186,14 +186,14 @@ namespace Draritix.Producer.Windows.Forms.Properties {
             }
         }
         
-        // The defaults of a new object that the Studio creates (Studio.7): a flag that creates, grants or shows the new object
-        // is on, the others off; the names and templates of a new application are empty until the user sets them.
+        // The defaults of the Studio's new objects (applications, tables, views, columns, modules, constraints,
+        // translations...): not set until the user sets them, so that the new object keeps the column's default.
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool ApplicationCreateAnsiJoinsFlag {
+        public global::System.Nullable<bool> ApplicationCreateAnsiJoinsFlag {
             get {
-                return ((bool)(this["ApplicationCreateAnsiJoinsFlag"]));
+                return ((global::System.Nullable<bool>)(this["ApplicationCreateAnsiJoinsFlag"]));
             }
             set {
                 this["ApplicationCreateAnsiJoinsFlag"] = value;
@@ -202,10 +202,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool ApplicationCreateAutocompletedFlag {
+        public global::System.Nullable<bool> ApplicationCreateAutocompletedFlag {
             get {
-                return ((bool)(this["ApplicationCreateAutocompletedFlag"]));
+                return ((global::System.Nullable<bool>)(this["ApplicationCreateAutocompletedFlag"]));
             }
             set {
                 this["ApplicationCreateAutocompletedFlag"] = value;
@@ -214,7 +213,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateColumnPrefix {
             get {
                 return ((string)(this["ApplicationCreateColumnPrefix"]));
@@ -226,7 +224,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateColumnType {
             get {
                 return ((string)(this["ApplicationCreateColumnType"]));
@@ -238,7 +235,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateCreatedBy {
             get {
                 return ((string)(this["ApplicationCreateCreatedBy"]));
@@ -250,7 +246,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateCreatedIn {
             get {
                 return ((string)(this["ApplicationCreateCreatedIn"]));
@@ -262,7 +257,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateDateCreated {
             get {
                 return ((string)(this["ApplicationCreateDateCreated"]));
@@ -274,7 +268,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateDateInterfaceCreated {
             get {
                 return ((string)(this["ApplicationCreateDateInterfaceCreated"]));
@@ -286,7 +279,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateDateInterfaceLastUpdated {
             get {
                 return ((string)(this["ApplicationCreateDateInterfaceLastUpdated"]));
@@ -298,7 +290,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateDateLastUpdated {
             get {
                 return ((string)(this["ApplicationCreateDateLastUpdated"]));
@@ -310,7 +301,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateHActiveWhenFilled {
             get {
                 return ((string)(this["ApplicationCreateHActiveWhenFilled"]));
@@ -322,7 +312,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateHDateEnds {
             get {
                 return ((string)(this["ApplicationCreateHDateEnds"]));
@@ -334,7 +323,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateHDateStarts {
             get {
                 return ((string)(this["ApplicationCreateHDateStarts"]));
@@ -346,7 +334,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateHEvent {
             get {
                 return ((string)(this["ApplicationCreateHEvent"]));
@@ -358,7 +345,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateHIdentity {
             get {
                 return ((string)(this["ApplicationCreateHIdentity"]));
@@ -370,7 +356,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateIcon {
             get {
                 return ((string)(this["ApplicationCreateIcon"]));
@@ -382,7 +367,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateIdentity {
             get {
                 return ((string)(this["ApplicationCreateIdentity"]));
@@ -394,7 +378,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateLabel {
             get {
                 return ((string)(this["ApplicationCreateLabel"]));
@@ -406,7 +389,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateNk {
             get {
                 return ((string)(this["ApplicationCreateNk"]));
@@ -418,7 +400,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateCodeColumnPostFix {
             get {
                 return ((string)(this["ApplicationCreateCodeColumnPostFix"]));
@@ -430,7 +411,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateCodeViewNameTemplate {
             get {
                 return ((string)(this["ApplicationCreateCodeViewNameTemplate"]));
@@ -442,7 +422,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateCodeViewTemplate {
             get {
                 return ((string)(this["ApplicationCreateCodeViewTemplate"]));
@@ -454,7 +433,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateOriginatingSystemGroup {
             get {
                 return ((string)(this["ApplicationCreateOriginatingSystemGroup"]));
@@ -466,7 +444,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateOriginatingSystemReference {
             get {
                 return ((string)(this["ApplicationCreateOriginatingSystemReference"]));
@@ -478,7 +455,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreatePartition {
             get {
                 return ((string)(this["ApplicationCreatePartition"]));
@@ -490,7 +466,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateSessionCreated {
             get {
                 return ((string)(this["ApplicationCreateSessionCreated"]));
@@ -502,7 +477,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateSessionUpdated {
             get {
                 return ((string)(this["ApplicationCreateSessionUpdated"]));
@@ -514,7 +488,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateTransactionCreated {
             get {
                 return ((string)(this["ApplicationCreateTransactionCreated"]));
@@ -526,7 +499,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateTransactionUpdated {
             get {
                 return ((string)(this["ApplicationCreateTransactionUpdated"]));
@@ -538,7 +510,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateUpdatedBy {
             get {
                 return ((string)(this["ApplicationCreateUpdatedBy"]));
@@ -550,7 +521,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateUpdatedIn {
             get {
                 return ((string)(this["ApplicationCreateUpdatedIn"]));
@@ -562,7 +532,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateCvsHeader {
             get {
                 return ((string)(this["ApplicationCreateCvsHeader"]));
@@ -574,10 +543,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool ApplicationCreateDeployedFlag {
+        public global::System.Nullable<bool> ApplicationCreateDeployedFlag {
             get {
-                return ((bool)(this["ApplicationCreateDeployedFlag"]));
+                return ((global::System.Nullable<bool>)(this["ApplicationCreateDeployedFlag"]));
             }
             set {
                 this["ApplicationCreateDeployedFlag"] = value;
@@ -586,7 +554,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCompileExprParameterEffectiveDate {
             get {
                 return ((string)(this["ApplicationCompileExprParameterEffectiveDate"]));
@@ -598,7 +565,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCompileExprParameterPointInTime {
             get {
                 return ((string)(this["ApplicationCompileExprParameterPointInTime"]));
@@ -610,7 +576,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCompileExprParameterGetAllTranslations {
             get {
                 return ((string)(this["ApplicationCompileExprParameterGetAllTranslations"]));
@@ -622,7 +587,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCompileExprParameterGetLastIdentity {
             get {
                 return ((string)(this["ApplicationCompileExprParameterGetLastIdentity"]));
@@ -634,7 +598,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCompileExprParameterRegisterInteraction {
             get {
                 return ((string)(this["ApplicationCompileExprParameterRegisterInteraction"]));
@@ -646,7 +609,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCompileExprParameterRestrictedLogon {
             get {
                 return ((string)(this["ApplicationCompileExprParameterRestrictedLogon"]));
@@ -658,7 +620,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCompileExprParameterSessionUserIdentity {
             get {
                 return ((string)(this["ApplicationCompileExprParameterSessionUserIdentity"]));
@@ -670,7 +631,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCompileExprParameterSetSessionInfo {
             get {
                 return ((string)(this["ApplicationCompileExprParameterSetSessionInfo"]));
@@ -682,7 +642,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCompileExprParameterTranslateKeys {
             get {
                 return ((string)(this["ApplicationCompileExprParameterTranslateKeys"]));
@@ -694,7 +653,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCompileExprParameterUnsetSessionInfo {
             get {
                 return ((string)(this["ApplicationCompileExprParameterUnsetSessionInfo"]));
@@ -706,7 +664,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateFlagColumnPostfix {
             get {
                 return ((string)(this["ApplicationCreateFlagColumnPostfix"]));
@@ -718,7 +675,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("N")]
         public string ApplicationFlagValueNo {
             get {
                 return ((string)(this["ApplicationFlagValueNo"]));
@@ -730,7 +686,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Y")]
         public string ApplicationFlagValueYes {
             get {
                 return ((string)(this["ApplicationFlagValueYes"]));
@@ -742,10 +697,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool ApplicationCreateIncludeCalcValueFlag {
+        public global::System.Nullable<bool> ApplicationCreateIncludeCalcValueFlag {
             get {
-                return ((bool)(this["ApplicationCreateIncludeCalcValueFlag"]));
+                return ((global::System.Nullable<bool>)(this["ApplicationCreateIncludeCalcValueFlag"]));
             }
             set {
                 this["ApplicationCreateIncludeCalcValueFlag"] = value;
@@ -754,10 +708,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool ApplicationCreateIncludeNkColumnFlag {
+        public global::System.Nullable<bool> ApplicationCreateIncludeNkColumnFlag {
             get {
-                return ((bool)(this["ApplicationCreateIncludeNkColumnFlag"]));
+                return ((global::System.Nullable<bool>)(this["ApplicationCreateIncludeNkColumnFlag"]));
             }
             set {
                 this["ApplicationCreateIncludeNkColumnFlag"] = value;
@@ -766,7 +719,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateNkSeparator {
             get {
                 return ((string)(this["ApplicationCreateNkSeparator"]));
@@ -778,10 +730,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("0")]
-        public decimal ApplicationCreateNumberFreeColums {
+        public global::System.Nullable<decimal> ApplicationCreateNumberFreeColums {
             get {
-                return ((decimal)(this["ApplicationCreateNumberFreeColums"]));
+                return ((global::System.Nullable<decimal>)(this["ApplicationCreateNumberFreeColums"]));
             }
             set {
                 this["ApplicationCreateNumberFreeColums"] = value;
@@ -790,7 +741,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateTableNameCodeCache {
             get {
                 return ((string)(this["ApplicationCreateTableNameCodeCache"]));
@@ -802,7 +752,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateTableNameCodes {
             get {
                 return ((string)(this["ApplicationCreateTableNameCodes"]));
@@ -814,7 +763,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateTableNameCodeValues {
             get {
                 return ((string)(this["ApplicationCreateTableNameCodeValues"]));
@@ -826,7 +774,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateTableNameInteractions {
             get {
                 return ((string)(this["ApplicationCreateTableNameInteractions"]));
@@ -838,7 +785,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateTableNameTransactions {
             get {
                 return ((string)(this["ApplicationCreateTableNameTransactions"]));
@@ -850,7 +796,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationCreateTranslationLanguage {
             get {
                 return ((string)(this["ApplicationCreateTranslationLanguage"]));
@@ -862,10 +807,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool TableCreateFlag {
+        public global::System.Nullable<bool> TableCreateFlag {
             get {
-                return ((bool)(this["TableCreateFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableCreateFlag"]));
             }
             set {
                 this["TableCreateFlag"] = value;
@@ -874,10 +818,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool TableCreateAutocompletedFlag {
+        public global::System.Nullable<bool> TableCreateAutocompletedFlag {
             get {
-                return ((bool)(this["TableCreateAutocompletedFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableCreateAutocompletedFlag"]));
             }
             set {
                 this["TableCreateAutocompletedFlag"] = value;
@@ -886,10 +829,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool TableCreateDerivedFlag {
+        public global::System.Nullable<bool> TableCreateDerivedFlag {
             get {
-                return ((bool)(this["TableCreateDerivedFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableCreateDerivedFlag"]));
             }
             set {
                 this["TableCreateDerivedFlag"] = value;
@@ -898,10 +840,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool TableCreateIsInterfaceFlag {
+        public global::System.Nullable<bool> TableCreateIsInterfaceFlag {
             get {
-                return ((bool)(this["TableCreateIsInterfaceFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableCreateIsInterfaceFlag"]));
             }
             set {
                 this["TableCreateIsInterfaceFlag"] = value;
@@ -910,10 +851,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool TableCreateCreateHistoryFlag {
+        public global::System.Nullable<bool> TableCreateCreateHistoryFlag {
             get {
-                return ((bool)(this["TableCreateCreateHistoryFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableCreateCreateHistoryFlag"]));
             }
             set {
                 this["TableCreateCreateHistoryFlag"] = value;
@@ -922,10 +862,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool TableCreateShowHistoryFlag {
+        public global::System.Nullable<bool> TableCreateShowHistoryFlag {
             get {
-                return ((bool)(this["TableCreateShowHistoryFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableCreateShowHistoryFlag"]));
             }
             set {
                 this["TableCreateShowHistoryFlag"] = value;
@@ -934,10 +873,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool TableCreateGrantSelectFlag {
+        public global::System.Nullable<bool> TableCreateGrantSelectFlag {
             get {
-                return ((bool)(this["TableCreateGrantSelectFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableCreateGrantSelectFlag"]));
             }
             set {
                 this["TableCreateGrantSelectFlag"] = value;
@@ -946,10 +884,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool TableCreateGrantInsertFlag {
+        public global::System.Nullable<bool> TableCreateGrantInsertFlag {
             get {
-                return ((bool)(this["TableCreateGrantInsertFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableCreateGrantInsertFlag"]));
             }
             set {
                 this["TableCreateGrantInsertFlag"] = value;
@@ -958,10 +895,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool TableCreateGrantUpdateFlag {
+        public global::System.Nullable<bool> TableCreateGrantUpdateFlag {
             get {
-                return ((bool)(this["TableCreateGrantUpdateFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableCreateGrantUpdateFlag"]));
             }
             set {
                 this["TableCreateGrantUpdateFlag"] = value;
@@ -970,10 +906,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool TableCreateGrantDeleteFlag {
+        public global::System.Nullable<bool> TableCreateGrantDeleteFlag {
             get {
-                return ((bool)(this["TableCreateGrantDeleteFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableCreateGrantDeleteFlag"]));
             }
             set {
                 this["TableCreateGrantDeleteFlag"] = value;
@@ -982,7 +917,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string TableCreateDefaultRefColumns {
             get {
                 return ((string)(this["TableCreateDefaultRefColumns"]));
@@ -994,10 +928,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool TableCreatePartitionFlag {
+        public global::System.Nullable<bool> TableCreatePartitionFlag {
             get {
-                return ((bool)(this["TableCreatePartitionFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableCreatePartitionFlag"]));
             }
             set {
                 this["TableCreatePartitionFlag"] = value;
@@ -1006,10 +939,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool ViewHardCodedFlag {
+        public global::System.Nullable<bool> ViewHardCodedFlag {
             get {
-                return ((bool)(this["ViewHardCodedFlag"]));
+                return ((global::System.Nullable<bool>)(this["ViewHardCodedFlag"]));
             }
             set {
                 this["ViewHardCodedFlag"] = value;
@@ -1018,10 +950,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool ViewCreateHardCodedFlag {
+        public global::System.Nullable<bool> ViewCreateHardCodedFlag {
             get {
-                return ((bool)(this["ViewCreateHardCodedFlag"]));
+                return ((global::System.Nullable<bool>)(this["ViewCreateHardCodedFlag"]));
             }
             set {
                 this["ViewCreateHardCodedFlag"] = value;
@@ -1030,10 +961,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool ViewCreateFlag {
+        public global::System.Nullable<bool> ViewCreateFlag {
             get {
-                return ((bool)(this["ViewCreateFlag"]));
+                return ((global::System.Nullable<bool>)(this["ViewCreateFlag"]));
             }
             set {
                 this["ViewCreateFlag"] = value;
@@ -1042,10 +972,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool ViewGrantSelectFlag {
+        public global::System.Nullable<bool> ViewGrantSelectFlag {
             get {
-                return ((bool)(this["ViewGrantSelectFlag"]));
+                return ((global::System.Nullable<bool>)(this["ViewGrantSelectFlag"]));
             }
             set {
                 this["ViewGrantSelectFlag"] = value;
@@ -1054,10 +983,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool ViewGrantInsertFlag {
+        public global::System.Nullable<bool> ViewGrantInsertFlag {
             get {
-                return ((bool)(this["ViewGrantInsertFlag"]));
+                return ((global::System.Nullable<bool>)(this["ViewGrantInsertFlag"]));
             }
             set {
                 this["ViewGrantInsertFlag"] = value;
@@ -1066,10 +994,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool ViewGrantUpdateFlag {
+        public global::System.Nullable<bool> ViewGrantUpdateFlag {
             get {
-                return ((bool)(this["ViewGrantUpdateFlag"]));
+                return ((global::System.Nullable<bool>)(this["ViewGrantUpdateFlag"]));
             }
             set {
                 this["ViewGrantUpdateFlag"] = value;
@@ -1078,10 +1005,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool ViewGrantDeleteFlag {
+        public global::System.Nullable<bool> ViewGrantDeleteFlag {
             get {
-                return ((bool)(this["ViewGrantDeleteFlag"]));
+                return ((global::System.Nullable<bool>)(this["ViewGrantDeleteFlag"]));
             }
             set {
                 this["ViewGrantDeleteFlag"] = value;
@@ -1090,10 +1016,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool ViewCreateTempTableFlag {
+        public global::System.Nullable<bool> ViewCreateTempTableFlag {
             get {
-                return ((bool)(this["ViewCreateTempTableFlag"]));
+                return ((global::System.Nullable<bool>)(this["ViewCreateTempTableFlag"]));
             }
             set {
                 this["ViewCreateTempTableFlag"] = value;
@@ -1102,10 +1027,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool ModuleCreateAutocompletedFlag {
+        public global::System.Nullable<bool> ModuleCreateAutocompletedFlag {
             get {
-                return ((bool)(this["ModuleCreateAutocompletedFlag"]));
+                return ((global::System.Nullable<bool>)(this["ModuleCreateAutocompletedFlag"]));
             }
             set {
                 this["ModuleCreateAutocompletedFlag"] = value;
@@ -1114,10 +1038,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool ModuleCreateFlag {
+        public global::System.Nullable<bool> ModuleCreateFlag {
             get {
-                return ((bool)(this["ModuleCreateFlag"]));
+                return ((global::System.Nullable<bool>)(this["ModuleCreateFlag"]));
             }
             set {
                 this["ModuleCreateFlag"] = value;
@@ -1126,10 +1049,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool ApplicationLanguageUsableInUiFlag {
+        public global::System.Nullable<bool> ApplicationLanguageUsableInUiFlag {
             get {
-                return ((bool)(this["ApplicationLanguageUsableInUiFlag"]));
+                return ((global::System.Nullable<bool>)(this["ApplicationLanguageUsableInUiFlag"]));
             }
             set {
                 this["ApplicationLanguageUsableInUiFlag"] = value;
@@ -1138,10 +1060,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool IndexUniqueFlag {
+        public global::System.Nullable<bool> IndexUniqueFlag {
             get {
-                return ((bool)(this["IndexUniqueFlag"]));
+                return ((global::System.Nullable<bool>)(this["IndexUniqueFlag"]));
             }
             set {
                 this["IndexUniqueFlag"] = value;
@@ -1150,10 +1071,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool IndexCreateFlag {
+        public global::System.Nullable<bool> IndexCreateFlag {
             get {
-                return ((bool)(this["IndexCreateFlag"]));
+                return ((global::System.Nullable<bool>)(this["IndexCreateFlag"]));
             }
             set {
                 this["IndexCreateFlag"] = value;
@@ -1162,10 +1082,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool TableColumnTranslatableFlag {
+        public global::System.Nullable<bool> TableColumnTranslatableFlag {
             get {
-                return ((bool)(this["TableColumnTranslatableFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableColumnTranslatableFlag"]));
             }
             set {
                 this["TableColumnTranslatableFlag"] = value;
@@ -1174,10 +1093,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool TableColumnCreateFlag {
+        public global::System.Nullable<bool> TableColumnCreateFlag {
             get {
-                return ((bool)(this["TableColumnCreateFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableColumnCreateFlag"]));
             }
             set {
                 this["TableColumnCreateFlag"] = value;
@@ -1186,10 +1104,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool TableColumnNullableFlag {
+        public global::System.Nullable<bool> TableColumnNullableFlag {
             get {
-                return ((bool)(this["TableColumnNullableFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableColumnNullableFlag"]));
             }
             set {
                 this["TableColumnNullableFlag"] = value;
@@ -1198,10 +1115,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool TableColumnDisplayFilterFlag {
+        public global::System.Nullable<bool> TableColumnDisplayFilterFlag {
             get {
-                return ((bool)(this["TableColumnDisplayFilterFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableColumnDisplayFilterFlag"]));
             }
             set {
                 this["TableColumnDisplayFilterFlag"] = value;
@@ -1210,10 +1126,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool TableColumnDisplayResultsFlag {
+        public global::System.Nullable<bool> TableColumnDisplayResultsFlag {
             get {
-                return ((bool)(this["TableColumnDisplayResultsFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableColumnDisplayResultsFlag"]));
             }
             set {
                 this["TableColumnDisplayResultsFlag"] = value;
@@ -1222,10 +1137,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool TableColumnDisplayLovFlag {
+        public global::System.Nullable<bool> TableColumnDisplayLovFlag {
             get {
-                return ((bool)(this["TableColumnDisplayLovFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableColumnDisplayLovFlag"]));
             }
             set {
                 this["TableColumnDisplayLovFlag"] = value;
@@ -1234,10 +1148,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool TableColumnDisplayRecordFlag {
+        public global::System.Nullable<bool> TableColumnDisplayRecordFlag {
             get {
-                return ((bool)(this["TableColumnDisplayRecordFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableColumnDisplayRecordFlag"]));
             }
             set {
                 this["TableColumnDisplayRecordFlag"] = value;
@@ -1246,7 +1159,6 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string TableColumnConversion {
             get {
                 return ((string)(this["TableColumnConversion"]));
@@ -1258,10 +1170,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool TableColumnUserChangeableFlag {
+        public global::System.Nullable<bool> TableColumnUserChangeableFlag {
             get {
-                return ((bool)(this["TableColumnUserChangeableFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableColumnUserChangeableFlag"]));
             }
             set {
                 this["TableColumnUserChangeableFlag"] = value;
@@ -1270,10 +1181,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool TableColumnConfidentialFlag {
+        public global::System.Nullable<bool> TableColumnConfidentialFlag {
             get {
-                return ((bool)(this["TableColumnConfidentialFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableColumnConfidentialFlag"]));
             }
             set {
                 this["TableColumnConfidentialFlag"] = value;
@@ -1282,10 +1192,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool TableColumnDerivedFlag {
+        public global::System.Nullable<bool> TableColumnDerivedFlag {
             get {
-                return ((bool)(this["TableColumnDerivedFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableColumnDerivedFlag"]));
             }
             set {
                 this["TableColumnDerivedFlag"] = value;
@@ -1294,10 +1203,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool TableColumnSpellCheckFlag {
+        public global::System.Nullable<bool> TableColumnSpellCheckFlag {
             get {
-                return ((bool)(this["TableColumnSpellCheckFlag"]));
+                return ((global::System.Nullable<bool>)(this["TableColumnSpellCheckFlag"]));
             }
             set {
                 this["TableColumnSpellCheckFlag"] = value;
@@ -1306,10 +1214,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool RefConstraintCreateFlag {
+        public global::System.Nullable<bool> RefConstraintCreateFlag {
             get {
-                return ((bool)(this["RefConstraintCreateFlag"]));
+                return ((global::System.Nullable<bool>)(this["RefConstraintCreateFlag"]));
             }
             set {
                 this["RefConstraintCreateFlag"] = value;
@@ -1318,10 +1225,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool RefConstraintDisplayFlag {
+        public global::System.Nullable<bool> RefConstraintDisplayFlag {
             get {
-                return ((bool)(this["RefConstraintDisplayFlag"]));
+                return ((global::System.Nullable<bool>)(this["RefConstraintDisplayFlag"]));
             }
             set {
                 this["RefConstraintDisplayFlag"] = value;
@@ -1330,10 +1236,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool AttributeRuleCreateFlag {
+        public global::System.Nullable<bool> AttributeRuleCreateFlag {
             get {
-                return ((bool)(this["AttributeRuleCreateFlag"]));
+                return ((global::System.Nullable<bool>)(this["AttributeRuleCreateFlag"]));
             }
             set {
                 this["AttributeRuleCreateFlag"] = value;
@@ -1342,10 +1247,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool ViewElementLeftOuterJoin {
+        public global::System.Nullable<bool> ViewElementLeftOuterJoin {
             get {
-                return ((bool)(this["ViewElementLeftOuterJoin"]));
+                return ((global::System.Nullable<bool>)(this["ViewElementLeftOuterJoin"]));
             }
             set {
                 this["ViewElementLeftOuterJoin"] = value;
@@ -1354,10 +1258,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool ViewColumnAutocompletedFlag {
+        public global::System.Nullable<bool> ViewColumnAutocompletedFlag {
             get {
-                return ((bool)(this["ViewColumnAutocompletedFlag"]));
+                return ((global::System.Nullable<bool>)(this["ViewColumnAutocompletedFlag"]));
             }
             set {
                 this["ViewColumnAutocompletedFlag"] = value;
@@ -1366,10 +1269,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool ViewColumnCreateFlag {
+        public global::System.Nullable<bool> ViewColumnCreateFlag {
             get {
-                return ((bool)(this["ViewColumnCreateFlag"]));
+                return ((global::System.Nullable<bool>)(this["ViewColumnCreateFlag"]));
             }
             set {
                 this["ViewColumnCreateFlag"] = value;
@@ -1378,10 +1280,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool ModuleViewUsageAutocompletedFlag {
+        public global::System.Nullable<bool> ModuleViewUsageAutocompletedFlag {
             get {
-                return ((bool)(this["ModuleViewUsageAutocompletedFlag"]));
+                return ((global::System.Nullable<bool>)(this["ModuleViewUsageAutocompletedFlag"]));
             }
             set {
                 this["ModuleViewUsageAutocompletedFlag"] = value;
@@ -1390,10 +1291,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool ModuleViewUsageSelectFlag {
+        public global::System.Nullable<bool> ModuleViewUsageSelectFlag {
             get {
-                return ((bool)(this["ModuleViewUsageSelectFlag"]));
+                return ((global::System.Nullable<bool>)(this["ModuleViewUsageSelectFlag"]));
             }
             set {
                 this["ModuleViewUsageSelectFlag"] = value;
@@ -1402,10 +1302,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool ModuleViewUsageInsertFlag {
+        public global::System.Nullable<bool> ModuleViewUsageInsertFlag {
             get {
-                return ((bool)(this["ModuleViewUsageInsertFlag"]));
+                return ((global::System.Nullable<bool>)(this["ModuleViewUsageInsertFlag"]));
             }
             set {
                 this["ModuleViewUsageInsertFlag"] = value;
@@ -1414,10 +1313,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool ModuleViewUsageUpdateFlag {
+        public global::System.Nullable<bool> ModuleViewUsageUpdateFlag {
             get {
-                return ((bool)(this["ModuleViewUsageUpdateFlag"]));
+                return ((global::System.Nullable<bool>)(this["ModuleViewUsageUpdateFlag"]));
             }
             set {
                 this["ModuleViewUsageUpdateFlag"] = value;
@@ -1426,10 +1324,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool ModuleViewUsageDeleteFlag {
+        public global::System.Nullable<bool> ModuleViewUsageDeleteFlag {
             get {
-                return ((bool)(this["ModuleViewUsageDeleteFlag"]));
+                return ((global::System.Nullable<bool>)(this["ModuleViewUsageDeleteFlag"]));
             }
             set {
                 this["ModuleViewUsageDeleteFlag"] = value;
@@ -1438,10 +1335,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool ModuleViewUsageLookupFlag {
+        public global::System.Nullable<bool> ModuleViewUsageLookupFlag {
             get {
-                return ((bool)(this["ModuleViewUsageLookupFlag"]));
+                return ((global::System.Nullable<bool>)(this["ModuleViewUsageLookupFlag"]));
             }
             set {
                 this["ModuleViewUsageLookupFlag"] = value;
@@ -1450,10 +1346,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        public bool ModuleViewUsageCreateFlag {
+        public global::System.Nullable<bool> ModuleViewUsageCreateFlag {
             get {
-                return ((bool)(this["ModuleViewUsageCreateFlag"]));
+                return ((global::System.Nullable<bool>)(this["ModuleViewUsageCreateFlag"]));
             }
             set {
                 this["ModuleViewUsageCreateFlag"] = value;
@@ -1462,10 +1357,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool ModuleParameterAutocompletedFlag {
+        public global::System.Nullable<bool> ModuleParameterAutocompletedFlag {
             get {
-                return ((bool)(this["ModuleParameterAutocompletedFlag"]));
+                return ((global::System.Nullable<bool>)(this["ModuleParameterAutocompletedFlag"]));
             }
             set {
                 this["ModuleParameterAutocompletedFlag"] = value;
@@ -1474,10 +1368,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool GlossaryTermTranslationLanguageIndependentFlag {
+        public global::System.Nullable<bool> GlossaryTermTranslationLanguageIndependentFlag {
             get {
-                return ((bool)(this["GlossaryTermTranslationLanguageIndependentFlag"]));
+                return ((global::System.Nullable<bool>)(this["GlossaryTermTranslationLanguageIndependentFlag"]));
             }
             set {
                 this["GlossaryTermTranslationLanguageIndependentFlag"] = value;
@@ -1486,10 +1379,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool TranslationResourceFlag {
+        public global::System.Nullable<bool> TranslationResourceFlag {
             get {
-                return ((bool)(this["TranslationResourceFlag"]));
+                return ((global::System.Nullable<bool>)(this["TranslationResourceFlag"]));
             }
             set {
                 this["TranslationResourceFlag"] = value;
@@ -1498,10 +1390,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool TranslationGlossaryFlag {
+        public global::System.Nullable<bool> TranslationGlossaryFlag {
             get {
-                return ((bool)(this["TranslationGlossaryFlag"]));
+                return ((global::System.Nullable<bool>)(this["TranslationGlossaryFlag"]));
             }
             set {
                 this["TranslationGlossaryFlag"] = value;
@@ -1510,10 +1401,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool TranslationLanguageIndependentFlag {
+        public global::System.Nullable<bool> TranslationLanguageIndependentFlag {
             get {
-                return ((bool)(this["TranslationLanguageIndependentFlag"]));
+                return ((global::System.Nullable<bool>)(this["TranslationLanguageIndependentFlag"]));
             }
             set {
                 this["TranslationLanguageIndependentFlag"] = value;
@@ -1522,10 +1412,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool ApplicationUserChangesAllowedFlag {
+        public global::System.Nullable<bool> ApplicationUserChangesAllowedFlag {
             get {
-                return ((bool)(this["ApplicationUserChangesAllowedFlag"]));
+                return ((global::System.Nullable<bool>)(this["ApplicationUserChangesAllowedFlag"]));
             }
             set {
                 this["ApplicationUserChangesAllowedFlag"] = value;
@@ -1534,10 +1423,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool RoleChangeAllApplicationsFlag {
+        public global::System.Nullable<bool> RoleChangeAllApplicationsFlag {
             get {
-                return ((bool)(this["RoleChangeAllApplicationsFlag"]));
+                return ((global::System.Nullable<bool>)(this["RoleChangeAllApplicationsFlag"]));
             }
             set {
                 this["RoleChangeAllApplicationsFlag"] = value;
@@ -1546,30 +1434,15 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool RoleSeeAllApplicationsFlag {
+        public global::System.Nullable<bool> RoleSeeAllApplicationsFlag {
             get {
-                return ((bool)(this["RoleSeeAllApplicationsFlag"]));
+                return ((global::System.Nullable<bool>)(this["RoleSeeAllApplicationsFlag"]));
             }
             set {
                 this["RoleSeeAllApplicationsFlag"] = value;
             }
         }
-        
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool UserInterfaceTranslateColumnNames {
-            get {
-                return ((bool)(this["UserInterfaceTranslateColumnNames"]));
-            }
-            set {
-                this["UserInterfaceTranslateColumnNames"] = value;
-            }
-        }
-        
-        // The name of the Query Tool's result grid layout file; the minimum size of the thumbnails of documents, drawn
-        // smoothed and unpadded (0).
+    
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("query-result-layout")]
@@ -1581,31 +1454,7 @@ namespace Draritix.Producer.Windows.Forms.Properties {
                 this["ProducerSqlEditorResultLayout"] = value;
             }
         }
-        
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("128")]
-        public string ThumbnailPdfHeightMin {
-            get {
-                return ((string)(this["ThumbnailPdfHeightMin"]));
-            }
-            set {
-                this["ThumbnailPdfHeightMin"] = value;
-            }
-        }
-        
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("128")]
-        public string ThumbnailPdfWidthMin {
-            get {
-                return ((string)(this["ThumbnailPdfWidthMin"]));
-            }
-            set {
-                this["ThumbnailPdfWidthMin"] = value;
-            }
-        }
-        
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("128")]
@@ -1617,7 +1466,7 @@ namespace Draritix.Producer.Windows.Forms.Properties {
                 this["ThumbnailOtherHeightMin"] = value;
             }
         }
-        
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("128")]
@@ -1629,7 +1478,43 @@ namespace Draritix.Producer.Windows.Forms.Properties {
                 this["ThumbnailOtherWidthMin"] = value;
             }
         }
-        
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("0")]
+        public string ThumbnailPaddingOn {
+            get {
+                return ((string)(this["ThumbnailPaddingOn"]));
+            }
+            set {
+                this["ThumbnailPaddingOn"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("128")]
+        public string ThumbnailPdfHeightMin {
+            get {
+                return ((string)(this["ThumbnailPdfHeightMin"]));
+            }
+            set {
+                this["ThumbnailPdfHeightMin"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("128")]
+        public string ThumbnailPdfWidthMin {
+            get {
+                return ((string)(this["ThumbnailPdfWidthMin"]));
+            }
+            set {
+                this["ThumbnailPdfWidthMin"] = value;
+            }
+        }
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("0")]
@@ -1641,16 +1526,16 @@ namespace Draritix.Producer.Windows.Forms.Properties {
                 this["ThumbnailSmoothingOff"] = value;
             }
         }
-        
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("0")]
-        public string ThumbnailPaddingOn {
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool UserInterfaceTranslateColumnNames {
             get {
-                return ((string)(this["ThumbnailPaddingOn"]));
+                return ((bool)(this["UserInterfaceTranslateColumnNames"]));
             }
             set {
-                this["ThumbnailPaddingOn"] = value;
+                this["UserInterfaceTranslateColumnNames"] = value;
             }
         }
     }

@@ -37,6 +37,11 @@ namespace Draritix.Data
             }
         }
 
+        /// <summary>
+        /// The field as a database column (the newer screens read it so).
+        /// </summary>
+        public DatabaseColumn DatabaseColumn => this.entityField;
+
         public object Value
         {
             get
@@ -88,6 +93,14 @@ namespace Draritix.Data
             ResultSet dataReader = DataContextBase.Current.ConnectionManager.Fetch(EntityFields as EntityFieldCollection,
                 filterObject, false, fetchCountFirst, pagingSteps, fetchCount);
             return GetMultiFromDataReader(dataReader, filterObject, fetchCountFirst, pagingSteps);
+        }
+
+        /// <summary>
+        /// The entities that a filter selects, with the paging steps left unset (null) for none.
+        /// </summary>
+        public C FetchMulti(FilterObject filterObject, bool fetchCountFirst, int? pagingSteps, bool fetchCount)
+        {
+            return FetchMulti(filterObject, fetchCountFirst, pagingSteps ?? 0, fetchCount);
         }
 
         /// <summary>
@@ -256,6 +269,24 @@ namespace Draritix.Data
         }
 
         public abstract E CreateEntity(DateTime? pointInTime, List<FieldDefinition> fields, List<Object> values);
+
+        /// <summary>
+        /// A new entity (of no row, or at a point in time), in the call forms of the screens.
+        /// </summary>
+        public E CreateEntity(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            return CreateEntity(null, null, null);
+        }
+
+        public E CreateEntity(DateTime? pointInTime)
+        {
+            return CreateEntity(pointInTime, null, null);
+        }
+
+        public E CreateEntity(GlobalState owner, ExecutionOptions executionOptions, DateTime? pointInTime, List<FieldDefinition> fields, List<Object> values)
+        {
+            return CreateEntity(pointInTime, fields, values);
+        }
 
         private E GetSingleFromDataReader(ResultSet result, FilterObject filterObject)
         {

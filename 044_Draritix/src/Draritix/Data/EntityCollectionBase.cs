@@ -49,6 +49,14 @@ namespace Draritix.Data
       OnListChanged(ListChangedType.ItemAdded, newIndex, newIndex);
     }
 
+    /// <summary>
+    /// Inserts the empty item in the call form of the newer screens.
+    /// </summary>
+    public void InsertEmptyItem(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, int index, string valueField, object valueValue, string displayField, object displayValue)
+    {
+      InsertEmptyItem(index, valueField, valueValue, displayField, displayValue);
+    }
+
     public void InsertEmptyItem(int index, string valueField, object valueValue, string displayField, object displayValue)
     {
       // The empty entity gets only the value and display fields given. A field name that is null
@@ -124,6 +132,15 @@ namespace Draritix.Data
           tmpFilter = this.filterObject.Clone();
         else
           tmpFilter = new FilterObject();
+
+        // The sort order that the screens give the query object applies where the filter has none.
+        if (tmpFilter.SortExpressions.Count == 0 && QueryObject?.SortExpressions != null)
+        {
+          foreach (SortExpression sortExpression in QueryObject.SortExpressions)
+          {
+            tmpFilter.AddSort(sortExpression.Field, sortExpression.SortDirection);
+          }
+        }
 
         if (this.PagingSteps > 0)
         {
@@ -568,6 +585,65 @@ namespace Draritix.Data
         return this.FetchedRows.Count;
       }
     }
+
+    /// <summary>
+    /// The query that the screens build for the collection; its sort order applies when the collection fetches with
+    /// a filter that has none.
+    /// </summary>
+    [Browsable(false)]
+    public QueryObject QueryObject { get; set; }
+
+    /// <summary>
+    /// Whether the full number of rows is known: the collection takes it when it fetches, so it is known once fetched
+    /// (or when there is nothing to fetch).
+    /// </summary>
+    [Browsable(false)]
+    public bool IsCountKnown => this.filterObject == null || this.lastUpdate != default(DateTime);
+
+    /// <summary>
+    /// Whether rows that the count holds are not fetched yet (paging).
+    /// </summary>
+    [Browsable(false)]
+    public bool HasMoreRows => this.pagingSteps > 0 && this.list.Count < this.fetchedCount;
+
+    /// <summary>
+    /// Fetches the rows again and saves the changed ones, in the call forms of the newer screens.
+    /// </summary>
+    public void Refresh(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
+    {
+      Refresh();
+    }
+
+    public void Save(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
+    {
+      Save();
+    }
+
+    /// <summary>
+    /// Fetches the rows up to the number given (at most all of them).
+    /// </summary>
+    public void EnsureRowsFetched(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, long numberOfRows)
+    {
+      long last = Math.Min(numberOfRows, this.fetchedCount) - 1;
+
+      if (last >= 0)
+      {
+        this.EnsureFetchedUntil((int)last);
+      }
+    }
+
+    /// <summary>
+    /// Fetches the number of rows given beyond those fetched already.
+    /// </summary>
+    public void BeginReadAhead(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, long numberOfRows)
+    {
+      EnsureRowsFetched(owner, executionOptions, this.FetchedRowsCount + numberOfRows);
+    }
+
+    /// <summary>
+    /// The row at a position given as a long.
+    /// </summary>
+    public E this[long index] => this[(int)index];
 
     #region IBindingList Members
 
