@@ -428,8 +428,8 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   public virtual IReadOnlyDictionary<string, DiscretionType> AssessedDiscretionTypes => null;
 
   /// <inheritdoc/>
-  /// <remarks>Set by nobody, the level puts no ceiling (as <see cref="DiscretionSettings.Ceiling"/> reads an unset level).</remarks>
-  public virtual DiscretionLevel GetMaximumDiscretionLevel(ExecutionOptions executionOptions) => DiscretionLevel.Secret;
+  /// <remarks>Without a level set for the connector, the highest: nothing is masked (the lowest level, the default of the enum, masked every column).</remarks>
+  public virtual DiscretionLevel GetMaximumDiscretionLevel(ExecutionOptions executionOptions) => DiscretionUtility.HIGHEST_LEVEL;
 
   /// <inheritdoc/>
   public virtual string GetDatabaseVersion(GlobalState owner, ExecutionOptions executionOptions) => databaseVersion;
