@@ -183,7 +183,7 @@ public class SqlEngineSelectTests
     [TestMethod]
     public void TypeErrorInExpressionGivesItsMessageCode()
     {
-        var typeError = Assert.Throws<ValidationException>(() => Select(new ConnectionManager(owner, executionOptions), "select 'ten' * 2 as code from dual@datadictionary"));
+        var typeError = Assert.Throws<ValidationException>(() => Select("select 'ten' * 2 as code from dual@datadictionary"));
 
         Assert.AreEqual("itgendut002", typeError.MessageCode);
         StringAssert.Contains(typeError.Message, "ten");

@@ -123,6 +123,12 @@ public partial class ConnectionManager
 
         var (status, result) = provider.PassthroughSqlActionTableYield(owner, executionOptions, sqlExecutionStep, actionSql, parameters, callSafeNameOverrule);
 
+        // A provider that does not yield its rows (the default) gives its whole result, handed on as yielded.
+        if (status == ActionResultStatus.Incapable)
+        {
+            return PassthroughSqlActionTable(owner, executionOptions, sqlExecutionStep, actionSql, parameters, dataContainerAlias, callSafeNameOverrule)?.ToYieldedResultSet(owner, executionOptions, this, provider as IDataProvider);
+        }
+
         ThrowWhenFailed(owner, executionOptions, status, actionSql);
 
         return result;
