@@ -10,8 +10,9 @@ namespace Draritix.Tests.Hub;
 /// <summary>
 /// What the Data Hub prints about a statement behind its licence check: the explain tree of an explain result, the step
 /// statistics file of /steps and the progress lines of /progress, on a query engine that read these switches as the
-/// run reads them. (A statement's own steps and rows wait on the SQL engine behind its own check: the steps here are
-/// the statement's root step, as the run begins it, and the explain rows are made here.)
+/// run reads them; the statements of /steps and the explain run on the PostgreSQL test database behind the licence
+/// checks (<see cref="HubRun"/>). (The engine's own plan rows for the explain tree are made here: a statement on the
+/// database of one PostgreSQL data container is passed to PostgreSQL.)
 /// </summary>
 [TestClass]
 public class DataHubStatisticsTests
@@ -42,8 +43,9 @@ public class DataHubStatisticsTests
         engine.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(engine, arguments);
 
     /// <summary>
-    /// An explain result prints as a tree of its steps with their rows, in the box and the compact layout; a result of
-    /// another statement is not an explain.
+    /// An explain result of the engine (its plan rows) prints as a tree of its steps with their rows, in the box and the
+    /// compact layout; a result of another statement is not an explain. The explain of a select on the database of one
+    /// PostgreSQL data container is passed to PostgreSQL, whose plan prints as the rows of a result.
     /// </summary>
     [TestMethod]
     public void ExplainPrintsTheStepTree()
@@ -70,28 +72,26 @@ public class DataHubStatisticsTests
         Assert.IsTrue(box.IndexOf("SELECT") < box.IndexOf("DUAL"), box);
         Assert.AreNotEqual(box, compact);
         Assert.IsNull(ExplainFormatter.FormatExplain(owner, executionOptions, "select * from dual", result, ToggleState.Off));
+        string passed = HubRun.Run("explain select name from hub_moons where id <= 3\n", null, "/tableformat:box").Output;
+        StringAssert.Contains(passed, "QUERY PLAN", passed);
+        StringAssert.Contains(passed, "on hub_moons", passed);
     }
 
     /// <summary>
-    /// /steps writes one line of JSON a step of each statement to its file, numbered by statement; an empty /steps is
-    /// refused.
+    /// /steps writes one line of JSON a step of each statement of a script to its file, with its statement and rows;
+    /// an empty /steps is refused.
     /// </summary>
     [TestMethod]
     public void StepsAreWrittenPerStatement()
     {
         string path = Path.Combine(Directory.CreateTempSubdirectory("draritix-hub").FullName, "steps.ndjson");
-        var engine = Parse("/steps:" + path);
-
-        foreach (long rows in new[] { 1L, 3L })
-        {
-            object root = Call(engine, "BeginStatementStep", owner, executionOptions, "select * from dual");
-            Call(engine, "WriteStepStatistics", owner, executionOptions, root, rows);
-        }
+        HubRun.Run("select id from hub_moons where id <= 1\n\nselect id from hub_moons where id <= 3\n", null, "/steps:" + path);
 
         string[] lines = File.ReadAllLines(path);
         Assert.AreEqual(2, lines.Length, string.Join("\n", lines));
-        StringAssert.Contains(lines[1], "select * from dual");
-        StringAssert.Contains(lines[1], "3");
+        StringAssert.Contains(lines[1], "\"Statement\":2");
+        StringAssert.Contains(lines[1], "select id from hub_moons where id \\u003C= 3");
+        StringAssert.Contains(lines[1], "\"RowsOut\":3");
         Assert.Throws<TargetInvocationException>(() => Parse("/steps:"));
     }
 
