@@ -44,4 +44,35 @@ public class DataHubScriptTests
         Assert.IsFalse(DraritixScriptParser.TryParse("local on error sometimes", out _, out var error));
         Assert.IsNotNull(error);
     }
+
+    /// <summary>
+    /// The local statements act in a script run: a variable defined by local define is expanded in the next select,
+    /// and after local on error continue a failing select is reported and the script goes on with the next statement,
+    /// ending with exit code 3.
+    /// </summary>
+    [TestMethod]
+    public void LocalStatementsActInTheScript()
+    {
+        var (output, _, exit) = HubRun.Run("local remark Sample script.\n\nlocal define moon \"7\"\n\nselect name from hub_moons where id = ${moon}\n\nlocal on error continue\n\nselect * from hub_no_such_table\n\nselect count(*) as moons from hub_moons\n", null, "/tableformat:compact");
+
+        StringAssert.Contains(output, @"moon 7 \| far away", output);
+        Assert.IsFalse(output.Contains("moon 8"), output);
+        StringAssert.Contains(output, "| 50 |", output);
+        Assert.AreEqual(3, exit.ExitCode, output);
+        Assert.IsTrue(exit.ErrorOccurred);
+    }
+
+    /// <summary>
+    /// Without a script, the statements typed on the console (standard input) run until its end: a statement ends at
+    /// an empty line, a local statement at its own line.
+    /// </summary>
+    [TestMethod]
+    public void ConsoleStatementsRunUntilItsEnd()
+    {
+        var (output, _, exit) = HubRun.Run(null, "select name from hub_moons\nwhere id = 5\n\nlocal define moon \"9\"\nselect name from hub_moons where id = ${moon}\n", "/i", "/tableformat:compact");
+
+        StringAssert.Contains(output, @"moon 5 \| far away", output);
+        StringAssert.Contains(output, @"moon 9 \| far away", output);
+        Assert.AreEqual(0, exit.ExitCode, output);
+    }
 }
