@@ -8,7 +8,8 @@ namespace Draritix.Tests.Hub;
 /// <summary>
 /// The Data Hub's PSQL debugger as the run starts it behind its licence check (/debug with a plan, /debugjournal):
 /// the script's statements step through the debug session, which journals them, and /debugcompare compares two
-/// journals. (Stepping within a PSQL block waits on the SQL engine behind its own check.)
+/// journals; within a PSQL block run on the PostgreSQL test database behind the licence checks (<see cref="HubRun"/>),
+/// the debugger steps through its statements, and /postmortem writes the dump of a block that fails.
 /// </summary>
 [TestClass]
 public class DataHubDebuggerTests
@@ -57,5 +58,30 @@ public class DataHubDebuggerTests
         ExecutionOptions compareOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(DataHubDebuggerTests));
         Assert.AreEqual(0, DataHubDebugger.Compare(owner, compareOptions, whole + "," + again, "text"));
         Assert.AreEqual(1, DataHubDebugger.Compare(owner, compareOptions, whole + "," + early, "text"));
+    }
+
+    /// <summary>
+    /// /debug with a plan and /debugjournal journal each statement that runs within the block, each pass of its loop;
+    /// /postmortem writes a dump of a block that fails (a division by zero nobody handles), with its error, unit and
+    /// variables.
+    /// </summary>
+    [TestMethod]
+    public void BlockIsSteppedAndItsFailureDumped()
+    {
+        string folder = Directory.CreateTempSubdirectory("draritix-hub").FullName;
+        string plan = Path.Combine(folder, "plan.json"), journal = Path.Combine(folder, "block.journal"), dump = Path.Combine(folder, "failure.json");
+        File.WriteAllText(plan, """{"journal": {"level": "statements"}}""");
+
+        HubRun.RunOnEngine("declare n int := 0; begin for i in 1..3 loop n := n + i; end loop; end;\n", "/debug:" + plan, "/debugjournal:" + journal);
+        HubRun.RunOnEngine("declare n int := 0; begin n := 5 / n; end;\n", "/debug:" + plan, "/postmortem:" + dump);
+
+        string journalled = File.ReadAllText(journal);
+        StringAssert.Contains(journalled, "\"unit\":\"anonymous block\",\"unitKind\":\"anonymousblock\"", journalled);
+        Assert.AreEqual(3, journalled.Split("\"statement\":\"assignment\"").Length - 1, journalled);
+        StringAssert.Contains(journalled, "\"pass\":3", journalled);
+        string dumped = File.ReadAllText(Directory.GetFiles(folder, "failure*").Single());
+        StringAssert.Contains(dumped, "anonymous block", dumped);
+        StringAssert.Contains(dumped, "\"reason\": \"exception\"", dumped);
+        StringAssert.Contains(dumped, "\"messageCode\": \"itgenttn082\"", dumped);
     }
 }

@@ -27,15 +27,23 @@ internal static class HubRun
     /// Runs the script (or the console's lines when it is null) with the switches; returns what the run printed on the
     /// standard output and error and the run's exit specification.
     /// </summary>
-    internal static (string Output, string Error, ScriptingLanguageNextStepSpecification Exit) Run(string script, string console, params string[] switches)
+    internal static (string Output, string Error, ScriptingLanguageNextStepSpecification Exit) Run(string script, string console, params string[] switches) => Run(false, script, console, switches);
+
+    /// <summary>
+    /// Runs the script on a database of two data containers on the PostgreSQL test database, whose statements the SQL
+    /// engine runs (a database of one PostgreSQL data container passes them to PostgreSQL).
+    /// </summary>
+    internal static (string Output, string Error, ScriptingLanguageNextStepSpecification Exit) RunOnEngine(string script, params string[] switches) => Run(true, script, null, switches);
+
+    private static (string Output, string Error, ScriptingLanguageNextStepSpecification Exit) Run(bool onEngine, string script, string console, string[] switches)
     {
         ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(HubRun));
         string folder = Directory.CreateTempSubdirectory("draritix-hub").FullName;
         Environment.SetEnvironmentVariable(EnvironmentVariableNames.ENVIRONMENT_VARIABLE_DATABASES_FOLDER, folder);
         File.WriteAllText(Path.Combine(folder, "settings.json"), """
             {"version": "5", "default": "Local\\draritix_test", "groups": [{"name": "Local", "databases": [{"name": "draritix_test", "dataContainers": [
-             {"alias": "pg", "provider": "PostgreSql", "connectionString": "Host=127.0.0.1;Port=5432;Database=draritix_test;Username=draritix;Password=draritix;SSL Mode=Disable"}]}]}]}
-            """);
+             {"alias": "pg", "provider": "PostgreSql", "connectionString": "Host=127.0.0.1;Port=5432;Database=draritix_test;Username=draritix;Password=draritix;SSL Mode=Disable"}SECOND]}]}]}
+            """.Replace("SECOND", onEngine ? """, {"alias": "pg2", "provider": "PostgreSql", "connectionString": "Host=127.0.0.1;Port=5432;Database=draritix_test;Username=draritix;Password=draritix;SSL Mode=Disable"}""" : string.Empty));
         using (var connection = new Npgsql.NpgsqlConnection(ConnectionString))
         {
             connection.Open();

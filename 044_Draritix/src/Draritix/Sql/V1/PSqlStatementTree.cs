@@ -26,6 +26,9 @@ internal sealed class PSqlStatementTree : QueryTree<ParserRuleContext>, IPSqlExe
     /// </summary>
     private ProjectionMeta projection;
 
+    // The debugger's unit of an anonymous block compiled under the PSQL debugger; null otherwise.
+    private Debugging.PSqlDebugUnit debugUnit;
+
     /// <summary>
     /// Constructs the tree of PSQL code which returns no typed value.
     /// </summary>
@@ -116,6 +119,7 @@ internal sealed class PSqlStatementTree : QueryTree<ParserRuleContext>, IPSqlExe
 
         var compiled  = projection;
         var variables = VariableIndex;
+        var debugUnit = this.debugUnit;
 
         var fields = new SqlColumnDefinitionCollection(
             owner,
@@ -129,7 +133,7 @@ internal sealed class PSqlStatementTree : QueryTree<ParserRuleContext>, IPSqlExe
             null,
             fields,
             (_owner, _executionOptions, _sqlExecutionStep, _sparseArrayPool, _queryStatePerExecution, _outerRow, _pSqlVariableRow, _oldNewTriggerFields, _oldTriggerRow, _newTriggerRow, _sourceTriggerFields, _sourceTriggerRow) =>
-                Run(_owner, _executionOptions, _sqlExecutionStep, _sparseArrayPool, _queryStatePerExecution, compiled, variables).ToAsyncEnumerable(),
+                Run(_owner, _executionOptions, _sqlExecutionStep, _sparseArrayPool, _queryStatePerExecution, compiled, variables, debugUnit).ToAsyncEnumerable(),
             "PSQL",
             false,
             null,
@@ -146,11 +150,22 @@ internal sealed class PSqlStatementTree : QueryTree<ParserRuleContext>, IPSqlExe
         SparseArrayPool         sparseArrayPool,
         IQueryStatePerExecution queryStatePerExecution,
         ProjectionMeta          compiled,
-        int                     variables)
+        int                     variables,
+        Debugging.PSqlDebugUnit debugUnit)
     {
         var variableRow = SparseArray.CreateWithPooling(owner, executionOptions, variables, variables, sparseArrayPool);
 
-        var value = compiled.Projection(owner, executionOptions, sqlExecutionStep, sparseArrayPool, queryStatePerExecution, null, variableRow, null, null, null, null, null);
+        // Under the PSQL debugger an anonymous block runs in a frame of its own unit, as a procedure's debug variant does.
+        Debugging.PSqlDebugFrame frame = debugUnit == null ? null : Debugging.PSqlDebugRuntime.EnterFrame(owner, executionOptions, debugUnit, variableRow);
+        object value;
+        try
+        {
+            value = compiled.Projection(owner, executionOptions, sqlExecutionStep, sparseArrayPool, queryStatePerExecution, null, variableRow, null, null, null, null, null);
+        }
+        finally
+        {
+            Debugging.PSqlDebugRuntime.LeaveFrame(owner, frame);
+        }
 
         yield return SparseArray.CreateWithPooling(owner, executionOptions, sparseArrayPool, new[] { value });
     }
@@ -170,6 +185,12 @@ internal sealed class PSqlStatementTree : QueryTree<ParserRuleContext>, IPSqlExe
         using var scope = parentScope != null
                               ? new PSqlScope(owner, executionOptions, sqlExecutionStep, parentScope, null, null, null, context)
                               : new PSqlScope(owner, executionOptions, sqlExecutionStep, this, null, null, null, context);
+
+        // Under the PSQL debugger, code of its own (an anonymous block) compiles with its step points, as a unit.
+        debugUnit = parentScope == null && Debugging.PSqlDebugRuntime.GetDebugContext(executionOptions) != null
+            ? new Debugging.PSqlDebugUnit(Debugging.PSqlDebugUnitKind.AnonymousBlock, "anonymous block", executionOptions.GetPSqlStatementSource(), Context.GetOriginalText()) { Manager = Manager }
+            : null;
+        scope.DebugUnit = debugUnit;
 
         var body = Context switch
                    {
