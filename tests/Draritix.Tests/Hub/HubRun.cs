@@ -38,12 +38,17 @@ internal static class HubRun
     private static (string Output, string Error, ScriptingLanguageNextStepSpecification Exit) Run(bool onEngine, string script, string console, string[] switches)
     {
         ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(HubRun));
+        string database = onEngine ? "draritix_engine" : "draritix_test";
         string folder = Directory.CreateTempSubdirectory("draritix-hub").FullName;
         Environment.SetEnvironmentVariable(EnvironmentVariableNames.ENVIRONMENT_VARIABLE_DATABASES_FOLDER, folder);
-        File.WriteAllText(Path.Combine(folder, "settings.json"), """
-            {"version": "5", "default": "Local\\draritix_test", "groups": [{"name": "Local", "databases": [{"name": "draritix_test", "dataContainers": [
-             {"alias": "pg", "provider": "PostgreSql", "connectionString": "Host=127.0.0.1;Port=5432;Database=draritix_test;Username=draritix;Password=draritix;SSL Mode=Disable"}SECOND]}]}]}
-            """.Replace("SECOND", onEngine ? """, {"alias": "pg2", "provider": "PostgreSql", "connectionString": "Host=127.0.0.1;Port=5432;Database=draritix_test;Username=draritix;Password=draritix;SSL Mode=Disable"}""" : string.Empty));
+        // Both databases are defined in each run (the databases read stay defined in the process): the engine's has two
+        // data containers.
+        const string container = """{"alias": "ALIAS", "provider": "PostgreSql", "connectionString": "Host=127.0.0.1;Port=5432;Database=draritix_test;Username=draritix;Password=draritix;SSL Mode=Disable"}""";
+        File.WriteAllText(Path.Combine(folder, "settings.json"), $$"""
+            {"version": "5", "default": "Local\\draritix_test", "groups": [{"name": "Local", "databases": [
+             {"name": "draritix_test", "dataContainers": [{{container.Replace("ALIAS", "pg")}}]},
+             {"name": "draritix_engine", "dataContainers": [{{container.Replace("ALIAS", "pg")}}, {{container.Replace("ALIAS", "pg2")}}]}]}]}
+            """);
         using (var connection = new Npgsql.NpgsqlConnection(ConnectionString))
         {
             connection.Open();
@@ -65,8 +70,12 @@ internal static class HubRun
         IUserInteraction userInteraction = GenericUIHelper.UserInteraction;
         Console.SetOut(printed);
         Console.SetError(printedError);
-        Console.SetIn(new StringReader(console ?? string.Empty));
         object[] processed;
+        // The run's utility is left out of the process afterwards, as a run in a process of its own leaves it: the next
+        // utility starts anew and hands on its user interaction.
+        FieldInfo currentUtility = typeof(UtilityBaseCore).GetField("current", BindingFlags.NonPublic | BindingFlags.Static);
+        object utilityFound = currentUtility.GetValue(null);
+        bool utilityInitializedFound = UtilityBaseCore.CurrentInitialized;
 
         try
         {
@@ -75,13 +84,8 @@ internal static class HubRun
                 var engine = new QueryEngine();
                 GenericUIHelper.UserInteraction = new ConsoleUserInteraction(owner, executionOptions);
                 var utility = Utility.GetCurrent(owner, executionOptions);
-                object[] parsed = [owner, executionOptions, new[] { @"/d:Local\draritix_test" }.Concat(scriptFile == null ? [] : ["/f:" + scriptFile]).Concat(switches).ToArray(), new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Exit, 6, null, ScriptingLanguageStatementType.Exit), false, utility, null, null, null, false, true, new CredentialsContainer(), new List<string>()];
+                object[] parsed = [owner, executionOptions, new[] { @"/d:Local\" + database }.Concat(scriptFile == null ? [] : ["/f:" + scriptFile]).Concat(switches).ToArray(), new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Exit, 6, null, ScriptingLanguageStatementType.Exit), false, utility, null, null, null, false, true, new CredentialsContainer(), new List<string>()];
                 Method("ParseArguments").Invoke(engine, parsed);
-                // As Run settles it: a script on a console that is not interactive runs headless and prints its results;
-                // the statements of the console are read when the user interface is not headless (/i).
-                GenericUIHelper.UserInteraction.HeadlessUserInterface = script != null;
-                typeof(QueryEngine).GetField("printResultsAlthoughHeadless", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(engine, script != null);
-
                 // The log-on as CheckConnection takes it after its licence check (LicenseHelper.CheckLicense).
                 Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions).ReadSettingsFromFiles(owner, executionOptions, SerializableDefinedDatabases.SearchSettingsFiles(owner, executionOptions), false, true, true, true);
                 utility.OpenDatabase(owner, executionOptions, (string)parsed[6], (CredentialsContainer)parsed[11], true, out _);
@@ -97,6 +101,11 @@ internal static class HubRun
                     typeof(QueryEngine).GetField("debugger", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(engine, debugger);
                 }
 
+                // After the log-on, as Run settles it: a script on a console that is not interactive runs headless and prints
+                // its results; the statements of the console are read when the user interface is not headless (/i).
+                GenericUIHelper.UserInteraction.HeadlessUserInterface = script != null;
+                typeof(QueryEngine).GetField("printResultsAlthoughHeadless", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(engine, script != null);
+                Console.SetIn(new StringReader(console ?? string.Empty));
                 UserSettings.NumberOfErrorsIgnored = UserSettings.NumberOfErrorsDefaulted = UserSettings.NumberOfErrorsContinue = 0;
                 processed = [owner, executionOptionsProcessingStatements, executionOptionsProcessingStatements.GetSparseArrayObjectPool(), (Action<GlobalState, ExecutionOptions, long>)((_, _, _) => { }), (Action<GlobalState, ExecutionOptions, IProgressNotifier, string, ParameterList, bool, bool, bool, bool>)((_, _, _, _, _, _, _, _, _) => { }), statements, scriptFile, null];
                 try
@@ -115,6 +124,8 @@ internal static class HubRun
             Console.SetError(error);
             Console.SetIn(input);
             GenericUIHelper.UserInteraction = userInteraction;
+            currentUtility.SetValue(null, utilityFound);
+            UtilityBaseCore.CurrentInitialized = utilityInitializedFound;
             Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions).Close(owner, executionOptions);
         }
 
