@@ -10,8 +10,8 @@ namespace Draritix.Tests.Hub;
 /// <summary>
 /// What the Data Hub prints about a statement behind its licence check: the explain tree of an explain result, the step
 /// statistics file of /steps and the progress lines of /progress, on a query engine that read these switches as the
-/// run reads them; the statements of /steps and the explain run on the PostgreSQL test database behind the licence
-/// checks (<see cref="HubRun"/>). (The engine's own plan rows for the explain tree are made here: a statement on the
+/// run reads them; the statements of /steps, /progress and the explain run on the PostgreSQL test database behind the
+/// licence checks (<see cref="HubRun"/>). (The engine's own plan rows for the explain tree are made here: a statement on the
 /// database of one PostgreSQL data container is passed to PostgreSQL.)
 /// </summary>
 [TestClass]
@@ -38,9 +38,6 @@ public class DataHubStatisticsTests
         typeof(Draritix.Producer.Data.Hub.QueryEngine).GetMethod("ParseArguments", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(engine, values);
         return engine;
     }
-
-    private static object Call(object engine, string name, params object[] arguments) =>
-        engine.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(engine, arguments);
 
     /// <summary>
     /// An explain result of the engine (its plan rows) prints as a tree of its steps with their rows, in the box and the
@@ -96,34 +93,18 @@ public class DataHubStatisticsTests
     }
 
     /// <summary>
-    /// /progress:1 gives a statement a root step that counts its rows and prints a progress line on the standard error
-    /// each second, and a last one when it is done; /progress:0 gives none.
+    /// /progress:1 prints a progress line on the standard error each second while a statement on the PostgreSQL test
+    /// database runs, and a last one with its rows when it is done; /progress:0 prints none.
     /// </summary>
     [TestMethod]
     public void ProgressLinesGoToStandardError()
     {
-        TextWriter error = Console.Error;
-        using var printed = new StringWriter();
-        Console.SetError(printed);
+        const string script = "select id from hub_moons where id <= 7 and (select pg_sleep(1.5)) is not null\n";
+        string printed = HubRun.Run(script, null, "/progress:1").Error;
 
-        try
-        {
-            var root = (SqlExecutionStep)Call(Parse("/progress:1"), "BeginStatementStep", owner, executionOptions, "select * from dual");
-            using (StatementProgressReporter progress = StatementProgressReporter.CreateReporter(owner, executionOptions, root, "select * from dual", 1))
-            {
-                Thread.Sleep(1500);
-                progress.Finish(7);
-            }
-
-            Assert.IsNull(Call(Parse("/progress:0"), "BeginStatementStep", owner, executionOptions, "select 1"));
-        }
-        finally
-        {
-            Console.SetError(error);
-        }
-
-        StringAssert.Contains(printed.ToString(), "progress: elapsed");
-        StringAssert.Contains(printed.ToString(), "progress: done");
-        StringAssert.Contains(printed.ToString(), "rows returned 7");
+        StringAssert.Contains(printed, "progress: elapsed", printed);
+        StringAssert.Contains(printed, "progress: done", printed);
+        StringAssert.Contains(printed, "rows returned 7", printed);
+        Assert.IsFalse(HubRun.Run(script, null, "/progress:0").Error.Contains("progress:"));
     }
 }
