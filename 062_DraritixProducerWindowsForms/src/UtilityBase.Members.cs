@@ -134,32 +134,6 @@ namespace Draritix.Producer.Windows.Forms
     public abstract string ServerPrefixUrl { get; }
 
     /// <summary>
-    /// The program's logos and icon, as the program's utility holds them.
-    /// </summary>
-    public abstract System.Drawing.Bitmap GetApplicationLogoSmall(GlobalState owner, ExecutionOptions executionOptions);
-
-    public abstract System.Drawing.Bitmap GetApplicationLogoMedium(GlobalState owner, ExecutionOptions executionOptions);
-
-    public abstract System.Drawing.Bitmap GetApplicationLogoLarge(GlobalState owner, ExecutionOptions executionOptions);
-
-    public abstract System.Drawing.Bitmap GetApplicationVariantLogoMedium(GlobalState owner, ExecutionOptions executionOptions, string ultimateProvider = null);
-
-    /// <summary>
-    /// The icon of the program's windows: that of its executable unless the program gives its own.
-    /// </summary>
-    public virtual System.Drawing.Icon ApplicationIcon => System.Drawing.Icon.ExtractAssociatedIcon(System.Windows.Forms.Application.ExecutablePath);
-
-    /// <summary>
-    /// The large logo of the program (the about box's), unless the program gives another.
-    /// </summary>
-    public virtual System.Drawing.Bitmap ApplicationLogoLarge => GetApplicationLogoLarge(owner, executionOptions);
-
-    /// <summary>
-    /// The logo of the feedback form: the large logo unless the program gives another.
-    /// </summary>
-    public virtual System.Drawing.Bitmap ApplicationFeedbackLogo => ApplicationLogoLarge;
-
-    /// <summary>
     /// Whether the program is connected to its repository.
     /// </summary>
     public virtual bool IsConnected { get; set; }
@@ -187,9 +161,9 @@ namespace Draritix.Producer.Windows.Forms
     }
 
     /// <summary>
-    /// Shows the configuration dialog; true when the user confirms it.
+    /// Shows the configuration dialog; true when the user confirms it (035 overrides the first form, 057 the second).
     /// </summary>
-    public virtual bool OpenConfigurationDialog()
+    public virtual bool OpenConfigurationDialog(GlobalState owner, ExecutionOptions executionOptions)
     {
       using (var form = new ConfigurationForm())
       {
@@ -197,9 +171,9 @@ namespace Draritix.Producer.Windows.Forms
       }
     }
 
-    public bool OpenConfigurationDialog(GlobalState owner, ExecutionOptions executionOptions)
+    public virtual bool OpenConfigurationDialog()
     {
-      return OpenConfigurationDialog();
+      return OpenConfigurationDialog(owner, executionOptions);
     }
 
     /// <summary>
@@ -209,12 +183,6 @@ namespace Draritix.Producer.Windows.Forms
     {
       return new IConfigurationPane[0];
     }
-
-    public IEnumerable<IConfigurationPane> GetCustomConfigurationPanes()
-    {
-      return GetCustomConfigurationPanes(owner, executionOptions);
-    }
-
     /// <summary>
     /// Whether the program has a summary of a function's authorizations, and that summary; none unless it has one.
     /// </summary>
@@ -241,34 +209,9 @@ namespace Draritix.Producer.Windows.Forms
       ShowAboutDialog();
     }
 
-    /// <summary>
-    /// The address of the function's icon, as the repository's functions hold it; null for none.
-    /// </summary>
-    public string GetIconUrlFromFunction(GlobalState owner, ExecutionOptions executionOptions, string function)
-    {
-      if (string.IsNullOrEmpty(function))
-      {
-        return null;
-      }
-
-      var filter = new FilterObject();
-
-      filter.Add(Draritix.Producer.Data.FenladexFunctionsVFields.Current.ftn_code, CompareOperator.Equals, function);
-
-      return Draritix.Producer.Data.DataContext.Current.FenladexFunctionsVFactory.FetchSingle(filter)?.ftn_icon_url;
-    }
-
     public string GetIconUrlFromFunction(string function)
     {
       return GetIconUrlFromFunction(owner, executionOptions, function);
-    }
-
-    /// <summary>
-    /// The icon of the bitmap (a form's icon made of an entity's image); null for none.
-    /// </summary>
-    public System.Drawing.Icon ConvertBitmapToIcon(System.Drawing.Image image)
-    {
-      return image == null ? null : System.Drawing.Icon.FromHandle((image as System.Drawing.Bitmap ?? new System.Drawing.Bitmap(image)).GetHicon());
     }
 
     /// <summary>
@@ -304,38 +247,14 @@ namespace Draritix.Producer.Windows.Forms
     }
 
     /// <summary>
-    /// The title of a window: the program's name with the text and, when given, the parameter (such as the object
-    /// shown), in the window name formats of the resources.
-    /// </summary>
-    public string FormatWindowTitle(string text, string parameter = null)
-    {
-      if (!string.IsNullOrEmpty(parameter))
-      {
-        return string.Format(Properties.Resources.WindowNameFormatWithName, ApplicationName, text, parameter);
-      }
-
-      return string.IsNullOrEmpty(text) ? ApplicationName : string.Format(Properties.Resources.WindowNameFormat, ApplicationName, text);
-    }
-
-    /// <summary>
-    /// The title of a screen's window for an entity: its title with the entity's label.
-    /// </summary>
-    public string GetDefaultGenericTitle(string title, IEntity item)
-    {
-      return FormatWindowTitle(title, item?.Label);
-    }
-
-    /// <summary>
-    /// The image that stands for no image (one instance, so that the screens can tell it by reference), the one
-    /// shown for an image that could not be found, and that of the information buttons unless the program gives its own.
+    /// The image that stands for no image (one instance, so that the screens can tell it by reference), and the one
+    /// shown for an image that could not be found.
     /// </summary>
     public System.Drawing.Image DefaultEmptyImage => defaultEmptyImage ?? (defaultEmptyImage = new System.Drawing.Bitmap(1, 1));
 
     private System.Drawing.Image defaultEmptyImage;
 
     public System.Drawing.Image DefaultCouldNotFindImage => Properties.Resources.unknown_image_32;
-
-    public virtual System.Drawing.Image InformationButtonImage => Properties.Resources.help_16;
 
     /// <summary>
     /// The value as the type asked for; null when it is of another type.
@@ -382,11 +301,6 @@ namespace Draritix.Producer.Windows.Forms
       return GetApplicationFolder();
     }
 
-    public string GetInstallationFolder()
-    {
-      return GetApplicationFolder();
-    }
-
     public string DraritixQueryToolCentralDirectory => FileLocations.GetDraritixProductQueryToolCentralDirectory(owner, executionOptions);
 
     public string DraritixUserLayoutDirectory => FileBasicUtility.GetUserLayoutDirectory(owner, executionOptions);
@@ -404,31 +318,6 @@ namespace Draritix.Producer.Windows.Forms
     public string GetNormalizedFileName(string originalFileName)
     {
       return FileBasicUtility.GetNormalizedFileName(owner, executionOptions, originalFileName);
-    }
-
-    /// <summary>
-    /// The text on the clipboard, whether it holds text, and setting it (clearing it for no text).
-    /// </summary>
-    public string GetClipboardText(GlobalState owner, ExecutionOptions executionOptions, string messageCode)
-    {
-      return System.Windows.Forms.Clipboard.GetText();
-    }
-
-    public bool ClipboardContainsText(GlobalState owner, ExecutionOptions executionOptions, string messageCode)
-    {
-      return System.Windows.Forms.Clipboard.ContainsText();
-    }
-
-    public void SetClipboardText(GlobalState owner, ExecutionOptions executionOptions, string messageCode, string value)
-    {
-      if (string.IsNullOrEmpty(value))
-      {
-        System.Windows.Forms.Clipboard.Clear();
-      }
-      else
-      {
-        System.Windows.Forms.Clipboard.SetText(value, System.Windows.Forms.TextDataFormat.UnicodeText);
-      }
     }
 
     /// <summary>
@@ -488,12 +377,5 @@ namespace Draritix.Producer.Windows.Forms
 
     public LoggingCacheList LoggingCache => Properties.Settings.Default.LoggingCache;
 
-    /// <summary>
-    /// The WPF image of a resource of this assembly, by its path (such as "/Resources/x.png").
-    /// </summary>
-    public System.Windows.Media.ImageSource CreateWpfImageSourceFromResourceUri(GlobalState owner, ExecutionOptions executionOptions, string uri)
-    {
-      return string.IsNullOrEmpty(uri) ? null : new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/" + typeof(UtilityBase).Assembly.GetName().Name + ";component" + uri));
-    }
   }
 }
