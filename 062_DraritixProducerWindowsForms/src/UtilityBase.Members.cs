@@ -82,6 +82,15 @@ namespace Draritix.Producer.Windows.Forms
     }
 
     /// <summary>
+    /// The older lists' form: whether the error is shown to the user, and whether it is written to the log, which the
+    /// error handler does for every error.
+    /// </summary>
+    public bool HandleUnexpectedException(Exception exceptionRaised, bool showErrorToUser, bool write)
+    {
+      return HandleUnexpectedException(exceptionRaised, showErrorToUser: showErrorToUser);
+    }
+
+    /// <summary>
     /// Handles an unexpected error known by its message only (as the program's hook mediators pass it on).
     /// </summary>
     public bool HandleUnexpectedException(string message, bool askContinue = false, string customErrorMessage = null, bool showErrorToUser = true)

@@ -141,6 +141,34 @@ namespace Draritix.Producer.Windows.Forms
     }
 
     /// <summary>
+    /// The template list's form (label, width and options in that order); the user's freedom to hide, move and sort the
+    /// column and the formatter's name have no place in a column definition here.
+    /// </summary>
+    public ColumnDefinition Add(EntityField field, String name, Int32 width, ColumnOptions options, Boolean visible = true, Boolean allowHide = true,
+      Boolean allowMove = true, Boolean allowSort = true, CustomDataFilterEventHandler customFilterHandler = null, String formatterMethodName = null)
+    {
+      return Add(field, name: name, width: width, options: options, customDataFilter: customFilterHandler);
+    }
+
+    /// <summary>
+    /// The attribute rule list's form: the column's key as its alias, and a code shown as the label of the foreign
+    /// list's row that holds it.
+    /// </summary>
+    public ColumnDefinition Add(EntityField field, ColumnOptions options, Boolean visible, Boolean hideableByUser, Boolean hiderByUser, String alias = null,
+      IFactory foreignFactory = null, EntityField foreignLabel = null, EntityField foreignName = null)
+    {
+      return Add(field, key: alias, options: options, pickListFactory: foreignFactory, pickListDisplayField: foreignLabel, pickListValueField: foreignName);
+    }
+
+    /// <summary>
+    /// The interaction list's form; whether the column shows at first has no place in a column definition here.
+    /// </summary>
+    public ColumnDefinition Add(EntityField field, ColumnOptions columnOptions, Boolean isDefaultVisible)
+    {
+      return Add(field, options: columnOptions);
+    }
+
+    /// <summary>
     /// Collects every bound field and image field; a field used by two columns appears twice.
     /// </summary>
     public List<EntityField> GetFields()
