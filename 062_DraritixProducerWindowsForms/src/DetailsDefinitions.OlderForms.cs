@@ -68,6 +68,14 @@ namespace Draritix.Producer.Windows.Forms
         {
             return Add(DefinitionState.Owner, DefinitionState.ExecutionOptions, entityField, label, key, options, displayControl, width, height, format, imageEntityField, getContent, emptyImage, labelPrefixImageType);
         }
+
+        /// <summary>
+        /// The view column details' form: a field with its options only.
+        /// </summary>
+        public DetailsFieldDefinition Add(DatabaseColumn entityField, DetailsFieldOptions options)
+        {
+            return Add(entityField, options: options, label: null);
+        }
     }
 
     public partial class DetailsEditColumnDefinition
@@ -76,6 +84,15 @@ namespace Draritix.Producer.Windows.Forms
             DetailsEditFieldOptions preferredControlStyle = DetailsEditFieldOptions.None, bool defaultEmbeddingOnRequest = false, IGenericUIComponentOptions uiComponentOptions = null) // another version's names; embedding has no place here
         {
             return Add(DefinitionState.Owner, DefinitionState.ExecutionOptions, entityField, label, key, displayControl, options | preferredControlStyle, width, height, format, postText, getContent, getDataSource, readOnly, labelPrefixImageType, controlOptions ?? uiComponentOptions);
+        }
+
+        /// <summary>
+        /// The server page and preferences edits' positional form: the options before the label, key and display control,
+        /// then whether the field is read-only and its pick list.
+        /// </summary>
+        public DetailsEditFieldDefinition Add(DatabaseColumn entityField, DetailsEditFieldOptions options, string label, string key, string displayControl, bool? readOnly = null, IGenericUIComponentOptions controlOptions = null)
+        {
+            return Add(entityField, label, key, displayControl, options, readOnly: readOnly, controlOptions: controlOptions);
         }
     }
 }

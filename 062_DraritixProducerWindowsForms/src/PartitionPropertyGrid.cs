@@ -30,14 +30,14 @@ namespace Draritix.Producer.Windows.Forms
                 , (string) null
                 , PropertyFieldOptions.Automatic
                 , (string) null
-                , (string) null
+                , null
                 , (string) null
                 , (string) null
                 , (string) null
                 , null
                 , null
                 , null
-                , (string) null
+                , null
                 , (bool?) null
                 , true
                 , null
@@ -49,14 +49,14 @@ namespace Draritix.Producer.Windows.Forms
                 , (string) null
                 , PropertyFieldOptions.Automatic
                 , (string) null
-                , (string) null
+                , null
                 , (string) null
                 , (string) null
                 , (string) null
                 , null
                 , null
                 , null
-                , (string) null
+                , null
                 , (bool?) null
                 , false
                 , null
@@ -66,14 +66,14 @@ namespace Draritix.Producer.Windows.Forms
                 , (string) null
                 , PropertyFieldOptions.MultilineStringEditor
                 , (string) null
-                , (string) null
+                , null
                 , (string) null
                 , (string) null
                 , (string) null
                 , null
                 , null
                 , null
-                , (string) null
+                , null
                 , (bool?) null
                 , false
                 , null

@@ -34,14 +34,14 @@ namespace Draritix.Producer.Windows.Forms
                 , (string) null
                 , PropertyFieldOptions.Hidden
                 , (string) null
-                , (string) null
+                , null
                 , (string) null
                 , (string) null
                 , (string) null
                 , DataContext.Current.FenladexPartitionsVFactory
                 , FenladexPartitionsVFields.Current.ptn_label
                 , FenladexPartitionsVFields.Current.ptn_partition_number
-                , (string) null
+                , null
                 , (bool?) null
                 , true
                 , null
@@ -53,14 +53,14 @@ namespace Draritix.Producer.Windows.Forms
                 , (string) null
                 , PropertyFieldOptions.Automatic
                 , (string) null
-                , (string) null
+                , null
                 , (string) null
                 , (string) null
                 , (string) null
                 , DataContext.Current.FenladexUsrPicklistRFactory
                 , FenladexUsrPicklistRFields.Current.usr_label
                 , FenladexUsrPicklistRFields.Current.usr_code
-                , (string) null
+                , null
                 , (bool?) null
                 , true
                 , null
@@ -71,14 +71,14 @@ namespace Draritix.Producer.Windows.Forms
                 , (string) null
                 , PropertyFieldOptions.MultilineStringEditor
                 , (string) null
-                , (string) null
+                , null
                 , (string) null
                 , (string) null
                 , (string) null
                 , null
                 , null
                 , null
-                , (string) null
+                , null
                 , (bool?) null
                 , false
                 , null
