@@ -332,15 +332,15 @@ namespace Draritix.Producer.Windows.Forms
 
         private ComboBox applicationMainComboBox;
         private ComboBox applicationSideComboBox;
-        private AdvancedButton button1;
-        private AdvancedButton button2;
+        private Draritix.Windows.Forms.AdvancedButton button1;
+        private Draritix.Windows.Forms.AdvancedButton button2;
         private AdvancedGroupBox applicationFrom;
         private AdvancedGroupBox applicationTo;
-        private AdvancedLabel label1;
-        private AdvancedLabel label2;
+        private Draritix.Windows.Forms.AdvancedLabel label1;
+        private Draritix.Windows.Forms.AdvancedLabel label2;
         private AdvancedGroupBox groupBox1;
-        private AdvancedLabel label5;
-        private AdvancedLabel label6;
+        private Draritix.Windows.Forms.AdvancedLabel label5;
+        private Draritix.Windows.Forms.AdvancedLabel label6;
         private ComboBox applicationBaseComboBox;
         private DateTimePicker applicationBaseDateTimePicker;
         #endregion

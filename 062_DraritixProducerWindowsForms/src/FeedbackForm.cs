@@ -21,18 +21,18 @@ namespace Draritix.Producer.Windows.Forms
     public class FeedbackForm : System.Windows.Forms.Form
     {
         private System.ComponentModel.IContainer components;
-        private AdvancedLabel introduction_give_feedbackLabel;
-        private AdvancedLabel your_nameLabel;
+        private Draritix.Windows.Forms.AdvancedLabel introduction_give_feedbackLabel;
+        private Draritix.Windows.Forms.AdvancedLabel your_nameLabel;
         private System.Windows.Forms.TextBox your_nameTextBox;
-        private AdvancedLabel your_feedbackLabel;
+        private Draritix.Windows.Forms.AdvancedLabel your_feedbackLabel;
         private System.Windows.Forms.RichTextBox your_feedbackRichTextBox;
         private AdvancedCheckBox include_feedback_informationCheckBox;
-        private AdvancedLabel your_email_address_for_feedbackLabel;
+        private Draritix.Windows.Forms.AdvancedLabel your_email_address_for_feedbackLabel;
         private System.Windows.Forms.TextBox your_email_address_for_feedbackTextBox;
-        private AdvancedButton send_to_draritixButton;
-        private AdvancedButton cancelButton;
+        private Draritix.Windows.Forms.AdvancedButton send_to_draritixButton;
+        private Draritix.Windows.Forms.AdvancedButton cancelButton;
         private System.Windows.Forms.PictureBox product_logoPictureBox;
-        private AdvancedLabel telephoneLabel;
+        private Draritix.Windows.Forms.AdvancedLabel telephoneLabel;
         private System.Windows.Forms.TextBox telephoneTextBox;
 
         /// <summary>

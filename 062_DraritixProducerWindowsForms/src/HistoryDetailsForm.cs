@@ -285,7 +285,7 @@ namespace Draritix.Producer.Windows.Forms
 	private System.ComponentModel.IContainer components;
 	private System.Windows.Forms.ToolStripContainer toolStripContainer1;
 	private System.Windows.Forms.StatusStrip statusStrip1;
-	private AdvancedLabel chooseAPointInTimeLabel;
+	private Draritix.Windows.Forms.AdvancedLabel chooseAPointInTimeLabel;
 	private System.Windows.Forms.Panel historyDetailsBasePanel;
 	private System.Windows.Forms.DateTimePicker pointInTimeDateTimePicker;
 	private System.Windows.Forms.Button fetchDatePointInTimeButton;
