@@ -79,7 +79,7 @@ namespace Infragistics.Win.UltraWinGrid
         public GroupByBox GroupByBox { get; } = new GroupByBox();
         public ViewStyle ViewStyle { get; set; }
         public ViewStyleBand ViewStyleBand { get; set; }
-        public bool CaptionVisible { get; set; }
+        public DefaultableBoolean CaptionVisible { get; set; }
         public bool UseFixedHeaders { get; set; }
         public ScrollStyle ScrollStyle { get; set; }
         public ScrollBounds ScrollBounds { get; set; }

@@ -31,7 +31,7 @@ namespace ScintillaNET
 
         public string Font { get; set; } = "Courier New";
         public float SizeF { get; set; } = 10;
-        public int Size { get => (int)SizeF; set => SizeF = value; }
+        public float Size { get => SizeF; set => SizeF = value; }
         public string FontName { get => Font; set => Font = value; }
         public bool Bold { get; set; }
         public bool Italic { get; set; }
