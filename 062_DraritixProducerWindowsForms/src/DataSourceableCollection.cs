@@ -81,6 +81,16 @@ namespace Draritix.Producer.Windows.Forms
 		}
 
         /// <summary>
+        /// The older summaries' form, with the menu that the summary shows for the entry, which has no place in an entry
+        /// here (the summary's own menus insert).
+        /// </summary>
+        public DataSourceableEntity<C, E, F, EF, R> AddEntity<T>(CheckTabShowEventHandler checkTabShow, CustomDataSourceEventHandler<C, E, F, EF, R> customDataSource, bool isDefault, SummaryMenuStyle menuStyle)
+            where T : IDataSourceEntity<C, E, F, EF, R>
+        {
+            return AddEntity<T>(checkTabShow, customDataSource, isDefault);
+        }
+
+        /// <summary>
         /// Takes a relation as its first argument and requires a details control (IDetailsBase),
         /// unlike AddEntity. Callers pass this relation to point to a single related record.
         /// </summary>

@@ -1617,7 +1617,7 @@ namespace Draritix.Producer.Windows.Forms
                             // privileges that IsUserPrivileged grants do not show the button.
                             if (isDefaultFunction == true)
                             {
-                                var btnEdit = new ToolStripButton(DataContext.Current.Translations.fenladex_edit_button, editForm.IconSmall, (o, e) =>
+                                var btnEdit = new ToolStripButton(DataContext.Current.Translations.fenladex_edit_button, editForm.GetIconSmall(owner, executionOptions), (o, e) =>
                                 {
                                     var detailsEditForm = CreateEditForm();
 

@@ -336,7 +336,7 @@ public abstract partial class SummaryBase<C, E, F, EF, R> : AdvancedControl, IDo
     get
     {
       IGenericUIComponent tabControl = GetFirstOrDefaultTab();
-      return tabControl == null ? null : tabControl.IconSmall;
+      return tabControl == null ? null : tabControl.GetIconSmall(owner, executionOptions);
     }
   }
 
@@ -637,11 +637,11 @@ public abstract partial class SummaryBase<C, E, F, EF, R> : AdvancedControl, IDo
             // Icons are added only for tabs that are shown. Every skip above happens before this
             // point, so tabImageIndex stays equal to the image count and each tab's ImageIndex
             // points to its own icon.
-            if (dataSourceEntity.IconSmall != null)
+            if (dataSourceEntity.GetIconSmall(owner, executionOptions) != null)
             {
               imageList.Images.Add(
                 UtilityBase.Current.GetResizedImage(
-                  dataSourceEntity.IconSmall, imageList.ImageSize, true, true));
+                  dataSourceEntity.GetIconSmall(owner, executionOptions), imageList.ImageSize, true, true));
               tabPage.ImageIndex = tabImageIndex;
               tabImageIndex++;
             }
@@ -698,11 +698,11 @@ public abstract partial class SummaryBase<C, E, F, EF, R> : AdvancedControl, IDo
               listBase.PrefetchCount();
             }
 
-            if (dataSourceEntity.IconSmall != null)
+            if (dataSourceEntity.GetIconSmall(owner, executionOptions) != null)
             {
               imageList.Images.Add(
                 UtilityBase.Current.GetResizedImage(
-                  dataSourceEntity.IconSmall, imageList.ImageSize, true, true));
+                  dataSourceEntity.GetIconSmall(owner, executionOptions), imageList.ImageSize, true, true));
               tabPage.ImageIndex = tabImageIndex;
               tabImageIndex++;
             }
@@ -798,11 +798,11 @@ public abstract partial class SummaryBase<C, E, F, EF, R> : AdvancedControl, IDo
               }
             }
 
-            if (details.IconSmall != null)
+            if (details.GetIconSmall(owner, executionOptions) != null)
             {
               imageList.Images.Add(
                 UtilityBase.Current.GetResizedImage(
-                  details.IconSmall, imageList.ImageSize, true, true));
+                  details.GetIconSmall(owner, executionOptions), imageList.ImageSize, true, true));
               tabPage.ImageIndex = tabImageIndex;
               tabImageIndex++;
             }
@@ -859,11 +859,11 @@ public abstract partial class SummaryBase<C, E, F, EF, R> : AdvancedControl, IDo
               }
             }
 
-            if (listBase.IconSmall != null)
+            if (listBase.GetIconSmall(owner, executionOptions) != null)
             {
               imageList.Images.Add(
                 UtilityBase.Current.GetResizedImage(
-                  listBase.IconSmall, imageList.ImageSize, true, true));
+                  listBase.GetIconSmall(owner, executionOptions), imageList.ImageSize, true, true));
               tabPage.ImageIndex = tabImageIndex;
               tabImageIndex++;
             }
@@ -1414,7 +1414,7 @@ public abstract partial class SummaryBase<C, E, F, EF, R> : AdvancedControl, IDo
           if (tabPage.ImageIndex > -1)
           {
             imageList.Images[tabPage.ImageIndex] = UtilityBase.Current.GetResizedImage(
-              dataSourceEntity.IconSmall, imageList.ImageSize, true, true);
+              dataSourceEntity.GetIconSmall(owner, executionOptions), imageList.ImageSize, true, true);
           }
         }
       }
