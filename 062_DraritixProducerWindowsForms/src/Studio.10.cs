@@ -161,6 +161,22 @@ namespace Draritix.Producer.Windows.Forms
         }
 
         /// <summary>
+        /// The roots' form, with their small and large images: the tree's image list takes the small one under the root's
+        /// tag, as it takes the images of URLs, and the node shows it collapsed and expanded (a tree node has one size).
+        /// </summary>
+        private TreeNode CreateNode(string text, string function, Object tag, string namePrefix, System.Drawing.Image smallImage, System.Drawing.Image largeImage)
+        {
+            string key = tag.ToString();
+
+            if (!imageList1.Images.ContainsKey(key))
+            {
+                imageList1.Images.Add(key, smallImage);
+            }
+
+            return CreateNode(text, function, tag, namePrefix, imageList1.Images.IndexOfKey(key), imageList1.Images.IndexOfKey(key));
+        }
+
+        /// <summary>
         /// Load a node with an entity collection.
         /// </summary>
         /// <param name="node">Node to assign everything to.</param>
