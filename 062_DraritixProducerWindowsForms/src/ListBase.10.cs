@@ -11,6 +11,7 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinDataSource;
 
 using Draritix.Producer.Data;
+using Translations = Draritix.Producer.Data.Translations;
 
 using System.Threading;
 using System.Runtime.InteropServices;

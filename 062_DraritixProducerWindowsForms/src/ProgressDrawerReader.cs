@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using Draritix.Basics;
 using Draritix.Producer.Data;
+using Translations = Draritix.Producer.Data.Translations;
 
 
 namespace Draritix.Producer.Windows.Forms;

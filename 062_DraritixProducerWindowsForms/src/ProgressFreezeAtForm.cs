@@ -3,6 +3,7 @@ using System.Windows.Forms;
 
 using Draritix.Basics;
 using Draritix.Producer.Data;
+using Translations = Draritix.Producer.Data.Translations;
 
 
 namespace Draritix.Producer.Windows.Forms;

@@ -1,6 +1,7 @@
 using System;
 using Draritix.Basics;
 using Draritix.Producer.Data;
+using Translations = Draritix.Producer.Data.Translations;
 
 
 namespace Draritix.Producer.Windows.Forms;

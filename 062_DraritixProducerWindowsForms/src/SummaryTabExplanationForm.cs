@@ -7,6 +7,7 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Draritix.Basics;
 using Draritix.Producer.Data;
+using Translations = Draritix.Producer.Data.Translations;
 
 namespace Draritix.Producer.Windows.Forms
 {
