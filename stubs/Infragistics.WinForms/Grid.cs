@@ -439,7 +439,16 @@ namespace Infragistics.Win.UltraWinGrid
         public void AddRange(object[] keys)
         {
             foreach (object key in keys)
-                Add(key is UltraGridColumn c ? c.Key : Convert.ToString(key));
+            {
+                if (key is UltraGridColumn c && c.Band == null && this[c.Key] == null)
+                {
+                    c.Band = Band;
+                    c.Index = columns.Count;
+                    columns.Add(c);
+                }
+                else
+                    Add(key is UltraGridColumn known ? known.Key : Convert.ToString(key));
+            }
         }
 
         public void Remove(UltraGridColumn column) => columns.Remove(column);
@@ -476,7 +485,10 @@ namespace Infragistics.Win.UltraWinGrid
             Header = new ColumnHeader(this) { Caption = key };
         }
 
-        public UltraGridBand Band { get; }
+        // A designer's column, set up before a band's AddRange takes it.
+        public UltraGridColumn(string key) : this(null, key) { }
+
+        public UltraGridBand Band { get; internal set; }
         public string Key { get; }
         public int Index { get; internal set; }
         public ColumnHeader Header { get; }
@@ -648,7 +660,17 @@ namespace Infragistics.Win.UltraWinGrid
         public bool IsFilteredOut => Band.ColumnFilters.Passes(this) == false;
         public string Key => Band?.Key;
         public bool IsActiveRow => Grid != null && Grid.ActiveRow == this;
-        public bool Activated => IsActiveRow;
+        public bool Activated
+        {
+            get => IsActiveRow;
+            set
+            {
+                if (value)
+                    Activate();
+                else if (IsActiveRow)
+                    Grid.ActiveRow = null;
+            }
+        }
 
         public bool Selected
         {
