@@ -84,7 +84,7 @@ namespace Draritix.Producer.Windows.Forms
 
         column.AllowRowFiltering = columnDefinition.ShowFilter ? DefaultableBoolean.Default : DefaultableBoolean.False;
         column.AllowGroupBy = columnDefinition.ShowGroupBy ? DefaultableBoolean.Default : DefaultableBoolean.False;
-        column.AllowRowSummaries = columnDefinition.ShowSummary ? DefaultableBoolean.Default : DefaultableBoolean.False;
+        column.AllowRowSummaries = columnDefinition.ShowSummary ? AllowRowSummaries.Default : AllowRowSummaries.False;
       }
     }
   }

@@ -368,6 +368,9 @@ namespace Infragistics.Win.UltraWinGrid
             SortedColumns = new SortedColumnsCollection(this);
         }
 
+        // A designer's band (its key and its parent's index), whose columns a layout's Bands.Add takes.
+        public UltraGridBand(string key, int parentIndex) : this(null, key, 0) { }
+
         public UltraGridLayout Layout { get; }
         public string Key { get; }
         public int Index { get; }
@@ -510,7 +513,7 @@ namespace Infragistics.Win.UltraWinGrid
         public DefaultableBoolean CellMultiLine { get; set; }
         public DefaultableBoolean AllowRowFiltering { get; set; }
         public DefaultableBoolean AllowGroupBy { get; set; }
-        public DefaultableBoolean AllowRowSummaries { get; set; }
+        public AllowRowSummaries AllowRowSummaries { get; set; }
         public DefaultableBoolean TabStop { get; set; }
         public HAlign TextAlign { get => CellAppearance.TextHAlign; set => CellAppearance.TextHAlign = value; }
         public IValueList ValueList { get; set; }
