@@ -31,6 +31,26 @@ namespace Draritix.Producer.Windows.Forms
         /// </summary>
         protected ExecutionOptions executionOptions => executionOptionsClass;
 
+        /// <summary>
+        /// Stops a control's automatic refresh (as it is disposed): no interval any more, and its waiting and refreshing
+        /// workers cancelled and let go.
+        /// </summary>
+        protected static void StopAutomaticRefresh(ref int refreshInterval, ref System.ComponentModel.BackgroundWorker waitWorker, ref System.ComponentModel.BackgroundWorker refreshWorker)
+        {
+            refreshInterval = 0;
+
+            foreach (var worker in new[] { waitWorker, refreshWorker })
+            {
+                if (worker != null && worker.IsBusy && worker.WorkerSupportsCancellation)
+                {
+                    worker.CancelAsync();
+                }
+            }
+
+            waitWorker = null;
+            refreshWorker = null;
+        }
+
         /// <summary>Runs the add action now, and the remove action when the control is disposed.</summary>
         public void RegisterEventHandler(System.Action add, System.Action remove = null)
         {

@@ -177,6 +177,16 @@ namespace Draritix.Producer.Windows.Forms
         }
 
         /// <summary>
+        /// Exports the application's repository part for SQL*Loader, as the application's entity information does.
+        /// </summary>
+        private void SqlLoaderExecute(FenladexApplicationsVEntity application, RepositoryExportType exportType)
+        {
+            var owner = Draritix.Basics.GlobalState.ForAuto(nameof(Studio), nameof(SqlLoaderExecute));
+
+            FenladexApplicationsVEntityInformation.SqlLoaderExecute(owner, ProducerExecutionOptions.GetExecutionOptions(owner, null, null, false, nameof(SqlLoaderExecute)), application, exportType);
+        }
+
+        /// <summary>
         /// Load a node with an entity collection.
         /// </summary>
         /// <param name="node">Node to assign everything to.</param>
