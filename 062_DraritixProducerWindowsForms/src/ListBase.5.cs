@@ -227,6 +227,22 @@ namespace Draritix.Producer.Windows.Forms
     }
 
     /// <summary>
+    /// Gives the add or edit form its data source: a new entity when adding, else the entity given (any other value
+    /// leaves the form's data source as it is); a subclass may give another.
+    /// </summary>
+    protected virtual void AddEditFormCustomDataSource(IDetailsEditBaseForm addEditForm, bool add = true, object attribute = null)
+    {
+      if (add)
+      {
+        addEditForm.SetDataSource();
+      }
+      else if (attribute is E entity)
+      {
+        addEditForm.SetDataSource(entity);
+      }
+    }
+
+    /// <summary>
     /// A handler object subscribes to FormClosed so that this list is refreshed when the non-modal
     /// form closes.
     /// </summary>
