@@ -39,11 +39,11 @@ namespace Draritix.Producer.Data
                // Every property reads and writes through its FenladexActiveSessionsRFields key. The
                // getter and setter must name the same key, or a value set here reads back from
                // another field.
-               return base.GetField<string>(FenladexActiveSessionsRFields.asn_action_last);
+               return base.GetField<string>(FenladexActiveSessionsRFields.Current.asn_action_last);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.asn_action_last, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.asn_action_last, value);
             }
         }
 
@@ -56,13 +56,13 @@ namespace Draritix.Producer.Data
            {
                // Hours are held as a decimal, not a TimeSpan. TimeSpan.FromHours((double)value)
                // turns 1.5 into 90 minutes, and a null value must be checked before converting.
-               return base.GetField<System.Nullable<decimal>>(FenladexActiveSessionsRFields.asn_duration_in_hours);
+               return base.GetField<System.Nullable<decimal>>(FenladexActiveSessionsRFields.Current.asn_duration_in_hours);
             }
            set
            {
                // Setting this leaves asn_time_first and asn_time_last untouched, and nothing in
                // this class keeps the three values consistent.
-               base.SetField(FenladexActiveSessionsRFields.asn_duration_in_hours, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.asn_duration_in_hours, value);
             }
         }
 
@@ -73,11 +73,11 @@ namespace Draritix.Producer.Data
         {
            get
            {
-               return base.GetField<string>(FenladexActiveSessionsRFields.asn_logon_code);
+               return base.GetField<string>(FenladexActiveSessionsRFields.Current.asn_logon_code);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.asn_logon_code, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.asn_logon_code, value);
             }
         }
 
@@ -90,11 +90,11 @@ namespace Draritix.Producer.Data
            {
                // This is separate from db_client_machine. The two are stored and set
                // independently, and nothing here makes them agree.
-               return base.GetField<string>(FenladexActiveSessionsRFields.asn_machine);
+               return base.GetField<string>(FenladexActiveSessionsRFields.Current.asn_machine);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.asn_machine, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.asn_machine, value);
             }
         }
 
@@ -105,11 +105,11 @@ namespace Draritix.Producer.Data
         {
            get
            {
-               return base.GetField<string>(FenladexActiveSessionsRFields.asn_module_first);
+               return base.GetField<string>(FenladexActiveSessionsRFields.Current.asn_module_first);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.asn_module_first, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.asn_module_first, value);
             }
         }
 
@@ -120,11 +120,11 @@ namespace Draritix.Producer.Data
         {
            get
            {
-               return base.GetField<string>(FenladexActiveSessionsRFields.asn_module_last);
+               return base.GetField<string>(FenladexActiveSessionsRFields.Current.asn_module_last);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.asn_module_last, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.asn_module_last, value);
             }
         }
 
@@ -135,11 +135,11 @@ namespace Draritix.Producer.Data
         {
            get
            {
-               return base.GetField<string>(FenladexActiveSessionsRFields.asn_query_last);
+               return base.GetField<string>(FenladexActiveSessionsRFields.Current.asn_query_last);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.asn_query_last, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.asn_query_last, value);
             }
         }
 
@@ -152,11 +152,11 @@ namespace Draritix.Producer.Data
            {
                // This is a plain string, not a Uri. Parse it with Uri.TryCreate before use, since
                // it may be null or not a well-formed address.
-               return base.GetField<string>(FenladexActiveSessionsRFields.asn_request_url_last);
+               return base.GetField<string>(FenladexActiveSessionsRFields.Current.asn_request_url_last);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.asn_request_url_last, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.asn_request_url_last, value);
             }
         }
 
@@ -169,11 +169,11 @@ namespace Draritix.Producer.Data
            {
                // Compared as a string, so "abc" and "ABC" differ under ordinal equality. Choose
                // the comparison explicitly when matching session ids.
-               return base.GetField<string>(FenladexActiveSessionsRFields.asn_sessionid);
+               return base.GetField<string>(FenladexActiveSessionsRFields.Current.asn_sessionid);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.asn_sessionid, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.asn_sessionid, value);
             }
         }
 
@@ -186,11 +186,11 @@ namespace Draritix.Producer.Data
            {
                // This is nullable, so a session can lack a start time. asn_time_last -
                // asn_time_first is a lifted operation that yields null when either side is null.
-               return base.GetField<System.Nullable<System.DateTime>>(FenladexActiveSessionsRFields.asn_time_first);
+               return base.GetField<System.Nullable<System.DateTime>>(FenladexActiveSessionsRFields.Current.asn_time_first);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.asn_time_first, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.asn_time_first, value);
             }
         }
 
@@ -204,11 +204,11 @@ namespace Draritix.Producer.Data
                // This is read independently of asn_time_first. With first at 09:00 and last at
                // 10:30 on one day, the difference is 1.5 hours, matching the unit of
                // asn_duration_in_hours.
-               return base.GetField<System.Nullable<System.DateTime>>(FenladexActiveSessionsRFields.asn_time_last);
+               return base.GetField<System.Nullable<System.DateTime>>(FenladexActiveSessionsRFields.Current.asn_time_last);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.asn_time_last, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.asn_time_last, value);
             }
         }
 
@@ -221,11 +221,11 @@ namespace Draritix.Producer.Data
            {
                // Numeric values such as this and id come back as Nullable<decimal>. Test HasValue
                // before use, since .Value on null throws InvalidOperationException.
-               return base.GetField<System.Nullable<decimal>>(FenladexActiveSessionsRFields.code);
+               return base.GetField<System.Nullable<decimal>>(FenladexActiveSessionsRFields.Current.code);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.code, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.code, value);
             }
         }
 
@@ -236,11 +236,11 @@ namespace Draritix.Producer.Data
         {
            get
            {
-               return base.GetField<string>(FenladexActiveSessionsRFields.db_action);
+               return base.GetField<string>(FenladexActiveSessionsRFields.Current.db_action);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.db_action, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.db_action, value);
             }
         }
 
@@ -251,11 +251,11 @@ namespace Draritix.Producer.Data
         {
            get
            {
-               return base.GetField<string>(FenladexActiveSessionsRFields.db_client_identifier);
+               return base.GetField<string>(FenladexActiveSessionsRFields.Current.db_client_identifier);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.db_client_identifier, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.db_client_identifier, value);
             }
         }
 
@@ -266,11 +266,11 @@ namespace Draritix.Producer.Data
         {
            get
            {
-               return base.GetField<string>(FenladexActiveSessionsRFields.db_client_machine);
+               return base.GetField<string>(FenladexActiveSessionsRFields.Current.db_client_machine);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.db_client_machine, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.db_client_machine, value);
             }
         }
 
@@ -281,11 +281,11 @@ namespace Draritix.Producer.Data
         {
            get
            {
-               return base.GetField<string>(FenladexActiveSessionsRFields.db_client_osuser);
+               return base.GetField<string>(FenladexActiveSessionsRFields.Current.db_client_osuser);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.db_client_osuser, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.db_client_osuser, value);
             }
         }
 
@@ -299,11 +299,11 @@ namespace Draritix.Producer.Data
                // This is stored as a decimal. An explicit (int) cast truncates toward zero and
                // throws OverflowException for values outside the int range; for example, 1521m
                // becomes 1521.
-               return base.GetField<System.Nullable<decimal>>(FenladexActiveSessionsRFields.db_client_port);
+               return base.GetField<System.Nullable<decimal>>(FenladexActiveSessionsRFields.Current.db_client_port);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.db_client_port, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.db_client_port, value);
             }
         }
 
@@ -314,11 +314,11 @@ namespace Draritix.Producer.Data
         {
            get
            {
-               return base.GetField<string>(FenladexActiveSessionsRFields.db_client_process);
+               return base.GetField<string>(FenladexActiveSessionsRFields.Current.db_client_process);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.db_client_process, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.db_client_process, value);
             }
         }
 
@@ -329,11 +329,11 @@ namespace Draritix.Producer.Data
         {
            get
            {
-               return base.GetField<string>(FenladexActiveSessionsRFields.db_client_program);
+               return base.GetField<string>(FenladexActiveSessionsRFields.Current.db_client_program);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.db_client_program, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.db_client_program, value);
             }
         }
 
@@ -344,11 +344,11 @@ namespace Draritix.Producer.Data
         {
            get
            {
-               return base.GetField<string>(FenladexActiveSessionsRFields.db_client_terminal);
+               return base.GetField<string>(FenladexActiveSessionsRFields.Current.db_client_terminal);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.db_client_terminal, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.db_client_terminal, value);
             }
         }
 
@@ -359,11 +359,11 @@ namespace Draritix.Producer.Data
         {
            get
            {
-               return base.GetField<string>(FenladexActiveSessionsRFields.db_module);
+               return base.GetField<string>(FenladexActiveSessionsRFields.Current.db_module);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.db_module, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.db_module, value);
             }
         }
 
@@ -376,11 +376,11 @@ namespace Draritix.Producer.Data
            {
                // This is kept as free text rather than an enum, so an ordinal comparison must
                // match the exact stored casing.
-               return base.GetField<string>(FenladexActiveSessionsRFields.db_status);
+               return base.GetField<string>(FenladexActiveSessionsRFields.Current.db_status);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.db_status, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.db_status, value);
             }
         }
 
@@ -391,11 +391,11 @@ namespace Draritix.Producer.Data
         {
            get
            {
-               return base.GetField<string>(FenladexActiveSessionsRFields.db_username);
+               return base.GetField<string>(FenladexActiveSessionsRFields.Current.db_username);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.db_username, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.db_username, value);
             }
         }
 
@@ -408,11 +408,11 @@ namespace Draritix.Producer.Data
            {
                // The type allows a null id, so code keying sessions by id must handle null.
                // Equality is decimal equality, where 5m and 5.0m compare equal.
-               return base.GetField<System.Nullable<decimal>>(FenladexActiveSessionsRFields.id);
+               return base.GetField<System.Nullable<decimal>>(FenladexActiveSessionsRFields.Current.id);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.id, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.id, value);
             }
         }
 
@@ -425,11 +425,11 @@ namespace Draritix.Producer.Data
            {
                // The three oracle_*_ltst values are separate nullable fields. One can be null
                // while another is set, so check each one before combining them.
-               return base.GetField<System.Nullable<decimal>>(FenladexActiveSessionsRFields.oracle_audsid_ltst);
+               return base.GetField<System.Nullable<decimal>>(FenladexActiveSessionsRFields.Current.oracle_audsid_ltst);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.oracle_audsid_ltst, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.oracle_audsid_ltst, value);
             }
         }
 
@@ -440,11 +440,11 @@ namespace Draritix.Producer.Data
         {
            get
            {
-               return base.GetField<System.Nullable<decimal>>(FenladexActiveSessionsRFields.oracle_session_serial_ltst);
+               return base.GetField<System.Nullable<decimal>>(FenladexActiveSessionsRFields.Current.oracle_session_serial_ltst);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.oracle_session_serial_ltst, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.oracle_session_serial_ltst, value);
             }
         }
 
@@ -455,11 +455,11 @@ namespace Draritix.Producer.Data
         {
            get
            {
-               return base.GetField<System.Nullable<decimal>>(FenladexActiveSessionsRFields.oracle_sessionid_ltst);
+               return base.GetField<System.Nullable<decimal>>(FenladexActiveSessionsRFields.Current.oracle_sessionid_ltst);
             }
            set
            {
-               base.SetField(FenladexActiveSessionsRFields.oracle_sessionid_ltst, value);
+               base.SetField(FenladexActiveSessionsRFields.Current.oracle_sessionid_ltst, value);
             }
         }
     }

@@ -21,7 +21,7 @@ namespace Draritix.Producer.Data
 
 			// A null id is still passed into the filter unchanged, so how a null key matches is
 			// decided by Filter.
-			Filter filterId = filter.Add(new Filter(FenladexActiveSessionsRFields.id, CompareOperator.Equals, id));
+			Filter filterId = filter.Add(new Filter(FenladexActiveSessionsRFields.Current.id, CompareOperator.Equals, id));
 
 			// The second argument is passed as true to the base Delete.
 			return Delete(filter, true);
@@ -38,7 +38,7 @@ namespace Draritix.Producer.Data
 
 			// Matches on the primary key id, so at most one row receives the values from
 			// newEntity.
-			Filter filterId = filter.Add(new Filter(FenladexActiveSessionsRFields.id, CompareOperator.Equals, id));
+			Filter filterId = filter.Add(new Filter(FenladexActiveSessionsRFields.Current.id, CompareOperator.Equals, id));
 
 			return Update(filter, newEntity, true);
 		}        
@@ -52,7 +52,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter=new FilterObject();
 
-			Filter filterId = filter.Add(new Filter(FenladexActiveSessionsRFields.id, CompareOperator.Equals, id));
+			Filter filterId = filter.Add(new Filter(FenladexActiveSessionsRFields.Current.id, CompareOperator.Equals, id));
 
 			// Returns a single entity, with the no-match case handled by FetchSingle.
 			return FetchSingle(filter);
@@ -67,7 +67,7 @@ namespace Draritix.Producer.Data
 			FilterObject filter=new FilterObject();
 
 			// Matches on the natural key column code, which is a nullable decimal in this table.
-			Filter filterId = filter.Add(new Filter(FenladexActiveSessionsRFields.code, CompareOperator.Equals, code));
+			Filter filterId = filter.Add(new Filter(FenladexActiveSessionsRFields.Current.code, CompareOperator.Equals, code));
 
 			return Delete(filter, true);
 		}        
@@ -81,7 +81,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter=new FilterObject();
 
-			Filter filterId = filter.Add(new Filter(FenladexActiveSessionsRFields.code, CompareOperator.Equals, code));
+			Filter filterId = filter.Add(new Filter(FenladexActiveSessionsRFields.Current.code, CompareOperator.Equals, code));
 
 			// Same update as UpdateUsingPK, but the row is selected by its natural key instead of
 			// its id.
@@ -97,7 +97,7 @@ namespace Draritix.Producer.Data
 		{
 			FilterObject filter=new FilterObject();
 
-			Filter filterId = filter.Add(new Filter(FenladexActiveSessionsRFields.code, CompareOperator.Equals, code));
+			Filter filterId = filter.Add(new Filter(FenladexActiveSessionsRFields.Current.code, CompareOperator.Equals, code));
 
 			return FetchSingle(filter);
 		}

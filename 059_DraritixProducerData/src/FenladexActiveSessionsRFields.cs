@@ -105,58 +105,58 @@ namespace Draritix.Producer.Data
             protected set { defaultSelectFields = value; }
         }
 
-        public static EntityField asn_action_last { get { return Current["ASN_ACTION_LAST"]; } }
+        public EntityField asn_action_last { get { return Current["ASN_ACTION_LAST"]; } }
 
-        public static EntityField asn_duration_in_hours { get { return Current["ASN_DURATION_IN_HOURS"]; } }
+        public EntityField asn_duration_in_hours { get { return Current["ASN_DURATION_IN_HOURS"]; } }
 
-        public static EntityField asn_logon_code { get { return Current["ASN_LOGON_CODE"]; } }
+        public EntityField asn_logon_code { get { return Current["ASN_LOGON_CODE"]; } }
 
-        public static EntityField asn_machine { get { return Current["ASN_MACHINE"]; } }
+        public EntityField asn_machine { get { return Current["ASN_MACHINE"]; } }
 
-        public static EntityField asn_module_first { get { return Current["ASN_MODULE_FIRST"]; } }
+        public EntityField asn_module_first { get { return Current["ASN_MODULE_FIRST"]; } }
 
-        public static EntityField asn_module_last { get { return Current["ASN_MODULE_LAST"]; } }
+        public EntityField asn_module_last { get { return Current["ASN_MODULE_LAST"]; } }
 
-        public static EntityField asn_query_last { get { return Current["ASN_QUERY_LAST"]; } }
+        public EntityField asn_query_last { get { return Current["ASN_QUERY_LAST"]; } }
 
-        public static EntityField asn_request_url_last { get { return Current["ASN_REQUEST_URL_LAST"]; } }
+        public EntityField asn_request_url_last { get { return Current["ASN_REQUEST_URL_LAST"]; } }
 
-        public static EntityField asn_sessionid { get { return Current["ASN_SESSIONID"]; } }
+        public EntityField asn_sessionid { get { return Current["ASN_SESSIONID"]; } }
 
-        public static EntityField asn_time_first { get { return Current["ASN_TIME_FIRST"]; } }
+        public EntityField asn_time_first { get { return Current["ASN_TIME_FIRST"]; } }
 
-        public static EntityField asn_time_last { get { return Current["ASN_TIME_LAST"]; } }
+        public EntityField asn_time_last { get { return Current["ASN_TIME_LAST"]; } }
 
-        public static EntityField code { get { return Current["CODE"]; } }
+        public EntityField code { get { return Current["CODE"]; } }
 
-        public static EntityField db_action { get { return Current["DB_ACTION"]; } }
+        public EntityField db_action { get { return Current["DB_ACTION"]; } }
 
-        public static EntityField db_client_identifier { get { return Current["DB_CLIENT_IDENTIFIER"]; } }
+        public EntityField db_client_identifier { get { return Current["DB_CLIENT_IDENTIFIER"]; } }
 
-        public static EntityField db_client_machine { get { return Current["DB_CLIENT_MACHINE"]; } }
+        public EntityField db_client_machine { get { return Current["DB_CLIENT_MACHINE"]; } }
 
-        public static EntityField db_client_osuser { get { return Current["DB_CLIENT_OSUSER"]; } }
+        public EntityField db_client_osuser { get { return Current["DB_CLIENT_OSUSER"]; } }
 
-        public static EntityField db_client_port { get { return Current["DB_CLIENT_PORT"]; } }
+        public EntityField db_client_port { get { return Current["DB_CLIENT_PORT"]; } }
 
-        public static EntityField db_client_process { get { return Current["DB_CLIENT_PROCESS"]; } }
+        public EntityField db_client_process { get { return Current["DB_CLIENT_PROCESS"]; } }
 
-        public static EntityField db_client_program { get { return Current["DB_CLIENT_PROGRAM"]; } }
+        public EntityField db_client_program { get { return Current["DB_CLIENT_PROGRAM"]; } }
 
-        public static EntityField db_client_terminal { get { return Current["DB_CLIENT_TERMINAL"]; } }
+        public EntityField db_client_terminal { get { return Current["DB_CLIENT_TERMINAL"]; } }
 
-        public static EntityField db_module { get { return Current["DB_MODULE"]; } }
+        public EntityField db_module { get { return Current["DB_MODULE"]; } }
 
-        public static EntityField db_status { get { return Current["DB_STATUS"]; } }
+        public EntityField db_status { get { return Current["DB_STATUS"]; } }
 
-        public static EntityField db_username { get { return Current["DB_USERNAME"]; } }
+        public EntityField db_username { get { return Current["DB_USERNAME"]; } }
 
-        public static EntityField id { get { return Current["ID"]; } }
+        public EntityField id { get { return Current["ID"]; } }
 
-        public static EntityField oracle_audsid_ltst { get { return Current["ORACLE_AUDSID_LTST"]; } }
+        public EntityField oracle_audsid_ltst { get { return Current["ORACLE_AUDSID_LTST"]; } }
 
-        public static EntityField oracle_session_serial_ltst { get { return Current["ORACLE_SESSION_SERIAL_LTST"]; } }
+        public EntityField oracle_session_serial_ltst { get { return Current["ORACLE_SESSION_SERIAL_LTST"]; } }
 
-        public static EntityField oracle_sessionid_ltst { get { return Current["ORACLE_SESSIONID_LTST"]; } }
+        public EntityField oracle_sessionid_ltst { get { return Current["ORACLE_SESSIONID_LTST"]; } }
     }
 }
