@@ -16,6 +16,8 @@ namespace ScintillaNET
     [Flags]
     public enum AutomaticFold { None = 0, Show = 1, Click = 2, Change = 4 }
     public enum Lexer { Container = 0, Null = 1, Sql = 7, Cpp = 3, Xml = 5 }
+    public enum IndicatorDrawMode { Overlay, Under, To }
+    public enum CharacterSet { Default, Ansi }
 
     public class Style
     {
@@ -32,6 +34,7 @@ namespace ScintillaNET
         public string Font { get; set; } = "Courier New";
         public float SizeF { get; set; } = 10;
         public float Size { get => SizeF; set => SizeF = value; }
+        public CharacterSet CharacterSet { get; set; }
         public string FontName { get => Font; set => Font = value; }
         public bool Bold { get; set; }
         public bool Italic { get; set; }
@@ -81,6 +84,8 @@ namespace ScintillaNET
     {
         public IndicatorStyle Style { get; set; }
         public Color ForeColor { get; set; }
+        public Color Color { get => ForeColor; set => ForeColor = value; }
+        public IndicatorDrawMode DrawMode { get; set; }
         public bool Under { get; set; }
         public int Alpha { get; set; }
     }
@@ -174,6 +179,75 @@ namespace ScintillaNET
         public int Char { get; }
     }
 
+    // The older editor API's settings (configuration, lexing, folding), kept as set: the text is plain here.
+    public class ConfigurationManager
+    {
+        public bool IsUserEnabled { get; set; }
+        public string CustomLocation { get; set; }
+        public string Language { get; set; }
+    }
+
+    public class Lexing
+    {
+        public Lexer Lexer { get; set; }
+        public string LexerName { get; set; }
+        public string LineCommentPrefix { get; set; }
+    }
+
+    public class Folding
+    {
+        public bool IsEnabled { get; set; }
+        public bool UseCompactFolding { get; set; }
+    }
+
+    /// <summary>A part of the editor's text, from Start up to End, whose indicator marks can be set and cleared.</summary>
+    public class Range
+    {
+        private readonly Scintilla scintilla;
+
+        public Range(Scintilla scintilla, int start, int end)
+        {
+            this.scintilla = scintilla;
+            Start = start;
+            End = end;
+        }
+
+        public int Start { get; }
+        public int End { get; }
+        public string Text => scintilla.Text.Substring(Start, End - Start);
+
+        public void SetIndicator(int indicator)
+        {
+            scintilla.IndicatorCurrent = indicator;
+            scintilla.IndicatorFillRange(Start, End - Start);
+        }
+
+        public void ClearIndicator(int indicator)
+        {
+            scintilla.IndicatorCurrent = indicator;
+            scintilla.IndicatorClearRange(Start, End - Start);
+        }
+    }
+
+    /// <summary>Finds the places of a text in the editor's text (ordinal, not overlapping).</summary>
+    public class FindReplace
+    {
+        private readonly Scintilla scintilla;
+
+        public FindReplace(Scintilla scintilla) { this.scintilla = scintilla; }
+
+        public List<Range> FindAll(string text)
+        {
+            var ranges = new List<Range>();
+            string content = scintilla.Text;
+            if (string.IsNullOrEmpty(text))
+                return ranges;
+            for (int index = content.IndexOf(text, StringComparison.Ordinal); index >= 0; index = content.IndexOf(text, index + text.Length, StringComparison.Ordinal))
+                ranges.Add(new Range(scintilla, index, index + text.Length));
+            return ranges;
+        }
+    }
+
     public class Scintilla : RichTextBox
     {
         private readonly Dictionary<string, string> properties = new Dictionary<string, string>();
@@ -204,6 +278,18 @@ namespace ScintillaNET
         public Collection<Margin> Margins { get; } = new Collection<Margin>();
         public Collection<Marker> Markers { get; } = new Collection<Marker>();
         public AutomaticFold AutomaticFold { get; set; }
+        public ConfigurationManager ConfigurationManager { get; } = new ConfigurationManager();
+        public Lexing Lexing { get; } = new Lexing();
+        public Folding Folding { get; } = new Folding();
+        public FindReplace FindReplace => new FindReplace(this);
+
+        /// <summary>Adds the text at the end and gives the range that it takes.</summary>
+        public new Range AppendText(string text)
+        {
+            int start = TextLength;
+            base.AppendText(text);
+            return new Range(this, start, TextLength);
+        }
         public Lexer Lexer { get; set; }
         public bool UseTabs { get; set; }
         public int IndentWidth { get; set; } = 4;
