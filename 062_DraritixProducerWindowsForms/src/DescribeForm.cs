@@ -24,6 +24,14 @@ namespace Draritix.Producer.Windows.Forms
             this.Icon = UtilityBase.Current.ApplicationIcon;
         }
 
+        /// <summary>
+        /// The object list's form, with the state of the caller.
+        /// </summary>
+        public void SetDataSource(GlobalState owner, ExecutionOptions executionOptions, Object fullEditor, string queryTable, bool isViewOrTable)
+        {
+            SetDataSource(fullEditor, queryTable, isViewOrTable);
+        }
+
         public void SetDataSource(Object fullEditor, string queryTable, bool isViewOrTable, string apn_code = null, string tbe_code = null)
         {
             try

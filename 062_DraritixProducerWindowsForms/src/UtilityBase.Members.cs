@@ -82,12 +82,17 @@ namespace Draritix.Producer.Windows.Forms
     }
 
     /// <summary>
-    /// The older lists' form: whether the error is shown to the user, and whether it is written to the log, which the
-    /// error handler does for every error.
+    /// The older screens' forms: whether the error is shown to the user (after the question to continue and the message
+    /// of the screen's own), and whether it is written to the log, which the error handler does for every error.
     /// </summary>
     public bool HandleUnexpectedException(Exception exceptionRaised, bool showErrorToUser, bool write)
     {
       return HandleUnexpectedException(exceptionRaised, showErrorToUser: showErrorToUser);
+    }
+
+    public bool HandleUnexpectedException(Exception exceptionRaised, bool askContinue, string customErrorMessage, bool showErrorToUser, bool write)
+    {
+      return HandleUnexpectedException(exceptionRaised, askContinue, customErrorMessage, showErrorToUser);
     }
 
     /// <summary>

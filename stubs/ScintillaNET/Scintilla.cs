@@ -56,6 +56,7 @@ namespace ScintillaNET
         public Style BraceBad => styles[Style.BraceBad];
         public Style ControlChar => styles[Style.ControlChar];
         public Style IndentGuide => styles[Style.IndentGuide];
+        public Style CallTip => styles[Style.CallTip];
         public Style LastPredefined => styles[Style.LastPredefined];
         public Style Max => styles[Style.Max];
 
@@ -120,6 +121,11 @@ namespace ScintillaNET
     {
         private readonly Dictionary<int, T> items = new Dictionary<int, T>();
         public T this[int index] => items.TryGetValue(index, out var item) ? item : items[index] = new T();
+    }
+
+    public class MarginCollection : Collection<Margin>
+    {
+        public Margin Margin0 => this[0];
     }
 
     /// <summary>A line of the text: its index, text, start position and length.</summary>
@@ -275,7 +281,7 @@ namespace ScintillaNET
         public Caret Caret { get; }
         public StyleCollection Styles { get; } = new StyleCollection();
         public Collection<Indicator> Indicators { get; } = new Collection<Indicator>();
-        public Collection<Margin> Margins { get; } = new Collection<Margin>();
+        public MarginCollection Margins { get; } = new MarginCollection();
         public Collection<Marker> Markers { get; } = new Collection<Marker>();
         public AutomaticFold AutomaticFold { get; set; }
         public ConfigurationManager ConfigurationManager { get; } = new ConfigurationManager();
