@@ -272,7 +272,7 @@ namespace Draritix.Producer.Windows.Forms
                       cellDefinition.LabelControl = al;
 
                       if (cellDefinition.DatabaseColumn != null) {
-                        if (!cellDefinition.DatabaseColumn.Nullable) {
+                        if (!cellDefinition.DatabaseColumn.NullableDefaulted) {
                           // Labels of non-nullable fields are shown bold, except for the display
                           // control checked here.
                           if (cellDefinition.DisplayControl != "Variables:MemoBox") {
@@ -515,9 +515,9 @@ namespace Draritix.Producer.Windows.Forms
                                 if (cellDefinition.DatabaseColumn != null) {
                                   // The picker's check box is only offered for nullable fields,
                                   // where unchecking it means no value.
-                                  control.ShowCheckBox = cellDefinition.DatabaseColumn.Nullable;
+                                  control.ShowCheckBox = cellDefinition.DatabaseColumn.NullableDefaulted;
 
-                                  if (!cellDefinition.DatabaseColumn.Nullable) {
+                                  if (!cellDefinition.DatabaseColumn.NullableDefaulted) {
                                     if (Item.IsNew) {
                                       // A new record gets the current time in a non-nullable date
                                       // field before binding, so the bound picker starts from a
@@ -528,7 +528,7 @@ namespace Draritix.Producer.Windows.Forms
 
                                   // Non-nullable pickers are always checked. Nullable ones start
                                   // unchecked until binding supplies a value.
-                                  control.Checked = !cellDefinition.DatabaseColumn.Nullable;
+                                  control.Checked = !cellDefinition.DatabaseColumn.NullableDefaulted;
                                 }
 
                                 control.DataBindings.Add("Value", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged);
@@ -545,15 +545,15 @@ namespace Draritix.Producer.Windows.Forms
                                 }
 
                                 if (cellDefinition.DatabaseColumn != null) {
-                                  control.ShowCheckBox = cellDefinition.DatabaseColumn.Nullable;
+                                  control.ShowCheckBox = cellDefinition.DatabaseColumn.NullableDefaulted;
 
-                                  if (!cellDefinition.DatabaseColumn.Nullable) {
+                                  if (!cellDefinition.DatabaseColumn.NullableDefaulted) {
                                     if (Item.IsNew) {
                                       Item.SetField(cellDefinition.DatabaseColumn, DateTime.Now);
                                     }
                                   }
 
-                                  control.Checked = !cellDefinition.DatabaseColumn.Nullable;
+                                  control.Checked = !cellDefinition.DatabaseColumn.NullableDefaulted;
                                 }
                                 control.DataBindings.Add("Value", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged);
 
@@ -569,15 +569,15 @@ namespace Draritix.Producer.Windows.Forms
                                 }
 
                                 if (cellDefinition.DatabaseColumn != null) {
-                                  control.ShowCheckBox = cellDefinition.DatabaseColumn.Nullable;
+                                  control.ShowCheckBox = cellDefinition.DatabaseColumn.NullableDefaulted;
 
-                                  if (!cellDefinition.DatabaseColumn.Nullable) {
+                                  if (!cellDefinition.DatabaseColumn.NullableDefaulted) {
                                     if (Item.IsNew) {
                                       Item.SetField(cellDefinition.DatabaseColumn, DateTime.Now);
                                     }
                                   }
 
-                                  control.Checked = !cellDefinition.DatabaseColumn.Nullable;
+                                  control.Checked = !cellDefinition.DatabaseColumn.NullableDefaulted;
                                 }
 
                                 control.DataBindings.Add("Value", Item, cellDefinition.DatabaseColumn.Name, false, DataSourceUpdateMode.OnPropertyChanged);

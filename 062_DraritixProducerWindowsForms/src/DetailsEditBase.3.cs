@@ -164,7 +164,7 @@ namespace Draritix.Producer.Windows.Forms
                     // Int32.MaxValue as the limit fetches every matching row.
                     IEntityCollection catalogData = picklistOptions.Factory.FetchMulti(filterObject, false, Int32.MaxValue, false);
 
-                    if (cellDefinition.DatabaseColumn.Nullable)
+                    if (cellDefinition.DatabaseColumn.NullableDefaulted)
                     {
                         // Nullable fields get an empty item whose value is null, so the user can
                         // pick "no value".
