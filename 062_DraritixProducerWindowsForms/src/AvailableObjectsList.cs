@@ -1811,7 +1811,7 @@ public class AvailableObjectsList : AdvancedControl, IDocument
 
     if (isDraritixSqlEngine)
     {
-      psqlPackages = dataContainerKvp.Value.OriginatingProvider.GetPsqlPackages(state, options);
+      psqlPackages = dataContainerKvp.Value.OriginatingProvider.GetPsqlPackages(state, options, null);
     }
     else
     {
@@ -2107,8 +2107,8 @@ public class AvailableObjectsList : AdvancedControl, IDocument
 
     if (ddp is not null)
     {
-      var dataDictionaryProviderFunctions = ddp.GetFunctions(state, options);
-      var dataDictionaryProviderProcedures = ddp.GetProcedures(state, options);
+      var dataDictionaryProviderFunctions = ddp.GetFunctions(state, options, null);
+      var dataDictionaryProviderProcedures = ddp.GetProcedures(state, options, null);
 
       var userFunctionsAndProcedures =
         dataDictionaryProviderFunctions
@@ -2158,7 +2158,7 @@ public class AvailableObjectsList : AdvancedControl, IDocument
       }
 
       var userViews =
-        ddp.GetSqlViews(state, options).ToArray();
+        ddp.GetSqlViews(state, options, null).ToArray();
 
       if (userViews.Any())
       {
