@@ -139,7 +139,7 @@ namespace Draritix.Producer.Windows.Forms
                 }
 
                 // Harvest assembly information
-                AssemblyInfo assemblyInfo = AssemblyInfo.FromAssembly(System.Reflection.Assembly.GetExecutingAssembly());
+                Draritix.Configuration.AssemblyInfo assemblyInfo = Draritix.Configuration.AssemblyInfo.FromAssembly(System.Reflection.Assembly.GetExecutingAssembly());
                 Dictionary<String, object> userbaseMetrics = UtilityBase.Current.GetUserbaseMetrics(assemblyInfo);
 
                 userbaseMetrics.AddSafe("request_type", "feedback");

@@ -298,7 +298,7 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
       this.helpToolStripMenuItem.Visible = showHelpMenu;
 
       var connectionManager = (ConnectionManager)Draritix.Producer.Data.DataContext.Current.GetConnectionManager(ownerClass, executionOptionsClass);
-      var draretro = DraretroUtility.GetDraretro(ownerClass, executionOptionsClass);
+      var draretro = Draritix.Basics.DraretroUtility.GetDraretro(ownerClass, executionOptionsClass);
       var iuid = IuidUtility.GetIuid(ownerClass, executionOptionsClass, null, connectionManager, draretro);
 
       // Within the product network, the menu strip visibility is adjusted further by
