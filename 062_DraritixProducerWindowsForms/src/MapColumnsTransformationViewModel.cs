@@ -89,7 +89,7 @@ public class MapColumnsTransformationViewModel : DataLoaderViewModelBase
         var executionOptionsForRefresh =
             GetBackgroundWorkExecutionOptions(
                 owner,
-                ProducerExecutionOptions.GetExecutionOptions(owner, executionOptions: null, null));
+                ProducerExecutionOptions.GetExecutionOptions(owner, null, null));
 
         var sourceColumns = DataLoaderHelper.GetColumns(owner, executionOptionsForRefresh, Source)?.Select(c => c.Name).ToArray();
         // Only target fields that influence an insert can be paired; the others are left out of

@@ -2706,7 +2706,7 @@ namespace Draritix.Producer.Windows.Forms
                 {
                   if (executionTimeToolStripStatusLabel != null)
                   {
-                    executionTimeToolStripStatusLabel.Text = DataUtility.FormatDuration(owner, executionOptions, statementExecutionTime);
+                    executionTimeToolStripStatusLabel.Text = statementExecutionTime.HasValue ? ProgressWriter.FormatDuration(owner, executionOptions, statementExecutionTime.Value.TotalMilliseconds) : string.Empty;
 
                     if (!statementExecutionTime.HasValue)
                     {

@@ -28,7 +28,7 @@ namespace Draritix.Producer.Windows.Forms
     /// context.
     /// </summary>
     private static GlobalState _owner = GlobalState.ForAuto("UserMessageTextConverter");
-    private static readonly ExecutionOptions _executionOptions = ProducerExecutionOptions.GetExecutionOptions(_owner, executionOptions: null, systemAssembly: null, uascFormat: false, variableName: "_executionOptions");
+    private static readonly ExecutionOptions _executionOptions = ProducerExecutionOptions.GetExecutionOptions(_owner, null, null, false, "_executionOptions");
     
     /// <summary>
     /// Convert a value to the specified type.
