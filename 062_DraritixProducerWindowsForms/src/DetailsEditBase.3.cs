@@ -81,7 +81,7 @@ namespace Draritix.Producer.Windows.Forms
                         // A nullable field with exactly one candidate is preselected with that
                         // candidate's value. ValueMember is looked up by reflection on the
                         // element's runtime type.
-                        if (cellDefinition.DatabaseColumn.Nullable
+                        if (cellDefinition.DatabaseColumn.NullableDefaulted
                         && null != data
                         && data.Count() == 1)
                         {
@@ -179,7 +179,7 @@ namespace Draritix.Producer.Windows.Forms
                     // Preselection here is the reverse of the callback path: it applies only to
                     // non-nullable fields. The empty item inserted above would otherwise make the
                     // count at least 2.
-                    if (!cellDefinition.DatabaseColumn.Nullable
+                    if (!cellDefinition.DatabaseColumn.NullableDefaulted
                     && null != catalogData)
                     {
                         if (catalogData.Count == 1)

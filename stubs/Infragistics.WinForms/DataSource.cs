@@ -31,6 +31,7 @@ namespace Infragistics.Win.UltraWinDataSource
         public int Count => columns.Count;
         public UltraDataColumn this[int index] => columns[index];
         public UltraDataColumn this[string key] => columns.FirstOrDefault(c => c.Key == key);
+        public IEnumerable<UltraDataColumn> All => columns;
 
         public bool Exists(string key) => this[key] != null;
 
