@@ -514,7 +514,7 @@ namespace Infragistics.Win.UltraWinGrid
         public DefaultableBoolean AllowRowFiltering { get; set; }
         public DefaultableBoolean AllowGroupBy { get; set; }
         public AllowRowSummaries AllowRowSummaries { get; set; }
-        public DefaultableBoolean TabStop { get; set; }
+        public bool TabStop { get; set; } = true;
         public HAlign TextAlign { get => CellAppearance.TextHAlign; set => CellAppearance.TextHAlign = value; }
         public IValueList ValueList { get; set; }
         public EmbeddableEditorBase Editor { get; set; } = new EditorWithText();
