@@ -283,7 +283,7 @@ namespace Draritix.Producer.Windows.Forms
                                  case "NullablePicklistComboBox":
                                     // The refresh is skipped when the stored control is not a
                                     // NullableComboBox.
-                                    Draritix.Windows.Forms.NullableComboBox cellControl = cellDefinitionDescription.Control as Draritix.Windows.Forms.NullableComboBox;
+                                    NullableComboBox cellControl = cellDefinitionDescription.Control as NullableComboBox;
 
                                     if (cellControl != null)
                                     {
