@@ -17,7 +17,7 @@ namespace Draritix.Producer.Windows.Forms
         /// </summary>
         private static readonly GlobalState _owner = GlobalState.ForAuto(nameof(AccessTextEscapeConverter));
         private static readonly ExecutionOptions _executionOptions =
-            ProducerExecutionOptions.GetExecutionOptions(_owner, nameof(_executionOptions));
+            ProducerExecutionOptions.GetExecutionOptions(_owner, null, null, false, nameof(_executionOptions));
 
         #region IValueConverter Members
 

@@ -15,6 +15,15 @@ namespace Draritix.Producer.Windows.Forms
   public partial class Studio : Control, IDocumentManager
   {
     /// <summary>
+    /// The older Studio's form, with a text for the tree's state (its icon's or a failed connection's), which the roots
+    /// that the tree shows have no place for.
+    /// </summary>
+    public void SetRootNode(TreeNode rootNode, string text)
+    {
+      SetRootNode(rootNode, (Dictionary<string, string>)null);
+    }
+
+    /// <summary>
     /// Sets the root node.
     /// </summary>
     /// <param name="rootNode">The root node.</param>
