@@ -133,6 +133,11 @@ namespace Draritix.Producer.Windows.Forms
     }
 
     /// <summary>
+    /// Refreshes the content (the form that the history view calls, with its state).
+    /// </summary>
+    public void RefreshContent(GlobalState owner, ExecutionOptions executionOptions) => RefreshContent();
+
+    /// <summary>
     /// Refreshes the content.
     /// </summary>
     public void RefreshContent()

@@ -186,7 +186,7 @@ namespace Draritix.Producer.Windows.Forms
                         // table column to open.
                         if (_entitySelected.tcn_id != null)
                         {
-                            FenladexTableColumnsVEntity _entityTableColumn = DataContext.Current.FenladexTableColumnsVFactory.FetchUsingPK(ownerClass, executionOptionsClass, _entitySelected.tcn_id);
+                            FenladexTableColumnsVEntity _entityTableColumn = DataContext.Current.FenladexTableColumnsVFactory.FetchUsingPK(_entitySelected.tcn_id);
 
                             // If the record for that id is not found, nothing is opened for that
                             // row.

@@ -132,7 +132,7 @@ namespace Draritix.Producer.Windows.Forms
                     {
                         // Unlike the view column action, tbe_id is passed without a null check, so
                         // an empty id is sent straight to FetchUsingPK.
-                        FenladexTablesVEntity _entityTable = DataContext.Current.FenladexTablesVFactory.FetchUsingPK(ownerClass, executionOptionsClass, _entitySelected.tbe_id);
+                        FenladexTablesVEntity _entityTable = DataContext.Current.FenladexTablesVFactory.FetchUsingPK(_entitySelected.tbe_id);
 
                         // A selected row whose table is not found is skipped without notice.
                         if (_entityTable != null)
