@@ -79,7 +79,7 @@ namespace Infragistics.Win.UltraWinGrid
         public GroupByBox GroupByBox { get; } = new GroupByBox();
         public ViewStyle ViewStyle { get; set; }
         public ViewStyleBand ViewStyleBand { get; set; }
-        public bool CaptionVisible { get; set; }
+        public DefaultableBoolean CaptionVisible { get; set; }
         public bool UseFixedHeaders { get; set; }
         public ScrollStyle ScrollStyle { get; set; }
         public ScrollBounds ScrollBounds { get; set; }
@@ -368,6 +368,9 @@ namespace Infragistics.Win.UltraWinGrid
             SortedColumns = new SortedColumnsCollection(this);
         }
 
+        // A designer's band (its key and its parent's index), whose columns a layout's Bands.Add takes.
+        public UltraGridBand(string key, int parentIndex) : this(null, key, 0) { }
+
         public UltraGridLayout Layout { get; }
         public string Key { get; }
         public int Index { get; }
@@ -439,7 +442,16 @@ namespace Infragistics.Win.UltraWinGrid
         public void AddRange(object[] keys)
         {
             foreach (object key in keys)
-                Add(key is UltraGridColumn c ? c.Key : Convert.ToString(key));
+            {
+                if (key is UltraGridColumn c && c.Band == null && this[c.Key] == null)
+                {
+                    c.Band = Band;
+                    c.Index = columns.Count;
+                    columns.Add(c);
+                }
+                else
+                    Add(key is UltraGridColumn known ? known.Key : Convert.ToString(key));
+            }
         }
 
         public void Remove(UltraGridColumn column) => columns.Remove(column);
@@ -476,7 +488,10 @@ namespace Infragistics.Win.UltraWinGrid
             Header = new ColumnHeader(this) { Caption = key };
         }
 
-        public UltraGridBand Band { get; }
+        // A designer's column, set up before a band's AddRange takes it.
+        public UltraGridColumn(string key) : this(null, key) { }
+
+        public UltraGridBand Band { get; internal set; }
         public string Key { get; }
         public int Index { get; internal set; }
         public ColumnHeader Header { get; }
@@ -498,8 +513,8 @@ namespace Infragistics.Win.UltraWinGrid
         public DefaultableBoolean CellMultiLine { get; set; }
         public DefaultableBoolean AllowRowFiltering { get; set; }
         public DefaultableBoolean AllowGroupBy { get; set; }
-        public DefaultableBoolean AllowRowSummaries { get; set; }
-        public DefaultableBoolean TabStop { get; set; }
+        public AllowRowSummaries AllowRowSummaries { get; set; }
+        public bool TabStop { get; set; } = true;
         public HAlign TextAlign { get => CellAppearance.TextHAlign; set => CellAppearance.TextHAlign = value; }
         public IValueList ValueList { get; set; }
         public EmbeddableEditorBase Editor { get; set; } = new EditorWithText();
@@ -648,7 +663,17 @@ namespace Infragistics.Win.UltraWinGrid
         public bool IsFilteredOut => Band.ColumnFilters.Passes(this) == false;
         public string Key => Band?.Key;
         public bool IsActiveRow => Grid != null && Grid.ActiveRow == this;
-        public bool Activated => IsActiveRow;
+        public bool Activated
+        {
+            get => IsActiveRow;
+            set
+            {
+                if (value)
+                    Activate();
+                else if (IsActiveRow)
+                    Grid.ActiveRow = null;
+            }
+        }
 
         public bool Selected
         {
