@@ -35,7 +35,8 @@ public sealed class Application
     public static readonly Application DraritixProducerCompositionForWord = new Application(nameof(DraritixProducerCompositionForWord), "Draritix Producer Composition for Word", true);
     public static readonly Application DraritixProducerCompositionForPowerPoint = new Application(nameof(DraritixProducerCompositionForPowerPoint), "Draritix Producer Composition for PowerPoint", true);
     public static readonly Application DraritixBridgeForPowerBi = new Application(nameof(DraritixBridgeForPowerBi), "Draritix Bridge for Power BI", false);
-    public static readonly Application DraritixBridgeForDevelopers = new Application(nameof(DraritixBridgeForDevelopers), "Draritix Bridge for Developers", false);
+    // The ADO.NET provider (041) names the assembly that holds it as the application at its start: Draritix.Core in this build.
+    public static readonly Application DraritixBridgeForDevelopers = new Application(nameof(DraritixBridgeForDevelopers), "Draritix Bridge for Developers", false, "Draritix.Core");
     public static readonly Application DraritixBridgeOnline = new Application(nameof(DraritixBridgeOnline), "Draritix Bridge Online", false);
     public static readonly Application ObtaRelHubWindows = new Application(nameof(ObtaRelHubWindows), "Draritix Data Hub for Windows", false);
     public static readonly Application ObtaRelHubCore = new Application(nameof(ObtaRelHubCore), "Draritix Data Hub", false, "Draritix.Producer.Data.Hub");

@@ -68,6 +68,15 @@ public static class Endpoints
             DateExpiryUtc = DateTime.UtcNow.AddHours(1)
         }));
 
+        // The messages to show the user at the event that the request names (start, after logon): this service has none.
+        app.MapPost("/api/system/usermessages/v3", (HttpContext context) => Results.Json(new
+        {
+            UserMessages = Array.Empty<object>(),
+            UtcTime = DateTime.UtcNow,
+            NodeName = Environment.MachineName,
+            RequestId = context.TraceIdentifier
+        }));
+
         // Logged events are stored one a line in events.jsonl of the stand-in's folder; itgenlcr020 is a code that the
         // client counts as accepted.
         app.MapPost("/api/logging/event/v6", async (HttpContext context) =>

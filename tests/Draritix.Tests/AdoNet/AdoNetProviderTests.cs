@@ -1,7 +1,9 @@
 using System.Data.Common;
 using Draritix.Basics;
 using Draritix.Data;
+using Draritix.Tests.Sql;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Npgsql;
 
 namespace Draritix.Tests.AdoNet;
 
@@ -14,6 +16,9 @@ namespace Draritix.Tests.AdoNet;
 [TestClass]
 public class AdoNetProviderTests
 {
+    private static readonly GlobalState owner = GlobalState.ForMethod(nameof(AdoNetProviderTests));
+    private static readonly ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(AdoNetProviderTests));
+
     [TestMethod]
     public void FactoryStartsAndTheOpenIsRefusedByTheLicenceCheck()
     {
@@ -35,5 +40,45 @@ public class AdoNetProviderTests
 
         Assert.AreEqual("itgenlic106", chain.OfType<DraritixLicenceException>().First().MessageCode, refused.ToString());
         Assert.AreEqual(System.Data.ConnectionState.Closed, connection.State);
+    }
+
+    /// <summary>
+    /// Behind the licence checks (the open begins with its steps after its licence check, and the product's own test
+    /// licence system is installed for the test, see <see cref="StubLicence"/>), a connection of the factory that
+    /// DbProviderFactories hands out, naming the PostgreSQL provider in its connection string, opens on the PostgreSQL
+    /// test database and reads the rows of a select through its data reader.
+    /// </summary>
+    [TestMethod]
+    public void OpensBehindTheLicenceCheckAndReadsRows()
+    {
+        using (var pg = new NpgsqlConnection("Host=127.0.0.1;Port=5432;Database=draritix_test;Username=draritix;Password=draritix;SSL Mode=Disable"))
+        {
+            pg.Open();
+            using var create = new NpgsqlCommand("drop table if exists adonet_planets; create table adonet_planets (id integer primary key, name text not null); insert into adonet_planets values (1, 'Mercury'), (2, 'Venus'), (3, 'Earth')", pg);
+            create.ExecuteNonQuery();
+        }
+
+        DbProviderFactories.RegisterFactory("Draritix.AdoNet", typeof(DraritixClientFactory));
+        using var connection = (DraritixConnection)DbProviderFactories.GetFactory("Draritix.AdoNet").CreateConnection();
+        // The database's own keywords in their other spellings: the provider's connection reads "database" and "Password" itself.
+        connection.ConnectionString = "provider=PostgreSql;Host=127.0.0.1;Port=5432;DB=draritix_test;Username=draritix;PWD=draritix;SSL Mode=Disable";
+
+        using var licence = StubLicence.Install(owner, executionOptions);
+        string user = null;
+        connection.OpenAfterLicenceCheck(owner, executionOptions, ConnectionString.GetConnectionAttributes(owner, executionOptions, null, null, connection.ConnectionString, "DraritixConnection"), ref user);
+
+        Assert.AreEqual(System.Data.ConnectionState.Open, connection.State);
+
+        using DbCommand command = connection.CreateCommand();
+        command.CommandText = "select id, name from adonet_planets where id >= 2 order by id";
+        using DbDataReader reader = command.ExecuteReader();
+
+        List<string> rows = [];
+        while (reader.Read())
+        {
+            rows.Add($"{reader.GetValue(0)} {reader.GetString(reader.GetOrdinal("name"))}");
+        }
+
+        CollectionAssert.AreEqual(new[] { "2 Venus", "3 Earth" }, rows);
     }
 }

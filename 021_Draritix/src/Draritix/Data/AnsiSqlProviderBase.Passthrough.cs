@@ -73,6 +73,13 @@ public abstract partial class AnsiSqlProviderBase
         return (status, yielded?.ToResultSet(owner, executionOptions, "itgenase709", QueryTreeType.Select));
     }
 
+    /// <inheritdoc/>
+    /// <remarks>
+    /// The rows are streamed through <see cref="YieldPassthroughSqlTable"/>, as the table above gathers them.
+    /// </remarks>
+    public override (ActionResultStatus, YieldedResultSet) PassthroughSqlActionTableYield(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string actionSql, ParameterList parameters, string? fullQualifiedNameOverrule = null)
+        => YieldPassthroughSqlTable(owner, executionOptions, sqlExecutionStep, actionSql, parameters, fullQualifiedNameOverrule, true);
+
     /// <summary>
     /// Runs a query and gives its table, to be awaited, and the step to take once the caller has
     /// used the table. Without <paramref name="fetch"/> the table holds the columns only.

@@ -382,7 +382,6 @@ namespace Draritix.Data
       }
 
       string user = null;
-      string password = null;
 
       try
       {
@@ -532,6 +531,35 @@ namespace Draritix.Data
           null,
           false,
           licenseFile);
+
+        OpenAfterLicenceCheck(owner, executionOptions, cb, ref user);
+      }
+      catch (Exception ex)
+      {
+        if (InternalTrace.TraceEnabled)
+        {
+          // Only the user is traced on failure; the password is never included.
+          InternalTrace.WriteTrace(owner, executionOptions, DraritixTraceLevel.Public, DraritixTraceTag.Entry, $"user: '{user ?? "<empty>"}'", $"{nameof(DraritixConnection)}.{nameof(Open)}");
+        }
+
+        ThrowDbException(owner, executionOptions, ex);
+        throw;
+      }
+
+      if (InternalTrace.TraceEnabled)
+      {
+        InternalTrace.WriteTrace(owner, executionOptions, DraritixTraceLevel.Public, DraritixTraceTag.Exit, null, $"{nameof(DraritixConnection)}.{nameof(Open)}");
+      }
+    }
+
+    /// <summary>
+    /// The steps of <see cref="Open"/> after its licence check, on the attributes of the connection string that the
+    /// check leaves; <paramref name="user"/> is the user it reads.
+    /// </summary>
+    internal void OpenAfterLicenceCheck(GlobalState owner, ExecutionOptions executionOptions, ConnectionStringAttributes cb, ref string user)
+    {
+        string password;
+        string connectionString;
 
         InternalHelper.ShowUserMessages(owner, executionOptions, UserMessageEventTypes.Startup);
 
@@ -756,23 +784,6 @@ namespace Draritix.Data
         InternalHelper.ShowUserMessages(owner, executionOptions, UserMessageEventTypes.AfterLogon);
 
         DraritixTrace.WriteLine(owner, executionOptions, $"ConnectionOpenedAtUtc = {_connectionOpenedAtUtc}");
-      }
-      catch (Exception ex)
-      {
-        if (InternalTrace.TraceEnabled)
-        {
-          // Only the user is traced on failure; the password is never included.
-          InternalTrace.WriteTrace(owner, executionOptions, DraritixTraceLevel.Public, DraritixTraceTag.Entry, $"user: '{user ?? "<empty>"}'", $"{nameof(DraritixConnection)}.{nameof(Open)}");
-        }
-
-        ThrowDbException(owner, executionOptions, ex);
-        throw;
-      }
-
-      if (InternalTrace.TraceEnabled)
-      {
-        InternalTrace.WriteTrace(owner, executionOptions, DraritixTraceLevel.Public, DraritixTraceTag.Exit, null, $"{nameof(DraritixConnection)}.{nameof(Open)}");
-      }
     }
 
     protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
