@@ -24,7 +24,7 @@ public class AdoNetProviderTests
     {
         // Registering reads the factory's Instance, which starts the provider.
         DbProviderFactories.RegisterFactory("Draritix.AdoNet", typeof(DraritixClientFactory));
-        DbConnection connection = DbProviderFactories.GetFactory("Draritix.AdoNet").CreateConnection();
+        using DbConnection connection = DbProviderFactories.GetFactory("Draritix.AdoNet").CreateConnection();
 
         Assert.IsInstanceOfType<DraritixConnection>(connection);
 
