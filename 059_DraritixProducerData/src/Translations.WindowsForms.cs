@@ -3645,5 +3645,115 @@ namespace Draritix.Producer.Data
         {
             get { return GetTranslation("loading_contents_of_form"); }
         }
+
+        public string fenladex_editable
+        {
+            get { return GetTranslation("fenladex_editable"); }
+        }
+
+        public string fenladex_explain_tabs_change_function
+        {
+            get { return GetTranslation("fenladex_explain_tabs_change_function"); }
+        }
+
+        public string fenladex_explain_tabs_no_rights_par1
+        {
+            get { return GetTranslation("fenladex_explain_tabs_no_rights_par1"); }
+        }
+
+        public string fenladex_explain_tabs_rights_supertip
+        {
+            get { return GetTranslation("fenladex_explain_tabs_rights_supertip"); }
+        }
+
+        public string fenladex_explain_tabs_tab
+        {
+            get { return GetTranslation("fenladex_explain_tabs_tab"); }
+        }
+
+        public string fenladex_list_paste_no_column
+        {
+            get { return GetTranslation("fenladex_list_paste_no_column"); }
+        }
+
+        public string fenladex_list_paste_no_new_rows
+        {
+            get { return GetTranslation("fenladex_list_paste_no_new_rows"); }
+        }
+
+        public string fenladex_list_paste_read_only_par1
+        {
+            get { return GetTranslation("fenladex_list_paste_read_only_par1"); }
+        }
+
+        public string fenladex_querytool_progress_freeze_at_column
+        {
+            get { return GetTranslation("fenladex_querytool_progress_freeze_at_column"); }
+        }
+
+        public string fenladex_querytool_progress_freeze_at_prompt
+        {
+            get { return GetTranslation("fenladex_querytool_progress_freeze_at_prompt"); }
+        }
+
+        public string fenladex_querytool_progress_freeze_at_title
+        {
+            get { return GetTranslation("fenladex_querytool_progress_freeze_at_title"); }
+        }
+
+        public string fenladex_querytool_progress_freeze_at_value
+        {
+            get { return GetTranslation("fenladex_querytool_progress_freeze_at_value"); }
+        }
+
+        public string fenladex_querytool_progress_state_done
+        {
+            get { return GetTranslation("fenladex_querytool_progress_state_done"); }
+        }
+
+        public string fenladex_querytool_progress_state_failed
+        {
+            get { return GetTranslation("fenladex_querytool_progress_state_failed"); }
+        }
+
+        public string fenladex_querytool_progress_state_running
+        {
+            get { return GetTranslation("fenladex_querytool_progress_state_running"); }
+        }
+
+        public string fenladex_querytool_progress_state_waiting
+        {
+            get { return GetTranslation("fenladex_querytool_progress_state_waiting"); }
+        }
+
+        public string patch_apply_software_patch
+        {
+            get { return GetTranslation("patch_apply_software_patch"); }
+        }
+
+        public string fenladex_file_filter_spp
+        {
+            get { return GetTranslation("fenladex_file_filter_spp"); }
+        }
+
+        public string fenladex_select_application
+        {
+            get { return GetTranslation("fenladex_select_application"); }
+        }
+
+        public string fenladex_invalid_patch_file_syntax
+        {
+            get { return GetTranslation("fenladex_invalid_patch_file_syntax"); }
+        }
+
+        public string fenladex_select_software_patch
+        {
+            get { return GetTranslation("fenladex_select_software_patch"); }
+        }
+
+        public string fenladex_not_yet_implemented
+        {
+            get { return GetTranslation("fenladex_not_yet_implemented"); }
+        }
     }
 }

@@ -536,17 +536,17 @@ namespace Draritix.Producer.Windows.Forms
 
                 var value = entity.GetFieldValue(ownerClass, executionOptionsClass, targetFields[i]);
 
-                var field = sourceFields[i];
+                var @field = sourceFields[i];
 
                 // An equality filter on NULL in a non-nullable column can never match, so an empty
                 // collection is cached and returned without a database round trip.
                 if (value == null &&
-                    field.Nullable == false)
+                    @field.Nullable == false)
                 {
                   DraritixTrace.WriteLine(
                     ownerClass,
                     executionOptionsClass,
-                    "Query for NULL in non-nullable '" + field.Name + "' will never retrieve data. Return no row.",
+                    "Query for NULL in non-nullable '" + @field.Name + "' will never retrieve data. Return no row.",
                     "itgenlbe019",
                     loggingLevel: LoggingLevel.Info);
                   
@@ -560,7 +560,7 @@ namespace Draritix.Producer.Windows.Forms
                 queryObject.AddFilter(
                   ownerClass,
                   executionOptionsClass,
-                  field,
+                  @field,
                   CompareOperator.Equals,
                   value);
               }

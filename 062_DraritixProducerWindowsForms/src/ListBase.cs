@@ -439,7 +439,7 @@ namespace Draritix.Producer.Windows.Forms
                                         // t1 = v1".
                                         for (int i = 0; i < source.Length; i++)
                                         {
-                                            EntityField field = eb.Factory.EntityFields.GetField(source[i].FieldName);
+                                            EntityField @field = eb.Factory.EntityFields.GetField(source[i].FieldName);
                                             Filter filterClause = filter.Add(target[i], CompareOperator.Equals, eb.GetField(source[i]), null,
                                                                   LogicalOperator.And, EquationOperation.None);
                                         }
@@ -475,9 +475,9 @@ namespace Draritix.Producer.Windows.Forms
                         // between fetches and pages.
                         if (filter.SortExpressions.Count == 0)
                         {
-                            foreach (EntityField field in Factory.EntityFields.NK)
+                            foreach (EntityField @field in Factory.EntityFields.NK)
                             {
-                                filter.AddSort(field);
+                                filter.AddSort(@field);
                             }
 
                         }

@@ -9,6 +9,7 @@ using Draritix.Data;
 using Draritix.Producer.Data;
 using System.Drawing;
 using Draritix.Windows.Forms;
+using Translations = Draritix.Producer.NotifyingTranslations;
 
 namespace Draritix.Producer.Windows.Forms
 {

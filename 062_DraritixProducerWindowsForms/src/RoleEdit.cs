@@ -35,19 +35,19 @@ namespace Draritix.Producer.Windows.Forms
       // The options are combined with +, which equals a bitwise OR only while the two values share
       // no bits.
       detailsEditColumnDefinition.Add(FenladexRolesVFields.Current.rle_code, 
-         null, null, null, DetailsEditFieldOptions.LabelTop + DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None);
+         null, null, null, DetailsEditFieldOptions.LabelTop | DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None);
       detailsEditColumnDefinition.Add(FenladexRolesVFields.Current.rle_description, 
-        null, null, null, DetailsEditFieldOptions.LabelTop + DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None);
+        null, null, null, DetailsEditFieldOptions.LabelTop | DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None);
       detailsEditColumnDefinition.Add(FenladexRolesVFields.Current.rle_ldap_group, 
-        null, null, null, DetailsEditFieldOptions.LabelTop + DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None);
+        null, null, null, DetailsEditFieldOptions.LabelTop | DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None);
       detailsEditColumnDefinition.Add(FenladexRolesVFields.Current.rle_change_all_apn_flag, 
-        null, null, null, DetailsEditFieldOptions.LabelTop + DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None);
+        null, null, null, DetailsEditFieldOptions.LabelTop | DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None);
       detailsEditColumnDefinition.Add(FenladexRolesVFields.Current.rle_see_all_apn_flag, 
-        null, null, null, DetailsEditFieldOptions.LabelTop + DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None);
+        null, null, null, DetailsEditFieldOptions.LabelTop | DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None);
       detailsEditColumnDefinition.Add(FenladexRolesVFields.Current.rle_ldap_group, 
-        null, null, null, DetailsEditFieldOptions.LabelTop + DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None);
+        null, null, null, DetailsEditFieldOptions.LabelTop | DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None);
       detailsEditColumnDefinition.Add(FenladexRolesVFields.Current.rle_documentation, 
-        null, null, null, DetailsEditFieldOptions.LabelTop + DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None);
+        null, null, null, DetailsEditFieldOptions.LabelTop | DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None);
 
 
     }

@@ -34,17 +34,17 @@ namespace Draritix.Producer.Windows.Forms
       // The role code is chosen from a picklist built by the role picklist factory, with rle_label
       // passed before rle_code.
       detailsEditColumnDefinition.Add(FenladexRoleFunctionsVFields.Current.rle_code, 
-         null, null, null, DetailsEditFieldOptions.LabelTop + DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None, 
+         null, null, null, DetailsEditFieldOptions.LabelTop | DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None, 
          new PicklistOptions(DataContext.Current.FenladexRlePicklistRFactory, FenladexRlePicklistRFields.Current.rle_label, FenladexRlePicklistRFields.Current.rle_code));    
       // The function code is chosen from a picklist built by the function picklist factory, with
       // ftn_label passed before ftn_code.
       detailsEditColumnDefinition.Add(FenladexRoleFunctionsVFields.Current.ftn_code, 
-         null, null, null, DetailsEditFieldOptions.LabelTop + DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None,
+         null, null, null, DetailsEditFieldOptions.LabelTop | DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None,
          new PicklistOptions(DataContext.Current.FenladexFtnPicklistRFactory, FenladexFtnPicklistRFields.Current.ftn_label, FenladexFtnPicklistRFields.Current.ftn_code));
       detailsEditColumnDefinition.Add(FenladexRoleFunctionsVFields.Current.rfn_changes_allowed_flag, 
-        null, null, null, DetailsEditFieldOptions.LabelTop + DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None);
+        null, null, null, DetailsEditFieldOptions.LabelTop | DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None);
       detailsEditColumnDefinition.Add(FenladexRoleFunctionsVFields.Current.rfn_documentation, 
-        null, null, null, DetailsEditFieldOptions.LabelTop + DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None);
+        null, null, null, DetailsEditFieldOptions.LabelTop | DetailsEditFieldOptions.ContentTypeManual, null, null, null, null, null, null, true, LabelPrefixImageType.None);
 
 
     }
