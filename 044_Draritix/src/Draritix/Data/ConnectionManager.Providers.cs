@@ -293,6 +293,35 @@ public partial class ConnectionManager
         }
     }
 
+    /// <summary>
+    /// Whether the active connection's provider orders rows; on while no connection is active.
+    /// </summary>
+    public bool SupportsOrdering => ActiveConnectionProvider?.SupportsOrdering ?? true;
+
+    /// <summary>
+    /// The character that starts a parameter in the active connection's SQL; null while no connection is active.
+    /// </summary>
+    public char? GetSqlPrefixParameter(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return ActiveConnectionProvider?.SqlPrefixParameter;
+    }
+
+    /// <summary>
+    /// Whether the active connection's provider supports the function of the SQL dialect, such as ANSI_SQL_LOWER.
+    /// </summary>
+    public bool Supports(GlobalState owner, ExecutionOptions executionOptions, string function)
+    {
+        return ActiveConnectionProvider?.Supports(owner, executionOptions, null, function) ?? false;
+    }
+
+    /// <summary>
+    /// The form of the function of the SQL dialect in the active connection's provider.
+    /// </summary>
+    public string GetFormat(GlobalState owner, ExecutionOptions executionOptions, string function, params object[] arguments)
+    {
+        return ActiveConnectionProvider?.GetFormat(owner, executionOptions, null, function, arguments);
+    }
+
     /// <inheritdoc/>
     public IEnumerable<IDataProvider> GetActiveDataProvidersSortedByPreference(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     {
