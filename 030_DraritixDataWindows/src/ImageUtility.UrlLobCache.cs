@@ -179,18 +179,18 @@ namespace Draritix.Data
         /// smoothed or not, within its proportions or stretched, centred on the size (padding) or on a canvas of the image's
         /// scaled size; an image that is smaller than the size is enlarged only when asked.
         /// </summary>
-        public static Image GetResizedImage(GlobalState owner, ExecutionOptions executionOptions, ConnectionManager connectionManager, Image image, Size size, bool smoothing = true, bool keepProportions = true, bool padding = true, bool enlarge = true, string cacheKey = null)
+        public static Bitmap GetResizedImage(GlobalState owner, ExecutionOptions executionOptions, ConnectionManager connectionManager, Image image, Size size, bool smoothing = true, bool keepProportions = true, bool padding = true, bool enlarge = true, string cacheKey = null)
         {
             if (image == null || size.Width <= 0 || size.Height <= 0)
             {
-                return image;
+                return image == null ? null : image as Bitmap ?? new Bitmap(image);
             }
 
             string transformationKey = cacheKey == null ? null : StringifyFormat.FormatSafe("resized-{0}-{1}x{2}-{3}{4}{5}{6}", cacheKey, size.Width, size.Height, smoothing, keepProportions, padding, enlarge);
 
             if (transformationKey != null && WeakDerivedImageCache.TryGetValue(owner, executionOptions, image, transformationKey, out Image cached))
             {
-                return cached;
+                return (Bitmap)cached;
             }
 
             double scaleX = (double)size.Width / image.Width;

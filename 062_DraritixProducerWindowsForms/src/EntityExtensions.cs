@@ -10,11 +10,11 @@ namespace Draritix.Producer.Windows.Forms
     public static class EntityExtensions
     {
         /// <summary>
-        /// The entity's natural key value (NK).
+        /// The entity's natural key value (NK) as the text that the screens show and name it by.
         /// </summary>
-        public static object GetNaturalKeyValue(this IEntity entity, GlobalState owner, ExecutionOptions executionOptions)
+        public static string GetNaturalKeyValue(this IEntity entity, GlobalState owner, ExecutionOptions executionOptions)
         {
-            return entity.NK;
+            return entity.NK?.ToString();
         }
 
         /// <summary>

@@ -134,8 +134,8 @@ public static class ProgressDrawerReader
       callRecords.Add(new ProgressCallRecord
       {
         StartedUtc = loggedSessionIO.ExecutionDateUtc,
-        DurationMs = loggedSessionIO.DurationOnClockMs.GetValueOrDefault(),
-        DurationSleepMs = loggedSessionIO.DurationOnSleepMs.GetValueOrDefault(),
+        DurationMs = (long)loggedSessionIO.DurationOnClockMs.GetValueOrDefault(),
+        DurationSleepMs = (long)loggedSessionIO.DurationOnSleepMs.GetValueOrDefault(),
         Partition = loggedSessionIO.Partition,
         Action = loggedSessionIO.Action,
         CallName = loggedSessionIO.CallSafeName,
@@ -246,7 +246,7 @@ public static class ProgressDrawerReader
       partition.Rows += loggedSessionIO.RowCount.GetValueOrDefault();
       partition.BytesSent += loggedSessionIO.BytesSent.GetValueOrDefault();
       partition.BytesReceived += loggedSessionIO.BytesReceived.GetValueOrDefault();
-      partition.DurationMs += loggedSessionIO.DurationOnClockMs.GetValueOrDefault();
+      partition.DurationMs += (long)loggedSessionIO.DurationOnClockMs.GetValueOrDefault();
 
       // A call still in flight marks the whole partition running; it is not counted as failed even
       // if Successful is false.
