@@ -314,6 +314,11 @@ get { return "Glossaries"; }
             get { return Current["GSY_CODE"]; }
         }
 
+        public EntityField gsy_id
+        {
+            get { return Current["GSY_ID"]; }
+        }
+
         public EntityField gsy_column1
         {
             get { return Current["GSY_COLUMN1"]; }

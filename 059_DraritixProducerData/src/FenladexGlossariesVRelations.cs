@@ -3,7 +3,7 @@ namespace Draritix.Producer.Data
     using Draritix.Data;
 
     /// <summary>
-    /// Relation collection for FenladexGlossariesV; no relation of it is known.
+    /// Relation collection for FenladexGlossariesV.
     /// </summary>
     public class FenladexGlossariesVRelations : RelationCollection
     {
@@ -12,6 +12,8 @@ namespace Draritix.Producer.Data
         private FenladexGlossariesVRelations()
             : base()
         {
+            // The relation that the glossary's summary and term list follow: to the terms that hold this row's key.
+            this.AddSafe("GsyToFenladexGlossaryTermsVUsingGsyId", new EntityRelation("GsyToFenladexGlossaryTermsVUsingGsyId", true, DataContext.Current.FenladexGlossariesVFactory, new EntityField[] { FenladexGlossariesVFields.Current.gsy_id }, "FenladexGlossariesV", DataContext.Current.FenladexGlossaryTermsVFactory, new EntityField[] { FenladexGlossaryTermsVFields.Current.gsy_id }, "FenladexGlossaryTermsV"));
         }
 
         public static FenladexGlossariesVRelations Current
@@ -26,5 +28,11 @@ namespace Draritix.Producer.Data
                 return current;
             }
         }
+
+        /// <summary>
+        /// The relation from FenladexGlossariesV to the FenladexGlossaryTermsV rows that hold its gsy_id.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public EntityRelation GsyToFenladexGlossaryTermsVUsingGsyId => this["GsyToFenladexGlossaryTermsVUsingGsyId"];
     }
 }

@@ -14,6 +14,7 @@ namespace Draritix.Producer.Data
         {
             // The relations that the screens follow: to the rows that hold this row's key, and from the row whose key this row holds.
             this.AddSafe("IdxFromFenladexTablesVUsingTbeId", new EntityRelation("IdxFromFenladexTablesVUsingTbeId", false, DataContext.Current.FenladexIndexesVFactory, new EntityField[] { FenladexIndexesVFields.Current.tbe_id }, "FenladexIndexesV", DataContext.Current.FenladexTablesVFactory, new EntityField[] { FenladexTablesVFields.Current.tbe_id }, "FenladexTablesV"));
+            this.AddSafe("IdxToFenladexIndexColumnsVUsingIdxId", new EntityRelation("IdxToFenladexIndexColumnsVUsingIdxId", true, DataContext.Current.FenladexIndexesVFactory, new EntityField[] { FenladexIndexesVFields.Current.idx_id }, "FenladexIndexesV", DataContext.Current.FenladexIndexColumnsVFactory, new EntityField[] { FenladexIndexColumnsVFields.Current.idx_id }, "FenladexIndexColumnsV"));
         }
 
         public static FenladexIndexesVRelations Current
@@ -34,5 +35,11 @@ namespace Draritix.Producer.Data
         /// </summary>
         [System.ComponentModel.Browsable(false)]
         public EntityRelation IdxFromFenladexTablesVUsingTbeId => this["IdxFromFenladexTablesVUsingTbeId"];
+
+        /// <summary>
+        /// The relation from FenladexIndexesV to the FenladexIndexColumnsV rows that hold its idx_id.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public EntityRelation IdxToFenladexIndexColumnsVUsingIdxId => this["IdxToFenladexIndexColumnsVUsingIdxId"];
     }
 }
