@@ -299,6 +299,16 @@ public partial class ConnectionManager
     public bool SupportsOrdering => ActiveConnectionProvider?.SupportsOrdering ?? true;
 
     /// <summary>
+    /// Provider while the connection is open, else Disconnected, as the Studio's connection button shows it.
+    /// </summary>
+    public ConnectionType ConnectionType => IsOpened ? ConnectionType.Provider : ConnectionType.Disconnected;
+
+    /// <summary>
+    /// The currency symbol set for the data context, which the currency fields show.
+    /// </summary>
+    public string CurrencySymbol => DataContextProvider.Current.CurrencySymbol;
+
+    /// <summary>
     /// The character that starts a parameter in the active connection's SQL; null while no connection is active.
     /// </summary>
     public char? GetSqlPrefixParameter(GlobalState owner, ExecutionOptions executionOptions)
