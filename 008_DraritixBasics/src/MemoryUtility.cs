@@ -54,7 +54,7 @@ namespace Draritix.Basics
         /// </summary>
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         [return: NotNullIfNotNull("txt")]
-        public static string StringInternOptional(string txt, bool allowInterning)
+        public static string StringInternOptional(string txt, bool allowInterning = true)
         {
             // Discards the flag that reports whether this call added the string to the intern
             // pool.

@@ -18,6 +18,14 @@ namespace Draritix.Producer.Windows.Forms
         }
 
         /// <summary>
+        /// A copy of the entity (IEntity's Clone), typed as the entity.
+        /// </summary>
+        public static T Clone<T>(this T entity, GlobalState owner, ExecutionOptions executionOptions) where T : class, IEntity
+        {
+            return (T)entity.Clone();
+        }
+
+        /// <summary>
         /// The entity's value of the column, by the column's name.
         /// </summary>
         public static object GetFieldValue(this IEntity entity, GlobalState owner, ExecutionOptions executionOptions, DatabaseColumn column)
