@@ -80,9 +80,11 @@ namespace Infragistics.Win.UltraWinTree
 
     public class UltraTreeNodeColumn
     {
+        public UltraTreeNodeColumn() { }
         public UltraTreeNodeColumn(string key) { Key = key; Text = key; }
-        public string Key { get; }
-        public string Text { get; set; }
+        private string text;
+        public string Key { get; set; }
+        public string Text { get => text ?? Key; set => text = value; }
         public Type DataType { get; set; } = typeof(string);
         public Appearance CellAppearance { get; } = new Appearance();
         public int Width { get; set; }

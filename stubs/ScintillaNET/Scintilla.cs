@@ -352,6 +352,8 @@ namespace ScintillaNET
             SelectionStart = position + (text?.Length ?? 0);
         }
 
+        public void InsertText(string text) => InsertText(-1, text);
+
         public void DeleteRange(int position, int length) => Text = Text.Remove(position, Math.Min(length, Text.Length - position));
 
         public string GetTextRange(int position, int length) => Text.Substring(position, Math.Min(length, Text.Length - position));
