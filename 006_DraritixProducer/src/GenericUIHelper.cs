@@ -162,7 +162,7 @@ public static class GenericUIHelper
     /// Opens a file or a URL with the program the operating system associates with it, optionally
     /// waiting until that program ends.
     /// </summary>
-    public static void OpenFile(GlobalState owner, ExecutionOptions executionOptions, string fileName, string arguments, bool waitForExit)
+    public static void OpenFile(GlobalState owner, ExecutionOptions executionOptions, string fileName, string arguments, bool waitForExit = false)
     {
         var startInfo = new System.Diagnostics.ProcessStartInfo(fileName) { UseShellExecute = true };
 

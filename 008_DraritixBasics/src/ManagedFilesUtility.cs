@@ -545,14 +545,14 @@ public static class ManagedFilesUtility
     long? sizeBytes,
     long? sizeCharacters,
     Exception? fileException,
-    string? providerName,
-    string? dataContainerId,
-    string? dataContainerAlias,
-    string? partitionCode,
-    string? catalogName,
-    string? schemaName,
-    string? tableName,
-    string? callSafeNameOverrule)
+    string? providerName = null,
+    string? dataContainerId = null,
+    string? dataContainerAlias = null,
+    string? partitionCode = null,
+    string? catalogName = null,
+    string? schemaName = null,
+    string? tableName = null,
+    string? callSafeNameOverrule = null)
   {
     // The meter is reported before the store check, so reads are counted even when registration is
     // skipped.
@@ -571,14 +571,14 @@ public static class ManagedFilesUtility
     long? sizeBytes,
     long? sizeCharacters,
     Exception? fileException,
-    string? providerName,
-    string? dataContainerId,
-    string? dataContainerAlias,
-    string? partitionCode,
-    string? catalogName,
-    string? schemaName,
-    string? tableName,
-    string? callSafeNameOverrule)
+    string? providerName = null,
+    string? dataContainerId = null,
+    string? dataContainerAlias = null,
+    string? partitionCode = null,
+    string? catalogName = null,
+    string? schemaName = null,
+    string? tableName = null,
+    string? callSafeNameOverrule = null)
   {
     IOMeter.RegisterFileAction(ManagedFileStoreAction.Write, sizeBytes);
     RegisterWithoutFailing(owner, executionOptions, GetStore, () => new ManagedFileAction(owner, executionOptions, sqlExecutionStep, fileName, ManagedFileStoreAction.Write, managedFileContext.Type, managedFileContext.MessageCode, managedFileContext.PoolIdentityId, managedFileContext.LifeCycle.Type, managedFileContext.LifeCycle.DateDoNotRemoveBeforeUtc, sizeBytes, sizeCharacters, fileException, providerName, dataContainerId, dataContainerAlias, partitionCode, catalogName, schemaName, tableName, callSafeNameOverrule), fileName, "itgenmiy006");
@@ -591,14 +591,14 @@ public static class ManagedFilesUtility
     ManagedFileContext managedFileContext,
     string fileName,
     Exception? fileException,
-    string? providerName,
-    string? dataContainerId,
-    string? dataContainerAlias,
-    string? partitionCode,
-    string? catalogName,
-    string? schemaName,
-    string? tableName,
-    string? callSafeNameOverrule)
+    string? providerName = null,
+    string? dataContainerId = null,
+    string? dataContainerAlias = null,
+    string? partitionCode = null,
+    string? catalogName = null,
+    string? schemaName = null,
+    string? tableName = null,
+    string? callSafeNameOverrule = null)
   {
     IOMeter.RegisterFileAction(ManagedFileStoreAction.Delete, null);
     RegisterWithoutFailing(owner, executionOptions, GetStore, () => new ManagedFileAction(owner, executionOptions, sqlExecutionStep, fileName, ManagedFileStoreAction.Delete, managedFileContext.Type, managedFileContext.MessageCode, managedFileContext.PoolIdentityId, managedFileContext.LifeCycle.Type, managedFileContext.LifeCycle.DateDoNotRemoveBeforeUtc, null, null, fileException, providerName, dataContainerId, dataContainerAlias, partitionCode, catalogName, schemaName, tableName, callSafeNameOverrule), fileName, "itgenmiy007");
