@@ -159,7 +159,8 @@ namespace Infragistics.Win.UltraWinGrid
 
         public void Save(Stream stream, PropertyCategories categories) => SaveAsXml(stream);
 
-        public void LoadStyle(Stream stream) { }
+        // Rows are read as the grid asks for them or all at once; the stand-in's grid holds its rows either way.
+        public LoadStyle LoadStyle { get; set; }
 
         internal XDocument ToXml()
         {
@@ -212,6 +213,7 @@ namespace Infragistics.Win.UltraWinGrid
     }
 
     public enum PerformAutoSizeType { None, VisibleRows, AllRowsInBand }
+    public enum LoadStyle { PreloadRows, LoadOnDemand }
 
     [Flags]
     public enum PropertyCategories { All = -1, Bands = 1, Groups = 2, SortedColumns = 4, ColumnFilters = 8, General = 16, HiddenColumns = 32, Nested = 64, SortIndicators = 128, Sorting = 256, Style = 512, Summary = 1024 }
@@ -495,7 +497,7 @@ namespace Infragistics.Win.UltraWinGrid
         public string Key { get; }
         public int Index { get; internal set; }
         public ColumnHeader Header { get; }
-        public Appearance CellAppearance { get; } = new Appearance();
+        public Appearance CellAppearance { get; set; } = new Appearance();
         public Type DataType { get; set; } = typeof(string);
         public bool IsBound { get; internal set; }
         internal PropertyDescriptor Property { get; set; }
