@@ -702,6 +702,9 @@ namespace Infragistics.Win.UltraWinGrid
         public int MaxDropDownItems { get; set; }
         public int DropDownWidth { get; set; }
 
+        // The item picked in the drop down: its active row's place in the data source.
+        public int SelectedItemIndex => ActiveRow?.ListIndex ?? -1;
+
         public string GetText(object dataValue)
         {
             foreach (var row in Rows.DataRows())

@@ -138,6 +138,7 @@ namespace Infragistics.Win
     public interface IValueList
     {
         string GetText(object dataValue);
+        int SelectedItemIndex { get; }
     }
 
     /// <summary>A list of values with display texts, used as a drop down of a column or cell.</summary>
