@@ -246,6 +246,9 @@ namespace Infragistics.Win.UltraWinGrid
             own.CopySettingsFrom(band);
         }
 
+        /// <summary>Adds a band that a designer set up (its columns and settings).</summary>
+        public void Add(UltraGridBand band) => Add(band, false, false);
+
         internal void Clear() => bands.Clear();
 
         public IEnumerator<UltraGridBand> GetEnumerator() => bands.GetEnumerator();
@@ -324,6 +327,8 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridColumn this[int index] => columns[index];
 
         public int Add(UltraGridColumn column, bool descending) => Add(column, descending, false);
+
+        public int Add(string key, bool descending, bool groupBy = false) => Add(band.Columns[key], descending, groupBy);
 
         public int Add(UltraGridColumn column, bool descending, bool groupBy)
         {
