@@ -274,7 +274,7 @@ public class ExecutionOptions
     /// <summary>
     /// Copy of the options for a nested operation <paramref name="name"/>.
     /// </summary>
-    public ExecutionOptions Clone(GlobalState owner, ExecutionOptions executionOptions, string name)
+    public ExecutionOptions Clone(GlobalState owner, ExecutionOptions executionOptions, string name = null)
     {
         return new ExecutionOptions(executionOptions ?? this, name);
     }
