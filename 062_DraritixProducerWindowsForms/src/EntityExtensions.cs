@@ -10,11 +10,19 @@ namespace Draritix.Producer.Windows.Forms
     public static class EntityExtensions
     {
         /// <summary>
-        /// The entity's natural key value (NK).
+        /// The entity's natural key value (NK) as the text that the screens show and name it by.
         /// </summary>
-        public static object GetNaturalKeyValue(this IEntity entity, GlobalState owner, ExecutionOptions executionOptions)
+        public static string GetNaturalKeyValue(this IEntity entity, GlobalState owner, ExecutionOptions executionOptions)
         {
-            return entity.NK;
+            return entity.NK?.ToString();
+        }
+
+        /// <summary>
+        /// A copy of the entity (IEntity's Clone), typed as the entity.
+        /// </summary>
+        public static T Clone<T>(this T entity, GlobalState owner, ExecutionOptions executionOptions) where T : class, IEntity
+        {
+            return (T)entity.Clone();
         }
 
         /// <summary>
