@@ -25,7 +25,7 @@ namespace Draritix.Producer.Web.Host
             string address = args.Length > 1 ? args[1] : "127.0.0.1";
             string port = args.Length > 2 ? args[2] : "8080";
 
-            site = (SiteRequestHandler)ApplicationHost.CreateApplicationHost(typeof(SiteRequestHandler), "/", root);
+            site = (SiteRequestHandler)ApplicationHost.CreateApplicationHost(SiteRequestHandlerType, "/", root);
 
             var listener = new HttpListener();
             listener.Prefixes.Add($"http://{address}:{port}/");
@@ -47,6 +47,13 @@ namespace Draritix.Producer.Web.Host
         /// </summary>
         private static SiteRequestHandler site;
 
+        public static SiteRequestHandler Site => site;
+
+        /// <summary>
+        /// The type of the site's request handler (the tests' server adds its own calls to it).
+        /// </summary>
+        public static Type SiteRequestHandlerType = typeof(SiteRequestHandler);
+
         private static SiteResponse Process(string root, SiteRequest request)
         {
             try
@@ -55,7 +62,7 @@ namespace Draritix.Producer.Web.Host
             }
             catch (AppDomainUnloadedException)
             {
-                site = (SiteRequestHandler)ApplicationHost.CreateApplicationHost(typeof(SiteRequestHandler), "/", root);
+                site = (SiteRequestHandler)ApplicationHost.CreateApplicationHost(SiteRequestHandlerType, "/", root);
                 return site.Process(request);
             }
         }

@@ -17,6 +17,7 @@ public class ProducerWebTests
 {
     private static Process site;
     private static Uri address;
+    private static readonly System.Collections.Concurrent.BlockingCollection<string> siteAnswers = [];
 
     [ClassInitialize]
     public static void StartSite(TestContext context)
@@ -35,8 +36,9 @@ public class ProducerWebTests
 
         int port = FreePort();
         string siteFolder = Path.Combine(root, "projects", "Draritix.Producer.Web");
-        var start = new ProcessStartInfo("mono") { WorkingDirectory = siteFolder, RedirectStandardOutput = true, RedirectStandardError = true };
-        foreach (string argument in new[] { Path.Combine(siteFolder, "bin", "Draritix.Producer.Web.Host.exe"), siteFolder, "127.0.0.1", port.ToString() })
+        // The site's server with the tests' calls on its licence system (Draritix.Producer.Web.TestHost).
+        var start = new ProcessStartInfo("mono") { WorkingDirectory = siteFolder, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
+        foreach (string argument in new[] { Path.Combine(siteFolder, "bin", "Draritix.Producer.Web.TestHost.exe"), siteFolder, "127.0.0.1", port.ToString() })
         {
             start.ArgumentList.Add(argument);
         }
@@ -66,7 +68,13 @@ public class ProducerWebTests
             }
         }
         site = Process.Start(start);
-        site.OutputDataReceived += (_, _) => { };
+        site.OutputDataReceived += (_, line) =>
+        {
+            if (line.Data?.EndsWith(" done") == true)
+            {
+                siteAnswers.Add(line.Data);
+            }
+        };
         site.ErrorDataReceived += (_, _) => { };
         site.BeginOutputReadLine();
         site.BeginErrorReadLine();
@@ -92,6 +100,17 @@ public class ProducerWebTests
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
         return port;
+    }
+
+    /// <summary>
+    /// The test's own call on the site's licence system: "install" installs the product's test licence system
+    /// (StubLicence) in the site's application domain, "restore" puts back the one that was in use.
+    /// </summary>
+    private static void CallSiteLicence(string call)
+    {
+        site.StandardInput.WriteLine(call);
+        Assert.IsTrue(siteAnswers.TryTake(out string answer, TimeSpan.FromMinutes(1)), call);
+        Assert.AreEqual(call + " done", answer);
     }
 
     private static HttpClient NewBrowser() =>
