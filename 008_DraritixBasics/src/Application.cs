@@ -48,6 +48,7 @@ public sealed class Application
     public static readonly Application DraritixSupportAssistant = new Application(nameof(DraritixSupportAssistant), "Draritix Support Assistant", true);
     public static readonly Application DraritixCloud = new Application(nameof(DraritixCloud), "Draritix Cloud", false);
     public static readonly Application DraritixAuthenticator = new Application(nameof(DraritixAuthenticator), "Draritix Authenticator", true);
+    public static readonly Application DraritixProducerWeb = new Application(nameof(DraritixProducerWeb), "Draritix Producer Web", false, "Draritix.Producer.Web");
 
     /// <summary>
     /// Code of the application, the name of its field.
