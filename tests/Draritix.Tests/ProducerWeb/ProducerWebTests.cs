@@ -31,7 +31,7 @@ public class ProducerWebTests
         string folder = Directory.CreateTempSubdirectory("draritix-producer-web").FullName;
         File.WriteAllText(Path.Combine(folder, "settings.json"), """
             {"version": "5", "default": "Local\\draritix_test", "groups": [{"name": "Local", "databases": [{"name": "draritix_test", "dataContainers": [
-             {"provider": "PostgreSql", "connectionString": "Host=127.0.0.1;Port=5432;Database=draritix_test;SSL Mode=Disable"}]}]}]}
+             {"provider": "PostgreSql", "connectionString": "Host=127.0.0.1;Port=5432;Database=draritix_test;SSL Mode=Disable;Username=draritix;Password=draritix"}]}]}]}
             """);
 
         int port = FreePort();
@@ -202,6 +202,43 @@ public class ProducerWebTests
         {
             Assert.AreEqual(HttpStatusCode.Redirect, response.StatusCode);
             StringAssert.StartsWith(response.Headers.Location!.OriginalString, "/Account/LogOn");
+        }
+    }
+
+    /// <summary>
+    /// Behind the licence checks (the test installs the product's test licence system in the site for its duration) the
+    /// log on passes the provider's licence check (itgenlic545) and opens the connection on the test database; reading
+    /// the user from the repository's view FENLADEX_USERS_V then stops at the soft licence's select check
+    /// (itgenlic306, which no key grants here), so the session has no user: the page answers 401 with "The log on was
+    /// refused." and the SQL page still sends the session to the log-on page.
+    /// </summary>
+    [TestMethod]
+    public async Task LogOnBehindTheLicenceCheckFindsNoRepositoryUser()
+    {
+        CallSiteLicence("install");
+        try
+        {
+            using HttpClient browser = NewBrowser();
+            string page = await GetLogOnPage(browser);
+            using var form = new FormUrlEncodedContent(new Dictionary<string, string>
+            {
+                ["__RequestVerificationToken"] = Token(page),
+                ["userLogOnCode"] = "draritix",
+                ["password"] = "draritix",
+                ["returnUrl"] = string.Empty
+            });
+            using HttpResponseMessage refused = await browser.PostAsync("Account/LogOn", form);
+            string answer = await refused.Content.ReadAsStringAsync();
+
+            Assert.AreEqual(HttpStatusCode.Unauthorized, refused.StatusCode, answer);
+            StringAssert.Contains(answer, "<li>The log on was refused.</li>");
+
+            using HttpResponseMessage sql = await browser.GetAsync("Sql/Index");
+            Assert.AreEqual(HttpStatusCode.Redirect, sql.StatusCode);
+        }
+        finally
+        {
+            CallSiteLicence("restore");
         }
     }
 }

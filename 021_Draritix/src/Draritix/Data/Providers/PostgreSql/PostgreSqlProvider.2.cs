@@ -707,10 +707,12 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
     var setting10 = new ConnectionStringSetting("SslMode", "VerifyFull", ["ssl mode"]);
     result.AddSafe(owner, executionOptions, setting10.Key, setting10);
 
+#if !NETFRAMEWORK // Npgsql 8, the last with net48, has no GSS encryption (nor its key)
     // GSS encryption is disabled, so encryption is left to the SSL settings above;
     // "GssEncryptionMode" is accepted as another spelling of the key.
     var setting20 = new ConnectionStringSetting("GSS Encryption Mode", "Disable", ["GssEncryptionMode"]);
     result.AddSafe(owner, executionOptions, setting20.Key, setting20);
+#endif
 
     return result;
   }
