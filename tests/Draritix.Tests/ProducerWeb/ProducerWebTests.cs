@@ -31,7 +31,7 @@ public class ProducerWebTests
         string folder = Directory.CreateTempSubdirectory("draritix-producer-web").FullName;
         File.WriteAllText(Path.Combine(folder, "settings.json"), """
             {"version": "5", "default": "Local\\draritix_test", "groups": [{"name": "Local", "databases": [{"name": "draritix_test", "dataContainers": [
-             {"provider": "PostgreSql", "connectionString": "Host=127.0.0.1;Port=5432;Database=draritix_test;SSL Mode=Disable;Username=draritix;Password=draritix"}]}]}]}
+             {"provider": "PostgreSql", "userLogonCodeMode": 0, "passwordMode": 0, "connectionString": "Host=127.0.0.1;Port=5432;Database=draritix_test;SSL Mode=Disable"}]}]}]}
             """);
 
         int port = FreePort();
@@ -207,7 +207,8 @@ public class ProducerWebTests
 
     /// <summary>
     /// Behind the licence checks (the test installs the product's test licence system in the site for its duration) the
-    /// log on passes the provider's licence check (itgenlic545) and opens the connection on the test database; reading
+    /// log on passes the provider's licence check (itgenlic545) and opens the connection on the test database with the
+    /// user and password of the form (the settings file's data container lets the log on set them); reading
     /// the user from the repository's view FENLADEX_USERS_V then stops at the soft licence's select check
     /// (itgenlic306, which no key grants here), so the session has no user: the page answers 401 with "The log on was
     /// refused." and the SQL page still sends the session to the log-on page.

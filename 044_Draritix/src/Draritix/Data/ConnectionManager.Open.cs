@@ -307,9 +307,8 @@ public partial class ConnectionManager
                     IConnectionDataProvider provider = InstantiateProvider(owner, executionOptions, sqlExecutionStep, dataContainer.ProviderName)
                         ?? throw new DraritixSystemException(owner, executionOptions, "itgencmr033", $"The data container '{dataContainer.Alias}' names no provider.");
 
-                    Credentials credentials = credentialsContainer != null && dataContainer.Alias != null && credentialsContainer.ContainsKey(dataContainer.Alias)
-                        ? credentialsContainer[dataContainer.Alias]
-                        : null;
+                    // A data container without credentials of its alias takes the default ones (those of an empty alias).
+                    Credentials credentials = credentialsContainer?[credentialsContainer.ContainsKey(dataContainer.Alias) ? dataContainer.Alias : null];
 
                     // The provider registers itself as active once its connection is open.
                     provider.Open(owner, executionOptions, sqlExecutionStep, database, dataContainer, credentials, "log on", ignoreDecryptionErrors, out bool decryptionErrors);
