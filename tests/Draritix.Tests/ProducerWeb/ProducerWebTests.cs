@@ -17,6 +17,7 @@ public class ProducerWebTests
 {
     private static Process site;
     private static Uri address;
+    private static readonly System.Collections.Concurrent.BlockingCollection<string> siteAnswers = [];
 
     [ClassInitialize]
     public static void StartSite(TestContext context)
@@ -30,13 +31,14 @@ public class ProducerWebTests
         string folder = Directory.CreateTempSubdirectory("draritix-producer-web").FullName;
         File.WriteAllText(Path.Combine(folder, "settings.json"), """
             {"version": "5", "default": "Local\\draritix_test", "groups": [{"name": "Local", "databases": [{"name": "draritix_test", "dataContainers": [
-             {"provider": "PostgreSql", "connectionString": "Host=127.0.0.1;Port=5432;Database=draritix_test;SSL Mode=Disable"}]}]}]}
+             {"provider": "PostgreSql", "userLogonCodeMode": 0, "passwordMode": 0, "connectionString": "Host=127.0.0.1;Port=5432;Database=draritix_test;SSL Mode=Disable"}]}]}]}
             """);
 
         int port = FreePort();
         string siteFolder = Path.Combine(root, "projects", "Draritix.Producer.Web");
-        var start = new ProcessStartInfo("mono") { WorkingDirectory = siteFolder, RedirectStandardOutput = true, RedirectStandardError = true };
-        foreach (string argument in new[] { Path.Combine(siteFolder, "bin", "Draritix.Producer.Web.Host.exe"), siteFolder, "127.0.0.1", port.ToString() })
+        // The site's server with the tests' calls on its licence system (Draritix.Producer.Web.TestHost).
+        var start = new ProcessStartInfo("mono") { WorkingDirectory = siteFolder, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
+        foreach (string argument in new[] { Path.Combine(siteFolder, "bin", "Draritix.Producer.Web.TestHost.exe"), siteFolder, "127.0.0.1", port.ToString() })
         {
             start.ArgumentList.Add(argument);
         }
@@ -66,7 +68,13 @@ public class ProducerWebTests
             }
         }
         site = Process.Start(start);
-        site.OutputDataReceived += (_, _) => { };
+        site.OutputDataReceived += (_, line) =>
+        {
+            if (line.Data?.EndsWith(" done") == true)
+            {
+                siteAnswers.Add(line.Data);
+            }
+        };
         site.ErrorDataReceived += (_, _) => { };
         site.BeginOutputReadLine();
         site.BeginErrorReadLine();
@@ -92,6 +100,17 @@ public class ProducerWebTests
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
         return port;
+    }
+
+    /// <summary>
+    /// The test's own call on the site's licence system: "install" installs the product's test licence system
+    /// (StubLicence) in the site's application domain, "restore" puts back the one that was in use.
+    /// </summary>
+    private static void CallSiteLicence(string call)
+    {
+        site.StandardInput.WriteLine(call);
+        Assert.IsTrue(siteAnswers.TryTake(out string answer, TimeSpan.FromMinutes(1)), call);
+        Assert.AreEqual(call + " done", answer);
     }
 
     private static HttpClient NewBrowser() =>
@@ -183,6 +202,44 @@ public class ProducerWebTests
         {
             Assert.AreEqual(HttpStatusCode.Redirect, response.StatusCode);
             StringAssert.StartsWith(response.Headers.Location!.OriginalString, "/Account/LogOn");
+        }
+    }
+
+    /// <summary>
+    /// Behind the licence checks (the test installs the product's test licence system in the site for its duration) the
+    /// log on passes the provider's licence check (itgenlic545) and opens the connection on the test database with the
+    /// user and password of the form (the settings file's data container lets the log on set them); reading
+    /// the user from the repository's view FENLADEX_USERS_V then stops at the soft licence's select check
+    /// (itgenlic306, which no key grants here), so the session has no user: the page answers 401 with "The log on was
+    /// refused." and the SQL page still sends the session to the log-on page.
+    /// </summary>
+    [TestMethod]
+    public async Task LogOnBehindTheLicenceCheckFindsNoRepositoryUser()
+    {
+        CallSiteLicence("install");
+        try
+        {
+            using HttpClient browser = NewBrowser();
+            string page = await GetLogOnPage(browser);
+            using var form = new FormUrlEncodedContent(new Dictionary<string, string>
+            {
+                ["__RequestVerificationToken"] = Token(page),
+                ["userLogOnCode"] = "draritix",
+                ["password"] = "draritix",
+                ["returnUrl"] = string.Empty
+            });
+            using HttpResponseMessage refused = await browser.PostAsync("Account/LogOn", form);
+            string answer = await refused.Content.ReadAsStringAsync();
+
+            Assert.AreEqual(HttpStatusCode.Unauthorized, refused.StatusCode, answer);
+            StringAssert.Contains(answer, "<li>The log on was refused.</li>");
+
+            using HttpResponseMessage sql = await browser.GetAsync("Sql/Index");
+            Assert.AreEqual(HttpStatusCode.Redirect, sql.StatusCode);
+        }
+        finally
+        {
+            CallSiteLicence("restore");
         }
     }
 }
