@@ -176,7 +176,7 @@ public class DataModelPackageTests
     }
 
     /// <summary>
-    /// On an empty PostgreSQL schema, compare lists the tables and the view as missing; plan and apply create them,
+    /// On an empty PostgreSQL schema, compare lists the tables and the view as missing; plan and apply create them with their reference rows,
     /// status then reports the synchronisation succeeded and compare finds nothing missing.
     /// </summary>
     [TestMethod]
@@ -187,9 +187,7 @@ public class DataModelPackageTests
         ConnectionManager manager = ManagerWithPostgreSql();
         var parameters = "{ \"schema\": \"dm_shop\" }";
 
-        // The reference rows are left out: the PostgreSQL driver of the build answers their bulk insert Incapable.
         JsonObject model = Model();
-        model["products"]![0]!["tables"]![1]!.AsObject().Remove("rows");
         model["products"]![0]!["parameters"] = new JsonArray(new JsonObject { ["name"] = "schema", ["position"] = "0010", ["default"] = "dm_shop" });
 
         Assert.AreEqual("[]\r\n", Call(manager, "import_model", new() { ["model"] = model.ToJsonString(), ["data_container_alias"] = "db" }));
@@ -206,8 +204,9 @@ public class DataModelPackageTests
         using (var connection = new NpgsqlConnection(PostgreSqlConnectionString))
         {
             connection.Open();
-            using var command = new NpgsqlCommand("select count(*) from dm_shop.dm_customer_orders", connection);
-            Assert.AreEqual(0L, command.ExecuteScalar());
+            // The reference rows are written by the driver's bulk insert.
+            using var command = new NpgsqlCommand("select string_agg(name || ':' || orders, ',' order by name) from dm_shop.dm_customer_orders", connection);
+            Assert.AreEqual("Aalders:0,Bakker:0", command.ExecuteScalar());
         }
 
         var status = JsonNode.Parse(Call(manager, "status", arguments))!;

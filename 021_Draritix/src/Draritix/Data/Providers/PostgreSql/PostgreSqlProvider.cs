@@ -583,6 +583,13 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
         return new List<string> { statement };
     }
 
+    /// <summary>
+    /// Inserts the rows of a result set into the table of the fields with COPY, page by page (<see cref="InsertBulkOnce"/>);
+    /// as on the other drivers, a failed page is not retried.
+    /// </summary>
+    public override (ActionResultStatus ResultStatus, InsertResponse InsertResponse) InsertBulk(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, ResultSet inputResultSet, long? maxBatchSizeRows, string partitionCode, int maxBatchRetryCount, int retryBatchIntervalMs, long retryMaxBatchAcceptableFailedRows)
+        => InsertBulkOnce(owner, executionOptions, sqlExecutionStep, entityFields, inputResultSet, maxBatchSizeRows);
+
     private (ActionResultStatus Status, InsertResponse InsertResponse) InsertBulkOnce(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection fields, ResultSet inputResultSet, long? maximumBatchSize)
     {
         if (!IsOpened)
