@@ -94,12 +94,6 @@ public class DataModelPackageTests
             OnAfterOpen(owner, executionOptions, null, "log on");
             IsAfterOpened = true;
         }
-
-        /// <summary>
-        /// The level the manager of the data container grants: DD7, so native SQL is not refused (no file here declares
-        /// where a data container keeps its level; the provider's default answers DD0).
-        /// </summary>
-        public override DiscretionLevel GetMaximumDiscretionLevel(ExecutionOptions executionOptions) => DiscretionLevel.Secret;
     }
 
     /// <summary>
