@@ -50,7 +50,7 @@ namespace Draritix.Producer.Windows.Forms
                 var isDeletion =
                     null                     != tnode.NodeEdit.Original 
                     && null                  == tnode.NodeEdit.Actual 
-                    && DiffType.Deletions == tnode.NodeEdit.Change;
+                    && Edit.Delete == tnode.NodeEdit.Change;
 
                 if (isDeletion)
                 {

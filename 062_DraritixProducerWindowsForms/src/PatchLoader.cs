@@ -883,5 +883,73 @@ namespace Draritix.Producer.Windows.Forms
                     return typeof(object);
             }
         }
+
+        /// <summary>
+        /// Loads the patch onto the base application: each entity of the patch is looked up there by its natural key. A
+        /// deletion and an update need to find it and an insertion must not; the fields of an update or an insertion get
+        /// their patched values. What cannot be patched goes to the errors, the rest to the changes that Apply makes.
+        /// </summary>
+        public void Load()
+        {
+            foreach (PatchEntityInformation information in this.psf.body)
+            {
+                IEntity entity = FindRebasedEntity(information.identifier);
+                string identity = string.Join(Environment.NewLine, information.identifier.identifier.Select(x => string.Concat(x.fieldname, ": ", x.content)));
+
+                if (information.action == PatchEntityInformation.EntityOperation.Insert)
+                {
+                    if (entity != null)
+                    {
+                        this.patchErrors.Add(new PatchError(identity, PatchError.ErrorType.EntityAlreadyExists));
+                        continue;
+                    }
+
+                    // The new entity takes its natural key as FindRebasedEntity looks it up: the base application's value first.
+                    IFactory factory = Draritix.Producer.Data.DataContext.Current.GetFactory(information.identifier.entityType);
+                    entity = factory.CreateEntity(null, null, null);
+                    foreach (EntityField identityField in factory.EntityFields.NK)
+                    {
+                        PatchIdentifier pi = information.identifier.identifier.Find(x => x.fieldname.Equals(identityField.FieldName));
+                        entity.SetField(identityField, baseApplication.GetField(identityField) ?? (pi == null ? null : pi.content));
+                    }
+                }
+                else if (entity == null)
+                {
+                    this.patchErrors.Add(new PatchError(identity, PatchError.ErrorType.EntityNotFound));
+                    continue;
+                }
+
+                var fieldsChanged = new List<EntityField>();
+                bool copied = true;
+                bool patched = true;
+
+                if (information.action != PatchEntityInformation.EntityOperation.Delete)
+                {
+                    foreach (PatchFieldChange fieldChange in information.fieldchange.Where(x => x.changeset != null && x.changeset.Count > 0))
+                    {
+                        EntityField field = entity.Factory.EntityFields[fieldChange.fieldname];
+                        object current = entity.GetField(field);
+                        Tuple<string, bool> value = PatchValue(current == null ? string.Empty : current.ToString(), fieldChange.changeset, entity);
+
+                        // PatchValue has listed the error of a value that could not be patched.
+                        if (value == null)
+                        {
+                            patched = false;
+                            continue;
+                        }
+
+                        Type type = current == null ? StringToType(field.FieldType ?? string.Empty) : current.GetType();
+                        entity.SetField(field, value.Item1.Length == 0 && type != typeof(string) ? null : Convert.ChangeType(value.Item1, type));
+                        fieldsChanged.Add(field);
+                        copied = copied && value.Item2;
+                    }
+                }
+
+                if (patched)
+                {
+                    this.entitiesChanged[entity] = new Tuple<PatchEntityInformation.EntityOperation, bool, List<EntityField>>(information.action, copied, fieldsChanged);
+                }
+            }
+        }
     }
 }

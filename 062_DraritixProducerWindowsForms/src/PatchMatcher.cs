@@ -254,7 +254,7 @@ public class PatchMatcher
 
         foreach (var eb in leb)
         {
-            levenshtein += Math.Max(eb.DeleteCharCount, eb.InsertCharCount);
+            levenshtein += Math.Max(eb.deleteCount, eb.insertCount);
         }
 
         return levenshtein;

@@ -49,5 +49,16 @@ namespace Draritix.Producer.Windows.Forms
                 FinishedComparingMainBase
             );
         }
+
+        /// <summary>
+        /// The changes of the main version since the base, made into a patch that is loaded onto the side version; the
+        /// change list window shows what it changes there, and applies it.
+        /// </summary>
+        private void FinishedComparingMainBase(TreeNode node)
+        {
+            var patchLoader = new PatchLoader(sideEntity, PatchSaveFormat.Create(new ViewModelLocator().ContentCompare.ComparedContents, string.Empty));
+            patchLoader.Load();
+            new PatchChangeListWindow(patchLoader).ShowDialog();
+        }
     }
 }

@@ -153,7 +153,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
         {
           switch (collectionType)
           {
-            case fenladexApplication.EntityName:
+            case "Tree_APN":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -178,7 +178,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexGlossary.EntityName:
+            case "Tree_APN_GSY":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -204,7 +204,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexGlossaryTerm.EntityName:
+            case "Tree_GSY_GTM":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -234,7 +234,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexCode.EntityName:
+            case "Tree_APN_CDE":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -260,7 +260,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexCodeValue.EntityName:
+            case "Tree_CDE_CVE":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -289,7 +289,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexApnLanguage.EntityName:
+            case "Tree_APN_ALE":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -328,7 +328,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexTranslation.EntityName:
+            case "Tree_ALE_TLN":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -357,7 +357,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexTable.EntityName:
+            case "Tree_APN_TBE":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -383,7 +383,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexTableColumn.EntityName:
+            case "Tree_TBE_TCN":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -412,7 +412,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexIndex.EntityName:
+            case "Tree_TBE_IDX":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -441,7 +441,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexIndexColumn.EntityName:
+            case "Tree_IDX_ICN":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -474,7 +474,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexRefConstraint.EntityName:
+            case "Tree_TBE_RCT":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -504,7 +504,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexAttributeRule.EntityName:
+            case "Tree_TBE_ARE":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -534,7 +534,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexView.EntityName:
+            case "Tree_APN_VIW":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -567,7 +567,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexViewUsage.EntityName:
+            case "Tree_TBE_VIW_U":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -601,7 +601,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexViewElement.EntityName:
+            case "Tree_VIW_VET":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -630,7 +630,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexViewColumn.EntityName:
+            case "Tree_VIW_VCN":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -659,7 +659,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexModuleViewUsage.EntityName:
+            case "Tree_VIW_MVE":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -689,7 +689,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexViewProduced.EntityName:
+            case "Tree_APN_VIW_R":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -705,7 +705,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
                                                               FenladexViewsVFields.Current.viw_code),
                                                             new CollectionFilter(
                                                               FenladexViewsVFields.Current.viw_hard_coded_flag,
-                                                              false),
+                                                              true),
 
                                                           },
                                                       Translation =
@@ -723,7 +723,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexRefConstraintUsage.EntityName:
+            case "Tree_TBE_RCT_U":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -754,7 +754,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexModule.EntityName:
+            case "Tree_APN_MDE":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -780,7 +780,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexModuleViewUsageView.EntityName:
+            case "Tree_MDE_MVE":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -810,7 +810,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexApplicationUserView.EntityName:
+            case "Tree_APN_AUR":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -837,7 +837,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexUserRoleView.EntityName:
+            case "Tree_USR_URE":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -863,7 +863,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexApplicationUserForUserView.EntityName:
+            case "Tree_USR_AUR":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -890,7 +890,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexUserRoleForRoleView.EntityName:
+            case "Tree_RLE_URE":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -916,7 +916,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexRoleFunctionForRoleView.EntityName:
+            case "Tree_FTN_RFN":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -943,7 +943,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
               break;
             }
 
-            case fenladexRoleFunctionView.EntityName:
+            case "Tree_RLE_RFN":
             {
               collectionSettings[collectionType] = new CollectionNodeSettings
                                                     {
@@ -1130,7 +1130,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
           right,
           rightdate,
           this.ComparedContents.Children[0],
-          fenladexApplication.EntityName,
+          "Tree_APN",
           execute));
 
     }
@@ -1196,15 +1196,13 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
         {
           var handled =
             UtilityBase.Current.HandleUnexpectedException(
-              new Exception("Unexpected type " + argument.left.GetType()), false, null, false,
-              UtilityBase.BugReportPriority.Normal);
+              new Exception("Unexpected type " + argument.left.GetType()), false, null, false);
         }
 
       }
       catch (Exception exc)
       {
-        var handled = UtilityBase.Current.HandleUnexpectedException(exc, false, null, false,
-                                                                    UtilityBase.BugReportPriority.Normal);
+        var handled = UtilityBase.Current.HandleUnexpectedException(exc, false, null, false);
       }
       // The argument is always returned, even after an error, so that the completion handler can
       // close the progress window and show whatever part of the tree was built.
@@ -1647,7 +1645,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
 
         // Extend with any children's foregin keys
         var outputFields = new List<EntityField>();
-        outputFields.AddRange(settings.FieldList.GetDefaultFields());
+        outputFields.AddRange(settings.FieldList.GetDefaultFields().Select(column => (EntityField)column));
         if (settings.DisplayField != null)
           outputFields.Add(settings.DisplayField);
         // The audit fields are added only when the factory defines a last-updated-by field, and
@@ -1684,7 +1682,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
         // A new FilterObject is not expected to carry sorts yet, so this loop may add nothing.
         foreach (var sortExpression in filter.SortExpressions)
         {
-          outputFields.Add(sortExpression.Field);
+          outputFields.Add(sortExpression.Key);
         }
 
         // Explicit sorts take precedence. Otherwise the rows are ordered by label, so that both
@@ -1713,8 +1711,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
       }
       catch (Exception exc)
       {
-        var handled = UtilityBase.Current.HandleUnexpectedException(exc, false, null, false,
-                                                                    UtilityBase.BugReportPriority.Normal);
+        var handled = UtilityBase.Current.HandleUnexpectedException(exc, false, null, false);
       }
       return result;
     }

@@ -256,7 +256,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
                 difference = difference,
             };
 
-            var block = (TextBlock)conv.ConvertTo(cell);
+            var block = (TextBlock)conv.ConvertTo(cell, typeof(TextBlock));
 
             var lbl = ((LabelMaker)Resources["label"])();
             lbl.Content = block;
@@ -297,7 +297,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
                     break;
             }
 
-            var block = (TextBlock)converter.ConvertTo(cell);
+            var block = (TextBlock)converter.ConvertTo(cell, typeof(TextBlock));
 
             var lbl = ((LabelMaker)Resources["label"])();
             lbl.Content = block;
