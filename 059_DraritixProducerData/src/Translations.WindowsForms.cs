@@ -3755,5 +3755,30 @@ namespace Draritix.Producer.Data
         {
             get { return GetTranslation("fenladex_not_yet_implemented"); }
         }
+
+        public string fenladex_create_patch
+        {
+            get { return GetTranslation("fenladex_create_patch"); }
+        }
+
+        public string fenladex_application_list
+        {
+            get { return GetTranslation("fenladex_application_list"); }
+        }
+
+        public string fenladex_changed_fields
+        {
+            get { return GetTranslation("fenladex_changed_fields"); }
+        }
+
+        public string fenladex_details
+        {
+            get { return GetTranslation("fenladex_details"); }
+        }
+
+        public string fenladex_additional_information
+        {
+            get { return GetTranslation("fenladex_additional_information"); }
+        }
     }
 }

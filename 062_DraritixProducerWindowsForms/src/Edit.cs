@@ -68,6 +68,11 @@ namespace Draritix.Producer.Windows.Forms
         /// <summary>
         /// The skip, in both
         /// </summary>
-        Skip
+        Skip,
+
+        /// <summary>
+        /// No change, as the tree compare names it
+        /// </summary>
+        Nothing = None
     }
 }

@@ -329,5 +329,13 @@ namespace Draritix.Producer.Windows.Forms
                 DialogResult = _patchLoader.Apply();
             }
         }
+
+        /// <summary>
+        /// The newer screens' form: the patch loader's changes, under the state of the form that opens the window.
+        /// </summary>
+        public PatchChangeListWindow(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, PatchLoader patchLoader)
+            : this(patchLoader)
+        {
+        }
     }
 }

@@ -951,5 +951,13 @@ namespace Draritix.Producer.Windows.Forms
                 }
             }
         }
+
+        /// <summary>
+        /// The newer screens' form: the patch loaded under the state of the form that loads it.
+        /// </summary>
+        public void Load(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
+        {
+            Load();
+        }
     }
 }

@@ -170,7 +170,7 @@ namespace Draritix.Producer.Windows.Forms
 
         private void OnlyShowDifferent_Checked(object sender, RoutedEventArgs e)
         {
-            foreach (Record record in PropertyGrid.Records)
+            foreach (var record in PropertyGrid.Records)
             {
                 // The record index is used as the row number in the view model, so it only lines
                 // up while the grid keeps the model's order.
@@ -183,7 +183,7 @@ namespace Draritix.Producer.Windows.Forms
 
         private void OnlyShowDifferent_Unchecked(object sender, RoutedEventArgs e)
         {
-            foreach (Record record in PropertyGrid.Records)
+            foreach (var record in PropertyGrid.Records)
             {
                 // Every row is shown again, including ones that were collapsed before.
                 record.Visibility = Visibility.Visible;
