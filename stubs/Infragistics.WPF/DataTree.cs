@@ -1,10 +1,15 @@
 // Stand-in for the Infragistics WPF data tree (XamDataTree, not served by any registry): the members that 062's tree
 // compare window calls, on WPF's TreeView. Each item of ItemsSource becomes a node whose template (the node layout's
 // ItemTemplate) is shown over the node; its children are read, when it expands, from the property that the layout's
-// Key names, and its expansion is written back to the property that IsExpandedMemberPath names.
+// Key names, and its expansion is written back to the property that IsExpandedMemberPath names (and read again when
+// the item tells of its change, so that two trees over the same items open together). A collection that tells of its
+// changes is shown again when it changes.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.ComponentModel;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
@@ -76,6 +81,8 @@ namespace Infragistics.Controls.Menus
 
     public class XamDataTree : TreeView
     {
+        private readonly Dictionary<ItemCollection, IEnumerable> shown = new Dictionary<ItemCollection, IEnumerable>();
+
         public static new readonly DependencyProperty ItemsSourceProperty =
             DependencyProperty.Register(nameof(ItemsSource), typeof(IEnumerable), typeof(XamDataTree), new PropertyMetadata(null, (tree, e) => ((XamDataTree)tree).Fill(((XamDataTree)tree).Items, e.NewValue as IEnumerable)));
 
@@ -113,6 +120,22 @@ namespace Infragistics.Controls.Menus
 
         private void Fill(ItemCollection items, IEnumerable source)
         {
+            if (!shown.TryGetValue(items, out var before) || before != source)
+            {
+                shown[items] = source;
+
+                if (source is INotifyCollectionChanged changing)
+                {
+                    changing.CollectionChanged += (sender, e) =>
+                    {
+                        if (shown.TryGetValue(items, out var now) && now == source)
+                        {
+                            Fill(items, source);
+                        }
+                    };
+                }
+            }
+
             items.Clear();
 
             foreach (var data in source ?? new object[0])
@@ -130,6 +153,17 @@ namespace Infragistics.Controls.Menus
                 }
 
                 item.IsExpanded = Member(data, layout.IsExpandedMemberPath) as bool? ?? false;
+                if (data is INotifyPropertyChanged notifying && layout.IsExpandedMemberPath != null)
+                {
+                    notifying.PropertyChanged += (sender, e) =>
+                    {
+                        if (e.PropertyName == layout.IsExpandedMemberPath && Member(data, layout.IsExpandedMemberPath) is bool expanded)
+                        {
+                            item.IsExpanded = expanded;
+                        }
+                    };
+                }
+
                 item.Expanded += (sender, e) => Expansion(node, e);
                 item.Collapsed += (sender, e) => Expansion(node, e);
                 items.Add(item);
