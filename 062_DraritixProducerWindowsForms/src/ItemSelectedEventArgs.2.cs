@@ -32,4 +32,7 @@ public class ItemSelectedEventArgs<E> : EventArgs where E : EntityBase
 			return item;
 		}
 	}
+
+	/// <summary>Whether the list keeps its own action on the item (opening it) after the handlers ran; it starts false.</summary>
+	public bool PreserveOriginalAction { get; set; }
 }

@@ -471,7 +471,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 foreach (T1 row in rowsChanged)
                 {
-                    regularSave(owner, executionOptions, row);
+                    SavePrimary(owner, executionOptions, row);
                 }
             }
 
@@ -537,7 +537,7 @@ namespace Draritix.Producer.Windows.Forms
 
         private void RegisterRefreshOnRights()
         {
-            IConnectionManager  manager  = DataContext.Current.GetConnectionManager(ownerClass, executionOptionsClass);
+            ConnectionManager  manager  = DataContext.Current.GetConnectionManager(ownerClass, executionOptionsClass);
 
             // The handler is registered with its removal, so the connection manager event holds no
             // reference to this list after the handlers are removed.

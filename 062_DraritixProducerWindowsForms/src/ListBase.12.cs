@@ -128,7 +128,7 @@ namespace Draritix.Producer.Windows.Forms
       if (this.needsRefetch)
       {
         GuardLifecycleStep(
-          OnHandleCreatedDoingTheFirstReadingOfTheRowsWhenNeeded,
+          RefreshData,
           "the first reading of the rows");
       }
     }

@@ -287,7 +287,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
                 {
                     // GetItemByIndex is used here instead of the direct collection index used in
                     // the SelectedRow setter.
-                    T1 candidate = this.GetItemByIndex(ownerClass, executionOptionsClass, udta.Index, false);
+                    T1 candidate = this.GetEntityAt(ownerClass, executionOptionsClass, udta.Index, false);
 
                     if (null != candidate)
                     {

@@ -802,7 +802,7 @@ namespace Draritix.Producer.Windows.Forms
 
                   foreach (Draritix.Producer.Windows.Forms.DropDownItem subItem in l)
                   {
-                    ToolStripMenuItem item1 = new ToolStripMenuItem(subItem.Label, subItem.Image, this.AddSubItem_Click);
+                    ToolStripMenuItem item1 = new ToolStripMenuItem(subItem.Label, subItem.Image, this.AddItemFromTag_Click);
                     item1.Tag = subItem.Tag;
                     item1.ToolTipText = subItem.TipText;
 
@@ -815,7 +815,7 @@ namespace Draritix.Producer.Windows.Forms
 
                 ToolStripMenuItem fenladex_edit = new ToolStripMenuItem(
                   DataContext.Current.Translations.fenladex_edit_button,
-                  null, this.EditItem_Click);
+                  null, this.EditSelectedItem_Click);
 
                 int s = contextMenu.Items.Add(fenladex_edit);
               }

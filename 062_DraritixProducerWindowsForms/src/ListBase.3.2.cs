@@ -55,26 +55,26 @@ namespace Draritix.Producer.Windows.Forms
                     Controls.Clear();
 
                     dmr = new BackgroundWorker();
-                    dmr.DoWork += CheckWorker_DoWorkAsync;
-                    dmr.RunWorkerCompleted += CheckWorker_RunWorkerCompleted;
+                    dmr.DoWork += _backgroundWorker_DoWork;
+                    dmr.RunWorkerCompleted += _backgroundWorker_RunWorkerCompleted;
 
                     dmq = new BackgroundWorker();
                     dmq.WorkerSupportsCancellation = true;
-                    dmq.DoWork += BackgroundCheckWorker_DoWork;
-                    dmq.RunWorkerCompleted += BackgroundCheckWorker_RunWorkerCompleted;
+                    dmq.DoWork += Worker_DoWork;
+                    dmq.RunWorkerCompleted += _aTimer_Elapsed;
 
                     new Infragistics.Win.UltraWinToolTip.UltraToolTipManager(components) { ContainingControl = this };
                     dlf = new Infragistics.Win.ToolTip(this) { ToolTipTextStyle = ToolTipTextStyle.Formatted, DisplayStyle = ToolTipDisplayStyle.Office2007 };
 
                     dla = new UltraDataSource();
-                    dla.CellDataUpdated += DataSourceCellDataUpdated;
-                    dla.RowAdding += DataSourceRowAdding;
-                    dla.RowDeleting += DataSourceRowDeleting;
-                    dla.RowEndEdit += DataSourceRowEndEdit;
-                    dla.RowCancelEdit += DataSourceRowCancelEdit;
-                    dla.CellDataRequested += DataSourceCellDataRequested;
+                    dla.CellDataUpdated += UltraGrid_CellDataUpdated;
+                    dla.RowAdding += UltraDataSource_RowAdding;
+                    dla.RowDeleting += UltraDataSource_RowDeleting;
+                    dla.RowEndEdit += UltraGrid_AfterRowUpdate;
+                    dla.RowCancelEdit += UltraGrid_CancelRowEditMode;
+                    dla.CellDataRequested += UltraGrid_CellDataRequested;
 
-                    InitializeFields();
+                    CreateControls();
                 }
 
                 if (dlg)
@@ -151,7 +151,7 @@ namespace Draritix.Producer.Windows.Forms
                         dlb = new ToolStrip();
                         RegisterEventHandler(
                             null,
-                            ReleaseToolStrip);
+                            ListBase_Disposed);
                     }
 
                     dlb.Stretch = true;
@@ -177,8 +177,8 @@ namespace Draritix.Producer.Windows.Forms
                             () => { contextMenu.Dispose(); });
 
                         RegisterEventHandler(
-                            () => { contextMenu.Opening += ContextMenu_Opening; },
-                            () => { contextMenu.Opening -= ContextMenu_Opening; });
+                            () => { contextMenu.Opening += ContextMenuStrip_Opening; },
+                            () => { contextMenu.Opening -= ContextMenuStrip_Opening; });
 
                         UltraGrid.ContextMenuStrip = contextMenu;
 
@@ -189,7 +189,7 @@ namespace Draritix.Producer.Windows.Forms
                             // has view rights on that form's function code.
                             if (summaryForm != null && UtilityBase.Current.IsUserPrivileged(ownerClass, executionOptionsClass, summaryForm.FunctionCode))
                             {
-                                var summaryEvent = new EventHandler(tsbOpenDetailsForm_Click);
+                                var summaryEvent = new EventHandler(UltraGrid_DoubleClickRow);
                                 var itemOpenContextMenu = new ToolStripMenuItem(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_open);
 
                                 RegisterEventHandler(
@@ -219,7 +219,7 @@ namespace Draritix.Producer.Windows.Forms
                                 var dropDownItemList = CreateAddButtonSubItems != null ? CreateAddButtonSubItems() : null;
                                 if (dropDownItemList == null)
                                 {
-                                    var addToolMenuItem = new ToolStripButton(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_add, detailsForm.GetAddIconSmall(ownerClass, executionOptionsClass), tsbAdd_Click);
+                                    var addToolMenuItem = new ToolStripButton(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_add, detailsForm.GetAddIconSmall(ownerClass, executionOptionsClass), OnAddRowMenu);
                                     addToolMenuItem.ToolTipText = WindowsUIHelper.AddTipTextWithFunction(
                                         ownerClass,
                                         executionOptionsClass,
@@ -265,7 +265,7 @@ namespace Draritix.Producer.Windows.Forms
                                                     {
                                                         nuevo = new ToolStripMenuItem(dd.Label, dd.Image);
 
-                                                        var subEventHandler = new EventHandler(MaintenanceAddMenuItem_Click);
+                                                        var subEventHandler = new EventHandler(OnAddRowWithTagMenu);
 
                                                         RegisterEventHandler(
                                                             () => { nuevo.Click += subEventHandler; },
@@ -292,7 +292,7 @@ namespace Draritix.Producer.Windows.Forms
                                 }
 
                                 var editMenuItem = new ToolStripMenuItem(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_edit_button, Resources.edit_16);
-                                var editEventHandler = new EventHandler(MaintenanceEditMenuItem_Click);
+                                var editEventHandler = new EventHandler(OnEditRowMenu);
 
                                 RegisterEventHandler(
                                     () => { editMenuItem.Click += editEventHandler; },
@@ -308,7 +308,7 @@ namespace Draritix.Producer.Windows.Forms
                                 contextMenu.Items.Add(editMenuItem);
 
                                 var copyMenuItem = new ToolStripMenuItem(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_copy_button, detailsForm.GetAddIconSmall(ownerClass, executionOptionsClass));
-                                var copyEventHandler = new EventHandler(MaintenanceCopyMenuItem_Click);
+                                var copyEventHandler = new EventHandler(OnCopyRowMenu);
 
                                 RegisterEventHandler(
                                     () => { copyMenuItem.Click += copyEventHandler; },
@@ -362,7 +362,7 @@ namespace Draritix.Producer.Windows.Forms
 
                                     dlb.Items.Add(reportToolStripMenuItem);
 
-                                    BuildReportMenu(ownerClass, executionOptionsClass, menuItems, reportToolStripMenuItem, null);
+                                    AddReportingMenuItems(ownerClass, executionOptionsClass, menuItems, reportToolStripMenuItem, null);
 
                                     // The context menu gets its own report item, separate from the
                                     // toolbar button, with the same visibility rule.
@@ -371,7 +371,7 @@ namespace Draritix.Producer.Windows.Forms
                                     var contextReportToolStripMenuItem =
                                         new ToolStripMenuItem(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_reports, Resources.report_16);
 
-                                    BuildReportMenu(
+                                    AddReportingMenuItems(
                                         ownerClass,
                                         executionOptionsClass,
                                         menuItems,
@@ -430,7 +430,7 @@ namespace Draritix.Producer.Windows.Forms
 
                                 historyToolStripButton.Name = "historyToolStripButton";
 
-                                var eventHandler = new EventHandler(tsbHistory_Click);
+                                var eventHandler = new EventHandler(OnHistoryMenu);
 
                                 RegisterEventHandler(
                                     () => { historyToolStripButton.Click += eventHandler; },
@@ -465,7 +465,7 @@ namespace Draritix.Producer.Windows.Forms
                                         executionOptionsClass,
                                         "fenladex_refresh");
 
-                                var tsbRefreshEventHandler = new EventHandler(tsbRefresh_ButtonClick);
+                                var tsbRefreshEventHandler = new EventHandler(OnPauseMenu);
 
                                 RegisterEventHandler(
                                     () => { dlc.Click += tsbRefreshEventHandler; },
@@ -474,22 +474,22 @@ namespace Draritix.Producer.Windows.Forms
 
                             // The interval entries and the cache menu are added before dlc is
                             // placed on the tool strip at the end of this group.
-                            AddRefreshInterval(10);
+                            AddRefreshMenuItem(10);
 
-                            AddRefreshInterval(30);
+                            AddRefreshMenuItem(30);
 
-                            AddRefreshInterval(300);
+                            AddRefreshMenuItem(300);
 
-                            AddRefreshInterval(1800);
+                            AddRefreshMenuItem(1800);
 
-                            AddRefreshInterval(0);
+                            AddRefreshMenuItem(0);
 
-                            InitializeConfirmedCacheMenu();
+                            updateImages();
 
                             dlb.Items.Add(dlc);
 
                             // Export data in grid to Excel sheet.
-                            UltraGridExtensionMethods.AddExportMenu(UltraGrid, ownerClass, executionOptionsClass, this, dlb, CreateResultSet);
+                            UltraGridExtensionMethods.AddExportMenu(UltraGrid, ownerClass, executionOptionsClass, this, dlb, getResultSetPrivate);
 
                             // The help button is added only with the fenladex_help right. Its cleanup
                             // action is registered only when one is returned.
@@ -511,7 +511,7 @@ namespace Draritix.Producer.Windows.Forms
 
                             // This runs after the edit and copy items are already in the context
                             // menu, and before the delete and audit items are added.
-                            DataEntryRightsMode(contextMenu, allowEdit);
+                            showAddSeperatorIfNeeded(contextMenu, allowEdit);
 
                             // Delete needs both EnableDelete and the edit right returned by
                             // IsUserPrivileged above.
@@ -521,7 +521,7 @@ namespace Draritix.Producer.Windows.Forms
 
                                 var deleteToolMenuItem = new ToolStripMenuItem(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_delete_label, Resources.delete_16);
 
-                                var eventHandler = new EventHandler(DisabledDeleteToolMenuItem_Click);
+                                var eventHandler = new EventHandler(OnDeleteRowMenu);
 
                                 RegisterEventHandler(
                                     () => { deleteToolMenuItem.Click += eventHandler; },
@@ -576,7 +576,7 @@ namespace Draritix.Producer.Windows.Forms
                         {
                             VersionToolStripMenuItem = new ToolStripMenuItem(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_similar, Resources.patch_16);
 
-                            var eh = new EventHandler(tsbVersion_Click);
+                            var eh = new EventHandler(PrepareDropdownVersionsMenuItem);
 
                             RegisterEventHandler(
                                 () => { VersionToolStripMenuItem.Click += eh; },
@@ -635,7 +635,7 @@ namespace Draritix.Producer.Windows.Forms
                             Collection.EnsureRowsFetched(ownerClass, executionOptionsClass, 100);
                             Collection.BeginReadAhead(ownerClass, executionOptionsClass, 200);
 
-                            BackgroundCheck();
+                            StartQueryDurationReporting();
                         }
 
                         // The data source is given Collection.Count rows. Cell values are supplied

@@ -53,7 +53,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI>: AdvancedControl, 
                     {
                         // Values go in the same order as the columns array, so each slot matches
                         // the field added above at that index.
-                        sparse[columnCounter++] = row.GetCellValue(column, true);
+                        sparse[columnCounter++] = row.GetCellValue(column);
                     }
 
                     result.Data.Add(sparse);

@@ -554,7 +554,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 dmc = new Timer();
                 dmc.Interval = 200;
-                dmc.Tick += OnQueryDurationTimer_Tick;
+                dmc.Tick += OnReadAheadTimerTick;
             }
 
             dmc.Start();

@@ -46,7 +46,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
                 // display reflect the new rows before HasMoreRows is checked.
                 if (Collection.TryTakeOverReadAhead()) {
                     dla.Rows.SetCount(Collection.Count);
-                    UpdateRowCountDisplay();
+                    RefreshTitleOptionalRateLimited();
                 }
 
                 if (!Collection.HasMoreRows) {
@@ -79,12 +79,12 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
                 // Use standard layout code.
                 StandardGridLayout.Apply(UltraGrid);
 
-                UltraGrid.InitializeTemplateAddRow += new InitializeTemplateAddRowEventHandler(InitializeTemplateAddRow);
-                UltraGrid.BeforeRowsDeleted += new BeforeRowsDeletedEventHandler(BeforeRowsDeleted);
-                UltraGrid.Error += new ErrorEventHandler(OnError);
+                UltraGrid.InitializeTemplateAddRow += new InitializeTemplateAddRowEventHandler(UltraGrid_InitializeTemplateAddRow);
+                UltraGrid.BeforeRowsDeleted += new BeforeRowsDeletedEventHandler(UltraGrid_BeforeRowsDeleted);
+                UltraGrid.Error += new ErrorEventHandler(UltraGrid_Error);
 
                 UltraGrid.BeforeCellListDropDown += new CancelableCellEventHandler(OnBeforeCellListDropDown);
-                UltraGrid.AfterCellListCloseUp += new CellEventHandler(OnAfterCellListCloseup);
+                UltraGrid.AfterCellListCloseUp += new CellEventHandler(UltraGrid_CellListSelect);
 
                 UltraGrid.KeyDown += new KeyEventHandler(OnKeyDown);
 
@@ -100,15 +100,15 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
 
                 UltraGrid.BeginUpdate();
 
-                AddColumnsAndBands(UltraGrid, ColumnDefinitions, (EntityFieldCollection)Factory.EntityFields, GetType().ToString());
+                VisualizeGridOnUltraGridCore(UltraGrid, ColumnDefinitions, (EntityFieldCollection)Factory.EntityFields, GetType().ToString());
 
-                UltraGrid.MouseEnterElement += new UIElementEventHandler(_UltraGrid_MouseEnterElement);
-                UltraGrid.MouseLeaveElement += new UIElementEventHandler(_UltraGrid_MouseLeaveElement);
+                UltraGrid.MouseEnterElement += new UIElementEventHandler(UltraGrid_MouseMove);
+                UltraGrid.MouseLeaveElement += new UIElementEventHandler(UltraGrid_MouseLeave);
 
-                UltraGrid.InitializeLayout += new InitializeLayoutEventHandler(InitializeLayout);
+                UltraGrid.InitializeLayout += new InitializeLayoutEventHandler(UltraGrid_InitializeLayout);
 
-                UltraGrid.MouseDown += new MouseEventHandler(OnMouseDownUltraGrid);
-                UltraGrid.DoubleClickRow += OnItemDoubleClick;
+                UltraGrid.MouseDown += new MouseEventHandler(UltraGrid_MouseDown);
+                UltraGrid.DoubleClickRow += UltraGrid_DoubleClickRow;
 
                 UltraGrid.AfterRowActivate += new EventHandler(this.AfterRowActivate);
             }
@@ -228,7 +228,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
                 }
 
                 // A UltraDataRow also has an index.
-                T1 entity = GetEntity(ownerClass, executionOptionsClass, li, true);
+                T1 entity = GetEntityAt(ownerClass, executionOptionsClass, li, true);
 
                 if (entity == null) {
                     return;
@@ -385,14 +385,14 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
                     case System.Windows.Forms.Keys.V: // Paste.
 
                         if (e.Control && !e.Alt && !e.Shift) {
-                            HandlePasteRow(e, null);
+                            PasteTextFromClipboard(e, null);
                         }
 
                         break;
                     case System.Windows.Forms.Keys.Insert: // Insert.
 
                         if (e.Shift && !e.Control && !e.Alt) {
-                            HandlePasteRow(e, null);
+                            PasteTextFromClipboard(e, null);
                         }
 
                         break;
@@ -615,7 +615,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
                             }
                         }
                     }
-                    ExactActiveRow(e);
+                    LoadPickListImages(e);
                 }
             }
             catch (Exception ex) {

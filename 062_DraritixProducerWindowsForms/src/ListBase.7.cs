@@ -76,7 +76,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
               {
                   // Runs on a thread-pool thread, so anything k touches must tolerate being called
                   // off the UI thread.
-                  k();
+                  StatusbarRefresher();
               });
         }
     }
@@ -383,7 +383,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
             {
                 var entity = addEditForm.Factory.CreateEntity(owner, executionOptions, null);
 
-                if (UtilityBase.Current.MatchSourceAndTargetFields(owner, executionOptions, addAttribute, entity))
+                if (UtilityBase.Current.MatchSourceAndTargetFields(addAttribute, entity))
                 {
                     addEditForm.SetDataSource(entity);
                 }
@@ -588,7 +588,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
                                 {
                                     // Copies the selected pick-list item's image URL into the row
                                     // entity, so the cell image follows the selection.
-                                    entity.SetField(ownerClass, executionOptionsClass, columnDefinition.ImageEntityField, selectedEntity.GetFieldValue(ownerClass, executionOptionsClass, columnDefinition.PickListImageField).ToString());
+                                    entity.SetField(columnDefinition.ImageEntityField, selectedEntity.GetFieldValue(ownerClass, executionOptionsClass, columnDefinition.PickListImageField).ToString());
 
                                     Image image = WindowsUIHelper.GetImageForField(ownerClass, executionOptionsClass, columnDefinition.ImageEntityField, columnDefinition.DatabaseColumn, entity, columnDefinition.EmptyImage, null, out string imageKey);
 
@@ -774,7 +774,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
                     // Register event handlers which should be released when leaving the form.
                     // Otherwise, the form will not be cleaned up by the GC.
 
-                    EventHandler clickHandler = async (sender, args) => { await RunToolStripMenuClickedAsync(sender); };
+                    EventHandler clickHandler = ReportToolStripMenuItem_Click;
 
                     RegisterEventHandler(
                       () => { newButton.Click += clickHandler; }

@@ -47,7 +47,7 @@ namespace Draritix.Producer.Windows.Forms
         {
           var modifiedEntity = this.Collection[e.Row.Index];
           
-          Update(this.ownerClass, this.executionOptionsClass, modifiedEntity);
+          SavePrimary(this.ownerClass, this.executionOptionsClass, modifiedEntity);
         }
       }
       catch (Exception ex)
@@ -646,7 +646,7 @@ namespace Draritix.Producer.Windows.Forms
     {
       // The handler is copied to a local before the null check, so a subscriber removed between
       // the check and the call does not cause a null call.
-      ItemActivatedEventHandler<T1> itemActivatedEventHandler = this.dkr;
+      ItemActivatedEventHandler<T1> itemActivatedEventHandler = this.ItemActivated;
       if (itemActivatedEventHandler != null)
         itemActivatedEventHandler((object) this, new ItemActivatedEventArgs<T1>(entity));
 

@@ -68,7 +68,7 @@ namespace Draritix.Producer.Windows.Forms
          try
          {
             if (SelectedRow != null)
-               ProcessRow(SelectedRow);
+               OnItemSelected(SelectedRow);
 
             // The row is committed after processing so its edits reach the data source.
             UltraGrid.PerformAction(UltraGridAction.CommitRow);
@@ -154,7 +154,7 @@ namespace Draritix.Producer.Windows.Forms
                      else
                         UltraGrid.ActiveRow = row;
 
-                     PrepareContextMenu(cell);
+                     EnsurePasteListMenuItemUpToDate(cell);
                   }
 
                   var selectedRow = SelectedRow;
@@ -466,7 +466,7 @@ namespace Draritix.Producer.Windows.Forms
 
                      RefreshContent(ownerClass, executionOptionsClass);
 
-                     UpdateRefreshButton(
+                     setReadState(
                         DataContext.Current.Translations.fenladex_refresh_button);
 
                      IsRefreshing = false;
@@ -577,7 +577,7 @@ namespace Draritix.Producer.Windows.Forms
                 !IsDisposed
                 && !Disposing)
             {
-               Invoke(new Action(PerformRefresh));
+               Invoke(new Action(RefreshData));
             }
             else
             {
@@ -610,7 +610,7 @@ namespace Draritix.Producer.Windows.Forms
             ApplyRefreshFilter();
 
             if (RefreshInterval == 0)
-               UpdateRefreshButton(
+               setReadState(
                   DataContext.Current.Translations.fenladex_refresh_button);
          }
          else if (!IsDisposed
@@ -622,7 +622,7 @@ namespace Draritix.Producer.Windows.Forms
             // "(01:30)" after the button label.
             var remainingTime = dmt - DateTime.UtcNow;
 
-            UpdateRefreshButton(
+            setReadState(
                StringifyFormat.FormatSafe(
                      "{0} ({1:mm\\:ss})",
                      DataContext.Current.Translations.fenladex_refresh_button,
@@ -641,7 +641,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                DraritixTrace.WriteLine(ownerClass, executionOptionsClass, "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), this.Name, "Wait completed... Just update timer"), "itgenlbe037");
                if (RefreshInterval == 0)
-                  UpdateRefreshButton(
+                  setReadState(
                      DataContext.Current.Translations.fenladex_refresh_button);
             }
          }

@@ -9,7 +9,7 @@ namespace Draritix.Producer.Windows.Forms
     /// The members that 062's IGenericUIComponent and IListBase ask of this older generation, in the form the interfaces call
     /// them, over the members it has (IconSmall, Function, GetKeywords(), RefreshContent()).
     /// </summary>
-    public partial class ListBase<C, E, F, EF, R>
+    public partial class ListBase<C, E, F, EF, R> : IEventHandlerHelper
     {
         public Image GetIconSmall(GlobalState owner, ExecutionOptions executionOptions) => IconSmall;
 

@@ -168,7 +168,7 @@ namespace Draritix.Producer.Windows.Forms
             this.function = function;
 
             customToolStripButtons = new ToolStripButtonCollection();
-            customContextMenuButtons = new ContextMenuItemCollection();
+            customContextMenuButtons = new ContextMenuItemCollection(this);
             // Work that needs a window handle is deferred until the handle exists.
             HandleCreated += ListBase_HandleCreated;
         }

@@ -391,5 +391,13 @@ namespace Draritix.Producer.Windows.Forms
 
     public LoggingCacheList LoggingCache => Properties.Settings.Default.LoggingCache;
 
+    /// <summary>
+    /// Adds the button that opens the screen's fields in a designer to a screen's tool strip. The Producer itself has no
+    /// designer, so it adds none; a host that offers one overrides this.
+    /// </summary>
+    public virtual void AddDesignButton(GlobalState owner, ExecutionOptions executionOptions, System.Windows.Forms.Control host, System.Windows.Forms.ToolStrip toolStrip, EntityFieldCollection fields)
+    {
+    }
+
   }
 }

@@ -284,6 +284,10 @@ namespace Infragistics.Win.UltraWinGrid
                 default: return Comparer.Default.Compare(value, CompareValue) is int c && (ComparisionOperator == FilterComparisionOperator.LessThan ? c < 0 : c > 0);
             }
         }
+
+        /// <summary>A condition on the column given (the filter drop-down's items name their column).</summary>
+        public FilterCondition(UltraGridColumn column, FilterComparisionOperator comparisionOperator, object compareValue) : this(comparisionOperator, compareValue) { Column = column; }
+        public UltraGridColumn Column { get; }
     }
 
     public class FilterConditionsCollection : List<FilterCondition>

@@ -636,4 +636,9 @@ public partial class ConnectionManager : IProviderManager
     }
 
     #endregion
+
+    /// <summary>
+    /// Fires before the expression that decides the user's rights changes, so that screens follow the new rights.
+    /// </summary>
+    public event Action BeforeChangingUserLogicalExpression;
 }

@@ -391,6 +391,11 @@ namespace Draritix.Data
         {
             return Insert((E)entityObject);
         }
+
+        IEntityCollection IFactory.FetchMulti(GlobalState owner, ExecutionOptions executionOptions, QueryObject queryObject, bool fetchCountFirst, int pagingSteps, bool fetchCount)
+        {
+            return (IEntityCollection)FetchMulti(owner, executionOptions, queryObject, fetchCountFirst, pagingSteps, fetchCount);
+        }
     }
 
     /// <summary>

@@ -856,5 +856,18 @@ namespace Draritix.Data
     }
 
     #endregion
+
+    /// <summary>
+    /// Whether rows were read ahead since the last call (BeginReadAhead reads them at once): the caller takes them over
+    /// (shows them) when it answers true.
+    /// </summary>
+    public bool TryTakeOverReadAhead()
+    {
+      bool taken = this.FetchedRowsCount != this.readAheadTakenOver;
+      this.readAheadTakenOver = this.FetchedRowsCount;
+      return taken;
+    }
+
+    private int readAheadTakenOver;
   }
 }
