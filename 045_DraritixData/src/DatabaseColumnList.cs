@@ -46,4 +46,13 @@ public class DatabaseColumnList : List<DatabaseColumn>
             AddRange(columns);
         }
     }
+
+    /// <summary>
+    /// Adds the column to the end of the list, and gives the list back (so that adds chain).
+    /// </summary>
+    public DatabaseColumnList Append(DatabaseColumn column)
+    {
+        Add(column);
+        return this;
+    }
 }

@@ -403,5 +403,15 @@ namespace Draritix.Data
         public string FullQualifiedName => GetFullQualifiedName(null, null);
 
         #endregion
+
+        /// <summary>
+        /// The database column of the natural key when it is a single one; null when it spans several columns or there is none.
+        /// </summary>
+        public virtual DatabaseColumn GetNaturalKeyField(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            var naturalKeyFields = GetNaturalKeyFields(owner, executionOptions);
+
+            return naturalKeyFields.Count == 1 ? naturalKeyFields[0] : null;
+        }
     }
 }

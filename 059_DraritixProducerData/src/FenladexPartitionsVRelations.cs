@@ -3,7 +3,7 @@ namespace Draritix.Producer.Data
     using Draritix.Data;
 
     /// <summary>
-    /// Relation collection for FenladexPartitionsV; no relation of it is known.
+    /// Relation collection for FenladexPartitionsV: its partition users (the partition summary's list).
     /// </summary>
     public class FenladexPartitionsVRelations : RelationCollection
     {
@@ -12,6 +12,17 @@ namespace Draritix.Producer.Data
         private FenladexPartitionsVRelations()
             : base()
         {
+            this.AddSafe(
+                "PtnToFenladexPartitionUsersVUsingPtnId",
+                new EntityRelation(
+                    "PtnToFenladexPartitionUsersVUsingPtnId",
+                    false,
+                    DataContext.Current.FenladexPartitionUsersVFactory,
+                    new EntityField[] { FenladexPartitionUsersVFields.Current.ptn_id },
+                    "FenladexPartitionsV",
+                    DataContext.Current.FenladexPartitionsVFactory,
+                    new EntityField[] { FenladexPartitionsVFields.Current.PartitionId },
+                    "INNERJOIN"));
         }
 
         public static FenladexPartitionsVRelations Current
@@ -24,6 +35,18 @@ namespace Draritix.Producer.Data
                 }
 
                 return current;
+            }
+        }
+
+        /// <summary>
+        /// 1:MANY relation from v_fenladex_partitions to v_fenladex_partition_users
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public EntityRelation PtnToFenladexPartitionUsersVUsingPtnId
+        {
+            get
+            {
+                return this["PtnToFenladexPartitionUsersVUsingPtnId"];
             }
         }
     }

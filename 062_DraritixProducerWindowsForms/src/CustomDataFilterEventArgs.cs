@@ -113,7 +113,7 @@ public class CustomDataFilterEventArgs
 
     {
 
-      return _innerEventArgs?.DestinationType;
+      return _innerEventArgs?.TargetType;
 
     }
 

@@ -193,7 +193,7 @@ namespace Draritix.Producer.Windows.Forms
                 // This asks the query for the record as it was at the chosen moment.
                 queryObject.PointInTime = pointInTime;
 
-                E? fetchedPITEntity = m_entity.Factory.FetchSingle(owner, executionOptions, queryObject, true) as E;
+                E? fetchedPITEntity = m_entity.Factory.FetchSingle(owner, executionOptions, queryObject) as E;
 
                 // When no version exists at that moment, a newly created entity is shown, so the
                 // view is emptied rather than keeping the previous data.

@@ -72,8 +72,8 @@ namespace Draritix.Producer.Windows.Forms
 	    historyDetailsBasePanel.Controls.Clear();
 	    historyDetailsBasePanel.Controls.Add(newDetailsBase);
 
-	    newDetailsBase.SetDataSource(entity, DetailsMode.ReadOnly);
-	    newDetailsBase.Initialize(this);
+	    newDetailsBase.SetDataSource(entity);
+	    newDetailsBase.Initialize(OlderScreenDocumentManager.For(this));
 	    newDetailsBase.Activate();
 	}
 
@@ -115,7 +115,7 @@ namespace Draritix.Producer.Windows.Forms
 
 	    // Only the hosted control is rebound; the entity passed to SetDataSource stays as the key
 	    // source for later fetches.
-	    newDetailsBase.SetDataSource(correctedHistoryEntity, DetailsMode.ReadOnly);
+	    newDetailsBase.SetDataSource(correctedHistoryEntity);
 	}
 
 	#endregion Event handlers

@@ -103,7 +103,7 @@ namespace Draritix.Producer.Windows.Forms
             // SetDataSource.
             ListBase<C, E, F, EF, R, EI> historyListBase =
                 m_listBase
-                    .RetrieveHistoryListBase();
+                    .FreshCopy();
 
             m_historyListBase = historyListBase;
 

@@ -62,9 +62,9 @@ namespace Draritix.Producer.Windows.Forms
 
       // Set the current data source for the newly created list base.
       //
-      newListBase.SetDataSource(this.collection, DataSourceMode.EntityCollection);
+      newListBase.SetDataSource(this.collection);
       // Passing the form lets the list use the tool strip panels and status strip exposed below.
-      newListBase.Initialize(this);
+      newListBase.Initialize(NewerScreenDocumentManager.For(this));
 
       newListBase.Activate();
     }
@@ -89,11 +89,11 @@ namespace Draritix.Producer.Windows.Forms
 
       // The double cast is needed because FetchMulti's return type does not convert directly to C.
       // With the cache bypassed, each fetch reads the records as at the chosen time.
-      C newCollection = (C)(object)collection.Factory.FetchMulti(fo, IncludeFunctionUsages: true, UseCache: false, UseLimits: true);
+      C newCollection = (C)(object)collection.Factory.FetchMulti(fo);
 
       // Only the displayed list changes; the collection field stays the same, so every fetch
       // starts from the original filter.
-      newListBase.SetDataSource(newCollection, DataSourceMode.EntityCollection);
+      newListBase.SetDataSource(newCollection);
     }
 
     #region IDocumentManager Members

@@ -522,7 +522,7 @@ namespace Draritix.Producer.Windows.Forms
               {
                 // The related value is read from the parent record, so each target field must
                 // exist on the parent's entity fields, otherwise the list cannot be filtered.
-                if (entity.Factory.EntityFields.GetField(ownerClass, executionOptionsClass, targetFields[i].Name, false) == null)
+                if (entity.Factory.EntityFields.GetField(ownerClass, executionOptionsClass, targetFields[i].Name) == null)
                 {
                   throw new DraritixSystemException(
                     ownerClass,

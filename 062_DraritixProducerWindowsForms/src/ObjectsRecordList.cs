@@ -81,7 +81,7 @@ namespace Draritix.Producer.Windows.Forms
                     var value =
                         actionTable.Result[Math.Min(e.Row.Index, fetchedRows - 1)][columnDefinitions[e.Column.Key]];
 
-                    if (ByteArrayAs.As(value) != null)
+                    if (value as byte[] != null)
                     {
                         e.Data = "NULL";
                     }
@@ -196,7 +196,7 @@ LIMIT    :rowCountToFetch", sql.Replace(COMMENT_PREFIX, "--"));
                         this.actionTable = actionProcedures.PassthroughSqlActionTable(this.nameQueryExpression, parameterList);
             this.fetchedRows = actionTable.Result.Count;
 
-                        foreach (Draritix.Data.FieldDefinition fieldDefinition in this.actionTable.Fields)
+                        foreach (Draritix.Data.DatabaseColumn fieldDefinition in this.actionTable.Fields)
                         {
                             // SYS_NC_ROWINFO$ never gets a grid column. Every other field name is
                             // mapped to its grid column index for the cell lookup.

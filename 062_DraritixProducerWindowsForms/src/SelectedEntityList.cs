@@ -175,7 +175,7 @@ namespace Draritix.Producer.Windows.Forms
                     {
                         FenladexModulesVEntity entity = (FenladexModulesVEntity)tagObject;
 
-                        list.Add(new SelectedEntity(entity.Factory.EntityFields.TableShortKey, entity.mde_nk, entity.mde_label));
+                        list.Add(new SelectedEntity(entity.Factory.EntityFields.TableShortKey, entity.ModuleNaturalKey, entity.mde_label));
                     }
                     else if (tagObject is FenladexGlossariesVEntity)
                     {

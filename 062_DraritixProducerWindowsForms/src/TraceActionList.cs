@@ -172,5 +172,15 @@ namespace Draritix.Producer.Windows.Forms
 		{
 			get { return null; }
 		}
+
+		/// <summary>
+		/// The list itself as the writer of its debugging messages.
+		/// </summary>
+		private TraceActionList Instance => this;
+
+		/// <summary>
+		/// Writes a debugging message of the list to the trace.
+		/// </summary>
+		private void DebugInformation(string message) => TraceDebug(ownerClass, executionOptionsClass, message, "itgental001");
 	}
 }

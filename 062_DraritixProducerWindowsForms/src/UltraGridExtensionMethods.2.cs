@@ -254,5 +254,13 @@ namespace Draritix.Producer.Windows.Forms
 
       return result;
     }
+
+    /// <summary>
+    /// The same for a column of the newer lists (the definition is not read).
+    /// </summary>
+    static public Dictionary<string, string> groupedValueSort_ColumnFilter(DisplayColumnDefinition columnDefinition, Infragistics.Win.UltraWinGrid.UltraGridColumn column, GroupedValueSortEventArgs e)
+    {
+      return groupedValueSort_ColumnFilter((ColumnDefinition)null, column, e);
+    }
   }
 }

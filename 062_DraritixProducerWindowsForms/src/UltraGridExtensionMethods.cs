@@ -85,7 +85,7 @@ namespace Draritix.Producer.Windows.Forms
         private static bool ConnectionManager_StatusChange(object sender, StatusChangeEventArgs e)
         {
           // Other status events are ignored. The handler always returns true.
-          if (e.EventType == StatusChangeEventArgs.StatusChangeEventType.ExecutedLitmusTestCommand)
+          if (e.EventType == EventType.LanguageChanged)
           {
             SetTranslations();
           }
@@ -413,7 +413,7 @@ namespace Draritix.Producer.Windows.Forms
         /// </summary>
         /// <param name="ultraGrid">The grid.</param>
         /// <param name="toolStrip">The strip to add the exports; no export if <code>null</code>.</param>
-        public static void AddExportMenuForGrid(UltraGrid   ultraGrid,
+        public static void AddExportMenuForGrid(this UltraGrid   ultraGrid,
                                                 ToolStrip   toolStrip)
         {
           // Without a tool strip, no menu is built and nothing is exported.
@@ -585,5 +585,13 @@ namespace Draritix.Producer.Windows.Forms
           }
         }       
         #endregion vanilla export
+
+        /// <summary>
+        /// Gives the shared print document its name (the print job's title) in the current language.
+        /// </summary>
+        private static void SetTranslations()
+        {
+            ultraGridPrintDocument1.DocumentName = DataContext.Current.Translations.fenladex_print;
+        }
     }
 }

@@ -234,5 +234,19 @@ namespace Draritix.Producer.Windows.Forms
     {
       return Clone();
     }
+
+    /// <summary>
+    /// The form of another version, which names its arguments after the caption's string ids and the data item's
+    /// columns; the width, options, format, filter and type take effect, the rest have no counterpart here.
+    /// </summary>
+    public ColumnDefinition Add(
+      EntityField field, String captionStringId, String captionFormat, String captionFormatStringId, Int32? width, ColumnOptions columnOptions,
+      String formatString, Boolean? defaultColumnVisible, Boolean isNumeric, Boolean isImportant, Boolean isDescribed,
+      CustomDataFilterEventHandler customDataFilter, String sortOrderKeyword, Type systemType, Object entityToCollectionDataSourceFunction,
+      Object rowAdapter, String tableName, String columnName, Object filterByDataItemColumn, Object filterByDataSourceColumn,
+      Object filterByFunction, Object dataItemColumnToImageId, Object defaultDefinitionRow, Boolean? is_user_hideable)
+    {
+      return Add(field, width: width, options: columnOptions, format: formatString, customDataFilter: customDataFilter, customDataType: systemType);
+    }
   }
 }

@@ -179,5 +179,15 @@ namespace Draritix.Windows.Forms
         {
             Text = originalText;
         }
+
+        /// <summary>
+        /// Whether the text wraps within the label's width; a label that does not wrap sizes itself to its text on one line.
+        /// </summary>
+        [System.ComponentModel.DefaultValue(true)]
+        public bool WordWrap
+        {
+            get { return !AutoSize; }
+            set { AutoSize = !value; }
+        }
     }
 }

@@ -562,6 +562,24 @@ namespace Infragistics.Win.UltraWinGrid
                 return formattable.ToString(Format, FormatInfo ?? CultureInfo.CurrentCulture);
             return Convert.ToString(shown, CultureInfo.CurrentCulture);
         }
+
+        // A designer's column with its place, value list, sort and visibility (the sort's index has no counterpart here).
+        public UltraGridColumn(string key, int visiblePosition, object valueList, int sortIndex, SortIndicator sortIndicator, bool hidden) : this(key)
+        {
+            Header.VisiblePosition = visiblePosition;
+            ValueList = valueList as IValueList;
+            SortIndicator = sortIndicator;
+            Hidden = hidden;
+        }
+
+        /// <summary>The narrowest the column may be: a narrower column is widened to it.</summary>
+        public int MinWidth
+        {
+            get => minWidth;
+            set { minWidth = value; if (width < value) width = value; }
+        }
+
+        private int minWidth;
     }
 
     public enum VisibleRelation { First, Last, Next, Previous }

@@ -692,6 +692,22 @@ namespace Infragistics.Win.UltraWinGrid
         public void PrintPreview() { using (var document = new UltraGridPrintDocument { Grid = this }) { using (var dialog = new PrintPreviewDialog { Document = document }) dialog.ShowDialog(this); } }
 
         public void Print() { using (var document = new UltraGridPrintDocument { Grid = this }) document.Print(); }
+
+        /// <summary>Shows the print preview of the grid's rows through the print document given (its page settings), under the title given (none: the dialog's own), as a dialog or not.</summary>
+        public void PrintPreview(UltraGridPrintDocument document, string title, bool modal)
+        {
+            document.Grid = this;
+            var dialog = new PrintPreviewDialog { Document = document };
+            if (!string.IsNullOrEmpty(title))
+                dialog.Text = title;
+            if (modal)
+                using (dialog) dialog.ShowDialog(this);
+            else
+            {
+                dialog.FormClosed += (sender, e) => dialog.Dispose();
+                dialog.Show(this);
+            }
+        }
     }
 
     /// <summary>A drop down grid: a value list over the bound list, its ValueMember giving the value and DisplayMember the text.</summary>

@@ -140,6 +140,10 @@ namespace Draritix.Data {
     /// Reads the entities that a query object selects (the newer screens' form).
     /// </summary>
     global::Draritix.Data.IEntityCollection FetchMulti(global::Draritix.Basics.GlobalState owner, global::Draritix.Basics.ExecutionOptions executionOptions, global::Draritix.Data.QueryObject queryObject, bool fetchCountFirst = false, int pagingSteps = 0, bool fetchCount = true);
+    /// <summary>
+    /// Reads the single entity that a query object selects (the newer screens' form).
+    /// </summary>
+    global::Draritix.Data.IEntity FetchSingle(global::Draritix.Basics.GlobalState owner, global::Draritix.Basics.ExecutionOptions executionOptions, global::Draritix.Data.QueryObject queryObject);
   }
   public interface IFactory<E, C, F, R> : global::Draritix.Data.IFactory
     where E : IEntity

@@ -1538,5 +1538,17 @@ namespace Draritix.Producer.Windows.Forms.Properties {
                 this["UserInterfaceTranslateColumnNames"] = value;
             }
         }
+
+        /// <summary>The privilege whose holders may grant the views' privileges (a user setting without a default).</summary>
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string PriaGranter {
+            get {
+                return ((string)(this["PriaGranter"]));
+            }
+            set {
+                this["PriaGranter"] = value;
+            }
+        }
     }
 }

@@ -396,6 +396,11 @@ namespace Draritix.Data
         {
             return (IEntityCollection)FetchMulti(owner, executionOptions, queryObject, fetchCountFirst, pagingSteps, fetchCount);
         }
+
+        IEntity IFactory.FetchSingle(GlobalState owner, ExecutionOptions executionOptions, QueryObject queryObject)
+        {
+            return FetchSingle(owner, executionOptions, queryObject);
+        }
     }
 
     /// <summary>
