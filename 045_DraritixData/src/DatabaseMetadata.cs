@@ -51,4 +51,9 @@ public class DatabaseMetadata : Dictionary<string, DataContainerMetadata>
 
         return null;
     }
+
+    /// <summary>
+    /// The number of objects of all data containers.
+    /// </summary>
+    public int ObjectCount => Values.Sum(dataContainerMetadata => dataContainerMetadata?.Count ?? 0);
 }

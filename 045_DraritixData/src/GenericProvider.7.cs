@@ -588,4 +588,13 @@ public abstract partial class GenericProvider
   public virtual bool CanStoreAnswerInHttpDiskCache(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, object answer, ExecutionStatistics executionStatistics)
     => CanStoreAnswerInHttpCache(owner, executionOptions, sqlExecutionStep, answer, executionStatistics);
   #endregion
+
+  /// <summary>
+  /// The routines of the source (functions, procedures, packages) that a statement may call; none for a generic
+  /// provider, which reads no routines of its source.
+  /// </summary>
+  public virtual NativeRoutines GetNativeRoutines(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+  {
+    return new NativeRoutines();
+  }
 }

@@ -347,7 +347,9 @@ public class AvailableObjectsList : AdvancedControl, IDocument
               var foundObject =
                 connectionManager.GetObjectMetadata(ownerClass,
                     executionOptionsClass,
-                    selectedDmlObjektSpecification.Name)
+                    null,
+                    selectedDmlObjektSpecification.Name,
+                    "itgenaot012")
                   .FirstOrDefault();
 
               if (foundObject.Value is not null)
@@ -2260,11 +2262,13 @@ public class AvailableObjectsList : AdvancedControl, IDocument
         databaseMetadata = await Task.Run(() => connectionManager.GetDatabaseMetadata(
           owner,
           executionOptions,
+          null,
           metadataProgress)).ConfigureAwait(true);
       else
         databaseMetadata = connectionManager.GetDatabaseMetadata(
           owner,
           executionOptions,
+          null,
           metadataProgress);
 
       // Do not update the control when disposed due to shut down in progress.

@@ -102,5 +102,16 @@ namespace Draritix.Producer.Windows.Forms
             this.Text = "DescribeForm";
             this.ResumeLayout(false);
         }
+
+        /// <summary>
+        /// A function of a predefined package (of the data container of the alias given, or none), described by the
+        /// describe control; the title names the package.
+        /// </summary>
+        public void SetDataSource(PredefinedPackage package, PredefinedPackageFunction packageFunction, string dataContainerAlias)
+        {
+            this.Text = UtilityBase.Current.FormatWindowTitle(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_describe_form, package?.Name);
+
+            describe1.SetDataSource(package, packageFunction, dataContainerAlias);
+        }
     }
 }

@@ -490,7 +490,7 @@ namespace Draritix.Producer.Windows.Forms
                         }
                         else
                         {
-                            collection = Factory.FetchMulti(filter, false, WebserviceConfigurationBase.Current.PageSize);
+                            collection = Factory.FetchMulti(filter, false, DataContext.Current.GetConnectionManager(ownerClass, executionOptionsClass).ActiveConnectionProvider?.PageSize ?? 0);
                         }
 
                         RefreshTitle();

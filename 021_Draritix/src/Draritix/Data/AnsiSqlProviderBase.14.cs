@@ -700,5 +700,13 @@ namespace Draritix.Data
          // derived provider overrides this.
          return null;
       }
+
+      /// <summary>
+      /// The routines of the database, as its routine query reads them (none without one).
+      /// </summary>
+      public override NativeRoutines GetNativeRoutines(GlobalState owner, ExecutionOptions executionOptions, Draritix.Basics.SqlExecutionStep sqlExecutionStep)
+      {
+         return LoadNativeRoutines(owner, executionOptions, sqlExecutionStep);
+      }
    }
 }

@@ -365,14 +365,27 @@ public partial class ConnectionManager
     /// </summary>
     public DatabaseMetadata GetDatabaseMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep = null)
     {
-        var result = new DatabaseMetadata();
+        return GetDatabaseMetadata(owner, executionOptions, sqlExecutionStep, null);
+    }
 
-        foreach (KeyValuePair<string, IDataProvider> dataContainer in GetActiveDataContainersWithAliasSortedByPreference(owner, executionOptions, sqlExecutionStep))
+    /// <summary>
+    /// The same, telling the progress given how many of the data containers are read (of how many) after each one.
+    /// </summary>
+    public DatabaseMetadata GetDatabaseMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProgress<(int Done, int Total)> progress)
+    {
+        var result = new DatabaseMetadata();
+        var dataContainers = GetActiveDataContainersWithAliasSortedByPreference(owner, executionOptions, sqlExecutionStep).ToList();
+
+        for (int index = 0; index < dataContainers.Count; index++)
         {
+            KeyValuePair<string, IDataProvider> dataContainer = dataContainers[index];
+
             if (!result.ContainsKey(dataContainer.Key))
             {
                 result[dataContainer.Key] = dataContainer.Value.GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep);
             }
+
+            progress?.Report((index + 1, dataContainers.Count));
         }
 
         return result;
