@@ -168,7 +168,7 @@ namespace Draritix.Producer.Windows.Forms
             this.function = function;
 
             customToolStripButtons = new ToolStripButtonCollection();
-            customContextMenuButtons = new ContextMenuItemCollection();
+            customContextMenuButtons = new ContextMenuItemCollection(this);
             // Work that needs a window handle is deferred until the handle exists.
             HandleCreated += ListBase_HandleCreated;
         }
@@ -490,7 +490,7 @@ namespace Draritix.Producer.Windows.Forms
                         }
                         else
                         {
-                            collection = Factory.FetchMulti(filter, false, WebserviceConfigurationBase.Current.PageSize);
+                            collection = Factory.FetchMulti(filter, false, DataContext.Current.GetConnectionManager(ownerClass, executionOptionsClass).ActiveConnectionProvider?.PageSize ?? 0);
                         }
 
                         RefreshTitle();

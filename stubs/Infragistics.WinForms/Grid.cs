@@ -284,6 +284,10 @@ namespace Infragistics.Win.UltraWinGrid
                 default: return Comparer.Default.Compare(value, CompareValue) is int c && (ComparisionOperator == FilterComparisionOperator.LessThan ? c < 0 : c > 0);
             }
         }
+
+        /// <summary>A condition on the column given (the filter drop-down's items name their column).</summary>
+        public FilterCondition(UltraGridColumn column, FilterComparisionOperator comparisionOperator, object compareValue) : this(comparisionOperator, compareValue) { Column = column; }
+        public UltraGridColumn Column { get; }
     }
 
     public class FilterConditionsCollection : List<FilterCondition>
@@ -558,6 +562,24 @@ namespace Infragistics.Win.UltraWinGrid
                 return formattable.ToString(Format, FormatInfo ?? CultureInfo.CurrentCulture);
             return Convert.ToString(shown, CultureInfo.CurrentCulture);
         }
+
+        // A designer's column with its place, value list, sort and visibility (the sort's index has no counterpart here).
+        public UltraGridColumn(string key, int visiblePosition, object valueList, int sortIndex, SortIndicator sortIndicator, bool hidden) : this(key)
+        {
+            Header.VisiblePosition = visiblePosition;
+            ValueList = valueList as IValueList;
+            SortIndicator = sortIndicator;
+            Hidden = hidden;
+        }
+
+        /// <summary>The narrowest the column may be: a narrower column is widened to it.</summary>
+        public int MinWidth
+        {
+            get => minWidth;
+            set { minWidth = value; if (width < value) width = value; }
+        }
+
+        private int minWidth;
     }
 
     public enum VisibleRelation { First, Last, Next, Previous }

@@ -391,6 +391,16 @@ namespace Draritix.Data
         {
             return Insert((E)entityObject);
         }
+
+        IEntityCollection IFactory.FetchMulti(GlobalState owner, ExecutionOptions executionOptions, QueryObject queryObject, bool fetchCountFirst, int pagingSteps, bool fetchCount)
+        {
+            return (IEntityCollection)FetchMulti(owner, executionOptions, queryObject, fetchCountFirst, pagingSteps, fetchCount);
+        }
+
+        IEntity IFactory.FetchSingle(GlobalState owner, ExecutionOptions executionOptions, QueryObject queryObject)
+        {
+            return FetchSingle(owner, executionOptions, queryObject);
+        }
     }
 
     /// <summary>
