@@ -91,6 +91,6 @@ public class CachedViewModelToToolPanelConverter : IValueConverter
     /// </summary>
     public object ConvertBack(object value, System.Type targetType, object parameter, CultureInfo culture)
     {
-        throw new DraritixSystemException(owner, executionOptions, nameof(DraritixProducerMessages.itgencvr001));
+        throw new DraritixSystemException(owner, executionOptions, nameof(DraritixProducerMessages.itgencvr001), "Not available.");
     }
 }
