@@ -72,5 +72,14 @@ namespace Draritix.Data
       {
          return Name;
       }
+
+      /// <summary>
+      /// The definition of a database column, for the callers of the older API that read a result's fields as
+      /// definitions; null for null.
+      /// </summary>
+      public static explicit operator FieldDefinition(DatabaseColumn column)
+      {
+         return column == null ? null : new FieldDefinition((EntityField)column);
+      }
    }
 }

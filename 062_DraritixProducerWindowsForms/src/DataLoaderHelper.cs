@@ -37,7 +37,11 @@ namespace Draritix.Producer.Windows.Forms
                             GetQueryMetadata(owner,
                                              executionOptions,
                                              null,
-                                             dataSource.SqlStatement);
+                                             null,
+                                             dataSource.SqlStatement,
+                                             null,
+                                             nameof(GetColumns)).
+                            Fields;
 
           return sqlMetadata.ToList();
         }
@@ -56,11 +60,12 @@ namespace Draritix.Producer.Windows.Forms
 
             if (provider != null)
             {
-              var objectMetadataResult = provider.
+              (ActionResultStatus actionResultStatus, DataContainerColumnMetadata metaDataDefinitionPerAlias, string, string, string) objectMetadataResult = provider.
                                          GetObjectMetadata(owner,
                                                            executionOptions,
                                                            null,
-                                                           dataSource.TableName);
+                                                           dataSource.TableName,
+                                                           false);
 
               // A failed status throws here, so metadataPerAlias is read only after a successful
               // lookup.
@@ -99,7 +104,9 @@ namespace Draritix.Producer.Windows.Forms
               connectionManager.
                 GetObjectMetadata(owner,
                                   executionOptions,
-                                  dataSource.TableName).
+                                  null,
+                                  dataSource.TableName,
+                                  nameof(GetColumns)).
                 FirstOrDefault().
                 Value;
 
@@ -108,7 +115,8 @@ namespace Draritix.Producer.Windows.Forms
               return
                 metaData.
                   GetFields(owner,
-                            executionOptions).
+                            executionOptions,
+                            null).
                   Select(c => c.Clone(owner, executionOptions)).
                   ToList();
             }
@@ -150,12 +158,15 @@ namespace Draritix.Producer.Windows.Forms
         resultSet = connectionManager.
                       PassthroughSqlActionTableYield(owner,
                                                      executionOptions,
-                                                     source.SqlStatement);
+                                                     source.SqlStatement,
+                                                     null);
       }
       else
       {
         var dataSelectFieldCollection =
           new DynamicEntityFieldCollection(source.TableName,
+                                           null,
+                                           null,
                                            null,
                                            null);
 
@@ -189,7 +200,11 @@ namespace Draritix.Producer.Windows.Forms
                                                                null,
                                                                dataSelectFieldCollection,
                                                                queryObject,
-                                                               parameters);
+                                                               parameters,
+                                                               false,
+                                                               false,
+                                                               0,
+                                                               false);
 
             // A failed status without an exception is turned into an exception, so the caller
             // never receives a result set from a failed fetch.
@@ -208,10 +223,13 @@ namespace Draritix.Producer.Windows.Forms
           resultSet = connectionManager.
                         FetchYieldUnfiltered(owner,
                                              loadExecutionOptions,
+                                             null,
                                              dataSelectFieldCollection,
                                              queryObject,
                                              parameters,
-                                             false);
+                                             false,
+                                             false,
+                                             0);
         }
       }
 

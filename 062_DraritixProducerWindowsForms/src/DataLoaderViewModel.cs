@@ -657,7 +657,7 @@ namespace Draritix.Producer.Windows.Forms
         {
             try
             {
-                GenericUIHelper.UserInteraction.ShowLicenseDialog(owner, executionOptions);
+                GenericUIHelper.UserInteraction.ShowLicenseDialog(owner, executionOptions, null, null);
             }
             catch (Exception exception)
             {
@@ -1013,7 +1013,7 @@ namespace Draritix.Producer.Windows.Forms
             try
             {
                 DataSourceViewModel dataSourceModel =
-                    new DataSourceViewModel(Owner, executionOptions, Source, true, true);
+                    new DataSourceViewModel(Owner, executionOptions, Source, true, true, null, null, null);
 
                 DataSourceWindow editDataSourceWindow =
                     new DataSourceWindow(Owner, executionOptions, dataSourceModel);
@@ -1151,7 +1151,7 @@ namespace Draritix.Producer.Windows.Forms
                 // The target dialog is opened with different options from the source dialog;
                 // unlike a source change, a new target is not announced to the preemptive loader.
                 DataSourceViewModel dataSourceModel =
-                    new DataSourceViewModel(Owner, executionOptions, Target, false, null, true);
+                    new DataSourceViewModel(Owner, executionOptions, Target, false, null, true, null, null);
 
                 DataSourceWindow editDataSourceWindow =
                     new DataSourceWindow(Owner, executionOptions, dataSourceModel);

@@ -215,6 +215,6 @@ public class MapColumnsTransformationViewModel : DataLoaderViewModelBase
     /// </summary>
     internal void ScrapeChanges()
     {
-        _columns = Columns?.Select(c => c.ScrapeNow(owner, executionOptions)).ToList();
+        _columns = Columns?.Select(c => c.Clone(owner, executionOptions)).ToList();
     }
 }

@@ -578,7 +578,7 @@ namespace Draritix.Producer.Windows.Forms
                         }
                         headerString.AppendLine(") VALUES (");
 
-                        foreach (object[] row in actionTable.Result)
+                        foreach (ISparseArray row in actionTable.Result)
                         {
                             // The full header is written before every row, which is why each row
                             // gets a complete statement.

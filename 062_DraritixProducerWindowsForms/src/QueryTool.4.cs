@@ -210,7 +210,7 @@ namespace Draritix.Producer.Windows.Forms
                       // The "rn" column is left out of the grid.
                       if (!String.Equals(field.Name, "rn"))
                       {
-                        Type t = DataUtility.GetType(field.DataType, false);
+                        Type t = DataUtility.GetType(field.DotnetDataType, false);
 
                         // Decimal columns are shown as double, and the same mapping is applied on
                         // the plain query path.
@@ -257,7 +257,7 @@ namespace Draritix.Producer.Windows.Forms
 
                   foreach (var field in ActionTable.Fields)
                   {
-                    Type t = DataUtility.GetType(field.DataType, false);
+                    Type t = DataUtility.GetType(field.DotnetDataType, false);
 
                     if (t == typeof(decimal))
                       t = typeof(double);

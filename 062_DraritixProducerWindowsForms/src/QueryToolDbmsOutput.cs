@@ -506,8 +506,8 @@ public class QueryToolDbmsOutput : AdvancedControl, DrabeDexDbmsOutputHelper
                                                    ManagedFileTypes.TemporarySecondary,
                                                    "itgenqtl306",
                                                    fileName,
-                                                   text_num_lng_nullable: numberOfBytes,
-                                                   exc: caught);
+                                                   sizeBytes: numberOfBytes,
+                                                   fileException: caught);
         }
     }
 

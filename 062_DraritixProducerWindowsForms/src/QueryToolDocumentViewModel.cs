@@ -1226,7 +1226,7 @@ public class QueryToolDocumentViewModel:
                     if (activeProvider != null)
                     {
                         InsertOrReplaceText(
-                            activeProvider
+                            ((GenericProvider)activeProvider)
                                 .GetNativeRoutineSampleStatement(owner, executionOptions, null, nativeRoutine)
                         );
                     }
@@ -2095,7 +2095,7 @@ public class QueryToolDocumentViewModel:
                         .fenladex_querytool_set_hint_title,
                     600,
                     100,
-                    "itgenqtl284"
+                    messageCode: "itgenqtl284"
                 ))
             {
                 // A hint that is blank after trimming is stored as null, so the tooltip falls back
@@ -2259,7 +2259,7 @@ public class QueryToolDocumentViewModel:
             );
 
         DataContext.Current.GetConnectionManager(owner, executionOptions).ExternalRequest +=
-            new ExternalRequestEventHandler(
+            new EventHandler<StatusChangeEventArgs>(
                 DataContextProvider_ExternalRequest
             );
 
@@ -2336,7 +2336,7 @@ public class QueryToolDocumentViewModel:
             );
 
         DataContext.Current.GetConnectionManager(owner, executionOptions).ExternalRequest -=
-            new ExternalRequestEventHandler(
+            new EventHandler<StatusChangeEventArgs>(
                 DataContextProvider_ExternalRequest
             );
 

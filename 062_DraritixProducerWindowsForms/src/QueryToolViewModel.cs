@@ -1627,7 +1627,7 @@ public class QueryToolViewModel : ViewModelBase,
             // execution is cancelled cannot break the enumeration.
             foreach (var document in Documents.ToArray())
             {
-                document.CancelExecution();
+                document.SignalAbort();
             }
 
             // This measures only how long it took to request the aborts, not how long the
@@ -1650,7 +1650,7 @@ public class QueryToolViewModel : ViewModelBase,
                 var sw = DateTime.UtcNow;
                 // The argument is true here and false in CloseDocument, which tells the document
                 // that the whole window is shutting down rather than just one tab.
-                document.ReleaseControls(true);
+                document.PreClose(true);
                 var ms = (DateTime.UtcNow - sw).TotalMilliseconds;
 
                 DraritixTrace.WriteLine(Owner, eoOnClosing, $"Released the controls of the panes of document '{document.Title}' in {ms:N0} ms.", "itgenqtl280", elapsedMilliseconds: ms);
@@ -1658,14 +1658,14 @@ public class QueryToolViewModel : ViewModelBase,
 
             // We also don't need the available objects anymore, and this is time consuming.
             //
-            var avs = availableObjects.ForestViewSource;
+            var avs = availableObjects.AvailableObjects;
             // The tree may never have been built, in which case there is nothing to release.
             if (avs is not null)
             {
                 var sw = DateTime.UtcNow;
                 // The property is cleared before Dispose, so anything bound to it stops seeing the
                 // source before it becomes unusable.
-                availableObjects.ForestViewSource = null;
+                availableObjects.AvailableObjects = null;
 
                 avs.Dispose();
 
@@ -1697,7 +1697,7 @@ public class QueryToolViewModel : ViewModelBase,
             Documents.Remove(document);
 
             GetOrAddDefaultDocument(Owner, executionOptions);
-            document?.ReleaseControls(false);
+            document?.PreClose(false);
         }
         catch (Exception ex)
         {
@@ -4242,7 +4242,7 @@ public class QueryToolViewModel : ViewModelBase,
     {
         try
         {
-            GenericUIHelper.UserInteraction.ShowLicenseDialog(owner, executionOptions);
+            GenericUIHelper.UserInteraction.ShowLicenseDialog(owner, executionOptions, null, null);
         }
         catch (Exception ex)
         {

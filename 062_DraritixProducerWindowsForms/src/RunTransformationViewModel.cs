@@ -290,8 +290,8 @@ public class RunTransformationViewModel : DataLoaderViewModelBase
                             {
                                 FromAlias = c.From,
                                 ToAlias = c.To,
-                                FromColumn = allSourceFields.TryGetValue(owner, executionOptions, c.From).Value,
-                                ToColumn = allTargetFields.TryGetValue(owner, executionOptions, c.To).Value?.Clone(owner, executionOptions, d)
+                                FromColumn = allSourceFields.TryGetValueOrDefault(c.From),
+                                ToColumn = allTargetFields.TryGetValueOrDefault(c.To)?.Clone(owner, executionOptions, d)
                             };
                             }).ToArray();
 
@@ -568,7 +568,7 @@ public class RunTransformationViewModel : DataLoaderViewModelBase
             IProviderManager connectionManager = DataContext.Current.GetConnectionManager(owner, executionOptions);
 
             IDmlProvider targetProvider =
-            (IDmlProvider)connectionManager.GetActiveProviderByConnectionAlias(owner, executionOptions, Target.DataContainerAlias, true);
+            (IDmlProvider)connectionManager.GetActiveProviderByConnectionAlias(owner, executionOptions, null, Target.DataContainerAlias, true);
 
             if (!targetProvider.InsertBulk(
                 owner,
@@ -595,9 +595,12 @@ public class RunTransformationViewModel : DataLoaderViewModelBase
                 .InsertBulk(
                 owner,
                 executionOptions,
+                null,
                 entityFieldCollection,
                 resultSet,
-                totalRows);
+                totalRows,
+                null,
+                0, 0, 0);
         }
     }
 

@@ -129,6 +129,9 @@ namespace Infragistics.Win.UltraWinGrid.ExcelExport
     /// <summary>Writes the grid's shown columns and data rows to a workbook: a header row, then a row of values per grid row.</summary>
     public class UltraGridExcelExporter : Component
     {
+        public UltraGridExcelExporter() { }
+        public UltraGridExcelExporter(IContainer container) { container?.Add(this); }
+
         public FileLimitBehaviour FileLimitBehaviour { get; set; }
 
         public event ExportStartedEventHandler ExportStarted;
@@ -222,6 +225,9 @@ namespace Infragistics.Win.UltraWinGrid.DocumentExport
     /// <summary>Puts the grid's shown columns and rows into a report as a table section.</summary>
     public class UltraGridDocumentExporter : Component
     {
+        public UltraGridDocumentExporter() { }
+        public UltraGridDocumentExporter(IContainer container) { container?.Add(this); }
+
         public PageOrientation TargetPaperOrientation { get; set; }
         public PageSize TargetPaperSize { get; set; }
 
@@ -278,6 +284,7 @@ namespace Infragistics.Documents.Reports.Report.Text
     {
         Style Style { get; set; }
         void AddContent(string text);
+        TextAlignment Alignment { get; set; }
     }
 }
 
@@ -344,6 +351,17 @@ namespace Infragistics.Documents.Reports.Report
             public List<string> Content { get; } = new List<string>();
             public Style Style { get; set; }
             public void AddContent(string text) => Content.Add(text);
+            public TextAlignment Alignment { get; set; }
         }
+    }
+
+    public enum Alignment { Center }
+
+    /// <summary>The horizontal and vertical alignment of a text; the plain text report does not apply it.</summary>
+    public class TextAlignment
+    {
+        public TextAlignment(Alignment horizontal, Alignment vertical) { Horizontal = horizontal; Vertical = vertical; }
+        public Alignment Horizontal { get; }
+        public Alignment Vertical { get; }
     }
 }

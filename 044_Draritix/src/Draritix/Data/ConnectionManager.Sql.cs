@@ -611,4 +611,9 @@ public partial class ConnectionManager
     }
 
     #endregion
+
+    /// <summary>
+    /// Maximum amount of rows of a query at the session level; null for no maximum.
+    /// </summary>
+    public long? MaxRowCountSessionLevel { get; set; }
 }
