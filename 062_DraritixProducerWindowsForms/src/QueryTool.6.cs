@@ -240,7 +240,7 @@ namespace Draritix.Producer.Windows.Forms
             // When selecting, there may be a need for more rows.
             if (SQLSelect)
             {
-               ActionProceduresBase actionProcedures = DataContextProvider.Current.DataContext.ActionProcedures;
+               ActionProceduresBase actionProcedures = (ActionProceduresBase)DataContextProvider.Current.DataContext.ActionProcedures;
 
                // A row past the reported total cannot be served. The exception goes to the outer
                // handler, which reports it, and the cell is left without data.

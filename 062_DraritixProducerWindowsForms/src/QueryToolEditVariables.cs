@@ -233,7 +233,7 @@ namespace Draritix.Producer.Windows.Forms
         for (int t = 0; t < matches.Count; t++)
         {
           @params.Add(
-            t,
+            t.ToString(),
             sqlStatement.Substring(
               matches[t].Index,
               matches[t].Length)

@@ -2927,7 +2927,7 @@ namespace Draritix.Producer.Windows.Forms
               executionOptions,
               String.Format("Execute statement #{0:N0}.", Producer.UserSettings.NumberOfStatementsExecuted),
               "itgenqtl262",
-              numberOfItems: Producer.UserSettings.NumberOfStatementsExecuted);
+              optionalAdditionalNumericValue1: Producer.UserSettings.NumberOfStatementsExecuted);
 
             try
             {

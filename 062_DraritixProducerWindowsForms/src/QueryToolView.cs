@@ -29,12 +29,13 @@ namespace Draritix.Producer.Windows.Forms
                 // Only the list's default fields are selected.
                 var filter = new FilterObject
                 {
-                    SelectFields = QueryToolViewList.GetDefaultFieldsS()
+                    SelectFields = QueryToolViewList.GetDefaultFieldsStatic().ConvertAll<EntityField>(column => column)
                 };
 
                 // Rows come back sorted by view name, ascending.
+                filter.AddSort(FenladexQtViewlistRFields.Current.viw_name, SortDirection.Ascending);
                 qtViews = DataContext.Current.FenladexQtViewlistRFactory.FetchMulti
-                    (filter, true, "QT.VIW_NAME ASC", false);
+                    (filter, true, 0, false);
 
                 queryToolViewList1.SetDataSource(qtViews, DataContext.Current.Translations.fenladex_querytool_views);
 
@@ -52,7 +53,7 @@ namespace Draritix.Producer.Windows.Forms
         {
             get
             {
-                return queryToolViewList1.RowCount;
+                return (int)queryToolViewList1.RowCount;
             }
         }
 
@@ -131,7 +132,7 @@ namespace Draritix.Producer.Windows.Forms
 
         private void InitializeComponent()
         {
-            this.queryToolViewList1 = new global::Draritix.Producer.Windows.Forms.Lists.QueryToolViewList();
+            this.queryToolViewList1 = new global::Draritix.Producer.Windows.Forms.QueryToolViewList();
             this.SuspendLayout();
             // 
             // queryToolViewList1

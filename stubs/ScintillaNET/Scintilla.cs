@@ -347,12 +347,13 @@ namespace ScintillaNET
             ScrollToCaret();
         }
 
-        public void InsertText(int position, string text)
+        public Range InsertText(int position, string text)
         {
             if (position < 0)
                 position = SelectionStart;
             Text = Text.Insert(Math.Min(position, Text.Length), text ?? "");
             SelectionStart = position + (text?.Length ?? 0);
+            return new Range(this, Math.Min(position, TextLength), SelectionStart);
         }
 
         public void InsertText(string text) => InsertText(-1, text);
