@@ -207,11 +207,11 @@ namespace Draritix.Producer.Windows.Forms
 
         // When the value is unchanged, CheckedChanged does not fire, so the panel state is applied
         // directly.
-        if (showSQLCheckBox.Checked != queryTool.variablesShowSQL)
+        if (showSQLCheckBox.Checked != VariablesShowSql)
         {
           // Event is triggered in case of difference.
           //
-          showSQLCheckBox.Checked = queryTool.variablesShowSQL;
+          showSQLCheckBox.Checked = VariablesShowSql;
         }
         else
         {
@@ -252,7 +252,7 @@ namespace Draritix.Producer.Windows.Forms
 
           // An earlier choice is restored only when the variable text matches exactly, case
           // included.
-          foreach (VariableTypeValue vtv in queryTool.variables)
+          foreach (VariableTypeValue vtv in Variables)
           {
             if (vtv.Variable == variableTypeValue.Variable)
             {
@@ -388,7 +388,7 @@ namespace Draritix.Producer.Windows.Forms
       foreach (Draritix.Producer.Windows.Forms.VariableTypeValue vtv1 in editVariables)
       {
         bool alreadyExists = false;
-        foreach (VariableTypeValue vtv in queryTool.variables)
+        foreach (VariableTypeValue vtv in Variables)
         {
           if (vtv.Variable == vtv1.Variable)
           {
@@ -403,7 +403,7 @@ namespace Draritix.Producer.Windows.Forms
         //
         if (!alreadyExists)
         {
-          queryTool.variables.Add(vtv1);
+          Variables.Add(vtv1);
         }
 
         alreadyExists = false;
@@ -476,7 +476,7 @@ namespace Draritix.Producer.Windows.Forms
         showSQLCheckBox.Checked == false;
 
       // Stored on queryTool so the next dialog opens with the same panel state.
-      queryTool.variablesShowSQL =
+      VariablesShowSql =
         showSQLCheckBox.Checked;
     }
 
@@ -790,5 +790,75 @@ namespace Draritix.Producer.Windows.Forms
       this.ResumeLayout(false);
 
     }
+
+    /// <summary>
+    /// The dialog of the Query Tool's results pane, which hands the earlier choices of types and values to
+    /// <see cref="SetDataSource(string, ParameterList, VariableTypeValueList)"/>.
+    /// </summary>
+    public QueryToolEditVariables(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
+      : this()
+    {
+      this.owner = owner;
+      this.executionOptions = executionOptions;
+    }
+
+    private readonly Draritix.Basics.GlobalState owner;
+    private readonly Draritix.Basics.ExecutionOptions executionOptions;
+    private VariableTypeValueList variables = new VariableTypeValueList();
+    private bool variablesShowSql;
+
+    /// <summary>
+    /// The earlier choices of types and values: the Query Tool's, else those of the results pane.
+    /// </summary>
+    private VariableTypeValueList Variables => queryTool != null ? queryTool.variables : variables;
+
+    /// <summary>
+    /// Whether the statement is shown: the Query Tool's choice, else the dialog's own.
+    /// </summary>
+    private bool VariablesShowSql
+    {
+      get => queryTool != null ? queryTool.variablesShowSQL : variablesShowSql;
+      set
+      {
+        if (queryTool != null)
+        {
+          queryTool.variablesShowSQL = value;
+        }
+        else
+        {
+          variablesShowSql = value;
+        }
+      }
+    }
+
+    /// <summary>
+    /// Lists the bind variables of a statement of the results pane: each name of <paramref name="bindVariables"/> after the
+    /// connection's parameter prefix in the statement. A variable without an earlier choice in <paramref name="variables"/>
+    /// starts with its value in <paramref name="bindVariables"/>; the choices made on OK are written back to
+    /// <paramref name="variables"/>.
+    /// </summary>
+    public void SetDataSource(string sqlStatement, ParameterList bindVariables, VariableTypeValueList variables)
+    {
+      this.variables = variables;
+
+      string prefix = "" + DataContext.Current.GetConnectionManager(owner, executionOptions).GetSqlPrefixParameter(owner, executionOptions);
+      var names = new System.Collections.Generic.List<string>();
+
+      foreach (Parameter parameter in bindVariables)
+      {
+        names.Add(System.Text.RegularExpressions.Regex.Escape(parameter.Name));
+      }
+
+      SetDataSource(sqlStatement, null, System.Text.RegularExpressions.Regex.Matches(sqlStatement, System.Text.RegularExpressions.Regex.Escape(prefix) + "(" + string.Join("|", names) + ")\\b"));
+
+      foreach (VariableTypeValue variable in editVariables ?? new VariableTypeValueList())
+      {
+        if (!variables.Exists(earlier => earlier.Variable == variable.Variable))
+        {
+          variable.Value = bindVariables.GetParameterOrDefault(owner, executionOptions, variable.Variable.Substring(prefix.Length))?.Value;
+        }
+      }
+    }
+
   }
 }

@@ -4120,9 +4120,7 @@ public class QueryToolViewModel : ViewModelBase,
     {
         try
         {
-            var oaDialog = new OnlineAssistanceForm(owner, executionOptions);
-
-            oaDialog.ShowDialog();
+            UtilityBase.Current.RequestOnlineAssistance(owner, executionOptions);
         }
         catch (Exception ex)
         {
@@ -4601,8 +4599,7 @@ public class QueryToolViewModel : ViewModelBase,
         {
             // The data cache form is shown without blocking, so the query tool stays usable while
             // it is open.
-            DataCacheForm dataCacheForm = new DataCacheForm(owner, executionOptions);
-            dataCacheForm.Show();
+            GenericUIHelper.UserInteraction.ShowDataReplicatorDialog(owner, executionOptions);
         }
         catch (Exception ex)
         {
@@ -4617,15 +4614,7 @@ public class QueryToolViewModel : ViewModelBase,
     {
         try
         {
-            DataLoaderViewModel dataLoaderViewModel =
-                new DataLoaderViewModel(Owner, executionOptions);
-
-            DataLoaderWindow dataLoaderWindow = new DataLoaderWindow(
-                Owner, executionOptions, dataLoaderViewModel);
-
-            // The data loader is modal, unlike the data cache form, and blocks this window until
-            // it is closed.
-            dataLoaderWindow.ShowDialog();
+            UtilityBase.Current.OpenDataLoader(Owner, executionOptions);
         }
         catch (Exception ex)
         {
