@@ -456,6 +456,4 @@ partial class QueryTool2
     private System.Windows.Forms.ToolStripMenuItem connectionToolStripMenuItem;
     private System.Windows.Forms.ToolStripMenuItem samplesToolStripMenuItem;
     private System.Windows.Forms.ToolStripMenuItem scriptsToolStripMenuItem;
-    /// <summary>The administration menu (SQL area, sessions, views, space usage), which the designer names the database menu.</summary>
-    private System.Windows.Forms.ToolStripMenuItem administrationToolStripMenuItem => databaseToolStripMenuItem;
 }

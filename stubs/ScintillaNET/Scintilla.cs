@@ -149,9 +149,6 @@ namespace ScintillaNET
         public void MarkerAdd(int marker) => owner.MarkedLines.Add(Index);
 
         public void MarkerDelete(int marker) => owner.MarkedLines.Remove(Index);
-
-        /// <summary>Unfolds the line; the stand-in folds no lines, so every line is visible already.</summary>
-        public void EnsureVisible() { }
     }
 
     public class LineCollection : IEnumerable<Line>
@@ -390,8 +387,5 @@ namespace ScintillaNET
         public void EmptyUndoBuffer() => ClearUndo();
 
         public void SetSavePoint() => Modified = false;
-
-        /// <summary>The index of the line that holds the caret.</summary>
-        public int CurrentLine => GetLineFromCharIndex(SelectionStart);
     }
 }

@@ -253,7 +253,7 @@ public partial class DataCacheProvider
     /// <summary>
     /// The provider's name as its messages show it.
     /// </summary>
-    public string ProviderName => Name;
+    internal string ProviderName => Name;
 
     /// <summary>
     /// When the forwarded incoming messages are purged next (UTC); null until the first purge.
