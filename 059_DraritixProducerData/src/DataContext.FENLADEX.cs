@@ -1351,5 +1351,37 @@ namespace Draritix.Producer.Data
             return base.MapTableNameToFactory(tableName);
       }
     }
+
+      public FenladexBusinessObjectsVFactory FenladexBusinessObjectsVFactory
+      {
+        get
+        {
+          return GetFactory<FenladexBusinessObjectsVFactory>(@"fenladex_business_objects_v");
+        }
+      }
+
+      public FenladexUsedByRefConstraintsVFactory FenladexUsedByRefConstraintsVFactory
+      {
+        get
+        {
+          return GetFactory<FenladexUsedByRefConstraintsVFactory>(@"fenladex_used_by_ref_constraints_v");
+        }
+      }
+
+      public FenladexObjectUsagesVFactory FenladexObjectUsagesVFactory
+      {
+        get
+        {
+          return GetFactory<FenladexObjectUsagesVFactory>(@"fenladex_object_usages_v");
+        }
+      }
+
+      public DataContentGroupsVFactory DataContentGroupsVFactory
+      {
+        get
+        {
+          return GetFactory<DataContentGroupsVFactory>(@"data_content_groups_v");
+        }
+      }
   }
 }

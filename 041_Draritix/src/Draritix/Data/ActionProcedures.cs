@@ -9,7 +9,7 @@ namespace Draritix.Data
     /// <summary>
     ///     Provides access to actions and their results.
     /// </summary>
-    public class ActionProcedures : ActionProceduresBase
+    public partial class ActionProcedures : ActionProceduresBase
     {
         /// <summary>
         ///     Writes a line to central logging.
