@@ -314,4 +314,16 @@ public class SerializableDefinedDatabases
             && Path.GetFileName(fileName).StartsWith(DiscoverySettingsFileNamePrefix, StringComparison.OrdinalIgnoreCase)
             && IsJsonFile(fileName);
     }
+
+    /// <summary>
+    /// The full names of the defined databases whose use is licensed and whose settings are valid, in the order of
+    /// their groups.
+    /// </summary>
+    public IEnumerable<string> GetAllLicensedAndValidDatabaseFullNames(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return DatabaseGroups
+            .SelectMany(g => g.Databases)
+            .Where(d => d.IsUseLicensed(owner, executionOptions) && d.IsValidIncludingChildren)
+            .Select(d => d.FullName!);
+    }
 }

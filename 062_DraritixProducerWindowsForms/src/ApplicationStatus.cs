@@ -129,7 +129,7 @@ where  app.apn_code = '{0}'
 
                 // The SQL above doubles single quotes in apn_code, so a code like O'X becomes the
                 // literal 'O''X'. A null code is sent as an empty literal.
-                ActionProceduresBase ap = DataContextProvider.Current.DataContext.ActionProcedures;
+                ActionProceduresBase ap = (ActionProceduresBase)DataContextProvider.Current.DataContext.ActionProcedures;
 
                 // For now, do it untyped.
                 int languageCount = Convert.ToInt32(ap.PassthroughSqlActionScalar<decimal>(sql));

@@ -240,7 +240,7 @@ namespace Draritix.Producer.Windows.Forms
                 {
                     var detailForm = new ViewSummaryForm();
                     // The detail form gets no factory, only the fetched view.
-                    detailForm.SetDataSource(viewEntity, null, Draritix.Producer.Data.sfsw_function._000000000000000000000000000000000);
+                    detailForm.SetDataSource(viewEntity, null);
                     detailForm.Show();
                 }
             }
@@ -366,6 +366,77 @@ namespace Draritix.Producer.Windows.Forms
                     return "";
                 }
             }
+        }
+
+        /// <summary>
+        /// Shows the record's audit: the screen function and the view, its keys and origin, who changed it when and in
+        /// which module, the privileges (allowed by the user's rights, enabled by the view; the result is both), and the
+        /// values of its free columns (a yes as a check mark).
+        /// </summary>
+        private void Bind()
+        {
+            EntityFieldCollection fields = this.factory?.EntityFields;
+
+            this.screenFunctionValueLabel.Text = this.function;
+            this.viewNameValueLabel.Text = fields?.TableName;
+            this.openViewButton.Enabled = fields != null;
+
+            this.pkValueLabel.Text = this.GetValueText(fields?.PK);
+            this.nkValueLabel.Text = this.GetValueText(fields?.NaturalKeyField);
+            this.origSystemGroupLabel.Text = this.GetValueText(fields?.AuditOrigSystemGroup);
+            this.origSystemReferenceLabel.Text = this.GetValueText(fields?.AuditOrigSystemReference);
+
+            this.createdByLabel.Text = this.GetValueText(fields?.AuditCreatedBy);
+            this.createdInLabel.Text = this.GetValueText(fields?.AuditCreatedIn);
+            this.dateCreatedLabel.Text = this.GetValueText(fields?.AuditDateCreated);
+            this.lastUpdatedByLabel.Text = this.GetValueText(fields?.AuditLastUpdatedBy);
+            this.lastUpdatedInLabel.Text = this.GetValueText(fields?.AuditLastUpdatedIn);
+            this.dateLastUpdatedLabel.Text = this.GetValueText(fields?.AuditDateLastUpdated);
+
+            this.allowViewCheckBox.Checked = this.allowView;
+            this.allowAddCheckBox.Checked = this.allowEdit;
+            this.allowEditCheckBox.Checked = this.allowEdit;
+            this.allowDeleteCheckBox.Checked = this.allowEdit;
+            this.enableViewCheckBox.Checked = true;
+            this.enableAddCheckBox.Checked = this.enableAdd;
+            this.enableEditCheckBox.Checked = this.enableEdit;
+            this.enableDeleteCheckBox.Checked = this.enableDelete;
+            this.resultViewCheckBox.Checked = this.allowView;
+            this.resultAddCheckBox.Checked = this.allowEdit && this.enableAdd;
+            this.resultEditCheckBox.Checked = this.allowEdit && this.enableEdit;
+            this.resultDeleteCheckBox.Checked = this.allowEdit && this.enableDelete;
+
+            this.freeColumnPrefixValueLabel.Text = fields?.FreeColumnPrefix;
+            this.freeColumnTypeValueLabel.Text = this.GetValueText(fields?.FreeColumnType);
+
+            this.freeColumnsTableLayoutPanel.Controls.Clear();
+            this.freeColumnsTableLayoutPanel.RowCount = 0;
+
+            if (fields?.FreeFields != null)
+            {
+                foreach (EntityField field in fields.FreeFields)
+                {
+                    int row = this.freeColumnsTableLayoutPanel.RowCount++;
+
+                    this.freeColumnsTableLayoutPanel.Controls.Add(new AdvancedLabel { Text = field.FieldName, AutoSize = true }, 0, row);
+                    this.freeColumnsTableLayoutPanel.Controls.Add(new AdvancedLabel { Text = this.GetValueText(field), AutoSize = true }, 1, row);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The record's value of the field as text: empty without the field or a value, a yes as a check mark.
+        /// </summary>
+        private string GetValueText(EntityField field)
+        {
+            if (field == null || this.entity == null)
+            {
+                return string.Empty;
+            }
+
+            object value = this.entity.GetField(field);
+
+            return value is bool ? string.Format(new BooleanToCharFormat(), "{0}", value) : Convert.ToString(value);
         }
     }
 }

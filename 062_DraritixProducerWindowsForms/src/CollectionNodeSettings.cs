@@ -170,7 +170,7 @@ namespace Draritix.Producer.Windows.Forms
                     case "Tree_APN_ALE":
                         _CollectionSettingsDictionary[collectionType] = new CollectionNodeSettings
                         {
-                            Sorting = new SortExpressions { new SortExpression(owner, executionOptions, FenladexApnLanguagesVFields.Current.ale_usable_in_ui_flag, SortDirection.Descending ),
+                            Sorting = new SortExpressions(2) { new SortExpression(owner, executionOptions, FenladexApnLanguagesVFields.Current.ale_usable_in_ui_flag, SortDirection.Descending ),
                                                             new SortExpression(owner, executionOptions, FenladexApnLanguagesVFields.Current.ale_label,         SortDirection.Ascending  ) },
                             Filters = new CollectionFilter[] { new CollectionFilter(owner, executionOptions, FenladexApplicationsVFields.Current.apn_code, FenladexApnLanguagesVFields.Current.apn_code) },
                             LabelPlural = DataContext.Current.Translations.fenladex_application_languages,

@@ -375,7 +375,8 @@ namespace Draritix.Producer.Windows.Forms
                             this.executionOptionsClass,
                             null,
                             dataContainerId,
-                            objectDefinition.GetFullQualifiedName(this.ownerClass, this.executionOptionsClass))
+                            objectDefinition.GetFullQualifiedName(this.ownerClass, this.executionOptionsClass),
+                            null)
                           .ToList();
 
                     dcTablePartitionVersionBindingSource.DataSource = dcTablePartitionVersions;

@@ -109,7 +109,7 @@ namespace Draritix.Producer.Windows.Forms
       {
         // Unsubscribes before removing the listener, so no further trace reaches this form once
         // closing starts.
-        DebugTraceListener.TraceWritten -= DebugTraceListerner_TraceWritten;
+        listener.TraceWritten -= DebugTraceListerner_TraceWritten;
         current = null;
         Debug.Listeners.Remove(listener);
       }
@@ -125,11 +125,11 @@ namespace Draritix.Producer.Windows.Forms
       {
         // The listener is static and reused; each Shown adds it and FormClosed removes it.
         if (listener is null)
-          listener = new DebugTraceListener();
+          listener = new DebugTraceListener(GlobalState.ForMethod(nameof(DebugTraceListernerForm_Shown)), null);
 
         int debugTraceListenerIndex = Debug.Listeners.Add(listener);
 
-        DebugTraceListener.TraceWritten += DebugTraceListerner_TraceWritten;
+        listener.TraceWritten += DebugTraceListerner_TraceWritten;
         current = this;
       }
       catch (Exception ex)

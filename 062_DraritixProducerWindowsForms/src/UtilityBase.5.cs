@@ -86,7 +86,7 @@ namespace Draritix.Producer.Windows.Forms
                                     return
                                         m
                                             .FullName
-                                            .Equals(typeof(ISimpleContainer<IListBase, ITableSingleKeyRelation<IListBase, IDraritixMetadata>, object>).FullName);
+                                            .Equals(typeof(IListBase).FullName);
                                 });
 
                             // Abstract types cannot be constructed by Activator, so they are
@@ -177,7 +177,7 @@ namespace Draritix.Producer.Windows.Forms
                                                 return
                                                     m
                                                         .FullName
-                                                        .Equals(typeof(ISimpleContainer<IDetailsBase, ITableSingleKeyRelation<IDetailsBase, IDraritixMetadata>, long>).FullName);
+                                                        .Equals(typeof(IDetailsBase).FullName);
                                             }
                                         ),
                                         null);
@@ -667,6 +667,100 @@ namespace Draritix.Producer.Windows.Forms
             }
 
             return mResult;
+        }
+            /// <summary>
+        /// Marks the characters of left[lowLeft..highLeft) that are deleted (x) and of right[lowRight..highRight) that are
+        /// inserted (y) by a shortest edit script: the common start and end are matches; the rest is split at the middle
+        /// snake of the shortest path (its d-paths forward and backward kept per diagonal in forward and backward), and
+        /// both sides of the snake are marked the same way.
+        /// </summary>
+        private void BuildModificationData(string left, bool[] x, int lowLeft, int highLeft, string right, bool[] y, int lowRight, int highRight, int[] forward, int[] backward)
+        {
+            while (lowLeft < highLeft && lowRight < highRight && left[lowLeft] == right[lowRight])
+            {
+                lowLeft++;
+                lowRight++;
+            }
+
+            while (lowLeft < highLeft && lowRight < highRight && left[highLeft - 1] == right[highRight - 1])
+            {
+                highLeft--;
+                highRight--;
+            }
+
+            if (lowLeft == highLeft || lowRight == highRight)
+            {
+                for (int i = lowLeft; i < highLeft; i++)
+                {
+                    x[i] = true;
+                }
+
+                for (int j = lowRight; j < highRight; j++)
+                {
+                    y[j] = true;
+                }
+
+                return;
+            }
+
+            int n = highLeft - lowLeft;
+            int m = highRight - lowRight;
+            int delta = n - m;
+            bool odd = (delta & 1) != 0;
+            int maxD = (n + m + 1) / 2;
+            int offset = maxD + 1;
+
+            if (forward.Length < 2 * offset + 1)
+            {
+                forward = new int[2 * offset + 1];
+                backward = new int[2 * offset + 1];
+            }
+
+            forward[offset + 1] = 0;
+            backward[offset + 1] = 0;
+
+            for (int d = 0; d <= maxD; d++)
+            {
+                for (int k = -d; k <= d; k += 2)
+                {
+                    int startX = (k == -d || (k != d && forward[offset + k - 1] < forward[offset + k + 1])) ? forward[offset + k + 1] : forward[offset + k - 1] + 1;
+                    int endX = startX;
+
+                    while (endX < n && endX - k < m && left[lowLeft + endX] == right[lowRight + endX - k])
+                    {
+                        endX++;
+                    }
+
+                    forward[offset + k] = endX;
+
+                    if (odd && Math.Abs(delta - k) <= d - 1 && endX + backward[offset + delta - k] >= n)
+                    {
+                        this.BuildModificationData(left, x, lowLeft, lowLeft + startX, right, y, lowRight, lowRight + startX - k, forward, backward);
+                        this.BuildModificationData(left, x, lowLeft + endX, highLeft, right, y, lowRight + endX - k, highRight, forward, backward);
+                        return;
+                    }
+                }
+
+                for (int k = -d; k <= d; k += 2)
+                {
+                    int startX = (k == -d || (k != d && backward[offset + k - 1] < backward[offset + k + 1])) ? backward[offset + k + 1] : backward[offset + k - 1] + 1;
+                    int endX = startX;
+
+                    while (endX < n && endX - k < m && left[highLeft - 1 - endX] == right[highRight - 1 - (endX - k)])
+                    {
+                        endX++;
+                    }
+
+                    backward[offset + k] = endX;
+
+                    if (!odd && Math.Abs(delta - k) <= d && endX + forward[offset + delta - k] >= n)
+                    {
+                        this.BuildModificationData(left, x, lowLeft, highLeft - endX, right, y, lowRight, highRight - (endX - k), forward, backward);
+                        this.BuildModificationData(left, x, highLeft - startX, highLeft, right, y, highRight - (startX - k), highRight, forward, backward);
+                        return;
+                    }
+                }
+            }
         }
     }
 }

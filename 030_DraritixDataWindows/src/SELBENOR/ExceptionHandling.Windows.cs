@@ -102,7 +102,7 @@ namespace Draritix.Data {
         /// <summary>
         /// The lock URL lob cache.
         /// </summary>
-        private static readonly Draritix.Basics.NamedRWLock __lockUrlLobCache = new Draritix.Basics.NamedRWLock();
+        private static readonly Draritix.Basics.NamedRWLock __lockUrlLobCache = new Draritix.Basics.NamedRWLock(null, null, nameof(__lockUrlLobCache), nameof(__lockUrlLobCache));
         
         /// <summary>
         /// The member lock URL lob cache static.
@@ -286,7 +286,7 @@ namespace Draritix.Data {
                 image.Save(temporaryFileName, ((imageFormat != null) 
                                 ? imageFormat 
                                 : ImageFormat.Png));
-                byte[] result = FileUtility.ReadAllBytesFromFile(owner, executionOptions, temporaryFileName);
+                byte[] result = FileBasicUtility.ReadAllBytesFromFile(owner, executionOptions, temporaryFileName);
                 // A non-null empty read is replaced by a new empty array; a null read is passed on
                 // as null.
                 if (((result != null) 
