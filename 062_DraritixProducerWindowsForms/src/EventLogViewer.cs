@@ -103,7 +103,8 @@ namespace Draritix.Producer.Windows.Forms
         (IProviderManager)((DataContextBase)Draritix.Producer.Data.DataContext.Current).GetConnectionManager(ownerClass, executionOptionsClass),
         "itgenwlr004",
         QueryTreeType.Gui,
-        databaseColumnDefinitionCollection);
+        databaseColumnDefinitionCollection,
+        null);
 
       // Grid columns are keyed by the database column names above, which must match the case
       // labels in ultraDataSource1_CellDataRequested.

@@ -1003,6 +1003,7 @@ namespace Draritix.Producer.Windows.Forms
                                  FieldSelection(
                                  column.Header.VisiblePosition,
                                  column.Key,
+                                 sorting : null,
                                  databaseColumn : (column.Tag as DisplayColumnDefinition)?.DatabaseColumn
                              ));
                     }

@@ -26,7 +26,7 @@ namespace Draritix.Producer.Windows.Forms
         private System.Windows.Forms.TextBox your_nameTextBox;
         private Draritix.Windows.Forms.AdvancedLabel your_feedbackLabel;
         private System.Windows.Forms.RichTextBox your_feedbackRichTextBox;
-        private AdvancedCheckBox include_feedback_informationCheckBox;
+        private Draritix.Windows.Forms.AdvancedCheckBox include_feedback_informationCheckBox;
         private Draritix.Windows.Forms.AdvancedLabel your_email_address_for_feedbackLabel;
         private System.Windows.Forms.TextBox your_email_address_for_feedbackTextBox;
         private Draritix.Windows.Forms.AdvancedButton send_to_draritixButton;

@@ -9,7 +9,7 @@ public class PrivilegeMatrixForm : AdvancedForm
 {
     private readonly PrivilegeMatrixControl _documentControl;
 
-    public PrivilegeMatrixForm(GlobalState parentGlobalState, ExecutionOptions executionOptions, Func<UserControl> matrixFactory, string guiAction, string title)
+    public PrivilegeMatrixForm(GlobalState parentGlobalState, ExecutionOptions executionOptions, Func<System.Windows.Controls.UserControl> matrixFactory, string guiAction, string title)
         : base(parentGlobalState, executionOptions)
     {
         // Without a primary screen, a 1280x800 area is assumed. The window is at most 1600x900,

@@ -320,7 +320,7 @@ namespace Draritix.Producer.Windows.Forms
                 // Add key fields.
                 filterApplications.SelectFields = filterApplications.SelectFields.Append(
                     FenladexApplicationsVFields.Current.apn_label
-                ).AddRange(ApplicationList.GetDefaultFieldsS());
+                ).Concat(ApplicationList.GetDefaultFieldsS()).ToList();
 
                 // Sorting by code gives the application nodes a stable order between reloads.
                 filterApplications.AddSort(FenladexApplicationsVFields.Current.apn_code);

@@ -918,7 +918,7 @@ namespace Draritix.Producer.Windows.Forms
 						{
 							// The new row stores the deduplicated text (without quotes) under the
 							// chosen resource code for the selected application and language.
-							var translationVEntity = new FenladexTranslationsVEntity(owner, executionOptions)
+							var translationVEntity = new FenladexTranslationsVEntity()
 							{
 								apn_code = _selectedLanguageRecord.apn_code,
 								lge_code = _selectedLanguageRecord.lge_code,

@@ -585,5 +585,27 @@ namespace Draritix.Producer.Windows.Forms
           }
         }       
         #endregion vanilla export
+            /// <summary>
+        /// Gives the grid the colours of the application theme: its background, headers, row selectors, rows and the
+        /// active and selected rows.
+        /// </summary>
+        public static void ApplyTheme(UltraGrid grid)
+        {
+            grid.DisplayLayout.Appearance.BackColor = AppTheme.WindowBackground;
+            grid.DisplayLayout.Appearance.ForeColor = AppTheme.WindowText;
+
+            UltraGridOverride gridOverride = grid.DisplayLayout.Override;
+
+            gridOverride.HeaderAppearance.BackColor = AppTheme.ControlBackground;
+            gridOverride.HeaderAppearance.ForeColor = AppTheme.ControlText;
+            gridOverride.RowSelectorAppearance.BackColor = AppTheme.ControlBackground;
+            gridOverride.RowSelectorAppearance.ForeColor = AppTheme.ControlText;
+            gridOverride.RowAppearance.BackColor = AppTheme.WindowBackground;
+            gridOverride.RowAppearance.ForeColor = AppTheme.WindowText;
+            gridOverride.ActiveRowAppearance.BackColor = AppTheme.Highlight;
+            gridOverride.ActiveRowAppearance.ForeColor = AppTheme.HighlightText;
+            gridOverride.SelectedRowAppearance.BackColor = AppTheme.Highlight;
+            gridOverride.SelectedRowAppearance.ForeColor = AppTheme.HighlightText;
+        }
     }
 }

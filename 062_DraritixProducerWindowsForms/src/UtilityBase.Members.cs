@@ -391,5 +391,18 @@ namespace Draritix.Producer.Windows.Forms
 
     public LoggingCacheList LoggingCache => Properties.Settings.Default.LoggingCache;
 
+    /// <summary>
+    /// The metrics of the user base (system, process and connection) that a message to the customer service carries,
+    /// for the program of the assembly (the screens pass this assembly's information; the metrics read it as the
+    /// basics' information of the same assembly).
+    /// </summary>
+    public Dictionary<string, object> GetUserbaseMetrics(Draritix.Configuration.AssemblyInfo assemblyInfo)
+    {
+      var metrics = new Dictionary<string, object>();
+
+      ErrorUtility.SetUserbaseMetricsBasics(owner, executionOptions, Draritix.Producer.Data.DataContext.Current.ConnectionManager, metrics, Draritix.Basics.AssemblyInfo.FromAssembly(owner, executionOptions, typeof(UtilityBase).Assembly), false);
+
+      return metrics;
+    }
   }
 }

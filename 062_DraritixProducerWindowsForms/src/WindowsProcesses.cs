@@ -176,7 +176,7 @@ namespace Draritix.Producer.Windows.Forms
                                   , executionOptions
                                   , "itgenwps001"
                                   , Draritix.Producer.Data.DataContext.Current.Translations.fenladex_could_not_retrieve_list_all_windows_processes
-                                  , ex);
+                                  , innerException: ex);
 
                 // Reporting replaces throwing here, so callers must always expect null from
                 // GetWindowsProcesses.

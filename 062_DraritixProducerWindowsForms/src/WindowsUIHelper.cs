@@ -2405,7 +2405,7 @@ namespace Draritix.Producer.Windows.Forms
         // Otherwise the address is opened as the caller gave it.
         if (!normalizedUrl.IsAbsoluteUri && !string.IsNullOrEmpty(UtilityBase.Current.ServerPrefixUrl))
         {
-          escapedUrl = HttpHelper.ConstructUri(owner, executionOptions, HttpHelper.ConstructUri(owner, executionOptions, UtilityBase.Current.ServerPrefixUrl), url).AbsoluteUri;
+          escapedUrl = new Uri(HttpHelper.ConstructUri(owner, executionOptions, UtilityBase.Current.ServerPrefixUrl), url).AbsoluteUri;
         }
         else
         {

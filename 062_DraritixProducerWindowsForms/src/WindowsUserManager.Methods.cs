@@ -133,7 +133,7 @@ namespace Draritix.Producer.Windows.Forms
             dbColumnsForDataSource.Add(new DatabaseColumn(owner, executionOptions, "PasswordExpires", "boolean", null, null));
             dbColumnsForDataSource.Add(new DatabaseColumn(owner, executionOptions, "SID", "string", null, null));
 
-            var resultSet = new ResultSet(owner, executionOptions, DataContext.Current.ConnectionManager, "itgenwur007", QueryTreeType.Asynchronous, dbColumnsForDataSource);
+            var resultSet = new ResultSet(owner, executionOptions, DataContext.Current.ConnectionManager, "itgenwur007", QueryTreeType.Asynchronous, dbColumnsForDataSource, null);
 
             Dictionary<string, int> fieldNameToIndexMap;
             UltraGridExtensionMethods.AddColumnsToDataGrid(owner, executionOptions, blockStatisticDataSource.Band.Columns, resultSet, out fieldNameToIndexMap);

@@ -345,6 +345,10 @@ namespace Infragistics.Win.UltraWinListView
         public UltraListViewItem this[int index] => (UltraListViewItem)view.SelectedItems[index].Tag;
         public void Add(UltraListViewItem item) { if (item.Item != null) item.Item.Selected = true; }
         public void Clear() => view.SelectedItems.Clear();
+        /// <summary>Selects the item, alone when clearSelection is set.</summary>
+        public void Add(UltraListViewItem item, bool clearSelection) { if (clearSelection) Clear(); Add(item); }
+        /// <summary>The last selected item; null without a selection.</summary>
+        public UltraListViewItem Last => Count > 0 ? this[Count - 1] : null;
     }
 
     public class ViewSettingsList
