@@ -37,7 +37,7 @@ namespace Draritix.Producer.Windows.Forms
                 if (parentCollection == null)
                 {
                     FilterObject f = new FilterObject();
-                    f.SelectFields = list.GetDefaultFields();
+                    f.SelectFields = list.GetDefaultFields().ConvertAll<EntityField>(column => column);
 
                     //map fields
                     if (displayField != null)
@@ -80,16 +80,16 @@ namespace Draritix.Producer.Windows.Forms
                             }
                         }
 
-                    foreach (SortExpression sort in f.SortExpressions)
+                    foreach (KeyValuePair<EntityField, SortDirection> sort in f.SortExpressions)
                     {
-                        AddSelectField(f.SelectFields, sort.Field);
+                        AddSelectField(f.SelectFields, sort.Key);
                     }
 
                     //map sort
                     if (collectionSorts != null)
                         for (int i = 0; i < collectionSorts.Length; i += 1)
                         {
-                            f.AddSort(collectionSorts[i]);
+                            f.AddSort(collectionSorts[i].Field, collectionSorts[i].SortDirection);
                         }
                     else if (displayField != null) f.AddSort(displayField);
 

@@ -366,6 +366,15 @@ namespace Draritix.Producer.Windows.Forms
             }
         }
 
+        /// <summary>
+        /// Only nodes that stand for something can be selected: the "loading" placeholder of a folder not yet
+        /// expanded carries no display cache.
+        /// </summary>
+        private void treeView1_BeforeSelect(object sender, TreeViewCancelEventArgs e)
+        {
+            e.Cancel = !(e.Node?.Tag is DisplayCache);
+        }
+
         private void treeView1_AfterSelect(object sender, TreeViewEventArgs e)
         {
             try

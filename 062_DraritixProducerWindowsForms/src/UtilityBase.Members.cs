@@ -404,5 +404,15 @@ namespace Draritix.Producer.Windows.Forms
 
       return metrics;
     }
+
+    /// <summary>
+    /// Shows the diagnostics through the program's user interaction; the screens go on once it is closed.
+    /// </summary>
+    public System.Windows.Forms.DialogResult ShowDiagnosticsDialog()
+    {
+      GenericUIHelper.UserInteraction.ShowDiagnosticsDialog(owner, executionOptions);
+
+      return System.Windows.Forms.DialogResult.OK;
+    }
   }
 }

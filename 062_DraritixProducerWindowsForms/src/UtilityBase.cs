@@ -7,9 +7,11 @@ namespace Draritix.Producer.Windows.Forms
   public abstract partial class UtilityBase : UtilityBaseCore, IApplicationService
   {
     /// <summary>
-    /// Creates a new instance.
+    /// Creates a new instance: the program's assembly (the host's) and the user interaction that the program registered
+    /// before it created its utility.
     /// </summary>
     protected UtilityBase()
+      : base(owner, executionOptions, System.Reflection.Assembly.GetEntryAssembly(), GenericUIHelper.UserInteraction)
     {
       // The add-in cache starts empty, so every lookup sees a dictionary rather than null. The
       // default comparer is ordinal and case-sensitive, so keys must match exactly.

@@ -308,6 +308,8 @@ namespace Infragistics.Win.UltraWinListView
         public object[] SubItemValues { get; }
         public string Text => Convert.ToString(Value);
         public Appearance Appearance { get; } = new Appearance();
+        /// <summary>The position of the item in its list view; -1 before it is added.</summary>
+        public int Index => Item?.Index ?? -1;
     }
 
     public class UltraListViewItemsCollection : IEnumerable<UltraListViewItem>

@@ -62,6 +62,9 @@ namespace TallComponents.PDF.Rasterizer
 
         /// <summary>Height in points.</summary>
         public double Height { get; }
+
+        /// <summary>Draws the page onto the graphics: a white page (the renderer is not rebuilt).</summary>
+        public void Draw(Graphics graphics) => graphics.Clear(Color.White);
     }
 
     public class PageCollection : List<Page>
