@@ -165,7 +165,7 @@ namespace Draritix.Producer.Windows.Forms
       IEntity entity = changed.Value;
       bool multiSelect =
         ((PropertyFieldDescriptor) e.ChangedItem.PropertyDescriptor).PropertyGrid.
-          MultiSelect;
+          SelectedObjects.Length > 1;
 
       if (entity.IsDirty)
       {

@@ -318,7 +318,7 @@ namespace Draritix.Producer.Windows.Forms
                                 auditToolStripMenuItem_Click);
 
                             // Acties voor een applicatie
-                            if (((DisplayCache)e.Node.Tag).Tag is Draritix.Producer.Data.Application)
+                            if (((DisplayCache)e.Node.Tag).Tag is FenladexApplicationsVEntity)
                             {
                                 ToolStripMenuItem sqlLoaderToolStripMenuItem = new ToolStripMenuItem(
                                     DataContext.Current.Translations.fenladex_sqlloader,
@@ -335,7 +335,7 @@ namespace Draritix.Producer.Windows.Forms
                                     copyApplicationToolstripMenuItem_Click);
                             }
 
-                            if (((DisplayCache)e.Node.Tag).Tag is Glossary)
+                            if (((DisplayCache)e.Node.Tag).Tag is FenladexGlossariesVEntity)
                             {
                                 contextMenuStrip.Items.Add(
                                     DataContext.Current.Translations.fenladex_export,

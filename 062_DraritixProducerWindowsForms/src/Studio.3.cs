@@ -374,5 +374,13 @@ namespace Draritix.Producer.Windows.Forms
             return false;
         }
 
+        /// <summary>
+        /// Rebuilds the tree in the new language: its roots again, with their texts as translated now.
+        /// </summary>
+        private void OnLanguageChanged()
+        {
+            treeView1.Nodes.Clear();
+            SetRootNode();
+        }
     }
 }

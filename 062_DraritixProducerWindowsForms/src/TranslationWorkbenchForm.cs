@@ -112,7 +112,7 @@ namespace Draritix.Producer.Windows.Forms
 
       // The pending-change prompt is skipped when an earlier handler has already cancelled, so the
       // user is not asked for nothing.
-      if (!e.Cancel && !_workbench.AllowClose(e.CloseReason))
+      if (!e.Cancel && !_workbench.CanClose(e.CloseReason))
       {
         e.Cancel = true;
       }

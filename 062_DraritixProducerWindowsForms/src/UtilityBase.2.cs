@@ -288,7 +288,7 @@ namespace Draritix.Producer.Windows.Forms
             cp.ReferencedAssemblies.Add("System.Data.dll");
             cp.ReferencedAssemblies.Add("System.Data.DataSetExtensions.dll");
             cp.ReferencedAssemblies.Add("System.Xml.dll");
-            cp.ReferencedAssemblies.Add(typeof(Draritix.Data.Converter).Assembly.Location);
+            cp.ReferencedAssemblies.Add(typeof(Draritix.Data.DataUtility).Assembly.Location);
             cp.ReferencedAssemblies.Add(typeof(Producer.Data.DataContext).Assembly.Location);
 
             foreach (System.Reflection.Assembly assemblyToInclude in assembliesToInclude)

@@ -414,5 +414,10 @@ namespace Draritix.Producer.Windows.Forms
 
       return System.Windows.Forms.DialogResult.OK;
     }
+
+    /// <summary>
+    /// The central settings directory of the installation (its configuration folder).
+    /// </summary>
+    public string DraritixCentralSettingsDirectory => Helpers.Environment.GetConfigurationFolder(owner, executionOptions);
   }
 }
