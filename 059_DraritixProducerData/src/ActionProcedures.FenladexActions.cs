@@ -315,6 +315,30 @@ namespace Draritix.Data
         }
 
         /// <summary>
+        /// Copies the application's repository (as it stood at the point in time, when given) to the target
+        /// application: the include flags name the kinds of objects copied, by their parameter names.
+        /// </summary>
+        public void CopyApplication(string p_apn_code_source, string p_apn_code_target, DateTime? p_pit_date, IDictionary<string, bool> includeFlags)
+        {
+            GlobalState owner = GlobalState.ForMethod(nameof(CopyApplication));
+            ExecutionOptions executionOptions = ExecutionOptions.Current;
+            var input = new ParameterList();
+
+            input.Add(owner, executionOptions, new Parameter("p_apn_code_source", p_apn_code_source));
+            input.Add(owner, executionOptions, new Parameter("p_apn_code_target", p_apn_code_target));
+            input.Add(owner, executionOptions, new Parameter("p_pit_date", p_pit_date));
+
+            foreach (KeyValuePair<string, bool> includeFlag in includeFlags)
+            {
+                input.Add(owner, executionOptions, new Parameter(includeFlag.Key, includeFlag.Value));
+            }
+
+            Trace.WriteLine(string.Format(@"Starting CopyApplication from {0} to {1}...", p_apn_code_source, p_apn_code_target));
+
+            ExecuteAction(owner, executionOptions, FenladexActions.CopyApplication, null, input);
+        }
+
+        /// <summary>
         /// The text of the given column of each row, joined in order (as lines, or directly); null without a result.
         /// </summary>
         private static string JoinRows(ResultSet resultSet, int column, bool asLines)

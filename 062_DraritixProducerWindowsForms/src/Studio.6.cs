@@ -11,6 +11,11 @@ namespace Draritix.Producer.Windows.Forms
 {
   public partial class Studio : Control, IDocumentManager
   {
+    /// <summary>
+    /// The connection in the Studio's status strip.
+    /// </summary>
+    private readonly StudioConnectionLabel connection = new StudioConnectionLabel();
+
     private void RefreshConnection()
     {
       if (DataContext.Current.ConnectionManager.ConnectionType == ConnectionType.Disconnected)

@@ -177,6 +177,34 @@ namespace Draritix.Producer.Windows.Forms
             }
         }
 
+        /// <summary>
+        /// Opens the translation workbench for the application: its texts in its own language, translated into the
+        /// language of the user.
+        /// </summary>
+        public void ApplicationDevelopTranslationWorkbench(GlobalState owner, ExecutionOptions executionOptions, string applicationCode)
+        {
+            try
+            {
+                var filter = new FilterObject();
+                filter.Add(FenladexApplicationsVFields.Current.apn_code, CompareOperator.Equals, applicationCode, null, LogicalOperator.And, EquationOperation.None);
+
+                FenladexApplicationsVEntity application = DataContext.Current.FenladexApplicationsVFactory.FetchSingle(filter);
+
+                var workbenchFilter = new TranslationWorkbenchFilter(
+                    applicationCode,
+                    application?.lge_code,
+                    DataContext.Current.ActionProcedures.GetCurrentUserLanguage(owner, executionOptions));
+
+                var frm = new TranslationWorkbenchForm(owner, executionOptions, new TranslationWorkbenchRepositorySource(DataContext.Current.ConnectionManager), workbenchFilter);
+                frm.Show();
+            }
+            catch (Exception ex)
+            {
+                UtilityBase.Current.
+                    HandleUnexpectedException(ex);
+            }
+        }
+
         public void ApplicationDevelopBuild()
         {
             try

@@ -278,6 +278,7 @@ namespace Draritix.Producer.Windows.Forms
 
                 // This call is required by the designer.
                 InitializeComponent();
+                statusStrip1.Items.Add(connection);
 
                 // This runs after InitializeComponent because it works on the controls the
                 // designer created.
