@@ -416,5 +416,79 @@ namespace Draritix.Producer.Windows.Forms
         #endregion
 
         #endregion
+
+        /// <summary>
+        /// The folders of an application: the collection each lists (its settings), the function that lets the user
+        /// see it, and the images of its records.
+        /// </summary>
+        private static readonly Dictionary<string, (string CollectionType, string Function, int Unselected, int Selected)> ApplicationFolders =
+            new Dictionary<string, (string, string, int, int)>
+            {
+                { Constants.ContextMenuTags.Glossaries, ("Tree_APN_GSY", Constants.Functions.GlossariesView, GLOSSARY_UNSELECTED, GLOSSARY_SELECTED) },
+                { Constants.ContextMenuTags.Codes, ("Tree_APN_CDE", Constants.Functions.CodesView, CODE_UNSELECTED, CODE_SELECTED) },
+                { Constants.ContextMenuTags.Languages, ("Tree_APN_ALE", Constants.Functions.LanguagesView, LANGUAGE_UNSELECTED, LANGUAGE_SELECTED) },
+                { Constants.ContextMenuTags.DataObjects, ("Tree_APN_TBE", Constants.Functions.DataObjectsView, TABLE_UNSELECTED, TABLE_SELECTED) },
+                { Constants.ContextMenuTags.BusObjects, ("Tree_APN_VIW", Constants.Functions.BusinessObjectsView, VIEW_UNSELECTED, VIEW_SELECTED) },
+                { Constants.ContextMenuTags.ReportingObjects, ("Tree_APN_VIW_R", Constants.Functions.BusinessObjectsView, VIEW_UNSELECTED, VIEW_SELECTED) },
+                { Constants.ContextMenuTags.Modules, ("Tree_APN_MDE", Constants.Functions.ModulesView, MODULE_UNSELECTED, MODULE_SELECTED) },
+                { Constants.ContextMenuTags.ApplicationUsers, ("Tree_APN_AUR", Constants.Functions.ApplicationUsersView, USER_UNSELECTED, USER_SELECTED) },
+            };
+
+        /// <summary>
+        /// Loads the children of a node that is opened, once (again when forced): the applications under their root,
+        /// the records of an application's folder (through its collection's settings, filtered on the application).
+        /// A node whose children are loaded keeps them; one of another kind has none to load here.
+        /// </summary>
+        private void WorkProcedureTree(TreeNode node, bool forceReload)
+        {
+            if (!(node.Tag is DisplayCache cache))
+            {
+                return;
+            }
+
+            bool loaded = !(node.Nodes.Count == 1 && !(node.Nodes[0].Tag is DisplayCache));
+
+            if (loaded && !forceReload)
+            {
+                return;
+            }
+
+            string fetch = cache.FetchTag as string;
+
+            if (fetch == Constants.FetchFenladexApplicationRootTreeNodes)
+            {
+                node.Nodes.Clear();
+
+                List<TreeNode> applicationNodes = GetApplicationNodes(node, out FenladexApplicationsVCollection applications);
+
+                if (applications != null)
+                {
+                    LoadNode(node, Constants.Functions.ApplicationsView, Translations.fenladex_studio_applications, applications, fetch, applicationNodes ?? new List<TreeNode>(), fetch);
+                }
+            }
+            else if (fetch != null && ApplicationFolders.TryGetValue(fetch, out var folder))
+            {
+                var owner = Draritix.Basics.GlobalState.ForAuto(nameof(Studio), nameof(WorkProcedureTree));
+                var executionOptions = ProducerExecutionOptions.GetExecutionOptions(owner, null);
+                CollectionNodeSettings settings = CollectionNodeSettings.GetCollectionSettings(owner, executionOptions, folder.CollectionType);
+
+                node.Nodes.Clear();
+
+                SetEntityNodes(
+                    node,
+                    GetParentNodeAs<FenladexApplicationsVEntity>(node),
+                    settings.Sorting?.ToArray(),
+                    settings.Filters,
+                    settings.LabelPlural,
+                    settings.LabelField,
+                    settings.Factory,
+                    folder.Function,
+                    settings.Factory.EntityFields,
+                    settings.FieldList,
+                    folder.Unselected,
+                    folder.Selected,
+                    fetch);
+            }
+        }
     }
 }
