@@ -318,7 +318,7 @@ namespace Draritix.Producer.Windows.Forms
                                 auditToolStripMenuItem_Click);
 
                             // Acties voor een applicatie
-                            if (((DisplayCache)e.Node.Tag).Tag is Draritix.Producer.Data.Application)
+                            if (((DisplayCache)e.Node.Tag).Tag is FenladexApplicationsVEntity)
                             {
                                 ToolStripMenuItem sqlLoaderToolStripMenuItem = new ToolStripMenuItem(
                                     DataContext.Current.Translations.fenladex_sqlloader,
@@ -335,7 +335,7 @@ namespace Draritix.Producer.Windows.Forms
                                     copyApplicationToolstripMenuItem_Click);
                             }
 
-                            if (((DisplayCache)e.Node.Tag).Tag is Glossary)
+                            if (((DisplayCache)e.Node.Tag).Tag is FenladexGlossariesVEntity)
                             {
                                 contextMenuStrip.Items.Add(
                                     DataContext.Current.Translations.fenladex_export,
@@ -364,6 +364,15 @@ namespace Draritix.Producer.Windows.Forms
             {
                 UtilityBase.Current.HandleUnexpectedException(exception);
             }
+        }
+
+        /// <summary>
+        /// Only nodes that stand for something can be selected: the "loading" placeholder of a folder not yet
+        /// expanded carries no display cache.
+        /// </summary>
+        private void treeView1_BeforeSelect(object sender, TreeViewCancelEventArgs e)
+        {
+            e.Cancel = !(e.Node?.Tag is DisplayCache);
         }
 
         private void treeView1_AfterSelect(object sender, TreeViewEventArgs e)

@@ -308,6 +308,8 @@ namespace Infragistics.Win.UltraWinListView
         public object[] SubItemValues { get; }
         public string Text => Convert.ToString(Value);
         public Appearance Appearance { get; } = new Appearance();
+        /// <summary>The position of the item in its list view; -1 before it is added.</summary>
+        public int Index => Item?.Index ?? -1;
     }
 
     public class UltraListViewItemsCollection : IEnumerable<UltraListViewItem>
@@ -345,6 +347,10 @@ namespace Infragistics.Win.UltraWinListView
         public UltraListViewItem this[int index] => (UltraListViewItem)view.SelectedItems[index].Tag;
         public void Add(UltraListViewItem item) { if (item.Item != null) item.Item.Selected = true; }
         public void Clear() => view.SelectedItems.Clear();
+        /// <summary>Selects the item, alone when clearSelection is set.</summary>
+        public void Add(UltraListViewItem item, bool clearSelection) { if (clearSelection) Clear(); Add(item); }
+        /// <summary>The last selected item; null without a selection.</summary>
+        public UltraListViewItem Last => Count > 0 ? this[Count - 1] : null;
     }
 
     public class ViewSettingsList
