@@ -55,18 +55,6 @@ namespace Draritix.Producer.Web
         }
 
         /// <summary>
-        /// The thumbnail of the user from the repository: no file gives the repository's thumbnail procedure, so
-        /// the user has none and the caller's default logo stands.
-        /// </summary>
-        public static bool GetUserThumbnail(this ActionProcedures actionProcedures, GlobalState owner, ExecutionOptions executionOptions, out string fileName, out byte[] thumbnail, out string mimeType)
-        {
-            fileName = null;
-            thumbnail = null;
-            mimeType = null;
-            return false;
-        }
-
-        /// <summary>
         /// Whether the licence allows the function before the user's rights are loaded: the licence check of the
         /// function for this application.
         /// </summary>
