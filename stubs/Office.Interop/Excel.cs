@@ -1,0 +1,611 @@
+// Stand-in for the Excel host's interop types (Microsoft.Office.Interop.Excel) that the Excel add-in (057) calls: plain
+// objects holding a workbook in memory (sheets of cells with their values and formulas, names, tables), so that what the
+// add-in writes can be read back. A small host program creates the Application and hands it to the add-in as Excel
+// would. No formula is calculated and no window of Excel stands behind them.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+
+namespace Microsoft.Office.Interop.Excel
+{
+    public enum XlReferenceStyle
+    {
+        xlR1C1 = -4150,
+        xlA1 = 1
+    }
+
+    public enum XlProtectedViewCloseReason
+    {
+        xlProtectedViewCloseNormal = 0,
+        xlProtectedViewCloseEdit = 1,
+        xlProtectedViewCloseForced = 2
+    }
+
+    /// <summary>
+    /// The running host: its open workbooks and what is active in them.
+    /// </summary>
+    public class Application
+    {
+        public Application()
+        {
+            Workbooks = new Workbooks(this);
+        }
+
+        public Workbooks Workbooks { get; }
+
+        public Workbook ActiveWorkbook { get; internal set; }
+
+        public object ActiveSheet => ActiveWorkbook?.ActiveSheet;
+
+        public Range ActiveCell { get; set; }
+
+        public object Selection { get; set; }
+
+        public bool DisplayAlerts { get; set; } = true;
+
+        public bool ScreenUpdating { get; set; } = true;
+    }
+
+    public class Workbooks : IEnumerable
+    {
+        private readonly List<Workbook> _workbooks = new List<Workbook>();
+
+        internal Workbooks(Application application)
+        {
+            Application = application;
+        }
+
+        public Application Application { get; }
+
+        public int Count => _workbooks.Count;
+
+        public Workbook this[object index] => index is string name ? _workbooks.First(w => w.Name == name) : _workbooks[Convert.ToInt32(index) - 1];
+
+        /// <summary>
+        /// A new workbook with one sheet, which becomes the active workbook.
+        /// </summary>
+        public Workbook Add(object Template = null)
+        {
+            var workbook = new Workbook(Application, "Book" + (_workbooks.Count + 1));
+            _workbooks.Add(workbook);
+            Application.ActiveWorkbook = workbook;
+            return workbook;
+        }
+
+        public IEnumerator GetEnumerator() => _workbooks.GetEnumerator();
+    }
+
+    public class Workbook
+    {
+        internal Workbook(Application application, string name)
+        {
+            Application = application;
+            Name = name;
+            Worksheets = new Sheets(this);
+            Names = new Names(this);
+            Worksheets.Add();
+        }
+
+        public Application Application { get; }
+
+        public string Name { get; set; }
+
+        public string FullName => Name;
+
+        public Sheets Worksheets { get; }
+
+        public Sheets Sheets => Worksheets;
+
+        public Names Names { get; }
+
+        public object ActiveSheet { get; set; }
+
+        public void Activate() => Application.ActiveWorkbook = this;
+    }
+
+    /// <summary>
+    /// The sheets of a workbook, counted from 1.
+    /// </summary>
+    public class Sheets : IEnumerable
+    {
+        private readonly List<Worksheet> _sheets = new List<Worksheet>();
+
+        internal Sheets(Workbook workbook)
+        {
+            Parent = workbook;
+        }
+
+        public Workbook Parent { get; }
+
+        public int Count => _sheets.Count;
+
+        public object this[object index] => index is string name ? _sheets.First(s => s.Name == name) : _sheets[Convert.ToInt32(index) - 1];
+
+        public object Add(object Before = null, object After = null, object Count = null, object Type = null)
+        {
+            var sheet = new Worksheet(Parent, "Sheet" + (_sheets.Count + 1));
+            _sheets.Add(sheet);
+            Parent.ActiveSheet = sheet;
+            return sheet;
+        }
+
+        public IEnumerator GetEnumerator() => _sheets.GetEnumerator();
+
+        internal int IndexOf(Worksheet sheet) => _sheets.IndexOf(sheet) + 1;
+    }
+
+    public class Worksheet
+    {
+        internal readonly Dictionary<(int Row, int Column), Cell> Cells_ = new Dictionary<(int Row, int Column), Cell>();
+
+        internal Worksheet(Workbook workbook, string name)
+        {
+            Parent = workbook;
+            Name = name;
+            ListObjects = new ListObjects(this);
+        }
+
+        public Workbook Parent { get; }
+
+        public string Name { get; set; }
+
+        public int Index => Parent.Worksheets.IndexOf(this);
+
+        public Application Application => Parent.Application;
+
+        /// <summary>
+        /// All cells of the sheet; Cells[row, column] is one cell.
+        /// </summary>
+        public Range Cells => new Range(this, 1, 1, 1048576, 16384);
+
+        public Range UsedRange
+        {
+            get
+            {
+                if (Cells_.Count == 0)
+                {
+                    return new Range(this, 1, 1, 1, 1);
+                }
+
+                int top = Cells_.Keys.Min(k => k.Row), left = Cells_.Keys.Min(k => k.Column);
+                return new Range(this, top, left, Cells_.Keys.Max(k => k.Row) - top + 1, Cells_.Keys.Max(k => k.Column) - left + 1);
+            }
+        }
+
+        public ListObjects ListObjects { get; }
+
+        /// <summary>
+        /// A range by its address ("B2", "A1:C3", "$A$1") or from one cell to another.
+        /// </summary>
+        public Range this[object Cell1, object Cell2 = null] => Range[Cell1, Cell2];
+
+        public WorksheetRanges Range => new WorksheetRanges(this);
+
+        public void Activate() => Parent.ActiveSheet = this;
+
+        internal Cell CellAt(int row, int column, bool create)
+        {
+            if (!Cells_.TryGetValue((row, column), out var cell) && create)
+            {
+                cell = new Cell();
+                Cells_[(row, column)] = cell;
+            }
+
+            return cell;
+        }
+    }
+
+    /// <summary>
+    /// Worksheet.Range[Cell1, Cell2].
+    /// </summary>
+    public struct WorksheetRanges
+    {
+        private readonly Worksheet _sheet;
+
+        internal WorksheetRanges(Worksheet sheet)
+        {
+            _sheet = sheet;
+        }
+
+        public Range this[object Cell1, object Cell2 = null]
+        {
+            get
+            {
+                Range first = Cell1 as Range ?? Range.Parse(_sheet, (string)Cell1);
+                if (Cell2 == null || Cell2 == Type.Missing)
+                {
+                    return first;
+                }
+
+                Range last = Cell2 as Range ?? Range.Parse(_sheet, (string)Cell2);
+                int top = Math.Min(first.Row, last.Row), left = Math.Min(first.Column, last.Column);
+                int bottom = Math.Max(first.Row + first.Rows.Count, last.Row + last.Rows.Count) - 1;
+                int right = Math.Max(first.Column + first.Columns.Count, last.Column + last.Columns.Count) - 1;
+                return new Range(_sheet, top, left, bottom - top + 1, right - left + 1);
+            }
+        }
+    }
+
+    internal class Cell
+    {
+        public object Value;
+        public string Formula;
+    }
+
+    /// <summary>
+    /// A block of cells of one sheet: Row and Column are its first cell, counted from 1.
+    /// </summary>
+    public class Range : IEnumerable
+    {
+        private readonly int _rows;
+        private readonly int _columns;
+
+        public Range(Worksheet worksheet, int row, int column, int rows, int columns)
+        {
+            Worksheet = worksheet;
+            Row = row;
+            Column = column;
+            _rows = rows;
+            _columns = columns;
+        }
+
+        public Worksheet Worksheet { get; }
+
+        public Worksheet Parent => Worksheet;
+
+        public Application Application => Worksheet.Application;
+
+        public int Row { get; }
+
+        public int Column { get; }
+
+        public Counted Rows => new Counted(_rows);
+
+        public Counted Columns => new Counted(_columns);
+
+        public int Count => _rows * _columns;
+
+        /// <summary>
+        /// The cell at a row and column counted from this range's first cell, from 1.
+        /// </summary>
+        public Range this[object RowIndex, object ColumnIndex = null]
+            => new Range(Worksheet, Row + Convert.ToInt32(RowIndex) - 1, Column + (ColumnIndex == null ? 0 : Convert.ToInt32(ColumnIndex) - 1), 1, 1);
+
+        public Range Cells => this;
+
+        /// <summary>
+        /// The value of one cell, or a two-dimensional array counted from 1 for more cells. Setting a value sets every
+        /// cell; setting an array sets each cell from its element and clears the formulas.
+        /// </summary>
+        public object Value2
+        {
+            get
+            {
+                if (Count == 1)
+                {
+                    return Worksheet.CellAt(Row, Column, false)?.Value;
+                }
+
+                var values = (object[,])Array.CreateInstance(typeof(object), new[] { _rows, _columns }, new[] { 1, 1 });
+                for (int r = 0; r < _rows; r++)
+                {
+                    for (int c = 0; c < _columns; c++)
+                    {
+                        values[r + 1, c + 1] = Worksheet.CellAt(Row + r, Column + c, false)?.Value;
+                    }
+                }
+
+                return values;
+            }
+            set
+            {
+                var values = value as object[,];
+                for (int r = 0; r < _rows; r++)
+                {
+                    for (int c = 0; c < _columns; c++)
+                    {
+                        var cell = Worksheet.CellAt(Row + r, Column + c, true);
+                        cell.Formula = null;
+                        cell.Value = values == null ? value : values[values.GetLowerBound(0) + r, values.GetLowerBound(1) + c];
+                    }
+                }
+            }
+        }
+
+        public object Value
+        {
+            get => Value2;
+            set => Value2 = value;
+        }
+
+        /// <summary>
+        /// The formula of the first cell, or its value as text where it holds none. A formula is kept as it is
+        /// written; it is not calculated.
+        /// </summary>
+        public object Formula
+        {
+            get
+            {
+                var cell = Worksheet.CellAt(Row, Column, false);
+                return cell?.Formula ?? Convert.ToString(cell?.Value) ?? string.Empty;
+            }
+            set
+            {
+                var text = Convert.ToString(value);
+                foreach (Range cell in this)
+                {
+                    var target = Worksheet.CellAt(cell.Row, cell.Column, true);
+                    target.Formula = text.StartsWith("=") ? text : null;
+                    target.Value = text.StartsWith("=") ? null : value;
+                }
+            }
+        }
+
+        public string Text => Convert.ToString(Value2 is object[,] ? null : Value2) ?? string.Empty;
+
+        /// <summary>
+        /// Address[RowAbsolute, ColumnAbsolute, ReferenceStyle, External, RelativeTo]; as a string, "$A$1" or "$A$1:$B$2".
+        /// </summary>
+        public RangeAddress Address => new RangeAddress(this);
+
+        /// <summary>
+        /// Offset[RowOffset, ColumnOffset]: a range of the same size moved by rows and columns.
+        /// </summary>
+        public RangeShift Offset => new RangeShift(this, false);
+
+        /// <summary>
+        /// Resize[RowSize, ColumnSize]: a range from the same first cell with another number of rows and columns.
+        /// </summary>
+        public RangeShift Resize => new RangeShift(this, true);
+
+        internal Range Shift(object first, object second, bool resize)
+        {
+            int a = first == null || first == Type.Missing ? (resize ? _rows : 0) : Convert.ToInt32(first);
+            int b = second == null || second == Type.Missing ? (resize ? _columns : 0) : Convert.ToInt32(second);
+            return resize ? new Range(Worksheet, Row, Column, a, b) : new Range(Worksheet, Row + a, Column + b, _rows, _columns);
+        }
+
+        internal string GetAddress(bool rowAbsolute, bool columnAbsolute, bool external)
+        {
+            string Cell(int row, int column) => (columnAbsolute ? "$" : "") + ColumnName(column) + (rowAbsolute ? "$" : "") + row;
+            var address = Cell(Row, Column) + (Count == 1 ? "" : ":" + Cell(Row + _rows - 1, Column + _columns - 1));
+            return external ? $"[{Worksheet.Parent.Name}]{Worksheet.Name}!{address}" : address;
+        }
+
+        public void Clear()
+        {
+            foreach (Range cell in this)
+            {
+                Worksheet.Cells_.Remove((cell.Row, cell.Column));
+            }
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            for (int r = 0; r < _rows; r++)
+            {
+                for (int c = 0; c < _columns; c++)
+                {
+                    yield return new Range(Worksheet, Row + r, Column + c, 1, 1);
+                }
+            }
+        }
+
+        internal static string ColumnName(int column)
+        {
+            var name = string.Empty;
+            for (; column > 0; column = (column - 1) / 26)
+            {
+                name = (char)('A' + (column - 1) % 26) + name;
+            }
+
+            return name;
+        }
+
+        /// <summary>
+        /// A range of a sheet from an A1 address such as "B2", "$A$1:$C$3".
+        /// </summary>
+        internal static Range Parse(Worksheet sheet, string address)
+        {
+            var match = Regex.Match(address.Replace("$", ""), @"^([A-Za-z]+)(\d+)(?::([A-Za-z]+)(\d+))?$");
+            if (!match.Success)
+            {
+                throw new ArgumentException($"'{address}' is no A1 address.", nameof(address));
+            }
+
+            int ColumnNumber(string name) => name.ToUpperInvariant().Aggregate(0, (n, ch) => n * 26 + ch - 'A' + 1);
+            int top = int.Parse(match.Groups[2].Value), left = ColumnNumber(match.Groups[1].Value);
+            int bottom = match.Groups[4].Success ? int.Parse(match.Groups[4].Value) : top;
+            int right = match.Groups[3].Success ? ColumnNumber(match.Groups[3].Value) : left;
+            return new Range(sheet, top, left, bottom - top + 1, right - left + 1);
+        }
+    }
+
+    /// <summary>
+    /// Rows or Columns of a range: their count.
+    /// </summary>
+    public struct Counted
+    {
+        internal Counted(int count)
+        {
+            Count = count;
+        }
+
+        public int Count { get; }
+    }
+
+    public struct RangeAddress
+    {
+        private readonly Range _range;
+
+        internal RangeAddress(Range range)
+        {
+            _range = range;
+        }
+
+        public string this[object RowAbsolute = null, object ColumnAbsolute = null, XlReferenceStyle ReferenceStyle = XlReferenceStyle.xlA1, object External = null, object RelativeTo = null]
+            => _range.GetAddress(!(RowAbsolute is bool row) || row, !(ColumnAbsolute is bool column) || column, External is bool external && external);
+
+        public static implicit operator string(RangeAddress address) => address[null];
+
+        public override string ToString() => this[null];
+    }
+
+    public struct RangeShift
+    {
+        private readonly Range _range;
+        private readonly bool _resize;
+
+        internal RangeShift(Range range, bool resize)
+        {
+            _range = range;
+            _resize = resize;
+        }
+
+        public Range this[object First = null, object Second = null] => _range.Shift(First, Second, _resize);
+    }
+
+    /// <summary>
+    /// The defined names of a workbook.
+    /// </summary>
+    public class Names : IEnumerable
+    {
+        private readonly List<Name> _names = new List<Name>();
+
+        internal Names(Workbook workbook)
+        {
+            Parent = workbook;
+        }
+
+        public Workbook Parent { get; }
+
+        public int Count => _names.Count;
+
+        /// <summary>
+        /// A name that refers to a range, given as a Range or as "=Sheet!$A$1:$B$2"; a name that is there already is
+        /// pointed at it.
+        /// </summary>
+        public Name Add(object Name, object RefersTo)
+        {
+            _names.RemoveAll(n => n.Name == (string)Name);
+            Name name = new DefinedName(this, (string)Name, RefersTo as Range ?? Resolve((string)RefersTo));
+            _names.Add(name);
+            return name;
+        }
+
+        public Name Item(object Index) => Index is string text ? _names.First(n => n.Name == text) : _names[Convert.ToInt32(Index) - 1];
+
+        public IEnumerator GetEnumerator() => _names.ToList().GetEnumerator();
+
+        internal void Remove(Name name) => _names.Remove(name);
+
+        private Range Resolve(string refersTo)
+        {
+            var text = refersTo.TrimStart('=');
+            var bang = text.LastIndexOf('!');
+            var sheet = (Worksheet)Parent.Worksheets[text.Substring(0, bang).Trim('\'')];
+            return Range.Parse(sheet, text.Substring(bang + 1));
+        }
+    }
+
+    /// <summary>
+    /// A defined name (an interface, as a member may not bear its class's name).
+    /// </summary>
+    public interface Name
+    {
+        string Name { get; set; }
+
+        Range RefersToRange { get; }
+
+        string RefersTo { get; }
+
+        void Delete();
+    }
+
+    internal class DefinedName : Name
+    {
+        private readonly Names _names;
+
+        internal DefinedName(Names names, string name, Range refersToRange)
+        {
+            _names = names;
+            Name = name;
+            RefersToRange = refersToRange;
+        }
+
+        public string Name { get; set; }
+
+        public Range RefersToRange { get; }
+
+        public string RefersTo => $"={RefersToRange.Worksheet.Name}!{RefersToRange.GetAddress(true, true, false)}";
+
+        public void Delete() => _names.Remove(this);
+    }
+
+    /// <summary>
+    /// The tables of a sheet.
+    /// </summary>
+    public class ListObjects : IEnumerable
+    {
+        private readonly List<ListObject> _tables = new List<ListObject>();
+
+        internal ListObjects(Worksheet worksheet)
+        {
+            Parent = worksheet;
+        }
+
+        public Worksheet Parent { get; }
+
+        public int Count => _tables.Count;
+
+        public ListObject this[object index] => index is string name ? _tables.First(t => t.Name == name) : _tables[Convert.ToInt32(index) - 1];
+
+        public ListObject Add(object SourceType = null, object Source = null, object LinkSource = null, object XlListObjectHasHeaders = null, object Destination = null)
+        {
+            var table = new ListObject(Parent, "Table" + (_tables.Count + 1), (Range)Source);
+            _tables.Add(table);
+            return table;
+        }
+
+        public IEnumerator GetEnumerator() => _tables.GetEnumerator();
+    }
+
+    public class ListObject
+    {
+        internal ListObject(Worksheet worksheet, string name, Range range)
+        {
+            Parent = worksheet;
+            Name = name;
+            Range = range;
+        }
+
+        public Worksheet Parent { get; }
+
+        public string Name { get; set; }
+
+        public Range Range { get; }
+    }
+
+    /// <summary>
+    /// A window of the host on a workbook; the add-in only receives it in events.
+    /// </summary>
+    public class Window
+    {
+    }
+
+    /// <summary>
+    /// A window of the host showing a workbook in protected view; the add-in only receives it in events.
+    /// </summary>
+    public class ProtectedViewWindow
+    {
+    }
+
+    /// <summary>
+    /// A chart sheet; the add-in only receives it in events.
+    /// </summary>
+    public class Chart
+    {
+    }
+}
