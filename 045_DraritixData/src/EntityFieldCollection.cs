@@ -402,6 +402,11 @@ namespace Draritix.Data
         /// </summary>
         public string FullQualifiedName => GetFullQualifiedName(null, null);
 
+        /// <summary>
+        /// The primary key fields: the surrogate primary key.
+        /// </summary>
+        public virtual List<EntityField> PkFields => new List<EntityField> { PK };
+
         #endregion
     }
 }

@@ -525,5 +525,23 @@ namespace Draritix.Producer.Data {
 	      return "fenladex_zulu";
       }
     } // fenladex_zulu
+    public string fenladex_module_languages_v {
+      get
+      {
+	      return "fenladex_module_languages_v";
+      }
+    } // fenladex_module_languages_v
+    public string fenladex_settings_v {
+      get
+      {
+	      return "fenladex_settings_v";
+      }
+    } // fenladex_settings_v
+    public string fenladex_user_roles_v {
+      get
+      {
+	      return "fenladex_user_roles_v";
+      }
+    } // fenladex_user_roles_v
   }
 }

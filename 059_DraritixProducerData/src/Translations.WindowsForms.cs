@@ -3755,5 +3755,10 @@ namespace Draritix.Producer.Data
         {
             get { return GetTranslation("fenladex_not_yet_implemented"); }
         }
+
+        public string fenladex_details_edit_no_controls_added
+        {
+            get { return GetTranslation("fenladex_details_edit_no_controls_added"); }
+        }
     }
 }

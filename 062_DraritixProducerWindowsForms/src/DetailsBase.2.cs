@@ -2059,7 +2059,7 @@ namespace Draritix.Producer.Windows.Forms
                 return;
             }
 
-            UtilityBase.Current.ShowPropertyDifferences(ownerClass, executionOptionsClass, Studio.ComparedEntities, Studio.CellDefinition);
+            UtilityBase.Current.ShowPropertyDifferences(Studio.ComparedEntities, Studio.CellDefinition);
         }
 
         private Control CreateControlForColumn(
@@ -4385,6 +4385,21 @@ namespace Draritix.Producer.Windows.Forms
             if (sender is AdvancedTextBox label)
             {
                 UtilityBase.Current.Call(ownerClass, executionOptionsClass, label.Text);
+            }
+        }
+
+        /// <summary>
+        /// Runs the action on the control's thread: queued there when called from another thread, else at once.
+        /// </summary>
+        private void BeginInvokeIfRequired(Action action)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(action);
+            }
+            else
+            {
+                action();
             }
         }
     }

@@ -218,7 +218,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <returns>Return visible fields.</returns>
         public virtual List<EntityField> GetDefaultFields()
         {
-            return this.cellDefinitions.GetFields();
+            return this.cellDefinitions.GetFields().ConvertAll(column => (EntityField)column);
         }
 
         #endregion Properties
@@ -2572,6 +2572,25 @@ namespace Draritix.Producer.Windows.Forms
             else
             {
                 this.refreshToolStripButton.Text = text;
+            }
+        }
+
+        /// <summary>
+        /// The name of these details as the privileges know it: the function they were created for.
+        /// </summary>
+        protected string DetailsName
+        {
+            get { return this.function; }
+        }
+
+        /// <summary>
+        /// Sets the data source of the edit form opened from these details.
+        /// </summary>
+        protected virtual void EditFormCustomDataSource(IDetailsEditBaseForm addEditForm, object attribute)
+        {
+            if (attribute is E entity)
+            {
+                addEditForm.SetDataSource(entity);
             }
         }
     }

@@ -31,6 +31,11 @@ namespace Draritix.Producer.Windows.Forms
         {
             return Add(DefinitionState.Owner, DefinitionState.ExecutionOptions, key, name, collapsed, checkGroupShow);
         }
+
+        public DetailsCellDefinitionCollection Clone()
+        {
+            return Clone(DefinitionState.Owner, DefinitionState.ExecutionOptions);
+        }
     }
 
     public partial class DetailsEditCellDefinitionCollection
@@ -80,10 +85,10 @@ namespace Draritix.Producer.Windows.Forms
 
     public partial class DetailsEditColumnDefinition
     {
-        public DetailsEditFieldDefinition Add(DatabaseColumn entityField, string label = null, string key = null, string displayControl = null, DetailsEditFieldOptions options = DetailsEditFieldOptions.None, int? width = null, int? height = null, string format = null, string postText = null, GetContentEventHandler getContent = null, Func<IEnumerable<object>> getDataSource = null, bool? readOnly = null, LabelPrefixImageType? labelPrefixImageType = null, IGenericUIComponentOptions controlOptions = null,
+        public DetailsEditFieldDefinition Add(DatabaseColumn entityField, string label = null, string key = null, string displayControl = null, DetailsEditFieldOptions options = DetailsEditFieldOptions.None, int? width = null, int? height = null, string format = null, string postText = null, GetContentEventHandler getContent = null, GetDataSourceEventHandler getDataSource = null, bool? readOnly = null, LabelPrefixImageType? labelPrefixImageType = null, IGenericUIComponentOptions controlOptions = null,
             DetailsEditFieldOptions preferredControlStyle = DetailsEditFieldOptions.None, bool defaultEmbeddingOnRequest = false, IGenericUIComponentOptions uiComponentOptions = null) // another version's names; embedding has no place here
         {
-            return Add(DefinitionState.Owner, DefinitionState.ExecutionOptions, entityField, label, key, displayControl, options | preferredControlStyle, width, height, format, postText, getContent, getDataSource, readOnly, labelPrefixImageType, controlOptions ?? uiComponentOptions);
+            return Add(DefinitionState.Owner, DefinitionState.ExecutionOptions, entityField, label, key, displayControl, options | preferredControlStyle, width, height, format, postText, getContent, getDataSource == null ? (Func<IEnumerable<object>>)null : () => getDataSource(this, EventArgs.Empty), readOnly, labelPrefixImageType, controlOptions ?? uiComponentOptions);
         }
 
         /// <summary>
@@ -94,5 +99,24 @@ namespace Draritix.Producer.Windows.Forms
         {
             return Add(entityField, label, key, displayControl, options, readOnly: readOnly, controlOptions: controlOptions);
         }
+
+        /// <summary>
+        /// The web service cache edit's form: the cell's content type last (an edit cell is the field's own editor).
+        /// </summary>
+        public DetailsEditFieldDefinition Add(DatabaseColumn entityField, string label, string key, string displayControl, DetailsEditFieldOptions options, int? width, int? height, string format, string postText, GetContentEventHandler getContent, GetDataSourceEventHandler getDataSource, bool? readOnly, LabelPrefixImageType? labelPrefixImageType, ContentCellType contentCellType)
+        {
+            return Add(entityField, label, key, displayControl, options, width, height, format, postText, getContent, getDataSource, readOnly, labelPrefixImageType);
+        }
+    }
+
+    /// <summary>
+    /// The kind of content of an editor's cell.
+    /// </summary>
+    public enum ContentCellType
+    {
+        /// <summary>
+        /// The field's own editor.
+        /// </summary>
+        Edit
     }
 }

@@ -67,7 +67,7 @@ namespace Draritix.Producer.Windows.Forms
                 {
                     // The callback result is enumerated several times below (Count, First), so a
                     // lazy sequence is evaluated again on each call.
-                    IEnumerable<object> data = cellDefinition.GetDataSource(this, EventArgs.Empty);
+                    IEnumerable<object> data = cellDefinition.GetDataSource();
                     comboBox.DataSource = data;
                     comboBox.DisplayMember = picklistOptions.DisplayMember;
 
@@ -168,7 +168,7 @@ namespace Draritix.Producer.Windows.Forms
                     {
                         // Nullable fields get an empty item whose value is null, so the user can
                         // pick "no value".
-                        catalogData.InsertEmptyItem(-1, picklistOptions.ValueField.Name, null, selectShowField.FieldName);
+                        catalogData.InsertEmptyItem(-1, picklistOptions.ValueField.Name, null, selectShowField.FieldName, null);
                     }
 
                     comboBox.DataSource = catalogData;

@@ -414,7 +414,7 @@ namespace Draritix.Producer.Windows.Forms
         {
             // This fails when the control was built without cell definitions, because
             // cellDefinitions is then null.
-            return cellDefinitions.GetFields();
+            return cellDefinitions.GetFields().ConvertAll(column => (EntityField)column);
         }
 
         #endregion Properties
@@ -801,5 +801,19 @@ namespace Draritix.Producer.Windows.Forms
         }
 
         #endregion Operational
+
+        /// <summary>
+        /// The editor's own texts, read from the repository's translations.
+        /// </summary>
+        private static class Resources
+        {
+            internal static class Localization
+            {
+                internal static string DetailsEdit_noControlsAdded
+                {
+                    get { return DataContext.Current.Translations.fenladex_details_edit_no_controls_added; }
+                }
+            }
+        }
     }
 }

@@ -165,7 +165,7 @@ namespace Draritix.Producer.Windows.Forms
         public ModuleViewUsageEdit()
             : base(
               cellDefinitions: cellDefinitions,
-              privilegeCode: "templates_and_modules_concepts")
+              function: "templates_and_modules_concepts")
         {
         }
 

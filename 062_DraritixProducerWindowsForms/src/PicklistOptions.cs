@@ -54,5 +54,25 @@ namespace Draritix.Producer.Windows.Forms
     public QueryObject QueryObject { get; private set; }
     public string DisplayMember { get; private set; }
     public string ValueMember { get; private set; }
+
+    /// <summary>
+    /// The older screens' form: a filter object callback (and a fixed filter object) in place of the query object's;
+    /// calls that leave both out take the form above.
+    /// </summary>
+    [System.Runtime.CompilerServices.OverloadResolutionPriority(-1)]
+    public PicklistOptions(IFactory factory, DatabaseColumn displayField, DatabaseColumn valueField, DatabaseColumn imageField, GetFilterObjectEventHandler getFilterObject, FilterObject filterObject = null, Image emptyImage = null, Image couldNotFindImage = null)
+      : this(factory, displayField, valueField, imageField, (GetQueryObjectEventHandler)null, null, emptyImage, couldNotFindImage)
+    {
+      GetFilterObject = getFilterObject;
+      FilterObject = filterObject;
+    }
+
+    public PicklistOptions(IFactory factory, DatabaseColumn displayField, DatabaseColumn valueField, GetFilterObjectEventHandler getFilterObject)
+      : this(factory, displayField, valueField, null, getFilterObject)
+    {
+    }
+
+    public GetFilterObjectEventHandler GetFilterObject { get; private set; }
+    public FilterObject FilterObject { get; private set; }
   }
 }

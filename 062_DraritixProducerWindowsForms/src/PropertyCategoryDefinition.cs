@@ -130,6 +130,17 @@ namespace Draritix.Producer.Windows.Forms
             return Add(entityField, null, options, null, null, null, null, null, pickListFactory, pickListDisplayField, pickListValueField, null, mandatory, readOnly, controlOptions);
         }
 
+        /// <summary>
+        /// The pick list form: the factory with its display and value fields and the filter, then whether the field is
+        /// mandatory and read-only; handed on to the Add below (calls that fit both take that one).
+        /// </summary>
+        [System.Runtime.CompilerServices.OverloadResolutionPriority(-1)]
+        public PropertyFieldDefinition Add(EntityField entityField, String name, PropertyFieldOptions options, IFactory pickListFactory, EntityField pickListDisplayField, EntityField pickListValueField,
+            GetPropertyGridFilterObjectEventHandler getPickListFilterObject, bool? mandatory = null, bool? readOnly = false)
+        {
+            return Add(entityField, name, options, null, null, null, null, null, pickListFactory, pickListDisplayField, pickListValueField, getPickListFilterObject, mandatory, readOnly);
+        }
+
         /// <summary />
         public PropertyFieldDefinition Add(EntityField entityField
             , String name = null
@@ -244,5 +255,17 @@ namespace Draritix.Producer.Windows.Forms
 
         public bool IsDefault
         { get { return key == PropertyCategoryDefinitionCollection.DEFAULT_CATEGORY_KEY; } }
+    }
+
+    /// <summary>
+    /// Adds the fields to the end of the list of selected fields, and returns that list.
+    /// </summary>
+    internal static class SelectFieldsExtensions
+    {
+        internal static List<EntityField> Append(this List<EntityField> fields, params EntityField[] moreFields)
+        {
+            fields.AddRange(moreFields);
+            return fields;
+        }
     }
 }

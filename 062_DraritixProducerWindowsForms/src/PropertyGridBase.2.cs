@@ -568,7 +568,7 @@ namespace Draritix.Producer.Windows.Forms
         [SuppressMessage("Microsoft.Usage", "CA1801:ReviewUnusedParameters", Justification = "To be used in descendants.")]
         public virtual DatabaseColumnList GetDefaultFields()
         {
-            return CellDefinitions.GetFields();
+            return new DatabaseColumnList(CellDefinitions.GetFields());
         }
         #endregion
 
@@ -1606,7 +1606,7 @@ namespace Draritix.Producer.Windows.Forms
                 return;
             }
 
-            UtilityBase.Current.ShowPropertyDifferences(ownerClass, executionOptionsClass, Studio.ComparedEntities, Studio.CellDefinition);
+            UtilityBase.Current.ShowPropertyDifferences(Studio.ComparedEntities, Studio.CellDefinition);
         }
 
         #endregion

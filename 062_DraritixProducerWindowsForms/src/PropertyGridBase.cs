@@ -1429,5 +1429,39 @@ namespace Draritix.Producer.Windows.Forms
         }
         private DateTime startApplyAfter;
         #endregion Methods
+
+        private IHierarchicalGridNode<C, E> mainRootNode;
+
+        /// <summary>
+        /// The root of this document's hierarchy of entities, below which InitializeDocument appends its nodes.
+        /// </summary>
+        protected IHierarchicalGridNode<C, E> MainRootNode
+        {
+            get
+            {
+                if (mainRootNode == null)
+                {
+                    mainRootNode = new HierarchicalGridNode<C, E>(null, Factory.EntityFields, Factory.EntityFields.PkFields, function, function, MainDocumentComponentKind);
+                }
+
+                return mainRootNode;
+            }
+        }
+
+        /// <summary>
+        /// The kind of component of this document: the function it was created for.
+        /// </summary>
+        protected string MainDocumentComponentKind
+        {
+            get { return function; }
+        }
+
+        /// <summary>
+        /// The repository's data context, whose translation keys name the nodes.
+        /// </summary>
+        protected Draritix.Producer.Data.DataContext DataContext
+        {
+            get { return Draritix.Producer.Data.DataContext.Current; }
+        }
     }
 }

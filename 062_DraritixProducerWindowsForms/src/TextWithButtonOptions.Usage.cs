@@ -145,4 +145,9 @@ public class TextWithButtonOptions : IGenericUIComponentOptions
     GetQueryObject        = getQueryObject;
   }
 
+  /// <summary>   The older screens' form: without the state and execution options.   </summary>
+  public TextWithButtonOptions(IFactory referenceFactory, DatabaseColumn referenceImageField, QueryObject referenceQueryObject, DatabaseColumn imageField, DatabaseColumn? referenceLabelField = null, DatabaseColumn? labelField = null, Image? emptyImage = null, Image? couldNotFindImage = null, DatabaseColumn? referenceField = null)
+    : this(DefinitionState.Owner, DefinitionState.ExecutionOptions, referenceFactory, referenceImageField, referenceQueryObject, imageField, referenceLabelField, labelField, emptyImage, couldNotFindImage, referenceField)
+  {
+  }
 }
