@@ -12,6 +12,7 @@ namespace Draritix.Producer.Data
         private FenladexGlossaryTermsVRelations()
             : base()
         {
+            this.AddSafe("GtmFromFenladexGlossariesVUsingGsyId", new EntityRelation("GtmFromFenladexGlossariesVUsingGsyId", false, DataContext.Current.FenladexGlossaryTermsVFactory, new EntityField[] { FenladexGlossaryTermsVFields.Current.gsy_id }, "FenladexGlossaryTermsV", DataContext.Current.FenladexGlossariesVFactory, new EntityField[] { FenladexGlossariesVFields.Current.gsy_id }, "FenladexGlossariesV"));
         }
 
         public static FenladexGlossaryTermsVRelations Current
@@ -26,5 +27,11 @@ namespace Draritix.Producer.Data
                 return current;
             }
         }
+
+        /// <summary>
+        /// The relation from FenladexGlossaryTermsV to the FenladexGlossariesV row whose gsy_id it holds.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public EntityRelation GtmFromFenladexGlossariesVUsingGsyId => this["GtmFromFenladexGlossariesVUsingGsyId"];
     }
 }

@@ -12,6 +12,8 @@ namespace Draritix.Producer.Data
         private FenladexIndexColumnsVRelations()
             : base()
         {
+            this.AddSafe("IcnFromFenladexIndexesVUsingIdxId", new EntityRelation("IcnFromFenladexIndexesVUsingIdxId", false, DataContext.Current.FenladexIndexColumnsVFactory, new EntityField[] { FenladexIndexColumnsVFields.Current.idx_id }, "FenladexIndexColumnsV", DataContext.Current.FenladexIndexesVFactory, new EntityField[] { FenladexIndexesVFields.Current.idx_id }, "FenladexIndexesV"));
+            this.AddSafe("IcnFromFenladexTableColumnsVUsingTcnId", new EntityRelation("IcnFromFenladexTableColumnsVUsingTcnId", false, DataContext.Current.FenladexIndexColumnsVFactory, new EntityField[] { FenladexIndexColumnsVFields.Current.TableColumnIdentifier }, "FenladexIndexColumnsV", DataContext.Current.FenladexTableColumnsVFactory, new EntityField[] { FenladexTableColumnsVFields.Current.tcn_id }, "FenladexTableColumnsV"));
         }
 
         public static FenladexIndexColumnsVRelations Current
@@ -26,5 +28,17 @@ namespace Draritix.Producer.Data
                 return current;
             }
         }
+
+        /// <summary>
+        /// The relation from FenladexIndexColumnsV to the FenladexIndexesV row whose idx_id it holds.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public EntityRelation IcnFromFenladexIndexesVUsingIdxId => this["IcnFromFenladexIndexesVUsingIdxId"];
+
+        /// <summary>
+        /// The relation from FenladexIndexColumnsV to the FenladexTableColumnsV row whose tcn_id it holds.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public EntityRelation IcnFromFenladexTableColumnsVUsingTcnId => this["IcnFromFenladexTableColumnsVUsingTcnId"];
     }
 }

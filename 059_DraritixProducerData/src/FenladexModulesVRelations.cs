@@ -17,6 +17,7 @@ namespace Draritix.Producer.Data
             this.AddSafe("MdeFromFenladexModuleLanguagesVUsingMleId", new EntityRelation("MdeFromFenladexModuleLanguagesVUsingMleId", false, DataContext.Current.FenladexModulesVFactory, new EntityField[] { FenladexModulesVFields.Current.mle_id }, "FenladexModulesV", DataContext.Current.FenladexModuleLanguagesVFactory, new EntityField[] { FenladexModuleLanguagesVFields.Current.mle_id }, "FenladexModuleLanguagesV"));
             this.AddSafe("MdeToFenladexModuleParametersVUsingMdeId", new EntityRelation("MdeToFenladexModuleParametersVUsingMdeId", true, DataContext.Current.FenladexModulesVFactory, new EntityField[] { FenladexModulesVFields.Current.mde_id }, "FenladexModulesV", DataContext.Current.FenladexModuleParametersVFactory, new EntityField[] { FenladexModuleParametersVFields.Current.mde_id }, "FenladexModuleParametersV"));
             this.AddSafe("MdeToFenladexModuleViewUsagesVUsingMdeId", new EntityRelation("MdeToFenladexModuleViewUsagesVUsingMdeId", true, DataContext.Current.FenladexModulesVFactory, new EntityField[] { FenladexModulesVFields.Current.mde_id }, "FenladexModulesV", DataContext.Current.FenladexModuleViewUsagesVFactory, new EntityField[] { FenladexModuleViewUsagesVFields.Current.mde_id }, "FenladexModuleViewUsagesV"));
+            this.AddSafe("MdeToFenladexViewsVUsingMdePeId", new EntityRelation("MdeToFenladexViewsVUsingMdePeId", true, DataContext.Current.FenladexModulesVFactory, new EntityField[] { FenladexModulesVFields.Current.mde_id }, "FenladexModulesV", DataContext.Current.FenladexViewsVFactory, new EntityField[] { FenladexViewsVFields.Current.mde_pe_id }, "FenladexViewsV"));
         }
 
         public static FenladexModulesVRelations Current
@@ -55,5 +56,11 @@ namespace Draritix.Producer.Data
         /// </summary>
         [System.ComponentModel.Browsable(false)]
         public EntityRelation MdeToFenladexModuleViewUsagesVUsingMdeId => this["MdeToFenladexModuleViewUsagesVUsingMdeId"];
+
+        /// <summary>
+        /// The relation from FenladexModulesV to the FenladexViewsV rows whose mde_pe_id holds its mde_id.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public EntityRelation MdeToFenladexViewsVUsingMdePeId => this["MdeToFenladexViewsVUsingMdePeId"];
     }
 }

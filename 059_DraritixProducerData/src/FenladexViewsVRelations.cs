@@ -18,6 +18,7 @@ namespace Draritix.Producer.Data
             this.AddSafe("ViwToFenladexModuleViewUsagesVUsingViwId", new EntityRelation("ViwToFenladexModuleViewUsagesVUsingViwId", true, DataContext.Current.FenladexViewsVFactory, new EntityField[] { FenladexViewsVFields.Current.viw_id }, "FenladexViewsV", DataContext.Current.FenladexModuleViewUsagesVFactory, new EntityField[] { FenladexModuleViewUsagesVFields.Current.viw_id }, "FenladexModuleViewUsagesV"));
             this.AddSafe("ViwToFenladexViewColumnsVUsingViwId", new EntityRelation("ViwToFenladexViewColumnsVUsingViwId", true, DataContext.Current.FenladexViewsVFactory, new EntityField[] { FenladexViewsVFields.Current.viw_id }, "FenladexViewsV", DataContext.Current.FenladexViewColumnsVFactory, new EntityField[] { FenladexViewColumnsVFields.Current.viw_id }, "FenladexViewColumnsV"));
             this.AddSafe("ViwToFenladexViewElementsVUsingViwId", new EntityRelation("ViwToFenladexViewElementsVUsingViwId", true, DataContext.Current.FenladexViewsVFactory, new EntityField[] { FenladexViewsVFields.Current.viw_id }, "FenladexViewsV", DataContext.Current.FenladexViewElementsVFactory, new EntityField[] { FenladexViewElementsVFields.Current.viw_id }, "FenladexViewElementsV"));
+            this.AddSafe("ViwFromFenladexModulesVUsingMdePeId", new EntityRelation("ViwFromFenladexModulesVUsingMdePeId", false, DataContext.Current.FenladexViewsVFactory, new EntityField[] { FenladexViewsVFields.Current.mde_pe_id }, "FenladexViewsV", DataContext.Current.FenladexModulesVFactory, new EntityField[] { FenladexModulesVFields.Current.mde_id }, "FenladexModulesV"));
         }
 
         public static FenladexViewsVRelations Current
@@ -62,5 +63,11 @@ namespace Draritix.Producer.Data
         /// </summary>
         [System.ComponentModel.Browsable(false)]
         public EntityRelation ViwToFenladexViewElementsVUsingViwId => this["ViwToFenladexViewElementsVUsingViwId"];
+
+        /// <summary>
+        /// The relation from FenladexViewsV to the FenladexModulesV row whose mde_id its mde_pe_id holds.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public EntityRelation ViwFromFenladexModulesVUsingMdePeId => this["ViwFromFenladexModulesVUsingMdePeId"];
     }
 }

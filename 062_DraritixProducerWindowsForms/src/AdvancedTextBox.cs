@@ -338,6 +338,24 @@ public class AdvancedTextBox : TextBox
     {
         return false;
     }
+
+    /// <summary>
+    /// The space above the box (the top of its margin).
+    /// </summary>
+    public int TopMargin
+    {
+        get => Margin.Top;
+        set => Margin = new Padding(Margin.Left, value, Margin.Right, Margin.Bottom);
+    }
+
+    /// <summary>
+    /// The space below the box (the bottom of its margin).
+    /// </summary>
+    public int BottomMargin
+    {
+        get => Margin.Bottom;
+        set => Margin = new Padding(Margin.Left, Margin.Top, Margin.Right, value);
+    }
 }
 
 /// <summary>

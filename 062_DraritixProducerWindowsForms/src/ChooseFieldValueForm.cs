@@ -191,10 +191,11 @@ namespace Draritix.Producer.Windows.Forms
           .GetQueryMetadata(
             owner,
             executionOptions,
-            tableName: listSource,
-            sqlQuery: listQuery,
+            sqlExecutionStep: null,
+            baseObject: listSource,
+            actionSql: listQuery,
             parameters: null,
-            outputFormat: null);
+            messageCode: null)?.Fields;
 
       // When no metadata comes back, the columns from an earlier call are kept unchanged.
       if (databaseColumnDefinitions != null)

@@ -3843,7 +3843,7 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
         if (e.Entity != null &&
             e.DatabaseColumn != null)
         {
-            _fieldChanged?.Invoke(this, new FieldChangedEventArgs<T1>(e.Owner, e.ExecutionOptions, e.Entity as T1, e.DatabaseColumn, e.Value));
+            _fieldChanged?.Invoke(this, new FieldChangedEventArgs<T1>(e.Entity as T1, e.DatabaseColumn, e.Value));
         }
     }
 

@@ -276,8 +276,7 @@ namespace Draritix.Producer.Windows.Forms
                         {
                             // The refresh is queued through BeginInvoke, so it runs later on the
                             // control's thread rather than inside the status-change notification.
-                            ExtensionMethods.BeginInvoke(
-                                this,
+                            BeginInvoke(
                                 new Action(
                                     () =>
                                     {
@@ -814,6 +813,14 @@ namespace Draritix.Producer.Windows.Forms
                     get { return DataContext.Current.Translations.fenladex_details_edit_no_controls_added; }
                 }
             }
+        }
+
+        /// <summary>
+        /// Hands the item's field changes on to the editor's FieldChanged subscribers.
+        /// </summary>
+        private void Item_FieldChanged(object sender, FieldChangedEventArgs e)
+        {
+            fieldChangedHandler?.Invoke(this, new FieldChangedEventArgs<E>(e.Entity as E, e.EntityField, e.Value));
         }
     }
 }

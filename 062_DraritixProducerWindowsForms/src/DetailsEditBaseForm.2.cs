@@ -118,7 +118,7 @@ public class DetailsEditBaseForm<T0, E, F, EF, R, EI, DB> : AdvancedForm, IDataS
     // 600x378, leaving 22 for the status strip. The buttons sit at y=350, OK at x=385 and Cancel
     // at x=495, so there is a 10-pixel gap between them. The editor is 345 high, which is 378
     // minus 23 for the button minus 10 for padding.
-    var clientSize = GetDesiredSize(owner, executionOptions);
+    var clientSize = GetDesiredSizeStatic(owner, executionOptions);
     var padding = 10;
     var buttonWidth = 100;
     var buttonMargin = 5;
@@ -844,4 +844,14 @@ public class DetailsEditBaseForm<T0, E, F, EF, R, EI, DB> : AdvancedForm, IDataS
   private Button BtnCancel;
 
   private bool _saving, _intialized, _undoingChanges, _removed;
+
+  /// <summary>Runs the add action now, and the remove action when the form is disposed.</summary>
+  private void RegisterEventHandler(Action add, Action remove)
+  {
+    add?.Invoke();
+    if (remove != null)
+    {
+      Disposed += (sender, e) => remove();
+    }
+  }
 }

@@ -623,4 +623,14 @@ namespace Draritix.Producer.Windows.Forms
         }
     }
 
+    /// <summary>
+    /// The text with the occurrences of a value from the given position on replaced (removed where the new value is null).
+    /// </summary>
+    internal static class ReplaceFromExtensions
+    {
+        internal static string Replace(this string text, string oldValue, string newValue, int startIndex)
+        {
+            return text.Substring(0, startIndex) + text.Substring(startIndex).Replace(oldValue, newValue ?? string.Empty);
+        }
+    }
 }

@@ -72,6 +72,15 @@ namespace Draritix.Producer.Windows.Forms
     {
     }
 
+    /// <summary>
+    /// The dataset row edit's form: a field of descriptions under the captions, and whether a change replaces the current
+    /// value; neither has a place in these options.
+    /// </summary>
+    public PicklistOptions(IFactory factory, DatabaseColumn displayField, DatabaseColumn valueField, DatabaseColumn descriptionField, GetQueryObjectEventHandler getQueryObject, QueryObject queryObject, Image emptyImage, bool replaceCurrentValue)
+      : this(factory, displayField, valueField, null, getQueryObject, queryObject, emptyImage)
+    {
+    }
+
     public GetFilterObjectEventHandler GetFilterObject { get; private set; }
     public FilterObject FilterObject { get; private set; }
   }

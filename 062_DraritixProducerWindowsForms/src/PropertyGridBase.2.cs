@@ -666,8 +666,6 @@ namespace Draritix.Producer.Windows.Forms
             // Copies position, labels and display flags of the source column, but presents it as a
             // 20-character text column with the "different values" caption and explanation.
             return new PropertyFieldDefinition(
-                ownerClass,
-                executionOptionsClass,
                 new DatabaseColumn(
                     ownerClass,
                     executionOptionsClass,
@@ -799,8 +797,7 @@ namespace Draritix.Producer.Windows.Forms
                     internalEntity = ((FactoryBase<T1, T0, EF, R>)Factory).FetchSingle(
                         ownerClass,
                         executionOptionsClass,
-                        qo,
-                        false);
+                        qo);
                 }
 
                 return internalEntity;

@@ -68,7 +68,7 @@ namespace Draritix.Producer.Windows.Forms
             bool allowView = UtilityBase.Current.IsUserPrivileged(Function, out allowEdit);
             AuditForm auditForm = new AuditForm();
 
-            auditForm.SetDataSource(Item, Factory, Function, allowView, allowEdit);
+            auditForm.SetDataSource(Item, Factory, Function, allowView, allowEdit, false, false, false);
             auditForm.Show(parentWindow);
         }
 

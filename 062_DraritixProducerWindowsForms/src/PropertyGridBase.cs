@@ -399,10 +399,10 @@ namespace Draritix.Producer.Windows.Forms
                  new EntityField(
                               old.EntityField.FieldId,
                               old.EntityField.FieldName,
-                              old.EntityField.EntityName,
-                              null, // Otherwise it starts using that intherhited entityname everywhere.
                               old.EntityField.FieldType,
-                              old.EntityField.RelatedMultiple,
+                              null, // Otherwise it starts using that intherhited entityname everywhere.
+                              old.EntityField.MaxLength,
+                              old.EntityField.FetchByDefault,
                               null,
                               null,
                               null,
@@ -620,7 +620,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     propertyGrid.Location = new Point(0, 0);
                     propertyGrid.Size = this.Size;
-                    propertyGrid.Anchor = EntityFieldCollection.AnchorStyles;
+                    propertyGrid.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top;
                     propertyGrid.AutoScroll = true;
                     propertyGrid.PropertySort = PropertySort.Categorized;
                     propertyGrid.TabStop = false;
@@ -721,7 +721,7 @@ namespace Draritix.Producer.Windows.Forms
                         auditButton.Click += delegate
                         {
                             AuditForm aF = new AuditForm();
-                            aF.SetDataSource(Item, Factory, function, allowView, allowEdit);
+                            aF.SetDataSource(Item, Factory, function, allowView, allowEdit, false, false, false);
                             aF.Show();
                         };
                         UtilityBase.Current.AddSeperatorIfNeeded(toolStrip);

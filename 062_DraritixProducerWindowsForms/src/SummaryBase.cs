@@ -388,7 +388,7 @@ public abstract partial class SummaryBase<C, E, F, EF, R> : AdvancedControl, IDo
     get
     {
       IGenericUIComponent tabControl = GetFirstOrDefaultTab();
-      return tabControl == null ? null : tabControl.IconMedium;
+      return tabControl == null ? null : tabControl.GetIconMedium(owner, executionOptions);
     }
   }
 
@@ -400,7 +400,7 @@ public abstract partial class SummaryBase<C, E, F, EF, R> : AdvancedControl, IDo
     get
     {
       IGenericUIComponent tabControl = GetFirstOrDefaultTab();
-      return tabControl == null ? null : tabControl.IconLarge;
+      return tabControl == null ? null : tabControl.GetIconLarge(owner, executionOptions);
     }
   }
 

@@ -392,6 +392,14 @@ namespace Draritix.Producer.Windows.Forms
             return false;
         }
 
+        /// <summary>
+        /// The same check over a relation's entity fields.
+        /// </summary>
+        private bool HasEmptyKeyField(EntityField[] targetFields, EntityField[] sourceFields, SummaryTabExplanation tabExplanation)
+        {
+            return HasEmptyKeyField(Array.ConvertAll(targetFields, field => (DatabaseColumn)field), Array.ConvertAll(sourceFields, field => (DatabaseColumn)field), tabExplanation);
+        }
+
         #region Initialization and deinitialization of controls
 
         private readonly List<SummaryTabExplanation> _tabExplanations = new List<SummaryTabExplanation>();

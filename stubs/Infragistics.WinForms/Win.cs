@@ -433,5 +433,13 @@ namespace Infragistics.Win
         }
 
         public void Dispose() => toolTip.Dispose();
+
+        /// <summary>The size the tip needs: its title over its text, with its margins.</summary>
+        public Size CalcRequiredSize()
+        {
+            Size text = TextRenderer.MeasureText(ToolTipText ?? "", SystemFonts.StatusFont);
+            Size title = TextRenderer.MeasureText(ToolTipTitle ?? "", SystemFonts.CaptionFont);
+            return new Size(Math.Max(text.Width, title.Width) + LeftMargin + RightMargin, text.Height + title.Height + TopMargin + BottomMargin);
+        }
     }
 }
