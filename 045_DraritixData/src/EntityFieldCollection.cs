@@ -407,6 +407,11 @@ namespace Draritix.Data
         /// </summary>
         public virtual List<EntityField> PkFields => new List<EntityField> { PK };
 
+        /// <summary>
+        /// The name of the entity, as the functions (privileges) of its screens name it: its table name in lower case.
+        /// </summary>
+        public virtual string Name => TableName?.ToLowerInvariant();
+
         #endregion
     }
 }

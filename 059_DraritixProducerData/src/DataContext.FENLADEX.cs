@@ -1351,5 +1351,20 @@ namespace Draritix.Producer.Data
             return base.MapTableNameToFactory(tableName);
       }
     }
+
+    /// <summary>
+    /// The filters of the interactions that do not depend on a row.
+    /// </summary>
+    public FilterFactory<FenladexInteractionsVFields> FenladexInteractionsVFilterFactory => new FilterFactory<FenladexInteractionsVFields>(FenladexInteractionsVFields.Current);
+
+    /// <summary>
+    /// The filters of the server pages that do not depend on a row.
+    /// </summary>
+    public FilterFactory<FenladexServerPagesVFields> FenladexServerPagesVFilterFactory => new FilterFactory<FenladexServerPagesVFields>(FenladexServerPagesVFields.Current);
+
+    /// <summary>
+    /// The filters of the transactions that do not depend on a row.
+    /// </summary>
+    public FilterFactory<FenladexTransactionsVFields> FenladexTransactionsVFilterFactory => new FilterFactory<FenladexTransactionsVFields>(FenladexTransactionsVFields.Current);
   }
 }

@@ -687,5 +687,10 @@ namespace Draritix.Producer.Data
         {
             get { return ((Dictionary<string, EntityField>)Current)["viw_updated_in"]; }
         }
+
+        public EntityField viw_number_rows
+        {
+            get { return ((Dictionary<string, EntityField>)Current)["viw_number_rows"]; }
+        }
     }
 }

@@ -131,6 +131,15 @@ namespace Draritix.Producer.Windows.Forms
 		}
 
         /// <summary>
+        /// The older summaries' form of AddCollection, with the menu that the summary shows for the entry (as AddEntity's).
+        /// </summary>
+        public DataSourceableEntity<C, E, F, EF, R> AddCollection<T>(CheckTabShowEventHandler checkTabShow, CustomDataSourceEventHandler<C, E, F, EF, R> customDataSource, bool isDefault, SummaryMenuStyle menuStyle)
+            where T : IDataSourceEntityToCollection<C, E, F, EF, R>
+        {
+            return AddCollection<T>(checkTabShow, customDataSource, isDefault);
+        }
+
+        /// <summary>
         /// Requires a relation and a list control (IListBase). Used for relations that lead to many
         /// rows.
         /// </summary>

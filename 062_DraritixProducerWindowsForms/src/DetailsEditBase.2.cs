@@ -485,7 +485,7 @@ namespace Draritix.Producer.Windows.Forms
                                 TextWithButtonOptions textWithButtonOptions = selectorHandler.textWithButtonOptions;
 
                                 var textWithButton = new TextWithButton(
-                                    cellDefinition.DatabaseColumn.MaxLength, Item, cellDefinition.DatabaseColumn, textWithButtonOptions.ReferenceFactory,
+                                    cellDefinition.DatabaseColumn.MaximumLengthCharacters ?? 0, Item, cellDefinition.DatabaseColumn, textWithButtonOptions.ReferenceFactory,
                                     textWithButtonOptions.ReferenceImageField, textWithButtonOptions.ReferenceLabelField, textWithButtonOptions.LabelField,
                                     textWithButtonOptions.ImageEntityField, textWithButtonOptions.EmptyImage, textWithButtonOptions.CouldNotFindImage,
                                     textWithButtonOptions.ReferenceField, new Action<TextWithButton>(selectorHandler.OpenDefaultSelector)

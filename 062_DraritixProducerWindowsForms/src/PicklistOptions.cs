@@ -81,7 +81,32 @@ namespace Draritix.Producer.Windows.Forms
     {
     }
 
+    /// <summary>
+    /// The view edit's form: how the pick list completes what the user types, last.
+    /// </summary>
+    public PicklistOptions(IFactory factory, DatabaseColumn displayField, DatabaseColumn valueField, DatabaseColumn imageField, GetQueryObjectEventHandler getQueryObject, QueryObject queryObject, Image emptyImage, DataPickListDataAutoCompleteMode autoCompleteMode)
+      : this(factory, displayField, valueField, imageField, getQueryObject, queryObject, emptyImage)
+    {
+      AutoCompleteMode = autoCompleteMode;
+    }
+
+    /// <summary>
+    /// How the pick list completes what the user types.
+    /// </summary>
+    public DataPickListDataAutoCompleteMode AutoCompleteMode { get; private set; }
+
     public GetFilterObjectEventHandler GetFilterObject { get; private set; }
     public FilterObject FilterObject { get; private set; }
+  }
+
+  /// <summary>
+  /// How a pick list completes what the user types.
+  /// </summary>
+  public enum DataPickListDataAutoCompleteMode
+  {
+    /// <summary>
+    /// Offers the matching items while typing, without forcing a pick.
+    /// </summary>
+    Suggest
   }
 }

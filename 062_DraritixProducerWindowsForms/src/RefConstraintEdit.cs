@@ -222,5 +222,13 @@ namespace Draritix.Producer.Windows.Forms
                 return global::Draritix.Producer.Windows.Forms.Properties.Resources.frm_rct_all;
                 }
             }
+
+        /// <summary>
+        /// The tags of this editor: ROOT, the function of the relations (reference constraints) whose privilege it checks.
+        /// </summary>
+        private static class Tag
+        {
+            internal const string ROOT = "fenladex_ref_constraints_v";
         }
+    }
     }

@@ -797,5 +797,15 @@ namespace Draritix.Producer.Windows.Forms
                     );
             }
         }
+
+        /// <summary>
+        /// Whether a reported exception leaves the method: it does not, the grid goes on without it.
+        /// </summary>
+        private const bool RethrowException = false;
+
+        /// <summary>
+        /// Whether a reported exception is shown to the user.
+        /// </summary>
+        private const bool ExceptionMessageBox = true;
     }
 }
