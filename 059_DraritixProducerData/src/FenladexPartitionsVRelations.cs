@@ -12,7 +12,6 @@ namespace Draritix.Producer.Data
         private FenladexPartitionsVRelations()
             : base()
         {
-            this.AddSafe("PtnToFenladexPartitionUsersVUsingPtnId", new EntityRelation("PtnToFenladexPartitionUsersVUsingPtnId", true, DataContext.Current.FenladexPartitionsVFactory, new EntityField[] { FenladexPartitionsVFields.Current.PartitionId }, "FenladexPartitionsV", DataContext.Current.FenladexPartitionUsersVFactory, new EntityField[] { FenladexPartitionUsersVFields.Current.ptn_id }, "FenladexPartitionUsersV"));
         }
 
         public static FenladexPartitionsVRelations Current
@@ -27,11 +26,5 @@ namespace Draritix.Producer.Data
                 return current;
             }
         }
-
-        /// <summary>
-        /// The relation from FenladexPartitionsV to the FenladexPartitionUsersV rows that hold its ptn_id.
-        /// </summary>
-        [System.ComponentModel.Browsable(false)]
-        public EntityRelation PtnToFenladexPartitionUsersVUsingPtnId => this["PtnToFenladexPartitionUsersVUsingPtnId"];
     }
 }

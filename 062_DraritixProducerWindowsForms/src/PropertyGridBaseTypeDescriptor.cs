@@ -6,15 +6,9 @@ using Draritix.Data;
 
 namespace Draritix.Producer.Windows.Forms
 {
-    public class PropertyGridBaseTypeDescriptor<C, E, F, EF, R, EI> : ICustomTypeDescriptor
-        where C : EntityCollectionBase<E>, new()
-        where E : EntityBase
-        where F : FactoryBase<E, C, EF, R>, new()
-        where EF : EntityFieldCollection
-        where R : RelationCollection
-        where EI : EntityInformation<E>, new()
+    public class PropertyGridBaseTypeDescriptor : ICustomTypeDescriptor
     {
-        private PropertyGridBase<C, E, F, EF, R, EI> _propertyGridBase;
+        private IPropertyGridBaseDescribed _propertyGridBase;
         private readonly Draritix.Basics.GlobalState _globalState;
         private readonly Draritix.Basics.ExecutionOptions _executionOptions;
 
@@ -22,7 +16,7 @@ namespace Draritix.Producer.Windows.Forms
         /// The owner state and execution options are passed on to every field descriptor and to
         /// field value reads.
         /// </summary>
-        public PropertyGridBaseTypeDescriptor(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions , PropertyGridBase<C, E, F, EF, R, EI> propertyGridBase)
+        public PropertyGridBaseTypeDescriptor(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions , IPropertyGridBaseDescribed propertyGridBase)
         {
             _globalState = owner;
             _executionOptions = executionOptions;
@@ -142,5 +136,63 @@ namespace Draritix.Producer.Windows.Forms
             // Property reads go through this descriptor, not the underlying item.
             return this;
         }
+    }
+
+    /// <summary>
+    /// What the type descriptor reads of the property grid that shows it: both generations of the grid hold it.
+    /// </summary>
+    public interface IPropertyGridBaseDescribed : IPropertyGridBase
+    {
+        PropertyCategoryDefinitionCollection CellDefinitions { get; }
+
+        bool[] PropertyDifference { get; }
+
+        PropertyGrid PropertyGrid { get; }
+    }
+
+    /// <summary>
+    /// The type descriptor of the newer property grid.
+    /// </summary>
+    public class PropertyGridBaseTypeDescriptor<C, E, F, EF, R, EI> : PropertyGridBaseTypeDescriptor
+        where C : EntityCollectionBase<E>, new()
+        where E : EntityBase
+        where F : FactoryBase<E, C, EF, R>, new()
+        where EF : EntityFieldCollection
+        where R : RelationCollection
+        where EI : EntityInformation<E>, new()
+    {
+        public PropertyGridBaseTypeDescriptor(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, PropertyGridBase<C, E, F, EF, R, EI> propertyGridBase)
+            : base(owner, executionOptions, propertyGridBase)
+        {
+        }
+    }
+
+    /// <summary>
+    /// The type descriptor of the older property grid, under the state of the grid's window.
+    /// </summary>
+    public class PropertyGridBaseTypeDescriptor<C, E, F, EF, R> : PropertyGridBaseTypeDescriptor
+        where C : EntityCollectionBase<E>
+        where E : EntityBase
+        where F : FactoryBase<E, C, EF, R>, new()
+        where EF : EntityFieldCollection
+        where R : RelationCollection
+    {
+        public PropertyGridBaseTypeDescriptor(PropertyGridBase<C, E, F, EF, R> propertyGridBase)
+            : this(Draritix.Basics.GlobalState.ForWinForms(propertyGridBase, nameof(PropertyGridBaseTypeDescriptor)), propertyGridBase)
+        {
+        }
+
+        private PropertyGridBaseTypeDescriptor(Draritix.Basics.GlobalState owner, PropertyGridBase<C, E, F, EF, R> propertyGridBase)
+            : base(owner, ProducerExecutionOptions.GetExecutionOptions(owner, null), propertyGridBase)
+        {
+        }
+    }
+
+    public abstract partial class PropertyGridBase<T0, T1, T2, EF, R, EI> : IPropertyGridBaseDescribed
+    {
+    }
+
+    public abstract partial class PropertyGridBase<C, E, F, EF, R> : IPropertyGridBaseDescribed
+    {
     }
 }

@@ -142,4 +142,16 @@ namespace Draritix.Producer.Windows.Forms
 		    }
 		}
 	}
+
+	/// <summary>
+	/// The fixed labels that the screens name their functions by: a number and the label's texts, of which the first is
+	/// its name.
+	/// </summary>
+	internal static class FixedLabelExtensions
+	{
+		extension(Label)
+		{
+			public static string Fixed(int number, string name, params string[] texts) => name;
+		}
+	}
 }

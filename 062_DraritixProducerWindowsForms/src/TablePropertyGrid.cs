@@ -22,7 +22,7 @@ namespace Draritix.Producer.Windows.Forms
       // Every field below goes into this one general category, whose caption comes from the
       // translation keys.
       PropertyCategoryDefinition generalCategory = 
-        cellDefinitions.Add(nameof(FenladexResultset), DataContext.Current.TranslationKeys.fenladex_general);
+        cellDefinitions.Add("FenladexResultset", DataContext.Current.TranslationKeys.fenladex_general);
 
       // This field is resolved through the application picklist factory, with its label and code
       // fields passed alongside, so the panel can show a label for the stored code.

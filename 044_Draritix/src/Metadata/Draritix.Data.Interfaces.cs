@@ -136,10 +136,6 @@ namespace Draritix.Data {
     global::Draritix.Data.IEntityCollection FetchMulti(global::Draritix.Data.FilterObject filterObject, bool fetchCountFirst = false, int pagingSteps = 0, bool fetchCount = true);
     int Update(global::Draritix.Data.FilterObject filterObject, global::Draritix.Data.IEntity entityObject);
     global::Draritix.Data.IEntity Insert(global::Draritix.Data.IEntity entityObject);
-    /// <summary>
-    /// The entities that a query object selects.
-    /// </summary>
-    global::Draritix.Data.IEntityCollection FetchMulti(global::Draritix.Basics.GlobalState owner, global::Draritix.Basics.ExecutionOptions executionOptions, global::Draritix.Data.QueryObject queryObject, bool fetchCountFirst = false, int pagingSteps = 0, bool fetchCount = true);
   }
   public interface IFactory<E, C, F, R> : global::Draritix.Data.IFactory
     where E : IEntity

@@ -378,11 +378,6 @@ namespace Draritix.Data
             return (IEntityCollection)FetchMulti(filterObject, fetchCountFirst, pagingSteps, fetchCount);
         }
 
-        IEntityCollection IFactory.FetchMulti(GlobalState owner, ExecutionOptions executionOptions, QueryObject queryObject, bool fetchCountFirst, int pagingSteps, bool fetchCount)
-        {
-            return (IEntityCollection)FetchMulti(owner, executionOptions, queryObject, fetchCountFirst, pagingSteps, fetchCount);
-        }
-
         /// <summary>
         /// The non-generic Update never passes updateAllAllowed, so callers through IFactory cannot
         /// update with an empty filter.
