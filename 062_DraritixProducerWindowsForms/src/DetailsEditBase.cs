@@ -276,8 +276,7 @@ namespace Draritix.Producer.Windows.Forms
                         {
                             // The refresh is queued through BeginInvoke, so it runs later on the
                             // control's thread rather than inside the status-change notification.
-                            ExtensionMethods.BeginInvoke(
-                                this,
+                            BeginInvoke(
                                 new Action(
                                     () =>
                                     {
@@ -414,7 +413,7 @@ namespace Draritix.Producer.Windows.Forms
         {
             // This fails when the control was built without cell definitions, because
             // cellDefinitions is then null.
-            return cellDefinitions.GetFields();
+            return cellDefinitions.GetFields().ConvertAll(column => (EntityField)column);
         }
 
         #endregion Properties
@@ -801,5 +800,27 @@ namespace Draritix.Producer.Windows.Forms
         }
 
         #endregion Operational
+
+        /// <summary>
+        /// The editor's own texts, read from the repository's translations.
+        /// </summary>
+        private static class Resources
+        {
+            internal static class Localization
+            {
+                internal static string DetailsEdit_noControlsAdded
+                {
+                    get { return DataContext.Current.Translations.fenladex_details_edit_no_controls_added; }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Hands the item's field changes on to the editor's FieldChanged subscribers.
+        /// </summary>
+        private void Item_FieldChanged(object sender, FieldChangedEventArgs e)
+        {
+            fieldChangedHandler?.Invoke(this, new FieldChangedEventArgs<E>(e.Entity as E, e.EntityField, e.Value));
+        }
     }
 }
