@@ -3779,6 +3779,7 @@ namespace Draritix.Producer.Data
         public string fenladex_additional_information
         {
             get { return GetTranslation("fenladex_additional_information"); }
+        }
 
         public string fenladex_details_edit_no_controls_added
         {
