@@ -403,6 +403,11 @@ namespace Draritix.Data
         public string FullQualifiedName => GetFullQualifiedName(null, null);
 
         /// <summary>
+        /// Full qualified name of the time travel entity.
+        /// </summary>
+        public string FullQualifiedTimeTravelName => TimeTravelTableName;
+
+        /// <summary>
         /// The primary key fields: the surrogate primary key.
         /// </summary>
         public virtual List<EntityField> PkFields => new List<EntityField> { PK };

@@ -58,7 +58,7 @@ namespace Draritix.Producer.Windows.Forms
             bool? flag = EmbeddedDataReader.ReadInt32(flagKey) != 0;
 
             // The stored integer is passed on as the field options with no conversion or check.
-            return column.Add(field, noText, noText, noText, (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(optionsKey), noSize, noSize, noText, noText, noContentHandler, noDataSourceHandler == null ? (Func<System.Collections.Generic.IEnumerable<object>>)null : () => noDataSourceHandler(column, EventArgs.Empty), flag, noLabelPrefixImageType, componentOptions);
+            return column.Add(field, noText, noText, noText, (DetailsEditFieldOptions)EmbeddedDataReader.ReadInt32(optionsKey), noSize, noSize, noText, noText, noContentHandler, noDataSourceHandler, flag, noLabelPrefixImageType, componentOptions);
         }
 
         /// <summary>

@@ -259,8 +259,7 @@ namespace Draritix.Producer.Windows.Forms.Details
                 bool isRethrow = UtilityBase.Current.HandleUnexpectedException(ex,
                                                                                 false,
                                                                                 null,
-                                                                                false,
-                                                                                Promotion.OuterTable);
+                                                                                false);
 
                 if (isRethrow)
                     {
