@@ -1,0 +1,86 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using Draritix.Producer.QueryTool;
+using Draritix.Producer.Windows.Forms;
+
+namespace Draritix.Producer.QueryTool.Check
+{
+    /// <summary>
+    /// Runs the Query Tool's start as the program does: its Main with the command line. The start stops where Mono
+    /// loads the utility (062's UtilityBase names WPF's ImageSource, which Mono does not have); the checks take what the
+    /// start did before that point. Prints each check and
+    /// "N passed, N failed".
+    /// </summary>
+    public static class Program
+    {
+        private static int passed;
+        private static int failed;
+
+        [STAThread]
+        public static int Main()
+        {
+            string folder = Path.GetDirectoryName(typeof(CommandLineOptions).Assembly.Location);
+
+            // An unknown option: the program itself, in a process of its own, writes the usage and ends with 6.
+            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "Draritix.Producer.QueryTool.exe") + "\" /nonsense")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            };
+            using (Process process = Process.Start(start))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                Check(process.ExitCode == 6 && output.Contains("/script=<file>") && output.Contains("/exitafterexecute"),
+                      $"an unknown option gives the usage and exit code {process.ExitCode}");
+            }
+
+            string script = Path.Combine(Path.GetTempPath(), "querytool-check-" + Guid.NewGuid().ToString("N") + ".sql");
+            File.WriteAllText(script, "select 1 as x");
+            try
+            {
+                Exception stop = RunMain("/script=" + script, "/exitafterexecute");
+                Check(stop is TypeLoadException && stop.Message.Contains("UtilityBase"),
+                      "the start stops where Mono loads the utility: " + stop?.GetType().Name);
+                Check(StartupWork.ExitAfterExecute && StartupWork.Take() == "select 1 as x",
+                      "/script= with /exitafterexecute hands the file's statements to the query window, which closes after them");
+
+                RunMain("/execute=select 2 as y", "/script=" + script);
+                Check(!StartupWork.ExitAfterExecute && StartupWork.Take() == "select 2 as y",
+                      "/execute= goes before /script=, and without /exitafterexecute the window stays");
+            }
+            finally
+            {
+                File.Delete(script);
+            }
+
+            Console.WriteLine($"{passed} passed, {failed} failed");
+            return failed == 0 ? 0 : 1;
+        }
+
+        /// <summary>
+        /// Runs the program's Main with the arguments and returns the error at which the start stopped.
+        /// </summary>
+        private static Exception RunMain(params string[] args)
+        {
+            MethodInfo main = typeof(CommandLineOptions).Assembly.EntryPoint;
+            try
+            {
+                main.Invoke(null, new object[] { args });
+                return null;
+            }
+            catch (TargetInvocationException exception)
+            {
+                return exception.InnerException;
+            }
+        }
+
+        private static void Check(bool condition, string what)
+        {
+            Console.WriteLine((condition ? "ok: " : "FAILED: ") + what);
+            if (condition) passed++; else failed++;
+        }
+    }
+}
