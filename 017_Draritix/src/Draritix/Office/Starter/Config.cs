@@ -121,7 +121,7 @@ namespace Draritix.Office.Starter
             string      messageCode,
             DateTime? logTime = null  /* defaults to UTC now when null */,
             string      naturalKey = null,
-            int?        durationMs = null,
+            int?        duration = null,
             long?       quantity   = null,
             // Extended context:
             string   providerName  = null,
@@ -137,7 +137,7 @@ namespace Draritix.Office.Starter
                 messageCode,
                 logTime,
                 naturalKey,
-                durationMs,
+                duration,
                 quantity,
                 providerName,
                 tableName,

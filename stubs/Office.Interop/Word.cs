@@ -1,0 +1,360 @@
+// Stand-in for the Word host's interop types (Microsoft.Office.Interop.Word), its document properties
+// (Microsoft.Office.Core) and the Office tools' Word factory (Microsoft.Office.Tools.Word): a document held in memory (its
+// text by section with headers and footers, its custom XML parts, its custom properties and save format), which a small
+// host program opens and hands to the add-in as Word would; no Word window or file format stands behind them.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+
+namespace Microsoft.Office.Core
+{
+    /// <summary>
+    /// A custom property of a document.
+    /// </summary>
+    public class DocumentProperty
+    {
+        public string Name { get; set; }
+        public object Value { get; set; }
+    }
+
+    public enum MsoDocProperties
+    {
+        msoPropertyTypeNumber = 1,
+        msoPropertyTypeBoolean = 2,
+        msoPropertyTypeDate = 3,
+        msoPropertyTypeString = 4,
+        msoPropertyTypeFloat = 5
+    }
+
+    /// <summary>
+    /// The custom properties of a document, by name.
+    /// </summary>
+    public class DocumentProperties : IEnumerable
+    {
+        private readonly List<DocumentProperty> _properties = new List<DocumentProperty>();
+
+        public int Count => _properties.Count;
+
+        public DocumentProperty this[object nameOrIndex]
+            => nameOrIndex is int index
+                ? _properties[index - 1]
+                : _properties.FirstOrDefault(p => string.Equals(p.Name, (string)nameOrIndex, StringComparison.OrdinalIgnoreCase))
+                  ?? throw new ArgumentException("The document has no property '" + nameOrIndex + "'.");
+
+        public DocumentProperty Add(string name, bool linkToContent, object type, object value, object linkSource = null)
+        {
+            var property = new DocumentProperty { Name = name, Value = value };
+            _properties.Add(property);
+            return property;
+        }
+
+        public IEnumerator GetEnumerator() => _properties.GetEnumerator();
+    }
+
+    /// <summary>
+    /// An XML part stored in a document, found back by its id.
+    /// </summary>
+    public class CustomXMLPart
+    {
+        internal CustomXMLPart(string xml)
+        {
+            Load(xml);
+        }
+
+        public string Id { get; } = "{" + Guid.NewGuid().ToString().ToUpperInvariant() + "}";
+
+        public string XML { get; private set; }
+
+        public string NamespaceURI => XDocument.Parse(XML).Root.Name.NamespaceName;
+
+        public bool Load(string xml)
+        {
+            XDocument.Parse(xml);
+            XML = xml;
+            return true;
+        }
+
+        public bool LoadXML(string xml) => Load(xml);
+
+        public void Delete()
+        {
+            Parts?.Remove(this);
+        }
+
+        internal CustomXMLParts Parts { get; set; }
+    }
+
+    public class CustomXMLParts : IEnumerable<CustomXMLPart>
+    {
+        private readonly List<CustomXMLPart> _parts = new List<CustomXMLPart>();
+
+        public int Count => _parts.Count;
+
+        public CustomXMLPart Add(string xml = null, object schemaCollection = null)
+        {
+            var part = new CustomXMLPart(xml) { Parts = this };
+            _parts.Add(part);
+            return part;
+        }
+
+        public CustomXMLPart SelectByID(string id) => _parts.FirstOrDefault(p => p.Id == id);
+
+        internal void Remove(CustomXMLPart part) => _parts.Remove(part);
+
+        public IEnumerator<CustomXMLPart> GetEnumerator() => _parts.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+}
+
+namespace Microsoft.Office.Interop.Word
+{
+    using Microsoft.Office.Core;
+
+    public enum WdSaveFormat
+    {
+        wdFormatDocument = 0,
+        wdFormatTemplate = 1,
+        wdFormatText = 2,
+        wdFormatTextLineBreaks = 3,
+        wdFormatDOSText = 4,
+        wdFormatDOSTextLineBreaks = 5,
+        wdFormatRTF = 6,
+        wdFormatUnicodeText = 7,
+        wdFormatHTML = 8,
+        wdFormatWebArchive = 9,
+        wdFormatFilteredHTML = 10,
+        wdFormatXML = 11,
+        wdFormatXMLDocument = 12,
+        wdFormatXMLDocumentMacroEnabled = 13,
+        wdFormatXMLTemplate = 14,
+        wdFormatXMLTemplateMacroEnabled = 15,
+        wdFormatDocumentDefault = 16,
+        wdFormatPDF = 17,
+        wdFormatXPS = 18,
+        wdFormatFlatXML = 19,
+        wdFormatFlatXMLMacroEnabled = 20,
+        wdFormatFlatXMLTemplate = 21,
+        wdFormatFlatXMLTemplateMacroEnabled = 22,
+        wdFormatOpenDocumentText = 23
+    }
+
+    public enum WdHeaderFooterIndex
+    {
+        wdHeaderFooterPrimary = 1,
+        wdHeaderFooterFirstPage = 2,
+        wdHeaderFooterEvenPages = 3
+    }
+
+    /// <summary>
+    /// A stretch of text of a document, a header or a footer.
+    /// </summary>
+    public class Range
+    {
+        public string Text { get; set; } = string.Empty;
+    }
+
+    public class HeaderFooter
+    {
+        public Range Range { get; } = new Range();
+        public bool Exists { get; set; } = true;
+    }
+
+    public class HeadersFooters
+    {
+        private readonly Dictionary<WdHeaderFooterIndex, HeaderFooter> _items = new Dictionary<WdHeaderFooterIndex, HeaderFooter>();
+
+        public HeaderFooter this[WdHeaderFooterIndex index]
+        {
+            get
+            {
+                if (!_items.TryGetValue(index, out var item))
+                {
+                    item = new HeaderFooter();
+                    _items[index] = item;
+                }
+
+                return item;
+            }
+        }
+    }
+
+    public class Section
+    {
+        public Range Range { get; } = new Range();
+        public HeadersFooters Headers { get; } = new HeadersFooters();
+        public HeadersFooters Footers { get; } = new HeadersFooters();
+    }
+
+    public class Sections : IEnumerable<Section>
+    {
+        private readonly List<Section> _sections = new List<Section> { new Section() };
+
+        public int Count => _sections.Count;
+
+        /// <summary>
+        /// A section by its number, counted from 1 as Word does.
+        /// </summary>
+        public Section this[int index] => _sections[index - 1];
+
+        public Section Add()
+        {
+            var section = new Section();
+            _sections.Add(section);
+            return section;
+        }
+
+        public IEnumerator<Section> GetEnumerator() => _sections.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    /// <summary>
+    /// A document held in memory: its sections' text with headers and footers, custom XML parts and custom properties.
+    /// Saving records the name and format; no file is written.
+    /// </summary>
+    public class Document
+    {
+        public string Name { get; set; }
+        public string FullName { get; set; }
+        public string Path { get; set; } = string.Empty;
+        public int SaveFormat { get; set; } = (int)WdSaveFormat.wdFormatXMLDocument;
+        public bool Saved { get; set; } = true;
+        public Sections Sections { get; } = new Sections();
+        public CustomXMLParts CustomXMLParts { get; } = new CustomXMLParts();
+        public object CustomDocumentProperties { get; } = new DocumentProperties();
+
+        /// <summary>
+        /// The text of the whole document, its sections' texts one after the other.
+        /// </summary>
+        public Range Content => new Range { Text = string.Concat(Sections.Select(s => s.Range.Text)) };
+
+        public void SaveAs2(object fileName, object fileFormat = null)
+        {
+            FullName = (string)fileName;
+            Name = System.IO.Path.GetFileName(FullName);
+            Path = System.IO.Path.GetDirectoryName(FullName);
+            if (fileFormat != null)
+            {
+                SaveFormat = Convert.ToInt32(fileFormat);
+            }
+
+            Saved = true;
+        }
+    }
+
+    public delegate void ApplicationEvents4_DocumentOpenEventHandler(Document doc);
+    public delegate void ApplicationEvents4_DocumentBeforeCloseEventHandler(Document doc, ref bool cancel);
+    public delegate void ApplicationEvents4_WindowActivateEventHandler(Document doc, Window wn);
+    public delegate void ApplicationEvents4_WindowDeactivateEventHandler(Document doc, Window wn);
+
+    public class Window
+    {
+    }
+
+    public class Documents : IEnumerable<Document>
+    {
+        private readonly Application _application;
+        private readonly List<Document> _documents = new List<Document>();
+
+        internal Documents(Application application)
+        {
+            _application = application;
+        }
+
+        public int Count => _documents.Count;
+
+        public Document Add()
+        {
+            var document = new Document { Name = "Document" + (_documents.Count + 1) };
+            document.FullName = document.Name;
+            _application.Open(document);
+            return document;
+        }
+
+        internal void Attach(Document document) => _documents.Add(document);
+
+        internal void Detach(Document document) => _documents.Remove(document);
+
+        public IEnumerator<Document> GetEnumerator() => _documents.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    /// <summary>
+    /// The running host: its open documents, the active one, and the events it raises to the add-in when a document is
+    /// opened, activated or closed.
+    /// </summary>
+    public class Application
+    {
+        public Application()
+        {
+            Documents = new Documents(this);
+        }
+
+        public Documents Documents { get; }
+        public Document ActiveDocument { get; private set; }
+        public bool ScreenUpdating { get; set; } = true;
+        public string Version => "16.0";
+
+        public event ApplicationEvents4_DocumentOpenEventHandler DocumentOpen;
+        public event ApplicationEvents4_DocumentBeforeCloseEventHandler DocumentBeforeClose;
+        public event ApplicationEvents4_WindowActivateEventHandler WindowActivate;
+        public event ApplicationEvents4_WindowDeactivateEventHandler WindowDeactivate;
+
+        /// <summary>
+        /// Opens a document held in memory, as Word does with a file: it becomes the active document.
+        /// </summary>
+        public void Open(Document document)
+        {
+            Documents.Attach(document);
+            DocumentOpen?.Invoke(document);
+            Activate(document);
+        }
+
+        public void Activate(Document document)
+        {
+            var window = new Window();
+            if (ActiveDocument != null && ActiveDocument != document)
+            {
+                WindowDeactivate?.Invoke(ActiveDocument, window);
+            }
+
+            ActiveDocument = document;
+            WindowActivate?.Invoke(document, window);
+        }
+
+        /// <summary>
+        /// Closes a document unless the add-in cancels it.
+        /// </summary>
+        public bool Close(Document document)
+        {
+            bool cancel = false;
+            DocumentBeforeClose?.Invoke(document, ref cancel);
+            if (!cancel)
+            {
+                Documents.Detach(document);
+                if (ActiveDocument == document)
+                {
+                    ActiveDocument = Documents.LastOrDefault();
+                }
+            }
+
+            return !cancel;
+        }
+    }
+}
+
+namespace Microsoft.Office.Tools.Word
+{
+    /// <summary>
+    /// What Word hands the add-in to create its ribbons and task panes with.
+    /// </summary>
+    public class ApplicationFactory : Microsoft.Office.Tools.Factory
+    {
+        public CustomTaskPaneCollection CreateCustomTaskPaneCollection(object host, object hostItem, string primaryCookie, string identifier, object containerComponent)
+            => new CustomTaskPaneCollection();
+    }
+}

@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Microsoft.Office.Interop.Word;
+using Microsoft.Office.Tools;
+using Microsoft.Office.Tools.Ribbon;
+using Word.Host;
+
+namespace Draritix.Office.Starter.Check
+{
+    /// <summary>
+    /// Lays out an installation as Office finds it (the starter with its startup.json in "starter", the add-in in "addin"),
+    /// has the Word host's stand-in load the starter, and checks that the add-in named in startup.json is started with the
+    /// host's Application, hands over its ribbon and gets the shutdown; and that the starter refuses without a
+    /// startup.json. Prints each check and "N passed, N failed".
+    /// </summary>
+    public static class Program
+    {
+        private const string StarterType = "Draritix.Office.Starter.ThisAddIn";
+
+        public static int Main()
+        {
+            int passed = 0, failed = 0;
+            void Check(bool condition, string what)
+            {
+                Console.WriteLine((condition ? "PASS " : "FAIL ") + what);
+                if (condition)
+                {
+                    passed++;
+                }
+                else
+                {
+                    failed++;
+                }
+            }
+
+            string binDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            string root = Path.Combine(Path.GetTempPath(), "office-starter-check-" + Guid.NewGuid().ToString("N"));
+            string starter = Path.Combine(root, "starter");
+            string addIn = Path.Combine(root, "addin");
+            Directory.CreateDirectory(starter);
+            Directory.CreateDirectory(addIn);
+            foreach (string file in new[] { "Draritix.Office.Starter.dll", "Newtonsoft.Json.dll" })
+            {
+                File.Copy(Path.Combine(binDirectory, file), Path.Combine(starter, file));
+            }
+
+            // The add-in is this program's assembly, as the add-in folder holds it.
+            File.Copy(Assembly.GetExecutingAssembly().Location, Path.Combine(addIn, "Draritix.Office.Starter.Check.dll"));
+
+            // Without startup.json the starter stops before it loads anything.
+            WordHost host = WordHost.Create(starter);
+            string refusal = null;
+            try
+            {
+                host.Load("Draritix.Office.Starter", StarterType);
+            }
+            catch (Exception e)
+            {
+                refusal = e.Message;
+            }
+
+            Check(refusal != null && refusal.Contains("OfficeStarterException: Can't find VSTO Office starter configuration file"),
+                  "without startup.json the starter refuses to start");
+
+            File.WriteAllText(Path.Combine(starter, "startup.json"),
+                "{ \"AddInAssemblyName\": \"Draritix.Office.Starter.Check\", \"AddInTypeName\": \"" + typeof(CheckAddIn).FullName
+                + "\", \"AddInRibbonTypeName\": \"" + typeof(CheckRibbon).FullName + "\", \"ProductName\": \"Starter check\" }");
+            host = WordHost.Create(starter);
+            host.Load("Draritix.Office.Starter", StarterType);
+            Check(host.DocumentNames.Contains(CheckAddIn.DocumentName),
+                  "the add-in named in startup.json starts with the host's Application: " + string.Join(", ", host.DocumentNames));
+            Check(host.RibbonTypes.SequenceEqual(new[] { typeof(CheckRibbon).FullName }),
+                  "the starter hands the host the add-in's ribbon type named in startup.json: " + string.Join(", ", host.RibbonTypes));
+
+            host.Shutdown();
+            Check(File.Exists(Path.Combine(addIn, CheckAddIn.ShutdownMark)), "the starter forwards the host's shutdown to the add-in");
+
+            Directory.Delete(root, true);
+            Console.WriteLine($"{passed} passed, {failed} failed");
+            return failed == 0 ? 0 : 1;
+        }
+    }
+
+    /// <summary>
+    /// The add-in that the check's startup.json names: at its start it opens a document in the host's Application, and at
+    /// its shutdown it leaves a mark beside its assembly.
+    /// </summary>
+    public sealed class CheckAddIn : AddInBase
+    {
+        public const string DocumentName = "Opened by the add-in";
+        public const string ShutdownMark = "shutdown.mark";
+
+        public CheckAddIn(object factory, IServiceProvider serviceProvider)
+            : base(factory, serviceProvider, "AddIn", "ThisAddIn")
+        {
+        }
+
+        protected override void FinishInitialization()
+        {
+            Startup += (sender, e) => GetHostItem<Application>(typeof(Application), "Application").Documents.Add().Name = DocumentName;
+            Shutdown += (sender, e) => File.WriteAllText(Path.Combine(Path.GetDirectoryName(GetType().Assembly.Location), ShutdownMark), "");
+            OnStartup();
+        }
+    }
+
+    public sealed class CheckRibbon : RibbonBase
+    {
+        public CheckRibbon()
+            : base(new RibbonFactory())
+        {
+        }
+    }
+}
