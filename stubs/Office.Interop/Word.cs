@@ -43,9 +43,9 @@ namespace Microsoft.Office.Core
                 : _properties.FirstOrDefault(p => string.Equals(p.Name, (string)nameOrIndex, StringComparison.OrdinalIgnoreCase))
                   ?? throw new ArgumentException("The document has no property '" + nameOrIndex + "'.");
 
-        public DocumentProperty Add(string name, bool linkToContent, object type, object value, object linkSource = null)
+        public DocumentProperty Add(string Name, bool LinkToContent, object Type, object Value, object LinkSource = null)
         {
-            var property = new DocumentProperty { Name = name, Value = value };
+            var property = new DocumentProperty { Name = Name, Value = Value };
             _properties.Add(property);
             return property;
         }

@@ -22,7 +22,16 @@ namespace Word.Host
             }
 
             WordHost host = WordHost.Create(args[0]);
-            host.Load(args[1], args[2]);
+            try
+            {
+                host.Load(args[1], args[2]);
+            }
+            catch (InvalidOperationException e)
+            {
+                Console.Error.WriteLine(e.Message);
+                return 1;
+            }
+
             host.NewDocument(string.Empty);
             Console.WriteLine("Documents: " + string.Join(", ", host.DocumentNames));
             Console.WriteLine("Ribbons: " + string.Join(", ", host.RibbonTypes));

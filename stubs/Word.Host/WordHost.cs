@@ -63,6 +63,7 @@ namespace Word.Host
             {
                 Invoke("Initialize");
                 Invoke("FinishInitialization");
+                _ribbons = (IRibbonExtension[])Invoke("CreateRibbonObjects") ?? new IRibbonExtension[0];
             }
             catch (TargetInvocationException e)
             {
@@ -70,7 +71,6 @@ namespace Word.Host
                 throw new InvalidOperationException("The add-in '" + addInTypeName + "' could not be started: " + e.InnerException);
             }
 
-            _ribbons = (IRibbonExtension[])Invoke("CreateRibbonObjects") ?? new IRibbonExtension[0];
             foreach (RibbonBase ribbon in _ribbons.OfType<RibbonBase>())
             {
                 ribbon.OnLoad();
