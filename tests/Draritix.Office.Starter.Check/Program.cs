@@ -64,6 +64,23 @@ namespace Draritix.Office.Starter.Check
             Check(refusal != null && refusal.Contains("OfficeStarterException: Can't find VSTO Office starter configuration file"),
                   "without startup.json the starter refuses to start");
 
+            // A startup.json that names no add-in type is refused before anything is loaded.
+            File.WriteAllText(Path.Combine(starter, "startup.json"),
+                "{ \"AddInAssemblyName\": \"Draritix.Office.Starter.Check\", \"AddInRibbonTypeName\": \"" + typeof(CheckRibbon).FullName
+                + "\", \"ProductName\": \"Starter check\" }");
+            refusal = null;
+            try
+            {
+                WordHost.Create(starter).Load("Draritix.Office.Starter", StarterType);
+            }
+            catch (Exception e)
+            {
+                refusal = e.Message;
+            }
+
+            Check(refusal != null && refusal.Contains("Property 'AddInTypeName' is empty"),
+                  "a startup.json without the add-in's type is refused");
+
             File.WriteAllText(Path.Combine(starter, "startup.json"),
                 "{ \"AddInAssemblyName\": \"Draritix.Office.Starter.Check\", \"AddInTypeName\": \"" + typeof(CheckAddIn).FullName
                 + "\", \"AddInRibbonTypeName\": \"" + typeof(CheckRibbon).FullName + "\", \"ProductName\": \"Starter check\" }");
