@@ -17,6 +17,13 @@ namespace Microsoft.Office.Core
     {
         public string Name { get; set; }
         public object Value { get; set; }
+
+        public void Delete()
+        {
+            Properties?.Remove(this);
+        }
+
+        internal DocumentProperties Properties { get; set; }
     }
 
     public enum MsoDocProperties
@@ -45,10 +52,12 @@ namespace Microsoft.Office.Core
 
         public DocumentProperty Add(string Name, bool LinkToContent, object Type, object Value, object LinkSource = null)
         {
-            var property = new DocumentProperty { Name = Name, Value = Value };
+            var property = new DocumentProperty { Name = Name, Value = Value, Properties = this };
             _properties.Add(property);
             return property;
         }
+
+        internal void Remove(DocumentProperty property) => _properties.Remove(property);
 
         public IEnumerator GetEnumerator() => _properties.GetEnumerator();
     }
@@ -149,11 +158,39 @@ namespace Microsoft.Office.Interop.Word
     }
 
     /// <summary>
-    /// A stretch of text of a document, a header or a footer.
+    /// The text of a document's body, a header or a footer, held as WordprocessingML (one w:p a paragraph, its text in
+    /// w:r/w:t runs), as Word hands it out and takes it in.
     /// </summary>
     public class Range
     {
-        public string Text { get; set; } = string.Empty;
+        private static readonly XNamespace W = "http://schemas.microsoft.com/office/word/2003/wordml";
+
+        private XElement _body = new XElement(W + "body");
+
+        /// <summary>
+        /// The text of the runs, paragraphs ending in a carriage return as Word gives them; setting it makes one paragraph a
+        /// line (a closing line break ends the last paragraph).
+        /// </summary>
+        public string Text
+        {
+            get => string.Concat(_body.Elements(W + "p").Select(p => string.Concat(p.Descendants(W + "t").Select(t => t.Value)) + "\r"));
+            set => _body = new XElement(W + "body",
+                System.Text.RegularExpressions.Regex.Replace(value ?? string.Empty, "(\r\n|\r|\n)$", string.Empty)
+                    .Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.None)
+                    .Select(line => new XElement(W + "p", new XElement(W + "r", new XElement(W + "t", line)))));
+        }
+
+        public string get_XML(bool dataOnly = false)
+            => new XDocument(new XElement(W + "wordDocument", new XAttribute(XNamespace.Xmlns + "w", W.NamespaceName), _body)).ToString();
+
+        /// <summary>
+        /// Puts the body of the WordprocessingML document given in place of the range's content.
+        /// </summary>
+        public void InsertXML(string xml, object transform = null)
+        {
+            XElement body = XDocument.Parse(xml).Root.Element(W + "body");
+            _body = new XElement(W + "body", body?.Elements());
+        }
     }
 
     public class HeaderFooter
@@ -183,7 +220,6 @@ namespace Microsoft.Office.Interop.Word
 
     public class Section
     {
-        public Range Range { get; } = new Range();
         public HeadersFooters Headers { get; } = new HeadersFooters();
         public HeadersFooters Footers { get; } = new HeadersFooters();
     }
@@ -212,7 +248,7 @@ namespace Microsoft.Office.Interop.Word
     }
 
     /// <summary>
-    /// A document held in memory: its sections' text with headers and footers, custom XML parts and custom properties.
+    /// A document held in memory: its body, its sections' headers and footers, custom XML parts and custom properties.
     /// Saving records the name and format; no file is written.
     /// </summary>
     public class Document
@@ -227,9 +263,9 @@ namespace Microsoft.Office.Interop.Word
         public object CustomDocumentProperties { get; } = new DocumentProperties();
 
         /// <summary>
-        /// The text of the whole document, its sections' texts one after the other.
+        /// The document's body.
         /// </summary>
-        public Range Content => new Range { Text = string.Concat(Sections.Select(s => s.Range.Text)) };
+        public Range Content { get; } = new Range();
 
         public void SaveAs2(object fileName, object fileFormat = null)
         {

@@ -88,7 +88,7 @@ namespace Word.Host
         public void NewDocument(string text)
         {
             Document document = _application.Documents.Add();
-            document.Sections[1].Range.Text = text ?? string.Empty;
+            document.Content.Text = text ?? string.Empty;
         }
 
         /// <summary>
