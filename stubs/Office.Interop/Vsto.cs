@@ -1,35 +1,64 @@
-// Stand-in for the Office tools runtime's add-in base (Microsoft.Office.Tools.AddInBase): the host creates the add-in with
-// its factory and a service provider, calls Initialize, FinishInitialization (which raises Startup) and asks for the
-// ribbons; on closing it calls OnShutdown (which raises Shutdown). Host items (the host's Application) come from the
-// service provider that the host hands in.
+// Stand-in for the Office tools runtime's add-in base (Microsoft.Office.Tools.AddInBase): what a host program hands an
+// add-in (its factory and a service provider that serves the host's objects) and the order in which it starts and stops
+// it. The host program calls Start once it has created the add-in, and Stop when it closes.
 using System;
 using System.ComponentModel;
-using Microsoft.Office.Tools.Ribbon;
 
 namespace Microsoft.Office.Tools
 {
-    public class AddInBase : Component
+    /// <summary>
+    /// Base of an add-in's start class. The host creates it with its factory and a service provider, then calls
+    /// <see cref="Start"/>: Initialize, then FinishInitialization (where the add-in's own half raises Startup through
+    /// OnStartup). <see cref="Stop"/> raises Shutdown through OnShutdown.
+    /// </summary>
+    public class AddInBase : Component, ISupportInitialize
     {
         private readonly IServiceProvider _serviceProvider;
 
-        protected AddInBase(object factory, IServiceProvider serviceProvider, string primaryCookie, string identifier)
+        public AddInBase(object factory, IServiceProvider serviceProvider)
         {
             HostFactory = factory;
             _serviceProvider = serviceProvider;
         }
 
         /// <summary>
-        /// The factory that the host handed to the add-in.
+        /// The factory that the host handed the add-in.
         /// </summary>
         public object HostFactory { get; }
 
         /// <summary>
-        /// The provider of cached data: this host caches none.
+        /// The host's data binding source; the stand-in host has none.
         /// </summary>
-        public object DataHost => null;
+        public object DataHost { get; protected set; }
 
         public event EventHandler Startup;
+
         public event EventHandler Shutdown;
+
+        /// <summary>
+        /// Starts the add-in as the host does once it has loaded it.
+        /// </summary>
+        public void Start()
+        {
+            Initialize();
+            FinishInitialization();
+        }
+
+        /// <summary>
+        /// Stops the add-in as the host does when it closes.
+        /// </summary>
+        public void Stop()
+        {
+            OnShutdown();
+        }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
 
         protected virtual void Initialize()
         {
@@ -53,16 +82,20 @@ namespace Microsoft.Office.Tools
             Shutdown?.Invoke(this, EventArgs.Empty);
         }
 
-        protected virtual IRibbonExtension[] CreateRibbonObjects() => new IRibbonExtension[0];
-
-        protected T GetHostItem<T>(Type type, string cookie) => (T)_serviceProvider.GetService(type);
-
-        public void BeginInit()
+        /// <summary>
+        /// One of the host's objects (its application object and the like), as its service provider serves it.
+        /// </summary>
+        protected T GetHostItem<T>(Type primaryType, string primaryCookie)
         {
+            return (T)_serviceProvider?.GetService(primaryType);
         }
 
-        public void EndInit()
+        /// <summary>
+        /// The ribbons that the add-in hands the host once it has started; none unless the add-in gives them.
+        /// </summary>
+        protected virtual Microsoft.Office.Tools.Ribbon.IRibbonExtension[] CreateRibbonObjects()
         {
+            return new Microsoft.Office.Tools.Ribbon.IRibbonExtension[0];
         }
     }
 }

@@ -50,7 +50,7 @@ namespace Word.Host
 
         /// <summary>
         /// Loads the add-in assembly of the add-in's folder and starts its add-in class as Word does: create it with the
-        /// factory and the host's services, Initialize, FinishInitialization (its start-up), then its ribbons. An add-in
+        /// factory and the host's services, start it, then ask for its ribbons. An add-in
         /// that fails to start is reported with the add-in's own error.
         /// </summary>
         public void Load(string addInAssemblyName, string addInTypeName)
@@ -61,14 +61,13 @@ namespace Word.Host
             _addIn = (AddInBase)Activator.CreateInstance(type, new ApplicationFactory(), this);
             try
             {
-                Invoke("Initialize");
-                Invoke("FinishInitialization");
+                _addIn.Start();
                 _ribbons = (IRibbonExtension[])Invoke("CreateRibbonObjects") ?? new IRibbonExtension[0];
             }
-            catch (TargetInvocationException e)
+            catch (Exception e)
             {
                 // Word reports an add-in that fails to start and goes on without it.
-                throw new InvalidOperationException("The add-in '" + addInTypeName + "' could not be started: " + e.InnerException);
+                throw new InvalidOperationException("The add-in '" + addInTypeName + "' could not be started: " + ((e as TargetInvocationException)?.InnerException ?? e));
             }
 
             foreach (RibbonBase ribbon in _ribbons.OfType<RibbonBase>())
@@ -136,7 +135,7 @@ namespace Word.Host
                 _application.Close(document);
             }
 
-            Invoke("OnShutdown");
+            _addIn.Stop();
         }
 
         public override object InitializeLifetimeService() => null;

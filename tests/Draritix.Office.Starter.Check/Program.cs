@@ -110,7 +110,7 @@ namespace Draritix.Office.Starter.Check
         public const string ShutdownMark = "shutdown.mark";
 
         public CheckAddIn(object factory, IServiceProvider serviceProvider)
-            : base(factory, serviceProvider, "AddIn", "ThisAddIn")
+            : base(factory, serviceProvider)
         {
         }
 

@@ -15,7 +15,7 @@ namespace Draritix.Office.Starter
     private readonly AddInLoader loader = new AddInLoader();
 
     public ThisAddIn( object factory, IServiceProvider serviceProvider )
-      : base( factory, serviceProvider, "AddIn", "ThisAddIn" )
+      : base( factory, serviceProvider )
     {
       this.factory = factory;
       this.serviceProvider = serviceProvider;
