@@ -1,0 +1,169 @@
+// The repository's current schema class iea_blocks_v: declared nowhere in the first commit (058 holds the database, fields, hooks
+// and parameters of the current schema). Its members are those of the newest version's copy (RepositoryV19/Iea_blocks_v.cs), which the last
+// migration step reads into it by element name, and which its callers name.
+
+namespace Draritix.Producer.Control
+{
+    [System.Serializable]
+    public class iea_blocks_v
+    {
+        public long blk_id { get; set; }
+        public long mdl_id { get; set; }
+        public string blk_code { get; set; }
+        public string blk_label_singular { get; set; }
+        public string blk_label_plural { get; set; }
+        public string blk_download_order { get; set; }
+        public string blk_upload_order { get; set; }
+        public string blk_select_business_object { get; set; }
+        public string blk_select_clause { get; set; }
+        public string blk_select_filter_clause { get; set; }
+        public string blk_select_ordering_clause { get; set; }
+        public string blk_primary_key_expression { get; set; }
+        public string blk_primary_key_expression_real_name { get; set; }
+        public string blk_primary_key_expression_dotnet_datatype { get; set; }
+        public string blk_transaction_expression { get; set; }
+        public string blk_transaction_expression_real_name { get; set; }
+        public string blk_transaction_expression_dotnet_datatype { get; set; }
+        public string blk_sql_statement { get; set; }
+        public iea_blocks_vBlk_sql_mode blk_sql_mode { get; set; }
+        public string blk_layout_range { get; set; }
+        public iea_blocks_vBlk_repeat_columns_along blk_repeat_columns_along { get; set; }
+        public iea_blocks_vBlk_repeat_columns_direction blk_repeat_columns_direction { get; set; }
+        public iea_blocks_vBlk_repeat_rows_along blk_repeat_rows_along { get; set; }
+        public iea_blocks_vBlk_repeat_rows_direction blk_repeat_rows_direction { get; set; }
+        public bool blk_active_flag { get; set; }
+        public bool blk_allow_insert_flag { get; set; }
+        public bool blk_allow_update_flag { get; set; }
+        public bool blk_allow_delete_flag { get; set; }
+        public bool blk_fixed_position { get; set; }
+        public long? blk_start_position_x { get; set; }
+        public bool blk_start_position_xSpecified { get; set; }
+        public long? blk_start_position_y { get; set; }
+        public bool blk_start_position_ySpecified { get; set; }
+        public long? blk_start_position_z { get; set; }
+        public bool blk_start_position_zSpecified { get; set; }
+        public long? blk_id_anchor_to { get; set; }
+        public bool blk_id_anchor_toSpecified { get; set; }
+        public iea_blocks_vBlk_anchor_to_corner? blk_anchor_to_corner { get; set; }
+        public bool blk_anchor_to_cornerSpecified { get; set; }
+        public long? blk_anchor_offset_x { get; set; }
+        public bool blk_anchor_offset_xSpecified { get; set; }
+        public long? blk_anchor_offset_y { get; set; }
+        public bool blk_anchor_offset_ySpecified { get; set; }
+        public long? blk_anchor_offset_z { get; set; }
+        public bool blk_anchor_offset_zSpecified { get; set; }
+        public long? blk_constrain_min_x { get; set; }
+        public bool blk_constrain_min_xSpecified { get; set; }
+        public long? blk_constrain_max_x { get; set; }
+        public bool blk_constrain_max_xSpecified { get; set; }
+        public long? blk_constrain_min_y { get; set; }
+        public bool blk_constrain_min_ySpecified { get; set; }
+        public long? blk_constrain_max_y { get; set; }
+        public bool blk_constrain_max_ySpecified { get; set; }
+        public long? blk_constrain_min_z { get; set; }
+        public bool blk_constrain_min_zSpecified { get; set; }
+        public long? blk_constrain_max_z { get; set; }
+        public bool blk_constrain_max_zSpecified { get; set; }
+        public long blk_border_width_left { get; set; }
+        public long blk_border_width_right { get; set; }
+        public long blk_border_width_top { get; set; }
+        public long blk_border_width_bottom { get; set; }
+        public long blk_border_width_front { get; set; }
+        public long blk_border_width_behind { get; set; }
+        public string blk_comment { get; set; }
+        public string blk_named_range_data { get; set; }
+        public string blk_named_range_border { get; set; }
+        public string blk_last_transaction_seen { get; set; }
+        public long? blk_current_min_x { get; set; }
+        public bool blk_current_min_xSpecified { get; set; }
+        public long? blk_current_max_x { get; set; }
+        public bool blk_current_max_xSpecified { get; set; }
+        public long? blk_current_min_y { get; set; }
+        public bool blk_current_min_ySpecified { get; set; }
+        public long? blk_current_max_y { get; set; }
+        public bool blk_current_max_ySpecified { get; set; }
+        public long? blk_current_min_z { get; set; }
+        public bool blk_current_min_zSpecified { get; set; }
+        public long? blk_current_max_z { get; set; }
+        public bool blk_current_max_zSpecified { get; set; }
+        public bool? blk_has_done_layout { get; set; }
+        public bool blk_has_done_layoutSpecified { get; set; }
+        public string blk_current_min_z_name { get; set; }
+        public long blk_stat_downloads_success { get; set; }
+        public long blk_stat_uploads_success { get; set; }
+        public long blk_stat_downloads_total { get; set; }
+        public long blk_stat_uploads_total { get; set; }
+        public long blk_stat_rows_downloaded { get; set; }
+        public long blk_stat_rows_uploaded { get; set; }
+        public long blk_stat_time_ms_downloads_total { get; set; }
+        public long blk_stat_time_ms_downloads_success_total { get; set; }
+        public long blk_stat_time_ms_downloads_min { get; set; }
+        public long blk_stat_time_ms_downloads_max { get; set; }
+        public long blk_stat_time_ms_downloads_last { get; set; }
+        public long blk_stat_time_ms_uploads_total { get; set; }
+        public long blk_stat_time_ms_uploads_success_total { get; set; }
+        public long blk_stat_time_ms_uploads_min { get; set; }
+        public long blk_stat_time_ms_uploads_max { get; set; }
+        public long blk_stat_time_ms_uploads_last { get; set; }
+        public System.DateTime? blk_stat_date_first_sync { get; set; }
+        public bool blk_stat_date_first_syncSpecified { get; set; }
+        public System.DateTime? blk_stat_date_last_sync { get; set; }
+        public bool blk_stat_date_last_syncSpecified { get; set; }
+        public long blk_stat_pow_duration_ms_2_total { get; set; }
+        public string blk_on_before_download { get; set; }
+        public string blk_on_after_download { get; set; }
+        public string blk_on_before_upload { get; set; }
+        public string blk_on_after_upload { get; set; }
+        public string blk_instead_of_insert { get; set; }
+        public string blk_instead_of_update { get; set; }
+        public string blk_instead_of_delete { get; set; }
+    }
+
+    [System.Serializable]
+    public enum iea_blocks_vBlk_sql_mode
+    {
+        AUTOMATIC,
+        MANUAL
+    }
+
+    [System.Serializable]
+    public enum iea_blocks_vBlk_repeat_columns_along
+    {
+        X,
+        Y,
+        Z
+    }
+
+    [System.Serializable]
+    public enum iea_blocks_vBlk_repeat_columns_direction
+    {
+        I,
+        D
+    }
+
+    [System.Serializable]
+    public enum iea_blocks_vBlk_repeat_rows_along
+    {
+        X,
+        Y,
+        Z
+    }
+
+    [System.Serializable]
+    public enum iea_blocks_vBlk_repeat_rows_direction
+    {
+        I,
+        D
+    }
+
+    [System.Serializable]
+    public enum iea_blocks_vBlk_anchor_to_corner
+    {
+        LU,
+        RU,
+        LB,
+        RB,
+        LF,
+        RF
+    }
+}

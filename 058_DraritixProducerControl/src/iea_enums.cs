@@ -1,0 +1,33 @@
+// The enums of the current schema's hooks and fields, declared nowhere in the first commit: the hook languages are those
+// the last migration step (Utility.7.cs) maps; no caller names a member of the description's origin or channel.
+namespace Draritix.Producer.Control
+{
+    [System.Serializable]
+    public enum iea_hooks_vHok_language
+    {
+        CS,
+        EXE,
+        BAT
+    }
+
+    [System.Serializable]
+    public enum iea_fields_vFid_description_origin
+    {
+    }
+
+    [System.Serializable]
+    public enum iea_fields_vFid_description_channel
+    {
+    }
+}
+
+namespace CastHelpers
+{
+    /// <summary>
+    /// The byte array a hook's content starts with (none until one is set), as Draritix.Data's holder of the same name.
+    /// </summary>
+    internal sealed class ByteArrayHolder
+    {
+        internal static byte[] Current;
+    }
+}

@@ -1,0 +1,31 @@
+// The repository's current schema class iea_pending_changes_v: declared nowhere in the first commit (058 holds the database, fields, hooks
+// and parameters of the current schema). Its members are those of the newest version's copy (RepositoryV19/RepositoryV19.cs), which the last
+// migration step reads into it by element name, and which its callers name.
+
+namespace Draritix.Producer.Control
+{
+    [System.Serializable]
+    public class iea_pending_changes_v
+    {
+        public long pce_id { get; set; }
+        public long pce_seq { get; set; }
+        public long blk_id { get; set; }
+        public string pce_pk_value { get; set; }
+        public string pce_transaction_last_updated { get; set; }
+        public iea_pending_changes_vPce_action pce_action { get; set; }
+        public System.DateTime pce_first_date_of_change { get; set; }
+        public string pce_first_changed_by { get; set; }
+        public string pce_first_changed_on { get; set; }
+        public System.DateTime pce_last_date_of_change { get; set; }
+        public string pce_last_changed_by { get; set; }
+        public string pce_last_changed_on { get; set; }
+    }
+
+    [System.Serializable]
+    public enum iea_pending_changes_vPce_action
+    {
+        I,
+        U,
+        D
+    }
+}
