@@ -1,6 +1,7 @@
 // The repository's current schema class iea_blocks_v: declared nowhere in the first commit (058 holds the database, fields, hooks
 // and parameters of the current schema). Its members are those of the newest version's copy (RepositoryV19/Iea_blocks_v.cs), which the last
-// migration step reads into it by element name, and which its callers name.
+// migration step reads into it by element name, and which its callers name; a value that may be absent is written
+// only when it is set (its Specified flag, as the generated copies compute it).
 
 namespace Draritix.Producer.Control
 {
@@ -37,33 +38,33 @@ namespace Draritix.Producer.Control
         public bool blk_allow_delete_flag { get; set; }
         public bool blk_fixed_position { get; set; }
         public long? blk_start_position_x { get; set; }
-        public bool blk_start_position_xSpecified { get; set; }
+        public bool blk_start_position_xSpecified => blk_start_position_x.HasValue;
         public long? blk_start_position_y { get; set; }
-        public bool blk_start_position_ySpecified { get; set; }
+        public bool blk_start_position_ySpecified => blk_start_position_y.HasValue;
         public long? blk_start_position_z { get; set; }
-        public bool blk_start_position_zSpecified { get; set; }
+        public bool blk_start_position_zSpecified => blk_start_position_z.HasValue;
         public long? blk_id_anchor_to { get; set; }
-        public bool blk_id_anchor_toSpecified { get; set; }
+        public bool blk_id_anchor_toSpecified => blk_id_anchor_to.HasValue;
         public iea_blocks_vBlk_anchor_to_corner? blk_anchor_to_corner { get; set; }
-        public bool blk_anchor_to_cornerSpecified { get; set; }
+        public bool blk_anchor_to_cornerSpecified => blk_anchor_to_corner.HasValue;
         public long? blk_anchor_offset_x { get; set; }
-        public bool blk_anchor_offset_xSpecified { get; set; }
+        public bool blk_anchor_offset_xSpecified => blk_anchor_offset_x.HasValue;
         public long? blk_anchor_offset_y { get; set; }
-        public bool blk_anchor_offset_ySpecified { get; set; }
+        public bool blk_anchor_offset_ySpecified => blk_anchor_offset_y.HasValue;
         public long? blk_anchor_offset_z { get; set; }
-        public bool blk_anchor_offset_zSpecified { get; set; }
+        public bool blk_anchor_offset_zSpecified => blk_anchor_offset_z.HasValue;
         public long? blk_constrain_min_x { get; set; }
-        public bool blk_constrain_min_xSpecified { get; set; }
+        public bool blk_constrain_min_xSpecified => blk_constrain_min_x.HasValue;
         public long? blk_constrain_max_x { get; set; }
-        public bool blk_constrain_max_xSpecified { get; set; }
+        public bool blk_constrain_max_xSpecified => blk_constrain_max_x.HasValue;
         public long? blk_constrain_min_y { get; set; }
-        public bool blk_constrain_min_ySpecified { get; set; }
+        public bool blk_constrain_min_ySpecified => blk_constrain_min_y.HasValue;
         public long? blk_constrain_max_y { get; set; }
-        public bool blk_constrain_max_ySpecified { get; set; }
+        public bool blk_constrain_max_ySpecified => blk_constrain_max_y.HasValue;
         public long? blk_constrain_min_z { get; set; }
-        public bool blk_constrain_min_zSpecified { get; set; }
+        public bool blk_constrain_min_zSpecified => blk_constrain_min_z.HasValue;
         public long? blk_constrain_max_z { get; set; }
-        public bool blk_constrain_max_zSpecified { get; set; }
+        public bool blk_constrain_max_zSpecified => blk_constrain_max_z.HasValue;
         public long blk_border_width_left { get; set; }
         public long blk_border_width_right { get; set; }
         public long blk_border_width_top { get; set; }
@@ -75,19 +76,19 @@ namespace Draritix.Producer.Control
         public string blk_named_range_border { get; set; }
         public string blk_last_transaction_seen { get; set; }
         public long? blk_current_min_x { get; set; }
-        public bool blk_current_min_xSpecified { get; set; }
+        public bool blk_current_min_xSpecified => blk_current_min_x.HasValue;
         public long? blk_current_max_x { get; set; }
-        public bool blk_current_max_xSpecified { get; set; }
+        public bool blk_current_max_xSpecified => blk_current_max_x.HasValue;
         public long? blk_current_min_y { get; set; }
-        public bool blk_current_min_ySpecified { get; set; }
+        public bool blk_current_min_ySpecified => blk_current_min_y.HasValue;
         public long? blk_current_max_y { get; set; }
-        public bool blk_current_max_ySpecified { get; set; }
+        public bool blk_current_max_ySpecified => blk_current_max_y.HasValue;
         public long? blk_current_min_z { get; set; }
-        public bool blk_current_min_zSpecified { get; set; }
+        public bool blk_current_min_zSpecified => blk_current_min_z.HasValue;
         public long? blk_current_max_z { get; set; }
-        public bool blk_current_max_zSpecified { get; set; }
+        public bool blk_current_max_zSpecified => blk_current_max_z.HasValue;
         public bool? blk_has_done_layout { get; set; }
-        public bool blk_has_done_layoutSpecified { get; set; }
+        public bool blk_has_done_layoutSpecified => blk_has_done_layout.HasValue;
         public string blk_current_min_z_name { get; set; }
         public long blk_stat_downloads_success { get; set; }
         public long blk_stat_uploads_success { get; set; }
@@ -106,9 +107,9 @@ namespace Draritix.Producer.Control
         public long blk_stat_time_ms_uploads_max { get; set; }
         public long blk_stat_time_ms_uploads_last { get; set; }
         public System.DateTime? blk_stat_date_first_sync { get; set; }
-        public bool blk_stat_date_first_syncSpecified { get; set; }
+        public bool blk_stat_date_first_syncSpecified => blk_stat_date_first_sync.HasValue;
         public System.DateTime? blk_stat_date_last_sync { get; set; }
-        public bool blk_stat_date_last_syncSpecified { get; set; }
+        public bool blk_stat_date_last_syncSpecified => blk_stat_date_last_sync.HasValue;
         public long blk_stat_pow_duration_ms_2_total { get; set; }
         public string blk_on_before_download { get; set; }
         public string blk_on_after_download { get; set; }

@@ -15,7 +15,7 @@ namespace Draritix.Producer.Control
         IsNullable=false)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    public class iea_database_v 
+    public partial class iea_database_v 
         : System.ComponentModel.INotifyPropertyChanged
     {
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]

@@ -1,5 +1,6 @@
 // The enums of the current schema's hooks and fields, declared nowhere in the first commit: the hook languages are those
-// the last migration step (Utility.7.cs) maps; no caller names a member of the description's origin or channel.
+// the last migration step (Utility.7.cs) maps. No file names a member of the description's origin or channel (the fields
+// leave them null): each has one, none, as the repository's XML serializer maps no enum without members.
 namespace Draritix.Producer.Control
 {
     [System.Serializable]
@@ -13,11 +14,13 @@ namespace Draritix.Producer.Control
     [System.Serializable]
     public enum iea_fields_vFid_description_origin
     {
+        none
     }
 
     [System.Serializable]
     public enum iea_fields_vFid_description_channel
     {
+        none
     }
 }
 

@@ -1,6 +1,7 @@
 // The repository's current schema class iea_models_v: declared nowhere in the first commit (058 holds the database, fields, hooks
 // and parameters of the current schema). Its members are those of the newest version's copy (RepositoryV19/iea_models_v.cs), which the last
-// migration step reads into it by element name, and which its callers name.
+// migration step reads into it by element name, and which its callers name; a value that may be absent is written
+// only when it is set (its Specified flag, as the generated copies compute it).
 
 namespace Draritix.Producer.Control
 {
@@ -25,21 +26,21 @@ namespace Draritix.Producer.Control
         public bool mdl_allow_changes_outside_blocks_flag { get; set; }
         public iea_models_vMdl_revision_mode mdl_revision_mode { get; set; }
         public System.DateTime? mdl_date_last_downloaded { get; set; }
-        public bool mdl_date_last_downloadedSpecified { get; set; }
+        public bool mdl_date_last_downloadedSpecified => mdl_date_last_downloaded.HasValue;
         public System.DateTime? mdl_date_last_uploaded { get; set; }
-        public bool mdl_date_last_uploadedSpecified { get; set; }
+        public bool mdl_date_last_uploadedSpecified => mdl_date_last_uploaded.HasValue;
         public string mdl_last_opened_by { get; set; }
         public string mdl_last_opened_on { get; set; }
         public System.DateTime? mdl_date_last_opened { get; set; }
-        public bool mdl_date_last_openedSpecified { get; set; }
+        public bool mdl_date_last_openedSpecified => mdl_date_last_opened.HasValue;
         public string mdl_last_updated_by { get; set; }
         public string mdl_last_updated_on { get; set; }
         public System.DateTime? mdl_date_last_updated { get; set; }
-        public bool mdl_date_last_updatedSpecified { get; set; }
+        public bool mdl_date_last_updatedSpecified => mdl_date_last_updated.HasValue;
         public System.DateTime? mdl_date_first_use { get; set; }
-        public bool mdl_date_first_useSpecified { get; set; }
+        public bool mdl_date_first_useSpecified => mdl_date_first_use.HasValue;
         public System.DateTime? mdl_date_last_use { get; set; }
-        public bool mdl_date_last_useSpecified { get; set; }
+        public bool mdl_date_last_useSpecified => mdl_date_last_use.HasValue;
         public bool mdl_already_asked_for_parameters_flag { get; set; }
         public string mdl_last_connection_name { get; set; }
         public string mdl_on_before_sync { get; set; }
@@ -53,9 +54,9 @@ namespace Draritix.Producer.Control
         public string mdl_on_after_connect_database { get; set; }
         public string mdl_on_after_partition_change { get; set; }
         public System.DateTime? mdl_license_start_date { get; set; }
-        public bool mdl_license_start_dateSpecified { get; set; }
+        public bool mdl_license_start_dateSpecified => mdl_license_start_date.HasValue;
         public System.DateTime? mdl_license_end_date { get; set; }
-        public bool mdl_license_end_dateSpecified { get; set; }
+        public bool mdl_license_end_dateSpecified => mdl_license_end_date.HasValue;
         public string mdl_license_provider { get; set; }
         public string mdl_license_license_codes { get; set; }
         public string mdl_license_pattern_appl_users { get; set; }
@@ -65,16 +66,16 @@ namespace Draritix.Producer.Control
         public string mdl_license_pattern_appl_label { get; set; }
         public string mdl_license_pattern_datacontainer_id { get; set; }
         public System.DateTime? mdl_license_build_start_date { get; set; }
-        public bool mdl_license_build_start_dateSpecified { get; set; }
+        public bool mdl_license_build_start_dateSpecified => mdl_license_build_start_date.HasValue;
         public System.DateTime? mdl_license_build_end_date { get; set; }
-        public bool mdl_license_build_end_dateSpecified { get; set; }
+        public bool mdl_license_build_end_dateSpecified => mdl_license_build_end_date.HasValue;
         public string mdl_license_notification { get; set; }
         public string mdl_used_software_trademark { get; set; }
         public string mdl_used_software_release { get; set; }
         public string mdl_used_software_description { get; set; }
         public string mdl_used_software_product { get; set; }
         public System.DateTime? mdl_used_software_build_date { get; set; }
-        public bool mdl_used_software_build_dateSpecified { get; set; }
+        public bool mdl_used_software_build_dateSpecified => mdl_used_software_build_date.HasValue;
         public string mdl_used_software_license_code { get; set; }
     }
 

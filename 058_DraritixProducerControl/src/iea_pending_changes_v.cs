@@ -1,6 +1,7 @@
 // The repository's current schema class iea_pending_changes_v: declared nowhere in the first commit (058 holds the database, fields, hooks
 // and parameters of the current schema). Its members are those of the newest version's copy (RepositoryV19/RepositoryV19.cs), which the last
-// migration step reads into it by element name, and which its callers name.
+// migration step reads into it by element name, and which its callers name; a value that may be absent is written
+// only when it is set (its Specified flag, as the generated copies compute it).
 
 namespace Draritix.Producer.Control
 {

@@ -10,7 +10,7 @@ namespace Draritix.Producer.Control.Check
     /// Runs the add-in's jobs that build without the Windows Forms layer (062): the column expressions ($C{...}) of a
     /// formula are read by the add-in's grammar, as its visitor reads them (the text around them passed on, each
     /// expression's turning method, block, sheet and points), and a malformed expression stays in the text as it was,
-    /// where the sync's check finds its "$C{" marker. Prints each check and "N passed, N failed".
+    /// where the sync's check finds its "$C{" marker; the model repository kept in the workbook reads back from its XML. Prints each check and "N passed, N failed".
     /// </summary>
     public static class Program
     {
@@ -47,6 +47,25 @@ namespace Draritix.Producer.Control.Check
             // Malformed: no sheet and no point. It is no column expression; its text is passed on as it was.
             read = Read("=A1&$C{D,.}");
             Check(read.Expressions.Length == 0 && read.Text == "=A1&$C{D,.}", $"a malformed expression stays as text: {read.Text}");
+
+            // The model repository kept in the workbook (read back as the model editor copies it): a model, a block, a
+            // pending change with its changed field, and a revision come back with their values.
+            var repository = new iea_database_v();
+            repository.models.Add(new iea_models_v { mdl_id = 1, mdl_code = "M", mdl_revision_mode = iea_models_vMdl_revision_mode.ModelCurrentAndRevisions });
+            repository.blocks.Add(new iea_blocks_v { blk_id = 2, mdl_id = 1, blk_code = "B", blk_repeat_rows_along = iea_blocks_vBlk_repeat_rows_along.Y,
+                                                     blk_anchor_to_corner = iea_blocks_vBlk_anchor_to_corner.RB, blk_start_position_x = 3 });
+            repository.pending_changes.Add(new iea_pending_changes_v { pce_id = 4, blk_id = 2, pce_pk_value = "7", pce_action = iea_pending_changes_vPce_action.U });
+            repository.changed_fields.Add(new iea_changed_fields_v { cfd_id = 5, pce_id = 4, cfd_old_value = "a", cfd_new_value = 8L });
+            repository.revisions.Add(new iea_revisions_v { rvn_id = 6, mdl_id = 1, rvn_at = new DateTime(2020, 1, 2, 3, 4, 5, DateTimeKind.Utc) });
+            var copy = iea_database_v.Deserialize(repository.Serialize());
+            var block = copy.blocks.Single();
+            Check(copy.models.Single().mdl_revision_mode == iea_models_vMdl_revision_mode.ModelCurrentAndRevisions
+                  && block.blk_code == "B" && block.blk_repeat_rows_along == iea_blocks_vBlk_repeat_rows_along.Y
+                  && block.blk_anchor_to_corner == iea_blocks_vBlk_anchor_to_corner.RB && block.blk_start_position_x == 3
+                  && copy.pending_changes.Single().pce_action == iea_pending_changes_vPce_action.U
+                  && (string)copy.changed_fields.Single().cfd_old_value == "a" && (long)copy.changed_fields.Single().cfd_new_value == 8
+                  && copy.revisions.Single().rvn_at == repository.revisions[0].rvn_at,
+                  "the model repository reads back from its XML: model, block, pending change, changed field, revision");
 
             Console.WriteLine($"{passed} passed, {failed} failed");
             return failed == 0 ? 0 : 1;
