@@ -3,18 +3,14 @@ using System.Runtime.InteropServices;
 using System.Windows.Interop;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Expressions.Sql;
 using Draritix.Producer.Data;
 using Draritix.Producer.Office;
-using Draritix.Producer.Property;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.Vbe.Interop;
 using Application = Microsoft.Office.Interop.Excel.Application;
 using DialogResult = System.Windows.Forms.DialogResult;
-using Draritix.Producer.Sql;
 using System.Windows;
 using System.Windows.Forms;
-using PivotTable = Microsoft.Office.Interop.Excel.PivotTable;
 
 using Infragistics.Win.UltraWinGrid;
 using Window = System.Windows.Window;

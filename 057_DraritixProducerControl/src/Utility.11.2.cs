@@ -548,6 +548,5 @@ namespace Draritix.Producer.Control
             return commandText;
         }
 
-        public static Utility Current { get; } = new Utility();
     }
 }

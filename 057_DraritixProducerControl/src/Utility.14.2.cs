@@ -32,6 +32,7 @@ namespace Draritix.Producer.Control
 
     using Application = System.Windows.Forms.Application;
     using DialogResult = global::System.Windows.Forms.DialogResult;
+    using Range = global::Microsoft.Office.Interop.Excel.Range;
 
     #endregion
 
@@ -1125,37 +1126,10 @@ namespace Draritix.Producer.Control
         #region Private Properties
 
         /// <summary>
-        /// Gets the name of the Visual Studio Tools for the Office application.
-        /// </summary>
-        public override string
-            VstoApplicationName
-        {
-            get
-            {
-                return
-                    "Excel";
-            }
-        }
-
-        /// <summary>
-        /// Gets the internal name.
-        /// </summary>
-        /// <value>Internal name.</value>
-        public override string
-            InternalName
-        {
-            get
-            {
-                return
-                    "Draritix.Producer.Control";
-            }
-        }
-
-        /// <summary>
         /// Gets name of the help product.
         /// </summary>
         /// <value>The name of the help product.</value>
-        public override string
+        public string
             HelpProductName
         {
             get
@@ -1169,7 +1143,7 @@ namespace Draritix.Producer.Control
         /// Gets the file to the help on Producer.
         /// </summary>
         /// <returns>File location.</returns>
-        public override string
+        public string
             GetHelpFileLocationProducer(
                 GlobalState owner,
                 ExecutionOptions executionOptions)

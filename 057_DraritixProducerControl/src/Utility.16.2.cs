@@ -19,14 +19,11 @@ using Draritix.Data;
 using Draritix.Producer.Data.Feature;
 using Draritix.Producer.Windows.Forms;
 
-using DataException=Draritix.Basics.DataException;
-using Range=Microsoft.Office.Interop.Excel.Range;
 using ValidationException=Draritix.Basics.ValidationException;
 using Workbook=Microsoft.Office.Interop.Excel.Workbook;
 using ControlException=Draritix.Basics.DraritixSystemException;
 
 using Draritix.Producer.Data;
-using Draritix.Producer.Excel;
 using Draritix.Producer.Control;
 
 namespace Draritix.Producer.Control

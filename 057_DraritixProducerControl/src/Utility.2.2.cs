@@ -7,8 +7,6 @@ using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
 using Draritix.Producer.Data.Module;
-using Draritix.Producer.Excel;
-using Draritix.Producer.Integration;
 using Draritix.Producer.Windows.Controls.Misc;
 using Draritix.Producer.Windows.Forms;
 using Draritix.Producer.Windows.Forms.Misc;

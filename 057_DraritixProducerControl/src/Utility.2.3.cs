@@ -15,8 +15,6 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 using Microsoft.Office.Interop.Excel;
 
-using ControlHelper = Draritix.Producer.Windows.Forms.ControlHelper;
-using DataHelper = Draritix.Producer.Windows.Forms.DataHelper;
 using DataContext = Draritix.Producer.Data.DataContext;
 
 namespace Draritix.Producer.Control
@@ -180,7 +178,7 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// The logo in large size of the current application.
         /// </summary>
-        public override Bitmap GetApplicationVariantLogoLarge(
+        public Bitmap GetApplicationVariantLogoLarge(
             GlobalState owner,
             ExecutionOptions executionOptions,
             string ultimateProvider = null)
@@ -229,7 +227,7 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// The major technical version of the current application.
         /// </summary>
-       public override Version GetOfficeVersion(
+       public Version GetOfficeVersion(
             GlobalState owner,
             ExecutionOptions executionOptions)
         {
@@ -283,7 +281,7 @@ namespace Draritix.Producer.Control
         }
 
         /// <inheritdoc />
-        public override void ExecuteAfterInstallOrUpgradeActionsVsto(GlobalState owner, ExecutionOptions executionOptions)
+        public void ExecuteAfterInstallOrUpgradeActionsVsto(GlobalState owner, ExecutionOptions executionOptions)
         {
         }
 
@@ -344,7 +342,7 @@ namespace Draritix.Producer.Control
         }
 
         /// <inheritdoc />
-        public override bool CheckOfficeDepencies(GlobalState owner, ExecutionOptions executionOptions, bool force)
+        public bool CheckOfficeDepencies(GlobalState owner, ExecutionOptions executionOptions, bool force)
         {
             try
             {

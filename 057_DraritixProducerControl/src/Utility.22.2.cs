@@ -4,7 +4,6 @@ using Draritix.Basics;
 using Draritix.Producer.Data;
 using Draritix.Producer.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
-using Range = Microsoft.Office.Interop.Excel.Range;
 
 
 namespace Draritix.Producer.Control

@@ -6,14 +6,10 @@ namespace Draritix.Producer.Control
     using System.Windows.Forms;
 
     using Draritix.Basics;
-    using Draritix.Basics.Helpers;
     using Draritix.Data;
     using Draritix.Data.Interfaces;
     using Draritix.Producer;
     using Draritix.Producer.Data.Builtin;
-    using Draritix.Producer.Helpers;
-    using Draritix.Producer.Types;
-    using Draritix.Producer.Types.Builtin;
     using Draritix.Producer.Windows.Forms;
 
     using Infragistics.Win.UltraWinGrid;

@@ -10,7 +10,6 @@ using Helpers.Conversions;
 using Draritix.Data;
 using Draritix.Producer.Data;
 using Draritix.Producer.ExcelAddIn;
-using Draritix.Producer.Excel;
 
 namespace Draritix.Producer.Control
 {
@@ -747,11 +746,5 @@ namespace Draritix.Producer.Control
       }
     }
 
-    public void RegisterVbaReference(Excel.Workbook workbook, string fileName)
-    {
-      // Excel throws here unless trusted access to the VBA project object model is enabled.
-      // Nothing catches it, so the exception reaches the caller.
-      Microsoft.Vbe.Interop.Reference r = workbook.VBProject.References.AddFromFile(fileName);
-    }
   }
 }

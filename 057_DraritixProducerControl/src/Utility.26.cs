@@ -17,23 +17,6 @@ namespace Draritix.Producer.Control
     public partial class Utility  : UtilityBase
     {
         /// <summary>
-        /// Executes the indicate Macro by forcing a fixed argument list, namely empty.
-        /// </summary>
-        public void ExecuteMacro(Microsoft.Office.Interop.Excel.Workbook workbook, string macro)
-        {
-            // Application.Run takes the macro name plus thirty optional arguments. Passing
-            // Type.Missing for all thirty calls the macro with none.
-            workbook.Application.Run(
-                macro, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
-                Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
-                Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
-                Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
-                Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
-                Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing
-            );
-        }
-
-        /// <summary>
         /// Loads the predefined Add-Ins for the current folder.
         /// </summary>
         public void LoadAddIns()
@@ -659,9 +642,5 @@ namespace Draritix.Producer.Control
         {
         }
 
-        public override string OpenWebFunction
-        {
-            get { return null; }
-        }
     }
 }

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Draritix.Basics;
 using Draritix.Producer.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
-using Cube = Draritix.Producer.Control.Integration.Cube;
 
 namespace Draritix.Producer.Control
 {

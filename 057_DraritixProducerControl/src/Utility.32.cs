@@ -607,34 +607,6 @@ namespace Draritix.Producer.Control
         }
 
         /// <summary>
-        /// Copies the dictionary values into a list for the settings; order follows the dictionary
-        /// and is not guaranteed.
-        /// </summary>
-        public List<iea_changed_fields_v> MergeBackChangedFields(ConcurrentDictionary<long, iea_changed_fields_v> changedFieldDictionary)
-        {
-            List<iea_changed_fields_v> changedField = new List<iea_changed_fields_v>(changedFieldDictionary.Values.Count);
-
-            foreach (var pendingChange in changedFieldDictionary.Values)
-            {
-                changedField.Add(pendingChange);
-            }
-
-            return changedField;
-        }
-
-        public List<iea_pending_changes_v> MergeBackPendingChanges(ConcurrentDictionary<long, iea_pending_changes_v> pendingChangeDictionary)
-        {
-            List<iea_pending_changes_v> pendingChanges = new List<iea_pending_changes_v>(pendingChangeDictionary.Values.Count);
-
-            foreach (var pendingChange in pendingChangeDictionary.Values)
-            {
-                pendingChanges.Add(pendingChange);
-            }
-
-            return pendingChanges;
-        }
-
-        /// <summary>
         /// Register a change in a field to the database output cached in memory.
         /// </summary>
         /// <param name="owner">Context to use.</param>

@@ -379,7 +379,7 @@ namespace Draritix.Producer.Control
             return GetFactsStartPoint(owner, executionOptions, block.blk_border_width_left, block.blk_border_width_top, block.blk_start_position_y, block.blk_start_position_x, offsetRows, offsetColumns);
         }
 
-        protected override Func<string, Object> GetQueryToolExcelNameResolverFunc(GlobalState owner, ExecutionOptions executionOptions)
+        protected Func<string, Object> GetQueryToolExcelNameResolverFunc(GlobalState owner, ExecutionOptions executionOptions)
         {
             // The lambda captures owner and executionOptions, so every name it resolves uses the
             // state of this call.

@@ -45,8 +45,6 @@ namespace Draritix.Producer.Control
     /// </summary>
     private static volatile bool initialized = false;
 
-    private static readonly Object initializationLock = new Object();
-
     /// <summary>
     /// Gets the field name to show in combo lookup controls.
     /// </summary>

@@ -4,9 +4,7 @@ namespace Draritix.Producer.Control
   using Draritix.Producer.ConfigurationContext;
   using Draritix.Producer.Control.Properties;
   using Draritix.Producer.Data;
-  using Draritix.Producer.DataDictionary;
   using Draritix.Producer.Office.Excel;
-  using Draritix.Producer.Utility;
   using Draritix.Producer.Windows.Forms;
   using Draritix.Producer.Windows.Forms.Producer;
   using Draritix.SqlParser;

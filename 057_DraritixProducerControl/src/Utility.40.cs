@@ -646,7 +646,7 @@ public partial class Utility : UtilityBase
         }
     }
 
-    public override Bitmap? GetApplicationVariantLogoSmall(
+    public Bitmap? GetApplicationVariantLogoSmall(
         GlobalState                          owner,
         ExecutionOptions                     executionOptions,
         string                               ultimateProvider = null

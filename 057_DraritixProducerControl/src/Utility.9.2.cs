@@ -19,18 +19,11 @@ using Microsoft.Office.Core;
 using Draritix.Basics.PartialParsing;
 
 using Draritix.Producer.Windows.Forms.Receiving;
-using Draritix.Producer.Integration.Query;
 using Draritix.Download;
 using Draritix.Server;
 using Draritix.Data.Functions.Blueprints;
 using Draritix.Cryptography;
-using Draritix.Producer.Excel.Parameters;
-using Draritix.Producer.Excel.Control.Blueprint;
-using Draritix.Producer.Excel.Sensing;
-using Draritix.Producer.Excel.Orchestration;
 using Microsoft.Office.Tools.Excel;
-using Draritix.Producer.Excel.Functions;
-using Draritix.Producer.Display;
 using Draritix.Data.Functions;
 using Draritix.Producer.Controlling.Key;
 using Draritix.Basics.Parsing;

@@ -92,24 +92,6 @@ namespace Draritix.Producer.Control
         #region Public properties
 
         /// <summary>
-        /// Gets the utility.
-        /// </summary>
-        public static new Utility Current
-        {
-            get
-            {
-                // Created on first access. If UtilityBase.Current already holds an object of
-                // another type, the cast below returns null.
-                if (UtilityBase.Current == null)
-                {
-                    UtilityBase.Current = new Utility();
-                }
-
-                return UtilityBase.Current as Utility;
-            }
-        }
-
-        /// <summary>
         /// Gets or sets a value indicating whether connecting is allowed.
         /// </summary>
         public override bool AllowConnect
@@ -182,23 +164,6 @@ namespace Draritix.Producer.Control
         public override string ApplicationCopyrightText => Draritix.Producer.Data.DataContext.Current.CopyrightText;
 
         /// <summary>
-        /// Gets the current users' full name.
-        /// </summary>
-        public override string UserFullName
-        {
-            get
-            {
-                // Null when CacheManager has no current user.
-                if (CacheManager.Current.CurrentUser != null)
-                {
-                    return CacheManager.Current.CurrentUser.usr_name;
-                }
-
-                return null;
-            }
-        }
-
-        /// <summary>
         /// Gets the extension directory containing extension DLLs loaded by the user.
         /// </summary>
         public string ExtensionDirectory => Path.Combine(ApplicationTempDirectory, "Extensions");
@@ -214,7 +179,7 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// Store user-specific application settings.
         /// </summary>
-        public override void SaveApplicationSettings()
+        public void SaveApplicationSettings()
         {
             // Base settings are saved before the add-in's own. Errors are reported rather than
             // thrown.
@@ -233,7 +198,7 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// Check version compatibility.
         /// </summary>
-        public override void CheckCompatibility()
+        public void CheckCompatibility()
         {
             try
             {
@@ -352,15 +317,6 @@ namespace Draritix.Producer.Control
                 return true;
             }
             set => debugMode = value;
-        }
-
-        /// <summary>
-        /// The maximum number of threads for the provider in this control.
-        /// </summary>
-        public int? MaximumNumberOfThreads
-        {
-            get => Settings.Default.MaximumNumberOfThreads;
-            set => Settings.Default.MaximumNumberOfThreads = value;
         }
 
         /// <summary>
@@ -501,29 +457,9 @@ namespace Draritix.Producer.Control
             }
         }
 
-        /// <summary>
-        /// Gets the server prefix URL; not used.
-        /// </summary>
-        public override string ServerPrefixUrl => null;
-
         #endregion
 
         #region Repository
-
-        /// <summary>
-        /// The maximum precision for .NET (double) datatypes.
-        /// </summary>
-        public const int MAX_PRECISION_NET_DOUBLE = 28;
-
-        /// <summary>
-        /// The maximum scale for .NET (double) datatypes.
-        /// </summary>
-        public const int MAX_SCALE_NET_DOUBLE = 15;
-
-        /// <summary>
-        /// The latest repository version.
-        /// </summary>
-        public const int LATEST_REPOS_VERSION = 13;
 
         #region Repository management
 
@@ -531,21 +467,6 @@ namespace Draritix.Producer.Control
         /// The name of the repository worksheet.
         /// </summary>
         public string RepositoryWorksheetName => "RepositoryWorksheetName";
-
-        /// <summary>
-        /// The name of the initial (and empty) worksheet.
-        /// </summary>
-        public string EmptyWorksheetName => "EmptyWorksheetName";
-
-        /// <summary>
-        /// The name of the layout worksheet that is active as default.
-        /// </summary>
-        public string LayoutWorksheetDefaultName => "Layout";
-
-        /// <summary>
-        /// The prefix of worksheets that are only used in backups.
-        /// </summary>
-        public string RepositoryBackupWorksheetPrefix => "Backup";
 
         /// <summary>
         /// The first row to be used to store repository data.

@@ -11,7 +11,6 @@ using Draritix.Data;
 using Draritix.Producer.Data.Metadata;
 using Draritix.Data.Interfaces;
 using Draritix.Producer.Data;
-using Draritix.Producer.Integration;
 using Draritix.Producer.SchemaManagement;
 using Draritix.Producer.Windows.Controls.Misc;
 

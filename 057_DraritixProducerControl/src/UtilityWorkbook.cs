@@ -6,7 +6,6 @@ using Draritix.Basics;
 using Draritix.Control;
 using Draritix.Data;
 using Draritix.Producer.Data;
-using Draritix.Producer.Excel;
 using Microsoft.Office.Interop.Excel;
 
 namespace Draritix.Producer.Control

@@ -5,10 +5,8 @@ using System.Windows.Forms;
 
 using Draritix.Producer.Control.Integration;
 using Draritix.Producer.Data;
-using Draritix.Producer.Excel;
 using Draritix.Producer.ExcelDataReader;
 using Draritix.Producer.Windows.Forms.Integration;
-using Draritix.Producer.Windows.Forms.Connection;
 using Draritix.Producer.Windows.Forms.Diagram;
 using Excel = Microsoft.Office.Interop.Excel;
 

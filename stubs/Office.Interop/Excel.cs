@@ -608,4 +608,30 @@ namespace Microsoft.Office.Interop.Excel
     public class Chart
     {
     }
+
+    public enum XlFileFormat
+    {
+        xlExcel12 = 50,
+        xlOpenXMLWorkbook = 51,
+        xlOpenXMLWorkbookMacroEnabled = 52,
+    }
+
+    public enum XlDeleteShiftDirection
+    {
+        xlShiftToLeft = -4159,
+        xlShiftUp = -4162,
+    }
+
+    public enum XlInsertShiftDirection
+    {
+        xlShiftDown = -4121,
+        xlShiftToRight = -4161,
+    }
+
+    public enum XlHAlign
+    {
+        xlHAlignCenter = -4108,
+        xlHAlignLeft = -4131,
+        xlHAlignRight = -4152,
+    }
 }

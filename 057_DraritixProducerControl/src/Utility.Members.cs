@@ -1,0 +1,61 @@
+using System;
+using Draritix.Basics;
+using Draritix.Producer.Windows.Forms;
+
+namespace Draritix.Producer.Control
+{
+    /// <summary>
+    /// The members of the newer utility base that no file of the add-in gives: the operating system's name, the
+    /// opening of a URL, and the other programs and forms, which the add-in does not hold.
+    /// </summary>
+    public partial class Utility
+    {
+        public override string GetOsName(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            return Environment.OSVersion.VersionString;
+        }
+
+        public override void OpenUrl(GlobalState owner, ExecutionOptions executionOptions, string url)
+        {
+            WindowsUIHelper.OpenUrl(owner, executionOptions, url);
+        }
+
+        public override void ShowLicenseForm(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            GenericUIHelper.UserInteraction.ShowLicenseDialog(owner, executionOptions, null, null);
+        }
+
+        public override void ShowServerLicenseForm(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            GenericUIHelper.UserInteraction.ShowLicenseDialog(owner, executionOptions, null, null);
+        }
+
+        // The Studio, the Query Tool, the Data Loader, online assistance and the debug view are other programs' screens:
+        // the add-in holds none of them.
+
+        public override void OpenStudio(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenutz195", "Not available.");
+        }
+
+        public override void OpenQueryTool(GlobalState owner, ExecutionOptions executionOptions, bool newWindow = false)
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenutz195", "Not available.");
+        }
+
+        public override void OpenDataLoader(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenutz195", "Not available.");
+        }
+
+        public override void RequestOnlineAssistance(GlobalState owner, ExecutionOptions executionOptions, string subject = null, string message = null)
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenutz195", "Not available.");
+        }
+
+        public override void SaveDebugViewOnPath(GlobalState owner, ExecutionOptions executionOptions, string targetPath)
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenutz197", "Not available.");
+        }
+    }
+}
