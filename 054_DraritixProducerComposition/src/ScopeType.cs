@@ -14,5 +14,7 @@ namespace Draritix.Producer.Composition
         Unique = 6,
         Least = 7,
         Greatest = 8,
+        ScopeGroup = 9,
+        SYSTEM = 10,
     }
 }

@@ -77,11 +77,13 @@ namespace Draritix.Producer.Composition {
 	}
 	
 	/// <summary>
-	/// None is the only member, so StartMode and EndMode can only be passed None, or a cast
-	/// integer.
+	/// None is no mode. Undefined (no mode, as None) and Reset are the modes that the Composition
+	/// engine's ModelCache sets and unsets.
 	/// </summary>
 	public enum ExternalFeatureMode {
-		None
+		None,
+		Undefined = None,
+		Reset
 	}
 		
 	/// <summary>
