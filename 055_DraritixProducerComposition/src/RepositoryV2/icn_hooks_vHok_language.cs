@@ -16,5 +16,11 @@ namespace Draritix.Producer.Composition.RepositoryV2 {
 		
 		/// <remarks/>
 		JScript,
+
+		hok_language_cs,
+
+		hok_language_sql,
+
+		hok_language_cs_script,
 	}
 }

@@ -16,5 +16,17 @@ namespace Draritix.Producer.Composition.RepositoryV3 {
 		
 		/// <remarks/>
 		JScript,
+
+		hok_language_cs,
+
+		hok_language_sql,
+
+		hok_language_cs_script,
+
+		em,
+
+		python,
+
+		csharp,
 	}
 }

@@ -16,5 +16,11 @@ namespace Draritix.Producer.Composition.RepositoryV4 {
 		
 		/// <remarks/>
 		JScript,
+
+		em,
+
+		python,
+
+		csharp,
 	}
 }

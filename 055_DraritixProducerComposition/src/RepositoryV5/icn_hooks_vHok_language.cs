@@ -16,5 +16,17 @@ namespace Draritix.Producer.Composition.RepositoryV5 {
 		
 		/// <remarks/>
 		JScript,
+
+		C,
+
+		CS,
+
+		VB,
+
+		em,
+
+		python,
+
+		csharp,
 	}
 }

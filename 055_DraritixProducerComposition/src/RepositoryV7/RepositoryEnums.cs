@@ -16,6 +16,12 @@ namespace Draritix.Producer.Composition.RepositoryV7 {
 		
 		/// <remarks/>
 		JScript,
+
+		C,
+
+		CS,
+
+		VB,
 	}
 	
 	/// <remarks/>
@@ -62,5 +68,31 @@ namespace Draritix.Producer.Composition.RepositoryV7 {
 		
 		/// <remarks/>
 		zh,
+
+		af_ZA,
+
+		ar_BH,
+
+		da_DK,
+
+		de_DE,
+
+		el_GR,
+
+		en_US,
+
+		es_ES,
+
+		fr_FR,
+
+		fy_NL,
+
+		is_IS,
+
+		it_IT,
+
+		nl_NL,
+
+		no_NO,
 	}
 }
