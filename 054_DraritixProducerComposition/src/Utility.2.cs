@@ -12,7 +12,6 @@ namespace Draritix.Producer.Composition {
     using System.Xml.Schema;
     using System.Collections;
     using Draritix.Producer.Data;
-    using Draritix.Producer.Datadictionary;
     using Draritix.Producer.Windows.Forms;
 
     public abstract partial class Utility : UtilityBase {
@@ -318,7 +317,7 @@ namespace Draritix.Producer.Composition {
        
 
         public void RemoveRepositorySettings(object document) {
-            bool dummy = vh.Remove(document);
+            bool dummy = _modelCache.Remove(document);
         }
        
 
@@ -327,11 +326,11 @@ namespace Draritix.Producer.Composition {
             ModelCache model;
             // On a cache miss the repository is read, which is expected to add the entry. Null is
             // returned if the read fails or the entry is still absent.
-            if (!vh.TryGetValue(document, out model))
+            if (!_modelCache.TryGetValue(document, out model))
             {
                 if (Current.ReadRepository(document))
                 {
-                    if (vh.TryGetValue(document, out model))
+                    if (_modelCache.TryGetValue(document, out model))
                     {
                         return model;
                     }

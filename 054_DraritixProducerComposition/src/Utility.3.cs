@@ -253,7 +253,7 @@ namespace Draritix.Producer.Composition
                     throw fault;
                 }
 
-                RepositoryV4.icn_database_v newIcnDatabaseV = Current.MigrateV3ToV4(originalIcnDatabaseV);
+                RepositoryV4.icn_database_v newIcnDatabaseV = Current.UpgradeV3(originalIcnDatabaseV);
 
                 // To next version.
                 xmlContentsIn = newIcnDatabaseV.Serialize();
@@ -319,7 +319,7 @@ namespace Draritix.Producer.Composition
                     throw fault;
                 }
 
-                RepositoryV5.icn_database_v newIcnDatabaseV = Current.MigrateV4ToV5(originalIcnDatabaseV);
+                RepositoryV5.icn_database_v newIcnDatabaseV = Current.UpgradeV4(originalIcnDatabaseV);
 
                 // To next version.
                 xmlContentsIn = newIcnDatabaseV.Serialize();
@@ -385,7 +385,7 @@ namespace Draritix.Producer.Composition
                     throw fault;
                 }
 
-                RepositoryV6.icn_database_v newIcnDatabaseV = Current.MigrateV5ToV6(originalIcnDatabaseV);
+                RepositoryV6.icn_database_v newIcnDatabaseV = Current.Upgrade(originalIcnDatabaseV);
 
                 // To next version.
                 xmlContentsIn = newIcnDatabaseV.Serialize();
@@ -451,7 +451,7 @@ namespace Draritix.Producer.Composition
                     throw fault;
                 }
 
-                RepositoryV7.icn_database_v newIcnDatabaseV = Current.MigrateV6ToV7(originalIcnDatabaseV);
+                RepositoryV7.icn_database_v newIcnDatabaseV = Current.Upgrade(originalIcnDatabaseV);
 
                 // To next version.
                 xmlContentsIn = newIcnDatabaseV.Serialize();

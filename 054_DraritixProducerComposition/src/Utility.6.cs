@@ -11,10 +11,7 @@ namespace Draritix.Producer.Composition
     using System.Xml;
     using Draritix.Configuration;
     using Draritix.Data;
-    using Draritix.Data.Entity;
-    using Draritix.Data.Quarantine;
     using Draritix.Producer.Data;
-    using Draritix.Producer.Integration;
     using Draritix.Producer.Windows.Forms;
     using Microsoft.Win32;
     using System.Xml.Schema;
@@ -35,16 +32,16 @@ namespace Draritix.Producer.Composition
             {
 #region Caching
                 
-                if (vh.ContainsKey(document))
+                if (_modelCache.ContainsKey(document))
                 {
-                    vh[document].ModelOutdated = false;
+                    _modelCache[document].ModelOutdated = false;
                 }
                 else
                 {
                     ModelCache outdatedCache = new ModelCache(null, document);
 
                     outdatedCache.ModelOutdated = false;
-                    vh.Add(document, outdatedCache);
+                    _modelCache.Add(document, outdatedCache);
                 }
                 
                 return false;
@@ -126,20 +123,20 @@ namespace Draritix.Producer.Composition
         
             bool first = false;
         
-            if (vh.ContainsKey(document))
+            if (_modelCache.ContainsKey(document))
             {
-                vh[document].Settings = model;
+                _modelCache[document].Settings = model;
             }
             else
             {
-                vh.Add(document, new ModelCache(model, document));
+                _modelCache.Add(document, new ModelCache(model, document));
 
                 first = true;
                                 
                 Current.UpdateCentralModel(model);
             }
         
-            var cache = vh[document];
+            var cache = _modelCache[document];
         
             if (cache != null && cache.Settings != null)
             {
@@ -168,7 +165,7 @@ namespace Draritix.Producer.Composition
                     providerDescription.AddIn.Deactivate();
                 }
                 
-                vh[document].HookProviders.Clear();
+                _modelCache[document].HookProviders.Clear();
         
                 var hookConfigurations = Current.GetHooks(cache.Settings);
         
@@ -485,7 +482,7 @@ namespace Draritix.Producer.Composition
                 }
         
                 // Ontlaad alle bekende modellen.
-                vh[document].ResetCacheAfterReadModel();
+                _modelCache[document].ResetCacheAfterReadModel();
             }
         
             if (first)

@@ -5,7 +5,6 @@ using Microsoft.Win32;
 using NMatrix.Schematron;
 using System;
 using System.Collections.Generic;
-using System.Deployment.Application;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;

@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-using Draritix.Data.Factory;
 
-using Draritix.Producer.Util;
 using Draritix.Producer.Windows.Forms;
 
-using Draritix.Util;
-using Draritix.Util.Log;
 using Draritix.Windows.Forms;
 
 namespace Draritix.Producer.Composition

@@ -1,0 +1,64 @@
+// Utility's members that its callers in 054 and 056 name and no file of 054 holds, written from their callers and the
+// files beside them.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Reflection;
+using Draritix.Producer.Windows.Forms;
+
+namespace Draritix.Producer.Composition
+{
+  public abstract partial class Utility
+  {
+    /// <summary>
+    /// The utility of the add-in that runs (the Word add-in's ApplicationUtility sets it as UtilityBase's).
+    /// </summary>
+    public static new Utility Current
+    {
+      get { return UtilityBase.Current as Utility; }
+    }
+
+    // The document's side, which each Office add-in's utility overrides (the Word add-in's ApplicationUtility).
+    public abstract bool HasRepository(object document);
+    public abstract void SaveRepository(object document);
+    public abstract void CreateRepository(object document);
+    protected abstract String GetRepositoryContents(object document);
+    protected abstract Int64 GetRepositoryVersion(object document);
+    protected abstract void SetRepositoryContents(object document, String contents);
+    protected abstract void SetRepositoryVersion(object document, Int64 version);
+    public abstract String GetDocumentPath(object document);
+    public abstract void UnprotectDocument(object document);
+    public abstract void ProtectDocument(object document);
+    public abstract void RemoveRepository(object document);
+    public abstract void HideRepository(object document);
+    public abstract void ShowRepository(object document);
+    public abstract void RegisterVbaReference(object document, String fileName);
+    public abstract void ExecuteMacro(object document, String macro);
+    public abstract Boolean SaveDocument(object document);
+    public abstract String SaveDocumentToTemp(object document);
+    public abstract String GetExtensionForDocument(object document);
+    public abstract Boolean CanDocumentBeEdited(object document);
+    public abstract void CloseDocument(object document);
+    public abstract void PublishWorkProcedure(object sourceDocument, object destinationDocument, Boolean closeSourceDocument, object sender, BackgroundWorker backgroundWorker, DoWorkEventArgs e);
+    public abstract Dictionary<string, Object> GetDocumentProperties(object document);
+
+    /// <summary>
+    /// The model caches of the open documents, by document.
+    /// </summary>
+    private readonly Dictionary<object, ModelCache> _modelCache = new Dictionary<object, ModelCache>();
+
+    /// <summary>
+    /// The hooks' assemblies loaded so far, by the full path of their file.
+    /// </summary>
+    private readonly Dictionary<string, Assembly> vi = new Dictionary<string, Assembly>();
+
+    /// <summary>
+    /// The last step of the repository's conversion: the version 7 repository in the current format, which holds the same
+    /// tables under the same names.
+    /// </summary>
+    private icn_database_v MigrateV7ToV8(RepositoryV7.icn_database_v originalIcnDatabaseV)
+    {
+      return icn_database_v.Deserialize(originalIcnDatabaseV.Serialize());
+    }
+  }
+}
