@@ -49,6 +49,11 @@ namespace Draritix.Producer.Windows.Forms
         {
             return Add(DefinitionState.Owner, DefinitionState.ExecutionOptions, key, name, collapsed, checkGroupShow);
         }
+
+        public DetailsEditCellDefinitionCollection Clone()
+        {
+            return Clone(DefinitionState.Owner, DefinitionState.ExecutionOptions);
+        }
     }
 
     public partial class DetailsGroupDefinition

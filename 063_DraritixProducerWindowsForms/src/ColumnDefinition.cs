@@ -70,29 +70,29 @@ namespace Draritix.Producer.Windows.Forms
         {
           // Maps the field type case-insensitively; unknown types become a pick list only when a
           // factory is supplied.
-          switch (entityField.FieldType.ToLower())
+          switch (entityField.FieldType?.ToLower())
           {
             case "bit":
-              DisplayControl = "CheckBox";
+              DisplayControl = DisplayControls.CheckBox;
             break;
             case "char":
-              DisplayControl = "Text";
+              DisplayControl = DisplayControls.Text;
             break;
             case "integer":
-              DisplayControl = "Integer";
+              DisplayControl = DisplayControls.NumberField;
             break;
             case "number":
-              DisplayControl = "Decimal";
+              DisplayControl = DisplayControls.NumberField;
             break;
             default:
               if (pickListFactory !=
                   null)
               {
-                DisplayControl = "Precoded";
+                DisplayControl = DisplayControls.ComboBox;
               }
               else
               {
-                DisplayControl = "Text";
+                DisplayControl = DisplayControls.Text;
               }
               break;
           }
@@ -110,8 +110,8 @@ namespace Draritix.Producer.Windows.Forms
         if (String.IsNullOrEmpty(Label))
         {
           if (!String.IsNullOrEmpty(entityField.LabelSingularPrefix)
-            && (DisplayControl == "CheckBox"
-              || DisplayControl == "Precoded"
+            && (DisplayControl == "CheckBox" || DisplayControl == DisplayControls.CheckBox
+              || DisplayControl == "Precoded" || DisplayControl == DisplayControls.ComboBox
               || DisplayControl == "PopupNumeric"))
           {
             Label = entityField.LabelSingularPrefix;

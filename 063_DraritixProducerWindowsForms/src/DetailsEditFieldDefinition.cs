@@ -84,7 +84,7 @@ namespace Draritix.Producer.Windows.Forms
                         // Both clob and plsql map to TextArea, so no field type alone ever gives
                         // "PlSql". That control comes only from an explicit value or from the
                         // entity field's own DisplayControl.
-                        switch (entityField.FieldType.ToLower())
+                        switch (entityField.FieldType?.ToLower())
                         {
                             case "clob":
                                 DisplayControl = "TextArea";

@@ -39,7 +39,7 @@ namespace Draritix.Producer.Windows.Forms
                         // FieldType is compared in lower case, so "Boolean" and "boolean" both
                         // give a CheckBox. Unknown types, including reference, fall back to
                         // TextBox.
-                        switch (entityField.FieldType.ToLower())
+                        switch (entityField.FieldType?.ToLower())
                         {
                             case "boolean":
                                 DisplayControl = DetailsFieldDefinitionDisplayControl.CheckBox;

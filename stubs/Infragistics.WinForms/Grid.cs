@@ -226,7 +226,8 @@ namespace Infragistics.Win.UltraWinGrid
         internal BandsCollection(UltraGridLayout layout) { this.layout = layout; }
 
         public int Count => bands.Count;
-        public UltraGridBand this[int index] => bands[index];
+        /// <summary>The band at the position; the first band is there before the grid is bound, as the layout's settings are made first.</summary>
+        public UltraGridBand this[int index] => index == 0 && bands.Count == 0 ? Add("Band 0") : bands[index];
         public UltraGridBand this[string key] => bands.FirstOrDefault(b => b.Key == key);
 
         public UltraGridBand Add(string key)

@@ -465,7 +465,26 @@ public partial class ConnectionManager
     /// </summary>
     public ResultSet Fetch(EntityFieldCollection entityFields, FilterObject filterObject, bool fetchSingle, bool fetchCountFirst, int pagingSteps = 0, bool fetchCount = true)
     {
-        return Fetch(GlobalState.ForMethod(nameof(Fetch)), ExecutionOptions.Current, null, entityFields, ToQueryObject(filterObject), null, fetchSingle, fetchCountFirst, pagingSteps, fetchCount, null);
+        GlobalState owner = GlobalState.ForMethod(nameof(Fetch));
+        ExecutionOptions executionOptions = ExecutionOptions.Current;
+
+        // The count of a count-first or paged fetch is left on the filter, where the entity layer reads it; the rows of
+        // a fetch without paging follow it.
+        if (fetchCountFirst || pagingSteps > 0)
+        {
+            var (status, _, rowCount) = GetRowProvider(owner, executionOptions, null, null, "fetch from").Fetch(owner, executionOptions, null, entityFields, ToQueryObject(filterObject), null, false, true, 0, true);
+
+            ThrowWhenFailed(owner, executionOptions, status, entityFields?.ToString());
+
+            filterObject.CountUnPaged = (int)rowCount;
+
+            if (pagingSteps > 0)
+            {
+                return null;
+            }
+        }
+
+        return Fetch(owner, executionOptions, null, entityFields, ToQueryObject(filterObject), null, fetchSingle, false, 0, fetchCount, null);
     }
 
     /// <summary>
@@ -498,16 +517,23 @@ public partial class ConnectionManager
     }
 
     /// <summary>
-    /// The query of a filter of the entity layer: its filter groups, its page of rows and its moment in time.
+    /// The query of a filter of the entity layer: its filter groups, its page of rows, its moment in time and its sort order.
     /// </summary>
     private static QueryObject ToQueryObject(FilterObject filterObject)
     {
-        return new QueryObject(filterObject.FilterGroups)
+        var queryObject = new QueryObject(filterObject.FilterGroups)
         {
             StartIndex = filterObject.StartIndex,
             NumberOfRows = filterObject.NumberOfRows,
             PointInTime = filterObject.PointInTime,
         };
+
+        foreach (KeyValuePair<EntityField, SortDirection> sortExpression in filterObject.SortExpressions)
+        {
+            queryObject.AddSort(GlobalState.ForMethod(nameof(ToQueryObject)), ExecutionOptions.Current, sortExpression.Key, sortExpression.Value);
+        }
+
+        return queryObject;
     }
 
     #endregion

@@ -288,6 +288,22 @@ namespace Draritix.Data
             return CreateEntity(pointInTime, fields, values);
         }
 
+        /// <summary>
+        /// The fields that the entity's field collection declares by name only take the .NET and database types of their
+        /// columns as read, which the updates and inserts of the providers type their parameters by.
+        /// </summary>
+        private void TakeFieldTypes(ResultSet result)
+        {
+            foreach (DatabaseColumn column in result.Fields)
+            {
+                if (EntityFields.TryGetValue(column.Name, out EntityField field) && field.Column == null && string.IsNullOrEmpty(field.FieldType))
+                {
+                    field.FieldType = column.DotnetDataType;
+                    field.InternalFieldType ??= column.DatabaseDataType;
+                }
+            }
+        }
+
         private E GetSingleFromDataReader(ResultSet result, FilterObject filterObject)
         {
             C collection = CreateCollection();
@@ -338,11 +354,13 @@ namespace Draritix.Data
             C collection = CreateCollection();
             collection.FilterObject = filterObject;
             
-            // Rows are only materialised when neither count-first nor paging was requested;
-            // otherwise the collection just records the paging settings and the count the fetch
-            // left on the filter object.
-            if (!fetchCountFirst && pagingSteps == 0 && result != null)
+            // Rows are materialised when the fetch gave them (without paging; a count-first fetch
+            // gives them after the count); a count-first or paged collection also records the
+            // paging settings and the count the fetch left on the filter object.
+            if (pagingSteps == 0 && result != null)
             {
+                TakeFieldTypes(result);
+
                 foreach (object[] values in result.Data.Select(row => row.ToArray()))
                 {
                     E entity = CreateEntity(filterObject.PointInTime, result.Fields.Select(field => new FieldDefinition(field.Name, field.DotnetDataType, field.DatabaseDataType)).ToList(), new List<object>(values));
@@ -350,10 +368,11 @@ namespace Draritix.Data
                     collection.Add(entity);
                 }
 
-                if (filterObject.NumberOfRows < 0)
+                if (filterObject.NumberOfRows < 0 && !fetchCountFirst)
                     filterObject.CountUnPaged = collection.Count;
             }
-            else
+
+            if (fetchCountFirst || pagingSteps > 0)
             {
                 collection.FetchedCountFirst = fetchCountFirst;
                 collection.PagingSteps = pagingSteps;
