@@ -55,6 +55,8 @@ namespace Draritix.Producer.Windows.Forms.Check
                 EditScreenSavesTheTranslation();
             }
 
+            RepositoryIsRefusedWithoutLicence();
+
             Console.WriteLine($"{passed} passed, {failed} failed");
             return failed == 0 ? 0 : 1;
         }
@@ -126,20 +128,48 @@ namespace Draritix.Producer.Windows.Forms.Check
         /// </summary>
         private static void OpenRepository()
         {
+            foreach (ConnectionManager connectionManager in new[] { DataContext.Current.ConnectionManager, DataContext.Current.GetConnectionManager(owner, executionOptions) })
+            {
+                Open(connectionManager);
+            }
+        }
+
+        private static SettingsFilesConfiguration settingsFiles;
+
+        /// <summary>
+        /// Opens a connection manager on the repository of the settings file, with the provider registered under its name.
+        /// </summary>
+        private static void Open(ConnectionManager connectionManager)
+        {
             string folder = CreateTempFolder("draritix-repository");
             string settingsFile = Path.Combine(folder, "settings.json");
             string connectionString = PostgreSqlConnectionString.Replace("\\", "\\\\").Replace("\"", "\\\"");
             File.WriteAllText(settingsFile, "{ \"groups\": [ { \"name\": \"Local\", \"databases\": [ { \"name\": \"repository\", \"dataContainers\": [ { \"alias\": \"fenladex\", \"provider\": \"PostgreSql\", \"connectionString\": \"" + connectionString + "\" } ] } ] } ] }");
-            var settingsFiles = new SettingsFilesConfiguration();
+            settingsFiles = new SettingsFilesConfiguration();
             settingsFiles.AddFolderSettingsFiles(owner, executionOptions, folder, new[] { new SettingsFile(settingsFile, 0, false) });
 
-            foreach (ConnectionManager connectionManager in new[] { DataContext.Current.ConnectionManager, DataContext.Current.GetConnectionManager(owner, executionOptions) })
+            connectionManager.RegisterProviders(owner, executionOptions, null, connectionManager.GetProviderRegistrations(owner, executionOptions, new Dictionary<string, Type> { ["PostgreSql"] = typeof(PostgreSql) }));
+            connectionManager.ReadSettingsFromFiles(owner, executionOptions, settingsFiles, false, false, true, false);
+            connectionManager.SetDatabaseFullName(owner, executionOptions, "Local\\repository");
+            connectionManager.Open(owner, executionOptions, null, false, out _);
+        }
+
+        /// <summary>
+        /// Without the test licence the repository is not opened: the provider's licence check refuses the connection.
+        /// </summary>
+        private static void RepositoryIsRefusedWithoutLicence()
+        {
+            Exception refusal = null;
+            try
             {
-                connectionManager.RegisterProviders(owner, executionOptions, null, connectionManager.GetProviderRegistrations(owner, executionOptions, new Dictionary<string, Type> { ["PostgreSql"] = typeof(PostgreSql) }));
-                connectionManager.ReadSettingsFromFiles(owner, executionOptions, settingsFiles, false, false, true, false);
-                connectionManager.SetDatabaseFullName(owner, executionOptions, "Local\\repository");
-                connectionManager.Open(owner, executionOptions, null, false, out _);
+                Open(new ConnectionManager(owner, executionOptions));
             }
+            catch (Exception ex)
+            {
+                refusal = ex;
+            }
+
+            Check(refusal is DraritixLicenceException, $"without the test licence the repository is refused: {refusal?.GetType().Name}: {refusal?.Message}");
         }
 
         /// <summary>
@@ -178,12 +208,18 @@ namespace Draritix.Producer.Windows.Forms.Check
                 form.Controls.Add(edit);
                 form.Show();
                 edit.SetDataSource(translation);
-                edit.Item.tln_text = "Afnemer";
+                edit.Activate();
+                Control text = Descendants(edit).First(c => c is TextBoxBase && c.Text == "Klant");
+                text.Focus();
+                text.Text = "Afnemer";
+                form.ValidateChildren();
                 bool saved = edit.Save();
 
-                Check(saved && Scalar("select tln_text from fenladex_translations_v where tln_id = 1") as string == "Afnemer" && !translation.IsDirty, "the edit screen saves the new text, which the database holds");
+                Check(saved && Scalar("select tln_text from fenladex_translations_v where tln_id = 1") as string == "Afnemer" && !translation.IsDirty, $"the text typed into the edit screen is saved, and the database holds it: {Scalar("select tln_text from fenladex_translations_v where tln_id = 1")}");
             }
         }
+
+        private static IEnumerable<Control> Descendants(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
         private static object Scalar(string sql)
         {
