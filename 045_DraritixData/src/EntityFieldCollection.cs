@@ -344,12 +344,6 @@ namespace Draritix.Data
         {
             column = databaseColumns.FirstOrDefault(c => SqlUtility.ColumnNameComparer.Equals(c.Name, name) || SqlUtility.ColumnNameComparer.Equals(c.NameWithSourceAlias, name));
 
-            // The collections that declare their fields themselves (the generated entities) hold them as entity fields only.
-            if (column == null && name != null && TryGetValue(name, out EntityField field))
-            {
-                column = field;
-            }
-
             return column != null;
         }
 
