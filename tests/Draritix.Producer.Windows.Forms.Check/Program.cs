@@ -53,6 +53,7 @@ namespace Draritix.Producer.Windows.Forms.Check
                 OpenRepository();
                 ListShowsTheTranslations();
                 EditScreenSavesTheTranslation();
+                RepositoryReadIsRefusedBySoftLicence();
             }
 
             RepositoryIsRefusedWithoutLicence();
@@ -139,7 +140,7 @@ namespace Draritix.Producer.Windows.Forms.Check
         /// <summary>
         /// Opens a connection manager on the repository of the settings file, with the provider registered under its name.
         /// </summary>
-        private static void Open(ConnectionManager connectionManager)
+        private static void Open(ConnectionManager connectionManager, Type providerType = null)
         {
             string folder = CreateTempFolder("draritix-repository");
             string settingsFile = Path.Combine(folder, "settings.json");
@@ -148,10 +149,31 @@ namespace Draritix.Producer.Windows.Forms.Check
             settingsFiles = new SettingsFilesConfiguration();
             settingsFiles.AddFolderSettingsFiles(owner, executionOptions, folder, new[] { new SettingsFile(settingsFile, 0, false) });
 
-            connectionManager.RegisterProviders(owner, executionOptions, null, connectionManager.GetProviderRegistrations(owner, executionOptions, new Dictionary<string, Type> { ["PostgreSql"] = typeof(PostgreSql) }));
+            connectionManager.RegisterProviders(owner, executionOptions, null, connectionManager.GetProviderRegistrations(owner, executionOptions, new Dictionary<string, Type> { ["PostgreSql"] = providerType ?? typeof(PostgreSql) }));
             connectionManager.ReadSettingsFromFiles(owner, executionOptions, settingsFiles, false, false, true, false);
             connectionManager.SetDatabaseFullName(owner, executionOptions, "Local\\repository");
             connectionManager.Open(owner, executionOptions, null, false, out _);
+        }
+
+        /// <summary>
+        /// Behind the test licence, the PostgreSQL provider as the programs register it refuses to read a repository view
+        /// at its check of the soft licence's select feature (itgenlic306), which no key grants here.
+        /// </summary>
+        private static void RepositoryReadIsRefusedBySoftLicence()
+        {
+            var connectionManager = new ConnectionManager(owner, executionOptions);
+            Open(connectionManager, typeof(PostgreSqlProvider));
+            Exception refusal = null;
+            try
+            {
+                connectionManager.Fetch(owner, executionOptions, null, FenladexTranslationsVFields.Current, new QueryObject(), null, false, false, 0, true, null);
+            }
+            catch (Exception ex)
+            {
+                refusal = ex;
+            }
+
+            Check(refusal is DraritixLicenseException licence && licence.MessageCode == "itgenlic306", $"the provider's own read of a repository view is refused by the soft licence: {refusal?.GetType().Name}: {refusal?.Message}");
         }
 
         /// <summary>
