@@ -280,6 +280,12 @@ public class ResultSet : IAuditable
             return defaultValue;
         }
 
+        // A flag column holds Y or N, which the repositories read as a boolean.
+        if (value is string or char && (Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T)) == typeof(bool))
+        {
+            return (T)(object)DataBasicUtility.ConvertToBoolean(owner, executionOptions, value.ToString());
+        }
+
         return value is T typed ? typed : (T)Convert.ChangeType(value, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T), System.Globalization.CultureInfo.InvariantCulture);
     }
 

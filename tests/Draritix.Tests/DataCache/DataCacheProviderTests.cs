@@ -3,6 +3,7 @@ using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.Providers.DataCache;
 using Draritix.Data.Providers.PostgreSql;
+using Draritix.Tests.Sql;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Npgsql;
 
@@ -71,29 +72,34 @@ public class DataCacheProviderTests
         }
 
         /// <summary>
-        /// The insert behind its licence check (itgenlic431): the row is written with the provider's own passthrough, as
-        /// the provider tests write rows.
+        /// The streamed fetch behind its select licence check: the select on a pooled connection, handed on as a stream.
         /// </summary>
-        public override (ActionResultStatus actionResultStatus, InsertResponse insertResponse) InsertReturnAffectedCount(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, ParameterList parameterValues, string partitionCode, object identifiedBy, object attachTo)
+        protected override (ActionResultStatus, YieldedResultSet) FetchYieldUnfilteredInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, bool fetchSingle, bool fetchCountFirst, int pagingSteps, bool fetchCount)
         {
-            string sql = $"insert into {entityFields.FullQualifiedName} ({string.Join(", ", parameterValues.Select(p => p.Name))}) values ({string.Join(", ", parameterValues.Select(p => ":" + p.Name))})";
-            (ActionResultStatus status, long rows) = PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, sql, parameterValues, null);
+            (ActionResultStatus status, ResultSet result, _) = FetchInternal(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters, fetchSingle, fetchCountFirst, pagingSteps, fetchCount);
 
-            return (status, new InsertResponse(null, rows, null));
+            return (status, result?.ToYieldedResultSet(owner, executionOptions, Manager, this));
         }
 
         /// <summary>
-        /// The update of all rows of a table behind its licence check (itgenlic316), with the provider's own passthrough;
-        /// an update with a filter meets the check.
+        /// The writes behind their soft-licence checks (itgenlic431, itgenlic316, itgenlic321): the steps after each check.
         /// </summary>
+        public override (ActionResultStatus actionResultStatus, InsertResponse insertResponse) InsertReturnAffectedCount(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, ParameterList parameterValues, string partitionCode, object identifiedBy, object attachTo)
+        {
+            string tableName = entityFields.FullQualifiedName, sql = null;
+            return InsertReturnAffectedCountAfterLicenceCheck(owner, executionOptions, sqlExecutionStep, entityFields, parameterValues, partitionCode, identifiedBy, attachTo, ref tableName, ref sql);
+        }
+
         public override (ActionResultStatus ResultStatus, long RowCount) Update(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameterValues, ResultSet sourceContext)
         {
-            if (queryObject?.HasAnyFilter == true)
-            {
-                return base.Update(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameterValues, sourceContext);
-            }
+            string tableName = entityFields.FullQualifiedName, sql = null;
+            return UpdateAfterLicenceCheck(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameterValues, sourceContext, ref tableName, ref sql);
+        }
 
-            return PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, $"update {entityFields.FullQualifiedName} set {string.Join(", ", parameterValues.Select(p => p.Name + " = :" + p.Name))}", parameterValues, null);
+        public override (ActionResultStatus ResultStatus, long RowCount) Delete(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject)
+        {
+            string tableName = entityFields.FullQualifiedName, sql = null;
+            return DeleteAfterLicenceCheck(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, ref tableName, ref sql);
         }
     }
 
@@ -149,36 +155,37 @@ public class DataCacheProviderTests
         return connectionManager;
     }
 
+    private static void DropDataModel()
+        => RunOnPostgreSql("drop table if exists dc_data_containers, dc_event_log, dc_ime_statistics, dc_incoming_messages, dc_my_incoming_messages, dc_partitions, dc_settings, dc_ssn, dc_table_partition_versions, dc_table_partitions, dc_tables, dc_versions cascade");
+
     /// <summary>
-    /// The data cache creates its data model in the backing database and upgrades it: V1's tables with its settings row,
-    /// read and written through the backing fetch and insert (behind their licence checks, itgenlic306 and itgenlic431),
-    /// then the steps up to V5, whose version row is updated through the backing update (behind its licence check,
-    /// itgenlic316, where the update takes all rows). V6 updates the rows of a filter, which meet the update licence check
-    /// (itgenlic316): the refusal stays in force.
+    /// The data cache creates its data model in the backing database and upgrades it to its last version (26): V1's tables
+    /// with its settings row, then each upgrade step, reading and writing the repository through the backing provider's
+    /// fetch, insert, update and delete (each behind its licence check, with the step after it). The settings row records
+    /// the SQL engine version that last used the model.
     /// </summary>
     [TestMethod]
-    public void CreatesAndUpgradesItsDataModelUpToTheUpdateLicenceCheck()
+    public void CreatesAndUpgradesItsDataModelToItsLastVersion()
     {
-        RunOnPostgreSql("drop table if exists dc_data_containers, dc_event_log, dc_incoming_messages, dc_my_incoming_messages, dc_partitions, dc_table_partitions, dc_settings, dc_table_partition_versions, dc_tables, dc_versions cascade");
+        DropDataModel();
         ConnectionManager connectionManager = CreateConnectionManager();
         PostgreSql backing = OpenPostgreSql(connectionManager, "dcbacking");
         DataCacheProvider dataCache = OpenDataCache(connectionManager, backing);
 
-        var refusal = Assert.ThrowsExactly<TargetInvocationException>(() => Invoke(dataCache, "EnsureDataModel", owner, executionOptions, null, backing));
+        Invoke(dataCache, "EnsureDataModel", owner, executionOptions, null, backing);
 
-        Assert.AreEqual("itgenlic316", ((ValidationException)(refusal.InnerException is AggregateException steps ? steps.InnerException : refusal.InnerException)!).MessageCode);
         using var connection = new NpgsqlConnection(PostgreSqlConnectionString);
         connection.Open();
-        using var command = new NpgsqlCommand("select string_agg(table_name || ':' || (select string_agg(column_name, ',' order by column_name) from information_schema.columns c where c.table_name = t.table_name and c.column_name in ('id', 'code', 'date_created', 'state', 'facts_table_name')), ' ' order by table_name) from information_schema.tables t where table_name like 'dc\\_%'", connection);
-        using (var settings = new NpgsqlCommand("select count(*) from dc_settings where dummy = 'X' and created_by is not null and transaction_modified = '-'", connection))
+        using (var settings = new NpgsqlCommand("select sql_engine_version from dc_settings where dummy = 'X' and created_by is not null", connection))
         {
-            Assert.AreEqual(1L, (long)settings.ExecuteScalar()!);
+            Assert.AreEqual(Draritix.Sql.V1.SqlEngine.GetVersion(owner, executionOptions), (string)settings.ExecuteScalar()!);
         }
         using (var version = new NpgsqlCommand("select data_model_version from dc_versions", connection))
         {
-            Assert.AreEqual(5, Convert.ToInt32(version.ExecuteScalar()));
+            Assert.AreEqual(26, Convert.ToInt32(version.ExecuteScalar()));
         }
-        Assert.AreEqual("dc_data_containers:date_created,id dc_event_log:date_created,id dc_incoming_messages:date_created,id dc_my_incoming_messages:date_created,id dc_partitions:date_created,id dc_settings:date_created,id dc_table_partition_versions:date_created,id,state dc_table_partitions:date_created,id dc_tables:date_created,facts_table_name,id dc_versions:date_created,id", (string)command.ExecuteScalar()!);
+        using var command = new NpgsqlCommand("select string_agg(table_name || ':' || (select string_agg(column_name, ',' order by column_name) from information_schema.columns c where c.table_name = t.table_name and c.column_name in ('id', 'code', 'date_created', 'state', 'facts_table_name', 'event_modified')), ' ' order by table_name) from information_schema.tables t where table_name like 'dc\\_%'", connection);
+        Assert.AreEqual("dc_data_containers:date_created,event_modified,id dc_event_log:date_created,event_modified,id dc_ime_statistics:date_created,event_modified,id dc_incoming_messages:date_created,event_modified,id dc_my_incoming_messages:date_created,event_modified,id dc_partitions:date_created,event_modified,id dc_settings:date_created,event_modified,id dc_ssn:code,date_created,event_modified,id dc_table_partition_versions:date_created,event_modified,id,state dc_table_partitions:date_created,event_modified,id dc_tables:date_created,event_modified,facts_table_name,id dc_versions:date_created,event_modified,id", (string)command.ExecuteScalar()!);
     }
 
     /// <summary>

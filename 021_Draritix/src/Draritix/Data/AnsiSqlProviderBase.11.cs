@@ -233,6 +233,13 @@ public abstract partial class AnsiSqlProviderBase
                     bindVariableNames.Add(owner, executionOptions, sqlParameter);
                 }
 
+                // IS (NOT) NULL writes no placeholder for its value (GetFilterGroupSqlWhereClause): it binds none and
+                // takes no counter number, so the numbers of the filters after it stay those of the statement.
+                if (simpleFilter.CompareOperator == CompareOperator.IsNull)
+                {
+                    continue;
+                }
+
                 // Sub-query membership binds only the sub-query's own filter parameters, numbered
                 // from the shared counter, and skips the value handling below.
                 if (

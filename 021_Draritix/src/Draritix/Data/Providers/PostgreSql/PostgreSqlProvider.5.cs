@@ -372,6 +372,38 @@ public partial class PostgreSqlProvider
     return result;
   }
 
+  /// <inheritdoc />
+  public override ActionResultStatus EnsureColumnDropped(GlobalState owner, ExecutionOptions executionOptions, string nonStandardizedPartitionCode, string nonStandardizedCatalogName, string nonStandardizedSchemaName, string nonStandardizedTableName, string nonStandardizedColumnName, SqlExecutionStep? sqlExecutionStep)
+  {
+    // As the provider's other DDL, the names resolve in the connection's default schema; the table and the column may be
+    // missing already.
+    var standardizedTableName = GetStandardizedIdentifier(owner, executionOptions, nonStandardizedTableName, true);
+
+    try
+    {
+      return PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, $"alter table if exists {GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, standardizedTableName)} drop column if exists {GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, GetStandardizedIdentifier(owner, executionOptions, nonStandardizedColumnName, true))}", null, standardizedTableName).Item1;
+    }
+    finally
+    {
+      ClearFieldsCache(owner, executionOptions, sqlExecutionStep, standardizedTableName);
+    }
+  }
+
+  /// <inheritdoc />
+  public override ActionResultStatus EnsureTableDropped(GlobalState owner, ExecutionOptions executionOptions, string catalogName, string schemaName, string tableName, SqlExecutionStep? sqlExecutionStep)
+    => EnsureDropped(owner, executionOptions, sqlExecutionStep, "table", tableName);
+
+  /// <inheritdoc />
+  public override ActionResultStatus EnsureViewDropped(GlobalState owner, ExecutionOptions executionOptions, string catalogName, string schemaName, string nonStandardizedViewName, SqlExecutionStep? sqlExecutionStep)
+    => EnsureDropped(owner, executionOptions, sqlExecutionStep, "view", nonStandardizedViewName);
+
+  private ActionResultStatus EnsureDropped(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, string kind, string nonStandardizedName)
+  {
+    var standardizedName = GetStandardizedIdentifier(owner, executionOptions, nonStandardizedName, true);
+
+    return PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, $"drop {kind} if exists {GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, standardizedName)}", null, standardizedName).Item1;
+  }
+
   /// <summary>
   /// Builds one PL/pgSQL block for a column. A missing column is added and filled. A column that
   /// does not match is widened, has nullability, default and comment reapplied, and is filled. A
