@@ -394,6 +394,9 @@ public class ResultSet : IAuditable
     {
         var result = new YieldedResultSet(owner, executionOptions, manager, Fields, provider, Data.ToAsyncEnumerable());
 
+        // The rows carry the provider they come from, which the data cache reads of each partition it keeps.
+        result.Data = [new PartitionData(owner, executionOptions, provider.DataContainerId, provider.Abbreviation, "DEFAULT", provider, result.Data[0].Data)];
+
         result.AuditInformation = AuditInformation;
 
         return result;

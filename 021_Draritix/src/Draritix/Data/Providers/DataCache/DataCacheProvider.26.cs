@@ -23,7 +23,7 @@ namespace Draritix.Data.Providers.DataCache
     /// <summary>
     /// A queue holding Data Cache events.
     /// </summary>
-    private ConcurrentQueue<DcEventLog> pendingEventLogs;
+    private ConcurrentQueue<DcEventLog> pendingEventLogs = new ConcurrentQueue<DcEventLog>();
 
     /// <summary>
     /// Last poll date on which the Data Cache events have been persisted.

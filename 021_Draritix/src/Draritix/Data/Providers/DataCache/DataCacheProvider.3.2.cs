@@ -123,7 +123,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                                             .ToDictionarySafe(
                                                                 owner,
                                                                 executionOptions,
-                                                                p => p.DcrId,
+                                                                p => p.Id,
                                                                 p => p);
 
         DraritixTrace.WriteLine(
@@ -153,7 +153,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                                     .ToDictionarySafe(
                                                         owner,
                                                         executionOptions,
-                                                        p => p.DcrId,
+                                                        p => p.Id,
                                                         p => p);
 
         DraritixTrace.WriteLine(

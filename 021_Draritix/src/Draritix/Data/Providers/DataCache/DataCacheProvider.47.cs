@@ -65,7 +65,8 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 		// A table_code is at most 5 characters and, through dcr_uk_2, unique.
 		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "table_code", "string", 5, null, null, true, null, null, null);
 		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "name", "string", 240, null, null, true, null, null, null);
-		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "description", "string", 5, null, null, false, null, null, null);
+		// Nullable (true): a data container is registered without a description (MaintainDataContainer).
+		EnsureColumnExists(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "description", "string", 5, null, null, true, null, null, null);
 		AddAuditColumnsWithSource(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider, result, "V001");
 		// Two separate unique keys mean that neither a name nor a table_code can appear on two
 		// rows, even when the other column differs.

@@ -34,7 +34,7 @@ namespace Draritix.Data.Providers.DataCache
         /// <summary>
         /// State of the table partition.
         /// </summary>
-        [ObtaRelbaseColumnName("state")]
+        // No version of the data model holds a state column of a table partition (its versions have one): not mapped.
         public char State { get; set; }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace Draritix.Data.Providers.DataCache
         /// <summary>
         /// Last version issued for the table partition.
         /// </summary>
-        [ObtaRelbaseColumnName("version_last_issued")]
+        [ObtaRelbaseColumnName("version_last_issued", "version_last")]
         public decimal? VersionLastIssued { get; set; }
 
         /// <summary>
@@ -88,25 +88,25 @@ namespace Draritix.Data.Providers.DataCache
         /// <summary>
         /// Date trickle loading was last activated, in UTC.
         /// </summary>
-        [ObtaRelbaseColumnName("date_trickle_approach_activated_last")]
+        [ObtaRelbaseColumnName("date_trickle_approach_activated_last", "date_trickle_activated")]
         public DateTime? DateTrickleApproachActivatedLastUtc { get; set; }
 
         /// <summary>
         /// Date copy loading was last activated, in UTC.
         /// </summary>
-        [ObtaRelbaseColumnName("date_copy_approach_activated_last")]
+        [ObtaRelbaseColumnName("date_copy_approach_activated_last", "date_copy_activated")]
         public DateTime? DateCopyApproachActivatedLastUtc { get; set; }
 
         /// <summary>
         /// Date smart sampling was last activated, in UTC.
         /// </summary>
-        [ObtaRelbaseColumnName("date_smart_approach_activated_last")]
+        [ObtaRelbaseColumnName("date_smart_approach_activated_last", "date_smart_activated")]
         public DateTime? DateSmartApproachActivatedLastUtc { get; set; }
 
         /// <summary>
         /// Date the row count last changed, in UTC.
         /// </summary>
-        [ObtaRelbaseColumnName("date_row_count_last_changed")]
+        [ObtaRelbaseColumnName("date_row_count_last_changed", "date_row_cnt_last_change")]
         public DateTime? DateRowCountLastChangedUtc { get; set; }
 
         /// <summary>
