@@ -199,7 +199,13 @@ namespace Draritix.Data.Providers.DataCache
                 executionOptions,
                 sqlExecutionStep,
                 table,
-                fieldsTable.Select(cf => cf.NotNullable(owner, executionOptions)));
+                // Under the facts column names of the mapping above, as the rows are mapped to them below and the other
+                // versions of this step build the facts table (35.cs, 18.cs).
+                fieldsTable.Select(cf => cf.NotNullable(owner, executionOptions).Clone(owner, executionOptions, columnNameAnalyser.GetFromUnobfuscated(owner, executionOptions, cf.Name))));
+
+            // With the audit columns of the facts table, whose values every batch below writes (AddInsertionParameterss), as
+            // the repository's inserts ensure them (EnsureColumnsAndAddBoolParameter).
+            EnsureMetadataColumns(owner, executionOptions, sqlExecutionStep, entityFieldCollection);
 
             // Given a value up front so that every path that reaches the return has it assigned.
             // It only changes in the replacement step near the end.
@@ -1549,7 +1555,9 @@ namespace Draritix.Data.Providers.DataCache
                             AddInsertionParameterss(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, parameterList2, false);
 
                             // Metadata values are looked up once per batch and keyed by storage
-                            // position. Every row in the batch gets the same values.
+                            // position. Every row in the batch gets the same values. The audit
+                            // columns are no source columns: their facts columns carry their own
+                            // names (as in the other versions of this step, 35.cs and 7.cs).
                             Dictionary<int, object> metaValues
                                 = parameterList2.GetNameValues(owner, executionOptions).ToDictionarySafe(
                                     owner,
@@ -1557,7 +1565,7 @@ namespace Draritix.Data.Providers.DataCache
                                     kvp => resultSetSql.Fields.GetPositionByColumnNameSafe(
                                         owner,
                                         executionOptions,
-                                        columnNameAnalyser.GetFromUnobfuscated(owner, executionOptions, kvp.Key)),
+                                        kvp.Key),
                                     kvp => kvp.Value);
 
                             // One shared object set per batch. Rows that are not yet compressed

@@ -374,7 +374,8 @@ namespace Draritix.Data.Providers.DataCache
                             new DatabaseColumn(
                                 owner,
                                 executionOptions,
-                                CC_METADATA_PRIMARY_KEY_FIELD_NAME,
+                                // The facts rows' table partition version column (TablePartitionVersionColumnId).
+                                WantedFactDcTpnColumnName(),
                                 "decimal",
                                 null),
                             CompareOperator.In,

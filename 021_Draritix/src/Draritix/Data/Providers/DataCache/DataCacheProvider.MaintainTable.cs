@@ -412,7 +412,8 @@ public partial class DataCacheProvider
                           executionOptions,
                           sqlExecutionStep,
                           dcTable,
-                          columnDefinitionObjects.Select(c => (DatabaseColumn)c)
+                          // Under the facts column names of the mapping above, as the load maps the rows to them (33.2.cs).
+                          columnDefinitionObjects.Select(c => ((DatabaseColumn)c).Clone(owner, executionOptions, callbackColumnMetadataMaintained.GetFromUnobfuscated(owner, executionOptions, c.Name)))
                          );
 
       EnsureFactsTableExists
