@@ -206,6 +206,8 @@ namespace Draritix.Data.Providers.DataCache
             // With the audit columns of the facts table, whose values every batch below writes (AddInsertionParameterss), as
             // the repository's inserts ensure them (EnsureColumnsAndAddBoolParameter).
             EnsureMetadataColumns(owner, executionOptions, sqlExecutionStep, entityFieldCollection);
+            // And the number of versions a row was copied across (not null, no default: AddStandardAuditColumns, 28.cs).
+            entityFieldCollection.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, entityFieldCollection.Count, WantedFactSourcingDistanceColumnName(), "decimal", null));
 
             // Given a value up front so that every path that reaches the return has it assigned.
             // It only changes in the replacement step near the end.
@@ -1553,6 +1555,9 @@ namespace Draritix.Data.Providers.DataCache
                             ParameterList parameterList2 = new ParameterList();
 
                             AddInsertionParameterss(owner, executionOptions, sqlExecutionStep, BackingDatabaseProvider, parameterList2, false);
+
+                            // A row of a seeding is copied once from its source (the column's fill rule for older rows is 1 too).
+                            parameterList2.Add(owner, executionOptions, WantedFactSourcingDistanceColumnName(), "decimal", 1m);
 
                             // Metadata values are looked up once per batch and keyed by storage
                             // position. Every row in the batch gets the same values. The audit
