@@ -147,6 +147,52 @@ public class DataCacheProviderTests
         return dataCache;
     }
 
+    /// <summary>
+    /// The data cache registered with the connection manager as the programs register it (a service, opened at its
+    /// registration), with the steps of its backing database's open that follow the licence check of the backing
+    /// connection: its data model and the load of its definitions into memory.
+    /// </summary>
+    private static DataCacheProvider OpenDataCacheWithItsDataModel(ConnectionManager connectionManager, PostgreSql backing)
+    {
+        connectionManager.RegisterProviders(owner, executionOptions, null, connectionManager.GetProviderRegistrations(owner, executionOptions, new Dictionary<string, Type> { ["DataCache"] = typeof(DataCacheProvider) }));
+        DataCacheProvider dataCache = connectionManager.GetActiveDataProviderByType<DataCacheProvider>(owner, executionOptions);
+        dataCache.BackingProvider = "PostgreSql";
+        dataCache.BackingConnectionString = PostgreSqlConnectionString;
+        SetMember(dataCache, "BackingDatabaseProvider", backing);
+        Invoke(dataCache, "EnsureDataModel", owner, executionOptions, null, backing);
+        Invoke(dataCache, "LoadDefinitionsFromDatabaseIntoMemory", owner, executionOptions, null);
+        SetMember(dataCache, "BackingDatabaseProviderOpened", true);
+        SetMember(dataCache, "BackingDatabaseProviderOpenedIncludeEnsureDataModel", true);
+        SetMember(dataCache, "BackingDatabaseProviderOpenedLoadDefinitionsIntoMemory", true);
+
+        return dataCache;
+    }
+
+    /// <summary>
+    /// The rows of a table of the provider as a select with the data cache's hint (ods) reads them: the provider's
+    /// streamed fetch, handed to the hint's step (the check of the hints' licence, itgenlic375, stays in force: the hint
+    /// is handled as the engine's data source handles it after that check).
+    /// </summary>
+    private static string SelectThroughTheDataCache(ConnectionManager connectionManager, PostgreSql source, string tableName)
+    {
+        ObjectDefinition definition = source.GetDataContainerMetadata(owner, executionOptions, null).GetObjectDefinitionByName(owner, executionOptions, null, tableName);
+        var query = new QueryObject();
+        (_, YieldedResultSet rows) = source.FetchYieldUnfiltered(owner, executionOptions, null, new DynamicEntityFieldCollection(owner, executionOptions, null, definition), query, null, false, false, 0, false);
+
+        Draritix.Sql.V1.OperationalDataStoreExecutionHint.Handle(owner, executionOptions, null, connectionManager, rows, new Draritix.Sql.V1.ExecutionHints { new Draritix.Sql.V1.OperationalDataStoreExecutionHint { Enabled = true } }, source, definition, query, null, 1, "S");
+
+        return string.Join(";", rows.Data.SelectMany(partition => partition.Data.ToBlockingEnumerable()).Select(row => string.Join(" ", row.ToArray())).Order());
+    }
+
+    private static string QueryPostgreSql(string sql)
+    {
+        using var connection = new NpgsqlConnection(PostgreSqlConnectionString);
+        connection.Open();
+        using var command = new NpgsqlCommand(sql, connection);
+
+        return Convert.ToString(command.ExecuteScalar(), System.Globalization.CultureInfo.InvariantCulture)!;
+    }
+
     private static ConnectionManager CreateConnectionManager()
     {
         var connectionManager = new ConnectionManager(owner, executionOptions);
@@ -155,8 +201,11 @@ public class DataCacheProviderTests
         return connectionManager;
     }
 
+    /// <summary>
+    /// Drops the data model's tables and the facts tables of its loads (named dcd_ and a table code).
+    /// </summary>
     private static void DropDataModel()
-        => RunOnPostgreSql("drop table if exists dc_data_containers, dc_event_log, dc_ime_statistics, dc_incoming_messages, dc_my_incoming_messages, dc_partitions, dc_settings, dc_ssn, dc_table_partition_versions, dc_table_partitions, dc_tables, dc_versions cascade");
+        => RunOnPostgreSql("do $$ declare t text; begin for t in select table_name from information_schema.tables where table_schema = current_schema() and (table_name like 'dcd\\_%' or table_name in ('dc_data_containers', 'dc_event_log', 'dc_ime_statistics', 'dc_incoming_messages', 'dc_my_incoming_messages', 'dc_partitions', 'dc_settings', 'dc_ssn', 'dc_table_partition_versions', 'dc_table_partitions', 'dc_tables', 'dc_versions')) loop execute format('drop table %I cascade', t); end loop; end $$");
 
     /// <summary>
     /// The data cache creates its data model in the backing database and upgrades it to its last version (26): V1's tables
@@ -186,6 +235,31 @@ public class DataCacheProviderTests
         }
         using var command = new NpgsqlCommand("select string_agg(table_name || ':' || (select string_agg(column_name, ',' order by column_name) from information_schema.columns c where c.table_name = t.table_name and c.column_name in ('id', 'code', 'date_created', 'state', 'facts_table_name', 'event_modified')), ' ' order by table_name) from information_schema.tables t where table_name like 'dc\\_%'", connection);
         Assert.AreEqual("dc_data_containers:date_created,event_modified,id dc_event_log:date_created,event_modified,id dc_ime_statistics:date_created,event_modified,id dc_incoming_messages:date_created,event_modified,id dc_my_incoming_messages:date_created,event_modified,id dc_partitions:date_created,event_modified,id dc_settings:date_created,event_modified,id dc_ssn:code,date_created,event_modified,id dc_table_partition_versions:date_created,event_modified,id,state dc_table_partitions:date_created,event_modified,id dc_tables:date_created,event_modified,facts_table_name,id dc_versions:date_created,event_modified,id", (string)command.ExecuteScalar()!);
+    }
+
+    /// <summary>
+    /// A select with the data cache's hint (ods) hands the rows of a PostgreSQL table to the data cache of the connection,
+    /// which loads them into a partition of its backing database (the facts table of a ready table partition version).
+    /// The next select serves the partition's rows from the cache while its version is fresh: a row changed in the source
+    /// since the load is not read.
+    /// </summary>
+    [TestMethod]
+    public void LoadsATableIntoAPartitionAndServesItsRows()
+    {
+        DropDataModel();
+        RunOnPostgreSql("drop table if exists cached_source_rows; create table cached_source_rows (id integer primary key, name text not null); insert into cached_source_rows values (1, 'Ann'), (2, 'Bob')");
+        ConnectionManager connectionManager = CreateConnectionManager();
+        PostgreSql source = OpenPostgreSql(connectionManager, "src");
+        OpenDataCacheWithItsDataModel(connectionManager, OpenPostgreSql(connectionManager, "dcbacking"));
+
+        string rows = SelectThroughTheDataCache(connectionManager, source, "cached_source_rows");
+
+        Assert.AreEqual("1 Ann;2 Bob", rows);
+        Assert.AreEqual("R 2", QueryPostgreSql("select string_agg(state || ' ' || count_rows, ';') from dc_table_partition_versions"));
+        Assert.AreEqual("2", QueryPostgreSql($"select count(*) from {QueryPostgreSql("select facts_table_name from dc_tables")}"));
+        RunOnPostgreSql("update cached_source_rows set name = 'Bea' where id = 2");
+        Assert.AreEqual("1 Ann;2 Bob", SelectThroughTheDataCache(connectionManager, source, "cached_source_rows"));
+        Assert.AreEqual("1 R 2", QueryPostgreSql("select string_agg(version || ' ' || state || ' ' || count_rows, ';' order by version) from dc_table_partition_versions"));
     }
 
     /// <summary>

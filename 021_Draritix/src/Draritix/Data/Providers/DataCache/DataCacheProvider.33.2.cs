@@ -2406,9 +2406,10 @@ namespace Draritix.Data.Providers.DataCache
                             executionOptions,
                             sqlExecutionStep,
                             table.FactsTableName,
+                            // Under the facts column names, as the facts table holds them (35.cs reads it the same way).
                             resultFields
                                 .Fields
-                                .Select(cf => cf.NotNullable(owner, executionOptions)),
+                                .Select(cf => cf.NotNullable(owner, executionOptions).Clone(owner, executionOptions, columnNameAnalyser.GetFromUnobfuscated(owner, executionOptions, cf.Name))),
                             WantedFactDcIdColumnName());
 
                     // Built before the two Add calls below, so it holds the result columns plus
