@@ -3,7 +3,6 @@ using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.Providers.DataCache;
 using Draritix.Data.Providers.PostgreSql;
-using Draritix.Tests.Sql;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Npgsql;
 
@@ -132,22 +131,6 @@ public class DataCacheProviderTests
     }
 
     /// <summary>
-    /// The data cache on its backing database, opened with the steps that its open takes after the backing database's
-    /// open (the licence check of its connection, itgenlic545).
-    /// </summary>
-    private static DataCacheProvider OpenDataCache(ConnectionManager connectionManager, PostgreSql backing)
-    {
-        // A service provider, made and initialized for the connection manager as the manager makes its providers.
-        var dataCache = new DataCacheProvider(owner, executionOptions, null);
-        dataCache.Initialize(owner, executionOptions, null, connectionManager, null);
-        dataCache.BackingProvider = "PostgreSql";
-        dataCache.BackingConnectionString = PostgreSqlConnectionString;
-        SetMember(dataCache, "BackingDatabaseProvider", backing);
-
-        return dataCache;
-    }
-
-    /// <summary>
     /// The data cache registered with the connection manager as the programs register it (a service, opened at its
     /// registration), with the steps of its backing database's open that follow the licence check of the backing
     /// connection: its data model and the load of its definitions into memory.
@@ -218,10 +201,8 @@ public class DataCacheProviderTests
     {
         DropDataModel();
         ConnectionManager connectionManager = CreateConnectionManager();
-        PostgreSql backing = OpenPostgreSql(connectionManager, "dcbacking");
-        DataCacheProvider dataCache = OpenDataCache(connectionManager, backing);
 
-        Invoke(dataCache, "EnsureDataModel", owner, executionOptions, null, backing);
+        OpenDataCacheWithItsDataModel(connectionManager, OpenPostgreSql(connectionManager, "dcbacking"));
 
         using var connection = new NpgsqlConnection(PostgreSqlConnectionString);
         connection.Open();
