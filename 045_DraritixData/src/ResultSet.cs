@@ -349,7 +349,8 @@ public class ResultSet : IAuditable
 
                 var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
 
-                property.SetValue(item, type.IsInstanceOfType(value) ? value : type.IsEnum ? Enum.ToObject(type, value) : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture));
+                // A flag column (Y or N) reads as a boolean, as in GetFieldValueFromRow.
+                property.SetValue(item, type.IsInstanceOfType(value) ? value : type.IsEnum ? Enum.ToObject(type, value) : type == typeof(bool) && value is string or char ? DataBasicUtility.ConvertToBoolean(owner, executionOptions, value.ToString()) : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture));
             }
 
             yield return item;
