@@ -280,6 +280,12 @@ public class ResultSet : IAuditable
             return defaultValue;
         }
 
+        // A flag column holds Y or N, which the repositories read as a boolean.
+        if (value is string or char && (Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T)) == typeof(bool))
+        {
+            return (T)(object)DataBasicUtility.ConvertToBoolean(owner, executionOptions, value.ToString());
+        }
+
         return value is T typed ? typed : (T)Convert.ChangeType(value, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T), System.Globalization.CultureInfo.InvariantCulture);
     }
 
@@ -343,7 +349,8 @@ public class ResultSet : IAuditable
 
                 var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
 
-                property.SetValue(item, type.IsInstanceOfType(value) ? value : type.IsEnum ? Enum.ToObject(type, value) : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture));
+                // A flag column (Y or N) reads as a boolean, as in GetFieldValueFromRow.
+                property.SetValue(item, type.IsInstanceOfType(value) ? value : type.IsEnum ? Enum.ToObject(type, value) : type == typeof(bool) && value is string or char ? DataBasicUtility.ConvertToBoolean(owner, executionOptions, value.ToString()) : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture));
             }
 
             yield return item;
@@ -387,6 +394,9 @@ public class ResultSet : IAuditable
     public YieldedResultSet ToYieldedResultSet(GlobalState owner, ExecutionOptions executionOptions, IProviderManager manager, IDataProvider provider)
     {
         var result = new YieldedResultSet(owner, executionOptions, manager, Fields, provider, Data.ToAsyncEnumerable());
+
+        // The rows carry the provider they come from, which the data cache reads of each partition it keeps.
+        result.Data = [new PartitionData(owner, executionOptions, provider.DataContainerId, provider.Abbreviation, "DEFAULT", provider, result.Data[0].Data)];
 
         result.AuditInformation = AuditInformation;
 

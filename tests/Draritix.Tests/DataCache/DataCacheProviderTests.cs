@@ -71,29 +71,34 @@ public class DataCacheProviderTests
         }
 
         /// <summary>
-        /// The insert behind its licence check (itgenlic431): the row is written with the provider's own passthrough, as
-        /// the provider tests write rows.
+        /// The streamed fetch behind its select licence check: the select on a pooled connection, handed on as a stream.
         /// </summary>
-        public override (ActionResultStatus actionResultStatus, InsertResponse insertResponse) InsertReturnAffectedCount(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, ParameterList parameterValues, string partitionCode, object identifiedBy, object attachTo)
+        protected override (ActionResultStatus, YieldedResultSet) FetchYieldUnfilteredInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, bool fetchSingle, bool fetchCountFirst, int pagingSteps, bool fetchCount)
         {
-            string sql = $"insert into {entityFields.FullQualifiedName} ({string.Join(", ", parameterValues.Select(p => p.Name))}) values ({string.Join(", ", parameterValues.Select(p => ":" + p.Name))})";
-            (ActionResultStatus status, long rows) = PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, sql, parameterValues, null);
+            (ActionResultStatus status, ResultSet result, _) = FetchInternal(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters, fetchSingle, fetchCountFirst, pagingSteps, fetchCount);
 
-            return (status, new InsertResponse(null, rows, null));
+            return (status, result?.ToYieldedResultSet(owner, executionOptions, Manager, this));
         }
 
         /// <summary>
-        /// The update of all rows of a table behind its licence check (itgenlic316), with the provider's own passthrough;
-        /// an update with a filter meets the check.
+        /// The writes behind their soft-licence checks (itgenlic431, itgenlic316, itgenlic321): the steps after each check.
         /// </summary>
+        public override (ActionResultStatus actionResultStatus, InsertResponse insertResponse) InsertReturnAffectedCount(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, ParameterList parameterValues, string partitionCode, object identifiedBy, object attachTo)
+        {
+            string tableName = entityFields.FullQualifiedName, sql = null;
+            return InsertReturnAffectedCountAfterLicenceCheck(owner, executionOptions, sqlExecutionStep, entityFields, parameterValues, partitionCode, identifiedBy, attachTo, ref tableName, ref sql);
+        }
+
         public override (ActionResultStatus ResultStatus, long RowCount) Update(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameterValues, ResultSet sourceContext)
         {
-            if (queryObject?.HasAnyFilter == true)
-            {
-                return base.Update(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameterValues, sourceContext);
-            }
+            string tableName = entityFields.FullQualifiedName, sql = null;
+            return UpdateAfterLicenceCheck(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameterValues, sourceContext, ref tableName, ref sql);
+        }
 
-            return PassthroughSqlAction(owner, executionOptions, sqlExecutionStep, $"update {entityFields.FullQualifiedName} set {string.Join(", ", parameterValues.Select(p => p.Name + " = :" + p.Name))}", parameterValues, null);
+        public override (ActionResultStatus ResultStatus, long RowCount) Delete(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject)
+        {
+            string tableName = entityFields.FullQualifiedName, sql = null;
+            return DeleteAfterLicenceCheck(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, ref tableName, ref sql);
         }
     }
 
@@ -126,19 +131,49 @@ public class DataCacheProviderTests
     }
 
     /// <summary>
-    /// The data cache on its backing database, opened with the steps that its open takes after the backing database's
-    /// open (the licence check of its connection, itgenlic545).
+    /// The data cache registered with the connection manager as the programs register it (a service, opened at its
+    /// registration), with the steps of its backing database's open that follow the licence check of the backing
+    /// connection: its data model and the load of its definitions into memory.
     /// </summary>
-    private static DataCacheProvider OpenDataCache(ConnectionManager connectionManager, PostgreSql backing)
+    private static DataCacheProvider OpenDataCacheWithItsDataModel(ConnectionManager connectionManager, PostgreSql backing)
     {
-        // A service provider, made and initialized for the connection manager as the manager makes its providers.
-        var dataCache = new DataCacheProvider(owner, executionOptions, null);
-        dataCache.Initialize(owner, executionOptions, null, connectionManager, null);
+        connectionManager.RegisterProviders(owner, executionOptions, null, connectionManager.GetProviderRegistrations(owner, executionOptions, new Dictionary<string, Type> { ["DataCache"] = typeof(DataCacheProvider) }));
+        DataCacheProvider dataCache = connectionManager.GetActiveDataProviderByType<DataCacheProvider>(owner, executionOptions);
         dataCache.BackingProvider = "PostgreSql";
         dataCache.BackingConnectionString = PostgreSqlConnectionString;
         SetMember(dataCache, "BackingDatabaseProvider", backing);
+        Invoke(dataCache, "EnsureDataModel", owner, executionOptions, null, backing);
+        Invoke(dataCache, "LoadDefinitionsFromDatabaseIntoMemory", owner, executionOptions, null);
+        SetMember(dataCache, "BackingDatabaseProviderOpened", true);
+        SetMember(dataCache, "BackingDatabaseProviderOpenedIncludeEnsureDataModel", true);
+        SetMember(dataCache, "BackingDatabaseProviderOpenedLoadDefinitionsIntoMemory", true);
 
         return dataCache;
+    }
+
+    /// <summary>
+    /// The rows of a table of the provider as a select with the data cache's hint (ods) reads them: the provider's
+    /// streamed fetch, handed to the hint's step (the check of the hints' licence, itgenlic375, stays in force: the hint
+    /// is handled as the engine's data source handles it after that check).
+    /// </summary>
+    private static string SelectThroughTheDataCache(ConnectionManager connectionManager, PostgreSql source, string tableName)
+    {
+        ObjectDefinition definition = source.GetDataContainerMetadata(owner, executionOptions, null).GetObjectDefinitionByName(owner, executionOptions, null, tableName);
+        var query = new QueryObject();
+        (_, YieldedResultSet rows) = source.FetchYieldUnfiltered(owner, executionOptions, null, new DynamicEntityFieldCollection(owner, executionOptions, null, definition), query, null, false, false, 0, false);
+
+        Draritix.Sql.V1.OperationalDataStoreExecutionHint.Handle(owner, executionOptions, null, connectionManager, rows, new Draritix.Sql.V1.ExecutionHints { new Draritix.Sql.V1.OperationalDataStoreExecutionHint { Enabled = true } }, source, definition, query, null, 1, "S");
+
+        return string.Join(";", rows.Data.SelectMany(partition => partition.Data.ToBlockingEnumerable()).Select(row => string.Join(" ", row.ToArray())).Order());
+    }
+
+    private static string QueryPostgreSql(string sql)
+    {
+        using var connection = new NpgsqlConnection(PostgreSqlConnectionString);
+        connection.Open();
+        using var command = new NpgsqlCommand(sql, connection);
+
+        return Convert.ToString(command.ExecuteScalar(), System.Globalization.CultureInfo.InvariantCulture)!;
     }
 
     private static ConnectionManager CreateConnectionManager()
@@ -150,35 +185,62 @@ public class DataCacheProviderTests
     }
 
     /// <summary>
-    /// The data cache creates its data model in the backing database and upgrades it: V1's tables with its settings row,
-    /// read and written through the backing fetch and insert (behind their licence checks, itgenlic306 and itgenlic431),
-    /// then the steps up to V5, whose version row is updated through the backing update (behind its licence check,
-    /// itgenlic316, where the update takes all rows). V6 updates the rows of a filter, which meet the update licence check
-    /// (itgenlic316): the refusal stays in force.
+    /// Drops the data model's tables and the facts tables of its loads (named dcd_ and a table code).
+    /// </summary>
+    private static void DropDataModel()
+        => RunOnPostgreSql("do $$ declare t text; begin for t in select table_name from information_schema.tables where table_schema = current_schema() and (table_name like 'dcd\\_%' or table_name in ('dc_data_containers', 'dc_event_log', 'dc_ime_statistics', 'dc_incoming_messages', 'dc_my_incoming_messages', 'dc_partitions', 'dc_settings', 'dc_ssn', 'dc_table_partition_versions', 'dc_table_partitions', 'dc_tables', 'dc_versions')) loop execute format('drop table %I cascade', t); end loop; end $$");
+
+    /// <summary>
+    /// The data cache creates its data model in the backing database and upgrades it to its last version (26): V1's tables
+    /// with its settings row, then each upgrade step, reading and writing the repository through the backing provider's
+    /// fetch, insert, update and delete (each behind its licence check, with the step after it). The settings row records
+    /// the SQL engine version that last used the model.
     /// </summary>
     [TestMethod]
-    public void CreatesAndUpgradesItsDataModelUpToTheUpdateLicenceCheck()
+    public void CreatesAndUpgradesItsDataModelToItsLastVersion()
     {
-        RunOnPostgreSql("drop table if exists dc_data_containers, dc_event_log, dc_incoming_messages, dc_my_incoming_messages, dc_partitions, dc_table_partitions, dc_settings, dc_table_partition_versions, dc_tables, dc_versions cascade");
+        DropDataModel();
         ConnectionManager connectionManager = CreateConnectionManager();
-        PostgreSql backing = OpenPostgreSql(connectionManager, "dcbacking");
-        DataCacheProvider dataCache = OpenDataCache(connectionManager, backing);
 
-        var refusal = Assert.ThrowsExactly<TargetInvocationException>(() => Invoke(dataCache, "EnsureDataModel", owner, executionOptions, null, backing));
+        OpenDataCacheWithItsDataModel(connectionManager, OpenPostgreSql(connectionManager, "dcbacking"));
 
-        Assert.AreEqual("itgenlic316", ((ValidationException)(refusal.InnerException is AggregateException steps ? steps.InnerException : refusal.InnerException)!).MessageCode);
         using var connection = new NpgsqlConnection(PostgreSqlConnectionString);
         connection.Open();
-        using var command = new NpgsqlCommand("select string_agg(table_name || ':' || (select string_agg(column_name, ',' order by column_name) from information_schema.columns c where c.table_name = t.table_name and c.column_name in ('id', 'code', 'date_created', 'state', 'facts_table_name')), ' ' order by table_name) from information_schema.tables t where table_name like 'dc\\_%'", connection);
-        using (var settings = new NpgsqlCommand("select count(*) from dc_settings where dummy = 'X' and created_by is not null and transaction_modified = '-'", connection))
+        using (var settings = new NpgsqlCommand("select sql_engine_version from dc_settings where dummy = 'X' and created_by is not null", connection))
         {
-            Assert.AreEqual(1L, (long)settings.ExecuteScalar()!);
+            Assert.AreEqual(Draritix.Sql.V1.SqlEngine.GetVersion(owner, executionOptions), (string)settings.ExecuteScalar()!);
         }
         using (var version = new NpgsqlCommand("select data_model_version from dc_versions", connection))
         {
-            Assert.AreEqual(5, Convert.ToInt32(version.ExecuteScalar()));
+            Assert.AreEqual(26, Convert.ToInt32(version.ExecuteScalar()));
         }
-        Assert.AreEqual("dc_data_containers:date_created,id dc_event_log:date_created,id dc_incoming_messages:date_created,id dc_my_incoming_messages:date_created,id dc_partitions:date_created,id dc_settings:date_created,id dc_table_partition_versions:date_created,id,state dc_table_partitions:date_created,id dc_tables:date_created,facts_table_name,id dc_versions:date_created,id", (string)command.ExecuteScalar()!);
+        using var command = new NpgsqlCommand("select string_agg(table_name || ':' || (select string_agg(column_name, ',' order by column_name) from information_schema.columns c where c.table_name = t.table_name and c.column_name in ('id', 'code', 'date_created', 'state', 'facts_table_name', 'event_modified')), ' ' order by table_name) from information_schema.tables t where table_name like 'dc\\_%'", connection);
+        Assert.AreEqual("dc_data_containers:date_created,event_modified,id dc_event_log:date_created,event_modified,id dc_ime_statistics:date_created,event_modified,id dc_incoming_messages:date_created,event_modified,id dc_my_incoming_messages:date_created,event_modified,id dc_partitions:date_created,event_modified,id dc_settings:date_created,event_modified,id dc_ssn:code,date_created,event_modified,id dc_table_partition_versions:date_created,event_modified,id,state dc_table_partitions:date_created,event_modified,id dc_tables:date_created,event_modified,facts_table_name,id dc_versions:date_created,event_modified,id", (string)command.ExecuteScalar()!);
+    }
+
+    /// <summary>
+    /// A select with the data cache's hint (ods) hands the rows of a PostgreSQL table to the data cache of the connection,
+    /// which loads them into a partition of its backing database (the facts table of a ready table partition version).
+    /// The next select serves the partition's rows from the cache while its version is fresh: a row changed in the source
+    /// since the load is not read.
+    /// </summary>
+    [TestMethod]
+    public void LoadsATableIntoAPartitionAndServesItsRows()
+    {
+        DropDataModel();
+        RunOnPostgreSql("drop table if exists cached_source_rows; create table cached_source_rows (id integer primary key, name text not null); insert into cached_source_rows values (1, 'Ann'), (2, 'Bob')");
+        ConnectionManager connectionManager = CreateConnectionManager();
+        PostgreSql source = OpenPostgreSql(connectionManager, "src");
+        OpenDataCacheWithItsDataModel(connectionManager, OpenPostgreSql(connectionManager, "dcbacking"));
+
+        string rows = SelectThroughTheDataCache(connectionManager, source, "cached_source_rows");
+
+        Assert.AreEqual("1 Ann;2 Bob", rows);
+        Assert.AreEqual("R 2", QueryPostgreSql("select string_agg(state || ' ' || count_rows, ';') from dc_table_partition_versions"));
+        Assert.AreEqual("2", QueryPostgreSql($"select count(*) from {QueryPostgreSql("select facts_table_name from dc_tables")}"));
+        RunOnPostgreSql("update cached_source_rows set name = 'Bea' where id = 2");
+        Assert.AreEqual("1 Ann;2 Bob", SelectThroughTheDataCache(connectionManager, source, "cached_source_rows"));
+        Assert.AreEqual("1 R 2", QueryPostgreSql("select string_agg(version || ' ' || state || ' ' || count_rows, ';' order by version) from dc_table_partition_versions"));
     }
 
     /// <summary>
