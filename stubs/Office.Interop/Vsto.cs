@@ -1,0 +1,93 @@
+// Stand-in for the Office tools runtime's add-in base (Microsoft.Office.Tools.AddInBase): what a host program hands an
+// add-in (its factory and a service provider that serves the host's objects) and the order in which it starts and stops
+// it. The host program calls Start once it has created the add-in, and Stop when it closes.
+using System;
+using System.ComponentModel;
+
+namespace Microsoft.Office.Tools
+{
+    /// <summary>
+    /// Base of an add-in's start class. The host creates it with its factory and a service provider, then calls
+    /// <see cref="Start"/>: Initialize, then FinishInitialization (where the add-in's own half raises Startup through
+    /// OnStartup). <see cref="Stop"/> raises Shutdown through OnShutdown.
+    /// </summary>
+    public class AddInBase : Component, ISupportInitialize
+    {
+        private readonly IServiceProvider _serviceProvider;
+
+        public AddInBase(object factory, IServiceProvider serviceProvider)
+        {
+            HostFactory = factory;
+            _serviceProvider = serviceProvider;
+        }
+
+        /// <summary>
+        /// The factory that the host handed the add-in.
+        /// </summary>
+        public object HostFactory { get; }
+
+        /// <summary>
+        /// The host's data binding source; the stand-in host has none.
+        /// </summary>
+        public object DataHost { get; protected set; }
+
+        public event EventHandler Startup;
+
+        public event EventHandler Shutdown;
+
+        /// <summary>
+        /// Starts the add-in as the host does once it has loaded it.
+        /// </summary>
+        public void Start()
+        {
+            Initialize();
+            FinishInitialization();
+        }
+
+        /// <summary>
+        /// Stops the add-in as the host does when it closes.
+        /// </summary>
+        public void Stop()
+        {
+            OnShutdown();
+        }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
+
+        protected virtual void Initialize()
+        {
+        }
+
+        protected virtual void FinishInitialization()
+        {
+        }
+
+        protected virtual void InitializeDataBindings()
+        {
+        }
+
+        protected virtual void OnStartup()
+        {
+            Startup?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected virtual void OnShutdown()
+        {
+            Shutdown?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// One of the host's objects (its application object and the like), as its service provider serves it.
+        /// </summary>
+        protected T GetHostItem<T>(Type primaryType, string primaryCookie)
+        {
+            return (T)_serviceProvider?.GetService(primaryType);
+        }
+    }
+}
