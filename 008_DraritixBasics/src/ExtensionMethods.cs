@@ -1397,4 +1397,11 @@ public static class ExtensionMethods
 
         return listed == 0 ? null : result.ToString();
     }
+
+    /// <summary>
+    /// The text with each ampersand doubled, so that a menu or ribbon label shows it as it stands instead of taking the
+    /// character after it as its access key; null stays null.
+    /// </summary>
+    public static string MakeMnemonicallySafe(this string value)
+        => value?.Replace("&", "&&");
 }

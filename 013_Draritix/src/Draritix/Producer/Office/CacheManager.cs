@@ -157,11 +157,11 @@ public class CacheManager
           owner,
           executionOptions,
           FenladexUsersVFields.Current.usr_logon_code,
-          CompareOperator.Equal,
+          CompareOperator.Equals,
           currentUserLogonCode,
           null,
-          LogicalOperator.None,
-          EquationOperation.NoOperation);
+          LogicalOperator.And,
+          EquationOperation.None);
 
       // Only usr_code and usr_name are requested, so other fields of the cached user are not
       // filled.
@@ -186,7 +186,7 @@ public class CacheManager
         executionOptions,
         $"Action 'Get current user' took {elapsedMsSinceInsert:N0} ms.",
         "itgenchr010",
-        stopwatchElapsedMilliseconds: elapsedMsSinceInsert);
+        durationMs: elapsedMsSinceInsert);
     }
     else
     {
@@ -195,7 +195,7 @@ public class CacheManager
           .FenladexUsersVFactory
           .FetchSingle(
               owner,
-              executionOptions);
+              executionOptions, null);
     }
 
     // Read the general settings.
@@ -221,8 +221,8 @@ public class CacheManager
       throw new DraritixSystemException(
           owner,
           executionOptions,
-          errorNumberCode: "itgenchr004",
-          message: "Can't fetch the application settings.");
+          validationCode: "itgenchr004",
+          errorMessage: "Can't fetch the application settings.");
     }
 
     var connectionManager
@@ -255,7 +255,7 @@ public class CacheManager
       executionOptions,
       $"Action 'Get language' took {elapsedMsSinceLanguage:N0} ms.",
       "itgenchr011",
-      stopwatchElapsedMilliseconds: elapsedMsSinceLanguage);
+      durationMs: elapsedMsSinceLanguage);
 
     DateTime beforeTranslations = DateTime.UtcNow;
 
@@ -267,7 +267,7 @@ public class CacheManager
 
       UtilityBase.Current.SaveApplicationSettings(
         owner,
-        executionOptions);
+        executionOptions, false);
 
       executionOptions.GuiLanguage = UserSettings.LastLanguage;
     }
@@ -291,7 +291,7 @@ public class CacheManager
         executionOptions,
       $"Action 'Refreshing translations' took {elapsedMsSinceTranslations:N0} ms.",
       "itgenchr012",
-      stopwatchElapsedMilliseconds: elapsedMsSinceTranslations);
+      durationMs: elapsedMsSinceTranslations);
 
     DateTime beforeUserPrivileges = DateTime.UtcNow;
 
@@ -305,7 +305,7 @@ public class CacheManager
         DataContext.Current.Translations.fenladex_loading_privileges);
 
     // Privileges are loaded last, once user, settings and translations are in place.
-    UtilityBase.Current.LoadUserPrivileges(owner, executionOptions);
+    UtilityBase.Current.LoadUserPrivileges(owner, executionOptions, false);
 
     double elapsedMsSinceUserPrivileges = (DateTime.UtcNow - beforeUserPrivileges).TotalMilliseconds;
 
@@ -314,7 +314,7 @@ public class CacheManager
       executionOptions,
       $"Action '{"Getting user privileges"}' took {elapsedMsSinceUserPrivileges:N0} ms.",
       "itgenchr013",
-      stopwatchElapsedMilliseconds: elapsedMsSinceUserPrivileges);
+      durationMs: elapsedMsSinceUserPrivileges);
   }
   
   /// <summary>
@@ -364,7 +364,7 @@ public class CacheManager
         _checkAttempts++;
         CheckLicense(owner, executionOptions);
 
-        _license = DataContext.Current.FenladexLicensesVFactory.FetchSingle(owner, executionOptions);
+        _license = DataContext.Current.FenladexLicensesVFactory.FetchSingle(owner, executionOptions, null);
       }
 
       return _license;
@@ -374,8 +374,8 @@ public class CacheManager
       Exception exception = new DraritixLicenceException(
           owner,
           executionOptions,
-          errorNumberCode: "itgenchr002",
-          message: StringifyFormat.FormatSafe(
+          messageCode: "itgenchr002",
+          errorMessage: StringifyFormat.FormatSafe(
             DataContext.Current.Translations.fenladex_invalid_license,
             ApplicationHelper.GetApplicationName(owner, executionOptions)));
       
@@ -384,9 +384,7 @@ public class CacheManager
         executionOptions,
         null,
         exception,
-        showGui: false,
-        null,
-        true);
+        showErrorToUser: false);
     }
 
     return null;
@@ -417,8 +415,8 @@ public class CacheManager
       Exception exception = new DraritixLicenceException(
           owner,
           executionOptions,
-          errorNumberCode: "itgenchr003",
-          message: StringifyFormat.FormatSafe(
+          messageCode: "itgenchr003",
+          errorMessage: StringifyFormat.FormatSafe(
             DataContext.Current.Translations.fenladex_invalid_license,
             ApplicationHelper.GetApplicationName(owner, executionOptions))
         );
@@ -428,9 +426,7 @@ public class CacheManager
         executionOptions,
         null,
         exception,
-        showGui: false,
-        null,
-        true);
+        showErrorToUser: false);
     }
   }
 

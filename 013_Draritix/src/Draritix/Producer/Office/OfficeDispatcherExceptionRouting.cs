@@ -29,8 +29,8 @@ public static class OfficeDispatcherExceptionRouting
       throw new DraritixSystemException(
           owner,
           executionOptions,
-          errorNumberCode: "itgenouy029",
-          message: "Missing dispatcher.");
+          validationCode: "itgenouy029",
+          errorMessage: "Missing dispatcher.");
     }
 
     if (report is null)
@@ -38,8 +38,8 @@ public static class OfficeDispatcherExceptionRouting
       throw new DraritixSystemException(
           owner,
           executionOptions,
-          errorNumberCode: "itgenouy030",
-          message: "Missing report action.");
+          validationCode: "itgenouy030",
+          errorMessage: "Missing report action.");
     }
 
     // Attaching the same dispatcher twice is ignored, so the handler is added only once per

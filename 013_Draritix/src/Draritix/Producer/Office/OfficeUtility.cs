@@ -64,7 +64,7 @@ namespace Draritix.Producer.Office
 
       if (apartmentState != ApartmentState.STA)
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $"Thread {Thread.CurrentThread.ManagedThreadId:N0} runs in apartment {apartmentState} and can therefore not own the user interface of an Office application. Ignore the registration.", "itgenouy016", ticks: ((long)Thread.CurrentThread.ManagedThreadId), loggingLevel: LoggingLevel.Warning);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Thread {Thread.CurrentThread.ManagedThreadId:N0} runs in apartment {apartmentState} and can therefore not own the user interface of an Office application. Ignore the registration.", "itgenouy016", loggingLevel: LoggingLevel.Warning);
 
         return;
       }
@@ -79,7 +79,7 @@ namespace Draritix.Producer.Office
       {
         // Another live dispatcher already owns the thread's UI: do not take it over, since the
         // original owner would then silently receive all UI work of the others.
-        DraritixTrace.WriteLine(owner, executionOptions, $"Thread {existing.Thread.ManagedThreadId:N0} is already registered as the thread owning the user interface of the Office application, so the registration of thread {Thread.CurrentThread.ManagedThreadId:N0} is ignored.", "itgenouy017", ticks: ((long)Thread.CurrentThread.ManagedThreadId), loggingLevel: LoggingLevel.Warning);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Thread {existing.Thread.ManagedThreadId:N0} is already registered as the thread owning the user interface of the Office application, so the registration of thread {Thread.CurrentThread.ManagedThreadId:N0} is ignored.", "itgenouy017", loggingLevel: LoggingLevel.Warning);
         return;
       }
 
@@ -87,7 +87,7 @@ namespace Draritix.Producer.Office
       // registration always yields one bound to the calling thread.
       officeUIThreadDispatcher = Dispatcher.CurrentDispatcher;
 
-      DraritixTrace.WriteLine(owner, executionOptions, $"Registered thread {Thread.CurrentThread.ManagedThreadId:N0} ('{Thread.CurrentThread.Name}') as the thread owning the user interface of the Office application.", "itgenouy010", ticks: ((long)Thread.CurrentThread.ManagedThreadId));
+      DraritixTrace.WriteLine(owner, executionOptions, $"Registered thread {Thread.CurrentThread.ManagedThreadId:N0} ('{Thread.CurrentThread.Name}') as the thread owning the user interface of the Office application.", "itgenouy010");
     }
 
     /// <summary>
@@ -176,8 +176,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           ex,
-          false,
-          progress: null);
+          false);
       }
     }
 
@@ -500,8 +499,7 @@ namespace Draritix.Producer.Office
                     null,
                     ex,
                     false,
-                    progress: null,
-                    loggingLevel: LoggingLevel.Error);
+                    level: LoggingLevel.Error);
                 }
               }
               finally
@@ -539,7 +537,7 @@ namespace Draritix.Producer.Office
         {
           if (ribbonInterfaceTest == null)
           {
-            DraritixTrace.WriteLine(owner, executionOptions, "Did not find the IRibbonUI type interface. Log.", "itgenuty926", loggingLevel: LoggingLevel.Error);
+            DraritixTrace.WriteLine(owner, executionOptions, "Did not find the IRibbonUI type interface. Log.", "itgenuty926", level: LoggingLevel.Error);
 
             DraritixSystemException ex = new DraritixSystemException(
               owner,
@@ -552,9 +550,7 @@ namespace Draritix.Producer.Office
               executionOptions,
               null,
               ex,
-              false,
-              progress: null,
-              typicalUserMistake: false);
+              false);
           }
           else
           {
@@ -865,8 +861,7 @@ namespace Draritix.Producer.Office
             executionOptions,
             null,
             exception,
-            false,
-            progress: null);
+            false);
         }
         catch (System.Runtime.InteropServices.COMException comException)
         {
@@ -876,7 +871,7 @@ namespace Draritix.Producer.Office
             "itgenarn039",
             DataContext.Current.Translations.fenladex_could_not_change_availability_button_major_internal_microsoft_office_failure,
             DataContext.Current.Translations.fenladex_please_try_again,
-            internalException: comException);
+            innerException: comException);
 
           try
           {
@@ -894,8 +889,7 @@ namespace Draritix.Producer.Office
             executionOptions,
             null,
             exception,
-            false,
-            progress: null);
+            false);
         }
       }
     }
@@ -940,8 +934,7 @@ namespace Draritix.Producer.Office
             executionOptions,
             null,
             exception,
-            false,
-            progress: null);
+            false);
         }
       }
     }
@@ -985,9 +978,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
       catch (System.InvalidCastException invalidCastException)
       {
@@ -1008,7 +999,7 @@ namespace Draritix.Producer.Office
             "itgenarn044",
             DataContext.Current.Translations.fenladex_arn044_documentation.FormatSafe(vstoApplicationName),
             DataContext.Current.Translations.fenladex_arn044_user_message.FormatSafe(vstoApplicationName),
-            internalException: invalidCastException);
+            innerException: invalidCastException);
         }
         else
         {
@@ -1017,7 +1008,7 @@ namespace Draritix.Producer.Office
             executionOptions,
             "itgenarn031",
             DataContext.Current.Translations.fenladex_could_not_set_image_button_in_ribbon_windows_internal_failure,
-            internalException: invalidCastException);
+            innerException: invalidCastException);
         }
 
         ApplicationErrorHelper.HandleUnexpectedException(
@@ -1025,8 +1016,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null);
+          false);
       }
     }
 
@@ -1069,9 +1059,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
       catch (System.InvalidCastException invalidCastException)
       {
@@ -1089,7 +1077,7 @@ namespace Draritix.Producer.Office
             "itgenarn051",
             DataContext.Current.Translations.fenladex_arn044_documentation.FormatSafe(vstoApplicationName),
             DataContext.Current.Translations.fenladex_arn044_user_message.FormatSafe(vstoApplicationName),
-            internalException: invalidCastException);
+            innerException: invalidCastException);
         }
         else
         {
@@ -1098,7 +1086,7 @@ namespace Draritix.Producer.Office
             executionOptions,
             "itgenarn052",
             DataContext.Current.Translations.fenladex_could_not_set_image_button_in_ribbon_windows_internal_failure,
-            internalException: invalidCastException);
+            innerException: invalidCastException);
         }
 
         ApplicationErrorHelper.HandleUnexpectedException(
@@ -1106,8 +1094,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null);
+          false);
       }
     }
 
@@ -1150,9 +1137,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
       catch (System.InvalidCastException invalidCastException)
       {
@@ -1165,9 +1150,8 @@ namespace Draritix.Producer.Office
             executionOptions,
             "itgenarn032",
             DataContext.Current.Translations.fenladex_could_not_set_image_split_button_in_ribbon_windows_internal_failure,
-            internalException: invalidCastException),
-          false,
-          progress: null);
+            innerException: invalidCastException),
+          false);
       }
     }
 
@@ -1210,9 +1194,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
       catch (System.InvalidCastException invalidCastException)
       {
@@ -1225,9 +1207,8 @@ namespace Draritix.Producer.Office
             executionOptions,
             "itgenarn053",
             DataContext.Current.Translations.fenladex_could_not_set_image_split_button_in_ribbon_windows_internal_failure,
-            internalException: invalidCastException),
-          false,
-          progress: null);
+            innerException: invalidCastException),
+          false);
       }
     }
 
@@ -1270,9 +1251,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
       catch (System.InvalidCastException invalidCastException)
       {
@@ -1285,9 +1264,8 @@ namespace Draritix.Producer.Office
             executionOptions,
             "itgenarn033",
             DataContext.Current.Translations.fenladex_could_not_set_image_toggle_button_in_ribbon_windows_internal_failure,
-            internalException: invalidCastException),
-          false,
-          progress: null);
+            innerException: invalidCastException),
+          false);
       }
     }
 
@@ -1318,7 +1296,7 @@ namespace Draritix.Producer.Office
             "itgenarn027",
             DataContext.Current.Translations.fenladex_could_not_change_availability_split_button_major_internal_microsoft_office_failure,
             DataContext.Current.Translations.fenladex_please_try_again,
-            internalException: comException);
+            innerException: comException);
 
           try
           {
@@ -1334,9 +1312,7 @@ namespace Draritix.Producer.Office
             executionOptions,
             null,
             exception,
-            false,
-            progress: null,
-            typicalUserMistake: false);
+            false);
         }
       }
     }
@@ -1380,9 +1356,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
     }
 
@@ -1425,9 +1399,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
     }
 
@@ -1470,9 +1442,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
     }
 
@@ -1515,9 +1485,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
     }
 
@@ -1560,9 +1528,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
     }
 
@@ -1605,9 +1571,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
     }
 
@@ -1650,9 +1614,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
     }
 
@@ -1695,9 +1657,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
     }
 
@@ -1740,9 +1700,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
     }
 
@@ -1785,9 +1743,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
     }
 
@@ -1830,9 +1786,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
     }
 
@@ -1875,9 +1829,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
     }
 
@@ -1920,9 +1872,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
     }
 
@@ -1965,9 +1915,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
     }
 
@@ -2010,9 +1958,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
     }
 
@@ -2055,9 +2001,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
     }
 
@@ -2100,9 +2044,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
     }
 
@@ -2145,9 +2087,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
     }
 
@@ -2190,9 +2130,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           exception,
-          false,
-          progress: null
-          );
+          false);
       }
     }
 
@@ -2875,7 +2813,7 @@ namespace Draritix.Producer.Office
             "itgenouy008",
             "Part of the partition menu could not be constructed due to a bug in Microsoft Office",
             "Please restart your Microsoft Office product.",
-            internalException: ErrorConstants.SimplifyAggregateExceptions(
+            innerException: ErrorConstants.SimplifyAggregateExceptions(
               owner,
               executionOptions,
               exceptions));
@@ -3109,8 +3047,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           ex,
-          false,
-          progress: null);
+          false);
       }
     }
 
@@ -3400,7 +3337,7 @@ namespace Draritix.Producer.Office
 
           if (partitionInfo is { })
           {
-            if (!partitionInfo.Provider.SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.Normal, newPartitionArray).IsSuccessState())
+            if (!partitionInfo.Provider.SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.SpecificList, newPartitionArray).IsSuccessState())
             {
               var exception = new DraritixSystemException(
                 owner,
@@ -3426,7 +3363,7 @@ namespace Draritix.Producer.Office
             DataContext.Current.GetConnectionManager(owner, executionOptions).SetSelectedPartitions(
               owner,
               executionOptions,
-              SetPartitionMode.Normal,
+              SetPartitionMode.SpecificList,
               "itgenutz202",
               newPartitionArray);
           }
@@ -3448,8 +3385,7 @@ namespace Draritix.Producer.Office
           executionOptions,
           null,
           ex,
-          false,
-          progress: null);
+          false);
       }
     }
 
@@ -3495,9 +3431,7 @@ namespace Draritix.Producer.Office
             executionOptions,
             null,
             exception,
-            false,
-            progress: null,
-            typicalUserMistake: false);
+            false);
 
           return false;
         }
@@ -3509,7 +3443,7 @@ namespace Draritix.Producer.Office
             "itgenarn083",
             DataContext.Current.Translations.fenladex_could_not_change_availability_split_button_major_internal_microsoft_office_failure,
             DataContext.Current.Translations.fenladex_please_try_again,
-            internalException: comException);
+            innerException: comException);
 
           try
           {
@@ -3525,9 +3459,7 @@ namespace Draritix.Producer.Office
             executionOptions,
             null,
             exception,
-            false,
-            progress: null,
-            typicalUserMistake: false);
+            false);
 
           return false;
         }
