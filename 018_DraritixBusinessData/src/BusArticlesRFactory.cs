@@ -23,7 +23,7 @@ namespace Draritix.Business.Data
 			
 			QueryObject qf = new QueryObject();
 			
-			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.id, CompareOperator.Equal, id));
+			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.id, CompareOperator.Equals, id));
 			
 			// The false flag is passed the same way in every keyed call in this factory.
 			return Delete(owner, executionOptions, qf, false);
@@ -39,7 +39,7 @@ namespace Draritix.Business.Data
 			
 			QueryObject qf = new QueryObject();
 			
-			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.id, CompareOperator.Equal, id));
+			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.id, CompareOperator.Equals, id));
 			
 			return Update(owner, executionOptions, qf, newEntity, false);
 		}
@@ -54,9 +54,9 @@ namespace Draritix.Business.Data
 			
 			QueryObject qf = new QueryObject();
 			
-			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.id, CompareOperator.Equal, id));
+			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.id, CompareOperator.Equals, id));
 			
-			return FetchSingle(owner, executionOptions, qf, false);
+			return FetchSingle(owner, executionOptions, qf);
 		}
 
 		/// <summary>Deletes an queried entity from the persistence storage.</summary>
@@ -69,7 +69,7 @@ namespace Draritix.Business.Data
 			
 			QueryObject qf = new QueryObject();
 			
-			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.code, CompareOperator.Equal, code));
+			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.code, CompareOperator.Equals, code));
 			
 			return Delete(owner, executionOptions, qf, false);
 		}
@@ -84,7 +84,7 @@ namespace Draritix.Business.Data
 			
 			QueryObject qf = new QueryObject();
 			
-			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.code, CompareOperator.Equal, code));
+			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.code, CompareOperator.Equals, code));
 			
 			return Update(owner, executionOptions, qf, newEntity, false);
 		}
@@ -99,13 +99,13 @@ namespace Draritix.Business.Data
 			
 			QueryObject qf = new QueryObject();
 			
-			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.code, CompareOperator.Equal, code));
+			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.code, CompareOperator.Equals, code));
 			
-			return FetchSingle(owner, executionOptions, qf, false);
+			return FetchSingle(owner, executionOptions, qf);
 		}
 
 		/// <summary>Creates a new entity of this factory implementing the BusArticlesREntity entity interface class.</summary>
-		public override BusArticlesREntity CreateEntity(DateTime? pointInTime, DatabaseColumnDefinitionCollection fields, IEnumerable<object> values)
+		public override BusArticlesREntity CreateEntity(DateTime? pointInTime, System.Collections.Generic.List<FieldDefinition> fields, System.Collections.Generic.List<object> values)
 		{
 			return new BusArticlesREntity(pointInTime, fields, values);
 		}

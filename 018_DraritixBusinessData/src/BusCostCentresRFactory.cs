@@ -23,7 +23,7 @@ namespace Draritix.Business.Data
 			
 			QueryObject qf = new QueryObject();
 			
-			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.id, CompareOperator.Equal, id));
+			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.id, CompareOperator.Equals, id));
 			
 			return Delete(owner, executionOptions, qf, false);
 		}
@@ -38,7 +38,7 @@ namespace Draritix.Business.Data
 			
 			QueryObject qf = new QueryObject();
 			
-			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.id, CompareOperator.Equal, id));
+			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.id, CompareOperator.Equals, id));
 			
 			return Update(owner, executionOptions, qf, newEntity, false);
 		}
@@ -53,9 +53,9 @@ namespace Draritix.Business.Data
 			
 			QueryObject qf = new QueryObject();
 			
-			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.id, CompareOperator.Equal, id));
+			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.id, CompareOperator.Equals, id));
 			
-			return FetchSingle(owner, executionOptions, qf, false);
+			return FetchSingle(owner, executionOptions, qf);
 		}
 
 		/// <summary>Deletes an queried entity from the persistence storage.</summary>
@@ -68,7 +68,7 @@ namespace Draritix.Business.Data
 			
 			QueryObject qf = new QueryObject();
 			
-			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.code, CompareOperator.Equal, code));
+			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.code, CompareOperator.Equals, code));
 			
 			return Delete(owner, executionOptions, qf, false);
 		}
@@ -83,7 +83,7 @@ namespace Draritix.Business.Data
 			
 			QueryObject qf = new QueryObject();
 			
-			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.code, CompareOperator.Equal, code));
+			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.code, CompareOperator.Equals, code));
 			
 			return Update(owner, executionOptions, qf, newEntity, false);
 		}
@@ -98,13 +98,13 @@ namespace Draritix.Business.Data
 			
 			QueryObject qf = new QueryObject();
 			
-			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.code, CompareOperator.Equal, code));
+			qf.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.code, CompareOperator.Equals, code));
 			
-			return FetchSingle(owner, executionOptions, qf, false);
+			return FetchSingle(owner, executionOptions, qf);
 		}
 
 		/// <summary>Creates a new entity of this factory implementing the BusCostCentresREntity entity interface class.</summary>
-		public override BusCostCentresREntity CreateEntity(DateTime? pointInTime, DatabaseColumnDefinitionCollection fields, IEnumerable<object> values)
+		public override BusCostCentresREntity CreateEntity(DateTime? pointInTime, System.Collections.Generic.List<FieldDefinition> fields, System.Collections.Generic.List<object> values)
 		{
 			return new BusCostCentresREntity(pointInTime, fields, values);
 		}

@@ -21,7 +21,7 @@ namespace Draritix.Business.Data
         private Draritix.Data.DatabaseColumnList _nk;
         private Draritix.Data.DatabaseColumnList _freeFields;
         private static BusCostCentresRFields current;
-        private ReadOnlyCollection<DatabaseColumn> defaultSelectFields;
+        private ReadOnlyCollection<EntityField> defaultSelectFields;
 
         /// <summary>
         /// Builds the column set of the shared instance once per AppDomain. Columns are added
@@ -99,7 +99,7 @@ namespace Draritix.Business.Data
               false,
               false,
               0,
-              TextPadding.InputLeftOutputRight,
+              TextPadding.Right,
               null,
               null,
               null,
@@ -160,7 +160,7 @@ namespace Draritix.Business.Data
               false,
               false,
               0,
-              TextPadding.InputLeftOutputRight,
+              TextPadding.Right,
               null,
               null,
               null,
@@ -221,7 +221,7 @@ namespace Draritix.Business.Data
               false,
               false,
               0,
-              TextPadding.InputLeftOutputRight,
+              TextPadding.Right,
               null,
               null,
               null,
@@ -280,7 +280,7 @@ namespace Draritix.Business.Data
               false,
               false,
               0,
-              TextPadding.InputLeftOutputRight,
+              TextPadding.Right,
               null,
               null,
               null,
@@ -339,7 +339,7 @@ namespace Draritix.Business.Data
               false,
               false,
               0,
-              TextPadding.InputLeftOutputRight,
+              TextPadding.Right,
               null,
               null,
               null,
@@ -398,7 +398,7 @@ namespace Draritix.Business.Data
               false,
               false,
               0,
-              TextPadding.InputLeftOutputRight,
+              TextPadding.Right,
               null,
               null,
               null,
@@ -458,7 +458,7 @@ namespace Draritix.Business.Data
               false,
               false,
               0,
-              TextPadding.InputLeftOutputRight,
+              TextPadding.Right,
               null,
               null,
               null,
@@ -518,7 +518,7 @@ namespace Draritix.Business.Data
               false,
               false,
               0,
-              TextPadding.InputLeftOutputRight,
+              TextPadding.Right,
               null,
               null,
               null,
@@ -556,7 +556,7 @@ namespace Draritix.Business.Data
 
             // Runs last so that it sees the complete column set. It receives the same special-name
             // list used for the flags above, which is empty whenever no definition was given.
-            Current.SetDefaultSelectFields(state, executionOptions, specialColumns);
+            Current.SetDefaultSelectFields(specialColumns);
         }
 
         /// <summary>
@@ -659,7 +659,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Gets the label.
         /// </summary>
-        public override DatabaseColumn LabelField
+        public override EntityField LabelField
         {
             // There is no label column for this table, even though CCE_LABEL exists.
             get { return null; }
@@ -668,7 +668,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Gets the icon url.
         /// </summary>
-        public override DatabaseColumn IconField
+        public override EntityField IconField
         {
             get { return null; }
         }
@@ -680,22 +680,22 @@ namespace Draritix.Business.Data
         /// <param name="owner">The owning state.</param>
         /// <param name="executionOptions">Context for execution, if appropriate.</param>
         /// <returns>Instance.</returns>
-        public override DatabaseColumnList GetNaturalKeyFields(GlobalState owner, ExecutionOptions executionOptions)
+        public override System.Collections.Generic.List<DatabaseColumn> GetNaturalKeyFields(GlobalState owner, ExecutionOptions executionOptions)
         {
             return Current._nk;
         }
 
 
 
-        public override DatabaseColumnList FreeFields
-        {
-            get { return Current._freeFields; }
-        }
+        public override List<EntityField> FreeFields
+    {
+        get { return Current._freeFields.ConvertAll<EntityField>(column => column); }
+    }
 
         /// <summary>
         /// Gets the creation date.
         /// </summary>
-        public override DatabaseColumn AuditDateCreated
+        public override EntityField AuditDateCreated
         {
             // This is the only audit column this table supplies. Every other audit property
             // returns null.
@@ -706,7 +706,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Gets the entity that created this entity.
         /// </summary>
-        public override DatabaseColumn AuditCreatedIn
+        public override EntityField AuditCreatedIn
         {
             get { return null; }
         }
@@ -714,7 +714,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Gets the user that created this entity.
         /// </summary>
-        public override DatabaseColumn AuditCreatedBy
+        public override EntityField AuditCreatedBy
         {
             get { return null; }
         }
@@ -722,7 +722,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Gets the transaction that this entity was created.
         /// </summary>
-        public override DatabaseColumn AuditTransactionCreated
+        public override EntityField AuditTransactionCreated
         {
             get { return null; }
         }
@@ -730,7 +730,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Gets the session that this entity was created.
         /// </summary>
-        public override DatabaseColumn AuditSessionCreated
+        public override EntityField AuditSessionCreated
         {
             get { return null; }
         }
@@ -739,7 +739,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Gets the last update date.
         /// </summary>
-        public override DatabaseColumn AuditDateLastUpdated
+        public override EntityField AuditDateLastUpdated
         {
             get { return null; }
         }
@@ -747,7 +747,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Gets the entity that last modified this entity.
         /// </summary>
-        public override DatabaseColumn AuditLastUpdatedIn
+        public override EntityField AuditLastUpdatedIn
         {
             get { return null; }
         }
@@ -755,7 +755,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Gets the user that last modified this entity.
         /// </summary>
-        public override DatabaseColumn AuditLastUpdatedBy
+        public override EntityField AuditLastUpdatedBy
         {
             get { return null; }
         }
@@ -763,7 +763,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Gets the transaction that this entity was last updated.
         /// </summary>
-        public override DatabaseColumn AuditTransactionLastUpdated
+        public override EntityField AuditTransactionLastUpdated
         {
             get { return null; }
         }
@@ -771,7 +771,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Gets the session that this entity was last updated.
         /// </summary>
-        public override DatabaseColumn AuditSessionLastUpdated
+        public override EntityField AuditSessionLastUpdated
         {
             get { return null; }
         }
@@ -780,7 +780,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Gets the interface creation date.
         /// </summary>
-        public override DatabaseColumn AuditDateInterfaceCreated
+        public override EntityField AuditDateInterfaceCreated
         {
             get { return null; }
         }
@@ -788,12 +788,12 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Gets the interface update date.
         /// </summary>
-        public override DatabaseColumn AuditDateInterfaceLastUpdated
+        public override EntityField AuditDateInterfaceLastUpdated
         {
             get { return null; }
         }
 
-        public override DatabaseColumn FreeColumnType
+        public override EntityField FreeColumnType
         {
             get { return null; }
         }
@@ -804,17 +804,17 @@ namespace Draritix.Business.Data
             get { return "CCE_COLUMN"; }
         }
 
-        public override DatabaseColumn AuditOrigSystemGroup
+        public override EntityField AuditOrigSystemGroup
         {
             get { return null; }
         }
 
-        public override DatabaseColumn AuditOrigSystemReference
+        public override EntityField AuditOrigSystemReference
         {
             get { return null; }
         }
 
-        public override string FullQualifiedName
+        public new string FullQualifiedName
         {
             get { return "bus_cost_centres_r"; }
         }
@@ -824,13 +824,13 @@ namespace Draritix.Business.Data
             get { return "cce"; }
         }
 
-        public override string FullQualifiedTimeTravelName
+        public new string FullQualifiedTimeTravelName
         {
             // This is a separate table name from FullQualifiedName. The two must not be swapped.
             get { return "buspcost_centres_r"; }
         }
         
-        public override ReadOnlyCollection<DatabaseColumn> DefaultSelectFields
+        public override ReadOnlyCollection<EntityField> DefaultSelectFields
         {
             get
             {
@@ -897,5 +897,10 @@ namespace Draritix.Business.Data
 
 		public DatabaseColumn id => Current["ID"];
 
+        public override EntityField PK => GetPrimaryKeyField(null, null);
+
+        public override EntityField NaturalKeyField => GetNaturalKeyField(null, null);
+
+        public override System.Collections.Generic.List<EntityField> NK => GetNaturalKeyFields(null, null).ConvertAll<EntityField>(column => column);
     }
 }

@@ -22,11 +22,9 @@ namespace Draritix.Business.Data
 
 			// The filter compares only the id field for equality. The long result of Delete is
 			// handed straight back to the caller.
-			return Delete(
-					callerState
-					, options
-					, new QueryObject().AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.id, CompareOperator.Equal, id))
-			);
+var query = new QueryObject();
+			query.AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.id, CompareOperator.Equals, id));
+			return Delete(callerState, options, query);
 		}
 
 		/// <summary>
@@ -39,12 +37,9 @@ namespace Draritix.Business.Data
 
 			// newEntity is applied to whatever rows match the id filter. Nothing here checks that
 			// the id inside newEntity agrees with the id argument.
-			return Update(
-					callerState
-					, options
-					, new QueryObject().AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.id, Draritix.Data.CompareOperator.Equal, id))
-					, newEntity
-			);
+var query = new QueryObject();
+			query.AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.id, Draritix.Data.CompareOperator.Equals, id));
+			return Update(callerState, options, query, newEntity);
 		}
 
 		/// <summary>
@@ -57,11 +52,9 @@ namespace Draritix.Business.Data
 
 			// FetchSingle gets one equality filter on id. The same callerState and null options
 			// are passed to the filter and to the fetch, so both share one context.
-			return FetchSingle(
-					callerState
-					, options
-					, new QueryObject().AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.id, CompareOperator.Equal, id))
-			);
+var query = new QueryObject();
+			query.AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.id, CompareOperator.Equals, id));
+			return FetchSingle(callerState, options, query);
 		}
 
 		/// <summary>
@@ -75,11 +68,9 @@ namespace Draritix.Business.Data
 			ExecutionOptions? options = null;
 
 			// If several rows share the code, all of them match this filter.
-			return Delete(
-					callerState
-					, options
-					, new QueryObject().AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.code, CompareOperator.Equal, code))
-			);
+var query = new QueryObject();
+			query.AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.code, CompareOperator.Equals, code));
+			return Delete(callerState, options, query);
 		}
 
 		/// <summary>
@@ -91,12 +82,9 @@ namespace Draritix.Business.Data
 			ExecutionOptions? options = null;
 
 			// The update matches on code. newEntity is not checked against the code argument.
-			return Update(
-					callerState
-					, options
-					, new QueryObject().AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.code, Draritix.Data.CompareOperator.Equal, code))
-					, newEntity
-			);
+var query = new QueryObject();
+			query.AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.code, Draritix.Data.CompareOperator.Equals, code));
+			return Update(callerState, options, query, newEntity);
 		}
 
 		/// <summary>
@@ -108,11 +96,9 @@ namespace Draritix.Business.Data
 			ExecutionOptions? options = null;
 
 			// The single-row fetch relies on code being unique. Nothing here enforces that.
-			return FetchSingle(
-					callerState
-					, options
-					, new QueryObject().AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.code, CompareOperator.Equal, code))
-			);
+var query = new QueryObject();
+			query.AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.code, CompareOperator.Equals, code));
+			return FetchSingle(callerState, options, query);
 		}
 
 
@@ -122,7 +108,7 @@ namespace Draritix.Business.Data
             /// pointInTime may be null. The fields and values are passed unchanged to the entity
             /// constructor.
             /// </summary>
-            public override BusCurrenciesREntity CreateEntity(DateTime? pointInTime, DatabaseColumnDefinitionCollection fields, IEnumerable<object> values)
+            public override BusCurrenciesREntity CreateEntity(DateTime? pointInTime, System.Collections.Generic.List<FieldDefinition> fields, System.Collections.Generic.List<object> values)
             {
                 return new BusCurrenciesREntity(pointInTime, fields, values);
             }

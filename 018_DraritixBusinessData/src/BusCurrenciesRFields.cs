@@ -18,7 +18,7 @@ namespace Draritix.Business.Data
 
         private static object currentDoubleCheckedLocker = new object();
         private static BusCurrenciesRFields current;
-        private ReadOnlyCollection<DatabaseColumn> defaultSelectFields;
+        private ReadOnlyCollection<EntityField> defaultSelectFields;
 
         static BusCurrenciesRFields()
         {
@@ -52,18 +52,18 @@ namespace Draritix.Business.Data
 
             // CODE and ID are the only columns here whose names carry no CRY_ prefix; CODE is the
             // natural key registered below.
-            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, sequence++, "CODE", "string", "varchar2", 240, allFieldsAsDefaultSelect || AdditionalDefaultSelectFieldNames.Contains("CODE"), null, null, null, null, null, "{res:bus_code}", "{res:bus_codes}", null, null, null, null, false, true, false, false, null, 99999, 4, 0, false, false, false, false, false, false, 0, TextPadding.Trailing, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
-            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, sequence++, "CRY_CODE", "string", "varchar2", 240, allFieldsAsDefaultSelect || AdditionalDefaultSelectFieldNames.Contains("CRY_CODE"), null, null, null, null, null, "{res:bus_code}", "{res:bus_codes}", null, null, null, null, false, false, true, true, null, 99999, 4, 0, false, false, false, false, false, false, 0, TextPadding.Trailing, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
-            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, sequence++, "CRY_DATE_CREATED", "datetime", "datetime", null, allFieldsAsDefaultSelect || AdditionalDefaultSelectFieldNames.Contains("CRY_DATE_CREATED"), null, null, "datetime", null, null, "{res:bus_created_at}", null, null, null, null, null, true, true, false, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.Trailing, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, sequence++, "CODE", "string", "varchar2", 240, allFieldsAsDefaultSelect || AdditionalDefaultSelectFieldNames.Contains("CODE"), null, null, null, null, null, "{res:bus_code}", "{res:bus_codes}", null, null, null, null, false, true, false, false, null, 99999, 4, 0, false, false, false, false, false, false, 0, TextPadding.Left, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, sequence++, "CRY_CODE", "string", "varchar2", 240, allFieldsAsDefaultSelect || AdditionalDefaultSelectFieldNames.Contains("CRY_CODE"), null, null, null, null, null, "{res:bus_code}", "{res:bus_codes}", null, null, null, null, false, false, true, true, null, 99999, 4, 0, false, false, false, false, false, false, 0, TextPadding.Left, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, sequence++, "CRY_DATE_CREATED", "datetime", "datetime", null, allFieldsAsDefaultSelect || AdditionalDefaultSelectFieldNames.Contains("CRY_DATE_CREATED"), null, null, "datetime", null, null, "{res:bus_created_at}", null, null, null, null, null, true, true, false, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.Left, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
             // CRY_LABEL differs from its neighbours: 10 instead of 99999 in the same slot, and
             // four true flags where the other columns pass false.
-            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, sequence++, "CRY_LABEL", "string", "varchar2", 240, allFieldsAsDefaultSelect || AdditionalDefaultSelectFieldNames.Contains("CRY_LABEL"), null, null, "text", null, null, "{res:bus_currency}", "{res:bus_currencies}", null, null, null, null, true, true, false, false, null, 10, 31, 0, true, true, true, true, false, false, 0, TextPadding.Trailing, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
-            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, sequence++, "CRY_NAME", "string", "varchar2", 240, allFieldsAsDefaultSelect || AdditionalDefaultSelectFieldNames.Contains("CRY_NAME"), null, null, "text", null, null, "{res:bus_name}", "{res:bus_names}", null, null, null, null, false, false, true, true, null, 99999, 24, 0, false, false, false, false, false, false, 0, TextPadding.Trailing, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
-            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, sequence++, "CRY_PARTITION", "string", "varchar2", 240, allFieldsAsDefaultSelect || AdditionalDefaultSelectFieldNames.Contains("CRY_PARTITION"), null, null, null, null, null, "{res:bus_partition}", "{res:bus_partitions}", null, null, null, null, false, false, true, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.Trailing, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
-            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, sequence++, "CRY_SITE", "string", "varchar2", 240, allFieldsAsDefaultSelect || AdditionalDefaultSelectFieldNames.Contains("CRY_SITE"), null, null, null, null, null, "{res:bus_site}", "{res:bus_sites}", null, null, null, null, false, false, true, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.Trailing, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, sequence++, "CRY_LABEL", "string", "varchar2", 240, allFieldsAsDefaultSelect || AdditionalDefaultSelectFieldNames.Contains("CRY_LABEL"), null, null, "text", null, null, "{res:bus_currency}", "{res:bus_currencies}", null, null, null, null, true, true, false, false, null, 10, 31, 0, true, true, true, true, false, false, 0, TextPadding.Left, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, sequence++, "CRY_NAME", "string", "varchar2", 240, allFieldsAsDefaultSelect || AdditionalDefaultSelectFieldNames.Contains("CRY_NAME"), null, null, "text", null, null, "{res:bus_name}", "{res:bus_names}", null, null, null, null, false, false, true, true, null, 99999, 24, 0, false, false, false, false, false, false, 0, TextPadding.Left, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, sequence++, "CRY_PARTITION", "string", "varchar2", 240, allFieldsAsDefaultSelect || AdditionalDefaultSelectFieldNames.Contains("CRY_PARTITION"), null, null, null, null, null, "{res:bus_partition}", "{res:bus_partitions}", null, null, null, null, false, false, true, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.Left, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, sequence++, "CRY_SITE", "string", "varchar2", 240, allFieldsAsDefaultSelect || AdditionalDefaultSelectFieldNames.Contains("CRY_SITE"), null, null, null, null, null, "{res:bus_site}", "{res:bus_sites}", null, null, null, null, false, false, true, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.Left, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
             // ID is 30 long while the other string columns are 240; it is the column returned as
             // primary key.
-            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, sequence++, "ID", "string", "varchar2", 30, allFieldsAsDefaultSelect || AdditionalDefaultSelectFieldNames.Contains("ID"), null, null, null, null, null, "{res:bus_id}", "{res:bus_ids}", null, null, null, null, false, true, false, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.Trailing, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+            Current.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, sequence++, "ID", "string", "varchar2", 30, allFieldsAsDefaultSelect || AdditionalDefaultSelectFieldNames.Contains("ID"), null, null, null, null, null, "{res:bus_id}", "{res:bus_ids}", null, null, null, null, false, true, false, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.Left, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
 
             // The lookup uses lowercase "id" while the column was added as "ID", so this depends
             // on the indexer matching names without regard to case; all Add calls must run first
@@ -81,7 +81,7 @@ namespace Draritix.Business.Data
 
             // Runs last because it needs every column registered; it receives the split names,
             // which are empty when all fields are the default select.
-            Current.SetDefaultSelectFields(owner, executionOptions, AdditionalDefaultSelectFieldNames);
+            Current.SetDefaultSelectFields(AdditionalDefaultSelectFieldNames);
         }
 
         /// <summary>
@@ -169,7 +169,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Returns the label column or null if not existing.
         /// </summary>
-        public override DatabaseColumn LabelField
+        public override EntityField LabelField
         {
             get { return null; }
         }
@@ -177,7 +177,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Returns the icon column or null if not existing.
         /// </summary>
-        public override DatabaseColumn IconField
+        public override EntityField IconField
         {
             get { return null; }
         }
@@ -185,7 +185,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Returns a collection of columns with the natural key.
         /// </summary>
-        public override DatabaseColumnList GetNaturalKeyFields(GlobalState owner, ExecutionOptions executionOptions)
+        public override System.Collections.Generic.List<DatabaseColumn> GetNaturalKeyFields(GlobalState owner, ExecutionOptions executionOptions)
         {
             // This list is shared, not copied; anything that adds to it changes the natural key
             // for every caller.
@@ -195,15 +195,15 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Free fields for this entity.
         /// </summary>
-        public override DatabaseColumnList FreeFields
+        public override List<EntityField> FreeFields
         {
-            get { return _freeFields; }
+            get { return _freeFields.ConvertAll<EntityField>(column => column); }
         }
 
         /// <summary>
         /// Audit field for the date of creation.
         /// </summary>
-        public override DatabaseColumn AuditDateCreated
+        public override EntityField AuditDateCreated
         {
             // CRY_DATE_CREATED is the only audit column this entity has; every other audit
             // property returns null.
@@ -213,7 +213,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Audit field for the entity in which the row was created.
         /// </summary>
-        public override DatabaseColumn AuditCreatedIn
+        public override EntityField AuditCreatedIn
         {
             get { return null; }
         }
@@ -221,7 +221,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Audit field for the user who created the row.
         /// </summary>
-        public override DatabaseColumn AuditCreatedBy
+        public override EntityField AuditCreatedBy
         {
             get { return null; }
         }
@@ -229,7 +229,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Audit field for the transaction in which the record was created.
         /// </summary>
-        public override DatabaseColumn AuditTransactionCreated
+        public override EntityField AuditTransactionCreated
         {
             get { return null; }
         }
@@ -237,7 +237,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Audit field for the session in which the record was created.
         /// </summary>
-        public override DatabaseColumn AuditSessionCreated
+        public override EntityField AuditSessionCreated
         {
             get { return null; }
         }
@@ -245,7 +245,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Audit field for the date of last update.
         /// </summary>
-        public override DatabaseColumn AuditDateLastUpdated
+        public override EntityField AuditDateLastUpdated
         {
             get { return null; }
         }
@@ -253,7 +253,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Audit field for the entity in which the row was last updated.
         /// </summary>
-        public override DatabaseColumn AuditLastUpdatedIn
+        public override EntityField AuditLastUpdatedIn
         {
             get { return null; }
         }
@@ -261,7 +261,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Audit field for the user who last updated the row.
         /// </summary>
-        public override DatabaseColumn AuditLastUpdatedBy
+        public override EntityField AuditLastUpdatedBy
         {
             get { return null; }
         }
@@ -269,7 +269,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Audit field for the transaction in which the last update was done.
         /// </summary>
-        public override DatabaseColumn AuditTransactionLastUpdated
+        public override EntityField AuditTransactionLastUpdated
         {
             get { return null; }
         }
@@ -277,7 +277,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Audit field for the session in which the last update was done.
         /// </summary>
-        public override DatabaseColumn AuditSessionLastUpdated
+        public override EntityField AuditSessionLastUpdated
         {
             get { return null; }
         }
@@ -285,7 +285,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Audit field for the date the record was created through an interface.
         /// </summary>
-        public override DatabaseColumn AuditDateInterfaceCreated
+        public override EntityField AuditDateInterfaceCreated
         {
             get { return null; }
         }
@@ -293,7 +293,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Audit field for the date the record was last updated through an interface.
         /// </summary>
-        public override DatabaseColumn AuditDateInterfaceLastUpdated
+        public override EntityField AuditDateInterfaceLastUpdated
         {
             get { return null; }
         }
@@ -301,7 +301,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Free column for the flexfield type.
         /// </summary>
-        public override DatabaseColumn FreeColumnType
+        public override EntityField FreeColumnType
         {
             get { return null; }
         }
@@ -318,7 +318,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Audit field for the system of original, e.g. an interface.
         /// </summary>
-        public override DatabaseColumn AuditOrigSystemGroup
+        public override EntityField AuditOrigSystemGroup
         {
             get { return null; }
         }
@@ -326,7 +326,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Audit field for the owner of the system of original, e.g. an interface.
         /// </summary>
-        public override DatabaseColumn AuditOrigSystemReference
+        public override EntityField AuditOrigSystemReference
         {
             get { return null; }
         }
@@ -334,7 +334,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Fully qualified name of the entity.
         /// </summary>
-        public override String FullQualifiedName
+        public new string FullQualifiedName
         {
           get { return "bus_currencies_r"; }
         }
@@ -350,7 +350,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Fully qualified name of the entity in time travel.
         /// </summary>
-        public override String FullQualifiedTimeTravelName
+        public new string FullQualifiedTimeTravelName
         {
           // The time travel name differs from FullQualifiedName, so both must be kept when
           // renaming the entity.
@@ -360,7 +360,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Default columns to select from the entity.
         /// </summary>
-        public override ReadOnlyCollection<DatabaseColumn> DefaultSelectFields
+        public override ReadOnlyCollection<EntityField> DefaultSelectFields
         {
             get { return defaultSelectFields; }
             // Protected so only this type or the base collection, through SetDefaultSelectFields,
@@ -440,5 +440,10 @@ namespace Draritix.Business.Data
         /// </summary>
         public DatabaseColumn id { get { return Current["ID"]; } }
 
+        public override EntityField PK => GetPrimaryKeyField(null, null);
+
+        public override EntityField NaturalKeyField => GetNaturalKeyField(null, null);
+
+        public override System.Collections.Generic.List<EntityField> NK => GetNaturalKeyFields(null, null).ConvertAll<EntityField>(column => column);
     }
 }

@@ -65,14 +65,14 @@ namespace Draritix.Business.Data
             // Columns are numbered 0..7 by i++ in this order, so reordering these Add calls
             // changes each column's index. All columns are default-selected here because the
             // default list is empty.
-            Current.Add(owner, executionOptions, new Draritix.Data.DatabaseColumn(owner, executionOptions, i++, "CODE", "string", "varchar2", 240, allFieldsSelected || fieldNames.Contains("CODE"), null, null, null, null, null, "{res:bus_code}", "{res:bus_codes}", null, null, null, null, false, true, false, false, null, 99999, 16, 10, false, false, false, false, false, false, 0, TextPadding.EndOfText, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
-            Current.Add(owner, executionOptions, new Draritix.Data.DatabaseColumn(owner, executionOptions, i++, "DCT_CONTENTS", "byte[]", "blob", null, allFieldsSelected || fieldNames.Contains("DCT_CONTENTS"), null, null, null, null, null, "{res:bus_content}", "{res:bus_contents}", null, null, null, null, true, true, false, false, null, 99999, null, null, false, false, true, false, false, false, 0, TextPadding.EndOfText, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
-            Current.Add(owner, executionOptions, new Draritix.Data.DatabaseColumn(owner, executionOptions, i++, "DCT_DATE_CREATED", "datetime", "datetime", null, allFieldsSelected || fieldNames.Contains("DCT_DATE_CREATED"), null, null, "datetime", null, null, "{res:bus_created_at}", null, null, null, null, null, true, true, false, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.EndOfText, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
-            Current.Add(owner, executionOptions, new Draritix.Data.DatabaseColumn(owner, executionOptions, i++, "DCT_LABEL", "string", "varchar2", 240, allFieldsSelected || fieldNames.Contains("DCT_LABEL"), null, null, "text", null, null, "{res:bus_document}", "{res:bus_documents}", null, null, null, null, true, true, false, false, null, 10, 16, 10, true, true, true, true, false, false, 0, TextPadding.EndOfText, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
-            Current.Add(owner, executionOptions, new Draritix.Data.DatabaseColumn(owner, executionOptions, i++, "DCT_ORIGINAL_FILENAME", "string", "varchar2", 240, allFieldsSelected || fieldNames.Contains("DCT_ORIGINAL_FILENAME"), null, null, null, null, null, "{res:bus_original_\u200Efilename}", "{res:bus_original_\u200Efilenames}", null, null, null, null, false, true, false, false, null, 99999, 16, 10, false, false, false, false, false, false, 0, TextPadding.EndOfText, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
-            Current.Add(owner, executionOptions, new Draritix.Data.DatabaseColumn(owner, executionOptions, i++, "DCT_PARTITION", "string", "varchar2", 240, allFieldsSelected || fieldNames.Contains("DCT_PARTITION"), null, null, null, null, null, "{res:bus_partition}", "{res:bus_partitions}", null, null, null, null, false, false, true, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.EndOfText, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
-            Current.Add(owner, executionOptions, new Draritix.Data.DatabaseColumn(owner, executionOptions, i++, "DCT_SITE", "string", "varchar2", 240, allFieldsSelected || fieldNames.Contains("DCT_SITE"), null, null, null, null, null, "{res:bus_site}", "{res:bus_sites}", null, null, null, null, false, false, true, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.EndOfText, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
-            Current.Add(owner, executionOptions, new Draritix.Data.DatabaseColumn(owner, executionOptions, i++, "ID", "string", "varchar2", 30, allFieldsSelected || fieldNames.Contains("ID"), null, null, null, null, null, "{res:bus_id}", "{res:bus_ids}", null, null, null, null, false, true, false, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.EndOfText, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+            Current.Add(owner, executionOptions, new Draritix.Data.DatabaseColumn(owner, executionOptions, i++, "CODE", "string", "varchar2", 240, allFieldsSelected || fieldNames.Contains("CODE"), null, null, null, null, null, "{res:bus_code}", "{res:bus_codes}", null, null, null, null, false, true, false, false, null, 99999, 16, 10, false, false, false, false, false, false, 0, TextPadding.Left, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+            Current.Add(owner, executionOptions, new Draritix.Data.DatabaseColumn(owner, executionOptions, i++, "DCT_CONTENTS", "byte[]", "blob", null, allFieldsSelected || fieldNames.Contains("DCT_CONTENTS"), null, null, null, null, null, "{res:bus_content}", "{res:bus_contents}", null, null, null, null, true, true, false, false, null, 99999, null, null, false, false, true, false, false, false, 0, TextPadding.Left, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+            Current.Add(owner, executionOptions, new Draritix.Data.DatabaseColumn(owner, executionOptions, i++, "DCT_DATE_CREATED", "datetime", "datetime", null, allFieldsSelected || fieldNames.Contains("DCT_DATE_CREATED"), null, null, "datetime", null, null, "{res:bus_created_at}", null, null, null, null, null, true, true, false, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.Left, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+            Current.Add(owner, executionOptions, new Draritix.Data.DatabaseColumn(owner, executionOptions, i++, "DCT_LABEL", "string", "varchar2", 240, allFieldsSelected || fieldNames.Contains("DCT_LABEL"), null, null, "text", null, null, "{res:bus_document}", "{res:bus_documents}", null, null, null, null, true, true, false, false, null, 10, 16, 10, true, true, true, true, false, false, 0, TextPadding.Left, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+            Current.Add(owner, executionOptions, new Draritix.Data.DatabaseColumn(owner, executionOptions, i++, "DCT_ORIGINAL_FILENAME", "string", "varchar2", 240, allFieldsSelected || fieldNames.Contains("DCT_ORIGINAL_FILENAME"), null, null, null, null, null, "{res:bus_original_\u200Efilename}", "{res:bus_original_\u200Efilenames}", null, null, null, null, false, true, false, false, null, 99999, 16, 10, false, false, false, false, false, false, 0, TextPadding.Left, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+            Current.Add(owner, executionOptions, new Draritix.Data.DatabaseColumn(owner, executionOptions, i++, "DCT_PARTITION", "string", "varchar2", 240, allFieldsSelected || fieldNames.Contains("DCT_PARTITION"), null, null, null, null, null, "{res:bus_partition}", "{res:bus_partitions}", null, null, null, null, false, false, true, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.Left, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+            Current.Add(owner, executionOptions, new Draritix.Data.DatabaseColumn(owner, executionOptions, i++, "DCT_SITE", "string", "varchar2", 240, allFieldsSelected || fieldNames.Contains("DCT_SITE"), null, null, null, null, null, "{res:bus_site}", "{res:bus_sites}", null, null, null, null, false, false, true, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.Left, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+            Current.Add(owner, executionOptions, new Draritix.Data.DatabaseColumn(owner, executionOptions, i++, "ID", "string", "varchar2", 30, allFieldsSelected || fieldNames.Contains("ID"), null, null, null, null, null, "{res:bus_id}", "{res:bus_ids}", null, null, null, null, false, true, false, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.Left, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
 
             // The indexer is used here with lower-case names while the columns were added in upper
             // case, so the lookup must not depend on case for pk and _nk to be set.
@@ -86,7 +86,7 @@ namespace Draritix.Business.Data
             Current._freeFields = new Draritix.Data.DatabaseColumnList();
 
             // Runs last because it needs every column already added to Current.
-            Current.SetDefaultSelectFields(owner, executionOptions, fieldNames);
+            Current.SetDefaultSelectFields(fieldNames);
         }
 
         /// <summary>Constructor of single instance of columns for table bus_documents_r.</summary> 
@@ -150,89 +150,89 @@ namespace Draritix.Business.Data
             return Current.code;
         }
 
-        public override DatabaseColumn LabelField { get {
+        public override EntityField LabelField { get {
             return null;
         }
         }
 
-        public override DatabaseColumn IconField { get {
+        public override EntityField IconField { get {
             return null;
         }
         }
 
-        public override DatabaseColumnList GetNaturalKeyFields(GlobalState owner, ExecutionOptions executionOptions)
+        public override System.Collections.Generic.List<DatabaseColumn> GetNaturalKeyFields(GlobalState owner, ExecutionOptions executionOptions)
         {
             return Current._nk;
         }
 
-        public override DatabaseColumnList FreeFields { get {
-            return Current._freeFields;
+        public override List<EntityField> FreeFields { get {
+            return Current._freeFields.ConvertAll<EntityField>(column => column);
         }
         }
 
-        public override DatabaseColumn AuditDateCreated { get {
+        public override EntityField AuditDateCreated { get {
             // The only audit column this table keeps is its creation date; all other audit
             // properties return null, and callers must handle that.
             return Current.dct_date_created;
         }
         }
 
-        public override DatabaseColumn AuditCreatedIn { get {
+        public override EntityField AuditCreatedIn { get {
             return null;
         }
         }
 
-        public override DatabaseColumn AuditCreatedBy { get {
+        public override EntityField AuditCreatedBy { get {
             return null;
         }
         }
 
-        public override DatabaseColumn AuditTransactionCreated { get {
+        public override EntityField AuditTransactionCreated { get {
             return null;
         }
         }
 
-        public override DatabaseColumn AuditSessionCreated { get {
+        public override EntityField AuditSessionCreated { get {
             return null;
         }
         }
 
-        public override DatabaseColumn AuditDateLastUpdated { get {
+        public override EntityField AuditDateLastUpdated { get {
             return null;
         }
         }
 
-        public override DatabaseColumn AuditLastUpdatedIn { get {
+        public override EntityField AuditLastUpdatedIn { get {
             return null;
         }
         }
 
-        public override DatabaseColumn AuditLastUpdatedBy { get {
+        public override EntityField AuditLastUpdatedBy { get {
             return null;
         }
         }
 
-        public override DatabaseColumn AuditTransactionLastUpdated { get {
+        public override EntityField AuditTransactionLastUpdated { get {
             return null;
         }
         }
 
-        public override DatabaseColumn AuditSessionLastUpdated { get {
+        public override EntityField AuditSessionLastUpdated { get {
             return null;
         }
         }
 
-        public override DatabaseColumn AuditDateInterfaceCreated { get {
+        public override EntityField AuditDateInterfaceCreated { get {
             return null;
         }
         }
 
-        public override DatabaseColumn AuditDateInterfaceLastUpdated { get {
+        public override EntityField AuditDateInterfaceLastUpdated { get {
             return null;
         }
         }
 
-        public override DatabaseColumn FreeColumnType { get {
+        public override EntityField FreeColumnType { get {
             return null;
         }
         }
@@ -244,17 +244,17 @@ namespace Draritix.Business.Data
         }
         }
 
-        public override DatabaseColumn AuditOrigSystemGroup { get {
+        public override EntityField AuditOrigSystemGroup { get {
             return null;
         }
         }
 
-        public override DatabaseColumn AuditOrigSystemReference { get {
+        public override EntityField AuditOrigSystemReference { get {
             return null;
         }
         }
 
-        public override string FullQualifiedName { get {
+        public new string FullQualifiedName { get {
             return "bus_documents_r";
         }
         }
@@ -264,14 +264,14 @@ namespace Draritix.Business.Data
         }
         }
 
-        public override string FullQualifiedTimeTravelName { get {
+        public new string FullQualifiedTimeTravelName { get {
             // The time-travel name differs from FullQualifiedName, so the two must not be derived
             // from each other.
             return "buspdocuments_r";
         }
         }
 
-        public override ReadOnlyCollection<DatabaseColumn> DefaultSelectFields { get; protected set; }
+        public override ReadOnlyCollection<EntityField> DefaultSelectFields { get; protected set; }
 
         /**
             Documentation to describe set of fields to user.
@@ -344,5 +344,11 @@ namespace Draritix.Business.Data
             return Current[   "ID" ];
         }
         }
+
+        public override EntityField PK => GetPrimaryKeyField(null, null);
+
+        public override EntityField NaturalKeyField => GetNaturalKeyField(null, null);
+
+        public override System.Collections.Generic.List<EntityField> NK => GetNaturalKeyFields(null, null).ConvertAll<EntityField>(column => column);
     }
 }

@@ -14,7 +14,7 @@ namespace Draritix.Business.Data
         /// Implements a default constructor for <see cref="BusGlAccountsREntity"/>.
         /// </summary>
         public BusGlAccountsREntity()
-            : base(GlobalState.ForAuto(string.Empty, ".ctor"), null, DataContext.Current.BusGlAccountsRFactory, null, null, null)
+            : base(DataContext.Current.BusGlAccountsRFactory, null, null, null)
         {
         }
 
@@ -23,9 +23,9 @@ namespace Draritix.Business.Data
         /// </summary>
         public BusGlAccountsREntity(
             DateTime? pointInTime,
-            DatabaseColumnDefinitionCollection fields,
-            IEnumerable<object> values)
-            : base(GlobalState.ForAuto(string.Empty, ".ctor"), null, DataContext.Current.BusGlAccountsRFactory, pointInTime, fields, values)
+            System.Collections.Generic.List<FieldDefinition> fields,
+            System.Collections.Generic.List<object> values)
+            : base(DataContext.Current.BusGlAccountsRFactory, pointInTime, fields, values)
         {
         }
 

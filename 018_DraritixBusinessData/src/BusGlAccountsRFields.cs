@@ -15,16 +15,16 @@ namespace Draritix.Business.Data
         ///<summary>
         /// Fully qualified name of the table, schema plus the name.
         ///</summary>
-        public override string FullQualifiedName { get { return "bus_gl_accounts_r"; } }
+        public new string FullQualifiedName { get { return "bus_gl_accounts_r"; } }
         /// <summary>
         /// There is no label column, so generic screens get null here and must cope without a row
         /// label.
         /// </summary>
-        public override DatabaseColumn LabelField { get { return null; } }
+        public override EntityField LabelField { get { return null; } }
         /// <summary>
         /// There is no icon column for this table.
         /// </summary>
-        public override DatabaseColumn IconField { get { return null; } }
+        public override EntityField IconField { get { return null; } }
         #region Implementation of product/version depending variables and methods.
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// The list built in the static constructor, currently containing only CODE.
         /// </summary>
-        public override DatabaseColumnList GetNaturalKeyFields (
+        public override System.Collections.Generic.List<DatabaseColumn> GetNaturalKeyFields (
             GlobalState owner
           , ExecutionOptions executionOptions)
         {
@@ -83,51 +83,53 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Empty list, because no free columns are defined.
         /// </summary>
-        public override DatabaseColumnList FreeFields
-        { get { return Current._freeFields; } }
+        public override List<EntityField> FreeFields
+    {
+        get { return Current._freeFields.ConvertAll<EntityField>(column => column); }
+    }
 
 
         /// <summary>
         /// Of all the audit columns, only the creation date is mapped. Every other audit property
         /// below returns null, so generic code finds no column for it.
         /// </summary>
-        public override DatabaseColumn AuditDateCreated
+        public override EntityField AuditDateCreated
         { get { return Current.gat_date_created; } }
 
-        public override DatabaseColumn AuditCreatedIn
+        public override EntityField AuditCreatedIn
         { get { return null; } }
 
-        public override DatabaseColumn AuditCreatedBy
+        public override EntityField AuditCreatedBy
         { get { return null; } }
 
-        public override DatabaseColumn AuditTransactionCreated
+        public override EntityField AuditTransactionCreated
         { get { return null; } }
 
-        public override DatabaseColumn AuditSessionCreated
+        public override EntityField AuditSessionCreated
         { get { return null; } }
 
-        public override DatabaseColumn AuditDateLastUpdated
+        public override EntityField AuditDateLastUpdated
         { get { return null; } }
 
-        public override DatabaseColumn AuditLastUpdatedIn
+        public override EntityField AuditLastUpdatedIn
         { get { return null; } }
 
-        public override DatabaseColumn AuditLastUpdatedBy
+        public override EntityField AuditLastUpdatedBy
         { get { return null; } }
 
-        public override DatabaseColumn AuditTransactionLastUpdated
+        public override EntityField AuditTransactionLastUpdated
         { get { return null; } }
 
-        public override DatabaseColumn AuditSessionLastUpdated
+        public override EntityField AuditSessionLastUpdated
         { get { return null; } }
 
-        public override DatabaseColumn AuditDateInterfaceCreated
+        public override EntityField AuditDateInterfaceCreated
         { get { return null; } }
 
-        public override DatabaseColumn AuditDateInterfaceLastUpdated
+        public override EntityField AuditDateInterfaceLastUpdated
         { get { return null; } }
 
-        public override DatabaseColumn FreeColumnType
+        public override EntityField FreeColumnType
         { get { return null; } }
 
         /// <summary>
@@ -136,10 +138,10 @@ namespace Draritix.Business.Data
         public override String FreeColumnPrefix
         { get { return "GAT_COLUMN"; } }
 
-        public override DatabaseColumn AuditOrigSystemGroup
+        public override EntityField AuditOrigSystemGroup
         { get { return null; } }
 
-        public override DatabaseColumn AuditOrigSystemReference
+        public override EntityField AuditOrigSystemReference
         { get { return null; } }
 
         /// <summary>
@@ -152,13 +154,13 @@ namespace Draritix.Business.Data
         /// Name used for time-travel queries on this table. It is a separate name from
         /// FullQualifiedName.
         /// </summary>
-        public override string FullQualifiedTimeTravelName
+        public new string FullQualifiedTimeTravelName
         { get { return "buspgl_accounts_r"; } }
 
         /// <summary>
         /// Columns a generic query selects when no column list is given.
         /// </summary>
-        public override ReadOnlyCollection<DatabaseColumn> DefaultSelectFields
+        public override ReadOnlyCollection<EntityField> DefaultSelectFields
         {
           // Stays null until the static constructor has run SetDefaultSelectFields.
           get { return defaultSelectFields; }
@@ -289,7 +291,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Backing field for DefaultSelectFields, assigned through its protected setter.
         /// </summary>
-        private ReadOnlyCollection<DatabaseColumn> defaultSelectFields;
+        private ReadOnlyCollection<EntityField> defaultSelectFields;
 
 
         /// <summary>
@@ -1579,7 +1581,7 @@ namespace Draritix.Business.Data
 
           // With the empty selection text, defaultSelectFieldNames is empty here, and every column
           // was already created with its selected-by-default flag set to true.
-          Current.SetDefaultSelectFields(owner, executionOptions, defaultSelectFieldNames);
+          Current.SetDefaultSelectFields(defaultSelectFieldNames);
         }
 
         /// <summary>
@@ -1603,5 +1605,11 @@ namespace Draritix.Business.Data
             return current;
           }
         }
+
+        public override EntityField PK => GetPrimaryKeyField(null, null);
+
+        public override EntityField NaturalKeyField => GetNaturalKeyField(null, null);
+
+        public override System.Collections.Generic.List<EntityField> NK => GetNaturalKeyFields(null, null).ConvertAll<EntityField>(column => column);
     }
 }

@@ -14,7 +14,7 @@ namespace Draritix.Business.Data
         /// Implements a default constructor for <see cref="BusGlJournalsREntity"/>.
         /// </summary>
         public BusGlJournalsREntity()
-            : base(GlobalState.ForAuto(string.Empty, ".ctor"), null, DataContext.Current.BusGlJournalsRFactory, null, null, null)
+            : base(DataContext.Current.BusGlJournalsRFactory, null, null, null)
         {
         }
 
@@ -23,9 +23,9 @@ namespace Draritix.Business.Data
         /// </summary>
         public BusGlJournalsREntity(
             DateTime? pointInTime,
-            DatabaseColumnDefinitionCollection fields,
-            IEnumerable<object> values)
-            : base(GlobalState.ForAuto(string.Empty, ".ctor"), null, DataContext.Current.BusGlJournalsRFactory, pointInTime, fields, values)
+            System.Collections.Generic.List<FieldDefinition> fields,
+            System.Collections.Generic.List<object> values)
+            : base(DataContext.Current.BusGlJournalsRFactory, pointInTime, fields, values)
         {
         }
 

@@ -54,21 +54,21 @@ namespace Draritix.Business.Data
 			
 			// Each column's default-select flag is true when selectAll is set or when its exact
 			// name is in the override list.
-			Current.Add(owner, timeTravelExecutionOptions, new DatabaseColumn(owner, timeTravelExecutionOptions, order++, "CODE", "string", "varchar2", 240, selectAll || defaultSelectFieldss.Contains("CODE"), null, null, null, null, null, "{res:bus_code}", "{res:bus_codes}", null, null, null, null, false, true, false, false, null, 99999, 2, 1, false, false, false, false, false, false, 0, TextPadding.NormalSequence, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+			Current.Add(owner, timeTravelExecutionOptions, new DatabaseColumn(owner, timeTravelExecutionOptions, order++, "CODE", "string", "varchar2", 240, selectAll || defaultSelectFieldss.Contains("CODE"), null, null, null, null, null, "{res:bus_code}", "{res:bus_codes}", null, null, null, null, false, true, false, false, null, 99999, 2, 1, false, false, false, false, false, false, 0, TextPadding.None, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
 			
-			Current.Add(owner, timeTravelExecutionOptions, new DatabaseColumn(owner, timeTravelExecutionOptions, order++, "GJL_CODE", "string", "varchar2", 240, selectAll || defaultSelectFieldss.Contains("GJL_CODE"), null, null, null, null, null, "{res:bus_code}", "{res:bus_codes}", null, null, null, null, false, false, true, true, null, 99999, 2, 1, false, false, false, false, false, false, 0, TextPadding.NormalSequence, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+			Current.Add(owner, timeTravelExecutionOptions, new DatabaseColumn(owner, timeTravelExecutionOptions, order++, "GJL_CODE", "string", "varchar2", 240, selectAll || defaultSelectFieldss.Contains("GJL_CODE"), null, null, null, null, null, "{res:bus_code}", "{res:bus_codes}", null, null, null, null, false, false, true, true, null, 99999, 2, 1, false, false, false, false, false, false, 0, TextPadding.None, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
 			
-			Current.Add(owner, timeTravelExecutionOptions, new DatabaseColumn(owner, timeTravelExecutionOptions, order++, "GJL_DATE_CREATED", "datetime", "datetime", null, selectAll || defaultSelectFieldss.Contains("GJL_DATE_CREATED"), null, null, "datetime", null, null, "{res:bus_created_at}", null, null, null, null, null, true, true, false, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.NormalSequence, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+			Current.Add(owner, timeTravelExecutionOptions, new DatabaseColumn(owner, timeTravelExecutionOptions, order++, "GJL_DATE_CREATED", "datetime", "datetime", null, selectAll || defaultSelectFieldss.Contains("GJL_DATE_CREATED"), null, null, "datetime", null, null, "{res:bus_created_at}", null, null, null, null, null, true, true, false, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.None, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
 			
-			Current.Add(owner, timeTravelExecutionOptions, new DatabaseColumn(owner, timeTravelExecutionOptions, order++, "GJL_LABEL", "string", "varchar2", 240, selectAll || defaultSelectFieldss.Contains("GJL_LABEL"), null, null, "text", null, null, "{res:bus_general_ledger_journal}", "{res:bus_general_ledger_journals}", null, null, null, null, true, true, false, false, null, 10, 20, 1, true, true, true, true, false, false, 0, TextPadding.NormalSequence, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+			Current.Add(owner, timeTravelExecutionOptions, new DatabaseColumn(owner, timeTravelExecutionOptions, order++, "GJL_LABEL", "string", "varchar2", 240, selectAll || defaultSelectFieldss.Contains("GJL_LABEL"), null, null, "text", null, null, "{res:bus_general_ledger_journal}", "{res:bus_general_ledger_journals}", null, null, null, null, true, true, false, false, null, 10, 20, 1, true, true, true, true, false, false, 0, TextPadding.None, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
 			
-			Current.Add(owner, timeTravelExecutionOptions, new DatabaseColumn(owner, timeTravelExecutionOptions, order++, "GJL_NAME", "string", "varchar2", 240, selectAll || defaultSelectFieldss.Contains("GJL_NAME"), null, null, "text", null, null, "{res:bus_name}", "{res:bus_names}", null, null, null, null, false, false, true, true, null, 99999, 15, 0, false, false, false, false, false, false, 0, TextPadding.NormalSequence, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+			Current.Add(owner, timeTravelExecutionOptions, new DatabaseColumn(owner, timeTravelExecutionOptions, order++, "GJL_NAME", "string", "varchar2", 240, selectAll || defaultSelectFieldss.Contains("GJL_NAME"), null, null, "text", null, null, "{res:bus_name}", "{res:bus_names}", null, null, null, null, false, false, true, true, null, 99999, 15, 0, false, false, false, false, false, false, 0, TextPadding.None, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
 			
-			Current.Add(owner, timeTravelExecutionOptions, new DatabaseColumn(owner, timeTravelExecutionOptions, order++, "GJL_PARTITION", "string", "varchar2", 240, selectAll || defaultSelectFieldss.Contains("GJL_PARTITION"), null, null, null, null, null, "{res:bus_partition}", "{res:bus_partitions}", null, null, null, null, false, false, true, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.NormalSequence, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+			Current.Add(owner, timeTravelExecutionOptions, new DatabaseColumn(owner, timeTravelExecutionOptions, order++, "GJL_PARTITION", "string", "varchar2", 240, selectAll || defaultSelectFieldss.Contains("GJL_PARTITION"), null, null, null, null, null, "{res:bus_partition}", "{res:bus_partitions}", null, null, null, null, false, false, true, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.None, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
 			
-			Current.Add(owner, timeTravelExecutionOptions, new DatabaseColumn(owner, timeTravelExecutionOptions, order++, "GJL_SITE", "string", "varchar2", 240, selectAll || defaultSelectFieldss.Contains("GJL_SITE"), null, null, null, null, null, "{res:bus_site}", "{res:bus_sites}", null, null, null, null, false, false, true, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.NormalSequence, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+			Current.Add(owner, timeTravelExecutionOptions, new DatabaseColumn(owner, timeTravelExecutionOptions, order++, "GJL_SITE", "string", "varchar2", 240, selectAll || defaultSelectFieldss.Contains("GJL_SITE"), null, null, null, null, null, "{res:bus_site}", "{res:bus_sites}", null, null, null, null, false, false, true, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.None, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
 			
-			Current.Add(owner, timeTravelExecutionOptions, new DatabaseColumn(owner, timeTravelExecutionOptions, order++, "ID", "string", "varchar2", 30, selectAll || defaultSelectFieldss.Contains("ID"), null, null, null, null, null, "{res:bus_id}", "{res:bus_ids}", null, null, null, null, false, true, false, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.NormalSequence, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
+			Current.Add(owner, timeTravelExecutionOptions, new DatabaseColumn(owner, timeTravelExecutionOptions, order++, "ID", "string", "varchar2", 30, selectAll || defaultSelectFieldss.Contains("ID"), null, null, null, null, null, "{res:bus_id}", "{res:bus_ids}", null, null, null, null, false, true, false, false, null, 99999, null, null, false, false, false, false, false, false, 0, TextPadding.None, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
 			
 			
 			// This lookup must come after all the Add calls, or the column would not exist yet.
@@ -89,7 +89,7 @@ namespace Draritix.Business.Data
 			
 			// This runs last so that every column is registered before default selection is
 			// resolved against them.
-			Current.SetDefaultSelectFields(owner, timeTravelExecutionOptions, defaultSelectFieldss);
+			Current.SetDefaultSelectFields(defaultSelectFieldss);
 		}
 		
 		
@@ -196,7 +196,7 @@ namespace Draritix.Business.Data
 		/// Gets the label for this entity.
 		/// </summary>
 
-		public override DatabaseColumn LabelField 
+		public override EntityField LabelField 
 		{
 			// A null here means no column serves as the label for this entity.
 			get {
@@ -209,7 +209,7 @@ namespace Draritix.Business.Data
 		/// Gets the icon for this entity.
 		/// </summary>
 
-		public override DatabaseColumn IconField 
+		public override EntityField IconField 
 		{
 			get {
 				return
@@ -220,7 +220,7 @@ namespace Draritix.Business.Data
 		/// <summary>
 		/// Gets the natural-key fields for this entity.
 		/// </summary>
-		public override DatabaseColumnList GetNaturalKeyFields(GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
+		public override System.Collections.Generic.List<DatabaseColumn> GetNaturalKeyFields(GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
 		{
 			// This is the same list instance on every call. Anything that changes it changes the
 			// natural key for all callers.
@@ -231,11 +231,11 @@ namespace Draritix.Business.Data
 		/// <summary>
 		/// Gets the free fields for this entity.
 		/// </summary>
-		public override DatabaseColumnList FreeFields 
+		public override List<EntityField> FreeFields 
 		{
 			get {
 				return
-					Current._freeFields;
+					Current._freeFields.ConvertAll<EntityField>(column => column);
 			}
 		}
 	
@@ -244,7 +244,7 @@ namespace Draritix.Business.Data
 		/// Gets the audit date created field for this entity.
 		/// </summary>
 
-		public override DatabaseColumn AuditDateCreated
+		public override EntityField AuditDateCreated
 		{
 			// Creation date is the only audit column this entity maps. The other audit properties
 			// return null.
@@ -259,7 +259,7 @@ namespace Draritix.Business.Data
 		/// Gets the audit created in field for this entity.
 		/// </summary>
 
-		public override DatabaseColumn AuditCreatedIn
+		public override EntityField AuditCreatedIn
 		{
 			get {
 				return
@@ -272,7 +272,7 @@ namespace Draritix.Business.Data
 		/// Gets the audit created by field for this entity.
 		/// </summary>
 
-		public override DatabaseColumn AuditCreatedBy
+		public override EntityField AuditCreatedBy
 		{
 			get {
 				return
@@ -284,7 +284,7 @@ namespace Draritix.Business.Data
 		/// Gets the audit created in transaction field for this entity.
 		/// </summary>
 		
-		public override DatabaseColumn AuditTransactionCreated
+		public override EntityField AuditTransactionCreated
 		{
 			get {
 				return
@@ -296,7 +296,7 @@ namespace Draritix.Business.Data
 		/// Gets the audit created in session field for this entity.
 		/// </summary>
 		
-		public override DatabaseColumn AuditSessionCreated
+		public override EntityField AuditSessionCreated
 		{
 			get {
 				return
@@ -308,7 +308,7 @@ namespace Draritix.Business.Data
 		/// Gets the audit date last updated field for this entity.
 		/// </summary>
 		
-		public override DatabaseColumn AuditDateLastUpdated
+		public override EntityField AuditDateLastUpdated
 		{
 			get {
 				return
@@ -320,7 +320,7 @@ namespace Draritix.Business.Data
 		/// Gets the audit updated in field for this entity.
 		/// </summary>
 		
-		public override DatabaseColumn AuditLastUpdatedIn
+		public override EntityField AuditLastUpdatedIn
 		{
 			get {
 				return
@@ -332,7 +332,7 @@ namespace Draritix.Business.Data
 		/// Gets the audit updated by field for this entity.
 		/// </summary>
 		
-		public override DatabaseColumn AuditLastUpdatedBy
+		public override EntityField AuditLastUpdatedBy
 		{
 			get {
 				return
@@ -344,7 +344,7 @@ namespace Draritix.Business.Data
 		/// Gets the audit updated in transaction field for this entity.
 		/// </summary>
 
-		public override DatabaseColumn AuditTransactionLastUpdated
+		public override EntityField AuditTransactionLastUpdated
 		{
 			get {
 				return
@@ -356,7 +356,7 @@ namespace Draritix.Business.Data
 		/// Gets the audit updated in session field for this entity.
 		/// </summary>
 		
-		public override DatabaseColumn AuditSessionLastUpdated
+		public override EntityField AuditSessionLastUpdated
 		{
 			get {
 				return
@@ -368,7 +368,7 @@ namespace Draritix.Business.Data
 		/// Gets the audit date interface created field for this entity.
 		/// </summary>
 		
-		public override DatabaseColumn AuditDateInterfaceCreated
+		public override EntityField AuditDateInterfaceCreated
 		{
 			get {
 				return
@@ -380,7 +380,7 @@ namespace Draritix.Business.Data
 		/// Gets the audit date interface updated field for this entity.
 		/// </summary>
 		
-		public override DatabaseColumn AuditDateInterfaceLastUpdated
+		public override EntityField AuditDateInterfaceLastUpdated
 		{
 			get {
 				return
@@ -393,7 +393,7 @@ namespace Draritix.Business.Data
 		/// Gets the free column type for this entity.
 		/// </summary>
 		
-		public override DatabaseColumn FreeColumnType
+		public override EntityField FreeColumnType
 		{
 			get {
 				return
@@ -418,7 +418,7 @@ namespace Draritix.Business.Data
 		/// Gets the audit origin system group field for this entity.
 		/// </summary>
 		
-		public override DatabaseColumn AuditOrigSystemGroup
+		public override EntityField AuditOrigSystemGroup
 		{
 			get {
 				return
@@ -430,7 +430,7 @@ namespace Draritix.Business.Data
 		/// Gets the audit origin system reference field for this entity.
 		/// </summary>
 		
-		public override DatabaseColumn AuditOrigSystemReference
+		public override EntityField AuditOrigSystemReference
 		{
 			get {
 				return
@@ -442,7 +442,7 @@ namespace Draritix.Business.Data
 		/// Gets the full qualified name for this entity.
 		/// </summary>
 		
-		public override String FullQualifiedName 
+		public new string FullQualifiedName 
 		{
 			get {
 				return
@@ -466,7 +466,7 @@ namespace Draritix.Business.Data
 		/// Gets the full qualified name for this entity to be used for querying MVCC tables.
 		/// </summary>
 		
-		public override String FullQualifiedTimeTravelName 
+		public new string FullQualifiedTimeTravelName 
 		{
 			get {
 				// This is the name used when querying the MVCC tables. It differs from
@@ -479,13 +479,13 @@ namespace Draritix.Business.Data
 		/// <summary>
 		/// This stays null until something assigns it through the protected setter.
 		/// </summary>
-		private System.Collections.ObjectModel.ReadOnlyCollection<DatabaseColumn> defaultSelectFields;
+		private System.Collections.ObjectModel.ReadOnlyCollection<EntityField> defaultSelectFields;
 		
 		/// <summary>
 		/// Gets the default select field list for this entity.
 		/// </summary>
 		
-		public override System.Collections.ObjectModel.ReadOnlyCollection<DatabaseColumn> DefaultSelectFields 
+		public override System.Collections.ObjectModel.ReadOnlyCollection<EntityField> DefaultSelectFields 
 		{
 		    get { return defaultSelectFields; }
 		    protected set { defaultSelectFields = value; }
@@ -640,5 +640,10 @@ namespace Draritix.Business.Data
 				}
 		}
 
-	}
+        public override EntityField PK => GetPrimaryKeyField(null, null);
+
+        public override EntityField NaturalKeyField => GetNaturalKeyField(null, null);
+
+        public override System.Collections.Generic.List<EntityField> NK => GetNaturalKeyFields(null, null).ConvertAll<EntityField>(column => column);
+    }
 }

@@ -14,7 +14,7 @@ namespace Draritix.Business.Data
         /// Implements a default constructor for <see cref="BusGlPeriodsREntity"/>.
         /// </summary>
         public BusGlPeriodsREntity()
-            : base(GlobalState.ForAuto(string.Empty, ".ctor"), null, DataContext.Current.BusGlPeriodsRFactory, null, null, null)
+            : base(DataContext.Current.BusGlPeriodsRFactory, null, null, null)
         {
         }
 
@@ -23,9 +23,9 @@ namespace Draritix.Business.Data
         /// </summary>
         public BusGlPeriodsREntity(
             DateTime? pointInTime,
-            DatabaseColumnDefinitionCollection fields,
-            IEnumerable<object> values)
-            : base(GlobalState.ForAuto(string.Empty, ".ctor"), null, DataContext.Current.BusGlPeriodsRFactory, pointInTime, fields, values)
+            System.Collections.Generic.List<FieldDefinition> fields,
+            System.Collections.Generic.List<object> values)
+            : base(DataContext.Current.BusGlPeriodsRFactory, pointInTime, fields, values)
         {
         }
 

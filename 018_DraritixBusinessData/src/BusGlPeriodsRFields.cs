@@ -15,7 +15,7 @@ public class BusGlPeriodsRFields: EntityFieldCollection
 	private DatabaseColumn                      pk;
 	private DatabaseColumnList                  _nk;
 	private DatabaseColumnList                  _freeFields;
-	private System.Collections.ObjectModel.ReadOnlyCollection<DatabaseColumn> defaultSelectFields;
+	private System.Collections.ObjectModel.ReadOnlyCollection<EntityField> defaultSelectFields;
 
 	private static object                       currentDoubleCheckedLocker = new object();
 	#endregion Declarations
@@ -101,7 +101,7 @@ Current.Add(
                 false,
                 false,
                 0,
-                TextPadding.RightWithSpaces,
+                TextPadding.Left,
                 null,
                 null,
                 null,
@@ -146,7 +146,7 @@ Current.Add(
                 false,
                 false,
                 0,
-                TextPadding.RightWithSpaces,
+                TextPadding.Left,
                 null,
                 null,
                 null,
@@ -193,7 +193,7 @@ Current.Add(
                 false,
                 false,
                 0,
-                TextPadding.RightWithSpaces,
+                TextPadding.Left,
                 null,
                 null,
                 null,
@@ -238,7 +238,7 @@ Current.Add(
                 false,
                 false,
                 0,
-                TextPadding.RightWithSpaces,
+                TextPadding.Left,
                 null,
                 null,
                 null,
@@ -283,7 +283,7 @@ Current.Add(
                 false,
                 false,
                 0,
-                TextPadding.RightWithSpaces,
+                TextPadding.Left,
                 null,
                 null,
                 null,
@@ -328,7 +328,7 @@ Current.Add(
                 false,
                 false,
                 0,
-                TextPadding.RightWithSpaces,
+                TextPadding.Left,
                 null,
                 null,
                 null,
@@ -373,7 +373,7 @@ Current.Add(
                 false,
                 false,
                 0,
-                TextPadding.RightWithSpaces,
+                TextPadding.Left,
                 null,
                 null,
                 null,
@@ -418,7 +418,7 @@ Current.Add(
                 false,
                 false,
                 0,
-                TextPadding.RightWithSpaces,
+                TextPadding.Left,
                 null,
                 null,
                 null,
@@ -463,7 +463,7 @@ Current.Add(
                 false,
                 false,
                 0,
-                TextPadding.RightWithSpaces,
+                TextPadding.Left,
                 null,
                 null,
                 null,
@@ -508,7 +508,7 @@ Current.Add(
                 false,
                 false,
                 0,
-                TextPadding.RightWithSpaces,
+                TextPadding.Left,
                 null,
                 null,
                 null,
@@ -555,7 +555,7 @@ Current.Add(
                 false,
                 false,
                 0,
-                TextPadding.RightWithSpaces,
+                TextPadding.Left,
                 null,
                 null,
                 null,
@@ -600,7 +600,7 @@ Current.Add(
                 false,
                 false,
                 0,
-                TextPadding.RightWithSpaces,
+                TextPadding.Left,
                 null,
                 null,
                 null,
@@ -631,10 +631,7 @@ Current.Add(
 		
 		// Receives the raw preferredColumns list, not themAll. The per-column flags above already
 		// encode the themAll choice.
-		Current.SetDefaultSelectFields(
-		    owner,
-		    executionOptions,
-		    preferredColumns);
+		Current.SetDefaultSelectFields(preferredColumns);
 } // BusGlPeriodsRFields()
 
 	/// <summary>
@@ -692,47 +689,47 @@ public static BusGlPeriodsRFields Current
 	/// <summary>
 	/// Null, so no column is designated as the row's label or icon.
 	/// </summary>
-	public override DatabaseColumn              LabelField                  { get { return null; } }
-	public override DatabaseColumn              IconField                   { get { return null; } }
+	public override EntityField              LabelField                  { get { return null; } }
+	public override EntityField              IconField                   { get { return null; } }
 	
-	public override DatabaseColumnList          GetNaturalKeyFields         (GlobalState owner, ExecutionOptions executionOptions) { return _nk; }
-	public override DatabaseColumnList          FreeFields                  { get { return _freeFields; } }
+	public override System.Collections.Generic.List<DatabaseColumn>          GetNaturalKeyFields         (GlobalState owner, ExecutionOptions executionOptions) { return _nk; }
+	public override System.Collections.Generic.List<EntityField>          FreeFields                  { get { return _freeFields.ConvertAll<EntityField>(column => column); } }
 	
 	/// <summary>
 	/// GPD_DATE_CREATED is the only audit column. Every other audit member returns null, so no
 	/// updater, last-update date or session is tracked.
 	/// </summary>
-	public override DatabaseColumn              AuditDateCreated            { get { return gpd_date_created; } }
-	public override DatabaseColumn              AuditCreatedIn              { get { return null; } }
-	public override DatabaseColumn              AuditCreatedBy              { get { return null; } }
-	public override DatabaseColumn              AuditTransactionCreated     { get { return null; } }
-	public override DatabaseColumn              AuditSessionCreated         { get { return null; } }
-	public override DatabaseColumn              AuditDateLastUpdated        { get { return null; } }
-	public override DatabaseColumn              AuditLastUpdatedIn          { get { return null; } }
-	public override DatabaseColumn              AuditLastUpdatedBy          { get { return null; } }
-	public override DatabaseColumn              AuditTransactionLastUpdated { get { return null; } }
-	public override DatabaseColumn              AuditSessionLastUpdated     { get { return null; } }
-	public override DatabaseColumn              AuditDateInterfaceCreated   { get { return null; } }
-	public override DatabaseColumn              AuditDateInterfaceLastUpdated { get { return null; } }
-	public override DatabaseColumn              FreeColumnType              { get { return null; } }
+	public override EntityField              AuditDateCreated            { get { return gpd_date_created; } }
+	public override EntityField              AuditCreatedIn              { get { return null; } }
+	public override EntityField              AuditCreatedBy              { get { return null; } }
+	public override EntityField              AuditTransactionCreated     { get { return null; } }
+	public override EntityField              AuditSessionCreated         { get { return null; } }
+	public override EntityField              AuditDateLastUpdated        { get { return null; } }
+	public override EntityField              AuditLastUpdatedIn          { get { return null; } }
+	public override EntityField              AuditLastUpdatedBy          { get { return null; } }
+	public override EntityField              AuditTransactionLastUpdated { get { return null; } }
+	public override EntityField              AuditSessionLastUpdated     { get { return null; } }
+	public override EntityField              AuditDateInterfaceCreated   { get { return null; } }
+	public override EntityField              AuditDateInterfaceLastUpdated { get { return null; } }
+	public override EntityField              FreeColumnType              { get { return null; } }
 	/// <summary>
 	/// Free columns are named with this prefix.
 	/// </summary>
 	public override string                      FreeColumnPrefix            { get { return "GPD_COLUMN"; } }
-	public override DatabaseColumn              AuditOrigSystemGroup        { get { return null; } }
-	public override DatabaseColumn              AuditOrigSystemReference    { get { return null; } }
-	public override string                      FullQualifiedName           { get { return "bus_gl_periods_r"; } }
+	public override EntityField              AuditOrigSystemGroup        { get { return null; } }
+	public override EntityField              AuditOrigSystemReference    { get { return null; } }
+	public new string                      FullQualifiedName           { get { return "bus_gl_periods_r"; } }
 	/// <summary>
 	/// "gpd" matches the GPD_ prefix of this table's own columns. Columns starting with GYR_ carry
 	/// the general ledger year's values.
 	/// </summary>
 	public override string                      TableShortKey               { get { return "gpd"; } }
-	public override string                      FullQualifiedTimeTravelName { get { return "buspgl_periods_r"; } }
+	public new string                      FullQualifiedTimeTravelName { get { return "buspgl_periods_r"; } }
 	
 	/// <summary>
 	/// The value is set through the protected setter, so callers can read it but not replace it.
 	/// </summary>
-	public override System.Collections.ObjectModel.ReadOnlyCollection<DatabaseColumn> 
+	public override System.Collections.ObjectModel.ReadOnlyCollection<EntityField> 
                                                 DefaultSelectFields { 
                                                     get
                                                     {
@@ -808,5 +805,12 @@ public static BusGlPeriodsRFields Current
 "ID"
     ]; } }
 	#endregion Properties
+
+        public override EntityField PK => GetPrimaryKeyField(null, null);
+
+        public override EntityField NaturalKeyField => GetNaturalKeyField(null, null);
+
+        public override System.Collections.Generic.List<EntityField> NK => GetNaturalKeyFields(null, null).ConvertAll<EntityField>(column => column);
+
 } // BusGlPeriodsRFields
 } // Draritix.Business.Data

@@ -16,7 +16,7 @@ namespace Draritix.Business.Data
 		/// Picks its factory from DataContext.Current when constructed, so a current data context
 		/// must exist before this runs.
 		/// </summary>
-		public BusGlTransactionLinesREntity() : base(GlobalState.ForAuto(), (ExecutionOptions) null, DataContext.Current.BusGlTransactionLinesRFactory)
+		public BusGlTransactionLinesREntity() : base(DataContext.Current.BusGlTransactionLinesRFactory, null, null, null)
 		{
 		}
 
@@ -25,7 +25,7 @@ namespace Draritix.Business.Data
 		/// pointInTime through to the base. The record itself does not check whether the values fit
 		/// the columns.
 		/// </summary>
-		public BusGlTransactionLinesREntity(DateTime? pointInTime, DatabaseColumnDefinitionCollection fields, IEnumerable<object> values) : base(GlobalState.ForAuto(), (ExecutionOptions) null, DataContext.Current.BusGlTransactionLinesRFactory, pointInTime, fields, values)
+		public BusGlTransactionLinesREntity(DateTime? pointInTime, System.Collections.Generic.List<FieldDefinition> fields, System.Collections.Generic.List<object> values) : base(DataContext.Current.BusGlTransactionLinesRFactory, pointInTime, fields, values)
 		{
 		}
 

@@ -17,7 +17,7 @@ namespace Draritix.Business.Data
         private static object currentDoubleCheckedLocker = new object();
         private static BusGlTransactionLinesRFields current;
 
-        private ReadOnlyCollection<DatabaseColumn> defaultSelectFields;
+        private ReadOnlyCollection<EntityField> defaultSelectFields;
 
         private BusGlTransactionLinesRFields()
           : base()
@@ -1238,9 +1238,7 @@ namespace Draritix.Business.Data
 
             Current._freeFields = new DatabaseColumnList();
 
-            Current.SetDefaultSelectFields(
-                globalState, executionOptions,
-                justSelectFields);
+            Current.SetDefaultSelectFields(justSelectFields);
 
         #endregion
 
@@ -1306,7 +1304,7 @@ namespace Draritix.Business.Data
             return Current.code;
         }
 
-        public override DatabaseColumn LabelField
+        public override EntityField LabelField
         {
             get
             {
@@ -1314,7 +1312,7 @@ namespace Draritix.Business.Data
             }
         }
 
-        public override DatabaseColumn IconField
+        public override EntityField IconField
         {
             get
             {
@@ -1322,20 +1320,20 @@ namespace Draritix.Business.Data
             }
         }
 
-        public override DatabaseColumnList GetNaturalKeyFields(GlobalState owner, ExecutionOptions executionOptions)
+        public override System.Collections.Generic.List<DatabaseColumn> GetNaturalKeyFields(GlobalState owner, ExecutionOptions executionOptions)
         {
             return Current._nk;
         }
 
-        public override DatabaseColumnList FreeFields
+        public override System.Collections.Generic.List<EntityField> FreeFields
         {
           get
           {
-            return Current._freeFields;
+            return Current._freeFields.ConvertAll<EntityField>(column => column);
           }
         }
 
-        public override DatabaseColumn AuditDateCreated
+        public override EntityField AuditDateCreated
         {
             get
             {
@@ -1343,7 +1341,7 @@ namespace Draritix.Business.Data
             }
         }
 
-        public override DatabaseColumn AuditCreatedIn
+        public override EntityField AuditCreatedIn
         {
             get
             {
@@ -1351,7 +1349,7 @@ namespace Draritix.Business.Data
             }
         }
 
-        public override DatabaseColumn AuditCreatedBy
+        public override EntityField AuditCreatedBy
         {
             get
             {
@@ -1359,7 +1357,7 @@ namespace Draritix.Business.Data
             }
         }
 
-        public override DatabaseColumn AuditTransactionCreated
+        public override EntityField AuditTransactionCreated
         {
             get
             {
@@ -1367,7 +1365,7 @@ namespace Draritix.Business.Data
             }
         }
 
-        public override DatabaseColumn AuditSessionCreated
+        public override EntityField AuditSessionCreated
         {
             get
             {
@@ -1375,7 +1373,7 @@ namespace Draritix.Business.Data
             }
         }
 
-        public override DatabaseColumn AuditDateLastUpdated
+        public override EntityField AuditDateLastUpdated
         {
             get
             {
@@ -1383,7 +1381,7 @@ namespace Draritix.Business.Data
             }
         }
 
-        public override DatabaseColumn AuditLastUpdatedIn
+        public override EntityField AuditLastUpdatedIn
         {
             get
             {
@@ -1391,7 +1389,7 @@ namespace Draritix.Business.Data
             }
         }
 
-        public override DatabaseColumn AuditLastUpdatedBy
+        public override EntityField AuditLastUpdatedBy
         {
             get
             {
@@ -1399,7 +1397,7 @@ namespace Draritix.Business.Data
             }
         }
 
-        public override DatabaseColumn AuditTransactionLastUpdated
+        public override EntityField AuditTransactionLastUpdated
         {
             get
             {
@@ -1407,7 +1405,7 @@ namespace Draritix.Business.Data
             }
         }
 
-        public override DatabaseColumn AuditSessionLastUpdated
+        public override EntityField AuditSessionLastUpdated
         {
             get
             {
@@ -1415,7 +1413,7 @@ namespace Draritix.Business.Data
             }
         }
 
-        public override DatabaseColumn AuditDateInterfaceCreated
+        public override EntityField AuditDateInterfaceCreated
         {
             get
             {
@@ -1423,7 +1421,7 @@ namespace Draritix.Business.Data
             }
         }
 
-        public override DatabaseColumn AuditDateInterfaceLastUpdated
+        public override EntityField AuditDateInterfaceLastUpdated
         {
             get
             {
@@ -1431,7 +1429,7 @@ namespace Draritix.Business.Data
             }
         }
 
-        public override DatabaseColumn FreeColumnType
+        public override EntityField FreeColumnType
         {
             get
             {
@@ -1447,7 +1445,7 @@ namespace Draritix.Business.Data
             }
         }
 
-        public override DatabaseColumn AuditOrigSystemGroup
+        public override EntityField AuditOrigSystemGroup
         {
             get
             {
@@ -1455,7 +1453,7 @@ namespace Draritix.Business.Data
             }
         }
 
-        public override DatabaseColumn AuditOrigSystemReference
+        public override EntityField AuditOrigSystemReference
         {
             get
             {
@@ -1463,7 +1461,7 @@ namespace Draritix.Business.Data
             }
         }
 
-        public override String FullQualifiedName
+        public new string FullQualifiedName
         {
             get { return "bus_gl_transaction_lines_r"; }
         }
@@ -1473,12 +1471,12 @@ namespace Draritix.Business.Data
             get { return "gte"; }
         }
 
-        public override String FullQualifiedTimeTravelName
+        public new string FullQualifiedTimeTravelName
         {
             get { return "buspgl_transaction_lines_r"; }
         }
 
-        public override ReadOnlyCollection<DatabaseColumn> DefaultSelectFields
+        public override ReadOnlyCollection<EntityField> DefaultSelectFields
         {
             get { return defaultSelectFields; }
             protected set { defaultSelectFields = value; }
@@ -1846,5 +1844,12 @@ namespace Draritix.Business.Data
             }
         }   
         
+
+        public override EntityField PK => GetPrimaryKeyField(null, null);
+
+        public override EntityField NaturalKeyField => GetNaturalKeyField(null, null);
+
+        public override System.Collections.Generic.List<EntityField> NK => GetNaturalKeyFields(null, null).ConvertAll<EntityField>(column => column);
+
     }
 }

@@ -15,7 +15,7 @@ namespace Draritix.Business.Data
 		/// Takes its factory from DataContext.Current, so a current data context is required at
 		/// construction.
 		/// </summary>
-		public BusGlTransactionsREntity() : base(GlobalState.ForAuto(), (ExecutionOptions) null, DataContext.Current.BusGlTransactionsRFactory)
+		public BusGlTransactionsREntity() : base(DataContext.Current.BusGlTransactionsRFactory, null, null, null)
 		{
 		}
 
@@ -23,7 +23,7 @@ namespace Draritix.Business.Data
 		/// Fills the record from the given columns and values, and hands pointInTime to the base
 		/// unchanged.
 		/// </summary>
-		public BusGlTransactionsREntity(DateTime? pointInTime, DatabaseColumnDefinitionCollection fields, IEnumerable<object> values) : base(GlobalState.ForAuto(), (ExecutionOptions) null, DataContext.Current.BusGlTransactionsRFactory, pointInTime, fields, values)
+		public BusGlTransactionsREntity(DateTime? pointInTime, System.Collections.Generic.List<FieldDefinition> fields, System.Collections.Generic.List<object> values) : base(DataContext.Current.BusGlTransactionsRFactory, pointInTime, fields, values)
 		{
 		}
 

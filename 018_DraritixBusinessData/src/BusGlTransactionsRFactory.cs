@@ -24,7 +24,7 @@ namespace Draritix.Business.Data
 			QueryObject queryObject = new QueryObject();
 			// Exact match on the primary identifier; a null or unknown id simply matches nothing
 			// here rather than failing.
-			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.id, CompareOperator.Equal, id));
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.id, CompareOperator.Equals, id));
 
     		// The returned count is the only sign of success: zero means no row had this id.
     		return Delete(gs, null, queryObject, false);
@@ -44,7 +44,7 @@ namespace Draritix.Business.Data
 			QueryObject queryObject = new QueryObject();
 			// Only the row whose id equals the argument is targeted; the id inside newEntity is
 			// not used for matching.
-			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.id, CompareOperator.Equal, id));
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.id, CompareOperator.Equals, id));
 
 			// Returns how many rows were changed, so callers should check for zero when the id may
 			// be stale.
@@ -62,11 +62,11 @@ namespace Draritix.Business.Data
 			GlobalState gs = GlobalState.ForAuto("", "FetchUsingPK");
 
 			QueryObject queryObject = new QueryObject();
-			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.id, CompareOperator.Equal, id));
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.id, CompareOperator.Equals, id));
 
 			// Per the documented contract, a miss yields an empty instance, not null, so test the
 			// result rather than comparing to null.
-			return FetchSingle(gs, null, queryObject, false);
+			return FetchSingle(gs, null, queryObject);
 		}
 
 		/// <summary>
@@ -82,7 +82,7 @@ namespace Draritix.Business.Data
 
 			QueryObject queryObject = new QueryObject();
 			// Equality on code; this filter alone does not limit the match to a single row.
-			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.code, CompareOperator.Equal, code));
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.code, CompareOperator.Equals, code));
 
     		// The count may exceed one if several rows share the code.
     		return Delete(gs, null, queryObject, false);
@@ -100,7 +100,7 @@ namespace Draritix.Business.Data
 			GlobalState gs = GlobalState.ForAuto("", "UpdateUsingNK");
 
 			QueryObject queryObject = new QueryObject();
-			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.code, CompareOperator.Equal, code));
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.code, CompareOperator.Equals, code));
 
 			// Every row matching the code receives the values of newEntity.
 			return Update(gs, null, queryObject, newEntity, false);
@@ -117,15 +117,15 @@ namespace Draritix.Business.Data
 			GlobalState gs = GlobalState.ForAuto("", "FetchUsingNK");
 
 			QueryObject queryObject = new QueryObject();
-			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.code, CompareOperator.Equal, code));
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.code, CompareOperator.Equals, code));
 
 			// The same code filter as the update and delete, read through FetchSingle.
-			return FetchSingle(gs, null, queryObject, false);
+			return FetchSingle(gs, null, queryObject);
 		}
 		/// <summary>
 		/// Creates a new BusGlTransactionsREntity instance
 		/// </summary>
-		public override BusGlTransactionsREntity CreateEntity(DateTime? pointInTime, DatabaseColumnDefinitionCollection fields, IEnumerable<object> values)
+		public override BusGlTransactionsREntity CreateEntity(DateTime? pointInTime, System.Collections.Generic.List<FieldDefinition> fields, System.Collections.Generic.List<object> values)
 		{
 			// Hands the point in time, column definitions and row values on unchanged and in the
 			// same order.

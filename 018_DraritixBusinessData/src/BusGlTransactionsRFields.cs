@@ -26,7 +26,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Default fields.
         /// </summary>
-        private ReadOnlyCollection<DatabaseColumn> defaultSelectFields;
+        private ReadOnlyCollection<EntityField> defaultSelectFields;
 
         /// <summary>
         /// Builds the single shared column set once per AppDomain. Every column is added to
@@ -77,7 +77,7 @@ namespace Draritix.Business.Data
                 , /* labelHeaderPlural: */ "{res:bus_codes}", /* labelDetailsSingular: */ null, /* labelDetailsPlural: */ null
                 , null, null, /* nullable: */ false, /* mandatory: */ true, /* mutable: */ false, false, /* condition: */ null, /* sequence: */ 99999
                 , /* align: */ 4, /* replicationWriteOrder: */ 1, /* hiddenUpdatable: */ false, /* hiddenReadable: */ false, /* hiddenCreatable: */ false, /* expensiveRetrieval: */ false, /* expensiveSearch: */ false
-                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.End, null, null, null, null
+                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.Left, null, null, null, null
                 , null, null, null, null, null, null, null, null, null, null, null, null, /* properties: */ null
               )
             );
@@ -91,7 +91,7 @@ namespace Draritix.Business.Data
                 , /* labelHeaderPlural: */ "{res:bus_codes}", /* labelDetailsSingular: */ "{res:bus_general_ledger_journal}", /* labelDetailsPlural: */ null
                 , null, null, /* nullable: */ false, /* mandatory: */ false, /* mutable: */ true, true, /* condition: */ null, /* sequence: */ 99999
                 , /* align: */ 4, /* replicationWriteOrder: */ 1, /* hiddenUpdatable: */ false, /* hiddenReadable: */ false, /* hiddenCreatable: */ false, /* expensiveRetrieval: */ false, /* expensiveSearch: */ false
-                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.End, null, null, null, null
+                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.Left, null, null, null, null
                 , null, null, null, null, null, null, null, null, null, null, null, null, /* properties: */ null
               )
             );
@@ -104,7 +104,7 @@ namespace Draritix.Business.Data
                 , /* labelHeaderPlural: */ "{res:bus_ids}", /* labelDetailsSingular: */ "{res:bus_general_ledger_journal}", /* labelDetailsPlural: */ null
                 , null, null, /* nullable: */ false, /* mandatory: */ false, /* mutable: */ false, false, /* condition: */ null, /* sequence: */ 99999
                 , /* align: */ null, /* replicationWriteOrder: */ null, /* hiddenUpdatable: */ false, /* hiddenReadable: */ false, /* hiddenCreatable: */ false, /* expensiveRetrieval: */ false, /* expensiveSearch: */ false
-                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.End, null, null, null, null
+                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.Left, null, null, null, null
                 , null, null, null, null, null, null, null, null, null, null, null, null, /* properties: */ null
               )
             );
@@ -116,7 +116,7 @@ namespace Draritix.Business.Data
                 , /* labelHeaderPlural: */ "{res:bus_names}", /* labelDetailsSingular: */ "{res:bus_general_ledger_journal}", /* labelDetailsPlural: */ null
                 , null, null, /* nullable: */ false, /* mandatory: */ false, /* mutable: */ true, true, /* condition: */ null, /* sequence: */ 99999
                 , /* align: */ 15, /* replicationWriteOrder: */ 5, /* hiddenUpdatable: */ false, /* hiddenReadable: */ false, /* hiddenCreatable: */ false, /* expensiveRetrieval: */ false, /* expensiveSearch: */ false
-                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.End, null, null, null, null
+                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.Left, null, null, null, null
                 , null, null, null, null, null, null, null, null, null, null, null, null, /* properties: */ null
               )
             );
@@ -128,7 +128,7 @@ namespace Draritix.Business.Data
                 , /* labelHeaderPlural: */ "{res:bus_codes}", /* labelDetailsSingular: */ null, /* labelDetailsPlural: */ null
                 , null, null, /* nullable: */ false, /* mandatory: */ false, /* mutable: */ true, true, /* condition: */ null, /* sequence: */ 99999
                 , /* align: */ 4, /* replicationWriteOrder: */ 1, /* hiddenUpdatable: */ false, /* hiddenReadable: */ false, /* hiddenCreatable: */ false, /* expensiveRetrieval: */ false, /* expensiveSearch: */ false
-                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.End, null, null, null, null
+                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.Left, null, null, null, null
                 , null, null, null, null, null, null, null, null, null, null, null, null, /* properties: */ null
               )
             );
@@ -142,7 +142,7 @@ namespace Draritix.Business.Data
                 , /* labelHeaderPlural: */ "{res:bus_dates}", /* labelDetailsSingular: */ null, /* labelDetailsPlural: */ null
                 , null, null, /* nullable: */ false, /* mandatory: */ false, /* mutable: */ true, true, /* condition: */ null, /* sequence: */ 99999
                 , /* align: */ null, /* replicationWriteOrder: */ null, /* hiddenUpdatable: */ false, /* hiddenReadable: */ false, /* hiddenCreatable: */ false, /* expensiveRetrieval: */ false, /* expensiveSearch: */ false
-                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.End, null, null, null, null
+                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.Left, null, null, null, null
                 , null, null, null, null, null, null, null, null, null, null, null, null, /* properties: */ null
               )
             );
@@ -156,7 +156,7 @@ namespace Draritix.Business.Data
                 , /* labelHeaderPlural: */ null, /* labelDetailsSingular: */ null, /* labelDetailsPlural: */ null
                 , null, null, /* nullable: */ true, /* mandatory: */ true, /* mutable: */ false, false, /* condition: */ null, /* sequence: */ 99999
                 , /* align: */ null, /* replicationWriteOrder: */ null, /* hiddenUpdatable: */ false, /* hiddenReadable: */ false, /* hiddenCreatable: */ false, /* expensiveRetrieval: */ false, /* expensiveSearch: */ false
-                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.End, null, null, null, null
+                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.Left, null, null, null, null
                 , null, null, null, null, null, null, null, null, null, null, null, null, /* properties: */ null
               )
             );
@@ -170,7 +170,7 @@ namespace Draritix.Business.Data
                 , /* labelHeaderPlural: */ "{res:bus_cost_centres}", /* labelDetailsSingular: */ null, /* labelDetailsPlural: */ null
                 , null, null, /* nullable: */ true, /* mandatory: */ true, /* mutable: */ false, false, /* condition: */ null, /* sequence: */ 10
                 , /* align: */ 22, /* replicationWriteOrder: */ 6, /* hiddenUpdatable: */ true, /* hiddenReadable: */ true, /* hiddenCreatable: */ true, /* expensiveRetrieval: */ true, /* expensiveSearch: */ false
-                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.End, null, null, null, null
+                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.Left, null, null, null, null
                 , null, null, null, null, null, null, null, null, null, null, null, null, /* properties: */ null
               )
             );
@@ -182,7 +182,7 @@ namespace Draritix.Business.Data
                 , /* labelHeaderPlural: */ "{res:bus_names}", /* labelDetailsSingular: */ null, /* labelDetailsPlural: */ null
                 , null, null, /* nullable: */ false, /* mandatory: */ false, /* mutable: */ true, true, /* condition: */ null, /* sequence: */ 99999
                 , /* align: */ 15, /* replicationWriteOrder: */ 5, /* hiddenUpdatable: */ false, /* hiddenReadable: */ false, /* hiddenCreatable: */ false, /* expensiveRetrieval: */ false, /* expensiveSearch: */ false
-                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.End, null, null, null, null
+                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.Left, null, null, null, null
                 , null, null, null, null, null, null, null, null, null, null, null, null, /* properties: */ null
               )
             );
@@ -196,7 +196,7 @@ namespace Draritix.Business.Data
                 , /* labelHeaderPlural: */ "{res:bus_partitions}", /* labelDetailsSingular: */ null, /* labelDetailsPlural: */ null
                 , null, null, /* nullable: */ false, /* mandatory: */ false, /* mutable: */ true, false, /* condition: */ null, /* sequence: */ 99999
                 , /* align: */ null, /* replicationWriteOrder: */ null, /* hiddenUpdatable: */ false, /* hiddenReadable: */ false, /* hiddenCreatable: */ false, /* expensiveRetrieval: */ false, /* expensiveSearch: */ false
-                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.End, null, null, null, null
+                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.Left, null, null, null, null
                 , null, null, null, null, null, null, null, null, null, null, null, null, /* properties: */ null
               )
             );
@@ -208,7 +208,7 @@ namespace Draritix.Business.Data
                 , /* labelHeaderPlural: */ "{res:bus_sites}", /* labelDetailsSingular: */ null, /* labelDetailsPlural: */ null
                 , null, null, /* nullable: */ false, /* mandatory: */ false, /* mutable: */ true, false, /* condition: */ null, /* sequence: */ 99999
                 , /* align: */ null, /* replicationWriteOrder: */ null, /* hiddenUpdatable: */ false, /* hiddenReadable: */ false, /* hiddenCreatable: */ false, /* expensiveRetrieval: */ false, /* expensiveSearch: */ false
-                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.End, null, null, null, null
+                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.Left, null, null, null, null
                 , null, null, null, null, null, null, null, null, null, null, null, null, /* properties: */ null
               )
             );
@@ -221,7 +221,7 @@ namespace Draritix.Business.Data
                 , /* labelHeaderPlural: */ "{res:bus_ids}", /* labelDetailsSingular: */ null, /* labelDetailsPlural: */ null
                 , null, null, /* nullable: */ false, /* mandatory: */ true, /* mutable: */ false, false, /* condition: */ null, /* sequence: */ 99999
                 , /* align: */ null, /* replicationWriteOrder: */ null, /* hiddenUpdatable: */ false, /* hiddenReadable: */ false, /* hiddenCreatable: */ false, /* expensiveRetrieval: */ false, /* expensiveSearch: */ false
-                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.End, null, null, null, null
+                , /* canUpdateEver: */ false, /* compressionGroupBy: */ 0, /* stringPad: */ TextPadding.Left, null, null, null, null
                 , null, null, null, null, null, null, null, null, null, null, null, null, /* properties: */ null
               )
             );
@@ -239,7 +239,7 @@ namespace Draritix.Business.Data
             
             // This must run last, after all columns exist. It receives the list parsed above,
             // which is empty while the text is empty.
-            Current.SetDefaultSelectFields(owner, executionSettings, requiredFields);
+            Current.SetDefaultSelectFields(requiredFields);
           }
 
         /// <summary>
@@ -328,7 +328,7 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Null means the entity has no label column or icon column.
         /// </summary>
-        public override DatabaseColumn LabelField
+        public override EntityField LabelField
           {
             get
               {
@@ -336,7 +336,7 @@ namespace Draritix.Business.Data
               }
           }
 
-        public override DatabaseColumn IconField
+        public override EntityField IconField
           {
             get
               {
@@ -344,7 +344,7 @@ namespace Draritix.Business.Data
               }
           }
 
-        public override DatabaseColumnList GetNaturalKeyFields(GlobalState owner, ExecutionOptions executionOptions)
+        public override System.Collections.Generic.List<DatabaseColumn> GetNaturalKeyFields(GlobalState owner, ExecutionOptions executionOptions)
           {
             return Current._nk;
           }
@@ -352,11 +352,11 @@ namespace Draritix.Business.Data
         /// <summary>
         /// Empty list: no free fields are defined, even though FreeColumnPrefix is set.
         /// </summary>
-        public override DatabaseColumnList FreeFields
+        public override List<EntityField> FreeFields
           {
             get
               {
-                return Current._freeFields;
+                return Current._freeFields.ConvertAll<EntityField>(column => column);
               }
           }
 
@@ -364,7 +364,7 @@ namespace Draritix.Business.Data
         /// This is the only audit column mapped. Every other audit property returns null, so code
         /// using them must handle null.
         /// </summary>
-        public override DatabaseColumn AuditDateCreated
+        public override EntityField AuditDateCreated
           {
             get
               {
@@ -372,7 +372,7 @@ namespace Draritix.Business.Data
               }
           }
 
-        public override DatabaseColumn AuditCreatedIn
+        public override EntityField AuditCreatedIn
           {
             get
               {
@@ -380,7 +380,7 @@ namespace Draritix.Business.Data
               }
           }
 
-        public override DatabaseColumn AuditCreatedBy
+        public override EntityField AuditCreatedBy
           {
             get
               {
@@ -388,7 +388,7 @@ namespace Draritix.Business.Data
               }
           }
 
-        public override DatabaseColumn AuditTransactionCreated
+        public override EntityField AuditTransactionCreated
           {
             get
               {
@@ -396,7 +396,7 @@ namespace Draritix.Business.Data
               }
           }
 
-        public override DatabaseColumn AuditSessionCreated
+        public override EntityField AuditSessionCreated
           {
             get
               {
@@ -404,7 +404,7 @@ namespace Draritix.Business.Data
               }
           }
 
-        public override DatabaseColumn AuditDateLastUpdated
+        public override EntityField AuditDateLastUpdated
           {
             get
               {
@@ -412,7 +412,7 @@ namespace Draritix.Business.Data
               }
           }
 
-        public override DatabaseColumn AuditLastUpdatedIn
+        public override EntityField AuditLastUpdatedIn
           {
             get
               {
@@ -420,7 +420,7 @@ namespace Draritix.Business.Data
               }
           }
 
-        public override DatabaseColumn AuditLastUpdatedBy
+        public override EntityField AuditLastUpdatedBy
           {
             get
               {
@@ -428,7 +428,7 @@ namespace Draritix.Business.Data
               }
           }
 
-        public override DatabaseColumn AuditTransactionLastUpdated
+        public override EntityField AuditTransactionLastUpdated
           {
             get
               {
@@ -436,7 +436,7 @@ namespace Draritix.Business.Data
               }
           }
 
-        public override DatabaseColumn AuditSessionLastUpdated
+        public override EntityField AuditSessionLastUpdated
           {
             get
               {
@@ -444,7 +444,7 @@ namespace Draritix.Business.Data
               }
           }
 
-        public override DatabaseColumn AuditDateInterfaceCreated
+        public override EntityField AuditDateInterfaceCreated
           {
             get
               {
@@ -452,7 +452,7 @@ namespace Draritix.Business.Data
               }
           }
 
-        public override DatabaseColumn AuditDateInterfaceLastUpdated
+        public override EntityField AuditDateInterfaceLastUpdated
           {
             get
               {
@@ -460,7 +460,7 @@ namespace Draritix.Business.Data
               }
           }
 
-        public override DatabaseColumn FreeColumnType
+        public override EntityField FreeColumnType
           {
             get
               {
@@ -479,7 +479,7 @@ namespace Draritix.Business.Data
               }
           }
 
-        public override DatabaseColumn AuditOrigSystemGroup
+        public override EntityField AuditOrigSystemGroup
           {
             get
               {
@@ -487,7 +487,7 @@ namespace Draritix.Business.Data
               }
           }
 
-        public override DatabaseColumn AuditOrigSystemReference
+        public override EntityField AuditOrigSystemReference
           {
             get
               {
@@ -499,7 +499,7 @@ namespace Draritix.Business.Data
         /// The plain table name. FullQualifiedTimeTravelName below differs from it by more than a
         /// suffix, so neither can be derived from the other.
         /// </summary>
-        public override string FullQualifiedName
+        public new string FullQualifiedName
           {
             get
               {
@@ -518,7 +518,7 @@ namespace Draritix.Business.Data
               }
           }
 
-        public override string FullQualifiedTimeTravelName
+        public new string FullQualifiedTimeTravelName
           {
             get
               {
@@ -530,7 +530,7 @@ namespace Draritix.Business.Data
         /// The value is set only through SetDefaultSelectFields in the static constructor. Until
         /// then it is null.
         /// </summary>
-        public override ReadOnlyCollection<DatabaseColumn> DefaultSelectFields
+        public override ReadOnlyCollection<EntityField> DefaultSelectFields
           {
             get
               {
@@ -676,5 +676,12 @@ namespace Draritix.Business.Data
               }
           }
         #endregion Field Access
+
+        public override EntityField PK => GetPrimaryKeyField(null, null);
+
+        public override EntityField NaturalKeyField => GetNaturalKeyField(null, null);
+
+        public override System.Collections.Generic.List<EntityField> NK => GetNaturalKeyFields(null, null).ConvertAll<EntityField>(column => column);
+
     }
 }

@@ -14,14 +14,14 @@ namespace Draritix.Business.Data
 		/// <summary>
 		/// Depends on DataContext.Current being set, because the factory is taken from it here.
 		/// </summary>
-		public BusGlYearsREntity() : base(GlobalState.ForAuto(), (ExecutionOptions) null, DataContext.Current.BusGlYearsRFactory)
+		public BusGlYearsREntity() : base(DataContext.Current.BusGlYearsRFactory, null, null, null)
 		{
 		}
 
 		/// <summary>
 		/// Loads the record from the given columns and values, and passes pointInTime to the base.
 		/// </summary>
-		public BusGlYearsREntity(DateTime? pointInTime, DatabaseColumnDefinitionCollection fields, IEnumerable<object> values) : base(GlobalState.ForAuto(), (ExecutionOptions) null, DataContext.Current.BusGlYearsRFactory, pointInTime, fields, values)
+		public BusGlYearsREntity(DateTime? pointInTime, System.Collections.Generic.List<FieldDefinition> fields, System.Collections.Generic.List<object> values) : base(DataContext.Current.BusGlYearsRFactory, pointInTime, fields, values)
 		{
 		}
 

@@ -23,7 +23,7 @@ namespace Draritix.Business.Data
 
 			QueryObject queryObject = new QueryObject();
 			// Exact match on the primary identifier; an unknown id matches nothing.
-			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.id, CompareOperator.Equal, id));
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.id, CompareOperator.Equals, id));
 
     		// A count of zero means no year row had this id.
     		return Delete(gs, null, queryObject, false);
@@ -42,7 +42,7 @@ namespace Draritix.Business.Data
 
 			QueryObject queryObject = new QueryObject();
 			// Rows are matched by the id argument, not by any id held in newEntity.
-			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.id, CompareOperator.Equal, id));
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.id, CompareOperator.Equals, id));
 
 			// Returns how many rows were changed; zero signals a stale or missing id.
 			return Update(gs, null, queryObject, newEntity, false);
@@ -59,10 +59,10 @@ namespace Draritix.Business.Data
 			GlobalState gs = GlobalState.ForAuto("", "FetchUsingPK");
 
 			QueryObject queryObject = new QueryObject();
-			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.id, CompareOperator.Equal, id));
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.id, CompareOperator.Equals, id));
 
 			// A miss gives an empty instance by the documented contract, not null.
-			return FetchSingle(gs, null, queryObject, false);
+			return FetchSingle(gs, null, queryObject);
 		}
 
 		/// <summary>
@@ -77,7 +77,7 @@ namespace Draritix.Business.Data
 
 			QueryObject queryObject = new QueryObject();
 			// Equality on code; this filter does not guarantee a single match.
-			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.code, CompareOperator.Equal, code));
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.code, CompareOperator.Equals, code));
 
     		// The count may exceed one if several rows share the code.
     		return Delete(gs, null, queryObject, false);
@@ -95,7 +95,7 @@ namespace Draritix.Business.Data
 			GlobalState gs = GlobalState.ForAuto("", "UpdateUsingNK");
 
 			QueryObject queryObject = new QueryObject();
-			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.code, CompareOperator.Equal, code));
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.code, CompareOperator.Equals, code));
 
 			// Every row matching the code receives the values of newEntity.
 			return Update(gs, null, queryObject, newEntity, false);
@@ -111,15 +111,15 @@ namespace Draritix.Business.Data
 			GlobalState gs = GlobalState.ForAuto("", "FetchUsingNK");
 
 			QueryObject queryObject = new QueryObject();
-			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.code, CompareOperator.Equal, code));
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.code, CompareOperator.Equals, code));
 
 			// The same code filter, read through FetchSingle.
-			return FetchSingle(gs, null, queryObject, false);
+			return FetchSingle(gs, null, queryObject);
 		}
 		/// <summary>
 		/// Creates a new BusGlYearsREntity instance
 		/// </summary>
-		public override BusGlYearsREntity CreateEntity(DateTime? pointInTime, DatabaseColumnDefinitionCollection fields, IEnumerable<object> values)
+		public override BusGlYearsREntity CreateEntity(DateTime? pointInTime, System.Collections.Generic.List<FieldDefinition> fields, System.Collections.Generic.List<object> values)
 		{
 			// Arguments are passed through unchanged and in the same order.
 			return new BusGlYearsREntity(pointInTime, fields, values);

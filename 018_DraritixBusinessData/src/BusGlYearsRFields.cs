@@ -27,7 +27,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override string FullQualifiedName
+    public new string FullQualifiedName
     {
       get
       {
@@ -45,7 +45,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override string FullQualifiedTimeTravelName
+    public new string FullQualifiedTimeTravelName
     {
       get
       {
@@ -54,7 +54,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override ReadOnlyCollection<DatabaseColumn> DefaultSelectFields
+    public override ReadOnlyCollection<EntityField> DefaultSelectFields
     {
       get
       {
@@ -68,7 +68,7 @@ namespace Draritix.Business.Data
 
     private static object currentDoubleCheckedLocker = new object();
     private static BusGlYearsRFields current;
-    private ReadOnlyCollection<DatabaseColumn> defaultSelectFields;
+    private ReadOnlyCollection<EntityField> defaultSelectFields;
 
     /// <summary>
     /// Runs before any static member is used and fills the singleton. Current is read here before
@@ -137,7 +137,7 @@ namespace Draritix.Business.Data
 
       // Must come last, after every column is added, so the default selection can see all of them
       // and the parsed free column list.
-      Current.SetDefaultSelectFields(owner, executionOptions, tableFreeColumnsArray);
+      Current.SetDefaultSelectFields(tableFreeColumnsArray);
     }
 
     /// <summary>
@@ -264,7 +264,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn LabelField
+    public override EntityField LabelField
     {
       get
       {
@@ -273,7 +273,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn IconField
+    public override EntityField IconField
     {
       get
       {
@@ -282,22 +282,22 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumnList GetNaturalKeyFields(GlobalState owner, ExecutionOptions executionOptions)
+    public override System.Collections.Generic.List<DatabaseColumn> GetNaturalKeyFields(GlobalState owner, ExecutionOptions executionOptions)
     {
       return _nk;
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumnList FreeFields
+    public override List<EntityField> FreeFields
     {
       get
       {
-        return _freeFields;
+        return _freeFields.ConvertAll<EntityField>(column => column);
       }
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditDateCreated
+    public override EntityField AuditDateCreated
     {
       get
       {
@@ -308,7 +308,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditCreatedIn
+    public override EntityField AuditCreatedIn
     {
       get
       {
@@ -317,7 +317,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditCreatedBy
+    public override EntityField AuditCreatedBy
     {
       get
       {
@@ -326,7 +326,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditTransactionCreated
+    public override EntityField AuditTransactionCreated
     {
       get
       {
@@ -335,7 +335,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditSessionCreated
+    public override EntityField AuditSessionCreated
     {
       get
       {
@@ -344,7 +344,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditDateLastUpdated
+    public override EntityField AuditDateLastUpdated
     {
       get
       {
@@ -353,7 +353,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditLastUpdatedIn
+    public override EntityField AuditLastUpdatedIn
     {
       get
       {
@@ -362,7 +362,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditLastUpdatedBy
+    public override EntityField AuditLastUpdatedBy
     {
       get
       {
@@ -371,7 +371,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditTransactionLastUpdated
+    public override EntityField AuditTransactionLastUpdated
     {
       get
       {
@@ -380,7 +380,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditSessionLastUpdated
+    public override EntityField AuditSessionLastUpdated
     {
       get
       {
@@ -389,7 +389,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditDateInterfaceCreated
+    public override EntityField AuditDateInterfaceCreated
     {
       get
       {
@@ -398,7 +398,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditDateInterfaceLastUpdated
+    public override EntityField AuditDateInterfaceLastUpdated
     {
       get
       {
@@ -407,7 +407,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn FreeColumnType
+    public override EntityField FreeColumnType
     {
       get
       {
@@ -426,7 +426,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditOrigSystemGroup
+    public override EntityField AuditOrigSystemGroup
     {
       get
       {
@@ -435,7 +435,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditOrigSystemReference
+    public override EntityField AuditOrigSystemReference
     {
       get
       {
@@ -510,6 +510,13 @@ namespace Draritix.Business.Data
         return Current["ID"];
       }
     }
+
+
+        public override EntityField PK => GetPrimaryKeyField(null, null);
+
+        public override EntityField NaturalKeyField => GetNaturalKeyField(null, null);
+
+        public override System.Collections.Generic.List<EntityField> NK => GetNaturalKeyFields(null, null).ConvertAll<EntityField>(column => column);
 
   }
 }

@@ -16,8 +16,6 @@ namespace Draritix.Business.Data
 		/// current data context must exist before this runs.
 		/// </summary>
 		public BusOrganizationsREntity() : base(
-			GlobalState.ForAuto("", ".ctor"),
-			null,
 			DataContext.Current.BusOrganizationsRFactory,
 			pointInTime: null,
 			fields: null,
@@ -31,10 +29,8 @@ namespace Draritix.Business.Data
 		/// </summary>
 		public BusOrganizationsREntity(
 			DateTime? pointInTime,
-			DatabaseColumnDefinitionCollection fields,
-			System.Collections.Generic.IEnumerable<object> values) : base(
-			GlobalState.ForAuto("", ".ctor"),
-			null,
+			System.Collections.Generic.List<FieldDefinition> fields,
+			System.Collections.Generic.List<object> values) : base(
 			DataContext.Current.BusOrganizationsRFactory,
 			pointInTime,
 			fields,

@@ -23,7 +23,7 @@ namespace Draritix.Business.Data
 
 			QueryObject queryObject = new QueryObject();
 			// Exact match on the primary identifier; a null or unknown id matches nothing.
-			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.id, CompareOperator.Equal, id));
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.id, CompareOperator.Equals, id));
 
     		// The returned count is the only success signal: zero means nothing was deleted.
     		return Delete(gs, null, queryObject, false);
@@ -42,7 +42,7 @@ namespace Draritix.Business.Data
 
 			QueryObject queryObject = new QueryObject();
 			// The target row is chosen by the id argument, independent of newEntity's contents.
-			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.id, CompareOperator.Equal, id));
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.id, CompareOperator.Equals, id));
 
 			// Returns how many rows were changed, so check for zero.
 			return Update(gs, null, queryObject, newEntity, false);
@@ -59,10 +59,10 @@ namespace Draritix.Business.Data
 			GlobalState gs = GlobalState.ForAuto("", "FetchUsingPK");
 
 			QueryObject queryObject = new QueryObject();
-			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.id, CompareOperator.Equal, id));
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.id, CompareOperator.Equals, id));
 
 			// A miss yields an empty instance rather than null, per the documented contract.
-			return FetchSingle(gs, null, queryObject, false);
+			return FetchSingle(gs, null, queryObject);
 		}
 
 		/// <summary>
@@ -77,7 +77,7 @@ namespace Draritix.Business.Data
 
 			QueryObject queryObject = new QueryObject();
 			// Equality on code; the filter alone does not restrict the match to one row.
-			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.code, CompareOperator.Equal, code));
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.code, CompareOperator.Equals, code));
 
     		// The count may exceed one when the code is shared.
     		return Delete(gs, null, queryObject, false);
@@ -95,7 +95,7 @@ namespace Draritix.Business.Data
 			GlobalState gs = GlobalState.ForAuto("", "UpdateUsingNK");
 
 			QueryObject queryObject = new QueryObject();
-			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.code, CompareOperator.Equal, code));
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.code, CompareOperator.Equals, code));
 
 			// All rows matching the code receive the values of newEntity.
 			return Update(gs, null, queryObject, newEntity, false);
@@ -111,15 +111,15 @@ namespace Draritix.Business.Data
 			GlobalState gs = GlobalState.ForAuto("", "FetchUsingNK");
 
 			QueryObject queryObject = new QueryObject();
-			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.code, CompareOperator.Equal, code));
+			queryObject.AddFilter(gs, null, new SimpleFilter(gs, null, EntityFields.code, CompareOperator.Equals, code));
 
 			// The same code filter, read through FetchSingle.
-			return FetchSingle(gs, null, queryObject, false);
+			return FetchSingle(gs, null, queryObject);
 		}
 		/// <summary>
 		/// Creates a new BusOrganizationsREntity instance
 		/// </summary>
-		public override BusOrganizationsREntity CreateEntity(DateTime? pointInTime, DatabaseColumnDefinitionCollection fields, IEnumerable<object> values)
+		public override BusOrganizationsREntity CreateEntity(DateTime? pointInTime, System.Collections.Generic.List<FieldDefinition> fields, System.Collections.Generic.List<object> values)
 		{
 			// Arguments are passed through unchanged and in the same order.
 			return new BusOrganizationsREntity(pointInTime, fields, values);

@@ -26,7 +26,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override string FullQualifiedName
+    public new string FullQualifiedName
     {
       get
       {
@@ -44,7 +44,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override string FullQualifiedTimeTravelName
+    public new string FullQualifiedTimeTravelName
     {
       get
       {
@@ -53,7 +53,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override ReadOnlyCollection<DatabaseColumn> DefaultSelectFields
+    public override ReadOnlyCollection<EntityField> DefaultSelectFields
     {
       get
       {
@@ -67,7 +67,7 @@ namespace Draritix.Business.Data
 
     private static object currentDoubleCheckedLocker = new object();
     private static BusOrganizationsRFields current;
-    private ReadOnlyCollection<DatabaseColumn> defaultSelectFields;
+    private ReadOnlyCollection<EntityField> defaultSelectFields;
 
     /// <summary>
     /// Runs before any static member is used and fills the singleton. Reading Current inside the
@@ -132,7 +132,7 @@ namespace Draritix.Business.Data
       Current._freeFields = new DatabaseColumnList();
 
       // Must come after all columns are added and after the free column list is parsed.
-      Current.SetDefaultSelectFields(owner, executionOptions, tableFreeColumnsArray);
+      Current.SetDefaultSelectFields(tableFreeColumnsArray);
     }
 
     /// <summary>
@@ -259,7 +259,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn LabelField
+    public override EntityField LabelField
     {
       get
       {
@@ -268,7 +268,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn IconField
+    public override EntityField IconField
     {
       get
       {
@@ -277,22 +277,22 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumnList GetNaturalKeyFields(GlobalState owner, ExecutionOptions executionOptions)
+    public override System.Collections.Generic.List<DatabaseColumn> GetNaturalKeyFields(GlobalState owner, ExecutionOptions executionOptions)
     {
       return _nk;
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumnList FreeFields
+    public override List<EntityField> FreeFields
     {
       get
       {
-        return _freeFields;
+        return _freeFields.ConvertAll<EntityField>(column => column);
       }
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditDateCreated
+    public override EntityField AuditDateCreated
     {
       get
       {
@@ -302,7 +302,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditCreatedIn
+    public override EntityField AuditCreatedIn
     {
       get
       {
@@ -311,7 +311,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditCreatedBy
+    public override EntityField AuditCreatedBy
     {
       get
       {
@@ -320,7 +320,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditTransactionCreated
+    public override EntityField AuditTransactionCreated
     {
       get
       {
@@ -329,7 +329,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditSessionCreated
+    public override EntityField AuditSessionCreated
     {
       get
       {
@@ -338,7 +338,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditDateLastUpdated
+    public override EntityField AuditDateLastUpdated
     {
       get
       {
@@ -347,7 +347,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditLastUpdatedIn
+    public override EntityField AuditLastUpdatedIn
     {
       get
       {
@@ -356,7 +356,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditLastUpdatedBy
+    public override EntityField AuditLastUpdatedBy
     {
       get
       {
@@ -365,7 +365,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditTransactionLastUpdated
+    public override EntityField AuditTransactionLastUpdated
     {
       get
       {
@@ -374,7 +374,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditSessionLastUpdated
+    public override EntityField AuditSessionLastUpdated
     {
       get
       {
@@ -383,7 +383,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditDateInterfaceCreated
+    public override EntityField AuditDateInterfaceCreated
     {
       get
       {
@@ -392,7 +392,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditDateInterfaceLastUpdated
+    public override EntityField AuditDateInterfaceLastUpdated
     {
       get
       {
@@ -401,7 +401,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn FreeColumnType
+    public override EntityField FreeColumnType
     {
       get
       {
@@ -420,7 +420,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditOrigSystemGroup
+    public override EntityField AuditOrigSystemGroup
     {
       get
       {
@@ -429,7 +429,7 @@ namespace Draritix.Business.Data
     }
 
     /// <inheritdoc/>
-    public override DatabaseColumn AuditOrigSystemReference
+    public override EntityField AuditOrigSystemReference
     {
       get
       {
@@ -504,6 +504,13 @@ namespace Draritix.Business.Data
         return Current["OGN_SITE"];
       }
     }
+
+
+        public override EntityField PK => GetPrimaryKeyField(null, null);
+
+        public override EntityField NaturalKeyField => GetNaturalKeyField(null, null);
+
+        public override System.Collections.Generic.List<EntityField> NK => GetNaturalKeyFields(null, null).ConvertAll<EntityField>(column => column);
 
   }
 }

@@ -15,8 +15,6 @@ namespace Draritix.Business.Data
 		/// be set when this is constructed.
 		/// </summary>
 		public BusPartitionsREntity() : base(
-			GlobalState.ForAuto("", ".ctor"),
-			null,
 			DataContext.Current.BusPartitionsRFactory,
 			pointInTime: null,
 			fields: null,
@@ -30,10 +28,8 @@ namespace Draritix.Business.Data
 		/// </summary>
 		public BusPartitionsREntity(
 			DateTime? pointInTime,
-			DatabaseColumnDefinitionCollection fields,
-			System.Collections.Generic.IEnumerable<object> values) : base(
-			GlobalState.ForAuto("", ".ctor"),
-			null,
+			System.Collections.Generic.List<FieldDefinition> fields,
+			System.Collections.Generic.List<object> values) : base(
 			DataContext.Current.BusPartitionsRFactory,
 			pointInTime,
 			fields,

@@ -111,7 +111,7 @@ public class BusPartitionsRFields : EntityFieldCollection
                   ,true
                   ,false
                   ,false
-                  ,NavigableForeignKey:null
+                  ,null
                   ,99999
                   ,4
                   ,2
@@ -153,7 +153,7 @@ public class BusPartitionsRFields : EntityFieldCollection
                   ,true
                   ,false
                   ,false
-                  ,NavigableForeignKey:null
+                  ,null
                   ,99999
                   ,null
                   ,null
@@ -193,7 +193,7 @@ public class BusPartitionsRFields : EntityFieldCollection
                   ,false
                   ,true
                   ,true
-                  ,NavigableForeignKey:null
+                  ,null
                   ,99999
                   ,4
                   ,2
@@ -235,7 +235,7 @@ public class BusPartitionsRFields : EntityFieldCollection
                   ,true
                   ,false
                   ,false
-                  ,NavigableForeignKey:null
+                  ,null
                   ,99999
                   ,null
                   ,null
@@ -275,7 +275,7 @@ public class BusPartitionsRFields : EntityFieldCollection
                   ,true
                   ,false
                   ,false
-                  ,NavigableForeignKey:null
+                  ,null
                   ,10
                   ,22
                   ,10
@@ -315,7 +315,7 @@ public class BusPartitionsRFields : EntityFieldCollection
                   ,false
                   ,true
                   ,true
-                  ,NavigableForeignKey:null
+                  ,null
                   ,99999
                   ,15
                   ,8
@@ -355,7 +355,7 @@ public class BusPartitionsRFields : EntityFieldCollection
                   ,false
                   ,true
                   ,false
-                  ,NavigableForeignKey:null
+                  ,null
                   ,99999
                   ,null
                   ,null
@@ -395,7 +395,7 @@ public class BusPartitionsRFields : EntityFieldCollection
                   ,false
                   ,true
                   ,false
-                  ,NavigableForeignKey:null
+                  ,null
                   ,99999
                   ,null
                   ,null
@@ -423,10 +423,7 @@ public class BusPartitionsRFields : EntityFieldCollection
 
     // Runs last so that the default select list is built from the complete, enabled column set.
     // Here that list is empty because all is true.
-    Current.SetDefaultSelectFields(
-      owner
-      ,executionOptions
-      ,enabledList);
+    Current.SetDefaultSelectFields(enabledList);
   }
 
   public override string  ApplicationPrefix   { get { return "bus"; } }
@@ -452,15 +449,15 @@ public class BusPartitionsRFields : EntityFieldCollection
     return Current.code;
   }
 
-  public override DatabaseColumn LabelField   { get { return null; } }
-  public override DatabaseColumn IconField    { get { return null; } }
+  public override EntityField LabelField   { get { return null; } }
+  public override EntityField IconField    { get { return null; } }
 
   private DatabaseColumnList _nk;
 
   /// <summary>
   /// The database columns making up the natural key.
   /// </summary>
-  public override DatabaseColumnList GetNaturalKeyFields(
+  public override System.Collections.Generic.List<DatabaseColumn> GetNaturalKeyFields(
     GlobalState                               owner
     ,ExecutionOptions                         executionOptions)
   {
@@ -470,17 +467,17 @@ public class BusPartitionsRFields : EntityFieldCollection
 
   private DatabaseColumnList _freeFields;
 
-  public override DatabaseColumnList FreeFields
+  public override List<EntityField> FreeFields
   {
     get
     {
       // Reads from the shared instance. The static constructor sets this list to empty and never
       // adds to it.
-      return Current._freeFields;
+      return Current._freeFields.ConvertAll<EntityField>(column => column);
     }
   }
 
-  public override DatabaseColumn AuditDateCreated
+  public override EntityField AuditDateCreated
   {
     get
     {
@@ -490,26 +487,26 @@ public class BusPartitionsRFields : EntityFieldCollection
     }
   }
 
-  public override DatabaseColumn AuditCreatedIn             { get { return null; } }
-  public override DatabaseColumn AuditCreatedBy             { get { return null; } }
-  public override DatabaseColumn AuditTransactionCreated    { get { return null; } }
-  public override DatabaseColumn AuditSessionCreated        { get { return null; } }
-  public override DatabaseColumn AuditDateLastUpdated       { get { return null; } }
-  public override DatabaseColumn AuditLastUpdatedIn         { get { return null; } }
-  public override DatabaseColumn AuditLastUpdatedBy         { get { return null; } }
-  public override DatabaseColumn AuditTransactionLastUpdated{ get { return null; } }
-  public override DatabaseColumn AuditSessionLastUpdated    { get { return null; } }
-  public override DatabaseColumn AuditDateInterfaceCreated  { get { return null; } }
-  public override DatabaseColumn AuditDateInterfaceLastUpdated{ get { return null; } }
-  public override DatabaseColumn FreeColumnType             { get { return null; } }
+  public override EntityField AuditCreatedIn             { get { return null; } }
+  public override EntityField AuditCreatedBy             { get { return null; } }
+  public override EntityField AuditTransactionCreated    { get { return null; } }
+  public override EntityField AuditSessionCreated        { get { return null; } }
+  public override EntityField AuditDateLastUpdated       { get { return null; } }
+  public override EntityField AuditLastUpdatedIn         { get { return null; } }
+  public override EntityField AuditLastUpdatedBy         { get { return null; } }
+  public override EntityField AuditTransactionLastUpdated{ get { return null; } }
+  public override EntityField AuditSessionLastUpdated    { get { return null; } }
+  public override EntityField AuditDateInterfaceCreated  { get { return null; } }
+  public override EntityField AuditDateInterfaceLastUpdated{ get { return null; } }
+  public override EntityField FreeColumnType             { get { return null; } }
   /// <summary>
   /// Prefix for custom columns on this table. The free-field list itself starts out empty.
   /// </summary>
   public override string         FreeColumnPrefix           { get { return "PTN_COLUMN"; } }
-  public override DatabaseColumn AuditOrigSystemGroup       { get { return null; } }
-  public override DatabaseColumn AuditOrigSystemReference   { get { return null; } }
+  public override EntityField AuditOrigSystemGroup       { get { return null; } }
+  public override EntityField AuditOrigSystemReference   { get { return null; } }
 
-  public override string FullQualifiedName
+  public new string FullQualifiedName
   {
     get
     {
@@ -525,7 +522,7 @@ public class BusPartitionsRFields : EntityFieldCollection
     }
   }
 
-  public override string FullQualifiedTimeTravelName
+  public new string FullQualifiedTimeTravelName
   {
     get
     {
@@ -535,7 +532,7 @@ public class BusPartitionsRFields : EntityFieldCollection
     }
   }
 
-  public override ReadOnlyCollection<DatabaseColumn> DefaultSelectFields
+  public override ReadOnlyCollection<EntityField> DefaultSelectFields
   {
     get
     {
@@ -547,7 +544,7 @@ public class BusPartitionsRFields : EntityFieldCollection
     }
   }
 
-  private ReadOnlyCollection<DatabaseColumn> defaultSelectFields;
+  private ReadOnlyCollection<EntityField> defaultSelectFields;
 
   public override string Documentation
   {
@@ -646,4 +643,11 @@ public class BusPartitionsRFields : EntityFieldCollection
       return Current["PTN_SITE"];
     }
   }
+
+  public override EntityField PK => GetPrimaryKeyField(null, null);
+
+  public override EntityField NaturalKeyField => GetNaturalKeyField(null, null);
+
+  public override System.Collections.Generic.List<EntityField> NK => GetNaturalKeyFields(null, null).ConvertAll<EntityField>(column => column);
+
 }

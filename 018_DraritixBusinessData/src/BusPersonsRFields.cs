@@ -107,7 +107,7 @@ public class BusPersonsRFields : EntityFieldCollection
                   ,true
                   ,false
                   ,false
-                  ,NavigableForeignKey:null
+                  ,null
                   ,99999
                   ,15
                   ,13
@@ -148,7 +148,7 @@ public class BusPersonsRFields : EntityFieldCollection
                   ,true
                   ,false
                   ,false
-                  ,NavigableForeignKey:null
+                  ,null
                   ,99999
                   ,null
                   ,null
@@ -190,7 +190,7 @@ public class BusPersonsRFields : EntityFieldCollection
                   ,true
                   ,false
                   ,false
-                  ,NavigableForeignKey:null
+                  ,null
                   ,99999
                   ,null
                   ,null
@@ -231,7 +231,7 @@ public class BusPersonsRFields : EntityFieldCollection
                   ,true
                   ,false
                   ,false
-                  ,NavigableForeignKey:null
+                  ,null
                   ,99999
                   ,null
                   ,null
@@ -273,7 +273,7 @@ public class BusPersonsRFields : EntityFieldCollection
                   ,true
                   ,true
                   ,true
-                  ,NavigableForeignKey:null
+                  ,null
                   ,20
                   ,4
                   ,3
@@ -313,7 +313,7 @@ public class BusPersonsRFields : EntityFieldCollection
                   ,true
                   ,false
                   ,false
-                  ,NavigableForeignKey:null
+                  ,null
                   ,10
                   ,15
                   ,13
@@ -353,7 +353,7 @@ public class BusPersonsRFields : EntityFieldCollection
                   ,true
                   ,true
                   ,true
-                  ,NavigableForeignKey:null
+                  ,null
                   ,30
                   ,10
                   ,10
@@ -393,7 +393,7 @@ public class BusPersonsRFields : EntityFieldCollection
                   ,false
                   ,true
                   ,false
-                  ,NavigableForeignKey:null
+                  ,null
                   ,99999
                   ,null
                   ,null
@@ -433,7 +433,7 @@ public class BusPersonsRFields : EntityFieldCollection
                   ,false
                   ,true
                   ,false
-                  ,NavigableForeignKey:null
+                  ,null
                   ,99999
                   ,null
                   ,null
@@ -461,10 +461,7 @@ public class BusPersonsRFields : EntityFieldCollection
 
     // Called last so that it sees every column. Because all is true, it receives an empty list
     // here.
-    Current.SetDefaultSelectFields(
-      owner
-      ,executionOptions
-      ,enabledList);
+    Current.SetDefaultSelectFields(enabledList);
   }
 
   public override string  ApplicationPrefix   { get { return "bus"; } }
@@ -488,15 +485,15 @@ public class BusPersonsRFields : EntityFieldCollection
     return Current.code;
   }
 
-  public override DatabaseColumn LabelField   { get { return null; } }
-  public override DatabaseColumn IconField    { get { return null; } }
+  public override EntityField LabelField   { get { return null; } }
+  public override EntityField IconField    { get { return null; } }
 
   private DatabaseColumnList _nk;
 
   /// <summary>
   /// The database columns making up the natural key.
   /// </summary>
-  public override DatabaseColumnList GetNaturalKeyFields(
+  public override System.Collections.Generic.List<DatabaseColumn> GetNaturalKeyFields(
     GlobalState                               owner
     ,ExecutionOptions                         executionOptions)
   {
@@ -506,16 +503,16 @@ public class BusPersonsRFields : EntityFieldCollection
 
   private DatabaseColumnList _freeFields;
 
-  public override DatabaseColumnList FreeFields
+  public override List<EntityField> FreeFields
   {
     get
     {
       // This list starts empty in the static constructor, and nothing shown here adds to it.
-      return Current._freeFields;
+      return Current._freeFields.ConvertAll<EntityField>(column => column);
     }
   }
 
-  public override DatabaseColumn AuditDateCreated
+  public override EntityField AuditDateCreated
   {
     get
     {
@@ -525,26 +522,26 @@ public class BusPersonsRFields : EntityFieldCollection
     }
   }
 
-  public override DatabaseColumn AuditCreatedIn             { get { return null; } }
-  public override DatabaseColumn AuditCreatedBy             { get { return null; } }
-  public override DatabaseColumn AuditTransactionCreated    { get { return null; } }
-  public override DatabaseColumn AuditSessionCreated        { get { return null; } }
-  public override DatabaseColumn AuditDateLastUpdated       { get { return null; } }
-  public override DatabaseColumn AuditLastUpdatedIn         { get { return null; } }
-  public override DatabaseColumn AuditLastUpdatedBy         { get { return null; } }
-  public override DatabaseColumn AuditTransactionLastUpdated{ get { return null; } }
-  public override DatabaseColumn AuditSessionLastUpdated    { get { return null; } }
-  public override DatabaseColumn AuditDateInterfaceCreated  { get { return null; } }
-  public override DatabaseColumn AuditDateInterfaceLastUpdated{ get { return null; } }
-  public override DatabaseColumn FreeColumnType             { get { return null; } }
+  public override EntityField AuditCreatedIn             { get { return null; } }
+  public override EntityField AuditCreatedBy             { get { return null; } }
+  public override EntityField AuditTransactionCreated    { get { return null; } }
+  public override EntityField AuditSessionCreated        { get { return null; } }
+  public override EntityField AuditDateLastUpdated       { get { return null; } }
+  public override EntityField AuditLastUpdatedIn         { get { return null; } }
+  public override EntityField AuditLastUpdatedBy         { get { return null; } }
+  public override EntityField AuditTransactionLastUpdated{ get { return null; } }
+  public override EntityField AuditSessionLastUpdated    { get { return null; } }
+  public override EntityField AuditDateInterfaceCreated  { get { return null; } }
+  public override EntityField AuditDateInterfaceLastUpdated{ get { return null; } }
+  public override EntityField FreeColumnType             { get { return null; } }
   /// <summary>
   /// Prefix for custom columns on this table.
   /// </summary>
   public override string         FreeColumnPrefix           { get { return "PSN_COLUMN"; } }
-  public override DatabaseColumn AuditOrigSystemGroup       { get { return null; } }
-  public override DatabaseColumn AuditOrigSystemReference   { get { return null; } }
+  public override EntityField AuditOrigSystemGroup       { get { return null; } }
+  public override EntityField AuditOrigSystemReference   { get { return null; } }
 
-  public override string FullQualifiedName
+  public new string FullQualifiedName
   {
     get
     {
@@ -560,7 +557,7 @@ public class BusPersonsRFields : EntityFieldCollection
     }
   }
 
-  public override string FullQualifiedTimeTravelName
+  public new string FullQualifiedTimeTravelName
   {
     get
     {
@@ -570,7 +567,7 @@ public class BusPersonsRFields : EntityFieldCollection
     }
   }
 
-  public override ReadOnlyCollection<DatabaseColumn> DefaultSelectFields
+  public override ReadOnlyCollection<EntityField> DefaultSelectFields
   {
     get
     {
@@ -582,7 +579,7 @@ public class BusPersonsRFields : EntityFieldCollection
     }
   }
 
-  private ReadOnlyCollection<DatabaseColumn> defaultSelectFields;
+  private ReadOnlyCollection<EntityField> defaultSelectFields;
 
   public override string Documentation
   {
@@ -689,4 +686,11 @@ public class BusPersonsRFields : EntityFieldCollection
       return Current["PSN_SITE"];
     }
   }
+
+  public override EntityField PK => GetPrimaryKeyField(null, null);
+
+  public override EntityField NaturalKeyField => GetNaturalKeyField(null, null);
+
+  public override System.Collections.Generic.List<EntityField> NK => GetNaturalKeyFields(null, null).ConvertAll<EntityField>(column => column);
+
 }

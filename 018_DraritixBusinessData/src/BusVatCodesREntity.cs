@@ -15,8 +15,6 @@ namespace Draritix.Business.Data
 		/// construction.
 		/// </summary>
 		public BusVatCodesREntity() : base(
-			GlobalState.ForAuto("", ".ctor"),
-			null,
 			DataContext.Current.BusVatCodesRFactory,
 			pointInTime: null,
 			fields: null,
@@ -29,10 +27,8 @@ namespace Draritix.Business.Data
 		/// </summary>
 		public BusVatCodesREntity(
 			DateTime? pointInTime,
-			DatabaseColumnDefinitionCollection fields,
-			System.Collections.Generic.IEnumerable<object> values) : base(
-			GlobalState.ForAuto("", ".ctor"),
-			null,
+			System.Collections.Generic.List<FieldDefinition> fields,
+			System.Collections.Generic.List<object> values) : base(
 			DataContext.Current.BusVatCodesRFactory,
 			pointInTime,
 			fields,

@@ -116,7 +116,7 @@ Current._nk = new DatabaseColumnList();
         Current._freeFields = new DatabaseColumnList();
         // Default selection is built last, once all columns exist; with AllFields set, the name
         // list passed here is empty.
-        Current.SetDefaultSelectFields(owner, executionOptions, fieldsToIncludeNormal);
+        Current.SetDefaultSelectFields(fieldsToIncludeNormal);
 
     }
 
@@ -188,91 +188,91 @@ Current._nk = new DatabaseColumnList();
         return Current.code;
     }
 
-    public override DatabaseColumn LabelField
+    public override EntityField LabelField
     {
         get { return null; }
     }
 
-    public override DatabaseColumn IconField
+    public override EntityField IconField
     {
         get { return null; }
     }
 
-    public override DatabaseColumnList GetNaturalKeyFields(GlobalState owner, ExecutionOptions executionOptions)
+    public override System.Collections.Generic.List<DatabaseColumn> GetNaturalKeyFields(GlobalState owner, ExecutionOptions executionOptions)
     {
         return Current._nk;
     }
 
-    public override DatabaseColumnList FreeFields
+    public override List<EntityField> FreeFields
     {
-        get { return Current._freeFields; }
+        get { return Current._freeFields.ConvertAll<EntityField>(column => column); }
     }
 
     /// <summary>
     /// This is the only audit column the table maps. Every other audit property returns null, and
     /// callers must handle null.
     /// </summary>
-    public override DatabaseColumn AuditDateCreated
+    public override EntityField AuditDateCreated
     {
         get { return Current.vce_date_created; }
     }
 
-    public override DatabaseColumn AuditCreatedIn
+    public override EntityField AuditCreatedIn
     {
         get { return null; }
     }
 
-    public override DatabaseColumn AuditCreatedBy
+    public override EntityField AuditCreatedBy
     {
         get { return null; }
     }
 
-    public override DatabaseColumn AuditTransactionCreated
+    public override EntityField AuditTransactionCreated
     {
         get { return null; }
     }
 
-    public override DatabaseColumn AuditSessionCreated
+    public override EntityField AuditSessionCreated
     {
         get { return null; }
     }
 
-    public override DatabaseColumn AuditDateLastUpdated
+    public override EntityField AuditDateLastUpdated
     {
         get { return null; }
     }
 
-    public override DatabaseColumn AuditLastUpdatedIn
+    public override EntityField AuditLastUpdatedIn
     {
         get { return null; }
     }
 
-    public override DatabaseColumn AuditLastUpdatedBy
+    public override EntityField AuditLastUpdatedBy
     {
         get { return null; }
     }
 
-    public override DatabaseColumn AuditTransactionLastUpdated
+    public override EntityField AuditTransactionLastUpdated
     {
         get { return null; }
     }
 
-    public override DatabaseColumn AuditSessionLastUpdated
+    public override EntityField AuditSessionLastUpdated
     {
         get { return null; }
     }
 
-    public override DatabaseColumn AuditDateInterfaceCreated
+    public override EntityField AuditDateInterfaceCreated
     {
         get { return null; }
     }
 
-    public override DatabaseColumn AuditDateInterfaceLastUpdated
+    public override EntityField AuditDateInterfaceLastUpdated
     {
         get { return null; }
     }
 
-    public override DatabaseColumn FreeColumnType
+    public override EntityField FreeColumnType
     {
         get { return null; }
     }
@@ -282,17 +282,17 @@ Current._nk = new DatabaseColumnList();
         get { return "VCE_COLUMN"; }
     }
 
-    public override DatabaseColumn AuditOrigSystemGroup
+    public override EntityField AuditOrigSystemGroup
     {
         get { return null; }
     }
 
-    public override DatabaseColumn AuditOrigSystemReference
+    public override EntityField AuditOrigSystemReference
     {
         get { return null; }
     }
 
-    public override string FullQualifiedName
+    public new string FullQualifiedName
     {
         get { return "bus_vat_codes_r"; }
     }
@@ -302,7 +302,7 @@ Current._nk = new DatabaseColumnList();
         get { return "vce"; }
     }
 
-    public override string FullQualifiedTimeTravelName
+    public new string FullQualifiedTimeTravelName
     {
         get { return "buspvat_codes_r"; }
     }
@@ -311,9 +311,9 @@ Current._nk = new DatabaseColumnList();
     /// Assigned through the protected setter when SetDefaultSelectFields runs, and null before
     /// that.
     /// </summary>
-    private ReadOnlyCollection<DatabaseColumn> defaultSelectFields;
+    private ReadOnlyCollection<EntityField> defaultSelectFields;
 
-    public override ReadOnlyCollection<DatabaseColumn> DefaultSelectFields {
+    public override ReadOnlyCollection<EntityField> DefaultSelectFields {
         get { return defaultSelectFields; }
         protected set { defaultSelectFields = value; }
     }
@@ -370,5 +370,12 @@ Current._nk = new DatabaseColumnList();
 			public DatabaseColumn vce_site { get {
                 return Current["VCE_SITE"];
             } }
+
+        public override EntityField PK => GetPrimaryKeyField(null, null);
+
+        public override EntityField NaturalKeyField => GetNaturalKeyField(null, null);
+
+        public override System.Collections.Generic.List<EntityField> NK => GetNaturalKeyFields(null, null).ConvertAll<EntityField>(column => column);
+
     }
 }

@@ -24,7 +24,7 @@ namespace Draritix.Business.Data
 			QueryObject query = new QueryObject();
 			// The filter matches on the id column only, so the delete reaches at most the rows
 			// whose id equals the argument.
-			query.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.id, CompareOperator.Equal,id));
+			query.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.id, CompareOperator.Equals,id));
 			// Returns the count the base Delete reports; zero means no row had this id.
 			return Delete(owner, executionOptions, query, false);
 #pragma warning restore 162
@@ -44,7 +44,7 @@ namespace Draritix.Business.Data
 			QueryObject query = new QueryObject();
 			// The row to change is picked by the id argument, not by the key held in newEntity, so
 			// both must name the same record.
-			query.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.id, CompareOperator.Equal,id));
+			query.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.id, CompareOperator.Equals,id));
 			// Returns the count the base Update reports; zero means no row had this id.
 			return Update(owner, executionOptions, query, newEntity, false);
 #pragma warning restore 162
@@ -64,9 +64,9 @@ namespace Draritix.Business.Data
 			QueryObject query = new QueryObject();
 			// The filter matches on the id column alone, which selects one row when id is the
 			// primary key.
-			query.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.id, CompareOperator.Equal,id));
+			query.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.id, CompareOperator.Equals,id));
 			// FetchSingle expects at most one match for this key filter.
-			return FetchSingle(owner, executionOptions, query, false);
+			return FetchSingle(owner, executionOptions, query);
 #pragma warning restore 162
 		}	
 		
@@ -81,7 +81,7 @@ namespace Draritix.Business.Data
 			QueryObject query = new QueryObject();
 			// The filter matches on the code column instead of the id, so this relies on code
 			// being unique.
-			query.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.code, CompareOperator.Equal,code));
+			query.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.code, CompareOperator.Equals,code));
 			// Returns the count of deleted rows; zero means no row carried this code.
 			return Delete(owner, executionOptions, query, false);
 #pragma warning restore 162
@@ -100,7 +100,7 @@ namespace Draritix.Business.Data
 #pragma warning disable 162
 			QueryObject query = new QueryObject();
 			// The row to change is picked by the code argument, not by the code held in newEntity.
-			query.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.code, CompareOperator.Equal,code));
+			query.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.code, CompareOperator.Equals,code));
 			// Returns the count of updated rows; zero means no row carried this code.
 			return Update(owner, executionOptions, query, newEntity, false);
 #pragma warning restore 162
@@ -120,8 +120,8 @@ namespace Draritix.Business.Data
 			QueryObject query = new QueryObject();
 			// A single fetch by code holds only while code is unique, which the unique constraint
 			// on it guarantees.
-			query.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.code, CompareOperator.Equal,code));
-			return FetchSingle(owner, executionOptions, query, false);
+			query.AddFilter(owner, executionOptions, new SimpleFilter(owner, executionOptions, EntityFields.code, CompareOperator.Equals,code));
+			return FetchSingle(owner, executionOptions, query);
 #pragma warning restore 162
 		}				
 
@@ -132,7 +132,7 @@ namespace Draritix.Business.Data
 		/// <param name="values">The values.</param>
 		/// <param name="fields">The fields.</param>
 		/// <param name="pointInTime">The point in time.</param>
-		public override BusWarehousesREntity CreateEntity(DateTime? pointInTime, DatabaseColumnDefinitionCollection fields, System.Collections.Generic.IEnumerable<object> values)
+		public override BusWarehousesREntity CreateEntity(DateTime? pointInTime, System.Collections.Generic.List<FieldDefinition> fields, System.Collections.Generic.List<object> values)
 		{
 			// The base class calls this for each row it reads, passing the column layout and the
 			// row values in matching order.

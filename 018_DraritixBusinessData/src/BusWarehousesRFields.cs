@@ -32,7 +32,7 @@ namespace Draritix.Business.Data
 		private static object currentDoubleCheckedLocker = new Object();
 		private static BusWarehousesRFields current;
 
-		private ReadOnlyCollection<DatabaseColumn> defaultSelectFields;
+		private ReadOnlyCollection<EntityField> defaultSelectFields;
 		
 		/// <summary>
 		/// Builds the column list on the singleton. Each column takes the next value of i as its
@@ -97,7 +97,7 @@ namespace Draritix.Business.Data
 
 			// This runs after all the columns are added so that the default select list can be
 			// built from the complete set under the same restriction.
-			Current.SetDefaultSelectFields(owner, executionOptions, columnRestriction);
+			Current.SetDefaultSelectFields(columnRestriction);
 		}
 		
 		/// <summary>
@@ -169,103 +169,103 @@ namespace Draritix.Business.Data
 		}
 
 		///<summary>Cached field information of the table reflection.</summary>
-		public override DatabaseColumn LabelField
+		public override EntityField LabelField
 		{
 			get { return null; }
 		}
 
 		///<summary>Cached field information of the table reflection.</summary>
-		public override DatabaseColumn IconField
+		public override EntityField IconField
 		{
 			get { return null; }
 		}
 
 		///<summary>Cached field information of the table reflection.</summary>
-		public override DatabaseColumnList GetNaturalKeyFields(GlobalState owner, ExecutionOptions executionOptions)
+		public override System.Collections.Generic.List<DatabaseColumn> GetNaturalKeyFields(GlobalState owner, ExecutionOptions executionOptions)
 		{
 			return Current._nk;
 		}
 
 		///<summary>Cached field information of the table reflection.</summary>
-		public override DatabaseColumnList FreeFields
-		{
-			get { return Current._freeFields; }
-		}
+		public override List<EntityField> FreeFields
+    {
+        get { return Current._freeFields.ConvertAll<EntityField>(column => column); }
+    }
 
 		///<summary>Cached field information of the table reflection.</summary>
-		public override DatabaseColumn AuditDateCreated
+		public override EntityField AuditDateCreated
 		{
 			get { return whe_date_created; }
 		}
 
 		///<summary>Cached field information of the table reflection.</summary>
-		public override DatabaseColumn AuditCreatedIn
+		public override EntityField AuditCreatedIn
 		{
 			get { return null; }
 		}
 
 		///<summary>Cached field information of the table reflection.</summary>
-		public override DatabaseColumn AuditCreatedBy
+		public override EntityField AuditCreatedBy
 		{
 			get { return null; }
 		}
 
 		///<summary>Cached field information of the table reflection.</summary>
-		public override DatabaseColumn AuditTransactionCreated
+		public override EntityField AuditTransactionCreated
 		{
 			get { return null; }
 		}
 
 		///<summary>Cached field information of the table reflection.</summary>
-		public override DatabaseColumn AuditSessionCreated
+		public override EntityField AuditSessionCreated
 		{
 			get { return null; }
 		}
 
 		///<summary>Cached field information of the table reflection.</summary>
-		public override DatabaseColumn AuditDateLastUpdated
+		public override EntityField AuditDateLastUpdated
 		{
 			get { return null; }
 		}
 
 		///<summary>Cached field information of the table reflection.</summary>
-		public override DatabaseColumn AuditLastUpdatedIn
+		public override EntityField AuditLastUpdatedIn
 		{
 			get { return null; }
 		}
 
 		///<summary>Cached field information of the table reflection.</summary>
-		public override DatabaseColumn AuditLastUpdatedBy
+		public override EntityField AuditLastUpdatedBy
 		{
 			get { return null; }
 		}
 
 		///<summary>Cached field information of the table reflection.</summary>
-		public override DatabaseColumn AuditTransactionLastUpdated
+		public override EntityField AuditTransactionLastUpdated
 		{
 			get { return null; }
 		}
 
 		///<summary>Cached field information of the table reflection.</summary>
-		public override DatabaseColumn AuditSessionLastUpdated
+		public override EntityField AuditSessionLastUpdated
 		{
 			get { return null; }
 		}
 
 		///<summary>Cached field information of the table reflection.</summary>
-		public override DatabaseColumn AuditDateInterfaceCreated
+		public override EntityField AuditDateInterfaceCreated
 		{
 			get { return null; }
 		}
 
 		///<summary>Cached field information of the table reflection.</summary>
-		public override DatabaseColumn AuditDateInterfaceLastUpdated
+		public override EntityField AuditDateInterfaceLastUpdated
 		{
 			get { return null; }
 		}
 
 		///<summary>Cached field information of the table reflection.</summary>
-		public override DatabaseColumn FreeColumnType
+		public override EntityField FreeColumnType
 		{
 			get { return null; }
 		}
@@ -277,19 +277,19 @@ namespace Draritix.Business.Data
 		}
 
 		///<summary>Cached field information of the table reflection.</summary>
-		public override DatabaseColumn AuditOrigSystemGroup
+		public override EntityField AuditOrigSystemGroup
 		{
 			get { return null; }
 		}
 
 		///<summary>Cached field information of the table reflection.</summary>
-		public override DatabaseColumn AuditOrigSystemReference
+		public override EntityField AuditOrigSystemReference
 		{
 			get { return null; }
 		}
 
 		///<summary>Cached field information of the table reflection.</summary>
-		public override string FullQualifiedName
+		public new string FullQualifiedName
 		{
 			get { return "bus_warehouses_r"; }
 		}
@@ -301,7 +301,7 @@ namespace Draritix.Business.Data
 		}
 
 		///<summary>Cached field information of the table reflection.</summary>
-		public override string FullQualifiedTimeTravelName
+		public new string FullQualifiedTimeTravelName
 		{
 			// This name differs from FullQualifiedName; keep it as written when either name is
 			// edited.
@@ -309,7 +309,7 @@ namespace Draritix.Business.Data
 		}
 
 		/// <summary>Gets/sets the default columns to load if none are supplied.</summary>
-		public override ReadOnlyCollection<DatabaseColumn> DefaultSelectFields
+		public override ReadOnlyCollection<EntityField> DefaultSelectFields
 		{
 			get { return defaultSelectFields; }
 			protected set { defaultSelectFields = value; }
@@ -408,5 +408,12 @@ namespace Draritix.Business.Data
 		{
 			get { return Current["WHE_SITE"]; }
 		}
+
+        public override EntityField PK => GetPrimaryKeyField(null, null);
+
+        public override EntityField NaturalKeyField => GetNaturalKeyField(null, null);
+
+        public override System.Collections.Generic.List<EntityField> NK => GetNaturalKeyFields(null, null).ConvertAll<EntityField>(column => column);
+
 	}
 }

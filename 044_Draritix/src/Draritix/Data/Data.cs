@@ -401,6 +401,41 @@ namespace Draritix.Data
         {
             return FetchSingle(owner, executionOptions, queryObject);
         }
+
+        /// <summary>
+        /// Updates the rows that a query object selects with the changed fields of the entity; a query without filters
+        /// updates all rows only when that is allowed.
+        /// </summary>
+        public long Update(GlobalState owner, ExecutionOptions executionOptions, QueryObject queryObject, E newEntity, bool updateAllAllowed = false)
+        {
+            if (!updateAllAllowed && (queryObject?.FilterGroups == null || queryObject.FilterGroups.Count == 0))
+            {
+                throw new ArgumentOutOfRangeException(Draritix.Data.Localization.DataLanguage.CannotInsertUpdateAll);
+            }
+
+            ParameterList parameters = new ParameterList();
+            foreach (string key in newEntity.ChangedFields.Keys)
+            {
+                parameters.Add(owner, executionOptions, key, EntityFields[key].InternalFieldType, newEntity.ChangedFields[key], true);
+            }
+
+            return DataContextBase.GetCurrent(owner, executionOptions).GetConnectionManager(owner, executionOptions).Update(
+                owner, executionOptions, null, EntityFields, queryObject, parameters, null);
+        }
+
+        /// <summary>
+        /// Deletes the rows that a query object selects; a query without filters deletes all rows only when that is allowed.
+        /// </summary>
+        public long Delete(GlobalState owner, ExecutionOptions executionOptions, QueryObject queryObject, bool deleteAllAllowed = false)
+        {
+            if (!deleteAllAllowed && (queryObject?.FilterGroups == null || queryObject.FilterGroups.Count == 0))
+            {
+                throw new ArgumentOutOfRangeException(Draritix.Data.Localization.DataLanguage.CannotDeleteAll);
+            }
+
+            return DataContextBase.GetCurrent(owner, executionOptions).GetConnectionManager(owner, executionOptions).Delete(
+                owner, executionOptions, null, EntityFields, queryObject);
+        }
     }
 
     /// <summary>

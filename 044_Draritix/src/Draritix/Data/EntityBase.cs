@@ -379,5 +379,13 @@ namespace Draritix.Data
 
             return clone;
         }
+
+        /// <summary>
+        /// The value of a field, converted to the type asked for.
+        /// </summary>
+        public T GetFieldValue<T>(GlobalState owner, ExecutionOptions executionOptions, EntityField field)
+        {
+            return DataUtility.ConvertTo<T>(owner, executionOptions, GetField(field));
+        }
     }
 }
