@@ -13,7 +13,7 @@ using System.Windows.Forms;
 namespace Draritix.Business.Windows.Forms
 {
     public partial class ExplorerForm
-        : Draritix.Producer.Windows.Forms.AdvancedForm
+        : Draritix.Windows.Forms.AdvancedForm
         , Draritix.Producer.Windows.Forms.IDocumentManager
     {
         /// <summary>

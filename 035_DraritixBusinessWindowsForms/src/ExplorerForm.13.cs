@@ -15,7 +15,7 @@ namespace Draritix.Business.Windows.Forms
     /// GUI to explore the Draritix Business. Conceptually uses the backend database data. 
     /// Performance and maximum number of records need to be taken into account.
     /// </summary>
-    public partial class ExplorerForm : Draritix.Producer.Windows.Forms.AdvancedForm, IDocumentManager
+    public partial class ExplorerForm : Draritix.Windows.Forms.AdvancedForm, IDocumentManager
     {
 
         #region GlAccount

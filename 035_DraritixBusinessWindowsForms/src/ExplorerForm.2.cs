@@ -4,7 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Draritix.Basics;
-using Draritix.Basics.Helpers;
+using static Draritix.Basics.Helpers;
 using Draritix.Business.Data;
 using Draritix.Data;
 using Draritix.Producer;
@@ -22,7 +22,7 @@ namespace Draritix.Business.Windows.Forms
 {
    public partial class ExplorerForm : AdvancedForm, IDocumentManager
    {
-      private void InitializeComponent()
+      private void InitializeGridComponent()
       {
          UltraToolTipManager ultraToolTipManager1 = new UltraToolTipManager();
          ultraToolTipManager1.ContainingControl = this;

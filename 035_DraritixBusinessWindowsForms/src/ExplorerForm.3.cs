@@ -429,6 +429,7 @@ public partial class ExplorerForm : AdvancedForm, IDocumentManager
 	    this.hz.PerformLayout();
 	    ((System.ComponentModel.ISupportInitialize)(this.ii)).EndInit();
 	    this.ResumeLayout(false);
+	    InitializeGridComponent();
     }
     #endregion
 

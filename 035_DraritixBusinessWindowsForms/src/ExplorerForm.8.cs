@@ -12,7 +12,7 @@ namespace Draritix.Business.Windows.Forms
     /// <summary>
     /// Main explorer.
     /// </summary>
-    public partial class ExplorerForm : Draritix.Producer.Windows.Forms.AdvancedForm, Draritix.Producer.Windows.Forms.IDocumentManager
+    public partial class ExplorerForm : Draritix.Windows.Forms.AdvancedForm, Draritix.Producer.Windows.Forms.IDocumentManager
     {
         private async System.Threading.Tasks.Task<Draritix.Producer.Windows.Forms.NodeLoader> getBusPartitionsRNodeLoader(Draritix.Producer.Windows.Forms.NodeLoader loader, object entity)
         {

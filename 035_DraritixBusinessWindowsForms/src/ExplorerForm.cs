@@ -20,7 +20,7 @@ namespace Draritix.Business.Windows.Forms
   /// <summary>
   /// Explorer Form
   /// </summary>
-  public partial class ExplorerForm : Producer.Windows.Forms.AdvancedForm, Producer.Windows.Forms.IDocumentManager
+  public partial class ExplorerForm : Draritix.Windows.Forms.AdvancedForm, Producer.Windows.Forms.IDocumentManager
   {
     private const string allKeyName = "ALL";
     private const string defaultKey = "DEFAULT";

@@ -255,5 +255,11 @@ namespace Draritix.Business.Windows.Forms
       // Null means the document offers no keywords for searching.
       return null;
     }
+
+    System.Drawing.Image IGenericUIComponent.GetIconSmall(GlobalState owner, ExecutionOptions executionOptions) => IconSmall;
+
+    System.Drawing.Image IGenericUIComponent.GetIconMedium(GlobalState owner, ExecutionOptions executionOptions) => IconMedium;
+
+    System.Drawing.Image IGenericUIComponent.GetIconLarge(GlobalState owner, ExecutionOptions executionOptions) => IconLarge;
   }
 }

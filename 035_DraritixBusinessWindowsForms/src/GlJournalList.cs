@@ -2,7 +2,7 @@ using System;
 using System.CodeDom.Compiler;
 using System.Data.SqlTypes;
 using Draritix.Business.Data;
-using Draritix.Business.Windows.Forms.Resources;
+using Draritix.Business.Windows.Forms.Properties;
 using Draritix.Data;
 using Draritix.Producer;
 using Draritix.Windows.Forms;

@@ -376,7 +376,7 @@ namespace Draritix.Business.Windows.Forms
             _cachedFunctionToControlMapping = null;
         }
 
-        public override Bitmap ApplicationLogoSmall
+        public Bitmap ApplicationLogoSmall
         {
             get
             {
@@ -387,7 +387,7 @@ namespace Draritix.Business.Windows.Forms
             }
         }
 
-        public override Bitmap ApplicationVariantLogoSmall
+        public Bitmap ApplicationVariantLogoSmall
         {
             get
             {
@@ -395,7 +395,7 @@ namespace Draritix.Business.Windows.Forms
             }
         }
 
-        public override Bitmap GetApplicationVariantLogoSmall(string ultimateProvider = null)
+        public Bitmap GetApplicationVariantLogoSmall(string ultimateProvider = null)
         {
             // An explicit provider name takes precedence over the one on the current connection.
             string currentUltimateProvider = ultimateProvider ?? 
@@ -416,7 +416,7 @@ namespace Draritix.Business.Windows.Forms
             }
         }
 
-        public override Bitmap ApplicationLogoMedium
+        public Bitmap ApplicationLogoMedium
         {
             get
             {
@@ -427,7 +427,7 @@ namespace Draritix.Business.Windows.Forms
             }
         }
 
-        public override Bitmap ApplicationVariantLogoMedium
+        public Bitmap ApplicationVariantLogoMedium
         {
             get
             {
@@ -435,7 +435,7 @@ namespace Draritix.Business.Windows.Forms
             }
         }
 
-        public override Bitmap GetApplicationVariantLogoMedium(string ultimateProvider = null)
+        public Bitmap GetApplicationVariantLogoMedium(string ultimateProvider = null)
         {
             string currentUltimateProvider = ultimateProvider ??
                  DataContext.Current.ConnectionManager.UltimateConnectionProviderName;
@@ -465,7 +465,7 @@ namespace Draritix.Business.Windows.Forms
             }
         }
 
-        public override Bitmap ApplicationVariantLogoLarge
+        public Bitmap ApplicationVariantLogoLarge
         {
             get
             {
@@ -473,7 +473,7 @@ namespace Draritix.Business.Windows.Forms
             }
         }
 
-        public override Bitmap GetApplicationVariantLogoLarge(string ultimateProvider = null)
+        public Bitmap GetApplicationVariantLogoLarge(string ultimateProvider = null)
         {
             string currentUltimateProvider = ultimateProvider ??
                      DataContext.Current.ConnectionManager.UltimateConnectionProviderName;
@@ -1306,5 +1306,17 @@ namespace Draritix.Business.Windows.Forms
                     "Cannot open the vCard because it is empty.");
             }
         }
+
+        // The logos in the form that UtilityBase asks for, from the ones above.
+
+        public override Bitmap GetApplicationLogoSmall(GlobalState owner, ExecutionOptions executionOptions) => ApplicationLogoSmall;
+
+        public override Bitmap GetApplicationLogoMedium(GlobalState owner, ExecutionOptions executionOptions) => ApplicationLogoMedium;
+
+        public override Bitmap GetApplicationLogoLarge(GlobalState owner, ExecutionOptions executionOptions) => ApplicationLogoLarge;
+
+        public override Bitmap GetApplicationVariantLogoMedium(GlobalState owner, ExecutionOptions executionOptions, string ultimateProvider = null) => GetApplicationVariantLogoMedium(ultimateProvider);
+
+        public override Bitmap GetApplicationFeedbackLogo(GlobalState owner, ExecutionOptions executionOptions) => ApplicationFeedbackLogo;
     }
 }

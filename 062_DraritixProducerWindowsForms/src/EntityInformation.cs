@@ -33,21 +33,21 @@ namespace Draritix.Producer.Windows.Forms
       GlobalState owner,
       ExecutionOptions executionOptions)
     {
-      return null;
+      return IconSmallSingular;
     }
 
     public virtual Image GetIconMediumSingular(
       GlobalState owner,
       ExecutionOptions executionOptions)
     {
-      return null;
+      return IconMediumSingular;
     }
 
     public virtual Image GetIconLargeSingular(
       GlobalState owner,
       ExecutionOptions executionOptions)
     {
-      return null;
+      return IconLargeSingular;
     }
 
     public virtual string HelpTopic
@@ -113,5 +113,14 @@ namespace Draritix.Producer.Windows.Forms
     protected EntityInformation()
     {
     }
+
+    /// <summary>
+    /// The icons of one entity of the type, as the types that give them set them (null when a type has none).
+    /// </summary>
+    public virtual Image IconSmallSingular => null;
+
+    public virtual Image IconMediumSingular => null;
+
+    public virtual Image IconLargeSingular => null;
   }
 }
