@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Draritix.Basics;
 using Draritix.Business.Data;
 using Draritix.Data;
+using Draritix.Producer.Office;
+using Microsoft.Office.Tools.Ribbon;
 
 namespace Draritix.Business.Check
 {
@@ -10,7 +13,8 @@ namespace Draritix.Business.Check
     /// Runs the Business data layer's jobs that need no database: a row of a Business view, as the connection manager
     /// hands it to the view's factory (its field definitions and values), is read through the entity's typed properties;
     /// the view's primary key (by which the factory reads an inserted or updated row back) and natural key are those its
-    /// generated fields name. Prints each check and "N passed, N failed".
+    /// generated fields name; the Office add-in library hides the ribbon's containers that have nothing left to click. Prints
+    /// each check and "N passed, N failed".
     /// </summary>
     public static class Program
     {
@@ -46,8 +50,42 @@ namespace Draritix.Business.Check
             Check(period.gyr_code == "2026" && BusGlPeriodsRFields.Current.PK?.FieldName == "ID",
                   $"a period's year code is read and its primary key is ID: {period.gyr_code}, {BusGlPeriodsRFields.Current.PK?.FieldName}");
 
+            // The Office add-in library (013): after the privileges hid buttons, a menu or split button with nothing left
+            // to click is hidden with it; a split button's enabled lead counts, a dynamic menu counts as itself.
+            var factory = new RibbonFactory();
+            var owner = GlobalState.ForAuto("Check", "ribbon");
+            var staticMenu = factory.CreateRibbonMenu();
+            staticMenu.Items.Add(Button(factory, false));
+            staticMenu.Items.Add(Button(factory, false));
+            var splitButton = factory.CreateRibbonSplitButton();
+            splitButton.ButtonEnabled = false;
+            splitButton.Items.Add(Button(factory, false));
+            splitButton.Items.Add(Button(factory, true));
+            var group = factory.CreateRibbonGroup();
+            group.Items.Add(staticMenu);
+            group.Items.Add(splitButton);
+            int visible = OfficeUtility.MaintainVisibilityRibbonGroup(owner, null, group);
+            Check(!staticMenu.Visible && splitButton.Visible && visible == 1,
+                  $"a menu of hidden buttons is hidden, a split button with one visible item stays: {staticMenu.Visible}, {splitButton.Visible}, {visible}");
+
+            splitButton.ButtonEnabled = true;
+            splitButton.Items[1].Visible = false;
+            var dynamicMenu = factory.CreateRibbonMenu();
+            dynamicMenu.Dynamic = true;
+            group.Items.Add(dynamicMenu);
+            visible = OfficeUtility.MaintainVisibilityRibbonGroup(owner, null, group);
+            Check(splitButton.Visible && dynamicMenu.Visible && visible == 2,
+                  $"an enabled split button lead and a dynamic menu count: {splitButton.Visible}, {dynamicMenu.Visible}, {visible}");
+
             Console.WriteLine($"{passed} passed, {failed} failed");
             return failed == 0 ? 0 : 1;
+        }
+
+        private static RibbonButton Button(RibbonFactory factory, bool visible)
+        {
+            var button = factory.CreateRibbonButton();
+            button.Visible = visible;
+            return button;
         }
 
         private static void Check(bool condition, string description)
