@@ -416,7 +416,7 @@ public class DraritixBusinessDataProvider : GenericServiceDataProvider
                                                , executionOptions
                                                , Manager
                                                , "busivr013"
-                                               , QueryTreeType.Intermediate
+                                               , QueryTreeType.InternalProvider
                                                , 3
                                                , 1);
 
@@ -431,7 +431,7 @@ public class DraritixBusinessDataProvider : GenericServiceDataProvider
                     result.Data.Add(SparseArray.CreateWithPooling(owner
                                                                   , executionOptions
                                                                   , sparseArrayObjectPool
-                                                                  , new ReadOnlyArray<object>(new object[] { computedHash
+                                                                  , (new object[] { computedHash
                                                                                                            , cacheValid ? "valid" : "invalid"
                                                                                                            , cacheValid ? null : compressedTranslations
                                                                                                            }
@@ -439,13 +439,13 @@ public class DraritixBusinessDataProvider : GenericServiceDataProvider
                                                                   )
                                    );
 
-                    return (ActionResultStatus.Success, result);
+                    return (ActionResultStatus.Successful, result);
                 }
 
-                return (ActionResultStatus.Unavailable, null);
+                return (ActionResultStatus.Incapable, null);
             }
 
-            return (ActionResultStatus.Unavailable, null);
+            return (ActionResultStatus.Incapable, null);
         }
         catch (Exception executeTableException)
         {
@@ -912,7 +912,7 @@ public class DraritixBusinessDataProvider : GenericServiceDataProvider
                                                , executionOptions
                                                , Manager
                                                , "busivr014"
-                                               , QueryTreeType.Intermediate
+                                               , QueryTreeType.InternalProvider
                                                , entityFields.Count
                                                , commands.Count);
 
@@ -984,15 +984,15 @@ public class DraritixBusinessDataProvider : GenericServiceDataProvider
                     // one row.
                     var fetchedRecords = result.Data.Count;
 
-                    return (ActionResultStatus.Success, result, fetchedRecords);
+                    return (ActionResultStatus.Successful, result, fetchedRecords);
                 }
             }
 
             // A count of -1 marks that no record count is known when the data is unavailable.
-            return (ActionResultStatus.Unavailable, null, -1);
+            return (ActionResultStatus.Incapable, null, -1);
         }
 
-        return (ActionResultStatus.Unavailable, null, -1);
+        return (ActionResultStatus.Incapable, null, -1);
     }
 
     /// <summary>
@@ -1024,17 +1024,17 @@ public class DraritixBusinessDataProvider : GenericServiceDataProvider
         // call.
         if (_hasBusinessInstalled == null)
         {
-            if (Manager.ActiveDatabase != null && Manager.ActiveConnectionProvider != null)
+            if (Manager.GetActiveDatabase(owner, executionOptions) != null && Manager.ActiveConnectionProvider != null)
             {
                 // A non-remote connection whose authentication mode is not Application is marked
                 // as not installed without querying the database.
-                if (!Manager.ActiveConnectionProvider.IsRemote && Manager.ActiveDatabase.AuthenticationMode != AuthenticationMode.Application)
+                if (!Manager.ActiveConnectionProvider.IsRemote && Manager.GetActiveDatabase(owner, executionOptions).AuthenticationMode != AuthenticationMode.Application)
                 {
                     _hasBusinessInstalled = false;
 
                     DraritixTrace.WriteLine(owner
                                              , executionOptions
-                                             , $"Draritix Business not detectable on this connection since the AuthenticationMode is not Application of connection {Manager.ActiveDatabase.FullName}."
+                                             , $"Draritix Business not detectable on this connection since the AuthenticationMode is not Application of connection {Manager.GetActiveDatabase(owner, executionOptions).FullName}."
                                              , "busivr010");
                 }
                 else
@@ -1062,7 +1062,7 @@ public class DraritixBusinessDataProvider : GenericServiceDataProvider
 
                         DraritixTrace.WriteLine(owner
                                                  , executionOptions
-                                                 , $"Draritix Business not found on this connection since the check on the database failed of connection {Manager.ActiveDatabase.FullName}."
+                                                 , $"Draritix Business not found on this connection since the check on the database failed of connection {Manager.GetActiveDatabase(owner, executionOptions).FullName}."
                                                  , "busivr011");
                     }
                     else
@@ -1071,7 +1071,7 @@ public class DraritixBusinessDataProvider : GenericServiceDataProvider
 
                         DraritixTrace.WriteLine(owner
                                                  , executionOptions
-                                                 , $"Draritix Business found on connection {Manager.ActiveDatabase.FullName}."
+                                                 , $"Draritix Business found on connection {Manager.GetActiveDatabase(owner, executionOptions).FullName}."
                                                  , "busivr012");
                     }
                 }

@@ -425,7 +425,7 @@ public abstract partial class GenericProvider
   /// <summary>
   /// Language of the user as the source tells it; null when not known.
   /// </summary>
-  protected string UserLanguageCode { get; set; }
+  public virtual string UserLanguageCode { get; protected set; }
 
   /// <summary>
   /// Sets the language of the user as the source tells it, returned by <see cref="GetUserLanguageCode"/>.

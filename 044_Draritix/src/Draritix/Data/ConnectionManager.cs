@@ -132,7 +132,7 @@ public partial class ConnectionManager : IProviderManager
     /// Fires an event of the session to its listeners, outside a SQL execution step.
     /// </summary>
     /// <returns>False when a listener vetoes what the event announces.</returns>
-    public bool FireEvent(GlobalState owner, ExecutionOptions executionOptions, string messageCode, EventType eventType, EventContext eventContext, object data)
+    public bool FireEvent(GlobalState owner, ExecutionOptions executionOptions, string messageCode, EventType eventType, EventContext eventContext, object data = null)
     {
         return FireEvent(owner, executionOptions, null, messageCode, eventType, eventContext, data);
     }
@@ -641,4 +641,22 @@ public partial class ConnectionManager : IProviderManager
     /// Fires before the expression that decides the user's rights changes, so that screens follow the new rights.
     /// </summary>
     public event Action BeforeChangingUserLogicalExpression;
+
+    /// <summary>
+    /// The language of the user that a provider reports for the connection (null until one does).
+    /// </summary>
+    private string languageCode;
+
+    /// <summary>
+    /// Keeps the language of the user that a provider reports for the connection.
+    /// </summary>
+    public void SetLanguageCode(GlobalState owner, ExecutionOptions executionOptions, string languageCode, SqlExecutionStep sqlExecutionStep)
+    {
+        this.languageCode = languageCode;
+    }
+
+    /// <summary>
+    /// The language of the user that a provider reported for the connection; null when none did.
+    /// </summary>
+    public string GetLanguageCode(GlobalState owner, ExecutionOptions executionOptions) => languageCode;
 }
