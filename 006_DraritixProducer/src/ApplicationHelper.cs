@@ -860,4 +860,14 @@ public static class ApplicationHelper
         // All changes are persisted together in one save.
         productInstallationUserSettings.Save(owner, executionOptions);
     }
+
+    /// <summary>
+    /// The name of the current application, as the add-ins read it.
+    /// </summary>
+    public static string ApplicationName => GetApplicationName(GlobalState.ForAuto(nameof(ApplicationHelper), nameof(ApplicationName)), null);
+
+    /// <summary>
+    /// The logon code of the user of the current connection, as the add-ins read it.
+    /// </summary>
+    public static string CurrentlyUsedUserLogonCode => GetCurrentlyUsedUserLogonCode(GlobalState.ForAuto(nameof(ApplicationHelper), nameof(CurrentlyUsedUserLogonCode)), null);
 }

@@ -1234,6 +1234,11 @@ namespace Draritix.Producer
         }
 
         #endregion
+
+        /// <summary>
+        /// Whether the user logs on automatically, as the add-ins read it.
+        /// </summary>
+        public static bool AutoLogOn => GetAutoLogOn(_owner, _executionOptions);
     }
 }
 #pragma warning restore CS1591

@@ -91,4 +91,22 @@ public class FunctionLicenseRequirementsBase : IFunctionLicenseRequirements
     {
         return IsLicensed(owner, executionOptions, currentApplication, functionCode, out _);
     }
+
+    /// <summary>
+    /// The licence modules that each function requires, by function code, as the application registers them.
+    /// </summary>
+    private readonly Dictionary<string, string[]> requirements = new(StringComparer.OrdinalIgnoreCase);
+
+    /// <summary>
+    /// The requirement of a function that needs no licence module.
+    /// </summary>
+    protected static readonly string[] RequiresNothing = new string[0];
+
+    /// <summary>
+    /// Registers the licence modules that a function requires, in place of an earlier registration of it.
+    /// </summary>
+    protected void AddOrReplaceRequirement(GlobalState owner, ExecutionOptions executionOptions, string functionCode, string[] requiredModules)
+    {
+        requirements[functionCode] = requiredModules;
+    }
 }

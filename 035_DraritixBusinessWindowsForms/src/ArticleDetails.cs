@@ -47,7 +47,7 @@ namespace Draritix.Business.Windows.Forms
                 owner
             ,   executionOptions
             ,   BusArticlesRFields.Current.ate_date_created
-            ,   contentFormat: "date"
+            ,   format: "date"
             );
 
             column.Add(

@@ -184,8 +184,7 @@ namespace Draritix.Business.Windows.Forms
                         = new QueryObject(
                             filterGroups: null
                         ,   sortExpressions: null
-                        ,   selectedFields: selectedColumns
-                        ,   distinctFlag: true
+                        ,   selectEntityFieldList: selectedColumns
                         );
 
                 queryObject
@@ -193,7 +192,7 @@ namespace Draritix.Business.Windows.Forms
                         owner
                     ,   executionOptions
                     ,   FenladexUsersVFields.Current.usr_logon_code
-                    ,   CompareOperator.Equal
+                    ,   CompareOperator.Equals
                     ,   logonCode
                     );
 
@@ -207,7 +206,6 @@ namespace Draritix.Business.Windows.Forms
                             owner
                         ,   executionOptions
                         ,   queryObject
-                        ,   false
                         );
 
                 DateTime
@@ -555,7 +553,8 @@ namespace Draritix.Business.Windows.Forms
                     .SetSelectedPartitions(
                         owner
                     ,   executionOptions
-                    ,   SetPartitionMode.CurrentOnly
+                    ,   SetPartitionMode.Default
+                    ,   null
                     ,   selectedPartitions
                     );
             }
@@ -569,7 +568,8 @@ namespace Draritix.Business.Windows.Forms
                     .SetSelectedPartitions(
                         owner
                     ,   executionOptions
-                    ,   SetPartitionMode.Specified
+                    ,   SetPartitionMode.SpecificList
+                    ,   null
                     ,   selectedPartitions
                     );
             }

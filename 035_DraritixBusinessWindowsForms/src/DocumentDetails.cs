@@ -47,7 +47,7 @@ namespace Draritix.Business.Windows.Forms
                 owner
             ,   executionOptions
             ,   BusDocumentsRFields.Current.dct_date_created
-            ,   contentFormat: "date"
+            ,   format: "date"
             );
 
             // The "file" format marks this cell as document contents rather than plain text.
@@ -55,7 +55,7 @@ namespace Draritix.Business.Windows.Forms
                 owner
             ,   executionOptions
             ,   BusDocumentsRFields.Current.dct_contents
-            ,   contentFormat: "file"
+            ,   format: "file"
             );
 
             column.Add(

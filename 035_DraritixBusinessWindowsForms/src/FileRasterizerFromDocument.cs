@@ -112,7 +112,7 @@ namespace Draritix.Business.Windows.Forms
               ? extension
               : null as string;
 
-            var image = Draritix.Producer.Windows.Forms.ImageUtility.GetImageFromBytes(
+            var image = Draritix.Data.ImageUtility.GetImageFromBytes(
               owner,
               executionOptions,
               DataContext.Current,
@@ -122,8 +122,7 @@ namespace Draritix.Business.Windows.Forms
 
             // The data is set before docking and adding the rasterizer, so it is filled before it
             // appears in the control.
-            rasterizerPetrarch.SetDataSource(
-              lobData, lobFileName, dataSoureEntity.dct_original_filename, url, image);
+            rasterizerPetrarch.SetDataSource(lobData, extension);
             rasterizerPetrarch.Dock = DockStyle.Fill;
 
             Controls.Add(rasterizerPetrarch);

@@ -30,7 +30,7 @@ namespace Draritix.Business.Windows.Forms
 			fields.Add(owner, executionOptions, BusGlTransactionsRFields.Current.gtn_code);
 			// The "date" display format is applied to the transaction date only; the other columns
 			// use their default format.
-			fields.Add(owner, executionOptions, BusGlTransactionsRFields.Current.gtn_date, displayFormatName: "date");
+			fields.Add(owner, executionOptions, BusGlTransactionsRFields.Current.gtn_date, format: "date");
 			fields.Add(owner, executionOptions, BusGlTransactionsRFields.Current.gjl_code);
 			fields.Add(owner, executionOptions, BusGlTransactionsRFields.Current.gjl_name);
 

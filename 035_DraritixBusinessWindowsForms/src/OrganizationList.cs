@@ -30,7 +30,7 @@ namespace Draritix.Business.Windows.Forms
 			fields.Add(owner, executionOptions, BusOrganizationsRFields.Current.ogn_name);
 			// The creation date uses the "date" display format; the code and name columns keep
 			// their default format.
-			fields.Add(owner, executionOptions, BusOrganizationsRFields.Current.ogn_date_created, displayFormatName: "date");
+			fields.Add(owner, executionOptions, BusOrganizationsRFields.Current.ogn_date_created, format: "date");
 
 			return fields;
 		}

@@ -23,7 +23,7 @@ namespace Draritix.Business.Windows.Forms
 			fields.Add(owner, executionOptions, BusPartitionsRFields.Current.ptn_code);
 			fields.Add(owner, executionOptions, BusPartitionsRFields.Current.ptn_name);
 			// The creation date is shown with the "date" display format.
-			fields.Add(owner, executionOptions, BusPartitionsRFields.Current.ptn_date_created, displayFormatName: "date");
+			fields.Add(owner, executionOptions, BusPartitionsRFields.Current.ptn_date_created, format: "date");
 
 			return fields;
 		}

@@ -33,8 +33,8 @@ namespace Draritix.Business.Windows.Forms
 			fields.Add(owner, executionOptions, BusPersonsRFields.Current.psn_first_name);
 			fields.Add(owner, executionOptions, BusPersonsRFields.Current.psn_last_name);
 			// Both the birth date and the creation date use the "date" display format.
-			fields.Add(owner, executionOptions, BusPersonsRFields.Current.psn_date_birth, displayFormatName: "date");
-			fields.Add(owner, executionOptions, BusPersonsRFields.Current.psn_date_created, displayFormatName: "date");
+			fields.Add(owner, executionOptions, BusPersonsRFields.Current.psn_date_birth, format: "date");
+			fields.Add(owner, executionOptions, BusPersonsRFields.Current.psn_date_created, format: "date");
 
 			return fields;
 		}

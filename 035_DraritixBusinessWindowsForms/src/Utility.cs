@@ -135,7 +135,7 @@ namespace Draritix.Business.Windows.Forms
                         .Where(providerType => providerType != "WebService")
                         .ToArray();
 
-                    string ultimateProvider = DataContext.Current.ConnectionManager.UltimateConnectionProviderName;
+                    string ultimateProvider = DataContext.Current.ConnectionManager.GetUltimateConnectionProviderName(owner, executionOptions);
 
                     if (!allowedProviderTypes.Contains(ultimateProvider))
                     {
@@ -399,7 +399,7 @@ namespace Draritix.Business.Windows.Forms
         {
             // An explicit provider name takes precedence over the one on the current connection.
             string currentUltimateProvider = ultimateProvider ?? 
-                 DataContext.Current.ConnectionManager.UltimateConnectionProviderName;
+                 DataContext.Current.ConnectionManager.GetUltimateConnectionProviderName(owner, executionOptions);
 
             // All four Exact Online provider names share one logo. Any other name, including null,
             // falls back to the seasonal application logo.
@@ -438,7 +438,7 @@ namespace Draritix.Business.Windows.Forms
         public Bitmap GetApplicationVariantLogoMedium(string ultimateProvider = null)
         {
             string currentUltimateProvider = ultimateProvider ??
-                 DataContext.Current.ConnectionManager.UltimateConnectionProviderName;
+                 DataContext.Current.ConnectionManager.GetUltimateConnectionProviderName(owner, executionOptions);
 
             if (currentUltimateProvider == "ExactOnline" ||
                 currentUltimateProvider == "ExactOnlineRest" ||
@@ -476,7 +476,7 @@ namespace Draritix.Business.Windows.Forms
         public Bitmap GetApplicationVariantLogoLarge(string ultimateProvider = null)
         {
             string currentUltimateProvider = ultimateProvider ??
-                     DataContext.Current.ConnectionManager.UltimateConnectionProviderName;
+                     DataContext.Current.ConnectionManager.GetUltimateConnectionProviderName(owner, executionOptions);
             if (currentUltimateProvider == "ExactOnline" ||
                 currentUltimateProvider == "ExactOnlineRest" ||
                 currentUltimateProvider == "ExactOnlineAll" ||
@@ -595,9 +595,9 @@ namespace Draritix.Business.Windows.Forms
             }
         }
 
-        public string ExtensionDirectory => Path.Combine(Draritix.Producer.FileLocations.ApplicationTempDirectory, "extensions");
+        public string ExtensionDirectory => Path.Combine(Draritix.Producer.FileLocations.GetApplicationTempDirectory(owner, executionOptions), "extensions");
 
-        public string ApplicationTempModelDirectory => Path.Combine(Draritix.Producer.FileLocations.ApplicationTempDirectory, "models");
+        public string ApplicationTempModelDirectory => Path.Combine(Draritix.Producer.FileLocations.GetApplicationTempDirectory(owner, executionOptions), "models");
 
         public override bool OpenConfigurationDialog(
             GlobalState owner,
@@ -605,9 +605,7 @@ namespace Draritix.Business.Windows.Forms
         {
             try
             {
-                using (ConfigurationForm dialog = new ConfigurationForm(
-                           owner,
-                           executionOptions))
+                using (ConfigurationForm dialog = new ConfigurationForm())
                 {
                     return dialog.ShowDialog() == DialogResult.OK;
                 }
@@ -656,7 +654,9 @@ namespace Draritix.Business.Windows.Forms
                     executionOptions,
                     sqlExecutionStep,
                     20000,
-                    () => KnownProviders.GetPropertyIsAllowed(owner, executionOptions, "DraritixBusiness") == true);
+                    () => KnownProviders.GetPropertyIsAllowed(owner, executionOptions, "DraritixBusiness") == true,
+                    null,
+                    false);
             }
             catch (Exception exception)
             {
@@ -790,6 +790,8 @@ namespace Draritix.Business.Windows.Forms
                         executionOptions,
                         null,
                         $"{xafAuditFile} saved to: {Path.GetDirectoryName(fileName)}.",
+                        null,
+                        null,
                         default(MessageType),
                         "busuty005");
                 }
@@ -904,6 +906,8 @@ namespace Draritix.Business.Windows.Forms
                         StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_no_access_to_function_with_code_par2,
                                                    functionCode,
                                                    ApplicationHelper.CurrentlyUsedUserLogonCode),
+                        null,
+                        null,
                         default(MessageType),
                         "busuty019");
                 }
@@ -1177,7 +1181,7 @@ namespace Draritix.Business.Windows.Forms
                                     executionOptions,
                                     null,
                                     exception,
-                                    loggingLevel: LoggingLevel.Failure);
+                                    level: LoggingLevel.Failure);
                             }
                         }
                     });
@@ -1285,8 +1289,7 @@ namespace Draritix.Business.Windows.Forms
                     GenericUIHelper.OpenFile(
                         owner,
                         executionOptions,
-                        fileName,
-                        highPriority: true);
+                        fileName);
                 }
                 else
                 {
@@ -1318,5 +1321,35 @@ namespace Draritix.Business.Windows.Forms
         public override Bitmap GetApplicationVariantLogoMedium(GlobalState owner, ExecutionOptions executionOptions, string ultimateProvider = null) => GetApplicationVariantLogoMedium(ultimateProvider);
 
         public override Bitmap GetApplicationFeedbackLogo(GlobalState owner, ExecutionOptions executionOptions) => ApplicationFeedbackLogo;
+
+        /// <summary>
+        /// The viewer of a document by its file's extension, else by its content type: PDF files by the PDF rasterizer,
+        /// images and texts by theirs; null when neither names one.
+        /// </summary>
+        public FileRasterizer GetRasterizerForExtension(GlobalState owner, ExecutionOptions executionOptions, string extension, string mimeType)
+        {
+            switch (extension?.ToLowerInvariant())
+            {
+                case ".pdf":
+                    return new PdfFileRasterizer();
+                case ".png":
+                case ".jpg":
+                case ".jpeg":
+                case ".gif":
+                case ".bmp":
+                    return new ImageFileRasterizer();
+                case ".txt":
+                case ".csv":
+                case ".xml":
+                    return new TextFileRasterizer();
+            }
+
+            if (mimeType == "application/pdf")
+            {
+                return new PdfFileRasterizer();
+            }
+
+            return mimeType != null && mimeType.StartsWith("image/") ? new ImageFileRasterizer() : null;
+        }
     }
 }

@@ -11,7 +11,16 @@ namespace Draritix.Producer.Windows.Forms
     /// before it created its utility.
     /// </summary>
     protected UtilityBase()
-      : base(owner, executionOptions, System.Reflection.Assembly.GetEntryAssembly(), GenericUIHelper.UserInteraction)
+      : this(owner, executionOptions, System.Reflection.Assembly.GetEntryAssembly(), GenericUIHelper.UserInteraction)
+    {
+    }
+
+    /// <summary>
+    /// Creates a new instance for a program whose assembly is not the host's (an add-in) or that gives its own user
+    /// interaction.
+    /// </summary>
+    protected UtilityBase(GlobalState owner, ExecutionOptions executionOptions, System.Reflection.Assembly applicationAssembly, IUserInteraction userInteraction)
+      : base(owner, executionOptions, applicationAssembly, userInteraction)
     {
       // The add-in cache starts empty, so every lookup sees a dictionary rather than null. The
       // default comparer is ordinal and case-sensitive, so keys must match exactly.

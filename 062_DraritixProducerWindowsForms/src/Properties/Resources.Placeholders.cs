@@ -590,5 +590,9 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         public static int ApplicationImageIndex => 1;
 
         public static int ApplicationImageSelectIndex => 1;
+
+        public static System.Drawing.Bitmap business_exact_16 => BlankBitmap;
+
+        public static System.Drawing.Bitmap business_exact_32 => BlankBitmap;
     }
 }

@@ -86,7 +86,7 @@ public partial class ConnectionManager : IProviderManager
     /// <summary>
     /// Fires when a log on was postponed until the credentials are available.
     /// </summary>
-    public event EventHandler<DelayedLogOnEventArgs> DelayedLogOn;
+    public event DelayedLogOnEventHandler DelayedLogOn;
 
     /// <summary>
     /// Fires for each settings file read.
@@ -650,7 +650,7 @@ public partial class ConnectionManager : IProviderManager
     /// <summary>
     /// Keeps the language of the user that a provider reports for the connection.
     /// </summary>
-    public void SetLanguageCode(GlobalState owner, ExecutionOptions executionOptions, string languageCode, SqlExecutionStep sqlExecutionStep)
+    public void SetLanguageCode(GlobalState owner, ExecutionOptions executionOptions, string languageCode, string messageCode)
     {
         this.languageCode = languageCode;
     }
