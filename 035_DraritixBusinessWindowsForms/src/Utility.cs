@@ -292,7 +292,7 @@ namespace Draritix.Business.Windows.Forms
 
                     if (!CheckCompatibility(owner, executionOptions))
                     {
-                        return false;
+                        return;
                     }
 
                     DataContext.Current.ConnectionManager.FireEvent(owner,
@@ -308,8 +308,6 @@ namespace Draritix.Business.Windows.Forms
                                                                         ProviderName = null
                                                                     },
                                                                     null);
-
-                    return true;
                 };
 
                 // When a connection exists, the Draritix Business provider must be active,

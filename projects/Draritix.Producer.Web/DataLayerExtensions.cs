@@ -8,23 +8,6 @@ namespace Draritix.Producer.Web
 {
     public static class DataLayerExtensions
     {
-        private const string LanguageCodeVariable = "Draritix.Producer.Web.LanguageCode";
-
-        /// <summary>
-        /// The language of the session's user (ISO code), kept in the session; the culture of the thread until set.
-        /// </summary>
-        public static string GetLanguageCode(this ConnectionManager connectionManager, GlobalState owner, ExecutionOptions executionOptions)
-        {
-            return connectionManager.SessionVariables.Get<string>(owner, executionOptions, LanguageCodeVariable)
-                   ?? Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName;
-        }
-
-        public static void SetLanguageCode(this ConnectionManager connectionManager, GlobalState owner, ExecutionOptions executionOptions, string languageCode, string reason)
-        {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Set language to '{languageCode}' ({reason}).", "itgenwed010");
-            connectionManager.SessionVariables.Set(owner, executionOptions, LanguageCodeVariable, languageCode);
-        }
-
         public static string GetUserDescription(this ConnectionManager connectionManager)
         {
             GlobalState owner = GlobalState.ForMethod(nameof(GetUserDescription));

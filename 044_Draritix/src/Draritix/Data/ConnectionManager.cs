@@ -86,7 +86,7 @@ public partial class ConnectionManager : IProviderManager
     /// <summary>
     /// Fires when a log on was postponed until the credentials are available.
     /// </summary>
-    public event DelayedLogOnEventHandler DelayedLogOn;
+    public event EventHandler<DelayedLogOnEventArgs> DelayedLogOn;
 
     /// <summary>
     /// Fires for each settings file read.
@@ -643,20 +643,25 @@ public partial class ConnectionManager : IProviderManager
     public event Action BeforeChangingUserLogicalExpression;
 
     /// <summary>
-    /// The language of the user that a provider reports for the connection (null until one does).
+    /// The session variable that holds the language of the session's user.
     /// </summary>
-    private string languageCode;
+    private const string LanguageCodeVariable = "Draritix.LanguageCode";
 
     /// <summary>
-    /// Keeps the language of the user that a provider reports for the connection.
+    /// The language of the session's user (ISO code), kept in the session; the culture of the thread until set.
     /// </summary>
-    public void SetLanguageCode(GlobalState owner, ExecutionOptions executionOptions, string languageCode, string messageCode)
+    public string GetLanguageCode(GlobalState owner, ExecutionOptions executionOptions)
     {
-        this.languageCode = languageCode;
+        return SessionVariables.Get<string>(owner, executionOptions, LanguageCodeVariable)
+               ?? System.Threading.Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName;
     }
 
     /// <summary>
-    /// The language of the user that a provider reported for the connection; null when none did.
+    /// Keeps the language of the session's user in the session.
     /// </summary>
-    public string GetLanguageCode(GlobalState owner, ExecutionOptions executionOptions) => languageCode;
+    public void SetLanguageCode(GlobalState owner, ExecutionOptions executionOptions, string languageCode, string reason)
+    {
+        DraritixTrace.WriteLine(owner, executionOptions, $"Set language to '{languageCode}' ({reason}).", "itgenwed010");
+        SessionVariables.Set(owner, executionOptions, LanguageCodeVariable, languageCode);
+    }
 }

@@ -70,8 +70,3 @@ public class DelayedLogOnEventArgs : EventArgs
         }
     }
 }
-
-/// <summary>
-/// Handles a delayed log-on: true when the handler's log-on steps all went through.
-/// </summary>
-public delegate bool DelayedLogOnEventHandler(object sender, DelayedLogOnEventArgs e);
