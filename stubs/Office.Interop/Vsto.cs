@@ -89,5 +89,13 @@ namespace Microsoft.Office.Tools
         {
             return (T)_serviceProvider?.GetService(primaryType);
         }
+
+        /// <summary>
+        /// The ribbons that the add-in hands the host once it has started; none unless the add-in gives them.
+        /// </summary>
+        protected virtual Microsoft.Office.Tools.Ribbon.IRibbonExtension[] CreateRibbonObjects()
+        {
+            return new Microsoft.Office.Tools.Ribbon.IRibbonExtension[0];
+        }
     }
 }
