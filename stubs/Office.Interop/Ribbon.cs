@@ -221,7 +221,7 @@ namespace Microsoft.Office.Tools.Ribbon
     /// <summary>
     /// A ribbon of the add-in. The host raises Load (<see cref="OnLoad"/>) once the ribbon is shown.
     /// </summary>
-    public class RibbonBase : Component
+    public class RibbonBase : Component, IRibbonExtension
     {
         public RibbonBase(RibbonFactory factory)
         {
