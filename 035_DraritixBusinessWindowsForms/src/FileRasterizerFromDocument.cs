@@ -112,7 +112,7 @@ namespace Draritix.Business.Windows.Forms
               ? extension
               : null as string;
 
-            var image = Draritix.Producer.Windows.Forms.ImageUtility.GetImageFromBytes(
+            var image = Draritix.Data.ImageUtility.GetImageFromBytes(
               owner,
               executionOptions,
               DataContext.Current,
@@ -122,8 +122,7 @@ namespace Draritix.Business.Windows.Forms
 
             // The data is set before docking and adding the rasterizer, so it is filled before it
             // appears in the control.
-            rasterizerPetrarch.SetDataSource(
-              lobData, lobFileName, dataSoureEntity.dct_original_filename, url, image);
+            rasterizerPetrarch.SetDataSource(lobData, extension);
             rasterizerPetrarch.Dock = DockStyle.Fill;
 
             Controls.Add(rasterizerPetrarch);
@@ -255,5 +254,11 @@ namespace Draritix.Business.Windows.Forms
       // Null means the document offers no keywords for searching.
       return null;
     }
+
+    System.Drawing.Image IGenericUIComponent.GetIconSmall(GlobalState owner, ExecutionOptions executionOptions) => IconSmall;
+
+    System.Drawing.Image IGenericUIComponent.GetIconMedium(GlobalState owner, ExecutionOptions executionOptions) => IconMedium;
+
+    System.Drawing.Image IGenericUIComponent.GetIconLarge(GlobalState owner, ExecutionOptions executionOptions) => IconLarge;
   }
 }

@@ -135,7 +135,7 @@ namespace Draritix.Business.Windows.Forms
                         .Where(providerType => providerType != "WebService")
                         .ToArray();
 
-                    string ultimateProvider = DataContext.Current.ConnectionManager.UltimateConnectionProviderName;
+                    string ultimateProvider = DataContext.Current.ConnectionManager.GetUltimateConnectionProviderName(owner, executionOptions);
 
                     if (!allowedProviderTypes.Contains(ultimateProvider))
                     {
@@ -292,7 +292,7 @@ namespace Draritix.Business.Windows.Forms
 
                     if (!CheckCompatibility(owner, executionOptions))
                     {
-                        return false;
+                        return;
                     }
 
                     DataContext.Current.ConnectionManager.FireEvent(owner,
@@ -308,8 +308,6 @@ namespace Draritix.Business.Windows.Forms
                                                                         ProviderName = null
                                                                     },
                                                                     null);
-
-                    return true;
                 };
 
                 // When a connection exists, the Draritix Business provider must be active,
@@ -376,7 +374,7 @@ namespace Draritix.Business.Windows.Forms
             _cachedFunctionToControlMapping = null;
         }
 
-        public override Bitmap ApplicationLogoSmall
+        public Bitmap ApplicationLogoSmall
         {
             get
             {
@@ -387,7 +385,7 @@ namespace Draritix.Business.Windows.Forms
             }
         }
 
-        public override Bitmap ApplicationVariantLogoSmall
+        public Bitmap ApplicationVariantLogoSmall
         {
             get
             {
@@ -395,11 +393,11 @@ namespace Draritix.Business.Windows.Forms
             }
         }
 
-        public override Bitmap GetApplicationVariantLogoSmall(string ultimateProvider = null)
+        public Bitmap GetApplicationVariantLogoSmall(string ultimateProvider = null)
         {
             // An explicit provider name takes precedence over the one on the current connection.
             string currentUltimateProvider = ultimateProvider ?? 
-                 DataContext.Current.ConnectionManager.UltimateConnectionProviderName;
+                 DataContext.Current.ConnectionManager.GetUltimateConnectionProviderName(owner, executionOptions);
 
             // All four Exact Online provider names share one logo. Any other name, including null,
             // falls back to the seasonal application logo.
@@ -416,7 +414,7 @@ namespace Draritix.Business.Windows.Forms
             }
         }
 
-        public override Bitmap ApplicationLogoMedium
+        public Bitmap ApplicationLogoMedium
         {
             get
             {
@@ -427,7 +425,7 @@ namespace Draritix.Business.Windows.Forms
             }
         }
 
-        public override Bitmap ApplicationVariantLogoMedium
+        public Bitmap ApplicationVariantLogoMedium
         {
             get
             {
@@ -435,10 +433,10 @@ namespace Draritix.Business.Windows.Forms
             }
         }
 
-        public override Bitmap GetApplicationVariantLogoMedium(string ultimateProvider = null)
+        public Bitmap GetApplicationVariantLogoMedium(string ultimateProvider = null)
         {
             string currentUltimateProvider = ultimateProvider ??
-                 DataContext.Current.ConnectionManager.UltimateConnectionProviderName;
+                 DataContext.Current.ConnectionManager.GetUltimateConnectionProviderName(owner, executionOptions);
 
             if (currentUltimateProvider == "ExactOnline" ||
                 currentUltimateProvider == "ExactOnlineRest" ||
@@ -465,7 +463,7 @@ namespace Draritix.Business.Windows.Forms
             }
         }
 
-        public override Bitmap ApplicationVariantLogoLarge
+        public Bitmap ApplicationVariantLogoLarge
         {
             get
             {
@@ -473,10 +471,10 @@ namespace Draritix.Business.Windows.Forms
             }
         }
 
-        public override Bitmap GetApplicationVariantLogoLarge(string ultimateProvider = null)
+        public Bitmap GetApplicationVariantLogoLarge(string ultimateProvider = null)
         {
             string currentUltimateProvider = ultimateProvider ??
-                     DataContext.Current.ConnectionManager.UltimateConnectionProviderName;
+                     DataContext.Current.ConnectionManager.GetUltimateConnectionProviderName(owner, executionOptions);
             if (currentUltimateProvider == "ExactOnline" ||
                 currentUltimateProvider == "ExactOnlineRest" ||
                 currentUltimateProvider == "ExactOnlineAll" ||
@@ -595,9 +593,9 @@ namespace Draritix.Business.Windows.Forms
             }
         }
 
-        public string ExtensionDirectory => Path.Combine(Draritix.Producer.FileLocations.ApplicationTempDirectory, "extensions");
+        public string ExtensionDirectory => Path.Combine(Draritix.Producer.FileLocations.GetApplicationTempDirectory(owner, executionOptions), "extensions");
 
-        public string ApplicationTempModelDirectory => Path.Combine(Draritix.Producer.FileLocations.ApplicationTempDirectory, "models");
+        public string ApplicationTempModelDirectory => Path.Combine(Draritix.Producer.FileLocations.GetApplicationTempDirectory(owner, executionOptions), "models");
 
         public override bool OpenConfigurationDialog(
             GlobalState owner,
@@ -605,9 +603,7 @@ namespace Draritix.Business.Windows.Forms
         {
             try
             {
-                using (ConfigurationForm dialog = new ConfigurationForm(
-                           owner,
-                           executionOptions))
+                using (ConfigurationForm dialog = new ConfigurationForm())
                 {
                     return dialog.ShowDialog() == DialogResult.OK;
                 }
@@ -656,7 +652,9 @@ namespace Draritix.Business.Windows.Forms
                     executionOptions,
                     sqlExecutionStep,
                     20000,
-                    () => KnownProviders.GetPropertyIsAllowed(owner, executionOptions, "DraritixBusiness") == true);
+                    () => KnownProviders.GetPropertyIsAllowed(owner, executionOptions, "DraritixBusiness") == true,
+                    null,
+                    false);
             }
             catch (Exception exception)
             {
@@ -790,6 +788,8 @@ namespace Draritix.Business.Windows.Forms
                         executionOptions,
                         null,
                         $"{xafAuditFile} saved to: {Path.GetDirectoryName(fileName)}.",
+                        null,
+                        null,
                         default(MessageType),
                         "busuty005");
                 }
@@ -904,6 +904,8 @@ namespace Draritix.Business.Windows.Forms
                         StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_no_access_to_function_with_code_par2,
                                                    functionCode,
                                                    ApplicationHelper.CurrentlyUsedUserLogonCode),
+                        null,
+                        null,
                         default(MessageType),
                         "busuty019");
                 }
@@ -1177,7 +1179,7 @@ namespace Draritix.Business.Windows.Forms
                                     executionOptions,
                                     null,
                                     exception,
-                                    loggingLevel: LoggingLevel.Failure);
+                                    level: LoggingLevel.Failure);
                             }
                         }
                     });
@@ -1285,8 +1287,7 @@ namespace Draritix.Business.Windows.Forms
                     GenericUIHelper.OpenFile(
                         owner,
                         executionOptions,
-                        fileName,
-                        highPriority: true);
+                        fileName);
                 }
                 else
                 {
@@ -1305,6 +1306,48 @@ namespace Draritix.Business.Windows.Forms
                     "busuty016",
                     "Cannot open the vCard because it is empty.");
             }
+        }
+
+        // The logos in the form that UtilityBase asks for, from the ones above.
+
+        public override Bitmap GetApplicationLogoSmall(GlobalState owner, ExecutionOptions executionOptions) => ApplicationLogoSmall;
+
+        public override Bitmap GetApplicationLogoMedium(GlobalState owner, ExecutionOptions executionOptions) => ApplicationLogoMedium;
+
+        public override Bitmap GetApplicationLogoLarge(GlobalState owner, ExecutionOptions executionOptions) => ApplicationLogoLarge;
+
+        public override Bitmap GetApplicationVariantLogoMedium(GlobalState owner, ExecutionOptions executionOptions, string ultimateProvider = null) => GetApplicationVariantLogoMedium(ultimateProvider);
+
+        public override Bitmap GetApplicationFeedbackLogo(GlobalState owner, ExecutionOptions executionOptions) => ApplicationFeedbackLogo;
+
+        /// <summary>
+        /// The viewer of a document by its file's extension, else by its content type: PDF files by the PDF rasterizer,
+        /// images and texts by theirs; null when neither names one.
+        /// </summary>
+        public FileRasterizer GetRasterizerForExtension(GlobalState owner, ExecutionOptions executionOptions, string extension, string mimeType)
+        {
+            switch (extension?.ToLowerInvariant())
+            {
+                case ".pdf":
+                    return new PdfFileRasterizer();
+                case ".png":
+                case ".jpg":
+                case ".jpeg":
+                case ".gif":
+                case ".bmp":
+                    return new ImageFileRasterizer();
+                case ".txt":
+                case ".csv":
+                case ".xml":
+                    return new TextFileRasterizer();
+            }
+
+            if (mimeType == "application/pdf")
+            {
+                return new PdfFileRasterizer();
+            }
+
+            return mimeType != null && mimeType.StartsWith("image/") ? new ImageFileRasterizer() : null;
         }
     }
 }

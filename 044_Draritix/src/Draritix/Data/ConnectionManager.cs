@@ -132,7 +132,7 @@ public partial class ConnectionManager : IProviderManager
     /// Fires an event of the session to its listeners, outside a SQL execution step.
     /// </summary>
     /// <returns>False when a listener vetoes what the event announces.</returns>
-    public bool FireEvent(GlobalState owner, ExecutionOptions executionOptions, string messageCode, EventType eventType, EventContext eventContext, object data)
+    public bool FireEvent(GlobalState owner, ExecutionOptions executionOptions, string messageCode, EventType eventType, EventContext eventContext, object data = null)
     {
         return FireEvent(owner, executionOptions, null, messageCode, eventType, eventContext, data);
     }
@@ -641,4 +641,27 @@ public partial class ConnectionManager : IProviderManager
     /// Fires before the expression that decides the user's rights changes, so that screens follow the new rights.
     /// </summary>
     public event Action BeforeChangingUserLogicalExpression;
+
+    /// <summary>
+    /// The session variable that holds the language of the session's user.
+    /// </summary>
+    private const string LanguageCodeVariable = "Draritix.LanguageCode";
+
+    /// <summary>
+    /// The language of the session's user (ISO code), kept in the session; the culture of the thread until set.
+    /// </summary>
+    public string GetLanguageCode(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return SessionVariables.Get<string>(owner, executionOptions, LanguageCodeVariable)
+               ?? System.Threading.Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName;
+    }
+
+    /// <summary>
+    /// Keeps the language of the session's user in the session.
+    /// </summary>
+    public void SetLanguageCode(GlobalState owner, ExecutionOptions executionOptions, string languageCode, string reason)
+    {
+        DraritixTrace.WriteLine(owner, executionOptions, $"Set language to '{languageCode}' ({reason}).", "itgenwed010");
+        SessionVariables.Set(owner, executionOptions, LanguageCodeVariable, languageCode);
+    }
 }
