@@ -132,14 +132,56 @@ namespace Draritix.Producer.Control
     {
         X,
         Y,
-        Z
+        Z,
+        // the names that other versions of the add-in give the axes (one value each; the repository reads and writes X, Y, Z):
+        // columns and width run along X, rows and height along Y, pages, sheets and depth along Z
+        [System.Xml.Serialization.XmlIgnore] Columns = X,
+        [System.Xml.Serialization.XmlIgnore] columns = X,
+        [System.Xml.Serialization.XmlIgnore] Column = X,
+        [System.Xml.Serialization.XmlIgnore] COLUMN = X,
+        [System.Xml.Serialization.XmlIgnore] X_axis = X,
+        [System.Xml.Serialization.XmlIgnore] point_x = X,
+        [System.Xml.Serialization.XmlIgnore] Left__to__Right = X,
+        [System.Xml.Serialization.XmlIgnore] Left_right = X,
+        [System.Xml.Serialization.XmlIgnore] Dimension_array_axis_x = X,
+        [System.Xml.Serialization.XmlIgnore] blk_repeat_columns_along_X = X,
+        [System.Xml.Serialization.XmlIgnore] Rows = Y,
+        [System.Xml.Serialization.XmlIgnore] rows = Y,
+        [System.Xml.Serialization.XmlIgnore] Row = Y,
+        [System.Xml.Serialization.XmlIgnore] ROW = Y,
+        [System.Xml.Serialization.XmlIgnore] Y_axis = Y,
+        [System.Xml.Serialization.XmlIgnore] point_y = Y,
+        [System.Xml.Serialization.XmlIgnore] Top__to__Bottom = Y,
+        [System.Xml.Serialization.XmlIgnore] Beneath_one_another = Y,
+        [System.Xml.Serialization.XmlIgnore] Dimension_array_axis_y = Y,
+        [System.Xml.Serialization.XmlIgnore] blk_repeat_columns_along_Y = Y,
+        [System.Xml.Serialization.XmlIgnore] Pages = Z,
+        [System.Xml.Serialization.XmlIgnore] Page = Z,
+        [System.Xml.Serialization.XmlIgnore] Tabs = Z,
+        [System.Xml.Serialization.XmlIgnore] sheets = Z,
+        [System.Xml.Serialization.XmlIgnore] Z_axis = Z,
+        [System.Xml.Serialization.XmlIgnore] point_z = Z,
+        [System.Xml.Serialization.XmlIgnore] Front__to__Back = Z,
+        [System.Xml.Serialization.XmlIgnore] Before_after = Z,
+        [System.Xml.Serialization.XmlIgnore] Dimension_array_axis_z = Z,
+        [System.Xml.Serialization.XmlIgnore] blk_repeat_columns_along_Z = Z,
     }
 
     [System.Serializable]
     public enum iea_blocks_vBlk_repeat_columns_direction
     {
         I,
-        D
+        D,
+        // the names that other versions give the directions (one value each; the repository reads and writes I and D):
+        // down, right, behind, out of the screen, forward and ascending coordinates increase; up, left, top and front decrease
+        [System.Xml.Serialization.XmlIgnore] Down = I,
+        [System.Xml.Serialization.XmlIgnore] Positive = I,
+        [System.Xml.Serialization.XmlIgnore] Out_of_screen = I,
+        [System.Xml.Serialization.XmlIgnore] forward = I,
+        [System.Xml.Serialization.XmlIgnore] Left_to_right = I,
+        [System.Xml.Serialization.XmlIgnore] left_to_right = I,
+        [System.Xml.Serialization.XmlIgnore] Dimension_array_direction_forward = I,
+        [System.Xml.Serialization.XmlIgnore] Up = D,
     }
 
     [System.Serializable]
@@ -147,14 +189,73 @@ namespace Draritix.Producer.Control
     {
         X,
         Y,
-        Z
+        Z,
+        // the names that other versions of the add-in give the axes (one value each; the repository reads and writes X, Y, Z):
+        // columns and width run along X, rows and height along Y, pages, sheets and depth along Z
+        [System.Xml.Serialization.XmlIgnore] Columns = X,
+        [System.Xml.Serialization.XmlIgnore] columns = X,
+        [System.Xml.Serialization.XmlIgnore] Column = X,
+        [System.Xml.Serialization.XmlIgnore] COLUMN = X,
+        [System.Xml.Serialization.XmlIgnore] X_axis = X,
+        [System.Xml.Serialization.XmlIgnore] point_x = X,
+        [System.Xml.Serialization.XmlIgnore] Left__to__Right = X,
+        [System.Xml.Serialization.XmlIgnore] Left_right = X,
+        [System.Xml.Serialization.XmlIgnore] Dimension_array_axis_x = X,
+        [System.Xml.Serialization.XmlIgnore] RowsXAxis = X,
+        [System.Xml.Serialization.XmlIgnore] Width = X,
+        [System.Xml.Serialization.XmlIgnore] iea_blocks_vBlk_repeat_rows_along_Hor = X,
+        [System.Xml.Serialization.XmlIgnore] blk_repeat_rows_along_X = X,
+        [System.Xml.Serialization.XmlIgnore] Rows = Y,
+        [System.Xml.Serialization.XmlIgnore] rows = Y,
+        [System.Xml.Serialization.XmlIgnore] Row = Y,
+        [System.Xml.Serialization.XmlIgnore] ROW = Y,
+        [System.Xml.Serialization.XmlIgnore] Y_axis = Y,
+        [System.Xml.Serialization.XmlIgnore] point_y = Y,
+        [System.Xml.Serialization.XmlIgnore] Top__to__Bottom = Y,
+        [System.Xml.Serialization.XmlIgnore] Beneath_one_another = Y,
+        [System.Xml.Serialization.XmlIgnore] Dimension_array_axis_y = Y,
+        [System.Xml.Serialization.XmlIgnore] RowsYAxis = Y,
+        [System.Xml.Serialization.XmlIgnore] Height = Y,
+        [System.Xml.Serialization.XmlIgnore] iea_blocks_vBlk_repeat_rows_along_Vert = Y,
+        [System.Xml.Serialization.XmlIgnore] blk_repeat_rows_along_Y = Y,
+        [System.Xml.Serialization.XmlIgnore] Pages = Z,
+        [System.Xml.Serialization.XmlIgnore] Page = Z,
+        [System.Xml.Serialization.XmlIgnore] Tabs = Z,
+        [System.Xml.Serialization.XmlIgnore] sheets = Z,
+        [System.Xml.Serialization.XmlIgnore] Z_axis = Z,
+        [System.Xml.Serialization.XmlIgnore] point_z = Z,
+        [System.Xml.Serialization.XmlIgnore] Front__to__Back = Z,
+        [System.Xml.Serialization.XmlIgnore] Before_after = Z,
+        [System.Xml.Serialization.XmlIgnore] Dimension_array_axis_z = Z,
+        [System.Xml.Serialization.XmlIgnore] RowsZAxis = Z,
+        [System.Xml.Serialization.XmlIgnore] Depth = Z,
+        [System.Xml.Serialization.XmlIgnore] iea_blocks_vBlk_repeat_rows_along_Dpth = Z,
+        [System.Xml.Serialization.XmlIgnore] blk_repeat_rows_along_Z = Z,
     }
 
     [System.Serializable]
     public enum iea_blocks_vBlk_repeat_rows_direction
     {
         I,
-        D
+        D,
+        // the names that other versions give the directions (one value each; the repository reads and writes I and D):
+        // down, right, behind, out of the screen, forward and ascending coordinates increase; up, left, top and front decrease
+        [System.Xml.Serialization.XmlIgnore] Down = I,
+        [System.Xml.Serialization.XmlIgnore] PositiveDirection = I,
+        [System.Xml.Serialization.XmlIgnore] Positive = I,
+        [System.Xml.Serialization.XmlIgnore] Out_of_screen = I,
+        [System.Xml.Serialization.XmlIgnore] forward = I,
+        [System.Xml.Serialization.XmlIgnore] RowsAscendingCoordinates = I,
+        [System.Xml.Serialization.XmlIgnore] Left_to_right = I,
+        [System.Xml.Serialization.XmlIgnore] MinusPlus = I,
+        [System.Xml.Serialization.XmlIgnore] iea_blocks_vBlk_repeat_rows_direction_Right = I,
+        [System.Xml.Serialization.XmlIgnore] iea_blocks_vBlk_repeat_rows_direction_Bottom = I,
+        [System.Xml.Serialization.XmlIgnore] iea_blocks_vBlk_repeat_rows_direction_Behind = I,
+        [System.Xml.Serialization.XmlIgnore] Up = D,
+        [System.Xml.Serialization.XmlIgnore] PlusMinus = D,
+        [System.Xml.Serialization.XmlIgnore] iea_blocks_vBlk_repeat_rows_direction_Left = D,
+        [System.Xml.Serialization.XmlIgnore] iea_blocks_vBlk_repeat_rows_direction_Top = D,
+        [System.Xml.Serialization.XmlIgnore] iea_blocks_vBlk_repeat_rows_direction_Front = D,
     }
 
     [System.Serializable]
