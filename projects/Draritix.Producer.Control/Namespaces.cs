@@ -98,7 +98,6 @@ namespace A.C.A { }
 namespace A.C.B { }
 namespace A.C.Analyser { }
 namespace A.C.J { }
-namespace NMatrix.Schematron { }
 namespace NMatrix.Schematron.Framework { }
 namespace Helpers.Conversions { }
 namespace Draritix.Producer.Integration { }

@@ -75,6 +75,15 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public IEnumerator GetEnumerator() => _workbooks.GetEnumerator();
+
+        internal void Remove(Workbook workbook)
+        {
+            _workbooks.Remove(workbook);
+            if (Application.ActiveWorkbook == workbook)
+            {
+                Application.ActiveWorkbook = _workbooks.LastOrDefault();
+            }
+        }
     }
 
     public class Workbook
@@ -103,6 +112,44 @@ namespace Microsoft.Office.Interop.Excel
         public object ActiveSheet { get; set; }
 
         public void Activate() => Application.ActiveWorkbook = this;
+
+        public string FullNameURLEncoded => FullName;
+
+        /// <summary>
+        /// The folder the workbook was saved in; empty for a workbook that was never saved.
+        /// </summary>
+        public string Path { get; internal set; } = string.Empty;
+
+        public bool ProtectStructure { get; private set; }
+
+        public bool ProtectWindows { get; private set; }
+
+        private string _password;
+
+        public void Protect(object Password = null, object Structure = null, object Windows = null)
+        {
+            _password = Password as string;
+            ProtectStructure = !(Structure is bool structure) || structure;
+            ProtectWindows = Windows is bool windows && windows;
+        }
+
+        public void Unprotect(object Password = null)
+        {
+            if (!string.IsNullOrEmpty(_password) && !Equals(_password, Password))
+            {
+                throw new System.Runtime.InteropServices.COMException("The password you supplied is not correct.");
+            }
+
+            ProtectStructure = ProtectWindows = false;
+        }
+
+        /// <summary>
+        /// Closes the workbook: it leaves the host's workbooks (nothing is written to a file).
+        /// </summary>
+        public void Close(object SaveChanges = null, object Filename = null, object RouteWorkbook = null)
+        {
+            Application.Workbooks.Remove(this);
+        }
     }
 
     /// <summary>
@@ -134,6 +181,15 @@ namespace Microsoft.Office.Interop.Excel
         public IEnumerator GetEnumerator() => _sheets.GetEnumerator();
 
         internal int IndexOf(Worksheet sheet) => _sheets.IndexOf(sheet) + 1;
+
+        internal void Remove(Worksheet sheet)
+        {
+            _sheets.Remove(sheet);
+            if (Parent.ActiveSheet == sheet)
+            {
+                Parent.ActiveSheet = _sheets.FirstOrDefault();
+            }
+        }
     }
 
     public class Worksheet
@@ -195,6 +251,42 @@ namespace Microsoft.Office.Interop.Excel
 
             return cell;
         }
+
+        public XlSheetVisibility Visible { get; set; } = XlSheetVisibility.xlSheetVisible;
+
+        /// <summary>
+        /// The names defined on this sheet alone.
+        /// </summary>
+        public Names Names => _names ?? (_names = new Names(Parent));
+
+        private Names _names;
+
+        internal readonly Dictionary<int, double> ColumnWidths = new Dictionary<int, double>();
+
+        public void Delete() => Parent.Worksheets.Remove(this);
+
+        public bool ProtectContents { get; private set; }
+
+        private string _password;
+
+        public void Protect(object Password = null, object DrawingObjects = null, object Contents = null, object Scenarios = null, object UserInterfaceOnly = null,
+            object AllowFormattingCells = null, object AllowFormattingColumns = null, object AllowFormattingRows = null, object AllowInsertingColumns = null,
+            object AllowInsertingRows = null, object AllowInsertingHyperlinks = null, object AllowDeletingColumns = null, object AllowDeletingRows = null,
+            object AllowSorting = null, object AllowFiltering = null, object AllowUsingPivotTables = null)
+        {
+            _password = Password as string;
+            ProtectContents = !(Contents is bool contents) || contents;
+        }
+
+        public void Unprotect(object Password = null)
+        {
+            if (!string.IsNullOrEmpty(_password) && !Equals(_password, Password))
+            {
+                throw new System.Runtime.InteropServices.COMException("The password you supplied is not correct.");
+            }
+
+            ProtectContents = false;
+        }
     }
 
     /// <summary>
@@ -232,6 +324,10 @@ namespace Microsoft.Office.Interop.Excel
     {
         public object Value;
         public string Formula;
+        public Comment Comment;
+        public bool Locked = true;
+        public bool Bold;
+        public object NumberFormat = "General";
     }
 
     /// <summary>
@@ -420,6 +516,114 @@ namespace Microsoft.Office.Interop.Excel
             int bottom = match.Groups[4].Success ? int.Parse(match.Groups[4].Value) : top;
             int right = match.Groups[3].Success ? ColumnNumber(match.Groups[3].Value) : left;
             return new Range(sheet, top, left, bottom - top + 1, right - left + 1);
+        }
+
+        /// <summary>
+        /// The comment of the first cell; null when it has none.
+        /// </summary>
+        public Comment Comment => Worksheet.CellAt(Row, Column, false)?.Comment;
+
+        public Comment AddComment(object Text = null)
+        {
+            var cell = Worksheet.CellAt(Row, Column, true);
+            if (cell.Comment != null)
+            {
+                throw new System.Runtime.InteropServices.COMException("The cell has a comment already.");
+            }
+
+            return cell.Comment = new Comment(this, Convert.ToString(Text) ?? string.Empty);
+        }
+
+        public void ClearComments()
+        {
+            foreach (Range cell in this)
+            {
+                var target = Worksheet.CellAt(cell.Row, cell.Column, false);
+                if (target != null)
+                {
+                    target.Comment = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Clears the values and formulas; comments and formats stay.
+        /// </summary>
+        public void ClearContents()
+        {
+            foreach (Range cell in this)
+            {
+                var target = Worksheet.CellAt(cell.Row, cell.Column, false);
+                if (target != null)
+                {
+                    target.Value = null;
+                    target.Formula = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Whether the cells are locked when the sheet is protected: true or false, or null where they differ.
+        /// </summary>
+        public object Locked
+        {
+            get => Same(cell => cell?.Locked ?? true);
+            set
+            {
+                foreach (Range cell in this)
+                {
+                    Worksheet.CellAt(cell.Row, cell.Column, true).Locked = Convert.ToBoolean(value);
+                }
+            }
+        }
+
+        public object NumberFormat
+        {
+            get => Same(cell => cell?.NumberFormat ?? "General");
+            set
+            {
+                foreach (Range cell in this)
+                {
+                    Worksheet.CellAt(cell.Row, cell.Column, true).NumberFormat = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The width of the range's first column, in characters (8.43 where it was never set).
+        /// </summary>
+        public double ColumnWidth
+        {
+            get => Worksheet.ColumnWidths.TryGetValue(Column, out var width) ? width : 8.43;
+            set
+            {
+                for (int c = 0; c < _columns; c++)
+                {
+                    Worksheet.ColumnWidths[Column + c] = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Each column of the range as wide as the longest text of its cells on the sheet.
+        /// </summary>
+        public void AutoFit()
+        {
+            for (int c = 0; c < _columns; c++)
+            {
+                var texts = Worksheet.Cells_.Where(k => k.Key.Column == Column + c).Select(k => Convert.ToString(k.Value.Value ?? k.Value.Formula) ?? string.Empty);
+                Worksheet.ColumnWidths[Column + c] = Math.Max(8.43, texts.DefaultIfEmpty(string.Empty).Max(t => t.Length) + 1);
+            }
+        }
+
+        public string FormulaLocal => Convert.ToString(Formula);
+
+        public Font Font => new Font(this);
+
+        private object Same(Func<Cell, object> read)
+        {
+            var values = this.Cast<Range>().Select(cell => read(Worksheet.CellAt(cell.Row, cell.Column, false))).Distinct().Take(2).ToList();
+            return values.Count == 1 ? values[0] : null;
         }
     }
 
@@ -633,5 +837,69 @@ namespace Microsoft.Office.Interop.Excel
         xlHAlignCenter = -4108,
         xlHAlignLeft = -4131,
         xlHAlignRight = -4152,
+    }
+
+    public enum XlSheetVisibility
+    {
+        xlSheetVisible = -1,
+        xlSheetHidden = 0,
+        xlSheetVeryHidden = 2,
+    }
+
+    /// <summary>
+    /// The comment (note) of a cell.
+    /// </summary>
+    public class Comment
+    {
+        private string _text;
+
+        internal Comment(Range parent, string text)
+        {
+            Parent = parent;
+            _text = text;
+        }
+
+        public Range Parent { get; }
+
+        /// <summary>
+        /// The comment's text; with Text given, it replaces the text from Start on (or is inserted there when Overwrite is false).
+        /// </summary>
+        public string Text(object Text = null, object Start = null, object Overwrite = null)
+        {
+            if (Text is string text)
+            {
+                int start = Start == null || Start == Type.Missing ? 0 : Math.Min(Convert.ToInt32(Start) - 1, _text.Length);
+                _text = Overwrite is bool overwrite && !overwrite ? _text.Insert(start, text) : _text.Substring(0, start) + text;
+            }
+
+            return _text;
+        }
+
+        public void Delete() => Parent.Worksheet.CellAt(Parent.Row, Parent.Column, false).Comment = null;
+    }
+
+    /// <summary>
+    /// The font of a range: whether it is bold.
+    /// </summary>
+    public class Font
+    {
+        private readonly Range _range;
+
+        internal Font(Range range)
+        {
+            _range = range;
+        }
+
+        public object Bold
+        {
+            get => _range.Worksheet.CellAt(_range.Row, _range.Column, false)?.Bold ?? false;
+            set
+            {
+                foreach (Range cell in _range)
+                {
+                    _range.Worksheet.CellAt(cell.Row, cell.Column, true).Bold = Convert.ToBoolean(value);
+                }
+            }
+        }
     }
 }
