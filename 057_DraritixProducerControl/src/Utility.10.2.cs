@@ -448,7 +448,7 @@ namespace Draritix.Producer.Control
                 return null;
             }
 
-            if (ajj.TryGetValue(workbook.FullNameURLEncoded, out ModelCache result))
+            if (modelNamesToModelCache.TryGetValue(workbook.FullNameURLEncoded, out ModelCache result))
             {
                 return result;
             }
@@ -469,7 +469,7 @@ namespace Draritix.Producer.Control
                 }
             }
 
-            if (ajj.TryGetValue(workbook.FullNameURLEncoded, out result))
+            if (modelNamesToModelCache.TryGetValue(workbook.FullNameURLEncoded, out result))
             {
                 return result;
             }
@@ -487,13 +487,13 @@ namespace Draritix.Producer.Control
         {
             owner.WriteDebugLine(executionOptions, $"Remove repository settings for workbook '{workbook.FullName}'.", logbit: "itgenuct132");
 
-            ajj.Remove(workbook.FullNameURLEncoded);
+            modelNamesToModelCache.Remove(workbook.FullNameURLEncoded);
 
             // Clean up all 'random' workbooks which are no longer there.
 
             var toBeRemoved = new List<string>();
 
-            foreach (var pair in ajj)
+            foreach (var pair in modelNamesToModelCache)
             {
                 try
                 {
@@ -514,7 +514,7 @@ namespace Draritix.Producer.Control
             {
                 owner.WriteDebugLine(executionOptions, $"Remove repository settings registered under '{z}'; that workbook is no longer open.", logbit: "itgenuct336");
 
-                ajj.Remove(z);
+                modelNamesToModelCache.Remove(z);
             }
         }
     }

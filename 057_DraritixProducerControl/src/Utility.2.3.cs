@@ -417,7 +417,7 @@ namespace Draritix.Producer.Control
         }
 
         /// <summary>
-        /// Pushes a new context onto a stack kept in aju; each new context holds the one below it
+        /// Pushes a new context onto a stack kept in systemWorkingContext; each new context holds the one below it
         /// as its parent. Callers must free contexts in reverse order with
         /// FreeSystemWorkingContext.
         /// </summary>
@@ -425,14 +425,14 @@ namespace Draritix.Producer.Control
         {
             // With no previous context given, the new context stacks on whatever is current. A
             // given previous that is not the current top is only logged, and the new context is
-            // still chained to aju, not to the one passed in.
+            // still chained to systemWorkingContext, not to the one passed in.
             if (previous == null)
             {
-                previous = aju;
+                previous = systemWorkingContext;
             }   // if
             else
             {
-                if (!ReferenceEquals(previous, aju))
+                if (!ReferenceEquals(previous, systemWorkingContext))
                 {
                     DraritixTrace.WriteLine(
                         owner,
@@ -445,7 +445,7 @@ namespace Draritix.Producer.Control
 
             // Assigns and returns in one step, so the new context becomes the top of the stack
             // before the caller uses it.
-            return aju = new SystemWorkingContext(owner, executionOptions, workbook, aju);
+            return systemWorkingContext = new SystemWorkingContext(owner, executionOptions, workbook, systemWorkingContext);
         }
 
         /// <summary>
@@ -460,7 +460,7 @@ namespace Draritix.Producer.Control
                 throw new DraritixSystemException(owner, executionOptions, "itgenuty493", "Context cannot be null.");
             }   // if
 
-            if (!ReferenceEquals(aju, context))
+            if (!ReferenceEquals(systemWorkingContext, context))
             {
                 DraritixTrace.WriteLine(
                     owner,
@@ -471,14 +471,14 @@ namespace Draritix.Producer.Control
             }   // if
 
             // The null-conditional keeps an extra free from throwing once the stack is already
-            // empty; aju just stays null.
-            aju = aju?.Parent;
+            // empty; systemWorkingContext just stays null.
+            systemWorkingContext = systemWorkingContext?.Parent;
         }
 
         /// <summary>
         /// Determines whether the current application is working with Excel.
         /// </summary>
-        public bool IsSystemCurrentlyWorking => aju != null;
+        public bool IsSystemCurrentlyWorking => systemWorkingContext != null;
 
         public int MaximumFormulaCalculationDurationSec
         {

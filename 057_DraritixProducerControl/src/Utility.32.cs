@@ -377,7 +377,7 @@ namespace Draritix.Producer.Control
                     case ExternalFeatureMode.ChangeMonitoring:
                         // All workbook writes while registering changes happen inside this working
                         // context, which is also passed to RegisterUpdate.
-                        using (SystemWorkingContext c = aju)
+                        using (SystemWorkingContext c = systemWorkingContext)
                         {
                             List<ExpressionChange> expressionChanges
                             = modelCache.UnsetMode(owner, executionOptions, mode) as List<ExpressionChange>;
@@ -582,7 +582,7 @@ namespace Draritix.Producer.Control
                     case ExternalFeatureMode.Secure:
                         // The workbook is protected before the mode is unset, inside a working
                         // context for this workbook.
-                        using (SystemWorkingContext s = Current.CreateSystemWorkingContext(owner, executionOptions, workbook, aju))
+                        using (SystemWorkingContext s = Current.CreateSystemWorkingContext(owner, executionOptions, workbook, systemWorkingContext))
                         {
                             ProtectWorkbook(owner, executionOptions, workbook, modelCache, s);
                         }

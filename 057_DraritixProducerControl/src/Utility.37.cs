@@ -384,7 +384,7 @@ namespace Draritix.Producer.Control
 
                     // Workbooks that are not in the cache give no description and are not treated
                     // as an error.
-                    if (! ajj.TryGetValue(workbook.FullNameURLEncoded, out modelCache))
+                    if (! modelNamesToModelCache.TryGetValue(workbook.FullNameURLEncoded, out modelCache))
                     {
                         return null;
                     }

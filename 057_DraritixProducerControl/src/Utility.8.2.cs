@@ -56,7 +56,7 @@ namespace Draritix.Producer.Control
                 }
                 catch (Exception ex)
                 {
-                    if (htprgDbNameToCache.TryGetValue(sWorkbookIdentification, out ModelCache cachedDbTi))
+                    if (modelNamesToModelCache.TryGetValue(sWorkbookIdentification, out ModelCache cachedDbTi))
                     {
                         DraritixTrace.WriteLine(p_gsi, p_eoi, $"Error occurred; erase settings: {ex}", "itgenuct078", null, null, null, null, LoggingLevel.Error);
 
@@ -72,18 +72,18 @@ namespace Draritix.Producer.Control
                     throw;
                 }
 
-                if (htprgDbNameToCache.ContainsKey(sWorkbookIdentification))
+                if (modelNamesToModelCache.ContainsKey(sWorkbookIdentification))
                 {
                     DraritixTrace.WriteLine(p_gsi, p_eoi, "Replace workbook database.", "itgenuct080");
 
-                    htprgDbNameToCache[sWorkbookIdentification].Settings = database;
+                    modelNamesToModelCache[sWorkbookIdentification].Settings = database;
                     bFirstLoad = false;
                 }
                 else
                 {
                     DraritixTrace.WriteLine(p_gsi, p_eoi, "Memorize workbook database.", "itgenuct081");
 
-                    htprgDbNameToCache.AddSafe(
+                    modelNamesToModelCache.AddSafe(
                         p_gsi,
                         p_eoi,
                         sWorkbookIdentification,
@@ -98,7 +98,7 @@ namespace Draritix.Producer.Control
                 {
                     DraritixTrace.WriteLine(p_gsi, p_eoi, $"First load of workbook '{p_wb.FullName}': {bFirstLoad}", "itgenuct082");
 
-                    var tiCache = htprgDbNameToCache[sWorkbookIdentification];
+                    var tiCache = modelNamesToModelCache[sWorkbookIdentification];
 
                     if (tiCache != null
                         && tiCache.Settings != null)
@@ -261,7 +261,7 @@ namespace Draritix.Producer.Control
 
                                             bool lLoaded = false;
 
-                                            if (htprgDbNameToAssembly.ContainsKey(sAssemblyPath))
+                                            if (assemblyCache.ContainsKey(sAssemblyPath))
                                             {
                                                 DraritixTrace.WriteLine(
                                                     p_gsi,
@@ -448,7 +448,7 @@ namespace Draritix.Producer.Control
                                                 p_eoi,
                                                 hook.hok_location_url);
 
-                                            if (htprgDbNameToAssembly.ContainsKey(sAssemblyPath))
+                                            if (assemblyCache.ContainsKey(sAssemblyPath))
                                             {
                                                 DraritixTrace.WriteLine(
                                                     p_gsi,
@@ -725,9 +725,9 @@ namespace Draritix.Producer.Control
                                             .HookProviders
                                             .Add(targetHook);
 
-                                        if (!htprgDbNameToAssembly.ContainsKey(hookKvp.Key))
+                                        if (!assemblyCache.ContainsKey(hookKvp.Key))
                                         {
-                                            htprgDbNameToAssembly.AddSafe(
+                                            assemblyCache.AddSafe(
                                                 p_gsi,
                                                 p_eoi,
                                                 hookKvp.Key,
@@ -770,7 +770,7 @@ namespace Draritix.Producer.Control
                             }
                         }
 
-                        htprgDbNameToCache[sWorkbookIdentification].ResetCacheAfterReadModel();
+                        modelNamesToModelCache[sWorkbookIdentification].ResetCacheAfterReadModel();
 
                         if (bFirstLoad
                             && DataContext
@@ -864,7 +864,7 @@ namespace Draritix.Producer.Control
             else
             {
                 {
-                    if (htprgDbNameToCache.TryGetValue(p_wb.FullNameURLEncoded, out var cachedDbTi))
+                    if (modelNamesToModelCache.TryGetValue(p_wb.FullNameURLEncoded, out var cachedDbTi))
                     {
                         cachedDbTi.ModelOutdated = true;
                     }
@@ -879,7 +879,7 @@ namespace Draritix.Producer.Control
                             "Add workbook to cache as outdated model.",
                             "itgenuct116");
 
-                        htprgDbNameToCache.AddSafe(
+                        modelNamesToModelCache.AddSafe(
                             p_gsi,
                             p_eoi,
                             p_wb.FullNameURLEncoded,

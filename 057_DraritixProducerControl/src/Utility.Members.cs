@@ -57,5 +57,24 @@ namespace Draritix.Producer.Control
         {
             throw new DraritixSystemException(owner, executionOptions, "itgenutz197", "Not available.");
         }
+
+        // The state of the registration of the callback methods in Excel (RegisterCallbackInternal), declared in no
+        // file: whether a try is under way and its lock, the first and last try, the tries and the successes, and the
+        // first and last success (UTC).
+        private bool aki;
+
+        private readonly object akj = new object();
+
+        private DateTime? akc;
+
+        private DateTime? akd;
+
+        private int ake;
+
+        private int akf;
+
+        private DateTime? akg;
+
+        private DateTime? akh;
     }
 }

@@ -497,7 +497,7 @@ namespace Draritix.Producer.Control
                             catch (Exception)
                                         {
                                 // Apparently a corrupt file: disable system model sheet for toolbar validation.
-                                if (ajj.TryGetValue(workbook.FullNameURLEncoded, out var modelCache))
+                                if (modelNamesToModelCache.TryGetValue(workbook.FullNameURLEncoded, out var modelCache))
                                         {
                                     // The existing cache entry is kept but its settings are
                                     // cleared. Later checks such as HasBlocksInWorkbook and
@@ -561,7 +561,7 @@ namespace Draritix.Producer.Control
         
             // The cache is keyed by the URL-encoded full name of the workbook. The same key is
             // used in the lookup in ReadWorkbookRepository.
-            ajj.AddSafe(owner, executionOptions, workbook.FullNameURLEncoded, modelCache);
+            modelNamesToModelCache.AddSafe(owner, executionOptions, workbook.FullNameURLEncoded, modelCache);
         }
 
         /// <summary>
