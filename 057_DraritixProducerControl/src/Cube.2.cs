@@ -12,7 +12,7 @@ namespace Draritix.Producer.Control
         /// Constructor.
         /// </summary>
         /// <param name="block">Block optionally having information to be communicated..</param>
-        public Cube(iea_blocks_v block)
+        public Cube(iea_blocks_v block = null)
         {
             // Both corners are default points, so this cube's validity and size depend entirely on
             // what Point3d's parameterless constructor yields.
@@ -27,7 +27,7 @@ namespace Draritix.Producer.Control
         /// <param name="minPoint">Min point in the lower left front corner (inclusive).</param>
         /// <param name="maxPoint">Max point in the upper right back corner (exclusive).</param>
         /// <param name="block">Block optionally having information to be communicated..</param>
-        public Cube(Point3d minPoint, Point3d maxPoint, iea_blocks_v block)
+        public Cube(Point3d minPoint, Point3d maxPoint, iea_blocks_v block = null)
         {
             MinPoint = minPoint;
             MaxPoint = maxPoint;
@@ -51,7 +51,7 @@ namespace Draritix.Producer.Control
             long maxPointX,
             long maxPointY,
             long maxPointZ,
-            iea_blocks_v block)
+            iea_blocks_v block = null)
         {
             MinPoint = new Point3d(minPointX, minPointY, minPointZ);
             MaxPoint = new Point3d(maxPointX, maxPointY, maxPointZ);

@@ -29,6 +29,7 @@ using Draritix.Producer.Controlling.Key;
 using Draritix.Basics.Parsing;
 using Draritix.Data.Display;
 using Draritix.Producer;
+using ErrorCodes = Draritix.Producer.Control.Messages.MessageCodes; // the add-in's message codes, under their older name
 
 namespace Draritix.Producer.Control
 {

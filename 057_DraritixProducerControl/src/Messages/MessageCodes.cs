@@ -1625,4 +1625,13 @@ public class MessageCodes : Draritix.Producer.Windows.Forms.Messages.MessageCode
     public const string itgenude071 = "itgenude071";
 
     public const string itgenuoo001 = "itgenuoo001";
+
+    // the codes that Utility names and that no list held
+    public const string itgenlic326 = "itgenlic326";
+
+    public const string itgenlic329 = "itgenlic329";
+
+    public const string itgenuty460 = "itgenuty460";
+
+    public const string itgenuty461 = "itgenuty461";
 }
