@@ -8,5 +8,8 @@ namespace Draritix.Producer.Control
     {
         Database = 0,
         Excel = 1,
+        // the names that other versions of the add-in give them: along the block's definition, or the sheet's standard rows and columns
+        BlockDefinition = Database,
+        Standard = Excel,
     }
 }

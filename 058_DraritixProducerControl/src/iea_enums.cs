@@ -8,7 +8,11 @@ namespace Draritix.Producer.Control
     {
         CS,
         EXE,
-        BAT
+        BAT,
+        // the names that other versions of the add-in give C# (one value; the repository reads and writes CS)
+        [System.Xml.Serialization.XmlIgnore] CSharp = CS,
+        [System.Xml.Serialization.XmlIgnore] C_SHARP_SCRIPT = CS,
+        [System.Xml.Serialization.XmlIgnore] hok_c_sharp = CS,
     }
 
     [System.Serializable]

@@ -27,6 +27,16 @@ namespace Draritix.Producer.Control
     {
         I,
         U,
-        D
+        D,
+        // the names that other versions of the add-in give the actions (one value each; the repository reads and writes I, U, D)
+        [System.Xml.Serialization.XmlIgnore] insert = I,
+        [System.Xml.Serialization.XmlIgnore] Insert = I,
+        [System.Xml.Serialization.XmlIgnore] Insert_as_new = I,
+        [System.Xml.Serialization.XmlIgnore] update = U,
+        [System.Xml.Serialization.XmlIgnore] Update = U,
+        [System.Xml.Serialization.XmlIgnore] UPDATE = U,
+        [System.Xml.Serialization.XmlIgnore] pce_action_U = U,
+        [System.Xml.Serialization.XmlIgnore] delete = D,
+        [System.Xml.Serialization.XmlIgnore] Delete = D,
     }
 }
