@@ -616,4 +616,18 @@ public partial class ConnectionManager
     /// Maximum amount of rows of a query at the session level; null for no maximum.
     /// </summary>
     public long? MaxRowCountSessionLevel { get; set; }
+
+    /// <summary>
+    /// The columns of a query, without executing it (the form that the Excel add-in calls, as IProviderManager's).
+    /// </summary>
+    /// <param name="owner">Owner.</param>
+    /// <param name="executionOptions">Execution options.</param>
+    /// <param name="baseObject">Object the query reads; null when unknown.</param>
+    /// <param name="actionSql">The query.</param>
+    /// <param name="parameters">Values of the parameters; null for none.</param>
+    /// <returns>The columns; null when the provider cannot describe the query.</returns>
+    public DatabaseColumnDefinitionCollection GetQueryMetadata(GlobalState owner, ExecutionOptions executionOptions, string baseObject, string actionSql, ParameterList parameters)
+    {
+        return GetQueryMetadata(owner, executionOptions, null, baseObject, actionSql, parameters, null)?.Fields;
+    }
 }
