@@ -37,7 +37,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public Workbook ActiveWorkbook { get; internal set; }
 
-        public object ActiveSheet => ActiveWorkbook?.ActiveSheet;
+        public dynamic ActiveSheet => ActiveWorkbook?.ActiveSheet;
 
         public Range ActiveCell { get; set; }
 
@@ -46,6 +46,13 @@ namespace Microsoft.Office.Interop.Excel
         public bool DisplayAlerts { get; set; } = true;
 
         public bool ScreenUpdating { get; set; } = true;
+
+        public bool EnableEvents { get; set; } = true;
+
+        /// <summary>
+        /// The range copied to the clipboard (Range.Copy without destination), for PasteSpecial.
+        /// </summary>
+        internal Range CutCopyRange { get; set; }
     }
 
     public class Workbooks : IEnumerable
@@ -101,7 +108,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public string Name { get; set; }
 
-        public string FullName => Name;
+        public string FullName => string.IsNullOrEmpty(Path) ? Name : System.IO.Path.Combine(Path, Name);
 
         public Sheets Worksheets { get; }
 
@@ -109,7 +116,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public Names Names { get; }
 
-        public object ActiveSheet { get; set; }
+        public dynamic ActiveSheet { get; set; }
 
         public void Activate() => Application.ActiveWorkbook = this;
 
@@ -150,6 +157,26 @@ namespace Microsoft.Office.Interop.Excel
         {
             Application.Workbooks.Remove(this);
         }
+
+        /// <summary>
+        /// Whether the workbook was saved since its last change; the stand-in keeps the workbook in memory and writes no file.
+        /// </summary>
+        public bool Saved { get; set; }
+
+        public void Save() => Saved = true;
+
+        /// <summary>
+        /// Saves under another full name: the workbook takes its folder and name (no file is written).
+        /// </summary>
+        public void SaveAs(object Filename = null, object FileFormat = null, object Password = null, object WriteResPassword = null, object ReadOnlyRecommended = null,
+            object CreateBackup = null, XlSaveAsAccessMode AccessMode = XlSaveAsAccessMode.xlNoChange, object ConflictResolution = null, object AddToMru = null,
+            object TextCodepage = null, object TextVisualLayout = null, object Local = null)
+        {
+            var fullName = Convert.ToString(Filename);
+            Path = System.IO.Path.GetDirectoryName(fullName) ?? string.Empty;
+            Name = System.IO.Path.GetFileName(fullName);
+            Saved = true;
+        }
     }
 
     /// <summary>
@@ -168,7 +195,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public int Count => _sheets.Count;
 
-        public object this[object index] => index is string name ? _sheets.First(s => s.Name == name) : _sheets[Convert.ToInt32(index) - 1];
+        public dynamic this[object index] => index is string name ? _sheets.First(s => s.Name == name) : _sheets[Convert.ToInt32(index) - 1];
 
         public object Add(object Before = null, object After = null, object Count = null, object Type = null)
         {
@@ -287,6 +314,13 @@ namespace Microsoft.Office.Interop.Excel
 
             ProtectContents = false;
         }
+
+        /// <summary>
+        /// The rows of the sheet: their count.
+        /// </summary>
+        public Counted Rows => new Counted(1048576);
+
+        public Tab Tab { get; } = new Tab();
     }
 
     /// <summary>
@@ -328,6 +362,8 @@ namespace Microsoft.Office.Interop.Excel
         public bool Locked = true;
         public bool Bold;
         public object NumberFormat = "General";
+        public object HorizontalAlignment;
+        public object VerticalAlignment;
     }
 
     /// <summary>
@@ -375,7 +411,7 @@ namespace Microsoft.Office.Interop.Excel
         /// The value of one cell, or a two-dimensional array counted from 1 for more cells. Setting a value sets every
         /// cell; setting an array sets each cell from its element and clears the formulas.
         /// </summary>
-        public object Value2
+        public dynamic Value2
         {
             get
             {
@@ -410,7 +446,7 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        public object Value
+        public dynamic Value
         {
             get => Value2;
             set => Value2 = value;
@@ -624,6 +660,144 @@ namespace Microsoft.Office.Interop.Excel
         {
             var values = this.Cast<Range>().Select(cell => read(Worksheet.CellAt(cell.Row, cell.Column, false))).Distinct().Take(2).ToList();
             return values.Count == 1 ? values[0] : null;
+        }
+
+        public object HorizontalAlignment
+        {
+            get => Same(cell => cell?.HorizontalAlignment);
+            set
+            {
+                foreach (Range cell in this)
+                {
+                    Worksheet.CellAt(cell.Row, cell.Column, true).HorizontalAlignment = value;
+                }
+            }
+        }
+
+        public object VerticalAlignment
+        {
+            get => Same(cell => cell?.VerticalAlignment);
+            set
+            {
+                foreach (Range cell in this)
+                {
+                    Worksheet.CellAt(cell.Row, cell.Column, true).VerticalAlignment = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Number formats, bold and alignment back to their defaults; values, formulas and comments stay.
+        /// </summary>
+        public void ClearFormats()
+        {
+            foreach (Range cell in this)
+            {
+                var target = Worksheet.CellAt(cell.Row, cell.Column, false);
+                if (target != null)
+                {
+                    target.NumberFormat = "General";
+                    target.Bold = false;
+                    target.HorizontalAlignment = target.VerticalAlignment = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Whether the cells hold formulas: true or false, or null where they differ.
+        /// </summary>
+        public bool? HasFormula => (bool?)Same(cell => cell?.Formula != null);
+
+        /// <summary>
+        /// The workbook's name that refers to this range; setting it defines the name.
+        /// </summary>
+        public object Name
+        {
+            get => Worksheet.Parent.Names.Cast<Name>().FirstOrDefault(n => n.RefersTo == $"={Worksheet.Name}!{GetAddress(true, true, false)}");
+            set => Worksheet.Parent.Names.Add(value, this);
+        }
+
+        /// <summary>
+        /// The whole columns of the range.
+        /// </summary>
+        public Range EntireColumn => new Range(Worksheet, 1, Column, 1048576, _columns);
+
+        /// <summary>
+        /// Copies the cells (values, formulas and formats) to a range (from its first cell) or to the same cells of another
+        /// sheet; with no destination, to the host's clipboard for PasteSpecial.
+        /// </summary>
+        public void Copy(object Destination = null)
+        {
+            if (Destination == null || Destination == Type.Missing)
+            {
+                Application.CutCopyRange = this;
+                return;
+            }
+
+            var target = Destination as Range ?? new Range((Worksheet)Destination, Row, Column, 1, 1);
+            CopyTo(target, true);
+        }
+
+        /// <summary>
+        /// Pastes the clipboard's cells here: all of them, or their values alone (formulas are not calculated, so a formula's
+        /// value is what the cell holds).
+        /// </summary>
+        public void PasteSpecial(XlPasteType Paste = XlPasteType.xlPasteAll, XlPasteSpecialOperation Operation = XlPasteSpecialOperation.xlPasteSpecialOperationNone, object SkipBlanks = null, object Transpose = null)
+        {
+            Application.CutCopyRange?.CopyTo(this, Paste != XlPasteType.xlPasteValues);
+        }
+
+        private void CopyTo(Range target, bool all)
+        {
+            var copies = new List<(int Row, int Column, Cell Cell)>();
+            for (int r = 0; r < _rows; r++)
+            {
+                for (int c = 0; c < _columns; c++)
+                {
+                    var source = Worksheet.CellAt(Row + r, Column + c, false);
+                    copies.Add((target.Row + r, target.Column + c, source));
+                }
+            }
+
+            foreach (var (row, column, source) in copies)
+            {
+                var cell = target.Worksheet.CellAt(row, column, true);
+                cell.Value = source?.Value;
+                if (all)
+                {
+                    cell.Formula = source?.Formula;
+                    cell.NumberFormat = source?.NumberFormat ?? "General";
+                    cell.Bold = source?.Bold ?? false;
+                    cell.HorizontalAlignment = source?.HorizontalAlignment;
+                    cell.VerticalAlignment = source?.VerticalAlignment;
+                }
+                else
+                {
+                    cell.Formula = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Deletes the cells: those below move up (xlShiftUp) or those to the right move left (xlShiftToLeft).
+        /// </summary>
+        public void Delete(object Shift = null)
+        {
+            bool up = !(Shift is XlDeleteShiftDirection direction) || direction == XlDeleteShiftDirection.xlShiftUp;
+            Clear();
+            var moved = Worksheet.Cells_.Where(k => up
+                    ? k.Key.Row >= Row + _rows && k.Key.Column >= Column && k.Key.Column < Column + _columns
+                    : k.Key.Column >= Column + _columns && k.Key.Row >= Row && k.Key.Row < Row + _rows)
+                .ToList();
+            foreach (var pair in moved)
+            {
+                Worksheet.Cells_.Remove(pair.Key);
+            }
+
+            foreach (var pair in moved)
+            {
+                Worksheet.Cells_[up ? (pair.Key.Row - _rows, pair.Key.Column) : (pair.Key.Row, pair.Key.Column - _columns)] = pair.Value;
+            }
         }
     }
 
@@ -901,5 +1075,43 @@ namespace Microsoft.Office.Interop.Excel
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// A sheet's tab: its colour.
+    /// </summary>
+    public class Tab
+    {
+        public object Color { get; set; }
+    }
+
+    public enum XlSaveAsAccessMode
+    {
+        xlNoChange = 1,
+        xlShared = 2,
+        xlExclusive = 3,
+    }
+
+    public enum XlPasteType
+    {
+        xlPasteAll = -4104,
+        xlPasteValues = -4163,
+    }
+
+    public enum XlPasteSpecialOperation
+    {
+        xlPasteSpecialOperationNone = -4142,
+    }
+
+    public enum XlVAlign
+    {
+        xlVAlignBottom = -4107,
+        xlVAlignCenter = -4108,
+        xlVAlignTop = -4160,
+    }
+
+    public enum XlSheetType
+    {
+        xlWorksheet = -4167,
     }
 }
