@@ -56,7 +56,7 @@ namespace Draritix.Producer.Control
                 }
                 catch (Exception ex)
                 {
-                    if (modelNamesToModelCache.TryGetValue(sWorkbookIdentification, out ModelCache cachedDbTi))
+                    if (htprgDbNameToCache.TryGetValue(sWorkbookIdentification, out ModelCache cachedDbTi))
                     {
                         DraritixTrace.WriteLine(p_gsi, p_eoi, $"Error occurred; erase settings: {ex}", "itgenuct078", null, null, null, null, LoggingLevel.Error);
 
@@ -72,18 +72,18 @@ namespace Draritix.Producer.Control
                     throw;
                 }
 
-                if (modelNamesToModelCache.ContainsKey(sWorkbookIdentification))
+                if (htprgDbNameToCache.ContainsKey(sWorkbookIdentification))
                 {
                     DraritixTrace.WriteLine(p_gsi, p_eoi, "Replace workbook database.", "itgenuct080");
 
-                    modelNamesToModelCache[sWorkbookIdentification].Settings = database;
+                    htprgDbNameToCache[sWorkbookIdentification].Settings = database;
                     bFirstLoad = false;
                 }
                 else
                 {
                     DraritixTrace.WriteLine(p_gsi, p_eoi, "Memorize workbook database.", "itgenuct081");
 
-                    modelNamesToModelCache.AddSafe(
+                    htprgDbNameToCache.AddSafe(
                         p_gsi,
                         p_eoi,
                         sWorkbookIdentification,
@@ -98,7 +98,7 @@ namespace Draritix.Producer.Control
                 {
                     DraritixTrace.WriteLine(p_gsi, p_eoi, $"First load of workbook '{p_wb.FullName}': {bFirstLoad}", "itgenuct082");
 
-                    var tiCache = modelNamesToModelCache[sWorkbookIdentification];
+                    var tiCache = htprgDbNameToCache[sWorkbookIdentification];
 
                     if (tiCache != null
                         && tiCache.Settings != null)
@@ -261,7 +261,7 @@ namespace Draritix.Producer.Control
 
                                             bool lLoaded = false;
 
-                                            if (assemblyCache.ContainsKey(sAssemblyPath))
+                                            if (htprgDbNameToAssembly.ContainsKey(sAssemblyPath))
                                             {
                                                 DraritixTrace.WriteLine(
                                                     p_gsi,
@@ -448,7 +448,7 @@ namespace Draritix.Producer.Control
                                                 p_eoi,
                                                 hook.hok_location_url);
 
-                                            if (assemblyCache.ContainsKey(sAssemblyPath))
+                                            if (htprgDbNameToAssembly.ContainsKey(sAssemblyPath))
                                             {
                                                 DraritixTrace.WriteLine(
                                                     p_gsi,
@@ -725,9 +725,9 @@ namespace Draritix.Producer.Control
                                             .HookProviders
                                             .Add(targetHook);
 
-                                        if (!assemblyCache.ContainsKey(hookKvp.Key))
+                                        if (!htprgDbNameToAssembly.ContainsKey(hookKvp.Key))
                                         {
-                                            assemblyCache.AddSafe(
+                                            htprgDbNameToAssembly.AddSafe(
                                                 p_gsi,
                                                 p_eoi,
                                                 hookKvp.Key,
@@ -770,7 +770,7 @@ namespace Draritix.Producer.Control
                             }
                         }
 
-                        modelNamesToModelCache[sWorkbookIdentification].ResetCacheAfterReadModel();
+                        htprgDbNameToCache[sWorkbookIdentification].ResetCacheAfterReadModel();
 
                         if (bFirstLoad
                             && DataContext
@@ -864,7 +864,7 @@ namespace Draritix.Producer.Control
             else
             {
                 {
-                    if (modelNamesToModelCache.TryGetValue(p_wb.FullNameURLEncoded, out var cachedDbTi))
+                    if (htprgDbNameToCache.TryGetValue(p_wb.FullNameURLEncoded, out var cachedDbTi))
                     {
                         cachedDbTi.ModelOutdated = true;
                     }
@@ -879,7 +879,7 @@ namespace Draritix.Producer.Control
                             "Add workbook to cache as outdated model.",
                             "itgenuct116");
 
-                        modelNamesToModelCache.AddSafe(
+                        htprgDbNameToCache.AddSafe(
                             p_gsi,
                             p_eoi,
                             p_wb.FullNameURLEncoded,
