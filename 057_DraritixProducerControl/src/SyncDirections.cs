@@ -5,5 +5,6 @@ namespace Draritix.Producer.Control
         SyncAll = 0,
         Download = 1,
         Upload = 2,
+        Unsupported = SyncAll, // the name Utility's synchronisation gives both directions
     }
 }
