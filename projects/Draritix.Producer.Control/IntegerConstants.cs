@@ -1,20 +1,14 @@
-// Stand-in for the add-in's hidden numbers (IntegerConstants, in no file: the obfuscator's lookup that some of the add-in's
-// files call in place of their integer literals, by position). The embedded resource that it reads and its reader are not
-// part of the source, as with 062's (Lookups): this stand-in decodes nothing and throws when read, so the files that read
-// them compile and fail at run time at that point. Called members only.
-using System;
+// The add-in's hidden numbers under the name that some of its files read them by (IntegerConstants, in no file): a number
+// at a position of the embedded resource, which the add-in's own reader of it, ResourceBlob, reads (and which stays hidden:
+// see PayloadDecoder.cs). Called members only.
+using AboutDialogs;
 
 namespace Draritix.Producer.Control
 {
     internal static class IntegerConstants
     {
-        internal static int Get(int position) { throw NotAvailable(); }
+        internal static int Get(int position) => ResourceBlob.ReadInt32(position);
 
-        internal static int GetInteger(int position) { throw NotAvailable(); }
-
-        private static Exception NotAvailable()
-        {
-            return new NotSupportedException("IntegerConstants: the embedded resource with the add-in's hidden numbers and its reader are not part of the source.");
-        }
+        internal static int GetInteger(int position) => ResourceBlob.ReadInt32(position);
     }
 }
