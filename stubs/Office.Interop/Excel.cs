@@ -516,6 +516,16 @@ namespace Microsoft.Office.Interop.Excel
 
         public IEnumerator GetEnumerator()
         {
+            if (_areas != null)
+            {
+                return _areas.SelectMany(area => area.Cast<Range>()).GetEnumerator();
+            }
+
+            return Rectangle();
+        }
+
+        private IEnumerator Rectangle()
+        {
             for (int r = 0; r < _rows; r++)
             {
                 for (int c = 0; c < _columns; c++)
@@ -750,13 +760,9 @@ namespace Microsoft.Office.Interop.Excel
         private void CopyTo(Range target, bool all)
         {
             var copies = new List<(int Row, int Column, Cell Cell)>();
-            for (int r = 0; r < _rows; r++)
+            foreach (Range cell in this)
             {
-                for (int c = 0; c < _columns; c++)
-                {
-                    var source = Worksheet.CellAt(Row + r, Column + c, false);
-                    copies.Add((target.Row + r, target.Column + c, source));
-                }
+                copies.Add((target.Row + cell.Row - Row, target.Column + cell.Column - Column, Worksheet.CellAt(cell.Row, cell.Column, false)));
             }
 
             foreach (var (row, column, source) in copies)
@@ -798,6 +804,36 @@ namespace Microsoft.Office.Interop.Excel
             {
                 Worksheet.Cells_[up ? (pair.Key.Row - _rows, pair.Key.Column) : (pair.Key.Row, pair.Key.Column - _columns)] = pair.Value;
             }
+        }
+
+        private List<Range> _areas;
+
+        /// <summary>
+        /// The blocks of cells the range is made of: itself, or each cell that SpecialCells found.
+        /// </summary>
+        public IEnumerable Areas => _areas ?? new List<Range> { this };
+
+        /// <summary>
+        /// The cells of the range that hold constants (of the kinds Value names: 1 numbers, 2 text, 4 logical values) or
+        /// formulas; no cell carries data validation here. As the host does, it throws when no cell is found.
+        /// </summary>
+        public Range SpecialCells(XlCellType Type, object Value = null)
+        {
+            int kinds = Value == null || Value == System.Type.Missing ? 23 : Convert.ToInt32(Value);
+            bool Kind(object value) => value is string ? (kinds & 2) != 0 : value is bool ? (kinds & 4) != 0 : (kinds & 1) != 0;
+            var found = Worksheet.Cells_
+                .Where(k => k.Key.Row >= Row && k.Key.Row < Row + _rows && k.Key.Column >= Column && k.Key.Column < Column + _columns)
+                .Where(k => Type == XlCellType.xlCellTypeFormulas ? k.Value.Formula != null
+                    : Type == XlCellType.xlCellTypeConstants && k.Value.Formula == null && k.Value.Value != null && Kind(k.Value.Value))
+                .OrderBy(k => k.Key.Row).ThenBy(k => k.Key.Column)
+                .Select(k => new Range(Worksheet, k.Key.Row, k.Key.Column, 1, 1))
+                .ToList();
+            if (found.Count == 0)
+            {
+                throw new System.Runtime.InteropServices.COMException("No cells were found.", -2146827284);
+            }
+
+            return new Range(Worksheet, found[0].Row, found[0].Column, 1, 1) { _areas = found };
         }
     }
 
@@ -1113,5 +1149,20 @@ namespace Microsoft.Office.Interop.Excel
     public enum XlSheetType
     {
         xlWorksheet = -4167,
+    }
+
+    public enum XlCellType
+    {
+        xlCellTypeConstants = 2,
+        xlCellTypeFormulas = -4123,
+        xlCellTypeAllValidation = -4174,
+    }
+
+    public enum XlSpecialCellsValue
+    {
+        xlNumbers = 1,
+        xlTextValues = 2,
+        xlLogical = 4,
+        xlErrors = 16,
     }
 }
