@@ -177,6 +177,18 @@ namespace Microsoft.Office.Interop.Excel
             Name = System.IO.Path.GetFileName(fullName);
             Saved = true;
         }
+
+        /// <summary>
+        /// The XML parts stored in the workbook (the add-in keeps its repository in one), found back by their id.
+        /// </summary>
+        public Microsoft.Office.Core.CustomXMLParts CustomXMLParts { get; } = new Microsoft.Office.Core.CustomXMLParts();
+
+        /// <summary>
+        /// The workbook's custom properties, by name (a Variant, as the host gives it).
+        /// </summary>
+        public dynamic CustomDocumentProperties { get; } = new Microsoft.Office.Core.DocumentProperties();
+
+        public dynamic BuiltinDocumentProperties { get; } = new Microsoft.Office.Core.DocumentProperties();
     }
 
     /// <summary>
