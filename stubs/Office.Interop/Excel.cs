@@ -315,6 +315,17 @@ namespace Microsoft.Office.Interop.Excel
         {
             _password = Password as string;
             ProtectContents = !(Contents is bool contents) || contents;
+            ProtectDrawingObjects = !(DrawingObjects is bool drawingObjects) || drawingObjects;
+            ProtectScenarios = !(Scenarios is bool scenarios) || scenarios;
+            bool Allowed(object allow) => allow is bool allowed && allowed;
+            Protection = new Protection
+            {
+                AllowFormattingCells = Allowed(AllowFormattingCells), AllowFormattingColumns = Allowed(AllowFormattingColumns),
+                AllowFormattingRows = Allowed(AllowFormattingRows), AllowInsertingColumns = Allowed(AllowInsertingColumns),
+                AllowInsertingRows = Allowed(AllowInsertingRows), AllowInsertingHyperlinks = Allowed(AllowInsertingHyperlinks),
+                AllowDeletingColumns = Allowed(AllowDeletingColumns), AllowDeletingRows = Allowed(AllowDeletingRows),
+                AllowSorting = Allowed(AllowSorting), AllowFiltering = Allowed(AllowFiltering), AllowUsingPivotTables = Allowed(AllowUsingPivotTables),
+            };
         }
 
         public void Unprotect(object Password = null)
@@ -324,8 +335,17 @@ namespace Microsoft.Office.Interop.Excel
                 throw new System.Runtime.InteropServices.COMException("The password you supplied is not correct.");
             }
 
-            ProtectContents = false;
+            ProtectContents = ProtectDrawingObjects = ProtectScenarios = false;
         }
+
+        public bool ProtectDrawingObjects { get; private set; }
+
+        public bool ProtectScenarios { get; private set; }
+
+        /// <summary>
+        /// What users may still do on the sheet while it is protected, as the last Protect gave it.
+        /// </summary>
+        public Protection Protection { get; private set; } = new Protection();
 
         /// <summary>
         /// The rows of the sheet: their count.
@@ -1176,5 +1196,20 @@ namespace Microsoft.Office.Interop.Excel
         xlTextValues = 2,
         xlLogical = 4,
         xlErrors = 16,
+    }
+
+    public class Protection
+    {
+        public bool AllowFormattingCells { get; internal set; }
+        public bool AllowFormattingColumns { get; internal set; }
+        public bool AllowFormattingRows { get; internal set; }
+        public bool AllowInsertingColumns { get; internal set; }
+        public bool AllowInsertingRows { get; internal set; }
+        public bool AllowInsertingHyperlinks { get; internal set; }
+        public bool AllowDeletingColumns { get; internal set; }
+        public bool AllowDeletingRows { get; internal set; }
+        public bool AllowSorting { get; internal set; }
+        public bool AllowFiltering { get; internal set; }
+        public bool AllowUsingPivotTables { get; internal set; }
     }
 }
