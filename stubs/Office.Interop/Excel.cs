@@ -37,7 +37,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public Workbook ActiveWorkbook { get; internal set; }
 
-        public object ActiveSheet => ActiveWorkbook?.ActiveSheet;
+        public dynamic ActiveSheet => ActiveWorkbook?.ActiveSheet;
 
         public Range ActiveCell { get; set; }
 
@@ -46,6 +46,13 @@ namespace Microsoft.Office.Interop.Excel
         public bool DisplayAlerts { get; set; } = true;
 
         public bool ScreenUpdating { get; set; } = true;
+
+        public bool EnableEvents { get; set; } = true;
+
+        /// <summary>
+        /// The range copied to the clipboard (Range.Copy without destination), for PasteSpecial.
+        /// </summary>
+        internal Range CutCopyRange { get; set; }
     }
 
     public class Workbooks : IEnumerable
@@ -75,6 +82,15 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public IEnumerator GetEnumerator() => _workbooks.GetEnumerator();
+
+        internal void Remove(Workbook workbook)
+        {
+            _workbooks.Remove(workbook);
+            if (Application.ActiveWorkbook == workbook)
+            {
+                Application.ActiveWorkbook = _workbooks.LastOrDefault();
+            }
+        }
     }
 
     public class Workbook
@@ -92,7 +108,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public string Name { get; set; }
 
-        public string FullName => Name;
+        public string FullName => string.IsNullOrEmpty(Path) ? Name : System.IO.Path.Combine(Path, Name);
 
         public Sheets Worksheets { get; }
 
@@ -100,9 +116,79 @@ namespace Microsoft.Office.Interop.Excel
 
         public Names Names { get; }
 
-        public object ActiveSheet { get; set; }
+        public dynamic ActiveSheet { get; set; }
 
         public void Activate() => Application.ActiveWorkbook = this;
+
+        public string FullNameURLEncoded => FullName;
+
+        /// <summary>
+        /// The folder the workbook was saved in; empty for a workbook that was never saved.
+        /// </summary>
+        public string Path { get; internal set; } = string.Empty;
+
+        public bool ProtectStructure { get; private set; }
+
+        public bool ProtectWindows { get; private set; }
+
+        private string _password;
+
+        public void Protect(object Password = null, object Structure = null, object Windows = null)
+        {
+            _password = Password as string;
+            ProtectStructure = !(Structure is bool structure) || structure;
+            ProtectWindows = Windows is bool windows && windows;
+        }
+
+        public void Unprotect(object Password = null)
+        {
+            if (!string.IsNullOrEmpty(_password) && !Equals(_password, Password))
+            {
+                throw new System.Runtime.InteropServices.COMException("The password you supplied is not correct.");
+            }
+
+            ProtectStructure = ProtectWindows = false;
+        }
+
+        /// <summary>
+        /// Closes the workbook: it leaves the host's workbooks (nothing is written to a file).
+        /// </summary>
+        public void Close(object SaveChanges = null, object Filename = null, object RouteWorkbook = null)
+        {
+            Application.Workbooks.Remove(this);
+        }
+
+        /// <summary>
+        /// Whether the workbook was saved since its last change; the stand-in keeps the workbook in memory and writes no file.
+        /// </summary>
+        public bool Saved { get; set; }
+
+        public void Save() => Saved = true;
+
+        /// <summary>
+        /// Saves under another full name: the workbook takes its folder and name (no file is written).
+        /// </summary>
+        public void SaveAs(object Filename = null, object FileFormat = null, object Password = null, object WriteResPassword = null, object ReadOnlyRecommended = null,
+            object CreateBackup = null, XlSaveAsAccessMode AccessMode = XlSaveAsAccessMode.xlNoChange, object ConflictResolution = null, object AddToMru = null,
+            object TextCodepage = null, object TextVisualLayout = null, object Local = null)
+        {
+            var fullName = Convert.ToString(Filename);
+            Path = System.IO.Path.GetDirectoryName(fullName) ?? string.Empty;
+            Name = System.IO.Path.GetFileName(fullName);
+            Saved = true;
+        }
+
+        /// <summary>
+        /// The XML parts stored in the workbook (the add-in keeps its repository in one), found back by their id.
+        /// </summary>
+        public Microsoft.Office.Core.CustomXMLParts CustomXMLParts { get; } = new Microsoft.Office.Core.CustomXMLParts();
+
+        /// <summary>
+        /// The workbook's custom properties, by name (a Variant, as the host gives it).
+        /// </summary>
+        public dynamic CustomDocumentProperties { get; } = new Microsoft.Office.Core.DocumentProperties();
+
+        public dynamic BuiltinDocumentProperties { get; } = new Microsoft.Office.Core.DocumentProperties();
     }
 
     /// <summary>
@@ -121,7 +207,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public int Count => _sheets.Count;
 
-        public object this[object index] => index is string name ? _sheets.First(s => s.Name == name) : _sheets[Convert.ToInt32(index) - 1];
+        public dynamic this[object index] => index is string name ? _sheets.First(s => s.Name == name) : _sheets[Convert.ToInt32(index) - 1];
 
         public object Add(object Before = null, object After = null, object Count = null, object Type = null)
         {
@@ -134,6 +220,15 @@ namespace Microsoft.Office.Interop.Excel
         public IEnumerator GetEnumerator() => _sheets.GetEnumerator();
 
         internal int IndexOf(Worksheet sheet) => _sheets.IndexOf(sheet) + 1;
+
+        internal void Remove(Worksheet sheet)
+        {
+            _sheets.Remove(sheet);
+            if (Parent.ActiveSheet == sheet)
+            {
+                Parent.ActiveSheet = _sheets.FirstOrDefault();
+            }
+        }
     }
 
     public class Worksheet
@@ -195,6 +290,69 @@ namespace Microsoft.Office.Interop.Excel
 
             return cell;
         }
+
+        public XlSheetVisibility Visible { get; set; } = XlSheetVisibility.xlSheetVisible;
+
+        /// <summary>
+        /// The names defined on this sheet alone.
+        /// </summary>
+        public Names Names => _names ?? (_names = new Names(Parent));
+
+        private Names _names;
+
+        internal readonly Dictionary<int, double> ColumnWidths = new Dictionary<int, double>();
+
+        public void Delete() => Parent.Worksheets.Remove(this);
+
+        public bool ProtectContents { get; private set; }
+
+        private string _password;
+
+        public void Protect(object Password = null, object DrawingObjects = null, object Contents = null, object Scenarios = null, object UserInterfaceOnly = null,
+            object AllowFormattingCells = null, object AllowFormattingColumns = null, object AllowFormattingRows = null, object AllowInsertingColumns = null,
+            object AllowInsertingRows = null, object AllowInsertingHyperlinks = null, object AllowDeletingColumns = null, object AllowDeletingRows = null,
+            object AllowSorting = null, object AllowFiltering = null, object AllowUsingPivotTables = null)
+        {
+            _password = Password as string;
+            ProtectContents = !(Contents is bool contents) || contents;
+            ProtectDrawingObjects = !(DrawingObjects is bool drawingObjects) || drawingObjects;
+            ProtectScenarios = !(Scenarios is bool scenarios) || scenarios;
+            bool Allowed(object allow) => allow is bool allowed && allowed;
+            Protection = new Protection
+            {
+                AllowFormattingCells = Allowed(AllowFormattingCells), AllowFormattingColumns = Allowed(AllowFormattingColumns),
+                AllowFormattingRows = Allowed(AllowFormattingRows), AllowInsertingColumns = Allowed(AllowInsertingColumns),
+                AllowInsertingRows = Allowed(AllowInsertingRows), AllowInsertingHyperlinks = Allowed(AllowInsertingHyperlinks),
+                AllowDeletingColumns = Allowed(AllowDeletingColumns), AllowDeletingRows = Allowed(AllowDeletingRows),
+                AllowSorting = Allowed(AllowSorting), AllowFiltering = Allowed(AllowFiltering), AllowUsingPivotTables = Allowed(AllowUsingPivotTables),
+            };
+        }
+
+        public void Unprotect(object Password = null)
+        {
+            if (!string.IsNullOrEmpty(_password) && !Equals(_password, Password))
+            {
+                throw new System.Runtime.InteropServices.COMException("The password you supplied is not correct.");
+            }
+
+            ProtectContents = ProtectDrawingObjects = ProtectScenarios = false;
+        }
+
+        public bool ProtectDrawingObjects { get; private set; }
+
+        public bool ProtectScenarios { get; private set; }
+
+        /// <summary>
+        /// What users may still do on the sheet while it is protected, as the last Protect gave it.
+        /// </summary>
+        public Protection Protection { get; private set; } = new Protection();
+
+        /// <summary>
+        /// The rows of the sheet: their count.
+        /// </summary>
+        public Counted Rows => new Counted(1048576);
+
+        public Tab Tab { get; } = new Tab();
     }
 
     /// <summary>
@@ -232,6 +390,12 @@ namespace Microsoft.Office.Interop.Excel
     {
         public object Value;
         public string Formula;
+        public Comment Comment;
+        public bool Locked = true;
+        public bool Bold;
+        public object NumberFormat = "General";
+        public object HorizontalAlignment;
+        public object VerticalAlignment;
     }
 
     /// <summary>
@@ -279,7 +443,7 @@ namespace Microsoft.Office.Interop.Excel
         /// The value of one cell, or a two-dimensional array counted from 1 for more cells. Setting a value sets every
         /// cell; setting an array sets each cell from its element and clears the formulas.
         /// </summary>
-        public object Value2
+        public dynamic Value2
         {
             get
             {
@@ -314,7 +478,7 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        public object Value
+        public dynamic Value
         {
             get => Value2;
             set => Value2 = value;
@@ -384,6 +548,16 @@ namespace Microsoft.Office.Interop.Excel
 
         public IEnumerator GetEnumerator()
         {
+            if (_areas != null)
+            {
+                return _areas.SelectMany(area => area.Cast<Range>()).GetEnumerator();
+            }
+
+            return Rectangle();
+        }
+
+        private IEnumerator Rectangle()
+        {
             for (int r = 0; r < _rows; r++)
             {
                 for (int c = 0; c < _columns; c++)
@@ -420,6 +594,278 @@ namespace Microsoft.Office.Interop.Excel
             int bottom = match.Groups[4].Success ? int.Parse(match.Groups[4].Value) : top;
             int right = match.Groups[3].Success ? ColumnNumber(match.Groups[3].Value) : left;
             return new Range(sheet, top, left, bottom - top + 1, right - left + 1);
+        }
+
+        /// <summary>
+        /// The comment of the first cell; null when it has none.
+        /// </summary>
+        public Comment Comment => Worksheet.CellAt(Row, Column, false)?.Comment;
+
+        public Comment AddComment(object Text = null)
+        {
+            var cell = Worksheet.CellAt(Row, Column, true);
+            if (cell.Comment != null)
+            {
+                throw new System.Runtime.InteropServices.COMException("The cell has a comment already.");
+            }
+
+            return cell.Comment = new Comment(this, Convert.ToString(Text) ?? string.Empty);
+        }
+
+        public void ClearComments()
+        {
+            foreach (Range cell in this)
+            {
+                var target = Worksheet.CellAt(cell.Row, cell.Column, false);
+                if (target != null)
+                {
+                    target.Comment = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Clears the values and formulas; comments and formats stay.
+        /// </summary>
+        public void ClearContents()
+        {
+            foreach (Range cell in this)
+            {
+                var target = Worksheet.CellAt(cell.Row, cell.Column, false);
+                if (target != null)
+                {
+                    target.Value = null;
+                    target.Formula = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Whether the cells are locked when the sheet is protected: true or false, or null where they differ.
+        /// </summary>
+        public object Locked
+        {
+            get => Same(cell => cell?.Locked ?? true);
+            set
+            {
+                foreach (Range cell in this)
+                {
+                    Worksheet.CellAt(cell.Row, cell.Column, true).Locked = Convert.ToBoolean(value);
+                }
+            }
+        }
+
+        public object NumberFormat
+        {
+            get => Same(cell => cell?.NumberFormat ?? "General");
+            set
+            {
+                foreach (Range cell in this)
+                {
+                    Worksheet.CellAt(cell.Row, cell.Column, true).NumberFormat = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The width of the range's first column, in characters (8.43 where it was never set).
+        /// </summary>
+        public double ColumnWidth
+        {
+            get => Worksheet.ColumnWidths.TryGetValue(Column, out var width) ? width : 8.43;
+            set
+            {
+                for (int c = 0; c < _columns; c++)
+                {
+                    Worksheet.ColumnWidths[Column + c] = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Each column of the range as wide as the longest text of its cells on the sheet.
+        /// </summary>
+        public void AutoFit()
+        {
+            for (int c = 0; c < _columns; c++)
+            {
+                var texts = Worksheet.Cells_.Where(k => k.Key.Column == Column + c).Select(k => Convert.ToString(k.Value.Value ?? k.Value.Formula) ?? string.Empty);
+                Worksheet.ColumnWidths[Column + c] = Math.Max(8.43, texts.DefaultIfEmpty(string.Empty).Max(t => t.Length) + 1);
+            }
+        }
+
+        public string FormulaLocal => Convert.ToString(Formula);
+
+        public Font Font => new Font(this);
+
+        private object Same(Func<Cell, object> read)
+        {
+            var values = this.Cast<Range>().Select(cell => read(Worksheet.CellAt(cell.Row, cell.Column, false))).Distinct().Take(2).ToList();
+            return values.Count == 1 ? values[0] : null;
+        }
+
+        public object HorizontalAlignment
+        {
+            get => Same(cell => cell?.HorizontalAlignment);
+            set
+            {
+                foreach (Range cell in this)
+                {
+                    Worksheet.CellAt(cell.Row, cell.Column, true).HorizontalAlignment = value;
+                }
+            }
+        }
+
+        public object VerticalAlignment
+        {
+            get => Same(cell => cell?.VerticalAlignment);
+            set
+            {
+                foreach (Range cell in this)
+                {
+                    Worksheet.CellAt(cell.Row, cell.Column, true).VerticalAlignment = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Number formats, bold and alignment back to their defaults; values, formulas and comments stay.
+        /// </summary>
+        public void ClearFormats()
+        {
+            foreach (Range cell in this)
+            {
+                var target = Worksheet.CellAt(cell.Row, cell.Column, false);
+                if (target != null)
+                {
+                    target.NumberFormat = "General";
+                    target.Bold = false;
+                    target.HorizontalAlignment = target.VerticalAlignment = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Whether the cells hold formulas: true or false, or null where they differ.
+        /// </summary>
+        public bool? HasFormula => (bool?)Same(cell => cell?.Formula != null);
+
+        /// <summary>
+        /// The workbook's name that refers to this range; setting it defines the name.
+        /// </summary>
+        public object Name
+        {
+            get => Worksheet.Parent.Names.Cast<Name>().FirstOrDefault(n => n.RefersTo == $"={Worksheet.Name}!{GetAddress(true, true, false)}");
+            set => Worksheet.Parent.Names.Add(value, this);
+        }
+
+        /// <summary>
+        /// The whole columns of the range.
+        /// </summary>
+        public Range EntireColumn => new Range(Worksheet, 1, Column, 1048576, _columns);
+
+        /// <summary>
+        /// Copies the cells (values, formulas and formats) to a range (from its first cell) or to the same cells of another
+        /// sheet; with no destination, to the host's clipboard for PasteSpecial.
+        /// </summary>
+        public void Copy(object Destination = null)
+        {
+            if (Destination == null || Destination == Type.Missing)
+            {
+                Application.CutCopyRange = this;
+                return;
+            }
+
+            var target = Destination as Range ?? new Range((Worksheet)Destination, Row, Column, 1, 1);
+            CopyTo(target, true);
+        }
+
+        /// <summary>
+        /// Pastes the clipboard's cells here: all of them, or their values alone (formulas are not calculated, so a formula's
+        /// value is what the cell holds).
+        /// </summary>
+        public void PasteSpecial(XlPasteType Paste = XlPasteType.xlPasteAll, XlPasteSpecialOperation Operation = XlPasteSpecialOperation.xlPasteSpecialOperationNone, object SkipBlanks = null, object Transpose = null)
+        {
+            Application.CutCopyRange?.CopyTo(this, Paste != XlPasteType.xlPasteValues);
+        }
+
+        private void CopyTo(Range target, bool all)
+        {
+            var copies = new List<(int Row, int Column, Cell Cell)>();
+            foreach (Range cell in this)
+            {
+                copies.Add((target.Row + cell.Row - Row, target.Column + cell.Column - Column, Worksheet.CellAt(cell.Row, cell.Column, false)));
+            }
+
+            foreach (var (row, column, source) in copies)
+            {
+                var cell = target.Worksheet.CellAt(row, column, true);
+                cell.Value = source?.Value;
+                if (all)
+                {
+                    cell.Formula = source?.Formula;
+                    cell.NumberFormat = source?.NumberFormat ?? "General";
+                    cell.Bold = source?.Bold ?? false;
+                    cell.HorizontalAlignment = source?.HorizontalAlignment;
+                    cell.VerticalAlignment = source?.VerticalAlignment;
+                }
+                else
+                {
+                    cell.Formula = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Deletes the cells: those below move up (xlShiftUp) or those to the right move left (xlShiftToLeft).
+        /// </summary>
+        public void Delete(object Shift = null)
+        {
+            bool up = !(Shift is XlDeleteShiftDirection direction) || direction == XlDeleteShiftDirection.xlShiftUp;
+            Clear();
+            var moved = Worksheet.Cells_.Where(k => up
+                    ? k.Key.Row >= Row + _rows && k.Key.Column >= Column && k.Key.Column < Column + _columns
+                    : k.Key.Column >= Column + _columns && k.Key.Row >= Row && k.Key.Row < Row + _rows)
+                .ToList();
+            foreach (var pair in moved)
+            {
+                Worksheet.Cells_.Remove(pair.Key);
+            }
+
+            foreach (var pair in moved)
+            {
+                Worksheet.Cells_[up ? (pair.Key.Row - _rows, pair.Key.Column) : (pair.Key.Row, pair.Key.Column - _columns)] = pair.Value;
+            }
+        }
+
+        private List<Range> _areas;
+
+        /// <summary>
+        /// The blocks of cells the range is made of: itself, or each cell that SpecialCells found.
+        /// </summary>
+        public IEnumerable Areas => _areas ?? new List<Range> { this };
+
+        /// <summary>
+        /// The cells of the range that hold constants (of the kinds Value names: 1 numbers, 2 text, 4 logical values) or
+        /// formulas; no cell carries data validation here. As the host does, it throws when no cell is found.
+        /// </summary>
+        public Range SpecialCells(XlCellType Type, object Value = null)
+        {
+            int kinds = Value == null || Value == System.Type.Missing ? 23 : Convert.ToInt32(Value);
+            bool Kind(object value) => value is string ? (kinds & 2) != 0 : value is bool ? (kinds & 4) != 0 : (kinds & 1) != 0;
+            var found = Worksheet.Cells_
+                .Where(k => k.Key.Row >= Row && k.Key.Row < Row + _rows && k.Key.Column >= Column && k.Key.Column < Column + _columns)
+                .Where(k => Type == XlCellType.xlCellTypeFormulas ? k.Value.Formula != null
+                    : Type == XlCellType.xlCellTypeConstants && k.Value.Formula == null && k.Value.Value != null && Kind(k.Value.Value))
+                .OrderBy(k => k.Key.Row).ThenBy(k => k.Key.Column)
+                .Select(k => new Range(Worksheet, k.Key.Row, k.Key.Column, 1, 1))
+                .ToList();
+            if (found.Count == 0)
+            {
+                throw new System.Runtime.InteropServices.COMException("No cells were found.", -2146827284);
+            }
+
+            return new Range(Worksheet, found[0].Row, found[0].Column, 1, 1) { _areas = found };
         }
     }
 
@@ -633,5 +1079,137 @@ namespace Microsoft.Office.Interop.Excel
         xlHAlignCenter = -4108,
         xlHAlignLeft = -4131,
         xlHAlignRight = -4152,
+    }
+
+    public enum XlSheetVisibility
+    {
+        xlSheetVisible = -1,
+        xlSheetHidden = 0,
+        xlSheetVeryHidden = 2,
+    }
+
+    /// <summary>
+    /// The comment (note) of a cell.
+    /// </summary>
+    public class Comment
+    {
+        private string _text;
+
+        internal Comment(Range parent, string text)
+        {
+            Parent = parent;
+            _text = text;
+        }
+
+        public Range Parent { get; }
+
+        /// <summary>
+        /// The comment's text; with Text given, it replaces the text from Start on (or is inserted there when Overwrite is false).
+        /// </summary>
+        public string Text(object Text = null, object Start = null, object Overwrite = null)
+        {
+            if (Text is string text)
+            {
+                int start = Start == null || Start == Type.Missing ? 0 : Math.Min(Convert.ToInt32(Start) - 1, _text.Length);
+                _text = Overwrite is bool overwrite && !overwrite ? _text.Insert(start, text) : _text.Substring(0, start) + text;
+            }
+
+            return _text;
+        }
+
+        public void Delete() => Parent.Worksheet.CellAt(Parent.Row, Parent.Column, false).Comment = null;
+    }
+
+    /// <summary>
+    /// The font of a range: whether it is bold.
+    /// </summary>
+    public class Font
+    {
+        private readonly Range _range;
+
+        internal Font(Range range)
+        {
+            _range = range;
+        }
+
+        public object Bold
+        {
+            get => _range.Worksheet.CellAt(_range.Row, _range.Column, false)?.Bold ?? false;
+            set
+            {
+                foreach (Range cell in _range)
+                {
+                    _range.Worksheet.CellAt(cell.Row, cell.Column, true).Bold = Convert.ToBoolean(value);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// A sheet's tab: its colour.
+    /// </summary>
+    public class Tab
+    {
+        public object Color { get; set; }
+    }
+
+    public enum XlSaveAsAccessMode
+    {
+        xlNoChange = 1,
+        xlShared = 2,
+        xlExclusive = 3,
+    }
+
+    public enum XlPasteType
+    {
+        xlPasteAll = -4104,
+        xlPasteValues = -4163,
+    }
+
+    public enum XlPasteSpecialOperation
+    {
+        xlPasteSpecialOperationNone = -4142,
+    }
+
+    public enum XlVAlign
+    {
+        xlVAlignBottom = -4107,
+        xlVAlignCenter = -4108,
+        xlVAlignTop = -4160,
+    }
+
+    public enum XlSheetType
+    {
+        xlWorksheet = -4167,
+    }
+
+    public enum XlCellType
+    {
+        xlCellTypeConstants = 2,
+        xlCellTypeFormulas = -4123,
+        xlCellTypeAllValidation = -4174,
+    }
+
+    public enum XlSpecialCellsValue
+    {
+        xlNumbers = 1,
+        xlTextValues = 2,
+        xlLogical = 4,
+        xlErrors = 16,
+    }
+
+    public class Protection
+    {
+        public bool AllowFormattingCells { get; internal set; }
+        public bool AllowFormattingColumns { get; internal set; }
+        public bool AllowFormattingRows { get; internal set; }
+        public bool AllowInsertingColumns { get; internal set; }
+        public bool AllowInsertingRows { get; internal set; }
+        public bool AllowInsertingHyperlinks { get; internal set; }
+        public bool AllowDeletingColumns { get; internal set; }
+        public bool AllowDeletingRows { get; internal set; }
+        public bool AllowSorting { get; internal set; }
+        public bool AllowFiltering { get; internal set; }
+        public bool AllowUsingPivotTables { get; internal set; }
     }
 }
