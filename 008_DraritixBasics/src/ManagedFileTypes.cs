@@ -6,6 +6,6 @@ namespace Draritix.Basics
     /// </summary>
     public enum ManagedFileTypes
     {
-        ExternalApiCalls, HttpOutput, IncrementalTableFiles, Log, DataCacheFacts, FileTransfers, Exports, Other, InputAsynchronous, Local, TemporaryFile, TemporarySecondary
+        ExternalApiCalls, HttpOutput, IncrementalTableFiles, Log, DataCacheFacts, FileTransfers, Exports, Other, InputAsynchronous, Local, TemporaryFile, TemporarySecondary, Content
     }
 }

@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using Draritix.Basics;
 using Draritix.Configuration;
 using Draritix.Data;
 using Draritix.Producer.Data;
@@ -9,6 +11,7 @@ using Draritix.Producer.Windows.Forms;
 using Draritix.Producer.QueryTool.Properties;
 
 using Microsoft.VisualBasic.Devices;
+using Application = System.Windows.Forms.Application;
 
 namespace Draritix.Producer.QueryTool
 {
@@ -22,16 +25,36 @@ namespace Draritix.Producer.QueryTool
         /// The main entry point for the application.
         /// </summary>
         [STAThread]
-        static void Main()
+        static void Main(string[] args)
         {
+            GlobalState owner = GlobalState.FromBootState();
+            ExecutionOptions executionOptions =
+                ProducerExecutionOptions.GetExecutionOptions(owner, null, Assembly.GetExecutingAssembly(), true, nameof(Main));
+
+            // The command line comes first: a null result has shown the usage (asked for, or for an unknown option) and
+            // ends the run with its exit code. The statements of /execute= or /script= wait for the query window.
+            ParsedCommandLine handled =
+                StartupCommandLine.Handle(owner, executionOptions, args, CommandLineOptions.PRODUCT_NAME, out int exitCode,
+                                          CommandLineOptions.ProductOptions, CommandLineOptions.Remarks, CommandLineOptions.Examples);
+
+            if (handled == null)
+            {
+                Environment.ExitCode = exitCode;
+                return;
+            }
+
+            CommandLineOptions options = CommandLineOptions.From(owner, executionOptions, handled);
+
+            StartupWork.Set(options.GetStatements(owner, executionOptions), options.ExitAfterExecute);
+
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
             // Runs before any other work so that start-up code can benefit from the JIT profile.
-            Utility.Current.ConfigureMultiCoreJIT();
+            WindowsUIHelper.ConfigureMultiCoreJIT(owner, executionOptions);
             // Translations are needed early, because the discovery dialog and error handling below
             // use translated texts.
-            Utility.Current.CreateAndLoadTranslations();
+            Utility.Current.CreateAndLoadTranslations(owner, executionOptions);
 
             // A failure to read the settings file is reported but does not stop start-up;
             // discovery below can still supply connections.
@@ -54,9 +77,9 @@ namespace Draritix.Producer.QueryTool
                 var keyboard = new Keyboard();
                 // Holding Ctrl at start-up, or having no connections configured, opens discovery.
                 // Cancelling it ends the application before any login is attempted.
-                if (keyboard.CtrlKeyDown || DataContextProvider.Current.Connections.Count == 0)
+                if (keyboard.CtrlKeyDown || DataContext.Current.GetConnectionManager(owner, executionOptions).DefinedDatabases?.NumberOfDefinedDatabases == 0)
                 {
-                    if (!Utility.Current.OpenAutoDiscoveryDialog())
+                    if (!Utility.Current.OpenAutoDiscoveryDialog(owner, executionOptions, !keyboard.CtrlKeyDown, keyboard.CtrlKeyDown))
                     {
                         return;
                     }
@@ -72,70 +95,72 @@ namespace Draritix.Producer.QueryTool
                 // The handler is attached before CheckConnection so that it is in place when the
                 // connection manager performs the delayed login. Returning false reports a failed
                 // login to the connection manager.
-                DataContext
-                    .Current
-                    .ConnectionManager
-                    .DelayedLogin += (sender1, e1) =>
+                var connectionManager = DataContext.Current.GetConnectionManager(owner, executionOptions);
+
+                connectionManager
+                    .DelayedLogOn += (sender1, e1) =>
                                     {
                                         try
                                         {
                                             // Administration registration.
-                                            var user = Utility.Current.UserName; 
+                                            var user = e1.CredentialsContainer?.FirstOrDefault().Value?.UserLogOnCode;
                                             
                                             // Built from the full host name and the local time to
                                             // the second, for example
                                             // "IQ-host.domain-20240131142501".
-                                            var sessionIdentifier = String.Format("IQ-{0}-{1}", Utility.Current.FullHostName, DateTime.Now.ToString("yyyyMMddHHmmss"));
+                                            var sessionIdentifier = String.Format("IQ-{0}-{1}", ApplicationHelper.FullHostName, DateTime.Now.ToString("yyyyMMddHHmmss"));
 
-                                            var connectionWithLogin = DataContextProvider.Current.ActiveConnection;
+                                            var ipAddress = BaseSystemHelper.GetIpV6AddressDeviceInternal(e1.Owner, e1.ExecutionOptions, connectionManager);
 
                                             var startDateTime = DateTime.Now;
-                                            DataContextProvider.Current.FireEvent(EventType.System, DataContext.Current.Translations.fenladex_logging_on);
-                                            Trace.WriteLine(String.Format("Connect using restricted login as {0} from IP {1}.", user, Utility.Current.IpAddress));
+                                            connectionManager.FireEvent(e1.Owner, e1.ExecutionOptions, "itgenapp021", EventType.StatusReport, null, DataContext.Current.Translations.fenladex_logging_on);
+                                            Trace.WriteLine(String.Format("Connect using restricted login as {0} from IP {1}.", user, ipAddress));
 
                                             // The restricted login must come first, because the
                                             // logon checks, licence check and user lookup below
                                             // all run against this session.
-                                            DataContext.Current.ActionProcedures.RestrictedAccessLogin(Utility.Current.ApplicationNameVersion,
+                                            DataContext.Current.ActionProcedures.RestrictedAccessLogOn(e1.Owner, e1.ExecutionOptions,
+                                                                                                       ApplicationHelper.GetApplicationNameVersion(owner, executionOptions),
                                                                                                        "Login",
                                                                                                        user,
-                                                                                                       Utility.Current.DecryptPassword(Utility.Current.Password),
+                                                                                                       e1.CredentialsContainer?.FirstOrDefault().Value?.Password,
                                                                                                        "Login",
-                                                                                                       Utility.Current.IpAddress,
-                                                                                                       Utility.Current.FullHostName,
+                                                                                                       ipAddress,
+                                                                                                       ApplicationHelper.FullHostName,
                                                                                                        "N/A",
                                                                                                        sessionIdentifier,
-                                                                                                       Utility.Current.UsedSettingsFileName,
-                                                                                                       UtilityBase.Current.AutoConnect,
+                                                                                                       UserSettings.GetAutoLogOn(owner, executionOptions),
                                                                                                        null,
                                                                                                        Utility.Current.ApplicationName,
-                                                                                                       Utility.Current.CurrentVersion);
+                                                                                                       Draritix.Basics.Application.GetApplicationVersion(owner, executionOptions),
+                                                                                                       Environment.UserName);
                                             // The same timing pattern repeats for each step: take
                                             // the start time, raise a status event, run the step,
                                             // then trace the elapsed milliseconds.
                                             Trace.WriteLine(String.Format("Action {0} took {1:N0} ms.", "Restricted logon", (DateTime.Now - startDateTime).TotalMilliseconds));
 
                                             startDateTime = DateTime.Now;
-                                            DataContextProvider.Current.FireEvent(EventType.System, DataContext.Current.Translations.fenladex_checking_compatibility);
+                                            connectionManager.FireEvent(e1.Owner, e1.ExecutionOptions, "itgenapp019", EventType.StatusReport, null, DataContext.Current.Translations.fenladex_check_compatibility_dot);
                                             DataContext
                                                 .Current
                                                 .ActionProcedures
                                                 .ExecuteLogonChecks(
+                                                    e1.Owner, e1.ExecutionOptions,
                                                     "fenladex_querytool", 
-                                                    Utility.Current.UsedSettingsFileName,
+                                                    connectionManager.GetDatabaseFullName(e1.Owner, e1.ExecutionOptions),
                                                     Utility.Current.ConnectionName, 
                                                     null, 
-                                                    Utility.Current.UserNameWithDomain,
-                                                    Utility.Current.FullHostName,
-                                                    UtilityBase.Current.CurrentVersion,
+                                                    ApplicationHelper.UserLogonCodeWithDomain,
+                                                    ApplicationHelper.FullHostName,
+                                                    Draritix.Basics.Application.GetApplicationVersion(owner, executionOptions),
                                                     "Login",
-                                                    Utility.Current.IpAddress,
-                                                    Utility.Current.IpAddressExternal);
+                                                    ipAddress,
+                                                    null);
 
                                             Trace.WriteLine(String.Format("Action {0} took {1:N0} ms.", "Executing logon checks", (DateTime.Now - startDateTime).TotalMilliseconds));
 
                                             startDateTime = DateTime.Now;
-                                            DataContextProvider.Current.FireEvent(EventType.System, DataContext.Current.Translations.fenladex_checking_license);
+                                            connectionManager.FireEvent(e1.Owner, e1.ExecutionOptions, "itgenapp018", EventType.StatusReport, null, DataContext.Current.Translations.fenladex_check_license_dot);
                                             Utility.Current.CheckLicense();
                                             Trace.WriteLine(String.Format("Action {0} took {1:N0} ms.", "Checking license", (DateTime.Now - startDateTime).TotalMilliseconds));
 
@@ -143,15 +168,14 @@ namespace Draritix.Producer.QueryTool
                                             // have passed, so profile, language and privileges
                                             // load only for an accepted login.
                                             Utility.Current.SetCurrentUser();
-
-                                            return true;
                                         }
                                         catch (Exception exception)
                                         {
                                             // Any failing step in the chain stops the remaining
                                             // steps and reports the login as failed.
+                                            // The error of the step stands for the failed login.
                                             Utility.Current.HandleUnexpectedException(exception);
-                                            return false;
+                                            throw;
                                         }
                                     };
 
@@ -164,7 +188,7 @@ namespace Draritix.Producer.QueryTool
 
                     // Settings are saved only after the window has closed, and only when a
                     // connection was made.
-                    Utility.Current.SaveApplicationSettings();
+                    Utility.Current.SaveApplicationSettings(owner, executionOptions, true);
                 }
             }
             catch(Exception exception)

@@ -11,13 +11,14 @@ using Draritix.Producer.Windows.Forms;
 using Draritix.Producer.QueryTool.Properties;
 
 using Microsoft.VisualBasic.Devices;
+using ValidationException = Draritix.Basics.ValidationException;
 
 namespace Draritix.Producer.QueryTool
 {
     /// <summary>
     /// Coordinates sessions and other general functions for the IQ form.
     /// </summary>
-    public class Utility : UtilityBase
+    public partial class Utility : UtilityBase
     {
         /// <summary>
         /// Nothing shown here sets this to true, so SetCurrentUser always runs its body.
@@ -44,7 +45,7 @@ namespace Draritix.Producer.QueryTool
             {
                 if (UtilityBase.Current == null)
                 {
-                    UtilityBase.Current = new Utility();
+                    SetCurrent(owner, executionOptions, new Utility());
                 }
 
                 return UtilityBase.Current as Utility;
@@ -166,7 +167,7 @@ namespace Draritix.Producer.QueryTool
             try
             {
                 DataContext.Current.ActionProcedures.CheckLicense(
-                    "USE QUERY TOOL",
+                    owner, executionOptions, "USE QUERY TOOL",
                     "fenladex_tables_v");
 
                 // Invalidate has an empty body in this class.
@@ -270,10 +271,10 @@ namespace Draritix.Producer.QueryTool
                 // password and a non-empty connection name. Without silent, it also needs
                 // AutoConnect, no Ctrl key held, and no forced reconnect. Otherwise the connect
                 // dialog is shown.
-                if (((Current.AutoConnect && !keyboard.CtrlKeyDown && !forceReconnect) ||
+                if (((UserSettings.GetAutoLogOn(owner, executionOptions) && !keyboard.CtrlKeyDown && !forceReconnect) ||
                     silent) &&
-                    !String.IsNullOrEmpty(Current.UserName) &&
-                    Current.Password != null &&
+                    !String.IsNullOrEmpty(DataContextProvider.Current.Username) &&
+                    DataContextProvider.Current.Password != null &&
                     !String.IsNullOrEmpty(Current.ConnectionName))
                 {
                     try
@@ -282,9 +283,7 @@ namespace Draritix.Producer.QueryTool
                         // connection may be made.
                         Current.AllowConnect = true;
 
-                        Current.LoadDatabaseConnections(Current.Connections);
-
-                        Current.OpenConnection(Current.UserName, Current.DecryptPassword(Current.Password));
+                        Current.IsConnected = Current.CheckConnection(owner, executionOptions, forceReconnect, true);
 
                         // If the automatic connect fails, or throws, the user gets the connect
                         // dialog as a fallback.
@@ -344,7 +343,7 @@ namespace Draritix.Producer.QueryTool
 
             Current.Invalidate();
 
-            DataContext.Current.ConnectionManager.Disconnect();
+            DataContext.Current.ConnectionManager.Close(owner, executionOptions);
         }
 
 
@@ -385,7 +384,7 @@ namespace Draritix.Producer.QueryTool
             if (!failedInitialize)
             {
                 // The logon code returned by the server replaces the locally entered user name.
-                var userName = Current.UserName = DataContext.Current.ActionProcedures.GetCurrentUserLogonCode();
+                var userName = DataContextProvider.Current.Username = DataContext.Current.ActionProcedures.GetCurrentUserLogonCode(owner, executionOptions);
 
                 if (!String.IsNullOrEmpty(userName))
                 {
@@ -402,7 +401,7 @@ namespace Draritix.Producer.QueryTool
                     userPreferences = DataContext
                                         .Current
                                         .FenladexContextSettingsVFactory
-                                        .FetchSingle();
+                                        .FetchSingle(owner, executionOptions, new QueryObject());
 
                     if (userPreferences == null)
                     {
@@ -410,15 +409,14 @@ namespace Draritix.Producer.QueryTool
                     }
 
                     // The stored language drives which translation file and help file are chosen.
-                    Current.LastLanguage = userPreferences.lge_code;
+                    UserSettings.LastLanguage = userPreferences.lge_code;
                 }
 
                 // Runs even when no user name was returned; the translation file then follows the
                 // previous LastLanguage.
-                DataContext.Current.LoadTranslations(Current.GetTranslationFileName());
-                DataContext.Current.RefreshTranslations();
+                Current.RefreshTranslations(owner, executionOptions);
 
-                Current.SetUserPrivileges();
+                Current.SetUserPrivileges(owner, executionOptions);
             }
         }
         public override string VstoApplicationName
@@ -448,7 +446,7 @@ namespace Draritix.Producer.QueryTool
             // executable's folder, then the folder of the exe configuration file. The first
             // existing file wins.
             var location = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-            var applicationDataDirectory = UtilityBase.Current.ApplicationDataDirectory;
+            var applicationDataDirectory = FileLocations.GetApplicationDataDirectory(owner, executionOptions);
 
             var localSettingsPath =
                 System.IO.Path.GetDirectoryName(
@@ -460,7 +458,7 @@ namespace Draritix.Producer.QueryTool
 
             // Only "nl" has its own help file; every other language, including null, falls back to
             // the English file.
-            switch (UtilityBase.Current.LastLanguage)
+            switch (UserSettings.LastLanguage)
             {
                 case "nl":
                     {

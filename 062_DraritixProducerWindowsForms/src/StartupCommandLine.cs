@@ -36,8 +36,10 @@ public static class StartupCommandLine
       var parsedarguments = ParsedCommandLine.Parse(arguments, optionDefinitions);
 
       // Usage is handled before Apply, so asking for help applies no acceptance or trace settings.
-      if (parsedarguments.GetUsageRequested(owner, executionOptions))
+      // An option that is not known shows the usage too, and ends the run as a failure.
+      if (parsedarguments.GetUsageRequested(owner, executionOptions) || parsedarguments.Unrecognised.Count > 0)
       {
+        exitCode = parsedarguments.Unrecognised.Count > 0 ? 6 : 0;
         var fullRemarks = new List<string>
                           {
                             TranslationsManual.Untranslated("fenladex_studio_option_syntax", "An option may also be written as -name or --name, and its value may follow a colon instead of an equals sign. A value holding spaces is put between double quotes, together with the name of the option."),

@@ -417,5 +417,53 @@ namespace Draritix.Producer.Windows.Forms
     /// The central settings directory of the installation (its configuration folder).
     /// </summary>
     public string DraritixCentralSettingsDirectory => Helpers.Environment.GetConfigurationFolder(owner, executionOptions);
+  
+
+    // The members that the older hosts (057's and 060's utilities) override under their older names.
+
+    /// <summary>
+    /// Whether a connection may be made on the connection settings.
+    /// </summary>
+    public virtual bool AllowConnect { get; set; }
+
+    /// <summary>
+    /// Whether the program has connected in this session.
+    /// </summary>
+    public virtual bool HasConnectedBefore { get; set; }
+
+    /// <summary>
+    /// The program's logo, as the medium logo.
+    /// </summary>
+    public virtual System.Drawing.Bitmap ApplicationLogo => GetApplicationLogoMedium(owner, executionOptions);
+
+    /// <summary>
+    /// The program's name in the system's texts.
+    /// </summary>
+    public virtual string ApplicationSystemName => ApplicationName;
+
+    public virtual string ApplicationSystemNamePostfix => ApplicationHelper.ApplicationSystemNamePostfix;
+
+    public virtual string ApplicationCopyrightText => ApplicationHelper.GetApplicationCopyrightText(owner, executionOptions);
+
+    /// <summary>
+    /// The program's internal name: the name of its assembly.
+    /// </summary>
+    public virtual string InternalName => System.Reflection.Assembly.GetEntryAssembly()?.GetName().Name;
+
+    /// <summary>
+    /// Shows the log-on dialog for the last used database; true when the user has logged on.
+    /// </summary>
+    public virtual bool ShowConnectDialog()
+    {
+      return ShowLogOnDialog(owner, executionOptions, Draritix.Producer.UserSettings.GetLastUsedDatabaseFullName(owner, executionOptions), null);
+    }
+
+    /// <summary>
+    /// The program's help file; null where it has none (OpenHelp opens the web site's pages).
+    /// </summary>
+    public virtual string GetHelpFileLocationProducer()
+    {
+      return null;
+    }
   }
 }

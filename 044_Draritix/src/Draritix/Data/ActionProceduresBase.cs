@@ -481,6 +481,27 @@ namespace Draritix.Data
             ExecuteAction(owner, executionOptions, nameof(RestrictedAccessLogOn), null, parameters);
         }
 
+        /// <summary>
+        /// Runs the repository's log on checks of a function (privilege, settings, connection and client): the providers
+        /// answer the action by its name; a refused check raises its error.
+        /// </summary>
+        public virtual void ExecuteLogonChecks(GlobalState owner, ExecutionOptions executionOptions, string function, string settings, string connection, string context, string p_gui_os_user, string p_gui_machine, string p_gui_module, string p_gui_action, IPAddress p_gui_ip_address_internal, IPAddress p_gui_ip_address_external)
+        {
+            ParameterList parameters = new ParameterList();
+            parameters.Add(owner, executionOptions, new Parameter("p_function", function));
+            parameters.Add(owner, executionOptions, new Parameter("p_settings", settings));
+            parameters.Add(owner, executionOptions, new Parameter("p_connection", connection));
+            parameters.Add(owner, executionOptions, new Parameter("p_context", context));
+            parameters.Add(owner, executionOptions, new Parameter("p_gui_os_user", p_gui_os_user));
+            parameters.Add(owner, executionOptions, new Parameter("p_gui_machine", p_gui_machine));
+            parameters.Add(owner, executionOptions, new Parameter("p_gui_module", p_gui_module));
+            parameters.Add(owner, executionOptions, new Parameter("p_gui_action", p_gui_action));
+            parameters.Add(owner, executionOptions, new Parameter("p_gui_ip_address_internal", p_gui_ip_address_internal?.ToString()));
+            parameters.Add(owner, executionOptions, new Parameter("p_gui_ip_address_external", p_gui_ip_address_external?.ToString()));
+
+            ExecuteAction(owner, executionOptions, nameof(ExecuteLogonChecks), null, parameters);
+        }
+
         #endregion Specified custom actions
 
         /// <summary>
