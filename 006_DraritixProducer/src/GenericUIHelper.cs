@@ -315,4 +315,13 @@ public static class GenericUIHelper
 
         return string.IsNullOrEmpty(label) ? title : StringifyFormat.FormatSafe("{0} - {1}", title, label);
     }
+
+    /// <summary>
+    /// Ends the program when its start failed (the WPF programs' starts, after their errors are shown): exits to the
+    /// environment with the exit code, through the connection manager of the data context when there is one.
+    /// </summary>
+    public static void HardExitApplicationBoot(GlobalState owner, ExecutionOptions executionOptions, int exitCode, Exception exception = null, bool isHeadlessUserInterface = false)
+    {
+        BaseSystemHelper.Exit(owner, executionOptions, exitCode, exception, isHeadlessUserInterface, Draritix.Data.DataContextBase.GetCurrentNullable(owner, executionOptions)?.GetConnectionManager(owner, executionOptions));
+    }
 }

@@ -46,6 +46,12 @@ namespace Draritix.Producer.DataLoader
     private const int cnAutoRefreshInterval = 2000;
     private const int cnShutdownPollInterval = 100;
 
+    /// <summary>
+    /// The work items queued on the thread pool: .NET Framework (net48, which 062's screens need) does not count them, so
+    /// the exit waits on the busy workers and I/O threads alone.
+    /// </summary>
+    private static long PendingWorkItemCount => 0;
+
     private bool _contentLoaded;
 
     /// <summary>
@@ -298,7 +304,7 @@ namespace Draritix.Producer.DataLoader
 
                                         if (!((UtilityBaseCore)Utility.Current).CheckCompatibility(e.Owner, e.ExecutionOptions))
                                         {
-                                          return false;
+                                          return;
                                         }
 
                                         double durCheckCompatibility = (DateTime.UtcNow - utcBeforeCheckCompatibility).TotalMilliseconds;
@@ -325,13 +331,13 @@ namespace Draritix.Producer.DataLoader
 
                                         DraritixTrace.WriteLine(owner, executionOptions, $"Action 'Configure user' took {durConfigureUser:F0} ms.", "itgenapp084");
 
-                                        return true;
+                                        return;
                                       }
                                       catch (Exception logOnException)
                                       {
                                         ApplicationErrorHelper.HandleUnexpectedException(e.Owner, e.ExecutionOptions, null, logOnException, false, null, true);
 
-                                        return false;
+                                        return;
                                       }
                                     };
 
@@ -344,9 +350,9 @@ namespace Draritix.Producer.DataLoader
           ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, exceptionApplicationNameNotAuthorized, false, null, true);
 
           DraritixTrace.WriteLine(owner, executionOptions, $"Exit application with exit code 1.", "itgenapp115", loggingLevel: LoggingLevel.Error);
-          GenericUIHelper.UserInteraction.HardExitApplication(owner, executionOptions, "itgenapp001", "Application not authorized", 7);
+          GenericUIHelper.UserInteraction.HardExitApplication(owner, executionOptions, "itgenapp001", "Application not authorized", 7, null);
         }
-        else if (!LicenseUtility.IsModuleLicensed(owner, executionOptions, "ProdObtaRelLoader"))
+        else if (!Draritix.Basics.LicenseUtility.IsModuleLicensed(owner, executionOptions, "ProdObtaRelLoader"))
         {
           Exception exceptionApplicationNameNotAuthorized
             = new DraritixLicenceException(owner, executionOptions, "itgenlic641",
@@ -355,7 +361,7 @@ namespace Draritix.Producer.DataLoader
           ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, exceptionApplicationNameNotAuthorized, false, null, true);
 
           DraritixTrace.WriteLine(owner, executionOptions, $"Exit application with exit code 1.", "itgenapp085", loggingLevel: LoggingLevel.Error);
-          GenericUIHelper.UserInteraction.HardExitApplication(owner, executionOptions, "itgenapp001", "Application not authorized", 7);
+          GenericUIHelper.UserInteraction.HardExitApplication(owner, executionOptions, "itgenapp001", "Application not authorized", 7, null);
         }
         else
         {
@@ -375,7 +381,7 @@ namespace Draritix.Producer.DataLoader
             int nExitCodeNoConnection = 0;
 
             DraritixTrace.WriteLine(owner, executionOptions, $"Connection not established. Exit application with exit code {nExitCodeNoConnection}.", "itgenapp087");
-            GenericUIHelper.UserInteraction.HardExitApplication(owner, executionOptions, "itgenapp003", "Could not log in", nExitCodeNoConnection);
+            GenericUIHelper.UserInteraction.HardExitApplication(owner, executionOptions, "itgenapp003", "Could not log in", nExitCodeNoConnection, null);
           }
         }
       }
@@ -420,7 +426,7 @@ namespace Draritix.Producer.DataLoader
           if (bworkers == 0
               && bioworkers == 0
 
-              && ThreadPool.PendingWorkItemCount == 0)
+              && PendingWorkItemCount == 0)
           {
             break;
           }
@@ -429,7 +435,7 @@ namespace Draritix.Producer.DataLoader
 
           if (nMillisecondsDurationToHere >= cnAutoRefreshInterval)
           {
-            DraritixTrace.WriteLine(owner, executionOptions, $"After the main window closed, {bworkers:N0} thread-pool workers, {bioworkers:N0} I/O completion threads and {ThreadPool.PendingWorkItemCount:N0} queued work items were still busy {nMillisecondsDurationToHere:N0} ms after the shutdown was requested. Continue with the exit; the remainder of the budget belongs to the registration of the run.", "itgendlr005", loggingLevel: LoggingLevel.Warning, durationInMs: nMillisecondsDurationToHere);
+            DraritixTrace.WriteLine(owner, executionOptions, $"After the main window closed, {bworkers:N0} thread-pool workers, {bioworkers:N0} I/O completion threads and {PendingWorkItemCount:N0} queued work items were still busy {nMillisecondsDurationToHere:N0} ms after the shutdown was requested. Continue with the exit; the remainder of the budget belongs to the registration of the run.", "itgendlr005", loggingLevel: LoggingLevel.Warning, durationMs: nMillisecondsDurationToHere);
 
             break;
           }
@@ -448,10 +454,9 @@ namespace Draritix.Producer.DataLoader
 
       int nMaximumMillisecondsLeft = 5000 - nMillisecondsDurationToHere;
 
-      BaseSystemHelper.Exit(owner, executionOptions, exitCode,
+      BaseSystemHelper.Exit<Exception>(owner, executionOptions, exitCode, null, null,
                             connectionManager: (IBasicProviderManager)DataContext.GetCurrentNullable(owner, executionOptions)?
-                                                                     .GetConnectionManager(owner, executionOptions),
-                            nMillisecondsMaximum: nMaximumMillisecondsLeft);
+                                                                     .GetConnectionManager(owner, executionOptions));
     }
 
     /// <summary>

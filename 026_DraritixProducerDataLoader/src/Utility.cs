@@ -15,7 +15,7 @@ namespace Draritix.Producer.DataLoader;
 /// <summary>
 /// The utility for Microsoft Excel integration with the producer libraries.
 /// </summary>
-public class Utility : UtilityBase
+public partial class Utility : UtilityBase
 {
     /// <summary>
     /// Is one time initialization done?
@@ -110,7 +110,7 @@ public class Utility : UtilityBase
                 owner,
                 executionOptions,
                 FenladexUsersVFields.Current.usr_logon_code,
-                CompareOperator.Equal,
+                CompareOperator.Equals,
                 userLogonCode);
 
             // Only usr_code and usr_name are requested, so other fields such as email, phone or
@@ -118,8 +118,7 @@ public class Utility : UtilityBase
             CurrentUser = DataContext.Current.FenladexUsersVFactory.FetchSingle(
                 owner,
                 executionOptions,
-                fenladexUsersVrqObj,
-                false);
+                fenladexUsersVrqObj);
 
             // Apparently the account is not yet known in the provider.
             //
@@ -146,7 +145,7 @@ public class Utility : UtilityBase
         {
             // With a null query, whichever single row the factory returns becomes the current
             // user. CurrentUser can stay null here, and the user getters then return null.
-            CurrentUser = DataContext.Current.FenladexUsersVFactory.FetchSingle(owner, executionOptions, null, false);
+            CurrentUser = DataContext.Current.FenladexUsersVFactory.FetchSingle(owner, executionOptions, null);
         }
 
         // Retrieve the settings.
@@ -159,7 +158,7 @@ public class Utility : UtilityBase
         var qo = new QueryObject(null, null, columnList, true);
 
         Settings = DataContext.Current.FenladexSettingsVFactory.FetchSingle(
-            owner, executionOptions, qo, false);
+            owner, executionOptions, qo);
 
         // Without a settings row the tool cannot decide on write interactions, so startup fails
         // hard rather than running with defaults.
@@ -257,8 +256,7 @@ public class Utility : UtilityBase
     private Utility(
         GlobalState owner,
         ExecutionOptions executionOptions)
-        : base(owner, executionOptions, executingAssembly,
-  new Draritix.Producer.Windows.Forms.UserInteraction(owner, executionOptions, GetMasterApplication()))
+        : base()
     {
     }
 
@@ -283,6 +281,8 @@ public class Utility : UtilityBase
                     if (!CurrentInitialized)
                     {
                         DraritixTrace.WriteLine(owner, executionOptions, "Initialize the utility of Data Loader.", "itgenuty911");
+                        // UtilityBase takes the user interaction that the program registered before it creates its utility.
+                        GenericUIHelper.UserInteraction = new Draritix.Producer.Windows.Forms.UserInteraction(owner, executionOptions, GetMasterApplication());
                         SetCurrent(owner, executionOptions,
                             new Utility(owner, executionOptions));
                         // The flag is set only after SetCurrent succeeds, so a failed construction
@@ -307,7 +307,7 @@ public class Utility : UtilityBase
                 ex is ValidationException validationException ? validationException.MessageCode : MessageCodes.itgendlr001,
                 Draritix.Basics.TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_init_error_msg"),
                 Draritix.Basics.TranslationsManual.GetTranslationOfKey(owner, executionOptions, "fenladex_init_error_hint"),
-                inner: ex);
+                innerException: ex);
         }
 
         // If the shared current utility is not of this class, callers get itgendlr004 instead of a
@@ -345,7 +345,7 @@ public class Utility : UtilityBase
     /// <summary>
     /// The logo for the application in small size.
     /// </summary>
-    public override Bitmap GetApplicationVariantLogoSmall(GlobalState owner, ExecutionOptions executionOptions, string ultimateProvider = null)
+    public Bitmap GetApplicationVariantLogoSmall(GlobalState owner, ExecutionOptions executionOptions, string ultimateProvider = null)
     {
         return WindowsUIHelper.GetDataLoaderVariantLogoSmall(owner, executionOptions, ultimateProvider);
     }
@@ -383,7 +383,7 @@ public class Utility : UtilityBase
     /// <summary>
     /// The logo for the application in large size.
     /// </summary>
-    public override Bitmap GetApplicationVariantLogoLarge(GlobalState owner, ExecutionOptions executionOptions, string ultimateProvider = null)
+    public Bitmap GetApplicationVariantLogoLarge(GlobalState owner, ExecutionOptions executionOptions, string ultimateProvider = null)
     {
         return WindowsUIHelper.GetDataLoaderVariantLogoLarge(owner, executionOptions, ultimateProvider);
     }
@@ -414,7 +414,7 @@ public class Utility : UtilityBase
     /// </summary>
     /// <param name="owner"></param>
     /// <param name="executionOptions"></param>
-    public override void ExecuteAfterInstallOrUpgradeActionsVsto(GlobalState owner, ExecutionOptions executionOptions)
+    public void ExecuteAfterInstallOrUpgradeActionsVsto(GlobalState owner, ExecutionOptions executionOptions)
     {
         // No Excel here.
     }
@@ -425,7 +425,7 @@ public class Utility : UtilityBase
         {
             ConnectionManager cm = DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-            string draretro = DraretroUtility.GetDraretro(owner, executionOptions);
+            string draretro = Draritix.Basics.DraretroUtility.GetDraretro(owner, executionOptions);
 
             string iuid = IuidUtility.GetIuid(owner, executionOptions, null, cm, draretro);
 
@@ -435,6 +435,7 @@ public class Utility : UtilityBase
                 owner, executionOptions,
                 "fenladex_data_loader",
                 cm.GetDatabaseFullName(owner, executionOptions),
+                null,
                 null,
                 ApplicationHelper.UserLogonCodeWithDomain,
                 ApplicationHelper.FullHostName,
@@ -591,7 +592,7 @@ public class Utility : UtilityBase
     /// <summary>
     /// The name of the product for the help file.
     /// </summary>
-    public override String HelpProductName
+    public String HelpProductName
     {
         get
         {
@@ -603,7 +604,7 @@ public class Utility : UtilityBase
     /// Get the help file with topics.
     /// </summary>
     /// <returns></returns>
-    public override string GetHelpFileLocationProducer(GlobalState owner, ExecutionOptions executionOptions)
+    public string GetHelpFileLocationProducer(GlobalState owner, ExecutionOptions executionOptions)
     {
         // Only the exact code "nl" selects the Dutch help file; any other value, including a
         // regional variant or null, gets the English file.

@@ -16,8 +16,14 @@ namespace Draritix.Producer.Windows.Forms;
 [SuppressMessage("ReSharper", "RedundantNameQualifier")]
 public abstract class DataLoaderViewModelBase
    : ViewModelBase,
-     IDisposable
+     IDisposable,
+     IViewModelHelper
 {
+   // The window's base (RibbonWindowBase) takes its model as IViewModelHelper and hands it the window's state.
+   GlobalState IViewModelHelper.Owner { get => Owner; set => Owner = value; }
+
+   ExecutionOptions IViewModelHelper.ExecutionOptions { get => ExecutionOptions; set => ExecutionOptions = value; }
+
    /// <summary>
    ///     The application icon property.
    /// </summary>

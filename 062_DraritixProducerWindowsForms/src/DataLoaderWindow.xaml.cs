@@ -49,7 +49,7 @@ public partial class DataLoaderWindow
    private bool ConnectionManager_StatusChange(object sender, StatusChangeEventArgs e)
    {
       if (e.EventType == EventType.LogOnSucceeded ||
-          e.EventType == EventType.ClosedDatabase)
+          e.EventType == EventType.Disconnected)
       {
          GlobalState owner = e.Owner;
          ExecutionOptions executionOptions = e.ExecutionOptions;
@@ -70,7 +70,7 @@ public partial class DataLoaderWindow
                         return;
                      }
 
-                     viewModel.RefreshConnectionLabel();
+                     viewModel.ForceConnectionLabelReset();
                      // Uses the owner and options from the event, not those of the window.
                      WpfPartitionHelper.LoadPartitions(
                         owner, executionOptions, viewModel,

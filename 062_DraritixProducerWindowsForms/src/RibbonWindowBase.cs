@@ -168,7 +168,7 @@ namespace Draritix.Producer.Windows.Forms
                 {
                     // MainWindow throws InvalidOperationException when read from a thread other
                     // than its dispatcher's; treated here as no main window.
-                    currentApplicationMainWindow = Application.Current?.MainWindow;
+                    currentApplicationMainWindow = System.Windows.Application.Current?.MainWindow;
                 }
                 catch (InvalidOperationException)
                 {

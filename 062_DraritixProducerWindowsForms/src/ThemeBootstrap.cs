@@ -95,7 +95,7 @@ namespace Draritix.Producer.Windows.Forms
                 // when no WPF application exists.
                 ApplyForms();
 
-                Application wpfApplication = Application.Current;
+                System.Windows.Application wpfApplication = System.Windows.Application.Current;
 
                 if (wpfApplication == null)
                 {
@@ -133,7 +133,7 @@ namespace Draritix.Producer.Windows.Forms
                 return;
             }
 
-            System.Windows.Forms.ToolStripManager.Renderer = new AppForms.DarkMenuRenderer();
+            System.Windows.Forms.ToolStripManager.Renderer = new OutlinedToolStripRenderer();
         }
 
 
@@ -377,7 +377,7 @@ namespace Draritix.Producer.Windows.Forms
         {
             try
             {
-                Application wpfApplication = Application.Current;
+                System.Windows.Application wpfApplication = System.Windows.Application.Current;
 
                 if (wpfApplication == null)
                 {

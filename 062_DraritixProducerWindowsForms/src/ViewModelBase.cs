@@ -92,12 +92,12 @@ namespace Draritix.Producer.Windows.Forms
         /// <summary>
         /// The state that the view model's work runs under.
         /// </summary>
-        protected Draritix.Basics.GlobalState Owner { get; private set; }
+        protected Draritix.Basics.GlobalState Owner { get; set; }
 
         /// <summary>
         /// The execution options that the view model's work runs under.
         /// </summary>
-        protected Draritix.Basics.ExecutionOptions ExecutionOptions { get; private set; }
+        protected Draritix.Basics.ExecutionOptions ExecutionOptions { get; set; }
 
         /// <summary>
         /// The state under the name that the view models' work uses.

@@ -168,7 +168,7 @@ namespace Draritix.Producer.Windows.Forms
 
                         if (overlayIconSource != null)
                         {
-                            providerIconSource = WindowsUIHelper.CreateOverlay(owner, executionOptions, providerIconSource, overlayIconSource);
+                            providerIconSource = WindowsUIHelper.CreateOverlay(owner, executionOptions, providerIconSource, overlayIconSource, false, null, null);
                         }
                     }
                 }
@@ -686,7 +686,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception ueex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex: ueex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ueex);
             }
         }
 
@@ -867,7 +867,7 @@ namespace Draritix.Producer.Windows.Forms
                             ApplicationErrorHelper.HandleUnexpectedException(
                                                                              owner,
                                                                              executionOptions,
-                                                                             ex: new ValidationException(
+                                                                             null, new ValidationException(
                                                                                                          owner,
                                                                                                          executionOptions,
                                                                                                          "itgenarn037",
@@ -884,20 +884,20 @@ namespace Draritix.Producer.Windows.Forms
 
                         if (partitionInfo != null)
                         {
-                            IDataActionResult setResult = partitionInfo.Provider.SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.ConnectRegular, partitionCodesToSet);
+                            ActionResultStatus setResult = partitionInfo.Provider.SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.SpecificList, partitionCodesToSet);
 
                             if (!setResult.IsSuccessState())
                             {
                                 ApplicationErrorHelper.HandleUnexpectedException(
                                                                                  owner,
                                                                                  executionOptions,
-                                                                                 ex: new DraritixSystemException(owner, executionOptions, "itgenwph002", "Changing the active partitions was not successful, but didn't return an exception either."));
+                                                                                 null, new DraritixSystemException(owner, executionOptions, "itgenwph002", "Changing the active partitions was not successful, but didn't return an exception either."));
                             }
                         }
                         else
                         {
                             DataContext.Current.GetConnectionManager(owner, executionOptions)
-                                       .SetSelectedPartitions(owner, executionOptions, SetPartitionMode.ConnectRegular, "itgenwph009", partitionCodesToSet);
+                                       .SetSelectedPartitions(owner, executionOptions, SetPartitionMode.SpecificList, "itgenwph009", partitionCodesToSet);
                         }
 
                         UtilityBase.Current.SaveSelectedPartitions(owner, executionOptions);
@@ -918,7 +918,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex: ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
     }

@@ -1,5 +1,5 @@
 // Compile-only stand-in for the Fluent.Ribbon library (WPF), which no registry serves: the window, commands, ribbon,
-// buttons and message box that the Authenticator calls, on the plain WPF controls. WPF does not run here.
+// buttons, menu items and message box that the Authenticator and the Data Loader call, on the plain WPF controls. WPF does not run here.
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -55,16 +55,25 @@ public class Button : System.Windows.Controls.Button, IHeaderedControl
     }
 }
 
-/// <summary>A button that opens a drop-down popup.</summary>
-public class DropDownButton : Button
+/// <summary>A button that opens a drop-down popup with its items (the ribbon's menus, the Data Loader's partition menu).</summary>
+public class DropDownButton : ItemsControl, IHeaderedControl
 {
+    public static readonly DependencyProperty HeaderProperty =
+        DependencyProperty.Register(nameof(Header), typeof(object), typeof(DropDownButton));
+
+    public object Header
+    {
+        get => GetValue(HeaderProperty);
+        set => SetValue(HeaderProperty, value);
+    }
+
     public Popup DropDownPopup { get; } = new Popup();
 
     public event EventHandler DropDownOpened;
 
-    protected override void OnClick()
+    protected override void OnMouseLeftButtonUp(System.Windows.Input.MouseButtonEventArgs e)
     {
-        base.OnClick();
+        base.OnMouseLeftButtonUp(e);
         DropDownPopup.IsOpen = true;
         DropDownOpened?.Invoke(this, EventArgs.Empty);
     }
@@ -75,4 +84,14 @@ public static class MessageBox
 {
     public static MessageBoxResult Show(string messageBoxText, string caption, MessageBoxButton button, MessageBoxImage icon) =>
         System.Windows.MessageBox.Show(messageBoxText, caption, button, icon);
+}
+
+/// <summary>A menu item of the ribbon's menus: the WPF menu item.</summary>
+public class MenuItem : System.Windows.Controls.MenuItem
+{
+}
+
+/// <summary>A separator between groups of menu items: the WPF separator.</summary>
+public class GroupSeparatorMenuItem : Separator
+{
 }

@@ -22,5 +22,6 @@ public class MessageCodes : Draritix.Producer.Windows.Forms.Messages.MessageCode
     public const string itgendlr005 = nameof(itgendlr005);
     public const string itgendlr006 = nameof(itgendlr006);
     public const string itgendlr007 = nameof(itgendlr007);
+    public const string itgendlr008 = nameof(itgendlr008);
 
 }

@@ -571,5 +571,21 @@ public partial class ConnectionManager
         return result.ToArray();
     }
 
+    /// <summary>
+    /// Selects the partitions to work in on every active provider that supports partitions.
+    /// </summary>
+    public void SetSelectedPartitions(GlobalState owner, ExecutionOptions executionOptions, SetPartitionMode setPartitionMode, string messageCode, string[] partitions)
+    {
+        var sqlExecutionStep = new SqlExecutionStep(owner, executionOptions, messageCode, null);
+
+        foreach (IDataProvider provider in GetActiveDataProvidersSortedByPreference(owner, executionOptions, sqlExecutionStep))
+        {
+            if (provider.SupportsPartitions)
+            {
+                provider.SetSelectedPartitions(owner, executionOptions, sqlExecutionStep, setPartitionMode, partitions);
+            }
+        }
+    }
+
     #endregion
 }

@@ -1,0 +1,57 @@
+using System.Runtime.InteropServices;
+
+using Draritix.Basics;
+using Draritix.Producer.Data;
+using Draritix.Producer.DataLoader.Messages;
+using Draritix.Producer.Windows.Forms;
+
+namespace Draritix.Producer.DataLoader;
+
+/// <summary>
+/// The members that 062's UtilityBase and 006's UtilityBaseCore leave to each host program, as the Data Loader gives them:
+/// it opens its own window and web addresses; the Studio, the Query Tool, the licence windows, the online assistance and
+/// the debug view are other programs' and are not available here.
+/// </summary>
+public partial class Utility
+{
+    /// <summary>
+    /// Opens the data loader's window, as the start does.
+    /// </summary>
+    public override void OpenDataLoader(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        new DataLoaderWindow(owner, executionOptions, new DataLoaderViewModel(owner, executionOptions)).ShowDialog();
+    }
+
+    public override void OpenStudio(GlobalState owner, ExecutionOptions executionOptions) => NotAvailable(owner, executionOptions);
+
+    public override void OpenQueryTool(GlobalState owner, ExecutionOptions executionOptions, bool newWindow = false) => NotAvailable(owner, executionOptions);
+
+    public override void ShowLicenseForm(GlobalState owner, ExecutionOptions executionOptions) => NotAvailable(owner, executionOptions);
+
+    public override void ShowServerLicenseForm(GlobalState owner, ExecutionOptions executionOptions) => NotAvailable(owner, executionOptions);
+
+    public override void RequestOnlineAssistance(GlobalState owner, ExecutionOptions executionOptions, string subject = null, string message = null) => NotAvailable(owner, executionOptions);
+
+    public override void SaveDebugViewOnPath(GlobalState owner, ExecutionOptions executionOptions, string targetPath) => NotAvailable(owner, executionOptions);
+
+    /// <summary>
+    /// The runtime's description of the operating system.
+    /// </summary>
+    public override string GetOsName(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return RuntimeInformation.OSDescription;
+    }
+
+    /// <summary>
+    /// Opens the web address in the browser.
+    /// </summary>
+    public override void OpenUrl(GlobalState owner, ExecutionOptions executionOptions, string url)
+    {
+        WindowsUIHelper.OpenUrl(owner, executionOptions, url);
+    }
+
+    private static void NotAvailable(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        throw new DraritixSystemException(owner, executionOptions, MessageCodes.itgendlr008, "Not available in the Data Loader.");
+    }
+}
