@@ -324,8 +324,7 @@ public partial class App
                                 new ValidationException(
                                 e.Owner, e.ExecutionOptions,
                                 "itgenapp013",
-                                DataContext.Current.Translations.fenladex_application_requires_rdbms_platform_oracle_rdbms,
-                                setDraritixExceptionData: false
+                                DataContext.Current.Translations.fenladex_application_requires_rdbms_platform_oracle_rdbms
                                 );
 
                             validationException.Data.AddOrKeepUntyped(owner, executionOptions,
@@ -382,7 +381,7 @@ public partial class App
                         double durationLogOn = (DateTime.UtcNow - appStart).TotalMilliseconds;
 
                         DraritixTrace.WriteLine(e.Owner, e.ExecutionOptions,
-                            @"Action '{0}' took {1:N0} ms.".FormatSafe("Restricted log on", durationLogOn), "itgenapp108", null, null, durationLogOn, loggingLevel: LoggingLevel.Debug);
+                            @"Action '{0}' took {1:N0} ms.".FormatSafe("Restricted log on", durationLogOn), "itgenapp108", durationMs: durationLogOn, loggingLevel: LoggingLevel.Debug);
 
                         DateTime appCheckCompatibility = DateTime.UtcNow;
 
@@ -398,14 +397,13 @@ public partial class App
                         double durationCheckCompatibility = (DateTime.UtcNow - appCheckCompatibility).TotalMilliseconds;
 
                         DraritixTrace.WriteLine(e.Owner, e.ExecutionOptions,
-                            @"Action '{0}' took {1:N0} ms.".FormatSafe("Check compatibility", durationCheckCompatibility), "itgenapp109", null, null, durationCheckCompatibility, loggingLevel: LoggingLevel.Debug);
+                            @"Action '{0}' took {1:N0} ms.".FormatSafe("Check compatibility", durationCheckCompatibility), "itgenapp109", durationMs: durationCheckCompatibility, loggingLevel: LoggingLevel.Debug);
 
                         // Returning false reports the log on as not completed without raising an
                         // error. The licence check and user setup are not attempted.
                         if (!compatible)
                         {
-                            return
-                                false;
+                            return;
                         }
 
                         DateTime appCheckLicense = DateTime.UtcNow;
@@ -421,7 +419,7 @@ public partial class App
                         double durationCheckLicense = (DateTime.UtcNow - appCheckLicense).TotalMilliseconds;
 
                         DraritixTrace.WriteLine(e.Owner, e.ExecutionOptions,
-                            $@"Action 'Check license' took {durationCheckLicense:N0} ms.", "itgenapp110", null, null, durationCheckLicense, loggingLevel: LoggingLevel.Debug);
+                            $@"Action 'Check license' took {durationCheckLicense:N0} ms.", "itgenapp110", durationMs: durationCheckLicense, loggingLevel: LoggingLevel.Debug);
 
                         DateTime appConfigureUser = DateTime.UtcNow;
 
@@ -436,15 +434,15 @@ public partial class App
                         double durationConfigureUser = (DateTime.UtcNow - appConfigureUser).TotalMilliseconds;
 
                         DraritixTrace.WriteLine(e.Owner, e.ExecutionOptions,
-                            $@"Action 'Configure user' took {durationConfigureUser:N0} ms.", "itgenapp111", null, null, durationConfigureUser, loggingLevel: LoggingLevel.Debug);
+                            $@"Action 'Configure user' took {durationConfigureUser:N0} ms.", "itgenapp111", durationMs: durationConfigureUser, loggingLevel: LoggingLevel.Debug);
 
-                        return true;
+                        return;
                     }
                     catch (Exception ex)
                     {
                         ApplicationErrorHelper.HandleUnexpectedException(e.Owner, e.ExecutionOptions, null, ex);
 
-                        return false;
+                        return;
                     }
                 };
 
@@ -464,7 +462,7 @@ public partial class App
                 GenericUIHelper.UserInteraction.HardExitApplication(owner, executionOptions, "itgenapp009",
                     "Application not authorized", 7, licenceException);
             }
-            else if (!LicenseUtility.IsModuleLicensed(owner, executionOptions, @"ProdDraritixStudio"))
+            else if (!Draritix.Basics.LicenseUtility.IsModuleLicensed(owner, executionOptions, @"ProdDraritixStudio"))
             {
                 Exception licenceException = new DraritixLicenceException (owner, executionOptions,
                     "itgenlic097",

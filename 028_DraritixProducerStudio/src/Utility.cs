@@ -15,7 +15,7 @@ namespace Draritix.Producer.Studio
   /// <summary>
   ///   System configuration management.
   /// </summary>
-  public class Utility : UtilityBase
+  public partial class Utility : UtilityBase
   {
     #region Construction
 
@@ -30,7 +30,7 @@ namespace Draritix.Producer.Studio
     /// SetCurrent.
     /// </summary>
     Utility(GlobalState owner, ExecutionOptions executionOptions)
-    : base(owner, executionOptions, Assembly.GetExecutingAssembly(), new UserInteraction(owner, executionOptions, GetMasterApplication()))
+    : base()
     {
     }
 
@@ -53,6 +53,9 @@ namespace Draritix.Producer.Studio
             {
               DraritixTrace.WriteLine(owner, executionOptions, "Initialize the utility of Draritix Studio.", "itgenuty973");
             
+              // UtilityBase takes the user interaction that the program registered before it creates its utility.
+              GenericUIHelper.UserInteraction = new UserInteraction(owner, executionOptions, GetMasterApplication());
+
               SetCurrent(owner, executionOptions, new Utility(owner, executionOptions));
 
               // Set only after SetCurrent succeeded, so a failed construction leaves the flag
@@ -119,7 +122,7 @@ namespace Draritix.Producer.Studio
     /// <param name="executionOptions">Execution options.</param>
     /// <param name="ultimateProvider">Ultimate provider of the data to be selected by the user.</param>
     /// <returns>Small application variant logo.</returns>
-    public override Bitmap GetApplicationVariantLogoSmall(GlobalState owner, ExecutionOptions executionOptions, string ultimateProvider = null)
+    public Bitmap GetApplicationVariantLogoSmall(GlobalState owner, ExecutionOptions executionOptions, string ultimateProvider = null)
     {
       return WindowsUIHelper.GetStudioVariantLogoSmall(owner, executionOptions, ultimateProvider);
     }
@@ -165,7 +168,7 @@ namespace Draritix.Producer.Studio
     /// <param name="executionOptions">Execution options.</param>
     /// <param name="ultimateProvider">Ultimate provider of the data to be selected by the user.</param>
     /// <returns>Large application variant logo.</returns>
-    public override Bitmap GetApplicationVariantLogoLarge(GlobalState owner, ExecutionOptions executionOptions, string ultimateProvider = null)
+    public Bitmap GetApplicationVariantLogoLarge(GlobalState owner, ExecutionOptions executionOptions, string ultimateProvider = null)
     {
       return WindowsUIHelper.GetStudioVariantLogoLarge(owner, executionOptions, ultimateProvider);
     }
@@ -202,7 +205,7 @@ namespace Draritix.Producer.Studio
     /// </summary>
     /// <param name="owner">Call context.</param>
     /// <param name="executionOptions">Execution options.</param>
-    public override void ExecuteAfterInstallOrUpgradeActionsVsto(GlobalState owner, ExecutionOptions executionOptions)
+    public void ExecuteAfterInstallOrUpgradeActionsVsto(GlobalState owner, ExecutionOptions executionOptions)
     {
     }
 
@@ -233,7 +236,7 @@ namespace Draritix.Producer.Studio
           CheckLicense(owner, executionOptions);
 
           license =
-            DataContext.Current.FenladexLicensesVFactory.FetchSingle(owner, executionOptions);
+            DataContext.Current.FenladexLicensesVFactory.FetchSingle(owner, executionOptions, null);
         }
 
         return license;
@@ -266,7 +269,7 @@ namespace Draritix.Producer.Studio
         ConnectionManager connectionManager =
           DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-        string draretro = DraretroUtility.GetDraretro(owner, executionOptions);
+        string draretro = Draritix.Basics.DraretroUtility.GetDraretro(owner, executionOptions);
 
         string iuid =
           IuidUtility.GetIuid(
@@ -274,7 +277,7 @@ namespace Draritix.Producer.Studio
 
         // Logon checks run before the base compatibility check. If they throw, the base check is
         // skipped and false is returned.
-        DataContext.Current.ActionProcedures.ExecuteLogonChecks(owner, executionOptions, "fenladex_studio", connectionManager.GetDatabaseFullName(owner, executionOptions), null,
+        DataContext.Current.ActionProcedures.ExecuteLogonChecks(owner, executionOptions, "fenladex_studio", connectionManager.GetDatabaseFullName(owner, executionOptions), null, null,
           ApplicationHelper.UserLogonCodeWithDomain, ApplicationHelper.FullHostName, ApplicationHelper.GetApplicationName(owner, executionOptions),
           "Login", BaseSystemHelper.GetIpV6AddressDeviceInternal(owner, executionOptions, connectionManager), BaseSystemHelper.GetIpV6AddressDeviceExternal(owner, executionOptions, connectionManager, draretro, iuid));
 
@@ -518,7 +521,7 @@ namespace Draritix.Producer.Studio
     /// <summary>
     /// Product name used for help.
     /// </summary>
-    public override string HelpProductName => "Draritix Studio";
+    public string HelpProductName => "Draritix Studio";
 
     /// <summary>
     /// Gets the location of the documentation file for Draritix Producer.
@@ -526,7 +529,7 @@ namespace Draritix.Producer.Studio
     /// <param name="owner">The call context from where the function call is made.</param>
     /// <param name="executionOptions">The execution options used for the function call.</param>
     /// <returns>The location of the help file.</returns>
-    public override string GetHelpFileLocationProducer(GlobalState owner, ExecutionOptions executionOptions)
+    public string GetHelpFileLocationProducer(GlobalState owner, ExecutionOptions executionOptions)
     {
       string fileName;
 
@@ -593,7 +596,7 @@ namespace Draritix.Producer.Studio
       qo.AddFilter(owner, executionOptions, FenladexFunctionsVFields.Current.ftn_code, CompareOperator.Equals, functionCode);
 
       FenladexFunctionsVEntity entity =
-        DataContext.Current.FenladexFunctionsVFactory.FetchSingle(owner, executionOptions, qo, true);
+        DataContext.Current.FenladexFunctionsVFactory.FetchSingle(owner, executionOptions, qo);
 
       if (entity == null)
       {

@@ -1,7 +1,7 @@
 namespace Draritix.Producer.Data
 {
     /// <summary>
-    /// Typed translations that the Data Loader and the WPF windows of 062 that it opens read and that no other fragment of
+    /// Typed translations that the Data Loader, the Studio and the WPF windows of 062 that they open read and that no other fragment of
     /// this class holds. As in the plain fragments, the key passed to GetTranslation is the property name.
     /// </summary>
     public partial class Translations
@@ -21,14 +21,34 @@ namespace Draritix.Producer.Data
             get { return GetTranslation("fenladex_connection_activity_par3"); }
         }
 
-        public string fenladex_more_3dots
+        public string fenladex_application_requires_rdbms_platform_oracle_rdbms
         {
-            get { return GetTranslation("fenladex_more_3dots"); }
+            get { return GetTranslation("fenladex_application_requires_rdbms_platform_oracle_rdbms"); }
         }
 
-        public string fenladex_provider_does_not_support_zero_partitions_par1
+        public string fenladex_could_not_read_back_username
         {
-            get { return GetTranslation("fenladex_provider_does_not_support_zero_partitions_par1"); }
+            get { return GetTranslation("fenladex_could_not_read_back_username"); }
+        }
+
+        public string fenladex_cannot_find_user_with_name
+        {
+            get { return GetTranslation("fenladex_cannot_find_user_with_name"); }
+        }
+
+        public string fenladex_cannot_find_user_preferences_with_name
+        {
+            get { return GetTranslation("fenladex_cannot_find_user_preferences_with_name"); }
+        }
+
+        public string fenladex_cannot_find_language_for_user_with_name
+        {
+            get { return GetTranslation("fenladex_cannot_find_language_for_user_with_name"); }
+        }
+
+        public string fenladex_you_have_no_access_privileges
+        {
+            get { return GetTranslation("fenladex_you_have_no_access_privileges"); }
         }
     }
 }

@@ -1,0 +1,114 @@
+namespace Draritix.Producer.Data
+{
+    /// <summary>
+    /// Typed translations that the Office add-in library (013) reads and that no other fragment of this class holds.
+    /// As in the plain fragments, the key passed to GetTranslation is the property name.
+    /// </summary>
+    public partial class Translations : Draritix.Data.TranslationsBase
+    {
+        public string fenladex_arn044_documentation
+        {
+            get { return GetTranslation("fenladex_arn044_documentation"); }
+        }
+
+        public string fenladex_arn044_user_message
+        {
+            get { return GetTranslation("fenladex_arn044_user_message"); }
+        }
+
+        public string fenladex_choose_partition_selected_all_par2
+        {
+            get { return GetTranslation("fenladex_choose_partition_selected_all_par2"); }
+        }
+
+        public string fenladex_choose_partition_selected_none_par2
+        {
+            get { return GetTranslation("fenladex_choose_partition_selected_none_par2"); }
+        }
+
+        public string fenladex_choose_partition_selected_par3
+        {
+            get { return GetTranslation("fenladex_choose_partition_selected_par3"); }
+        }
+
+        public string fenladex_close_restart_office_product_dot
+        {
+            get { return GetTranslation("fenladex_close_restart_office_product_dot"); }
+        }
+
+        public string fenladex_could_not_change_availability_button_major_internal_microsoft_office_failure
+        {
+            get { return GetTranslation("fenladex_could_not_change_availability_button_major_internal_microsoft_office_failure"); }
+        }
+
+        public string fenladex_could_not_change_availability_split_button_major_internal_microsoft_office_failure
+        {
+            get { return GetTranslation("fenladex_could_not_change_availability_split_button_major_internal_microsoft_office_failure"); }
+        }
+
+        public string fenladex_could_not_determine_microsoft_office_version
+        {
+            get { return GetTranslation("fenladex_could_not_determine_microsoft_office_version"); }
+        }
+
+        public string fenladex_could_not_set_image_button_in_ribbon_windows_internal_failure
+        {
+            get { return GetTranslation("fenladex_could_not_set_image_button_in_ribbon_windows_internal_failure"); }
+        }
+
+        public string fenladex_could_not_set_image_split_button_in_ribbon_windows_internal_failure
+        {
+            get { return GetTranslation("fenladex_could_not_set_image_split_button_in_ribbon_windows_internal_failure"); }
+        }
+
+        public string fenladex_could_not_set_image_toggle_button_in_ribbon_windows_internal_failure
+        {
+            get { return GetTranslation("fenladex_could_not_set_image_toggle_button_in_ribbon_windows_internal_failure"); }
+        }
+
+        public string fenladex_make_sure_you_are_running_office_2010_or_newer
+        {
+            get { return GetTranslation("fenladex_make_sure_you_are_running_office_2010_or_newer"); }
+        }
+
+        public string fenladex_more_3dots
+        {
+            get { return GetTranslation("fenladex_more_3dots"); }
+        }
+
+        public string fenladex_office_version_not_supported_par2
+        {
+            get { return GetTranslation("fenladex_office_version_not_supported_par2"); }
+        }
+
+        public string fenladex_owner_partition
+        {
+            get { return GetTranslation("fenladex_owner_partition"); }
+        }
+
+        public string fenladex_please_try_again
+        {
+            get { return GetTranslation("fenladex_please_try_again"); }
+        }
+
+        public string fenladex_provider_does_not_support_zero_partitions_par1
+        {
+            get { return GetTranslation("fenladex_provider_does_not_support_zero_partitions_par1"); }
+        }
+
+        public string fenladex_ube160_hint
+        {
+            get { return GetTranslation("fenladex_ube160_hint"); }
+        }
+
+        public string fenladex_ube160_user_message
+        {
+            get { return GetTranslation("fenladex_ube160_user_message"); }
+        }
+
+        public string fenladex_user_not_found_par1
+        {
+            get { return GetTranslation("fenladex_user_not_found_par1"); }
+        }
+    }
+}
