@@ -369,7 +369,8 @@ namespace Draritix.Data
 
                         UInt32? numericPrecision = DataBasicUtility.ConvertToUInt32(owner, executionOptions, schemaRow[SchemaTableColumn.NumericPrecision]);
                         UInt32? numericScale = DataBasicUtility.ConvertToUInt32(owner, executionOptions, schemaRow[SchemaTableColumn.NumericScale]);
-                        UInt32? columnSize = DataBasicUtility.ConvertToUInt32(owner, executionOptions, schemaRow[SchemaTableColumn.ColumnSize]);
+                        // A column without a length (text, integer) has the size -1 (PostgreSQL), which is no unsigned number.
+                        int? columnSize = DataBasicUtility.ConvertToInt32(owner, executionOptions, schemaRow[SchemaTableColumn.ColumnSize]);
 
                         var providerDatabaseDataType = DataBasicUtility.ConvertDBNullToNull(schemaRow["DataTypeName"])?.ToString();
                         var providerDotnetType = DataBasicUtility.ConvertDBNullToNull(schemaRow[SchemaTableColumn.DataType]) as Type;
