@@ -1,7 +1,8 @@
 namespace Draritix.Producer.Data
 {
     /// <summary>
-    /// Typed translations that the Office add-in library (013) reads and that no other fragment of this class holds.
+    /// Typed translations that the Office add-in library (013) and the Business explorer (035) read and that no other
+    /// fragment of this class holds.
     /// As in the plain fragments, the key passed to GetTranslation is the property name.
     /// </summary>
     public partial class Translations : Draritix.Data.TranslationsBase
@@ -109,6 +110,41 @@ namespace Draritix.Producer.Data
         public string fenladex_user_not_found_par1
         {
             get { return GetTranslation("fenladex_user_not_found_par1"); }
+        }
+
+        public string fenladex_cannot_display_document_empty_dot
+        {
+            get { return GetTranslation("fenladex_cannot_display_document_empty_dot"); }
+        }
+
+        public string fenladex_check_compatibility
+        {
+            get { return GetTranslation("fenladex_check_compatibility"); }
+        }
+
+        public string fenladex_could_not_read_back_username
+        {
+            get { return GetTranslation("fenladex_could_not_read_back_username"); }
+        }
+
+        public string fenladex_determine_audit_use_dot
+        {
+            get { return GetTranslation("fenladex_determine_audit_use_dot"); }
+        }
+
+        public string fenladex_load_addins_dot
+        {
+            get { return GetTranslation("fenladex_load_addins_dot"); }
+        }
+
+        public string fenladex_quick_actions
+        {
+            get { return GetTranslation("fenladex_quick_actions"); }
+        }
+
+        public string fenladex_refresh_system_info_dot
+        {
+            get { return GetTranslation("fenladex_refresh_system_info_dot"); }
         }
     }
 }

@@ -26,11 +26,6 @@ namespace Draritix.Producer.Data
             get { return GetTranslation("fenladex_application_requires_rdbms_platform_oracle_rdbms"); }
         }
 
-        public string fenladex_could_not_read_back_username
-        {
-            get { return GetTranslation("fenladex_could_not_read_back_username"); }
-        }
-
         public string fenladex_cannot_find_user_with_name
         {
             get { return GetTranslation("fenladex_cannot_find_user_with_name"); }

@@ -47,6 +47,15 @@ namespace Draritix.Producer.QueryTool
 
             StartupWork.Set(options.GetStatements(owner, executionOptions), options.ExitAfterExecute);
 
+            Start(owner, executionOptions);
+        }
+
+        /// <summary>
+        /// The start after the command line: a method of its own, so that the command line is read before the runtime
+        /// loads the utility's classes.
+        /// </summary>
+        static void Start(GlobalState owner, ExecutionOptions executionOptions)
+        {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
