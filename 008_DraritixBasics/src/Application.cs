@@ -30,7 +30,8 @@ public sealed class Application
 
     public static readonly Application DraritixProducerControlForExcel = new Application(nameof(DraritixProducerControlForExcel), "Draritix Producer Control for Excel", true);
     public static readonly Application DraritixProducerQueryTool = new Application(nameof(DraritixProducerQueryTool), "Draritix Producer Query Tool", true);
-    public static readonly Application DraritixProducerDataLoader = new Application(nameof(DraritixProducerDataLoader), "Draritix Producer Data Loader", true);
+    // The Data Loader (026) names its own assembly as the application at its start.
+    public static readonly Application DraritixProducerDataLoader = new Application(nameof(DraritixProducerDataLoader), "Draritix Producer Data Loader", true, "Draritix.Producer.DataLoader");
     public static readonly Application DraritixProducerRuntime = new Application(nameof(DraritixProducerRuntime), "Draritix Producer Runtime", false);
     public static readonly Application DraritixProducerCompositionForWord = new Application(nameof(DraritixProducerCompositionForWord), "Draritix Producer Composition for Word", true);
     public static readonly Application DraritixProducerCompositionForPowerPoint = new Application(nameof(DraritixProducerCompositionForPowerPoint), "Draritix Producer Composition for PowerPoint", true);
