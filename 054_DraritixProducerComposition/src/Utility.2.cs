@@ -179,7 +179,7 @@ namespace Draritix.Producer.Composition {
                 // Values are replaced in place by their evaluated form with casing preserved.
                 // Empty values are skipped.
                 if (!string.IsNullOrEmpty(parameter.prr_value)) {
-                    parameter.prr_value = Current.EvaluateExpression(document, parameter.prr_value, ValueOfCasing.Preserve);
+                    parameter.prr_value = Current.EvaluateExpression(document, parameter.prr_value, ValueOfCasing.Normal);
                 }
             }
         }

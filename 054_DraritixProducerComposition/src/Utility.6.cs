@@ -169,7 +169,7 @@ namespace Draritix.Producer.Composition
         
                 var hookConfigurations = Current.GetHooks(cache.Settings);
         
-                var order = hookConfigurations.OrderBy((i) => i.hok_order );
+                var order = hookConfigurations.OrderBy((i) => i.hok_load_order );
 
                 var assembliesToLoad = new Dictionary<string, AddInCache>();
 
@@ -195,13 +195,13 @@ namespace Draritix.Producer.Composition
                             string language; 
                             switch (hookConfiguration.hok_language) 
                             { 
-                            case icn_hooks_vHok_language.csharp: 
+                            case icn_hooks_vHok_language.CSharp: 
                                 language = "C#"; 
                                 break; 
-                            case icn_hooks_vHok_language.vbnet: 
+                            case icn_hooks_vHok_language.VisualBasic: 
                                 language = "VB"; 
                                 break; 
-                            case icn_hooks_vHok_language.javascript: 
+                            case icn_hooks_vHok_language.JScript: 
                                 language = "JS"; 
                                 break; 
                             default: 

@@ -218,7 +218,7 @@ namespace Draritix.Producer.Composition
 
               try
                 {
-                  value = Current.EvaluateSystemVariable(document, variableName);
+                  value = Current.EvaluateSystemVariable(owner, executionOptions, variableName, document).Value;
                 }
                 catch (Exception)
                 {
@@ -450,7 +450,7 @@ namespace Draritix.Producer.Composition
       // rows match the same language, the last one wins.
       foreach (var resource in results)
         {
-          if (resource.rse_language == icn_resources_vRse_language.ANY_LANGUAGE)
+          if (resource.rse_language == icn_resources_vRse_language.all)
             {
               valueOfCurrentCulture = resource.rse_value;
               foundValueOfCurrentCulture = true;
@@ -536,7 +536,7 @@ namespace Draritix.Producer.Composition
                                 {
                                     case (char) '$':
                                       value = Draritix.Data.DataUtility.ConvertToString(
-                                        Current.EvaluateSystemVariable(document, content));
+                                        Current.EvaluateSystemVariable(owner, executionOptions, content, document).Value);
                                       break;
 
                                     case (char) '#':
@@ -718,7 +718,7 @@ namespace Draritix.Producer.Composition
                           switch (type)
                             {
                                 case '$':
-                                  value = Current.EvaluateSystemVariable(document, content);
+                                  value = Current.EvaluateSystemVariable(owner, executionOptions, content, document).Value;
                                   break;
 
                                 case '#':

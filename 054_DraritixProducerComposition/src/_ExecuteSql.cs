@@ -141,17 +141,17 @@ namespace Draritix.Producer.Composition
 			// Connecting returns AllowConnect. Every other event type returns true.
 			switch (ea.EventType)
 			{
-				case Draritix.Data.EventType.Connection:
+				case Draritix.Data.EventType.ProviderStatusChanged:
 					break;
 
-				case Draritix.Data.EventType.Connecting:
+				case Draritix.Data.EventType.Opening:
 					return AllowConnect;
 
-				case Draritix.Data.EventType.Connected:
+				case Draritix.Data.EventType.Opened:
 					CacheManager.Current.IsConnected = true;
 					break;
 
-				case Draritix.Data.EventType.Message:
+				case Draritix.Data.EventType.StatusReport:
 					break;
 
 				case Draritix.Data.EventType.Disconnected:
@@ -213,11 +213,11 @@ namespace Draritix.Producer.Composition
 			if (!client)
 			{
 				start = DateTime.Now;
-				Draritix.Data.DataContextProvider.Current.FireEvent(Draritix.Data.EventType.Message, DataContext.Current.Translations.fenladex_loading_user_info);
+				Draritix.Data.DataContextProvider.Current.FireEvent(Draritix.Data.EventType.StatusReport, DataContext.Current.Translations.fenladex_loading_user_info);
 
 				Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 				// Matches on the logon code and fetches only the code and name columns.
-				filter.Add(FenladexUsersVFields.Current.usr_logon_code, Draritix.Data.CompareOperator.Equal, userName, null, Draritix.Data.LogicalOperator.And, Draritix.Data.EquationOperation.None);
+				filter.Add(FenladexUsersVFields.Current.usr_logon_code, Draritix.Data.CompareOperator.Equals, userName, null, Draritix.Data.LogicalOperator.And, Draritix.Data.EquationOperation.None);
 				Draritix.Data.DataUtility.Append(filter.SelectFields, FenladexUsersVFields.Current.usr_code, FenladexUsersVFields.Current.usr_name);
 
 				CurrentUser = DataContext.Current.FenladexUsersVFactory.FetchSingle(filter);
@@ -232,7 +232,7 @@ namespace Draritix.Producer.Composition
 				Trace.WriteLine(string.Format("{0}: {1}", "Retrieving current user", DateTime.Now.Subtract(start).TotalMilliseconds));
 
 				start = DateTime.Now;
-				Draritix.Data.DataContextProvider.Current.FireEvent(Draritix.Data.EventType.Message, DataContext.Current.Translations.fenladex_loading_user_preferences);
+				Draritix.Data.DataContextProvider.Current.FireEvent(Draritix.Data.EventType.StatusReport, DataContext.Current.Translations.fenladex_loading_user_preferences);
 				string CurrentUserLanguage = DataContext.Current.ActionProcedures.GetCurrentUserLanguage();
 				Trace.WriteLine(string.Format("{0}: {1}", "Retrieving current user language", DateTime.Now.Subtract(start).TotalMilliseconds));
 
@@ -247,13 +247,13 @@ namespace Draritix.Producer.Composition
 					DataContext.Current.LoadTranslations(Utility.Current.GetTranslationFileName());
 				}
 
-				Draritix.Data.DataContextProvider.Current.FireEvent(Draritix.Data.EventType.Message, DataContext.Current.Translations.fenladex_loading_translations);
+				Draritix.Data.DataContextProvider.Current.FireEvent(Draritix.Data.EventType.StatusReport, DataContext.Current.Translations.fenladex_loading_translations);
 				DataContext.Current.RefreshTranslations();
 				Trace.WriteLine(string.Format("{0}: {1}", "Applying translations", DateTime.Now.Subtract(start).TotalMilliseconds));
 
 				start = DateTime.Now;
 				// Privileges are applied last, after the translations are refreshed.
-				Draritix.Data.DataContextProvider.Current.FireEvent(Draritix.Data.EventType.Message, DataContext.Current.Translations.fenladex_loading_privileges);
+				Draritix.Data.DataContextProvider.Current.FireEvent(Draritix.Data.EventType.StatusReport, DataContext.Current.Translations.fenladex_loading_privileges);
 				Utility.Current.SetUserPrivileges();
 				Trace.WriteLine(string.Format("{0}: {1}", "Applying user privileges", DateTime.Now.Subtract(start).TotalMilliseconds));
 			}
@@ -374,7 +374,7 @@ namespace Draritix.Producer.Composition
 
 					return fenladexLicensesVEntity;
 				}
-				catch (Draritix.Data.ValidationException)
+				catch (Draritix.Basics.ValidationException)
 				{
 					DialogResult result = MessageBox.Show(String.Format(DataContext.Current.Translations.fenladex_invalid_license, Current.ApplicationSystemName),
 						Current.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -397,7 +397,7 @@ namespace Draritix.Producer.Composition
 				// A successful check also resets the wait counter and clears the user privileges.
 				Current.Invalidate();
 			}
-			catch (Draritix.Data.ValidationException)
+			catch (Draritix.Basics.ValidationException)
 			{
 				DialogResult result = MessageBox.Show(String.Format(DataContext.Current.Translations.fenladex_invalid_license, Current.ApplicationSystemName),
 					Current.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Error);

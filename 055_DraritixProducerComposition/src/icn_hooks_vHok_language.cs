@@ -18,5 +18,8 @@ namespace Draritix.Producer.Composition {
 		
 		/// <remarks/>
 		JScript,
+		
+		/// <remarks/>
+		sql,
 	}
 }

@@ -1,0 +1,104 @@
+namespace Draritix.Producer.Data
+{
+    /// <summary>
+    /// Typed translations that the Composition engine (054) reads and that no other fragment of this class holds. As in the
+    /// plain fragments, the key passed to GetTranslation is the property name.
+    /// </summary>
+    public partial class Translations : Draritix.Data.TranslationsBase
+    {
+        public string ExpressionTokenMalformed
+        {
+            get { return GetTranslation("ExpressionTokenMalformed"); }
+        }
+
+        public string UnknownCasingValueForChange
+        {
+            get { return GetTranslation("UnknownCasingValueForChange"); }
+        }
+
+        public string fenladex_block
+        {
+            get { return GetTranslation("fenladex_block"); }
+        }
+
+        public string fenladex_cannot_edit_restricted_document
+        {
+            get { return GetTranslation("fenladex_cannot_edit_restricted_document"); }
+        }
+
+        public string fenladex_cannot_evaluate_formula
+        {
+            get { return GetTranslation("fenladex_cannot_evaluate_formula"); }
+        }
+
+        public string fenladex_cannot_find_hook_file
+        {
+            get { return GetTranslation("fenladex_cannot_find_hook_file"); }
+        }
+
+        public string fenladex_cannot_find_parameter
+        {
+            get { return GetTranslation("fenladex_cannot_find_parameter"); }
+        }
+
+        public string fenladex_checking_compatibility
+        {
+            get { return GetTranslation("fenladex_checking_compatibility"); }
+        }
+
+        public string fenladex_checking_license
+        {
+            get { return GetTranslation("fenladex_checking_license"); }
+        }
+
+        public string fenladex_composition_cannot_find_field
+        {
+            get { return GetTranslation("fenladex_composition_cannot_find_field"); }
+        }
+
+        public string fenladex_composition_cannot_find_parameter
+        {
+            get { return GetTranslation("fenladex_composition_cannot_find_parameter"); }
+        }
+
+        public string fenladex_composition_need_to_upgrade_restricted_document
+        {
+            get { return GetTranslation("fenladex_composition_need_to_upgrade_restricted_document"); }
+        }
+
+        public string fenladex_composition_repository_outdated_upgrade
+        {
+            get { return GetTranslation("fenladex_composition_repository_outdated_upgrade"); }
+        }
+
+        public string fenladex_composition_version_to_old_for_model
+        {
+            get { return GetTranslation("fenladex_composition_version_to_old_for_model"); }
+        }
+
+        public string fenladex_could_not_convert_database
+        {
+            get { return GetTranslation("fenladex_could_not_convert_database"); }
+        }
+
+        public string fenladex_could_not_read_or_upgrade_central_model
+        {
+            get { return GetTranslation("fenladex_could_not_read_or_upgrade_central_model"); }
+        }
+
+        public string fenladex_document_property
+        {
+            get { return GetTranslation("fenladex_document_property"); }
+        }
+
+        public string fenladex_select_block_select_from_select_where
+        {
+            get { return GetTranslation("fenladex_select_block_select_from_select_where"); }
+        }
+
+        public string generic_required_value_format
+        {
+            get { return GetTranslation("generic_required_value_format"); }
+        }
+    }
+}
