@@ -257,7 +257,7 @@ namespace Draritix.Producer.Composition
                     
                                             var content = extensionDocument.dct_file_content;
                                             hookConfiguration.hok_content = content;
-                                            hookConfiguration.hok_checksum = Current.DetermineChecksum(content);
+                                            hookConfiguration.hok_checksum = Draritix.Basics.Encryption.DetermineChecksum(owner, executionOptions, content);
                                         }
                                     }
                                     else
@@ -267,7 +267,7 @@ namespace Draritix.Producer.Composition
                                         // No new contents for store; we do have them locally. Load them.
                                         var content = extensionDocument.dct_file_content;
                                         hookConfiguration.hok_content = content;
-                                        hookConfiguration.hok_checksum = Current.DetermineChecksum(content);
+                                        hookConfiguration.hok_checksum = Draritix.Basics.Encryption.DetermineChecksum(owner, executionOptions, content);
                                     }
                                 }
             
@@ -340,7 +340,7 @@ namespace Draritix.Producer.Composition
                                         //
                                         // Check if there is any difference between the integrated hook and the new one on INTRAnet?
                                         //
-                                        var newChecksum = Current.DetermineChecksum(hookConfiguration.hok_location_url);
+                                        var newChecksum = Draritix.Basics.Encryption.DetermineChecksum(owner, executionOptions, hookConfiguration.hok_location_url);
                     
                                         Trace.WriteLine(string.Format("** Checksum hook '{0}' old '{1}', new '{2}'.", hookConfiguration.hok_code, hookConfiguration.hok_checksum, newChecksum ));
 
@@ -350,7 +350,7 @@ namespace Draritix.Producer.Composition
                     
                                             var content = System.IO.File.ReadAllBytes(hookConfiguration.hok_location_url);
                                             hookConfiguration.hok_content = content;
-                                            hookConfiguration.hok_checksum = Current.DetermineChecksum(content);
+                                            hookConfiguration.hok_checksum = Draritix.Basics.Encryption.DetermineChecksum(owner, executionOptions, content);
                                         }
                                     }
                                     else
@@ -360,7 +360,7 @@ namespace Draritix.Producer.Composition
                                         // No new contents for store; we do have them locally. Load them.
                                         var content = System.IO.File.ReadAllBytes(hookConfiguration.hok_location_url);;
                                         hookConfiguration.hok_content = content;
-                                        hookConfiguration.hok_checksum = Current.DetermineChecksum(content);
+                                        hookConfiguration.hok_checksum = Draritix.Basics.Encryption.DetermineChecksum(owner, executionOptions, content);
                                     }
                                 }
                                 else
@@ -380,7 +380,7 @@ namespace Draritix.Producer.Composition
                                                 //
                                                 // Check if there is any difference between the integrated hook and the new one on INTRAnet?
                                                 //
-                                                var newChecksum = Current.DetermineChecksum(fullLocation);
+                                                var newChecksum = Draritix.Basics.Encryption.DetermineChecksum(owner, executionOptions, fullLocation);
                         
                                                 Trace.WriteLine(string.Format("** Checksum hook '{0}' old '{1}', new '{2}'.", hookConfiguration.hok_code, hookConfiguration.hok_checksum, newChecksum ));
 
@@ -390,7 +390,7 @@ namespace Draritix.Producer.Composition
                             
                                                     var content = System.IO.File.ReadAllBytes(fullLocation);
                                                     hookConfiguration.hok_content = content;
-                                                    hookConfiguration.hok_checksum = Current.DetermineChecksum(content);
+                                                    hookConfiguration.hok_checksum = Draritix.Basics.Encryption.DetermineChecksum(owner, executionOptions, content);
                                                 }
                                             }
                                             else
@@ -400,7 +400,7 @@ namespace Draritix.Producer.Composition
                                                 // No new contents for store; we do have them locally. Load them.
                                                 var content = System.IO.File.ReadAllBytes(fullLocation);;
                                                 hookConfiguration.hok_content = content;
-                                                hookConfiguration.hok_checksum = Current.DetermineChecksum(content);
+                                                hookConfiguration.hok_checksum = Draritix.Basics.Encryption.DetermineChecksum(owner, executionOptions, content);
                                             }
                                         }
                                     }

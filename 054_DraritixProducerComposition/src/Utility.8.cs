@@ -90,7 +90,7 @@ namespace Draritix.Producer.Composition
                         {
                             DateTime startLogin = DateTime.Now;
 
-                            bool fireStep = DataContextProvider.Current.FireEvent(EventType.Trace, DataContext.Current.Translations.fenladex_logging_on);
+                            bool fireStep = DataContextProvider.Current.FireEvent(EventType.StatusReport, DataContext.Current.Translations.fenladex_logging_on);
 
                             if (isRemote)
                             {
@@ -133,7 +133,7 @@ namespace Draritix.Producer.Composition
 
                             DateTime startCompatibility = DateTime.Now;
 
-                            bool fireCompatibility = DataContextProvider.Current.FireEvent(EventType.Trace, DataContext.Current.Translations.fenladex_checking_compatibility);
+                            bool fireCompatibility = DataContextProvider.Current.FireEvent(EventType.StatusReport, DataContext.Current.Translations.fenladex_checking_compatibility);
 
                             Trace.WriteLine(
                                 string.Format(
@@ -143,7 +143,7 @@ namespace Draritix.Producer.Composition
 
                             DateTime startLicense = DateTime.Now;
 
-                            bool fireCheckerror = DataContextProvider.Current.FireEvent(EventType.Trace, DataContext.Current.Translations.fenladex_checking_license);
+                            bool fireCheckerror = DataContextProvider.Current.FireEvent(EventType.StatusReport, DataContext.Current.Translations.fenladex_checking_license);
 
                             // On a local connection, an exception here ends startup with false,
                             // and add-ins are not loaded.
@@ -161,13 +161,13 @@ namespace Draritix.Producer.Composition
 
                             DateTime startUltra = DateTime.Now;
 
-                            bool firePaintingcheck = DataContextProvider.Current.FireEvent(EventType.Trace, DataContext.Current.Translations.fenladex_checking_compatibility);
+                            bool firePaintingcheck = DataContextProvider.Current.FireEvent(EventType.StatusReport, DataContext.Current.Translations.fenladex_checking_compatibility);
 
                             // Compatibility failures never stop startup, whether the connection is
                             // local or remote.
                             try
                             {
-                                Current.CheckCompatibility();
+                                Current.CheckCompatibility(owner, executionOptions);
                             }
                             catch (Exception)
                             {
@@ -182,7 +182,7 @@ namespace Draritix.Producer.Composition
 
                             DateTime startAddIns = DateTime.Now;
 
-                            bool fireLoadaddin = DataContextProvider.Current.FireEvent(EventType.Trace, DataContext.Current.Translations.fenladex_loading_addins);
+                            bool fireLoadaddin = DataContextProvider.Current.FireEvent(EventType.StatusReport, DataContext.Current.Translations.fenladex_loading_addins);
 
                             Current.LoadAddIns();
 
@@ -253,7 +253,7 @@ namespace Draritix.Producer.Composition
             // The timing trace is written even when the refresh fails.
             DateTime startNews = DateTime.Now;
 
-            bool fireNews = DataContextProvider.Current.FireEvent(EventType.Trace, DataContext.Current.Translations.fenladex_draritix_news);
+            bool fireNews = DataContextProvider.Current.FireEvent(EventType.StatusReport, DataContext.Current.Translations.fenladex_draritix_news);
 
             try
             {

@@ -113,15 +113,14 @@ namespace Draritix.Producer.Composition
           var fields =
             Current.GetFields(modelCache.Settings)
               .Where(f =>
-                f.blk_code == block.blk_code
-                && f.tab_code == block.blk_select_business_object)
-              .OrderBy(f => f.fie_order);
+                f.blk_id == block.blk_id)
+              .OrderBy(f => f.fid_id);
 
           blockInfoCache = new BlockInfoCache(originalSelectFields);
 
           if (!allowLoadFromCache)
           {
-            modelCache.BlockInfoCache.AddOrReplace(block.blk_code, blockInfoCache);
+            modelCache.BlockInfoCache[block.blk_code] = blockInfoCache;
           }
           else
           {
@@ -185,8 +184,7 @@ namespace Draritix.Producer.Composition
           // Replace '&parameter&' with a bind parameter.
           query = query.Substring(0, match.Index)
                   + string.Format(
-                    Draritix.Producer.Data.DataContext.Current.ConnectionManager.SqlParameterFormat,
-                    null,
+                    Draritix.Producer.Data.DataContext.Current.ConnectionManager.ActiveConnectionProvider.SqlParameterFormat,
                     parameterName)
                   + query.Substring(match.Index + match.Groups[0].Value.Length);
 
@@ -246,8 +244,7 @@ namespace Draritix.Producer.Composition
               // parameters, even when the same name repeats.
               query = query.Substring(0, match.Index)
                       + string.Format(
-                        Draritix.Producer.Data.DataContext.Current.ConnectionManager.SqlParameterFormat,
-                        null,
+                        Draritix.Producer.Data.DataContext.Current.ConnectionManager.ActiveConnectionProvider.SqlParameterFormat,
                         newName)
                       + query.Substring(match.Index + match.Groups[0].Value.Length);
 
@@ -340,8 +337,7 @@ namespace Draritix.Producer.Composition
 
           query = query.Substring(0, match.Index)
                   + string.Format(
-                    Draritix.Producer.Data.DataContext.Current.ConnectionManager.SqlParameterFormat,
-                    null,
+                    Draritix.Producer.Data.DataContext.Current.ConnectionManager.ActiveConnectionProvider.SqlParameterFormat,
                     newName)
                   + query.Substring(match.Index + match.Groups[0].Value.Length);
 
@@ -384,8 +380,7 @@ namespace Draritix.Producer.Composition
 
           query = query.Substring(0, match.Index)
                   + string.Format(
-                    Draritix.Producer.Data.DataContext.Current.ConnectionManager.SqlParameterFormat,
-                    null,
+                    Draritix.Producer.Data.DataContext.Current.ConnectionManager.ActiveConnectionProvider.SqlParameterFormat,
                     newName)
                   + query.Substring(match.Index + match.Groups[0].Value.Length);
 
@@ -438,7 +433,7 @@ namespace Draritix.Producer.Composition
 
       // When LastLanguage does not parse, language keeps the enum's default value, so only rows
       // with that value or ANY_LANGUAGE can match.
-      var languageParsed = Enum.TryParse<icn_resources_vRse_language>(Current.LastLanguage, out var language);
+      var languageParsed = Enum.TryParse<icn_resources_vRse_language>(Draritix.Producer.Windows.Forms.UserSettings.Current.LastLanguage, out var language);
 
       if (!languageParsed)
         {
@@ -779,8 +774,8 @@ namespace Draritix.Producer.Composition
                           // the counter; that same text is written into the SQL and used as the
                           // key, and the counter restarts at zero on every call.
                           string nameParameter = string.Format(
-                            Draritix.Producer.Data.DataContext.Current.ConnectionManager.SqlParameterFormat, "OTF",
-                            parameterCounter);
+                            Draritix.Producer.Data.DataContext.Current.ConnectionManager.ActiveConnectionProvider.SqlParameterFormat,
+                            "OTF" + parameterCounter);
                           result.Append(nameParameter);
                           sqlParameters.Add(nameParameter, value);
                           parameterCounter += 1;

@@ -44,7 +44,7 @@ namespace Draritix.Producer.Composition
         public BlockInfoCache(Dictionary<string, Draritix.Data.FieldDefinition> originalSelectFields)
         {
             // The instance keeps whatever Clone returns, not the caller's dictionary.
-            OriginalSelectFields = originalSelectFields.Clone();
+            OriginalSelectFields = new Dictionary<string, Draritix.Data.FieldDefinition>(originalSelectFields);
         }
 
         /// <summary>
@@ -78,6 +78,8 @@ namespace Draritix.Producer.Composition
     public class CacheManager
 	{
 		private const int checkLicenseIntervalCalls = 3;
+		internal static readonly Draritix.Basics.GlobalState owner = Draritix.Basics.GlobalState.ForAuto("CacheManager", "owner");
+		internal static Draritix.Basics.ExecutionOptions executionOptions => Draritix.Basics.ExecutionOptions.GetDefaultExecutionOptions(owner);
 		private int licensesDataCacheTimer;
 		private bool client;
 
@@ -218,7 +220,7 @@ namespace Draritix.Producer.Composition
 				Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 				// Matches on the logon code and fetches only the code and name columns.
 				filter.Add(FenladexUsersVFields.Current.usr_logon_code, Draritix.Data.CompareOperator.Equals, userName, null, Draritix.Data.LogicalOperator.And, Draritix.Data.EquationOperation.None);
-				Draritix.Data.DataUtility.Append(filter.SelectFields, FenladexUsersVFields.Current.usr_code, FenladexUsersVFields.Current.usr_name);
+				filter.SelectFields.AddRange(new[] { FenladexUsersVFields.Current.usr_code, FenladexUsersVFields.Current.usr_name });
 
 				CurrentUser = DataContext.Current.FenladexUsersVFactory.FetchSingle(filter);
 
@@ -233,15 +235,15 @@ namespace Draritix.Producer.Composition
 
 				start = DateTime.Now;
 				Draritix.Data.DataContextProvider.Current.FireEvent(Draritix.Data.EventType.StatusReport, DataContext.Current.Translations.fenladex_loading_user_preferences);
-				string CurrentUserLanguage = DataContext.Current.ActionProcedures.GetCurrentUserLanguage();
+				string CurrentUserLanguage = DataContext.Current.ActionProcedures.GetCurrentUserLanguage(owner, executionOptions);
 				Trace.WriteLine(string.Format("{0}: {1}", "Retrieving current user language", DateTime.Now.Subtract(start).TotalMilliseconds));
 
 				start = DateTime.Now;
 				// The settings are saved and the translation file is reloaded only when the
 				// language changed. RefreshTranslations below runs every time.
-				if (Utility.Current.LastLanguage != CurrentUserLanguage)
+				if (Draritix.Producer.Windows.Forms.UserSettings.Current.LastLanguage != CurrentUserLanguage)
 				{
-					Utility.Current.LastLanguage = CurrentUserLanguage;
+					Draritix.Producer.Windows.Forms.UserSettings.Current.LastLanguage = CurrentUserLanguage;
 					Settings.Default.Save();
 
 					DataContext.Current.LoadTranslations(Utility.Current.GetTranslationFileName());
@@ -254,7 +256,7 @@ namespace Draritix.Producer.Composition
 				start = DateTime.Now;
 				// Privileges are applied last, after the translations are refreshed.
 				Draritix.Data.DataContextProvider.Current.FireEvent(Draritix.Data.EventType.StatusReport, DataContext.Current.Translations.fenladex_loading_privileges);
-				Utility.Current.SetUserPrivileges();
+				Utility.Current.SetUserPrivileges(owner, executionOptions);
 				Trace.WriteLine(string.Format("{0}: {1}", "Applying user privileges", DateTime.Now.Subtract(start).TotalMilliseconds));
 			}
 		}
@@ -392,7 +394,7 @@ namespace Draritix.Producer.Composition
 		{
 			try
 			{
-				DataContext.Current.ActionProcedures.CheckLicense("excel", "1");
+				DataContext.Current.ActionProcedures.CheckLicense(owner, executionOptions, "excel", "1");
 				isValidLicensed = true;
 				// A successful check also resets the wait counter and clears the user privileges.
 				Current.Invalidate();
