@@ -14,7 +14,7 @@ namespace Draritix.Producer.Composition
   {
     private icn_database_v _settings;
     private bool _editMode;
-    private List<AddInCache> _hookProviders;
+    private List<Windows.Forms.AddInCache> _hookProviders;
     bool _modelOutdated;
     bool _debugMode;
     bool _validatedEditModePassword;
@@ -36,7 +36,7 @@ namespace Draritix.Producer.Composition
 
       // These collections are created here and their setters are private, so the getters never
       // return null.
-      HookProviders = new List<AddInCache>();
+      HookProviders = new List<Windows.Forms.AddInCache>();
       BlockInfoCache = new Dictionary<string, BlockInfoCache>();
 
       Variables = new Dictionary<ScopeType, Dictionary<int, ScopeInformation>>();
@@ -79,7 +79,7 @@ namespace Draritix.Producer.Composition
 
 
 
-    public List<AddInCache> HookProviders
+    public List<Windows.Forms.AddInCache> HookProviders
     {
       get { return _hookProviders; }
       private set { _hookProviders = value; }

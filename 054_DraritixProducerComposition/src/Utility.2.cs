@@ -373,7 +373,7 @@ namespace Draritix.Producer.Composition {
                 // The upgrade reports the version it actually reached. The document is written
                 // back only when that version is above the stored one, so documents already
                 // current are left untouched.
-                UpgradeOldModelFormat(contents, version, out upgradedRepository, out effectiveVersion);
+                RepositoryConverteer(contents, version, out upgradedRepository, out effectiveVersion);
 
                 if (version < effectiveVersion) {
                     Current.SetRepositoryContents(document, upgradedRepository);

@@ -607,7 +607,7 @@ namespace Draritix.Producer.Composition
                         }                        
                     }
 
-                    return ReadRepositoryInternal(document);
+                    return ReadAndInitializeModel(document);
                 }
                 else
                 {

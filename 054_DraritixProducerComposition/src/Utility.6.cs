@@ -211,7 +211,7 @@ namespace Draritix.Producer.Composition
                             // Volledig path van de locatie.
                             assembliesToLoad.Add(
                                 Current.CreateAssembly(language, hookConfiguration.hok_definition, Current.ExtensionDirectory, Guid.NewGuid().ToString("N")),
-                                new Windows.Forms.AddInCache(hookConfiguration, null)
+                                new Windows.Forms.AddInCache(hookConfiguration, null, null)
                                 );
                         }
                         else
@@ -230,7 +230,7 @@ namespace Draritix.Producer.Composition
                                 
                                     assembliesToLoad.Add(
                                         fullPath,
-                                        new Windows.Forms.AddInCache(hookConfiguration, null)
+                                        new Windows.Forms.AddInCache(hookConfiguration, null, null)
                                         );
                 
                                     storeLocally = false;
@@ -296,7 +296,7 @@ namespace Draritix.Producer.Composition
                 
                                         assembliesToLoad.Add(
                                         fullPath,
-                                        new Windows.Forms.AddInCache(hookConfiguration, null)
+                                        new Windows.Forms.AddInCache(hookConfiguration, null, null)
                                         );
                     
                                         Trace.WriteLine(string.Format("** Stored and added hook '{0}'.", hookConfiguration.hok_code));
@@ -324,7 +324,7 @@ namespace Draritix.Producer.Composition
                                 
                                     assembliesToLoad.Add(
                                         fullPath,
-                                        new Windows.Forms.AddInCache(hookConfiguration, null)
+                                        new Windows.Forms.AddInCache(hookConfiguration, null, null)
                                         );
                 
                                     storeLocally = false;
@@ -431,7 +431,7 @@ namespace Draritix.Producer.Composition
                 
                                         assembliesToLoad.Add(
                                         fullPath,
-                                        new Windows.Forms.AddInCache(hookConfiguration, null)
+                                        new Windows.Forms.AddInCache(hookConfiguration, null, null)
                                         );
                     
                                         Trace.WriteLine(string.Format("** Stored and added hook '{0}'.", hookConfiguration.hok_code));
@@ -512,7 +512,7 @@ namespace Draritix.Producer.Composition
 
                 if (!string.IsNullOrEmpty(fileName))
                 {
-                    string startupAlternativeFilename = Path.Combine(Current.DraritixStarterDirectory, string.Format("{0}.draritix", Path.GetFileName(fileName)));
+                    string startupAlternativeFilename = Path.Combine(Draritix.Producer.FileLocations.GetDraritixStarterDirectory(owner, executionOptions), string.Format("{0}.draritix", Path.GetFileName(fileName)));
         
                     if (File.Exists(startupAlternativeFilename))
                     {
@@ -589,7 +589,7 @@ namespace Draritix.Producer.Composition
             
                     Current.GetIntegratedVersionNumber(extension, out version);
 
-                    Current.UpgradeModel(extension, version, out extension, out version);
+                    Current.RepositoryConverteer(extension, version, out extension, out version);
                 }
                                 
                 dbMdl = icn_database_v.Deserialize(extension);

@@ -246,7 +246,7 @@ namespace Draritix.Producer.Composition
 					Draritix.Producer.Windows.Forms.UserSettings.Current.LastLanguage = CurrentUserLanguage;
 					Settings.Default.Save();
 
-					DataContext.Current.LoadTranslations(Utility.Current.GetTranslationFileName());
+					DataContext.Current.LoadTranslations(Draritix.Producer.FileLocations.GetProductInstallationTranslationsCacheFile(owner, executionOptions, CurrentUserLanguage));
 				}
 
 				Draritix.Data.DataContextProvider.Current.FireEvent(Draritix.Data.EventType.StatusReport, DataContext.Current.Translations.fenladex_loading_translations);
@@ -414,7 +414,7 @@ namespace Draritix.Producer.Composition
 		public void Invalidate()
 		{
 			licensesDataCacheTimer = Settings.Default.MinimalWaitForLicenseCheck;
-			Utility.Current.ClearUserPrivileges();
+			Utility.Current.LoadUserPrivileges(owner, executionOptions, true);
 		}
 	}
 }

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using System.Reflection;
 using Draritix.Producer.Windows.Forms;
 
@@ -51,6 +52,46 @@ namespace Draritix.Producer.Composition
     /// The hooks' assemblies loaded so far, by the full path of their file.
     /// </summary>
     private readonly Dictionary<string, Assembly> vi = new Dictionary<string, Assembly>();
+
+    /// <summary>
+    /// Whether the document's repository is in the current format, which ReadAndInitializeModel reads.
+    /// </summary>
+    public bool IsDocumentRepositoryCompatible(object document)
+    {
+      return GetRepositoryVersion(document) == (long)icn_utility_tools.version_current;
+    }
+
+    /// <summary>
+    /// The number of actions that run now (publishing, reading a model): each true opens one, each false closes one.
+    /// </summary>
+    private int currentActions;
+
+    /// <summary>
+    /// Whether an action runs now; set true when one starts and false when it ends.
+    /// </summary>
+    public bool SystemCurrentlyWorking
+    {
+      get { return currentActions > 0; }
+      set
+      {
+        if (value)
+        {
+          currentActions++;
+        }
+        else
+        {
+          currentActions--;
+        }
+      }
+    }
+
+    /// <summary>
+    /// The directory where the hooks' assemblies, compiled or fetched, are written and loaded from.
+    /// </summary>
+    public string ExtensionDirectory
+    {
+      get { return Path.Combine(FileLocations.GetApplicationTempDirectory(owner, executionOptions), "extensions"); }
+    }
 
     /// <summary>
     /// The last step of the repository's conversion: the version 7 repository in the current format, which holds the same
