@@ -192,17 +192,15 @@ namespace Draritix.Producer.Composition
                         {
                             Trace.WriteLine(string.Format("** Inline hook '{0}'.", hookConfiguration.hok_code));
                     
-                            string language; 
+                            // The compiler takes C# and Visual Basic; a JScript hook is not supported.
+                            CompilerLanguage language; 
                             switch (hookConfiguration.hok_language) 
                             { 
                             case icn_hooks_vHok_language.CSharp: 
-                                language = "C#"; 
+                                language = CompilerLanguage.CSharp; 
                                 break; 
                             case icn_hooks_vHok_language.VisualBasic: 
-                                language = "VB"; 
-                                break; 
-                            case icn_hooks_vHok_language.JScript: 
-                                language = "JS"; 
+                                language = CompilerLanguage.VisualBasic; 
                                 break; 
                             default: 
                                 throw new Exception(string.Format("Archit te {0} wordt niet ondersteund.", hookConfiguration.hok_language.ToString())); 
@@ -210,7 +208,7 @@ namespace Draritix.Producer.Composition
                         
                             // Volledig path van de locatie.
                             assembliesToLoad.Add(
-                                Current.CreateAssembly(language, hookConfiguration.hok_definition, Current.ExtensionDirectory, Guid.NewGuid().ToString("N")),
+                                Current.CreateAssembly(language, hookConfiguration.hok_definition, Current.ExtensionDirectory),
                                 new Windows.Forms.AddInCache(hookConfiguration, null, null)
                                 );
                         }

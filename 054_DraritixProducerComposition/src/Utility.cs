@@ -89,9 +89,11 @@ namespace Draritix.Producer.Composition
 
           // Next to get the required columns without executing the actual database query, we compute which field defenitions we will get.
           var fieldDefinitions = Draritix.Producer.Data.DataContext.Current.ConnectionManager.GetQueryMetadata(
+            owner, executionOptions, null,
             block.blk_select_business_object,
             sql,
-            parameterList);
+            parameterList, null).Fields
+            .Select(field => new FieldDefinition(field.Name, field.DotnetDataType, field.DatabaseDataType));
 
           foreach (var fieldDefinition in fieldDefinitions)
             {

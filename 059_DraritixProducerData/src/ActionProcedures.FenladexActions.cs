@@ -366,5 +366,17 @@ namespace Draritix.Data
 
             return sb.ToString();
         }
+
+        /// <summary>
+        /// Names the action that the session runs now, for the server's session monitoring.
+        /// </summary>
+        public void SetActionForLogging(string p_action)
+        {
+            GlobalState owner = GlobalState.ForMethod(nameof(SetActionForLogging));
+            ExecutionOptions executionOptions = ExecutionOptions.Current;
+            var parameters = new ParameterList();
+            parameters.Add(owner, executionOptions, new Parameter("p_action", p_action));
+            ExecuteAction(owner, executionOptions, FenladexActions.SetActionForLogging, null, parameters);
+        }
     }
 }
