@@ -70,7 +70,7 @@ namespace Draritix.Producer.Composition
             {
                 if (!(DialogResult == DialogResult.Cancel))
                 {
-                    if (!Producer.Data.DataContext.Current.ValidatePassword(model.mdl_password_edit_model, textBoxPassword.Text))
+                    if (model.mdl_password_edit_model != textBoxPassword.Text)
                     {
                         DialogResult res = MessageBox.Show(Producer.Data.DataContext.Current.Translations.fenladex_invalid_password_user_message, Utility.Current.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Error);
 

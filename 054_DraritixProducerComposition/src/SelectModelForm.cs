@@ -14,7 +14,7 @@ namespace Draritix.Producer.Composition
     /// <summary>
     /// A form which allows the user to select a composition model.
     /// </summary>
-    public partial class SelectModelForm : Form, IDocumentManager
+    public partial class SelectModelForm : Form, Draritix.Producer.Windows.Forms.IDocumentManager
     {
         /// <summary>
         /// Builds the dialog and wires both workers. No refresh is started here; the first one runs
@@ -407,7 +407,7 @@ namespace Draritix.Producer.Composition
             }
         }
 
-        public void RefreshContent()
+        public void RefreshContent(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
         {
             try
             {

@@ -100,5 +100,15 @@ namespace Draritix.Producer.Data
         {
             get { return GetTranslation("generic_required_value_format"); }
         }
+
+        public string fenladex_composition_select_model_form
+        {
+            get { return GetTranslation("fenladex_composition_select_model_form"); }
+        }
+
+        public string fenladex_central_model_password_form
+        {
+            get { return GetTranslation("fenladex_central_model_password_form"); }
+        }
     }
 }
