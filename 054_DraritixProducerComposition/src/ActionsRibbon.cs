@@ -8,15 +8,10 @@ using Draritix.Producer.Windows.Forms;
 using Draritix.Producer.Data;
 using Draritix.Producer.Windows.Forms.Integration;
 using NMatrix.Schematron;
-using Draritix.Producer.Windows.Forms.Features;
-using Draritix.Producer.Windows.Forms.Services;
 using Microsoft.Office.Tools.Ribbon;
 using Microsoft.Office.Core;
 using Draritix.Producer.Composition.Properties;
-using Draritix.Producer.Windows.Forms.Tools;
-using Draritix.Windows.Forms.Tools;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
 
 namespace Draritix.Producer.Composition
 {

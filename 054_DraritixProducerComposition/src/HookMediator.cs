@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
 using Draritix.Producer.Windows.Forms;
@@ -65,7 +66,7 @@ namespace Draritix.Producer.Composition
                     ModelCache modelCache = Utility.Current.GetModelCache(document);
                     if (modelCache != null)
                     {
-                        foreach (AddInCache addInCache in modelCache.HookProviders)
+                        foreach (Windows.Forms.AddInCache addInCache in modelCache.HookProviders)
                         {
                             // Only the event type is passed; the other four arguments are always
                             // null for externally raised events.
@@ -80,7 +81,7 @@ namespace Draritix.Producer.Composition
             }
         }
 
-        public void PerformAction(string action)
+        public void PerformAction(GlobalState owner, ExecutionOptions executionOptions, string action)
         {
         }
 
@@ -94,7 +95,22 @@ namespace Draritix.Producer.Composition
             get { return (Utility.Current.ApplicationName); }
         }
 
-        public int PassthroughDelete(EntityFieldCollection entityFields, FilterObject filterObject)
+        public Icon GetApplicationIcon(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            return ApplicationIcon;
+        }
+
+        public Icon GetApplicationVariantIcon(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            return WindowsUIHelper.GetApplicationVariantIcon(owner, executionOptions);
+        }
+
+        public string GetApplicationName(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            return ApplicationName;
+        }
+
+        public long? PassthroughDelete(GlobalState owner, ExecutionOptions executionOptions, EntityFieldCollection entityFields, QueryObject queryObject)
         {
             try
             {
@@ -102,7 +118,7 @@ namespace Draritix.Producer.Composition
                 // does after a reported exception.
                 if (Utility.Current.CheckConnection(true))
                 {
-                    return DataContext.Current.ActionProcedures.PassthroughDelete(entityFields, filterObject);
+                    return DataContext.Current.ConnectionManager.Delete(owner, executionOptions, null, entityFields, queryObject);
                 }
             }
             catch (Exception e)
@@ -115,13 +131,13 @@ namespace Draritix.Producer.Composition
             return -1;
         }
 
-        public int PassthroughSqlAction(string actionSql, ParameterList parameters)
+        public long? PassthroughSqlAction(GlobalState owner, ExecutionOptions executionOptions, string actionSql, ParameterList parameters, string loggingTableName)
         {
             try
             {
                 if (Utility.Current.CheckConnection(true))
                 {
-                    return DataContext.Current.ActionProcedures.PassthroughSqlAction(actionSql, parameters);
+                    return DataContext.Current.ConnectionManager.PassthroughSqlAction(owner, executionOptions, actionSql, parameters, null, null);
                 }
             }
             catch (Exception e)
@@ -132,7 +148,7 @@ namespace Draritix.Producer.Composition
             return -1;
         }
 
-        public T PassthroughSqlActionScalar<T>(string actionSql, ParameterList parameters)
+        public T PassthroughSqlActionScalar<T>(GlobalState owner, ExecutionOptions executionOptions, string actionSql, ParameterList parameters)
         {
             try
             {
@@ -141,7 +157,7 @@ namespace Draritix.Producer.Composition
                     // A failed connection check or an exception yields default(T), such as 0 for
                     // int or null for reference types, which looks the same as a real result with
                     // that value.
-                    return DataContext.Current.ActionProcedures.PassthroughSqlActionScalar<T>(actionSql, parameters);
+                    return (T)DataContext.Current.ConnectionManager.PassthroughSqlActionScalar(owner, executionOptions, actionSql, parameters, null, null);
                 }
             }
             catch (Exception e)
@@ -152,13 +168,13 @@ namespace Draritix.Producer.Composition
             return default(T);
         }
 
-        public object PassthroughSqlActionScalar(string actionSql, ParameterList parameters)
+        public object PassthroughSqlActionScalar(GlobalState owner, ExecutionOptions executionOptions, string actionSql, ParameterList parameters)
         {
             try
             {
                 if (Utility.Current.CheckConnection(true))
                 {
-                    return DataContext.Current.ActionProcedures.PassthroughSqlActionScalar(actionSql, parameters);
+                    return DataContext.Current.ConnectionManager.PassthroughSqlActionScalar(owner, executionOptions, actionSql, parameters, null, null);
                 }
             }
             catch (Exception e)
@@ -169,13 +185,13 @@ namespace Draritix.Producer.Composition
             return null;
         }
 
-        public ResultSet PassthroughSqlActionTable(string actionSql, ParameterList parameters)
+        public ResultSet PassthroughSqlActionTable(GlobalState owner, ExecutionOptions executionOptions, string actionSql, ParameterList parameters)
         {
             try
             {
                 if (Utility.Current.CheckConnection(true))
                 {
-                    return DataContext.Current.ActionProcedures.PassthroughSqlActionTable(actionSql, parameters);
+                    return DataContext.Current.ConnectionManager.PassthroughSqlActionTable(owner, executionOptions, actionSql, parameters);
                 }
             }
             catch (Exception e)
@@ -188,13 +204,13 @@ namespace Draritix.Producer.Composition
             return new ResultSet();
         }
 
-        public int PassthroughInsert(EntityFieldCollection entityFields, ParameterList values)
+        public InsertResponse PassthroughInsert(GlobalState owner, ExecutionOptions executionOptions, EntityFieldCollection entityFields, ParameterList values)
         {
             try
             {
                 if (Utility.Current.CheckConnection(true))
                 {
-                    return DataContext.Current.ActionProcedures.PassthroughInsert(entityFields, values);
+                    return DataContext.Current.ConnectionManager.InsertQueryWithAffectedCount(owner, executionOptions, null, entityFields, values, null, null, null);
                 }
             }
             catch (Exception e)
@@ -202,16 +218,16 @@ namespace Draritix.Producer.Composition
                 Utility.Current.HandleUnexpectedException(e, true);
             }
 
-            return -1;
+            return null;
         }
 
-        public int PassthroughUpdate(EntityFieldCollection entityFields, FilterObject filterObject, ParameterList values)
+        public long? PassthroughUpdate(GlobalState owner, ExecutionOptions executionOptions, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList values, ResultSet sourceContext)
         {
             try
             {
                 if (Utility.Current.CheckConnection(true))
                 {
-                    return DataContext.Current.ActionProcedures.PassthroughUpdate(entityFields, filterObject, values);
+                    return DataContext.Current.ConnectionManager.Update(owner, executionOptions, null, entityFields, queryObject, values, sourceContext);
                 }
             }
             catch (Exception e)
@@ -236,7 +252,7 @@ namespace Draritix.Producer.Composition
             return true;
         }
 
-        public void ActivateRibbonButton(string key, string text, Image image, CustomButtonClickEventHandler eventHandler)
+        public void ActivateRibbonButton(GlobalState owner, ExecutionOptions executionOptions, string key, string text, Image image, CustomButtonClickEventHandler eventHandler)
         {
             try
             {
@@ -248,20 +264,20 @@ namespace Draritix.Producer.Composition
             }
         }
 
-        public void SetCustomizationRibbonText(string text)
+        public void SetCustomizationRibbonText(GlobalState owner, ExecutionOptions executionOptions, string text)
         {
             // There is no try/catch here, so an exception from the ribbon reaches the caller
             // instead of being reported.
             GlobalsHandler.Current.Ribbon.lblCustomization.Label = text;
         }
 
-        public void ResetCustomizationRibbonText()
+        public void ResetCustomizationRibbonText(GlobalState owner, ExecutionOptions executionOptions)
         {
             // Restores the translated default label that SetCustomizationRibbonText replaced.
             GlobalsHandler.Current.Ribbon.lblCustomization.Label = DataContext.Current.Translations.fenladex_customizations;
         }
 
-        public void DeactivateRibbonButton(string key)
+        public void DeactivateRibbonButton(GlobalState owner, ExecutionOptions executionOptions, string key)
         {
             try
             {
@@ -307,7 +323,7 @@ namespace Draritix.Producer.Composition
             get { return (Utility.Current.GetParameters(Repository)); }
         }
 
-        public bool CheckConnection()
+        public bool CheckConnection(GlobalState owner, ExecutionOptions executionOptions)
         {
             return Utility.Current.CheckConnection();
         }
@@ -317,12 +333,12 @@ namespace Draritix.Producer.Composition
             return Utility.Current.HandleUnexpectedException(e, askContinue, customErrorMessage, showErrorToUser);
         }
 
-        public bool HandleUnexpectedException(Exception e, bool askContinue = false, string customErrorMessage = null, bool showErrorToUser = true)
+        public bool HandleUnexpectedException(GlobalState owner, ExecutionOptions executionOptions, Exception e, Guid messageId, bool askContinue = false, string customErrorMessage = null, bool showErrorToUser = true)
         {
             return (Utility.Current.HandleUnexpectedException(e, askContinue, customErrorMessage, showErrorToUser));
         }
 
-        public string FormatWindowTitle(string text, string parameter = null)
+        public string FormatWindowTitle(GlobalState owner, ExecutionOptions executionOptions, string text, string parameter = null)
         {
             try
             {
