@@ -51,11 +51,11 @@ namespace Draritix.Producer.Composition
                 {
                     // Utility events are matched deliberately so they cause no refresh. Event
                     // types not listed here are ignored as well.
-                    case Draritix.Data.EventType.Utility:
+                    case Draritix.Data.EventType.StatusReport:
                         {
                             break;
                         }
-                    case Draritix.Data.EventType.InitializationComplete:
+                    case Draritix.Data.EventType.LogOnSucceeded:
                         {
                             // The connection state is rebuilt before the document settings are
                             // reloaded, and the other refreshing cases below use the same order.
@@ -63,13 +63,13 @@ namespace Draritix.Producer.Composition
                             LoadDocumentSettings(GlobalsHandler.Current.ActiveDocument);
                             break;
                         }
-                    case Draritix.Data.EventType.DefaultConnectionClosed:
+                    case Draritix.Data.EventType.Disconnected:
                         {
                             InitializeConnectionState();
                             LoadDocumentSettings(GlobalsHandler.Current.ActiveDocument);
                             break;
                         }
-                    case Draritix.Data.EventType.Repository:
+                    case Draritix.Data.EventType.ResetDataContainerMetadata:
                         {
                             InitializeConnectionState();
                             LoadDocumentSettings(GlobalsHandler.Current.ActiveDocument);
@@ -141,7 +141,7 @@ namespace Draritix.Producer.Composition
                         // repository. A plain document is just opened.
                         if (GlobalsHandler.Current.ActiveDocument != null && Utility.Current.HasRepository(GlobalsHandler.Current.ActiveDocument))
                         {
-                            bool success = Utility.Current.Publish();
+                            bool success = Utility.Current.Publish(false);
                         }
                     }
                 }
@@ -216,7 +216,7 @@ namespace Draritix.Producer.Composition
         {
             try
             {
-                bool success = Utility.Current.Publish();
+                bool success = Utility.Current.Publish(false);
             }
             catch (Exception ex)
             {
@@ -233,7 +233,7 @@ namespace Draritix.Producer.Composition
             {
                 // This call only initializes the connection, and nothing on the ribbon is changed
                 // here.
-                Utility.Current.CheckConnection(initializeOnly: true);
+                Utility.Current.CheckConnection();
             }
             catch (Exception ex)
             {
@@ -922,7 +922,7 @@ namespace Draritix.Producer.Composition
                 // successful connection check.
                 if (Utility.Current.CheckConnection())
                 {
-                    Utility.Current.OpenQueryTool();
+                    Utility.Current.OpenQueryTool(Draritix.Basics.GlobalState.ForMethod(nameof(Utility.OpenQueryTool)), Draritix.Basics.ExecutionOptions.Current);
                 }
             }
             catch (Exception ex)

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using Infragistics.Win.UltraWinGrid;
 
-using Draritix.Base;
 using Draritix.Data;
 using Draritix.Producer.Data;
 using Draritix.Producer.Windows.Forms;

@@ -268,13 +268,13 @@ namespace Draritix.Producer.Composition
         {
             // There is no try/catch here, so an exception from the ribbon reaches the caller
             // instead of being reported.
-            GlobalsHandler.Current.Ribbon.lblCustomization.Label = text;
+            GlobalsHandler.Current.Ribbon.CustomizationsGroup.Label = text;
         }
 
         public void ResetCustomizationRibbonText(GlobalState owner, ExecutionOptions executionOptions)
         {
             // Restores the translated default label that SetCustomizationRibbonText replaced.
-            GlobalsHandler.Current.Ribbon.lblCustomization.Label = DataContext.Current.Translations.fenladex_customizations;
+            GlobalsHandler.Current.Ribbon.CustomizationsGroup.Label = DataContext.Current.Translations.fenladex_customizations;
         }
 
         public void DeactivateRibbonButton(GlobalState owner, ExecutionOptions executionOptions, string key)

@@ -16,7 +16,7 @@ namespace Draritix.Producer.Composition
     /// <summary>
     /// A dialog to search and open an item from the DMS.
     /// </summary>
-    public partial class OpenTemplateFromDmsForm : Form, IDocumentManager
+    public partial class OpenTemplateFromDmsForm : Form, Draritix.Producer.Windows.Forms.IDocumentManager
     {
         /// <summary>
         /// Occurs when the search result has been loaded.
@@ -394,7 +394,7 @@ namespace Draritix.Producer.Composition
         /// <summary>
         /// Refresh content of grid.
         /// </summary>
-        public void RefreshContent()
+        public void RefreshContent(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
         {
             try
             {

@@ -110,5 +110,40 @@ namespace Draritix.Producer.Data
         {
             get { return GetTranslation("fenladex_central_model_password_form"); }
         }
+
+        public string fenladex_connect_supertip
+        {
+            get { return GetTranslation("fenladex_connect_supertip"); }
+        }
+
+        public string fenladex_confirm_delete_model
+        {
+            get { return GetTranslation("fenladex_confirm_delete_model"); }
+        }
+
+        public string fenladex_create_foreach_block
+        {
+            get { return GetTranslation("fenladex_create_foreach_block"); }
+        }
+
+        public string fenladex_block_has_no_fields
+        {
+            get { return GetTranslation("fenladex_block_has_no_fields"); }
+        }
+
+        public string fenladex_current_value
+        {
+            get { return GetTranslation("fenladex_current_value"); }
+        }
+
+        public string fenladex_all_values
+        {
+            get { return GetTranslation("fenladex_all_values"); }
+        }
+
+        public string fenladex_customizations
+        {
+            get { return GetTranslation("fenladex_customizations"); }
+        }
     }
 }

@@ -94,6 +94,34 @@ namespace Draritix.Producer.Composition
     }
 
     /// <summary>
+    /// The directory where documents opened from the repository (templates, copies to publish) are written.
+    /// </summary>
+    public string ApplicationTempModelDirectory
+    {
+      get { return Path.Combine(FileLocations.GetApplicationTempDirectory(owner, executionOptions), "models"); }
+    }
+
+    /// <summary>
+    /// The name of the document property that holds the document's file name.
+    /// </summary>
+    public readonly string FILE_NAME_DOCUMENT_PROPERTY = "FileName";
+
+    /// <summary>
+    /// The system parameters that the ribbon's building blocks offer, by branch (each Office add-in's utility adds its
+    /// own, such as the document's properties).
+    /// </summary>
+    public Draritix.Data.Tree<string, SystemParameterWrapper> SystemParameters { get; } = new Draritix.Data.Tree<string, SystemParameterWrapper>();
+
+    /// <summary>
+    /// A file name in the directory with the extension that no file has yet, the name given if it is free.
+    /// </summary>
+    public string GetNonExistingFileName(string directory, string extension, string fileName)
+    {
+      Directory.CreateDirectory(directory);
+      return Draritix.Basics.FileBasicUtility.GetNonExistingFileName(owner, executionOptions, directory, extension, fileName);
+    }
+
+    /// <summary>
     /// The last step of the repository's conversion: the version 7 repository in the current format, which holds the same
     /// tables under the same names.
     /// </summary>
