@@ -109,6 +109,7 @@ namespace Microsoft.Office.Tools.Ribbon
 
     public class RibbonButton : RibbonControl
     {
+        public string Description { get; set; }
     }
 
     public class RibbonCheckBox : RibbonControl
@@ -158,6 +159,7 @@ namespace Microsoft.Office.Tools.Ribbon
         public bool Dynamic { get; set; }
         public string Title { get; set; }
         public Microsoft.Office.Core.RibbonControlSize ItemSize { get; set; }
+        public event RibbonControlEventHandler ItemsLoading;
     }
 
     public class RibbonSplitButton : RibbonControl
@@ -190,6 +192,11 @@ namespace Microsoft.Office.Tools.Ribbon
         }
 
         public IList<RibbonGroup> Groups { get; }
+
+        /// <summary>
+        /// The tab's id in the host: its own (custom) id is its name.
+        /// </summary>
+        public RibbonControlId ControlId => new RibbonControlId { CustomId = Name };
     }
 
     public class RibbonOfficeMenu
@@ -216,6 +223,8 @@ namespace Microsoft.Office.Tools.Ribbon
         public RibbonSeparator CreateRibbonSeparator() => new RibbonSeparator();
         public RibbonSplitButton CreateRibbonSplitButton() => new RibbonSplitButton();
         public RibbonTab CreateRibbonTab() => new RibbonTab();
+        public RibbonLabel CreateRibbonLabel() => new RibbonLabel();
+        public RibbonToggleButton CreateRibbonToggleButton() => new RibbonToggleButton();
     }
 
     /// <summary>
@@ -242,7 +251,7 @@ namespace Microsoft.Office.Tools.Ribbon
         /// </summary>
         public object Extension => this;
 
-        public event EventHandler<RibbonUIEventArgs> Load;
+        public event RibbonUIEventHandler Load;
 
         public void OnLoad()
         {
@@ -260,6 +269,11 @@ namespace Microsoft.Office.Tools.Ribbon
         public void PerformLayout()
         {
         }
+
+        /// <summary>
+        /// The ribbon's user interface in the host, which activates a tab by its id.
+        /// </summary>
+        public Microsoft.Office.Core.IRibbonUI RibbonUI { get; } = new RibbonUserInterface();
     }
 
     /// <summary>
@@ -281,5 +295,37 @@ namespace Microsoft.Office.Tools.Ribbon
             => (T)Activator.CreateInstance(
                 typeof(T), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic,
                 null, new object[] { _factory }, null);
+    }
+}
+
+namespace Microsoft.Office.Core
+{
+    public interface IRibbonUI
+    {
+        void ActivateTab(string ControlID);
+    }
+}
+
+namespace Microsoft.Office.Tools.Ribbon
+{
+    public delegate void RibbonUIEventHandler(object sender, RibbonUIEventArgs e);
+
+    public class RibbonControlId
+    {
+        public string CustomId { get; set; }
+        public string OfficeId { get; set; }
+    }
+
+    /// <summary>
+    /// The stand-in host's ribbon interface: it keeps the id of the tab last activated.
+    /// </summary>
+    public class RibbonUserInterface : Microsoft.Office.Core.IRibbonUI
+    {
+        public string ActiveTabId { get; private set; }
+
+        public void ActivateTab(string ControlID)
+        {
+            ActiveTabId = ControlID;
+        }
     }
 }
