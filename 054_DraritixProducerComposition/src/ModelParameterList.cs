@@ -4,12 +4,10 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Draritix.Producer.Windows.Forms;
 using Draritix.Windows.Forms;
+using IDocumentManager = Draritix.Windows.Forms.IDocumentManager;
 
 using Infragistics.Win.UltraWinGrid;
-using Infragistics.Win.UltraWinToolbars;
-using Infragistics.Win.UltraWinMaskedEdit;
 using Infragistics.Win.UltraWinToolTip;
-using Infragistics.Win.UltraWinTabbedMdi;
 using Infragistics.Win;
 using System.Drawing;
 

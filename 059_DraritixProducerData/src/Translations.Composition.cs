@@ -145,5 +145,110 @@ namespace Draritix.Producer.Data
         {
             get { return GetTranslation("fenladex_customizations"); }
         }
+
+        public string caption_datatype
+        {
+            get { return GetTranslation("caption_datatype"); }
+        }
+
+        public string caption_defaultvalue
+        {
+            get { return GetTranslation("caption_defaultvalue"); }
+        }
+
+        public string caption_description
+        {
+            get { return GetTranslation("caption_description"); }
+        }
+
+        public string caption_direction
+        {
+            get { return GetTranslation("caption_direction"); }
+        }
+
+        public string fenladex_all_files
+        {
+            get { return GetTranslation("fenladex_all_files"); }
+        }
+
+        public string fenladex_arabic
+        {
+            get { return GetTranslation("fenladex_arabic"); }
+        }
+
+        public string fenladex_blocks
+        {
+            get { return GetTranslation("fenladex_blocks"); }
+        }
+
+        public string fenladex_cannot_save_should_exit
+        {
+            get { return GetTranslation("fenladex_cannot_save_should_exit"); }
+        }
+
+        public string fenladex_changes_saved
+        {
+            get { return GetTranslation("fenladex_changes_saved"); }
+        }
+
+        public string fenladex_chinese
+        {
+            get { return GetTranslation("fenladex_chinese"); }
+        }
+
+        public string fenladex_composition_central_model
+        {
+            get { return GetTranslation("fenladex_composition_central_model"); }
+        }
+
+        public string fenladex_composition_specify_master_model
+        {
+            get { return GetTranslation("fenladex_composition_specify_master_model"); }
+        }
+
+        public string fenladex_confirm_close_before_save_model
+        {
+            get { return GetTranslation("fenladex_confirm_close_before_save_model"); }
+        }
+
+        public string fenladex_csharp
+        {
+            get { return GetTranslation("fenladex_csharp"); }
+        }
+
+        public string fenladex_document_properties
+        {
+            get { return GetTranslation("fenladex_document_properties"); }
+        }
+
+        public string fenladex_export_model
+        {
+            get { return GetTranslation("fenladex_export_model"); }
+        }
+
+        public string fenladex_model
+        {
+            get { return GetTranslation("fenladex_model"); }
+        }
+
+        public string fenladex_model_editor_form
+        {
+            get { return GetTranslation("fenladex_model_editor_form"); }
+        }
+
+        public string fenladex_save_wa
+        {
+            get { return GetTranslation("fenladex_save_wa"); }
+        }
+
+        public string name
+        {
+            get { return GetTranslation("name"); }
+        }
+
+        public string user_key_name
+        {
+            get { return GetTranslation("user_key_name"); }
+        }
     }
 }

@@ -9,6 +9,7 @@ using Draritix.Data;
 using Draritix.Producer.Data;
 using Draritix.Producer.Composition.Properties;
 using Draritix.Producer.Windows.Forms;
+using AdvancedLabel = Draritix.Windows.Forms.AdvancedLabel;
 using Draritix.Windows.Forms;
 
 namespace Draritix.Producer.Composition.Editors

@@ -1,4 +1,3 @@
-using Draritix.Client.ADO.net;
 using Draritix.Producer.Data;
 using Draritix.Windows.Forms;
 using Microsoft.Office.Tools;
@@ -14,7 +13,7 @@ namespace Draritix.Producer.Composition.Editors
     public class EditorBase : UserControl, IDocument
     {
         private icn_models_v                           model;
-        private Draritix.Producer.Data.ModelCache modelCache;
+        private Draritix.Producer.Composition.ModelCache modelCache;
 
         /// <summary>
         /// Document manager.

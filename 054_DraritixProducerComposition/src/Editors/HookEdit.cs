@@ -109,9 +109,9 @@ namespace Draritix.Producer.Composition.Editors
                 // The key type matches the KeyValuePair type given to the language binding source,
                 // and the combobox binds hok_language to that Key.
                 var availableLanguages = new Dictionary<icn_hooks_vHok_language?, String>();
-                availableLanguages.Add(icn_hooks_vHok_language.CSHARP, DataContext.Current.Translations.fenladex_csharp);
-                availableLanguages.Add(icn_hooks_vHok_language.VISUAL_BASIC, DataContext.Current.Translations.fenladex_visual_basic);
-                availableLanguages.Add(icn_hooks_vHok_language.JSCRIPT, DataContext.Current.Translations.fenladex_jscript);
+                availableLanguages.Add(icn_hooks_vHok_language.CSharp, DataContext.Current.Translations.fenladex_csharp);
+                availableLanguages.Add(icn_hooks_vHok_language.VisualBasic, DataContext.Current.Translations.fenladex_visual_basic);
+                availableLanguages.Add(icn_hooks_vHok_language.JScript, DataContext.Current.Translations.fenladex_jscript);
 
                 // This is filled before the hook is bound, so the language combobox already holds
                 // its items when SelectedValue receives the hook's value.

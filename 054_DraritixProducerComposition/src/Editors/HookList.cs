@@ -3,13 +3,11 @@ using System.Collections.Generic;
 
 using System.Windows.Forms;
 
-using Draritix.Producer.ExecutionMonitoring;
 
 using Draritix.Data;
 
 using Draritix.Producer.Windows.Forms;
 
-using Draritix.Producer.Composition.Models;
 
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;

@@ -3,6 +3,7 @@ using Draritix.Producer.Composition.Properties;
 using Draritix.Producer.Data;
 using Draritix.Producer.Windows.Forms;
 using Draritix.Windows.Forms;
+using AdvancedLabel = Draritix.Windows.Forms.AdvancedLabel;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

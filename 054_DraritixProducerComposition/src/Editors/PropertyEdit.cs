@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Draritix.Producer.Composition.Properties;
-using Draritix.Producer.Composition.Wizard;
-using Draritix.Producer.Campaign;
-using Draritix.Producer.ProcessModel;
 using System.ComponentModel;
 
 namespace Draritix.Producer.Composition.Editors

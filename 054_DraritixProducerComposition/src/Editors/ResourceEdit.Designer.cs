@@ -1,5 +1,6 @@
 using Draritix.Producer.Windows.Forms;
 using Draritix.Windows.Forms;
+using AdvancedLabel = Draritix.Windows.Forms.AdvancedLabel;
 using System.ComponentModel;
 using System.Data.Common;
 using System.Drawing;

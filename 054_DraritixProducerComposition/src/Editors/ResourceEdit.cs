@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Data.Common;
 using System.Windows.Forms;
 using Draritix.Producer.Data;
-using Draritix.Client.ADO.net;
 
 namespace Draritix.Producer.Composition.Editors
 {
@@ -142,19 +141,19 @@ namespace Draritix.Producer.Composition.Editors
                 var languageList =
                     new Dictionary<icn_resources_vRse_language, string>()
                     {
-                        { icn_resources_vRse_language.VIA_LANGUAGE_INDEPENDENT, DataContext.Current.Translations.fenladex_language_independent_flag },
-                        { icn_resources_vRse_language.ARA_ARABIC,               DataContext.Current.Translations.fenladex_arabic },
-                        { icn_resources_vRse_language.DEU_GERMAN,               DataContext.Current.Translations.fenladex_german },
-                        { icn_resources_vRse_language.ENG_ENGLISH,              DataContext.Current.Translations.fenladex_english },
-                        { icn_resources_vRse_language.SPA_SPANISH,              DataContext.Current.Translations.fenladex_spanish },
-                        { icn_resources_vRse_language.FRA_FRENCH,               DataContext.Current.Translations.fenladex_french },
-                        { icn_resources_vRse_language.HIN_HINDI,                DataContext.Current.Translations.fenladex_hindi },
-                        { icn_resources_vRse_language.ITA_ITALIAN,              DataContext.Current.Translations.fenladex_italian },
-                        { icn_resources_vRse_language.JPN_JAPANESE,             DataContext.Current.Translations.fenladex_japanese },
-                        { icn_resources_vRse_language.NLD_DUTCH,                DataContext.Current.Translations.fenladex_dutch },
-                        { icn_resources_vRse_language.RBR_PORTUGUESE,           DataContext.Current.Translations.fenladex_portuguese },
-                        { icn_resources_vRse_language.RUS_RUSSIAN,              DataContext.Current.Translations.fenladex_russian },
-                        { icn_resources_vRse_language.ZHO_CHINESE,              DataContext.Current.Translations.fenladex_chinese }
+                        { icn_resources_vRse_language.all,                      DataContext.Current.Translations.fenladex_language_independent_flag },
+                        { icn_resources_vRse_language.ar,                       DataContext.Current.Translations.fenladex_arabic },
+                        { icn_resources_vRse_language.de,                       DataContext.Current.Translations.fenladex_german },
+                        { icn_resources_vRse_language.en,                       DataContext.Current.Translations.fenladex_english },
+                        { icn_resources_vRse_language.es,                       DataContext.Current.Translations.fenladex_spanish },
+                        { icn_resources_vRse_language.fr,                       DataContext.Current.Translations.fenladex_french },
+                        { icn_resources_vRse_language.hi,                       DataContext.Current.Translations.fenladex_hindi },
+                        { icn_resources_vRse_language.it,                       DataContext.Current.Translations.fenladex_italian },
+                        { icn_resources_vRse_language.ja,                       DataContext.Current.Translations.fenladex_japanese },
+                        { icn_resources_vRse_language.nl,                       DataContext.Current.Translations.fenladex_dutch },
+                        { icn_resources_vRse_language.pt,                       DataContext.Current.Translations.fenladex_portuguese },
+                        { icn_resources_vRse_language.ru,                       DataContext.Current.Translations.fenladex_russian },
+                        { icn_resources_vRse_language.zh,                       DataContext.Current.Translations.fenladex_chinese }
                     };
 
                 // The list is set before the resource is bound, so the combo box already holds
