@@ -179,7 +179,7 @@ namespace Draritix.Producer.Composition {
                 // Values are replaced in place by their evaluated form with casing preserved.
                 // Empty values are skipped.
                 if (!string.IsNullOrEmpty(parameter.prr_value)) {
-                    parameter.prr_value = Current.EvaluateExpression(document, parameter.prr_value, ValueOfCasing.Preserve);
+                    parameter.prr_value = Current.EvaluateExpression(document, parameter.prr_value, ValueOfCasing.Normal);
                 }
             }
         }
@@ -373,7 +373,7 @@ namespace Draritix.Producer.Composition {
                 // The upgrade reports the version it actually reached. The document is written
                 // back only when that version is above the stored one, so documents already
                 // current are left untouched.
-                UpgradeOldModelFormat(contents, version, out upgradedRepository, out effectiveVersion);
+                RepositoryConverteer(contents, version, out upgradedRepository, out effectiveVersion);
 
                 if (version < effectiveVersion) {
                     Current.SetRepositoryContents(document, upgradedRepository);

@@ -169,7 +169,7 @@ namespace Draritix.Producer.Composition
         
                 var hookConfigurations = Current.GetHooks(cache.Settings);
         
-                var order = hookConfigurations.OrderBy((i) => i.hok_order );
+                var order = hookConfigurations.OrderBy((i) => i.hok_load_order );
 
                 var assembliesToLoad = new Dictionary<string, AddInCache>();
 
@@ -192,17 +192,15 @@ namespace Draritix.Producer.Composition
                         {
                             Trace.WriteLine(string.Format("** Inline hook '{0}'.", hookConfiguration.hok_code));
                     
-                            string language; 
+                            // The compiler takes C# and Visual Basic; a JScript hook is not supported.
+                            CompilerLanguage language; 
                             switch (hookConfiguration.hok_language) 
                             { 
-                            case icn_hooks_vHok_language.csharp: 
-                                language = "C#"; 
+                            case icn_hooks_vHok_language.CSharp: 
+                                language = CompilerLanguage.CSharp; 
                                 break; 
-                            case icn_hooks_vHok_language.vbnet: 
-                                language = "VB"; 
-                                break; 
-                            case icn_hooks_vHok_language.javascript: 
-                                language = "JS"; 
+                            case icn_hooks_vHok_language.VisualBasic: 
+                                language = CompilerLanguage.VisualBasic; 
                                 break; 
                             default: 
                                 throw new Exception(string.Format("Archit te {0} wordt niet ondersteund.", hookConfiguration.hok_language.ToString())); 
@@ -210,8 +208,8 @@ namespace Draritix.Producer.Composition
                         
                             // Volledig path van de locatie.
                             assembliesToLoad.Add(
-                                Current.CreateAssembly(language, hookConfiguration.hok_definition, Current.ExtensionDirectory, Guid.NewGuid().ToString("N")),
-                                new Windows.Forms.AddInCache(hookConfiguration, null)
+                                Current.CreateAssembly(language, hookConfiguration.hok_definition, Current.ExtensionDirectory),
+                                new Windows.Forms.AddInCache(hookConfiguration, null, null)
                                 );
                         }
                         else
@@ -230,7 +228,7 @@ namespace Draritix.Producer.Composition
                                 
                                     assembliesToLoad.Add(
                                         fullPath,
-                                        new Windows.Forms.AddInCache(hookConfiguration, null)
+                                        new Windows.Forms.AddInCache(hookConfiguration, null, null)
                                         );
                 
                                     storeLocally = false;
@@ -257,7 +255,7 @@ namespace Draritix.Producer.Composition
                     
                                             var content = extensionDocument.dct_file_content;
                                             hookConfiguration.hok_content = content;
-                                            hookConfiguration.hok_checksum = Current.DetermineChecksum(content);
+                                            hookConfiguration.hok_checksum = Draritix.Basics.Encryption.DetermineChecksum(owner, executionOptions, content);
                                         }
                                     }
                                     else
@@ -267,7 +265,7 @@ namespace Draritix.Producer.Composition
                                         // No new contents for store; we do have them locally. Load them.
                                         var content = extensionDocument.dct_file_content;
                                         hookConfiguration.hok_content = content;
-                                        hookConfiguration.hok_checksum = Current.DetermineChecksum(content);
+                                        hookConfiguration.hok_checksum = Draritix.Basics.Encryption.DetermineChecksum(owner, executionOptions, content);
                                     }
                                 }
             
@@ -296,7 +294,7 @@ namespace Draritix.Producer.Composition
                 
                                         assembliesToLoad.Add(
                                         fullPath,
-                                        new Windows.Forms.AddInCache(hookConfiguration, null)
+                                        new Windows.Forms.AddInCache(hookConfiguration, null, null)
                                         );
                     
                                         Trace.WriteLine(string.Format("** Stored and added hook '{0}'.", hookConfiguration.hok_code));
@@ -324,7 +322,7 @@ namespace Draritix.Producer.Composition
                                 
                                     assembliesToLoad.Add(
                                         fullPath,
-                                        new Windows.Forms.AddInCache(hookConfiguration, null)
+                                        new Windows.Forms.AddInCache(hookConfiguration, null, null)
                                         );
                 
                                     storeLocally = false;
@@ -340,7 +338,7 @@ namespace Draritix.Producer.Composition
                                         //
                                         // Check if there is any difference between the integrated hook and the new one on INTRAnet?
                                         //
-                                        var newChecksum = Current.DetermineChecksum(hookConfiguration.hok_location_url);
+                                        var newChecksum = Draritix.Basics.Encryption.DetermineChecksum(owner, executionOptions, hookConfiguration.hok_location_url);
                     
                                         Trace.WriteLine(string.Format("** Checksum hook '{0}' old '{1}', new '{2}'.", hookConfiguration.hok_code, hookConfiguration.hok_checksum, newChecksum ));
 
@@ -350,7 +348,7 @@ namespace Draritix.Producer.Composition
                     
                                             var content = System.IO.File.ReadAllBytes(hookConfiguration.hok_location_url);
                                             hookConfiguration.hok_content = content;
-                                            hookConfiguration.hok_checksum = Current.DetermineChecksum(content);
+                                            hookConfiguration.hok_checksum = Draritix.Basics.Encryption.DetermineChecksum(owner, executionOptions, content);
                                         }
                                     }
                                     else
@@ -360,7 +358,7 @@ namespace Draritix.Producer.Composition
                                         // No new contents for store; we do have them locally. Load them.
                                         var content = System.IO.File.ReadAllBytes(hookConfiguration.hok_location_url);;
                                         hookConfiguration.hok_content = content;
-                                        hookConfiguration.hok_checksum = Current.DetermineChecksum(content);
+                                        hookConfiguration.hok_checksum = Draritix.Basics.Encryption.DetermineChecksum(owner, executionOptions, content);
                                     }
                                 }
                                 else
@@ -380,7 +378,7 @@ namespace Draritix.Producer.Composition
                                                 //
                                                 // Check if there is any difference between the integrated hook and the new one on INTRAnet?
                                                 //
-                                                var newChecksum = Current.DetermineChecksum(fullLocation);
+                                                var newChecksum = Draritix.Basics.Encryption.DetermineChecksum(owner, executionOptions, fullLocation);
                         
                                                 Trace.WriteLine(string.Format("** Checksum hook '{0}' old '{1}', new '{2}'.", hookConfiguration.hok_code, hookConfiguration.hok_checksum, newChecksum ));
 
@@ -390,7 +388,7 @@ namespace Draritix.Producer.Composition
                             
                                                     var content = System.IO.File.ReadAllBytes(fullLocation);
                                                     hookConfiguration.hok_content = content;
-                                                    hookConfiguration.hok_checksum = Current.DetermineChecksum(content);
+                                                    hookConfiguration.hok_checksum = Draritix.Basics.Encryption.DetermineChecksum(owner, executionOptions, content);
                                                 }
                                             }
                                             else
@@ -400,7 +398,7 @@ namespace Draritix.Producer.Composition
                                                 // No new contents for store; we do have them locally. Load them.
                                                 var content = System.IO.File.ReadAllBytes(fullLocation);;
                                                 hookConfiguration.hok_content = content;
-                                                hookConfiguration.hok_checksum = Current.DetermineChecksum(content);
+                                                hookConfiguration.hok_checksum = Draritix.Basics.Encryption.DetermineChecksum(owner, executionOptions, content);
                                             }
                                         }
                                     }
@@ -431,7 +429,7 @@ namespace Draritix.Producer.Composition
                 
                                         assembliesToLoad.Add(
                                         fullPath,
-                                        new Windows.Forms.AddInCache(hookConfiguration, null)
+                                        new Windows.Forms.AddInCache(hookConfiguration, null, null)
                                         );
                     
                                         Trace.WriteLine(string.Format("** Stored and added hook '{0}'.", hookConfiguration.hok_code));
@@ -512,7 +510,7 @@ namespace Draritix.Producer.Composition
 
                 if (!string.IsNullOrEmpty(fileName))
                 {
-                    string startupAlternativeFilename = Path.Combine(Current.DraritixStarterDirectory, string.Format("{0}.draritix", Path.GetFileName(fileName)));
+                    string startupAlternativeFilename = Path.Combine(Draritix.Producer.FileLocations.GetDraritixStarterDirectory(owner, executionOptions), string.Format("{0}.draritix", Path.GetFileName(fileName)));
         
                     if (File.Exists(startupAlternativeFilename))
                     {
@@ -589,7 +587,7 @@ namespace Draritix.Producer.Composition
             
                     Current.GetIntegratedVersionNumber(extension, out version);
 
-                    Current.UpgradeModel(extension, version, out extension, out version);
+                    Current.RepositoryConverteer(extension, version, out extension, out version);
                 }
                                 
                 dbMdl = icn_database_v.Deserialize(extension);

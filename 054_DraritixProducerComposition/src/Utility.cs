@@ -89,9 +89,11 @@ namespace Draritix.Producer.Composition
 
           // Next to get the required columns without executing the actual database query, we compute which field defenitions we will get.
           var fieldDefinitions = Draritix.Producer.Data.DataContext.Current.ConnectionManager.GetQueryMetadata(
+            owner, executionOptions, null,
             block.blk_select_business_object,
             sql,
-            parameterList);
+            parameterList, null).Fields
+            .Select(field => new FieldDefinition(field.Name, field.DotnetDataType, field.DatabaseDataType));
 
           foreach (var fieldDefinition in fieldDefinitions)
             {
@@ -113,15 +115,14 @@ namespace Draritix.Producer.Composition
           var fields =
             Current.GetFields(modelCache.Settings)
               .Where(f =>
-                f.blk_code == block.blk_code
-                && f.tab_code == block.blk_select_business_object)
-              .OrderBy(f => f.fie_order);
+                f.blk_id == block.blk_id)
+              .OrderBy(f => f.fid_id);
 
           blockInfoCache = new BlockInfoCache(originalSelectFields);
 
           if (!allowLoadFromCache)
           {
-            modelCache.BlockInfoCache.AddOrReplace(block.blk_code, blockInfoCache);
+            modelCache.BlockInfoCache[block.blk_code] = blockInfoCache;
           }
           else
           {
@@ -185,8 +186,7 @@ namespace Draritix.Producer.Composition
           // Replace '&parameter&' with a bind parameter.
           query = query.Substring(0, match.Index)
                   + string.Format(
-                    Draritix.Producer.Data.DataContext.Current.ConnectionManager.SqlParameterFormat,
-                    null,
+                    Draritix.Producer.Data.DataContext.Current.ConnectionManager.ActiveConnectionProvider.SqlParameterFormat,
                     parameterName)
                   + query.Substring(match.Index + match.Groups[0].Value.Length);
 
@@ -218,7 +218,7 @@ namespace Draritix.Producer.Composition
 
               try
                 {
-                  value = Current.EvaluateSystemVariable(document, variableName);
+                  value = Current.EvaluateSystemVariable(owner, executionOptions, variableName, document).Value;
                 }
                 catch (Exception)
                 {
@@ -246,8 +246,7 @@ namespace Draritix.Producer.Composition
               // parameters, even when the same name repeats.
               query = query.Substring(0, match.Index)
                       + string.Format(
-                        Draritix.Producer.Data.DataContext.Current.ConnectionManager.SqlParameterFormat,
-                        null,
+                        Draritix.Producer.Data.DataContext.Current.ConnectionManager.ActiveConnectionProvider.SqlParameterFormat,
                         newName)
                       + query.Substring(match.Index + match.Groups[0].Value.Length);
 
@@ -340,8 +339,7 @@ namespace Draritix.Producer.Composition
 
           query = query.Substring(0, match.Index)
                   + string.Format(
-                    Draritix.Producer.Data.DataContext.Current.ConnectionManager.SqlParameterFormat,
-                    null,
+                    Draritix.Producer.Data.DataContext.Current.ConnectionManager.ActiveConnectionProvider.SqlParameterFormat,
                     newName)
                   + query.Substring(match.Index + match.Groups[0].Value.Length);
 
@@ -384,8 +382,7 @@ namespace Draritix.Producer.Composition
 
           query = query.Substring(0, match.Index)
                   + string.Format(
-                    Draritix.Producer.Data.DataContext.Current.ConnectionManager.SqlParameterFormat,
-                    null,
+                    Draritix.Producer.Data.DataContext.Current.ConnectionManager.ActiveConnectionProvider.SqlParameterFormat,
                     newName)
                   + query.Substring(match.Index + match.Groups[0].Value.Length);
 
@@ -438,7 +435,7 @@ namespace Draritix.Producer.Composition
 
       // When LastLanguage does not parse, language keeps the enum's default value, so only rows
       // with that value or ANY_LANGUAGE can match.
-      var languageParsed = Enum.TryParse<icn_resources_vRse_language>(Current.LastLanguage, out var language);
+      var languageParsed = Enum.TryParse<icn_resources_vRse_language>(Draritix.Producer.Windows.Forms.UserSettings.Current.LastLanguage, out var language);
 
       if (!languageParsed)
         {
@@ -450,7 +447,7 @@ namespace Draritix.Producer.Composition
       // rows match the same language, the last one wins.
       foreach (var resource in results)
         {
-          if (resource.rse_language == icn_resources_vRse_language.ANY_LANGUAGE)
+          if (resource.rse_language == icn_resources_vRse_language.all)
             {
               valueOfCurrentCulture = resource.rse_value;
               foundValueOfCurrentCulture = true;
@@ -536,7 +533,7 @@ namespace Draritix.Producer.Composition
                                 {
                                     case (char) '$':
                                       value = Draritix.Data.DataUtility.ConvertToString(
-                                        Current.EvaluateSystemVariable(document, content));
+                                        Current.EvaluateSystemVariable(owner, executionOptions, content, document).Value);
                                       break;
 
                                     case (char) '#':
@@ -718,7 +715,7 @@ namespace Draritix.Producer.Composition
                           switch (type)
                             {
                                 case '$':
-                                  value = Current.EvaluateSystemVariable(document, content);
+                                  value = Current.EvaluateSystemVariable(owner, executionOptions, content, document).Value;
                                   break;
 
                                 case '#':
@@ -779,8 +776,8 @@ namespace Draritix.Producer.Composition
                           // the counter; that same text is written into the SQL and used as the
                           // key, and the counter restarts at zero on every call.
                           string nameParameter = string.Format(
-                            Draritix.Producer.Data.DataContext.Current.ConnectionManager.SqlParameterFormat, "OTF",
-                            parameterCounter);
+                            Draritix.Producer.Data.DataContext.Current.ConnectionManager.ActiveConnectionProvider.SqlParameterFormat,
+                            "OTF" + parameterCounter);
                           result.Append(nameParameter);
                           sqlParameters.Add(nameParameter, value);
                           parameterCounter += 1;

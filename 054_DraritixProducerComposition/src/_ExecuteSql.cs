@@ -44,7 +44,7 @@ namespace Draritix.Producer.Composition
         public BlockInfoCache(Dictionary<string, Draritix.Data.FieldDefinition> originalSelectFields)
         {
             // The instance keeps whatever Clone returns, not the caller's dictionary.
-            OriginalSelectFields = originalSelectFields.Clone();
+            OriginalSelectFields = new Dictionary<string, Draritix.Data.FieldDefinition>(originalSelectFields);
         }
 
         /// <summary>
@@ -78,6 +78,8 @@ namespace Draritix.Producer.Composition
     public class CacheManager
 	{
 		private const int checkLicenseIntervalCalls = 3;
+		internal static readonly Draritix.Basics.GlobalState owner = Draritix.Basics.GlobalState.ForAuto("CacheManager", "owner");
+		internal static Draritix.Basics.ExecutionOptions executionOptions => Draritix.Basics.ExecutionOptions.GetDefaultExecutionOptions(owner);
 		private int licensesDataCacheTimer;
 		private bool client;
 
@@ -141,17 +143,17 @@ namespace Draritix.Producer.Composition
 			// Connecting returns AllowConnect. Every other event type returns true.
 			switch (ea.EventType)
 			{
-				case Draritix.Data.EventType.Connection:
+				case Draritix.Data.EventType.ProviderStatusChanged:
 					break;
 
-				case Draritix.Data.EventType.Connecting:
+				case Draritix.Data.EventType.Opening:
 					return AllowConnect;
 
-				case Draritix.Data.EventType.Connected:
+				case Draritix.Data.EventType.Opened:
 					CacheManager.Current.IsConnected = true;
 					break;
 
-				case Draritix.Data.EventType.Message:
+				case Draritix.Data.EventType.StatusReport:
 					break;
 
 				case Draritix.Data.EventType.Disconnected:
@@ -213,12 +215,12 @@ namespace Draritix.Producer.Composition
 			if (!client)
 			{
 				start = DateTime.Now;
-				Draritix.Data.DataContextProvider.Current.FireEvent(Draritix.Data.EventType.Message, DataContext.Current.Translations.fenladex_loading_user_info);
+				Draritix.Data.DataContextProvider.Current.FireEvent(Draritix.Data.EventType.StatusReport, DataContext.Current.Translations.fenladex_loading_user_info);
 
 				Draritix.Data.FilterObject filter = new Draritix.Data.FilterObject();
 				// Matches on the logon code and fetches only the code and name columns.
-				filter.Add(FenladexUsersVFields.Current.usr_logon_code, Draritix.Data.CompareOperator.Equal, userName, null, Draritix.Data.LogicalOperator.And, Draritix.Data.EquationOperation.None);
-				Draritix.Data.DataUtility.Append(filter.SelectFields, FenladexUsersVFields.Current.usr_code, FenladexUsersVFields.Current.usr_name);
+				filter.Add(FenladexUsersVFields.Current.usr_logon_code, Draritix.Data.CompareOperator.Equals, userName, null, Draritix.Data.LogicalOperator.And, Draritix.Data.EquationOperation.None);
+				filter.SelectFields.AddRange(new[] { FenladexUsersVFields.Current.usr_code, FenladexUsersVFields.Current.usr_name });
 
 				CurrentUser = DataContext.Current.FenladexUsersVFactory.FetchSingle(filter);
 
@@ -232,29 +234,29 @@ namespace Draritix.Producer.Composition
 				Trace.WriteLine(string.Format("{0}: {1}", "Retrieving current user", DateTime.Now.Subtract(start).TotalMilliseconds));
 
 				start = DateTime.Now;
-				Draritix.Data.DataContextProvider.Current.FireEvent(Draritix.Data.EventType.Message, DataContext.Current.Translations.fenladex_loading_user_preferences);
-				string CurrentUserLanguage = DataContext.Current.ActionProcedures.GetCurrentUserLanguage();
+				Draritix.Data.DataContextProvider.Current.FireEvent(Draritix.Data.EventType.StatusReport, DataContext.Current.Translations.fenladex_loading_user_preferences);
+				string CurrentUserLanguage = DataContext.Current.ActionProcedures.GetCurrentUserLanguage(owner, executionOptions);
 				Trace.WriteLine(string.Format("{0}: {1}", "Retrieving current user language", DateTime.Now.Subtract(start).TotalMilliseconds));
 
 				start = DateTime.Now;
 				// The settings are saved and the translation file is reloaded only when the
 				// language changed. RefreshTranslations below runs every time.
-				if (Utility.Current.LastLanguage != CurrentUserLanguage)
+				if (Draritix.Producer.Windows.Forms.UserSettings.Current.LastLanguage != CurrentUserLanguage)
 				{
-					Utility.Current.LastLanguage = CurrentUserLanguage;
+					Draritix.Producer.Windows.Forms.UserSettings.Current.LastLanguage = CurrentUserLanguage;
 					Settings.Default.Save();
 
-					DataContext.Current.LoadTranslations(Utility.Current.GetTranslationFileName());
+					DataContext.Current.LoadTranslations(Draritix.Producer.FileLocations.GetProductInstallationTranslationsCacheFile(owner, executionOptions, CurrentUserLanguage));
 				}
 
-				Draritix.Data.DataContextProvider.Current.FireEvent(Draritix.Data.EventType.Message, DataContext.Current.Translations.fenladex_loading_translations);
+				Draritix.Data.DataContextProvider.Current.FireEvent(Draritix.Data.EventType.StatusReport, DataContext.Current.Translations.fenladex_loading_translations);
 				DataContext.Current.RefreshTranslations();
 				Trace.WriteLine(string.Format("{0}: {1}", "Applying translations", DateTime.Now.Subtract(start).TotalMilliseconds));
 
 				start = DateTime.Now;
 				// Privileges are applied last, after the translations are refreshed.
-				Draritix.Data.DataContextProvider.Current.FireEvent(Draritix.Data.EventType.Message, DataContext.Current.Translations.fenladex_loading_privileges);
-				Utility.Current.SetUserPrivileges();
+				Draritix.Data.DataContextProvider.Current.FireEvent(Draritix.Data.EventType.StatusReport, DataContext.Current.Translations.fenladex_loading_privileges);
+				Utility.Current.SetUserPrivileges(owner, executionOptions);
 				Trace.WriteLine(string.Format("{0}: {1}", "Applying user privileges", DateTime.Now.Subtract(start).TotalMilliseconds));
 			}
 		}
@@ -374,7 +376,7 @@ namespace Draritix.Producer.Composition
 
 					return fenladexLicensesVEntity;
 				}
-				catch (Draritix.Data.ValidationException)
+				catch (Draritix.Basics.ValidationException)
 				{
 					DialogResult result = MessageBox.Show(String.Format(DataContext.Current.Translations.fenladex_invalid_license, Current.ApplicationSystemName),
 						Current.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -392,12 +394,12 @@ namespace Draritix.Producer.Composition
 		{
 			try
 			{
-				DataContext.Current.ActionProcedures.CheckLicense("excel", "1");
+				DataContext.Current.ActionProcedures.CheckLicense(owner, executionOptions, "excel", "1");
 				isValidLicensed = true;
 				// A successful check also resets the wait counter and clears the user privileges.
 				Current.Invalidate();
 			}
-			catch (Draritix.Data.ValidationException)
+			catch (Draritix.Basics.ValidationException)
 			{
 				DialogResult result = MessageBox.Show(String.Format(DataContext.Current.Translations.fenladex_invalid_license, Current.ApplicationSystemName),
 					Current.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -412,7 +414,7 @@ namespace Draritix.Producer.Composition
 		public void Invalidate()
 		{
 			licensesDataCacheTimer = Settings.Default.MinimalWaitForLicenseCheck;
-			Utility.Current.ClearUserPrivileges();
+			Utility.Current.LoadUserPrivileges(owner, executionOptions, true);
 		}
 	}
 }
