@@ -166,11 +166,6 @@ namespace Draritix.Producer.Data
             get { return GetTranslation("caption_direction"); }
         }
 
-        public string fenladex_all_files
-        {
-            get { return GetTranslation("fenladex_all_files"); }
-        }
-
         public string fenladex_arabic
         {
             get { return GetTranslation("fenladex_arabic"); }
