@@ -245,5 +245,10 @@ namespace Draritix.Producer.Data
         {
             get { return GetTranslation("user_key_name"); }
         }
+
+        public string fenladex_composition_model_repository_form
+        {
+            get { return GetTranslation("fenladex_composition_model_repository_form"); }
+        }
     }
 }

@@ -88,5 +88,14 @@ namespace Draritix.Producer.Composition
 
       btn_disconnect.Enabled = connected;
     }
+
+    /// <summary>
+    /// The instructions button: the template opened from the document management system, the flow that logs its
+    /// action as the instructions (Publish_Click).
+    /// </summary>
+    private void OpenInstructions_Click(object e, RibbonControlEventArgs x)
+    {
+      Publish_Click(e, x);
+    }
   }
 }
