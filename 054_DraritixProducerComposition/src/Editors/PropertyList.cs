@@ -46,7 +46,7 @@ namespace Draritix.Producer.Composition.Editors
         , "Text"
         , null
         , 100
-        , ColumnOptions.Filterable | ColumnOptions.Groupable | ColumnOptions.Summable
+        , ColumnOptions.None
         );
 
       _columnDefinitions.Add
@@ -56,7 +56,7 @@ namespace Draritix.Producer.Composition.Editors
         , "NumberDouble"
         , null
         , 100
-        , ColumnOptions.Filterable | ColumnOptions.Groupable | ColumnOptions.Summable
+        , ColumnOptions.None
         );
 
       _columnDefinitions.Add
@@ -66,7 +66,7 @@ namespace Draritix.Producer.Composition.Editors
         , "Text"
         , null
         , 100
-        , ColumnOptions.Filterable | ColumnOptions.Groupable | ColumnOptions.Summable
+        , ColumnOptions.None
         );
     }
 
