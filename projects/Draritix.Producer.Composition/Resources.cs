@@ -1,5 +1,5 @@
-// The models' list icon that SelectModelList reads (Resources.FenladexCompositionModelsR), in no file, in the form of
-// 054's other resource images.
+// The models' list icon that SelectModelList reads (Resources.FenladexCompositionModelsR) and the hook assemblies'
+// extension that HookEdit reads (ASSEMBLY_EXTENSION), in no file, in the form of 054's other resources.
 namespace Draritix.Producer.Composition.Properties
 {
     public partial class Resources
@@ -8,6 +8,12 @@ namespace Draritix.Producer.Composition.Properties
             get {
                 object obj = ResourceManager.GetObject("FenladexCompositionModelsR", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        public static string ASSEMBLY_EXTENSION {
+            get {
+                return ResourceManager.GetString("ASSEMBLY_EXTENSION", resourceCulture);
             }
         }
     }

@@ -129,5 +129,29 @@ namespace Draritix.Producer.Composition
     {
       return icn_database_v.Deserialize(originalIcnDatabaseV.Serialize());
     }
+
+    /// <summary>
+    /// The extension of a model exported from the model editor: its repository's XML.
+    /// </summary>
+    public string DRARITIX_COMPOSITION_CENTRAL_MODEL_EXTENSION
+    {
+      get { return "xml"; }
+    }
+
+    /// <summary>
+    /// A hook file's size in human units; no text when the size is not known.
+    /// </summary>
+    public string GetByteText(long? bytes)
+    {
+      return bytes.HasValue ? Draritix.Basics.ProgressFileLines.FormatBytes(bytes.Value) : string.Empty;
+    }
+
+    /// <summary>
+    /// The checksum of a hook file's content, as the hooks' checksums are computed when they are loaded.
+    /// </summary>
+    public string DetermineChecksum(byte[] content)
+    {
+      return Draritix.Basics.Encryption.DetermineChecksum(owner, executionOptions, content);
+    }
   }
 }
