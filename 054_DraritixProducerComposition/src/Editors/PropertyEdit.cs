@@ -165,7 +165,7 @@ namespace Draritix.Producer.Composition.Editors
       // 
       // propertyBindingSource
       // 
-      this.propertyBindingSource.DataSource = typeof(Draritix.Producer.ProcessModel.icn_properties_v);
+      this.propertyBindingSource.DataSource = typeof(icn_properties_v);
       // 
       // nameInformationButton
       // 

@@ -99,7 +99,7 @@ namespace Draritix.Producer.Composition.Editors
             // 
             // bindingSourceModel
             // 
-            this.bindingSourceModel.DataSource = typeof(Draritix.Client.ADO.net.icn_resources_v);
+            this.bindingSourceModel.DataSource = typeof(icn_resources_v);
             // 
             // nameInformationButton
             // 
