@@ -561,9 +561,9 @@ namespace Draritix.Business.Windows.Forms
                 // A document is asked to deactivate only when the panel holds exactly one control.
                 // With zero or several controls, no document is consulted and the selection is
                 // never cancelled.
-                if (hg.ContentPanel.Controls.Count == 1)
+                if (contentToolStripContainer.ContentPanel.Controls.Count == 1)
                 {
-                    if (hg.ContentPanel.Controls[0] is IDocument doc)
+                    if (contentToolStripContainer.ContentPanel.Controls[0] is IDocument doc)
                     {
                         // A false result from Deactivate cancels the change of selection.
                         e.Cancel = !doc.Deactivate();
@@ -571,7 +571,7 @@ namespace Draritix.Business.Windows.Forms
                 }
 
                 // The panel is cleared whether or not the selection was cancelled.
-                hg.ContentPanel.Controls.Clear();
+                contentToolStripContainer.ContentPanel.Controls.Clear();
             }
             catch (Exception ex)
             {
@@ -593,7 +593,7 @@ namespace Draritix.Business.Windows.Forms
         {
             get
             {
-                return hg.BottomToolStripPanel;
+                return contentToolStripContainer.BottomToolStripPanel;
             }
         }
 
@@ -603,7 +603,7 @@ namespace Draritix.Business.Windows.Forms
             {
                 // The default panel is the same bottom panel that BottomToolStripPanel returns.
                 // Anything placed "by default" ends up at the bottom.
-                return hg.BottomToolStripPanel;
+                return contentToolStripContainer.BottomToolStripPanel;
             }
         }
 
@@ -611,7 +611,7 @@ namespace Draritix.Business.Windows.Forms
         {
             get
             {
-                return hg.LeftToolStripPanel;
+                return contentToolStripContainer.LeftToolStripPanel;
             }
         }
 
@@ -628,7 +628,7 @@ namespace Draritix.Business.Windows.Forms
         {
             get
             {
-                return hg.RightToolStripPanel;
+                return contentToolStripContainer.RightToolStripPanel;
             }
         }
 
@@ -646,7 +646,7 @@ namespace Draritix.Business.Windows.Forms
         {
             get
             {
-                return hg.ContentPanel;
+                return contentToolStripContainer.ContentPanel;
             }
         }
 
@@ -654,7 +654,7 @@ namespace Draritix.Business.Windows.Forms
         {
             get
             {
-                return hg.TopToolStripPanel;
+                return contentToolStripContainer.TopToolStripPanel;
             }
         }
 
@@ -1063,28 +1063,28 @@ namespace Draritix.Business.Windows.Forms
 
             try
             {
-                // With empty text no new search runs. ha keeps the result of any earlier search,
+                // With empty text no new search runs. _findResults keeps the result of any earlier search,
                 // and that result is what gets shown below.
-                if (!string.IsNullOrEmpty(ig.Text))
+                if (!string.IsNullOrEmpty(toolStripTextBoxFilter.Text))
                 {
                     // The wait cursor is shown only for the duration of the search call.
                     Cursor.Current = Cursors.WaitCursor;
-                    HandleSearchToolStripButtonClick(ig.Text, executionOptions);
+                    HandleSearchToolStripButtonClick(toolStripTextBoxFilter.Text, executionOptions);
                     Cursor.Current = Cursors.Default;
                 }
 
                 // The grid is shown only when the result holds at least one item. An empty or null
                 // result leads to the message instead.
-                if (ha != null && ha.Count > 0)
+                if (_findResults != null && _findResults.Count > 0)
                 {
                     // Height is the item count times one row height less one pixel, plus 22,
                     // capped at the form height less 46. For example, 5 items with 20-pixel rows
                     // give 5 * 19 + 22 = 117. With a form height of 600 the cap is 554.
-                    ii.Height = Math.Min(Height - 46, ha.Count * (ii.Rows[0].Height - 1) + 22);
+                    gridFind.Height = Math.Min(Height - 46, _findResults.Count * (gridFind.Rows[0].Height - 1) + 22);
                     // The grid is brought to the front before it is made visible, so it shows
                     // above the other controls.
-                    ii.BringToFront();
-                    ii.Visible = true;
+                    gridFind.BringToFront();
+                    gridFind.Visible = true;
                 }
                 else
                 {
@@ -1112,8 +1112,8 @@ namespace Draritix.Business.Windows.Forms
         {
             try
             {
-                // When ii is null nothing happens, and ha keeps its previous value.
-                if (this.ii != null)
+                // When gridFind is null nothing happens, and _findResults keeps its previous value.
+                if (this.gridFind != null)
                 {
                     // The only caller already checks for empty text. This check covers any other
                     // caller.
@@ -1129,32 +1129,32 @@ namespace Draritix.Business.Windows.Forms
 
                     // A null result means no hits here. A non-null empty result is reported by the
                     // caller instead.
-                    ha = Utility.Current.Find(
+                    _findResults = Utility.Current.Find(
                         owner, executionOptions,
                         searchText);
 
-                    if (ha != null)
+                    if (_findResults != null)
                     {
                         // Painting is suspended while the data source and row count change.
-                        ii.BeginUpdate();
+                        gridFind.BeginUpdate();
 
-                        ii.DataSource = ha;
+                        gridFind.DataSource = _findResults;
 
                         // The row count is reset to zero before the new count is set, so no rows
                         // from an earlier search remain.
-                        hc.Rows.SetCount(0);
-                        if (ha.Count > 0)
+                        ultraDataSource.Rows.SetCount(0);
+                        if (_findResults.Count > 0)
                         {
-                            hc.Rows.SetCount(ha.Count);
+                            ultraDataSource.Rows.SetCount(_findResults.Count);
                         }
 
-                        ii.DataBind();
-                        ii.EndUpdate();
+                        gridFind.DataBind();
+                        gridFind.EndUpdate();
                         // The first row is selected only when binding produced rows. Indexing an
                         // empty collection would throw.
-                        if (ii.Rows.Count > 0)
+                        if (gridFind.Rows.Count > 0)
                         {
-                            ii.Rows[0].Selected = true;
+                            gridFind.Rows[0].Selected = true;
                         }
 
                     }

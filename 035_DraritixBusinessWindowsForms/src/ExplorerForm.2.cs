@@ -26,48 +26,48 @@ namespace Draritix.Business.Windows.Forms
       {
          UltraToolTipManager ultraToolTipManager1 = new UltraToolTipManager();
          ultraToolTipManager1.ContainingControl = this;
-         this.hb = new Infragistics.Win.ToolTip(this);
-         this.hc = new UltraDataSource();
+         this.toolTip = new Infragistics.Win.ToolTip(this);
+         this.ultraDataSource = new UltraDataSource();
          // toolTip
-         this.hb.ToolTipTextStyle = Infragistics.Win.ToolTipTextStyle.Formatted;
-         this.hb.DisplayStyle = Infragistics.Win.ToolTipDisplayStyle.Office2007;
+         this.toolTip.ToolTipTextStyle = Infragistics.Win.ToolTipTextStyle.Formatted;
+         this.toolTip.DisplayStyle = Infragistics.Win.ToolTipDisplayStyle.Office2007;
 
          #region UltraGrid configuration
 
-         ii.DisplayLayout.Appearance.ImageVAlign = VAlign.Top;
-         ii.DisplayLayout.AutoFitStyle = AutoFitStyle.ExtendLastColumn;
-         ii.DisplayLayout.CaptionVisible = DefaultableBoolean.False;
-         ii.DisplayLayout.UseFixedHeaders = false;
-         ii.DisplayLayout.ViewStyle = ViewStyle.SingleBand;
-         ii.DisplayLayout.ViewStyleBand = ViewStyleBand.OutlookGroupBy;
-         ii.DisplayLayout.ScrollStyle = ScrollStyle.Immediate;
-         ii.DisplayLayout.ScrollBounds = ScrollBounds.ScrollToLastItem;
-         ii.DisplayLayout.Override.AllowMultiCellOperations = AllowMultiCellOperation.All;
-         ii.DisplayLayout.Override.AllowColSizing = AllowColSizing.None;
-         ii.DisplayLayout.Override.AllowRowFiltering = DefaultableBoolean.False;
-         ii.DisplayLayout.Override.AllowRowSummaries = AllowRowSummaries.True;
-         ii.DisplayLayout.Override.AllowGroupBy = DefaultableBoolean.False;
-         ii.DisplayLayout.Override.CellClickAction = CellClickAction.RowSelect;
-         ii.DisplayLayout.Override.HeaderClickAction = HeaderClickAction.SortMulti;
-         ii.DisplayLayout.Override.SelectTypeCol = SelectType.None;
-         ii.DisplayLayout.Override.SelectTypeRow = SelectType.Extended;
-         ii.DisplayLayout.Override.TipStyleCell = TipStyle.Show;
-         ii.DisplayLayout.Bands[0].Override.RowSizing = RowSizing.AutoFixed;
-         ii.DisplayLayout.LoadStyle = LoadStyle.LoadOnDemand;
+         gridFind.DisplayLayout.Appearance.ImageVAlign = VAlign.Top;
+         gridFind.DisplayLayout.AutoFitStyle = AutoFitStyle.ExtendLastColumn;
+         gridFind.DisplayLayout.CaptionVisible = DefaultableBoolean.False;
+         gridFind.DisplayLayout.UseFixedHeaders = false;
+         gridFind.DisplayLayout.ViewStyle = ViewStyle.SingleBand;
+         gridFind.DisplayLayout.ViewStyleBand = ViewStyleBand.OutlookGroupBy;
+         gridFind.DisplayLayout.ScrollStyle = ScrollStyle.Immediate;
+         gridFind.DisplayLayout.ScrollBounds = ScrollBounds.ScrollToLastItem;
+         gridFind.DisplayLayout.Override.AllowMultiCellOperations = AllowMultiCellOperation.All;
+         gridFind.DisplayLayout.Override.AllowColSizing = AllowColSizing.None;
+         gridFind.DisplayLayout.Override.AllowRowFiltering = DefaultableBoolean.False;
+         gridFind.DisplayLayout.Override.AllowRowSummaries = AllowRowSummaries.True;
+         gridFind.DisplayLayout.Override.AllowGroupBy = DefaultableBoolean.False;
+         gridFind.DisplayLayout.Override.CellClickAction = CellClickAction.RowSelect;
+         gridFind.DisplayLayout.Override.HeaderClickAction = HeaderClickAction.SortMulti;
+         gridFind.DisplayLayout.Override.SelectTypeCol = SelectType.None;
+         gridFind.DisplayLayout.Override.SelectTypeRow = SelectType.Extended;
+         gridFind.DisplayLayout.Override.TipStyleCell = TipStyle.Show;
+         gridFind.DisplayLayout.Bands[0].Override.RowSizing = RowSizing.AutoFixed;
+         gridFind.DisplayLayout.LoadStyle = LoadStyle.LoadOnDemand;
 
          #endregion
 
-         this.RegisterEventHandler(() => this.ii.InitializeLayout += ugFind_InitializeLayout,
-                                   () => this.ii.InitializeLayout -= ugFind_InitializeLayout);
-         this.Controls.Add(ii);
+         this.RegisterEventHandler(() => this.gridFind.InitializeLayout += ugFind_InitializeLayout,
+                                   () => this.gridFind.InitializeLayout -= ugFind_InitializeLayout);
+         this.Controls.Add(gridFind);
 
          #region UltraGrid datasource
 
-         this.ii.BeginUpdate();
+         this.gridFind.BeginUpdate();
 
-         ii.DataSource = hc;
+         gridFind.DataSource = ultraDataSource;
 
-         hc.Band.Columns.Clear();
+         ultraDataSource.Band.Columns.Clear();
 
          // Determine which columns will be used to searching and if required add custom routines
          DisplayColumnDefinitionCollection displayColumnDefinitions = new DisplayColumnDefinitionCollection();
@@ -139,16 +139,16 @@ namespace Draritix.Business.Windows.Forms
 
             if (firstEqualityType != null)
             {
-               hc.Band.Columns.Add(definition.Key, firstEqualityType);
+               ultraDataSource.Band.Columns.Add(definition.Key, firstEqualityType);
             }
             else
             {
-               hc.Band.Columns.Add(definition.Key);
+               ultraDataSource.Band.Columns.Add(definition.Key);
             }
 
             string field = definition.Key;
 
-            UltraGridColumn column = ii.DisplayLayout.Bands[0].Columns[field];
+            UltraGridColumn column = gridFind.DisplayLayout.Bands[0].Columns[field];
 
             column.Header.VisiblePosition = visiblePosition;
             column.CellActivation = Activation.ActivateOnly;
@@ -179,23 +179,23 @@ namespace Draritix.Business.Windows.Forms
             visiblePosition++;
          }
 
-         ii.DisplayLayout.Override.RowSelectorNumberStyle = RowSelectorNumberStyle.RowIndex;
+         gridFind.DisplayLayout.Override.RowSelectorNumberStyle = RowSelectorNumberStyle.RowIndex;
 
          #endregion
 
          #region Event handlers on grid
 
-         this.RegisterEventHandler(() => ii.DoubleClickRow += ugFind_DoubleClickRow,
-                                   () => ii.DoubleClickRow -= ugFind_DoubleClickRow);
+         this.RegisterEventHandler(() => gridFind.DoubleClickRow += ugFind_DoubleClickRow,
+                                   () => gridFind.DoubleClickRow -= ugFind_DoubleClickRow);
 
-         this.RegisterEventHandler(() => ii.MouseOverElement += ugFind_MouseOverElement,
-                                   () => ii.MouseOverElement -= ugFind_MouseOverElement);
+         this.RegisterEventHandler(() => gridFind.MouseOverElement += ugFind_MouseOverElement,
+                                   () => gridFind.MouseOverElement -= ugFind_MouseOverElement);
 
-         this.RegisterEventHandler(() => ii.MouseLeaveElement += ugFind_MouseLeaveElement,
-                                   () => ii.MouseLeaveElement -= ugFind_MouseLeaveElement);
+         this.RegisterEventHandler(() => gridFind.MouseLeaveElement += ugFind_MouseLeaveElement,
+                                   () => gridFind.MouseLeaveElement -= ugFind_MouseLeaveElement);
 
-         this.RegisterEventHandler(() => ii.InitializeRow += ugFind_InitializeRow,
-                                   () => ii.InitializeRow -= ugFind_InitializeRow);
+         this.RegisterEventHandler(() => gridFind.InitializeRow += ugFind_InitializeRow,
+                                   () => gridFind.InitializeRow -= ugFind_InitializeRow);
 
          #endregion
       }
@@ -208,18 +208,18 @@ namespace Draritix.Business.Windows.Forms
 
             // Together with the data source flags below, this makes the grid read-only, so result
             // rows cannot be added, edited or deleted.
-            ii.DisplayLayout.Override.AllowAddNew = AllowAddNew.No;
-            ii.DisplayLayout.Override.AllowUpdate = DefaultableBoolean.False;
-            ii.DisplayLayout.Override.AllowDelete = DefaultableBoolean.False;
+            gridFind.DisplayLayout.Override.AllowAddNew = AllowAddNew.No;
+            gridFind.DisplayLayout.Override.AllowUpdate = DefaultableBoolean.False;
+            gridFind.DisplayLayout.Override.AllowDelete = DefaultableBoolean.False;
 
-            hc.AllowAdd    = false;
-            hc.AllowDelete = false;
+            ultraDataSource.AllowAdd    = false;
+            ultraDataSource.AllowDelete = false;
 
             #endregion
 
             // A one pixel selector width keeps the row selectors almost out of sight while the row
             // index number style stays configured.
-            ii.DisplayLayout.Override.RowSelectorWidth = 1;
+            gridFind.DisplayLayout.Override.RowSelectorWidth = 1;
          }
          catch (Exception ex1)
          {
@@ -289,7 +289,7 @@ namespace Draritix.Business.Windows.Forms
                   // Weight and Explanation are placed into formatted tooltip markup, so
                   // explanation line breaks become br tags to keep them visible; a null
                   // Explanation throws and is caught below.
-                  hb.ToolTipText = StringifyFormat.FormatSafe("<b>{0}{1}</b> {2}" +
+                  toolTip.ToolTipText = StringifyFormat.FormatSafe("<b>{0}{1}</b> {2}" +
                                                               "<br/><br/>" +
                                                               "<b>{3}{1}</b><br/>{4}",
 
@@ -299,8 +299,8 @@ namespace Draritix.Business.Windows.Forms
                                                               DataContext.Current.Translations.fenladex_explanation,
                                                               findResult.Explanation.Replace("\n", "<br/>")
                                                              );
-                  hb.LeftMargin = hb.RightMargin = hb.TopMargin = 3;
-                  hb.Show();
+                  toolTip.LeftMargin = toolTip.RightMargin = toolTip.TopMargin = 3;
+                  toolTip.Show();
                }
             }
          }
@@ -318,9 +318,9 @@ namespace Draritix.Business.Windows.Forms
       {
          try
          {
-            if (hb != null && hb.IsVisible)
+            if (toolTip != null && toolTip.IsVisible)
             {
-               hb.Hide();
+               toolTip.Hide();
             }
          }
          catch (Exception ex1)
@@ -450,11 +450,11 @@ namespace Draritix.Business.Windows.Forms
 
       protected override void Dispose(bool disposing)
       {
-         // Only hd is disposed here; the tooltip and data source fields are left for the base
+         // Only components is disposed here; the tooltip and data source fields are left for the base
          // class or container.
-         if (disposing && hd != null)
+         if (disposing && components != null)
          {
-            hd.Dispose();
+            components.Dispose();
          }
 
          base.Dispose(disposing);

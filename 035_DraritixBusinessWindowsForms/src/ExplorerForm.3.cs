@@ -20,414 +20,414 @@ public partial class ExplorerForm : AdvancedForm, IDocumentManager
     private void InitializeComponent()
     {
 	    System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ExplorerForm));
-	    this.he = new System.Windows.Forms.SplitContainer();
-	    this.hf = new System.Windows.Forms.TreeView();
-	    this.hg = new System.Windows.Forms.ToolStripContainer();
-	    this.hh = new System.Windows.Forms.ToolStripContainer();
-	    this.hi = new System.Windows.Forms.MenuStrip();
-	    this.hj = new System.Windows.Forms.ToolStripMenuItem();
-	    this.hr = new System.Windows.Forms.ToolStripMenuItem();
-	    this.hk = new System.Windows.Forms.ToolStripMenuItem();
-	    this.il = new System.Windows.Forms.ToolStripMenuItem();
-	    this.ij = new System.Windows.Forms.ToolStripMenuItem();
-	    this.ik = new System.Windows.Forms.ToolStripMenuItem();
-	    this.ht = new System.Windows.Forms.ToolStripMenuItem();
-	    this.hu = new System.Windows.Forms.ToolStripMenuItem();
-	    this.hv = new System.Windows.Forms.ToolStripMenuItem();
-	    this.hw = new System.Windows.Forms.ToolStripMenuItem();
-	    this.hl = new System.Windows.Forms.ToolStripMenuItem();
-	    this.hy = new System.Windows.Forms.ToolStripMenuItem();
-	    this.hx = new System.Windows.Forms.ToolStripMenuItem();
-	    this.hm = new System.Windows.Forms.ToolStripMenuItem();
-	    this.ho = new System.Windows.Forms.ToolStripMenuItem();
-	    this.hn = new System.Windows.Forms.ToolStripMenuItem();
-	    this.hs = new System.Windows.Forms.ToolStripMenuItem();
-	    this.hp = new System.Windows.Forms.ToolStripMenuItem();
-	    this.hq = new System.Windows.Forms.ToolStripMenuItem();
-	    this.hz = new System.Windows.Forms.ToolStrip();
-	    this.ic = new System.Windows.Forms.ToolStripLabel();
-	    this.id = new System.Windows.Forms.ToolStripComboBox();
-	    this.ie = new System.Windows.Forms.ToolStripButton();
-	    this.ig = new System.Windows.Forms.ToolStripTextBox();
-	    this.ia = new System.Windows.Forms.ToolStripButton();
-	    this.ib = new System.Windows.Forms.ToolStripButton();
-	    this.ih = new System.Windows.Forms.ListView();
-	    this.ii = new Infragistics.Win.UltraWinGrid.UltraGrid();
-	    ((System.ComponentModel.ISupportInitialize)(this.he)).BeginInit();
-	    this.he.Panel1.SuspendLayout();
-	    this.he.Panel2.SuspendLayout();
-	    this.he.SuspendLayout();
-	    this.hg.SuspendLayout();
-	    this.hh.ContentPanel.SuspendLayout();
-	    this.hh.TopToolStripPanel.SuspendLayout();
-	    this.hh.SuspendLayout();
-	    this.hi.SuspendLayout();
-	    this.hz.SuspendLayout();
-	    ((System.ComponentModel.ISupportInitialize)(this.ii)).BeginInit();
+	    this.splitContainerLayout = new System.Windows.Forms.SplitContainer();
+	    this.treeView = new System.Windows.Forms.TreeView();
+	    this.contentToolStripContainer = new System.Windows.Forms.ToolStripContainer();
+	    this.mainToolStripContainer = new System.Windows.Forms.ToolStripContainer();
+	    this.menuStrip = new System.Windows.Forms.MenuStrip();
+	    this.menuItemFileMenu = new System.Windows.Forms.ToolStripMenuItem();
+	    this.menuItemExit = new System.Windows.Forms.ToolStripMenuItem();
+	    this.menuItemEditMenu = new System.Windows.Forms.ToolStripMenuItem();
+	    this.menuItemRefresh = new System.Windows.Forms.ToolStripMenuItem();
+	    this.menuItemDevelopment = new System.Windows.Forms.ToolStripMenuItem();
+	    this.menuItemQueryTool = new System.Windows.Forms.ToolStripMenuItem();
+	    this.menuItemConnectionMenu = new System.Windows.Forms.ToolStripMenuItem();
+	    this.menuItemAvailableRestServicesPaused = new System.Windows.Forms.ToolStripMenuItem();
+	    this.menuItemSettings = new System.Windows.Forms.ToolStripMenuItem();
+	    this.menuItemPreferences = new System.Windows.Forms.ToolStripMenuItem();
+	    this.menuItemHelpMenu = new System.Windows.Forms.ToolStripMenuItem();
+	    this.menuItemHelp = new System.Windows.Forms.ToolStripMenuItem();
+	    this.menuItemWebSite = new System.Windows.Forms.ToolStripMenuItem();
+	    this.menuItemDiagnostics = new System.Windows.Forms.ToolStripMenuItem();
+	    this.menuItemKeyChain = new System.Windows.Forms.ToolStripMenuItem();
+	    this.menuItemReleaseNotes = new System.Windows.Forms.ToolStripMenuItem();
+	    this.menuItemSendFeedback = new System.Windows.Forms.ToolStripMenuItem();
+	    this.menuItemLicense = new System.Windows.Forms.ToolStripMenuItem();
+	    this.menuItemAbout = new System.Windows.Forms.ToolStripMenuItem();
+	    this.toolStripSupport = new System.Windows.Forms.ToolStrip();
+	    this.toolStripLabelDataset = new System.Windows.Forms.ToolStripLabel();
+	    this.toolStripComboBoxDataset = new System.Windows.Forms.ToolStripComboBox();
+	    this.toolStripButtonApplyDataset = new System.Windows.Forms.ToolStripButton();
+	    this.toolStripTextBoxFilter = new System.Windows.Forms.ToolStripTextBox();
+	    this.toolStripButtonOnlineAssistance = new System.Windows.Forms.ToolStripButton();
+	    this.toolStripButtonForums = new System.Windows.Forms.ToolStripButton();
+	    this.listView = new System.Windows.Forms.ListView();
+	    this.gridFind = new Infragistics.Win.UltraWinGrid.UltraGrid();
+	    ((System.ComponentModel.ISupportInitialize)(this.splitContainerLayout)).BeginInit();
+	    this.splitContainerLayout.Panel1.SuspendLayout();
+	    this.splitContainerLayout.Panel2.SuspendLayout();
+	    this.splitContainerLayout.SuspendLayout();
+	    this.contentToolStripContainer.SuspendLayout();
+	    this.mainToolStripContainer.ContentPanel.SuspendLayout();
+	    this.mainToolStripContainer.TopToolStripPanel.SuspendLayout();
+	    this.mainToolStripContainer.SuspendLayout();
+	    this.menuStrip.SuspendLayout();
+	    this.toolStripSupport.SuspendLayout();
+	    ((System.ComponentModel.ISupportInitialize)(this.gridFind)).BeginInit();
 	    this.SuspendLayout();
 	    // 
 	    // splitContainer1
 	    // 
-	    this.he.Dock = System.Windows.Forms.DockStyle.Fill;
-	    this.he.Location = new System.Drawing.Point(0, 0);
-	    this.he.Name = "splitContainer1";
+	    this.splitContainerLayout.Dock = System.Windows.Forms.DockStyle.Fill;
+	    this.splitContainerLayout.Location = new System.Drawing.Point(0, 0);
+	    this.splitContainerLayout.Name = "splitContainer1";
 	    // 
 	    // splitContainer1.Panel1
 	    // 
-	    this.he.Panel1.Controls.Add(this.hf);
+	    this.splitContainerLayout.Panel1.Controls.Add(this.treeView);
 	    // 
 	    // splitContainer1.Panel2
 	    // 
-	    this.he.Panel2.Controls.Add(this.hg);
-	    this.he.Size = new System.Drawing.Size(784, 510);
-	    this.he.SplitterDistance = 259;
-	    this.he.TabIndex = 2;
+	    this.splitContainerLayout.Panel2.Controls.Add(this.contentToolStripContainer);
+	    this.splitContainerLayout.Size = new System.Drawing.Size(784, 510);
+	    this.splitContainerLayout.SplitterDistance = 259;
+	    this.splitContainerLayout.TabIndex = 2;
 	    // 
 	    // treeView
 	    // 
-	    this.hf.Dock = System.Windows.Forms.DockStyle.Fill;
-	    this.hf.Location = new System.Drawing.Point(0, 0);
-	    this.hf.Name = "treeView";
-	    this.hf.Size = new System.Drawing.Size(259, 510);
-	    this.hf.TabIndex = 1;
+	    this.treeView.Dock = System.Windows.Forms.DockStyle.Fill;
+	    this.treeView.Location = new System.Drawing.Point(0, 0);
+	    this.treeView.Name = "treeView";
+	    this.treeView.Size = new System.Drawing.Size(259, 510);
+	    this.treeView.TabIndex = 1;
 	    // 
 	    // toolStripContainer
 	    // 
 	    // 
 	    // toolStripContainer.ContentPanel
 	    // 
-	    this.hg.ContentPanel.Size = new System.Drawing.Size(521, 510);
-	    this.hg.Dock = System.Windows.Forms.DockStyle.Fill;
-	    this.hg.LeftToolStripPanelVisible = false;
-	    this.hg.Location = new System.Drawing.Point(0, 0);
-	    this.hg.Name = "toolStripContainer";
-	    this.hg.RightToolStripPanelVisible = false;
-	    this.hg.Size = new System.Drawing.Size(521, 510);
-	    this.hg.TabIndex = 0;
-	    this.hg.Text = "toolStripContainer1";
-	    this.hg.TopToolStripPanelVisible = false;
+	    this.contentToolStripContainer.ContentPanel.Size = new System.Drawing.Size(521, 510);
+	    this.contentToolStripContainer.Dock = System.Windows.Forms.DockStyle.Fill;
+	    this.contentToolStripContainer.LeftToolStripPanelVisible = false;
+	    this.contentToolStripContainer.Location = new System.Drawing.Point(0, 0);
+	    this.contentToolStripContainer.Name = "toolStripContainer";
+	    this.contentToolStripContainer.RightToolStripPanelVisible = false;
+	    this.contentToolStripContainer.Size = new System.Drawing.Size(521, 510);
+	    this.contentToolStripContainer.TabIndex = 0;
+	    this.contentToolStripContainer.Text = "toolStripContainer1";
+	    this.contentToolStripContainer.TopToolStripPanelVisible = false;
 	    // 
 	    // masterToolStripContainer
 	    // 
 	    // 
 	    // masterToolStripContainer.ContentPanel
 	    // 
-	    this.hh.ContentPanel.Controls.Add(this.he);
-	    this.hh.ContentPanel.Margin = new System.Windows.Forms.Padding(1);
-	    this.hh.ContentPanel.Size = new System.Drawing.Size(784, 510);
-	    this.hh.Dock = System.Windows.Forms.DockStyle.Fill;
-	    this.hh.Location = new System.Drawing.Point(0, 0);
-	    this.hh.Margin = new System.Windows.Forms.Padding(1);
-	    this.hh.Name = "masterToolStripContainer";
-	    this.hh.Size = new System.Drawing.Size(784, 561);
-	    this.hh.TabIndex = 3;
-	    this.hh.Text = "masterToolStripContainer";
+	    this.mainToolStripContainer.ContentPanel.Controls.Add(this.splitContainerLayout);
+	    this.mainToolStripContainer.ContentPanel.Margin = new System.Windows.Forms.Padding(1);
+	    this.mainToolStripContainer.ContentPanel.Size = new System.Drawing.Size(784, 510);
+	    this.mainToolStripContainer.Dock = System.Windows.Forms.DockStyle.Fill;
+	    this.mainToolStripContainer.Location = new System.Drawing.Point(0, 0);
+	    this.mainToolStripContainer.Margin = new System.Windows.Forms.Padding(1);
+	    this.mainToolStripContainer.Name = "masterToolStripContainer";
+	    this.mainToolStripContainer.Size = new System.Drawing.Size(784, 561);
+	    this.mainToolStripContainer.TabIndex = 3;
+	    this.mainToolStripContainer.Text = "masterToolStripContainer";
 	    // 
 	    // masterToolStripContainer.TopToolStripPanel
 	    // 
-	    this.hh.TopToolStripPanel.Controls.Add(this.hi);
-	    this.hh.TopToolStripPanel.Controls.Add(this.hz);
+	    this.mainToolStripContainer.TopToolStripPanel.Controls.Add(this.menuStrip);
+	    this.mainToolStripContainer.TopToolStripPanel.Controls.Add(this.toolStripSupport);
 	    // 
 	    // menuStrip1
 	    // 
-	    this.hi.Dock = System.Windows.Forms.DockStyle.None;
-	    this.hi.Items.AddRange(new ToolStripItem[] {
-            this.hj,
-            this.hk,
-            this.ij,
-            this.ht,
-            this.hl});
-	    this.hi.Location = new System.Drawing.Point(0, 0);
-	    this.hi.Name = "menuStrip1";
-	    this.hi.Padding = new System.Windows.Forms.Padding(6, 2, 6, 2);
-	    this.hi.Size = new System.Drawing.Size(784, 24);
-	    this.hi.TabIndex = 0;
-	    this.hi.Text = "menuStrip1";
+	    this.menuStrip.Dock = System.Windows.Forms.DockStyle.None;
+	    this.menuStrip.Items.AddRange(new ToolStripItem[] {
+            this.menuItemFileMenu,
+            this.menuItemEditMenu,
+            this.menuItemDevelopment,
+            this.menuItemConnectionMenu,
+            this.menuItemHelpMenu});
+	    this.menuStrip.Location = new System.Drawing.Point(0, 0);
+	    this.menuStrip.Name = "menuStrip1";
+	    this.menuStrip.Padding = new System.Windows.Forms.Padding(6, 2, 6, 2);
+	    this.menuStrip.Size = new System.Drawing.Size(784, 24);
+	    this.menuStrip.TabIndex = 0;
+	    this.menuStrip.Text = "menuStrip1";
 	    // 
 	    // fileToolStripMenuItem
 	    // 
-	    this.hj.DropDownItems.AddRange(new ToolStripItem[] {
-            this.hr});
-	    this.hj.Name = "fileToolStripMenuItem";
-	    this.hj.Size = new System.Drawing.Size(37, 20);
-	    this.hj.Text = "File";
+	    this.menuItemFileMenu.DropDownItems.AddRange(new ToolStripItem[] {
+            this.menuItemExit});
+	    this.menuItemFileMenu.Name = "fileToolStripMenuItem";
+	    this.menuItemFileMenu.Size = new System.Drawing.Size(37, 20);
+	    this.menuItemFileMenu.Text = "File";
 	    // 
 	    // exitToolStripMenuItem
 	    // 
-	    this.hr.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.exit_16;
-	    this.hr.Name = "exitToolStripMenuItem";
-	    this.hr.ShortcutKeyDisplayString = "";
-	    this.hr.ShortcutKeys = System.Windows.Forms.Keys.F4 | System.Windows.Forms.Keys.Alt;
-	    this.hr.Size = new System.Drawing.Size(134, 22);
-	    this.hr.Text = "Exit";
-	    this.hr.Click += new System.EventHandler(this.m_exitToolStripMenuItem_Click);
+	    this.menuItemExit.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.exit_16;
+	    this.menuItemExit.Name = "exitToolStripMenuItem";
+	    this.menuItemExit.ShortcutKeyDisplayString = "";
+	    this.menuItemExit.ShortcutKeys = System.Windows.Forms.Keys.F4 | System.Windows.Forms.Keys.Alt;
+	    this.menuItemExit.Size = new System.Drawing.Size(134, 22);
+	    this.menuItemExit.Text = "Exit";
+	    this.menuItemExit.Click += new System.EventHandler(this.m_exitToolStripMenuItem_Click);
 	    // 
 	    // editToolStripMenuItem
 	    // 
-	    this.hk.DropDownItems.AddRange(new ToolStripItem[] {
-            this.il});
-	    this.hk.Name = "editToolStripMenuItem";
-	    this.hk.Size = new System.Drawing.Size(39, 20);
-	    this.hk.Text = "Edit";
+	    this.menuItemEditMenu.DropDownItems.AddRange(new ToolStripItem[] {
+            this.menuItemRefresh});
+	    this.menuItemEditMenu.Name = "editToolStripMenuItem";
+	    this.menuItemEditMenu.Size = new System.Drawing.Size(39, 20);
+	    this.menuItemEditMenu.Text = "Edit";
 	    // 
 	    // refreshToolStripMenuItem
 	    // 
-	    this.il.Name = "refreshToolStripMenuItem";
-	    this.il.ShortcutKeys = System.Windows.Forms.Keys.F5;
-	    this.il.Size = new System.Drawing.Size(132, 22);
-	    this.il.Text = "Refresh";
+	    this.menuItemRefresh.Name = "refreshToolStripMenuItem";
+	    this.menuItemRefresh.ShortcutKeys = System.Windows.Forms.Keys.F5;
+	    this.menuItemRefresh.Size = new System.Drawing.Size(132, 22);
+	    this.menuItemRefresh.Text = "Refresh";
 	    // 
 	    // developmentToolStripMenuItem
 	    // 
-	    this.ij.DropDownItems.AddRange(new ToolStripItem[] {
-            this.ik});
-	    this.ij.Name = "developmentToolStripMenuItem";
-	    this.ij.Size = new System.Drawing.Size(90, 20);
-	    this.ij.Text = "Development";
+	    this.menuItemDevelopment.DropDownItems.AddRange(new ToolStripItem[] {
+            this.menuItemQueryTool});
+	    this.menuItemDevelopment.Name = "developmentToolStripMenuItem";
+	    this.menuItemDevelopment.Size = new System.Drawing.Size(90, 20);
+	    this.menuItemDevelopment.Text = "Development";
 	    // 
 	    // queryToolToolStripMenuItem
 	    // 
-	    this.ik.Name = "queryToolToolStripMenuItem";
-	    this.ik.Size = new System.Drawing.Size(183, 22);
-	    this.ik.Text = "Draritix Query Tool";
-	    this.ik.Click += new System.EventHandler(this.m_queryToolToolStripMenuItem_Click);
+	    this.menuItemQueryTool.Name = "queryToolToolStripMenuItem";
+	    this.menuItemQueryTool.Size = new System.Drawing.Size(183, 22);
+	    this.menuItemQueryTool.Text = "Draritix Query Tool";
+	    this.menuItemQueryTool.Click += new System.EventHandler(this.m_queryToolToolStripMenuItem_Click);
 	    // 
 	    // connectionToolStripMenuItem
 	    // 
-	    this.ht.DropDownItems.AddRange(new ToolStripItem[] {
-            this.hu,
-            this.hv,
-            this.hw});
-	    this.ht.Name = "connectionToolStripMenuItem";
-	    this.ht.Size = new System.Drawing.Size(81, 20);
-	    this.ht.Text = "Connection";
+	    this.menuItemConnectionMenu.DropDownItems.AddRange(new ToolStripItem[] {
+            this.menuItemAvailableRestServicesPaused,
+            this.menuItemSettings,
+            this.menuItemPreferences});
+	    this.menuItemConnectionMenu.Name = "connectionToolStripMenuItem";
+	    this.menuItemConnectionMenu.Size = new System.Drawing.Size(81, 20);
+	    this.menuItemConnectionMenu.Text = "Connection";
 	    // 
 	    // connectToolStripMenuItem
 	    // 
-	    this.hu.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.connect_16;
-	    this.hu.Name = "connectToolStripMenuItem";
-	    this.hu.Size = new System.Drawing.Size(135, 22);
-	    this.hu.Text = "Connect";
-	    this.hu.Click += new System.EventHandler(this.m_connectToolStripMenuItem_Click);
+	    this.menuItemAvailableRestServicesPaused.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.connect_16;
+	    this.menuItemAvailableRestServicesPaused.Name = "connectToolStripMenuItem";
+	    this.menuItemAvailableRestServicesPaused.Size = new System.Drawing.Size(135, 22);
+	    this.menuItemAvailableRestServicesPaused.Text = "Connect";
+	    this.menuItemAvailableRestServicesPaused.Click += new System.EventHandler(this.m_connectToolStripMenuItem_Click);
 	    // 
 	    // settingsToolStripMenuItem
 	    // 
-	    this.hv.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.settings_16;
-	    this.hv.Name = "settingsToolStripMenuItem";
-	    this.hv.Size = new System.Drawing.Size(135, 22);
-	    this.hv.Text = "Settings";
-	    this.hv.Click += new System.EventHandler(this.m_settingsToolStripMenuItem_Click);
+	    this.menuItemSettings.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.settings_16;
+	    this.menuItemSettings.Name = "settingsToolStripMenuItem";
+	    this.menuItemSettings.Size = new System.Drawing.Size(135, 22);
+	    this.menuItemSettings.Text = "Settings";
+	    this.menuItemSettings.Click += new System.EventHandler(this.m_settingsToolStripMenuItem_Click);
 	    // 
 	    // preferencesToolStripMenuItem
 	    // 
-	    this.hw.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.preferences_16;
-	    this.hw.Name = "preferencesToolStripMenuItem";
-	    this.hw.Size = new System.Drawing.Size(135, 22);
-	    this.hw.Text = "Preferences";
-	    this.hw.Click += new System.EventHandler(this.m_preferencesToolStripMenuItem_Click);
+	    this.menuItemPreferences.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.preferences_16;
+	    this.menuItemPreferences.Name = "preferencesToolStripMenuItem";
+	    this.menuItemPreferences.Size = new System.Drawing.Size(135, 22);
+	    this.menuItemPreferences.Text = "Preferences";
+	    this.menuItemPreferences.Click += new System.EventHandler(this.m_preferencesToolStripMenuItem_Click);
 	    // 
 	    // helpToolStripMenuItem
 	    // 
-	    this.hl.DropDownItems.AddRange(new ToolStripItem[] {
-            this.hy,
-            this.hx,
-            this.hm,
-            this.ho,
-            this.hn,
-            this.hs,
-            this.hp,
-            this.hq});
-	    this.hl.Name = "helpToolStripMenuItem";
-	    this.hl.Size = new System.Drawing.Size(44, 20);
-	    this.hl.Text = "Help";
+	    this.menuItemHelpMenu.DropDownItems.AddRange(new ToolStripItem[] {
+            this.menuItemHelp,
+            this.menuItemWebSite,
+            this.menuItemDiagnostics,
+            this.menuItemKeyChain,
+            this.menuItemReleaseNotes,
+            this.menuItemSendFeedback,
+            this.menuItemLicense,
+            this.menuItemAbout});
+	    this.menuItemHelpMenu.Name = "helpToolStripMenuItem";
+	    this.menuItemHelpMenu.Size = new System.Drawing.Size(44, 20);
+	    this.menuItemHelpMenu.Text = "Help";
 	    // 
 	    // helpContentsToolStripMenuItem
 	    // 
-	    this.hy.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.help_16;
-	    this.hy.Name = "helpContentsToolStripMenuItem";
-	    this.hy.ShortcutKeys = System.Windows.Forms.Keys.F1;
-	    this.hy.Size = new System.Drawing.Size(167, 22);
-	    this.hy.Text = "Help";
-	    this.hy.Click += new System.EventHandler(this.m_helpContentsToolStripMenuItem_Click);
+	    this.menuItemHelp.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.help_16;
+	    this.menuItemHelp.Name = "helpContentsToolStripMenuItem";
+	    this.menuItemHelp.ShortcutKeys = System.Windows.Forms.Keys.F1;
+	    this.menuItemHelp.Size = new System.Drawing.Size(167, 22);
+	    this.menuItemHelp.Text = "Help";
+	    this.menuItemHelp.Click += new System.EventHandler(this.m_helpContentsToolStripMenuItem_Click);
 	    // 
 	    // draritixWebsiteToolStripMenuItem
 	    // 
-	    this.hx.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.url_16;
-	    this.hx.Name = "draritixWebsiteToolStripMenuItem";
-	    this.hx.Size = new System.Drawing.Size(167, 22);
-	    this.hx.Text = "Draritix Website";
-	    this.hx.Click += new System.EventHandler(this.m_draritixWebsiteToolStripMenuItem_Click);
+	    this.menuItemWebSite.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.url_16;
+	    this.menuItemWebSite.Name = "draritixWebsiteToolStripMenuItem";
+	    this.menuItemWebSite.Size = new System.Drawing.Size(167, 22);
+	    this.menuItemWebSite.Text = "Draritix Website";
+	    this.menuItemWebSite.Click += new System.EventHandler(this.m_draritixWebsiteToolStripMenuItem_Click);
 	    // 
 	    // diagnosticsToolStripMenuItem
 	    // 
-	    this.hm.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.diagnostics_16;
-	    this.hm.Name = "diagnosticsToolStripMenuItem";
-	    this.hm.Size = new System.Drawing.Size(167, 22);
-	    this.hm.Text = "Diagnostics";
-	    this.hm.Click += new System.EventHandler(this.m_diagnosticsToolStripMenuItem_Click);
+	    this.menuItemDiagnostics.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.diagnostics_16;
+	    this.menuItemDiagnostics.Name = "diagnosticsToolStripMenuItem";
+	    this.menuItemDiagnostics.Size = new System.Drawing.Size(167, 22);
+	    this.menuItemDiagnostics.Text = "Diagnostics";
+	    this.menuItemDiagnostics.Click += new System.EventHandler(this.m_diagnosticsToolStripMenuItem_Click);
 	    // 
 	    // keychainToolStripMenuItem
 	    // 
-	    this.ho.Image = global::Draritix.Producer.Windows.Forms.Properties.Resources.draritix_keychain_16;
-	    this.ho.Name = "keychainToolStripMenuItem";
-	    this.ho.Size = new System.Drawing.Size(167, 22);
-	    this.ho.Click += new System.EventHandler(this.m_keychainToolStripMenuItem_Click);
+	    this.menuItemKeyChain.Image = global::Draritix.Producer.Windows.Forms.Properties.Resources.draritix_keychain_16;
+	    this.menuItemKeyChain.Name = "keychainToolStripMenuItem";
+	    this.menuItemKeyChain.Size = new System.Drawing.Size(167, 22);
+	    this.menuItemKeyChain.Click += new System.EventHandler(this.m_keychainToolStripMenuItem_Click);
 	    // 
 	    // releaseNotesToolStripMenuItem
 	    // 
-	    this.hn.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.release_notes_16;
-	    this.hn.Name = "releaseNotesToolStripMenuItem";
-	    this.hn.Size = new System.Drawing.Size(167, 22);
-	    this.hn.Text = "Release Notes";
-	    this.hn.Click += new System.EventHandler(this.m_releaseNotesToolStripMenuItem_Click);
+	    this.menuItemReleaseNotes.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.release_notes_16;
+	    this.menuItemReleaseNotes.Name = "releaseNotesToolStripMenuItem";
+	    this.menuItemReleaseNotes.Size = new System.Drawing.Size(167, 22);
+	    this.menuItemReleaseNotes.Text = "Release Notes";
+	    this.menuItemReleaseNotes.Click += new System.EventHandler(this.m_releaseNotesToolStripMenuItem_Click);
 	    // 
 	    // feedbackToolStripMenuItem
 	    // 
-	    this.hs.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.feedback_16;
-	    this.hs.Name = "feedbackToolStripMenuItem";
-	    this.hs.Size = new System.Drawing.Size(167, 22);
-	    this.hs.Text = "Send feedback...";
-	    this.hs.Click += new System.EventHandler(this.m_feedbackToolStripMenuItem_Click);
+	    this.menuItemSendFeedback.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.feedback_16;
+	    this.menuItemSendFeedback.Name = "feedbackToolStripMenuItem";
+	    this.menuItemSendFeedback.Size = new System.Drawing.Size(167, 22);
+	    this.menuItemSendFeedback.Text = "Send feedback...";
+	    this.menuItemSendFeedback.Click += new System.EventHandler(this.m_feedbackToolStripMenuItem_Click);
 	    // 
 	    // licenseToolStripMenuItem
 	    // 
-	    this.hp.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.agreement_16;
-	    this.hp.Name = "licenseToolStripMenuItem";
-	    this.hp.Size = new System.Drawing.Size(167, 22);
-	    this.hp.Text = "License";
-	    this.hp.Click += new System.EventHandler(this.m_licenseToolStripMenuItem_Click);
+	    this.menuItemLicense.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.agreement_16;
+	    this.menuItemLicense.Name = "licenseToolStripMenuItem";
+	    this.menuItemLicense.Size = new System.Drawing.Size(167, 22);
+	    this.menuItemLicense.Text = "License";
+	    this.menuItemLicense.Click += new System.EventHandler(this.m_licenseToolStripMenuItem_Click);
 	    // 
 	    // aboutToolStripMenuItem
 	    // 
-	    this.hq.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.business_16;
-	    this.hq.Name = "aboutToolStripMenuItem";
-	    this.hq.Size = new System.Drawing.Size(167, 22);
-	    this.hq.Text = "About";
-	    this.hq.Click += new System.EventHandler(this.m_aboutToolStripMenuItem_Click);
+	    this.menuItemAbout.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.business_16;
+	    this.menuItemAbout.Name = "aboutToolStripMenuItem";
+	    this.menuItemAbout.Size = new System.Drawing.Size(167, 22);
+	    this.menuItemAbout.Text = "About";
+	    this.menuItemAbout.Click += new System.EventHandler(this.m_aboutToolStripMenuItem_Click);
 	    // 
 	    // toolStrip1
 	    // 
-	    this.hz.Dock = System.Windows.Forms.DockStyle.None;
-	    this.hz.Items.AddRange(new ToolStripItem[] {
-            this.ic,
-            this.id,
-            this.ie,
-            this.ig,
-            this.ia});
-	    this.hz.Location = new System.Drawing.Point(0, 24);
-	    this.hz.Name = "toolStrip1";
-	    this.hz.Size = new System.Drawing.Size(784, 27);
-	    this.hz.Stretch = true;
-	    this.hz.TabIndex = 1;
+	    this.toolStripSupport.Dock = System.Windows.Forms.DockStyle.None;
+	    this.toolStripSupport.Items.AddRange(new ToolStripItem[] {
+            this.toolStripLabelDataset,
+            this.toolStripComboBoxDataset,
+            this.toolStripButtonApplyDataset,
+            this.toolStripTextBoxFilter,
+            this.toolStripButtonOnlineAssistance});
+	    this.toolStripSupport.Location = new System.Drawing.Point(0, 24);
+	    this.toolStripSupport.Name = "toolStrip1";
+	    this.toolStripSupport.Size = new System.Drawing.Size(784, 27);
+	    this.toolStripSupport.Stretch = true;
+	    this.toolStripSupport.TabIndex = 1;
 	    // 
 	    // partitionsToolStripLabel
 	    // 
-	    this.ic.Name = "partitionsToolStripLabel";
-	    this.ic.Size = new System.Drawing.Size(0, 24);
+	    this.toolStripLabelDataset.Name = "partitionsToolStripLabel";
+	    this.toolStripLabelDataset.Size = new System.Drawing.Size(0, 24);
 	    // 
 	    // partitionsToolStripComboBoxWithToolTip
 	    // 
-	    this.id.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-	    this.id.DropDownWidth = 300;
-	    this.id.Name = "partitionsToolStripComboBoxWithToolTip";
-	    this.id.Size = new System.Drawing.Size(250, 27);
+	    this.toolStripComboBoxDataset.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+	    this.toolStripComboBoxDataset.DropDownWidth = 300;
+	    this.toolStripComboBoxDataset.Name = "partitionsToolStripComboBoxWithToolTip";
+	    this.toolStripComboBoxDataset.Size = new System.Drawing.Size(250, 27);
 	    // 
 	    // searchToolStripButton
 	    // 
-	    this.ie.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-	    this.ie.AutoSize = false;
-	    this.ie.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("searchToolStripButton.BackgroundImage")));
-	    this.ie.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
-	    this.ie.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-	    this.ie.Margin = new System.Windows.Forms.Padding(0, 1, 5, 2);
-	    this.ie.Name = "searchToolStripButton";
-	    this.ie.Size = new System.Drawing.Size(22, 22);
-	    this.ie.Click += new System.EventHandler(this.m_searchToolStripButtonWithToolTip_Click);
+	    this.toolStripButtonApplyDataset.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
+	    this.toolStripButtonApplyDataset.AutoSize = false;
+	    this.toolStripButtonApplyDataset.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("searchToolStripButton.BackgroundImage")));
+	    this.toolStripButtonApplyDataset.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+	    this.toolStripButtonApplyDataset.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+	    this.toolStripButtonApplyDataset.Margin = new System.Windows.Forms.Padding(0, 1, 5, 2);
+	    this.toolStripButtonApplyDataset.Name = "searchToolStripButton";
+	    this.toolStripButtonApplyDataset.Size = new System.Drawing.Size(22, 22);
+	    this.toolStripButtonApplyDataset.Click += new System.EventHandler(this.m_searchToolStripButtonWithToolTip_Click);
 	    // 
 	    // searchToolStripTextBox
 	    // 
-	    this.ig.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-	    this.ig.AutoSize = false;
-	    this.ig.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-	    this.ig.Name = "searchToolStripTextBox";
-	    this.ig.Overflow = System.Windows.Forms.ToolStripItemOverflow.Never;
-	    this.ig.Size = new System.Drawing.Size(250, 23);
+	    this.toolStripTextBoxFilter.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
+	    this.toolStripTextBoxFilter.AutoSize = false;
+	    this.toolStripTextBoxFilter.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+	    this.toolStripTextBoxFilter.Name = "searchToolStripTextBox";
+	    this.toolStripTextBoxFilter.Overflow = System.Windows.Forms.ToolStripItemOverflow.Never;
+	    this.toolStripTextBoxFilter.Size = new System.Drawing.Size(250, 23);
 	    // 
 	    // onlineAssistanceButton
 	    // 
-	    this.ia.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-	    this.ia.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(17)))), ((int)(((byte)(150)))), ((int)(((byte)(233)))));
-	    this.ia.Font = new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Bold);
-	    this.ia.ForeColor = System.Drawing.Color.White;
-	    this.ia.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.support_16;
-	    this.ia.ImageTransparentColor = System.Drawing.Color.Magenta;
-	    this.ia.Margin = new System.Windows.Forms.Padding(0, 1, 5, 2);
-	    this.ia.Name = "onlineAssistanceButton";
-	    this.ia.Padding = new System.Windows.Forms.Padding(5, 2, 8, 2);
-	    this.ia.Size = new System.Drawing.Size(136, 24);
-	    this.ia.Text = "Online Assistance";
-	    this.ia.Click += new System.EventHandler(this.m_onlineAssistanceButton_Click);
+	    this.toolStripButtonOnlineAssistance.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
+	    this.toolStripButtonOnlineAssistance.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(17)))), ((int)(((byte)(150)))), ((int)(((byte)(233)))));
+	    this.toolStripButtonOnlineAssistance.Font = new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Bold);
+	    this.toolStripButtonOnlineAssistance.ForeColor = System.Drawing.Color.White;
+	    this.toolStripButtonOnlineAssistance.Image = global::Draritix.Business.Windows.Forms.Properties.Resources.support_16;
+	    this.toolStripButtonOnlineAssistance.ImageTransparentColor = System.Drawing.Color.Magenta;
+	    this.toolStripButtonOnlineAssistance.Margin = new System.Windows.Forms.Padding(0, 1, 5, 2);
+	    this.toolStripButtonOnlineAssistance.Name = "onlineAssistanceButton";
+	    this.toolStripButtonOnlineAssistance.Padding = new System.Windows.Forms.Padding(5, 2, 8, 2);
+	    this.toolStripButtonOnlineAssistance.Size = new System.Drawing.Size(136, 24);
+	    this.toolStripButtonOnlineAssistance.Text = "Online Assistance";
+	    this.toolStripButtonOnlineAssistance.Click += new System.EventHandler(this.m_onlineAssistanceButton_Click);
 	    // 
 	    // searchResultListView
 	    // 
-	    this.ih.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+	    this.listView.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Right)));
-	    this.ih.FullRowSelect = true;
-	    this.ih.Location = new System.Drawing.Point(610, 27);
-	    this.ih.MultiSelect = false;
-	    this.ih.Name = "searchResultListView";
-	    this.ih.Size = new System.Drawing.Size(293, 575);
-	    this.ih.TabIndex = 0;
-	    this.ih.UseCompatibleStateImageBehavior = false;
-	    this.ih.View = System.Windows.Forms.View.Tile;
-	    this.ih.Visible = false;
+	    this.listView.FullRowSelect = true;
+	    this.listView.Location = new System.Drawing.Point(610, 27);
+	    this.listView.MultiSelect = false;
+	    this.listView.Name = "searchResultListView";
+	    this.listView.Size = new System.Drawing.Size(293, 575);
+	    this.listView.TabIndex = 0;
+	    this.listView.UseCompatibleStateImageBehavior = false;
+	    this.listView.View = System.Windows.Forms.View.Tile;
+	    this.listView.Visible = false;
 	    // 
 	    // searchResultUltraGrid
 	    // 
-	    this.ii.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+	    this.gridFind.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Right)));
-	    this.ii.DisplayLayout.CaptionVisible = Infragistics.Win.DefaultableBoolean.False;
-	    this.ii.DisplayLayout.GroupByBox.Hidden = true;
-	    this.ii.DisplayLayout.Override.AllowRowFiltering = Infragistics.Win.DefaultableBoolean.True;
-	    this.ii.DisplayLayout.Override.AllowRowSummaries = AllowRowSummaries.True;
-	    this.ii.DisplayLayout.Override.RowSelectorHeaderStyle = RowSelectorHeaderStyle.ColumnChooserButton;
-	    this.ii.DisplayLayout.Override.RowSelectors = Infragistics.Win.DefaultableBoolean.True;
-	    this.ii.DisplayLayout.UseFixedHeaders = true;
-	    this.ii.Location = new System.Drawing.Point(616, 27);
-	    this.ii.Name = "searchResultUltraGrid";
-	    this.ii.Size = new System.Drawing.Size(287, 575);
-	    this.ii.TabIndex = 4;
-	    this.ii.Text = "searchResultUltraGrid";
-	    this.ii.Visible = false;
+	    this.gridFind.DisplayLayout.CaptionVisible = Infragistics.Win.DefaultableBoolean.False;
+	    this.gridFind.DisplayLayout.GroupByBox.Hidden = true;
+	    this.gridFind.DisplayLayout.Override.AllowRowFiltering = Infragistics.Win.DefaultableBoolean.True;
+	    this.gridFind.DisplayLayout.Override.AllowRowSummaries = AllowRowSummaries.True;
+	    this.gridFind.DisplayLayout.Override.RowSelectorHeaderStyle = RowSelectorHeaderStyle.ColumnChooserButton;
+	    this.gridFind.DisplayLayout.Override.RowSelectors = Infragistics.Win.DefaultableBoolean.True;
+	    this.gridFind.DisplayLayout.UseFixedHeaders = true;
+	    this.gridFind.Location = new System.Drawing.Point(616, 27);
+	    this.gridFind.Name = "searchResultUltraGrid";
+	    this.gridFind.Size = new System.Drawing.Size(287, 575);
+	    this.gridFind.TabIndex = 4;
+	    this.gridFind.Text = "searchResultUltraGrid";
+	    this.gridFind.Visible = false;
 	    // 
 	    // ExplorerForm
 	    // 
 	    this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 	    this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 	    this.ClientSize = new System.Drawing.Size(784, 561);
-	    this.Controls.Add(this.hh);
-	    this.Controls.Add(this.ih);
-	    this.Controls.Add(this.ii);
-	    this.MainMenuStrip = this.hi;
+	    this.Controls.Add(this.mainToolStripContainer);
+	    this.Controls.Add(this.listView);
+	    this.Controls.Add(this.gridFind);
+	    this.MainMenuStrip = this.menuStrip;
 	    this.Name = "ExplorerForm";
 	    this.Text = "Explorer";
 	    this.WindowState = FormWindowState.Maximized;
-	    this.he.Panel1.ResumeLayout(false);
-	    this.he.Panel2.ResumeLayout(false);
-	    ((System.ComponentModel.ISupportInitialize)(this.he)).EndInit();
-	    this.he.ResumeLayout(false);
-	    this.hg.ResumeLayout(false);
-	    this.hg.PerformLayout();
-	    this.hh.ContentPanel.ResumeLayout(false);
-	    this.hh.TopToolStripPanel.ResumeLayout(false);
-	    this.hh.TopToolStripPanel.PerformLayout();
-	    this.hh.ResumeLayout(false);
-	    this.hh.PerformLayout();
-	    this.hi.ResumeLayout(false);
-	    this.hi.PerformLayout();
-	    this.hz.ResumeLayout(false);
-	    this.hz.PerformLayout();
-	    ((System.ComponentModel.ISupportInitialize)(this.ii)).EndInit();
+	    this.splitContainerLayout.Panel1.ResumeLayout(false);
+	    this.splitContainerLayout.Panel2.ResumeLayout(false);
+	    ((System.ComponentModel.ISupportInitialize)(this.splitContainerLayout)).EndInit();
+	    this.splitContainerLayout.ResumeLayout(false);
+	    this.contentToolStripContainer.ResumeLayout(false);
+	    this.contentToolStripContainer.PerformLayout();
+	    this.mainToolStripContainer.ContentPanel.ResumeLayout(false);
+	    this.mainToolStripContainer.TopToolStripPanel.ResumeLayout(false);
+	    this.mainToolStripContainer.TopToolStripPanel.PerformLayout();
+	    this.mainToolStripContainer.ResumeLayout(false);
+	    this.mainToolStripContainer.PerformLayout();
+	    this.menuStrip.ResumeLayout(false);
+	    this.menuStrip.PerformLayout();
+	    this.toolStripSupport.ResumeLayout(false);
+	    this.toolStripSupport.PerformLayout();
+	    ((System.ComponentModel.ISupportInitialize)(this.gridFind)).EndInit();
 	    this.ResumeLayout(false);
 	    InitializeGridComponent();
     }

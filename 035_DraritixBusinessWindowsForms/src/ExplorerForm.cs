@@ -13,7 +13,6 @@ using System.Windows.Threading;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 
-using DataContext = Draritix.Business.Data.DataContext;
 
 namespace Draritix.Business.Windows.Forms
 {
