@@ -160,7 +160,7 @@ public partial class ExplorerForm : AdvancedForm, IDocumentManager
 	    this.menuItemExit.ShortcutKeys = System.Windows.Forms.Keys.F4 | System.Windows.Forms.Keys.Alt;
 	    this.menuItemExit.Size = new System.Drawing.Size(134, 22);
 	    this.menuItemExit.Text = "Exit";
-	    this.menuItemExit.Click += new System.EventHandler(this.m_exitToolStripMenuItem_Click);
+	    this.menuItemExit.Click += new System.EventHandler(this.HandleCloseMenuItemClick);
 	    // 
 	    // editToolStripMenuItem
 	    // 
@@ -190,7 +190,7 @@ public partial class ExplorerForm : AdvancedForm, IDocumentManager
 	    this.menuItemQueryTool.Name = "queryToolToolStripMenuItem";
 	    this.menuItemQueryTool.Size = new System.Drawing.Size(183, 22);
 	    this.menuItemQueryTool.Text = "Draritix Query Tool";
-	    this.menuItemQueryTool.Click += new System.EventHandler(this.m_queryToolToolStripMenuItem_Click);
+	    this.menuItemQueryTool.Click += new System.EventHandler(this.HandleQueryMenuItemClick);
 	    // 
 	    // connectionToolStripMenuItem
 	    // 
@@ -208,7 +208,7 @@ public partial class ExplorerForm : AdvancedForm, IDocumentManager
 	    this.menuItemAvailableRestServicesPaused.Name = "connectToolStripMenuItem";
 	    this.menuItemAvailableRestServicesPaused.Size = new System.Drawing.Size(135, 22);
 	    this.menuItemAvailableRestServicesPaused.Text = "Connect";
-	    this.menuItemAvailableRestServicesPaused.Click += new System.EventHandler(this.m_connectToolStripMenuItem_Click);
+	    this.menuItemAvailableRestServicesPaused.Click += new System.EventHandler(this.HandleLogOnMenuItemClick);
 	    // 
 	    // settingsToolStripMenuItem
 	    // 
@@ -216,7 +216,7 @@ public partial class ExplorerForm : AdvancedForm, IDocumentManager
 	    this.menuItemSettings.Name = "settingsToolStripMenuItem";
 	    this.menuItemSettings.Size = new System.Drawing.Size(135, 22);
 	    this.menuItemSettings.Text = "Settings";
-	    this.menuItemSettings.Click += new System.EventHandler(this.m_settingsToolStripMenuItem_Click);
+	    this.menuItemSettings.Click += new System.EventHandler(this.HandleConfigurationMenuItemClick);
 	    // 
 	    // preferencesToolStripMenuItem
 	    // 
@@ -224,7 +224,7 @@ public partial class ExplorerForm : AdvancedForm, IDocumentManager
 	    this.menuItemPreferences.Name = "preferencesToolStripMenuItem";
 	    this.menuItemPreferences.Size = new System.Drawing.Size(135, 22);
 	    this.menuItemPreferences.Text = "Preferences";
-	    this.menuItemPreferences.Click += new System.EventHandler(this.m_preferencesToolStripMenuItem_Click);
+	    this.menuItemPreferences.Click += new System.EventHandler(this.HandlePreferencesMenuItemClick);
 	    // 
 	    // helpToolStripMenuItem
 	    // 
@@ -248,7 +248,7 @@ public partial class ExplorerForm : AdvancedForm, IDocumentManager
 	    this.menuItemHelp.ShortcutKeys = System.Windows.Forms.Keys.F1;
 	    this.menuItemHelp.Size = new System.Drawing.Size(167, 22);
 	    this.menuItemHelp.Text = "Help";
-	    this.menuItemHelp.Click += new System.EventHandler(this.m_helpContentsToolStripMenuItem_Click);
+	    this.menuItemHelp.Click += new System.EventHandler(this.HandleHelpMenuItemClick);
 	    // 
 	    // draritixWebsiteToolStripMenuItem
 	    // 
@@ -256,7 +256,7 @@ public partial class ExplorerForm : AdvancedForm, IDocumentManager
 	    this.menuItemWebSite.Name = "draritixWebsiteToolStripMenuItem";
 	    this.menuItemWebSite.Size = new System.Drawing.Size(167, 22);
 	    this.menuItemWebSite.Text = "Draritix Website";
-	    this.menuItemWebSite.Click += new System.EventHandler(this.m_draritixWebsiteToolStripMenuItem_Click);
+	    this.menuItemWebSite.Click += new System.EventHandler(this.HandleDraritixWebsiteMenuItemClick);
 	    // 
 	    // diagnosticsToolStripMenuItem
 	    // 
@@ -264,14 +264,14 @@ public partial class ExplorerForm : AdvancedForm, IDocumentManager
 	    this.menuItemDiagnostics.Name = "diagnosticsToolStripMenuItem";
 	    this.menuItemDiagnostics.Size = new System.Drawing.Size(167, 22);
 	    this.menuItemDiagnostics.Text = "Diagnostics";
-	    this.menuItemDiagnostics.Click += new System.EventHandler(this.m_diagnosticsToolStripMenuItem_Click);
+	    this.menuItemDiagnostics.Click += new System.EventHandler(this.HandleDiagnosticsMenuItemClick);
 	    // 
 	    // keychainToolStripMenuItem
 	    // 
 	    this.menuItemKeyChain.Image = global::Draritix.Producer.Windows.Forms.Properties.Resources.draritix_keychain_16;
 	    this.menuItemKeyChain.Name = "keychainToolStripMenuItem";
 	    this.menuItemKeyChain.Size = new System.Drawing.Size(167, 22);
-	    this.menuItemKeyChain.Click += new System.EventHandler(this.m_keychainToolStripMenuItem_Click);
+	    this.menuItemKeyChain.Click += new System.EventHandler(this.HandleKeychainMenuItemClick);
 	    // 
 	    // releaseNotesToolStripMenuItem
 	    // 
@@ -279,7 +279,7 @@ public partial class ExplorerForm : AdvancedForm, IDocumentManager
 	    this.menuItemReleaseNotes.Name = "releaseNotesToolStripMenuItem";
 	    this.menuItemReleaseNotes.Size = new System.Drawing.Size(167, 22);
 	    this.menuItemReleaseNotes.Text = "Release Notes";
-	    this.menuItemReleaseNotes.Click += new System.EventHandler(this.m_releaseNotesToolStripMenuItem_Click);
+	    this.menuItemReleaseNotes.Click += new System.EventHandler(this.HandleLicenseNotesMenuItemClick);
 	    // 
 	    // feedbackToolStripMenuItem
 	    // 
@@ -287,7 +287,7 @@ public partial class ExplorerForm : AdvancedForm, IDocumentManager
 	    this.menuItemSendFeedback.Name = "feedbackToolStripMenuItem";
 	    this.menuItemSendFeedback.Size = new System.Drawing.Size(167, 22);
 	    this.menuItemSendFeedback.Text = "Send feedback...";
-	    this.menuItemSendFeedback.Click += new System.EventHandler(this.m_feedbackToolStripMenuItem_Click);
+	    this.menuItemSendFeedback.Click += new System.EventHandler(this.HandleFeedbackMenuItemClick);
 	    // 
 	    // licenseToolStripMenuItem
 	    // 
@@ -295,7 +295,7 @@ public partial class ExplorerForm : AdvancedForm, IDocumentManager
 	    this.menuItemLicense.Name = "licenseToolStripMenuItem";
 	    this.menuItemLicense.Size = new System.Drawing.Size(167, 22);
 	    this.menuItemLicense.Text = "License";
-	    this.menuItemLicense.Click += new System.EventHandler(this.m_licenseToolStripMenuItem_Click);
+	    this.menuItemLicense.Click += new System.EventHandler(this.HandleLicenseMenuItemClick);
 	    // 
 	    // aboutToolStripMenuItem
 	    // 
@@ -303,7 +303,7 @@ public partial class ExplorerForm : AdvancedForm, IDocumentManager
 	    this.menuItemAbout.Name = "aboutToolStripMenuItem";
 	    this.menuItemAbout.Size = new System.Drawing.Size(167, 22);
 	    this.menuItemAbout.Text = "About";
-	    this.menuItemAbout.Click += new System.EventHandler(this.m_aboutToolStripMenuItem_Click);
+	    this.menuItemAbout.Click += new System.EventHandler(this.HandleAboutMenuItemClick);
 	    // 
 	    // toolStrip1
 	    // 
@@ -342,7 +342,7 @@ public partial class ExplorerForm : AdvancedForm, IDocumentManager
 	    this.toolStripButtonApplyDataset.Margin = new System.Windows.Forms.Padding(0, 1, 5, 2);
 	    this.toolStripButtonApplyDataset.Name = "searchToolStripButton";
 	    this.toolStripButtonApplyDataset.Size = new System.Drawing.Size(22, 22);
-	    this.toolStripButtonApplyDataset.Click += new System.EventHandler(this.m_searchToolStripButtonWithToolTip_Click);
+	    this.toolStripButtonApplyDataset.Click += new System.EventHandler(this.HandleSearchToolStripButtonClick);
 	    // 
 	    // searchToolStripTextBox
 	    // 
@@ -366,7 +366,7 @@ public partial class ExplorerForm : AdvancedForm, IDocumentManager
 	    this.toolStripButtonOnlineAssistance.Padding = new System.Windows.Forms.Padding(5, 2, 8, 2);
 	    this.toolStripButtonOnlineAssistance.Size = new System.Drawing.Size(136, 24);
 	    this.toolStripButtonOnlineAssistance.Text = "Online Assistance";
-	    this.toolStripButtonOnlineAssistance.Click += new System.EventHandler(this.m_onlineAssistanceButton_Click);
+	    this.toolStripButtonOnlineAssistance.Click += new System.EventHandler(this.HandleAssistanceMenuItemClick);
 	    // 
 	    // searchResultListView
 	    // 
