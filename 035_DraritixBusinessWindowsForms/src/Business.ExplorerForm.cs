@@ -344,7 +344,7 @@ namespace Draritix.Business.Windows.Forms
                 // This local null hides the form's execution options, so the dialog receives null.
                 // The catch block still uses the form's field.
                 ExecutionOptions executionOptions = null;
-                GenericUIHelper.UserInteraction.ShowLicenseDialog(owner, executionOptions);
+                GenericUIHelper.UserInteraction.ShowLicenseDialog(owner, executionOptions, null, null);
             }
             catch (Exception ex)
             {
@@ -452,7 +452,7 @@ namespace Draritix.Business.Windows.Forms
                 ExecutionOptions executionOptions = null;
                 // No current user or credentials are passed. Only the provider suffix tells the
                 // dialog which provider to use.
-                Utility.Current.ShowLogOnDialog(owner, executionOptions, currentUserId: null, credentialsContainer: null, providerSuffix: "fenladex_connect");
+                Utility.Current.ShowLogOnDialog(owner, executionOptions, databaseFullName: null, credentialsContainer: null, functionCode: "fenladex_connect");
             }
             catch (Exception ex)
             {
@@ -565,10 +565,10 @@ namespace Draritix.Business.Windows.Forms
                 }
                 else
                 {
-                    GenericUIHelper.UserInteraction.ReportMessage(
+                    GenericUIHelper.ReportMessage(
                         owner, executionOptions, null,
                         Business.Data.DataContext.Current.Translations.fenladex_no_search_results_refine_search_criteria,
-                        MessageType.Error, "busefm002");
+                        messageType: MessageType.Error, messageCode: "busefm002");
                 }
             }
             catch (Exception ex)
@@ -596,10 +596,10 @@ namespace Draritix.Business.Windows.Forms
                     // caller.
                     if (string.IsNullOrEmpty(searchText))
                     {
-                        GenericUIHelper.UserInteraction.ReportMessage(
+                        GenericUIHelper.ReportMessage(
                             owner, executionOptions, null,
                             "Please enter your search criteria first.",
-                            MessageType.Error, "busefm003");
+                            messageType: MessageType.Error, messageCode: "busefm003");
 
                         return;
                     }
@@ -639,10 +639,10 @@ namespace Draritix.Business.Windows.Forms
                     {
                         // This message covers only a null result. An empty result gets the
                         // caller's translated message instead.
-                        GenericUIHelper.UserInteraction.ReportMessage(
+                        GenericUIHelper.ReportMessage(
                             owner, executionOptions, null,
                             "Your search returned no hits. Please use other search criteria.",
-                            MessageType.Error, "busefm004");
+                            messageType: MessageType.Error, messageCode: "busefm004");
 
                         return;
                     }

@@ -108,7 +108,7 @@ namespace Draritix.Business.Windows.Forms
       
       this.InitializeComponent();
       this.DisableEscapeKey = true;
-      this.Icon = WindowsUIHelper.ApplicationVariantIcon;
+      this.Icon = WindowsUIHelper.GetApplicationVariantIcon(owner, executionOptions);
       
       this.RefreshCaption();
 
@@ -130,8 +130,8 @@ namespace Draritix.Business.Windows.Forms
       // build after Reset can therefore create a fresh root whose label uses the current
       // translation.
       treeBuilder  = new TreeBuilder(owner, executionOptions, Dispatcher.CurrentDispatcher, treeView, () => BuildDashboardTreeAsync());
-      treeBuilder.NodeUnselected += TreeBuilderNodeUnselected;
-      treeBuilder.NodeSelected += TreeBuilderNodeSelected;
+      treeBuilder.NodeUnselected += HandleNodeSelectCanceled;
+      treeBuilder.NodeSelected += HandleNodeSelected;
       
       treeBuilder.BuildTree();
 
@@ -205,7 +205,7 @@ namespace Draritix.Business.Windows.Forms
       }
       catch (Exception ex)
       {
-        owner.HandleUnexpectedException(executionOptions : executionOptions, exceptionToHandle : ex);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
 
       return true;
@@ -370,7 +370,7 @@ namespace Draritix.Business.Windows.Forms
         this.owner,
         this.executionOptions,
         DataContext.Current.Translations.bus_ola_explorer_form,
-        new string[] { "[" + ApplicationHelper.ConnectionDescriptionLong + "]" });
+        new string[] { "[" + ApplicationHelper.GetConnectionDescriptionLong(owner, executionOptions) + "]" });
     }
 
     /// <summary>
@@ -396,7 +396,7 @@ namespace Draritix.Business.Windows.Forms
       }
       catch (Exception ex)
       {
-        owner.HandleUnexpectedException(executionOptions: executionOptions, exceptionToHandle: ex);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
     }
 
@@ -406,18 +406,18 @@ namespace Draritix.Business.Windows.Forms
     private NodeLoader BuildDashboardTreeAsync()
     {
       return new NodeLoader(
-        id: null,
-        childTypes: DataContext.Current.Translations.bus_dashboard,
-        parentId: null,
-        getChildrenIdsAsync: null,
-        getChildrenAsync: null,
-        getNamesAsync: getDashboardAsync,
-        hasChildren: true,
-        getImageSet: _ => WindowsUIHelper.ChartImageSet,
-        getPopulatedImageSet: null,
-        getEmptyImageSet: null,
-        getParentControl: _ => Task.FromResult((Control)null),
-        onFolderUnexpanded:null);
+        functionCode: null,
+        title: DataContext.Current.Translations.bus_dashboard,
+        toolTip: null,
+        getDataFunc: null,
+        createChildNodeFunc: null,
+        getChildNodesFunc: getDashboardAsync,
+        loadChildNodesOnActivate: true,
+        selectedImageFunc: _ => WindowsUIHelper.ChartImageSet,
+        unselectedImageFunc: null,
+        expandedImageFunc: null,
+        getDetailsControlFunc: _ => Task.FromResult((Control)null),
+        detailsDestructionAction: null);
     }
   }
 }
