@@ -537,5 +537,85 @@ namespace Draritix.Business.Windows.Forms
             return nodeLoader;
         }
         #endregion Load partitions
+
+        /// <summary>
+        /// The loader is kept in the control's Tag, so the selection handler can find it later from
+        /// the list's owner. Lists that are not controls get no Tag but are still subscribed.
+        /// </summary>
+        private void InitializeNodeLoaders(NodeLoader nodeLoader, IListBase list)
+        {
+            if (list is Control c)
+            {
+                // HandleLeftNodeSelected reads this Tag back through e.List.Owner.
+                c.Tag = nodeLoader;
+            }
+
+            list.ItemSelected += HandleLeftNodeSelected;
+        }
+
+        /// <summary>
+        /// This only unsubscribes the handler. Removing a handler that was never added has no
+        /// effect on a C# event.
+        /// </summary>
+        private void InitializeList(IListBase list)
+        {
+            list.ItemSelected -= HandleLeftNodeSelected;
+        }
+
+        private async void HandleLeftNodeSelected(object sender, ItemSelectedEventArgs e)
+        {
+            // Because of the "as" cast, nodeLoader is null when the owner's Tag holds anything
+            // other than a NodeLoader.
+            var nodeLoader = e.List.Owner.Tag as NodeLoader;
+
+            // The && short-circuits, so the loader is only invoked when the list allows selection.
+            var result = e.List.CanSelect && nodeLoader.HandleListControl(e.List, null, new NodeCreatedEventArgs());
+        }
+
+        private Image ToImage(byte[] logoImage)
+        {
+            // A missing logo gives a null image rather than an exception.
+            if (logoImage == null)
+            {
+                return null;
+            }
+
+            using (var ms = new System.IO.MemoryStream(logoImage))
+            {
+                return System.Drawing.Image.FromStream(ms);
+            }
+        }
+
+        /// <summary>
+        /// Gets the list of columns flagged to be fit in visible area for the supplied list type.
+        /// </summary>
+        /// <returns> Database column list with explicitly defined ordern.</returns>
+        private Draritix.Data.DatabaseColumnList R<T>()
+            where T : IListBase, new()
+        {
+            var list = new T();
+            return list.GetDefaultFields();
+        }
+
+        /// <summary>
+        /// Sets the list of partitions to the administation.
+        /// </summary>
+        private void SetListPartitions()
+        {
+            DraritixTrace.WriteLine(owner, executionOptions, "Set list of partitions.", "busefm005");
+
+            try
+            {
+                // BeginInvoke queues the call on the form's UI thread and returns at once. This
+                // try only catches failures to queue the call, not failures inside
+                // SetBusPartitionsAsync itself.
+                BeginInvoke((Action)SetBusPartitionsAsync);
+            }
+            catch (Exception e)
+            {
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, e);
+            }
+
+        }
     }
 }

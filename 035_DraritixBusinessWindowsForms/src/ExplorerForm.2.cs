@@ -75,7 +75,7 @@ namespace Draritix.Business.Windows.Forms
          string labelName;
 
 
-         foreach (KeyValuePair<string, string> kvp in gx)
+         foreach (KeyValuePair<string, string> kvp in _transformColumns)
          {
             if (kvp.Key == "ReferenceNaturalKey")
             {
@@ -160,7 +160,7 @@ namespace Draritix.Business.Windows.Forms
             }
             else
             {
-               column.Header.Caption = Translations.GetTranslation(owner, executionOptions, definition.Label);
+               column.Header.Caption = ((ITranslator)DataContext.Current.Translations).GetTranslationOfKey(owner, executionOptions, definition.Label);
             }
 
             column.CellMultiLine             = DefaultableBoolean.True;
@@ -418,7 +418,7 @@ namespace Draritix.Business.Windows.Forms
                   {
                      pictureBoxBackground = WindowsUIHelper.CreateFinishedIconMedium(owner,
                                                                                      executionOptions,
-                                                                                     pictureBoxBackground);
+                                                                                     pictureBoxBackground, null);
                   }
 
                   idCell.Appearance.Image = pictureBoxBackground;
