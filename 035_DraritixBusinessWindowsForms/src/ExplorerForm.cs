@@ -192,14 +192,14 @@ namespace Draritix.Business.Windows.Forms
           // constructor and OnLoad instead.
           if (this.IsHandleCreated)
           {
-            this.InvokeIfRequired(RefreshAfterTranslationsChanged);
+            this.InvokeIfRequired(RefreshTranslations);
           }
         }
         else if (e.EventType == EventType.LogOnSucceeded)
         {
           if (this.IsHandleCreated)
           {
-            this.InvokeIfRequired(OnLogOnSucceeded);
+            this.InvokeIfRequired(RebuildTree);
           }
         }
       }

@@ -3785,5 +3785,40 @@ namespace Draritix.Producer.Data
         {
             get { return GetTranslation("fenladex_details_edit_no_controls_added"); }
         }
+
+        public string fenladex_connect_to_chosen_service_supertip
+        {
+            get { return GetTranslation("fenladex_connect_to_chosen_service_supertip"); }
+        }
+
+        public string fenladex_settings_supertip
+        {
+            get { return GetTranslation("fenladex_settings_supertip"); }
+        }
+
+        public string fenladex_preferences_supertip
+        {
+            get { return GetTranslation("fenladex_preferences_supertip"); }
+        }
+
+        public string fenladex_open_website_supertip
+        {
+            get { return GetTranslation("fenladex_open_website_supertip"); }
+        }
+
+        public string fenladex_release_notes
+        {
+            get { return GetTranslation("fenladex_release_notes"); }
+        }
+
+        public string fenladex_license_supertip
+        {
+            get { return GetTranslation("fenladex_license_supertip"); }
+        }
+
+        public string fenladex_forums
+        {
+            get { return GetTranslation("fenladex_forums"); }
+        }
     }
 }
