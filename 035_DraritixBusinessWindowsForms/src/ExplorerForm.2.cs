@@ -188,8 +188,8 @@ namespace Draritix.Business.Windows.Forms
          this.RegisterEventHandler(() => gridFind.DoubleClickRow += ugFind_DoubleClickRow,
                                    () => gridFind.DoubleClickRow -= ugFind_DoubleClickRow);
 
-         this.RegisterEventHandler(() => gridFind.MouseOverElement += ugFind_MouseOverElement,
-                                   () => gridFind.MouseOverElement -= ugFind_MouseOverElement);
+         this.RegisterEventHandler(() => gridFind.MouseEnterElement += ugFind_MouseOverElement,
+                                   () => gridFind.MouseEnterElement -= ugFind_MouseOverElement);
 
          this.RegisterEventHandler(() => gridFind.MouseLeaveElement += ugFind_MouseLeaveElement,
                                    () => gridFind.MouseLeaveElement -= ugFind_MouseLeaveElement);

@@ -52,12 +52,13 @@ namespace Infragistics.Win.UltraWinGrid
                 if (property.CanWrite)
                     property.SetValue(this, property.GetValue(other));
         }
+        public RowSelectorNumberStyle RowSelectorNumberStyle { get; set; }
     }
 
     public class GroupByBox
     {
         public string Prompt { get; set; }
-        public DefaultableBoolean Hidden { get; set; }
+        public bool Hidden { get; set; }
     }
 
     /// <summary>The grid's layout: its bands and the settings over them; saved and loaded as XML.</summary>
@@ -771,6 +772,7 @@ namespace Infragistics.Win.UltraWinGrid
                 return null;
             return TypeDescriptor.GetConverter(target).ConvertFrom(null, CultureInfo.CurrentCulture, value);
         }
+        public Appearance CellAppearance { get; } = new Appearance();
     }
 
     public enum RefreshRow { RefreshDisplay, FireInitializeRow, ReloadData, RepopulateCellData }
@@ -926,6 +928,7 @@ namespace Infragistics.Win.UltraWinGrid
     public class RowUIElement : UIElement
     {
         public RowUIElement(UIElement parent) : base(parent) { }
+        public UltraGridRow Row => GetContext(typeof(UltraGridRow)) as UltraGridRow;
     }
 
     public class UltraGridUIElement : UIElement

@@ -189,4 +189,6 @@ namespace Infragistics.Win.UltraWinGrid
         object GetGroupByValue(UltraGridGroupByRow groupbyRow, UltraGridRow row);
         bool DoesGroupContainRow(UltraGridGroupByRow groupbyRow, UltraGridRow row);
     }
+
+    public enum RowSelectorNumberStyle { None, RowIndex, ListIndex, VisibleIndex }
 }

@@ -653,7 +653,7 @@ namespace Infragistics.Win.UltraWinGrid
                     break;
                 case UltraGridAction.DeleteRows: done = DeleteSelectedRows(true); break;
                 case UltraGridAction.AddNewRow: done = AddNewRow() != null; break;
-                case UltraGridAction.ToggleRowGroupByBox: DisplayLayout.GroupByBox.Hidden = DisplayLayout.GroupByBox.Hidden == DefaultableBoolean.True ? DefaultableBoolean.False : DefaultableBoolean.True; break;
+                case UltraGridAction.ToggleRowGroupByBox: DisplayLayout.GroupByBox.Hidden = !DisplayLayout.GroupByBox.Hidden; break;
                 default: done = false; break;
             }
             AfterPerformAction?.Invoke(this, new AfterUltraGridPerformActionEventArgs(action));
