@@ -44,7 +44,7 @@ namespace Draritix.Producer.Control {
     /// </summary>
     private bool DataProviderStatusChangeEventHandler(Object sender, StatusChangeEventArgs e) {
       switch (e.EventType) {
-        case EventType.StatusChange:
+        case EventType.StatusReport:
 
           // The disconnection notice is shown only while connecting is allowed.
           if(_allowConnect)
@@ -52,16 +52,16 @@ namespace Draritix.Producer.Control {
 
         break;
 
-        case EventType.OpeningConnection:
+        case EventType.Opening:
           // The provider receives AllowConnect as the answer for an opening connection; the other
           // event types fall through to return false.
           return AllowConnect;
 
-        case EventType.ConnectionOpened:
+        case EventType.Opened:
             Current.IsConnected = true;
           break;
 
-        case EventType.ConnectionClosed:
+        case EventType.Disconnected:
            Current.IsConnected = false;
           break;
       }
@@ -105,11 +105,11 @@ namespace Draritix.Producer.Control {
 
         // Show what is done on the Splash Screen.
         if (!string.IsNullOrEmpty(username)) {
-          bool r1 = DataContextProvider.Current.FireEvent(EventType.StatusChange, DataContext.Current.Translations.fenladex_loading_user_info);
+          bool r1 = DataContextProvider.Current.FireEvent(EventType.StatusReport, DataContext.Current.Translations.fenladex_loading_user_info);
 
           FilterObject filter = new FilterObject();
 
-          Filter filter1 = filter.Add(FenladexUsersVFields.Current.usr_logon_code, CompareOperator.Equal, username, null, LogicalOperator.And, EquationOperation.NoBrackets);
+          Filter filter1 = filter.Add(FenladexUsersVFields.Current.usr_logon_code, CompareOperator.Equals, username, null, LogicalOperator.And, EquationOperation.None);
 
           List<EntityField> l1 = filter.SelectFields;
 
@@ -136,7 +136,7 @@ namespace Draritix.Producer.Control {
 
         DateTime s1 = DateTime.Now;
 
-        bool r2 = DataContextProvider.Current.FireEvent(EventType.StatusChange, DataContext.Current.Translations.fenladex_loading_user_preferences);
+        bool r2 = DataContextProvider.Current.FireEvent(EventType.StatusReport, DataContext.Current.Translations.fenladex_loading_user_preferences);
 
         string lang = DataContext.Current.ActionProcedures.GetCurrentUserLanguage();
 
@@ -154,7 +154,7 @@ namespace Draritix.Producer.Control {
           DataContext.Current.LoadTranslations(Utility.Current.GetTranslationFileName());
         }
 
-        bool r3 = DataContextProvider.Current.FireEvent(EventType.StatusChange, DataContext.Current.Translations.fenladex_loading_translations);
+        bool r3 = DataContextProvider.Current.FireEvent(EventType.StatusReport, DataContext.Current.Translations.fenladex_loading_translations);
 
         DataContext.Current.RefreshTranslations();
 
@@ -162,7 +162,7 @@ namespace Draritix.Producer.Control {
 
         DateTime s3 = DateTime.Now;
 
-        bool r4 = DataContextProvider.Current.FireEvent(EventType.StatusChange, DataContext.Current.Translations.fenladex_loading_privileges);
+        bool r4 = DataContextProvider.Current.FireEvent(EventType.StatusReport, DataContext.Current.Translations.fenladex_loading_privileges);
 
         Utility.Current.SetUserPrivileges();
 
@@ -243,7 +243,7 @@ namespace Draritix.Producer.Control {
 
           return _fenladexLicensesVEntity;
         }
-        catch(Draritix.Data.ValidationException) {
+        catch(Draritix.Basics.ValidationException) {
           DialogResult response = MessageBox.Show(
               string.Format(DataContext.Current.Translations.fenladex_invalid_license, CacheManager.Current.ApplicationSystemName)
             , CacheManager.Current.ApplicationName
@@ -268,7 +268,7 @@ namespace Draritix.Producer.Control {
 
         Current.Invalidate();
       }
-      catch(Draritix.Data.ValidationException) {
+      catch(Draritix.Basics.ValidationException) {
         DialogResult response = MessageBox.Show(
             string.Format(DataContext.Current.Translations.fenladex_invalid_license, CacheManager.Current.ApplicationSystemName)
           , CacheManager.Current.ApplicationName
