@@ -53,6 +53,12 @@ namespace Microsoft.Office.Interop.Excel
         /// The range copied to the clipboard (Range.Copy without destination), for PasteSpecial.
         /// </summary>
         internal Range CutCopyRange { get; set; }
+        /// <summary>
+        /// The stand-in calculates no formula, so there is nothing to calculate again.
+        /// </summary>
+        public void Calculate()
+        {
+        }
     }
 
     public class Workbooks : IEnumerable
@@ -175,6 +181,7 @@ namespace Microsoft.Office.Interop.Excel
             var fullName = Convert.ToString(Filename);
             Path = System.IO.Path.GetDirectoryName(fullName) ?? string.Empty;
             Name = System.IO.Path.GetFileName(fullName);
+            if (Password != null) HasPassword = Convert.ToString(Password).Length > 0;
             Saved = true;
         }
 
@@ -189,6 +196,44 @@ namespace Microsoft.Office.Interop.Excel
         public dynamic CustomDocumentProperties { get; } = new Microsoft.Office.Core.DocumentProperties();
 
         public dynamic BuiltinDocumentProperties { get; } = new Microsoft.Office.Core.DocumentProperties();
+        /// <summary>
+        /// Whether the workbook has a password to open it (set by SaveAs with a password).
+        /// </summary>
+        public bool HasPassword { get; private set; }
+
+        /// <summary>
+        /// The stand-in opens no file, so no workbook is opened read-only.
+        /// </summary>
+        public bool ReadOnly => false;
+
+        private static readonly Regex ExternalReference = new Regex(@"'?([^'\[=(,;+\-*/&<>]*)\[([^\]]+)\]");
+
+        /// <summary>
+        /// The other workbooks that the formulas of this one refer to ('folder\[Book.xlsx]Sheet'!A1), by full name; null
+        /// when there are none, as the host gives Empty.
+        /// </summary>
+        public dynamic LinkSources(object Type = null)
+        {
+            var links = Worksheets.Cast<Worksheet>().SelectMany(sheet => sheet.Cells_.Values).Where(cell => cell.Formula != null)
+                .SelectMany(cell => ExternalReference.Matches(cell.Formula).Cast<Match>())
+                .Select(match => match.Groups[1].Value + match.Groups[2].Value).Distinct().ToArray();
+            return links.Length == 0 ? null : (object[])links;
+        }
+
+        /// <summary>
+        /// Points the formulas that refer to one workbook (its full name, as LinkSources gives it) at another.
+        /// </summary>
+        public void ChangeLink(string Name, string NewName, XlLinkType Type = XlLinkType.xlLinkTypeExcelLinks)
+        {
+            int cut = NewName.LastIndexOfAny(new[] { '\\', '/' }) + 1;
+            foreach (var cell in Worksheets.Cast<Worksheet>().SelectMany(sheet => sheet.Cells_.Values).Where(cell => cell.Formula != null))
+            {
+                cell.Formula = ExternalReference.Replace(cell.Formula, match => match.Groups[1].Value + match.Groups[2].Value == Name
+                    ? match.Value.Substring(0, match.Value.Length - match.Groups[1].Length - match.Groups[2].Length - 2)
+                      + NewName.Substring(0, cut) + "[" + NewName.Substring(cut) + "]"
+                    : match.Value);
+            }
+        }
     }
 
     /// <summary>
@@ -867,6 +912,10 @@ namespace Microsoft.Office.Interop.Excel
 
             return new Range(Worksheet, found[0].Row, found[0].Column, 1, 1) { _areas = found };
         }
+        /// <summary>
+        /// The cell at the end of the region in a direction, as Ctrl+arrow goes: End[XlDirection.xlDown].
+        /// </summary>
+        public RangeEnd End => new RangeEnd(this);
     }
 
     /// <summary>
@@ -1016,6 +1065,7 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public IEnumerator GetEnumerator() => _tables.GetEnumerator();
+        internal void Remove(ListObject table) => _tables.Remove(table);
     }
 
     public class ListObject
@@ -1032,6 +1082,10 @@ namespace Microsoft.Office.Interop.Excel
         public string Name { get; set; }
 
         public Range Range { get; }
+        /// <summary>
+        /// Turns the table back into plain cells: the cells keep their values, the sheet no longer holds the table.
+        /// </summary>
+        public void Unlist() => Parent.ListObjects.Remove(this);
     }
 
     /// <summary>
@@ -1211,5 +1265,67 @@ namespace Microsoft.Office.Interop.Excel
         public bool AllowSorting { get; internal set; }
         public bool AllowFiltering { get; internal set; }
         public bool AllowUsingPivotTables { get; internal set; }
+    }
+
+    public enum XlLink
+    {
+        xlExcelLinks = 1,
+        xlOLELinks = 2,
+        xlPublishers = 5,
+        xlSubscribers = 6,
+    }
+
+    public enum XlLinkType
+    {
+        xlLinkTypeExcelLinks = 1,
+        xlLinkTypeOLELinks = 2,
+    }
+
+    public enum XlDirection
+    {
+        xlDown = -4121,
+        xlToLeft = -4159,
+        xlToRight = -4161,
+        xlUp = -4162,
+    }
+
+    /// <summary>
+    /// Range.End: from a cell, the last filled cell before an empty one in a direction or, from the edge of a region, the
+    /// next filled cell (the sheet's edge when there is none).
+    /// </summary>
+    public class RangeEnd
+    {
+        private readonly Range _range;
+
+        internal RangeEnd(Range range)
+        {
+            _range = range;
+        }
+
+        public Range this[XlDirection Direction]
+        {
+            get
+            {
+                int rowStep = Direction == XlDirection.xlDown ? 1 : Direction == XlDirection.xlUp ? -1 : 0;
+                int columnStep = Direction == XlDirection.xlToRight ? 1 : Direction == XlDirection.xlToLeft ? -1 : 0;
+                int row = _range.Row, column = _range.Column;
+                bool Filled(int r, int c) => _range.Worksheet.CellAt(r, c, false) is Cell cell && (cell.Value != null || cell.Formula != null);
+                bool Inside(int r, int c) => r >= 1 && r <= 1048576 && c >= 1 && c <= 16384;
+                bool inRegion = Filled(row, column) && Inside(row + rowStep, column + columnStep) && Filled(row + rowStep, column + columnStep);
+                while (Inside(row + rowStep, column + columnStep) && Filled(row + rowStep, column + columnStep) == inRegion)
+                {
+                    row += rowStep;
+                    column += columnStep;
+                }
+
+                if (!inRegion && Inside(row + rowStep, column + columnStep))
+                {
+                    row += rowStep;
+                    column += columnStep;
+                }
+
+                return new Range(_range.Worksheet, row, column, 1, 1);
+            }
+        }
     }
 }
