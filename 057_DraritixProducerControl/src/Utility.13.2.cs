@@ -205,14 +205,14 @@ public partial class Utility : UtilityBase
                      throw new ValidationException(owner, executionOptions, messageCode,
                         Producer.Data.DataContext.Current.Translations.
                            fenladex_cannot_evaluate_formula_par1.FormatSafe(excelExpression
-                           ), exceptionBeingHandled: e);
+                           ), innerException: e);
                   }
                   else
                   {
                      throw new ValidationException(owner, executionOptions, messageCode,
                         Producer.Data.DataContext.Current.Translations.
                            fenladex_cannot_evaluate_formula.FormatSafe(excelExpression, block.blk_code
-                           ), exceptionBeingHandled: e);
+                           ), innerException: e);
                   }
                }
             }
@@ -275,7 +275,7 @@ public partial class Utility : UtilityBase
                      executionOptions, "itgenuty349",
                      Producer.Data.DataContext.Current.Translations.
                         fenladex_cannot_evaluate_formula.FormatSafe(excelExpression, block?.blk_code
-                        ), exceptionBeingHandled: e);
+                        ), innerException: e);
                }
             }
          }

@@ -167,7 +167,7 @@ namespace Draritix.Producer.Control
                           Producer.Data.DataContext.Current.Translations.fenladex_control_formula_expression_causes_error_cell_fix_par2,
                           valueText,
                           cubeString),
-                        inner: ex);
+                        innerException: ex);
                   }
                   catch (Exception exAnalysis) when (!(exAnalysis is ValidationException))
                   {

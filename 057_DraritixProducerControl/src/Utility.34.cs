@@ -108,7 +108,7 @@ namespace Draritix.Producer.Control
                     new ValidationException(owner, executionOptions, "itgenuty579",
                         StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_uty579_msg_par1,
                             rangeLabel),
-                        inner: e);
+                        innerException: e);
 
                 result.SetNaturalKey(owner, executionOptions, rangeLabel);
 
@@ -145,7 +145,7 @@ namespace Draritix.Producer.Control
                     new ValidationException(owner, executionOptions, "itgenuty580",
                         StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_uty580_msg_par1,
                             rangeLabel),
-                        inner: e);
+                        innerException: e);
 
                 result.SetNaturalKey(owner, executionOptions, rangeLabel);
 
