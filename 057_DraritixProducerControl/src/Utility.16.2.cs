@@ -60,7 +60,7 @@ namespace Draritix.Producer.Control
 
         DraritixTrace.WriteLine(owner, executionOptions, $"Fill Excel range with values ({rows:N0} rows, {columns:N0} columns).",
           "itgenuct160",
-          cellDataPoints: rows * columns);
+          quantity: rows * columns);
 
         try
         {
@@ -129,7 +129,7 @@ namespace Draritix.Producer.Control
             int cells = 0;
             long cellLimit = rows * columns;
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Changing values in range '{rangeName}' failed. Trying it the very slow way row by row to get better errors. {rows:N0} rows * {columns:N0} columns = {cellLimit:N0} cells.", "itgenuct161", cellDataPoints: rows * columns, loggingLevelOverride: LoggingLevel.Warning);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Changing values in range '{rangeName}' failed. Trying it the very slow way row by row to get better errors. {rows:N0} rows * {columns:N0} columns = {cellLimit:N0} cells.", "itgenuct161", quantity: rows * columns, loggingLevel: LoggingLevel.Warning);
 
             for (long rowIndex = 0; rowIndex < rows; rowIndex++)
             {
@@ -171,7 +171,7 @@ namespace Draritix.Producer.Control
                   }
                   catch (Exception exAnalysis) when (!(exAnalysis is ValidationException))
                   {
-                    DraritixTrace.WriteLine(owner, executionOptions, $"Silently ignoring exception when determining previous exception: {exAnalysis.Message}.", "itgenuct162", loggingLevelOverride: LoggingLevel.Warning);
+                    DraritixTrace.WriteLine(owner, executionOptions, $"Silently ignoring exception when determining previous exception: {exAnalysis.Message}.", "itgenuct162", loggingLevel: LoggingLevel.Warning);
                     // This rethrows the per-cell failure rather than the analysis failure. Because
                     // it uses "throw ex", the stack trace restarts here.
                     throw ex;
@@ -248,7 +248,7 @@ namespace Draritix.Producer.Control
       {
         int milliseconds = (int)(DateTime.UtcNow - start).TotalMilliseconds;
 
-        DraritixTrace.WriteLine(owner, executionOptions, $"Filling Excel range with values ({rows:N0} rows, {columns:N0} columns) took {milliseconds:N0} ms.", "itgenuct164", durationMilliseconds: milliseconds, cellDataPoints: rows * columns, loggingLevelOverride: LoggingLevel.Info);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Filling Excel range with values ({rows:N0} rows, {columns:N0} columns) took {milliseconds:N0} ms.", "itgenuct164", durationMs: milliseconds, quantity: rows * columns, loggingLevel: LoggingLevel.Info);
 
         // This is milliseconds per thousand cells. For example, 10,000 cells filled in 15,000 ms
         // is 1,500 ms per thousand, which is above 1,250. Since 15,000 ms is also over 2,000 ms,

@@ -76,7 +76,7 @@ namespace Draritix.Producer.Control
               , executionOptions
               , StringifyFormat.FormatSafe("Unprotecting worksheet '{0}' ({1:N0} ms).", worksheet.Name, passwordBlockSaveMs)
               , "itgenuct168"
-              , measurement: passwordBlockSaveMs
+              , durationMs: passwordBlockSaveMs
             );
           }
           catch (COMException e)
@@ -97,7 +97,7 @@ namespace Draritix.Producer.Control
             , executionOptions
             , StringifyFormat.FormatSafe("Unprotecting worksheet '{0}' was not necessary; already unprotected ({1:N0} ms).", worksheet.Name, passwordBlockSaveMs)
             , "itgenuct168"
-            , measurement: passwordBlockSaveMs
+            , durationMs: passwordBlockSaveMs
           );
           return;
         }

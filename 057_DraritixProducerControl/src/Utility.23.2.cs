@@ -185,12 +185,12 @@ namespace Draritix.Producer.Control
             if (delta.TotalMilliseconds > 1000)
             {
                 DraritixTrace.WriteLine(i, j, StringifyFormat.FormatSafe("POSSIBLE PROBLEM: Determining range contains data took {0:N0} ms.", delta.TotalMilliseconds), "itgenuct210"
-                    , durationInMilliSeconds: (int) delta.TotalMilliseconds, loggingLevel:LoggingLevel.Warning);
+                    , durationMs: (int) delta.TotalMilliseconds, loggingLevel:LoggingLevel.Warning);
             }
             else
             {
                 DraritixTrace.WriteLine(i, j, StringifyFormat.FormatSafe("Determining range contains data took {0:N0} ms.", delta.TotalMilliseconds), "itgenuct211"
-                    , durationInMilliSeconds: (int) delta.TotalMilliseconds, loggingLevel:LoggingLevel.Debug);
+                    , durationMs: (int) delta.TotalMilliseconds, loggingLevel:LoggingLevel.Debug);
             }
 
             return result;
@@ -266,12 +266,12 @@ namespace Draritix.Producer.Control
             if (delta.TotalMilliseconds > 1000)
             {
                 DraritixTrace.WriteLine(i, j, StringifyFormat.FormatSafe("POSSIBLE PROBLEM: Determining range contains date took {0:N0} ms.", delta.TotalMilliseconds), "itgenuct214"
-                    , durationInMilliSeconds: (int)delta.TotalMilliseconds, loggingLevel: LoggingLevel.Warning);
+                    , durationMs: (int)delta.TotalMilliseconds, loggingLevel: LoggingLevel.Warning);
             }
             else
             {
                 DraritixTrace.WriteLine(i, j, StringifyFormat.FormatSafe("Determining range contains date took {0:N0} ms.", delta.TotalMilliseconds), "itgenuct215"
-                    , durationInMilliSeconds: (int)delta.TotalMilliseconds, loggingLevel: LoggingLevel.Debug);
+                    , durationMs: (int)delta.TotalMilliseconds, loggingLevel: LoggingLevel.Debug);
             }
             return result;
         }
