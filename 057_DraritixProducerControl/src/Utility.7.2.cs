@@ -296,6 +296,7 @@ namespace Draritix.Producer.Control
                             ApplicationErrorHelper.HandleUnexpectedException(
                                     owner
                                     , executionOptions
+                                    , null
                                     , possibleException
                                     , false
                                 );
@@ -423,6 +424,7 @@ namespace Draritix.Producer.Control
                     ApplicationErrorHelper.HandleUnexpectedException(
                             owner
                             , executionOptions
+                            , null
                             , draritixException
                             , false
                         );
@@ -473,6 +475,7 @@ namespace Draritix.Producer.Control
                     ApplicationErrorHelper.HandleUnexpectedException(
                             owner
                             , executionOptions
+                            , null
                             , draritixException
                             , false
                         );
@@ -562,6 +565,7 @@ namespace Draritix.Producer.Control
                         ApplicationErrorHelper.HandleUnexpectedException(
                                 owner
                                 , executionOptions
+                                , null
                                 , draritixException
                                 , false
                             );
@@ -597,9 +601,10 @@ namespace Draritix.Producer.Control
                             ApplicationErrorHelper.HandleUnexpectedException(
                                 owner
                                 , executionOptions
+                                , null
                                 , ex
                                 , false
-                                , loggingLevel: LoggingLevel.Info
+                                , level: LoggingLevel.Info
                                 );
                         }
                     }
@@ -637,6 +642,7 @@ namespace Draritix.Producer.Control
                     ApplicationErrorHelper.HandleUnexpectedException(
                             owner
                             , executionOptions
+                            , null
                             , draritixException
                             , false
                         );
