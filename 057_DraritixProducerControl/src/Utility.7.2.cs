@@ -35,7 +35,7 @@ namespace Draritix.Producer.Control
                 var checkInstalled = IsXlamAddInInstalled(
                     owner
                     , executionOptions
-                    , XlamName
+                    , desiredActiveXlamName
                     );
                 bool originalInstalled = checkInstalled.Item1;
 
@@ -49,7 +49,7 @@ namespace Draritix.Producer.Control
                 var checkOpened = IsXlamAddInIsOpen(
                     owner
                     , executionOptions
-                    , XlamName
+                    , desiredActiveXlamName
                     );
 
                 bool originandOpened = checkOpened.Item1;
@@ -71,7 +71,7 @@ namespace Draritix.Producer.Control
                         owner
                         , executionOptions
                         , false
-                        , XlamName
+                        , desiredActiveXlamName
                         , desiredActiveXlamFilePath));
                 }
 
@@ -81,7 +81,7 @@ namespace Draritix.Producer.Control
                 var xlamResult    = GetXlamAddIn(
                     owner
                     , executionOptions
-                    , XlamName
+                    , desiredActiveXlamName
                     );
 
                 var            xlamAddIn   = xlamResult.Item1;
