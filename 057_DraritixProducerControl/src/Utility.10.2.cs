@@ -84,7 +84,7 @@ namespace Draritix.Producer.Control
 
                 var reasonString = reason.ToString();
 
-                var licenseException = new DraritixLicenceException(owner, executionOptions, messageinternalexceptionid, reasonString, modelName: model.mdl_code);
+                var licenseException = new DraritixLicenceException(owner, executionOptions, messageinternalexceptionid, reasonString, naturalKey: model.mdl_code);
 
                 licenseException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-validate-license-field", parameterKey);
                 licenseException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-validate-license-value-current", current);
@@ -322,7 +322,7 @@ namespace Draritix.Producer.Control
             {
                 var modelLicenseSpecifiedException = new DraritixLicenceException(owner, executionOptions,
                                 "itgenlic338", DataContext.Current.Translations.fenladex_lic338_user_message,
-                                modelName: model.mdl_code);
+                                naturalKey: model.mdl_code);
 
                 modelLicenseSpecifiedException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-validate-model-code", model.mdl_code);
                 modelLicenseSpecifiedException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-validate-model-company", model.mdl_company);

@@ -404,7 +404,7 @@ namespace Draritix.Producer.Control
         if (!IsValidExcellName(owner, executionOptions, name))
         {
           throw new DraritixSystemException(owner, executionOptions, "itgenuty714", "The name of the named range is invalid.",
-            "Please choose a valid named range name according to the limitations of Excel.", name: name);
+            "Please choose a valid named range name according to the limitations of Excel.", naturalKey: name);
         }
 
         DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Updated named range '{0}' to '{1}' ({2}).", name
@@ -447,14 +447,14 @@ namespace Draritix.Producer.Control
           {
             throw new DraritixSystemException(owner, executionOptions, "itgenuty713",
               "Could not add a named range '" + name + "' for the Excel range '" + namedRange + "'.",
-              name: name, innerException: excCaught);
+              naturalKey: name, innerException: excCaught);
           }
         }
          catch (Exception excCaught)
         {
           throw new DraritixSystemException(owner, executionOptions, "itgenuty712",
             "Could not add a named range '" + name + "' for the Excel range '" + namedRange + "'.",
-            name: name, innerException: excCaught);
+            naturalKey: name, innerException: excCaught);
         }
       }
       catch (Exception excCaught)
