@@ -251,14 +251,14 @@ namespace Draritix.Producer.Control
                 modelMandatorySpecified = true;
                 var parts = model.mdl_license_pattern_appl_version.Split(',');
 
-                if (!parts.Any(x => SqlUtility.MatchesValueLike(owner, executionOptions, Draritix.Basics.Application.GetApplicationVersionShort(owner, executionOptions, null), x.TrimAllWhitespaces(), true)))
+                if (!parts.Any(x => SqlUtility.MatchesValueLike(owner, executionOptions, Draritix.Basics.Application.GetApplicationVersionShort(owner, executionOptions), x.TrimAllWhitespaces(), true)))
                 {
                     handleMismatch
                     (
                         "itgenuty472",
                         "itgenuty538",
                         DataContext.Current.Translations.fenladex_mdl_license_pattern_appl_version,
-                        Draritix.Basics.Application.GetApplicationVersionShort(owner, executionOptions, null),
+                        Draritix.Basics.Application.GetApplicationVersionShort(owner, executionOptions),
                         model.mdl_license_pattern_appl_version
                     );
                 }

@@ -552,7 +552,7 @@ namespace Draritix.Producer.Control
                 if (Current.IsDraritixControlModel(owner, executionOptions, workbook)
                     && CheckConnection(owner, executionOptions))
                 {
-                    DataContext.Current.ActionProcedures.SetActionForLogging(owner, executionOptions, "SYNC START");
+                    DataContext.Current.ActionProcedures.SetActionForLogging("SYNC START");
 
                     // Synchronization is refused while a cell is being edited. This check runs
                     // before the rights checks, so the edit-mode error is reported first.
@@ -689,7 +689,7 @@ namespace Draritix.Producer.Control
                 // errors are handled separately so they cannot replace the original outcome.
                 try
                 {
-                    DataContext.Current.ActionProcedures.SetActionForLogging(owner, executionOptions, "SYNC END");
+                    DataContext.Current.ActionProcedures.SetActionForLogging("SYNC END");
                 }
                 catch (Exception ex)
                 {
