@@ -76,5 +76,17 @@ namespace Draritix.Producer.Control
         private DateTime? akg;
 
         private DateTime? akh;
+
+        /// <summary>
+        /// Whether a name is one that Excel defines itself (its built-in names, such as a sheet's print area or filter
+        /// range, "_xlnm.", and the names of its newer functions, "_xlfn."), which are no blocks or ranges of a model.
+        /// </summary>
+        public bool IsSystemNamedAddress(GlobalState owner, ExecutionOptions executionOptions, Microsoft.Office.Interop.Excel.Name name)
+        {
+            string localName = name.Name.Substring(name.Name.LastIndexOf('!') + 1);
+            return localName.StartsWith("_xlnm.", StringComparison.OrdinalIgnoreCase)
+                   || localName.StartsWith("_xlfn.", StringComparison.OrdinalIgnoreCase)
+                   || localName.Equals("_FilterDatabase", StringComparison.OrdinalIgnoreCase);
+        }
     }
 }
