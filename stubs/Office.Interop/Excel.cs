@@ -916,6 +916,17 @@ namespace Microsoft.Office.Interop.Excel
         /// The cell at the end of the region in a direction, as Ctrl+arrow goes: End[XlDirection.xlDown].
         /// </summary>
         public RangeEnd End => new RangeEnd(this);
+
+        /// <summary>
+        /// Selects the range on its sheet, which becomes the active one: the application's selection, its first cell the
+        /// active cell.
+        /// </summary>
+        public void Select()
+        {
+            Worksheet.Activate();
+            Application.Selection = this;
+            Application.ActiveCell = new Range(Worksheet, Row, Column, 1, 1);
+        }
     }
 
     /// <summary>
