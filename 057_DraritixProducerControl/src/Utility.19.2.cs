@@ -141,7 +141,7 @@ namespace Draritix.Producer.Control
           // even when the model skips protection or the user lacks the right.
           layoutWorksheet = GetWorksheetByName(owner, executionOptions, workbook, LayoutWorksheetDefaultName);
           
-          HideWorksheet(owner, executionOptions, context, workbook, layoutWorksheet);
+          MakeWorksheetVeryHidden(owner, executionOptions, context, workbook, layoutWorksheet);
         }
         catch (Exception e)
         {
@@ -443,7 +443,7 @@ namespace Draritix.Producer.Control
 
           if (worksheet != null)
           {
-            HideWorksheet(owner, executionOptions, context, workbook, worksheet);
+            MakeWorksheetVeryHidden(owner, executionOptions, context, workbook, worksheet);
           }
         }
       }
