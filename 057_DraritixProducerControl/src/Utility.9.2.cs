@@ -167,7 +167,7 @@ namespace Draritix.Producer.Control
 
                         DraritixTrace.WriteLine(
                             owner, executionOptions,
-                            $"Assembly build configuration '{aiApplication.BuildConfiguration}', built on {aiApplication.BuildDateUtc}, tag '{aiApplication.BuildTag}'.",
+                            $"Assembly build configuration '{aiApplication.Configuration}', built on {aiApplication.BuildDateUtc}, tag '{aiApplication.BuildTag}'.",
                             ErrorCodes.itgenuct118,
                             null,
                             null,
@@ -234,7 +234,7 @@ namespace Draritix.Producer.Control
 
                     DraritixTrace.WriteLine(
                         owner, executionOptions,
-                        $"Assembly build configuration '{aiApplication.BuildConfiguration}', built on {aiApplication.BuildDateUtc}, tag '{aiApplication.BuildTag}'.",
+                        $"Assembly build configuration '{aiApplication.Configuration}', built on {aiApplication.BuildDateUtc}, tag '{aiApplication.BuildTag}'.",
                         ErrorCodes.itgenuct121,
                         null,
                         null,
@@ -369,12 +369,12 @@ namespace Draritix.Producer.Control
             essentialChangeCount++;
         }
 
-        if (model.mdl_used_software_release != ai.ProductVersion)
+        if (model.mdl_used_software_release != ai.VersionLabel)
         {
             DraritixTrace.WriteLine(
                 owner,
                 executionOptions,
-                "Change software release in model from '" + model.mdl_used_software_release + "' to '" + ai.ProductVersion + "'.",
+                "Change software release in model from '" + model.mdl_used_software_release + "' to '" + ai.VersionLabel + "'.",
                 ErrorCodes.itgenuct126,
                 null,
                 null,
@@ -382,7 +382,7 @@ namespace Draritix.Producer.Control
                 null,
                 LoggingLevel.Info);
 
-            model.mdl_used_software_release = ai.ProductVersion;
+            model.mdl_used_software_release = ai.VersionLabel;
             changeCount++;
         }
 
