@@ -297,11 +297,11 @@ namespace Draritix.Producer.Control
                     cm.FireEvent(owner, executionOptions, "itgenuty638", EventType.StatusReport, null,
                                  DataContext.Current.Translations.fenladex_control_calculating_sentence);
 
-                    Draritix.Producer.Data.DraritixTrace.Current.WriteLine(
+                    DraritixTrace.WriteLine(
                         owner, executionOptions,
                         string.Format("Recalculate all formulas in calculation state {0}.", calculationState),
                         "itgenuct252",
-                        calculationState.ToString());
+                        naturalKey: calculationState.ToString());
 
                     var start = DateTime.UtcNow;
 
@@ -313,15 +313,15 @@ namespace Draritix.Producer.Control
 
                     int totalMilliseconds = (int)(DateTime.UtcNow - start).TotalMilliseconds;
 
-                    DraritixTrace.Current.WriteLine(
+                    DraritixTrace.WriteLine(
                         owner, executionOptions,
                         string.Format("Finished recalculation of all formulas. It took {0:N0} ms.", totalMilliseconds),
                         "itgenuct253",
-                        totalMilliseconds);
+                        durationMs: totalMilliseconds);
                 }
                 else
                 {
-                    DraritixTrace.Current.WriteLine(
+                    DraritixTrace.WriteLine(
                         owner, executionOptions,
                         "Skip calculating since Excel already is.",
                         "itgenuct254");

@@ -59,6 +59,11 @@ namespace Microsoft.Office.Interop.Excel
         public void Calculate()
         {
         }
+
+        /// <summary>
+        /// The stand-in calculates no formula, so no calculation is ever under way or pending.
+        /// </summary>
+        public XlCalculationState CalculationState => XlCalculationState.xlDone;
     }
 
     public class Workbooks : IEnumerable
@@ -1338,5 +1343,12 @@ namespace Microsoft.Office.Interop.Excel
                 return new Range(_range.Worksheet, row, column, 1, 1);
             }
         }
+    }
+
+    public enum XlCalculationState
+    {
+        xlDone = 0,
+        xlCalculating = 1,
+        xlPending = 2,
     }
 }
