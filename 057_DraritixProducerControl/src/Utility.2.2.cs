@@ -195,10 +195,7 @@ namespace Draritix.Producer.Control
      executionOptions,
      StringifyFormat.FormatSafe("Saving {0:N0} sheets.", numberOfSheets),
      "itgenuct248",
-     null,
-     null,
-     null,
-     numberOfSheets,
+     quantity: numberOfSheets,
      loggingLevel: LoggingLevel.Debug);
 
    try
@@ -221,9 +218,7 @@ namespace Draritix.Producer.Control
      executionOptions,
      StringifyFormat.FormatSafe("Workbook saved to disk. Took {0:N0} ms.", durationInMilliseconds),
      "itgenuct249",
-     null,
-     null,
-     durationInMilliseconds,
+     durationMs: durationInMilliseconds,
      loggingLevel: LoggingLevel.Debug);
   }
 

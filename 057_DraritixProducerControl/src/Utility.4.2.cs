@@ -99,7 +99,7 @@ namespace Draritix.Producer.Control
           layoutWorksheet.Cells[rowIndex++, 1].Value = DataContext.Current.Translations.fenladex_control_layoutworksheet_typical_etcetera_for_the_header.ToUpper();
           layoutWorksheet.Cells[rowIndex++, 1].Value = DataContext.Current.Translations.fenladex_control_layoutworksheet_typical_etcetera_for_the_first.ToUpper();
 
-          DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Worksheet '{0}' added.", Current.LayoutWorksheetDefaultName), "itgenuct023", null, Current.LayoutWorksheetDefaultName, l: LoggingLevel.Debug);
+          DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Worksheet '{0}' added.", Current.LayoutWorksheetDefaultName), "itgenuct023", naturalKey: Current.LayoutWorksheetDefaultName, loggingLevel: LoggingLevel.Debug);
 
           // Adding the sheet happens whether or not the alert is shown; the alert only reports
           // that a sheet had been missing and was recreated.
@@ -144,7 +144,7 @@ namespace Draritix.Producer.Control
       // A null worksheet is silently ignored, so callers need not check the lookup result first.
       if (worksheet != null)
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $"Make worksheet very hidden.", "itgenuct024", l: LoggingLevel.Debug);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Make worksheet very hidden.", "itgenuct024", loggingLevel: LoggingLevel.Debug);
         try
         {
           // The unlock is skipped when the sheet is already very hidden, so a workbook that needs
@@ -201,7 +201,7 @@ namespace Draritix.Producer.Control
           emptyWorksheet.Name = Current.EmptyWorksheetName;
           emptyWorksheet.Tab.Color = ModelTabColor;
 
-          DraritixTrace.WriteLine(owner, executionOptions, $"Empty worksheet '{Current.EmptyWorksheetName}' added.", "itgenuct025", l: LoggingLevel.Debug);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Empty worksheet '{Current.EmptyWorksheetName}' added.", "itgenuct025", loggingLevel: LoggingLevel.Debug);
 
           if (showAlert)
           {
@@ -234,7 +234,7 @@ namespace Draritix.Producer.Control
     {
       if (workbook != null)
       {
-        DraritixTrace.WriteLine(owner, executionOptions, $"Remove the repository from the workbook.", "itgenuct026", l: LoggingLevel.Debug);
+        DraritixTrace.WriteLine(owner, executionOptions, $"Remove the repository from the workbook.", "itgenuct026", loggingLevel: LoggingLevel.Debug);
         using (SystemWorkingContext newSystemWorkingContext = Current.CreateSystemWorkingContext(owner, executionOptions, workbook, null))
         {
           // Workbooks that are not control models are left untouched, but the repository settings
@@ -265,7 +265,7 @@ namespace Draritix.Producer.Control
             {
               // Failures are logged as warnings and do not stop the call, so the repository
               // settings removal below still runs even after a partial removal.
-              ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, any, false, null, false, l: LoggingLevel.Warning);
+              ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, any, false, null, false, level: LoggingLevel.Warning);
             }
           }
         }
