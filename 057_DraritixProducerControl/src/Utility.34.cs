@@ -330,7 +330,7 @@ namespace Draritix.Producer.Control
                 {
                     try
                     {
-                        RecalculateAllFormulas(owner, executionOptions, workbook, doForceCalculateAll: true);
+                        RecalculateAllFormulas(owner, executionOptions, workbook, evenWhenExcelCalculates: true);
                     }
                     catch (Exception e)
                     {

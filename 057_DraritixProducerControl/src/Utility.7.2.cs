@@ -623,7 +623,7 @@ namespace Draritix.Producer.Control
                     , executionOptions
                     , $@"Activation of XLAM took {loadMilliseconds:N0} ms."
                     , "itgenuct071"
-                    , result: loadMilliseconds
+                    , durationMs: loadMilliseconds
                     );
 
                 // Above 15,000 ms the duration is reported as an unexpected exception without
