@@ -84,7 +84,7 @@ namespace Draritix.Producer.Control
 
                 var reasonString = reason.ToString();
 
-                var licenseException = new DraritixLicenceException(owner, executionOptions, messageinternalexceptionid, reasonString, modelName: model.mdl_code);
+                var licenseException = new DraritixLicenceException(owner, executionOptions, messageinternalexceptionid, reasonString, naturalKey: model.mdl_code);
 
                 licenseException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-validate-license-field", parameterKey);
                 licenseException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-validate-license-value-current", current);
@@ -251,14 +251,14 @@ namespace Draritix.Producer.Control
                 modelMandatorySpecified = true;
                 var parts = model.mdl_license_pattern_appl_version.Split(',');
 
-                if (!parts.Any(x => SqlUtility.MatchesValueLike(owner, executionOptions, Draritix.Basics.Application.GetApplicationVersionShort(owner, executionOptions, null), x.TrimAllWhitespaces(), true)))
+                if (!parts.Any(x => SqlUtility.MatchesValueLike(owner, executionOptions, Draritix.Basics.Application.GetApplicationVersionShort(owner, executionOptions), x.TrimAllWhitespaces(), true)))
                 {
                     handleMismatch
                     (
                         "itgenuty472",
                         "itgenuty538",
                         DataContext.Current.Translations.fenladex_mdl_license_pattern_appl_version,
-                        Draritix.Basics.Application.GetApplicationVersionShort(owner, executionOptions, null),
+                        Draritix.Basics.Application.GetApplicationVersionShort(owner, executionOptions),
                         model.mdl_license_pattern_appl_version
                     );
                 }
@@ -322,7 +322,7 @@ namespace Draritix.Producer.Control
             {
                 var modelLicenseSpecifiedException = new DraritixLicenceException(owner, executionOptions,
                                 "itgenlic338", DataContext.Current.Translations.fenladex_lic338_user_message,
-                                modelName: model.mdl_code);
+                                naturalKey: model.mdl_code);
 
                 modelLicenseSpecifiedException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-validate-model-code", model.mdl_code);
                 modelLicenseSpecifiedException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-validate-model-company", model.mdl_company);

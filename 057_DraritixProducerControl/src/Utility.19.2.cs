@@ -76,7 +76,7 @@ namespace Draritix.Producer.Control
               , executionOptions
               , StringifyFormat.FormatSafe("Unprotecting worksheet '{0}' ({1:N0} ms).", worksheet.Name, passwordBlockSaveMs)
               , "itgenuct168"
-              , measurement: passwordBlockSaveMs
+              , durationMs: passwordBlockSaveMs
             );
           }
           catch (COMException e)
@@ -97,7 +97,7 @@ namespace Draritix.Producer.Control
             , executionOptions
             , StringifyFormat.FormatSafe("Unprotecting worksheet '{0}' was not necessary; already unprotected ({1:N0} ms).", worksheet.Name, passwordBlockSaveMs)
             , "itgenuct168"
-            , measurement: passwordBlockSaveMs
+            , durationMs: passwordBlockSaveMs
           );
           return;
         }
@@ -141,7 +141,7 @@ namespace Draritix.Producer.Control
           // even when the model skips protection or the user lacks the right.
           layoutWorksheet = GetWorksheetByName(owner, executionOptions, workbook, LayoutWorksheetDefaultName);
           
-          HideWorksheet(owner, executionOptions, context, workbook, layoutWorksheet);
+          MakeWorksheetVeryHidden(owner, executionOptions, context, workbook, layoutWorksheet);
         }
         catch (Exception e)
         {
@@ -443,7 +443,7 @@ namespace Draritix.Producer.Control
 
           if (worksheet != null)
           {
-            HideWorksheet(owner, executionOptions, context, workbook, worksheet);
+            MakeWorksheetVeryHidden(owner, executionOptions, context, workbook, worksheet);
           }
         }
       }

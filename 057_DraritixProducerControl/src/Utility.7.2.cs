@@ -35,7 +35,7 @@ namespace Draritix.Producer.Control
                 var checkInstalled = IsXlamAddInInstalled(
                     owner
                     , executionOptions
-                    , XlamName
+                    , desiredActiveXlamName
                     );
                 bool originalInstalled = checkInstalled.Item1;
 
@@ -49,7 +49,7 @@ namespace Draritix.Producer.Control
                 var checkOpened = IsXlamAddInIsOpen(
                     owner
                     , executionOptions
-                    , XlamName
+                    , desiredActiveXlamName
                     );
 
                 bool originandOpened = checkOpened.Item1;
@@ -71,7 +71,7 @@ namespace Draritix.Producer.Control
                         owner
                         , executionOptions
                         , false
-                        , XlamName
+                        , desiredActiveXlamName
                         , desiredActiveXlamFilePath));
                 }
 
@@ -81,7 +81,7 @@ namespace Draritix.Producer.Control
                 var xlamResult    = GetXlamAddIn(
                     owner
                     , executionOptions
-                    , XlamName
+                    , desiredActiveXlamName
                     );
 
                 var            xlamAddIn   = xlamResult.Item1;
@@ -296,6 +296,7 @@ namespace Draritix.Producer.Control
                             ApplicationErrorHelper.HandleUnexpectedException(
                                     owner
                                     , executionOptions
+                                    , null
                                     , possibleException
                                     , false
                                 );
@@ -423,6 +424,7 @@ namespace Draritix.Producer.Control
                     ApplicationErrorHelper.HandleUnexpectedException(
                             owner
                             , executionOptions
+                            , null
                             , draritixException
                             , false
                         );
@@ -473,6 +475,7 @@ namespace Draritix.Producer.Control
                     ApplicationErrorHelper.HandleUnexpectedException(
                             owner
                             , executionOptions
+                            , null
                             , draritixException
                             , false
                         );
@@ -562,6 +565,7 @@ namespace Draritix.Producer.Control
                         ApplicationErrorHelper.HandleUnexpectedException(
                                 owner
                                 , executionOptions
+                                , null
                                 , draritixException
                                 , false
                             );
@@ -597,9 +601,10 @@ namespace Draritix.Producer.Control
                             ApplicationErrorHelper.HandleUnexpectedException(
                                 owner
                                 , executionOptions
+                                , null
                                 , ex
                                 , false
-                                , loggingLevel: LoggingLevel.Info
+                                , level: LoggingLevel.Info
                                 );
                         }
                     }
@@ -618,7 +623,7 @@ namespace Draritix.Producer.Control
                     , executionOptions
                     , $@"Activation of XLAM took {loadMilliseconds:N0} ms."
                     , "itgenuct071"
-                    , result: loadMilliseconds
+                    , durationMs: loadMilliseconds
                     );
 
                 // Above 15,000 ms the duration is reported as an unexpected exception without
@@ -637,6 +642,7 @@ namespace Draritix.Producer.Control
                     ApplicationErrorHelper.HandleUnexpectedException(
                             owner
                             , executionOptions
+                            , null
                             , draritixException
                             , false
                         );
