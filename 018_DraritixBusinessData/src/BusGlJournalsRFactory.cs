@@ -22,7 +22,7 @@ namespace Draritix.Business.Data
 
 			// The filter compares only the id field for equality. The long result of Delete is
 			// handed straight back to the caller.
-var query = new QueryObject();
+			var query = new QueryObject();
 			query.AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.id, CompareOperator.Equals, id));
 			return Delete(callerState, options, query);
 		}
@@ -37,7 +37,7 @@ var query = new QueryObject();
 
 			// newEntity is applied to whatever rows match the id filter. Nothing here checks that
 			// the id inside newEntity agrees with the id argument.
-var query = new QueryObject();
+			var query = new QueryObject();
 			query.AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.id, Draritix.Data.CompareOperator.Equals, id));
 			return Update(callerState, options, query, newEntity);
 		}
@@ -52,7 +52,7 @@ var query = new QueryObject();
 
 			// FetchSingle gets one equality filter on id. The same callerState and null options
 			// are passed to the filter and to the fetch.
-var query = new QueryObject();
+			var query = new QueryObject();
 			query.AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.id, CompareOperator.Equals, id));
 			return FetchSingle(callerState, options, query);
 		}
@@ -68,7 +68,7 @@ var query = new QueryObject();
 			ExecutionOptions? options = null;
 
 			// If several rows share the code, all of them match this filter.
-var query = new QueryObject();
+			var query = new QueryObject();
 			query.AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.code, CompareOperator.Equals, code));
 			return Delete(callerState, options, query);
 		}
@@ -82,7 +82,7 @@ var query = new QueryObject();
 			ExecutionOptions? options = null;
 
 			// The update matches on code. newEntity is not checked against the code argument.
-var query = new QueryObject();
+			var query = new QueryObject();
 			query.AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.code, Draritix.Data.CompareOperator.Equals, code));
 			return Update(callerState, options, query, newEntity);
 		}
@@ -96,7 +96,7 @@ var query = new QueryObject();
 			ExecutionOptions? options = null;
 
 			// The single-row fetch relies on code being unique. Nothing here enforces that.
-var query = new QueryObject();
+			var query = new QueryObject();
 			query.AddFilter(callerState, options, new SimpleFilter(callerState, options, EntityFields.code, CompareOperator.Equals, code));
 			return FetchSingle(callerState, options, query);
 		}
