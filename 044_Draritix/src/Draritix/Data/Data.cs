@@ -181,11 +181,7 @@ namespace Draritix.Data
             if (newEntity.ChangedFields.Count == 0)
                 return 0;
 
-            ParameterList parameters = new ParameterList();
-            foreach (string key in newEntity.ChangedFields.Keys)
-            {
-                parameters.Add(GlobalState.ForMethod(nameof(Update)), ExecutionOptions.Current, key, EntityFields[key].InternalFieldType, newEntity.ChangedFields[key], true);
-            }
+            ParameterList parameters = ChangedFieldParameters(GlobalState.ForMethod(nameof(Update)), ExecutionOptions.Current, newEntity);
 
             int count = 0;
             count = DataContextBase.Current.ConnectionManager.Update(EntityFields as EntityFieldCollection, filterObject, parameters);
@@ -224,6 +220,20 @@ namespace Draritix.Data
             }
 
             return count;
+        }
+
+        /// <summary>
+        /// The parameters of an update: the entity's changed fields, typed by their columns.
+        /// </summary>
+        private ParameterList ChangedFieldParameters(GlobalState owner, ExecutionOptions executionOptions, E newEntity)
+        {
+            ParameterList parameters = new ParameterList();
+            foreach (string key in newEntity.ChangedFields.Keys)
+            {
+                parameters.Add(owner, executionOptions, key, EntityFields[key].InternalFieldType, newEntity.ChangedFields[key], true);
+            }
+
+            return parameters;
         }
 
         public int Delete(FilterObject filterObject, bool deleteAllAllowed = false)
@@ -432,11 +442,7 @@ namespace Draritix.Data
                 throw new ArgumentOutOfRangeException(Draritix.Data.Localization.DataLanguage.CannotInsertUpdateAll);
             }
 
-            ParameterList parameters = new ParameterList();
-            foreach (string key in newEntity.ChangedFields.Keys)
-            {
-                parameters.Add(owner, executionOptions, key, EntityFields[key].InternalFieldType, newEntity.ChangedFields[key], true);
-            }
+            ParameterList parameters = ChangedFieldParameters(owner, executionOptions, newEntity);
 
             return DataContextBase.GetCurrent(owner, executionOptions).GetConnectionManager(owner, executionOptions).Update(
                 owner, executionOptions, null, EntityFields, queryObject, parameters, null);
