@@ -102,6 +102,10 @@ public static class Providers
         ["ActiveCampaign"] = typeof(Draritix.Data.Providers.ActiveCampaign.ActiveCampaignProvider),
         ["DraritixStatuspage"] = typeof(DraritixStatuspageProvider),
         ["Smartsheet"] = typeof(SmartsheetProvider),
+        // issue 44 (i44b): 021's SaaS families Facebook, Freshdesk, Freshservice, Calendly, StackExchange, Roller, Dropbox
+        ["Dropbox"] = typeof(Draritix.Data.Providers.Dropbox.DropboxProvider),
+        ["Roller"] = typeof(Draritix.Data.Providers.Roller.RollerProvider),
+        ["StackExchange"] = typeof(Draritix.Data.Providers.StackExchange.StackExchangeProvider),
     };
 
     /// <summary>

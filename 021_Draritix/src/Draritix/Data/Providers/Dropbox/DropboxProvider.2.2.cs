@@ -8,7 +8,7 @@ using System.Collections.Concurrent;
 #pragma warning disable 1591
 namespace Draritix.Data.Providers.Dropbox
 {
-  public partial class DropboxProvider : ODataWithOAuthProvider
+  public partial class DropboxProvider : JsonProviderFromHttpWithOAuthBase
   {
     /// <summary>
     /// Registers the columns of a file or folder entry on the given object. Every column is passed

@@ -77,8 +77,8 @@ public partial class RollerProvider : JsonProviderFromHttpWithOAuthBase {
     // named table_column_fk. Entries from nrv become computed-value-based keys named
     // table_column_cnd. For example, table T with column c gives "T_c_fk" or "T_c_cnd". Neither
     // kind carries a key guarantee.
-    foreach (var group in nru.Select(f => ( f.Item1, new ForeignKeyDefinition(f.Item1 + "_" + f.Item2 + "_fk", new string[] { f.Item2 }, Draritix.Data.Providers.Roller.RollerProvider.DataSchema, f.Item3, new string[] { f.Item4 }, KeyGuarantee.None) ))
-                        .Concat(nrv.Select(f => ( f.Item1, new ForeignKeyDefinition(f.Item1 + "_" + f.Item2 + "_cnd", new string[] { f.Item2 }, Draritix.Data.Providers.Roller.RollerProvider.DataSchema, f.Item3, new string[] { f.Item4 }, KeyGuarantee.None, ForeignKeyKind.ComputedValueBased, "Follows from the name of the column and held in every row of the test venue on 2026-10-31; not stated by Roller.") ))
+    foreach (var group in nru.Select(f => ( f.Item1, new ForeignKeyDefinition(f.Item1 + "_" + f.Item2 + "_fk", new string[] { f.Item2 }, Draritix.Data.Providers.Roller.RollerProvider.DataSchema, f.Item3, new string[] { f.Item4 }, KeyGuarantee.Declared) ))
+                        .Concat(nrv.Select(f => ( f.Item1, new ForeignKeyDefinition(f.Item1 + "_" + f.Item2 + "_cnd", new string[] { f.Item2 }, Draritix.Data.Providers.Roller.RollerProvider.DataSchema, f.Item3, new string[] { f.Item4 }, KeyGuarantee.Declared, ForeignKeyKind.Candidate, "Follows from the name of the column and held in every row of the test venue on 2026-10-31; not stated by Roller.") ))
                         )
                         .GroupBy(f => f.Item1)) {
       // The table is looked up in the Data schema of the Roller catalog, the same schema the

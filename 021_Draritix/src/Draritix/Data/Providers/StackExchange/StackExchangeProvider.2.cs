@@ -1,7 +1,5 @@
 using Draritix.Basics;
-using Draritix.Base.Data.Interfaces;
 using Draritix.Data.Providers.OData;
-using Draritix.Types;
 using System.Diagnostics.CodeAnalysis;
 using System.Text.Json;
 

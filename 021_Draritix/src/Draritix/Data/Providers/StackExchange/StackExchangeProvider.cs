@@ -4,7 +4,6 @@ using System.Net;
 using System.Text;
 
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 
 using Draritix.Data.Providers.OData;
 
@@ -244,7 +243,7 @@ public partial class StackExchangeProvider
                           }
                           break;
 
-                        case CompareOperator.Greater:
+                        case CompareOperator.MoreThan:
                           {
                             AddQueryStringParameter(uriBuilder, "sort", "votes");
                             // Vote counts are whole numbers, so "greater than 10" is sent as
@@ -253,14 +252,14 @@ public partial class StackExchangeProvider
                           }
                           break;
 
-                        case CompareOperator.GreaterOrEqual:
+                        case CompareOperator.MoreThanOrEqual:
                           {
                             AddQueryStringParameter(uriBuilder, "sort", "votes");
                             AddQueryStringParameter(uriBuilder, "min", votes);
                           }
                           break;
 
-                        case CompareOperator.Less:
+                        case CompareOperator.LessThan:
                           {
                             AddQueryStringParameter(uriBuilder, "sort", "votes");
                             // Likewise "less than 10" becomes max=9.
@@ -268,7 +267,7 @@ public partial class StackExchangeProvider
                           }
                           break;
 
-                        case CompareOperator.LessOrEqual:
+                        case CompareOperator.LessThanOrEqual:
                           {
                             AddQueryStringParameter(uriBuilder, "sort", "votes");
                             AddQueryStringParameter(uriBuilder, "max", votes);
@@ -333,7 +332,7 @@ public partial class StackExchangeProvider
                           }
                           break;
 
-                        case CompareOperator.Greater:
+                        case CompareOperator.MoreThan:
                           {
                             // There is no easy way to exclude a specific timestamp.
 
@@ -341,13 +340,13 @@ public partial class StackExchangeProvider
                           }
                           break;
 
-                        case CompareOperator.GreaterOrEqual:
+                        case CompareOperator.MoreThanOrEqual:
                           {
                             AddQueryStringParameter(uriBuilder, "fromdate", creationDateTimestamp);
                           }
                           break;
 
-                        case CompareOperator.Less:
+                        case CompareOperator.LessThan:
                           {
                             // There is no easy way to exclude a specific timestamp.
 
@@ -355,7 +354,7 @@ public partial class StackExchangeProvider
                           }
                           break;
 
-                        case CompareOperator.LessOrEqual:
+                        case CompareOperator.LessThanOrEqual:
                           {
                             AddQueryStringParameter(uriBuilder, "todate", creationDateTimestamp);
                           }
@@ -484,7 +483,7 @@ public partial class StackExchangeProvider
                           }
                           break;
 
-                        case CompareOperator.Greater:
+                        case CompareOperator.MoreThan:
                           {
                             AddQueryStringParameter(uriBuilder, "sort", "reputation");
                             // Reputation is whole-numbered, so "greater than 100" is sent as
@@ -493,14 +492,14 @@ public partial class StackExchangeProvider
                           }
                           break;
 
-                        case CompareOperator.GreaterOrEqual:
+                        case CompareOperator.MoreThanOrEqual:
                           {
                             AddQueryStringParameter(uriBuilder, "sort", "reputation");
                             AddQueryStringParameter(uriBuilder, "min", reputation);
                           }
                           break;
 
-                        case CompareOperator.Less:
+                        case CompareOperator.LessThan:
                           {
                             AddQueryStringParameter(uriBuilder, "sort", "reputation");
                             // "Less than 100" is sent as max=99.
@@ -508,7 +507,7 @@ public partial class StackExchangeProvider
                           }
                           break;
 
-                        case CompareOperator.LessOrEqual:
+                        case CompareOperator.LessThanOrEqual:
                           {
                             AddQueryStringParameter(uriBuilder, "sort", "reputation");
                             AddQueryStringParameter(uriBuilder, "max", reputation);
@@ -570,7 +569,7 @@ public partial class StackExchangeProvider
                           }
                           break;
 
-                        case CompareOperator.Greater:
+                        case CompareOperator.MoreThan:
                           {
                             // There is no easy way to exclude a specific timestamp.
 
@@ -578,13 +577,13 @@ public partial class StackExchangeProvider
                           }
                           break;
 
-                        case CompareOperator.GreaterOrEqual:
+                        case CompareOperator.MoreThanOrEqual:
                           {
                             AddQueryStringParameter(uriBuilder, "fromdate", creationDateTimestamp);
                           }
                           break;
 
-                        case CompareOperator.Less:
+                        case CompareOperator.LessThan:
                           {
                             // There is no easy way to exclude a specific timestamp.
 
@@ -592,7 +591,7 @@ public partial class StackExchangeProvider
                           }
                           break;
 
-                        case CompareOperator.LessOrEqual:
+                        case CompareOperator.LessThanOrEqual:
                           {
                             AddQueryStringParameter(uriBuilder, "todate", creationDateTimestamp);
                           }
