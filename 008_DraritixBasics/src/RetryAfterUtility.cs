@@ -116,6 +116,19 @@ public static class RetryAfterUtility
         return retryAfterMs.HasValue;
     }
 
+    /// <summary>
+    /// The milliseconds to wait as a Retry-After header's value tells, in seconds or as a moment; false when it tells
+    /// neither.
+    /// </summary>
+    public static bool TryParseRetryAfterHeader(GlobalState owner, ExecutionOptions executionOptions, string? retryAfter, out int delayMs)
+    {
+        long? retryAfterMs = GetRetryAfterMilliseconds(retryAfter, DateTime.UtcNow);
+
+        delayMs = (int)Math.Min(int.MaxValue, retryAfterMs ?? 0);
+
+        return retryAfterMs.HasValue;
+    }
+
     internal static long? GetRetryAfterMilliseconds(string? retryAfter, DateTime nowUtc)
     {
         if (string.IsNullOrWhiteSpace(retryAfter))

@@ -17,6 +17,13 @@ namespace Draritix.Data
         public static readonly char[] PositiveIntegerCharacters = "0123456789".ToCharArray();
 
         /// <summary>
+        /// The time rounded down to a whole number of steps since the start of the calendar (a step of a week floors to the
+        /// same day of the week).
+        /// </summary>
+        public static DateTime Floor(DateTime value, TimeSpan step)
+            => new DateTime(value.Ticks - value.Ticks % step.Ticks, value.Kind);
+
+        /// <summary>
         /// Whether the exception, or one of its inner exceptions, is an <see cref="OAuthException"/>.
         /// </summary>
         public static bool IsSelfOrInnerOAuthException(this Exception exception)

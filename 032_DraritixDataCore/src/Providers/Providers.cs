@@ -104,6 +104,8 @@ public static class Providers
         ["Smartsheet"] = typeof(SmartsheetProvider),
         // issue 44 (i44b): 021's SaaS families Facebook, Freshdesk, Freshservice, Calendly, StackExchange, Roller, Dropbox
         ["Dropbox"] = typeof(Draritix.Data.Providers.Dropbox.DropboxProvider),
+        ["Freshdesk"] = typeof(Draritix.Data.Providers.Freshdesk.FreshdeskProvider),
+        ["Freshservice"] = typeof(Draritix.Data.Providers.Freshservice.FreshserviceProvider),
         ["Roller"] = typeof(Draritix.Data.Providers.Roller.RollerProvider),
         ["StackExchange"] = typeof(Draritix.Data.Providers.StackExchange.StackExchangeProvider),
     };

@@ -4,9 +4,6 @@ using Draritix.Basics;
 using Draritix.Data.Providers.FileManagement;
 using Draritix.Data.Providers.OData;
 using Draritix.Data.Providers.Freshdesk.Errors;
-using Draritix.Data.Providers.Freshdesk.Utility;
-using Meta;
-using Queryable;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -174,43 +171,43 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
                         owner, executionOptions, sqlExecutionStep, ownerCatalog, ViewsSection, "AgentGroups", false,
                         "select d.* " +
                         "from agents m " +
-                        "join agent_group_ids_by_id(m.id) d");
+                        "join agent_group_ids_by_id(m.id) d", "AgentGroups");
 
                     views.Add(
                         owner, executionOptions, sqlExecutionStep, ownerCatalog, ViewsSection, "AgentRoles", false,
                         "select d.* " +
                         "from agents m " +
-                        "join agent_role_ids_by_id(m.id) d");
+                        "join agent_role_ids_by_id(m.id) d", "AgentRoles");
 
                     views.Add(
                         owner, executionOptions, sqlExecutionStep, ownerCatalog, ViewsSection, "AgentSkills", false,
                         "select d.* " +
                         "from agents m " +
-                        "join agent_skill_ids_by_id(m.id) d");
+                        "join agent_skill_ids_by_id(m.id) d", "AgentSkills");
 
                     views.Add(
                         owner, executionOptions, sqlExecutionStep, ownerCatalog, ViewsSection, "CompanyDomains", false,
                         "select cdn.* " +
                         "from companies cpy " +
-                        "join company_domains_by_id(cpy.id) cdn");
+                        "join company_domains_by_id(cpy.id) cdn", "CompanyDomains");
 
                     views.Add(
                         owner, executionOptions, sqlExecutionStep, ownerCatalog, ViewsSection, "ContactTags", false,
                         "select d.* " +
                         "from contacts m " +
-                        "join contact_tags_by_id(m.id) d");
+                        "join contact_tags_by_id(m.id) d", "ContactTags");
 
                     views.Add(
                         owner, executionOptions, sqlExecutionStep, ownerCatalog, ViewsSection, "CannedResponses", false,
                         "select crd.* " +
                         "from canned_response_folders crr " +
-                        "join canned_responses_by_folder_id(crr.id) crd");
+                        "join canned_responses_by_folder_id(crr.id) crd", "CannedResponses");
 
                     views.Add(
                         owner, executionOptions, sqlExecutionStep, ownerCatalog, ViewsSection, "DiscussionForums", false,
                         "select d.* " +
                         "from discussion_categories m " +
-                        "join discussion_category_forums_by_id(m.id) d");
+                        "join discussion_category_forums_by_id(m.id) d", "DiscussionForums");
 
                     // This reads from the DiscussionForums view defined above, not from a table
                     // function, so that view's name and its id column must be kept.
@@ -218,7 +215,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
                         owner, executionOptions, sqlExecutionStep, ownerCatalog, ViewsSection, "DiscussionForumTopics", false,
                         "select d.* " +
                         "from DiscussionForums m " +
-                        "join discussion_forum_topics_by_id(m.id) d");
+                        "join discussion_forum_topics_by_id(m.id) d", "DiscussionForumTopics");
 
                     // Ticket fields are renamed with a ticket_ prefix so they can sit beside tcn.*
                     // without clashing with same-named conversation columns.
@@ -226,7 +223,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
                         owner, executionOptions, sqlExecutionStep, ownerCatalog, ViewsSection, "TicketConversations", false,
                         "select tkt.name ticket_name, tkt.email ticket_email, tkt.subject ticket_subject, tcn.* " +
                         "from tickets tkt " +
-                        "join ticket_conversations_by_id(tkt.id) tcn");
+                        "join ticket_conversations_by_id(tkt.id) tcn", "TicketConversations");
 
                     // The same ticket_ renaming applies here as in TicketConversations, for the
                     // same reason.
@@ -234,7 +231,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
                         owner, executionOptions, sqlExecutionStep, ownerCatalog, ViewsSection, "TicketAttachments", false,
                         "select tkt.name ticket_name, tkt.email ticket_email, tkt.subject ticket_subject, tat.* " +
                         "from tickets tkt " +
-                        "join ticket_attachments_by_id(tkt.id) tat");
+                        "join ticket_attachments_by_id(tkt.id) tat", "TicketAttachments");
 
                     // Both sides get a prefix because folder rows and category rows are combined
                     // into one row, so same-named columns such as id stay apart as scr_id and
@@ -244,7 +241,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
                         owner, executionOptions, sqlExecutionStep, ownerCatalog, ViewsSection, "SolutionCategoryFolders", false,
                         "select scr.* prefix with 'scr_', scy.* prefix with 'scy_' " +
                         "from solution_categories scy " +
-                        "join solution_category_folders_by_id(scy.id) scr");
+                        "join solution_category_folders_by_id(scy.id) scr", "SolutionCategoryFolders");
 
                     // This builds on the SolutionCategoryFolders view rather than a base table and
                     // must stay in step with its 'scr_' prefix. The article columns get 'sfe_',
@@ -254,7 +251,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
                         owner, executionOptions, sqlExecutionStep, ownerCatalog, ViewsSection, "SolutionFolderArticles", false,
                         "select sfe.* prefix with 'sfe_', scr.* " +
                         "from SolutionCategoryFolders scr " +
-                        "join solution_folder_articles_by_id(scr.scr_id) sfe");
+                        "join solution_folder_articles_by_id(scr.scr_id) sfe", "SolutionFolderArticles");
 
                     // This chains three views deep. Each row holds sft_* attachment columns plus
                     // every sfe_*, scr_* and scy_* column inherited from SolutionFolderArticles.
@@ -262,7 +259,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
                         owner, executionOptions, sqlExecutionStep, ownerCatalog, ViewsSection, "SolutionFolderArticleAttachments", false,
                         "select sft.* prefix with 'sft_', sfe.* " +
                         "from SolutionFolderArticles sfe " +
-                        "join solution_article_attachments_by_id(sfe.sfe_id) sft");
+                        "join solution_article_attachments_by_id(sfe.sfe_id) sft", "SolutionFolderArticleAttachments");
 
                     // This has the same chain as the attachments view, with tag columns prefixed
                     // 'sfg_'. Renaming SolutionFolderArticles or its 'sfe_' prefix breaks both
@@ -271,7 +268,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
                         owner, executionOptions, sqlExecutionStep, ownerCatalog, ViewsSection, "SolutionFolderArticleTags", false,
                         "select sfg.* prefix with 'sfg_', sfe.* " +
                         "from SolutionFolderArticles sfe " +
-                        "join solution_article_tags_by_id(sfe.sfe_id) sfg");
+                        "join solution_article_tags_by_id(sfe.sfe_id) sfg", "SolutionFolderArticleTags");
 
                     // The field is set only after every view has been added to the local
                     // collection. A thread passing the outer null check therefore never sees a

@@ -372,8 +372,8 @@ namespace Draritix.Data.Providers.Freshdesk
         .CloneAndMerge(
          owner,
          executionOptions,
-         type: CacheType.Short,
-         isPublicDataSource: IsPublicDataSource
+         cacheType: CacheType.Temporary,
+         isPublicData: IsPublicDataSource
          );
 
       // The cache key includes catalog, schema and object, so each table keeps its own cached
@@ -615,7 +615,7 @@ namespace Draritix.Data.Providers.Freshdesk
               "Unknown Freshdesk custom field type '" + typeString + "'.",
               "itgenfpr159",
               LoggingLevel.Warning,
-              serviceEndpoint: serviceEndpoint);
+              objectName: serviceEndpoint);
 
             typeString = "string";
             break;
@@ -675,8 +675,8 @@ namespace Draritix.Data.Providers.Freshdesk
            Description,
            null,
            DiscoveryDatabaseSortingOrder,
-           AuthenticationMode.DefaultNetworkCredential,
-           AuthenticationMode.DefaultNetworkCredential,
+           AuthenticationMode.Default,
+           AuthenticationMode.Default,
            false,
            false,
            new List<DataContainer>
@@ -692,7 +692,7 @@ namespace Draritix.Data.Providers.Freshdesk
                    false,
                    null,
                    null,
-                   Editability.SpecificUpdatable,
+                   Editability.Auto,
                    Editability.ReadOnly,
                    null,
                    null,
@@ -768,12 +768,12 @@ namespace Draritix.Data.Providers.Freshdesk
                owner,
                executionOptions,
                "TicketCreate",
-               serviceUrl: "TicketCreate",
+               shortName: "TicketCreate",
                name: "TicketCreate",
                description: "TicketCreate",
-               isVirtual: false,
-               isQueryable: true,
-               isModifiable: true);
+               allowWrite: true,
+               isSelected: false,
+               isSelectedByDefault: false);
           }
         }
       }

@@ -9,16 +9,8 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Discretion;
 using Draritix.Basics;
-using Draritix.Data.Functions;
 using Draritix.Data.Providers.Freshdesk.Errors;
 using Draritix.Data.Providers.OData;
-using Draritix.Models;
-using Draritix.Models.BusinessAccounts;
-using Draritix.Models.Files;
-using Draritix.Models.SocialAccounts;
-using Draritix.Persistence;
-using Draritix.Types;
-using Draritix.Utility;
 using Microsoft.Extensions.ObjectPool;
 using Microsoft.Net.Http.Headers;
 using Newtonsoft.Json;
@@ -50,7 +42,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
   {
   }
 
-  protected override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+  public override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
   {
 
     DraritixTrace.WriteLine(owner, executionOptions, "Configure URLs of Freshdesk provider.", "itgenfpr144", LoggingLevel.Debug); 
@@ -179,9 +171,9 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
 
   public override string? DefaultPassword => null;
 
-  public override Editability UserLogonCodeMode => Editability.Unsupported;
+  public override Editability UserLogonCodeMode => Editability.Hidden;
 
-  public override Editability PasswordMode => Editability.Unsupported;
+  public override Editability PasswordMode => Editability.Hidden;
 
   public override Guid DefaultConnectionId =>
     new ("ABBADE3C-5216-4F37-9800-2099B9F90C4D");
@@ -235,7 +227,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
       {
         if (secondaryPartition == null)
         {
-          secondaryPartition = new Partition(owner, executionOptions, "TicketUpdate", "TicketUpdate", "TicketUpdate", "TicketUpdate", existsUseLicensedField:false);
+          secondaryPartition = new Partition(owner, executionOptions, "TicketUpdate", "TicketUpdate", "TicketUpdate", "TicketUpdate", allowWrite: false, isSelected: false, isSelectedByDefault: false);
         }
       }
     }
@@ -265,7 +257,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
       {
         if (tertiaryPartition == null)
         {
-          tertiaryPartition = new Partition(owner, executionOptions, "TicketList", "TicketList", "TicketList", "TicketList", existsUseLicensedField: false);
+          tertiaryPartition = new Partition(owner, executionOptions, "TicketList", "TicketList", "TicketList", "TicketList", allowWrite: false, isSelected: false, isSelectedByDefault: false);
         }
       }
     }
@@ -286,7 +278,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
       {
         if (quaternaryPartition == null)
         {
-          quaternaryPartition = new Partition(owner, executionOptions, "ContactList", "ContactList", "ContactList", "ContactList", existsUseLicensedField: false);
+          quaternaryPartition = new Partition(owner, executionOptions, "ContactList", "ContactList", "ContactList", "ContactList", allowWrite: false, isSelected: false, isSelectedByDefault: false);
         }
       }
     }
@@ -370,9 +362,9 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
           executionOptions,
           mappedFirstErrorCode,
           errorBuilder.ToString(),
-          capabilityName: null,
-          permissionCapabilityGranted: null,
-          helpUrl: null,
+          innerErrorCode: null,
+          description: null,
+          documentation: null,
           occurredUtc,
           this.Name,
           fullyQualifiedName,
@@ -436,9 +428,9 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
             executionOptions,
             mappedErrorCode,
             errorBuilder.ToString(),
-            capabilityName: null,
-            permissionCapabilityGranted: null,
-            helpUrl: null,
+            innerErrorCode: null,
+            description: null,
+            documentation: null,
             occurredUtc,
             this.Name,
             fullyQualifiedName,
@@ -556,7 +548,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
   /// Formats one error for the joined list. A missing "query" field gets its own message. Other
   /// missing fields name the field together with the service message.
   /// </summary>
-  private string FormatErrorMessage(GlobalState owner, ExecutionOptions executionOptions, Error error)
+  private string FormatErrorMessage(GlobalState owner, ExecutionOptions executionOptions, Errors.Error error)
   {
     if (error.ErrorCode == "missing_field")
     {

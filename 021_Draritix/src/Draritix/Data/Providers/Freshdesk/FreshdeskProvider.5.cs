@@ -6,12 +6,8 @@ using System.Net;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces.Providers;
-using Draritix.Data.ProviderCapabilities;
 using Draritix.Data.Providers.Http;
-using Draritix.Data.Providers.Infrastructure;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Typing;
 
 using Microsoft.Net.Http.Headers;
 
@@ -251,7 +247,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase
             null;
 
         const CacheType cacheType =
-            CacheType.Default;
+            CacheType.Temporary;
 
         // These log-on calls use caching that is disabled for the user. The public-data-source
         // flag is still passed into the merge.
@@ -260,7 +256,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase
                 owner,
                 executionOptions,
                 cacheType,
-                pbPublicDataSource: IsPublicDataSource
+                isPublicData: IsPublicDataSource
             );
 
         Helpdesk?                               helpdeskConfiguration;
@@ -735,25 +731,26 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase
                 null,
                 null,
                 usageRemaining,
-                contentString3: account?.Timezone,
-                contentString4: account?.DataCenter,
-                contentString5: account?.AccountName,
-                contentString6: account?.AgentStatistics?.All,
-                contentString7: account?.OrganisationName,
-                contentString8: account?.TierType,
-                contentString9:
+                parameter1: account?.Timezone,
+                parameter2: account?.DataCenter,
+                parameter3: account?.AccountName,
+                parameter4: account?.AgentStatistics?.All,
+                parameter5: account?.OrganisationName,
+                parameter6: account?.TierType,
+                parameter7:
                 $"{account?.Address?.City} ({account?.Address?.Country})",
-                contentString10: account?.ContactPerson?.Email,
-                contentString11: account?.ContactPerson?.FullName
+                parameter8: account?.ContactPerson?.Email,
+                parameter9: account?.ContactPerson?.FullName
             );
         }
         else
         {
-            CreateAuthenticationException(
+            throw CreateAuthenticationException(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
-                "itgenfpr002"
+                "itgenfpr002",
+                null, null, null, null, null, null
             );
         }
     }
@@ -788,7 +785,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase
                     new SlotbasedRateLimit(
                         owner,
                         executionOptions,
-                        SlotbasedRateLimitType.PerTimeslot,
+                        SlotbasedRateLimitType.Partition,
                         sl.Code,
                         sl.DurationPeriodMs,
                         sl.DurationPeriodMs,
@@ -810,7 +807,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase
     /// Retrieves the text from the service response and adds the data to a collection.
     /// </summary>
     /// <returns>True to continue processing other pages.</returns>
-    protected override (bool pbContinue, string? pureJson)
+    protected override (bool, string)
         GetAndReadTextFromServiceResponse(
             GlobalState                              owner,
             ExecutionOptions                         executionOptions,
@@ -977,21 +974,21 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase
                 executionOptions,
                 "draritix-freshdesk-get-and-read-data-from-service-response-base-path",
                 basePath,
-                throwWhenPresent: false
+                logFindingAsError: false
             );
             e.Data.AddOrKeepUntyped(
                 owner,
                 executionOptions,
                 "draritix-freshdesk-get-and-read-data-from-service-response-url",
                 url,
-                throwWhenPresent: false
+                logFindingAsError: false
             );
             e.Data.AddOrKeepUntyped(
                 owner,
                 executionOptions,
                 "draritix-freshdesk-get-and-read-data-from-service-response-call-safe-name-overrule",
                 callSafeNameOverrule,
-                throwWhenPresent: false
+                logFindingAsError: false
             );
 
             AddNaturalKeyToException(
@@ -1101,15 +1098,14 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase
                     owner,
                     executionOptions,
                     "itgenfpr029",
-                    userMessage:
+                    errorMessage:
                         Translations
                             .GetTranslationOfKey(
                                 owner, executionOptions, "fenladex_freshdesk_fpr029_msg"
                             ),
-                    hint: hint,
-                    isTransactionImpacted: false,
+                    kindRequest: hint,
                     partitionCode: partitionCode,
-                    partitionCallSafeName: partitionCallSafeName
+                    tableName: partitionCallSafeName
                 );
             }
         }

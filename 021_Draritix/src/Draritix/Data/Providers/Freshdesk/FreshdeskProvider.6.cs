@@ -276,7 +276,9 @@ public partial class FreshdeskProvider : Draritix.Data.Providers.OData.JsonProvi
           cacheSetCount++;
         }
 
-        foreach (var formalRow in FetchPage(executionOptionsTickets, url, page, partitionFetchStart, performanceCall, out var fetchresult, out var problemCall))
+        ExecutionStatistics fetchresult;
+
+        foreach (var formalRow in FetchPage(executionOptionsTickets, url, page, partitionFetchStart, performanceCall, out fetchresult, out var problemCall))
         {
           var aid =
               DataUtility.ConvertToLong(owner, executionOptions, formalRow["id"]);
@@ -526,6 +528,23 @@ public partial class FreshdeskProvider : Draritix.Data.Providers.OData.JsonProvi
     }
 
     return rowsRemainingTickets.Values;
+
+    // One page of the tickets updated since the moment given, as the template asks for it, read as the base reads a page
+    // (every column, the rows at the base path of the table), with the statistics of the request and the error
+    // instructions of its answer; the caller fills the entry of the page in the request history.
+    List<NamedArray> FetchPage(ExecutionOptions pageExecutionOptions, string pageUrlTemplate, int pageNumber, DateTime updatedSince, DownloadLogEntry logEntry, out ExecutionStatistics pageStatistics, out ODataErrorProcessingInstructions errorProcessingInstructions)
+    {
+      int pagesRetrieved = pageNumber;
+      long rowsRetrieved = 0;
+      var pageRows = new List<NamedArray>(pageSize);
+      var pageUrl = pageUrlTemplate
+          .Replace("{page}", $"{pageNumber}")
+          .Replace("{updated_since}", HttpHelper.UrlEncode(owner, executionOptions, DataUtility.ToRfc3339UtcDateTimeString(owner, executionOptions, updatedSince)));
+
+      GetAndReadTextFromServiceResponse(owner, pageExecutionOptions, sqlExecutionStep, pageRows, (objectDefinition as ODataObjectDefinition)?.BasePath, allFieldTypes, pageUrl, partition?.Code, objectDefinition, allFields, null, null, ref pagesRetrieved, ref rowsRetrieved, additionalResultInformation, null, true, false, null, out pageStatistics, out errorProcessingInstructions, namedArrayPool);
+
+      return pageRows;
+    }
   }
 
   #endregion

@@ -5,14 +5,9 @@ using System.Text;
 using System.Net.Http;
 using System.Text.Json;
 using Draritix.Basics;
-using Draritix.Util;
 using System.Globalization;
-using Draritix.CommandLine;
 using Draritix.Data;
-using Draritix.Data.Factory;
-using Draritix.Data.ProviderExtensions.Schemas;
 using Draritix.Data.Providers.FileManagement;
-using Draritix.Basics.Serialization;
 using Draritix.Data.Providers.OData;
 using Microsoft.Net.Http.Headers;
 using System.Xml.Linq;
@@ -69,7 +64,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
   /// <param name="selectFields">Fields to retrieve from the OO.</param>
   /// <param name="namedArrayPool">Pool with named arrays that may be used to retrieve from the pool of a result set. If not specified, the includes allocations.</param>
   /// <param name="fullQualifiedNameOverrule">Overrules the qualified name of the object with a custom variant, if specified.</param>
-  protected override (bool shouldFetchNextPage, string nextPageUrl) ReadDataFromJsonToken(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep,
+  protected override (bool, string?) ReadDataFromJsonToken(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep,
     JsonValueRef token,
     ExecutionStatistics executionStatistics, string basePath,
     List<JsonWalkInfo> allFieldTypes,
@@ -416,7 +411,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
   ///
   /// An update of multiple rows is currently not supported.
   /// </summary>
-  protected override (string serviceUrl, string referenceId) GetUpdateUrlFromFilter(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition,
+  protected override (string serviceUrl, string primaryKeyValue) GetUpdateUrlFromFilter(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition,
     QueryObject queryObject,
     string serviceBaseUrl)
   {
@@ -489,7 +484,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
           string value;
 
           // A value that is not a DateTime yields null, and the parameter is then left out.
-          if (tablefunctionParameter.DataFormat == DataFormat.DateInUtc)
+          if (tablefunctionParameter.DataFormat == DataFormat.DateTimeAsRfc3339)
           {
             if (parameter.Value is DateTime dt)
             {
@@ -597,11 +592,11 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
   /// <summary>
   /// Gets the available partitions and caches it.
   /// </summary>
-  public override (ActionResultStatus, PartitionInfo partitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
+  public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
   {
     return
       (
-        ActionResultStatus.OK, new PartitionInfo(owner, executionOptions, Manager, this, null)
+        ActionResultStatus.Successful, new PartitionInfo(owner, executionOptions, Manager, this, null, null)
       );
   }
 
@@ -645,15 +640,15 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
       {
         switch (queryInfo.DataFormat)
         {
-          case DataFormat.UnixEpochSecondsInUtc:
+          case DataFormat.DateTimeAsUnixEpoch:
             long? epochSeconds = value.ToObject<long?>();
             result = ConvertUnixEpochToDateTime(owner, executionOptions, epochSeconds);
             break;
-          case DataFormat.UnixEpochMillisecondsInUtc:
+          case DataFormat.DateTimeAsUnixMilliEpoch:
             long? epochMilliSeconds = value.ToObject<long?>();
             result = ConvertUnixEpochMilliToDateTime(owner, executionOptions, epochMilliSeconds);
             break;
-          case DataFormat.EuropeanDecimalComma:
+          case DataFormat.DecimalCommaAsSeparator:
             string europeanDecimal = value.ToObject<string>();
             // Null or empty text gives null. The nl-nl culture is used because its decimal
             // separator is a comma.
@@ -712,9 +707,9 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
         {
           // Every conversion failure becomes itgenfpr011, carrying the field name and type name in
           // the exception data, with the original as inner exception.
-          string failedValue = value.Value<string>();
+          string failedValue = value.ToObject<string>();
           var    ex          = new DraritixSystemException(owner, executionOptions, "itgenfpr011",
-              $"Can't convert field '{queryInfo.Name}' with value '{failedValue}' to type '{queryInfo.Type.GetReadableName()}'.", exception);
+              $"Can't convert field '{queryInfo.Name}' with value '{failedValue}' to type '{queryInfo.Type.GetReadableName()}'.", innerException: exception);
 
           ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-odata-extract-field-name", queryInfo.Name);
           ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-odata-extract-field-type-name", queryInfo.Type.FullName);
@@ -911,10 +906,10 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
         owner,
         executionOptions,
         od,
-        PreemptiveLoadKind.Table,
-        PreemptiveLoadPartitionScope.ConnectionWideGlobal,
+        PreemptiveLoadKind.WholeTable,
+        PreemptiveLoadPartitionScope.All,
         null,
-        isTicketsIncremental ? PreemptiveLoadPriority.High : PreemptiveLoadPriority.Normal,
+        isTicketsIncremental ? PreemptiveLoadPriority.Always : PreemptiveLoadPriority.Normal,
         null,
         od.EstimatedNumberOfRows,
         null,

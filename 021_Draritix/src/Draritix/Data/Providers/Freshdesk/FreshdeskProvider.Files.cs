@@ -5,11 +5,7 @@ using Draritix.Data.Providers.FileManagement;
 using Draritix.Data.Providers.OData;
 
 using static Draritix.Basics.TranslationsUtility;
-using static Draritix.Basics.SecretsUtility;
-using static Draritix.Basics.ValidationUtility;
 using static Draritix.Basics.StringifyFormat;
-using static Draritix.Data.DataProviderFactory;
-using static Draritix.Data.QueryProcessorForProvider;
 
 namespace Draritix.Data.Providers.Freshdesk;
 
@@ -204,12 +200,12 @@ public partial class FreshdeskProvider
                                         FormatSafe(GetTranslationOfKeyWithDefault(owner, executionOptions, "fenladex_fpr302_msg_par2", "The attachment '{0}' cannot be read: Freshdesk answered no address for attachment '{1}'."), file.Path, file.Id));
       }
 
-      var contentCaching = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.InMemory, provider.IsPublicDataSource);
+      var contentCaching = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, provider.IsPublicDataSource);
 
       return provider.GetBytes(owner, executionOptions, null, downloadUrl, null, null, "application/octet-stream", "DEFAULT", contentCaching, false, true, false, "AttachmentContent", null, true, null, out _);
   }
 
-  public override (IReadOnlyCollection<string> Folders, DateTime LatestModifiedUtc)? GetChangedFolders(GlobalState owner,
+  public override (IReadOnlyCollection<string> Paths, DateTime AskedUtc)? GetChangedFolders(GlobalState owner,
                                                                                                       ExecutionOptions executionOptions,
                                                                                                       DateTime sinceUtc,
                                                                                                       IReadOnlyList<FileTreeNode> listedFolders)

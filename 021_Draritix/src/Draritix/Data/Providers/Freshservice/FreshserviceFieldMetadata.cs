@@ -32,7 +32,7 @@ namespace Draritix.Data.Providers.Freshservice
         private string updatedAt;
         private object choices;
         private object sections;
-        private List<FreshserviceNestedField> nestedFields;
+        private List<FreshserviceFieldMetadataNestedTicketCustomField> nestedFields;
 
         /// <summary>
         /// Id and WorkspaceId are long, so values above 2,147,483,647 still deserialize.
@@ -155,6 +155,6 @@ namespace Draritix.Data.Providers.Freshservice
         /// </summary>
         [JsonProperty("nested_fields")]
         [System.Text.Json.Serialization.JsonPropertyName("nested_fields")]
-        public List<FreshserviceNestedField> NestedFields { get => nestedFields; set => nestedFields = value; }
+        public List<FreshserviceFieldMetadataNestedTicketCustomField> NestedFields { get => nestedFields; set => nestedFields = value; }
     }
 }

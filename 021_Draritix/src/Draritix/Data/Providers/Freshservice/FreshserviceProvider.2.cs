@@ -1,12 +1,5 @@
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Providers.Exceptions;
-using Draritix.Data.Providers.JSON;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.ScalarWhereInRewrites;
-using Draritix.Data.Providers.SearchWhereInRewrites;
-using Draritix.Data.Sql;
-using Draritix.Data.Transformations;
 using NJsonSchema;
 using NJsonSchema.Validation;
 using Npgsql.PostgresTypes;
@@ -85,7 +78,7 @@ namespace Draritix.Data.Providers.Freshservice
    var apiParameters = (ParameterList) null;
    var queryObject = (QueryObject) null;
    var cacheSettings = this.GetMetadataCacheSettings(owner, executionOptions)
-    .CloneAndMerge(owner, executionOptions, CacheType.FromDictionary, IsPublicDataSource);
+    .CloneAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
    // Metadata cache settings are merged into a dictionary cache, and the cache key combines
    // "Fields" with catalog, schema and object name, so each object keeps its own cached field
@@ -226,7 +219,7 @@ namespace Draritix.Data.Providers.Freshservice
     case "lookup":
     default:
      result = "string";
-     DraritixTrace.WriteLine(owner, executionOptions, "Unknown Freshservice custom field type '" + customFieldType + "'.", "itgenfsr159", LoggingLevel.Warning, objectType: endpointName);
+     DraritixTrace.WriteLine(owner, executionOptions, "Unknown Freshservice custom field type '" + customFieldType + "'.", "itgenfsr159", LoggingLevel.Warning, objectName: endpointName);
      break;
    }
 
@@ -274,10 +267,10 @@ namespace Draritix.Data.Providers.Freshservice
      new ObservableCollection<SerializableDatabase>();
 
     var connections = new SerializableDatabase(owner, executionOptions, ApiKeyConnectionId
-     , Translations.GetTranslation(owner, executionOptions, DisplayName) + " (" + Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_provider_using_api_key_lc") + ")"
+     , Helpers.Translations.GetTranslation(owner, executionOptions, DisplayName) + " (" + Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_provider_using_api_key_lc") + ")"
      , Description, null, DiscoveryDatabaseSortingOrder, default, default, false, false,
      new List<DataContainer> {
-      new SerializableDataContainer(owner, executionOptions, 10, Name, null, true, false, null, null, Editability.NeverByUser, Editability.AlwaysForConnect, null
+      new SerializableDataContainer(owner, executionOptions, 10, Name, null, true, false, null, null, Editability.ReadOnly, Editability.Auto, null
        ,null, "API Key", null)
      }
      , null, null, null, null, IconResourceName16, false, null, null, SerializableDefinedDatabases.GetDiscoverySettingsFileNamePath(owner, executionOptions)
@@ -303,28 +296,28 @@ namespace Draritix.Data.Providers.Freshservice
   /// </summary>
   protected Partition GetEndPointAssetListPartition(GlobalState owner, ExecutionOptions executionOptions)
   {
-   if (assetListPartition == null) { lock (assetListLock) { if (assetListPartition == null) assetListPartition = new Partition(owner, executionOptions, "AssetList", "AssetList", "AssetList", "AssetList"); } }
+   if (assetListPartition == null) { lock (assetListLock) { if (assetListPartition == null) assetListPartition = new Partition(owner, executionOptions, "AssetList", "AssetList", "AssetList", "AssetList", allowWrite: false, isSelected: false, isSelectedByDefault: false); } }
 
    return assetListPartition;
   }
 
   protected Partition GetEndPointRequesterListPartition(GlobalState owner, ExecutionOptions executionOptions)
   {
-   if (requesterListPartition == null) { lock (requesterListLock) { if (requesterListPartition == null) requesterListPartition = new Partition(owner, executionOptions, "RequesterList", "RequesterList", "RequesterList", "RequesterList"); } }
+   if (requesterListPartition == null) { lock (requesterListLock) { if (requesterListPartition == null) requesterListPartition = new Partition(owner, executionOptions, "RequesterList", "RequesterList", "RequesterList", "RequesterList", allowWrite: false, isSelected: false, isSelectedByDefault: false); } }
 
    return requesterListPartition;
   }
 
   protected Partition GetEndPointTicketListPartition(GlobalState owner, ExecutionOptions executionOptions)
   {
-   if (ticketListPartition == null) { lock (ticketListLock) { if (ticketListPartition == null) ticketListPartition = new Partition(owner, executionOptions, "TicketList", "TicketList", "TicketList", "TicketList"); } }
+   if (ticketListPartition == null) { lock (ticketListLock) { if (ticketListPartition == null) ticketListPartition = new Partition(owner, executionOptions, "TicketList", "TicketList", "TicketList", "TicketList", allowWrite: false, isSelected: false, isSelectedByDefault: false); } }
 
    return ticketListPartition;
   }
 
   protected Partition GetEndPointAgentListPartition(GlobalState owner, ExecutionOptions executionOptions)
   {
-   if (agentListPartition == null) { lock (agentListLock) { if (agentListPartition == null) agentListPartition = new Partition(owner, executionOptions, "AgentList", "AgentList", "AgentList", "AgentList"); } }
+   if (agentListPartition == null) { lock (agentListLock) { if (agentListPartition == null) agentListPartition = new Partition(owner, executionOptions, "AgentList", "AgentList", "AgentList", "AgentList", allowWrite: false, isSelected: false, isSelectedByDefault: false); } }
 
    return agentListPartition;
   }
@@ -347,7 +340,7 @@ namespace Draritix.Data.Providers.Freshservice
   /// </summary>
   private List<PendingItem> fetchLog = new (2 * 60);
 
-  protected
+  public
    override
    void
    CheckUrls(
@@ -542,9 +535,9 @@ namespace Draritix.Data.Providers.Freshservice
 
   public override String DefaultPassword => null;
 
-  public override Editability UserLogonCodeMode => Editability.AlwaysForConnect;
+  public override Editability UserLogonCodeMode => Editability.Auto;
 
-  public override Editability PasswordMode => Editability.AlwaysForConnect;
+  public override Editability PasswordMode => Editability.Auto;
 
   /// <summary>
   /// Fixed identifiers for the two connection types; Discover publishes the API key connection

@@ -4,6 +4,7 @@ using global::Draritix.Data.Providers.OData;
 
 using Draritix.Basics;
 using Draritix.Data.Providers.Freshservice.Errors;
+using Draritix.Data.Providers.Freshdesk.Errors;
 
 using Microsoft.Net.Http.Headers;
 
@@ -35,7 +36,7 @@ public partial class FreshserviceProvider
         string url,
         DateTime occurredUtc)
     {
-        if (responseText.IsTextPossiblyJson())
+        if (DataUtility.IsTextPossiblyJson(responseText))
         {
             var entityName = objectDefinition
                 ?.GetFullQualifiedName(
@@ -48,7 +49,7 @@ public partial class FreshserviceProvider
             try
             {
                 responseMessage =
-                    JsonConvert.DeserializeObject<Freshservice.Errors.Message>(
+                    JsonConvert.DeserializeObject<Freshdesk.Errors.Message>(
                         responseText,
                         BasicJsonUtility.DefaultJsonSerializerSettings);
             }
@@ -171,7 +172,7 @@ public partial class FreshserviceProvider
                 // This is the second reply shape, a single code and message. Its parse failures
                 // are handled the same way as the first shape.
                 responseMessageAlt =
-                    JsonConvert.DeserializeObject<Freshservice.Errors.MessageAlt>(
+                    JsonConvert.DeserializeObject<Freshdesk.Errors.MessageAlt>(
                         responseText,
                         BasicJsonUtility.DefaultJsonSerializerSettings);
             }
@@ -566,7 +567,7 @@ public partial class FreshserviceProvider
                 {
                     // The wait runs before the extra calls are registered, so the wait does not
                     // yet include this request's extra cost.
-                    slotbasedRateLimit.DelayWhenNecessary(owner, executionOptions, sqlExecutionStep, objectDefinition, partitionCode, useCallstack: true, url);
+                    slotbasedRateLimit.DelayWhenNecessary(owner, executionOptions, sqlExecutionStep, objectDefinition, partitionCode, actualExecuteSleep: true, url);
 
                     // Record other calls.
                     for (var index = 1; index < currentRequestUsed; index++)
@@ -638,7 +639,7 @@ public partial class FreshserviceProvider
 
         var cacheSettings =
             PredefinedCacheSettings.AllUserDisabledSettings
-                .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Cold, IsPublicDataSource);
+                .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
         object? result;
         ExecutionStatistics? httpWebResponsePayload;
@@ -687,7 +688,7 @@ public partial class FreshserviceProvider
                     GetMinuteLimitHeader(owner, executionOptions, httpWebResponsePayload?.Headers);
 
                 minuteRemaining =
-                    GetDateHeader(owner, executionOptions, httpWebResponsePayload?.Headers);
+                    GetMinuteRemainingHeader(owner, executionOptions, httpWebResponsePayload?.Headers);
 
                 if (minuteLimit.HasValue)
                 {
@@ -858,7 +859,7 @@ public partial class FreshserviceProvider
                     new SlotbasedRateLimit(
                         owner,
                         executionOptions,
-                        SlotbasedRateLimitType.Generic,
+                        SlotbasedRateLimitType.Partition,
                         sbrl.Code,
                         sbrl.DurationPeriodMs,
                         sbrl.DurationPeriodMs,

@@ -47,7 +47,7 @@ public partial class FreshserviceProvider:
   /// <param name="oDataErrorProcessingInstructions">-</param>
   /// <param name="namedArrayPool">Pool to enumerate 'NamedArray' instances from.</param>
   /// <returns>Whether the currently selected fields require an additional API call to fetch details.</returns>
-  protected override (bool AdditionalCallRequired, string? DefaultNextPartition)
+  protected override (bool, string?)
     GetAndReadTextFromServiceResponse(
       GlobalState                        owner,
       ExecutionOptions                   executionOptions,
@@ -262,7 +262,7 @@ public partial class FreshserviceProvider:
           "retry on 429 freshservice api",
           partitionCode,
           callSafeName,
-          retryAttempts: retryCount);
+          consecutiveSleeps: retryCount);
       }
       else
       {
@@ -282,7 +282,7 @@ public partial class FreshserviceProvider:
           Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_freshservice_fsr029_msg"),
           hint,
           partitionCode: partitionCode,
-          objectName: callSafeName
+          tableName: callSafeName
         );
       }
     }
