@@ -103,6 +103,7 @@ public static class Providers
         ["DraritixStatuspage"] = typeof(DraritixStatuspageProvider),
         ["Smartsheet"] = typeof(SmartsheetProvider),
         // issue 44 (i44b): 021's SaaS families Facebook, Freshdesk, Freshservice, Calendly, StackExchange, Roller, Dropbox
+        ["Calendly"] = typeof(Draritix.Data.Providers.Calendly.CalendlyProvider),
         ["Dropbox"] = typeof(Draritix.Data.Providers.Dropbox.DropboxProvider),
         ["Freshdesk"] = typeof(Draritix.Data.Providers.Freshdesk.FreshdeskProvider),
         ["Freshservice"] = typeof(Draritix.Data.Providers.Freshservice.FreshserviceProvider),

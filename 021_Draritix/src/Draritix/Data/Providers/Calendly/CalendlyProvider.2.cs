@@ -8,7 +8,6 @@ using System.Security;
 using System.Security.Authentication;
 using System.Security.Cryptography;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.OData;
 
 
@@ -128,7 +127,7 @@ public partial class CalendlyProvider : JsonProviderFromHttpWithOAuthBase
                                             f.Item4,
                                             f.Item5,
                                             [f.Item6],
-                                            KeyGuarantee.None
+                                            KeyGuarantee.Declared
                                         ))
                                     )
                          .Concat(EmptyJoinsSecond.Select(f => new ValueTuple<string, string, ForeignKeyDefinition>(
@@ -140,8 +139,8 @@ public partial class CalendlyProvider : JsonProviderFromHttpWithOAuthBase
                                                             f.Item4,
                                                             f.Item5,
                                                             ["uri"],
-                                                            KeyGuarantee.None,
-                                                            ForeignKeyKind.WeakLateBinding,
+                                                            KeyGuarantee.Declared,
+                                                            ForeignKeyKind.Textual,
                                                             f.Item6
                                                         ))
                                                     ))
@@ -154,8 +153,8 @@ public partial class CalendlyProvider : JsonProviderFromHttpWithOAuthBase
                                                             f.Item4,
                                                             f.Item5,
                                                             [f.Item6],
-                                                            KeyGuarantee.None,
-                                                            ForeignKeyKind.CryptForeignKey,
+                                                            KeyGuarantee.Declared,
+                                                            ForeignKeyKind.Candidate,
                                                             "Follows from the name of the column and held in the data of the test account on 2026-10-31; not stated by Calendly."
                                                         ))
                                                     ))

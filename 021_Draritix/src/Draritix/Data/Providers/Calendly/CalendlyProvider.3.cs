@@ -492,7 +492,7 @@ public partial class CalendlyProvider
     {
         if (predefinedDomains == null)
         {
-            lock (aike)
+            lock (settingsLock)
             {
                 // ??= inside the lock ensures that only one instance is ever stored, even when
                 // several threads pass the outer null check together.
@@ -615,7 +615,7 @@ public partial class CalendlyProvider
             }
             catch (DraritixHttpException ihe)
             {
-                DraritixTrace.CompleteExecutionOptionData(owner, executionOptions, ihe.GetNoExecutionOptionsHandlerId());
+                DraritixTrace.CompleteExecutionOptionData(owner, executionOptions, ihe.GetNoExecutionOptionsHandlerId(), false);
 
                 throw;
             }

@@ -51,7 +51,7 @@ public partial class CalendlyProvider : JsonProviderFromHttpWithOAuthBase
 
   public override bool IsDataModelStatic => false;
 
-  protected override (bool proceed, string? nextUrl) ReadDataFromJsonToken(
+  protected override (bool, string?) ReadDataFromJsonToken(
     GlobalState owner, ExecutionOptions executionOptions,
     SqlExecutionStep? sqlExecutionStep,
     JsonValueRef? token, ExecutionStatistics executionStatistics, string basePath,
@@ -111,7 +111,7 @@ public partial class CalendlyProvider : JsonProviderFromHttpWithOAuthBase
 
           if (nextPageRef != null)
           {
-            nextUrl = nextPageRef.Value<string>();
+            nextUrl = nextPageRef.ToObject<string>();
 
             if (!string.IsNullOrEmpty(nextUrl)
               && UseTestEnvironment
@@ -276,7 +276,7 @@ public partial class CalendlyProvider : JsonProviderFromHttpWithOAuthBase
 
           // Only DateTime values are written for this format; any other value gives null, and the
           // parameter is omitted.
-          if (tableFunctionParameter.DataFormat == DataFormat.Iso8601_DateTimeOnly_ZeroTimeZone)
+          if (tableFunctionParameter.DataFormat == DataFormat.DateTimeAsRfc3339)
           {
             if (parameter.Value is DateTime parameterValue)
             {
@@ -347,15 +347,15 @@ public partial class CalendlyProvider : JsonProviderFromHttpWithOAuthBase
   /// <summary>
   /// An empty partition info goes with the NotAvailable status.
   /// </summary>
-  public override (ActionResultStatus resultStatus, PartitionInfo partitionInfo) GetPartitionsUncached(
+  public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(
     GlobalState owner,
     ExecutionOptions executionOptions,
     SqlExecutionStep? sqlExecutionStep,
     bool failWhenPartitionListNotAvailable)
   {
     return (
-      ActionResultStatus.NotAvailable,
-      new PartitionInfo(owner, executionOptions, this.Manager, this));
+      ActionResultStatus.Incapable,
+      new PartitionInfo(owner, executionOptions, this.Manager, this, null, null));
   }
 
   private static readonly (string, string, string, string, string, string)[] EmptyJoinsFirst = [];
@@ -424,19 +424,19 @@ public partial class CalendlyProvider : JsonProviderFromHttpWithOAuthBase
     {
       switch (field.DataFormat)
       {
-          case DataFormat.UnixSeconds:
+          case DataFormat.DateTimeAsUnixEpoch:
             long? unixSeconds = jsonTokenValue.ToObject<long?>();
 
             result = ConvertUnixEpochToDateTime(owner, executionOptions, unixSeconds);
             break;
-        case DataFormat.UnixMilliSeconds:
+        case DataFormat.DateTimeAsUnixMilliEpoch:
           long? unixTimestamp = jsonTokenValue.ToObject<long?>();
 
           result = ConvertUnixEpochMilliToDateTime(owner, executionOptions, unixTimestamp);
           break;
       // The Dutch culture reads a comma as the decimal separator, so "12,5" becomes 12.5. Null or
       // empty strings give null.
-      case DataFormat.StringDecimalWithDecimalComma:
+      case DataFormat.DecimalCommaAsSeparator:
           string? decimalString = jsonTokenValue.ToObject<string>();
 
           if (!string.IsNullOrEmpty(decimalString))
@@ -501,7 +501,7 @@ public partial class CalendlyProvider : JsonProviderFromHttpWithOAuthBase
       {
         // Conversion failures are rewrapped with the field name, raw value and target type; the
         // original exception is kept as the inner one.
-        string? jsonValue = jsonTokenValue.Value<string>();
+        string? jsonValue = jsonTokenValue.ToObject<string>();
 
         DraritixSystemException conversionException =
           new (
@@ -619,11 +619,11 @@ public partial class CalendlyProvider : JsonProviderFromHttpWithOAuthBase
     {
       string? fullQualifiedName = objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep);
 
-      Error? parsedError;
+      Errors.Error? parsedError;
       
       try
       {
-        parsedError = JsonConvert.DeserializeObject<Error>(responseText, BasicJsonUtility.DefaultJsonSerializerSettings);
+        parsedError = JsonConvert.DeserializeObject<Errors.Error>(responseText, BasicJsonUtility.DefaultJsonSerializerSettings);
       }
       catch (Exception e)
       {
@@ -692,10 +692,10 @@ public partial class CalendlyProvider : JsonProviderFromHttpWithOAuthBase
         // Mapped errors are never retried.
         return
           new ODataErrorProcessingInstructions(
-            error: res,
-            retryMinuteBased: false,
-            retrySecondBased: false,
-            immediateRetry: false);
+            res,
+            isApiOverload: false,
+            isRecoverable: false,
+            isIgnorable: false);
       }
     }
 

@@ -32,13 +32,6 @@ public partial class FreshdeskProvider
     private IEnumerable<NamedArray> ReadTicketPages(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string basePath, List<JsonWalkInfo> allFieldTypes, JsonValueRef token, NamedArrayPool namedArrayPool)
         => ExtractRowFromJsonData(owner, executionOptions, sqlExecutionStep, null, null, null, basePath, allFieldTypes, token, null, null, null, namedArrayPool).Select(row => row.Item1);
 
-    /// <summary>
-    /// The wait that the answer asked for (Retry-After, none when it asked for none) becomes the delay before the next
-    /// request.
-    /// </summary>
-    private void ReduceNextPreRequestDelayMs(GlobalState owner, ExecutionOptions executionOptions, long waitMilliSecondsNeeded)
-        => SetNextPreRequestDelayMs(owner, executionOptions, waitMilliSecondsNeeded);
-
     private sealed partial class FreshdeskFileTree
     {
         /// <summary>

@@ -81,6 +81,12 @@ public abstract partial class HttpBasedProvider
 
     protected void SetNextPreRequestDelayMs(GlobalState owner, ExecutionOptions executionOptions, long delayMs) => System.Threading.Interlocked.Exchange(ref nextPreRequestDelayMs, delayMs);
 
+    /// <summary>
+    /// The wait that the last answer asked for (none when it asked for none) becomes the delay before the next request, as
+    /// the page readers hand it on after each page.
+    /// </summary>
+    protected void ReduceNextPreRequestDelayMs(GlobalState owner, ExecutionOptions executionOptions, long delayMs) => SetNextPreRequestDelayMs(owner, executionOptions, delayMs);
+
     double IHttpBasedProvider.DelayAfterRequestWhenRequired(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string url, string partitionCode, ObjectDefinition objectDefinition, ExecutionStatistics executionStatistics)
         => DelayAfterRequestWhenRequired(owner, executionOptions, sqlExecutionStep, url, partitionCode, objectDefinition, executionStatistics);
 
