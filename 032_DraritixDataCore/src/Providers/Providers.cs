@@ -105,6 +105,7 @@ public static class Providers
         // issue 44 (i44b): 021's SaaS families Facebook, Freshdesk, Freshservice, Calendly, StackExchange, Roller, Dropbox
         ["Calendly"] = typeof(Draritix.Data.Providers.Calendly.CalendlyProvider),
         ["Dropbox"] = typeof(Draritix.Data.Providers.Dropbox.DropboxProvider),
+        ["Facebook"] = typeof(Draritix.Data.Providers.Facebook.FacebookProvider),
         ["Freshdesk"] = typeof(Draritix.Data.Providers.Freshdesk.FreshdeskProvider),
         ["Freshservice"] = typeof(Draritix.Data.Providers.Freshservice.FreshserviceProvider),
         ["Roller"] = typeof(Draritix.Data.Providers.Roller.RollerProvider),

@@ -1,6 +1,5 @@
 using System.Text.Json.Serialization;
 
-using Draritix.Sql.ReturnAssemblies;
 
 namespace Draritix.Data.Providers.Facebook;
 

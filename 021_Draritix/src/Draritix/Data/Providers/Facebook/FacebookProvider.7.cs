@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Data.OData;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Queries;
 
 using static System.Convert;
 

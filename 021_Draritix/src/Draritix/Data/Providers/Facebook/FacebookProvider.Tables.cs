@@ -13,7 +13,7 @@ public partial class FacebookProvider
   /// <summary>
   /// Add column metadata for image crop specifications.
   /// </summary>
-  private void AddImageCropFields(GlobalState globalState, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Providers.DataContainerMetadata containerMetadata, string catalogName, string schemaName, string tableName, string columnPrefix, bool isNested, bool includeNested)
+  private void AddImageCropFields(GlobalState globalState, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata containerMetadata, string catalogName, string schemaName, string tableName, string columnPrefix, bool isNested, bool includeNested)
   {
     // The column names here begin with a digit and are used as they stand, each declared as a
     // string. In standard SQL, an identifier that starts with a digit has to be quoted when it is
@@ -31,7 +31,7 @@ public partial class FacebookProvider
   /// <summary>
   /// Add column metadata for additional asset feed data.
   /// </summary>
-  private void AddAdditionalDataFields(GlobalState globalState, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Providers.DataContainerMetadata containerMetadata, string catalogName, string schemaName, string tableName, string columnPrefix, bool isNested, bool includeNested)
+  private void AddAdditionalDataFields(GlobalState globalState, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata containerMetadata, string catalogName, string schemaName, string tableName, string columnPrefix, bool isNested, bool includeNested)
   {
     // These are the only columns in the asset feed spec with a type other than string:
     // brand_page_id is decimal and multi_share_end_card is boolean.
@@ -43,7 +43,7 @@ public partial class FacebookProvider
   /// <summary>
   /// Add column metadata for asset feed specifications.
   /// </summary>
-  private void AddAssetFeedSpecFields(GlobalState globalState, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Providers.DataContainerMetadata containerMetadata, string catalogName, string schemaName, string tableName, string columnPrefix, bool isNested, bool includeNested)
+  private void AddAssetFeedSpecFields(GlobalState globalState, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata containerMetadata, string catalogName, string schemaName, string tableName, string columnPrefix, bool isNested, bool includeNested)
   {
     // Every list-valued field of the asset feed spec is declared as a single string column rather
     // than as a nested group. Only additional_data, below, is expanded into columns of its own.
@@ -77,7 +77,7 @@ public partial class FacebookProvider
   /// <summary>
   /// Add column metadata for ad creatives.
   /// </summary>
-  private void AddCreativeFields(GlobalState globalState, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Providers.DataContainerMetadata containerMetadata, string catalogName, string schemaName, string tableName, string columnPrefix, bool isNested, bool includeNested)
+  private void AddCreativeFields(GlobalState globalState, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata containerMetadata, string catalogName, string schemaName, string tableName, string columnPrefix, bool isNested, bool includeNested)
   {
     // The creative ID goes through the shorter overload of A, which takes no column name, type or
     // flag. Message threads instead declare their id through the full overload as a string.
@@ -140,7 +140,7 @@ public partial class FacebookProvider
   /// <summary>
   /// Add column metadata for message threads.
   /// </summary>
-  private void AddMessageThreadFields(GlobalState globalState, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Providers.DataContainerMetadata containerMetadata, string catalogName, string schemaName, string tableName, string columnPrefix, bool isNested, bool includeNested)
+  private void AddMessageThreadFields(GlobalState globalState, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata containerMetadata, string catalogName, string schemaName, string tableName, string columnPrefix, bool isNested, bool includeNested)
   {
     // The thread ID, the messages and the subscribed profiles are each declared as a single string
     // column. Only unread, unseen and updated_time carry non-string types.
@@ -157,7 +157,7 @@ public partial class FacebookProvider
   /// <summary>
   /// Add column metadata for apps.
   /// </summary>
-  private void AddAppFields2(GlobalState globalState, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Providers.DataContainerMetadata containerMetadata, string catalogName, string schemaName, string tableName, string columnPrefix, bool isNested, bool includeNested)
+  private void AddAppFields2(GlobalState globalState, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata containerMetadata, string catalogName, string schemaName, string tableName, string columnPrefix, bool isNested, bool includeNested)
   {
     // This uses the same shorter overload as the creative ID. The app table declares no other
     // column and adds no nested group.

@@ -1,7 +1,6 @@
 #nullable enable
 
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.OData;
 
 using System;
