@@ -22,6 +22,11 @@ public partial class DropboxProvider
     }
 
     /// <summary>
+    /// The name under which KnownProviders lists the provider and the registration registers it.
+    /// </summary>
+    public override string Name => ProviderName;
+
+    /// <summary>
     /// No file places Dropbox in a discovery group: it stands in the group of the databases that belong to no other.
     /// </summary>
     public override Guid DiscoveryGroupId => SerializableDatabaseGroup.GroupVariousDefaultId;

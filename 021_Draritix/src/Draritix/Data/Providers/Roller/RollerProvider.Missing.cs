@@ -42,6 +42,11 @@ namespace Draritix.Data.Providers.Roller
         }
 
         /// <summary>
+        /// The name under which KnownProviders lists the provider and the registration registers it.
+        /// </summary>
+        public override string Name => "Roller";
+
+        /// <summary>
         /// No file places Roller in a discovery group: it stands in the group of the databases that belong to no other.
         /// </summary>
         public override Guid DiscoveryGroupId => SerializableDatabaseGroup.GroupVariousDefaultId;

@@ -23,6 +23,11 @@ namespace Draritix.Data.Providers.StackExchange
         }
 
         /// <summary>
+        /// The name under which KnownProviders lists the provider and the registration registers it.
+        /// </summary>
+        public override string Name => "StackExchange";
+
+        /// <summary>
         /// No file places Stack Exchange in a discovery group: it stands in the group of the databases that belong to no
         /// other.
         /// </summary>
