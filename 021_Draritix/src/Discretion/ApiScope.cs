@@ -1,14 +1,14 @@
 namespace Discretion;
 
 /// <summary>
-/// The values run from 0 to 5 without gaps. Value0 is the default.
+/// The values run from 0 to 5 without gaps. Global is the default.
 /// </summary>
 internal enum ApiScope
 {
-    Value0 = 0,
-    Value1 = 1,
-    Value2 = 2,
-    Value3 = 3,
-    Value4 = 4,
-    Value5 = 5,
+    Global = 0,
+    PerDebtor = 1,
+    PerCompany = 2,
+    Parameterized = 3,
+    PerEmployee = 4,
+    PerPayrollRun = 5,
 }

@@ -1,12 +1,12 @@
 namespace Discretion;
 
 /// <summary>
-/// The values 0 to 3 are explicit. Value0 is the default when unset.
+/// The values 0 to 3 are explicit. Plain is the default when unset.
 /// </summary>
 internal enum ColumnKind
 {
-    Value0 = 0,
-    Value1 = 1,
-    Value2 = 2,
-    Value3 = 3,
+    Plain = 0,
+    Json = 1,
+    Timestamp = 2,
+    WriteOnly = 3,
 }

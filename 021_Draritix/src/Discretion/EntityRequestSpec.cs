@@ -62,31 +62,31 @@ internal sealed class EntityRequestSpec
 
   internal ColumnList Source { get; init; }
 
-  internal string Filter { get; init; }
+  internal string PrimaryKeyColumn { get; init; }
 
-  internal string[] Keys { get; init; }
+  internal string[] PrimaryKeyColumns { get; init; }
 
-  internal ActionSpec Projection { get; init; }
+  internal ActionSpec InsertAction { get; init; }
 
-  internal ActionSpec Grouping { get; init; }
+  internal ActionSpec UpdateAction { get; init; }
 
-  internal ActionSpec Aggregation { get; init; }
+  internal ActionSpec DeleteAction { get; init; }
 
   internal List<PathMatcher> Segments { get; } = new List<PathMatcher>();
 
   /// <summary>
-  /// Value2 and the collection kinds are always scoped. Value3 is scoped only when Target contains
+  /// PerCompany and the collection kinds are always scoped. Parameterized is scoped only when Target contains
   /// the literal "{companyId}", matched case-sensitively, or when Source reports company scoping. A
-  /// null Source counts as unscoped. Target is read only for Value3, so it must be non-null there.
+  /// null Source counts as unscoped. Target is read only for Parameterized, so it must be non-null there.
   /// </summary>
   internal bool IsScoped
-    => Kind == ApiScope.Value2
+    => Kind == ApiScope.PerCompany
        || IsCollectionKind
-       || (Kind == ApiScope.Value3
+       || (Kind == ApiScope.Parameterized
            && (Target.Contains("{companyId}", StringComparison.Ordinal)
                || (Source?.IsCompanyScoped ?? false)));
 
-  internal bool IsCollectionKind => Kind == ApiScope.Value4 || Kind == ApiScope.Value5;
+  internal bool IsCollectionKind => Kind == ApiScope.PerEmployee || Kind == ApiScope.PerPayrollRun;
 
   public override string ToString()
     => $"{Resource}.{Action} ({Kind} {Target})";

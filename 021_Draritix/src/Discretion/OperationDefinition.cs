@@ -7,32 +7,32 @@ namespace Discretion;
 /// </summary>
 internal sealed class OperationDefinition
 {
-  internal OperationDefinition(string sourceName,
-                               string targetName,
-                               string alias,
-                               string prefix,
-                               bool isNullable,
-                               string answerProperty,
-                               string label,
-                               string hint,
-                               string placeholder,
-                               params ParameterDefinition[] parameters)
+  internal OperationDefinition(string Name,
+                               string NameWord,
+                               string HttpMethod,
+                               string PathTemplate,
+                               bool SendsMultipartForm,
+                               string ReturnedColumnName,
+                               string Scope,
+                               string Summary,
+                               string Definition,
+                               params ParameterDefinition[] Parameters)
   {
-    SourceName     = sourceName;
-    TargetName     = targetName;
-    Alias          = alias;
-    Prefix         = prefix;
-    IsNullable     = isNullable;
-    AnswerProperty = answerProperty;
-    Label          = label;
-    Hint           = hint;
-    Placeholder    = placeholder;
+    this.Name      = Name;
+    TargetName     = NameWord;
+    Alias          = HttpMethod;
+    Prefix         = PathTemplate;
+    IsNullable     = SendsMultipartForm;
+    AnswerProperty = ReturnedColumnName;
+    Label          = Scope;
+    Hint           = Summary;
+    Placeholder    = Definition;
     // Fields is the params array itself, not a copy. With no parameters it is empty, and an array
     // passed explicitly stays shared with the caller.
-    Fields         = parameters;
+    Fields         = Parameters;
   }
 
-  internal string SourceName { get; }
+  internal string Name { get; }
 
   internal string TargetName { get; }
 

@@ -1,11 +1,11 @@
 namespace Discretion;
 
 /// <summary>
-/// The values 0 to 2 are explicit. Value0 is the default when unset.
+/// The values 0 to 2 are explicit. Default is the default when unset.
 /// </summary>
 internal enum ParameterLocation
 {
-    Value0 = 0,
-    Value1 = 1,
-    Value2 = 2,
+    Default = 0,
+    Enumerated = 1,
+    JsonList = 2,
 }

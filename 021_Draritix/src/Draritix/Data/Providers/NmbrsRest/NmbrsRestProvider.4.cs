@@ -22,7 +22,7 @@ public partial class NmbrsRestProvider: JsonProviderFromHttpWithOAuthBase, IFile
   /// <param name="sqlExecutionStep">Logging step.</param>
   /// <param name="dataContainerMetadata">Object to populate with metadata.</param>
   /// <param name="nmbrsRestTable">Specification description.</param>
-  private ODataObjectDefinition CreateEntityDefinition(
+  private ODataObjectDefinition NewODataObject(
     GlobalState globalState, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep,
     DataContainerMetadata dataContainerMetadata, EntityRequestSpec nmbrsRestTable)
   {
@@ -77,7 +77,7 @@ public partial class NmbrsRestProvider: JsonProviderFromHttpWithOAuthBase, IFile
       null,
       null,
       nmbrsRestTable.IsScoped,
-      nmbrsRestTable.Filter,
+      nmbrsRestTable.PrimaryKeyColumn,
       ODataFieldSelectionMethod.NotAllowed,
       null,
       GenericProvider.STATIC_AVG_LATENCY_MS,
@@ -86,13 +86,13 @@ public partial class NmbrsRestProvider: JsonProviderFromHttpWithOAuthBase, IFile
       GenericProvider.STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE,
       null,
       tableFunctionParameterList,
-      nmbrsRestTable.Projection == null ? null : BuildTableKey(nmbrsRestTable),
-      nmbrsRestTable.Grouping == null ? null : BuildTableKey(nmbrsRestTable),
-      nmbrsRestTable.Aggregation == null ? null : BuildTableKey(nmbrsRestTable),
+      nmbrsRestTable.InsertAction == null ? null : BuildTableKey(nmbrsRestTable),
+      nmbrsRestTable.UpdateAction == null ? null : BuildTableKey(nmbrsRestTable),
+      nmbrsRestTable.DeleteAction == null ? null : BuildTableKey(nmbrsRestTable),
       true,
-      nmbrsRestTable.Projection != null,
-      nmbrsRestTable.Grouping != null, 
-      nmbrsRestTable.Aggregation != null,
+      nmbrsRestTable.InsertAction != null,
+      nmbrsRestTable.UpdateAction != null, 
+      nmbrsRestTable.DeleteAction != null,
       nmbrsRestTable.Template,
       null,
       null,
@@ -105,9 +105,9 @@ public partial class NmbrsRestProvider: JsonProviderFromHttpWithOAuthBase, IFile
       nmbrsRestTable);
 
     // The keys from the spec replace the composite key only when present.
-    if (nmbrsRestTable.Keys != null)
+    if (nmbrsRestTable.PrimaryKeyColumns != null)
     {
-      objectDefinition.CompositePrimaryKeyFields = nmbrsRestTable.Keys;
+      objectDefinition.CompositePrimaryKeyFields = nmbrsRestTable.PrimaryKeyColumns;
     }
 
     return objectDefinition;
@@ -127,7 +127,7 @@ public partial class NmbrsRestProvider: JsonProviderFromHttpWithOAuthBase, IFile
     return nmbrsRestTable.Target;
   }
 
-  private void AddFieldDefinition(
+  private void AddField(
     GlobalState globalState, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep,
     ODataObjectDefinition infoSchemaCatalogObject, string columnName, string columnType,
     bool isNullable,

@@ -669,7 +669,7 @@ public partial class NmbrsRestProvider
       JsonNode valueNode;
       ColumnKind columnKind = column.Owner;
       // Value3 columns are always empty.
-      if (columnKind == ColumnKind.Value3)
+      if (columnKind == ColumnKind.WriteOnly)
       {
         valueNode = null;
       }
@@ -691,9 +691,9 @@ public partial class NmbrsRestProvider
           // JSON text, and Value2 becomes UTC ISO text.
           valueNode = columnKind switch
           {
-            ColumnKind.Value1 when valueNode is not JsonValue => JsonValue.Create(valueNode.ToJsonString()),
+            ColumnKind.Json when valueNode is not JsonValue => JsonValue.Create(valueNode.ToJsonString()),
 
-            ColumnKind.Value2 => JsonValue.Create(JsonDateHelpers.ToUtcIsoString(JsonDateHelpers.GetNodeText(valueNode))),
+            ColumnKind.Timestamp => JsonValue.Create(JsonDateHelpers.ToUtcIsoString(JsonDateHelpers.GetNodeText(valueNode))),
 
             _ => valueNode.DeepClone()
           };

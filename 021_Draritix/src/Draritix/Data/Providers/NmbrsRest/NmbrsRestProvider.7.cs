@@ -46,7 +46,7 @@ namespace Draritix.Data.Providers.NmbrsRest
             // (ordinal), are counted this way.
             EntityRequestSpec tableSpec = schemaCache.Values.FirstOrDefault(m => m.HistoryProperty == null && string.Equals(m.Target, baseUrl, StringComparison.Ordinal));
 
-            if (tableSpec == null || !tableSpec.IsPaged || (tableSpec.Kind != ApiScope.Value2 && tableSpec.Kind != ApiScope.Value0))
+            if (tableSpec == null || !tableSpec.IsPaged || (tableSpec.Kind != ApiScope.PerCompany && tableSpec.Kind != ApiScope.Global))
             {
                 return null;
             }
@@ -122,7 +122,7 @@ namespace Draritix.Data.Providers.NmbrsRest
         {
             // && binds tighter than ||. The check is true when the query contains "employeeId=",
             // or when the spec is Value3 and scoped. A null query is judged only by the spec.
-            return query != null && query.Contains("employeeId=", StringComparison.Ordinal) || tableSpec.Kind == ApiScope.Value3 && tableSpec.IsScoped;
+            return query != null && query.Contains("employeeId=", StringComparison.Ordinal) || tableSpec.Kind == ApiScope.Parameterized && tableSpec.IsScoped;
         }
 
         /// <summary>
@@ -304,7 +304,7 @@ namespace Draritix.Data.Providers.NmbrsRest
 
             // A createEmployee body whose PersonalInfo object lacks birthInfo gets an empty one.
             // Without PersonalInfo nothing is added. Key lookups are case-sensitive.
-            if (operation.SourceName == "createEmployee" && body["PersonalInfo"] is JsonObject personalInfo && !personalInfo.ContainsKey("birthInfo"))
+            if (operation.Name == "createEmployee" && body["PersonalInfo"] is JsonObject personalInfo && !personalInfo.ContainsKey("birthInfo"))
             {
                 personalInfo["birthInfo"] = new JsonObject();
             }
@@ -422,13 +422,13 @@ namespace Draritix.Data.Providers.NmbrsRest
                 :
                 DataBasicUtility.ConvertToString(owner, executionOptions, value) ?? string.Empty;
 
-            if (parameterDefinition.Definition == ParameterLocation.Value1)
+            if (parameterDefinition.Definition == ParameterLocation.Enumerated)
             {
                 // Only the text before the first '|' is kept, trimmed. Example: "A | B" gives "A".
                 context.text = context.text.Split('|')[0].Trim();
             }
 
-            if (parameterDefinition.Definition == ParameterLocation.Value2)
+            if (parameterDefinition.Definition == ParameterLocation.JsonList)
             {
                 // Only a JSON array is accepted here. An object, a scalar or invalid JSON is
                 // rejected.
@@ -519,12 +519,12 @@ namespace Draritix.Data.Providers.NmbrsRest
             // && binds tighter than ||. Nothing is stored when there is no key column, when the
             // key is the employee itself, or when the table has neither update (Grouping) nor
             // delete (Aggregation).
-            if (tableSpec.Filter == null || tableSpec.Filter == EmployeeIdParameterName || tableSpec.Grouping == null && tableSpec.Aggregation == null)
+            if (tableSpec.PrimaryKeyColumn == null || tableSpec.PrimaryKeyColumn == EmployeeIdParameterName || tableSpec.UpdateAction == null && tableSpec.DeleteAction == null)
             {
                 return;
             }
 
-            string identifier = JsonDateHelpers.GetPropertyText(record, tableSpec.Filter);
+            string identifier = JsonDateHelpers.GetPropertyText(record, tableSpec.PrimaryKeyColumn);
             string employee = JsonDateHelpers.GetPropertyText(record, EmployeeIdParameterName);
 
             if (identifier == null || employee == null)
@@ -617,7 +617,7 @@ namespace Draritix.Data.Providers.NmbrsRest
                 return base.InsertReturningMessage(owner, executionOptions, sqlExecutionStep, entityFields, allowRetryOnConnectionLoss, parameters, identifiedBy, attachTo);
             }
 
-            ActionSpec action = tableSpec.Projection ?? throw CreateValidationException(owner, executionOptions, "fenladex_nrs_insert_not_supported_par1", "Nmbrs does not allow to insert into {0}.", tableSpec.Action);
+            ActionSpec action = tableSpec.InsertAction ?? throw CreateValidationException(owner, executionOptions, "fenladex_nrs_insert_not_supported_par1", "Nmbrs does not allow to insert into {0}.", tableSpec.Action);
             OperationDefinition operation = GetWriteOperation(owner, executionOptions, action);
 
             // Inserts drop null and empty-string values before mapping, so those columns are
@@ -654,7 +654,7 @@ namespace Draritix.Data.Providers.NmbrsRest
                 return base.UpdateReturningMessage(owner, executionOptions, entityFields, queryObject, parameters, sqlExecutionStep, partition);
             }
 
-            ActionSpec action = tableSpec.Grouping ?? throw CreateValidationException(owner, executionOptions, "fenladex_nrs_update_not_supported_par1", "Nmbrs does not allow to update {0}.", tableSpec.Action);
+            ActionSpec action = tableSpec.UpdateAction ?? throw CreateValidationException(owner, executionOptions, "fenladex_nrs_update_not_supported_par1", "Nmbrs does not allow to update {0}.", tableSpec.Action);
 
             Dictionary<string, object> values = MapColumnValues(owner, executionOptions, tableSpec, action, parameters.Select(m => (m.Name, (object)m.Value)));
             // Key values are set after the column mapping, so the key from WHERE overrides a
@@ -673,7 +673,7 @@ namespace Draritix.Data.Providers.NmbrsRest
         /// </summary>
         private void SetKeyValues(GlobalState owner, ExecutionOptions executionOptions, EntityRequestSpec tableSpec, ActionSpec action, QueryObject queryObject, Dictionary<string, object> values)
         {
-            string writeKeyColumn = tableSpec.Filter ?? throw new DraritixSystemException(owner, executionOptions, "itgennrs039", "Missing primary key of Nmbrs table '" + tableSpec.Action + "'.");
+            string writeKeyColumn = tableSpec.PrimaryKeyColumn ?? throw new DraritixSystemException(owner, executionOptions, "itgennrs039", "Missing primary key of Nmbrs table '" + tableSpec.Action + "'.");
             string identifier = GetEqualityFilterValue(owner, executionOptions, queryObject, writeKeyColumn);
 
             if (string.IsNullOrEmpty(identifier))
@@ -727,7 +727,7 @@ namespace Draritix.Data.Providers.NmbrsRest
                 return base.DeleteReturningMessage(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, allowRetryOnConnectionLoss, partitionCode);
             }
 
-            ActionSpec action = tableSpec.Aggregation ?? throw CreateValidationException(owner, executionOptions, "fenladex_nrs_delete_not_supported_par1", "Nmbrs does not allow to delete from {0}.", tableSpec.Action);
+            ActionSpec action = tableSpec.DeleteAction ?? throw CreateValidationException(owner, executionOptions, "fenladex_nrs_delete_not_supported_par1", "Nmbrs does not allow to delete from {0}.", tableSpec.Action);
 
             // A delete sends only the key values.
             Dictionary<string, object> values = new Dictionary<string, object>(StringComparer.Ordinal);
@@ -748,7 +748,7 @@ namespace Draritix.Data.Providers.NmbrsRest
             // exactly one filter that is a non-empty equality on the key.
             if (objectDefinition.Tag is EntityRequestSpec tableSpec
                 &&
-                tableSpec.Filter != null
+                tableSpec.PrimaryKeyColumn != null
                 &&
                 partitions.Length > 0
                 &&
@@ -756,7 +756,7 @@ namespace Draritix.Data.Providers.NmbrsRest
                 &&
                 whereQueryObject.FilterCount == 1
                 &&
-                !string.IsNullOrEmpty(NmbrsRestProvider.GetEqualityFilterValue(owner, executionOptions, whereQueryObject, tableSpec.Filter)))
+                !string.IsNullOrEmpty(NmbrsRestProvider.GetEqualityFilterValue(owner, executionOptions, whereQueryObject, tableSpec.PrimaryKeyColumn)))
             {
                 // Identified rows are addressed directly.
                 pkQueryObjects = new Dictionary<string, List<QueryObject>>(1);

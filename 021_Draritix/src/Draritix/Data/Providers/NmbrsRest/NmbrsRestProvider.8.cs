@@ -37,7 +37,7 @@ public partial class NmbrsRestProvider : JsonProviderFromHttpWithOAuthBase, IFil
       // Only 'EmployeeVariableWageComponents' is rewritten as a batch; any other resource keeps the
       // standard 'INSERT INTO' behaviour.
       if (variableWageComponentsParameters?.Action != EmployeeVariableWageComponentsEntity ||
-          variableWageComponentsParameters.Projection == null ||
+          variableWageComponentsParameters.InsertAction == null ||
           objectDefinition == null)
       {
         return base.InsertBulk(
@@ -55,7 +55,7 @@ public partial class NmbrsRestProvider : JsonProviderFromHttpWithOAuthBase, IFil
 
       ValidateObjectUse(owner, executionOptions, sqlExecutionStep, objectDefinition, null);
 
-      OperationDefinition batchDefinition = GetWriteOperation(owner, executionOptions, variableWageComponentsParameters.Projection);
+      OperationDefinition batchDefinition = GetWriteOperation(owner, executionOptions, variableWageComponentsParameters.InsertAction);
 
       DatabaseColumn[] inputColumns = inputResultSet.Fields.ToArray();
 
@@ -91,7 +91,7 @@ public partial class NmbrsRestProvider : JsonProviderFromHttpWithOAuthBase, IFil
           owner,
           executionOptions,
           variableWageComponentsParameters,
-          variableWageComponentsParameters.Projection,
+          variableWageComponentsParameters.InsertAction,
           columnValues);
 
         // A company code that is still empty after the partition fallback is reported first.

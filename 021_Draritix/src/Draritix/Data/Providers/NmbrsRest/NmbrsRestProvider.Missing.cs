@@ -80,7 +80,7 @@ public partial class NmbrsRestProvider
 
         switch (table.Kind)
         {
-            case ApiScope.Value1:
+            case ApiScope.PerDebtor:
                 foreach (JsonObject debtor in Debtors)
                 {
                     yield return new Dictionary<string, string>(values, StringComparer.Ordinal) { ["debtorId"] = JsonDateHelpers.GetPropertyText(debtor, "debtorId") };
@@ -88,7 +88,7 @@ public partial class NmbrsRestProvider
 
                 break;
 
-            case ApiScope.Value4:
+            case ApiScope.PerEmployee:
                 string employeeId = GetEqualityFilterValue(owner, executionOptions, queryObject, EmployeeIdParameterName);
                 IEnumerable<string> employeeIds = employeeId != null
                     ? [employeeId]
@@ -102,7 +102,7 @@ public partial class NmbrsRestProvider
 
                 break;
 
-            case ApiScope.Value5:
+            case ApiScope.PerPayrollRun:
                 string year = GetEqualityFilterValue(owner, executionOptions, queryObject, "year");
 
                 foreach (JsonObject run in EnumeratePages(owner, executionOptions, sqlExecutionStep, $"/api/companies/{partitionCode}/runs", objectDefinition, null, partitionCode, null, year == null ? null : "year=" + Uri.EscapeDataString(year)))
