@@ -668,7 +668,7 @@ public partial class NmbrsRestProvider
     {
       JsonNode valueNode;
       ColumnKind columnKind = column.Owner;
-      // Value3 columns are always empty.
+      // WriteOnly columns are always empty.
       if (columnKind == ColumnKind.WriteOnly)
       {
         valueNode = null;
@@ -687,8 +687,8 @@ public partial class NmbrsRestProvider
         if (valueNode != null)
         {
           // The default arm deep-clones because a System.Text.Json node can belong to only one
-          // parent, and the answer still holds this one. Value1 objects and arrays become their
-          // JSON text, and Value2 becomes UTC ISO text.
+          // parent, and the answer still holds this one. Json objects and arrays become their
+          // JSON text, and Timestamp becomes UTC ISO text.
           valueNode = columnKind switch
           {
             ColumnKind.Json when valueNode is not JsonValue => JsonValue.Create(valueNode.ToJsonString()),

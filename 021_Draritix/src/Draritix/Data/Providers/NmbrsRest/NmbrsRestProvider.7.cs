@@ -121,7 +121,7 @@ namespace Draritix.Data.Providers.NmbrsRest
         private static bool IsEmployeeScopedRequest(EntityRequestSpec tableSpec, string query)
         {
             // && binds tighter than ||. The check is true when the query contains "employeeId=",
-            // or when the spec is Value3 and scoped. A null query is judged only by the spec.
+            // or when the spec is Parameterized and scoped. A null query is judged only by the spec.
             return query != null && query.Contains("employeeId=", StringComparison.Ordinal) || tableSpec.Kind == ApiScope.Parameterized && tableSpec.IsScoped;
         }
 
