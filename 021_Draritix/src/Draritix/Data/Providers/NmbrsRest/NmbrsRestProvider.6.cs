@@ -668,8 +668,8 @@ public partial class NmbrsRestProvider
     {
       JsonNode valueNode;
       ColumnKind columnKind = column.Owner;
-      // Value3 columns are always empty.
-      if (columnKind == ColumnKind.Value3)
+      // WriteOnly columns are always empty.
+      if (columnKind == ColumnKind.WriteOnly)
       {
         valueNode = null;
       }
@@ -687,13 +687,13 @@ public partial class NmbrsRestProvider
         if (valueNode != null)
         {
           // The default arm deep-clones because a System.Text.Json node can belong to only one
-          // parent, and the answer still holds this one. Value1 objects and arrays become their
-          // JSON text, and Value2 becomes UTC ISO text.
+          // parent, and the answer still holds this one. Json objects and arrays become their
+          // JSON text, and Timestamp becomes UTC ISO text.
           valueNode = columnKind switch
           {
-            ColumnKind.Value1 when valueNode is not JsonValue => JsonValue.Create(valueNode.ToJsonString()),
+            ColumnKind.Json when valueNode is not JsonValue => JsonValue.Create(valueNode.ToJsonString()),
 
-            ColumnKind.Value2 => JsonValue.Create(JsonDateHelpers.ToUtcIsoString(JsonDateHelpers.GetNodeText(valueNode))),
+            ColumnKind.Timestamp => JsonValue.Create(JsonDateHelpers.ToUtcIsoString(JsonDateHelpers.GetNodeText(valueNode))),
 
             _ => valueNode.DeepClone()
           };
