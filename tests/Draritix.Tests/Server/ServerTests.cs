@@ -472,6 +472,32 @@ public class ServerTests
     {
         Assert.AreEqual(18456, Assert.ThrowsExactly<SqlException>(() => Connect("wrong")).Number);
     }
+
+    /// <summary>
+    /// The database a log-on names is resolved by the local mode: the published database lands under its own name (its
+    /// spelling as published), a client naming none lands in the first published database, and behind the licence
+    /// checks (where the databases inside the published one are read) a name that is neither is refused.
+    /// </summary>
+    [TestMethod]
+    public void LogOnLandsInThePublishedDatabaseAndAnUnpublishedOneIsRefused()
+    {
+        using (SqlConnection connection = Connect(database: "DRARITIX_TEST"))
+        {
+            Assert.AreEqual("draritix_test", connection.Database);
+        }
+
+        using (SqlConnection connection = Connect(database: ""))
+        {
+            Assert.AreEqual("draritix_test", connection.Database);
+        }
+
+        BehindTheLicenceChecks(() =>
+        {
+            Assert.AreEqual(18456, Assert.ThrowsExactly<SqlException>(() => Connect(database: "unpublished")).Number);
+
+            return Task.CompletedTask;
+        }).GetAwaiter().GetResult();
+    }
 }
 
 /// <summary>

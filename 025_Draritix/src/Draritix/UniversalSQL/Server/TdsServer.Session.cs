@@ -242,10 +242,18 @@ public partial class TdsServer : IServerConnection
     var sqlExecutionStep = new SqlExecutionStep(owner, executionOptions, "TDS Log-on", login.UserName);
 
     bool accepted;
+    string? database = null;
 
     try
     {
       accepted = await ServerHelper.ValidateUser(owner, executionOptions, sqlExecutionStep, ServerHostName, login.ServerName, login.UserName, login.Password, login.Language).ConfigureAwait(false);
+
+      // The database the log-on lands in, as the server mode resolves the client's; none refuses the log-on.
+      if (accepted)
+      {
+        database = await ServerHelper.ResolveDatabaseNameForLogon(owner, executionOptions, sqlExecutionStep, ServerHostName, login.ServerName, login.Database).ConfigureAwait(false);
+        accepted = database != null;
+      }
     }
     finally
     {
@@ -263,8 +271,6 @@ public partial class TdsServer : IServerConnection
 
       return false;
     }
-
-    string database = string.IsNullOrEmpty(login.Database) ? "master" : login.Database;
 
     tdsServerContext = new TdsServerContext(ServerHostName, login.UserName, login.AppName, database);
 

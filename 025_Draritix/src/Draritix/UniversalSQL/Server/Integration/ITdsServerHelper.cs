@@ -29,6 +29,11 @@ public interface ITdsServerHelper
 
   Task<bool> ValidateUser(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string serverHostName, string? databaseServerName, string usernameProvided, string passwordProvided, string languageCode);
 
+  /// <summary>
+  /// The database a validated log-on lands in, resolved from the database the client names; null refuses the log-on.
+  /// </summary>
+  Task<string> ResolveDatabaseNameForLogon(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string serverHostName, string databaseServerName, string databaseName);
+
   Task SetUserPropertiesOnExecutionOptions(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep);
 
   Task<TdsDataContext> GetDataContext(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep);
