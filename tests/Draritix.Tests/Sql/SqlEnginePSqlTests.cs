@@ -82,6 +82,32 @@ public class SqlEnginePSqlTests
     }
 
     /// <summary>
+    /// A block creates a function and a procedure and calls both: the units are kept in the data dictionary as the block
+    /// compiles (its database opened behind the licence checks, see <see cref="StubLicence"/>), so the statements after them
+    /// call them; the procedure's output reaches the DBMS output of the session,
+    /// the function's value the block's. A call of the procedure with another number of arguments than it declares is
+    /// refused by the PSQL parser (itgenpse029).
+    /// </summary>
+    [TestMethod]
+    public void BlockCreatesAFunctionAndAProcedureAndCallsBoth()
+    {
+        using var licence = StubLicence.Install(owner, executionOptions);
+        var connectionManager = new ConnectionManager(owner, executionOptions);
+
+        object value = Run(connectionManager, "declare total int := 0; begin "
+            + "create function block_square(n int) return int as begin return n * n; end; "
+            + "create procedure block_report(n int, caption varchar2) as begin dbms_output.put_line(caption || ' ' || block_square(n)); end; "
+            + "block_report(7, 'square'); total := block_square(3) + block_square(4); return total; end;");
+
+        Assert.AreEqual(25L, Convert.ToInt64(value));
+        string output = string.Concat(connectionManager.DbmsOutput.GetChannels(owner, executionOptions).ToList().Select(channel => connectionManager.DbmsOutput.GetAndClean(owner, executionOptions, channel)));
+        StringAssert.Contains(output, "square 49");
+
+        var wrongCount = Assert.Throws<ValidationException>(() => Run(connectionManager, "begin block_report(7); end;"));
+        Assert.AreEqual("itgenpse029", wrongCount.MessageCode);
+    }
+
+    /// <summary>
     /// An assignment to a variable that no scope declares gives the message code of the PSQL parser.
     /// </summary>
     [TestMethod]

@@ -1347,10 +1347,10 @@ internal class InMemoryDataDictionaryProvider : GenericConnectionDataProvider, I
   // As the database behind the data dictionary, the specifications are kept in the dictionaries above.
 
   bool IBackingDatabase.PersistFunction(GlobalState owner, ExecutionOptions executionOptions, PSqlFunctionSpec functionSpec)
-    => ((IDataDictionarySpecificationLanguage)this).ReplaceSpecificationFunction(owner, executionOptions, functionSpec);
+    => ((IDataDictionarySpecificationLanguage)this).AddSpecificationFunction(owner, executionOptions, functionSpec);
 
   bool IBackingDatabase.PersistProcedure(GlobalState owner, ExecutionOptions executionOptions, PSqlProcedureSpec procedureSpec)
-    => ((IDataDictionarySpecificationLanguage)this).ReplaceSpecificationProcedure(owner, executionOptions, procedureSpec);
+    => ((IDataDictionarySpecificationLanguage)this).AddSpecificationProcedure(owner, executionOptions, procedureSpec);
 
   bool IBackingDatabase.PersistSqlView(GlobalState owner, ExecutionOptions executionOptions, SqlViewSpec sqlViewSpec)
     => ((IDataDictionarySpecificationLanguage)this).ReplaceSpecificationSqlView(owner, executionOptions, sqlViewSpec);

@@ -61,3 +61,16 @@ internal abstract class PSqlParseTree : IPSqlExecutionHost
     /// <inheritdoc />
     public abstract QueryPlanState QueryPlanState { get; }
 }
+
+/// <summary>
+/// The PSQL parse tree of a unit created in a block (a function or procedure): the unit's variables are numbered from 0,
+/// as the row of variables of its call holds them.
+/// </summary>
+internal sealed class PSqlUnitParseTree(IProviderManager manager, ParameterList parameters, QueryPlanState queryPlanState) : PSqlParseTree
+{
+    public override IProviderManager Manager { get; } = manager;
+
+    public override ParameterList Parameters { get; } = parameters;
+
+    public override QueryPlanState QueryPlanState { get; } = queryPlanState;
+}

@@ -1019,6 +1019,18 @@ internal static partial class PSqlParser
                             typeof(IEnumerable<ISparseArray>)));
             }
         }
+        else if (statement.pSqlCreateFunction() != null || statement.pSqlCreateProcedure() != null)
+        {
+            result =
+                ParseCreateUnit(
+                    owner,
+                    executionOptions,
+                    sqlExecutionStep,
+                    statement.pSqlCreateFunction(),
+                    statement.pSqlCreateProcedure(),
+                    leftScope,
+                    queryPlanState);
+        }
         else
         {
             // Unknown state.

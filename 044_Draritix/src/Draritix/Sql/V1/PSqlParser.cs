@@ -163,6 +163,52 @@ namespace Draritix.Sql.V1
         }
 
         /// <summary>
+        /// CREATE FUNCTION and CREATE PROCEDURE in a block: the unit is compiled on a parse tree of its own and kept in the
+        /// data dictionary when the block compiles, so that the statements after it call it; the statement itself does
+        /// nothing when the block runs.
+        /// </summary>
+        internal static Expression ParseCreateUnit(
+            GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep,
+            DraritixSQL.PSqlCreateFunctionContext createFunction, DraritixSQL.PSqlCreateProcedureContext createProcedure,
+            PSqlScope scope, QueryPlanState queryPlanState)
+        {
+            CreateOrReplaceAction action = TransformToExpression.GetCreateOrReplaceAction(
+                owner, executionOptions, sqlExecutionStep, createFunction?.createOrReplace() ?? createProcedure.createOrReplace(), null);
+            DataDictionaryProvider dataDictionaryProvider = scope.Manager.GetActiveDataProviderByType<DataDictionaryProvider>(owner, executionOptions, sqlExecutionStep)
+                ?? throw new DraritixSystemException(owner, executionOptions, "itgenpse054", "No data dictionary provider found.");
+            var unitParseTree = new PSqlUnitParseTree(scope.Manager, scope.Parameters, queryPlanState);
+            PSqlFunctionSpec functionSpec = null;
+            PSqlProcedureSpec procedureSpec = null;
+
+            using (PSqlScope unitScope = new PSqlScope(owner, executionOptions, sqlExecutionStep, unitParseTree, null, null, null,
+                       DataUtility.GetSqlContext(owner, executionOptions, nameof(ParseCreateUnit), null)))
+            {
+                if (createFunction != null)
+                {
+                    ParseFunctionSpec(owner, executionOptions, sqlExecutionStep, scope.Manager, createFunction.pSqlFunctionSpec(), unitScope, action, ref functionSpec, queryPlanState);
+                }
+                else
+                {
+                    ParseProcedureSpec(owner, executionOptions, sqlExecutionStep, scope.Manager, createProcedure.pSqlProcedureSpec(), unitScope, ref procedureSpec, action, queryPlanState);
+                }
+            }
+
+            // The row of variables of a call holds every slot the unit handed out.
+            if (functionSpec != null)
+            {
+                functionSpec.VariableIndex = unitParseTree.VariableIndex;
+                dataDictionaryProvider.PersistFunction(owner, executionOptions, sqlExecutionStep, functionSpec);
+            }
+            else
+            {
+                procedureSpec.VariableIndex = unitParseTree.VariableIndex;
+                dataDictionaryProvider.PersistProcedure(owner, executionOptions, sqlExecutionStep, procedureSpec);
+            }
+
+            return Expression.Empty();
+        }
+
+        /// <summary>
         /// Reparses a procedure or function unit on a parallel edition of the owning scope.
         /// </summary>
         private static int CompileDebugVariant(
