@@ -120,6 +120,70 @@ public class DataHubTests
     }
 
     /// <summary>
+    /// The Hub's log-on handler, which its run subscribes (ConfigureDelayedLogOnEvent) before it connects, runs when the
+    /// connection manager opens the database with the credentials of the command line (/u and /p): behind the licence
+    /// checks of the open (see <see cref="Sql.StubLicence"/>) the handler takes its steps in order (log on, compatibility,
+    /// licence) and ends at the refusal of the Hub's licence check (USE PRODUCER DATA HUB, which no provider grants:
+    /// itgenapb001), before the user is set.
+    /// </summary>
+    [TestMethod]
+    public void LogOnHandlerRunsWithTheCredentialsAndEndsAtTheLicenceRefusal()
+    {
+        string folder = Directory.CreateTempSubdirectory("draritix-hub").FullName;
+        Environment.SetEnvironmentVariable(EnvironmentVariableNames.ENVIRONMENT_VARIABLE_DATABASES_FOLDER, folder);
+        File.WriteAllText(Path.Combine(folder, "settings.json"), """
+            {"version": "5", "default": "Local\\draritix_test", "groups": [{"name": "Local", "databases": [{"name": "draritix_test", "dataContainers": [
+             {"alias": "pg", "provider": "PostgreSql", "connectionString": "Host=127.0.0.1;Port=5432;Database=draritix_test;Username=draritix;Password=draritix;SSL Mode=Disable"}]}]}]}
+            """);
+
+        ConnectionManager connectionManager = Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions);
+        FieldInfo delayedLogOn = typeof(ConnectionManager).GetField(nameof(ConnectionManager.DelayedLogOn), BindingFlags.NonPublic | BindingFlags.Instance);
+        object handlersFound = delayedLogOn.GetValue(connectionManager);
+        var events = new List<StatusChangeEventArgs>();
+        StatusChangeEventHandler listener = (_, e) => { events.Add(e); return true; };
+        TextWriter output = Console.Out, error = Console.Error;
+        using var printed = new StringWriter();
+        IUserInteraction userInteraction = GenericUIHelper.UserInteraction;
+        Console.SetOut(printed);
+        Console.SetError(printed);
+        connectionManager.StatusChange += listener;
+
+        try
+        {
+            using (Sql.StubLicence.Install(owner, executionOptions))
+            {
+                Type queryEngineType = hub.GetType("Draritix.Producer.Data.Hub.QueryEngine");
+                object engine = Activator.CreateInstance(queryEngineType, true);
+                GenericUIHelper.UserInteraction = new ConsoleUserInteraction(owner, executionOptions);
+                var utility = Draritix.Producer.Data.Hub.Utility.GetCurrent(owner, executionOptions);
+                object[] parsed = [owner, executionOptions, new[] { @"/d:Local\draritix_test", "/u:ann", "/p:secret" }, new ScriptingLanguageNextStepSpecification(ScriptingLanguageNextStep.Exit, 6, null, ScriptingLanguageStatementType.Exit), false, utility, null, null, null, false, true, new CredentialsContainer(), new List<string>()];
+                queryEngineType.GetMethod("ParseArguments", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(engine, parsed);
+
+                // The run's steps before its connection check: the handlers subscribed, the settings read; then the open.
+                queryEngineType.GetMethod("ConfigureDelayedLogOnEvent", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(engine, [owner, executionOptions]);
+                connectionManager.ReadSettingsFromFiles(owner, executionOptions, SerializableDefinedDatabases.SearchSettingsFiles(owner, executionOptions), false, true, true, true);
+                utility.OpenDatabase(owner, executionOptions, (string)parsed[6], (CredentialsContainer)parsed[11], true, out _);
+            }
+        }
+        finally
+        {
+            connectionManager.StatusChange -= listener;
+            delayedLogOn.SetValue(connectionManager, handlersFound);
+            Console.SetOut(output);
+            Console.SetError(error);
+            GenericUIHelper.UserInteraction = userInteraction;
+            connectionManager.Close(owner, executionOptions);
+        }
+
+        // The handler's steps up to the licence check; the refusal's warning (itgenuty649) reads its text from 059's hidden
+        // strings, which are not decoded, so the handler ends there and reports that error; the user is not set.
+        string[] codes = events.Select(e => e.MessageCode).ToArray();
+        CollectionAssert.AreEqual(new[] { "itgendhb205", "itgendhb206", "itgendhb207" }, codes.Where(c => c.StartsWith("itgendhb")).ToArray(), string.Join(", ", codes));
+        Assert.IsTrue(Array.IndexOf(codes, "itgendhb207") < Array.IndexOf(codes, "itgencmr037"), string.Join(", ", codes));
+        StringAssert.Contains(printed.ToString(), "The embedded resource with the hidden strings", printed.ToString());
+    }
+
+    /// <summary>
     /// /? prints the usage and ends with 0 before any licence or settings work. (Every other start meets the licence
     /// check first, in the utility's start-up, before its arguments are read.)
     /// </summary>

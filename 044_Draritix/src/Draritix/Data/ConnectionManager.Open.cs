@@ -319,6 +319,14 @@ public partial class ConnectionManager
                 activeDatabase = database;
                 databaseFullName = database.FullName;
                 state = ConnectionStates.Open;
+
+                // The log-on of the application waits for the connection opened with the credentials, which it is
+                // handed; a handler that fails it fails the open.
+                if (credentialsContainer != null)
+                {
+                    RaiseDelayedLogOn(owner, executionOptions, credentialsContainer);
+                }
+
                 isLoggedOn = true;
                 LastAuthenticatedTimeUtc = DateTime.UtcNow;
             }

@@ -653,6 +653,12 @@ internal partial class QueryEngine
         object expandToken   = delayedLogOnEventArgs.CredentialsContainer?.FirstOrDefault().Value?.OAuthToken;
         var metadataLocation = delayedLogOnEventArgs.CredentialsContainer?.FirstOrDefault().Value?.DataContainerId;
 
+        // A log-on without a token (a user and password, or none) holds no sign-on for this handler to refresh.
+        if (expandToken == null)
+        {
+          return;
+        }
+
         Stopwatch sw = new ();
 
         sw.Start();
@@ -751,6 +757,12 @@ internal partial class QueryEngine
         // Flags the owner so the refreshed sign-on details are written to user settings.
         ownerForLogIn.UpdateUserSettings = true;
       };
+
+    // Then the log-on steps with the credentials of the connection: restricted log-on, compatibility, licence and user.
+    var delayedLogContext = new DelayedLogContext { owner = owner, executionOptions = executionOptions };
+
+    DataContext.Current.GetConnectionManager(owner, executionOptions).DelayedLogOn +=
+      (sender, delayedLogOnEventArgs) => delayedLogContext.HandleDelayedLogOn(sender, delayedLogOnEventArgs);
   }
 
   /// <summary>
