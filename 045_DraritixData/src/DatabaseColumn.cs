@@ -151,13 +151,14 @@ public class DatabaseColumn
         bool? canScanServerSide = null,
         bool? canSortServerSide = null,
         object tag = null,
-        bool isInput = false)
+        bool isInput = false,
+        int? length = null)
     {
         Position = position;
         SetName(owner, executionOptions, name, null);
         DotnetDataType = dotnetDataType;
         SetDatabaseDataType(owner, executionOptions, databaseDataType);
-        MaximumLengthCharacters = maximumLengthCharacters;
+        MaximumLengthCharacters = maximumLengthCharacters ?? length; // length: the maximum length as the EDIFACT provider's columns name it
         FetchByDefault = fetchByDefault;
         SetDocumentation(owner, executionOptions, documentation);
         SetExample(owner, executionOptions, example);

@@ -14,5 +14,18 @@ namespace DRABEDEX
         }
 
         public int Value { get; }
+
+        /// <summary>
+        /// The flag as Teamleader's error models name it (HVX.E.NoHiddenColumns).
+        /// </summary>
+        public enum E
+        {
+            NoHiddenColumns
+        }
+
+        public HVX(E value)
+            : this((int)value)
+        {
+        }
     }
 }

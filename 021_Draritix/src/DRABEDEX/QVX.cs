@@ -14,5 +14,18 @@ namespace DRABEDEX
         }
 
         public int Value { get; }
+
+        /// <summary>
+        /// The flag as Teamleader's error models name it (QVX.E.NoQueryableObject).
+        /// </summary>
+        public enum E
+        {
+            NoQueryableObject
+        }
+
+        public QVX(E value)
+            : this((int)value)
+        {
+        }
     }
 }

@@ -25,7 +25,7 @@ namespace Discretion
         {
             // CanWrite is false, so the serializer never calls this; only a direct call reaches
             // it.
-            throw new DraritixSystemException( _owner, executionOptions: _executionOptions, code: "itgenkor012", message: "WriteJson not available." );
+            throw new DraritixSystemException( _owner, executionOptions: _executionOptions, validationCode: "itgenkor012", errorMessage: "WriteJson not available." );
         }
 
         public override Object ReadJson( JsonReader reader, Type objectType, Object existingValue, JsonSerializer serializer )
@@ -49,7 +49,7 @@ namespace Discretion
 
                     if ( entry == null )
                     {
-                        throw new DraritixSqlException( _owner, executionOptions: _executionOptions, code: "itgenkor003", message: Helpers.Translations.GetTranslationOfKey( _owner, _executionOptions, "fenladex_kor003_msg" ) );
+                        throw new DraritixSqlException( _owner, executionOptions: _executionOptions, validationCode: "itgenkor003", errorMessage: Helpers.Translations.GetTranslationOfKey( _owner, _executionOptions, "fenladex_kor003_msg" ) );
                     }
 
                     support.Add( entry );
@@ -65,7 +65,7 @@ namespace Discretion
 
                 if ( entry == null )
                 {
-                    throw new DraritixSqlException( _owner, executionOptions: _executionOptions, code: "itgenkor004", message: Helpers.Translations.GetTranslationOfKey( _owner, _executionOptions, "fenladex_kor004_msg" ) );
+                    throw new DraritixSqlException( _owner, executionOptions: _executionOptions, validationCode: "itgenkor004", errorMessage: Helpers.Translations.GetTranslationOfKey( _owner, _executionOptions, "fenladex_kor004_msg" ) );
                 }
 
                 support.Add( entry );
@@ -73,7 +73,7 @@ namespace Discretion
             else
             {
                 // Strings, numbers and other tokens are rejected.
-                throw new DraritixSqlException( _owner, executionOptions: _executionOptions, code: "itgenkor005", message: Helpers.Translations.GetTranslationOfKey( _owner, _executionOptions, "fenladex_kor005_msg" ) );
+                throw new DraritixSqlException( _owner, executionOptions: _executionOptions, validationCode: "itgenkor005", errorMessage: Helpers.Translations.GetTranslationOfKey( _owner, _executionOptions, "fenladex_kor005_msg" ) );
             }
 
             return support;

@@ -102,6 +102,9 @@ public static class Providers
         ["ActiveCampaign"] = typeof(Draritix.Data.Providers.ActiveCampaign.ActiveCampaignProvider),
         ["DraritixStatuspage"] = typeof(DraritixStatuspageProvider),
         ["Smartsheet"] = typeof(SmartsheetProvider),
+        // issue 46 (i46b): OpenExchangeRates and Edifact (no file registers the tables of either)
+        ["OpenExchangeRates"] = typeof(Draritix.Data.Providers.OpenExchangeRates.OpenExchangeRatesProvider),
+        ["Edifact"] = typeof(Draritix.Data.Providers.Edifact.EdifactProvider),
     };
 
     /// <summary>

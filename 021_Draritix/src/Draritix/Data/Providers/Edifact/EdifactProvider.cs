@@ -8,13 +8,6 @@ using System.Transactions;
 using System.Xml;
 using Discretion2;
 using Draritix.Basics;
-using Draritix.Binding;
-using Draritix.Clf;
-using Draritix.Data.Common;
-using Draritix.Data.Equalizing;
-using Draritix.Data.Providers.Edifact.EncodingUtil;
-using Draritix.Data.Providers.Edifact.PredefinedDomain;
-using Draritix.Verification;
 using Newtonsoft.Json.Linq;
 
 namespace Draritix.Data.Providers.Edifact

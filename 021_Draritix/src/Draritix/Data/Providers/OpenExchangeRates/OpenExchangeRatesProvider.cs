@@ -168,8 +168,8 @@ public partial class OpenExchangeRatesProvider
           $@"Requested number of rows {queryObject.EffectiveMaximumNumberOfRows:N0} has been fetched: {totalRowCount:N0} rows.",
           "itgenoer003",
           LoggingLevel.Debug,
-          osNumberOfRowsFetched: totalRowCount,
-          objectname: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)
+          quantity: totalRowCount,
+          objectName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)
         );
 
         fullServiceUrl = null;

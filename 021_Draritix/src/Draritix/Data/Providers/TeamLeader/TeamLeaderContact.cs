@@ -1,11 +1,5 @@
 using System;
 using Draritix.Data;
-using Draritix.Data.Format;
-using Draritix.Data.Stateful;
-using Draritix.Data.Subqueries;
-using Draritix.Data.Trace;
-using Draritix.Data.Types;
-using Draritix.SqlParser;
 
 using Draritix.Basics;
 

@@ -1,6 +1,5 @@
 using System;
 using Draritix.Basics;
-using Draritix.Data.Providers.Database;
 
 namespace Draritix.Data.Providers.Ubl;
 

@@ -133,7 +133,7 @@ namespace Draritix.Data.Providers.XmlAuditFile
         /// <summary>
         /// Default maximum length of extended strings.
         /// </summary>
-        protected override int? DefaultExtendedStringMaximumLength
+        protected override int? ExtendedStringMaximumLength
         {
             // Descriptions are limited to 240 characters unless overridden.
             get { return this.extendedStringMaximumLength; }

@@ -1,11 +1,4 @@
-using Draritix.Data.Interfaces;
-using Draritix.Data.Providers.Bouw7.Core;
-using Draritix.Exceptions;
 using Draritix.Data;
-using Draritix.Data.Provider;
-using Draritix.Data.Provider.ADO;
-using Draritix.Query;
-using Draritix.UserInterface;
 
 using System;
 

@@ -4,7 +4,6 @@ using System.Net.NetworkInformation;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
-using Draritix.Data.DataProvider.OpenApi;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

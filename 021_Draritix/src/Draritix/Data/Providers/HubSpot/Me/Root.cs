@@ -1,4 +1,3 @@
-using Draritix.Data.DataProvider.OpenApi;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using System;

@@ -4,11 +4,6 @@ namespace Draritix.Data.Providers.Teamleader.Errors
   using System;
   using System.Diagnostics;
   using NSwag;
-  using Draritix.Data.Setup;
-  using Draritix.Data.Company;
-  using Draritix.Data.DataDictionary;
-  using Draritix.Data.Erp;
-  using Draritix.Data.Erp.Direct;
   using System.Runtime;
 
   /// <summary>
