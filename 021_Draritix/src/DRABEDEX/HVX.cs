@@ -8,7 +8,7 @@ namespace DRABEDEX
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     internal sealed class HVX : Attribute
     {
-        public HVX(int value)
+        public HVX(int value = 0)
         {
             Value = value;
         }

@@ -8,7 +8,7 @@ namespace DRABEDEX
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     internal sealed class QVX : Attribute
     {
-        public QVX(int value)
+        public QVX(int value = 0)
         {
             Value = value;
         }

@@ -102,6 +102,11 @@ public static class Providers
         ["ActiveCampaign"] = typeof(Draritix.Data.Providers.ActiveCampaign.ActiveCampaignProvider),
         ["DraritixStatuspage"] = typeof(DraritixStatuspageProvider),
         ["Smartsheet"] = typeof(SmartsheetProvider),
+        // issue 44 (i44c): Rdw, CbsNl, BridgeOnline, Chargebee, Brevo (as Sendinblue), Crisp, Knack, Atlassian
+        ["RdwNl"] = typeof(Draritix.Data.Providers.Rdw.RdwNlProvider),
+        ["CbsNl"] = typeof(Draritix.Data.Providers.CbsNl.CbsNlProvider),
+        ["DraritixBridgeOnline"] = typeof(Draritix.Data.Providers.BridgeOnline.BridgeOnlineProvider),
+        ["Chargebee"] = typeof(Draritix.Data.Providers.Chargebee.ChargebeeProvider),
     };
 
     /// <summary>

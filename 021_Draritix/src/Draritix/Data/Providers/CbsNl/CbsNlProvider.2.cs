@@ -178,11 +178,11 @@ public partial class CbsNlProvider: ODataV2ProviderBase
         ParameterList? parameters,
         bool? waitForReady = null)
     {
-        executionOptions ??= ExecutionOptions.Default;
+        executionOptions ??= ExecutionOptions.Current;
 
         await WaitForMetadataReadyAsync(owner, executionOptions, waitForReady);
         
-        var dataContainerMetadata = new DataContainerMetadata();
+        var dataContainerMetadata = new DataContainerMetadata(owner, executionOptions, this);
 
         // Some tables are unused, some are used as a "break" in browsing.
 
@@ -209,11 +209,7 @@ public partial class CbsNlProvider: ODataV2ProviderBase
         try
         {
             var queryObject =
-                new QueryObject
-            {
-                SqlExecutionStep = sqlExecutionStep,
-                SupportedQueryOptimizations = SupportedQueryOptimizations
-            };
+                new QueryObject();
 
             var odata = GetOdataUrlForCatalog(CatalogType.BROWSE).TrimToNull();
             var table = GetTableNameForCatalog(CatalogType.BROWSE).TrimToNull();
@@ -245,13 +241,13 @@ public partial class CbsNlProvider: ODataV2ProviderBase
                         GetMetadataCacheSettings(owner, executionOptions).CloneAndMerge(
                             owner,
                             executionOptions,
-                            CacheType.None,
+                            CacheType.Temporary,
                             IsPublicDataSource),
-                        forceUpdate: true,
-                        permitFailure: false,
+                        allowRetryOnConnectionLoss: true,
+                        preventRetryOnAuthenticationFailure: false,
                         parameters: parameters,
                         out var _,
-                        columnSpecification: "Tables")?.value?.
+                        callSafeNameOverrule: "Tables")?.value?.
                             Where(x => x.OutputStatus == null || !obsoletedOutputStatus.Contains(x.OutputStatus)).
                             Take(m.Item3).
                             Select(table => (m.Item2!, table)) ?? []));
@@ -290,7 +286,7 @@ public partial class CbsNlProvider: ODataV2ProviderBase
                                 executionOptions,
                                 "itgencmt006",
 				                $"Can not retrieve metadata for CBS data set '{dataSet.Item2.Identifier}' (status '{dataSet.Item2.OutputStatus}').",
-                                exception: exception);
+                                innerException: exception);
                     };
                 });
         }

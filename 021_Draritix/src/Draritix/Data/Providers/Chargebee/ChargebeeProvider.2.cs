@@ -9,10 +9,7 @@ using System.Text;
 using Newtonsoft.Json;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces.OLEDB;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.Shared.Attributes;
-using Draritix.Data.Templates;
 using Microsoft.Data.SqlTypes;
 using Microsoft.Net.Http.Headers;
 
@@ -159,7 +156,7 @@ public partial class ChargebeeProvider
       false;
 
    public override IReadOnlyDictionary<string, DiscretionType> AssessedDiscretionTypes =>
-      global::BusinessData.DiscretionAssessments.Chargebee;
+      null;
 
    public override bool IsCommunityEdition =>
       false;
@@ -202,16 +199,16 @@ public partial class ChargebeeProvider
 
       // The site attribute has no default value (its default getter returns null). It is optional
       // here but enforced in CheckUrls.
-      result.Add(owner, executionOptions, new ProviderAttribute<string>(owner, executionOptions, sqlExecutionStep, typeof(ChargebeeProvider), "server", "{res:fenladex_chargebee_site_name}", "{res:fenladex_pae_cbe_server_desc}", null, (ba, bb, _sqlExecutionStep) => { return null; }, (ba, bb,_sqlExecutionStep) => { return SiteName; }, (ba, bb,_sqlExecutionStep, bc) => SiteName = bc, mandatory: false, editable: true, readable: true, advanced: true, ProviderAttributeValueDisplaySecurityLevel.PlatformOrInfluencerOrAdministratorOrUser, defaultValueTranslationKeyParts: null, numberOfLogPageOpenCloseAbsoluteAllowed: 10, category: null, visible: true, false, false, false, false, default(ProviderAttributeValueKind), null, true));
+      result.Add(owner, executionOptions, new ProviderAttribute<string>(owner, executionOptions, sqlExecutionStep, typeof(ChargebeeProvider), "server", "{res:fenladex_chargebee_site_name}", "{res:fenladex_pae_cbe_server_desc}", null, (ba, bb, _sqlExecutionStep) => { return null; }, (ba, bb,_sqlExecutionStep) => { return SiteName; }, (ba, bb,_sqlExecutionStep, bc) => SiteName = bc, false, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Show, null, 10, null, true, false, false, false, false, default(ProviderAttributeValueKind), null, true));
       // Page size is mandatory and defaults to 100 rows.
-      result.Add(owner, executionOptions, new ProviderAttribute<int>(owner, executionOptions, sqlExecutionStep, typeof(ChargebeeProvider), "page-size-rows", nameTranslationKeyParts: null, "{res:fenladex_pae_page_size_rows}", null, (ba, bb,_sqlExecutionStep) => { return 100; }, (ba, bb,_sqlExecutionStep) => { return NumberOfRowsPerPage; }, (ba, bb,_sqlExecutionStep, bc) => NumberOfRowsPerPage = bc, mandatory: true, editable: true, readable: true, advanced: false, ProviderAttributeValueDisplaySecurityLevel.PlatformOrInfluencerOrAdministratorOrUser, defaultValueTranslationKeyParts: null, numberOfLogPageOpenCloseAbsoluteAllowed: 100, category: ProviderAttributeCategories.Advanced, visible: true));
+      result.Add(owner, executionOptions, new ProviderAttribute<int>(owner, executionOptions, sqlExecutionStep, typeof(ChargebeeProvider), "page-size-rows", null, "{res:fenladex_pae_page_size_rows}", null, (ba, bb,_sqlExecutionStep) => { return 100; }, (ba, bb,_sqlExecutionStep) => { return NumberOfRowsPerPage; }, (ba, bb,_sqlExecutionStep, bc) => NumberOfRowsPerPage = bc, true, true, true, false, ProviderAttributeValueDisplaySecurityLevel.Show, null, 100, ProviderAttributeCategories.Advanced, true));
 
       return result;
    }
 
    #endregion DataAccessProviderWithModifiableAttributes
    
-   protected override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep)
+   public override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep)
    {
       DraritixTrace.WriteLine(owner, executionOptions, $"Configure URLs of Chargebee provider.", "itgencbr030", LoggingLevel.Debug);
 
@@ -415,7 +412,7 @@ public partial class ChargebeeProvider
 
       DraritixTrace.WriteLine(owner, executionOptions, $"Retrieve post login info on Chargebee provider.", DraritixProviderShared.MessageCodeTraceToVerifyTheObjectsInTheCurrentSchemaMatchTheRequiredObjects, LoggingLevel.Debug);
 
-      var login = UserLogonCode;
+      var login = GetUserLogOnCode(owner, executionOptions);
       var mail = UserEmailAddress;
       var name = UserFullName;
 
@@ -457,7 +454,7 @@ public partial class ChargebeeProvider
          kindRequest = Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_chargebee_incorrect_credentials_hint");
       }
 
-      var result = new ValidationException(owner, executionOptions, messageCode, errorMessage, kindRequest, userUpdateable: false, requestUri: url, partitionCode: partitionCode, nsName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), innerException: e);
+      var result = new ValidationException(owner, executionOptions, messageCode, errorMessage, kindRequest, url: url, partitionCode: partitionCode, tableName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), innerException: e);
 
       return result;
    }
@@ -493,7 +490,7 @@ public partial class ChargebeeProvider
    public override bool IsDataModelStatic =>
       true;
 
-   public override (ActionResultStatus actionResultStatus, PartitionInfo? partitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
+   public override (ActionResultStatus, PartitionInfo?) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
    {
       ActionResultStatus actionResultStatus;
       PartitionInfo? partitionInfo;
@@ -505,7 +502,7 @@ public partial class ChargebeeProvider
          // Chargebee only has one domain to access.
          partitionInfo = new PartitionInfo(owner, executionOptions, Manager, this, null, null);
 
-         actionResultStatus = ActionResultStatus.Succeeded;
+         actionResultStatus = ActionResultStatus.Successful;
       }
       else
       {
@@ -513,7 +510,7 @@ public partial class ChargebeeProvider
 
          partitionInfo = null;
 
-         actionResultStatus = ActionResultStatus.ProviderNotOpened;
+         actionResultStatus = ActionResultStatus.Disconnected;
       }
 
       return (actionResultStatus, partitionInfo);

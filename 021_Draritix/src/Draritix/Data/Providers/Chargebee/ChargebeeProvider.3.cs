@@ -14,7 +14,7 @@ namespace Draritix.Data.Providers.Chargebee
         /// <summary>
         /// Reads data from the Chargebee API
         /// </summary>
-        protected override (bool HasResultNextPage, string NextPageTokenRetrieval) ReadDataFromJsonToken(
+        protected override (bool, string) ReadDataFromJsonToken(
             GlobalState owner,
             ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep,
@@ -66,7 +66,7 @@ namespace Draritix.Data.Providers.Chargebee
                                 {
                                     // An object without "id" still produces rows, with a null
                                     // customer_id.
-                                    var customerId = customerObject["id"]?.Value<string>();
+                                    var customerId = customerObject["id"]?.ToObject<string>();
 
                                     // Extract custom fields (cf_* properties)
                                     var customFields = customerObject.Properties
@@ -85,7 +85,7 @@ namespace Draritix.Data.Providers.Chargebee
                                         result["key"] = customField.Key.Substring(3); // Remove "cf_" prefix
                                         // The value is read as a string. A null property value
                                         // gives a null value column.
-                                        result["value"] = customField.Value?.Value<string>();
+                                        result["value"] = customField.Value?.ToObject<string>();
 
                                         // Pseudo columns are taken from the whole source object,
                                         // not from the single custom field. Every row from one
@@ -115,7 +115,7 @@ namespace Draritix.Data.Providers.Chargebee
                                 {
                                     // A subscription without "id" still produces rows, with a null
                                     // subscription_id.
-                                    var subscriptionId = subscriptionObject["id"]?.Value<string>();
+                                    var subscriptionId = subscriptionObject["id"]?.ToObject<string>();
 
                                     // Extract custom fields (cf_* properties)
                                     var customFields = subscriptionObject.Properties
@@ -129,7 +129,7 @@ namespace Draritix.Data.Providers.Chargebee
                                         // Subscription keys keep the prefix, so "cf_region" is
                                         // stored as "cf_region".
                                         result["key"] = customField.Key;
-                                        result["value"] = customField.Value?.Value<string>();
+                                        result["value"] = customField.Value?.ToObject<string>();
 
                                         FillInPseudoColumnsDuringProcess(
                                             owner, executionOptions, sqlExecutionStep, oDataObjectDefinition, subscriptionObject,
@@ -153,7 +153,7 @@ namespace Draritix.Data.Providers.Chargebee
                                 {
                                     // A plan without "id" still produces rows, with a null
                                     // plan_id.
-                                    var planId = planObject["id"]?.Value<string>();
+                                    var planId = planObject["id"]?.ToObject<string>();
 
                                     // Extract custom fields (cf_* properties)
                                     var customFields = planObject.Properties
@@ -166,7 +166,7 @@ namespace Draritix.Data.Providers.Chargebee
                                         result["plan_id"] = planId;
                                         // Plan keys keep the cf_ prefix as well.
                                         result["key"] = customField.Key;
-                                        result["value"] = customField.Value?.Value<string>();
+                                        result["value"] = customField.Value?.ToObject<string>();
 
                                         FillInPseudoColumnsDuringProcess(
                                             owner, executionOptions, sqlExecutionStep, oDataObjectDefinition, planObject,
@@ -190,7 +190,7 @@ namespace Draritix.Data.Providers.Chargebee
                                 {
                                     // An add-on without "id" still produces rows, with a null
                                     // addon_id.
-                                    var addonId = addonObject["id"]?.Value<string>();
+                                    var addonId = addonObject["id"]?.ToObject<string>();
 
                                     // Extract custom fields (cf_* properties)
                                     var customFields = addonObject.Properties
@@ -203,7 +203,7 @@ namespace Draritix.Data.Providers.Chargebee
                                         result["addon_id"] = addonId;
                                         // Add-on keys keep the cf_ prefix as well.
                                         result["key"] = customField.Key;
-                                        result["value"] = customField.Value?.Value<string>();
+                                        result["value"] = customField.Value?.ToObject<string>();
 
                                         FillInPseudoColumnsDuringProcess(
                                             owner, executionOptions, sqlExecutionStep, oDataObjectDefinition, addonObject,
@@ -255,9 +255,9 @@ namespace Draritix.Data.Providers.Chargebee
                                     // Pseudo columns are filled from the row's original JSON data,
                                     // not from the page token.
                                     FillInPseudoColumnsDuringProcess(
-                                        owner, executionOptions, sqlExecutionStep, objectDefinition, resultRow.OriginalData, resultRow.SelectRow, fields,
+                                        owner, executionOptions, sqlExecutionStep, objectDefinition, resultRow.Item2, resultRow.Item1, fields,
                                         additionalResultInformation, selectFields, fullQualifiedNameOverrule);
-                                    rows.Add(resultRow.SelectRow);
+                                    rows.Add(resultRow.Item1);
 
                                     IncreaseLogicalSessionIORows(owner, executionOptions, sqlExecutionStep, executionStatistics, 1);
                                     rowsRetrieved += 1L;
@@ -300,9 +300,9 @@ namespace Draritix.Data.Providers.Chargebee
                         allFieldTypes, token, partitionCode, url, fullQualifiedNameOverrule, namedArrayPool))
                         {
                             FillInPseudoColumnsDuringProcess(
-                                owner, executionOptions, sqlExecutionStep, objectDefinition, resultRow.OriginalData, resultRow.SelectRow, fields,
+                                owner, executionOptions, sqlExecutionStep, objectDefinition, resultRow.Item2, resultRow.Item1, fields,
                                 additionalResultInformation, selectFields, fullQualifiedNameOverrule);
-                            rows.Add(resultRow.SelectRow);
+                            rows.Add(resultRow.Item1);
 
                             IncreaseLogicalSessionIORows(owner, executionOptions, sqlExecutionStep, executionStatistics, 1);
                             rowsRetrieved += 1L;
@@ -312,7 +312,7 @@ namespace Draritix.Data.Providers.Chargebee
 
                 // Paging is driven only by next_offset on the token. A missing, null or empty
                 // offset ends paging, whichever table was read.
-                var nextOffset = token["next_offset"]?.Value<string>();
+                var nextOffset = token["next_offset"]?.ToObject<string>();
 
                 var hasResultPage = !string.IsNullOrEmpty(nextOffset);
                 // The next page is requested from the current request URL with the offset added as

@@ -186,12 +186,6 @@ public partial class ChargebeeProvider : JsonProviderFromHttpBase
 
   private const int DefaultLimit = 100;
 
-  /// <summary>
-  /// Static and readonly, so one glossary is shared by every instance of this provider and can only
-  /// be assigned while the type initializes.
-  /// </summary>
-  private static readonly ProviderGlossary Glossary;
-
   /// <inheritdoc />
   public override ProviderGlossary GetGlossary(
     GlobalState owner,

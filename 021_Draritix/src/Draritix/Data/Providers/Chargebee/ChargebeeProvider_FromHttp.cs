@@ -16,7 +16,6 @@ namespace Draritix.Data.Providers.Chargebee;
 /// </summary>
 public partial class ChargebeeProvider: JsonProviderFromHttpBase
 { 
-  private const string ProviderName = "Chargebee";
 
   /// <summary>
   /// Module names group the tables; several are the same strings as the matching table names.
@@ -243,11 +242,11 @@ public partial class ChargebeeProvider: JsonProviderFromHttpBase
         // there would be nothing to name.
         String? tip = expectedParameterCount == 0
                       ? null
-                      : Translations.FormatSafe(owner, executionOptions, "fenladex_sql_supply_parameters_par1", objectDefinition.TableFunctionParameters?.ToString(", ", null, "(no name)", "(no parameters)"));
+                      : Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_supply_parameters_par1").FormatSafe(objectDefinition.TableFunctionParameters?.ToString(", ", null, "(no name)", "(no parameters)"));
 
         throw new ValidationException(owner, executionOptions
                                      ,"itgencbr005"
-                                     , Translations.FormatSafe(owner, executionOptions, "fenladex_sql_cbr005_user_message_par3", objectDefinition.TableName, expectedParameterCount, actualParameterCount)
+                                     , Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_cbr005_user_message_par3").FormatSafe(objectDefinition.TableName, expectedParameterCount, actualParameterCount)
                                      , tip
                                      );
     }
@@ -315,7 +314,7 @@ public partial class ChargebeeProvider: JsonProviderFromHttpBase
               throw new ValidationException(
                   owner, executionOptions
                   , "itgencbr026"
-                  , Translations.FormatSafe(owner, executionOptions, "fenladex_unknown_column_with_tip_par3", filter.Field.Name, dataObject, String.IsNullOrEmpty(tip) ? String.Empty : " " + Translations.FormatSafe(owner, executionOptions, "fenladex_unknown_column_tip_par1", tip))
+                  , Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_unknown_column_with_tip_par3").FormatSafe(filter.Field.Name, dataObject, String.IsNullOrEmpty(tip) ? String.Empty : " " + Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_unknown_column_tip_par1").FormatSafe(tip))
               );
             }
 
@@ -371,7 +370,7 @@ public partial class ChargebeeProvider: JsonProviderFromHttpBase
                 }
               // Equality covers date, text, numeric and boolean columns; all other types are
               // filtered locally.
-              case CompareOperator.Equal:
+              case CompareOperator.Equals:
                 {
                   if (DotnetDataType.IsDateDataType(field.DotnetDataType) ||
                       DotnetDataType.IsTextDataType(field.DotnetDataType) ||
@@ -411,7 +410,7 @@ public partial class ChargebeeProvider: JsonProviderFromHttpBase
                 }
               // Greater, GreaterOrEqual, Less and LessOrEqual are sent only for numeric columns.
               // Date columns with these operators are filtered locally.
-              case CompareOperator.Greater:
+              case CompareOperator.MoreThan:
                 {
                   if (DotnetDataType.IsNumericDataType(field.DotnetDataType))
                   {
@@ -433,7 +432,7 @@ public partial class ChargebeeProvider: JsonProviderFromHttpBase
                   
                   break;
                 }
-              case CompareOperator.GreaterOrEqual:
+              case CompareOperator.MoreThanOrEqual:
                 {
                   if (DotnetDataType.IsNumericDataType(field.DotnetDataType))
                   {
@@ -510,7 +509,7 @@ public partial class ChargebeeProvider: JsonProviderFromHttpBase
 
                   break;
                 }
-              case CompareOperator.Less:
+              case CompareOperator.LessThan:
                 {
                   if (DotnetDataType.IsNumericDataType(field.DotnetDataType))
                   {
@@ -532,7 +531,7 @@ public partial class ChargebeeProvider: JsonProviderFromHttpBase
 
                   break;
                 }
-              case CompareOperator.LessOrEqual:
+              case CompareOperator.LessThanOrEqual:
                 {
                   if (DotnetDataType.IsNumericDataType(field.DotnetDataType))
                   {

@@ -81,6 +81,20 @@ public abstract partial class HttpBasedProvider
 
     protected void SetNextPreRequestDelayMs(GlobalState owner, ExecutionOptions executionOptions, long delayMs) => System.Threading.Interlocked.Exchange(ref nextPreRequestDelayMs, delayMs);
 
+    /// <summary>
+    /// Lowers the wait of the next request to at most <paramref name="delayMs"/> (Chargebee's reading after a page).
+    /// </summary>
+    protected void ReduceNextPreRequestDelayMs(GlobalState owner, ExecutionOptions executionOptions, long delayMs)
+    {
+        long current;
+
+        do
+        {
+            current = System.Threading.Interlocked.Read(ref nextPreRequestDelayMs);
+        }
+        while (current > delayMs && System.Threading.Interlocked.CompareExchange(ref nextPreRequestDelayMs, delayMs, current) != current);
+    }
+
     double IHttpBasedProvider.DelayAfterRequestWhenRequired(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string url, string partitionCode, ObjectDefinition objectDefinition, ExecutionStatistics executionStatistics)
         => DelayAfterRequestWhenRequired(owner, executionOptions, sqlExecutionStep, url, partitionCode, objectDefinition, executionStatistics);
 

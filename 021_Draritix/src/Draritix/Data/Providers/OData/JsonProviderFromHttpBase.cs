@@ -42,6 +42,13 @@ namespace Draritix.Data.Providers.OData
                                     );
 
         /// <summary>
+        /// The metadata of the data container, obtained asynchronously: by default the registered metadata. A provider
+        /// whose listing is its own (CbsNl) overrides it.
+        /// </summary>
+        public virtual Task<DataContainerMetadata> GetMetadataForDataContainerAsync(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string defaultCatalog, ParameterList parameters, bool? waitForReady = null)
+            => Task.FromResult(GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep));
+
+        /// <summary>
         /// Fetches information from JSON providers.
         /// </summary>
         /// <param name="owner">Connection context.</param>

@@ -1,7 +1,5 @@
 using System;
 
-using Draritix.Data.Providers.Bos;
-
 using DRABEDEX;
 
 using Newtonsoft.Json;
