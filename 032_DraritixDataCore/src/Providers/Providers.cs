@@ -107,6 +107,9 @@ public static class Providers
         ["CbsNl"] = typeof(Draritix.Data.Providers.CbsNl.CbsNlProvider),
         ["DraritixBridgeOnline"] = typeof(Draritix.Data.Providers.BridgeOnline.BridgeOnlineProvider),
         ["Chargebee"] = typeof(Draritix.Data.Providers.Chargebee.ChargebeeProvider),
+        ["Sendinblue"] = typeof(Draritix.Data.Providers.Brevo.BrevoProvider),
+        ["Crisp"] = typeof(Draritix.Data.Providers.Crisp.CrispProvider),
+        ["Knack"] = typeof(Draritix.Data.Providers.Knack.KnackProvider),
     };
 
     /// <summary>

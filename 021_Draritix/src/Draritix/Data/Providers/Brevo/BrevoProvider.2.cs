@@ -44,8 +44,8 @@ public partial class BrevoProvider
     // Toegevoegde foreign keys voor tabellen die in de metadata ontbreken.
     ForeignKeyDefinitions = new (string, IReadOnlyList<string>, string, string, IReadOnlyList<string>, ForeignKeyKind, string)[]
       {
-        ("AbTestCampaignResults", new[] { "CampaignId" }, "EmailCampaigns", "EmailCampaigns", new[] { "id" }, ForeignKeyKind.Default, null),
-        ("FolderLists", new[] { "Folderid" }, "Contacts", "Folders", new[] { "id" }, ForeignKeyKind.Default, null),
+        ("AbTestCampaignResults", new[] { "CampaignId" }, "EmailCampaigns", "EmailCampaigns", new[] { "id" }, ForeignKeyKind.Key, null),
+        ("FolderLists", new[] { "Folderid" }, "Contacts", "Folders", new[] { "id" }, ForeignKeyKind.Key, null),
       };
 
     // Ordered list of glossary terms for Brevo, starting from general high-level meaning and moving to more specific terms.

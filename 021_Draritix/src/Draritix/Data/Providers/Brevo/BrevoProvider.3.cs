@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.FileManagement;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.Swagger;
@@ -179,7 +178,7 @@ public partial class BrevoProvider
     /// Changes since the previous scan: the entity type folders and the record folders named by the
     /// touched file rows.
     /// </summary>
-    public override (IReadOnlyCollection<String> affected, DateTime newBaseline)? GetChangedFolders (GlobalState owner, ExecutionOptions executionOptions, DateTime sinceUtc, IReadOnlyList<FileTreeNode> listedFolders)
+    public override (IReadOnlyCollection<String> Paths, DateTime AskedUtc)? GetChangedFolders (GlobalState owner, ExecutionOptions executionOptions, DateTime sinceUtc, IReadOnlyList<FileTreeNode> listedFolders)
     {
       // Case-insensitive, so folder paths that differ only in case are reported once.
       HashSet<String> affected = new HashSet<String>(StringComparer.OrdinalIgnoreCase);
@@ -190,7 +189,7 @@ public partial class BrevoProvider
 
       // Without a 'dateFrom' filter the scan would return every file again. Rows come back with
       // the columns in FileColumns order, so values[3] is 'createdAt'.
-      foreach (object[] values in this.Fetch(owner, executionOptions, FilesTableName, FileColumns, null, [ ("dateFrom", dateFrom) ], null, usePlateauFallback: true))
+      foreach (object[] values in this.Fetch(owner, executionOptions, FilesTableName, FileColumns, null, [ ("dateFrom", dateFrom) ], null))
         {
           // The new baseline is the newest creation time among the returned rows. If no rows come
           // back it stays at sinceUtc, so the next scan starts from the same point.
@@ -268,7 +267,7 @@ public partial class BrevoProvider
       if (recordId is not null)
         filters.Add(("entityIds", recordId));
 
-      return Fetch(owner, executionOptions, FilesTableName, FileColumns, null, filters, null, usePlateauFallback: true);
+      return Fetch(owner, executionOptions, FilesTableName, FileColumns, null, filters, null);
     }
 
     private string ResolveRecordName (GlobalState owner, ExecutionOptions executionOptions, String entity, String recordId)

@@ -1,8 +1,4 @@
 using Draritix.Basics;
-using Draritix.Basics.Commands;
-using Draritix.Data.Operators;
-using Draritix.Data.Operators.Parser;
-using Draritix.Data.Operators.Statistics;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.Swagger.Http;
 
@@ -150,7 +146,7 @@ public partial class BrevoProvider
                 executionOptions,
                 "itgensib050",
                 ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sib050_user_message"),
-                hint: ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sib050_hint"));
+                kindRequest: ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sib050_hint"));
         }
 
         // The automation key is sent in the ma-key header. It is the only header the tracker calls
@@ -161,7 +157,7 @@ public partial class BrevoProvider
         };
 
         var requestBody = JsonConvert.SerializeObject(
-            new Tracker.TrackEventRequestModel
+            new Sendinblue.Tracker.TrackEventRequestModel
             {
                 Email = email,
                 Event = eventName,
@@ -178,8 +174,8 @@ public partial class BrevoProvider
         var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(
             owner,
             executionOptions,
-            CacheType.Off,
-            publicDataSource: brevoProvider.IsPublicDataSource);
+            CacheType.Temporary,
+            isPublicData: brevoProvider.IsPublicDataSource);
 
         // The response is not read, and the method returns nothing.
         _ = HttpWorker.Post(
@@ -295,7 +291,7 @@ public partial class BrevoProvider
                 executionOptions,
                 "itgensib055",
                 ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sib055_user_message"),
-                hint: ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sib055_hint"));
+                kindRequest: ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sib055_hint"));
         }
 
         var headers = new Dictionary<string, string>
@@ -304,7 +300,7 @@ public partial class BrevoProvider
         };
 
         var requestBody = JsonConvert.SerializeObject(
-            new Tracker.TrackLinkRequestModel
+            new Sendinblue.Tracker.TrackLinkRequestModel
             {
                 Email = email,
                 Link = link,
@@ -316,8 +312,8 @@ public partial class BrevoProvider
         var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(
             owner,
             executionOptions,
-            CacheType.Off,
-            publicDataSource: brevoProvider.IsPublicDataSource);
+            CacheType.Temporary,
+            isPublicData: brevoProvider.IsPublicDataSource);
 
         _ = HttpWorker.Post(
             owner,
@@ -430,7 +426,7 @@ public partial class BrevoProvider
                 executionOptions,
                 "itgensib060",
                 ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sib060_user_message"),
-                hint: ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sib060_hint"));
+                kindRequest: ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sib060_hint"));
         }
 
         var headers = new Dictionary<string, string>
@@ -439,7 +435,7 @@ public partial class BrevoProvider
         };
 
         var requestBody = JsonConvert.SerializeObject(
-            new Tracker.TrackPageRequestModel
+            new Sendinblue.Tracker.TrackPageRequestModel
             {
                 Email = email,
                 Page = page,
@@ -451,8 +447,8 @@ public partial class BrevoProvider
         var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(
             owner,
             executionOptions,
-            CacheType.Off,
-            publicDataSource: brevoProvider.IsPublicDataSource);
+            CacheType.Temporary,
+            isPublicData: brevoProvider.IsPublicDataSource);
 
         _ = HttpWorker.Post(
             owner,
@@ -527,7 +523,7 @@ public partial class BrevoProvider
         {
             // A single numeric value becomes a one-element array. A text value such as "5" is not
             // numeric by type, so it reaches the else branch and leaves contactIds null.
-            if (contactIdsArgument.GetType().IsNumericDataType())
+            if (DotnetDataType.IsNumericDataType(contactIdsArgument.GetType()))
             {
                 var contactId = DataUtility.ConvertToLong(owner, executionOptions, contactIdsArgument);
                 contactIds = contactId.HasValue ? [contactId.Value] : null;
@@ -541,7 +537,7 @@ public partial class BrevoProvider
                 contactIds = contactIdsTest.Cast<Object>().WhereNotNull().Select(
                     t =>
                     {
-                        if (!t.GetType().IsNumericDataType())
+                        if (!DotnetDataType.IsNumericDataType(t.GetType()))
                         {
                             return default(long?);
                         }
@@ -568,7 +564,7 @@ public partial class BrevoProvider
             // A single text value becomes a one-element array. A single number is not text, so it
             // leaves dealIds null; numbers are accepted only as array elements, where each is
             // converted to a string.
-            if (dealIdsArgument.GetType().IsTextDataType())
+            if (DotnetDataType.IsTextDataType(dealIdsArgument.GetType()))
             {
                 var value = DataBasicUtility.ConvertToString(owner, executionOptions, dealIdsArgument);
                 dealIds = value is not null ? [value] : null;
@@ -597,7 +593,7 @@ public partial class BrevoProvider
         {
             // Same rules as for deal ids: a text scalar gives one id, an array gives its non-empty
             // strings, and anything else gives null.
-            if (companyIdsArgument.GetType().IsTextDataType())
+            if (DotnetDataType.IsTextDataType(companyIdsArgument.GetType()))
             {
                 var value = DataBasicUtility.ConvertToString(owner, executionOptions, companyIdsArgument);
                 companyIds = value is not null ? [value] : null;
@@ -637,12 +633,12 @@ public partial class BrevoProvider
         var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(
             owner,
             executionOptions,
-            CacheType.Off,
-            publicDataSource: brevoProvider.IsPublicDataSource);
+            CacheType.Temporary,
+            isPublicData: brevoProvider.IsPublicDataSource);
 
         // Unlike the tracker calls, this request goes to the provider's configured API base
         // instead of a fixed host and adds no ma-key header.
-        var url = brevoProvider.GetApiBaseUrlTrimSlash(owner, executionOptions) + "/crm/notes";
+        var url = brevoProvider.GetApiBaseUrlTrimSlash(owner, executionOptions, null) + "/crm/notes";
 
         _ = HttpWorker.Post(
             owner,

@@ -1,8 +1,6 @@
 using Draritix.Basics;
 using Draritix.Data.Providers.OData;
 
-using Draritix.Data.Providers.OpenApi.OpenApi;
-
 namespace Draritix.Data.Providers.Crisp;
 
 /// <summary>
@@ -44,7 +42,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "People identifier.");
+            documentation: "People identifier.");
 
         // Email is declared non-nullable, together with people_id, created_at and the updated-at
         // column. It has no jsonName, like people_id, rather than a person.* path.
@@ -62,7 +60,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Email for people profile.");
+            documentation: "Email for people profile.");
 
         // This column and the following ones up to the geolocation block read from the nested
         // "person" object. A profile without that object leaves them null, which is why they are
@@ -81,7 +79,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Nickname for user (includes first name and last name).");
+            documentation: "Nickname for user (includes first name and last name).");
 
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
             AvatarColumnName, // columnName
@@ -97,7 +95,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Avatar for user.");
+            documentation: "Avatar for user.");
 
         // Stored as a plain string. The listed values (male, female) come from the description
         // only; the code does not enforce them.
@@ -115,7 +113,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Gender for user; one of male and female.");
+            documentation: "Gender for user; one of male and female.");
 
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
             PhoneColumnName, // columnName
@@ -131,7 +129,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Phone number for user.");
+            documentation: "Phone number for user.");
 
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
             AddressColumnName, // columnName
@@ -147,7 +145,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Address for user.");
+            documentation: "Address for user.");
 
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
             DescriptionColumnName, // columnName
@@ -163,7 +161,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Description for user.");
+            documentation: "Description for user.");
 
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
             WebsiteColumnName, // columnName
@@ -179,7 +177,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Website of user.");
+            documentation: "Website of user.");
 
         // Held as int32 minutes with the sign inverted relative to the usual UTC offset. For
         // example, UTC+02:00 is stored as -120 and UTC-05:00 as 300. Converting to a conventional
@@ -198,7 +196,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Time zone offset of user in minutes relative to UTC, negated (-120 stands for UTC+02:00).");
+            documentation: "Time zone offset of user in minutes relative to UTC, negated (-120 stands for UTC+02:00).");
 
         // Employment columns read from "person.employment". They sit beside the separate company.*
         // columns further down, which describe the company record rather than the person's job.
@@ -216,7 +214,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Company name.");
+            documentation: "Company name.");
 
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
             EmploymentDomainColumnName, // columnName
@@ -232,7 +230,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Company domain name.");
+            documentation: "Company domain name.");
 
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
             EmploymentTitleColumnName, // columnName
@@ -248,7 +246,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "User title in company.");
+            documentation: "User title in company.");
 
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
             EmploymentRoleColumnName, // columnName
@@ -264,7 +262,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "User role in company.");
+            documentation: "User role in company.");
 
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
             EmploymentSeniorityColumnName, // columnName
@@ -280,7 +278,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "User seniority in company.");
+            documentation: "User seniority in company.");
 
         // Person location. The same country, region and city trio is declared again further down
         // under "company.geolocation" with company_ prefixes, so the column names must stay
@@ -299,7 +297,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Country code.");
+            documentation: "Country code.");
 
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
             RegionColumnName, // columnName
@@ -315,7 +313,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Region code.");
+            documentation: "Region code.");
 
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
             CityColumnName, // columnName
@@ -331,7 +329,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "City name.");
+            documentation: "City name.");
 
         // The column name spells out the full nested path because no shorter constant exists for
         // it. Decimal is used so coordinates such as 48.8566 are not subject to binary
@@ -350,7 +348,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Latitude coordinate.");
+            documentation: "Latitude coordinate.");
 
         // Longitude pairs with the latitude column above. Valid values lie between -180 and 180.
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
@@ -367,7 +365,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Longitude coordinate.");
+            documentation: "Longitude coordinate.");
 
         // Company columns read from the nested "company" object rather than from
         // "person.employment". As a result, this column and the employment name column carry the
@@ -386,7 +384,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Company name.");
+            documentation: "Company name.");
 
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
             LegalNameColumnName, // columnName
@@ -402,7 +400,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Company legal name.");
+            documentation: "Company legal name.");
 
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
             DomainColumnName, // columnName
@@ -418,7 +416,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Company domain name.");
+            documentation: "Company domain name.");
 
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
             UrlColumnName, // columnName
@@ -434,7 +432,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Company website URL.");
+            documentation: "Company website URL.");
 
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
             CompanyDescriptionColumnName, // columnName
@@ -450,7 +448,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Company description.");
+            documentation: "Company description.");
 
         // Uses the same negated-minutes convention as the person time zone: -120 means UTC+02:00
         // and 60 means UTC-01:00.
@@ -468,7 +466,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Company time zone offset in minutes relative to UTC, negated (-120 stands for UTC+02:00).");
+            documentation: "Company time zone offset in minutes relative to UTC, negated (-120 stands for UTC+02:00).");
 
         // The column name is prefixed with "company_" to keep it apart from the person country
         // column, which shares the description "Country code."
@@ -486,7 +484,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Country code.");
+            documentation: "Country code.");
 
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
             "company_geolocation_region", // columnName
@@ -502,7 +500,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Region code.");
+            documentation: "Region code.");
 
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
             "company_geolocation_city", // columnName
@@ -518,7 +516,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "City name.");
+            documentation: "City name.");
 
         // Same decimal choice and range as the person latitude column: -90 to 90.
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
@@ -535,7 +533,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Latitude coordinate.");
+            documentation: "Latitude coordinate.");
 
         // Same range as the person longitude column: -180 to 180.
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
@@ -552,7 +550,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Longitude coordinate.");
+            documentation: "Longitude coordinate.");
 
         // Headcount is held as int32, whose maximum of 2,147,483,647 is far above any realistic
         // employee count.
@@ -570,7 +568,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Number of employees.");
+            documentation: "Number of employees.");
 
         // Decimal rather than int32, because int32 cannot go beyond 2,147,483,647 and a market
         // capitalization of, say, 3,000,000,000 would overflow it.
@@ -588,7 +586,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Market capitalization.");
+            documentation: "Market capitalization.");
 
         // Decimal for the same reason as market capitalization: amounts raised can exceed the
         // int32 range.
@@ -606,7 +604,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Money raised.");
+            documentation: "Money raised.");
 
         // Decimal, so revenue figures both above the int32 range and with fractional parts fit
         // without loss.
@@ -624,7 +622,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Annual recurring revenue.");
+            documentation: "Annual recurring revenue.");
 
         // Like people_id and the timestamp columns, this passes no jsonName. The description marks
         // it as a private note on the profile.
@@ -642,7 +640,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Private notepad on people profile.");
+            documentation: "Private notepad on people profile.");
 
         // Read from the nested "active" object. Nullable, so a profile without activity data
         // yields null rather than false.
@@ -660,10 +658,10 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Whether user is considered active right now or not.");
+            documentation: "Whether user is considered active right now or not.");
 
         // The JSON value is in epoch milliseconds, so 86,400,000 converts to one day after
-        // 1970-01-01T00:00:00Z. Without DataFormat.EpocMilliseconds the number would not be read
+        // 1970-01-01T00:00:00Z. Without DataFormat.DateTimeAsUnixMilliEpoch the number would not be read
         // as a datetime.
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
             "active_last", // columnName
@@ -673,13 +671,13 @@ public partial class CrispProvider
             null, // precision
             null, // horizontalPadding
             "active.last", // jsonName
-            DataFormat.EpocMilliseconds, // dataFormat
+            DataFormat.DateTimeAsUnixMilliEpoch, // dataFormat
             null, // nested,
             null, // preferredJsonPath
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Timestamp at which the user was last active.");
+            documentation: "Timestamp at which the user was last active.");
 
         // int16 is ample for the documented range of 1 to 5. The column is nullable, so a profile
         // with no ratings can stay null instead of 0, which would fall outside that range.
@@ -697,7 +695,7 @@ public partial class CrispProvider
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Score associated to this profile, from 1 to 5 (based on ratings from user).");
+            documentation: "Score associated to this profile, from 1 to 5 (based on ratings from user).");
 
         // Non-nullable and in epoch milliseconds. A value of 1,000 means one second after the Unix
         // epoch, not 1,000 seconds.
@@ -709,13 +707,13 @@ public partial class CrispProvider
             null, // precision
             null, // horizontalPadding
             null, // jsonName
-            DataFormat.EpocMilliseconds, // dataFormat
+            DataFormat.DateTimeAsUnixMilliEpoch, // dataFormat
             null, // nested
             null, // preferredJsonPath
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Profile creation timestamp.");
+            documentation: "Profile creation timestamp.");
 
         // Uses the same epoch-millisecond format and non-null rule as created_at.
         AddField(globalState, options, sqlExecutionStep, objectDefinition,
@@ -726,12 +724,12 @@ public partial class CrispProvider
             null, // precision
             null, // horizontalPadding
             null, // jsonName
-            DataFormat.EpocMilliseconds, // dataFormat
+            DataFormat.DateTimeAsUnixMilliEpoch, // dataFormat
             null, // nested
             null, // preferredJsonPath
             null, // jsonGetValueDelegate
             true, // canBeUsedAsInputUnknownOutput
             null, //technicalViewMaxLength
-            description: "Profile update timestamp.");
+            documentation: "Profile update timestamp.");
     }
 }

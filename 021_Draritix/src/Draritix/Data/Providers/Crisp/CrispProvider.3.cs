@@ -1,27 +1,11 @@
 using System.Net.Sockets;
 
 using Draritix.Basics;
-using Draritix.Infrastructure.Http;
-using Draritix.Proxies;
-using Draritix.Proxies.Infrastructure;
 
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.QueryPlanning.Odbc.SqlDom;
-using Draritix.Data.Providers.Rest.RestService;
-using Draritix.Data.Providers.Schematized.Metadata;
-using Draritix.Data.Providers.Utilities;
-using Draritix.Fabric.Framework.Connectivity;
-using Draritix.Infrastructure;
-using Draritix.Infrastructure.Singleton;
-using Draritix.Sql.Query;
-using Draritix.Sql.Query.SqlDom;
-using Draritix.Sql.Schema;
-using Draritix.Types.Exceptions;
-using Draritix.Util;
 
 using Newtonsoft.Json.Linq;
 using NSwag;
-using NSwag.CodeGeneration.CSharp;
 
 namespace Draritix.Data.Providers.Crisp;
 

@@ -13,21 +13,21 @@ public partial class CrispProvider : JsonProviderFromHttpBase
     /// </summary>
     private static void AddConversationFilterParameters(GlobalState owner, ExecutionOptions executionOptions, TableFunctionParameterList tableFunctionParameters)
     {
-        // Both date bounds are inclusive and in UTC. They are passed with DataFormat.Verbatim,
-        // unlike the boolean flags, which use DataFormat.LogicalUppercase.
+        // Both date bounds are inclusive and in UTC. They are passed with null,
+        // unlike the boolean flags, which use null.
         tableFunctionParameters.Add(
             new TableFunctionParameter(owner, executionOptions, "filter_date_start", "datetime"
                                      , "datetime"
                                      , false, null
                                      , "Retrieve only the conversations updated at or after this moment (UTC)."
-                                     , DataFormat.Verbatim));
+                                     , null));
 
         tableFunctionParameters.Add(
             new TableFunctionParameter(owner, executionOptions, "filter_date_end", "datetime"
                                      , "datetime"
                                      , false, null
                                      , "Retrieve only the conversations updated at or before this moment (UTC)."
-                                     , DataFormat.Verbatim));
+                                     , null));
 
         // The literal value all selects every inbox instead of one inbox identifier.
         tableFunctionParameters.Add(
@@ -49,14 +49,14 @@ public partial class CrispProvider : JsonProviderFromHttpBase
                                      , "boolean"
                                      , false, null
                                      , "Retrieve only the conversations which are not assigned to any operator."
-                                     , DataFormat.LogicalUppercase));
+                                     , null));
 
         tableFunctionParameters.Add(
             new TableFunctionParameter(owner, executionOptions, "filter_unread", "boolean"
                                      , "boolean"
                                      , false, null
                                      , "Retrieve only the conversations with unread messages."
-                                     , DataFormat.LogicalUppercase));
+                                     , null));
 
         // Resolved and not resolved are two independent flags rather than one tri-state value.
         tableFunctionParameters.Add(
@@ -64,21 +64,21 @@ public partial class CrispProvider : JsonProviderFromHttpBase
                                      , "boolean"
                                      , false, null
                                      , "Retrieve only the conversations which are resolved."
-                                     , DataFormat.LogicalUppercase));
+                                     , null));
 
         tableFunctionParameters.Add(
             new TableFunctionParameter(owner, executionOptions, "filter_not_resolved", "boolean"
                                      , "boolean"
                                      , false, null
                                      , "Retrieve only the conversations which are not resolved."
-                                     , DataFormat.LogicalUppercase));
+                                     , null));
 
         tableFunctionParameters.Add(
             new TableFunctionParameter(owner, executionOptions, "filter_mention", "boolean"
                                      , "boolean"
                                      , false, null
                                      , "Retrieve only the conversations in which the user of the token is mentioned."
-                                     , DataFormat.LogicalUppercase));
+                                     , null));
 
         // Conversations without any message are only listed when include_empty is set.
         tableFunctionParameters.Add(
@@ -86,7 +86,7 @@ public partial class CrispProvider : JsonProviderFromHttpBase
                                      , "boolean"
                                      , false, null
                                      , "Whether to include the conversations without any message."
-                                     , DataFormat.LogicalUppercase));
+                                     , null));
 
         // How search_query is read depends on search_type. It is free text for text or segment,
         // and a filter expression for filter.
@@ -116,14 +116,14 @@ public partial class CrispProvider : JsonProviderFromHttpBase
                                      , "boolean"
                                      , false, null
                                      , "Whether to order the conversations by creation date instead of the default order."
-                                     , DataFormat.LogicalUppercase));
+                                     , null));
 
         tableFunctionParameters.Add(
             new TableFunctionParameter(owner, executionOptions, "order_date_updated", "boolean"
                                      , "boolean"
                                      , false, null
                                      , "Whether to order the conversations by update date instead of the default order."
-                                     , DataFormat.LogicalUppercase));
+                                     , null));
 
         // Unlike the other order flags, this one also narrows the list to conversations that are
         // waiting. Those are the rows whose conversation_waiting_since is filled.
@@ -132,7 +132,7 @@ public partial class CrispProvider : JsonProviderFromHttpBase
                                      , "boolean"
                                      , false, null
                                      , "Whether to order the conversations by longest waiting date instead of the default order; this also leaves out the conversations which are not waiting."
-                                     , DataFormat.LogicalUppercase));
+                                     , null));
     }
 
     /// <summary>
@@ -183,13 +183,13 @@ public partial class CrispProvider : JsonProviderFromHttpBase
             new TableFunctionParameter(owner, executionOptions, "filter_date_start", "datetime"
                                      , "datetime"
                                      , false, null
-                                     , "Retrieve only the people profiles created at or after this moment (UTC).", DataFormat.Verbatim));
+                                     , "Retrieve only the people profiles created at or after this moment (UTC).", null));
 
         tableFunctionParameters.Add(
             new TableFunctionParameter(owner, executionOptions, "filter_date_end", "datetime"
                                      , "datetime"
                                      , false, null
-                                     , "Retrieve only the people profiles created at or before this moment (UTC).", DataFormat.Verbatim));
+                                     , "Retrieve only the people profiles created at or before this moment (UTC).", null));
     }
 
     /// <summary>
@@ -199,11 +199,11 @@ public partial class CrispProvider : JsonProviderFromHttpBase
     /// </summary>
     private void AddPeopleTimestampFields(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectDefinition objectDefinition, string jsonPathDoc)
     {
-        AddField(owner, executionOptions, sqlExecutionStep, objectDefinition, PersonCreatedAtField, "datetime", false, null, null, null, jsonPathDoc + "created_at", DataFormat.Iso8601UtcDateTime, null, null, null, true, null, "Profile creation timestamp.");
+        AddField(owner, executionOptions, sqlExecutionStep, objectDefinition, PersonCreatedAtField, "datetime", false, null, null, null, jsonPathDoc + "created_at", DataFormat.DateTimeAsRfc3339, null, null, null, true, null, "Profile creation timestamp.");
 
         // UpdatedAtField is both the JSON property appended to jsonPathDoc here and a column name
         // in the filter mapping, so renaming it changes both.
-        AddField(owner, executionOptions, sqlExecutionStep, objectDefinition, PersonUpdatedAtField, "datetime", false, null, null, null, jsonPathDoc + UpdatedAtField, DataFormat.Iso8601UtcDateTime, null, null, null, true, null, "Profile update timestamp.");
+        AddField(owner, executionOptions, sqlExecutionStep, objectDefinition, PersonUpdatedAtField, "datetime", false, null, null, null, jsonPathDoc + UpdatedAtField, DataFormat.DateTimeAsRfc3339, null, null, null, true, null, "Profile update timestamp.");
     }
 
     /// <summary>
@@ -444,7 +444,7 @@ public partial class CrispProvider : JsonProviderFromHttpBase
             owner, executionOptions, sqlExecutionStep, objectDefinition, "conversation_active_last", "datetime"
             , true, null, null, null
             , jsonPathDoc + "active.last"
-            , DataFormat.Iso8601UtcDateTime
+            , DataFormat.DateTimeAsRfc3339
             , null, null, null, true, null
             , "Timestamp at which the user was last active in the conversation.");
 
@@ -454,7 +454,7 @@ public partial class CrispProvider : JsonProviderFromHttpBase
             owner, executionOptions, sqlExecutionStep, objectDefinition, ConversationCreatedAtField, "datetime"
             , false, null, null, null
             , jsonPathDoc + "created_at"
-            , DataFormat.Iso8601UtcDateTime
+            , DataFormat.DateTimeAsRfc3339
             , null, null, null, true, null
             , "Conversation creation timestamp.");
 
@@ -462,7 +462,7 @@ public partial class CrispProvider : JsonProviderFromHttpBase
             owner, executionOptions, sqlExecutionStep, objectDefinition, ConversationUpdatedAtField, "datetime"
             , false, null, null, null
             , jsonPathDoc + UpdatedAtField
-            , DataFormat.Iso8601UtcDateTime
+            , DataFormat.DateTimeAsRfc3339
             , null, null, null, true, null
             , "Conversation update timestamp.");
 
@@ -471,7 +471,7 @@ public partial class CrispProvider : JsonProviderFromHttpBase
             owner, executionOptions, sqlExecutionStep, objectDefinition, "conversation_waiting_since", "datetime"
             , true, null, null, null
             , jsonPathDoc + "waiting_since"
-            , DataFormat.Iso8601UtcDateTime
+            , DataFormat.DateTimeAsRfc3339
             , null, null, null, true, null
             , "Conversation waiting since timestamp (if any).");
     }

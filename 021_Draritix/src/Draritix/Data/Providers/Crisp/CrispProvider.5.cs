@@ -16,13 +16,7 @@ using Tasks=System.Threading.Tasks;
 using System.Transactions;
 
 
-using FilterGroup=Draritix.Basics.FilterGroup;
-using SimpleFilter=Draritix.Basics.SimpleFilter;
-using IProgressReporter=Draritix.Basics.IProgressReporter;
-using Permission=Draritix.Basics.Permission;
-using static Draritix.Basics.InternalConstants;
 using System.Net.Http;
-using Draritix.Data.Interfaces;
 
 namespace Draritix.Data.Providers.Crisp {
   /// <summary>
@@ -47,13 +41,13 @@ namespace Draritix.Data.Providers.Crisp {
           bool   hasNext;
           string newUrl;
 
-          { bool? isError = token[@"error"]?.Value<bool>();
+          { bool? isError = token[@"error"]?.ToObject<bool>();
 
             // The error flag is checked before reading data, because an error reply, such as a
             // rate limit, carries data as an object and would otherwise be read as a single row by
             // the object branch below.
             if (isError == true) {
-              string reason = token[@"reason"]?.Value<string>();
+              string reason = token[@"reason"]?.ToObject<string>();
 
               if (!string.IsNullOrEmpty(reason)) {
                 throw new DraritixSqlException(owner, executionOptions, @"itgencrp015", reason);
@@ -167,7 +161,7 @@ namespace Draritix.Data.Providers.Crisp {
                 }
               }
 
-              { string next = token[@"next"]?.Value<string>();
+              { string next = token[@"next"]?.ToObject<string>();
                 // Object-shaped answers page with a next cursor, which is added to the current URL
                 // rather than to the original one.
                 if (!string.IsNullOrEmpty(next)) {
@@ -190,10 +184,10 @@ namespace Draritix.Data.Providers.Crisp {
       catch (Exception ex) {
         // Context is attached to the exception before rethrowing, so the failure report shows
         // which URL, partition and row count were involved.
-        ExtensionMethods.AddOrKeepUntyped(ex.Data, owner, executionOptions, @"draritix-crisp-read-data-from-json-token-base-path", basePath);
-        ExtensionMethods.AddOrKeepUntyped(ex.Data, owner, executionOptions, @"draritix-crisp-read-json-rows-retrieved",  rowsRetrieved);
-        ExtensionMethods.AddOrKeepUntyped(ex.Data, owner, executionOptions, @"draritix-crisp-read-json-url",            url);
-        ExtensionMethods.AddOrKeepUntyped(ex.Data, owner, executionOptions, @"draritix-crisp-read-json-partition-code", partitionCode);
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, @"draritix-crisp-read-data-from-json-token-base-path", basePath);
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, @"draritix-crisp-read-json-rows-retrieved",  rowsRetrieved);
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, @"draritix-crisp-read-json-url",            url);
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, @"draritix-crisp-read-json-partition-code", partitionCode);
 
         // A bare throw keeps the original stack trace.
         throw;
@@ -211,7 +205,7 @@ namespace Draritix.Data.Providers.Crisp {
       long? result = null;
 
       foreach (JsonValueRef conversationRef in dataArray.Children) {
-        long? candidate = conversationRef[@"timestamp"]?.Value<long?>();
+        long? candidate = conversationRef[@"timestamp"]?.ToObject<long?>();
 
         if (candidate.HasValue &&
                (!result.HasValue || candidate.Value < result.Value)
@@ -375,15 +369,15 @@ namespace Draritix.Data.Providers.Crisp {
           // Exclusive and inclusive bounds map to the same request parameter with the same value.
           // Operators other than these five add nothing.
           switch (filter.CompareOperator) {
-            case Interfaces.CompareOperator.From:
-            case Interfaces.CompareOperator.ExclusiveFrom:
+            case CompareOperator.MoreThanOrEqual:
+            case CompareOperator.MoreThan:
               AddDateParameter(owner, executionOptions, result, parameterDescription.FromParameterName, fromDateTime);
               break;
-            case Interfaces.CompareOperator.To:
-            case Interfaces.CompareOperator.ExclusiveTo:
+            case CompareOperator.LessThanOrEqual:
+            case CompareOperator.LessThan:
               AddDateParameter(owner, executionOptions, result, parameterDescription.ToParameterName, fromDateTime);
               break;
-            case Interfaces.CompareOperator.Between:
+            case CompareOperator.Between:
               AddDateParameter(owner, executionOptions, result, parameterDescription.FromParameterName, fromDateTime);
               // A Between whose second value is not a DateTime sets only the lower bound.
               if (filter.Value2 is DateTime toDateTime) {
@@ -404,7 +398,7 @@ namespace Draritix.Data.Providers.Crisp {
         return;
       }
 
-      parameters.Add(owner, executionOptions, parameterName, "datetime", (object)value, null, isTurnedOn: false, isMandatory: false);
+      parameters.Add(owner, executionOptions, parameterName, "datetime", (object)value, null, false, false);
     }
 
     /// <summary>
@@ -424,7 +418,7 @@ namespace Draritix.Data.Providers.Crisp {
           if (metaData != null && TableFunctionParameterIsUrlRelevant(metaData)) {
             string parameterValue;
 
-            if (metaData.DataFormat == DataFormat.DotnetDateTimeIso8601) {
+            if (metaData.DataFormat == DataFormat.DateTimeAsRfc3339) {
               if (parameter.Value is DateTime parameterValueAsDateTime) {
                 // Date/time values are sent as RFC 3339 with a trailing Z. A value that is not a
                 // DateTime becomes null and is dropped below.
@@ -436,7 +430,7 @@ namespace Draritix.Data.Providers.Crisp {
             }
             else if (metaData.DotnetDataType == @"boolean") {
               // Booleans go out as 1/0 for this data format, otherwise as lower-case text.
-              if (metaData.DataFormat == DataFormat.DotnetBooleanJsonAsInteger) {
+              if (metaData.DataFormat == DataFormat.BooleanAs01String) {
                 parameterValue = parameter.Value is bool parameterValueAsBool
                                     ? (parameterValueAsBool ? @"1" : @"0")
                                     : null;
@@ -522,7 +516,7 @@ namespace Draritix.Data.Providers.Crisp {
 
       // An error reply, or data that is not an array, cannot be counted, so the probe fails with
       // the platform's reason. Otherwise the count is the array length.
-      if (token?[@"error"]?.Value<bool?>() == true
+      if (token?[@"error"]?.ToObject<bool?>() == true
          || !(token?[@"data"] is Newtonsoft.Json.Linq.JArray dataAsArray)
          ) {
         throw new Draritix.Basics.DraritixSystemException(owner, executionOptions, @"itgenagg100"
@@ -743,7 +737,7 @@ namespace Draritix.Data.Providers.Crisp {
     /// <param name="failWhenPartitionListNotAvailable">Flag to indicate whether to fail when partition list is not available.</param>
     /// <returns>Status of the action and retrieved partitions.</returns>
     override public (ActionResultStatus, PartitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
-      => (ActionResultStatus.Success, new PartitionInfo(owner, executionOptions, Manager, this)); // No partition support needed.
+      => (ActionResultStatus.Successful, new PartitionInfo(owner, executionOptions, Manager, this, null, null)); // No partition support needed.
 
     #endregion
   }

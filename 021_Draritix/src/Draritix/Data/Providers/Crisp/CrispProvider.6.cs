@@ -53,22 +53,22 @@ namespace Draritix.Data.Providers.Crisp
     /// The foreign keys with their kind and an optional explanation.
     /// </summary>
     private static readonly (string LocalTableName, IReadOnlyList<string> LocalColumnNames, string ToSchemaName, string ToTableName, IReadOnlyList<string> ToColumnNames, ForeignKeyKind Kind, string Constraint)[] ForeignKeyDefinitions = [
-      ( "Conversations", new[] { "inbox_id" }, "Crisp", "InboxesByWebsiteId", new[] { "inbox_id" }, ForeignKeyKind.Declared, null ),
-      ( "Conversations", new[] { "people_id" }, "Crisp", "PeopleProfilesByWebsiteId", new[] { "people_id" }, ForeignKeyKind.Optional, "The people profile of the visitor, as long as the profile exists; the conversation stays when the profile is deleted." ),
-      ("ConversationDeviceCapabilities", new[] { "session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Declared, null),
-      ("ConversationSegments", new[] { "session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Declared, null),
-      ("ConversationParticipants", new[] { "session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Declared, null),
-      ("ConversationDeviceLocales", new[] { "session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Declared, null),
-      ("ConversationMentions", new[] { "session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Declared, null),
-      ("ConversationMentions", new[] { "user_id" }, "Crisp", "OperatorsByWebsiteId", new[] { "user_id" }, ForeignKeyKind.Inferred, "Follows from the name of the column and held in the data of the smoke website on 2026-10-31; not stated by Crisp."),
-      ("ConversationVerifications", new[] { "session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Declared, null),
-      ("ConversationMessages", new[] { "session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Declared, null),
-      ("ConversationMessageMentions", new[] { "session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Declared, null),
-      ("ConversationRelations", new[] { "parent_session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Declared, null),
-      ("ConversationRelatedChildren", new[] { "child_session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Declared, null),
-      ("PeopleLocales", new[] { "people_id" }, "Crisp", "PeopleProfilesByWebsiteId", new[] { "people_id" }, ForeignKeyKind.Inferred, "Follows from the name of the column and held in the data of the smoke website on 2026-10-31; not stated by Crisp."),
-      ("PeopleSegments", new[] { "people_id" }, "Crisp", "PeopleProfilesByWebsiteId", new[] { "people_id" }, ForeignKeyKind.Inferred, "Follows from the name of the column and held in the data of the smoke website on 2026-10-31; not stated by Crisp."),
-      ("PeopleConversations", new[] { "session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Declared, null),
+      ( "Conversations", new[] { "inbox_id" }, "Crisp", "InboxesByWebsiteId", new[] { "inbox_id" }, ForeignKeyKind.Key, null ),
+      ( "Conversations", new[] { "people_id" }, "Crisp", "PeopleProfilesByWebsiteId", new[] { "people_id" }, ForeignKeyKind.Key, "The people profile of the visitor, as long as the profile exists; the conversation stays when the profile is deleted." ),
+      ("ConversationDeviceCapabilities", new[] { "session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Key, null),
+      ("ConversationSegments", new[] { "session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Key, null),
+      ("ConversationParticipants", new[] { "session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Key, null),
+      ("ConversationDeviceLocales", new[] { "session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Key, null),
+      ("ConversationMentions", new[] { "session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Key, null),
+      ("ConversationMentions", new[] { "user_id" }, "Crisp", "OperatorsByWebsiteId", new[] { "user_id" }, ForeignKeyKind.Candidate, "Follows from the name of the column and held in the data of the smoke website on 2026-10-31; not stated by Crisp."),
+      ("ConversationVerifications", new[] { "session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Key, null),
+      ("ConversationMessages", new[] { "session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Key, null),
+      ("ConversationMessageMentions", new[] { "session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Key, null),
+      ("ConversationRelations", new[] { "parent_session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Key, null),
+      ("ConversationRelatedChildren", new[] { "child_session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Key, null),
+      ("PeopleLocales", new[] { "people_id" }, "Crisp", "PeopleProfilesByWebsiteId", new[] { "people_id" }, ForeignKeyKind.Candidate, "Follows from the name of the column and held in the data of the smoke website on 2026-10-31; not stated by Crisp."),
+      ("PeopleSegments", new[] { "people_id" }, "Crisp", "PeopleProfilesByWebsiteId", new[] { "people_id" }, ForeignKeyKind.Candidate, "Follows from the name of the column and held in the data of the smoke website on 2026-10-31; not stated by Crisp."),
+      ("PeopleConversations", new[] { "session_id" }, "Crisp", "ConversationsByWebsiteId", new[] { "session_id" }, ForeignKeyKind.Key, null),
 ];
 
     /// <summary>

@@ -5,7 +5,6 @@ using Draritix.Basics;
 using Draritix.Data.Providers;
 using Draritix.Data.Providers.OData;
 using Draritix.Data.Providers.Knack.Applications;
-using Draritix.Data.Providers.Platform;
 using Newtonsoft.Json;
 
 namespace Draritix.Data.Providers.Knack

@@ -203,7 +203,7 @@ public partial class KnackProvider {
                                         $"{knackFieldMetadata.Key}_raw",
                                         knackFieldMetadata.Key,
                                         null,
-                                        DataFormat.MultipleChoice,
+                                        DataFormat.ArrayAsCommaSeparatedString,
                                         null,
                                         null,
                                         null,
@@ -463,7 +463,7 @@ public partial class KnackProvider {
                                     return null;
                                 }
 
-                                string url = jvrPath.Value<string>();
+                                string url = jvrPath.ToObject<string>();
 
                                 if (string.IsNullOrEmpty(url))
                                 {
@@ -676,7 +676,7 @@ public partial class KnackProvider {
                                     return null;
                                 }
 
-                                string url = jvrPath.Value<string>();
+                                string url = jvrPath.ToObject<string>();
 
                                 if (string.IsNullOrEmpty(url))
                                 {
@@ -1578,7 +1578,7 @@ public partial class KnackProvider {
                                 // the array is empty or no entry has from.unix_timestamp. The
                                 // check below turns that case into a null column. Example: entries
                                 // with from values 1000 and 5000 give 1000.
-                                long? fromMin = times.Children.Select(child => child["from"]?["unix_timestamp"]?.Value<long>()).Min();
+                                long? fromMin = times.Children.Select(child => child["from"]?["unix_timestamp"]?.ToObject<long>()).Min();
 
                                 if (!fromMin.HasValue)
                                 {
@@ -1615,7 +1615,7 @@ public partial class KnackProvider {
                                 // Max follows the same null rules as Min above. Example: to values
                                 // 3000 and one missing value give 3000; an empty times array gives
                                 // null.
-                                long? toMax = times.Children.Select(child => child["to"]?["unix_timestamp"]?.Value<long>()).Max();
+                                long? toMax = times.Children.Select(child => child["to"]?["unix_timestamp"]?.ToObject<long>()).Max();
 
                                 if (!toMax.HasValue)
                                 {
@@ -1678,7 +1678,7 @@ public partial class KnackProvider {
 
                                 // total_time is passed through as read, with no unit conversion,
                                 // into an int64 column.
-                                return jvrPath.Value<long>();
+                                return jvrPath.ToObject<long>();
                             },
                             null,
                             null,

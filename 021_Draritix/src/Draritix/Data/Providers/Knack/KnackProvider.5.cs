@@ -187,7 +187,7 @@ namespace Draritix.Data.Providers.Knack
         public override int DiscoveryDatabaseSortingOrder
         => 2510;
 
-        protected override void CheckUrls(
+        public override void CheckUrls(
             GlobalState                        owner,
             ExecutionOptions                   executionOptions,
             SqlExecutionStep                   sqlExecutionStep
@@ -254,8 +254,7 @@ namespace Draritix.Data.Providers.Knack
                         false,
                         true,
                         true,
-                        true,
-                        maximumLength: 10
+                        true
                         ));
 
             // The API key is shown with the Secret display level and is sent as a header on every
@@ -295,7 +294,7 @@ namespace Draritix.Data.Providers.Knack
                         true,
                         true,
                         true,
-                        ProviderAttributeValueDisplaySecurityLevel.Secret,
+                        ProviderAttributeValueDisplaySecurityLevel.Hide,
                         null,
                         20
                         ));
@@ -369,10 +368,10 @@ To get an impression of how Draritix SQL translates into API calls, please query
         => null;
 
         public override Editability UserLogonCodeMode
-            => Editability.IsNeverEditable;
+            => Editability.Never;
 
         public override Editability PasswordMode
-            => Editability.IsNeverEditable;
+            => Editability.Never;
 
         public override Guid DefaultConnectionId
             => new Guid("A4D0006A-DE08-4DC7-845A-CA8C59925AC6");
@@ -486,7 +485,7 @@ To get an impression of how Draritix SQL translates into API calls, please query
                                 {
                                     Errors =
                                         message2.Errors
-                                            ?.Select(j => new Error
+                                            ?.Select(j => new Errors.Error
                                             {
                                                 Message = j
                                             })
@@ -570,9 +569,9 @@ To get an impression of how Draritix SQL translates into API calls, please query
                             null,
                             null,
                             occurredUtc,
-                            providerServiceName:  Name,
-                            knownObjectName:      objectName,
-                            knownPartition:       partitionCode);
+                            providerName:         Name,
+                            objectName:           objectName,
+                            partitionCode:        partitionCode);
 
                     DraritixTrace
                         .WriteLine(
@@ -601,7 +600,7 @@ To get an impression of how Draritix SQL translates into API calls, please query
         /// Only the message text is used. The field is reported separately through the error
         /// details.
         /// </summary>
-        private string FormatErrorMessage(Error error)
+        private string FormatErrorMessage(Errors.Error error)
         {
             return error.Message;
         }
@@ -682,7 +681,7 @@ To get an impression of how Draritix SQL translates into API calls, please query
             QueryObject   queryObject   = null;
             // The application metadata may be served from the cache for up to one hour, so changes
             // made in the service can take that long to appear.
-            CacheSettings cacheSettings = PredefinedCacheSettings.AllUserEnabledMax1HourSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.AllObject, IsPublicDataSource);
+            CacheSettings cacheSettings = PredefinedCacheSettings.AllUserEnabledMax1HourSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Permanent, IsPublicDataSource);
 
             var root = GetAndDeserializeJson<Root>(owner, executionOptions, sqlExecutionStep, "applications/" + ApplicationIdValue, null, queryObject, null, cacheSettings, true, false, parameters, out ExecutionStatistics executionStatistics, "Application");
 
@@ -697,7 +696,7 @@ To get an impression of how Draritix SQL translates into API calls, please query
                         owner,
                         executionOptions,
                         "fenladex_knk034_msg"),
-                    usrErrorCode:      ApplicationIdValue);
+                    naturalKey:        ApplicationIdValue);
             }
 
             // Assigned before the session sign-in, so the sign-in error message can name the
@@ -769,11 +768,11 @@ To get an impression of how Draritix SQL translates into API calls, please query
                             executionOptions,
                             "fenladex_sql_knk035_user_message_par1"),
                             LoadedApplication?.Name),
-                        usrTechnicalCompensation: Draritix.Basics.Helpers.Translations.GetTranslationOfKey(
+                        kindRequest: Draritix.Basics.Helpers.Translations.GetTranslationOfKey(
                             owner,
                             executionOptions,
                             "fenladex_sql_knk035_hint"),
-                        exception: ex);
+                        innerException: ex);
                 }
 
                 RootObject sessionObject;
@@ -860,9 +859,9 @@ To get an impression of how Draritix SQL translates into API calls, please query
                 new UserInformation(
                     owner,
                     executionOptions,
-                    userCode:              null,
-                    userLogOnCode:         userLogonName,
-                    userLanguageCode:      GetUserLanguageCode(owner, executionOptions))
+                    fullName:              null,
+                    logonCode:             userLogonName,
+                    language:              GetUserLanguageCode(owner, executionOptions))
                 {
                     CompanyId    = this.LoadedApplication?.Account?.Id,
                     CompanyName  = this.LoadedApplication?.Account?.Name

@@ -112,7 +112,7 @@ namespace Draritix.Data.Providers.Knack
                 Update(
                     owner, executionOptions, collection.ExpandedTable,
                     null,
-                    new[] { ("record_id", CompareOperator.Equal, (object)record.Id) },
+                    new[] { ("record_id", CompareOperator.Equals, (object)record.Id) },
                     new ValueTuple<string, object>[]
                     {
                         (file.FilenameColumn, fileName),
@@ -146,7 +146,7 @@ namespace Draritix.Data.Providers.Knack
                 }
 
                 return Fetch(owner, executionOptions, collection.CollectionTable, new[] { file.DataPath }, null, null,
-                        new[] { ("record_id", CompareOperator.Equal, (object)collectionItem.Id) }, true, null)
+                        new[] { ("record_id", CompareOperator.Equals, (object)collectionItem.Id) }, true, null)
                     .Select(row => ToText(row[0]))
                     .FirstOrDefault();
             }

@@ -41,7 +41,7 @@ namespace Draritix.Data.Providers.Knack
 
                     if (urlNode != null)
                     {
-                        string url = urlNode.Value<string>();
+                        string url = urlNode.ToObject<string>();
 
                         if (!string.IsNullOrEmpty(url))
                         {
@@ -97,7 +97,7 @@ namespace Draritix.Data.Providers.Knack
 
                     if (urlNode != null)
                     {
-                        string url = urlNode.Value<string>();
+                        string url = urlNode.ToObject<string>();
 
                         if (!string.IsNullOrEmpty(url))
                         {
@@ -153,7 +153,7 @@ namespace Draritix.Data.Providers.Knack
 
                 if (timesArrayNode != null && timesArrayNode.IsArray)
                 {
-                    long? minMillis = timesArrayNode.Children.Select(s => s["from"]?["unix_timestamp"]?.Value<long>()).Min();
+                    long? minMillis = timesArrayNode.Children.Select(s => s["from"]?["unix_timestamp"]?.ToObject<long>()).Min();
 
                     if (minMillis.HasValue)
                     {
@@ -181,7 +181,7 @@ namespace Draritix.Data.Providers.Knack
 
                 if (timesArrayNode != null && timesArrayNode.IsArray)
                 {
-                    long? maxMillis = timesArrayNode.Children.Select(s => s["to"]?["unix_timestamp"]?.Value<long>()).Max();
+                    long? maxMillis = timesArrayNode.Children.Select(s => s["to"]?["unix_timestamp"]?.ToObject<long>()).Max();
 
                     if (maxMillis.HasValue)
                     {

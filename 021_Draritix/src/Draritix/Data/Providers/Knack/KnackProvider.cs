@@ -68,7 +68,7 @@ public partial class KnackProvider : JsonProviderFromHttpBase, IFileManagementPr
     // AddColumn call that builds a column from a field definition.
     var cacheSettings =
       GetMetadataCacheSettings(owner, executionOptions)
-        .CloneAndMerge(owner, executionOptions, CacheType.Persistent, IsPublicDataSource);
+        .CloneAndMerge(owner, executionOptions, CacheType.Permanent, IsPublicDataSource);
 
     var mainCatalog = MainCatalog;
     // Schema names already used, compared case-insensitively. Scene schemas are normalized against
@@ -77,7 +77,7 @@ public partial class KnackProvider : JsonProviderFromHttpBase, IFileManagementPr
     // Maps each schema name to its own set of table names. Tables from different scenes that
     // resolve to the same schema are then normalized against one shared set.
     var schemaAndNameSeen = new Dictionary<string, HashSet<string>>();
-    var objectMetadata = GetObjectMetadata(owner, executionOptions);
+    var objectMetadata = LoadObjectsByKey(owner, executionOptions);
     // One lookup of field definitions across all objects, keyed by field key. Fields without a key
     // are left out, so view columns cannot resolve to them.
     var fieldById = objectMetadata
@@ -143,7 +143,7 @@ public partial class KnackProvider : JsonProviderFromHttpBase, IFileManagementPr
         // object key. Reordering the array changes which names are taken first.
         foreach ((var suffix, var mustExpandArtificialOption2) in artificialExpandOptions)
         {
-          var newTableName = CreateTableName(owner, executionOptions, tableNameCaseSeen, @object.Name, suffix);
+          var newTableName = BuildObjectName(owner, executionOptions, tableNameCaseSeen, @object.Name, suffix);
           var objectKey = @object.Key;
 
           // Only objects with both a key and a resulting table name are mapped. Counts for other
@@ -227,7 +227,7 @@ public partial class KnackProvider : JsonProviderFromHttpBase, IFileManagementPr
               {
                 if (field.Format?.Type == "multi")
                 {
-                  RegisterField(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, mainCatalog, "Objects", tableNameCaseSeen, @object, field);
+                  AddObjectRecordEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, mainCatalog, "Objects", tableNameCaseSeen, @object, field);
                 }
               }
             }
@@ -430,7 +430,7 @@ public partial class KnackProvider : JsonProviderFromHttpBase, IFileManagementPr
         // cannot be used. It is only traced and then skipped.
         if (!isSummary && !isCreatable && !isUpdatable && !isDeletable)
         {
-          var fullQualifiedTableNameNew = GetFullQualifiedTableName(owner, executionOptions, new ObjectSpecification(mainCatalog, schemaName, newName));
+          var fullQualifiedTableNameNew = new ObjectSpecification(mainCatalog, schemaName, newName).GetFullQualifiedName(owner, executionOptions, sqlExecutionStep);
 
           // The trace is written at AllDetail level only. Skipped views are not visible in the
           // default log output.
@@ -573,7 +573,7 @@ public partial class KnackProvider : JsonProviderFromHttpBase, IFileManagementPr
                   {
                     // This overload receives the scene and the view. The extra field table lands
                     // in this scene's schema and shares its table-name set.
-                    RegisterField(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, mainCatalog, schemaName, tableNameCaseSeen, scene, view, field);
+                    AddViewRecordEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, mainCatalog, schemaName, tableNameCaseSeen, scene, view, field);
                   }
                 }
 
@@ -633,7 +633,7 @@ public partial class KnackProvider : JsonProviderFromHttpBase, IFileManagementPr
         // functions taking an id parameter that fills {id}. All tables of one target share the
         // URL. They differ only in the JSON path they read from the response.
         var targets = new[] {
-          (ApplicationsTableName: "Applications", ApplicationsLabelPlural: "{res:fenladex_knack_applications}", ObjectsTableName: "Objects", ObjectsLabelPlural: "{res:fenladex_knack_objects}", ObjectFieldsTableName: "ObjectFields", ObjectFieldsLabelPlural: "{res:fenladex_knack_object_fields}", ObjectRulesTableName: "ObjectRules", ObjectRulesLabelPlural: "{res:fenladex_knack_object_rules}", ObjectRuleValuesTableName: "ObjectRuleValues", ObjectRuleValuesLabelPlural: "{res:fenladex_knack_object_rule_values}", ObjectRuleCriteriaTableName: "ObjectRuleCriteria", ObjectRuleCriteriaLabelPlural: "{res:fenladex_knack_object_rule_criteria}", ObjectFieldValidationsTableName: "ObjectFieldValidations", ObjectFieldValidationsLabelPlural: "{res:fenladex_knack_field_validations}", ObjectInboundConnectionsTableName: "ObjectInboundConnections", ObjectInboundConnectionsLabelPlural: "{res:fenladex_knack_object_inbound_connections}", ObjectOutboundConnectionsTableName: "ObjectOutboundConnections", ObjectOutboundConnectionsLabelPlural: "{res:fenladex_knack_object_outbound_connections}", ScenesTableName: "Scenes", ScenesLabelPlural: "{res:fenladex_knack_scenes}", SceneViewsTableName: "SceneViews", SceneViewsLabelPlural: "{res:fenladex_knack_scene_views}", Url: "/applications/" + CurrentApplicationId, TableFunctionParameters: (TableFunctionParameterList)null),
+          (ApplicationsTableName: "Applications", ApplicationsLabelPlural: "{res:fenladex_knack_applications}", ObjectsTableName: "Objects", ObjectsLabelPlural: "{res:fenladex_knack_objects}", ObjectFieldsTableName: "ObjectFields", ObjectFieldsLabelPlural: "{res:fenladex_knack_object_fields}", ObjectRulesTableName: "ObjectRules", ObjectRulesLabelPlural: "{res:fenladex_knack_object_rules}", ObjectRuleValuesTableName: "ObjectRuleValues", ObjectRuleValuesLabelPlural: "{res:fenladex_knack_object_rule_values}", ObjectRuleCriteriaTableName: "ObjectRuleCriteria", ObjectRuleCriteriaLabelPlural: "{res:fenladex_knack_object_rule_criteria}", ObjectFieldValidationsTableName: "ObjectFieldValidations", ObjectFieldValidationsLabelPlural: "{res:fenladex_knack_field_validations}", ObjectInboundConnectionsTableName: "ObjectInboundConnections", ObjectInboundConnectionsLabelPlural: "{res:fenladex_knack_object_inbound_connections}", ObjectOutboundConnectionsTableName: "ObjectOutboundConnections", ObjectOutboundConnectionsLabelPlural: "{res:fenladex_knack_object_outbound_connections}", ScenesTableName: "Scenes", ScenesLabelPlural: "{res:fenladex_knack_scenes}", SceneViewsTableName: "SceneViews", SceneViewsLabelPlural: "{res:fenladex_knack_scene_views}", Url: "/applications/" + ApplicationId, TableFunctionParameters: (TableFunctionParameterList)null),
           (ApplicationsTableName: "ApplicationById", ApplicationsLabelPlural: "{res:fenladex_knack_application_by_id}", ObjectsTableName: "ObjectsByApplicationId", ObjectsLabelPlural: "{res:fenladex_knack_objects_by_application_id}", ObjectFieldsTableName: "ObjectFieldsByApplicationId", ObjectFieldsLabelPlural: "{res:fenladex_knack_object_fields_by_application_id}", ObjectRulesTableName: "ObjectRulesByApplicationId", ObjectRulesLabelPlural: "{res:fenladex_knack_object_rules_by_application_id}", ObjectRuleValuesTableName: "ObjectRuleValuesByApplicationId", ObjectRuleValuesLabelPlural: "{res:fenladex_knack_object_rule_values_by_application_id}", ObjectRuleCriteriaTableName: "ObjectRuleCriteriaByApplicationId", ObjectRuleCriteriaLabelPlural: "{res:fenladex_knack_object_rule_criteria_by_application_id}", ObjectFieldValidationsTableName: "ObjectFieldValidationsByApplicationId", ObjectFieldValidationsLabelPlural: "{res:fenladex_knack_field_validations_by_application_id}", ObjectInboundConnectionsTableName: "ObjectInboundConnectionsByApplicationId", ObjectInboundConnectionsLabelPlural: "{res:fenladex_knack_object_inbound_connections_by_application_id}", ObjectOutboundConnectionsTableName: "ObjectOutboundConnectionsByApplicationId", ObjectOutboundConnectionsLabelPlural: "{res:fenladex_knack_object_outbound_connections_by_application_id}", ScenesTableName: "ScenesByApplicationId", ScenesLabelPlural: "{res:fenladex_knack_scenes_by_application_id}", SceneViewsTableName: "SceneViewsByApplicationId", SceneViewsLabelPlural: "{res:fenladex_knack_scene_views_by_application_id}", Url: "/applications/{id}", TableFunctionParameters: idTableFunctionParameters)
         };
 

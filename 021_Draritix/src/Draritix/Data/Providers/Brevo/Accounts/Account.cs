@@ -1,4 +1,4 @@
-using Draritix.Data.Providers.Brevo.PlanTypes;
+using Draritix.Data.Providers.Sendinblue.Accounts;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Text.Json.Serialization;
