@@ -13,6 +13,14 @@ namespace DRABEDEX
             Value = value;
         }
 
+        /// <summary>
+        /// The flag value as the Atlassian models give it.
+        /// </summary>
+        public HVX(Draritix.Data.Core.HideFlags value)
+            : this((int)value)
+        {
+        }
+
         public int Value { get; }
     }
 }

@@ -110,6 +110,7 @@ public static class Providers
         ["Sendinblue"] = typeof(Draritix.Data.Providers.Brevo.BrevoProvider),
         ["Crisp"] = typeof(Draritix.Data.Providers.Crisp.CrispProvider),
         ["Knack"] = typeof(Draritix.Data.Providers.Knack.KnackProvider),
+        ["JIRA"] = typeof(Draritix.Data.Providers.Atlassian.JiraProvider),
     };
 
     /// <summary>

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text.Json;
 using System.Web;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Newtonsoft.Json;
 
 using JsonSerializer = Newtonsoft.Json.JsonSerializer;

@@ -1,8 +1,6 @@
 using Draritix.Data.Providers.OData;
-using Draritix.Persistence;
 using Newtonsoft.Json.Linq;
 
-using static Draritix.Basics.SystemOutLog;
 
 namespace Draritix.Data.Providers.Atlassian;
 
@@ -214,7 +212,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameApplicationRoles);
+            containerNameApplicationRoles, null, null);
 
         // The "records[*]" item path makes each element of the records array in the response one
         // row.
@@ -239,7 +237,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameAuditRecords);
+            containerNameAuditRecords, null, null);
 
         // Uses the same endpoint as AuditRecords but goes one array deeper. Each element of each
         // record's changedValues is a row. For example, two records with 3 and 2 changed values
@@ -258,14 +256,14 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             $"{jiraApi}/auditing/record",
             objectNameItems: "records[*].changedValues[*]");
 
-        RegisterAuditRecordChangedValueFields(
+        AddChangedValueColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameAuditRecordChangedValues);
+            containerNameAuditRecordChangedValues, null, null);
 
         // Adds the owning audit record's columns to each changed value row. "::ancestor" reads
         // them from the enclosing record, and the field prefix "record" keeps their names apart
@@ -279,7 +277,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             schemaName,
             containerNameAuditRecordChangedValues,
             "::ancestor",
-            field: "record");
+            "record");
 
         // Uses the same endpoint and layout as AuditRecordChangedValues, but the rows are the
         // elements of each record's associatedItems array.
@@ -297,14 +295,14 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             $"{jiraApi}/auditing/record",
             objectNameItems: "records[*].associatedItems[*]");
 
-        RegisterAuditRecordAssociatedItemFields(
+        AddAssociatedItemColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameAuditRecordAssociatedItems);
+            containerNameAuditRecordAssociatedItems, null, null);
 
         // Adds the parent audit record columns with the prefix "record", as for changed values.
         AddAuditRecordColumns(
@@ -316,7 +314,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             schemaName,
             containerNameAuditRecordAssociatedItems,
             "::ancestor",
-            field: "record");
+            "record");
 
         // Dashboards are read from the "dashboards" array of the response.
         // DashboardSharePermissions below reads one level deeper in the same response.
@@ -341,7 +339,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameDashboards);
+            containerNameDashboards, null, null);
 
         // The expand list asks for description, favourite, favouritedCount, jql, owner, searchUrl
         // and viewUrl. Every filter table below repeats this list, so the filter columns look the
@@ -360,14 +358,14 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             $"{jiraApi}/filter/search?expand=description,favourite,favouritedCount,jql,owner,searchUrl,viewUrl",
             objectNameItems: "values[*]");
 
-        RegisterFilterFields(
+        AddFilterColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameFilters);
+            containerNameFilters, null, null);
 
         // The expand list adds sharePermissions. The item path then makes each element of each
         // filter's sharePermissions one row.
@@ -385,17 +383,17 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             $"{jiraApi}/filter/search?expand=description,favourite,favouritedCount,jql,owner,searchUrl,viewUrl,sharePermissions",
             objectNameItems: "values[*].sharePermissions[*]");
 
-        RegisterFilterSharePermissionFields(
+        AddSharePermissionColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameFilterSharePermissions);
+            containerNameFilterSharePermissions, null, null);
 
         // Adds the owning filter's columns to each share permission row, with the prefix "filter".
-        RegisterFilterFields(
+        AddFilterColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -404,7 +402,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             schemaName,
             containerNameFilterSharePermissions,
             "::ancestor",
-            field: "filter");
+            "filter");
 
         // The expand list adds subscriptions, and each element of each filter's subscriptions
         // array becomes a row.
@@ -422,17 +420,17 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             $"{jiraApi}/filter/search?expand=description,favourite,favouritedCount,jql,owner,searchUrl,viewUrl,subscriptions",
             objectNameItems: "values[*].subscriptions[*]");
 
-        RegisterFilterSharePermissionFields(
+        AddSharePermissionColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameFilterSubscriptions);
+            containerNameFilterSubscriptions, null, null);
 
         // Adds the owning filter's columns with the prefix "filter".
-        RegisterFilterFields(
+        AddFilterColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -441,7 +439,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             schemaName,
             containerNameFilterSubscriptions,
             "::ancestor",
-            field: "filter");
+            "filter");
 
         // Uses the same expand list as Filters, but on the "my" filter endpoint. No item path is
         // given here, unlike the values[*] of Filters.
@@ -459,14 +457,14 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             $"{jiraApi}/filter/my?expand=description,favourite,favouritedCount,jql,owner,searchUrl,viewUrl");
 
         // Without a prefix the filter columns come from each item itself, as in Filters.
-        RegisterFilterFields(
+        AddFilterColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameMyFilters);
+            containerNameMyFilters, null, null);
 
         const string containerNameMyFilterSharePermissions = "MyFilterSharePermissions";
         AddODataEntity(
@@ -482,17 +480,17 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             $"{jiraApi}/filter/my?expand=description,favourite,favouritedCount,jql,owner,searchUrl,viewUrl,sharePermissions",
             objectNameItems: "sharePermissions[*]");
 
-        RegisterFilterSharePermissionFields(
+        AddSharePermissionColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameMyFilterSharePermissions);
+            containerNameMyFilterSharePermissions, null, null);
 
         // Adds the owning filter's columns with the prefix "filter".
-        RegisterFilterFields(
+        AddFilterColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -501,7 +499,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             schemaName,
             containerNameMyFilterSharePermissions,
             "::ancestor",
-            field: "filter");
+            "filter");
 
         const string containerNameMyFilterSubscriptions = "MyFilterSubscriptions";
         AddODataEntity(
@@ -517,17 +515,17 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             $"{jiraApi}/filter/my?expand=description,favourite,favouritedCount,jql,owner,searchUrl,viewUrl,subscriptions",
             objectNameItems: "subscriptions[*]");
 
-        RegisterFilterSharePermissionFields(
+        AddSharePermissionColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameMyFilterSubscriptions);
+            containerNameMyFilterSubscriptions, null, null);
 
         // Adds the owning filter's columns with the prefix "filter".
-        RegisterFilterFields(
+        AddFilterColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -536,7 +534,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             schemaName,
             containerNameMyFilterSubscriptions,
             "::ancestor",
-            field: "filter");
+            "filter");
 
         // Uses the same expand list as Filters, on the favourite filter endpoint, again without an
         // item path.
@@ -554,14 +552,14 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             $"{jiraApi}/filter/favourite?expand=description,favourite,favouritedCount,jql,owner,searchUrl,viewUrl");
 
         // The filter columns are read from each favourite filter item directly.
-        RegisterFilterFields(
+        AddFilterColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameFavouriteFilters);
+            containerNameFavouriteFilters, null, null);
 
         const string containerNameFavouriteFilterSharePermissions = "FavouriteFilterSharePermissions";
         AddODataEntity(
@@ -577,17 +575,17 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             $"{jiraApi}/filter/favourite?expand=description,favourite,favouritedCount,jql,owner,searchUrl,viewUrl,sharePermissions",
             objectNameItems: "sharePermissions[*]");
 
-        RegisterFilterSharePermissionFields(
+        AddSharePermissionColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameFavouriteFilterSharePermissions);
+            containerNameFavouriteFilterSharePermissions, null, null);
 
         // Adds the owning filter's columns with the prefix "filter".
-        RegisterFilterFields(
+        AddFilterColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -596,7 +594,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             schemaName,
             containerNameFavouriteFilterSharePermissions,
             "::ancestor",
-            field: "filter");
+            "filter");
 
         const string containerNameFavouriteFilterSubscriptions = "FavouriteFilterSubscriptions";
         AddODataEntity(
@@ -612,17 +610,17 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             $"{jiraApi}/filter/favourite?expand=description,favourite,favouritedCount,jql,owner,searchUrl,viewUrl,subscriptions",
             objectNameItems: "subscriptions[*]");
 
-        RegisterFilterSharePermissionFields(
+        AddSharePermissionColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameFavouriteFilterSubscriptions);
+            containerNameFavouriteFilterSubscriptions, null, null);
 
         // Adds the owning filter's columns with the prefix "filter".
-        RegisterFilterFields(
+        AddFilterColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -631,7 +629,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             schemaName,
             containerNameFavouriteFilterSubscriptions,
             "::ancestor",
-            field: "filter");
+            "filter");
 
         // Dashboard share permissions reuse the filter share permission columns. The rows are the
         // elements of each dashboard's sharePermissions array.
@@ -649,14 +647,14 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             $"{jiraApi}/dashboard",
             objectNameItems: "dashboards[*].sharePermissions[*]");
 
-        RegisterFilterSharePermissionFields(
+        AddSharePermissionColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameDashboardSharePermissions);
+            containerNameDashboardSharePermissions, null, null);
 
         // Adds the owning dashboard's columns with the prefix "dashboard", read through
         // "::ancestor".
@@ -669,7 +667,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             schemaName,
             containerNameDashboardSharePermissions,
             "::ancestor",
-            field: "dashboard");
+            "dashboard");
 
         // Uses the same endpoint as ApplicationRoles. Each element of a role's groups array is one
         // row.
@@ -688,14 +686,14 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             columnPrimaryKey: "key",
             objectNameItems: "groups[*]");
 
-        RegisterApplicationRoleGroupFields(
+        AddRoleGroupColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameApplicationRoleGroups);
+            containerNameApplicationRoleGroups, null, null);
 
         // Adds the owning application role's columns with the prefix "application_role".
         AddApplicationRoleColumns(
@@ -707,7 +705,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             schemaName,
             containerNameApplicationRoleGroups,
             "::ancestor",
-            field: "application_role");
+            "application_role");
 
         // The groups come from the group picker endpoint, read from its "groups" array.
         const string containerNameGroups = "Groups";
@@ -725,14 +723,14 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             columnPrimaryKey: "key",
             objectNameItems: "groups[*]");
 
-        RegisterGroupFields(
+        AddFoundGroupColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameGroups);
+            containerNameGroups, null, null);
 
         // Each element of a group's labels array is a row. For example, 2 groups with 2 and 1
         // labels give 3 rows.
@@ -751,18 +749,18 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             columnPrimaryKey: "key",
             objectNameItems: "groups[*].labels[*]");
 
-        RegisterGroupLabelFields(
+        AddGroupLabelColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameGroupLabels);
+            containerNameGroupLabels, null, null);
 
         // Here the field prefix is passed by position as "group", unlike the named field: argument
         // used elsewhere.
-        RegisterGroupFields(
+        AddFoundGroupColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -799,7 +797,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameDefaultShareScope);
+            containerNameDefaultShareScope, null, null);
 
         // Uses the same endpoint as ApplicationRoles, with rows taken from defaultGroups.
         const string containerNameApplicationRoleDefaultGroups = "ApplicationRoleDefaultGroups";
@@ -817,14 +815,14 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             columnPrimaryKey: "key",
             objectNameItems: "defaultGroups[*]");
 
-        RegisterApplicationRoleDefaultGroupFields(
+        AddDefaultGroupColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameApplicationRoleDefaultGroups);
+            containerNameApplicationRoleDefaultGroups, null, null);
 
         // Adds the owning application role's columns with the prefix "application_role".
         AddApplicationRoleColumns(
@@ -836,7 +834,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             schemaName,
             containerNameApplicationRoleDefaultGroups,
             "::ancestor",
-            field: "application_role");
+            "application_role");
 
         // The expand list is the Projects one with projectKeys added. Each element of a project's
         // projectKeys array is one row.
@@ -861,7 +859,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameProjectKeys);
+            containerNameProjectKeys, null, null);
 
         // Adds the owning project's columns with the prefix "project".
         RegisterProjectFields(
@@ -891,14 +889,14 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             $"{jiraApi}/project/?expand=description,lead,url,issueTypes,permissions",
             objectNameItems: "issueTypes[*]");
 
-        RegisterIssueTypeFields(
+        AddIssueTypeColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameProjectIssueTypes);
+            containerNameProjectIssueTypes, null, null);
 
         // Adds the owning project's columns with the prefix "project".
         RegisterProjectFields(
@@ -930,18 +928,18 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             columnPrimaryKey: "id",
             objectNameItems: "projects[*].issuetypes[*].fields.*");
 
-        RegisterFieldFields(
+        AddFieldColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameProjectIssueTypeFields);
+            containerNameProjectIssueTypeFields, null, null);
 
         // One "::ancestor" step from a field row reaches its issue type. Those columns get the
         // prefix "issue_type".
-        RegisterIssueTypeFields(
+        AddIssueTypeColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -950,7 +948,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             schemaName,
             containerNameProjectIssueTypeFields,
             "::ancestor",
-            field: "issue_type");
+            "issue_type");
 
         // Two "::ancestor" steps reach the project. The count of steps has to change together with
         // the nesting in the item path above.
@@ -993,7 +991,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
 
         // One "::ancestor" step reaches the field that owns the allowed value. Its columns get the
         // prefix "field".
-        RegisterFieldFields(
+        AddFieldColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1002,10 +1000,10 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             schemaName,
             containerNameProjectIssueTypeFieldDefaultValues,
             "::ancestor",
-            field: "field");
+            "field");
 
         // Two steps reach the issue type.
-        RegisterIssueTypeFields(
+        AddIssueTypeColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1014,7 +1012,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             schemaName,
             containerNameProjectIssueTypeFieldDefaultValues,
             "::ancestor.::ancestor",
-            field: "issue_type");
+            "issue_type");
 
         // Three steps reach the project. Each deeper item level adds one "::ancestor" to every
         // parent column group.
@@ -1084,10 +1082,10 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameIssueChangeLogItemsByIdOrKey);
+            containerNameIssueChangeLogItemsByIdOrKey, null, null);
 
         // Adds the owning changelog entry's columns to each change item, with the prefix "change".
-        RegisterIssueChangeLogFields(
+        AddChangeItemColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
@@ -1096,7 +1094,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             schemaName,
             containerNameIssueChangeLogItemsByIdOrKey,
             "::ancestor",
-            field: "change");
+            "change");
 
         // Each element of the issue's transitions array is one row.
         const string containerNameIssueTransitionsByIdOrKey = "IssueTransitionsByIdOrKey";
@@ -1121,7 +1119,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameIssueTransitionsByIdOrKey);
+            containerNameIssueTransitionsByIdOrKey, null, null);
 
         // Takes no item path and no parameters.
         const string containerNameAttachmentSettings = "AttachmentSettings";
@@ -1144,7 +1142,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameAttachmentSettings);
+            containerNameAttachmentSettings, null, null);
 
         // Takes the "{id}" placeholder, filled from parametersId.
         const string containerNameAttachmentMetadataById = "AttachmentMetadataById";
@@ -1168,7 +1166,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameAttachmentMetadataById);
+            containerNameAttachmentMetadataById, null, null);
 
         // The expand parameter asks for renderedBody on each comment. Rows are the elements of the
         // comments array.
@@ -1194,7 +1192,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameIssueCommentsByIdOrKey);
+            containerNameIssueCommentsByIdOrKey, null, null);
 
         // This is the same endpoint that RegisterCustomFields reads at the end of this method.
         const string containerNameFields = "Fields";
@@ -1217,7 +1215,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameFields);
+            containerNameFields, null, null);
 
         // Uses the same endpoint as Fields, with columnPrimaryKey "id". Each element of a field's
         // clauseNames array is one row.
@@ -1279,7 +1277,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameIssueLinkById);
+            containerNameIssueLinkById, null, null);
 
         const string containerNameIssueLinkTypes = "IssueLinkTypes";
         AddODataEntity(
@@ -1315,7 +1313,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameFieldSettings);
+            containerNameFieldSettings, null, null);
 
         // Rows come from values[*], and the path has no expand parameter.
         const string containerNameNotificationSchemes = "NotificationSchemes";
@@ -1339,7 +1337,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameNotificationSchemes);
+            containerNameNotificationSchemes, null, null);
 
         // This path adds "expand=all", which the NotificationSchemes path above does not. Each
         // element of a scheme's notificationSchemeEvents array is one row.
@@ -1365,7 +1363,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameNotificationSchemeEvents);
+            containerNameNotificationSchemeEvents, null, null);
 
         // Adds the owning scheme's columns with the prefix "scheme", passed by position.
         AddNotificationSchemeColumns(
@@ -1402,7 +1400,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameNotificationSchemeEventNotifications);
+            containerNameNotificationSchemeEventNotifications, null, null);
 
         // One "::ancestor" step reaches the event, with the prefix "event".
         AddEventReference(
@@ -1414,7 +1412,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             schemaName,
             containerNameNotificationSchemeEventNotifications,
             "::ancestor",
-            field: "event");
+            "event");
 
         // Two steps reach the scheme. The prefix stays "scheme", so these columns have the same
         // names as in NotificationSchemeEvents.
@@ -1450,7 +1448,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNamePriorities);
+            containerNamePriorities, null, null);
 
         // Takes no item path. Its columns are added by AddResolutionColumns.
         const string containerNameResolutions = "Resolutions";
@@ -1473,7 +1471,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameResolutions);
+            containerNameResolutions, null, null);
 
         // Takes no item path. It uses the shared parametersIssueIdOrKey list.
         const string containerNameIssueRemoteLinksByIdOrKey = "IssueRemoteLinksByIdOrKey";
@@ -1497,7 +1495,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameIssueRemoteLinksByIdOrKey);
+            containerNameIssueRemoteLinksByIdOrKey, null, null);
 
         // Uses the search endpoint with the projectCode parameter. Rows are each returned issue's
         // fields object, as in IssuesByJql.
@@ -1566,14 +1564,14 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             "{res:fenladex_jira_issue_types}",
             $"{jiraApi}/issuetype");
 
-        RegisterIssueTypeFields(
+        AddIssueTypeColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameIssueTypes);
+            containerNameIssueTypes, null, null);
 
         // Each element of the voters array is a row, read with the same user columns as Users and
         // MySelf.
@@ -1667,14 +1665,14 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             $"{jiraApi}/application-properties",
             columnPrimaryKey: "key");
 
-        RegisterApplicationPropertiesFields(
+        AddApplicationPropertyColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameApplicationProperties);
+            containerNameApplicationProperties, null, null);
 
         // This table reuses the application property columns and the "key" primary key of the
         // table above.
@@ -1692,14 +1690,14 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             $"{jiraApi}/application-properties/advanced-settings",
             columnPrimaryKey: "key");
 
-        RegisterApplicationPropertiesFields(
+        AddApplicationPropertyColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameAdvancedApplicationSettings);
+            containerNameAdvancedApplicationSettings, null, null);
 
         // Uses the primary key "key". Its columns are added by RegisterGlobalSettingFields.
         const string containerNameGlobalSettings = "GlobalSettings";
@@ -1716,14 +1714,14 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             $"{jiraApi}/configuration",
             columnPrimaryKey: "key");
 
-        RegisterGlobalSettingFields(
+        AddConfigurationColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameGlobalSettings);
+            containerNameGlobalSettings, null, null);
 
         // Takes no item path. Its columns are added by AddLocaleColumns.
         const string containerNameMyLocale = "MyLocale";
@@ -1746,7 +1744,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameMyLocale);
+            containerNameMyLocale, null, null);
 
         // Reuses the user columns of Users, the voters and watchers, and UserByAccountId. A change
         // in RegisterUserFields affects all of them.
@@ -1875,14 +1873,14 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             columnPrimaryKey: "key",
             objectNameItems: "visibleFieldNames[*]");
 
-        RegisterJqlVisibleFieldNameFields(
+        AddAutoCompleteFieldColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameJqlVisibleFieldNames);
+            containerNameJqlVisibleFieldNames, null, null);
 
         // Rows come from the visibleFunctionNames array of the same endpoint.
         var containerNameJqlVisibleFunctionNames = JqlVisibleFunctionNamesKey;
@@ -1900,14 +1898,14 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             columnPrimaryKey: "key",
             objectNameItems: "visibleFunctionNames[*]");
 
-        RegisterJqlVisibleFunctionNameFields(
+        AddAutoCompleteFunctionColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameJqlVisibleFunctionNames);
+            containerNameJqlVisibleFunctionNames, null, null);
 
         // Rows come from the jqlReservedWords array of the same endpoint. One column is added for
         // each word.
@@ -1933,7 +1931,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameJqlReservedWords);
+            containerNameJqlReservedWords, null, null);
 
         // Each element of the values array is one label row, read into a single column.
         const string containerNameLabels = "Labels";
@@ -1957,7 +1955,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameLabels);
+            containerNameLabels, null, null);
 
         // Takes no item path. Its columns are added by RegisterRoleFields.
         const string containerNameRoles = "Roles";
@@ -1973,14 +1971,14 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             "{res:fenladex_jira_roles}",
             $"{jiraApi}/role");
 
-        RegisterRoleFields(
+        AddProjectRoleColumns(
             owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameRoles);
+            containerNameRoles, null, null);
 
         // Takes the "{projectIdOrKey}" placeholder. Its columns are added by AddIssueTypeColumns
         // and not by a status helper.
@@ -2005,7 +2003,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameProjectStatusesByIdOrKey);
+            containerNameProjectStatusesByIdOrKey, null, null);
 
         // Takes the "{projectIdOrKey}" placeholder and reads the roledetails endpoint.
         const string containerNameProjectRolesByIdOrKey = "ProjectRolesByIdOrKey";
@@ -2029,7 +2027,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameProjectRolesByIdOrKey);
+            containerNameProjectRolesByIdOrKey, null, null);
 
         // Takes no item path. Its columns are added by AddProjectCategoryColumns.
         const string containerNameProjectCategories = "ProjectCategories";
@@ -2052,7 +2050,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameProjectCategories);
+            containerNameProjectCategories, null, null);
 
         // Takes the "{projectIdOrKey}" placeholder. Its columns are added by AddComponentColumns.
         const string containerNameProjectComponentsByIdOrKey = "ProjectComponentsByIdOrKey";
@@ -2076,7 +2074,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameProjectComponentsByIdOrKey);
+            containerNameProjectComponentsByIdOrKey, null, null);
 
         // Takes the "{projectIdOrKey}" placeholder. Its columns are added by AddVersionColumns.
         const string containerNameProjectVersionsByIdOrKey = "ProjectVersionsByIdOrKey";
@@ -2100,7 +2098,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameProjectVersionsByIdOrKey);
+            containerNameProjectVersionsByIdOrKey, null, null);
 
         // Takes no item path. Its columns are added by AddProjectTypeColumns.
         const string containerNameProjectTypes = "ProjectTypes";
@@ -2123,7 +2121,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameProjectTypes);
+            containerNameProjectTypes, null, null);
 
         // This is the only project table function that takes "{projectId}" rather than an id or
         // key. Rows are the elements of the hierarchy array.
@@ -2149,7 +2147,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameProjectIssueTypeHierarchiesById);
+            containerNameProjectIssueTypeHierarchiesById, null, null);
 
         // Takes no item path. It uses the shared user columns.
         const string containerNameUsers = "Users";
@@ -2195,7 +2193,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameAppWebhooks);
+            containerNameAppWebhooks, null, null);
 
         // Rows come from values[*] of the workflow search endpoint.
         const string containerNameWorkflows = "Workflows";
@@ -2219,7 +2217,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameWorkflows);
+            containerNameWorkflows, null, null);
 
         // Takes no item path. Its columns are added by RegisterWorkflowStatusFields.
         const string containerNameWorkflowStatuses = "WorkflowStatuses";
@@ -2265,7 +2263,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameWorkflowStatusCategories);
+            containerNameWorkflowStatusCategories, null, null);
 
         // This table and TimeTrackingProviders share AddTimeTrackingProviderColumns and the "key"
         // primary key. One reads the selected provider and the other the list.
@@ -2290,7 +2288,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameTimeTrackingProviderSelected);
+            containerNameTimeTrackingProviderSelected, null, null);
 
         // Reads the provider list endpoint, with the same columns as the selected provider.
         const string containerNameTimeTrackingProviders = "TimeTrackingProviders";
@@ -2314,7 +2312,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameTimeTrackingProviders);
+            containerNameTimeTrackingProviders, null, null);
 
         // Reads the options endpoint, with the "key" primary key.
         const string containerNameTimeTrackingSettings = "TimeTrackingSettings";
@@ -2338,7 +2336,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameTimeTrackingSettings);
+            containerNameTimeTrackingSettings, null, null);
 
         // Rows come from values[*]. Its columns are added by AddScreenColumns.
         const string containerNameScreens = "Screens";
@@ -2362,7 +2360,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameScreens);
+            containerNameScreens, null, null);
 
         // Rows come from values[*]. Its columns are added by AddWorkflowSchemeColumns.
         const string containerNameWorkflowSchemes = "WorkflowSchemes";
@@ -2386,7 +2384,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameWorkflowSchemes);
+            containerNameWorkflowSchemes, null, null);
 
         // Rows come from values[*]. Its columns are added by AddScreenSchemeColumns.
         const string containerNameScreenSchemes = "ScreenSchemes";
@@ -2410,7 +2408,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameScreenSchemes);
+            containerNameScreenSchemes, null, null);
 
         // Uses the primary key "key". Its columns are added by AddServerInfoColumns.
         const string containerNameServerInformation = "ServerInformation";
@@ -2434,7 +2432,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             dataContainerMetadata,
             databaseName,
             schemaName,
-            containerNameServerInformation);
+            containerNameServerInformation, null, null);
 
         // Here the placeholder sits in the query string: "{{accountId}}" becomes
         // "/rest/api/3/user?accountId={accountId}". Its name matches the parameter in

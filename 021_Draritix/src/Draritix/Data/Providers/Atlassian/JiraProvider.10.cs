@@ -2,11 +2,6 @@ using System;
 using System.Data.Common;
 
 using Draritix.Basics;
-using Draritix.Data.Events;
-using Draritix.Data.Filtering;
-using Draritix.Data.Providers.Admin;
-using Draritix.Data.Providers.Atlassian.Jira;
-using Draritix.Data.Providers.Atlassian.Statistics;
 
 using Newtonsoft.Json.Linq;
 
@@ -355,7 +350,7 @@ namespace Draritix.Data.Providers.Atlassian
 
                         // The view is registered under MainCatalog, read once above, so it appears
                         // only in the main catalog.
-                        defs.Add(owner, executionOptions, catalog, DRABEDEX.MON.J(126489), DRABEDEX.MON.J(4445786), false, DRABEDEX.MON.J(4445799), DRABEDEX.MON.J(4446115));
+                        defs.Add(owner, executionOptions, null, catalog, DRABEDEX.MON.J(126489), DRABEDEX.MON.J(4445786), false, DRABEDEX.MON.J(4445799), DRABEDEX.MON.J(4446115));
 
                         // RX is assigned only after the extra view has been added, so a thread
                         // that sees it non-null outside the lock never gets a list that is missing

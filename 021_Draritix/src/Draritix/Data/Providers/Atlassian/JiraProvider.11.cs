@@ -478,7 +478,7 @@ namespace Draritix.Data.Providers.Atlassian
       // SelectAggregationsAndExpandsOnly. The key columns, parameter list, option and extra value
       // are passed straight through without checks, so a null in any of them reaches
       // AddODataEntity unchanged.
-      AddODataEntity(owner, executionOptions, dataContainerMetadata, catalog, schema, name, objectType, label, description, null, null, false, option, ODataFieldSelectionMethod.SelectAggregationsAndExpandsOnly, null, null, null, null, null, keyColumns, parameters, null, null, null, true, false, false, false, extra, null, null, null, true, true, true);
+      AddODataEntity(owner, executionOptions, null, dataContainerMetadata, catalog, schema, name, objectType, label, description, null, null, false, option, ODataFieldSelectionMethod.NotRequired, null, null, null, null, null, keyColumns, parameters, null, null, null, true, false, false, false, extra, null, null, null, null, true, true, true);
     }
   }
 }

@@ -1,8 +1,6 @@
 using System;
 
 using Draritix.Data;
-using Draritix.Data.ADO;
-using Draritix.Data.Internal;
 using Draritix.Data.Providers;
 using Draritix.Data.Providers.Atlassian;
 

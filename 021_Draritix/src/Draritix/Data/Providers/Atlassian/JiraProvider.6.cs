@@ -1,6 +1,5 @@
 using System;
 using Draritix.Basics;
-using Draritix.Data.Functions;
 
 namespace Draritix.Data.Providers.Atlassian
 {

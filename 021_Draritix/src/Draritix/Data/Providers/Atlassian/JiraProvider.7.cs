@@ -1,19 +1,8 @@
-using Draritix.Data.Providers.Atlassian.Helpers;
 
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.Providers;
-using Draritix.Data.Providers.Exceptions;
-using Draritix.Execution.ExpressionNodes;
-using Draritix.Producer.ExecutionTree;
-using Draritix.Producer.Record;
-using Draritix.Data.Providers.CompulsoryColumns;
-using Draritix.Producer.Record.ValueProvider.ExpressionValues;
-using Draritix.Base;
-using Draritix.Data.Selector;
-using Draritix.Producer.Record.ValueProvider;
 using Draritix.Sql;
-using Draritix.Sql.Logical;
 
 namespace Draritix.Data.Providers.Atlassian
 {
@@ -34,12 +23,12 @@ namespace Draritix.Data.Providers.Atlassian
       // This table reads the per-project data-policy resource, so the same table name
       // atlassian_jira_projects also appears in other routines with a different path. Changing the
       // name here affects every routine that shares it.
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects", "get", true, apiFirstPart, "datapolicy/project", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_governance_datapolicies", "get", true, apiFirstPart, "datapolicy", null, odataMethod, DataFormat.JSON);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects", "get", true, apiFirstPart, "datapolicy/project", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_governance_datapolicies", "get", true, apiFirstPart, "datapolicy", null, odataMethod, null);
       // The relative segment "plans" here is the same segment that the nested call below appends
       // to apiFirstPart. Keep the two in step, or the plan tables will hang off a path that no
       // table lists.
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_governance_datapolicies_plans", "list", true, apiFirstPart, "plans", null, odataMethod, DataFormat.JSON);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_governance_datapolicies_plans", "list", true, apiFirstPart, "plans", null, odataMethod, null);
       // Sub-resources are registered after their parent and get a new base path, such as
       // apiFirstPart/plans. The OData method is rebuilt from null plus the segment instead of
       // extending the caller's odataMethod, so nested tables do not carry the parent's method
@@ -55,17 +44,17 @@ namespace Draritix.Data.Providers.Atlassian
       ExecutionOptions executionOptions, DataContainerMetadata dataContainerMetadata,
       string schemaName, string tableName, string otherApi, string apiFirstPart, string odataMethod)
     {
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "plans", "list", true, apiFirstPart, "project/plans", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_groups", "get", true, apiFirstPart, "project/groups", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects", "get", true, apiFirstPart, "project", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects_search", "get", true, apiFirstPart, "project/search", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects_categories", "get", true, apiFirstPart, "projectCategory", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects_types", "get", true, apiFirstPart, "project/type", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects_recent", "get", true, apiFirstPart, "project/recent", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects_components", "search", true, apiFirstPart, "component", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects_statuses", "get", true, apiFirstPart, "statuses", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects_versions", "search", true, apiFirstPart, "version", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects_roles", "get", true, apiFirstPart, "role", null, odataMethod, DataFormat.JSON);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "plans", "list", true, apiFirstPart, "project/plans", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_groups", "get", true, apiFirstPart, "project/groups", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects", "get", true, apiFirstPart, "project", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects_search", "get", true, apiFirstPart, "project/search", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects_categories", "get", true, apiFirstPart, "projectCategory", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects_types", "get", true, apiFirstPart, "project/type", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects_recent", "get", true, apiFirstPart, "project/recent", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects_components", "search", true, apiFirstPart, "component", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects_statuses", "get", true, apiFirstPart, "statuses", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects_versions", "search", true, apiFirstPart, "version", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects_roles", "get", true, apiFirstPart, "role", null, odataMethod, null);
       // Role sub-resources are rooted at apiFirstPart combined with "roles", which is a separate
       // base from the "role" segment used on the line above.
       _jira_project_roles_get(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, _combine_path(apiFirstPart, "roles"), _combine_odata_method(null, "roles"));
@@ -79,7 +68,7 @@ namespace Draritix.Data.Providers.Atlassian
       ExecutionOptions executionOptions, DataContainerMetadata dataContainerMetadata,
       string schemaName, string tableName, string otherApi, string apiFirstPart, string odataMethod)
     {
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_groups", "get", true, apiFirstPart, "tasks", null, odataMethod, DataFormat.JSON);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_groups", "get", true, apiFirstPart, "tasks", null, odataMethod, null);
     }
 
     /// <summary>
@@ -90,9 +79,9 @@ namespace Draritix.Data.Providers.Atlassian
       ExecutionOptions executionOptions, DataContainerMetadata dataContainerMetadata,
       string schemaName, string tableName, string otherApi, string apiFirstPart, string odataMethod)
     {
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "plans", "list", true, apiFirstPart, "admin/accounts/plans", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_groups", "get", true, apiFirstPart, "admin/accounts/groups", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects", "get", true, apiFirstPart, "admin/accounts/projects", null, odataMethod, DataFormat.JSON);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "plans", "list", true, apiFirstPart, "admin/accounts/plans", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_groups", "get", true, apiFirstPart, "admin/accounts/groups", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects", "get", true, apiFirstPart, "admin/accounts/projects", null, odataMethod, null);
       // The privacy-policy children take apiFirstPart/privacy/policy as their base. Their own
       // segments ("highlights", "versions" and so on) are therefore short relative names.
       _jira_admin_accounts_privacy_policy_get(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, _combine_path(apiFirstPart, "privacy/policy"), _combine_odata_method(null, "privacy/policy"));
@@ -106,20 +95,20 @@ namespace Draritix.Data.Providers.Atlassian
       ExecutionOptions executionOptions, DataContainerMetadata dataContainerMetadata,
       string schemaName, string tableName, string otherApi, string apiFirstPart, string odataMethod)
     {
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users", "get", true, apiFirstPart, "user", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_info", "get", true, apiFirstPart, "user/info", null, odataMethod, DataFormat.JSON);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users", "get", true, apiFirstPart, "user", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_info", "get", true, apiFirstPart, "user/info", null, odataMethod, null);
       // These three key-mapping tables share the same path segment, "key". They differ only in the
       // argument after it (externalId, username, accountId), and that argument is all that
       // separates the three requests.
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_keystoexternalids", "bulk", true, apiFirstPart, "key", "externalId", odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_keystousernames", "bulk", true, apiFirstPart, "key", "username", odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_keystoaccountids", "bulk", true, apiFirstPart, "key", "accountId", odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_ids", "get", true, apiFirstPart, "user/ids", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_bulk", "bulk", true, apiFirstPart, "user/bulk", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_picker", "picker", true, apiFirstPart, "user/picker", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_assignable", "picker", true, apiFirstPart, "user/assignable", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_exporttime", "get", true, apiFirstPart, "user/exportTime", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_extended", "get", true, apiFirstPart, "user/search/getUsersExtended", null, odataMethod, DataFormat.JSON);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_keystoexternalids", "bulk", true, apiFirstPart, "key", "externalId", odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_keystousernames", "bulk", true, apiFirstPart, "key", "username", odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_keystoaccountids", "bulk", true, apiFirstPart, "key", "accountId", odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_ids", "get", true, apiFirstPart, "user/ids", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_bulk", "bulk", true, apiFirstPart, "user/bulk", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_picker", "picker", true, apiFirstPart, "user/picker", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_assignable", "picker", true, apiFirstPart, "user/assignable", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_exporttime", "get", true, apiFirstPart, "user/exportTime", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_extended", "get", true, apiFirstPart, "user/search/getUsersExtended", null, odataMethod, null);
     }
 
     /// <summary>
@@ -130,9 +119,9 @@ namespace Draritix.Data.Providers.Atlassian
       ExecutionOptions executionOptions, DataContainerMetadata dataContainerMetadata,
       string schemaName, string tableName, string otherApi, string apiFirstPart, string odataMethod)
     {
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_licensedssoconfig", "get", true, apiFirstPart, "licensedssoconfig", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_groups", "get", true, apiFirstPart, "licensedssoconfig/groups", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_licensedssoconfig_domains", "get", true, apiFirstPart, "licensedssoconfig/domains", null, odataMethod, DataFormat.JSON);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_licensedssoconfig", "get", true, apiFirstPart, "licensedssoconfig", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_groups", "get", true, apiFirstPart, "licensedssoconfig/groups", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_licensedssoconfig_domains", "get", true, apiFirstPart, "licensedssoconfig/domains", null, odataMethod, null);
     }
 
     /// <summary>
@@ -143,10 +132,10 @@ namespace Draritix.Data.Providers.Atlassian
       ExecutionOptions executionOptions, DataContainerMetadata dataContainerMetadata,
       string schemaName, string tableName, string otherApi, string apiFirstPart, string odataMethod)
     {
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_servicedesk", "query", true, apiFirstPart, "servicedesk", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_request_types", "query", true, apiFirstPart, "requesttype", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_servicedesk_queues", "get", true, apiFirstPart, "queue", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_servicedesk_organizations", "get", true, apiFirstPart, "organization", null, odataMethod, DataFormat.JSON);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_servicedesk", "query", true, apiFirstPart, "servicedesk", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_request_types", "query", true, apiFirstPart, "requesttype", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_servicedesk_queues", "get", true, apiFirstPart, "queue", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_servicedesk_organizations", "get", true, apiFirstPart, "organization", null, odataMethod, null);
     }
 
     /// <summary>
@@ -158,10 +147,10 @@ namespace Draritix.Data.Providers.Atlassian
       ExecutionOptions executionOptions, DataContainerMetadata dataContainerMetadata,
       string schemaName, string tableName, string otherApi, string apiFirstPart, string odataMethod)
     {
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_privacy_policy_get_highlights", "list", true, apiFirstPart, "highlights", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_privacy_policy_get_translations", "list", true, apiFirstPart, "translations", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_privacy_policy_get_versions", "list", true, apiFirstPart, "versions", null, odataMethod, DataFormat.JSON);
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_privacy_policy_get_sections", "list", true, apiFirstPart, "sections", null, odataMethod, DataFormat.JSON);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_privacy_policy_get_highlights", "list", true, apiFirstPart, "highlights", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_privacy_policy_get_translations", "list", true, apiFirstPart, "translations", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_privacy_policy_get_versions", "list", true, apiFirstPart, "versions", null, odataMethod, null);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_users_privacy_policy_get_sections", "list", true, apiFirstPart, "sections", null, odataMethod, null);
     }
 
     /// <summary>
@@ -172,7 +161,7 @@ namespace Draritix.Data.Providers.Atlassian
       ExecutionOptions executionOptions, DataContainerMetadata dataContainerMetadata,
       string schemaName, string tableName, string otherApi, string apiFirstPart, string odataMethod)
     {
-      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_autocompletedata", "get", true, apiFirstPart, "jql/autocompletedata", null, odataMethod, DataFormat.JSON);
+      _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_autocompletedata", "get", true, apiFirstPart, "jql/autocompletedata", null, odataMethod, null);
     }
   }
 }

@@ -1,8 +1,4 @@
 using Draritix.Basics;
-using Draritix.Data.HttpUtilities.Generated;
-using Draritix.Data.Query;
-using Draritix.Data.Universal;
-using Draritix.Data.Universal.Rest;
 
 using Newtonsoft.Json.Linq;
 using static DRABEDEX.MON;

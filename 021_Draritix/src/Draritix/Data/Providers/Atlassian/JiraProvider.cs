@@ -1,8 +1,6 @@
 using System;
 using Draritix.Data;
-using Draritix.Data.Types;
 using Draritix.Data.Providers;
-using Draritix.Data.Providers.Models;
 using Draritix.Basics;
 
 namespace Draritix.Data.Providers.Atlassian
@@ -520,6 +518,7 @@ namespace Draritix.Data.Providers.Atlassian
             AddField(
                 owner,
                 executionOptions,
+                null,
                 result,
                 containerName,
                 columnName,
