@@ -254,7 +254,8 @@ namespace Draritix.Data.Providers.Knack
                         false,
                         true,
                         true,
-                        true
+                        true,
+                        displayOrder: 10
                         ));
 
             // The API key is shown with the Secret display level and is sent as a header on every
