@@ -8,9 +8,17 @@ namespace DRABEDEX
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     internal sealed class HVX : Attribute
     {
-        public HVX(int value)
+        public HVX(int value = 0)
         {
             Value = value;
+        }
+
+        /// <summary>
+        /// The flag value as the Atlassian models give it.
+        /// </summary>
+        public HVX(Draritix.Data.Core.HideFlags value)
+            : this((int)value)
+        {
         }
 
         public int Value { get; }

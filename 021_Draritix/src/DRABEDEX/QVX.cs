@@ -8,9 +8,17 @@ namespace DRABEDEX
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     internal sealed class QVX : Attribute
     {
-        public QVX(int value)
+        public QVX(int value = 0)
         {
             Value = value;
+        }
+
+        /// <summary>
+        /// The flag value as the Atlassian models give it.
+        /// </summary>
+        public QVX(Draritix.Data.Core.PropertyFlags value)
+            : this((int)value)
+        {
         }
 
         public int Value { get; }

@@ -105,6 +105,15 @@ public static class Providers
         // issue 46 (i46b): OpenExchangeRates and Edifact (no file registers the tables of either)
         ["OpenExchangeRates"] = typeof(Draritix.Data.Providers.OpenExchangeRates.OpenExchangeRatesProvider),
         ["Edifact"] = typeof(Draritix.Data.Providers.Edifact.EdifactProvider),
+        // issue 44 (i44c): Rdw, CbsNl, BridgeOnline, Chargebee, Brevo (as Sendinblue), Crisp, Knack, Atlassian
+        ["RdwNl"] = typeof(Draritix.Data.Providers.Rdw.RdwNlProvider),
+        ["CbsNl"] = typeof(Draritix.Data.Providers.CbsNl.CbsNlProvider),
+        ["DraritixBridgeOnline"] = typeof(Draritix.Data.Providers.BridgeOnline.BridgeOnlineProvider),
+        ["Chargebee"] = typeof(Draritix.Data.Providers.Chargebee.ChargebeeProvider),
+        ["Sendinblue"] = typeof(Draritix.Data.Providers.Brevo.BrevoProvider),
+        ["Crisp"] = typeof(Draritix.Data.Providers.Crisp.CrispProvider),
+        ["Knack"] = typeof(Draritix.Data.Providers.Knack.KnackProvider),
+        ["JIRA"] = typeof(Draritix.Data.Providers.Atlassian.JiraProvider),
     };
 
     /// <summary>
