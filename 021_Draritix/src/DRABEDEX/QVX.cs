@@ -8,11 +8,32 @@ namespace DRABEDEX
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     internal sealed class QVX : Attribute
     {
-        public QVX(int value)
+        public QVX(int value = 0)
         {
             Value = value;
         }
 
+        /// <summary>
+        /// The flag value as the Atlassian models give it.
+        /// </summary>
+        public QVX(Draritix.Data.Core.PropertyFlags value)
+            : this((int)value)
+        {
+        }
+
         public int Value { get; }
+
+        /// <summary>
+        /// The flag as Teamleader's error models name it (QVX.E.NoQueryableObject).
+        /// </summary>
+        public enum E
+        {
+            NoQueryableObject
+        }
+
+        public QVX(E value)
+            : this((int)value)
+        {
+        }
     }
 }
