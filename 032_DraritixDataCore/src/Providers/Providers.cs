@@ -114,6 +114,14 @@ public static class Providers
         ["Crisp"] = typeof(Draritix.Data.Providers.Crisp.CrispProvider),
         ["Knack"] = typeof(Draritix.Data.Providers.Knack.KnackProvider),
         ["JIRA"] = typeof(Draritix.Data.Providers.Atlassian.JiraProvider),
+        // issue 44 (i44b): 021's SaaS families Facebook, Freshdesk, Freshservice, Calendly, StackExchange, Roller, Dropbox
+        ["Calendly"] = typeof(Draritix.Data.Providers.Calendly.CalendlyProvider),
+        ["Dropbox"] = typeof(Draritix.Data.Providers.Dropbox.DropboxProvider),
+        ["Facebook"] = typeof(Draritix.Data.Providers.Facebook.FacebookProvider),
+        ["Freshdesk"] = typeof(Draritix.Data.Providers.Freshdesk.FreshdeskProvider),
+        ["Freshservice"] = typeof(Draritix.Data.Providers.Freshservice.FreshserviceProvider),
+        ["Roller"] = typeof(Draritix.Data.Providers.Roller.RollerProvider),
+        ["StackExchange"] = typeof(Draritix.Data.Providers.StackExchange.StackExchangeProvider),
     };
 
     /// <summary>
