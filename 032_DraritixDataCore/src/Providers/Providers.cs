@@ -102,6 +102,8 @@ public static class Providers
         ["ActiveCampaign"] = typeof(Draritix.Data.Providers.ActiveCampaign.ActiveCampaignProvider),
         ["DraritixStatuspage"] = typeof(DraritixStatuspageProvider),
         ["Smartsheet"] = typeof(SmartsheetProvider),
+        // issue 44 (i44a): Webflow, Pipedrive, Moneybird, IonBiz
+        ["Webflow"] = typeof(Draritix.Data.Providers.Webflow.WebflowProvider),
     };
 
     /// <summary>

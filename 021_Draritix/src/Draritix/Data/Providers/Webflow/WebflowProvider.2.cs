@@ -37,7 +37,7 @@ public partial class WebflowProvider
 
     // The earlier collections are dropped, so a site or collection no longer listed does not keep
     // its entry.
-    collections.Clear();
+    partitionStates.Clear();
 
     // Collections with the same slug on different sites share one table pair, matched ignoring
     // case. The node of the first site seen supplies the display name and fields, and the Headers
@@ -78,9 +78,9 @@ public partial class WebflowProvider
 
       foreach (var collectionNode in siteCollections)
       {
-        var slug = JsonHelper.GetString(collectionNode, "slug");
+        var slug = JsonHelper.Get(collectionNode, "slug");
 
-        var collectionId = JsonHelper.GetString(collectionNode, "id");
+        var collectionId = JsonHelper.Get(collectionNode, "id");
 
         if (!string.IsNullOrEmpty(slug) && !string.IsNullOrEmpty(collectionId))
         {
@@ -112,7 +112,7 @@ public partial class WebflowProvider
       // slugs both give "BlogPosts" and the second one is suffixed.
       if (tableName.Length == 0 || !tableNames.Add(tableName))
       {
-        tableName += TruncateId(JsonHelper.GetString(collectionNode, "id"), 8);
+        tableName += TruncateId(JsonHelper.Get(collectionNode, "id"), 8);
 
         tableNames.Add(tableName);
       }
@@ -162,7 +162,7 @@ public partial class WebflowProvider
 
     foreach (var summary in JsonHelper.GetArray(collectionsResult, "collections"))
     {
-      var collectionId = JsonHelper.GetString(summary, "id");
+      var collectionId = JsonHelper.Get(summary, "id");
 
       if (collectionId is not null)
       {
@@ -208,7 +208,7 @@ private void RegisterCollectionTable(
   )
   {
     var collectionName =
-      JsonHelper.GetString(collectionNode, "displayName")
+      JsonHelper.Get(collectionNode, "displayName")
       ?? collection.Name
       ;
 
@@ -222,7 +222,7 @@ private void RegisterCollectionTable(
             ? "/collections/{collection_id}/items/live"
             : "/collections/{collection_id}/items";
 
-    var itemsDefinition = AddODataObject(
+    var itemsDefinition = AddOdataEntityLocked(
       owner
     , executionOptions
     , sqlExecutionStep
@@ -230,7 +230,6 @@ private void RegisterCollectionTable(
     , schemaName
     , tableName
     , collection
-    , collectionName
     , publishedPath
     , "id"
     , null
@@ -246,6 +245,7 @@ private void RegisterCollectionTable(
           "column per field. A write here does not change the public site until the items are " +
           "published, with the procedure publish_items of the package webflow or by publishing " +
           "the site. Primary locale only, unless filtered on cms_locale_id."
+    , labelPlural: collectionName
     );
 
     // The standard item columns are added before the custom fields, and the set below starts from
@@ -262,9 +262,9 @@ private void RegisterCollectionTable(
 
     foreach (var field in JsonHelper.GetArray(collectionNode, "fields"))
     {
-      var fieldId = JsonHelper.GetString(field, "id");
+      var fieldId = JsonHelper.Get(field, "id");
 
-      var fieldSlug = JsonHelper.GetString(field, "slug");
+      var fieldSlug = JsonHelper.Get(field, "slug");
 
       if (fieldId is null || fieldSlug is null)
       {
@@ -283,12 +283,12 @@ private void RegisterCollectionTable(
 
       // A field without a type is treated as plain text. A missing isRequired means optional, and
       // a missing isEditable means editable.
-      var fieldType = JsonHelper.GetString(field, "type") ?? "PlainText";
+      var fieldType = JsonHelper.Get(field, "type") ?? "PlainText";
 
       var column = new CollectionField(
         fieldId
       , fieldSlug
-      , JsonHelper.GetString(field, "displayName")
+      , JsonHelper.Get(field, "displayName")
         ?? fieldSlug
       , fieldType
       , fieldName
@@ -296,33 +296,33 @@ private void RegisterCollectionTable(
       , JsonHelper.GetBoolean(field, "isEditable") ?? true
       )
       {
-        CollectionId     = JsonHelper.GetString(field?["validations"], "collectionId")
+        CollectionId     = JsonHelper.Get(field?["validations"], "collectionId")
 
-      , IsIntegerNumber  = fieldType == "Number" &&
-                           string.Equals(JsonHelper.GetString(field?["validations"], "format"), "integer", StringComparison.Ordinal)
+      , IsInteger  = fieldType == "Number" &&
+                           string.Equals(JsonHelper.Get(field?["validations"], "format"), "integer", StringComparison.Ordinal)
       };
 
       // Precision is set only for decimal number fields. An integer format or a missing precision
       // leaves it null. Format names match case-sensitively.
-      column.NumberPrecision =
+      column.Decimals =
         fieldType == "Number" &&
-        string.Equals(JsonHelper.GetString(field?["validations"], "format"), "decimal", StringComparison.Ordinal)
+        string.Equals(JsonHelper.Get(field?["validations"], "format"), "decimal", StringComparison.Ordinal)
         ? JsonHelper.GetInt64(field?["validations"], "precision") is { } precision ? (int?)precision : null
         : null;
 
-      column.IsPositive =
+      column.AllowNegative =
         fieldType == "Number" ? JsonHelper.GetBoolean(field?["validations"], "allowNegative") ?? true : true;
 
       foreach (var option in JsonHelper.GetArray(field?["validations"], "options"))
       {
-        var optionId   = JsonHelper.GetString(option, "id");
+        var optionId   = JsonHelper.Get(option, "id");
 
-        var optionName = JsonHelper.GetString(option, "name");
+        var optionName = JsonHelper.Get(option, "name");
 
         if (optionId is not null && optionName is not null)
         {
           // A repeated option id keeps the last name.
-          column.ChoiceNamesById[optionId] = optionName;
+          column.OptionLabels[optionId] = optionName;
         }
       }
 
@@ -331,13 +331,13 @@ private void RegisterCollectionTable(
       // One field can give several columns. Each name is reserved so a later field slug that
       // matches it gets the id suffix, so field order decides which field keeps the plain name.
       // Only the column named after the field gets the field's database type.
-      foreach (var duplicateColumn in DescribeCollectionField(column, JsonHelper.GetString(field, "helpText")))
+      foreach (var duplicateColumn in DescribeCollectionField(column, JsonHelper.Get(field, "helpText")))
       {
         var duplicateColumnName = duplicateColumn.Item1;
 
         fixedColumnNames.Add(duplicateColumnName);
 
-        AddField(
+        AddOdataEntityPropertyLocked(
           owner
         , executionOptions
         , sqlExecutionStep
@@ -352,7 +352,7 @@ private void RegisterCollectionTable(
     }
 
     // The schema is part of the key, so the staged and live entries of a collection both stay.
-    collections[$"Webflow.{schemaName}.{tableName}"] = collection;
+    partitionStates[$"Webflow.{schemaName}.{tableName}"] = collection;
   }
 
 /// <summary>
@@ -448,11 +448,11 @@ private void RegisterCollectionTable(
   {
     // Double-checked locking: the site list is read at most once per provider and then kept. A
     // failure other than the one caught below leaves it unset, so the next call tries again.
-    if (cachedNodes is null)
+    if (_rootEntities is null)
     {
       lock (sitesLock)
       {
-        if (cachedNodes is null)
+        if (_rootEntities is null)
         {
           try
           {
@@ -463,7 +463,7 @@ private void RegisterCollectionTable(
                 GetUserDisabledCacheSettings(owner, executionOptions),
                 null, null, null, "sites");
 
-            cachedNodes = JsonHelper.GetArray(sitesResult, "sites").Where(m => m is not null).Cast<JsonNode>().ToList();
+            _rootEntities = JsonHelper.GetArray(sitesResult, "sites").Where(m => m is not null).Cast<JsonNode>().ToList();
           }
           catch (ValidationException vex)
             when (vex.MessageCode == "itgenwfl310")
@@ -476,8 +476,8 @@ private void RegisterCollectionTable(
                 GetUserDisabledCacheSettings(owner, executionOptions),
                 null, null, null, "sites");
 
-            cachedNodes = JsonHelper.GetArray(introspectResult?["authorization"]?["authorizedTo"], "siteIds")
-                            .Select(n => JsonHelper.AsString(n))
+            _rootEntities = JsonHelper.GetArray(introspectResult?["authorization"]?["authorizedTo"], "siteIds")
+                            .Select(n => JsonHelper.Get(n))
                             .Where(q => !string.IsNullOrEmpty(q))
                             .Select<string, JsonNode>(
                                 r => new JsonObject
@@ -489,7 +489,7 @@ private void RegisterCollectionTable(
 
             // When introspection reveals no site either, the original listing error is rethrown,
             // not an introspection error.
-            if (cachedNodes.Count == 0)
+            if (_rootEntities.Count == 0)
             {
                 // No sites revealed as well; the token still is not usable.
 
@@ -500,7 +500,7 @@ private void RegisterCollectionTable(
       }
     }
 
-    return cachedNodes;
+    return _rootEntities;
   }
 
 /// <summary>
@@ -522,7 +522,7 @@ private void RegisterCollectionTable(
         , executionOptions
         , sqlExecutionStep
         )
-         .Select(m => JsonHelper.GetString(m, "id"))
+         .Select(m => JsonHelper.Get(m, "id"))
          .Where(n => !string.IsNullOrEmpty(n))
          .Cast<string>();
   }
@@ -598,7 +598,7 @@ private void RegisterCollectionTable(
   /// <param name="executionOptions"> Execution options. </param>
   /// <param name="sqlExecutionStep"> SQL execution step or <c>null</c> when not taking per step debug information into account. </param>
   /// <param name="failWhenPartitionListNotAvailable"> Indicate that an exception should be thrown when it is not possible to get a partition list. </param>
-  public override (ActionResultStatus ActionResultStatus, PartitionInfo? PartitionInfo) GetPartitionsUncached(
+  public override (ActionResultStatus, PartitionInfo?) GetPartitionsUncached(
     GlobalState       owner
   , ExecutionOptions  executionOptions
   , SqlExecutionStep? sqlExecutionStep
@@ -617,7 +617,7 @@ private void RegisterCollectionTable(
       , LoggingLevel.Debug
       );
 
-      return (ActionResultStatus.Warning, null);
+      return (ActionResultStatus.Incapable, null);
     }
 
     var sites = GetSites(owner, executionOptions, sqlExecutionStep);
@@ -628,7 +628,7 @@ private void RegisterCollectionTable(
 
     foreach (var obtained in sites)
     {
-      var id = JsonHelper.GetString(obtained, "id");
+      var id = JsonHelper.Get(obtained, "id");
 
       if (string.IsNullOrEmpty(id))
       {
@@ -636,7 +636,7 @@ private void RegisterCollectionTable(
       }
 
       var name =
-        JsonHelper.GetString(obtained, "displayName") ??
+        JsonHelper.Get(obtained, "displayName") ??
         id;
 
       // Without an earlier selection, only the first site with an id is selected; otherwise the
@@ -667,7 +667,7 @@ private void RegisterCollectionTable(
       // UTC, one with an offset is converted to UTC, and unparseable text gives null.
       var lastModifiedFound =
         System.DateTime.TryParse(
-            JsonHelper.GetText(obtained, "createdOn")
+            JsonHelper.Get(obtained, "createdOn")
           , System.Globalization.CultureInfo.InvariantCulture
           , System.Globalization.DateTimeStyles.AdjustToUniversal |
             System.Globalization.DateTimeStyles.AssumeUniversal
@@ -719,7 +719,7 @@ private void RegisterCollectionTable(
     UserInitialPartitions = selectedPartitionCodes;
 
     return (
-      ActionResultStatus.Success,
+      ActionResultStatus.Successful,
       new PartitionInfo(
           owner
         , executionOptions
@@ -810,11 +810,11 @@ where  itm.is_draft = true";
       packages.AddSafe(
         owner
       , executionOptions
-      , ProviderKey
+      , uniqueProviderId
       , new PredefinedPackage(
             owner
           , executionOptions
-          , ProviderKey
+          , uniqueProviderId
           , "Publishing Webflow sites and CMS items."
           , null
           , BuildPackageFunctions(owner, executionOptions)
@@ -1040,7 +1040,7 @@ private static object? PublishSite(
              );
 
       customDomainIds = JsonHelper.GetArray(result, "customDomains")
-                          .Select(w => JsonHelper.GetString(w, "id"))
+                          .Select(w => JsonHelper.Get(w, "id"))
                           .Where(x => x != null)
                           .Cast<string>()
                           .ToArray();
@@ -1077,6 +1077,6 @@ private static object? PublishSite(
            );
 
     // The publish response is passed back unchanged as JSON text.
-    return JsonHelper.ToJsonText(published);
+    return JsonHelper.GetAsString(published);
   }
 }

@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Types;
-using Draritix.Data.Types.Expressions;
 using ArgumentAccess;
 using System.Text.Json.Nodes;
 
@@ -41,7 +38,7 @@ public partial class
 
     // Each item ID becomes one JSON string in the body. For example, item_ids ["a","b"] gives
     // {"itemIds":["a","b"]}.
-    var itemIds = JsonHelper.ToStringArray(GetRequiredArgument(owner, executionOptions, arguments, "item_ids"));
+    var itemIds = JsonHelper.SplitList(GetRequiredArgument(owner, executionOptions, arguments, "item_ids"));
 
     var body =
       new JsonObject
@@ -94,7 +91,7 @@ public partial class
           );
     }
 
-    var errors = JsonHelper.FindNode(result, "errors");
+    var errors = JsonHelper.GetArray(result, "errors");
 
     // Even when the request succeeds, any entry under "errors" fails the whole call, and all
     // entries are serialized into one message.
@@ -106,13 +103,13 @@ public partial class
             owner,
             executionOptions,
             "itgenwfl329",
-            StringifyFormat.FormatSafe(Translate(owner, executionOptions, "fenladex_wfl_items_not_published_par1"), JsonHelper.WriteToString(errors))
+            StringifyFormat.FormatSafe(Translate(owner, executionOptions, "fenladex_wfl_items_not_published_par1"), JsonHelper.GetAsString(errors))
           );
     }
 
     // Only the IDs under "publishedItemIds" are returned, and any other fields of the response are
     // dropped.
-    return JsonHelper.ToObject(result?["publishedItemIds"]);
+    return JsonHelper.JoinedOrDefault(result?["publishedItemIds"]);
   }
 
   /// <inheritdoc />
@@ -204,7 +201,7 @@ public partial class
   /// <inheritdoc />
   public override
   string ShortName
-    => ProviderKey;
+    => uniqueProviderId;
 
   /// <inheritdoc />
   public override string Abbreviation => "wfl";
@@ -292,7 +289,7 @@ public partial class
   /// <inheritdoc />
   public override
   Editability PasswordMode
-    => Editability.Optional;
+    => Editability.Auto;
 
   /// <inheritdoc />
   public override
@@ -337,7 +334,7 @@ public partial class
 
   /// <inheritdoc />
   public override IReadOnlyDictionary<string, DiscretionType> AssessedDiscretionTypes
-    => DiscretionTypeCatalog.DefaultSaas;
+    => null;
 
   /// <inheritdoc />
   public override bool IsCommunityEdition => true;
@@ -364,8 +361,8 @@ public partial class
 
   private bool UseSiteTokenEnabled
   {
-    get => isInitialized;
-    set => isInitialized = value;
+    get => useSiteToken;
+    set => useSiteToken = value;
   }
 
   /// <inheritdoc />
@@ -385,7 +382,7 @@ public partial class
         executionOptions,
         sqlExecutionStep,
         typeof(WebflowProvider),
-        UseSiteTokenOption,
+        useSiteTokenArgument,
         "{res:fenladex_wfl_attr_use_site_token}",
         "{res:fenladex_wfl_attr_use_site_token_desc}",
         null,
@@ -422,7 +419,7 @@ public partial class
   {
     // A missing or empty option means OAuth is used. A value that does not convert to a boolean
     // also counts as false.
-    if (connectionAttributes.TryGetValue(owner, executionOptions, UseSiteTokenOption, out string? useSiteTokenValue)
+    if (connectionAttributes.TryGetValue(owner, executionOptions, useSiteTokenArgument, out string? useSiteTokenValue)
         && !string.IsNullOrEmpty(useSiteTokenValue))
     {
       return
@@ -435,7 +432,7 @@ public partial class
   }
 
   /// <inheritdoc />
-  protected override void CheckUrls(
+  public override void CheckUrls(
     GlobalState       owner,
     ExecutionOptions  executionOptions,
     SqlExecutionStep? sqlExecutionStep
@@ -447,19 +444,19 @@ public partial class
     // when none is set.
     if (string.IsNullOrEmpty(base.ApiBaseUrl))
     {
-      SetApiBaseUrl(owner, executionOptions, ApiBaseUrl);
+      SetApiBaseUrl(owner, executionOptions, developmentServerApiUrl);
     }
 
     base.CheckUrls(owner, executionOptions, sqlExecutionStep);
   }
 
   internal string BuildApiUrl(string path)
-    => (base.ApiBaseUrl ?? ApiBaseUrl).TrimEnd('/') + path;
+    => (base.ApiBaseUrl ?? developmentServerApiUrl).TrimEnd('/') + path;
 
   internal JsonNode? AuthorizationNode
   {
-    get => responseNode;
-    private set => responseNode = value;
+    get => siteAccessToken;
+    private set => siteAccessToken = value;
   }
 
   /// <remarks>
@@ -523,7 +520,8 @@ public partial class
           owner,
           executionOptions,
           sqlExecutionStep,
-          "itgenwfl304"
+          "itgenwfl304",
+          null, null, null, null, null, null
         );
     }
 
@@ -562,9 +560,9 @@ public partial class
         "itgenwfl305");
     }
 
-    var authorizationId = JsonHelper.ReadStringValue(authorization, "id");
+    var authorizationId = JsonHelper.Get(authorization, "id");
     // When no email is returned, the logon becomes "webflow/{authorizationId}".
-    var userMail = JsonHelper.ReadStringValue(authorizedBy, "email");
+    var userMail = JsonHelper.Get(authorizedBy, "email");
 
     // The language is fixed to "en" here so that GetUserLanguageCode below reads that value back.
     SetUserLanguageCode(owner, executionOptions, "en");
@@ -579,8 +577,8 @@ public partial class
           " ",
           new[]
           {
-            JsonHelper.ReadStringValue(authorizedBy, "firstName"),
-            JsonHelper.ReadStringValue(authorizedBy, "lastName")
+            JsonHelper.Get(authorizedBy, "firstName"),
+            JsonHelper.Get(authorizedBy, "lastName")
           }
           .Where(k => !string.IsNullOrEmpty(k))
         ),
@@ -588,7 +586,7 @@ public partial class
         GetUserLanguageCode(owner, executionOptions))
       {
         EmailAddress = userMail,
-        Id = JsonHelper.ReadStringValue(authorizedBy, "id")
+        Id = JsonHelper.Get(authorizedBy, "id")
       }
     );
 
@@ -639,7 +637,7 @@ public partial class
     Dictionary<string, string>?   httpHeaders
   )
   {
-    return GetHeaderValue(httpHeaders, RequestIdHeader);
+    return GetHeaderValue(httpHeaders, webflowRequestIdHeader);
   }
 
   private static string?
@@ -691,7 +689,7 @@ public partial class
   public override OAuthAuthEndpoint
   GetOAuthAuthenticationEndpoint(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, string? apiUrl, ConnectionStringAttributes connectionAttributes)
   {
-    // The redirect URL falls back to ClientRedirectUrl when the connection gives null or an empty
+    // The redirect URL falls back to clientRedirectUrl when the connection gives null or an empty
     // string.
     var result =
       new OAuthAuthEndpoint
@@ -699,14 +697,14 @@ public partial class
         ClientId = GetClientIdFromConnectionString(owner, executionOptions, connectionAttributes),
         ClientSecret = GetClientSecretFromConnectionString(owner, executionOptions, connectionAttributes),
         RedirectUrl = GetRedirectUrlFromConnectionString(owner, executionOptions, connectionAttributes)
-          .IfNullOrEmpty(ClientRedirectUrl)
+          .IfNullOrEmpty(clientRedirectUrl)
       };
 
     // Webflow OAuth uses the authorization code grant, so the token and authorize URLs must both
     // be set.
     result.SetResponseType(owner, executionOptions, OAuthTokenResponseType.AuthorizationCodeGrantFlow);
-    result.TokenUrl = TokenUrl;
-    result.SetAuthenticationUrl(owner, executionOptions, AuthorizeUrl);
+    result.TokenUrl = oAuth2RuntimeInteractiveTokenUrl;
+    result.SetAuthenticationUrl(owner, executionOptions, oAuth2RuntimeInteractiveAuthorizeUrl);
     result.TotpSecret = GetTotpSecretFromConnection(owner, executionOptions, connectionAttributes);
     // A scope override from the connection replaces the default scope.
     result.Scope = GetScopeOverride(owner, executionOptions, connectionAttributes);
@@ -842,26 +840,44 @@ public partial class
     // Without a body, neither bytes nor a content type are sent.
     var requestBodyBytes = requestBody == null ? null : JsonHelper.WriteToUtf8Bytes(requestBody);
 
-    var queryResult =
-      SendRequest(
-        owner,
-        executionOptions,
-        sqlExecutionStep,
-        method,
-        path,
-        requestBodyBytes,
-        requestBody == null ? null : "application/json; charset=utf-8",
-        hasSideEffect,
-        passInternalErrors,
-        cacheSettings,
-        objectDefinition,
-        queryObject,
-        parameters,
-        out _,
-        subCall
-      );
+    string queryResult;
 
-    return JsonHelper.Read(queryResult);
+    try
+    {
+      queryResult =
+        SendRequest(
+          owner,
+          executionOptions,
+          sqlExecutionStep,
+          method,
+          path,
+          requestBodyBytes,
+          requestBody == null ? null : "application/json; charset=utf-8",
+          hasSideEffect,
+          passInternalErrors,
+          cacheSettings,
+          objectDefinition,
+          queryObject,
+          parameters,
+          out _,
+          subCall
+        );
+    }
+    catch (DraritixHttpException exception) when (exception.ResponsePayload != null)
+    {
+      // An error answer of Webflow is raised with the code and text GetErrorFromResponseContent gives it, which the
+      // callers read back (itgenwfl310, itgenwfl311); one it maps to nothing (a 5xx) as it came.
+      Exception refusal = GetErrorFromResponseContent(owner, executionOptions, sqlExecutionStep, exception.ResponsePayload.Payload, objectDefinition, queryObject, "DEFAULT", exception.ResponsePayload, parameters, BuildApiUrl(path), DateTime.UtcNow)?.GetException(owner, executionOptions, objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep) ?? path);
+
+      if (refusal == null)
+      {
+        throw;
+      }
+
+      throw refusal;
+    }
+
+    return JsonHelper.Parse(queryResult);
   }
 
   internal JsonNode?
@@ -929,13 +945,13 @@ public partial class
       return null;
     }
 
-    var json = JsonHelper.Read(responseText);
-    var webflowCode = JsonHelper.ReadStringValue(json, "code");
+    var json = JsonHelper.Parse(responseText);
+    var webflowCode = JsonHelper.Get(json, "code");
     // This falls back to the raw response body, so a non-JSON error body still appears in the
     // message.
-    var webflowMessage = JsonHelper.ReadStringValue(json, "message") ?? responseText?.CutOutWithEllipsis(512);
-    var webflowDetails = JsonHelper.WriteToString(json, "details");
-    var requestId = GetHeaderValue(HttpHelperExtended.GetHttpHeadersDictionary(owner, executionOptions, httpWebResponse), RequestIdHeader);
+    var webflowMessage = JsonHelper.Get(json, "message") ?? responseText?.CutOutWithEllipsis(512);
+    var webflowDetails = JsonHelper.GetAsString(json, "details");
+    var requestId = GetHeaderValue(HttpHelperExtended.GetHttpHeadersDictionary(owner, executionOptions, httpWebResponse), webflowRequestIdHeader);
 
     bool retryable = false;
     bool reduceInput = false;
@@ -1162,18 +1178,18 @@ public partial class
     var currentToken = 0L;
 
     ReadDataFromJsonToken(
-      context.Owner,
-      context.ExecutionOptions,
-      context.SqlExecutionStep,
-      JsonValueRef.Of(context.Owner, context.ExecutionOptions, items),
+      context.GlobalState,
+      context.Options,
+      context.Step,
+      JsonValueRef.Of(context.GlobalState, context.Options, items),
       null,
       null,
       allFieldTypes,
       result,
-      context.DeferredConversionRequired,
+      context.ObjectDefinition,
       fields,
-      context.Start,
-      context.Maximum,
+      context.QueryObject,
+      context.Parameters,
       ref currentToken,
       new AdditionalResultInformation(),
       serviceUrl,

@@ -1,9 +1,6 @@
 using ArgumentAccess;
 using Draritix.Basics;
-using Draritix.Expressions;
-using Draritix.Data.Macro;
 using Draritix.Data.Providers.OData;
-using Draritix.Models.TokenBucketAlgorithm;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -142,7 +139,7 @@ public partial class WebflowProvider : JsonProviderFromHttpWithOAuthBase
                  ["id"] = folder.Get("id"),
                  ["display_name"] = folder.Get("displayName"),
                  ["parent_folder"] = folder.Get("parentFolder"),
-                 ["asset_count"] = folder.AsArray("assets").Count,
+                 ["asset_count"] = folder.GetArray("assets").Count,
                  ["created_on"] = folder.GetDateTimeOffset("createdOn"),
                  ["last_updated"] = folder.GetDateTimeOffset("lastUpdated"),
                },
@@ -222,7 +219,7 @@ public partial class WebflowProvider : JsonProviderFromHttpWithOAuthBase
                  ["weight"] = font.GetInt32("weight"),
                  ["italic"] = font.GetBoolean("italic"),
                  ["font_display"] = font.Get("fontDisplay"),
-                 ["is_variable"] = font.AsArray("axes").Count > 0,
+                 ["is_variable"] = font.GetArray("axes").Count > 0,
                  ["hosted_url"] = font.Get("hostedUrl"),
                },
                null);
@@ -442,7 +439,7 @@ public partial class WebflowProvider : JsonProviderFromHttpWithOAuthBase
 
     foreach (string field in new[] { "name", "slug", "cms_locale_id" })
     {
-      string value = FindFilterValue(globalState, queryOptions, queryObject, field, CompareOperator.Equal);
+      string value = FindFilterValue(globalState, queryOptions, queryObject, field, CompareOperator.Equals);
 
       if (value != null)
       {
@@ -494,10 +491,10 @@ public partial class WebflowProvider : JsonProviderFromHttpWithOAuthBase
       }
 
       bool positive = lower
-        ? filter.CompareOperator == CompareOperator.Equal ||
-          filter.CompareOperator == CompareOperator.GreaterThan ||
-          filter.CompareOperator == CompareOperator.GreaterThanOrEqual
-        : filter.CompareOperator == CompareOperator.Equal ||
+        ? filter.CompareOperator == CompareOperator.Equals ||
+          filter.CompareOperator == CompareOperator.MoreThan ||
+          filter.CompareOperator == CompareOperator.MoreThanOrEqual
+        : filter.CompareOperator == CompareOperator.Equals ||
           filter.CompareOperator == CompareOperator.LessThan ||
           filter.CompareOperator == CompareOperator.LessThanOrEqual;
 
@@ -550,47 +547,47 @@ public partial class WebflowProvider : JsonProviderFromHttpWithOAuthBase
     {
       JsonNode raw = fieldData is JsonObject fd && fd.TryGetPropertyValue(field.Slug, out JsonNode value) ? value : null;
 
-      switch (field.Kind)
+      switch (field.FieldType)
       {
         case "Number":
           {
             decimal? number = raw.GetNumber();
             // Integer fields are truncated toward zero: 3.9 becomes 3 and -3.9 becomes -3.
-            row[field.PropertyName] = field.IsInteger && number != null ? JsonValue.Create((long)decimal.Truncate(number.Value)) : number;
+            row[field.ColumnName] = field.IsInteger && number != null ? JsonValue.Create((long)decimal.Truncate(number.Value)) : number;
             break;
           }
 
         case "Switch":
-          row[field.PropertyName] = raw.GetBoolean();
+          row[field.ColumnName] = raw.GetBoolean();
           break;
 
         case "DateTime":
-          row[field.PropertyName] = raw.GetDateTimeOffset();
+          row[field.ColumnName] = raw.GetDateTimeOffset();
           break;
 
         case "Image":
         case "File":
           // An object value yields its url, and a bare value is used as is. The extra _file_id and
           // _alt columns are always written, so the row shape does not depend on the data.
-          row[field.PropertyName] = raw is JsonObject ? raw.Get("url") : raw.Get();
-          row[field.PropertyName + "_file_id"] = raw.Get("fileId");
-          row[field.PropertyName + "_alt"] = raw.Get("alt");
+          row[field.ColumnName] = raw is JsonObject ? raw.Get("url") : raw.Get();
+          row[field.ColumnName + "_file_id"] = raw.Get("fileId");
+          row[field.ColumnName + "_alt"] = raw.Get("alt");
           break;
 
         case "Option":
           string optionId = raw.Get();
-          row[field.PropertyName] = optionId;
+          row[field.ColumnName] = optionId;
           // The label is null when the option id is null or absent from the schema's OptionLabels.
-          row[field.PropertyName + "_label"] = optionId != null && field.OptionLabels.TryGetValue(optionId, out string label) ? label : null;
+          row[field.ColumnName + "_label"] = optionId != null && field.OptionLabels.TryGetValue(optionId, out string label) ? label : null;
           break;
 
         case "MultiReference":
-          row[field.PropertyName] = raw.JoinedOrDefault();
+          row[field.ColumnName] = raw.JoinedOrDefault();
           break;
 
         default:
           // Scalars keep their JSON value, while objects and arrays become JSON text.
-          row[field.PropertyName] = raw is JsonValue ? raw.Get() : raw.GetAsString();
+          row[field.ColumnName] = raw is JsonValue ? raw.Get() : raw.GetAsString();
           break;
       }
     }
@@ -612,7 +609,7 @@ public partial class WebflowProvider : JsonProviderFromHttpWithOAuthBase
       ["hosted_url"] = asset.Get("hostedUrl"),
       ["alt_text"] = asset.Get("altText"),
       ["folder_id"] = asset.Get("folderId"),
-      ["variant_count"] = asset.AsArray("variants").Count,
+      ["variant_count"] = asset.GetArray("variants").Count,
       ["created_on"] = asset.GetDateTimeOffset("createdOn"),
       ["last_updated"] = asset.GetDateTimeOffset("lastUpdated"),
     };

@@ -147,7 +147,7 @@ public partial class WebflowProvider
         // the site of the request is a fault.
         if (!collection.Headers.TryGetValue(siteId, out string? collectionId))
         {
-            throw mutation.CreateFaultException("fenladex_wfl_collection_not_on_site_par2", collection.Name, siteId);
+            throw mutation.CreateValidationException("fenladex_wfl_collection_not_on_site_par2", collection.Name, siteId);
         }
 
         return collectionId;
@@ -163,10 +163,10 @@ public partial class WebflowProvider
 
         foreach (CollectionField field in collection.Items)
         {
-            bool hasColumn        = mutation.HasColumn(field.ColumnName);
+            bool hasColumn        = mutation.HasValue(field.ColumnName);
             // The _alt companion column only counts for Image and File fields. For any other type
             // it is ignored here.
-            bool hasAltTextColumn = (field.FieldType == "Image" || field.FieldType == "File") && mutation.HasColumn(field.ColumnName + "_alt");
+            bool hasAltTextColumn = (field.FieldType == "Image" || field.FieldType == "File") && mutation.HasValue(field.ColumnName + "_alt");
 
             if (!hasColumn && !hasAltTextColumn)
             {
@@ -177,10 +177,10 @@ public partial class WebflowProvider
             // the value is NULL.
             if (!field.IsEditable)
             {
-                throw mutation.CreateFaultException("fenladex_wfl_column_not_changeable_par1", field.ColumnName);
+                throw mutation.CreateValidationException("fenladex_wfl_column_not_changeable_par1", field.ColumnName);
             }
 
-            string? literal = mutation.GetLiteral(field.ColumnName);
+            string? literal = mutation.GetString(field.ColumnName);
 
             switch (field.FieldType)
             {
@@ -196,26 +196,26 @@ public partial class WebflowProvider
                     // gives 150, while "1,500" is rejected.
                     if (!decimal.TryParse(literal, global::System.Globalization.NumberStyles.Float, global::System.Globalization.CultureInfo.InvariantCulture, out decimal number))
                     {
-                        throw mutation.CreateFaultException("fenladex_wfl_column_not_a_number_par1", field.ColumnName);
+                        throw mutation.CreateValidationException("fenladex_wfl_column_not_a_number_par1", field.ColumnName);
                     }
 
                     // Whole numbers are checked by value, so "3.0" is accepted as 3 and "3.5" is
                     // rejected.
                     if (field.IsInteger && number != decimal.Truncate(number))
                     {
-                        throw mutation.CreateFaultException("fenladex_wfl_column_whole_numbers_only_par2", field.ColumnName, literal);
+                        throw mutation.CreateValidationException("fenladex_wfl_column_whole_numbers_only_par2", field.ColumnName, literal);
                     }
 
                     // With Decimals = 2, "1.230" passes because rounding leaves it unchanged, but
                     // "1.234" rounds to 1.23 and is rejected.
                     if (field.Decimals is { } decimals && number != decimal.Round(number, decimals))
                     {
-                        throw mutation.CreateFaultException("fenladex_wfl_column_too_many_decimals_par3", field.ColumnName, literal, decimals.ToString(global::System.Globalization.CultureInfo.InvariantCulture));
+                        throw mutation.CreateValidationException("fenladex_wfl_column_too_many_decimals_par3", field.ColumnName, literal, decimals.ToString(global::System.Globalization.CultureInfo.InvariantCulture));
                     }
 
                     if (!field.AllowNegative && number < 0)
                     {
-                        throw mutation.CreateFaultException("fenladex_wfl_column_negative_not_allowed_par2", field.ColumnName, literal);
+                        throw mutation.CreateValidationException("fenladex_wfl_column_negative_not_allowed_par2", field.ColumnName, literal);
                     }
 
                     fieldData[field.Slug] = number;
@@ -224,17 +224,17 @@ public partial class WebflowProvider
                     // A non-NULL value that does not convert to a boolean is sent as false.
                     fieldData[field.Slug] = literal is null
                         ? null
-                        : JsonValue.Create(DataUtility.ConvertToBoolean(mutation.Owner, mutation.ExecutionOptions, mutation.GetValue(field.ColumnName)).GetValueOrDefault());
+                        : JsonValue.Create(DataUtility.ConvertToBoolean(mutation.GlobalData, mutation.ExecutionOptions, mutation.GetValue(field.ColumnName)).GetValueOrDefault());
                     break;
                 case "DateTime":
                 {
-                    DateTime? value = DataUtility.ConvertToDateTime(mutation.Owner, mutation.ExecutionOptions, mutation.GetValue(field.ColumnName));
+                    DateTime? value = DataUtility.ConvertToDateTime(mutation.GlobalData, mutation.ExecutionOptions, mutation.GetValue(field.ColumnName));
 
                     // A Local value is converted to UTC. Unspecified and Utc values are sent
                     // unchanged as UTC, so an Unspecified 10:00 becomes 10:00Z.
                     fieldData[field.Slug] = value is null
                         ? null
-                        : JsonHelper.FromDateTime(value.Value.Kind == DateTimeKind.Local ? value.Value.ToUniversalTime() : DateTime.SpecifyKind(value.Value, DateTimeKind.Utc));
+                        : JsonHelper.FormatDateTime(value.Value.Kind == DateTimeKind.Local ? value.Value.ToUniversalTime() : DateTime.SpecifyKind(value.Value, DateTimeKind.Utc));
                     break;
                 }
                 case "Image":
@@ -247,14 +247,14 @@ public partial class WebflowProvider
                         ? new JsonObject
                           {
                               ["url"] = literal,
-                              ["alt"] = mutation.GetLiteral(field.ColumnName + "_alt")
+                              ["alt"] = mutation.GetString(field.ColumnName + "_alt")
                           }
                         : null;
                     break;
                 }
                 case "MultiReference":
                     // This always sends an array and never JSON null.
-                    fieldData[field.Slug] = new JsonArray([.. JsonHelper.ParseStringArray(literal)
+                    fieldData[field.Slug] = new JsonArray([.. JsonHelper.SplitList(literal)
                                                                      .Select(item => JsonValue.Create(item))]);
                     break;
                 case "MultiImage":
@@ -263,7 +263,7 @@ public partial class WebflowProvider
                     // a string.
                     fieldData[field.Slug] = literal is null
                         ? null
-                        : JsonHelper.Parse(literal) ?? throw mutation.CreateFaultException("fenladex_wfl_column_not_json_par1", field.ColumnName);
+                        : JsonHelper.Parse(literal) ?? throw mutation.CreateValidationException("fenladex_wfl_column_not_json_par1", field.ColumnName);
                     break;
                 default:
                     fieldData[field.Slug] = literal;
@@ -272,14 +272,14 @@ public partial class WebflowProvider
         }
 
         // derived columns can not be changed
-        foreach (Parameter parameter in mutation.Parameters ?? Enumerable.Empty<Parameter>())
+        foreach (Parameter parameter in mutation.Values ?? Enumerable.Empty<Parameter>())
         {
             // Parameter names are checked, not the columns of the collection. The check runs after
             // the field loop, so a fault on a field is reported before this one.
             if (parameter.Name.EndsWith("_label", StringComparison.OrdinalIgnoreCase)
              || parameter.Name.EndsWith("_file_id", StringComparison.OrdinalIgnoreCase))
             {
-                throw mutation.CreateFaultException("fenladex_wfl_column_not_changeable_par1", parameter.Name);
+                throw mutation.CreateValidationException("fenladex_wfl_column_not_changeable_par1", parameter.Name);
             }
         }
 
@@ -295,9 +295,9 @@ public partial class WebflowProvider
         // out of the body.
         foreach ((string columnName, string jsonName) in new[] { ("is_draft", "isDraft"), ("is_archived", "isArchived") })
         {
-            if (mutation.HasColumn(columnName) && mutation.GetValue(columnName) is not null)
+            if (mutation.HasValue(columnName) && mutation.GetValue(columnName) is not null)
             {
-                body[jsonName] = DataUtility.ConvertToBoolean(mutation.Owner, mutation.ExecutionOptions, mutation.GetValue(columnName)).GetValueOrDefault();
+                body[jsonName] = DataUtility.ConvertToBoolean(mutation.GlobalData, mutation.ExecutionOptions, mutation.GetValue(columnName)).GetValueOrDefault();
             }
         }
     }
@@ -327,7 +327,7 @@ public partial class WebflowProvider
         JsonNode? answer;
         object?   id;
 
-        if (mutation.Tag is RequestOptions collection)
+        if (mutation.State is RequestOptions collection)
         {
             string collectionId = ResolveCollectionId(mutation, collection);
             JsonObject body = new()
@@ -342,93 +342,93 @@ public partial class WebflowProvider
             // and pass the locale as the cmsLocaleIds array.
             if (collection.Authenticated)
             {
-                string? localeId = mutation.GetLiteral("cms_locale_id");
+                string? localeId = mutation.GetString("cms_locale_id");
 
                 if (localeId != null)
                 {
                     body["cmsLocaleId"] = localeId;
                 }
 
-                answer = mutation.Invoke("POST", "/collections/" + EscapeSegment(collectionId) + "/items/live", body);
-                id     = JsonHelper.GetPropertyValue(answer, "id");
+                answer = mutation.SendJsonRequest("POST", "/collections/" + EscapeSegment(collectionId) + "/items/live", body);
+                id     = JsonHelper.Get(answer, "id");
             }
             else
             {
-                string? localeId = mutation.GetLiteral("cms_locale_id");
+                string? localeId = mutation.GetString("cms_locale_id");
 
                 if (localeId != null)
                 {
                     body["cmsLocaleIds"] = new JsonArray([localeId]);
                 }
 
-                answer = mutation.Invoke("POST", "/collections/" + EscapeSegment(collectionId) + "/items/insert", new JsonObject
+                answer = mutation.SendJsonRequest("POST", "/collections/" + EscapeSegment(collectionId) + "/items/insert", new JsonObject
                 {
                     ["items"] = new JsonArray([body])
                 });
 
                 // The id is read from the first element of "items". When that is absent, the
                 // top-level "id" of the answer is used instead.
-                id = JsonHelper.GetPropertyValue(JsonHelper.GetArray(answer, "items").FirstOrDefault(), "id")
-                  ?? JsonHelper.GetPropertyValue(answer, "id");
+                id = JsonHelper.Get(JsonHelper.GetArray(answer, "items").FirstOrDefault(), "id")
+                  ?? JsonHelper.Get(answer, "id");
             }
 
             // At this point the item already exists on the server. The answer is included in the
             // message, cut to 512 characters.
             if (id == null)
             {
-                throw new DraritixSystemException(owner, executionOptions, "itgenwfl323", "Webflow created the item but answered no id: " + JsonHelper.ToJsonString(answer)?.CutOutWithEllipsis(512), null, null, null, null, false, null, false, null, null, null, null, null, null, null, null, null);
+                throw new DraritixSystemException(owner, executionOptions, "itgenwfl323", "Webflow created the item but answered no id: " + JsonHelper.GetAsString(answer)?.CutOutWithEllipsis(512), null, null, null, null, false, null, false, null, null, null, null, null, null, null, null, null);
             }
         }
         else
         {
-            switch ((EndpointKind)mutation.Tag)
+            switch ((EndpointKind)mutation.State)
             {
-                case EndpointKind.Collections:
+                case EndpointKind.Collection:
                 {
                     JsonObject body = new()
                     {
-                        ["displayName"] = mutation.GetRequiredLiteral("display_name"),
-                        ["singularName"] = mutation.GetRequiredLiteral("singular_name")
+                        ["displayName"] = mutation.GetRequiredString("display_name"),
+                        ["singularName"] = mutation.GetRequiredString("singular_name")
                     };
 
-                    if (mutation.GetLiteral("slug") is { } slug)
+                    if (mutation.GetString("slug") is { } slug)
                     {
                         body["slug"] = slug;
                     }
 
-                    answer = mutation.Invoke("POST", "/sites/" + EscapeSegment(mutation.GetSiteId()) + "/collections", body);
-                    id = JsonHelper.GetPropertyValue(answer, "id");
+                    answer = mutation.SendJsonRequest("POST", "/sites/" + EscapeSegment(mutation.GetSiteId()) + "/collections", body);
+                    id = JsonHelper.Get(answer, "id");
                     break;
                 }
-                case EndpointKind.CollectionFields:
+                case EndpointKind.Collection_Field:
                 {
                     JsonObject body = new()
                     {
-                        ["type"] = mutation.GetRequiredLiteral("type"),
-                        ["displayName"] = mutation.GetRequiredLiteral("display_name")
+                        ["type"] = mutation.GetRequiredString("type"),
+                        ["displayName"] = mutation.GetRequiredString("display_name")
                     };
 
-                    if (mutation.GetLiteral("slug") is { } slug)
+                    if (mutation.GetString("slug") is { } slug)
                     {
                         body["slug"] = slug;
                     }
 
-                    if (mutation.GetLiteral("help_text") is { } helpText)
+                    if (mutation.GetString("help_text") is { } helpText)
                     {
                         body["helpText"] = helpText;
                     }
 
-                    if (mutation.HasColumn("is_required") && mutation.GetValue("is_required") is not null)
+                    if (mutation.HasValue("is_required") && mutation.GetValue("is_required") is not null)
                     {
                         body["isRequired"] = DataUtility.ConvertToBoolean(owner, executionOptions, mutation.GetValue("is_required")).GetValueOrDefault();
                     }
 
                     JsonObject metadata = new();
 
-                    if (mutation.GetLiteral("validations_json") is { } validationsJson)
+                    if (mutation.GetString("validations_json") is { } validationsJson)
                     {
                         JsonObject validations = JsonHelper.Parse(validationsJson) as JsonObject
-                                              ?? throw mutation.CreateFaultException("fenladex_wfl_column_not_json_par1", "validations_json");
+                                              ?? throw mutation.CreateValidationException("fenladex_wfl_column_not_json_par1", "validations_json");
 
                         // The keys are copied to a list first because a JsonObject can't be
                         // changed while it is being enumerated. Each node is removed from
@@ -444,7 +444,7 @@ public partial class WebflowProvider
 
                     // This runs after the validations are copied, so a referenced_collection_id
                     // column overrides any collectionId key that came from validations_json.
-                    if (mutation.GetLiteral("referenced_collection_id") is { } referencedCollectionId)
+                    if (mutation.GetString("referenced_collection_id") is { } referencedCollectionId)
                     {
                         metadata["collectionId"] = referencedCollectionId;
                     }
@@ -454,19 +454,19 @@ public partial class WebflowProvider
                         body["metadata"] = metadata;
                     }
 
-                    answer = mutation.Invoke("POST", "/collections/" + EscapeSegment(mutation.GetRequiredLiteral("collection_id")) + "/fields", body);
-                    id = JsonHelper.GetPropertyValue(answer, "id");
+                    answer = mutation.SendJsonRequest("POST", "/collections/" + EscapeSegment(mutation.GetRequiredString("collection_id")) + "/fields", body);
+                    id = JsonHelper.Get(answer, "id");
                     break;
                 }
-                case EndpointKind.Webhooks:
+                case EndpointKind.Site_Webhook:
                 {
                     JsonObject body = new()
                     {
-                        ["triggerType"] = mutation.GetRequiredLiteral("trigger_type"),
-                        ["url"] = mutation.GetRequiredLiteral("url")
+                        ["triggerType"] = mutation.GetRequiredString("trigger_type"),
+                        ["url"] = mutation.GetRequiredString("url")
                     };
 
-                    if (mutation.GetLiteral("filter_name") is { } filterName)
+                    if (mutation.GetString("filter_name") is { } filterName)
                     {
                         body["filter"] = new JsonObject
                         {
@@ -474,33 +474,33 @@ public partial class WebflowProvider
                         };
                     }
 
-                    answer = mutation.Invoke("POST", "/sites/" + EscapeSegment(mutation.GetSiteId()) + "/webhooks", body);
-                    id = JsonHelper.GetPropertyValue(answer, "id");
+                    answer = mutation.SendJsonRequest("POST", "/sites/" + EscapeSegment(mutation.GetSiteId()) + "/webhooks", body);
+                    id = JsonHelper.Get(answer, "id");
                     break;
                 }
-                case EndpointKind.AssetFolders:
+                case EndpointKind.AssetFolder:
                 {
                     JsonObject body = new()
                     {
-                        ["displayName"] = mutation.GetRequiredLiteral("display_name")
+                        ["displayName"] = mutation.GetRequiredString("display_name")
                     };
 
-                    if (mutation.GetLiteral("parent_folder") is { } parentFolder)
+                    if (mutation.GetString("parent_folder") is { } parentFolder)
                     {
                         body["parentFolder"] = parentFolder;
                     }
 
-                    answer = mutation.Invoke("POST", "/sites/" + EscapeSegment(mutation.GetSiteId()) + "/asset_folders", body);
-                    id = JsonHelper.GetPropertyValue(answer, "id");
+                    answer = mutation.SendJsonRequest("POST", "/sites/" + EscapeSegment(mutation.GetSiteId()) + "/asset_folders", body);
+                    id = JsonHelper.Get(answer, "id");
                     break;
                 }
                 default:
-                    throw mutation.CreateFaultException("fenladex_wfl_insert_not_supported_par1", mutation.Definition.CallSafeName);
+                    throw mutation.CreateValidationException("fenladex_wfl_insert_not_supported_par1", mutation.ObjectDefinition.CallSafeName);
             }
         }
 
         // One row is reported, and the raw answer is kept as the message.
-        return (ActionResultStatus.Success, new InsertResponse(id, 1L, JsonHelper.ToJsonString(answer)));
+        return (ActionResultStatus.Successful, new InsertResponse(id, 1L, JsonHelper.GetAsString(answer)));
     }
 
     /// <summary>
@@ -523,29 +523,29 @@ public partial class WebflowProvider
             return base.UpdateReturningMessage(owner, executionOptions, entityFields, queryObject, parameters, sqlExecutionStep, partition);
         }
 
-        if (mutation.Tag is RequestOptions collection)
+        if (mutation.State is RequestOptions collection)
         {
             string collectionId = ResolveCollectionId(mutation, collection);
 
             // key and audit columns can not be changed
-            if (mutation.HasColumn("id")         || mutation.HasColumn("cms_locale_id")
-             || mutation.HasColumn("site_id")    || mutation.HasColumn("collection_id")
-             || mutation.HasColumn("created_on") || mutation.HasColumn("last_updated")
-             || mutation.HasColumn("last_published"))
+            if (mutation.HasValue("id")         || mutation.HasValue("cms_locale_id")
+             || mutation.HasValue("site_id")    || mutation.HasValue("collection_id")
+             || mutation.HasValue("created_on") || mutation.HasValue("last_updated")
+             || mutation.HasValue("last_published"))
             {
                 // The if condition guarantees that at least one listed column is present, so First
                 // does not throw. It names the first column in this list's order.
-                throw mutation.CreateFaultException("fenladex_wfl_column_not_changeable_par1", new[] { "id", "cms_locale_id", "site_id", "collection_id", "created_on", "last_updated", "last_published" }.First(mutation.HasColumn));
+                throw mutation.CreateValidationException("fenladex_wfl_column_not_changeable_par1", new[] { "id", "cms_locale_id", "site_id", "collection_id", "created_on", "last_updated", "last_published" }.First(mutation.HasValue));
             }
 
             // The item to change is taken from the WHERE filter on id, and that filter is
             // required.
             JsonObject body = new()
             {
-                ["id"] = mutation.GetRequiredFilterValue("id")
+                ["id"] = mutation.GetRequiredKeyValue("id")
             };
 
-            string? localeId = mutation.GetFilterValue("cms_locale_id");
+            string? localeId = mutation.GetKeyValue("cms_locale_id");
 
             if (localeId != null)
             {
@@ -565,43 +565,43 @@ public partial class WebflowProvider
 
             // For a collection that is not authenticated, appending null adds nothing, so the path
             // ends in /items.
-            mutation.Invoke("PATCH", "/collections/" + EscapeSegment(collectionId) + "/items" + (collection.Authenticated ? "/live" : null), new JsonObject
+            mutation.SendJsonRequest("PATCH", "/collections/" + EscapeSegment(collectionId) + "/items" + (collection.Authenticated ? "/live" : null), new JsonObject
             {
                 ["items"] = new JsonArray([body])
             });
         }
-        else if ((EndpointKind)mutation.Tag == EndpointKind.Assets)
+        else if ((EndpointKind)mutation.State == EndpointKind.Asset)
         {
-            mutation.AssertColumns("display_name", "alt_text", "folder_id");
+            mutation.EnsureChangeable("display_name", "alt_text", "folder_id");
 
             JsonObject body = new();
 
-            if (mutation.HasColumn("display_name"))
+            if (mutation.HasValue("display_name"))
             {
                 // A supplied display_name must not be NULL, while alt_text may be set to NULL.
-                body["displayName"] = mutation.GetRequiredLiteral("display_name");
+                body["displayName"] = mutation.GetRequiredString("display_name");
             }
 
-            if (mutation.HasColumn("alt_text"))
+            if (mutation.HasValue("alt_text"))
             {
-                body["altText"] = mutation.GetLiteral("alt_text");
+                body["altText"] = mutation.GetString("alt_text");
             }
 
             // a 'folder_id' of NULL moves the asset to the root
-            if (mutation.HasColumn("folder_id"))
+            if (mutation.HasValue("folder_id"))
             {
-                body["parentFolder"] = mutation.GetLiteral("folder_id");
+                body["parentFolder"] = mutation.GetString("folder_id");
             }
 
-            mutation.Invoke("PATCH", "/assets/" + EscapeSegment(mutation.GetRequiredFilterValue("id")), body);
+            mutation.SendJsonRequest("PATCH", "/assets/" + EscapeSegment(mutation.GetRequiredKeyValue("id")), body);
         }
         else
         {
-            throw mutation.CreateFaultException("fenladex_wfl_update_not_supported_par1", mutation.Definition.CallSafeName);
+            throw mutation.CreateValidationException("fenladex_wfl_update_not_supported_par1", mutation.ObjectDefinition.CallSafeName);
         }
 
         // Each call sends one request and always reports one affected row.
-        return (ActionResultStatus.Success, 1L);
+        return (ActionResultStatus.Successful, 1L);
     }
 
     /// <summary>
@@ -624,17 +624,17 @@ public partial class WebflowProvider
             return base.DeleteReturningMessage(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, allowRetryOnConnectionLoss, partitionCode);
         }
 
-        if (mutation.Tag is RequestOptions collection)
+        if (mutation.State is RequestOptions collection)
         {
             string collectionId = ResolveCollectionId(mutation, collection);
 
             JsonObject body = new()
             {
-                ["id"] = mutation.GetRequiredFilterValue("id")
+                ["id"] = mutation.GetRequiredKeyValue("id")
             };
 
             // the optional locale scope of the deletion
-            string? localeId = mutation.GetFilterValue("cms_locale_id");
+            string? localeId = mutation.GetKeyValue("cms_locale_id");
 
             if (localeId != null)
             {
@@ -643,37 +643,37 @@ public partial class WebflowProvider
                 body["cmsLocaleIds"] = new JsonArray([localeId]);
             }
 
-            mutation.Invoke("DELETE", "/collections/" + EscapeSegment(collectionId) + "/items" + (collection.Authenticated ? "/live" : null), new JsonObject
+            mutation.SendJsonRequest("DELETE", "/collections/" + EscapeSegment(collectionId) + "/items" + (collection.Authenticated ? "/live" : null), new JsonObject
             {
                 ["items"] = new JsonArray([body])
             });
         }
         else
         {
-            switch ((EndpointKind)mutation.Tag)
+            switch ((EndpointKind)mutation.State)
             {
-                case EndpointKind.Collections:
-                    mutation.Invoke("DELETE", "/collections/" + EscapeSegment(mutation.GetRequiredFilterValue("id")), null);
+                case EndpointKind.Collection:
+                    mutation.SendJsonRequest("DELETE", "/collections/" + EscapeSegment(mutation.GetRequiredKeyValue("id")), null);
                     break;
-                case EndpointKind.CollectionFields:
+                case EndpointKind.Collection_Field:
                     // Deleting a field needs filters on both collection_id and field_id.
-                    mutation.Invoke("DELETE", "/collections/" + EscapeSegment(mutation.GetRequiredFilterValue("collection_id")) + "/fields/" + EscapeSegment(mutation.GetRequiredFilterValue("field_id")), null);
+                    mutation.SendJsonRequest("DELETE", "/collections/" + EscapeSegment(mutation.GetRequiredKeyValue("collection_id")) + "/fields/" + EscapeSegment(mutation.GetRequiredKeyValue("field_id")), null);
                     break;
-                case EndpointKind.Webhooks:
-                    mutation.Invoke("DELETE", "/webhooks/" + EscapeSegment(mutation.GetRequiredFilterValue("id")), null);
+                case EndpointKind.Site_Webhook:
+                    mutation.SendJsonRequest("DELETE", "/webhooks/" + EscapeSegment(mutation.GetRequiredKeyValue("id")), null);
                     break;
-                case EndpointKind.Assets:
-                    mutation.Invoke("DELETE", "/assets/" + EscapeSegment(mutation.GetRequiredFilterValue("id")), null);
+                case EndpointKind.Asset:
+                    mutation.SendJsonRequest("DELETE", "/assets/" + EscapeSegment(mutation.GetRequiredKeyValue("id")), null);
                     break;
-                case EndpointKind.FormSubmissions:
-                    mutation.Invoke("DELETE", "/sites/" + EscapeSegment(mutation.GetSiteId()) + "/form_submissions/" + EscapeSegment(mutation.GetRequiredFilterValue("id")), null);
+                case EndpointKind.Form_Submission:
+                    mutation.SendJsonRequest("DELETE", "/sites/" + EscapeSegment(mutation.GetSiteId()) + "/form_submissions/" + EscapeSegment(mutation.GetRequiredKeyValue("id")), null);
                     break;
                 default:
-                    throw mutation.CreateFaultException("fenladex_wfl_delete_not_supported_par1", mutation.Definition.CallSafeName);
+                    throw mutation.CreateValidationException("fenladex_wfl_delete_not_supported_par1", mutation.ObjectDefinition.CallSafeName);
             }
         }
 
         // Each call sends one request and always reports one affected row.
-        return (ActionResultStatus.Success, 1L);
+        return (ActionResultStatus.Successful, 1L);
     }
 }

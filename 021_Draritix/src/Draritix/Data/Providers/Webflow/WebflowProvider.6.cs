@@ -431,7 +431,7 @@ public partial class WebflowProvider : JsonProviderFromHttpWithOAuthBase
     {
       // Only a filter with the Equal operator on the key column counts. A column filtered by a
       // range or any other operator yields null here and so raises the exception below.
-      string value = FindFilterValue(GlobalData, ExecutionOptions, Keys, columnName, CompareOperator.Equal);
+      string value = FindFilterValue(GlobalData, ExecutionOptions, Keys, columnName, CompareOperator.Equals);
 
       if (value == null)
       {
@@ -448,7 +448,7 @@ public partial class WebflowProvider : JsonProviderFromHttpWithOAuthBase
     {
       // This is the same lookup as GetRequiredKeyValue, but it returns null instead of throwing
       // when no equality filter on the column exists.
-      return FindFilterValue(GlobalData, ExecutionOptions, Keys, columnName, CompareOperator.Equal);
+      return FindFilterValue(GlobalData, ExecutionOptions, Keys, columnName, CompareOperator.Equals);
     }
 
     /// <summary>

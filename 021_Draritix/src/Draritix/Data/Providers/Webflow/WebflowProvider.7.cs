@@ -16,69 +16,69 @@ public partial class WebflowProvider : JsonProviderFromHttpWithOAuthBase {
   internal static IEnumerable<(string, string, string)> DescribeCollectionField(CollectionField field, string helpText) {
     // Blank or whitespace help text drops the colon and keeps only the name and type.
     string description = string.IsNullOrWhiteSpace(helpText)
-      ? $"The field {field.B} ({field.b})."
-      : $"The field {field.B} ({field.b}): {helpText.Trim()}";
+      ? $"The field {field.DisplayName} ({field.FieldType})."
+      : $"The field {field.DisplayName} ({field.FieldType}): {helpText.Trim()}";
 
-    switch (field.b) {
+    switch (field.FieldType) {
     case "Switch":
-      yield return (field.C, "boolean", description);
+      yield return (field.ColumnName, "boolean", description);
       break;
 
     case "Number": {
         string precision;
-        // field.E selects int64 and takes precedence over any decimal count in field.e.
-        if (field.E) {
+        // field.IsInteger selects int64 and takes precedence over any decimal count in field.Decimals.
+        if (field.IsInteger) {
           precision = " Whole numbers only.";
-        } else if (field.e.HasValue) {
-          precision = $" At most {field.e.Value} decimals.";
+        } else if (field.Decimals.HasValue) {
+          precision = $" At most {field.Decimals.Value} decimals.";
         } else {
           precision = string.Empty;
         }
 
-        // The sign remark follows the precision remark. With field.E false, field.e of 2 and
-        // field.F false, the text ends " At most 2 decimals. Not negative."
-        string remark = precision + (field.F ? string.Empty : " Not negative.");
-        yield return (field.C, field.E ? "int64" : "decimal", description + remark);
+        // The sign remark follows the precision remark. With field.IsInteger false, field.Decimals of 2 and
+        // field.AllowNegative false, the text ends " At most 2 decimals. Not negative."
+        string remark = precision + (field.AllowNegative ? string.Empty : " Not negative.");
+        yield return (field.ColumnName, field.IsInteger ? "int64" : "decimal", description + remark);
         break;
       }
 
     case "DateTime":
-      yield return (field.C, "datetime", description + " UTC.");
+      yield return (field.ColumnName, "datetime", description + " UTC.");
       break;
 
     case "Image":
     case "File":
       // One field gives three columns, named by suffixing the field's column name.
-      yield return (field.C, "string", description + " The address of the file; on a write, Webflow fetches the file from it.");
-      yield return (field.C + "_file_id", "string", "The asset id of the file of the field " + field.B + ".");
-      yield return (field.C + "_alt", "string", "The alternative text of the image of the field " + field.B + ".");
+      yield return (field.ColumnName, "string", description + " The address of the file; on a write, Webflow fetches the file from it.");
+      yield return (field.ColumnName + "_file_id", "string", "The asset id of the file of the field " + field.DisplayName + ".");
+      yield return (field.ColumnName + "_alt", "string", "The alternative text of the image of the field " + field.DisplayName + ".");
       break;
 
     case "Option":
-      yield return (field.C, "string", description + " The id of the choice; see CollectionFieldOptions.");
-      yield return (field.C + "_label", "string", "The text of the choice of the field " + field.B + "; read only.");
+      yield return (field.ColumnName, "string", description + " The id of the choice; see CollectionFieldOptions.");
+      yield return (field.ColumnName + "_label", "string", "The text of the choice of the field " + field.DisplayName + "; read only.");
       break;
 
     case "Reference":
-      yield return (field.C, "string", description + " The id of the item referred to.");
+      yield return (field.ColumnName, "string", description + " The id of the item referred to.");
       break;
 
     case "MultiReference":
-      yield return (field.C, "string", description + " The ids of the items referred to, comma separated.");
+      yield return (field.ColumnName, "string", description + " The ids of the items referred to, comma separated.");
       break;
 
     case "RichText":
-      yield return (field.C, "string", description + " HTML.");
+      yield return (field.ColumnName, "string", description + " HTML.");
       break;
 
     case "MultiImage":
     case "ExtFileRef":
-      yield return (field.C, "string", description + " As JSON.");
+      yield return (field.ColumnName, "string", description + " As JSON.");
       break;
 
     // Field types not listed here are described as plain strings.
     default:
-      yield return (field.C, "string", description);
+      yield return (field.ColumnName, "string", description);
       break;
     }
   }
@@ -110,7 +110,7 @@ public partial class WebflowProvider : JsonProviderFromHttpWithOAuthBase {
         yield return item;
       }
 
-      long? total = JsonHelper.a(response?["pagination"], "total");
+      long? total = JsonHelper.GetInt64(response?["pagination"], "total");
       // The offset grows by the count actually returned, not by the limit of 100, so short pages
       // still line up. With a total of 250, requests start at offsets 0, 100 and 200, and after
       // the third page the offset is 250, which ends the loop.
@@ -137,10 +137,10 @@ public partial class WebflowProvider : JsonProviderFromHttpWithOAuthBase {
     }
 
     yield return new JsonObject {
-      ["id"] = JsonHelper.A(user, "id"),
-      ["email"] = JsonHelper.A(user, "email"),
-      ["first_name"] = JsonHelper.A(user, "firstName"),
-      ["last_name"] = JsonHelper.A(user, "lastName")
+      ["id"] = JsonHelper.Get(user, "id"),
+      ["email"] = JsonHelper.Get(user, "email"),
+      ["first_name"] = JsonHelper.Get(user, "firstName"),
+      ["last_name"] = JsonHelper.Get(user, "lastName")
     };
   }
 
@@ -149,38 +149,38 @@ public partial class WebflowProvider : JsonProviderFromHttpWithOAuthBase {
   /// the options of those fields.
   /// </summary>
   private IEnumerable<JsonObject> GetCollectionFieldRows(SiteContext context) {
-    bool includeOptions = context.b == EndpointKind.d;
+    bool includeOptions = context.Target is EndpointKind.Collection_Field_Live;
 
     foreach (string collectionId in GetCollectionIds(context)) {
       JsonNode collection = RequireProperty(context, GetJsonObject(context, "/collections/" + EscapeSegment(collectionId)), "/collections/{collection_id}", "fields");
 
-      foreach (JsonNode field in JsonHelper.C(collection, "fields")) {
-        string fieldId = JsonHelper.A(field, "id");
+      foreach (JsonNode field in JsonHelper.GetArray(collection, "fields")) {
+        string fieldId = JsonHelper.Get(field, "id");
         JsonNode validations = field?["validations"];
 
         if (includeOptions) {
-          foreach (JsonNode option in JsonHelper.C(validations, "options")) {
+          foreach (JsonNode option in JsonHelper.GetArray(validations, "options")) {
             yield return new JsonObject {
-              ["site_id"] = context.d,
+              ["site_id"] = context.SiteId,
               ["collection_id"] = collectionId,
               ["field_id"] = fieldId,
-              ["option_id"] = JsonHelper.A(option, "id"),
-              ["name"] = JsonHelper.A(option, "name")
+              ["option_id"] = JsonHelper.Get(option, "id"),
+              ["name"] = JsonHelper.Get(option, "name")
             };
           }
         } else {
           yield return new JsonObject {
-            ["site_id"] = context.d,
+            ["site_id"] = context.SiteId,
             ["collection_id"] = collectionId,
             ["field_id"] = fieldId,
-            ["slug"] = JsonHelper.A(field, "slug"),
-            ["display_name"] = JsonHelper.A(field, "displayName"),
-            ["type"] = JsonHelper.A(field, "type"),
-            ["is_required"] = JsonHelper.B(field, "isRequired"),
-            ["is_editable"] = JsonHelper.B(field, "isEditable"),
-            ["help_text"] = JsonHelper.A(field, "helpText"),
-            ["referenced_collection_id"] = JsonHelper.A(validations, "collectionId"),
-            ["validations_json"] = JsonHelper.c(validations)
+            ["slug"] = JsonHelper.Get(field, "slug"),
+            ["display_name"] = JsonHelper.Get(field, "displayName"),
+            ["type"] = JsonHelper.Get(field, "type"),
+            ["is_required"] = JsonHelper.GetBoolean(field, "isRequired"),
+            ["is_editable"] = JsonHelper.GetBoolean(field, "isEditable"),
+            ["help_text"] = JsonHelper.Get(field, "helpText"),
+            ["referenced_collection_id"] = JsonHelper.Get(validations, "collectionId"),
+            ["validations_json"] = JsonHelper.GetAsString(validations)
           };
         }
       }
@@ -191,16 +191,16 @@ public partial class WebflowProvider : JsonProviderFromHttpWithOAuthBase {
   /// Retrieves the items of the collection of a table for the site, staged or live.
   /// </summary>
   private IEnumerable<JsonObject> GetTableItems(SiteContext context, RequestOptions table) {
-    // A table without an entry for context.d in its headers yields no items.
-    if (!table.Headers.TryGetValue(context.d, out string collectionId)) {
+    // A table without an entry for context.SiteId in its headers yields no items.
+    if (!table.Headers.TryGetValue(context.SiteId, out string collectionId)) {
       yield break;
     }
 
-    string query = BuildQueryString(context.ah_, context.a, context.c);
+    string query = BuildQueryString(context.GlobalState, context.Options, context.QueryObject);
 
     // Adding null leaves the path unchanged, so only authenticated tables read the live items.
     foreach (JsonNode item in GetPagedItems(context, "/collections/" + EscapeSegment(collectionId) + "/items" + (table.Authenticated ? "/live" : null), "items", true, query)) {
-      yield return ItemToJsonWithFields(context.d, collectionId, table, item);
+      yield return ItemToJsonWithFields(context.SiteId, collectionId, table, item);
     }
   }
 }

@@ -30,7 +30,7 @@ public
       in
       GetPagedItems(
         context,
-        $"/sites/{EscapeSegment(context.siteId)}/custom_code/blocks",
+        $"/sites/{EscapeSegment(context.SiteId)}/custom_code/blocks",
         "blocks",
         true,
         null
@@ -38,13 +38,13 @@ public
     )
     {
       // Read once per block and shared by all its scripts.
-      var pageId = JsonHelper.A(block, "pageId");
+      var pageId = JsonHelper.Get(block, "pageId");
 
       foreach (
-        var script in JsonHelper.C(block, "scripts")
+        var script in JsonHelper.GetArray(block, "scripts")
       )
       {
-        yield return ScriptToJson(context.siteId, pageId, true, script);
+        yield return ScriptToJson(context.SiteId, pageId, true, script);
       }
     }
   }
@@ -63,7 +63,7 @@ public
       RequireProperty(
         context,
         GetJsonObject(context,
-          $"/sites/{EscapeSegment(context.siteId)}/ecommerce/settings"
+          $"/sites/{EscapeSegment(context.SiteId)}/ecommerce/settings"
         ),
         "/sites/{site_id}/ecommerce/settings",
         "defaultCurrency"
@@ -72,9 +72,9 @@ public
     yield return
       new JsonObject
       {
-        ["site_id"] = context.siteId,
-        ["default_currency"] = JsonHelper.A(settings, "defaultCurrency"),
-        ["created_on"]  = JsonHelper.b(settings, "createdOn")
+        ["site_id"] = context.SiteId,
+        ["default_currency"] = JsonHelper.Get(settings, "defaultCurrency"),
+        ["created_on"]  = JsonHelper.GetDateTimeOffset(settings, "createdOn")
       };
   }
 
@@ -92,14 +92,14 @@ public
       in
       GetPagedItems(
         context,
-        $"/sites/{EscapeSegment(context.siteId)}/forms",
+        $"/sites/{EscapeSegment(context.SiteId)}/forms",
         "forms",
         true,
         null
       )
     )
     {
-      var formId = JsonHelper.A(form, "id");
+      var formId = JsonHelper.Get(form, "id");
 
       // Forms without a fields object produce no rows.
       if (
@@ -115,13 +115,13 @@ public
         yield return
           new JsonObject
           {
-            ["site_id"] = context.siteId,
+            ["site_id"] = context.SiteId,
             ["form_id"] = formId,
             ["field_id"] = field.Key,
-            ["display_name"]  = JsonHelper.A(field.Value, "displayName"),
-            ["type"] = JsonHelper.A(field.Value, "type"),
-            ["placeholder"]  = JsonHelper.A(field.Value, "placeholder"),
-            ["user_visible"]  = JsonHelper.B(field.Value, "userVisible")
+            ["display_name"]  = JsonHelper.Get(field.Value, "displayName"),
+            ["type"] = JsonHelper.Get(field.Value, "type"),
+            ["placeholder"]  = JsonHelper.Get(field.Value, "placeholder"),
+            ["user_visible"]  = JsonHelper.GetBoolean(field.Value, "userVisible")
           };
       }
     }
@@ -143,14 +143,14 @@ public
       in
       GetPagedItems(
         context,
-        $"/sites/{EscapeSegment(context.siteId)}/form_submissions",
+        $"/sites/{EscapeSegment(context.SiteId)}/form_submissions",
         "formSubmissions",
         true,
         null
       )
     )
     {
-      var submissionId = JsonHelper.A(submission, "id");
+      var submissionId = JsonHelper.Get(submission, "id");
 
       // Read before branching because both output modes use it.
       var formResponse = submission?["formResponse"];
@@ -169,13 +169,13 @@ public
           yield return
             new JsonObject
             {
-              ["site_id"] = context.siteId,
+              ["site_id"] = context.SiteId,
               ["form_submission_id"] = submissionId,
               ["name"]  = response.Key,
               ["value"] =
                 response.Value is JsonValue
-                    ? JsonHelper.a(response.Value)
-                    : JsonHelper.c(response.Value)
+                    ? JsonHelper.Get(response.Value)
+                    : JsonHelper.GetAsString(response.Value)
             };
         }
       }
@@ -185,20 +185,20 @@ public
           new JsonObject
           {
             ["site_id"] =
-              JsonHelper.A(submission, "siteId")
+              JsonHelper.Get(submission, "siteId")
               ??
-              context.siteId,
+              context.SiteId,
             ["id"] = submissionId,
             ["display_name"] =
-              JsonHelper.A(submission, "displayName"),
+              JsonHelper.Get(submission, "displayName"),
             ["date_submitted"] =
-              JsonHelper.b(submission, "dateSubmitted"),
+              JsonHelper.GetDateTimeOffset(submission, "dateSubmitted"),
             ["locale_id"] =
-                JsonHelper.A(submission, "localeId"),
+                JsonHelper.Get(submission, "localeId"),
             ["workspace_id"] =
-                JsonHelper.A(submission, "workspaceId"),
+                JsonHelper.Get(submission, "workspaceId"),
             ["form_response_json"] =
-                JsonHelper.c(formResponse)
+                JsonHelper.GetAsString(formResponse)
           };
       }
     }
@@ -221,7 +221,7 @@ public
     // Built once and reused as the query part for every collection's paging calls.
     var parentPath =
       BuildQueryString(
-        context.globalState, context.executionOptions, context.query
+        context.GlobalState, context.Options, context.QueryObject
       );
 
     foreach (
@@ -248,13 +248,13 @@ public
       {
         // Name, slug and the whole fieldData object are added to the row from the item's
         // fieldData.
-        var row = CollectionItemToJson(context.siteId, collectionId, item);
+        var row = CollectionItemToJson(context.SiteId, collectionId, item);
 
         var fieldData = item?["fieldData"];
 
-        row["name"] = JsonHelper.A(fieldData, "name");
-        row["slug"] = JsonHelper.A(fieldData, "slug");
-        row["field_data_json"] = JsonHelper.c(fieldData);
+        row["name"] = JsonHelper.Get(fieldData, "name");
+        row["slug"] = JsonHelper.Get(fieldData, "slug");
+        row["field_data_json"] = JsonHelper.GetAsString(fieldData);
 
         yield return row;
       }

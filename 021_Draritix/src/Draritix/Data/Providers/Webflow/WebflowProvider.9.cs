@@ -22,10 +22,10 @@ public partial class WebflowProvider : JsonProviderFromHttpWithOAuthBase
         {
             JsonObject row = toRow(node);
 
-            // A site_id already set by toRow is kept; only rows without one get site.d.
+            // A site_id already set by toRow is kept; only rows without one get site.SiteId.
             if (!row.ContainsKey("site_id"))
             {
-                row["site_id"] = site.d;
+                row["site_id"] = site.SiteId;
             }
 
             yield return row;
@@ -37,14 +37,14 @@ public partial class WebflowProvider : JsonProviderFromHttpWithOAuthBase
     /// </summary>
     private IEnumerable<JsonObject> EnumerateOrders(SiteContext site, bool lines)
     {
-        string status = site.A("status");
+        string status = site.GetArgumentValue("status");
 
         // The status filter goes on the query only when a value is given, escaped like the site
         // segment; a null status requests orders with no filter.
-        foreach (JsonNode order in this.GetPagedItems(site, string.Concat("/sites/", EscapeSegment(site.d), "/orders"), "orders", true, status != null ? string.Concat("status=", EscapeSegment(status)) : null))
+        foreach (JsonNode order in this.GetPagedItems(site, string.Concat("/sites/", EscapeSegment(site.SiteId), "/orders"), "orders", true, status != null ? string.Concat("status=", EscapeSegment(status)) : null))
         {
             // Read once per order so every line row carries the same order_id as its parent order.
-            string orderId = JsonHelper.A(order, "orderId");
+            string orderId = JsonHelper.Get(order, "orderId");
 
             if (lines)
             {
@@ -53,23 +53,23 @@ public partial class WebflowProvider : JsonProviderFromHttpWithOAuthBase
                 // line rows for that order.
                 int lineNumber = 0;
 
-                foreach (JsonNode item in JsonHelper.C(order, "purchasedItems"))
+                foreach (JsonNode item in JsonHelper.GetArray(order, "purchasedItems"))
                 {
                     // The line currency is the unit of rowTotal, not of variantPrice.
                     yield return new JsonObject
                     {
-                        ["site_id"] = site.d
+                        ["site_id"] = site.SiteId
                     ,   ["order_id"] = orderId
                     ,   ["line_number"] = ++lineNumber
-                    ,   ["product_id"] = JsonHelper.A(item, "productId")
-                    ,   ["product_name"] = JsonHelper.A(item, "productName")
-                    ,   ["sku_id"] = JsonHelper.A(item, "variantId")
-                    ,   ["sku_name"] = JsonHelper.A(item, "variantName")
-                    ,   ["sku"] = JsonHelper.A(item, "variantSKU")
-                    ,   ["quantity"] = JsonHelper.B(item?["count"])
-                    ,   ["price_value"] = JsonHelper.B(item?["variantPrice"]?["value"])
-                    ,   ["row_total_value"] = JsonHelper.B(item?["rowTotal"]?["value"])
-                    ,   ["currency"] = JsonHelper.A(item?["rowTotal"], "unit")
+                    ,   ["product_id"] = JsonHelper.Get(item, "productId")
+                    ,   ["product_name"] = JsonHelper.Get(item, "productName")
+                    ,   ["sku_id"] = JsonHelper.Get(item, "variantId")
+                    ,   ["sku_name"] = JsonHelper.Get(item, "variantName")
+                    ,   ["sku"] = JsonHelper.Get(item, "variantSKU")
+                    ,   ["quantity"] = JsonHelper.GetNumber(item?["count"])
+                    ,   ["price_value"] = JsonHelper.GetNumber(item?["variantPrice"]?["value"])
+                    ,   ["row_total_value"] = JsonHelper.GetNumber(item?["rowTotal"]?["value"])
+                    ,   ["currency"] = JsonHelper.Get(item?["rowTotal"], "unit")
                     };
                 }
             }
@@ -79,28 +79,28 @@ public partial class WebflowProvider : JsonProviderFromHttpWithOAuthBase
                 // both amount columns.
                 yield return new JsonObject
                 {
-                    ["site_id"] = site.d
+                    ["site_id"] = site.SiteId
                 ,   ["id"] = orderId
-                ,   ["status"] = JsonHelper.A(order, "status")
-                ,   ["accepted_on"] = JsonHelper.b(order, "acceptedOn")
-                ,   ["fulfilled_on"] = JsonHelper.b(order, "fulfilledOn")
-                ,   ["refunded_on"] = JsonHelper.b(order, "refundedOn")
-                ,   ["disputed_on"] = JsonHelper.b(order, "disputedOn")
-                ,   ["customer_paid_value"] = JsonHelper.B(order?["customerPaid"]?["value"])
-                ,   ["net_amount_value"] = JsonHelper.B(order?["netAmount"]?["value"])
-                ,   ["currency"] = JsonHelper.A(order?["customerPaid"], "unit")
-                ,   ["purchased_items_count"] = JsonHelper.B(order?["purchasedItemsCount"])
-                ,   ["customer_full_name"] = JsonHelper.A(order?["customerInfo"], "fullName")
-                ,   ["customer_email"] = JsonHelper.A(order?["customerInfo"], "email")
-                ,   ["shipping_country"] = JsonHelper.A(order?["shippingAddress"], "country")
-                ,   ["shipping_postal_code"] = JsonHelper.A(order?["shippingAddress"], "postalCode")
-                ,   ["shipping_city"] = JsonHelper.A(order?["shippingAddress"], "city")
-                ,   ["billing_country"] = JsonHelper.A(order?["billingAddress"], "country")
-                ,   ["shipping_provider"] = JsonHelper.A(order, "shippingProvider")
-                ,   ["shipping_tracking"] = JsonHelper.A(order, "shippingTracking")
-                ,   ["payment_processor"] = JsonHelper.A(order, "paymentProcessor")
-                ,   ["comment"] = JsonHelper.A(order, "comment")
-                ,   ["order_comment"] = JsonHelper.A(order, "orderComment")
+                ,   ["status"] = JsonHelper.Get(order, "status")
+                ,   ["accepted_on"] = JsonHelper.GetDateTimeOffset(order, "acceptedOn")
+                ,   ["fulfilled_on"] = JsonHelper.GetDateTimeOffset(order, "fulfilledOn")
+                ,   ["refunded_on"] = JsonHelper.GetDateTimeOffset(order, "refundedOn")
+                ,   ["disputed_on"] = JsonHelper.GetDateTimeOffset(order, "disputedOn")
+                ,   ["customer_paid_value"] = JsonHelper.GetNumber(order?["customerPaid"]?["value"])
+                ,   ["net_amount_value"] = JsonHelper.GetNumber(order?["netAmount"]?["value"])
+                ,   ["currency"] = JsonHelper.Get(order?["customerPaid"], "unit")
+                ,   ["purchased_items_count"] = JsonHelper.GetNumber(order?["purchasedItemsCount"])
+                ,   ["customer_full_name"] = JsonHelper.Get(order?["customerInfo"], "fullName")
+                ,   ["customer_email"] = JsonHelper.Get(order?["customerInfo"], "email")
+                ,   ["shipping_country"] = JsonHelper.Get(order?["shippingAddress"], "country")
+                ,   ["shipping_postal_code"] = JsonHelper.Get(order?["shippingAddress"], "postalCode")
+                ,   ["shipping_city"] = JsonHelper.Get(order?["shippingAddress"], "city")
+                ,   ["billing_country"] = JsonHelper.Get(order?["billingAddress"], "country")
+                ,   ["shipping_provider"] = JsonHelper.Get(order, "shippingProvider")
+                ,   ["shipping_tracking"] = JsonHelper.Get(order, "shippingTracking")
+                ,   ["payment_processor"] = JsonHelper.Get(order, "paymentProcessor")
+                ,   ["comment"] = JsonHelper.Get(order, "comment")
+                ,   ["order_comment"] = JsonHelper.Get(order, "orderComment")
                 };
             }
         }
@@ -112,34 +112,34 @@ public partial class WebflowProvider : JsonProviderFromHttpWithOAuthBase
     private IEnumerable<JsonObject> EnumerateProducts(SiteContext site, bool skus)
     {
         // Products are listed from the "items" array with no extra query, so no filter is applied.
-        foreach (JsonNode entry in this.GetPagedItems(site, string.Concat("/sites/", EscapeSegment(site.d), "/products"), "items", true, (string)null))
+        foreach (JsonNode entry in this.GetPagedItems(site, string.Concat("/sites/", EscapeSegment(site.SiteId), "/products"), "items", true, (string)null))
         {
             // Each entry holds the product and its skus side by side; the product is read here so
             // SKU rows can carry its id as product_id.
             JsonNode product = entry?["product"];
-            string productId = JsonHelper.A(product, "id");
+            string productId = JsonHelper.Get(product, "id");
 
             if (skus)
             {
                 // SKUs come from the entry itself, not from the product node.
-                foreach (JsonNode sku in JsonHelper.C(entry, "skus"))
+                foreach (JsonNode sku in JsonHelper.GetArray(entry, "skus"))
                 {
                     JsonNode skuFieldData = sku?["fieldData"];
 
                     yield return new JsonObject
                     {
-                        ["site_id"] = site.d
+                        ["site_id"] = site.SiteId
                     ,   ["product_id"] = productId
-                    ,   ["id"] = JsonHelper.A(sku, "id")
-                    ,   ["name"] = JsonHelper.A(skuFieldData, "name")
-                    ,   ["slug"] = JsonHelper.A(skuFieldData, "slug")
-                    ,   ["sku"] = JsonHelper.A(skuFieldData, "sku")
-                    ,   ["price_value"] = JsonHelper.B(skuFieldData?["price"]?["value"])
-                    ,   ["price_unit"] = JsonHelper.A(skuFieldData?["price"], "unit")
-                    ,   ["cms_locale_id"] = JsonHelper.A(sku, "cmsLocaleId")
-                    ,   ["created_on"] = JsonHelper.b(sku, "createdOn")
-                    ,   ["last_updated"] = JsonHelper.b(sku, "lastUpdated")
-                    ,   ["field_data_json"] = JsonHelper.c(skuFieldData)
+                    ,   ["id"] = JsonHelper.Get(sku, "id")
+                    ,   ["name"] = JsonHelper.Get(skuFieldData, "name")
+                    ,   ["slug"] = JsonHelper.Get(skuFieldData, "slug")
+                    ,   ["sku"] = JsonHelper.Get(skuFieldData, "sku")
+                    ,   ["price_value"] = JsonHelper.GetNumber(skuFieldData?["price"]?["value"])
+                    ,   ["price_unit"] = JsonHelper.Get(skuFieldData?["price"], "unit")
+                    ,   ["cms_locale_id"] = JsonHelper.Get(sku, "cmsLocaleId")
+                    ,   ["created_on"] = JsonHelper.GetDateTimeOffset(sku, "createdOn")
+                    ,   ["last_updated"] = JsonHelper.GetDateTimeOffset(sku, "lastUpdated")
+                    ,   ["field_data_json"] = JsonHelper.GetAsString(skuFieldData)
                     };
                 }
             }
@@ -149,21 +149,21 @@ public partial class WebflowProvider : JsonProviderFromHttpWithOAuthBase
 
                 yield return new JsonObject
                 {
-                    ["site_id"] = site.d
+                    ["site_id"] = site.SiteId
                 ,   ["id"] = productId
-                ,   ["name"] = JsonHelper.A(fieldData, "name")
-                ,   ["slug"] = JsonHelper.A(fieldData, "slug")
-                ,   ["description"] = JsonHelper.A(fieldData, "description")
-                ,   ["shippable"] = JsonHelper.B(fieldData, "shippable")
-                ,   ["tax_category"] = JsonHelper.A(fieldData, "tax-category")
-                ,   ["default_sku_id"] = JsonHelper.A(fieldData, "default-sku")
-                ,   ["cms_locale_id"] = JsonHelper.A(product, "cmsLocaleId")
-                ,   ["is_archived"] = JsonHelper.B(product, "isArchived")
-                ,   ["is_draft"] = JsonHelper.B(product, "isDraft")
-                ,   ["created_on"] = JsonHelper.b(product, "createdOn")
-                ,   ["last_updated"] = JsonHelper.b(product, "lastUpdated")
-                ,   ["last_published"] = JsonHelper.b(product, "lastPublished")
-                ,   ["field_data_json"] = JsonHelper.c(fieldData)
+                ,   ["name"] = JsonHelper.Get(fieldData, "name")
+                ,   ["slug"] = JsonHelper.Get(fieldData, "slug")
+                ,   ["description"] = JsonHelper.Get(fieldData, "description")
+                ,   ["shippable"] = JsonHelper.GetBoolean(fieldData, "shippable")
+                ,   ["tax_category"] = JsonHelper.Get(fieldData, "tax-category")
+                ,   ["default_sku_id"] = JsonHelper.Get(fieldData, "default-sku")
+                ,   ["cms_locale_id"] = JsonHelper.Get(product, "cmsLocaleId")
+                ,   ["is_archived"] = JsonHelper.GetBoolean(product, "isArchived")
+                ,   ["is_draft"] = JsonHelper.GetBoolean(product, "isDraft")
+                ,   ["created_on"] = JsonHelper.GetDateTimeOffset(product, "createdOn")
+                ,   ["last_updated"] = JsonHelper.GetDateTimeOffset(product, "lastUpdated")
+                ,   ["last_published"] = JsonHelper.GetDateTimeOffset(product, "lastPublished")
+                ,   ["field_data_json"] = JsonHelper.GetAsString(fieldData)
                 };
             }
         }

@@ -1,5 +1,5 @@
+using ArgumentAccess;
 using Draritix.Basics;
-using Draritix.Basics.Diagnostic;
 using Draritix.Data.Providers.OData;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +8,6 @@ using System.Net.Http;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
-using static Draritix.Query.Core.SqlStatement;
 
 namespace Draritix.Data.Providers.Webflow {
 public partial class WebflowProvider: JsonProviderFromHttpWithOAuthBase
@@ -111,7 +110,7 @@ public partial class WebflowProvider: JsonProviderFromHttpWithOAuthBase
         // Components
         //
 
-        ODataObjectDefinition objectDefinitionComponents = AddOdataEntityLocked(globalState, options, sqlExecutionStep, reflectionInformationContainer, CategoryComponents, "Components", EndpointKind.Components, "/sites/{site_id}/components", "id", null, false, false, false, description: "The components of the sites: reusable blocks of elements, such as a navigation bar.");
+        ODataObjectDefinition objectDefinitionComponents = AddOdataEntityLocked(globalState, options, sqlExecutionStep, reflectionInformationContainer, CategoryComponents, "Components", EndpointKind.Component, "/sites/{site_id}/components", "id", null, false, false, false, description: "The components of the sites: reusable blocks of elements, such as a navigation bar.");
         AddOdataEntityPropertyLocked(globalState, options, sqlExecutionStep, objectDefinitionComponents, "site_id", "string", false, "The site.");
         AddOdataEntityPropertyLocked(globalState, options, sqlExecutionStep, objectDefinitionComponents, "id", "string", false, "The id of the component.");
         AddOdataEntityPropertyLocked(globalState, options, sqlExecutionStep, objectDefinitionComponents, "name", "string", true, "The name of the component.");
@@ -123,7 +122,7 @@ public partial class WebflowProvider: JsonProviderFromHttpWithOAuthBase
         // Comment threads and their comments.
         //
 
-        ODataObjectDefinition objectDefinitionCommentThreads = AddOdataEntityLocked(globalState, options, sqlExecutionStep, reflectionInformationContainer, CategoryCommentThreads, "CommentThreads", EndpointKind.CommentThreads, "/sites/{site_id}/comments", "id", null, false, false, false, description: "The comment threads left on the pages of the sites in the Designer. Holds names and e-mail addresses of collaborators.");
+        ODataObjectDefinition objectDefinitionCommentThreads = AddOdataEntityLocked(globalState, options, sqlExecutionStep, reflectionInformationContainer, CategoryCommentThreads, "CommentThreads", EndpointKind.Comment, "/sites/{site_id}/comments", "id", null, false, false, false, description: "The comment threads left on the pages of the sites in the Designer. Holds names and e-mail addresses of collaborators.");
         AddOdataEntityPropertyLocked(globalState, options, sqlExecutionStep, objectDefinitionCommentThreads, "site_id", "string", false, "The site.");
         AddOdataEntityPropertyLocked(globalState, options, sqlExecutionStep, objectDefinitionCommentThreads, "id", "string", false, "The id of the thread.");
         AddOdataEntityPropertyLocked(globalState, options, sqlExecutionStep, objectDefinitionCommentThreads, "page_id", "string", true, "The page the comment is on.");
@@ -143,7 +142,7 @@ public partial class WebflowProvider: JsonProviderFromHttpWithOAuthBase
         // Custom fonts
         //
 
-        ODataObjectDefinition objectDefinitionCustomFonts = AddOdataEntityLocked(globalState, options, sqlExecutionStep, reflectionInformationContainer, CategoryAssets, "CustomFonts", EndpointKind.CustomFonts, "/sites/{site_id}/custom_fonts", "id", null, false, false, false, description: "The font files uploaded to the sites.");
+        ODataObjectDefinition objectDefinitionCustomFonts = AddOdataEntityLocked(globalState, options, sqlExecutionStep, reflectionInformationContainer, CategoryAssets, "CustomFonts", EndpointKind.CustomFont, "/sites/{site_id}/custom_fonts", "id", null, false, false, false, description: "The font files uploaded to the sites.");
         AddOdataEntityPropertyLocked(globalState, options, sqlExecutionStep, objectDefinitionCustomFonts, "site_id", "string", false, "The site.");
         AddOdataEntityPropertyLocked(globalState, options, sqlExecutionStep, objectDefinitionCustomFonts, "id", "string", false, "The id of the font.");
         AddOdataEntityPropertyLocked(globalState, options, sqlExecutionStep, objectDefinitionCustomFonts, "font_family", "string", true, "The CSS font-family name.");
@@ -164,7 +163,7 @@ public partial class WebflowProvider: JsonProviderFromHttpWithOAuthBase
 
         ODataObjectDefinition objectDefinitionRegisteredScripts = AddOdataEntityLocked(
             globalState, options, sqlExecutionStep, reflectionInformationContainer,
-            CategoryCustomCode, "RegisteredScripts", EndpointKind.RegisteredScripts,
+            CategoryCustomCode, "RegisteredScripts", EndpointKind.RegisteredScript,
             "/sites/{site_id}/registered_scripts", "id",
             null,
             false, false, false,
@@ -184,7 +183,7 @@ public partial class WebflowProvider: JsonProviderFromHttpWithOAuthBase
             ODataObjectDefinition objectDefinitionAppliedScripts = AddOdataEntityLocked(
                 globalState, options, sqlExecutionStep, reflectionInformationContainer,
                 CategoryCustomCode, withPage ? "CustomCodeBlocks" : "SiteCustomCodeScripts",
-                withPage ? EndpointKind.CustomCodeBlocks : EndpointKind.SiteCustomCodeScripts,
+                withPage ? EndpointKind.Page_Script : EndpointKind.Site_Script,
                 withPage ? "/sites/{site_id}/custom_code/blocks" : "/sites/{site_id}/custom_code",
                 null,
                 withPage ? new[] { "site_id", "page_id", "script_id" } : new[] { "site_id", "script_id" },
@@ -210,7 +209,7 @@ public partial class WebflowProvider: JsonProviderFromHttpWithOAuthBase
 
         ODataObjectDefinition objectDefinitionProducts = AddOdataEntityLocked(
             globalState, options, sqlExecutionStep, reflectionInformationContainer,
-            categoryEcommerce, "Products", EndpointKind.Products,
+            categoryEcommerce, "Products", EndpointKind.Product,
             "/sites/{site_id}/products", "id",
             null,
             false, false, false,
@@ -233,7 +232,7 @@ public partial class WebflowProvider: JsonProviderFromHttpWithOAuthBase
 
         ODataObjectDefinition objectDefinitionProductSkus = AddOdataEntityLocked(
             globalState, options, sqlExecutionStep, reflectionInformationContainer,
-            categoryEcommerce, "ProductSkus", EndpointKind.ProductSkus,
+            categoryEcommerce, "ProductSkus", EndpointKind.Product_Sku,
             "/sites/{site_id}/products", "id",
             null,
             false, false, false,
@@ -253,7 +252,7 @@ public partial class WebflowProvider: JsonProviderFromHttpWithOAuthBase
 
         ODataObjectDefinition objectDefinitionOrders = AddOdataEntityLocked(
             globalState, options, sqlExecutionStep, reflectionInformationContainer,
-            categoryEcommerce, "Orders", EndpointKind.Orders,
+            categoryEcommerce, "Orders", EndpointKind.Order,
             "/sites/{site_id}/orders", "id",
             null,
             false, false, false,
@@ -283,7 +282,7 @@ public partial class WebflowProvider: JsonProviderFromHttpWithOAuthBase
 
         ODataObjectDefinition objectDefinitionOrderLines = AddOdataEntityLocked(
             globalState, options, sqlExecutionStep, reflectionInformationContainer,
-            categoryEcommerce, "OrderLines", EndpointKind.OrderLines,
+            categoryEcommerce, "OrderLines", EndpointKind.Order_Item,
             "/sites/{site_id}/orders", null,
             new[] { "order_id", "line_number" },
             false, false, false,
@@ -303,7 +302,7 @@ public partial class WebflowProvider: JsonProviderFromHttpWithOAuthBase
 
         ODataObjectDefinition objectDefinitionEcommerceSettings = AddOdataEntityLocked(
             globalState, options, sqlExecutionStep, reflectionInformationContainer,
-            categoryEcommerce, "EcommerceSettings", EndpointKind.EcommerceSettings,
+            categoryEcommerce, "EcommerceSettings", EndpointKind.Ecommerce_Settings,
             "/sites/{site_id}/ecommerce/settings", "site_id",
             null,
             false, false, false,

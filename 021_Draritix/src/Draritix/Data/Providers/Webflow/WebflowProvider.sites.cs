@@ -19,13 +19,13 @@ public partial class WebflowProvider
   {
     // Iterator method: no request is sent until enumeration starts, and each new enumeration sends
     // it again. The value is escaped before it goes into the path.
-    var siteIdNode = GetJsonObject(queryParameters, $"/sites/{EscapeSegment(queryParameters.d)}/custom_code");
+    var siteIdNode = GetJsonObject(queryParameters, $"/sites/{EscapeSegment(queryParameters.SiteId)}/custom_code");
     var dataNodes = ExtractArray(queryParameters, siteIdNode, "scripts", @"/sites/{site_id}/custom_code");
 
     foreach (var dataNode in dataNodes)
     {
       // Every script row carries the same value that was used in the request path.
-      yield return ScriptToJson(queryParameters.d, null, false, dataNode);
+      yield return ScriptToJson(queryParameters.SiteId, null, false, dataNode);
     }
   }
 
@@ -36,7 +36,7 @@ public partial class WebflowProvider
   /// <returns>JSON nodes containing the response rows.</returns>
   private IEnumerable<JsonObject> GetLocales(SiteContext queryParameters)
   {
-    var resourceNode = GetJsonObject(queryParameters, $"/sites/{EscapeSegment(queryParameters.d)}");
+    var resourceNode = GetJsonObject(queryParameters, $"/sites/{EscapeSegment(queryParameters.SiteId)}");
     var resourceProjection = RequireProperty(queryParameters, resourceNode, "/sites/{site_id}", "id");
 
     // A missing locales or primary node gives null here, so the primary row is simply skipped.
@@ -46,15 +46,15 @@ public partial class WebflowProvider
     // secondary ones.
     if (dataNodePrimary != null)
     {
-      yield return LocaleToJson(queryParameters.d, dataNodePrimary, true);
+      yield return LocaleToJson(queryParameters.SiteId, dataNodePrimary, true);
 
     }
 
-    var dataNodes = JsonHelper.C(resourceProjection["locales"], "secondary");
+    var dataNodes = JsonHelper.GetArray(resourceProjection["locales"], "secondary");
 
     foreach (var dataNode in dataNodes)
     {
-      yield return LocaleToJson(queryParameters.d, dataNode, false);
+      yield return LocaleToJson(queryParameters.SiteId, dataNode, false);
     }
   }
 
@@ -66,24 +66,24 @@ public partial class WebflowProvider
   private IEnumerable<JsonObject> GetSiteInfo(SiteContext queryParameters)
   {
     // Yields exactly one row, with the site's camelCase properties mapped to snake_case columns.
-    var siteIdNode = GetJsonObject(queryParameters, $"/sites/{EscapeSegment(queryParameters.d)}");
+    var siteIdNode = GetJsonObject(queryParameters, $"/sites/{EscapeSegment(queryParameters.SiteId)}");
     var resourceProjection = RequireProperty(queryParameters, siteIdNode, "/sites/{site_id}", "id");
 
     yield return new JsonObject
     {
-      ["id"] = JsonHelper.A(resourceProjection, "id"),
-      ["workspace_id"] = JsonHelper.A(resourceProjection, "workspaceId"),
-      ["display_name"] = JsonHelper.A(resourceProjection, "displayName"),
-      ["short_name"] = JsonHelper.A(resourceProjection, "shortName"),
-      ["preview_url"] = JsonHelper.A(resourceProjection, "previewUrl"),
-      ["time_zone"] = JsonHelper.A(resourceProjection, "timeZone"),
-      ["created_on"] = JsonHelper.b(resourceProjection, "createdOn"),
-      ["last_updated"] = JsonHelper.b(resourceProjection, "lastUpdated"),
-      ["last_published"] = JsonHelper.b(resourceProjection, "lastPublished"),
-      ["full_site_compiled_at"] = JsonHelper.b(resourceProjection, "fullSiteCompiledAt"),
-      ["parent_folder_id"] = JsonHelper.A(resourceProjection, "parentFolderId"),
-      ["data_collection_enabled"] = JsonHelper.B(resourceProjection, "dataCollectionEnabled"),
-      ["data_collection_type"] = JsonHelper.A(resourceProjection, "dataCollectionType")
+      ["id"] = JsonHelper.Get(resourceProjection, "id"),
+      ["workspace_id"] = JsonHelper.Get(resourceProjection, "workspaceId"),
+      ["display_name"] = JsonHelper.Get(resourceProjection, "displayName"),
+      ["short_name"] = JsonHelper.Get(resourceProjection, "shortName"),
+      ["preview_url"] = JsonHelper.Get(resourceProjection, "previewUrl"),
+      ["time_zone"] = JsonHelper.Get(resourceProjection, "timeZone"),
+      ["created_on"] = JsonHelper.GetDateTimeOffset(resourceProjection, "createdOn"),
+      ["last_updated"] = JsonHelper.GetDateTimeOffset(resourceProjection, "lastUpdated"),
+      ["last_published"] = JsonHelper.GetDateTimeOffset(resourceProjection, "lastPublished"),
+      ["full_site_compiled_at"] = JsonHelper.GetDateTimeOffset(resourceProjection, "fullSiteCompiledAt"),
+      ["parent_folder_id"] = JsonHelper.Get(resourceProjection, "parentFolderId"),
+      ["data_collection_enabled"] = JsonHelper.GetBoolean(resourceProjection, "dataCollectionEnabled"),
+      ["data_collection_type"] = JsonHelper.Get(resourceProjection, "dataCollectionType")
     };
   }
 
@@ -96,18 +96,18 @@ public partial class WebflowProvider
   {
     // The introspection path carries no site value, so the row describes the token itself.
     var resourceNode = SendJsonRequest(
-      queryParameters.ah_,
-      queryParameters.a,
-      queryParameters.B,
+      queryParameters.GlobalState,
+      queryParameters.Options,
+      queryParameters.Step,
       "GET",
       "/token/introspect",
       null,
       false,
       true,
-      GetUserDisabledCacheSettings(queryParameters.ah_, queryParameters.a),
-      queryParameters.C,
-      queryParameters.c,
-      queryParameters.D,
+      GetUserDisabledCacheSettings(queryParameters.GlobalState, queryParameters.Options),
+      queryParameters.ObjectDefinition,
+      queryParameters.QueryObject,
+      queryParameters.Parameters,
       null);
 
     var authorization = resourceNode?["authorization"];
@@ -122,16 +122,16 @@ public partial class WebflowProvider
     {
       yield return new JsonObject
       {
-        ["authorization_id"] = JsonHelper.A(resourceNode?["authorization"], "id"),
-        ["grant_type"] = JsonHelper.A(authorization, "grantType"),
-        ["rate_limit"] = JsonHelper.a(authorization, "rateLimit"),
-        ["scope"] = JsonHelper.A(authorization, "scope"),
-        ["site_ids"] = JsonHelper.D(authorizationTo?["siteIds"]),
-        ["workspace_ids"] = JsonHelper.D(authorizationTo?["workspaceIds"]),
-        ["created_on"] = JsonHelper.b(authorization, "createdOn"),
-        ["last_used"] = JsonHelper.b(authorization, "lastUsed"),
-        ["application_id"] = JsonHelper.A(resourceNode?["application"], "id"),
-        ["application_name"] = JsonHelper.A(resourceNode?["application"], "displayName")
+        ["authorization_id"] = JsonHelper.Get(resourceNode?["authorization"], "id"),
+        ["grant_type"] = JsonHelper.Get(authorization, "grantType"),
+        ["rate_limit"] = JsonHelper.GetInt64(authorization, "rateLimit"),
+        ["scope"] = JsonHelper.Get(authorization, "scope"),
+        ["site_ids"] = JsonHelper.JoinedOrDefault(authorizationTo?["siteIds"]),
+        ["workspace_ids"] = JsonHelper.JoinedOrDefault(authorizationTo?["workspaceIds"]),
+        ["created_on"] = JsonHelper.GetDateTimeOffset(authorization, "createdOn"),
+        ["last_used"] = JsonHelper.GetDateTimeOffset(authorization, "lastUsed"),
+        ["application_id"] = JsonHelper.Get(resourceNode?["application"], "id"),
+        ["application_name"] = JsonHelper.Get(resourceNode?["application"], "displayName")
       };
     }
   }
