@@ -104,6 +104,7 @@ public static class Providers
         ["Smartsheet"] = typeof(SmartsheetProvider),
         // issue 44 (i44a): Webflow, Pipedrive, Moneybird, IonBiz
         ["Webflow"] = typeof(Draritix.Data.Providers.Webflow.WebflowProvider),
+        ["PipeDrive"] = typeof(Draritix.Data.Providers.Pipedrive.PipedriveProvider),
     };
 
     /// <summary>

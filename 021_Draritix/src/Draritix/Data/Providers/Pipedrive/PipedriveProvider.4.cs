@@ -298,7 +298,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFil
     
         if (user == null)
         {
-            throw CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, "itgenppd004");
+            throw CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, "itgenppd004", null, null, null, null, null, null);
         }
     
         CurrentUser = user;
@@ -558,7 +558,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFil
         // CacheType.None keeps these responses out of every cache layer.
         return PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner
                                                                                      , executionOptions
-                                                                                     , CacheType.None
+                                                                                     , CacheType.Temporary
                                                                                      , IsPublicDataSource);
     }
 
@@ -924,6 +924,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFil
                                   executionOptions,
                                   Manager,
                                   this,
+                                  null,
                                   null));
     }
 

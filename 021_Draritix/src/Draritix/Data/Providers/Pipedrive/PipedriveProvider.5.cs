@@ -331,7 +331,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFil
                         : valueText.Split(',').Select(option => option.Trim()).ToList();
                     }
 
-                if (this.CustomFieldOptionLabels.TryGetValue(column.SourceName, out labelMap.optionLabels))
+                if (this.customFieldOptionLabels.TryGetValue(column.SourceName, out labelMap.optionLabels))
                     {
                     // A label entry exists only for fields with a known option map. For example,
                     // options 3 and 5 give "label of 3, label of 5".
@@ -494,7 +494,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFil
 
     // When several fields contain the same option key, the first one in enumeration order is
     // returned.
-    foreach (KeyValuePair<string, Dictionary<string, string>> objectMap in this.CustomFieldOptionLabels)
+    foreach (KeyValuePair<string, Dictionary<string, string>> objectMap in this.customFieldOptionLabels)
         {
         if (objectMap.Value.ContainsKey(keyFieldName))
             {

@@ -78,17 +78,17 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase
 		{
 			return base.DeleteReturningMessage(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, allowRetryOnConnectionLoss, partitionCode);
 		}
-		(string, string)? deleteOperation = context.Endpoint.DeleteOperation;
+		(string, string)? deleteOperation = context.Endpoint.DeleteMapping;
 		// Both the method and the URL template are required; otherwise the endpoint cannot delete.
 		if (!deleteOperation.HasValue || deleteOperation.Value.Item1 == null || deleteOperation.Value.Item2 == null)
 		{
-			throw context.CreateValidationError("fenladex_ppd_delete_not_supported_par1", new object[] { context.Endpoint.Name });
+			throw context.CreateValidationError("fenladex_ppd_delete_not_supported_par1", new object[] { context.Endpoint.TableName });
 		}
 		var (method, urlTemplate) = deleteOperation.Value;
 		System.Text.Json.Nodes.JsonNode payload = null;
 		// Options are deleted with a one-element array holding the id, role assignments with a
 		// user_id object; other endpoints send no body.
-		if (context.Endpoint.SubResourceName == "options")
+		if (context.Endpoint.Explode == "options")
 		{
 			System.Text.Json.Nodes.JsonNode option = new System.Text.Json.Nodes.JsonObject
 			{
@@ -96,7 +96,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase
 			};
 			payload = new System.Text.Json.Nodes.JsonArray(option);
 		}
-		else if (context.Endpoint.Name == "RoleAssignmentsByRoleId")
+		else if (context.Endpoint.TableName == "RoleAssignmentsByRoleId")
 		{
 			payload = new System.Text.Json.Nodes.JsonObject
 			{

@@ -124,7 +124,7 @@ namespace Draritix.Data.Providers.Pipedrive
             // An array is used as it is and a single object is wrapped. A missing path or a scalar
             // yields no records.
             var localValues =
-                    resultNode as JsonArray
+                    (IEnumerable<JsonNode>)(resultNode as JsonArray)
                     ?? (resultNode is JsonObject resultObject
                         ? new JsonNode[] { resultObject }
                         : Array.Empty<JsonNode>());
