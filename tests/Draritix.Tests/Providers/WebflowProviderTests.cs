@@ -98,14 +98,19 @@ public class WebflowProviderTests
     }
 
     [TestMethod]
-    public void AnAnswerOfAMissingResourceGivesTheProvidersMessage()
+    public void ARefusedRequestGivesTheProvidersMessageAndASiteWithoutECommerceReadsNoOrders()
     {
-        using var service = new LoopbackService(_ => (404, "application/json", """{"code":"resource_not_found","message":"Requested resource not found","details":[]}"""));
+        using var service = new LoopbackService(request => request.Target.StartsWith("/sites/site-1/")
+            ? (409, "application/json", """{"code":"ecommerce_not_enabled","message":"Ecommerce is not enabled for this site"}""")
+            : (400, "application/json", """{"code":"validation_error","message":"Validation Error","details":[{"param":"limit"}]}"""));
         LoopbackWebflowProvider provider = Open(service);
+        ODataObjectDefinition orders = provider.Table("Ecommerce", "Orders");
 
-        var refusal = Assert.ThrowsExactly<ValidationException>(() => provider.Read(provider.Table("Ecommerce", "Orders"), "site-1", null));
+        var refusal = Assert.ThrowsExactly<ValidationException>(() => provider.Read(orders, "site-2", null));
 
-        Assert.AreEqual("itgenwfl311", refusal.MessageCode);
-        StringAssert.Contains(refusal.Message, "Webflow: Requested resource not found (HTTP 404, code resource_not_found, x-request-id -)");
+        Assert.AreEqual("itgenwfl312", refusal.MessageCode);
+        StringAssert.Contains(refusal.Message, """Webflow: Validation Error [{"param":"limit"}] (HTTP 400, code validation_error, x-request-id -)""");
+        Assert.IsEmpty(provider.Read(orders, "site-1", null));
+        Assert.AreEqual("/sites/site-1/orders?offset=0&limit=100", service.Requests.Last().Target);
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 using Draritix.Basics;
@@ -107,14 +108,29 @@ public partial class WebflowProvider
     }
 
     /// <summary>
-    /// The rows of a table for one site, a page at a time.
+    /// The rows of a table for one site, a page at a time; a site without the feature of the table or without access to
+    /// it (HasFeatureOrAccessError), such as a site without e-commerce, gives none.
     /// </summary>
     private IEnumerable<NamedArray> FetchRows(SiteContext context, List<JsonWalkInfo> allFieldTypes, JsonDatabaseColumnDefinitionCollection fields, string serviceUrl, string partitionCode, HashSet<string> selectFields, NamedArrayPool namedArrayPool)
     {
         JsonArray items = new JsonArray();
+        using IEnumerator<JsonObject> rows = ReadObjects(context).GetEnumerator();
 
-        foreach (JsonObject row in ReadObjects(context))
+        while (true)
         {
+            try
+            {
+                if (!rows.MoveNext())
+                {
+                    break;
+                }
+            }
+            catch (Exception exception) when (HasFeatureOrAccessError(exception))
+            {
+                break;
+            }
+
+            JsonObject row = rows.Current;
             items.Add(row.Parent == null ? row : row.DeepClone());
 
             if (items.Count == PageSize)
