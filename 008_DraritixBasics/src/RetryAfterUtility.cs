@@ -116,6 +116,19 @@ public static class RetryAfterUtility
         return retryAfterMs.HasValue;
     }
 
+    /// <summary>
+    /// The seconds a Retry-After value (a number of seconds or a moment) asks to wait, rounded up;
+    /// false when absent or not understood.
+    /// </summary>
+    public static bool TryParseRetryAfterHeader(GlobalState owner, ExecutionOptions executionOptions, string? retryAfter, out int retryAfterSeconds)
+    {
+        long? retryAfterMs = GetRetryAfterMilliseconds(retryAfter, DateTime.UtcNow);
+
+        retryAfterSeconds = retryAfterMs.HasValue ? (int)Math.Min(int.MaxValue, (retryAfterMs.Value + 999) / 1000) : 0;
+
+        return retryAfterMs.HasValue;
+    }
+
     internal static long? GetRetryAfterMilliseconds(string? retryAfter, DateTime nowUtc)
     {
         if (string.IsNullOrWhiteSpace(retryAfter))

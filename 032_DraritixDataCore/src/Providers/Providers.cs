@@ -105,6 +105,7 @@ public static class Providers
         // issue 44 (i44a): Webflow, Pipedrive, Moneybird, IonBiz
         ["Webflow"] = typeof(Draritix.Data.Providers.Webflow.WebflowProvider),
         ["PipeDrive"] = typeof(Draritix.Data.Providers.Pipedrive.PipedriveProvider),
+        ["Moneybird"] = typeof(Draritix.Data.Providers.Moneybird.MoneybirdProvider),
     };
 
     /// <summary>

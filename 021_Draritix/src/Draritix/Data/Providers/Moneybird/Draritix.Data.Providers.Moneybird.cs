@@ -29,7 +29,7 @@ namespace Draritix.Data.Providers.Moneybird {
             string[] estimateDeliveryMethods = new string[] { "Email", "Manual" };
 
             // Sending and reminding.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -37,31 +37,31 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Sends a sales invoice, or schedules its sending.",
                 "Sends the invoice to the contact now, by e-mail, Peppol or manually, with the defaults of the contact and the workflow for what is not given; with sending_scheduled true it is sent on invoice_date instead. Sends e-mail to the contact.",
                 "PATCH",
-                s => "/sales_invoices/" + s.b("sales_invoice_id") + "/send_invoice",
-                s => A(
+                s => "/sales_invoices/" + s.GetEscapedString("sales_invoice_id") + "/send_invoice",
+                s => NestJsonObject(
                     "sales_invoice_sending",
-                    A(
-                        ("delivery_method", a(s.A("delivery_method", salesInvoiceDeliveryMethods))),
-                        ("sending_scheduled", A(s.C("sending_scheduled"))),
-                        ("deliver_ubl", A(s.C("deliver_ubl"))),
-                        ("mergeable", A(s.C("mergeable"))),
-                        ("email_address", a(s.a("email_address"))),
-                        ("email_message", a(s.a("email_message"))),
-                        ("invoice_date", a(s.c("invoice_date"))))),
-                A(globalState, executionOptions, "sales_invoice_id", true, "The sales invoice to send."),
-                A(globalState, executionOptions, "delivery_method", false, "Email, Peppol or Manual; the delivery method of the contact when absent."),
-                A(globalState, executionOptions, "email_address", false, "The address to send to by e-mail, instead of the address of the contact."),
-                A(globalState, executionOptions, "email_message", false, "The text of the e-mail, instead of the text of the workflow."),
-                a(globalState, executionOptions, "deliver_ubl", "Whether to attach the UBL file to the e-mail."),
-                a(globalState, executionOptions, "sending_scheduled", "Whether to schedule the sending on invoice_date instead of sending now."),
-                a(globalState, executionOptions, "invoice_date", false, "The date of a scheduled sending."),
-                a(globalState, executionOptions, "mergeable", "Whether scheduled invoices of the same contact and date are merged into one before sending."));
+                    BuildJsonObject(
+                        ("delivery_method", ToJsonString2(s.GetOptionalChoice("delivery_method", salesInvoiceDeliveryMethods))),
+                        ("sending_scheduled", ToJsonBoolean(s.GetOptionalBool("sending_scheduled"))),
+                        ("deliver_ubl", ToJsonBoolean(s.GetOptionalBool("deliver_ubl"))),
+                        ("mergeable", ToJsonBoolean(s.GetOptionalBool("mergeable"))),
+                        ("email_address", ToJsonString2(s.GetOptionalString("email_address"))),
+                        ("email_message", ToJsonString2(s.GetOptionalString("email_message"))),
+                        ("invoice_date", ToJsonString2(s.GetOptionalDate("invoice_date"))))),
+                CreateStringParameter(globalState, executionOptions, "sales_invoice_id", true, "The sales invoice to send."),
+                CreateStringParameter(globalState, executionOptions, "delivery_method", false, "Email, Peppol or Manual; the delivery method of the contact when absent."),
+                CreateStringParameter(globalState, executionOptions, "email_address", false, "The address to send to by e-mail, instead of the address of the contact."),
+                CreateStringParameter(globalState, executionOptions, "email_message", false, "The text of the e-mail, instead of the text of the workflow."),
+                CreateBooleanParameter(globalState, executionOptions, "deliver_ubl", "Whether to attach the UBL file to the e-mail."),
+                CreateBooleanParameter(globalState, executionOptions, "sending_scheduled", "Whether to schedule the sending on invoice_date instead of sending now."),
+                CreateDateTimeParameter(globalState, executionOptions, "invoice_date", false, "The date of a scheduled sending."),
+                CreateBooleanParameter(globalState, executionOptions, "mergeable", "Whether scheduled invoices of the same contact and date are merged into one before sending."));
 
             // The body is a sales_invoice_reminders array holding exactly one reminder object, so
             // a call reminds a single contact. The contact, workflow, document style and identity
             // are all required because every invoice in one reminder must share them. Delivery
             // reuses estimateDeliveryMethods, so Peppol is not offered here.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -72,27 +72,27 @@ namespace Draritix.Data.Providers.Moneybird {
                 p => "/sales_invoices/send_reminders",
                 p => new JsonObject() {
                     ["sales_invoice_reminders"] = new JsonArray(
-                        A(
-                            ("contact_id", a(p.B("contact_id"))),
-                            ("workflow_id", a(p.B("workflow_id"))),
-                            ("document_style_id", a(p.B("document_style_id"))),
-                            ("identity_id", a(p.B("identity_id"))),
-                            ("sales_invoice_ids", p.F("sales_invoice_ids")),
-                            ("reminder_text", a(p.a("reminder_text"))),
-                            ("delivery_method", a(p.A("delivery_method", estimateDeliveryMethods))),
-                            ("email_address", a(p.a("email_address")))))
+                        BuildJsonObject(
+                            ("contact_id", ToJsonString2(p.GetRequiredString("contact_id"))),
+                            ("workflow_id", ToJsonString2(p.GetRequiredString("workflow_id"))),
+                            ("document_style_id", ToJsonString2(p.GetRequiredString("document_style_id"))),
+                            ("identity_id", ToJsonString2(p.GetRequiredString("identity_id"))),
+                            ("sales_invoice_ids", p.GetRequiredJsonArray("sales_invoice_ids")),
+                            ("reminder_text", ToJsonString2(p.GetOptionalString("reminder_text"))),
+                            ("delivery_method", ToJsonString2(p.GetOptionalChoice("delivery_method", estimateDeliveryMethods))),
+                            ("email_address", ToJsonString2(p.GetOptionalString("email_address")))))
                 },
-                A(globalState, executionOptions, "contact_id", true, "The contact to remind."),
-                A(globalState, executionOptions, "workflow_id", true, "The workflow of the sales invoices."),
-                A(globalState, executionOptions, "document_style_id", true, "The document style of the sales invoices."),
-                A(globalState, executionOptions, "identity_id", true, "The identity of the sales invoices."),
-                A(globalState, executionOptions, "sales_invoice_ids", true, "The sales invoices in the reminder, as ids separated by commas."),
-                A(globalState, executionOptions, "reminder_text", false, "The text of the reminder; the text of the next step of the workflow when absent."),
-                A(globalState, executionOptions, "delivery_method", false, "Email or Manual; the delivery method of the contact when absent."),
-                A(globalState, executionOptions, "email_address", false, "The address to send to by e-mail, instead of the address of the contact."));
+                CreateStringParameter(globalState, executionOptions, "contact_id", true, "The contact to remind."),
+                CreateStringParameter(globalState, executionOptions, "workflow_id", true, "The workflow of the sales invoices."),
+                CreateStringParameter(globalState, executionOptions, "document_style_id", true, "The document style of the sales invoices."),
+                CreateStringParameter(globalState, executionOptions, "identity_id", true, "The identity of the sales invoices."),
+                CreateStringParameter(globalState, executionOptions, "sales_invoice_ids", true, "The sales invoices in the reminder, as ids separated by commas."),
+                CreateStringParameter(globalState, executionOptions, "reminder_text", false, "The text of the reminder; the text of the next step of the workflow when absent."),
+                CreateStringParameter(globalState, executionOptions, "delivery_method", false, "Email or Manual; the delivery method of the contact when absent."),
+                CreateStringParameter(globalState, executionOptions, "email_address", false, "The address to send to by e-mail, instead of the address of the contact."));
 
             // The lifecycle of a sales invoice.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -100,14 +100,14 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Makes a credit invoice of a sales invoice.",
                 "The credit invoice is a new draft sales invoice; with detail_ids it credits only those lines.",
                 "PATCH",
-                r => "/sales_invoices/" + r.b("sales_invoice_id") + "/duplicate_creditinvoice",
-                s => A(("detail_ids", s.e("detail_ids"))),
-                A(globalState, executionOptions, "sales_invoice_id", true, "The sales invoice to credit."),
-                A(globalState, executionOptions, "detail_ids", false, "The lines to credit, as ids separated by commas; all lines when absent."));
+                r => "/sales_invoices/" + r.GetEscapedString("sales_invoice_id") + "/duplicate_creditinvoice",
+                s => BuildJsonObject(("detail_ids", s.GetOptionalJsonArray("detail_ids"))),
+                CreateStringParameter(globalState, executionOptions, "sales_invoice_id", true, "The sales invoice to credit."),
+                CreateStringParameter(globalState, executionOptions, "detail_ids", false, "The lines to credit, as ids separated by commas; all lines when absent."));
 
             // dubious_date is optional; the booking falls on today when it is absent. The whole
             // open amount is booked as dubious debt.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -115,14 +115,14 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Marks a sales invoice as dubious.",
                 "Books the open amount as a dubious debt.",
                 "PATCH",
-                t => "/sales_invoices/" + t.b("sales_invoice_id") + "/mark_as_dubious",
-                u => A(("dubious_date", a(u.c("dubious_date")))),
-                A(globalState, executionOptions, "sales_invoice_id", true, "The sales invoice."),
-                a(globalState, executionOptions, "dubious_date", false, "The date of the booking; today when absent."));
+                t => "/sales_invoices/" + t.GetEscapedString("sales_invoice_id") + "/mark_as_dubious",
+                u => BuildJsonObject(("dubious_date", ToJsonString2(u.GetOptionalDate("dubious_date")))),
+                CreateStringParameter(globalState, executionOptions, "sales_invoice_id", true, "The sales invoice."),
+                CreateDateTimeParameter(globalState, executionOptions, "dubious_date", false, "The date of the booking; today when absent."));
 
             // "revenue" is the only book_method accepted. When the parameter is absent, the method
             // is left to Moneybird.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -130,15 +130,15 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Marks a sales invoice as uncollectible.",
                 "Books the open amount as uncollectible.",
                 "PATCH",
-                v => "/sales_invoices/" + v.b("sales_invoice_id") + "/mark_as_uncollectible",
-                w => A(("uncollectible_date", a(w.c("uncollectible_date"))), ("book_method", a(w.A("book_method", new string[] { "revenue" })))),
-                A(globalState, executionOptions, "sales_invoice_id", true, "The sales invoice."),
-                a(globalState, executionOptions, "uncollectible_date", false, "The date of the booking; today when absent."),
-                A(globalState, executionOptions, "book_method", false, "revenue to book the amount against the revenue."));
+                v => "/sales_invoices/" + v.GetEscapedString("sales_invoice_id") + "/mark_as_uncollectible",
+                w => BuildJsonObject(("uncollectible_date", ToJsonString2(w.GetOptionalDate("uncollectible_date"))), ("book_method", ToJsonString2(w.GetOptionalChoice("book_method", new string[] { "revenue" })))),
+                CreateStringParameter(globalState, executionOptions, "sales_invoice_id", true, "The sales invoice."),
+                CreateDateTimeParameter(globalState, executionOptions, "uncollectible_date", false, "The date of the booking; today when absent."),
+                CreateStringParameter(globalState, executionOptions, "book_method", false, "revenue to book the amount against the revenue."));
 
             // Sends an empty JSON object as the body. While the invoice is paused, no automatic
             // workflow step, such as a reminder, runs.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -146,13 +146,13 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Pauses the workflow of a sales invoice.",
                 "No automatic step of the workflow, such as a reminder, runs while the invoice is paused.",
                 "POST",
-                x => "/sales_invoices/" + x.b("sales_invoice_id") + "/pause",
+                x => "/sales_invoices/" + x.GetEscapedString("sales_invoice_id") + "/pause",
                 y => new JsonObject(),
-                A(globalState, executionOptions, "sales_invoice_id", true, "The sales invoice."));
+                CreateStringParameter(globalState, executionOptions, "sales_invoice_id", true, "The sales invoice."));
 
             // The counterpart of pause_sales_invoice, with the same empty body. It applies only to
             // a paused invoice.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -160,9 +160,9 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Resumes the workflow of a paused sales invoice.",
                 "The automatic steps of the workflow run again.",
                 "POST",
-                z => "/sales_invoices/" + z.b("sales_invoice_id") + "/resume",
+                z => "/sales_invoices/" + z.GetEscapedString("sales_invoice_id") + "/resume",
                 aa => new JsonObject(),
-                A(globalState, executionOptions, "sales_invoice_id", true, "The sales invoice."));
+                CreateStringParameter(globalState, executionOptions, "sales_invoice_id", true, "The sales invoice."));
 
             // payment_date and price are the only required fields. Which of the other fields is
             // needed depends on manual_payment_action: private_payment and cash_payment need
@@ -170,7 +170,7 @@ namespace Draritix.Data.Providers.Moneybird {
             // needs ledger_account_id and invoices_settlement needs invoice_id. price_base is
             // needed for an invoice in a currency other than the base currency. The body nests all
             // fields under "payment".
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -178,36 +178,36 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Registers a payment of a sales invoice.",
                 "Creates a payment, not through the deprecated register_payment. manual_payment_action names the kind: private_payment and cash_payment need financial_account_id, bank_transfer needs financial_mutation_id, balance_settlement needs ledger_account_id and invoices_settlement needs invoice_id.",
                 "POST",
-                ab => "/sales_invoices/" + ab.b("sales_invoice_id") + "/payments",
+                ab => "/sales_invoices/" + ab.GetEscapedString("sales_invoice_id") + "/payments",
                 ac => new JsonObject {
-                    ["payment"] = A(
-                        ("payment_date", a(ac.D("payment_date"))),
-                        ("price", a(ac.E("price"))),
-                        ("price_base", a(ac.d("price_base"))),
-                        ("financial_account_id", a(ac.a("financial_account_id"))),
-                        ("financial_mutation_id", a(ac.a("financial_mutation_id"))),
-                        ("transaction_identifier", a(ac.a("transaction_identifier"))),
-                        ("manual_payment_action", a(ac.A(
+                    ["payment"] = BuildJsonObject(
+                        ("payment_date", ToJsonString2(ac.GetRequiredDate("payment_date"))),
+                        ("price", ToJsonString2(ac.GetRequiredAmount("price"))),
+                        ("price_base", ToJsonString2(ac.GetOptionalAmount("price_base"))),
+                        ("financial_account_id", ToJsonString2(ac.GetOptionalString("financial_account_id"))),
+                        ("financial_mutation_id", ToJsonString2(ac.GetOptionalString("financial_mutation_id"))),
+                        ("transaction_identifier", ToJsonString2(ac.GetOptionalString("transaction_identifier"))),
+                        ("manual_payment_action", ToJsonString2(ac.GetOptionalChoice(
                             "manual_payment_action",
                             new string[] { "private_payment", "payment_without_proof", "cash_payment", "rounding_error", "bank_transfer", "balance_settlement", "invoices_settlement" }))),
-                        ("ledger_account_id", a(ac.a("ledger_account_id"))),
-                        ("invoice_id", a(ac.a("invoice_id"))))
+                        ("ledger_account_id", ToJsonString2(ac.GetOptionalString("ledger_account_id"))),
+                        ("invoice_id", ToJsonString2(ac.GetOptionalString("invoice_id"))))
                 },
-                A(globalState, executionOptions, "sales_invoice_id", true, "The sales invoice paid."),
-                a(globalState, executionOptions, "payment_date", true, "The date of the payment."),
-                B(globalState, executionOptions, "price", true, "The amount paid, in the currency of the invoice."),
-                B(globalState, executionOptions, "price_base", false, "The amount paid in the base currency of the administration; required for an invoice in another currency."),
-                A(globalState, executionOptions, "financial_account_id", false, "The bank account or cash register of the payment."),
-                A(globalState, executionOptions, "financial_mutation_id", false, "The bank mutation the payment is linked to."),
-                A(globalState, executionOptions, "transaction_identifier", false, "A reference of the transaction elsewhere, such as of the payment service provider."),
-                A(globalState, executionOptions, "manual_payment_action", false, "private_payment, payment_without_proof, cash_payment, rounding_error, bank_transfer, balance_settlement or invoices_settlement."),
-                A(globalState, executionOptions, "ledger_account_id", false, "The ledger account of a balance settlement."),
-                A(globalState, executionOptions, "invoice_id", false, "The document settled against in an invoices settlement."));
+                CreateStringParameter(globalState, executionOptions, "sales_invoice_id", true, "The sales invoice paid."),
+                CreateDateTimeParameter(globalState, executionOptions, "payment_date", true, "The date of the payment."),
+                CreateDecimalParameter(globalState, executionOptions, "price", true, "The amount paid, in the currency of the invoice."),
+                CreateDecimalParameter(globalState, executionOptions, "price_base", false, "The amount paid in the base currency of the administration; required for an invoice in another currency."),
+                CreateStringParameter(globalState, executionOptions, "financial_account_id", false, "The bank account or cash register of the payment."),
+                CreateStringParameter(globalState, executionOptions, "financial_mutation_id", false, "The bank mutation the payment is linked to."),
+                CreateStringParameter(globalState, executionOptions, "transaction_identifier", false, "A reference of the transaction elsewhere, such as of the payment service provider."),
+                CreateStringParameter(globalState, executionOptions, "manual_payment_action", false, "private_payment, payment_without_proof, cash_payment, rounding_error, bank_transfer, balance_settlement or invoices_settlement."),
+                CreateStringParameter(globalState, executionOptions, "ledger_account_id", false, "The ledger account of a balance settlement."),
+                CreateStringParameter(globalState, executionOptions, "invoice_id", false, "The document settled against in an invoices settlement."));
 
             // Only the credit invoice id is taken. The amount is the total of the credit invoice,
             // the date is today and the ledger account is the settlements account, all chosen by
             // Moneybird.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -215,12 +215,12 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Settles a credit invoice against the sales invoice it credits.",
                 "Books one payment on each invoice on the settlements ledger account, dated today, for the total of the credit invoice.",
                 "PATCH",
-                ae => "/sales_invoices/" + ae.b("sales_invoice_id") + "/register_payment_creditinvoice",
+                ae => "/sales_invoices/" + ae.GetEscapedString("sales_invoice_id") + "/register_payment_creditinvoice",
                 af => new JsonObject(),
-                A(globalState, executionOptions, "sales_invoice_id", true, "The credit invoice."));
+                CreateStringParameter(globalState, executionOptions, "sales_invoice_id", true, "The credit invoice."));
 
             // Estimates.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -228,14 +228,14 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Makes a sales invoice of an accepted estimate.",
                 "The sales invoice is a new draft with the lines of the estimate.",
                 "PATCH",
-                ag => "/estimates/" + ag.b("estimate_id") + "/bill_estimate",
+                ag => "/estimates/" + ag.GetEscapedString("estimate_id") + "/bill_estimate",
                 ah => new JsonObject(),
-                A(globalState, executionOptions, "estimate_id", true, "The accepted estimate."));
+                CreateStringParameter(globalState, executionOptions, "estimate_id", true, "The accepted estimate."));
 
             // Here "state" sits at the top level of the body, not inside a wrapper object. Only
             // the state changes: nothing is sent or billed, and Moneybird may refuse some moves,
             // such as from draft to open.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -243,16 +243,16 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Changes the state of an estimate.",
                 "Changes the state only, without sending or billing. Moneybird refuses some changes, such as from draft to open.",
                 "PATCH",
-                ai => "/estimates/" + ai.b("estimate_id") + "/change_state",
+                ai => "/estimates/" + ai.GetEscapedString("estimate_id") + "/change_state",
                 aj => new JsonObject {
-                    ["state"] = aj.a("state", new string[] { "accepted", "rejected", "open", "late", "billed", "archived" })
+                    ["state"] = aj.GetRequiredChoice("state", new string[] { "accepted", "rejected", "open", "late", "billed", "archived" })
                 },
-                A(globalState, executionOptions, "estimate_id", true, "The estimate."),
-                A(globalState, executionOptions, "state", true, "accepted, rejected, open, late, billed or archived."));
+                CreateStringParameter(globalState, executionOptions, "estimate_id", true, "The estimate."),
+                CreateStringParameter(globalState, executionOptions, "state", true, "accepted, rejected, open, late, billed or archived."));
 
             // The options are nested under "estimate_sending". sign_online lets the contact sign
             // the estimate online. This sends e-mail to the contact.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -260,22 +260,22 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Sends an estimate.",
                 "Sends the estimate to the contact, by e-mail or manually, with the defaults of the contact and the workflow for what is not given. Sends e-mail to the contact.",
                 "PATCH",
-                al => "/estimates/" + al.b("estimate_id") + "/send_estimate",
-                am => A(
+                al => "/estimates/" + al.GetEscapedString("estimate_id") + "/send_estimate",
+                am => NestJsonObject(
                     "estimate_sending",
-                    A(
-                        ("delivery_method", a(am.A("delivery_method", estimateDeliveryMethods))),
-                        ("email_address", a(am.a("email_address"))),
-                        ("email_message", a(am.a("email_message"))),
-                        ("sign_online", A(am.C("sign_online"))))),
-                A(globalState, executionOptions, "estimate_id", true, "The estimate to send."),
-                A(globalState, executionOptions, "delivery_method", false, "Email or Manual; the delivery method of the contact when absent."),
-                A(globalState, executionOptions, "email_address", false, "The address to send to by e-mail, instead of the address of the contact."),
-                A(globalState, executionOptions, "email_message", false, "The text of the e-mail, instead of the text of the workflow."),
-                a(globalState, executionOptions, "sign_online", "Whether the contact can sign the estimate online."));
+                    BuildJsonObject(
+                        ("delivery_method", ToJsonString2(am.GetOptionalChoice("delivery_method", estimateDeliveryMethods))),
+                        ("email_address", ToJsonString2(am.GetOptionalString("email_address"))),
+                        ("email_message", ToJsonString2(am.GetOptionalString("email_message"))),
+                        ("sign_online", ToJsonBoolean(am.GetOptionalBool("sign_online"))))),
+                CreateStringParameter(globalState, executionOptions, "estimate_id", true, "The estimate to send."),
+                CreateStringParameter(globalState, executionOptions, "delivery_method", false, "Email or Manual; the delivery method of the contact when absent."),
+                CreateStringParameter(globalState, executionOptions, "email_address", false, "The address to send to by e-mail, instead of the address of the contact."),
+                CreateStringParameter(globalState, executionOptions, "email_message", false, "The text of the e-mail, instead of the text of the workflow."),
+                CreateBooleanParameter(globalState, executionOptions, "sign_online", "Whether the contact can sign the estimate online."));
 
             // Contacts.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -283,12 +283,12 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Archives a contact.",
                 "An archived contact keeps its invoices and documents.",
                 "PATCH",
-                an => "/contacts/" + an.b("contact_id") + "/archive",
+                an => "/contacts/" + an.GetEscapedString("contact_id") + "/archive",
                 null,
-                A(globalState, executionOptions, "contact_id", true, "The contact to archive."));
+                CreateStringParameter(globalState, executionOptions, "contact_id", true, "The contact to archive."));
 
             // Bank mutations.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -296,9 +296,9 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Links a bank mutation to a booking.",
                 "Processes the mutation against an invoice, document, ledger account or payment batch. Only a mutation with settlement state settled, authorised or pending and an open amount can be linked. For booking type LedgerAccount the amount goes in price_base.",
                 "PATCH",
-                ao => "/financial_mutations/" + ao.b("financial_mutation_id") + "/link_booking",
-                ap => A(
-                    ("booking_type", a(ap.a(
+                ao => "/financial_mutations/" + ao.GetEscapedString("financial_mutation_id") + "/link_booking",
+                ap => BuildJsonObject(
+                    ("booking_type", ToJsonString2(ap.GetRequiredChoice(
                         "booking_type",
                         new string[] {
                             "SalesInvoice",
@@ -314,27 +314,27 @@ namespace Draritix.Data.Providers.Moneybird {
                             "Payment",
                             "VatDocument"
                         }))),
-                    ("booking_id", a(ap.a("booking_id"))),
-                    ("price_base", a(ap.d("price_base"))),
-                    ("price", a(ap.d("price"))),
-                    ("description", a(ap.a("description"))),
-                    ("payment_batch_identifier", a(ap.a("payment_batch_identifier"))),
-                    ("project_id", a(ap.a("project_id"))),
-                    ("mark_open_sepa_transaction_as_paid", A(ap.C("mark_open_sepa_transaction_as_paid")))),
-                A(globalState, executionOptions, "financial_mutation_id", true, "The bank mutation."),
-                A(globalState, executionOptions, "booking_type", true, "SalesInvoice, Document, LedgerAccount, PaymentTransactionBatch, PurchaseTransaction, NewPurchaseInvoice, NewReceipt, PaymentTransaction, PurchaseTransactionBatch, ExternalSalesInvoice, Payment or VatDocument."),
-                A(globalState, executionOptions, "booking_id", false, "The record linked, of the booking type; absent for NewPurchaseInvoice and NewReceipt."),
-                B(globalState, executionOptions, "price_base", false, "The amount in the base currency of the administration."),
-                B(globalState, executionOptions, "price", false, "The amount in the currency of the invoice."),
-                A(globalState, executionOptions, "description", false, "The description of the booking."),
-                A(globalState, executionOptions, "payment_batch_identifier", false, "The identifier of the payment batch."),
-                A(globalState, executionOptions, "project_id", false, "The project of the booking."),
-                a(globalState, executionOptions, "mark_open_sepa_transaction_as_paid", "Whether an open SEPA transaction is marked as paid."));
+                    ("booking_id", ToJsonString2(ap.GetOptionalString("booking_id"))),
+                    ("price_base", ToJsonString2(ap.GetOptionalAmount("price_base"))),
+                    ("price", ToJsonString2(ap.GetOptionalAmount("price"))),
+                    ("description", ToJsonString2(ap.GetOptionalString("description"))),
+                    ("payment_batch_identifier", ToJsonString2(ap.GetOptionalString("payment_batch_identifier"))),
+                    ("project_id", ToJsonString2(ap.GetOptionalString("project_id"))),
+                    ("mark_open_sepa_transaction_as_paid", ToJsonBoolean(ap.GetOptionalBool("mark_open_sepa_transaction_as_paid")))),
+                CreateStringParameter(globalState, executionOptions, "financial_mutation_id", true, "The bank mutation."),
+                CreateStringParameter(globalState, executionOptions, "booking_type", true, "SalesInvoice, Document, LedgerAccount, PaymentTransactionBatch, PurchaseTransaction, NewPurchaseInvoice, NewReceipt, PaymentTransaction, PurchaseTransactionBatch, ExternalSalesInvoice, Payment or VatDocument."),
+                CreateStringParameter(globalState, executionOptions, "booking_id", false, "The record linked, of the booking type; absent for NewPurchaseInvoice and NewReceipt."),
+                CreateDecimalParameter(globalState, executionOptions, "price_base", false, "The amount in the base currency of the administration."),
+                CreateDecimalParameter(globalState, executionOptions, "price", false, "The amount in the currency of the invoice."),
+                CreateStringParameter(globalState, executionOptions, "description", false, "The description of the booking."),
+                CreateStringParameter(globalState, executionOptions, "payment_batch_identifier", false, "The identifier of the payment batch."),
+                CreateStringParameter(globalState, executionOptions, "project_id", false, "The project of the booking."),
+                CreateBooleanParameter(globalState, executionOptions, "mark_open_sepa_transaction_as_paid", "Whether an open SEPA transaction is marked as paid."));
 
             // This DELETE still carries a JSON body with booking_type and booking_id. Its booking
             // types, Payment and LedgerAccountBooking, differ from the types link_booking accepts,
             // so the two lists must not be merged.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -342,17 +342,17 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Unlinks a booking from a bank mutation.",
                 "Removes a payment or a ledger account booking from the mutation, which is then open again for the amount.",
                 "DELETE",
-                aq => "/financial_mutations/" + aq.b("financial_mutation_id") + "/unlink_booking",
+                aq => "/financial_mutations/" + aq.GetEscapedString("financial_mutation_id") + "/unlink_booking",
                 ar => new JsonObject {
-                    ["booking_type"] = ar.a("booking_type", new string[] { "Payment", "LedgerAccountBooking" }),
-                    ["booking_id"] = ar.B("booking_id")
+                    ["booking_type"] = ar.GetRequiredChoice("booking_type", new string[] { "Payment", "LedgerAccountBooking" }),
+                    ["booking_id"] = ar.GetRequiredString("booking_id")
                 },
-                A(globalState, executionOptions, "financial_mutation_id", true, "The bank mutation."),
-                A(globalState, executionOptions, "booking_type", true, "Payment or LedgerAccountBooking."),
-                A(globalState, executionOptions, "booking_id", true, "The payment or ledger account booking to unlink."));
+                CreateStringParameter(globalState, executionOptions, "financial_mutation_id", true, "The bank mutation."),
+                CreateStringParameter(globalState, executionOptions, "booking_type", true, "Payment or LedgerAccountBooking."),
+                CreateStringParameter(globalState, executionOptions, "booking_id", true, "The payment or ledger account booking to unlink."));
 
             // Recurring sales invoices, time entries and webhooks.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -360,12 +360,12 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Stops a recurring sales invoice.",
                 "No new sales invoice is made; the recurring sales invoice and the invoices it made are kept. Moneybird refuses one of an active subscription.",
                 "PATCH",
-                at => "/recurring_sales_invoices/" + at.b("recurring_sales_invoice_id") + "/deactivate",
+                at => "/recurring_sales_invoices/" + at.GetEscapedString("recurring_sales_invoice_id") + "/deactivate",
                 null,
-                A(globalState, executionOptions, "recurring_sales_invoice_id", true, "The recurring sales invoice."));
+                CreateStringParameter(globalState, executionOptions, "recurring_sales_invoice_id", true, "The recurring sales invoice."));
 
             // Stopping an already stopped entry leaves it as it is.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -373,13 +373,13 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Stops the timer of a time entry.",
                 "A stopped time entry is left as it is.",
                 "PATCH",
-                au => "/time_entries/" + au.b("time_entry_id") + "/stop",
+                au => "/time_entries/" + au.GetEscapedString("time_entry_id") + "/stop",
                 null,
-                A(globalState, executionOptions, "time_entry_id", true, "The time entry."));
+                CreateStringParameter(globalState, executionOptions, "time_entry_id", true, "The time entry."));
 
             // Only a timer started today can be resumed. Any active timer of the same user is
             // stopped first.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -387,12 +387,12 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Resumes the timer of a stopped time entry.",
                 "Only a timer started today can be resumed; an active timer of the user is stopped first.",
                 "PATCH",
-                av => "/time_entries/" + av.b("time_entry_id") + "/resume",
+                av => "/time_entries/" + av.GetEscapedString("time_entry_id") + "/resume",
                 null,
-                A(globalState, executionOptions, "time_entry_id", true, "The time entry."));
+                CreateStringParameter(globalState, executionOptions, "time_entry_id", true, "The time entry."));
 
             // Applies to a deactivated webhook. Events are delivered again from then on.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -400,12 +400,12 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Activates a deactivated webhook.",
                 "The webhook receives the events again.",
                 "PATCH",
-                aw => "/webhooks/" + aw.b("webhook_id") + "/activate",
+                aw => "/webhooks/" + aw.GetEscapedString("webhook_id") + "/activate",
                 null,
-                A(globalState, executionOptions, "webhook_id", true, "The webhook."));
+                CreateStringParameter(globalState, executionOptions, "webhook_id", true, "The webhook."));
 
             // No new events are delivered, but retries already planned still run.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -413,12 +413,12 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Deactivates a webhook.",
                 "The webhook receives no new events; retries already planned still run.",
                 "PATCH",
-                ax => "/webhooks/" + ax.b("webhook_id") + "/deactivate",
+                ax => "/webhooks/" + ax.GetEscapedString("webhook_id") + "/deactivate",
                 null,
-                A(globalState, executionOptions, "webhook_id", true, "The webhook."));
+                CreateStringParameter(globalState, executionOptions, "webhook_id", true, "The webhook."));
 
             // Exports.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -426,14 +426,14 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Starts an export of a year: the audit file, the brugstaat or the ledger accounts.",
                 "The export runs at Moneybird and is added to the downloads when ready, from where it is read as a file. The audit file needs a year with journal entries and ledger accounts with unique account ids; the brugstaat needs RGS codes on every ledger account.",
                 "POST",
-                ay => "/reports/export/" + ay.a("export", new string[] { "auditfile", "brugstaat", "ledger_accounts" }),
-                B,
-                A(globalState, executionOptions, "export", true, "auditfile, brugstaat or ledger_accounts."),
-                A(globalState, executionOptions, "year", "int64", "int64", true, "The year to export."),
-                A(globalState, executionOptions, "version", false, "The XAF version of the audit file: 3.2 or 4.0; 3.2 when absent."));
+                ay => "/reports/export/" + ay.GetRequiredChoice("export", new string[] { "auditfile", "brugstaat", "ledger_accounts" }),
+                BuildExportBody,
+                CreateStringParameter(globalState, executionOptions, "export", true, "auditfile, brugstaat or ledger_accounts."),
+                CreateTableFunctionParameter(globalState, executionOptions, "year", "int64", "int64", true, "The year to export."),
+                CreateStringParameter(globalState, executionOptions, "version", false, "The XAF version of the audit file: 3.2 or 4.0; 3.2 when absent."));
 
             // Subscriptions.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -441,18 +441,18 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Adds a one-off sales invoice to the next invoice of a subscription.",
                 "The sales invoice is scheduled for the date of the next invoice of the subscription and merged with it when sent, so the contact receives one invoice.",
                 "POST",
-                az => "/subscriptions/" + az.b("subscription_id") + "/create_and_schedule_one_off_sales_invoice",
+                az => "/subscriptions/" + az.GetEscapedString("subscription_id") + "/create_and_schedule_one_off_sales_invoice",
                 ba => new JsonObject {
-                    ["sales_invoice"] = A(
-                        ("details_attributes", ba.f("details")),
-                        ("invoice_date", a(ba.c("invoice_date"))))
+                    ["sales_invoice"] = BuildJsonObject(
+                        ("details_attributes", ba.GetJsonItems("details")),
+                        ("invoice_date", ToJsonString2(ba.GetOptionalDate("invoice_date"))))
                 },
-                A(globalState, executionOptions, "subscription_id", true, "The subscription."),
-                A(globalState, executionOptions, "details", true, "The lines as a JSON array of objects with, for example, description, price, amount, tax_rate_id and ledger_account_id."),
-                a(globalState, executionOptions, "invoice_date", false, "The date to schedule the invoice for; the date of the next invoice of the subscription when absent."));
+                CreateStringParameter(globalState, executionOptions, "subscription_id", true, "The subscription."),
+                CreateStringParameter(globalState, executionOptions, "details", true, "The lines as a JSON array of objects with, for example, description, price, amount, tax_rate_id and ledger_account_id."),
+                CreateDateTimeParameter(globalState, executionOptions, "invoice_date", false, "The date to schedule the invoice for; the date of the next invoice of the subscription when absent."));
 
             // Assets.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -460,19 +460,19 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Adds a value change to an asset: a manual or arbitrary change of an amount, a divestment or a full depreciation.",
                 "A manual change books an amount on a date, which Moneybird refuses when it exceeds the value of the asset on that date; an arbitrary change also leaves the linear depreciation after it to be recreated with add_asset_linear_value_changes. A divestment and a full depreciation take the value of the asset on the date; a full depreciation also records the disposal of the asset.",
                 "POST",
-                bc => "/assets/" + bc.b("asset_id") + "/value_changes/" + bc.a("kind", new string[] { "manual", "arbitrary", "divestment", "full_depreciation" }),
-                A,
-                A(globalState, executionOptions, "asset_id", true, "The asset."),
-                A(globalState, executionOptions, "kind", true, "manual, arbitrary, divestment or full_depreciation."),
-                a(globalState, executionOptions, "date", true, "The date of the value change."),
-                B(globalState, executionOptions, "amount", false, "The amount of a manual or arbitrary change, negative for a depreciation; not taken for a divestment or a full depreciation."),
-                A(globalState, executionOptions, "description", false, "The description of the value change; required by Moneybird for every kind but a divestment."),
-                a(globalState, executionOptions, "externally_booked", "Whether a manual or arbitrary change is booked elsewhere, so Moneybird books no journal entry for it."));
+                bc => "/assets/" + bc.GetEscapedString("asset_id") + "/value_changes/" + bc.GetRequiredChoice("kind", new string[] { "manual", "arbitrary", "divestment", "full_depreciation" }),
+                BuildDepreciationBody,
+                CreateStringParameter(globalState, executionOptions, "asset_id", true, "The asset."),
+                CreateStringParameter(globalState, executionOptions, "kind", true, "manual, arbitrary, divestment or full_depreciation."),
+                CreateDateTimeParameter(globalState, executionOptions, "date", true, "The date of the value change."),
+                CreateDecimalParameter(globalState, executionOptions, "amount", false, "The amount of a manual or arbitrary change, negative for a depreciation; not taken for a divestment or a full depreciation."),
+                CreateStringParameter(globalState, executionOptions, "description", false, "The description of the value change; required by Moneybird for every kind but a divestment."),
+                CreateBooleanParameter(globalState, executionOptions, "externally_booked", "Whether a manual or arbitrary change is booked elsewhere, so Moneybird books no journal entry for it."));
 
             // No parameters beyond the asset. It creates only the monthly changes from the
             // purchase date up to today that do not exist yet. It is the follow-up to an arbitrary
             // value change or to an asset with a past purchase date.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -480,14 +480,14 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Creates the linear depreciation of an asset that is missing.",
                 "Creates the monthly value changes of the depreciation plan from the purchase date to today that do not exist yet, as after creating an asset with a purchase date in the past or after an arbitrary change.",
                 "POST",
-                bd => "/assets/" + bd.b("asset_id") + "/value_changes/retroactive_linear_value_changes",
+                bd => "/assets/" + bd.GetEscapedString("asset_id") + "/value_changes/retroactive_linear_value_changes",
                 null,
-                A(globalState, executionOptions, "asset_id", true, "The asset."));
+                CreateStringParameter(globalState, executionOptions, "asset_id", true, "The asset."));
 
             // Both date and reason are required at the top level of the body. Moneybird refuses a
             // disposal before the asset is fully depreciated on that date. A full_depreciation
             // value change records the disposal itself, so calling this after one is not needed.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -495,19 +495,19 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Disposes of an asset.",
                 "Ends the asset on the date, for the reason given. Moneybird refuses a disposal before the asset is fully depreciated on the date; a full depreciation with add_asset_value_change records the disposal itself.",
                 "POST",
-                be => "/assets/" + be.b("asset_id") + "/disposals",
+                be => "/assets/" + be.GetEscapedString("asset_id") + "/disposals",
                 bf => new JsonObject {
-                    ["date"] = bf.D("date"),
-                    ["reason"] = bf.a("reason", new string[] { "out_of_use", "sold", "private_withdrawal", "divested" })
+                    ["date"] = bf.GetRequiredDate("date"),
+                    ["reason"] = bf.GetRequiredChoice("reason", new string[] { "out_of_use", "sold", "private_withdrawal", "divested" })
                 },
-                A(globalState, executionOptions, "asset_id", true, "The asset."),
-                a(globalState, executionOptions, "date", true, "The date of the disposal."),
-                A(globalState, executionOptions, "reason", true, "out_of_use, sold, private_withdrawal or divested."));
+                CreateStringParameter(globalState, executionOptions, "asset_id", true, "The asset."),
+                CreateDateTimeParameter(globalState, executionOptions, "date", true, "The date of the disposal."),
+                CreateStringParameter(globalState, executionOptions, "reason", true, "out_of_use, sold, private_withdrawal or divested."));
 
             // The body is built by a method group rather than an inline lambda. Exactly one of
             // detail_id and general_journal_document_entry_id must be given; both are optional
             // here, so that rule is left to Moneybird to enforce.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -515,13 +515,13 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Adds a booking as a source of an asset.",
                 "The source is a line of a purchase invoice or receipt, or an entry of a general journal document, booked on the ledger account of the asset. Name exactly one of the two.",
                 "POST",
-                bh => "/assets/" + bh.b("asset_id") + "/sources",
-                a,
-                A(globalState, executionOptions, "asset_id", true, "The asset."),
-                A(globalState, executionOptions, "detail_id", false, "The line of a purchase invoice or receipt."),
-                A(globalState, executionOptions, "general_journal_document_entry_id", false, "The entry of a general journal document."));
+                bh => "/assets/" + bh.GetEscapedString("asset_id") + "/sources",
+                BuildJournalSourceBody,
+                CreateStringParameter(globalState, executionOptions, "asset_id", true, "The asset."),
+                CreateStringParameter(globalState, executionOptions, "detail_id", false, "The line of a purchase invoice or receipt."),
+                CreateStringParameter(globalState, executionOptions, "general_journal_document_entry_id", false, "The entry of a general journal document."));
 
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -529,16 +529,16 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Removes a source from an asset.",
                 "The booking stays; only its link to the asset is removed.",
                 "DELETE",
-                bi => "/assets/" + bi.b("asset_id") + "/sources/" + bi.b("source_id"),
+                bi => "/assets/" + bi.GetEscapedString("asset_id") + "/sources/" + bi.GetEscapedString("source_id"),
                 null,
-                A(globalState, executionOptions, "asset_id", true, "The asset."),
-                A(globalState, executionOptions, "source_id", true, "The source, as in AssetSources."));
+                CreateStringParameter(globalState, executionOptions, "asset_id", true, "The asset."),
+                CreateStringParameter(globalState, executionOptions, "source_id", true, "The source, as in AssetSources."));
 
             // The path ends in the kind. For example, asset 42 with kind "sale" gives
             // "/assets/42/reinvestment_reserve_sale". The kind list must stay in step with
             // remove_asset_reinvestment_reserve, which builds the same path. A sale needs an
             // existing disposal, and an asset has at most one purchase and one sale.
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -546,18 +546,18 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Books a part of an asset against the reinvestment reserve (herinvesteringsreserve).",
                 "A purchase funds part of the purchase value from the reserve, at most the value to depreciate; a sale books the book result of a disposal to the reserve and needs a disposal. An asset has at most one of each.",
                 "POST",
-                bj => "/assets/" + bj.b("asset_id") + "/reinvestment_reserve_" + bj.a("kind", new string[] { "purchase", "sale" }),
+                bj => "/assets/" + bj.GetEscapedString("asset_id") + "/reinvestment_reserve_" + bj.GetRequiredChoice("kind", new string[] { "purchase", "sale" }),
                 bk => new JsonObject {
-                    ["amount"] = bk.E("amount")
+                    ["amount"] = bk.GetRequiredAmount("amount")
                 },
-                A(globalState, executionOptions, "asset_id", true, "The asset."),
-                A(globalState, executionOptions, "kind", true, "purchase or sale."),
-                B(globalState, executionOptions, "amount", true, "The amount."));
+                CreateStringParameter(globalState, executionOptions, "asset_id", true, "The asset."),
+                CreateStringParameter(globalState, executionOptions, "kind", true, "purchase or sale."),
+                CreateDecimalParameter(globalState, executionOptions, "amount", true, "The amount."));
 
             // Builds the same path as add_asset_reinvestment_reserve, so the two kind lists must
             // match. Kind "purchase" on asset 42 deletes
             // "/assets/42/reinvestment_reserve_purchase".
-            A(
+            RegisterProcedure(
                 globalState,
                 executionOptions,
                 result,
@@ -565,10 +565,10 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Removes the reinvestment reserve purchase or sale of an asset.",
                 "Removes the booking against the reinvestment reserve made with add_asset_reinvestment_reserve.",
                 "DELETE",
-                bl => "/assets/" + bl.b("asset_id") + "/reinvestment_reserve_" + bl.a("kind", new string[] { "purchase", "sale" }),
+                bl => "/assets/" + bl.GetEscapedString("asset_id") + "/reinvestment_reserve_" + bl.GetRequiredChoice("kind", new string[] { "purchase", "sale" }),
                 null,
-                A(globalState, executionOptions, "asset_id", true, "The asset."),
-                A(globalState, executionOptions, "kind", true, "purchase or sale."));
+                CreateStringParameter(globalState, executionOptions, "asset_id", true, "The asset."),
+                CreateStringParameter(globalState, executionOptions, "kind", true, "purchase or sale."));
 
             // Every function registered above is in result; a function added below this line would
             // never be registered.

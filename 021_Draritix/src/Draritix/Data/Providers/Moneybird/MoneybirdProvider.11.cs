@@ -147,7 +147,7 @@ public partial class MoneybirdProvider : JsonProviderFromHttpWithOAuthBase, IFil
         // yielded after the block. The request only runs once the sequence is enumerated.
         try
         {
-            result = SendJsonRequest(context.GlobalState, context.ExecutionOptions, context.SqlStep, "GET", BuildRequestPath(context, $"{context.Settings.C}/{Uri.EscapeDataString(id)}", null), null, false, true, GetAdministrationCacheSettings(context.GlobalState, context.ExecutionOptions, context.Settings, context.OperationName), context.ObjectDefinition, context.QueryObject, context.Parameters, context.OperationName, null);
+            result = SendJsonRequest(context.GlobalState, context.ExecutionOptions, context.SqlStep, "GET", BuildRequestPath(context, $"{context.Settings.Path}/{Uri.EscapeDataString(id)}", null), null, false, true, GetAdministrationCacheSettings(context.GlobalState, context.ExecutionOptions, context.Settings, context.OperationName), context.ObjectDefinition, context.QueryObject, context.Parameters, context.OperationName, null);
         }
         catch (Exception ex) when (IsNotFoundError(ex))
         {

@@ -25,7 +25,7 @@ public partial class MoneybirdProvider : JsonProviderFromHttpWithOAuthBase, IFil
             // For example, the query "a=1" on page 2 gives "a=1&per_page=100&page=2".
             var path = BuildRequestPath(request, request.Settings.Path, $"{query}{(query.Length > 0 ? "&" : "")}per_page={100.ToString(CultureInfo.InvariantCulture)}&page={pageNumber.ToString(CultureInfo.InvariantCulture)}");
 
-            var answer = SendJsonRequestWithStatistics(request.GlobalState, request.ExecutionOptions, request.SqlStep, "GET", path, null, false, true, GetAdministrationCacheSettings(request.GlobalState, request.ExecutionOptions, request.Settings, request.OperationName), request.ObjectDefinition, request.QueryObject,                request.Parameters, request.OperationName, out Draritix.Basics.ExecutionStatistics executionStatistics, null);
+            var answer = SendJsonRequestWithStatistics(request.GlobalState, request.ExecutionOptions, request.SqlStep, "GET", path, null, false, true, GetAdministrationCacheSettings(request.GlobalState, request.ExecutionOptions, request.Settings, request.OperationName), request.ObjectDefinition, request.QueryObject,                request.Parameters, request.OperationName, out Draritix.Data.ExecutionStatistics executionStatistics, null);
 
             // The page is materialized first so its count can decide paging after its records are
             // yielded.
@@ -102,7 +102,7 @@ public partial class MoneybirdProvider : JsonProviderFromHttpWithOAuthBase, IFil
             }
         }
         
-        if (request.Settings.Context == NumberKind.Table2)
+        if (request.Settings.Context == NumberKind.Value5)
         {
             // This is thrown only when the sequence is first enumerated, not when the method is
             // called.

@@ -32,7 +32,7 @@ public partial class MoneybirdProvider :
   /// the whole id list with one GET. Full records then come from POSTs of at most 100 ids each, and
   /// each batch streams out before the next one is requested.
   /// </summary>
-  private IEnumerable<JsonObject> EnumerateSynchronizedIds(RequestContext request)
+  private IEnumerable<JsonObject> EnumerateSynchronizedIds(Discretion.RequestContext request)
   {
     string queryString = BuildQueryString(request, true);
     string synchronizationPath = $"{request.Settings.Path}/synchronization";
@@ -56,7 +56,7 @@ public partial class MoneybirdProvider :
     // OfType drops every record whose selected id is null or not a string, so those records are
     // never fetched.
     List<string> ids = ToJsonObjects(idsAnswer)
-      .Select(SelectorCache.Instance.GetContactId)
+      .Select(GetIdFromNode)
       .OfType<string>()
       .ToList();
 
@@ -66,7 +66,7 @@ public partial class MoneybirdProvider :
       $"Moneybird lists {ids.Count:N0} ids of '{request.Settings.TableName}' in administration '{request.OperationName}'.",
       "itgenmbd023",
       LoggingLevel.Debug,
-      workloadAfter: ids.Count);
+      quantity: ids.Count);
 
     // For example, 250 ids give three POSTs carrying 100, 100 and 50 ids. An empty list sends no
     // POST at all.
@@ -110,7 +110,7 @@ public partial class MoneybirdProvider :
   /// <summary>
   /// An answer that is not a JSON object, including a null answer, yields no records.
   /// </summary>
-  private IEnumerable<JsonObject> EnumeratePeriods(RequestContext request)
+  private IEnumerable<JsonObject> EnumeratePeriods(Discretion.RequestContext request)
   {
     var answer = SendJsonRequest(
       request.GlobalState,

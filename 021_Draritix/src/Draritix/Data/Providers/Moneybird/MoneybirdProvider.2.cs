@@ -95,12 +95,12 @@ public partial class MoneybirdProvider
     private static readonly (string driverSchema, string tableName, string columnName, string referencedTableName, ForeignKeyKind keyKind)[] typedForeignKeyReferences =
         new (string driverSchema, string tableName, string columnName, string referencedTableName, ForeignKeyKind keyKind)[]
         {
-            ("Settings", "Workflows", "type", "WorkflowTypes", ForeignKeyKind.Lookup),
-            ("Settings", "Workflows", "language", "AdministrationLanguages", ForeignKeyKind.Lookup),
-            ("Settings", "Users", "language", "AdministrationLanguages", ForeignKeyKind.Lookup),
-            ("Sales", "Estimates", "language", "AdministrationLanguages", ForeignKeyKind.Lookup),
-            ("Sales", "RecurringSalesInvoices", "language", "AdministrationLanguages", ForeignKeyKind.Lookup),
-            ("Reports", "TaxThisYear", "type", "TaxRateTypes", ForeignKeyKind.Regular),
+            ("Settings", "Workflows", "type", "WorkflowTypes", ForeignKeyKind.Textual),
+            ("Settings", "Workflows", "language", "AdministrationLanguages", ForeignKeyKind.Textual),
+            ("Settings", "Users", "language", "AdministrationLanguages", ForeignKeyKind.Textual),
+            ("Sales", "Estimates", "language", "AdministrationLanguages", ForeignKeyKind.Textual),
+            ("Sales", "RecurringSalesInvoices", "language", "AdministrationLanguages", ForeignKeyKind.Textual),
+            ("Reports", "TaxThisYear", "type", "TaxRateTypes", ForeignKeyKind.Key),
         };
 
     /// <summary>

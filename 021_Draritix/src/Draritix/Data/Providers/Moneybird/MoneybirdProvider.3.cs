@@ -116,7 +116,7 @@ public partial class MoneybirdProvider : JsonProviderFromHttpWithOAuthBase, IFil
                         // call tries again.
                         excCatalog.Data.AddOrKeepUntyped(owner, executionOptions,
                             "draritix-moneybird-predefined-json",
-                            Resources.moneybird_domain_values?.CutOutWithEllipsis());
+                            Resources.moneybird_domain_values?.CutOutWithEllipsis(512));
                         throw;
                     }
 
@@ -230,7 +230,7 @@ public partial class MoneybirdProvider : JsonProviderFromHttpWithOAuthBase, IFil
                     "id"
                 },
                 KeyGuarantee.Declared,
-                ForeignKeyKind.KeyByRowsOfSandbox,
+                ForeignKeyKind.Candidate,
                 $"Follows from the name of the column and held in every filled row of the sandbox on {f.Item6}; not stated by Moneybird.")));
 
         var domains = GetPredefinedCodeValueTables(owner, executionOptions);
@@ -288,7 +288,7 @@ public partial class MoneybirdProvider : JsonProviderFromHttpWithOAuthBase, IFil
                 },
                 KeyGuarantee.Declared,
                 f.Item5,
-                f.Item5 == ForeignKeyKind.KeyByRowsOfSandbox
+                f.Item5 == ForeignKeyKind.Candidate
                     ? "Every value in the sandbox on 2026-12-01 is a code of the domain; the specification gives no enumeration."
                     : "The specification names the values of the column in words.")));
 
@@ -391,7 +391,7 @@ public partial class MoneybirdProvider : JsonProviderFromHttpWithOAuthBase, IFil
             null,
             descriptor.HasContext,
             descriptor.SourceName,
-            ODataFieldSelectionMethod.Explicit,
+            ODataFieldSelectionMethod.NotRequired,
             null,
             GenericProvider.STATIC_AVG_LATENCY_MS,
             GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE,

@@ -91,12 +91,12 @@ namespace Draritix.Data.Providers.Moneybird
             endpoint.ClientSecret = GetClientSecretFromConnectionString(owner, executionOptions, connectionAttributes);
             // The redirect URL and scope below fall back to fixed values only when the connection
             // gives none or an empty one.
-            endpoint.RedirectUrl = ExtensionMethods.IfNullOrEmpty(GetRedirectUrlFromConnectionString(owner, executionOptions, connectionAttributes), clientRedirectUrl);
+            endpoint.RedirectUrl = Draritix.Basics.ExtensionMethods.IfNullOrEmpty(GetRedirectUrlFromConnectionString(owner, executionOptions, connectionAttributes), clientRedirectUrl);
             endpoint.SetResponseType(owner, executionOptions, OAuthTokenResponseType.AuthorizationCodeGrantFlow);
             endpoint.TokenUrl = "https://moneybird.com/oauth/token";
             endpoint.SetAuthenticationUrl(owner, executionOptions, "https://moneybird.com/oauth/authorize");
             endpoint.TotpSecret = GetTotpSecretFromConnection(owner, executionOptions, connectionAttributes);
-            endpoint.Scope = ExtensionMethods.IfNullOrEmpty(GetScopeOverride(owner, executionOptions, connectionAttributes), "sales_invoices documents estimates bank time_entries settings");
+            endpoint.Scope = Draritix.Basics.ExtensionMethods.IfNullOrEmpty(GetScopeOverride(owner, executionOptions, connectionAttributes), "sales_invoices documents estimates bank time_entries settings");
             return endpoint;
         }
 
@@ -112,12 +112,12 @@ namespace Draritix.Data.Providers.Moneybird
                     if (primaryRateLimiter == null)
                     {
                         // 300000 ms is the five-minute window named in each description text.
-                        primaryRateLimiter = new SlotbasedRateLimit(owner, executionOptions, SlotbasedRateLimitType.PerIpAddress, "moneybird-address", 300000d, 300000d, 145L, 150L, "Moneybird: 150 requests per 5 minutes per IP address");
+                        primaryRateLimiter = new SlotbasedRateLimit(owner, executionOptions, SlotbasedRateLimitType.Platform, "moneybird-address", 300000d, 300000d, 145L, 150L, "Moneybird: 150 requests per 5 minutes per IP address");
                     }
 
                     if (secondaryRateLimiter == null)
                     {
-                        secondaryRateLimiter = new SlotbasedRateLimit(owner, executionOptions, SlotbasedRateLimitType.PerIpAddress, "moneybird-address-reports", 300000d, 300000d, 48L, 50L, "Moneybird: 50 report requests per 5 minutes per IP address");
+                        secondaryRateLimiter = new SlotbasedRateLimit(owner, executionOptions, SlotbasedRateLimitType.Platform, "moneybird-address-reports", 300000d, 300000d, 48L, 50L, "Moneybird: 50 report requests per 5 minutes per IP address");
                     }
                 }
             }
@@ -232,7 +232,7 @@ namespace Draritix.Data.Providers.Moneybird
             ProviderAttributes attributes = base.GetProviderAttributes(owner, executionOptions, sqlExecutionStep);
             // The option defaults to false and is shown in the authentication category, ten places
             // after the start of its band.
-            attributes.Add(owner, executionOptions, new ProviderAttribute<bool>(owner, executionOptions, sqlExecutionStep, typeof(MoneybirdProvider), usePersonalApiTokenOption, "{res:fenladex_mbd_attr_use_personal_api_token}", "{res:fenladex_mbd_attr_use_personal_api_token_desc}", (string)null, (GlobalState state, ExecutionOptions options, SqlExecutionStep _sqlExecutionStep) => false, new Func<GlobalState, ExecutionOptions, SqlExecutionStep, bool>(ReadFlag), new System.Action<GlobalState, ExecutionOptions, SqlExecutionStep, bool>(WriteFlag), true, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Public, new string[0], new int?(ProviderAttributeCategories.Authentication.DisplayOrderBandStart + 10), ProviderAttributeCategories.Authentication));
+            attributes.Add(owner, executionOptions, new ProviderAttribute<bool>(owner, executionOptions, sqlExecutionStep, typeof(MoneybirdProvider), usePersonalApiTokenOption, "{res:fenladex_mbd_attr_use_personal_api_token}", "{res:fenladex_mbd_attr_use_personal_api_token_desc}", (string)null, (GlobalState state, ExecutionOptions options, SqlExecutionStep _sqlExecutionStep) => false, new Func<GlobalState, ExecutionOptions, SqlExecutionStep, bool>(ReadFlag), new System.Action<GlobalState, ExecutionOptions, SqlExecutionStep, bool>(WriteFlag), true, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Show, new string[0], new int?(ProviderAttributeCategories.Authentication.DisplayOrderBandStart + 10), ProviderAttributeCategories.Authentication));
             return attributes;
         }
 
@@ -297,7 +297,7 @@ namespace Draritix.Data.Providers.Moneybird
             // because nothing could be queried.
             if (administrationList.Count == 0)
             {
-                throw CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, "itgenmbd004");
+                throw CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, "itgenmbd004", null, null, null, null, null, null);
             }
 
             Administrations = administrationList;

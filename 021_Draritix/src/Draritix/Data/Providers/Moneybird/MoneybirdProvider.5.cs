@@ -116,7 +116,7 @@ namespace Draritix.Data.Providers.Moneybird
       internal CacheSettings GetDisabledCacheSettings
       (Draritix.Basics.GlobalState owner,
        Draritix.Basics.ExecutionOptions executionOptions)
-         => PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Disabled, IsPublicDataSource);
+         => PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
       /// <summary>
       /// Cache settings as configured through the execution options.
@@ -682,7 +682,7 @@ namespace Draritix.Data.Providers.Moneybird
          if (!IsOpened)
          {
             Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions, "Get partitions uncached not possible since provider not open.", "itgenmbd019", Basics.LoggingLevel.Info);
-            return new ValueTuple<ActionResultStatus, PartitionInfo?>(ActionResultStatus.Busy, null);
+            return new ValueTuple<ActionResultStatus, PartitionInfo?>(ActionResultStatus.Incapable, null);
          }
 
          var partitions     = new PartitionCollection(Administrations.Count);

@@ -626,7 +626,7 @@ public partial class MoneybirdProvider
     switch (j.Settings.Path)
     {
       case "/reports/balance_sheet":
-        return FlattenBalanceSheet(period, k);
+        return GetBalanceSideRows(period, k);
 
       case "/reports/profit_loss":
         return GetReportRows(

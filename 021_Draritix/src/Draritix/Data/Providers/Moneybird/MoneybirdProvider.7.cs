@@ -155,7 +155,7 @@ namespace Draritix.Data.Providers.Moneybird
                 // included, is passed to ConvertToBoolean.
                 return value is null
                     ? null
-                    : DataBasicUtility.ConvertToBoolean(
+                    : DataUtility.ConvertToBoolean(
                         this.State,
                         this.Options,
                         value);

@@ -207,7 +207,7 @@ public partial class MoneybirdProvider :
                 }
             }
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Moneybird Drive found {changedFolders.Count:N0} changed folder(s) since {sinceUtc:yyyy-MM-dd HH:mm:ss} UTC.", "itgenmbd038", LoggingLevel.Info, rowsProduced: changedFolders.Count);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Moneybird Drive found {changedFolders.Count:N0} changed folder(s) since {sinceUtc:yyyy-MM-dd HH:mm:ss} UTC.", "itgenmbd038", LoggingLevel.Info, quantity: changedFolders.Count);
 
             // The returned moment is taken after the check, not sinceUtc. sinceUtc only appears in
             // the trace; changes are found by comparing against the state stored on the listed
@@ -293,7 +293,7 @@ public partial class MoneybirdProvider :
 
             Dictionary<string, JsonObject> records = GetRecordsByIds(owner, executionOptions, ftn.Partition, metaObject, objectDefinition, versions.Keys.ToList(), cacheSettings);
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Moneybird Drive lists {records.Count:N0} record(s) of {metaObject.TableName} for {year} in administration '{ftn.Partition}'.", "itgenmbd030", LoggingLevel.Info, rowsProduced: records.Count);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Moneybird Drive lists {records.Count:N0} record(s) of {metaObject.TableName} for {year} in administration '{ftn.Partition}'.", "itgenmbd030", LoggingLevel.Info, quantity: records.Count);
 
             // Fetched records whose own year differs from the folder's year are left out.
             return records.Values
@@ -472,7 +472,7 @@ public partial class MoneybirdProvider :
                 list.Add(export);
             }
 
-            DraritixTrace.WriteLine(owner, executionOptions, $"Moneybird Drive lists {list.Count:N0} export(s) of {downloads.Count:N0} download(s) in administration '{ftn.Partition}'.", "itgenmbd030", LoggingLevel.Info, rowsProduced: list.Count);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Moneybird Drive lists {list.Count:N0} export(s) of {downloads.Count:N0} download(s) in administration '{ftn.Partition}'.", "itgenmbd030", LoggingLevel.Info, quantity: list.Count);
 
             return list.OrderBy(j => j.Name, StringComparer.CurrentCultureIgnoreCase).ToList();
         }

@@ -26,9 +26,9 @@ public partial class MoneybirdProvider
             var singletonNode = SendNestedWrite(context, ListingMode.Unpaged);
 
             return (ActionResultStatus.Successful, new InsertResponse(
-                id: context.Relation.InsertCommand.HasValue ? GetIdFromNode(singletonNode) : null,
-                affectedRows: 1L,
-                identifiedBy: singletonNode == null ? null : JsonNodeHelpers.ToJsonText(singletonNode)));
+                primaryKey: context.Relation.InsertCommand.HasValue ? GetIdFromNode(singletonNode) : null,
+                rowsInserted: 1L,
+                nativeAnswer: singletonNode == null ? null : JsonNodeHelpers.ToJsonText(singletonNode)));
         }
 
         if (context.Relation.InsertCommand is not (string method, string path, string rootProperty))
@@ -45,9 +45,9 @@ public partial class MoneybirdProvider
         var created = context.SendRequest(method, context.BuildPath(path), createBody);
 
         return (ActionResultStatus.Successful, new InsertResponse(
-            id: GetIdFromNode(created),
-            affectedRows: 1L,
-            identifiedBy: created == null ? null : JsonNodeHelpers.ToJsonText(created)));
+            primaryKey: GetIdFromNode(created),
+            rowsInserted: 1L,
+            nativeAnswer: created == null ? null : JsonNodeHelpers.ToJsonText(created)));
     }
 
     protected override (ActionResultStatus, long) UpdateReturningMessage(GlobalState owner, ExecutionOptions executionOptions, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, SqlExecutionStep? sqlExecutionStep, string partition)
