@@ -106,6 +106,7 @@ public static class Providers
         ["Webflow"] = typeof(Draritix.Data.Providers.Webflow.WebflowProvider),
         ["PipeDrive"] = typeof(Draritix.Data.Providers.Pipedrive.PipedriveProvider),
         ["Moneybird"] = typeof(Draritix.Data.Providers.Moneybird.MoneybirdProvider),
+        ["IonBiz"] = typeof(Draritix.Data.Providers.IonBiz.IonBizProvider),
     };
 
     /// <summary>

@@ -9,7 +9,7 @@ namespace Draritix.Data.Providers.IonBiz;
 /// catalog name, the connection attribute key, the entity-name map, the connector's review dates
 /// and the read scopes it requests.
 /// </summary>
-public class IonBizProvider : ODataV4WithOAuthProviderBase
+public partial class IonBizProvider : ODataV4WithOAuthProviderBase
 {
     /// <summary>
     /// Being a private const, the catalog name is copied into each use at compile time, so a change
