@@ -102,11 +102,13 @@ public static class Providers
         ["ActiveCampaign"] = typeof(Draritix.Data.Providers.ActiveCampaign.ActiveCampaignProvider),
         ["DraritixStatuspage"] = typeof(DraritixStatuspageProvider),
         ["Smartsheet"] = typeof(SmartsheetProvider),
-        // issue 44 (i44a): Webflow, Pipedrive, Moneybird, IonBiz
+        // issue 44 (i44a): Webflow, Pipedrive, Moneybird, IonBiz, TeamleaderFocus (Teamleader), TeamleaderOrbitRegular (Orbit)
         ["Webflow"] = typeof(Draritix.Data.Providers.Webflow.WebflowProvider),
         ["PipeDrive"] = typeof(Draritix.Data.Providers.Pipedrive.PipedriveProvider),
         ["Moneybird"] = typeof(Draritix.Data.Providers.Moneybird.MoneybirdProvider),
         ["IonBiz"] = typeof(Draritix.Data.Providers.IonBiz.IonBizProvider),
+        ["Teamleader"] = typeof(Draritix.Data.Providers.TeamleaderFocus.TeamleaderFocusProvider),
+        ["Orbit"] = typeof(Draritix.Data.Providers.TeamleaderOrbitRegular.TeamleaderOrbitRegularProvider),
     };
 
     /// <summary>

@@ -1,7 +1,6 @@
 using System.Data.Common;
 using System.Linq;
 
-using Draritix.Data.Core.XmlPersist;
 using Draritix.Data.Providers.Rest;
 
 using Newtonsoft.Json.Linq;

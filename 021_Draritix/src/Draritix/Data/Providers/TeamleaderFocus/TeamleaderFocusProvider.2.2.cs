@@ -1,4 +1,3 @@
-using Draritix.Data.Providers.Interface;
 using System;
 using System.Collections.Generic;
 
@@ -141,9 +140,9 @@ public partial class TeamleaderFocusProvider
             // Entities in REST JSON API.
             new ProviderGlossaryTerm(
                 "Account",
-                description:
+                definition:
                 "One Teamleader Focus subscription of an organisation, holding its users, customers, deals, projects and invoices.",
-                remarks:
+                documentation:
                 "All data in Teamleader Focus lives in an account, and one account never sees the data of another. " +
                 "Every user belongs to exactly one account, and a connection acts on behalf of one user, " +
                 "so it reads what that user is allowed to see in that account. " +
@@ -152,9 +151,9 @@ public partial class TeamleaderFocusProvider
                 "Tables of a module the account lacks answer an error rather than rows (tables V2.Me and V2.Users, column account_id)."),
             new ProviderGlossaryTerm(
                 "Department",
-                description:
+                definition:
                 "A company entity within the account, such as a legal entity or trade name, that sends its own quotations and invoices.",
-                remarks:
+                documentation:
                 "The user interface calls it a company entity; the API calls it a department. " +
                 "Each one has its own name, address, payment details, logo, terms and document layouts, " +
                 "and numbers its invoices and credit notes in a series of its own. " +
@@ -164,9 +163,9 @@ public partial class TeamleaderFocusProvider
                 "A department can be archived when it is no longer used (tables V2.Departments and V2.TaxRates)."),
             new ProviderGlossaryTerm(
                 "User",
-                description:
+                definition:
                 "A colleague who logs on to the account and is responsible for customers, deals, tasks, meetings and tracked time.",
-                remarks:
+                documentation:
                 "Users are the people of the own organisation, not those of customers. " +
                 "A user is active or deactivated, has a language, a function and a week schedule, and can be a member of teams. " +
                 "Users appear throughout the data as the responsible person of a company or deal, " +
@@ -175,9 +174,9 @@ public partial class TeamleaderFocusProvider
                 "(tables V2.Users, V2.Teams, V2.UserDaysOffByUserId and V2.ClosingDays)."),
             new ProviderGlossaryTerm(
                 "Company",
-                description:
+                definition:
                 "An organisation the account does business with, such as a customer, prospect or supplier, with its addresses and invoicing preferences.",
-                remarks:
+                documentation:
                 "Teamleader Focus keeps organisations and individual people in two lists: companies and contacts. " +
                 "A company has a name, a legal form, a VAT number, addresses, e-mail addresses, telephone numbers and bank details, " +
                 "and preferences that apply when it is invoiced, such as a payment term, a price list, a currency " +
@@ -186,9 +185,9 @@ public partial class TeamleaderFocusProvider
                 "(tables V2.Companies, V2.CompanyAddressesByCompanyId and V2.BusinessTypes)."),
             new ProviderGlossaryTerm(
                 "Contact",
-                description:
+                definition:
                 "An individual person, either a private customer in their own right or someone who works at one or more companies.",
-                remarks:
+                documentation:
                 "A contact can be a customer by itself, for instance a consumer, or be linked to companies. " +
                 "The link to a company records the position and division of the person there and whether they are a decision maker, " +
                 "and one person can be linked to several companies. Deals, quotations and invoices can be addressed " +
@@ -196,18 +195,18 @@ public partial class TeamleaderFocusProvider
                 "Like companies, contacts are active or deactivated (tables V2.Contacts and V2.ContactCompaniesByContactId)."),
             new ProviderGlossaryTerm(
                 "Tag",
-                description:
+                definition:
                 "A free label on companies and contacts, used to group and select customers, for instance for a mailing or a report.",
-                remarks:
+                documentation:
                 "Tags are shared by the account: the same tag can be put on any number of companies and contacts, " +
                 "and a record can carry several. They have no meaning to Teamleader Focus itself and serve to segment " +
                 "the customer base, for instance by sector, region or source. A tag is added to or removed from a record on its own " +
                 "rather than by changing the record (tables V2.Tags, V2.CompanyTags and V2.ContactTags)."),
             new ProviderGlossaryTerm(
                 "Deal",
-                description:
+                definition:
                 "A sales opportunity with a customer, followed from first contact to won or lost through the phases of a pipeline.",
-                remarks:
+                documentation:
                 "A deal has a lead, which is a contact or a company with optionally a contact person, " +
                 "a department, a responsible user, an estimated value, an expected closing date and a probability. " +
                 "The estimated value times the probability is the weighted value used for forecasts. " +
@@ -218,17 +217,17 @@ public partial class TeamleaderFocusProvider
                 "(tables V2.Deals and V2.DealPhaseHistoryByDealId)."),
             new ProviderGlossaryTerm(
                 "Deal Pipeline",
-                description:
+                definition:
                 "An ordered series of phases through which deals of one kind of sale pass; an account can have several pipelines.",
-                remarks:
+                documentation:
                 "Different kinds of sales often follow different steps, such as new business against renewals. " +
                 "Each pipeline holds its own phases, and every deal belongs to one pipeline. One pipeline is marked as the default. " +
                 "Besides open, a pipeline can have the status pending deletion (tables V2.DealPipelines and V2.DealPhases)."),
             new ProviderGlossaryTerm(
                 "Deal Phase",
-                description:
+                definition:
                 "One step in a deal pipeline, with a probability of winning and an optional time after which a deal there needs attention.",
-                remarks:
+                documentation:
                 "The phases of a pipeline are ordered from the first contact to the closing of the sale. " +
                 "Each phase can carry a probability, which estimates the chance that a deal in it is won, " +
                 "and a period in days or weeks after which a deal that has not moved is flagged as needing attention. " +
@@ -237,9 +236,9 @@ public partial class TeamleaderFocusProvider
                 "(tables V2.DealPhases and V2.DealPhaseHistoryByDealId)."),
             new ProviderGlossaryTerm(
                 "Lost Reason",
-                description:
+                definition:
                 "A reason, chosen from a list kept by the account, why a deal was not won; the deal can add a free remark.",
-                remarks:
+                documentation:
                 "A deal that is marked as lost can refer to one reason from a list maintained in the account, " +
                 "which keeps the reasons consistent enough to report on why sales fail. " +
                 "A remark on the deal can explain the specific case. In a similar way, a deal can refer to a deal source " +
@@ -247,9 +246,9 @@ public partial class TeamleaderFocusProvider
                 "(tables V2.LostReasons and V2.DealSources)."),
             new ProviderGlossaryTerm(
                 "Quotation",
-                description:
+                definition:
                 "An offer to a customer for a deal, with lines, prices and totals, which the customer can accept or reject.",
-                remarks:
+                documentation:
                 "A quotation always belongs to a deal and is sent from a department or a user. Its status is open " +
                 "while it awaits an answer, accepted or rejected once the customer decides, expired when its validity has passed, " +
                 "and it can also be closed. On expiry a quotation can be locked or left as it is. " +
@@ -258,9 +257,9 @@ public partial class TeamleaderFocusProvider
                 "(tables V2.Quotations and V2.QuotationLinesById)."),
             new ProviderGlossaryTerm(
                 "Invoice",
-                description:
+                definition:
                 "A bill to a customer, which starts as a draft, becomes final when booked and is then followed until it is paid.",
-                remarks:
+                documentation:
                 "A draft invoice can be changed freely. Booking it makes it final; after that it changes only " +
                 "through a credit note, or through a correction of a booked invoice when the settings of the account allow it. " +
                 "The status is draft, outstanding or matched, where matched means that payments cover it. " +
@@ -270,9 +269,9 @@ public partial class TeamleaderFocusProvider
                 "(tables V2.Invoices and V2.InvoiceLinesById)."),
             new ProviderGlossaryTerm(
                 "Invoicee",
-                description:
+                definition:
                 "The party an invoice, credit note or subscription is addressed to: a contact or company, optionally for the attention of a person.",
-                remarks:
+                documentation:
                 "The invoicee of a document holds the name and VAT number printed on it, together with a reference to the contact or company behind it " +
                 "and, for a company, optionally the contact for whose attention the document is. " +
                 "The invoicee need not be the lead of the deal the invoice comes from. " +
@@ -280,9 +279,9 @@ public partial class TeamleaderFocusProvider
                 "(columns invoicee_customer_type and invoicee_customer_id of V2.Invoices)."),
             new ProviderGlossaryTerm(
                 "Credit Note",
-                description:
+                definition:
                 "A document that cancels all or part of a booked invoice, numbered per department like invoices.",
-                remarks:
+                documentation:
                 "Because a booked invoice is final, a mistake or a return is corrected with a credit note. " +
             "It can credit the invoice in full or in part, and it refers back to the invoice it corrects. " +
                 "A credit note is booked from the start, has its own number in the series of its department, " +
@@ -290,9 +289,9 @@ public partial class TeamleaderFocusProvider
                 "(tables V2.CreditNotes and V2.CreditNoteLinesByCreditNoteId)."),
             new ProviderGlossaryTerm(
                 "Subscription",
-                description:
+                definition:
                 "An agreement to invoice a customer the same lines at a fixed interval, from a start date until an optional end date.",
-                remarks:
+                documentation:
                 "A subscription holds an invoicee, a department, lines and a billing cycle, which sets how often an invoice is made " +
                 "and how many days in advance. For each new invoice it can leave a draft, book it, or book and send it " +
                 "by e-mail or post. It records the date of its next renewal. A subscription is active until it is deactivated, " +
@@ -300,9 +299,9 @@ public partial class TeamleaderFocusProvider
                 "(tables V2.Subscriptions and V2.SubscriptionLinesBySubscriptionId)."),
             new ProviderGlossaryTerm(
                 "Product",
-                description:
+                definition:
                 "A good or service with a code, description, unit and prices, used to fill the lines of quotations, orders and invoices.",
-                remarks:
+                documentation:
                 "A line of a quotation, order, subscription or invoice can refer to a product. A product has a selling price " +
                 "and, visible only to users with access to it, a purchase price, and can have suppliers. " +
                 "With stock management on, the account tracks the amount in stock and can warn below a minimum. " +
@@ -311,9 +310,9 @@ public partial class TeamleaderFocusProvider
                 "(tables V2.Products, V2.ProductCategories and V2.PriceLists)."),
             new ProviderGlossaryTerm(
                 "Incoming Invoice",
-                description:
+                definition:
                 "An invoice received from a supplier, reviewed in Teamleader Focus and then passed on to the bookkeeping.",
-                remarks:
+                documentation:
                 "The purchase side of Teamleader Focus holds incoming invoices, incoming credit notes and receipts. " +
                 "Each has a supplier, a document number, dates, amounts and the department it is for. " +
                 "A document is reviewed: it waits for review, is approved, or is refused. " +
@@ -322,9 +321,9 @@ public partial class TeamleaderFocusProvider
                 "(tables V2.IncomingInvoiceById, V2.ReceiptById and V2.BookkeepingSubmissionsBySubject)."),
             new ProviderGlossaryTerm(
                 "Project",
-                description:
+                definition:
                 "A piece of work for one or more customers, with a budget, a billing method and groups of tasks and materials.",
-                remarks:
+                documentation:
                 "In the current projects module a project has customers, owners and assignees, a start and end date, a time budget " +
                 "and internal and external budgets. Its billing method is time and materials, fixed price or not billable. " +
                 "A project is open or closed, and lists can further select projects that are planned, running, overdue or over budget. " +
@@ -332,9 +331,9 @@ public partial class TeamleaderFocusProvider
                 "Whether an account uses this module or the legacy one is a setting of the account (tables V2.ProjectsV2 and V2.ProjectsV2Status)."),
             new ProviderGlossaryTerm(
                 "Task",
-                description:
+                definition:
                 "A unit of work within a project, with a work type, a time estimate, a billing method and a status from to do to done.",
-                remarks:
+                documentation:
                 "The work of a project is broken down into tasks and materials, which can be put in groups. " +
                 "A task is to do, in progress, on hold or done. It is billed at the rate of the user, the rate of its work type, " +
                 "a custom rate or a fixed price, can fall under the fixed price of its group, or is not billable; its billing status " +
@@ -342,9 +341,9 @@ public partial class TeamleaderFocusProvider
                 "Time is tracked against tasks (tables V2.TasksV2, V2.MaterialsV2, V2.ProjectGroupsV2 and V2.ProjectLinesByProjectIdV2)."),
             new ProviderGlossaryTerm(
                 "Legacy Project",
-                description:
+                definition:
                 "A project of the older projects module, divided into milestones that carry their own budget and invoicing method.",
-                remarks:
+                documentation:
                 "Accounts that have not moved to the current projects module still plan in legacy projects. " +
                 "Such a project is active, on hold, done or cancelled, and has a customer and a budget. " +
                 "Its work is divided into milestones, each open or closed, with a responsible user, dates and " +
@@ -353,26 +352,26 @@ public partial class TeamleaderFocusProvider
                 "On an account with the current module these tables answer an error (tables V2.Projects and V2.Milestones)."),
             new ProviderGlossaryTerm(
                 "Time Tracking",
-                description:
+                definition:
                 "A period of work registered by a user, on a customer, task, ticket or other subject, that can be invoiced.",
-                remarks:
+                documentation:
                 "Each registration has a user, a work type, a start and an end or a duration, a description and the subject it was spent on. " +
                 "When it is invoiceable, it can be put on an invoice or settled against prepaid hours, after which it refers to that billing. " +
                 "Registrations older than a freeze window are locked against changes. Time can also be tracked live with a timer, " +
                 "which a user starts and stops (tables V2.TimeTracking and V2.CurrentTimer)."),
             new ProviderGlossaryTerm(
                 "Work Type",
-                description:
+                definition:
                 "A kind of work, such as design or consultancy, given to tracked time and tasks and usable as the basis of a rate.",
-                remarks:
+                documentation:
                 "Work types are a list kept by the account. Giving every registration and task a work type makes it possible " +
                 "to see how time is spent and to bill tasks at the rate that belongs to the kind of work rather than to the person " +
                 "(table V2.WorkTypes)."),
             new ProviderGlossaryTerm(
                 "Calendar Event",
-                description:
+                definition:
                 "An appointment or activity in the calendar of a user, such as a meeting or a call, linked to customers or a deal.",
-                remarks:
+                documentation:
                 "Teamleader Focus plans activities in the calendars of its users. A calendar event has a title, a start and end, " +
                 "an activity type and attendees, which are users and contacts, and can be linked to a contact, company or deal. " +
                 "Meetings and calls are kept as records of their own: a meeting is open or done and can get a report afterwards, " +
@@ -380,18 +379,18 @@ public partial class TeamleaderFocusProvider
                 "(tables V2.Events, V2.Meetings, V2.Calls and V2.ActivityTypes)."),
             new ProviderGlossaryTerm(
                 "Ticket",
-                description:
+                definition:
                 "A support question of a customer, handled through messages until it is closed.",
-                remarks:
+                documentation:
                 "A ticket has a subject, a customer, an assignee and a status. The standard statuses are new, open, waiting for the client, " +
                 "escalated to a third party and closed, and an account can add custom statuses with its own label. The conversation consists " +
                 "of messages, which are from the customer, internal notes or exchanges with a third party. " +
                 "Time spent on a ticket can be tracked against it (tables V2.Tickets, V2.TicketStatuses and V2.TicketMessagesByTicketId)."),
             new ProviderGlossaryTerm(
                 "Custom Field",
-                description:
+                definition:
                 "An extra field an account defines on contacts, companies, deals, projects, products, invoices, subscriptions or tickets.",
-                remarks:
+                documentation:
                 "A custom field definition names the kind of record it applies to, a label, a type and whether it is required. " +
                 "Types range from single and multiple lines of text, numbers, amounts, dates and yes or no to single and multiple selections " +
                 "and references to a contact, company, product or user. The fields differ per account, " +
@@ -399,9 +398,9 @@ public partial class TeamleaderFocusProvider
                 "(tables V2.CustomFieldDefinitions and V2.CustomFieldsByDealId)."),
             new ProviderGlossaryTerm(
                 "Payment Term",
-                description:
+                definition:
                 "The rule that sets the due date of an invoice: cash, a number of days after the invoice date, or the end of the month.",
-                remarks:
+                documentation:
                 "An account keeps a list of payment terms, one of which is the default. " +
                 "A term of the type after invoice date or end of month adds a number of days. " +
                 "A company can have a payment term of its own as a preference for its invoices " +

@@ -1,7 +1,6 @@
 using Draritix.Basics;
 using Draritix.Data;
 using Newtonsoft.Json;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.OData;
 using Draritix.Data.Providers.TeamleaderFocus.Errors;
 using System;
@@ -54,7 +53,7 @@ namespace Draritix.Data.Providers.TeamleaderFocus
                         "itgentlr069",
                         LoggingLevel.Warning,
                         table: table,
-                        uri: url
+                        url: url
                     );
                     message = null;
                 }
@@ -163,7 +162,7 @@ namespace Draritix.Data.Providers.TeamleaderFocus
                                         // A missing running timer counts as no data only when the
                                         // current-timer table itself was queried. For any other
                                         // table it stays a real error.
-                                        ignoreError = objectDefinition?.TableName == CurrentTimerTableName;
+                                        ignoreError = objectDefinition?.TableName == TableCurrentTimer;
                                         break;
 
                                     case "Access token expired":
@@ -589,10 +588,10 @@ namespace Draritix.Data.Providers.TeamleaderFocus
                         var mapped = new OData3Error(
                             owner, executionOptions,
                             errorCodeMapped, transportDetail,
-                            occurredTime: occurredUtc,
-                            source: Name,
-                            objectTable: table,
-                            queryCode: partitionCode
+                            null, null, null, occurredUtc,
+                            providerName: Name,
+                            objectName: table,
+                            partitionCode: partitionCode
 
                         );
 
@@ -608,7 +607,7 @@ namespace Draritix.Data.Providers.TeamleaderFocus
                             "itgentlr047",
                             LoggingLevel.Warning,
                             table: table,
-                            uri: errorMessage
+                            url: errorMessage
                         );
 
                         return odataErrorProcessingInstructions;
@@ -658,10 +657,10 @@ namespace Draritix.Data.Providers.TeamleaderFocus
                         var mapped = new OData3Error(
                             owner, executionOptions,
                             errorCodeMapped, errorMessage,
-                            occurredTime: occurredUtc,
-                            source: Name,
-                            objectTable: table,
-                            queryCode: partitionCode
+                            null, null, null, occurredUtc,
+                            providerName: Name,
+                            objectName: table,
+                            partitionCode: partitionCode
                         );
 
                         // Failure-reason errors use the default instruction flags and carry no
@@ -674,7 +673,7 @@ namespace Draritix.Data.Providers.TeamleaderFocus
                             "itgentlr046",
                             LoggingLevel.Warning,
                             table: table,
-                            uri: url
+                            url: url
                         );
 
                         return instructions;
@@ -688,7 +687,7 @@ namespace Draritix.Data.Providers.TeamleaderFocus
                         "itgentlr072",
                         LoggingLevel.Warning,
                         table: table,
-                        uri: url
+                        url: url
                     );
                 }
             }
@@ -699,7 +698,7 @@ namespace Draritix.Data.Providers.TeamleaderFocus
                 "itgentlr045",
                 LoggingLevel.Warning,
                 table: table,
-                uri: url
+                url: url
             );
 
             // Fallback for replies this provider could not map. Codes coming from the base mapping

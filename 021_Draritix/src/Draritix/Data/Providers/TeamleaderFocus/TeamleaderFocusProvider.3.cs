@@ -15,11 +15,10 @@ namespace Draritix.Data.Providers.TeamleaderFocus
         IDataProvider,
         DrabeDexProvider,
         Draritix.Basics.IBasicProviderInfo,
-        IDmlProvider,
-        IFileManagementProvider
+        IDmlProvider
     {
         private SimpleFilterToTableFunctionParameterMapping filterMapping =
-            new SimpleFilterToTableFunctionParameterMapping(true);
+            new SimpleFilterToTableFunctionParameterMapping();
 
         private const string TeamleaderName = "Teamleader";
         private const string NameSeparator = "_";

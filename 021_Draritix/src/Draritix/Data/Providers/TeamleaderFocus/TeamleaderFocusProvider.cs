@@ -2,8 +2,6 @@ using System.Linq;
 using System.Net.Http;
 using Draritix.Basics;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.Parsing;
-using Draritix.Util;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NJsonSchema;
@@ -11,7 +9,7 @@ using NSwag;
 
 namespace Draritix.Data.Providers.TeamleaderFocus
 {
-  public partial class TeamleaderFocusProvider : JsonProviderFromHttpWithOAuthBase, ISupportsOAuth, IConnectionDataProvider, IDataProvider, DrabeDexProvider, IBasicProviderInfo, IDmlProvider, IFileManagementProvider
+  public partial class TeamleaderFocusProvider : JsonProviderFromHttpWithOAuthBase, ISupportsOAuth, IConnectionDataProvider, IDataProvider, DrabeDexProvider, IBasicProviderInfo, IDmlProvider
   {
     /// <summary>
     /// Returns the predefined views for this provider: the base provider's views plus the views
@@ -23,15 +21,15 @@ namespace Draritix.Data.Providers.TeamleaderFocus
                                                         SqlExecutionStep  sqlExecutionStep)
     {
       // First check without the lock, so calls after the cache is filled never wait on the lock.
-      if (cachedViews == null)
+      if (predefinedQueryDefinitions == null)
       {
         // Only one thread builds the views. Without the lock, concurrent first calls could each
         // build a full set, and the service would get the per-parent detail calls more than once.
-        lock (cachedViewsLock)
+        lock (SYNC_LOCK)
         {
           // Checked again inside the lock. A thread that waited here while another thread filled
           // the cache must reuse that result instead of building a second set.
-          if (cachedViews == null)
+          if (predefinedQueryDefinitions == null)
           {
             // Starts from the base provider's views, so the views added below extend that set
             // instead of replacing it.
@@ -479,7 +477,7 @@ join   Teamleader.V2.ContactCompaniesByContactId(l.id) p
 
             // The view name comes from a constant, so other code can refer to this view without
             // repeating the string.
-            queryDefinitions.Add(owner, executionOptions, sqlExecutionStep, MainCatalog, KatDefault, TimeTrackingMaterialsViewName, false, @"
+            queryDefinitions.Add(owner, executionOptions, sqlExecutionStep, MainCatalog, KatDefault, TableTimeTrackingMaterials, false, @"
 select p.* 
 from   Teamleader.V2.TimeTracking l
 join   Teamleader.V2.TimeTrackingMaterialsByTimeTrackingId(l.id) p
@@ -956,14 +954,14 @@ where  l.Status != 'deactivated'
             // Assigned only after every view and the foreign keys are in place. Because the outer
             // check reads this field without the lock, assigning any earlier would let other
             // threads get a half-built set.
-            cachedViews = queryDefinitions;
+            predefinedQueryDefinitions = queryDefinitions;
           }
         }
       }
 
       // All callers share this instance, so changing it after it is returned affects every later
       // caller.
-      return cachedViews;
+      return predefinedQueryDefinitions;
     }
   }
 }

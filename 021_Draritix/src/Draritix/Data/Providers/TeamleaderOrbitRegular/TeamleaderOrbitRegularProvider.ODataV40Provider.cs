@@ -1,11 +1,7 @@
 using System.Text.Json;
 using Draritix.Data;
-using Draritix.Data.Diagnostics;
-using Draritix.Data.Exceptions;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.OData;
 using Draritix.Data.Providers.Rest;
-using Draritix.Data.Substitutions;
 using Microsoft.OData.Edm;
 using Newtonsoft.Json.Linq;
 
@@ -16,7 +12,7 @@ namespace Draritix.Data.Providers.TeamleaderOrbitRegular
     /// OData/OAuth base. This class only declares metadata: it registers tables and their columns
     /// and has no request or row-reading code of its own.
     /// </summary>
-    public class TeamleaderOrbitRegularProvider : ODataV4WithOAuthProviderBase
+    public partial class TeamleaderOrbitRegularProvider : ODataV4WithOAuthProviderBase
     {
         #region Constants.
 
