@@ -684,5 +684,5 @@ public partial class WebflowProvider : JsonProviderFromHttpWithOAuthBase
   /// <summary>
   /// Count requests ask for JSON.
   /// </summary>
-  protected override string AcceptHeaderForCount => MediaTypeNames.Application.Json;
+  protected override string AcceptHeaderForCount => "application/json";
 }
