@@ -117,14 +117,14 @@ public static class RetryAfterUtility
     }
 
     /// <summary>
-    /// The milliseconds to wait as a Retry-After header's value tells, in seconds or as a moment; false when it tells
-    /// neither.
+    /// The seconds a Retry-After value (a number of seconds or a moment) asks to wait, rounded up;
+    /// false when absent or not understood.
     /// </summary>
-    public static bool TryParseRetryAfterHeader(GlobalState owner, ExecutionOptions executionOptions, string? retryAfter, out int delayMs)
+    public static bool TryParseRetryAfterHeader(GlobalState owner, ExecutionOptions executionOptions, string? retryAfter, out int retryAfterSeconds)
     {
         long? retryAfterMs = GetRetryAfterMilliseconds(retryAfter, DateTime.UtcNow);
 
-        delayMs = (int)Math.Min(int.MaxValue, retryAfterMs ?? 0);
+        retryAfterSeconds = retryAfterMs.HasValue ? (int)Math.Min(int.MaxValue, (retryAfterMs.Value + 999) / 1000) : 0;
 
         return retryAfterMs.HasValue;
     }

@@ -122,6 +122,13 @@ public static class Providers
         ["Freshservice"] = typeof(Draritix.Data.Providers.Freshservice.FreshserviceProvider),
         ["Roller"] = typeof(Draritix.Data.Providers.Roller.RollerProvider),
         ["StackExchange"] = typeof(Draritix.Data.Providers.StackExchange.StackExchangeProvider),
+        // issue 44 (i44a): Webflow, Pipedrive, Moneybird, IonBiz, TeamleaderFocus (Teamleader), TeamleaderOrbitRegular (Orbit)
+        ["Webflow"] = typeof(Draritix.Data.Providers.Webflow.WebflowProvider),
+        ["PipeDrive"] = typeof(Draritix.Data.Providers.Pipedrive.PipedriveProvider),
+        ["Moneybird"] = typeof(Draritix.Data.Providers.Moneybird.MoneybirdProvider),
+        ["IonBiz"] = typeof(Draritix.Data.Providers.IonBiz.IonBizProvider),
+        ["Teamleader"] = typeof(Draritix.Data.Providers.TeamleaderFocus.TeamleaderFocusProvider),
+        ["Orbit"] = typeof(Draritix.Data.Providers.TeamleaderOrbitRegular.TeamleaderOrbitRegularProvider),
     };
 
     /// <summary>
