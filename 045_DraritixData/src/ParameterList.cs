@@ -256,6 +256,15 @@ public class ParameterList : IEnumerable<Parameter>
     }
 
     /// <summary>
+    /// A hash of the names, data types and values of the parameters in their order, which tells apart the calls (and
+    /// their cached answers) with other parameters.
+    /// </summary>
+    public string GetFingerprint(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        return StringifyFormat.GetFingerprint(owner, executionOptions, parameters.SelectMany(parameter => new[] { parameter.Name, parameter.DotnetDataType, parameter.Value }).ToArray());
+    }
+
+    /// <summary>
     /// The parameters as text for a trace, such as "a (string) = x, b (int32) = 1". Values excluded from logging
     /// show as asterisks.
     /// </summary>

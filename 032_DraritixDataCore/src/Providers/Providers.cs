@@ -102,6 +102,9 @@ public static class Providers
         ["ActiveCampaign"] = typeof(Draritix.Data.Providers.ActiveCampaign.ActiveCampaignProvider),
         ["DraritixStatuspage"] = typeof(DraritixStatuspageProvider),
         ["Smartsheet"] = typeof(SmartsheetProvider),
+        // issue 45 (i45b): 021's SOAP families
+        ["Yuki"] = typeof(Draritix.Data.Providers.Yuki.YukiProvider),
+        ["LoketNl"] = typeof(Draritix.Data.Providers.LoketNlSoap.LoketNlSoapProvider),
     };
 
     /// <summary>

@@ -164,6 +164,12 @@ public abstract partial class XmlProviderBase
             return added;
         }
 
+        if (xmlSchema == null && GetRegisteredFields(owner, executionOptions, xmlObjectDefinition) is XmlDatabaseColumnDefinitionCollection registered)
+        {
+            // The provider registered the columns of the object itself.
+            return registered;
+        }
+
         if (xmlSchema == null)
         {
             throw new DraritixSystemException(owner, executionOptions, "itgenxml189", $"No XML schema describes the object '{fullQualifiedName}'.");

@@ -222,7 +222,7 @@ public abstract class XmlProviderFromFileBase : XmlProviderBase
                 {
                     try
                     {
-                        row[column.Position] = ConvertXmlValue(node is XmlAttribute ? node.Value : node.InnerText, column.DotnetDataType);
+                        row[column.Position] = XmlUtility.ConvertXmlValue(node is XmlAttribute ? node.Value : node.InnerText, column.DotnetDataType);
                     }
                     catch (Exception e) when (e is FormatException or OverflowException)
                     {
@@ -237,44 +237,5 @@ public abstract class XmlProviderFromFileBase : XmlProviderBase
         }
 
         return rows;
-    }
-
-    /// <summary>
-    /// The value of the text of a node in the XML schema notation as the .NET data type of its column;
-    /// null for empty text of a column other than text.
-    /// </summary>
-    private static object ConvertXmlValue(string text, string dotnetDataType)
-    {
-        if (dotnetDataType == DotnetDataType.String || dotnetDataType == null)
-        {
-            return text;
-        }
-
-        text = text.Trim();
-
-        if (text.Length == 0)
-        {
-            return null;
-        }
-
-        return dotnetDataType switch
-        {
-            DotnetDataType.Int16 => XmlConvert.ToInt16(text),
-            DotnetDataType.Int32 => XmlConvert.ToInt32(text),
-            DotnetDataType.Int64 => XmlConvert.ToInt64(text),
-            DotnetDataType.SByte => XmlConvert.ToSByte(text),
-            DotnetDataType.Byte => XmlConvert.ToByte(text),
-            DotnetDataType.UInt16 => XmlConvert.ToUInt16(text),
-            DotnetDataType.UInt32 => XmlConvert.ToUInt32(text),
-            DotnetDataType.UInt64 => XmlConvert.ToUInt64(text),
-            DotnetDataType.Decimal => XmlConvert.ToDecimal(text),
-            DotnetDataType.Double => XmlConvert.ToDouble(text),
-            DotnetDataType.Float => XmlConvert.ToSingle(text),
-            DotnetDataType.Boolean => XmlConvert.ToBoolean(text),
-            DotnetDataType.DateTime => XmlConvert.ToDateTime(text, XmlDateTimeSerializationMode.RoundtripKind),
-            DotnetDataType.TimeSpan => text.StartsWith('P') || text.StartsWith("-P", StringComparison.Ordinal) ? XmlConvert.ToTimeSpan(text) : TimeSpan.Parse(text, CultureInfo.InvariantCulture),
-            DotnetDataType.ByteArray => Convert.FromBase64String(text),
-            _ => text,
-        };
     }
 }

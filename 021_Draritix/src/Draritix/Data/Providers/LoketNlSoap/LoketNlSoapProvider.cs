@@ -53,7 +53,7 @@ public partial class LoketNlSoapProvider : SoapProvider
 
             // An empty or missing faultcode falls back to "itgenlnl018". Null parts concatenate as
             // empty text, so detail null and faultstring "Bad" give " Bad".
-            return new DraritixSqlException(owner, executionOptions, ExtensionMethods.IfNullOrEmpty(code, "itgenlnl018"), detail + " " + message, null, null, partitionCode);
+            return new DraritixSqlException(owner, executionOptions, Basics.ExtensionMethods.IfNullOrEmpty(code, "itgenlnl018"), detail + " " + message, null, null, partitionCode);
           }
 
           // Well-formed XML without a SOAP fault is not treated as an error.

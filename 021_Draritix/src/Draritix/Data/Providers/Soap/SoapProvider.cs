@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Security;
 using System.Text;
 using System.Xml;
@@ -88,19 +89,75 @@ public abstract partial class SoapProvider : XmlProviderFromHttpBase
 
     var answer = HttpWorker.Post(owner, executionOptions, sqlExecutionStep, this, sessionIOAction, url, headers, Encoding.UTF8.GetBytes(postText), postText, cacheSettings, objectDefinition, queryObject, false, parameters, out _, out _, acceptMimeType: isSoap12 ? "application/soap+xml" : "text/xml", contentType: contentType, partitionCode: partitionCode, throwExceptionOnNonSuccessfulStatusCode: false);
 
-    var soapError = ExtractSoapErrorFromText(owner, executionOptions, answer, partitionCode, webRequestStartUtc);
+    var soapException = GetSoapErrorFromPlainHtml(owner, executionOptions, sqlExecutionStep, parameters, answer, null, objectDefinition, partitionCode, webRequestStartUtc, out var ignore, out _);
 
-    if (soapError != null)
+    if (soapException != null && !ignore)
     {
-      if (soapError.IsHandled)
-      {
-        throw new DraritixSqlException(owner, executionOptions, soapError.FaultCode, soapError.FaultMessage, partitionCode: partitionCode);
-      }
-
-      throw GetSoapErrorFromFaultDetail(owner, executionOptions, sqlExecutionStep, objectDefinition, partitionCode, soapError.FaultCode, string.IsNullOrEmpty(soapError.FaultDetail) ? soapError.FaultMessage : soapError.FaultDetail);
+      throw soapException;
     }
 
     return answer;
+  }
+
+  /// <summary>
+  /// Key of the partition code in the additional information of a request (<see cref="ServiceRequest.AdditionalInfo"/>).
+  /// </summary>
+  protected const string ADDITIONAL_INFO_PARTITION_ID = "partition-id";
+
+  /// <summary>
+  /// Whether the provider is reading its partitions, so that the reads it makes for them are not checked against them.
+  /// </summary>
+  protected bool IsRetrievingPartitions { get; set; }
+
+  /// <summary>
+  /// Name of the table under which an operation of the service is listed; the operation's own name unless the
+  /// provider names it otherwise.
+  /// </summary>
+  protected virtual string GetTableName(string operationName) => operationName;
+
+  /// <summary>
+  /// Posts <paramref name="postData"/>, a SOAP message that the provider built, to <paramref name="serviceUrl"/> through
+  /// the HTTP worker and returns the answer; <paramref name="checksum"/> tells posts apart in the caches. A fault in
+  /// the answer is raised as the error of the provider (<see cref="GetSoapErrorFromPlainHtml"/>).
+  /// </summary>
+  /// <param name="requestParametersString">Text of the post for traces and errors, without secrets; null for none.</param>
+  protected string Post(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string sessionIOAction, string serviceUrl, Dictionary<string, string> headers, byte[] postData, ObjectDefinition objectDefinition, CacheSettings cacheSettings, string checksum, out ExecutionStatistics executionStatistics, string acceptMimeType = "text/xml", string contentType = null, bool authenticate = true, bool preventRetryOnAuthenticationFailure = false, string partitionCode = null, string method = null, string callSafeNameOverrule = null, ParameterList parameters = null, string requestParametersString = null)
+  {
+    var webRequestStartUtc = DateTime.UtcNow;
+
+    var answer = HttpWorker.Post(owner, executionOptions, sqlExecutionStep, this, sessionIOAction, serviceUrl, headers ?? new Dictionary<string, string>(), postData, requestParametersString, cacheSettings, objectDefinition, null, false, parameters, out executionStatistics, out _, acceptMimeType: acceptMimeType, contentType: contentType ?? "text/xml; charset=utf-8", authenticate: authenticate, preventRetryOnAuthenticationFailure: preventRetryOnAuthenticationFailure, partitionCode: partitionCode, method: method, callSafeNameOverrule: callSafeNameOverrule, throwExceptionOnNonSuccessfulStatusCode: false, postDataCacheKey: checksum);
+
+    var soapException = GetSoapErrorFromPlainHtml(owner, executionOptions, sqlExecutionStep, parameters, answer, null, objectDefinition, partitionCode, webRequestStartUtc, out var ignore, out _);
+
+    if (soapException != null && !ignore)
+    {
+      throw soapException;
+    }
+
+    return answer;
+  }
+
+  /// <summary>
+  /// The error that the answer <paramref name="htmlText"/> holds, or null: for a SOAP fault (<paramref name="soapError"/>)
+  /// the provider's own error when a rule of the provider handled it, else the fault's (<see cref="GetSoapErrorFromFaultDetail"/>).
+  /// <paramref name="ignore"/> tells the caller to go on with the answer.
+  /// </summary>
+  public virtual DraritixSqlException GetSoapErrorFromPlainHtml(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ParameterList parameters, string htmlText, WebHeaderCollection responseHeaders, ObjectDefinition objectDefinition, string partitionCode, DateTime webRequestStartUtc, out bool ignore, out SoapError soapError)
+  {
+    ignore    = false;
+    soapError = ExtractSoapErrorFromText(owner, executionOptions, htmlText, partitionCode, webRequestStartUtc);
+
+    if (soapError == null)
+    {
+      return null;
+    }
+
+    if (soapError.IsHandled)
+    {
+      return new DraritixSqlException(owner, executionOptions, soapError.FaultCode, soapError.FaultMessage, partitionCode: partitionCode);
+    }
+
+    return GetSoapErrorFromFaultDetail(owner, executionOptions, sqlExecutionStep, objectDefinition, partitionCode, soapError.FaultCode, string.IsNullOrEmpty(soapError.FaultDetail) ? soapError.FaultMessage : soapError.FaultDetail);
   }
 
   /// <summary>

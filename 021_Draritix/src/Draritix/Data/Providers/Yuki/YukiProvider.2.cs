@@ -399,6 +399,6 @@ public partial class YukiProvider
   {
     // Returns a status instead of throwing, so callers must check for OperationNotSupported and
     // must not use the null result set.
-    return (ActionResultStatus.OperationNotSupported, null);
+    return (ActionResultStatus.Incapable, null);
   }
 }

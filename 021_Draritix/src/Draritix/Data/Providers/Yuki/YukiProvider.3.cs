@@ -480,7 +480,7 @@ public partial class YukiProvider : SoapProvider, IFileManagementProvider
                             additionalInfoForSelectedPartition,
                             true,
                             serverSideFilters,
-                            authorization.MaxConstructionUrlLength));
+                            authorization.MaxAcceptedUrlLengthDefaulted));
                     }
                 }
             }
@@ -512,7 +512,7 @@ public partial class YukiProvider : SoapProvider, IFileManagementProvider
                             additionalInfo,
                             true,
                             serverSideFilters,
-                            authorization.MaxConstructionUrlLength));
+                            authorization.MaxAcceptedUrlLengthDefaulted));
                     }
                 }
             }
@@ -559,7 +559,7 @@ public partial class YukiProvider : SoapProvider, IFileManagementProvider
                         additionalInfoForSelectedPartition,
                         true,
                         serverSideFilters,
-                        authorization.MaxConstructionUrlLength));
+                        authorization.MaxAcceptedUrlLengthDefaulted));
                 }
             }
         }
@@ -586,7 +586,7 @@ public partial class YukiProvider : SoapProvider, IFileManagementProvider
                                     additionalInfo,
                                     true,
                                     serverSideFilters,
-                                    authorization.MaxConstructionUrlLength));
+                                    authorization.MaxAcceptedUrlLengthDefaulted));
         }
 
         return serviceRequests;

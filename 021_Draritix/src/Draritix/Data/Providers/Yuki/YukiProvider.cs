@@ -1,9 +1,7 @@
 using System;
 
 using Draritix.Basics;
-using Draritix.Data.NameHandling;
 using Draritix.Data.Providers.Soap;
-using Draritix.Data.Providers.Common.Resource;
 
 namespace Draritix.Data.Providers.Yuki;
 

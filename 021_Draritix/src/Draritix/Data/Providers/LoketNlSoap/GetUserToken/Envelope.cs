@@ -4,22 +4,7 @@ namespace Draritix.Data.Providers.LoketNlSoap.GetUserToken {
 
 	using System;
 	using System.Data.Common;
-	using Draritix.Data.Factory;
-	using DRABEDEX.Dummy;
 	using DRABEDEX;
-	using DRABEDEX.BaseClasses;
-	using DRABEDEX.Expressions;
-	using DRABEDEX.Expressions.Leafs;
-	using DRABEDEX.Expressions.Leafs.Collections;
-	using DRABEDEX.Expressions.Leafs.Generic;
-	using DRABEDEX.Parser;
-	using Draritix.Data.ProviderBase;
-	using Draritix.Data.Provider.Cache;
-	using DRABEDEX.QueryRewriter;
-	using Draritix.Data.Common.Catalog;
-	using Draritix.Data.Common.Catalog.Exceptions;
-	using DRABEDEX.Server;
-	using Draritix.Data.Ado.Net.Server.Pipes;
 
 	#pragma warning disable 1591
 
