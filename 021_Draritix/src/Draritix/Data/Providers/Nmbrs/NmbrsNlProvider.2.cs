@@ -28,8 +28,8 @@ namespace Draritix.Data.Providers.Nmbrs
             // with runId and year supplied.
             TableFunctionParameterList parameters = new TableFunctionParameterList(2)
             {
-            new TableFunctionParameter(globalState, executionOptions, "runId", "int32", "number", isRequired: true, null),
-            new TableFunctionParameter(globalState, executionOptions, "year", "int32", "number", isRequired: true, null)
+            new TableFunctionParameter(globalState, executionOptions, "runId", "int32", "number", isPresenceRequired: true, null),
+            new TableFunctionParameter(globalState, executionOptions, "year", "int32", "number", isPresenceRequired: true, null)
             };
 
             // The row path is null, so the response element itself is the single row. The one
@@ -49,8 +49,8 @@ namespace Draritix.Data.Providers.Nmbrs
                 ServerSideFilters serverSideFilters2 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, "CompanyId", null, "CompanyId"), new ServerSideFilter(globalState, executionOptions, "Period", null, "Period"), new ServerSideFilter(globalState, executionOptions, "Year", null, "Year")]);
                 TableFunctionParameterList parameters2 = new TableFunctionParameterList(2)
                 {
-                new TableFunctionParameter(globalState, executionOptions, "Period", "int32", "number", isRequired: true, null),
-                new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isRequired: true, null)
+                new TableFunctionParameter(globalState, executionOptions, "Period", "int32", "number", isPresenceRequired: true, null),
+                new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isPresenceRequired: true, null)
                 };
 
                 // One row is produced per SalaryTable2_GetResult element, and the Code,
@@ -68,8 +68,8 @@ namespace Draritix.Data.Providers.Nmbrs
                 ServerSideFilters serverSideFilters3 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, "CompanyId", null, "CompanyId"), new ServerSideFilter(globalState, executionOptions, "Period", null, "Period"), new ServerSideFilter(globalState, executionOptions, "Year", null, "Year")]);
                 TableFunctionParameterList parameters3 = new TableFunctionParameterList(2)
                 {
-                new TableFunctionParameter(globalState, executionOptions, "Period", "int32", "number", isRequired: true, null),
-                new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isRequired: true, null)
+                new TableFunctionParameter(globalState, executionOptions, "Period", "int32", "number", isPresenceRequired: true, null),
+                new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isPresenceRequired: true, null)
                 };
 
                 // Rows are the SalaryTableScaleV2 elements under the result, so a table with no
@@ -94,13 +94,13 @@ namespace Draritix.Data.Providers.Nmbrs
                 // without naming a scale. Period and Year remain mandatory.
                 TableFunctionParameterList parameters4 = new TableFunctionParameterList(7)
                 {
-                new TableFunctionParameter(globalState, executionOptions, "ScaleScale", "string", "varchar2", isRequired: false, null),
-                new TableFunctionParameter(globalState, executionOptions, "ScaleSchaalDescription", "string", "varchar2", isRequired: false, null),
-                new TableFunctionParameter(globalState, executionOptions, "ScaleScaleValue", "decimal", "number", isRequired: false, null),
-                new TableFunctionParameter(globalState, executionOptions, "ScaleScalePercentageMax", "decimal", "number", isRequired: false, null),
-                new TableFunctionParameter(globalState, executionOptions, "ScaleScalePercentageMin", "decimal", "number", isRequired: false, null),
-                new TableFunctionParameter(globalState, executionOptions, "Period", "int32", "number", isRequired: true, null),
-                new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isRequired: true, null)
+                new TableFunctionParameter(globalState, executionOptions, "ScaleScale", "string", "varchar2", isPresenceRequired: false, null),
+                new TableFunctionParameter(globalState, executionOptions, "ScaleSchaalDescription", "string", "varchar2", isPresenceRequired: false, null),
+                new TableFunctionParameter(globalState, executionOptions, "ScaleScaleValue", "decimal", "number", isPresenceRequired: false, null),
+                new TableFunctionParameter(globalState, executionOptions, "ScaleScalePercentageMax", "decimal", "number", isPresenceRequired: false, null),
+                new TableFunctionParameter(globalState, executionOptions, "ScaleScalePercentageMin", "decimal", "number", isPresenceRequired: false, null),
+                new TableFunctionParameter(globalState, executionOptions, "Period", "int32", "number", isPresenceRequired: true, null),
+                new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isPresenceRequired: true, null)
                 };
 
                 // Calls the first-generation SalaryTable_GetSteps. The V2 entity below uses
@@ -119,13 +119,13 @@ namespace Draritix.Data.Providers.Nmbrs
                 ServerSideFilters serverSideFilters5 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, "CompanyId", null, "CompanyId"), new ServerSideFilter(globalState, executionOptions, "ScaleScale", null, "Scale/Scale"), new ServerSideFilter(globalState, executionOptions, "ScaleSchaalDescription", null, "Scale/SchaalDescription"), new ServerSideFilter(globalState, executionOptions, "ScaleScaleValue", null, "Scale/ScaleValue"), new ServerSideFilter(globalState, executionOptions, "ScaleScalePercentageMax", null, "Scale/ScalePercentageMax"), new ServerSideFilter(globalState, executionOptions, "ScaleScalePercentageMin", null, "Scale/ScalePercentageMin"), new ServerSideFilter(globalState, executionOptions, "Period", null, "Period"), new ServerSideFilter(globalState, executionOptions, "Year", null, "Year")]);
                 TableFunctionParameterList parameters5 = new TableFunctionParameterList(7)
                 {
-                new TableFunctionParameter(globalState, executionOptions, "ScaleScale", "string", "varchar2", isRequired: false, null),
-                new TableFunctionParameter(globalState, executionOptions, "ScaleSchaalDescription", "string", "varchar2", isRequired: false, null),
-                new TableFunctionParameter(globalState, executionOptions, "ScaleScaleValue", "decimal", "number", isRequired: false, null),
-                new TableFunctionParameter(globalState, executionOptions, "ScaleScalePercentageMax", "decimal", "number", isRequired: false, null),
-                new TableFunctionParameter(globalState, executionOptions, "ScaleScalePercentageMin", "decimal", "number", isRequired: false, null),
-                new TableFunctionParameter(globalState, executionOptions, "Period", "int32", "number", isRequired: true, null),
-                new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isRequired: true, null)
+                new TableFunctionParameter(globalState, executionOptions, "ScaleScale", "string", "varchar2", isPresenceRequired: false, null),
+                new TableFunctionParameter(globalState, executionOptions, "ScaleSchaalDescription", "string", "varchar2", isPresenceRequired: false, null),
+                new TableFunctionParameter(globalState, executionOptions, "ScaleScaleValue", "decimal", "number", isPresenceRequired: false, null),
+                new TableFunctionParameter(globalState, executionOptions, "ScaleScalePercentageMax", "decimal", "number", isPresenceRequired: false, null),
+                new TableFunctionParameter(globalState, executionOptions, "ScaleScalePercentageMin", "decimal", "number", isPresenceRequired: false, null),
+                new TableFunctionParameter(globalState, executionOptions, "Period", "int32", "number", isPresenceRequired: true, null),
+                new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isPresenceRequired: true, null)
                 };
 
                 // Rows are SalaryTableStepV2 elements. Compared with the first-generation steps
@@ -174,7 +174,7 @@ namespace Draritix.Data.Providers.Nmbrs
             ServerSideFilters serverSideFilters9 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, "Entity", null, "Entity"), new ServerSideFilter(globalState, executionOptions, "CompanyId", null, "CompanyId")]);
             TableFunctionParameterList parameters9 = new TableFunctionParameterList(1)
             {
-                new TableFunctionParameter(globalState, executionOptions, "Entity", "string", "varchar2", isRequired: true, null)
+                new TableFunctionParameter(globalState, executionOptions, "Entity", "string", "varchar2", isPresenceRequired: true, null)
             };
 
             // Rows are Mapping elements nested under Mappings, and each row pairs an integer id
@@ -188,8 +188,8 @@ namespace Draritix.Data.Providers.Nmbrs
             ServerSideFilters serverSideFilters10 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, "CompanyId", null, "CompanyId"), new ServerSideFilter(globalState, executionOptions, "Year", null, "Year"), new ServerSideFilter(globalState, executionOptions, "Period", null, "Period")]);
             TableFunctionParameterList parameters10 = new TableFunctionParameterList(2)
             {
-            new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isRequired: true, null),
-            new TableFunctionParameter(globalState, executionOptions, "Period", "int32", "number", isRequired: true, null)
+            new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isPresenceRequired: true, null),
+            new TableFunctionParameter(globalState, executionOptions, "Period", "int32", "number", isPresenceRequired: true, null)
             };
 
             // Rows are the Tracks elements of PayrollWorkflow_Get. The actions entity below calls
@@ -200,8 +200,8 @@ namespace Draritix.Data.Providers.Nmbrs
             ServerSideFilters serverSideFilters11 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, "CompanyId", null, "CompanyId"), new ServerSideFilter(globalState, executionOptions, "Year", null, "Year"), new ServerSideFilter(globalState, executionOptions, "Period", null, "Period")]);
             TableFunctionParameterList parameters11 = new TableFunctionParameterList(2)
             {
-            new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isRequired: true, null),
-            new TableFunctionParameter(globalState, executionOptions, "Period", "int32", "number", isRequired: true, null)
+            new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isPresenceRequired: true, null),
+            new TableFunctionParameter(globalState, executionOptions, "Period", "int32", "number", isPresenceRequired: true, null)
             };
 
             // Calls the same PayrollWorkflow_Get operation as the tracks entity but yields one row
@@ -239,8 +239,8 @@ namespace Draritix.Data.Providers.Nmbrs
             ServerSideFilters serverSideFilters13 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, "CompanyId", null, "CompanyId"), new ServerSideFilter(globalState, executionOptions, "Period", null, "Period"), new ServerSideFilter(globalState, executionOptions, "Year", null, "Year")]);
             TableFunctionParameterList parameters13 = new TableFunctionParameterList(2)
             {
-            new TableFunctionParameter(globalState, executionOptions, "Period", "int32", "number", isRequired: true, null),
-            new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isRequired: true, null)
+            new TableFunctionParameter(globalState, executionOptions, "Period", "int32", "number", isPresenceRequired: true, null),
+            new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isPresenceRequired: true, null)
             };
 
             // Rows are LabourAgreement elements. The nested model, industry, salary table and CAO
@@ -325,9 +325,9 @@ namespace Draritix.Data.Providers.Nmbrs
             ServerSideFilters serverSideFilters15 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, "CompanyId", null, "CompanyId"), new ServerSideFilter(globalState, executionOptions, "LabourAgreementSettingsGroupId", null, "LabourAgreementSettingsGroupId"), new ServerSideFilter(globalState, executionOptions, "Year", null, "Year"), new ServerSideFilter(globalState, executionOptions, "Period", null, "Period")]);
             TableFunctionParameterList parameters15 = new TableFunctionParameterList(3)
             {
-            new TableFunctionParameter(globalState, executionOptions, "LabourAgreementSettingsGroupId", "int32", "number", isRequired: true, null),
-            new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isRequired: true, null),
-            new TableFunctionParameter(globalState, executionOptions, "Period", "int32", "number", isRequired: true, null)
+            new TableFunctionParameter(globalState, executionOptions, "LabourAgreementSettingsGroupId", "int32", "number", isPresenceRequired: true, null),
+            new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isPresenceRequired: true, null),
+            new TableFunctionParameter(globalState, executionOptions, "Period", "int32", "number", isPresenceRequired: true, null)
             };
 
             // Rows are the CompanyLeaveTypeGroup elements. The leave-types entity below reuses the
@@ -338,9 +338,9 @@ namespace Draritix.Data.Providers.Nmbrs
             ServerSideFilters serverSideFilters16 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, "CompanyId", null, "CompanyId"), new ServerSideFilter(globalState, executionOptions, "LabourAgreementSettingsGroupId", null, "LabourAgreementSettingsGroupId"), new ServerSideFilter(globalState, executionOptions, "Year", null, "Year"), new ServerSideFilter(globalState, executionOptions, "Period", null, "Period")]);
             TableFunctionParameterList parameters16 = new TableFunctionParameterList(3)
             {
-            new TableFunctionParameter(globalState, executionOptions, "LabourAgreementSettingsGroupId", "int32", "number", isRequired: true, null),
-            new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isRequired: true, null),
-            new TableFunctionParameter(globalState, executionOptions, "Period", "int32", "number", isRequired: true, null)
+            new TableFunctionParameter(globalState, executionOptions, "LabourAgreementSettingsGroupId", "int32", "number", isPresenceRequired: true, null),
+            new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isPresenceRequired: true, null),
+            new TableFunctionParameter(globalState, executionOptions, "Period", "int32", "number", isPresenceRequired: true, null)
             };
 
             // Calls the same CompanyLeaveTypeGroups_Get operation as the group entity. It yields
@@ -359,7 +359,7 @@ namespace Draritix.Data.Providers.Nmbrs
             ServerSideFilters serverSideFilters17 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, "CompanyId", null, "CompanyId"), new ServerSideFilter(globalState, executionOptions, "intYear", null, "intYear")]);
             TableFunctionParameterList parameters17 = new TableFunctionParameterList(1)
             {
-                new TableFunctionParameter(globalState, executionOptions, "intYear", "int32", "number", isRequired: true, null)
+                new TableFunctionParameter(globalState, executionOptions, "intYear", "int32", "number", isPresenceRequired: true, null)
             };
 
             // Rows are the PensionExport elements. PensionExportID from these rows is the argument
@@ -382,7 +382,7 @@ namespace Draritix.Data.Providers.Nmbrs
                 ServerSideFilters serverSideFilters18 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, "PensionExportID", null, "PensionExportID"), new ServerSideFilter(globalState, executionOptions, "CompanyId", null, "CompanyId")]);
                 TableFunctionParameterList parameters18 = new TableFunctionParameterList(1)
                 {
-                    new TableFunctionParameter(globalState, executionOptions, "PensionExportID", "int32", "number", isRequired: true, null)
+                    new TableFunctionParameter(globalState, executionOptions, "PensionExportID", "int32", "number", isPresenceRequired: true, null)
                 };
 
                 // The row path is null, so the single Value column holds the whole
@@ -397,8 +397,8 @@ namespace Draritix.Data.Providers.Nmbrs
             ServerSideFilters serverSideFilters19 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, FieldBy, null, FieldBy), new ServerSideFilter(globalState, executionOptions, "CompanyId", null, "CompanyId"), new ServerSideFilter(globalState, executionOptions, "RunID", null, "RunID")]);
             TableFunctionParameterList parameters19 = new TableFunctionParameterList(2)
             {
-            new TableFunctionParameter(globalState, executionOptions, FieldBy, "int32", "number", isRequired: true, null),
-            new TableFunctionParameter(globalState, executionOptions, "RunID", "int32", "number", isRequired: true, null)
+            new TableFunctionParameter(globalState, executionOptions, FieldBy, "int32", "number", isPresenceRequired: true, null),
+            new TableFunctionParameter(globalState, executionOptions, "RunID", "int32", "number", isPresenceRequired: true, null)
             };
 
             // Rows are the Payslip elements of the run, with one PDF column per row.
@@ -411,9 +411,9 @@ namespace Draritix.Data.Providers.Nmbrs
             ServerSideFilters serverSideFilters20 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, FieldBy, null, FieldBy), new ServerSideFilter(globalState, executionOptions, "CompanyId", null, "CompanyId"), new ServerSideFilter(globalState, executionOptions, "RunID", null, "RunID"), new ServerSideFilter(globalState, executionOptions, "intYear", null, "intYear")]);
             TableFunctionParameterList parameters20 = new TableFunctionParameterList(3)
             {
-            new TableFunctionParameter(globalState, executionOptions, FieldBy, "int32", "number", isRequired: true, null),
-            new TableFunctionParameter(globalState, executionOptions, "RunID", "int32", "number", isRequired: true, null),
-            new TableFunctionParameter(globalState, executionOptions, "intYear", "int32", "number", isRequired: true, null)
+            new TableFunctionParameter(globalState, executionOptions, FieldBy, "int32", "number", isPresenceRequired: true, null),
+            new TableFunctionParameter(globalState, executionOptions, "RunID", "int32", "number", isPresenceRequired: true, null),
+            new TableFunctionParameter(globalState, executionOptions, "intYear", "int32", "number", isPresenceRequired: true, null)
             };
 
             // Rows are the Payslip elements of the _v2 operation, which has the same single PDF
@@ -425,9 +425,9 @@ namespace Draritix.Data.Providers.Nmbrs
             ServerSideFilters serverSideFilters21 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, "CompanyId", null, "CompanyId"), new ServerSideFilter(globalState, executionOptions, "RunID", null, "RunID"), new ServerSideFilter(globalState, executionOptions, "Year", null, "Year"), new ServerSideFilter(globalState, executionOptions, "paymentDate", null, "paymentDate")]);
             TableFunctionParameterList parameters21 = new TableFunctionParameterList(3)
             {
-            new TableFunctionParameter(globalState, executionOptions, "RunID", "int32", "number", isRequired: true, null),
-            new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isRequired: true, null),
-            new TableFunctionParameter(globalState, executionOptions, "paymentDate", "datetime", "datetime", isRequired: true, null)
+            new TableFunctionParameter(globalState, executionOptions, "RunID", "int32", "number", isPresenceRequired: true, null),
+            new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isPresenceRequired: true, null),
+            new TableFunctionParameter(globalState, executionOptions, "paymentDate", "datetime", "datetime", isPresenceRequired: true, null)
             };
 
             // The row path is null, so the whole SalaryDocuments_GetSEPAResult is returned as one
@@ -439,10 +439,10 @@ namespace Draritix.Data.Providers.Nmbrs
             ServerSideFilters serverSideFilters22 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, "CompanyId", null, "CompanyId"), new ServerSideFilter(globalState, executionOptions, "RunID", null, "RunID"), new ServerSideFilter(globalState, executionOptions, "Year", null, "Year"), new ServerSideFilter(globalState, executionOptions, "WageTaxID", null, "WageTaxID"), new ServerSideFilter(globalState, executionOptions, "paymentDate", null, "paymentDate")]);
             TableFunctionParameterList parameters22 = new TableFunctionParameterList(4)
             {
-            new TableFunctionParameter(globalState, executionOptions, "RunID", "int32", "number", isRequired: true, null),
-            new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isRequired: true, null),
-            new TableFunctionParameter(globalState, executionOptions, "WageTaxID", "int32", "number", isRequired: true, null),
-            new TableFunctionParameter(globalState, executionOptions, "paymentDate", "datetime", "datetime", isRequired: true, null)
+            new TableFunctionParameter(globalState, executionOptions, "RunID", "int32", "number", isPresenceRequired: true, null),
+            new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isPresenceRequired: true, null),
+            new TableFunctionParameter(globalState, executionOptions, "WageTaxID", "int32", "number", isPresenceRequired: true, null),
+            new TableFunctionParameter(globalState, executionOptions, "paymentDate", "datetime", "datetime", isPresenceRequired: true, null)
             };
 
             // The row path is null, so the whole SalaryDocuments_GetSEPA_TaxResult is returned as
@@ -455,7 +455,7 @@ namespace Draritix.Data.Providers.Nmbrs
                 ServerSideFilters serverSideFilters23 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, "LoonaangifteID", null, "LoonaangifteID"), new ServerSideFilter(globalState, executionOptions, "CompanyId", null, "CompanyId")]);
                 TableFunctionParameterList parameters23 = new TableFunctionParameterList(1)
                 {
-                    new TableFunctionParameter(globalState, executionOptions, "LoonaangifteID", "int32", "number", isRequired: true, null)
+                    new TableFunctionParameter(globalState, executionOptions, "LoonaangifteID", "int32", "number", isPresenceRequired: true, null)
                 };
 
                 // The row path is null, so the whole WageTax_GetXMLResult is returned as one Value
@@ -468,7 +468,7 @@ namespace Draritix.Data.Providers.Nmbrs
             ServerSideFilters serverSideFilters24 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, "EmployeeId", null, "EmployeeId")]);
             TableFunctionParameterList parameters24 = new TableFunctionParameterList(1)
             {
-                new TableFunctionParameter(globalState, executionOptions, "EmployeeId", "int32", "number", isRequired: true, null)
+                new TableFunctionParameter(globalState, executionOptions, "EmployeeId", "int32", "number", isPresenceRequired: true, null)
             };
 
             // Caching of the definitions list is disabled here and for every entity registered
@@ -486,9 +486,9 @@ namespace Draritix.Data.Providers.Nmbrs
             ServerSideFilters serverSideFilters25 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, "EmployeeId", null, "EmployeeId"), new ServerSideFilter(globalState, executionOptions, "Period", null, "Period"), new ServerSideFilter(globalState, executionOptions, "Year", null, "Year")]);
             TableFunctionParameterList parameters25 = new TableFunctionParameterList(3)
             {
-            new TableFunctionParameter(globalState, executionOptions, "EmployeeId", "int32", "number", isRequired: true, null),
-            new TableFunctionParameter(globalState, executionOptions, "Period", "int32", "number", isRequired: true, null),
-            new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isRequired: true, null)
+            new TableFunctionParameter(globalState, executionOptions, "EmployeeId", "int32", "number", isPresenceRequired: true, null),
+            new TableFunctionParameter(globalState, executionOptions, "Period", "int32", "number", isPresenceRequired: true, null),
+            new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isPresenceRequired: true, null)
             };
 
             // The service page is the literal "EmployeeService.asmx" with prefix "nes", not the
@@ -501,7 +501,7 @@ namespace Draritix.Data.Providers.Nmbrs
             ServerSideFilters serverSideFilters26 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, "EmployeeId", null, "EmployeeId")]);
             TableFunctionParameterList parameters26 = new TableFunctionParameterList(1)
             {
-                new TableFunctionParameter(globalState, executionOptions, "EmployeeId", "int32", "number", isRequired: true, null)
+                new TableFunctionParameter(globalState, executionOptions, "EmployeeId", "int32", "number", isPresenceRequired: true, null)
             };
 
             // Returns the current period's values for an employee, so no year or period is needed.
@@ -562,7 +562,7 @@ namespace Draritix.Data.Providers.Nmbrs
             ServerSideFilters serverSideFilters28 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, "Year", null, "Year")]);
             TableFunctionParameterList parameters28 = new TableFunctionParameterList(1)
             {
-                new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isRequired: true, null)
+                new TableFunctionParameter(globalState, executionOptions, "Year", "int32", "number", isPresenceRequired: true, null)
             };
 
             // Rows are EndContractReason elements, even though the entity and operation talk about
@@ -583,7 +583,7 @@ namespace Draritix.Data.Providers.Nmbrs
             ServerSideFilters serverSideFilters30 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, "DebtorId", null, "DebtorId")]);
             TableFunctionParameterList parameters30 = new TableFunctionParameterList(1)
             {
-                new TableFunctionParameter(globalState, executionOptions, "DebtorId", "int32", "number", isRequired: true, null)
+                new TableFunctionParameter(globalState, executionOptions, "DebtorId", "int32", "number", isPresenceRequired: true, null)
             };
 
             // Rows are the WebhookSetting elements of the debtor.
@@ -595,7 +595,7 @@ namespace Draritix.Data.Providers.Nmbrs
             ServerSideFilters serverSideFilters31 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, "DebtorId", null, "DebtorId")]);
             TableFunctionParameterList parameters31 = new TableFunctionParameterList(1)
             {
-                new TableFunctionParameter(globalState, executionOptions, "DebtorId", "int32", "number", isRequired: true, null)
+                new TableFunctionParameter(globalState, executionOptions, "DebtorId", "int32", "number", isPresenceRequired: true, null)
             };
 
             // Calls the same WebhookSettings_Get operation as the settings entity. It yields one
@@ -627,7 +627,7 @@ namespace Draritix.Data.Providers.Nmbrs
             ServerSideFilters serverSideFilters34 = new ServerSideFilters([new ServerSideFilter(globalState, executionOptions, "Number", null, "Number")]);
             TableFunctionParameterList parameters34 = new TableFunctionParameterList(1)
             {
-                new TableFunctionParameter(globalState, executionOptions, "Number", "string", "varchar2", isRequired: true, null)
+                new TableFunctionParameter(globalState, executionOptions, "Number", "string", "varchar2", isPresenceRequired: true, null)
             };
 
             // Rows are the Debtor elements. More than one debtor can be returned for the given

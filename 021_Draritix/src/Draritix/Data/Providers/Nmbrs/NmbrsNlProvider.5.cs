@@ -348,8 +348,8 @@ namespace Draritix.Data.Providers.Nmbrs
                                 .ClonePredefinedAndMerge(
                                                          owner,
                                                          executionOptions,
-                                                         context: CacheType.None,
-                                                         isPublicDataSource: IsPublicDataSource)
+                                                         cacheType: CacheType.Temporary,
+                                                         isPublicData: IsPublicDataSource)
             ;
 
             var taskID = GetXmlElementValue(
@@ -362,8 +362,7 @@ namespace Draritix.Data.Providers.Nmbrs
                     objectDefinition,
                     queryObject,
                     cacheSettings,
-                    "application/soap+xml",
-                    allowMimeTypeMismatch: true),
+                    "application/soap+xml"),
 
                 shortMetadataPath + "Result");
 
@@ -390,7 +389,7 @@ namespace Draritix.Data.Providers.Nmbrs
                 owner,
                 executionOptions,
                 $"Started background report '{shortMetadataPath}' as task '{taskGuid}'.",
-                traceEvent: "itgennnl105",
+                messageId: "itgennnl105",
                 loggingLevel: LoggingLevel.Debug);
 
             var pollParameters = new ParameterList(1);
@@ -425,8 +424,7 @@ namespace Draritix.Data.Providers.Nmbrs
                     objectDefinition,
                     queryObject,
                     cacheSettings,
-                    "application/soap+xml",
-                    allowMimeTypeMismatch: true);
+                    "application/soap+xml");
 
                 var status = GetXmlElementValue(statusXml, "Status");
                 var result = GetXmlElementValue(statusXml, "Content");
@@ -460,9 +458,9 @@ namespace Draritix.Data.Providers.Nmbrs
                         owner,
                         executionOptions,
                         $"Background report '{shortMetadataPath}' (task '{taskGuid}') ended with status '{status}' after {poll:N0} polls.",
-                        traceEvent: "itgennnl108",
+                        messageId: "itgennnl108",
                         loggingLevel: LoggingLevel.Debug,
-                        numberOfRecordsAffectedOrNull: poll);
+                        quantity: poll);
 
                     return statusXml;
                 }
@@ -573,7 +571,7 @@ namespace Draritix.Data.Providers.Nmbrs
                         operation.Documentation,
                         ExecuteWriteOperation,
                         parameters,
-                        returnValueType: "varchar2",
+                        databaseDataType: "varchar2",
                         tag: operation);
                 }
 
@@ -783,17 +781,17 @@ namespace Draritix.Data.Providers.Nmbrs
                                 .ClonePredefinedAndMerge(
                                                          owner,
                                                          executionOptions,
-                                                         context: CacheType.None,
-                                                         isPublicDataSource: nmbrsNlProvider.IsPublicDataSource)
+                                                         cacheType: CacheType.Temporary,
+                                                         isPublicData: nmbrsNlProvider.IsPublicDataSource)
             ;
 
             DraritixTrace.WriteLine(
                 owner,
                 executionOptions,
                 $"Call write operation '{operation.Service}.{operation.Operation}' with {actionParameters.Count:N0} elements.",
-                traceEvent: "itgennnl112",
+                messageId: "itgennnl112",
                 loggingLevel: LoggingLevel.Debug,
-                numberOfRecordsAffectedOrNull: actionParameters.Count);
+                quantity: actionParameters.Count);
 
             // Writes run without partition code and object definition. The raw XML argument paths
             // are passed on, so their values are written unescaped.
@@ -808,10 +806,8 @@ namespace Draritix.Data.Providers.Nmbrs
                 null,
                 cacheSettings,
                 "application/soap+xml",
-                allowMimeTypeMismatch: true,
-                raiseNonQuery: true,
                 rawXmlParameterNames: mappedArgumentNames,
-                namespacePrefix: "nmbrs." + operation.FunctionName);
+                callSafeNameOverrule: "nmbrs." + operation.FunctionName);
 
             /* The answer carries the resulting element of the operation:
                    <UpdateEmployeePhoneAddressesResult>value or nested elements</UpdateEmployeePhoneAddressesResult>

@@ -6,9 +6,6 @@ using System.Xml;
 using System.Xml.Schema;
 
 using Draritix.Basics;
-using Draritix.Data.Attributes;
-using Draritix.Data.Exceptions;
-using Draritix.Data.Providers.Json;
 using Draritix.Data.Providers.Nmbrs.Model;
 using Draritix.Data.Providers.Soap;
 
@@ -217,7 +214,7 @@ namespace Draritix.Data.Providers.Nmbrs
 
                 // The partition code can only be sent when exactly one server-side filter is a
                 // partition filter; zero or several throws.
-                ServerSideFilter[] partitionFilters = _objectDefinition.ServerSideFilterFields.Where(f => PartitionFilterFieldNames.Contains(f.Name)).ToArray();
+                ServerSideFilter[] partitionFilters = _objectDefinition.ServerSideFilterFields.Where(f => CompanyIdAliases.Contains(f.Name)).ToArray();
 
                 if (partitionFilters.Length != 1)
                 {
@@ -232,7 +229,7 @@ namespace Draritix.Data.Providers.Nmbrs
             DateTime startUtc = DateTime.UtcNow;
 
             // Responses may come from the HTTP cache for up to ten hours.
-            CacheSettings cacheSettings = PredefinedCacheSettings.AllEnabledMax10HoursSettings.ClonePredefinedAndMerge(_executionOptions, CacheType.Http);
+            CacheSettings cacheSettings = PredefinedCacheSettings.AllUserEnabledMax10HoursSettings.ClonePredefinedAndMerge(_owner, _executionOptions, CacheType.Temporary, IsPublicDataSource);
 
             string response = ExecuteSoapAction(_owner, _executionOptions, _sqlExecutionStep, _serviceRequest.ServiceUrl, _serviceRequest.PartitionCode, _action, soapParameters, _objectDefinition, _queryObject, cacheSettings, null, null, true, false, null);
 
@@ -309,46 +306,6 @@ namespace Draritix.Data.Providers.Nmbrs
                 _executionOptions,
                 $"Total number of retrieved rows is {rowCount:N0} ({correctedValueCount:N0} values corrected).",
                 "itgennnl076");
-        }
-
-        /// <summary>
-        /// Returns sample SQL statements.
-        /// </summary>
-        public override IEnumerable<string> GetCatalogs(GlobalState _owner, ExecutionOptions _executionOptions, SqlExecutionStep _sqlExecutionStep, long? _rowLimitOverride)
-        {
-            // This sample uses the caller's row limit override.
-            yield return ConstructSampleSqlStatement(
-                _owner,
-                _executionOptions,
-                _sqlExecutionStep,
-                MainCatalog,
-                SchemaEmployees,
-                "EmployeeContracts",
-                null,
-                _rowLimitOverride,
-                "{res:fenladex_nmbrs_sample_query_employee_contract_periods}",
-                "https://documentation.draritix.com/2017R2/nmbrs-data-model/webhelp/nmbrs-connector-employees-employeecontracts.html",
-                null);
-            // This sample always uses a fixed row limit of 100, whatever override the caller
-            // passes.
-            yield return ConstructSampleSqlStatement(
-                _owner,
-                _executionOptions,
-                _sqlExecutionStep,
-                MainCatalog,
-                SchemaViews,
-                "EmployeeContractPeriodsCurrent",
-                null,
-                100,
-                "{res:fenladex_nmbrs_sample_query_employee_contracts_view}",
-                "https://documentation.draritix.com/2017R2/nmbrs-data-model/webhelp/nmbrs-connector-views-employeecontractperiodscurrent.html",
-                "https://forums.draritix.com/t/what-are-table-functions-and-table-function-parameters/1868");
-
-            // Provider-specific samples come first, followed by those of the base provider.
-            foreach (string statement in base.GetCatalogs(_owner, _executionOptions, _sqlExecutionStep, _rowLimitOverride))
-            {
-                yield return statement;
-            }
         }
     }
 }

@@ -50,7 +50,9 @@ public abstract partial class SoapProvider : XmlProviderFromHttpBase
   /// and returns the SOAP message answered. A fault in the answer is raised as the error of the provider.
   /// </summary>
   /// <param name="contentType">'text/xml' for SOAP 1.1, 'application/soap+xml' for SOAP 1.2.</param>
-  public string PostSoap(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string sessionIOAction, string url, string partitionCode, string action, ParameterList parameters, ObjectDefinition objectDefinition, QueryObject queryObject, CacheSettings cacheSettings, string contentType)
+  /// <param name="rawXmlParameterNames">Parameters whose values are XML, written as they are.</param>
+  /// <param name="callSafeNameOverrule">Name of the call in the traces and caches in place of the object's.</param>
+  public string PostSoap(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string sessionIOAction, string url, string partitionCode, string action, ParameterList parameters, ObjectDefinition objectDefinition, QueryObject queryObject, CacheSettings cacheSettings, string contentType, ISet<string> rawXmlParameterNames = null, string callSafeNameOverrule = null)
   {
     var isSoap12 = contentType.StartsWith("application/soap+xml", StringComparison.OrdinalIgnoreCase);
     var apiNamespace = GetNamespaceUrl(owner, executionOptions, url);
@@ -66,7 +68,8 @@ public abstract partial class SoapProvider : XmlProviderFromHttpBase
       foreach (var parameter in parameters)
       {
         envelope.Append('<').Append(parameter.Name).Append('>');
-        envelope.Append(SecurityElement.Escape(Convert.ToString(parameter.Value, System.Globalization.CultureInfo.InvariantCulture)));
+        var value = Convert.ToString(parameter.Value, System.Globalization.CultureInfo.InvariantCulture);
+        envelope.Append(rawXmlParameterNames != null && rawXmlParameterNames.Contains(parameter.Name) ? value : SecurityElement.Escape(value));
         envelope.Append("</").Append(parameter.Name).Append('>');
       }
     }
@@ -87,7 +90,7 @@ public abstract partial class SoapProvider : XmlProviderFromHttpBase
     var webRequestStartUtc = DateTime.UtcNow;
     var postText = envelope.ToString();
 
-    var answer = HttpWorker.Post(owner, executionOptions, sqlExecutionStep, this, sessionIOAction, url, headers, Encoding.UTF8.GetBytes(postText), postText, cacheSettings, objectDefinition, queryObject, false, parameters, out _, out _, acceptMimeType: isSoap12 ? "application/soap+xml" : "text/xml", contentType: contentType, partitionCode: partitionCode, throwExceptionOnNonSuccessfulStatusCode: false);
+    var answer = HttpWorker.Post(owner, executionOptions, sqlExecutionStep, this, sessionIOAction, url, headers, Encoding.UTF8.GetBytes(postText), postText, cacheSettings, objectDefinition, queryObject, false, parameters, out _, out _, acceptMimeType: isSoap12 ? "application/soap+xml" : "text/xml", contentType: contentType, partitionCode: partitionCode, callSafeNameOverrule: callSafeNameOverrule, throwExceptionOnNonSuccessfulStatusCode: false);
 
     var soapException = GetSoapErrorFromPlainHtml(owner, executionOptions, sqlExecutionStep, parameters, answer, null, objectDefinition, partitionCode, webRequestStartUtc, out var ignore, out _);
 
