@@ -10,4 +10,11 @@ internal enum ColumnFlags
     Value2 = 2,
     Value3 = 3,
     Value4 = 4,
+
+    // The names that Waypoint's columns use (which value each had is in no file; a plain column is the default).
+    None2 = Value0,
+    Json2 = Value1,
+    List2 = Value2,
+    Lookup = Value3,
+    Computed = Value4,
 }

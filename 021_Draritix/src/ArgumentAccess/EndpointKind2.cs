@@ -8,4 +8,9 @@ internal enum EndpointKind2
     Value0 = 0,
     Value1 = 1,
     Value2 = 2,
+
+    // The names that Waypoint's tables use for their owner (which value each had is in no file; a standard table is the default).
+    Standard = Value0,
+    Keyed = Value1,
+    Global = Value2,
 }

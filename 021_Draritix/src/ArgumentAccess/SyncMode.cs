@@ -10,4 +10,10 @@ internal enum SyncMode
     Value2 = 2,
     Value3 = 3,
     Value4 = 4,
+
+    // The names that Waypoint's tables use for their paging (which value each had is in no file).
+    Full = Value1,
+    Lookup = Value2,
+    Replication = Value3,
+    Delta = Value4,
 }

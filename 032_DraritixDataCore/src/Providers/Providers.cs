@@ -106,6 +106,7 @@ public static class Providers
         ["Yuki"] = typeof(Draritix.Data.Providers.Yuki.YukiProvider),
         ["LoketNl"] = typeof(Draritix.Data.Providers.LoketNlSoap.LoketNlSoapProvider),
         ["NmbrsNl"] = typeof(Draritix.Data.Providers.Nmbrs.NmbrsNlProvider),
+        ["Waypoint"] = typeof(Draritix.Data.Providers.Waypoint.WaypointProvider),
     };
 
     /// <summary>

@@ -15,6 +15,8 @@ using System.Text.Json.Nodes;
 
 namespace Draritix.Data.Providers.Waypoint;
 
+using JsonUtility = ArgumentAccess.JsonUtility;
+
 /// <summary>
 /// The driver of Draritix Waypoint, user onboarding and guidance.
 /// </summary>
@@ -996,8 +998,8 @@ public partial class WaypointProvider
          false,
          table.KeyColumn,
          isOData
-            ? ODataFieldSelectionMethod.Select
-            : ODataFieldSelectionMethod.All,
+            ? ODataFieldSelectionMethod.Required
+            : ODataFieldSelectionMethod.NotAllowed,
          null,
          GenericProvider.STATIC_AVG_LATENCY_MS,
          GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE,
@@ -1541,10 +1543,10 @@ public partial class WaypointProvider
       false;
 
    /// <summary>
-   /// The discretion types assessed for the data of this driver.
+   /// None assessed: the table of the discretions of the Waypoint columns (DiscretionTypeMap.Types) is in no file.
    /// </summary>
    public override IReadOnlyDictionary<string, DiscretionType> AssessedDiscretionTypes =>
-      DiscretionTypeMap.Types;
+      null;
 
    /// <summary>
    /// Set to <c>true</c> when the community edition or when the plug-in supports use in community-use environments.
@@ -1582,13 +1584,13 @@ public partial class WaypointProvider
    /// The behaviour of the log-on code in the connection dialog and in the API: output, optional or mandatory, for input, optional or mandatory.
    /// </summary>
    public override Editability UserLogonCodeMode =>
-      Editability.OptionalInput;
+      Editability.Auto;
 
    /// <summary>
    /// The behaviour of the password in the connection dialog and in the API: output, optional or mandatory, for input, optional or mandatory.
    /// </summary>
    public override Editability PasswordMode =>
-      Editability.Output;
+      Editability.Auto;
 
    public override Guid DefaultConnectionId =>
       new("3B9E2D71-6A4C-4F0E-9D85-2C7A1E6F4B30");
@@ -1702,7 +1704,7 @@ public partial class WaypointProvider
             true,
             true,
             false,
-            ProviderAttributeValueDisplaySecurityLevel.ShowInPlainText,
+            ProviderAttributeValueDisplaySecurityLevel.Show,
             null,
             ProviderAttributeCategories.Behaviour.DisplayOrderBandStart + 10,
             ProviderAttributeCategories.Behaviour
@@ -1718,7 +1720,7 @@ public partial class WaypointProvider
    /// <param name="owner">The global state of the process.</param>
    /// <param name="executionOptions">The options of this execution.</param>
    /// <param name="sqlExecutionStep"></param>
-   protected override void CheckUrls(
+   public override void CheckUrls(
       GlobalState owner,
       ExecutionOptions executionOptions,
       SqlExecutionStep sqlExecutionStep
@@ -1919,7 +1921,7 @@ public partial class WaypointProvider
             .ClonePredefinedAndMerge(
                owner,
                executionOptions,
-               CacheType.AllUserInMemory,
+               CacheType.Temporary,
                IsPublicDataSource
             );
 
@@ -2208,7 +2210,7 @@ public partial class WaypointProvider
       bool failWhenPartitionListNotAvailable
    ) =>
       (
-         ActionResultStatus.Set,
+         ActionResultStatus.Successful,
          new PartitionInfo(
             owner,
             executionOptions,
@@ -3306,7 +3308,7 @@ public partial class WaypointProvider
 
          return
             (
-               ActionResultStatus.Set,
+               ActionResultStatus.Successful,
                new InsertResponse(
                   null,
                   this.SendCompleteSet(
@@ -3440,7 +3442,7 @@ public partial class WaypointProvider
       // RowsRefused stays null when no row was refused.
       return
          (
-            ActionResultStatus.Set,
+            ActionResultStatus.Successful,
             new InsertResponse(
                null,
                accepted,
@@ -3518,7 +3520,7 @@ public partial class WaypointProvider
 
       return
          (
-            ActionResultStatus.Set,
+            ActionResultStatus.Successful,
             new InsertResponse(
                value,
                1L,
@@ -3656,7 +3658,7 @@ public partial class WaypointProvider
 
       foreach (SimpleFilter filter in queryObject.GetAllFilters())
       {
-         if (filter.CompareOperator != CompareOperator.Equal)
+         if (filter.CompareOperator != CompareOperator.Equals)
          {
             continue;
          }
@@ -3931,7 +3933,7 @@ public partial class WaypointProvider
       // ThrowWhenRefused.
       return
          (
-            ActionResultStatus.Set,
+            ActionResultStatus.Successful,
             1L
          );
    }
@@ -4016,7 +4018,7 @@ public partial class WaypointProvider
 
       return
          (
-            ActionResultStatus.Set,
+            ActionResultStatus.Successful,
             1L
          );
    }

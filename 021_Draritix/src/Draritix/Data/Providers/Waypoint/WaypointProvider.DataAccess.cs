@@ -16,6 +16,8 @@ using Draritix.Data.Providers.Http;
 
 namespace Draritix.Data.Providers.Waypoint;
 
+using JsonUtility = ArgumentAccess.JsonUtility;
+
 /// <summary>
 /// Data access of
 /// Draritix Waypoint.
