@@ -105,6 +105,7 @@ public static class Providers
         // issue 45 (i45b): 021's SOAP families
         ["Yuki"] = typeof(Draritix.Data.Providers.Yuki.YukiProvider),
         ["LoketNl"] = typeof(Draritix.Data.Providers.LoketNlSoap.LoketNlSoapProvider),
+        ["Easyflex"] = typeof(Draritix.Data.Providers.Easyflex.EasyflexProvider),
         ["NmbrsNl"] = typeof(Draritix.Data.Providers.Nmbrs.NmbrsNlProvider),
         ["Waypoint"] = typeof(Draritix.Data.Providers.Waypoint.WaypointProvider),
     };

@@ -7,9 +7,7 @@ using System.Xml.Schema;
 
 using Draritix.Basics;
 
-using Draritix.Data.ParametrizedSubqueryProviders;
 using Draritix.Data.Providers.Soap;
-using Draritix.Data.Quality;
 
 using Newtonsoft.Json;
 

@@ -4,7 +4,6 @@ using System.Data.Common;
 using System.Web;
 using System.Xml.Schema;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Npgsql;

@@ -3,20 +3,9 @@ using System.Net.Http;
 using System.Security.Cryptography.X509Certificates;
 using System.Xml.Schema;
 using Discretion2;
-using Draritix.Basics.Visitor.Metadata;
-using Draritix.Basics.Visitor.Parser;
-using Draritix.Data.Exceptions;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Interfaces.Metadata;
-using Draritix.Data.Functions;
-using Draritix.Data.Providers.Generic;
-using Draritix.Data.Providers.Json;
 using Draritix.Data.Providers.Soap;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Extensions.Syntax;
-using Draritix.Data.Visitor.Metadata;
-using Draritix.Data.Visitor.Parser;
 
 using Newtonsoft.Json;
 

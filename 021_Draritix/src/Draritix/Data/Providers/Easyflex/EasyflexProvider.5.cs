@@ -100,6 +100,12 @@ namespace Draritix.Data.Providers.Easyflex
 
         private XmlSchema LoadSchemaFromXml(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string xml)
         {
+            // The WSDL resources (easyflex_dataservice, easyflex_webservice) are in no file: no schema.
+            if (xml == null)
+            {
+                return null;
+            }
+
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
             // A malformed embedded resource throws here.
             doc.LoadXml(xml);
@@ -336,7 +342,7 @@ namespace Draritix.Data.Providers.Easyflex
         /// Action SQL is not supported by this provider. It always reports NotImplemented with no
         /// output parameters.
         /// </summary>
-        public override (ActionResultStatus Status, ResultSet? OutputParameters) PassthroughSqlActionTable(
+        public override (ActionResultStatus, ResultSet?) PassthroughSqlActionTable(
             GlobalState owner,
             ExecutionOptions executionOptions,
             SqlExecutionStep? sqlExecutionStep,
@@ -347,7 +353,7 @@ namespace Draritix.Data.Providers.Easyflex
             int? originLineNumber = null)
         {
             // ReSharper disable once ExpressionIsAlwaysNull
-            return (ActionResultStatus.NotImplemented, null);
+            return (ActionResultStatus.Incapable, null);
         }
 
         protected override HttpWorkerConfig HttpWorkerConfig => httpWorkerConfig;

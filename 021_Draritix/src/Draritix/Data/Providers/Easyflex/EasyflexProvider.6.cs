@@ -38,10 +38,10 @@ public partial class EasyflexProvider : SoapProvider, IFileManagementProvider, I
         /// <summary>
         /// 1_000 * 90 ms is 90,000 ms, or 90 seconds per page.
         /// </summary>
-        public override long MaxDurationHttpRetrievalOnePageMsBeforeTrace => 
+        public long MaxDurationHttpRetrievalOnePageMsBeforeTrace => 
             1_000 * 90;
         
-        public override long MaxDurationHttpRetrievalOnePageMsecBeforeLogging => 
+        public long MaxDurationHttpRetrievalOnePageMsecBeforeLogging => 
             1_000 * 90;
     }
 
@@ -58,9 +58,9 @@ public partial class EasyflexProvider : SoapProvider, IFileManagementProvider, I
             sqlExecutionStep: sqlExecutionStep,
             catalogName: MainCatalog,
             schemaName: ProviderCode,
-            locationName: CompanyDetailsTable,
-            locationDescription: null,
-            productBasedLimit: 1_000,
+            tableName: CompanyDetailsTable,
+            transientMessage: null,
+            maxRows: 1_000,
             @"{res:fenladex_efx_sample_query_company_data}",
             documentationUrl:
             "https://docs.vendor.example/2017R2/easyflex-data-model/webhelp/easyflex-connector-dataservice-relatie-bedrijfsgegevens.html",
@@ -269,7 +269,7 @@ public partial class EasyflexProvider : SoapProvider, IFileManagementProvider, I
         /// Folders whose contents may have changed since <paramref name="sinceUtc"/>, plus
         /// the new watermark.
         /// </summary>
-        public override (IReadOnlyCollection<string> Folders, DateTime NewWatermark)? GetChangedFolders(
+        public override (IReadOnlyCollection<string> Paths, DateTime AskedUtc)? GetChangedFolders(
             GlobalState owner,
             ExecutionOptions executionOptions,
             DateTime sinceUtc,

@@ -119,6 +119,11 @@ public abstract partial class SoapProvider : XmlProviderFromHttpBase
   protected virtual string GetTableName(string operationName) => operationName;
 
   /// <summary>
+  /// Name of the schema under which an entity of the service is listed; none unless the provider names one.
+  /// </summary>
+  protected virtual string GetSchemaName(string entity) => null;
+
+  /// <summary>
   /// Posts <paramref name="postData"/>, a SOAP message that the provider built, to <paramref name="serviceUrl"/> through
   /// the HTTP worker and returns the answer; <paramref name="checksum"/> tells posts apart in the caches. A fault in
   /// the answer is raised as the error of the provider (<see cref="GetSoapErrorFromPlainHtml"/>).
