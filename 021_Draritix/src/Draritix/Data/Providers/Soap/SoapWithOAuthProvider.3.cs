@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Newtonsoft.Json.Linq;
 
 using static Draritix.Basics.Helpers;
@@ -34,7 +33,7 @@ namespace Draritix.Data.Providers.Soap
                 DraritixTrace.WriteLine(owner, executionOptions, $"No {DisplayName} OAuth refresh token available. Try to show the logon dialog client side.", "itgenswr160",
                     tags: LoggingTags.OAuthTags, providerName: Name, dataContainerAlias: DataContainerAlias);
 
-                return Manager.RefreshOAuthToken(owner, executionOptions, sqlExecutionStep, this);
+                return Manager.RefreshOAuthToken(owner, executionOptions, this);
             }
 
             ConnectionStringAttributes connectionAttributes = ResolveConnectionAttributes(owner, executionOptions, out bool _);
@@ -60,23 +59,23 @@ namespace Draritix.Data.Providers.Soap
                 if (LastTimeOauthRefreshTokenSetUtc.HasValue)
                 {
                     DraritixTrace.WriteLine(owner, executionOptions, $"A new {DisplayName} refresh token was retrieved {OAuthRefreshTokenUpdates:N0} times. Last one was retrieved at {LastTimeOauthRefreshTokenSetUtc} (UTC).", "itgenswr163",
-                        tags: LoggingTags.OAuthTags, mainEntryCount: OAuthRefreshTokenUpdates, providerName: Name, dataContainerAlias: DataContainerAlias);
+                        tags: LoggingTags.OAuthTags, quantity: OAuthRefreshTokenUpdates, providerName: Name, dataContainerAlias: DataContainerAlias);
                 }
                 else
                 {
                     DraritixTrace.WriteLine(owner, executionOptions, $"A new {DisplayName} refresh token was retrieved {OAuthRefreshTokenUpdates:N0} times.", "itgenswr164",
-                        tags: LoggingTags.OAuthTags, mainEntryCount: OAuthRefreshTokenUpdates, providerName: Name, dataContainerAlias: DataContainerAlias);
+                        tags: LoggingTags.OAuthTags, quantity: OAuthRefreshTokenUpdates, providerName: Name, dataContainerAlias: DataContainerAlias);
                 }
 
                 if (LastTimeOAuthTokenSetUtc.HasValue)
                 {
                     DraritixTrace.WriteLine(owner, executionOptions, $"A {DisplayName} token was retrieved {OAuthTokenUpdates:N0} times. Last one was retrieved at {LastTimeOAuthTokenSetUtc} (UTC).", "itgenswr165",
-                        tags: LoggingTags.OAuthTags, mainEntryCount: OAuthTokenUpdates, providerName: Name, dataContainerAlias: DataContainerAlias);
+                        tags: LoggingTags.OAuthTags, quantity: OAuthTokenUpdates, providerName: Name, dataContainerAlias: DataContainerAlias);
                 }
                 else
                 {
                     DraritixTrace.WriteLine(owner, executionOptions, $"A {DisplayName} token was retrieved {OAuthTokenUpdates:N0} times.", "itgenswr166",
-                        tags: LoggingTags.OAuthTags, mainEntryCount: OAuthTokenUpdates, providerName: Name, dataContainerAlias: DataContainerAlias);
+                        tags: LoggingTags.OAuthTags, quantity: OAuthTokenUpdates, providerName: Name, dataContainerAlias: DataContainerAlias);
                 }
 
                 // The earlier check returned when this was empty. Throwing here, inside the try,
@@ -145,7 +144,7 @@ namespace Draritix.Data.Providers.Soap
 
                 var cacheSettings
                   = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(
-                    owner, executionOptions, CacheType.System, IsPublicDataSource)
+                    owner, executionOptions, CacheType.Temporary, IsPublicDataSource)
                   ;
 
                 string loginResult;
@@ -282,7 +281,7 @@ namespace Draritix.Data.Providers.Soap
                         , usedClientSecret
                         , accessToken
                         , refreshToken
-                        , expiryTimeUtc: actualExpiryTimeUtc
+                        , tokenExpiryDateUtc: actualExpiryTimeUtc
                         )
                       ;
 
@@ -320,7 +319,7 @@ namespace Draritix.Data.Providers.Soap
                             , usedClientSecret
                             , accessToken
                             , refreshTokenHere
-                            , expiryTimeUtc: actualExpiryTimeUtc
+                            , tokenExpiryDateUtc: actualExpiryTimeUtc
                             );
                     }
                     else

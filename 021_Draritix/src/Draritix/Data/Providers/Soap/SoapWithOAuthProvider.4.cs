@@ -1,7 +1,6 @@
 using System;
 
 using Draritix.Basics;
-using Draritix.Basics.Connections;
 
 namespace Draritix.Data.Providers.Soap;
 
@@ -15,7 +14,7 @@ public abstract partial class SoapWithOAuthProvider
     /// Ignores the state, options and step arguments and always returns RedirectUrlOverride, so
     /// every connection and step of this provider instance gets the same value.
     /// </summary>
-    private String? GetRedirectUrl(GlobalState globalState, ExecutionOptions executionOptionsForConnection, SqlExecutionStep? _sqlExecutionStep)
+    public String? GetRedirectUrl(GlobalState globalState, ExecutionOptions executionOptionsForConnection, SqlExecutionStep? _sqlExecutionStep)
     {
         return this.RedirectUrlOverride;
     }

@@ -3,8 +3,6 @@ using System.Linq;
 using System.Text;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Interfaces;
-using Draritix.Util;
 using Newtonsoft.Json.Linq;
 
 namespace Draritix.Data.Providers.Soap;
