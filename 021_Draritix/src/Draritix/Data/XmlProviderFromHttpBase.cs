@@ -205,7 +205,13 @@ public abstract class XmlProviderFromHttpBase : XmlProviderBase, IHttpBasedProvi
     {
     }
 
-    double IHttpBasedProvider.DelayBeforeRequestWhenRequired(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string url, string partitionCode, ObjectDefinition objectDefinition) => 0;
+    double IHttpBasedProvider.DelayBeforeRequestWhenRequired(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string url, string partitionCode, ObjectDefinition objectDefinition)
+        => DelayBeforeRequestWhenRequired(owner, executionOptions, sqlExecutionStep, url, partitionCode, objectDefinition);
+
+    /// <summary>
+    /// Milliseconds to wait before a request; none unless the provider spaces its requests.
+    /// </summary>
+    protected virtual double DelayBeforeRequestWhenRequired(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string url, string partitionCode, ObjectDefinition objectDefinition) => 0;
 
     double IHttpBasedProvider.DelayAfterRequestWhenRequired(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string url, string partitionCode, ObjectDefinition objectDefinition, ExecutionStatistics executionStatistics) => 0;
 

@@ -67,6 +67,11 @@ public abstract partial class SoapWithOAuthProvider
   /// </summary>
   protected abstract OAuthAuthEndpoint GetOAuthAuthenticationEndpoint(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string apiBaseUrl, ConnectionStringAttributes connectionAttributes);
 
+  /// <summary>
+  /// All the scopes of the service that a sign-in may ask; none unless the provider names them.
+  /// </summary>
+  protected virtual string[] AllScopes => null;
+
   /// <inheritdoc />
   public bool IsUsingCodeGrantFlow => !string.IsNullOrEmpty(OAuthRefreshToken);
 

@@ -73,7 +73,6 @@ public partial class TwinfieldProvider: SoapWithOAuthProvider
       GlobalState                owner,
       ExecutionOptions           executionOptions,
       SqlExecutionStep?          sqlExecutionStep,
-      Application                application,
       string                     partitionCode,
       string?                    billingId,
       string?                    dataContainerId,

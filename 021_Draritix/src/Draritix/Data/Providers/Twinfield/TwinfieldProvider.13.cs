@@ -465,7 +465,7 @@ public partial class TwinfieldProvider
   }
 
   /// <see cref="Draritix.Data.Providers.Soap.SoapProvider.GetInvalidPasswordMessage" />
-  protected override string GetInvalidPasswordMessage()
+  public override string GetInvalidPasswordMessage()
   {
     // Returns a translation key, not message text.
     return "fenladex_incorrect_user_pwd";

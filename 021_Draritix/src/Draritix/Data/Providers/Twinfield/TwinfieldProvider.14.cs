@@ -24,7 +24,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
     /// All partitions.
     /// </summary>
     /// <returns>All available partitions.</returns>
-    public override (ActionResultStatus successful, PartitionInfo info) GetPartitionsUncached(
+    public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(
         GlobalState owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep sqlExecutionStep,

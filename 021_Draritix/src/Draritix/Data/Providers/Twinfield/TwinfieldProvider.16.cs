@@ -10,7 +10,6 @@ using System.Net;
 using App.Discretion;
 
 using Draritix.Basics;
-using Draritix.Data.Providers.Common;
 using Draritix.Data.Providers.Soap;
 
 using Microsoft.Net.Http.Headers;

@@ -16,58 +16,6 @@ namespace Draritix.Data.Providers.Twinfield;
 // ReSharper disable once InconsistentNaming
 public partial class TwinfieldProvider : SoapWithOAuthProvider
 {
-  /// <summary>
-  ///   The column holding the year and period of a transaction head.
-  /// </summary>
-  private const string FinTrsHeadYearPeriodColumn = "fin_trs_head_yearperiod";
-
-  private const string BrowseCode031 = "031";
-
-  private const string InputDateFilterDescription =
-    "The following filters specified using SQL where-clauses are forwarded to Twinfield:\n" +
-    "* FIN_TRS_HEAD_INPDATE (between)\n" +
-    "* FIN_TRS_HEAD_MODIFIED (between)\n" +
-    "* FIN_TRS_HEAD_STATUS (equal)\n" +
-    "* FIN_TRS_HEAD_YEAR (between)\n" +
-    "* FIN_TRS_HEAD_YEARPERIOD (between)\n" +
-    "* FIN_TRS_LINE_DIM1 (between)\n" +
-    "* FIN_TRS_LINE_DIM2 (between)\n" +
-    "* FIN_TRS_LINE_DIM3 (between)";
-
-  private const string RegimeTransactionsFilterHelp =
-    "The following filters specified using SQL where-clauses are forwarded to Twinfield:\n" +
-    "* FIN_TRS_HEAD_INPDATE (between)\n" +
-    "* FIN_TRS_HEAD_MODIFIED (between)\n" +
-    "* FIN_TRS_HEAD_REGIME (equal)\n" +
-    "* FIN_TRS_HEAD_REPORTINGSTRUCTURE (equal)\n" +
-    "* FIN_TRS_HEAD_STATUS (equal)\n" +
-    "* FIN_TRS_HEAD_YEAR (between)\n" +
-    "* FIN_TRS_HEAD_YEARPERIOD (between)\n" +
-    "* FIN_TRS_LINE_DIM1 (between)\n" +
-    "* FIN_TRS_LINE_DIM2 (between)\n" +
-    "* FIN_TRS_LINE_DIM3 (between)";
-
-  /// <summary>
-  ///   The name of the field of a dimension holding the office the dimension belongs to.
-  /// </summary>
-  private const string OfficeColumn = "office";
-
-  /// <summary>
-  ///   The XML path of the dimension rows.
-  /// </summary>
-  private const string DimensionPath = "/dimension";
-
-  /// <summary>
-  ///   The XML path of the code of a dimension.
-  /// </summary>
-  private const string DimensionCodePath = "/dimension/code";
-
-  private long LastRefreshTicks;
-
-  /// <summary>
-  ///   <see cref="ConnectorInstances.Provider" />.<see cref="ConnectorInstances.Name" />
-  /// </summary>
-  public override string Name { get; }
 
   /// <summary>
   ///   Appends the write version, if any, to a cache postfix.

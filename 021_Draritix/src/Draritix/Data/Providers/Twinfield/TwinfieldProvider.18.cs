@@ -12,7 +12,6 @@ using System.Threading;
 using System.Xml.Linq;
 using System.Xml.Schema;
 using Draritix.Basics;
-using Draritix.Scheduling;
 using Draritix.Data.Providers.Soap;
 
 namespace Draritix.Data.Providers.Twinfield

@@ -5,10 +5,7 @@ using System.Linq;
 using System.Xml;
 
 using Draritix.Basics;
-using Draritix.Data.Soap.Tpc;
-using Draritix.Data.Soap.XmlCompat;
 using Draritix.Data.Providers.Soap;
-using Draritix.Data.Interfaces;
 
 
 namespace Draritix.Data.Providers.Twinfield;

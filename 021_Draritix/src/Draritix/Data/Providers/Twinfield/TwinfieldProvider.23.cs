@@ -11,16 +11,9 @@ using System.Text.Json;
 using System.Xml.Serialization;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.DatabaseTypes;
-using Draritix.Data.Providers.Generic;
-using Draritix.Data.Providers.OData.EdmConverters;
-using Draritix.Data.Providers.OData.ProcessEdm;
 using Draritix.Data.Providers.Soap;
 using Draritix.Data.Providers.Twinfield.ProcessXml;
 using Draritix.Data.Providers.Twinfield.ProcessXml.Browse;
-using Draritix.Data.Providers.Twinfield.ProcessXml.Schema;
-using Draritix.Data.Providers.Twinfield.Proxies;
-using Draritix.Data.ServiceDataModels;
 using Draritix.Sql;
 
 using Microsoft.Extensions.ObjectPool;
@@ -84,7 +77,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
 		try
 		{
-			Browse? browse =
+			ProcessXml.Browse.browse? browse =
 				this.RequestBrowseMetadata(
 				                           owner,
 				                           executionOptions,

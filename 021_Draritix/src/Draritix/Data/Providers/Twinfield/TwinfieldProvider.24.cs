@@ -9,22 +9,11 @@ using System.Security;
 using System.Text;
 using System.Xml;
 using Draritix.Basics;
-using Draritix.Cloud;
-using Draritix.Cloud.Caching;
 
-using Draritix.Data.Cryptography;
-using Draritix.Data.Networking;
-using Draritix.Data.Providers.Binding;
-using Draritix.Data.Providers.IInterfaces;
-using Draritix.Data.Providers.IInterfaces.Describe;
 using Draritix.Data.Providers.Soap;
 using Draritix.Data.Providers.Twinfield;
-using Draritix.Data.Providers.Twinfield.Metadata;
-using Draritix.Data.Query.Arrays;
 
-using Draritix.Persist;
 
-using FlattenOptions = Draritix.Basics.FlattenOptions;
 
 namespace Draritix.Data.Providers.Twinfield;
 

@@ -9,7 +9,6 @@ using System.Text;
 using System.Xml;
 using Draritix.Basics;
 using Draritix.Data.Providers.Soap;
-using static Draritix.Data.Providers.Enumeration;
 namespace Draritix.Data.Providers.Twinfield;
 
 /// <summary>

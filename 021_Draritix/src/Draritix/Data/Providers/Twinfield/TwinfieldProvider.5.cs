@@ -170,7 +170,7 @@ namespace Draritix.Data.Providers.Twinfield
         }
 
         /// <inheritdoc />
-        public override (ActionResultStatus result, ResultSet resultSet) PassthroughSqlActionTable(
+        public override (ActionResultStatus, ResultSet) PassthroughSqlActionTable(
             GlobalState owner,
             ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep,

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.Soap;
 using Draritix.Basics;
 

@@ -6,7 +6,6 @@ using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.OData3;
 using Draritix.Data.Providers.Soap;
 
 namespace Draritix.Data.Providers.Twinfield
@@ -323,7 +322,7 @@ namespace Draritix.Data.Providers.Twinfield
       }
     }
 
-    private ProcessXml.Browse.Browse RequestBrowseMetadata(
+    private ProcessXml.Browse.browse RequestBrowseMetadata(
       GlobalState owner,
       ExecutionOptions executionOptions,
       SqlExecutionStep sqlExecutionStep,

@@ -1,16 +1,9 @@
 using Draritix.Basics;
-using Draritix.Data.Providers.CodeGeneration;
-using Draritix.Data.Providers.Main;
-using Draritix.Data.Providers.Remote;
 using Draritix.Data.Providers.Twinfield.Hierarchy;
-using Draritix.Data.Providers.Twinfield.IntegrationPlatform.Data;
-using Draritix.Data.Providers.Twinfield.Service;
-using Draritix.Data.Selfservice;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
-using Draritix.Data.Interfaces;
 using Newtonsoft.Json;
 using System.Data.Common;
 using System.Net.Http;
