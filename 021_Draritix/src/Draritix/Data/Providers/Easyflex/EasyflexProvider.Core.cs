@@ -74,7 +74,7 @@ public partial class EasyflexProvider
   /// Table of an operation of the data service or web service, with the rule that shortens its column names.
   /// </summary>
   private sealed class EasyflexObjectDefinition(GlobalState owner, ExecutionOptions executionOptions, string serviceUrl, string soapAction, ServerSideFilters serverSideFilters, string xpath, string catalog, string schema, string name, string type, string description, string primaryKeyField, string documentation, double? staticAverageAccessLatencyMs, int? staticAverageFullScanRowsPerMinute, int? staticAveragePointQueryRowsPerMinute, int? staticAverageWriteRowsPerMinute, TableFunctionParameterList parameters, string defaultNamespacePrefix, ColumnPrefixRule columnPrefixRule)
-    : SoapObjectDefinition(owner, executionOptions, serviceUrl, name, soapAction, serverSideFilters, null, xpath, catalog, schema, name, type, description, name, primaryKeyField, documentation, null, null, null, null, null, null,
+    : SoapObjectDefinition(owner, executionOptions, serviceUrl, name, soapAction, serverSideFilters, null, xpath, catalog, schema, name, type, description, name, primaryKeyField, documentation, null, description, null, null, null, null,
         true, false, false, false, null, null, null, false, null, staticAverageAccessLatencyMs, staticAverageFullScanRowsPerMinute, staticAveragePointQueryRowsPerMinute, staticAverageWriteRowsPerMinute, parameters, defaultNamespacePrefix, null)
   {
     public ColumnPrefixRule ColumnPrefixRule { get; } = columnPrefixRule;

@@ -152,7 +152,7 @@ public partial class NmbrsNlProvider
   {
     bool isPartitionSpecific = serverSideFilters != null && serverSideFilters.Any(filter => CompanyIdAliases.Contains(filter.Name));
 
-    var objectDefinition = new SoapObjectDefinition(owner, executionOptions, servicePage, tableName, soapAction, serverSideFilters, xpath, basePath, catalogName, schemaName, tableName, parameters?.Count > 0 ? "tablefunction" : "table", description, tableName, primaryKeyField, documentation, null, null, null, null, null, null,
+    var objectDefinition = new SoapObjectDefinition(owner, executionOptions, servicePage, tableName, soapAction, serverSideFilters, xpath, basePath, catalogName, schemaName, tableName, parameters?.Count > 0 ? "tablefunction" : "table", description, tableName, primaryKeyField, documentation, null, description, null, null, null, null,
       true, false, false, false, null, example, null, isPartitionSpecific, null, staticAverageAccessLatencyMs, staticAverageFullScanRowsPerMinute, staticAveragePointQueryRowsPerMinute, staticAverageWriteRowsPerMinute, parameters, defaultNamespacePrefix, technicalDocumentation)
     {
       ClientSideCacheable = enableGetAllDefinitionsCaching

@@ -150,7 +150,7 @@ public partial class YukiProvider
   /// </summary>
   private void AddTableFunction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, DataContainerMetadata metadata, string catalogName, string schemaName, string serviceFile, string tableName, string tableType, string description, string soapAction, bool isPartitionSpecific, TableFunctionParameterList? parameters, string basePath, string xpath, ColumnMapping[] columns)
   {
-    var objectDefinition = new YukiObjectDefinition(owner, executionOptions, serviceFile, tableName, soapAction, null, xpath, basePath, catalogName, schemaName, tableName, tableType, description, tableName, null, null, null, null, null, null, null, null,
+    var objectDefinition = new YukiObjectDefinition(owner, executionOptions, serviceFile, tableName, soapAction, null, xpath, basePath, catalogName, schemaName, tableName, tableType, description, tableName, null, null, null, description, null, null, null, null,
       true, false, false, false, null, null, null, isPartitionSpecific, null, GenericProvider.STATIC_AVG_LATENCY_MS, GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE, GenericProvider.STATIC_AVG_POINT_QUERY_ROWS_PER_MINUTE, GenericProvider.STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE,
       parameters, TopLevelDefaultNamespacePrefix, null, parameters?.Any(parameter => parameter.Name == F) == true);
 
