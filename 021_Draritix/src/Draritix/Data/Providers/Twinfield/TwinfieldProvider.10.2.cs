@@ -1,4 +1,6 @@
 using Draritix.Basics;
+using Draritix.Cryptography;
+using Draritix.Data.Binding.Twinfield;
 using Draritix.Data.Providers;
 using Draritix.Data.Providers.Soap;
 using Ionic.Zlib;

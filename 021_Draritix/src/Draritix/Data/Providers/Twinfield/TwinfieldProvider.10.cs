@@ -180,7 +180,7 @@ public partial class TwinfieldProvider
         if (partitionCodesToIterate.Count == 0)
         {
           // Every partition selected has been set aside by the filter: nothing to count.
-          return (ActionResultStatus.Success, new object[] { 0L });
+          return (ActionResultStatus.Successful, new object[] { 0L });
         }
       }
       else
@@ -287,10 +287,10 @@ public partial class TwinfieldProvider
         $"Counted {totalRows:N0} rows of '{fullQualifiedName}' from what {(isFinder ? "the finder" : "the browse")} states over {partitionCodesToIterate.Count:N0} companies, without retrieving them.",
         "itgentfr308",
         LoggingLevel.Debug,
-        fullQualifiedName: fullQualifiedName,
-        result: totalRows);
+        fullQualifiedObjectName: fullQualifiedName,
+        value: totalRows);
 
-      return (ActionResultStatus.Success, new object[] { totalRows });
+      return (ActionResultStatus.Successful, new object[] { totalRows });
     }
     catch (Exception ex)
     {
@@ -311,7 +311,7 @@ public partial class TwinfieldProvider
   {
     CompareOperator compareOperator = simpleFilter.CompareOperator;
 
-    if (compareOperator == CompareOperator.Equal
+    if (compareOperator == CompareOperator.Equals
       && simpleFilter.Value is string singlePartitionCode)
     {
       return new HashSet<string>(StringComparer.Ordinal)
@@ -498,7 +498,7 @@ public partial class TwinfieldProvider
         // than one filter, year and period included.
         SimpleFilter yearPeriodFilter = yearPeriodFilters[0];
 
-        if (!(yearPeriodFilter.CompareOperator == CompareOperator.Equal && IsYearPeriodValue(yearPeriodFilter.Value))
+        if (!(yearPeriodFilter.CompareOperator == CompareOperator.Equals && IsYearPeriodValue(yearPeriodFilter.Value))
           && !(yearPeriodFilter.CompareOperator == CompareOperator.Between && IsYearPeriodValue(yearPeriodFilter.Value) && IsYearPeriodValue(yearPeriodFilter.Value2)))
         {
           return "the filter on year/period is not an '=' or 'between' on values written as year/period.";
@@ -515,7 +515,7 @@ public partial class TwinfieldProvider
           return "a range of years together with a period selects every period between the first and the last.";
         }
 
-        if (!HasAllowedOperator(yearFilter, CompareOperator.Equal, CompareOperator.Between))
+        if (!HasAllowedOperator(yearFilter, CompareOperator.Equals, CompareOperator.Between))
         {
           return "the filter on year is not an '=' or 'between' on whole numbers.";
         }
@@ -525,13 +525,13 @@ public partial class TwinfieldProvider
       // would select period 3 of every year.
       if (periodFilters is not null
         && (yearFilters is null
-        || yearFilters[0].CompareOperator != CompareOperator.Equal))
+        || yearFilters[0].CompareOperator != CompareOperator.Equals))
       {
         return "a period without one year selects that period of several years, and the periods between them with it.";
       }
 
       if (periodFilters is not null
-        && !HasAllowedOperator(periodFilters[0], CompareOperator.Equal, CompareOperator.Between))
+        && !HasAllowedOperator(periodFilters[0], CompareOperator.Equals, CompareOperator.Between))
       {
         return "the filter on period is not an '=' or 'between' on whole numbers.";
       }
@@ -574,7 +574,7 @@ public partial class TwinfieldProvider
     // 'between'. Everything else falls through to the general message.
     switch (filter.CompareOperator)
     {
-      case CompareOperator.Equal:
+      case CompareOperator.Equals:
         {
           object? onlyValue = filter.Value;
 
@@ -746,7 +746,7 @@ public partial class TwinfieldProvider
 
       switch (invoiceFilter.CompareOperator)
       {
-        case CompareOperator.Equal:
+        case CompareOperator.Equals:
           return invoiceNumberString;
         case CompareOperator.Like:
           // SQL wildcards map to the finder's: "12%" becomes "12*" and "1_3" becomes "1?3".

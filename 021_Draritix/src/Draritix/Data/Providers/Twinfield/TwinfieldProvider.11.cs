@@ -26,7 +26,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
       return false;
     #endregion
 
-    DraritixTrace.WriteLine(owner, executionOptions, "Checking exception to see if the SOAP session has expired.", "itgentfr109", LoggingLevel.Debug, theLabel: label, thePartition: partitionCode);
+    DraritixTrace.WriteLine(owner, executionOptions, "Checking exception to see if the SOAP session has expired.", "itgentfr109", LoggingLevel.Debug, parameter4: label, partitionCode: partitionCode);
 
     bool sessionExpired;
 
@@ -42,7 +42,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
         || exceptionContained.MessageCode == "itgentfr094"
         )
       {
-        DraritixTrace.WriteLine(owner, executionOptions, "Found Twinfield OAuth session expired.", "itgentfr110", LoggingLevel.Warning, theLabel: label, thePartition: partitionCode);
+        DraritixTrace.WriteLine(owner, executionOptions, "Found Twinfield OAuth session expired.", "itgentfr110", LoggingLevel.Warning, parameter4: label, partitionCode: partitionCode);
 
         sessionExpired = true;
       }
@@ -53,7 +53,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
     if (!sessionExpired)
     {
-      DraritixTrace.WriteLine(owner, executionOptions, "SOAP exception does not indicate session expired. Message: " + exception.Message, "itgentfr111", LoggingLevel.Warning, theLabel: label, thePartition: partitionCode);
+      DraritixTrace.WriteLine(owner, executionOptions, "SOAP exception does not indicate session expired. Message: " + exception.Message, "itgentfr111", LoggingLevel.Warning, parameter4: label, partitionCode: partitionCode);
     }
 
     return sessionExpired;
@@ -458,7 +458,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
           DraritixTrace.WriteLine(owner, executionOptions, $"Acquire new token. The current OAuth token was set to expire at {token.ExpiresUtc}. A pre-expiry limit was used of {preExpirySeconds:N0} seconds.",
             "itgentfr113",
             LoggingLevel.Debug,
-            thePartition: selectedCompanyCode
+            partitionCode: selectedCompanyCode
           );
         }
     }

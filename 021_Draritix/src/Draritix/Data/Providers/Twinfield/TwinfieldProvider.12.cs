@@ -57,7 +57,7 @@ public partial class TwinfieldProvider: SoapWithOAuthProvider
             throw new DraritixLicenceException(owner, executionOptions, "itgentfr280",
                StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_tfr280_msg_par1"), partitionCode),
                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_tfr280_hint"),
-               partition: partitionCode,
+               partitionCode: partitionCode,
                objectName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
                clientId: clientId);
          }
@@ -155,7 +155,7 @@ public partial class TwinfieldProvider: SoapWithOAuthProvider
             DraritixTrace.WriteLine(owner, executionOptions, $"Unhandled Twinfield message code '{code}'.", "itgentfr114", LoggingLevel.Warning,
                objectName: objectName,
                partition: partitionCode,
-               numericValue: $"{code}");
+               numberValue: $"{code}");
             // Unknown codes keep the SOAP fault code and leave a warning trace with the numeric
             // code, so new service codes can be found in the logs.
             invanticeCode = faultCode;
@@ -252,44 +252,44 @@ public partial class TwinfieldProvider: SoapWithOAuthProvider
       attributes.Add(owner, executionOptions, new ProviderAttribute<string>(owner, executionOptions, sqlExecutionStep, typeof(TwinfieldProvider),
          "environment", "{res:fenladex_twinfield_environment}", "{res:fenladex_twinfield_environment_description}", null,
          null, GetEnvironment, SetEnvironment,
-         false, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Public, null, 10, null, true, false, false, false, false, ProviderAttributeValueKind.Default, null, false));
+         false, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Show, null, 10, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
 
       attributes.Add(owner, executionOptions, new ProviderAttribute<bool>(owner, executionOptions, sqlExecutionStep, typeof(TwinfieldProvider),
          "include-inaccessible-companies", "{res:fenladex_include_inaccessible_companies}", "{res:fenladex_pae_include_inaccessible_companies_desc}", null,
          (_, _, _) => false, GetIncludeInaccessibleCompanies, SetIncludeInaccessibleCompanies,
-         false, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Public, null, 15, null, true, false, false, false, false, ProviderAttributeValueKind.Default, null, false));
+         false, true, true, true, ProviderAttributeValueDisplaySecurityLevel.Show, null, 15, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
 
       // The default is 5 tries when no value is set.
       attributes.Add(owner, executionOptions, new ProviderAttribute<int>(owner, executionOptions, sqlExecutionStep, typeof(TwinfieldProvider),
          "reauthenticate-max-tries", null, "{res:fenladex_pae_reauthenticate_max_tries_desc}", null,
          (_, _, _) => 5, GetReauthenticateMaxTries, SetReauthenticateMaxTries,
-         false, true, true, false, ProviderAttributeValueDisplaySecurityLevel.Public, null, 20, null, true, false, false, false, false, ProviderAttributeValueKind.Default, null, false));
+         false, true, true, false, ProviderAttributeValueDisplaySecurityLevel.Show, null, 20, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
 
       attributes.Add(owner, executionOptions, new ProviderAttribute<bool>(owner, executionOptions, sqlExecutionStep, typeof(TwinfieldProvider),
          "trace-uncompressed-xml", "{res:fenladex_twinfield_trace_xml}", "{res:fenladex_pae_trace_uncompressed_xml_desc}", null,
          (_, _, _) => false, GetTraceUncompressedXml, SetTraceUncompressedXml,
-         true, true, true, false, ProviderAttributeValueDisplaySecurityLevel.Public, null, 60, null, true, false, false, false, false, ProviderAttributeValueKind.Default, null, false));
+         true, true, true, false, ProviderAttributeValueDisplaySecurityLevel.Show, null, 60, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
 
       attributes.Add(owner, executionOptions, new ProviderAttribute<bool>(owner, executionOptions, sqlExecutionStep, typeof(TwinfieldProvider),
          "trace-uncompressed-xml-cumulative", "{res:fenladex_twinfield_trace_xml_cumulative}", "{res:fenladex_pae_trace_uncompressed_xml_desc_cumulative}", null,
          (_, _, _) => false, GetTraceUncompressedXmlCumulative, SetTraceUncompressedXmlCumulative,
-         true, true, true, false, ProviderAttributeValueDisplaySecurityLevel.Public, null, 70, null, true, false, false, false, false, ProviderAttributeValueKind.Default, null, false));
+         true, true, true, false, ProviderAttributeValueDisplaySecurityLevel.Show, null, 70, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
 
       // Both debug-old-transaction settings default to true.
       attributes.Add(owner, executionOptions, new ProviderAttribute<bool>(owner, executionOptions, sqlExecutionStep, typeof(TwinfieldProvider),
          "debug-old-transaction-number-as-string", null, "{res:fenladex_pae_debug_old_transaction_number_as_string_desc}", null,
          (_, _, _) => true, GetDebugOldTransactionNumberAsString, SetDebugOldTransactionNumberAsString,
-         false, true, true, false, ProviderAttributeValueDisplaySecurityLevel.Public, null, 500, null, true, false, false, false, false, ProviderAttributeValueKind.Default, null, false));
+         false, true, true, false, ProviderAttributeValueDisplaySecurityLevel.Show, null, 500, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
 
       attributes.Add(owner, executionOptions, new ProviderAttribute<bool>(owner, executionOptions, sqlExecutionStep, typeof(TwinfieldProvider),
          "debug-old-transaction-fields-nullable", null, "{res:fenladex_pae_debug_old_transaction_fields_nullable_desc}", null,
          (_, _, _) => true, GetDebugOldTransactionFieldsNullable, SetDebugOldTransactionFieldsNullable,
-         false, true, true, false, ProviderAttributeValueDisplaySecurityLevel.Public, null, 510, null, true, false, false, false, false, ProviderAttributeValueKind.Default, null, false));
+         false, true, true, false, ProviderAttributeValueDisplaySecurityLevel.Show, null, 510, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
 
       attributes.Add(owner, executionOptions, new ProviderAttribute<string>(owner, executionOptions, sqlExecutionStep, typeof(TwinfieldProvider),
          "additional-allowed-offices", "{res:fenladex_twinfield_additional_allowed_offices}", "{res:fenladex_twinfield_additional_allowed_offices_description}", null,
          null, GetAdditionalAllowedOffices, SetAdditionalAllowedOffices,
-         false, false, false, false, ProviderAttributeValueDisplaySecurityLevel.Hidden, null, null, null, true, false, false, false, false, ProviderAttributeValueKind.Default, null, false));
+         false, false, false, false, ProviderAttributeValueDisplaySecurityLevel.Hidden, null, null, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
 
       return attributes;
    }

@@ -324,7 +324,7 @@ public partial class TwinfieldProvider
               "itgentfr231",
               LoggingLevel.Debug,
               objectName: "Users",
-              detail: selectedPartitionCodesToTry
+              parameter5: selectedPartitionCodesToTry
             );
         }
         catch (Exception exception)
@@ -336,7 +336,7 @@ public partial class TwinfieldProvider
               "itgentfr229",
               LoggingLevel.Error,
               objectName: "Users",
-              detail: selectedPartitionCodesToTry
+              parameter5: selectedPartitionCodesToTry
             );
 
           throw;

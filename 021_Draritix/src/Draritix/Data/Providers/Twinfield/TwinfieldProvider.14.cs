@@ -186,7 +186,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
             UserInitialPartitions = selectedPartitionCodes;
 
             return (
-                ActionResultStatus.Succeeded,
+                ActionResultStatus.Successful,
                 resultInfo
                 );
         }
@@ -194,7 +194,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
         // Reached only when no company list could be obtained. This still counts as success, but
         // without partition info, unlike the Failed result when the provider is not open.
         return (
-                ActionResultStatus.Succeeded,
+                ActionResultStatus.Successful,
                 null
                 );
     }
@@ -845,8 +845,8 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                                 $"Retrieved {jsonCharactersReceived:N0} characters of JSON-formatted data for type '{typeof(T).Name}'.",
                                 "itgentfr061",
                                 LoggingLevel.Debug,
-                                characters: jsonCharactersReceived,
-                                calledUrl: relativeUrl,
+                                length: jsonCharactersReceived,
+                                path: relativeUrl,
                                 callSafeName: callSafeNameOverrule,
                                 partition:partitionCodeOverride
                             );
@@ -862,10 +862,10 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                             $"Retrieved no JSON-formatted data for type '{typeof(T).Name}'.",
                             "itgentfr062",
                             LoggingLevel.Debug,
-                            operationEnded: null,
+                            parameter7: null,
                             sqlStatement: null,
                             duration: null,
-                            characters: null,
+                            length: null,
                             parameters: null,
                             value: null,
                             calledUrl: relativeUrl,

@@ -123,13 +123,13 @@ public partial class TwinfieldProvider
         if (oauthToken == null)
         {
           throw
-            new DraritixSystemException(owner, executionOptions, "itgentfr044", @"The OAuth token value is missing for adding it to the HTTP request.", @"Please set the OAuth token first.", authUrl: request.RequestUri?.ToString());
+            new DraritixSystemException(owner, executionOptions, "itgentfr044", @"The OAuth token value is missing for adding it to the HTTP request.", @"Please set the OAuth token first.", url: request.RequestUri?.ToString());
         }
 
         if (string.IsNullOrEmpty(oauthToken.TokenValue))
         {
           var result =
-            new DraritixSystemException(owner, executionOptions, "itgentfr036", @"The OAuth access token is not available for adding it to the HTTP request.", authUrl: request.RequestUri?.ToString());
+            new DraritixSystemException(owner, executionOptions, "itgentfr036", @"The OAuth access token is not available for adding it to the HTTP request.", url: request.RequestUri?.ToString());
 
           result.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-twinfield-add-expires-utc", oauthToken.ExpiresUtc?.ToString(@"yyyyMMddHHmmssfff"));
           result.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-twinfield-add-redirect-uri", oauthToken.RedirectUri);

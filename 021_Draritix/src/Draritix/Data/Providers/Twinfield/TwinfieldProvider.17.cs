@@ -473,7 +473,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
       values
     );
 
-    return (ActionResultStatus.SUCCESS, rowsAffected);
+    return (ActionResultStatus.Successful, rowsAffected);
   }
 
   /// <summary>
@@ -553,7 +553,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
       null
     );
 
-    return (ActionResultStatus.SUCCESS, rowsAffected);
+    return (ActionResultStatus.Successful, rowsAffected);
   }
 
   /// <summary>
@@ -1037,7 +1037,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
         // The code comes from the service's response, because the service assigns it. It is null
         // when the response has no code element.
-        return (ActionResultStatus.SUCCESS, new InsertResponse(code, 1L
+        return (ActionResultStatus.Successful, new InsertResponse(code, 1L
           , null
           ));
       }
@@ -1055,7 +1055,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
         null
       );
 
-      return (ActionResultStatus.SUCCESS, new InsertResponse(null, 1L
+      return (ActionResultStatus.Successful, new InsertResponse(null, 1L
         , null
         ));
     }

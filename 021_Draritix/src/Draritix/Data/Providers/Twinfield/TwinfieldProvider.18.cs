@@ -109,7 +109,7 @@ namespace Draritix.Data.Providers.Twinfield
                     // An empty text counts as null, as it does when matching items.
                     return actualValue == null || (actualValue is string actualText && actualText.Length == 0);
 
-                case CompareOperator.Equal:
+                case CompareOperator.Equals:
 
                     // A null value on either side never matches any comparison, not even <>.
                     return actualValue != null && filterValue != null && CompareValues(owner, executionOptions, actualValue, filterValue) == 0;
@@ -321,7 +321,7 @@ namespace Draritix.Data.Providers.Twinfield
                     return;
                 }
 
-                DraritixTrace.WriteLine(owner, executionOptions, $"Twinfield reported a concurrent change of the dimension written to {soapObjectDefinition.TableName} on attempt {attempt}; read again and repeat.", "itgentfr556", LoggingLevel.Debug, tableOrCursor: soapObjectDefinition.TableName);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Twinfield reported a concurrent change of the dimension written to {soapObjectDefinition.TableName} on attempt {attempt}; read again and repeat.", "itgentfr556", LoggingLevel.Debug, tableName: soapObjectDefinition.TableName);
 
                 // The pause grows linearly with the attempt: 1000, 2000 and 3000 before attempts
                 // two, three and four, 6000 in all.

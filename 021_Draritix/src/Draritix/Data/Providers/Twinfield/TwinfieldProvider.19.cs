@@ -168,9 +168,9 @@ namespace Draritix.Data.Providers.Twinfield
                                              $"Twinfield refused '{description}' with HTTP 429 on attempt {attempt}; it was not processed and is sent again after {wait_milliseconds:N0} ms.",
                                              "itgentfr546",
                                              LoggingLevel.Info,
-                                             object_definition_full_qualified_name:
+                                             fullQualifiedObjectName:
                                                 object_definition.GetFullQualifiedName(state, options, sql_execution_step),
-                                             partition_identification:
+                                             partitionCode:
                                                 company_code,
                                              duration_milliseconds:
                                                 wait_milliseconds);
@@ -329,9 +329,9 @@ namespace Draritix.Data.Providers.Twinfield
                                              $"Twinfield warns on {path} of office {company_code}: {msg}",
                                              "itgentfr549",
                                              LoggingLevel.Info,
-                                             object_definition_full_qualified_name:
+                                             fullQualifiedObjectName:
                                                 object_definition.GetFullQualifiedName(state, options, null),
-                                             partition_identification:
+                                             partitionCode:
                                                 company_code);
 
                     // Warnings only matter when the result is "0". Otherwise they are traced and
@@ -359,9 +359,9 @@ namespace Draritix.Data.Providers.Twinfield
                                              $"Twinfield wrote {xml_element.Name.LocalName} {GetValueAtPath(xml_element, assigned_key_path.Split('/'), false)} of office {company_code} with warnings.",
                                              "itgentfr569",
                                              LoggingLevel.Info,
-                                             object_definition_full_qualified_name:
+                                             fullQualifiedObjectName:
                                                 object_definition.GetFullQualifiedName(state, options, null),
-                                             partition_identification:
+                                             partitionCode:
                                                 company_code);
                 }
                 else if (warnings.Count > 0)

@@ -310,7 +310,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
 							switch (filter.CompareOperator)
 							{
-								case CompareOperator.Equal:
+								case CompareOperator.Equals:
 									string? periodFromAndTo =
 										DataBasicUtility.
 											ConvertToString(
@@ -378,7 +378,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
 									break;
 
-								case CompareOperator.GreaterThan:
+								case CompareOperator.MoreThan:
 									string? periodGreaterThanString =
 										DataBasicUtility.
 											ConvertToString(
@@ -409,7 +409,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
 									break;
 
-								case CompareOperator.GreaterThanOrEqual:
+								case CompareOperator.MoreThanOrEqual:
 									periodFrom =
 										DataBasicUtility.
 											ConvertToString(
@@ -519,7 +519,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
 							switch (filter.CompareOperator)
 							{
-								case CompareOperator.Equal:
+								case CompareOperator.Equals:
 									if (!string.IsNullOrEmpty(filterValueFrom))
 									{
 										yearPeriodFrom = filterValueFrom;
@@ -554,7 +554,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 									}
 									break;
 
-								case CompareOperator.GreaterThanOrEqual:
+								case CompareOperator.MoreThanOrEqual:
 									if (!string.IsNullOrEmpty(filterValueFrom))
 									{
 										yearPeriodFrom =
@@ -565,7 +565,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 									}
 									break;
 
-								case CompareOperator.GreaterThan:
+								case CompareOperator.MoreThan:
 									if (!string.IsNullOrEmpty(filterValueFrom) &&
 									    !string.IsNullOrEmpty(filterValueFrom))
 									{
@@ -636,7 +636,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 							{
 								// The year is combined with the period bounds. For example, year
 								// 2023 with periods "03" to "06" gives "2023/03" to "2023/06".
-								case CompareOperator.Equal:
+								case CompareOperator.Equals:
 									if (!string.IsNullOrEmpty(filterValueFrom))
 									{
 										yearPeriodFrom =
@@ -675,7 +675,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 									}
 									break;
 
-								case CompareOperator.GreaterThanOrEqual:
+								case CompareOperator.MoreThanOrEqual:
 									if (!string.IsNullOrEmpty(filterValueFrom))
 									{
 										yearPeriodFrom =
@@ -686,7 +686,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 									}
 									break;
 
-								case CompareOperator.GreaterThan:
+								case CompareOperator.MoreThan:
 									if (!string.IsNullOrEmpty(filterValueFrom))
 									{
 										// Greater-than on the year starts at the next year: 2022
@@ -791,7 +791,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 						                      partitionCode,
 						                      askJournalColumn,
 						                      fieldsBySourcePath.TryGetValueOrDefault(FinTrsHeadCodeField) as XmlDatabaseColumnDefinition,
-						                      CompareOperator.Equal,
+						                      CompareOperator.Equals,
 						                      ProbeValue,
 						                      null,
 						                      out _);
@@ -1210,7 +1210,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 								                             partitionCode,
 								                             column,
 								                             xsdTypeForBrowse,
-								                             CompareOperator.Equal,
+								                             CompareOperator.Equals,
 								                             twinfieldCombinationJournal,
 								                             null,
 								                             out string? filterLine))
@@ -1444,7 +1444,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 								                        partitionCode,
 								                        column,
 								                        xsdTypeForBrowse,
-								                        CompareOperator.Equal,
+								                        CompareOperator.Equals,
 								                        column.ValueFrom,
 								                        null,
 								                        out string? columnFilterLine))

@@ -219,7 +219,7 @@ namespace Draritix.Data.Providers.Twinfield
                 {
                     if (IsAccessDeniedResponse(response))
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, "Twinfield refuses this connection access to '" + fullQualifiedName + "', so no rows are handed over.", "itgentfr316", LoggingLevel.Warning, fatalTable: fullQualifiedName, fatalPartition: serviceRequest.PartitionCode);
+                        DraritixTrace.WriteLine(owner, executionOptions, "Twinfield refuses this connection access to '" + fullQualifiedName + "', so no rows are handed over.", "itgentfr316", LoggingLevel.Warning, tableName: fullQualifiedName, partitionCode: serviceRequest.PartitionCode);
                     }
 
                     xPathNodes = null;
@@ -285,7 +285,7 @@ namespace Draritix.Data.Providers.Twinfield
                 xPathNodes = doc.SelectNodes(xpathRows, nm);
 
                 DraritixTrace.WriteLine(owner, executionOptions, $"Query '{soapAction}' of '{fullQualifiedName}' answered {xPathNodes?.Count ?? 0:N0} rows at '{xpathRows}'.", "itgentfr305", LoggingLevel.Debug,
-                    rows: xPathNodes?.Count, fatalApi: soapAction, fatalTable: fullQualifiedName, fatalPartition: serviceRequest.PartitionCode);
+                    rows: xPathNodes?.Count, parameter8: soapAction, tableName: fullQualifiedName, partitionCode: serviceRequest.PartitionCode);
             }
             catch (Exception exception)
             {

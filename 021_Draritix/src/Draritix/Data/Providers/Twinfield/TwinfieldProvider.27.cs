@@ -296,7 +296,7 @@ public partial class TwinfieldProvider
                                       , $"Missing definition for field '{importedFieldName}' in td data set of '{tableOwner}'."
                                       , "itgentfr099"
                                       , LoggingLevel.Warning
-                                      , route: objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)
+                                      , parameter6: objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)
                                       , partitionCode: serviceRequest.PartitionCode
                                       );
                               }

@@ -55,9 +55,9 @@ namespace Draritix.Data.Providers.Twinfield
                             message       : $"Yielding bucket for partition '{partitionCode}' with {periodCount:N0} financial periods ({firstPeriodInBucket}-{lastPeriodInBucket}) with {sumInBucket:N0} transaction lines.",
                             id            : "itgentfr261",
                             level         : LoggingLevel.Debug,
-                            sql           : firstPeriodInBucket,
-                            effectiveRows : sumInBucket,
-                            realm         : partitionCode);
+                            parameter2           : firstPeriodInBucket,
+                            rowCount : sumInBucket,
+                            category         : partitionCode);
 
                         yield return (firstPeriodInBucket, lastPeriodInBucket, null, sumInBucket);
 
@@ -94,9 +94,9 @@ namespace Draritix.Data.Providers.Twinfield
                             message       : $"Period {period} of partition '{partitionCode}' holds {rowsInPeriod:N0} transaction lines against a page of {pageSize:N0}, so it is retrieved in {journals.Count:N0} calls, one per journal.",
                             id            : "itgentfr318",
                             level         : LoggingLevel.Debug,
-                            sql           : period,
-                            effectiveRows : rowsInPeriod,
-                            realm         : partitionCode);
+                            parameter2           : period,
+                            rowCount : rowsInPeriod,
+                            category         : partitionCode);
 
                         foreach (var journal in journals)
                         {
@@ -112,9 +112,9 @@ namespace Draritix.Data.Providers.Twinfield
                                     message       : $"Journal '{journal.Key}' alone holds {rowsInJournal:N0} transaction lines in period {period} of partition '{partitionCode}', against a page of {pageSize:N0}. This platform offers nothing to divide it any further.",
                                     id            : "itgentfr319",
                                     level         : LoggingLevel.Debug,
-                                    sql           : journal.Key,
-                                    effectiveRows : rowsInJournal,
-                                    realm         : partitionCode);
+                                    parameter2           : journal.Key,
+                                    rowCount : rowsInJournal,
+                                    category         : partitionCode);
                             }
 
                             yield return (period, period, journal.Key, rowsInJournal);
@@ -130,9 +130,9 @@ namespace Draritix.Data.Providers.Twinfield
                             message       : $"Period {period} of partition '{partitionCode}' holds {rowsInPeriod:N0} transaction lines against a page of {pageSize:N0} and cannot be divided any further.",
                             id            : "itgentfr319",
                             level         : LoggingLevel.Debug,
-                            sql           : period,
-                            effectiveRows : rowsInPeriod,
-                            realm         : partitionCode);
+                            parameter2           : period,
+                            rowCount : rowsInPeriod,
+                            category         : partitionCode);
 
                         DraritixTrace.WriteLine(
                             owner,
@@ -140,9 +140,9 @@ namespace Draritix.Data.Providers.Twinfield
                             message       : $"Yielding bucket for partition '{partitionCode}' with 1 period ({period}) with {rowsInPeriod:N0} rows.",
                             id            : "itgentfr260",
                             level         : LoggingLevel.Debug,
-                            sql           : period,
-                            effectiveRows : rowsInPeriod,
-                            realm         : partitionCode);
+                            parameter2           : period,
+                            rowCount : rowsInPeriod,
+                            category         : partitionCode);
 
                         yield return (period, period, null, rowsInPeriod);
 
@@ -162,9 +162,9 @@ namespace Draritix.Data.Providers.Twinfield
                         message       : $"Yielding bucket for partition '{partitionCode}' with {periodCount:N0} financial periods ({firstPeriodInBucket}-{lastPeriodInBucket}) with {sumInBucket:N0} transaction lines.",
                         id            : "itgentfr261",
                         level         : LoggingLevel.Debug,
-                        sql           : firstPeriodInBucket,
-                        effectiveRows : sumInBucket,
-                        realm         : partitionCode);
+                        parameter2           : firstPeriodInBucket,
+                        rowCount : sumInBucket,
+                        category         : partitionCode);
 
                     yield return (firstPeriodInBucket, lastPeriodInBucket, null, sumInBucket);
 
@@ -205,9 +205,9 @@ namespace Draritix.Data.Providers.Twinfield
                     message      : $"Yielding last bucket for partition '{partitionCode}' with {periodCount:N0} periods ({firstPeriodInBucket}-{lastPeriodInBucket}) with {sumInBucket:N0} rows.",
                     id           : "itgentfr262",
                     level        : LoggingLevel.Debug,
-                    sql          : firstPeriodInBucket,
-                    effectiveRows: sumInBucket,
-                    realm        : partitionCode);
+                    parameter2          : firstPeriodInBucket,
+                    rowCount: sumInBucket,
+                    category        : partitionCode);
 
                 yield return (firstPeriodInBucket, lastPeriodInBucket, null, sumInBucket);
                 
@@ -222,8 +222,8 @@ namespace Draritix.Data.Providers.Twinfield
                 message        : $"Created {bucketsCount:N0} buckets for partition '{partitionCode}' with {periodsCount:N0} financial periods on a total of {rowsInPeriodsProcessed:N0} transaction lines and {headersInPeriodsProcessed:N0} headers.",
                 id             : "itgentfr264",
                 level          : LoggingLevel.Debug,
-                effectiveRows  : rowsInPeriodsProcessed,
-                realm          : partitionCode);
+                rowCount  : rowsInPeriodsProcessed,
+                category          : partitionCode);
         }
 
         #endregion // Private methods

@@ -5,6 +5,7 @@ using System.Net;
 using Newtonsoft.Json;
 
 using Draritix.Basics;
+using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.Soap;
 
 namespace Draritix.Data.Providers.Twinfield

@@ -588,7 +588,7 @@ public partial class TwinfieldProvider
       "PaymentTypes",
       "Views",
       ["company_code", "code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_payment_type_settings_payment_type}"
     ),
 
@@ -597,7 +597,7 @@ public partial class TwinfieldProvider
       "Views",
       "Companies",
       ["code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_financial_years_company}"
     ),
 
@@ -606,7 +606,7 @@ public partial class TwinfieldProvider
       "Views",
       "Companies",
       ["code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_periods_with_transactions_company}"
     ),
 
@@ -615,7 +615,7 @@ public partial class TwinfieldProvider
       "Views",
       "Companies",
       ["code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_office_settings_company}"
     ),
 
@@ -624,252 +624,252 @@ public partial class TwinfieldProvider
       "Views",
       "Offices",
       ["code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_offices_settings_office}"
     ),
 
       ("ProjectRateSettings",
           new[] { "company_code", "code" },
           "TimeProjectRates", "Twinfield", new[] { "company_code", "code" },
-          ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+          ForeignKeyKind.Key,
           "{res:fenladex_twinfield_fk_project_rate_settings_project_rate}"
       ),
 
       ("ProjectRateChanges",
           new[] { "company_code", "rate_code" },
           "TimeProjectRates", "Twinfield", new[] { "company_code", "code" },
-          ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+          ForeignKeyKind.Key,
           "{res:fenladex_twinfield_fk_project_rate_changes_project_rate}"
       ),
 
       ("ArticleSettings",
           new[] { "company_code", "code" },
           "Items", "Twinfield", new[] { "company_code", "code" },
-          ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+          ForeignKeyKind.Key,
           "{res:fenladex_twinfield_fk_article_settings_item}"
       ),
 
       ("ArticleLines",
           new[] { "company_code", "article_code" },
           "Items", "Twinfield", new[] { "company_code", "code" },
-          ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+          ForeignKeyKind.Key,
           "{res:fenladex_twinfield_fk_article_lines_item}"
       ),
 
       ("PaymentTypeSettings",
         ["company_code"],
         "Views", "Companies", ["code"],
-        ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+        ForeignKeyKind.Key,
         "{res:fenladex_twinfield_fk_payment_type_settings_company}"
       ),
 
       ("VatCodeSettings",
       ["company_code", "code"],
       "VATCodes", "Twinfield", ["company_code", "code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_vat_code_settings}"
       ),
 
       ("VatCodePercentages",
       ["company_code", "vat_code"],
       "VATCodes", "Twinfield", ["company_code", "code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_vat_code_percentage}"
       ),
 
       ("PaymentTypeSettings",
       ["company_code"],
       "Views", "Companies", ["code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_codes_and_settings_company}"
       ),
 
       ("VatCodeSettings",
       ["company_code"],
       "Views", "Companies", ["code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_vat_code_settings_company}"
       ),
 
       ("VatCodePercentages",
       ["company_code"],
       "Views", "Companies", ["code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_vat_code_percentages_company}"
       ),
 
       ("UserSettings",
       ["company_code", "code"],
       "Users", "Twinfield", ["company_code", "code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_user_settings_user}"
       ),
 
       ("VatReturnPaymentReferences",
       ["DECLARATION_documentid"],
       "Declarations", "Twinfield", ["documentid"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_vat_return_payment_reference_declaration}"
       ),
 
       ("VatReturnsAsXml",
       ["DECLARATION_documentid"],
       "Declarations", "Twinfield", ["documentid"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_vat_returns_as_xml_declaration}"
       ),
 
       ("VatReturnsAsXbrl",
       ["DECLARATION_documentid"],
       "Declarations", "Twinfield", ["documentid"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_vat_returns_as_xbrl_declaration}"
       ),
 
       ("TaxGroupVatReturnPaymentReferences",
       ["DECLARATION_documentid"],
       "Declarations", "Twinfield", ["documentid"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_tax_group_vat_return_payment_reference_declaration}"
       ),
 
       ("TaxGroupVatReturnsAsXml",
       ["DECLARATION_documentid"],
       "Declarations", "Twinfield", ["documentid"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_tax_group_vat_return_payment_reference_declaration}"
       ),
 
       ("TaxGroupVatReturnsAsXbrl",
       ["DECLARATION_documentid"],
       "Declarations", "Twinfield", ["documentid"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_tax_group_vat_return_payment_reference_declaration}"
       ),
 
       ("IctReturnsAsXbrl",
       ["DECLARATION_documentid"],
       "Declarations", "Twinfield", ["documentid"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_ict_returns_as_xbrl_declaration}"
       ),
 
       ("IctReturnsAsXml",
       ["DECLARATION_documentid"],
       "Declarations", "Twinfield", ["documentid"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_ict_returns_as_xml_declaration}"
       ),
 
       ("Periods",
       ["company_code"],
       "Views", "Companies", ["code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_periods_company}"
       ),
 
       ("GeneralLedgerAccountMappings",
       ["hierarchy_id"],
       "Views", "Hierarchies", ["id"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_general_ledger_account_mapping_hierarchy}"
       ),
 
       ("GeneralLedgerAccountMappingAccounts",
       ["hierarchy_id"],
       "Views", "Hierarchies", ["id"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_general_ledger_account_mapping_hierarchy}"
       ),
 
       ("ActivityDimensionValues",
       ["company_code"],
       "Views", "Companies", ["code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_activity_dimension_values_company}"
       ),
 
       ("FixedAssetDimensionValues",
       ["company_code"],
       "Views", "Companies", ["code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_fixed_asset_dimension_values_company}"
       ),
 
       ("BalanceSheetDimensionValues",
       ["company_code"],
       "Views", "Companies", ["code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_balance_sheet_dimension_values_company}"
       ),
 
       ("CreditorDimensionValues",
       ["company_code"],
       "Views", "Companies", ["code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_creditor_dimension_values_company}"
       ),
 
       ("DebtorDimensionValues",
       ["company_code"],
       "Views", "Companies", ["code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_debtor_dimension_values_company}"
       ),
 
       ("CostCenterDimensionValues",
       ["company_code"],
       "Views", "Companies", ["code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_cost_center_dimension_values_company}"
       ),
 
       ("ProfitAndLossDimensionValues",
       ["company_code"],
       "Views", "Companies", ["code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_profit_and_loss_dimension_values_company}"
       ),
 
       ("ProjectDimensionValues",
       ["company_code"],
       "Views", "Companies", ["code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_project_dimension_values_company}"
       ),
 
       ("SubItems",
       ["company_code"],
       "Views", "Companies", ["code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_sub_items_company}"
       ),
 
       ("SubItems",
       new string[] { "company_code", "item_code" },
       "Items", "Twinfield", new string[] { "company_code", "code" },
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_cost_center_dimension_values_item}"
       ),
 
       ("ProfitAndLossBudgets",
       ["company_code"],
       "Views", "Companies", ["code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_profit_and_loss_budgets_company}"
       ),
 
       ("CostCenterBudgets",
       ["company_code"],
       "Views", "Companies", ["code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_cost_center_budgets_company}"
       ),
 
       ("ProjectBudgets",
       ["company_code"],
       "Views", "Companies", ["code"],
-      ForeignKeyKind.OwnedByJoinedParentForItemOrSet,
+      ForeignKeyKind.Key,
       "{res:fenladex_twinfield_fk_project_budgets_company}"
       )
   ];

@@ -95,7 +95,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
         // Service URL and base path pass through AnonymizeUrl before they reach the trace.
         DraritixTrace.WriteLine(owner, executionOptions,
             $"Fetch action '{topic}' on service '{HttpHelper.AnonymizeUrl(owner, executionOptions, serviceRequest.ServiceUrl)}' using base path '{HttpHelper.AnonymizeUrl(owner, executionOptions, baseXPath)}'.",
-            "itgentfr134", LoggingLevel.Info, serviceAction: topic, fullQualifiedTableName: fullQualifiedTableName, partitionCode: serviceRequest.PartitionCode);
+            "itgentfr134", LoggingLevel.Info, parameter1: topic, fullQualifiedTableName: fullQualifiedTableName, partitionCode: serviceRequest.PartitionCode);
 
         switch (objectDefinition.ServiceUrl)
         {
@@ -287,7 +287,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                 // page_nr is still 0 here, so this always reports page 1.
                 DraritixTrace.WriteLine(owner, executionOptions,
                     $"Retrieved last page {page_nr + 1:N0} of Twinfield transaction data in {durationOnExecutionServerTotalInMs:N0} ms using '{HttpHelper.AnonymizeUrl(owner, executionOptions, serviceRequest.ServiceUrl)}'.",
-                    "itgentfr135", LoggingLevel.Info, serviceAction: topic, durationOnExecutionServer: durationOnExecutionServerTotalInMs, fullQualifiedTableName: fullQualifiedTableName, partitionCode: serviceRequest.PartitionCode);
+                    "itgentfr135", LoggingLevel.Info, parameter1: topic, durationMs: durationOnExecutionServerTotalInMs, fullQualifiedTableName: fullQualifiedTableName, partitionCode: serviceRequest.PartitionCode);
 
                 long
                     rowsYielded = 0;
@@ -343,7 +343,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                 {
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"Asking Twinfield for the rows matching '{fullQualifiedNameOfBrowsedTable}' of '{fullQualifiedTableName}'.",
-                        "itgentfr307", LoggingLevel.Info, serviceAction: fullQualifiedNameOfBrowsedTable, fullQualifiedTableName: fullQualifiedTableName, partitionCode: first_partition_code);
+                        "itgentfr307", LoggingLevel.Info, parameter1: fullQualifiedNameOfBrowsedTable, fullQualifiedTableName: fullQualifiedTableName, partitionCode: first_partition_code);
                 }
 
                 while (more_pages)
@@ -400,7 +400,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"Retrieved page {page_nr:N0} of master data in {durationInExecutionServerForPageInMs:N0} ms using '{HttpHelper.AnonymizeUrl(owner, executionOptions, serviceRequest.ServiceUrl)}'.",
-                        "itgentpr052", LoggingLevel.Info, serviceAction: topic, durationOnExecutionServer: durationInExecutionServerForPageInMs, fullQualifiedTableName: fullQualifiedTableName, partitionCode: first_partition_code);
+                        "itgentpr052", LoggingLevel.Info, parameter1: topic, durationMs: durationInExecutionServerForPageInMs, fullQualifiedTableName: fullQualifiedTableName, partitionCode: first_partition_code);
 
                     // Checked before the page is parsed, so a service error surfaces before any
                     // row of this page is yielded.
@@ -439,7 +439,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"Page {page_nr:N0} of '{fullQualifiedTableName}' held {pageState.TotalRowsInPage:N0} rows of the {pageState.TotalReportedRowsForAllPages:N0} Twinfield announced, starting at row {firstRow:N0}.",
-                        "itgentfr296", LoggingLevel.Info, serviceAction: topic, rows: pageState.TotalRowsInPage, fullQualifiedTableName: fullQualifiedTableName, partitionCode: first_partition_code);
+                        "itgentfr296", LoggingLevel.Info, parameter1: topic, rows: pageState.TotalRowsInPage, fullQualifiedTableName: fullQualifiedTableName, partitionCode: first_partition_code);
                     #endregion
 
                     // Advances by the rows the page actually held, not by the rows requested, so a
@@ -487,7 +487,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
                 DraritixTrace.WriteLine(owner, executionOptions,
                     $"Retrieved page {page_nr + 1:N0} of query data in {durationOnExecutionServerTotalInMs:N0} ms using '{HttpHelper.AnonymizeUrl(owner, executionOptions, serviceRequest.ServiceUrl)}'.",
-                    "itgentpr051", LoggingLevel.Info, serviceAction: topic, durationOnExecutionServer: durationOnExecutionServerTotalInMs, fullQualifiedTableName: fullQualifiedTableName, partitionCode: serviceRequest.PartitionCode);
+                    "itgentpr051", LoggingLevel.Info, parameter1: topic, durationMs: durationOnExecutionServerTotalInMs, fullQualifiedTableName: fullQualifiedTableName, partitionCode: serviceRequest.PartitionCode);
 
                 rowsYielded = 0;
 
@@ -536,7 +536,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
                 DraritixTrace.WriteLine(owner, executionOptions,
                     $"Retrieved page {page_nr + 1:N0} of hierarchical data in {durationOnExecutionServerTotalInMs:N0} ms using '{HttpHelper.AnonymizeUrl(owner, executionOptions, serviceRequest.ServiceUrl)}'.",
-                    "itgentfr240", LoggingLevel.Info, durationOnExecutionServer: durationOnExecutionServerTotalInMs, fullQualifiedTableName: fullQualifiedTableName, partitionCode: serviceRequest.PartitionCode);
+                    "itgentfr240", LoggingLevel.Info, durationMs: durationOnExecutionServerTotalInMs, fullQualifiedTableName: fullQualifiedTableName, partitionCode: serviceRequest.PartitionCode);
 
                 // Validated before the empty check, so a response that fails validation is
                 // reported rather than treated as empty.
@@ -727,7 +727,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
                 DraritixTrace.WriteLine(owner, executionOptions,
                     $"Retrieved page {page_nr + 1:N0} of hierarchical data in {durationOnExecutionServerTotalInMs:N0} ms using '{HttpHelper.AnonymizeUrl(owner, executionOptions, serviceRequest.ServiceUrl)}'.",
-                    "itgentpr053", LoggingLevel.Info, durationOnExecutionServer: durationOnExecutionServerTotalInMs, fullQualifiedTableName: fullQualifiedTableName, partitionCode: serviceRequest.PartitionCode);
+                    "itgentpr053", LoggingLevel.Info, durationMs: durationOnExecutionServerTotalInMs, fullQualifiedTableName: fullQualifiedTableName, partitionCode: serviceRequest.PartitionCode);
 
                 ValidateXmlResponse(owner, executionOptions, soapHierarchy_page_contents, true);
 
@@ -797,7 +797,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                 // Unlike the other branches, this trace reports the actual row count yielded.
                 DraritixTrace.WriteLine(owner, executionOptions,
                     $"Retrieved {rowsYielded:N0} rows of query data in {durationOnExecutionServerTotalInMsSvc:N0} ms using '{HttpHelper.AnonymizeUrl(owner, executionOptions, serviceRequest.ServiceUrl)}'.",
-                    "itgentpr051", LoggingLevel.Info, serviceAction: topic, durationOnExecutionServer: durationOnExecutionServerTotalInMsSvc, rows: rowsYielded, fullQualifiedTableName: fullQualifiedTableName, partitionCode: serviceRequest.PartitionCode);
+                    "itgentpr051", LoggingLevel.Info, parameter1: topic, durationMs: durationOnExecutionServerTotalInMsSvc, rows: rowsYielded, fullQualifiedTableName: fullQualifiedTableName, partitionCode: serviceRequest.PartitionCode);
 
                 yield break;
             case "webservices/DeletedTransactionsService.svc":
@@ -824,7 +824,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
                 DraritixTrace.WriteLine(owner, executionOptions,
                     $"Retrieved last page {page_nr + 1:N0} of Twinfield deleted data in {durationOnExecutionServerTotalInMs:N0} ms using '{HttpHelper.AnonymizeUrl(owner, executionOptions, serviceRequest.ServiceUrl)}'.",
-                    "itgentfr173", LoggingLevel.Info, serviceAction: topic, durationOnExecutionServer: durationOnExecutionServerTotalInMs, fullQualifiedTableName: fullQualifiedTableName, partitionCode: serviceRequest.PartitionCode);
+                    "itgentfr173", LoggingLevel.Info, parameter1: topic, durationMs: durationOnExecutionServerTotalInMs, fullQualifiedTableName: fullQualifiedTableName, partitionCode: serviceRequest.PartitionCode);
 
                 foreach (ISparseArray row in rows_from_soapService)
                 {

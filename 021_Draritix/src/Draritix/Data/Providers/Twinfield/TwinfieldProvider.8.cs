@@ -70,7 +70,7 @@ namespace Draritix.Data.Providers.Twinfield
       {
         throw new DraritixSystemException(owner, executionOptions, "itgentfr251",
           $"Table '{TransactionSummary}' is not of the expected type.",
-          partition: partitionCode
+          partitionCode: partitionCode
         );
       }
 
@@ -116,7 +116,7 @@ namespace Draritix.Data.Providers.Twinfield
       {
         throw new DraritixSystemException(owner, executionOptions, "itgentfr252",
           $"Can't determine position of column '{FinTrsHeadYearPeriodColumn}'.",
-          partition: partitionCode
+          partitionCode: partitionCode
         );
       }
 
@@ -126,7 +126,7 @@ namespace Draritix.Data.Providers.Twinfield
       {
         throw new DraritixSystemException(owner, executionOptions, "itgentfr253",
           $"Can't determine position of column '{FinTrsHeadCodeColumn}'.",
-          partition: partitionCode
+          partitionCode: partitionCode
         );
       }
 
@@ -136,7 +136,7 @@ namespace Draritix.Data.Providers.Twinfield
       {
         throw new DraritixSystemException(owner, executionOptions, "itgentfr254",
           $"Can't determine position of column 'fin_trs_head_count'.",
-          partition: partitionCode
+          partitionCode: partitionCode
         );
       }
 
@@ -146,7 +146,7 @@ namespace Draritix.Data.Providers.Twinfield
       {
         throw new DraritixSystemException(owner, executionOptions, "itgentfr255",
           $"Can't determine position of column 'fin_trs_line_count'.",
-          partition: partitionCode
+          partitionCode: partitionCode
         );
       }
 
@@ -180,7 +180,7 @@ namespace Draritix.Data.Providers.Twinfield
               {
                 throw new DraritixSystemException(owner, executionOptions, "itgentfr256",
                   $"Journal code missing.",
-                  partition: partitionCode
+                  partitionCode: partitionCode
                 );
               }
 
@@ -190,7 +190,7 @@ namespace Draritix.Data.Providers.Twinfield
               {
                 throw new DraritixSystemException(owner, executionOptions, "itgentfr257",
                   $"Financial period missing for journal '{journalCode}'.",
-                  partition: partitionCode
+                  partitionCode: partitionCode
                 );
               }
 
@@ -200,7 +200,7 @@ namespace Draritix.Data.Providers.Twinfield
               {
                 throw new DraritixSystemException(owner, executionOptions, "itgentfr266",
                   $"Financial period length must be {FinancialPeriodLength} for '{financialPeriod}'.",
-                  partition: partitionCode
+                  partitionCode: partitionCode
                 );
               }
 
@@ -213,7 +213,7 @@ namespace Draritix.Data.Providers.Twinfield
               {
                 throw new DraritixSystemException(owner, executionOptions, "itgentfr258",
                   $"Header count missing for financial period '{financialPeriod}' and journal '{journalCode}'.",
-                  partition: partitionCode
+                  partitionCode: partitionCode
                 );
               }
 
@@ -224,7 +224,7 @@ namespace Draritix.Data.Providers.Twinfield
               {
                 throw new DraritixSystemException(owner, executionOptions, "itgentfr259",
                   $"Line count missing for financial period '{financialPeriod}' and journal '{journalCode}'.",
-                  partition: partitionCode
+                  partitionCode: partitionCode
                 );
               }
 
@@ -436,7 +436,7 @@ namespace Draritix.Data.Providers.Twinfield
           $"Retrieved metadata on entity '{result.Name}' with short name '{result.ShortName}' to process request on partition '{serviceRequest.PartitionCode}'.",
           "itgentfr105",
           LoggingLevel.Debug,
-          serviceName: dataContainerName,
+          dataContainerName: dataContainerName,
           partition: serviceRequest.PartitionCode
         );
 
@@ -489,7 +489,7 @@ namespace Draritix.Data.Providers.Twinfield
       {
         // Only plain equality against a constant qualifies. Subqueries and computed comparisons
         // cannot be reduced to a single code.
-        if (queryObjectFilter.CompareOperator == CompareOperator.Equal
+        if (queryObjectFilter.CompareOperator == CompareOperator.Equals
           && queryObjectFilter.SubQueryObject == null
           && queryObjectFilter.EquationOperation == EquationOperation.None
         )
@@ -534,7 +534,7 @@ namespace Draritix.Data.Providers.Twinfield
           $"Twinfield refuses this connection access to '{dataContainerName}'.",
           "itgentfr316",
           LoggingLevel.Warning,
-          serviceName: dataContainerName,
+          dataContainerName: dataContainerName,
           partition: partitionCode
         );
 

@@ -61,7 +61,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
             case "equal":
                 // An "equal" column can only carry an exact match; every other comparison gets no
                 // filter.
-                if (compareOperator != CompareOperator.Equal)
+                if (compareOperator != CompareOperator.Equals)
                 {
                     resultXml = null;
                     return false;
@@ -100,7 +100,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                     $"Equality filter possible on {column.FieldName}.",
                     "itgentfr106",
                     LoggingLevel.Info,
-                    schema: schemaFullName,
+                    parameter3: schemaFullName,
                     table: fieldName);
                 
                 resultXml = equalsFilterBuilder.ToString();
@@ -112,7 +112,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                 {
                     // An equality on a "between" column becomes a range whose two ends are the
                     // same value.
-                    case CompareOperator.Equal:
+                    case CompareOperator.Equals:
 
                         if (!TranslateFilterValue(
                                 owner,
@@ -148,7 +148,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                             $"Between filter possible on {column.FieldName} for equals value '{constraintValue}'.",
                             "itgentfr107",
                             LoggingLevel.Info,
-                            schema: schemaFullName,
+                            parameter3: schemaFullName,
                             table: fieldName);
                         
                         resultXml = betweenEqualsFilterBuilder.ToString();
@@ -206,7 +206,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                             $"Between filter possible on {column.FieldName} for values '{constraintValue}' and '{constraintValue2}'.",
                             "itgentfr108",
                             LoggingLevel.Info,
-                            schema: schemaFullName,
+                            parameter3: schemaFullName,
                             table: fieldName);
                         
                         resultXml = betweenFilterBuilder.ToString();
@@ -215,8 +215,8 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                     // Both operators produce the same from/to pair. The upper end is the largest
                     // value of the column's type, because the browse operator is written as a
                     // range.
-                    case CompareOperator.GreaterThan:
-                    case CompareOperator.GreaterThanOrEqual:
+                    case CompareOperator.MoreThan:
+                    case CompareOperator.MoreThanOrEqual:
                                    
                         if (!TranslateFilterValue(
                                 owner,
@@ -310,7 +310,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                             $"Greater than/greater than or equal filter possible on {column.FieldName} for equals value '{constraintValue}'.",
                             "itgentfr177",
                             LoggingLevel.Info,
-                            schema: schemaFullName,
+                            parameter3: schemaFullName,
                             table: fieldName);
                         
                         resultXml = fromFilterBuilder.ToString();
@@ -354,7 +354,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                             $"Less than/less than or equal filter possible on {column.FieldName} for equals value '{constraintValue}'.",
                             "itgentfr178",
                             LoggingLevel.Info,
-                            schema: schemaFullName,
+                            parameter3: schemaFullName,
                             table: fieldName);
                         
                         resultXml = toFilterBuilder.ToString();
@@ -439,7 +439,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                             $"IN-filter possible on {column.FieldName} for values between '{minOfMin}' and '{maxOfMax}'.",
                             "itgentfr206",
                             LoggingLevel.Info,
-                            schema: schemaFullName,
+                            parameter3: schemaFullName,
                             table: fieldName);
 
                         resultXml = filterBuilder.ToString();
@@ -530,7 +530,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
             $"Can not translate filter value '{constraintValue}' into a XML-value for Twinfield.",
             "itgentfr176",
             LoggingLevel.Warning,
-            schema: schemaFullName,
+            parameter3: schemaFullName,
             table: fieldName);
 
         toValue = null;
@@ -938,6 +938,6 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
     {
         // No row count estimate is given, with or without a filter, so the planner gets no size
         // hint from this provider.
-        return RowCountCost.Unsupported;
+        return RowCountCost.None;
     }
 }

@@ -100,7 +100,8 @@ public partial class TwinfieldProvider
   }
 
   /// <summary>
-  /// A call of a package procedure: the provider, the arguments and the procedure's name.
+  /// A call of a package procedure: the provider, the arguments and the procedure's name, with the values of the
+  /// arguments as its action reads them.
   /// </summary>
   private sealed class ProcedureInvocation(GlobalState owner, ExecutionOptions executionOptions, TwinfieldProvider provider, Dictionary<string, object> arguments, string procedureName)
   {
@@ -113,5 +114,129 @@ public partial class TwinfieldProvider
     public Dictionary<string, object> Arguments => arguments;
 
     public string ProcedureName => procedureName;
+
+    /// <summary>
+    /// The value of the argument <paramref name="name"/>; null when it is absent.
+    /// </summary>
+    public object Value(string name) => arguments != null && arguments.TryGetValue(name, out object value) ? value : null;
+
+    /// <summary>
+    /// The value of the argument <paramref name="name"/> as text; null when it is absent.
+    /// </summary>
+    public string String(string name) => Value(name) is object value ? Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture) : null;
+
+    /// <summary>
+    /// The value of the date argument <paramref name="name"/> in the notation of XML schema; null when it is absent.
+    /// </summary>
+    public string SoapDateTime(string name) => Value(name) is object value ? System.Xml.XmlConvert.ToString(DataUtility.ConvertToDateTime(owner, executionOptions, value).Value, System.Xml.XmlDateTimeSerializationMode.Unspecified) : null;
+
+    /// <summary>
+    /// The office of the call: the company code argument, else the only selected office.
+    /// </summary>
+    public string OfficeCode() => String(CompanyCodeColumn) ?? (provider.SelectedPartitionCodes is { Length: 1 } selected ? selected[0] : null);
+  }
+
+  /// <summary>
+  /// A package procedure: its name and the action its call runs.
+  /// </summary>
+  private sealed record ProcedureRegistration(string ProcedureName, Action<ProcedureInvocation> Action);
+
+  /// <summary>
+  /// The package procedures of the web services, registered as RegisterProcedure registers them, with their parameters as
+  /// CreateStringParameter and CreateDateParameter make them.
+  /// </summary>
+  private static void CreateWebServiceFunction(GlobalState owner, ExecutionOptions executionOptions, PredefinedPackageFunctions predefinedPackageFunctions, string procedureName, string description, string footer, Action<ProcedureInvocation> action, params TableFunctionParameter[] parameters)
+    => RegisterProcedure(owner, executionOptions, predefinedPackageFunctions, procedureName, description, footer, action, parameters);
+
+  private static TableFunctionParameter CreateParameter(GlobalState owner, ExecutionOptions executionOptions, string name, bool required, string description)
+    => CreateStringParameter(owner, executionOptions, name, required, description);
+
+  private static TableFunctionParameter CreateCharacterParameter(GlobalState owner, ExecutionOptions executionOptions, string name, bool required, string description)
+    => CreateStringParameter(owner, executionOptions, name, required, description);
+
+  private static TableFunctionParameter CreateDateTimeParameter(GlobalState owner, ExecutionOptions executionOptions, string name, bool required, string description)
+    => CreateDateParameter(owner, executionOptions, name, required, description);
+
+  /// <summary>
+  /// The start and end of the SOAP 1.2 messages (the faults read are SOAP 1.2's); the header goes at HeaderMarker.
+  /// </summary>
+  private const string xmlPreamble = "<?xml version=\"1.0\" encoding=\"utf-8\"?>";
+
+  private const string soapEnvelopeOpening = "<soap:Envelope xmlns:soap=\"http://www.w3.org/2003/05/soap-envelope\">";
+
+  private const string soapEnvelopeClosing = "</soap:Envelope>";
+
+  /// <summary>
+  /// Calls the operation <paramref name="operation"/> of the web service <paramref name="serviceName"/> with the elements
+  /// given, for the office of <paramref name="function"/>. The paths of the services that .3.cs does not hold are in no file.
+  /// </summary>
+  private void CallService(ProcedureInvocation function, string serviceName, string operation, params (string Name, object Value)[] elements)
+  {
+    string servicePath = serviceName switch
+    {
+      "PeriodService" => PeriodServicePath,
+      "BankBookService" => BankBookServicePath,
+      "CashBookService" => CashBookServicePath,
+      _ => throw new NotSupportedException($"The path of Twinfield's {serviceName} is in no file."),
+    };
+
+    CallWebService(function, servicePath, operation, elements);
+  }
+
+  /// <summary>
+  /// Sends the process-XML request <paramref name="request"/> (ProcessXmlDocument) for the office of <paramref name="function"/>.
+  /// </summary>
+  private void ProcessXml(ProcedureInvocation function, System.Xml.Linq.XElement request)
+    => PostOperation(function, ProcessXmlServicePath, "<ProcessXmlDocument xmlns=\"" + NamespaceUrl + "\"><xmlRequest>" + request + "</xmlRequest></ProcessXmlDocument>");
+
+  /// <summary>
+  /// Calls the operation <paramref name="operation"/> of the web service at <paramref name="servicePath"/> with the elements
+  /// given, for the office of <paramref name="function"/>.
+  /// </summary>
+  private void CallWebService(ProcedureInvocation function, string servicePath, string operation, params (string Name, object Value)[] elements)
+  {
+    var call = new System.Text.StringBuilder(256);
+    call.Append('<').Append(operation).Append(" xmlns=\"").Append(NamespaceUrl).Append("\">");
+
+    foreach (var (name, value) in elements)
+    {
+      if (value != null)
+      {
+        call.Append('<').Append(name).Append('>').Append(System.Security.SecurityElement.Escape(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture))).Append("</").Append(name).Append('>');
+      }
+    }
+
+    call.Append("</").Append(operation).Append('>');
+
+    PostOperation(function, servicePath, call.ToString());
+  }
+
+  /// <summary>
+  /// Posts the body <paramref name="operationXml"/> in a SOAP message with the header of the access token and office.
+  /// </summary>
+  private void PostOperation(ProcedureInvocation function, string servicePath, string operationXml)
+  {
+    GlobalState owner = function.Owner;
+    ExecutionOptions executionOptions = function.ExecutionOptions;
+
+    var request = new System.Text.StringBuilder(256);
+    request.AppendLine(xmlPreamble).AppendLine(soapEnvelopeOpening).AppendLine(HeaderMarker).AppendLine("  <soap:Body>");
+    request.AppendLine(operationXml).AppendLine("  </soap:Body>").AppendLine(soapEnvelopeClosing);
+
+    string message = BuildSoapHeader(owner, executionOptions, null, request.ToString(), function.OfficeCode(), false);
+    byte[] body = EncodingUtility.Utf8NoBom.GetBytes(message);
+
+    Post(owner, executionOptions, null, "WRITE", GetApiBaseUrlTrimSlash(owner, executionOptions, null) + "/" + servicePath, null, body, null,
+      PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource),
+      Encryption.DetermineChecksum(owner, executionOptions, body), out _, "application/soap+xml", "application/soap+xml; charset=utf-8", partitionCode: function.OfficeCode(), method: "POST");
+  }
+
+  /// <summary>
+  /// Adds a column to <paramref name="soapObjectDefinition"/>: the node at <paramref name="path"/> from the row element,
+  /// labelled <paramref name="res2"/>.
+  /// </summary>
+  private void A(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SoapObjectDefinition soapObjectDefinition, string name, string dataType, bool required, string res2 = null, string path = null, string comment = null)
+  {
+    soapObjectDefinition.AddField(owner, executionOptions, new XmlDatabaseColumnDefinition(owner, executionOptions, 0, name, SoapDataType.ToDotnetDataType(dataType), null, path, System.Xml.Schema.XmlTypeCode.Element, null, null, null, res2, comment, !required));
   }
 }

@@ -223,7 +223,7 @@ public partial class TwinfieldProvider : Draritix.Data.Providers.Soap.SoapWithOA
                             {
                                 DraritixTrace.WriteLine(owner, executionOptions, $"Missing definition for field '{localName}' " +
                                                                                   $"in data set of '{fullQualifiedName}'.", "itgentfr174", LoggingLevel.Warning,
-                                    auxiliary1Value: fullQualifiedName, auxiliary2Value: serviceRequest.PartitionCode);
+                                    parameter9: fullQualifiedName, parameter10: serviceRequest.PartitionCode);
                             }
 
                             continue;
