@@ -324,7 +324,7 @@ public partial class TwinfieldProvider
               "itgentfr231",
               LoggingLevel.Debug,
               objectName: "Users",
-              detail: selectedPartitionCodesToTry
+              parameter5: selectedPartitionCodesToTry
             );
         }
         catch (Exception exception)
@@ -336,7 +336,7 @@ public partial class TwinfieldProvider
               "itgentfr229",
               LoggingLevel.Error,
               objectName: "Users",
-              detail: selectedPartitionCodesToTry
+              parameter5: selectedPartitionCodesToTry
             );
 
           throw;
@@ -465,7 +465,7 @@ public partial class TwinfieldProvider
   }
 
   /// <see cref="Draritix.Data.Providers.Soap.SoapProvider.GetInvalidPasswordMessage" />
-  protected override string GetInvalidPasswordMessage()
+  public override string GetInvalidPasswordMessage()
   {
     // Returns a translation key, not message text.
     return "fenladex_incorrect_user_pwd";

@@ -11,16 +11,9 @@ using System.Text.Json;
 using System.Xml.Serialization;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.DatabaseTypes;
-using Draritix.Data.Providers.Generic;
-using Draritix.Data.Providers.OData.EdmConverters;
-using Draritix.Data.Providers.OData.ProcessEdm;
 using Draritix.Data.Providers.Soap;
 using Draritix.Data.Providers.Twinfield.ProcessXml;
 using Draritix.Data.Providers.Twinfield.ProcessXml.Browse;
-using Draritix.Data.Providers.Twinfield.ProcessXml.Schema;
-using Draritix.Data.Providers.Twinfield.Proxies;
-using Draritix.Data.ServiceDataModels;
 using Draritix.Sql;
 
 using Microsoft.Extensions.ObjectPool;
@@ -84,7 +77,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
 		try
 		{
-			Browse? browse =
+			ProcessXml.Browse.browse? browse =
 				this.RequestBrowseMetadata(
 				                           owner,
 				                           executionOptions,
@@ -317,7 +310,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
 							switch (filter.CompareOperator)
 							{
-								case CompareOperator.Equal:
+								case CompareOperator.Equals:
 									string? periodFromAndTo =
 										DataBasicUtility.
 											ConvertToString(
@@ -385,7 +378,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
 									break;
 
-								case CompareOperator.GreaterThan:
+								case CompareOperator.MoreThan:
 									string? periodGreaterThanString =
 										DataBasicUtility.
 											ConvertToString(
@@ -416,7 +409,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
 									break;
 
-								case CompareOperator.GreaterThanOrEqual:
+								case CompareOperator.MoreThanOrEqual:
 									periodFrom =
 										DataBasicUtility.
 											ConvertToString(
@@ -526,7 +519,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
 							switch (filter.CompareOperator)
 							{
-								case CompareOperator.Equal:
+								case CompareOperator.Equals:
 									if (!string.IsNullOrEmpty(filterValueFrom))
 									{
 										yearPeriodFrom = filterValueFrom;
@@ -561,7 +554,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 									}
 									break;
 
-								case CompareOperator.GreaterThanOrEqual:
+								case CompareOperator.MoreThanOrEqual:
 									if (!string.IsNullOrEmpty(filterValueFrom))
 									{
 										yearPeriodFrom =
@@ -572,7 +565,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 									}
 									break;
 
-								case CompareOperator.GreaterThan:
+								case CompareOperator.MoreThan:
 									if (!string.IsNullOrEmpty(filterValueFrom) &&
 									    !string.IsNullOrEmpty(filterValueFrom))
 									{
@@ -643,7 +636,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 							{
 								// The year is combined with the period bounds. For example, year
 								// 2023 with periods "03" to "06" gives "2023/03" to "2023/06".
-								case CompareOperator.Equal:
+								case CompareOperator.Equals:
 									if (!string.IsNullOrEmpty(filterValueFrom))
 									{
 										yearPeriodFrom =
@@ -682,7 +675,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 									}
 									break;
 
-								case CompareOperator.GreaterThanOrEqual:
+								case CompareOperator.MoreThanOrEqual:
 									if (!string.IsNullOrEmpty(filterValueFrom))
 									{
 										yearPeriodFrom =
@@ -693,7 +686,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 									}
 									break;
 
-								case CompareOperator.GreaterThan:
+								case CompareOperator.MoreThan:
 									if (!string.IsNullOrEmpty(filterValueFrom))
 									{
 										// Greater-than on the year starts at the next year: 2022
@@ -798,7 +791,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 						                      partitionCode,
 						                      askJournalColumn,
 						                      fieldsBySourcePath.TryGetValueOrDefault(FinTrsHeadCodeField) as XmlDatabaseColumnDefinition,
-						                      CompareOperator.Equal,
+						                      CompareOperator.Equals,
 						                      ProbeValue,
 						                      null,
 						                      out _);
@@ -1217,7 +1210,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 								                             partitionCode,
 								                             column,
 								                             xsdTypeForBrowse,
-								                             CompareOperator.Equal,
+								                             CompareOperator.Equals,
 								                             twinfieldCombinationJournal,
 								                             null,
 								                             out string? filterLine))
@@ -1451,7 +1444,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 								                        partitionCode,
 								                        column,
 								                        xsdTypeForBrowse,
-								                        CompareOperator.Equal,
+								                        CompareOperator.Equals,
 								                        column.ValueFrom,
 								                        null,
 								                        out string? columnFilterLine))

@@ -9,7 +9,6 @@ using System.Text;
 using System.Xml;
 using Draritix.Basics;
 using Draritix.Data.Providers.Soap;
-using static Draritix.Data.Providers.Enumeration;
 namespace Draritix.Data.Providers.Twinfield;
 
 /// <summary>
@@ -297,7 +296,7 @@ public partial class TwinfieldProvider
                                       , $"Missing definition for field '{importedFieldName}' in td data set of '{tableOwner}'."
                                       , "itgentfr099"
                                       , LoggingLevel.Warning
-                                      , route: objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)
+                                      , parameter6: objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)
                                       , partitionCode: serviceRequest.PartitionCode
                                       );
                               }

@@ -6,7 +6,6 @@ using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.OData3;
 using Draritix.Data.Providers.Soap;
 
 namespace Draritix.Data.Providers.Twinfield
@@ -71,7 +70,7 @@ namespace Draritix.Data.Providers.Twinfield
       {
         throw new DraritixSystemException(owner, executionOptions, "itgentfr251",
           $"Table '{TransactionSummary}' is not of the expected type.",
-          partition: partitionCode
+          partitionCode: partitionCode
         );
       }
 
@@ -117,7 +116,7 @@ namespace Draritix.Data.Providers.Twinfield
       {
         throw new DraritixSystemException(owner, executionOptions, "itgentfr252",
           $"Can't determine position of column '{FinTrsHeadYearPeriodColumn}'.",
-          partition: partitionCode
+          partitionCode: partitionCode
         );
       }
 
@@ -127,7 +126,7 @@ namespace Draritix.Data.Providers.Twinfield
       {
         throw new DraritixSystemException(owner, executionOptions, "itgentfr253",
           $"Can't determine position of column '{FinTrsHeadCodeColumn}'.",
-          partition: partitionCode
+          partitionCode: partitionCode
         );
       }
 
@@ -137,7 +136,7 @@ namespace Draritix.Data.Providers.Twinfield
       {
         throw new DraritixSystemException(owner, executionOptions, "itgentfr254",
           $"Can't determine position of column 'fin_trs_head_count'.",
-          partition: partitionCode
+          partitionCode: partitionCode
         );
       }
 
@@ -147,7 +146,7 @@ namespace Draritix.Data.Providers.Twinfield
       {
         throw new DraritixSystemException(owner, executionOptions, "itgentfr255",
           $"Can't determine position of column 'fin_trs_line_count'.",
-          partition: partitionCode
+          partitionCode: partitionCode
         );
       }
 
@@ -181,7 +180,7 @@ namespace Draritix.Data.Providers.Twinfield
               {
                 throw new DraritixSystemException(owner, executionOptions, "itgentfr256",
                   $"Journal code missing.",
-                  partition: partitionCode
+                  partitionCode: partitionCode
                 );
               }
 
@@ -191,7 +190,7 @@ namespace Draritix.Data.Providers.Twinfield
               {
                 throw new DraritixSystemException(owner, executionOptions, "itgentfr257",
                   $"Financial period missing for journal '{journalCode}'.",
-                  partition: partitionCode
+                  partitionCode: partitionCode
                 );
               }
 
@@ -201,7 +200,7 @@ namespace Draritix.Data.Providers.Twinfield
               {
                 throw new DraritixSystemException(owner, executionOptions, "itgentfr266",
                   $"Financial period length must be {FinancialPeriodLength} for '{financialPeriod}'.",
-                  partition: partitionCode
+                  partitionCode: partitionCode
                 );
               }
 
@@ -214,7 +213,7 @@ namespace Draritix.Data.Providers.Twinfield
               {
                 throw new DraritixSystemException(owner, executionOptions, "itgentfr258",
                   $"Header count missing for financial period '{financialPeriod}' and journal '{journalCode}'.",
-                  partition: partitionCode
+                  partitionCode: partitionCode
                 );
               }
 
@@ -225,7 +224,7 @@ namespace Draritix.Data.Providers.Twinfield
               {
                 throw new DraritixSystemException(owner, executionOptions, "itgentfr259",
                   $"Line count missing for financial period '{financialPeriod}' and journal '{journalCode}'.",
-                  partition: partitionCode
+                  partitionCode: partitionCode
                 );
               }
 
@@ -323,7 +322,7 @@ namespace Draritix.Data.Providers.Twinfield
       }
     }
 
-    private ProcessXml.Browse.Browse RequestBrowseMetadata(
+    private ProcessXml.Browse.browse RequestBrowseMetadata(
       GlobalState owner,
       ExecutionOptions executionOptions,
       SqlExecutionStep sqlExecutionStep,
@@ -437,7 +436,7 @@ namespace Draritix.Data.Providers.Twinfield
           $"Retrieved metadata on entity '{result.Name}' with short name '{result.ShortName}' to process request on partition '{serviceRequest.PartitionCode}'.",
           "itgentfr105",
           LoggingLevel.Debug,
-          serviceName: dataContainerName,
+          dataContainerName: dataContainerName,
           partition: serviceRequest.PartitionCode
         );
 
@@ -490,7 +489,7 @@ namespace Draritix.Data.Providers.Twinfield
       {
         // Only plain equality against a constant qualifies. Subqueries and computed comparisons
         // cannot be reduced to a single code.
-        if (queryObjectFilter.CompareOperator == CompareOperator.Equal
+        if (queryObjectFilter.CompareOperator == CompareOperator.Equals
           && queryObjectFilter.SubQueryObject == null
           && queryObjectFilter.EquationOperation == EquationOperation.None
         )
@@ -535,7 +534,7 @@ namespace Draritix.Data.Providers.Twinfield
           $"Twinfield refuses this connection access to '{dataContainerName}'.",
           "itgentfr316",
           LoggingLevel.Warning,
-          serviceName: dataContainerName,
+          dataContainerName: dataContainerName,
           partition: partitionCode
         );
 
