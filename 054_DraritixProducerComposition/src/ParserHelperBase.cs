@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using System.Xml;
 using Antlr.Runtime;
 using Draritix.Data;
-using Draritix.Data.Exceptions;
 using Draritix.Data.Formatting;
 using Draritix.Producer.Data;
 using Draritix.Producer.Windows.Forms;

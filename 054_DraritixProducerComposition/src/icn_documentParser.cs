@@ -4,7 +4,6 @@ namespace  Draritix.Producer.Composition
 	using System.Collections.Generic;
 	using System.Diagnostics;
 	using Antlr.Runtime;
-	using Draritix.Producer.Properties;
 
 #pragma warning disable 168, 219
 #pragma warning disable 162

@@ -250,5 +250,35 @@ namespace Draritix.Producer.Data
         {
             get { return GetTranslation("fenladex_composition_model_repository_form"); }
         }
+
+        public string fenladex_add_block
+        {
+            get { return GetTranslation("fenladex_add_block"); }
+        }
+
+        public string fenladex_add_field
+        {
+            get { return GetTranslation("fenladex_add_field"); }
+        }
+
+        public string fenladex_add_parameter
+        {
+            get { return GetTranslation("fenladex_add_parameter"); }
+        }
+
+        public string fenladex_add_hook
+        {
+            get { return GetTranslation("fenladex_add_hook"); }
+        }
+
+        public string fenladex_add_document_property
+        {
+            get { return GetTranslation("fenladex_add_document_property"); }
+        }
+
+        public string fenladex_add_resource
+        {
+            get { return GetTranslation("fenladex_add_resource"); }
+        }
     }
 }

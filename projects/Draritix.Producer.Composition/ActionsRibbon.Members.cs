@@ -97,5 +97,23 @@ namespace Draritix.Producer.Composition
     {
       Publish_Click(e, x);
     }
+
+    /// <summary>
+    /// Inserts at the cursor the template's tag of the field and scope that the button's tag pairs; the tag's text is a
+    /// hidden string of the template language.
+    /// </summary>
+    private void RibbonButtonInsert_Click(object sender, RibbonControlEventArgs e)
+    {
+      try
+      {
+        var tag = (KeyValuePair<icn_fields_v, ScopeType>)((RibbonButton)sender).Tag;
+
+        GlobalsHandler.Current.InsertTextAtCursorLocation(string.Format(BRIBETRA.HB.FieldTag(), tag.Key.fid_name, tag.Value));
+      }
+      catch (System.Exception ex)
+      {
+        Utility.Current.HandleUnexpectedException(ex);
+      }
+    }
   }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the readers of the composition parts' hidden strings and values (the obfuscator's lookups BRIBETRA.FK, .HB
-// and .IB that 055's RepositoryV7 hooks and 054's template lexer call in place of their literals). The embedded resource
+// and .IB that 055's RepositoryV7 hooks and 054's template lexer and ribbon's field-tag insert call in place of their literals). The embedded resource
 // that they read and the readers themselves are not part of the source: this stand-in decodes nothing and throws when
 // read, so the code that reads them compiles and fails at run time at that point. Called members only.
 using System;
@@ -25,6 +25,11 @@ internal static class BRIBETRA
     internal static class HB
     {
         internal static string B(int position) { throw NotAvailable(nameof(HB)); }
+
+        /// <summary>
+        /// The template language's field tag that the ribbon inserts (a field with its scope), whose position is in no file.
+        /// </summary>
+        internal static string FieldTag() { throw NotAvailable(nameof(HB)); }
     }
 
     /// <summary>

@@ -153,5 +153,52 @@ namespace Draritix.Producer.Composition
     {
       return Draritix.Basics.Encryption.DetermineChecksum(owner, executionOptions, content);
     }
+
+    /// <summary>
+    /// Whether the model's active hooks that load from a file find it, at its location or beside the model's document
+    /// (where the hooks are loaded from); a hook that does not is reported, and the model is not valid.
+    /// </summary>
+    public bool ValidateHookLocations(ModelCache modelCache)
+    {
+      bool valid = true;
+
+      foreach (icn_hooks_v hook in Current.GetHooks(modelCache.Settings))
+      {
+        if (!hook.hok_active_flag
+            || !string.IsNullOrEmpty(hook.hok_definition)
+            || hook.hok_document_id != null
+            || string.IsNullOrEmpty(hook.hok_location_url)
+            || File.Exists(hook.hok_location_url)
+            || (!Path.IsPathRooted(hook.hok_location_url) && modelCache.Document != null
+                && File.Exists(Path.Combine(Current.GetDocumentPath(modelCache.Document), hook.hok_location_url))))
+        {
+          continue;
+        }
+
+        Current.HandleUnexpectedException(new Exception(string.Format(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_cannot_find_hook_file, hook.hok_code, hook.hok_location_url)));
+        valid = false;
+      }
+
+      return valid;
+    }
+
+    /// <summary>
+    /// Adds to the block the fields of its query's columns that it does not hold yet, read from the query's metadata
+    /// (not from the cache).
+    /// </summary>
+    public void RefreshFields(ModelCache modelCache, icn_blocks_v block)
+    {
+      Current.ConstructSql(modelCache, block, out _, out Dictionary<string, Draritix.Data.FieldDefinition> columns, false, null, false, false);
+
+      var fields = Current.GetFields(modelCache.Settings);
+
+      foreach (string column in columns.Keys)
+      {
+        if (!fields.Exists(f => f.blk_id == block.blk_id && string.Equals(f.fid_name, column, StringComparison.OrdinalIgnoreCase)))
+        {
+          Current.AddField(modelCache.Settings, block, new icn_fields_v { fid_name = column });
+        }
+      }
+    }
   }
 }

@@ -99,3 +99,39 @@ namespace Microsoft.Office.Tools
         }
     }
 }
+
+namespace Microsoft.VisualStudio.Tools.Applications.Deployment
+{
+    /// <summary>
+    /// The VSTO installer's state of an add-in when it runs the add-in's post-deployment action.
+    /// </summary>
+    public enum AddInInstallationStatus
+    {
+        NewInstall,
+        AlreadyInstalledNewVersion,
+        InitializedInstall,
+        InitializedNewVersion,
+        Uninstall
+    }
+
+    /// <summary>
+    /// What the VSTO installer hands a post-deployment action; no installer runs here, so nothing hands it.
+    /// </summary>
+    public class AddInPostDeploymentActionArgs
+    {
+        public AddInPostDeploymentActionArgs(AddInInstallationStatus installationStatus)
+        {
+            InstallationStatus = installationStatus;
+        }
+
+        public AddInInstallationStatus InstallationStatus { get; }
+    }
+
+    /// <summary>
+    /// An add-in's action that the VSTO installer runs after it installs or removes the add-in.
+    /// </summary>
+    public interface IAddInPostDeploymentAction
+    {
+        void Execute(AddInPostDeploymentActionArgs args);
+    }
+}

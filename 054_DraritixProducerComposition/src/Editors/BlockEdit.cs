@@ -218,11 +218,11 @@ namespace Draritix.Producer.Composition.Editors
                         = Utility.Current.ConstructSql(this.ModelCache, block, out parameters, out fieldMapping);
 
                     var nextForm
-                        = new FactsForm();
+                        = new FactsForm(Draritix.Basics.GlobalState.ForMethod(nameof(bShowFacts_Click)), Draritix.Basics.ExecutionOptions.Current);
 
                     // The SQL text and its parameter list are passed together, so the preview runs
                     // the query with its parameters bound.
-                    nextForm.SetDataSource(DataContext.Current.ActionProcedures.PassthroughSqlActionTable(sql, parameters));
+                    nextForm.SetDataSource(Draritix.Basics.GlobalState.ForMethod(nameof(bShowFacts_Click)), Draritix.Basics.ExecutionOptions.Current, sql, parameters, block.blk_code);
 
                     var result = nextForm.ShowDialog();
                 }
@@ -242,7 +242,7 @@ namespace Draritix.Producer.Composition.Editors
                     // editor's ModelCache.
                     var modelCache
                         = new ModelCache(settings,
-                                Utility.Current.AllowCache
+                                ModelCache.Document
                             )
                     ;
 

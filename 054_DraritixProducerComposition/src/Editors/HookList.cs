@@ -179,7 +179,7 @@ namespace Draritix.Producer.Composition.Editors
 
 
             // Must follow InitializeComponent, which is where ultraGrid is created.
-            ultraGrid.SetAllowedKeys(ColumnDefinitions);
+            ultraGrid.SetAllowedKeys(ColumnDefinitions, null);
          }
          catch (Exception eException)
          {

@@ -101,7 +101,7 @@ namespace Draritix.Producer.Composition.Editors
             {
                 // The exception is reported and swallowed. If it happens partway, Lockers holds
                 // only the lockers added so far, and Update refreshes just those.
-                Boolean handled = Utility.Current.HandleUnexpectedException(ex, Configuration.IsLoggingEnabled);
+                Boolean handled = Utility.Current.HandleUnexpectedException(ex);
             }
         }
 
@@ -120,7 +120,7 @@ namespace Draritix.Producer.Composition.Editors
             }
             catch (Exception ex)
             {
-                Boolean handled = Utility.Current.HandleUnexpectedException(ex, Configuration.IsLoggingEnabled);
+                Boolean handled = Utility.Current.HandleUnexpectedException(ex);
             }
         }
 
@@ -189,7 +189,7 @@ namespace Draritix.Producer.Composition.Editors
             }
             catch (Exception ex)
             {
-                Boolean handled = Utility.Current.HandleUnexpectedException(ex, Configuration.IsLoggingEnabled);
+                Boolean handled = Utility.Current.HandleUnexpectedException(ex);
             }
         }
 
@@ -217,7 +217,7 @@ namespace Draritix.Producer.Composition.Editors
             }
             catch (Exception ex)
             {
-                Boolean handled = Utility.Current.HandleUnexpectedException(ex, Configuration.IsLoggingEnabled);
+                Boolean handled = Utility.Current.HandleUnexpectedException(ex);
             }
         }
 
