@@ -122,7 +122,7 @@ namespace Draritix.Producer.Composition
 
                 if (openTemplateFromDmsForm.ShowDialog() == DialogResult.OK)
                 {
-                    FenladexCompositionTemplatesREntity selectedTemplate = openTemplateFromDmsForm.SelectedTemplate;
+                    dynamic selectedTemplate = openTemplateFromDmsForm.SelectedTemplate;
 
                     if (selectedTemplate != null)
                     {

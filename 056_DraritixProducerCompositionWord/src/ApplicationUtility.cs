@@ -12,11 +12,9 @@ using Microsoft.Office.Core;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Draritix.Configuration;
-using Draritix.Producer.ExtendedAutomation;
 using Draritix.Data;
 using Draritix.Producer.Data;
 using Draritix.Producer.Windows.Forms;
-using Draritix.Producer.Composition.Base;
 
 using FileInfo = System.IO.FileInfo;
 using Microsoft.Office.Interop.Word;

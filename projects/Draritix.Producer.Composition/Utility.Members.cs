@@ -12,11 +12,12 @@ namespace Draritix.Producer.Composition
   public abstract partial class Utility
   {
     /// <summary>
-    /// The utility of the add-in that runs (the Word add-in's ApplicationUtility sets it as UtilityBase's).
+    /// The utility of the add-in that runs (the Word add-in's ApplicationUtility sets it, as UtilityBase's).
     /// </summary>
     public static new Utility Current
     {
       get { return UtilityBase.Current as Utility; }
+      set { SetCurrent(Draritix.Basics.GlobalState.ForMethod(nameof(Current)), Draritix.Basics.ExecutionOptions.Current, value); }
     }
 
     // The document's side, which each Office add-in's utility overrides (the Word add-in's ApplicationUtility).

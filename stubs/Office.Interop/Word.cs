@@ -122,6 +122,13 @@ namespace Microsoft.Office.Interop.Word
 {
     using Microsoft.Office.Core;
 
+    /// <summary>
+    /// The ids of a document's built-in properties (the Word add-in reads them by id).
+    /// </summary>
+    public enum WdBuiltInProperty
+    {
+    }
+
     public enum WdSaveFormat
     {
         wdFormatDocument = 0,
