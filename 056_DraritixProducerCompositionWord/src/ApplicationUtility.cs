@@ -273,7 +273,7 @@ namespace Draritix.Producer.Composition.Word
             // The value becomes the contents of a new custom XML part, and the property stores
             // that part's Id as a string. When a property with this name already exists, neither
             // the property nor any part is touched.
-            DocumentProperties properties = (DocumentProperties)entity.CustomDocumentProperties;
+            Office.DocumentProperties properties = (Office.DocumentProperties)entity.CustomDocumentProperties;
             DocumentProperty property = properties.Cast<DocumentProperty>().Where(dp => dp.Name == name).FirstOrDefault();
 
             if (property == null)
@@ -829,7 +829,7 @@ namespace Draritix.Producer.Composition.Word
                         // Each expression is evaluated against the destination while it still
                         // carries its repository, and the result is stored as a string property.
                         // RemoveRepository runs only afterwards.
-                        Current.CreateOrUpdateDocumentProperty(entityDestination, property.ppy_name, MsoDocProperties.msoPropertyTypeString, Utility.Current.EvaluateExpression(destinationDocument, property.ppy_expression));
+                        Current.CreateOrUpdateDocumentProperty(entityDestination, property.ppy_name, MsoDocProperties.msoPropertyTypeString, Utility.Current.EvaluateExpression(destinationDocument, property.ppy_expression, ValueOfCasing.Normal));
                     }
                     }
 
@@ -922,7 +922,7 @@ namespace Draritix.Producer.Composition.Word
                  Object oMissing = Type.Missing;                     
                  Object oBookmarkName = Type.Missing;
 
-                 Range rMainDoc = entityDestination.Application.Selection.GoTo(ref oBookmarkID, ref oByBookmarkID, ref oMissing, ref oBookmarkName);
+                 Microsoft.Office.Interop.Word.Range rMainDoc = entityDestination.Application.Selection.GoTo(ref oBookmarkID, ref oByBookmarkID, ref oMissing, ref oBookmarkName);
 
                  entityDestination.Application.ScreenUpdating = true;
             }
@@ -986,7 +986,7 @@ namespace Draritix.Producer.Composition.Word
                         value = null;
                     }
 
-                    properties.AddOrReplace(propertyName, value);
+                    Draritix.Basics.ExtensionMethods.AddOrReplaceUntyped(properties, owner, executionOptions, propertyName, value);
                  }
                 // Add throws ArgumentException if a built-in property already has this name.
                 properties.Add(Utility.Current.FILE_NAME_DOCUMENT_PROPERTY, Path.GetFileName(GlobalsHandler.Current.GetFileNameOfDocument(document)));
@@ -998,7 +998,7 @@ namespace Draritix.Producer.Composition.Word
                     string propertyName = (string)name.Name;
                     Object value = name.Value;
 
-                    properties.AddOrReplace(propertyName, value);
+                    Draritix.Basics.ExtensionMethods.AddOrReplaceUntyped(properties, owner, executionOptions, propertyName, value);
                  }
 
 

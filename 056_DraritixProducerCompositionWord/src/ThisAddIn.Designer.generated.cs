@@ -37,7 +37,7 @@ namespace Draritix.Producer.Composition.Word
 			}
 			catch (Exception ex) 
 			{
-				Draritix.Producer.Composition.Word.Utility.Current.HandleUnexpectedException(ex, false, null, true);
+				Draritix.Producer.Composition.Utility.Current.HandleUnexpectedException(ex, false, null, true);
 			}
 		}
 	
@@ -49,7 +49,7 @@ namespace Draritix.Producer.Composition.Word
 			}
 			catch (Exception ex) 
 			{
-				Draritix.Producer.Composition.Word.Utility.Current.HandleUnexpectedException(ex, false, null, true);
+				Draritix.Producer.Composition.Utility.Current.HandleUnexpectedException(ex, false, null, true);
 			}
 		}
 	
@@ -66,7 +66,7 @@ namespace Draritix.Producer.Composition.Word
 			}
 			catch (Exception ex) 
 			{
-				Draritix.Producer.Composition.Word.Utility.Current.HandleUnexpectedException(ex, false, null, true);
+				Draritix.Producer.Composition.Utility.Current.HandleUnexpectedException(ex, false, null, true);
 			}
 		}
 		
@@ -77,7 +77,7 @@ namespace Draritix.Producer.Composition.Word
 			}
 			catch (Exception ex) 
 			{
-				Draritix.Producer.Composition.Word.Utility.Current.HandleUnexpectedException(ex, false, null, true);
+				Draritix.Producer.Composition.Utility.Current.HandleUnexpectedException(ex, false, null, true);
 			}
 		}
 		
@@ -89,7 +89,7 @@ namespace Draritix.Producer.Composition.Word
 			}
 			catch (Exception ex) 
 			{
-				Draritix.Producer.Composition.Word.Utility.Current.HandleUnexpectedException(ex, false, null, true);
+				Draritix.Producer.Composition.Utility.Current.HandleUnexpectedException(ex, false, null, true);
 			}
 		}
 		
@@ -101,7 +101,7 @@ namespace Draritix.Producer.Composition.Word
 			}
 			catch (Exception ex) 
 			{
-				Draritix.Producer.Composition.Word.Utility.Current.HandleUnexpectedException(ex, false, null, true);
+				Draritix.Producer.Composition.Utility.Current.HandleUnexpectedException(ex, false, null, true);
 			}
 		}
 

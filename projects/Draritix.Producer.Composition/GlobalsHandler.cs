@@ -35,7 +35,10 @@ namespace Draritix.Producer.Composition
 
     public abstract object Application { get; }
 
-    public abstract object ActiveDocument { get; }
+    /// <summary>
+    /// The host's active document, late bound (the add-ins read its host's members, such as its save format).
+    /// </summary>
+    public abstract dynamic ActiveDocument { get; }
 
     public abstract ActionsRibbon Ribbon { get; }
 

@@ -108,6 +108,13 @@ namespace Draritix.Producer.Composition
     public readonly string FILE_NAME_DOCUMENT_PROPERTY = "FileName";
 
     /// <summary>
+    /// The names of the document properties that hold the repository's custom XML part id and its version.
+    /// </summary>
+    public const string REPOSITORY_PROPERTY_NAME = "repository";
+
+    public const string VERSION_PROPERTY_NAME = "version";
+
+    /// <summary>
     /// The system parameters that the ribbon's building blocks offer, by branch (each Office add-in's utility adds its
     /// own, such as the document's properties).
     /// </summary>

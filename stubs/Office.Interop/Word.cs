@@ -129,6 +129,49 @@ namespace Microsoft.Office.Interop.Word
     {
     }
 
+    public enum WdProtectionType
+    {
+        wdNoProtection = -1,
+        wdAllowOnlyRevisions = 0,
+        wdAllowOnlyComments = 1,
+        wdAllowOnlyFormFields = 2,
+        wdAllowOnlyReading = 3
+    }
+
+    public enum WdAlertLevel
+    {
+        wdAlertsNone = 0,
+        wdAlertsAll = -1,
+        wdAlertsMessageBox = -2
+    }
+
+    public enum WdViewType
+    {
+        wdNormalView = 1,
+        wdPrintView = 3
+    }
+
+    public enum WdSeekView
+    {
+        wdSeekMainDocument = 0
+    }
+
+    public enum WdGoToItem
+    {
+        wdGoToBookmark = -1
+    }
+
+    public enum WdGoToDirection
+    {
+        wdGoToFirst = 1
+    }
+
+    public enum WdCollapseDirection
+    {
+        wdCollapseEnd = 0,
+        wdCollapseStart = 1
+    }
+
     public enum WdSaveFormat
     {
         wdFormatDocument = 0,
@@ -185,6 +228,15 @@ namespace Microsoft.Office.Interop.Word
                 System.Text.RegularExpressions.Regex.Replace(value ?? string.Empty, "(\r\n|\r|\n)$", string.Empty)
                     .Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.None)
                     .Select(line => new XElement(W + "p", new XElement(W + "r", new XElement(W + "t", line)))));
+        }
+
+        /// <summary>
+        /// Adds the text at the end of the range's last paragraph (the insertion point of a selection at its end).
+        /// </summary>
+        public void InsertAfter(string text)
+        {
+            string current = Text;
+            Text = (current.EndsWith("\r") ? current.Substring(0, current.Length - 1) : current) + text;
         }
 
         public string get_XML(bool dataOnly = false)
@@ -268,20 +320,40 @@ namespace Microsoft.Office.Interop.Word
         public Sections Sections { get; } = new Sections();
         public CustomXMLParts CustomXMLParts { get; } = new CustomXMLParts();
         public object CustomDocumentProperties { get; } = new DocumentProperties();
+        public object BuiltInDocumentProperties { get; } = new DocumentProperties();
+        public WdProtectionType ProtectionType { get; set; } = WdProtectionType.wdNoProtection;
+
+        /// <summary>
+        /// The host that holds the document (set when it is opened), and its window.
+        /// </summary>
+        public Application Application { get; internal set; }
+        public Window ActiveWindow { get; } = new Window();
+
+        public void Activate() => Application.Activate(this);
+
+        public void Close(object saveChanges = null, object originalFormat = null, object routeDocument = null) => Application.Close(this);
+
+        /// <summary>
+        /// Saving records that the document is saved; no file is written.
+        /// </summary>
+        public void Save() => Saved = true;
 
         /// <summary>
         /// The document's body.
         /// </summary>
         public Range Content { get; } = new Range();
 
-        public void SaveAs2(object fileName, object fileFormat = null)
+        public void SaveAs2(object fileName, object fileFormat = null, object lockComments = null, object password = null, object addToRecentFiles = null,
+                            object writePassword = null, object readOnlyRecommended = null, object embedTrueTypeFonts = null, object saveNativePictureFormat = null,
+                            object saveFormsData = null, object saveAsAoceLetter = null, object encoding = null, object insertLineBreaks = null,
+                            object allowSubstitutions = null, object lineEnding = null, object addBiDiMarks = null)
         {
             FullName = (string)fileName;
             Name = System.IO.Path.GetFileName(FullName);
             Path = System.IO.Path.GetDirectoryName(FullName);
             if (fileFormat != null)
             {
-                SaveFormat = Convert.ToInt32(fileFormat);
+                SaveFormat = fileFormat is System.Reflection.Missing ? SaveFormat : Convert.ToInt32(fileFormat);
             }
 
             Saved = true;
@@ -293,8 +365,61 @@ namespace Microsoft.Office.Interop.Word
     public delegate void ApplicationEvents4_WindowActivateEventHandler(Document doc, Window wn);
     public delegate void ApplicationEvents4_WindowDeactivateEventHandler(Document doc, Window wn);
 
+    /// <summary>
+    /// A document's window: its view and its pane's view, which the add-in sets and restores.
+    /// </summary>
     public class Window
     {
+        public View View { get; } = new View();
+        public Pane ActivePane { get; } = new Pane();
+        public bool Active { get; set; }
+        public Document Document { get; set; }
+    }
+
+    public class Pane
+    {
+        public View View { get; } = new View();
+    }
+
+    public class View
+    {
+        public WdViewType Type { get; set; } = WdViewType.wdPrintView;
+        public WdSeekView SeekView { get; set; } = WdSeekView.wdSeekMainDocument;
+    }
+
+    public class Options
+    {
+        /// <summary>
+        /// Whether typed text replaces the selection (Word's default).
+        /// </summary>
+        public bool ReplaceSelection { get; set; } = true;
+    }
+
+    /// <summary>
+    /// The insertion point, held at the end of the active document's body: typed text is added there.
+    /// </summary>
+    public class Selection
+    {
+        private readonly Application _application;
+
+        internal Selection(Application application)
+        {
+            _application = application;
+        }
+
+        public Range Range => _application.ActiveDocument?.Content;
+
+        public void Collapse(object direction = null)
+        {
+        }
+
+        public void Select()
+        {
+        }
+
+        public void TypeText(string text) => Range?.InsertAfter(text);
+
+        public Range GoTo(ref object what, ref object which, ref object count, ref object name) => Range;
     }
 
     public class Documents : IEnumerable<Document>
@@ -317,7 +442,25 @@ namespace Microsoft.Office.Interop.Word
             return document;
         }
 
-        internal void Attach(Document document) => _documents.Add(document);
+        /// <summary>
+        /// Opens the document of a path as Word does with a file; its content is not read (no file format is read here).
+        /// </summary>
+        public Document Open(ref object fileName, ref object confirmConversions, ref object readOnly, ref object addToRecentFiles,
+                             ref object passwordDocument, ref object passwordTemplate, ref object revert, ref object writePasswordDocument,
+                             ref object writePasswordTemplate, ref object format, ref object encoding, ref object visible, ref object openAndRepair,
+                             ref object documentDirection, ref object noEncodingDialog, ref object xmlTransform)
+        {
+            string path = (string)fileName;
+            var document = new Document { Name = System.IO.Path.GetFileName(path), FullName = path, Path = System.IO.Path.GetDirectoryName(path) };
+            _application.Open(document);
+            return document;
+        }
+
+        internal void Attach(Document document)
+        {
+            document.Application = _application;
+            _documents.Add(document);
+        }
 
         internal void Detach(Document document) => _documents.Remove(document);
 
@@ -341,6 +484,18 @@ namespace Microsoft.Office.Interop.Word
         public Document ActiveDocument { get; private set; }
         public bool ScreenUpdating { get; set; } = true;
         public string Version => "16.0";
+        public WdAlertLevel DisplayAlerts { get; set; } = WdAlertLevel.wdAlertsAll;
+        public Options Options { get; } = new Options();
+        public Selection Selection => new Selection(this);
+
+        /// <summary>
+        /// The window of a document opened in protected view; the stand-in opens none.
+        /// </summary>
+        public Window ActiveProtectedViewWindow => null;
+
+        public void ScreenRefresh()
+        {
+        }
 
         public event ApplicationEvents4_DocumentOpenEventHandler DocumentOpen;
         public event ApplicationEvents4_DocumentBeforeCloseEventHandler DocumentBeforeClose;
