@@ -122,7 +122,7 @@ namespace Draritix.Producer.Composition
 
                 if (openTemplateFromDmsForm.ShowDialog() == DialogResult.OK)
                 {
-                    dynamic selectedTemplate = openTemplateFromDmsForm.SelectedTemplate;
+                    FenladexCompositionTemplatesREntity selectedTemplate = openTemplateFromDmsForm.SelectedTemplate;
 
                     if (selectedTemplate != null)
                     {

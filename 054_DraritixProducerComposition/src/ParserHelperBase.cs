@@ -496,7 +496,7 @@ namespace Draritix.Producer.Composition
 
     private object GetSystemVariableValue(string variable)
     {
-      return Utility.Current.EvaluateSystemVariable(Source, variable);
+      return Utility.Current.EvaluateSystemVariable(Draritix.Basics.GlobalState.ForMethod(nameof(GetSystemVariableValue)), Draritix.Basics.ExecutionOptions.Current, variable, Source).Value;
     }
 
     /// <summary>
@@ -665,7 +665,7 @@ namespace Draritix.Producer.Composition
 
       // Could not find it ...
 
-      position = null;
+      position = default(Identification);
       return null;
     }
 

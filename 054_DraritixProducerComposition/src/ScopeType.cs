@@ -16,5 +16,13 @@ namespace Draritix.Producer.Composition
         Greatest = 8,
         ScopeGroup = 9,
         SYSTEM = 10,
+        BlockIdCurrentScopeAnyValue = 11,
+        BlockIdCurrentScopeCurrentValue = 12,
+        BlockIdCurrentScopeMinimumValue = 13,
+        BlockIdCurrentScopeMaximumValue = 14,
+        BlockIdCurrentScopePreviousValue = 15,
+        BlockIdCurrentScopeNextValue = 16,
+        BlockIdAnyScopeCurrentValues = 17,
+        BlockIdAnyScopeDistinctCurrentValues = 18,
     }
 }

@@ -9,5 +9,6 @@ namespace Draritix.Producer.Composition
         LowerCase = 1,
         UpperCase = 2,
         InitCaps = 3,
+        String = 4,
     }
 }

@@ -576,9 +576,9 @@ public class icn_documentParser : Parser
 
     			    int postFirstCharPosition = input.Index;
 
-    			    _helper.ForeachStart(((fs != null) ? (((IToken)fs.Stop)) : default(IToken)).StopIndex, ((f != null) ? (((IToken)f.Start)) : default(IToken)).StartIndex, ((List<object[]>)list.Result).Count);
+    			    _helper.ForeachStart(((fs != null) ? (((IToken)fs.Stop)) : default(IToken)).StopIndex, ((f != null) ? (((IToken)f.Start)) : default(IToken)).StartIndex, list.Result.Count);
 
-    			    for (int rowIndex = 0; rowIndex < ((List<object[]>)list.Result).Count; rowIndex++)
+    			    for (int rowIndex = 0; rowIndex < list.Result.Count; rowIndex++)
     			    {
     			        _helper.AppendToDebug("--Start foreach row: " + (rowIndex + 1) + "--");
 
@@ -601,9 +601,9 @@ public class icn_documentParser : Parser
     			        _helper.AppendToDebug("--End foreach row: " + (rowIndex + 1) + "--");
     			    }
 
-    			    _helper.AppendToDebug("--End foreach, total " + ((List<object[]>)list.Result).Count + " row(s)--");
+    			    _helper.AppendToDebug("--End foreach, total " + list.Result.Count + " row(s)--");
 
-    			    _helper.ForeachEnd(((fs != null) ? (((IToken)fs.Stop)) : default(IToken)).StopIndex, ((f != null) ? (((IToken)f.Start)) : default(IToken)).StartIndex,  ((List<object[]>)list.Result).Count);
+    			    _helper.ForeachEnd(((fs != null) ? (((IToken)fs.Stop)) : default(IToken)).StopIndex, ((f != null) ? (((IToken)f.Start)) : default(IToken)).StartIndex,  list.Result.Count);
     			}
     		}
     	}

@@ -251,6 +251,21 @@ namespace Draritix.Producer.Data
             get { return GetTranslation("fenladex_composition_model_repository_form"); }
         }
 
+        public string fenladex_cannot_find_block_error_message
+        {
+            get { return GetTranslation("fenladex_cannot_find_block_error_message"); }
+        }
+
+        public string fenladex_processing_subelement_in_main_element
+        {
+            get { return GetTranslation("fenladex_processing_subelement_in_main_element"); }
+        }
+
+        public string fenladex_done_processing
+        {
+            get { return GetTranslation("fenladex_done_processing"); }
+        }
+
         public string fenladex_add_block
         {
             get { return GetTranslation("fenladex_add_block"); }

@@ -27,7 +27,8 @@ internal static class BRIBETRA
         internal static string B(int position) { throw NotAvailable(nameof(HB)); }
 
         /// <summary>
-        /// The template language's field tag that the ribbon inserts (a field with its scope), whose position is in no file.
+        /// A hidden string of the template language whose position is in no file: the field tag that the ribbon inserts (a
+        /// field with its scope) and the tag parameter names that the parser reads (Icn_Properties).
         /// </summary>
         internal static string FieldTag() { throw NotAvailable(nameof(HB)); }
     }
@@ -38,5 +39,26 @@ internal static class BRIBETRA
     internal static class IB
     {
         internal static int B(int position) { throw NotAvailable(nameof(IB)); }
+    }
+}
+
+namespace Draritix.Producer.Composition
+{
+    /// <summary>
+    /// The template language's tag parameter names that the template parser reads (the value's type and expression, a
+    /// foreach block's key, query and method), in no file: like the language's other words, which the lexer reads through
+    /// BRIBETRA.HB, they are hidden, and each throws where it is read.
+    /// </summary>
+    internal static class Icn_Properties
+    {
+        internal static string m_strTypeParameterName => BRIBETRA.HB.FieldTag();
+
+        internal static string m_strValueOfParameterName => BRIBETRA.HB.FieldTag();
+
+        internal static string m_strKeyParameterName => BRIBETRA.HB.FieldTag();
+
+        internal static string m_strQueryParameterName => BRIBETRA.HB.FieldTag();
+
+        internal static string m_strMethodParameterName => BRIBETRA.HB.FieldTag();
     }
 }

@@ -163,6 +163,14 @@ namespace Draritix.Producer.Composition
     }
 
     /// <summary>
+    /// The name of the method that called the caller (the template parser traces who sets its skipping).
+    /// </summary>
+    public string GetCallingMethod()
+    {
+      return new System.Diagnostics.StackFrame(2).GetMethod()?.Name;
+    }
+
+    /// <summary>
     /// Whether the model's active hooks that load from a file find it, at its location or beside the model's document
     /// (where the hooks are loaded from); a hook that does not is reported, and the model is not valid.
     /// </summary>
