@@ -20,7 +20,7 @@ namespace Draritix.Producer.Composition
     /// Shared by every instance of the list. The static constructor fills it once, and each new
     /// list passes this same collection to the base constructor.
     /// </summary>
-    private static ColumnDefinitionCollection _columnDefinitions = new ColumnDefinitionCollection();
+    private static ToolTipColumnDefinitionCollection _columnDefinitions = new ToolTipColumnDefinitionCollection();
 
     #region Constructors
 
@@ -31,7 +31,7 @@ namespace Draritix.Producer.Composition
       // display-only.
       _columnDefinitions.Add(FenladexCompositionTemplatesRFields.Current.dct_type,
                             Internationalization.Translate("Template type", "15/7/2011 9:29:12 PM:82"),
-                           Internationalization.Translate("The type of this template.", "23/7/2011 5:51:58 PM:009"), width: 100, options: ColumnOptions.Display, visible: false, type: null);
+                           Internationalization.Translate("The type of this template.", "23/7/2011 5:51:58 PM:009"), width: 100, options: ColumnOptions.None, visible: false, type: null);
 
       // The raw size field is not shown directly. GetDmsTemplateSize supplies the text the cell
       // displays.
@@ -87,7 +87,7 @@ namespace Draritix.Producer.Composition
     /// CTor
     /// </summary>
     public DmsTemplatesList()
-      : base(_columnDefinitions, KeyUltraToolDmsTemplatesList)
+      : base(_columnDefinitions, "vwFenladexCompositionTemplatesR")
     {
     }
 
@@ -108,7 +108,7 @@ namespace Draritix.Producer.Composition
 
       // The sender is the cell editor control, and its parent is the DmsTemplatesList that owns
       // the grid.
-      DmsTemplatesList dmsTemplatesList = CastControlAs<DmsTemplatesList>(((Control)sender).Parent);
+      DmsTemplatesList dmsTemplatesList = (DmsTemplatesList)((Control)sender).Parent;
       FenladexCompositionTemplatesREntity fenladexCompositionTemplatesEntity = dmsTemplatesList.Collection[ultraDataRow.Index];
 
       switch (e.Direction)
@@ -181,7 +181,7 @@ namespace Draritix.Producer.Composition
       }
       catch (Exception e)
       {
-        UtilityBaseExtended.Current.HandleUnexpectedException(e, false, null, false); 
+        Utility.Current.HandleUnexpectedException(e, false, null, false); 
       }
     }
     #endregion

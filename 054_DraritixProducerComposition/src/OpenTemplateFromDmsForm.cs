@@ -78,7 +78,7 @@ namespace Draritix.Producer.Composition
             {
                 // An empty collection gives the list a data source to show until the first fetch
                 // returns.
-                m_dmsTemplatesList.SetDataSource(new FenladexCompositionTemplatesRCollection(), DmsErrorHandling.Current.DisplayInfo);
+                m_dmsTemplatesList.SetDataSource(new FenladexCompositionTemplatesRCollection());
                 m_dmsTemplatesList.Activate();
                 ReadDmsData();
             }
@@ -159,7 +159,7 @@ namespace Draritix.Producer.Composition
                 // Only templates whose application code equals the host application's name are
                 // listed.
                 filter.Add(FenladexCompositionTemplatesRFields.Current.content_appl_code,
-                    CompareOperator.Equal,
+                    CompareOperator.Equals,
                     Utility.Current.VstoApplicationName);
 
                 if (!string.IsNullOrEmpty(m_searchTextBox.Text))
@@ -181,7 +181,7 @@ namespace Draritix.Producer.Composition
                     0,
                     false);
 
-                m_dmsTemplatesList.SetDataSource(results, DmsErrorHandling.Current.DisplayInfo);
+                m_dmsTemplatesList.SetDataSource(results);
 
                 // ReadData runs only inside the invoked delegate, so subscribers receive this
                 // event on the UI thread.
