@@ -13,7 +13,8 @@ namespace Draritix.Office.Starter.Check
     /// Lays out an installation as Office finds it (the starter with its startup.json in "starter", the add-in in "addin"),
     /// has the Word host's stand-in load the starter, and checks that the add-in named in startup.json is started with the
     /// host's Application, hands over its ribbon and gets the shutdown; and that the starter refuses without a
-    /// startup.json. Prints each check and "N passed, N failed".
+    /// startup.json. Then the starter with its own startup.json starts the Word add-in, and the check prints where the
+    /// add-in's start stops. Prints each check and "N passed, N failed".
     /// </summary>
     public static class Program
     {
@@ -95,6 +96,31 @@ namespace Draritix.Office.Starter.Check
             Check(File.Exists(Path.Combine(addIn, CheckAddIn.ShutdownMark)), "the starter forwards the host's shutdown to the add-in");
 
             Directory.Delete(root, true);
+
+            // The starter as installed (its own startup.json) starts the Word add-in, laid out beside it as the add-in
+            // folder, in the Word host's stand-in; the add-in's start runs to where it stops.
+            string wordStarter = Path.Combine(binDirectory, "word", "starter");
+            Directory.CreateDirectory(wordStarter);
+            foreach (string file in new[] { "Draritix.Office.Starter.dll", "Newtonsoft.Json.dll", "startup.json" })
+            {
+                File.Copy(Path.Combine(binDirectory, file), Path.Combine(wordStarter, file), true);
+            }
+
+            string stop = null;
+            try
+            {
+                WordHost.Create(wordStarter).Load("Draritix.Office.Starter", StarterType);
+            }
+            catch (InvalidOperationException e)
+            {
+                stop = e.Message;
+            }
+
+            Console.WriteLine("The Word add-in's start stops: " + (stop ?? "(it does not stop)"));
+            Check(stop != null && stop.Contains("at Draritix.Producer.Composition.Word.ActionsRibbon..ctor")
+                  && stop.Contains("062's hidden strings"),
+                  "the starter starts the Word add-in named in its startup.json, whose ribbon's utility stops at 062's hidden strings");
+
             Console.WriteLine($"{passed} passed, {failed} failed");
             return failed == 0 ? 0 : 1;
         }
