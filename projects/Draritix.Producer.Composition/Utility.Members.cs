@@ -12,11 +12,12 @@ namespace Draritix.Producer.Composition
   public abstract partial class Utility
   {
     /// <summary>
-    /// The utility of the add-in that runs (the Word add-in's ApplicationUtility sets it as UtilityBase's).
+    /// The utility of the add-in that runs (the Word add-in's ApplicationUtility sets it, as UtilityBase's).
     /// </summary>
     public static new Utility Current
     {
       get { return UtilityBase.Current as Utility; }
+      set { SetCurrent(Draritix.Basics.GlobalState.ForMethod(nameof(Current)), Draritix.Basics.ExecutionOptions.Current, value); }
     }
 
     // The document's side, which each Office add-in's utility overrides (the Word add-in's ApplicationUtility).
@@ -107,6 +108,13 @@ namespace Draritix.Producer.Composition
     public readonly string FILE_NAME_DOCUMENT_PROPERTY = "FileName";
 
     /// <summary>
+    /// The names of the document properties that hold the repository's custom XML part id and its version.
+    /// </summary>
+    public const string REPOSITORY_PROPERTY_NAME = "repository";
+
+    public const string VERSION_PROPERTY_NAME = "version";
+
+    /// <summary>
     /// The system parameters that the ribbon's building blocks offer, by branch (each Office add-in's utility adds its
     /// own, such as the document's properties).
     /// </summary>
@@ -152,6 +160,61 @@ namespace Draritix.Producer.Composition
     public string DetermineChecksum(byte[] content)
     {
       return Draritix.Basics.Encryption.DetermineChecksum(owner, executionOptions, content);
+    }
+
+    /// <summary>
+    /// The name of the method that called the caller (the template parser traces who sets its skipping).
+    /// </summary>
+    public string GetCallingMethod()
+    {
+      return new System.Diagnostics.StackFrame(2).GetMethod()?.Name;
+    }
+
+    /// <summary>
+    /// Whether the model's active hooks that load from a file find it, at its location or beside the model's document
+    /// (where the hooks are loaded from); a hook that does not is reported, and the model is not valid.
+    /// </summary>
+    public bool ValidateHookLocations(ModelCache modelCache)
+    {
+      bool valid = true;
+
+      foreach (icn_hooks_v hook in Current.GetHooks(modelCache.Settings))
+      {
+        if (!hook.hok_active_flag
+            || !string.IsNullOrEmpty(hook.hok_definition)
+            || hook.hok_document_id != null
+            || string.IsNullOrEmpty(hook.hok_location_url)
+            || File.Exists(hook.hok_location_url)
+            || (!Path.IsPathRooted(hook.hok_location_url) && modelCache.Document != null
+                && File.Exists(Path.Combine(Current.GetDocumentPath(modelCache.Document), hook.hok_location_url))))
+        {
+          continue;
+        }
+
+        Current.HandleUnexpectedException(new Exception(string.Format(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_cannot_find_hook_file, hook.hok_code, hook.hok_location_url)));
+        valid = false;
+      }
+
+      return valid;
+    }
+
+    /// <summary>
+    /// Adds to the block the fields of its query's columns that it does not hold yet, read from the query's metadata
+    /// (not from the cache).
+    /// </summary>
+    public void RefreshFields(ModelCache modelCache, icn_blocks_v block)
+    {
+      Current.ConstructSql(modelCache, block, out _, out Dictionary<string, Draritix.Data.FieldDefinition> columns, false, null, false, false);
+
+      var fields = Current.GetFields(modelCache.Settings);
+
+      foreach (string column in columns.Keys)
+      {
+        if (!fields.Exists(f => f.blk_id == block.blk_id && string.Equals(f.fid_name, column, StringComparison.OrdinalIgnoreCase)))
+        {
+          Current.AddField(modelCache.Settings, block, new icn_fields_v { fid_name = column });
+        }
+      }
     }
   }
 }
