@@ -29,3 +29,22 @@ namespace Draritix.Business.Windows.Forms
         }
     }
 }
+
+namespace Draritix.Business.Windows.Forms
+{
+    using Draritix.Producer.Windows.Forms;
+
+    /// <summary>
+    ///     Image sets of the explorers' trees that the Producer's screens' helper gives.
+    /// </summary>
+    internal static class ExplorerImageSets
+    {
+        extension(WindowsUIHelper)
+        {
+            /// <summary>
+            /// The chart image of the dashboard's node: its image is in no file, so it is a blank placeholder.
+            /// </summary>
+            public static ImageSet ChartImageSet => new ImageSet("chart_32", () => new System.Drawing.Bitmap(32, 32));
+        }
+    }
+}

@@ -1349,5 +1349,88 @@ namespace Draritix.Business.Windows.Forms
 
             return mimeType != null && mimeType.StartsWith("image/") ? new ImageFileRasterizer() : null;
         }
+
+        /// <summary>
+        /// The Business views' nodes of the explorer's tree, which the search goes over; the explorer's dashboard hands them
+        /// on when it lists them.
+        /// </summary>
+        public List<NodeLoader> ExplorerNodes { get; set; }
+
+        /// <summary>
+        /// Searches the explorer's tree for the text; null while the explorer has listed no views. The rows are read off the
+        /// user interface's thread, so that their loading does not wait for it.
+        /// </summary>
+        public List<FindResult> Find(
+            GlobalState owner,
+            ExecutionOptions executionOptions,
+            string searchText)
+        {
+            List<NodeLoader> nodes = ExplorerNodes;
+
+            return nodes == null ? null : Task.Run(() => Find(owner, executionOptions, nodes, searchText)).GetAwaiter().GetResult();
+        }
+
+        /// <summary>
+        /// The search's rule: the rows of each view's node whose natural key or label holds the text, ignoring case; one
+        /// that equals it weighs 2, one that holds it 1; the heaviest first. A result names the view's node as its
+        /// explanation and the node's function as the one that opens it.
+        /// </summary>
+        public static List<FindResult> Find(
+            GlobalState owner,
+            ExecutionOptions executionOptions,
+            IEnumerable<NodeLoader> nodes,
+            string searchText)
+        {
+            var results = new List<FindResult>();
+
+            foreach (NodeLoader node in nodes)
+            {
+                var rows = node.GetData(owner, executionOptions).GetAwaiter().GetResult();
+
+                foreach (IEntity row in rows?.OfType<IEntity>() ?? Enumerable.Empty<IEntity>())
+                {
+                    string naturalKey = Convert.ToString(row.NK);
+
+                    decimal weight = new[] { naturalKey, row.Label }
+                        .Where(text => text != null && text.IndexOf(searchText, StringComparison.OrdinalIgnoreCase) >= 0)
+                        .Select(text => string.Equals(text, searchText, StringComparison.OrdinalIgnoreCase) ? 2m : 1m)
+                        .DefaultIfEmpty(0m)
+                        .Max();
+
+                    if (weight > 0)
+                    {
+                        EntityFieldCollection fields = row.Factory.EntityFields;
+
+                        results.Add(new FindResult(owner, executionOptions, fields.ApplicationPrefix, fields.TableShortKey, row.GetField(fields.PK), naturalKey,
+                                                   row.Label, node.Title, weight, null, null, null, null, 0, null, null, null, node.FunctionCode, null));
+                    }
+                }
+            }
+
+            return results.OrderByDescending(result => result.Weight).ToList();
+        }
+
+        /// <summary>
+        /// Goes to a find result that the user chose: when asked, its open is counted and kept with the chosen results;
+        /// when asked, the function it was found under is opened.
+        /// </summary>
+        public void ProcessFindResult(
+            GlobalState owner,
+            ExecutionOptions executionOptions,
+            FindResult findResult,
+            bool registerOpen,
+            bool open)
+        {
+            if (registerOpen)
+            {
+                findResult.RegisterOpen();
+                RegisterAndSaveFindResultChosen(owner, executionOptions, findResult);
+            }
+
+            if (open)
+            {
+                OpenFunction(owner, executionOptions, findResult.FunctionCode);
+            }
+        }
     }
 }
