@@ -1350,6 +1350,28 @@ namespace Draritix.Business.Windows.Forms
             return mimeType != null && mimeType.StartsWith("image/") ? new ImageFileRasterizer() : null;
         }
 
+        // The members that the Office add-ins' utilities give or override and that the Producer's utility does not hold: the
+        // Business utility has no Office host, dependency or install action of its own.
+
+        /// <summary>
+        /// The version of the Office application that hosts the add-in; null outside Office.
+        /// </summary>
+        public virtual Version OfficeVersion => null;
+
+        public override Version GetOfficeVersion(GlobalState owner, ExecutionOptions executionOptions) => OfficeVersion;
+
+        /// <summary>
+        /// Checks the dependencies of the Office add-in and corrects them; true when they hold.
+        /// </summary>
+        public virtual bool CheckOfficeDepencies(GlobalState owner, ExecutionOptions executionOptions, bool force) => true;
+
+        /// <summary>
+        /// The actions after the Office tools' installer installed or upgraded the add-in.
+        /// </summary>
+        public virtual void ExecuteAfterInstallOrUpgradeActionsVsto(GlobalState owner, ExecutionOptions executionOptions)
+        {
+        }
+
         /// <summary>
         /// The Business views' nodes of the explorer's tree, which the search goes over; the explorer's dashboard hands them
         /// on when it lists them.

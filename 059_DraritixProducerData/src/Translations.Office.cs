@@ -1,8 +1,8 @@
 namespace Draritix.Producer.Data
 {
     /// <summary>
-    /// Typed translations that the Office add-in library (013) and the Business explorer (035) read and that no other
-    /// fragment of this class holds.
+    /// Typed translations that the Office add-in library (013), the Business explorer (035) and the Outlook add-in (002)
+    /// read and that no other fragment of this class holds.
     /// As in the plain fragments, the key passed to GetTranslation is the property name.
     /// </summary>
     public partial class Translations : Draritix.Data.TranslationsBase
@@ -145,6 +145,36 @@ namespace Draritix.Producer.Data
         public string fenladex_refresh_system_info_dot
         {
             get { return GetTranslation("fenladex_refresh_system_info_dot"); }
+        }
+
+        public string fenladex_composition_connect_connected_supertip_par1
+        {
+            get { return GetTranslation("fenladex_composition_connect_connected_supertip_par1"); }
+        }
+
+        public string fenladex_disconnect
+        {
+            get { return GetTranslation("fenladex_disconnect"); }
+        }
+
+        public string fenladex_generic_configuration_supertip
+        {
+            get { return GetTranslation("fenladex_generic_configuration_supertip"); }
+        }
+
+        public string fenladex_generic_connect_supertip
+        {
+            get { return GetTranslation("fenladex_generic_connect_supertip"); }
+        }
+
+        public string fenladex_generic_disconnect_supertip
+        {
+            get { return GetTranslation("fenladex_generic_disconnect_supertip"); }
+        }
+
+        public string fenladex_partitions_supertip
+        {
+            get { return GetTranslation("fenladex_partitions_supertip"); }
         }
     }
 }

@@ -411,6 +411,15 @@ namespace Draritix.Producer.Windows.Forms
         }
     }
 
+    /// <summary>
+    /// The SQL statement in the editor.
+    /// </summary>
+    public string SourceCode
+    {
+      get { return ((Control)sqlEditor.Editor).Text; }
+      set { ((Control)sqlEditor.Editor).Text = value; }
+    }
+
     private void FetchData()
     {
       try

@@ -52,6 +52,27 @@ namespace Draritix.Producer.Windows.Forms
       }
     }
 
+    /// <summary>
+    /// The SQL statement in the query tool's editor.
+    /// </summary>
+    public string SourceCode
+    {
+      get { return queryTool1.SourceCode; }
+      set { queryTool1.SourceCode = value; }
+    }
+
+    /// <summary>
+    /// Runs the add action now, and the remove action when the form is disposed.
+    /// </summary>
+    public void RegisterEventHandler(Action add, Action remove = null)
+    {
+      add?.Invoke();
+      if (remove != null)
+      {
+        Disposed += (sender, e) => remove();
+      }
+    }
+
     void QueryTool_FormClosing(object sender, FormClosingEventArgs e)
     {
       try

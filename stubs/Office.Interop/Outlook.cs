@@ -8,9 +8,34 @@ using Microsoft.Office.Tools.Ribbon;
 namespace Microsoft.Office.Interop.Outlook
 {
     /// <summary>
-    /// The running host.
+    /// The running host, as its interface.
     /// </summary>
-    public class Application
+    public interface _Application
+    {
+        string Version { get; }
+
+        NameSpace Session { get; }
+    }
+
+    /// <summary>
+    /// The running host: its version, which the host program gives, and its session.
+    /// </summary>
+    public class Application : _Application
+    {
+        public Application(string version)
+        {
+            Version = version;
+        }
+
+        public string Version { get; }
+
+        public NameSpace Session { get; } = new NameSpace();
+    }
+
+    /// <summary>
+    /// The host's session (its mail stores); no store stands behind it.
+    /// </summary>
+    public class NameSpace
     {
     }
 
@@ -46,6 +71,8 @@ namespace Microsoft.Office.Tools.Outlook
 {
     public class Factory : Microsoft.Office.Tools.Factory
     {
+        public CustomTaskPaneCollection CreateCustomTaskPaneCollection(object host, object hostItem, string primaryCookie, string identifier, object containerComponent)
+            => new CustomTaskPaneCollection();
     }
 
     /// <summary>
@@ -73,11 +100,17 @@ namespace Microsoft.Office.Tools.Outlook
     }
 
     /// <summary>
-    /// Base of the add-in that the host loads. The add-in that this stand-in serves builds no form region of its own (its
-    /// one form region class is left out), so every window has none.
+    /// Base of the add-in that the host loads, which the host starts and stops as any add-in (AddInBase). The add-in that
+    /// this stand-in serves builds no form region of its own (its one form region class is in no file), so every window
+    /// has none.
     /// </summary>
-    public class OutlookAddInBase
+    public class OutlookAddInBase : Microsoft.Office.Tools.AddInBase
     {
+        public OutlookAddInBase(Factory factory, IServiceProvider serviceProvider)
+            : base(factory, serviceProvider)
+        {
+        }
+
         public IList<IFormRegion> GetFormRegions() => new List<IFormRegion>();
 
         public FormRegionCollectionBase GetFormRegions(object window, Type collectionType)

@@ -116,6 +116,8 @@ namespace Draritix.Producer.Windows.Forms.Properties {
 
         public static System.Drawing.Bitmap dbfunction_16 => BlankBitmap;
 
+        public static System.Drawing.Bitmap default_custom_button_image_32 => BlankBitmap;
+
         public static System.Drawing.Bitmap delete_10 => BlankBitmap;
 
         public static System.Drawing.Bitmap delete_64 => BlankBitmap;

@@ -168,8 +168,8 @@ public static class OfficeGlobals
               owner,
               executionOptions,
               innerException: null,
-              error: "itgenogl003",
-              message: $"Could not retrieve Outlook application within the allotted time of {timeOutMs:N0} ms.");
+              validationCode: "itgenogl003",
+              errorMessage: $"Could not retrieve Outlook application within the allotted time of {timeOutMs:N0} ms.");
 
           if (throwError)
           {

@@ -267,7 +267,7 @@ namespace Draritix.Business.OutlookAddIn
                     var cm =
                         ((DataContextBase)DataContext.Current).GetConnectionManager(owner, executionOptions);
 
-                    BaseSystemHelper.GetOfficeUserInformation(owner, executionOptions, cm, AddInHost.AppInfo.VersionInfo.Version);
+                    BaseSystemHelper.GetOfficeUserInformation(owner, executionOptions, cm, AddInHost.AddInInstance.VersionInfo.Version);
 
                     // This handler does the actual log-on work when the connection manager raises
                     // DelayedLogOn. The steps run in a fixed order: restricted log-on, log-on
@@ -306,7 +306,7 @@ namespace Draritix.Business.OutlookAddIn
                                     cc?.FirstOrDefault().Value?.Password;
 
                                 var database =
-                                    cm.ActiveDatabase;
+                                    cm.GetActiveDatabase(owner, executionOptions);
 
                                 var startDateTimeUtc =
                                      DateTime.UtcNow;
@@ -347,7 +347,7 @@ namespace Draritix.Business.OutlookAddIn
                                 // the top of this handler, so those two calls must stay before
                                 // this one.
                                 DataContext.Current.ActionProcedures.
-                                    ExecuteLogonChecks(owner, executionOptions, null, ApplicationHelper.ConnectionDescriptionLong, null, ApplicationHelper.UserLogonCodeWithDomain, ApplicationHelper.FullHostName, ApplicationHelper.ApplicationName, @"Login", BaseSystemHelper.GetIpV6AddressDeviceInternal(owner, executionOptions, cm), BaseSystemHelper.GetIpV6AddressDeviceExternal(owner, executionOptions, cm, draretro, iuid, false));
+                                    ExecuteLogonChecks(owner, executionOptions, null, ApplicationHelper.GetConnectionDescriptionLong(owner, executionOptions), null, null, ApplicationHelper.UserLogonCodeWithDomain, ApplicationHelper.FullHostName, ApplicationHelper.ApplicationName, @"Login", BaseSystemHelper.GetIpV6AddressDeviceInternal(owner, executionOptions, cm), BaseSystemHelper.GetIpV6AddressDeviceExternal(owner, executionOptions, cm, draretro, iuid, false));
 
                                 var startDateTimeLicenseUtc =
                                      DateTime.UtcNow;
@@ -383,7 +383,7 @@ namespace Draritix.Business.OutlookAddIn
                                 // When compatibility fails, extensions are not loaded and the
                                 // current user is not set.
                                 if (!ApplicationUtility.Current.CheckCompatibility(owner, executionOptions))
-                                    return false;
+                                    return;
 
                                 var addInStartDateTimeLicenseUtc =
                                      DateTime.UtcNow;
@@ -405,7 +405,7 @@ namespace Draritix.Business.OutlookAddIn
 
                                 CacheManager.Current.SetCurrentUser(owner, executionOptions);
 
-                                return true;
+                                return;
                             }
                             catch (Exception ex)
                             {
@@ -414,7 +414,7 @@ namespace Draritix.Business.OutlookAddIn
 
                                 UtilityBaseCore.HandleUnexpectedExceptionStatic(owner, executionOptions, default, ex, userInteraction);
 
-                                return false;
+                                return;
                             }
                         };
                 }
@@ -446,12 +446,12 @@ namespace Draritix.Business.OutlookAddIn
                                     ConfigureRibbon(step.Owner, step.ExecutionOptions);
 
                                     QueryToolButton.Image =
-                                        WindowsUIHelper.GetQueryToolVariantLogoMedium(null);
+                                        WindowsUIHelper.GetQueryToolVariantLogoMedium(step.Owner, step.ExecutionOptions, null);
 
                                     StudioButton.Image =
-                                        WindowsUIHelper.GetStudioVariantLogoMedium(null);
+                                        WindowsUIHelper.GetStudioVariantLogoMedium(step.Owner, step.ExecutionOptions, null);
                                 }
-                                else if (step.EventType == EventType.ClosedDatabase)
+                                else if (step.EventType == EventType.Disconnected)
                                 {
                                     OfficeUtility.LoadPartitions(step.Owner, step.ExecutionOptions, this, PartitionRibbonMenu);
                                     ConfigureRibbon(step.Owner, step.ExecutionOptions);
@@ -502,7 +502,7 @@ namespace Draritix.Business.OutlookAddIn
                 if (ActionsTab is not null)
                 {
                     // A null short name falls back to the designer's tab label.
-                    ActionsTab.Label = ApplicationHelper.ApplicationShortName ?? @"Draritix Business";
+                    ActionsTab.Label = ApplicationHelper.GetApplicationShortName(owner, executionOptions) ?? @"Draritix Business";
                 }
 
                 if (AboutActionButton != null)
@@ -669,7 +669,7 @@ namespace Draritix.Business.OutlookAddIn
                 if (QueryToolButton != null)
                 {
                     OfficeUtility.SetRibbonButtonLabel(owner, executionOptions, QueryToolButton, Data.fenladex_query_tool);
-                    QueryToolButton.Image = WindowsUIHelper.GetQueryToolVariantLogoMedium(null);
+                    QueryToolButton.Image = WindowsUIHelper.GetQueryToolVariantLogoMedium(owner, executionOptions, null);
                     QueryToolButton.SuperTip = WindowsUIHelper.AddTipTextWithFunction(owner, executionOptions, Data.fenladex_query_tool_supertip, @"fenladex_querytool", QueryToolButton);
                     // The button is shown only when the user holds the privilege and the license
                     // allows the product. Either condition alone is not enough.
@@ -679,7 +679,7 @@ namespace Draritix.Business.OutlookAddIn
                 if (StudioButton != null)
                 {
                     OfficeUtility.SetRibbonButtonLabel(owner, executionOptions, StudioButton, Data.fenladex_studio);
-                    StudioButton.Image = WindowsUIHelper.GetStudioVariantLogoMedium(null);
+                    StudioButton.Image = WindowsUIHelper.GetStudioVariantLogoMedium(owner, executionOptions, null);
                     StudioButton.SuperTip = WindowsUIHelper.AddTipTextWithFunction(owner, executionOptions, Data.fenladex_studio_supertip, @"fenladex_studio", StudioButton);
                     // The same rule as for the query tool applies, using the studio license flag.
                     StudioButton.Visible = ApplicationUtility.Current.IsUserPrivileged(owner, executionOptions, @"fenladex_studio") && SoftLicenseValidation.AllowProdDraritixStudio;
@@ -706,7 +706,7 @@ namespace Draritix.Business.OutlookAddIn
                     // When logged on, the label shows the connection description instead of
                     // "connect".
                     disconnectOrConnectLabel =
-                        ApplicationHelper.ConnectionDescriptionShort30;
+                        ApplicationHelper.GetConnectionDescriptionShort30(owner, executionOptions);
 
                     // The image is chosen in this order: the stored thumbnail bytes, then the
                     // thumbnail URL, then the default web-service icon. The final null check
@@ -749,14 +749,14 @@ namespace Draritix.Business.OutlookAddIn
                 if (LogOnSplitButton != null)
                 {
                     OfficeUtility.SetRibbonSplitButtonLabel(owner, executionOptions, LogOnSplitButton, disconnectOrConnectLabel);
-                    LogOnSplitButton.SuperTip = WindowsUIHelper.AddTipTextWithFunction(owner, executionOptions, StringifyFormat.FormatSafe(Data.fenladex_composition_connect_connected_supertip_par1, ApplicationHelper.ConnectionDescriptionLong), Data.fenladex_access_is_not_secured, LogOnSplitButton);
+                    LogOnSplitButton.SuperTip = WindowsUIHelper.AddTipTextWithFunction(owner, executionOptions, StringifyFormat.FormatSafe(Data.fenladex_composition_connect_connected_supertip_par1, ApplicationHelper.GetConnectionDescriptionLong(owner, executionOptions)), Data.fenladex_access_is_not_secured, LogOnSplitButton);
                     LogOnSplitButton.Image = image;
                     OfficeUtility.SetRibbonSplitButtonButtonEnabled(owner, executionOptions, LogOnSplitButton, ApplicationUtility.Current.IsUserPrivileged(owner, executionOptions, @"fenladex_connect"));
                 }
 
                 // This runs last so that tab visibility reflects all the privilege changes made
                 // above. The tab starts hidden in the designer.
-                OfficeUtility.MaintainVisibilityRibbonTabs(owner, executionOptions, @"fenladex_connect", Tabs, ActionsTab);
+                OfficeUtility.MaintainVisibilityRibbonTabs(owner, executionOptions, @"fenladex_connect", Tabs, new RibbonTab[] { ActionsTab });
             }
             catch (Exception e)
             {
@@ -934,7 +934,7 @@ namespace Draritix.Business.OutlookAddIn
                 // from here.
                 if (DataContext.Current.GetConnectionManager(owner: GS, _executionOptions).IsLoggedOn)
                 {
-                    var explorer = new ExplorerForm(owner: GS, _executionOptions);
+                    var explorer = new ExplorerForm(parentOwner: GS, _executionOptions);
                     explorer.Show();
                 }
             }
@@ -958,12 +958,12 @@ namespace Draritix.Business.OutlookAddIn
                 // The form only opens when CheckConnection returns true. Passing false keeps an
                 // automatic connect from counting as user interaction.
                 var connectNeeded =
-                    ApplicationUtility.Current.CheckConnection(owner: GS, executionOptions, connectionCountsAsInteraction: false);
+                    ApplicationUtility.Current.CheckConnection(owner: GS, executionOptions);
 
                 if (connectNeeded)
                 {
                     var qtf =
-                        new QueryToolForm(owner: GS, executionOptions);
+                        new QueryToolForm();
 
                     qtf.SetDataSource();
 
@@ -1004,7 +1004,7 @@ namespace Draritix.Business.OutlookAddIn
             try
             {
                 var executionOptions = default(ExecutionOptions);
-                ApplicationUtility.Current.CheckConnection(owner: GS, executionOptions, connectionCountsAsInteraction: false);
+                ApplicationUtility.Current.CheckConnection(owner: GS, executionOptions);
             }
             catch (Exception ex)
             {
@@ -1111,7 +1111,7 @@ namespace Draritix.Business.OutlookAddIn
         {
             try
             {
-                UtilityBase.Current.OpenReleaseNotes(owner: GS, _executionOptions, baseName: @"draritix-business-for-outlook");
+                UtilityBase.Current.OpenReleaseNotes(owner: GS, _executionOptions, urlPath: @"draritix-business-for-outlook");
             }
             catch (Exception ex)
             {
@@ -1147,7 +1147,7 @@ namespace Draritix.Business.OutlookAddIn
             try
             {
                 var executionOptions = default(ExecutionOptions);
-                GenericUIHelper.UserInteraction.ShowLicenseDialog(owner: GS, executionOptions);
+                GenericUIHelper.UserInteraction.ShowLicenseDialog(owner: GS, executionOptions, null, null);
 
                 // The license dialog can change the license flags and privileges, so the ribbon is
                 // rebuilt when the dialog returns.
@@ -1195,7 +1195,7 @@ namespace Draritix.Business.OutlookAddIn
                 else
                 {
                     var form =
-                        new DebugTraceListenerForm(owner: GS, _executionOptions);
+                        new DebugTraceListenerForm();
 
                     form.Show();
                 }

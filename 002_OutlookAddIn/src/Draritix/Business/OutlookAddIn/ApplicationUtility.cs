@@ -37,7 +37,7 @@ namespace Draritix.Business.OutlookAddIn
         {
             try
             {
-                UtilityBase utility = UtilityBase.GetCurrent(owner, executionOptions);
+                UtilityBaseCore utility = UtilityBase.GetCurrent(owner, executionOptions);
                 if (!(utility is ApplicationUtility))
                 {
                     lock (SyncRoot)
@@ -299,12 +299,12 @@ namespace Draritix.Business.OutlookAddIn
         {
             get
             {
-                DateTime? result = ProductUserSettings.Current.GetValueFor<DateTime?>("LastRunCompatibilityCheckUtc");
+                DateTime? result = ProductUserSettings.GetCurrent(owner, executionOptions).GetValueFor<DateTime?>(owner, executionOptions, "LastRunCompatibilityCheckUtc");
                 return result ?? DateTime.MinValue;
             }
             set
             {
-                ProductUserSettings.Current.SetValueOf(
+                ProductUserSettings.GetCurrent(owner, executionOptions).SetValueOf(
                     GlobalState.ForAuto(null, "LastRunCompatibilityCheckUtc"),
                     null,
                     "LastRunCompatibilityCheckUtc",
@@ -317,7 +317,7 @@ namespace Draritix.Business.OutlookAddIn
             get { return "Outlook"; }
         }
 
-        public override string GetHelpFileLocationProducer(GlobalState owner, ExecutionOptions executionOptions)
+        public override string GetHelpFileLocationProducer()
         {
             string file;
             switch (UserSettings.LastLanguage)
@@ -332,6 +332,63 @@ namespace Draritix.Business.OutlookAddIn
             }
 
             return SearchAdditionalFile(owner, executionOptions, file);
+        }
+
+        // The members that 062's UtilityBase and 006's UtilityBaseCore leave to each host program, as the add-in gives them:
+        // the operating system's name, the opening of a URL, the licence dialog, and the Query Tool that its ribbon opens;
+        // the Studio, the Data Loader, online assistance and the debug view are other programs' and are not available.
+
+        public override string GetOsName(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            return Environment.OSVersion.VersionString;
+        }
+
+        public override void OpenUrl(GlobalState owner, ExecutionOptions executionOptions, string url)
+        {
+            WindowsUIHelper.OpenUrl(owner, executionOptions, url);
+        }
+
+        public override void ShowLicenseForm(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            GenericUIHelper.UserInteraction.ShowLicenseDialog(owner, executionOptions, null, null);
+        }
+
+        public override void ShowServerLicenseForm(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            GenericUIHelper.UserInteraction.ShowLicenseDialog(owner, executionOptions, null, null);
+        }
+
+        /// <summary>
+        /// Opens the Query Tool's form on the connection, as the ribbon's button does.
+        /// </summary>
+        public override void OpenQueryTool(GlobalState owner, ExecutionOptions executionOptions, bool newWindow = false)
+        {
+            if (CheckConnection(owner, executionOptions))
+            {
+                var form = new QueryToolForm();
+                form.SetDataSource();
+                form.Show();
+            }
+        }
+
+        public override void OpenStudio(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenutz195", "Not available.");
+        }
+
+        public override void OpenDataLoader(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenutz195", "Not available.");
+        }
+
+        public override void RequestOnlineAssistance(GlobalState owner, ExecutionOptions executionOptions, string subject = null, string message = null)
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenutz195", "Not available.");
+        }
+
+        public override void SaveDebugViewOnPath(GlobalState owner, ExecutionOptions executionOptions, string targetPath)
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenutz197", "Not available.");
         }
     }
 }

@@ -95,7 +95,7 @@ namespace Draritix.Business.OutlookAddIn
                     owner,
                     executionOptions,
                     FenladexUsersVFields.Current.usr_logon_code,
-                    CompareOperator.Equal,
+                    CompareOperator.Equals,
                     logonCode);
 
                 CurrentUser = Business.Data.DataContext.Current.FenladexUsersVFactory.FetchSingle(owner, executionOptions,
@@ -190,7 +190,7 @@ namespace Draritix.Business.OutlookAddIn
                     return "Draritix Business for Outlook";
                 }
 
-                return ApplicationHelper.ApplicationShortName;
+                return ApplicationHelper.GetApplicationShortName(GlobalState.ForAuto(nameof(CacheManager), nameof(ApplicationShortName)), null);
             }
         }
 
@@ -221,7 +221,9 @@ namespace Draritix.Business.OutlookAddIn
                         Business.Data.DataContext.Current.Translations.fenladex_invalid_license
                         ,ApplicationHelper.ApplicationName
                 )
-                    ,Draritix.Basics.MessageType.Stop
+                    ,null
+                    ,null
+                    ,Draritix.Basics.MessageType.Error
                     ,"itgenaro016");
                 return null;
             }
@@ -246,7 +248,9 @@ namespace Draritix.Business.OutlookAddIn
                         Business.Data.DataContext.Current.Translations.fenladex_invalid_license
                         ,ApplicationHelper.ApplicationName
                 )
-                    ,Draritix.Basics.MessageType.Stop
+                    ,null
+                    ,null
+                    ,Draritix.Basics.MessageType.Error
                     ,"itgenaro017");
             }
         }
