@@ -1,11 +1,21 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
 using Draritix.Basics;
 using Draritix.Business.Data;
+using Draritix.Business.OutlookAddIn;
 using Draritix.Data;
+using Draritix.Producer;
 using Draritix.Producer.Office;
+using Draritix.Producer.Windows.Forms;
+using Microsoft.Office.Tools;
 using Microsoft.Office.Tools.Ribbon;
+using FindResult = Draritix.Producer.Windows.Forms.FindResult;
+using Outlook = Microsoft.Office.Interop.Outlook;
 
 namespace Draritix.Business.Check
 {
@@ -13,14 +23,16 @@ namespace Draritix.Business.Check
     /// Runs the Business data layer's jobs that need no database: a row of a Business view, as the connection manager
     /// hands it to the view's factory (its field definitions and values), is read through the entity's typed properties;
     /// the view's primary key (by which the factory reads an inserted or updated row back) and natural key are those its
-    /// generated fields name; the Office add-in library hides the ribbon's containers that have nothing left to click. Prints
-    /// each check and "N passed, N failed".
+    /// generated fields name; the Office add-in library hides the ribbon's containers that have nothing left to click; the
+    /// explorer's search finds a view's rows; the Outlook add-in starts in the Office stand-in to where its utility stops.
+    /// Prints each check and "N passed, N failed".
     /// </summary>
     public static class Program
     {
         private static int passed;
         private static int failed;
 
+        [STAThread]
         public static int Main()
         {
             // A row of the VAT codes view, its columns in another order than the fields' and in lower case.
@@ -77,8 +89,120 @@ namespace Draritix.Business.Check
             Check(splitButton.Visible && dynamicMenu.Visible && visible == 2,
                   $"an enabled split button lead and a dynamic menu count: {splitButton.Visible}, {dynamicMenu.Visible}, {visible}");
 
+            SearchFindsTheViewsRows();
+            AddInStartsInTheHost();
+
             Console.WriteLine($"{passed} passed, {failed} failed");
             return failed == 0 ? 0 : 1;
+        }
+
+        /// <summary>
+        /// The explorer's search over a tree of a Business view's rows (the VAT codes, as the view's factory reads them):
+        /// natural keys holding the text, ignoring case, are found, an equal one first; each result names the view's node.
+        /// The explorer's own tree waits for the utility, whose constructor stops at the hidden strings, so the search's
+        /// rule is taken on its own, over a view's node with its rows.
+        /// </summary>
+        private static void SearchFindsTheViewsRows()
+        {
+            var owner = GlobalState.ForAuto("Check", "search");
+            var fields = new List<FieldDefinition> { new FieldDefinition("code", "string", "varchar2"), new FieldDefinition("id", "string", "varchar2") };
+            IEnumerable rows = new[] { "XH21", "L9", "H21" }
+                .Select(code => DataContext.Current.BusVatCodesRFactory.CreateEntity(null, fields, new List<object> { code, "vce-" + code }))
+                .ToList();
+            var vatCodes = new NodeLoader("bus_ola_vce_list", "VAT codes", getDataFunc: _ => Task.FromResult(rows));
+
+            List<FindResult> results = Draritix.Business.Windows.Forms.Utility.Find(owner, null, new[] { vatCodes }, "h21");
+
+            Check(results.Select(result => result.ReferenceNaturalKey).SequenceEqual(new[] { "H21", "XH21" }) && results[0].Weight > results[1].Weight,
+                  $"the codes holding the text are found, the equal one first: {string.Join(", ", results.Select(result => result.ReferenceNaturalKey + " " + result.Weight))}");
+            Check(results[0].ReferenceTableShortKey == "vce" && (string)results[0].ReferenceKey == "vce-H21" && results[0].FunctionCode == "bus_ola_vce_list" && results[0].Explanation == "VAT codes",
+                  $"a result names its row and the view's node: {results[0].ReferenceTableShortKey}, {results[0].ReferenceKey}, {results[0].FunctionCode}, {results[0].Explanation}");
+            Check(Draritix.Business.Windows.Forms.Utility.Find(owner, null, new[] { vatCodes }, "B6").Count == 0, "a text that no code holds finds nothing");
+        }
+
+        /// <summary>
+        /// The Outlook add-in's start as Outlook runs it, in the Office stand-in: the host creates the add-in with its factory
+        /// and its application, starts it, takes its ribbon and loads it; the ribbon's start (off the host's thread, with the
+        /// null execution options its Load hands it) asks for the add-in's utility, whose constructor (062's UtilityBase)
+        /// stops at the hidden strings; the utility's report of that stop meets the null options, and the start ends there,
+        /// which the trace shows. The utility's start with options names the stop. The host then stops the add-in.
+        /// </summary>
+        private static void AddInStartsInTheHost()
+        {
+            var trace = new TraceLines();
+            System.Diagnostics.Trace.Listeners.Add(trace);
+
+            var application = new Outlook.Application("16.0.0.0");
+            var addIn = new ThisAddIn(new Microsoft.Office.Tools.Outlook.Factory(), new OutlookServices(application));
+            addIn.Start();
+
+            var ribbons = (IRibbonExtension[])typeof(AddInBase).GetMethod("CreateRibbonObjects", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(addIn, null);
+            Check(ribbons.Length == 1 && ribbons[0] is ActionsRibbon, "the add-in hands the host its ribbon: " + string.Join(", ", ribbons.Select(ribbon => ribbon.GetType().Name)));
+
+            ((RibbonBase)ribbons[0]).OnLoad();
+
+            string stop = null;
+            DateTime end = DateTime.UtcNow.AddSeconds(120);
+            while (stop == null && DateTime.UtcNow < end)
+            {
+                Thread.Sleep(100);
+                stop = trace.Lines.FirstOrDefault(line => line.Contains("itgenube189"));
+            }
+
+            string message = stop?.Split(new[] { "\"Message\":\"" }, StringSplitOptions.None)[1].Split(new[] { "\\n" }, StringSplitOptions.None)[0];
+            Console.WriteLine("The add-in's start ends at: " + message);
+            Check(stop != null && stop.Contains("ApplicationUtility.GetCurrent") && !UtilityBaseCore.CurrentInitialized,
+                  "the start ends where the utility is made (ApplicationUtility.GetCurrent), which it is not");
+
+            var owner = GlobalState.ForAuto("Check", "utility");
+            Exception utilityStop = null;
+            try
+            {
+                ApplicationUtility.GetCurrent(owner, ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, "utility"));
+            }
+            catch (Exception ex)
+            {
+                utilityStop = ex;
+            }
+
+            Console.WriteLine("The utility's start stops at: " + utilityStop?.InnerException?.GetType().Name + ": " + utilityStop?.InnerException?.Message);
+            Check(utilityStop?.GetMessageCode(owner, null, null) == "busuty051" && utilityStop.InnerException is NotSupportedException && utilityStop.InnerException.Message.StartsWith("EmbeddedStringReader"),
+                  "the utility's constructor stops at the hidden strings (062's UtilityBase, EmbeddedStringReader): busuty051");
+
+            addIn.Stop();
+            Check(ActionsRibbon.StartupCancellationToken.IsCancellationRequested, "the add-in's stop cancels the ribbon's start");
+        }
+
+        /// <summary>
+        /// The trace's lines, as the process's trace listeners get them.
+        /// </summary>
+        private sealed class TraceLines : System.Diagnostics.TraceListener
+        {
+            public readonly System.Collections.Concurrent.ConcurrentQueue<string> Lines = new System.Collections.Concurrent.ConcurrentQueue<string>();
+
+            public override void Write(string message)
+            {
+            }
+
+            public override void WriteLine(string message)
+            {
+                Lines.Enqueue(message);
+            }
+        }
+
+        /// <summary>
+        /// The host's services: its application.
+        /// </summary>
+        private sealed class OutlookServices : IServiceProvider
+        {
+            private readonly Outlook.Application application;
+
+            public OutlookServices(Outlook.Application application)
+            {
+                this.application = application;
+            }
+
+            public object GetService(Type serviceType) => serviceType == typeof(Outlook.Application) ? application : null;
         }
 
         private static RibbonButton Button(RibbonFactory factory, bool visible)
