@@ -16,6 +16,7 @@ using Newtonsoft.Json;
 using LogLevel = Draritix.Basics.LoggingLevel;
 using System.Net.Http;
 using Discretion2;
+using SystemDivision = Exact.Web.Api.Models.SystemDivision;
 
 namespace Draritix.Data.Providers.ExactOnline
 {

@@ -23,7 +23,6 @@ using System.Data;
 using Draritix.Sql;
 using System.ComponentModel.Design;
 using Microsoft.Extensions.ObjectPool;
-using Draritix.Data.Connection.Exceptions;
 
 namespace Draritix.Data.Providers.ExactOnline;
 

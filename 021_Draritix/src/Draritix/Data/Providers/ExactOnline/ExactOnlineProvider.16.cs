@@ -14,6 +14,7 @@ namespace Draritix.Data.Providers.ExactOnline
   /// </summary>
   public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvider, DrabeDexProvider, IBasicProviderInfo, IDmlProvider, ISupportsOAuth, IDocumentManagement, IPreemptiveLoadSource, IFileManagementProvider, IFileManagementWebAddressProvider
   {
+    #region Interface DrabeDexSelectProvider
 
     #endregion
 

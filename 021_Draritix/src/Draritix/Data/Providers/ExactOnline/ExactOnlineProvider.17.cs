@@ -803,7 +803,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                                         string objectType,
                                                         ParameterList? parameters,
                                                         string partition,
-                                                        Basics.ExecutionStatistics executionStatistics,
+                                                        Data.ExecutionStatistics executionStatistics,
                                                         bool asynchronous,
                                                         bool expectedResults,
                                                         bool continuation,
@@ -884,7 +884,7 @@ namespace Draritix.Data.Providers.ExactOnline
             string objectType,
             ParameterList? parameters,
             string partition,
-            Basics.ExecutionStatistics executionStatistics)
+            Data.ExecutionStatistics executionStatistics)
         {
             // Forwarded as is. The returned scope belongs to the REST provider and must be
             // disposed by the caller when the I/O finishes.

@@ -16,6 +16,7 @@ namespace Draritix.Data.Providers.ExactOnline;
 /// </summary>
 public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvider, DrabeDexProvider, IBasicProviderInfo, IDmlProvider, ISupportsOAuth, IDocumentManagement
 {
+  #region Public and Internal Methods
 
   /// <summary>
   /// Returns whether the provider can discover databases for automatic connection configuration.

@@ -7,7 +7,6 @@ using Exact.Web.Api.Models.FinancialPeriod;
 using Exact.Web.Api.Models.ReportingBalance;
 using Exact.Web.Api.Models.SystemDivision;
 
-using Path = Exact.Web.Api.Models.CustomerStatementOverview.Path;
 
 namespace Draritix.Data.Providers.ExactOnline;
 

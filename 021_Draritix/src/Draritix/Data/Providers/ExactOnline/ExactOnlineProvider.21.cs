@@ -16,6 +16,9 @@ using Draritix.Basics;
 using Microsoft.Extensions.ObjectPool;
 using Draritix.Data.Providers.FileManagement;
 using Microsoft.Data.SqlClient.DataClassification;
+using CustomerCooperation = Exact.Web.Api.Models.CustomerCooperation;
+using SystemAvailableFeatures = Exact.Web.Api.Models.SystemAvailableFeatures;
+using SystemDivision = Exact.Web.Api.Models.SystemDivision;
 
 namespace Draritix.Data.Providers.ExactOnline;
 

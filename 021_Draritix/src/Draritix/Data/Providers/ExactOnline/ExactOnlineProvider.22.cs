@@ -2010,6 +2010,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 result.Count);
 
             return result;
+        #region MetadataTables
         }
 
         /// <summary>

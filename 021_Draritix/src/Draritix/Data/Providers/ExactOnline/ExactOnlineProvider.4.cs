@@ -243,6 +243,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
     {
     }
 
+    #region --------------------- IDataProvider ---------------------
     /// <summary />
     public virtual string Documentation =>
         """

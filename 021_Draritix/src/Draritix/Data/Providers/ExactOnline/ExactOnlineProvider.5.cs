@@ -9,7 +9,7 @@ using Draritix.Basics;
 using Newtonsoft.Json;
 using DateTime = System.DateTime;
 using File = System.IO.File;
-using DmlBatchFailureMode = Draritix.Basics.DmlBatchFailureMode;
+using DmlBatchFailureMode = Draritix.Data.DmlBatchFailureMode;
 using System.Net.Http;
 
 namespace Draritix.Data.Providers.ExactOnline

@@ -4,6 +4,8 @@ using System.Linq;
 using System.Text;
 using Draritix.Basics;
 using Exact.Web.Api.Models;
+using CustomerCooperation = Exact.Web.Api.Models.CustomerCooperation;
+using SystemDivision = Exact.Web.Api.Models.SystemDivision;
 
 namespace Draritix.Data.Providers.ExactOnline
 {

@@ -441,6 +441,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 }
             }
         }
+        #region Trace.
 
         /// <summary>
         /// The totals of both connections are added. For example, 120.5 ms and 30 ms give 150.5 ms.

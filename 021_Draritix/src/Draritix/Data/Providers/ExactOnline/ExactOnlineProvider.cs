@@ -14,6 +14,7 @@ namespace Draritix.Data.Providers.ExactOnline;
 
 public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvider, DrabeDexProvider, Draritix.Basics.IBasicProviderInfo, IDmlProvider, ISupportsOAuth, IDocumentManagement, IPreemptiveLoadSource, IFileManagementProvider, IFileManagementWebAddressProvider
 {
+  #region Fields and constants
 
   private const int LastLoginIntervalDaysDefault       = 69;
   private const int LastLoginIntervalDaysMaximum       = 366;

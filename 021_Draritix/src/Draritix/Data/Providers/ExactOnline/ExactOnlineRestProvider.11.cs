@@ -295,7 +295,7 @@ namespace Draritix.Data.Providers.ExactOnline
         /// The fingerprint of a table: the original fingerprint, extended with the names of its always null columns when it has any.
         /// </summary>
         private static String GetFingerPrintWithNulls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep,
-                                                Draritix.Data.Providers.QueryPlanners.Compilation.ObjectDefinition objectDefinition,
+                                                ObjectDefinition objectDefinition,
                                                 TableSpecification tableSpecification)
         {
             ISet<String> nullColumns

@@ -9,7 +9,7 @@ using Newtonsoft.Json;
 using static Draritix.Basics.Helpers;
 using static Draritix.Basics.ExtensionMethods;
 using static Draritix.Basics.StringifyFormat;
-using NamedArray = Draritix.Data.Providers.NamedArray;
+using NamedArray = Draritix.Data.NamedArray;
 
 namespace Draritix.Data.Providers.ExactOnline
 {

@@ -7,7 +7,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using NamedArray = Draritix.Basics.NamedArray;
+using NamedArray = Draritix.Data.NamedArray;
 
 namespace Draritix.Data.Providers.ExactOnline;
 

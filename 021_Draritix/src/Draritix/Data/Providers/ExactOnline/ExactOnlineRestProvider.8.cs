@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Exact.Web.Api.Models;
 using Draritix.Basics;
 using Draritix.Data.Providers.OData;
+using SystemDivision = Exact.Web.Api.Models.SystemDivision;
 
 namespace Draritix.Data.Providers.ExactOnline;
 

@@ -6,6 +6,7 @@ using System.Security.Cryptography;
 
 using Draritix.Basics;
 using Exact.Web.Api.Models;
+using SystemDivision = Exact.Web.Api.Models.SystemDivision;
 
 namespace Draritix.Data.Providers.ExactOnline
 {

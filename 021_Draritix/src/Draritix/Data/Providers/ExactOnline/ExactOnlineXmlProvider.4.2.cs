@@ -21,7 +21,7 @@ namespace Draritix.Data.Providers.ExactOnline
         /// </summary>
         public override (ActionResultStatus, InsertResponse) InsertReturnAffectedCount(
             GlobalState owner, ExecutionOptions executionOptions,
-            SqlExecutionStep sqlExecutionStep, Interfaces.Metadata.EntityFieldCollection entityFields,
+            SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields,
             ParameterList parameterList, string partitionCode, object identifiedBy, object attachTo)
         {
             // Null or empty arguments are rejected before the open state is checked, and this

@@ -11,7 +11,6 @@ using System.Web;
 using Draritix.Basics;
 using Draritix.Data.Providers.OData;
 using Draritix.Data;
-using Draritix.Data.Mapping;
 
 using NSwag;
 
