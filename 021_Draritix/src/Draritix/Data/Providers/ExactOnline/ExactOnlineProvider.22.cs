@@ -303,7 +303,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 sqlExecutionStep,
                 this);
             // The XML slot holds an XmlProviderAdapter.
-            XmlProvider = new XmlProviderAdapter(
+            XmlProvider = new ExactOnlineXmlProvider(
                 owner,
                 executionOptions,
                 sqlExecutionStep,

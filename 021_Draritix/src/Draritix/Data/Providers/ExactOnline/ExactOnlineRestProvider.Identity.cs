@@ -1,0 +1,98 @@
+namespace Draritix.Data.Providers.ExactOnline;
+
+using System;
+
+using Draritix.Basics;
+
+// The REST provider's constructor, identity and OAuth settings, declared by no file; written from their callers:
+// the combined provider creates it with itself (ExactOnlineProvider.22.cs) and the fragments read that combined
+// provider as exactOnlineProvider; its name is the KnownProviders name ExactOnlineRest; its discovery group is the
+// combined provider's (Exact); the OAuth end point, client and redirect come from EolLicenseConstraints, which
+// holds them per Exact Online country, unless the connection gives its own client.
+public partial class ExactOnlineRestProvider
+{
+  /// <summary>
+  /// The combined Exact Online provider this provider serves.
+  /// </summary>
+  private readonly ExactOnlineProvider exactOnlineProvider;
+
+  /// <summary>
+  /// Creates the REST provider of a combined Exact Online provider.
+  /// </summary>
+  public ExactOnlineRestProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ExactOnlineProvider exactOnlineProvider)
+    : base(owner, executionOptions, sqlExecutionStep)
+  {
+    // As the XML provider, no instance exists without its combined provider.
+    this.exactOnlineProvider = exactOnlineProvider ?? throw new DraritixSystemException(owner, executionOptions, "itgenexl234", "Combined Exact Online provider missing.");
+  }
+
+  /// <summary>
+  /// Name of the provider.
+  /// </summary>
+  public override string Name => "ExactOnlineRest";
+
+  public override Guid DiscoveryGroupId => SerializableDatabaseGroup.GroupExactDefaultId;
+
+  public override string DiscoveryGroupName => "Exact";
+
+  public override int DiscoveryGroupSortingOrder => 1000;
+
+  public override string DiscoveryGroupIconResourceName16 => "exact_online_16.png";
+
+  public override string DiscoveryGroupIconResourceName32 => "exact_online_32.png";
+
+  public override int DiscoveryDatabaseSortingOrder => 0;
+
+  /// <summary>
+  /// A table is licensed when Exact Online's table constraints let the application use it.
+  /// </summary>
+  public override bool IsObjectUseLicensed(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, QueryObject queryObject)
+  {
+    return !EolLicenseConstraints.ValidateTableAccess()
+        || EolLicenseConstraints.IsTableAccessible(owner, executionOptions, Application.GetMyApp(owner, executionOptions), GetApiBaseUrlTrimSlash(owner, executionOptions, objectDefinition), objectDefinition);
+  }
+
+  /// <summary>
+  /// The OAuth end point of the Exact Online country of the API URL.
+  /// </summary>
+  public override OAuthAuthEndpoint GetOAuthAuthenticationEndpoint(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string apiUrl, ConnectionStringAttributes connectionAttributes)
+  {
+    if (Manager == null)
+    {
+      throw new DraritixSystemException(owner, executionOptions, "itgenexl110", "Connection manager is missing.");
+    }
+
+    Application application = Application.GetMyApp(owner, executionOptions);
+
+    OAuthAuthEndpoint oAuthAuthEndpoint = new OAuthAuthEndpoint();
+
+    oAuthAuthEndpoint.ClientId = GetClientIdFromConnectionString(owner, executionOptions, connectionAttributes);
+
+    if (string.IsNullOrEmpty(oAuthAuthEndpoint.ClientId))
+    {
+      oAuthAuthEndpoint.ClientId = EolLicenseConstraints.GetClientId(owner, executionOptions, sqlExecutionStep, Manager, apiUrl, application, true, Name);
+    }
+
+    string clientSecret = GetClientSecretFromConnectionString(owner, executionOptions, connectionAttributes);
+
+    oAuthAuthEndpoint.ClientSecret = string.IsNullOrEmpty(clientSecret)
+      ? EolLicenseConstraints.GetClientSecret(owner, executionOptions, Manager, apiUrl, application, oAuthAuthEndpoint.ClientId) ?? ""
+      : clientSecret;
+
+    oAuthAuthEndpoint.RedirectUrl = GetRedirectUrlFromConnectionString(owner, executionOptions, connectionAttributes);
+
+    if (string.IsNullOrEmpty(oAuthAuthEndpoint.RedirectUrl))
+    {
+      oAuthAuthEndpoint.RedirectUrl = EolLicenseConstraints.GetOAuthRedirectUrl(owner, executionOptions, Manager, apiUrl, application, true, oAuthAuthEndpoint.ClientId);
+    }
+
+    // Exact Online hands out an authorization code, exchanged with the client secret for the tokens.
+    oAuthAuthEndpoint.SetResponseType(owner, executionOptions, OAuthTokenResponseType.AuthorizationCodeGrantFlow);
+
+    oAuthAuthEndpoint.TokenUrl = EolLicenseConstraints.GetOAuthTokenUrl(owner, executionOptions, Manager, apiUrl);
+
+    oAuthAuthEndpoint.SetAuthenticationUrl(owner, executionOptions, EolLicenseConstraints.GetOAuthAuthUrl(owner, executionOptions, Manager, apiUrl));
+
+    return oAuthAuthEndpoint;
+  }
+}
