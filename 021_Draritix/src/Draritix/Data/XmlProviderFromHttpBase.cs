@@ -94,7 +94,7 @@ public abstract class XmlProviderFromHttpBase : XmlProviderBase, IHttpBasedProvi
     /// <summary>
     /// Text added to the partition code found in an answer; null for none.
     /// </summary>
-    protected virtual string PartitionCodePostfixDocumentXpath => null;
+    protected virtual string PartitionCodePostfixDocumentXpath { get; set; }
 
     /// <summary>
     /// Whether a derived provider reads its tables in the second form of its table list; nothing in the base reads it.

@@ -477,9 +477,9 @@ namespace Draritix.Data.Providers.ExactOnline
         /// The fully qualified name might be a partial one.
         /// </summary>
         public virtual (
-            ActionResultStatus resultStatus,
-            DataContainerColumnMetadata dataContainerColumnMetadata,
-            string systemError
+            ActionResultStatus,
+            DataContainerColumnMetadata,
+            string, string, string
         ) GetObjectMetadata(
             GlobalState owner,
             ExecutionOptions executionOptions,
@@ -525,7 +525,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                         result = null;
                         error = null;
-                        return (ActionResultStatus.Error, result, error);
+                        return (ActionResultStatus.Error, result, error, null, null);
                     }
 
                     // The capacity is the number of registered containers, an upper bound for how
@@ -697,7 +697,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                         fullyQualifiedName,
                                         raiseErrorIfNotFound
                                     )
-                                    .dataContainerColumnMetadata;
+                                    .Item2;
 
                             if (columnMetadata != null)
                             {
@@ -859,7 +859,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     resultStatus = ActionResultStatus.Inconclusive;
                 }
 
-                return (resultStatus, result, error);
+                return (resultStatus, result, error, null, null);
             }
             catch (Exception ex)
             {
@@ -880,9 +880,9 @@ namespace Draritix.Data.Providers.ExactOnline
         /// Retrieves meta data about a table-like object.
         /// </summary>
         public virtual (
-            ActionResultStatus resultStatus,
-            DataContainerColumnMetadata dataContainerColumnMetadata,
-            string systemError
+            ActionResultStatus,
+            DataContainerColumnMetadata,
+            string, string, string
         ) GetObjectMetadata(
             GlobalState owner,
             ExecutionOptions executionOptions,
@@ -912,7 +912,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     return (
                         ActionResultStatus.Error,
                         dataContainerColumnMetadata,
-                        systemError
+                        systemError, null, null
                     );
                 }
 
@@ -956,7 +956,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     objectSpecification,
                                     false
                                 )
-                                .dataContainerColumnMetadata;
+                                .Item2;
 
                         if (innerDataContainerColumnMetadata != null)
                         {
@@ -1151,7 +1151,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 resultStatus = ActionResultStatus.Inconclusive;
             }
 
-            return (resultStatus, dataContainerColumnMetadata, systemError);
+            return (resultStatus, dataContainerColumnMetadata, systemError, null, null);
         }
     }
 }

@@ -111,15 +111,6 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
     return RestProvider.GetCustomerUser(owner, executionOptions, sqlExecutionStep) != null;
   }
 
-  /// <summary>
-  /// Currently active OAuth tokens in as collection.
-  /// </summary>
-  OAuthToken ISupportsOAuth.OAuthToken
-  {
-    // Returns null while no REST provider exists yet.
-    get { return RestProvider?.OAuthToken; }
-  }
-
   private string GetDataContainerId()
   {
     return DataContainerId;
@@ -134,37 +125,12 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
 
   #region IDocumentManagement
   /// <summary>
-  /// Can the provider open documents?
-  /// </summary>
-  public bool CanOpenDocuments 
-  {
-    // Opening requires both the license flag and the REST provider's own capability; either one
-    // being false disables it.
-    get { return SoftLicenseValidation.AllowDmsOpenFile && RestProvider.CanOpenDocuments; }
-  }
-
-  /// <summary>
-  /// Can the provider save documents?
-  /// </summary>
-  public bool CanSaveDocuments => SoftLicenseValidation.AllowDmsSaveFile && RestProvider.CanSaveDocuments;
-
-  /// <summary>
   /// Gets the where the document to be opened can be referenced.
   /// </summary>
   public IEnumerable<IDmsDocument> GetDocuments(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
   {
     // Not the OLTP since blobs excluded.
     return RestProvider.GetDocuments(owner, executionOptions, sqlExecutionStep);
-  }
-
-  /// <summary>
-  /// Can the provider open templates (subset of documents)?
-  /// </summary>
-  public bool CanOpenTemplates 
-  { 
-    // Templates are gated by the same license flag as opening documents, not by a separate
-    // template flag.
-    get { return SoftLicenseValidation.AllowDmsOpenFile && RestProvider.CanOpenTemplates; } 
   }
 
   public bool SupportsNativeScalarRequests 

@@ -142,7 +142,7 @@ namespace Draritix.Data.Providers.ExactOnline {
       return result;
     }
 
-    void IDataProvider.ResetCache(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) {
+    public void ResetCache(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) {
       ResetProviderState(owner, executionOptions, sqlExecutionStep);
     }
 

@@ -242,7 +242,7 @@ public partial class ExactOnlineProvider
     /// <param name="maxBatchRetryCount">Maximum number of batch retries.</param>
     /// <param name="retryBatchIntervalMs">Interval in milliseconds between batch retries.</param>
     /// <returns>Result of action (success or warning).</returns>
-    public (ActionResultStatus actionResultStatus, InsertResponse insertResponse)
+    public (ActionResultStatus ResultStatus, InsertResponse InsertResponse)
         InsertBulk(
             GlobalState                               owner,
             ExecutionOptions                          executionOptions,
@@ -360,7 +360,7 @@ public partial class ExactOnlineProvider
     /// <param name="parameterList">Parameter values for providing values to the UPDATE.</param>
     /// <param name="sourceContext">Optional context in a FROM.</param>
     /// <returns>Result of action (success or warning) and affected rows.</returns>
-    public (ActionResultStatus actionResultStatus, long affectedCount) Update(
+    public (ActionResultStatus ResultStatus, long RowCount) Update(
         GlobalState               owner,
         ExecutionOptions          executionOptions,
         SqlExecutionStep          sqlExecutionStep,
@@ -417,7 +417,7 @@ public partial class ExactOnlineProvider
     /// <param name="entityFields">Entity fields.</param>
     /// <param name="whereQueryObject">Delete definition.</param>
     /// <returns>Result of action (success or warning) and affected rows.</returns>
-    public (ActionResultStatus actionResultStatus, long affectedCount) Delete(
+    public (ActionResultStatus ResultStatus, long RowCount) Delete(
         GlobalState               owner,
         ExecutionOptions          executionOptions,
         SqlExecutionStep          sqlExecutionStep,
@@ -472,7 +472,7 @@ public partial class ExactOnlineProvider
     /// <param name="parameters">Parameter values definition.</param>
     /// <param name="aggregateFunction">Requested aggregate function.</param>
     /// <returns>Result of action (success or warning) and aggregate value.</returns>
-    public (ActionResultStatus actionResultStatus, object? value) FetchAggregate(
+    public (ActionResultStatus ResultStatus, object? Result) FetchAggregate(
         GlobalState               owner,
         ExecutionOptions          executionOptions,
         SqlExecutionStep          sqlExecutionStep,
@@ -531,7 +531,7 @@ public partial class ExactOnlineProvider
     /// <param name="parameters">Parameter values definition.</param>
     /// <param name="aggregateRequests">Requested aggregates.</param>
     /// <returns>Result of action (success or warning) and aggregate values.</returns>
-    public (ActionResultStatus actionResultStatus, object[] values) FetchAggregates(
+    public (ActionResultStatus ResultStatus, object[] Result) FetchAggregates(
         GlobalState               owner,
         ExecutionOptions          executionOptions,
         SqlExecutionStep          sqlExecutionStep,
@@ -589,7 +589,7 @@ public partial class ExactOnlineProvider
     /// <param name="parameters">Parameter values definition.</param>
     /// <param name="aggregateRequests">Requested aggregates.</param>
     /// <returns>Result of action (success or warning) and aggregate values.</returns>
-    public (ActionResultStatus actionResultStatus, IReadOnlyList<object[]>? values) FetchGroupedAggregates(
+    public (ActionResultStatus ResultStatus, IReadOnlyList<object[]>? Result) FetchGroupedAggregates(
         GlobalState               owner,
         ExecutionOptions          executionOptions,
         SqlExecutionStep          sqlExecutionStep,
@@ -679,7 +679,7 @@ public partial class ExactOnlineProvider
     /// <param name="sqlExecutionStep">SQL execution step.</param>
     /// <param name="actionSql">Pass-through action (like INSERT, UPDATE, DELETE).</param>
     /// <returns>Affected rows or error.</returns>
-    public (ActionResultStatus actionResultStatus, long affectedCount)
+    public (ActionResultStatus resultStatus, long lastRowCount)
         PassthroughSqlAction(
             GlobalState                               owner,
             ExecutionOptions                          executionOptions,
@@ -758,7 +758,7 @@ public partial class ExactOnlineProvider
     /// <param name="actionSql">Pass-through action (like INSERT, UPDATE, DELETE).</param>
     /// <returns>Affected rows or error.</returns>
     public async
-        Task<(ActionResultStatus actionResultStatus, long affectedCount)>
+        Task<(ActionResultStatus resultStatus, long lastRowCount)>
         PassthroughSqlActionAsync(
             GlobalState                               owner,
             ExecutionOptions                          executionOptions,
@@ -838,7 +838,7 @@ public partial class ExactOnlineProvider
     /// <param name="sqlExecutionStep">SQL execution step.</param>
     /// <param name="actionSql">Pass-through action (like SELECT).</param>
     /// <returns>Scalar value or not found.</returns>
-    public (ActionResultStatus actionResultStatus, object? scalar)
+    public (ActionResultStatus resultStatus, object? lastResult)
         PassthroughSqlActionScalar(
             GlobalState                               owner,
             ExecutionOptions                          executionOptions,
@@ -921,7 +921,7 @@ public partial class ExactOnlineProvider
     /// <param name="sqlExecutionStep">SQL execution step.</param>
     /// <param name="actionSql">Pass-through action (like SELECT).</param>
     /// <returns>Scalar value or not found.</returns>
-    public async Task<(ActionResultStatus actionResultStatus, object? scalar)>
+    public async Task<(ActionResultStatus resultStatus, object? lastResult)>
         PassthroughSqlActionScalarAsync(
             GlobalState                               owner,
             ExecutionOptions                          executionOptions,

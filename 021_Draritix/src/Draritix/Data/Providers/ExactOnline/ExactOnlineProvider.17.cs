@@ -785,7 +785,7 @@ namespace Draritix.Data.Providers.ExactOnline
         /// <param name="publishApiChanges">When an API call is made in this step. Must it be higher than the stored value (false)? Is it allowed to be the same (true)? null for do not check.</param>
         /// <param name="publishDataChanges">When a modification is made in this step. Must it be higher than the stored value (false)? Is it allowed to be the same (true)? null for do not check.</param>
         /// <returns>Logged session I/O</returns>
-        LoggedSessionIO IDataProvider.RegisterSessionIO(GlobalState owner, ExecutionOptions executionOptions, Basics.SqlExecutionStep u,
+        public LoggedSessionIO RegisterSessionIO(GlobalState owner, ExecutionOptions executionOptions, Basics.SqlExecutionStep u,
                                                         string action,
                                                         DateTime ioStart, double ioPreparationTime, double ioExecutionTime, double ioWaitTime, double ioTotalTime,
                                                         bool serverSideCached,
@@ -869,7 +869,7 @@ namespace Draritix.Data.Providers.ExactOnline
         /// <param name="partition">Target partition</param>
         /// <param name="executionStatistics">Execution statistics to update.</param>
         /// <returns>IO scope to be disposed when finished.</returns>
-        SessionIOScope IDataProvider.BeginSessionIO(
+        public SessionIOScope BeginSessionIO(
             GlobalState owner, ExecutionOptions executionOptions, Basics.SqlExecutionStep sqlExecutionStep,
             string action,
             DateTime ioStart,
@@ -915,7 +915,7 @@ namespace Draritix.Data.Providers.ExactOnline
         /// <summary>
         /// Register I/O statistisch
         /// </summary>
-        void IDataProvider.RegisterSessionIOStatistics(GlobalState u, ExecutionOptions v,
+        public void RegisterSessionIOStatistics(GlobalState u, ExecutionOptions v,
                                                        string action,
                                                        DateTime ioStart, double ioTotalTime,
                                                        long? n, long? o,

@@ -11,7 +11,7 @@ namespace Draritix.Data.Providers.ExactOnline
         /// <summary>
         /// Same pattern, with yielded results recorded in ProviderYieldedActionResult.
         /// </summary>
-        public (ActionResultStatus status, YieldedResultSet? resultSet) PassthroughSqlActionTableYield(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string actionSql, ParameterList parameters, string? callSafeNameOverrule = null)
+        public (ActionResultStatus resultStatus, YieldedResultSet?) PassthroughSqlActionTableYield(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string actionSql, ParameterList parameters, string? callSafeNameOverrule = null)
         {
             ActionResultStatus status;
 

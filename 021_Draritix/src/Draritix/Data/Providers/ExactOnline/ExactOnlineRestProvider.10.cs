@@ -461,7 +461,7 @@ public partial class ExactOnlineRestProvider : ODataV2WithOAuthProviderBase, IDo
     return ((JToken)jObject).ToString(Formatting.None);
   }
 
-  protected override (ActionResultStatus actionResultStatus, InsertResponse response) InsertReturningMessage(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, bool allowRetryOnConnectionLoss, ParameterList values, object? identifiedBy, object? attachTo)
+  protected override (ActionResultStatus, InsertResponse) InsertReturningMessage(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, bool allowRetryOnConnectionLoss, ParameterList values, object? identifiedBy, object? attachTo)
   {
     var (item, draritixResponse) = base.InsertReturningMessage(owner, executionOptions, sqlExecutionStep, entityFields, allowRetryOnConnectionLoss, values, identifiedBy, attachTo);
     string fullQualifiedName = entityFields.GetFullQualifiedName(owner, executionOptions);

@@ -44,7 +44,7 @@ namespace Draritix.Data.Providers.ExactOnline
     /// <param name="sqlExecutionStep">Execution step to wait on for database synchronization.</param>
     /// <param name="availableObjects">All the available objects in the Exact Online REST API.</param>
     /// <returns>URL, schema name and catalog name.</returns>
-    protected override IEnumerable<(string url, string schemaName, string catalogName)> GetMetadataEndpoints(
+    protected override IEnumerable<(string, string, string)> GetMetadataEndpoints(
       GlobalState owner,
       ExecutionOptions executionOptions,
       SqlExecutionStep sqlExecutionStep,

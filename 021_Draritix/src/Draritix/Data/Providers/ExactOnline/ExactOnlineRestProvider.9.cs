@@ -361,7 +361,7 @@ public partial class ExactOnlineRestProvider:
     return value;
   }
 
-  internal override Dictionary<string, string?>? GetActionDescriptions(GlobalState owner, ExecutionOptions executionOptions, string schemaName, string tableName)
+  internal Dictionary<string, string?>? GetActionDescriptions(GlobalState owner, ExecutionOptions executionOptions, string schemaName, string tableName)
   {
     var actionUrlLocal = schemaName + tableName;
     // Only names present in the override map are replaced; all others are used as they are.

@@ -506,7 +506,7 @@ namespace Draritix.Data.Providers.ExactOnline
         /// 
         /// This is mostly to ignore duplicates in the XML files.
         /// </summary>
-        protected override IgnoreRuleForType[] IgnoredPathsForRule20
+        protected IgnoreRuleForType[] IgnoredPathsForRule20
             => new[]
             {
                 new IgnoreRuleForType(
@@ -592,19 +592,19 @@ namespace Draritix.Data.Providers.ExactOnline
         /// <summary>
         /// Ignored types
         /// </summary>
-        protected override String[] IgnoredTypesForWarning1
+        protected String[] IgnoredTypesForWarning1
             => new[] { "typeDDMandates", "typeDescription", "VAT", null };
 
         /// <summary>
         /// Ignored types
         /// </summary>
-        protected override String[] IgnoredTypesForWarning4
+        protected String[] IgnoredTypesForWarning4
             => new[] { "typeDDMandates", "VAT" };
 
         /// <summary>
         /// Ignored types
         /// </summary>
-        protected override String[] IgnoredTypesForWarning5
+        protected String[] IgnoredTypesForWarning5
             => new[] { "typeDDMandates", "typeDescription", "VAT", null };
 
         /// <summary>

@@ -390,7 +390,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
   /// <param name="callSafeNameOverrule">Escaped form of the action for use under e.g. /api/ or insteadof: .</param>
   /// <returns>Tuple constructed from status and number of records affected (or -1 of not supported).</returns>
   /// <exception cref="DraritixException">In case of problem executing the action.</exception>
-  public override (ActionResultStatus ActionResultStatus, long RecordCountAffected) ExecuteAction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, string action, ParameterList parameters, string? callSafeNameOverrule = null)
+  public override (ActionResultStatus, long) ExecuteAction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, string action, ParameterList parameters, string? callSafeNameOverrule = null)
   {
     try
     {
@@ -557,7 +557,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
   /// <param name="action">Action to execute.</param>
   /// <param name="parameters">Optional arguments to the action.</param>
   /// <param name="callSafeNameOverrule">Escaped form of the action for use under e.g. /api/ or insteadof: .</param>
-  public override (ActionResultStatus ActionResultStatus, ResultSet? ResultSetCandidate) ExecuteTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, string action, ParameterList parameters, string? callSafeNameOverrule = null)
+  public override (ActionResultStatus, ResultSet?) ExecuteTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, string action, ParameterList parameters, string? callSafeNameOverrule = null)
   {
     // A closed provider gives a failed status and no result set instead of throwing.
     if (!IsOpened)
@@ -577,7 +577,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
   /// <param name="action">Action to execute.</param>
   /// <param name="parameters">Optional arguments to the action.</param>
   /// <param name="callSafeNameOverrule">Escaped form of the action for use under e.g. /api/ or insteadof: .</param>
-  public override (ActionResultStatus ActionResultStatus, object? Value) ExecuteScalar(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, string action, ParameterList parameters, string? callSafeNameOverrule = null)
+  public override (ActionResultStatus, object?) ExecuteScalar(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, string action, ParameterList parameters, string? callSafeNameOverrule = null)
   {
     if (!IsOpened)
     {

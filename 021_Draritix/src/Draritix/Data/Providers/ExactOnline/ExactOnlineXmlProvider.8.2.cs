@@ -123,7 +123,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
   #region Implementation of Provider
 
-  protected override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
+  public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
   {
     // Partitions come from the cached list of B().RestProvider, even though this method is the
     // uncached variant.

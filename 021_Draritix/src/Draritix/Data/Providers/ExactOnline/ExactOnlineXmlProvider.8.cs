@@ -15,7 +15,7 @@ namespace Draritix.Data.Providers.ExactOnline
         /// provider is not open. Cache lookups and stores follow the cache settings taken from the
         /// execution options.
         /// </summary>
-        protected override ActionResultStatus ExecuteNativeRequestScalarResult(GlobalState owner,
+        public override ActionResultStatus ExecuteNativeRequestScalarResult(GlobalState owner,
                                                                                ExecutionOptions executionOptions,
                                                                                SqlExecutionStep sqlExecutionStep,
                                                                                NativePlatformScalarRequest nativePlatformRequest,
