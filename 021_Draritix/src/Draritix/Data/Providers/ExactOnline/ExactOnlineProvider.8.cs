@@ -148,14 +148,13 @@ namespace Draritix.Data.Providers.ExactOnline
 
                         string mainDivisionAsString = $"{mainDivisionForSubscription}";
 
-                        owner.ExecutionServices.Trace.WriteLine(
-                            executionOptions
+                        DraritixTrace.WriteLine(owner, executionOptions
                         ,   $"Try #{tryCount:N0}: an active division of company ID '{userInformation.CompanyId}' of logon code '{userInformation.LogOnCode}' is {mainDivisionAsString}. User has (potentially) access to {customerCount:N0} Exact Online subscriptions."
                         ,   "itgeneor496"
                         ,   LoggingLevel.Info
-                        ,   userInformation.LogOnCode
-                        ,   NumericFormat.Integer(customerCount)
-                        ,   mainDivisionAsString
+                        ,   parameter1: userInformation.LogOnCode
+                        ,   parameter2: customerCount
+                        ,   parameter3: mainDivisionAsString
                         );
 
                         try
@@ -203,8 +202,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             // all tries fail.
                             knownDivisions.AppendSeparated(mainDivisionForSubscription, ", ");
 
-                            owner.ExecutionServices.Trace.WriteLine(
-                                executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                             ,   $"Ignore error on getting available features for division {mainDivisionAsString}: {caught}"
                             ,   "itgeneor812"
                             ,   LoggingLevel.Warning
@@ -226,8 +224,8 @@ namespace Draritix.Data.Providers.ExactOnline
                             owner
                         ,   executionOptions
                         ,   "itgeneor815"
-                        ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic815_user_message")
-                        ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic815_hint")
+                        ,   Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic815_user_message")
+                        ,   Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic815_hint")
                         ,   null
                         ,   tried
                         ,   ErrorConstants.SimplifyAggregateExceptions(owner, executionOptions, cachedExceptions)
@@ -241,8 +239,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 }
                 else
                 {
-                    owner.ExecutionServices.Trace.WriteLine(
-                        executionOptions
+                    DraritixTrace.WriteLine(owner, executionOptions
                     ,   "No active division on main customer. Available features can not be determined."
                     ,   "itgeneor813"
                     ,   LoggingLevel.Warning
@@ -252,8 +249,8 @@ namespace Draritix.Data.Providers.ExactOnline
                            owner
                     ,      executionOptions
                     ,      "itgeneor814"
-                    ,      owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic814_user_message")
-                    ,      owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic814_hint")
+                    ,      Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic814_user_message")
+                    ,      Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic814_hint")
                     );
                 }
 
@@ -265,8 +262,8 @@ namespace Draritix.Data.Providers.ExactOnline
                         owner
                     ,   executionOptions
                     ,   "itgenlic556"
-                    ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic556_user_message")
-                    ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic556_hint")
+                    ,   Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic556_user_message")
+                    ,   Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic556_hint")
                     ,   naturalKey:
                         licenseInfo?.NaturalKey
                     );
@@ -290,8 +287,8 @@ namespace Draritix.Data.Providers.ExactOnline
                         owner
                     ,   executionOptions
                     ,   "itgenlic838"
-                    ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic838_user_message")
-                    ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic838_hint")
+                    ,   Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic838_user_message")
+                    ,   Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic838_hint")
                     ,   naturalKey:
                         licenseInfo?.NaturalKey
                     );
@@ -310,8 +307,8 @@ namespace Draritix.Data.Providers.ExactOnline
                         owner
                     ,   executionOptions
                     ,   "itgenlic853"
-                    ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic853_user_message")
-                    ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic853_hint")
+                    ,   Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic853_user_message")
+                    ,   Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic853_hint")
                     ,   naturalKey:
                         licenseInfo?.NaturalKey
                     );
@@ -342,8 +339,8 @@ namespace Draritix.Data.Providers.ExactOnline
                         owner
                     ,   executionOptions
                     ,   "itgeneor324"
-                    ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor324_user_message")
-                    ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor324_hint")
+                    ,   Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor324_user_message")
+                    ,   Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor324_hint")
                     );
                 }
 
@@ -372,8 +369,8 @@ namespace Draritix.Data.Providers.ExactOnline
                             owner
                         ,   executionOptions
                         ,   "itgeneor299"
-                        ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor299_user_message")
-                        ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor299_hint")
+                        ,   Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor299_user_message")
+                        ,   Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor299_hint")
                         );
                     }
 
@@ -383,8 +380,8 @@ namespace Draritix.Data.Providers.ExactOnline
                             owner
                         ,   executionOptions
                         ,   "itgeneor300"
-                        ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor300_user_message")
-                        ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor300_hint")
+                        ,   Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor300_user_message")
+                        ,   Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor300_hint")
                         );
                     }
 
@@ -394,8 +391,8 @@ namespace Draritix.Data.Providers.ExactOnline
                             owner
                         ,   executionOptions
                         ,   "itgeneor301"
-                        ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor301_user_message")
-                        ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor301_hint")
+                        ,   Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor301_user_message")
+                        ,   Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor301_hint")
                         );
                     }
                 }
@@ -413,51 +410,47 @@ namespace Draritix.Data.Providers.ExactOnline
                 // subscription.
                 if (hasMultipleCustomers)
                 {
-                    owner.ExecutionServices.Trace.WriteLine(
-                        executionOptions
+                    DraritixTrace.WriteLine(owner, executionOptions
                     ,   $"The Exact Online subscription is for accountancy use since there are {customerCount:N0} customers attached."
                     ,   "itgeneor497"
                     ,   LoggingLevel.Info
-                    ,   userInformation.LogOnCode
-                    ,   NumericFormat.Integer(customerCount)
+                    ,   parameter1: userInformation.LogOnCode
+                    ,   parameter2: customerCount
                     );
 
                     isAccountancySubscription = true;
                 }
                 else if (isEOAccountancyCooperationsBasedFeatures)
                 {
-                    owner.ExecutionServices.Trace.WriteLine(
-                        executionOptions
+                    DraritixTrace.WriteLine(owner, executionOptions
                     ,   $"The Exact Online subscription is for accountancy use since it has {accountancyFeatures.Length:N0} accountancy properties set: {FormatFeatureIds(accountancyFeatures)}."
                     ,   "itgeneor498"
                     ,   LoggingLevel.Info
-                    ,   userInformation.LogOnCode
-                    ,   NumericFormat.Integer(accountancyFeatures.Length)
+                    ,   parameter1: userInformation.LogOnCode
+                    ,   parameter2: accountancyFeatures.Length
                     );
 
                     isAccountancySubscription = true;
                 }
                 else if (isAccountancyCooperationsSubscription)
                 {
-                    owner.ExecutionServices.Trace.WriteLine(
-                        executionOptions
+                    DraritixTrace.WriteLine(owner, executionOptions
                     ,   $"The Exact Online subscription is for accountancy use since it has {customerCooperations.Count:N0} customer cooperations."
                     ,   "itgeneor499"
                     ,   LoggingLevel.Info
-                    ,   userInformation.LogOnCode
-                    ,   NumericFormat.Integer(customerCooperations.Count)
+                    ,   parameter1: userInformation.LogOnCode
+                    ,   parameter2: customerCooperations.Count
                     );
 
                     isAccountancySubscription = true;
                 }
                 else
                 {
-                    owner.ExecutionServices.Trace.WriteLine(
-                        executionOptions
+                    DraritixTrace.WriteLine(owner, executionOptions
                     ,   $"The Exact Online subscription is NOT for accountancy use."
                     ,   "itgeneor500"
                     ,   LoggingLevel.Info
-                    ,   userInformation.LogOnCode
+                    ,   parameter1: userInformation.LogOnCode
                     );
 
                     isAccountancySubscription = false;
@@ -492,40 +485,36 @@ namespace Draritix.Data.Providers.ExactOnline
                 );
 
                 // Based on the above.
-                owner.ExecutionServices.Trace.WriteLine(
-                        executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     ,   $"Is Exact Online Accountancy Subscription: {isAccountancySubscription}."
                     ,   "itgeneor891"
                     ,   LoggingLevel.Info
-                    ,   userInformation.LogOnCode
-                    ,   isAccountancySubscription
+                    ,   parameter1: userInformation.LogOnCode
+                    ,   parameter2: isAccountancySubscription
                     );
 
-                owner.ExecutionServices.Trace.WriteLine(
-                        executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     ,   $"- Exact Online subscription has accountancy-only features: {isEOAccountancyCooperationsBasedFeatures}."
                     ,   "itgeneor892"
                     ,   LoggingLevel.Info
-                    ,   userInformation.LogOnCode
-                    ,   isEOAccountancyCooperationsBasedFeatures
+                    ,   parameter1: userInformation.LogOnCode
+                    ,   parameter2: isEOAccountancyCooperationsBasedFeatures
                     );
 
-                owner.ExecutionServices.Trace.WriteLine(
-                        executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     ,   $"- Exact Online subscription has associated divisions from other customers: {hasMultipleCustomers}."
                     ,   "itgeneor368"
                     ,   LoggingLevel.Info
-                    ,   userInformation.LogOnCode
-                    ,   hasMultipleCustomers
+                    ,   parameter1: userInformation.LogOnCode
+                    ,   parameter2: hasMultipleCustomers
                     );
 
-                owner.ExecutionServices.Trace.WriteLine(
-                        executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     ,   $"- Exact Online subscription has customer cooperations: {isAccountancyCooperationsSubscription}."
                     ,   "itgeneor369"
                     ,   LoggingLevel.Info
-                    ,   userInformation.LogOnCode
-                    ,   isAccountancyCooperationsSubscription
+                    ,   parameter1: userInformation.LogOnCode
+                    ,   parameter2: isAccountancyCooperationsSubscription
                     );
 
                 bool isEntrepreneurSubscription =
@@ -535,41 +524,37 @@ namespace Draritix.Data.Providers.ExactOnline
                     );
 
                 // Based on the above.
-                owner.ExecutionServices.Trace.WriteLine(
-                        executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     ,   $"Is Exact Online Entrepreneur Subscription: {isEntrepreneurSubscription}."
                     ,   "itgeneor370"
                     ,   LoggingLevel.Info
-                    ,   userInformation.LogOnCode
-                    ,   isEntrepreneurSubscription
+                    ,   parameter1: userInformation.LogOnCode
+                    ,   parameter2: isEntrepreneurSubscription
                     );
 
-                owner.ExecutionServices.Trace.WriteLine(
-                        executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     ,   $"Is Exact Online Premium Subscription: {isPremiumSubscription}, based on {premiumFeatures.Length:N0} Premium features: {FormatFeatureIds(premiumFeatures)}."
                     ,   "itgeneor690"
                     ,   LoggingLevel.Info
-                    ,   userInformation.LogOnCode
-                    ,   isPremiumSubscription
-                    ,   premiumFeatures.Length
+                    ,   parameter1: userInformation.LogOnCode
+                    ,   parameter2: isPremiumSubscription
+                    ,   parameter3: premiumFeatures.Length
                     );
 
-                owner.ExecutionServices.Trace.WriteLine(
-                        executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     ,   $"Is Exact Online App Developer Subscription: {isAppDeveloperSubscription}."
                     ,   "itgeneor700"
                     ,   LoggingLevel.Info
-                    ,   userInformation.LogOnCode
-                    ,   isAppDeveloperSubscription
+                    ,   parameter1: userInformation.LogOnCode
+                    ,   parameter2: isAppDeveloperSubscription
                     );
 
-                owner.ExecutionServices.Trace.WriteLine(
-                        executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     ,   $"Exact Online environment type: {Feature1} (Premium: {isPremiumSubscription}, accountancy: {isAccountancySubscription}, app developer: {isAppDeveloperSubscription})."
                     ,   "itgeneor915"
                     ,   LoggingLevel.Info
-                    ,   userInformation.LogOnCode
-                    ,   Feature1
+                    ,   parameter1: userInformation.LogOnCode
+                    ,   parameter2: Feature1
                     );
 
                 try
@@ -595,9 +580,9 @@ namespace Draritix.Data.Providers.ExactOnline
                                       owner
                                 ,     executionOptions
                                 ,     "itgenlic528"
-                                ,     owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic528_user_message_par2")
+                                ,     Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic528_user_message_par2")
                                                        .FormatSafe(SubscriptionCustomerCode, SubscriptionCustomerName)
-                                ,     owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic528_hint")
+                                ,     Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic528_hint")
                                 ,     naturalKey:
                                       licenseInfo?.NaturalKey
                                 );
@@ -610,21 +595,20 @@ namespace Draritix.Data.Providers.ExactOnline
                                       owner
                                 ,     executionOptions
                                 ,     "itgenlic238"
-                                ,     owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic238_user_message_par2")
+                                ,     Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic238_user_message_par2")
                                                        .FormatSafe(SubscriptionCustomerCode, SubscriptionCustomerName)
-                                ,     owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic238_hint")
+                                ,     Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic238_hint")
                                 ,     naturalKey:
                                       licenseInfo?.NaturalKey
                                 );
                             }
                         }
 
-                        owner.ExecutionServices.Trace.WriteLine(
-                            executionOptions
+                        DraritixTrace.WriteLine(owner, executionOptions
                         ,   $"License does not allow accountancy use, but no problem: the Exact Online subscription is for non-accountants."
                         ,   "itgeneor501"
                         ,   LoggingLevel.Info
-                        ,   userInformation.LogOnCode
+                        ,   parameter1: userInformation.LogOnCode
                         );
                     }
 
@@ -635,32 +619,29 @@ namespace Draritix.Data.Providers.ExactOnline
 
                     else if (LicenseUtility.IsModuleLicensed(owner, executionOptions, "UserTypeAccountantReadWriteAccessAssociatedIndependentCompany"))
                     {
-                        owner.ExecutionServices.Trace.WriteLine(
-                            executionOptions
+                        DraritixTrace.WriteLine(owner, executionOptions
                         ,   $"License covers accountancy use including read/write to independent companies, so no need to check whether it is an accountant."
                         ,   "itgeneor502"
                         ,   LoggingLevel.Info
-                        ,   userInformation.LogOnCode
+                        ,   parameter1: userInformation.LogOnCode
                         );
                     }
                     else if (LicenseUtility.IsModuleLicensed(owner, executionOptions, "UserTypeAccountantReadAccessAssociatedIndependentCompany"))
                     {
-                        owner.ExecutionServices.Trace.WriteLine(
-                            executionOptions
+                        DraritixTrace.WriteLine(owner, executionOptions
                         ,   $"License covers accountancy use include read-access to independent companies, so no need to check whether it is an accountant."
                         ,   "itgeneor503"
                         ,   LoggingLevel.Info
-                        ,   userInformation.LogOnCode
+                        ,   parameter1: userInformation.LogOnCode
                         );
                     }
                     else
                     {
-                        owner.ExecutionServices.Trace.WriteLine(
-                            executionOptions
+                        DraritixTrace.WriteLine(owner, executionOptions
                         ,   $"License covers accountancy use without read or write access to independent companies, so no need to check whether it is an accountant."
                         ,   "itgeneor504"
                         ,   LoggingLevel.Info
-                        ,   userInformation.LogOnCode
+                        ,   parameter1: userInformation.LogOnCode
                         );
                     }
 
@@ -675,52 +656,48 @@ namespace Draritix.Data.Providers.ExactOnline
                         // When the license file does not allow access to entrepreneurs and the subscription is not an accountancy
                         // subscription.
 
-                        owner.ExecutionServices.Trace.WriteLine(
-                            executionOptions
+                        DraritixTrace.WriteLine(owner, executionOptions
                         ,   $"The Draritix agreement does not cover use by entrepreneurs."
                         ,   "itgeneor505"
                         ,   LoggingLevel.Info
-                        ,   userInformation.LogOnCode
+                        ,   parameter1: userInformation.LogOnCode
                         );
 
                         if (!isAccountancySubscription)
                         {
-                            owner.ExecutionServices.Trace.WriteLine(
-                                executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                             ,   $"The Exact Online subscription is for entrepreneurs and not for accountants."
                             ,   "itgeneor506"
                             ,   LoggingLevel.Warning
-                            ,   userInformation.LogOnCode
+                            ,   parameter1: userInformation.LogOnCode
                             );
 
                             throw new DraritixLicenceException(
                                     owner
                                 ,   executionOptions
                                 ,   "itgenlic529"
-                            ,       owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic529_user_message_par3")
+                            ,       Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic529_user_message_par3")
                                             .FormatSafe(SubscriptionCustomerName, SubscriptionCustomerCode, licenseInfo?.LicenseContractCode)
-                            ,       owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic529_hint")
+                            ,       Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic529_hint")
                             ,       naturalKey:
                                     licenseInfo?.NaturalKey
                                 );
                         }
 
-                        owner.ExecutionServices.Trace.WriteLine(
-                            executionOptions
+                        DraritixTrace.WriteLine(owner, executionOptions
                         ,   $"Draritix license does cover not entrepreneur use, but no problem: the Exact Online subscription is for non-entrepreneurs."
                         ,   "itgeneor507"
                         ,   LoggingLevel.Info
-                        ,   userInformation.LogOnCode
+                        ,   parameter1: userInformation.LogOnCode
                         );
                     }
                     else
                     {
-                        owner.ExecutionServices.Trace.WriteLine(
-                            executionOptions
+                        DraritixTrace.WriteLine(owner, executionOptions
                         ,   $"License covers entrepreneur use, so no need to check whether it is an entrepreneur."
                         ,   "itgeneor508"
                         ,   LoggingLevel.Info
-                        ,   userInformation.LogOnCode
+                        ,   parameter1: userInformation.LogOnCode
                         );
                     }
 
@@ -728,52 +705,48 @@ namespace Draritix.Data.Providers.ExactOnline
                     // refused, only when at least one Premium feature other than 1 was returned.
                     if (!LicenseUtility.IsModuleLicensed(owner, executionOptions, "ConnectToExactOnlineSubscriptionPremium"))
                     {
-                        owner.ExecutionServices.Trace.WriteLine(
-                            executionOptions
+                        DraritixTrace.WriteLine(owner, executionOptions
                         ,   $"The Draritix agreement does not cover use with Exact Online Premium."
                         ,   "itgeneor691"
                         ,   LoggingLevel.Info
-                        ,   userInformation.LogOnCode
+                        ,   parameter1: userInformation.LogOnCode
                         );
 
                         if (isPremiumSubscription)
                         {
-                            owner.ExecutionServices.Trace.WriteLine(
-                                executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                             ,   $"The Exact Online subscription is Premium."
                             ,   "itgeneor692"
                             ,   LoggingLevel.Warning
-                            ,   userInformation.LogOnCode
+                            ,   parameter1: userInformation.LogOnCode
                             );
 
                             throw new DraritixLicenceException(
                                     owner
                                 ,   executionOptions
                                 ,   "itgenlic839"
-                            ,       owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic839_user_message_par3")
+                            ,       Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic839_user_message_par3")
                                             .FormatSafe(SubscriptionCustomerName, SubscriptionCustomerCode, licenseInfo?.LicenseContractCode)
-                            ,       owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic839_hint")
+                            ,       Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_lic839_hint")
                             ,       naturalKey:
                                     licenseInfo?.NaturalKey
                                 );
                         }
 
-                        owner.ExecutionServices.Trace.WriteLine(
-                            executionOptions
+                        DraritixTrace.WriteLine(owner, executionOptions
                         ,   $"Draritix license does cover not Premium use, but no problem: the Exact Online subscription is non-Premium."
                         ,   "itgeneor693"
                         ,   LoggingLevel.Info
-                        ,   userInformation.LogOnCode
+                        ,   parameter1: userInformation.LogOnCode
                         );
                     }
                     else
                     {
-                        owner.ExecutionServices.Trace.WriteLine(
-                            executionOptions
+                        DraritixTrace.WriteLine(owner, executionOptions
                         ,   $"License covers Premium use, so no need to check whether it is a Premium subscription."
                         ,   "itgeneor694"
                         ,   LoggingLevel.Info
-                        ,   userInformation.LogOnCode
+                        ,   parameter1: userInformation.LogOnCode
                         );
                     }
                 }
@@ -790,8 +763,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                 if (isAccountancySubscription)
                 {
-                    owner.ExecutionServices.Trace.WriteLine(
-                        executionOptions
+                    DraritixTrace.WriteLine(owner, executionOptions
                     ,   $"Add customer name for accountancy subscription."
                     ,   "itgeneor672"
                     ,   LoggingLevel.Info
@@ -827,13 +799,12 @@ namespace Draritix.Data.Providers.ExactOnline
                             {
                                 firstFoundAccountantId = divisionCustomerId;
 
-                                owner.ExecutionServices.Trace.WriteLine(
-                                        executionOptions
+                                DraritixTrace.WriteLine(owner, executionOptions
                                     ,   $"The division '{divisionAsString}' uses the accountant with ID '{firstFoundAccountantId}'."
                                     ,   "itgeneor509"
                                     ,   LoggingLevel.Info
-                                    ,   userInformation.LogOnCode
-                                    ,   divisionAsString
+                                    ,   parameter1: userInformation.LogOnCode
+                                    ,   parameter2: divisionAsString
                                     );
 
                                 report.AppendSeparated($"{divisionAsString}: has accountant ID", ", ");
@@ -851,14 +822,13 @@ namespace Draritix.Data.Providers.ExactOnline
                             firstException = exFirstCustomer;
                             var errCode = exFirstCustomer.GetMessageCode(owner, executionOptions, "itgeneor619");
 
-                            owner.ExecutionServices.Trace.WriteLine(
-                                    executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                                 ,   $"The accountant of division '{divisionAsString}' can not be determined due to message with code {errCode}."
                                 ,   "itgeneor608"
                                 ,   LoggingLevel.Warning
-                                ,   userInformation.LogOnCode
-                                ,   divisionAsString
-                                ,   errCode
+                                ,   parameter1: userInformation.LogOnCode
+                                ,   parameter2: divisionAsString
+                                ,   parameter3: errCode
                                 );
 
                             report.AppendSeparated($"{divisionAsString}: error {errCode}", ", ");
@@ -987,12 +957,11 @@ namespace Draritix.Data.Providers.ExactOnline
                     {
                         if (SubscriptionCustomerId != customer.CustomerId)
                         {
-                            owner.ExecutionServices.Trace.WriteLine(
-                                    executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                                 ,   $"Adapt Exact Online subscription owner ID from '{SubscriptionCustomerId}' to '{customer.CustomerId}' (accountants only)."
                                 ,   "itgeneor510"
                                 ,   LoggingLevel.Info
-                                ,   userInformation.LogOnCode
+                                ,   parameter1: userInformation.LogOnCode
                                 );
 
                             SubscriptionCustomerId = customer.CustomerId;
@@ -1003,12 +972,11 @@ namespace Draritix.Data.Providers.ExactOnline
                         // the row carries a value, and the trace then shows an empty old value.
                         if (SubscriptionCustomerCode != customer.CustomerCode)
                         {
-                            owner.ExecutionServices.Trace.WriteLine(
-                                    executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                                 ,   $"Adapt Exact Online subscription owner code from '{SubscriptionCustomerCode}' to '{customer.CustomerCode}' (accountants only)."
                                 ,   "itgeneor511"
                                 ,   LoggingLevel.Info
-                                ,   userInformation.LogOnCode
+                                ,   parameter1: userInformation.LogOnCode
                                 );
 
                             SubscriptionCustomerCode = customer.CustomerCode;
@@ -1016,12 +984,11 @@ namespace Draritix.Data.Providers.ExactOnline
 
                         if (SubscriptionCustomerName != customer.CustomerName)
                         {
-                            owner.ExecutionServices.Trace.WriteLine(
-                                    executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                                 ,   $"Adapt Exact Online subscription owner name from '{SubscriptionCustomerName}' to '{customer.CustomerName}' (accountants only)."
                                 ,   "itgeneor512"
                                 ,   LoggingLevel.Info
-                                ,   userInformation.LogOnCode
+                                ,   parameter1: userInformation.LogOnCode
                                 );
 
                             SubscriptionCustomerName = customer.CustomerName;
@@ -1044,12 +1011,11 @@ namespace Draritix.Data.Providers.ExactOnline
                     {
                         if (!string.IsNullOrEmpty(hit.Phone))
                         {
-                            owner.ExecutionServices.Trace.WriteLine(
-                                    executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                                 ,   $"Adapt Exact Online subscription owner phone from '{userInformation.CompanyPhone}' to '{hit.Phone}' (accountants only)."
                                 ,   "itgeneor513"
                                 ,   LoggingLevel.Info
-                                ,   userInformation.LogOnCode
+                                ,   parameter1: userInformation.LogOnCode
                                 );
 
                             userInformation.CompanyPhone = hit.Phone;
@@ -1057,12 +1023,11 @@ namespace Draritix.Data.Providers.ExactOnline
 
                         if (!string.IsNullOrEmpty(hit.Website))
                         {
-                            owner.ExecutionServices.Trace.WriteLine(
-                                    executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                                 ,   $"Adapt Exact Online subscription owner website from '{userInformation.CompanyWebSite}' to '{hit.Website}' (accountants only)."
                                 ,   "itgeneor514"
                                 ,   LoggingLevel.Info
-                                ,   userInformation.LogOnCode
+                                ,   parameter1: userInformation.LogOnCode
                                 );
 
                             userInformation.CompanyWebSite = hit.Website;
@@ -1070,12 +1035,11 @@ namespace Draritix.Data.Providers.ExactOnline
 
                         if (!string.IsNullOrEmpty(hit.SiretNumber))
                         {
-                            owner.ExecutionServices.Trace.WriteLine(
-                                    executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                                 ,   $"Adapt Exact Online subscription owner SIRET number from '{userInformation.CompanySiretNumber}' to '{hit.SiretNumber}' (accountants only)."
                                 ,   "itgeneor515"
                                 ,   LoggingLevel.Info
-                                ,   userInformation.LogOnCode
+                                ,   parameter1: userInformation.LogOnCode
                                 );
 
                             userInformation.CompanySiretNumber = hit.SiretNumber;
@@ -1083,12 +1047,11 @@ namespace Draritix.Data.Providers.ExactOnline
 
                         if (!string.IsNullOrEmpty(hit.RsinNumber))
                         {
-                            owner.ExecutionServices.Trace.WriteLine(
-                                    executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                                 ,   $"Adapt Exact Online subscription owner RSIN number from '{userInformation.CompanyRsinNumber}' to '{hit.RsinNumber}' (accountants only)."
                                 ,   "itgeneor686"
                                 ,   LoggingLevel.Info
-                                ,   userInformation.LogOnCode
+                                ,   parameter1: userInformation.LogOnCode
                                 );
 
                             userInformation.CompanyRsinNumber = hit.RsinNumber;
@@ -1096,12 +1059,11 @@ namespace Draritix.Data.Providers.ExactOnline
 
                         if (!string.IsNullOrEmpty(hit.CustomerCity))
                         {
-                            owner.ExecutionServices.Trace.WriteLine(
-                                    executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                                 ,   $"Adapt Exact Online subscription owner city from '{userInformation.CompanyCity}' to '{hit.CustomerCity}' (accountants only)."
                                 ,   "itgeneor556"
                                 ,   LoggingLevel.Info
-                                ,   userInformation.LogOnCode
+                                ,   parameter1: userInformation.LogOnCode
                                 );
 
                             userInformation.CompanyCity = hit.CustomerCity;
@@ -1109,12 +1071,11 @@ namespace Draritix.Data.Providers.ExactOnline
 
                         if (!string.IsNullOrEmpty(hit.CustomerEmail))
                         {
-                            owner.ExecutionServices.Trace.WriteLine(
-                                    executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                                 ,   $"Adapt Exact Online subscription owner email address from '{userInformation.CompanyEmailAddress}' to '{hit.CustomerEmail}' (accountants only)."
                                 ,   "itgeneor557"
                                 ,   LoggingLevel.Info
-                                ,   userInformation.LogOnCode
+                                ,   parameter1: userInformation.LogOnCode
                                 );
 
                             userInformation.CompanyEmailAddress = hit.CustomerEmail;
@@ -1122,12 +1083,11 @@ namespace Draritix.Data.Providers.ExactOnline
 
                         if (!string.IsNullOrEmpty(hit.ChamberOfCommerceNumber))
                         {
-                            owner.ExecutionServices.Trace.WriteLine(
-                                    executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                                 ,   $"Adapt Exact Online subscription owner CoC number from '{userInformation.CompanyCoCNumber}' to '{hit.ChamberOfCommerceNumber}' (accountants only)."
                                 ,   "itgeneor558"
                                 ,   LoggingLevel.Info
-                                ,   userInformation.LogOnCode
+                                ,   parameter1: userInformation.LogOnCode
                                 );
 
                             userInformation.CompanyCoCNumber = hit.ChamberOfCommerceNumber;
@@ -1135,12 +1095,11 @@ namespace Draritix.Data.Providers.ExactOnline
 
                         if (!string.IsNullOrEmpty(hit.Currency))
                         {
-                            owner.ExecutionServices.Trace.WriteLine(
-                                    executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                                 ,   $"Adapt Exact Online subscription owner currency code from '{userInformation.CompanyCurrencyCode}' to '{hit.Currency}' (accountants only)."
                                 ,   "itgeneor850"
                                 ,   LoggingLevel.Info
-                                ,   userInformation.LogOnCode
+                                ,   parameter1: userInformation.LogOnCode
                                 );
 
                             userInformation.CompanyCurrencyCode = hit.Currency;
@@ -1148,12 +1107,11 @@ namespace Draritix.Data.Providers.ExactOnline
 
                         if (!string.IsNullOrEmpty(hit.VatNumber))
                         {
-                            owner.ExecutionServices.Trace.WriteLine(
-                                    executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                                 ,   $"Adapt Exact Online subscription owner VAT number from '{userInformation.CompanyVatNumber}' to '{hit.VatNumber}' (accountants only)."
                                 ,   "itgeneor516"
                                 ,   LoggingLevel.Info
-                                ,   userInformation.LogOnCode
+                                ,   parameter1: userInformation.LogOnCode
                                 );
 
                             userInformation.CompanyVatNumber = hit.VatNumber;
@@ -1161,12 +1119,11 @@ namespace Draritix.Data.Providers.ExactOnline
 
                         if (!string.IsNullOrEmpty(hit.Postcode))
                         {
-                            owner.ExecutionServices.Trace.WriteLine(
-                                    executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                                 ,   $"Adapt Exact Online subscription owner postcode from '{userInformation.CompanyPostalCode}' to '{hit.Postcode}' (accountants only)."
                                 ,   "itgeneor793"
                                 ,   LoggingLevel.Info
-                                ,   userInformation.LogOnCode
+                                ,   parameter1: userInformation.LogOnCode
                                 );
 
                             userInformation.CompanyPostalCode = hit.Postcode;
@@ -1174,12 +1131,11 @@ namespace Draritix.Data.Providers.ExactOnline
 
                         if (!string.IsNullOrEmpty(hit.State))
                         {
-                            owner.ExecutionServices.Trace.WriteLine(
-                                    executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                                 ,   $"Adapt Exact Online subscription owner state from '{userInformation.CompanyState}' to '{hit.State}' (accountants only)."
                                 ,   "itgeneor792"
                                 ,   LoggingLevel.Info
-                                ,   userInformation.LogOnCode
+                                ,   parameter1: userInformation.LogOnCode
                                 );
 
                             userInformation.CompanyState = hit.State;
@@ -1187,12 +1143,11 @@ namespace Draritix.Data.Providers.ExactOnline
 
                         if (!string.IsNullOrEmpty(hit.Country))
                         {
-                            owner.ExecutionServices.Trace.WriteLine(
-                                    executionOptions
+                            DraritixTrace.WriteLine(owner, executionOptions
                                 ,   $"Adapt Exact Online subscription owner country from '{userInformation.CompanyCountry}' to '{hit.Country}' (accountants only)."
                                 ,   "itgeneor791"
                                 ,   LoggingLevel.Info
-                                ,   userInformation.LogOnCode
+                                ,   parameter1: userInformation.LogOnCode
                                 );
 
                             userInformation.CompanyCountry = hit.Country;
@@ -1201,46 +1156,42 @@ namespace Draritix.Data.Providers.ExactOnline
                 }
                 else
                 {
-                    owner.ExecutionServices.Trace.WriteLine(
-                        executionOptions
+                    DraritixTrace.WriteLine(owner, executionOptions
                     ,   $"Customer name is already correct since not an accountancy subscription."
                     ,   "itgeneor673"
                     ,   LoggingLevel.Info
                     );
                 }
 
-                owner.ExecutionServices.Trace.WriteLine(
-                    executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     ,   $"Subscription owner ID '{SubscriptionCustomerId}', code '{SubscriptionCustomerCode}': {SubscriptionCustomerName}."
                     ,   "itgeneor517"
                     ,   LoggingLevel.Info
-                    ,   userInformation.LogOnCode
-                    ,   SubscriptionCustomerCode
-                    ,   SubscriptionCustomerName
+                    ,   parameter1: userInformation.LogOnCode
+                    ,   parameter2: SubscriptionCustomerCode
+                    ,   parameter3: SubscriptionCustomerName
                     );
 
-                owner.ExecutionServices.Trace.WriteLine(
-                    executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     ,   $"Subscription owner phone '{userInformation.CompanyPhone}', website '{userInformation.CompanyWebSite}', SIRET '{userInformation.CompanySiretNumber}', RSIN number '{userInformation.CompanyRsinNumber}', VAT number '{userInformation.CompanyVatNumber}', CoC number '{userInformation.CompanyCoCNumber}', city '{userInformation.CompanyCity}', email '{userInformation.CompanyEmailAddress}'."
                     ,   "itgeneor518"
                     ,   LoggingLevel.Info
-                    ,   userInformation.LogOnCode
-                    ,   userInformation.CompanyPhone
-                    ,   userInformation.CompanyWebSite
-                    ,   userInformation.CompanyVatNumber
-                    ,   userInformation.CompanyCoCNumber
-                    ,   userInformation.CompanyCity
-                    ,   SubscriptionCustomerName
-                    ,   SubscriptionCustomerCode
+                    ,   parameter1: userInformation.LogOnCode
+                    ,   parameter2: userInformation.CompanyPhone
+                    ,   parameter3: userInformation.CompanyWebSite
+                    ,   parameter4: userInformation.CompanyVatNumber
+                    ,   parameter5: userInformation.CompanyCoCNumber
+                    ,   parameter6: userInformation.CompanyCity
+                    ,   parameter7: SubscriptionCustomerName
+                    ,   parameter8: SubscriptionCustomerCode
                     );
 
-                owner.ExecutionServices.Trace.WriteLine(
-                    executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                 ,   $"Total number of system divisions: {divisions.Count:N0}"
                 ,   "itgeneor519"
                 ,   LoggingLevel.Info
-                ,   userInformation.LogOnCode
-                ,   NumericFormat.Integer(divisions.Count)
+                ,   parameter1: userInformation.LogOnCode
+                ,   parameter2: divisions.Count
                 );
 
                 // This runs after the accountancy branch, so the code checked here may be the
@@ -1254,9 +1205,9 @@ namespace Draritix.Data.Providers.ExactOnline
                             owner
                         ,   executionOptions
                         ,   "itgeneor213"
-                        ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor213_user_message_par1")
+                        ,   Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor213_user_message_par1")
                                               .FormatSafe(SubscriptionCustomerCode)
-                        ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor213_hint")
+                        ,   Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor213_hint")
                         );
                 }
 
@@ -1268,7 +1219,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 owner
                         ,   executionOptions
                         ,   "itgeneor338"
-                        ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor338_user_message")
+                        ,   Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor338_user_message")
                         );
                 }
 
@@ -1278,7 +1229,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 owner
                         ,   executionOptions
                         ,   "itgeneor340"
-                        ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor340_user_message")
+                        ,   Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor340_user_message")
                         );
                 }
 
@@ -1288,7 +1239,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         owner
                     ,   executionOptions
                     ,   "itgeneor339"
-                    ,   owner.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor339_user_message")
+                    ,   Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor339_user_message")
                     );
                 }
 
@@ -1296,13 +1247,12 @@ namespace Draritix.Data.Providers.ExactOnline
                 SelectedPartitionCodes =
                     Authenticator.UserInitialPartitions;
 
-                owner.ExecutionServices.Trace.WriteLine(
-                        executionOptions
+                DraritixTrace.WriteLine(owner, executionOptions
                     ,   $"Found a total of {SystemDivisionRows?.Count:N0} system divisions."
                     ,   "itgeneor520"
                     ,   LoggingLevel.Info
-                    ,   GetUserInformation(owner, executionOptions)?.LogOnCode
-                    ,   SystemDivisionRows?.Count
+                    ,   parameter1: GetUserInformation(owner, executionOptions)?.LogOnCode
+                    ,   parameter2: SystemDivisionRows?.Count
                     );
             }
             catch (Exception ex)

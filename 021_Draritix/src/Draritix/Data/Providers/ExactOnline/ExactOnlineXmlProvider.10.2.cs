@@ -112,7 +112,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           qry.SelectFields = fie1;
           {
-            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
             var res1 = fir1.Item2;
 
             // A failed status or a null result aborts the whole query. An empty but successful
@@ -183,7 +183,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           qry.SelectFields = fie1;
           {
-            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
             var res1 = fir1.Item2;
 
             if (!fir1.Item1.IsSuccessState())
@@ -243,7 +243,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           qry.SelectFields = fie1;
           {
-            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
             var res1 = fir1.Item2;
 
             if (!fir1.Item1.IsSuccessState())
@@ -302,7 +302,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           qry.SelectFields = fie1;
           {
-            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
             var res1 = fir1.Item2;
 
             if (!fir1.Item1.IsSuccessState())
@@ -361,7 +361,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           qry.SelectFields = fie1;
           {
-            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
             var res1 = fir1.Item2;
 
             if (!fir1.Item1.IsSuccessState())
@@ -420,7 +420,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           qry.SelectFields = fie1;
           {
-            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
             var res1 = fir1.Item2;
 
             if (!fir1.Item1.IsSuccessState())
@@ -479,7 +479,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           qry.SelectFields = fie1;
           {
-            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
             var res1 = fir1.Item2;
 
             if (!fir1.Item1.IsSuccessState())
@@ -538,7 +538,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           qry.SelectFields = fie1;
           {
-            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
             var res1 = fir1.Item2;
 
             if (!fir1.Item1.IsSuccessState())
@@ -597,7 +597,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           qry.SelectFields = fie1;
           {
-            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
             var res1 = fir1.Item2;
 
             if (!fir1.Item1.IsSuccessState())
@@ -655,7 +655,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           qry.SelectFields = fie1;
           {
-            var (fir1, res1, _) = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var (fir1, res1, _) = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
 
             if (!fir1.IsSuccessState())
             {
@@ -802,7 +802,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
       // depth order.
       qry.AddSort(new DatabaseColumn(owner, executionOptions, "CLASSIFICATION_DEPTH", "int16", "number", false));
 
-      var (erm, res, cnt) = Fetch(owner, executionOptions, sqlExecutionStep, porl, qry, null);
+      var (erm, res, cnt) = Fetch(owner, executionOptions, sqlExecutionStep, porl, qry, null, false, false, 0, false);
 
       if (!erm.IsSuccessState())
       {
@@ -938,7 +938,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
       qry.SelectFields = fie1;
 
       {
-        var (fir, res1, _) = Fetch(owner, executionOptions, sqlExecutionStep, col1, qry, null);
+        var (fir, res1, _) = Fetch(owner, executionOptions, sqlExecutionStep, col1, qry, null, false, false, 0, false);
 
         if (!fir.IsSuccessState())
         {
@@ -989,7 +989,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
           {
             // All contracts of the partition are fetched once and then scanned for every
             // transaction. The cost grows as transactions times contracts.
-            var (fir0, res, _) = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var (fir0, res, _) = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
 
             if (!fir0.IsSuccessState())
             {
@@ -1114,7 +1114,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
       qry.SelectFields = fie;
 
       {
-        var (fir, res1, _) = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+        var (fir, res1, _) = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
 
         if (!fir.IsSuccessState())
         {
@@ -1158,7 +1158,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
           qry.SelectFields = fie0;
 
           {
-            var (fir0, res, _) = Fetch(owner, executionOptions, sqlExecutionStep, col0, qry, null);
+            var (fir0, res, _) = Fetch(owner, executionOptions, sqlExecutionStep, col0, qry, null, false, false, 0, false);
 
             if (!fir0.IsSuccessState())
             {
