@@ -77,9 +77,9 @@ namespace Draritix.Data.Providers.ExactOnline
                 throw new DraritixSystemException(owner, executionOptions, "itgeneog001", $"Could not fetch '{metadataProvider.FullQualifiedName}'. Invalid result status '{fetched.ResultStatus}'.");
             }
 
-            int positionId = fetched.Result.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "ID", true);
-            int positionCode = fetched.Result.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "Code", true);
-            int positionDescription = fetched.Result.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "Description", true);
+            int positionId = fetched.Result.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "ID");
+            int positionCode = fetched.Result.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "Code");
+            int positionDescription = fetched.Result.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "Description");
 
             foreach (var dataRow in fetched.Result.Data)
             {

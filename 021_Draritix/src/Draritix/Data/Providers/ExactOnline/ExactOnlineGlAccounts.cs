@@ -309,15 +309,15 @@ namespace Draritix.Data.Providers.ExactOnline
                 {
                     Partitions = new[] {divisionNumber.ToString()},
 
-                    RetrieveFromDiskCache = allowRetrieveFromHttpDiskCache,
+                    RetrieveFromDiskCache = allowRetrieveFromHttpDiskCache ?? false,
                     RetrieveFromDiskCacheMaxAgeSec = httpDiskCacheMaxAgeSec,
-                    StoreInDiskCache = allowStoreInHttpDiskCache,
+                    StoreInDiskCache = allowStoreInHttpDiskCache ?? false,
 
                     ForcePartitionsOutOfContext = true,
 
-                    RetrieveFromHttpMemoryCache = allowRetrieveFromHttpMemoryCache,
+                    RetrieveFromHttpMemoryCache = allowRetrieveFromHttpMemoryCache ?? false,
                     RetrieveFromHttpMemoryCacheMaxAgeSec = httpMemoryCacheMaxAgeSec,
-                    StoreInHttpMemoryCache = allowStoreInHttpMemoryCache
+                    StoreInHttpMemoryCache = allowStoreInHttpMemoryCache ?? false
                 };
 
             var fetched =
@@ -336,138 +336,126 @@ namespace Draritix.Data.Providers.ExactOnline
 
             // A failed status or a null result set aborts the whole load. An empty result set
             // passes and yields a division with no accounts.
-            if (!fetched.Status.IsSuccessState() || fetched.ResultSet == null)
+            if (!fetched.ResultStatus.IsSuccessState() || fetched.Result == null)
             {
                 throw
                     new DraritixSystemException(
                         owner,
                         executionOptions,
                         "itgeneog001",
-                        $"Could not fetch '{metadataProvider.FullQualifiedName}'. Invalid result status '{fetched.Status}'.");
+                        $"Could not fetch '{metadataProvider.FullQualifiedName}'. Invalid result status '{fetched.ResultStatus}'.");
             }
 
             // Each position is looked up once by name, so the loop does not depend on the column
             // order of the result set.
             int positionId =
                 fetched
-                    .ResultSet
+                    .Result
                     .Fields
                     .GetPositionByColumnNameSafe(
                         owner,
                         executionOptions,
-                        "Id",
-                        true);
+                        "Id");
 
             int positionType =
                 fetched
-                    .ResultSet
+                    .Result
                     .Fields
                     .GetPositionByColumnNameSafe(
                         owner,
                         executionOptions,
-                        "Type",
-                        true);
+                        "Type");
 
             int positionBalanceSide =
                 fetched
-                    .ResultSet
+                    .Result
                     .Fields
                     .GetPositionByColumnNameSafe(
                         owner,
                         executionOptions,
-                        "BalanceSide",
-                        true);
+                        "BalanceSide");
 
             int positionBalanceType =
                 fetched
-                    .ResultSet
+                    .Result
                     .Fields
                     .GetPositionByColumnNameSafe(
                         owner,
                         executionOptions,
-                        "BalanceType",
-                        true);
+                        "BalanceType");
 
             int positionCompress =
                 fetched
-                    .ResultSet
+                    .Result
                     .Fields
                     .GetPositionByColumnNameSafe(
                         owner,
                         executionOptions,
-                        "Compress",
-                        true);
+                        "Compress");
 
             int positionIsBlocked =
                 fetched
-                    .ResultSet
+                    .Result
                     .Fields
                     .GetPositionByColumnNameSafe(
                         owner,
                         executionOptions,
-                        "IsBlocked",
-                        true);
+                        "IsBlocked");
 
             int positionRevalueCurrency =
                 fetched
-                    .ResultSet
+                    .Result
                     .Fields
                     .GetPositionByColumnNameSafe(
                         owner,
                         executionOptions,
-                        "RevalueCurrency",
-                        true);
+                        "RevalueCurrency");
 
             int positionSearchCode =
                 fetched
-                    .ResultSet
+                    .Result
                     .Fields
                     .GetPositionByColumnNameSafe(
                         owner,
                         executionOptions,
-                        "SearchCode",
-                        true);
+                        "SearchCode");
 
             int positionTypeDescription =
                 fetched
-                    .ResultSet
+                    .Result
                     .Fields.GetPositionByColumnNameSafe(
                         owner,
                         executionOptions,
-                        "TypeDescription",
-                        true);
+                        "TypeDescription");
 
             int positionUseCostcenter =
                 fetched
-                    .ResultSet
+                    .Result
                     .Fields
                     .GetPositionByColumnNameSafe(
                         owner,
                         executionOptions,
-                        "UseCostcenter", 
-                        true);
+                        "UseCostcenter");
 
             int positionUseCostunit =
                 fetched
-                    .ResultSet
+                    .Result
                     .Fields
                     .GetPositionByColumnNameSafe(
                         owner,
                         executionOptions,
-                        "UseCostunit",
-                        true);
+                        "UseCostunit");
 
             int positionVATCode =
                 fetched
-                    .ResultSet
+                    .Result
                     .Fields
                     .GetPositionByColumnNameSafe(
                         owner,
                         executionOptions,
-                        "VATCode",
-                        true);
+                        "VATCode");
 
-            foreach (var dataRow in fetched.ResultSet.Data)
+            foreach (var dataRow in fetched.Result.Data)
             {
                 Guid? rowId =
                     DataUtility

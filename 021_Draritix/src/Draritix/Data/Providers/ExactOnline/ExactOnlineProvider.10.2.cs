@@ -856,7 +856,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                     result = null;
                     error = null;
-                    resultStatus = ActionResultStatus.Inconclusive;
+                    resultStatus = ActionResultStatus.Error;
                 }
 
                 return (resultStatus, result, error, null, null);
@@ -1148,7 +1148,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                 dataContainerColumnMetadata = null;
                 systemError = null;
-                resultStatus = ActionResultStatus.Inconclusive;
+                resultStatus = ActionResultStatus.Error;
             }
 
             return (resultStatus, dataContainerColumnMetadata, systemError, null, null);

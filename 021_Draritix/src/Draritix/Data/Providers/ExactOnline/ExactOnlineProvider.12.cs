@@ -51,7 +51,7 @@ namespace Draritix.Data.Providers.ExactOnline {
       {
         // NoChange gives way to any other status. For example, {NoChange, Success} gives Success.
         // Two or more other statuses, such as {Success, Failed}, cannot be merged and throw below.
-        var nonNoChangeActionResultStatuses = actionResultStatuses.Where(s => s != ActionResultStatus.NoChange).ToList();
+        var nonNoChangeActionResultStatuses = actionResultStatuses.Where(s => s != ActionResultStatus.Incapable).ToList();
 
         if (nonNoChangeActionResultStatuses.Count == 0)
         {
@@ -211,7 +211,7 @@ namespace Draritix.Data.Providers.ExactOnline {
       
       long rowsProcessed = -1;
 
-      result = ActionResultStatus.NoChange;
+      result = ActionResultStatus.Incapable;
 
 
       // Each entry is (provider name, status, message, exception) and is read by
@@ -285,7 +285,7 @@ namespace Draritix.Data.Providers.ExactOnline {
               result = ActionResultStatus.Successful;
             } else {
               resultScalar = null;
-              result = ActionResultStatus.NoChange;
+              result = ActionResultStatus.Incapable;
             }
             break;
             
@@ -295,7 +295,7 @@ namespace Draritix.Data.Providers.ExactOnline {
               result = ActionResultStatus.Successful;
             } else {
               resultScalar = null;
-              result = ActionResultStatus.NoChange;
+              result = ActionResultStatus.Incapable;
             }
             break;
             
@@ -305,7 +305,7 @@ namespace Draritix.Data.Providers.ExactOnline {
               result = ActionResultStatus.Successful;
             } else {
               resultScalar = null;
-              result = ActionResultStatus.NoChange;
+              result = ActionResultStatus.Incapable;
             }
             break;
             
@@ -323,7 +323,7 @@ namespace Draritix.Data.Providers.ExactOnline {
               result = ActionResultStatus.Successful;
             } else {
               resultScalar = null;
-              result = ActionResultStatus.NoChange;
+              result = ActionResultStatus.Incapable;
             }
             break;
             
@@ -334,13 +334,13 @@ namespace Draritix.Data.Providers.ExactOnline {
               result = ActionResultStatus.Successful;
             } else {
               resultScalar = null;
-              result = ActionResultStatus.NoChange;
+              result = ActionResultStatus.Incapable;
             }
             break;
             
           default:
             resultScalar = null;
-            result = ActionResultStatus.NoChange;
+            result = ActionResultStatus.Incapable;
             break;
         }
       }
@@ -387,7 +387,7 @@ namespace Draritix.Data.Providers.ExactOnline {
             break;
             
           default:
-            actionResultStatus = ActionResultStatus.NoChange;
+            actionResultStatus = ActionResultStatus.Incapable;
             resultSet = null;
             break;
         }
@@ -558,7 +558,7 @@ namespace Draritix.Data.Providers.ExactOnline {
       } else {
         resultSet = null;
         result = -1;
-        actionResultStatus = ActionResultStatus.NoChange;
+        actionResultStatus = ActionResultStatus.Incapable;
       }
 
       return (actionResultStatus, resultSet, result);
@@ -738,7 +738,7 @@ namespace Draritix.Data.Providers.ExactOnline {
         (actionResultStatus, resultSet) = fetchResult;
       } else {
         resultSet = null;
-        actionResultStatus = ActionResultStatus.NoChange;
+        actionResultStatus = ActionResultStatus.Incapable;
       }
 
       return (actionResultStatus, resultSet);
@@ -788,7 +788,7 @@ namespace Draritix.Data.Providers.ExactOnline {
         (actionResultStatus, resultSet) = fetchResult;
       } else {
         resultSet = null;
-        actionResultStatus = ActionResultStatus.NoChange;
+        actionResultStatus = ActionResultStatus.Incapable;
       }
 
       return (actionResultStatus, resultSet);

@@ -41,7 +41,7 @@ public partial class ExactOnlineProvider: IConnectionDataProvider, IDataProvider
 
           // Stays Undefined only if the provider is open and the loop never runs; after the loop
           // it is always overwritten by the aggregate.
-          ActionResultStatus resultStatus = ActionResultStatus.Undefined;
+          ActionResultStatus resultStatus = ActionResultStatus.Incapable;
 
           // When the provider is not open, no sub-provider is contacted and the call reports Ok
           // with a null result set, so callers must accept a null result even on an Ok status.
@@ -118,7 +118,7 @@ public partial class ExactOnlineProvider: IConnectionDataProvider, IDataProvider
         {
           ResultSet results = null;
 
-          ActionResultStatus resultStatus = ActionResultStatus.Undefined;
+          ActionResultStatus resultStatus = ActionResultStatus.Incapable;
 
           if (IsOpened)
             {
@@ -184,7 +184,7 @@ public partial class ExactOnlineProvider: IConnectionDataProvider, IDataProvider
         {
           YieldedResultSet results = null;
 
-          ActionResultStatus resultStatus = ActionResultStatus.Undefined;
+          ActionResultStatus resultStatus = ActionResultStatus.Incapable;
 
           if (IsOpened)
             {

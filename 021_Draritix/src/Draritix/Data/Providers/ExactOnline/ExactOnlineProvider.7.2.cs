@@ -385,7 +385,7 @@ namespace Draritix.Data.Providers.ExactOnline
             // those two values can appear, and an empty input list leads to the count-0 error.
             List<ActionResultStatus> actionResultStatuses
                 = listOfResults
-                  .Select(t => t.Item1 == null ? ActionResultStatus.NONETO : ActionResultStatus.INSERTED)
+                  .Select(t => t.Item1 == null ? ActionResultStatus.Incapable : ActionResultStatus.Successful)
                   .Distinct()
                   .ToList();
         
@@ -404,7 +404,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     
                     List<ActionResultStatus> actionResultStatusesWithoutNonEto
                         = actionResultStatuses
-                            .Where(s => s != ActionResultStatus.NONETO)
+                            .Where(s => s != ActionResultStatus.Incapable)
                             .ToList();
 
                     if (actionResultStatusesWithoutNonEto.Count == 0)
@@ -453,7 +453,7 @@ namespace Draritix.Data.Providers.ExactOnline
             // present, INSERTED is returned, as in the JObject variant.
             List<ActionResultStatus> actionResultStatuses
                 = listOfResults
-                  .Select(t => t.Item1.HasValue ? ActionResultStatus.INSERTED : ActionResultStatus.NONETO)
+                  .Select(t => t.Item1.HasValue ? ActionResultStatus.Successful : ActionResultStatus.Incapable)
                   .Distinct()
                   .ToList();
         
@@ -470,7 +470,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                     List<ActionResultStatus> actionResultStatusesWithoutNonEto
                         = actionResultStatuses
-                            .Where(s => s != ActionResultStatus.NONETO)
+                            .Where(s => s != ActionResultStatus.Incapable)
                             .ToList();
 
                     if (actionResultStatusesWithoutNonEto.Count == 0)

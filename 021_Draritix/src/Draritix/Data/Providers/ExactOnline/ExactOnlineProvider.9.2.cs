@@ -143,7 +143,7 @@ namespace Draritix.Data.Providers.ExactOnline
             SetPartitionMode setPartitionMode,
             string[] partitions)
         {
-            var result = ActionResultStatus.NoChanges;
+            var result = ActionResultStatus.Incapable;
             var exceptions = new List<SetSelectedPartitionsForProviderException>();
 
             foreach (var connectionDataProvider in GetConnections(owner, executionOptions))
@@ -306,7 +306,7 @@ namespace Draritix.Data.Providers.ExactOnline
         {
             // No support for this method but can be extended to fetch generic information from all generic providers.
 
-            return (ActionResultStatus.NoChanges, null);
+            return (ActionResultStatus.Incapable, null);
         }
 
         public DataContainerMetadata GetDatabaseDerivedMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)

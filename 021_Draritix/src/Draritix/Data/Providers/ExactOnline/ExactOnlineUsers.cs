@@ -65,19 +65,19 @@ AddDatabaseColumnString (owner, executionOptions, ordinalPosition++, databaseCol
               {
                   Partitions = new[] { $"{divisionNumber}" },
                   ForcePartitionsOutOfContext = true,
-                  RetrieveFromDiskCache = allowRetrieveFromHttpDiskCache,
+                  RetrieveFromDiskCache = allowRetrieveFromHttpDiskCache ?? false,
                   RetrieveFromDiskCacheMaxAgeSec = httpDiskCacheMaxAgeSec,
-                  StoreInDiskCache = allowStoreInHttpDiskCache,
+                  StoreInDiskCache = allowStoreInHttpDiskCache ?? false,
 
-                  RetrieveFromHttpMemoryCache = allowRetrieveFromHttpMemoryCache,
+                  RetrieveFromHttpMemoryCache = allowRetrieveFromHttpMemoryCache ?? false,
                   RetrieveFromHttpMemoryCacheMaxAgeSec = httpMemoryCacheMaxAgeSec,
-                  StoreInHttpMemoryCache = allowStoreInHttpMemoryCache,
+                  StoreInHttpMemoryCache = allowStoreInHttpMemoryCache ?? false,
               };
           #endregion Build projection fields.
 
           #region Retrieve resultset.
           var actionStatusResultSet =
-              exactOnlineProvider.RestProvider.Fetch (owner, localExecutionOptions, sqlExecutionStep, fieldList, queryObject, parameters, false, false);
+              exactOnlineProvider.RestProvider.Fetch (owner, localExecutionOptions, sqlExecutionStep, fieldList, queryObject, parameters, false, false, 0, false);
 
           // On a failed status nothing is returned, so GetCustomerUsers keeps whatever entry it
           // already had.

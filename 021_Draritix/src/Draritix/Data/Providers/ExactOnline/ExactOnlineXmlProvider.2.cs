@@ -754,7 +754,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                 // If the insert affected nothing, the row is written as an update instead. This
                 // again requires both licences.
-                if (updateStatus == ActionResultStatus.NothingDone)
+                if (updateStatus == ActionResultStatus.Incapable)
                 {
                     if (!LicenseUtility.IsModuleLicensed(owner, executionOptions, "DraritixSqlInsert"))
                     {
