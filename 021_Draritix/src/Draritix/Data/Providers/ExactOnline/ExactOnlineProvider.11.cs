@@ -385,7 +385,7 @@ namespace Draritix.Data.Providers.ExactOnline
             return PredefinedCacheSettings.AllUserEnabledMax366DaysSettings.ClonePredefinedAndMerge(
                 u,
                 v,
-                CacheType.Any,
+                CacheType.Temporary,
                 IsPublicDataSource);
         }
 
@@ -550,7 +550,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 var forcedCacheSettings = PredefinedCacheSettings.AllUserEnabledMax0MinuteSettings.ClonePredefinedAndMerge(
                     u,
                     v,
-                    CacheType.Any,
+                    CacheType.Temporary,
                     IsPublicDataSource);
 
                 // The current division of the signed-in user is passed as the authorization code.

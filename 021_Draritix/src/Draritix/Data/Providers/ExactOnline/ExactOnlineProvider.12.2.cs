@@ -294,7 +294,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
     else
     {
       DraritixTrace.WriteLine(owner, executionOptions, $"Enable webhooks not possible since provider not open.", "itgeneor663");
-      return (ActionResultStatus.ErrorNoself, 0);
+      return (ActionResultStatus.Error, 0);
     }
   }
 
@@ -320,7 +320,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
     else
     {
       DraritixTrace.WriteLine(owner, executionOptions, $"Disable webhooks not possible since provider not open.", "itgeneor664");
-      return (ActionResultStatus.ErrorNoself, 0);
+      return (ActionResultStatus.Error, 0);
     }
   }
   #endregion

@@ -281,7 +281,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
             // The filter is GreaterThanOrEquals, and the cursor becomes the newest modification
             // seen. A row modified exactly at the cursor time is therefore reported again on the
             // next call.
-            var changed = QueryRows(owner, executionOptions, division, DocumentsBulkEndpointName, DocumentColumnNames, [("Modified", CompareOperator.GreaterThanOrEquals, since.ToLocalTime())]).Select(u => new DocumentRecord(u)).ToList();
+            var changed = QueryRows(owner, executionOptions, division, DocumentsBulkEndpointName, DocumentColumnNames, [("Modified", CompareOperator.MoreThanOrEqual, since.ToLocalTime())]).Select(u => new DocumentRecord(u)).ToList();
             foreach (var row in changed)
             {
                 var modified = ToUtcDateTime(row.Modified ?? row.Created);

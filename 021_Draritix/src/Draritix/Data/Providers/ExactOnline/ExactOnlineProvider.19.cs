@@ -144,7 +144,7 @@ namespace Draritix.Data.Providers.ExactOnline
             foreach (var (fieldName, compareOperator, value) in filters)
                 query.AddFilter(owner, executionOptions, fields[fieldName], compareOperator, value, null, LogicalOperator.And, EquationOperation.None);
             // Restricts the fetch to the one division.
-            SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.Select, new string[]{division});
+            SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.SpecificList, new string[]{division});
             var fetchResult = Fetch(owner, executionOptions, null, fields, query
                 , null, false, false, 0, false);
             status = fetchResult.Item1;
@@ -178,7 +178,7 @@ namespace Draritix.Data.Providers.ExactOnline
         {
             var fields = GetTableFields(owner, executionOptions, tableName);
             var parameters = BuildParameters(owner, executionOptions, values);
-            SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.Select, new string[]{division});
+            SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.SpecificList, new string[]{division});
             // Insert reports only a status, so success counts as one changed row and failure as
             // none, which makes the check throw.
             var status = Insert(owner, executionOptions, null, fields, parameters, division, null, null).Item1;
@@ -195,7 +195,7 @@ namespace Draritix.Data.Providers.ExactOnline
             var parameters = BuildParameters(owner, executionOptions, values);
             var query = new QueryObject();
             query.AddFilter(owner, executionOptions, fields["ID"], CompareOperator.Equals, id, null, LogicalOperator.And, EquationOperation.None);
-            SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.Select, new string[] { division });
+            SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.SpecificList, new string[] { division });
             // Zero changed rows, for example when no row has this id in the division, makes the
             // check throw.
             long changedRows = Update(owner, executionOptions, null, fields, query, parameters, null).Item2;
@@ -211,7 +211,7 @@ namespace Draritix.Data.Providers.ExactOnline
             var fields = GetTableFields(owner, executionOptions, tableName);
             var query = new QueryObject();
             query.AddFilter(owner, executionOptions, fields["ID"], CompareOperator.Equals, id, null, LogicalOperator.And, EquationOperation.None);
-            SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.Select, new string[] { division });
+            SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.SpecificList, new string[] { division });
             long changedRows = Delete(owner, executionOptions, null, fields, query).Item2;
             this.VerifyChangeAndResetCache(owner, executionOptions, changedRows, division, tableName);
         }
@@ -474,7 +474,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     attachmentLruList.AddFirst(node);
                     return node.Value.Item2;
                 }
-            SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.Select, new string[]{division});
+            SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.SpecificList, new string[]{division});
             // Requests the full row and prefers AttachmentFromUrl over Attachment.
             var row = this.QueryFilteredRows(owner, executionOptions, division, DocumentAttachmentFilesEndpointName, new string[]{"AttachmentFromUrl", "Attachment"}, false, ("ID", CompareOperator.Equals, attachmentId))
                 .FirstOrDefault();

@@ -127,7 +127,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
   /// <returns>User logon code (user name).</returns>
   public virtual Editability UserLogonCodeMode {
     get {
-      return Editability.Hide;
+      return Editability.Hidden;
     }
   }
 
@@ -137,7 +137,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
   /// <returns>Password.</returns>
   public virtual Editability PasswordMode {
     get {
-      return Editability.Hide;
+      return Editability.Hidden;
     }
   }
 

@@ -196,7 +196,7 @@ public partial class ExactOnlineProvider
         .ClonePredefinedAndMerge(
           owner
         , executionOptions
-        , CacheType.AllUsersShareCache
+        , CacheType.Permanent
         , IsPublicDataSource
         );
 

@@ -478,7 +478,7 @@ public partial class ExactOnlineProvider :
             if (settingsContext.parentProvider.IsOpened && firstAttribute.Code == "maximum-discretion-level")
             {
                 ((GenericProvider)settingsContext.parentProvider.RestProvider)
-                   .CheckNewMaximumDiscretionLevel(owner, executionOptions, value, ProviderAttributeNewValueOrigin.Internal);
+                   .CheckNewMaximumDiscretionLevel(owner, executionOptions, value, ProviderAttributeNewValueOrigin.InternalCode);
             }
             // Setters run in group order. A failure stops the loop, so setters that already ran
             // keep the new value and the rest keep the old one.

@@ -990,7 +990,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     .ClonePredefinedAndMerge(
                         owner,
                         executionOptions,
-                        CacheType.Disk,
+                        CacheType.Permanent,
                         IsPublicDataSource);
 
                 string url = "/api/v1/" + lastDivisionCodeSafe + "/system/AccountantInfo";
@@ -1210,7 +1210,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             .ClonePredefinedAndMerge(
                                 owner,
                                 executionOptions,
-                                CacheType.Disk,
+                                CacheType.Permanent,
                                 IsPublicDataSource);
 
                         var rows = RetrieveCustomerCooperations(

@@ -126,14 +126,14 @@ namespace Draritix.Data.Providers.ExactOnline
                     ProviderAttributes.MergeSettings(owner, executionOptions,
                         sqlExecutionStep, Manager,
                         mergedAttributesBefore,
-                        ProviderAttributeNewValueOrigin.ConnectionStringOnDisk, true);
+                        ProviderAttributeNewValueOrigin.ConnectionString, true);
 
                     if (credentials != null)
                     {
                         ProviderAttributes.MergeSettings(owner, executionOptions,
                             sqlExecutionStep, Manager,
                             credentials.ProviderAttributeSettings,
-                            ProviderAttributeNewValueOrigin.Credentials, false);
+                            ProviderAttributeNewValueOrigin.LogOn, false);
                     }
 
                     var cc = GetSettings();
@@ -293,9 +293,9 @@ namespace Draritix.Data.Providers.ExactOnline
                 const string odataFilter = null;
 
                 // All caching is disabled, so the current user is always fetched from the service.
-                var cacheSettings = PredefinedCacheSettings.AllDisabledSettings.ClonePredefinedAndMerge(
+                var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(
                     executionOptions,
-                    CacheType.None);
+                    CacheType.Temporary);
 
                 var body = RestProvider.GetAndDeserializeJson<Exact.Web.Api.Models.CurrentMe.RootObject>(
                     owner,

@@ -125,8 +125,8 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
                 databaseDescription,
                 null,
                 databaseSortingOrder,
-                AuthenticationMode.Undetermined,
-                AuthenticationMode.Undetermined,
+                AuthenticationMode.Default,
+                AuthenticationMode.Default,
                 false,
                 false,
                 new List<DataContainer>
@@ -211,7 +211,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
             sqlExecutionStep,
             Manager,
             attributeValues,
-            ProviderAttributeNewValueOrigin.Logon,
+            ProviderAttributeNewValueOrigin.LogOn,
             true);
     }
 
@@ -229,7 +229,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
             Manager,
             "hideemptycolumns",
             false,
-            ProviderAttributeNewValueOrigin.DefinedDatabaseSettingsAccess,
+            ProviderAttributeNewValueOrigin.ProviderFile,
             true);
     }
 

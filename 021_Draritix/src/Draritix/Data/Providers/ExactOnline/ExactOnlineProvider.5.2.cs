@@ -69,7 +69,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
 				var predefineAsLarge =
 					RestProvider.GetMetadataCacheSettings(owner, executionOptions)
-					            .CloneAndMerge(executionOptions, CacheType.Long);
+					            .CloneAndMerge(executionOptions, CacheType.Permanent);
 
 				try
 				{
@@ -174,7 +174,7 @@ namespace Draritix.Data.Providers.ExactOnline
 					null,
 					resultSetFilter,
 					divisionCode,
-					metadataCacheSettingsForced ?? PredefinedCacheSettings.AllEnabledMax1HourSettings.ClonePredefinedAndMerge(executionOptions, CacheType.Long),
+					metadataCacheSettingsForced ?? PredefinedCacheSettings.AllUserEnabledMax1HourSettings.ClonePredefinedAndMerge(executionOptions, CacheType.Permanent),
 					true,
 					false,
 					"application/json",
@@ -195,7 +195,7 @@ namespace Draritix.Data.Providers.ExactOnline
 			{
 				if (expectedCount <= 200)
 				{
-					var recountCacheSettings = metadataCacheSettingsForced ?? PredefinedCacheSettings.AllEnabledMax5MinuteSettings.ClonePredefinedAndMerge(executionOptions, CacheType.Long);
+					var recountCacheSettings = metadataCacheSettingsForced ?? PredefinedCacheSettings.AllUserEnabledMax5MinuteSettings.ClonePredefinedAndMerge(executionOptions, CacheType.Permanent);
 
 					countRecord =
 						RestProvider.GetAndDeserializeJson<Exact.Web.Api.Models.SystemDivisionCountOnly.RootObject>(owner,
@@ -249,7 +249,7 @@ namespace Draritix.Data.Providers.ExactOnline
 						null,
 						resultSetFilter,
 						divisionCode,
-						metadataCacheSettingsForced ?? PredefinedCacheSettings.AllEnabledMax1HourSettings.ClonePredefinedAndMerge(executionOptions, CacheType.Long),
+						metadataCacheSettingsForced ?? PredefinedCacheSettings.AllUserEnabledMax1HourSettings.ClonePredefinedAndMerge(executionOptions, CacheType.Permanent),
 						true,
 						false,
 						"application/json",
@@ -270,7 +270,7 @@ namespace Draritix.Data.Providers.ExactOnline
 			}
 
 			var divisionsCacheSettings =
-				metadataCacheSettingsForced ?? RestProvider.GetMetadataCacheSettings(owner, executionOptions).CloneAndMerge(executionOptions, CacheType.Long);
+				metadataCacheSettingsForced ?? RestProvider.GetMetadataCacheSettings(owner, executionOptions).CloneAndMerge(executionOptions, CacheType.Permanent);
 
 			var systemDivisionsMap =
 				GetAndDeserializeDivisionsQuickly(owner,
@@ -284,8 +284,8 @@ namespace Draritix.Data.Providers.ExactOnline
 			// with a 0-minute cache. The refetched list is not compared again.
 			if (expectedCount != systemDivisionsMap.Count)
 			{
-				var predefinedCacheSettings = PredefinedCacheSettings.AllEnabledMax0MinuteSettings
-				                                                     .ClonePredefinedAndMerge(executionOptions, CacheType.Long);
+				var predefinedCacheSettings = PredefinedCacheSettings.AllUserEnabledMax0MinuteSettings
+				                                                     .ClonePredefinedAndMerge(executionOptions, CacheType.Permanent);
 
 				systemDivisionsMap = GetAndDeserializeDivisionsQuickly(owner,
 					executionOptions,

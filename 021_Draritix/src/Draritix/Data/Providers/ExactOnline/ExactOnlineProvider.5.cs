@@ -27,7 +27,7 @@ namespace Draritix.Data.Providers.ExactOnline
         /// A.k.a. transactional behavior.
         /// </summary>
         /// <seealso cref="Draritix.Basics.DmlBatchFailureMode"/>
-        public virtual DmlBatchFailureMode InsertBulkFailureMode => DmlBatchFailureMode.Automatic;
+        public virtual DmlBatchFailureMode InsertBulkFailureMode => DmlBatchFailureMode.Unknown;
 
         /// <summary>
         /// Builds a new dictionary on every call, so adding or removing entries in the result never

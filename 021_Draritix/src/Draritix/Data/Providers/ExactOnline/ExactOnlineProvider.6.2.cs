@@ -40,9 +40,9 @@ namespace Draritix.Data.Providers.ExactOnline
           + "/system/AccountantInfo";
 
         // The first attempt uses the predefined 7-day settings merged with the execution options.
-        CacheSettings cacheSettings = PredefinedCacheSettings.AllEnabledMax7DaysSettings.ClonePredefinedAndMerge(
+        CacheSettings cacheSettings = PredefinedCacheSettings.AllUserEnabledMax7DaysSettings.ClonePredefinedAndMerge(
           executionOptions,
-          CacheType.Desired
+          CacheType.Temporary
           );
 
         ExecutionStatistics statistics = null;

@@ -46,7 +46,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
         .ClonePredefinedAndMerge(
          owner,
          executionOptions,
-         CacheType.Disabled,
+         CacheType.Temporary,
          IsPublicDataSource
         ); // Check login yourself.
 

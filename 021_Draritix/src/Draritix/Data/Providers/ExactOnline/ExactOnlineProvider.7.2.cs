@@ -301,7 +301,7 @@ namespace Draritix.Data.Providers.ExactOnline
         private CacheSettings GetProviderCacheSettingsForTryOnce(GlobalState owner, ExecutionOptions executionOptions)
         {
             return
-                PredefinedCacheSettings.AllEnabledMax366DaysSettings
+                PredefinedCacheSettings.AllUserEnabledMax366DaysSettings
                     .ClonePredefinedAndMerge(executionOptions);
         }
 
@@ -328,7 +328,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 string currentDivisionCode = currentMe?.CurrentDivision.ToString();
 
                 CacheSettings prefetchedCacheSettings =
-                    PredefinedCacheSettings.AllEnabledMax0MinuteSettings
+                    PredefinedCacheSettings.AllUserEnabledMax0MinuteSettings
                         .ClonePredefinedAndMerge(executionOptions);
                 
                 GetSystemDivisions(owner, executionOptions, sqlExecutionStep, null, currentDivisionCode, prefetchedCacheSettings);

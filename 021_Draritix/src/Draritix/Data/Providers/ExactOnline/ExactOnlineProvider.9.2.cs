@@ -169,7 +169,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 {
                     // Unlicensed partitions used.
 
-                    if (setPartitionMode == SetPartitionMode.SetPartitions) // Explicitly requested?
+                    if (setPartitionMode == SetPartitionMode.SpecificList) // Explicitly requested?
                     {
                         // The set removes duplicate codes from the request and gives a fast
                         // Contains for the division filter.
@@ -367,7 +367,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     publicDataContainerMetadata);
 
                 // The metadata holds a single entry, keyed by this provider's short name.
-                return (ActionResultStatus.Data, result);
+                return (ActionResultStatus.Successful, result);
             }
 
             // This trace line is the only record of why Error is returned.

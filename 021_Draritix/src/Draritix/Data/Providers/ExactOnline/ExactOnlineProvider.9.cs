@@ -85,7 +85,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                 // The first attempt uses the metadata cache settings with caching forced on.
                 CacheSettings metadataCacheSettings =
-                    RestProvider.GetMetadataCacheSettings(owner, executionOptions).CloneAndMerge(owner, executionOptions, CacheType.On, IsPublicDataSource);
+                    RestProvider.GetMetadataCacheSettings(owner, executionOptions).CloneAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
                 Exact.Web.Api.Models.SystemAvailableFeatures.RootObject rootObject;
 

@@ -105,7 +105,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
         .ClonePredefinedAndMerge(
           owner
         , executionOptions
-        , CacheType.AllUsersShareCache
+        , CacheType.Permanent
         , IsPublicDataSource
         );
 
@@ -168,7 +168,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
             .ClonePredefinedAndMerge(
               owner
             , executionOptions
-            , CacheType.AllUsersShareCache
+            , CacheType.Permanent
             , IsPublicDataSource
             );
         
@@ -346,7 +346,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
         .CloneAndMerge(
           owner
         , executionOptions
-        , CacheType.AllUsersShareCache
+        , CacheType.Permanent
         , IsPublicDataSource
         );
     
@@ -378,7 +378,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
             .ClonePredefinedAndMerge(
               owner
             , executionOptions
-            , CacheType.AllUsersShareCache
+            , CacheType.Permanent
             , IsPublicDataSource
             );
 

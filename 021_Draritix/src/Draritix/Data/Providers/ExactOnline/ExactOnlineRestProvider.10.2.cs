@@ -662,7 +662,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
         string[] requestedColumns = pObjectDefinition.GetFields(pGlobalstate, pOptions, pStep).Select(field => field.Name).ToArray();
 
-        CacheSettings disabledCacheSettings = PredefinedCacheSettings.AllDisabledSettings.ClonePredefinedAndMerge(pOptions, CacheType.UnderlyingProvider);
+        CacheSettings disabledCacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(pOptions, CacheType.UnderlyingProvider);
 
         // The OData $count endpoint returns a bare number as text. A response that looks like JSON
         // is treated as an unknown count.

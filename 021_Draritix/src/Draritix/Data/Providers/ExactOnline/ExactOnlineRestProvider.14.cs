@@ -53,7 +53,7 @@ namespace Draritix.Data.Providers.ExactOnline
     {
       // The documentation page is cached for at most one day.
       var restSettingsForOneDay = PredefinedCacheSettings.AllUserEnabledMax1DaySettings
-        .ClonePredefinedAndMerge(owner, executionOptions, CacheType.WorkingCalendarData, IsPublicDataSource);
+        .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Permanent, IsPublicDataSource);
 
       var mailHandle = Get(owner, executionOptions, sqlExecutionStep,
         $"{EolLicenseConstraints.GetApiUrl(owner, executionOptions, "nl")}/docs/HlpRestAPIResources.aspx?SourceAction=10",
@@ -201,7 +201,7 @@ namespace Draritix.Data.Providers.ExactOnline
         // fields and a whole load.
         var knowledge = preloadSettingsByTable.TryGetValue(objectDefinition.TableName, out var known)
           ? known
-          : (priority: PreemptiveLoadPriority.Medium, variability: 0.25, relevantFields: false, kind: PreemptiveLoadKind.Whole);
+          : (priority: PreemptiveLoadPriority.Normal, variability: 0.25, relevantFields: false, kind: PreemptiveLoadKind.WholeTable);
         // The list is created on the first candidate, so callers get null both when nothing
         // qualifies and when loading ahead is skipped.
         result ??= [];
@@ -210,7 +210,7 @@ namespace Draritix.Data.Providers.ExactOnline
           executionOptions,
           objectDefinition,
           knowledge.kind,
-          PreemptiveLoadPartitionScope.PerContext,
+          PreemptiveLoadPartitionScope.Selected,
           null,
           knowledge.priority,
           null,
@@ -220,7 +220,7 @@ namespace Draritix.Data.Providers.ExactOnline
           600d,
           knowledge.variability)
         {
-          IsKeptOnlyWhenReadWhole = knowledge.kind == PreemptiveLoadKind.Whole
+          IsKeptOnlyWhenReadWhole = knowledge.kind == PreemptiveLoadKind.WholeTable
         });
       }
 
@@ -286,7 +286,7 @@ namespace Draritix.Data.Providers.ExactOnline
     {
       var fieldToken = token[fieldName];
 
-      if (fieldToken is not null && fieldToken.Kind == JsonRefKind.String)
+      if (fieldToken is not null && fieldToken.Kind == JsonRefKind.Text)
       {
         // An empty GUID counts as no reference and becomes null, just like a missing, non-text or
         // unparsable field.

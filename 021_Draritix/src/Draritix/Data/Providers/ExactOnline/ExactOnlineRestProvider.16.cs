@@ -96,7 +96,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(
                             owner,
                             executionOptions,
-                            CacheType.Default,
+                            CacheType.Temporary,
                             ((IBasicProviderInfo)httpProvider).IsPublicDataSource);
 
                     // The division code in the path scopes the print to one company.

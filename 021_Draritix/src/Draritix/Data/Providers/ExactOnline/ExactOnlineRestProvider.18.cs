@@ -90,7 +90,7 @@ public partial class ExactOnlineRestProvider : ODataV2WithOAuthProviderBase, IDo
             executionOptions);
 
         // Cache settings are resolved once and reused for every file's cache folder.
-        CacheSettings cacheControlIncremental = PredefinedCacheSettings.AllUserIncrementalSettings.ClonePredefinedAndMerge(globalState, executionOptions, CacheType.RoamingAllUsers, IsPublicDataSource);
+        CacheSettings cacheControlIncremental = PredefinedCacheSettings.AllUserIncrementalSettings.ClonePredefinedAndMerge(globalState, executionOptions, CacheType.Permanent, IsPublicDataSource);
 
         foreach (
             KeyValuePair<string, (string Pattern, int EntityTypeId)> entityType

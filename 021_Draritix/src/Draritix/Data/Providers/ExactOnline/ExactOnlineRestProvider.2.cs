@@ -433,7 +433,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
         DraritixTrace.WriteLine(owner, executionOptions, "Get partitions uncached not possible since provider not open.", activityAction);
 
-        return (ActionResultStatus.DeferExecution, null);
+        return (ActionResultStatus.Continue, null);
       }
     }
   }

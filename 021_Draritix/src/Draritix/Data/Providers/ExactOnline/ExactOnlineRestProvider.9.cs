@@ -112,7 +112,7 @@ public partial class ExactOnlineRestProvider:
       }
     }
 
-    CacheSettings cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Normal, exactOnlineRestProvider.IsPublicDataSource);
+    CacheSettings cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, exactOnlineRestProvider.IsPublicDataSource);
     // Sent as a "WRITE" POST with an application/json body to the partition-specific customfield
     // endpoint.
     exactOnlineRestProvider.PostJson(owner, executionOptions, sqlExecutionStep, "WRITE", $"/api/v1/{partitionCode}/customfield/UpdateCustomField", parameters, cacheSettings,  null, null, true, null, out var statistics, out var errorProcessingInstructions, "application/json", true,false, partitionCode, null, "UpdateCustomField", null, null);

@@ -232,7 +232,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             // "SourceDefaulted=converted value", without padding.
                             string parameterUrlFilter = dps.Value == null
                                 ? null
-                                : $"{tfp.SourceDefaulted}={ConvertParameterValueToUrlFilterValue(owner, executionOptions, dps.Value, tfp.DotnetDataType, 0, TextPadding.Suppress)}";
+                                : $"{tfp.SourceDefaulted}={ConvertParameterValueToUrlFilterValue(owner, executionOptions, dps.Value, tfp.DotnetDataType, 0, TextPadding.None)}";
 
                             if (!string.IsNullOrEmpty(parameterUrlFilter))
                             {
@@ -283,7 +283,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
             CacheSettings cacheSettings = PredefinedCacheSettings
                 .AllDisabledSettings
-                .ClonePredefinedAndMerge(executionOptions, CacheType.None);
+                .ClonePredefinedAndMerge(executionOptions, CacheType.Temporary);
 
             // The cache id is based on the download path, not the full URL. Differences in the
             // query are carried by queryUrlFilter. The "{division}" placeholder is replaced once

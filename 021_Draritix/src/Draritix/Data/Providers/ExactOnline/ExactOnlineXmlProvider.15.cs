@@ -297,7 +297,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                         var responseHeaders = HttpHelper.GetHttpResponseHeadersUserFriendlyString(owner, executionOptions, parameterResponse);
 
-                        LogNativeCall(owner, executionOptions, step, callId, "itgenerr139", CallDirection.Get, absoluteUrl, startDateTimeUtc, endDateTimeUtc, "GET", $"{responseStatusCode2}", xmlContents, null, requestHeaders, responseHeaders, objectDefinition, partition, tableNameOverride, parameters, HttpHelper.GetRequestContents(owner, executionOptions, request), HttpHelper.GetResponseContents(owner, executionOptions, parameterResponse), null, true, statistics.RemoteCorrelationIds);
+                        LogNativeCall(owner, executionOptions, step, callId, "itgenerr139", CallDirection.Outbound, absoluteUrl, startDateTimeUtc, endDateTimeUtc, "GET", $"{responseStatusCode2}", xmlContents, null, requestHeaders, responseHeaders, objectDefinition, partition, tableNameOverride, parameters, HttpHelper.GetRequestContents(owner, executionOptions, request), HttpHelper.GetResponseContents(owner, executionOptions, parameterResponse), null, true, statistics.RemoteCorrelationIds);
                       }
                       catch (IOException ioex)
                       {
@@ -309,7 +309,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                         var requestHeaders = HttpHelper.GetHttpRequestHeadersUserFriendlyString(owner, executionOptions, request);
 
-                        LogNativeCall(owner, executionOptions, step, callId, "itgenerr158", CallDirection.Get, absoluteUrl, startDateTimeUtc, endDateTimeUtc, "GET", $"{responseStatusCode3}", xmlContents, null, requestHeaders, null, objectDefinition, partition, tableNameOverride, parameters, HttpHelper.GetRequestContents(owner, executionOptions, request), HttpHelper.GetResponseContents(owner, executionOptions, parameterResponse), null, false, statistics?.RemoteCorrelationIds, ioex);
+                        LogNativeCall(owner, executionOptions, step, callId, "itgenerr158", CallDirection.Outbound, absoluteUrl, startDateTimeUtc, endDateTimeUtc, "GET", $"{responseStatusCode3}", xmlContents, null, requestHeaders, null, objectDefinition, partition, tableNameOverride, parameters, HttpHelper.GetRequestContents(owner, executionOptions, request), HttpHelper.GetResponseContents(owner, executionOptions, parameterResponse), null, false, statistics?.RemoteCorrelationIds, ioex);
 
                         errorMessage = ioex.GetAllMessages(owner, executionOptions);
                         errorMessageCode = ioex.GetMessageCode(owner, executionOptions, "itgenerr192");

@@ -556,7 +556,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             DraritixTrace.WriteLine(owner, executionOptions, "Errors during import should not raise a failure.", "itgenexl254", loggingLevel: LoggingLevel.Debug);
                         }
 
-                        actionResultStatus = ActionResultStatus.SUCCESS;
+                        actionResultStatus = ActionResultStatus.Successful;
 
                         break;
 

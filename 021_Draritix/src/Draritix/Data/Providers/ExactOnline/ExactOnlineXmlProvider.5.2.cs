@@ -219,7 +219,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
             // -1 marks that no update was attempted, as distinct from an update that matched zero
             // rows.
             recordsEffected = -1;
-            resultStatus    = ActionResultStatus.ExecutedFailure;
+            resultStatus    = ActionResultStatus.Error;
         }
 
         return (resultStatus, recordsEffected);

@@ -373,8 +373,8 @@ public partial class ExactOnlineXmlProvider
       , exactOnlineEndPointUrlDescUrlResourceName
       , null
       , null
-      , GetExactOnlineUrl
-      , SetExactOnlineUrl
+      , GetApiBaseUrl
+      , SetApiBaseUrl
       , false
       , true
       , true
@@ -1004,7 +1004,7 @@ public partial class ExactOnlineXmlProvider
       , true
       , true
       , false
-      , ProviderAttributeValueDisplaySecurityLevel.Invisible
+      , ProviderAttributeValueDisplaySecurityLevel.Hide
       , null
       , null
       , null

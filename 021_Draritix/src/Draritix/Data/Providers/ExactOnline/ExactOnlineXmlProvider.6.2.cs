@@ -304,7 +304,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
             }
 
             rowsAffected = 1;
-            unlockRowsStatus = ActionResultStatus.Unknown;
+            unlockRowsStatus = ActionResultStatus.Incapable;
         }
         catch (Exception ex)
         {

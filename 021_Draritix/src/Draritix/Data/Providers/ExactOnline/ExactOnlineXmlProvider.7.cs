@@ -532,11 +532,11 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
             }
           }
 
-          return (ActionResultStatus.SUCCESS, recordsAffected);
+          return (ActionResultStatus.Successful, recordsAffected);
         }
         else
         {
-          return (ActionResultStatus.PROCESSED_STATUS_UNKNOWN, -1);
+          return (ActionResultStatus.Incapable, -1);
         }
       }
 
@@ -564,7 +564,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     {
       DraritixTrace.WriteLine(owner, executionOptions, "Execute table not possible since provider not open.", "itgenexl191", LoggingLevel.Debug);
 
-      return (ActionResultStatus.PROCESSING_FAILED, null);
+      return (ActionResultStatus.Error, null);
     }
 
     return base.ExecuteTable(owner, executionOptions, sqlExecutionStep, action, parameters, callSafeNameOverrule);
@@ -583,12 +583,12 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     {
       DraritixTrace.WriteLine(owner, executionOptions, "Execute scalar not possible since provider not open.", "itgenexl192", LoggingLevel.Debug);
 
-      return (ActionResultStatus.PROCESSING_FAILED, null);
+      return (ActionResultStatus.Error, null);
     }
 
     // When the provider is open, no scalar action is supported here. The result is an unknown
     // status with a null value.
-    return (ActionResultStatus.PROCESSED_STATUS_UNKNOWN, null);
+    return (ActionResultStatus.Incapable, null);
   }
 
   /// <summary>

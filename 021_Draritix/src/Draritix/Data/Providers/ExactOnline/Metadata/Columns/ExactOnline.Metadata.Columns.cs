@@ -54,7 +54,7 @@ namespace Draritix.Data.Providers.ExactOnline.Metadata.Columns
                 , null
                 , true
                 , "ID"
-                , ODataFieldSelectionMethod.ODataSelect
+                , ODataFieldSelectionMethod.Supported
                 , null
                 , GenericProvider.STATIC_AVG_LATENCY_MS
                 , GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE
@@ -129,7 +129,7 @@ namespace Draritix.Data.Providers.ExactOnline.Metadata.Columns
                 , null
                 , true
                 , "ID"
-                , ODataFieldSelectionMethod.ODataSelect
+                , ODataFieldSelectionMethod.Supported
                 , null
                 , GenericProvider.STATIC_AVG_LATENCY_MS
                 , GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE

@@ -17,7 +17,7 @@ namespace Draritix.Data.Providers.ExactOnline.Metadata.Columns
             ObjectDefinition od;
 
             string fullTableName = "OrderCharges";
-            od = provider.AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, "Sales", fullTableName, "table", "{res:fenladex_eol_order_charges}", "/api/v1/{division}/sales/OrderCharges", "/api/v1/{division}/sales/$metadata", suppressFieldSelectionForOData: false, overrideKeyColumn: "ID", selectionMethod: ODataFieldSelectionMethod.FieldSelection
+            od = provider.AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, "Sales", fullTableName, "table", "{res:fenladex_eol_order_charges}", "/api/v1/{division}/sales/OrderCharges", "/api/v1/{division}/sales/$metadata", suppressFieldSelectionForOData: false, overrideKeyColumn: "ID", selectionMethod: ODataFieldSelectionMethod.Supported
 #pragma warning disable 0618
                                                                                                         , staticAvgLatencyMs: GenericProvider.STATIC_AVG_LATENCY_MS
                                                                                                         , staticAvgFullScanRowsPerMinute: GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE
@@ -501,10 +501,10 @@ namespace Draritix.Data.Providers.ExactOnline.Metadata.Columns
             fullTableName = "SalesChannels";
             // SalesChannels is the only table in this method registered with
             // suppressFieldSelectionForOData set to true. The other six pass false, and all seven
-            // still ask for ODataFieldSelectionMethod.FieldSelection. Carry this flag over by hand
+            // still ask for ODataFieldSelectionMethod.Supported. Carry this flag over by hand
             // when a block is copied to or from a neighbour, since the difference is easy to lose.
             // Its columns have no official descriptions and pass null instead of false for insert.
-            od = provider.AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, "Sales", fullTableName, "table", "{res:fenladex_eol_sales_channels}", "/api/v1/{division}/sales/SalesChannels", "/api/v1/{division}/sales/$metadata", suppressFieldSelectionForOData: true, overrideKeyColumn: "ID", selectionMethod: ODataFieldSelectionMethod.FieldSelection
+            od = provider.AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, "Sales", fullTableName, "table", "{res:fenladex_eol_sales_channels}", "/api/v1/{division}/sales/SalesChannels", "/api/v1/{division}/sales/$metadata", suppressFieldSelectionForOData: true, overrideKeyColumn: "ID", selectionMethod: ODataFieldSelectionMethod.Supported
 #pragma warning disable 0618
                                                                                                         , staticAvgLatencyMs: GenericProvider.STATIC_AVG_LATENCY_MS
                                                                                                         , staticAvgFullScanRowsPerMinute: GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE
@@ -823,7 +823,7 @@ namespace Draritix.Data.Providers.ExactOnline.Metadata.Columns
             // Linked accounts entity. The URL, resource key and table name all spell
             // SalesPriceListLinkedAccounts; a rename has to touch all three. This is the first
             // table in the method whose columns carry official descriptions.
-            od = provider.AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, "Sales", fullTableName, "table", "{res:fenladex_eol_sales_price_list_linked_accounts}", "/api/v1/{division}/sales/SalesPriceListLinkedAccounts", "/api/v1/{division}/sales/$metadata", suppressFieldSelectionForOData: false, overrideKeyColumn: "ID", selectionMethod: ODataFieldSelectionMethod.FieldSelection
+            od = provider.AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, "Sales", fullTableName, "table", "{res:fenladex_eol_sales_price_list_linked_accounts}", "/api/v1/{division}/sales/SalesPriceListLinkedAccounts", "/api/v1/{division}/sales/$metadata", suppressFieldSelectionForOData: false, overrideKeyColumn: "ID", selectionMethod: ODataFieldSelectionMethod.Supported
 #pragma warning disable 0618
                                                                                                         , staticAvgLatencyMs: GenericProvider.STATIC_AVG_LATENCY_MS
                                                                                                         , staticAvgFullScanRowsPerMinute: GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE
@@ -1119,7 +1119,7 @@ namespace Draritix.Data.Providers.ExactOnline.Metadata.Columns
             fullTableName = "SalesPriceListPeriods";
             // Price list periods entity. Each row is a dated span of one price list, joined to it
             // through PriceList and referenced by volume discounts through PriceListPeriod.
-            od = provider.AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, "Sales", fullTableName, "table", "{res:fenladex_eol_sales_price_list_periods}", "/api/v1/{division}/sales/SalesPriceListPeriods", "/api/v1/{division}/sales/$metadata", suppressFieldSelectionForOData: false, overrideKeyColumn: "ID", selectionMethod: ODataFieldSelectionMethod.FieldSelection
+            od = provider.AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, "Sales", fullTableName, "table", "{res:fenladex_eol_sales_price_list_periods}", "/api/v1/{division}/sales/SalesPriceListPeriods", "/api/v1/{division}/sales/$metadata", suppressFieldSelectionForOData: false, overrideKeyColumn: "ID", selectionMethod: ODataFieldSelectionMethod.Supported
 #pragma warning disable 0618
                                                                                                         , staticAvgLatencyMs: GenericProvider.STATIC_AVG_LATENCY_MS
                                                                                                         , staticAvgFullScanRowsPerMinute: GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE
@@ -1469,7 +1469,7 @@ namespace Draritix.Data.Providers.ExactOnline.Metadata.Columns
             fullTableName = "SalesPriceListVolumeDiscounts";
             // Volume discount entity. Its prices follow the EntryMethod formula below, built from
             // Discount, BasePriceAmount and NewPrice.
-            od = provider.AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, "Sales", fullTableName, "table", "{res:fenladex_eol_sales_price_list_volume_discounts}", "/api/v1/{division}/sales/SalesPriceListVolumeDiscounts", "/api/v1/{division}/sales/$metadata", suppressFieldSelectionForOData: false, overrideKeyColumn: "ID", selectionMethod: ODataFieldSelectionMethod.FieldSelection
+            od = provider.AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, "Sales", fullTableName, "table", "{res:fenladex_eol_sales_price_list_volume_discounts}", "/api/v1/{division}/sales/SalesPriceListVolumeDiscounts", "/api/v1/{division}/sales/$metadata", suppressFieldSelectionForOData: false, overrideKeyColumn: "ID", selectionMethod: ODataFieldSelectionMethod.Supported
 #pragma warning disable 0618
                                                                                                         , staticAvgLatencyMs: GenericProvider.STATIC_AVG_LATENCY_MS
                                                                                                         , staticAvgFullScanRowsPerMinute: GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE
@@ -2184,7 +2184,7 @@ namespace Draritix.Data.Providers.ExactOnline.Metadata.Columns
             fullTableName = "SalesPriceLists";
             // Price list entity. Its ID is the target of PriceList in the linked accounts and
             // periods tables.
-            od = provider.AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, "Sales", fullTableName, "table", "{res:fenladex_eol_sales_price_lists}", "/api/v1/{division}/sales/SalesPriceLists", "/api/v1/{division}/sales/$metadata", suppressFieldSelectionForOData: false, overrideKeyColumn: "ID", selectionMethod: ODataFieldSelectionMethod.FieldSelection
+            od = provider.AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, "Sales", fullTableName, "table", "{res:fenladex_eol_sales_price_lists}", "/api/v1/{division}/sales/SalesPriceLists", "/api/v1/{division}/sales/$metadata", suppressFieldSelectionForOData: false, overrideKeyColumn: "ID", selectionMethod: ODataFieldSelectionMethod.Supported
 #pragma warning disable 0618
                                                                                                         , staticAvgLatencyMs: GenericProvider.STATIC_AVG_LATENCY_MS
                                                                                                         , staticAvgFullScanRowsPerMinute: GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE
@@ -2559,7 +2559,7 @@ namespace Draritix.Data.Providers.ExactOnline.Metadata.Columns
             // Shipping methods entity. Most of its columns pass insert null. Division, Amount and
             // the VAT columns pass false. Its full-name audit columns are the only ones given an
             // OData length.
-            od = provider.AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, "Sales", fullTableName, "table", "{res:fenladex_eol_shipping_methods}", "/api/v1/{division}/sales/ShippingMethods", "/api/v1/{division}/sales/$metadata", suppressFieldSelectionForOData: false, overrideKeyColumn: "ID", selectionMethod: ODataFieldSelectionMethod.FieldSelection
+            od = provider.AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, "Sales", fullTableName, "table", "{res:fenladex_eol_shipping_methods}", "/api/v1/{division}/sales/ShippingMethods", "/api/v1/{division}/sales/$metadata", suppressFieldSelectionForOData: false, overrideKeyColumn: "ID", selectionMethod: ODataFieldSelectionMethod.Supported
 #pragma warning disable 0618
                                                                                                         , staticAvgLatencyMs: GenericProvider.STATIC_AVG_LATENCY_MS
                                                                                                         , staticAvgFullScanRowsPerMinute: GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE
