@@ -45,7 +45,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
                            "glschemecode",
                            "GLACCOUNTSCHEME_CODE_ATTR",
                            "SCHEME_CODE_ATTR"
-                         }.Contains(x.Field.Representation, StringComparer.OrdinalIgnoreCase)
+                         }.Contains(x.Field.Name, StringComparer.OrdinalIgnoreCase)
                   )
                 : null;
 
@@ -748,7 +748,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           foreach (var child in classificationTree)
           {
-            var add  = new SparseArray(owner, executionOptions, 15, allAvailableFields.Fields.Count);
+            var add  = SparseArray.CreateWithPooling(owner, executionOptions, 15, allAvailableFields.Fields.Count, null);
 
             // Pseudo columns are filled before the explicit values. Any overlapping position
             // therefore ends up with the copied value, not the pseudo value.
@@ -850,7 +850,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
         foreach (var child in tuples)
         {
-          var out0  = new SparseArray(owner, executionOptions, 14, allAvailableFields.Fields.Count);
+          var out0  = SparseArray.CreateWithPooling(owner, executionOptions, 14, allAvailableFields.Fields.Count, null);
 
           FillInPseudoColumnsDuringProcess(owner, executionOptions, sqlExecutionStep, out0, xmlObjectDefinition, allAvailableFields, additionalResultInformation);
 
@@ -878,7 +878,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
           foreach (var parent in res.TraverseByParentChildRelationship(owner, executionOptions, "CODE_ATTR", "PARENT_CODE_ATTR", "PARENT_CODE_ATTR", child[codePos0],
                                                                        tuples))
           {
-            var out1  = new SparseArray(owner, executionOptions, 14, allAvailableFields.Fields.Count);
+            var out1  = SparseArray.CreateWithPooling(owner, executionOptions, 14, allAvailableFields.Fields.Count, null);
 
             FillInPseudoColumnsDuringProcess(owner, executionOptions, sqlExecutionStep, out1, xmlObjectDefinition, allAvailableFields, additionalResultInformation);
 
@@ -1018,8 +1018,8 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
             foreach (var row1 in res1.Data)
             {
-              var add = new SparseArray(owner, executionOptions, totcnt,
-                                        allAvailableFields.Fields.Count);
+              var add = SparseArray.CreateWithPooling(owner, executionOptions, totcnt,
+                                        allAvailableFields.Fields.Count, null);
 
               FillInPseudoColumnsDuringProcess(owner, executionOptions, sqlExecutionStep, add, xmlObjectDefinition, allAvailableFields, additionalResultInformation);
 
@@ -1185,8 +1185,8 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
             foreach (var row1 in res1.Data)
             {
-              var add = new SparseArray(owner, executionOptions, totcnt,
-                                        allAvailableFields.Fields.Count);
+              var add = SparseArray.CreateWithPooling(owner, executionOptions, totcnt,
+                                        allAvailableFields.Fields.Count, null);
 
               FillInPseudoColumnsDuringProcess(owner, executionOptions, sqlExecutionStep, add, xmlObjectDefinition, allAvailableFields, additionalResultInformation);
 
@@ -1384,7 +1384,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
         // Each classification first gets a row of its own with no account columns. It then gets
         // one row per account. For example, a classification with 3 accounts yields 4 rows.
-        var add = new SparseArray(owner, executionOptions, colCnt, allAvailableFields.Fields.Count);
+        var add = SparseArray.CreateWithPooling(owner, executionOptions, colCnt, allAvailableFields.Fields.Count, null);
 
         FillInPseudoColumnsDuringProcess(owner, executionOptions, sqlExecutionStep, add, xmlObjectDefinition, allAvailableFields, additionalResultInformation);
 
@@ -1416,7 +1416,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
             var glDescr = account.glName;
             var glBal = account.glBalance;
 
-            var add1 = new SparseArray(owner, executionOptions, 15, allAvailableFields.Fields.Count);
+            var add1 = SparseArray.CreateWithPooling(owner, executionOptions, 15, allAvailableFields.Fields.Count, null);
 
             FillInPseudoColumnsDuringProcess(owner, executionOptions, sqlExecutionStep, add1, xmlObjectDefinition, allAvailableFields, additionalResultInformation);
 
@@ -1454,16 +1454,16 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
       var index        = 1L;
 
       // The lock is taken on the collection object itself. Code that changes
-      // technischeIdentificaties_ must lock the same object, or this enumeration can fail part
+      // divisionRecords must lock the same object, or this enumeration can fail part
       // way.
       var technischeIdentifikatieLock =
-        technischeIdentificaties_;
+        divisionRecords;
 
       lock (technischeIdentifikatieLock)
       {
-        foreach (var technischeIdentificatie in technischeIdentificaties_)
+        foreach (var technischeIdentificatie in divisionRecords)
         {
-          var nextRow  = new SparseArray(owner, executionOptions, 19, allAvailableFields.Fields.Count);
+          var nextRow  = SparseArray.CreateWithPooling(owner, executionOptions, 19, allAvailableFields.Fields.Count, null);
           FillInPseudoColumnsDuringProcess(owner, executionOptions, sqlExecutionStep, nextRow, xmlObjectDefinition, allAvailableFields, additionalResultInformation);
 
           var nextPos = 0;
@@ -1502,18 +1502,18 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
       var rowNumberPos = allAvailableFields.FieldsByName[PSEUDO_COLUMN_ROWNUM].Position;
       var index        = 1L;
 
-      // The same lock rule applies to technischeSamengesteldFragmentIndentifacie_ as to the topics
+      // The same lock rule applies to xmlPathFilters as to the topics
       // collection.
       var technischeSamengesteldFragmentIndentifacieLock =
-        technischeSamengesteldFragmentIndentifacie_;
+        xmlPathFilters;
 
       lock (technischeSamengesteldFragmentIndentifacieLock)
       {
-        foreach (var samengesteldFragmentIndentifacie in technischeSamengesteldFragmentIndentifacie_)
+        foreach (var samengesteldFragmentIndentifacie in xmlPathFilters)
         {
-          var nextRow  = new SparseArray(owner, executionOptions,
+          var nextRow  = SparseArray.CreateWithPooling(owner, executionOptions,
                                          27,
-                                         allAvailableFields.Fields.Count);
+                                         allAvailableFields.Fields.Count, null);
 
           FillInPseudoColumnsDuringProcess(owner, executionOptions, sqlExecutionStep, nextRow, xmlObjectDefinition, allAvailableFields, additionalResultInformation);
 
@@ -1570,7 +1570,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
           // Each entry's value is the customer whose columns are copied.
           foreach (var aKeyValue in GetConnectionState().Customers)
           {
-            var nextRow = new SparseArray(owner, executionOptions, 20, allAvailableFields.Fields.Count);
+            var nextRow = SparseArray.CreateWithPooling(owner, executionOptions, 20, allAvailableFields.Fields.Count, null);
             FillInPseudoColumnsDuringProcess(owner, executionOptions, sqlExecutionStep, nextRow, xmlObjectDefinition, allAvailableFields, additionalResultInformation);
 
             var nextPos = 0;

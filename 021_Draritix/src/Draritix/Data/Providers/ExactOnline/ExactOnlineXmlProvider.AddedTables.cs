@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 using Draritix.Basics;
 
 namespace Draritix.Data.Providers.ExactOnline;
@@ -41,5 +43,23 @@ public partial class ExactOnlineXmlProvider
   private void AddSelectColumn(GlobalState owner, ExecutionOptions executionOptions, DatabaseColumnList selectColumns, string name, bool nullable = false)
   {
     selectColumns.Add(new DatabaseColumn(owner, executionOptions, name, "string", "varchar2", nullable, position: selectColumns.Count));
+  }
+}
+
+/// <summary>
+/// Adding to a list that other threads fill too (the rows of the XML provider's added application tables), declared
+/// by no file; written from its callers.
+/// </summary>
+internal static class ExactOnlineListExtensions
+{
+  /// <summary>
+  /// Adds the items to the list under a lock on the list.
+  /// </summary>
+  internal static void AddRangeLocked<T>(this List<T> list, GlobalState owner, ExecutionOptions executionOptions, IEnumerable<T> items)
+  {
+    lock (list)
+    {
+      list.AddRange(items);
+    }
   }
 }
