@@ -731,7 +731,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
           // is limited to rows of the same partition and scheme, so equal codes in other schemes
           // never link together. Output order follows the traversal.
           var classificationTree =
-            ExtensionMethods.Traverse(
+            Draritix.Basics.ExtensionMethods.Traverse(
                 classificationRoots,
                 a =>
                   schemeRows
@@ -800,7 +800,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
       // Sorting by depth puts each scheme's tuples shallowest first, so the self rows come out in
       // depth order.
-      qry.AddSort(new DatabaseColumn(owner, executionOptions, "CLASSIFICATION_DEPTH", "int16", "number", false));
+      qry.AddSort(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "CLASSIFICATION_DEPTH", "int16", "number", false));
 
       var (erm, res, cnt) = Fetch(owner, executionOptions, sqlExecutionStep, porl, qry, null, false, false, 0, false);
 

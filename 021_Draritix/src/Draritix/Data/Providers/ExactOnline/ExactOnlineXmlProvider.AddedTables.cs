@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
 
 using Draritix.Basics;
 
@@ -38,6 +41,62 @@ public partial class ExactOnlineXmlProvider
   private static readonly string[] _projectPlanningEmploymentOrganizationColumns = [];
 
   /// <summary>
+  /// The GL accounts of the classifications (scheme, classification, account code, name and balance side): the XML
+  /// tables and columns they are read from are in no file (the XSD eexact_xsd is empty), so the read fails.
+  /// </summary>
+  private ResultSet FetchGLClassificationAccounts(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string partitionCode)
+    => throw new DraritixSystemException(owner, executionOptions, "itgenerr103", $"Could not fetch the GL accounts of the classifications of division {partitionCode}: the XML tables they are read from are in no file.");
+
+  /// <summary>
+  /// The classifications of the schemes (scheme, code, description, depth and parent code): the XML tables and columns
+  /// they are read from are in no file (the XSD eexact_xsd is empty), so the read fails.
+  /// </summary>
+  private ResultSet FetchGLClassificationMembers(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string partitionCode)
+    => throw new DraritixSystemException(owner, executionOptions, "itgenerr103", $"Could not fetch the classifications of division {partitionCode}: the XML tables they are read from are in no file.");
+
+  /// <summary>
+  /// Reads the named table in the first active division of each customer of the signed-in user, the customers side by
+  /// side, and adds the rows to the list.
+  /// </summary>
+  private void RetrieveFirstActiveDivisionCustomersDataParallel(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string tableName, List<ISparseArray> dataList)
+  {
+    var customers = GetConnectionState().Customers;
+
+    if (customers == null)
+    {
+      return;
+    }
+
+    List<Discretion2.CustomerAdministration> customersWithActiveDivision;
+
+    lock (customers)
+    {
+      customersWithActiveDivision = customers.Values.Where(customer => customer.FirstActive.HasValue).ToList();
+    }
+
+    Parallel.ForEach(
+      customersWithActiveDivision,
+      customer =>
+      {
+        var divisionExecutionOptions =
+          new ExecutionOptions(executionOptions, nameof(RetrieveFirstActiveDivisionCustomersDataParallel))
+          {
+            Partitions = new[] { customer.FirstActive.Value.ToString() },
+            ForcePartitionsOutOfContext = true
+          };
+
+        var (status, resultSet, _) = Fetch(owner, divisionExecutionOptions, sqlExecutionStep, new DynamicEntityFieldCollection(tableName), new QueryObject(), null, false, false, 0, false);
+
+        if (!status.IsSuccessState() || resultSet?.Data == null)
+        {
+          throw new DraritixSystemException(owner, executionOptions, "itgenerr103", $"Could not fetch '{tableName}' of division {customer.FirstActive}. Invalid result status '{status}'.");
+        }
+
+        dataList.AddRangeLocked(owner, executionOptions, resultSet.Data);
+      });
+  }
+
+  /// <summary>
   /// Adds a text column of the given name at the next position of the select list.
   /// </summary>
   private void AddSelectColumn(GlobalState owner, ExecutionOptions executionOptions, DatabaseColumnList selectColumns, string name, bool nullable = false)
@@ -62,4 +121,55 @@ internal static class ExactOnlineListExtensions
       list.AddRange(items);
     }
   }
+
+  /// <summary>
+  /// The ancestors of the row whose key column holds the start key, nearest first: each is the row of the rows given whose
+  /// key column holds the parent column of the one before (case-insensitive texts); a key met twice ends the walk.
+  /// The result set gives the positions of the named columns.
+  /// </summary>
+  internal static IEnumerable<ISparseArray> TraverseByParentChildRelationship(this ResultSet resultSet, GlobalState owner, ExecutionOptions executionOptions, string keyColumnName, string parentColumnName, string followColumnName, object startKey, IEnumerable<ISparseArray> rows)
+  {
+    int keyPosition = resultSet.Fields.GetPositionByColumnNameSafe(owner, executionOptions, keyColumnName);
+    int parentPosition = resultSet.Fields.GetPositionByColumnNameSafe(owner, executionOptions, followColumnName ?? parentColumnName);
+    var rowList = rows.ToList();
+    var visited = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+    var current = rowList.FirstOrDefault(row => string.Equals(row[keyPosition] as string, startKey as string, StringComparison.OrdinalIgnoreCase));
+
+    while (current != null && visited.Add(current[keyPosition] as string ?? string.Empty))
+    {
+      var parentKey = current[parentPosition] as string;
+
+      current = string.IsNullOrEmpty(parentKey)
+        ? null
+        : rowList.FirstOrDefault(row => string.Equals(row[keyPosition] as string, parentKey, StringComparison.OrdinalIgnoreCase));
+
+      if (current != null)
+      {
+        yield return current;
+      }
+    }
+  }
+}
+
+/// <summary>
+/// A customer of the signed-in user as the row of the table AllAdministrationCustomers (ExactOnlineXmlProvider.10.2.cs),
+/// in the order of its columns (ExactOnlineXmlProvider.11.2.cs): ID, CODE, NAME, DIVISION_CNT, DIVISION_CNT_INACTIVE,
+/// DIVISION_CNT_ACTIVE, DIVISION_CNT_ARCHIVED, DIVISION_CNT_MAIN, DIVISION_FIRST_CODE, DIVISION_FIRST_DESCRIPTION,
+/// DIVISION_FIRST_INACTIVE, DIVISION_FIRST_ACTIVE, DIVISION_FIRST_ARCHIVED. Declared by no file; written from its callers.
+/// </summary>
+internal static class CustomerAdministrationColumns
+{
+  internal static object Column0(this Discretion2.CustomerAdministration customer) => customer.Id;
+  internal static object Column1(this Discretion2.CustomerAdministration customer) => customer.Code;
+  internal static object Column2(this Discretion2.CustomerAdministration customer) => customer.Name;
+  internal static object Column3(this Discretion2.CustomerAdministration customer) => customer.DivisionCount;
+  internal static object Column4(this Discretion2.CustomerAdministration customer) => customer.InactiveCount;
+  internal static object Column5(this Discretion2.CustomerAdministration customer) => customer.ActiveCount;
+  internal static object Column6(this Discretion2.CustomerAdministration customer) => customer.ArchivedCount;
+  internal static object Column7(this Discretion2.CustomerAdministration customer) => customer.TotalCount;
+  internal static object Column8(this Discretion2.CustomerAdministration customer) => customer.FirstDivisionNumber;
+  internal static object Column9(this Discretion2.CustomerAdministration customer) => customer.FirstDivisionName;
+  internal static object Column10(this Discretion2.CustomerAdministration customer) => customer.FirstInactive;
+  internal static object Column11(this Discretion2.CustomerAdministration customer) => customer.FirstActive;
+  internal static object Column12(this Discretion2.CustomerAdministration customer) => customer.FirstArchived;
 }

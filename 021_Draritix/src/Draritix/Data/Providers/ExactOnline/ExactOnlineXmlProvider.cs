@@ -11,7 +11,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase {
 	/// The concrete configuration class is created once per provider instance as a field
 	/// initializer, so it exists before the base constructor runs.
 	/// </summary>
-	private readonly HttpWorkerConfig httpWorkerConfig = new buq();
+	private readonly HttpWorkerConfig httpWorkerConfig = new HttpWorkerConfig();
 	/// <summary>
 	/// Path rules for the general-ledger classification tree, one per nesting depth. Each entry
 	/// pairs the table name it belongs to with the XML path to skip.
