@@ -26,78 +26,78 @@ namespace Draritix.Data.Providers.ExactOnline
         /// Total number of bytes written to disk; in compressed format.
         /// </summary>
         public long HttpDiskCacheWriteCompressedBytes =>
-            (RestProvider?.HttpDiskCacheWriteCompressedBytes ?? 0)
-            + (XmlProvider?.HttpDiskCacheWriteCompressedBytes ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteCompressedBytes(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteCompressedBytes(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Total number of bytes written to disk; in encrypted and compressed format.
         /// </summary>
         public long HttpDiskCacheWriteEncryptedBytes =>
-            (RestProvider?.HttpDiskCacheWriteEncryptedBytes ?? 0)
-            + (XmlProvider?.HttpDiskCacheWriteEncryptedBytes ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteEncryptedBytes(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteEncryptedBytes(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Total number of bytes written to disk; in native format.
         /// </summary>
         public long HttpDiskCacheWriteBytes =>
-            (RestProvider?.HttpDiskCacheWriteBytes ?? 0)
-            + (XmlProvider?.HttpDiskCacheWriteBytes ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteBytes(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteBytes(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Total number of times that data could not be served from memory cache but needed to be fetch from disk / calculated.
         /// </summary>
         public int HttpMemoryCacheMisses =>
-            (RestProvider?.HttpMemoryCacheMisses ?? 0)
-            + (XmlProvider?.HttpMemoryCacheMisses ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheMisses(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheMisses(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Total number of times that data could be served from disk cache.
         /// </summary>
         public int HttpDiskCacheHits =>
-            (RestProvider?.HttpDiskCacheHits ?? 0)
-            + (XmlProvider?.HttpDiskCacheHits ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheHits(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheHits(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Total number of times that data could not be served from disk cache but needed to be calculated.
         /// </summary>
         public int HttpDiskCacheMisses =>
-            (RestProvider?.HttpDiskCacheMisses ?? 0)
-            + (XmlProvider?.HttpDiskCacheMisses ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheMisses(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheMisses(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Total number of files that could not be read from the file cache since the format did not correspond to the current format.
         /// </summary>
         public int HttpDiskCacheUnsupportedFormatHits =>
-            (RestProvider?.HttpDiskCacheUnsupportedFormatHits ?? 0)
-            + (XmlProvider?.HttpDiskCacheUnsupportedFormatHits ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheUnsupportedFormatHits(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheUnsupportedFormatHits(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Total number of files that could not be read from the memory cache since the format did not correspond to the current format.
         /// </summary>
         public int HttpMemoryCacheUnsupportedFormatHits =>
-            (RestProvider?.HttpMemoryCacheUnsupportedFormatHits ?? 0)
-            + (XmlProvider?.HttpMemoryCacheUnsupportedFormatHits ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheUnsupportedFormatHits(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheUnsupportedFormatHits(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Total number of files that could not be read from the file cache since they seem to be the special internal provider exception.
         /// </summary>
         public int HttpDiskCacheIncorrectContentHits =>
-            (RestProvider?.HttpDiskCacheIncorrectContentHits ?? 0)
-            + (XmlProvider?.HttpDiskCacheIncorrectContentHits ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheIncorrectContentHits(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheIncorrectContentHits(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Total number of files that could not be read from the memory cache since they seem to be the special internal provider exception.
         /// </summary>
         public int HttpMemoryCacheIncorrectContentHits =>
-            (RestProvider?.HttpMemoryCacheIncorrectContentHits ?? 0)
-            + (XmlProvider?.HttpMemoryCacheIncorrectContentHits ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheIncorrectContentHits(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheIncorrectContentHits(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Total number of web requests executed.
         /// </summary>
         public int HttpRequestsExecuted =>
-            (RestProvider?.HttpRequestsExecuted ?? 0)
-            + (XmlProvider?.HttpRequestsExecuted ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpRequestsExecuted(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpRequestsExecuted(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Code to table value function mapping available.

@@ -311,7 +311,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
         public DataContainerMetadata GetDatabaseDerivedMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
         {
-            var result = new DataContainerMetadata(this);
+            var result = new DataContainerMetadata(owner, executionOptions, this);
 
             // Sub-providers that return no metadata are skipped. The others are added in
             // sub-provider order.
@@ -347,7 +347,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 var combinedDataContainerMetadata = GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep);
 
                 var publicDataContainerMetadata =
-                    new DataContainerMetadata(this, combinedDataContainerMetadata.Count);
+                    new DataContainerMetadata(owner, executionOptions, this, combinedDataContainerMetadata.Count);
 
                 foreach (var combinedObjectDefinition in combinedDataContainerMetadata)
                 {
@@ -380,7 +380,7 @@ namespace Draritix.Data.Providers.ExactOnline
             GlobalState owner, ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep)
         {
-            EnsureCombinedDataContainerMetadata(owner, executionOptions, sqlExecutionStep);
+            EnsureMetadataLoaded(owner, executionOptions, sqlExecutionStep);
 
             // The ensure step sets this public view together with the combined metadata. A null
             // here means the build did not complete.
@@ -423,13 +423,13 @@ namespace Draritix.Data.Providers.ExactOnline
                     // recurse without end.
                     activeDataContainerMetadata = combinedDataContainerMetadata.Value;
 
-                    var combinedDataContainerMetadata =
+                    var combinedMetadataOfSubProviders =
                         GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep);
 
                     var publicDataContainerMetadata =
-                        new DataContainerMetadata(this, combinedDataContainerMetadata.Count);
+                        new DataContainerMetadata(owner, executionOptions, this, combinedMetadataOfSubProviders.Count);
 
-                    foreach (var combinedObjectDefinition in combinedDataContainerMetadata)
+                    foreach (var combinedObjectDefinition in combinedMetadataOfSubProviders)
                     {
                         publicDataContainerMetadata.Add(owner, executionOptions, sqlExecutionStep,
                             combinedObjectDefinition.ObjectDefinition.GetFullQualifiedName(owner, executionOptions,
@@ -446,73 +446,73 @@ namespace Draritix.Data.Providers.ExactOnline
         /// <summary>
         /// The totals of both connections are added. For example, 120.5 ms and 30 ms give 150.5 ms.
         /// </summary>
-        public double HttpMemoryCacheMissesFetchTimeMsTotal => (RestProvider?.HttpMemoryCacheMissesFetchTimeMsTotal ?? 0)
-                                                               + (XmlProvider?.HttpMemoryCacheMissesFetchTimeMsTotal ?? 0);
+        public double HttpMemoryCacheMissesFetchTimeMsTotal => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheMissesFetchTimeMsTotal(DefaultGlobalState, null) ?? 0)
+                                                               + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheMissesFetchTimeMsTotal(DefaultGlobalState, null) ?? 0);
 
         public double HttpMemoryCacheMissesFetchTimeMsMin =>
-            Math.Min((RestProvider?.HttpMemoryCacheMissesFetchTimeMsMin ?? 0),
-                (XmlProvider?.HttpMemoryCacheMissesFetchTimeMsMin ?? 0));
+            Math.Min((RestProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheMissesFetchTimeMsMin(DefaultGlobalState, null) ?? 0),
+                (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheMissesFetchTimeMsMin(DefaultGlobalState, null) ?? 0));
 
         /// <summary>
         /// A missing sub-provider counts as zero. Because times are never negative, the maximum of
         /// the other one is kept, for example 12.5 against 0 gives 12.5.
         /// </summary>
         public double HttpMemoryCacheMissesFetchTimeMsMax =>
-            Math.Max((RestProvider?.HttpMemoryCacheMissesFetchTimeMsMax ?? 0),
-                (XmlProvider?.HttpMemoryCacheMissesFetchTimeMsMax ?? 0));
+            Math.Max((RestProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheMissesFetchTimeMsMax(DefaultGlobalState, null) ?? 0),
+                (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheMissesFetchTimeMsMax(DefaultGlobalState, null) ?? 0));
 
         /// <summary>
         /// Counts and sizes of both caches are added. Entries cached by both connections are
         /// counted twice.
         /// </summary>
-        public int HttpMemoryCacheCount => (RestProvider?.HttpMemoryCacheCount ?? 0)
-                                           + (XmlProvider?.HttpMemoryCacheCount ?? 0);
+        public int HttpMemoryCacheCount => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheCount(DefaultGlobalState, null) ?? 0)
+                                           + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheCount(DefaultGlobalState, null) ?? 0);
 
-        public long HttpMemoryCacheSize => (RestProvider?.HttpMemoryCacheSize ?? 0)
-                                           + (XmlProvider?.HttpMemoryCacheSize ?? 0);
+        public long HttpMemoryCacheSize => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheSize(DefaultGlobalState, null) ?? 0)
+                                           + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheSize(DefaultGlobalState, null) ?? 0);
 
-        public int HttpMemoryCacheHits => (RestProvider?.HttpMemoryCacheHits ?? 0)
-                                          + (XmlProvider?.HttpMemoryCacheHits ?? 0);
+        public int HttpMemoryCacheHits => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheHits(DefaultGlobalState, null) ?? 0)
+                                          + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheHits(DefaultGlobalState, null) ?? 0);
 
-        public int HttpDiskCacheUnsupportedEncryptionHits => (RestProvider?.HttpDiskCacheUnsupportedEncryptionHits ?? 0)
-                                                             + (XmlProvider?.HttpDiskCacheUnsupportedEncryptionHits ?? 0);
+        public int HttpDiskCacheUnsupportedEncryptionHits => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheUnsupportedEncryptionHits(DefaultGlobalState, null) ?? 0)
+                                                             + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheUnsupportedEncryptionHits(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Disk cache counters follow the same rule: the two connections are summed and a missing
         /// one adds zero.
         /// </summary>
-        public long HttpDiskCacheReadOperations => (RestProvider?.HttpDiskCacheReadOperations ?? 0)
-                                                   + (XmlProvider?.HttpDiskCacheReadOperations ?? 0);
+        public long HttpDiskCacheReadOperations => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadOperations(DefaultGlobalState, null) ?? 0)
+                                                   + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadOperations(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheReadDecryptOperations => (RestProvider?.HttpDiskCacheReadDecryptOperations ?? 0)
-                                                          + (XmlProvider?.HttpDiskCacheReadDecryptOperations ?? 0);
+        public long HttpDiskCacheReadDecryptOperations => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecryptOperations(DefaultGlobalState, null) ?? 0)
+                                                          + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecryptOperations(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheReadDecompressOperations => (RestProvider?.HttpDiskCacheReadDecompressOperations ?? 0)
-                                                             + (XmlProvider?.HttpDiskCacheReadDecompressOperations ?? 0);
+        public long HttpDiskCacheReadDecompressOperations => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecompressOperations(DefaultGlobalState, null) ?? 0)
+                                                             + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecompressOperations(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheReadDecompressedBytes => (RestProvider?.HttpDiskCacheReadDecompressedBytes ?? 0)
-                                                          + (XmlProvider?.HttpDiskCacheReadDecompressedBytes ?? 0);
+        public long HttpDiskCacheReadDecompressedBytes => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecompressedBytes(DefaultGlobalState, null) ?? 0)
+                                                          + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecompressedBytes(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheReadDecryptedBytes => (RestProvider?.HttpDiskCacheReadDecryptedBytes ?? 0)
-                                                       + (XmlProvider?.HttpDiskCacheReadDecryptedBytes ?? 0);
+        public long HttpDiskCacheReadDecryptedBytes => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecryptedBytes(DefaultGlobalState, null) ?? 0)
+                                                       + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecryptedBytes(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheReadBytes => (RestProvider?.HttpDiskCacheReadBytes ?? 0)
-                                              + (XmlProvider?.HttpDiskCacheReadBytes ?? 0);
+        public long HttpDiskCacheReadBytes => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadBytes(DefaultGlobalState, null) ?? 0)
+                                              + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadBytes(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheWriteOperations => (RestProvider?.HttpDiskCacheWriteOperations ?? 0)
-                                                    + (XmlProvider?.HttpDiskCacheWriteOperations ?? 0);
+        public long HttpDiskCacheWriteOperations => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteOperations(DefaultGlobalState, null) ?? 0)
+                                                    + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteOperations(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheReadDecryptDurationMs => (RestProvider?.HttpDiskCacheReadDecryptDurationMs ?? 0)
-                                                          + (XmlProvider?.HttpDiskCacheReadDecryptDurationMs ?? 0);
+        public long HttpDiskCacheReadDecryptDurationMs => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecryptDurationMs(DefaultGlobalState, null) ?? 0)
+                                                          + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecryptDurationMs(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheWriteEncryptDurationMs => (RestProvider?.HttpDiskCacheWriteEncryptDurationMs ?? 0)
-                                                           + (XmlProvider?.HttpDiskCacheWriteEncryptDurationMs ?? 0);
+        public long HttpDiskCacheWriteEncryptDurationMs => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteEncryptDurationMs(DefaultGlobalState, null) ?? 0)
+                                                           + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteEncryptDurationMs(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheWriteEncryptOperations => (RestProvider?.HttpDiskCacheWriteEncryptOperations ?? 0)
-                                                           + (XmlProvider?.HttpDiskCacheWriteEncryptOperations ?? 0);
+        public long HttpDiskCacheWriteEncryptOperations => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteEncryptOperations(DefaultGlobalState, null) ?? 0)
+                                                           + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteEncryptOperations(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheWriteCompressOperations => (RestProvider?.HttpDiskCacheWriteCompressOperations ?? 0)
-                                                            + (XmlProvider?.HttpDiskCacheWriteCompressOperations ?? 0);
+        public long HttpDiskCacheWriteCompressOperations => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteCompressOperations(DefaultGlobalState, null) ?? 0)
+                                                            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteCompressOperations(DefaultGlobalState, null) ?? 0);
 
         #pragma warning restore 1591
 
