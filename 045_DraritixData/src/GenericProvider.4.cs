@@ -195,7 +195,7 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   /// <summary>
   /// Sets the identifier of the data container as the source tells it.
   /// </summary>
-  protected void SetDataContainerId(GlobalState owner, ExecutionOptions executionOptions, string value)
+  protected internal void SetDataContainerId(GlobalState owner, ExecutionOptions executionOptions, string value)
   {
     DraritixTrace.WriteLine(owner, executionOptions, $"Data container id of '{DataContainerAliasNotNull}' is '{value}'.", "itgengpr002", LoggingLevel.Debug, provider: Name);
 

@@ -485,7 +485,7 @@ public abstract partial class GenericProvider
   /// <summary>
   /// Sets the version of the database as the source tells it, returned by <see cref="GetDatabaseVersion"/>.
   /// </summary>
-  protected void SetDatabaseVersion(GlobalState owner, ExecutionOptions executionOptions, string value)
+  protected internal void SetDatabaseVersion(GlobalState owner, ExecutionOptions executionOptions, string value)
   {
     databaseVersion = value;
   }
@@ -493,7 +493,7 @@ public abstract partial class GenericProvider
   /// <summary>
   /// Sets the identifier of the data container from a function that tells it.
   /// </summary>
-  protected void SetDataContainerId(GlobalState owner, ExecutionOptions executionOptions, Func<string> value)
+  protected internal void SetDataContainerId(GlobalState owner, ExecutionOptions executionOptions, Func<string> value)
   {
     SetDataContainerId(owner, executionOptions, value?.Invoke());
   }

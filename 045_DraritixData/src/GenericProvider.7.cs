@@ -144,7 +144,7 @@ public abstract partial class GenericProvider
   /// <summary>
   /// The message of the error that the table is unknown in the data container, with hints.
   /// </summary>
-  protected string GetErrorForUnknownTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string fullyQualifiedName)
+  protected internal string GetErrorForUnknownTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string fullyQualifiedName)
   {
     return GetErrorForUnknownTable(owner, executionOptions, sqlExecutionStep, fullyQualifiedName, true).errorMessage;
   }
@@ -438,7 +438,7 @@ public abstract partial class GenericProvider
   /// <summary>
   /// Sets the version number of the database as the source tells it, returned by <see cref="GetDatabaseVersionNumber"/>.
   /// </summary>
-  protected void SetDatabaseVersionNumber(GlobalState owner, ExecutionOptions executionOptions, string value)
+  protected internal void SetDatabaseVersionNumber(GlobalState owner, ExecutionOptions executionOptions, string value)
   {
     databaseVersionNumber = value;
   }

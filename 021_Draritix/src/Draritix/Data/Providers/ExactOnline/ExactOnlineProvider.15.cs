@@ -423,7 +423,7 @@ public partial class ExactOnlineProvider
     /// </summary>
     public int? GetMaximumNumberOfParallelNativeCallRequests(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return RestProvider.GetMaximumNumberOfParallelNativeCallRequests(
+        return RestProvider.GetCurrentMaximumNumberOfParallelNativeCallRequests(
             owner,
             executionOptions);
     }
@@ -681,11 +681,11 @@ public partial class ExactOnlineProvider
             // cache only when it does not. The two are never combined.
             if (RestProvider != null)
             {
-                return RestProvider.HttpMemoryCacheElements;
+                return RestProvider.HttpFetchAndCacheStatistics.HttpMemoryResponseCache;
             }
             else if (XmlProvider != null)
             {
-                return XmlProvider.HttpMemoryCacheElements;
+                return XmlProvider.HttpFetchAndCacheStatistics.HttpMemoryResponseCache;
             }
             else
             {

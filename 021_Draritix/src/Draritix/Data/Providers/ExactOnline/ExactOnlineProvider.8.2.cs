@@ -31,7 +31,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 
                 status = ActionResultStatus.Successful;
 
-                List<ProviderYieldedActionResult> executedWriters = new List<ProviderYieldedActionResult>();
+                List<SubProviderResult> executedWriters = new List<SubProviderResult>();
 
                 foreach (IConnectionDataProvider provider in GetTargetProvidersForAction(owner, executionOptions, ref actionSql))
                 {
@@ -48,10 +48,10 @@ namespace Draritix.Data.Providers.ExactOnline
                     finally
                     {
                         executedWriters.Add(
-                                new ProviderYieldedActionResult(
+                                new SubProviderResult(
                                     provider.Name,
                                     status,
-                                    resultSet,
+                                    null,
                                     exception
                                 )
                             );
@@ -59,7 +59,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                 }
 
-                status = EvaluateExecutionStatus(owner, executionOptions, executedWriters);
+                status = AggregateSubProviderStatus(owner, executionOptions, executedWriters);
             }
 
             return (status, resultSet);

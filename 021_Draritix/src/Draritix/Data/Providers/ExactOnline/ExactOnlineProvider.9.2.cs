@@ -78,7 +78,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 // null execution options.
                 foreach (var dataProvider in GetConnections(DefaultGlobalState, null))
                 {
-                    foreach (var referenceExecutionIdUsed in dataProvider.PartitionsUsedPerBillingIdAndReference)
+                    foreach (var referenceExecutionIdUsed in dataProvider.GetPartitionsUsedPerBillingIdAndReference(DefaultGlobalState, null))
                     {
                         var referenceExecutionId = referenceExecutionIdUsed.Key;
 
@@ -133,7 +133,7 @@ namespace Draritix.Data.Providers.ExactOnline
         /// <returns>Maximum number if defined.</returns>
         public int? GetMaximumNumberOfUsablePartitions(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return RestProvider.GetMaximumNumberOfUsablePartitions(owner, executionOptions);
+            return RestProvider.GetMaximumNumberOfUsablePartitions(owner, executionOptions, null, null, null, DataContainerId, Manager, null, null, null);
         }
 
         public ActionResultStatus SetSelectedPartitions(
@@ -144,7 +144,7 @@ namespace Draritix.Data.Providers.ExactOnline
             string[] partitions)
         {
             var result = ActionResultStatus.Incapable;
-            var exceptions = new List<SetSelectedPartitionsForProviderException>();
+            var exceptions = new List<SubProviderResult>();
 
             foreach (var connectionDataProvider in GetConnections(owner, executionOptions))
             {
@@ -187,7 +187,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         foreach (var selectedDivision in selectedDivisions)
                         {
                             // Convert the division to a partition.
-                            var partition = RestProvider.ConvertDivisionInformationToPartition(
+                            var partition = RestProvider.DivisionToPartition(
                                 owner, executionOptions,
                                 selectedDivision, false, false, null);
 
@@ -261,14 +261,14 @@ namespace Draritix.Data.Providers.ExactOnline
                 finally
                 {
                     // The status stored here is the value of result when the block runs.
-                    exceptions.Add(new SetSelectedPartitionsForProviderException(connectionDataProvider.Name, result, null, subException));
+                    exceptions.Add(new SubProviderResult(connectionDataProvider.Name, result, null, subException));
                 }
             }
 
             // All sub-providers are tried before any error is raised, so one failing connection
             // does not stop the others from getting the selection. The merged outcome replaces the
             // status left by the loop.
-            result = RaiseMergedExceptions(owner, executionOptions, exceptions);
+            result = AggregateSubProviderStatus(owner, executionOptions, exceptions);
 
             return result;
         }
@@ -282,7 +282,7 @@ namespace Draritix.Data.Providers.ExactOnline
         {
             // A null division list yields an empty sequence, never null, so callers can enumerate
             // it directly.
-            return Divisions?.Where(row => selectedPartitionsCodes.Contains(row.CodeAsString)) ??
+            return SystemDivisionRows?.Where(row => selectedPartitionsCodes.Contains(row.CodeAsString)) ??
                    Array.Empty<Row>();
         }
 
@@ -294,7 +294,7 @@ namespace Draritix.Data.Providers.ExactOnline
         {
             // A null code matches divisions whose Code is null, instead of comparing the string
             // form. The result is null when nothing matches or when no divisions are loaded.
-            return Divisions?.Where(row => selectedPartitionCode == null ? row.Code == null : row.CodeAsString == selectedPartitionCode).FirstOrDefault();
+            return SystemDivisionRows?.Where(row => selectedPartitionCode == null ? row.Code == null : row.CodeAsString == selectedPartitionCode).FirstOrDefault();
         }
 
         /// <summary>
@@ -502,10 +502,10 @@ namespace Draritix.Data.Providers.ExactOnline
         public long HttpDiskCacheWriteOperations => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteOperations(DefaultGlobalState, null) ?? 0)
                                                     + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteOperations(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheReadDecryptDurationMs => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecryptDurationMs(DefaultGlobalState, null) ?? 0)
+        public double HttpDiskCacheReadDecryptDurationMs => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecryptDurationMs(DefaultGlobalState, null) ?? 0)
                                                           + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecryptDurationMs(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheWriteEncryptDurationMs => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteEncryptDurationMs(DefaultGlobalState, null) ?? 0)
+        public double HttpDiskCacheWriteEncryptDurationMs => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteEncryptDurationMs(DefaultGlobalState, null) ?? 0)
                                                            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteEncryptDurationMs(DefaultGlobalState, null) ?? 0);
 
         public long HttpDiskCacheWriteEncryptOperations => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteEncryptOperations(DefaultGlobalState, null) ?? 0)

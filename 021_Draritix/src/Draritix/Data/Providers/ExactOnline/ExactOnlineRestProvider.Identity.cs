@@ -96,3 +96,27 @@ public partial class ExactOnlineRestProvider
     return oAuthAuthEndpoint;
   }
 }
+
+// Members the combined provider hands on to its REST provider (ExactOnlineProvider.15.cs) that no file declares.
+public partial class ExactOnlineRestProvider
+{
+  /// <summary>
+  /// The longest wait to get into the native-call semaphore: no file records it, so none.
+  /// </summary>
+  public decimal? GetNativeCallSemaphoreStatistics(GlobalState owner, ExecutionOptions executionOptions) => null;
+
+  /// <summary>
+  /// Resets the longest wait to get into the native-call semaphore: none is recorded.
+  /// </summary>
+  public void ResetNativeCallSemaphoreStatistics(GlobalState owner, ExecutionOptions executionOptions)
+  {
+  }
+
+  /// <summary>
+  /// A partition used for the first time in a session: no file records it (the billing of partitions is not
+  /// rebuilt here), so nothing is done.
+  /// </summary>
+  public void RegisterPartitionFirstUseInSession(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Partition partition, string dataContainerId, string providerName, IProviderManager manager, ObjectDefinition objectDefinition, QueryObject queryObject, ParameterList parameters)
+  {
+  }
+}

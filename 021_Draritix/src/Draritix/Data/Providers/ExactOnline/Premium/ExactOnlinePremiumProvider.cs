@@ -46,12 +46,6 @@ public class ExactOnlinePremiumProvider : GenericConnectionDataProvider
   public override int DiscoveryDatabaseSortingOrder => 0;
 
   /// <summary>
-  /// Sets the data container ID, read when needed, as the combined provider gives it to each sub-provider.
-  /// </summary>
-  internal new void SetDataContainerId(GlobalState owner, ExecutionOptions executionOptions, Func<string> value)
-    => base.SetDataContainerId(owner, executionOptions, value);
-
-  /// <summary>
   /// Connects to the premium database of the signed-in subscription.
   /// </summary>
   /// <param name="owner">Global state.</param>
