@@ -14,29 +14,6 @@ namespace Draritix.Data.Providers.ExactOnline
    public partial class ExactOnlineProvider : IConnectionDataProvider, IDocumentManagement
    {
       /// <summary>
-      /// Swaps in a new lazy metadata loader. The XML object definitions are read on first access
-      /// to combinedDataContainerMetadata, not here. The owner, options and execution step of this call are captured and used
-      /// for that first access, even if it comes from a later call.
-      /// </summary>
-      private void CreateLazyMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
-      {
-         // Cleared in the same step that replaces combinedDataContainerMetadata, so both are reset together.
-         activeDataContainerMetadata = null;
-
-         // ExecutionAndPublication lets one thread run the loader while the others wait and share
-         // its result. If the loader throws, Lazy keeps that exception and rethrows it on every
-         // later access.
-         combinedDataContainerMetadata = new Lazy<CombinedDataContainerMetadata>(() =>
-         {
-            List<CombinedObjectDefinition> objectDefinitions = XmlProvider.GetAllObjectMetadata(owner, executionOptions, sqlExecutionStep, out int _);
-            // Metadata comes from the XML provider's definitions plus
-            // awesomeCombinedObjectMetadata. The object count returned by the XML call is not
-            // used.
-            return new CombinedDataContainerMetadata(objectDefinitions, awesomeCombinedObjectMetadata, null);
-         }, LazyThreadSafetyMode.ExecutionAndPublication);
-      }
-
-      /// <summary>
       ///   Called optionally after reinitializing the connection.
       ///   Could be used to rebind a connection that is needed in the provider implementation.
       /// </summary>

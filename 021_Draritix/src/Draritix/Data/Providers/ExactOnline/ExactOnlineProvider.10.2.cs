@@ -401,9 +401,6 @@ namespace Draritix.Data.Providers.ExactOnline
                             .Select(
                                 p =>
                                     new CombinedObjectDefinition(
-                                        owner,
-                                        executionOptions,
-                                        sqlExecutionStep,
                                         definitionSource,
                                         p.Value
                                     )

@@ -14,7 +14,44 @@ namespace Draritix.Data.Providers.ExactOnline
   /// </summary>
   public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvider, DrabeDexProvider, IBasicProviderInfo, IDmlProvider, ISupportsOAuth, IDocumentManagement, IPreemptiveLoadSource, IFileManagementProvider, IFileManagementWebAddressProvider
   {
+    public IEnumerable<ISparseArray> GetSystemColumnsLive(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    {
+      // Rows are streamed lazily: REST rows first, then XML rows. Nothing is fetched until the
+      // caller enumerates, and an exception in the XML part surfaces only after all REST rows were
+      // yielded.
+      foreach (var row in RestProvider.GetSystemColumnsLive(owner, executionOptions, sqlExecutionStep))
+      {
+        yield return row;
+      }
+
+      foreach (var row in XmlProvider.GetSystemColumnsLive(owner, executionOptions, sqlExecutionStep))
+      {
+        yield return row;
+      }
+    }
+
+
     #region Interface DrabeDexSelectProvider
+
+    /// <summary>
+    /// Retrieves a list of sample SQL statements which may be shown to the user interface when the user clicks 'SQL Samples'.
+    /// </summary>
+    /// <param name="owner">Context for the execution.</param>
+    /// <param name="executionOptions">Multithreading volume configuration</param>
+    /// <param name="sqlExecutionStep">SQL execution step.</param>
+    /// <param name="productBasedLimit">Optional limit based on the product.</param>
+    public IEnumerable<string> GetSampleSqlStatements(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, long? productBasedLimit)
+    {
+      // Each enabled provider receives the same productBasedLimit on its own. With two providers
+      // the combined sequence can hold up to twice that limit.
+      foreach (IDataProvider baseProvider in EnumerateEnabledProviders(owner, executionOptions))
+      {
+        foreach (string sampleSqlStatement in baseProvider.GetSampleSqlStatements(owner, executionOptions, sqlExecutionStep, productBasedLimit))
+        {
+          yield return sampleSqlStatement;
+        }
+      }
+    }
 
     #endregion
 
