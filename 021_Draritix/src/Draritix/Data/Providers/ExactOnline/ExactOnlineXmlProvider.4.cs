@@ -69,7 +69,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                 "{res:fenladex_eol_division_name_def}",
                 false,
                 false,
-                GetDivisionName));
+                GetDivisionDescription));
                 
             AddToResult(owner, executionOptions, result, new XmlDatabaseColumnDefinition(owner, executionOptions,
                 idCounter++,
@@ -143,7 +143,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                     null,
                     true, 
                     false,
-                    (owner, executionOptions, stepOwner, dataRow, resultMap, objectDef, tableName, xmlAdditionalInformation, alias, fieldDefinition) =>
+                    (owner, executionOptions, stepOwner, dataRow, resultMap, objectDef, xmlAdditionalInformation, tableName, alias, fieldDefinition) =>
                         xmlAdditionalInformation?.TryGetValue(XML_ADDITIONAL_INFORMATION_KEY_GENERAL_LEDGER_SCHEME_CODE, out var value) == true ? value as string : null));
                 break;
 

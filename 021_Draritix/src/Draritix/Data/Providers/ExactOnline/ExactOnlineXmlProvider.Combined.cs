@@ -14,9 +14,27 @@ public partial class ExactOnlineXmlProvider
   private ExactOnlineProvider acbo;
 
   /// <summary>
-  /// Number of pages read by the current read (GetData starts it at zero).
+  /// Number of the last row of the current read (GetData starts it at zero; GetRowNumber counts on).
   /// </summary>
   private int acco;
+
+  /// <summary>
+  /// The row number of the row being read, the value of the pseudo column ROWNUM: 1 for the first row of a read.
+  /// </summary>
+  private object GetRowNumber(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, System.Xml.XmlNode xmlNode, ObjectDefinition objectDefinition, string fieldName, AdditionalResultInformation additionalResultInformation, ISparseArray row, XmlDatabaseColumnDefinitionCollection fields, XmlDatabaseColumnDefinition field)
+    => (long)System.Threading.Interlocked.Increment(ref acco);
+
+  // The names the pseudo columns of the GL account classification and balance tables have in another version of
+  // GetPseudoColumnDefinitions (ExactOnlineXmlProvider.13.2.cs of the first commit: glschemecode, prevyears), and the
+  // three tables that version lists beside those of ExactOnlineXmlProvider.4.cs. No file puts the scheme code or year
+  // into a read's additional information, so the keys are the columns' names and the columns read as empty.
+  private const string GL_ACCOUNT_TABLE_NAME_1 = "GLClassificationMemberAccounts";
+  private const string GL_ACCOUNT_TABLE_NAME_2 = "GLAccountClassificationRelations";
+  private const string GL_ACCOUNT_TABLE_NAME_3 = "GLClassificationMemberClassifications";
+  private const string PSEUDO_COLUMN_GENERAL_LEDGER_SCHEME_CODE = "glschemecode";
+  private const string PSEUDO_COLUMN_YEAR = "prevyears";
+  private const string XML_ADDITIONAL_INFORMATION_KEY_GENERAL_LEDGER_SCHEME_CODE = PSEUDO_COLUMN_GENERAL_LEDGER_SCHEME_CODE;
+  private const string XML_ADDITIONAL_INFORMATION_KEY_YEAR = PSEUDO_COLUMN_YEAR;
 
   /// <summary>
   /// Row number of the connection, added to the exceptions of the provider.
