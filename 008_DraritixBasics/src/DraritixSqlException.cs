@@ -11,6 +11,12 @@ namespace Draritix.Basics;
 public class DraritixSqlException
     : ValidationException
 {
+    /// <summary>
+    /// Whether the error was most likely caused by the user (set by the provider that raises it), rather than by the
+    /// program or the service.
+    /// </summary>
+    public bool LikelyUserErrorCaused { get; set; }
+
     #region Constructors
 
     /// <summary>

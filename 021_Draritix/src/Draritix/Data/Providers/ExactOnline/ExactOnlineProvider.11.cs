@@ -63,7 +63,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     v,
                     $"Retrieve system divisions page #{pageNumber:N0} from '{relativeUri}'.",
                     "itgeneor371",
-                    LogLevel.Information,
+                    LoggingLevel.Info,
                     userName: GetUserInformation(u, v)?.LogOnCode,
                     dataContainerAlias: authorizationCode,
                     parameter1: pageNumber);
@@ -99,7 +99,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 v,
                                 $"Retrieved page #{pageNumber:N0} of system divisions directly from Exact Online without using caches.",
                                 "itgeneor547",
-                                LogLevel.Information,
+                                LoggingLevel.Info,
                                 userName: GetUserInformation(u, v)?.LogOnCode,
                                 dataContainerAlias: authorizationCode,
                                 parameter1: executionStatistics.FromDiskCache,
@@ -176,7 +176,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     }
                     catch (Exception)
                     {
-                        ITranslator translator = Helpers.Translations;
+                        ITranslator translator = (ITranslator)Helpers.Translations;
 
                         // The inner exception is the first failure, not the retry's own exception.
                         throw new ValidationException(
@@ -319,7 +319,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     // ignored, the page number, the page row count and the labels.
                     if (ignores.Any())
                     {
-                        ITranslator translator = Helpers.Translations;
+                        ITranslator translator = (ITranslator)Helpers.Translations;
 
                         throw new DraritixSqlException(
                             u,
@@ -563,7 +563,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     systemDivisionsObject?.CurrentDivision.ToString(),
                     forcedCacheSettings);
 
-                ITranslator translator = Helpers.Translations;
+                ITranslator translator = (ITranslator)Helpers.Translations;
 
                 throw new ValidationException(
                     u,

@@ -76,7 +76,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
             try
             {
-                var entryIdString = token["EntryID"]?.Value<string>();
+                var entryIdString = token["EntryID"]?.ToObject<string>();
                 var entryId = DataUtility.ConvertToGuid(owner, executionOptions, entryIdString);
                 // Both GUIDs are required. When either field is absent or gives no GUID, null is
                 // returned and no link is built. The division code is not required.
@@ -85,7 +85,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     return null;
                 }
 
-                var documentIdString = token["Document"]?.Value<string>();
+                var documentIdString = token["Document"]?.ToObject<string>();
                 var documentId = DataUtility.ConvertToGuid(owner, executionOptions, documentIdString);
                 if (!documentId.HasValue)
                 {
@@ -116,7 +116,7 @@ namespace Draritix.Data.Providers.ExactOnline
             {
                 // Only the full token text is attached. The same exception object is rethrown with
                 // "throw;", so its type and stack trace stay as raised.
-                ex.AddOrKeepUntyped(
+                ex.Data.AddOrKeepUntyped(
                     owner, executionOptions,
                     "draritix-exactonline-get-display-documents-url-json-token",
                     token.ToString());
@@ -172,7 +172,7 @@ namespace Draritix.Data.Providers.ExactOnline
             {
                 // A field value that cannot be read as a GUID throws here and is annotated in the
                 // catch. A missing field gives null instead.
-                var id = token[jsonFieldName]?.Value<Guid?>();
+                var id = token[jsonFieldName]?.ToObject<Guid?>();
                 // Both the GUID and the division code must be present. If either is missing, null
                 // is returned rather than an exception, so callers must handle a null
                 // classification.
@@ -201,7 +201,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 string id = null;
                 try
                 {
-                    id = token[jsonFieldName]?.Value<string>();
+                    id = token[jsonFieldName]?.ToObject<string>();
                 }
                 catch
                 {
@@ -535,7 +535,7 @@ namespace Draritix.Data.Providers.ExactOnline
             // text. An exception from this read or from the conversion therefore leaves without
             // the mailbox annotations.
             var tokenString =
-                token[jsonFieldName]?.Value<string>();
+                token[jsonFieldName]?.ToObject<string>();
 
             var mailboxId =
                 DataUtility

@@ -228,7 +228,7 @@ public partial class ExactOnlineProvider
 
       if (financialPeriodRetrieval == null)
       {
-        Exception? e = responseErrorProcessingInstructions?.GetException(owner, executionOptions);
+        Exception? e = responseErrorProcessingInstructions?.GetException(owner, executionOptions, null);
 
         throw new DraritixSystemException(
           owner
@@ -324,7 +324,7 @@ public partial class ExactOnlineProvider
 
           if (reportingBalanceRetrieval == null)
           {
-            Exception? e = responseErrorProcessingInstructions0?.GetException(owner, executionOptions);
+            Exception? e = responseErrorProcessingInstructions0?.GetException(owner, executionOptions, null);
 
             throw new DraritixSystemException(
               owner

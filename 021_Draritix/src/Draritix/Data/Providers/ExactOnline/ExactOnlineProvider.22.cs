@@ -2046,7 +2046,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
             try
             {
-                var id = token[jsonFieldName]?.Value<Guid?>();
+                var id = token[jsonFieldName]?.ToObject<Guid?>();
 
                 if (!id.HasValue)
                 {
@@ -2064,10 +2064,10 @@ namespace Draritix.Data.Providers.ExactOnline
                         case "TransactionLines":
                         case "TransactionLinesBulk":
                         {
-                            var glAccountCode = token["GLAccountCode"]?.Value<string>();
+                            var glAccountCode = token["GLAccountCode"]?.ToObject<string>();
                             var glAccountDescription = token["GLAccountDescription"]
-                                ?.Value<string>();
-                            var created = token["Created"]?.Value<string>();
+                                ?.ToObject<string>();
+                            var created = token["Created"]?.ToObject<string>();
 
                             // pattern is a bit mask of missing fields: 1 for code, 2 for
                             // description, 4 for Created. For example, a missing code and Created
@@ -2176,7 +2176,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                 try
                 {
-                    foundString = token[jsonFieldName]?.Value<string>();
+                    foundString = token[jsonFieldName]?.ToObject<string>();
                 }
                 catch
                 {

@@ -69,7 +69,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
 				var predefineAsLarge =
 					RestProvider.GetMetadataCacheSettings(owner, executionOptions)
-					            .CloneAndMerge(executionOptions, CacheType.Permanent);
+					            .CloneAndMerge(owner, executionOptions, CacheType.Permanent, IsPublicDataSource);
 
 				try
 				{
@@ -174,7 +174,7 @@ namespace Draritix.Data.Providers.ExactOnline
 					null,
 					resultSetFilter,
 					divisionCode,
-					metadataCacheSettingsForced ?? PredefinedCacheSettings.AllUserEnabledMax1HourSettings.ClonePredefinedAndMerge(executionOptions, CacheType.Permanent),
+					metadataCacheSettingsForced ?? PredefinedCacheSettings.AllUserEnabledMax1HourSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Permanent, IsPublicDataSource),
 					true,
 					false,
 					"application/json",
@@ -195,7 +195,7 @@ namespace Draritix.Data.Providers.ExactOnline
 			{
 				if (expectedCount <= 200)
 				{
-					var recountCacheSettings = metadataCacheSettingsForced ?? PredefinedCacheSettings.AllUserEnabledMax5MinuteSettings.ClonePredefinedAndMerge(executionOptions, CacheType.Permanent);
+					var recountCacheSettings = metadataCacheSettingsForced ?? PredefinedCacheSettings.AllUserEnabledMax5MinuteSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Permanent, IsPublicDataSource);
 
 					countRecord =
 						RestProvider.GetAndDeserializeJson<Exact.Web.Api.Models.SystemDivisionCountOnly.RootObject>(owner,
@@ -249,7 +249,7 @@ namespace Draritix.Data.Providers.ExactOnline
 						null,
 						resultSetFilter,
 						divisionCode,
-						metadataCacheSettingsForced ?? PredefinedCacheSettings.AllUserEnabledMax1HourSettings.ClonePredefinedAndMerge(executionOptions, CacheType.Permanent),
+						metadataCacheSettingsForced ?? PredefinedCacheSettings.AllUserEnabledMax1HourSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Permanent, IsPublicDataSource),
 						true,
 						false,
 						"application/json",
@@ -270,7 +270,7 @@ namespace Draritix.Data.Providers.ExactOnline
 			}
 
 			var divisionsCacheSettings =
-				metadataCacheSettingsForced ?? RestProvider.GetMetadataCacheSettings(owner, executionOptions).CloneAndMerge(executionOptions, CacheType.Permanent);
+				metadataCacheSettingsForced ?? RestProvider.GetMetadataCacheSettings(owner, executionOptions).CloneAndMerge(owner, executionOptions, CacheType.Permanent, IsPublicDataSource);
 
 			var systemDivisionsMap =
 				GetAndDeserializeDivisionsQuickly(owner,
@@ -285,7 +285,7 @@ namespace Draritix.Data.Providers.ExactOnline
 			if (expectedCount != systemDivisionsMap.Count)
 			{
 				var predefinedCacheSettings = PredefinedCacheSettings.AllUserEnabledMax0MinuteSettings
-				                                                     .ClonePredefinedAndMerge(executionOptions, CacheType.Permanent);
+				                                                     .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Permanent, IsPublicDataSource);
 
 				systemDivisionsMap = GetAndDeserializeDivisionsQuickly(owner,
 					executionOptions,

@@ -73,28 +73,28 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
       {
         DraritixTrace.WriteLine(owner, executionOptions, "Could not retrieve current user information: no me. Authenticate and try again.", "itgeneor490", LoggingLevel.Error);
 
-        throw RestProvider.CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, "itgeneor306");
+        throw RestProvider.CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, "itgeneor306", null, null, null, null, null, null);
       }
 
       if (currentMe.Data?.Results == null)
       {
         DraritixTrace.WriteLine(owner, executionOptions, "Could not retrieve current user information: no data on me. Authenticate and try again.", "itgeneor491", LoggingLevel.Error);
 
-        throw RestProvider.CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, "itgeneor307");
+        throw RestProvider.CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, "itgeneor307", null, null, null, null, null, null);
       }
 
       if (currentMe.Data.Results.Count == 0)
       {
         DraritixTrace.WriteLine(owner, executionOptions, "Could not retrieve current user information: no data row on me. Authenticate and try again.", "itgeneor492", LoggingLevel.Error);
 
-        throw RestProvider.CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, "itgeneor308");
+        throw RestProvider.CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, "itgeneor308", null, null, null, null, null, null);
       }
 
       if (currentMe.Data.Results.Count > 1)
       {
         DraritixTrace.WriteLine(owner, executionOptions, $"Could not retrieve current user information: too many ({currentMe.Data.Results.Count:N0}) data rows on me. Authenticate and try again.", "itgeneor493", LoggingLevel.Error, null, null, null, currentMe.Data.Results.Count);
 
-        throw RestProvider.CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, "itgeneor309");
+        throw RestProvider.CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, "itgeneor309", null, null, null, null, null, null);
       }
 
       Result currentUserInfo = currentMe.Data.Results[0];

@@ -302,7 +302,7 @@ namespace Draritix.Data.Providers.ExactOnline
         {
             return
                 PredefinedCacheSettings.AllUserEnabledMax366DaysSettings
-                    .ClonePredefinedAndMerge(executionOptions);
+                    .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
         }
 
         private IEnumerable<int> GetRelatedDivisionsOfCurrent(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string currentDivision)
@@ -329,7 +329,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                 CacheSettings prefetchedCacheSettings =
                     PredefinedCacheSettings.AllUserEnabledMax0MinuteSettings
-                        .ClonePredefinedAndMerge(executionOptions);
+                        .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
                 
                 GetSystemDivisions(owner, executionOptions, sqlExecutionStep, null, currentDivisionCode, prefetchedCacheSettings);
                 

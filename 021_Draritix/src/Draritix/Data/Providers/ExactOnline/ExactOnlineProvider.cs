@@ -137,7 +137,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
     // one, becomes the inner exception so the cause is kept.
     if (expectedCount == null || expectedCount.Data == null)
     {
-      Exception? e = responseErrorProcessingInstructions?.GetException(owner, executionOptions);
+      Exception? e = responseErrorProcessingInstructions?.GetException(owner, executionOptions, null);
 
       throw new ValidationException(
         owner
@@ -200,7 +200,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
         // a validation error.
         if (expectedCount == null || expectedCount.Data == null)
         { 
-          Exception? e = refreshErrorProcessingInstructions?.GetException(owner, executionOptions);
+          Exception? e = refreshErrorProcessingInstructions?.GetException(owner, executionOptions, null);
 
           throw new DraritixSystemException(
             owner
@@ -320,7 +320,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
       {
         // Trigger error if it exists despite being not thrown yet.
 
-        var e = doubleCheckResponseErrorProcessingInstructions.GetException(owner, executionOptions);
+        var e = doubleCheckResponseErrorProcessingInstructions.GetException(owner, executionOptions, null);
 
         if (e != null)
         {

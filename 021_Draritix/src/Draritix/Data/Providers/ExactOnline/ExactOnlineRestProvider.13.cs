@@ -45,7 +45,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
         private object GetValueCreatedUtc(GlobalState owner, ExecutionOptions executionOptions, JsonValueRef token)
         {
-            var valueRead = token["Created"]?.Value<DateTime?>();
+            var valueRead = token["Created"]?.ToObject<DateTime?>();
             // Must run before the offset subtraction below, because shifting DateTime.MinValue
             // earlier would throw an ArgumentOutOfRangeException.
             if (valueRead is DateTime created && created.Equals(DateTime.MinValue))
@@ -64,7 +64,7 @@ namespace Draritix.Data.Providers.ExactOnline
         private object GetCustomerCooperationsDivisionName(GlobalState owner, ExecutionOptions executionOptions, JsonValueRef token)
         {
             var teamHidReference = token["TypeHID"] is JsonValueRef typeHid
-                ? typeHid.Value<int>()
+                ? typeHid.ToObject<int>()
                 : (int?) null;
 
             // Only TypeHID 10408 carries a division. A missing TypeHID or any other value gives
@@ -75,7 +75,7 @@ namespace Draritix.Data.Providers.ExactOnline
             if (teamHidReference is 10408)
             {
                 var description = token["Description"] is JsonValueRef descriptionContainer
-                    ? descriptionContainer.Value<string>()
+                    ? descriptionContainer.ToObject<string>()
                     : null;
 
                 if (description is null)
@@ -97,20 +97,20 @@ namespace Draritix.Data.Providers.ExactOnline
         private object GetCustomerCooperationsSubscriptionOwnerName(GlobalState owner, ExecutionOptions executionOptions, JsonValueRef token)
         {
             var teamHidReference = token["TypeHID"] is JsonValueRef typeHid
-                ? typeHid.Value<int>()
+                ? typeHid.ToObject<int>()
                 : (int?) null;
 
             // For TypeHID 10407 the whole description is the owner name, and the division getter
             // returns null for this type.
             if (teamHidReference is 10407)
                 return token["Description"] is JsonValueRef description
-                    ? description.Value<string>()
+                    ? description.ToObject<string>()
                     : null;
 
             if (teamHidReference is 10408)
             {
                 var description = token["Description"] is JsonValueRef descriptionContainer
-                    ? descriptionContainer.Value<string>()
+                    ? descriptionContainer.ToObject<string>()
                     : null;
 
                 if (description is null)

@@ -290,7 +290,7 @@ namespace Draritix.Data.Providers.ExactOnline
       {
         // An empty GUID counts as no reference and becomes null, just like a missing, non-text or
         // unparsable field.
-        if (Guid.TryParse(fieldToken.Value<string>(), out var guid))
+        if (Guid.TryParse(fieldToken.ToObject<string>(), out var guid))
         {
           if (guid == Guid.Empty)
           {
@@ -345,7 +345,7 @@ namespace Draritix.Data.Providers.ExactOnline
         throw new DraritixSystemException(owner, executionOptions, "itgeneor188", "Missing cache settings.");
       }
 
-      var localUrl = token["Url"]?.Value<string>();
+      var localUrl = token["Url"]?.ToObject<string>();
       // The division code is null when none can be determined. It is passed on to the download and
       // to the error data.
       var returnDivisionCode = exactOnlineProvider.GetDivisionCode(owner, executionOptions, additionalInfo)?.ToString();
@@ -407,7 +407,7 @@ namespace Draritix.Data.Providers.ExactOnline
           {
             // The record id is preferred as the reported location. Reading it as a GUID can throw,
             // in which case the URL is reported instead.
-            url = token?["id"]?.Value<Guid>() is { } id
+            url = token?["id"]?.ToObject<Guid>() is { } id
               ? id.ToString()
               : localUrl;
           }

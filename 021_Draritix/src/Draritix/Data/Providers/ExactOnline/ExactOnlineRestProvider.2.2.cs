@@ -309,7 +309,7 @@ public partial class ExactOnlineRestProvider : ODataWithOAuthProvider
   private CacheSettings GetMarketLevelCacheSettings(GlobalState owner, ExecutionOptions executionOptions)
   {
     // Market-level caching is preferred, with entries kept for at most 366 days.
-    return PredefinedCacheSettings.AllUserEnabledMax366DaysSettings.ClonePredefinedAndMerge(executionOptions, CacheType.MarketLevelPreferred);
+    return PredefinedCacheSettings.AllUserEnabledMax366DaysSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.MarketLevelPreferred, IsPublicDataSource);
   }
 
   /// <summary>

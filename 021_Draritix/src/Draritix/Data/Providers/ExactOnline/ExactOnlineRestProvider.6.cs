@@ -446,7 +446,9 @@ public partial class ExactOnlineRestProvider
                     owner,
                     executionOptions,
                     f.field,
-                    f.fieldType)))
+                    f.fieldType,
+                    f.field,
+                    typeof(object))))
             .ToDictionarySafe(
                 owner,
                 executionOptions,

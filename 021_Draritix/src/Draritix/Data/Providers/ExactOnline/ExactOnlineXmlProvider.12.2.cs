@@ -283,7 +283,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
             CacheSettings cacheSettings = PredefinedCacheSettings
                 .AllDisabledSettings
-                .ClonePredefinedAndMerge(executionOptions, CacheType.Temporary);
+                .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
             // The cache id is based on the download path, not the full URL. Differences in the
             // query are carried by queryUrlFilter. The "{division}" placeholder is replaced once

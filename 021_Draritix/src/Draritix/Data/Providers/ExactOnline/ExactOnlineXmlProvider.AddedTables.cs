@@ -112,6 +112,17 @@ public partial class ExactOnlineXmlProvider
 internal static class ExactOnlineListExtensions
 {
   /// <summary>
+  /// The text in pieces of at most the given length, in order (a long payload added to an exception's data).
+  /// </summary>
+  internal static IEnumerable<string> SplitPer(this string text, int length)
+  {
+    for (int start = 0; start < text.Length; start += length)
+    {
+      yield return text.Substring(start, Math.Min(length, text.Length - start));
+    }
+  }
+
+  /// <summary>
   /// Adds the items to the list under a lock on the list.
   /// </summary>
   internal static void AddRangeLocked<T>(this List<T> list, GlobalState owner, ExecutionOptions executionOptions, IEnumerable<T> items)
