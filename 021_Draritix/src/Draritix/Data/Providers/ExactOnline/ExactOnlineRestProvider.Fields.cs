@@ -1,0 +1,50 @@
+namespace Draritix.Data.Providers.ExactOnline;
+
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+
+using Draritix.Basics;
+
+// The REST provider's fields, constants and settings that its fragments read and no file declares, written from their
+// callers. Names the files give elsewhere: the division column (Division, as every generated registration names it),
+// the schemas Incremental and Sync (ExactOnlineRestProvider.10.cs), the parameter SalesOrderIDs (.10.cs). What no file
+// gives is declared absent: the correlation header and the note on lookups are empty, no user thumbnail is read, no
+// object is unavailable, and the throughput figures are the provider base's defaults without per-object lines.
+public partial class ExactOnlineRestProvider
+{
+  internal const string DivisionColumnName = "Division";
+  internal const string IncrementalSchemaName = "Incremental";
+  internal const string SyncCategory = "Sync";
+  internal const string CreatedUtcFieldName = "CreatedUtc";
+  internal const string ModifiedUtcFieldName = "ModifiedUtc";
+  internal const string SalesOrderIdsParameterName = "SalesOrderIDs";
+
+  /// <summary>The header of the service's correlation ID: in no file (empty: no answer carries it).</summary>
+  private const string HEADER_NAME_CORRELATION_ID = "";
+
+  /// <summary>The note added to a lookup column's documentation: in no file.</summary>
+  private const string NullValueNotice = "";
+
+  /// <summary>Whether a code filter is sent on the key column (the setting UseKeyForCodeFilter).</summary>
+  private bool useKeyForCodeFilter;
+
+  /// <summary>Rows of the partition being read, waiting to be handed on.</summary>
+  private readonly List<(string, Dictionary<string, object>)> pendingPartitionRows = new List<(string, Dictionary<string, object>)>();
+
+  /// <summary>The provider's packages, built on first use.</summary>
+  private PredefinedPackages psqlPackages;
+
+  private readonly object psqlPackagesLock = new object();
+
+  /// <summary>Objects found unavailable, by key and name.</summary>
+  private readonly ConcurrentDictionary<string, bool> _unavailableObjects = new ConcurrentDictionary<string, bool>();
+
+  /// <summary>The signed-in user whose thumbnail is read: no file sets it.</summary>
+  private Exact.Web.Api.Models.CurrentMe.Result _currentUser;
+
+  private static class ThroughputCatalog
+  {
+    /// <summary>The throughput figures of the provider: no file holds per-object lines.</summary>
+    internal static readonly StaticThroughputTable EndpointThroughput = new StaticThroughputTable(new StaticThroughputFigures(STATIC_AVG_LATENCY_MS, STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE, STATIC_AVG_POINT_QUERY_ROWS_PER_MINUTE, STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE), string.Empty);
+  }
+}
