@@ -91,7 +91,7 @@ namespace Draritix.Data.Providers.ExactOnline.Metadata.Columns
                                 , null // recordCountEmulations                 
                                 );
 
-            provider.AddParameterField(   owner
+            provider.AddTableFunctionParameter(   owner
                                         , executionOptions
                                         , sqlExecutionStep
                                         , entity
@@ -103,7 +103,7 @@ namespace Draritix.Data.Providers.ExactOnline.Metadata.Columns
                                         , "linkId"
                                         );
 
-            provider.AddParameterField(   owner
+            provider.AddTableFunctionParameter(   owner
                                         , executionOptions
                                         , sqlExecutionStep
                                         , entity

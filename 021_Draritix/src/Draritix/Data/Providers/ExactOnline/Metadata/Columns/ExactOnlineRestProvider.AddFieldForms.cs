@@ -10,11 +10,12 @@ using Draritix.Data.Providers.OData;
 // are passed as null by every call.
 public partial class ExactOnlineRestProvider
 {
-  /// <summary>AddField as ExactOnline.Rest.MetadataColumns.cs calls it.</summary>
+  /// <summary>AddField as ExactOnline.Rest.MetadataColumns.cs calls it (isModifiedDate, which every call names, stands first so
+  /// that no positional call of the base's form matches this one).</summary>
   internal JsonDatabaseColumnDefinition AddField(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectDefinition objectDefinition, string fieldName, string edmDataType, bool nullable,
-    bool? isAutoIncrement, int? length, TextPadding? textPadding, string jsonPath, DataFormat? dataFormat, object configuration, object join, JsonGetValueDelegate getter, bool isQueryable, object order, string description,
+    bool isModifiedDate, bool? isAutoIncrement, int? length, TextPadding? textPadding, string jsonPath, DataFormat? dataFormat, object configuration, object join, JsonGetValueDelegate getter, bool isQueryable, object order, string description,
     object attributeName, short? numericPrecision, short? numericScale, object foreignDataWrapperTargetType, object filterCodeTemplate, object foreignDataWrapperOperatorTemplate, object foreignDataWrapperClientOnlyTemplate,
-    object comment, bool? isQueryableVariable, object isExecutable, object isUpdatable, object isInsertable, object isSingleton, object metadataSynchronizerRegistration, object isCode, bool isModifiedDate)
+    object comment, bool? isQueryableVariable, object isExecutable, object isUpdatable, object isInsertable, object isSingleton, object metadataSynchronizerRegistration, object isCode)
     => AddField(owner, executionOptions, sqlExecutionStep, objectDefinition, fieldName, edmDataType, nullable, minLengthPadding: textPadding, sourcePath: jsonPath, format: dataFormat, getValue: getter,
                 canFilterServerSide: isQueryable, maxLength: length, documentation: description, precision: numericPrecision, scale: numericScale);
 
