@@ -208,15 +208,15 @@ namespace Draritix.Data.Providers.ExactOnline
                     // ignore
                 }
 
-                ex
+                ex.Data
                     .AddOrKeepUntyped(owner, executionOptions,
                                       "draritix-exactonline-get-classification-information-guid",
                                       id);
-                ex
+                ex.Data
                     .AddOrKeepUntyped(owner, executionOptions,
                                       "draritix-exactonline-get-classification-information-json-field-name",
                                       jsonFieldName);
-                ex
+                ex.Data
                     .AddOrKeepUntyped(owner, executionOptions,
                                       "draritix-exactonline-get-classification-information-json-token",
                                       token.ToString());
@@ -444,7 +444,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     + "'.",
                                     ex);
 
-                            newEx
+                            newEx.Data
                                 .AddOrKeepUntyped(
                                     owner, executionOptions,
                                     "draritix-exact-division-number",
@@ -626,15 +626,15 @@ namespace Draritix.Data.Providers.ExactOnline
             {
                 // These annotations are added to every failure inside the try, including the
                 // checks above, before the same exception is rethrown.
-                ex
+                ex.Data
                     .AddOrKeepUntyped(owner, executionOptions,
                                       "draritix-exactonline-get-mailbox-information-guid",
                                       tokenString);
-                ex
+                ex.Data
                     .AddOrKeepUntyped(owner, executionOptions,
                                       "draritix-exactonline-get-mailbox-information-json-field-name",
                                       jsonFieldName);
-                ex
+                ex.Data
                     .AddOrKeepUntyped(owner, executionOptions,
                                       "draritix-exactonline-get-mailbox-information-json-token",
                                       token.ToString());

@@ -200,16 +200,16 @@ namespace Draritix.Data.Providers.ExactOnline
                 // Filtering happens client side.
                 spareColumn.CanFilterServerSide = false;
                 // The operator-specific flags are cleared together with CanFilterServerSide.
-                spareColumn.CanFilterServerSideLessThan = null;
-                spareColumn.CanFilterServerSideLessThanOrEqual = null;
-                spareColumn.CanFilterServerSideEquals = null;
-                spareColumn.CanFilterServerSideNotEquals = null;
-                spareColumn.CanFilterServerSideGreaterThan = null;
-                spareColumn.CanFilterServerSideGreaterThanOrEqual = null;
-                spareColumn.CanFilterServerSideContains = null;
-                spareColumn.CanFilterServerSideAdjacentTerms = null;
-                spareColumn.CanFilterServerSideAllTerms = null;
-                spareColumn.CanFilterServerSideAnyTerm = null;
+                spareColumn.CanFilterServerSideLessThan = false;
+                spareColumn.CanFilterServerSideLessThanOrEqual = false;
+                spareColumn.CanFilterServerSideEquals = false;
+                spareColumn.CanFilterServerSideNotEquals = false;
+                spareColumn.CanFilterServerSideGreaterThan = false;
+                spareColumn.CanFilterServerSideGreaterThanOrEqual = false;
+                spareColumn.CanFilterServerSideContains = false;
+                spareColumn.CanFilterServerSideAdjacentTerms = false;
+                spareColumn.CanFilterServerSideAllTerms = false;
+                spareColumn.CanFilterServerSideAnyTerm = false;
 
                 // The read-only pointers must not be part of insert or update data sets.
                 spareColumn.UserChangeable = false;

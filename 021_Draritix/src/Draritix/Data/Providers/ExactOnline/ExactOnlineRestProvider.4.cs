@@ -181,7 +181,7 @@ public partial class ExactOnlineRestProvider : ODataV2WithOAuthProviderBase, IDo
               // Each GL account column performs its own lookup, always through the row's
               // "GLAccount" field. The null-conditional access returns null when no account
               // information is found.
-              GlAccount? glAccount = exactOnlineProvider.GetRequiredGlAccountInformation(ownerIn, executionOptionsIn, "GLAccount", value, additionalInformation, objectDefinitionIn, sqlExecutionStepIn);
+              ExactOnlineDivisionGlAccount? glAccount = exactOnlineProvider.GetRequiredGlAccountInformation(ownerIn, executionOptionsIn, "GLAccount", value, additionalInformation, objectDefinitionIn, sqlExecutionStepIn);
               return glAccount?.Type;
             }, false, null,
             "Type of GL account. See view GLAccountTypes.");
@@ -195,7 +195,7 @@ public partial class ExactOnlineRestProvider : ODataV2WithOAuthProviderBase, IDo
             {
               // Same lookup as the other GL account columns; only the BalanceSide property is
               // taken.
-              GlAccount? glAccount = exactOnlineProvider.GetRequiredGlAccountInformation(ownerIn, executionOptionsIn, "GLAccount", value, additionalInformation, objectDefinitionIn, sqlExecutionStepIn);
+              ExactOnlineDivisionGlAccount? glAccount = exactOnlineProvider.GetRequiredGlAccountInformation(ownerIn, executionOptionsIn, "GLAccount", value, additionalInformation, objectDefinitionIn, sqlExecutionStepIn);
               return glAccount?.BalanceSide;
             }, false, 1,
             "Balance side of transactions on this GL account.");
@@ -209,7 +209,7 @@ public partial class ExactOnlineRestProvider : ODataV2WithOAuthProviderBase, IDo
             {
               // Same lookup; the caption states the value is 'B' for Balance or 'W' for Profit and
               // Loss.
-              GlAccount? glAccount = exactOnlineProvider.GetRequiredGlAccountInformation(ownerIn, executionOptionsIn, "GLAccount", value, additionalInformation, objectDefinitionIn, sqlExecutionStepIn);
+              ExactOnlineDivisionGlAccount? glAccount = exactOnlineProvider.GetRequiredGlAccountInformation(ownerIn, executionOptionsIn, "GLAccount", value, additionalInformation, objectDefinitionIn, sqlExecutionStepIn);
               return glAccount?.BalanceType;
             }, false, 1,
             "Balance type of transactions on this GL account, being either 'B' for Balance or 'W' for Profit and Loss.");
@@ -222,7 +222,7 @@ public partial class ExactOnlineRestProvider : ODataV2WithOAuthProviderBase, IDo
             null, (ownerIn, executionOptionsIn, sqlExecutionStepIn, objectDefinitionIn, value, _, additionalInformation, _, _, _) =>
             {
               // Same lookup; a missing account yields null even though the column type is boolean.
-              GlAccount? glAccount = exactOnlineProvider.GetRequiredGlAccountInformation(ownerIn, executionOptionsIn, "GLAccount", value, additionalInformation, objectDefinitionIn, sqlExecutionStepIn);
+              ExactOnlineDivisionGlAccount? glAccount = exactOnlineProvider.GetRequiredGlAccountInformation(ownerIn, executionOptionsIn, "GLAccount", value, additionalInformation, objectDefinitionIn, sqlExecutionStepIn);
               return glAccount?.RevalueCurrency;
             }, false, null,
             "Whether to revalue amounts posted on this GL account.");
@@ -235,7 +235,7 @@ public partial class ExactOnlineRestProvider : ODataV2WithOAuthProviderBase, IDo
             null, (ownerIn, executionOptionsIn, sqlExecutionStepIn, objectDefinitionIn, value, _, additionalInformation, _, _, _) =>
             {
               // Same lookup; the SearchCode property is returned.
-              GlAccount? glAccount = exactOnlineProvider.GetRequiredGlAccountInformation(ownerIn, executionOptionsIn, "GLAccount", value, additionalInformation, objectDefinitionIn, sqlExecutionStepIn);
+              ExactOnlineDivisionGlAccount? glAccount = exactOnlineProvider.GetRequiredGlAccountInformation(ownerIn, executionOptionsIn, "GLAccount", value, additionalInformation, objectDefinitionIn, sqlExecutionStepIn);
               return glAccount?.SearchCode;
             }, false, 9,
             "User-friendly search code for the GL account.");
@@ -248,7 +248,7 @@ public partial class ExactOnlineRestProvider : ODataV2WithOAuthProviderBase, IDo
             null, (ownerIn, executionOptionsIn, sqlExecutionStepIn, objectDefinitionIn, value, _, additionalInformation, _, _, _) =>
             {
               // Same lookup; the TypeDescription property is returned.
-              GlAccount? glAccount = exactOnlineProvider.GetRequiredGlAccountInformation(ownerIn, executionOptionsIn, "GLAccount", value, additionalInformation, objectDefinitionIn, sqlExecutionStepIn);
+              ExactOnlineDivisionGlAccount? glAccount = exactOnlineProvider.GetRequiredGlAccountInformation(ownerIn, executionOptionsIn, "GLAccount", value, additionalInformation, objectDefinitionIn, sqlExecutionStepIn);
               return glAccount?.TypeDescription;
             }, false, null,
             "Description of the GL account type.");
@@ -262,7 +262,7 @@ public partial class ExactOnlineRestProvider : ODataV2WithOAuthProviderBase, IDo
             {
               // Same lookup; UseCostcenter is exposed under the column name
               // GLAccountUseCostCenter.
-              GlAccount? glAccount = exactOnlineProvider.GetRequiredGlAccountInformation(ownerIn, executionOptionsIn, "GLAccount", value, additionalInformation, objectDefinitionIn, sqlExecutionStepIn);
+              ExactOnlineDivisionGlAccount? glAccount = exactOnlineProvider.GetRequiredGlAccountInformation(ownerIn, executionOptionsIn, "GLAccount", value, additionalInformation, objectDefinitionIn, sqlExecutionStepIn);
               return glAccount?.UseCostcenter;
             }, false, null,
             "Indicator whether to use cost centers for transaction lines on the GL account.");
@@ -275,7 +275,7 @@ public partial class ExactOnlineRestProvider : ODataV2WithOAuthProviderBase, IDo
             null, (ownerIn, executionOptionsIn, sqlExecutionStepIn, objectDefinitionIn, value, _, additionalInformation, _, _, _) =>
             {
               // Same lookup; UseCostunit is exposed under the column name GLAccountUseCostUnit.
-              GlAccount? glAccount = exactOnlineProvider.GetRequiredGlAccountInformation(ownerIn, executionOptionsIn, "GLAccount", value, additionalInformation, objectDefinitionIn, sqlExecutionStepIn);
+              ExactOnlineDivisionGlAccount? glAccount = exactOnlineProvider.GetRequiredGlAccountInformation(ownerIn, executionOptionsIn, "GLAccount", value, additionalInformation, objectDefinitionIn, sqlExecutionStepIn);
               return glAccount?.UseCostunit;
             }, false, null,
             "Indicator whether to use cost units for transaction lines on the GL account.");
@@ -288,7 +288,7 @@ public partial class ExactOnlineRestProvider : ODataV2WithOAuthProviderBase, IDo
             null, (ownerIn, executionOptionsIn, sqlExecutionStepIn, objectDefinitionIn, value, _, additionalInformation, _, _, _) =>
             {
               // Same lookup; VATCode is exposed under the column name GLAccountVatCode.
-              GlAccount? glAccount = exactOnlineProvider.GetRequiredGlAccountInformation(ownerIn, executionOptionsIn, "GLAccount", value, additionalInformation, objectDefinitionIn, sqlExecutionStepIn);
+              ExactOnlineDivisionGlAccount? glAccount = exactOnlineProvider.GetRequiredGlAccountInformation(ownerIn, executionOptionsIn, "GLAccount", value, additionalInformation, objectDefinitionIn, sqlExecutionStepIn);
               return glAccount?.VATCode;
             }, false, 3,
             "Associated VAT code of the GL account.");
@@ -341,7 +341,7 @@ public partial class ExactOnlineRestProvider : ODataV2WithOAuthProviderBase, IDo
               {
                 // Yields null when no classification information is found for the row, so the
                 // column must stay nullable.
-                ClassificationInformation? classificationInformation = exactOnlineProvider.GetRequiredClassificationInformation(ownerIn, executionOptionsIn, jsonFieldName,
+                ExactOnlineDivisionAccountClassification? classificationInformation = exactOnlineProvider.GetRequiredClassificationInformation(ownerIn, executionOptionsIn, jsonFieldName,
                   value, additionalInformation, objectDefinitionIn, sqlExecutionStepIn);
                 return classificationInformation?.Code;
               }, false, null, columnCaptionDescription);
@@ -367,7 +367,7 @@ public partial class ExactOnlineRestProvider : ODataV2WithOAuthProviderBase, IDo
               null, (ownerIn, executionOptionsIn, sqlExecutionStepIn, objectDefinitionIn, value, _, additionalInformation, _, _, _) =>
               {
                 // Uses the same lookup as the code column and takes its Description instead.
-                ClassificationInformation? classificationInformation = exactOnlineProvider.GetRequiredClassificationInformation(ownerIn, executionOptionsIn, jsonFieldName,
+                ExactOnlineDivisionAccountClassification? classificationInformation = exactOnlineProvider.GetRequiredClassificationInformation(ownerIn, executionOptionsIn, jsonFieldName,
                   value, additionalInformation, objectDefinitionIn, sqlExecutionStepIn);
                 return classificationInformation?.Description;
               }, false, null, columnCaptionDescription);

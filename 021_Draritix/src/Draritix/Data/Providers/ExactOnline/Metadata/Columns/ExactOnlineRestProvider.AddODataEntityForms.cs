@@ -35,7 +35,7 @@ public partial class ExactOnlineRestProvider
   /// <summary>AddODataEntity as ExactOnlineRestMetadataColumns.2.2.cs calls it.</summary>
   internal ODataObjectDefinition AddODataEntity(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata dataContainerMetadata, string catalogName,
     string schemaName, string objectName, string objectKind, string objectDescription, string oDataRelativeName, string metadataRelativeName, ServerSideFilters responseToken, bool elementaryTypingSignalled,
-    string keyLeadingColumnName, ODataFieldSelectionMethod oDataFieldSelectionMethod, object filterColumnNames, int apiRateLimit, int predicateCacheTimeoutSeconds, int predicateCacheRefreshIntervalSeconds,
+    string keyLeadingColumnName, ODataFieldSelectionMethod oDataFieldSelectionMethod, object filterColumnNames, long apiRateLimit, int predicateCacheTimeoutSeconds, int predicateCacheRefreshIntervalSeconds,
     int columnNamesCacheTimeoutSeconds, object sortColumnNames, object ignoreSortColumnNames, object equiSemiJoinColumnNames, object preferServerNavigation, object optimizableConstantColumns, bool ignoreServerSearch,
     bool ignoreServerSelect, bool supportsInheritedLabels, bool supportsInsertSelect, object defaultInheritedLabelsKeyColumnName, object defaultEquiSemiJoinColumnNames, object defaultEquiSemiJoinToKeys,
     object companyScoped, bool includeExpand)
