@@ -62,7 +62,7 @@ public partial class ExactOnlineRestProvider
   /// <summary>AddODataEntity in the positional order of ExactOnlineRestMetadataColumns.3.cs, .4.cs, .6.cs and .Rules.cs.</summary>
   internal ODataObjectDefinition AddODataEntity(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata dataContainerMetadata, string catalogName, string schemaName,
     string tableName, string tableType, string labelPlural, string serviceUrl, string metadataUrl, string responseToken, bool isPartitionSpecific, string primaryKeyField, ODataFieldSelectionMethod fieldSelectionMethod,
-    string defaultFilter, int apiRateLimit, int cacheTimeoutSeconds, int cacheRefreshIntervalSeconds, int columnNamesCacheTimeoutSeconds, int? pageSize, double? staticAverageAccessLatencyMs,
+    string defaultFilter, long apiRateLimit, int cacheTimeoutSeconds, int cacheRefreshIntervalSeconds, int columnNamesCacheTimeoutSeconds, int? pageSize, double? staticAverageAccessLatencyMs,
     double? staticAverageFullScanRowsPerMinute, double? staticAveragePointQueryRowsPerMinute, ODataPagingSupport? pagingSupport, bool supportsInsert, bool supportsUpdate, bool supportsDelete, bool clientSideCacheable,
     object documentation, string example, string webhookTopic, string description, bool triggerOutputParameter, bool useBodyParameterForAllIns, bool supportsPageSize, string technicalDocumentation)
     => AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, schemaName, tableName, tableType, labelPlural, serviceUrl, metadataUrl, null, isPartitionSpecific,
