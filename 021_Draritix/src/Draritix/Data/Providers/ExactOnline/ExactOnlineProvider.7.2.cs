@@ -323,7 +323,7 @@ namespace Draritix.Data.Providers.ExactOnline
             {
                 _systemDivisionsListByCode = null;
 
-                Exact.Web.Api.Models.CurrentMe.Result currentMe = GetConnectionCache().GetCurrentMe();
+                Exact.Web.Api.Models.CurrentMe.Result currentMe = Authenticator.CurrentMe;
 
                 string currentDivisionCode = currentMe?.CurrentDivision.ToString();
 
@@ -497,7 +497,7 @@ namespace Draritix.Data.Providers.ExactOnline
         private void ResetObjectStateOnClose(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
         {
             // The current-me entry is set to null explicitly, in addition to the Clear above.
-            GetConnectionCache().SetCurrentMe(null);
+            Authenticator.CurrentMe = null;
 
             // glAccounts, mailboxes and users get fresh empty instances, so nothing loaded during this connection
             // survives a reopen.
@@ -505,7 +505,7 @@ namespace Draritix.Data.Providers.ExactOnline
             mailboxes                            = new ExactOnlineMailboxes();
             users                            = new ExactOnlineUsers();
 
-            ResetSubProviderState(owner, executionOptions, sqlExecutionStep);
+            ResetProviderState(owner, executionOptions, sqlExecutionStep);
 
             // khl is recomputed on every close. It is true only when both license checks allow it.
             khl                            = SoftLicenseValidation.AllowConnectToExactOnlineSubscriptionPremium

@@ -14,3 +14,18 @@ public partial class ExactOnlineProvider
   /// </summary>
   internal Dictionary<Guid, CustomerAdministration> Customers => ConnectionsById;
 }
+
+// Two flags of the combined provider that its fragments read and no file declares, written from their callers.
+public partial class ExactOnlineProvider
+{
+  /// <summary>
+  /// Whether the note that a development workstation has no limit on parallel requests was traced (ExactOnlineProvider.23.cs).
+  /// </summary>
+  private bool khq;
+
+  /// <summary>
+  /// Whether the licence allows connecting to the premium subscription and its database, set when the provider closes
+  /// (ExactOnlineProvider.7.2.cs).
+  /// </summary>
+  private bool khl;
+}

@@ -639,7 +639,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
       
       // foreach evaluates UserInitialPartitions only once. Assigning a new array below does not
       // disturb this loop, which keeps enumerating the original sequence.
-      foreach (var division in ix_.UserInitialPartitions)
+      foreach (var division in Authenticator.UserInitialPartitions)
       {
         if (!systemDivisionsAsSet.Contains(division))
         {
@@ -690,7 +690,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
           );
 
           // The whole sequence becomes this single code, whatever other entries it held.
-          ix_.UserInitialPartitions = new[] { defaultDivisionCode };
+          Authenticator.UserInitialPartitions = new[] { defaultDivisionCode };
         }
       }
 
