@@ -758,7 +758,7 @@ public partial class ExactOnlineProvider :
                             executionOptions,
                             "itgeneor627",
                             $"Could not parse the division code '{divisionCodeMetadataText}'.",
-                            ex);
+                            innerException: ex);
 
                         ieParse.Data.AddOrKeepUntyped(
                             owner,

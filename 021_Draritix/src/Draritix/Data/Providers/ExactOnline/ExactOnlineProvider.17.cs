@@ -442,7 +442,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     "itgeneor627",
                                     "Could not parse the division code '" + administrationNumberString
                                     + "'.",
-                                    ex);
+                                    innerException: ex);
 
                             newEx.Data
                                 .AddOrKeepUntyped(

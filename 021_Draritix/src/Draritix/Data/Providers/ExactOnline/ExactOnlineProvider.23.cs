@@ -138,7 +138,7 @@ public partial class ExactOnlineProvider :
   /// <summary>
   /// Gets or sets the GUID.
   /// </summary>
-  public Guid SubscriptionCustomerId { get; internal set; }
+  public Guid? SubscriptionCustomerId { get; internal set; }
 
   public string SubscriptionCustomerName { get; internal set; }
 

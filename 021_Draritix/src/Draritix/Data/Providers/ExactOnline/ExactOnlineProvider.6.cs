@@ -50,7 +50,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
          IsPublicDataSource
         ); // Check login yourself.
 
-      RootObject currentMe = RestProvider.GetAndDeserializeJson<RootObject>(
+      Exact.Web.Api.Models.CurrentMe.RootObject currentMe = RestProvider.GetAndDeserializeJson<Exact.Web.Api.Models.CurrentMe.RootObject>(
         owner,
         executionOptions,
         sqlExecutionStep,

@@ -110,9 +110,9 @@ namespace Draritix.Data.Providers.ExactOnline
                                  query, divisionCode, metadataCacheSettings, true, false, parameters, out ExecutionStatistics _, 
                                  "ExactOnlineREST.System.AvailableFeatures");
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-                        throw new ValidationException(owner,executionOptions,"itgeneor232", "fenladex_sql_eor232_user_message".GetTranslation(owner, executionOptions), ex);
+                        throw new ValidationException(owner,executionOptions,"itgeneor232", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor232_user_message"), innerException: ex);
                     }
                 }
 
@@ -214,7 +214,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     throw lastException;
                                 }
                                 
-                                throw new DraritixSqlException(owner,executionOptions,"itgeneor561", "fenladex_sql_eor561_msg".GetTranslation(owner, executionOptions));
+                                throw new DraritixSqlException(owner,executionOptions,"itgeneor561", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor561_msg"));
                             }
 
                             // The list is sorted ascending by Code before it is published, and the

@@ -145,7 +145,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 if (string.IsNullOrEmpty(tableName))
                     throw new DraritixSystemException(owner, executionOptions, "itgeneor041", "The table name is not specified to which the parameter '" + fieldName + "' should be added.");
 
-                var objectSpecification = new Draritix.Data.Providers.ObjectSpecification(catalogName, schemaName, tableName);
+                var objectSpecification = new ObjectSpecification(catalogName, schemaName, tableName);
 
                 var table
                     = dataContainerMetadata.GetObjectDefinitionByObjectSpecification(owner, executionOptions, sqlExecutionStep, objectSpecification);

@@ -191,7 +191,7 @@ public partial class ExactOnlineRestProvider
                 executionOptions,
                 "itgeneor630",
                 $"Could not parse the division code '{divisionCode}'.",
-                ex
+                innerException: ex
             );
             // The unparsed division code is attached so handlers can see which value failed.
             parseException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exact-division-number", divisionCode);
