@@ -41,7 +41,7 @@ public partial class ExactOnlineRestProvider
         // The field list is read once per table, before any column is added here, so both lookups
         // see only the table's existing columns.
         DatabaseColumnDefinitionCollection  fields   = objectDefinition.GetFields(owner, executionOptions, sqlExecutionStep);
-        DatabaseColumnDefinition?           created  = fields.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, "Created", true);
+        DatabaseColumn?                     created  = fields.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, "Created", true);
 
         if (created != null)
         {
@@ -74,7 +74,7 @@ public partial class ExactOnlineRestProvider
             );
         }
 
-        DatabaseColumnDefinition? modified = fields.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, "Modified", true);
+        DatabaseColumn? modified = fields.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, "Modified", true);
 
         if (modified != null)
         {

@@ -19,11 +19,29 @@ public partial class ExactOnlineRestProvider
   internal const string ModifiedUtcFieldName = "ModifiedUtc";
   internal const string SalesOrderIdsParameterName = "SalesOrderIDs";
 
+  /// <summary>The REST provider's catalog, as the full qualified names of its tables give it.</summary>
+  internal const string DefaultCatalogName = "ExactOnlineREST";
+
+  /// <summary>Whether a division row is the main division of its customer (IsMainDivision).</summary>
+  private static bool IsMainDivisionRow(Exact.Web.Api.Models.SystemDivision.Row row) => row.IsMainDivision;
+
+  /// <summary>Whether a division row is not the main division of its customer.</summary>
+  private static bool IsNonMainDivisionRow(Exact.Web.Api.Models.SystemDivision.Row row) => !row.IsMainDivision;
+
   /// <summary>The header of the service's correlation ID: in no file (empty: no answer carries it).</summary>
   private const string HEADER_NAME_CORRELATION_ID = "";
 
   /// <summary>The note added to a lookup column's documentation: in no file.</summary>
   private const string NullValueNotice = "";
+
+  /// <summary>The table under whose name attachment downloads are traced (the documents registrations' DocumentAttachmentFiles).</summary>
+  private const string DocumentAttachmentsName = DefaultCatalogName + ".Documents.DocumentAttachmentFiles";
+
+  /// <summary>The timeout of an attachment download: in no file (the HTTP worker's default).</summary>
+  private static readonly int? defaultDivision = null;
+
+  /// <summary>Whether a failed document download gives no content rather than an error.</summary>
+  public bool IgnoreDocumentDownloadErrors { get; set; }
 
   /// <summary>Whether a code filter is sent on the key column (the setting UseKeyForCodeFilter).</summary>
   private bool useKeyForCodeFilter;
