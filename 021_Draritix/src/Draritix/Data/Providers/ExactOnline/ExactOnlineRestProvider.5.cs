@@ -419,7 +419,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 DateTime lastConnectionFailureNow = DateTime.UtcNow;
 
                 // Cache settings are resolved once, outside the loop.
-                Data.Providers.Http.CacheSettings? cacheSettings = httpWorkerConfig.GetCacheSettingsFromExecutionOptions(owner, executionOptions, IsPublicDataSource);
+                CacheSettings? cacheSettings = httpWorkerConfig.GetCacheSettingsFromExecutionOptions(owner, executionOptions, IsPublicDataSource);
 
                 JsonValueRef? jsonValueRefData = null;
                 bool isRead = false;

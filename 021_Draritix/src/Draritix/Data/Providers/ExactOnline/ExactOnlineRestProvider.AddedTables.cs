@@ -76,4 +76,28 @@ public partial class ExactOnlineRestProvider
   private const string ShopOrderPurchasePlanningIncrementalTable = null;
   private const string ShopOrderSubOrdersIncrementalTable = null;
   private const string PurchaseItemPricesIncrementalTable = null;
+
+  // The steps of the REST metadata registration after its table and column checks (ExactOnlineRestProvider.4.cs): the
+  // navigation properties, manual objects, dependants, actions and complex types are added by code that no file holds,
+  // declared absent (nothing is added). The checks before them stop the registration while 27 of its generated table
+  // registrations are absent (itgeneor551).
+  private void HandleNavigation(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata dataContainerMetadata, string catalogName)
+  {
+  }
+
+  private void AddManualObjects(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata dataContainerMetadata, string catalogName)
+  {
+  }
+
+  private void HandleDependants(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata dataContainerMetadata, string catalogName)
+  {
+  }
+
+  private void HandleActions(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata dataContainerMetadata, string catalogName)
+  {
+  }
+
+  private void HandleComplexTypes(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata dataContainerMetadata, string catalogName)
+  {
+  }
 }

@@ -43,6 +43,22 @@ public partial class ExactOnlineRestProvider
   /// <summary>Whether a failed document download gives no content rather than an error.</summary>
   public bool IgnoreDocumentDownloadErrors { get; set; }
 
+  /// <summary>The schema of the document management views (EolDmsDocuments), as its name says.</summary>
+  private const string DocumentManagementSchema = "DocumentManagement";
+
+  /// <summary>The query of the view RequestTablesWithoutRights: in no file, declared absent (empty).</summary>
+  private const string REQUEST_TABLES_WITHOUT_RIGHTS_QUERY = "";
+
+  /// <summary>The provider's views, built on first use.</summary>
+  private static PredefinedQueryDefinitions _views;
+
+  private static readonly object CLASS_LOCK = new object();
+
+  /// <summary>Analysis of the views before they are published: no file holds it, so none.</summary>
+  private void AnalyzeGetViews(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, PredefinedQueryDefinitions views)
+  {
+  }
+
   /// <summary>Whether a code filter is sent on the key column (the setting UseKeyForCodeFilter).</summary>
   private bool useKeyForCodeFilter;
 
