@@ -1,5 +1,6 @@
 namespace Draritix.Data.Providers.ExactOnline;
 
+using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 
@@ -57,6 +58,29 @@ public partial class ExactOnlineRestProvider
   /// <summary>Analysis of the views before they are published: no file holds it, so none.</summary>
   private void AnalyzeGetViews(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, PredefinedQueryDefinitions views)
   {
+  }
+
+  // The service's error texts that the error handling of ExactOnlineRestProvider.7.cs maps to its own messages: no
+  // file holds them, declared absent (no text is mapped; the NUL character never stands in a service's message).
+  private static readonly Dictionary<string, (string, string, string)> _trivialMappings = new Dictionary<string, (string, string, string)>();
+  private static readonly Dictionary<string, (string, string, string)> _trivialMappingsSimpleContains = new Dictionary<string, (string, string, string)>();
+  private const string _expectingAdditionalParametersMessageContains = "\u0000";
+
+  /// <summary>Whether a 403's text is the service's refusal to read outside the selected division: the text is in no file.</summary>
+  private static bool IsDivisionMessageTriggeringExceptionOnReadingOutsideIndexer(string message) => false;
+
+  /// <summary>The incremental table of the transaction lines (the case label ExactOnlineREST.Incremental.TransactionLinesIncremental).</summary>
+  internal const string TransactionLinesIncrementalTableName = "TransactionLinesIncremental";
+
+  /// <summary>The connection's options for one customer (its VAT number): no file sets them, so none.</summary>
+  private ConnectOptions _connectOptions;
+
+  /// <summary>Options of the connection for one customer, as DivisionToPartition reads them.</summary>
+  private sealed class ConnectOptions
+  {
+    public Guid? DivisionCustomerId { get; set; }
+
+    public string DivisionCustomerVatNumber { get; set; }
   }
 
   /// <summary>Whether a code filter is sent on the key column (the setting UseKeyForCodeFilter).</summary>
