@@ -330,27 +330,6 @@ public partial class ExactOnlineRestProvider : ODataV2WithOAuthProviderBase, IDo
     };
   }
 
-  private (ActionResultStatus, YieldedResultSet?) FetchResultSetWithPartitions(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection fields, QueryObject queryObject, ParameterList parameters, bool allowDecimalDataTypes, int rowLimit, bool includeSchema, string dataObject)
-  {
-    // When no result set is returned, the status is passed back as it is.
-    var (item, yieldedResultSet2) = this.ReadRegularSelectRows(owner, executionOptions, sqlExecutionStep, fields, queryObject, parameters, false, allowDecimalDataTypes, rowLimit, includeSchema);
-    if (yieldedResultSet2 == null)
-    {
-      return (item, yieldedResultSet2);
-    }
-
-    DatabaseColumnDefinitionCollection fields2 = yieldedResultSet2.Fields;
-    SparseArrayPool sparseArrayObjectPool = executionOptions.GetSparseArrayObjectPool();
-    foreach (PartitionData datum in yieldedResultSet2.Data)
-    {
-      // Each partition's rows are replaced by the result of CreateKeyQuery for that partition
-      // code, with no cancellation possible.
-      datum.Data = this.CreateKeyQuery(owner, executionOptions, sqlExecutionStep, fields, queryObject, parameters, allowDecimalDataTypes, rowLimit, includeSchema, dataObject, datum.PartitionCode, fields2, datum.Data, sparseArrayObjectPool, default(CancellationToken));
-    }
-
-    return (item, yieldedResultSet2);
-  }
-
   private static QueryObject CloneQueryWithFields(GlobalState owner, ExecutionOptions executionOptions, QueryObject queryObject)
   {
     QueryObject queryObject2 = queryObject.Clone(owner, executionOptions);

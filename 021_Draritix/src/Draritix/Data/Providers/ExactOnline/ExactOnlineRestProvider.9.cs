@@ -391,7 +391,7 @@ public partial class ExactOnlineRestProvider:
 
     if (!isFromCache)
     {
-      responseText = HttpHelper.Get(owner, executionOptions, Manager, actionUrl, null, out var _, MediaTypeNames.Text.Html);
+      responseText = HttpHelper.Get(owner, executionOptions, Manager, actionUrl, null, out var _, MediaTypeNames.Text.Html, userAgent: null, timeoutMs: null, headers: null);
     }
 
     // Both fetched and cached text is stored again here. An empty response is never stored, so it
@@ -568,7 +568,8 @@ public partial class ExactOnlineRestProvider:
   {
     // Documents are read through the engine's own SQL on EolDmsDocuments, so the usual query
     // processing applies.
-    var result = Manager.PassthroughSqlActionTable<EolDmsDocument>(owner, executionOptions, sqlExecutionStep, "select * from EolDmsDocuments");
+    var result = Manager.PassthroughSqlActionTable(owner, executionOptions, sqlExecutionStep, "select * from EolDmsDocuments", new ParameterList(), dataContainerAlias: null, callSafeNameOverrule: null)
+      .MapTo<EolDmsDocument>(owner, executionOptions, sqlExecutionStep);
 
     return result;
   }
@@ -589,7 +590,7 @@ public partial class ExactOnlineRestProvider:
 
     // AttachmentFromUrl takes precedence over Attachment when both are present. The id is bound as
     // a guid parameter, not put into the SQL text.
-    var result = Manager.PassthroughSqlActionScalar<byte[]>(owner, executionOptions, sqlExecutionStep, "select coalesce(AttachmentFromUrl, Attachment) from DocumentAttachmentFiles where ID = :id", parameters);
+    var result = (byte[])Manager.PassthroughSqlActionScalar(owner, executionOptions, sqlExecutionStep, "select coalesce(AttachmentFromUrl, Attachment) from DocumentAttachmentFiles where ID = :id", parameters, dataContainerAlias: null, callSafeNameOverrule: null);
 
     return result;
   }
@@ -611,7 +612,8 @@ public partial class ExactOnlineRestProvider:
   public IEnumerable<IDmsTemplate> GetTemplates(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
   {
     // Templates are read from the same EolDmsDocuments table as documents.
-    var result = Manager.PassthroughSqlActionTable<EolDmsDocument>(owner, executionOptions, sqlExecutionStep, "select * from EolDmsDocuments");
+    var result = Manager.PassthroughSqlActionTable(owner, executionOptions, sqlExecutionStep, "select * from EolDmsDocuments", new ParameterList(), dataContainerAlias: null, callSafeNameOverrule: null)
+      .MapTo<EolDmsDocument>(owner, executionOptions, sqlExecutionStep);
 
     return result;
   }

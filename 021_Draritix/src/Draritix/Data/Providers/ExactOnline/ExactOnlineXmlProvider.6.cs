@@ -86,7 +86,7 @@ namespace Draritix.Data.Providers.ExactOnline
             // The cache key is computed once from the absolute URI before the loop, so every try
             // and both caches use the same key.
             string absoluteApiUri = HttpWorker.MakeUrlAbsolute(relativeUrl, GetApiBaseUrlTrimSlash(owner, executionOptions, objectDefinition)); 
-            string cacheResultId = GetResultCacheId(owner, executionOptions, sqlExecutionStep, cacheSettings, absoluteApiUri, objectDefinition, partitionCode, dataContainerIdToUse, null, null, callSafeName, absoluteApiUri);
+            string cacheResultId = ((IHttpBasedProvider)this).GetResultCacheId(owner, executionOptions, sqlExecutionStep, cacheSettings, absoluteApiUri, objectDefinition, partitionCode, dataContainerIdToUse, null, null, callSafeName, absoluteApiUri, eatIdenticalPrefixes: true);
             string objectName = objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep);
             
             int    triesCurrent  = 0;
@@ -139,12 +139,11 @@ namespace Draritix.Data.Providers.ExactOnline
                             acceptMimeType, // No HTML requests.
                             timeoutMs:
                                        timeoutMsToUse,
-                            timeoutMaxMsOnRetry: timeoutMaxOnRetryMsToUse,
-                            currentTryNo:        triesCurrent,
-                            rejectHtmlResponses: true,
+                            timeoutMaxOnRetryMs: timeoutMaxOnRetryMsToUse,
+                            retryCount:          triesCurrent,
                             maxAcceptedUrlLength: httpWorkerConfig.MaxAcceptedUrlLength,
                             httpClient: GetHttpClient(owner, executionOptions),
-                            httpClientName: Name
+                            dataContainerId: Name
                         );
 
                     // Authentication is added on every try, so credentials refreshed by
@@ -172,17 +171,18 @@ namespace Draritix.Data.Providers.ExactOnline
                              queryObject,
                              partitionCode,
                              callSafeName,
-                             null,
-                             retryOnMissing, true /* preemptive on auth failure */,
+                             anonymizedPostText: null,
+                             allowRetryOnNoConnectionMade: retryOnMissing,
+                             allowRetryOnConnectionLoss: true,
                              parameters: parameters,
-                             uuidCommand: Guid.NewGuid()
-                            , suppressCacheSpecificInfo: true
-                             , extraInformationOnGetRequest: null
-                             , httpGetTimeoutMs: timeoutMsToUse
-                             , httpGetTimeoutMaxOnRetryMs: timeoutMaxOnRetryMsToUse
-                             , resultCachedId: cacheResultId
-                             , eTagResultCached: null
-                             , executionStatisticsResultCached: null
+                             nativeCallUid: Guid.NewGuid(),
+                             throwExceptionOnNonSuccessfulStatusCode: true,
+                             requestBody: null,
+                             timeoutInitialMs: timeoutMsToUse,
+                             timeoutMaxOnRetryMs: timeoutMaxOnRetryMsToUse,
+                             resultCacheId: cacheResultId,
+                             publicQueryParameters: null,
+                             responseEncoding: null
                              , out executionStatistics
                             , out oDataErrorProcessingInstructions
                             );                    
@@ -205,7 +205,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             "GET",
                             null,
                             compressionLevel: httpWorkerConfig.HttpMemoryCacheCompressionLevel,
-                            resultCachedId: cacheResultId,
+                            uniqueHttpCallIdentifier: cacheResultId,
                             dataContainerId: dataContainerIdToUse,
                             userLogOnCode: GetUserLogOnCode(owner, executionOptions),
                             responseContentType: executionStatistics.ResponseContentType,
@@ -229,7 +229,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             "GET",
                             null,
                             compressionLevel: httpWorkerConfig.HttpDiskCacheCompressionLevel,
-                            resultCachedId: cacheResultId,
+                            uniqueHttpCallIdentifier: cacheResultId,
                             dataContainerId: dataContainerIdToUse,
                             userLogOnCode: GetUserLogOnCode(owner, executionOptions),
                             responseContentType: executionStatistics.ResponseContentType,
@@ -332,7 +332,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             sleepTimeCurrent = sleepTimeNext.Value; 
 
                         DraritixTrace.WriteLine(owner, executionOptions, $"Sleep on OAuth unauthorized for {sleepTimeCurrent:N0} ms.", "itgenhbr014", LoggingLevel.Warning, null, null, sleepTimeCurrent, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
-                        ThreadUtility.Sleep(owner, executionOptions, sqlExecutionStep, sleepTimeCurrent, "itgenhbr133", "rate limit exact online xml api",  partitionCode: partitionCode, objectName: null, timeToLive: 0);
+                        ThreadUtility.Sleep(owner, executionOptions, sqlExecutionStep, sleepTimeCurrent, "itgenhbr133", "rate limit exact online xml api",  partitionCode: partitionCode);
                         totalSleepTimeMs += sleepTimeCurrent;
 
                         // Example: initial 1000, multiplicator 2, maximum 5000 gives waits of
@@ -609,7 +609,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                         // so it covers transport-level timeouts that have no
                                         // usable HTTP status.
                                         forceRecoveryNoMaxTriesCheck = false;
-                                        DraritixTrace.WriteLine(owner, executionOptions, $"A web timeout exception occurred (timeout {timeoutMsToUse:N0} ms): {invanetiveHttpException?.Message}.", "itgenhbr019", LoggingLevel.Info, null, null, null, timeoutMsToUse, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias, durationMs: timeoutMsToUse);
+                                        DraritixTrace.WriteLine(owner, executionOptions, $"A web timeout exception occurred (timeout {timeoutMsToUse:N0} ms): {invanetiveHttpException?.Message}.", "itgenhbr019", LoggingLevel.Info, durationMs: timeoutMsToUse, providerName: Name, tableName: objectName, partitionCode: partitionCode, dataContainerAlias: DataContainerAlias);
                                         exceptionMaxTries            = httpWorkerConfig.downloadErrorTimeoutMaxTries;
                                         exceptionSleepInitialMs      = httpWorkerConfig.downloadErrorTimeoutSleepInitialMs;
                                         exceptionSleepMaxMs          = httpWorkerConfig.downloadErrorTimeoutSleepMaxMs;
@@ -713,11 +713,11 @@ namespace Draritix.Data.Providers.ExactOnline
                             // next try.
                             if (forceRecoveryNoMaxTriesCheck)
                             {
-                                resultingException = new DraritixSystemException(owner, executionOptions, messageCode, errorMessageToUse, parameter1: triesCurrent.ToString(), innerException: eInner, parameter2: uuid7);
+                                resultingException = new DraritixSystemException(owner, executionOptions, messageCode, errorMessageToUse, parameter1: triesCurrent.ToString(), innerException: eInner, parameter2: uuid7.ToString());
                             }
                             else
                             {
-                                resultingException = new DraritixSqlException(owner, executionOptions, messageCode, errorMessageToUse, parameter1: triesCurrent.ToString(), innerException: eInner, parameter2: uuid7);
+                                resultingException = new DraritixSqlException(owner, executionOptions, messageCode, errorMessageToUse, parameter1: triesCurrent.ToString(), innerException: eInner, parameter2: uuid7.ToString());
                             }
 
                             DraritixTrace.WriteLine(owner, executionOptions, errorMessageToUse, "itgenhbr023", LoggingLevel.Info, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
@@ -729,7 +729,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 sleepTime = sleepTimeNext ?? 0;
 
                             DraritixTrace.WriteLine(owner, executionOptions, $"Sleep on OData get for {sleepTime:N0} ms.", "itgenhbr024", LoggingLevel.Warning, null, null, sleepTime, partitionCode: partitionCode, objectName: objectName, executionProviderName: Name, executionNodeName: DataContainerAlias);
-                            ThreadUtility.Sleep(owner, executionOptions, sqlExecutionStep, sleepTime, "itgenhbr134", "rate limit exact online xml api",  partitionCode: partitionCode, objectName: null, timeToLive: 0);
+                            ThreadUtility.Sleep(owner, executionOptions, sqlExecutionStep, sleepTime, "itgenhbr134", "rate limit exact online xml api",  partitionCode: partitionCode);
                             totalSleepTimeMs += sleepTime;
 
                             // Growth then cap. Example: with multiplicator 1.5 and a maximum of
