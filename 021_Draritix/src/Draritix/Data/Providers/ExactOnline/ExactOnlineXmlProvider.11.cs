@@ -205,7 +205,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
           DraritixTrace.WriteLine(owner, executionOptions, $"Posting {payload.Length:N0} characters of XML to '{HttpHelper.AnonymizeUrl(owner, executionOptions, url)}', starting at {startTime} UTC.", "itgenexl262", LoggingLevel.Debug, table: tableQualifiedName, partition: partitionCode, bytes: payload.Length);
 
           responseText =
-            HttpWorker.Post(owner, executionOptions, sqlExecutionStep, this, "WRITE", url, customRequestTelemetryProperties, payloadKb, null, PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Permanent, IsPublicDataSource), objectDefinition, queryObject, true, parameters, out ExecutionStatistics executionStatistics, out ODataErrorProcessingInstructions errorProcessingInstructions, contentType: "application/xml", acceptContentType: "application/xml; charset=utf-8", telemetryShowResponsePayload: true, telemetryShowRequestTags: false, partition: partitionCode, authenticationOverrules: null, table: tableQualifiedName);
+            HttpWorker.Post(owner, executionOptions, sqlExecutionStep, this, "WRITE", url, customRequestTelemetryProperties, payloadKb, null, PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Permanent, IsPublicDataSource), objectDefinition, queryObject, true, parameters, out ExecutionStatistics executionStatistics, out ODataErrorProcessingInstructions errorProcessingInstructions, acceptMimeType: "application/xml; charset=utf-8", contentType: "application/xml", partitionCode: partitionCode, callSafeNameOverrule: tableQualifiedName);
 
           // The post only counts as answered when the status is 200 and the returned URL matches
           // the request URL, ignoring case. A redirect changes ReturnUrl and takes the failure
@@ -276,7 +276,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
           // Logged on both branches. On the non-OK branch, responseText has already been cleared
           // to null.
-          base.LogNativeCall(owner, executionOptions, sqlExecutionStep, tracingId: null, "itgenerr137", direction: CallDirection.Outbound, url, startTime, finishTimestamp, "POST", responseStatusCode?.ToString(), responseText, payload, responsePayload, responseHeaders, objectDefinition, partitionCode, tableQualifiedName, parameters, payload, responseText, null, true, null, null);
+          base.LogNativeCall(owner, executionOptions, sqlExecutionStep, null, "itgenerr137", CallDirection.Outbound, url, startTime, finishTimestamp, "POST", responseStatusCode?.ToString(), responseText, payload, responsePayload, responseHeaders, objectDefinition, partitionCode, tableQualifiedName, parameters, payload, responseText, null, true, null, null);
         }
         finally
         {
@@ -308,7 +308,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
         string requestPayloadText =
           translatedEx?.ResponseBody;
 
-        base.LogNativeCall(owner, executionOptions, sqlExecutionStep, tracingId: null, "itgenerr156", direction: CallDirection.Outbound, url, startTime, finishTimestamp, "POST", null, responseText, payload, responsePayload, responseHeaders, objectDefinition, partitionCode, tableQualifiedName, parameters, requestPayload, requestPayloadText, null, false, null, ex);
+        base.LogNativeCall(owner, executionOptions, sqlExecutionStep, null, "itgenerr156", CallDirection.Outbound, url, startTime, finishTimestamp, "POST", null, responseText, payload, responsePayload, responseHeaders, objectDefinition, partitionCode, tableQualifiedName, parameters, requestPayload, requestPayloadText, null, false, null, ex);
 
         responseException
           = ex;
@@ -541,7 +541,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
           owner,
           executionOptions,
           sqlExecutionStep,
-          objectDefinition);
+          objectDefinition).ToArray();
   }
 
   /// <summary>

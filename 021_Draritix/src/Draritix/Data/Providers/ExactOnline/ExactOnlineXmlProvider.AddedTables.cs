@@ -103,6 +103,34 @@ public partial class ExactOnlineXmlProvider
   {
     selectColumns.Add(new DatabaseColumn(owner, executionOptions, name, "string", "varchar2", nullable, position: selectColumns.Count));
   }
+
+  /// <summary>
+  /// Absent: the name of the parameter that carries the XML import options, which no file names.
+  /// A null name finds no parameter, so no import options are sent with an upload.
+  /// </summary>
+  private const string IMPORT_PARAMETERS_COLUMN_NAME = null;
+
+  /// <summary>
+  /// Absent: the provider's memory cache of result sets, which no file declares. There is none, so an
+  /// upload purges nothing.
+  /// </summary>
+  private IResultSetMemoryCache ResultSetMemoryCache => null;
+
+  /// <summary>
+  /// The purge PostXmlUpload calls on the result set memory cache, written from that call.
+  /// </summary>
+  private interface IResultSetMemoryCache
+  {
+    void Purge(GlobalState owner, ExecutionOptions executionOptions, bool purgeAll);
+  }
+
+  /// <summary>
+  /// Absent: the session change tracking AddUpdateSessionRow records a changed row in, which no file
+  /// declares. Written from that call; nothing is recorded.
+  /// </summary>
+  private void AddSessionRowChanged(string tableName, string partitionCode, DateTime callFinished, double backendExecutionTimeMs, string uniqueKey, object value1, object value2, object value3, object value4, object value5, string firstColumnName, string firstColumnOriginalValue, string firstColumnNewValue, string updateSql, bool isSuccess, string error)
+  {
+  }
 }
 
 /// <summary>
