@@ -92,7 +92,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
     // provider's own and its attributes.
     foreach (IConnectionDataProvider relatedProvider in providers)
     {
-      relatedProvider.AddProviderPropertiesToException(owner, executionOptions, sqlExecutionStep, ex);
+      relatedProvider.AddProviderPropertiesToException(owner, executionOptions, sqlExecutionStep, null, ex);
     }
   }
 

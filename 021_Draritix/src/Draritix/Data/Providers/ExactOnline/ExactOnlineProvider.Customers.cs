@@ -29,3 +29,29 @@ public partial class ExactOnlineProvider
   /// </summary>
   private bool khl;
 }
+
+// The providers the combined provider is made of, as AddProviderPropertiesToException reads them (ExactOnlineProvider.12.2.cs),
+// declared by no file: written from that caller.
+public partial class ExactOnlineProvider
+{
+  /// <summary>
+  /// The REST, XML and premium providers of this combined provider that exist, in that order.
+  /// </summary>
+  private IEnumerable<IConnectionDataProvider> GetRelatedProviders(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
+  {
+    if (RestProvider != null)
+    {
+      yield return RestProvider;
+    }
+
+    if (XmlProvider != null)
+    {
+      yield return XmlProvider;
+    }
+
+    if (PremiumProvider != null)
+    {
+      yield return PremiumProvider;
+    }
+  }
+}

@@ -100,6 +100,12 @@ public partial class ExactOnlineRestProvider
   /// <summary>The signed-in user whose thumbnail is read: no file sets it.</summary>
   private Exact.Web.Api.Models.CurrentMe.Result _currentUser;
 
+  /// <summary>
+  /// The user signed in to the customer account, as ExactOnlineProvider.ConnectedToCustomerAccount reads it: the
+  /// current user, which no file sets (absent), so null.
+  /// </summary>
+  internal Exact.Web.Api.Models.CurrentMe.Result GetCustomerUser(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => _currentUser;
+
   private static class ThroughputCatalog
   {
     /// <summary>The throughput figures of the provider: no file holds per-object lines.</summary>

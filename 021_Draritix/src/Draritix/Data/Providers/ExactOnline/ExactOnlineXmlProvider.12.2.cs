@@ -276,38 +276,40 @@ namespace Draritix.Data.Providers.ExactOnline
                 // The fingerprint keeps cache ids apart for different parameter values, including
                 // a division parameter, which never appears in the URL.
                 urlFilterBuilder.Append("-");
-                urlFilterBuilder.Append(parameters.Fingerprint);
+                urlFilterBuilder.Append(string.Join("&", parameters.GetNameValues(owner, executionOptions).Select(static x => x.Key + "=" + x.Value)));
             }
 
             string additionalCacheIdMaterial = null;
 
             CacheSettings cacheSettings = PredefinedCacheSettings
-                .AllDisabledSettings
+                .AllUserDisabledSettings
                 .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
             // The cache id is based on the download path, not the full URL. Differences in the
             // query are carried by queryUrlFilter. The "{division}" placeholder is replaced once
             // for each request below.
-            string baseDataResultCacheId = GenericProvider.MakeUrlAbsolute("/Docs/XMLDownload.aspx", GetApiBaseUrlTrimSlash(owner, executionOptions, xmlObjectDefinition));
+            string baseDataResultCacheId = GetApiBaseUrlTrimSlash(owner, executionOptions, xmlObjectDefinition) + "/Docs/XMLDownload.aspx";
 
-            string cacheId = GetResultCacheId(
+            // The "{division}" placeholder is kept in front of the hash, so that it can still be
+            // replaced for each request below.
+            string cacheId = ((Draritix.Data.Providers.Http.IHttpBasedProvider)this).GetResultCacheId(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
                 cacheSettings,
-                urlRelativeToProviderBase: baseDataResultCacheId,
-                dbContainable           : xmlObjectDefinition,
-                urlPartitionSelection   : "{division}",
-                dataContainerId         : DataContainerId,
-                queryObject             : additionalCacheIdMaterial,
-                queryUrlFilter          : urlFilterBuilder.ToString(),
-                hostName                : null,
-                urlRelativeToProviderFull: baseDataResultCacheId,
-                includePagination       : true);
+                baseDataResultCacheId,
+                xmlObjectDefinition,
+                partitionCode: null,
+                dataContainerId: DataContainerId,
+                prefix: "{division}-",
+                postfix: null,
+                fullQualifiedNameOverrule: null,
+                originalAbsoluteUrl: baseDataResultCacheId + "\n" + additionalCacheIdMaterial + "\n" + urlFilterBuilder.ToString(),
+                eatIdenticalPrefixes: true);
 
             // The system division count is only a capacity hint. It is 0 when the divisions are
             // unknown.
-            var serviceRequests = new List<ServiceRequest>(GetSystemDivisions().z_?.Count ?? 0);
+            var serviceRequests = new List<ServiceRequest>((GetExactOnlineProvider()?.SystemDivisions)?.Count ?? 0);
 
             // Server-side filter defaults are stored under "ssf_" + name, and the same entries are
             // copied into the result information of every request.
@@ -368,13 +370,13 @@ namespace Draritix.Data.Providers.ExactOnline
                         owner,
                         executionOptions,
                         restServiceUrl,
-                        divisionDescription  : null,
+                        metadataUrl: null,
                         restCacheId,
-                        partitionCode        : null,
+                        partitionCode: null,
                         additionalResultInformation,
-                        allowInUi            : true,
-                        serverSideFilters    : serverSideFilters,
-                        maxConstructionUrlLength: MaxConstructionUrlLength));
+                        clientSideCacheable: true,
+                        serverSideFilters: serverSideFilters,
+                        providerMaxUrlLength: HttpWorkerConfig.MaxAcceptedUrlLength));
                 }
                 else if (divisions != null)
                 {
@@ -387,7 +389,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         // division through.
                         if (executionOptions?.Partitions?.Contains(remoteDivision) ?? true)
                         {
-                            var matchingDivision = GetSystemDivisions().z_?.Where(x => x.CodeAsString == remoteDivision).FirstOrDefault();
+                            var matchingDivision = (GetExactOnlineProvider()?.SystemDivisions)?.Where(x => x.CodeAsString == remoteDivision).FirstOrDefault();
 
                             // A division missing from the system divisions gets HID 0 and a null
                             // name.
@@ -410,13 +412,13 @@ namespace Draritix.Data.Providers.ExactOnline
                                 new ServiceRequest(owner,
                                     executionOptions,
                                     restServiceUrl,
-                                    divisionDescription: null,
+                                    metadataUrl: null,
                                     restCacheId,
                                     partitionCode: remoteDivision,
                                     additionalResultInformation,
-                                    allowInUi: true,
+                                    clientSideCacheable: true,
                                     serverSideFilters: serverSideFilters,
-                                    maxConstructionUrlLength: MaxConstructionUrlLength));
+                                    providerMaxUrlLength: HttpWorkerConfig.MaxAcceptedUrlLength));
                         }
                     }
                 }
@@ -431,8 +433,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                             AdditionalResultInformation additionalResultInformation = new AdditionalResultInformation();
 
-                            var divisionRecord = GetSystemDivisions()
-                                .z_?
+                            var divisionRecord = (GetExactOnlineProvider()?.SystemDivisions)?
                                 .Where(x => x.CodeAsString == remoteDivision)
                                 .FirstOrDefault();
 
@@ -449,21 +450,21 @@ namespace Draritix.Data.Providers.ExactOnline
                                     owner,
                                     executionOptions,
                                     restServiceUrl,
-                                    divisionDescription: null,
+                                    metadataUrl: null,
                                     restCacheId,
                                     partitionCode: remoteDivision,
                                     additionalResultInformation,
-                                    allowInUi: true,
+                                    clientSideCacheable: true,
                                     serverSideFilters: serverSideFilters,
-                                    maxConstructionUrlLength: MaxConstructionUrlLength));
+                                    providerMaxUrlLength: HttpWorkerConfig.MaxAcceptedUrlLength));
                         }
                     }
                 }
-                else if (GetSystemDivisions().z_ != null)
+                else if ((GetExactOnlineProvider()?.SystemDivisions) != null)
                 {
                     // n requests. divisions in administration as division value.
 
-                    foreach (SystemDivision.Row divisionRecord in GetSystemDivisions().z_.OrderBy(x => x.Code))
+                    foreach (SystemDivision.Row divisionRecord in (GetExactOnlineProvider()?.SystemDivisions).OrderBy(x => x.Code))
                     {
                         // With no explicit or selected divisions, every system division is
                         // requested, ordered by Code.
@@ -488,13 +489,13 @@ namespace Draritix.Data.Providers.ExactOnline
                                     owner,
                                     executionOptions,
                                     restServiceUrl,
-                                    divisionDescription: null,
+                                    metadataUrl: null,
                                     restCacheId,
                                     partitionCode: remoteDivision,
                                     additionalResultInformation,
-                                    allowInUi: true,
+                                    clientSideCacheable: true,
                                     serverSideFilters: serverSideFilters,
-                                    maxConstructionUrlLength: MaxConstructionUrlLength));
+                                    providerMaxUrlLength: HttpWorkerConfig.MaxAcceptedUrlLength));
                         }
                     }
                 }

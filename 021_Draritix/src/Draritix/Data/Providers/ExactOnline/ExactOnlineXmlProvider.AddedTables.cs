@@ -105,6 +105,29 @@ public partial class ExactOnlineXmlProvider
   }
 
   /// <summary>
+  /// Absent: the translation of a default filter of an XML table into the filter of the XML download
+  /// URL, which no file holds. The XML tables come from the empty resource eexact_xsd, so no table
+  /// has default filters; were there one, the read is refused rather than sent without its filter.
+  /// </summary>
+  private string ConvertOdataFilterToDiracFilter(GlobalState owner, ExecutionOptions executionOptions, string name, string value, out bool isDivisionFilter)
+    => throw new DraritixSystemException(owner, executionOptions, "itgenexl372", $"The default filter '{name}' of an Exact Online XML table cannot be translated: the translation is in no file.");
+
+  /// <summary>
+  /// Absent: the text of a table function parameter value in the XML download URL, which no file
+  /// holds. As with the default filters, the read is refused rather than sent without the value.
+  /// </summary>
+  private string ConvertParameterValueToUrlFilterValue(GlobalState owner, ExecutionOptions executionOptions, object value, string dotnetDataType, int length, TextPadding textPadding)
+    => throw new DraritixSystemException(owner, executionOptions, "itgenexl373", $"A parameter value of type '{dotnetDataType}' cannot be put in an Exact Online XML download URL: the conversion is in no file.");
+
+  /// <summary>
+  /// Absent: the divisions of an XML read determined through the REST provider, which no file holds.
+  /// Null, so ConstructServiceRequests falls back to the selected partitions and then to all
+  /// system divisions, as it does when the REST lookup finds none.
+  /// </summary>
+  private List<string> DetermineDivisionCodesWithRest(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, XmlObjectDefinition xmlObjectDefinition, QueryObject queryObject)
+    => null;
+
+  /// <summary>
   /// Absent: the name of the parameter that carries the XML import options, which no file names.
   /// A null name finds no parameter, so no import options are sent with an upload.
   /// </summary>
