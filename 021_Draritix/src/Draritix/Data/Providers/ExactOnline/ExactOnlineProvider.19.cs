@@ -52,7 +52,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 // Still needed, because a subject such as "Invoice (12)" can equal a name built
                 // with a suffix.
                 name = MakeUniqueName(entries, name);
-                entries.Add(new FileManagementEntry(name, true, 0L, default));
+                entries.Add(new FileManagementEntry(name, true, 0L, default, default, version: null));
                 result.Add((document, name));
             }
             return result;
@@ -89,7 +89,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
         private EntityFieldCollection GetTableFields(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, string tableName)
         {
-            var objectDefinition = GetDataContainerMetadata(owner, executionOptions).GetObjectDefinitionByName(owner, executionOptions, tableName);
+            var objectDefinition = GetDataContainerMetadata(owner, executionOptions, null).GetObjectDefinitionsByName(owner, executionOptions, tableName)?.FirstOrDefault();
             // An unknown table throws rather than returning an empty field set.
             if (objectDefinition == null)
                 throw new Draritix.Basics.DraritixSystemException(owner, executionOptions, "itgeneor926",
@@ -235,7 +235,7 @@ namespace Draritix.Data.Providers.ExactOnline
         private System.Collections.Generic.IReadOnlyList<FileManagementEntry> ListDivisions(Draritix.Basics.GlobalState owner,
             Draritix.Basics.ExecutionOptions executionOptions)
         {
-            var partitionsResult = GetPartitionsCached(owner, executionOptions);
+            var partitionsResult = GetPartitionsCached(owner, executionOptions, null);
             ActionResultStatus status = partitionsResult.Item1;
             PartitionInfo partitionInfo = partitionsResult.Item2;
             if (!status.IsSuccessState() || partitionInfo == null)
@@ -254,7 +254,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     Cursor = EntryKind.NoneKind,
                     ContinuationToken = partition.Code
                 };
-                entries.Add(new FileManagementEntry(name, true, 0L, default));
+                entries.Add(new FileManagementEntry(name, true, 0L, default, default, version: null));
             }
             return entries;
         }
@@ -293,7 +293,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     RetryCount = documentGroup.Key,
                     PendingRows = documentGroup.ToList()
                 };
-                entries.Add(new FileManagementEntry(folderPath, true, 0L, default));
+                entries.Add(new FileManagementEntry(folderPath, true, 0L, default, default, version: null));
             }
             System.Collections.Generic.List<object[]> uploads;
             // Only ValidationException is caught; any other failure still fails the whole listing.
@@ -322,7 +322,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     IsComplete = true,
                     RawRowBuffer = uploads
                 };
-                entries.Add(new FileManagementEntry(uploadsPath, true, 0L, default));
+                entries.Add(new FileManagementEntry(uploadsPath, true, 0L, default, default, version: null));
             }
             return entries;
         }
@@ -362,7 +362,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     LastSeenAt = modified,
                     IsComplete = true
                 };
-                entries.Add(new FileManagementEntry(folderPath, true, 0L, uploaded, modified));
+                entries.Add(new FileManagementEntry(folderPath, true, 0L, uploaded, modified, version: null));
             }
             return entries;
         }
@@ -392,7 +392,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     LastSeenAt = modified,
                     CurrentRow = document
                 };
-                entries.Add(new FileManagementEntry(documentPath, true, 0L, created, modified));
+                entries.Add(new FileManagementEntry(documentPath, true, 0L, created, modified, version: null));
             }
             return entries;
         }

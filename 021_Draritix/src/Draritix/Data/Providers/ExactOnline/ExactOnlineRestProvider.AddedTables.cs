@@ -100,4 +100,12 @@ public partial class ExactOnlineRestProvider
   private void HandleComplexTypes(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata dataContainerMetadata, string catalogName)
   {
   }
+
+  /// <summary>
+  /// Absent: the incremental logging (data files, statistics and event log) of an added application table in a
+  /// partition, read from the incremental store, which no file holds. Null, which its callers take as a table
+  /// with no incremental logging in that partition: it yields no rows.
+  /// </summary>
+  private ExactOnlineIncrementalMetadata GetLoggingForAddedApplicationTableIncrementalUnlocked(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectDefinition objectDefinition, string partitionCode, string url)
+    => null;
 }

@@ -128,6 +128,29 @@ public partial class ExactOnlineXmlProvider
     => null;
 
   /// <summary>
+  /// Absent: the columns of the source entities that the composed time transaction tables leave out
+  /// (ExactOnlineXmlProvider.11.2.cs), which no file lists.
+  /// </summary>
+  private static readonly string[] _initialTimeTransactionIgnoreFields = null;
+
+  /// <inheritdoc cref="_initialTimeTransactionIgnoreFields"/>
+  private static readonly string[] _fieldsEmploymentOrganization = null;
+
+  /// <inheritdoc cref="_initialTimeTransactionIgnoreFields"/>
+  private static readonly string[] _fieldsProjectPlanningLine = null;
+
+  /// <inheritdoc cref="_initialTimeTransactionIgnoreFields"/>
+  private static readonly string[] _fieldsProjectPlanningEmploymentOrganization = null;
+
+  /// <summary>
+  /// Absent: the copying of a source entity's columns into a composed time transaction table, which no
+  /// file holds. The source entities are XML tables of the empty resource eexact_xsd, so the lookups
+  /// before it already refuse (itgenexl215 to 218); were they found, the composed table is refused here.
+  /// </summary>
+  private void PatchIncorrectTimeTransactionFields(GlobalState owner, ExecutionOptions executionOptions, XmlDatabaseColumnDefinitionCollection result, XmlDatabaseColumnDefinitionCollection fields, string[] fieldNames, ref int idCounter)
+    => throw new DraritixSystemException(owner, executionOptions, "itgenexl374", "The columns of a composed Exact Online time transaction table cannot be determined: their copying is in no file.");
+
+  /// <summary>
   /// Absent: the name of the parameter that carries the XML import options, which no file names.
   /// A null name finds no parameter, so no import options are sent with an upload.
   /// </summary>
