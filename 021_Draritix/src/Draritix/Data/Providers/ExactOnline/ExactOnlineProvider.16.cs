@@ -70,7 +70,7 @@ namespace Draritix.Data.Providers.ExactOnline
           ProviderName       = Name
         };
 
-      Manager.FireEvent(owner, executionOptions, sqlExecutionStep, "itgengpr322", EventType.ResetDataContainerMetadata, eventContext);
+      Manager.FireEvent(owner, executionOptions, sqlExecutionStep, "itgengpr322", EventType.ResetDataContainerMetadata, eventContext, data: null);
     }
 
     #endregion

@@ -41,8 +41,10 @@ namespace Draritix.Data.Providers.ExactOnline
 
         // The first attempt uses the predefined 7-day settings merged with the execution options.
         CacheSettings cacheSettings = PredefinedCacheSettings.AllUserEnabledMax7DaysSettings.ClonePredefinedAndMerge(
+          owner,
           executionOptions,
-          CacheType.Temporary
+          CacheType.Temporary,
+          isPublicData: null
           );
 
         ExecutionStatistics statistics = null;

@@ -248,7 +248,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
 
         // This is the trimmed API base URL with the customer code appended. For example, base "X"
         // and code "12345" give "X/12345".
-        string temporaryDataContainerId = $"{RestProvider.GetApiBaseUrlTrimSlash(owner, executionOptions)}/{SubscriptionCustomerCode}";
+        string temporaryDataContainerId = $"{RestProvider.GetApiBaseUrlTrimSlash(owner, executionOptions, null)}/{SubscriptionCustomerCode}";
 
         // The REST provider gets the computed value. The XML and Premium providers get a delegate
         // that reads DataContainerId when it is called, not now.

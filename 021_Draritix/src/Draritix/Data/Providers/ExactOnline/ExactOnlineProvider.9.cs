@@ -110,7 +110,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                  query, divisionCode, metadataCacheSettings, true, false, parameters, out ExecutionStatistics _, 
                                  "ExactOnlineREST.System.AvailableFeatures");
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                         throw new ValidationException(owner,executionOptions,"itgeneor232", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor232_user_message"), innerException: ex);
                     }

@@ -55,3 +55,15 @@ public partial class ExactOnlineProvider
     }
   }
 }
+
+// The combined provider's initialization in its constructor, before its sub-providers are created (ExactOnlineProvider.22.cs),
+// declared by no file. It is not the Initialize of ExactOnlineProvider.4.cs, which needs the manager and the sub-providers.
+public partial class ExactOnlineProvider
+{
+  /// <summary>
+  /// Absent: what the constructor initializes before it creates the sub-providers, which no file holds; nothing is done.
+  /// </summary>
+  private void Initialize(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Draritix.Basics.SqlExecutionStep sqlExecutionStep)
+  {
+  }
+}

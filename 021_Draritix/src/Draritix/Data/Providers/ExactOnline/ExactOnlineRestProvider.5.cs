@@ -510,7 +510,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 {
                     CheckTokenDataForError(owner, executionOptions, sqlExecutionStep, objectDefinition, jsonValueRefData);
 
-                    (int rowsHandled, resultEndOfSet) = ReadDataFromJsonToken(owner, executionOptions, sqlExecutionStep,
+                    (bool rowsHandled, resultEndOfSet) = ReadDataFromJsonToken(owner, executionOptions, sqlExecutionStep,
                         jsonValueRefData,
                         executionStatistics,
                         basePath,

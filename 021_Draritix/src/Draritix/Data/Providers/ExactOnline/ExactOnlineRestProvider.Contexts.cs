@@ -121,7 +121,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     // together. With a maximum of 1, the first failure throws.
                     if (exceptions.Count >= maxErrorsToCollect)
                     {
-                        ErrorConstants.ThrowOneOrMoreExceptions(FilterContext.owner, FilterContext.executionOptions, exceptions);
+                        ErrorConstants.ThrowOneOrMoreExceptions(FilterContext.owner, FilterContext.executionOptions, exceptions.ToList());
                     }
                 }
             }

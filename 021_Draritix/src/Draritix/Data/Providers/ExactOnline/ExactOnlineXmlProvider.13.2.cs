@@ -119,7 +119,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
 				// Find possible server-side filters.
 
-				SimpleFilters filters = queryObject.GetAllFilters();
+				IEnumerable<SimpleFilter> filters = queryObject.GetAllFilters();
 
 				foreach (
 					SimpleFilter filter in filters)
