@@ -208,9 +208,10 @@ namespace Draritix.Data.Providers.ExactOnline
         // element gets child content.
         fieldsToUse.Sort(
           (f1, f2) =>
-            ExtensionMethods.CompareOrdinalIgnoreCase(
+            string.Compare(
               f1.SourcePath.GetLastSourceKeyPart(),
-              f2.SourcePath.GetLastSourceKeyPart()
+              f2.SourcePath.GetLastSourceKeyPart(),
+              StringComparison.OrdinalIgnoreCase
             )
         );
 

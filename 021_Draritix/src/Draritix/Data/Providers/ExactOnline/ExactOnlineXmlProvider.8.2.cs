@@ -125,9 +125,9 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
   public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
   {
-    // Partitions come from the cached list of B().RestProvider, even though this method is the
+    // Partitions come from the cached list of GetExactOnlineProvider().RestProvider, even though this method is the
     // uncached variant.
-    return B().RestProvider.GetPartitionsCached(owner, executionOptions, sqlExecutionStep, failWhenPartitionListNotAvailable, true);
+    return GetExactOnlineProvider().RestProvider.GetPartitionsCached(owner, executionOptions, sqlExecutionStep, failWhenPartitionListNotAvailable, true);
   }
 
   /// <summary>
@@ -142,10 +142,10 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
   /// <param name="manager">Manager for the data provider.</param>
   public override void LoadPartitionStatistics(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Partition partition, string dataContainerId, string providerShortName, IProviderManager manager)
   {
-    // The base statistics are loaded first, then those from B() for the same partition.
+    // The base statistics are loaded first, then those from GetExactOnlineProvider() for the same partition.
     base.LoadPartitionStatistics(owner, executionOptions, sqlExecutionStep, partition, dataContainerId, providerShortName, manager);
 
-    B().LoadPartitionStatistics(owner, executionOptions, sqlExecutionStep, partition, dataContainerId, providerShortName, manager);
+    GetExactOnlineProvider().LoadPartitionStatistics(owner, executionOptions, sqlExecutionStep, partition, dataContainerId, providerShortName, manager);
   }
 
   #endregion

@@ -258,3 +258,17 @@ internal static class CustomerAdministrationColumns
   internal static object Column11(this Discretion2.CustomerAdministration customer) => customer.FirstActive;
   internal static object Column12(this Discretion2.CustomerAdministration customer) => customer.FirstArchived;
 }
+
+/// <summary>
+/// The last part of a column's source path, as the XML upload sorts its fields by it (ExactOnlineXmlProvider.10.cs),
+/// declared by no file: written from that caller.
+/// </summary>
+internal static class ExactOnlineSourcePathExtensions
+{
+  /// <summary>
+  /// The text after the last '/' of the source path, the whole path when it holds none; null for null.
+  /// "Account/Address/@type" gives "@type".
+  /// </summary>
+  internal static string GetLastSourceKeyPart(this string sourcePath)
+    => sourcePath?.Substring(sourcePath.LastIndexOf('/') + 1);
+}
