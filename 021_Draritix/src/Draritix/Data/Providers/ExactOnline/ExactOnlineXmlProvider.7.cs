@@ -97,9 +97,9 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
             retryCounter,
             false,
             null,
-            maximumUrlLength: httpWorkerConfig.MaxAcceptedUrlLength,
+            maxAcceptedUrlLength: httpWorkerConfig.MaxAcceptedUrlLength,
             httpClient: GetHttpClient(owner, executionOptions),
-            name: Name);
+            dataContainerId: Name);
 
         request.CookieContainer = cookies;
 
@@ -116,20 +116,20 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
           request,
           absoluteUrl,
           objectDefinition: objectDefinition,
-          relativePath: null,
+          queryObject: null,
           partitionCode: partitionCode,
-          dataSourceDelimStart: null,
-          dataSourceDelimEnd: null,
-          trimColumnNames: true,
-          true,
+          callSafeNameOverrule: null,
+          anonymizedPostData: null,
+          allowRetryOnNoConnectionMade: true,
+          allowRetryOnConnectionLoss: true,
           parameters: parameters,
-          tag: debugId,
-          useManager: true,
-          contextRequestLogging: null,
-          timeoutStartMs: httpGetTimeoutMs,
+          nativeCallUid: debugId,
+          throwExceptionOnNonSuccessfulStatusCode: true,
+          requestBody: null,
+          timeoutInitialMs: httpGetTimeoutMs,
           timeoutMaxOnRetryMs: httpGetTimeoutMaxOnRetryMs,
-          requestMemoryStream: null,
-          requestBytesPerSecond: null,
+          resultCacheId: null,
+          publicQueryParameters: null,
           out executionStatistics,
           out var _);
 
@@ -341,29 +341,29 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
       if (string.IsNullOrEmpty(accessToken.TokenValue))
       {
-        throw new DraritixSystemException(
+        var missingTokenException = new DraritixSystemException(
           owner,
           executionOptions,
           "itgenexl344",
           "The " + Name + " OAuth access token is not available for adding it to the HTTP request.",
-          url: request.RequestUri?.ToString())
-        .AddOrKeep(owner, executionOptions, "draritix-exactonlinexml-add-expires-utc", accessToken.ExpiresUtc?.ToString("yyyyMMddHHmmssfff"))
-        .AddOrKeep(owner, executionOptions, "draritix-exactonlinexml-add-redirect-uri", accessToken.RedirectUri)
-        .AddOrKeep(owner, executionOptions, "draritix-exactonlinexml-add-type-description", accessToken.Type.Description)
-        .GetException();
+          url: request.RequestUri?.ToString());
+        missingTokenException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exactonlinexml-add-expires-utc", accessToken.ExpiresUtc?.ToString("yyyyMMddHHmmssfff"));
+        missingTokenException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exactonlinexml-add-redirect-uri", accessToken.RedirectUri);
+        missingTokenException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exactonlinexml-add-type-description", accessToken.Type.Description);
+        throw missingTokenException;
       }
 
       // Authorization codes are rejected. Only an access token may become the Bearer header.
       if (accessToken.Type == OAuthTokenType.AuthorizationCode)
       {
-        throw new DraritixSystemException(
+        var authorizationCodeException = new DraritixSystemException(
           owner,
           executionOptions,
           "itgenexl345",
-          "The " + Name + " OAuth token is an authorization code instead of an access code.")
-        .AddOrKeep(owner, executionOptions, "draritix-exactonlinexml-add-expires-utc", accessToken.ExpiresUtc?.ToString("yyyyMMddHHmmssfff"))
-        .AddOrKeep(owner, executionOptions, "draritix-exactonlinexml-add-redirect-uri", accessToken.RedirectUri)
-        .GetException();
+          "The " + Name + " OAuth token is an authorization code instead of an access code.");
+        authorizationCodeException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exactonlinexml-add-expires-utc", accessToken.ExpiresUtc?.ToString("yyyyMMddHHmmssfff"));
+        authorizationCodeException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exactonlinexml-add-redirect-uri", accessToken.RedirectUri);
+        throw authorizationCodeException;
       }
 
       // Each attempt builds a new request, so this header is added once per request.

@@ -159,7 +159,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     }
 
                     // Runs right before the live fetch. Its return value is not used here.
-                    GetRemoteCorrelationIds(owner, executionOptions);
+                    GetRemoteCorrelationIds(owner, executionOptions, httpHeaders: null);
 
                     // The blob flag picks the body type, byte[] or string. The cache entries below
                     // cast the body with "as" to the same type, so both places must branch on the
@@ -189,7 +189,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                           out executionStatistics,
                                           out _,
                                           contentTypeSend,
-                                          timeoutMilliSeconds: tpTimeoutMillis,
+                                          timeoutMs: tpTimeoutMillis,
                                           cookies: cookies);
                     }
 
