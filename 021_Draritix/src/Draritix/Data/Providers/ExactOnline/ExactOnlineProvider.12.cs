@@ -117,7 +117,7 @@ namespace Draritix.Data.Providers.ExactOnline {
       bool result = true;
       int  ms     = timeoutMs;
 
-      IDataProvider[] dataProviders = new[] {
+      IDataProvider[] dataProviders = new IDataProvider[] {
         XmlProvider,
         RestProvider,
         PremiumProvider

@@ -67,3 +67,15 @@ public partial class ExactOnlineProvider
   {
   }
 }
+
+// The status of the sub-providers' streamed results (ExactOnlineProvider.14.cs), for which no file declares the
+// aggregation: written from that caller on the aggregation of ExactOnlineProvider.12.cs, which reads only the
+// statuses and the exceptions.
+public partial class ExactOnlineProvider
+{
+  /// <summary>
+  /// The status of the sub-providers' streamed results, as for their other results.
+  /// </summary>
+  private ActionResultStatus AggregateSubProviderStatus(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, List<ProviderYieldedResultTuple> results)
+    => AggregateSubProviderStatus(owner, executionOptions, System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(results, r => (r.Item1, r.Item2, (string)null, r.Item4))));
+}
