@@ -26,78 +26,78 @@ namespace Draritix.Data.Providers.ExactOnline
         /// Total number of bytes written to disk; in compressed format.
         /// </summary>
         public long HttpDiskCacheWriteCompressedBytes =>
-            (RestProvider?.HttpDiskCacheWriteCompressedBytes ?? 0)
-            + (XmlProvider?.HttpDiskCacheWriteCompressedBytes ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteCompressedBytes(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteCompressedBytes(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Total number of bytes written to disk; in encrypted and compressed format.
         /// </summary>
         public long HttpDiskCacheWriteEncryptedBytes =>
-            (RestProvider?.HttpDiskCacheWriteEncryptedBytes ?? 0)
-            + (XmlProvider?.HttpDiskCacheWriteEncryptedBytes ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteEncryptedBytes(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteEncryptedBytes(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Total number of bytes written to disk; in native format.
         /// </summary>
         public long HttpDiskCacheWriteBytes =>
-            (RestProvider?.HttpDiskCacheWriteBytes ?? 0)
-            + (XmlProvider?.HttpDiskCacheWriteBytes ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteBytes(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteBytes(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Total number of times that data could not be served from memory cache but needed to be fetch from disk / calculated.
         /// </summary>
         public int HttpMemoryCacheMisses =>
-            (RestProvider?.HttpMemoryCacheMisses ?? 0)
-            + (XmlProvider?.HttpMemoryCacheMisses ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheMisses(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheMisses(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Total number of times that data could be served from disk cache.
         /// </summary>
         public int HttpDiskCacheHits =>
-            (RestProvider?.HttpDiskCacheHits ?? 0)
-            + (XmlProvider?.HttpDiskCacheHits ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheHits(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheHits(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Total number of times that data could not be served from disk cache but needed to be calculated.
         /// </summary>
         public int HttpDiskCacheMisses =>
-            (RestProvider?.HttpDiskCacheMisses ?? 0)
-            + (XmlProvider?.HttpDiskCacheMisses ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheMisses(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheMisses(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Total number of files that could not be read from the file cache since the format did not correspond to the current format.
         /// </summary>
         public int HttpDiskCacheUnsupportedFormatHits =>
-            (RestProvider?.HttpDiskCacheUnsupportedFormatHits ?? 0)
-            + (XmlProvider?.HttpDiskCacheUnsupportedFormatHits ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheUnsupportedFormatHits(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheUnsupportedFormatHits(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Total number of files that could not be read from the memory cache since the format did not correspond to the current format.
         /// </summary>
         public int HttpMemoryCacheUnsupportedFormatHits =>
-            (RestProvider?.HttpMemoryCacheUnsupportedFormatHits ?? 0)
-            + (XmlProvider?.HttpMemoryCacheUnsupportedFormatHits ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheUnsupportedFormatHits(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheUnsupportedFormatHits(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Total number of files that could not be read from the file cache since they seem to be the special internal provider exception.
         /// </summary>
         public int HttpDiskCacheIncorrectContentHits =>
-            (RestProvider?.HttpDiskCacheIncorrectContentHits ?? 0)
-            + (XmlProvider?.HttpDiskCacheIncorrectContentHits ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheIncorrectContentHits(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheIncorrectContentHits(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Total number of files that could not be read from the memory cache since they seem to be the special internal provider exception.
         /// </summary>
         public int HttpMemoryCacheIncorrectContentHits =>
-            (RestProvider?.HttpMemoryCacheIncorrectContentHits ?? 0)
-            + (XmlProvider?.HttpMemoryCacheIncorrectContentHits ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheIncorrectContentHits(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheIncorrectContentHits(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Total number of web requests executed.
         /// </summary>
         public int HttpRequestsExecuted =>
-            (RestProvider?.HttpRequestsExecuted ?? 0)
-            + (XmlProvider?.HttpRequestsExecuted ?? 0);
+            (RestProvider?.HttpFetchAndCacheStatistics.GetHttpRequestsExecuted(DefaultGlobalState, null) ?? 0)
+            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpRequestsExecuted(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Code to table value function mapping available.
@@ -401,9 +401,6 @@ namespace Draritix.Data.Providers.ExactOnline
                             .Select(
                                 p =>
                                     new CombinedObjectDefinition(
-                                        owner,
-                                        executionOptions,
-                                        sqlExecutionStep,
                                         definitionSource,
                                         p.Value
                                     )
@@ -477,9 +474,9 @@ namespace Draritix.Data.Providers.ExactOnline
         /// The fully qualified name might be a partial one.
         /// </summary>
         public virtual (
-            ActionResultStatus resultStatus,
-            DataContainerColumnMetadata dataContainerColumnMetadata,
-            string systemError
+            ActionResultStatus,
+            DataContainerColumnMetadata,
+            string, string, string
         ) GetObjectMetadata(
             GlobalState owner,
             ExecutionOptions executionOptions,
@@ -525,7 +522,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                         result = null;
                         error = null;
-                        return (ActionResultStatus.Error, result, error);
+                        return (ActionResultStatus.Error, result, error, null, null);
                     }
 
                     // The capacity is the number of registered containers, an upper bound for how
@@ -697,7 +694,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                         fullyQualifiedName,
                                         raiseErrorIfNotFound
                                     )
-                                    .dataContainerColumnMetadata;
+                                    .Item2;
 
                             if (columnMetadata != null)
                             {
@@ -856,10 +853,10 @@ namespace Draritix.Data.Providers.ExactOnline
 
                     result = null;
                     error = null;
-                    resultStatus = ActionResultStatus.Inconclusive;
+                    resultStatus = ActionResultStatus.Error;
                 }
 
-                return (resultStatus, result, error);
+                return (resultStatus, result, error, null, null);
             }
             catch (Exception ex)
             {
@@ -880,9 +877,9 @@ namespace Draritix.Data.Providers.ExactOnline
         /// Retrieves meta data about a table-like object.
         /// </summary>
         public virtual (
-            ActionResultStatus resultStatus,
-            DataContainerColumnMetadata dataContainerColumnMetadata,
-            string systemError
+            ActionResultStatus,
+            DataContainerColumnMetadata,
+            string, string, string
         ) GetObjectMetadata(
             GlobalState owner,
             ExecutionOptions executionOptions,
@@ -912,7 +909,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     return (
                         ActionResultStatus.Error,
                         dataContainerColumnMetadata,
-                        systemError
+                        systemError, null, null
                     );
                 }
 
@@ -956,7 +953,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     objectSpecification,
                                     false
                                 )
-                                .dataContainerColumnMetadata;
+                                .Item2;
 
                         if (innerDataContainerColumnMetadata != null)
                         {
@@ -1148,10 +1145,10 @@ namespace Draritix.Data.Providers.ExactOnline
 
                 dataContainerColumnMetadata = null;
                 systemError = null;
-                resultStatus = ActionResultStatus.Inconclusive;
+                resultStatus = ActionResultStatus.Error;
             }
 
-            return (resultStatus, dataContainerColumnMetadata, systemError);
+            return (resultStatus, dataContainerColumnMetadata, systemError, null, null);
         }
     }
 }

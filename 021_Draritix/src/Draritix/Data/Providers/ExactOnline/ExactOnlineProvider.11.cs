@@ -16,6 +16,7 @@ using Newtonsoft.Json;
 using LogLevel = Draritix.Basics.LoggingLevel;
 using System.Net.Http;
 using Discretion2;
+using SystemDivision = Exact.Web.Api.Models.SystemDivision;
 
 namespace Draritix.Data.Providers.ExactOnline
 {
@@ -62,7 +63,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     v,
                     $"Retrieve system divisions page #{pageNumber:N0} from '{relativeUri}'.",
                     "itgeneor371",
-                    LogLevel.Information,
+                    LoggingLevel.Info,
                     userName: GetUserInformation(u, v)?.LogOnCode,
                     dataContainerAlias: authorizationCode,
                     parameter1: pageNumber);
@@ -98,7 +99,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 v,
                                 $"Retrieved page #{pageNumber:N0} of system divisions directly from Exact Online without using caches.",
                                 "itgeneor547",
-                                LogLevel.Information,
+                                LoggingLevel.Info,
                                 userName: GetUserInformation(u, v)?.LogOnCode,
                                 dataContainerAlias: authorizationCode,
                                 parameter1: executionStatistics.FromDiskCache,
@@ -175,7 +176,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     }
                     catch (Exception)
                     {
-                        ITranslator translator = Helpers.Translations;
+                        ITranslator translator = (ITranslator)Helpers.Translations;
 
                         // The inner exception is the first failure, not the retry's own exception.
                         throw new ValidationException(
@@ -318,7 +319,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     // ignored, the page number, the page row count and the labels.
                     if (ignores.Any())
                     {
-                        ITranslator translator = Helpers.Translations;
+                        ITranslator translator = (ITranslator)Helpers.Translations;
 
                         throw new DraritixSqlException(
                             u,
@@ -384,7 +385,7 @@ namespace Draritix.Data.Providers.ExactOnline
             return PredefinedCacheSettings.AllUserEnabledMax366DaysSettings.ClonePredefinedAndMerge(
                 u,
                 v,
-                CacheType.Any,
+                CacheType.Temporary,
                 IsPublicDataSource);
         }
 
@@ -549,7 +550,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 var forcedCacheSettings = PredefinedCacheSettings.AllUserEnabledMax0MinuteSettings.ClonePredefinedAndMerge(
                     u,
                     v,
-                    CacheType.Any,
+                    CacheType.Temporary,
                     IsPublicDataSource);
 
                 // The current division of the signed-in user is passed as the authorization code.
@@ -562,7 +563,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     systemDivisionsObject?.CurrentDivision.ToString(),
                     forcedCacheSettings);
 
-                ITranslator translator = Helpers.Translations;
+                ITranslator translator = (ITranslator)Helpers.Translations;
 
                 throw new ValidationException(
                     u,

@@ -76,7 +76,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
             try
             {
-                var entryIdString = token["EntryID"]?.Value<string>();
+                var entryIdString = token["EntryID"]?.ToObject<string>();
                 var entryId = DataUtility.ConvertToGuid(owner, executionOptions, entryIdString);
                 // Both GUIDs are required. When either field is absent or gives no GUID, null is
                 // returned and no link is built. The division code is not required.
@@ -85,7 +85,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     return null;
                 }
 
-                var documentIdString = token["Document"]?.Value<string>();
+                var documentIdString = token["Document"]?.ToObject<string>();
                 var documentId = DataUtility.ConvertToGuid(owner, executionOptions, documentIdString);
                 if (!documentId.HasValue)
                 {
@@ -116,7 +116,7 @@ namespace Draritix.Data.Providers.ExactOnline
             {
                 // Only the full token text is attached. The same exception object is rethrown with
                 // "throw;", so its type and stack trace stay as raised.
-                ex.AddOrKeepUntyped(
+                ex.Data.AddOrKeepUntyped(
                     owner, executionOptions,
                     "draritix-exactonline-get-display-documents-url-json-token",
                     token.ToString());
@@ -172,7 +172,7 @@ namespace Draritix.Data.Providers.ExactOnline
             {
                 // A field value that cannot be read as a GUID throws here and is annotated in the
                 // catch. A missing field gives null instead.
-                var id = token[jsonFieldName]?.Value<Guid?>();
+                var id = token[jsonFieldName]?.ToObject<Guid?>();
                 // Both the GUID and the division code must be present. If either is missing, null
                 // is returned rather than an exception, so callers must handle a null
                 // classification.
@@ -201,22 +201,22 @@ namespace Draritix.Data.Providers.ExactOnline
                 string id = null;
                 try
                 {
-                    id = token[jsonFieldName]?.Value<string>();
+                    id = token[jsonFieldName]?.ToObject<string>();
                 }
                 catch
                 {
                     // ignore
                 }
 
-                ex
+                ex.Data
                     .AddOrKeepUntyped(owner, executionOptions,
                                       "draritix-exactonline-get-classification-information-guid",
                                       id);
-                ex
+                ex.Data
                     .AddOrKeepUntyped(owner, executionOptions,
                                       "draritix-exactonline-get-classification-information-json-field-name",
                                       jsonFieldName);
-                ex
+                ex.Data
                     .AddOrKeepUntyped(owner, executionOptions,
                                       "draritix-exactonline-get-classification-information-json-token",
                                       token.ToString());
@@ -442,9 +442,9 @@ namespace Draritix.Data.Providers.ExactOnline
                                     "itgeneor627",
                                     "Could not parse the division code '" + administrationNumberString
                                     + "'.",
-                                    ex);
+                                    innerException: ex);
 
-                            newEx
+                            newEx.Data
                                 .AddOrKeepUntyped(
                                     owner, executionOptions,
                                     "draritix-exact-division-number",
@@ -535,7 +535,7 @@ namespace Draritix.Data.Providers.ExactOnline
             // text. An exception from this read or from the conversion therefore leaves without
             // the mailbox annotations.
             var tokenString =
-                token[jsonFieldName]?.Value<string>();
+                token[jsonFieldName]?.ToObject<string>();
 
             var mailboxId =
                 DataUtility
@@ -626,15 +626,15 @@ namespace Draritix.Data.Providers.ExactOnline
             {
                 // These annotations are added to every failure inside the try, including the
                 // checks above, before the same exception is rethrown.
-                ex
+                ex.Data
                     .AddOrKeepUntyped(owner, executionOptions,
                                       "draritix-exactonline-get-mailbox-information-guid",
                                       tokenString);
-                ex
+                ex.Data
                     .AddOrKeepUntyped(owner, executionOptions,
                                       "draritix-exactonline-get-mailbox-information-json-field-name",
                                       jsonFieldName);
-                ex
+                ex.Data
                     .AddOrKeepUntyped(owner, executionOptions,
                                       "draritix-exactonline-get-mailbox-information-json-token",
                                       token.ToString());
@@ -785,7 +785,7 @@ namespace Draritix.Data.Providers.ExactOnline
         /// <param name="publishApiChanges">When an API call is made in this step. Must it be higher than the stored value (false)? Is it allowed to be the same (true)? null for do not check.</param>
         /// <param name="publishDataChanges">When a modification is made in this step. Must it be higher than the stored value (false)? Is it allowed to be the same (true)? null for do not check.</param>
         /// <returns>Logged session I/O</returns>
-        LoggedSessionIO IDataProvider.RegisterSessionIO(GlobalState owner, ExecutionOptions executionOptions, Basics.SqlExecutionStep u,
+        public LoggedSessionIO RegisterSessionIO(GlobalState owner, ExecutionOptions executionOptions, Basics.SqlExecutionStep u,
                                                         string action,
                                                         DateTime ioStart, double ioPreparationTime, double ioExecutionTime, double ioWaitTime, double ioTotalTime,
                                                         bool serverSideCached,
@@ -803,7 +803,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                                         string objectType,
                                                         ParameterList? parameters,
                                                         string partition,
-                                                        Basics.ExecutionStatistics executionStatistics,
+                                                        Data.ExecutionStatistics executionStatistics,
                                                         bool asynchronous,
                                                         bool expectedResults,
                                                         bool continuation,
@@ -869,7 +869,7 @@ namespace Draritix.Data.Providers.ExactOnline
         /// <param name="partition">Target partition</param>
         /// <param name="executionStatistics">Execution statistics to update.</param>
         /// <returns>IO scope to be disposed when finished.</returns>
-        SessionIOScope IDataProvider.BeginSessionIO(
+        public SessionIOScope BeginSessionIO(
             GlobalState owner, ExecutionOptions executionOptions, Basics.SqlExecutionStep sqlExecutionStep,
             string action,
             DateTime ioStart,
@@ -884,7 +884,7 @@ namespace Draritix.Data.Providers.ExactOnline
             string objectType,
             ParameterList? parameters,
             string partition,
-            Basics.ExecutionStatistics executionStatistics)
+            Data.ExecutionStatistics executionStatistics)
         {
             // Forwarded as is. The returned scope belongs to the REST provider and must be
             // disposed by the caller when the I/O finishes.
@@ -915,7 +915,7 @@ namespace Draritix.Data.Providers.ExactOnline
         /// <summary>
         /// Register I/O statistisch
         /// </summary>
-        void IDataProvider.RegisterSessionIOStatistics(GlobalState u, ExecutionOptions v,
+        public void RegisterSessionIOStatistics(GlobalState u, ExecutionOptions v,
                                                        string action,
                                                        DateTime ioStart, double ioTotalTime,
                                                        long? n, long? o,

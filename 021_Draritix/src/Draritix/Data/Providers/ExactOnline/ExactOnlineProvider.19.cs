@@ -52,7 +52,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 // Still needed, because a subject such as "Invoice (12)" can equal a name built
                 // with a suffix.
                 name = MakeUniqueName(entries, name);
-                entries.Add(new FileManagementEntry(name, true, 0L, default));
+                entries.Add(new FileManagementEntry(name, true, 0L, default, default, version: null));
                 result.Add((document, name));
             }
             return result;
@@ -89,7 +89,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
         private EntityFieldCollection GetTableFields(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, string tableName)
         {
-            var objectDefinition = GetDataContainerMetadata(owner, executionOptions).GetObjectDefinitionByName(owner, executionOptions, tableName);
+            var objectDefinition = GetDataContainerMetadata(owner, executionOptions, null).GetObjectDefinitionsByName(owner, executionOptions, tableName)?.FirstOrDefault();
             // An unknown table throws rather than returning an empty field set.
             if (objectDefinition == null)
                 throw new Draritix.Basics.DraritixSystemException(owner, executionOptions, "itgeneor926",
@@ -144,7 +144,7 @@ namespace Draritix.Data.Providers.ExactOnline
             foreach (var (fieldName, compareOperator, value) in filters)
                 query.AddFilter(owner, executionOptions, fields[fieldName], compareOperator, value, null, LogicalOperator.And, EquationOperation.None);
             // Restricts the fetch to the one division.
-            SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.Select, new string[]{division});
+            SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.SpecificList, new string[]{division});
             var fetchResult = Fetch(owner, executionOptions, null, fields, query
                 , null, false, false, 0, false);
             status = fetchResult.Item1;
@@ -178,7 +178,7 @@ namespace Draritix.Data.Providers.ExactOnline
         {
             var fields = GetTableFields(owner, executionOptions, tableName);
             var parameters = BuildParameters(owner, executionOptions, values);
-            SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.Select, new string[]{division});
+            SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.SpecificList, new string[]{division});
             // Insert reports only a status, so success counts as one changed row and failure as
             // none, which makes the check throw.
             var status = Insert(owner, executionOptions, null, fields, parameters, division, null, null).Item1;
@@ -195,7 +195,7 @@ namespace Draritix.Data.Providers.ExactOnline
             var parameters = BuildParameters(owner, executionOptions, values);
             var query = new QueryObject();
             query.AddFilter(owner, executionOptions, fields["ID"], CompareOperator.Equals, id, null, LogicalOperator.And, EquationOperation.None);
-            SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.Select, new string[] { division });
+            SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.SpecificList, new string[] { division });
             // Zero changed rows, for example when no row has this id in the division, makes the
             // check throw.
             long changedRows = Update(owner, executionOptions, null, fields, query, parameters, null).Item2;
@@ -211,7 +211,7 @@ namespace Draritix.Data.Providers.ExactOnline
             var fields = GetTableFields(owner, executionOptions, tableName);
             var query = new QueryObject();
             query.AddFilter(owner, executionOptions, fields["ID"], CompareOperator.Equals, id, null, LogicalOperator.And, EquationOperation.None);
-            SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.Select, new string[] { division });
+            SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.SpecificList, new string[] { division });
             long changedRows = Delete(owner, executionOptions, null, fields, query).Item2;
             this.VerifyChangeAndResetCache(owner, executionOptions, changedRows, division, tableName);
         }
@@ -235,7 +235,7 @@ namespace Draritix.Data.Providers.ExactOnline
         private System.Collections.Generic.IReadOnlyList<FileManagementEntry> ListDivisions(Draritix.Basics.GlobalState owner,
             Draritix.Basics.ExecutionOptions executionOptions)
         {
-            var partitionsResult = GetPartitionsCached(owner, executionOptions);
+            var partitionsResult = GetPartitionsCached(owner, executionOptions, null);
             ActionResultStatus status = partitionsResult.Item1;
             PartitionInfo partitionInfo = partitionsResult.Item2;
             if (!status.IsSuccessState() || partitionInfo == null)
@@ -254,7 +254,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     Cursor = EntryKind.NoneKind,
                     ContinuationToken = partition.Code
                 };
-                entries.Add(new FileManagementEntry(name, true, 0L, default));
+                entries.Add(new FileManagementEntry(name, true, 0L, default, default, version: null));
             }
             return entries;
         }
@@ -293,7 +293,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     RetryCount = documentGroup.Key,
                     PendingRows = documentGroup.ToList()
                 };
-                entries.Add(new FileManagementEntry(folderPath, true, 0L, default));
+                entries.Add(new FileManagementEntry(folderPath, true, 0L, default, default, version: null));
             }
             System.Collections.Generic.List<object[]> uploads;
             // Only ValidationException is caught; any other failure still fails the whole listing.
@@ -322,7 +322,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     IsComplete = true,
                     RawRowBuffer = uploads
                 };
-                entries.Add(new FileManagementEntry(uploadsPath, true, 0L, default));
+                entries.Add(new FileManagementEntry(uploadsPath, true, 0L, default, default, version: null));
             }
             return entries;
         }
@@ -362,7 +362,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     LastSeenAt = modified,
                     IsComplete = true
                 };
-                entries.Add(new FileManagementEntry(folderPath, true, 0L, uploaded, modified));
+                entries.Add(new FileManagementEntry(folderPath, true, 0L, uploaded, modified, version: null));
             }
             return entries;
         }
@@ -392,7 +392,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     LastSeenAt = modified,
                     CurrentRow = document
                 };
-                entries.Add(new FileManagementEntry(documentPath, true, 0L, created, modified));
+                entries.Add(new FileManagementEntry(documentPath, true, 0L, created, modified, version: null));
             }
             return entries;
         }
@@ -474,7 +474,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     attachmentLruList.AddFirst(node);
                     return node.Value.Item2;
                 }
-            SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.Select, new string[]{division});
+            SetSelectedPartitions(owner, executionOptions, null, SetPartitionMode.SpecificList, new string[]{division});
             // Requests the full row and prefers AttachmentFromUrl over Attachment.
             var row = this.QueryFilteredRows(owner, executionOptions, division, DocumentAttachmentFilesEndpointName, new string[]{"AttachmentFromUrl", "Attachment"}, false, ("ID", CompareOperator.Equals, attachmentId))
                 .FirstOrDefault();

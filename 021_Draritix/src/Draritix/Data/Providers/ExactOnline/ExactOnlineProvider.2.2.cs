@@ -16,6 +16,7 @@ namespace Draritix.Data.Providers.ExactOnline;
 /// </summary>
 public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvider, DrabeDexProvider, IBasicProviderInfo, IDmlProvider, ISupportsOAuth, IDocumentManagement
 {
+  #region Public and Internal Methods
 
   /// <summary>
   /// Returns whether the provider can discover databases for automatic connection configuration.
@@ -126,7 +127,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
   /// <returns>User logon code (user name).</returns>
   public virtual Editability UserLogonCodeMode {
     get {
-      return Editability.Hide;
+      return Editability.Hidden;
     }
   }
 
@@ -136,7 +137,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
   /// <returns>Password.</returns>
   public virtual Editability PasswordMode {
     get {
-      return Editability.Hide;
+      return Editability.Hidden;
     }
   }
 

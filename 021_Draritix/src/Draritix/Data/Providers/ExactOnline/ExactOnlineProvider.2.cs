@@ -7,7 +7,6 @@ using Exact.Web.Api.Models.FinancialPeriod;
 using Exact.Web.Api.Models.ReportingBalance;
 using Exact.Web.Api.Models.SystemDivision;
 
-using Path = Exact.Web.Api.Models.CustomerStatementOverview.Path;
 
 namespace Draritix.Data.Providers.ExactOnline;
 
@@ -197,7 +196,7 @@ public partial class ExactOnlineProvider
         .ClonePredefinedAndMerge(
           owner
         , executionOptions
-        , CacheType.AllUsersShareCache
+        , CacheType.Permanent
         , IsPublicDataSource
         );
 
@@ -229,7 +228,7 @@ public partial class ExactOnlineProvider
 
       if (financialPeriodRetrieval == null)
       {
-        Exception? e = responseErrorProcessingInstructions?.GetException(owner, executionOptions);
+        Exception? e = responseErrorProcessingInstructions?.GetException(owner, executionOptions, null);
 
         throw new DraritixSystemException(
           owner
@@ -325,7 +324,7 @@ public partial class ExactOnlineProvider
 
           if (reportingBalanceRetrieval == null)
           {
-            Exception? e = responseErrorProcessingInstructions0?.GetException(owner, executionOptions);
+            Exception? e = responseErrorProcessingInstructions0?.GetException(owner, executionOptions, null);
 
             throw new DraritixSystemException(
               owner

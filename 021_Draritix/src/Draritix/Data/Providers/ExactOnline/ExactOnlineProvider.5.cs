@@ -9,7 +9,7 @@ using Draritix.Basics;
 using Newtonsoft.Json;
 using DateTime = System.DateTime;
 using File = System.IO.File;
-using DmlBatchFailureMode = Draritix.Basics.DmlBatchFailureMode;
+using DmlBatchFailureMode = Draritix.Data.DmlBatchFailureMode;
 using System.Net.Http;
 
 namespace Draritix.Data.Providers.ExactOnline
@@ -27,7 +27,7 @@ namespace Draritix.Data.Providers.ExactOnline
         /// A.k.a. transactional behavior.
         /// </summary>
         /// <seealso cref="Draritix.Basics.DmlBatchFailureMode"/>
-        public virtual DmlBatchFailureMode InsertBulkFailureMode => DmlBatchFailureMode.Automatic;
+        public virtual DmlBatchFailureMode InsertBulkFailureMode => DmlBatchFailureMode.Unknown;
 
         /// <summary>
         /// Builds a new dictionary on every call, so adding or removing entries in the result never

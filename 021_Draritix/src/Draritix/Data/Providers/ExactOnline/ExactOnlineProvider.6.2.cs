@@ -40,9 +40,11 @@ namespace Draritix.Data.Providers.ExactOnline
           + "/system/AccountantInfo";
 
         // The first attempt uses the predefined 7-day settings merged with the execution options.
-        CacheSettings cacheSettings = PredefinedCacheSettings.AllEnabledMax7DaysSettings.ClonePredefinedAndMerge(
+        CacheSettings cacheSettings = PredefinedCacheSettings.AllUserEnabledMax7DaysSettings.ClonePredefinedAndMerge(
+          owner,
           executionOptions,
-          CacheType.Desired
+          CacheType.Temporary,
+          isPublicData: null
           );
 
         ExecutionStatistics statistics = null;

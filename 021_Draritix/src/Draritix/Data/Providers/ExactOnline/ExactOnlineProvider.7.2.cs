@@ -301,110 +301,8 @@ namespace Draritix.Data.Providers.ExactOnline
         private CacheSettings GetProviderCacheSettingsForTryOnce(GlobalState owner, ExecutionOptions executionOptions)
         {
             return
-                PredefinedCacheSettings.AllEnabledMax366DaysSettings
-                    .ClonePredefinedAndMerge(executionOptions);
-        }
-
-        [System.Reflection.Obfuscation(Feature = "renaming", Exclude = true)]
-        private void SetSystemCustomers(GlobalState owner, ExecutionOptions executionOptions, List<Exact.Web.Api.Models.SystemDivision.Row> systemDivisionsListByCode)
-        {
-            // Double-checked locking. The dictionary is built in a local variable and published
-            // only when complete, so a reader outside the lock never sees a half-filled set. If an
-            // exception is thrown during the build, _systemCustomers stays null and the next call
-            // rebuilds it from scratch.
-            if (_systemCustomers == null)
-            {
-                lock (customersLock)
-                {
-                    if (_systemCustomers == null)
-                    {
-                        Dictionary<Guid, SystemCustomer> systemCustomersByCode =
-                            new Dictionary<Guid, SystemCustomer>(100);
-
-                        foreach (Exact.Web.Api.Models.SystemDivision.Row row in systemDivisionsListByCode)
-                        {
-                            SystemCustomer customer;
-
-                            // The first row met for a customer decides FirstDivisionCode and
-                            // FirstDivisionLabel, so the order of the input list matters. The
-                            // counters start at 0 and are incremented below for this row too.
-                            if (!systemCustomersByCode.TryGetValue(row.Customer, out customer))
-                            {
-                                customer                      = new SystemCustomer();
-                                customer.Guid                 = row.Customer;
-                                customer.CustomerCode         = row.CustomerCode;
-                                customer.Customer             = row.CustomerName;
-                                customer.FirstDivisionCode    = row.Code;
-                                customer.FirstDivisionLabel   = row.Description;
-                                customer.CountDivisions       = 0;
-                                customer.CountMainDivisions   = 0;
-                                customer.CountStatusUsed      = 0;
-                                customer.CountStatusBlocked   = 0;
-                                customer.CountStatusDifferent = 0;
-
-                                systemCustomersByCode.AddSafe(owner, executionOptions, row.Customer, customer);
-
-                                DraritixTrace.WriteLine(owner, executionOptions, $"The Exact Online company '{row.Label}' triggers registration of the Exact Online customer '{customer.CustomerCode}'.", "itgeneor534", null, UserInformation?.LogOnCode);
-                            }
-
-                            customer.CountDivisions++;
-
-                            if (row.IsMainDivision)
-                            {
-                                customer.CountMainDivisions++;
-                            }
-
-                            // Status 0 counts as used, 1 as blocked and 2 as different. Any other
-                            // value aborts the whole build. For example, three rows of one
-                            // customer with statuses 0, 0 and 1 give CountDivisions 3,
-                            // CountStatusUsed 2, CountStatusBlocked 1, and FirstMyDivisionCode set
-                            // to the first status-0 code.
-                            switch (row.Status)
-                            {
-                                case 0:
-                                    if (!customer.FirstMyDivisionCode.HasValue)
-                                    {
-                                        customer.FirstMyDivisionCode = row.Code;
-                                    }
-
-                                    customer.CountStatusUsed += 1;
-                                    break;
-
-                                case 1:
-                                    if (!customer.FirstBlockedDivisionCode.HasValue)
-                                    {
-                                        customer.FirstBlockedDivisionCode = row.Code;
-                                    }
-
-                                    customer.CountStatusBlocked += 1;
-                                    break;
-
-                                case 2:
-                                    if (!customer.FirstDifferentDivisionCode.HasValue)
-                                    {
-                                        customer.FirstDifferentDivisionCode = row.Code;
-                                    }
-
-                                    customer.CountStatusDifferent += 1;
-                                    break;
-                                
-                                default:
-                                    throw new DraritixSystemException
-                                    (
-                                        owner,
-                                        executionOptions,
-                                        "itgeneor078",
-                                        $"Unsupported division status {row.Status:N0}."
-                                    );
-                            }
-                        }
-
-                        _systemCustomers = systemCustomersByCode;
-
-                        DraritixTrace.WriteLine(owner, executionOptions, $"Found a total of {_systemCustomers.Count:N0} system customers.", "itgeneor535", null, UserInformation?.LogOnCode);
-                    }
-                }
-            }
+                PredefinedCacheSettings.AllUserEnabledMax366DaysSettings
+                    .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
         }
 
         private IEnumerable<int> GetRelatedDivisionsOfCurrent(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string currentDivision)
@@ -425,13 +323,13 @@ namespace Draritix.Data.Providers.ExactOnline
             {
                 _systemDivisionsListByCode = null;
 
-                Exact.Web.Api.Models.CurrentMe.Result currentMe = GetConnectionCache().GetCurrentMe();
+                Exact.Web.Api.Models.CurrentMe.Result currentMe = Authenticator.CurrentMe;
 
                 string currentDivisionCode = currentMe?.CurrentDivision.ToString();
 
                 CacheSettings prefetchedCacheSettings =
-                    PredefinedCacheSettings.AllEnabledMax0MinuteSettings
-                        .ClonePredefinedAndMerge(executionOptions);
+                    PredefinedCacheSettings.AllUserEnabledMax0MinuteSettings
+                        .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
                 
                 GetSystemDivisions(owner, executionOptions, sqlExecutionStep, null, currentDivisionCode, prefetchedCacheSettings);
                 
@@ -487,7 +385,7 @@ namespace Draritix.Data.Providers.ExactOnline
             // those two values can appear, and an empty input list leads to the count-0 error.
             List<ActionResultStatus> actionResultStatuses
                 = listOfResults
-                  .Select(t => t.Item1 == null ? ActionResultStatus.NONETO : ActionResultStatus.INSERTED)
+                  .Select(t => t.Item1 == null ? ActionResultStatus.Incapable : ActionResultStatus.Successful)
                   .Distinct()
                   .ToList();
         
@@ -506,7 +404,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     
                     List<ActionResultStatus> actionResultStatusesWithoutNonEto
                         = actionResultStatuses
-                            .Where(s => s != ActionResultStatus.NONETO)
+                            .Where(s => s != ActionResultStatus.Incapable)
                             .ToList();
 
                     if (actionResultStatusesWithoutNonEto.Count == 0)
@@ -555,7 +453,7 @@ namespace Draritix.Data.Providers.ExactOnline
             // present, INSERTED is returned, as in the JObject variant.
             List<ActionResultStatus> actionResultStatuses
                 = listOfResults
-                  .Select(t => t.Item1.HasValue ? ActionResultStatus.INSERTED : ActionResultStatus.NONETO)
+                  .Select(t => t.Item1.HasValue ? ActionResultStatus.Successful : ActionResultStatus.Incapable)
                   .Distinct()
                   .ToList();
         
@@ -572,7 +470,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                     List<ActionResultStatus> actionResultStatusesWithoutNonEto
                         = actionResultStatuses
-                            .Where(s => s != ActionResultStatus.NONETO)
+                            .Where(s => s != ActionResultStatus.Incapable)
                             .ToList();
 
                     if (actionResultStatusesWithoutNonEto.Count == 0)
@@ -599,7 +497,7 @@ namespace Draritix.Data.Providers.ExactOnline
         private void ResetObjectStateOnClose(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
         {
             // The current-me entry is set to null explicitly, in addition to the Clear above.
-            GetConnectionCache().SetCurrentMe(null);
+            Authenticator.CurrentMe = null;
 
             // glAccounts, mailboxes and users get fresh empty instances, so nothing loaded during this connection
             // survives a reopen.
@@ -607,7 +505,7 @@ namespace Draritix.Data.Providers.ExactOnline
             mailboxes                            = new ExactOnlineMailboxes();
             users                            = new ExactOnlineUsers();
 
-            ResetSubProviderState(owner, executionOptions, sqlExecutionStep);
+            ResetProviderState(owner, executionOptions, sqlExecutionStep);
 
             // khl is recomputed on every close. It is true only when both license checks allow it.
             khl                            = SoftLicenseValidation.AllowConnectToExactOnlineSubscriptionPremium

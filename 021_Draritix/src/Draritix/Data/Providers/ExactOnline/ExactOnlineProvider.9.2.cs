@@ -78,7 +78,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 // null execution options.
                 foreach (var dataProvider in GetConnections(DefaultGlobalState, null))
                 {
-                    foreach (var referenceExecutionIdUsed in dataProvider.PartitionsUsedPerBillingIdAndReference)
+                    foreach (var referenceExecutionIdUsed in dataProvider.GetPartitionsUsedPerBillingIdAndReference(DefaultGlobalState, null))
                     {
                         var referenceExecutionId = referenceExecutionIdUsed.Key;
 
@@ -133,7 +133,7 @@ namespace Draritix.Data.Providers.ExactOnline
         /// <returns>Maximum number if defined.</returns>
         public int? GetMaximumNumberOfUsablePartitions(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return RestProvider.GetMaximumNumberOfUsablePartitions(owner, executionOptions);
+            return RestProvider.GetMaximumNumberOfUsablePartitions(owner, executionOptions, null, null, null, DataContainerId, Manager, null, null, null);
         }
 
         public ActionResultStatus SetSelectedPartitions(
@@ -143,8 +143,8 @@ namespace Draritix.Data.Providers.ExactOnline
             SetPartitionMode setPartitionMode,
             string[] partitions)
         {
-            var result = ActionResultStatus.NoChanges;
-            var exceptions = new List<SetSelectedPartitionsForProviderException>();
+            var result = ActionResultStatus.Incapable;
+            var exceptions = new List<SubProviderResult>();
 
             foreach (var connectionDataProvider in GetConnections(owner, executionOptions))
             {
@@ -169,7 +169,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 {
                     // Unlicensed partitions used.
 
-                    if (setPartitionMode == SetPartitionMode.SetPartitions) // Explicitly requested?
+                    if (setPartitionMode == SetPartitionMode.SpecificList) // Explicitly requested?
                     {
                         // The set removes duplicate codes from the request and gives a fast
                         // Contains for the division filter.
@@ -187,7 +187,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         foreach (var selectedDivision in selectedDivisions)
                         {
                             // Convert the division to a partition.
-                            var partition = RestProvider.ConvertDivisionInformationToPartition(
+                            var partition = RestProvider.DivisionToPartition(
                                 owner, executionOptions,
                                 selectedDivision, false, false, null);
 
@@ -261,14 +261,14 @@ namespace Draritix.Data.Providers.ExactOnline
                 finally
                 {
                     // The status stored here is the value of result when the block runs.
-                    exceptions.Add(new SetSelectedPartitionsForProviderException(connectionDataProvider.Name, result, null, subException));
+                    exceptions.Add(new SubProviderResult(connectionDataProvider.Name, result, null, subException));
                 }
             }
 
             // All sub-providers are tried before any error is raised, so one failing connection
             // does not stop the others from getting the selection. The merged outcome replaces the
             // status left by the loop.
-            result = RaiseMergedExceptions(owner, executionOptions, exceptions);
+            result = AggregateSubProviderStatus(owner, executionOptions, exceptions);
 
             return result;
         }
@@ -282,7 +282,7 @@ namespace Draritix.Data.Providers.ExactOnline
         {
             // A null division list yields an empty sequence, never null, so callers can enumerate
             // it directly.
-            return Divisions?.Where(row => selectedPartitionsCodes.Contains(row.CodeAsString)) ??
+            return SystemDivisionRows?.Where(row => selectedPartitionsCodes.Contains(row.CodeAsString)) ??
                    Array.Empty<Row>();
         }
 
@@ -294,7 +294,7 @@ namespace Draritix.Data.Providers.ExactOnline
         {
             // A null code matches divisions whose Code is null, instead of comparing the string
             // form. The result is null when nothing matches or when no divisions are loaded.
-            return Divisions?.Where(row => selectedPartitionCode == null ? row.Code == null : row.CodeAsString == selectedPartitionCode).FirstOrDefault();
+            return SystemDivisionRows?.Where(row => selectedPartitionCode == null ? row.Code == null : row.CodeAsString == selectedPartitionCode).FirstOrDefault();
         }
 
         /// <summary>
@@ -306,12 +306,12 @@ namespace Draritix.Data.Providers.ExactOnline
         {
             // No support for this method but can be extended to fetch generic information from all generic providers.
 
-            return (ActionResultStatus.NoChanges, null);
+            return (ActionResultStatus.Incapable, null);
         }
 
         public DataContainerMetadata GetDatabaseDerivedMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
         {
-            var result = new DataContainerMetadata(this);
+            var result = new DataContainerMetadata(owner, executionOptions, this);
 
             // Sub-providers that return no metadata are skipped. The others are added in
             // sub-provider order.
@@ -347,7 +347,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 var combinedDataContainerMetadata = GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep);
 
                 var publicDataContainerMetadata =
-                    new DataContainerMetadata(this, combinedDataContainerMetadata.Count);
+                    new DataContainerMetadata(owner, executionOptions, this, combinedDataContainerMetadata.Count);
 
                 foreach (var combinedObjectDefinition in combinedDataContainerMetadata)
                 {
@@ -367,7 +367,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     publicDataContainerMetadata);
 
                 // The metadata holds a single entry, keyed by this provider's short name.
-                return (ActionResultStatus.Data, result);
+                return (ActionResultStatus.Successful, result);
             }
 
             // This trace line is the only record of why Error is returned.
@@ -380,7 +380,7 @@ namespace Draritix.Data.Providers.ExactOnline
             GlobalState owner, ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep)
         {
-            EnsureCombinedDataContainerMetadata(owner, executionOptions, sqlExecutionStep);
+            EnsureMetadataLoaded(owner, executionOptions, sqlExecutionStep);
 
             // The ensure step sets this public view together with the combined metadata. A null
             // here means the build did not complete.
@@ -423,13 +423,13 @@ namespace Draritix.Data.Providers.ExactOnline
                     // recurse without end.
                     activeDataContainerMetadata = combinedDataContainerMetadata.Value;
 
-                    var combinedDataContainerMetadata =
+                    var combinedMetadataOfSubProviders =
                         GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep);
 
                     var publicDataContainerMetadata =
-                        new DataContainerMetadata(this, combinedDataContainerMetadata.Count);
+                        new DataContainerMetadata(owner, executionOptions, this, combinedMetadataOfSubProviders.Count);
 
-                    foreach (var combinedObjectDefinition in combinedDataContainerMetadata)
+                    foreach (var combinedObjectDefinition in combinedMetadataOfSubProviders)
                     {
                         publicDataContainerMetadata.Add(owner, executionOptions, sqlExecutionStep,
                             combinedObjectDefinition.ObjectDefinition.GetFullQualifiedName(owner, executionOptions,
@@ -441,77 +441,78 @@ namespace Draritix.Data.Providers.ExactOnline
                 }
             }
         }
+        #region Trace.
 
         /// <summary>
         /// The totals of both connections are added. For example, 120.5 ms and 30 ms give 150.5 ms.
         /// </summary>
-        public double HttpMemoryCacheMissesFetchTimeMsTotal => (RestProvider?.HttpMemoryCacheMissesFetchTimeMsTotal ?? 0)
-                                                               + (XmlProvider?.HttpMemoryCacheMissesFetchTimeMsTotal ?? 0);
+        public double HttpMemoryCacheMissesFetchTimeMsTotal => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheMissesFetchTimeMsTotal(DefaultGlobalState, null) ?? 0)
+                                                               + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheMissesFetchTimeMsTotal(DefaultGlobalState, null) ?? 0);
 
         public double HttpMemoryCacheMissesFetchTimeMsMin =>
-            Math.Min((RestProvider?.HttpMemoryCacheMissesFetchTimeMsMin ?? 0),
-                (XmlProvider?.HttpMemoryCacheMissesFetchTimeMsMin ?? 0));
+            Math.Min((RestProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheMissesFetchTimeMsMin(DefaultGlobalState, null) ?? 0),
+                (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheMissesFetchTimeMsMin(DefaultGlobalState, null) ?? 0));
 
         /// <summary>
         /// A missing sub-provider counts as zero. Because times are never negative, the maximum of
         /// the other one is kept, for example 12.5 against 0 gives 12.5.
         /// </summary>
         public double HttpMemoryCacheMissesFetchTimeMsMax =>
-            Math.Max((RestProvider?.HttpMemoryCacheMissesFetchTimeMsMax ?? 0),
-                (XmlProvider?.HttpMemoryCacheMissesFetchTimeMsMax ?? 0));
+            Math.Max((RestProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheMissesFetchTimeMsMax(DefaultGlobalState, null) ?? 0),
+                (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheMissesFetchTimeMsMax(DefaultGlobalState, null) ?? 0));
 
         /// <summary>
         /// Counts and sizes of both caches are added. Entries cached by both connections are
         /// counted twice.
         /// </summary>
-        public int HttpMemoryCacheCount => (RestProvider?.HttpMemoryCacheCount ?? 0)
-                                           + (XmlProvider?.HttpMemoryCacheCount ?? 0);
+        public int HttpMemoryCacheCount => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheCount(DefaultGlobalState, null) ?? 0)
+                                           + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheCount(DefaultGlobalState, null) ?? 0);
 
-        public long HttpMemoryCacheSize => (RestProvider?.HttpMemoryCacheSize ?? 0)
-                                           + (XmlProvider?.HttpMemoryCacheSize ?? 0);
+        public long HttpMemoryCacheSize => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheSize(DefaultGlobalState, null) ?? 0)
+                                           + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheSize(DefaultGlobalState, null) ?? 0);
 
-        public int HttpMemoryCacheHits => (RestProvider?.HttpMemoryCacheHits ?? 0)
-                                          + (XmlProvider?.HttpMemoryCacheHits ?? 0);
+        public int HttpMemoryCacheHits => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheHits(DefaultGlobalState, null) ?? 0)
+                                          + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpMemoryCacheHits(DefaultGlobalState, null) ?? 0);
 
-        public int HttpDiskCacheUnsupportedEncryptionHits => (RestProvider?.HttpDiskCacheUnsupportedEncryptionHits ?? 0)
-                                                             + (XmlProvider?.HttpDiskCacheUnsupportedEncryptionHits ?? 0);
+        public int HttpDiskCacheUnsupportedEncryptionHits => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheUnsupportedEncryptionHits(DefaultGlobalState, null) ?? 0)
+                                                             + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheUnsupportedEncryptionHits(DefaultGlobalState, null) ?? 0);
 
         /// <summary>
         /// Disk cache counters follow the same rule: the two connections are summed and a missing
         /// one adds zero.
         /// </summary>
-        public long HttpDiskCacheReadOperations => (RestProvider?.HttpDiskCacheReadOperations ?? 0)
-                                                   + (XmlProvider?.HttpDiskCacheReadOperations ?? 0);
+        public long HttpDiskCacheReadOperations => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadOperations(DefaultGlobalState, null) ?? 0)
+                                                   + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadOperations(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheReadDecryptOperations => (RestProvider?.HttpDiskCacheReadDecryptOperations ?? 0)
-                                                          + (XmlProvider?.HttpDiskCacheReadDecryptOperations ?? 0);
+        public long HttpDiskCacheReadDecryptOperations => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecryptOperations(DefaultGlobalState, null) ?? 0)
+                                                          + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecryptOperations(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheReadDecompressOperations => (RestProvider?.HttpDiskCacheReadDecompressOperations ?? 0)
-                                                             + (XmlProvider?.HttpDiskCacheReadDecompressOperations ?? 0);
+        public long HttpDiskCacheReadDecompressOperations => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecompressOperations(DefaultGlobalState, null) ?? 0)
+                                                             + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecompressOperations(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheReadDecompressedBytes => (RestProvider?.HttpDiskCacheReadDecompressedBytes ?? 0)
-                                                          + (XmlProvider?.HttpDiskCacheReadDecompressedBytes ?? 0);
+        public long HttpDiskCacheReadDecompressedBytes => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecompressedBytes(DefaultGlobalState, null) ?? 0)
+                                                          + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecompressedBytes(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheReadDecryptedBytes => (RestProvider?.HttpDiskCacheReadDecryptedBytes ?? 0)
-                                                       + (XmlProvider?.HttpDiskCacheReadDecryptedBytes ?? 0);
+        public long HttpDiskCacheReadDecryptedBytes => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecryptedBytes(DefaultGlobalState, null) ?? 0)
+                                                       + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecryptedBytes(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheReadBytes => (RestProvider?.HttpDiskCacheReadBytes ?? 0)
-                                              + (XmlProvider?.HttpDiskCacheReadBytes ?? 0);
+        public long HttpDiskCacheReadBytes => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadBytes(DefaultGlobalState, null) ?? 0)
+                                              + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadBytes(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheWriteOperations => (RestProvider?.HttpDiskCacheWriteOperations ?? 0)
-                                                    + (XmlProvider?.HttpDiskCacheWriteOperations ?? 0);
+        public long HttpDiskCacheWriteOperations => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteOperations(DefaultGlobalState, null) ?? 0)
+                                                    + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteOperations(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheReadDecryptDurationMs => (RestProvider?.HttpDiskCacheReadDecryptDurationMs ?? 0)
-                                                          + (XmlProvider?.HttpDiskCacheReadDecryptDurationMs ?? 0);
+        public double HttpDiskCacheReadDecryptDurationMs => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecryptDurationMs(DefaultGlobalState, null) ?? 0)
+                                                          + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheReadDecryptDurationMs(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheWriteEncryptDurationMs => (RestProvider?.HttpDiskCacheWriteEncryptDurationMs ?? 0)
-                                                           + (XmlProvider?.HttpDiskCacheWriteEncryptDurationMs ?? 0);
+        public double HttpDiskCacheWriteEncryptDurationMs => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteEncryptDurationMs(DefaultGlobalState, null) ?? 0)
+                                                           + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteEncryptDurationMs(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheWriteEncryptOperations => (RestProvider?.HttpDiskCacheWriteEncryptOperations ?? 0)
-                                                           + (XmlProvider?.HttpDiskCacheWriteEncryptOperations ?? 0);
+        public long HttpDiskCacheWriteEncryptOperations => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteEncryptOperations(DefaultGlobalState, null) ?? 0)
+                                                           + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteEncryptOperations(DefaultGlobalState, null) ?? 0);
 
-        public long HttpDiskCacheWriteCompressOperations => (RestProvider?.HttpDiskCacheWriteCompressOperations ?? 0)
-                                                            + (XmlProvider?.HttpDiskCacheWriteCompressOperations ?? 0);
+        public long HttpDiskCacheWriteCompressOperations => (RestProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteCompressOperations(DefaultGlobalState, null) ?? 0)
+                                                            + (XmlProvider?.HttpFetchAndCacheStatistics.GetHttpDiskCacheWriteCompressOperations(DefaultGlobalState, null) ?? 0);
 
         #pragma warning restore 1591
 

@@ -85,7 +85,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                 // The first attempt uses the metadata cache settings with caching forced on.
                 CacheSettings metadataCacheSettings =
-                    RestProvider.GetMetadataCacheSettings(owner, executionOptions).CloneAndMerge(owner, executionOptions, CacheType.On, IsPublicDataSource);
+                    RestProvider.GetMetadataCacheSettings(owner, executionOptions).CloneAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
                 Exact.Web.Api.Models.SystemAvailableFeatures.RootObject rootObject;
 
@@ -112,7 +112,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     }
                     catch (Exception)
                     {
-                        throw new ValidationException(owner,executionOptions,"itgeneor232", "fenladex_sql_eor232_user_message".GetTranslation(owner, executionOptions), ex);
+                        throw new ValidationException(owner,executionOptions,"itgeneor232", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor232_user_message"), innerException: ex);
                     }
                 }
 
@@ -214,7 +214,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                     throw lastException;
                                 }
                                 
-                                throw new DraritixSqlException(owner,executionOptions,"itgeneor561", "fenladex_sql_eor561_msg".GetTranslation(owner, executionOptions));
+                                throw new DraritixSqlException(owner,executionOptions,"itgeneor561", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor561_msg"));
                             }
 
                             // The list is sorted ascending by Code before it is published, and the

@@ -14,6 +14,7 @@ namespace Draritix.Data.Providers.ExactOnline;
 
 public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvider, DrabeDexProvider, Draritix.Basics.IBasicProviderInfo, IDmlProvider, ISupportsOAuth, IDocumentManagement, IPreemptiveLoadSource, IFileManagementProvider, IFileManagementWebAddressProvider
 {
+  #region Fields and constants
 
   private const int LastLoginIntervalDaysDefault       = 69;
   private const int LastLoginIntervalDaysMaximum       = 366;
@@ -104,7 +105,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
         .ClonePredefinedAndMerge(
           owner
         , executionOptions
-        , CacheType.AllUsersShareCache
+        , CacheType.Permanent
         , IsPublicDataSource
         );
 
@@ -136,7 +137,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
     // one, becomes the inner exception so the cause is kept.
     if (expectedCount == null || expectedCount.Data == null)
     {
-      Exception? e = responseErrorProcessingInstructions?.GetException(owner, executionOptions);
+      Exception? e = responseErrorProcessingInstructions?.GetException(owner, executionOptions, null);
 
       throw new ValidationException(
         owner
@@ -167,7 +168,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
             .ClonePredefinedAndMerge(
               owner
             , executionOptions
-            , CacheType.AllUsersShareCache
+            , CacheType.Permanent
             , IsPublicDataSource
             );
         
@@ -199,7 +200,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
         // a validation error.
         if (expectedCount == null || expectedCount.Data == null)
         { 
-          Exception? e = refreshErrorProcessingInstructions?.GetException(owner, executionOptions);
+          Exception? e = refreshErrorProcessingInstructions?.GetException(owner, executionOptions, null);
 
           throw new DraritixSystemException(
             owner
@@ -319,7 +320,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
       {
         // Trigger error if it exists despite being not thrown yet.
 
-        var e = doubleCheckResponseErrorProcessingInstructions.GetException(owner, executionOptions);
+        var e = doubleCheckResponseErrorProcessingInstructions.GetException(owner, executionOptions, null);
 
         if (e != null)
         {
@@ -345,7 +346,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
         .CloneAndMerge(
           owner
         , executionOptions
-        , CacheType.AllUsersShareCache
+        , CacheType.Permanent
         , IsPublicDataSource
         );
     
@@ -377,7 +378,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
             .ClonePredefinedAndMerge(
               owner
             , executionOptions
-            , CacheType.AllUsersShareCache
+            , CacheType.Permanent
             , IsPublicDataSource
             );
 
@@ -638,7 +639,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
       
       // foreach evaluates UserInitialPartitions only once. Assigning a new array below does not
       // disturb this loop, which keeps enumerating the original sequence.
-      foreach (var division in ix_.UserInitialPartitions)
+      foreach (var division in Authenticator.UserInitialPartitions)
       {
         if (!systemDivisionsAsSet.Contains(division))
         {
@@ -689,7 +690,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
           );
 
           // The whole sequence becomes this single code, whatever other entries it held.
-          ix_.UserInitialPartitions = new[] { defaultDivisionCode };
+          Authenticator.UserInitialPartitions = new[] { defaultDivisionCode };
         }
       }
 

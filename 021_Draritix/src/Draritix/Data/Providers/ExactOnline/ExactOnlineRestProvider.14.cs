@@ -44,7 +44,7 @@ namespace Draritix.Data.Providers.ExactOnline
     /// <param name="sqlExecutionStep">Execution step to wait on for database synchronization.</param>
     /// <param name="availableObjects">All the available objects in the Exact Online REST API.</param>
     /// <returns>URL, schema name and catalog name.</returns>
-    protected override IEnumerable<(string url, string schemaName, string catalogName)> GetMetadataEndpoints(
+    protected override IEnumerable<(string, string, string)> GetMetadataEndpoints(
       GlobalState owner,
       ExecutionOptions executionOptions,
       SqlExecutionStep sqlExecutionStep,
@@ -53,7 +53,7 @@ namespace Draritix.Data.Providers.ExactOnline
     {
       // The documentation page is cached for at most one day.
       var restSettingsForOneDay = PredefinedCacheSettings.AllUserEnabledMax1DaySettings
-        .ClonePredefinedAndMerge(owner, executionOptions, CacheType.WorkingCalendarData, IsPublicDataSource);
+        .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Permanent, IsPublicDataSource);
 
       var mailHandle = Get(owner, executionOptions, sqlExecutionStep,
         $"{EolLicenseConstraints.GetApiUrl(owner, executionOptions, "nl")}/docs/HlpRestAPIResources.aspx?SourceAction=10",
@@ -201,7 +201,7 @@ namespace Draritix.Data.Providers.ExactOnline
         // fields and a whole load.
         var knowledge = preloadSettingsByTable.TryGetValue(objectDefinition.TableName, out var known)
           ? known
-          : (priority: PreemptiveLoadPriority.Medium, variability: 0.25, relevantFields: false, kind: PreemptiveLoadKind.Whole);
+          : (priority: PreemptiveLoadPriority.Normal, variability: 0.25, relevantFields: false, kind: PreemptiveLoadKind.WholeTable);
         // The list is created on the first candidate, so callers get null both when nothing
         // qualifies and when loading ahead is skipped.
         result ??= [];
@@ -210,7 +210,7 @@ namespace Draritix.Data.Providers.ExactOnline
           executionOptions,
           objectDefinition,
           knowledge.kind,
-          PreemptiveLoadPartitionScope.PerContext,
+          PreemptiveLoadPartitionScope.Selected,
           null,
           knowledge.priority,
           null,
@@ -220,7 +220,7 @@ namespace Draritix.Data.Providers.ExactOnline
           600d,
           knowledge.variability)
         {
-          IsKeptOnlyWhenReadWhole = knowledge.kind == PreemptiveLoadKind.Whole
+          IsKeptOnlyWhenReadWhole = knowledge.kind == PreemptiveLoadKind.WholeTable
         });
       }
 
@@ -286,11 +286,11 @@ namespace Draritix.Data.Providers.ExactOnline
     {
       var fieldToken = token[fieldName];
 
-      if (fieldToken is not null && fieldToken.Kind == JsonRefKind.String)
+      if (fieldToken is not null && fieldToken.Kind == JsonRefKind.Text)
       {
         // An empty GUID counts as no reference and becomes null, just like a missing, non-text or
         // unparsable field.
-        if (Guid.TryParse(fieldToken.Value<string>(), out var guid))
+        if (Guid.TryParse(fieldToken.ToObject<string>(), out var guid))
         {
           if (guid == Guid.Empty)
           {
@@ -345,7 +345,7 @@ namespace Draritix.Data.Providers.ExactOnline
         throw new DraritixSystemException(owner, executionOptions, "itgeneor188", "Missing cache settings.");
       }
 
-      var localUrl = token["Url"]?.Value<string>();
+      var localUrl = token["Url"]?.ToObject<string>();
       // The division code is null when none can be determined. It is passed on to the download and
       // to the error data.
       var returnDivisionCode = exactOnlineProvider.GetDivisionCode(owner, executionOptions, additionalInfo)?.ToString();
@@ -407,7 +407,7 @@ namespace Draritix.Data.Providers.ExactOnline
           {
             // The record id is preferred as the reported location. Reading it as a GUID can throw,
             // in which case the URL is reported instead.
-            url = token?["id"]?.Value<Guid>() is { } id
+            url = token?["id"]?.ToObject<Guid>() is { } id
               ? id.ToString()
               : localUrl;
           }

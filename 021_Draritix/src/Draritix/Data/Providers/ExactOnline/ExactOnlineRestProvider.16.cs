@@ -9,7 +9,7 @@ using Newtonsoft.Json;
 using static Draritix.Basics.Helpers;
 using static Draritix.Basics.ExtensionMethods;
 using static Draritix.Basics.StringifyFormat;
-using NamedArray = Draritix.Data.Providers.NamedArray;
+using NamedArray = Draritix.Data.NamedArray;
 
 namespace Draritix.Data.Providers.ExactOnline
 {
@@ -96,7 +96,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(
                             owner,
                             executionOptions,
-                            CacheType.Default,
+                            CacheType.Temporary,
                             ((IBasicProviderInfo)httpProvider).IsPublicDataSource);
 
                     // The division code in the path scopes the print to one company.

@@ -45,7 +45,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
                            "glschemecode",
                            "GLACCOUNTSCHEME_CODE_ATTR",
                            "SCHEME_CODE_ATTR"
-                         }.Contains(x.Field.Representation, StringComparer.OrdinalIgnoreCase)
+                         }.Contains(x.Field.Name, StringComparer.OrdinalIgnoreCase)
                   )
                 : null;
 
@@ -112,7 +112,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           qry.SelectFields = fie1;
           {
-            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
             var res1 = fir1.Item2;
 
             // A failed status or a null result aborts the whole query. An empty but successful
@@ -183,7 +183,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           qry.SelectFields = fie1;
           {
-            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
             var res1 = fir1.Item2;
 
             if (!fir1.Item1.IsSuccessState())
@@ -243,7 +243,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           qry.SelectFields = fie1;
           {
-            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
             var res1 = fir1.Item2;
 
             if (!fir1.Item1.IsSuccessState())
@@ -302,7 +302,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           qry.SelectFields = fie1;
           {
-            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
             var res1 = fir1.Item2;
 
             if (!fir1.Item1.IsSuccessState())
@@ -361,7 +361,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           qry.SelectFields = fie1;
           {
-            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
             var res1 = fir1.Item2;
 
             if (!fir1.Item1.IsSuccessState())
@@ -420,7 +420,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           qry.SelectFields = fie1;
           {
-            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
             var res1 = fir1.Item2;
 
             if (!fir1.Item1.IsSuccessState())
@@ -479,7 +479,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           qry.SelectFields = fie1;
           {
-            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
             var res1 = fir1.Item2;
 
             if (!fir1.Item1.IsSuccessState())
@@ -538,7 +538,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           qry.SelectFields = fie1;
           {
-            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
             var res1 = fir1.Item2;
 
             if (!fir1.Item1.IsSuccessState())
@@ -597,7 +597,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           qry.SelectFields = fie1;
           {
-            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var fir1 = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
             var res1 = fir1.Item2;
 
             if (!fir1.Item1.IsSuccessState())
@@ -655,7 +655,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           qry.SelectFields = fie1;
           {
-            var (fir1, res1, _) = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var (fir1, res1, _) = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
 
             if (!fir1.IsSuccessState())
             {
@@ -731,7 +731,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
           // is limited to rows of the same partition and scheme, so equal codes in other schemes
           // never link together. Output order follows the traversal.
           var classificationTree =
-            ExtensionMethods.Traverse(
+            Draritix.Basics.ExtensionMethods.Traverse(
                 classificationRoots,
                 a =>
                   schemeRows
@@ -748,7 +748,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           foreach (var child in classificationTree)
           {
-            var add  = new SparseArray(owner, executionOptions, 15, allAvailableFields.Fields.Count);
+            var add  = SparseArray.CreateWithPooling(owner, executionOptions, 15, allAvailableFields.Fields.Count, null);
 
             // Pseudo columns are filled before the explicit values. Any overlapping position
             // therefore ends up with the copied value, not the pseudo value.
@@ -800,9 +800,9 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
       // Sorting by depth puts each scheme's tuples shallowest first, so the self rows come out in
       // depth order.
-      qry.AddSort(new DatabaseColumn(owner, executionOptions, "CLASSIFICATION_DEPTH", "int16", "number", false));
+      qry.AddSort(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "CLASSIFICATION_DEPTH", "int16", "number", false));
 
-      var (erm, res, cnt) = Fetch(owner, executionOptions, sqlExecutionStep, porl, qry, null);
+      var (erm, res, cnt) = Fetch(owner, executionOptions, sqlExecutionStep, porl, qry, null, false, false, 0, false);
 
       if (!erm.IsSuccessState())
       {
@@ -850,7 +850,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
         foreach (var child in tuples)
         {
-          var out0  = new SparseArray(owner, executionOptions, 14, allAvailableFields.Fields.Count);
+          var out0  = SparseArray.CreateWithPooling(owner, executionOptions, 14, allAvailableFields.Fields.Count, null);
 
           FillInPseudoColumnsDuringProcess(owner, executionOptions, sqlExecutionStep, out0, xmlObjectDefinition, allAvailableFields, additionalResultInformation);
 
@@ -878,7 +878,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
           foreach (var parent in res.TraverseByParentChildRelationship(owner, executionOptions, "CODE_ATTR", "PARENT_CODE_ATTR", "PARENT_CODE_ATTR", child[codePos0],
                                                                        tuples))
           {
-            var out1  = new SparseArray(owner, executionOptions, 14, allAvailableFields.Fields.Count);
+            var out1  = SparseArray.CreateWithPooling(owner, executionOptions, 14, allAvailableFields.Fields.Count, null);
 
             FillInPseudoColumnsDuringProcess(owner, executionOptions, sqlExecutionStep, out1, xmlObjectDefinition, allAvailableFields, additionalResultInformation);
 
@@ -938,7 +938,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
       qry.SelectFields = fie1;
 
       {
-        var (fir, res1, _) = Fetch(owner, executionOptions, sqlExecutionStep, col1, qry, null);
+        var (fir, res1, _) = Fetch(owner, executionOptions, sqlExecutionStep, col1, qry, null, false, false, 0, false);
 
         if (!fir.IsSuccessState())
         {
@@ -989,7 +989,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
           {
             // All contracts of the partition are fetched once and then scanned for every
             // transaction. The cost grows as transactions times contracts.
-            var (fir0, res, _) = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+            var (fir0, res, _) = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
 
             if (!fir0.IsSuccessState())
             {
@@ -1018,8 +1018,8 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
             foreach (var row1 in res1.Data)
             {
-              var add = new SparseArray(owner, executionOptions, totcnt,
-                                        allAvailableFields.Fields.Count);
+              var add = SparseArray.CreateWithPooling(owner, executionOptions, totcnt,
+                                        allAvailableFields.Fields.Count, null);
 
               FillInPseudoColumnsDuringProcess(owner, executionOptions, sqlExecutionStep, add, xmlObjectDefinition, allAvailableFields, additionalResultInformation);
 
@@ -1114,7 +1114,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
       qry.SelectFields = fie;
 
       {
-        var (fir, res1, _) = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null);
+        var (fir, res1, _) = Fetch(owner, executionOptions, sqlExecutionStep, col, qry, null, false, false, 0, false);
 
         if (!fir.IsSuccessState())
         {
@@ -1158,7 +1158,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
           qry.SelectFields = fie0;
 
           {
-            var (fir0, res, _) = Fetch(owner, executionOptions, sqlExecutionStep, col0, qry, null);
+            var (fir0, res, _) = Fetch(owner, executionOptions, sqlExecutionStep, col0, qry, null, false, false, 0, false);
 
             if (!fir0.IsSuccessState())
             {
@@ -1185,8 +1185,8 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
             foreach (var row1 in res1.Data)
             {
-              var add = new SparseArray(owner, executionOptions, totcnt,
-                                        allAvailableFields.Fields.Count);
+              var add = SparseArray.CreateWithPooling(owner, executionOptions, totcnt,
+                                        allAvailableFields.Fields.Count, null);
 
               FillInPseudoColumnsDuringProcess(owner, executionOptions, sqlExecutionStep, add, xmlObjectDefinition, allAvailableFields, additionalResultInformation);
 
@@ -1384,7 +1384,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
         // Each classification first gets a row of its own with no account columns. It then gets
         // one row per account. For example, a classification with 3 accounts yields 4 rows.
-        var add = new SparseArray(owner, executionOptions, colCnt, allAvailableFields.Fields.Count);
+        var add = SparseArray.CreateWithPooling(owner, executionOptions, colCnt, allAvailableFields.Fields.Count, null);
 
         FillInPseudoColumnsDuringProcess(owner, executionOptions, sqlExecutionStep, add, xmlObjectDefinition, allAvailableFields, additionalResultInformation);
 
@@ -1416,7 +1416,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
             var glDescr = account.glName;
             var glBal = account.glBalance;
 
-            var add1 = new SparseArray(owner, executionOptions, 15, allAvailableFields.Fields.Count);
+            var add1 = SparseArray.CreateWithPooling(owner, executionOptions, 15, allAvailableFields.Fields.Count, null);
 
             FillInPseudoColumnsDuringProcess(owner, executionOptions, sqlExecutionStep, add1, xmlObjectDefinition, allAvailableFields, additionalResultInformation);
 
@@ -1454,16 +1454,16 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
       var index        = 1L;
 
       // The lock is taken on the collection object itself. Code that changes
-      // technischeIdentificaties_ must lock the same object, or this enumeration can fail part
+      // divisionRecords must lock the same object, or this enumeration can fail part
       // way.
       var technischeIdentifikatieLock =
-        technischeIdentificaties_;
+        divisionRecords;
 
       lock (technischeIdentifikatieLock)
       {
-        foreach (var technischeIdentificatie in technischeIdentificaties_)
+        foreach (var technischeIdentificatie in divisionRecords)
         {
-          var nextRow  = new SparseArray(owner, executionOptions, 19, allAvailableFields.Fields.Count);
+          var nextRow  = SparseArray.CreateWithPooling(owner, executionOptions, 19, allAvailableFields.Fields.Count, null);
           FillInPseudoColumnsDuringProcess(owner, executionOptions, sqlExecutionStep, nextRow, xmlObjectDefinition, allAvailableFields, additionalResultInformation);
 
           var nextPos = 0;
@@ -1502,18 +1502,18 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
       var rowNumberPos = allAvailableFields.FieldsByName[PSEUDO_COLUMN_ROWNUM].Position;
       var index        = 1L;
 
-      // The same lock rule applies to technischeSamengesteldFragmentIndentifacie_ as to the topics
+      // The same lock rule applies to xmlPathFilters as to the topics
       // collection.
       var technischeSamengesteldFragmentIndentifacieLock =
-        technischeSamengesteldFragmentIndentifacie_;
+        xmlPathFilters;
 
       lock (technischeSamengesteldFragmentIndentifacieLock)
       {
-        foreach (var samengesteldFragmentIndentifacie in technischeSamengesteldFragmentIndentifacie_)
+        foreach (var samengesteldFragmentIndentifacie in xmlPathFilters)
         {
-          var nextRow  = new SparseArray(owner, executionOptions,
+          var nextRow  = SparseArray.CreateWithPooling(owner, executionOptions,
                                          27,
-                                         allAvailableFields.Fields.Count);
+                                         allAvailableFields.Fields.Count, null);
 
           FillInPseudoColumnsDuringProcess(owner, executionOptions, sqlExecutionStep, nextRow, xmlObjectDefinition, allAvailableFields, additionalResultInformation);
 
@@ -1570,7 +1570,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
           // Each entry's value is the customer whose columns are copied.
           foreach (var aKeyValue in GetConnectionState().Customers)
           {
-            var nextRow = new SparseArray(owner, executionOptions, 20, allAvailableFields.Fields.Count);
+            var nextRow = SparseArray.CreateWithPooling(owner, executionOptions, 20, allAvailableFields.Fields.Count, null);
             FillInPseudoColumnsDuringProcess(owner, executionOptions, sqlExecutionStep, nextRow, xmlObjectDefinition, allAvailableFields, additionalResultInformation);
 
             var nextPos = 0;

@@ -97,9 +97,9 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
             retryCounter,
             false,
             null,
-            maximumUrlLength: httpWorkerConfig.MaxAcceptedUrlLength,
+            maxAcceptedUrlLength: httpWorkerConfig.MaxAcceptedUrlLength,
             httpClient: GetHttpClient(owner, executionOptions),
-            name: Name);
+            dataContainerId: Name);
 
         request.CookieContainer = cookies;
 
@@ -116,20 +116,20 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
           request,
           absoluteUrl,
           objectDefinition: objectDefinition,
-          relativePath: null,
+          queryObject: null,
           partitionCode: partitionCode,
-          dataSourceDelimStart: null,
-          dataSourceDelimEnd: null,
-          trimColumnNames: true,
-          true,
+          callSafeNameOverrule: null,
+          anonymizedPostData: null,
+          allowRetryOnNoConnectionMade: true,
+          allowRetryOnConnectionLoss: true,
           parameters: parameters,
-          tag: debugId,
-          useManager: true,
-          contextRequestLogging: null,
-          timeoutStartMs: httpGetTimeoutMs,
+          nativeCallUid: debugId,
+          throwExceptionOnNonSuccessfulStatusCode: true,
+          requestBody: null,
+          timeoutInitialMs: httpGetTimeoutMs,
           timeoutMaxOnRetryMs: httpGetTimeoutMaxOnRetryMs,
-          requestMemoryStream: null,
-          requestBytesPerSecond: null,
+          resultCacheId: null,
+          publicQueryParameters: null,
           out executionStatistics,
           out var _);
 
@@ -341,29 +341,29 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
       if (string.IsNullOrEmpty(accessToken.TokenValue))
       {
-        throw new DraritixSystemException(
+        var missingTokenException = new DraritixSystemException(
           owner,
           executionOptions,
           "itgenexl344",
           "The " + Name + " OAuth access token is not available for adding it to the HTTP request.",
-          url: request.RequestUri?.ToString())
-        .AddOrKeep(owner, executionOptions, "draritix-exactonlinexml-add-expires-utc", accessToken.ExpiresUtc?.ToString("yyyyMMddHHmmssfff"))
-        .AddOrKeep(owner, executionOptions, "draritix-exactonlinexml-add-redirect-uri", accessToken.RedirectUri)
-        .AddOrKeep(owner, executionOptions, "draritix-exactonlinexml-add-type-description", accessToken.Type.Description)
-        .GetException();
+          url: request.RequestUri?.ToString());
+        missingTokenException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exactonlinexml-add-expires-utc", accessToken.ExpiresUtc?.ToString("yyyyMMddHHmmssfff"));
+        missingTokenException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exactonlinexml-add-redirect-uri", accessToken.RedirectUri);
+        missingTokenException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exactonlinexml-add-type-description", accessToken.Type.Description);
+        throw missingTokenException;
       }
 
       // Authorization codes are rejected. Only an access token may become the Bearer header.
       if (accessToken.Type == OAuthTokenType.AuthorizationCode)
       {
-        throw new DraritixSystemException(
+        var authorizationCodeException = new DraritixSystemException(
           owner,
           executionOptions,
           "itgenexl345",
-          "The " + Name + " OAuth token is an authorization code instead of an access code.")
-        .AddOrKeep(owner, executionOptions, "draritix-exactonlinexml-add-expires-utc", accessToken.ExpiresUtc?.ToString("yyyyMMddHHmmssfff"))
-        .AddOrKeep(owner, executionOptions, "draritix-exactonlinexml-add-redirect-uri", accessToken.RedirectUri)
-        .GetException();
+          "The " + Name + " OAuth token is an authorization code instead of an access code.");
+        authorizationCodeException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exactonlinexml-add-expires-utc", accessToken.ExpiresUtc?.ToString("yyyyMMddHHmmssfff"));
+        authorizationCodeException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exactonlinexml-add-redirect-uri", accessToken.RedirectUri);
+        throw authorizationCodeException;
       }
 
       // Each attempt builds a new request, so this header is added once per request.
@@ -390,7 +390,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
   /// <param name="callSafeNameOverrule">Escaped form of the action for use under e.g. /api/ or insteadof: .</param>
   /// <returns>Tuple constructed from status and number of records affected (or -1 of not supported).</returns>
   /// <exception cref="DraritixException">In case of problem executing the action.</exception>
-  public override (ActionResultStatus ActionResultStatus, long RecordCountAffected) ExecuteAction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, string action, ParameterList parameters, string? callSafeNameOverrule = null)
+  public override (ActionResultStatus, long) ExecuteAction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, string action, ParameterList parameters, string? callSafeNameOverrule = null)
   {
     try
     {
@@ -532,11 +532,11 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
             }
           }
 
-          return (ActionResultStatus.SUCCESS, recordsAffected);
+          return (ActionResultStatus.Successful, recordsAffected);
         }
         else
         {
-          return (ActionResultStatus.PROCESSED_STATUS_UNKNOWN, -1);
+          return (ActionResultStatus.Incapable, -1);
         }
       }
 
@@ -557,14 +557,14 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
   /// <param name="action">Action to execute.</param>
   /// <param name="parameters">Optional arguments to the action.</param>
   /// <param name="callSafeNameOverrule">Escaped form of the action for use under e.g. /api/ or insteadof: .</param>
-  public override (ActionResultStatus ActionResultStatus, ResultSet? ResultSetCandidate) ExecuteTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, string action, ParameterList parameters, string? callSafeNameOverrule = null)
+  public override (ActionResultStatus, ResultSet?) ExecuteTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, string action, ParameterList parameters, string? callSafeNameOverrule = null)
   {
     // A closed provider gives a failed status and no result set instead of throwing.
     if (!IsOpened)
     {
       DraritixTrace.WriteLine(owner, executionOptions, "Execute table not possible since provider not open.", "itgenexl191", LoggingLevel.Debug);
 
-      return (ActionResultStatus.PROCESSING_FAILED, null);
+      return (ActionResultStatus.Error, null);
     }
 
     return base.ExecuteTable(owner, executionOptions, sqlExecutionStep, action, parameters, callSafeNameOverrule);
@@ -577,18 +577,18 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
   /// <param name="action">Action to execute.</param>
   /// <param name="parameters">Optional arguments to the action.</param>
   /// <param name="callSafeNameOverrule">Escaped form of the action for use under e.g. /api/ or insteadof: .</param>
-  public override (ActionResultStatus ActionResultStatus, object? Value) ExecuteScalar(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, string action, ParameterList parameters, string? callSafeNameOverrule = null)
+  public override (ActionResultStatus, object?) ExecuteScalar(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, string action, ParameterList parameters, string? callSafeNameOverrule = null)
   {
     if (!IsOpened)
     {
       DraritixTrace.WriteLine(owner, executionOptions, "Execute scalar not possible since provider not open.", "itgenexl192", LoggingLevel.Debug);
 
-      return (ActionResultStatus.PROCESSING_FAILED, null);
+      return (ActionResultStatus.Error, null);
     }
 
     // When the provider is open, no scalar action is supported here. The result is an unknown
     // status with a null value.
-    return (ActionResultStatus.PROCESSED_STATUS_UNKNOWN, null);
+    return (ActionResultStatus.Incapable, null);
   }
 
   /// <summary>

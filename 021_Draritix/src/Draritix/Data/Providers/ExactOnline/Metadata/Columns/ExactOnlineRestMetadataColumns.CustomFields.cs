@@ -11,7 +11,6 @@ using System.Web;
 using Draritix.Basics;
 using Draritix.Data.Providers.OData;
 using Draritix.Data;
-using Draritix.Data.Mapping;
 
 using NSwag;
 
@@ -92,7 +91,7 @@ namespace Draritix.Data.Providers.ExactOnline.Metadata.Columns
                                 , null // recordCountEmulations                 
                                 );
 
-            provider.AddParameterField(   owner
+            provider.AddTableFunctionParameter(   owner
                                         , executionOptions
                                         , sqlExecutionStep
                                         , entity
@@ -104,7 +103,7 @@ namespace Draritix.Data.Providers.ExactOnline.Metadata.Columns
                                         , "linkId"
                                         );
 
-            provider.AddParameterField(   owner
+            provider.AddTableFunctionParameter(   owner
                                         , executionOptions
                                         , sqlExecutionStep
                                         , entity

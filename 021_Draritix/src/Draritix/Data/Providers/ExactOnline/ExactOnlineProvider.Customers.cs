@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+
+using Discretion2;
+
+namespace Draritix.Data.Providers.ExactOnline;
+
+// The combined provider's customers under the name its fragments and its XML provider read them (Customers),
+// declared by no file: the customers found by the division listing, ConnectionsById (ExactOnlineProvider.11.cs).
+public partial class ExactOnlineProvider
+{
+  /// <summary>
+  /// The customers of the signed-in user by ID; null until the divisions are listed.
+  /// </summary>
+  internal Dictionary<Guid, CustomerAdministration> Customers => ConnectionsById;
+}
+
+// Two flags of the combined provider that its fragments read and no file declares, written from their callers.
+public partial class ExactOnlineProvider
+{
+  /// <summary>
+  /// Whether the note that a development workstation has no limit on parallel requests was traced (ExactOnlineProvider.23.cs).
+  /// </summary>
+  private bool khq;
+
+  /// <summary>
+  /// Whether the licence allows connecting to the premium subscription and its database, set when the provider closes
+  /// (ExactOnlineProvider.7.2.cs).
+  /// </summary>
+  private bool khl;
+}
+
+// The providers the combined provider is made of, as AddProviderPropertiesToException reads them (ExactOnlineProvider.12.2.cs),
+// declared by no file: written from that caller.
+public partial class ExactOnlineProvider
+{
+  /// <summary>
+  /// The REST, XML and premium providers of this combined provider that exist, in that order.
+  /// </summary>
+  private IEnumerable<IConnectionDataProvider> GetRelatedProviders(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
+  {
+    if (RestProvider != null)
+    {
+      yield return RestProvider;
+    }
+
+    if (XmlProvider != null)
+    {
+      yield return XmlProvider;
+    }
+
+    if (PremiumProvider != null)
+    {
+      yield return PremiumProvider;
+    }
+  }
+}
+
+// The combined provider's initialization in its constructor, before its sub-providers are created (ExactOnlineProvider.22.cs),
+// declared by no file. It is not the Initialize of ExactOnlineProvider.4.cs, which needs the manager and the sub-providers.
+public partial class ExactOnlineProvider
+{
+  /// <summary>
+  /// Absent: what the constructor initializes before it creates the sub-providers, which no file holds; nothing is done.
+  /// </summary>
+  private void Initialize(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Draritix.Basics.SqlExecutionStep sqlExecutionStep)
+  {
+  }
+}
+
+// The status of the sub-providers' streamed results (ExactOnlineProvider.14.cs), for which no file declares the
+// aggregation: written from that caller on the aggregation of ExactOnlineProvider.12.cs, which reads only the
+// statuses and the exceptions.
+public partial class ExactOnlineProvider
+{
+  /// <summary>
+  /// The status of the sub-providers' streamed results, as for their other results.
+  /// </summary>
+  private ActionResultStatus AggregateSubProviderStatus(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, List<ProviderYieldedResultTuple> results)
+    => AggregateSubProviderStatus(owner, executionOptions, System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(results, r => (r.Item1, r.Item2, (string)null, r.Item4))));
+}
