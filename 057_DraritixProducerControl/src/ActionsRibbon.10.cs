@@ -25,8 +25,8 @@ namespace Draritix.Producer.Control
                     return;
                 }
 
-                Workbook workbook = Globals.AddIn.Application.ActiveWorkbook;
-                Microsoft.Office.Interop.Excel.Range exRange = Globals.AddIn.Application.Selection as Microsoft.Office.Interop.Excel.Range;
+                Workbook workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
+                Microsoft.Office.Interop.Excel.Range exRange = Globals.ThisAddIn.Application.Selection as Microsoft.Office.Interop.Excel.Range;
                 Microsoft.Office.Interop.Excel.Worksheet activeSheet = workbook.ActiveSheet;
 
                 using (SystemWorkingContext swc = Utility.Current.CreateSystemWorkingContext(owner, executionOptions, workbook, null))
@@ -42,7 +42,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -50,7 +50,7 @@ namespace Draritix.Producer.Control
         {
             try
             {
-                Workbook workbook = Globals.AddIn.Application.ActiveWorkbook;
+                Workbook workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
                 // Editing parameters needs model settings, so a workbook without a model is
                 // rejected before the form is built.
@@ -68,7 +68,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
                 return;
             }
         }
@@ -84,7 +84,7 @@ namespace Draritix.Producer.Control
                     throw new ValidationException(owner, executionOptions, "itgenarn014", DataContext.Current.Translations.fenladex_control_continue_exit_cell_edit_message, DataContext.Current.Translations.fenladex_finish_your_edits_try_again);
                 }
 
-                Microsoft.Office.Interop.Excel.Workbook workbook = Globals.AddIn.Application.ActiveWorkbook;
+                Microsoft.Office.Interop.Excel.Workbook workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
                 string targetPath;
 
@@ -96,7 +96,7 @@ namespace Draritix.Producer.Control
 
                     // GetSaveAsFilename returns False rather than a string when cancelled, so the
                     // "as string" cast turns a cancel into null.
-                    string saveAsResult = Globals.AddIn.Application.GetSaveAsFilename(workbook.Name, filterString, null, DataContext.Current.Translations.fenladex_save_current_workbook_title) as string;
+                    string saveAsResult = Globals.ThisAddIn.Application.GetSaveAsFilename(workbook.Name, filterString, null, DataContext.Current.Translations.fenladex_save_current_workbook_title) as string;
 
                     if (saveAsResult != null)
                     {
@@ -134,7 +134,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
                 return;
             }
         }
@@ -143,13 +143,13 @@ namespace Draritix.Producer.Control
         {
             try
             {
-                Microsoft.Office.Interop.Excel.Workbook workbook = Globals.AddIn.Application.ActiveWorkbook;
+                Microsoft.Office.Interop.Excel.Workbook workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
                 Utility.Current.PublishToNewModel(owner, executionOptions, workbook);
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
                 return;
             }
         }
@@ -158,13 +158,13 @@ namespace Draritix.Producer.Control
         {
             try
             {
-                Microsoft.Office.Interop.Excel.Workbook workbook = Globals.AddIn.Application.ActiveWorkbook;
+                Microsoft.Office.Interop.Excel.Workbook workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
                 Utility.Current.RemoveFactsFromModel(owner, executionOptions, workbook);
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
                 return;
             }
         }
@@ -178,7 +178,7 @@ namespace Draritix.Producer.Control
                     throw new ValidationException(owner, executionOptions, "itgenarn015", DataContext.Current.Translations.fenladex_control_continue_exit_cell_edit_message, DataContext.Current.Translations.fenladex_finish_your_edits_try_again);
                 }
 
-                Microsoft.Office.Interop.Excel.Workbook workbook = Globals.AddIn.Application.ActiveWorkbook;
+                Microsoft.Office.Interop.Excel.Workbook workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
                 // With no active workbook there is nothing to repair, and the click does nothing.
                 if (workbook != null)
@@ -191,7 +191,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
                 return;
             }
         }
@@ -202,7 +202,7 @@ namespace Draritix.Producer.Control
             {
                 // A null active workbook yields null. Otherwise the cache is fetched with both
                 // flags true, whereas GetModelCacheIfLoaded passes false, false.
-                return Globals.AddIn.Application.ActiveWorkbook != null ? Utility.Current.GetModelCache(owner, executionOptions, Globals.AddIn.Application.ActiveWorkbook, null, true, true) : null;
+                return Globals.ThisAddIn.Application.ActiveWorkbook != null ? Utility.Current.GetModelCache(owner, executionOptions, Globals.ThisAddIn.Application.ActiveWorkbook, null, true, true) : null;
             }
         }
 
@@ -210,7 +210,7 @@ namespace Draritix.Producer.Control
         {
             // Unlike ModelCache, this passes false for both flags, the variant for when the cache
             // is already loaded.
-            return Globals.AddIn.Application.ActiveWorkbook != null ? Utility.Current.GetModelCache(owner, executionOptions, Globals.AddIn.Application.ActiveWorkbook, null, false, false) : null;
+            return Globals.ThisAddIn.Application.ActiveWorkbook != null ? Utility.Current.GetModelCache(owner, executionOptions, Globals.ThisAddIn.Application.ActiveWorkbook, null, false, false) : null;
         }
 
         public iea_blocks_v SelectedBlock
@@ -274,7 +274,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -312,7 +312,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -337,7 +337,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -350,13 +350,13 @@ namespace Draritix.Producer.Control
                     throw new ValidationException(owner, executionOptions, "itgenarn016", DataContext.Current.Translations.fenladex_control_continue_exit_cell_edit_message, DataContext.Current.Translations.fenladex_finish_your_edits_try_again);
                 }
 
-                Microsoft.Office.Interop.Excel.Workbook workbook = Globals.AddIn.Application.ActiveWorkbook;
+                Microsoft.Office.Interop.Excel.Workbook workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
                 Utility.Current.Translate(owner, executionOptions, workbook);
 
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -378,7 +378,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -393,26 +393,26 @@ namespace Draritix.Producer.Control
 
                 // The range prompt is done by a VBA macro that returns the address as text. An
                 // empty or null result means the user cancelled, and then nothing is hidden.
-                string r1 = (string)Globals.AddIn.Application.Run("I_SelectRange", DataContext.Current.Translations.fenladex_control_enter_excel_range_with_zeroes_and_empty, ApplicationHelper.GetApplicationName(owner, executionOptions));
+                string r1 = (string)Globals.ThisAddIn.Application.Run("I_SelectRange", DataContext.Current.Translations.fenladex_control_enter_excel_range_with_zeroes_and_empty, ApplicationHelper.GetApplicationName(owner, executionOptions));
 
                 if (!String.IsNullOrEmpty(r1))
                 {
                     Microsoft.Office.Interop.Excel.Range range = Utility.Current.GetExcelRange(owner, executionOptions, r1, null);
 
-                    using (SystemWorkingContext swc = Utility.Current.CreateSystemWorkingContext(owner, executionOptions, Globals.AddIn.Application.ActiveWorkbook, null))
+                    using (SystemWorkingContext swc = Utility.Current.CreateSystemWorkingContext(owner, executionOptions, Globals.ThisAddIn.Application.ActiveWorkbook, null))
                     {
                         // The workbook must be unlocked before the macro changes row visibility.
                         swc.EnsureWorkbookUnlocked(owner, executionOptions);
 
                         // Hiding runs inside the working context, so it happens while that context
                         // is active.
-                        Globals.AddIn.Application.Run("I_HideEmptyRowsForRange", range);
+                        Globals.ThisAddIn.Application.Run("I_HideEmptyRowsForRange", range);
                     }
                 }
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -425,7 +425,7 @@ namespace Draritix.Producer.Control
                     throw new ValidationException(owner, executionOptions, "itgenarn056", DataContext.Current.Translations.fenladex_control_continue_exit_cell_edit_message, DataContext.Current.Translations.fenladex_finish_your_edits_try_again);
                 }
 
-                Microsoft.Office.Interop.Excel.Workbook workbook = Globals.AddIn.Application.ActiveWorkbook;
+                Microsoft.Office.Interop.Excel.Workbook workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
                 if (workbook != null)
                 {
@@ -434,7 +434,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
                 return;
             }
         }
@@ -458,7 +458,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -471,7 +471,7 @@ namespace Draritix.Producer.Control
                     throw new ValidationException(owner, executionOptions, "itgenarn045", DataContext.Current.Translations.fenladex_control_continue_exit_cell_edit_message, DataContext.Current.Translations.fenladex_finish_your_edits_try_again);
                 }
 
-                Microsoft.Office.Interop.Excel.Workbook workbook = Globals.AddIn.Application.ActiveWorkbook;
+                Microsoft.Office.Interop.Excel.Workbook workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
                 if (workbook != null)
                 {
@@ -485,7 +485,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
                 return;
             }
         }

@@ -32,7 +32,6 @@ using Draritix.Producer.Control.Utilities;
 using Draritix.Producer.Windows.Util;
 using Button = Microsoft.Office.Tools.Ribbon.RibbonButton;
 using Label = Microsoft.Office.Tools.Ribbon.RibbonLabel;
-using MessageBox = Draritix.Producer.Windows.Forms.DraritixMessageBox;
 using MessageBoxButtons = System.Windows.Forms.MessageBoxButtons;
 
 namespace Draritix.Producer.Control

@@ -67,8 +67,7 @@ namespace Draritix.Producer.Control
                    owner
                    , executionOptions
                    , null
-                   , e
-                   , mayExitApplication: false);
+                   , e);
             }
 
             try
@@ -87,8 +86,7 @@ namespace Draritix.Producer.Control
                    owner
                    , executionOptions
                    , null
-                   , e
-                   , mayExitApplication: false);
+                   , e);
             }
         }
 
@@ -128,8 +126,7 @@ namespace Draritix.Producer.Control
                    owner
                    , executionOptions
                    , null
-                   , ex
-                   , mayExitApplication: false);
+                   , ex);
             }
         }
 
@@ -195,7 +192,7 @@ namespace Draritix.Producer.Control
                         owner
                         , executionOptions
                         , string.Format("Loading the building blocks failed again with: {0}. Configure the ribbon without building blocks.", ex)
-                        , messageClass: "itgencrn065"
+                        , messageId: "itgencrn065"
                         , loggingLevel: LoggingLevel.Warning
                         , tags: LoggingTags.ExceptionHandlingTags);
                 }
@@ -208,8 +205,7 @@ namespace Draritix.Producer.Control
                        owner
                        , executionOptions
                        , null
-                       , ex
-                       , mayExitApplication: false);
+                       , ex);
                 }
 
                 // Continue with basic ribbon.
@@ -518,7 +514,7 @@ namespace Draritix.Producer.Control
                    owner
                    , executionOptions
                    , "Event: before close workbook."
-                   , messageClass: "itgencrn034");
+                   , messageId: "itgencrn034");
 
                 // Raised inside the try, so the exception reaches the handler below.
                 if (Utility.Current.IsExcelInCellEditingMode)
@@ -552,8 +548,7 @@ namespace Draritix.Producer.Control
                    owner
                    , executionOptions
                    , null
-                   , ex
-                   , mayExitApplication: false);
+                   , ex);
             }
         }
 
@@ -580,7 +575,7 @@ namespace Draritix.Producer.Control
                         owner,
                         executionOptions,
                         "Event: before double click in sheet '" + ws.Name + "'.",
-                        messageClass: "itgencrn035");
+                        messageId: "itgencrn035");
 
                     // The value list is offered only for control-model workbooks that are not
                     // busy, and only when the selected field has a list source.
@@ -607,8 +602,7 @@ namespace Draritix.Producer.Control
                    owner
                    , executionOptions
                    , null
-                   , ex
-                   , mayExitApplication: false);
+                   , ex);
             }
         }
 
@@ -624,7 +618,7 @@ namespace Draritix.Producer.Control
                owner
                , executionOptions
                , "Event: activate workbook '" + workbook?.Name + "'."
-               , messageClass: "itgencrn036");
+               , messageId: "itgencrn036");
 
             try
             {
@@ -654,7 +648,7 @@ namespace Draritix.Producer.Control
                        owner
                        , executionOptions
                        , "We have switched file from '" + previousDocumentPath + "' to '" + currentOpenFile + "'. Inform the audit trail about that."
-                       , messageClass: "itgencrn037");
+                       , messageId: "itgencrn037");
 
                         DataContext.Current.ActionProcedures.SetRequestedPageForLogging(
                         owner
@@ -673,8 +667,7 @@ namespace Draritix.Producer.Control
                    owner
                    , executionOptions
                    , null
-                   , ex
-                   , mayExitApplication: false);
+                   , ex);
             }
         }
 
@@ -691,7 +684,7 @@ namespace Draritix.Producer.Control
                    owner
                    , executionOptions
                    , "Event: deactivate workbook '" + workbook?.Name + "'."
-                   , messageClass: "itgencrn038");
+                   , messageId: "itgencrn038");
 
                 // Passing null loads the settings as if no workbook were active.
                 LoadWorkbookSettings(
@@ -705,8 +698,7 @@ namespace Draritix.Producer.Control
                    owner
                    , executionOptions
                    , null
-                   , ex
-                   , mayExitApplication: false);
+                   , ex);
             }
         }
 
@@ -726,7 +718,7 @@ namespace Draritix.Producer.Control
                    owner
                    , executionOptions
                    , "Event: before workbook save."
-                   , messageClass: "itgencrn039");
+                   , messageId: "itgencrn039");
 
                 // Ignore calculate as we need the sheet.
                 if (!Utility.Current.IsSystemCurrentlyWorking)
@@ -743,8 +735,7 @@ namespace Draritix.Producer.Control
                    owner
                    , executionOptions
                    , null
-                   , ex
-                   , mayExitApplication: false);
+                   , ex);
             }
         }
     }

@@ -31,7 +31,7 @@ namespace Draritix.Producer.Control
         {
             try
             {
-                DraritixTrace.WriteLine(owner, executionOptions, "Load workbook settings.", "itgencrn045", maxLoggingLevel: LoggingLevel.Debug);
+                DraritixTrace.WriteLine(owner, executionOptions, "Load workbook settings.", "itgencrn045", loggingLevel: LoggingLevel.Debug);
 
                 // The cache from before this call is kept so that the comparison further down can
                 // tell whether the selected model changed and whether hooks must be switched.
@@ -300,7 +300,7 @@ namespace Draritix.Producer.Control
                     {
                         // Deactivate old hook caches.
 
-                        DraritixTrace.WriteLine(owner, executionOptions, "Deactivate old hook caches.", "itgencrn046", maxLoggingLevel: LoggingLevel.Debug);
+                        DraritixTrace.WriteLine(owner, executionOptions, "Deactivate old hook caches.", "itgencrn046", loggingLevel: LoggingLevel.Debug);
 
                         // If one hook fails to deactivate, the loop stops there. The hooks after
                         // it are not deactivated, the new hooks are not activated, and
@@ -328,7 +328,7 @@ namespace Draritix.Producer.Control
                     {
                         // Activate new hook caches.
 
-                        DraritixTrace.WriteLine(owner, executionOptions, "Activate new hook caches.", "itgencrn047", maxLoggingLevel: LoggingLevel.Debug);
+                        DraritixTrace.WriteLine(owner, executionOptions, "Activate new hook caches.", "itgencrn047", loggingLevel: LoggingLevel.Debug);
 
                         foreach (AddInCache addInCache in modelCache.HookProviders)
                         {
@@ -538,7 +538,7 @@ namespace Draritix.Producer.Control
                 else
                 {
                     // A failed connection is only traced; no message is shown from here.
-                    DraritixTrace.WriteLine(owner, executionOptions, "Connection not established.", "itgencrn049", maxLoggingLevel: LoggingLevel.Debug);
+                    DraritixTrace.WriteLine(owner, executionOptions, "Connection not established.", "itgencrn049", loggingLevel: LoggingLevel.Debug);
                 }
             }
             catch (Exception ex)

@@ -50,7 +50,7 @@ namespace Draritix.Producer.Control
             {
                 // SyncAll sends local changes and fetches remote ones in one call; the two buttons
                 // below restrict the direction.
-                Utility.Current.Synchronize(owner, executionOptions, A.C.A.Application.ActiveWorkbook, SyncDirections.SyncAll);
+                Utility.Current.Synchronize(owner, executionOptions, Globals.ThisAddIn.Application.ActiveWorkbook, SyncDirections.SyncAll);
             }
             catch (Exception ex)
             {
@@ -68,7 +68,7 @@ namespace Draritix.Producer.Control
         {
             try
             {
-                Utility.Current.Synchronize(owner, executionOptions, A.C.A.Application.ActiveWorkbook, SyncDirections.Upload);
+                Utility.Current.Synchronize(owner, executionOptions, Globals.ThisAddIn.Application.ActiveWorkbook, SyncDirections.Upload);
             }
             catch (Exception ex)
             {
@@ -86,7 +86,7 @@ namespace Draritix.Producer.Control
         {
             try
             {
-                Utility.Current.Synchronize(owner, executionOptions, A.C.A.Application.ActiveWorkbook, SyncDirections.Download);
+                Utility.Current.Synchronize(owner, executionOptions, Globals.ThisAddIn.Application.ActiveWorkbook, SyncDirections.Download);
             }
             catch (Exception ex)
             {
@@ -105,7 +105,7 @@ namespace Draritix.Producer.Control
             try
             {
                 // The workbook is read but not used further in this method.
-                Workbook workbook = A.C.A.Application.ActiveWorkbook;
+                Workbook workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
                 // The null-conditional guards only this call; the form setup below reads
                 // modelCache.Settings directly and throws when no model cache is loaded, which the
@@ -149,7 +149,7 @@ namespace Draritix.Producer.Control
                 {
                     DraritixTrace.WriteLine(owner, executionOptions, "Connection established.", "itgencrn050", null, null, null, null, LoggingLevel.Debug);
 
-                    Workbook workbook      = A.C.A.Application.ActiveWorkbook;
+                    Workbook workbook      = Globals.ThisAddIn.Application.ActiveWorkbook;
                     bool     hasModel      = Utility.Current.IsDraritixControlModel(owner, executionOptions, workbook);
                     bool     modelAdded    = false;
 
@@ -415,7 +415,7 @@ namespace Draritix.Producer.Control
                         Data.DataContext.Current.Translations.fenladex_finish_your_edits_try_again);
                 }
 
-                Workbook workbook = A.C.A.Application.ActiveWorkbook;
+                Workbook workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
                 // Settings are reloaded and formulas recalculated after the editor closes, so
                 // cells pick up any repository changes made in it.
@@ -480,7 +480,7 @@ namespace Draritix.Producer.Control
                 // confirmation) when it has one.
                 if (!sliderMustBeExpanded)
                 {
-                    Workbook workbook = A.C.A.Application.ActiveWorkbook;
+                    Workbook workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
                     // Document properties record which application and version created the
                     // repository, before the model itself is installed.
@@ -529,7 +529,7 @@ namespace Draritix.Producer.Control
                 }
                 else
                 {
-                    Workbook workbook = A.C.A.Application.ActiveWorkbook;
+                    Workbook workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
                     // Removal defaults to Cancel, unlike the install questions which default to
                     // Ok, so dismissing the dialog keeps the repository.
@@ -591,7 +591,7 @@ namespace Draritix.Producer.Control
                         Data.DataContext.Current.Translations.fenladex_finish_your_edits_try_again);
                 }
 
-                Workbook workbook = A.C.A.Application.ActiveWorkbook;
+                Workbook workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
                 // Upgrade does nothing without an active workbook or when it holds no model.
                 if (workbook != null
@@ -635,7 +635,7 @@ namespace Draritix.Producer.Control
                         Data.DataContext.Current.Translations.fenladex_finish_your_edits_try_again);
                 }
 
-                Workbook workbook = A.C.A.Application.ActiveWorkbook;
+                Workbook workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
                 // Only workbooks holding a model are validated; others are ignored silently.
                 if (Utility.Current.IsDraritixControlModel(owner, executionOptions, workbook))
@@ -672,7 +672,7 @@ namespace Draritix.Producer.Control
 
                 isDesignModeChanging = true;
 
-                Workbook workbook = A.C.A.Application.ActiveWorkbook;
+                Workbook workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
                 if (WorkbookHasModel)
                 {

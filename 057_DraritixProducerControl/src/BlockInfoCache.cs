@@ -7,14 +7,14 @@ namespace Draritix.Producer.Control {
     /// </summary>
     public class BlockInfoCache
     {
-        public Dictionary<string, FieldDefinition> AdditionalSelectFields
+        public Dictionary<string, DatabaseColumn> AdditionalSelectFields
         {
             get;
             // Callers may change entries but never replace the dictionary.
             private set;
         }
 
-        public Dictionary<string, FieldDefinition> OriginalSelectFields
+        public Dictionary<string, DatabaseColumn> OriginalSelectFields
         {
             get;
             private set;
@@ -35,11 +35,11 @@ namespace Draritix.Producer.Control {
         public BlockInfoCache()
         {
             // Start empty, not null, so fields can be added directly.
-            AdditionalSelectFields = new Dictionary<string, FieldDefinition>();
-            OriginalSelectFields = new Dictionary<string, FieldDefinition>();
+            AdditionalSelectFields = new Dictionary<string, DatabaseColumn>();
+            OriginalSelectFields = new Dictionary<string, DatabaseColumn>();
         }
 
-        public BlockInfoCache(Dictionary<string, FieldDefinition> originalSelectFields, Dictionary<string, FieldDefinition> additionalSelectFields, bool queryContainsPrimaryKey, bool queryContainsTransactionColumn)
+        public BlockInfoCache(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Dictionary<string, DatabaseColumn> originalSelectFields, Dictionary<string, DatabaseColumn> additionalSelectFields, bool queryContainsPrimaryKey = false, bool queryContainsTransactionColumn = false)
         {
             OriginalSelectFields = originalSelectFields.Clone();
             AdditionalSelectFields = additionalSelectFields.Clone();

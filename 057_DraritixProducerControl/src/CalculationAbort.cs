@@ -712,7 +712,7 @@ namespace Draritix.Producer.Control
         {
             try
             {
-                using (StopForm form = new StopForm(owner, executionOptions))
+                using (CalculationForm form = new CalculationForm(owner, executionOptions))
                 {
                     using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
                     {
@@ -745,7 +745,7 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// Observes the calculation and reacts when an abort is due.
         /// </summary>
-        private static void Observe(GlobalState owner, ExecutionOptions executionOptions, StopForm stopForm)
+        private static void Observe(GlobalState owner, ExecutionOptions executionOptions, CalculationForm stopForm)
         {
             try
             {
@@ -782,7 +782,7 @@ namespace Draritix.Producer.Control
                 {
                     // The window shows the whole calculation's elapsed time, not only the time of
                     // this retrieval.
-                    stopForm.UpdateElapsedDuration(owner, executionOptions, CalculationAbort.ElapsedCalculationDuration);
+                    stopForm.UpdateWaitingSeconds(owner, executionOptions, CalculationAbort.ElapsedCalculationDuration);
 
                     if (!stopForm.Visible)
                     {

@@ -6,6 +6,7 @@ using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Control.ColumnExpressions;
 using Draritix.Producer.Control.Editors;
+using Point = Draritix.Producer.Control.XYZDimension;
 
 namespace Draritix.Producer.Control
 {

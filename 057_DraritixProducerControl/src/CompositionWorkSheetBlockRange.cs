@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Producer.Control.Data.Utilities.Columns;
 using Draritix.Producer.Control.Entity;
 using Draritix.Producer.Control.Utilities;
 using Draritix.Producer.Data;
@@ -67,7 +66,7 @@ class CompositionWorkSheetBlockRange : IWorkSheetBlockRange
     /// </summary>
     string IWorkSheetBlockRange.GetXyzRange(GlobalState owner,
                                             ExecutionOptions executionOptions,
-                                            CompositionWorksheet.RepositionData repositionData,
+                                            TurningMethod repositionData,
                                             iea_blocks_v blockNode,
                                             long level,
                                             XYZDimension left,
@@ -160,7 +159,7 @@ class CompositionWorkSheetBlockRange : IWorkSheetBlockRange
 
     long IWorkSheetBlockRange.GetPreferredFirstRowOfBlock(GlobalState owner,
         ExecutionOptions executionOptions,
-        CompositionWorksheet.RepositionData repositionData,
+        TurningMethod repositionData,
         iea_blocks_v block)
     {
         // Block positions come from the cube found for the block in the atlas map.
@@ -173,7 +172,7 @@ class CompositionWorkSheetBlockRange : IWorkSheetBlockRange
 
     long IWorkSheetBlockRange.GetImprovedLastRowOfBlock(GlobalState owner,
         ExecutionOptions executionOptions,
-        CompositionWorksheet.RepositionData repositionData,
+        TurningMethod repositionData,
         iea_blocks_v block)
     {
         return Utility.Current.GetLastRowOfBlock(owner, executionOptions, repositionData, block, getCube(block));
@@ -190,7 +189,7 @@ class CompositionWorkSheetBlockRange : IWorkSheetBlockRange
     long IWorkSheetBlockRange.GetPreferredFirstColumnOfBlock(
         GlobalState owner,
         ExecutionOptions executionOptions,
-        CompositionWorksheet.RepositionData repositionData,
+        TurningMethod repositionData,
         iea_blocks_v block)
     {
         return Utility.Current.GetFirstColumnOfBlock(owner, executionOptions, repositionData, block, getCube(block));
@@ -199,7 +198,7 @@ class CompositionWorkSheetBlockRange : IWorkSheetBlockRange
     long IWorkSheetBlockRange.GetImprovedLastColumnOfBlock(
         GlobalState owner,
         ExecutionOptions executionOptions,
-        CompositionWorksheet.RepositionData repositionData,
+        TurningMethod repositionData,
         iea_blocks_v block)
     {
         return Utility.Current.GetLastColumnOfBlock(owner, executionOptions, repositionData, block, getCube(block));
@@ -219,7 +218,7 @@ class CompositionWorkSheetBlockRange : IWorkSheetBlockRange
     long IWorkSheetBlockRange.GetFirstColumnOfField(
         GlobalState owner,
         ExecutionOptions executionOptions,
-        CompositionWorksheet.RepositionData repositionData,
+        TurningMethod repositionData,
         iea_blocks_v block,
         string fieldCode)
     {

@@ -16,7 +16,7 @@ namespace Draritix.Producer.Control
 
         private static global::Microsoft.Office.Tools.Excel.ApplicationFactory factory;
 
-        private static TCB ribbons;
+        private static ThisRibbonCollection ribbons;
 
         private Globals()
         {
@@ -64,7 +64,7 @@ namespace Draritix.Producer.Control
             }
         }
 
-        internal static TCB Ribbons
+        internal static ThisRibbonCollection Ribbons
         {
             get
             {
@@ -72,7 +72,7 @@ namespace Draritix.Producer.Control
                 // If factory is still null here, GetRibbonFactory throws NullReferenceException.
                 if (!(((object)ribbons == (object)IOB.B ? 1 : 0) == VEB.B(45932)))
                 {
-                    ribbons = new TCB(factory.GetRibbonFactory());
+                    ribbons = new ThisRibbonCollection(factory.GetRibbonFactory());
                 }
                 return ribbons;
             }

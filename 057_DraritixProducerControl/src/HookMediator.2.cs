@@ -12,7 +12,7 @@ namespace Draritix.Producer.Control
     /// <summary>
     /// A singleton class to communicate between the add-in framework and Excel using a defined interface IAddInMediator.
     /// </summary>
-    public class HookMediator : IAddInMediator, IProducerAddInMediator, Draritix.Producer.IAddInMediator
+    public class HookMediator : IAddInMediator, IProducerAddInMediator
     {
         #region Laziness
 
@@ -624,7 +624,7 @@ namespace Draritix.Producer.Control
         {
             try
             {
-                Globals.Ribbons.ControlRibbon.ActivateRibbonButton(
+                Globals.Ribbons.ActionsRibbon.ActivateRibbonButton(
                     key,
                     text,
                     image,
@@ -646,7 +646,7 @@ namespace Draritix.Producer.Control
         {
             // This has no try/catch, unlike the button methods, so an exception from the ribbon
             // reaches the caller.
-            Globals.Ribbons.ControlRibbon.customizationsGroup.Label = text;
+            Globals.Ribbons.ActionsRibbon.customizationsGroup.Label = text;
         }
 
         /// <summary>
@@ -657,7 +657,7 @@ namespace Draritix.Producer.Control
         public void ResetCustomizationRibbonText(GlobalState owner, ExecutionOptions executionOptions)
         {
             // Restores the translated default label.
-            Globals.Ribbons.ControlRibbon.customizationsGroup.Label = DataContext.Current.Translations.fenladex_control_customizations;
+            Globals.Ribbons.ActionsRibbon.customizationsGroup.Label = DataContext.Current.Translations.fenladex_control_customizations;
         }
 
         /// <summary>
@@ -670,7 +670,7 @@ namespace Draritix.Producer.Control
         {
             try
             {
-                Globals.Ribbons.ControlRibbon.DeactivateRibbonButton(
+                Globals.Ribbons.ActionsRibbon.DeactivateRibbonButton(
                     owner,
                     executionOptions,
                     key);
@@ -689,7 +689,7 @@ namespace Draritix.Producer.Control
             get
             {
                 // First check whether from properties saved in workbook.
-                ModelCache modelCache = Globals.Ribbons.ControlRibbon.ModelCache;
+                ModelCache modelCache = Globals.Ribbons.ActionsRibbon.ModelCache;
 
                 // Lastly try the active workbook.
                 if (modelCache == null)
@@ -731,7 +731,7 @@ namespace Draritix.Producer.Control
         {
             get
             {
-                return Globals.Ribbons.ControlRibbon.SelectedBlock;
+                return Globals.Ribbons.ActionsRibbon.SelectedBlock;
             }
         }
 
@@ -742,7 +742,7 @@ namespace Draritix.Producer.Control
         {
             get
             {
-                return Globals.Ribbons.ControlRibbon.SelectedField;
+                return Globals.Ribbons.ActionsRibbon.SelectedField;
             }
         }
 
@@ -765,7 +765,7 @@ namespace Draritix.Producer.Control
         {
             get
             {
-                return Globals.Ribbons.ControlRibbon.SelectedRowEntityId;
+                return Globals.Ribbons.ActionsRibbon.SelectedRowEntityId;
             }
         }
 

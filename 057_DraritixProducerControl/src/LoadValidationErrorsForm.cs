@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Xml.Schema;
 using Draritix.Basics;
 using Draritix.Producer.Data;
-using Harmony = Draritix.Producer.Windows.Forms.AdvancedForm;
+using Harmony = Draritix.Windows.Forms.AdvancedForm;
 
 namespace Draritix.Producer.Control;
 

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using Draritix.Producer;
 using Draritix.Producer.Data;
-using Draritix.Producer.Settings;
 using Draritix.Producer.Windows.Forms;
 
 using Draritix.Basics;

@@ -21,7 +21,7 @@ public partial class PendingChangeList : AdvancedControl, IDocument
   #region Delegates and events
 
 
-  public event ItemSelectedEventHandler<iea_pending_changes_v> PendingChangeSelected;
+  public event PendingChangeSelectedEventHandler PendingChangeSelected;
 
   #endregion
 
@@ -257,7 +257,7 @@ public partial class PendingChangeList : AdvancedControl, IDocument
       // Activating a row raises the event only when at least one handler is attached.
       if (SelectedPendingChange != null && PendingChangeSelected != null)
       {
-        PendingChangeSelected(this, new ItemSelectedEventArgs<iea_pending_changes_v>(SelectedPendingChange));
+        PendingChangeSelected(this, new PendingChangeSelectedEventArgs(SelectedPendingChange));
       }
     }
     catch (Exception ex)

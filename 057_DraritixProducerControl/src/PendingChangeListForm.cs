@@ -8,7 +8,6 @@ using System.Windows.Threading;
 using Draritix.Data;
 using Draritix.Producer.ExceptionHandling;
 using Draritix.Producer.DataDefinitions;
-using Draritix.Producer.Properties;
 
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
@@ -273,118 +272,118 @@ namespace Draritix.Producer.Control
             //
             this.toolStripContainer.BottomToolStripPanel.Controls.Add(this.statusStrip);
             this.toolStripContainer.ContentPanel.Controls.Add(this.splitContainer);
-            this.toolStripContainer.ContentPanel.Size = new Size(Lookups.ResourceBlob.ReadInt32(31284), Lookups.ResourceBlob.ReadInt32(31288));
-            this.toolStripContainer.Dock = (System.Windows.Forms.DockStyle)Lookups.ResourceBlob.ReadInt32(31292);
-            this.toolStripContainer.Location = new Point(Lookups.ResourceBlob.ReadInt32(31296), Lookups.ResourceBlob.ReadInt32(31300));
-            this.toolStripContainer.Name = Lookups.ResourceStrings.ReadInternedString(38486);
-            this.toolStripContainer.Size = new Size(Lookups.ResourceBlob.ReadInt32(31304), Lookups.ResourceBlob.ReadInt32(31308));
-            this.toolStripContainer.TabIndex = Lookups.ResourceBlob.ReadInt32(31312);
-            this.toolStripContainer.Text = Lookups.ResourceStrings.ReadInternedString(38486);
+            this.toolStripContainer.ContentPanel.Size = new Size(AboutDialogs.ResourceBlob.ReadInt32(31284), AboutDialogs.ResourceBlob.ReadInt32(31288));
+            this.toolStripContainer.Dock = (System.Windows.Forms.DockStyle)AboutDialogs.ResourceBlob.ReadInt32(31292);
+            this.toolStripContainer.Location = new Point(AboutDialogs.ResourceBlob.ReadInt32(31296), AboutDialogs.ResourceBlob.ReadInt32(31300));
+            this.toolStripContainer.Name = AboutDialogs.ResourceStrings.ReadInternedString(38486);
+            this.toolStripContainer.Size = new Size(AboutDialogs.ResourceBlob.ReadInt32(31304), AboutDialogs.ResourceBlob.ReadInt32(31308));
+            this.toolStripContainer.TabIndex = AboutDialogs.ResourceBlob.ReadInt32(31312);
+            this.toolStripContainer.Text = AboutDialogs.ResourceStrings.ReadInternedString(38486);
             //
             // statusStrip
             //
-            this.statusStrip.Dock = (System.Windows.Forms.DockStyle)Lookups.ResourceBlob.ReadInt32(31316);
-            this.statusStrip.Location = new Point(Lookups.ResourceBlob.ReadInt32(31320), Lookups.ResourceBlob.ReadInt32(31324));
-            this.statusStrip.Name = Lookups.ResourceStrings.ReadInternedString(46681);
-            this.statusStrip.Size = new Size(Lookups.ResourceBlob.ReadInt32(31328), Lookups.ResourceBlob.ReadInt32(31332));
-            this.statusStrip.TabIndex = Lookups.ResourceBlob.ReadInt32(31336);
+            this.statusStrip.Dock = (System.Windows.Forms.DockStyle)AboutDialogs.ResourceBlob.ReadInt32(31316);
+            this.statusStrip.Location = new Point(AboutDialogs.ResourceBlob.ReadInt32(31320), AboutDialogs.ResourceBlob.ReadInt32(31324));
+            this.statusStrip.Name = AboutDialogs.ResourceStrings.ReadInternedString(46681);
+            this.statusStrip.Size = new Size(AboutDialogs.ResourceBlob.ReadInt32(31328), AboutDialogs.ResourceBlob.ReadInt32(31332));
+            this.statusStrip.TabIndex = AboutDialogs.ResourceBlob.ReadInt32(31336);
             //
             // splitContainer
             //
-            this.splitContainer.Dock = (System.Windows.Forms.DockStyle)Lookups.ResourceBlob.ReadInt32(31340);
-            this.splitContainer.Location = new Point(Lookups.ResourceBlob.ReadInt32(31344), Lookups.ResourceBlob.ReadInt32(31348));
-            this.splitContainer.Name = Lookups.ResourceStrings.ReadInternedString(47824);
-            this.splitContainer.Orientation = (System.Windows.Forms.Orientation)Lookups.ResourceBlob.ReadInt32(31352);
+            this.splitContainer.Dock = (System.Windows.Forms.DockStyle)AboutDialogs.ResourceBlob.ReadInt32(31340);
+            this.splitContainer.Location = new Point(AboutDialogs.ResourceBlob.ReadInt32(31344), AboutDialogs.ResourceBlob.ReadInt32(31348));
+            this.splitContainer.Name = AboutDialogs.ResourceStrings.ReadInternedString(47824);
+            this.splitContainer.Orientation = (System.Windows.Forms.Orientation)AboutDialogs.ResourceBlob.ReadInt32(31352);
             this.splitContainer.Panel1.Controls.Add(this.cLastUploaded);
             this.splitContainer.Panel1.Controls.Add(this.cLastDownloaded);
             this.splitContainer.Panel1.Controls.Add(this.cHeader);
             this.splitContainer.Panel1.Controls.Add(this.cPendingChangeList);
             this.splitContainer.Panel2.Controls.Add(this.cPendingChange);
-            this.splitContainer.Size = new Size(Lookups.ResourceBlob.ReadInt32(31356), Lookups.ResourceBlob.ReadInt32(31360));
-            this.splitContainer.SplitterDistance = Lookups.ResourceBlob.ReadInt32(31364);
-            this.splitContainer.TabIndex = Lookups.ResourceBlob.ReadInt32(31368);
+            this.splitContainer.Size = new Size(AboutDialogs.ResourceBlob.ReadInt32(31356), AboutDialogs.ResourceBlob.ReadInt32(31360));
+            this.splitContainer.SplitterDistance = AboutDialogs.ResourceBlob.ReadInt32(31364);
+            this.splitContainer.TabIndex = AboutDialogs.ResourceBlob.ReadInt32(31368);
             //
             // cLastUploaded
             //
-            this.cLastUploaded.AutoSize = Lookups.ResourceBlob.ReadInt32(31372) != 0;
-            this.cLastUploaded.Location = new Point(Lookups.ResourceBlob.ReadInt32(31376), Lookups.ResourceBlob.ReadInt32(31380));
-            this.cLastUploaded.Name = Lookups.ResourceStrings.ReadInternedString(44880);
-            this.cLastUploaded.Size = new Size(Lookups.ResourceBlob.ReadInt32(31384), Lookups.ResourceBlob.ReadInt32(31388));
-            this.cLastUploaded.TabIndex = Lookups.ResourceBlob.ReadInt32(31392);
-            this.cLastUploaded.Text = Lookups.ResourceStrings.ReadInternedString(44915);
+            this.cLastUploaded.AutoSize = AboutDialogs.ResourceBlob.ReadInt32(31372) != 0;
+            this.cLastUploaded.Location = new Point(AboutDialogs.ResourceBlob.ReadInt32(31376), AboutDialogs.ResourceBlob.ReadInt32(31380));
+            this.cLastUploaded.Name = AboutDialogs.ResourceStrings.ReadInternedString(44880);
+            this.cLastUploaded.Size = new Size(AboutDialogs.ResourceBlob.ReadInt32(31384), AboutDialogs.ResourceBlob.ReadInt32(31388));
+            this.cLastUploaded.TabIndex = AboutDialogs.ResourceBlob.ReadInt32(31392);
+            this.cLastUploaded.Text = AboutDialogs.ResourceStrings.ReadInternedString(44915);
             //
             // cLastDownloaded
             //
-            this.cLastDownloaded.AutoSize = Lookups.ResourceBlob.ReadInt32(31396) != 0;
-            this.cLastDownloaded.Location = new Point(Lookups.ResourceBlob.ReadInt32(31400), Lookups.ResourceBlob.ReadInt32(31404));
-            this.cLastDownloaded.Name = Lookups.ResourceStrings.ReadInternedString(44802);
-            this.cLastDownloaded.Size = new Size(Lookups.ResourceBlob.ReadInt32(31408), Lookups.ResourceBlob.ReadInt32(31412));
-            this.cLastDownloaded.TabIndex = Lookups.ResourceBlob.ReadInt32(31416);
-            this.cLastDownloaded.Text = Lookups.ResourceStrings.ReadInternedString(44841);
+            this.cLastDownloaded.AutoSize = AboutDialogs.ResourceBlob.ReadInt32(31396) != 0;
+            this.cLastDownloaded.Location = new Point(AboutDialogs.ResourceBlob.ReadInt32(31400), AboutDialogs.ResourceBlob.ReadInt32(31404));
+            this.cLastDownloaded.Name = AboutDialogs.ResourceStrings.ReadInternedString(44802);
+            this.cLastDownloaded.Size = new Size(AboutDialogs.ResourceBlob.ReadInt32(31408), AboutDialogs.ResourceBlob.ReadInt32(31412));
+            this.cLastDownloaded.TabIndex = AboutDialogs.ResourceBlob.ReadInt32(31416);
+            this.cLastDownloaded.Text = AboutDialogs.ResourceStrings.ReadInternedString(44841);
             //
             // cHeader
             //
-            this.cHeader.AutoSize = Lookups.ResourceBlob.ReadInt32(31420) != 0;
-            this.cHeader.Location = new Point(Lookups.ResourceBlob.ReadInt32(31424), Lookups.ResourceBlob.ReadInt32(31428));
-            this.cHeader.Name = Lookups.ResourceStrings.ReadInternedString(44726);
-            this.cHeader.Size = new Size(Lookups.ResourceBlob.ReadInt32(31432), Lookups.ResourceBlob.ReadInt32(31436));
-            this.cHeader.TabIndex = Lookups.ResourceBlob.ReadInt32(31440);
-            this.cHeader.Text = Lookups.ResourceStrings.ReadInternedString(44757);
+            this.cHeader.AutoSize = AboutDialogs.ResourceBlob.ReadInt32(31420) != 0;
+            this.cHeader.Location = new Point(AboutDialogs.ResourceBlob.ReadInt32(31424), AboutDialogs.ResourceBlob.ReadInt32(31428));
+            this.cHeader.Name = AboutDialogs.ResourceStrings.ReadInternedString(44726);
+            this.cHeader.Size = new Size(AboutDialogs.ResourceBlob.ReadInt32(31432), AboutDialogs.ResourceBlob.ReadInt32(31436));
+            this.cHeader.TabIndex = AboutDialogs.ResourceBlob.ReadInt32(31440);
+            this.cHeader.Text = AboutDialogs.ResourceStrings.ReadInternedString(44757);
             //
             // cPendingChangeList
             //
-            this.cPendingChangeList.Anchor = (System.Windows.Forms.AnchorStyles)Lookups.ResourceBlob.ReadInt32(31444);
-            this.cPendingChangeList.Location = new Point(Lookups.ResourceBlob.ReadInt32(31448), Lookups.ResourceBlob.ReadInt32(31452));
-            this.cPendingChangeList.Name = Lookups.ResourceStrings.ReadInternedString(39730);
-            this.cPendingChangeList.Size = new Size(Lookups.ResourceBlob.ReadInt32(31456), Lookups.ResourceBlob.ReadInt32(31460));
-            this.cPendingChangeList.TabIndex = Lookups.ResourceBlob.ReadInt32(31464);
+            this.cPendingChangeList.Anchor = (System.Windows.Forms.AnchorStyles)AboutDialogs.ResourceBlob.ReadInt32(31444);
+            this.cPendingChangeList.Location = new Point(AboutDialogs.ResourceBlob.ReadInt32(31448), AboutDialogs.ResourceBlob.ReadInt32(31452));
+            this.cPendingChangeList.Name = AboutDialogs.ResourceStrings.ReadInternedString(39730);
+            this.cPendingChangeList.Size = new Size(AboutDialogs.ResourceBlob.ReadInt32(31456), AboutDialogs.ResourceBlob.ReadInt32(31460));
+            this.cPendingChangeList.TabIndex = AboutDialogs.ResourceBlob.ReadInt32(31464);
             this.cPendingChangeList.PendingChangeSelected += new PendingChangeSelectedEventHandler(this.ePendingChangeListPendingChangeSelected);
             //
             // cPendingChange
             //
-            this.cPendingChange.AutoScroll = Lookups.ResourceBlob.ReadInt32(31468) != 0;
-            this.cPendingChange.AutoScrollMinSize = new Size(Lookups.ResourceBlob.ReadInt32(31472), Lookups.ResourceBlob.ReadInt32(31476));
-            this.cPendingChange.Dock = (System.Windows.Forms.DockStyle)Lookups.ResourceBlob.ReadInt32(31480);
-            this.cPendingChange.Location = new Point(Lookups.ResourceBlob.ReadInt32(31484), Lookups.ResourceBlob.ReadInt32(31488));
-            this.cPendingChange.MinimumSize = new Size(Lookups.ResourceBlob.ReadInt32(31492), Lookups.ResourceBlob.ReadInt32(31496));
-            this.cPendingChange.Name = Lookups.ResourceStrings.ReadInternedString(48942);
-            this.cPendingChange.Size = new Size(Lookups.ResourceBlob.ReadInt32(31500), Lookups.ResourceBlob.ReadInt32(31504));
-            this.cPendingChange.TabIndex = Lookups.ResourceBlob.ReadInt32(31508);
+            this.cPendingChange.AutoScroll = AboutDialogs.ResourceBlob.ReadInt32(31468) != 0;
+            this.cPendingChange.AutoScrollMinSize = new Size(AboutDialogs.ResourceBlob.ReadInt32(31472), AboutDialogs.ResourceBlob.ReadInt32(31476));
+            this.cPendingChange.Dock = (System.Windows.Forms.DockStyle)AboutDialogs.ResourceBlob.ReadInt32(31480);
+            this.cPendingChange.Location = new Point(AboutDialogs.ResourceBlob.ReadInt32(31484), AboutDialogs.ResourceBlob.ReadInt32(31488));
+            this.cPendingChange.MinimumSize = new Size(AboutDialogs.ResourceBlob.ReadInt32(31492), AboutDialogs.ResourceBlob.ReadInt32(31496));
+            this.cPendingChange.Name = AboutDialogs.ResourceStrings.ReadInternedString(48942);
+            this.cPendingChange.Size = new Size(AboutDialogs.ResourceBlob.ReadInt32(31500), AboutDialogs.ResourceBlob.ReadInt32(31504));
+            this.cPendingChange.TabIndex = AboutDialogs.ResourceBlob.ReadInt32(31508);
             //
             // cFile
             //
             this.cFile.DropDownItems.AddRange(new ToolStripItem[] { this.cExit });
-            this.cFile.Name = Lookups.ResourceStrings.ReadInternedString(46740);
-            this.cFile.Size = new Size(Lookups.ResourceBlob.ReadInt32(31520), Lookups.ResourceBlob.ReadInt32(31524));
-            this.cFile.Text = Lookups.ResourceStrings.ReadInternedString(46783);
+            this.cFile.Name = AboutDialogs.ResourceStrings.ReadInternedString(46740);
+            this.cFile.Size = new Size(AboutDialogs.ResourceBlob.ReadInt32(31520), AboutDialogs.ResourceBlob.ReadInt32(31524));
+            this.cFile.Text = AboutDialogs.ResourceStrings.ReadInternedString(46783);
             //
             // cExit
             //
-            this.cExit.Name = Lookups.ResourceStrings.ReadInternedString(46800);
-            this.cExit.ShortcutKeys = (Keys)Lookups.ResourceBlob.ReadInt32(31528);
-            this.cExit.Size = new Size(Lookups.ResourceBlob.ReadInt32(31532), Lookups.ResourceBlob.ReadInt32(31536));
-            this.cExit.Text = Lookups.ResourceStrings.ReadInternedString(46843);
+            this.cExit.Name = AboutDialogs.ResourceStrings.ReadInternedString(46800);
+            this.cExit.ShortcutKeys = (Keys)AboutDialogs.ResourceBlob.ReadInt32(31528);
+            this.cExit.Size = new Size(AboutDialogs.ResourceBlob.ReadInt32(31532), AboutDialogs.ResourceBlob.ReadInt32(31536));
+            this.cExit.Text = AboutDialogs.ResourceStrings.ReadInternedString(46843);
             this.cExit.Click += new EventHandler(this.eExitClick);
             //
             // PendingChangeListForm
             //
-            this.AutoScaleDimensions = new SizeF(Lookups.ResourceBlob.ReadSingle(31540), Lookups.ResourceBlob.ReadSingle(31544));
-            this.AutoScaleMode = (System.Windows.Forms.AutoScaleMode)Lookups.ResourceBlob.ReadInt32(31548);
-            this.ClientSize = new Size(Lookups.ResourceBlob.ReadInt32(31552), Lookups.ResourceBlob.ReadInt32(31556));
+            this.AutoScaleDimensions = new SizeF(AboutDialogs.ResourceBlob.ReadSingle(31540), AboutDialogs.ResourceBlob.ReadSingle(31544));
+            this.AutoScaleMode = (System.Windows.Forms.AutoScaleMode)AboutDialogs.ResourceBlob.ReadInt32(31548);
+            this.ClientSize = new Size(AboutDialogs.ResourceBlob.ReadInt32(31552), AboutDialogs.ResourceBlob.ReadInt32(31556));
             this.Controls.Add(this.toolStripContainer);
-            this.Name = Lookups.ResourceStrings.ReadInternedString(48979);
-            this.Text = Lookups.ResourceStrings.ReadInternedString(39269);
-            this.toolStripContainer.BottomToolStripPanel.ResumeLayout(Lookups.ResourceBlob.ReadInt32(31560) != 0);
+            this.Name = AboutDialogs.ResourceStrings.ReadInternedString(48979);
+            this.Text = AboutDialogs.ResourceStrings.ReadInternedString(39269);
+            this.toolStripContainer.BottomToolStripPanel.ResumeLayout(AboutDialogs.ResourceBlob.ReadInt32(31560) != 0);
             this.toolStripContainer.BottomToolStripPanel.PerformLayout();
-            this.toolStripContainer.ContentPanel.ResumeLayout(Lookups.ResourceBlob.ReadInt32(31564) != 0);
-            this.toolStripContainer.ResumeLayout(Lookups.ResourceBlob.ReadInt32(31568) != 0);
+            this.toolStripContainer.ContentPanel.ResumeLayout(AboutDialogs.ResourceBlob.ReadInt32(31564) != 0);
+            this.toolStripContainer.ResumeLayout(AboutDialogs.ResourceBlob.ReadInt32(31568) != 0);
             this.toolStripContainer.PerformLayout();
-            this.splitContainer.Panel1.ResumeLayout(Lookups.ResourceBlob.ReadInt32(31572) != 0);
+            this.splitContainer.Panel1.ResumeLayout(AboutDialogs.ResourceBlob.ReadInt32(31572) != 0);
             this.splitContainer.Panel1.PerformLayout();
-            this.splitContainer.Panel2.ResumeLayout(Lookups.ResourceBlob.ReadInt32(31576) != 0);
+            this.splitContainer.Panel2.ResumeLayout(AboutDialogs.ResourceBlob.ReadInt32(31576) != 0);
             ((ISupportInitialize)this.splitContainer).EndInit();
-            this.splitContainer.ResumeLayout(Lookups.ResourceBlob.ReadInt32(31580) != 0);
-            this.ResumeLayout(Lookups.ResourceBlob.ReadInt32(31584) != 0);
+            this.splitContainer.ResumeLayout(AboutDialogs.ResourceBlob.ReadInt32(31580) != 0);
+            this.ResumeLayout(AboutDialogs.ResourceBlob.ReadInt32(31584) != 0);
         }
     }
 }

@@ -98,7 +98,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception e)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, e);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, e);
             }
         }
 
@@ -289,7 +289,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception e)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, e);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, e);
             }
         }
 
@@ -336,7 +336,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -348,7 +348,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -362,7 +362,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -377,7 +377,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -390,7 +390,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -405,7 +405,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -421,7 +421,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -442,7 +442,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -463,7 +463,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -495,7 +495,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 

@@ -25,7 +25,7 @@ namespace Draritix.Producer.Control
     private bool _queryCompleted;
     private HashSet<string> _queryColumnsTables;
 
-    private readonly QueryProgressNotifierAbort _queryProgressNotifierAbort = new QueryProgressNotifierAbort();
+    private readonly Progress _queryProgressNotifierAbort = new Progress();
 
     private const int PROGRESS_INDETERMINATE = -1;
 

@@ -13,7 +13,6 @@ using Draritix.Data;
 using Draritix.Producer.Windows.Forms;
 using DataContext = Draritix.Producer.Data.DataContext;
 using GenericUIHelper = Draritix.Producer.GenericUIHelper;
-using Range = Microsoft.Office.Interop.Excel.Range;
 using Microsoft.Office.Interop.Excel;
 using PivotTable = Microsoft.Office.Interop.Excel.PivotTable;
 using Workbook = Microsoft.Office.Interop.Excel.Workbook;

@@ -20,7 +20,6 @@ using Infragistics.Win.UltraWinGrid;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Tools;
 using Microsoft.WindowsAPICodePack.Dialogs;
-using Range = Microsoft.Office.Interop.Excel.Range;
 using Size = System.Drawing.Size;
 
 namespace Draritix.Producer.Control

@@ -19,7 +19,6 @@ using Draritix.Producer.Windows.Forms.Properties;
 using Draritix.Data;
 using Draritix.Producer.Conversion;
 using Draritix.Producer.DeliveryUxxx;
-using Draritix.Producer.Excel;
 using Draritix.Producer.Import;
 using Draritix.Producer.Publish.Translations;
 using Infragistics.Win;

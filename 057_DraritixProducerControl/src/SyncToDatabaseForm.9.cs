@@ -246,7 +246,7 @@ public partial class SyncToDatabaseForm
                 null, null, null, LoggingLevel.Info, null, null, null, null, null, null, null, null, null,
                 null, null, null, null, null);
 
-            xm.A();
+            _queryProgressNotifierAbort.NotifyAbort();
         }
         catch (Exception exception)
         {
@@ -299,67 +299,12 @@ public partial class SyncToDatabaseForm
 
     protected override void Dispose(bool disposing)
     {
-        if (disposing && (xy != null))
+        if (disposing && (components != null))
         {
             // xy is disposed together with the form's own components.
-            xy.Dispose();
+            components.Dispose();
         }
 
         base.Dispose(disposing);
-    }
-
-    private void InitializeComponent()
-    {
-            this.xz = new System.Windows.Forms.Button();
-            this.ya = new System.Windows.Forms.ProgressBar();
-            this.yb = new Draritix.Producer.Windows.Forms.AdvancedLabel();
-            this.SuspendLayout();
-            // 
-            // cancelButton
-            // 
-            this.xz.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.xz.Location = new System.Drawing.Point(499, 94);
-            this.xz.Margin = new System.Windows.Forms.Padding(4);
-            this.xz.Name = "cancelButton";
-            this.xz.Size = new System.Drawing.Size(133, 31);
-            this.xz.TabIndex = 2;
-            this.xz.Text = "&Cancel";
-            this.xz.UseVisualStyleBackColor = true;
-            this.xz.Click += new System.EventHandler(this.AbortClicked);
-            // 
-            // syncStatusProgressBar
-            // 
-            this.ya.Location = new System.Drawing.Point(20, 31);
-            this.ya.Margin = new System.Windows.Forms.Padding(4);
-            this.ya.Name = "syncStatusProgressBar";
-            this.ya.Size = new System.Drawing.Size(609, 28);
-            this.ya.TabIndex = 0;
-            // 
-            // currentActionLabel
-            // 
-            this.yb.AutoSize = true;
-            this.yb.Location = new System.Drawing.Point(20, 68);
-            this.yb.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.yb.Name = "currentActionLabel";
-            this.yb.Size = new System.Drawing.Size(0, 16);
-            this.yb.TabIndex = 1;
-            // 
-            // SyncToDatabaseForm
-            // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 16F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(645, 138);
-            this.Controls.Add(this.yb);
-            this.Controls.Add(this.ya);
-            this.Controls.Add(this.xz);
-            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-            this.Margin = new System.Windows.Forms.Padding(4);
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.Name = "SyncToDatabaseForm";
-            this.Text = "SyncToDatabaseForm";
-            this.ResumeLayout(false);
-            this.PerformLayout();
-
     }
 }

@@ -215,7 +215,7 @@ namespace Draritix.Producer.Control
           if (string.IsNullOrEmpty(_excelWorkbook.Path))
           {
             bool savedAs =
-              ExcelHost.Current.Application.Dialogs[XlBuiltInDialog.xlDialogSaveAs].Show(Missing.Value,
+              Globals.ThisAddIn.Application.Dialogs[XlBuiltInDialog.xlDialogSaveAs].Show(Missing.Value,
                                                                                          Missing.Value,
                                                                                          Missing.Value,
                                                                                          Missing.Value,
@@ -723,7 +723,7 @@ namespace Draritix.Producer.Control
 
                       try
                       {
-                        object actualValue = ExcelHost.Current.Application.Evaluate(excelFormula);
+                        object actualValue = Globals.ThisAddIn.Application.Evaluate(excelFormula);
 
                         if (actualValue is Range)
                         {

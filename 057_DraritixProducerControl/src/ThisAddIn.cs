@@ -41,7 +41,7 @@ namespace Draritix.Producer.Control
             // bootstrap options instead of executionOptions.
             AssemblyInfo.SetApplicationAssembly(owner, emptyOptions, System.Reflection.Assembly.GetExecutingAssembly());
 
-            executionOptions = ProducerExecutionOptions.GetExecutionOptions(owner);
+            executionOptions = ProducerExecutionOptions.GetExecutionOptions(owner, null);
         }
         
         private void ThisAddIn_Startup(object sender, System.EventArgs e)

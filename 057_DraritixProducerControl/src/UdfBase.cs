@@ -325,7 +325,7 @@ public abstract class UdfBase : IUdfBase
     /// The order matters: test mode short-circuits all checks, configuration failures are reported
     /// before connectivity, and success needs both.
     /// </summary>
-    internal virtual UdfCheckAnswer CheckAnswer(
+    internal virtual UdfCheckAnswer IsInstalled(
         GlobalState owner,
         ExecutionOptions executionOptions)
     {

@@ -1,8 +1,6 @@
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
-using Draritix.Producer.ExcelFunction;
-using Draritix.Producer.ExcelFunction.Framework;
 using Draritix.Producer.Execution;
 using System;
 
@@ -140,7 +138,7 @@ public partial class UdfExactOnline
                         owner
                         , executionOptions
                         , filterColumnCode
-                        , CompareOperator.Equal
+                        , CompareOperator.Equals
                         , projectCode
                         , null
                         , LogicalOperator.None);
@@ -411,7 +409,7 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnProject
-                            , CompareOperator.Equal
+                            , CompareOperator.Equals
                             , projectCode
                             , null
                             , LogicalOperator.None);
@@ -426,7 +424,7 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnAccount
-                            , CompareOperator.Equal
+                            , CompareOperator.Equals
                             , accountCode
                             , null
                             , LogicalOperator.None);
@@ -444,7 +442,7 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnItem
-                            , CompareOperator.Equal
+                            , CompareOperator.Equals
                             , itemCode
                             , null
                             , LogicalOperator.None);
@@ -458,7 +456,7 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnEmployee
-                            , CompareOperator.Equal
+                            , CompareOperator.Equals
                             , employeeHid
                             , null
                             , LogicalOperator.None);
@@ -515,7 +513,7 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnStatus
-                            , CompareOperator.Equal
+                            , CompareOperator.Equals
                             , status
                             , null
                             , LogicalOperator.None);
@@ -535,7 +533,7 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnJobTitle
-                            , CompareOperator.Equal
+                            , CompareOperator.Equals
                             , jobTitle
                             , null
                             , LogicalOperator.None);
@@ -548,7 +546,7 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnJobGroup
-                            , CompareOperator.Equal
+                            , CompareOperator.Equals
                             , jobGroup
                             , null
                             , LogicalOperator.None);
@@ -561,7 +559,7 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnDepartment
-                            , CompareOperator.Equal
+                            , CompareOperator.Equals
                             , departmentCode
                             , null
                             , LogicalOperator.None);
@@ -574,7 +572,7 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnCostCenter
-                            , CompareOperator.Equal
+                            , CompareOperator.Equals
                             , costCentreCode
                             , null
                             , LogicalOperator.None);
@@ -744,7 +742,7 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnItem
-                            , CompareOperator.Equal
+                            , CompareOperator.Equals
                             , itemCode
                             , null
                             , LogicalOperator.None);
@@ -762,7 +760,7 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnWarehouse
-                            , CompareOperator.Equal
+                            , CompareOperator.Equals
                             , warehouseCode
                             , null
                             , LogicalOperator.None);
@@ -1049,7 +1047,7 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnProject
-                            , CompareOperator.Equal
+                            , CompareOperator.Equals
                             , projectCode
                             , null
                             , LogicalOperator.None);
@@ -1062,7 +1060,7 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnAccount
-                            , CompareOperator.Equal
+                            , CompareOperator.Equals
                             , accountCode
                             , null
                             , LogicalOperator.None);
@@ -1080,7 +1078,7 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnItem
-                            , CompareOperator.Equal
+                            , CompareOperator.Equals
                             , itemCode
                             , null
                             , LogicalOperator.None);
@@ -1094,7 +1092,7 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnEmployee
-                            , CompareOperator.Equal
+                            , CompareOperator.Equals
                             , employeeHid
                             , null
                             , LogicalOperator.None);
@@ -1149,7 +1147,7 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnStatus
-                            , CompareOperator.Equal
+                            , CompareOperator.Equals
                             , status
                             , null
                             , LogicalOperator.None);
@@ -1249,7 +1247,7 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnJobTitle
-                            , CompareOperator.Equal
+                            , CompareOperator.Equals
                             , jobTitle
                             , null
                             , LogicalOperator.None);
@@ -1262,7 +1260,7 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnJobGroup
-                            , CompareOperator.Equal
+                            , CompareOperator.Equals
                             , jobGroup
                             , null
                             , LogicalOperator.None);
@@ -1275,7 +1273,7 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnDepartment
-                            , CompareOperator.Equal
+                            , CompareOperator.Equals
                             , departmentCode
                             , null
                             , LogicalOperator.None);
@@ -1288,7 +1286,7 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnCostCenter
-                            , CompareOperator.Equal
+                            , CompareOperator.Equals
                             , costCentreCode
                             , null
                             , LogicalOperator.None);

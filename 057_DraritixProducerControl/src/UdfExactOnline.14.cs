@@ -9,7 +9,6 @@ using Microsoft.Vbe.Interop;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Draritix.Producer.Data;
-using Draritix.Producer.Type;
 using Draritix.Data.Query;
 using System.Linq;
 using Draritix.Sql.V1;
@@ -481,7 +480,7 @@ namespace Draritix.Producer.Control
                         new SimpleFilter(
                           owner,  executionOptions,
                           new DatabaseColumn(owner,  executionOptions, "DIVISION_CODE", "string", null, null),
-                          CompareOperator.Equal,
+                          CompareOperator.Equals,
                           iDivisionCode
                           )
                         );
@@ -665,7 +664,7 @@ namespace Draritix.Producer.Control
                             new SimpleFilter(
                               owner,  executionOptions,
                               new DatabaseColumn(owner,  executionOptions, "DIVISION_CODE", "string", null, null),
-                              CompareOperator.Equal,
+                              CompareOperator.Equals,
                               iDivisionCode
                               )
                             );
@@ -675,7 +674,7 @@ namespace Draritix.Producer.Control
                             new SimpleFilter(
                               owner,  executionOptions,
                               new DatabaseColumn(owner,  executionOptions, "JOURNAL_CODE", "string", null, null),
-                              CompareOperator.Equal,
+                              CompareOperator.Equals,
                               ia[positionJournalCode]
                               )
                             );
@@ -685,7 +684,7 @@ namespace Draritix.Producer.Control
                             new SimpleFilter(
                               owner,  executionOptions,
                               new DatabaseColumn(owner,  executionOptions, "FIN_YEAR", "int32", null, null),
-                              CompareOperator.Equal,
+                              CompareOperator.Equals,
                               ia[positionFinancialYear]
                               )
                             );
@@ -695,7 +694,7 @@ namespace Draritix.Producer.Control
                             new SimpleFilter(
                               owner,  executionOptions,
                               new DatabaseColumn(owner,  executionOptions, "FIN_PERIOD", "int32", null, null),
-                              CompareOperator.Equal,
+                              CompareOperator.Equals,
                               ia[positionFinancialPeriod]
                               )
                             );
@@ -711,7 +710,7 @@ namespace Draritix.Producer.Control
                               new SimpleFilter(
                                 owner,  executionOptions,
                                 new DatabaseColumn(owner,  executionOptions, "ENTRY_NR", "int32", null, null),
-                                CompareOperator.Equal,
+                                CompareOperator.Equals,
                                 ia[positionEntryNumber]
                                 )
                               );
@@ -724,7 +723,7 @@ namespace Draritix.Producer.Control
                               new SimpleFilter(
                                 owner,  executionOptions,
                                 new DatabaseColumn(owner,  executionOptions, "ACT", "decimal", null, null),
-                                CompareOperator.Equal,
+                                CompareOperator.Equals,
                                 ia[positionAccountCode]
                                 )
                               );

@@ -247,13 +247,13 @@ public partial class UdfExactOnline : UdfBase
         query.AddFilter(owner,
                         executionOptions,
                         periodsBudgetLineBudgetScenarioCodeAttr,
-                        CompareOperator.Equal,
+                        CompareOperator.Equals,
                         budgetScenarioCode);
 
         query.AddFilter(owner,
                         executionOptions,
                         periodsBudgetLineBudgetFinancialYear,
-                        CompareOperator.Equal,
+                        CompareOperator.Equals,
                         budgetFinancialYear);
 
         // Skipped when the hints ask to fetch all rows, like the scenario call above; the year
@@ -375,7 +375,7 @@ public partial class UdfExactOnline : UdfBase
             query.AddFilter(owner
                           , executionOptions
                           , periodsBudgetLineItemCodeAttr
-                          , CompareOperator.Equal
+                          , CompareOperator.Equals
                           , itemCode
             );
           }
@@ -470,7 +470,7 @@ public partial class UdfExactOnline : UdfBase
         query.AddFilter(owner
           , executionOptions
           , column
-          , CompareOperator.Equal
+          , CompareOperator.Equals
           , divisionsFilter.First()
         );
       }
@@ -492,7 +492,7 @@ public partial class UdfExactOnline : UdfBase
       query.AddFilter(owner
         , executionOptions
         , column
-        , CompareOperator.Equal
+        , CompareOperator.Equals
         , "#####"
       );
     }
@@ -587,7 +587,7 @@ public partial class UdfExactOnline : UdfBase
         query.AddFilter(owner,
                         executionOptions,
                         column,
-                        CompareOperator.Equal,
+                        CompareOperator.Equals,
                         budgetScenarioCode);
 
         // divisionCode may be rewritten here by ref before Condense uses it, so the order must
@@ -776,7 +776,7 @@ public partial class UdfExactOnline : UdfBase
         query.AddFilter(owner,
                         executionOptions,
                         column,
-                        CompareOperator.Equal,
+                        CompareOperator.Equals,
                         costCentreCode);
 
         // As in the budget line function, this call runs only when the hints do not ask to fetch

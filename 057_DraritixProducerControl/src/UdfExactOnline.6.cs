@@ -234,14 +234,14 @@ namespace Draritix.Producer.Control
                                     owner
                                     , executionOptions
                                     , fieldReportingYear
-                                    , compareOperator: CompareOperator.Equal
+                                    , compareOperator: CompareOperator.Equals
                                     , filterValue: reportingYear);
 
                                 queryObject.AddFilter(
                                     owner
                                     , executionOptions
                                     , fieldPreviousYears
-                                    , compareOperator: CompareOperator.Equal
+                                    , compareOperator: CompareOperator.Equals
                                     , filterValue: 0);
                             }
                             else
@@ -250,7 +250,7 @@ namespace Draritix.Producer.Control
                                     owner
                                     , executionOptions
                                     , fieldPreviousYears
-                                    , compareOperator: CompareOperator.Equal
+                                    , compareOperator: CompareOperator.Equals
                                     , filterValue: 5);
                             }
 
@@ -485,7 +485,7 @@ namespace Draritix.Producer.Control
                                 owner
                                 , executionOptions
                                 , fieldGlAccountCode
-                                , compareOperator: CompareOperator.Equal
+                                , compareOperator: CompareOperator.Equals
                                 , filterValue: glAccountCode);
                     }
 
@@ -520,7 +520,7 @@ namespace Draritix.Producer.Control
                                 owner
                                 , executionOptions
                                 , fieldGlAccountBalanceType
-                                , compareOperator: CompareOperator.Equal
+                                , compareOperator: CompareOperator.Equals
                                 , filterValue: glAccountBalanceType);
                     }
 
@@ -543,7 +543,7 @@ namespace Draritix.Producer.Control
                                 owner
                                 , executionOptions
                                 , fieldReportingYear
-                                , compareOperator: CompareOperator.Equal
+                                , compareOperator: CompareOperator.Equals
                                 , filterValue: reportingYear);
 
                         queryObject
@@ -551,7 +551,7 @@ namespace Draritix.Producer.Control
                                 owner
                                 , executionOptions
                                 , fieldPreviousYears
-                                , compareOperator: CompareOperator.Equal
+                                , compareOperator: CompareOperator.Equals
                                 , filterValue: 0);
                     }
                     else
@@ -561,7 +561,7 @@ namespace Draritix.Producer.Control
                                 owner
                                 , executionOptions
                                 , fieldPreviousYears
-                                , compareOperator: CompareOperator.Equal
+                                , compareOperator: CompareOperator.Equals
                                 , filterValue: 5);
                     }
 

@@ -179,14 +179,14 @@ namespace Draritix.Producer.Control
                                 glAccountBalancesQuery.AddFilter
                                     ( owner, executionOptions,
                                       reportingYearColumn,
-                                      CompareOperator.Equal,
+                                      CompareOperator.Equals,
                                       reportingYear
                                     );
 
                                 glAccountBalancesQuery.AddFilter
                                     ( owner, executionOptions,
                                       previousYearOffsetColumn,
-                                      CompareOperator.Equal,
+                                      CompareOperator.Equals,
                                       0
                                     );
                             }
@@ -195,7 +195,7 @@ namespace Draritix.Producer.Control
                                 glAccountBalancesQuery.AddFilter
                                     ( owner, executionOptions,
                                       previousYearOffsetColumn,
-                                      CompareOperator.Equal,
+                                      CompareOperator.Equals,
                                       5
                                     );
                             }
@@ -386,7 +386,7 @@ namespace Draritix.Producer.Control
                         glAccountBalancesQuery.AddFilter
                             ( owner, executionOptions,
                               glAccountCodeColumn,
-                              CompareOperator.Equal,
+                              CompareOperator.Equals,
                               glAccountCode
                             );
                     }
@@ -423,7 +423,7 @@ namespace Draritix.Producer.Control
                         glAccountBalancesQuery.AddFilter
                             ( owner, executionOptions,
                               balanceColumn,
-                              CompareOperator.Equal,
+                              CompareOperator.Equals,
                               glAccountBalanceType
                             );
                     }
@@ -449,14 +449,14 @@ namespace Draritix.Producer.Control
                         glAccountBalancesQuery.AddFilter
                             ( owner, executionOptions,
                               reportingYearColumn,
-                              CompareOperator.Equal,
+                              CompareOperator.Equals,
                               reportingYear
                             );
 
                         glAccountBalancesQuery.AddFilter
                             ( owner, executionOptions,
                               previousYearOffsetColumn,
-                              CompareOperator.Equal,
+                              CompareOperator.Equals,
                               0
                             );
                     }
@@ -465,7 +465,7 @@ namespace Draritix.Producer.Control
                         glAccountBalancesQuery.AddFilter
                             ( owner, executionOptions,
                               previousYearOffsetColumn,
-                              CompareOperator.Equal,
+                              CompareOperator.Equals,
                               5 
                             );
                     }

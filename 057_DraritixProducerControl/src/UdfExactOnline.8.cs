@@ -131,13 +131,13 @@ namespace Draritix.Producer.Control
                     if (!string.IsNullOrEmpty(itemCode))
                     {
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, itemCodeColumn, CompareOperator.Equal, itemCode);
+                            .AddFilter(owner, executionOptions, itemCodeColumn, CompareOperator.Equals, itemCode);
                     }
 
                     if (!string.IsNullOrEmpty(accountCode))
                     {
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, accountCodeColumn, CompareOperator.Equal, accountCode);
+                            .AddFilter(owner, executionOptions, accountCodeColumn, CompareOperator.Equals, accountCode);
                     }
 
                     // Each date bound is added only when the date is not the undefined marker, so
@@ -306,7 +306,7 @@ namespace Draritix.Producer.Control
                     // AddDivisionFilter, because the administration row itself is identified by
                     // the division code.
                     autopaymentQueryObjectSingle
-                        .AddFilter(owner, executionOptions, codeColumn, CompareOperator.Equal, divisionCode);
+                        .AddFilter(owner, executionOptions, codeColumn, CompareOperator.Equals, divisionCode);
 
                     return
                         UdfUtilities.GetResults(owner, executionOptions, providerName, entityFields, autopaymentQueryObjectSingle, isNoValueNA, resultAggregationMethod, eh, fieldName);
@@ -475,56 +475,56 @@ namespace Draritix.Producer.Control
                     if (!string.IsNullOrEmpty(divisionCode))
                     {
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, codeColumn, CompareOperator.Equal, divisionCode);
+                            .AddFilter(owner, executionOptions, codeColumn, CompareOperator.Equals, divisionCode);
                     }
 
                     // A hid of 0 means no filter. This matches the all-empty check above.
                     if (hid != 0)
                     {
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, hidColumn, CompareOperator.Equal, hid);
+                            .AddFilter(owner, executionOptions, hidColumn, CompareOperator.Equals, hid);
                     }
 
                     if (!string.IsNullOrEmpty(chamberOfCommerceNumber))
                     {
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, chamberOfCommerceNumberColumn, CompareOperator.Equal, chamberOfCommerceNumber);
+                            .AddFilter(owner, executionOptions, chamberOfCommerceNumberColumn, CompareOperator.Equals, chamberOfCommerceNumber);
                     }
 
                     if (!string.IsNullOrEmpty(vatNumber))
                     {
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, vatNumberColumn, CompareOperator.Equal, vatNumber);
+                            .AddFilter(owner, executionOptions, vatNumberColumn, CompareOperator.Equals, vatNumber);
                     }
 
                     if (!string.IsNullOrEmpty(email))
                     {
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, emailColumn, CompareOperator.Equal, email);
+                            .AddFilter(owner, executionOptions, emailColumn, CompareOperator.Equals, email);
                     }
 
                     if (!string.IsNullOrEmpty(customerCode))
                     {
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, customerCodeColumn, CompareOperator.Equal, customerCode);
+                            .AddFilter(owner, executionOptions, customerCodeColumn, CompareOperator.Equals, customerCode);
                     }
 
                     if (!string.IsNullOrEmpty(description))
                     {
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, descriptionColumn, CompareOperator.Equal, description);
+                            .AddFilter(owner, executionOptions, descriptionColumn, CompareOperator.Equals, description);
                     }
 
                     if (!string.IsNullOrEmpty(website))
                     {
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, websiteColumn, CompareOperator.Equal, website);
+                            .AddFilter(owner, executionOptions, websiteColumn, CompareOperator.Equals, website);
                     }
 
                     if (!string.IsNullOrEmpty(city))
                     {
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, cityColumn, CompareOperator.Equal, city);
+                            .AddFilter(owner, executionOptions, cityColumn, CompareOperator.Equals, city);
                     }
 
                     return
@@ -629,7 +629,7 @@ namespace Draritix.Producer.Control
                               };
 
                     autopaymentQueryObjectSingle
-                        .AddFilter(owner, executionOptions, employeeHidColumn, CompareOperator.Equal, employeeHid);
+                        .AddFilter(owner, executionOptions, employeeHidColumn, CompareOperator.Equals, employeeHid);
 
                     // As elsewhere, the provider is split off divisionCode before the division
                     // filter is added, and the provider name then selects the connection for
@@ -754,7 +754,7 @@ namespace Draritix.Producer.Control
                     if (employeeHid != 0)
                     {
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, employeeHidColumn, CompareOperator.Equal, employeeHid);
+                            .AddFilter(owner, executionOptions, employeeHidColumn, CompareOperator.Equals, employeeHid);
 
                         // When the hints ask for no fetch-all, an extra hint restricts the fetch
                         // to this employee instead of loading every salary row.
@@ -922,7 +922,7 @@ namespace Draritix.Producer.Control
                     if (useExactMatchOnly)
                     {
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, dateColumn, CompareOperator.Equal,
+                            .AddFilter(owner, executionOptions, dateColumn, CompareOperator.Equals,
                                     calendarDate);
                     }
                     else
@@ -966,7 +966,7 @@ namespace Draritix.Producer.Control
                     // The currency filter is always added, even when foreignCurrencyCode is empty.
                     // In that case the query asks for rows matching an empty currency code.
                     autopaymentQueryObjectSingle
-                        .AddFilter(owner, executionOptions, foreignCurrencyColumn, CompareOperator.Equal, foreignCurrencyCode);
+                        .AddFilter(owner, executionOptions, foreignCurrencyColumn, CompareOperator.Equals, foreignCurrencyCode);
 
                     // The split must happen before both the division filter and the home-currency
                     // fallback, since both use the rewritten divisionCode.

@@ -159,7 +159,7 @@ namespace Draritix.Producer.Control
                     queryObject.AddFilter(owner,
                                           executionOptions,
                                           yearNumberAttributeColumn,
-                                          CompareOperator.Equal,
+                                          CompareOperator.Equals,
                                           reportingYear);
                 }
 
@@ -650,7 +650,7 @@ namespace Draritix.Producer.Control
                 queryObject.AddFilter(owner,
                                       executionOptions,
                                       classificationCodeDatabaseColumn,
-                                      CompareOperator.Equal,
+                                      CompareOperator.Equals,
                                       classificationCode);
 
                 // The disk cache settings for categories apply only to this direct query. The
@@ -961,7 +961,7 @@ namespace Draritix.Producer.Control
                 queryObject.AddFilter(owner,
                                       executionOptions,
                                       codeDatabaseColumn,
-                                      CompareOperator.Equal,
+                                      CompareOperator.Equals,
                                       glAccountCode);
 
                 // The direct path is only reached when the preload branch was skipped, so

@@ -346,7 +346,7 @@ namespace Draritix.Producer.Control
           // Exactly one column is selected: the field the caller asked for.
           query.SelectFields = new DatabaseColumnList { new DatabaseColumn(owner, executionOptions, fieldName) };
 
-          query.AddFilter(owner, executionOptions, columnAccount, CompareOperator.Equal, accountCode);
+          query.AddFilter(owner, executionOptions, columnAccount, CompareOperator.Equals, accountCode);
 
           // When the hint asks to fetch all rows this extra account condition is left out; the
           // filter on the entity's own account column above still limits the rows to the account.
@@ -362,13 +362,13 @@ namespace Draritix.Producer.Control
 
           if (useDefault)
           {
-            query.AddFilter(owner, executionOptions, columnDefault, CompareOperator.Equal, useDefault);
+            query.AddFilter(owner, executionOptions, columnDefault, CompareOperator.Equals, useDefault);
           }
 
           // An empty or null address type adds no filter, so addresses of all types may match.
           if (!string.IsNullOrEmpty(addressType))
           {
-            query.AddFilter(owner, executionOptions, columnType, CompareOperator.Equal, addressType);
+            query.AddFilter(owner, executionOptions, columnType, CompareOperator.Equals, addressType);
           }
 
           // Check division with filter options.
@@ -501,13 +501,13 @@ namespace Draritix.Producer.Control
             AddMostEfficientAccountCondition(owner, executionOptions, query, ColumnAccountAccountCode    , accountCode);
           }
 
-          query.AddFilter(owner, executionOptions, columnAccount, CompareOperator.Equal, accountCode);
+          query.AddFilter(owner, executionOptions, columnAccount, CompareOperator.Equals, accountCode);
           
           // ReSharper disable once MergeConditionalExpression
 
           if (useDefault)
           {
-            query.AddFilter(owner, executionOptions, columnDefault, CompareOperator.Equal, useDefault);
+            query.AddFilter(owner, executionOptions, columnDefault, CompareOperator.Equals, useDefault);
           }
 
           // Each optional code only filters when it is not null or empty, so bank accounts can be
@@ -516,21 +516,21 @@ namespace Draritix.Producer.Control
           {
             // ReSharper disable once MergeConditionalExpression
 
-            query.AddFilter(owner, executionOptions, columnFormat, CompareOperator.Equal, formatCode);
+            query.AddFilter(owner, executionOptions, columnFormat, CompareOperator.Equals, formatCode);
           }
 
           if (!string.IsNullOrEmpty(currencyCode))
           {
             // ReSharper disable once MergeConditionalExpression
 
-            query.AddFilter(owner, executionOptions, columnCurrency, CompareOperator.Equal, currencyCode);
+            query.AddFilter(owner, executionOptions, columnCurrency, CompareOperator.Equals, currencyCode);
           }
 
           if (!string.IsNullOrEmpty(countryCode))
           {
             // ReSharper disable once MergeConditionalExpression
 
-            query.AddFilter(owner, executionOptions, columnCountry, CompareOperator.Equal, countryCode);
+            query.AddFilter(owner, executionOptions, columnCountry, CompareOperator.Equals, countryCode);
           }
 
           // Check division with filter options.
@@ -651,10 +651,10 @@ namespace Draritix.Producer.Control
             AddMostEfficientAccountCondition(owner, executionOptions, query, ColumnAccountAccountCode    , accountCode);
           }
 
-          query.AddFilter(owner, executionOptions, columnAccount, CompareOperator.Equal, accountCode);
+          query.AddFilter(owner, executionOptions, columnAccount, CompareOperator.Equals, accountCode);
           // The classification number is always filtered, even when the caller leaves the default,
           // so one call never spans several classifications.
-          query.AddFilter(owner, executionOptions, columnClassification, CompareOperator.Equal, classificationNumber);
+          query.AddFilter(owner, executionOptions, columnClassification, CompareOperator.Equals, classificationNumber);
 
           // Check division with filter options.
 
@@ -771,13 +771,13 @@ namespace Draritix.Producer.Control
             AddMostEfficientAccountCondition(owner, executionOptions, query, ColumnAccountAccountCode    , accountCode);
           }
 
-          query.AddFilter(owner, executionOptions, columnAccount, CompareOperator.Equal, accountCode);
+          query.AddFilter(owner, executionOptions, columnAccount, CompareOperator.Equals, accountCode);
 
           // ReSharper disable once MergeConditionalExpression
 
           if (useDefault)
           {
-            query.AddFilter(owner, executionOptions, columnDefault, CompareOperator.Equal, useDefault);
+            query.AddFilter(owner, executionOptions, columnDefault, CompareOperator.Equals, useDefault);
           }
 
           // A contact number of 0 adds no filter and means any contact; a real contact number
@@ -786,7 +786,7 @@ namespace Draritix.Producer.Control
           {
             // ReSharper disable once MergeConditionalExpression
 
-            query.AddFilter(owner, executionOptions, columnNumber, CompareOperator.Equal, contactNumber);
+            query.AddFilter(owner, executionOptions, columnNumber, CompareOperator.Equals, contactNumber);
           }
 
           // Check division with filter options.
@@ -897,7 +897,7 @@ namespace Draritix.Producer.Control
 
           query.SelectFields = new DatabaseColumnList { new DatabaseColumn(owner, executionOptions, fieldName) };
 
-          query.AddFilter(owner, executionOptions, columnAccount, CompareOperator.Equal, accountCode);
+          query.AddFilter(owner, executionOptions, columnAccount, CompareOperator.Equals, accountCode);
 
           // Here the extra account condition is added after the account filter, as in the address
           // lookup.

@@ -19,10 +19,8 @@ using Draritix.Util;
 using Draritix.XmlBasics;
 using Microsoft.Office.Interop.Excel;
 
-using ExcelTableRange = Microsoft.Office.Tools.Excel.Range;
 using ExcelTable = Microsoft.Office.Interop.Excel.ListObject;
 
-using StorageBasics=Draritix.Data.Storage.StorageBasics;
 
 namespace Draritix.Producer.Control
 {

@@ -139,7 +139,7 @@ namespace Draritix.Producer.Control
 
                     if (!String.IsNullOrEmpty(companyCode))
                     {
-                        qo.AddFilter(owner, executionOptions, __column_DOSSIERKEY, CompareOperator.Equal, companyCode);
+                        qo.AddFilter(owner, executionOptions, __column_DOSSIERKEY, CompareOperator.Equals, companyCode);
                     }
 
                     #pragma warning disable IDE0028
@@ -281,7 +281,7 @@ namespace Draritix.Producer.Control
 
                     if (!String.IsNullOrEmpty(bookyearDescription))
                     {
-                        qo.AddFilter(owner, executionOptions, __column_BOOKYEARDESCRIPTION, CompareOperator.Equal, bookyearDescription);
+                        qo.AddFilter(owner, executionOptions, __column_BOOKYEARDESCRIPTION, CompareOperator.Equals, bookyearDescription);
                     }
 
                     var parameterList= new ParameterList
@@ -428,7 +428,7 @@ namespace Draritix.Producer.Control
 
                     if (!String.IsNullOrEmpty(vatCode))
                     {
-                        qo.AddFilter(owner, executionOptions, __column_CODE, CompareOperator.Equal, vatCode);
+                        qo.AddFilter(owner, executionOptions, __column_CODE, CompareOperator.Equals, vatCode);
                     }
 
                     var parameterList= new ParameterList
@@ -575,7 +575,7 @@ namespace Draritix.Producer.Control
 
                     if (productKeyId != 0)
                     {
-                        qo.AddFilter(owner, executionOptions, __column_PRODUCTKEY_ID, CompareOperator.Equal, productKeyId);
+                        qo.AddFilter(owner, executionOptions, __column_PRODUCTKEY_ID, CompareOperator.Equals, productKeyId);
                     }
 
                     var parameterList= new ParameterList
@@ -722,7 +722,7 @@ namespace Draritix.Producer.Control
 
                     if (bookyearPeriod != 0)
                     {
-                        qo.AddFilter(owner, executionOptions, __column_BOOKYEARPERIOD, CompareOperator.Equal, bookyearPeriod);
+                        qo.AddFilter(owner, executionOptions, __column_BOOKYEARPERIOD, CompareOperator.Equals, bookyearPeriod);
                     }
 
                     var parameterList= new ParameterList
@@ -882,7 +882,7 @@ namespace Draritix.Producer.Control
 
                     if (generalLedgerAccountCode != 0)
                     {
-                        qo.AddFilter(owner, executionOptions, __column_ACCOUNTKEY_ID, CompareOperator.Equal, generalLedgerAccountCode);
+                        qo.AddFilter(owner, executionOptions, __column_ACCOUNTKEY_ID, CompareOperator.Equals, generalLedgerAccountCode);
                     }
 
                     var bookyearKey_id=

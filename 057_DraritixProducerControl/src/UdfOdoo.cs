@@ -131,7 +131,7 @@ namespace Draritix.Producer.Control
 
                     if (!String.IsNullOrEmpty(login))
                     {
-                        qo.AddFilter(owner, executionOptions, fields["login"], CompareOperator.Equal, DataBasicUtility.ConvertToString(owner, executionOptions, login));
+                        qo.AddFilter(owner, executionOptions, fields["login"], CompareOperator.Equals, DataBasicUtility.ConvertToString(owner, executionOptions, login));
                     }
                     UdfUtilities.CheckFieldName(owner, executionOptions, fieldName);
 

@@ -157,7 +157,7 @@ namespace Draritix.Producer.Control
                 owner
               , executionOptions
               , idColumn
-              , CompareOperator.Equal
+              , CompareOperator.Equals
               , companyCode
             );
           }
@@ -282,7 +282,7 @@ namespace Draritix.Producer.Control
                 owner
               , executionOptions
               , companyCodeColumn
-              , CompareOperator.Equal
+              , CompareOperator.Equals
               , companyCode
             );
           }
@@ -294,7 +294,7 @@ namespace Draritix.Producer.Control
                 owner
               , executionOptions
               , customerCodeColumn
-              , CompareOperator.Equal
+              , CompareOperator.Equals
               , customerCode
             );
           }
@@ -413,7 +413,7 @@ namespace Draritix.Producer.Control
                 owner
               , executionOptions
               , companyCodeColumn
-              , CompareOperator.Equal
+              , CompareOperator.Equals
               , companyCode
             );
           }
@@ -426,7 +426,7 @@ namespace Draritix.Producer.Control
                 owner
               , executionOptions
               , numberColumn
-              , CompareOperator.Equal
+              , CompareOperator.Equals
               , branchNumber
             );
           }
@@ -545,7 +545,7 @@ namespace Draritix.Producer.Control
                 owner
               , executionOptions
               , companyCodeColumn
-              , CompareOperator.Equal
+              , CompareOperator.Equals
               , companyCode
             );
           }
@@ -557,7 +557,7 @@ namespace Draritix.Producer.Control
                owner
              , executionOptions
              , accountCdColumn
-             , CompareOperator.Equal
+             , CompareOperator.Equals
              , glAccountCode
             );
           }
@@ -682,7 +682,7 @@ namespace Draritix.Producer.Control
                 owner
               , executionOptions
               , companyCodeColumn
-              , CompareOperator.Equal
+              , CompareOperator.Equals
               , companyCode
             );
           }
@@ -694,7 +694,7 @@ namespace Draritix.Producer.Control
                 owner
               , executionOptions
               , branchNumberColumn
-              , CompareOperator.Equal
+              , CompareOperator.Equals
               , branchNumber
             );
           }
@@ -706,7 +706,7 @@ namespace Draritix.Producer.Control
                 owner
               , executionOptions
               , balanceTypeColumn
-              , CompareOperator.Equal
+              , CompareOperator.Equals
               , balanceType
             );
           }
@@ -718,7 +718,7 @@ namespace Draritix.Producer.Control
                 owner
               , executionOptions
               , financialPeriodColumn
-              , CompareOperator.Equal
+              , CompareOperator.Equals
               , financialPeriod
             );
           }
@@ -730,7 +730,7 @@ namespace Draritix.Producer.Control
                 owner
               , executionOptions
               , ledgerIdColumn
-              , CompareOperator.Equal
+              , CompareOperator.Equals
               , ledgerId
             );
           }
@@ -743,7 +743,7 @@ namespace Draritix.Producer.Control
                 owner
               , executionOptions
               , accountNumberColumn
-              , CompareOperator.Equal
+              , CompareOperator.Equals
               , glAccountCode
             );
           }

@@ -109,7 +109,7 @@ namespace Draritix.Producer.Control
 
                 if (blockInfoCacheLoaded)
                 {
-                    originalSelectFields = blockInfoCache.OriginalSelectFields.Clone(owner, executionOptions);
+                    originalSelectFields = blockInfoCache.OriginalSelectFields.Clone();
                 }
                 else
                 {
@@ -204,7 +204,7 @@ namespace Draritix.Producer.Control
 
             if (blockInfoCacheLoaded2)
             {
-                originalSelectFields = blockInfoCache2.OriginalSelectFields.Clone(owner, executionOptions);
+                originalSelectFields = blockInfoCache2.OriginalSelectFields.Clone();
 
                 // On a cache hit the block's real names and data types are not refreshed. They
                 // keep whatever an earlier uncached call stored on the block.
@@ -214,7 +214,7 @@ namespace Draritix.Producer.Control
                     return commandTextFirst;
                 }
 
-                additionalSelectFields = blockInfoCache2.AdditionalSelectFields.Clone(owner, executionOptions);
+                additionalSelectFields = blockInfoCache2.AdditionalSelectFields.Clone();
 
                 // Construct additional select field list, normally empty.
                 StringBuilder additionalSelectFieldsExpressions = new StringBuilder(additionalSelectFields.Count * 24);

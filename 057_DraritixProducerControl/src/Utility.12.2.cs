@@ -298,7 +298,7 @@ namespace Draritix.Producer.Control
             try
             {
                 var result
-                    = A.C.A.Application.Evaluate(formula);
+                    = Globals.ThisAddIn.Application.Evaluate(formula);
 
                 // Excel reports a formula error from Evaluate as an int rather than throwing, so
                 // an int result is turned into a ValidationException. Any formula whose true
@@ -310,7 +310,7 @@ namespace Draritix.Producer.Control
                     // While a protected view window is visible, the error code points at that
                     // state instead of mapping the Excel error number, since formulas are not
                     // evaluated normally there.
-                    if (A.C.A.Application.ActiveProtectedViewWindow?.Visible ?? false)
+                    if (Globals.ThisAddIn.Application.ActiveProtectedViewWindow?.Visible ?? false)
                     {
                         errorCode = "itgenutz185";
                     }
@@ -354,7 +354,7 @@ namespace Draritix.Producer.Control
                     {
                         string rangeErrorCode;
 
-                        if (A.C.A.Application.ActiveProtectedViewWindow?.Visible ?? false)
+                        if (Globals.ThisAddIn.Application.ActiveProtectedViewWindow?.Visible ?? false)
                         {
                             rangeErrorCode = "itgenuty490";
                         }

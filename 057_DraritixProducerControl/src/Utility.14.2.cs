@@ -660,7 +660,7 @@ namespace Draritix.Producer.Control
                     // Load the configuration from the workbook since it could be changed by the sync.
                     //
 
-                    Globals.Ribbons.MainRibbon.LoadWorkbookSettings(owner, executionOptions, workbook);
+                    Globals.Ribbons.ActionsRibbon.LoadWorkbookSettings(owner, executionOptions, workbook);
 
                     return
                         synchronizationSucceeded;
@@ -723,7 +723,7 @@ namespace Draritix.Producer.Control
 
                 ExecutionOptions
                     executionOptions =
-                        ProducerExecutionOptions.GetExecutionOptions(owner);
+                        ProducerExecutionOptions.GetExecutionOptions(owner, null);
 
                 // Sanity check.
                 //

@@ -282,7 +282,7 @@ namespace Draritix.Producer.Control
       {
         // An empty or null second address passes Type.Missing, which makes this a single-address
         // lookup. Otherwise the range spans from the first address to the second.
-        return A.C.A.Application.Range[rangeString, string.IsNullOrEmpty(rangeString2) ? Type.Missing : rangeString2];
+        return Globals.ThisAddIn.Application.Range[rangeString, string.IsNullOrEmpty(rangeString2) ? Type.Missing : rangeString2];
       }
       catch (Exception ex)
       {
@@ -308,7 +308,7 @@ namespace Draritix.Producer.Control
 
       try
       {
-        return A.C.A.Application.Range[cubeString];
+        return Globals.ThisAddIn.Application.Range[cubeString];
       }
       catch (Exception ex)
       {

@@ -490,7 +490,7 @@ namespace Draritix.Producer.Control
 
         try
         {
-          object result = ExcelHost.ThisAddIn.Application.Evaluate(expression);
+          object result = Globals.ThisAddIn.Application.Evaluate(expression);
 
           // When the expression refers to cells, the Range's Value2 is bound instead. For a
           // multi-cell range that is a two-dimensional array.

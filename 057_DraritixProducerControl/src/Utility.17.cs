@@ -410,7 +410,7 @@ namespace Draritix.Producer.Control
                 {
                     // The oversized edit is undone first, so the sheet is back in its pre-edit
                     // state when the exception is raised.
-                    ExcelHost.ThisWorkbook.Application.Undo();
+                    Globals.ThisAddIn.Application.Undo();
 
                     Current.ProtectWorkbook(workbook);
 
@@ -420,7 +420,7 @@ namespace Draritix.Producer.Control
 
                 // Changes are done in the COM component, which does not always return the proper value.
                 // Undo and reenter via VSTO.
-                ExcelHost.ThisWorkbook.Application.Undo();
+                Globals.ThisAddIn.Application.Undo();
 
                 // After Undo the cells hold their pre-edit contents. Every old value is read
                 // before any cell is rewritten, so reentering one cell cannot alter the old value

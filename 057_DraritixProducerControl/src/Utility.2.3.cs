@@ -235,7 +235,7 @@ namespace Draritix.Producer.Control
             // started yet, nothing is cached and null is returned, so a later call tries again.
             if (ajt == null)
             {
-                if (Globals.Command == null)
+                if (Globals.ThisAddIn == null)
                 {
                     DraritixTrace.WriteLine(
                         owner,
@@ -248,7 +248,7 @@ namespace Draritix.Producer.Control
                 {
                         // When Application is null, ajt stays null and the method returns null
                         // without logging.
-                        if (Globals.Command.Application != null)
+                        if (Globals.ThisAddIn.Application != null)
                         {
                             // Reading Application.Version has to run on the host UI thread. The
                             // 2000 is passed on together with the description of the operation.
@@ -257,7 +257,7 @@ namespace Draritix.Producer.Control
                                 executionOptions,
                                 delegate
                                 {
-                                    return Globals.Command.Application.Version;
+                                    return Globals.ThisAddIn.Application.Version;
                                 },
                                 "read the version of Excel",
                                 2000);

@@ -41,7 +41,7 @@ namespace Draritix.Producer.Control
                 // Only extensions flagged as global are loaded.
                 filterObject.Add(
                     FenladexControlExtensionsRFields.Current.dct_global_flag,
-                    CompareOperator.Equal,
+                    CompareOperator.Equals,
                     true,
                     null,
                     LogicalOperator.And,

@@ -307,7 +307,7 @@ namespace Draritix.Producer.Control
                 // A workbook without a full name is skipped. The Save As dialog returns false when
                 // cancelled, and then nothing is removed.
                 if (!string.IsNullOrEmpty(originalFullName)
-                    && global::A.C.A.Application.Dialogs[global::Microsoft.Office.Interop.Excel.XlBuiltInDialog.xlDialogSaveAs].Show(
+                    && Globals.ThisAddIn.Application.Dialogs[global::Microsoft.Office.Interop.Excel.XlBuiltInDialog.xlDialogSaveAs].Show(
                       Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                       Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                       Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
@@ -327,7 +327,7 @@ namespace Draritix.Producer.Control
                     }
 
                     // Workbook object seems dead.
-                    workbook = global::A.C.A.Application.ActiveWorkbook;
+                    workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
                     // Set here rather than before the try because only the publish path needs it;
                     // the finally clears it on every path, including cancel.
@@ -434,7 +434,7 @@ namespace Draritix.Producer.Control
             // Only string values can hold expressions. Numbers, dates and other non-null values
             // are rejected with a hint text rather than converted.
             return fieldValueString != null
-                ? A.g.A(new A.H(modelCache, workbook, blocks, fields, block, field, blockDimensions, currentRow, currentColumn, currentSheet, mode, parameters), fieldValueString)
+                ? ColumnExpressionReplacer.ReplaceColumnExpressions(new CompositionWorkSheetBlockRange(modelCache, workbook, blocks, fields, block, field, blockDimensions, currentRow, currentColumn, currentSheet, mode, parameters), fieldValueString)
                 : throw new ValidationException(
                   owner,
                   executionOptions,
@@ -446,17 +446,17 @@ namespace Draritix.Producer.Control
         #region Controller Interface
 
         /// <summary>
-        /// Returns the row edge where data starts. For A.B.aa it follows the block's repeat axis
+        /// Returns the row edge where data starts. For TurningMethod.Database it follows the block's repeat axis
         /// and direction. For A.B.a rows are always Y, counted from the minimum.
         /// </summary>
         internal long GetFirstRowOfBlock(
           GlobalState owner,
           ExecutionOptions executionOptions,
-          A.B turningMethod,
+          TurningMethod turningMethod,
           iea_blocks_v block,
           Cube cube)
         {
-            if (turningMethod == A.B.aa)
+            if (turningMethod == TurningMethod.Database)
             {
                 switch (block.blk_repeat_rows_along)
                 {
@@ -494,7 +494,7 @@ namespace Draritix.Producer.Control
                         throw new DraritixSystemException(owner, executionOptions, "itgenuty026", "Repeat rows along '{0}' is not a valid value.".FormatSafe(block.blk_repeat_rows_along));
                 }
             }
-            else if (turningMethod == A.B.a)
+            else if (turningMethod == TurningMethod.Excel)
             {
                 return cube.MinPoint.Y;
             }
@@ -510,11 +510,11 @@ namespace Draritix.Producer.Control
         internal long GetLastRowOfBlock(
           GlobalState owner,
           ExecutionOptions executionOptions,
-          A.B turningMethod,
+          TurningMethod turningMethod,
           iea_blocks_v block,
           Cube cube)
         {
-            if (turningMethod == A.B.aa)
+            if (turningMethod == TurningMethod.Database)
             {
                 switch (block.blk_repeat_rows_along)
                 {
@@ -549,7 +549,7 @@ namespace Draritix.Producer.Control
                         throw new DraritixSystemException(owner, executionOptions, "itgenuty028", "Repeat rows along '{0}' is not a valid value.".FormatSafe(block.blk_repeat_rows_along));
                 }
             }
-            else if (turningMethod == A.B.a)
+            else if (turningMethod == TurningMethod.Excel)
             {
                 return cube.MaxPoint.Y;
             }
@@ -566,11 +566,11 @@ namespace Draritix.Producer.Control
         internal long GetFirstColumnOfBlock(
           GlobalState owner,
           ExecutionOptions executionOptions,
-          A.B turningMethod,
+          TurningMethod turningMethod,
           iea_blocks_v block,
           Cube cube)
         {
-            if (turningMethod == A.B.aa)
+            if (turningMethod == TurningMethod.Database)
             {
                 switch (block.blk_repeat_columns_along)
                 {
@@ -605,7 +605,7 @@ namespace Draritix.Producer.Control
                         throw new DraritixSystemException(owner, executionOptions, "itgenuty030", "Repeat columns along '{0}' is not a valid value.".FormatSafe(block.blk_repeat_columns_along));
                 }
             }
-            else if (turningMethod == A.B.a)
+            else if (turningMethod == TurningMethod.Excel)
             {
                 return cube.MinPoint.X;
             }
@@ -621,11 +621,11 @@ namespace Draritix.Producer.Control
         internal long GetLastColumnOfBlock(
           GlobalState owner,
           ExecutionOptions executionOptions,
-          A.B turningMethod,
+          TurningMethod turningMethod,
           iea_blocks_v block,
           Cube cube)
         {
-            if (turningMethod == A.B.aa)
+            if (turningMethod == TurningMethod.Database)
             {
                 switch (block.blk_repeat_columns_along)
                 {
@@ -660,7 +660,7 @@ namespace Draritix.Producer.Control
                         throw new DraritixSystemException(owner, executionOptions, "itgenuty032", "Repeat columns along '{0}' is not a valid value.".FormatSafe(block.blk_repeat_columns_along));
                 }
             }
-            else if (turningMethod == A.B.a)
+            else if (turningMethod == TurningMethod.Excel)
             {
                 return cube.MaxPoint.X;
             }
@@ -677,7 +677,7 @@ namespace Draritix.Producer.Control
         internal long GetColumnOfBlock(
           GlobalState owner,
           ExecutionOptions executionOptions,
-          A.B turningMethod,
+          TurningMethod turningMethod,
           iea_blocks_v block,
           List<iea_fields_v> fields,
           string columnName,
@@ -704,11 +704,11 @@ namespace Draritix.Producer.Control
             /* 2022-05-12 105603
              * Turning method dependable.
              * */
-            if (turningMethod == A.B.a)
+            if (turningMethod == TurningMethod.Excel)
             {
                 throw new DraritixSystemException(owner, executionOptions, "itgenuty177", "The turning method {0} is invalid.".FormatSafe(turningMethod));
             }
-            else if (turningMethod == A.B.aa)
+            else if (turningMethod == TurningMethod.Database)
             {
                 // Fields are matched by block id and exact name; if a name appears twice, the
                 // first match wins.

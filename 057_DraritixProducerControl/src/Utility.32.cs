@@ -14,7 +14,6 @@ using Microsoft.Office.Interop.Excel;
 using A.C.B;
 using A.C.A;
 using Draritix.Producer;
-using Draritix.Producer.Control.Windows.Forms;
 using Draritix.Data.Windows.Forms;
 using Draritix.Producer.ExternalInterfaces.Office;
 using Draritix.Data.Quality;
@@ -289,7 +288,7 @@ namespace Draritix.Producer.Control
             {
                 var cm = ((DataContextBase)Draritix.Producer.Data.DataContext.Current).GetConnectionManager(owner, executionOptions);
 
-                Excel.XlCalculationState calculationState = global::A.C.A.Application.CalculationState;
+                Excel.XlCalculationState calculationState = Globals.ThisAddIn.Application.CalculationState;
                 // Non-short-circuit or: recalculation runs when Excel is idle, or always when
                 // forced by the caller.
                 if ((calculationState != XlCalculationState.xlCalculating) | evenWhenExcelCalculates)
@@ -308,7 +307,7 @@ namespace Draritix.Producer.Control
                     using (Current.CreateSystemWorkingContext(owner, executionOptions, workbook))
                     {
                         // https://msdn.microsoft.com/en-us/library/office/microsoft.office.interop.excel._application.calculatefullrebuild.aspx
-                        global::A.C.A.Application.CalculateFullRebuild();
+                        Globals.ThisAddIn.Application.CalculateFullRebuild();
                     }
 
                     int totalMilliseconds = (int)(DateTime.UtcNow - start).TotalMilliseconds;
@@ -788,19 +787,19 @@ namespace Draritix.Producer.Control
             {
                 // Without a model cache or settings the control is not part of a model, so there
                 // is nothing to query and null is returned.
-                if (global::A.C.B.bku.ModelCache == null)
+                if (Globals.Ribbons.ActionsRibbon.ModelCache == null)
                 {
                     // Control not in model.
                     return null;
                 }
 
-                if (global::A.C.B.bku.ModelCache.Settings == null)
+                if (Globals.Ribbons.ActionsRibbon.ModelCache.Settings == null)
                 {
                     // Control not in model.
                     return null;
                 }
 
-                string xml = global::A.C.B.bku.ModelCache.Settings.Serialize();
+                string xml = Globals.Ribbons.ActionsRibbon.ModelCache.Settings.Serialize();
 
                 // The query is placed inside the select attribute of a generated stylesheet; the
                 // text output method returns the result as a plain string. A query containing a

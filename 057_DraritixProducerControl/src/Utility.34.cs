@@ -260,7 +260,7 @@ namespace Draritix.Producer.Control
 
                                                 context2and3.EnsureWorkbookUnlocked(owner, executionOptions);
 
-                                                global::A.C.A.Application.AskToUpdateLinks = false;
+                                                Globals.ThisAddIn.Application.AskToUpdateLinks = false;
 
                                                 // This is set before ChangeLink, so the full
                                                 // recalculation below still runs if ChangeLink
@@ -320,7 +320,7 @@ namespace Draritix.Producer.Control
                 {
                     // Link update prompts are always switched back on here, whatever the setting
                     // was before this method ran. This also happens on every failure path.
-                    global::A.C.A.Application.AskToUpdateLinks = true;
+                    Globals.ThisAddIn.Application.AskToUpdateLinks = true;
                 }
 
                 // Recalculation runs after the finally above, so prompts are back on by then. It
@@ -371,7 +371,7 @@ namespace Draritix.Producer.Control
                     throw new DraritixSystemException(owner, executionOptions, "itgenuty520", $@"The style definition is missing.");
                 }
 
-                Workbook excelWorkbook = global::A.C.A.Application.ActiveWorkbook;
+                Workbook excelWorkbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
                 // The style name is stored on the workbook before the template is opened. It stays
                 // there even if the merge later fails.
@@ -390,7 +390,7 @@ namespace Draritix.Producer.Control
                     templateStyleDefinition);
 
                 controlWorkbook =
-                    global::A.C.A.Application.Workbooks.Open(
+                    Globals.ThisAddIn.Application.Workbooks.Open(
                         temporaryFilePathName
                     );
 
@@ -653,7 +653,7 @@ namespace Draritix.Producer.Control
             }
             else
             {
-                return global::A.C.A.Application.Union(formulaTranslatableRange, constantTranslatableRange);
+                return Globals.ThisAddIn.Application.Union(formulaTranslatableRange, constantTranslatableRange);
             }
         }
 

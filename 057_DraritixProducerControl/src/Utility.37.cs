@@ -346,7 +346,7 @@ namespace Draritix.Producer.Control
                 {
                     // Reading the caller can throw when no cell or object invoked the code. That
                     // case is logged at detailed level and treated as no caller.
-                    caller = global::A.C.A.Application.Caller;
+                    caller = Globals.ThisAddIn.Application.Caller;
                 }
                 catch (Exception eCaller)
                 {
@@ -370,7 +370,7 @@ namespace Draritix.Producer.Control
 
                     if (workbook == null)
                     {
-                        workbook = global::A.C.A.Application.ActiveWorkbook;
+                        workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
                     }
 
                     // The URL-encoded full name is the key into the model cache, so a workbook

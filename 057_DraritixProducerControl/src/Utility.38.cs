@@ -32,7 +32,7 @@ namespace Draritix.Producer.Control
             try
             {
                 // Callback in the current application instance (Add-In, Measurement, Query Tool), so no expensive calls.
-                if (A.C.A != null && A.C.A.Application != null)
+                if (A.C.A != null && Globals.ThisAddIn.Application != null)
                 {
                     // Both context strings are computed only when the exception asks for expensive
                     // properties.
@@ -63,7 +63,7 @@ namespace Draritix.Producer.Control
 
                     try
                     {
-                        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-excel-build", A.C.A.Application.Build, false);
+                        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-excel-build", Globals.ThisAddIn.Application.Build, false);
                     }
                     catch (Exception eee)
                     {
@@ -78,7 +78,7 @@ namespace Draritix.Producer.Control
 
                     try
                     {
-                        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-excel-caption", A.C.A.Application.Caption, false);
+                        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-excel-caption", Globals.ThisAddIn.Application.Caption, false);
                     }
                     catch (Exception eee)
                     {
@@ -93,7 +93,7 @@ namespace Draritix.Producer.Control
 
                     try
                     {
-                        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-excel-creator", A.C.A.Application.Creator, false);
+                        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-excel-creator", Globals.ThisAddIn.Application.Creator, false);
                     }
                     catch (Exception eee)
                     {
@@ -108,7 +108,7 @@ namespace Draritix.Producer.Control
 
                     try
                     {
-                        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-excel-org", A.C.A.Application.OrganizationName, false);
+                        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-excel-org", Globals.ThisAddIn.Application.OrganizationName, false);
                     }
                     catch (Exception eee)
                     {
@@ -123,7 +123,7 @@ namespace Draritix.Producer.Control
 
                     try
                     {
-                        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-excel-version", A.C.A.Application.Version, false);
+                        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-excel-version", Globals.ThisAddIn.Application.Version, false);
                     }
                     catch (Exception eee)
                     {
@@ -140,7 +140,7 @@ namespace Draritix.Producer.Control
                     {
                         // Null-conditional: with no protected view window active, null is stored
                         // rather than throwing.
-                        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-excel-protected-view", A.C.A.Application.ActiveProtectedViewWindow?.Visible, false);
+                        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-excel-protected-view", Globals.ThisAddIn.Application.ActiveProtectedViewWindow?.Visible, false);
                     }
                     catch (Exception eee)
                     {
@@ -159,7 +159,7 @@ namespace Draritix.Producer.Control
 
                         // Each add-in gets a status suffix from the combination of Installed and
                         // IsOpen, so all four cases are listed.
-                        foreach (AddIn addIn in A.C.A.Application.AddIns2)
+                        foreach (AddIn addIn in Globals.ThisAddIn.Application.AddIns2)
                         {
                             sbAddIns.AppendSeparated(addIn.FullName, ", ");
 
@@ -196,7 +196,7 @@ namespace Draritix.Producer.Control
 
                     try
                     {
-                        var workbook = A.C.A.Application.ActiveWorkbook;
+                        var workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
                         if (workbook != null)
                         {
@@ -478,13 +478,13 @@ namespace Draritix.Producer.Control
                                     threadNumber: ake);
                             }
 
-                            var workbook = A.C.A.Application.ActiveWorkbook;
+                            var workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
                             try
                             {
                                 try
                                 {
-                                    ((_Application)A.C.A.Application).Run
+                                    ((_Application)Globals.ThisAddIn.Application).Run
                                     (
                                         "I_RegisterCallback",
                                         UdfHub.Current,

@@ -244,8 +244,8 @@ namespace Draritix.Producer.Control
                     Current.ProtectWorkbook(workbook);
                     Current.SystemCurrentlyWorking = false;
                 }
-                ExcelHost.Instance.Application.DisplayAlerts = true;
-                ExcelHost.Instance.Application.ScreenUpdating = true;
+                Globals.ThisAddIn.Application.DisplayAlerts = true;
+                Globals.ThisAddIn.Application.ScreenUpdating = true;
             }
         }
 
@@ -307,7 +307,7 @@ namespace Draritix.Producer.Control
                     // The suggested name joins the directory, the model name, the version and
                     // today's date with spaces, followed by the workbook extension. The same
                     // extension is used as the file filter.
-                    Object filenameObject = ExcelHost.Instance.Application.GetSaveAsFilename(
+                    Object filenameObject = Globals.ThisAddIn.Application.GetSaveAsFilename(
                             String.Concat(
                                 System.IO.Path.GetDirectoryName(workbook.FullName)
                                 , " "
@@ -342,7 +342,7 @@ namespace Draritix.Producer.Control
                 }
 
                 // This one has changed.
-                workbook = ExcelHost.Instance.Application.ActiveWorkbook;
+                workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
                 // The flag covers the rebuild and the close and reopen that follow, and is cleared
                 // in finally.
@@ -354,7 +354,7 @@ namespace Draritix.Producer.Control
                 workbook.Close(true, Missing.Value, Missing.Value);
 
                 // The original path is reopened so the user continues in the unstripped model.
-                workbook = ExcelHost.Instance.Application.Workbooks.Open(orgFileName
+                workbook = Globals.ThisAddIn.Application.Workbooks.Open(orgFileName
                     , Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value
                     , Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value
                 );
@@ -393,7 +393,7 @@ namespace Draritix.Producer.Control
                 {
                     // The rebuild below runs only when Show returns true and the workbook's full
                     // name differs from the original.
-                    bool isDialogCancelled = ExcelHost.Instance.Application.Dialogs[XlBuiltInDialog.xlDialogSaveAs].Show();
+                    bool isDialogCancelled = Globals.ThisAddIn.Application.Dialogs[XlBuiltInDialog.xlDialogSaveAs].Show();
 
                     if (isDialogCancelled)
                     {
@@ -402,7 +402,7 @@ namespace Draritix.Producer.Control
                             throw new Exception(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_cannot_publish_to_same_file_error);
                         }
 
-                        workbook = ExcelHost.Instance.Application.ActiveWorkbook;
+                        workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
                         hookEventRaised = true;
                         RebuildModelFromWorkbook(workbook);
@@ -411,7 +411,7 @@ namespace Draritix.Producer.Control
 
                         // The original file is reopened after the new copy has been stripped and
                         // closed.
-                        Microsoft.Office.Interop.Excel.Workbook newWorkbook = ExcelHost.Instance.Application.Workbooks.Open(orgFileName
+                        Microsoft.Office.Interop.Excel.Workbook newWorkbook = Globals.ThisAddIn.Application.Workbooks.Open(orgFileName
                             , Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value
                             , Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value
                         );

@@ -61,7 +61,7 @@ public partial class Utility : UtilityBase
 
             try
             {
-               protectedViewInactive = ExcelAddInContext.Application.ActiveProtectedViewWindow == null;
+               protectedViewInactive = Globals.ThisAddIn.Application.ActiveProtectedViewWindow == null;
             }
             catch (COMException comException)
             {
@@ -150,13 +150,13 @@ public partial class Utility : UtilityBase
                      owner, executionOptions,
                      () =>
                      {
-                        int workbooksCount = ExcelAddInContext.Application.Workbooks.Count;
+                        int workbooksCount = Globals.ThisAddIn.Application.Workbooks.Count;
 
                         if (workbooksCount > 0)
                         {
                            string wbs = StringifyFormat.JoinNull(
                               ", ",
-                              ExcelAddInContext.Application.Workbooks.OfType<Workbook>().Select(i => i.Name)
+                              Globals.ThisAddIn.Application.Workbooks.OfType<Workbook>().Select(i => i.Name)
                            );
 
                            DraritixTrace.WriteLine(owner, executionOptions,
@@ -170,7 +170,7 @@ public partial class Utility : UtilityBase
                                                  $"Creating a temporary workbook to allow addition of add-in '{desiredXlamName}'.",
                                                  "itgenuct034", null, null, null, null, LoggingLevel.Debug);
 
-                        return ExcelAddInContext.Application.Workbooks.Add(Type.Missing);
+                        return Globals.ThisAddIn.Application.Workbooks.Add(Type.Missing);
                      },
                      "create a temporary workbook to allow the add-in to be added",
                      12,
@@ -201,7 +201,7 @@ public partial class Utility : UtilityBase
                {
                   try
                   {
-                     newAddIn = ExcelAddInContext.Application.AddIns.Add(desiredActiveXlamFilePath);
+                     newAddIn = Globals.ThisAddIn.Application.AddIns.Add(desiredActiveXlamFilePath);
                      DraritixTrace.WriteLine(owner, executionOptions,
                                               $"XLAM file '{desiredActiveXlamFilePath}' was added as add-in.",
                                               "itgenuct320", null, null, null, null, LoggingLevel.Debug);
@@ -257,7 +257,7 @@ public partial class Utility : UtilityBase
                      // differs are uninstalled, so that only the copy at the desired path provides
                      // the functions. The comparison is exact and case-sensitive, so the same path
                      // spelled with different casing counts as another copy.
-                     foreach (AddIn tstAddIn in ExcelAddInContext.Application.AddIns)
+                     foreach (AddIn tstAddIn in Globals.ThisAddIn.Application.AddIns)
 #pragma warning restore CC0014,IDE0010,IDE0078,IDE0039 // Use ternary operator; Missing switch Cases; Use pattern matching; Verwijder niet noodzakelijke initialisatie van lokale variabele
                      {
                         string tstAddInPath = tstAddIn.FullName;
@@ -404,7 +404,7 @@ public partial class Utility : UtilityBase
                   // every property of the add-in is read in its own try block. Getting one value
                   // must not prevent the others from being collected or replace the original
                   // exception.
-                  exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-xlam-workbooks-count", ExcelAddInContext.Application.Workbooks.Count);
+                  exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-xlam-workbooks-count", Globals.ThisAddIn.Application.Workbooks.Count);
                   exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-xlam-path", GetDesiredActiveXlamFilePath(owner, executionOptions));
 
                   if (newAddIn != null)

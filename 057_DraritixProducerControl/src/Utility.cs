@@ -215,12 +215,12 @@ namespace Draritix.Producer.Control
 
                     Settings.Default.Save();
 
-                    if (!string.IsNullOrEmpty(ExcelHost.ControlDataProviderManager.DraritixControlVersion.Version))
+                    if (!string.IsNullOrEmpty(Globals.ThisAddIn.Application.Version))
                     {
                         // A malformed version string makes the Version constructor throw, which
                         // lands in the catch below. For example, "11.0" gives Major 11 and shows
                         // the warning, while "12.0" does not.
-                        Version officeVersionNameMinimumRequired = new Version(ExcelHost.ControlDataProviderManager.DraritixControlVersion.Version);
+                        Version officeVersionNameMinimumRequired = new Version(Globals.ThisAddIn.Application.Version);
 
                         if (officeVersionNameMinimumRequired.Major < 12)
                         {

@@ -107,7 +107,7 @@ namespace Draritix.Producer.Control
     // Only global extensions are fetched, sorted by load order, so add-ins are written and queued
     // in that order.
     var addInQuery = new QueryObject(null, null, addInColumns, true);
-    addInQuery.AddFilter(owner, executionOptions, FenladexControlExtensionsRFields.Current.dct_global_flag, CompareOperator.Equal, true);
+    addInQuery.AddFilter(owner, executionOptions, FenladexControlExtensionsRFields.Current.dct_global_flag, CompareOperator.Equals, true);
     addInQuery.AddSort(owner, executionOptions, FenladexControlExtensionsRFields.Current.dct_load_order);
 
     var addInEntities =

@@ -319,6 +319,14 @@ namespace Draritix.Producer.Control
             }
         }
 
+        /// <remarks>The where clause of the parameter's list of values and whether a value is required, which the add-in's
+        /// parameter editor, parameter form and model repository read and write.</remarks>
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public string prr_list_where_clause { get; set; }
+
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public bool prr_mandatory_flag { get; set; }
+
         public virtual void OnPropertyChanged(string info)
         {
             System.ComponentModel.PropertyChangedEventHandler handler = SystemComponentModelPropertyChangedEventHandlerField;

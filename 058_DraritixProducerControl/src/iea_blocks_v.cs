@@ -124,7 +124,9 @@ namespace Draritix.Producer.Control
     public enum iea_blocks_vBlk_sql_mode
     {
         AUTOMATIC,
-        MANUAL
+        MANUAL,
+        // the name that other versions give a block whose SQL statement is written by hand (one value; the repository reads and writes MANUAL)
+        [System.Xml.Serialization.XmlIgnore] SqlStatement = MANUAL,
     }
 
     [System.Serializable]
@@ -165,6 +167,13 @@ namespace Draritix.Producer.Control
         [System.Xml.Serialization.XmlIgnore] Before_after = Z,
         [System.Xml.Serialization.XmlIgnore] Dimension_array_axis_z = Z,
         [System.Xml.Serialization.XmlIgnore] blk_repeat_columns_along_Z = Z,
+        // the names that the synchronisation and the selection of columns give them: columns along a column (KOLOM) run along X,
+        // along a row (RIJ) along Y; NONE is X; fields and neither are values of their own that the repository never holds
+        [System.Xml.Serialization.XmlIgnore] KOLOM = X,
+        [System.Xml.Serialization.XmlIgnore] NONE = X,
+        [System.Xml.Serialization.XmlIgnore] RIJ = Y,
+        [System.Xml.Serialization.XmlIgnore] Fields = 3,
+        [System.Xml.Serialization.XmlIgnore] Neither = 4,
     }
 
     [System.Serializable]
@@ -182,6 +191,8 @@ namespace Draritix.Producer.Control
         [System.Xml.Serialization.XmlIgnore] left_to_right = I,
         [System.Xml.Serialization.XmlIgnore] Dimension_array_direction_forward = I,
         [System.Xml.Serialization.XmlIgnore] Up = D,
+        [System.Xml.Serialization.XmlIgnore] LeftToRight = I,
+        [System.Xml.Serialization.XmlIgnore] LATER = I,
     }
 
     [System.Serializable]
@@ -231,6 +242,16 @@ namespace Draritix.Producer.Control
         [System.Xml.Serialization.XmlIgnore] Depth = Z,
         [System.Xml.Serialization.XmlIgnore] iea_blocks_vBlk_repeat_rows_along_Dpth = Z,
         [System.Xml.Serialization.XmlIgnore] blk_repeat_rows_along_Z = Z,
+        // the names that the synchronisation (SyncToDatabaseForm) and the growth of blocks give them: rows along a row (RIJ) run
+        // along X, along a field (VELD) along Y, along sheets or parts along Z; NONE is X, as the selection of rows reads it;
+        // fields and neither are what other versions repeat instead of records, values of their own that the repository never holds
+        [System.Xml.Serialization.XmlIgnore] RIJ = X,
+        [System.Xml.Serialization.XmlIgnore] NONE = X,
+        [System.Xml.Serialization.XmlIgnore] VELD = Y,
+        [System.Xml.Serialization.XmlIgnore] WERKBLAD = Z,
+        [System.Xml.Serialization.XmlIgnore] Parts = Z,
+        [System.Xml.Serialization.XmlIgnore] Fields = 3,
+        [System.Xml.Serialization.XmlIgnore] Neither = 4,
     }
 
     [System.Serializable]
@@ -251,11 +272,14 @@ namespace Draritix.Producer.Control
         [System.Xml.Serialization.XmlIgnore] iea_blocks_vBlk_repeat_rows_direction_Right = I,
         [System.Xml.Serialization.XmlIgnore] iea_blocks_vBlk_repeat_rows_direction_Bottom = I,
         [System.Xml.Serialization.XmlIgnore] iea_blocks_vBlk_repeat_rows_direction_Behind = I,
+        [System.Xml.Serialization.XmlIgnore] Behind = I,
         [System.Xml.Serialization.XmlIgnore] Up = D,
         [System.Xml.Serialization.XmlIgnore] PlusMinus = D,
         [System.Xml.Serialization.XmlIgnore] iea_blocks_vBlk_repeat_rows_direction_Left = D,
         [System.Xml.Serialization.XmlIgnore] iea_blocks_vBlk_repeat_rows_direction_Top = D,
         [System.Xml.Serialization.XmlIgnore] iea_blocks_vBlk_repeat_rows_direction_Front = D,
+        [System.Xml.Serialization.XmlIgnore] LeftToRight = I,
+        [System.Xml.Serialization.XmlIgnore] VERDER = I,
     }
 
     [System.Serializable]
@@ -266,6 +290,50 @@ namespace Draritix.Producer.Control
         LB,
         RB,
         LF,
-        RF
+        RF,
+        // the names that other versions give the corners of a block (top or bottom, left or right, behind or in front, or their
+        // corner numbers): the corners behind are the schema's left and right, upper and bottom corners; the corners in front,
+        // which the schema does not name, are values of their own that the repository never holds
+        [System.Xml.Serialization.XmlIgnore] T_L_Behind = LU,
+        [System.Xml.Serialization.XmlIgnore] TOP_LEFT_BACK = LU,
+        [System.Xml.Serialization.XmlIgnore] TopLeftBack = LU,
+        [System.Xml.Serialization.XmlIgnore] BackTopLeft = LU,
+        [System.Xml.Serialization.XmlIgnore] TopLeft = LU,
+        [System.Xml.Serialization.XmlIgnore] b0123 = LU,
+        [System.Xml.Serialization.XmlIgnore] T_R_Behind = RU,
+        [System.Xml.Serialization.XmlIgnore] TOP_RIGHT_BACK = RU,
+        [System.Xml.Serialization.XmlIgnore] TopRightBack = RU,
+        [System.Xml.Serialization.XmlIgnore] BackTopRight = RU,
+        [System.Xml.Serialization.XmlIgnore] b3210 = RU,
+        [System.Xml.Serialization.XmlIgnore] B_L_Behind = LB,
+        [System.Xml.Serialization.XmlIgnore] BOTTOM_LEFT_BACK = LB,
+        [System.Xml.Serialization.XmlIgnore] BottomLeftBack = LB,
+        [System.Xml.Serialization.XmlIgnore] BackBottomLeft = LB,
+        [System.Xml.Serialization.XmlIgnore] b7654 = LB,
+        [System.Xml.Serialization.XmlIgnore] B_R_Behind = RB,
+        [System.Xml.Serialization.XmlIgnore] BOTTOM_RIGHT_BACK = RB,
+        [System.Xml.Serialization.XmlIgnore] BottomRightBack = RB,
+        [System.Xml.Serialization.XmlIgnore] BackBottomRight = RB,
+        [System.Xml.Serialization.XmlIgnore] b6754 = RB,
+        [System.Xml.Serialization.XmlIgnore] T_L_Front = 6,
+        [System.Xml.Serialization.XmlIgnore] TOP_LEFT_FRONT = 6,
+        [System.Xml.Serialization.XmlIgnore] TopLeftFront = 6,
+        [System.Xml.Serialization.XmlIgnore] FrontTopLeft = 6,
+        [System.Xml.Serialization.XmlIgnore] f0123 = 6,
+        [System.Xml.Serialization.XmlIgnore] T_R_Front = 7,
+        [System.Xml.Serialization.XmlIgnore] TOP_RIGHT_FRONT = 7,
+        [System.Xml.Serialization.XmlIgnore] TopRightFront = 7,
+        [System.Xml.Serialization.XmlIgnore] FrontTopRight = 7,
+        [System.Xml.Serialization.XmlIgnore] f3210 = 7,
+        [System.Xml.Serialization.XmlIgnore] B_L_Front = 8,
+        [System.Xml.Serialization.XmlIgnore] BOTTOM_LEFT_FRONT = 8,
+        [System.Xml.Serialization.XmlIgnore] BottomLeftFront = 8,
+        [System.Xml.Serialization.XmlIgnore] FrontBottomLeft = 8,
+        [System.Xml.Serialization.XmlIgnore] f4567 = 8,
+        [System.Xml.Serialization.XmlIgnore] B_R_Front = 9,
+        [System.Xml.Serialization.XmlIgnore] BOTTOM_RIGHT_FRONT = 9,
+        [System.Xml.Serialization.XmlIgnore] BottomRightFront = 9,
+        [System.Xml.Serialization.XmlIgnore] FrontBottomRight = 9,
+        [System.Xml.Serialization.XmlIgnore] f7654 = 9,
     }
 }

@@ -13,6 +13,13 @@ namespace Draritix.Producer.Control
         [System.Xml.Serialization.XmlIgnore] CSharp = CS,
         [System.Xml.Serialization.XmlIgnore] C_SHARP_SCRIPT = CS,
         [System.Xml.Serialization.XmlIgnore] hok_c_sharp = CS,
+        [System.Xml.Serialization.XmlIgnore] fenladex_csharp = CS,
+        // the languages that other versions name and that the schema does not (PowerShell, Visual Basic) and no language: values
+        // of their own that the repository never holds
+        [System.Xml.Serialization.XmlIgnore] PowerShell = 3,
+        [System.Xml.Serialization.XmlIgnore] fenladex_visual_basic = 4,
+        [System.Xml.Serialization.XmlIgnore] hok_visual_basic_dot_net = 4,
+        [System.Xml.Serialization.XmlIgnore] None = 5,
     }
 
     [System.Serializable]

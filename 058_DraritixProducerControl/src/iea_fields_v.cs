@@ -526,6 +526,14 @@ namespace Draritix.Producer.Control
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
         /// <remarks/>
+        /// <remarks>The field's .NET data type and the where clause of its list of values, which the add-in's synchronisation,
+        /// field editor and model repository read and write (the data type as RepositoryV19's fields hold it).</remarks>
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public string fid_dotnet_datatype { get; set; }
+
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public string fid_list_where_clause { get; set; }
+
         public virtual void OnPropertyChanged (string info)
         {
             System.ComponentModel.PropertyChangedEventHandler handler = this.PropertyChanged;

@@ -64,7 +64,7 @@ namespace Draritix.Producer.Control
 		private string hok_commentField;
 		
 		[System.Xml.Serialization.XmlElementAttribute("hok_id", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
-		public long HookId
+		public long hok_id
 		{
 			get
 			{
@@ -81,7 +81,7 @@ namespace Draritix.Producer.Control
 		}
 		
 		[System.Xml.Serialization.XmlElementAttribute("mdl_id", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
-		public long ModelId
+		public long mdl_id
 		{
 			get
 			{

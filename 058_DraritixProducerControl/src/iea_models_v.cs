@@ -83,6 +83,11 @@ namespace Draritix.Producer.Control
     public enum iea_models_vMdl_revision_mode
     {
         NoRevisions,
-        ModelCurrentAndRevisions
+        ModelCurrentAndRevisions,
+        // the names that the model editor gives the modes: none, optional (the current model and its revisions) and required, which
+        // the schema does not name: a value of its own that the repository never holds
+        [System.Xml.Serialization.XmlIgnore] fenladex_model_revision_mode_none = NoRevisions,
+        [System.Xml.Serialization.XmlIgnore] fenladex_model_revision_mode_optional = ModelCurrentAndRevisions,
+        [System.Xml.Serialization.XmlIgnore] fenladex_model_revision_mode_required = 2,
     }
 }

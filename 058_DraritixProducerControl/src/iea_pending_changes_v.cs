@@ -38,5 +38,8 @@ namespace Draritix.Producer.Control
         [System.Xml.Serialization.XmlIgnore] pce_action_U = U,
         [System.Xml.Serialization.XmlIgnore] delete = D,
         [System.Xml.Serialization.XmlIgnore] Delete = D,
+        [System.Xml.Serialization.XmlIgnore] INSERT = I,
+        [System.Xml.Serialization.XmlIgnore] pce_action_C = I,
+        [System.Xml.Serialization.XmlIgnore] DELETE = D,
     }
 }

@@ -24,9 +24,16 @@ namespace Microsoft.Office.Interop.Excel
     }
 
     /// <summary>
+    /// The host's application interface, which Application implements.
+    /// </summary>
+    public interface _Application
+    {
+    }
+
+    /// <summary>
     /// The running host: its open workbooks and what is active in them.
     /// </summary>
-    public class Application
+    public class Application : _Application
     {
         public Application()
         {
@@ -64,6 +71,163 @@ namespace Microsoft.Office.Interop.Excel
         /// The stand-in calculates no formula, so no calculation is ever under way or pending.
         /// </summary>
         public XlCalculationState CalculationState => XlCalculationState.xlDone;
+
+        /// <summary>
+        /// The host's version and build as the add-in reads them, those of the Excel whose interop the add-in was built
+        /// against; the stand-in's own name in its window's title.
+        /// </summary>
+        public string Version => "16.0";
+
+        public int Build => 0;
+
+        public string Caption { get; set; } = "Excel (stand-in)";
+
+        public string OrganizationName => string.Empty;
+
+        public XlCreator Creator => XlCreator.xlCreatorCode;
+
+        public bool Visible { get; set; } = true;
+
+        /// <summary>
+        /// The stand-in is never busy with an edit or a dialog.
+        /// </summary>
+        public bool Ready => true;
+
+        public bool AskToUpdateLinks { get; set; } = true;
+
+        public XlCalculation Calculation { get; set; } = XlCalculation.xlCalculationAutomatic;
+
+        public void CalculateFullRebuild()
+        {
+        }
+
+        /// <summary>
+        /// The stand-in keeps no history of the user's actions, so there is nothing to undo.
+        /// </summary>
+        public void Undo()
+        {
+        }
+
+        /// <summary>
+        /// The cell whose formula is being calculated; the stand-in calculates none, so there is none.
+        /// </summary>
+        public object Caller => null;
+
+        /// <summary>
+        /// A reference to cells of the active sheet ("B2", "A1:C3") as a range; the stand-in calculates no formula, so
+        /// anything else is refused.
+        /// </summary>
+        public dynamic Evaluate(object Name)
+        {
+            try
+            {
+                return Range[Name];
+            }
+            catch (Exception e) when (!(e is System.Runtime.InteropServices.COMException))
+            {
+                throw new System.Runtime.InteropServices.COMException("The stand-in of Excel calculates no formula: " + Name);
+            }
+        }
+
+        /// <summary>
+        /// The stand-in shows no window in protected view.
+        /// </summary>
+        public ProtectedViewWindow ActiveProtectedViewWindow => null;
+
+        public Dialogs Dialogs { get; } = new Dialogs();
+
+        public AutoCorrect AutoCorrect { get; } = new AutoCorrect();
+
+        /// <summary>
+        /// The add-ins known to the host (the XLAM files that the add-in installs); AddIns2 also lists the open ones,
+        /// which in the stand-in are the same.
+        /// </summary>
+        public AddIns AddIns { get; } = new AddIns();
+
+        public AddIns AddIns2 => AddIns;
+
+        /// <summary>
+        /// Application.Range[Cell1, Cell2]: a range of the active sheet.
+        /// </summary>
+        public WorksheetRanges Range => new WorksheetRanges((Worksheet)ActiveSheet);
+
+        /// <summary>
+        /// The cells of both ranges (of one sheet) as one range of several areas.
+        /// </summary>
+        public Range Union(Range Arg1, Range Arg2, params object[] others)
+        {
+            var areas = new[] { Arg1, Arg2 }.Concat(others.OfType<Range>()).SelectMany(range => range.Areas.Cast<Range>()).ToList();
+            return Microsoft.Office.Interop.Excel.Range.OfAreas(areas);
+        }
+
+        /// <summary>
+        /// The stand-in shows no file dialog: as if the user cancelled, it gives False.
+        /// </summary>
+        public object GetSaveAsFilename(object InitialFilename = null, object FileFilter = null, object FilterIndex = null, object Title = null, object ButtonText = null) => false;
+
+        /// <summary>
+        /// Runs a VBA macro of an open workbook or add-in; the stand-in runs no VBA (and the add-in's XLAM files are not part
+        /// of the source), so the macro is not found, as Excel reports it.
+        /// </summary>
+        public object Run(object Macro, params object[] Args)
+        {
+            throw new System.Runtime.InteropServices.COMException("Cannot run the macro '" + Macro + "'. The macro may not be available in this workbook or all macros may be disabled.");
+        }
+
+        /// <summary>
+        /// The host's regional settings, which are the current culture's.
+        /// </summary>
+        public International International => new International();
+
+        public event AppEvents_WorkbookBeforeCloseEventHandler WorkbookBeforeClose;
+
+        public event AppEvents_WorkbookBeforeSaveEventHandler WorkbookBeforeSave;
+
+        public event AppEvents_WorkbookActivateEventHandler WorkbookActivate;
+
+        public event AppEvents_WorkbookDeactivateEventHandler WorkbookDeactivate;
+
+        public event AppEvents_SheetActivateEventHandler SheetActivate;
+
+        public event AppEvents_SheetChangeEventHandler SheetChange;
+
+        public event AppEvents_SheetSelectionChangeEventHandler SheetSelectionChange;
+
+        public event AppEvents_SheetBeforeDoubleClickEventHandler SheetBeforeDoubleClick;
+
+        /// <summary>
+        /// What the host raises when the user acts on a workbook or sheet; the host program calls these.
+        /// </summary>
+        public void OnWorkbookActivate(Workbook workbook) => WorkbookActivate?.Invoke(workbook);
+
+        public void OnWorkbookDeactivate(Workbook workbook) => WorkbookDeactivate?.Invoke(workbook);
+
+        public bool OnWorkbookBeforeClose(Workbook workbook)
+        {
+            bool cancel = false;
+            WorkbookBeforeClose?.Invoke(workbook, ref cancel);
+            return !cancel;
+        }
+
+        public bool OnWorkbookBeforeSave(Workbook workbook, bool saveAsUI)
+        {
+            bool cancel = false;
+            WorkbookBeforeSave?.Invoke(workbook, saveAsUI, ref cancel);
+            return !cancel;
+        }
+
+        public void OnSheetActivate(Worksheet sheet) => SheetActivate?.Invoke(sheet);
+
+        public void OnSheetChange(Worksheet sheet, Range target) => SheetChange?.Invoke(sheet, target);
+
+        public void OnSheetSelectionChange(Worksheet sheet, Range target) => SheetSelectionChange?.Invoke(sheet, target);
+
+        public bool OnSheetBeforeDoubleClick(Worksheet sheet, Range target)
+        {
+            bool cancel = false;
+            SheetBeforeDoubleClick?.Invoke(sheet, target, ref cancel);
+            return !cancel;
+        }
     }
 
     public class Workbooks : IEnumerable
@@ -239,6 +403,37 @@ namespace Microsoft.Office.Interop.Excel
                     : match.Value);
             }
         }
+
+        public string Author { get; set; } = string.Empty;
+
+        public XlCreator Creator => XlCreator.xlCreatorCode;
+
+        public string PasswordEncryptionProvider => null;
+
+        public string PasswordEncryptionAlgorithm => null;
+
+        public int AutoUpdateFrequency { get; set; }
+
+        public Styles Styles { get; } = new Styles();
+
+        /// <summary>
+        /// Saves a copy under another name (no file is written; the workbook keeps its own name).
+        /// </summary>
+        public void SaveCopyAs(object Filename)
+        {
+        }
+
+        /// <summary>
+        /// The workbook's VBA project; the stand-in runs no VBA, so it holds only the references added to it.
+        /// </summary>
+        public Microsoft.Vbe.Interop.VBProject VBProject { get; } = new Microsoft.Vbe.Interop.VBProject();
+
+        /// <summary>
+        /// The pivot table caches of the workbook; the stand-in makes no pivot table.
+        /// </summary>
+        public PivotCaches PivotCaches() => new PivotCaches();
+
+        public IEnumerable PivotTables(object Index = null) => new List<PivotTable>();
     }
 
     /// <summary>
@@ -403,6 +598,13 @@ namespace Microsoft.Office.Interop.Excel
         public Counted Rows => new Counted(1048576);
 
         public Tab Tab { get; } = new Tab();
+
+        /// <summary>
+        /// The drawings and pivot tables of the sheet; the stand-in holds cells only.
+        /// </summary>
+        public IEnumerable Shapes => new List<Shape>();
+
+        public IEnumerable PivotTables(object Index = null) => new List<PivotTable>();
     }
 
     /// <summary>
@@ -932,6 +1134,28 @@ namespace Microsoft.Office.Interop.Excel
             Application.Selection = this;
             Application.ActiveCell = new Range(Worksheet, Row, Column, 1, 1);
         }
+
+        internal static Range OfAreas(List<Range> areas) => new Range(areas[0].Worksheet, areas[0].Row, areas[0].Column, 1, 1) { _areas = areas };
+
+        /// <summary>
+        /// The cells whose formulas refer to these cells; the stand-in calculates no formula, so it finds none and reports
+        /// that as Excel does.
+        /// </summary>
+        public Range DirectDependents => throw new System.Runtime.InteropServices.COMException("No cells were found.");
+
+        /// <summary>
+        /// The array formula that holds this cell; the stand-in holds no array formulas, so the cell is in none.
+        /// </summary>
+        public Range CurrentArray => throw new System.Runtime.InteropServices.COMException("The cell is not part of an array formula.");
+
+        public Validation Validation => new Validation();
+
+        public FormatConditions FormatConditions => new FormatConditions();
+
+        /// <summary>
+        /// The error checks of the cell; the stand-in marks none of them.
+        /// </summary>
+        public Errors Errors => new Errors();
     }
 
     /// <summary>
@@ -1032,6 +1256,10 @@ namespace Microsoft.Office.Interop.Excel
 
         string RefersTo { get; }
 
+        string RefersToLocal { get; }
+
+        string RefersToR1C1Local { get; }
+
         void Delete();
     }
 
@@ -1051,6 +1279,10 @@ namespace Microsoft.Office.Interop.Excel
         public Range RefersToRange { get; }
 
         public string RefersTo => $"={RefersToRange.Worksheet.Name}!{RefersToRange.GetAddress(true, true, false)}";
+
+        public string RefersToLocal => RefersTo;
+
+        public string RefersToR1C1Local => $"={RefersToRange.Worksheet.Name}!R{RefersToRange.Row}C{RefersToRange.Column}";
 
         public void Delete() => _names.Remove(this);
     }
@@ -1102,7 +1334,304 @@ namespace Microsoft.Office.Interop.Excel
         /// Turns the table back into plain cells: the cells keep their values, the sheet no longer holds the table.
         /// </summary>
         public void Unlist() => Parent.ListObjects.Remove(this);
+
+
+        /// <summary>
+        /// The cells below the header row.
+        /// </summary>
+        public Range DataBodyRange => Range.Rows.Count > 1 ? new Range(Range.Worksheet, Range.Row + 1, Range.Column, Range.Rows.Count - 1, Range.Columns.Count) : null;
+
+        /// <summary>
+        /// The table's columns, named by their header cells.
+        /// </summary>
+        public IEnumerable ListColumns => Enumerable.Range(0, Range.Columns.Count)
+            .Select(i => new ListColumn(Convert.ToString(new Range(Range.Worksheet, Range.Row, Range.Column + i, 1, 1).Value2),
+                                        new Range(Range.Worksheet, Range.Row, Range.Column + i, Range.Rows.Count, 1))).ToList();
+
+        /// <summary>
+        /// The stand-in filters no table, so its filter shows all rows.
+        /// </summary>
+        public AutoFilter AutoFilter => null;
     }
+
+    /// <summary>
+    /// A column of a table: its header's name and its cells.
+    /// </summary>
+    public class ListColumn
+    {
+        internal ListColumn(string name, Range range)
+        {
+            Name = name;
+            Range = range;
+        }
+
+        public string Name { get; set; }
+
+        public Range Range { get; }
+
+
+        public Range DataBodyRange => Range.Rows.Count > 1 ? new Range(Range.Worksheet, Range.Row + 1, Range.Column, Range.Rows.Count - 1, 1) : null;
+
+        /// <summary>
+        /// The stand-in's tables keep no data format for their columns.
+        /// </summary>
+        public ListDataFormat ListDataFormat { get; } = new ListDataFormat();
+    }
+
+    /// <summary>
+    /// A pivot table of a sheet; the stand-in host makes none, so the add-in finds none.
+    /// </summary>
+    public class PivotTable
+    {
+
+        public string Name { get; set; }
+
+        public object SourceData { get; set; }
+
+        public DateTime RefreshDate { get; private set; }
+
+        public bool RefreshTable()
+        {
+            RefreshDate = DateTime.Now;
+            return true;
+        }
+
+        public IEnumerable PivotFields(object Index = null) => new List<PivotField>();
+    }
+
+    /// <summary>
+    /// An add-in known to the host: an XLAM file, installed or not.
+    /// </summary>
+    public class AddIn
+    {
+        internal AddIn(string fullName)
+        {
+            FullName = fullName;
+        }
+
+        public string FullName { get; }
+
+        public string Name => System.IO.Path.GetFileName(FullName);
+
+        public string Title => System.IO.Path.GetFileNameWithoutExtension(FullName);
+
+        public string CLSID => null;
+
+        /// <summary>
+        /// Installing opens it; the stand-in opens no file and runs no VBA, so it holds the flag only.
+        /// </summary>
+        public bool Installed { get; set; }
+
+        public bool IsOpen => Installed;
+    }
+
+    public class AddIns : IEnumerable
+    {
+        private readonly List<AddIn> _addIns = new List<AddIn>();
+
+        public int Count => _addIns.Count;
+
+        public AddIn Item(object Index) => Index is string name
+            ? _addIns.FirstOrDefault(a => string.Equals(a.Name, name, StringComparison.OrdinalIgnoreCase) || string.Equals(a.Title, name, StringComparison.OrdinalIgnoreCase))
+              ?? throw new System.Runtime.InteropServices.COMException("The add-in '" + name + "' is not known.")
+            : _addIns[Convert.ToInt32(Index) - 1];
+
+        /// <summary>
+        /// Adds the add-in of a file that exists (not installed yet), or gives the one known already.
+        /// </summary>
+        public AddIn Add(string Filename, object CopyFile = null)
+        {
+            if (!System.IO.File.Exists(Filename))
+            {
+                throw new System.Runtime.InteropServices.COMException("Add method of AddIns class failed: '" + Filename + "' could not be found.");
+            }
+
+            var addIn = _addIns.FirstOrDefault(a => string.Equals(a.FullName, Filename, StringComparison.OrdinalIgnoreCase));
+            if (addIn == null)
+            {
+                addIn = new AddIn(Filename);
+                _addIns.Add(addIn);
+            }
+
+            return addIn;
+        }
+
+        public IEnumerator GetEnumerator() => _addIns.GetEnumerator();
+    }
+
+    public class AutoCorrect
+    {
+        public bool AutoFillFormulasInLists { get; set; } = true;
+    }
+
+    public interface AutoFilter
+    {
+        void ShowAllData();
+    }
+
+    /// <summary>
+    /// The host's built-in dialogs; the stand-in shows none, so each is as if the user cancelled it.
+    /// </summary>
+    public class Dialogs
+    {
+        public Dialog this[XlBuiltInDialog Index] => new Dialog();
+    }
+
+    public class Dialog
+    {
+        public bool Show(params object[] Args) => false;
+    }
+
+    public enum XlBuiltInDialog
+    {
+        xlDialogSaveAs = 5,
+        xlDialogFunctionWizard = 450
+    }
+
+    public enum XlCreator
+    {
+        xlCreatorCode = 1480803660
+    }
+
+    public enum XlCalculation
+    {
+        xlCalculationAutomatic = -4105,
+        xlCalculationManual = -4135,
+        xlCalculationSemiautomatic = 2
+    }
+
+    public enum XlApplicationInternational
+    {
+        xlDecimalSeparator = 3,
+        xlListSeparator = 5
+    }
+
+    /// <summary>
+    /// The host's regional settings, which are the current culture's.
+    /// </summary>
+    public class International
+    {
+        public object this[XlApplicationInternational Index] => Index == XlApplicationInternational.xlListSeparator
+            ? System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator
+            : System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+    }
+
+    /// <summary>
+    /// The workbook's cell styles; the stand-in keeps none, so merging another workbook's adds nothing.
+    /// </summary>
+    public class Styles
+    {
+        public object Merge(object Workbook) => null;
+    }
+
+    public class Validation
+    {
+        public void Delete()
+        {
+        }
+    }
+
+    public class FormatConditions
+    {
+        public void Delete()
+        {
+        }
+    }
+
+    public class Errors
+    {
+        public Error this[object Index] => new Error();
+    }
+
+    public class Error
+    {
+        public bool Ignore { get; set; }
+    }
+
+    /// <summary>
+    /// The data format of a table's column: the stand-in keeps none, so no decimals, default or type.
+    /// </summary>
+    public class ListDataFormat
+    {
+        public int DecimalPlaces => 0;
+
+        public object DefaultValue => null;
+
+        public XlListDataType Type => XlListDataType.xlListDataTypeNone;
+    }
+
+    public enum XlListDataType
+    {
+        xlListDataTypeNone = 0,
+        xlListDataTypeText = 1,
+        xlListDataTypeMultiLineText = 2,
+        xlListDataTypeNumber = 3,
+        xlListDataTypeCurrency = 4,
+        xlListDataTypeDateTime = 5,
+        xlListDataTypeChoice = 6,
+        xlListDataTypeChoiceMulti = 7,
+        xlListDataTypeListLookup = 8,
+        xlListDataTypeCheckbox = 9,
+        xlListDataTypeHyperLink = 10,
+        xlListDataTypeCounter = 11,
+        xlListDataTypeMultiLineRichText = 12
+    }
+
+    public class Shape
+    {
+        public string Name { get; set; }
+    }
+
+    public class PivotField
+    {
+        public XlPivotFieldOrientation Orientation { get; set; }
+    }
+
+    public enum XlPivotFieldOrientation
+    {
+        xlHidden = 0,
+        xlRowField = 1,
+        xlColumnField = 2,
+        xlPageField = 3,
+        xlDataField = 4
+    }
+
+    public enum XlPivotTableSourceType
+    {
+        xlDatabase = 1
+    }
+
+    /// <summary>
+    /// A pivot table's cache; the stand-in makes the table without calculating it.
+    /// </summary>
+    public class PivotCache
+    {
+        internal object SourceData;
+
+        public PivotTable CreatePivotTable(object TableDestination, object TableName = null, object ReadData = null, object DefaultVersion = null)
+            => new PivotTable { Name = Convert.ToString(TableName), SourceData = SourceData };
+    }
+
+    public class PivotCaches
+    {
+        public PivotCache Add(XlPivotTableSourceType SourceType, object SourceData = null, object Version = null) => new PivotCache { SourceData = SourceData };
+    }
+
+    public delegate void AppEvents_WorkbookBeforeCloseEventHandler(Workbook Wb, ref bool Cancel);
+
+    public delegate void AppEvents_WorkbookBeforeSaveEventHandler(Workbook Wb, bool SaveAsUI, ref bool Cancel);
+
+    public delegate void AppEvents_WorkbookActivateEventHandler(Workbook Wb);
+
+    public delegate void AppEvents_WorkbookDeactivateEventHandler(Workbook Wb);
+
+    public delegate void AppEvents_SheetActivateEventHandler(object Sh);
+
+    public delegate void AppEvents_SheetChangeEventHandler(object Sh, Range Target);
+
+    public delegate void AppEvents_SheetSelectionChangeEventHandler(object Sh, Range Target);
+
+    public delegate void AppEvents_SheetBeforeDoubleClickEventHandler(object Sh, Range Target, ref bool Cancel);
 
     /// <summary>
     /// A window of the host on a workbook; the add-in only receives it in events.
@@ -1123,6 +1652,8 @@ namespace Microsoft.Office.Interop.Excel
     /// </summary>
     public class Chart
     {
+
+        public string Name { get; set; }
     }
 
     public enum XlFileFormat
@@ -1350,5 +1881,57 @@ namespace Microsoft.Office.Interop.Excel
         xlDone = 0,
         xlCalculating = 1,
         xlPending = 2,
+    }
+}
+
+namespace Microsoft.Office.Tools
+{
+    /// <summary>
+    /// The smart tags of an Excel add-in; the stand-in host recognizes none.
+    /// </summary>
+    public class SmartTagCollection : IDisposable
+    {
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}
+
+namespace Microsoft.Office.Tools.Excel
+{
+    /// <summary>
+    /// What Excel hands the add-in to create its ribbons, task panes and smart tags with.
+    /// </summary>
+    public class ApplicationFactory : Microsoft.Office.Tools.Factory
+    {
+        public CustomTaskPaneCollection CreateCustomTaskPaneCollection(object host, object hostItem, string primaryCookie, string identifier, object containerComponent)
+            => new CustomTaskPaneCollection();
+
+        public SmartTagCollection CreateSmartTagCollection(object host, object hostItem, string primaryCookie, string identifier, object containerComponent)
+            => new SmartTagCollection();
+    }
+}
+
+namespace Microsoft.Vbe.Interop
+{
+    /// <summary>
+    /// A workbook's VBA project: the references to libraries that it holds.
+    /// </summary>
+    public class VBProject
+    {
+        public References References { get; } = new References();
+    }
+
+    public class References : System.Collections.Generic.List<string>
+    {
+        public void AddFromFile(string FileName) => Add(FileName);
     }
 }

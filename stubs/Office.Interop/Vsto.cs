@@ -22,6 +22,14 @@ namespace Microsoft.Office.Tools
         }
 
         /// <summary>
+        /// The form of the constructor that older generated add-ins call, with the host item's cookie and identifier.
+        /// </summary>
+        public AddInBase(object factory, IServiceProvider serviceProvider, string primaryCookie, string identifier)
+            : this(factory, serviceProvider)
+        {
+        }
+
+        /// <summary>
         /// The factory that the host handed the add-in.
         /// </summary>
         public object HostFactory { get; }
@@ -29,7 +37,7 @@ namespace Microsoft.Office.Tools
         /// <summary>
         /// The host's data binding source; the stand-in host has none.
         /// </summary>
-        public object DataHost { get; protected set; }
+        public ICachedDataProvider DataHost { get; protected set; }
 
         public event EventHandler Startup;
 

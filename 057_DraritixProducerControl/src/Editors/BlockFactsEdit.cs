@@ -58,7 +58,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
             }
         }
 
@@ -110,7 +110,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception e)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, e);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, e);
             }
         }
 
@@ -136,7 +136,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -204,7 +204,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -238,7 +238,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
             }
         }
 
@@ -305,7 +305,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
             }
         }
 
@@ -335,7 +335,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
             }
         }
 
@@ -350,7 +350,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
             }
         }
 
@@ -362,7 +362,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
             }
         }
 
@@ -412,7 +412,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
             }
         }
     }

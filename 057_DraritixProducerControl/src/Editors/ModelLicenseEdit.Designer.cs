@@ -74,8 +74,8 @@ namespace Draritix.Producer.Control.Editors
             this.iea_models_v_bindingSource = new System.Windows.Forms.BindingSource(this.components);
             this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
             this.mdl_license_notificationTextBox = new Draritix.Producer.Windows.Forms.AdvancedTextBox();
-            this.mdl_license_build_end_dateDateTimePicker = new Draritix.Producer.Windows.Forms.NullableDateTimePicker();
-            this.mdl_license_build_start_dateDateTimePicker = new Draritix.Producer.Windows.Forms.NullableDateTimePicker();
+            this.mdl_license_build_end_dateDateTimePicker = new Draritix.Windows.Forms.NullableDateTimePicker();
+            this.mdl_license_build_start_dateDateTimePicker = new Draritix.Windows.Forms.NullableDateTimePicker();
             this.mdl_license_pattern_appl_labelTextBox = new Draritix.Producer.Windows.Forms.AdvancedTextBox();
             this.mdl_license_pattern_appl_versionTextBox = new Draritix.Producer.Windows.Forms.AdvancedTextBox();
             this.mdl_license_pattern_draretroTextBox = new Draritix.Producer.Windows.Forms.AdvancedTextBox();
@@ -83,8 +83,8 @@ namespace Draritix.Producer.Control.Editors
             this.mdl_license_pattern_appl_usersTextBox = new Draritix.Producer.Windows.Forms.AdvancedTextBox();
             this.mdl_license_license_codesTextBox = new Draritix.Producer.Windows.Forms.AdvancedTextBox();
             this.mdl_license_providerTextBox = new Draritix.Producer.Windows.Forms.AdvancedTextBox();
-            this.mdl_license_end_dateDateTimePicker = new Draritix.Producer.Windows.Forms.NullableDateTimePicker();
-            this.mdl_license_start_dateDateTimePicker = new Draritix.Producer.Windows.Forms.NullableDateTimePicker();
+            this.mdl_license_end_dateDateTimePicker = new Draritix.Windows.Forms.NullableDateTimePicker();
+            this.mdl_license_start_dateDateTimePicker = new Draritix.Windows.Forms.NullableDateTimePicker();
             this.mdl_license_start_dateInformationButton = new Draritix.Producer.Windows.Forms.InformationButton();
             this.mdl_license_end_dateLabelInformationButton = new Draritix.Producer.Windows.Forms.InformationButton();
             this.mdl_license_providerInformationButton = new Draritix.Producer.Windows.Forms.InformationButton();
@@ -543,11 +543,11 @@ namespace Draritix.Producer.Control.Editors
         private Draritix.Producer.Windows.Forms.AdvancedTextBox mdl_license_pattern_appl_usersTextBox;
         private Draritix.Producer.Windows.Forms.AdvancedTextBox mdl_license_pattern_machine_nameTextBox;
         private Draritix.Producer.Windows.Forms.AdvancedTextBox mdl_license_pattern_draretroTextBox;
-        private Draritix.Producer.Windows.Forms.NullableDateTimePicker mdl_license_build_end_dateDateTimePicker;
-        private Draritix.Producer.Windows.Forms.NullableDateTimePicker mdl_license_build_start_dateDateTimePicker;
+        private Draritix.Windows.Forms.NullableDateTimePicker mdl_license_build_end_dateDateTimePicker;
+        private Draritix.Windows.Forms.NullableDateTimePicker mdl_license_build_start_dateDateTimePicker;
         private Draritix.Producer.Windows.Forms.AdvancedTextBox mdl_license_pattern_appl_labelTextBox;
-        private Draritix.Producer.Windows.Forms.NullableDateTimePicker mdl_license_end_dateDateTimePicker;
-        private Draritix.Producer.Windows.Forms.NullableDateTimePicker mdl_license_start_dateDateTimePicker;
+        private Draritix.Windows.Forms.NullableDateTimePicker mdl_license_end_dateDateTimePicker;
+        private Draritix.Windows.Forms.NullableDateTimePicker mdl_license_start_dateDateTimePicker;
         private Draritix.Producer.Windows.Forms.AdvancedTextBox mdl_license_pattern_appl_versionTextBox;
         private Draritix.Producer.Windows.Forms.AdvancedTextBox mdl_license_notificationTextBox;
         private Draritix.Producer.Windows.Forms.InformationButton mdl_license_start_dateInformationButton;

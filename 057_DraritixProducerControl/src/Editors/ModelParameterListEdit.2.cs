@@ -4,10 +4,6 @@ using System.Collections.Generic;
 using Draritix.Basics;
 using Draritix.Producer.Control.Editors;
 
-using iea_models_v = Draritix.Producer.Control.Editors.VirtualDatabase.DController_IEA__Oracle_replacement.models_v;
-using iea_parameters_v = Draritix.Producer.Control.Editors.VirtualDatabase.DController_IEA__Oracle_replacement.parameters_v;
-using iea_output_v = Draritix.Producer.Control.Editors.VirtualDatabase.DController_IEA__Oracle_replacement.output_v;
-using iea_exec_process_v = Draritix.Producer.Control.Editors.VirtualDatabase.DController_IEA__Oracle_replacement.exec_process_v;
 
 namespace Draritix.Producer.Control.Editors;
 

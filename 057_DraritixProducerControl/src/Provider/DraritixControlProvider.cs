@@ -272,7 +272,7 @@ namespace Draritix.Producer.Control.Provider
         /// No actions are supported, so every call reports NotFound. The catch block only adds the
         /// action and parameters to any exception as context.
         /// </summary>
-        public override (ActionResultStatus Result, long RecordsAffected) ExecuteAction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string action, ParameterList parameters, string callSafeNameOverrule = null)
+        public override (ActionResultStatus, long) ExecuteAction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string action, ParameterList parameters, string callSafeNameOverrule = null)
         {
             try
             {
@@ -292,7 +292,7 @@ namespace Draritix.Producer.Control.Provider
         /// <summary>
         /// No scalar actions are supported, so every call reports NotFound with a null scalar.
         /// </summary>
-        public override (ActionResultStatus Result, object Scalar) ExecuteScalar(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string action, ParameterList parameters, string callSafeNameOverrule = null)
+        public override (ActionResultStatus, object) ExecuteScalar(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string action, ParameterList parameters, string callSafeNameOverrule = null)
         {
             try
             {
@@ -311,7 +311,7 @@ namespace Draritix.Producer.Control.Provider
         /// <summary>
         /// No table actions are supported, so every call reports NotFound with a null result set.
         /// </summary>
-        public override (ActionResultStatus Result, ResultSet ResultSet) ExecuteTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string action, ParameterList parameters, string callSafeNameOverrule = null)
+        public override (ActionResultStatus, ResultSet) ExecuteTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string action, ParameterList parameters, string callSafeNameOverrule = null)
         {
             try
             {
@@ -328,7 +328,7 @@ namespace Draritix.Producer.Control.Provider
             }
         }
 
-        protected override (ActionResultStatus Result, YieldedResultSet ResultSet) FetchYieldUnfilteredInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, bool fetchSingle, bool fetchCountFirst, int pagingSteps, bool fetchCount)
+        protected override (ActionResultStatus, YieldedResultSet) FetchYieldUnfilteredInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, bool fetchSingle, bool fetchCountFirst, int pagingSteps, bool fetchCount)
         {
             // Checked before the try block, so this error carries no catalog, schema or table
             // context.
@@ -952,7 +952,7 @@ namespace Draritix.Producer.Control.Provider
         /// <param name="queryObject"></param>
         /// <param name="values"></param>
         /// <returns>Status and number of affected records.</returns>
-        public override (ActionResultStatus Result, long RecordsAffected) Update(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList values, ResultSet sourceContext)
+        public override (ActionResultStatus, long) Update(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList values, ResultSet sourceContext)
         {
             var recordsAffected = -1L;
 
@@ -1367,14 +1367,14 @@ namespace Draritix.Producer.Control.Provider
             }
         }
 
-        public override (ActionResultStatus Result, DataContainerColumnMetadata Metadata, string MessageCode, string MessageUser, string MessageHint) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string objectName, bool raiseErrorIfNotFound)
+        public override (ActionResultStatus, DataContainerColumnMetadata, string, string, string) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string objectName, bool raiseErrorIfNotFound)
         {
             // A bare object name has no catalog, so lookup starts with the active workbook as
             // described in the overload below.
             return GetObjectMetadata(owner, executionOptions, sqlExecutionStep, new ObjectSpecification(null, null, objectName), raiseErrorIfNotFound);
         }
 
-        public override (ActionResultStatus Result, DataContainerColumnMetadata Metadata, string MessageCode, string MessageUser, string MessageHint) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectSpecification objectSpecification, bool raiseErrorIfNotFound)
+        public override (ActionResultStatus, DataContainerColumnMetadata, string, string, string) GetObjectMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectSpecification objectSpecification, bool raiseErrorIfNotFound)
         {
             if (objectSpecification == null)
             {
