@@ -23,5 +23,27 @@ public enum ResultAggregationMethod
 
     StdDev,
 
-    None
+    None,
+
+    // The other ways of combining rows that the Excel add-in's worksheet functions (057) name, in other versions of
+    // the add-in; each is a value of its own, and the functions' aggregation handles those it knows.
+    All,
+    AddOptimistically,
+    ANY,
+    Concatenate,
+    Concatenation,
+    Error,
+    FIRST,
+    FirstNotNA,
+    MoreThanOne,
+    MostRecent,
+    NoAggregation,
+    Raw,
+    Rmse,
+    Single,
+    SingleValue,
+    TopSeveralToArray,
+    TSV,
+    Undefined,
+    Unspecified
   }

@@ -820,5 +820,1530 @@ namespace Draritix.Producer.Data
         {
             get { return GetTranslation("fenladex_xlam_excel_running_hint_par1"); }
         }
+
+        public string fenladex_absolute
+        {
+            get { return GetTranslation("fenladex_absolute"); }
+        }
+
+        public string fenladex_add_row
+        {
+            get { return GetTranslation("fenladex_add_row"); }
+        }
+
+        public string fenladex_add_row_supertip
+        {
+            get { return GetTranslation("fenladex_add_row_supertip"); }
+        }
+
+        public string fenladex_advanced
+        {
+            get { return GetTranslation("fenladex_advanced"); }
+        }
+
+        public string fenladex_allow_changes_outside_blocks
+        {
+            get { return GetTranslation("fenladex_allow_changes_outside_blocks"); }
+        }
+
+        public string fenladex_anchored
+        {
+            get { return GetTranslation("fenladex_anchored"); }
+        }
+
+        public string fenladex_apply_style
+        {
+            get { return GetTranslation("fenladex_apply_style"); }
+        }
+
+        public string fenladex_apply_style_supertip
+        {
+            get { return GetTranslation("fenladex_apply_style_supertip"); }
+        }
+
+        public string fenladex_arn050_user_message
+        {
+            get { return GetTranslation("fenladex_arn050_user_message"); }
+        }
+
+        public string fenladex_automatically_format_data
+        {
+            get { return GetTranslation("fenladex_automatically_format_data"); }
+        }
+
+        public string fenladex_available_bandwidth
+        {
+            get { return GetTranslation("fenladex_available_bandwidth"); }
+        }
+
+        public string fenladex_backing_up_sheets
+        {
+            get { return GetTranslation("fenladex_backing_up_sheets"); }
+        }
+
+        public string fenladex_backing_up_workbook
+        {
+            get { return GetTranslation("fenladex_backing_up_workbook"); }
+        }
+
+        public string fenladex_bottom_left_back
+        {
+            get { return GetTranslation("fenladex_bottom_left_back"); }
+        }
+
+        public string fenladex_bottom_left_front
+        {
+            get { return GetTranslation("fenladex_bottom_left_front"); }
+        }
+
+        public string fenladex_bottom_right_back
+        {
+            get { return GetTranslation("fenladex_bottom_right_back"); }
+        }
+
+        public string fenladex_bottom_right_front
+        {
+            get { return GetTranslation("fenladex_bottom_right_front"); }
+        }
+
+        public string fenladex_business_object
+        {
+            get { return GetTranslation("fenladex_business_object"); }
+        }
+
+        public string fenladex_cannot_delete_pending_change_due_to_database_change
+        {
+            get { return GetTranslation("fenladex_cannot_delete_pending_change_due_to_database_change"); }
+        }
+
+        public string fenladex_cannot_determine_block_dimensions_in_expression
+        {
+            get { return GetTranslation("fenladex_cannot_determine_block_dimensions_in_expression"); }
+        }
+
+        public string fenladex_cannot_refresh_fields_for_block
+        {
+            get { return GetTranslation("fenladex_cannot_refresh_fields_for_block"); }
+        }
+
+        public string fenladex_cannot_register_changes_missing_sync_back_field_par2
+        {
+            get { return GetTranslation("fenladex_cannot_register_changes_missing_sync_back_field_par2"); }
+        }
+
+        public string fenladex_cannot_update_pending_change
+        {
+            get { return GetTranslation("fenladex_cannot_update_pending_change"); }
+        }
+
+        public string fenladex_cannot_update_pending_change_due_to_database_change
+        {
+            get { return GetTranslation("fenladex_cannot_update_pending_change_due_to_database_change"); }
+        }
+
+        public string fenladex_choose_a_value
+        {
+            get { return GetTranslation("fenladex_choose_a_value"); }
+        }
+
+        public string fenladex_choose_a_value_supertip
+        {
+            get { return GetTranslation("fenladex_choose_a_value_supertip"); }
+        }
+
+        public string fenladex_choose_the_style_to_apply
+        {
+            get { return GetTranslation("fenladex_choose_the_style_to_apply"); }
+        }
+
+        public string fenladex_column_expressions
+        {
+            get { return GetTranslation("fenladex_column_expressions"); }
+        }
+
+        public string fenladex_comments
+        {
+            get { return GetTranslation("fenladex_comments"); }
+        }
+
+        public string fenladex_composition_fid_internal_datatype_tip
+        {
+            get { return GetTranslation("fenladex_composition_fid_internal_datatype_tip"); }
+        }
+
+        public string fenladex_composition_fid_label_singular_tip
+        {
+            get { return GetTranslation("fenladex_composition_fid_label_singular_tip"); }
+        }
+
+        public string fenladex_composition_fid_max_length_tip
+        {
+            get { return GetTranslation("fenladex_composition_fid_max_length_tip"); }
+        }
+
+        public string fenladex_composition_fid_name_tip
+        {
+            get { return GetTranslation("fenladex_composition_fid_name_tip"); }
+        }
+
+        public string fenladex_composition_fid_precision_tip
+        {
+            get { return GetTranslation("fenladex_composition_fid_precision_tip"); }
+        }
+
+        public string fenladex_composition_fid_scale_tip
+        {
+            get { return GetTranslation("fenladex_composition_fid_scale_tip"); }
+        }
+
+        public string fenladex_composition_model_has_no_parameters_supertip
+        {
+            get { return GetTranslation("fenladex_composition_model_has_no_parameters_supertip"); }
+        }
+
+        public string fenladex_composition_show_trace_supertip
+        {
+            get { return GetTranslation("fenladex_composition_show_trace_supertip"); }
+        }
+
+        public string fenladex_confirm_delete_block
+        {
+            get { return GetTranslation("fenladex_confirm_delete_block"); }
+        }
+
+        public string fenladex_confirm_delete_hook
+        {
+            get { return GetTranslation("fenladex_confirm_delete_hook"); }
+        }
+
+        public string fenladex_confirm_delete_parameter
+        {
+            get { return GetTranslation("fenladex_confirm_delete_parameter"); }
+        }
+
+        public string fenladex_confirm_delete_pending_change
+        {
+            get { return GetTranslation("fenladex_confirm_delete_pending_change"); }
+        }
+
+        public string fenladex_connection_activity_title
+        {
+            get { return GetTranslation("fenladex_connection_activity_title"); }
+        }
+
+        public string fenladex_connection_changed_since_last_sync_change
+        {
+            get { return GetTranslation("fenladex_connection_changed_since_last_sync_change"); }
+        }
+
+        public string fenladex_continue_download_with_delete_pending_changes
+        {
+            get { return GetTranslation("fenladex_continue_download_with_delete_pending_changes"); }
+        }
+
+        public string fenladex_control_about_supertip
+        {
+            get { return GetTranslation("fenladex_control_about_supertip"); }
+        }
+
+        public string fenladex_control_add_model_on_log_on
+        {
+            get { return GetTranslation("fenladex_control_add_model_on_log_on"); }
+        }
+
+        public string fenladex_control_anchoring_block_not_yet_downloaded_kind_request
+        {
+            get { return GetTranslation("fenladex_control_anchoring_block_not_yet_downloaded_kind_request"); }
+        }
+
+        public string fenladex_control_anchoring_block_not_yet_downloaded_message_par2
+        {
+            get { return GetTranslation("fenladex_control_anchoring_block_not_yet_downloaded_message_par2"); }
+        }
+
+        public string fenladex_control_avoid_inconsistent_formula_warnings
+        {
+            get { return GetTranslation("fenladex_control_avoid_inconsistent_formula_warnings"); }
+        }
+
+        public string fenladex_control_blk_anchor_offset_x_tip
+        {
+            get { return GetTranslation("fenladex_control_blk_anchor_offset_x_tip"); }
+        }
+
+        public string fenladex_control_blk_anchor_offset_y_tip
+        {
+            get { return GetTranslation("fenladex_control_blk_anchor_offset_y_tip"); }
+        }
+
+        public string fenladex_control_blk_anchor_offset_z_tip
+        {
+            get { return GetTranslation("fenladex_control_blk_anchor_offset_z_tip"); }
+        }
+
+        public string fenladex_control_blk_named_row_curr_col_curr
+        {
+            get { return GetTranslation("fenladex_control_blk_named_row_curr_col_curr"); }
+        }
+
+        public string fenladex_control_blk_pk_missing
+        {
+            get { return GetTranslation("fenladex_control_blk_pk_missing"); }
+        }
+
+        public string fenladex_control_blk_ro_with_deletes_par1
+        {
+            get { return GetTranslation("fenladex_control_blk_ro_with_deletes_par1"); }
+        }
+
+        public string fenladex_control_blk_ro_with_updates_par1
+        {
+            get { return GetTranslation("fenladex_control_blk_ro_with_updates_par1"); }
+        }
+
+        public string fenladex_control_blk_start_position_x_tip
+        {
+            get { return GetTranslation("fenladex_control_blk_start_position_x_tip"); }
+        }
+
+        public string fenladex_control_blk_start_position_y_tip
+        {
+            get { return GetTranslation("fenladex_control_blk_start_position_y_tip"); }
+        }
+
+        public string fenladex_control_blk_start_position_z_tip
+        {
+            get { return GetTranslation("fenladex_control_blk_start_position_z_tip"); }
+        }
+
+        public string fenladex_control_blk_txn_missing
+        {
+            get { return GetTranslation("fenladex_control_blk_txn_missing"); }
+        }
+
+        public string fenladex_control_blk_txn_missing_action
+        {
+            get { return GetTranslation("fenladex_control_blk_txn_missing_action"); }
+        }
+
+        public string fenladex_control_block_actions
+        {
+            get { return GetTranslation("fenladex_control_block_actions"); }
+        }
+
+        public string fenladex_control_block_advanced_tab_supertip
+        {
+            get { return GetTranslation("fenladex_control_block_advanced_tab_supertip"); }
+        }
+
+        public string fenladex_control_block_facts_tab_supertip
+        {
+            get { return GetTranslation("fenladex_control_block_facts_tab_supertip"); }
+        }
+
+        public string fenladex_control_block_fields_tab_supertip
+        {
+            get { return GetTranslation("fenladex_control_block_fields_tab_supertip"); }
+        }
+
+        public string fenladex_control_block_general_tab_supertip
+        {
+            get { return GetTranslation("fenladex_control_block_general_tab_supertip"); }
+        }
+
+        public string fenladex_control_block_information
+        {
+            get { return GetTranslation("fenladex_control_block_information"); }
+        }
+
+        public string fenladex_control_block_presentation_tab_supertip
+        {
+            get { return GetTranslation("fenladex_control_block_presentation_tab_supertip"); }
+        }
+
+        public string fenladex_control_block_statistics_tab_supertip
+        {
+            get { return GetTranslation("fenladex_control_block_statistics_tab_supertip"); }
+        }
+
+        public string fenladex_control_block_triggers_tab_supertip
+        {
+            get { return GetTranslation("fenladex_control_block_triggers_tab_supertip"); }
+        }
+
+        public string fenladex_control_building_blocks
+        {
+            get { return GetTranslation("fenladex_control_building_blocks"); }
+        }
+
+        public string fenladex_control_building_blocks_supertip
+        {
+            get { return GetTranslation("fenladex_control_building_blocks_supertip"); }
+        }
+
+        public string fenladex_control_check_structure
+        {
+            get { return GetTranslation("fenladex_control_check_structure"); }
+        }
+
+        public string fenladex_control_check_structure_supertip
+        {
+            get { return GetTranslation("fenladex_control_check_structure_supertip"); }
+        }
+
+        public string fenladex_control_chk_exception_par1
+        {
+            get { return GetTranslation("fenladex_control_chk_exception_par1"); }
+        }
+
+        public string fenladex_control_chk_results_par1
+        {
+            get { return GetTranslation("fenladex_control_chk_results_par1"); }
+        }
+
+        public string fenladex_control_chk_unsupported_par1
+        {
+            get { return GetTranslation("fenladex_control_chk_unsupported_par1"); }
+        }
+
+        public string fenladex_control_column_expression_enabled_not_working_check_block_par1
+        {
+            get { return GetTranslation("fenladex_control_column_expression_enabled_not_working_check_block_par1"); }
+        }
+
+        public string fenladex_control_column_expression_hint_text
+        {
+            get { return GetTranslation("fenladex_control_column_expression_hint_text"); }
+        }
+
+        public string fenladex_control_configuration
+        {
+            get { return GetTranslation("fenladex_control_configuration"); }
+        }
+
+        public string fenladex_control_configuration_supertip
+        {
+            get { return GetTranslation("fenladex_control_configuration_supertip"); }
+        }
+
+        public string fenladex_control_connect
+        {
+            get { return GetTranslation("fenladex_control_connect"); }
+        }
+
+        public string fenladex_control_connect_connected_supertip_par1
+        {
+            get { return GetTranslation("fenladex_control_connect_connected_supertip_par1"); }
+        }
+
+        public string fenladex_control_connect_disconnected_supertip_par1
+        {
+            get { return GetTranslation("fenladex_control_connect_disconnected_supertip_par1"); }
+        }
+
+        public string fenladex_control_connect_exit_cell_edit_message
+        {
+            get { return GetTranslation("fenladex_control_connect_exit_cell_edit_message"); }
+        }
+
+        public string fenladex_control_connect_supertip
+        {
+            get { return GetTranslation("fenladex_control_connect_supertip"); }
+        }
+
+        public string fenladex_control_connection
+        {
+            get { return GetTranslation("fenladex_control_connection"); }
+        }
+
+        public string fenladex_control_customizations
+        {
+            get { return GetTranslation("fenladex_control_customizations"); }
+        }
+
+        public string fenladex_control_data_loader_supertip
+        {
+            get { return GetTranslation("fenladex_control_data_loader_supertip"); }
+        }
+
+        public string fenladex_control_debug_and_analysis
+        {
+            get { return GetTranslation("fenladex_control_debug_and_analysis"); }
+        }
+
+        public string fenladex_control_design_mode
+        {
+            get { return GetTranslation("fenladex_control_design_mode"); }
+        }
+
+        public string fenladex_control_design_mode_supertip
+        {
+            get { return GetTranslation("fenladex_control_design_mode_supertip"); }
+        }
+
+        public string fenladex_control_disconnect
+        {
+            get { return GetTranslation("fenladex_control_disconnect"); }
+        }
+
+        public string fenladex_control_disconnect_exit_cell_edit_message
+        {
+            get { return GetTranslation("fenladex_control_disconnect_exit_cell_edit_message"); }
+        }
+
+        public string fenladex_control_disconnect_supertip
+        {
+            get { return GetTranslation("fenladex_control_disconnect_supertip"); }
+        }
+
+        public string fenladex_control_do_you_want_to_open_a_template
+        {
+            get { return GetTranslation("fenladex_control_do_you_want_to_open_a_template"); }
+        }
+
+        public string fenladex_control_do_you_want_to_sync
+        {
+            get { return GetTranslation("fenladex_control_do_you_want_to_sync"); }
+        }
+
+        public string fenladex_control_document_management
+        {
+            get { return GetTranslation("fenladex_control_document_management"); }
+        }
+
+        public string fenladex_control_edit_model_exit_cell_edit_message
+        {
+            get { return GetTranslation("fenladex_control_edit_model_exit_cell_edit_message"); }
+        }
+
+        public string fenladex_control_edit_model_short
+        {
+            get { return GetTranslation("fenladex_control_edit_model_short"); }
+        }
+
+        public string fenladex_control_edit_model_supertip
+        {
+            get { return GetTranslation("fenladex_control_edit_model_supertip"); }
+        }
+
+        public string fenladex_control_enter_excel_range_with_zeroes_and_empty
+        {
+            get { return GetTranslation("fenladex_control_enter_excel_range_with_zeroes_and_empty"); }
+        }
+
+        public string fenladex_control_enter_parameters
+        {
+            get { return GetTranslation("fenladex_control_enter_parameters"); }
+        }
+
+        public string fenladex_control_err_default_par2
+        {
+            get { return GetTranslation("fenladex_control_err_default_par2"); }
+        }
+
+        public string fenladex_control_err_exception_par2
+        {
+            get { return GetTranslation("fenladex_control_err_exception_par2"); }
+        }
+
+        public string fenladex_control_err_results_par2
+        {
+            get { return GetTranslation("fenladex_control_err_results_par2"); }
+        }
+
+        public string fenladex_control_err_unsupported_par1
+        {
+            get { return GetTranslation("fenladex_control_err_unsupported_par1"); }
+        }
+
+        public string fenladex_control_exit
+        {
+            get { return GetTranslation("fenladex_control_exit"); }
+        }
+
+        public string fenladex_control_export_model
+        {
+            get { return GetTranslation("fenladex_control_export_model"); }
+        }
+
+        public string fenladex_control_field_actions
+        {
+            get { return GetTranslation("fenladex_control_field_actions"); }
+        }
+
+        public string fenladex_control_file
+        {
+            get { return GetTranslation("fenladex_control_file"); }
+        }
+
+        public string fenladex_control_formula_not_available
+        {
+            get { return GetTranslation("fenladex_control_formula_not_available"); }
+        }
+
+        public string fenladex_control_help
+        {
+            get { return GetTranslation("fenladex_control_help"); }
+        }
+
+        public string fenladex_control_help_supertip
+        {
+            get { return GetTranslation("fenladex_control_help_supertip"); }
+        }
+
+        public string fenladex_control_hide_empty_rows
+        {
+            get { return GetTranslation("fenladex_control_hide_empty_rows"); }
+        }
+
+        public string fenladex_control_hide_empty_rows_supertip
+        {
+            get { return GetTranslation("fenladex_control_hide_empty_rows_supertip"); }
+        }
+
+        public string fenladex_control_import_model
+        {
+            get { return GetTranslation("fenladex_control_import_model"); }
+        }
+
+        public string fenladex_control_install_model_exit_cell_edit_message
+        {
+            get { return GetTranslation("fenladex_control_install_model_exit_cell_edit_message"); }
+        }
+
+        public string fenladex_control_install_model_supertip
+        {
+            get { return GetTranslation("fenladex_control_install_model_supertip"); }
+        }
+
+        public string fenladex_control_ip_workbook_expected
+        {
+            get { return GetTranslation("fenladex_control_ip_workbook_expected"); }
+        }
+
+        public string fenladex_control_model_editor_form
+        {
+            get { return GetTranslation("fenladex_control_model_editor_form"); }
+        }
+
+        public string fenladex_control_model_general_tab_supertip
+        {
+            get { return GetTranslation("fenladex_control_model_general_tab_supertip"); }
+        }
+
+        public string fenladex_control_model_information
+        {
+            get { return GetTranslation("fenladex_control_model_information"); }
+        }
+
+        public string fenladex_control_model_license_tab_supertip
+        {
+            get { return GetTranslation("fenladex_control_model_license_tab_supertip"); }
+        }
+
+        public string fenladex_control_model_statistics_tab_supertip
+        {
+            get { return GetTranslation("fenladex_control_model_statistics_tab_supertip"); }
+        }
+
+        public string fenladex_control_model_triggers_tab_supertip
+        {
+            get { return GetTranslation("fenladex_control_model_triggers_tab_supertip"); }
+        }
+
+        public string fenladex_control_mse_001_msg
+        {
+            get { return GetTranslation("fenladex_control_mse_001_msg"); }
+        }
+
+        public string fenladex_control_mse_004_msg
+        {
+            get { return GetTranslation("fenladex_control_mse_004_msg"); }
+        }
+
+        public string fenladex_control_mse_005_msg
+        {
+            get { return GetTranslation("fenladex_control_mse_005_msg"); }
+        }
+
+        public string fenladex_control_no_context_lc
+        {
+            get { return GetTranslation("fenladex_control_no_context_lc"); }
+        }
+
+        public string fenladex_control_open_website_supertip
+        {
+            get { return GetTranslation("fenladex_control_open_website_supertip"); }
+        }
+
+        public string fenladex_control_partitions_supertip
+        {
+            get { return GetTranslation("fenladex_control_partitions_supertip"); }
+        }
+
+        public string fenladex_control_planned_field_check_regular_included_par1
+        {
+            get { return GetTranslation("fenladex_control_planned_field_check_regular_included_par1"); }
+        }
+
+        public string fenladex_control_preferences
+        {
+            get { return GetTranslation("fenladex_control_preferences"); }
+        }
+
+        public string fenladex_control_preferences_supertip
+        {
+            get { return GetTranslation("fenladex_control_preferences_supertip"); }
+        }
+
+        public string fenladex_control_processed_rows_at_par2
+        {
+            get { return GetTranslation("fenladex_control_processed_rows_at_par2"); }
+        }
+
+        public string fenladex_control_progress_find_changed_data
+        {
+            get { return GetTranslation("fenladex_control_progress_find_changed_data"); }
+        }
+
+        public string fenladex_control_progress_recalculate
+        {
+            get { return GetTranslation("fenladex_control_progress_recalculate"); }
+        }
+
+        public string fenladex_control_protect_blocks
+        {
+            get { return GetTranslation("fenladex_control_protect_blocks"); }
+        }
+
+        public string fenladex_control_publishing
+        {
+            get { return GetTranslation("fenladex_control_publishing"); }
+        }
+
+        public string fenladex_control_range_next_two_col
+        {
+            get { return GetTranslation("fenladex_control_range_next_two_col"); }
+        }
+
+        public string fenladex_control_refresh_metadata
+        {
+            get { return GetTranslation("fenladex_control_refresh_metadata"); }
+        }
+
+        public string fenladex_control_remove_backup_sentence
+        {
+            get { return GetTranslation("fenladex_control_remove_backup_sentence"); }
+        }
+
+        public string fenladex_control_remove_model_supertip
+        {
+            get { return GetTranslation("fenladex_control_remove_model_supertip"); }
+        }
+
+        public string fenladex_control_retrieving_data_par1
+        {
+            get { return GetTranslation("fenladex_control_retrieving_data_par1"); }
+        }
+
+        public string fenladex_control_ribbon_modeler
+        {
+            get { return GetTranslation("fenladex_control_ribbon_modeler"); }
+        }
+
+        public string fenladex_control_row_3up_col_1right
+        {
+            get { return GetTranslation("fenladex_control_row_3up_col_1right"); }
+        }
+
+        public string fenladex_control_row_curr_col_first
+        {
+            get { return GetTranslation("fenladex_control_row_curr_col_first"); }
+        }
+
+        public string fenladex_control_row_curr_col_last
+        {
+            get { return GetTranslation("fenladex_control_row_curr_col_last"); }
+        }
+
+        public string fenladex_control_row_curr_col_pre_last
+        {
+            get { return GetTranslation("fenladex_control_row_curr_col_pre_last"); }
+        }
+
+        public string fenladex_control_row_curr_col_prev
+        {
+            get { return GetTranslation("fenladex_control_row_curr_col_prev"); }
+        }
+
+        public string fenladex_control_row_curr_col_second
+        {
+            get { return GetTranslation("fenladex_control_row_curr_col_second"); }
+        }
+
+        public string fenladex_control_row_information
+        {
+            get { return GetTranslation("fenladex_control_row_information"); }
+        }
+
+        public string fenladex_control_row_prev_col_curr
+        {
+            get { return GetTranslation("fenladex_control_row_prev_col_curr"); }
+        }
+
+        public string fenladex_control_save_wa
+        {
+            get { return GetTranslation("fenladex_control_save_wa"); }
+        }
+
+        public string fenladex_control_saved_repository_changes
+        {
+            get { return GetTranslation("fenladex_control_saved_repository_changes"); }
+        }
+
+        public string fenladex_control_sdf034_alt_hint_par2
+        {
+            get { return GetTranslation("fenladex_control_sdf034_alt_hint_par2"); }
+        }
+
+        public string fenladex_control_sdf034_hint_par2
+        {
+            get { return GetTranslation("fenladex_control_sdf034_hint_par2"); }
+        }
+
+        public string fenladex_control_sdf035_alt_hint_par2
+        {
+            get { return GetTranslation("fenladex_control_sdf035_alt_hint_par2"); }
+        }
+
+        public string fenladex_control_sdf035_hint_par2
+        {
+            get { return GetTranslation("fenladex_control_sdf035_hint_par2"); }
+        }
+
+        public string fenladex_control_stop_calculation
+        {
+            get { return GetTranslation("fenladex_control_stop_calculation"); }
+        }
+
+        public string fenladex_control_stop_calculation_hint
+        {
+            get { return GetTranslation("fenladex_control_stop_calculation_hint"); }
+        }
+
+        public string fenladex_control_synchronization
+        {
+            get { return GetTranslation("fenladex_control_synchronization"); }
+        }
+
+        public string fenladex_control_tools
+        {
+            get { return GetTranslation("fenladex_control_tools"); }
+        }
+
+        public string fenladex_control_update_pivot_tables
+        {
+            get { return GetTranslation("fenladex_control_update_pivot_tables"); }
+        }
+
+        public string fenladex_control_upgrade_model
+        {
+            get { return GetTranslation("fenladex_control_upgrade_model"); }
+        }
+
+        public string fenladex_control_upgrade_model_exit_cell_edit_message
+        {
+            get { return GetTranslation("fenladex_control_upgrade_model_exit_cell_edit_message"); }
+        }
+
+        public string fenladex_control_upgrade_model_supertip
+        {
+            get { return GetTranslation("fenladex_control_upgrade_model_supertip"); }
+        }
+
+        public string fenladex_control_validate_model
+        {
+            get { return GetTranslation("fenladex_control_validate_model"); }
+        }
+
+        public string fenladex_control_validate_model_exit_cell_edit_message
+        {
+            get { return GetTranslation("fenladex_control_validate_model_exit_cell_edit_message"); }
+        }
+
+        public string fenladex_control_validate_model_supertip
+        {
+            get { return GetTranslation("fenladex_control_validate_model_supertip"); }
+        }
+
+        public string fenladex_control_version_to_old_for_model
+        {
+            get { return GetTranslation("fenladex_control_version_to_old_for_model"); }
+        }
+
+        public string fenladex_could_not_determine_range_format
+        {
+            get { return GetTranslation("fenladex_could_not_determine_range_format"); }
+        }
+
+        public string fenladex_could_not_find_field_information
+        {
+            get { return GetTranslation("fenladex_could_not_find_field_information"); }
+        }
+
+        public string fenladex_create_backup_on_sync
+        {
+            get { return GetTranslation("fenladex_create_backup_on_sync"); }
+        }
+
+        public string fenladex_creating_backup
+        {
+            get { return GetTranslation("fenladex_creating_backup"); }
+        }
+
+        public string fenladex_custom_style
+        {
+            get { return GetTranslation("fenladex_custom_style"); }
+        }
+
+        public string fenladex_dch019_hint
+        {
+            get { return GetTranslation("fenladex_dch019_hint"); }
+        }
+
+        public string fenladex_dch019_user_message
+        {
+            get { return GetTranslation("fenladex_dch019_user_message"); }
+        }
+
+        public string fenladex_debug
+        {
+            get { return GetTranslation("fenladex_debug"); }
+        }
+
+        public string fenladex_decrement_along_x
+        {
+            get { return GetTranslation("fenladex_decrement_along_x"); }
+        }
+
+        public string fenladex_decrement_along_y
+        {
+            get { return GetTranslation("fenladex_decrement_along_y"); }
+        }
+
+        public string fenladex_decrement_along_z
+        {
+            get { return GetTranslation("fenladex_decrement_along_z"); }
+        }
+
+        public string fenladex_delete
+        {
+            get { return GetTranslation("fenladex_delete"); }
+        }
+
+        public string fenladex_description_channel
+        {
+            get { return GetTranslation("fenladex_description_channel"); }
+        }
+
+        public string fenladex_description_display_type
+        {
+            get { return GetTranslation("fenladex_description_display_type"); }
+        }
+
+        public string fenladex_description_origin
+        {
+            get { return GetTranslation("fenladex_description_origin"); }
+        }
+
+        public string fenladex_description_value
+        {
+            get { return GetTranslation("fenladex_description_value"); }
+        }
+
+        public string fenladex_download_only
+        {
+            get { return GetTranslation("fenladex_download_only"); }
+        }
+
+        public string fenladex_download_only_supertip
+        {
+            get { return GetTranslation("fenladex_download_only_supertip"); }
+        }
+
+        public string fenladex_draritix_control_model
+        {
+            get { return GetTranslation("fenladex_draritix_control_model"); }
+        }
+
+        public string fenladex_draritix_style
+        {
+            get { return GetTranslation("fenladex_draritix_style"); }
+        }
+
+        public string fenladex_edit_parameters_form
+        {
+            get { return GetTranslation("fenladex_edit_parameters_form"); }
+        }
+
+        public string fenladex_elements_publish_workbook
+        {
+            get { return GetTranslation("fenladex_elements_publish_workbook"); }
+        }
+
+        public string fenladex_enable_debug_formulas
+        {
+            get { return GetTranslation("fenladex_enable_debug_formulas"); }
+        }
+
+        public string fenladex_enable_debug_formulas_block_code
+        {
+            get { return GetTranslation("fenladex_enable_debug_formulas_block_code"); }
+        }
+
+        public string fenladex_enable_debug_mode
+        {
+            get { return GetTranslation("fenladex_enable_debug_mode"); }
+        }
+
+        public string fenladex_enabled
+        {
+            get { return GetTranslation("fenladex_enabled"); }
+        }
+
+        public string fenladex_exact_online_style
+        {
+            get { return GetTranslation("fenladex_exact_online_style"); }
+        }
+
+        public string fenladex_excel_expression_par1
+        {
+            get { return GetTranslation("fenladex_excel_expression_par1"); }
+        }
+
+        public string fenladex_excel_formula
+        {
+            get { return GetTranslation("fenladex_excel_formula"); }
+        }
+
+        public string fenladex_executing_trigger_par1
+        {
+            get { return GetTranslation("fenladex_executing_trigger_par1"); }
+        }
+
+        public string fenladex_execution_hint_not_parsed_par1
+        {
+            get { return GetTranslation("fenladex_execution_hint_not_parsed_par1"); }
+        }
+
+        public string fenladex_fid_list_sort_expression_tip
+        {
+            get { return GetTranslation("fenladex_fid_list_sort_expression_tip"); }
+        }
+
+        public string fenladex_fill_cells_using
+        {
+            get { return GetTranslation("fenladex_fill_cells_using"); }
+        }
+
+        public string fenladex_free_format_sql
+        {
+            get { return GetTranslation("fenladex_free_format_sql"); }
+        }
+
+        public string fenladex_general_ledger_account_code_intermediate_postings_not_supported
+        {
+            get { return GetTranslation("fenladex_general_ledger_account_code_intermediate_postings_not_supported"); }
+        }
+
+        public string fenladex_general_ledger_account_code_missing
+        {
+            get { return GetTranslation("fenladex_general_ledger_account_code_missing"); }
+        }
+
+        public string fenladex_icr006_hint
+        {
+            get { return GetTranslation("fenladex_icr006_hint"); }
+        }
+
+        public string fenladex_icr006_msg_par5
+        {
+            get { return GetTranslation("fenladex_icr006_msg_par5"); }
+        }
+
+        public string fenladex_icr008_hint
+        {
+            get { return GetTranslation("fenladex_icr008_hint"); }
+        }
+
+        public string fenladex_icr008_msg_par3
+        {
+            get { return GetTranslation("fenladex_icr008_msg_par3"); }
+        }
+
+        public string fenladex_icr009_hint
+        {
+            get { return GetTranslation("fenladex_icr009_hint"); }
+        }
+
+        public string fenladex_icr009_msg_par2
+        {
+            get { return GetTranslation("fenladex_icr009_msg_par2"); }
+        }
+
+        public string fenladex_icr010_hint
+        {
+            get { return GetTranslation("fenladex_icr010_hint"); }
+        }
+
+        public string fenladex_icr010_msg_par2
+        {
+            get { return GetTranslation("fenladex_icr010_msg_par2"); }
+        }
+
+        public string fenladex_icr011_hint
+        {
+            get { return GetTranslation("fenladex_icr011_hint"); }
+        }
+
+        public string fenladex_icr011_msg_par2
+        {
+            get { return GetTranslation("fenladex_icr011_msg_par2"); }
+        }
+
+        public string fenladex_icr012_msg_par2
+        {
+            get { return GetTranslation("fenladex_icr012_msg_par2"); }
+        }
+
+        public string fenladex_icr014_msg_par5
+        {
+            get { return GetTranslation("fenladex_icr014_msg_par5"); }
+        }
+
+        public string fenladex_identical_translation
+        {
+            get { return GetTranslation("fenladex_identical_translation"); }
+        }
+
+        public string fenladex_instead_of_delete
+        {
+            get { return GetTranslation("fenladex_instead_of_delete"); }
+        }
+
+        public string fenladex_instead_of_insert
+        {
+            get { return GetTranslation("fenladex_instead_of_insert"); }
+        }
+
+        public string fenladex_instead_of_update
+        {
+            get { return GetTranslation("fenladex_instead_of_update"); }
+        }
+
+        public string fenladex_journal_code_missing
+        {
+            get { return GetTranslation("fenladex_journal_code_missing"); }
+        }
+
+        public string fenladex_layout_range_not_expected_size_par3
+        {
+            get { return GetTranslation("fenladex_layout_range_not_expected_size_par3"); }
+        }
+
+        public string fenladex_lic102_user_message
+        {
+            get { return GetTranslation("fenladex_lic102_user_message"); }
+        }
+
+        public string fenladex_lic103_user_message
+        {
+            get { return GetTranslation("fenladex_lic103_user_message"); }
+        }
+
+        public string fenladex_lic104_user_message
+        {
+            get { return GetTranslation("fenladex_lic104_user_message"); }
+        }
+
+        public string fenladex_lic289_hint
+        {
+            get { return GetTranslation("fenladex_lic289_hint"); }
+        }
+
+        public string fenladex_lic289_user_message
+        {
+            get { return GetTranslation("fenladex_lic289_user_message"); }
+        }
+
+        public string fenladex_lic367_hint
+        {
+            get { return GetTranslation("fenladex_lic367_hint"); }
+        }
+
+        public string fenladex_lic367_user_message_par1
+        {
+            get { return GetTranslation("fenladex_lic367_user_message_par1"); }
+        }
+
+        public string fenladex_lic664_hint
+        {
+            get { return GetTranslation("fenladex_lic664_hint"); }
+        }
+
+        public string fenladex_lic664_user_message
+        {
+            get { return GetTranslation("fenladex_lic664_user_message"); }
+        }
+
+        public string fenladex_lic666_hint
+        {
+            get { return GetTranslation("fenladex_lic666_hint"); }
+        }
+
+        public string fenladex_lic666_user_message
+        {
+            get { return GetTranslation("fenladex_lic666_user_message"); }
+        }
+
+        public string fenladex_lic667_hint
+        {
+            get { return GetTranslation("fenladex_lic667_hint"); }
+        }
+
+        public string fenladex_lic667_user_message
+        {
+            get { return GetTranslation("fenladex_lic667_user_message"); }
+        }
+
+        public string fenladex_matrix_formula
+        {
+            get { return GetTranslation("fenladex_matrix_formula"); }
+        }
+
+        public string fenladex_mse002_user_message
+        {
+            get { return GetTranslation("fenladex_mse002_user_message"); }
+        }
+
+        public string fenladex_offsets
+        {
+            get { return GetTranslation("fenladex_offsets"); }
+        }
+
+        public string fenladex_on_after_download
+        {
+            get { return GetTranslation("fenladex_on_after_download"); }
+        }
+
+        public string fenladex_on_after_partition_change
+        {
+            get { return GetTranslation("fenladex_on_after_partition_change"); }
+        }
+
+        public string fenladex_on_after_sync
+        {
+            get { return GetTranslation("fenladex_on_after_sync"); }
+        }
+
+        public string fenladex_on_after_upload
+        {
+            get { return GetTranslation("fenladex_on_after_upload"); }
+        }
+
+        public string fenladex_on_before_close_workbook
+        {
+            get { return GetTranslation("fenladex_on_before_close_workbook"); }
+        }
+
+        public string fenladex_on_before_download
+        {
+            get { return GetTranslation("fenladex_on_before_download"); }
+        }
+
+        public string fenladex_on_before_sync
+        {
+            get { return GetTranslation("fenladex_on_before_sync"); }
+        }
+
+        public string fenladex_on_before_upload
+        {
+            get { return GetTranslation("fenladex_on_before_upload"); }
+        }
+
+        public string fenladex_output_options
+        {
+            get { return GetTranslation("fenladex_output_options"); }
+        }
+
+        public string fenladex_pivot_table
+        {
+            get { return GetTranslation("fenladex_pivot_table"); }
+        }
+
+        public string fenladex_presentation
+        {
+            get { return GetTranslation("fenladex_presentation"); }
+        }
+
+        public string fenladex_provide_execution_hint_par1
+        {
+            get { return GetTranslation("fenladex_provide_execution_hint_par1"); }
+        }
+
+        public string fenladex_re_register_vba_integration
+        {
+            get { return GetTranslation("fenladex_re_register_vba_integration"); }
+        }
+
+        public string fenladex_re_register_vba_integration_supertip
+        {
+            get { return GetTranslation("fenladex_re_register_vba_integration_supertip"); }
+        }
+
+        public string fenladex_relocate_references
+        {
+            get { return GetTranslation("fenladex_relocate_references"); }
+        }
+
+        public string fenladex_relocate_references_supertip
+        {
+            get { return GetTranslation("fenladex_relocate_references_supertip"); }
+        }
+
+        public string fenladex_revisions
+        {
+            get { return GetTranslation("fenladex_revisions"); }
+        }
+
+        public string fenladex_rsm001_hint
+        {
+            get { return GetTranslation("fenladex_rsm001_hint"); }
+        }
+
+        public string fenladex_rsm001_msg
+        {
+            get { return GetTranslation("fenladex_rsm001_msg"); }
+        }
+
+        public string fenladex_rsm002_hint
+        {
+            get { return GetTranslation("fenladex_rsm002_hint"); }
+        }
+
+        public string fenladex_rsm002_msg
+        {
+            get { return GetTranslation("fenladex_rsm002_msg"); }
+        }
+
+        public string fenladex_save_current_workbook_title
+        {
+            get { return GetTranslation("fenladex_save_current_workbook_title"); }
+        }
+
+        public string fenladex_sdf039_documentation_par3
+        {
+            get { return GetTranslation("fenladex_sdf039_documentation_par3"); }
+        }
+
+        public string fenladex_sdf039_user_message_par1
+        {
+            get { return GetTranslation("fenladex_sdf039_user_message_par1"); }
+        }
+
+        public string fenladex_sdf049_hint
+        {
+            get { return GetTranslation("fenladex_sdf049_hint"); }
+        }
+
+        public string fenladex_sdf049_message
+        {
+            get { return GetTranslation("fenladex_sdf049_message"); }
+        }
+
+        public string fenladex_sdf052_hint
+        {
+            get { return GetTranslation("fenladex_sdf052_hint"); }
+        }
+
+        public string fenladex_sdf052_message_par1
+        {
+            get { return GetTranslation("fenladex_sdf052_message_par1"); }
+        }
+
+        public string fenladex_sdf057_message_par1
+        {
+            get { return GetTranslation("fenladex_sdf057_message_par1"); }
+        }
+
+        public string fenladex_sdf073_hint
+        {
+            get { return GetTranslation("fenladex_sdf073_hint"); }
+        }
+
+        public string fenladex_sdf073_message
+        {
+            get { return GetTranslation("fenladex_sdf073_message"); }
+        }
+
+        public string fenladex_sdf074_hint
+        {
+            get { return GetTranslation("fenladex_sdf074_hint"); }
+        }
+
+        public string fenladex_sdf074_hint2_par1
+        {
+            get { return GetTranslation("fenladex_sdf074_hint2_par1"); }
+        }
+
+        public string fenladex_sdf074_hint3_par1
+        {
+            get { return GetTranslation("fenladex_sdf074_hint3_par1"); }
+        }
+
+        public string fenladex_sdf074_message_par2
+        {
+            get { return GetTranslation("fenladex_sdf074_message_par2"); }
+        }
+
+        public string fenladex_sdf075_hint_par1
+        {
+            get { return GetTranslation("fenladex_sdf075_hint_par1"); }
+        }
+
+        public string fenladex_sdf075_message_par1
+        {
+            get { return GetTranslation("fenladex_sdf075_message_par1"); }
+        }
+
+        public string fenladex_snc006_hint
+        {
+            get { return GetTranslation("fenladex_snc006_hint"); }
+        }
+
+        public string fenladex_snc006_user_message
+        {
+            get { return GetTranslation("fenladex_snc006_user_message"); }
+        }
+
+        public string fenladex_specify_field_name
+        {
+            get { return GetTranslation("fenladex_specify_field_name"); }
+        }
+
+        public string fenladex_sql_set_the_parameter_process
+        {
+            get { return GetTranslation("fenladex_sql_set_the_parameter_process"); }
+        }
+
+        public string fenladex_sync_error_pk_value_null_hint
+        {
+            get { return GetTranslation("fenladex_sync_error_pk_value_null_hint"); }
+        }
+
+        public string fenladex_target_excel_range
+        {
+            get { return GetTranslation("fenladex_target_excel_range"); }
+        }
+
+        public string fenladex_tools
+        {
+            get { return GetTranslation("fenladex_tools"); }
+        }
+
+        public string fenladex_tools_tip
+        {
+            get { return GetTranslation("fenladex_tools_tip"); }
+        }
+
+        public string fenladex_translate_supertip
+        {
+            get { return GetTranslation("fenladex_translate_supertip"); }
+        }
+
+        public string fenladex_triggers
+        {
+            get { return GetTranslation("fenladex_triggers"); }
+        }
+
+        public string fenladex_ude006_hint
+        {
+            get { return GetTranslation("fenladex_ude006_hint"); }
+        }
+
+        public string fenladex_ude006_user_message_par5
+        {
+            get { return GetTranslation("fenladex_ude006_user_message_par5"); }
+        }
+
+        public string fenladex_ude007_user_message
+        {
+            get { return GetTranslation("fenladex_ude007_user_message"); }
+        }
+
+        public string fenladex_ude008_user_message
+        {
+            get { return GetTranslation("fenladex_ude008_user_message"); }
+        }
+
+        public string fenladex_ude037_hint
+        {
+            get { return GetTranslation("fenladex_ude037_hint"); }
+        }
+
+        public string fenladex_ude037_user_message
+        {
+            get { return GetTranslation("fenladex_ude037_user_message"); }
+        }
+
+        public string fenladex_ude060_msg
+        {
+            get { return GetTranslation("fenladex_ude060_msg"); }
+        }
+
+        public string fenladex_ude061_msg
+        {
+            get { return GetTranslation("fenladex_ude061_msg"); }
+        }
+
+        public string fenladex_ude062_msg
+        {
+            get { return GetTranslation("fenladex_ude062_msg"); }
+        }
+
+        public string fenladex_ude063_msg
+        {
+            get { return GetTranslation("fenladex_ude063_msg"); }
+        }
+
+        public string fenladex_ude064_msg
+        {
+            get { return GetTranslation("fenladex_ude064_msg"); }
+        }
+
+        public string fenladex_ugc001_user_message_par2
+        {
+            get { return GetTranslation("fenladex_ugc001_user_message_par2"); }
+        }
+
+        public string fenladex_ugc002_user_message_par2
+        {
+            get { return GetTranslation("fenladex_ugc002_user_message_par2"); }
+        }
+
+        public string fenladex_unknown_column_tip_par1
+        {
+            get { return GetTranslation("fenladex_unknown_column_tip_par1"); }
+        }
+
+        public string fenladex_update_software_to_current_version
+        {
+            get { return GetTranslation("fenladex_update_software_to_current_version"); }
+        }
+
+        public string fenladex_uut004_user_message_par1
+        {
+            get { return GetTranslation("fenladex_uut004_user_message_par1"); }
+        }
     }
 }
