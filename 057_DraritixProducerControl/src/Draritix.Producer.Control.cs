@@ -309,7 +309,7 @@ namespace Draritix.Producer.Control
 						string insertLabel = ConvertCubeToExcelRangeLabel(globalState, executionOptions, modelCache, workbook, insertCube);
 						Microsoft.Office.Interop.Excel.Range insertRange = GetExcelRange(globalState, executionOptions, insertLabel);
 						DraritixTrace.WriteLine(globalState, executionOptions, StringifyFormat.FormatSafe("Shifting range '{0}' right in block '{1}'.", insertLabel, block.blk_code), "itgenuct202", null, null, null, null, LoggingLevel.Debug);
-						InsertRange(globalState, executionOptions, insertRange, XlInsertShiftDirection.xlShiftToRight);
+						InsertExcelRangeWithProblemReporting(globalState, executionOptions, insertRange, XlInsertShiftDirection.xlShiftToRight);
 					}
 					break;
 				case iea_blocks_vBlk_repeat_rows_along.Rows:
@@ -318,7 +318,7 @@ namespace Draritix.Producer.Control
 						string insertLabel = ConvertCubeToExcelRangeLabel(globalState, executionOptions, modelCache, workbook, insertCube);
 						Microsoft.Office.Interop.Excel.Range insertRange = GetExcelRange(globalState, executionOptions, insertLabel);
 						DraritixTrace.WriteLine(globalState, executionOptions, StringifyFormat.FormatSafe("Shifting range '{0}' down in block '{1}'.", insertLabel, block.blk_code), "itgenuct203", null, null, null, null, LoggingLevel.Debug);
-						InsertRange(globalState, executionOptions, insertRange, XlInsertShiftDirection.xlShiftDown);
+						InsertExcelRangeWithProblemReporting(globalState, executionOptions, insertRange, XlInsertShiftDirection.xlShiftDown);
 					}
 					break;
 				case iea_blocks_vBlk_repeat_rows_along.Tabs:
@@ -387,7 +387,7 @@ namespace Draritix.Producer.Control
 						// Deleting the pushed lines pulls everything after them back by shiftSize.
 						// Content past the free region therefore ends where it started, and only
 						// the free region absorbed the growth.
-						DeleteRange(globalState, executionOptions, shiftedRange, Microsoft.Office.Interop.Excel.XlDeleteShiftDirection.xlShiftToLeft);
+						DeleteExcelRangeWithProblemReporting(globalState, executionOptions, shiftedRange, Microsoft.Office.Interop.Excel.XlDeleteShiftDirection.xlShiftToLeft);
 					}
 					break;
 				case iea_blocks_vBlk_repeat_rows_along.Rows:
@@ -396,7 +396,7 @@ namespace Draritix.Producer.Control
 						shiftedLabel = ConvertCubeToExcelRangeLabel(globalState, executionOptions, modelCache, workbook, shiftedCube);
 						shiftedRange = GetExcelRange(globalState, executionOptions, shiftedLabel);
 						DraritixTrace.WriteLine(globalState, executionOptions, StringifyFormat.FormatSafe("Shifting range '{0}' up in block '{1}'.", shiftedLabel, block.blk_code), "itgenuct205", null, null, null, null, LoggingLevel.Debug);
-						DeleteRange(globalState, executionOptions, shiftedRange, Microsoft.Office.Interop.Excel.XlDeleteShiftDirection.xlShiftUp);
+						DeleteExcelRangeWithProblemReporting(globalState, executionOptions, shiftedRange, Microsoft.Office.Interop.Excel.XlDeleteShiftDirection.xlShiftUp);
 					}
 					break;
 				case iea_blocks_vBlk_repeat_rows_along.Tabs:
@@ -474,7 +474,7 @@ namespace Draritix.Producer.Control
 					DraritixTrace.WriteLine(globalState, executionOptions, StringifyFormat.FormatSafe("Shifting range '{0}' left in block '{1}'.", removeLabel, block.blk_code), "itgenuct206", null, null, null, null, LoggingLevel.Debug);
 					// Deleting at startPoint pulls the rest of the region, and the neighbour
 					// behind it, back by shiftSize.
-					DeleteRange(globalState, executionOptions, removeRange, Microsoft.Office.Interop.Excel.XlDeleteShiftDirection.xlShiftToLeft);
+					DeleteExcelRangeWithProblemReporting(globalState, executionOptions, removeRange, Microsoft.Office.Interop.Excel.XlDeleteShiftDirection.xlShiftToLeft);
 				}
 				break;
 			case iea_blocks_vBlk_repeat_rows_along.Rows:
@@ -483,7 +483,7 @@ namespace Draritix.Producer.Control
 					string removeLabel = ConvertCubeToExcelRangeLabel(globalState, executionOptions, modelCache, workbook, removeCube);
 					Microsoft.Office.Interop.Excel.Range removeRange = GetExcelRange(globalState, executionOptions, removeLabel);
 					DraritixTrace.WriteLine(globalState, executionOptions, StringifyFormat.FormatSafe("Shifting range '{0}' up in block '{1}'.", removeLabel, block.blk_code), "itgenuct207", null, null, null, null, LoggingLevel.Debug);
-					DeleteRange(globalState, executionOptions, removeRange, Microsoft.Office.Interop.Excel.XlDeleteShiftDirection.xlShiftUp);
+					DeleteExcelRangeWithProblemReporting(globalState, executionOptions, removeRange, Microsoft.Office.Interop.Excel.XlDeleteShiftDirection.xlShiftUp);
 				}
 				break;
 			case iea_blocks_vBlk_repeat_rows_along.Tabs:
@@ -564,7 +564,7 @@ namespace Draritix.Producer.Control
 					DraritixTrace.WriteLine(globalState, executionOptions, StringifyFormat.FormatSafe("Shifting range '{0}' right in block '{1}'.", restoreLabel, block.blk_code), "itgenuct208", null, null, null, null, LoggingLevel.Debug);
 					// Inserting at the restore position reopens the gap, so content past the
 					// region returns to its original position while the block itself has shrunk.
-					InsertRange(globalState, executionOptions, restoreRange, Microsoft.Office.Interop.Excel.XlInsertShiftDirection.xlShiftToRight);
+					InsertExcelRangeWithProblemReporting(globalState, executionOptions, restoreRange, Microsoft.Office.Interop.Excel.XlInsertShiftDirection.xlShiftToRight);
 				}
 				break;
 			case iea_blocks_vBlk_repeat_rows_along.Rows:
@@ -573,7 +573,7 @@ namespace Draritix.Producer.Control
 					string restoreLabel = ConvertCubeToExcelRangeLabel(globalState, executionOptions, modelCache, workbook, restoreCube);
 					Microsoft.Office.Interop.Excel.Range restoreRange = GetExcelRange(globalState, executionOptions, restoreLabel);
 					DraritixTrace.WriteLine(globalState, executionOptions, StringifyFormat.FormatSafe("Shifting range '{0}' down in block '{1}'.", restoreLabel, block.blk_code), "itgenuct209", null, null, null, null, LoggingLevel.Debug);
-					InsertRange(globalState, executionOptions, restoreRange, Microsoft.Office.Interop.Excel.XlInsertShiftDirection.xlShiftDown);
+					InsertExcelRangeWithProblemReporting(globalState, executionOptions, restoreRange, Microsoft.Office.Interop.Excel.XlInsertShiftDirection.xlShiftDown);
 				}
 				break;
 			case iea_blocks_vBlk_repeat_rows_along.Tabs:

@@ -171,7 +171,7 @@ namespace Draritix.Producer.Control
                 modelMandatorySpecified = true;
                 var parts = model.mdl_license_license_codes.Split(',');
 
-                var li = LicenseUtility.GetLicenseInfo(owner, executionOptions);
+                var li = Draritix.Basics.LicenseUtility.GetLicenseInfo(owner, executionOptions);
 
                 if (li != null)
                 {
@@ -233,14 +233,14 @@ namespace Draritix.Producer.Control
                 modelMandatorySpecified = true;
                 var parts = model.mdl_license_pattern_draretro.Split(',');
 
-                if (!parts.Any(x => SqlUtility.MatchesValueLike(owner, executionOptions, DraretroUtility.GetDraretro(owner, executionOptions), x.TrimAllWhitespaces(), true)))
+                if (!parts.Any(x => SqlUtility.MatchesValueLike(owner, executionOptions, Draritix.Basics.DraretroUtility.GetDraretro(owner, executionOptions), x.TrimAllWhitespaces(), true)))
                 {
                     handleMismatch
                     (
                         "itgenuty471",
                         "itgenuty537",
                         DataContext.Current.Translations.fenladex_mdl_license_pattern_draretro,
-                        DraretroUtility.GetDraretro(owner, executionOptions),
+                        Draritix.Basics.DraretroUtility.GetDraretro(owner, executionOptions),
                         model.mdl_license_pattern_draretro
                     );
                 }

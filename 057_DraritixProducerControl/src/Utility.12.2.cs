@@ -188,7 +188,6 @@ namespace Draritix.Producer.Control
                     , parameter.prr_list_source
                     , sql
                     , parameterList
-                    , null
                     );
 
             if (schemaTable == null)
@@ -314,7 +313,7 @@ namespace Draritix.Producer.Control
                     {
                         errorCode = "itgenutz185";
                     }
-                    else if (!ajw.TryGetValue(code, out errorCode))
+                    else if (!excelErrorValueToMessageCode.TryGetValue(code, out errorCode))
                     {
                         errorCode = "itgenuty348";
                     }
@@ -553,6 +552,7 @@ namespace Draritix.Producer.Control
                             , executionOptions
                             , newSqlQuery
                             , parameterList
+                            , null
                             , stateIdText
                             );
                     }

@@ -641,7 +641,7 @@ namespace Draritix.Producer.Control
                             DataContext.Current.Translations.fenladex_synchronization_complete,
                             null,
                             null,
-                            MessageType.INFORMATION,
+                            MessageType.Information,
                             "itgenuty332");
                     }
                     else
@@ -653,7 +653,7 @@ namespace Draritix.Producer.Control
                             DataContext.Current.Translations.fenladex_synchronization_cancelled,
                             null,
                             null,
-                            MessageType.WARNING,
+                            MessageType.Warning,
                             "itgenuty318");
                     }
 
@@ -1073,7 +1073,7 @@ namespace Draritix.Producer.Control
             {
                 string
                 fullPath =
-                    ExpandKnownVariablesInRequiredFileLocation(owner, executionOptions, hook.hok_location_url);
+                    EvaluateExtensionLocation(owner, executionOptions, hook.hok_location_url);
 
                 if
                     (
@@ -1152,7 +1152,7 @@ namespace Draritix.Producer.Control
                 target;
 
             // Only Dutch gets its own help file; every other language uses the English one.
-            if (UserSettings.LastLanguage == "nl")
+            if (Draritix.Producer.UserSettings.LastLanguage == "nl")
             {
                 target =
                     "draritix-control-for-excel-nl.chm";

@@ -15,7 +15,7 @@ namespace Draritix.Producer.Control
     {
       // GetParameters gives null when settings is null, so the Count check below would throw;
       // settings must be non-null here.
-      var parameters = Current.GetParameters(settings);
+      var parameters = ModelRepository.GetParameters(owner, executionOptions, settings);
       var parameterSequence = (long) 0;
 
       // Max throws on an empty sequence, so an empty list keeps the sequence at 0 and the first id
@@ -289,12 +289,12 @@ namespace Draritix.Producer.Control
               MessageBoxButtons.YesNo,
               MessageBoxIcon.Question) == DialogResult.Yes)
             {
-              Current.UpgradeWorkbookRepository(workbook);
+              RepositoryMigration.UpgradeWorkbookRepository(owner, executionOptions, null, workbook);
             }
           }
 
           // Declining the upgrade still loads the sheet as it stands.
-          return LoadRepositoryFromWorkbook(workbook);
+          return ReadWorkbookRepository(owner, executionOptions, null, workbook);
         }
 
         return false;

@@ -233,7 +233,7 @@ namespace Draritix.Producer.Control
         {
             // The version is read from the host only once and cached in ajt. If the add-in is not
             // started yet, nothing is cached and null is returned, so a later call tries again.
-            if (ajt == null)
+            if (officeVersion == null)
             {
                 if (Globals.ThisAddIn == null)
                 {
@@ -267,17 +267,17 @@ namespace Draritix.Producer.Control
                             // Version constructor throw, and nothing is cached.
                             if (string.IsNullOrEmpty(versionRaw))
                             {
-                                ajt = new Version();
+                                officeVersion = new Version();
                             }   // if
                             else
                             {
-                                ajt = new Version(versionRaw);
+                                officeVersion = new Version(versionRaw);
                             }   // else
                         }   // if
                 }   // else
             }
 
-            return ajt;
+            return officeVersion;
         }
 
         /// <inheritdoc />
@@ -657,7 +657,7 @@ namespace Draritix.Producer.Control
             // the user cache is cleared, which also resets the user detail properties above.
             base.OnInvalidateSession(owner, executionOptions);
 
-            ajl = false;
+            isInitializationStarted = false;
 
             CacheManager.Current.Invalidate(owner, executionOptions);
         }

@@ -23,7 +23,7 @@ namespace Draritix.Producer.Control
 
       if (Current.HasRepositoryWorksheet(workbook))
       {
-        ModelCache modelCache = Current.GetModelCache(workbook);
+        ModelCache modelCache = Current.GetModelCache(owner, executionOptions, workbook);
 
         if (modelCache != null &&
             modelCache.Settings != null)
@@ -32,7 +32,7 @@ namespace Draritix.Producer.Control
           {
             if (!modelCache.EditMode)
             {
-              Current.UnprotectWorkbook(workbook);
+              Current.UnprotectWorkbook(owner, executionOptions, workbook);
             }
 
             // Record who last updated the model and where.
@@ -143,7 +143,7 @@ namespace Draritix.Producer.Control
             {
               if (modelCache.EditMode)
               {
-                Current.ProtectWorkbook(workbook);
+                Current.ProtectWorkbook(owner, executionOptions, workbook);
               }
             }
             catch(Exception)
@@ -185,7 +185,7 @@ namespace Draritix.Producer.Control
     /// <returns>True if the repository in <paramref name="workbook"/> is outdated, false otherwise.</returns>
     public bool IsWorkbookRepositoryOutdated(Microsoft.Office.Interop.Excel.Workbook workbook)
     {
-      return Current.GetWorkbookRepositoryVersion(workbook) < RepositoryVersion;
+      return Current.GetWorkbookRepositoryVersion(owner, executionOptions, workbook) < RepositoryVersion;
     }
     
     #endregion

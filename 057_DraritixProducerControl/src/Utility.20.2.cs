@@ -174,14 +174,14 @@ public partial class Utility : UtilityBase
                                 executionOptions);
 
                     var currentAnchorPoint =
-                        GetPointForAnchor(
+                        GetCornerPointFromCube(
                             owner,
                             executionOptions,
                             parentRange,
                             anchoredBlock.blk_anchor_to_corner!.Value);
 
                     var desiredAnchorPoint =
-                        GetPointForAnchor(
+                        GetCornerPointFromCube(
                             owner,
                             executionOptions,
                             desiredCube,
@@ -191,8 +191,6 @@ public partial class Utility : UtilityBase
                         ConvertBlockToCube(
                             owner,
                             executionOptions,
-                            currentBlock,
-                            parentRange,
                             anchoredBlock);
 
                     // Growth here is the shift of the chosen anchor corner between the old and new
@@ -240,7 +238,7 @@ public partial class Utility : UtilityBase
                             verticalBlock,
                             desiredCube))
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"ERROR: Collision between block '{currentBlock.blk_code}' and '{verticalBlock.blk_code}'.", LoggingLevel.Error);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"ERROR: Collision between block '{currentBlock.blk_code}' and '{verticalBlock.blk_code}'.", loggingLevel: LoggingLevel.Error);
 
                         throw new ValidationException(
                                   owner,
@@ -257,7 +255,7 @@ public partial class Utility : UtilityBase
 
             // Declaration driven resizing.
 
-            AdjustBlockDimensions(
+            AdjustBlockDimensionOneAxis(
                 owner,
                 executionOptions,
                 context,
@@ -284,7 +282,7 @@ public partial class Utility : UtilityBase
 
             // The axes go in the order columns, rows, sheets. Each pass uses its own growth
             // component, so a negative value shrinks along that axis only.
-            AdjustBlockDimensions(
+            AdjustBlockDimensionOneAxis(
                 owner,
                 executionOptions,
                 context,
@@ -307,7 +305,7 @@ public partial class Utility : UtilityBase
                     executionOptions,
                     currentBlock);
 
-            AdjustBlockDimensions(
+            AdjustBlockDimensionOneAxis(
                 owner,
                 executionOptions,
                 context,
@@ -335,14 +333,14 @@ public partial class Utility : UtilityBase
                     DraritixTrace.WriteLine(owner, executionOptions, $"Moving anchored block '{anchoredBlock.blk_code}' from '{currentBlock.blk_code}'.");
 
                     var currentAnchorPoint =
-                        GetPointForAnchor(
+                        GetCornerPointFromCube(
                             owner,
                             executionOptions,
                             currentCube,
                             anchoredBlock.blk_anchor_to_corner!.Value);
 
                     var desiredAnchorPoint =
-                        GetPointForAnchor(
+                        GetCornerPointFromCube(
                             owner,
                             executionOptions,
                             desiredCube,

@@ -88,7 +88,7 @@ namespace Draritix.Producer.Control
 
                     // The insert starts from the corner returned by Copy3d with the final flag set
                     // to true. It uses the offset just computed, not the caller's value.
-                    AddRowsToBlock(
+                    ShiftAdjacentCells(
                         globalState,
                         options,
                         modelCache,
@@ -224,7 +224,7 @@ namespace Draritix.Producer.Control
 
                     // The removal is the insert with its sign flipped: -growLength runs from
                     // deleteTopLeft.
-                    AddRowsToBlock(
+                    ShiftAdjacentCells(
                         globalState,
                         options,
                         modelCache,
@@ -380,7 +380,7 @@ namespace Draritix.Producer.Control
 
                     // The caller's positive growLength is used unchanged here, not recomputed as
                     // in the move path.
-                    AddRowsToBlock(
+                    ShiftAdjacentCells(
                         globalState,
                         options,
                         modelCache,
@@ -504,7 +504,7 @@ namespace Draritix.Producer.Control
                     // pre-insert position.
                     Cube currentCubeIn = currentCube.Clone(globalState, options);
 
-                    AddRowsToBlock(
+                    ShiftAdjacentCells(
                         globalState,
                         options,
                         modelCache,
@@ -653,7 +653,7 @@ namespace Draritix.Producer.Control
 
                     // Here -growLength is positive, so this second call runs with a positive
                     // length from deleteTopLeft.
-                    AddRowsToBlock(
+                    ShiftAdjacentCells(
                         globalState,
                         options,
                         modelCache,
@@ -722,7 +722,7 @@ namespace Draritix.Producer.Control
 
                     // The negative growLength is passed through unchanged, and its sign selects
                     // removal inside AddRowsToBlock.
-                    AddRowsToBlock(
+                    ShiftAdjacentCells(
                         globalState,
                         options,
                         modelCache,

@@ -313,9 +313,9 @@ namespace Draritix.Producer.Control
 
       try
       {
-        lock (ajy)
+        lock (refreshLock)
         {
-          ajx = GetExcelRange(
+          lastRange = GetExcelRange(
             owner,
             executionOptions,
             rangeString
@@ -332,15 +332,15 @@ namespace Draritix.Producer.Control
 
             // Excel refuses to add a comment to a cell that already has one, so the old comment is
             // cleared first.
-            if (ajx.Comment != null)
+            if (lastRange.Comment != null)
             {
-              ajx.ClearComments();
+              lastRange.ClearComments();
             }
 
             // A null text leaves the cell without a comment.
             if (comment != null)
             {
-              ajx.AddComment(comment);
+              lastRange.AddComment(comment);
             }
           }
         }

@@ -141,7 +141,7 @@ namespace Draritix.Producer.Control
             {
                 if (workbook != null)
                 {
-                    var modelCache = Current.GetModelCache(workbook);
+                    var modelCache = Current.GetModelCache(owner, executionOptions, workbook);
 
                     if (modelCache != null)
                     {
@@ -153,7 +153,7 @@ namespace Draritix.Producer.Control
                                 {
                                     // The workbook is unprotected so cells can be edited during
                                     // design mode.
-                                    Current.UnprotectWorkbook(workbook);
+                                    Current.UnprotectWorkbook(owner, executionOptions, workbook);
 
                                     Current.SystemCurrentlyWorking = true;
 
@@ -198,7 +198,7 @@ namespace Draritix.Producer.Control
                         orderby GetFieldSortingIndex(field)
                         select field;
                     
-                    var block = Current.GetInnerBorderFromBlock(iea_blocks_v);
+                    var block = Current.GetInnerBorderFromBlock(owner, executionOptions, iea_blocks_v);
 
                     Point3d steppingPoint;
                     long stepDimension;
@@ -418,7 +418,7 @@ namespace Draritix.Producer.Control
             {
                 if (workbook != null)
                 {
-                    var modelCache = Current.GetModelCache(workbook);
+                    var modelCache = Current.GetModelCache(owner, executionOptions, workbook);
 
                     if (modelCache != null)
                     {
@@ -426,7 +426,7 @@ namespace Draritix.Producer.Control
                         {
                             case ExternalFeatureMode.Design:
                                 {
-                                    var previousValues = modelCache.UnsetMode(mode);
+                                    var previousValues = modelCache.UnsetMode(owner, executionOptions, mode);
 
                                     // UnsetMode returns whatever StartMode stored. If that is not
                                     // a list, for example because collection failed or no snapshot
@@ -590,7 +590,7 @@ namespace Draritix.Producer.Control
                                     // The flag is reset whether or not a snapshot was processed.
                                     Current.SystemCurrentlyWorking = false;
 
-                                    Current.UnprotectWorkbook(workbook);
+                                    Current.UnprotectWorkbook(owner, executionOptions, workbook);
                                 }
                                 break;
                         }

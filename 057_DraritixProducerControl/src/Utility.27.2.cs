@@ -275,14 +275,14 @@ namespace Draritix.Producer.Control
             try
             {
                 // The flag is reset in finally, so it is cleared even when removal throws.
-                ajl = true;
+                isInitializationStarted = true;
 
                 RemoveFactsFromModelCore(owner, executionOptions, workbook);
 
             }
             finally
             {
-                ajl = false;
+                isInitializationStarted = false;
             }
         }
 
@@ -331,7 +331,7 @@ namespace Draritix.Producer.Control
 
                     // Set here rather than before the try because only the publish path needs it;
                     // the finally clears it on every path, including cancel.
-                    ajl = true;
+                    isInitializationStarted = true;
                     RemoveFactsFromModelCore(owner, executionOptions, workbook);
 
                     // Closing the published copy after removal; whether it is saved depends on the
@@ -341,7 +341,7 @@ namespace Draritix.Producer.Control
             }
             finally
             {
-                ajl = false;
+                isInitializationStarted = false;
             }
         }
 

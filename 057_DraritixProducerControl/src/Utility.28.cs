@@ -220,17 +220,17 @@ namespace Draritix.Producer.Control
         {
           // The count covers the whole instance, not one call, so the attached value shows how
           // often this has happened since the instance was created.
-          ++this.ajz;
+          ++this.pendingCount;
           DraritixSystemException draritixSystemException = new DraritixSystemException(owner, executionOptions, "itgenuty530", "The document property '" + name + "' can not be accessed since Excel is busy calculating.", "Please restart Excel, log on first and then open the Excel sheet.", innerException: ex);
-          draritixSystemException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-get-document-property-rpc-error-count", this.ajz);
+          draritixSystemException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-get-document-property-rpc-error-count", this.pendingCount);
           throw draritixSystemException;
         }
         throw;
       }
       catch (ArgumentException)
       {
-        ++this.aka;
-        DraritixTrace.WriteLine(owner, executionOptions, $"Ignoring argument exception for get document property '{name}' for the {this.aka:N0}-th time since we can not reliably avoid this exception.", "itgenuct222", null, null, null, this.aka, LoggingLevel.Debug);
+        ++this.processedCount;
+        DraritixTrace.WriteLine(owner, executionOptions, $"Ignoring argument exception for get document property '{name}' for the {this.processedCount:N0}-th time since we can not reliably avoid this exception.", "itgenuct222", null, null, null, this.processedCount, LoggingLevel.Debug);
         return null;
       }
     }

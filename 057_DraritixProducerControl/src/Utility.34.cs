@@ -252,7 +252,7 @@ namespace Draritix.Producer.Control
 
                                             try
                                             {
-                                                ajm = true;
+                                                isRelocatingXlam = true;
 
                                                 UdfFunctionCache.Current.StoreEnabled = false;
 
@@ -277,7 +277,7 @@ namespace Draritix.Producer.Control
 
                                                 UdfFunctionRowsCache.Current.StoreEnabled = oldUdfFunctionRowsStoreEnabled;
 
-                                                ajm = false;
+                                                isRelocatingXlam = false;
                                             }
                                         }
                                     }

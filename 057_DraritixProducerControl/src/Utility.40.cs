@@ -569,7 +569,7 @@ public partial class Utility : UtilityBase
 
             if (result is not Utility)
             {
-                lock (ajs)
+                lock (staticLock)
                 {
                     result = UtilityBase.GetCurrent(owner, executionOptions);
 

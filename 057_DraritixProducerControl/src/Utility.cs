@@ -123,22 +123,22 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// Gets the icon of the application.
         /// </summary>
-        public override System.Drawing.Icon ApplicationIcon => ButtonImages.Draritix_Producer_Control;
+        public override System.Drawing.Icon ApplicationIcon => AboutDialogs.Resources2.Draritix_Producer_Control;
 
         /// <summary>
         /// Gets the logo of the application.
         /// </summary>
-        public override System.Drawing.Bitmap ApplicationLogo => ButtonImages.excel_addin_32;
+        public override System.Drawing.Bitmap ApplicationLogo => AboutDialogs.Resources2.excel_addin_32;
 
         /// <summary>
         /// Gets the large logo of the application.
         /// </summary>
-        public override System.Drawing.Bitmap ApplicationLogoLarge => ButtonImages.draritix_control_logo;
+        public override System.Drawing.Bitmap ApplicationLogoLarge => AboutDialogs.Resources2.draritix_control_logo;
 
         /// <summary>
         /// Gets the feedback logo of the application.
         /// </summary>
-        public override System.Drawing.Bitmap ApplicationFeedbackLogo => ButtonImages.feedback_control_413x78;
+        public override System.Drawing.Bitmap ApplicationFeedbackLogo => AboutDialogs.Resources2.feedback_control_413x78;
 
         /// <summary>
         /// Gets the name of the application.
@@ -521,7 +521,7 @@ namespace Draritix.Producer.Control
                 // protected again.
                 Current.SystemCurrentlyWorking = true;
 
-                Current.UnprotectWorkbook(workbook);
+                Current.UnprotectWorkbook(owner, executionOptions, workbook);
 
                 if (worksheet == null)
                 {
@@ -593,7 +593,7 @@ namespace Draritix.Producer.Control
                     Trace.WriteLine($"Repository worksheet {LayoutWorksheetDefaultName} added.");
                 }
 
-                Current.ProtectWorkbook(workbook);
+                Current.ProtectWorkbook(owner, executionOptions, workbook);
 
                 Current.SystemCurrentlyWorking = false;
             }
@@ -617,7 +617,7 @@ namespace Draritix.Producer.Control
 
                     Current.SystemCurrentlyWorking = true;
 
-                    Current.UnprotectWorkbook(workbook);
+                    Current.UnprotectWorkbook(owner, executionOptions, workbook);
 
                     worksheet.Visible = Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible;
 
@@ -646,7 +646,7 @@ namespace Draritix.Producer.Control
                 }
 
                 // Runs even when the workbook has no repository sheet.
-                Current.RemoveRepositorySettings(workbook);
+                Current.RemoveRepositorySettings(owner, executionOptions, workbook);
             }
         }
 

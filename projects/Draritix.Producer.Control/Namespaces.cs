@@ -244,3 +244,4 @@ namespace Draritix.Util { }
 namespace Draritix.XmlBasics { }
 namespace Infragistics.Shared { }
 namespace Microsoft.WindowsAPICodePack.Taskbar { }
+namespace Schematron { }
