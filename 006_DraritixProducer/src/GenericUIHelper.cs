@@ -50,6 +50,33 @@ public static class GenericUIHelper
     }
 
     /// <summary>
+    /// Asks the user a question to answer with yes, no or cancel.
+    /// </summary>
+    public static QuestionResult? AskQuestionYesNoCancel(
+        GlobalState        owner,
+        ExecutionOptions   executionOptions,
+        Guid?              messageId,
+        string             messageText,
+        string             kindRequest = null,
+        string             naturalKey = null,
+        MessageType        messageType = MessageType.Question,
+        QuestionResult?    defaultDecision = null,
+        string             messageCode = null)
+    {
+        return UserInteraction.AskQuestionYesNoCancel(owner, executionOptions, messageId, messageText, kindRequest, naturalKey, messageType, defaultDecision, messageCode);
+    }
+
+    /// <summary>
+    /// Shows XML that failed and asks for a corrected text; newXml keeps its value unless a correction is given.
+    /// </summary>
+    public static QuestionResult AskCorrectXml(GlobalState owner, ExecutionOptions executionOptions, Guid? messageId, Exception ex, string oldXml, ref string newXml, string messageCode = null)
+    {
+        QuestionResult result = UserInteraction.AskCorrectXml(owner, executionOptions, messageId, ex, oldXml, out string corrected, messageCode);
+        newXml = corrected ?? newXml;
+        return result;
+    }
+
+    /// <summary>
     /// Asks the user for a text; false when the user cancels.
     /// </summary>
     public static bool AskQuestionString(

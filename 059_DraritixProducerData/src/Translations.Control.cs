@@ -2345,5 +2345,10 @@ namespace Draritix.Producer.Data
         {
             get { return GetTranslation("fenladex_uut004_user_message_par1"); }
         }
+
+        public string fenladex_could_not_validate_database_for_version
+        {
+            get { return GetTranslation("fenladex_could_not_validate_database_for_version"); }
+        }
     }
 }
