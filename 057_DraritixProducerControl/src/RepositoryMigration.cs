@@ -69,7 +69,7 @@ namespace Draritix.Producer.Control
 
                     // The password is taken from the first model, so the repository must contain
                     // at least one model or this throws before the workbook is touched.
-                    var materialPassword = Utility.Current.GetContentsFromEncryptedValueUsingExcelExpression(owner, executionOptions, repositoryInMemory.models[0].mdl_password_access);
+                    var materialPassword = Utility.Current.DecryptPassword(owner, executionOptions, repositoryInMemory.models[0].mdl_password_access);
 
                     // The workbook must be unprotected before sheets can be deleted or the
                     // repository written; the finally block always restores protection with the

@@ -1170,6 +1170,26 @@ namespace Draritix.Producer.Control
                     target);
         }
 
+        /// <summary>
+        /// Sets name of the .NET assembly containing VSTO logic.
+        /// </summary>
+        public override string VstoApplicationName
+        {
+            get
+            {
+                return "Draritix.Producer.Ribbon";
+            }
+        }
+
+        /// <summary>
+        /// Sets the name for registration purposes.
+        /// </summary>
+        public override string InternalName { get
+        {
+            return "producer";
+        }
+        }
+
         #endregion // Private Properties
     }
 }

@@ -281,7 +281,7 @@ namespace Draritix.Producer.Control
       {
         if (Current.HasRepositoryWorksheet(workbook))
         {
-          if (Current.IsWorkbookRepositoryOutdated(workbook))
+          if (Current.IsWorkbookRepositoryOutdated(owner, executionOptions, workbook, out _, out _))
           {
             if (MessageBox.Show(
               DataContext.Current.Translations.fenladex_control_repository_worksheet_outdated_upgrade,

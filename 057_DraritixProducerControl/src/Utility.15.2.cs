@@ -15,7 +15,7 @@ namespace Draritix.Producer.Control;
 /// <summary>
 ///  Classification: System utilty.
 /// </summary>
-public class Utility : UtilityBase
+public partial class Utility : UtilityBase
 {
   /// <inheritdoc />
   public string MinCellName

@@ -75,14 +75,14 @@ namespace Draritix.Producer.Control
           // is handled rather than thrown, so the chunked fallback still runs either way.
           if (physicalMemory.HasValue)
           {
-            ulong physicalMemoryMb = (ulong) (BaseSystemHelper.GetPhysicalMemoryLoad(owner, executionOptions) * (long) physicalMemory.Value) / 1024 / 1024;
+            ulong physicalMemoryMb = (ulong) (BaseSystemHelper.PhysicalMemoryLoad * (long) physicalMemory.Value) / 1024 / 1024;
 
             ControlException exProx = new ControlException(
               owner,
               executionOptions,
               "itgenuty478",
-              $"Out of memory on setting range {rangeName}. Current memory load: {physicalMemoryMb:N0} MB ({BaseSystemHelper.GetPhysicalMemoryLoad(owner, executionOptions):N0}%).",
-              inner: exOutOfMemory);
+              $"Out of memory on setting range {rangeName}. Current memory load: {physicalMemoryMb:N0} MB ({BaseSystemHelper.PhysicalMemoryLoad:N0}%).",
+              innerException: exOutOfMemory);
 
             ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, exProx);
           }
@@ -194,7 +194,7 @@ namespace Draritix.Producer.Control
                       executionOptions,
                       "itgenuty645",
                       $"Detailed analysis of pasting values all at once failed. The problem could not be triggered with the first {cells:N0} out of {cellLimit:N0} cells.",
-                      inner: exCom);
+                      innerException: exCom);
                   }
                 }
               }
@@ -208,7 +208,7 @@ namespace Draritix.Producer.Control
               "itgenuty189",
               $"Fast placement of the facts in Excel range {rangeName} failed, but slow placement revealed no problems.",
               "Please contact Draritix support.",
-              inner: exCom);
+              innerException: exCom);
           }
           else
           {

@@ -75,7 +75,7 @@ namespace Draritix.Producer.Control
 
                 Draritix.Producer.Data.DataContext.Current.ActionProcedures.SetActionForLogging("Ribbon:Action:SyncToDatabase");
 
-                Microsoft.Office.Interop.Excel.Application application = Globals.ThisAddIn.Application;
+                Microsoft.Office.Interop.Excel.Application application = ExcelHost.ThisAddIn.Application;
                 Workbook workbook = application.ActiveWorkbook;
 
                 // This must run before the dialog reads the workbook, because Excel rejects these
@@ -144,7 +144,7 @@ namespace Draritix.Producer.Control
         {
             try
             {
-                Microsoft.Office.Interop.Excel.Application application = Globals.ThisAddIn.Application;
+                Microsoft.Office.Interop.Excel.Application application = ExcelHost.ThisAddIn.Application;
 
                 // Setting an application property fails while a cell is in edit mode, so this
                 // assignment serves as the probe. Any failure is replaced by the translated
@@ -158,7 +158,7 @@ namespace Draritix.Producer.Control
             }
             finally
             {
-                Microsoft.Office.Interop.Excel.Application application = Globals.ThisAddIn.Application;
+                Microsoft.Office.Interop.Excel.Application application = ExcelHost.ThisAddIn.Application;
 
                 // Runs on every exit, including the failing one.
                 application.ScreenUpdating = true;
@@ -324,25 +324,6 @@ namespace Draritix.Producer.Control
             return true;
         }
 
-        /// <summary>
-        /// Sets name of the .NET assembly containing VSTO logic.
-        /// </summary>
-        public override string VstoApplicationName
-        {
-            get
-            {
-                return "Draritix.Producer.Ribbon";
-            }
-        }
-
-        /// <summary>
-        /// Sets the name for registration purposes.
-        /// </summary>
-        public override string InternalName { get
-        {
-            return "producer";
-        }
-        }
 
         public override string GetHelpFileLocationProducer()
         {

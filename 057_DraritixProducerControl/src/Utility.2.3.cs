@@ -81,7 +81,7 @@ namespace Draritix.Producer.Control
                 case KnownProductBrand.Zenlalix:
                     return Producer.Windows.Forms.Properties.Resources.logo_zenlalix_64x64;
 
-                case KnownProductBrand.Leeuw:
+                case KnownProductBrand.CyteMex:
                     return Producer.Windows.Forms.Properties.Resources.cytemex_64;
 
                 case KnownProductBrand.Exact:
@@ -342,7 +342,7 @@ namespace Draritix.Producer.Control
         }
 
         /// <inheritdoc />
-        public bool CheckOfficeDepencies(GlobalState owner, ExecutionOptions executionOptions, bool force)
+        public override bool CheckOfficeDepencies(GlobalState owner, ExecutionOptions executionOptions, bool force)
         {
             try
             {
@@ -639,7 +639,8 @@ namespace Draritix.Producer.Control
                             owner,
                             executionOptions,
                             "DraritixControl"),
-                    null);
+                    null,
+                    false);
         }
 
         public override string ServerPrefixUrl => null;
@@ -659,7 +660,7 @@ namespace Draritix.Producer.Control
 
             isInitializationStarted = false;
 
-            CacheManager.Current.Invalidate(owner, executionOptions);
+            CacheManager.Current.Invalidate();
         }
 
         // The name to be used within Excel for the empty worksheet.

@@ -37,7 +37,7 @@ namespace Draritix.Producer.Control
 
             // Record who last updated the model and where.
             //
-            iea_models_v infragisticsExcelModel =  Current.GetModel(modelCache.Settings);
+            iea_models_v infragisticsExcelModel =  ModelRepository.GetModel(owner, executionOptions, modelCache.Settings);
 
             if (infragisticsExcelModel != null)
             {
@@ -116,16 +116,16 @@ namespace Draritix.Producer.Control
                 string tartCellId = Current.FormatColumnAndRowCode(Current.ModelColumn, settingsStartRow);
                 string endCellId = Current.FormatColumnAndRowCode(Current.ModelColumn, settingsStartRow + requiredRows - 1);
 
-                Current.GetExcelRangeWithinWorksheet(repositoryWorksheet, tartCellId, endCellId).Value = texts;
+                Current.GetExcelRangeWithinWorksheet(owner, executionOptions, repositoryWorksheet, tartCellId, endCellId).Value = texts;
 
                 // Remove the other parts
                 //
                 tartCellId = Current.FormatColumnAndRowCode(Current.ModelColumn, settingsStartRow + requiredRows);
-                endCellId = Current.FormatColumnAndRowCode(Current.ModelColumn, Current.MaxRowNumber);
+                endCellId = Current.FormatColumnAndRowCode(Current.ModelColumn, (int)Current.MaxRowNumber);
 
                 // Rows left over from an earlier, longer save are cleared up to MaxRowNumber so
                 // they are not read back as part of the settings.
-                ExcelColumn rangeToClean = Current.GetExcelRangeWithinWorksheet(repositoryWorksheet, tartCellId, endCellId);
+                ExcelColumn rangeToClean = Current.GetExcelRangeWithinWorksheet(owner, executionOptions, repositoryWorksheet, tartCellId, endCellId);
                 
                 rangeToClean.Clear();
               }
@@ -143,7 +143,7 @@ namespace Draritix.Producer.Control
             {
               if (modelCache.EditMode)
               {
-                Current.ProtectWorkbook(owner, executionOptions, workbook);
+                using (var context = Current.CreateSystemWorkingContext(owner, executionOptions, workbook)) Current.ProtectWorkbook(owner, executionOptions, workbook, modelCache, context);
               }
             }
             catch(Exception)
@@ -185,7 +185,7 @@ namespace Draritix.Producer.Control
     /// <returns>True if the repository in <paramref name="workbook"/> is outdated, false otherwise.</returns>
     public bool IsWorkbookRepositoryOutdated(Microsoft.Office.Interop.Excel.Workbook workbook)
     {
-      return Current.GetWorkbookRepositoryVersion(owner, executionOptions, workbook) < RepositoryVersion;
+      return Current.GetWorkbookRepositoryVersion(owner, executionOptions, workbook) < LATEST_REPOS_VERSION;
     }
     
     #endregion

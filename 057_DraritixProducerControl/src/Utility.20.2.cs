@@ -350,8 +350,6 @@ public partial class Utility : UtilityBase
                         ConvertBlockToCube(
                             owner,
                             executionOptions,
-                            currentBlock,
-                            currentCube,
                             anchoredBlock);
 
                     var anchoredGrowth =

@@ -123,7 +123,7 @@ namespace Draritix.Producer.Control
           Convert.ToInt64(listRange.Row) + Convert.ToInt64(listRange.Rows.Count),
           z1);
 
-        if (IsCubeIntersectingWithCube(owner, executionOptions, tableCube, cube))
+        if (Intersects(owner, executionOptions, tableCube, cube))
         {
           result = true;
 
@@ -177,9 +177,9 @@ namespace Draritix.Producer.Control
         throw new ValidationException(
           owner, executionOptions, 
           "itgenuty436",
-          DataContext.Current.Translations.fenladex_control_delete_excel_range_failed_par1.FormatSafe(ConvertExcelRangeToLabel(owner, executionOptions, excelRange)),
+          DataContext.Current.Translations.fenladex_control_delete_excel_range_failed_par1.FormatSafe(ConvertExcelRangeToLabel(owner, executionOptions, excelRange, true)),
           DataContext.Current.Translations.fenladex_control_excel_range_action_failed_hint,
-          cex);
+          innerException: cex);
       }
     }
 
@@ -213,9 +213,9 @@ namespace Draritix.Producer.Control
       {
         throw new ValidationException(
           owner, executionOptions, "itgenuty438",
-          DataContext.Current.Translations.fenladex_control_insert_excel_range_failed_par1.FormatSafe(ConvertExcelRangeToLabel(owner, executionOptions, excelRange)),
+          DataContext.Current.Translations.fenladex_control_insert_excel_range_failed_par1.FormatSafe(ConvertExcelRangeToLabel(owner, executionOptions, excelRange, true)),
           DataContext.Current.Translations.fenladex_control_excel_range_action_failed_hint,
-          cex);
+          innerException: cex);
       }
     }
 

@@ -351,7 +351,7 @@ namespace Draritix.Producer.Control
 
                 // This is a different overload from the one above: it takes the block and a flag
                 // instead of a corner code.
-                Point3d rowMetadataPoint = this.GetCornerPointFromCube(owner, executionOptions, outerBlockCube, block, false);
+                Point3d rowMetadataPoint = this.Copy3d(owner, executionOptions, outerBlockCube, block, false);
 
                 Point3d offsetFromRowMetadataToCurrent = this.GetOffset(owner, executionOptions, rowMetadataPoint, pointCurrent);
 

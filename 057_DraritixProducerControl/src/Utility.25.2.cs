@@ -224,7 +224,7 @@ public partial class Utility : Draritix.Producer.Windows.Forms.UtilityBase
                             // the row is deleted, so they are removed along with it.
                             var changedFields = ModelRepository.GetChangedFields(owner, executionOptions, modelCache.Settings);
                             var deleteChangedFields =
-                                changedFields.Where(i => i.cfi_pcf_id_ch == pendingChange.pce_id).ToArray();
+                                changedFields.Where(i => i.pce_id == pendingChange.pce_id).ToArray();
 
                             foreach (var changedField in deleteChangedFields)
                             {
@@ -324,7 +324,7 @@ public partial class Utility : Draritix.Producer.Windows.Forms.UtilityBase
                         GetInnerBorderFromBlock(owner, executionOptions, block),
                         desiredStartPoint))
                 {
-                    desiredStartPoint = AddRowToBlockCalculateDesiredStartPoint(
+                    desiredStartPoint = Copy3d(
                         owner, executionOptions, trackBlockOuterBorder, block, block.blk_repeat_rows_along, block.blk_repeat_rows_direction, false);
                 }
 
@@ -601,7 +601,7 @@ public partial class Utility : Draritix.Producer.Windows.Forms.UtilityBase
 
                         // A non-empty indicator means this row already carries metadata, possibly
                         // pointing to an earlier pending change.
-                        var anchorPointRangeIndicator = RegisterPendingChangeAnchorPoint(anchorPointRange);
+                        var anchorPointRangeIndicator = GetCommentOrFormula(anchorPointRange);
 
                         if (!String.IsNullOrEmpty(anchorPointRangeIndicator))
                         {

@@ -102,7 +102,7 @@ namespace Draritix.Producer.Control
                     );
               }
 
-              Point3d dataPoint = CalculateTopLeftDataPointForBlock(owner, executionOptions, block, phyDataCube);
+              Point3d dataPoint = Copy3d(owner, executionOptions, phyDataCube, block, true);
 
               string rowMetadataRangeString = ConvertPointToExcelRange(owner, executionOptions, modelCache, workbook, dataPoint);
 
@@ -113,7 +113,7 @@ namespace Draritix.Producer.Control
                 , rowMetadataRangeString
                 );
 
-              var metadataText = GetRowMetadataText(rowMetadataRange);
+              var metadataText = GetCommentOrFormula(rowMetadataRange);
 
               // When the row already carries metadata, the pending change it points to is removed
               // first, so the row does not keep two pending changes.
@@ -231,7 +231,7 @@ namespace Draritix.Producer.Control
       }
       catch (Exception excCaught)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, excCaught);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, excCaught);
       }
     }
 

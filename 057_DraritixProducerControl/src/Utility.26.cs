@@ -41,7 +41,7 @@ namespace Draritix.Producer.Control
                 // Only extensions flagged as global are loaded.
                 filterObject.Add(
                     FenladexControlExtensionsRFields.Current.dct_global_flag,
-                    CompareOperator.Equals,
+                    CompareOperator.Equal,
                     true,
                     null,
                     LogicalOperator.And,
@@ -141,7 +141,7 @@ namespace Draritix.Producer.Control
             {
                 if (workbook != null)
                 {
-                    var modelCache = Current.GetModelCache(owner, executionOptions, workbook);
+                    var modelCache = Current.GetModelCache(workbook);
 
                     if (modelCache != null)
                     {
@@ -153,7 +153,7 @@ namespace Draritix.Producer.Control
                                 {
                                     // The workbook is unprotected so cells can be edited during
                                     // design mode.
-                                    Current.UnprotectWorkbook(owner, executionOptions, workbook);
+                                    Current.UnprotectWorkbook(workbook);
 
                                     Current.SystemCurrentlyWorking = true;
 
@@ -198,7 +198,7 @@ namespace Draritix.Producer.Control
                         orderby GetFieldSortingIndex(field)
                         select field;
                     
-                    var block = Current.GetInnerBorderFromBlock(owner, executionOptions, iea_blocks_v);
+                    var block = Current.GetInnerBorderFromBlock(iea_blocks_v);
 
                     Point3d steppingPoint;
                     long stepDimension;
@@ -418,7 +418,7 @@ namespace Draritix.Producer.Control
             {
                 if (workbook != null)
                 {
-                    var modelCache = Current.GetModelCache(owner, executionOptions, workbook);
+                    var modelCache = Current.GetModelCache(workbook);
 
                     if (modelCache != null)
                     {
@@ -426,7 +426,7 @@ namespace Draritix.Producer.Control
                         {
                             case ExternalFeatureMode.Design:
                                 {
-                                    var previousValues = modelCache.UnsetMode(owner, executionOptions, mode);
+                                    var previousValues = modelCache.UnsetMode(mode);
 
                                     // UnsetMode returns whatever StartMode stored. If that is not
                                     // a list, for example because collection failed or no snapshot
@@ -590,7 +590,7 @@ namespace Draritix.Producer.Control
                                     // The flag is reset whether or not a snapshot was processed.
                                     Current.SystemCurrentlyWorking = false;
 
-                                    Current.UnprotectWorkbook(owner, executionOptions, workbook);
+                                    Current.UnprotectWorkbook(workbook);
                                 }
                                 break;
                         }
@@ -601,32 +601,6 @@ namespace Draritix.Producer.Control
             {
                 var doRethrow = Current.HandleUnexpectedException(ex);
             }
-        }
-
-        public List<iea_changed_fields_v> MergeBackChangedFields(ConcurrentDictionary<long, iea_changed_fields_v> changedFieldDictionary)
-        {
-            var result = new List<iea_changed_fields_v>();
-
-            // Order follows dictionary enumeration and is not defined.
-            foreach (var iea_changed_fields_v in changedFieldDictionary.Values)
-            {
-                result.Add(iea_changed_fields_v);
-            }
-
-            return result;
-        }
-
-        public List<iea_pending_changes_v> MergeBackPendingChanges(ConcurrentDictionary<long, iea_pending_changes_v> pendingChangeDictionary)
-        {
-            var result = new List<iea_pending_changes_v>();
-
-            // Order follows dictionary enumeration and is not defined.
-            foreach (var iea_pending_changes_v in pendingChangeDictionary.Values)
-            {
-                result.Add(iea_pending_changes_v);
-            }
-
-            return result;
         }
 
         public override Tree<string, ReportingMenuItem> GetMenusByFunction(string function)

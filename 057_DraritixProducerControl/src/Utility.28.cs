@@ -102,9 +102,8 @@ namespace Draritix.Producer.Control
       switch (fileFormat)
       {
         case FileFormats.Default:
-        case FileFormats.Unknown:
           // The temp file is removed in every case, including when the read throws.
-          string tempFileName = Draritix.Data.FileUtility.GetTempFileName(owner, executionOptions, Path.GetTempPath(), retry: false);
+          string tempFileName = Draritix.Data.FileUtility.GetTempFileName(owner, executionOptions, Path.GetTempPath());
           try
           {
             numArray = FileBasicUtility.ReadAllBytesFromFile(owner, executionOptions, tempFileName);

@@ -39,7 +39,7 @@ namespace Draritix.Producer.Control
         // trigger a write.
         if (!object.Equals(valueOriginal, value))
         {
-          customProperty.Value = value;
+          ((dynamic)customProperty).Value = value;
 
           DraritixTrace.WriteLine(globalState, executionOptions, $"Value of custom property '{name}' was changed to '{value}'.", "itgenuct224", null, null, null, null, LoggingLevel.Debug);
         }

@@ -44,7 +44,7 @@ public partial class Utility : UtilityBase
         context.PreventLockingWorkbook();
 
         // Without a model cache, the check stops before any sheet is inspected or added.
-        ControlModelCache repositoryCache = GetModelCache(owner, executionOptions, workbook, context, true, true);
+        ModelCache repositoryCache = GetModelCache(owner, executionOptions, workbook, context, true, true);
 
         if (repositoryCache == null)
         {
@@ -85,7 +85,7 @@ public partial class Utility : UtilityBase
           // workbook unchanged.
           if (createEmptyWorksheetResult == QuestionResult.Yes)
           {
-            CreateEmptyWorksheet(owner, executionOptions, context, workbook, false);
+            EnsureEmptyWorksheetPresent(owner, executionOptions, context, workbook, false);
             // Only an accepted addition counts; a missing sheet the user declines to add is not
             // counted.
             countInvalid++;
@@ -112,7 +112,7 @@ public partial class Utility : UtilityBase
 
           if (createLayoutWorksheetResult == QuestionResult.Yes)
           {
-            CreateLayoutWorksheet(owner, executionOptions, context, workbook, false);
+            EnsureLayoutWorksheetPresent(owner, executionOptions, context, workbook, false);
 
             // Counted only when the user accepts, matching the empty worksheet check above.
             countInvalid++;

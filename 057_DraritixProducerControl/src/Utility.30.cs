@@ -72,7 +72,7 @@ namespace Draritix.Producer.Control
                     // is cancelled. The invariant conversion makes the cancel result the exact
                     // string "False".
                     toFile = Convert.ToString(
-                                 globalContainer
+                                 Globals.ThisAddIn
                                      .Application.GetSaveAsFilename(
                                          excelFileUserNameToSave,
                                          filter,
@@ -124,7 +124,7 @@ namespace Draritix.Producer.Control
 
                 // After SaveAs the active workbook is the copy at toFile. Every later change
                 // applies to this copy, and the original file on disk is left untouched.
-                publishedWorkbook = globalContainer.Application.ActiveWorkbook;            // So we can be sure we're working at the right workbook by setting to null earlier in this method.
+                publishedWorkbook = Globals.ThisAddIn.Application.ActiveWorkbook;            // So we can be sure we're working at the right workbook by setting to null earlier in this method.
 
                 // Unlock the workbook if it was locked earlier
                 DraritixTrace.WriteLine(
@@ -594,7 +594,7 @@ namespace Draritix.Producer.Control
 
                 // The original is reopened from its path, which still holds the state it had
                 // before SaveAs.
-                globalContainer
+                Globals.ThisAddIn
                     .Application.Workbooks.Open(
                         sourceFilePath);
 
@@ -607,7 +607,7 @@ namespace Draritix.Producer.Control
                         toFile),
                     null,
                     null,
-                    MessageType.Info,
+                    MessageType.Information,
                     "itgenuty333");
             }
             catch (Exception e)

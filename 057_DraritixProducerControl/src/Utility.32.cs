@@ -890,5 +890,31 @@ namespace Draritix.Producer.Control
 
             return cellValue;
         }
+
+        public List<iea_changed_fields_v> MergeBackChangedFields(ConcurrentDictionary<long, iea_changed_fields_v> changedFieldDictionary)
+        {
+            var result = new List<iea_changed_fields_v>();
+
+            // Order follows dictionary enumeration and is not defined.
+            foreach (var iea_changed_fields_v in changedFieldDictionary.Values)
+            {
+                result.Add(iea_changed_fields_v);
+            }
+
+            return result;
+        }
+
+        public List<iea_pending_changes_v> MergeBackPendingChanges(ConcurrentDictionary<long, iea_pending_changes_v> pendingChangeDictionary)
+        {
+            var result = new List<iea_pending_changes_v>();
+
+            // Order follows dictionary enumeration and is not defined.
+            foreach (var iea_pending_changes_v in pendingChangeDictionary.Values)
+            {
+                result.Add(iea_pending_changes_v);
+            }
+
+            return result;
+        }
     }
 }

@@ -21,7 +21,7 @@ namespace Draritix.Producer.Control
       // cache.
       if (!valuesPerBlockCache.TryGetValue(block.blk_code, out KeyValuePair<object[,], Point3d> result))
       {
-        lock (akb)
+        lock (staticLock)
         {
           if (!valuesPerBlockCache.TryGetValue(block.blk_code, out result))
           {

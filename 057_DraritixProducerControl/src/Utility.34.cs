@@ -40,8 +40,7 @@ namespace Draritix.Producer.Control
                 string excelRangeLabel = Current.ConvertCubeToExcelRangeLabel(
                     owner, executionOptions,
                     modelCache, workbook,
-                    new Cube(columnStartPoint, columnEndPoint),
-                    doCheckCubeSupported: false);
+                    new Cube(columnStartPoint, columnEndPoint));
 
                 DraritixTrace.WriteLine(
                     owner,
@@ -375,7 +374,7 @@ namespace Draritix.Producer.Control
 
                 // The style name is stored on the workbook before the template is opened. It stays
                 // there even if the merge later fails.
-                WriteQualifiedInternalProperty(owner, executionOptions, excelWorkbook,
+                SetDocumentProperty(owner, executionOptions, excelWorkbook,
                     "draritix-style", MsoDocProperties.msoPropertyTypeString,
                     styleName);
 

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
@@ -28,7 +29,7 @@ namespace Draritix.Producer.Control
                         ++pivotTableNameSequence);
                 if (pivotTableNameExcelConformant.Length > 30)
                 {
-                    pivotTableNameExcelConformant = pivotTableNameExcelConformant.TruncateWithEllipsis(30, $"{pivotTableNameSequence}");
+                    pivotTableNameExcelConformant = pivotTableNameExcelConformant.Truncate(30, $"{pivotTableNameSequence}");
                 }
             }
 
@@ -50,7 +51,7 @@ namespace Draritix.Producer.Control
                             ++pivotSheetNameSequence);
                     if (newSheetNameAdapted.Length > 30)
                     {
-                        newSheetNameAdapted = newSheetNameAdapted.TruncateWithEllipsis(30, $"{pivotSheetNameSequence}");
+                        newSheetNameAdapted = newSheetNameAdapted.Truncate(30, $"{pivotSheetNameSequence}");
                     }
                 }
 
@@ -286,7 +287,7 @@ namespace Draritix.Producer.Control
             topLeftCell.Select();
 
             string adaptedIsSql =
-                StringifyFormat.JoinNull(@""" & """, isSql.SplitPer(80));
+                StringifyFormat.JoinNull(@""" & """, isSql.Chunk(80).Select(part => new string(part)));
 
             object[] formulaParameters =
                 new object[]
@@ -333,7 +334,7 @@ namespace Draritix.Producer.Control
 
             ResultSet dataResults =
                 ((DataContextBase) DataContext.Current).GetConnectionManager(owner, executionOptions)
-                    .PassthroughSqlActionTable(owner, executionOptions, isSql);
+                    .PassthroughSqlActionTable(owner, executionOptions, isSql, null);
 
             int columnCount =
                 dataResults.Fields.Count;
@@ -454,7 +455,7 @@ namespace Draritix.Producer.Control
                 throw new ValidationException(owner, executionOptions, "itgensdf072",
                                               StringifyFormat.FormatSafe(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_sdf072_msg_par2,
                                                                          sourceRangeLabel, targetRangeLabel),
-                                              ex);
+                                              innerException: ex);
             }
         }
 
@@ -489,8 +490,257 @@ namespace Draritix.Producer.Control
                 throw new ValidationException(owner, executionOptions, "itgensdf190",
                                               StringifyFormat.FormatSafe(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_sdf190_msg_par2,
                                                                          sourceRangeLabel, targetName),
-                                              ex);
+                                              innerException: ex);
             }
+        }
+
+        public void AssignArrayFormulaByExcelExpressionFormula(GlobalState owner
+                                                             , ExecutionOptions executionOptions
+                                                             , Microsoft.Office.Interop.Excel.Range range
+                                                             , string formula
+                                                              ) {
+            try {
+                if (string.IsNullOrEmpty(formula)) {
+                    throw new DraritixSystemException(owner
+                                                     , executionOptions
+                                                     , "itgenuty345"
+                                                     , "Excel array formula missing."
+                                                     , "Please provide a value for the array formula."
+                                                      );
+                }
+
+                if (range == null) {
+                    throw new DraritixSystemException(owner
+                                                     , executionOptions
+                                                     , "itgenuty695"
+                                                     , "Missing range."
+                                                      );
+                }
+
+                var workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
+
+                // The workbook is unlocked inside this context before any name or formula is
+                // written.
+                using (SystemWorkingContext systemWorkingContext = Current.CreateSystemWorkingContext(owner
+                                                                                                    , executionOptions
+                                                                                                    , workbook
+                                                                                                    , null
+                                                                                                     )) {
+                    systemWorkingContext.EnsureWorkbookUnlocked(owner, executionOptions);
+
+                    // Needed due to bug: https://support.microsoft.com/nl-nl/kb/306654/en-us "Apply Matrix Formula in Range of Cells Using Visual Basic".
+			    	DraritixTrace.WriteLine(owner
+                                            , executionOptions
+                                            , $"Check whether formula of {formula.Length:N0} characters exceeds maximum length of {2084:N0} characters of name formula: {formula}"
+                                            , "itgenuct273"
+                                            , quantity: formula.Length
+                                             );
+
+                    // This runs before the 252 check, so anything longer than 2084 characters
+                    // fails here and never reaches the name workaround. Only formulas of 253 to
+                    // 2084 characters end up stored in a name.
+                    if (formula.Length > 2084)
+			        {
+			            throw new DraritixSystemException(owner
+                                                 , executionOptions
+                                                 , "itgenuty616"
+			                                     , string.Format("The array formula length may not exceed {0:N0} characters.",  2084)
+                                                 , "Please reduce the number of columns selected using the column chooser in the top-left corner of the grid."
+                                                  );
+			        }
+
+                    DraritixTrace.WriteLine(owner
+                                           , executionOptions
+                                           , $"Also check whether formula of {formula.Length:N0} characters exceeds maximum length of {252:N0} characters for array formula."
+                                           , "itgenuct274"
+                                           , quantity: formula.Length
+                                            );
+
+                    // Range.FormulaArray rejects formulas longer than 252 characters, so a longer
+                    // formula is stored in a workbook name and the range gets only "=" plus that
+                    // name. Formulas of exactly 252 characters still go straight onto the range.
+                    if (formula.Length > 252) {
+                        // bugNamePrefix is not part of any name. It records the last step that
+                        // finished, and the catch block below attaches it to the exception so a
+                        // failure can be placed between two steps.
+                        var bugNamePrefix  = "PHASE-A";
+
+                        // The name is "IVEAF" plus the UTC time to the second, for example "IVEAF"
+                        // + "20240131235959". Two calls in the same second on the same workbook
+                        // get the same name, and Names.Add then either replaces the earlier name
+                        // or fails.
+                        var bugName     = "IVEAF" + DateTime.UtcNow.ToString("yyyyMMddHHmmss");
+                        // The text is cut with an ellipsis to 255 characters because the comment
+                        // is assigned to an Excel Name further down.
+                        var bugComment  = Basics.ExtensionMethods.CutOutWithEllipsis(string.Format("Name introduced by {0} to allow array formulas exceeding {1:N0} characters."
+                                                                                                  , ApplicationHelper.GetApplicationNameVersion(owner, executionOptions)
+                                                                                                  , 252
+                                                                                                  )
+                                                                                   , 255
+                                                                                    );
+                        bugNamePrefix = "PHASE-B";
+
+                        // The range gets a short array formula that only refers to the name, so
+                        // its length stays well under 252.
+                        var matrixFormula    = "=" + bugName;
+                        bugNamePrefix = "PHASE-C";
+
+                        var rangeLabel = ConvertExcelRangeToLabel(owner
+                                                                     , executionOptions
+                                                                     , range
+                                                                     , true
+                                                                      );
+
+                        bugNamePrefix = "PHASE-D";
+
+					    try {
+		    			    DraritixTrace.WriteLine(owner
+                                                    , executionOptions
+                                                    , $"Introduce Excel named range '{bugName}' to circumvent bug on maximum length {252:N0} for array formula."
+                                                    , "itgenuct275"
+                                                     );
+
+		    			    // The name must exist before FormulaArray refers to it. Setting the
+		    			    // range first would leave the array formula pointing at a name that
+		    			    // does not exist yet.
+		    			    var name = workbook.Names.Add(bugName
+                                                         , formula
+                                                          );
+                            bugNamePrefix = "PHASE-E";
+
+                            DraritixTrace.WriteLine(owner
+                                        , executionOptions
+                                        , "Set comment on new name '" + bugName + "'."
+                                        , "itgenuct276"
+                                         );
+
+                            name.Comment = bugComment;
+                            bugNamePrefix = "PHASE-F";
+
+					 		DraritixTrace.WriteLine(owner
+                                                    , executionOptions
+                                                    , "Set formula on range to the new name '" + bugName + "'."
+                                                    , "itgenuct277"
+                                                     );
+
+                            // Set array formula 
+                            range.FormulaArray = matrixFormula;
+                            bugNamePrefix = "PHASE-G";
+
+		    			    DraritixTrace.WriteLine(owner
+                                                    , executionOptions
+                                                    , "Added new formula name '" + bugName + "'. Applied matrix formula to range '" + rangeLabel + "'."
+                                                    , "itgenuct278"
+                                                     );
+                        } catch (Exception e) {
+                            // The workaround values are added to the exception before it is
+                            // rethrown, so the outer catch and the callers can report them.
+                            // "throw;" keeps the original stack trace.
+                            e.Data.AddOrKeepUntyped(owner
+                                                  , executionOptions 
+                                                  , "draritix-control-assign-array-name"
+                                                  , bugName
+                                                   );
+
+                            e.Data.AddOrKeepUntyped(owner
+                                                  , executionOptions 
+                                                  , "draritix-control-assign-array-comment"
+                                                  , bugComment
+                                                   );
+
+                            e.Data.AddOrKeepUntyped(owner
+                                                  , executionOptions 
+                                                  , "draritix-control-assign-array-phase"
+                                                  , bugNamePrefix
+                                                   );
+
+                            e.Data.AddOrKeepUntyped(owner
+                                                  , executionOptions 
+                                                  , "draritix-control-assign-array-range-formula"
+                                                  , matrixFormula
+                                                   );
+
+                            e.Data.AddOrKeepUntyped(owner
+                                                  , executionOptions 
+                                                  , "draritix-control-assign-array-range-label"
+                                                  , rangeLabel
+                                                   );
+
+                            throw;
+                        }
+                    } else {
+                        // This is the short path for formulas of 252 characters or fewer. No name
+                        // is created.
+                        range.FormulaArray = formula;
+
+                        DraritixTrace.WriteLine(owner
+                                                , executionOptions
+                                                , "Applied matrix formula to range " + ConvertExcelRangeToLabel(owner
+                                                                                                               , executionOptions
+                                                                                                               , range
+                                                                                                               , true
+                                                                                                               ) + "."
+                                                , "itgenuct279"
+                                                 );
+		    	    }
+                }
+            } catch (Exception e) {
+                // This runs for every failure in the method, including the checks for an empty
+                // formula and a null range. When range is null, the range label is still computed
+                // here, so ConvertExcelRangeToLabel must accept null or it replaces the original
+                // exception with its own.
+                e.Data.AddOrKeepUntyped(owner
+                                      , executionOptions 
+                                      , "draritix-control-assign-array-formula"
+                                      , formula
+                                       );
+
+                e.Data.AddOrKeepUntyped(owner
+                                      , executionOptions 
+                                      , "draritix-control-assign-array-formula-range"
+                                      , ConvertExcelRangeToLabel(owner
+                                                                , executionOptions
+                                                                , range
+                                                                , true
+                                                                )
+                                       );
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Builds a workbook range name from a free label. Null or empty labels throw.
+        /// </summary>
+        public string GetValidRangeNameForLabel(GlobalState owner
+                                                             , ExecutionOptions executionOptions
+                                                             , string value
+                                                )
+        {
+            if (string.IsNullOrEmpty(value))
+            {
+                throw new DraritixSystemException(owner
+                                     , executionOptions
+                                     , "itgenuty565"
+                                     , "Missing label for range name."
+                                      );
+            }
+
+            // Every character outside A-Z and a-z becomes "_", including digits and non-ASCII
+            // letters. For example, "Sales 2024" becomes "Sales______" before the camel-case step.
+            var characterGroup = new Regex("[^a-zA-Z]");
+            var result = value;
+
+            result = characterGroup.Replace(result
+                                            , "_");
+
+            // The camel-case conversion runs after the replacement, so it works on the underscored
+            // text. The result is then cut to 255 characters, which is the length limit for an
+            // Excel name.
+            result = result.GetCamelCaseName(owner, executionOptions);
+            result = result.Truncate(255);
+
+            return (result);
+
         }
     }
 }

@@ -181,7 +181,7 @@ namespace Draritix.Producer.Control
 
                         DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Cell has formula '{0}'.", formula), "itgenuct288", null, null, null, null, LoggingLevel.Debug);
 
-                        missingTranslations.AppendFormatLine("Cell {0} with formula: {1}", cell[Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing], formula);
+                        missingTranslations.AppendFormatLine("Cell {0} with formula: {1}", cell.Address[Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing], formula);
                     }
                     else
                     {
@@ -195,11 +195,11 @@ namespace Draritix.Producer.Control
                         // are listed shortest first.
                         if (translations.TryGetValue(text, out foundTranslations) == true)
                         {
-                            hints.AppendFormatLine("Cell {0}: candidates {1} for original text '{2}'.", cell[Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing], StringifyFormat.JoinNull(", ", foundTranslations.OrderBy(v=> v.Length)), text);
+                            hints.AppendFormatLine("Cell {0}: candidates {1} for original text '{2}'.", cell.Address[Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing], StringifyFormat.JoinNull(", ", foundTranslations.OrderBy(v=> v.Length)), text);
                         }
                         else
                         {
-                            missingTranslations.AppendFormatLine("Cell {0} with constant: {1}", cell[Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing], text);
+                            missingTranslations.AppendFormatLine("Cell {0} with constant: {1}", cell.Address[Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing], text);
                         }
                     }
                 }

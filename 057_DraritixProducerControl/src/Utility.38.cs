@@ -32,7 +32,7 @@ namespace Draritix.Producer.Control
             try
             {
                 // Callback in the current application instance (Add-In, Measurement, Query Tool), so no expensive calls.
-                if (A.C.A != null && Globals.ThisAddIn.Application != null)
+                if (Globals.ThisAddIn != null && Globals.ThisAddIn.Application != null)
                 {
                     // Both context strings are computed only when the exception asks for expensive
                     // properties.
@@ -465,7 +465,7 @@ namespace Draritix.Producer.Control
                                     $"Try #{ake:N0} to register the Microsoft .NET management object with Microsoft Excel for use within VBA. Never succeeded, first try {akd} (UTC), last try {akc} (UTC).",
                                     "itgenuct303",
                                     loggingLevel: LoggingLevel.Warning,
-                                    threadNumber: ake
+                                    quantity: ake
                                 );
                             }
                             else
@@ -475,7 +475,7 @@ namespace Draritix.Producer.Control
                                     executionOptions,
                                     $"Re-register the Microsoft .NET management object with Microsoft Excel for use within VBA. Last successful registration was at {akg} (UTC), last try at {akc} (UTC). { ake:N0} tries of which { akf:N0} successful.",
                                     "itgenuct304",
-                                    threadNumber: ake);
+                                    quantity: ake);
                             }
 
                             var workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
@@ -671,7 +671,7 @@ namespace Draritix.Producer.Control
                 return worksheet.Name;
             }
 
-            var chart = sheet as Chart;
+            var chart = sheet as Microsoft.Office.Interop.Excel.Chart;
             if (chart != null)
             {
                 return chart.Name;
@@ -700,7 +700,7 @@ namespace Draritix.Producer.Control
                 return worksheet.Index;
             }
 
-            var chart = sheet as Chart;
+            var chart = sheet as Microsoft.Office.Interop.Excel.Chart;
             if (chart != null)
             {
                 return chart.Index;

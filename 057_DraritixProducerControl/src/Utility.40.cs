@@ -466,6 +466,7 @@ public partial class Utility : UtilityBase
             ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, exception, false, null, false);
         }
 
+#if DRARITIX_EXACT_ONLINE // the Exact Online providers are outside Core's build (its project file's work-in-progress group) and ConnectionManager lists no active providers by type: this check compiles with them
         // Every active Exact Online connection must have both the REST and XML providers enabled.
         // The first one that lacks either makes initialization throw a ValidationException. A null
         // result means there is nothing to check.
@@ -498,6 +499,7 @@ public partial class Utility : UtilityBase
                 }
             }
         }
+#endif
     }
 
     /// <summary>
@@ -565,13 +567,13 @@ public partial class Utility : UtilityBase
 
         try
         {
-            result = UtilityBase.GetCurrent(owner, executionOptions);
+            result = UtilityBase.GetCurrent(owner, executionOptions) as UtilityBase;
 
             if (result is not Utility)
             {
                 lock (staticLock)
                 {
-                    result = UtilityBase.GetCurrent(owner, executionOptions);
+                    result = UtilityBase.GetCurrent(owner, executionOptions) as UtilityBase;
 
                     if (result is not Utility)
                     {
@@ -630,11 +632,11 @@ public partial class Utility : UtilityBase
         var applicationBrand = ProductBrand.GetApplicationBrand(owner, executionOptions);
         switch (applicationBrand.KnownProductBrand)
         {
-            case KnownProductBrand.GenericZenlalix:
+            case KnownProductBrand.Zenlalix:
                 return Windows.Forms.Properties.Resources.logo_zenlalix_16x16;
-            case KnownProductBrand.GenericMtnIt:
+            case KnownProductBrand.CyteMex:
                 return Windows.Forms.Properties.Resources.cytemex_16;
-            case KnownProductBrand.ExactOnlineExcelAddInDevelopment:
+            case KnownProductBrand.Exact:
                 return Control.Properties.Resources.excel_addin_for_exact_16;
             default:
                 return
@@ -700,11 +702,11 @@ public partial class Utility : UtilityBase
         var applicationBrand = ProductBrand.GetApplicationBrand(owner, executionOptions);
         switch (applicationBrand.KnownProductBrand)
         {
-            case KnownProductBrand.GenericZenlalix:
+            case KnownProductBrand.Zenlalix:
                 return Windows.Forms.Properties.Resources.logo_zenlalix_32x32;
-            case KnownProductBrand.GenericMtnIt:
+            case KnownProductBrand.CyteMex:
                 return Windows.Forms.Properties.Resources.cytemex_32;
-            case KnownProductBrand.ExactOnlineExcelAddInDevelopment:
+            case KnownProductBrand.Exact:
                 return Control.Properties.Resources.excel_addin_for_exact_32;
             default:
                 return

@@ -168,7 +168,7 @@ namespace Draritix.Producer.Control
 
             // The document property keeps only the id of the new part; lookups by name go through
             // this id, so it must be updated after every add.
-            CreateOrReplaceDocumentPropertyValue(owner, executionOptions, workbook, name, MsoDocProperties.msoPropertyTypeString, xmlCustomPart.Id);
+            SetDocumentProperty(owner, executionOptions, workbook, name, MsoDocProperties.msoPropertyTypeString, xmlCustomPart.Id);
         }
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace Draritix.Producer.Control
                 workbook.CustomXMLParts.SelectByID(documentPropertyValue).Delete();
             }
 
-            DeleteDocumentProperty(owner, executionOptions, workbook, name);
+            RemoveDocumentProperty(owner, executionOptions, workbook, name);
         }
 
         /// <summary>
@@ -221,7 +221,7 @@ namespace Draritix.Producer.Control
                     // steps in reverse order.
                     var valueStorage = new ModelStorage(SecurityUtility.EncryptFixedKey(owner, executionOptions, CompressionUtility.CompressBytes(owner, executionOptions, EncodingUtility.Utf8NoBom.GetBytes(modelAsXml), 5)));
 
-                    var valueStorageAsXml = valueStorage.ToXml(owner, executionOptions);
+                    var valueStorageAsXml = valueStorage.ToXml(owner, executionOptions, false);
 
                     CreateOrReplaceXmlPropertyValue(owner, executionOptions, workbook, "DRARITIX_REPOSITORY", valueStorageAsXml);
                 }

@@ -100,5 +100,203 @@ namespace Draritix.Producer.Control
             return currentCube.Width == desiredCube.Width && currentCube.Height == desiredCube.Height && currentCube.Depth == desiredCube.Depth
                    && !currentCube.MinPoint.Equals(desiredCube.MinPoint);
         }
+
+        /// <summary>
+        /// The stored log-on that Utility.cs's connect path reads: whether to connect at start, the user name and the
+        /// password, as the user settings hold them.
+        /// </summary>
+        public bool AutoConnect => GlobalUserSettings.GetCurrent(owner, executionOptions).AutoConnect;
+
+        public string UserName => GlobalUserSettings.GetCurrent(owner, executionOptions).UserName;
+
+        public string Password => GlobalUserSettings.GetCurrent(owner, executionOptions).Password;
+
+        /// <summary>
+        /// The models' passwords as the repository stores them: encrypted with the product's fixed key, in Base64. An
+        /// empty or missing password stays as it is.
+        /// </summary>
+        public string EncryptPassword(GlobalState owner, ExecutionOptions executionOptions, string password)
+        {
+            return string.IsNullOrEmpty(password) ? password : Convert.ToBase64String(SecurityUtility.EncryptPasswordFixedKey(owner, executionOptions, password));
+        }
+
+        public string DecryptPassword(GlobalState owner, ExecutionOptions executionOptions, string encryptedPassword)
+        {
+            return string.IsNullOrEmpty(encryptedPassword) ? encryptedPassword : SecurityUtility.DecryptPasswordFixedKey(owner, executionOptions, Convert.FromBase64String(encryptedPassword));
+        }
+
+        public string DecryptString(GlobalState owner, ExecutionOptions executionOptions, string encryptedText) => DecryptPassword(owner, executionOptions, encryptedText);
+
+        /// <summary>
+        /// The file format that matches a workbook file's extension, as the save dialog's filter offers them
+        /// (GetExcelFileSaveFilter: xlsx, xlsm, xlsb); any other extension is saved as an xlsx workbook.
+        /// </summary>
+        public XlFileFormat GetExcelFileFormat(GlobalState owner, ExecutionOptions executionOptions, string extension)
+        {
+            switch ((extension ?? string.Empty).ToLowerInvariant())
+            {
+                case ".xlsm":
+                    return XlFileFormat.xlOpenXMLWorkbookMacroEnabled;
+                case ".xlsb":
+                    return XlFileFormat.xlExcel12;
+                default:
+                    return XlFileFormat.xlOpenXMLWorkbook;
+            }
+        }
+
+        /// <summary>
+        /// Whether a name stays in a published workbook that is published without its names: Excel's own names (the
+        /// print area and print titles, under the prefix "_xlnm." or their plain names), which belong to the printed
+        /// result rather than to the model.
+        /// </summary>
+        public bool IsPublishedExport(GlobalState owner, ExecutionOptions executionOptions, Name name)
+        {
+            string localName = name.Name.Substring(name.Name.IndexOf('!') + 1);
+
+            return localName.StartsWith("_xlnm.", StringComparison.OrdinalIgnoreCase)
+                || localName.Equals("Print_Area", StringComparison.OrdinalIgnoreCase)
+                || localName.Equals("Print_Titles", StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// The steps of installing a model (InstallModel) after its repository is read: its handlers and its
+        /// components. No file of the add-in says what they install, so they refuse with their message.
+        /// </summary>
+        private void InstallModelHandlers(GlobalState owner, ExecutionOptions executionOptions, SystemWorkingContext context, Workbook workbook, bool msgWhenMissing)
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenuty732", "Installing a model's handlers is done by a member that no file of the add-in holds.");
+        }
+
+        private void InstallModelComponents(GlobalState owner, ExecutionOptions executionOptions, SystemWorkingContext context, Workbook workbook, bool msgWhenMissing)
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenuty733", "Installing a model's components is done by a member that no file of the add-in holds.");
+        }
+
+        /// <summary>
+        /// The translation hints of a worksheet's text constants: a line for each cell that holds text, with its address
+        /// and its text; null when the sheet has no text constants.
+        /// </summary>
+        private string RetrieveStrings4Translation(GlobalState owner, ExecutionOptions executionOptions, Range constantTranslatableRange)
+        {
+            if (constantTranslatableRange == null)
+            {
+                return null;
+            }
+
+            var result = new System.Text.StringBuilder();
+
+            foreach (Range cell in constantTranslatableRange.Cells)
+            {
+                if (cell.Value is string text && text.Length != 0)
+                {
+                    result.AppendLine($"{cell.Address[false, false]}\t{text}");
+                }
+            }
+
+            return result.Length == 0 ? null : result.ToString();
+        }
+
+        /// <summary>
+        /// The description of the cell that called into the add-in, for an error's context (GetErrorExcelContext): its
+        /// sheet and address. The flags and counts that the caller passes besides, whose meaning no file gives, change
+        /// nothing.
+        /// </summary>
+        private string point_description(GlobalState owner, ExecutionOptions executionOptions, ModelCache modelCache, Workbook workbook,
+            int column, int row, long depth, bool flag1, bool flag2, long offset, Worksheet worksheet, bool flag3)
+        {
+            return $"'{worksheet.Name}'!{((Range)worksheet.Cells[row, column]).Address[false, false]}";
+        }
+
+        /// <summary>
+        /// Where GetXlamAddIn found an add-in (f: in the host's add-ins) or why it found none (G: the host reports it
+        /// absent), and the context text that tells the installation of the worksheet functions that the XLAM was not found
+        /// because the host reports it absent (ADDIN_CONTEXT_PREFIX and ADDIN_CONTEXT_FRAGMENT, as IsXlamAddInInstalled
+        /// words it). No file holds these texts; they are written from their callers.
+        /// </summary>
+        private const string f = "add-ins";
+
+        private const string G = "absent from the add-ins";
+
+        private const string ADDIN_CONTEXT_PREFIX = "not found (";
+
+        private const string ADDIN_CONTEXT_FRAGMENT = G;
+
+        /// <summary>
+        /// Whether the XLAM of the worksheet functions can be replaced: null when its file is absent or can be opened for
+        /// writing by this process alone, else the exception that opening it gave.
+        /// </summary>
+        private Exception CanXlamReplaced(GlobalState owner, ExecutionOptions executionOptions, bool forAllUsers)
+        {
+            string path = GetDesiredActiveXlamFilePath(owner, executionOptions);
+
+            try
+            {
+                if (System.IO.File.Exists(path))
+                {
+                    using (new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.ReadWrite, System.IO.FileShare.None))
+                    {
+                    }
+                }
+
+                return null;
+            }
+            catch (Exception exception)
+            {
+                return exception;
+            }
+        }
+
+        /// <summary>
+        /// Undoes the XLAM's patch after its file could not be written; no file of the add-in says what the patch is, so
+        /// nothing is undone and the trace says so.
+        /// </summary>
+        private void UnpatchXlamAssembly(GlobalState owner, ExecutionOptions executionOptions, bool forAllUsers)
+        {
+            DraritixTrace.WriteLine(owner, executionOptions, "The XLAM's patch is not undone: no file of the add-in says what it is.", "itgenuct340", loggingLevel: LoggingLevel.Warning);
+        }
+
+        /// <summary>
+        /// Saves the cache of the add-ins' extensions (GetAddInCache) to its file, as the JSON that GetAddInCache reads.
+        /// </summary>
+        private void SaveAddInCache(GlobalState owner, ExecutionOptions executionOptions)
+        {
+            FileBasicUtility.WriteAllTextToFile(owner, executionOptions, FileLocations.GetAddInCacheFile(owner, executionOptions), Draritix.Data.ExtensionMethods.ToJson(GetAddInCache(owner, executionOptions), owner, executionOptions));
+        }
+
+        /// <summary>
+        /// Reads the repository that a workbook holds (ReadRepositoryAsString) into the workbook's model cache, as the
+        /// current version's schema, without asking for the model's access password; false when the workbook holds no
+        /// repository.
+        /// </summary>
+        private bool initializeWorkbookRepositorySkipReadAccess(GlobalState owner, ExecutionOptions executionOptions, Workbook workbook)
+        {
+            string repositoryXml = ReadRepositoryAsString(owner, executionOptions, workbook);
+
+            if (string.IsNullOrEmpty(repositoryXml))
+            {
+                return false;
+            }
+
+            modelNamesToModelCache[workbook.FullNameURLEncoded] = new ModelCache(iea_database_v.Deserialize(repositoryXml), workbook);
+
+            return true;
+        }
+    }
+
+    /// <summary>
+    /// ITranslationsHelper's members that the add-in calls and that no file declares, written from their callers.
+    /// </summary>
+    internal static class TranslationsHelperWritten
+    {
+        /// <summary>
+        /// The keys of the translations listed by their translated text, as the translation hints of a sheet read them
+        /// (Utility.37's CellAnalyser, which nothing calls). The translations helper lists no translations by text, so
+        /// this refuses with its message.
+        /// </summary>
+        public static System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> GetTranslationsByTranslatedText(
+            this ITranslationsHelper translationsHelper, GlobalState owner, ExecutionOptions executionOptions, string languageCode)
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenuty734", "The translations are not listed by their translated text.");
+        }
     }
 }

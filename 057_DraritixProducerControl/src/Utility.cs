@@ -185,7 +185,7 @@ namespace Draritix.Producer.Control
             // thrown.
             try
             {
-                base.SaveApplicationSettings();
+                base.SaveApplicationSettings(owner, executionOptions, false);
 
                 Settings.Default.Save();
             }
@@ -228,7 +228,7 @@ namespace Draritix.Producer.Control
                                 System.Windows.Forms.MessageBox.Show(
                                     string.Format(
                                         Draritix.Producer.Data.DataContext.Current.Translations.fenladex_office_version_not_supported,
-                                        Current.GetOfficeVersionName(officeVersionNameMinimumRequired)),
+                                        Draritix.Producer.Office.OfficeUtility.GetOfficeVersionName(officeVersionNameMinimumRequired.Major)),
                                     CacheManager.Current.ApplicationName,
                                     System.Windows.Forms.MessageBoxButtons.OK,
                                     System.Windows.Forms.MessageBoxIcon.Warning);
@@ -367,13 +367,11 @@ namespace Draritix.Producer.Control
                     {
                         CacheManager.Current.AllowConnect = true;
 
-                        Current.LoadDatabaseConnections(Current.Connections);
-
                         // Saved before OpenConnection, so anything stored up to here is kept when
                         // opening throws.
                         Settings.Default.Save();
 
-                        Current.OpenConnection(Current.UserName, Current.DecryptPassword(Current.Password));
+                        Current.CheckConnection(owner, executionOptions, true, true);
 
                         CacheManager.Current.Initialize();
 
@@ -434,7 +432,7 @@ namespace Draritix.Producer.Control
             hasConnectedBefore = false;
 
             CacheManager.Current.Invalidate();
-            Draritix.Producer.Data.DataContext.Current.ConnectionManager.Disconnect();
+            Draritix.Producer.Data.DataContext.Current.ConnectionManager.Close(owner, executionOptions);
         }
 
         /// <summary>
@@ -539,7 +537,7 @@ namespace Draritix.Producer.Control
                 }
 
                 // Runs for both an existing and a freshly added repository sheet.
-                Current.UpgradeWorkbookRepository(workbook);
+                RepositoryMigration.UpgradeWorkbookRepository(owner, executionOptions, null, workbook);
 
                 worksheet.Visible = Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible;
 
@@ -593,7 +591,7 @@ namespace Draritix.Producer.Control
                     Trace.WriteLine($"Repository worksheet {LayoutWorksheetDefaultName} added.");
                 }
 
-                Current.ProtectWorkbook(owner, executionOptions, workbook);
+                using (var context = Current.CreateSystemWorkingContext(owner, executionOptions, workbook)) Current.ProtectWorkbook(owner, executionOptions, workbook, Current.GetModelCache(owner, executionOptions, workbook), context);
 
                 Current.SystemCurrentlyWorking = false;
             }

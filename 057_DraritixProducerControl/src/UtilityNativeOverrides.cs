@@ -33,7 +33,7 @@ namespace Draritix.Producer.Control
    var result =
     base
     .GetCustomConfigurationPanes(owner, executionOptions)
-    .Concat
+    .Append
     (
      new DebugConfigurationPane()
     );
@@ -239,7 +239,7 @@ namespace Draritix.Producer.Control
       // resulting changes are handed to the mode change.
       CreateSystemWorkingContext(owner, executionOptions, workbook);
 
-      var expressionChanges = WorkspaceExpressions(owner, executionOptions, workbook, modelCache);
+      var expressionChanges = CollectAllCurrentValuesFromOpenFilesThroughExcel(owner, executionOptions, workbook, modelCache);
 
       modelCache.SetMode(owner, executionOptions, mode, expressionChanges);
       break;

@@ -243,7 +243,7 @@ namespace Draritix.Producer.Control
                 throw new DraritixSystemException(owner, executionOptions, "itgenuty405", "Settings cannot be null.");
             }
             
-            using (var openFile = new OpenFileDialog())
+            using (var openFile = new System.Windows.Forms.OpenFileDialog())
             {
                 openFile.DefaultExt = Current.DRARITIX_CONTROL_MODEL_EXTENSION;
                 // The filter lists the model extension first, so it is the default filter, and an
@@ -303,7 +303,7 @@ namespace Draritix.Producer.Control
         {
             try
             {
-                ModelCache cache = GetModelCache(owner, executionOptions, workbook, force_refresh: true);
+                ModelCache cache = GetModelCache(owner, executionOptions, workbook);
 
                 if (cache != null && cache.Settings != null)
                 {
@@ -366,7 +366,7 @@ namespace Draritix.Producer.Control
                 // caught below and reported, so the editor does not open.
                 Current.CheckFormFunctionAccess(owner, executionOptions, "fenladex_control_edit_model");
 
-                ModelCache settings = GetModelCache(owner, executionOptions, workbook, force_refresh: true);
+                ModelCache settings = GetModelCache(owner, executionOptions, workbook);
 
                 // Workbooks without model settings quietly open nothing.
                 if (settings != null && settings.Settings != null)
@@ -417,7 +417,7 @@ namespace Draritix.Producer.Control
                 using (context = Current.CreateSystemWorkingContext(owner, executionOptions, workbook, context))
                 {
                     // May be no workbook when no Draritix Control Producer sheets present.
-                    var modelCache = GetModelCache(owner, executionOptions, workbook, force_refresh: true);
+                    var modelCache = GetModelCache(owner, executionOptions, workbook);
 
                     if (modelCache != null && modelCache.Settings != null)
                     {
@@ -577,7 +577,7 @@ namespace Draritix.Producer.Control
             // loading a cache.
             if (IsDraritixControlModel(owner, executionOptions, workbook))
             {
-                ModelCache modelCache = GetModelCache(owner, executionOptions, workbook, force_refresh: true);
+                ModelCache modelCache = GetModelCache(owner, executionOptions, workbook);
 
                 if (modelCache != null && modelCache.Settings != null)
                 {

@@ -257,7 +257,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public bool IsWorkbookProtected(Microsoft.Office.Interop.Excel.Workbook workbook)
     {
-      ModelCache modelCache = Current.GetModelCache(owner, executionOptions, workbook);
+      ModelCache modelCache = Current.GetModelCache(workbook);
 
       if (modelCache != null)
       {

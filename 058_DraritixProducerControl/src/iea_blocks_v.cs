@@ -118,6 +118,11 @@ namespace Draritix.Producer.Control
         public string blk_instead_of_insert { get; set; }
         public string blk_instead_of_update { get; set; }
         public string blk_instead_of_delete { get; set; }
+
+        /// <summary>
+        /// A copy of the row, as the newest version's copy makes it (the import of another workbook's model adds copies).
+        /// </summary>
+        public virtual iea_blocks_v Clone() => (iea_blocks_v)MemberwiseClone();
     }
 
     [System.Serializable]
@@ -140,7 +145,6 @@ namespace Draritix.Producer.Control
         [System.Xml.Serialization.XmlIgnore] Columns = X,
         [System.Xml.Serialization.XmlIgnore] columns = X,
         [System.Xml.Serialization.XmlIgnore] Column = X,
-        [System.Xml.Serialization.XmlIgnore] COLUMN = X,
         [System.Xml.Serialization.XmlIgnore] X_axis = X,
         [System.Xml.Serialization.XmlIgnore] point_x = X,
         [System.Xml.Serialization.XmlIgnore] Left__to__Right = X,
@@ -168,9 +172,11 @@ namespace Draritix.Producer.Control
         [System.Xml.Serialization.XmlIgnore] Dimension_array_axis_z = Z,
         [System.Xml.Serialization.XmlIgnore] blk_repeat_columns_along_Z = Z,
         // the names that the synchronisation and the selection of columns give them: columns along a column (KOLOM) run along X,
-        // along a row (RIJ) along Y; NONE is X; fields and neither are values of their own that the repository never holds
+        // along a row (RIJ) along Y; NONE is X; fields and neither are values of their own that the repository never holds;
+        // the selection of rows (Utility.26.2) names the three axes NONE, ROW and COLUMN: X, Y, Z
         [System.Xml.Serialization.XmlIgnore] KOLOM = X,
         [System.Xml.Serialization.XmlIgnore] NONE = X,
+        [System.Xml.Serialization.XmlIgnore] COLUMN = Z,
         [System.Xml.Serialization.XmlIgnore] RIJ = Y,
         [System.Xml.Serialization.XmlIgnore] Fields = 3,
         [System.Xml.Serialization.XmlIgnore] Neither = 4,
@@ -206,7 +212,6 @@ namespace Draritix.Producer.Control
         [System.Xml.Serialization.XmlIgnore] Columns = X,
         [System.Xml.Serialization.XmlIgnore] columns = X,
         [System.Xml.Serialization.XmlIgnore] Column = X,
-        [System.Xml.Serialization.XmlIgnore] COLUMN = X,
         [System.Xml.Serialization.XmlIgnore] X_axis = X,
         [System.Xml.Serialization.XmlIgnore] point_x = X,
         [System.Xml.Serialization.XmlIgnore] Left__to__Right = X,
@@ -244,9 +249,11 @@ namespace Draritix.Producer.Control
         [System.Xml.Serialization.XmlIgnore] blk_repeat_rows_along_Z = Z,
         // the names that the synchronisation (SyncToDatabaseForm) and the growth of blocks give them: rows along a row (RIJ) run
         // along X, along a field (VELD) along Y, along sheets or parts along Z; NONE is X, as the selection of rows reads it;
-        // fields and neither are what other versions repeat instead of records, values of their own that the repository never holds
+        // fields and neither are what other versions repeat instead of records, values of their own that the repository never holds;
+        // the selection of rows (Utility.26.2) names the three axes NONE, ROW and COLUMN: X, Y, Z
         [System.Xml.Serialization.XmlIgnore] RIJ = X,
         [System.Xml.Serialization.XmlIgnore] NONE = X,
+        [System.Xml.Serialization.XmlIgnore] COLUMN = Z,
         [System.Xml.Serialization.XmlIgnore] VELD = Y,
         [System.Xml.Serialization.XmlIgnore] WERKBLAD = Z,
         [System.Xml.Serialization.XmlIgnore] Parts = Z,

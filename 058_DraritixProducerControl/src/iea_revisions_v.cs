@@ -15,6 +15,11 @@ namespace Draritix.Producer.Control
         public string rvn_on { get; set; }
         public System.DateTime rvn_at { get; set; }
         public string rvn_description { get; set; }
+
+        /// <summary>
+        /// A copy of the row, as the newest version's copy makes it (the import of another workbook's model adds copies).
+        /// </summary>
+        public virtual iea_revisions_v Clone() => (iea_revisions_v)MemberwiseClone();
     }
 
     public partial class iea_database_v

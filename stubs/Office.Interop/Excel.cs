@@ -28,6 +28,12 @@ namespace Microsoft.Office.Interop.Excel
     /// </summary>
     public interface _Application
     {
+        /// <summary>
+        /// Runs a macro of an open workbook or add-in with up to thirty arguments.
+        /// </summary>
+        object Run(object Macro, object Arg1 = null, object Arg2 = null, object Arg3 = null, object Arg4 = null, object Arg5 = null, object Arg6 = null, object Arg7 = null, object Arg8 = null, object Arg9 = null, object Arg10 = null,
+            object Arg11 = null, object Arg12 = null, object Arg13 = null, object Arg14 = null, object Arg15 = null, object Arg16 = null, object Arg17 = null, object Arg18 = null, object Arg19 = null, object Arg20 = null,
+            object Arg21 = null, object Arg22 = null, object Arg23 = null, object Arg24 = null, object Arg25 = null, object Arg26 = null, object Arg27 = null, object Arg28 = null, object Arg29 = null, object Arg30 = null);
     }
 
     /// <summary>
@@ -174,6 +180,10 @@ namespace Microsoft.Office.Interop.Excel
             throw new System.Runtime.InteropServices.COMException("Cannot run the macro '" + Macro + "'. The macro may not be available in this workbook or all macros may be disabled.");
         }
 
+        object _Application.Run(object Macro, object Arg1, object Arg2, object Arg3, object Arg4, object Arg5, object Arg6, object Arg7, object Arg8, object Arg9, object Arg10,
+            object Arg11, object Arg12, object Arg13, object Arg14, object Arg15, object Arg16, object Arg17, object Arg18, object Arg19, object Arg20,
+            object Arg21, object Arg22, object Arg23, object Arg24, object Arg25, object Arg26, object Arg27, object Arg28, object Arg29, object Arg30) => Run(Macro);
+
         /// <summary>
         /// The host's regional settings, which are the current culture's.
         /// </summary>
@@ -256,6 +266,18 @@ namespace Microsoft.Office.Interop.Excel
             return workbook;
         }
 
+        /// <summary>
+        /// Opens a workbook file as a new, active workbook with the file's name and folder; the stand-in reads
+        /// nothing from the file, so it holds one empty sheet.
+        /// </summary>
+        public Workbook Open(string Filename, object UpdateLinks = null, object ReadOnly = null, object Format = null, object Password = null)
+        {
+            var workbook = Add();
+            workbook.Name = System.IO.Path.GetFileName(Filename);
+            workbook.Path = System.IO.Path.GetDirectoryName(Filename) ?? string.Empty;
+            return workbook;
+        }
+
         public IEnumerator GetEnumerator() => _workbooks.GetEnumerator();
 
         internal void Remove(Workbook workbook)
@@ -268,7 +290,17 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    public class Workbook
+    /// <summary>
+    /// The workbook's interface, through which callers reach its protection where Workbook's events hide it in Excel.
+    /// </summary>
+    public interface _Workbook
+    {
+        void Protect(object Password = null, object Structure = null, object Windows = null);
+
+        void Unprotect(object Password = null);
+    }
+
+    public class Workbook : _Workbook
     {
         internal Workbook(Application application, string name)
         {
@@ -433,7 +465,7 @@ namespace Microsoft.Office.Interop.Excel
         /// </summary>
         public PivotCaches PivotCaches() => new PivotCaches();
 
-        public IEnumerable PivotTables(object Index = null) => new List<PivotTable>();
+        public IEnumerable PivotTables => new List<PivotTable>();
     }
 
     /// <summary>
@@ -677,9 +709,9 @@ namespace Microsoft.Office.Interop.Excel
 
         public int Column { get; }
 
-        public Counted Rows => new Counted(_rows);
+        public Counted Rows => new Counted(_rows, i => new Range(Worksheet, Row + i, Column, 1, _columns));
 
-        public Counted Columns => new Counted(_columns);
+        public Counted Columns => new Counted(_columns, i => new Range(Worksheet, Row, Column + i, _rows, 1));
 
         public int Count => _rows * _columns;
 
@@ -757,6 +789,15 @@ namespace Microsoft.Office.Interop.Excel
                     target.Value = text.StartsWith("=") ? null : value;
                 }
             }
+        }
+
+        /// <summary>
+        /// The range's array formula: the same formula in every cell of the range (nothing is calculated).
+        /// </summary>
+        public object FormulaArray
+        {
+            get => Formula;
+            set => Formula = value;
         }
 
         public string Text => Convert.ToString(Value2 is object[,] ? null : Value2) ?? string.Empty;
@@ -1090,6 +1131,30 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
+        /// <summary>
+        /// Inserts empty cells in the range's place: those there and below move down (xlShiftDown) or those there and to
+        /// the right move right (xlShiftToRight).
+        /// </summary>
+        public object Insert(object Shift = null, object CopyOrigin = null)
+        {
+            bool down = !(Shift is XlInsertShiftDirection direction) || direction == XlInsertShiftDirection.xlShiftDown;
+            var moved = Worksheet.Cells_.Where(k => down
+                    ? k.Key.Row >= Row && k.Key.Column >= Column && k.Key.Column < Column + _columns
+                    : k.Key.Column >= Column && k.Key.Row >= Row && k.Key.Row < Row + _rows)
+                .ToList();
+            foreach (var pair in moved)
+            {
+                Worksheet.Cells_.Remove(pair.Key);
+            }
+
+            foreach (var pair in moved)
+            {
+                Worksheet.Cells_[down ? (pair.Key.Row + _rows, pair.Key.Column) : (pair.Key.Row, pair.Key.Column + _columns)] = pair.Value;
+            }
+
+            return true;
+        }
+
         private List<Range> _areas;
 
         /// <summary>
@@ -1159,16 +1224,25 @@ namespace Microsoft.Office.Interop.Excel
     }
 
     /// <summary>
-    /// Rows or Columns of a range: their count.
+    /// Rows or Columns of a range: their count, and each of them as a range.
     /// </summary>
-    public struct Counted
+    public struct Counted : IEnumerable
     {
-        internal Counted(int count)
+        private readonly Func<int, Range> _item;
+
+        internal Counted(int count, Func<int, Range> item = null)
         {
             Count = count;
+            _item = item;
         }
 
         public int Count { get; }
+
+        public IEnumerator GetEnumerator()
+        {
+            var item = _item;
+            return (item == null ? Enumerable.Empty<Range>() : Enumerable.Range(0, Count).Select(item)).GetEnumerator();
+        }
     }
 
     public struct RangeAddress
@@ -1222,7 +1296,8 @@ namespace Microsoft.Office.Interop.Excel
         /// A name that refers to a range, given as a Range or as "=Sheet!$A$1:$B$2"; a name that is there already is
         /// pointed at it.
         /// </summary>
-        public Name Add(object Name, object RefersTo)
+        public Name Add(object Name, object RefersTo, object Visible = null, object MacroType = null, object ShortcutKey = null, object Category = null,
+            object NameLocal = null, object RefersToLocal = null, object CategoryLocal = null, object RefersToR1C1 = null, object RefersToR1C1Local = null)
         {
             _names.RemoveAll(n => n.Name == (string)Name);
             Name name = new DefinedName(this, (string)Name, RefersTo as Range ?? Resolve((string)RefersTo));
@@ -1230,13 +1305,17 @@ namespace Microsoft.Office.Interop.Excel
             return name;
         }
 
-        public Name Item(object Index) => Index is string text ? _names.First(n => n.Name == text) : _names[Convert.ToInt32(Index) - 1];
+        /// <summary>
+        /// The name with that text or position; as in the host, a name that is not there is a COM error.
+        /// </summary>
+        public Name Item(object Index) => (Index is string text ? _names.FirstOrDefault(n => n.Name == text) : _names.ElementAtOrDefault(Convert.ToInt32(Index) - 1))
+            ?? throw new System.Runtime.InteropServices.COMException("The name '" + Index + "' is not defined.");
 
         public IEnumerator GetEnumerator() => _names.ToList().GetEnumerator();
 
         internal void Remove(Name name) => _names.Remove(name);
 
-        private Range Resolve(string refersTo)
+        internal Range Resolve(string refersTo)
         {
             var text = refersTo.TrimStart('=');
             var bang = text.LastIndexOf('!');
@@ -1254,11 +1333,19 @@ namespace Microsoft.Office.Interop.Excel
 
         Range RefersToRange { get; }
 
-        string RefersTo { get; }
+        /// <summary>
+        /// The reference as "=Sheet!$A$1"; set to a Range or such a text to point the name elsewhere.
+        /// </summary>
+        dynamic RefersTo { get; set; }
 
         string RefersToLocal { get; }
 
         string RefersToR1C1Local { get; }
+
+        /// <summary>
+        /// The name's comment, as the Name Manager shows it.
+        /// </summary>
+        string Comment { get; set; }
 
         void Delete();
     }
@@ -1276,11 +1363,17 @@ namespace Microsoft.Office.Interop.Excel
 
         public string Name { get; set; }
 
-        public Range RefersToRange { get; }
+        public Range RefersToRange { get; private set; }
 
-        public string RefersTo => $"={RefersToRange.Worksheet.Name}!{RefersToRange.GetAddress(true, true, false)}";
+        public dynamic RefersTo
+        {
+            get => $"={RefersToRange.Worksheet.Name}!{RefersToRange.GetAddress(true, true, false)}";
+            set => RefersToRange = value as Range ?? _names.Resolve((string)value);
+        }
 
         public string RefersToLocal => RefersTo;
+
+        public string Comment { get; set; } = string.Empty;
 
         public string RefersToR1C1Local => $"={RefersToRange.Worksheet.Name}!R{RefersToRange.Row}C{RefersToRange.Column}";
 
@@ -1418,6 +1511,13 @@ namespace Microsoft.Office.Interop.Excel
         public string CLSID => null;
 
         /// <summary>
+        /// The file's author and subject (its document properties); the stand-in reads no file, so they are empty.
+        /// </summary>
+        public string Author => string.Empty;
+
+        public string Subject => string.Empty;
+
+        /// <summary>
         /// Installing opens it; the stand-in opens no file and runs no VBA, so it holds the flag only.
         /// </summary>
         public bool Installed { get; set; }
@@ -1511,7 +1611,7 @@ namespace Microsoft.Office.Interop.Excel
     /// </summary>
     public class International
     {
-        public object this[XlApplicationInternational Index] => Index == XlApplicationInternational.xlListSeparator
+        public dynamic this[XlApplicationInternational Index] => Index == XlApplicationInternational.xlListSeparator
             ? System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator
             : System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
     }
@@ -1645,6 +1745,25 @@ namespace Microsoft.Office.Interop.Excel
     /// </summary>
     public class ProtectedViewWindow
     {
+        public bool Visible { get; set; }
+    }
+
+    /// <summary>
+    /// A chart placed on a worksheet; the add-in only tells it apart from sheets.
+    /// </summary>
+    public class ChartObject
+    {
+        public string Name { get; set; }
+    }
+
+    /// <summary>
+    /// An Excel 5 dialog sheet; the add-in only tells it apart from worksheets.
+    /// </summary>
+    public class DialogSheet
+    {
+        public string Name { get; set; }
+
+        public int Index { get; set; }
     }
 
     /// <summary>
@@ -1654,6 +1773,8 @@ namespace Microsoft.Office.Interop.Excel
     {
 
         public string Name { get; set; }
+
+        public int Index { get; set; }
     }
 
     public enum XlFileFormat
