@@ -136,6 +136,15 @@ public static class ErrorConstants
     }
 
     /// <summary>
+    /// The message code that names a Windows error code (an HRESULT, as a COM exception carries it) in a message: the
+    /// code in hexadecimal, such as "0x800A03EC".
+    /// </summary>
+    public static string GetMessageCodeForWindowsErrorCode(GlobalState owner, ExecutionOptions executionOptions, int errorCode)
+    {
+        return "0x" + errorCode.ToString("X8", System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
     /// The first error code of Oracle, such as "ORA-00942", in the message of the exception or of
     /// the exceptions inside it; null when there is none.
     /// </summary>

@@ -170,6 +170,16 @@ public static class SecurityUtility
     }
 
     /// <summary>
+    /// Decrypts data encrypted by <see cref="EncryptFixedKey"/>.
+    /// </summary>
+    public static byte[] DecryptFixedKey(GlobalState owner, ExecutionOptions executionOptions, byte[] data)
+    {
+        using var aes = CreateFixedKeyAes();
+
+        return aes.DecryptCbc(data, aes.IV);
+    }
+
+    /// <summary>
     /// Encrypts a password with the fixed key. The UTF-8 bytes are framed by their length, so a
     /// decryption can tell a password from other data.
     /// </summary>

@@ -138,7 +138,13 @@ namespace Draritix.Data {
         /// <summary>
         /// The status of a provider changed.
         /// </summary>
-        ProviderStatusChanged
+        ProviderStatusChanged,
+
+        /// <summary>
+        /// The partitions that a connection works on changed (the Excel add-in then purges its worksheet functions'
+        /// caches); no part of this repository raises it yet.
+        /// </summary>
+        PartitionsChanged
     }
 
     /// <summary>

@@ -15,6 +15,11 @@ namespace Draritix.Producer.Windows.Forms
         /// <summary>
         /// The Visual Basic language.
         /// </summary>
-        VisualBasic
+        VisualBasic,
+
+        /// <summary>
+        /// The PowerShell language (the Excel add-in's hooks).
+        /// </summary>
+        PowerShell
     }
 }

@@ -175,6 +175,15 @@ namespace Draritix.Producer.Windows.Forms
     }
 
     /// <summary>
+    /// Checks the Office programs and libraries that an Office add-in depends on; the Office add-ins (002, 057) check
+    /// their VSTO and Office versions first. Outside Office there is nothing more to check.
+    /// </summary>
+    public virtual bool CheckOfficeDepencies(GlobalState owner, ExecutionOptions executionOptions, bool force)
+    {
+      return true;
+    }
+
+    /// <summary>
     /// Shows the configuration dialog; true when the user confirms it (035 overrides the first form, 057 the second).
     /// </summary>
     public virtual bool OpenConfigurationDialog(GlobalState owner, ExecutionOptions executionOptions)
