@@ -454,7 +454,7 @@ namespace Draritix.Producer.Control
                 // A validation failure while opening the cache is rethrown with its own message
                 // code, which keeps the original as the inner exception. This throw is not caught
                 // inside this handler.
-                throw new ValidationException(owner, executionOptions, "itgendch019", DataContext.Current.Translations.fenladex_dch019_user_message, DataContext.Current.Translations.fenladex_dch019_hint, ex);
+                throw new ValidationException(owner, executionOptions, "itgendch019", DataContext.Current.Translations.fenladex_dch019_user_message, DataContext.Current.Translations.fenladex_dch019_hint, innerException: ex);
             }
             catch (Exception ex)
             {

@@ -162,7 +162,7 @@ namespace Draritix.Producer.Control
 
         button.Click += (sender, arguments) =>
           {
-            indicator.ShowWindow();
+            indicator.ShowWindow(null);
           };
 
         // Keeps the image and tooltip of the button in step with the indicator whenever the

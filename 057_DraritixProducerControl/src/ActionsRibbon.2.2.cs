@@ -90,7 +90,7 @@ namespace Draritix.Producer.Control
           {
             DraritixTrace.WriteLine(owner, executionOptions, "On startup create management object for hub with user-defined functions.", "itgencrn013");
 
-            Utility.Current.RegisterCallback(owner, executionOptions, forceAddRemove: true);
+            Utility.Current.RegisterCallback(owner, executionOptions, true, true);
           }
           else
           {

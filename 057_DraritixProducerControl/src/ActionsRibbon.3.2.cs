@@ -164,7 +164,7 @@ namespace Draritix.Producer.Control
             {
               // Every open workbook is checked, not only the active one, and fresh caches and
               // worksheets are included.
-              ModelCache modelCache = Utility.Current.GetModelCache(e.Owner, e.ExecutionOptions, excelWorkbook, includeFresh: true, checkWorksheets: true);
+              ModelCache modelCache = Utility.Current.GetModelCache(e.Owner, e.ExecutionOptions, excelWorkbook);
 
               if (modelCache != null)
               {
@@ -202,7 +202,7 @@ namespace Draritix.Producer.Control
               },
               "recalculate all formulas after log on");
           }
-          else if (e.EventType == EventType.ClosedDatabase)
+          else if (e.EventType == EventType.Disconnected)
           {
             DraritixTrace.WriteLine(
               e.Owner,
@@ -266,7 +266,7 @@ namespace Draritix.Producer.Control
             {
               // No null check here: the trigger runs for every open workbook, with null parameters
               // and script when no model cache exists.
-              ModelCache modelCache = Utility.Current.GetModelCache(e.Owner, e.ExecutionOptions, excelWorkbook, includeFresh: true, checkWorksheets: true);
+              ModelCache modelCache = Utility.Current.GetModelCache(e.Owner, e.ExecutionOptions, excelWorkbook);
 
               Utility.Current.RunTrigger(
                 e.Owner,
@@ -295,9 +295,9 @@ namespace Draritix.Producer.Control
           // entries are kept.
           if (e.EventType != null)
           {
-            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-status-change-event-id", e.EventType.Id);
+            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-status-change-event-id", (int)e.EventType);
             ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-status-change-event-code", e.EventType.EventCode);
-            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-status-change-event-category", e.EventType.Category);
+            ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-status-change-event-category", e.EventType);
           }
 
           ApplicationErrorHelper.HandleUnexpectedException(e.Owner, e.ExecutionOptions, null, ex);

@@ -330,19 +330,19 @@ namespace Draritix.Producer.Control
                 // the matching module licence. A missing licence hides the button even when the
                 // privilege is granted.
                 OfficeUtility.SetRibbonButtonVisibility(owner, executionOptions, queryToolButton, Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_querytool")
-                                                                                                  && LicenseUtility.IsModuleLicensed(owner, executionOptions, "ProdDraritixQueryTool"));
+                                                                                                  && Draritix.Basics.LicenseUtility.IsModuleLicensed(owner, executionOptions, "ProdDraritixQueryTool"));
 
                 OfficeUtility.SetRibbonButtonImage(owner, executionOptions, studioButton, WindowsUIHelper.GetStudioVariantLogoMedium(owner, executionOptions));
                 OfficeUtility.SetRibbonButtonLabel(owner, executionOptions, studioButton, DataContext.Current.Translations.fenladex_studio);
                 OfficeUtility.SetRibbonButtonTipTextWithFunction(owner, executionOptions, DataContext.Current.Translations.fenladex_studio_supertip, "fenladex_studio", studioButton);
                 OfficeUtility.SetRibbonButtonVisibility(owner, executionOptions, studioButton, Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_studio")
-                                                                                              && LicenseUtility.IsModuleLicensed(owner, executionOptions, "ProdDraritixStudio"));
+                                                                                              && Draritix.Basics.LicenseUtility.IsModuleLicensed(owner, executionOptions, "ProdDraritixStudio"));
 
                 OfficeUtility.SetRibbonButtonImage(owner, executionOptions, dataLoaderButton, WindowsUIHelper.GetDataLoaderVariantLogoMedium(owner, executionOptions));
                 OfficeUtility.SetRibbonButtonLabel(owner, executionOptions, dataLoaderButton, DataContext.Current.Translations.fenladex_draritix_data_loader);
                 OfficeUtility.SetRibbonButtonTipTextWithFunction(owner, executionOptions, DataContext.Current.Translations.fenladex_control_data_loader_supertip, "fenladex_control_data_loader", dataLoaderButton);
                 OfficeUtility.SetRibbonButtonVisibility(owner, executionOptions, dataLoaderButton, Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_control_data_loader")
-                                                                                                   && LicenseUtility.IsModuleLicensed(owner, executionOptions, "ProdObtaRelLoader"));
+                                                                                                   && Draritix.Basics.LicenseUtility.IsModuleLicensed(owner, executionOptions, "ProdObtaRelLoader"));
 
                 // Data cache.
                 OfficeUtility.SetRibbonButtonLabel(owner, executionOptions, dataCacheButton, DataContext.Current.Translations.fenladex_data_cache);
@@ -352,14 +352,14 @@ namespace Draritix.Producer.Control
                 var dataCache = connectionManager.GetActiveDataProviderByType<DataCacheProvider>(owner, executionOptions);
                 if (dataCache != null)
                 {
-                    OfficeUtility.SetRibbonButtonLabel(owner, executionOptions, dataCacheButton, dataCache.ProviderName);
+                    OfficeUtility.SetRibbonButtonLabel(owner, executionOptions, dataCacheButton, dataCache.Name);
                 }
 
                 OfficeUtility.SetRibbonButtonTipTextWithFunction(owner, executionOptions, DataContext.Current.Translations.fenladex_data_cache_supertip, "fenladex_control_data_cache", dataCacheButton);
                 // The data cache button is gated by the studio privilege and the studio licence,
                 // not by the data cache privilege used for its tooltip.
                 OfficeUtility.SetRibbonButtonVisibility(owner, executionOptions, dataCacheButton, Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_studio")
-                                                                                                   && LicenseUtility.IsModuleLicensed(owner, executionOptions, "ProdDraritixStudio"));
+                                                                                                   && Draritix.Basics.LicenseUtility.IsModuleLicensed(owner, executionOptions, "ProdDraritixStudio"));
 
                 // The block and row information groups are emptied on every pass so they never
                 // show details of a selection made before reconfiguration.

@@ -267,8 +267,8 @@ namespace Draritix.Producer.Control
 
                     // A producer provider without a producer repository counts as unavailable,
                     // just like an inactive one.
-                    if (dataProvider is DraritixProducerDataProvider dataProviderProducer
-                        && !dataProviderProducer.HasProducerRepository(
+                    if (dataProvider?.GetType().Name == "DraritixProducerDataProvider"
+                        && !((dynamic)dataProvider).HasProducerRepository(
                             owner
                             , executionOptions
                             , null))
@@ -413,7 +413,7 @@ namespace Draritix.Producer.Control
 
                                     // Translation runs after the fallback, so the generated text
                                     // goes through it too.
-                                    superTip = Helpers.Translations.GetTranslation(
+                                    superTip = Draritix.Basics.Helpers.Translations.GetTranslation(
                                           owner
                                           , executionOptions
                                           , superTip);
@@ -434,7 +434,7 @@ namespace Draritix.Producer.Control
                                           owner
                                           , executionOptions
                                           , button
-                                          , Helpers.Translations.GetTranslation(
+                                          , Draritix.Basics.Helpers.Translations.GetTranslation(
                                              owner
                                              , executionOptions
                                              , label));
@@ -469,13 +469,13 @@ namespace Draritix.Producer.Control
                                       owner
                                       , executionOptions
                                           , menu
-                                          , Helpers.Translations.GetTranslation(
+                                          , Draritix.Basics.Helpers.Translations.GetTranslation(
                                              owner
                                              , executionOptions
                                              , mi.Label));
 
                                   menu.SuperTip =
-                                       Helpers.Translations.GetTranslation(
+                                       Draritix.Basics.Helpers.Translations.GetTranslation(
                                           owner
                                           , executionOptions
                                           , mi.SuperTip);

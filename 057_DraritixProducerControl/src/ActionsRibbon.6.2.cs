@@ -117,7 +117,7 @@ public partial class ActionsRibbon
 
               // The selection is captured before the change is processed so it can be restored
               // afterwards, since processing may move the selection.
-              var selection = (Application.Selection) as Excel.Range;
+              var selection = (Globals.ThisAddIn.Application.Selection) as Excel.Range;
 
               // The target is the data. We need to determine the survey block and row for the target.
               Utility.Current.DetermineChange(owner, executionOptions, systemWorkingContext, target);
@@ -149,7 +149,7 @@ public partial class ActionsRibbon
       // otherwise a nested or skipped call would clear a flag owned by an outer call.
       if (screenUpdatingSuppressed)
       {
-        Application.ScreenUpdating = true;
+        Globals.ThisAddIn.Application.ScreenUpdating = true;
         ignoreSheetChangeEvent = false;
       }
     }
@@ -216,7 +216,7 @@ public partial class ActionsRibbon
         if (selectedBlock != null)
         {
           OfficeUtility.SetRibbonLabelLabel(owner, executionOptions,
-            blockLabelLabel, ((ITranslator)Helpers.Translations).GetTranslation(owner, executionOptions, selectedBlock.blk_label_plural));
+            blockLabelLabel, ((ITranslator)Draritix.Basics.Helpers.Translations).GetTranslation(owner, executionOptions, selectedBlock.blk_label_plural));
           OfficeUtility.SetRibbonLabelVisibility(owner, executionOptions,
             blockLabelLabel, true);
 
@@ -339,7 +339,7 @@ public partial class ActionsRibbon
             }
             else if (!string.IsNullOrEmpty(selectedField.fid_label_singular))
             {
-              fieldLabelToPresent = ((ITranslator)Helpers.Translations).GetTranslation(owner, executionOptions, selectedField.fid_label_singular);
+              fieldLabelToPresent = ((ITranslator)Draritix.Basics.Helpers.Translations).GetTranslation(owner, executionOptions, selectedField.fid_label_singular);
 
               fieldNameToPresent = selectedField.fid_name;
             }

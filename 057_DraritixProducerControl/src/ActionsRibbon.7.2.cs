@@ -50,7 +50,7 @@ namespace Draritix.Producer.Control
                         OfficeUtility.SetRibbonButtonEnabled(owner, executionOptions, pendingChangesButton,               enabled : false);
                         // The label is reset to the plain text, without any count that a loaded
                         // model may have added.
-                        OfficeUtility.SetRibbonButtonLabel  (owner, executionOptions, pendingChangesButton,               label   : DataContext.Current.Translations.fenladex_pending_changes);
+                        OfficeUtility.SetRibbonButtonLabel  (owner, executionOptions, pendingChangesButton,                         DataContext.Current.Translations.fenladex_pending_changes);
                     }
 
                     OfficeUtility.SetRibbonButtonEnabled   (owner, executionOptions, applyStyleButton,                    enabled : false);
@@ -66,14 +66,14 @@ namespace Draritix.Producer.Control
                     {
                         // The name label is emptied as well as hidden, so no stale model name
                         // reappears when it is shown again.
-                        OfficeUtility.SetRibbonLabelLabel     (owner, executionOptions, modelNameLabel,                     label:               string.Empty);
-                        OfficeUtility.SetRibbonLabelVisibility(owner, executionOptions, modelNameLabel,                     visibility : false);
+                        OfficeUtility.SetRibbonLabelLabel     (owner, executionOptions, modelNameLabel,                                          string.Empty);
+                        OfficeUtility.SetRibbonLabelVisibility(owner, executionOptions, modelNameLabel,                                  false);
                     }
 
                     if (modelAuthorLabel != null)
                     {
-                        OfficeUtility.SetRibbonLabelLabel     (owner, executionOptions, modelAuthorLabel,                  label      : DataContext.Current.Translations.fenladex_none);
-                        OfficeUtility.SetRibbonLabelVisibility(owner, executionOptions, modelAuthorLabel,                  visibility : false);
+                        OfficeUtility.SetRibbonLabelLabel     (owner, executionOptions, modelAuthorLabel,                               DataContext.Current.Translations.fenladex_none);
+                        OfficeUtility.SetRibbonLabelVisibility(owner, executionOptions, modelAuthorLabel,                               false);
                     }
 
                     OfficeUtility.SetRibbonButtonEnabled(owner, executionOptions, editParametersButton,                       enabled : false);
@@ -96,7 +96,7 @@ namespace Draritix.Producer.Control
 
                     if (BuildingBlockMenu != null)
                     {
-                        OfficeUtility.SetRibbonMenuVisibility(owner, executionOptions, BuildingBlockMenu,                     visibility : Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_control_building_blocks"));
+                        OfficeUtility.SetRibbonMenuVisibility(owner, executionOptions, BuildingBlockMenu,                                  Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_control_building_blocks"));
                         // modelCache was set to null above, so the menu is always disabled here.
                         // It is only shown or hidden according to the right.
                         OfficeUtility.SetRibbonMenuEnabled   (owner, executionOptions, BuildingBlockMenu,                     enabled    : modelCache?.Settings != null);
@@ -187,10 +187,10 @@ namespace Draritix.Producer.Control
                                         // menu items get their visibility from separate rights
                                         // just below.
                                         OfficeUtility.SetRibbonSplitButtonButtonEnabled(owner, executionOptions, syncSplitButton, enabled : syncSplitButtonAvailable);
-                                        OfficeUtility.SetRibbonButtonVisibility        (owner, executionOptions, syncDownloadOnlyButton,    visibility : Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_control_synchronize_download"));
-                                        OfficeUtility.SetRibbonButtonVisibility        (owner, executionOptions, syncUploadOnlyButton,      visibility : Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_control_synchronize_upload"));
-                                        OfficeUtility.SetRibbonButtonVisibility        (owner, executionOptions, publishToNewModelButton,   visibility : Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_control_publish_to_new_model"));
-                                        OfficeUtility.SetRibbonButtonVisibility        (owner, executionOptions, removeDownloadedFactsButton,visibility : Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_control_remove_downloaded_facts"));
+                                        OfficeUtility.SetRibbonButtonVisibility        (owner, executionOptions, syncDownloadOnlyButton,                 Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_control_synchronize_download"));
+                                        OfficeUtility.SetRibbonButtonVisibility        (owner, executionOptions, syncUploadOnlyButton,                   Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_control_synchronize_upload"));
+                                        OfficeUtility.SetRibbonButtonVisibility        (owner, executionOptions, publishToNewModelButton,                Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_control_publish_to_new_model"));
+                                        OfficeUtility.SetRibbonButtonVisibility        (owner, executionOptions, removeDownloadedFactsButton,             Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_control_remove_downloaded_facts"));
 
                                         // The split button as a whole stays enabled if its main
                                         // part is enabled or at least one menu item is visible.
@@ -224,13 +224,13 @@ namespace Draritix.Producer.Control
 
                             // The model name is cut to 35 characters with an ellipsis before
                             // formatting. The version is not cut.
-                            OfficeUtility.SetRibbonLabelLabel     (owner, executionOptions, modelNameLabel,                     label      : StringifyFormat.FormatSafe(Resources.RibbonDetailsFormat, ((ITranslator)Helpers.Translations).GetTranslation(owner, executionOptions, model.mdl_name).TruncateWithEllipsis(35, ellipsis : "...") , ((ITranslator)Helpers.Translations).GetTranslation(owner, executionOptions, model.mdl_version)));
-                            OfficeUtility.SetRibbonLabelVisibility(owner, executionOptions, modelNameLabel,                     visibility : true);
+                            OfficeUtility.SetRibbonLabelLabel     (owner, executionOptions, modelNameLabel,                                  StringifyFormat.FormatSafe(Resources.RibbonDetailsFormat, ((ITranslator)Draritix.Basics.Helpers.Translations).GetTranslation(owner, executionOptions, model.mdl_name).TruncateWithEllipsis(35) , ((ITranslator)Draritix.Basics.Helpers.Translations).GetTranslation(owner, executionOptions, model.mdl_version)));
+                            OfficeUtility.SetRibbonLabelVisibility(owner, executionOptions, modelNameLabel,                                  true);
 
                             // The author is cut to 20 characters and the company to 15, so the
                             // combined label stays short.
-                            OfficeUtility.SetRibbonLabelLabel     (owner, executionOptions, modelAuthorLabel,                  label      : StringifyFormat.FormatSafe(Resources.RibbonDetailsFormat, ((ITranslator)Helpers.Translations).GetTranslation(owner, executionOptions, model.mdl_author).TruncateWithEllipsis(20, ellipsis : "..."), ((ITranslator)Helpers.Translations).GetTranslation(owner, executionOptions, model.mdl_company).TruncateWithEllipsis(15, ellipsis: "...")));
-                            OfficeUtility.SetRibbonLabelVisibility(owner, executionOptions, modelAuthorLabel,                  visibility : true);
+                            OfficeUtility.SetRibbonLabelLabel     (owner, executionOptions, modelAuthorLabel,                               StringifyFormat.FormatSafe(Resources.RibbonDetailsFormat, ((ITranslator)Draritix.Basics.Helpers.Translations).GetTranslation(owner, executionOptions, model.mdl_author).TruncateWithEllipsis(20), ((ITranslator)Draritix.Basics.Helpers.Translations).GetTranslation(owner, executionOptions, model.mdl_company).TruncateWithEllipsis(15)));
+                            OfficeUtility.SetRibbonLabelVisibility(owner, executionOptions, modelAuthorLabel,                               true);
 
                             // Parameters can be edited only outside edit mode and only when the
                             // settings define at least one parameter. An empty list leaves the
@@ -259,7 +259,7 @@ namespace Draritix.Producer.Control
 
                             if (BuildingBlockMenu != null)
                             {
-                                OfficeUtility.SetRibbonMenuVisibility(owner, executionOptions, BuildingBlockMenu,               visibility : Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_control_building_blocks"));
+                                OfficeUtility.SetRibbonMenuVisibility(owner, executionOptions, BuildingBlockMenu,                            Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_control_building_blocks"));
                                 // Settings are known to be present in this branch, so the menu is
                                 // enabled whenever it exists.
                                 OfficeUtility.SetRibbonMenuEnabled   (owner, executionOptions, BuildingBlockMenu,               enabled    : modelCache?.Settings != null);
@@ -400,20 +400,20 @@ namespace Draritix.Producer.Control
         {
             if (rowUniqueIdLabel != null)
             {
-                OfficeUtility.SetRibbonLabelLabel     (owner, executionOptions, rowUniqueIdLabel,  label      : string.Empty);
-                OfficeUtility.SetRibbonLabelVisibility(owner, executionOptions, rowUniqueIdLabel,  visibility : false);
+                OfficeUtility.SetRibbonLabelLabel     (owner, executionOptions, rowUniqueIdLabel,               string.Empty);
+                OfficeUtility.SetRibbonLabelVisibility(owner, executionOptions, rowUniqueIdLabel,               false);
             }
 
             if (fieldName != null)
             {
-                OfficeUtility.SetRibbonLabelLabel     (owner, executionOptions, fieldName,          label      : string.Empty);
-                OfficeUtility.SetRibbonLabelVisibility(owner, executionOptions, fieldName,          visibility : false);
+                OfficeUtility.SetRibbonLabelLabel     (owner, executionOptions, fieldName,                       string.Empty);
+                OfficeUtility.SetRibbonLabelVisibility(owner, executionOptions, fieldName,                       false);
             }
 
             if (fieldLabel != null)
             {
-                OfficeUtility.SetRibbonLabelLabel     (owner, executionOptions, fieldLabel,          label      : string.Empty);
-                OfficeUtility.SetRibbonLabelVisibility(owner, executionOptions, fieldLabel,          visibility : false);
+                OfficeUtility.SetRibbonLabelLabel     (owner, executionOptions, fieldLabel,                       string.Empty);
+                OfficeUtility.SetRibbonLabelVisibility(owner, executionOptions, fieldLabel,                       false);
             }
 
             // This runs after the labels are hidden, so the group can take its visibility from its
@@ -433,20 +433,20 @@ namespace Draritix.Producer.Control
                 // The button is disabled without a workbook but is still shown to users with the
                 // install right.
                 OfficeUtility.SetRibbonButtonEnabled       (owner, executionOptions, installDatabaseButton,               enabled    : workbook != null);
-                OfficeUtility.SetRibbonButtonVisibility    (owner, executionOptions, installDatabaseButton,               visibility : Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_control_install_database"));
+                OfficeUtility.SetRibbonButtonVisibility    (owner, executionOptions, installDatabaseButton,                            Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_control_install_database"));
 
                 // The label reflects the current state ("enabled" when the workbook holds a
                 // model). The tooltip describes the action the button would take: removing or
                 // installing the model.
                 if (WorkbookHasModel)
                 {
-                    OfficeUtility.SetRibbonButtonLabel           (owner, executionOptions, installDatabaseButton,         label      : DataContext.Current.Translations.fenladex_enabled);
+                    OfficeUtility.SetRibbonButtonLabel           (owner, executionOptions, installDatabaseButton,                      DataContext.Current.Translations.fenladex_enabled);
                     OfficeUtility.SetRibbonButtonImage           (owner, executionOptions, installDatabaseButton,         image      : Resources.enable_model_32);
                     OfficeUtility.SetRibbonButtonTipTextWithFunction(owner, executionOptions, DataContext.Current.Translations.fenladex_control_remove_model_supertip, "fenladex_control_install_database", installDatabaseButton);
                 }
                 else
                 {
-                    OfficeUtility.SetRibbonButtonLabel           (owner, executionOptions, installDatabaseButton,         label      : DataContext.Current.Translations.fenladex_disabled);
+                    OfficeUtility.SetRibbonButtonLabel           (owner, executionOptions, installDatabaseButton,                      DataContext.Current.Translations.fenladex_disabled);
                     OfficeUtility.SetRibbonButtonImage           (owner, executionOptions, installDatabaseButton,         image      : Resources.disable_model_32);
                     OfficeUtility.SetRibbonButtonTipTextWithFunction(owner, executionOptions, DataContext.Current.Translations.fenladex_control_install_model_supertip,   "fenladex_control_install_database", installDatabaseButton);
                 }
@@ -466,7 +466,7 @@ namespace Draritix.Producer.Control
             if (pendingChangesButton != null)
             {
                 OfficeUtility.SetRibbonButtonEnabled       (owner, executionOptions, pendingChangesButton, enabled : false);
-                OfficeUtility.SetRibbonButtonLabel         (owner, executionOptions, pendingChangesButton, label   : DataContext.Current.Translations.fenladex_pending_changes);
+                OfficeUtility.SetRibbonButtonLabel         (owner, executionOptions, pendingChangesButton,           DataContext.Current.Translations.fenladex_pending_changes);
             }
 
             if (publishButton != null)
@@ -477,14 +477,14 @@ namespace Draritix.Producer.Control
 
             if (modelNameLabel != null)
             {
-                OfficeUtility.SetRibbonLabelLabel          (owner, executionOptions, modelNameLabel,   label:      string.Empty);
-                OfficeUtility.SetRibbonLabelVisibility     (owner, executionOptions, modelNameLabel,   visibility: false);
+                OfficeUtility.SetRibbonLabelLabel          (owner, executionOptions, modelNameLabel,               string.Empty);
+                OfficeUtility.SetRibbonLabelVisibility     (owner, executionOptions, modelNameLabel,               false);
             }
 
             if (modelAuthorLabel != null)
             {
-                OfficeUtility.SetRibbonLabelLabel          (owner, executionOptions, modelAuthorLabel, label:      DataContext.Current.Translations.fenladex_none);
-                OfficeUtility.SetRibbonLabelVisibility     (owner, executionOptions, modelAuthorLabel, visibility: false);
+                OfficeUtility.SetRibbonLabelLabel          (owner, executionOptions, modelAuthorLabel,             DataContext.Current.Translations.fenladex_none);
+                OfficeUtility.SetRibbonLabelVisibility     (owner, executionOptions, modelAuthorLabel,             false);
             }
 
             OfficeUtility.SetRibbonButtonEnabled           (owner, executionOptions, editParametersButton, enabled: false);
@@ -505,7 +505,7 @@ namespace Draritix.Producer.Control
 
             if (BuildingBlockMenu != null)
             {
-                OfficeUtility.SetRibbonMenuVisibility      (owner, executionOptions, BuildingBlockMenu,       visibility: Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_control_building_blocks"));
+                OfficeUtility.SetRibbonMenuVisibility      (owner, executionOptions, BuildingBlockMenu,                   Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_control_building_blocks"));
                 // The caller may have set a cache without settings, or none at all. In both cases
                 // this disables the menu.
                 OfficeUtility.SetRibbonMenuEnabled         (owner, executionOptions, BuildingBlockMenu,       enabled   : modelCache?.Settings != null);
@@ -580,15 +580,15 @@ namespace Draritix.Producer.Control
                             // The file goes into the add-in's temp model directory, named after
                             // the stored file name. If that name is already taken, a free one is
                             // chosen, so an earlier copy that is still open is not overwritten.
-                            localTemplateFileName = FileBasicUtility.GetNonExistingFileName(owner, executionOptions, Utility.Current.GetApplicationTempModelDirectory(owner, executionOptions), localTemplateFileName, Path.GetFileNameWithoutExtension(template.dct_file_name),keepFileNameAsIs:true);
+                            localTemplateFileName = FileBasicUtility.GetNonExistingFileName(owner, executionOptions, Utility.Current.GetApplicationTempModelDirectory(owner, executionOptions), localTemplateFileName, Path.GetFileNameWithoutExtension(template.dct_file_name), forceRequestedFileName: true);
 
                             var fileBytes = template.dct_file_content;
 
                             // The write is tried up to 3 times, 250 ms apart. Any file already at
                             // that path is deleted first.
                             FileBasicUtility.WriteAllBytesToFile(owner, executionOptions, localTemplateFileName, fileBytes,
-                                deleteIfExists: true, useMoveToTempFirst: false, numberOfTries: 3,
-                                                sleepMillisecondsBetweenRetries: 250, checkBackoffSeconds: 100);
+                                false, numberOfRetries: 3,
+                                                averageSleepMsBetweenTries: 250, maxDeviationSleepMsBetweenTries: 100);
 
                             // Excel opens the temporary copy, not the stored document, so saving
                             // writes only to the temp directory.

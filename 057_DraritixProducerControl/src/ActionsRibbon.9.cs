@@ -26,7 +26,7 @@ namespace Draritix.Producer.Control
                     if (
                         Utility.Current.IsUserPrivileged(owner, executionOptions,
                                                          "fenladex_querytool") &&
-                        LicenseUtility.IsModuleLicensed(owner, executionOptions, "ProdDraritixQueryTool")
+                        Draritix.Basics.LicenseUtility.IsModuleLicensed(owner, executionOptions, "ProdDraritixQueryTool")
                     )
                     {
                         Utility.Current.OpenQueryTool(owner, executionOptions, false);
@@ -217,7 +217,7 @@ namespace Draritix.Producer.Control
         {
             try
             {
-                GenericUIHelper.UserInteraction.ShowLicenseDialog(owner, executionOptions);
+                GenericUIHelper.UserInteraction.ShowLicenseDialog(owner, executionOptions, null, null);
 
                 // Licensing may have changed in the dialog, so the ribbon is configured again for
                 // the active workbook.
@@ -460,7 +460,7 @@ namespace Draritix.Producer.Control
                                 owner, executionOptions, (p, q) => ReplaceParametersInQuery(owner, executionOptions, p, q, activeCell), SelectedField.fid_name,
                                 null, SelectedField.fid_list_code_field, SelectedField.fid_list_value_field,
                                 SelectedField.fid_list_source, SelectedField.fid_list_where_clause,
-                                SelectedField.fid_list_sort_expression, 0, DataBasicUtility.ConvertToString(owner, executionOptions, activeCell.Value2)
+                                SelectedField.fid_list_sort_expression, 0, DataBasicUtility.ConvertToString(owner, executionOptions, (object)activeCell.Value2)
                             );
 
                             if (chooser.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -563,7 +563,7 @@ namespace Draritix.Producer.Control
                 }
                 else
                 {
-                    DebugTraceListenerForm dialog = new DebugTraceListenerForm(owner, executionOptions);
+                    DebugTraceListenerForm dialog = new DebugTraceListenerForm();
                     dialog.Show();
                 }
             }

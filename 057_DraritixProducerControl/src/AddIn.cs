@@ -21,8 +21,8 @@ namespace Draritix.Producer.Control
             {
                 InitializeComponent();
 
-                Text = string.Format(Resources.WindowNameFormat, CacheManager.Current.ApplicationName, Draritix.Producer.Data.DataContext.Current.Translations.fenladex_about);
-                labelProductname.Text = Draritix.Producer.Control.CacheManager.Current.ApplicationSystemName;
+                Text = string.Format(Properties.Resources.WindowNameFormat, Utility.Current.ApplicationName, Draritix.Producer.Data.DataContext.Current.Translations.fenladex_about);
+                labelProductname.Text = Utility.Current.ApplicationSystemName;
                 labelCopyright.Text = ((Draritix.Data.DataContextBase) Draritix.Producer.Data.DataContext.Current).CopyrightText;
                 labelCompanyname.Text = StringTable.GetString(378);
                 pictureBoxLogo.Image = Utility.Current.ApplicationLogoLarge;

@@ -728,7 +728,7 @@ namespace Draritix.Producer.Control
 
                         // This loop has no main form and runs for the life of the thread. Because
                         // the thread is a background thread, it does not keep the process alive.
-                        Application.Run(new ApplicationContext());
+                        System.Windows.Forms.Application.Run(new ApplicationContext());
                     }
                 }
             }

@@ -50,11 +50,11 @@ namespace Draritix.Producer.Control
                     {
                         switch (args.Direction)
                         {
-                            case ConversionDirection.ToDisplay:
+                            case ConversionDirection.EditorToDisplay:
                                 args.Handled = true;
                                 return args.Value;
 
-                            case ConversionDirection.ToComparable:
+                            case ConversionDirection.EditorToOwner:
                                 args.Handled = true;
                                 // Throws if fid_id is not in fields_by_id or if the dictionary has
                                 // not been filled yet; the catch below reports it and the column
@@ -65,7 +65,7 @@ namespace Draritix.Producer.Control
                 }
                 catch (Exception exception2)
                 {
-                    ApplicationErrorHelper.HandleUnexpectedException(args.Owner, args.ExecutionOptions, exception: exception2);
+                    ApplicationErrorHelper.HandleUnexpectedException(args.Owner, args.ExecutionOptions, null, exception2);
                 }
 
                 // Reached for unknown directions, non-matching rows and after an exception alike.
@@ -85,11 +85,11 @@ namespace Draritix.Producer.Control
                                             {
                                                 switch (args.Direction)
                                                 {
-                                                    case ConversionDirection.ToDisplay:
+                                                    case ConversionDirection.EditorToDisplay:
                                                         args.Handled = true;
                                                         return args.Value;
 
-                                                    case ConversionDirection.ToComparable:
+                                                    case ConversionDirection.EditorToOwner:
                                                         args.Handled = true;
                                                         // Precision is compared as a string, so sorting is
                                                         // textual: "10" orders before "9".
@@ -99,7 +99,7 @@ namespace Draritix.Producer.Control
                                         }
                                         catch (Exception exception3)
                                         {
-                                            ApplicationErrorHelper.HandleUnexpectedException(args.Owner, args.ExecutionOptions, exception: exception3);
+                                            ApplicationErrorHelper.HandleUnexpectedException(args.Owner, args.ExecutionOptions, null, exception3);
                                         }
 
                                         args.Handled = false;
@@ -118,11 +118,11 @@ namespace Draritix.Producer.Control
                                               {
                                                   switch (args.Direction)
                                                   {
-                                                      case ConversionDirection.ToDisplay:
+                                                      case ConversionDirection.EditorToDisplay:
                                                           args.Handled = true;
                                                           return args.Value;
 
-                                                      case ConversionDirection.ToComparable:
+                                                      case ConversionDirection.EditorToOwner:
                                                           args.Handled = true;
                                                           // Textual comparison as with precision, so a scale
                                                           // of 12 orders before 2.
@@ -132,7 +132,7 @@ namespace Draritix.Producer.Control
                                           }
                                           catch (Exception exception3)
                                           {
-                                              ApplicationErrorHelper.HandleUnexpectedException(args.Owner, args.ExecutionOptions, exception: exception3);
+                                              ApplicationErrorHelper.HandleUnexpectedException(args.Owner, args.ExecutionOptions, null, exception3);
                                           }
 
                                           args.Handled = false;
@@ -153,7 +153,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception exception1)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception: exception1);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception1);
             }
         }
 
@@ -180,7 +180,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception exception1)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: exception1);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, exception1);
             }
         }
 
@@ -220,7 +220,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception exception1)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: exception1);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, exception1);
             }
         }
 
@@ -246,7 +246,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception exception1)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception: exception1);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception1);
             }
         }
 
@@ -266,7 +266,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception exception1)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception: exception1);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception1);
             }
             return false;
         }
@@ -285,7 +285,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception exception1)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, exception: exception1);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, exception1);
             }
         }
 

@@ -87,7 +87,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception exception1)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: exception1);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, exception1);
             }
         }
 
@@ -102,7 +102,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception exception1)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, exception: exception1);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, exception1);
             }
         }
 

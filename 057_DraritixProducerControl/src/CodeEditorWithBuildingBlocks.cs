@@ -88,7 +88,7 @@ public partial class CodeEditorWithBuildingBlocks : CodeEditorWithBuildingBlocks
                     {
                         // When no translation is found, the parameter code is used as the menu
                         // text.
-                        var parameterMenu = new ToolStripMenuItem(Helpers.Translations.GetTranslation(ownerClass, executionOptionsClass, parameter.prr_description) ?? parameter.prr_code);
+                        var parameterMenu = new ToolStripMenuItem(Draritix.Basics.Helpers.Translations.GetTranslation(ownerClass, executionOptionsClass, parameter.prr_description) ?? parameter.prr_code);
 
                         // The current value wins; the default value is used only when the current
                         // value is null or empty.

@@ -43,7 +43,7 @@ namespace Draritix.Producer.Control
       CommonTokenStream                tokens = new CommonTokenStream(lexer);
       ColumnExpressionsParser          parser = new ColumnExpressionsParser(tokens);
 
-      parser.AddErrorListener(new DraritixParserErrorListener());
+      parser.AddErrorListener(new Draritix.Sql.DraritixParserErrorListener());
 
       ColumnExpressionsParser.StartContext context = parser.start();
 

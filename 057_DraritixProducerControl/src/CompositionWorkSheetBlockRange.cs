@@ -222,7 +222,7 @@ class CompositionWorkSheetBlockRange : IWorkSheetBlockRange
         iea_blocks_v block,
         string fieldCode)
     {
-        return Utility.Current.GetFirstColumnOfField(
+        return Utility.Current.GetColumnOfBlock(
             owner, executionOptions,
             repositionData,
             block, _fieldNodes, fieldCode,

@@ -66,7 +66,7 @@ public class DebugConfigurationPane : AdvancedControl, IConfigurationPane, IDocu
     {
         get
         {
-            return PreferencePanes.Debug;
+            return PreferencePanes.DraritixControlDebug;
         }
     }
 
@@ -271,7 +271,7 @@ public class DebugConfigurationPane : AdvancedControl, IConfigurationPane, IDocu
     {
         // Blocks come only from a model that is already loaded in the explorer; otherwise the
         // settings passed on are null.
-        var explorerModelCache = ProducerExplorerPane.Current?.documentBrowserModel?.GetModelCacheIfLoaded();
+        var explorerModelCache = Globals.Ribbons.ActionsRibbon.GetModelCacheIfLoaded();
 
         var blocks =
             ModelRepository.GetBlocks(ownerClass, executionOptionsClass, explorerModelCache?.Settings);

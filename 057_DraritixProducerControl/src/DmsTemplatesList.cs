@@ -27,7 +27,7 @@ namespace Draritix.Producer.Control
             // removing one.
             DisplayColumnDefinitionCollection result = new DisplayColumnDefinitionCollection(12);
             
-            result.Add(ownerClass, executionOptionsClass, FenladexControlTemplatesRFields.Current.dct_type, null, "{res:fenladex_type}", null, 150, ColumnOptions.ForceToFillArea, null, null, true, true, true, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
+            result.Add(ownerClass, executionOptionsClass, FenladexControlTemplatesRFields.Current.dct_type, null, "{res:fenladex_type}", null, 150, ColumnOptions.None, null, null, true, true, true, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
             // The file name column shows the stored thumbnail, falling back to the template
             // resource image.
             result.Add(ownerClass, executionOptionsClass, FenladexControlTemplatesRFields.Current.dct_file_name, null, "{res:fenladex_file_name}", null, 280, ColumnOptions.None, null, null, true, true, true, null, null, null, null, null, null, null, null, null, null, null, FenladexControlTemplatesRFields.Current.dct_thumbnail, Properties.Resources.draritix_control_template_32, null);
@@ -78,11 +78,11 @@ namespace Draritix.Producer.Control
                                 FenladexControlTemplatesREntity o = form.Collection[rowView.Index];
                                 switch (e.Direction)
                                 {
-                                    case Infragistics.Win.ConversionDirection.DataSource:
+                                    case Infragistics.Win.ConversionDirection.EditorToOwner:
                                         e.Handled = true;
                                         return e.Value;
                 
-                                    case Infragistics.Win.ConversionDirection.ListObject:
+                                    case Infragistics.Win.ConversionDirection.EditorToDisplay:
                                         e.Handled = true;
                                         return o.dct_file_size_c;
                                 }

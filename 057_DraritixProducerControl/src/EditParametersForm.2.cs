@@ -144,7 +144,7 @@ namespace Draritix.Producer.Control
 
                 // The lookup is keyed by parameter code; the lookup button and the edit handler
                 // read the parameter from the control tag, not from this dictionary.
-                parametersLookup = parameterValues.ToDictionarySafe(owner, executionOptions, ch => ch.prr_code);
+                parametersLookup = parameterValues.ToDictionarySafe(owner, executionOptions, ch => ch.prr_code, ch => ch);
 
                 int counter = 1;
                 System.Windows.Forms.Control firstControl = null;
@@ -390,7 +390,7 @@ namespace Draritix.Producer.Control
                 // Cause reload of complete cache of workbook to undo changes at detach/reinitialize.
                 Utility.Current.GetModelCache(owner, executionOptions, document, null, true, true);
 
-                iea_database_v refreshedSettings = ModelRepository.GetModel(owner, executionOptions, settings);
+                iea_models_v refreshedSettings = ModelRepository.GetModel(owner, executionOptions, settings);
                 // The flag is set on whatever model this lookup returns, whether the dialog ends
                 // with OK or Cancel.
                 refreshedSettings.mdl_already_asked_for_parameters_flag = true;
@@ -430,7 +430,7 @@ namespace Draritix.Producer.Control
                 // Store modified settings in cache.
                 modelCache.Settings = settings;
 
-                iea_database_v model = ModelRepository.GetModel(owner, executionOptions, settings);
+                iea_models_v model = ModelRepository.GetModel(owner, executionOptions, settings);
 
                 using (var workingContext = Draritix.Producer.Control.Utility.Current.CreateSystemWorkingContext(owner, executionOptions, modelCache.Workbook, null))
                 {

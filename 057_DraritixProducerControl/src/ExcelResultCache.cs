@@ -32,11 +32,11 @@ namespace Draritix.Producer.Control
                 );
             }
 
-            var dcdc = objectDefinition.GetFields(theGlobalState, theExecutionOptions);
+            var dcdc = objectDefinition.GetFields(theGlobalState, theExecutionOptions, null);
 
             try
             {
-                var ebwSource = new ResultSet(theGlobalState, theExecutionOptions, providerManager, "itgenere004", QueryTreeType.ResultSetProvider, new DatabaseColumnDefinitionCollection(theGlobalState, theExecutionOptions, dcdc), wkbData);
+                var ebwSource = new ResultSet(theGlobalState, theExecutionOptions, providerManager, new DatabaseColumnDefinitionCollection(theGlobalState, theExecutionOptions, dcdc), wkbData);
 
                 var rowid = ebwSource.Fields.GetPositionByColumnNameUnchecked(theGlobalState, theExecutionOptions, "rowid$");
 
@@ -83,7 +83,7 @@ namespace Draritix.Producer.Control
                     {
                         // Appending only lines up with the new column because it was added at
                         // position Fields.Count, one past the last existing column.
-                        newValue.Add(newId);
+                        newValue.Add(theGlobalState, theExecutionOptions, (object)newId);
                     }
                     else
                     {

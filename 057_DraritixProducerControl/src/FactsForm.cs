@@ -42,6 +42,24 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// Creates a new instance.
         /// </summary>
+        /// <summary>
+        /// The facts form as the block and parameter editors open it, with their state (written from those callers; the
+        /// flag that they pass as false changes nothing here).
+        /// </summary>
+        public FactsForm(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, bool flag) : this()
+        {
+        }
+
+        /// <summary>
+        /// Shows the facts that a statement of the editors gives with its parameters (written from those callers): the
+        /// statement runs on the connection, and its result is shown as SetDataSource(ResultSet) shows a result. The
+        /// business object that they name with it changes nothing here.
+        /// </summary>
+        public void SetDataSource(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, string sql, ParameterList parameters, string businessObject)
+        {
+            SetDataSource(DataContext.Current.GetConnectionManager(owner, executionOptions).PassthroughSqlActionTable(owner, executionOptions, sql, parameters));
+        }
+
         public FactsForm()
         {
             try
@@ -51,7 +69,7 @@ namespace Draritix.Producer.Control
                 // Application form icon.
                 Icon = Utility.Current.ApplicationIcon;
 
-                Text = string.Format(Lookups.Resources2.WindowNameFormat, Utility.Current.ApplicationName, DataContext.Current.Translations.fenladex_facts_form);
+                Text = string.Format(Properties.Resources.WindowNameFormat, Utility.Current.ApplicationName, DataContext.Current.Translations.fenladex_facts_form);
 
                 ctlFileMenu.Text = DataContext.Current.Translations.fenladex_control_file;
                 ctlFileExitMenu.Text = DataContext.Current.Translations.fenladex_control_exit;
@@ -161,7 +179,7 @@ namespace Draritix.Producer.Control
                 // the map built in ReloadDataTable.
                 object cellData = this._actionTable.Result[args.Row.Index][_columnKeyToIndex[args.Column.Key]];
 
-                if (cellData.IsDBNullOrNull())
+                if (cellData == null || cellData is DBNull)
                 {
                     // Both null and DBNull show as the text "[null]", so a column can hold a mix
                     // of strings and the field's own values.

@@ -152,7 +152,7 @@ namespace Draritix.Producer.Control {
 
         var nrOfColumns     = activeRange.Columns.Count;
         var nrOfRows        = activeRange.Rows.Count;
-        var rangeDefinition = (string)activeRange.get_Address(true, true, XlReferenceStyle.xlA1);
+        var rangeDefinition = (string)activeRange.Address[true, true, XlReferenceStyle.xlA1];
 
         DraritixTrace.WriteLine(owner, executionOptions, $@"Selected range ({rangeDefinition}) has {nrOfColumns:N0} columns and {nrOfRows:N0} rows.", "itgenarn085");
 
@@ -166,7 +166,7 @@ namespace Draritix.Producer.Control {
             }
             catch (System.Runtime.InteropServices.COMException e) when (e.ErrorCode == -2146827284) {
               e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-building-block-expression-formula", expressionFormula);
-              e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-building-block-active-range", activeRange.get_Address(Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing));
+              e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-building-block-active-range", activeRange.Address[Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing]);
 
               throw;
             }
@@ -212,7 +212,7 @@ namespace Draritix.Producer.Control {
           }
         }
         catch (Exception e) {
-          e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-building-block-active-range", activeRange.get_Address(Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing));
+          e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-building-block-active-range", activeRange.Address[Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing]);
 
           throw;
         }

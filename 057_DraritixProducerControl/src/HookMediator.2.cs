@@ -253,7 +253,7 @@ namespace Draritix.Producer.Control
                 if (Utility.Current.CheckConnection(owner, executionOptions))
                 {
                     long? changes = DataContext.Current.GetConnectionManager(owner, executionOptions).
-                        PassthroughSqlAction(owner, executionOptions, actionSql, parameters, loggingTableName);
+                        PassthroughSqlAction(owner, executionOptions, actionSql, parameters, null, loggingTableName);
 
                     return changes;
                 }
@@ -297,11 +297,11 @@ namespace Draritix.Producer.Control
             {
                 if (Utility.Current.CheckConnection(owner, executionOptions))
                 {
-                    T result = DataContext.Current.ActionProcedures.PassthroughSqlActionScalar<T>(
+                    T result = (T)DataContext.Current.GetConnectionManager(owner, executionOptions).PassthroughSqlActionScalar(
                         owner,
                         executionOptions,
                         actionSql,
-                        parameters);
+                        parameters, null, null);
 
                     return result;
                 }
@@ -345,11 +345,11 @@ namespace Draritix.Producer.Control
             {
                 if (Utility.Current.CheckConnection(owner, executionOptions))
                 {
-                    var result = DataContext.Current.ActionProcedures.PassthroughSqlActionScalar(
+                    var result = DataContext.Current.GetConnectionManager(owner, executionOptions).PassthroughSqlActionScalar(
                         owner,
                         executionOptions,
                         actionSql,
-                        parameters);
+                        parameters, null, null);
 
                     return result;
                 }
@@ -424,8 +424,7 @@ namespace Draritix.Producer.Control
                 owner,
                 executionOptions,
                 DataContext.Current.GetConnectionManager(owner, executionOptions),
-                "itgenhmr037",
-                QueryTreeType.UNKNOWN);
+                "itgenhmr037");
         }
 
         /// <summary>

@@ -243,6 +243,20 @@ namespace Draritix.Producer.Control
     }
 
     /// <summary>
+    /// Runs the attach action now and the detach action when the form is disposed, as 062's detail forms register
+    /// their handlers (written from this form's calls, which no file of the add-in declares).
+    /// </summary>
+    private void RegisterEventHandler(Action attach, Action detach)
+    {
+      attach?.Invoke();
+
+      if (detach != null)
+      {
+        Disposed += (sender, e) => detach();
+      }
+    }
+
+    /// <summary>
     /// Performs content setup.
     /// </summary>
     public void SetDataSource(
@@ -300,8 +314,8 @@ namespace Draritix.Producer.Control
     {
       Basics.DraritixTrace.WriteLine(
         owner, executionOptions,
-        level: Draritix.Basics.LoggingLevel.Debug,
-        subject: "Create backup of repository.",
+        loggingLevel: Draritix.Basics.LoggingLevel.Debug,
+        message: "Create backup of repository.",
         messageId: "itgenmem036");
 
       // A serialize and deserialize round trip gives an object graph with no shared references, so
@@ -334,7 +348,7 @@ namespace Draritix.Producer.Control
               executionOptions,
               null,
               Draritix.Producer.Data.DataContext.Current.Translations.fenladex_confirm_close_before_save_model,
-              identification: "itgenmem022");
+              messageCode: "itgenmem022");
 
           // Cancel keeps the form open. No, or a dialog with no answer, lets the form close and
           // discards the working copy.
@@ -366,7 +380,7 @@ namespace Draritix.Producer.Control
     {
       try
       {
-        Utility.Current.OpenHelp(owner, executionOptions, "draritix-control-modelbewerker", 10850);
+        Utility.Current.OpenHelp(owner, executionOptions, "draritix-control-modelbewerker", "10850");
       }
       catch (Exception ex)
       {
@@ -1014,7 +1028,7 @@ namespace Draritix.Producer.Control
           SetNodeColoring(block.blk_active_flag, blckNode);
           blckNode.Tag = new TagElement(block);
 
-          ExtensionMethods.AddSafe(blckNodes, owner, executionOptions, block.blk_id, blckNode);
+          Draritix.Basics.ExtensionMethods.AddSafe(blckNodes, owner, executionOptions, block.blk_id, blckNode);
 
           // The handler updates text and coloring only while this block's node is selected.
           PropertyChangedEventHandler blckNodeChanged =
@@ -1204,7 +1218,7 @@ namespace Draritix.Producer.Control
         // This lookup spans all blocks in the working copy, whatever the block privilege.
         foreach (iea_blocks_v block in blocks)
         {
-          ExtensionMethods.AddSafe(blocksDictionary, owner, executionOptions, block.blk_id, block);
+          Draritix.Basics.ExtensionMethods.AddSafe(blocksDictionary, owner, executionOptions, block.blk_id, block);
         }
 
         foreach (var pendingChange in selectedPendingChanges)
@@ -1455,7 +1469,7 @@ namespace Draritix.Producer.Control
       {
         // Descriptions longer than 20 characters are shortened with an ellipsis. The equality
         // check below uses the untruncated text.
-        description = Draritix.Data.ExtensionMethods.TruncateWithEllipsis(description, 20);
+        description = Draritix.Basics.ExtensionMethods.TruncateWithEllipsis(description, 20);
       }
 
       if (inParenthesis)
@@ -1602,7 +1616,7 @@ namespace Draritix.Producer.Control
               executionOptions,
               null,
               Draritix.Producer.Data.DataContext.Current.Translations.fenladex_control_saved_repository_changes,
-              identification: "itgenmem025");
+              messageCode: "itgenmem025");
 
             // When saving on close the tree is not rebuilt, which avoids recreating nodes and
             // editors on a form about to close.
@@ -1623,7 +1637,7 @@ namespace Draritix.Producer.Control
                 executionOptions,
                 null,
                 Draritix.Producer.Data.DataContext.Current.Translations.fenladex_cannot_save_should_exit,
-                identification: "itgenmem019");
+                messageCode: "itgenmem019");
 
             // Yes restores the settings that were in place before the save and reports success, so
             // a closing form then closes. No returns false and the save counts as failed.
@@ -1819,7 +1833,7 @@ namespace Draritix.Producer.Control
                   null,
                   Draritix.Producer.Data.DataContext.Current.Translations.
                     fenladex_confirm_delete_block,
-                  identification: "itgenmem020");
+                  messageCode: "itgenmem020");
 
               if (dialogResult is QuestionResult.Yes)
               {
@@ -1849,7 +1863,7 @@ namespace Draritix.Producer.Control
                   null,
                   Draritix.Producer.Data.DataContext.Current.Translations.
                     fenladex_confirm_delete_parameter,
-                  identification: "itgenmem024");
+                  messageCode: "itgenmem024");
 
               if (dialogResult is QuestionResult.Yes)
               {
@@ -1873,7 +1887,7 @@ namespace Draritix.Producer.Control
                   null,
                   Draritix.Producer.Data.DataContext.Current.Translations.
                     fenladex_confirm_delete_hook,
-                  identification: "itgenmem021");
+                  messageCode: "itgenmem021");
 
               if (dialogResult is QuestionResult.Yes)
               {
@@ -1899,7 +1913,7 @@ namespace Draritix.Producer.Control
                   null,
                   Draritix.Producer.Data.DataContext.Current.Translations.
                     fenladex_confirm_delete_pending_change,
-                  identification: "itgenmem023");
+                  messageCode: "itgenmem023");
 
               if (dialogResult is QuestionResult.Yes)
               {

@@ -167,8 +167,6 @@ namespace Draritix.Producer.Control
                 // Passes in the tool strip created by Initialize, so Initialize has to run before
                 // the data source is set. The summary row is on and the filter row is off.
                 ultraGrid.Configure(owner, executionOptions, this, ModelObjectColumnDefinitions, toolStrip
-                    , filterRow:false
-                    , showSummaryRow:true
                 );
             }
             catch (Exception ex)

@@ -100,7 +100,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         /// <param name="sender">Sender.</param>
         /// <param name="e">Event arguments.</param>
-        private void dmsTemplatesList1_ItemSelected(object sender, ItemSelectedEventArgs<FenladexControlTemplatesREntity> e)
+        private void dmsTemplatesList1_ItemSelected(object sender, Draritix.Producer.Windows.Forms.ItemSelectedEventArgs<FenladexControlTemplatesREntity> e)
         {
             // DialogResult is set before Close so the caller sees OK. The selection stays readable
             // through SelectedTemplate after the dialog closes.

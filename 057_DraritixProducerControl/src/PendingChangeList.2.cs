@@ -56,13 +56,13 @@ public partial class PendingChangeList : AdvancedControl, IDocument
           {
             switch (e.Direction)
             {
-              case Infragistics.Win.ConversionDirection.ToList:
+              case Infragistics.Win.ConversionDirection.EditorToOwner:
                 e.Handled = true;
                 // The value goes back unchanged, so editing or filtering keeps the numeric block
                 // id and never the code.
                 return e.Value;
 
-              case Infragistics.Win.ConversionDirection.ToDisplay:
+              case Infragistics.Win.ConversionDirection.EditorToDisplay:
                 e.Handled = true;
                 // If blk_id has no entry in _blocks, the indexer throws and the catch path leaves
                 // the cell unconverted.
@@ -105,11 +105,11 @@ public partial class PendingChangeList : AdvancedControl, IDocument
           {
             switch (e.Direction)
             {
-              case Infragistics.Win.ConversionDirection.ToList:
+              case Infragistics.Win.ConversionDirection.EditorToOwner:
                 e.Handled = true;
                 return e.Value;
 
-              case Infragistics.Win.ConversionDirection.ToDisplay:
+              case Infragistics.Win.ConversionDirection.EditorToDisplay:
                 e.Handled = true;
                 switch (row.pce_action)
                 {

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Threading;
 
+using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.ExceptionHandling;
 using Draritix.Producer.DataDefinitions;
@@ -22,7 +23,7 @@ namespace Draritix.Producer.Control
   /// lower split panel and the last download and upload times above the list. SetDataSource must be
   /// called before it shows any data.
   /// </summary>
-  public class PendingChangeListForm : Form, IDocumentManager
+  public class PendingChangeListForm : Form, Draritix.Producer.Windows.Forms.IDocumentManager
     {
         bool                  initialized = false;
         iea_database_v        settings;
@@ -39,6 +40,15 @@ namespace Draritix.Producer.Control
         private AdvancedLabel cLastDownloaded;
         private AdvancedLabel cHeader;
         private PendingChangeEdit cPendingChange;
+
+        private readonly GlobalState owner;
+        private readonly ExecutionOptions executionOptions;
+
+        public PendingChangeListForm(GlobalState owner, ExecutionOptions executionOptions) : this()
+        {
+            this.owner = owner;
+            this.executionOptions = executionOptions;
+        }
 
         public PendingChangeListForm()
         {
@@ -65,7 +75,7 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// Can be called again with new data. The list is kept as given, not copied.
         /// </summary>
-        public void SetDataSource(iea_database_v              settings,
+        public void SetDataSource(GlobalState owner, ExecutionOptions executionOptions, iea_database_v              settings,
                                                  List<iea_pending_changes_v> pendingChanges)
         {
             try
@@ -101,11 +111,11 @@ namespace Draritix.Producer.Control
 
             // The details pane is cleared on every rebind, so it never keeps showing a change from
             // the previous data source.
-            this.cPendingChange.SetDataSource(this.settings,
-                                              ActiveDocument: null);
-            this.cPendingChangeList.SetDataSource(this.settings, this._pendingChanges);
+            this.cPendingChange.SetDataSource(this.owner, this.executionOptions, this.settings,
+                                              null);
+            this.cPendingChangeList.SetDataSource(this.owner, this.executionOptions, this.settings, this._pendingChanges);
 
-            iea_models_v mdl = Utility.Current.GetModel(this.settings);
+            iea_models_v mdl = ModelRepository.GetModel(this.owner, this.executionOptions, this.settings);
 
             // A model that was never downloaded shows the translated "never" text. Otherwise the
             // date goes into the translated format string in ISO 8601 form.
@@ -113,14 +123,14 @@ namespace Draritix.Producer.Control
                 cLastDownloaded.Text = DataContext.Current.Translations.fenladex_last_downloaded_facts_never;
             else
                 cLastDownloaded.Text = String.Format(DataContext.Current.Translations.fenladex_last_downloaded_facts_on_format,
-                                                     mdl.mdl_date_last_downloaded.Value.ToString(Constants.VariableFormatDateTimeIso8601));
+                                                     mdl.mdl_date_last_downloaded.Value.ToString("s"));
             
             // Upload follows the same rule as download.
             if (!mdl.mdl_date_last_uploaded.HasValue)
                 cLastUploaded.Text = DataContext.Current.Translations.fenladex_last_uploaded_facts_never;
             else
                 cLastUploaded.Text = String.Format(DataContext.Current.Translations.fenladex_last_uploaded_facts_on_format,
-                                                   mdl.mdl_date_last_uploaded.Value.ToString(Constants.VariableFormatDateTimeIso8601));
+                                                   mdl.mdl_date_last_uploaded.Value.ToString("s"));
         }
 
         #region Form events
@@ -146,7 +156,7 @@ namespace Draritix.Producer.Control
         {
             try
             {
-                this.cPendingChange.SetDataSource(this.settings,
+                this.cPendingChange.SetDataSource(this.owner, this.executionOptions, this.settings,
                                                   e.Item);
             }
             catch (Exception E)
@@ -210,7 +220,7 @@ namespace Draritix.Producer.Control
             get { return this.toolStripContainer.LeftToolStripPanel; }
         }
 
-        public void RefreshContent()
+        public void RefreshContent(GlobalState owner, ExecutionOptions executionOptions)
         {
             // Nothing.
         }

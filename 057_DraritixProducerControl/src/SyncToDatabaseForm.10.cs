@@ -255,7 +255,7 @@ namespace Draritix.Producer.Control
         if (_workbook != null
             && !_workbook.Saved
             && string.IsNullOrEmpty(_workbook.Path)
-            && !Utility.Current.Application.Dialogs[XlBuiltInDialog.xlDialogSaveAs].Show())
+            && !Globals.ThisAddIn.Application.Dialogs[XlBuiltInDialog.xlDialogSaveAs].Show())
         {
           HandleTopLevelException(
             owner,

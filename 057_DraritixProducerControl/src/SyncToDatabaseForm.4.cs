@@ -48,7 +48,7 @@ namespace Draritix.Producer.Control
         // (ORD)".
         return StringifyFormat.FormatSafe(
           "{0} ({1})",
-          Helpers.Translations.GetTranslation(owner,
+          Draritix.Basics.Helpers.Translations.GetTranslation(owner,
             executionOptions,
             block.blk_label_singular),
           block.blk_code);

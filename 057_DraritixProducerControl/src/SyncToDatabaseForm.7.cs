@@ -429,7 +429,7 @@ namespace Draritix.Producer.Control
         return 1;
       }
 
-      if (!LicenseUtility.IsModuleLicensed(fOwner, fExecutionOptions, "DraritixSqlParallel"))
+      if (!Draritix.Basics.LicenseUtility.IsModuleLicensed(fOwner, fExecutionOptions, "DraritixSqlParallel"))
       {
         messageDetail = Draritix.Producer.Data.DataContext.Current.Translations.fenladex_synchronizing;
         return 1;

@@ -100,7 +100,7 @@ namespace Draritix.Producer.Control
                 {
                     if (currentProcess != null)
                     {
-                        var parentProcess = BaseSystemHelper.GetParentProcess(owner, executionOptions, currentProcess, false);
+                        var parentProcess = BaseSystemHelper.GetParentProcessId(owner, executionOptions) is int parentProcessId ? System.Diagnostics.Process.GetProcessById(parentProcessId) : null;
                         if (parentProcess != null)
                         {
                             // The host counts as embedded only when the parent process name is
@@ -149,7 +149,7 @@ namespace Draritix.Producer.Control
             {
                 // Translations may not be resolved yet this early in start-up; the English default
                 // message is used in that case.
-                var translationWithDefault = DataUtility.GetTranslationWithDefault(owner, executionOptions, Helpers.TranslationsIsResolved ? Helpers.Translations : null, "fenladex_errors_during_start_up", "Several errors occurred during start up.");
+                var translationWithDefault = DataUtility.GetTranslationWithDefault(owner, executionOptions, Helpers.TranslationsIsResolved ? Draritix.Basics.Helpers.Translations : null, "fenladex_errors_during_start_up", "Several errors occurred during start up.");
                 var theException = new AggregateException(translationWithDefault, exceptions);
                 var masterApplication = UtilityBaseCore.GetMasterApplication();
                 IUserInteraction iUserInteraction = new UserInteraction(owner, executionOptions, masterApplication);
@@ -244,7 +244,7 @@ namespace Draritix.Producer.Control
                                 ApplicationHelper.FullHostName,
                                 activeSheetOrChartName,
                                 manager.SessionId,
-                                UserSettings.GetAutoLogOn(owner, executionOptions),
+                                Draritix.Producer.UserSettings.GetAutoLogOn(owner, executionOptions),
                                 null,
                                 ApplicationHelper.GetApplicationName(owner, executionOptions),
                                 Basics.Application.GetApplicationVersion(owner, executionOptions, false),
@@ -271,6 +271,7 @@ namespace Draritix.Producer.Control
                                 executionOptions,
                                 "fenladex_control",
                                 manager.GetDatabaseFullName(owner, executionOptions),
+                                null,
                                 null,
                                 ApplicationHelper.UserLogonCodeWithDomain,
                                 ApplicationHelper.FullHostName,
@@ -314,7 +315,7 @@ namespace Draritix.Producer.Control
                             // and before the current user is configured; no error is shown here.
                             if (!isCompatible)
                             {
-                                return false;
+                                return;
                             }
 
                             start = DateTime.UtcNow;
@@ -339,12 +340,12 @@ namespace Draritix.Producer.Control
                                                      "itgentan058",
                                                      milliseconds: duration6.TotalMilliseconds);
 
-                            return true;
+                            return;
                         }
                         catch (Exception x)
                         {
                             ApplicationErrorHelper.HandleUnexpectedException(e1.Owner, e1.ExecutionOptions, null, x);
-                            return false;
+                            return;
                         }
                     };
                 }
@@ -467,7 +468,7 @@ namespace Draritix.Producer.Control
                     {
                         // optional is false and checkRepository is false. The null check below
                         // still guards against no cache.
-                        var modelCache = Utility.Current.GetModelCache(owner, executionOptions, workbook, swc, optional: false, checkRepository: false);
+                        var modelCache = Utility.Current.GetModelCache(owner, executionOptions, workbook, swc);
                         if (modelCache != null)
                         {
                             if (modelCache.EditMode)
@@ -523,7 +524,7 @@ namespace Draritix.Producer.Control
                 {
                     DraritixTrace.WriteLine(owner, executionOptions, "Event: document close.", "itgentan090");
 
-                    var modelCache = Utility.Current.GetModelCache(owner, executionOptions, workbook, null, optional:false, checkRepository:true);
+                    var modelCache = Utility.Current.GetModelCache(owner, executionOptions, workbook, null);
 
                     if (modelCache?.Model != null)
                     {
@@ -816,7 +817,7 @@ namespace Draritix.Producer.Control
 
             // Re-registers the callback on every sheet change, even while the system is working,
             // and outside the try, so a failure here is not handled.
-            Utility.Current.RegisterCallback(owner, executionOptions, true);
+            Utility.Current.RegisterCallback(owner, executionOptions, true, false);
         }
 
         private void ThisAddIn_SheetSelectionChange(object o, Excel.Range range)
@@ -877,7 +878,7 @@ namespace Draritix.Producer.Control
                 if (workbook != null &&
                     Utility.Current.IsDraritixControlModel(owner, executionOptions, workbook))
                 {
-                    var modelCache = Utility.Current.GetModelCache(owner, executionOptions, workbook, null, optional:false, checkRepository:true);
+                    var modelCache = Utility.Current.GetModelCache(owner, executionOptions, workbook, null);
 
                     if (modelCache?.Model != null)
                     {
@@ -927,7 +928,7 @@ namespace Draritix.Producer.Control
                 if (Utility.Current.IsDraritixControlModel(owner, executionOptions, workbook) &&
                     Utility.Current.CheckConnection(owner, executionOptions, false, false))
                 {
-                    var modelCache = Utility.Current.GetModelCache(owner, executionOptions, workbook, null, optional:true, checkRepository:true);
+                    var modelCache = Utility.Current.GetModelCache(owner, executionOptions, workbook, null);
 
                     if (modelCache?.Settings != null)
                     {

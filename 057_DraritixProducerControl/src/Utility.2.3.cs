@@ -660,7 +660,7 @@ namespace Draritix.Producer.Control
 
             isInitializationStarted = false;
 
-            CacheManager.Current.Invalidate();
+            CacheManager.Current.Invalidate(owner, executionOptions);
         }
 
         // The name to be used within Excel for the empty worksheet.

@@ -281,6 +281,32 @@ namespace Draritix.Producer.Control
 
             return true;
         }
+
+        /// <summary>
+        /// The system parameters that the code editors offer in their insert menu, by branch; the add-in adds none of its
+        /// own (the composition add-ins hold the same tree).
+        /// </summary>
+        public Draritix.Data.Tree<string, SystemParameterWrapper> SystemParameters { get; } = new Draritix.Data.Tree<string, SystemParameterWrapper>();
+
+        /// <summary>
+        /// The array formula of a business object that the formulas' menu asks for. Its only copy (Utility.35.cs, left out)
+        /// reads another version's data dictionary (EntityType, Field), which no file declares, so the request refuses with
+        /// its message.
+        /// </summary>
+        public void AssignArrayFormulaByBusinessObject(GlobalState owner, ExecutionOptions executionOptions, Workbook workbook, Range targetRange,
+            Draritix.Data.IDataProvider provider, ExpressionObject expressionObject, string buildingBlockLabel)
+        {
+            throw new DraritixSystemException(owner, executionOptions, "itgenuty737", "The array formula of a business object reads another version's data dictionary, which no file of the add-in holds.");
+        }
+
+        /// <summary>
+        /// Whether a COM error says that the Excel instance behind an object is gone: the object has disconnected from its
+        /// clients (RPC_E_DISCONNECTED, 0x80010108) or its server is unavailable (0x800706BA).
+        /// </summary>
+        public static bool IsComErrorIndicatingLostInstance(System.Runtime.InteropServices.COMException comException)
+        {
+            return comException.ErrorCode == unchecked((int)0x80010108) || comException.ErrorCode == unchecked((int)0x800706BA);
+        }
     }
 
     /// <summary>

@@ -98,8 +98,8 @@ namespace Draritix.Producer.Control
         {
             // Connection state lives in CacheManager, so this property and IsConnected share it
             // with the cache.
-            get => CacheManager.Current.AllowConnect;
-            set => CacheManager.Current.AllowConnect = value;
+            get => base.AllowConnect;
+            set => base.AllowConnect = value;
         }
 
         /// <summary>
@@ -107,8 +107,8 @@ namespace Draritix.Producer.Control
         /// </summary>
         public override bool IsConnected
         {
-            get => CacheManager.Current.IsConnected;
-            set => CacheManager.Current.IsConnected = value;
+            get => base.IsConnected;
+            set => base.IsConnected = value;
         }
 
         /// <summary>
@@ -143,12 +143,12 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// Gets the name of the application.
         /// </summary>
-        public override string ApplicationName => CacheManager.Current.ApplicationName;
+        public override string ApplicationName => base.ApplicationName;
 
         /// <summary>
         /// Gets the name of the application.
         /// </summary>
-        public override string ApplicationSystemName => CacheManager.Current.ApplicationSystemName;
+        public override string ApplicationSystemName => base.ApplicationSystemName;
 
         /// <summary>
         /// Gets the application system name postfix.
@@ -229,7 +229,7 @@ namespace Draritix.Producer.Control
                                     string.Format(
                                         Draritix.Producer.Data.DataContext.Current.Translations.fenladex_office_version_not_supported,
                                         Draritix.Producer.Office.OfficeUtility.GetOfficeVersionName(officeVersionNameMinimumRequired.Major)),
-                                    CacheManager.Current.ApplicationName,
+                                    ApplicationName,
                                     System.Windows.Forms.MessageBoxButtons.OK,
                                     System.Windows.Forms.MessageBoxIcon.Warning);
                         }
@@ -365,7 +365,7 @@ namespace Draritix.Producer.Control
                     // Automatically connect.
                     try
                     {
-                        CacheManager.Current.AllowConnect = true;
+                        AllowConnect = true;
 
                         // Saved before OpenConnection, so anything stored up to here is kept when
                         // opening throws.
@@ -373,12 +373,12 @@ namespace Draritix.Producer.Control
 
                         Current.CheckConnection(owner, executionOptions, true, true);
 
-                        CacheManager.Current.Initialize();
+                        Draritix.Producer.Office.CacheManager.Current.SetCurrentUser(owner, executionOptions);
 
                         // A failed automatic connect falls back to the dialog once. If that dialog
                         // is cancelled, the method returns false without reaching the dialog at
                         // the end.
-                        if (!CacheManager.Current.IsConnected)
+                        if (!IsConnected)
                         {
                             if (ShowConnectDialog())
                             {
@@ -431,7 +431,7 @@ namespace Draritix.Producer.Control
             // The cache is invalidated before the connection is closed.
             hasConnectedBefore = false;
 
-            CacheManager.Current.Invalidate();
+            Draritix.Producer.Office.CacheManager.Current.Invalidate(owner, executionOptions);
             Draritix.Producer.Data.DataContext.Current.ConnectionManager.Close(owner, executionOptions);
         }
 
@@ -445,7 +445,7 @@ namespace Draritix.Producer.Control
             {
                 // The cache is reloaded after every successful dialog connect; the dialog paths in
                 // CheckConnection rely on this.
-                CacheManager.Current.Initialize();
+                Draritix.Producer.Office.CacheManager.Current.SetCurrentUser(owner, executionOptions);
 
                 return true;
             }

@@ -6,8 +6,14 @@
 namespace Draritix.Producer.Control
 {
     [System.Serializable]
-    public class iea_blocks_v
+    public class iea_blocks_v : System.ComponentModel.INotifyPropertyChanged
     {
+        /// <summary>
+        /// The change notice that the newest version's copy raises from its setters, to which the block editor's border
+        /// view listens; this class's setters are plain, so it is not raised.
+        /// </summary>
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
         public long blk_id { get; set; }
         public long mdl_id { get; set; }
         public string blk_code { get; set; }

@@ -6,8 +6,14 @@
 namespace Draritix.Producer.Control
 {
     [System.Serializable]
-    public class iea_models_v
+    public class iea_models_v : System.ComponentModel.INotifyPropertyChanged
     {
+        /// <summary>
+        /// The change notice that the newest version's copy raises from its setters, to which the model editor's tree listens; this
+        /// class's setters are plain, so it is not raised.
+        /// </summary>
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
         public long mdl_id { get; set; }
         public string mdl_unique_identifier { get; set; }
         public string mdl_code { get; set; }

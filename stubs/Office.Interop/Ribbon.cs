@@ -110,6 +110,10 @@ namespace Microsoft.Office.Tools.Ribbon
     public class RibbonButton : RibbonControl
     {
         public string Description { get; set; }
+
+        public bool ShowLabel { get; set; } = true;
+
+        public string ScreenTip { get; set; }
     }
 
     public class RibbonCheckBox : RibbonControl

@@ -6,11 +6,11 @@ using Draritix.Data;
 using Infragistics.Win.UltraWinGrid;
 
 using System.Windows;
+using Draritix.Producer.Control.Resources;
 using Draritix.Producer.Control.Integration;
 using Draritix.Producer.Control.Utilities;
 using Draritix.Data.Exceptions;
 using System.IO.Compression;
-using iea = Draritix.Producer.Control;
 
 namespace Draritix.Producer.Control.Editors
 {

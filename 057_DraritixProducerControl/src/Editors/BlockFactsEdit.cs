@@ -97,7 +97,7 @@ namespace Draritix.Producer.Control.Editors
                 // accepts only typed text.
                 if (metadata != null)
                 {
-                    foreach (ObjectDefinition objectDefinition in metadata.ObjectDefinitions)
+                    foreach (ObjectDefinition objectDefinition in metadata.Values.SelectMany(containerMetadata => containerMetadata.ObjectDefinitions))
                     {
                         definitions.Add(objectDefinition.GetFullQualifiedName(ownerClass, executionOptionsClass));
                     }
@@ -167,27 +167,27 @@ namespace Draritix.Producer.Control.Editors
                     executionOptions,
                     _modelCache,
                     null,
-                    requiresExpression: true,
-                    allowAnalytics    : true,
-                    modelParameterList: modelParameterList);
+                    true,
+                    true,
+                    modelParameterList);
 
                 this.blk_select_clauseEditor.SetDataSource(
                     owner, 
                     executionOptions,
                     _modelCache,
                     null,
-                    requiresExpression: false,
-                    allowAnalytics    : true,
-                    modelParameterList: modelParameterList);
+                    false,
+                    true,
+                    modelParameterList);
 
                 this.blk_select_filter_clauseEditor.SetDataSource(
                     owner,
                     executionOptions,
                     _modelCache,
                     null,
-                    requiresExpression: false,
-                    allowAnalytics    : false,
-                    modelParameterList: modelParameterList);
+                    false,
+                    false,
+                    modelParameterList);
 
                 this.blk_select_ordering_clauseEditor.SetDataSource(
                     owner,
@@ -196,7 +196,7 @@ namespace Draritix.Producer.Control.Editors
                     null,
                     false,
                     false,
-                    modelParameterList: modelParameterList);
+                    modelParameterList);
 
                 // Sets the mode in the user interface from the stored value; this may also run
                 // before the handle exists, which is why OnHandleCreated repeats it.

@@ -147,7 +147,7 @@ namespace Draritix.Producer.Control.Editors
 
                 // A new ModelCache is created on each call. A later SetDataSource call therefore
                 // discards the cache built for the earlier settings.
-                _cache = new ModelCache(settings);
+                _cache = new ModelCache(settings, null);
 
                 SetupFor(
                     owner, 

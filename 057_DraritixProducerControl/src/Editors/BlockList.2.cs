@@ -29,7 +29,7 @@ namespace Draritix.Producer.Control.Editors
     static BlockList()
     {
       GlobalState           globalState       = GlobalState.ForEvent(nameof(BlockList));
-      ExecutionOptions      executionOptions  = ProducerExecutionOptions.GetExecutionOptions(globalState);
+      ExecutionOptions      executionOptions  = ProducerExecutionOptions.GetExecutionOptions(globalState, null);
 
       columnDefinitions = new DisplayColumnDefinitionCollection();
       columnDefinitions.Add(
@@ -178,14 +178,12 @@ namespace Draritix.Producer.Control.Editors
         // Configure runs right after InitializeComponent because it needs the band and columns
         // that the designer has already built.
         ultraGrid1.Configure(
-          ownerClass: ownerClass
+          owner: ownerClass
           , executionOptions: executionOptionsClass
-          , eventHandlerHelper: this
+          , host: this
           , columnDefinitions: columnDefinitions
-          , toolStripMenu: null
-          , addExportToMenu: false
-          , addEmptyContentColumnIfRequired: true
-          , exportSettingsColumns: null);
+          , toolStrip: null
+          , exportSettingColumns: null);
         
         // Active blocks are sorted first (flag descending) and then by code ascending. Columns are
         // looked up through their definition key, so a column missing from the static definitions
@@ -553,7 +551,6 @@ namespace Draritix.Producer.Control.Editors
       this.ultraGrid1.DisplayLayout.BandsSerializer.Add(iea_blocks_v_UltraGridBand);
       this.ultraGrid1.DisplayLayout.Override.AllowRowFiltering = Infragistics.Win.DefaultableBoolean.True;
       this.ultraGrid1.DisplayLayout.Override.AllowRowSummaries = Infragistics.Win.UltraWinGrid.AllowRowSummaries.BasedOnDataType;
-      this.ultraGrid1.DisplayLayout.Override.RowSelectorHeaderStyle = Infragistics.Win.UltraWinGrid.RowSelectorHeaderStyle.LargerSizingArea;
       this.ultraGrid1.DisplayLayout.Override.RowSelectors = Infragistics.Win.DefaultableBoolean.True;
       this.ultraGrid1.DisplayLayout.UseFixedHeaders = true;
       this.ultraGrid1.Dock = System.Windows.Forms.DockStyle.Fill;

@@ -19,7 +19,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                Utility.Current.HandleUnexpectedException(ex, false, null, true, OpenReporting.UnderlyingState.V1);
+                Utility.Current.HandleUnexpectedException(ex, false, null, true);
             }
         }
 
@@ -38,7 +38,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                Utility.Current.HandleUnexpectedException(ex, false, null, true, OpenReporting.UnderlyingState.V1);
+                Utility.Current.HandleUnexpectedException(ex, false, null, true);
             }
         }
 
@@ -53,7 +53,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                Utility.Current.HandleUnexpectedException(ex, false, null, true, OpenReporting.UnderlyingState.V1);
+                Utility.Current.HandleUnexpectedException(ex, false, null, true);
             }
         }
 

@@ -111,7 +111,7 @@ public class FieldEdit : EditorBase
     catch (Exception ex)
     {
       #region MILLIONAIRE_BLOCK_SUPPORT
-      Draritix.Producer.ApplicationErrorHelper.HandleUnexpectedException(ownerClass: ownerClass, executionOptions: executionOptionsClass, exceptionToHandle: ex);
+      Draritix.Producer.ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
       #endregion MILLIONAIRE_BLOCK_SUPPORT
     }
   }
@@ -163,7 +163,7 @@ public class FieldEdit : EditorBase
     catch (Exception ex)
     {
       #region MILLIONAIRE_BLOCK_SUPPORT
-      Draritix.Producer.ApplicationErrorHelper.HandleUnexpectedException(ownerClass: owner, executionOptions: executionOptions, exceptionToHandle: ex);
+      Draritix.Producer.ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       #endregion MILLIONAIRE_BLOCK_SUPPORT
     }
   }
@@ -199,10 +199,10 @@ public class FieldEdit : EditorBase
       fid_expression_sync_back_fieldLabel.Visible = fid_expression_sync_back_fieldTextBox.Visible = fid_expression_sync_back_fieldInformationButton.Visible = fid_sync_back_flagLabel.Visible = fid_sync_back_flagInformationButton.Visible = fid_sync_back_flagCheckBox.Visible = isUploadAllowed;
 
       // The model parameters are passed to the expression editor so formulas can refer to them.
-      ParameterList parameters = ModelRepository.GetParametersFromModelParameters(owner: owner, options: executionOptions, settings: this._modelCache.Settings);
+      ParameterList parameters = ModelRepository.GetParametersFromModelParameters(owner, executionOptions, this._modelCache.Settings);
 
-      fid_expressionEditor.SetDataSource(owner: owner, executionOptions: executionOptions, modelCache: this._modelCache, datasourceItem: this._currentDatasourceItem, displayInDesigner: false,
-                                         showResults: true, parameters: parameters);
+      fid_expressionEditor.SetDataSource(owner, executionOptions, this._modelCache, this._currentDatasourceItem, false,
+                                         true, parameters);
 
       // The handler reads _currentBlock and _currentDatasourceItem, so it is attached only after
       // the public overload has set both.
@@ -211,7 +211,7 @@ public class FieldEdit : EditorBase
     catch (Exception ex)
     {
       #region MILLIONAIRE_BLOCK_SUPPORT
-      Draritix.Producer.ApplicationErrorHelper.HandleUnexpectedException(ownerClass: owner, executionOptions: executionOptions, exceptionToHandle: ex);
+      Draritix.Producer.ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       #endregion MILLIONAIRE_BLOCK_SUPPORT
     }
   }
@@ -233,9 +233,9 @@ public class FieldEdit : EditorBase
       // keeping stale ones.
       if (database != null)
       {
-        foreach (ObjectDefinition objectDefinition in database.ObjectDefinitions)
+        foreach (ObjectDefinition objectDefinition in database.Values.SelectMany(containerMetadata => containerMetadata.ObjectDefinitions))
         {
-          qualifiedDatabaseObjectNames.Add(objectDefinition.GetFullQualifiedName(ownerClass: ownerClass, executionOptions: executionOptionsClass));
+          qualifiedDatabaseObjectNames.Add(objectDefinition.GetFullQualifiedName(ownerClass, executionOptionsClass));
         }
       }
 
@@ -247,7 +247,7 @@ public class FieldEdit : EditorBase
     catch (Exception ex)
     {
       #region MILLIONAIRE_BLOCK_SUPPORT
-      Draritix.Producer.ApplicationErrorHelper.HandleUnexpectedException(ownerClass: ownerClass, executionOptions: executionOptionsClass, exceptionToHandle: ex);
+      Draritix.Producer.ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
       #endregion MILLIONAIRE_BLOCK_SUPPORT
     }
   }
@@ -299,7 +299,7 @@ public class FieldEdit : EditorBase
         #region MILLIONAIRE_BLOCK_SUPPORT
         // Errors on the worker task are reported here. Nothing awaits this task, so they would
         // otherwise go unseen.
-        Draritix.Producer.ApplicationErrorHelper.HandleUnexpectedException(ownerClass: ownerClass, executionOptions: executionOptionsClass, exceptionToHandle: ex);
+        Draritix.Producer.ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
         #endregion MILLIONAIRE_BLOCK_SUPPORT
       }
     });

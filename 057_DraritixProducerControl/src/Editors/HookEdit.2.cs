@@ -56,10 +56,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass: ownerClass,
-                                                                 executionOptions: executionOptionsClass,
-                                                                 applicationErrorId: null,
-                                                                 exceptionDetail: ex);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
             }
         }
 
@@ -85,10 +82,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass: owner,
-                                                                 executionOptions: executionOptions,
-                                                                 applicationErrorId: null,
-                                                                 exceptionDetail: ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -123,10 +117,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass: owner,
-                                                                 executionOptions: executionOptions,
-                                                                 applicationErrorId: null,
-                                                                 exceptionDetail: ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -154,9 +145,7 @@ namespace Draritix.Producer.Control.Editors
                         // bound text box shows it at once.
                         __EV_iea_hooks_v.hok_location_url = dialog.FileName;
 
-                        var fileData = FileBasicUtility.ReadAllBytesFromFile(ownerClass: ownerClass,
-                                                                             executionOptions: executionOptionsClass,
-                                                                             fileName: __EV_iea_hooks_v.hok_location_url);
+                        var fileData = FileBasicUtility.ReadAllBytesFromFile(ownerClass, executionOptionsClass, __EV_iea_hooks_v.hok_location_url);
 
                         // A failed read gives null; the size then becomes 0, and the checksum and
                         // content below are still taken from that null.
@@ -171,19 +160,14 @@ namespace Draritix.Producer.Control.Editors
 
                         // The checksum, size and content all come from the same read, so the three
                         // always describe one version of the file.
-                        __EV_iea_hooks_v.hok_checksum = Encryption.DetermineChecksum(ownerClass: ownerClass,
-                                                                                     executionOptions: executionOptionsClass,
-                                                                                     contents: fileData);
+                        __EV_iea_hooks_v.hok_checksum = Encryption.DetermineChecksum(ownerClass, executionOptionsClass, fileData);
                         __EV_iea_hooks_v.hok_content = fileData;
                     }
                 }
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass: ownerClass,
-                                                                 executionOptions: executionOptionsClass,
-                                                                 applicationErrorId: null,
-                                                                 exceptionDetail: ex);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
             }
         }
 

@@ -25,74 +25,67 @@ namespace Draritix.Producer.Control.Editors
             var myOwner = GlobalState.ForConstructor("HookList");
 
             var myExecutionOptions = ProducerExecutionOptions.GetExecutionOptions(
-                ownerGlobalState: myOwner,
-                overruleExecutionOptions: null,
-                executingAssembly: null,
-                trace: false,
-                callingEntity: ".cctor");
+                owner: myOwner,
+                executionOptionsBase: null,
+                assembly: null,
+                excludeIpV6AddressLookup: false,
+                callerMemberName: ".cctor");
 
             ColumnDefinitions = new DisplayColumnDefinitionCollection();
 
             ColumnDefinitions.Add(
-                        ownerGlobalState:            myOwner,
+                        owner:            myOwner,
                         executionOptions:            myExecutionOptions,
-                        column:                      null,
-                        commonName:                  "Name",
-                        headerText:                  "{res:fenladex_code}",
-                        visibleIndex:                null,
+                        entityField: null,
+                        key:                  "Name",
+                        label:                  "{res:fenladex_code}",
                         width:                       100);
 
             // The only column with a custom data filter. Without the handler the numeric filter
             // would show a plain byte count.
             ColumnDefinitions.Add(
-                        ownerGlobalState: myOwner,
+                        owner: myOwner,
                         executionOptions: myExecutionOptions,
-                        column: null,
-                        commonName: "hok_file_size_bytes",
-                        headerText: "{res:fenladex_size}",
-                        visibleIndex: null,
+                        entityField: null,
+                        key: "hok_file_size_bytes",
+                        label: "{res:fenladex_size}",
                         width: 80,
-                        filterOptions: ColumnOptions.NumericFilter,
-                        customDataFilterEventHandler: Hok_bestand_omvang_CustomDataFilter);
+                        options: ColumnOptions.AllowFilterRow,
+                        customDataFilter: Hok_bestand_omvang_CustomDataFilter);
             ColumnDefinitions.Add(
-                        ownerGlobalState: myOwner,
+                        owner: myOwner,
                         executionOptions: myExecutionOptions,
-                        column: null,
-                        commonName: "hok_load_order",
-                        headerText: "{res:fenladex_load_order}",
-                        visibleIndex: null,
+                        entityField: null,
+                        key: "hok_load_order",
+                        label: "{res:fenladex_load_order}",
                         width: 150);
             ColumnDefinitions.Add(
-                        ownerGlobalState: myOwner,
+                        owner: myOwner,
                         executionOptions: myExecutionOptions,
-                        column: null,
-                        commonName: "hok_description",
-                        headerText: "{res:fenladex_description}",
-                        visibleIndex: null,
+                        entityField: null,
+                        key: "hok_description",
+                        label: "{res:fenladex_description}",
                         width: 200);
             ColumnDefinitions.Add(
-                        ownerGlobalState: myOwner,
+                        owner: myOwner,
                         executionOptions: myExecutionOptions,
-                        column: null,
-                        commonName: "hok_active_flag",
-                        headerText: "{res:fenladex_active}",
-                        visibleIndex: null,
+                        entityField: null,
+                        key: "hok_active_flag",
+                        label: "{res:fenladex_active}",
                         width: 100);
             ColumnDefinitions.Add(
-                        ownerGlobalState: myOwner,
+                        owner: myOwner,
                         executionOptions: myExecutionOptions,
-                        column: null,
-                        commonName: "hok_language",
-                        headerText: "{res:fenladex_code_language}",
-                        visibleIndex: null,
+                        entityField: null,
+                        key: "hok_language",
+                        label: "{res:fenladex_code_language}",
                         width: 126);
             ColumnDefinitions.Add(
-                        ownerGlobalState: myOwner,
+                        owner: myOwner,
                         executionOptions: myExecutionOptions,
-                        column: null,
-                        commonName: "hok_definition",
-                        headerText: "{res:fenladex_definition}",
-                        visibleIndex: null,
+                        entityField: null,
+                        key: "hok_definition",
+                        label: "{res:fenladex_definition}",
                         width: 150);
         }
 
@@ -109,9 +102,9 @@ namespace Draritix.Producer.Control.Editors
                 // Must run after InitializeComponent, because it works on the designer-built band
                 // and columns that the sort lines below look up by key.
                 ultraGrid1.Configure(
-                    ownerClass: ownerClass,
-                    executionOptionsClass: executionOptionsClass,
-                    eventHandlerHelper: this,
+                    owner: ownerClass,
+                    executionOptions: executionOptionsClass,
+                    host: this,
                     columnDefinitions: ColumnDefinitions);
 
                 // Descending on the boolean flag puts active hooks (true) above inactive ones; the
@@ -124,10 +117,10 @@ namespace Draritix.Producer.Control.Editors
             catch (Exception e)
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
-                    ownerGlobalState: ownerClass,
+                    owner: ownerClass,
                     executionOptions: executionOptionsClass,
-                    eLogId: null,
-                    ex: e);
+                    messageId: null,
+                    exceptionRaised: e);
             }
         }
 
@@ -172,10 +165,10 @@ namespace Draritix.Producer.Control.Editors
             catch (Exception ex)
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
-                    ownerGlobalState: ownerClass,
+                    owner: ownerClass,
                     executionOptions: executionOptionsClass,
-                    eLogId: null,
-                    ex: ex);
+                    messageId: null,
+                    exceptionRaised: ex);
             }
         }
 
@@ -197,10 +190,10 @@ namespace Draritix.Producer.Control.Editors
             catch (Exception e)
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
-                    ownerGlobalState: owner,
+                    owner: owner,
                     executionOptions: executionOptions,
-                    eLogId: null,
-                    ex: e);
+                    messageId: null,
+                    exceptionRaised: e);
             }
         }
 
@@ -215,10 +208,10 @@ namespace Draritix.Producer.Control.Editors
             catch (Exception e)
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
-                    ownerGlobalState: owner,
+                    owner: owner,
                     executionOptions: executionOptions,
-                    eLogId: null,
-                    ex: e);
+                    messageId: null,
+                    exceptionRaised: e);
             }
         }
 
@@ -229,14 +222,14 @@ namespace Draritix.Producer.Control.Editors
         /// </summary>
         private static object Hok_bestand_omvang_CustomDataFilter(object sender, CustomDataFilterEventArgs e)
         {
-            GlobalState ownerGlobalState = GlobalState.ForEvent(eventHandlerName: "hok_bestand_omvang_CustomDataFilter");
+            GlobalState ownerGlobalState = GlobalState.ForEvent(name: "hok_bestand_omvang_CustomDataFilter");
 
             var myExecutionOptions = ProducerExecutionOptions.GetExecutionOptions(
-                ownerGlobalState: ownerGlobalState,
-                overruleExecutionOptions: null,
-                executingAssembly: null,
-                trace: false,
-                callingEntity: "hok_bestand_omvang_CustomDataFilter");
+                owner: ownerGlobalState,
+                executionOptionsBase: null,
+                assembly: null,
+                excludeIpV6AddressLookup: false,
+                callerMemberName: "hok_bestand_omvang_CustomDataFilter");
 
             try
             {
@@ -254,7 +247,7 @@ namespace Draritix.Producer.Control.Editors
                     case Infragistics.Win.ConversionDirection.EditorToDisplay:
 
                         e.Handled = true;
-                        return DataUtility.GetByteText(ownerGlobalState: ownerGlobalState, executionOptions: myExecutionOptions, value: hook.hok_file_size_bytes);
+                        return DataUtility.GetByteText(ownerGlobalState: ownerGlobalState, executionOptions: myExecutionOptions, value: (ulong?)hook.hok_file_size_bytes);
 
                     default:
 
@@ -266,10 +259,10 @@ namespace Draritix.Producer.Control.Editors
             catch (Exception ex)
             {
                 ApplicationErrorHelper.HandleUnexpectedException(
-                    ownerGlobalState: ownerGlobalState,
+                    owner: ownerGlobalState,
                     executionOptions: myExecutionOptions,
-                    eLogId: null,
-                    ex: ex);
+                    messageId: null,
+                    exceptionRaised: ex);
                 // After the error is reported, a null display value leaves the cell blank instead
                 // of letting the exception escape into the grid's paint or filter code.
                 return null;

@@ -81,7 +81,7 @@ namespace Draritix.Producer.Control.Editors
         _iea_models_v.mdl_password_access =
           Utility
             .Current
-            .HashedEmptyWithPlaceHolder
+            .EncryptPassword
               (
                 ownerClass,
                 executionOptionsClass,
@@ -197,7 +197,7 @@ namespace Draritix.Producer.Control.Editors
         _iea_models_v.mdl_password_edit_model =
           Utility
             .Current
-            .HashedEmptyWithPlaceHolder
+            .EncryptPassword
               (
                 ownerClass,
                 executionOptionsClass,

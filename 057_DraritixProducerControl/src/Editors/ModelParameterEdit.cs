@@ -98,7 +98,7 @@ namespace Draritix.Producer.Control.Editors
         if (metadata != null)
         {
           foreach (ObjectDefinition objectDefinition in
-            metadata.ObjectDefinitions)
+            metadata.Values.SelectMany(containerMetadata => containerMetadata.ObjectDefinitions))
           {
             objectDefinitionList.Add(
                   objectDefinition.GetFullQualifiedName (ownerClass, executionOptionsClass, null)

@@ -69,7 +69,7 @@ public class ModelStatisticsEdit
             assembly_descriptionTextBox.Text = remote_executor_assembly.Description;
             assembly_license_codeTextBox.Text = remote_executor_assembly.LicenseCode;
             assembly_productTextBox.Text = remote_executor_assembly.Product;
-            assembly_releaseTextBox.Text = remote_executor_assembly.ProductVersion;
+            assembly_releaseTextBox.Text = remote_executor_assembly.VersionLabel;
             assembly_trademarkTextBox.Text = remote_executor_assembly.Trademark;
 
             updateSoftwareToCurrentVersionButton.Text = DataContext.Current.Translations.fenladex_update_software_to_current_version;
@@ -243,7 +243,7 @@ public class ModelStatisticsEdit
                     DataContext.Current.Translations.fenladex_control_mse_001_msg,
                     null,
                     null,
-                    messageShortname: "itgenmse001");
+                    messageCode: "itgenmse001");
             }
             else if (updateCount > 0)
             {
@@ -254,7 +254,7 @@ public class ModelStatisticsEdit
                     DataContext.Current.Translations.fenladex_control_mse_004_msg,
                     null,
                     null,
-                    messageShortname: "itgenmse004");
+                    messageCode: "itgenmse004");
             }
             else
             {
@@ -265,7 +265,7 @@ public class ModelStatisticsEdit
                     DataContext.Current.Translations.fenladex_control_mse_005_msg,
                     null,
                     null,
-                    messageShortname: "itgenmse005");
+                    messageCode: "itgenmse005");
             }
         }
         catch
