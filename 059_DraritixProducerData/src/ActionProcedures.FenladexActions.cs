@@ -378,5 +378,25 @@ namespace Draritix.Data
             parameters.Add(owner, executionOptions, new Parameter("p_action", p_action));
             ExecuteAction(owner, executionOptions, FenladexActions.SetActionForLogging, null, parameters);
         }
+
+        /// <summary>
+        /// Names the action that the session runs now, for the server's session monitoring, under the caller's state.
+        /// </summary>
+        public void SetActionForLogging(GlobalState owner, ExecutionOptions executionOptions, string p_action)
+        {
+            var parameters = new ParameterList();
+            parameters.Add(owner, executionOptions, new Parameter("p_action", p_action));
+            ExecuteAction(owner, executionOptions, FenladexActions.SetActionForLogging, null, parameters);
+        }
+
+        /// <summary>
+        /// Names the page (the document) that the session works on now, for the server's session monitoring.
+        /// </summary>
+        public void SetRequestedPageForLogging(GlobalState owner, ExecutionOptions executionOptions, string p_page)
+        {
+            var parameters = new ParameterList();
+            parameters.Add(owner, executionOptions, new Parameter("p_page", p_page));
+            ExecuteAction(owner, executionOptions, FenladexActions.SetRequestedPageForLogging, null, parameters);
+        }
     }
 }

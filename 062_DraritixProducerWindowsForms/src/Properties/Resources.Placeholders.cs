@@ -116,9 +116,13 @@ namespace Draritix.Producer.Windows.Forms.Properties {
 
         public static System.Drawing.Bitmap dbfunction_16 => BlankBitmap;
 
+        public static System.Drawing.Bitmap default_custom_button_image_32 => BlankBitmap;
+
         public static System.Drawing.Bitmap delete_10 => BlankBitmap;
 
         public static System.Drawing.Bitmap delete_64 => BlankBitmap;
+
+        public static System.Drawing.Bitmap design_32 => BlankBitmap;
 
         public static System.Drawing.Bitmap details_16 => BlankBitmap;
 
@@ -173,6 +177,8 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         public static System.Drawing.Bitmap folder_32 => BlankBitmap;
 
         public static System.Drawing.Bitmap folder_64 => BlankBitmap;
+
+        public static System.Drawing.Bitmap forums_32 => BlankBitmap;
 
         public static System.Drawing.Bitmap function_32 => BlankBitmap;
 
@@ -299,6 +305,8 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         public static System.Drawing.Bitmap module_view_usage_64 => BlankBitmap;
 
         public static System.Drawing.Bitmap odbc_16 => BlankBitmap;
+
+        public static System.Drawing.Bitmap open_from_dms_16 => BlankBitmap;
 
         public static System.Drawing.Bitmap package_16 => BlankBitmap;
 
@@ -465,6 +473,8 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         public static System.Drawing.Bitmap table_or_view_synonym_16 => BlankBitmap;
 
         public static System.Drawing.Bitmap trace_16 => BlankBitmap;
+
+        public static System.Drawing.Bitmap trace_32 => BlankBitmap;
 
         public static System.Drawing.Bitmap transaction_32 => BlankBitmap;
 
