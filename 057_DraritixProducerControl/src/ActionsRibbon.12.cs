@@ -24,7 +24,6 @@ using Microsoft.Office.Core;
 using Microsoft.Office.Tools.Ribbon;
 using Microsoft.Win32;
 using Application = Microsoft.Office.Interop.Excel.Application;
-using ColumnDef = Draritix.Eco.ColumnDef;
 using CultureInfo = System.Globalization.CultureInfo;
 using File = System.IO.File;
 using FileInfo = System.IO.FileInfo;
@@ -63,96 +62,6 @@ namespace Draritix.Producer.Control
     private RibbonButton connectionActivityButton;
 
     private IContainer components;
-    internal RibbonTab actionsTab;
-    internal RibbonButton openIPTemplateButton;
-    internal RibbonGroup synchronizationGroup;
-    internal RibbonMenu draritixProducerRibbonMenu;
-    internal RibbonButton configurationButton;
-    internal RibbonGroup connectionGroup;
-    internal RibbonSplitButton syncSplitButton;
-    internal RibbonGroup publishingGroup;
-    internal RibbonButton publishButton;
-    internal RibbonButton preferencesActionButton;
-    internal RibbonButton configurationActionButton;
-    internal RibbonButton aboutActionButton;
-    internal RibbonGroup helpGroup;
-    internal RibbonButton requestSupportActionButton;
-    internal RibbonButton visitForumsActionButton;
-    internal RibbonSplitButton helpSplitButton;
-    internal RibbonButton openWebSiteButton;
-    internal RibbonButton diagnosticsButton;
-    internal RibbonButton keychainButton;
-    internal RibbonButton releaseNotesButton;
-    internal RibbonButton feedbackButton;
-    internal RibbonButton licenseButton;
-    internal RibbonButton serverLicenseButton;
-    internal RibbonButton aboutButton;
-    internal RibbonLabel modelNameLabel;
-    internal RibbonLabel modelAuthorLabel;
-    internal RibbonGroup modelInformationGroup;
-    internal RibbonGroup blockActionsGroup;
-    internal RibbonButton addRowButton;
-    internal RibbonButton removeRowButton;
-    internal RibbonButton pendingChangesButton;
-    internal RibbonButton editParametersButton;
-    internal RibbonButton preferencesButton;
-    internal RibbonTab developerTab;
-    internal RibbonGroup blockInformationGroup;
-    internal RibbonLabel blockLabelLabel;
-    internal RibbonLabel blockCodeLabel;
-    internal RibbonLabel blockAccessControlLabel;
-    internal RibbonGroup rowInformationGroup;
-    internal RibbonLabel rowUniqueIdLabel;
-    internal RibbonLabel fieldName;
-    internal RibbonLabel fieldLabel;
-    internal RibbonGroup debuggingAndAnalysisGroup;
-    internal RibbonToggleButton ipWorksheetsToggleButton;
-    internal RibbonButton showTraceButton;
-    internal RibbonButton markRowAsNewButton;
-    internal RibbonButton markRowAsUpdatedButton;
-    internal RibbonGroup designGroup;
-    internal RibbonButton editModelButton;
-    internal RibbonButton validateModelButton;
-    internal RibbonButton installDatabaseButton;
-    internal RibbonButton upgradeToLatestVersionButton;
-    internal RibbonButton removeDatabaseButton;
-    internal RibbonButton queryToolButton;
-    internal RibbonButton dataLoaderButton;
-    internal RibbonButton studioButton;
-    internal RibbonToggleButton designModeToggleButton;
-    internal RibbonSplitButton logOnSplitButton;
-    internal RibbonButton syncDownloadOnlyButton;
-    internal RibbonButton syncUploadOnlyButton;
-    internal RibbonButton publishToNewModelButton;
-    internal RibbonButton removeDownloadedFactsButton;
-    internal RibbonGroup toolsGroup;
-    internal RibbonGroup customizationsGroup;
-    internal RibbonButton custom1Button;
-    internal RibbonButton custom2Button;
-    internal RibbonButton custom3Button;
-    internal RibbonButton custom4Button;
-    internal RibbonButton custom5Button;
-    internal RibbonButton custom6Button;
-    internal RibbonButton custom7Button;
-    internal RibbonButton custom8Button;
-    internal RibbonButton custom9Button;
-    internal RibbonButton custom10Button;
-    internal RibbonGroup fieldActionsGroup;
-    internal RibbonButton chooseFieldValueButton;
-    internal RibbonGroup documentManagementGroup;
-    internal RibbonButton disconnectButton;
-    internal RibbonButton logOnButton;
-    internal RibbonMenu partitionRibbonMenu;
-    internal RibbonSplitButton toolsSplitButton;
-    internal RibbonButton relocateReferencesButton;
-    internal RibbonButton translateToolButton;
-    internal RibbonButton applyStyleButton;
-    internal RibbonButton hideEmptyRowsButton;
-    internal RibbonMenu BuildingBlockMenu;
-    internal RibbonButton openHelpButton;
-    internal RibbonButton dataCacheButton;
-    internal RibbonButton reregisterVbaIntegrationButton;
-    internal RibbonButton checkStructureButton;
 
     /// <summary>
     /// A workbook counts as having a model exactly when a model cache is held.
@@ -253,7 +162,7 @@ namespace Draritix.Producer.Control
 
         button.Click += (sender, arguments) =>
           {
-            indicator.ShowWindow();
+            indicator.ShowWindow(null);
           };
 
         // Keeps the image and tooltip of the button in step with the indicator whenever the

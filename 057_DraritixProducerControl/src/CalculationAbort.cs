@@ -712,7 +712,7 @@ namespace Draritix.Producer.Control
         {
             try
             {
-                using (StopForm form = new StopForm(owner, executionOptions))
+                using (CalculationForm form = new CalculationForm(owner, executionOptions))
                 {
                     using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
                     {
@@ -728,7 +728,7 @@ namespace Draritix.Producer.Control
 
                         // This loop has no main form and runs for the life of the thread. Because
                         // the thread is a background thread, it does not keep the process alive.
-                        Application.Run(new ApplicationContext());
+                        System.Windows.Forms.Application.Run(new ApplicationContext());
                     }
                 }
             }
@@ -745,7 +745,7 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// Observes the calculation and reacts when an abort is due.
         /// </summary>
-        private static void Observe(GlobalState owner, ExecutionOptions executionOptions, StopForm stopForm)
+        private static void Observe(GlobalState owner, ExecutionOptions executionOptions, CalculationForm stopForm)
         {
             try
             {
@@ -782,7 +782,7 @@ namespace Draritix.Producer.Control
                 {
                     // The window shows the whole calculation's elapsed time, not only the time of
                     // this retrieval.
-                    stopForm.UpdateElapsedDuration(owner, executionOptions, CalculationAbort.ElapsedCalculationDuration);
+                    stopForm.UpdateWaitingSeconds(owner, executionOptions, CalculationAbort.ElapsedCalculationDuration);
 
                     if (!stopForm.Visible)
                     {

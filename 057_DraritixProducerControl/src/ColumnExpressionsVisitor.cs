@@ -6,6 +6,7 @@ using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Control.ColumnExpressions;
 using Draritix.Producer.Control.Editors;
+using Point = Draritix.Producer.Control.XYZDimension;
 
 namespace Draritix.Producer.Control
 {
@@ -42,7 +43,7 @@ namespace Draritix.Producer.Control
       CommonTokenStream                tokens = new CommonTokenStream(lexer);
       ColumnExpressionsParser          parser = new ColumnExpressionsParser(tokens);
 
-      parser.AddErrorListener(new DraritixParserErrorListener());
+      parser.AddErrorListener(new Draritix.Sql.DraritixParserErrorListener());
 
       ColumnExpressionsParser.StartContext context = parser.start();
 

@@ -12,7 +12,7 @@ namespace Draritix.Producer.Control
     /// <summary>
     /// A singleton class to communicate between the add-in framework and Excel using a defined interface IAddInMediator.
     /// </summary>
-    public class HookMediator : IAddInMediator, IProducerAddInMediator, Draritix.Producer.IAddInMediator
+    public class HookMediator : IAddInMediator, IProducerAddInMediator
     {
         #region Laziness
 
@@ -253,7 +253,7 @@ namespace Draritix.Producer.Control
                 if (Utility.Current.CheckConnection(owner, executionOptions))
                 {
                     long? changes = DataContext.Current.GetConnectionManager(owner, executionOptions).
-                        PassthroughSqlAction(owner, executionOptions, actionSql, parameters, loggingTableName);
+                        PassthroughSqlAction(owner, executionOptions, actionSql, parameters, null, loggingTableName);
 
                     return changes;
                 }
@@ -297,11 +297,11 @@ namespace Draritix.Producer.Control
             {
                 if (Utility.Current.CheckConnection(owner, executionOptions))
                 {
-                    T result = DataContext.Current.ActionProcedures.PassthroughSqlActionScalar<T>(
+                    T result = (T)DataContext.Current.GetConnectionManager(owner, executionOptions).PassthroughSqlActionScalar(
                         owner,
                         executionOptions,
                         actionSql,
-                        parameters);
+                        parameters, null, null);
 
                     return result;
                 }
@@ -345,11 +345,11 @@ namespace Draritix.Producer.Control
             {
                 if (Utility.Current.CheckConnection(owner, executionOptions))
                 {
-                    var result = DataContext.Current.ActionProcedures.PassthroughSqlActionScalar(
+                    var result = DataContext.Current.GetConnectionManager(owner, executionOptions).PassthroughSqlActionScalar(
                         owner,
                         executionOptions,
                         actionSql,
-                        parameters);
+                        parameters, null, null);
 
                     return result;
                 }
@@ -424,8 +424,7 @@ namespace Draritix.Producer.Control
                 owner,
                 executionOptions,
                 DataContext.Current.GetConnectionManager(owner, executionOptions),
-                "itgenhmr037",
-                QueryTreeType.UNKNOWN);
+                "itgenhmr037");
         }
 
         /// <summary>
@@ -624,7 +623,7 @@ namespace Draritix.Producer.Control
         {
             try
             {
-                Globals.Ribbons.ControlRibbon.ActivateRibbonButton(
+                Globals.Ribbons.ActionsRibbon.ActivateRibbonButton(
                     key,
                     text,
                     image,
@@ -646,7 +645,7 @@ namespace Draritix.Producer.Control
         {
             // This has no try/catch, unlike the button methods, so an exception from the ribbon
             // reaches the caller.
-            Globals.Ribbons.ControlRibbon.customizationsGroup.Label = text;
+            Globals.Ribbons.ActionsRibbon.customizationsGroup.Label = text;
         }
 
         /// <summary>
@@ -657,7 +656,7 @@ namespace Draritix.Producer.Control
         public void ResetCustomizationRibbonText(GlobalState owner, ExecutionOptions executionOptions)
         {
             // Restores the translated default label.
-            Globals.Ribbons.ControlRibbon.customizationsGroup.Label = DataContext.Current.Translations.fenladex_control_customizations;
+            Globals.Ribbons.ActionsRibbon.customizationsGroup.Label = DataContext.Current.Translations.fenladex_control_customizations;
         }
 
         /// <summary>
@@ -670,7 +669,7 @@ namespace Draritix.Producer.Control
         {
             try
             {
-                Globals.Ribbons.ControlRibbon.DeactivateRibbonButton(
+                Globals.Ribbons.ActionsRibbon.DeactivateRibbonButton(
                     owner,
                     executionOptions,
                     key);
@@ -689,7 +688,7 @@ namespace Draritix.Producer.Control
             get
             {
                 // First check whether from properties saved in workbook.
-                ModelCache modelCache = Globals.Ribbons.ControlRibbon.ModelCache;
+                ModelCache modelCache = Globals.Ribbons.ActionsRibbon.ModelCache;
 
                 // Lastly try the active workbook.
                 if (modelCache == null)
@@ -731,7 +730,7 @@ namespace Draritix.Producer.Control
         {
             get
             {
-                return Globals.Ribbons.ControlRibbon.SelectedBlock;
+                return Globals.Ribbons.ActionsRibbon.SelectedBlock;
             }
         }
 
@@ -742,7 +741,7 @@ namespace Draritix.Producer.Control
         {
             get
             {
-                return Globals.Ribbons.ControlRibbon.SelectedField;
+                return Globals.Ribbons.ActionsRibbon.SelectedField;
             }
         }
 
@@ -765,7 +764,7 @@ namespace Draritix.Producer.Control
         {
             get
             {
-                return Globals.Ribbons.ControlRibbon.SelectedRowEntityId;
+                return Globals.Ribbons.ActionsRibbon.SelectedRowEntityId;
             }
         }
 

@@ -21,7 +21,7 @@ public partial class PendingChangeList : AdvancedControl, IDocument
   #region Delegates and events
 
 
-  public event ItemSelectedEventHandler<iea_pending_changes_v> PendingChangeSelected;
+  public event PendingChangeSelectedEventHandler PendingChangeSelected;
 
   #endregion
 
@@ -56,13 +56,13 @@ public partial class PendingChangeList : AdvancedControl, IDocument
           {
             switch (e.Direction)
             {
-              case Infragistics.Win.ConversionDirection.ToList:
+              case Infragistics.Win.ConversionDirection.EditorToOwner:
                 e.Handled = true;
                 // The value goes back unchanged, so editing or filtering keeps the numeric block
                 // id and never the code.
                 return e.Value;
 
-              case Infragistics.Win.ConversionDirection.ToDisplay:
+              case Infragistics.Win.ConversionDirection.EditorToDisplay:
                 e.Handled = true;
                 // If blk_id has no entry in _blocks, the indexer throws and the catch path leaves
                 // the cell unconverted.
@@ -105,11 +105,11 @@ public partial class PendingChangeList : AdvancedControl, IDocument
           {
             switch (e.Direction)
             {
-              case Infragistics.Win.ConversionDirection.ToList:
+              case Infragistics.Win.ConversionDirection.EditorToOwner:
                 e.Handled = true;
                 return e.Value;
 
-              case Infragistics.Win.ConversionDirection.ToDisplay:
+              case Infragistics.Win.ConversionDirection.EditorToDisplay:
                 e.Handled = true;
                 switch (row.pce_action)
                 {
@@ -257,7 +257,7 @@ public partial class PendingChangeList : AdvancedControl, IDocument
       // Activating a row raises the event only when at least one handler is attached.
       if (SelectedPendingChange != null && PendingChangeSelected != null)
       {
-        PendingChangeSelected(this, new ItemSelectedEventArgs<iea_pending_changes_v>(SelectedPendingChange));
+        PendingChangeSelected(this, new PendingChangeSelectedEventArgs(SelectedPendingChange));
       }
     }
     catch (Exception ex)

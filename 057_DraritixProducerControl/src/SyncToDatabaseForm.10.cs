@@ -25,7 +25,7 @@ namespace Draritix.Producer.Control
     private bool _queryCompleted;
     private HashSet<string> _queryColumnsTables;
 
-    private readonly QueryProgressNotifierAbort _queryProgressNotifierAbort = new QueryProgressNotifierAbort();
+    private readonly Progress _queryProgressNotifierAbort = new Progress();
 
     private const int PROGRESS_INDETERMINATE = -1;
 
@@ -255,7 +255,7 @@ namespace Draritix.Producer.Control
         if (_workbook != null
             && !_workbook.Saved
             && string.IsNullOrEmpty(_workbook.Path)
-            && !Utility.Current.Application.Dialogs[XlBuiltInDialog.xlDialogSaveAs].Show())
+            && !Globals.ThisAddIn.Application.Dialogs[XlBuiltInDialog.xlDialogSaveAs].Show())
         {
           HandleTopLevelException(
             owner,

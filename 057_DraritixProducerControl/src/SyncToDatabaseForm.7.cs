@@ -19,7 +19,6 @@ using Draritix.Producer.Windows.Forms.Properties;
 using Draritix.Data;
 using Draritix.Producer.Conversion;
 using Draritix.Producer.DeliveryUxxx;
-using Draritix.Producer.Excel;
 using Draritix.Producer.Import;
 using Draritix.Producer.Publish.Translations;
 using Infragistics.Win;
@@ -430,7 +429,7 @@ namespace Draritix.Producer.Control
         return 1;
       }
 
-      if (!LicenseUtility.IsModuleLicensed(fOwner, fExecutionOptions, "DraritixSqlParallel"))
+      if (!Draritix.Basics.LicenseUtility.IsModuleLicensed(fOwner, fExecutionOptions, "DraritixSqlParallel"))
       {
         messageDetail = Draritix.Producer.Data.DataContext.Current.Translations.fenladex_synchronizing;
         return 1;

@@ -641,7 +641,7 @@ namespace Draritix.Producer.Control
                             DataContext.Current.Translations.fenladex_synchronization_complete,
                             null,
                             null,
-                            MessageType.INFORMATION,
+                            MessageType.Information,
                             "itgenuty332");
                     }
                     else
@@ -653,14 +653,14 @@ namespace Draritix.Producer.Control
                             DataContext.Current.Translations.fenladex_synchronization_cancelled,
                             null,
                             null,
-                            MessageType.WARNING,
+                            MessageType.Warning,
                             "itgenuty318");
                     }
 
                     // Load the configuration from the workbook since it could be changed by the sync.
                     //
 
-                    Globals.Ribbons.MainRibbon.LoadWorkbookSettings(owner, executionOptions, workbook);
+                    Globals.Ribbons.ActionsRibbon.LoadWorkbookSettings(owner, executionOptions, workbook);
 
                     return
                         synchronizationSucceeded;
@@ -723,7 +723,7 @@ namespace Draritix.Producer.Control
 
                 ExecutionOptions
                     executionOptions =
-                        ProducerExecutionOptions.GetExecutionOptions(owner);
+                        ProducerExecutionOptions.GetExecutionOptions(owner, null);
 
                 // Sanity check.
                 //
@@ -1073,7 +1073,7 @@ namespace Draritix.Producer.Control
             {
                 string
                 fullPath =
-                    ExpandKnownVariablesInRequiredFileLocation(owner, executionOptions, hook.hok_location_url);
+                    EvaluateExtensionLocation(owner, executionOptions, hook.hok_location_url);
 
                 if
                     (
@@ -1152,7 +1152,7 @@ namespace Draritix.Producer.Control
                 target;
 
             // Only Dutch gets its own help file; every other language uses the English one.
-            if (UserSettings.LastLanguage == "nl")
+            if (Draritix.Producer.UserSettings.LastLanguage == "nl")
             {
                 target =
                     "draritix-control-for-excel-nl.chm";
@@ -1168,6 +1168,26 @@ namespace Draritix.Producer.Control
                     owner,
                     executionOptions,
                     target);
+        }
+
+        /// <summary>
+        /// Sets name of the .NET assembly containing VSTO logic.
+        /// </summary>
+        public override string VstoApplicationName
+        {
+            get
+            {
+                return "Draritix.Producer.Ribbon";
+            }
+        }
+
+        /// <summary>
+        /// Sets the name for registration purposes.
+        /// </summary>
+        public override string InternalName { get
+        {
+            return "producer";
+        }
         }
 
         #endregion // Private Properties

@@ -324,25 +324,6 @@ namespace Draritix.Producer.Control
             return true;
         }
 
-        /// <summary>
-        /// Sets name of the .NET assembly containing VSTO logic.
-        /// </summary>
-        public override string VstoApplicationName
-        {
-            get
-            {
-                return "Draritix.Producer.Ribbon";
-            }
-        }
-
-        /// <summary>
-        /// Sets the name for registration purposes.
-        /// </summary>
-        public override string InternalName { get
-        {
-            return "producer";
-        }
-        }
 
         public override string GetHelpFileLocationProducer()
         {

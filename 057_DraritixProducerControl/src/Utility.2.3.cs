@@ -81,7 +81,7 @@ namespace Draritix.Producer.Control
                 case KnownProductBrand.Zenlalix:
                     return Producer.Windows.Forms.Properties.Resources.logo_zenlalix_64x64;
 
-                case KnownProductBrand.Leeuw:
+                case KnownProductBrand.CyteMex:
                     return Producer.Windows.Forms.Properties.Resources.cytemex_64;
 
                 case KnownProductBrand.Exact:
@@ -233,9 +233,9 @@ namespace Draritix.Producer.Control
         {
             // The version is read from the host only once and cached in ajt. If the add-in is not
             // started yet, nothing is cached and null is returned, so a later call tries again.
-            if (ajt == null)
+            if (officeVersion == null)
             {
-                if (Globals.Command == null)
+                if (Globals.ThisAddIn == null)
                 {
                     DraritixTrace.WriteLine(
                         owner,
@@ -248,7 +248,7 @@ namespace Draritix.Producer.Control
                 {
                         // When Application is null, ajt stays null and the method returns null
                         // without logging.
-                        if (Globals.Command.Application != null)
+                        if (Globals.ThisAddIn.Application != null)
                         {
                             // Reading Application.Version has to run on the host UI thread. The
                             // 2000 is passed on together with the description of the operation.
@@ -257,7 +257,7 @@ namespace Draritix.Producer.Control
                                 executionOptions,
                                 delegate
                                 {
-                                    return Globals.Command.Application.Version;
+                                    return Globals.ThisAddIn.Application.Version;
                                 },
                                 "read the version of Excel",
                                 2000);
@@ -267,17 +267,17 @@ namespace Draritix.Producer.Control
                             // Version constructor throw, and nothing is cached.
                             if (string.IsNullOrEmpty(versionRaw))
                             {
-                                ajt = new Version();
+                                officeVersion = new Version();
                             }   // if
                             else
                             {
-                                ajt = new Version(versionRaw);
+                                officeVersion = new Version(versionRaw);
                             }   // else
                         }   // if
                 }   // else
             }
 
-            return ajt;
+            return officeVersion;
         }
 
         /// <inheritdoc />
@@ -342,7 +342,7 @@ namespace Draritix.Producer.Control
         }
 
         /// <inheritdoc />
-        public bool CheckOfficeDepencies(GlobalState owner, ExecutionOptions executionOptions, bool force)
+        public override bool CheckOfficeDepencies(GlobalState owner, ExecutionOptions executionOptions, bool force)
         {
             try
             {
@@ -639,7 +639,8 @@ namespace Draritix.Producer.Control
                             owner,
                             executionOptions,
                             "DraritixControl"),
-                    null);
+                    null,
+                    false);
         }
 
         public override string ServerPrefixUrl => null;
@@ -657,7 +658,7 @@ namespace Draritix.Producer.Control
             // the user cache is cleared, which also resets the user detail properties above.
             base.OnInvalidateSession(owner, executionOptions);
 
-            ajl = false;
+            isInitializationStarted = false;
 
             CacheManager.Current.Invalidate(owner, executionOptions);
         }

@@ -102,7 +102,7 @@ namespace Draritix.Producer.Control
                     );
               }
 
-              Point3d dataPoint = CalculateTopLeftDataPointForBlock(owner, executionOptions, block, phyDataCube);
+              Point3d dataPoint = Copy3d(owner, executionOptions, phyDataCube, block, true);
 
               string rowMetadataRangeString = ConvertPointToExcelRange(owner, executionOptions, modelCache, workbook, dataPoint);
 
@@ -113,7 +113,7 @@ namespace Draritix.Producer.Control
                 , rowMetadataRangeString
                 );
 
-              var metadataText = GetRowMetadataText(rowMetadataRange);
+              var metadataText = GetCommentOrFormula(rowMetadataRange);
 
               // When the row already carries metadata, the pending change it points to is removed
               // first, so the row does not keep two pending changes.
@@ -231,7 +231,7 @@ namespace Draritix.Producer.Control
       }
       catch (Exception excCaught)
       {
-        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, excCaught);
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, excCaught);
       }
     }
 
@@ -313,9 +313,9 @@ namespace Draritix.Producer.Control
 
       try
       {
-        lock (ajy)
+        lock (refreshLock)
         {
-          ajx = GetExcelRange(
+          lastRange = GetExcelRange(
             owner,
             executionOptions,
             rangeString
@@ -332,15 +332,15 @@ namespace Draritix.Producer.Control
 
             // Excel refuses to add a comment to a cell that already has one, so the old comment is
             // cleared first.
-            if (ajx.Comment != null)
+            if (lastRange.Comment != null)
             {
-              ajx.ClearComments();
+              lastRange.ClearComments();
             }
 
             // A null text leaves the cell without a comment.
             if (comment != null)
             {
-              ajx.AddComment(comment);
+              lastRange.AddComment(comment);
             }
           }
         }

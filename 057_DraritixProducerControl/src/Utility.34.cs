@@ -40,8 +40,7 @@ namespace Draritix.Producer.Control
                 string excelRangeLabel = Current.ConvertCubeToExcelRangeLabel(
                     owner, executionOptions,
                     modelCache, workbook,
-                    new Cube(columnStartPoint, columnEndPoint),
-                    doCheckCubeSupported: false);
+                    new Cube(columnStartPoint, columnEndPoint));
 
                 DraritixTrace.WriteLine(
                     owner,
@@ -252,7 +251,7 @@ namespace Draritix.Producer.Control
 
                                             try
                                             {
-                                                ajm = true;
+                                                isRelocatingXlam = true;
 
                                                 UdfFunctionCache.Current.StoreEnabled = false;
 
@@ -260,7 +259,7 @@ namespace Draritix.Producer.Control
 
                                                 context2and3.EnsureWorkbookUnlocked(owner, executionOptions);
 
-                                                global::A.C.A.Application.AskToUpdateLinks = false;
+                                                Globals.ThisAddIn.Application.AskToUpdateLinks = false;
 
                                                 // This is set before ChangeLink, so the full
                                                 // recalculation below still runs if ChangeLink
@@ -277,7 +276,7 @@ namespace Draritix.Producer.Control
 
                                                 UdfFunctionRowsCache.Current.StoreEnabled = oldUdfFunctionRowsStoreEnabled;
 
-                                                ajm = false;
+                                                isRelocatingXlam = false;
                                             }
                                         }
                                     }
@@ -320,7 +319,7 @@ namespace Draritix.Producer.Control
                 {
                     // Link update prompts are always switched back on here, whatever the setting
                     // was before this method ran. This also happens on every failure path.
-                    global::A.C.A.Application.AskToUpdateLinks = true;
+                    Globals.ThisAddIn.Application.AskToUpdateLinks = true;
                 }
 
                 // Recalculation runs after the finally above, so prompts are back on by then. It
@@ -371,11 +370,11 @@ namespace Draritix.Producer.Control
                     throw new DraritixSystemException(owner, executionOptions, "itgenuty520", $@"The style definition is missing.");
                 }
 
-                Workbook excelWorkbook = global::A.C.A.Application.ActiveWorkbook;
+                Workbook excelWorkbook = Globals.ThisAddIn.Application.ActiveWorkbook;
 
                 // The style name is stored on the workbook before the template is opened. It stays
                 // there even if the merge later fails.
-                WriteQualifiedInternalProperty(owner, executionOptions, excelWorkbook,
+                SetDocumentProperty(owner, executionOptions, excelWorkbook,
                     "draritix-style", MsoDocProperties.msoPropertyTypeString,
                     styleName);
 
@@ -390,7 +389,7 @@ namespace Draritix.Producer.Control
                     templateStyleDefinition);
 
                 controlWorkbook =
-                    global::A.C.A.Application.Workbooks.Open(
+                    Globals.ThisAddIn.Application.Workbooks.Open(
                         temporaryFilePathName
                     );
 
@@ -653,7 +652,7 @@ namespace Draritix.Producer.Control
             }
             else
             {
-                return global::A.C.A.Application.Union(formulaTranslatableRange, constantTranslatableRange);
+                return Globals.ThisAddIn.Application.Union(formulaTranslatableRange, constantTranslatableRange);
             }
         }
 

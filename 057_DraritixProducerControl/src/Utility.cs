@@ -98,8 +98,8 @@ namespace Draritix.Producer.Control
         {
             // Connection state lives in CacheManager, so this property and IsConnected share it
             // with the cache.
-            get => CacheManager.Current.AllowConnect;
-            set => CacheManager.Current.AllowConnect = value;
+            get => base.AllowConnect;
+            set => base.AllowConnect = value;
         }
 
         /// <summary>
@@ -107,8 +107,8 @@ namespace Draritix.Producer.Control
         /// </summary>
         public override bool IsConnected
         {
-            get => CacheManager.Current.IsConnected;
-            set => CacheManager.Current.IsConnected = value;
+            get => base.IsConnected;
+            set => base.IsConnected = value;
         }
 
         /// <summary>
@@ -123,32 +123,32 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// Gets the icon of the application.
         /// </summary>
-        public override System.Drawing.Icon ApplicationIcon => ButtonImages.Draritix_Producer_Control;
+        public override System.Drawing.Icon ApplicationIcon => AboutDialogs.Resources2.Draritix_Producer_Control;
 
         /// <summary>
         /// Gets the logo of the application.
         /// </summary>
-        public override System.Drawing.Bitmap ApplicationLogo => ButtonImages.excel_addin_32;
+        public override System.Drawing.Bitmap ApplicationLogo => AboutDialogs.Resources2.excel_addin_32;
 
         /// <summary>
         /// Gets the large logo of the application.
         /// </summary>
-        public override System.Drawing.Bitmap ApplicationLogoLarge => ButtonImages.draritix_control_logo;
+        public override System.Drawing.Bitmap ApplicationLogoLarge => AboutDialogs.Resources2.draritix_control_logo;
 
         /// <summary>
         /// Gets the feedback logo of the application.
         /// </summary>
-        public override System.Drawing.Bitmap ApplicationFeedbackLogo => ButtonImages.feedback_control_413x78;
+        public override System.Drawing.Bitmap ApplicationFeedbackLogo => AboutDialogs.Resources2.feedback_control_413x78;
 
         /// <summary>
         /// Gets the name of the application.
         /// </summary>
-        public override string ApplicationName => CacheManager.Current.ApplicationName;
+        public override string ApplicationName => base.ApplicationName;
 
         /// <summary>
         /// Gets the name of the application.
         /// </summary>
-        public override string ApplicationSystemName => CacheManager.Current.ApplicationSystemName;
+        public override string ApplicationSystemName => base.ApplicationSystemName;
 
         /// <summary>
         /// Gets the application system name postfix.
@@ -185,7 +185,7 @@ namespace Draritix.Producer.Control
             // thrown.
             try
             {
-                base.SaveApplicationSettings();
+                base.SaveApplicationSettings(owner, executionOptions, false);
 
                 Settings.Default.Save();
             }
@@ -215,12 +215,12 @@ namespace Draritix.Producer.Control
 
                     Settings.Default.Save();
 
-                    if (!string.IsNullOrEmpty(ExcelHost.ControlDataProviderManager.DraritixControlVersion.Version))
+                    if (!string.IsNullOrEmpty(Globals.ThisAddIn.Application.Version))
                     {
                         // A malformed version string makes the Version constructor throw, which
                         // lands in the catch below. For example, "11.0" gives Major 11 and shows
                         // the warning, while "12.0" does not.
-                        Version officeVersionNameMinimumRequired = new Version(ExcelHost.ControlDataProviderManager.DraritixControlVersion.Version);
+                        Version officeVersionNameMinimumRequired = new Version(Globals.ThisAddIn.Application.Version);
 
                         if (officeVersionNameMinimumRequired.Major < 12)
                         {
@@ -228,8 +228,8 @@ namespace Draritix.Producer.Control
                                 System.Windows.Forms.MessageBox.Show(
                                     string.Format(
                                         Draritix.Producer.Data.DataContext.Current.Translations.fenladex_office_version_not_supported,
-                                        Current.GetOfficeVersionName(officeVersionNameMinimumRequired)),
-                                    CacheManager.Current.ApplicationName,
+                                        Draritix.Producer.Office.OfficeUtility.GetOfficeVersionName(officeVersionNameMinimumRequired.Major)),
+                                    ApplicationName,
                                     System.Windows.Forms.MessageBoxButtons.OK,
                                     System.Windows.Forms.MessageBoxIcon.Warning);
                         }
@@ -365,22 +365,20 @@ namespace Draritix.Producer.Control
                     // Automatically connect.
                     try
                     {
-                        CacheManager.Current.AllowConnect = true;
-
-                        Current.LoadDatabaseConnections(Current.Connections);
+                        AllowConnect = true;
 
                         // Saved before OpenConnection, so anything stored up to here is kept when
                         // opening throws.
                         Settings.Default.Save();
 
-                        Current.OpenConnection(Current.UserName, Current.DecryptPassword(Current.Password));
+                        Current.CheckConnection(owner, executionOptions, true, true);
 
-                        CacheManager.Current.Initialize();
+                        Draritix.Producer.Office.CacheManager.Current.SetCurrentUser(owner, executionOptions);
 
                         // A failed automatic connect falls back to the dialog once. If that dialog
                         // is cancelled, the method returns false without reaching the dialog at
                         // the end.
-                        if (!CacheManager.Current.IsConnected)
+                        if (!IsConnected)
                         {
                             if (ShowConnectDialog())
                             {
@@ -433,8 +431,8 @@ namespace Draritix.Producer.Control
             // The cache is invalidated before the connection is closed.
             hasConnectedBefore = false;
 
-            CacheManager.Current.Invalidate();
-            Draritix.Producer.Data.DataContext.Current.ConnectionManager.Disconnect();
+            Draritix.Producer.Office.CacheManager.Current.Invalidate(owner, executionOptions);
+            Draritix.Producer.Data.DataContext.Current.ConnectionManager.Close(owner, executionOptions);
         }
 
         /// <summary>
@@ -447,7 +445,7 @@ namespace Draritix.Producer.Control
             {
                 // The cache is reloaded after every successful dialog connect; the dialog paths in
                 // CheckConnection rely on this.
-                CacheManager.Current.Initialize();
+                Draritix.Producer.Office.CacheManager.Current.SetCurrentUser(owner, executionOptions);
 
                 return true;
             }
@@ -521,7 +519,7 @@ namespace Draritix.Producer.Control
                 // protected again.
                 Current.SystemCurrentlyWorking = true;
 
-                Current.UnprotectWorkbook(workbook);
+                Current.UnprotectWorkbook(owner, executionOptions, workbook);
 
                 if (worksheet == null)
                 {
@@ -539,7 +537,7 @@ namespace Draritix.Producer.Control
                 }
 
                 // Runs for both an existing and a freshly added repository sheet.
-                Current.UpgradeWorkbookRepository(workbook);
+                RepositoryMigration.UpgradeWorkbookRepository(owner, executionOptions, null, workbook);
 
                 worksheet.Visible = Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible;
 
@@ -593,7 +591,7 @@ namespace Draritix.Producer.Control
                     Trace.WriteLine($"Repository worksheet {LayoutWorksheetDefaultName} added.");
                 }
 
-                Current.ProtectWorkbook(workbook);
+                using (var context = Current.CreateSystemWorkingContext(owner, executionOptions, workbook)) Current.ProtectWorkbook(owner, executionOptions, workbook, Current.GetModelCache(owner, executionOptions, workbook), context);
 
                 Current.SystemCurrentlyWorking = false;
             }
@@ -617,7 +615,7 @@ namespace Draritix.Producer.Control
 
                     Current.SystemCurrentlyWorking = true;
 
-                    Current.UnprotectWorkbook(workbook);
+                    Current.UnprotectWorkbook(owner, executionOptions, workbook);
 
                     worksheet.Visible = Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible;
 
@@ -646,7 +644,7 @@ namespace Draritix.Producer.Control
                 }
 
                 // Runs even when the workbook has no repository sheet.
-                Current.RemoveRepositorySettings(workbook);
+                Current.RemoveRepositorySettings(owner, executionOptions, workbook);
             }
         }
 

@@ -6,8 +6,14 @@
 namespace Draritix.Producer.Control
 {
     [System.Serializable]
-    public class iea_models_v
+    public class iea_models_v : System.ComponentModel.INotifyPropertyChanged
     {
+        /// <summary>
+        /// The change notice that the newest version's copy raises from its setters, to which the model editor's tree listens; this
+        /// class's setters are plain, so it is not raised.
+        /// </summary>
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
         public long mdl_id { get; set; }
         public string mdl_unique_identifier { get; set; }
         public string mdl_code { get; set; }
@@ -83,6 +89,11 @@ namespace Draritix.Producer.Control
     public enum iea_models_vMdl_revision_mode
     {
         NoRevisions,
-        ModelCurrentAndRevisions
+        ModelCurrentAndRevisions,
+        // the names that the model editor gives the modes: none, optional (the current model and its revisions) and required, which
+        // the schema does not name: a value of its own that the repository never holds
+        [System.Xml.Serialization.XmlIgnore] fenladex_model_revision_mode_none = NoRevisions,
+        [System.Xml.Serialization.XmlIgnore] fenladex_model_revision_mode_optional = ModelCurrentAndRevisions,
+        [System.Xml.Serialization.XmlIgnore] fenladex_model_revision_mode_required = 2,
     }
 }

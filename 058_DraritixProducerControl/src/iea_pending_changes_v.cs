@@ -6,8 +6,14 @@
 namespace Draritix.Producer.Control
 {
     [System.Serializable]
-    public class iea_pending_changes_v
+    public class iea_pending_changes_v : System.ComponentModel.INotifyPropertyChanged
     {
+        /// <summary>
+        /// The change notice that the newest version's copy raises from its setters, to which the model editor's tree listens; this
+        /// class's setters are plain, so it is not raised.
+        /// </summary>
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
         public long pce_id { get; set; }
         public long pce_seq { get; set; }
         public long blk_id { get; set; }
@@ -38,5 +44,8 @@ namespace Draritix.Producer.Control
         [System.Xml.Serialization.XmlIgnore] pce_action_U = U,
         [System.Xml.Serialization.XmlIgnore] delete = D,
         [System.Xml.Serialization.XmlIgnore] Delete = D,
+        [System.Xml.Serialization.XmlIgnore] INSERT = I,
+        [System.Xml.Serialization.XmlIgnore] pce_action_C = I,
+        [System.Xml.Serialization.XmlIgnore] DELETE = D,
     }
 }

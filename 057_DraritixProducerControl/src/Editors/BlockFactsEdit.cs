@@ -58,7 +58,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
             }
         }
 
@@ -97,7 +97,7 @@ namespace Draritix.Producer.Control.Editors
                 // accepts only typed text.
                 if (metadata != null)
                 {
-                    foreach (ObjectDefinition objectDefinition in metadata.ObjectDefinitions)
+                    foreach (ObjectDefinition objectDefinition in metadata.Values.SelectMany(containerMetadata => containerMetadata.ObjectDefinitions))
                     {
                         definitions.Add(objectDefinition.GetFullQualifiedName(ownerClass, executionOptionsClass));
                     }
@@ -110,7 +110,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception e)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, e);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, e);
             }
         }
 
@@ -136,7 +136,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -167,27 +167,27 @@ namespace Draritix.Producer.Control.Editors
                     executionOptions,
                     _modelCache,
                     null,
-                    requiresExpression: true,
-                    allowAnalytics    : true,
-                    modelParameterList: modelParameterList);
+                    true,
+                    true,
+                    modelParameterList);
 
                 this.blk_select_clauseEditor.SetDataSource(
                     owner, 
                     executionOptions,
                     _modelCache,
                     null,
-                    requiresExpression: false,
-                    allowAnalytics    : true,
-                    modelParameterList: modelParameterList);
+                    false,
+                    true,
+                    modelParameterList);
 
                 this.blk_select_filter_clauseEditor.SetDataSource(
                     owner,
                     executionOptions,
                     _modelCache,
                     null,
-                    requiresExpression: false,
-                    allowAnalytics    : false,
-                    modelParameterList: modelParameterList);
+                    false,
+                    false,
+                    modelParameterList);
 
                 this.blk_select_ordering_clauseEditor.SetDataSource(
                     owner,
@@ -196,7 +196,7 @@ namespace Draritix.Producer.Control.Editors
                     null,
                     false,
                     false,
-                    modelParameterList: modelParameterList);
+                    modelParameterList);
 
                 // Sets the mode in the user interface from the stored value; this may also run
                 // before the handle exists, which is why OnHandleCreated repeats it.
@@ -204,7 +204,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
             }
         }
 
@@ -238,7 +238,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
             }
         }
 
@@ -305,7 +305,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
             }
         }
 
@@ -335,7 +335,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
             }
         }
 
@@ -350,7 +350,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
             }
         }
 
@@ -362,7 +362,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
             }
         }
 
@@ -412,7 +412,7 @@ namespace Draritix.Producer.Control.Editors
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, ex);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex);
             }
         }
     }
