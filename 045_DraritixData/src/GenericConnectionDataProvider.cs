@@ -1770,6 +1770,12 @@ namespace Draritix.Data
         }
     
 
+        /// <summary>
+        /// Whether a column of the name is hidden from the user (overridden by the web service provider; the Exact Online
+        /// provider hands it on): none by default.
+        /// </summary>
+        public virtual bool IsHiddenColumn(GlobalState owner, ExecutionOptions executionOptions, string columnName) => false;
+
         /// <inheritdoc/>
         public virtual string SqlCreateTableText(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IEnumerable<DatabaseColumn> entityFields, ExportSettings exportSettings)
         {

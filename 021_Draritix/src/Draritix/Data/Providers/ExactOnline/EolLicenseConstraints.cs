@@ -524,7 +524,7 @@ namespace Draritix.Data.Providers.ExactOnline
     /// <param name="correctApplication">Correct application from freemium to consultant if relevant.</param>
     /// <param name="clientId">Client ID the user will be authenticating for.</param>
     /// <returns>Outcome.</returns>
-    public static string GetOAuthRedirectUrl(GlobalState owner, ExecutionOptions executionOptions, IProviderManager manager, string apiUrl, Application application, bool correctApplication, string clientId)
+    public static string GetOAuthRedirectUrl(GlobalState owner, ExecutionOptions executionOptions, IProviderManager manager, string apiUrl, Application application, bool correctApplication, string clientId = null)
     {
       Application applicationOriginal = application;
 
@@ -986,5 +986,39 @@ namespace Draritix.Data.Providers.ExactOnline
 
       return StartExactOnlineUrl + "." + country;
     }
+
+    /// <summary>
+    /// The API URL of the Exact Online country of <paramref name="apiUrl"/> when the licence in force permits that
+    /// country (its module Country..ExactOnline, as GetOAuthAuthUrl and GetOAuthTokenUrl check it); null when it does
+    /// not, or for a domain outside the seven known ones. Written from its caller (the combined provider's redirect
+    /// URL); the licence system in the build validates no key, so here it is null.
+    /// </summary>
+    internal static string GetPermittedProductKey(GlobalState owner, ExecutionOptions executionOptions, string apiUrl)
+    {
+      string tld = GetTopLevelDomain(owner, executionOptions, apiUrl);
+
+      string module = tld switch
+      {
+        TopLevelNetherlands => "CountryNlExactOnline",
+        TopLevelBelgium => "CountryBeExactOnline",
+        TopLevelGermany => "CountryDeExactOnline",
+        TopLevelSpain => "CountryEsExactOnline",
+        TopLevelFrance => "CountryFrExactOnline",
+        // The "uk" domain is licensed through the "Gb" module.
+        TopLevelUnitedKingdom => "CountryGbExactOnline",
+        TopLevelUsa => "CountryUsExactOnline",
+        _ => null
+      };
+
+      return module != null && LicenseUtility.IsModuleLicensed(owner, executionOptions, module) ? GetApiUrl(owner, executionOptions, tld) : null;
+    }
+
+    /// <summary>
+    /// The area (the API URL of the Exact Online country) to which the application is limited in the environment of
+    /// <paramref name="apiUrl"/>: the country the licence permits (<see cref="GetPermittedProductKey"/>); null without
+    /// one. Written from its caller (the combined provider's OAuth application URL).
+    /// </summary>
+    internal static string GetEnvAppLimitedArea(GlobalState owner, ExecutionOptions executionOptions, string apiUrl)
+      => GetPermittedProductKey(owner, executionOptions, apiUrl);
   }
 }

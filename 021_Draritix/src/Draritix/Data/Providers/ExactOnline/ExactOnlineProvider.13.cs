@@ -72,7 +72,7 @@ public partial class ExactOnlineProvider
 
         if (IsOpened)
         {
-            if (!owner.IsModuleLicensed(
+            if (!LicenseUtility.IsModuleLicensed(owner,
                     executionOptions,
                     "DraritixSqlInsert"
                 ))

@@ -103,7 +103,7 @@ public partial class ExactOnlineProvider :
   /// <summary>
   /// Stores the system divisions (different environments in lingua Exact).
   /// </summary>
-  internal List<Exact.Web.Api.Models.SystemDivision.Row> SystemDivisions { get; set; } = null;
+  internal List<Exact.Web.Api.Models.SystemDivision.Row> SystemDivisions { get => SystemDivisionRows; set => SystemDivisionRows = value; }
 
   /// <summary>
   /// Stores the customer cooperations.
@@ -357,7 +357,7 @@ public partial class ExactOnlineProvider :
     GlobalState owner
   , ExecutionOptions executionOptions
   , string columnName
-  ) => ((GenericProvider)RestProvider).IsHiddenColumn(owner, executionOptions, columnName);
+  ) => ((GenericConnectionDataProvider)RestProvider).IsHiddenColumn(owner, executionOptions, columnName);
 
   public string ValueAsSqlValue(
     GlobalState owner
@@ -372,7 +372,7 @@ public partial class ExactOnlineProvider :
   , SqlExecutionStep sqlExecutionStep
   , IEnumerable<DatabaseColumn> entityFields
   , ExportSettings exportSettings
-  ) => ((GenericProvider)RestProvider).SqlCreateTableText(owner, executionOptions, sqlExecutionStep, entityFields, exportSettings);
+  ) => ((GenericConnectionDataProvider)RestProvider).SqlCreateTableText(owner, executionOptions, sqlExecutionStep, entityFields, exportSettings);
 
   public string SqlInsertText(
     GlobalState owner
@@ -382,7 +382,7 @@ public partial class ExactOnlineProvider :
   , List<ISparseArray> data
   , ExportSettings exportSettings
   , bool splitOften = true
-  ) => ((GenericProvider)RestProvider).SqlInsertText(owner, executionOptions, sqlExecutionStep, entityFields, data, exportSettings, true);
+  ) => ((GenericConnectionDataProvider)RestProvider).SqlInsertText(owner, executionOptions, sqlExecutionStep, entityFields, data, exportSettings, true);
 
   public string SqlSelectText(
     GlobalState owner
@@ -391,7 +391,7 @@ public partial class ExactOnlineProvider :
   , IEnumerable<DatabaseColumn> entityFields
   , ExportSettings exportSettings
   , bool splitOften = true
-  ) => ((GenericProvider)RestProvider).SqlSelectText(owner, executionOptions, sqlExecutionStep, entityFields, exportSettings, true);
+  ) => ((GenericConnectionDataProvider)RestProvider).SqlSelectText(owner, executionOptions, sqlExecutionStep, entityFields, exportSettings, true);
 
   public string GetEscapedIdentifier(
     GlobalState owner
@@ -421,7 +421,7 @@ public partial class ExactOnlineProvider :
     // On a development workstation this returns 32 before the brand and freemium caps are applied.
     // The trace message is written only once per instance, because khq is set after the first
     // write.
-    if (DraritixLicenseManager.RunsOnDraritixDevelopmentWorkstation(owner, executionOptions))
+    if (LicenseUtility.RunsOnDraritixDevelopmentWorkstation(owner, executionOptions))
     {
       if (!khq)
       {
@@ -437,7 +437,7 @@ public partial class ExactOnlineProvider :
     // passes through Math.Min unchanged.
     int result = MaxParallelNativeCallRequests;
 
-    int? brandMaxParallelRequests = ProductBrand.ApplicationBrand.MaxParallelRequests;
+    int? brandMaxParallelRequests = ProductBrand.GetApplicationBrand(owner, executionOptions).MaxParallelRequests;
 
     if (brandMaxParallelRequests.HasValue)
     {

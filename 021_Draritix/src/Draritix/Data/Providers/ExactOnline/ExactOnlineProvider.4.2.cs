@@ -33,7 +33,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
                     try
                     {
                         DraritixTrace.WriteLine(context, options, "Start performing Exact license checs.", "itgeneor623");
-                        PerformExactOnlineChecks(context, options, callingStep);
+                        PerformExactLicenseChecksUncached(context, options, callingStep);
                         DraritixTrace.WriteLine(context, options, "Completed performing Exact license checs.", "itgeneor624");
 
                         // Set only after the checks and both traces succeed, so a failed run
