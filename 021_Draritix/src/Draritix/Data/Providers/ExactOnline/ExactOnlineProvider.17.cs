@@ -25,6 +25,7 @@ using Microsoft.Win32;
 
 using Draritix.Basics;
 using Draritix.Data.Providers.Rest;
+using Draritix.Data.Providers.Http;
 
 
 using Formatting = Newtonsoft.Json.Formatting;
@@ -828,7 +829,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         container,
                         n, o, p, q, s, concurrentActionsContext, 
                         argument, 
-                        argumentType, 
+                        null, // the data container's alias: the REST provider's own (the current form has no place for argumentType)
                         alias, 
                         objectProvider, 
                         objectType, 
@@ -893,19 +894,12 @@ namespace Draritix.Data.Providers.ExactOnline
                     .BeginSessionIO(
                         owner, executionOptions, sqlExecutionStep,
                         action,
-                        ioStart,
                         dataLocationCode,
-                        dataSecurityCode,
-                        objectDefinition, 
-                        concurrentActionsContext,
-                        argument,
-                        argumentType,
-                        alias,
-                        objectProvider,
-                        objectType,
-                        parameters,
                         partition,
-                        executionStatistics);
+                        objectDefinition, 
+                        alias,
+                        parameters,
+                        executionStatistics); // the current form of GenericProvider: it starts the I/O now and has no place for the codes, context, argument and object provider and type of this form
         }
 
         #endregion BeginSessionIO
@@ -1088,7 +1082,7 @@ namespace Draritix.Data.Providers.ExactOnline
             // Forwarded unchanged, including the null-credentials case and the decryption-error
             // flag.
             return
-                RestProvider
+                ((ISupportsOAuth)RestProvider)
                     .GetOAuthToken(
                         owner, executionOptions, sqlExecutionStep,
                         database, dataContainer, credentials,
@@ -1129,7 +1123,7 @@ namespace Draritix.Data.Providers.ExactOnline
         internal bool HasOAuthToken(GlobalState u, ExecutionOptions v, Basics.SqlExecutionStep sqlExecutionStep)
         {
             // True only while the REST connection holds a token.
-            return RestProvider.GetOAuthToken(u, v, sqlExecutionStep) != null;
+            return RestProvider.GetOAuthToken(u, v) != null;
         }
 
         /// <summary>

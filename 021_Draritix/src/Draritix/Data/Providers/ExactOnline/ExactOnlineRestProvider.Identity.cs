@@ -119,4 +119,50 @@ public partial class ExactOnlineRestProvider
   public void RegisterPartitionFirstUseInSession(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Partition partition, string dataContainerId, string providerName, IProviderManager manager, ObjectDefinition objectDefinition, QueryObject queryObject, ParameterList parameters)
   {
   }
+
+  /// <summary>
+  /// Registers an I/O that is done already with its figures only (ExactOnlineProvider.17.cs): a successful I/O of the
+  /// action on the partition, its time on the clock, bytes received and sent, round trips and rows, in the form of
+  /// <see cref="GenericProvider.RegisterSessionIO"/>.
+  /// </summary>
+  public void RegisterSessionIOStatistics(GlobalState owner, ExecutionOptions executionOptions, string action, DateTime ioStart, double ioTotalTime, long? bytesReceived, long? bytesSent, int roundTrips, long? rowCount, string partition)
+  {
+    RegisterSessionIO(owner, executionOptions, null, action, ioStart, ioTotalTime, 0d, 0d, 0d, true, null, null, null, partition, bytesReceived, bytesSent, roundTrips, rowCount, null, 0, null);
+  }
+
+  /// <summary>
+  /// The database data type of a column with its length, or its precision and scale, as a definition writes it (for
+  /// example varchar2(80) or number(12, 2)) (ExactOnlineProvider.17.cs).
+  /// </summary>
+  public string GetDatabaseDataTypeComplete(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DatabaseColumn field)
+  {
+    if (field == null)
+    {
+      throw new DraritixSystemException(owner, executionOptions, "itgeneor951", "Missing field.");
+    }
+
+    if (field.MaximumLengthCharacters is > 0)
+    {
+      return $"{field.DatabaseDataTypeChecked}({field.MaximumLengthCharacters})";
+    }
+
+    if (field.Precision.HasValue)
+    {
+      return field.Scale.HasValue ? $"{field.DatabaseDataTypeChecked}({field.Precision}, {field.Scale})" : $"{field.DatabaseDataTypeChecked}({field.Precision})";
+    }
+
+    return field.DatabaseDataTypeChecked;
+  }
+
+  /// <summary>
+  /// Sets the information on the user that the combined provider read at its open (ExactOnlineProvider.6.cs).
+  /// </summary>
+  internal void SetUserInformationDirect(GlobalState owner, ExecutionOptions executionOptions, UserInformation userInformation)
+    => SetUserInformation(owner, executionOptions, userInformation);
+
+  /// <summary>
+  /// Whether the ID of the data container is being set (ExactOnlineProvider.3.cs): the base sets it at once when it is
+  /// given (SetDataContainerId), so never.
+  /// </summary>
+  public bool IsDataContainerIdSetting => false;
 }
