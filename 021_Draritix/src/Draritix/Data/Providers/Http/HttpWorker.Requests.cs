@@ -175,6 +175,18 @@ public static partial class HttpWorker
             return;
         }
 
+        MemorizeInHttpDiskCacheToFile(owner, executionOptions, sqlExecutionStep, self, cacheSettings, httpResponseCacheObject, diskCacheFilePath, dataContainerId, dataContainerAlias, ignoreWriteErrors, writePreamble, partitionCode, objectDefinition, callSafeNameOverrule, providerName);
+    }
+
+    /// <summary>
+    /// Writes an answer to the given disk cache file, as <see cref="MemorizeInHttpDiskCache"/> writes it to the file of
+    /// its cache ID (the Exact Online provider keeps the chunks of its incremental images in files of its own).
+    /// </summary>
+    /// <param name="providerName">Name of the provider the file is registered for; that of the provider when null.</param>
+    public static void MemorizeInHttpDiskCacheToFile(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IHttpBasedProvider self, CacheSettings cacheSettings, HttpResponseCacheObject httpResponseCacheObject, string diskCacheFilePath, string dataContainerId, string dataContainerAlias, bool ignoreWriteErrors, bool writePreamble, string partitionCode, ObjectDefinition objectDefinition, string callSafeNameOverrule, string providerName = null)
+    {
+        providerName ??= (self as IDataProvider)?.Name;
+
         try
         {
             HttpFetchAndCacheStatistics statistics = self.HttpFetchAndCacheStatistics;
@@ -203,6 +215,17 @@ public static partial class HttpWorker
         catch (Exception exception) when (ignoreWriteErrors)
         {
             DraritixTrace.WriteLine(owner, executionOptions, $"Ignore error writing HTTP disk cache file '{diskCacheFilePath}': {exception.Message}", "itgenhbr274", LoggingLevel.Warning, partitionCode: partitionCode);
+        }
+    }
+
+    /// <summary>
+    /// Removes a disk cache file written by <see cref="MemorizeInHttpDiskCacheToFile"/>, so its answer is not read again.
+    /// </summary>
+    public static void RemoveFromHttpDiskCacheFile(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IHttpBasedProvider self, CacheSettings cacheSettings, string diskCacheFilePath, string dataContainerId, string dataContainerAlias, string partitionCode, ObjectDefinition objectDefinition, string callSafeNameOverrule)
+    {
+        if (!string.IsNullOrEmpty(diskCacheFilePath) && File.Exists(diskCacheFilePath))
+        {
+            File.Delete(diskCacheFilePath);
         }
     }
 
