@@ -101,4 +101,20 @@ public sealed class GlobalState
     public GlobalState Clone(string sessionId) => new GlobalState(Kind, Source, Name, sessionId, WpfOwner, WindowsFormsOwner);
 
     public override string ToString() => string.IsNullOrEmpty(Source) ? $"{Kind} {Name}" : $"{Kind} {Source}.{Name}";
+
+    /// <summary>
+    /// The text of a value for a message of this state, safe to call on any value: its text, or its type's name when
+    /// the value fails to give one; null for null (the Exact Online provider lists ambiguous names with it).
+    /// </summary>
+    public string? Safeguard<T>(T value)
+    {
+        try
+        {
+            return value?.ToString();
+        }
+        catch (Exception)
+        {
+            return typeof(T).Name;
+        }
+    }
 }

@@ -15,5 +15,14 @@ namespace Draritix.Data
         /// class can read it.
         /// </summary>
         private const int PackageProviderCode = 88;
+
+        /// <summary>
+        /// Adds the packages every provider offers beside its own (the Exact Online provider adds them first). Absent: no
+        /// file registers them (the rows of the partition list, RunPackagePartitionList, stand without their package's
+        /// definition and columns), so none is added.
+        /// </summary>
+        public static void AddGenericProviderPackages(GlobalState owner, ExecutionOptions executionOptions, PredefinedPackages predefinedPackages)
+        {
+        }
     }
 }

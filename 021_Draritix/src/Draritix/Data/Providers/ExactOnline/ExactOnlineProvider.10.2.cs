@@ -941,7 +941,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         // no metadata instead of throwing. This method then decides which error to
                         // report.
                         DataContainerColumnMetadata
-                            innerDataContainerColumnMetadata = this.GetConnectionDataProvider(
+                            innerDataContainerColumnMetadata = this.SelectProviderFor(
                                 owner,
                                 executionOptions,
                                 objectDefinition

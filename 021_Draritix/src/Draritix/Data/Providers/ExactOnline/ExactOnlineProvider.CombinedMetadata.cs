@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
 using Draritix.Basics;
 
 namespace Draritix.Data.Providers.ExactOnline;
@@ -17,3 +21,48 @@ public partial class ExactOnlineProvider
     return combinedMetadata;
   }
 }
+
+// The registration of the sub-providers' metadata (RegisterDataContainerMetadata of ExactOnlineProvider.10.2.cs) records
+// one result per sub-provider and logs them, in a type and method no file declares; written from that caller.
+public partial class ExactOnlineProvider
+{
+  /// <summary>
+  /// Forgets the metadata of the sub-providers and the combined definitions, so both are registered again on next use
+  /// (ExactOnlineProvider.11.2.cs).
+  /// </summary>
+  private void ResetDataContainerMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+  {
+    foreach (GenericProvider provider in GetDirectConnectionDataProviders(owner, executionOptions))
+    {
+      provider.ForgetDataContainerMetadata(owner, executionOptions, sqlExecutionStep);
+    }
+
+    lock (metadataLock)
+    {
+      InitializeLazyMetadata(owner, executionOptions, sqlExecutionStep);
+    }
+  }
+
+  /// <summary>
+  /// The sub-providers that exist, REST, XML and premium, as the provider bases they are (their attributes are merged
+  /// by ExactOnlineProvider.22.cs).
+  /// </summary>
+  private IEnumerable<GenericConnectionDataProvider> GetDirectConnectionDataProviders(GlobalState owner, ExecutionOptions executionOptions)
+    => GetRelatedProviders(owner, executionOptions).OfType<GenericConnectionDataProvider>();
+
+  /// <summary>
+  /// Traces the outcome of the registration of each sub-provider's metadata; a failed one with its exception.
+  /// </summary>
+  private static void LogRegistrationStatus(GlobalState owner, ExecutionOptions executionOptions, List<DataProviderBaseMetadataRegistrationResult> results)
+  {
+    foreach (DataProviderBaseMetadataRegistrationResult result in results)
+    {
+      DraritixTrace.WriteLine(owner, executionOptions, $"Metadata of sub provider '{result.ProviderName}' registered with status {result.Status}{(result.Exception == null ? "" : ": " + result.Exception.Message)}.", "itgeneor950", result.Status.IsSuccessState() ? LoggingLevel.Debug : LoggingLevel.Warning);
+    }
+  }
+}
+
+/// <summary>
+/// The outcome of the registration of one provider's metadata: its name, status, message and exception (null when none).
+/// </summary>
+internal sealed record DataProviderBaseMetadataRegistrationResult(string ProviderName, ActionResultStatus Status, string Message, Exception Exception);
