@@ -235,6 +235,37 @@ public class DynamicEntityFieldCollection : EntityFieldCollection
         protected set => defaultSelectFields = value;
     }
 
+    /// <summary>
+    /// A copy with the same name, keys, columns and fields, which can be renamed without changing this collection
+    /// (the Exact Online provider corrects a copy's name).
+    /// </summary>
+    public DynamicEntityFieldCollection Clone(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        var result = new DynamicEntityFieldCollection(owner, executionOptions, TableName, GetDatabaseColumnList(), primaryKeyFieldName, PartitionCode)
+        {
+            TableShortKey = TableShortKey,
+            TimeTravelTableName = TimeTravelTableName,
+            defaultSelectFields = defaultSelectFields,
+        };
+
+        result.naturalKeyFieldNames.AddRange(naturalKeyFieldNames);
+
+        foreach (var field in this)
+        {
+            result[field.Key] = field.Value;
+        }
+
+        return result;
+    }
+
+    /// <summary>
+    /// Sets the full qualified name of the entity, which is its table name.
+    /// </summary>
+    public void SetFullQualifiedName(string fullQualifiedName)
+    {
+        TableName = fullQualifiedName;
+    }
+
     /// <inheritdoc/>
     public override string ToString()
     {

@@ -738,7 +738,7 @@ public partial class ExactOnlineProvider :
 
             if (!string.IsNullOrEmpty(selectedPartitionCode))
             {
-                var rimPartInfo = RestProvider.GetPartitionInfo(owner, executionOptions, sqlExecutionStep);
+                var rimPartInfo = RestProvider.GetPartitionInfo(owner, executionOptions, sqlExecutionStep, true);
 
                 if (rimPartInfo != null
                     && rimPartInfo.Partitions.TryGet(owner, executionOptions, selectedPartitionCode, out var partition))
@@ -872,7 +872,7 @@ public partial class ExactOnlineProvider :
 
             // The first active division is used for the mailbox lookup, even when the customer has
             // several divisions.
-            var divisionCode = customer.FirstActiveDivision();
+            var divisionCode = customer.FirstActive;
 
             if (divisionCode == null)
             {
@@ -880,7 +880,7 @@ public partial class ExactOnlineProvider :
                     owner,
                     executionOptions,
                     "itgeneor071",
-                    $"Could not find an active division on customer with ID '{customerId}' and name '{customer.Name()}' used on mailbox ID '{mailboxGuidText}'. This customer has {customer.Divisions():N0} divisions of which {customer.FirstActiveDivision():N0} is the first active division, {customer.FirstInactiveDivision():N0} the first inactive division and {customer.FirstArchivedDivision():N0} the first archived division.");
+                    $"Could not find an active division on customer with ID '{customerId}' and name '{customer.Name}' used on mailbox ID '{mailboxGuidText}'. This customer has {customer.DivisionCount:N0} divisions of which {customer.FirstActive:N0} is the first active division, {customer.FirstInactive:N0} the first inactive division and {customer.FirstArchived:N0} the first archived division.");
             }
 
             return

@@ -55,7 +55,7 @@ public partial class ExactOnlineProvider
       , "Customer ID missing."
       );
 
-    if (jc_ == null)
+    if (Customers == null)
     {
       throw new DraritixSystemException(
         owner
@@ -65,7 +65,7 @@ public partial class ExactOnlineProvider
       );
     }
     
-    if (!jc_.TryGetValue(
+    if (!Customers.TryGetValue(
           customerId
         , out var customerColumns) // Multidivision per subscriber owned by reseller shows multiple records.
        )
@@ -80,13 +80,13 @@ public partial class ExactOnlineProvider
 
     // Users are read through the customer's first active division, so a customer without an active
     // division cannot be sized at all.
-    if (customerColumns.FirstActiveDivision == null)
+    if (customerColumns.FirstActive == null)
     {
       throw new DraritixSystemException(
         owner
       , executionOptions
       , "itgenerr125"
-      , $"Could not find an active division on customer with ID '{customerId}' and name '{customerColumns.Name}'. This customer has {customerColumns.DivisionsCount:N0} divisions of which {customerColumns.FirstActiveDivision:N0} is the first active division, {customerColumns.FirstInactiveDivision:N0} the first inactive division and {customerColumns.FirstArchivedDivision:N0} the first archived division."
+      , $"Could not find an active division on customer with ID '{customerId}' and name '{customerColumns.Name}'. This customer has {customerColumns.DivisionCount:N0} divisions of which {customerColumns.FirstActive:N0} is the first active division, {customerColumns.FirstInactive:N0} the first inactive division and {customerColumns.FirstArchived:N0} the first archived division."
       );
     }
 
@@ -100,12 +100,12 @@ public partial class ExactOnlineProvider
       // Drivers and VAT declaration people also need to log in.
 
       customerUsers =
-        rateLimiter.GetCustomerUsers(
+        users.GetCustomerUsers(
           owner
         , executionOptions
         , this
         , customerId
-        , customerColumns.FirstActiveDivision.Value
+        , customerColumns.FirstActive.Value
         , false
         , true
         , LastLoginIntervalSecondsDefault
@@ -121,12 +121,12 @@ public partial class ExactOnlineProvider
       try
       {
         customerUsers =
-          rateLimiter.GetCustomerUsers(
+          users.GetCustomerUsers(
             owner
           , executionOptions
           , this
           , customerId
-          , customerColumns.FirstActiveDivision.Value
+          , customerColumns.FirstActive.Value
           , false
           , true
           , LastLoginIntervalSecondsMaximum
@@ -366,7 +366,7 @@ public partial class ExactOnlineProvider
               
               // Type values without a known section name are pooled under "Unknown" instead of
               // failing.
-              if (!PredefinedSectionSurrogateKeys.TryGetValue(typing, out var typingString))
+              if (!_salesForumPaymentTransCodeMapping.TryGetValue(typing, out var typingString))
               {
                 typingString = "Unknown";
               }

@@ -307,7 +307,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
         private IEnumerable<int> GetRelatedDivisionsOfCurrent(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string currentDivision)
         {
-            if (_systemDivisionsListByCode == null)
+            if (SystemDivisions == null)
             {
                 throw new DraritixSystemException(owner, executionOptions, "itgeneor764", "Could not find divisions.");
             }
@@ -315,13 +315,13 @@ namespace Draritix.Data.Providers.ExactOnline
             // This query is lazy. The Any() check and every later enumeration by the caller each
             // re-run the filter over the list this was built on.
             IEnumerable<int> relatedDivisions =
-                _systemDivisionsListByCode
+                SystemDivisions
                     .Where(r => r.CustomerName == currentDivision)
                     .Select(r => r.Code);
 
             if (!relatedDivisions.Any())
             {
-                _systemDivisionsListByCode = null;
+                SystemDivisions = null;
 
                 Exact.Web.Api.Models.CurrentMe.Result currentMe = Authenticator.CurrentMe;
 

@@ -786,7 +786,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         try
                         {
                             var divisionCustomerId =
-                                GetCustomerIdOf(
+                                GetAccountantDivisionCode(
                                         owner
                                         , executionOptions
                                         , sqlExecutionStep

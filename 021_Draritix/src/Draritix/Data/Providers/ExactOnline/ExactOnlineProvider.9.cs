@@ -164,13 +164,13 @@ namespace Draritix.Data.Providers.ExactOnline
                         {
                             // First partition 1, then 25370, then 241070.
                             IEnumerable<string> partitions =
-                                new ReadOnlyArrayWrapper<string>(new[] { "1", "25370", "241070" });
+                                new System.Collections.ObjectModel.ReadOnlyCollection<string>(new[] { "1", "25370", "241070" });
 
                             if (!String.IsNullOrEmpty(preferredDivisionCode))
                             {
                                 // The preferred division is added after the fixed partitions, so
                                 // it is tried only when all three fail.
-                                partitions = partitions.Concat(preferredDivisionCode);
+                                partitions = partitions.Append(preferredDivisionCode);
                             }
 
                             Exception lastException = null;

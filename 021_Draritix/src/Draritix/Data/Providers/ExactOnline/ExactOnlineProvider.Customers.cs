@@ -79,3 +79,26 @@ public partial class ExactOnlineProvider
   private ActionResultStatus AggregateSubProviderStatus(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, List<ProviderYieldedResultTuple> results)
     => AggregateSubProviderStatus(owner, executionOptions, System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(results, r => (r.Item1, r.Item2, (string)null, r.Item4))));
 }
+
+// The names and descriptions the REST provider's category listing takes from a source it calls "Cc" beside the system
+// divisions (ExactOnlineRestProvider.17.cs), which no file fills or names: declared absent (null, so the listing holds
+// the system divisions' names and descriptions alone, none flagged as coming from that source).
+public partial class ExactOnlineProvider
+{
+  /// <summary>The customer names of the "Cc" source: in no file, so none.</summary>
+  internal List<string> OriginCcCustomerNames => null;
+
+  /// <summary>The division descriptions of the "Cc" source: in no file, so none.</summary>
+  internal List<string> OriginCcDivisionDescriptions => null;
+}
+
+// The XML provider hands its reauthentication to the combined provider (ExactOnlineXmlProvider.7.cs), whose OAuth
+// token is its REST provider's; written from that caller.
+public partial class ExactOnlineProvider
+{
+  /// <summary>
+  /// Authenticates again through the REST provider, which holds the OAuth token; whether that succeeded.
+  /// </summary>
+  internal bool Reauthenticate(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Draritix.Basics.SqlExecutionStep sqlExecutionStep)
+    => ((Draritix.Data.Providers.Http.IHttpBasedProvider)RestProvider).Reauthenticate(owner, executionOptions, sqlExecutionStep);
+}

@@ -354,7 +354,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
     // count.
     Dictionary<int, Exact.Web.Api.Models.SystemDivision.Row>
       systemDivisionsRaw =
-      getSystemDivisionsRaw(
+      GetSystemDivisions(
         owner
       , executionOptions
       , sqlExecutionStep
@@ -383,7 +383,7 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
             );
 
         systemDivisionsRaw =
-          getSystemDivisionsRaw(
+          GetSystemDivisions(
             owner
           , executionOptions
           , sqlExecutionStep
