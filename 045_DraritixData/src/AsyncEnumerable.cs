@@ -15,6 +15,25 @@ namespace Draritix.Data
             => source.ToBlockingEnumerable(cancellationToken);
 
         /// <summary>
+        /// The items of a sequence as an asynchronous sequence that stops with an <see cref="OperationCanceledException"/>
+        /// when the execution options, or the enumeration, are cancelled (the rows of the XML providers' reads).
+        /// </summary>
+        public static async IAsyncEnumerable<T> ToAsyncEnumerableCancellableThrough<T>(this IEnumerable<T> source, Basics.GlobalState owner, Basics.ExecutionOptions executionOptions, [System.Runtime.CompilerServices.EnumeratorCancellation] CancellationToken cancellationToken = default)
+        {
+            CancellationToken executionCancellationToken = executionOptions?.CancellationToken ?? default;
+
+            foreach (T item in source)
+            {
+                executionCancellationToken.ThrowIfCancellationRequested();
+                cancellationToken.ThrowIfCancellationRequested();
+
+                yield return item;
+            }
+
+            await Task.CompletedTask.ConfigureAwait(false);
+        }
+
+        /// <summary>
         /// The items of <paramref name="source"/>; once the enumeration ends, by its end, a break or an exception,
         /// <paramref name="callback"/> runs with the exception, or null when there was none.
         /// </summary>

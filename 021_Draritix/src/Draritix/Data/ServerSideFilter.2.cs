@@ -62,6 +62,12 @@ public class ServerSideFilter
     set => _path = value;
   }
 
+  /// <summary>
+  /// Whether the filter is sent only when the query asks for it; an unconditional one is always sent (the Exact Online
+  /// XML provider's server-side filters). No file marks one conditional.
+  /// </summary>
+  public bool IsConditional { get; set; }
+
   public override string ToString() => Name + " (" + Path + ")";
 
   /// <summary>

@@ -729,7 +729,7 @@ public abstract partial class XmlProviderBase
     /// <summary>
     /// Names of columns like the one that was not found, to suggest instead; empty without.
     /// </summary>
-    private static string GetHintsForColumn(GlobalState owner, ExecutionOptions executionOptions, IEnumerable<XmlDatabaseColumnDefinition> fields, string fieldName, int maxLengthHints = 128)
+    protected static string GetHintsForColumn(GlobalState owner, ExecutionOptions executionOptions, IEnumerable<XmlDatabaseColumnDefinition> fields, string fieldName, int maxLengthHints = 128)
         => fieldName.GetSimilarAlternatives(owner, executionOptions, fields?.Select(f => f.Name).ToArray(), maxLengthHints);
 
     /// <summary>

@@ -117,7 +117,7 @@ namespace Draritix.Data.Providers.ExactOnline {
       bool result = true;
       int  ms     = timeoutMs;
 
-      IDataProvider[] dataProviders = new IDataProvider[] {
+      GenericProvider[] dataProviders = new GenericProvider[] {
         XmlProvider,
         RestProvider,
         PremiumProvider
@@ -227,7 +227,7 @@ namespace Draritix.Data.Providers.ExactOnline {
 
         try
         {
-          resultContinue = dataProvider.ExecuteAction(
+          resultContinue = ((GenericProvider)dataProvider).ExecuteAction(
             owner,
             executionOptions,
             sqlExecutionStep,

@@ -98,7 +98,7 @@ namespace Draritix.Data.Providers.ExactOnline
             }
 
             // Premium needs both the flag and IsPremium; UsePremiumProvider alone yields nothing.
-            if (IsPremium && UsePremiumProvider)
+            if (isPremium && UsePremiumProvider)
             {
                 yield return PremiumProvider;
             }

@@ -593,7 +593,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions,
                             sqlExecutionStep)
                         => firstAttribute
-                            .ValueRetriever(
+                            .GetValue(
                                 g,
                                 executionOptions,
                                 sqlExecutionStep),
@@ -602,7 +602,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             executionOptions,
                             sqlExecutionStep)
                             => firstAttribute
-                                .ValueDefaultRetriever(
+                                .DefaultValueGetter?.Invoke(
                                     g,
                                     executionOptions,
                                     sqlExecutionStep),
@@ -612,7 +612,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             sqlExecutionStep,
                             value)
                             => firstAttribute
-                                .ValueSetter(
+                                .Setter?.Invoke(
                                     g,
                                     executionOptions,
                                     sqlExecutionStep,
@@ -2150,7 +2150,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     }
                 }
 
-                var customerId = TryGetCustomerId(
+                var customerId = GetDivisionCode(
                     owner,
                     executionOptions,
                     additionalResultInformation);

@@ -356,10 +356,10 @@ namespace Draritix.Data.Providers.ExactOnline
 
             // Null documentation is treated as empty. Trailing whitespace is trimmed before
             // NullValueNotice and the lookup text are appended.
-            readOnlyPointer.Documentation
-                = (readOnlyPointer
+            readOnlyPointer.SetDocumentation(null, null,
+                  (readOnlyPointer
                    .Documentation ?? String.Empty).TrimEnd()
-                 + NullValueNotice + lookup;
+                 + NullValueNotice + lookup);
         }
 
         // Columns of which a filter against null is not sent to the server.

@@ -118,7 +118,7 @@ public partial class ExactOnlineRestProvider : ODataV2WithOAuthProviderBase, IDo
                     false,
                     null,
                     out statistics,
-                    eventLogDescription: $"{fqn}/$count");
+                    callSafeNameOverrule: $"{fqn}/$count");
 
                 // A successful $count is a bare number, so a body that looks like JSON is treated
                 // as an OData error and the count stays null.

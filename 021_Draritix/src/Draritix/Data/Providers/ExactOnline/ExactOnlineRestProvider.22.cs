@@ -166,7 +166,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 maxDistinctValues + 1;
                       
             var results =
-                YieldSetupForAllResults(
+                FetchYieldUnfiltered(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -223,7 +223,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 {
                     // A row too short to hold the key column counts as null.
                     var id =
-                        columnIndex < result.Count
+                        columnIndex < result.Length
                             ? result[columnIndex]
                             : null;
 

@@ -764,7 +764,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             "set_custom_field_value",
                             "Set the value of a custom field.", 
                             null,
-                            SetCustomFieldValue,
+                            UpdateCustomField,
                             eol_premium__set_custom_field_value__parameters
                         );
                         

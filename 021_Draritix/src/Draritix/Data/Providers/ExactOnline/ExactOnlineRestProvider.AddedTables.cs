@@ -33,6 +33,14 @@ public partial class ExactOnlineRestProvider
     => throw CreateMissingTableLogicException(owner, executionOptions, sqlExecutionStep, objectDefinition);
 
   /// <summary>
+  /// The contents of a division's backup in a slot (ExactOnlineRestProvider.17.cs): no file holds its download (the
+  /// backup tables are among those never accessible in EolLicenseConstraints), so it is refused as the other tables
+  /// without their logic are.
+  /// </summary>
+  private byte[] DownloadDivisionBackup(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectDefinition objectDefinition, string divisionCode, short slotNumber, string backupKind, int minutesQuiet, bool includeAttachments)
+    => throw CreateMissingTableLogicException(owner, executionOptions, sqlExecutionStep, objectDefinition);
+
+  /// <summary>
   /// A synchronization timestamp given by the query or parameters: no file says where it is given, so none.
   /// </summary>
   private static bool TryDetermineSynchronizationTimestamp(GlobalState owner, ExecutionOptions executionOptions, QueryObject queryObject, ParameterList parameters, string tableFullQualifiedName, out long timestamp)

@@ -3,6 +3,7 @@ namespace Draritix.Data.Providers.ExactOnline;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 
 using Draritix.Basics;
 
@@ -105,6 +106,60 @@ public partial class ExactOnlineRestProvider
   /// current user, which no file sets (absent), so null.
   /// </summary>
   internal Exact.Web.Api.Models.CurrentMe.Result GetCustomerUser(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => _currentUser;
+
+  /// <summary>
+  /// The division columns of a partition specific table (ExactOnlineRestProvider.12.cs): the division's name, label,
+  /// short name, owner company and company details, under the names of the combined provider (ExactOnlineProvider.23.cs),
+  /// each read from the information on the division that a read hands on with its rows, under the same name.
+  /// </summary>
+  private void AddDivisionFields(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata dataContainerMetadata, ObjectDefinition objectDefinition)
+  {
+    (string name, string edmDataType)[] divisionColumns =
+    [
+      (ExactOnlineProvider.DivisionName, "string"),
+      (ExactOnlineProvider.DivisionLabelColumnName, "string"),
+      (ExactOnlineProvider.DivisionShortNameColumnName, "int64"),
+      (ExactOnlineProvider.DivisionOwnerCompanyGuidColumnName, "guid"),
+      (ExactOnlineProvider.DivisionOwnerCompanyNameColumnName, "string"),
+      (ExactOnlineProvider.DivisionOwnerCompanyCodeColumnName, "string"),
+      (ExactOnlineProvider.DivisionCompanyNameColumnName, "string"),
+      (ExactOnlineProvider.DivisionCompanyRsinNumberColumnName, "string"),
+      (ExactOnlineProvider.DivisionCompanyVatNumberColumnName, "string"),
+      (ExactOnlineProvider.DivisionCompanyWageTaxNumberColumnName, "string"),
+      (ExactOnlineProvider.DivisionCompanyCocNumberColumnName, "string"),
+      (ExactOnlineProvider.DivisionCompanyIbanNumberColumnName, "string"),
+    ];
+
+    DatabaseColumnDefinitionCollection fields = objectDefinition.GetFields(owner, executionOptions, sqlExecutionStep);
+
+    foreach ((string name, string edmDataType) in divisionColumns)
+    {
+      // A table that has a column of the name already keeps its own.
+      if (fields.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, name, true) != null)
+      {
+        continue;
+      }
+
+      AddField(owner, executionOptions, sqlExecutionStep, objectDefinition, name, edmDataType, true,
+        getValue: (ownerIn, executionOptionsIn, _, _, _, _, additionalInformation, _, _, _) => additionalInformation != null && additionalInformation.TryGetValue(name, out object value) ? value : null,
+        canFilterServerSide: false, documentation: "Division information.");
+    }
+  }
+
+  /// <summary>
+  /// The other name under which an object can be registered as unavailable (ExactOnlineRestProvider.15.cs): no file gives
+  /// one, so its own name.
+  /// </summary>
+  private static string GetAlternateObjectName(string name) => name;
+
+  /// <summary>
+  /// Whether a filter group asks for rows since a moment (ExactOnlineRestProvider.Contexts.cs): one of its filters compares
+  /// a column more than, or more than or equal to, a moment not before it.
+  /// </summary>
+  private static bool MatchesSinceFilter(FilterGroup filterGroup, DateTime since)
+    => filterGroup != null
+       && filterGroup.GetAllFilters().Any(filter => (filter.CompareOperator == CompareOperator.MoreThan || filter.CompareOperator == CompareOperator.MoreThanOrEqual)
+                                                     && filter.Value is DateTime moment && moment >= since);
 
   private static class ThroughputCatalog
   {

@@ -324,7 +324,7 @@ public partial class ExactOnlineXmlProvider
                         ?.Where(
                             divisionRow =>
                                 string.Equals(
-                                    divisionRow.Code,
+                                    divisionRow.CodeAsString,
                                     divisionCode,
                                     StringComparison.InvariantCultureIgnoreCase
                                 )
@@ -414,7 +414,7 @@ public partial class ExactOnlineXmlProvider
                         ?.Where(
                             divisionRow =>
                                 string.Equals(
-                                    divisionRow.Code,
+                                    divisionRow.CodeAsString,
                                     divisionCode,
                                     StringComparison.InvariantCultureIgnoreCase
                                 )

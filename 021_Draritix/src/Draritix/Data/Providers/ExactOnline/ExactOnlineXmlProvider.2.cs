@@ -793,7 +793,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                     var keyValuePairs = new List<Tuple<XmlDatabaseColumnDefinition, object?>>();
 
-                    UpdateFromArraysUsingMetadata(owner, executionOptions, sqlExecutionStep, xmlObjectDefinition!, parameterList, keyValuePairs, null, null, null, started, out long rij, out updateStatus);
+                    SendInsertUpdate(owner, executionOptions, sqlExecutionStep, xmlObjectDefinition!, parameterList, keyValuePairs, null, null, null, started, out long rij, out updateStatus);
 
                     // The base insert may return no response object, so one is created here before
                     // the affected row count is stored in it.

@@ -192,7 +192,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                 executionOptions,
                 primaryKeyFieldExistingValue);
 
-            DoUpdate(owner,
+            SendInsertUpdate(owner,
                      executionOptions,
                      sqlExecutionStep,
                      table,

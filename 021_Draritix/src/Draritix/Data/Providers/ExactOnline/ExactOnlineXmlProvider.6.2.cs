@@ -293,7 +293,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                 out _,
                 out _);
 
-            StoreQueryStatistic(
+            AddUpdateSessionRow(
                 owner, executionOptions, xmlObjectDefinition,
                 divisionString, beginMoment, query, exception,
                 fields, parsedStatements, mergeIntoResultRow, parameterList);
@@ -310,7 +310,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
         {
             // Statistics are also kept for exceptions thrown by the upload or by storing the
             // statistic, and the original exception is then rethrown.
-            StoreQueryStatistic(
+            AddUpdateSessionRow(
                 owner, executionOptions, xmlObjectDefinition,
                 divisionString, beginMoment, query, ex,
                 fields, parsedStatements, mergeIntoResultRow, parameterList);

@@ -26,7 +26,12 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
     string relativeUrl,
     ParameterList? parameters,
     out ExecutionStatistics executionStatistics,
+#if NETFRAMEWORK
+    // .NET Framework's MediaTypeNames has no JSON type.
+    string? contentType = "application/json",
+#else
     string? contentType = MediaTypeNames.Application.Json,
+#endif
     string? userAgent = null,
     int? timeoutMs = null,
     bool preventRetry = false,
@@ -260,7 +265,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
           owner,
           executionOptions,
           "itgenexl341",
-          StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_oda044_msg_par1"), Translations.GetTranslation(owner, executionOptions, DisplayName)),
+          StringifyFormat.FormatSafe(Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_oda044_msg_par1"), ((ITranslator)Helpers.Translations).GetTranslation(owner, executionOptions, DisplayName)),
           kindRequest: Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_oda044_hint"),
           url: request.RequestUri?.ToString()
         );

@@ -89,7 +89,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       // Looks for the first filter, in any filter group, whose field name matches global::A.M.t()
       // ignoring case; only that filter is written into the where clause, and if there is none
       // nothing follows " where ".
-      SimpleFilter sfPosition = queryObjectFilterGroups?.SelectMany(a => a).Where(a => global::A.M.t().Equals(a.Field.Name, StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault();
+      SimpleFilter sfPosition = queryObjectFilterGroups?.SelectMany(a => a.GetAllFilters()).Where(a => global::A.M.t().Equals(a.Field.Name, StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault();
       if (sfPosition != null)
       {
         sb.Append(sfPosition.Field.Name);

@@ -51,7 +51,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 // hash is null) and the blob flag. Text and binary answers for the same URL and
                 // payload therefore get separate cache entries.
                 var tempHashContentText =
-                    $"native-{urlSend}-{localContentTypeSend}-{CalculateHash(owner, executionOptions, payloadTextSend) ?? "empty"}-{blobPreferred}";
+                    $"native-{urlSend}-{localContentTypeSend}-{ComputeMd5Hex(owner, executionOptions, payloadTextSend) ?? "empty"}-{blobPreferred}";
 
                 // Which caches may be read or written depends on the execution options and on
                 // whether this is a public data source.

@@ -63,4 +63,16 @@ public partial class ExactOnlineXmlProvider
   private ExactOnlineProvider GetConnectionState() => acbo;
 
   private OAuthToken GetOAuthToken(GlobalState owner, ExecutionOptions executionOptions) => acbo.RestProvider.GetOAuthToken(owner, executionOptions);
+
+  /// <summary>
+  /// The system divisions of the combined provider as one page of the division list, as the pseudo columns of the
+  /// division read them (Division(), ExactOnlineXmlProvider.18.cs).
+  /// </summary>
+  private Exact.Web.Api.Models.SystemDivision.Data Division() => new Exact.Web.Api.Models.SystemDivision.Data { Rows = acbo.SystemDivisions };
+
+  /// <summary>
+  /// The value whose shared instance GetSparseArraySharedValue of ExactOnlineXmlProvider.18.cs gives: no file says which
+  /// (nothing registers that getter), so none.
+  /// </summary>
+  private object GetSparseArraySharedObjectsKey() => null;
 }

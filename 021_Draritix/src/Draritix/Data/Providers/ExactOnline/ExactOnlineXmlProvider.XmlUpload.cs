@@ -57,13 +57,13 @@ public partial class ExactOnlineXmlProvider
   private sealed class EmployeeRecord
   {
     public long transactieIndicatie;
-    public int fragmentSequence;
+    public long fragmentSequence;
     public string topic;
     public string divisionCode;
     public string fragmentPayload;
     public string origSystemGroup;
     public string origSystemReference;
-    public int elementCount;
+    public long elementCount;
     public DateTime? itemStarted;
     public DateTime? itemFinished;
     public string innerException;
