@@ -135,6 +135,11 @@ public static class Providers
         ["Easyflex"] = typeof(Draritix.Data.Providers.Easyflex.EasyflexProvider),
         ["NmbrsNl"] = typeof(Draritix.Data.Providers.Nmbrs.NmbrsNlProvider),
         ["Waypoint"] = typeof(Draritix.Data.Providers.Waypoint.WaypointProvider),
+        // issue 45 (i45d): Exact Online: the combined provider and its REST, XML and Premium providers under their own names
+        ["ExactOnlineAll"] = typeof(Draritix.Data.Providers.ExactOnline.ExactOnlineProvider),
+        ["ExactOnlineRest"] = typeof(Draritix.Data.Providers.ExactOnline.ExactOnlineRestProvider),
+        ["ExactOnline"] = typeof(Draritix.Data.Providers.ExactOnline.ExactOnlineXmlProvider),
+        ["ExactOnlinePremium"] = typeof(Draritix.Data.Providers.ExactOnline.ExactOnlinePremiumProvider),
     };
 
     /// <summary>

@@ -85,7 +85,12 @@ public partial class ChunkedDiskCacheStream:
     /// <param name="config">Chunk configuration.</param>
     /// <param name="objectDefinition">Object definition.</param>
     /// <param name="partitionCode">Partition this cache is for.</param>
+#if NETFRAMEWORK
+    // .NET Framework's attribute has no Justification.
+    [ExcludeFromCodeCoverage]
+#else
     [ExcludeFromCodeCoverage(Justification = "Impossible, only internal code can call this; code coverage prevention not working with exception throwing parameters")]
+#endif
     public ChunkedDiskCacheStream(
         GlobalState owner,
         ExecutionOptions executionOptions,
@@ -434,7 +439,12 @@ public partial class ChunkedDiskCacheStream:
     /// <summary>
     /// Asynchronously clears buffers for this stream, causes any buffered data to be written to the underlying device, and monitors cancellation requests.
     /// </summary>
+#if NETFRAMEWORK
+    // .NET Framework's Stream has no DisposeAsync to override.
+    public ValueTask DisposeAsync()
+#else
     public override ValueTask DisposeAsync()
+#endif
     {
         // Runs the same synchronous flush as Dispose, and the returned task is already completed.
         Dispose(false);
@@ -499,7 +509,12 @@ public partial class ChunkedDiskCacheStream:
     /// </summary>
     /// <param name="buffer">A region of memory to fill with the bytes read.</param>
     /// <returns>Number of bytes read.</returns>
+#if NETFRAMEWORK
+    // .NET Framework's Stream has no Span<byte> and Memory<byte> overloads to override.
+    public int Read(Span<byte> buffer)
+#else
     public override int Read(Span<byte> buffer)
+#endif
     {
         _IntermixReadWrite(StreamMode.Read);
 
@@ -511,7 +526,11 @@ public partial class ChunkedDiskCacheStream:
     /// </summary>
     /// <param name="buffer">A region of memory. When the task completes successfully, the memory contains the data that was read from the current source.</param>
     /// <param name="cancellationToken">A cancellation token that can be used to cancel the operation.</param>
+#if NETFRAMEWORK
+    public ValueTask<int> ReadAsync(Memory<byte> buffer, CancellationToken cancellationToken = default)
+#else
     public override ValueTask<int> ReadAsync(Memory<byte> buffer, CancellationToken cancellationToken = default)
+#endif
     {
         _IntermixReadWrite(StreamMode.Read);
 
@@ -1002,7 +1021,11 @@ public partial class ChunkedDiskCacheStream:
     /// Writes a sequence of bytes to the current stream and advances the current position within this stream by the number of bytes written.
     /// </summary>
     /// <param name="buffer">The memory to write.</param>
+#if NETFRAMEWORK
+    public void Write(ReadOnlySpan<byte> buffer)
+#else
     public override void Write(ReadOnlySpan<byte> buffer)
+#endif
     {
         _IntermixReadWrite(StreamMode.Write);
 
@@ -1014,7 +1037,11 @@ public partial class ChunkedDiskCacheStream:
     /// </summary>
     /// <param name="buffer">The memory to write.</param>
     /// <param name="cancellationToken">The token to monitor for cancellation requests.</param>
+#if NETFRAMEWORK
+    public ValueTask WriteAsync(ReadOnlyMemory<byte> buffer, CancellationToken cancellationToken = default)
+#else
     public override ValueTask WriteAsync(ReadOnlyMemory<byte> buffer, CancellationToken cancellationToken = default)
+#endif
     {
         _IntermixReadWrite(StreamMode.Write);
 

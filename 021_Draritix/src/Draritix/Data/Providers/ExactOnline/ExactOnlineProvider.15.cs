@@ -1,5 +1,4 @@
 using Draritix.Data.Providers.ExactOnline;
-using Draritix.Data.Providers.Oracle;
 using Draritix.Data.Providers.SqlServer;
 using Microsoft.OData.Edm;
 using Microsoft.OData.Edm.Csdl;

@@ -102,3 +102,15 @@ public partial class ExactOnlineProvider
   internal bool Reauthenticate(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Draritix.Basics.SqlExecutionStep sqlExecutionStep)
     => ((Draritix.Data.Providers.Http.IHttpBasedProvider)RestProvider).Reauthenticate(owner, executionOptions, sqlExecutionStep);
 }
+
+// A sub-provider created under its own name (ExactOnlineRest, ExactOnline, ExactOnlinePremium: the KnownProviders names under
+// which 032 registers them, as the provider manager creates a provider by its type) is served by a combined provider of its
+// own, in which it takes the place of the sub-provider of its kind; written from those constructors.
+public partial class ExactOnlineProvider
+{
+  internal void TakeSubProvider(ExactOnlineRestProvider restProvider) => RestProvider = restProvider;
+
+  internal void TakeSubProvider(ExactOnlineXmlProvider xmlProvider) => XmlProvider = xmlProvider;
+
+  internal void TakeSubProvider(ExactOnlinePremiumProvider premiumProvider) => PremiumProvider = premiumProvider;
+}

@@ -27,6 +27,15 @@ public partial class ExactOnlineRestProvider
   }
 
   /// <summary>
+  /// Creates the REST provider under its own name (ExactOnlineRest): the REST provider of a combined provider of its own.
+  /// </summary>
+  public ExactOnlineRestProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    : this(owner, executionOptions, sqlExecutionStep, new ExactOnlineProvider(owner, executionOptions, sqlExecutionStep))
+  {
+    exactOnlineProvider.TakeSubProvider(this);
+  }
+
+  /// <summary>
   /// Name of the provider.
   /// </summary>
   public override string Name => "ExactOnlineRest";

@@ -530,7 +530,12 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
   /// <summary>
   /// Get the partitions to query for the given object definition.
   /// </summary>
+#if NETFRAMEWORK
+  // .NET Framework has no covariant returns: the base's type.
+  public override IEnumerable<string> GetPartitionsToQuery(
+#else
   public override string[] GetPartitionsToQuery(
+#endif
     GlobalState owner,
     ExecutionOptions executionOptions,
     SqlExecutionStep sqlExecutionStep,

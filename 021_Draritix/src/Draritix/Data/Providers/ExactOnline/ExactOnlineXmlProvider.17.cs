@@ -7,7 +7,6 @@ using System.Xml.XPath;
 using Draritix.Basics;
 using Draritix.Data;
 
-using Oracle.ManagedDataAccess.Client;
 
 using Npgsql;
 

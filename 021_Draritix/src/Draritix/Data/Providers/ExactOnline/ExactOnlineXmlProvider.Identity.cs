@@ -24,4 +24,13 @@ public partial class ExactOnlineXmlProvider
   public override string DiscoveryGroupIconResourceName32 => "exact_online_32.png";
 
   public override int DiscoveryDatabaseSortingOrder => 0;
+
+  /// <summary>
+  /// Creates the XML provider under its own name (ExactOnline): the XML provider of a combined provider of its own.
+  /// </summary>
+  public ExactOnlineXmlProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    : this(owner, executionOptions, sqlExecutionStep, new ExactOnlineProvider(owner, executionOptions, sqlExecutionStep))
+  {
+    acbo.TakeSubProvider(this);
+  }
 }

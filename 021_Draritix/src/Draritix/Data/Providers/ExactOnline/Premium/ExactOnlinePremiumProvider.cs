@@ -29,6 +29,16 @@ public class ExactOnlinePremiumProvider : GenericConnectionDataProvider
   }
 
   /// <summary>
+  /// Creates the Premium provider under its own name (ExactOnlinePremium): the Premium provider of a combined provider of
+  /// its own.
+  /// </summary>
+  public ExactOnlinePremiumProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    : this(owner, executionOptions, sqlExecutionStep, new ExactOnlineProvider(owner, executionOptions, sqlExecutionStep))
+  {
+    exactOnlineProvider.TakeSubProvider(this);
+  }
+
+  /// <summary>
   /// Name of the provider.
   /// </summary>
   public override string Name => "ExactOnlinePremium";

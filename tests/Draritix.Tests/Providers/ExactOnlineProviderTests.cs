@@ -1,0 +1,31 @@
+using Draritix.Basics;
+using Draritix.Data;
+using Draritix.Data.Providers.ExactOnline;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace Draritix.Tests.Providers;
+
+/// <summary>
+/// Exact Online's REST provider (021's SaaS families, issue 45): registered and instantiated by its name ExactOnlineRest,
+/// as a REST provider of a combined Exact Online provider of its own, it lists its tables from the generated registrations
+/// that the files hold and refuses the list with its own check (itgeneor551), as most of the registrations are in no file.
+/// The listing needs no request to the service and comes after the open's licence checks, which no licence passes here.
+/// </summary>
+[TestClass]
+public class ExactOnlineProviderTests
+{
+    private static readonly GlobalState owner = GlobalState.ForMethod(nameof(ExactOnlineProviderTests));
+    private static readonly ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(ExactOnlineProviderTests));
+
+    [TestMethod]
+    public void TheRestProviderRefusesItsTableListWithFewerThanSixtyTables()
+    {
+        var connectionManager = new ConnectionManager(owner, executionOptions);
+        connectionManager.RegisterProviders(owner, executionOptions, null, connectionManager.GetProviderRegistrations(owner, executionOptions, new Dictionary<string, Type> { ["ExactOnlineRest"] = typeof(ExactOnlineRestProvider) }));
+        var provider = (ExactOnlineRestProvider)connectionManager.InstantiateProvider(owner, executionOptions, "ExactOnlineRest");
+
+        DraritixSystemException refusal = Assert.ThrowsExactly<DraritixSystemException>(() => provider.GetDataContainerMetadata(owner, executionOptions, null));
+
+        StringAssert.StartsWith(refusal.Message, "itgeneor551: Not all Exact Online REST objects have been loaded. Expected at least 60 objects");
+    }
+}
