@@ -9,7 +9,9 @@ namespace Draritix.Tests.Providers;
 /// Exact Online's REST provider (021's SaaS families, issue 45): registered and instantiated by its name ExactOnlineRest,
 /// as a REST provider of a combined Exact Online provider of its own, it lists its tables from the generated registrations
 /// that the files hold and refuses the list with its own check (itgeneor551), as most of the registrations are in no file.
-/// The listing needs no request to the service and comes after the open's licence checks, which no licence passes here.
+/// The listing needs no request to the service and comes after the open's licence checks, which no licence passes here:
+/// the combined provider, registered and instantiated by its name ExactOnlineAll with its three sub-providers (whose
+/// settings it merges), refuses its open there.
 /// </summary>
 [TestClass]
 public class ExactOnlineProviderTests
@@ -27,5 +29,17 @@ public class ExactOnlineProviderTests
         DraritixSystemException refusal = Assert.ThrowsExactly<DraritixSystemException>(() => provider.GetDataContainerMetadata(owner, executionOptions, null));
 
         StringAssert.StartsWith(refusal.Message, "itgeneor551: Not all Exact Online REST objects have been loaded. Expected at least 60 objects");
+    }
+
+    [TestMethod]
+    public void TheCombinedProviderRefusesToOpenWithoutALicence()
+    {
+        var connectionManager = new ConnectionManager(owner, executionOptions);
+        Draritix.Data.Core.Providers.Providers.Register(owner, executionOptions, null, connectionManager, false, null);
+        var provider = (ExactOnlineProvider)connectionManager.InstantiateProvider(owner, executionOptions, "ExactOnlineAll");
+
+        DraritixLicenceException refusal = Assert.ThrowsExactly<DraritixLicenceException>(() => provider.Open(owner, executionOptions, null, null, null, null, nameof(ExactOnlineProviderTests), false, out _));
+
+        Assert.AreEqual("itgenlic546", refusal.MessageCode);
     }
 }

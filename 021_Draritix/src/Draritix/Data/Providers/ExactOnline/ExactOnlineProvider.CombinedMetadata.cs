@@ -32,7 +32,7 @@ public partial class ExactOnlineProvider
   /// </summary>
   private void ResetDataContainerMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
   {
-    foreach (GenericProvider provider in GetDirectConnectionDataProviders(owner, executionOptions))
+    foreach (GenericProvider provider in GetRelatedProviders(owner, executionOptions).OfType<GenericProvider>())
     {
       provider.ForgetDataContainerMetadata(owner, executionOptions, sqlExecutionStep);
     }
@@ -44,11 +44,21 @@ public partial class ExactOnlineProvider
   }
 
   /// <summary>
-  /// The sub-providers that exist, REST, XML and premium, as the provider bases they are (their attributes are merged
-  /// by ExactOnlineProvider.22.cs).
+  /// The sub-providers that exist, REST, XML and premium, for the merge of their attributes (ExactOnlineProvider.22.cs):
+  /// each gives the attributes it registered when it was initialized, as a provider base registers its attributes once
+  /// (asked again, it would register them twice).
   /// </summary>
-  private IEnumerable<GenericConnectionDataProvider> GetDirectConnectionDataProviders(GlobalState owner, ExecutionOptions executionOptions)
-    => GetRelatedProviders(owner, executionOptions).OfType<GenericConnectionDataProvider>();
+  private IEnumerable<SubProviderAttributes> GetDirectConnectionDataProviders(GlobalState owner, ExecutionOptions executionOptions)
+    => GetRelatedProviders(owner, executionOptions).OfType<GenericProvider>().Select(provider => new SubProviderAttributes(provider));
+
+  /// <summary>
+  /// The attributes of a sub-provider: those it registered, else (not initialized yet) those it registers now.
+  /// </summary>
+  private sealed class SubProviderAttributes(GenericProvider provider)
+  {
+    internal ProviderAttributes GetProviderAttributes(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+      => provider.ProviderAttributes.Any() ? provider.ProviderAttributes : provider.GetProviderAttributes(owner, executionOptions, sqlExecutionStep);
+  }
 
   /// <summary>
   /// Traces the outcome of the registration of each sub-provider's metadata; a failed one with its exception.
