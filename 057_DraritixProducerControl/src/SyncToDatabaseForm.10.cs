@@ -132,7 +132,7 @@ namespace Draritix.Producer.Control
       }
       catch (Exception ex)
       {
-        HandleTopLevelException(owner, executionOptions, ex);
+        HandleGuiCallbackException(owner, executionOptions, ex);
       }
     }
 
@@ -178,7 +178,7 @@ namespace Draritix.Producer.Control
       }
       catch (Exception ex)
       {
-        HandleTopLevelException(owner, executionOptions, ex);
+        HandleGuiCallbackException(owner, executionOptions, ex);
       }
     }
 
@@ -192,7 +192,7 @@ namespace Draritix.Producer.Control
         {
           if (e.Error != null)
           {
-            HandleTopLevelException(owner, executionOptions, e.Error);
+            HandleGuiCallbackException(owner, executionOptions, e.Error);
           }
 
           DialogResult = DialogResult.Cancel;
@@ -206,7 +206,7 @@ namespace Draritix.Producer.Control
       }
       catch (Exception ex)
       {
-        HandleTopLevelException(owner, executionOptions, ex);
+        HandleGuiCallbackException(owner, executionOptions, ex);
       }
     }
 
@@ -257,7 +257,7 @@ namespace Draritix.Producer.Control
             && string.IsNullOrEmpty(_workbook.Path)
             && !Globals.ThisAddIn.Application.Dialogs[XlBuiltInDialog.xlDialogSaveAs].Show())
         {
-          HandleTopLevelException(
+          HandleGuiCallbackException(
             owner,
             executionOptions,
             new ValidationException(
@@ -278,7 +278,7 @@ namespace Draritix.Producer.Control
         // afterwards.
         if (!Utility.Current.IsDraritixControlModel(owner, executionOptions, _workbook))
         {
-          HandleTopLevelException(
+          HandleGuiCallbackException(
             owner,
             executionOptions,
             new ValidationException(
@@ -396,7 +396,7 @@ namespace Draritix.Producer.Control
 
         // The before-sync trigger runs with the model loaded in SetDataSource, not the one just
         // fetched above.
-        RunScriptIfSet(owner, executionOptions, "fenladex_control_model_triggers", TriggerType.BeforeSync, DataContext.Current.Translations.fenladex_on_before_sync, null, null, parameters, _controlModel.mdl_on_before_sync);
+        DoTrigger(owner, executionOptions, "fenladex_control_model_triggers", TriggerType.BeforeSync, DataContext.Current.Translations.fenladex_on_before_sync, null, null, parameters, _controlModel.mdl_on_before_sync);
 
         DraritixTrace.WriteLine(owner, executionOptions, "Refresh the fields of each block.", "itgensdf087");
 
@@ -439,14 +439,14 @@ namespace Draritix.Producer.Control
                   "itgensdf031",
                   StringifyFormat.FormatSafe(
                     DataContext.Current.Translations.fenladex_cannot_refresh_fields_for_block,
-                    GetBlockAddress(b),
+                    GetBlockTitle(b),
                     ex.Message),
                   null,
                   null,
                   null,
                   ex);
 
-                HandleTopLevelException(owner, executionOptions, vex);
+                HandleGuiCallbackException(owner, executionOptions, vex);
 
                 e.Cancel = true;
                 return;
@@ -465,13 +465,13 @@ namespace Draritix.Producer.Control
 
         switch (_currentSyncDirection)
         {
-          case SyncToDatabaseForm.SyncDirections.Upload:
+          case SyncDirections.Upload:
             SyncUpload(owner, executionOptions, e);
             break;
-          case SyncToDatabaseForm.SyncDirections.Download:
+          case SyncDirections.Download:
             SyncDownload(owner, executionOptions, e);
             break;
-          case SyncToDatabaseForm.SyncDirections.SyncAll:
+          case SyncDirections.SyncAll:
             SyncUpload(owner, executionOptions, e);
             // Set before the download starts so its progress reports land in the upper half of the
             // bar.
@@ -491,13 +491,13 @@ namespace Draritix.Producer.Control
         // Any failure ends the worker as cancelled, so the dialog closes with Cancel.
         e.Cancel = true;
 
-        HandleTopLevelException(owner, executionOptions, ex);
+        HandleGuiCallbackException(owner, executionOptions, ex);
       }
       finally
       {
         // The after-sync trigger runs on every path, including cancellations and failures, with
         // parameters read again because the parameter dialog may have changed them.
-        RunScriptIfSet(owner, executionOptions, "fenladex_control_model_triggers", TriggerType.AfterSync, DataContext.Current.Translations.fenladex_on_after_sync, null, null, ModelRepository.GetParameters(owner, executionOptions, _modelCache.Settings), _controlModel.mdl_on_after_sync);
+        DoTrigger(owner, executionOptions, "fenladex_control_model_triggers", TriggerType.AfterSync, DataContext.Current.Translations.fenladex_on_after_sync, null, null, ModelRepository.GetParameters(owner, executionOptions, _modelCache.Settings), _controlModel.mdl_on_after_sync);
       }
     }
 
@@ -522,7 +522,7 @@ namespace Draritix.Producer.Control
       System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Draritix.Producer.Control.SyncToDatabaseForm));
       this.cancelButton = new System.Windows.Forms.Button();
       this.progressBar = new System.Windows.Forms.ProgressBar();
-      this.progressLabel = new Draritix.Producer.Windows.Forms.AdvancedLabel(this.components);
+      this.progressLabel = new Draritix.Producer.Windows.Forms.AdvancedLabel();
       this.SuspendLayout();
       // 
       // cancelButton

@@ -43,8 +43,8 @@ public partial class SyncToDatabaseForm : AdvancedForm
             {
                 // Progress is reported before the trigger starts, so the user sees which trigger
                 // was running if it hangs or fails.
-                xl.ReportProgress(
-                    xw
+                _syncBackgroundWorker.ReportProgress(
+                    _lastPercentage
                     , StringifyFormat.FormatSafe(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_executing_trigger_par1, triggerDescription)
                     );
 

@@ -35,7 +35,7 @@ namespace Draritix.Producer.Control
                                 DoWorkEventArgs                      e)
         {
             // Runs on the background worker: progress and cancellation go through
-            // backgroundWorker, and setting e.Cancel marks the run as cancelled. The whole upload
+            // _syncBackgroundWorker, and setting e.Cancel marks the run as cancelled. The whole upload
             // runs in one database transaction that is committed only when every block succeeds.
             DraritixTrace.WriteLine(owner, executionOptions, "Upload facts.", "itgensdf091");
 
@@ -55,7 +55,7 @@ namespace Draritix.Producer.Control
                 // start point for the total elapsed time traced at the end.
                 var startTime = DateTime.UtcNow;
 
-                if (mModelCache == null)
+                if (_modelCache == null)
                 {
                     throw new DraritixSystemException(
                               owner,
@@ -68,7 +68,7 @@ namespace Draritix.Producer.Control
                               null);
                 }
 
-                if (mModelCache.Settings == null)
+                if (_modelCache.Settings == null)
                 {
                     throw new DraritixSystemException(
                               owner,
@@ -84,7 +84,7 @@ namespace Draritix.Producer.Control
                 var pendingChangeList =
                     ModelRepository.GetPendingChanges(owner,
                                                       executionOptions,
-                                                      mModelCache.Settings);
+                                                      _modelCache.Settings);
 
                 if (pendingChangeList == null)
                 {
@@ -107,7 +107,7 @@ namespace Draritix.Producer.Control
                                          executionOptions,
                                          String.Format("There are {0:N0} pending changes to upload.", totalCount),
                                          "itgensdf092",
-                                         lngLength: totalCount);
+                                         quantity: totalCount);
 
                 // With nothing to upload, this returns before the privilege check and the triggers
                 // in the try block. The finally block still runs the after-upload trigger and ends
@@ -121,7 +121,7 @@ namespace Draritix.Producer.Control
                 // Ensure deterministic upload order.
                 var blockList = ModelRepository.GetBlocks(owner,
                                                           executionOptions,
-                                                          mModelCache.Settings);
+                                                          _modelCache.Settings);
 
                 if (blockList == null)
                 {
@@ -173,7 +173,7 @@ namespace Draritix.Producer.Control
                     return cmp;
                 });
 
-                var changedFieldList = ModelRepository.GetChangedFields(owner, executionOptions, mModelCache.Settings);
+                var changedFieldList = ModelRepository.GetChangedFields(owner, executionOptions, _modelCache.Settings);
 
                 if (changedFieldList == null)
                 {
@@ -191,7 +191,7 @@ namespace Draritix.Producer.Control
                 DraritixTrace.WriteLine(owner, executionOptions, "Prepare mapping for fields.", "itgensdf093");
 
                 // Prepare mapping of fields for performance.
-                var fieldList = ModelRepository.GetFields(owner, executionOptions, mModelCache.Settings);
+                var fieldList = ModelRepository.GetFields(owner, executionOptions, _modelCache.Settings);
 
                 if (fieldList == null)
                 {
@@ -226,7 +226,7 @@ namespace Draritix.Producer.Control
                 DraritixTrace.WriteLine(owner, executionOptions, "Prepare mapping for parameters.", "itgensdf094");
 
                 // Prepare mapping of parameters for performance.
-                var parameterList = ModelRepository.GetParameters(owner, executionOptions, mModelCache.Settings);
+                var parameterList = ModelRepository.GetParameters(owner, executionOptions, _modelCache.Settings);
 
                 if (parameterList == null)
                 {
@@ -283,15 +283,15 @@ namespace Draritix.Producer.Control
 
                 // The before-upload trigger runs inside the transaction and before any block. A
                 // failure here rolls everything back, and no block statistics change.
-                ApplyActionParameters(owner,
+                DoTrigger(owner,
                                       executionOptions,
                                       "fenladex_control_model_triggers",
                                       TriggerType.BeforeUpload,
                                       DataContext.Current.Translations.fenladex_on_before_upload,
                                       null,
                                       null,
-                                      ModelRepository.GetParameters(owner, executionOptions, mModelCache.Settings),
-                                      mModelRecord.mdl_on_before_upload);
+                                      ModelRepository.GetParameters(owner, executionOptions, _modelCache.Settings),
+                                      _controlModel.mdl_on_before_upload);
 
                 // MinValue makes the first progress report fire straight away, because more than
                 // 500 ms have always passed since then.
@@ -335,7 +335,7 @@ namespace Draritix.Producer.Control
 
                     try
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Process upload for block with code '{0}'.", block.blk_code), "itgensdf095", lngDetail: block.blk_code);
+                        DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Process upload for block with code '{0}'.", block.blk_code), "itgensdf095", naturalKey: block.blk_code);
 
                         // Progress is reported at most about every 500 ms to limit calls across
                         // threads. The percentage runs from 5 to 95. Example: 30 of 120 changes
@@ -343,15 +343,15 @@ namespace Draritix.Producer.Control
                         // the division, so it is not truncated to 0.
                         if ((DateTime.UtcNow - lastProgressUpdateTime).TotalMilliseconds > 500)
                         {
-                            backgroundWorker.ReportProgress((int)(5 + 90 * completeCount / totalCount),
-                                                            StringifyFormat.FormatSafe("{0}{1} {2}", DataContext.Current.Translations.fenladex_uploading_block, DataContext.Current.Translations.fenladex_colon_as_separator, ToSafeString(block)));
+                            _syncBackgroundWorker.ReportProgress((int)(5 + 90 * completeCount / totalCount),
+                                                            StringifyFormat.FormatSafe("{0}{1} {2}", DataContext.Current.Translations.fenladex_uploading_block, DataContext.Current.Translations.fenladex_colon_as_separator, GetBlockTitle(block)));
                             lastProgressUpdateTime = DateTime.UtcNow;
                         }
 
                         // On cancellation this returns from the method, so transactionCompletion
                         // is still Rollback and nothing uploaded so far is kept. The block's
                         // finally block still records its elapsed time and rows.
-                        if (backgroundWorker.CancellationPending)
+                        if (_syncBackgroundWorker.CancellationPending)
                         {
                             e.Cancel = true;
                             return;
@@ -373,8 +373,8 @@ namespace Draritix.Producer.Control
                                                  executionOptions,
                                                  StringifyFormat.FormatSafe("There are {0:N0} pending changes in block '{1}'.", pendingChangesCount, block.blk_code),
                                                  "itgensdf096",
-                                                 lngLength: pendingChangesCount,
-                                                 lngDetail: block.blk_code);
+                                                 quantity: pendingChangesCount,
+                                                 naturalKey: block.blk_code);
 
                         for (int pendingChangeIndex = 0; pendingChangeIndex < pendingChangesCount; pendingChangeIndex++)
                         {
@@ -382,12 +382,12 @@ namespace Draritix.Producer.Control
 
                             if ((DateTime.UtcNow - lastProgressUpdateTime).TotalMilliseconds > 500)
                             {
-                                backgroundWorker.ReportProgress((int)(5 + 90 * completeCount / totalCount),
-                                                                StringifyFormat.FormatSafe("{0}{1} {2} ({3:N0}/{4:N0})", DataContext.Current.Translations.fenladex_uploading_block, DataContext.Current.Translations.fenladex_colon_as_separator, ToSafeString(block), completeCount + 1, totalCount));
+                                _syncBackgroundWorker.ReportProgress((int)(5 + 90 * completeCount / totalCount),
+                                                                StringifyFormat.FormatSafe("{0}{1} {2} ({3:N0}/{4:N0})", DataContext.Current.Translations.fenladex_uploading_block, DataContext.Current.Translations.fenladex_colon_as_separator, GetBlockTitle(block), completeCount + 1, totalCount));
                                 lastProgressUpdateTime = DateTime.UtcNow;
                             }
 
-                            if (backgroundWorker.CancellationPending)
+                            if (_syncBackgroundWorker.CancellationPending)
                             {
                                 e.Cancel = true;
                                 return;
@@ -435,8 +435,8 @@ namespace Draritix.Producer.Control
                                 // for the SQL, and a column may appear only once. Adding the same
                                 // name twice throws a validation error.
                                 var fieldsToUpload =
-                                    new DynamicEntityFieldCollection(
-                                            block.blk_select_business_object,
+                                    new DynamicEntityFieldCollection(owner, executionOptions,
+                                            block.blk_select_business_object, null,
                                             block.blk_primary_key_expression_real_name);
 
                                 // Indexing instead of TryGetValue is enough here, because every
@@ -728,7 +728,7 @@ namespace Draritix.Producer.Control
                                         owner,
                                         executionOptions,
                                         dbPrimaryKeyColumn,
-                                        CompareOperator.EqualTo,
+                                        CompareOperator.Equals,
                                         dbPrimaryKeyValue);
 
                                 if (dbPrimaryKeyColumn.Name != dbTransactionColumn.Name)
@@ -742,7 +742,7 @@ namespace Draritix.Producer.Control
                                             owner,
                                             executionOptions,
                                             dbTransactionColumn,
-                                            CompareOperator.EqualTo,
+                                            CompareOperator.Equals,
                                             dbTransactionValue);
                                 }
 
@@ -761,7 +761,7 @@ namespace Draritix.Producer.Control
                                         owner,
                                         executionOptions,
                                         dbPrimaryKeyColumn,
-                                        CompareOperator.EqualTo,
+                                        CompareOperator.Equals,
                                         dbPrimaryKeyValueForInsertAndDelete);
 
                                 switch (pendingChange.pce_action)
@@ -791,12 +791,12 @@ namespace Draritix.Producer.Control
 
                                                         if (numberOfParametersProcessed > 0)
                                                         {
-                                                            throw new ValidationException(owner, executionOptions, "itgensdm003", DataContext.Current.Translations.fenladex_only_one_parameter_as_default_value.FormatSafe(this.ToSafeString(block)));
+                                                            throw new ValidationException(owner, executionOptions, "itgensdm003", DataContext.Current.Translations.fenladex_only_one_parameter_as_default_value.FormatSafe(this.GetBlockTitle(block)));
                                                         }
 
                                                         if (!parameterMap.TryGetValue(parameterName, out var parameterRecord))
                                                         {
-                                                            throw new ValidationException(owner, executionOptions, "itgensdm004", DataContext.Current.Translations.fenladex_cannot_find_parameter.FormatSafe(parameterName, this.ToSafeString(block)));
+                                                            throw new ValidationException(owner, executionOptions, "itgensdm004", DataContext.Current.Translations.fenladex_cannot_find_parameter.FormatSafe(parameterName, this.GetBlockTitle(block)));
                                                         }
 
                                                         // The parameter's value is always sent as a string,
@@ -818,7 +818,7 @@ namespace Draritix.Producer.Control
 
                                                         if (numberOfParametersProcessed > 0)
                                                         {
-                                                            throw new ValidationException(owner, executionOptions, "itgensdm005", DataContext.Current.Translations.fenladex_only_one_parameter_as_default_value.FormatSafe(this.ToSafeString(block)));
+                                                            throw new ValidationException(owner, executionOptions, "itgensdm005", DataContext.Current.Translations.fenladex_only_one_parameter_as_default_value.FormatSafe(this.GetBlockTitle(block)));
                                                         }
 
                                                         try
@@ -857,7 +857,7 @@ namespace Draritix.Producer.Control
                                                             // including a duplicate-column error from Add, is
                                                             // reported as a formula error for this block. The
                                                             // original exception is kept as the inner exception.
-                                                            throw new ValidationException(owner, executionOptions, "itgensdm006", DataContext.Current.Translations.fenladex_cannot_evaluate_formula.FormatSafe(formula, this.ToSafeString(block)), null, null, null, ex);
+                                                            throw new ValidationException(owner, executionOptions, "itgensdm006", DataContext.Current.Translations.fenladex_cannot_evaluate_formula.FormatSafe(formula, this.GetBlockTitle(block)), null, null, null, ex);
                                                         }
                                                     }
 
@@ -888,7 +888,7 @@ namespace Draritix.Producer.Control
                                             // the new values.
                                             if (!String.IsNullOrEmpty(block.blk_instead_of_insert))
                                             {
-                                                ApplyActionParameters(owner,
+                                                DoTrigger(owner,
                                                                       executionOptions,
                                                                       "fenladex_control_block_triggers",
                                                                       TriggerType.InsteadOfInsert,
@@ -898,7 +898,7 @@ namespace Draritix.Producer.Control
                                                                          .fenladex_instead_of_insert,
                                                                       block,
                                                                       parametersChanged,
-                                                                      ModelRepository.GetParameters(owner, executionOptions, mModelCache?.Settings),
+                                                                      ModelRepository.GetParameters(owner, executionOptions, _modelCache?.Settings),
                                                                       block.blk_instead_of_insert);
                                             }
                                             else
@@ -944,7 +944,7 @@ namespace Draritix.Producer.Control
                                                                         .FormatSafe(
                                                                                 "No changed fields for block '{0}' with id '{1:N0}'.",
                                                                                 this
-                                                                                        .ToSafeString(
+                                                                                        .GetBlockTitle(
                                                                                                 block),
                                                                                 pendingChange
                                                                                         .pce_pk_value),
@@ -967,7 +967,7 @@ namespace Draritix.Producer.Control
                                                     triggerParameters.AddRange(owner, executionOptions, parametersOld);
                                                     triggerParameters.AddRange(owner, executionOptions, parametersNew);
 
-                                                    ApplyActionParameters(owner,
+                                                    DoTrigger(owner,
                                                                           executionOptions,
                                                                           "fenladex_control_block_triggers",
                                                                           TriggerType.InsteadOfUpdate,
@@ -979,7 +979,7 @@ namespace Draritix.Producer.Control
                                                                           triggerParameters,
                                                                           ModelRepository
                                                                               .GetParameters(owner, executionOptions,
-                                                                                             mModelCache?.Settings),
+                                                                                             _modelCache?.Settings),
                                                                           block.blk_instead_of_update);
                                                 }
                                                 else
@@ -1040,10 +1040,10 @@ namespace Draritix.Producer.Control
                                                             // The question is asked on the UI thread because
                                                             // this code runs on the background worker. No is the
                                                             // default answer.
-                                                            var answer = Utility.Current.InvokeOnUIThread(
+                                                            var answer = Draritix.Producer.Office.OfficeUtility.InvokeOnHostUIThread(
                                                                 owner,
                                                                 executionOptions,
-                                                                d => GenericUIHelper.AskQuestionYesNoCancel(
+                                                                () => GenericUIHelper.AskQuestionYesNoCancel(
                                                                     owner,
                                                                     executionOptions,
                                                                     null,
@@ -1090,7 +1090,7 @@ namespace Draritix.Producer.Control
                                                                 owner,
                                                                 executionOptions,
                                                                 "itgensdm009",
-                                                                DataContext.Current.Translations.fenladex_cannot_update_pending_change.FormatSafe(this.ToSafeString(block), pendingChange.pce_pk_value));
+                                                                DataContext.Current.Translations.fenladex_cannot_update_pending_change.FormatSafe(this.GetBlockTitle(block), pendingChange.pce_pk_value));
                                                         }
                                                     }
                                                 }
@@ -1114,14 +1114,14 @@ namespace Draritix.Producer.Control
                                         {
                                             if (!string.IsNullOrEmpty(block.blk_instead_of_delete))
                                             {
-                                                ApplyActionParameters(owner,
+                                                DoTrigger(owner,
                                                                       executionOptions,
                                                                       "fenladex_control_block_triggers",
                                                                       TriggerType.InsteadOfDelete,
                                                                       DataContext.Current.Translations.fenladex_instead_of_delete,
                                                                       block,
                                                                       parametersOld,
-                                                                      ModelRepository.GetParameters(owner, executionOptions, mModelCache?.Settings),
+                                                                      ModelRepository.GetParameters(owner, executionOptions, _modelCache?.Settings),
                                                                       block.blk_instead_of_delete);
                                             }
                                             else
@@ -1257,13 +1257,13 @@ namespace Draritix.Producer.Control
                     // disallowed actions.
                     if (!pendingChangeMap.ContainsKey(pendingChangesToDelete[pendingChangeIdx].pce_id))
                     {
-                        ModelRepository.DeletePendingChange(owner, executionOptions, mModelCache.Settings, pendingChangeList, pendingChangesToDelete[pendingChangeIdx]);
+                        ModelRepository.DeletePendingChange(owner, executionOptions, _modelCache.Settings, pendingChangeList, pendingChangesToDelete[pendingChangeIdx]);
                     }
                 }
 
                 // The start time is recorded, not the end time. Changes made during the upload
                 // therefore count as after the last upload.
-                mModelRecord.mdl_date_last_uploaded = startTime;
+                _controlModel.mdl_date_last_uploaded = startTime;
 
                 var elapsedMs = (int)(DateTime.UtcNow - startTime).TotalMilliseconds;
 
@@ -1288,7 +1288,7 @@ namespace Draritix.Producer.Control
                 // thrown again.
                 e.Cancel = true;
 
-                HandleSyncException(owner, executionOptions, exception);
+                HandleGuiCallbackException(owner, executionOptions, exception);
             }
             finally
             {
@@ -1298,9 +1298,9 @@ namespace Draritix.Producer.Control
                 // back.
                 try
                 {
-                    // This uses mModelCache.Settings without the null check made above. If
-                    // mModelCache is null, this call throws.
-                    ApplyActionParameters(owner,
+                    // This uses _modelCache.Settings without the null check made above. If
+                    // _modelCache is null, this call throws.
+                    DoTrigger(owner,
                                                      executionOptions,
                                                      "fenladex_control_model_triggers",
                                                      TriggerType.AfterUpload,
@@ -1308,8 +1308,8 @@ namespace Draritix.Producer.Control
                                                                 .fenladex_on_after_upload,
                                                      null,
                                                      null,
-                                                     ModelRepository.GetParameters(owner, executionOptions, mModelCache.Settings),
-                                                     mModelRecord.mdl_on_after_upload);
+                                                     ModelRepository.GetParameters(owner, executionOptions, _modelCache.Settings),
+                                                     _controlModel.mdl_on_after_upload);
                 }
                 finally
                 {

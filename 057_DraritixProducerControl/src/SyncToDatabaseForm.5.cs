@@ -42,7 +42,7 @@ namespace Draritix.Producer.Control
         {
             DraritixTrace.WriteLine(owner, executionOptions, "Download facts.", "itgensdf103", logLevel: LoggingLevel.Info);
 
-            using (SystemWorkingContext swc = Utility.Current.CreateSystemWorkingContext(owner, executionOptions, Workbook, null))
+            using (SystemWorkingContext swc = Utility.Current.CreateSystemWorkingContext(owner, executionOptions, _workbook, null))
             {
                 swc.EnsureWorkbookUnlocked(owner, executionOptions);
 
@@ -60,9 +60,9 @@ namespace Draritix.Producer.Control
 
                 // Collects the codes of blocks whose layout and data were written in this run. A
                 // block that throws before the end of its loop body is never added.
-                writtenToSheet = new HashSet<string>();
+                _queryColumnsTables = new HashSet<string>();
 
-                var excelApplication = Workbook.Application;
+                var excelApplication = _workbook.Application;
                 // Each flag records that this method changed the Excel setting, so the finally
                 // block restores only what it touched and leaves the user's own settings alone.
                 bool calculationChanged = false;
@@ -76,14 +76,14 @@ namespace Draritix.Producer.Control
 
                 // Remembered so the finally block can reactivate the same sheet. Later steps may
                 // activate other sheets.
-                string activeSheetName = ((dynamic)Workbook.ActiveSheet).Name;
+                string activeSheetName = ((dynamic)_workbook.ActiveSheet).Name;
 
                 try
                 {
                     // Pending changes from an earlier run would refer to cells that the download
                     // is about to overwrite. So they must be discarded, with the user's consent,
                     // before any data moves.
-                    var pendingChanges = ModelRepository.GetPendingChanges(owner, executionOptions, Settings.Settings);
+                    var pendingChanges = ModelRepository.GetPendingChanges(owner, executionOptions, _modelCache.Settings);
 
                     if (pendingChanges.Count > 0)
                     {
@@ -115,7 +115,7 @@ namespace Draritix.Producer.Control
                         while (pendingChanges.Count > 0)
                         {
                             var pendingChangeLast = pendingChanges[pendingChanges.Count - 1];
-                            ModelRepository.DeletePendingChange(owner, executionOptions, Settings.Settings, pendingChanges, pendingChangeLast);
+                            ModelRepository.DeletePendingChange(owner, executionOptions, _modelCache.Settings, pendingChanges, pendingChangeLast);
                         }
 
                         DraritixTrace.WriteLine(owner, executionOptions, "Superfluous pending changes have been deleted.", "itgensdf106", logLevel: LoggingLevel.Info);
@@ -123,9 +123,9 @@ namespace Draritix.Producer.Control
 
                     // The before-download triggers run before the save and backup, so anything
                     // they change in the workbook is part of what the backup holds.
-                    ExecuteTriggers(owner, executionOptions, "fenladex_control_model_triggers", TriggerType.BeforeDownload, DataContext.Current.Translations.fenladex_on_before_download, null, null, ModelRepository.GetParameters(owner, executionOptions, Settings.Settings), _dbModel.mdl_on_before_download);
+                    DoTrigger(owner, executionOptions, "fenladex_control_model_triggers", TriggerType.BeforeDownload, DataContext.Current.Translations.fenladex_on_before_download, null, null, ModelRepository.GetParameters(owner, executionOptions, _modelCache.Settings), _controlModel.mdl_on_before_download);
 
-                    backgroundWorker.ReportProgress(2, DataContext.Current.Translations.fenladex_saving_model_to_disk);
+                    _syncBackgroundWorker.ReportProgress(2, DataContext.Current.Translations.fenladex_saving_model_to_disk);
 
                     // Start of the timing for the save below. The same variable is reset before
                     // each later phase and reused for its duration log.
@@ -133,7 +133,7 @@ namespace Draritix.Producer.Control
 
                     // Cancellation is checked before each long phase. Every return here leaves the
                     // transaction at Rollback, and the finally block still runs.
-                    if (backgroundWorker.CancellationPending)
+                    if (_syncBackgroundWorker.CancellationPending)
                     {
                         e.Cancel = true;
                         return;
@@ -143,11 +143,11 @@ namespace Draritix.Producer.Control
                         owner,
                         executionOptions,
                         swc,
-                        Workbook);
+                        _workbook);
 
                     // Saving first means the file on disk matches the state the backup copy is
                     // taken from. A later restore or reopen then starts from the same point.
-                    Utility.Current.SaveWorkbook(owner, executionOptions, Workbook);
+                    Utility.Current.SaveWorkbook(owner, executionOptions, _workbook);
 
                     var durationSaveExcel     = DateTime.UtcNow - instant;
                     var durationSaveExcelMSec = (int)durationSaveExcel.TotalMilliseconds;
@@ -156,19 +156,19 @@ namespace Draritix.Producer.Control
                     // Sheet names keyed by their position before the operation. After the commit
                     // each position is compared again, to log sheets that moved, were renamed or
                     // were deleted during the download.
-                    var sheetOrderPre = new Dictionary<int, string>(Workbook.Worksheets.Count);
+                    var sheetOrderPre = new Dictionary<int, string>(_workbook.Worksheets.Count);
 
-                    foreach (Worksheet worksheet in Workbook.Worksheets)
+                    foreach (Worksheet worksheet in _workbook.Worksheets)
                     {
                         sheetOrderPre.AddSafe(owner, executionOptions, worksheet.Index, worksheet.Name);
                         DraritixTrace.WriteLine(owner, executionOptions, "Pre-operation worksheet order: {0} '{1}'".FormatSafe(worksheet.Index, worksheet.Name), "itgensdf108", logLevel: LoggingLevel.Info, dataObject: worksheet.Name);
                     }
 
-                    backgroundWorker.ReportProgress(5, DataContext.Current.Translations.fenladex_creating_backup);
+                    _syncBackgroundWorker.ReportProgress(5, DataContext.Current.Translations.fenladex_creating_backup);
 
                     instant = DateTime.UtcNow;
 
-                    if (backgroundWorker.CancellationPending)
+                    if (_syncBackgroundWorker.CancellationPending)
                     {
                         e.Cancel = true;
                         return;
@@ -177,13 +177,13 @@ namespace Draritix.Producer.Control
                     // The workbook must be unprotected before sheets can be backed up, cells
                     // cleared and lock flags changed. ProtectWorkbook in the finally block
                     // protects it again on every path.
-                    Utility.Current.UnprotectWorkbook(owner, executionOptions, Workbook);
+                    Utility.Current.UnprotectWorkbook(owner, executionOptions, _workbook);
 
                     if (Utility.Current.CreateBackup)
                     {
-                        backgroundWorker.ReportProgress(10, DataContext.Current.Translations.fenladex_backing_up_workbook);
+                        _syncBackgroundWorker.ReportProgress(10, DataContext.Current.Translations.fenladex_backing_up_workbook);
 
-                        if (backgroundWorker.CancellationPending)
+                        if (_syncBackgroundWorker.CancellationPending)
                         {
                             e.Cancel = true;
                             return;
@@ -198,7 +198,7 @@ namespace Draritix.Producer.Control
                             Directory.CreateDirectory(backupPath);
                         }
 
-                        var backupFileName = Path.Combine(backupPath, Path.GetFileName(Workbook.Name));
+                        var backupFileName = Path.Combine(backupPath, Path.GetFileName(_workbook.Name));
 
                         // Any earlier backup with the same file name is deleted first, so
                         // SaveCopyAs writes a fresh copy; the deletion is retried up to 3 times.
@@ -212,13 +212,13 @@ namespace Draritix.Producer.Control
                         DraritixTrace.WriteLine(owner, executionOptions, "Create backup of current workbook as '{0}'.".FormatSafe(backupFileName), "itgensdf109", logLevel: LoggingLevel.Info);
                         // SaveCopyAs writes a copy and keeps the open workbook bound to its own
                         // file.
-                        Workbook.SaveCopyAs(backupFileName);
+                        _workbook.SaveCopyAs(backupFileName);
 
                         DraritixTrace.WriteLine(owner, executionOptions, "Backup has been created.", "itgensdf110", logLevel: LoggingLevel.Info);
 
-                        backgroundWorker.ReportProgress(12, DataContext.Current.Translations.fenladex_backing_up_sheets);
+                        _syncBackgroundWorker.ReportProgress(12, DataContext.Current.Translations.fenladex_backing_up_sheets);
 
-                        if (backgroundWorker.CancellationPending)
+                        if (_syncBackgroundWorker.CancellationPending)
                         {
                             e.Cancel = true;
                             return;
@@ -226,7 +226,7 @@ namespace Draritix.Producer.Control
 
                         // In-workbook backup of ranges and sheets. This is what RestoreBackup uses
                         // in the catch block; the file copy above is not restored by this method.
-                        CreateBackup(
+                        CreateBackupOfAllSheets(
                             owner,
                             executionOptions,
                             out rangeByNameBeforeOperation,
@@ -292,7 +292,7 @@ namespace Draritix.Producer.Control
                     // Sets the default lock state of every visible sheet before the blocks are
                     // written. Each block then unlocks or locks its own data range on top of this
                     // default. Hidden and very hidden sheets keep their current lock state.
-                    foreach (Worksheet worksheet in Workbook.Worksheets)
+                    foreach (Worksheet worksheet in _workbook.Worksheets)
                     {
                         var  nameWorkSheet = worksheet.Name;
 
@@ -315,7 +315,7 @@ namespace Draritix.Producer.Control
                             // When the model allows changes outside blocks the whole sheet starts
                             // unlocked; otherwise it starts locked, and only editable block fields
                             // get unlocked later.
-                            if (_dbModel.mdl_allow_changes_outside_blocks_flag)
+                            if (_controlModel.mdl_allow_changes_outside_blocks_flag)
                             {
                                 Utility.Current.EnsureRangeUnlocked(owner, executionOptions, rangeTotalWorksheetAvailable);
                                 text = "Ensured worksheet '{0}' unlocked ({1:N0} ms).";
@@ -332,9 +332,9 @@ namespace Draritix.Producer.Control
                         }
                     }
 
-                    backgroundWorker.ReportProgress(15, DataContext.Current.Translations.fenladex_prepare_database);
+                    _syncBackgroundWorker.ReportProgress(15, DataContext.Current.Translations.fenladex_prepare_database);
 
-                    if (backgroundWorker.CancellationPending)
+                    if (_syncBackgroundWorker.CancellationPending)
                     {
                         e.Cancel = true;
                         return;
@@ -349,11 +349,11 @@ namespace Draritix.Producer.Control
 
                     insideTransaction = true;
 
-                    backgroundWorker.ReportProgress(20, DataContext.Current.Translations.fenladex_synchronizing);
+                    _syncBackgroundWorker.ReportProgress(20, DataContext.Current.Translations.fenladex_synchronizing);
 
                     instant = DateTime.UtcNow;
 
-                    if (backgroundWorker.CancellationPending)
+                    if (_syncBackgroundWorker.CancellationPending)
                     {
                         e.Cancel = true;
                         return;
@@ -362,7 +362,7 @@ namespace Draritix.Producer.Control
                     var blocksOrig = ModelRepository.GetBlocks(
                         owner,
                         executionOptions,
-                        Settings.Settings);
+                        _modelCache.Settings);
 
                     // The privilege check comes after the blocks are read and the transaction has
                     // begun. A missing privilege therefore goes through the catch block: restore,
@@ -399,13 +399,13 @@ namespace Draritix.Producer.Control
                     var durationPrepareMSec = (int)durationPrepare.TotalMilliseconds;
                     DraritixTrace.WriteLine(owner, executionOptions, "Preparing synchronization took {0:N0} ms.".FormatSafe(durationPrepareMSec), "itgensdf116", logLevel: LoggingLevel.Info, durationMs: durationPrepareMSec);
 
-                    // ProgressDownloadStart is the base percentage for the per-block progress
+                    // DOWNLOAD_PERCENTAGE is the base percentage for the per-block progress
                     // below.
-                    backgroundWorker.ReportProgress(ProgressDownloadStart, DataContext.Current.Translations.fenladex_purging_old_data);
+                    _syncBackgroundWorker.ReportProgress(DOWNLOAD_PERCENTAGE, DataContext.Current.Translations.fenladex_purging_old_data);
 
                     instant = DateTime.UtcNow;
 
-                    if (backgroundWorker.CancellationPending)
+                    if (_syncBackgroundWorker.CancellationPending)
                     {
                         e.Cancel = true;
                         return;
@@ -439,8 +439,8 @@ namespace Draritix.Producer.Control
                                 Utility.Current.ConvertCubeToExcelRangeLabel(
                                     owner,
                                     executionOptions,
-                                    Settings,
-                                    Workbook,
+                                    _modelCache,
+                                    _workbook,
                                     borderCubeOld,
                                     false));
 
@@ -465,7 +465,7 @@ namespace Draritix.Producer.Control
                     durationPrepareMSec = (int)durationPrepare.TotalMilliseconds;
                     DraritixTrace.WriteLine(owner, executionOptions, "Purge old facts took {0:N0} ms.".FormatSafe(durationPrepareMSec), "itgensdf118", logLevel: LoggingLevel.Info, durationMs: durationPrepareMSec);
 
-                    var fieldsOrig = ModelRepository.GetFields(owner, executionOptions, Settings.Settings);
+                    var fieldsOrig = ModelRepository.GetFields(owner, executionOptions, _modelCache.Settings);
 
                     // All blocks together take 55% of the progress.
                     var fractionPerField = totalBlocks == 0 ? 65.0M : 55 / (Decimal) totalBlocks;
@@ -508,11 +508,11 @@ namespace Draritix.Producer.Control
 
                         try
                         {
-                            backgroundWorker.ReportProgress(ProgressDownloadStart + Convert.ToInt32(fractionPerField * blocksComplete), "{0}{1} {2}".FormatSafe(DataContext.Current.Translations.fenladex_synchronizing_sql, DataContext.Current.Translations.fenladex_colon_as_separator, MethodName(block)));
+                            _syncBackgroundWorker.ReportProgress(DOWNLOAD_PERCENTAGE + Convert.ToInt32(fractionPerField * blocksComplete), "{0}{1} {2}".FormatSafe(DataContext.Current.Translations.fenladex_synchronizing_sql, DataContext.Current.Translations.fenladex_colon_as_separator, GetBlockTitle(block)));
 
                             instant = DateTime.UtcNow;
 
-                            if (backgroundWorker.CancellationPending)
+                            if (_syncBackgroundWorker.CancellationPending)
                             {
                                 e.Cancel = true;
                                 return;
@@ -535,7 +535,7 @@ namespace Draritix.Producer.Control
                             // The discarded out value is not used here. columns holds the extra
                             // result columns that are not written as visible data, see
                             // columnCount.
-                            var query = Utility.Current.ConstructSql(owner, executionOptions, Settings, blockNew, out var parameters, out _, out var columns, true, false, null, true, true);
+                            var query = Utility.Current.ConstructSql(owner, executionOptions, _modelCache, blockNew, out var parameters, out _, out var columns, true, false, null, true, true);
 
                             var readingQuery = DataContext.Current.GetConnectionManager(owner, executionOptions);
 
@@ -543,7 +543,7 @@ namespace Draritix.Producer.Control
 
                             // Collects the rows streamed by the query into memory. The placement
                             // below needs the full row count before any cell is written.
-                            var rsQuery = new ResultSet(owner, executionOptions, readingQuery, "itgensdf188", QueryTreeType.Distributed, ysrQuery.Fields.Count)
+                            var rsQuery = new ResultSet(owner, executionOptions, readingQuery, "itgensdf188", QueryTreeType.YieldedResultSet, ysrQuery.Fields.Count)
                             {
                                 Fields = ysrQuery.Fields,
                                 Data   = new List<ISparseArray>()
@@ -561,14 +561,14 @@ namespace Draritix.Producer.Control
                                 // value; only the row count in the text changes.
                                 if (reportingInterval % 50 == 0)
                                 {
-                                    backgroundWorker.ReportProgress(ProgressDownloadStart + Convert.ToInt32(fractionPerField * blocksComplete), string.Format("{0}{1} {2} ({3:N0} {4})", DataContext.Current.Translations.fenladex_synchronizing_sql, DataContext.Current.Translations.fenladex_colon_as_separator, MethodName(block), reportingInterval, DataContext.Current.Translations.fenladex_rows));
+                                    _syncBackgroundWorker.ReportProgress(DOWNLOAD_PERCENTAGE + Convert.ToInt32(fractionPerField * blocksComplete), string.Format("{0}{1} {2} ({3:N0} {4})", DataContext.Current.Translations.fenladex_synchronizing_sql, DataContext.Current.Translations.fenladex_colon_as_separator, GetBlockTitle(block), reportingInterval, DataContext.Current.Translations.fenladex_rows));
                                 }
                             }
 
                             // Half a block share marks the point where fetching ends and filling
                             // the sheet begins. Example: 5 percent per block with 2 blocks done
-                            // gives ProgressDownloadStart + 12.5, which rounds to + 12.
-                            backgroundWorker.ReportProgress(ProgressDownloadStart + Convert.ToInt32(fractionPerField * (blocksComplete + 0.5M)), "{0}{1} {2}".FormatSafe(DataContext.Current.Translations.fenladex_synchronizing_filling_blocks, DataContext.Current.Translations.fenladex_colon_as_separator, MethodName(block)));
+                            // gives DOWNLOAD_PERCENTAGE + 12.5, which rounds to + 12.
+                            _syncBackgroundWorker.ReportProgress(DOWNLOAD_PERCENTAGE + Convert.ToInt32(fractionPerField * (blocksComplete + 0.5M)), "{0}{1} {2}".FormatSafe(DataContext.Current.Translations.fenladex_synchronizing_filling_blocks, DataContext.Current.Translations.fenladex_colon_as_separator, GetBlockTitle(block)));
 
                             int columnPrimaryKey    = -1;
                             int columnNameTimeStamp = -1;
@@ -633,7 +633,7 @@ namespace Draritix.Producer.Control
                             // for any other id.
                             if (blockNew.blk_fixed_position)
                             {
-                                topLeft = TopLeft(blockNew);
+                                topLeft = GetAnchorPointFromBlock(blockNew);
                             }
                             else
                             {
@@ -642,7 +642,7 @@ namespace Draritix.Producer.Control
                                     throw new DraritixSystemException(owner, executionOptions, "itgensdf189", "Missing anchor block ID.");
                                 }
 
-                                topLeft = TopLeft(blocksById[blockNew.blk_id_anchor_to.Value], blockNew);
+                                topLeft = GetAnchorPointRelativeToBlock(blocksById[blockNew.blk_id_anchor_to.Value], blockNew);
                             }
 
                             long     rowCountBlock;
@@ -742,7 +742,7 @@ namespace Draritix.Producer.Control
                                     break;
                             }
 
-                            var existingTableIntersects = Utility.Current.IntersectsWithExcelTable(owner, executionOptions, Settings, Workbook, topLeftInner);
+                            var existingTableIntersects = Utility.Current.IntersectsWithExcelTable(owner, executionOptions, _modelCache, _workbook, topLeftInner);
 
                             // Table needs a row with value.
                             long tableFix = 0;
@@ -1141,8 +1141,8 @@ namespace Draritix.Producer.Control
                                 owner,
                                 executionOptions,
                                 swc,
-                                Settings,
-                                Workbook,
+                                _modelCache,
+                                _workbook,
                                 blocksOrig,
                                 block,
                                 rowTransformCubeUpdate,
@@ -1237,8 +1237,8 @@ namespace Draritix.Producer.Control
                                     Utility.Current.ConvertCubeToExcelRangeLabel(
                                         owner,
                                         executionOptions,
-                                        Settings,
-                                        Workbook,
+                                        _modelCache,
+                                        _workbook,
                                         originalCubeInclBorder,
                                         false);
 
@@ -1353,7 +1353,7 @@ namespace Draritix.Producer.Control
                             // they can be collected while later blocks download.
                             rsQuery = null;
 
-                            if (backgroundWorker.CancellationPending)
+                            if (_syncBackgroundWorker.CancellationPending)
                             {
                                 e.Cancel = true;
                                 return;
@@ -1373,8 +1373,8 @@ namespace Draritix.Producer.Control
                                     Utility.Current.ConvertCubeToExcelRangeLabel(
                                         owner,
                                         executionOptions,
-                                        Settings,
-                                        Workbook,
+                                        _modelCache,
+                                        _workbook,
                                         rowTransformCubeAccumulated,
                                         false);
 
@@ -1397,7 +1397,7 @@ namespace Draritix.Producer.Control
                                     // rows, to keep large downloads fast.
                                     if (rowCountBlock > 100)
                                     {
-                                        DraritixTrace.WriteLine(owner, executionOptions, "Skip preventing showing formula errors for block '" + MethodName(block) + "' on range '" + rowTransformCubeAccumulatedLabel + "' since the number of rows exceeds 100.", "itgensdf120", logLevel: LoggingLevel.Info);
+                                        DraritixTrace.WriteLine(owner, executionOptions, "Skip preventing showing formula errors for block '" + GetBlockTitle(block) + "' on range '" + rowTransformCubeAccumulatedLabel + "' since the number of rows exceeds 100.", "itgensdf120", logLevel: LoggingLevel.Info);
                                     }
                                     else
                                     {
@@ -1419,22 +1419,22 @@ namespace Draritix.Producer.Control
 
                                         if (formulaCells != null)
                                         {
-                                            backgroundWorker.ReportProgress(ProgressFormulaWarnings, DataContext.Current.Translations.fenladex_control_avoid_inconsistent_formula_warnings);
+                                            _syncBackgroundWorker.ReportProgress(UPLOAD_PERCENTAGE, DataContext.Current.Translations.fenladex_control_avoid_inconsistent_formula_warnings);
 
-                                            DraritixTrace.WriteLine(owner, executionOptions, "Preventing showing formula errors for block '{0}'.".FormatSafe(MethodName(block)), "itgensdf121", logLevel: LoggingLevel.Info);
+                                            DraritixTrace.WriteLine(owner, executionOptions, "Preventing showing formula errors for block '{0}'.".FormatSafe(GetBlockTitle(block)), "itgensdf121", logLevel: LoggingLevel.Info);
 
                                             var formulaInstant = DateTime.UtcNow;
 
-                                            GetFormulaCellTypes(formulaCells, out var formulaCellCount);
+                                            RemoveExcelErrors(formulaCells, out var formulaCellCount);
 
                                             var formulaDuration     = DateTime.UtcNow - formulaInstant;
                                             var formulaDurationMSec = (int)formulaDuration.TotalMilliseconds;
 
-                                            DraritixTrace.WriteLine(owner, executionOptions, string.Format("Done preventing showing formula errors for block '{0}' on range '{1}'. {2:N0} cells took {3:N0} ms.", MethodName(block), rowTransformCubeAccumulatedLabel, formulaCellCount, formulaDurationMSec), "itgensdf122", logLevel: LoggingLevel.Info, durationMs: formulaDurationMSec, rowCount: formulaCellCount);
+                                            DraritixTrace.WriteLine(owner, executionOptions, string.Format("Done preventing showing formula errors for block '{0}' on range '{1}'. {2:N0} cells took {3:N0} ms.", GetBlockTitle(block), rowTransformCubeAccumulatedLabel, formulaCellCount, formulaDurationMSec), "itgensdf122", logLevel: LoggingLevel.Info, durationMs: formulaDurationMSec, rowCount: formulaCellCount);
                                         }
                                     }
 
-                                    backgroundWorker.ReportProgress(85, DataContext.Current.Translations.fenladex_control_protect_blocks);
+                                    _syncBackgroundWorker.ReportProgress(85, DataContext.Current.Translations.fenladex_control_protect_blocks);
 
                                     var lockInstant = DateTime.UtcNow;
 
@@ -1445,7 +1445,7 @@ namespace Draritix.Producer.Control
                                     // data start + 1 to data start + 2, across all rows.
                                     if (block.blk_allow_insert_flag || block.blk_allow_update_flag)
                                     {
-                                        DraritixTrace.WriteLine(owner, executionOptions, "Selectively lock cells for fields marked read-only in range '{0}' of block '{1}' since the block has some insert/update/delete capabilities.".FormatSafe(rowTransformCubeAccumulatedLabel, MethodName(block)), "itgensdf123", logLevel: LoggingLevel.Info, dataObject: rowTransformCubeAccumulatedLabel);
+                                        DraritixTrace.WriteLine(owner, executionOptions, "Selectively lock cells for fields marked read-only in range '{0}' of block '{1}' since the block has some insert/update/delete capabilities.".FormatSafe(rowTransformCubeAccumulatedLabel, GetBlockTitle(block)), "itgensdf123", logLevel: LoggingLevel.Info, dataObject: rowTransformCubeAccumulatedLabel);
 
                                         Utility.Current.EnsureRangeUnlocked(owner, executionOptions, rangeWritten);
 
@@ -1591,7 +1591,7 @@ namespace Draritix.Producer.Control
                                                     // A writable field closes the current run: that
                                                     // range is locked and the next read-only field
                                                     // starts a new one.
-                                                    Utility.Current.EnsureRangeLocked(owner, executionOptions, Settings, Workbook, fixColStartPos, fixColEndPos);
+                                                    Utility.Current.EnsureRangeLocked(owner, executionOptions, _modelCache, _workbook, fixColStartPos, fixColEndPos);
 
                                                     fixColStartPos = null;
                                                     fixColEndPos   = null;
@@ -1602,7 +1602,7 @@ namespace Draritix.Producer.Control
                                         // Leftover field set from field ordering.
                                         if (fixColStartPos != null)
                                         {
-                                            Utility.Current.EnsureRangeLocked(owner, executionOptions, Settings, Workbook, fixColStartPos, fixColEndPos);
+                                            Utility.Current.EnsureRangeLocked(owner, executionOptions, _modelCache, _workbook, fixColStartPos, fixColEndPos);
 
                                             fixColStartPos = null;
                                             fixColEndPos   = null;
@@ -1610,17 +1610,17 @@ namespace Draritix.Producer.Control
 
                                         var durationProtect     = DateTime.UtcNow - lockInstant;
                                         var durationProtectMSec = (int)durationProtect.TotalMilliseconds;
-                                        DraritixTrace.WriteLine(owner, executionOptions, "Selectively locked all cells in range '{0}' of block '{1}' since the block has no insert/update/delete capabilities.".FormatSafe(rowTransformCubeAccumulatedLabel, MethodName(block)), "itgensdf141", logLevel: LoggingLevel.Info, dataObject: rowTransformCubeAccumulatedLabel, durationMs: durationProtectMSec);
+                                        DraritixTrace.WriteLine(owner, executionOptions, "Selectively locked all cells in range '{0}' of block '{1}' since the block has no insert/update/delete capabilities.".FormatSafe(rowTransformCubeAccumulatedLabel, GetBlockTitle(block)), "itgensdf141", logLevel: LoggingLevel.Info, dataObject: rowTransformCubeAccumulatedLabel, durationMs: durationProtectMSec);
                                     }
                                     else
                                     {
                                         var durationProtect     = DateTime.UtcNow - lockInstant;
                                         var durationProtectMSec = (int)durationProtect.TotalMilliseconds;
-                                        DraritixTrace.WriteLine(owner, executionOptions, "Lock all cells in range '{0}' of block '{1}' since the block has no insert/update/delete capabilities.".FormatSafe(rowTransformCubeAccumulatedLabel, MethodName(block)), "itgensdf124", logLevel: LoggingLevel.Info, dataObject: rowTransformCubeAccumulatedLabel, durationMs: durationProtectMSec);
+                                        DraritixTrace.WriteLine(owner, executionOptions, "Lock all cells in range '{0}' of block '{1}' since the block has no insert/update/delete capabilities.".FormatSafe(rowTransformCubeAccumulatedLabel, GetBlockTitle(block)), "itgensdf124", logLevel: LoggingLevel.Info, dataObject: rowTransformCubeAccumulatedLabel, durationMs: durationProtectMSec);
 
                                         Utility.Current.EnsureRangeLocked(owner, executionOptions, rangeWritten);
 
-                                        DraritixTrace.WriteLine(owner, executionOptions, "Locked all cells in range '{0}' of block '{1}' since the block has no insert/update/delete capabilities.".FormatSafe(rowTransformCubeAccumulatedLabel, MethodName(block)), "itgensdf140", logLevel: LoggingLevel.Info, dataObject: rowTransformCubeAccumulatedLabel, durationMs: durationProtectMSec);
+                                        DraritixTrace.WriteLine(owner, executionOptions, "Locked all cells in range '{0}' of block '{1}' since the block has no insert/update/delete capabilities.".FormatSafe(rowTransformCubeAccumulatedLabel, GetBlockTitle(block)), "itgensdf140", logLevel: LoggingLevel.Info, dataObject: rowTransformCubeAccumulatedLabel, durationMs: durationProtectMSec);
                                     }
 
                                     // Excel returns null from Range.Locked when the cells are
@@ -1644,7 +1644,7 @@ namespace Draritix.Producer.Control
                                 DraritixTrace.WriteLine(owner, executionOptions, "Set named range for " + block.blk_named_range_data + ".", "itgensdf171", logLevel: LoggingLevel.Info, dataObject: block.blk_named_range_data);
                                 try
                                 {
-                                    Utility.Current.SetNamedRange(owner, executionOptions, Settings, Workbook, block.blk_named_range_data, rowTransformCubeAccumulated);
+                                    Utility.Current.SetNamedRange(owner, executionOptions, _modelCache, _workbook, block.blk_named_range_data, rowTransformCubeAccumulated);
                                 }
                                 catch (Exception e1)
                                 {
@@ -1658,7 +1658,7 @@ namespace Draritix.Producer.Control
                                 DraritixTrace.WriteLine(owner, executionOptions, "Set named range for " + block.blk_named_range_border + ".", "itgensdf172", logLevel: LoggingLevel.Info, dataObject: block.blk_named_range_border);
                                 try
                                 {
-                                    Utility.Current.SetNamedRange(owner, executionOptions, Settings, Workbook, block.blk_named_range_border, rowTransformCube);
+                                    Utility.Current.SetNamedRange(owner, executionOptions, _modelCache, _workbook, block.blk_named_range_border, rowTransformCube);
                                 }
                                 catch (Exception e1)
                                 {
@@ -1672,7 +1672,7 @@ namespace Draritix.Producer.Control
                             // remaining blocks.
                             block.blk_has_done_layout = true;
 
-                            writtenToSheet.Add(block.blk_code);
+                            _queryColumnsTables.Add(block.blk_code);
 
                             blocksComplete++;
                             downloadSuccess = true;
@@ -1705,11 +1705,11 @@ namespace Draritix.Producer.Control
                         }
                     }
 
-                    backgroundWorker.ReportProgress(90, DataContext.Current.Translations.fenladex_finishing_synchronization);
+                    _syncBackgroundWorker.ReportProgress(90, DataContext.Current.Translations.fenladex_finishing_synchronization);
 
                     instant = DateTime.UtcNow;
 
-                    if (backgroundWorker.CancellationPending)
+                    if (_syncBackgroundWorker.CancellationPending)
                     {
                         e.Cancel = true;
                         return;
@@ -1720,7 +1720,7 @@ namespace Draritix.Producer.Control
 
                         DraritixTrace.WriteLine(owner, executionOptions, @"Recalculate all formulas.", "itgensdf128", logLevel: LoggingLevel.Info);
 
-                        backgroundWorker.ReportProgress(92, DataContext.Current.Translations.fenladex_control_progress_recalculate);
+                        _syncBackgroundWorker.ReportProgress(92, DataContext.Current.Translations.fenladex_control_progress_recalculate);
 
                         try
                         {
@@ -1738,7 +1738,7 @@ namespace Draritix.Producer.Control
                         var recalcDuration = DateTime.UtcNow - recalcInstant;
                         var recalcDurationMSec = (int)recalcDuration.TotalMilliseconds;
                         DraritixTrace.WriteLine(owner, executionOptions, string.Format("Finished recalculation of all formulas took {0:N0} ms.", recalcDurationMSec), "itgensdf129", logLevel: LoggingLevel.Info, durationMs: recalcDurationMSec);
-                        backgroundWorker.ReportProgress(94, DataContext.Current.Translations.fenladex_control_progress_find_changed_data);
+                        _syncBackgroundWorker.ReportProgress(94, DataContext.Current.Translations.fenladex_control_progress_find_changed_data);
 
                         instant = DateTime.UtcNow;
 
@@ -1755,18 +1755,18 @@ namespace Draritix.Producer.Control
                         // failure they remain for RestoreBackup in the catch block.
                         if (Utility.Current.CreateBackup)
                         {
-                            backgroundWorker.ReportProgress(96, DataContext.Current.Translations.fenladex_control_remove_backup_sentence);
+                            _syncBackgroundWorker.ReportProgress(96, DataContext.Current.Translations.fenladex_control_remove_backup_sentence);
 
                             instant = DateTime.UtcNow;
 
-                            if (backgroundWorker.CancellationPending)
+                            if (_syncBackgroundWorker.CancellationPending)
                             {
                                 e.Cancel = true;
                                 return;
                             }
 
-                            DraritixTrace.WriteLine(owner, executionOptions, string.Format("Empty {0:N0} backup sheets.", Workbook.Worksheets.Count), "itgensdf131", logLevel: LoggingLevel.Info, rowCount: Workbook.Worksheets.Count);
-                            foreach (Worksheet worksheetBackup in Workbook.Worksheets)
+                            DraritixTrace.WriteLine(owner, executionOptions, string.Format("Empty {0:N0} backup sheets.", _workbook.Worksheets.Count), "itgensdf131", logLevel: LoggingLevel.Info, rowCount: _workbook.Worksheets.Count);
+                            foreach (Worksheet worksheetBackup in _workbook.Worksheets)
                             {
                                 var  nameWorkSheetBackup      = worksheetBackup.Name;
                                 if (Utility.Current.IsBackupWorksheet(owner, executionOptions, nameWorkSheetBackup))
@@ -1801,12 +1801,12 @@ namespace Draritix.Producer.Control
                             DraritixTrace.WriteLine(owner, executionOptions, "Emptying backup sheets took {0:N0} ms.".FormatSafe(durationClearMSec), "itgensdf133", logLevel: LoggingLevel.Info, durationMs: durationClearMSec);
                         }
 
-                        backgroundWorker.ReportProgress(98, DataContext.Current.Translations.fenladex_control_update_pivot_tables);
+                        _syncBackgroundWorker.ReportProgress(98, DataContext.Current.Translations.fenladex_control_update_pivot_tables);
 
                         instant = DateTime.UtcNow;
 
                         DraritixTrace.WriteLine(owner, executionOptions, "Refresh all pivot tables.", "itgensdf134", logLevel: LoggingLevel.Info);
-                        foreach (Worksheet worksheetWithPivotTables in Workbook.Worksheets)
+                        foreach (Worksheet worksheetWithPivotTables in _workbook.Worksheets)
                         {
                             var worksheetName = worksheetWithPivotTables.Name;
 
@@ -1855,8 +1855,8 @@ namespace Draritix.Producer.Control
 
                                     if (!string.IsNullOrEmpty(pivotSource))
                                     {
-                                        var allTableNames      = Utility.Current.AllExcelTableNames(owner, executionOptions, Workbook).ToArray();
-                                        var uniqueNamedRanges = Utility.Current.AllUniqueNamedRangeNames(owner, executionOptions, Workbook).ToArray();
+                                        var allTableNames      = Utility.Current.AllExcelTableNames(owner, executionOptions, _workbook).ToArray();
+                                        var uniqueNamedRanges = Utility.Current.AllUniqueNamedRangeNames(owner, executionOptions, _workbook).ToArray();
 
                                         sbHint.Append(" ");
 
@@ -1934,7 +1934,7 @@ namespace Draritix.Producer.Control
 
                                     e1.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exception-natural-key", pivotNameName);
                                     e1.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-sync-download-pivot-source-reference", pivotSource);
-                                    ValidationException(owner, executionOptions, e1);
+                                    HandleGuiCallbackException(owner, executionOptions, e1);
                                 }
                                 catch (Exception cex)
                                 {
@@ -1949,7 +1949,7 @@ namespace Draritix.Producer.Control
 
                                     e1.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exception-natural-key", pivotNameName);
                                     e1.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-sync-download-pivot-source-reference", pivotSource);
-                                    ValidationException(owner, executionOptions, e1);
+                                    HandleGuiCallbackException(owner, executionOptions, e1);
                                 }
                             }
                         }
@@ -1960,11 +1960,11 @@ namespace Draritix.Producer.Control
 
                         // Records the time the pivot refresh started, since instant was last reset
                         // there; this is not the moment of the commit.
-                        _dbModel.mdl_date_last_downloaded = instant;
+                        _controlModel.mdl_date_last_downloaded = instant;
 
-                        backgroundWorker.ReportProgress(99, DataContext.Current.Translations.fenladex_saving_model_to_disk);
+                        _syncBackgroundWorker.ReportProgress(99, DataContext.Current.Translations.fenladex_saving_model_to_disk);
 
-                        if (backgroundWorker.CancellationPending)
+                        if (_syncBackgroundWorker.CancellationPending)
                         {
                             e.Cancel = true;
                             return;
@@ -1976,7 +1976,7 @@ namespace Draritix.Producer.Control
                             owner,
                             executionOptions,
                             swc,
-                            Workbook);
+                            _workbook);
 
                         // Do not rollback but commit from this moment.
                         dbTransactionCompletion = TransactionCompletion.Commit;
@@ -1989,7 +1989,7 @@ namespace Draritix.Producer.Control
                         // This check only logs. A sheet is "NOT CORRECT" when its position now
                         // holds another name, or a position that did not exist before the
                         // download.
-                        foreach (Worksheet worksheet in Workbook.Worksheets)
+                        foreach (Worksheet worksheet in _workbook.Worksheets)
                         {
                             if (sheetOrderPre.TryGetValue(worksheet.Index, out var nameWorkSheetOrig))
                             {
@@ -2012,7 +2012,7 @@ namespace Draritix.Producer.Control
                         var sheetOperationDurationMSec = (int)sheetOperationDuration.TotalMilliseconds;
                         DraritixTrace.WriteLine(owner, executionOptions, "Resetting properties took {0:N0} ms.".FormatSafe(sheetOperationDurationMSec), "itgensdf149", logLevel: LoggingLevel.Info, durationMs: sheetOperationDurationMSec);
 
-                        backgroundWorker.ReportProgress(100, DataContext.Current.Translations.fenladex_synchronization_complete);
+                        _syncBackgroundWorker.ReportProgress(100, DataContext.Current.Translations.fenladex_synchronization_complete);
                     }
                 }
                 catch (Exception e1)
@@ -2022,7 +2022,7 @@ namespace Draritix.Producer.Control
                     // workbook could not be put back.
                     try
                     {
-                        RestoreBackup(rangeByNameBeforeOperation, worksheetByNameBeforeOperation);
+                        CleanupBackupDownloadSheet(rangeByNameBeforeOperation, worksheetByNameBeforeOperation);
                     }
                     catch (Exception e2)
                     {
@@ -2035,7 +2035,7 @@ namespace Draritix.Producer.Control
                     // in the finally block.
                     e.Cancel = true;
 
-                    ValidationException(owner, executionOptions, e1);
+                    HandleGuiCallbackException(owner, executionOptions, e1);
                     return;
                 }
                 finally
@@ -2045,7 +2045,7 @@ namespace Draritix.Producer.Control
                     // succeed.
                     try
                     {
-                        ExecuteTriggers(owner, executionOptions, "fenladex_control_model_triggers", TriggerType.AfterDownload, DataContext.Current.Translations.fenladex_on_after_download, null, null, ModelRepository.GetParameters(owner, executionOptions, Settings.Settings), _dbModel.mdl_on_after_download);
+                        DoTrigger(owner, executionOptions, "fenladex_control_model_triggers", TriggerType.AfterDownload, DataContext.Current.Translations.fenladex_on_after_download, null, null, ModelRepository.GetParameters(owner, executionOptions, _modelCache.Settings), _controlModel.mdl_on_after_download);
                     }
                     finally
                     {
@@ -2081,15 +2081,15 @@ namespace Draritix.Producer.Control
                         Utility.Current.ProtectWorkbook(
                             owner,
                             executionOptions,
-                            Workbook,
-                            Settings,
+                            _workbook,
+                            _modelCache,
                             swc);
 
                         try
                         {
                             try
                             {
-                                ((dynamic)Workbook.Sheets[activeSheetName]).Activate();
+                                ((dynamic)_workbook.Sheets[activeSheetName]).Activate();
                             }
                             catch (COMException comException)
                             {

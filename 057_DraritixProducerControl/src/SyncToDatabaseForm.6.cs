@@ -21,6 +21,7 @@ using Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Tools;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using Size = System.Drawing.Size;
+using Error = Microsoft.Office.Interop.Excel.Error;
 
 namespace Draritix.Producer.Control
 {
@@ -85,14 +86,14 @@ namespace Draritix.Producer.Control
 
       // Excel sheet names are case-insensitive, so the lookup ignores case; TryGetValue further
       // down then finds an existing backup sheet even if its name differs only in case.
-      dictionaryWorksheetNameToSheet = new Dictionary<string, Worksheet>(xn.Worksheets.Count, StringComparer.OrdinalIgnoreCase);
+      dictionaryWorksheetNameToSheet = new Dictionary<string, Worksheet>(_workbook.Worksheets.Count, StringComparer.OrdinalIgnoreCase);
 
       Worksheet lastWorksheet = null;
       // Backup names are collected first and sheets are added only in the second loop, so the
-      // enumeration of xn.Worksheets is not changed while it runs.
-      Dictionary<string, string> lDictionaryToCreate = new Dictionary<string, string>(xn.Worksheets.Count);
+      // enumeration of _workbook.Worksheets is not changed while it runs.
+      Dictionary<string, string> lDictionaryToCreate = new Dictionary<string, string>(_workbook.Worksheets.Count);
 
-      foreach (Worksheet lWorksheet in xn.Worksheets)
+      foreach (Worksheet lWorksheet in _workbook.Worksheets)
       {
         lastWorksheet = lWorksheet;
 
@@ -117,7 +118,7 @@ namespace Draritix.Producer.Control
         }
       }
 
-      dictionaryWorksheetNameToBackupSheetName = new Dictionary<string, string>(xn.Worksheets.Count);
+      dictionaryWorksheetNameToBackupSheetName = new Dictionary<string, string>(_workbook.Worksheets.Count);
 
       foreach (KeyValuePair<string, string> lKeyValuePair in lDictionaryToCreate)
       {
@@ -140,8 +141,8 @@ namespace Draritix.Producer.Control
             // last sheet seen in the first loop and makes it the active sheet, which is why the
             // next line reads it back from ActiveSheet. Moving this call, or activating another
             // sheet in between, would pick up the wrong sheet.
-            xn.Worksheets.Add(Type.Missing, lastWorksheet, Type.Missing, Type.Missing);
-             backupWorksheet = xn.ActiveSheet;
+            _workbook.Worksheets.Add(Type.Missing, lastWorksheet, Type.Missing, Type.Missing);
+             backupWorksheet = _workbook.ActiveSheet;
 
             // Only hide the first time.
             try
@@ -232,7 +233,7 @@ namespace Draritix.Producer.Control
 
           // Copy value, formating and formulas from FromSheet to ToSheet
           Range lFromRange = lFromSheet.UsedRange;
-          var lRange2 = Utility.Current.ConvertExcelRangeToLabel(owner, executionOptions, lFromRange, withSheetName: false);
+          var lRange2 = Utility.Current.ConvertExcelRangeToLabel(owner, executionOptions, lFromRange, includeWorksheetName: false);
           Range lToRange = Utility.Current.GetExcelRangeWithinWorksheet(owner, executionOptions, lToSheet,
             lRange2);
 
@@ -375,10 +376,10 @@ namespace Draritix.Producer.Control
       {
         Point3d anchorPoint = new Point3d();
 
-        // When xt does not contain the anchored block's code, the method raises a
+        // When _queryColumnsTables does not contain the anchored block's code, the method raises a
         // ValidationException rather than a system error. Its sub-kind pairs code and download
         // order of both blocks.
-        if (!xt.Contains(anchoredBlock.blk_code))
+        if (!_queryColumnsTables.Contains(anchoredBlock.blk_code))
         {
           string lMessage_1 =
             DataContext.Current.Translations.fenladex_control_anchoring_block_not_yet_downloaded_message_par2.FormatSafe(

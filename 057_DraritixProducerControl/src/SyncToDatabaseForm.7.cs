@@ -71,7 +71,6 @@ namespace Draritix.Producer.Control
               owner, executionOptions
               , $"Restore range '{title}' on backup sheet '{backupBlockName}' to original sheet '{databaseBlockName}'."
               , $"itgensdf157"
-              , logBackground: true
               );
 
             Range pasteRange        = Utility.Current.GetExcelRangeWithinWorksheet(owner, executionOptions, databaseSheet, title, null);
@@ -86,8 +85,7 @@ namespace Draritix.Producer.Control
               owner, executionOptions
               , $"Copy backup sheet '{backupSheet.Name}' from '{title}' to original sheet '{databaseSheet.Name}' as '{title}' ({combinedCellCount:N0} cells)."
               , $"itgensdf158"
-              , extraInfoLong: combinedCellCount
-              , logBackground: true
+              , quantity: combinedCellCount
               );
 
             // This only warns and never stops the copy. At the rate in the message, 12,000,000
@@ -112,8 +110,7 @@ namespace Draritix.Producer.Control
                 owner, executionOptions
               , $"Restore from '{backupBlockName}' to '{databaseBlockName}' failed: {exception}"
               , $"itgensdf160"
-              , logError: true
-              , logBackground: true
+              , loggingLevel: LoggingLevel.Error
               );
 
             // Rethrowing with a bare throw keeps the original stack trace after the failure is
@@ -197,18 +194,17 @@ namespace Draritix.Producer.Control
             // message.
             long maximumNumberOfThreadsEffective = AdjustNumberOfThreads(owner, executionOptions, numberOfRows, out string messageDetail);
 
-            string tekst = StringifyFormat.FormatSafe("{0}{1} {2}", messageDetail, Draritix.Producer.Data.DataContext.Current.Translations.fenladex_colon_as_separator, this.GetLabelBlock(block));
+            string tekst = StringifyFormat.FormatSafe("{0}{1} {2}", messageDetail, Draritix.Producer.Data.DataContext.Current.Translations.fenladex_colon_as_separator, this.GetBlockTitle(block));
 
             // Progress is offset by b plus step times the block index. Convert.ToInt32 rounds
             // halves to even: with b = 10, step 2.5 and block 3, 7.5 becomes 8, giving 18.
-            xl.ReportProgress(b + Convert.ToInt32(step * ((decimal) currentBlock)), tekst);
+            _syncBackgroundWorker.ReportProgress(DOWNLOAD_PERCENTAGE + Convert.ToInt32(step * ((decimal) currentBlock)), tekst);
 
             DraritixTrace.WriteLine(
                 owner, executionOptions
               , $"Prepare 2-dimensional array with {numberOfRows:N0} rows of facts using {maximumNumberOfThreadsEffective:N0} threads for direct pasting."
               , $"itgensdf161"
-              , extraInfoLong: numberOfRows
-              , logBackground: true
+              , quantity: numberOfRows
               );
 
             long                    resultTableSizeEstimateBytes    = resultTable.Data.GetEstimateSizeBytesUncompressed(owner, executionOptions);
@@ -217,8 +213,7 @@ namespace Draritix.Producer.Control
                 owner, executionOptions
               , $"Estimated size of result table is {resultTableSizeEstimateBytes:N0} bytes."
               , $"itgensdf145"
-              , extraInfoLong: resultTableSizeEstimateBytes
-              , logBackground: true
+              , quantity: resultTableSizeEstimateBytes
               );
 
             Dictionary<string, DatabaseColumn>
@@ -236,8 +231,8 @@ namespace Draritix.Producer.Control
               idByFieldName .AddSafe(owner, executionOptions, field.Name, idx);
             }
 
-            // xx is reset before rows are filled.
-            xx = 0L;
+            // _rowsDownloaded is reset before rows are filled.
+            _rowsDownloaded = 0L;
 
             // Small sets of up to 1,000 rows always run serially, even when more threads were
             // granted, because starting threads would cost more than it saves.
@@ -314,8 +309,7 @@ namespace Draritix.Producer.Control
                 owner, executionOptions
               , $"Set metadata on {numberOfRows:N0} cells in a single thread."
               , $"itgensdf143"
-              , extraInfoLong: numberOfRows
-              , logBackground: true
+              , quantity: numberOfRows
               );
 
             int numberOfClears = 0;
@@ -325,7 +319,7 @@ namespace Draritix.Producer.Control
             // Comment changes go through Excel interop. For this reason they run in one thread,
             // inside a fresh working context that replaces context and is disposed afterwards. The
             // workbook must be unlocked before the comments can be edited.
-            using (SystemWorkingContext mitigatedContext = context = Utility.Current.CreateSystemWorkingContext(owner, executionOptions, xn, context))
+            using (SystemWorkingContext mitigatedContext = context = Utility.Current.CreateSystemWorkingContext(owner, executionOptions, _workbook, context))
             {
               context.EnsureWorkbookUnlocked(owner, executionOptions);
 
@@ -360,24 +354,23 @@ namespace Draritix.Producer.Control
                 owner, executionOptions
               , $"Set metadata on {numberOfRows:N0} rows resulted in {numberOfClears:N0} clears and {numberOfSets:N0} sets."
               , $"itgensdf144"
-              , extraInfoLong: numberOfRows
-              , extraInfoDouble: clearsSetsDurationMilliseconds
-              , logBackground: true
+              , quantity: numberOfRows
+              , durationMs: clearsSetsDurationMilliseconds
               );
           }
         }
 
         // Marks the block as complete by advancing progress to the start of the next block. The
         // record count is shown as both done and total.
-        xl.ReportProgress(b + Convert.ToInt32(step * ((decimal)(currentBlock+1))), StringifyFormat.FormatSafe("{0}{1} {2} ({3:N0}/{4:N0})", Draritix.Producer.Data.DataContext.Current.Translations.fenladex_synchronizing_filling_rows, Draritix.Producer.Data.DataContext.Current.Translations.fenladex_colon_as_separator, this.GetLabelBlock(block), resultTable.Data.Count, resultTable.Data.Count));
+        _syncBackgroundWorker.ReportProgress(DOWNLOAD_PERCENTAGE + Convert.ToInt32(step * ((decimal)(currentBlock+1))), StringifyFormat.FormatSafe("{0}{1} {2} ({3:N0}/{4:N0})", Draritix.Producer.Data.DataContext.Current.Translations.fenladex_synchronizing_filling_rows, Draritix.Producer.Data.DataContext.Current.Translations.fenladex_colon_as_separator, this.GetBlockTitle(block), resultTable.Data.Count, resultTable.Data.Count));
 
         if (excelValuesPasteArray != null)
         {
           // The paste target is the inner border of the block, from its minimum to its maximum
           // point. The array dimensions must match this range.
-          string labelWithinWorksheet = Utility.Current.ConvertXyzToExcelRangeLabel(owner, executionOptions, xo, xn, innerBorder.MinPoint.X, innerBorder.MinPoint.Y, innerBorder.MinPoint.Z, innerBorder.MaxPoint.X, innerBorder.MaxPoint.Y, innerBorder.MaxPoint.Z, false, false);
+          string labelWithinWorksheet = Utility.Current.ConvertXyzToExcelRangeLabel(owner, executionOptions, _modelCache, _workbook, innerBorder.MinPoint.X, innerBorder.MinPoint.Y, innerBorder.MinPoint.Z, innerBorder.MaxPoint.X, innerBorder.MaxPoint.Y, innerBorder.MaxPoint.Z, false, false);
 
-          Utility.Current.SetExcelRangeValues(owner, executionOptions, xo, xn, Utility.Current.GetExcelRange(owner, executionOptions, labelWithinWorksheet, null), excelValuesPasteArray);
+          Utility.Current.SetExcelRangeValues(owner, executionOptions, _modelCache, _workbook, Utility.Current.GetExcelRange(owner, executionOptions, labelWithinWorksheet, null), excelValuesPasteArray);
 
           // When fake rows were added, comments are cleared at the data start point after the
           // paste.
@@ -387,11 +380,10 @@ namespace Draritix.Producer.Control
               owner, executionOptions
               , $"Clear comments on rows."
               , $"itgensdf170"
-              , extraInfoLong: fakeRowCount
-              , logBackground: true
+              , quantity: fakeRowCount
               );
 
-            Utility.Current.GetExcelRange(owner, executionOptions, Utility.Current.ConvertPointToExcelRange(owner, executionOptions, xo, xn, dataStartPoint, false), null).ClearComments();
+            Utility.Current.GetExcelRange(owner, executionOptions, Utility.Current.ConvertPointToExcelRange(owner, executionOptions, _modelCache, _workbook, dataStartPoint, false), null).ClearComments();
           }
         }
       }

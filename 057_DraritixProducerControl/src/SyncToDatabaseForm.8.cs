@@ -337,7 +337,7 @@ namespace Draritix.Producer.Control
                     // copies that range into it.
                     if (block.blk_repeat_rows_along == iea_blocks_vBlk_repeat_rows_along.WERKBLAD)
                     {
-                        Excel.Worksheet detailWorksheet = (Excel.Worksheet)this.xn.Worksheets.Add(
+                        Excel.Worksheet detailWorksheet = (Excel.Worksheet)this._workbook.Worksheets.Add(
                               Type.Missing
                             , Type.Missing
                             , 1
@@ -365,8 +365,8 @@ namespace Draritix.Producer.Control
                         utility.ConvertXyzToExcelRange(
                               owner
                             , executionOptions
-                            , this.xo
-                            , this.xn
+                            , this._modelCache
+                            , this._workbook
                             , currentPoint.X
                             , currentPoint.Y
                             , currentPoint.Z
@@ -469,7 +469,7 @@ namespace Draritix.Producer.Control
                                     , StringifyFormat.FormatSafe(
                                           DataContext.Current.Translations.fenladex_could_not_find_field_information
                                         , resultField.Name
-                                        , FormatBlockName(block))
+                                        , GetBlockTitle(block))
                                     , String.IsNullOrEmpty(similarCurrent)
                                           ? null
                                           : StringifyFormat.FormatSafe(
@@ -576,7 +576,7 @@ namespace Draritix.Producer.Control
                         }
 
                         object currentResult =
-                            GetValueFromSourceByType(
+                            GetFieldValue(
                                   owner
                                 , executionOptions
                                 , blocksByCodeDictionary
@@ -696,7 +696,7 @@ namespace Draritix.Producer.Control
                                 , StringifyFormat.FormatSafe(
                                       DataContext.Current.Translations.fenladex_could_not_find_field_information
                                     , fieldName
-                                    , FormatBlockName(block)));
+                                    , GetBlockTitle(block)));
                         }
 
                         if (!String.IsNullOrEmpty(fieldDefinitionCurrent.fid_expression))
@@ -766,8 +766,8 @@ namespace Draritix.Producer.Control
                             utility.ConvertXyzToExcelRange(
                                   owner
                                 , executionOptions
-                                , this.xo
-                                , this.xn
+                                , this._modelCache
+                                , this._workbook
                                 , currentColumnPointCurrent.X
                                 , currentColumnPointCurrent.Y
                                 , currentColumnPointCurrent.Z
@@ -777,7 +777,7 @@ namespace Draritix.Producer.Control
                                 , null);
 
                         object currentResult =
-                            GetValueFromSourceByType(
+                            GetFieldValue(
                                   owner
                                 , executionOptions
                                 , blocksByCodeDictionary
@@ -797,7 +797,7 @@ namespace Draritix.Producer.Control
                             DraritixTrace.WriteLine(
                                   owner
                                 , executionOptions
-                                , $"Block {FormatBlockName(block)}: setting value of range {rangeToChange} to {currentResult} within parallel task ID {taskId:N0}."
+                                , $"Block {GetBlockTitle(block)}: setting value of range {rangeToChange} to {currentResult} within parallel task ID {taskId:N0}."
                                 , "itgensdf164");
                         }
 
@@ -836,13 +836,13 @@ namespace Draritix.Producer.Control
                     }
                 }
 
-                ++this.xx;
+                ++this._rowsDownloaded;
 
                 // Reports progress every 10,000 rows across calls. The numberOfRows check avoids a
                 // division by zero. For example, at count 20,000 of 80,000 rows it reports 25.
-                if (this.xx % 10000 == 0 && numberOfRows != 0)
+                if (this._rowsDownloaded % 10000 == 0 && numberOfRows != 0)
                 {
-                    long percentage = this.xx * 100 / numberOfRows;
+                    long percentage = this._rowsDownloaded * 100 / numberOfRows;
 
                     DraritixTrace.WriteLine(
                           owner
@@ -886,13 +886,13 @@ namespace Draritix.Producer.Control
                     ModelRepository.GetChangedFields(
                         owner
                         , executionOptions
-                        , this.xo.Settings);
+                        , this._modelCache.Settings);
 
                 List<iea_pending_changes_v> pendingChanges =
                     ModelRepository.GetPendingChanges(
                         owner
                         , executionOptions
-                        , this.xo.Settings);
+                        , this._modelCache.Settings);
 
                 // Indexed by id for lookup from the parallel tasks. On a duplicate id, TryAdd
                 // keeps the first entry.
@@ -914,18 +914,18 @@ namespace Draritix.Producer.Control
                 // Also returns a message describing the chosen thread count, which is reported
                 // right after.
                 long overriddenMaximumOfThreads =
-                    this.GetMaximumOfThreads(
+                    this.AdjustNumberOfThreads(
                         owner
                         , executionOptions
                         , maximumForCurrent
                         , out string msgMaximumOfThreads);
 
-                this.xl.ReportProgress(
+                this._syncBackgroundWorker.ReportProgress(
                     90
                     , StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_synchronizing_starting_threads
                         , overriddenMaximumOfThreads));
 
-                this.xl.ReportProgress(
+                this._syncBackgroundWorker.ReportProgress(
                     90
                     , msgMaximumOfThreads);
 
@@ -935,7 +935,7 @@ namespace Draritix.Producer.Control
                     0
                     , maximumForCurrent
                     , new ParallelOptions { MaxDegreeOfParallelism = (int)overriddenMaximumOfThreads }
-                    , taskId => { this.RegisterPendingChangesInTasks(
+                    , taskId => { this.CheckExpressionFieldChange(
                         owner
                         , executionOptions
                         , context
@@ -949,12 +949,12 @@ namespace Draritix.Producer.Control
 
                 // Everything done. Take changes into account via a single thread to avoid heavy locking.
 
-                this.xo.Settings.pending_changes = Utility.Current.MergeBackPendingChanges(pendingChangeDictionary);
+                this._modelCache.Settings.pending_changes = Utility.Current.MergeBackPendingChanges(pendingChangeDictionary);
                 // Runs only after Parallel.For has finished with every index.
-                this.xo.Settings.changed_fields  = Utility.Current.MergeBackChangedFields(changedFieldDictionary);
+                this._modelCache.Settings.changed_fields  = Utility.Current.MergeBackChangedFields(changedFieldDictionary);
 
                 // Reports the full count as done, since all tasks have ended here.
-                this.xl.ReportProgress(
+                this._syncBackgroundWorker.ReportProgress(
                     95
                     , StringifyFormat.FormatSafe(
                         "{0} ({1:N0}/{2:N0})"

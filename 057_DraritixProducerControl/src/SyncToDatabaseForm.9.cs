@@ -72,15 +72,21 @@ public partial class SyncToDatabaseForm
         // The update is registered when the value read back from the sheet differs from OldValue,
         // or always for blocks that track all changes, even when the value is unchanged.
         if (Utility.Current.DetermineValueChanged(owner, executionOptions, expressionChange.OldValue,
-                Utility.Current.GetValueFromRange(owner, executionOptions, xo, xn, blockRanges, expressionChange.Block, expressionChange.Point),
+                Utility.Current.GetValueFromRange(owner, executionOptions, _modelCache, _workbook, blockRanges, expressionChange.Block, expressionChange.Point),
                 expressionChange.Field, out _, out var newValue)
             || Utility.Current.IsBlockRequiringTrackAllChanges(expressionChange.Block))
         {
             // newValue is only assigned by DetermineValueChanged; when that returns false and the
             // block forces tracking, whatever it left in newValue is passed on.
-            Utility.Current.RegisterUpdate(owner, executionOptions, context, xn, changeSet, index, index, changedFields, pendingChanges, expressionChange, newValue);
+            Utility.Current.RegisterUpdate(owner, executionOptions, context, _workbook, changeSet, index, index, changedFields, pendingChanges, expressionChange, newValue);
         }
     }
+
+    // The evaluations logged in the current minute (c: that minute, D: how many so far), at most C a minute; the
+    // fields are declared in no file, written from GetFieldValue below.
+    private int c;
+    private int D;
+    private const int C = 5;
 
     /// <summary>
     /// Determines the value to paste in Excel for a field.
@@ -112,7 +118,7 @@ public partial class SyncToDatabaseForm
             if (field.fid_replace_column_expressions_flag)
             {
                 result = Utility.Current.ReplaceColumnExpressions(owner, executionOptions, blocksByCodeDictionary, fields, block,
-                    blockDimensions, resultTable, xo, xn, value, field, column, row, sheet, ColumnExpressionMode.Formula, null);
+                    blockDimensions, resultTable, _modelCache, _workbook, value, field, column, row, sheet, ColumnExpressionMode.Formula, null);
 
                 // Re-read the string form after evaluation so the later checks see the evaluated
                 // text rather than the raw value.
@@ -239,7 +245,7 @@ public partial class SyncToDatabaseForm
         {
             // Cancellation is only requested here; the background work is expected to observe it
             // and stop.
-            xl.CancelAsync();
+            _syncBackgroundWorker.CancelAsync();
 
             DraritixTrace.WriteLine(owner, executionOptions,
                 "The user requested the synchronization to end.", "itgencab018", null,
@@ -287,11 +293,11 @@ public partial class SyncToDatabaseForm
 
         // Set even when the taskbar could not be updated, so the failure state is recorded whether
         // or not the form is still shown.
-        xs = true;
+        _queryCompleted = true;
 
         ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, exception, false, null,
             true,
-            userMessage: null, loggingLevel: LoggingLevel.Failure);
+            level: LoggingLevel.Failure);
 
     }
 

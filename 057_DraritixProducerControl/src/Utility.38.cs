@@ -487,7 +487,11 @@ namespace Draritix.Producer.Control
                                     ((_Application)Globals.ThisAddIn.Application).Run
                                     (
                                         "I_RegisterCallback",
+#if DRARITIX_WORKSHEET_FUNCTIONS // the worksheet functions (Udf*.cs) wait in the project file's own group
                                         UdfHub.Current,
+#else
+                                        null,
+#endif
                                         Type.Missing,
                                         Type.Missing,
                                         Type.Missing,

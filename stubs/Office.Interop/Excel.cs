@@ -1648,6 +1648,11 @@ namespace Microsoft.Office.Interop.Excel
         public bool Ignore { get; set; }
     }
 
+    public enum XlErrorChecks
+    {
+        xlInconsistentFormula = 4
+    }
+
     /// <summary>
     /// The data format of a table's column: the stand-in keeps none, so no decimals, default or type.
     /// </summary>
@@ -1680,6 +1685,13 @@ namespace Microsoft.Office.Interop.Excel
     public class Shape
     {
         public string Name { get; set; }
+
+        /// <summary>
+        /// A sheet of the stand-in holds no shapes, so there is none to delete.
+        /// </summary>
+        public void Delete()
+        {
+        }
     }
 
     public class PivotField
