@@ -2051,6 +2051,63 @@ namespace Microsoft.Office.Tools.Excel
         public SmartTagCollection CreateSmartTagCollection(object host, object hostItem, string primaryCookie, string identifier, object containerComponent)
             => new SmartTagCollection();
     }
+
+    /// <summary>
+    /// The part of Excel that loads an add-in (Excel itself can't be had here): with its Application (a workbook held in
+    /// memory) it creates the add-in's start class with its factory and a service provider that serves the Application,
+    /// starts it, takes its ribbons and loads them, as Excel does; Close stops the add-in as Excel does when it closes.
+    /// </summary>
+    public sealed class ExcelAddInHost : IServiceProvider
+    {
+        public Microsoft.Office.Interop.Excel.Application Application { get; } = new Microsoft.Office.Interop.Excel.Application();
+
+        public ApplicationFactory Factory { get; } = new ApplicationFactory();
+
+        public AddInBase AddIn { get; private set; }
+
+        public Microsoft.Office.Tools.Ribbon.IRibbonExtension[] Ribbons { get; private set; } = new Microsoft.Office.Tools.Ribbon.IRibbonExtension[0];
+
+        public object GetService(Type serviceType) => serviceType == typeof(Microsoft.Office.Interop.Excel.Application) ? Application : null;
+
+        /// <summary>
+        /// Creates the add-in of the type given (its constructor takes the factory and the service provider), starts it,
+        /// and loads its ribbons. An add-in that fails to load is reported with its own error, as Excel reports it and goes
+        /// on without it.
+        /// </summary>
+        public void Load(Type addInType)
+        {
+            try
+            {
+                AddIn = (AddInBase)Activator.CreateInstance(addInType, Factory, this);
+                AddIn.Start();
+                Ribbons = (Microsoft.Office.Tools.Ribbon.IRibbonExtension[])typeof(AddInBase)
+                    .GetMethod("CreateRibbonObjects", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(AddIn, null);
+            }
+            catch (Exception e)
+            {
+                while (e is System.Reflection.TargetInvocationException && e.InnerException != null)
+                {
+                    e = e.InnerException;
+                }
+
+                throw new InvalidOperationException("The add-in '" + addInType.FullName + "' could not be loaded: " + e.GetType().Name + ": " + e.Message, e);
+            }
+
+            foreach (Microsoft.Office.Tools.Ribbon.RibbonBase ribbon in Ribbons.OfType<Microsoft.Office.Tools.Ribbon.RibbonBase>())
+            {
+                ribbon.OnLoad();
+            }
+        }
+
+        /// <summary>
+        /// Stops the add-in, when one was loaded.
+        /// </summary>
+        public void Close()
+        {
+            AddIn?.Stop();
+        }
+    }
 }
 
 namespace Microsoft.Vbe.Interop

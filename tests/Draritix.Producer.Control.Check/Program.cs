@@ -10,7 +10,8 @@ namespace Draritix.Producer.Control.Check
     /// Runs the add-in's jobs that build without the Windows Forms layer (062): the column expressions ($C{...}) of a
     /// formula are read by the add-in's grammar, as its visitor reads them (the text around them passed on, each
     /// expression's turning method, block, sheet and points), and a malformed expression stays in the text as it was,
-    /// where the sync's check finds its "$C{" marker; the model repository kept in the workbook reads back from its XML. Prints each check and "N passed, N failed".
+    /// where the sync's check finds its "$C{" marker; the model repository kept in the workbook reads back from its XML; the
+    /// add-in starts in the Excel host's stand-in to where it stops. Prints each check and "N passed, N failed".
     /// </summary>
     public static class Program
     {
@@ -67,6 +68,8 @@ namespace Draritix.Producer.Control.Check
                   && copy.revisions.Single().rvn_at == repository.revisions[0].rvn_at,
                   "the model repository reads back from its XML: model, block, pending change, changed field, revision");
 
+            AddInStartsInTheHost();
+
             Console.WriteLine($"{passed} passed, {failed} failed");
             return failed == 0 ? 0 : 1;
         }
@@ -103,6 +106,37 @@ namespace Draritix.Producer.Control.Check
             public override string VisitColumnExpression(ColumnExpressionsParser.ColumnExpressionContext context) => "#";
 
             public override string VisitExcelFragment(ColumnExpressionsParser.ExcelFragmentContext context) => context.GetText();
+        }
+
+        /// <summary>
+        /// The add-in's start as Excel runs it, in the Excel host's stand-in: the host creates ThisAddIn with its factory and
+        /// its Application, to start it, take its ribbons and stop it; the start stops at the first hidden read, which the
+        /// host reports as the add-in's error.
+        /// </summary>
+        private static void AddInStartsInTheHost()
+        {
+            var host = new Microsoft.Office.Tools.Excel.ExcelAddInHost();
+            Exception stop = null;
+            try
+            {
+                host.Load(typeof(ThisAddIn));
+            }
+            catch (InvalidOperationException e)
+            {
+                stop = e;
+            }
+            finally
+            {
+                host.Close();
+            }
+
+            // The frame that made the hidden read: the first of the add-in's own below the lookup.
+            string where = stop?.InnerException?.StackTrace?.Split('\n').Select(line => line.Trim())
+                .FirstOrDefault(line => line.StartsWith("at Draritix.Producer.Control."));
+            Console.WriteLine("The add-in's start stops at: " + stop?.Message + " (" + where + ")");
+            Check(stop?.InnerException is NotSupportedException && stop.InnerException.Message.StartsWith("BRIBETRA.JOB.B")
+                  && where != null && where.StartsWith("at Draritix.Producer.Control.Globals.set_Factory") && host.AddIn == null,
+                  "the start stops at the first hidden read: ThisAddIn's constructor hands Globals the factory, whose setter compares it with a hidden object");
         }
 
         private static void Check(bool condition, string what)
