@@ -68,6 +68,27 @@ namespace Draritix.Producer.Control.Check
                   && copy.revisions.Single().rvn_at == repository.revisions[0].rvn_at,
                   "the model repository reads back from its XML: model, block, pending change, changed field, revision");
 
+            var owner = Draritix.Basics.GlobalState.ForAuto("Check", "control");
+            var options = Draritix.Basics.ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, "control");
+
+            // The repository of the current version (20) needs no upgrade: it passes the upgrade unchanged, at version 20,
+            // and reads back through the model repository (its first model, a block by its code).
+            string xml = repository.Serialize();
+            RepositoryMigration.UpgradeRepositoryXml(owner, options, xml, 20L, out string upgraded, out long upgradedVersion);
+            var upgradedRepository = iea_database_v.Deserialize(upgraded);
+            Check(upgraded == xml && upgradedVersion == 20L
+                  && ModelRepository.GetModel(owner, options, upgradedRepository)?.mdl_code == "M"
+                  && ModelRepository.GetBlockByCode(owner, options, upgradedRepository, "B")?.blk_start_position_x == 3,
+                  "the repository of the current version passes the upgrade unchanged and reads back: its model, a block by code");
+
+            // A block's cube counts both corners (C2:E4 on the first sheet is 3 by 3 by 1); a block without rows, its first
+            // row one past its last, is an empty cube, which still forms a cube (its copy is checked and kept).
+            var cube = new Cube(3, 2, 1, 5, 4, 1);
+            var noRows = new Cube(3, 5, 1, 5, 4, 1);
+            Check(cube.Width == 3 && cube.Height == 3 && cube.Depth == 1 && !cube.IsEmpty
+                  && noRows.Height == 0 && noRows.IsEmpty && noRows.Clone(owner, options).Equals(noRows),
+                  "a block's cube counts both corners; a block without rows is an empty cube");
+
             AddInStartsInTheHost();
 
             Console.WriteLine($"{passed} passed, {failed} failed");
