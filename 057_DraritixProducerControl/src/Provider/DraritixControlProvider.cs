@@ -76,9 +76,9 @@ namespace Draritix.Producer.Control.Provider
         
         public override string DefaultPassword => null;
         
-        public override Editability UserLogonCodeMode => Editability.Read;
+        public override Editability UserLogonCodeMode => Editability.ReadOnly;
         
-        public override Editability PasswordMode => Editability.Read;
+        public override Editability PasswordMode => Editability.ReadOnly;
         
         public override Guid DefaultConnectionId => new Guid( "A7B83EC6-6509-4867-9917-7C39EA0F0740" );
         
@@ -278,7 +278,7 @@ namespace Draritix.Producer.Control.Provider
             {
                 const long recordsAffected = -1L;
 
-                return (ActionResultStatus.NotFound, recordsAffected);
+                return (ActionResultStatus.Incapable, recordsAffected);
             }
             catch (Exception e)
             {
@@ -298,7 +298,7 @@ namespace Draritix.Producer.Control.Provider
             {
                 object scalar = null;
                 
-                return (ActionResultStatus.NotFound, scalar);
+                return (ActionResultStatus.Incapable, scalar);
             }
             catch (Exception e)
             {
@@ -317,7 +317,7 @@ namespace Draritix.Producer.Control.Provider
             {
                 ResultSet resultSet = null;
                 
-                return (ActionResultStatus.NotFound, resultSet);
+                return (ActionResultStatus.Incapable, resultSet);
             }
             catch (Exception e)
             {
@@ -357,22 +357,22 @@ namespace Draritix.Producer.Control.Provider
             string errorMessageCode = null;
             bool requestSuccessful = false;
 
-            ActionResultStatus result = ActionResultStatus.NotFound;
+            ActionResultStatus result = ActionResultStatus.Incapable;
             DataContainerColumnMetadata dataContainerColumnMetadata;
 
             // Metadata is requested with raiseErrorIfNotFound set to true, so an unknown object
             // throws here rather than returning NotFound.
             var metadataRetrievalResult = GetObjectMetadata(owner, executionOptions, sqlExecutionStep, new ObjectSpecification(catalogName, schemaName, tableName), true);
 
-            dataContainerColumnMetadata = metadataRetrievalResult.Metadata;
+            dataContainerColumnMetadata = metadataRetrievalResult.Item2;
 
-            if (!metadataRetrievalResult.Result.IsSuccessState())
+            if (!metadataRetrievalResult.Item1.IsSuccessState())
             {
-                result = ActionResultStatus.NotFound;
+                result = ActionResultStatus.Incapable;
             }
             else if (dataContainerColumnMetadata == null)
             {
-                result = ActionResultStatus.NotFound;
+                result = ActionResultStatus.Incapable;
             }
             else
             {
@@ -414,7 +414,7 @@ namespace Draritix.Producer.Control.Provider
                                                              , sparseArrayBag
                                                              );
 
-                            result = ActionResultStatus.Success;
+                            result = ActionResultStatus.Successful;
                             
                             errorMessage          = null;
                             errorMessageCode      = null;
@@ -447,7 +447,7 @@ namespace Draritix.Producer.Control.Provider
 
                                 // Is a valid cache available?
                                 if (existsInWorkbookCache.TryGetValue(excelResultCacheKey, out var excelResultCache1)
-                                    && !excelResultCache1.HasExpired)
+                                    && !excelResultCache1.IsInvalid)
                                 {
                                     // On a cache hit the cached batch is filtered by the query
                                     // here rather than re-read from Excel. The last column of
@@ -462,7 +462,7 @@ namespace Draritix.Producer.Control.Provider
                                                                , this
                                                                , objectDefinition.GetFields(owner, executionOptions, sqlExecutionStep)
                                                                , excelResultCache1
-                                                                    .ParameterResultBatch
+                                                                    .InMemoryTable
                                                                     .FilterData(owner, executionOptions, queryObject).Item3
                                                                     .Select(c => c.RemoveLastColumn(owner, executionOptions, sparseArrayPool))
                                                                     .Finally(
@@ -488,7 +488,7 @@ namespace Draritix.Producer.Control.Provider
                                                                             )
                                                               );
                                     
-                                    result                = ActionResultStatus.Success;
+                                    result                = ActionResultStatus.Successful;
                                             
                                     errorMessage          = null;
                                     errorMessageCode      = null;
@@ -500,7 +500,7 @@ namespace Draritix.Producer.Control.Provider
                                 // These two values are only used to decide whether to trace the
                                 // replacement of an existing entry and to report its old row count
                                 // and expiry.
-                                var hadValidCache    = excelResultCache1?.HasExpired ?? false;
+                                var hadValidCache    = excelResultCache1?.IsInvalid ?? false;
                                 var expiredCacheInfo = excelResultCache1;
 
                                 switch (definition.SchemaName)
@@ -756,7 +756,7 @@ namespace Draritix.Producer.Control.Provider
                                             
                                             if (hadValidCache)
                                             {
-                                                DraritixTrace.WriteLine(owner, executionOptions, $"Replace existing but expired result cache with key '{excelResultCacheKey}' with a new result set with {excelResultCacheNew.ParameterRowCount:N0} rows. Original result cache had {expiredCacheInfo.ParameterRowCount:N0} rows and expired at {expiredCacheInfo.LifetimeLimitUtc}.", "itgenicr020", recordsAffected: excelResultCacheNew.ParameterRowCount);
+                                                DraritixTrace.WriteLine(owner, executionOptions, $"Replace existing but expired result cache with key '{excelResultCacheKey}' with a new result set with {excelResultCacheNew.Count:N0} rows. Original result cache had {expiredCacheInfo.Count:N0} rows and expired at {expiredCacheInfo.DateInvalidation}.", "itgenicr020", recordsAffected: excelResultCacheNew.Count);
                                             }
 
                                             // Concurrent reads of the same object both store a
@@ -766,7 +766,7 @@ namespace Draritix.Producer.Control.Provider
                                                 excelResultCacheKey, excelResultCacheNew
                                                 , (c, d) => excelResultCacheNew);
 
-                                            result              = ActionResultStatus.Success;
+                                            result              = ActionResultStatus.Successful;
 
                                             errorMessage          = null;
                                             errorMessageCode      = null;
@@ -780,7 +780,7 @@ namespace Draritix.Producer.Control.Provider
                                             // result.
                                             resultSet = null;
 
-                                            result              = ActionResultStatus.NotFound;
+                                            result              = ActionResultStatus.Incapable;
 
                                             errorMessage        = "Incapable.";
                                             errorMessageCode    = "Incapable.";
@@ -791,7 +791,7 @@ namespace Draritix.Producer.Control.Provider
                                     default:
                                         resultSet = null;
 
-                                        result              = ActionResultStatus.NotFound;
+                                        result              = ActionResultStatus.Incapable;
 
                                         errorMessage        = "Incapable.";
                                         errorMessageCode    = "Incapable.";
@@ -803,7 +803,7 @@ namespace Draritix.Producer.Control.Provider
                             {
                                 resultSet = null;
 
-                                result              = ActionResultStatus.NotFound;
+                                result              = ActionResultStatus.Incapable;
 
                                 errorMessage        = "Incapable.";
                                 errorMessageCode    = "Incapable.";
@@ -814,7 +814,7 @@ namespace Draritix.Producer.Control.Provider
                         {
                             resultSet = null;
                         
-                            result              = ActionResultStatus.NotFound;
+                            result              = ActionResultStatus.Incapable;
 
                             errorMessage        = "Incapable.";
                             errorMessageCode    = "Incapable.";
@@ -836,7 +836,7 @@ namespace Draritix.Producer.Control.Provider
                         // Session IO is registered only when the object was found. A NotFound
                         // outcome leaves no IO record, so lookups of unknown objects do not show
                         // up as reads.
-                        if (result != ActionResultStatus.NotFound && !addedRtt)
+                        if (result != ActionResultStatus.Incapable && !addedRtt)
                         {
                             var durationDotnetMilliseconds = (DateTime.UtcNow - fetchStartUtc).TotalMilliseconds;
 
@@ -956,7 +956,7 @@ namespace Draritix.Producer.Control.Provider
         {
             var recordsAffected = -1L;
 
-            return (ActionResultStatus.NotFound, recordsAffected);
+            return (ActionResultStatus.Incapable, recordsAffected);
         }
 
         /// <summary>
@@ -1440,7 +1440,7 @@ namespace Draritix.Producer.Control.Provider
                     // message instead of an exception.
                     if (!raiseErrorIfNotFound)
                     {
-                        return (ActionResultStatus.NotFound, null, "itgenicr017", messageUser, null);
+                        return (ActionResultStatus.Incapable, null, "itgenicr017", messageUser, null);
                     }
 
                     var ex = new ValidationException(owner, executionOptions, "itgenicr017", messageUser);
@@ -1460,7 +1460,7 @@ namespace Draritix.Producer.Control.Provider
 
                         result.AddSafe(owner, executionOptions, objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), objectDefinition);
 
-                        return (ActionResultStatus.Success, result, null, null, null);
+                        return (ActionResultStatus.Successful, result, null, null, null);
                     }
 
                     // For workbook objects the catalog name is the workbook name, which is used to
@@ -1549,7 +1549,7 @@ namespace Draritix.Producer.Control.Provider
 
                                     c2.AddSafe(owner, executionOptions, table.Name, objectDefinition);
 
-                                    status = ActionResultStatus.Success;
+                                    status = ActionResultStatus.Successful;
                                 }
                                 else
                                 {
@@ -1670,24 +1670,24 @@ namespace Draritix.Producer.Control.Provider
 
                                         c2.AddSafe(owner, executionOptions, range.Name, objectDefinition);
 
-                                        status = ActionResultStatus.Success;
+                                        status = ActionResultStatus.Successful;
                                     }
                                     else
                                     {
-                                        status = ActionResultStatus.NotFound;
+                                        status = ActionResultStatus.Incapable;
                                         c2 = null;
                                     }
                                 }
                             }
                             else
                             {
-                                status = ActionResultStatus.NotFound;
+                                status = ActionResultStatus.Incapable;
                                 c2 = null;
                             }
                         }
                         else
                         {
-                            status = ActionResultStatus.NotFound;
+                            status = ActionResultStatus.Incapable;
                             c2 = null;
                         }
                     }
