@@ -152,7 +152,7 @@ public partial class TwinfieldProvider
       }
 
       List<string?> partitionCodesToIterate = new(1);
-      SharedResultSetObjects sharedResultSetObjects = new(owner, executionOptions, "FetchAggregates");
+      SharedResultSetObjects sharedResultSetObjects = new(owner, executionOptions, "FetchAggregates", Manager.ShareStrings, Manager.ShareByteArrays, Manager.CompressSparseArrays);
       CacheSettings cacheSettings = HttpWorkerConfig.GetCacheSettingsFromExecutionOptions(owner, executionOptions, IsPublicDataSource);
 
       if (objectDefinition.IsPartitionSpecific)
@@ -239,7 +239,7 @@ public partial class TwinfieldProvider
           null,
           true,
           null,
-          HttpWorkerConfig.MaxConstructionUrlLength);
+          HttpWorkerConfig.MaxAcceptedUrlLengthDefaulted);
 
         // One state is shared by every page GetRows yields for this company. It is checked only
         // after all of them have been added up.
@@ -607,7 +607,7 @@ public partial class TwinfieldProvider
 
         break;
 
-      case CompareOperator.StartsWith:
+      case CompareOperator.MoreThanOrEqual:
         if (filterOperator == "between")
         {
           if (IsOrdinalIgnoreCaseText(filter.Value))
@@ -909,15 +909,13 @@ public partial class TwinfieldProvider
             method,
             null,
             parameterList,
-            searchPatternCopy,
-            null,
-            null);
+            searchPatternCopy);
 
           isSuccessful = true;
         }
         catch (Exception soapException)
         {
-          if (tries < MaxSoapTries
+          if (tries < PageSize
             && TryRecoverExpiredSession(owner, executionOptions, soapException, partition, fullQualifiedName))
           {
             if (!SoapLogin(owner, executionOptions, "PostSoapFinder", isNewSession: false, tries, out _, out _, out _))

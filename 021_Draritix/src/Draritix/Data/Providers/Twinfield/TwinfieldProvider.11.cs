@@ -121,12 +121,12 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
           response =
             Post(owner, executionOptions, sqlExecutionStep, sessionIOAction, serviceUrl, null, requestBytes, objectDefinition, cacheSettings, checksum, out executionStatistics,
               mimeType, contentType, authenticate, preventRetry, partitionCode, method, null,
-              parameters, action, actionDetail, null
+              parameters, action
               );
 
           succeeded = true;
         }
-        catch (Exception optException) when (attempt < MaximumRetriesPerformTask && TryRecoverExpiredSession(owner, executionOptions, optException, partitionCode, fullQualifiedName))
+        catch (Exception optException) when (attempt < PageSize && TryRecoverExpiredSession(owner, executionOptions, optException, partitionCode, fullQualifiedName))
         {
           // Force reauthentication; preventing infinite loop when reauthentication does not work.
           if (!SoapLogin(owner, executionOptions, nameof(PostSoapProcessXml), false, attempt, out bool _, out string _, out string _))
@@ -226,12 +226,12 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
           response =
             Post(owner, executionOptions, sqlExecutionStep, sessionIOAction, serviceUrl, null, requestBytes, objectDefinition, cacheSettings, checksum, out executionStatistics,
-              mimeType, contentType, authenticate, preventRetry, selectedPartitionCode, method, null, parameters, action, actionDetail, null
+              mimeType, contentType, authenticate, preventRetry, selectedPartitionCode, method, null, parameters, action
               );
 
           succeeded = true;
         }
-        catch (Exception ex1) when (attempt < MaximumRetriesPerformTask && TryRecoverExpiredSession(owner, executionOptions, ex1, selectedPartitionCode, fullQualifiedName))
+        catch (Exception ex1) when (attempt < PageSize && TryRecoverExpiredSession(owner, executionOptions, ex1, selectedPartitionCode, fullQualifiedName))
         {
           // Force reauthentication; preventing infinite loop when reauthentication does not work.
           if (!SoapLogin(owner, executionOptions, nameof(PostSoapHierarchy), false, attempt, out bool _, out string _, out string _))
@@ -345,12 +345,12 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
           response =
             Post(owner, executionOptions, sqlExecutionStep, sessionIOAction, serviceUrl, null, requestBytes, objectDefinition, cacheSettings, checksum, out executionStatistics, mimeType, contentType, authenticate, preventRetry,
-              selectedPartitionCode, method, null, parameters, action, actionDetail, null
+              selectedPartitionCode, method, null, parameters, action
               );
 
           succeeded = true;
         }
-        catch (Exception ex1) when (attempt < MaximumRetriesPerformTask && TryRecoverExpiredSession(owner, executionOptions, ex1, selectedPartitionCode, fullQualifiedName))
+        catch (Exception ex1) when (attempt < PageSize && TryRecoverExpiredSession(owner, executionOptions, ex1, selectedPartitionCode, fullQualifiedName))
         {
           // Force reauthentication; preventing infinite loop when reauthentication does not work.
           if (!SoapLogin(owner, executionOptions, nameof(PostSoapDeclarations), false, attempt, out bool _, out string _, out string _))

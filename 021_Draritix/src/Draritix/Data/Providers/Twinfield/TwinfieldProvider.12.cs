@@ -42,7 +42,7 @@ public partial class TwinfieldProvider: SoapWithOAuthProvider
       {
          // An office listed here is accepted before the client ID is looked at, so it passes even
          // for an empty or extended-limit client ID.
-         if (additionalAllowedOffices != null && additionalAllowedOffices.Contains(partitionCode))
+         if (UniqueValues != null && UniqueValues.Contains(partitionCode))
          {
             DraritixTrace.WriteLine(owner, executionOptions, $"Use of the partition '{partitionCode}' is allowed.", "itgentfr292",
                loggingLevel: LoggingLevel.Info);
@@ -289,7 +289,7 @@ public partial class TwinfieldProvider: SoapWithOAuthProvider
       attributes.Add(owner, executionOptions, new ProviderAttribute<string>(owner, executionOptions, sqlExecutionStep, typeof(TwinfieldProvider),
          "additional-allowed-offices", "{res:fenladex_twinfield_additional_allowed_offices}", "{res:fenladex_twinfield_additional_allowed_offices_description}", null,
          null, GetAdditionalAllowedOffices, SetAdditionalAllowedOffices,
-         false, false, false, false, ProviderAttributeValueDisplaySecurityLevel.Hidden, null, null, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
+         false, false, false, false, ProviderAttributeValueDisplaySecurityLevel.Hide, null, null, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
 
       return attributes;
    }

@@ -43,7 +43,7 @@ public partial class TwinfieldProvider
       .ClonePredefinedAndMerge(
         owner,
         executionOptions,
-        CacheType.Disabled,
+        CacheType.Temporary,
         IsPublicDataSource
         );
 
@@ -400,8 +400,8 @@ public partial class TwinfieldProvider
 
     // The service URL of the Offices definition is appended to the cluster base URL.
     ServiceRequest sr
-      = new ServiceRequest(owner, executionOptions, ApiBaseUrl + "/" + companiesObjectDefinition.ServiceUrl,
-        maxUriSegmentLength: HttpWorkerConfig.MaxConstructionUrlLength
+      = new ServiceRequest(owner, executionOptions, ApiBaseUrl + "/" + companiesObjectDefinition.ServiceUrl, null, null, null, null, true, null,
+        providerMaxUrlLength: HttpWorkerConfig.MaxAcceptedUrlLengthDefaulted
         );
 
     var sharedResultSetObjects = GetProviderSharedInstanceObjects(owner, executionOptions);

@@ -37,7 +37,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
         {
             DraritixTrace.WriteLine(owner, executionOptions, "Get partitions uncached not possible since provider not open.", "itgentfr213");
 
-            return (ActionResultStatus.Failed, null);
+            return (ActionResultStatus.Disconnected, null);
         }
 
         // Outer check avoids taking the lock once companies are loaded. The inner check keeps

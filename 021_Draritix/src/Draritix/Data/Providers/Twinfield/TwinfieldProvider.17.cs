@@ -1081,7 +1081,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
     // Neither a writable dimension nor a write model table matches, so nothing is written and
     // NOT_FOUND is returned.
-    return (ActionResultStatus.NOT_FOUND, null
+    return (ActionResultStatus.Incapable, null
       );
     // ReSharper restore LocalVariableHidesOuterVariable
   }

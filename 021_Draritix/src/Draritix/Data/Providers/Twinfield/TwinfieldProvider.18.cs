@@ -104,7 +104,7 @@ namespace Draritix.Data.Providers.Twinfield
         {
             switch (operatorType)
             {
-                case CompareOperator.Nil:
+                case CompareOperator.IsNull:
 
                     // An empty text counts as null, as it does when matching items.
                     return actualValue == null || (actualValue is string actualText && actualText.Length == 0);
@@ -118,19 +118,19 @@ namespace Draritix.Data.Providers.Twinfield
 
                     return actualValue != null && filterValue != null && CompareValues(owner, executionOptions, actualValue, filterValue) != 0;
 
-                case CompareOperator.Greater:
+                case CompareOperator.MoreThan:
 
                     return actualValue != null && filterValue != null && CompareValues(owner, executionOptions, actualValue, filterValue) > 0;
 
-                case CompareOperator.GreaterOrEqual:
+                case CompareOperator.MoreThanOrEqual:
 
                     return actualValue != null && filterValue != null && CompareValues(owner, executionOptions, actualValue, filterValue) >= 0;
 
-                case CompareOperator.Smaller:
+                case CompareOperator.LessThan:
 
                     return actualValue != null && filterValue != null && CompareValues(owner, executionOptions, actualValue, filterValue) < 0;
 
-                case CompareOperator.SmallerOrEqual:
+                case CompareOperator.LessThanOrEqual:
 
                     return actualValue != null && filterValue != null && CompareValues(owner, executionOptions, actualValue, filterValue) <= 0;
 

@@ -135,7 +135,7 @@ namespace Draritix.Data.Providers.Twinfield
             {
                 try
                 {
-                    response = ExecuteSoap(state,
+                    response = PostSoapProcessXml(state,
                                            options,
                                            sql_execution_step,
                                            resource_type,

@@ -137,8 +137,8 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
             // When either flag is set, the raw page is traced before parsing, so it appears in the
             // log even if parsing then throws.
-            if (this.ar_
-                || this.as_)
+            if (this.HasDimensions
+                || this.UseSoapCache)
             {
                 DraritixTrace.WriteLine
                 (

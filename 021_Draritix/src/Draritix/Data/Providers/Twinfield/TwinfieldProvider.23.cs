@@ -1609,7 +1609,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 				{
 					// Remote exceptions are not turned into null here. They reach the catch below,
 					// which logs them with the elapsed time and rethrows.
-					data = this.Execute(owner,
+					data = this.PostSoapProcessXml(owner,
 					                    executionOptions,
 					                    sqlExecutionStep,
 					                    "READ",
@@ -1620,16 +1620,16 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 					                    queryObject,
 					                    cacheSettings,
 					                    out executionStatistics,
-					                    acceptValue: "application/soap+xml, text/xml;q=0.9",
-					                    contentTypeOverride: null,
-					                    saveLog: true,
-					                    nullOnRemoteException: false,
-					                    partitionCodeOrTokenOverride: serviceRequest.PartitionCode,
-					                    filterSupported: null,
-					                    parameterList: parameterList,
-					                    publicProgressLogSubProcessParameters:
+					                    mimeType: "application/soap+xml, text/xml;q=0.9",
+					                    contentType: null,
+					                    authenticate: true,
+					                    preventRetry: false,
+					                    partitionCode: serviceRequest.PartitionCode,
+					                    method: null,
+					                    parameters: parameterList,
+					                    action:
 					                    publicQueryParameters2string,
-					                    privateProgressLogSubProcessParameters:
+					                    actionDetail:
 					                    filter
 					                   );
 				}

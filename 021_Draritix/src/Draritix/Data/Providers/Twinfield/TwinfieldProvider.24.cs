@@ -97,13 +97,13 @@ var twinfieldProvider = this;
                     var xmlTraceData = freShortInvokeCallSoapXml.ToString();
 
                     var xmlResponse =
-                      twinfieldProvider.Invoke(owner, executionOptions, sqlExecutionStep, "READ",
+                      twinfieldProvider.PostSoapProcessXml(owner, executionOptions, sqlExecutionStep, "READ",
                                                serviceRequest.ServiceUrl, objectDefinition.Topic, xmlTraceData,
                                                objectDefinition, queryObject, cacheSettings,
                                                out executionStatistics,
-                                               accept: "application/soap+xml, text/xml;q=0.9",
+                                               mimeType: "application/soap+xml, text/xml;q=0.9",
                                                partitionCode: serviceRequest.PartitionCode,
-                                               parameters: parameterList, fullQualifiedTableLikeName: freShortInvokeBodySource, technicalSwitch: "dimensions");
+                                               parameters: parameterList, action: freShortInvokeBodySource, actionDetail: "dimensions");
 
                     // Both a null and an empty answer count as a failed retrieval.
                     if (String.IsNullOrEmpty(xmlResponse))

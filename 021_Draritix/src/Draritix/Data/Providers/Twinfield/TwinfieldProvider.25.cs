@@ -68,7 +68,7 @@ namespace Draritix.Data.Providers.Twinfield
             stringBuilder3.Append(stringBuilder1);
             stringBuilder3.AppendLine("  </xmlRequest>");
             stringBuilder3.AppendLine("</ProcessXmlDocument>");
-            string xmlString = Read(owner, executionOptions, sqlExecutionStep, "READ", serviceRequest.ServiceUrl, topic, stringBuilder3.ToString(), (ObjectDefinition)objectDefinition, queryObject, cacheSettings, out ExecutionStatistics executionStatistics, "application/soap+xml, text/xml;q=0.9", (string)null, true, false, serviceRequest.PartitionCode, (string)null, parameterList, stringBuilder2.ToString(), "read");
+            string xmlString = PostSoapProcessXml(owner, executionOptions, sqlExecutionStep, "READ", serviceRequest.ServiceUrl, topic, stringBuilder3.ToString(), (ObjectDefinition)objectDefinition, queryObject, cacheSettings, out ExecutionStatistics executionStatistics, "application/soap+xml, text/xml;q=0.9", (string)null, true, false, serviceRequest.PartitionCode, (string)null, parameterList, stringBuilder2.ToString(), "read");
             if (string.IsNullOrEmpty(xmlString))
                 throw new DraritixSystemException(owner, executionOptions, "itgentfr312", "Could not retrieve XML response.", (string)null, (string)null, (string)null, (Exception)null, false, new Guid?(), false, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null);
             ValidateXmlResponse(owner, executionOptions, xmlString, true);

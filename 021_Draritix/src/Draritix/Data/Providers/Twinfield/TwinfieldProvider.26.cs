@@ -173,7 +173,7 @@ namespace Draritix.Data.Providers.Twinfield
                             owner,
                             executionOptions,
                             sqlExecutionStep,
-                            proxyAction: "READ",
+                            sessionIOAction: "READ",
                             serviceUrl: serviceRequest.ServiceUrl,
                             messageHeaders,
                             binaryBody,
@@ -181,23 +181,21 @@ namespace Draritix.Data.Providers.Twinfield
                             cacheSettings,
                             checksum,
                             out executionStatistics,
-                            contentType: "text/xml",
-                            soapAction: null,
-                            soap: true,
-                            isGetRowsRequest: false,
+                            acceptMimeType: "text/xml",
+                            contentType: null,
+                            authenticate: true,
+                            preventRetryOnAuthenticationFailure: false,
                             serviceRequest.PartitionCode,
-                            actionVerb: "POST",
-                            progressFeedbackMessage: null,
-                            parameterList: parameterList,
-                            logbody.ToString(),
-                            null,
-                            null);
+                            method: "POST",
+                            callSafeNameOverrule: null,
+                            parameters: parameterList,
+                            logbody.ToString());
 
                         post = true;
                     }
                     catch (Exception exception)
                     {
-                        if (logicalAttempt < HttpAttempts
+                        if (logicalAttempt < PageSize
                             && TryRecoverExpiredSession(owner, executionOptions, exception, serviceRequest.PartitionCode, fullQualifiedName))
                         {
                             if (!SoapLogin(owner, executionOptions, "GetRowsQueryService", false, logicalAttempt, out _, out _, out _))

@@ -194,8 +194,8 @@ public partial class TwinfieldProvider
                     
                     data = Post(owner, executionOptions, sqlExecutionStep, "READ", serviceUrl, headers, bodyBytes, objectDefinition, cacheSettings, checksum, out statistics,
                         contentType,
-                        logFile: null, postCompression: true, byPassCache:false, partitionCode: serviceRequest.PartitionCode, requestType: "POST",
-                        obfuscationRegexes:null, parameterList: parameterList, logFilter: logFilter);
+                        contentType: null, authenticate: true, preventRetryOnAuthenticationFailure:false, partitionCode: serviceRequest.PartitionCode, method: "POST",
+                        callSafeNameOverrule:null, parameters: parameterList, requestParametersString: logFilter);
 
                     success = true;
                 }
@@ -204,7 +204,7 @@ public partial class TwinfieldProvider
                     // The original exception is rethrown once MAXIMUM_REQUEST_TRIES posts have
                     // failed or the failure is not a recoverable expired session; with a limit of
                     // 3, at most 3 posts are made.
-                    if (tryCount >= MAXIMUM_REQUEST_TRIES || !this.TryRecoverExpiredSession(owner, executionOptions, ex, serviceRequest.PartitionCode, tableOwner))
+                    if (tryCount >= PageSize || !this.TryRecoverExpiredSession(owner, executionOptions, ex, serviceRequest.PartitionCode, tableOwner))
                         throw;
 
                     // A failed login rethrows the post exception, not a login error, so callers

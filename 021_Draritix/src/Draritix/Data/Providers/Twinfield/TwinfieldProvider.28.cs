@@ -36,7 +36,7 @@ namespace Draritix.Data.Providers.Twinfield
 
             foreach (var grp in periodGroups)
             {
-                long rowsInPeriod = grp.Sum(se => se.TransactionLineCount);
+                long rowsInPeriod = grp.Sum(se => se.LineRowCount);
 
                 // A period larger than a page on its own is never merged with others. Any pending
                 // buffer is yielded first so that the ranges stay in order and do not overlap.
@@ -47,7 +47,7 @@ namespace Draritix.Data.Providers.Twinfield
                         int    periodCount         = buffer.Select(b => b.FinancialPeriod).Distinct().Count();
                         string firstPeriodInBucket = buffer.First().FinancialPeriod;
                         string lastPeriodInBucket  = buffer.Last().FinancialPeriod;
-                        long   sumInBucket         = buffer.Sum(b => b.TransactionLineCount);
+                        long   sumInBucket         = buffer.Sum(b => b.LineRowCount);
 
                         DraritixTrace.WriteLine(
                             owner,
@@ -100,7 +100,7 @@ namespace Draritix.Data.Providers.Twinfield
 
                         foreach (var journal in journals)
                         {
-                            long rowsInJournal = journal.Sum(se => se.TransactionLineCount);
+                            long rowsInJournal = journal.Sum(se => se.LineRowCount);
 
                             // An oversized journal is still yielded as it is; it is only logged
                             // here.
@@ -154,7 +154,7 @@ namespace Draritix.Data.Providers.Twinfield
                     int    periodCount         = buffer.Select(b => b.FinancialPeriod).Distinct().Count();
                     string firstPeriodInBucket = buffer.First().FinancialPeriod;
                     string lastPeriodInBucket  = buffer.Last().FinancialPeriod;
-                    long   sumInBucket         = buffer.Sum(b => b.TransactionLineCount);
+                    long   sumInBucket         = buffer.Sum(b => b.LineRowCount);
 
                     DraritixTrace.WriteLine(
                         owner,
@@ -186,8 +186,8 @@ namespace Draritix.Data.Providers.Twinfield
                 // Oversized periods are counted too, so these totals cover every period, however
                 // it was bucketed.
                 periodsCount++;
-                rowsInPeriodsProcessed    += grp.Select(se => se.TransactionLineCount).Sum();
-                headersInPeriodsProcessed += grp.Select(se => se.TransactionHeaderCount).Sum();
+                rowsInPeriodsProcessed    += grp.Select(se => se.LineRowCount).Sum();
+                headersInPeriodsProcessed += grp.Select(se => se.HeaderRowCount).Sum();
             } // foreach (var grp in periodGroups)
 
             // Flushes the periods still buffered after the last group; without this the trailing
@@ -197,7 +197,7 @@ namespace Draritix.Data.Providers.Twinfield
                 int    periodCount         = buffer.Select(b => b.FinancialPeriod).Distinct().Count();
                 string firstPeriodInBucket = buffer.First().FinancialPeriod;
                 string lastPeriodInBucket  = buffer.Last().FinancialPeriod;
-                long   sumInBucket         = buffer.Sum(b => b.TransactionLineCount);
+                long   sumInBucket         = buffer.Sum(b => b.LineRowCount);
 
                 DraritixTrace.WriteLine(
                     owner,

@@ -93,7 +93,7 @@ public partial class TwinfieldProvider
                                             PredefinedDomains.DefaultCatalogName,
                                             f.Item4,
                                             new [] {"code"}!,
-                                            KeyGuarantee.Strong,
+                                            KeyGuarantee.Enforced,
                                             f.Item5,
                                             f.Item6
                                         )

@@ -131,15 +131,15 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                                     owner,
                                     executionOptions,
                                     ApiBaseUrl + "/" + xod.ServiceUrl,
-                                    authenticationType: null,
-                                    user: null,
-                                    the_partitionCode: xod.IsPartitionSpecific
+                                    metadataUrl: null,
+                                    resultSetCacheId: null,
+                                    partitionCode: xod.IsPartitionSpecific
                                         ? serviceRequest.PartitionCode ?? minimumPartitionCode
                                         : null,
                                     additionalInfo: null,
-                                    isPublicDataSource: true,
-                                    partitionDateTimeInformation: null,
-                                    maximumConstructionUrlLength: HttpWorkerConfig.MaxConstructionUrlLength
+                                    clientSideCacheable: true,
+                                    serverSideFilters: null,
+                                    providerMaxUrlLength: HttpWorkerConfig.MaxAcceptedUrlLengthDefaulted
                                 );
 
                         // Null here means the table is skipped and contributes no column rows.
@@ -382,13 +382,13 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                             firstRow,
                             rowsToFetch,
                             out statisticsOnPage,
-                            headers: "application/soap+xml, text/xml;q=0.9",
-                            proxyUri: null,
-                            useCache: true,
-                            isPublicDataSource: false,
+                            mimeType: "application/soap+xml, text/xml;q=0.9",
+                            contentType: null,
+                            authenticate: true,
+                            preventRetry: false,
                             first_partition_code,
-                            partitionDateTimeInformation: null,
-                            fullQualifiedNameOfBrowsedTable: fullQualifiedNameOfBrowsedTable);
+                            method: null,
+                            searchPattern: fullQualifiedNameOfBrowsedTable);
 
                     page_nr++;
 
@@ -511,7 +511,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
                 string?
                     soapHierarchies_page_contents =
-                        PostSoapRead(
+                        PostSoapDeclarations(
                             owner,
                             executionOptions,
                             sqlExecutionStep,
@@ -523,10 +523,10 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                             queryObject,
                             httpWorkerConfig.GetCacheSettingsFromExecutionOptions(owner, executionOptions, IsPublicDataSource),
                             out statisticsForHandled,
-                            headers: "application/soap+xml, text/xml;q=0.9",
-                            proxyUri: null,
-                            useCache: true,
-                            isPublicDataSource: false,
+                            mimeType: "application/soap+xml, text/xml;q=0.9",
+                            contentType: null,
+                            authenticate: true,
+                            preventRetry: false,
                             serviceRequest.PartitionCode
                         );
 
@@ -702,7 +702,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                 // PostSoapRead.
                 string?
                     soapHierarchy_page_contents =
-                        PostSoapRead(
+                        PostSoapHierarchy(
                             owner,
                             executionOptions,
                             sqlExecutionStep,
@@ -714,10 +714,10 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                             queryObject,
                             httpWorkerConfig.GetCacheSettingsFromExecutionOptions(owner, executionOptions, IsPublicDataSource),
                             out statisticsForHierarchy,
-                            headers: "application/soap+xml, text/xml;q=0.9",
-                            proxyUri: null,
-                            useCache: true,
-                            isPublicDataSource: false,
+                            mimeType: "application/soap+xml, text/xml;q=0.9",
+                            contentType: null,
+                            authenticate: true,
+                            preventRetry: false,
                             serviceRequest.PartitionCode
                         );
 

@@ -94,7 +94,7 @@ namespace Draritix.Data.Providers.Twinfield
         null,
         true,
         null,
-        HttpWorkerConfig.MaxConstructionUrlLength
+        HttpWorkerConfig.MaxAcceptedUrlLengthDefaulted
       );
 
       ParameterList parameterList

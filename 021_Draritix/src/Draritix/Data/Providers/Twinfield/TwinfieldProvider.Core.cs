@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 using Draritix.Basics;
 using Draritix.Data.Providers.Soap;
@@ -11,6 +12,125 @@ namespace Draritix.Data.Providers.Twinfield;
 /// </summary>
 public partial class TwinfieldProvider
 {
+  /// <summary>
+  /// The lists that no file holds are declared absent, each empty: the client IDs with the extended partition limit and
+  /// the partition codes without a limit (ValidateNewPartitionUseForBillingId, GetMaximumNumberOfUsablePartitions), the
+  /// elements and attributes that a dimension keeps when it is written back (RemoveNonDimensionContent, TryGetXmlColumn)
+  /// and the tables of the write model in the form its writers read (GetWriteModelDefinition; GetTableDefinitions holds
+  /// another version, on members that EntityDefinition does not declare).
+  /// </summary>
+  static TwinfieldProvider()
+  {
+    extendedLimitClientIds = new HashSet<string>(StringComparer.Ordinal);
+    unrestrictedPartitionCodes = new HashSet<string>(StringComparer.Ordinal);
+    ElementsToStrip = new HashSet<string>(StringComparer.Ordinal);
+    AttributesToKeep = new HashSet<string>(StringComparer.Ordinal);
+    TypeAttributeParents = new HashSet<string>(StringComparer.Ordinal);
+    partitionThroughputsLazy = new Lazy<Dictionary<string, App.Discretion.EntityDefinition>>(() => new Dictionary<string, App.Discretion.EntityDefinition>(StringComparer.OrdinalIgnoreCase));
+  }
+
+  /// <summary>
+  /// New Twinfield provider; its address is the cluster of the organisation, which the log-on reads from the token
+  /// (OnAfterOpenInternal).
+  /// </summary>
+  public TwinfieldProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    : base(owner, executionOptions, sqlExecutionStep)
+  {
+  }
+
+  /// <summary>
+  /// The backing field of PageSize, which the log-on reads as the number of tries to authenticate again: the setting
+  /// reauthenticate-max-tries.
+  /// </summary>
+  private int pageSize;
+
+  /// <summary>
+  /// The lead time in seconds before the expiry of the token at which BuildSoapHeader renews it; no setting of the
+  /// provider sets it, so the bounds there make it 30 seconds.
+  /// </summary>
+  private int ax_;
+
+  /// <summary>
+  /// The settings of GetProviderAttributes, on the fields of .3.cs in the order of the settings: the environment
+  /// (PrimaryText), whether inaccessible companies are included (HasCompanies), the tries to authenticate again
+  /// (PageSize), the traces of the XML answers, for each answer and cumulative (HasDimensions, UseSoapCache; read as
+  /// LogRequestFileOption and LogResponseFileOption), the two debug settings of old transactions (IsDirty, IsFirstCall)
+  /// and the offices allowed beside the licence, as text (SecondaryText) and as a set (UniqueValues).
+  /// </summary>
+  private string GetEnvironment(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => PrimaryText;
+
+  private void SetEnvironment(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string value) => PrimaryText = value;
+
+  private bool GetIncludeInaccessibleCompanies(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => HasCompanies;
+
+  private void SetIncludeInaccessibleCompanies(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool value) => HasCompanies = value;
+
+  private int GetReauthenticateMaxTries(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => PageSize;
+
+  private void SetReauthenticateMaxTries(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, int value) => PageSize = value;
+
+  private bool GetTraceUncompressedXml(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => HasDimensions;
+
+  private void SetTraceUncompressedXml(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool value) => HasDimensions = value;
+
+  private bool GetTraceUncompressedXmlCumulative(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => UseSoapCache;
+
+  private void SetTraceUncompressedXmlCumulative(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool value) => UseSoapCache = value;
+
+  private bool GetDebugOldTransactionNumberAsString(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => IsDirty;
+
+  private void SetDebugOldTransactionNumberAsString(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool value) => IsDirty = value;
+
+  private bool GetDebugOldTransactionFieldsNullable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => IsFirstCall;
+
+  private void SetDebugOldTransactionFieldsNullable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool value) => IsFirstCall = value;
+
+  private string GetAdditionalAllowedOffices(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => SecondaryText;
+
+  /// <summary>
+  /// Keeps the offices allowed beside the licence, a list separated by commas or semicolons.
+  /// </summary>
+  private void SetAdditionalAllowedOffices(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string value)
+  {
+    SecondaryText = value;
+    UniqueValues = value == null ? null : new HashSet<string>(value.Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries).Select(office => office.Trim()).Where(office => office.Length > 0));
+  }
+
+  private bool LogRequestFileOption => HasDimensions;
+
+  private bool LogResponseFileOption => UseSoapCache;
+
+  /// <summary>
+  /// The values of a field of a browse (by the field's name) that Twinfield compares as the filter does, so that a count
+  /// of the rows it states is exact for them (GetWideningReason); which values of which fields is in no file, so none.
+  /// </summary>
+  private static readonly Dictionary<string, HashSet<string>> fieldValuesCountedExactly = new(StringComparer.Ordinal);
+
+  /// <summary>
+  /// Whether <paramref name="value"/> is text written as year/period, YYYY/PP (as "2024/03").
+  /// </summary>
+  private static bool IsYearPeriodValue(object value)
+    => value is string text && text.Length == 7 && text[4] == '/' && text.Remove(4, 1).All(c => c >= '0' && c <= '9');
+
+  /// <summary>
+  /// Whether <paramref name="value"/> is a whole number.
+  /// </summary>
+  private static bool IsWholeIntValue(object value)
+    => value is byte or sbyte or short or ushort or int or uint or long or ulong || (value is decimal number && decimal.Truncate(number) == number);
+
+  /// <summary>
+  /// Whether <paramref name="value"/> is text among the values that Twinfield counts exactly for its field.
+  /// </summary>
+  private static bool IsExactlyCountedValue(object value, HashSet<string> valuesCountedExactly)
+    => value is string text && valuesCountedExactly != null && valuesCountedExactly.Contains(text);
+
+  /// <summary>
+  /// Whether <paramref name="value"/> is text that compares and orders the same ordinally and ignoring case: ASCII without
+  /// letters, as codes of digits are.
+  /// </summary>
+  private static bool IsOrdinalIgnoreCaseText(object value)
+    => value is string text && text.Length > 0 && text.All(c => c < 128 && !char.IsLetter(c));
+
   public override Guid DiscoveryGroupId => SerializableDatabaseGroup.GroupBusinessAppsDefaultId;
 
   public override string DiscoveryGroupName => "{res:fenladex_business_apps}";

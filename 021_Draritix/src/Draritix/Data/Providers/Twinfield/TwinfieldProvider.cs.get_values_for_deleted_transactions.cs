@@ -140,7 +140,7 @@ public partial class TwinfieldProvider : Draritix.Data.Providers.Soap.SoapWithOA
                     // A failure is retried only while retries is below MaxEvaluationRetries and
                     // the failure is recognised as an expired session. After a successful
                     // SoapLogin the same queryBytes are posted again.
-                    if (retries < MaxEvaluationRetries &&
+                    if (retries < PageSize &&
                         TryRecoverExpiredSession(owner, executionOptions, x, serviceRequest.PartitionCode, fullQualifiedName))
                     {
                         if (!SoapLogin(owner, executionOptions, "GetSoapQuery", false, retries, out _, out _, out _))
