@@ -258,6 +258,33 @@ public abstract partial class SoapWithOAuthProvider
       dataContainer.Alias, endpoint.ClientId, endpoint.ClientSecret, RedirectUrlOverride ?? endpoint.RedirectUrl, null, null, null);
   }
 
+  /// <summary>
+  /// The client ID, client secret and redirect URL that the connection sets in place of those of the end point, under the
+  /// names the HTTP OAuth base (JsonProviderFromHttpWithOAuthBase) reads them: the first name present wins, even empty;
+  /// null when none is present.
+  /// </summary>
+  protected string GetClientIdFromConnectionString(GlobalState owner, ExecutionOptions executionOptions, ConnectionStringAttributes connectionAttributes)
+    => GetFirstConnectionAttribute(owner, executionOptions, connectionAttributes, "api-client-id", "client_id", "client-id");
+
+  protected string GetClientSecretFromConnectionString(GlobalState owner, ExecutionOptions executionOptions, ConnectionStringAttributes connectionAttributes)
+    => GetFirstConnectionAttribute(owner, executionOptions, connectionAttributes, "api-client-secret", "client_secret", "client-secret");
+
+  protected string GetRedirectUrlFromConnectionString(GlobalState owner, ExecutionOptions executionOptions, ConnectionStringAttributes connectionAttributes)
+    => GetFirstConnectionAttribute(owner, executionOptions, connectionAttributes, "api-redirect-url");
+
+  private static string GetFirstConnectionAttribute(GlobalState owner, ExecutionOptions executionOptions, ConnectionStringAttributes connectionAttributes, params string[] names)
+  {
+    foreach (string name in names)
+    {
+      if (connectionAttributes != null && connectionAttributes.TryGetValue(owner, executionOptions, name, out string value))
+      {
+        return value;
+      }
+    }
+
+    return null;
+  }
+
   /// <inheritdoc />
   string ISupportsOAuth.GetClientId(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => oAuthToken?.ClientId;
 }

@@ -58,8 +58,7 @@ public partial class TwinfieldProvider: SoapWithOAuthProvider
                StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_tfr280_msg_par1"), partitionCode),
                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_tfr280_hint"),
                partitionCode: partitionCode,
-               objectName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
-               clientId: clientId);
+               naturalKey: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
          }
 
          DraritixTrace.WriteLine(owner, executionOptions, $"Use of the partition '{partitionCode}' is not allowed with an Draritix client ID, but a different client ID '{clientId}' is used.", "itgentfr281",
@@ -366,7 +365,7 @@ public partial class TwinfieldProvider: SoapWithOAuthProvider
                hint      = HttpHelperExtended.GetOAuthCredentialsInvalidTipAfterLogOn(owner, executionOptions, base.Manager, translatedDisplayName, IsUsingCodeGrantFlow);
             }
 
-            var exception = CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, errorCode, null, message, hint);
+            var exception = CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, errorCode, null, message, hint, null, null, null);
             // The update count goes with the exception so that handlers further up can see which
             // case was hit.
             exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-twinfield-oauth-token-updates", OAuthTokenUpdates, false);

@@ -111,7 +111,7 @@ public partial class TwinfieldProvider
 
     // The cluster URL becomes the base for every later call; GetCompanies throws itgentfr282 if
     // this has not been set.
-    SetApiBaseUrl(owner, executionOptions, accessTokenResponseJson.TwfClusterUrl);
+    ApiBaseUrl = accessTokenResponseJson.TwfClusterUrl;
 
     // The lambda reads ApiBaseUrl when invoked, so SetApiBaseUrl must run first. TrimEnd avoids a
     // double slash: a cluster URL ending in "/" with organisation "ORG" gives that URL without the
@@ -410,7 +410,7 @@ public partial class TwinfieldProvider
       = executionOptions.GetSparseArrayObjectPool();
 
     var tableColumns = companiesObjectDefinition.GetFields(owner, executionOptions, sqlExecutionStep);
-    DatabaseColumnDefinitionCollection xmlTableColumns = new XmlDatabaseColumnDefinitionCollection(
+    XmlDatabaseColumnDefinitionCollection xmlTableColumns = new XmlDatabaseColumnDefinitionCollection(
       owner, executionOptions, tableColumns);
 
     var rows

@@ -113,13 +113,15 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                 Partition partition = new Partition(owner, 
                                                     executionOptions,
                                                     code: company.Code,
-                                                    isDefault: selectedByDefault,
-                                                    isFirst: isFirstPartition,
-                                                    label: label,
-                                                    clusterId: "Cluster", // Only one logicalServerId at Twinfield.
+                                                    isSelectedByDefault: selectedByDefault,
+                                                    isSelected: selectedByDefault,
+                                                    forcedLabel: label,
+                                                    rollup: "Cluster", // Only one logicalServerId at Twinfield.
                                                     name: company.Name,
-                                                    databaseName: company.Code,
-                                                    country: company.Country                                                  
+                                                    shortName: company.Code,
+                                                    companyCountry: company.Country,
+                                                    description: company.Name,
+                                                    allowWrite: true
                                                     );
 
                 bool isLicensedPartition = IsPartitionUseLicensed(
@@ -432,7 +434,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
         result.ClientSecret = clientSecret;
 
-        result.RedirectUrl = GetRedirectUrlOverride(owner, executionOptions, connectionAttributes);
+        result.RedirectUrl = GetRedirectUrlFromConnectionString(owner, executionOptions, connectionAttributes);
 
         if (String.IsNullOrEmpty(result.RedirectUrl))
         {
@@ -461,7 +463,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
         // An explicit Scopes setting wins. Otherwise all scopes are joined with spaces as OAuth
         // expects, giving "openid twf.user twf.organisation twf.organisationUser offline_access".
-        result.Scope = Scopes ?? StringifyFormat.JoinNull(" ", AllScopes);
+        result.Scope = ScopeOverride ?? StringifyFormat.JoinNull(" ", AllScopes);
 
         return result;
     }
@@ -774,7 +776,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                                 executionOptions,
                                 null,
                                 sleepReason,
-                                logInExceptionHandlingSystem: false
+                                showErrorToUser: false
                             );
 
                             // The actual wait adds jitter on top of the base sleep. With a base of
@@ -866,9 +868,8 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                             sqlStatement: null,
                             duration: null,
                             length: null,
-                            parameters: null,
                             value: null,
-                            calledUrl: relativeUrl,
+                            url: relativeUrl,
                             callSafeName: callSafeNameOverrule,
                             partition:partitionCodeOverride
                         );

@@ -58,7 +58,7 @@ public partial class TwinfieldProvider
                                                                                              objectDefinition
                                                                                             )
                                                                      );
-    string cachingKey                    = GetResultCacheId(owner,
+    string cachingKey                    = ((Draritix.Data.Providers.Http.IHttpBasedProvider)this).GetResultCacheId(owner,
                                                  executionOptions,
                                                             sqlExecutionStep,
                                                  cacheSettings,

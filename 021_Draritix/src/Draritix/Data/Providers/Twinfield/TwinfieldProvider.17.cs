@@ -1044,7 +1044,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
       // A collection table, one with a non-empty XPath, is written one row at a time without
       // batching.
-      TryWriteOnce(
+      DimensionWriteWithRetry(
         owner,
         executionOptions,
         sqlExecutionStep,
@@ -1479,7 +1479,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
     {
       foreach ((ISparseArray sparseArray, DatabaseColumnDefinitionCollection columns) in rows)
       {
-        TryWriteOnce(
+        DimensionWriteWithRetry(
           owner,
           executionOptions,
           sqlExecutionStep,

@@ -172,7 +172,7 @@ namespace Draritix.Data.Providers.Twinfield
                                                 object_definition.GetFullQualifiedName(state, options, sql_execution_step),
                                              partitionCode:
                                                 company_code,
-                                             duration_milliseconds:
+                                             durationMilliseconds:
                                                 wait_milliseconds);
 
                     // The wait grows linearly with the attempt number. With the 1000 ms default,
@@ -190,7 +190,7 @@ namespace Draritix.Data.Providers.Twinfield
             // exception leaves it untouched.
             if (resource_type == "WRITE")
             {
-                ResetHttpMemoryCache(state,
+                HttpFetchAndCacheStatistics.ResetHttpMemoryCache(state,
                                      options);
 
                 // The field is incremented atomically because concurrent requests may update it at

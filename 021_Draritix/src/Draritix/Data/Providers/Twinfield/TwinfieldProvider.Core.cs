@@ -131,6 +131,52 @@ public partial class TwinfieldProvider
   private static bool IsOrdinalIgnoreCaseText(object value)
     => value is string text && text.Length > 0 && text.All(c => c < 128 && !char.IsLetter(c));
 
+  /// <summary>
+  /// Locks of the list of companies (GetPartitionsUncached), the code value tables (GetPredefinedCodeValueTables) and the
+  /// views (GetViews) of this provider.
+  /// </summary>
+  private readonly object syncRoot = new();
+
+  private readonly object domainsLock = new();
+
+  private readonly object viewsLock = new();
+
+  /// <summary>
+  /// The objects that the result sets read by this provider share (strings, byte arrays), made on first use.
+  /// </summary>
+  private SharedResultSetObjects providerSharedInstanceObjects;
+
+  private SharedResultSetObjects GetProviderSharedInstanceObjects(GlobalState owner, ExecutionOptions executionOptions)
+    => providerSharedInstanceObjects ??= new SharedResultSetObjects(owner, executionOptions, Name, Manager.ShareStrings, Manager.ShareByteArrays, Manager.CompressSparseArrays);
+
+  /// <summary>
+  /// The value of the company code column of a row: the company of the request that read it.
+  /// </summary>
+  private object GetPartitionCodeValue(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, System.Xml.XmlNode xmlNode, ObjectDefinition objectDefinition, string fieldName, AdditionalResultInformation additionInformation, ISparseArray row, XmlDatabaseColumnDefinitionCollection fields, XmlDatabaseColumnDefinition field)
+    => additionInformation != null && additionInformation.TryGetValue(ADDITIONAL_INFO_PARTITION_ID, out object partitionCode) ? partitionCode : null;
+
+  /// <summary>
+  /// The value of the company name column of a row: the name of the company of the request that read it.
+  /// </summary>
+  private object GetPartitionNameValue(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, System.Xml.XmlNode xmlNode, ObjectDefinition objectDefinition, string fieldName, AdditionalResultInformation additionInformation, ISparseArray row, XmlDatabaseColumnDefinitionCollection fields, XmlDatabaseColumnDefinition field)
+  {
+    string partitionCode = DataBasicUtility.ConvertToString(owner, executionOptions, GetPartitionCodeValue(owner, executionOptions, sqlExecutionStep, xmlNode, objectDefinition, fieldName, additionInformation, row, fields, field));
+
+    return CompanyList?.Find(company => company.Code == partitionCode)?.Name;
+  }
+
+  /// <summary>
+  /// The sample statements of the tables: the example of each table that has one.
+  /// </summary>
+  private IEnumerable<string> GetSampleSqlStatementsFromObjectDefinitions(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, long? productBasedLimit)
+    => GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep).ObjectDefinitions.Select(objectDefinition => objectDefinition.Example).Where(example => !string.IsNullOrEmpty(example));
+
+  /// <summary>
+  /// Whether an element of a write's answer reports the change of a dimension by another since it was read, so that the
+  /// write is tried again; the message by which Twinfield reports it is in no file, so none does.
+  /// </summary>
+  private static bool IsUnchangedConcurrencyConflict(System.Xml.Linq.XElement element) => false;
+
   public override Guid DiscoveryGroupId => SerializableDatabaseGroup.GroupBusinessAppsDefaultId;
 
   public override string DiscoveryGroupName => "{res:fenladex_business_apps}";
