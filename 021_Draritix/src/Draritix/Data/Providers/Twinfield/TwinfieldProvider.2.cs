@@ -18,7 +18,7 @@ public partial class TwinfieldProvider
   {
     // Every CreateWebServiceFunction below adds to this one collection, which is returned at the
     // end.
-    var packageFunctions = new Draritix.Data.Providers.PredefinedPackageFunctions();
+    var packageFunctions = new Draritix.Data.PredefinedPackageFunctions();
 
     // Takes no year: the service always adds the year after the last one, so creating two years
     // means two calls.

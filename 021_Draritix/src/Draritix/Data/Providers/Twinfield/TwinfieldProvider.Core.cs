@@ -13,7 +13,8 @@ namespace Draritix.Data.Providers.Twinfield;
 public partial class TwinfieldProvider
 {
   /// <summary>
-  /// The lists that no file holds are declared absent, each empty: the client IDs with the extended partition limit and
+  /// The lists that no file holds are declared absent, each empty: the specifications of the foreign keys of the tables
+  /// (AddForeignKeys, AddCodeValueForeignKeys), the client IDs with the extended partition limit and
   /// the partition codes without a limit (ValidateNewPartitionUseForBillingId, GetMaximumNumberOfUsablePartitions), the
   /// elements and attributes that a dimension keeps when it is written back (RemoveNonDimensionContent, TryGetXmlColumn)
   /// and the tables of the write model in the form its writers read (GetWriteModelDefinition; GetTableDefinitions holds
@@ -26,6 +27,15 @@ public partial class TwinfieldProvider
     ElementsToStrip = new HashSet<string>(StringComparer.Ordinal);
     AttributesToKeep = new HashSet<string>(StringComparer.Ordinal);
     TypeAttributeParents = new HashSet<string>(StringComparer.Ordinal);
+    CodeValueForeignKeySpecs = Array.Empty<(string, string, string, string, ForeignKeyKind, string)>();
+    TableKeyPairs = Array.Empty<(string, string)>();
+    RelatedTableSpecs = Array.Empty<(string, string, string, string, string, string)>();
+    MultiTableNames = Array.Empty<string>();
+    ExtraTableKeys = Array.Empty<(string, string)>();
+    LinkedTableSpecs = Array.Empty<(string, string, string, string, string, string)>();
+    CodeValueLinkSpecs = Array.Empty<(string, string, string, string, string, string)>();
+    FlaggedForeignKeySpecs = Array.Empty<(string, string, string, string, string, string, string, bool)>();
+    ColumnSpecs = Array.Empty<(string, string, string, string, string, string, string)>();
     partitionThroughputsLazy = new Lazy<Dictionary<string, App.Discretion.EntityDefinition>>(() => new Dictionary<string, App.Discretion.EntityDefinition>(StringComparer.OrdinalIgnoreCase));
   }
 
@@ -177,6 +187,43 @@ public partial class TwinfieldProvider
   /// </summary>
   private static bool IsUnchangedConcurrencyConflict(System.Xml.Linq.XElement element) => false;
 
+  /// <summary>
+  /// The builders of the foreign keys of AddForeignKeys (which nothing calls) from its lists of specifications, each giving
+  /// the schema and table that get the key with the key. The lists and the meaning of their members are in no file (the
+  /// lists are empty), so each builder fails.
+  /// </summary>
+  private sealed class ForeignKeyBuilder
+  {
+    /// <summary>
+    /// The column of the office (company code) of the tables.
+    /// </summary>
+    public string office;
+
+    public (string, string, ForeignKeyDefinition) BuildOfficeForeignKey((string table1, string table2) specification) => throw SpecificationsAbsent();
+
+    public (string, string, ForeignKeyDefinition) BuildKeyedForeignKey((string, string, string, string, string, string) specification) => throw SpecificationsAbsent();
+
+    public (string, string, ForeignKeyDefinition) BuildTextForeignKey((string, string, string, string, string, string, string, bool) specification) => throw SpecificationsAbsent();
+
+    public (string, string, ForeignKeyDefinition) BuildDimensionForeignKey((string, string, string, string, string, string) specification) => throw SpecificationsAbsent();
+
+    public (string, string, ForeignKeyDefinition) BuildDimensionTextForeignKey((string, string, string, string, string, string, string) specification) => throw SpecificationsAbsent();
+
+    public IEnumerable<(string, string, ForeignKeyDefinition)> BuildDimensionForeignKeys(string tableName) => throw SpecificationsAbsent();
+  }
+
+  /// <summary>
+  /// The builder of the foreign keys of the code value links of AddForeignKeys, as ForeignKeyBuilder's.
+  /// </summary>
+  private sealed class CachedDelegates
+  {
+    public static readonly CachedDelegates Instance = new();
+
+    public (string, string, ForeignKeyDefinition) CreateForeignKeyEntry((string, string, string, string, string, string) specification) => throw SpecificationsAbsent();
+  }
+
+  private static NotSupportedException SpecificationsAbsent() => new("The specifications of Twinfield's foreign keys are in no file.");
+
   public override Guid DiscoveryGroupId => SerializableDatabaseGroup.GroupBusinessAppsDefaultId;
 
   public override string DiscoveryGroupName => "{res:fenladex_business_apps}";
@@ -294,7 +341,7 @@ public partial class TwinfieldProvider
     /// <summary>
     /// The value of the date argument <paramref name="name"/> in the notation of XML schema; null when it is absent.
     /// </summary>
-    public string SoapDateTime(string name) => Value(name) is object value ? System.Xml.XmlConvert.ToString(DataUtility.ConvertToDateTime(owner, executionOptions, value).Value, System.Xml.XmlDateTimeSerializationMode.Unspecified) : null;
+    public object SoapDateTime(string name) => Value(name) is object value ? System.Xml.XmlConvert.ToString(DataUtility.ConvertToDateTime(owner, executionOptions, value).Value, System.Xml.XmlDateTimeSerializationMode.Unspecified) : null;
 
     /// <summary>
     /// The office of the call: the company code argument, else the only selected office.
@@ -366,9 +413,30 @@ public partial class TwinfieldProvider
 
     foreach (var (name, value) in elements)
     {
-      if (value != null)
+      switch (value)
       {
-        call.Append('<').Append(name).Append('>').Append(System.Security.SecurityElement.Escape(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture))).Append("</").Append(name).Append('>');
+        case null:
+          break;
+
+        case NilValue:
+          call.Append('<').Append(name).Append(" xsi:nil=\"true\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" />");
+          break;
+
+        case IEnumerable<System.Xml.Linq.XElement> children:
+          call.Append('<').Append(name).Append('>');
+
+          foreach (System.Xml.Linq.XElement child in children)
+          {
+            call.Append(child.ToString(System.Xml.Linq.SaveOptions.DisableFormatting));
+          }
+
+          call.Append("</").Append(name).Append('>');
+          break;
+
+        default:
+          string text = value is DateTime dateTime ? System.Xml.XmlConvert.ToString(dateTime, System.Xml.XmlDateTimeSerializationMode.Unspecified) : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+          call.Append('<').Append(name).Append('>').Append(System.Security.SecurityElement.Escape(text)).Append("</").Append(name).Append('>');
+          break;
       }
     }
 
@@ -376,6 +444,67 @@ public partial class TwinfieldProvider
 
     PostOperation(function, servicePath, call.ToString());
   }
+
+  /// <summary>
+  /// Calls the operation <paramref name="operation"/> of the pay-and-collect service on the run of the call, its payment
+  /// type under the name <paramref name="payTypeName"/>; the name under which the service takes the run is in no file.
+  /// </summary>
+  private void CallWebService(ProcedureInvocation function, string operation, string payTypeName)
+    => throw new NotSupportedException($"The element under which Twinfield's {PayAndCollectServicePath} takes the run of {operation} is in no file.");
+
+  /// <summary>
+  /// A value written as nil (xsi:nil) by CallWebService.
+  /// </summary>
+  private sealed class NilValue
+  {
+  }
+
+  /// <summary>
+  /// A bank account sent as one structured parameter of the bank book service.
+  /// </summary>
+  private sealed record BankAccountParameter(object BankAccount);
+
+  /// <summary>
+  /// The bank account of create_bank_book from iban, bic, account_name and country; the form in which the bank book
+  /// service takes it is in no file.
+  /// </summary>
+  private static object CreateBankAccount(ProcedureInvocation function)
+    => throw new NotSupportedException("The form of the bank account of Twinfield's BankBookService is in no file.");
+
+  /// <summary>
+  /// The request of match_lines (match_code, match_date, lines); the form of Twinfield's match request is in no file.
+  /// </summary>
+  private static System.Xml.Linq.XElement CreateMatchingWebServiceCall(ProcedureInvocation function)
+    => throw new NotSupportedException("The form of Twinfield's request to match transaction lines is in no file.");
+
+  /// <summary>
+  /// The hierarchy of save_hierarchy in the form the hierarchy service answers it (Hierarchy.LoadResponseHierarchy): its
+  /// code, name, description and version, with a root node of the same code and name.
+  /// </summary>
+  private static System.Xml.Linq.XElement[] CreateHierarchyXml(ProcedureInvocation function)
+    => new[]
+    {
+      new System.Xml.Linq.XElement("Code", function.String("hierarchy_code")),
+      new System.Xml.Linq.XElement("Name", function.String("name")),
+      new System.Xml.Linq.XElement("Description", function.String("description") ?? string.Empty),
+      new System.Xml.Linq.XElement("RootNode",
+        new System.Xml.Linq.XElement("Code", function.String("hierarchy_code")),
+        new System.Xml.Linq.XElement("Name", function.String("name"))),
+      new System.Xml.Linq.XElement("Touched", function.String("touched") ?? "0"),
+    };
+
+  /// <summary>
+  /// The accounts of bind_accounts and unbind_accounts, type:code[:balancetype] separated by semicolons, in the form of the
+  /// hierarchy service (Hierarchy.HierarchyAccount).
+  /// </summary>
+  private static System.Xml.Linq.XElement[] CreateHierarchyAccountsXml(ProcedureInvocation function)
+    => (function.String("accounts") ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
+      .Select(account => account.Split(':'))
+      .Select(parts => new System.Xml.Linq.XElement("HierarchyAccount",
+        new System.Xml.Linq.XElement("Type", parts[0].Trim()),
+        new System.Xml.Linq.XElement("Code", parts.Length > 1 ? parts[1].Trim() : null),
+        parts.Length > 2 ? new System.Xml.Linq.XElement("BalanceType", parts[2].Trim()) : null))
+      .ToArray();
 
   /// <summary>
   /// Posts the body <paramref name="operationXml"/> in a SOAP message with the header of the access token and office.
