@@ -102,7 +102,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                 (
                     owner,
                     executionOptions,
-                    f => f.GetRequiredSourcePath(owner, executionOptions),
+                    f => f.SourcePath,
                     f => f
                 );
 
@@ -514,7 +514,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                                         // Text with no code, or whose code has no source-path
                                         // definition, is dropped rather than treated as an error.
                                         // The validator decides whether this occurrence is traced.
-                                        if (invocationRecurrer.ReportShouldClose(currentFieldCode))
+                                        if (invocationRecurrer.ReportIfFirst(currentFieldCode))
                                         {
                                             DraritixTrace.WriteLine
                                             (

@@ -24,6 +24,8 @@ using Newtonsoft.Json;
 
 namespace Draritix.Data.Providers.Twinfield;
 
+using ExtensionMethods = Draritix.Basics.ExtensionMethods;
+
 /// <summary>
 /// Implementation of provider to the Twinfield SOAP services.
 /// </summary>
@@ -331,7 +333,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 										int[] periodNumbers =
 											financialYearFilterObjectArray.
 												Cast<object>().
-												Select(o => ConvertToInt32(owner, executionOptions, o)).
+												Select(o => DataUtility.ConvertToInt32(owner, executionOptions, o)).
 												WhereNotNull().
 												ToArray();
 
@@ -665,7 +667,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 										int?[] filterValueArrayInts =
 											filterValueArray.
 												Cast<object>().
-												Select(o => ConvertToInt32(owner, executionOptions, o)).
+												Select(o => DataUtility.ConvertToInt32(owner, executionOptions, o)).
 												ToArray();
 
 										yearPeriodFrom =
@@ -1517,7 +1519,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 					         Where(kvp => !fieldNamesFromFiltersFound.Contains(kvp.Key)))
 				{
 					string unusedFilterInSqlText =
-						StringifyFormat.JoinNull(", ", unusedFilterInSql.Value);
+						StringifyFormat.JoinNull<SimpleFilter>(", ", unusedFilterInSql.Value);
 
 					DraritixTrace.WriteLine(
 					                         owner,
@@ -1538,7 +1540,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 					         Where(kvp => !fieldNamesFromFiltersForwarded.Contains(kvp.Key)))
 				{
 					string unusedFilterInSqlText =
-						StringifyFormat.JoinNull(", ", unusedFilterInSql.Value);
+						StringifyFormat.JoinNull<SimpleFilter>(", ", unusedFilterInSql.Value);
 
 					DraritixTrace.WriteLine(
 					                         owner,

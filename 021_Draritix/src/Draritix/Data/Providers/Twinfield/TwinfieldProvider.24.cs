@@ -53,8 +53,7 @@ var twinfieldProvider = this;
                     executionOptions,
                     $"Reading page {pageIndex+1} (size {pageSize:N0}) of {fullQualifiedObjectName} for partition {serviceRequest.PartitionCode}.",
                     "itgentfr172",
-                    processInformation:
-                    new LoggingProcessInformation(level: LoggingLevel.Info, entity: fullQualifiedObjectName, identifier: serviceRequest.PartitionCode));
+                    loggingLevel: LoggingLevel.Info, tableName: fullQualifiedObjectName, partitionCode: serviceRequest.PartitionCode);
 
                   int? retrievedRows = 0;
                   string freShortInvokePayload = null;
@@ -141,7 +140,7 @@ var twinfieldProvider = this;
                     throw;
                   }
 
-                  var metadataFields = allFields.Fields.Where(f => f.SourcePath != null).ToDictionarySafe(owner, executionOptions, f => f.GetRequiredSourcePath(owner, executionOptions), f => f);
+                  var metadataFields = allFields.Fields.Where(f => f.SourcePath != null).ToDictionarySafe(owner, executionOptions, f => f.SourcePath, f => f);
                   
                   // The full response body is traced when either request or response logging is
                   // switched on.
@@ -152,8 +151,7 @@ var twinfieldProvider = this;
                       executionOptions,
                       freShortInvokeBody,
                       "itgentfr298",
-                      processInformation:
-                      new LoggingProcessInformation(level: LoggingLevel.Info, additionalInfo: Name, entity: objectDefinition.TableName, identifier: serviceRequest.PartitionCode));
+                      loggingLevel: LoggingLevel.Info, providerName: Name, tableName: objectDefinition.TableName, partitionCode: serviceRequest.PartitionCode);
                   }
 
 
@@ -248,10 +246,10 @@ var twinfieldProvider = this;
 
                           // One dimension may produce zero or more rows. Each yielded row adds one
                           // to the session's I/O row count.
-                          var sparseArrays = XmlUtility.ProcessDataNew(owner, executionOptions, sqlExecutionStep, twinfieldProvider, sparseArrayPool,
+                          var sparseArrays = XmlUtility.ProcessData(owner, executionOptions, sqlExecutionStep, twinfieldProvider.Manager, sparseArrayPool,
                                                              singleXmlDocument,
                                                              objectDefinition.Topic, objectDefinition, allFields,
-                                                             serviceRequest.AdditionalInfo);
+                                                             serviceRequest.AdditionalInfo, objectDefinition.DefaultNamespacePrefix, false, null, true);
 
                           foreach (var sparseArray in sparseArrays)
                           {

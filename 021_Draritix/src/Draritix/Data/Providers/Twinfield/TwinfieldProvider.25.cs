@@ -72,7 +72,7 @@ namespace Draritix.Data.Providers.Twinfield
             if (string.IsNullOrEmpty(xmlString))
                 throw new DraritixSystemException(owner, executionOptions, "itgentfr312", "Could not retrieve XML response.", (string)null, (string)null, (string)null, (Exception)null, false, new Guid?(), false, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null);
             ValidateXmlResponse(owner, executionOptions, xmlString, true);
-            DraritixTrace.WriteLine(owner, executionOptions, $"Read of type '{topic}' for '{fullQualifiedName}' answered {xmlString.Length:N0} characters.", loggingLevel: LoggingLevel.Debug, correlationId: "itgentfr313", tag1: topic, tag2: fullQualifiedName, tag3: serviceRequest.PartitionCode);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Read of type '{topic}' for '{fullQualifiedName}' answered {xmlString.Length:N0} characters.", loggingLevel: LoggingLevel.Debug, correlationId: "itgentfr313", tag1: topic, fullQualifiedTableName: fullQualifiedName, partitionCode: serviceRequest.PartitionCode);
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.LoadXml(xmlString);
             XmlNamespaceManager nameSpaceMgr = null;
@@ -85,7 +85,7 @@ namespace Draritix.Data.Providers.Twinfield
             if (xmlNodeList != null && xmlNodeList.Count > 0)
             {
                 string message = (xmlNodeList[0] is XmlElement xmlElement ? xmlElement.GetAttribute("msg") : (string)null);
-                DraritixTrace.WriteLine(owner, executionOptions, $"The read of type '{topic}' for '{fullQualifiedName}' was not answered and hands over no rows: {message}", loggingLevel: LoggingLevel.Warning, correlationId: "itgentfr314", tag1: topic, tag2: fullQualifiedName, tag3: serviceRequest.PartitionCode, tag4: message);
+                DraritixTrace.WriteLine(owner, executionOptions, $"The read of type '{topic}' for '{fullQualifiedName}' was not answered and hands over no rows: {message}", loggingLevel: LoggingLevel.Warning, correlationId: "itgentfr314", tag1: topic, fullQualifiedTableName: fullQualifiedName, partitionCode: serviceRequest.PartitionCode, messageText: message);
                 yield break;
             }
             XmlSchema xmlSchema = GetXmlSchema(owner, executionOptions, sqlExecutionStep, objectDefinition);

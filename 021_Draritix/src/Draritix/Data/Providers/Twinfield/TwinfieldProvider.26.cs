@@ -277,7 +277,7 @@ namespace Draritix.Data.Providers.Twinfield
                 // must be a bare element name, not a path.
                 properties =
                     allFields.Fields
-                        .Where(f => !f.ValueDerived)
+                        .Where(f => !f.DerivedValue)
                         .ToDictionarySafe(owner, executionOptions, f => f.SourcePath, f => f);
 
                 xPathNodes = doc.SelectNodes(xpathRows, nm);
@@ -314,7 +314,7 @@ namespace Draritix.Data.Providers.Twinfield
 
             List<XmlDatabaseColumnDefinition> rowValueFields =
                 allFields.Fields
-                    .Where(f => f.ValueDerived)
+                    .Where(f => f.DerivedValue)
                     .ToList();
 
             foreach (XmlNode row in xPathNodes)
@@ -340,7 +340,7 @@ namespace Draritix.Data.Providers.Twinfield
                 {
                     // Throws only when a value row is actually met, so a table without a
                     // table-value column still works while every row is a record.
-                    XmlDatabaseColumnDefinition tableValue = allFields.Fields.FirstOrDefault(f => f.IsTableValue);
+                    XmlDatabaseColumnDefinition tableValue = allFields.Fields.FirstOrDefault(f => f.XmlType == System.Xml.Schema.XmlTypeCode.Text);
 
                     if (tableValue == null)
                     {

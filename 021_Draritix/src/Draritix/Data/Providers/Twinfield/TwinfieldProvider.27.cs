@@ -238,8 +238,8 @@ public partial class TwinfieldProvider
                 fieldMappings =
                   allFields
                     .Fields
-                    .Where(c => c.FieldName != null)
-                    .ToDictionarySafe(owner, executionOptions, c => c.FieldName, c => c);
+                    .Where(c => c.XmlName != null)
+                    .ToDictionarySafe(owner, executionOptions, c => c.XmlName, c => c);
 
                 // Only GetBudgetTotalResult elements at this exact path become rows. The prefixes
                 // are local to the namespace manager; matching is by the namespace URIs added
@@ -289,7 +289,7 @@ public partial class TwinfieldProvider
                               {
                                   // I should not see fields not mentioned in the result set.
 
-                                  if (rowProgress.IsOneMessageLogged(importedFieldName))
+                                  if (rowProgress.ReportIfFirst(importedFieldName))
                                       DraritixTrace.WriteLine(
                                         owner
                                       , executionOptions

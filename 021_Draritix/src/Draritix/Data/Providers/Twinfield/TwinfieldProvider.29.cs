@@ -105,7 +105,7 @@ public partial class TwinfieldProvider
               // from the raw element text.
               var exception = 
                 (!string.IsNullOrEmpty(propText)
-                  ? new DraritixSqlException(owner, executionOptions, errorCode, propText, innerTranslatableParameters: propParams)
+                  ? new DraritixSqlException(owner, executionOptions, errorCode, propText, parameter1: propParams)
                   : new DraritixSqlException(owner, executionOptions, errorCode, ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_tfr055_user_message_par1").FormatSafe(locResultNode[0].InnerText)));
 
               exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-twinfield-error-code", propCode);
@@ -223,7 +223,7 @@ public partial class TwinfieldProvider
               {
                 // Values are taken in order, so the line's order must match the order of fields
                 // without GetValue.
-                sparseArray[field.Position] = XmlUtility.ConvertToCorrectDataType(owner, executionOptions, field, result4Line[resultArrayIndex], objectName);
+                sparseArray[field.Position] = ConvertToCorrectDataType(owner, executionOptions, field, result4Line[resultArrayIndex], objectName);
 
                 resultArrayIndex++;
                 // Set once the last value is consumed. With no read fields this never happens and

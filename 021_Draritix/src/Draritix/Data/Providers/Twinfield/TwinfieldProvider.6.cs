@@ -571,7 +571,7 @@ public partial class TwinfieldProvider
         queryObject,
         parameters,
         sharedObjects)
-      .ToAsyncEnumerableCancellableThrough(owner, executionOptions);
+      .ToAsyncEnumerable();
   }
 
   private static readonly (

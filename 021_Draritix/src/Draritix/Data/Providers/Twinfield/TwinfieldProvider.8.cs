@@ -315,7 +315,7 @@ namespace Draritix.Data.Providers.Twinfield
         }
         catch (Exception ex)
         {
-          ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-twinfield-rows-process-getvalue-name", fieldName, atFront: false);
+          ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-twinfield-rows-process-getvalue-name", fieldName, logFindingAsError: false);
 
           throw;
         }
@@ -399,13 +399,13 @@ namespace Draritix.Data.Providers.Twinfield
       ExecutionStatistics executionStatistics;
 
       var responseText =
-        GetResponseData(
+        PostSoapProcessXml(
           owner, executionOptions, sqlExecutionStep,
           "READ", serviceRequest.ServiceUrl, objectDefinition.Topic,
           receivedStream, objectDefinition, queryObject,
           cacheTime, out executionStatistics, "application/soap+xml, text/xml;q=0.9",
-          accessToken: null, usePost: true, false, partition: serviceRequest.PartitionCode,
-          refreshToken: null,
+          contentType: null, authenticate: true, false, partitionCode: serviceRequest.PartitionCode,
+          method: null,
           parameterList,
           title,
           "browse"
@@ -452,7 +452,7 @@ namespace Draritix.Data.Providers.Twinfield
       }
       catch (Exception ex)
       {
-        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-twinfield-get-browse-metadata-response-xml", responseText, atFront: false);
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-twinfield-get-browse-metadata-response-xml", responseText, logFindingAsError: false);
 
         throw;
       }

@@ -580,11 +580,11 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                 "Missing service request.");
         }
         
-        Envelope envelope;
+        Hierarchy.Envelope envelope;
 
         try
         {
-            envelope = resultXml.FromXml<Envelope>(
+            envelope = resultXml.FromXml<Hierarchy.Envelope>(
                 owner,
                 executionOptions);
         }
@@ -638,13 +638,13 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
         {
             var loadResult = envelope.Body.LoadResponse.LoadResult;
 
-            var messageOfHierarchyLoadMessage = loadResult?.MessageOfHierarchyLoadMessage;
+            var messageOfHierarchyLoadMessage = (loadResult as System.Xml.XmlNode[])?.OfType<System.Xml.XmlElement>().FirstOrDefault(node => node.LocalName == "MessageOfHierarchyLoadMessage");
 
             // A message in the load result is treated as an error: its text goes into a translated
             // SQL error and no rows are returned.
             if (messageOfHierarchyLoadMessage != null)
             {
-                var errorMessage = messageOfHierarchyLoadMessage.Text;
+                var errorMessage = messageOfHierarchyLoadMessage["Text", "http://www.twinfield.com/"]?.InnerText;
 
                 throw new DraritixSqlException(
                     owner,

@@ -224,6 +224,106 @@ public partial class TwinfieldProvider
 
   private static NotSupportedException SpecificationsAbsent() => new("The specifications of Twinfield's foreign keys are in no file.");
 
+  /// <summary>
+  /// The table names of the browses that read their columns from the browse definition, the browse codes that take their
+  /// code from it, and the columns that a browse of a table must show; these lists are in no file, so each is empty.
+  /// </summary>
+  private static readonly HashSet<string> twinfieldObjectsUsingDefinitions = new(StringComparer.Ordinal);
+
+  private static readonly HashSet<string> twinfieldObjectsUsingCodeFromDefinition = new(StringComparer.Ordinal);
+
+  private static readonly Dictionary<string, HashSet<string>> twinfieldTablesWithMandatoryFields = new(StringComparer.OrdinalIgnoreCase);
+
+  /// <summary>
+  /// The number of rows that a request of the finder asks for: the page size of the provider.
+  /// </summary>
+  private int GetCalculatedPageSize(GlobalState owner, ExecutionOptions executionOptions) => base.PageSize;
+
+  /// <summary>
+  /// The parameters of the operation of a table: each parameter the table declares with its value in
+  /// <paramref name="parameters"/>, else its default; the parameters as given for a table that declares none.
+  /// </summary>
+  private static ParameterList GetParametersAsActionParameters(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, ParameterList parameters)
+  {
+    if (objectDefinition?.TableFunctionParameters == null || !objectDefinition.TableFunctionParameters.Any())
+    {
+      return parameters ?? new ParameterList();
+    }
+
+    var result = new ParameterList();
+
+    foreach (TableFunctionParameter declared in objectDefinition.TableFunctionParameters)
+    {
+      Parameter given = parameters?.GetParameterOrDefault(owner, executionOptions, declared.Name);
+      object value = given != null ? given.Value : declared.DefaultValue;
+
+      if (given != null || value != null)
+      {
+        result.Add(owner, executionOptions, declared.Name, declared.DotnetDataType, value);
+      }
+    }
+
+    return result;
+  }
+
+  /// <summary>
+  /// The value of <paramref name="text"/>, a value of the answer, as the type of <paramref name="column"/>: in its own
+  /// format when it has one, else in the notation of XML schema or as the dates the provider writes (yyyyMMdd,
+  /// yyyyMMddHHmmss); empty text is null for a column other than text.
+  /// </summary>
+  private object ConvertToCorrectDataType(GlobalState owner, ExecutionOptions executionOptions, XmlDatabaseColumnDefinition column, string text, string objectName)
+  {
+    try
+    {
+      if (column.DotnetDataType == DotnetDataType.DateTime && !string.IsNullOrWhiteSpace(text))
+      {
+        string trimmed = text.Trim();
+        string[] formats = !string.IsNullOrEmpty(column.CustomDataFormat) ? new[] { column.CustomDataFormat } : trimmed.Length == 8 && trimmed.All(char.IsDigit) ? new[] { "yyyyMMdd" } : trimmed.Length == 14 && trimmed.All(char.IsDigit) ? new[] { "yyyyMMddHHmmss" } : null;
+
+        if (formats != null)
+        {
+          return DateTime.ParseExact(trimmed, formats, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None);
+        }
+      }
+
+      return XmlUtility.ConvertXmlValue(text, column.DotnetDataType);
+    }
+    catch (Exception e) when (e is FormatException or OverflowException)
+    {
+      throw new ValidationException(owner, executionOptions, "itgenxml199", $"The value '{text}' of column '{column.Name}' of '{objectName}' is no {column.DotnetDataType}.");
+    }
+  }
+
+  /// <summary>
+  /// The fields of an answer that the table does not define, each reported once while the rows are read
+  /// (<see cref="ReportIfFirst"/>) and all of them with their counts when the read ends, under
+  /// <paramref name="messageCode"/>.
+  /// </summary>
+  private sealed class FieldValidator(GlobalState owner, ExecutionOptions executionOptions, string tableName, string partitionCode, string messageCode) : IDisposable
+  {
+    private readonly Dictionary<string, int> missingFields = new(StringComparer.Ordinal);
+
+    /// <summary>
+    /// Counts the field <paramref name="fieldName"/>; true the first time it is met, so that the caller reports it.
+    /// </summary>
+    public bool ReportIfFirst(string fieldName)
+    {
+      string key = fieldName ?? string.Empty;
+      missingFields.TryGetValue(key, out int count);
+      missingFields[key] = count + 1;
+
+      return count == 0;
+    }
+
+    public void Dispose()
+    {
+      if (missingFields.Count > 0)
+      {
+        DraritixTrace.WriteLine(owner, executionOptions, $"Fields of '{tableName}' without a definition: {string.Join(", ", missingFields.Select(field => $"{field.Key} ({field.Value:N0})"))}.", messageCode, LoggingLevel.Info, tableName: tableName, partitionCode: partitionCode);
+      }
+    }
+  }
+
   public override Guid DiscoveryGroupId => SerializableDatabaseGroup.GroupBusinessAppsDefaultId;
 
   public override string DiscoveryGroupName => "{res:fenladex_business_apps}";
@@ -375,9 +475,23 @@ public partial class TwinfieldProvider
   /// </summary>
   private const string xmlPreamble = "<?xml version=\"1.0\" encoding=\"utf-8\"?>";
 
-  private const string soapEnvelopeOpening = "<soap:Envelope xmlns:soap=\"http://www.w3.org/2003/05/soap-envelope\">";
+  private const string soapEnvelopeOpening = "<soap:Envelope xmlns:soap=\"http://www.w3.org/2003/05/soap-envelope\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">";
 
   private const string soapEnvelopeClosing = "</soap:Envelope>";
+
+  /// <summary>
+  /// The start and end of the SOAP 1.1 messages of the query services (.svc), whose answers are read as SOAP 1.1 and whose
+  /// header with a token but no office names the token in the shared namespace (twin1), as GetSoapQuery writes them.
+  /// </summary>
+  private const string soapEnvelopeOpen = "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:twin1=\"" + SharedNamespace + "\">";
+
+  private const string soapEnvelopeClose = "</soap:Envelope>";
+
+  /// <summary>
+  /// The attributes of the root element of a process-XML request (read, columns): it is in no namespace, though the
+  /// ProcessXmlDocument element around it sets one (as SendProcessXmlRequest writes it).
+  /// </summary>
+  private readonly string readAttributes = "xmlns=\"\"";
 
   /// <summary>
   /// Calls the operation <paramref name="operation"/> of the web service <paramref name="serviceName"/> with the elements

@@ -210,7 +210,7 @@ public partial class TwinfieldProvider
                     IsPublicDataSource);
 
         var browseMetadataResultXmlString =
-            A(
+            PostSoapProcessXml(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
@@ -222,15 +222,15 @@ public partial class TwinfieldProvider
                 queryObject,
                 httpWorkerConfig,
                 out var httpStatistics,
-                defaultAccept: "application/soap+xml, text/xml;q=0.9",
-                defaultContentType: null,
-                isReadOnly: true,
-                sourceAsCsv: false,
-                twinfieldHeaders: twinfieldHeaders,
-                overrideHttpVerb: null,
-                parameterList: parameterList,
-                aliasTokenLocator: "type=activeanalysis",
-                objectName: "activeanalysis");
+                mimeType: "application/soap+xml, text/xml;q=0.9",
+                contentType: null,
+                authenticate: true,
+                preventRetry: false,
+                partitionCode: twinfieldHeaders,
+                method: null,
+                parameters: parameterList,
+                action: "type=activeanalysis",
+                actionDetail: "activeanalysis");
 
         // An empty or null response is treated as a failure, not as zero analyses.
         if (String.IsNullOrEmpty(

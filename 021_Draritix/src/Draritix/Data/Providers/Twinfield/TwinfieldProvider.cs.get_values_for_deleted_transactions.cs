@@ -61,7 +61,7 @@ public partial class TwinfieldProvider : Draritix.Data.Providers.Soap.SoapWithOA
 
             var sb = new StringBuilder(800);
             sb.AppendLine(xmlPreamble);
-            sb.AppendLine(soapHeader);
+            sb.AppendLine(soapEnvelopeOpen);
             sb.AppendLine(HeaderMarker);
             sb.AppendLine($"  <soap:Body xmlns:svc=\"http://schemas.datacontract.org/2004/07/Twinfield.WebServices.DeletedTransactionsService\" xmlns:twin=\"http://www.twinfield.com/\">");
             sb.AppendLine("    <twin:Query xsi:type=\"svc:GetDeletedTransactions\">");
@@ -82,7 +82,7 @@ public partial class TwinfieldProvider : Draritix.Data.Providers.Soap.SoapWithOA
             sb.AppendLine("    </twin:Query>");
 
             sb.AppendLine("  </soap:Body>");
-            sb.AppendLine(soapFooter);
+            sb.AppendLine(soapEnvelopeClose);
 
             var requestObjectDescription =
                 $"type=deletedtransactions, office={serviceRequest.PartitionCode}, code={objectDefinition.Topic}";
@@ -92,8 +92,8 @@ public partial class TwinfieldProvider : Draritix.Data.Providers.Soap.SoapWithOA
             var seca = "text/xml";
 
             var httpHeaders =
-                new Dictionary<string, string>(1)
-                    .AddSafe(owner, executionOptions, "SOAPAction", objectDefinition.SoapAction);
+                new Dictionary<string, string>(1);
+            httpHeaders.AddSafe(owner, executionOptions, "SOAPAction", objectDefinition.SoapAction);
 
             var output = default(string);
             var retry = false;
@@ -128,8 +128,8 @@ public partial class TwinfieldProvider : Draritix.Data.Providers.Soap.SoapWithOA
                         urlHashedSha,
                         out executionStatistics,
                         seca,
-                        parameterList: parameterList,
-                        objectDescription: requestObjectDescription);
+                        parameters: parameterList,
+                        requestParametersString: requestObjectDescription);
 
                     xml = output;
 
@@ -175,7 +175,7 @@ public partial class TwinfieldProvider : Draritix.Data.Providers.Soap.SoapWithOA
                 // element. Columns that are not retrieved, or are available only on the server,
                 // are left out, so their elements go to the missing-definition path.
                 dataColumnsByPathDeleted = allFields.Fields
-                    .Where(x1 => x1.ToBeRetrieved && x1.GlobalAvailability != GlobalAvailability.Server) // No need to map things that will never be retrieved.
+                    .Where(x1 => !x1.IsVirtualField) // No need to map things that will never be retrieved.
                     .ToDictionarySafe(owner, executionOptions, x1 => x1.Name, x1 => x1);
 
                 // Only DeletedTransaction elements under this exact envelope path become rows. Any

@@ -23,5 +23,11 @@ namespace Draritix.Data.Providers.Twinfield.ProcessXml.Browse
                 this.browseField = value;
             }
         }
+
+        /// <summary>
+        /// The active analyses that a read of type activeanalysis answers, unqualified like the browse.
+        /// </summary>
+        [System.Xml.Serialization.XmlElementAttribute(Namespace="")]
+        public activeanalyses activeanalyses { get; set; }
     }    
 }

@@ -56,5 +56,12 @@ namespace Draritix.Data.Providers.Twinfield.ProcessXml.Browse
 
         [System.Xml.Serialization.XmlElementAttribute("to")]
         public string ValueTo { get; set; }
+
+        /// <summary>
+        /// The parameter of the finder that the column filters; which element of the browse definition holds it is in no
+        /// file, so it is absent (null).
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public string FinderParameterName { get; set; }
     }
 }
