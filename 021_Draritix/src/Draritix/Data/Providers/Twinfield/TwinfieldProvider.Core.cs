@@ -346,8 +346,27 @@ public partial class TwinfieldProvider
 
   public override string TopLevelDefaultNamespacePrefix => "tns";
 
+  /// <summary>
+  /// The requests of a table: one per company to read for a table of a company (those of the execution, else the selected
+  /// ones), one without a company for the others, each at the table's service below the address of the cluster and with
+  /// its company as the partition of its rows (ADDITIONAL_INFO_PARTITION_ID).
+  /// </summary>
   protected override IEnumerable<ServiceRequest> ConstructServiceRequests(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string dataTopic, string requestedTable, XmlObjectDefinition xmlObjectDefinition, QueryObject queryObject, XmlDatabaseColumnDefinitionCollection fields, string urlFilter, ParameterList parameters, ServerSideFilters serverSideFilters)
-    => throw new NotImplementedException();
+  {
+    string serviceUrl = GetApiBaseUrlTrimSlash(owner, executionOptions, xmlObjectDefinition) + "/" + xmlObjectDefinition.ServiceUrl;
+
+    string[] partitionCodes = !xmlObjectDefinition.IsPartitionSpecific
+      ? new string[] { null }
+      : executionOptions.Partitions?.Length > 0 ? executionOptions.Partitions : SelectedPartitionCodes ?? Array.Empty<string>();
+
+    foreach (string partitionCode in partitionCodes)
+    {
+      var additionalInfo = new AdditionalResultInformation(parameters);
+      additionalInfo.AddSafe(owner, executionOptions, ADDITIONAL_INFO_PARTITION_ID, partitionCode);
+
+      yield return new ServiceRequest(owner, executionOptions, serviceUrl, null, AppendWriteVersion(serviceUrl + "-" + requestedTable + "-" + partitionCode + parameters?.GetFingerprint(owner, executionOptions)), partitionCode, additionalInfo, xmlObjectDefinition.ClientSideCacheable, serverSideFilters, HttpWorkerConfig.MaxAcceptedUrlLengthDefaulted);
+    }
+  }
 
   /// <summary>
   /// Positions of the columns of the hierarchy tables: bound by their names (BindColumnPosition) and read by the rows
