@@ -135,6 +135,8 @@ public static class Providers
         ["Easyflex"] = typeof(Draritix.Data.Providers.Easyflex.EasyflexProvider),
         ["NmbrsNl"] = typeof(Draritix.Data.Providers.Nmbrs.NmbrsNlProvider),
         ["Waypoint"] = typeof(Draritix.Data.Providers.Waypoint.WaypointProvider),
+        // issue 45 (i45c): Twinfield on SoapWithOAuthProvider
+        ["Twinfield"] = typeof(Draritix.Data.Providers.Twinfield.TwinfieldProvider),
     };
 
     /// <summary>
