@@ -22,7 +22,7 @@ public partial class TwinfieldProvider
       {
         if (PredefinedQueryCache is null)
         {
-          var pdf = base.GetViews( owner, executionOptions, sqlExecutionStep);
+          var pdf = base.GetViews( owner, executionOptions, sqlExecutionStep) ?? new PredefinedQueryDefinitions();
 
           pdf.Add( owner, executionOptions, sqlExecutionStep, MainCatalog, "Views", "Periods", false,
             """
