@@ -173,7 +173,7 @@ namespace Draritix.Data.Providers.Twinfield
                             owner,
                             executionOptions,
                             sqlExecutionStep,
-                            proxyAction: "READ",
+                            sessionIOAction: "READ",
                             serviceUrl: serviceRequest.ServiceUrl,
                             messageHeaders,
                             binaryBody,
@@ -181,23 +181,21 @@ namespace Draritix.Data.Providers.Twinfield
                             cacheSettings,
                             checksum,
                             out executionStatistics,
-                            contentType: "text/xml",
-                            soapAction: null,
-                            soap: true,
-                            isGetRowsRequest: false,
+                            acceptMimeType: "text/xml",
+                            contentType: null,
+                            authenticate: true,
+                            preventRetryOnAuthenticationFailure: false,
                             serviceRequest.PartitionCode,
-                            actionVerb: "POST",
-                            progressFeedbackMessage: null,
-                            parameterList: parameterList,
-                            logbody.ToString(),
-                            null,
-                            null);
+                            method: "POST",
+                            callSafeNameOverrule: null,
+                            parameters: parameterList,
+                            logbody.ToString());
 
                         post = true;
                     }
                     catch (Exception exception)
                     {
-                        if (logicalAttempt < HttpAttempts
+                        if (logicalAttempt < PageSize
                             && TryRecoverExpiredSession(owner, executionOptions, exception, serviceRequest.PartitionCode, fullQualifiedName))
                         {
                             if (!SoapLogin(owner, executionOptions, "GetRowsQueryService", false, logicalAttempt, out _, out _, out _))
@@ -279,7 +277,7 @@ namespace Draritix.Data.Providers.Twinfield
                 // must be a bare element name, not a path.
                 properties =
                     allFields.Fields
-                        .Where(f => !f.ValueDerived)
+                        .Where(f => !f.DerivedValue)
                         .ToDictionarySafe(owner, executionOptions, f => f.SourcePath, f => f);
 
                 xPathNodes = doc.SelectNodes(xpathRows, nm);
@@ -316,7 +314,7 @@ namespace Draritix.Data.Providers.Twinfield
 
             List<XmlDatabaseColumnDefinition> rowValueFields =
                 allFields.Fields
-                    .Where(f => f.ValueDerived)
+                    .Where(f => f.DerivedValue)
                     .ToList();
 
             foreach (XmlNode row in xPathNodes)
@@ -342,7 +340,7 @@ namespace Draritix.Data.Providers.Twinfield
                 {
                     // Throws only when a value row is actually met, so a table without a
                     // table-value column still works while every row is a record.
-                    XmlDatabaseColumnDefinition tableValue = allFields.Fields.FirstOrDefault(f => f.IsTableValue);
+                    XmlDatabaseColumnDefinition tableValue = allFields.Fields.FirstOrDefault(f => f.XmlType == System.Xml.Schema.XmlTypeCode.Text);
 
                     if (tableValue == null)
                     {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 using Draritix.Basics;
 using Draritix.Data.Providers.Soap;
@@ -11,6 +12,318 @@ namespace Draritix.Data.Providers.Twinfield;
 /// </summary>
 public partial class TwinfieldProvider
 {
+  /// <summary>
+  /// The lists that no file holds are declared absent, each empty: the specifications of the foreign keys of the tables
+  /// (AddForeignKeys, AddCodeValueForeignKeys), the client IDs with the extended partition limit and
+  /// the partition codes without a limit (ValidateNewPartitionUseForBillingId, GetMaximumNumberOfUsablePartitions), the
+  /// elements and attributes that a dimension keeps when it is written back (RemoveNonDimensionContent, TryGetXmlColumn)
+  /// and the tables of the write model in the form its writers read (GetWriteModelDefinition; GetTableDefinitions holds
+  /// another version, on members that EntityDefinition does not declare).
+  /// </summary>
+  static TwinfieldProvider()
+  {
+    extendedLimitClientIds = new HashSet<string>(StringComparer.Ordinal);
+    unrestrictedPartitionCodes = new HashSet<string>(StringComparer.Ordinal);
+    ElementsToStrip = new HashSet<string>(StringComparer.Ordinal);
+    AttributesToKeep = new HashSet<string>(StringComparer.Ordinal);
+    TypeAttributeParents = new HashSet<string>(StringComparer.Ordinal);
+    CodeValueForeignKeySpecs = Array.Empty<(string, string, string, string, ForeignKeyKind, string)>();
+    TableKeyPairs = Array.Empty<(string, string)>();
+    RelatedTableSpecs = Array.Empty<(string, string, string, string, string, string)>();
+    MultiTableNames = Array.Empty<string>();
+    ExtraTableKeys = Array.Empty<(string, string)>();
+    LinkedTableSpecs = Array.Empty<(string, string, string, string, string, string)>();
+    CodeValueLinkSpecs = Array.Empty<(string, string, string, string, string, string)>();
+    FlaggedForeignKeySpecs = Array.Empty<(string, string, string, string, string, string, string, bool)>();
+    ColumnSpecs = Array.Empty<(string, string, string, string, string, string, string)>();
+    partitionThroughputsLazy = new Lazy<Dictionary<string, App.Discretion.EntityDefinition>>(() => new Dictionary<string, App.Discretion.EntityDefinition>(StringComparer.OrdinalIgnoreCase));
+  }
+
+  /// <summary>
+  /// New Twinfield provider; its address is the cluster of the organisation, which the log-on reads from the token
+  /// (OnAfterOpenInternal).
+  /// </summary>
+  public TwinfieldProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    : base(owner, executionOptions, sqlExecutionStep)
+  {
+  }
+
+  /// <summary>
+  /// The backing field of PageSize, which the log-on reads as the number of tries to authenticate again: the setting
+  /// reauthenticate-max-tries.
+  /// </summary>
+  private int pageSize;
+
+  /// <summary>
+  /// The lead time in seconds before the expiry of the token at which BuildSoapHeader renews it; no setting of the
+  /// provider sets it, so the bounds there make it 30 seconds.
+  /// </summary>
+  private int ax_;
+
+  /// <summary>
+  /// The settings of GetProviderAttributes, on the fields of .3.cs in the order of the settings: the environment
+  /// (PrimaryText), whether inaccessible companies are included (HasCompanies), the tries to authenticate again
+  /// (PageSize), the traces of the XML answers, for each answer and cumulative (HasDimensions, UseSoapCache; read as
+  /// LogRequestFileOption and LogResponseFileOption), the two debug settings of old transactions (IsDirty, IsFirstCall)
+  /// and the offices allowed beside the licence, as text (SecondaryText) and as a set (UniqueValues).
+  /// </summary>
+  private string GetEnvironment(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => PrimaryText;
+
+  private void SetEnvironment(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string value) => PrimaryText = value;
+
+  private bool GetIncludeInaccessibleCompanies(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => HasCompanies;
+
+  private void SetIncludeInaccessibleCompanies(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool value) => HasCompanies = value;
+
+  private int GetReauthenticateMaxTries(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => PageSize;
+
+  private void SetReauthenticateMaxTries(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, int value) => PageSize = value;
+
+  private bool GetTraceUncompressedXml(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => HasDimensions;
+
+  private void SetTraceUncompressedXml(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool value) => HasDimensions = value;
+
+  private bool GetTraceUncompressedXmlCumulative(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => UseSoapCache;
+
+  private void SetTraceUncompressedXmlCumulative(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool value) => UseSoapCache = value;
+
+  private bool GetDebugOldTransactionNumberAsString(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => IsDirty;
+
+  private void SetDebugOldTransactionNumberAsString(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool value) => IsDirty = value;
+
+  private bool GetDebugOldTransactionFieldsNullable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => IsFirstCall;
+
+  private void SetDebugOldTransactionFieldsNullable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool value) => IsFirstCall = value;
+
+  private string GetAdditionalAllowedOffices(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => SecondaryText;
+
+  /// <summary>
+  /// Keeps the offices allowed beside the licence, a list separated by commas or semicolons.
+  /// </summary>
+  private void SetAdditionalAllowedOffices(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string value)
+  {
+    SecondaryText = value;
+    UniqueValues = value == null ? null : new HashSet<string>(value.Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries).Select(office => office.Trim()).Where(office => office.Length > 0));
+  }
+
+  private bool LogRequestFileOption => HasDimensions;
+
+  private bool LogResponseFileOption => UseSoapCache;
+
+  /// <summary>
+  /// The values of a field of a browse (by the field's name) that Twinfield compares as the filter does, so that a count
+  /// of the rows it states is exact for them (GetWideningReason); which values of which fields is in no file, so none.
+  /// </summary>
+  private static readonly Dictionary<string, HashSet<string>> fieldValuesCountedExactly = new(StringComparer.Ordinal);
+
+  /// <summary>
+  /// Whether <paramref name="value"/> is text written as year/period, YYYY/PP (as "2024/03").
+  /// </summary>
+  private static bool IsYearPeriodValue(object value)
+    => value is string text && text.Length == 7 && text[4] == '/' && text.Remove(4, 1).All(c => c >= '0' && c <= '9');
+
+  /// <summary>
+  /// Whether <paramref name="value"/> is a whole number.
+  /// </summary>
+  private static bool IsWholeIntValue(object value)
+    => value is byte or sbyte or short or ushort or int or uint or long or ulong || (value is decimal number && decimal.Truncate(number) == number);
+
+  /// <summary>
+  /// Whether <paramref name="value"/> is text among the values that Twinfield counts exactly for its field.
+  /// </summary>
+  private static bool IsExactlyCountedValue(object value, HashSet<string> valuesCountedExactly)
+    => value is string text && valuesCountedExactly != null && valuesCountedExactly.Contains(text);
+
+  /// <summary>
+  /// Whether <paramref name="value"/> is text that compares and orders the same ordinally and ignoring case: ASCII without
+  /// letters, as codes of digits are.
+  /// </summary>
+  private static bool IsOrdinalIgnoreCaseText(object value)
+    => value is string text && text.Length > 0 && text.All(c => c < 128 && !char.IsLetter(c));
+
+  /// <summary>
+  /// Locks of the list of companies (GetPartitionsUncached), the code value tables (GetPredefinedCodeValueTables) and the
+  /// views (GetViews) of this provider.
+  /// </summary>
+  private readonly object syncRoot = new();
+
+  private readonly object domainsLock = new();
+
+  private readonly object viewsLock = new();
+
+  /// <summary>
+  /// The objects that the result sets read by this provider share (strings, byte arrays), made on first use.
+  /// </summary>
+  private SharedResultSetObjects providerSharedInstanceObjects;
+
+  private SharedResultSetObjects GetProviderSharedInstanceObjects(GlobalState owner, ExecutionOptions executionOptions)
+    => providerSharedInstanceObjects ??= new SharedResultSetObjects(owner, executionOptions, Name, Manager.ShareStrings, Manager.ShareByteArrays, Manager.CompressSparseArrays);
+
+  /// <summary>
+  /// The value of the company code column of a row: the company of the request that read it.
+  /// </summary>
+  private object GetPartitionCodeValue(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, System.Xml.XmlNode xmlNode, ObjectDefinition objectDefinition, string fieldName, AdditionalResultInformation additionInformation, ISparseArray row, XmlDatabaseColumnDefinitionCollection fields, XmlDatabaseColumnDefinition field)
+    => additionInformation != null && additionInformation.TryGetValue(ADDITIONAL_INFO_PARTITION_ID, out object partitionCode) ? partitionCode : null;
+
+  /// <summary>
+  /// The value of the company name column of a row: the name of the company of the request that read it.
+  /// </summary>
+  private object GetPartitionNameValue(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, System.Xml.XmlNode xmlNode, ObjectDefinition objectDefinition, string fieldName, AdditionalResultInformation additionInformation, ISparseArray row, XmlDatabaseColumnDefinitionCollection fields, XmlDatabaseColumnDefinition field)
+  {
+    string partitionCode = DataBasicUtility.ConvertToString(owner, executionOptions, GetPartitionCodeValue(owner, executionOptions, sqlExecutionStep, xmlNode, objectDefinition, fieldName, additionInformation, row, fields, field));
+
+    return CompanyList?.Find(company => company.Code == partitionCode)?.Name;
+  }
+
+  /// <summary>
+  /// The sample statements of the tables: the example of each table that has one.
+  /// </summary>
+  private IEnumerable<string> GetSampleSqlStatementsFromObjectDefinitions(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, long? productBasedLimit)
+    => GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep).ObjectDefinitions.Select(objectDefinition => objectDefinition.Example).Where(example => !string.IsNullOrEmpty(example));
+
+  /// <summary>
+  /// Whether an element of a write's answer reports the change of a dimension by another since it was read, so that the
+  /// write is tried again; the message by which Twinfield reports it is in no file, so none does.
+  /// </summary>
+  private static bool IsUnchangedConcurrencyConflict(System.Xml.Linq.XElement element) => false;
+
+  /// <summary>
+  /// The builders of the foreign keys of AddForeignKeys (which nothing calls) from its lists of specifications, each giving
+  /// the schema and table that get the key with the key. The lists and the meaning of their members are in no file (the
+  /// lists are empty), so each builder fails.
+  /// </summary>
+  private sealed class ForeignKeyBuilder
+  {
+    /// <summary>
+    /// The column of the office (company code) of the tables.
+    /// </summary>
+    public string office;
+
+    public (string, string, ForeignKeyDefinition) BuildOfficeForeignKey((string table1, string table2) specification) => throw SpecificationsAbsent();
+
+    public (string, string, ForeignKeyDefinition) BuildKeyedForeignKey((string, string, string, string, string, string) specification) => throw SpecificationsAbsent();
+
+    public (string, string, ForeignKeyDefinition) BuildTextForeignKey((string, string, string, string, string, string, string, bool) specification) => throw SpecificationsAbsent();
+
+    public (string, string, ForeignKeyDefinition) BuildDimensionForeignKey((string, string, string, string, string, string) specification) => throw SpecificationsAbsent();
+
+    public (string, string, ForeignKeyDefinition) BuildDimensionTextForeignKey((string, string, string, string, string, string, string) specification) => throw SpecificationsAbsent();
+
+    public IEnumerable<(string, string, ForeignKeyDefinition)> BuildDimensionForeignKeys(string tableName) => throw SpecificationsAbsent();
+  }
+
+  /// <summary>
+  /// The builder of the foreign keys of the code value links of AddForeignKeys, as ForeignKeyBuilder's.
+  /// </summary>
+  private sealed class CachedDelegates
+  {
+    public static readonly CachedDelegates Instance = new();
+
+    public (string, string, ForeignKeyDefinition) CreateForeignKeyEntry((string, string, string, string, string, string) specification) => throw SpecificationsAbsent();
+  }
+
+  private static NotSupportedException SpecificationsAbsent() => new("The specifications of Twinfield's foreign keys are in no file.");
+
+  /// <summary>
+  /// The table names of the browses that read their columns from the browse definition, the browse codes that take their
+  /// code from it, and the columns that a browse of a table must show; these lists are in no file, so each is empty.
+  /// </summary>
+  private static readonly HashSet<string> twinfieldObjectsUsingDefinitions = new(StringComparer.Ordinal);
+
+  private static readonly HashSet<string> twinfieldObjectsUsingCodeFromDefinition = new(StringComparer.Ordinal);
+
+  private static readonly Dictionary<string, HashSet<string>> twinfieldTablesWithMandatoryFields = new(StringComparer.OrdinalIgnoreCase);
+
+  /// <summary>
+  /// The number of rows that a request of the finder asks for: the page size of the provider.
+  /// </summary>
+  private int GetCalculatedPageSize(GlobalState owner, ExecutionOptions executionOptions) => base.PageSize;
+
+  /// <summary>
+  /// The parameters of the operation of a table: each parameter the table declares with its value in
+  /// <paramref name="parameters"/>, else its default; the parameters as given for a table that declares none.
+  /// </summary>
+  private static ParameterList GetParametersAsActionParameters(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, ParameterList parameters)
+  {
+    if (objectDefinition?.TableFunctionParameters == null || !objectDefinition.TableFunctionParameters.Any())
+    {
+      return parameters ?? new ParameterList();
+    }
+
+    var result = new ParameterList();
+
+    foreach (TableFunctionParameter declared in objectDefinition.TableFunctionParameters)
+    {
+      Parameter given = parameters?.GetParameterOrDefault(owner, executionOptions, declared.Name);
+      object value = given != null ? given.Value : declared.DefaultValue;
+
+      if (given != null || value != null)
+      {
+        result.Add(owner, executionOptions, declared.Name, declared.DotnetDataType, value);
+      }
+    }
+
+    return result;
+  }
+
+  /// <summary>
+  /// The value of <paramref name="text"/>, a value of the answer, as the type of <paramref name="column"/>: in its own
+  /// format when it has one, else in the notation of XML schema or as the dates the provider writes (yyyyMMdd,
+  /// yyyyMMddHHmmss); empty text is null for a column other than text.
+  /// </summary>
+  private object ConvertToCorrectDataType(GlobalState owner, ExecutionOptions executionOptions, XmlDatabaseColumnDefinition column, string text, string objectName)
+  {
+    try
+    {
+      if (column.DotnetDataType == DotnetDataType.DateTime && !string.IsNullOrWhiteSpace(text))
+      {
+        string trimmed = text.Trim();
+        string[] formats = !string.IsNullOrEmpty(column.CustomDataFormat) ? new[] { column.CustomDataFormat } : trimmed.Length == 8 && trimmed.All(char.IsDigit) ? new[] { "yyyyMMdd" } : trimmed.Length == 14 && trimmed.All(char.IsDigit) ? new[] { "yyyyMMddHHmmss" } : null;
+
+        if (formats != null)
+        {
+          return DateTime.ParseExact(trimmed, formats, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None);
+        }
+      }
+
+      return XmlUtility.ConvertXmlValue(text, column.DotnetDataType);
+    }
+    catch (Exception e) when (e is FormatException or OverflowException)
+    {
+      throw new ValidationException(owner, executionOptions, "itgenxml199", $"The value '{text}' of column '{column.Name}' of '{objectName}' is no {column.DotnetDataType}.");
+    }
+  }
+
+  /// <summary>
+  /// The fields of an answer that the table does not define, each reported once while the rows are read
+  /// (<see cref="ReportIfFirst"/>) and all of them with their counts when the read ends, under
+  /// <paramref name="messageCode"/>.
+  /// </summary>
+  private sealed class FieldValidator(GlobalState owner, ExecutionOptions executionOptions, string tableName, string partitionCode, string messageCode) : IDisposable
+  {
+    private readonly Dictionary<string, int> missingFields = new(StringComparer.Ordinal);
+
+    /// <summary>
+    /// Counts the field <paramref name="fieldName"/>; true the first time it is met, so that the caller reports it.
+    /// </summary>
+    public bool ReportIfFirst(string fieldName)
+    {
+      string key = fieldName ?? string.Empty;
+      missingFields.TryGetValue(key, out int count);
+      missingFields[key] = count + 1;
+
+      return count == 0;
+    }
+
+    public void Dispose()
+    {
+      if (missingFields.Count > 0)
+      {
+        DraritixTrace.WriteLine(owner, executionOptions, $"Fields of '{tableName}' without a definition: {string.Join(", ", missingFields.Select(field => $"{field.Key} ({field.Value:N0})"))}.", messageCode, LoggingLevel.Info, tableName: tableName, partitionCode: partitionCode);
+      }
+    }
+  }
+
   public override Guid DiscoveryGroupId => SerializableDatabaseGroup.GroupBusinessAppsDefaultId;
 
   public override string DiscoveryGroupName => "{res:fenladex_business_apps}";
@@ -33,8 +346,27 @@ public partial class TwinfieldProvider
 
   public override string TopLevelDefaultNamespacePrefix => "tns";
 
+  /// <summary>
+  /// The requests of a table: one per company to read for a table of a company (those of the execution, else the selected
+  /// ones), one without a company for the others, each at the table's service below the address of the cluster and with
+  /// its company as the partition of its rows (ADDITIONAL_INFO_PARTITION_ID).
+  /// </summary>
   protected override IEnumerable<ServiceRequest> ConstructServiceRequests(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string dataTopic, string requestedTable, XmlObjectDefinition xmlObjectDefinition, QueryObject queryObject, XmlDatabaseColumnDefinitionCollection fields, string urlFilter, ParameterList parameters, ServerSideFilters serverSideFilters)
-    => throw new NotImplementedException();
+  {
+    string serviceUrl = GetApiBaseUrlTrimSlash(owner, executionOptions, xmlObjectDefinition) + "/" + xmlObjectDefinition.ServiceUrl;
+
+    string[] partitionCodes = !xmlObjectDefinition.IsPartitionSpecific
+      ? new string[] { null }
+      : executionOptions.Partitions?.Length > 0 ? executionOptions.Partitions : SelectedPartitionCodes ?? Array.Empty<string>();
+
+    foreach (string partitionCode in partitionCodes)
+    {
+      var additionalInfo = new AdditionalResultInformation(parameters);
+      additionalInfo.AddSafe(owner, executionOptions, ADDITIONAL_INFO_PARTITION_ID, partitionCode);
+
+      yield return new ServiceRequest(owner, executionOptions, serviceUrl, null, AppendWriteVersion(serviceUrl + "-" + requestedTable + "-" + partitionCode + parameters?.GetFingerprint(owner, executionOptions)), partitionCode, additionalInfo, xmlObjectDefinition.ClientSideCacheable, serverSideFilters, HttpWorkerConfig.MaxAcceptedUrlLengthDefaulted);
+    }
+  }
 
   /// <summary>
   /// Positions of the columns of the hierarchy tables: bound by their names (BindColumnPosition) and read by the rows
@@ -128,7 +460,7 @@ public partial class TwinfieldProvider
     /// <summary>
     /// The value of the date argument <paramref name="name"/> in the notation of XML schema; null when it is absent.
     /// </summary>
-    public string SoapDateTime(string name) => Value(name) is object value ? System.Xml.XmlConvert.ToString(DataUtility.ConvertToDateTime(owner, executionOptions, value).Value, System.Xml.XmlDateTimeSerializationMode.Unspecified) : null;
+    public object SoapDateTime(string name) => Value(name) is object value ? System.Xml.XmlConvert.ToString(DataUtility.ConvertToDateTime(owner, executionOptions, value).Value, System.Xml.XmlDateTimeSerializationMode.Unspecified) : null;
 
     /// <summary>
     /// The office of the call: the company code argument, else the only selected office.
@@ -162,9 +494,23 @@ public partial class TwinfieldProvider
   /// </summary>
   private const string xmlPreamble = "<?xml version=\"1.0\" encoding=\"utf-8\"?>";
 
-  private const string soapEnvelopeOpening = "<soap:Envelope xmlns:soap=\"http://www.w3.org/2003/05/soap-envelope\">";
+  private const string soapEnvelopeOpening = "<soap:Envelope xmlns:soap=\"http://www.w3.org/2003/05/soap-envelope\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">";
 
   private const string soapEnvelopeClosing = "</soap:Envelope>";
+
+  /// <summary>
+  /// The start and end of the SOAP 1.1 messages of the query services (.svc), whose answers are read as SOAP 1.1 and whose
+  /// header with a token but no office names the token in the shared namespace (twin1), as GetSoapQuery writes them.
+  /// </summary>
+  private const string soapEnvelopeOpen = "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:twin1=\"" + SharedNamespace + "\">";
+
+  private const string soapEnvelopeClose = "</soap:Envelope>";
+
+  /// <summary>
+  /// The attributes of the root element of a process-XML request (read, columns): it is in no namespace, though the
+  /// ProcessXmlDocument element around it sets one (as SendProcessXmlRequest writes it).
+  /// </summary>
+  private readonly string readAttributes = "xmlns=\"\"";
 
   /// <summary>
   /// Calls the operation <paramref name="operation"/> of the web service <paramref name="serviceName"/> with the elements
@@ -200,9 +546,30 @@ public partial class TwinfieldProvider
 
     foreach (var (name, value) in elements)
     {
-      if (value != null)
+      switch (value)
       {
-        call.Append('<').Append(name).Append('>').Append(System.Security.SecurityElement.Escape(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture))).Append("</").Append(name).Append('>');
+        case null:
+          break;
+
+        case NilValue:
+          call.Append('<').Append(name).Append(" xsi:nil=\"true\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" />");
+          break;
+
+        case IEnumerable<System.Xml.Linq.XElement> children:
+          call.Append('<').Append(name).Append('>');
+
+          foreach (System.Xml.Linq.XElement child in children)
+          {
+            call.Append(child.ToString(System.Xml.Linq.SaveOptions.DisableFormatting));
+          }
+
+          call.Append("</").Append(name).Append('>');
+          break;
+
+        default:
+          string text = value is DateTime dateTime ? System.Xml.XmlConvert.ToString(dateTime, System.Xml.XmlDateTimeSerializationMode.Unspecified) : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+          call.Append('<').Append(name).Append('>').Append(System.Security.SecurityElement.Escape(text)).Append("</").Append(name).Append('>');
+          break;
       }
     }
 
@@ -210,6 +577,67 @@ public partial class TwinfieldProvider
 
     PostOperation(function, servicePath, call.ToString());
   }
+
+  /// <summary>
+  /// Calls the operation <paramref name="operation"/> of the pay-and-collect service on the run of the call, its payment
+  /// type under the name <paramref name="payTypeName"/>; the name under which the service takes the run is in no file.
+  /// </summary>
+  private void CallWebService(ProcedureInvocation function, string operation, string payTypeName)
+    => throw new NotSupportedException($"The element under which Twinfield's {PayAndCollectServicePath} takes the run of {operation} is in no file.");
+
+  /// <summary>
+  /// A value written as nil (xsi:nil) by CallWebService.
+  /// </summary>
+  private sealed class NilValue
+  {
+  }
+
+  /// <summary>
+  /// A bank account sent as one structured parameter of the bank book service.
+  /// </summary>
+  private sealed record BankAccountParameter(object BankAccount);
+
+  /// <summary>
+  /// The bank account of create_bank_book from iban, bic, account_name and country; the form in which the bank book
+  /// service takes it is in no file.
+  /// </summary>
+  private static object CreateBankAccount(ProcedureInvocation function)
+    => throw new NotSupportedException("The form of the bank account of Twinfield's BankBookService is in no file.");
+
+  /// <summary>
+  /// The request of match_lines (match_code, match_date, lines); the form of Twinfield's match request is in no file.
+  /// </summary>
+  private static System.Xml.Linq.XElement CreateMatchingWebServiceCall(ProcedureInvocation function)
+    => throw new NotSupportedException("The form of Twinfield's request to match transaction lines is in no file.");
+
+  /// <summary>
+  /// The hierarchy of save_hierarchy in the form the hierarchy service answers it (Hierarchy.LoadResponseHierarchy): its
+  /// code, name, description and version, with a root node of the same code and name.
+  /// </summary>
+  private static System.Xml.Linq.XElement[] CreateHierarchyXml(ProcedureInvocation function)
+    => new[]
+    {
+      new System.Xml.Linq.XElement("Code", function.String("hierarchy_code")),
+      new System.Xml.Linq.XElement("Name", function.String("name")),
+      new System.Xml.Linq.XElement("Description", function.String("description") ?? string.Empty),
+      new System.Xml.Linq.XElement("RootNode",
+        new System.Xml.Linq.XElement("Code", function.String("hierarchy_code")),
+        new System.Xml.Linq.XElement("Name", function.String("name"))),
+      new System.Xml.Linq.XElement("Touched", function.String("touched") ?? "0"),
+    };
+
+  /// <summary>
+  /// The accounts of bind_accounts and unbind_accounts, type:code[:balancetype] separated by semicolons, in the form of the
+  /// hierarchy service (Hierarchy.HierarchyAccount).
+  /// </summary>
+  private static System.Xml.Linq.XElement[] CreateHierarchyAccountsXml(ProcedureInvocation function)
+    => (function.String("accounts") ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
+      .Select(account => account.Split(':'))
+      .Select(parts => new System.Xml.Linq.XElement("HierarchyAccount",
+        new System.Xml.Linq.XElement("Type", parts[0].Trim()),
+        new System.Xml.Linq.XElement("Code", parts.Length > 1 ? parts[1].Trim() : null),
+        parts.Length > 2 ? new System.Xml.Linq.XElement("BalanceType", parts[2].Trim()) : null))
+      .ToArray();
 
   /// <summary>
   /// Posts the body <paramref name="operationXml"/> in a SOAP message with the header of the access token and office.
