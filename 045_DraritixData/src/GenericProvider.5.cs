@@ -533,9 +533,9 @@ public abstract partial class GenericProvider
   }
 
   /// <summary>
-  /// Predefined queries of the provider; null when there are none.
+  /// Predefined queries of the provider: none here; the providers add theirs to the base's (empty) set.
   /// </summary>
-  public virtual PredefinedQueryDefinitions GetViews(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => null;
+  public virtual PredefinedQueryDefinitions GetViews(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => new PredefinedQueryDefinitions();
 
   /// <summary>
   /// Predefined tables of code values; null when there are none.
