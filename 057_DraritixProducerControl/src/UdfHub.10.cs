@@ -19,7 +19,7 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// The execution options for the static initializers.
         /// </summary>
-        private static readonly ExecutionOptions executionOptionsStatic = ProducerExecutionOptions.GetExecutionOptions(ownerStatic);
+        private static readonly ExecutionOptions executionOptionsStatic = ProducerExecutionOptions.GetExecutionOptions(ownerStatic, null);
         
         /// <summary>
         /// Indicates whether this function set was not yet checked for valid UDF settings.

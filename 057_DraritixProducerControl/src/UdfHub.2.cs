@@ -36,7 +36,7 @@ namespace Draritix.Producer.Control
     {
       // The option name is specific to this function; it is applied before anything else so that
       // the rest of the call runs under it.
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_budget_line");
+      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_budget_line");
 
       Boolean cacheHit = false;
       // This starts as true so that an exception thrown before the result is checked is still
@@ -60,12 +60,12 @@ namespace Draritix.Producer.Control
         // The division is resolved before fingerprinting. This lets an empty divisionCode and an
         // explicit code for the same active partition share one cache entry, and lets the log show
         // the resolved code.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlBudgetLineInformation",
             new Object[] { fieldName, divisionCode, budgetScenarioCode, budgetFinancialYear, glAccountCode, costUnitCode, costCentreCode, itemCode, executionHint, isNoValueNA, resultAggregationMethod});
 
@@ -94,8 +94,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlBudgetLineInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       budgetScenarioCode,
@@ -126,7 +126,7 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
         return UdfUtilities.GetExcelValue(excelReturnValue);
@@ -138,7 +138,7 @@ namespace Draritix.Producer.Control
         // This runs on every exit path (cache hit, fresh result or exception), so each call
         // produces exactly one log entry. The criteria that do not apply to this function are
         // passed as null.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlBudgetLineInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,budgetScenarioCode, budgetFinancialYear, glAccountCode, costUnitCode, costCentreCode, itemCode, null, null, null, null, false);
+        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlBudgetLineInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,budgetScenarioCode, budgetFinancialYear, glAccountCode, costUnitCode, costCentreCode, itemCode, null, null, null, null, false);
       }
     }
 
@@ -163,7 +163,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_account_contact");
+      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_account_contact");
 
       Boolean cacheHit = false;
       // This starts as true so that a failure before the error check is logged as an exception.
@@ -181,12 +181,12 @@ namespace Draritix.Producer.Control
       {
         // The division is resolved before fingerprinting, so an empty code and the explicit active
         // code hit the same cache entry.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlAccountContactInformation",
             new Object[] { fieldName, divisionCode, accountCode, contactNumber, useDefault, executionHint, isNoValueNA, resultAggregationMethod});
 
@@ -212,8 +212,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlAccountContactInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       accountCode,
@@ -237,7 +237,7 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
         return UdfUtilities.GetExcelValue(excelReturnValue);
@@ -247,7 +247,7 @@ namespace Draritix.Producer.Control
         sw.Stop();
 
         // This logs once per call on every exit path, including cache hits and exceptions.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlAccountContactInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, null, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlAccountContactInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, null, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -270,7 +270,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_account_classification");
+      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_account_classification");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -288,12 +288,12 @@ namespace Draritix.Producer.Control
       {
         // The division is resolved before the fingerprint, so an empty code and the active
         // division share a cache key.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlAccountClassificationInformation",
             new Object[] { fieldName, divisionCode, accountCode, classificationNumber, executionHint, isNoValueNA, resultAggregationMethod});
 
@@ -318,8 +318,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlAccountClassificationInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       accountCode,
@@ -341,7 +341,7 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
         return UdfUtilities.GetExcelValue(excelReturnValue);
@@ -351,7 +351,7 @@ namespace Draritix.Producer.Control
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlAccountClassificationInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, classificationNumber, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlAccountClassificationInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, classificationNumber, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -372,7 +372,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_invoice");
+      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_invoice");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -389,12 +389,12 @@ namespace Draritix.Producer.Control
       try
       {
         // The division is resolved before fingerprinting, for a consistent cache key.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlInvoiceInformation",
             new Object[] { fieldName, divisionCode, invoiceNumber, executionHint, isNoValueNA, resultAggregationMethod});
 
@@ -419,8 +419,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlInvoiceInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       invoiceNumber,
@@ -441,7 +441,7 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
         return UdfUtilities.GetExcelValue(excelReturnValue);
@@ -451,7 +451,7 @@ namespace Draritix.Producer.Control
         sw.Stop();
 
         // This logs once per call whatever the outcome, including cache hits.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlInvoiceInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,invoiceNumber, null, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlInvoiceInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,invoiceNumber, null, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -474,7 +474,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_invoice_payment");
+      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_invoice_payment");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -491,12 +491,12 @@ namespace Draritix.Producer.Control
       try
       {
         // The division is resolved before fingerprinting, for a consistent cache key.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlInvoicePaymentInformation",
             new Object[] { fieldName, divisionCode, invoiceNumber, journalCode, executionHint, isNoValueNA, resultAggregationMethod});
 
@@ -521,8 +521,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlInvoicePaymentInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       invoiceNumber,
@@ -544,7 +544,7 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
         return UdfUtilities.GetExcelValue(excelReturnValue);
@@ -554,7 +554,7 @@ namespace Draritix.Producer.Control
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlInvoicePaymentInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,invoiceNumber, journalCode, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlInvoicePaymentInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,invoiceNumber, journalCode, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -579,7 +579,7 @@ namespace Draritix.Producer.Control
     {
       // Unlike the other functions, isNoValueNA and resultAggregationMethod have no defaults here,
       // so callers must pass both.
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_invoice_line");
+      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_invoice_line");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -596,12 +596,12 @@ namespace Draritix.Producer.Control
       try
       {
         // The division is resolved before fingerprinting, for a consistent cache key.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlInvoiceLineInformation",
             new Object[] { fieldName, divisionCode, invoiceNumber, lineNumber, executionHint, isNoValueNA, resultAggregationMethod});
 
@@ -626,8 +626,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlInvoiceLineInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       invoiceNumber,
@@ -649,7 +649,7 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
         return UdfUtilities.GetExcelValue(excelReturnValue);
@@ -659,7 +659,7 @@ namespace Draritix.Producer.Control
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlInvoiceLineInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,invoiceNumber, lineNumber, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlInvoiceLineInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,invoiceNumber, lineNumber, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -680,7 +680,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_budget_scenario");
+      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_budget_scenario");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -697,12 +697,12 @@ namespace Draritix.Producer.Control
       try
       {
         // The division is resolved before fingerprinting, for a consistent cache key.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlBudgetScenarioInformation",
             new Object[] { fieldName, divisionCode, budgetScenarioCode, executionHint, isNoValueNA, resultAggregationMethod});
 
@@ -727,8 +727,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlBudgetScenarioInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       budgetScenarioCode,
@@ -749,7 +749,7 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
         return UdfUtilities.GetExcelValue(excelReturnValue);
@@ -759,7 +759,7 @@ namespace Draritix.Producer.Control
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlBudgetScenarioInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,budgetScenarioCode, null, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlBudgetScenarioInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,budgetScenarioCode, null, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -784,7 +784,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_account_address");
+      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_account_address");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -801,12 +801,12 @@ namespace Draritix.Producer.Control
       try
       {
         // The division is resolved before fingerprinting, for a consistent cache key.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlAccountAddressInformation",
             new Object[] { fieldName, divisionCode, accountCode, addressType, useDefault, executionHint, isNoValueNA, resultAggregationMethod});
 
@@ -831,8 +831,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlAccountAddressInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       accountCode,
@@ -855,7 +855,7 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
         return UdfUtilities.GetExcelValue(excelReturnValue);
@@ -865,7 +865,7 @@ namespace Draritix.Producer.Control
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlAccountAddressInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, addressType, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlAccountAddressInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, addressType, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -894,7 +894,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_account_bank_account");
+      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_account_bank_account");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -911,12 +911,12 @@ namespace Draritix.Producer.Control
       try
       {
         // The division is resolved before fingerprinting, for a consistent cache key.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlAccountBankAccountInformation",
             new Object[] { fieldName, divisionCode, accountCode, useDefault, formatCode, currencyCode, countryCode, executionHint, isNoValueNA, resultAggregationMethod});
 
@@ -941,8 +941,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlAccountBankAccountInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       accountCode,
@@ -967,7 +967,7 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
         return UdfUtilities.GetExcelValue(excelReturnValue);
@@ -977,7 +977,7 @@ namespace Draritix.Producer.Control
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlAccountBankAccountInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, null, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlAccountBankAccountInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, null, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -998,7 +998,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_payment_condition");
+      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_payment_condition");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -1015,12 +1015,12 @@ namespace Draritix.Producer.Control
       try
       {
         // The division is resolved before fingerprinting, for a consistent cache key.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlPaymentConditionInformation",
             new Object[] { fieldName, divisionCode, paymentConditionCode, executionHint, isNoValueNA, resultAggregationMethod});
 
@@ -1045,8 +1045,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlPaymentConditionInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       paymentConditionCode,
@@ -1067,7 +1067,7 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
         return UdfUtilities.GetExcelValue(excelReturnValue);
@@ -1077,7 +1077,7 @@ namespace Draritix.Producer.Control
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlPaymentConditionInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,paymentConditionCode, null, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlPaymentConditionInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,paymentConditionCode, null, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -1096,7 +1096,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_division");
+      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_division");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -1114,12 +1114,12 @@ namespace Draritix.Producer.Control
       {
         // Here the division is itself the record looked up. An empty code therefore returns the
         // active partition's own data.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlDivisionInformation",
             new Object[] { fieldName, divisionCode, executionHint, isNoValueNA, resultAggregationMethod});
 
@@ -1144,8 +1144,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlDivisionInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       executionHint,      
@@ -1165,7 +1165,7 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
         return UdfUtilities.GetExcelValue(excelReturnValue);
@@ -1176,7 +1176,7 @@ namespace Draritix.Producer.Control
 
         // Apart from the hint, there are no search criteria to log, so all of those slots are
         // null.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlDivisionInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,null, null, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlDivisionInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,null, null, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -1211,7 +1211,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.MostRecent)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_division");
+      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_division");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -1247,13 +1247,13 @@ namespace Draritix.Producer.Control
           // With every criterion empty, an empty divisionCode becomes the active partition. This
           // happens before fingerprinting, so the cache key holds the resolved division and not
           // the empty input.
-          divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+          divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
         }
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolRestDivisionInformation",
             new Object[] { fieldName, divisionCode, hid, chamberOfCommerceNumber, vatNumber, email, customerCode, description, website, city, executionHint, isNoValueNA, resultAggregationMethod});
 
@@ -1278,8 +1278,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolRestDivisionInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       hid,
@@ -1307,7 +1307,7 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
         return UdfUtilities.GetExcelValue(excelReturnValue);
@@ -1318,7 +1318,7 @@ namespace Draritix.Producer.Control
 
         // Unlike the other functions, all eight search criteria are logged here, along with the
         // division code as it was after the conditional resolution.
-        UdfUtilities.Log(aaa, aab, "GetEolRestDivisionInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,hid, chamberOfCommerceNumber, vatNumber, email, customerCode, description, website, city, null, null, false);
+        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolRestDivisionInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,hid, chamberOfCommerceNumber, vatNumber, email, customerCode, description, website, city, null, null, false);
       }
     }
 
@@ -1339,7 +1339,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_project");
+      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_project");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -1356,12 +1356,12 @@ namespace Draritix.Producer.Control
       try
       {
         // The division is resolved before fingerprinting, for a consistent cache key.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlProjectInformation",
             new Object[] { fieldName, divisionCode, projectCode, executionHint, isNoValueNA, resultAggregationMethod});
 
@@ -1386,8 +1386,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlProjectInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       projectCode,
@@ -1408,7 +1408,7 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
         return UdfUtilities.GetExcelValue(excelReturnValue);
@@ -1418,7 +1418,7 @@ namespace Draritix.Producer.Control
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlProjectInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,projectCode, null, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlProjectInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,projectCode, null, null, null, null, null, null, null, null, null, false);
       }
     }
   }

@@ -34,7 +34,7 @@ namespace Draritix.Producer.Control
           [ExcelFunctionParameter(ExcelFunctionParameterKind.Option)] ResultAggregationMethod resultAggregationMethod = 0
           )
       {
-        TouchUsage(aaa, aab, "fenladex_udf_draritix_control_eol_item");
+        TouchUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_item");
 
         bool blnCacheUsed = false;
         // This starts as true so that a call ending in an exception is logged as an error by the
@@ -53,11 +53,11 @@ namespace Draritix.Producer.Control
             // The active partition is resolved before the fingerprint is built. The cache key then
             // reflects the division actually queried, not the argument as typed, which may be
             // empty.
-            divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+            divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
             // Every argument that can change the answer is part of the key, including
             // executionHint, so changing the hint in a cell forces a fresh fetch.
-            string functionCacheKey = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlItemInformation",
+            string functionCacheKey = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlItemInformation",
                         fieldName,
                         divisionCode,
                         itemCode,
@@ -83,7 +83,7 @@ namespace Draritix.Producer.Control
               }
             }
 
-            result = UdfExactOnline.Current.GetEolXmlItemInformation(aaa, aab,
+            result = UdfExactOnline.Current.GetEolXmlItemInformation(ownerStatic, executionOptionsStatic,
                 fieldName,
                 divisionCode,
                 itemCode,
@@ -101,7 +101,7 @@ namespace Draritix.Producer.Control
                 // The memory estimate comes from the value so that the cache can account for large
                 // table results.
                 var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, memoryEstimate: functionCacheValue.GetEstimatedSizeBytes());
-                UdfFunctionCache.Current.Store(aaa, aab, functionCacheKey, functionCacheEntry);
+                UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, functionCacheKey, functionCacheEntry);
             }
 
             // Conversion is applied to fresh results only; cached entries hold the unconverted
@@ -114,7 +114,7 @@ namespace Draritix.Producer.Control
             // call produces exactly one measurement entry.
             ostMeasure.Stop();
 
-            UdfUtilities.InsertMeasureInformation(aaa, aab,
+            UdfUtilities.InsertMeasureInformation(ownerStatic, executionOptionsStatic,
                 "GetEolXmlItemInformation",
                 null,
                 fieldName,
@@ -164,7 +164,7 @@ namespace Draritix.Producer.Control
           [ExcelFunctionParameter(ExcelFunctionParameterKind.Option)] ResultAggregationMethod resultAggregationMethod = 0
           )
       {
-        TouchUsage(aaa, aab, "fenladex_udf_draritix_control_eol_item_price");
+        TouchUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_item_price");
 
         bool blnCacheUsed = false;
         var blnErrorOccurred = true;
@@ -178,9 +178,9 @@ namespace Draritix.Producer.Control
         {
             // The same order applies as for item information: the partition is resolved first,
             // then the key is built from every argument.
-            divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+            divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
-            string functionCacheKey = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlItemPriceInformation",
+            string functionCacheKey = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlItemPriceInformation",
                         fieldName,
                         divisionCode,
                         itemCode,
@@ -211,7 +211,7 @@ namespace Draritix.Producer.Control
               }
             }
 
-            result = UdfExactOnline.Current.GetEolXmlItemPriceInformation(aaa, aab,
+            result = UdfExactOnline.Current.GetEolXmlItemPriceInformation(ownerStatic, executionOptionsStatic,
                 fieldName,
                 divisionCode,
                 itemCode,
@@ -234,7 +234,7 @@ namespace Draritix.Producer.Control
             {
                 var functionCacheValue = new UdfFunctionCacheEntryValue(functionCacheKey, result);
                 var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, memoryEstimate: functionCacheValue.GetEstimatedSizeBytes());
-                UdfFunctionCache.Current.Store(aaa, aab, functionCacheKey, functionCacheEntry);
+                UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, functionCacheKey, functionCacheEntry);
             }
 
             return UdfUtilities.ConvertToCellResult(result);
@@ -243,7 +243,7 @@ namespace Draritix.Producer.Control
         {
             ostMeasure.Stop();
 
-            UdfUtilities.InsertMeasureInformation(aaa, aab,
+            UdfUtilities.InsertMeasureInformation(ownerStatic, executionOptionsStatic,
                 "GetEolXmlItemPriceInformation",
                 null,
                 fieldName,
@@ -292,7 +292,7 @@ namespace Draritix.Producer.Control
           [ExcelFunctionParameter(ExcelFunctionParameterKind.Option)] ResultAggregationMethod resultAggregationMethod = 0
           )
       {
-        TouchUsage(aaa, aab, "fenladex_udf_draritix_control_eol_item_account");
+        TouchUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_item_account");
 
         bool blnCacheUsed = false;
         var blnErrorOccurred = true;
@@ -305,9 +305,9 @@ namespace Draritix.Producer.Control
         try
         {
             // The partition is resolved first so that the cache key names the queried division.
-            divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+            divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
-            string functionCacheKey = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlItemAccountInformation",
+            string functionCacheKey = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlItemAccountInformation",
                         fieldName,
                         divisionCode,
                         itemCode,
@@ -336,7 +336,7 @@ namespace Draritix.Producer.Control
             }
 
             result = UdfExactOnline.Current.GetEolXmlItemAccountInformation(
-              aaa, aab,
+              ownerStatic, executionOptionsStatic,
                 fieldName,
                 divisionCode,
                 itemCode,
@@ -357,7 +357,7 @@ namespace Draritix.Producer.Control
             {
                 var functionCacheValue = new UdfFunctionCacheEntryValue(functionCacheKey, result);
                 var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, memoryEstimate: functionCacheValue.GetEstimatedSizeBytes());
-                UdfFunctionCache.Current.Store(aaa, aab, functionCacheKey, functionCacheEntry);
+                UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, functionCacheKey, functionCacheEntry);
             }
 
             return UdfUtilities.ConvertToCellResult(result);
@@ -366,7 +366,7 @@ namespace Draritix.Producer.Control
         {
             ostMeasure.Stop();
 
-            UdfUtilities.InsertMeasureInformation(aaa, aab,
+            UdfUtilities.InsertMeasureInformation(ownerStatic, executionOptionsStatic,
                 "GetEolXmlItemAccountInformation",
                 null,
                 fieldName,
@@ -400,7 +400,7 @@ namespace Draritix.Producer.Control
           [ExcelFunctionParameter(ExcelFunctionParameterKind.Option)] ResultAggregationMethod resultAggregationMethod = 0
           )
       {
-        TouchUsage(aaa, aab, "fenladex_udf_draritix_control_eol_cost_unit");
+        TouchUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_cost_unit");
 
         bool blnCacheUsed = false;
         var blnErrorOccurred = true;
@@ -413,9 +413,9 @@ namespace Draritix.Producer.Control
         try
         {
             // The partition is resolved first so that the cache key names the queried division.
-            divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+            divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
-            string functionCacheKey = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlCostUnitInformation",
+            string functionCacheKey = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlCostUnitInformation",
                         fieldName,
                         divisionCode,
                         costUnitCode,
@@ -437,7 +437,7 @@ namespace Draritix.Producer.Control
               }
             }
 
-            result = UdfExactOnline.Current.GetEolXmlCostUnitInformation(aaa, aab,
+            result = UdfExactOnline.Current.GetEolXmlCostUnitInformation(ownerStatic, executionOptionsStatic,
                 fieldName,
                 divisionCode,
                 costUnitCode,
@@ -452,7 +452,7 @@ namespace Draritix.Producer.Control
             {
                 var functionCacheValue = new UdfFunctionCacheEntryValue(functionCacheKey, result);
                 var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, memoryEstimate: functionCacheValue.GetEstimatedSizeBytes());
-                UdfFunctionCache.Current.Store(aaa, aab, functionCacheKey, functionCacheEntry);
+                UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, functionCacheKey, functionCacheEntry);
             }
 
             return UdfUtilities.ConvertToCellResult(result);
@@ -461,7 +461,7 @@ namespace Draritix.Producer.Control
         {
             ostMeasure.Stop();
 
-            UdfUtilities.InsertMeasureInformation(aaa, aab,
+            UdfUtilities.InsertMeasureInformation(ownerStatic, executionOptionsStatic,
                 "GetEolXmlCostUnitInformation",
                 null,
                 fieldName,
@@ -510,7 +510,7 @@ namespace Draritix.Producer.Control
           bool isNoValueNA,
           [ExcelFunctionParameter(ExcelFunctionParameterKind.Option)] ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.Sum)
       {
-        TouchUsage(aaa, aab, "fenladex_udf_draritix_control_eol_cost_centre_financial_period");
+        TouchUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_cost_centre_financial_period");
 
         bool blnCacheUsed = false;
         var blnErrorOccurred = true;
@@ -522,12 +522,12 @@ namespace Draritix.Producer.Control
 
         try
         {
-            divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+            divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
           // The main scheme code is resolved before the fingerprint is built. The cache key then
           // holds the resolved code rather than the possibly empty argument, and the same request
           // made with or without an explicit scheme can share an entry.
-          object tmpReportingSchemeCode = GetEolRestMainReportingSchemeCode(aaa, aab, divisionCode, reportingSchemeCode, executionHint);
+          object tmpReportingSchemeCode = GetEolRestMainReportingSchemeCode(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
 
             // An Excel error from the scheme lookup goes straight to the cell. The balance query
             // is not attempted with an unknown scheme.
@@ -542,13 +542,13 @@ namespace Draritix.Producer.Control
 
             if (string.IsNullOrEmpty(reportingSchemeCode))
             {
-              throw new DraritixSystemException(aaa, aab, "itgenude029", $"Reporting scheme code for division '{divisionCode}' can not be determined.");
+              throw new DraritixSystemException(ownerStatic, executionOptionsStatic, "itgenude029", $"Reporting scheme code for division '{divisionCode}' can not be determined.");
             }
 
             // The key uses the resolved reportingSchemeCode and includes
             // classificationLevelsIncluded and afterEntry, since both change the shape of the
             // totals.
-            string functionCacheKey = UdfUtilities.GetFingerprint(aaa, aab, "GetEolCostUnitCostCentreBalanceLineTotalsInformation",
+            string functionCacheKey = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolCostUnitCostCentreBalanceLineTotalsInformation",
                         fieldName,
                         divisionCode,
                         costUnitCode,
@@ -578,7 +578,7 @@ namespace Draritix.Producer.Control
               }
             }
 
-            result = UdfExactOnline.Current.GetEolCostUnitCostCentreBalanceLineTotalsInformation(aaa, aab,
+            result = UdfExactOnline.Current.GetEolCostUnitCostCentreBalanceLineTotalsInformation(ownerStatic, executionOptionsStatic,
                 fieldName,
                 divisionCode,
                 costUnitCode,
@@ -601,7 +601,7 @@ namespace Draritix.Producer.Control
             {
                 var functionCacheValue = new UdfFunctionCacheEntryValue(functionCacheKey, result);
                 var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, memoryEstimate: functionCacheValue.GetEstimatedSizeBytes());
-                UdfFunctionCache.Current.Store(aaa, aab, functionCacheKey, functionCacheEntry);
+                UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, functionCacheKey, functionCacheEntry);
             }
 
             return UdfUtilities.ConvertToCellResult(result);
@@ -611,17 +611,17 @@ namespace Draritix.Producer.Control
             // The arguments are attached to the exception before it is rethrown, so a logged
             // failure shows which request caused it. reportingSchemeCode holds the resolved value
             // if resolution already happened.
-            e.Data.AddOrKeepUntyped(aaa, aab, "draritix-get-cutcceble-field-name", fieldName);
-            e.Data.AddOrKeepUntyped(aaa, aab, "draritix-get-cutcceble-division-code", divisionCode);
-            e.Data.AddOrKeepUntyped(aaa, aab, "draritix-get-cutcceble-cost-unit-code", costUnitCode);
-            e.Data.AddOrKeepUntyped(aaa, aab, "draritix-get-cutcceble-cost-centre-code", costCentreCode);
-            e.Data.AddOrKeepUntyped(aaa, aab, "draritix-get-cutcceble-reporting-year", reportingYearExcl);
-            e.Data.AddOrKeepUntyped(aaa, aab, "draritix-get-cutcceble-gl-account-code", glAccountCode);
-            e.Data.AddOrKeepUntyped(aaa, aab, "draritix-get-cutcceble-gl-account-type", glAccountType);
-            e.Data.AddOrKeepUntyped(aaa, aab, "draritix-get-cutcceble-reporting-scheme-code", reportingSchemeCode);
-            e.Data.AddOrKeepUntyped(aaa, aab, "draritix-get-cutcceble-classification-code", classificationCode);
-            e.Data.AddOrKeepUntyped(aaa, aab, "draritix-get-cutcceble-after-entry", afterEntry);
-            e.Data.AddOrKeepUntyped(aaa, aab, "draritix-get-cutcceble-classification-levels", classificationLevelsIncluded);
+            e.Data.AddOrKeepUntyped(ownerStatic, executionOptionsStatic, "draritix-get-cutcceble-field-name", fieldName);
+            e.Data.AddOrKeepUntyped(ownerStatic, executionOptionsStatic, "draritix-get-cutcceble-division-code", divisionCode);
+            e.Data.AddOrKeepUntyped(ownerStatic, executionOptionsStatic, "draritix-get-cutcceble-cost-unit-code", costUnitCode);
+            e.Data.AddOrKeepUntyped(ownerStatic, executionOptionsStatic, "draritix-get-cutcceble-cost-centre-code", costCentreCode);
+            e.Data.AddOrKeepUntyped(ownerStatic, executionOptionsStatic, "draritix-get-cutcceble-reporting-year", reportingYearExcl);
+            e.Data.AddOrKeepUntyped(ownerStatic, executionOptionsStatic, "draritix-get-cutcceble-gl-account-code", glAccountCode);
+            e.Data.AddOrKeepUntyped(ownerStatic, executionOptionsStatic, "draritix-get-cutcceble-gl-account-type", glAccountType);
+            e.Data.AddOrKeepUntyped(ownerStatic, executionOptionsStatic, "draritix-get-cutcceble-reporting-scheme-code", reportingSchemeCode);
+            e.Data.AddOrKeepUntyped(ownerStatic, executionOptionsStatic, "draritix-get-cutcceble-classification-code", classificationCode);
+            e.Data.AddOrKeepUntyped(ownerStatic, executionOptionsStatic, "draritix-get-cutcceble-after-entry", afterEntry);
+            e.Data.AddOrKeepUntyped(ownerStatic, executionOptionsStatic, "draritix-get-cutcceble-classification-levels", classificationLevelsIncluded);
             // A bare throw keeps the original stack trace.
             throw;
         }
@@ -629,7 +629,7 @@ namespace Draritix.Producer.Control
         {
             ostMeasure.Stop();
 
-            UdfUtilities.InsertMeasureInformation(aaa, aab,
+            UdfUtilities.InsertMeasureInformation(ownerStatic, executionOptionsStatic,
                 "GetEolCostUnitCostCentreBalanceLineTotalsInformation",
                 null,
                 fieldName,
@@ -667,7 +667,7 @@ namespace Draritix.Producer.Control
       {
         // The public function forwards to the internal overload with this instance's state. Other
         // code can then call the internal one with cloned execution options.
-        return GetEolRestReportingSchemeInformation(aaa, aab, fieldName, divisionCode, code, useMain, executionHint, isNoValueNA, resultAggregationMethod);
+        return GetEolRestReportingSchemeInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, code, useMain, executionHint, isNoValueNA, resultAggregationMethod);
       }
 
       /// <summary>
@@ -887,7 +887,7 @@ namespace Draritix.Producer.Control
           bool preventWriteToMeasurementLog
           )
       {
-        TouchUsage(aaa, aab, "fenladex_udf_draritix_control_eol_gl_scheme");
+        TouchUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_gl_scheme");
 
         bool blnCacheUsed = false;
         var blnErrorOccurred = true;
@@ -902,12 +902,12 @@ namespace Draritix.Producer.Control
 
         try
         {
-            divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+            divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
             // The key holds only the division and the requested scheme code. The execution hint is
             // passed to the lookup but is left out of the key, so calls that differ only by hint
             // share one cached scheme code.
-            string functionCacheKey = UdfUtilities.GetFingerprint(aaa, aab, "GetEolRestMainReportingSchemeCode",
+            string functionCacheKey = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolRestMainReportingSchemeCode",
                         divisionCode,
                         reportingSchemeCode);
 
@@ -925,7 +925,7 @@ namespace Draritix.Producer.Control
               }
             }
 
-            result = UdfExactOnline.Current.GetEolRestMainReportingSchemeCode(aaa, aab,
+            result = UdfExactOnline.Current.GetEolRestMainReportingSchemeCode(ownerStatic, executionOptionsStatic,
                 divisionCode,
                 reportingSchemeCode,
                 executionHint);
@@ -938,12 +938,12 @@ namespace Draritix.Producer.Control
               // key can therefore only return a scheme code that was non-empty when stored.
               if (string.IsNullOrEmpty(result as string))
               {
-                throw new DraritixSystemException(aaa, aab, "itgenude032", $"Reporting scheme code for division '{divisionCode}' can not be determined.");
+                throw new DraritixSystemException(ownerStatic, executionOptionsStatic, "itgenude032", $"Reporting scheme code for division '{divisionCode}' can not be determined.");
               }
 
               var functionCacheValue = new UdfFunctionCacheEntryValue(functionCacheKey, result);
                 var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, memoryEstimate: functionCacheValue.GetEstimatedSizeBytes());
-                UdfFunctionCache.Current.Store(aaa, aab, functionCacheKey, functionCacheEntry);
+                UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, functionCacheKey, functionCacheEntry);
             }
 
             // The raw result is returned, not a cell result. The internal caller tests it with
@@ -952,8 +952,8 @@ namespace Draritix.Producer.Control
         }
         catch (Exception e)
         {
-            e.Data.AddOrKeepUntyped(aaa, aab, "draritix-get-main-rptscheme-division-code", divisionCode);
-            e.Data.AddOrKeepUntyped(aaa, aab, "draritix-get-main-rptscheme-code", reportingSchemeCode);
+            e.Data.AddOrKeepUntyped(ownerStatic, executionOptionsStatic, "draritix-get-main-rptscheme-division-code", divisionCode);
+            e.Data.AddOrKeepUntyped(ownerStatic, executionOptionsStatic, "draritix-get-main-rptscheme-code", reportingSchemeCode);
             throw;
         }
         finally
@@ -962,7 +962,7 @@ namespace Draritix.Producer.Control
           {
             ostMeasure.Stop();
 
-            UdfUtilities.InsertMeasureInformation(aaa, aab,
+            UdfUtilities.InsertMeasureInformation(ownerStatic, executionOptionsStatic,
                     "GetEolRestMainReportingSchemeCode",
                     null,
                     null,
@@ -997,7 +997,7 @@ namespace Draritix.Producer.Control
           [ExcelFunctionParameter(ExcelFunctionParameterKind.Option)] ResultAggregationMethod resultAggregationMethod = 0
           )
       {
-        TouchUsage(aaa, aab, "fenladex_udf_draritix_control_eol_cost_centre");
+        TouchUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_cost_centre");
 
         bool blnCacheUsed = false;
         var blnErrorOccurred = true;
@@ -1010,9 +1010,9 @@ namespace Draritix.Producer.Control
         try
         {
             // The partition is resolved first so that the cache key names the queried division.
-            divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+            divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
-            string functionCacheKey = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlCostCentreInformation",
+            string functionCacheKey = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlCostCentreInformation",
                         fieldName,
                         divisionCode,
                         costCentreCode,
@@ -1034,7 +1034,7 @@ namespace Draritix.Producer.Control
               }
             }
 
-            result = UdfExactOnline.Current.GetEolXmlCostCentreInformation(aaa, aab,
+            result = UdfExactOnline.Current.GetEolXmlCostCentreInformation(ownerStatic, executionOptionsStatic,
                 fieldName,
                 divisionCode,
                 costCentreCode,
@@ -1049,7 +1049,7 @@ namespace Draritix.Producer.Control
             {
                 var functionCacheValue = new UdfFunctionCacheEntryValue(functionCacheKey, result);
                 var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, memoryEstimate: functionCacheValue.GetEstimatedSizeBytes());
-                UdfFunctionCache.Current.Store(aaa, aab, functionCacheKey, functionCacheEntry);
+                UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, functionCacheKey, functionCacheEntry);
             }
 
             return UdfUtilities.ConvertToCellResult(result);
@@ -1058,7 +1058,7 @@ namespace Draritix.Producer.Control
         {
             ostMeasure.Stop();
 
-            UdfUtilities.InsertMeasureInformation(aaa, aab,
+            UdfUtilities.InsertMeasureInformation(ownerStatic, executionOptionsStatic,
                 "GetEolXmlCostCentreInformation",
                 null,
                 fieldName,
@@ -1122,7 +1122,7 @@ namespace Draritix.Producer.Control
           [ExcelFunctionParameter(ExcelFunctionParameterKind.Option)] ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.Sum
           )
       {
-        TouchUsage(aaa, aab, "fenladex_udf_draritix_control_eol_gl_transaction_line");
+        TouchUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_gl_transaction_line");
 
         bool blnCacheUsed = false;
         var blnErrorOccurred = true;
@@ -1134,7 +1134,7 @@ namespace Draritix.Producer.Control
 
         try
         {
-            divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+            divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
           // The scheme is resolved only when a classification code is given. Without one,
           // reportingSchemeCode passes through unchanged, and that raw value is what goes into the
@@ -1142,7 +1142,7 @@ namespace Draritix.Producer.Control
           if (!string.IsNullOrEmpty(classificationCode))
           {
             // The same early error return applies as in the cost unit and cost centre totals.
-            object tmpReportingSchemeCode = GetEolRestMainReportingSchemeCode(aaa, aab, divisionCode, reportingSchemeCode, executionHint);
+            object tmpReportingSchemeCode = GetEolRestMainReportingSchemeCode(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
 
             if (UdfUtilities.IsExcelError(tmpReportingSchemeCode))
             {
@@ -1153,13 +1153,13 @@ namespace Draritix.Producer.Control
 
             if (string.IsNullOrEmpty(reportingSchemeCode))
               {
-                throw new DraritixSystemException(aaa, aab, "itgenude029", $"Reporting scheme code for division '{divisionCode}' can not be determined.");
+                throw new DraritixSystemException(ownerStatic, executionOptionsStatic, "itgenude029", $"Reporting scheme code for division '{divisionCode}' can not be determined.");
               }
           }
 
           // The key uses the possibly resolved reportingSchemeCode, so a call with a
           // classification and a call without one never share an entry.
-          string functionCacheKey = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlGlTransactionLinesInformation",
+          string functionCacheKey = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlGlTransactionLinesInformation",
                         fieldName,
                         divisionCode,
                         glAccountCode,
@@ -1196,7 +1196,7 @@ namespace Draritix.Producer.Control
               }
             }
 
-            result = UdfExactOnline.Current.GetEolXmlGlTransactionLinesInformation(aaa, aab,
+            result = UdfExactOnline.Current.GetEolXmlGlTransactionLinesInformation(ownerStatic, executionOptionsStatic,
                 fieldName,
                 divisionCode,
                 glAccountCode,
@@ -1226,7 +1226,7 @@ namespace Draritix.Producer.Control
             {
                 var functionCacheValue = new UdfFunctionCacheEntryValue(functionCacheKey, result);
                 var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, memoryEstimate: functionCacheValue.GetEstimatedSizeBytes());
-                UdfFunctionCache.Current.Store(aaa, aab, functionCacheKey, functionCacheEntry);
+                UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, functionCacheKey, functionCacheEntry);
             }
 
             return UdfUtilities.ConvertToCellResult(result);
@@ -1237,7 +1237,7 @@ namespace Draritix.Producer.Control
 
             // More lookup codes are logged here than for the other functions, so a slow or failing
             // transaction line query can be traced to its filters.
-            UdfUtilities.InsertMeasureInformation(aaa, aab,
+            UdfUtilities.InsertMeasureInformation(ownerStatic, executionOptionsStatic,
                 "GetEolXmlGlTransactionLinesInformation",
                 null,
                 fieldName,

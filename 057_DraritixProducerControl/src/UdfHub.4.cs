@@ -30,7 +30,7 @@ namespace Draritix.Producer.Control
         {
             // Usage is traced before any other work, so every call is counted, including those
             // later answered from the cache or ending in an exception.
-            this.TraceUdfUsage(aaa, aab, "fenladex_udf_draritix_control_eol_gl_transaction");
+            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_gl_transaction");
 
             // These three values are read by the finally block. On a cache hit, output stays null,
             // so the log records no output for that call.
@@ -48,11 +48,11 @@ namespace Draritix.Producer.Control
             {
                 // Syntactic sugar: if missing, the current administration is used.
                 //
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
                 // See if we can retrieve a cached result.
                 //
-                var fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlGlTransactionsInformation", new object[] { fieldName, divisionCode, entryFrom, entryTo, transactionDateFrom, transactionDateTo, journalCode, journalType, transactionType, executionHint, isNoValueNA, resultAggregationMethod });
+                var fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlGlTransactionsInformation", new object[] { fieldName, divisionCode, entryFrom, entryTo, transactionDateFrom, transactionDateTo, journalCode, journalType, transactionType, executionHint, isNoValueNA, resultAggregationMethod });
 
                 // When the function cache is disabled, the lookup is skipped and every call goes
                 // to the service.
@@ -78,7 +78,7 @@ namespace Draritix.Producer.Control
 
                 // The division passed here has already been resolved, so the service call and the
                 // fingerprint both see the same division.
-                output   = UdfExactOnline.Current.GetEolXmlGlTransactionsInformation(aaa, aab, fieldName, divisionCode, entryFrom, entryTo, transactionDateFrom, transactionDateTo, journalCode, journalType, transactionType, executionHint, isNoValueNA, resultAggregationMethod);
+                output   = UdfExactOnline.Current.GetEolXmlGlTransactionsInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, entryFrom, entryTo, transactionDateFrom, transactionDateTo, journalCode, journalType, transactionType, executionHint, isNoValueNA, resultAggregationMethod);
                 // The result of IsExcelError decides both whether the result is cached and what
                 // flag is logged.
                 isExecuted  = UdfUtilities.IsExcelError(output);
@@ -93,7 +93,7 @@ namespace Draritix.Producer.Control
                     // large TSV results.
                     var newCacheEntry    = new StorageEntry<UdfFunctionCacheEntryValue>(cachedValue, null, cachedValue.GetEstimatedSizeBytes());
 
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, newCacheEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, newCacheEntry);
                 }
 
                 // Empty strings are turned into a no-value result before they reach the worksheet.
@@ -106,7 +106,7 @@ namespace Draritix.Producer.Control
                 queuedTimer.Stop();
                 // The log gets the resolved division code, not the raw argument, because
                 // divisionCode was reassigned in the try block.
-                UdfUtilities.LogUdf(aaa, aab, "GetEolXmlGlTransactionsInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, entryFrom, entryTo, transactionDateFrom, transactionDateTo, journalCode, transactionType);
+                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlGlTransactionsInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, entryFrom, entryTo, transactionDateFrom, transactionDateTo, journalCode, transactionType);
             }
         }
 
@@ -139,11 +139,11 @@ namespace Draritix.Producer.Control
         {
             // Posting has no fingerprint, cache lookup or timing. Every worksheet recalculation
             // passes straight through to the posting call.
-            this.TraceUdfUsage(aaa, aab, "fenladex_udf_draritix_control_eol_post_gl_transaction_line");
+            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_post_gl_transaction_line");
 
             // All cell references are handed on untyped. Conversion and validation of each
             // argument happen in the called method.
-            return UdfExactOnline.PostEolGlTransactionLinesInformation(aaa, aab, process, divisionR, finYearR, finPeriodR, journalCodeR, entryNrR, finDateR, glActCodeR, glActCodeIntR, descR, noteR, costCentreR, costUnitR, assetR, projectR, qtyR, actR, ourRefR, debitAmtR, creditAmtR, accountCodeInHeader, executionHint);
+            return UdfExactOnline.PostEolGlTransactionLinesInformation(ownerStatic, executionOptionsStatic, process, divisionR, finYearR, finPeriodR, journalCodeR, entryNrR, finDateR, glActCodeR, glActCodeIntR, descR, noteR, costCentreR, costUnitR, assetR, projectR, qtyR, actR, ourRefR, debitAmtR, creditAmtR, accountCodeInHeader, executionHint);
         }
 
         /// <summary> Function to return employee fields.
@@ -158,7 +158,7 @@ namespace Draritix.Producer.Control
             string fieldName, string divisionCode, long employeeHid, string executionHint,         bool isNoValueNA = false, ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.Single)
         {
             // Usage is traced before any other work, including for calls answered from the cache.
-            this.TraceUdfUsage(aaa, aab, "fenladex_udf_draritix_control_eol_employee");
+            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_employee");
 
             var isCacheHit           = false;
             var isExecuted           = true;
@@ -171,11 +171,11 @@ namespace Draritix.Producer.Control
             {
                 // Syntactic sugar: if missing, the current administration is used.
                 //
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
                 // See if we can retrieve a cached result.
                 //
-                var fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlEmployeeInformation", new object[] { fieldName, divisionCode, employeeHid, executionHint, isNoValueNA, resultAggregationMethod });
+                var fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlEmployeeInformation", new object[] { fieldName, divisionCode, employeeHid, executionHint, isNoValueNA, resultAggregationMethod });
 
                 // When the function cache is disabled, every call reaches the service.
                 var cachedEntry = IsFunctionCacheEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
@@ -196,7 +196,7 @@ namespace Draritix.Producer.Control
                     }
                 }
 
-                output   = UdfExactOnline.Current.GetEolXmlEmployeeInformation(aaa, aab, fieldName, divisionCode, employeeHid, executionHint, isNoValueNA, resultAggregationMethod);
+                output   = UdfExactOnline.Current.GetEolXmlEmployeeInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, employeeHid, executionHint, isNoValueNA, resultAggregationMethod);
                 // Results flagged by IsExcelError are not cached.
                 isExecuted  = UdfUtilities.IsExcelError(output);
 
@@ -206,7 +206,7 @@ namespace Draritix.Producer.Control
 
                     var newCacheEntry    = new StorageEntry<UdfFunctionCacheEntryValue>(cachedValue, null, cachedValue.GetEstimatedSizeBytes());
 
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, newCacheEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, newCacheEntry);
                 }
 
                 // Empty strings become a no-value result for the cell.
@@ -217,7 +217,7 @@ namespace Draritix.Producer.Control
                 // The finally block logs hits, misses and exceptions alike, each with elapsed
                 // time.
                 queuedTimer.Stop();
-                UdfUtilities.LogUdf(aaa, aab, "GetEolXmlEmployeeInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, employeeHid);
+                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlEmployeeInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, employeeHid);
             }
         }
 
@@ -234,7 +234,7 @@ namespace Draritix.Producer.Control
             string fieldName, string divisionCode, long employeeHid, DateTime calendarDate, string executionHint,         bool isNoValueNA = false, ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.TSV)
         {
             // Usage is traced before any other work.
-            this.TraceUdfUsage(aaa, aab, "fenladex_udf_draritix_control_eol_employment_salary");
+            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_employment_salary");
 
             var isCacheHit           = false;
             var isExecuted           = true;
@@ -247,11 +247,11 @@ namespace Draritix.Producer.Control
             {
                 // Syntactic sugar: if missing, the current administration is used.
                 //
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
                 // See if we can retrieve a cached result.
                 //
-                var fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlEmploymentSalaryInformation", new object[] { fieldName, divisionCode, employeeHid, calendarDate, executionHint, isNoValueNA, resultAggregationMethod });
+                var fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlEmploymentSalaryInformation", new object[] { fieldName, divisionCode, employeeHid, calendarDate, executionHint, isNoValueNA, resultAggregationMethod });
 
                 // When the function cache is disabled, the lookup is skipped.
                 var cachedEntry = IsFunctionCacheEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
@@ -270,7 +270,7 @@ namespace Draritix.Producer.Control
                     }
                 }
 
-                output   = UdfExactOnline.Current.GetEolXmlEmploymentSalaryInformation(aaa, aab, fieldName, divisionCode, employeeHid, calendarDate, executionHint, isNoValueNA, resultAggregationMethod);
+                output   = UdfExactOnline.Current.GetEolXmlEmploymentSalaryInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, employeeHid, calendarDate, executionHint, isNoValueNA, resultAggregationMethod);
                 // Error results are not stored, so they are retried on the next call.
                 isExecuted  = UdfUtilities.IsExcelError(output);
 
@@ -280,7 +280,7 @@ namespace Draritix.Producer.Control
 
                     var newCacheEntry    = new StorageEntry<UdfFunctionCacheEntryValue>(cachedValue, null, cachedValue.GetEstimatedSizeBytes());
 
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, newCacheEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, newCacheEntry);
                 }
 
                 return output.ConvertEmptyStringToNoValue();
@@ -289,7 +289,7 @@ namespace Draritix.Producer.Control
             {
                 queuedTimer.Stop();
                 // The log includes the calendar date but not the aggregation or no-value settings.
-                UdfUtilities.LogUdf(aaa, aab, "GetEolXmlEmploymentSalaryInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, employeeHid, calendarDate);
+                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlEmploymentSalaryInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, employeeHid, calendarDate);
             }
         }
 
@@ -306,7 +306,7 @@ namespace Draritix.Producer.Control
             string fieldName, string divisionCode, string itemCode, string warehouseCode, string executionHint,         bool isNoValueNA = false, ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.TSV)
         {
             // Usage is traced before any other work.
-            this.TraceUdfUsage(aaa, aab, "fenladex_udf_draritix_control_eol_item_warehouse");
+            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_item_warehouse");
 
             var isCacheHit           = false;
             var isExecuted           = true;
@@ -319,11 +319,11 @@ namespace Draritix.Producer.Control
             {
                 // Syntactic sugar: if missing, the current administration is used.
                 //
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
                 // See if we can retrieve a cached result.
                 //
-                var fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlItemWarehousesInformation", new object[] { fieldName, divisionCode, itemCode, warehouseCode, executionHint, isNoValueNA, resultAggregationMethod });
+                var fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlItemWarehousesInformation", new object[] { fieldName, divisionCode, itemCode, warehouseCode, executionHint, isNoValueNA, resultAggregationMethod });
 
                 // The fingerprint includes both the item code and the warehouse code. A different
                 // warehouse gives a separate cache entry.
@@ -343,7 +343,7 @@ namespace Draritix.Producer.Control
                     }
                 }
 
-                output   = UdfExactOnline.Current.GetEolXmlItemWarehousesInformation(aaa, aab, fieldName, divisionCode, itemCode, warehouseCode, executionHint, isNoValueNA, resultAggregationMethod);
+                output   = UdfExactOnline.Current.GetEolXmlItemWarehousesInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, itemCode, warehouseCode, executionHint, isNoValueNA, resultAggregationMethod);
                 // Error results are kept out of the cache.
                 isExecuted  = UdfUtilities.IsExcelError(output);
 
@@ -353,7 +353,7 @@ namespace Draritix.Producer.Control
 
                     var newCacheEntry    = new StorageEntry<UdfFunctionCacheEntryValue>(cachedValue, null, cachedValue.GetEstimatedSizeBytes());
 
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, newCacheEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, newCacheEntry);
                 }
 
                 return output.ConvertEmptyStringToNoValue();
@@ -361,7 +361,7 @@ namespace Draritix.Producer.Control
             finally
             {
                 queuedTimer.Stop();
-                UdfUtilities.LogUdf(aaa, aab, "GetEolXmlItemWarehousesInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, itemCode, warehouseCode);
+                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlItemWarehousesInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, itemCode, warehouseCode);
             }
         }
 
@@ -382,7 +382,7 @@ namespace Draritix.Producer.Control
             string fieldName, string divisionCode, string itemCode, string accountCode, DateTime entryDateFrom, DateTime entryDateTo, DateTime deliveryDateFrom, DateTime deliveryDateTo, string executionHint,         bool isNoValueNA = false, ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.TSV)
         {
             // Usage is traced before any other work.
-            this.TraceUdfUsage(aaa, aab, "fenladex_udf_draritix_control_eol_delivery_line");
+            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_delivery_line");
 
             var isCacheHit           = false;
             var isExecuted           = true;
@@ -395,11 +395,11 @@ namespace Draritix.Producer.Control
             {
                 // Syntactic sugar: if missing, the current administration is used.
                 //
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
                 // See if we can retrieve a cached result.
                 //
-                var fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlDeliveryLinesInformation", new object[] { fieldName, divisionCode, itemCode, accountCode, entryDateFrom, entryDateTo, deliveryDateFrom, deliveryDateTo, executionHint, isNoValueNA, resultAggregationMethod });
+                var fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlDeliveryLinesInformation", new object[] { fieldName, divisionCode, itemCode, accountCode, entryDateFrom, entryDateTo, deliveryDateFrom, deliveryDateTo, executionHint, isNoValueNA, resultAggregationMethod });
 
                 // The fingerprint covers all four date bounds. Changing any one of them misses the
                 // cache.
@@ -419,7 +419,7 @@ namespace Draritix.Producer.Control
                     }
                 }
 
-                output   = UdfExactOnline.Current.GetEolXmlDeliveryLinesInformation(aaa, aab, fieldName, divisionCode, itemCode, accountCode, entryDateFrom, entryDateTo, deliveryDateFrom, deliveryDateTo, executionHint, isNoValueNA, resultAggregationMethod);
+                output   = UdfExactOnline.Current.GetEolXmlDeliveryLinesInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, itemCode, accountCode, entryDateFrom, entryDateTo, deliveryDateFrom, deliveryDateTo, executionHint, isNoValueNA, resultAggregationMethod);
                 // Error results are kept out of the cache.
                 isExecuted  = UdfUtilities.IsExcelError(output);
 
@@ -429,7 +429,7 @@ namespace Draritix.Producer.Control
 
                     var newCacheEntry    = new StorageEntry<UdfFunctionCacheEntryValue>(cachedValue, null, cachedValue.GetEstimatedSizeBytes());
 
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, newCacheEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, newCacheEntry);
                 }
 
                 return output.ConvertEmptyStringToNoValue();
@@ -439,7 +439,7 @@ namespace Draritix.Producer.Control
                 queuedTimer.Stop();
                 // Only the entry dates are logged. The delivery dates are still part of the
                 // fingerprint.
-                UdfUtilities.LogUdf(aaa, aab, "GetEolXmlDeliveryLinesInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, itemCode, accountCode, entryDateFrom, entryDateTo);
+                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlDeliveryLinesInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, itemCode, accountCode, entryDateFrom, entryDateTo);
             }
         }
 
@@ -455,7 +455,7 @@ namespace Draritix.Producer.Control
             string fieldName, string divisionCode, string itemCode, string executionHint,         bool isNoValueNA = false, ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.Single)
         {
             // Usage is traced before any other work.
-            this.TraceUdfUsage(aaa, aab, "fenladex_udf_draritix_control_eol_bill_of_material");
+            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_bill_of_material");
 
             var isCacheHit           = false;
             var isExecuted           = true;
@@ -468,11 +468,11 @@ namespace Draritix.Producer.Control
             {
                 // Syntactic sugar: if missing, the current administration is used.
                 //
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
                 // See if we can retrieve a cached result.
                 //
-                var fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlBillOfMaterialsInformation", new object[] { fieldName, divisionCode, itemCode, executionHint, isNoValueNA, resultAggregationMethod });
+                var fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlBillOfMaterialsInformation", new object[] { fieldName, divisionCode, itemCode, executionHint, isNoValueNA, resultAggregationMethod });
 
                 // The cache key includes the execution hint, so a hint such as hd=yes gives its
                 // own entry instead of reusing an unhinted one.
@@ -492,7 +492,7 @@ namespace Draritix.Producer.Control
                     }
                 }
 
-                output   = UdfExactOnline.Current.GetEolXmlBillOfMaterialsInformation(aaa, aab, fieldName, divisionCode, itemCode, executionHint, isNoValueNA, resultAggregationMethod);
+                output   = UdfExactOnline.Current.GetEolXmlBillOfMaterialsInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, itemCode, executionHint, isNoValueNA, resultAggregationMethod);
                 // Error results are kept out of the cache.
                 isExecuted  = UdfUtilities.IsExcelError(output);
 
@@ -502,7 +502,7 @@ namespace Draritix.Producer.Control
 
                     var newCacheEntry    = new StorageEntry<UdfFunctionCacheEntryValue>(cachedValue, null, cachedValue.GetEstimatedSizeBytes());
 
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, newCacheEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, newCacheEntry);
                 }
 
                 return output.ConvertEmptyStringToNoValue();
@@ -510,7 +510,7 @@ namespace Draritix.Producer.Control
             finally
             {
                 queuedTimer.Stop();
-                UdfUtilities.LogUdf(aaa, aab, "GetEolXmlBillOfMaterialsInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, itemCode);
+                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlBillOfMaterialsInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, itemCode);
             }
         }
 
@@ -527,7 +527,7 @@ namespace Draritix.Producer.Control
             string fieldName, string divisionCode, string itemCode, string warehouseCode, string executionHint,         bool isNoValueNA = false, ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.TSV)
         {
             // Usage is traced before any other work.
-            this.TraceUdfUsage(aaa, aab, "fenladex_udf_draritix_control_eol_stock_position");
+            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_stock_position");
 
             var isCacheHit           = false;
             var isExecuted           = true;
@@ -540,11 +540,11 @@ namespace Draritix.Producer.Control
             {
                 // Syntactic sugar: if missing, the current administration is used.
                 //
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
                 // See if we can retrieve a cached result.
                 //
-                var fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlStockPositionsInformation", new object[] { fieldName, divisionCode, itemCode, warehouseCode, executionHint, isNoValueNA, resultAggregationMethod });
+                var fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlStockPositionsInformation", new object[] { fieldName, divisionCode, itemCode, warehouseCode, executionHint, isNoValueNA, resultAggregationMethod });
 
                 // The warehouse code is part of the fingerprint, so the same item in another
                 // warehouse is cached separately.
@@ -564,7 +564,7 @@ namespace Draritix.Producer.Control
                     }
                 }
 
-                output   = UdfExactOnline.Current.GetEolXmlStockPositionsInformation(aaa, aab, fieldName, divisionCode, itemCode, warehouseCode, executionHint, isNoValueNA, resultAggregationMethod);
+                output   = UdfExactOnline.Current.GetEolXmlStockPositionsInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, itemCode, warehouseCode, executionHint, isNoValueNA, resultAggregationMethod);
                 // Error results are kept out of the cache.
                 isExecuted  = UdfUtilities.IsExcelError(output);
 
@@ -574,7 +574,7 @@ namespace Draritix.Producer.Control
 
                     var newCacheEntry    = new StorageEntry<UdfFunctionCacheEntryValue>(cachedValue, null, cachedValue.GetEstimatedSizeBytes());
 
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, newCacheEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, newCacheEntry);
                 }
 
                 return output.ConvertEmptyStringToNoValue();
@@ -582,7 +582,7 @@ namespace Draritix.Producer.Control
             finally
             {
                 queuedTimer.Stop();
-                UdfUtilities.LogUdf(aaa, aab, "GetEolXmlStockPositionsInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, itemCode, warehouseCode);
+                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlStockPositionsInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, itemCode, warehouseCode);
             }
         }
 
@@ -599,7 +599,7 @@ namespace Draritix.Producer.Control
             string fieldName, string divisionCode, string itemCode, string warehouseCode, string executionHint,         bool isNoValueNA = false, ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.TSV)
         {
             // Usage is traced before any other work.
-            this.TraceUdfUsage(aaa, aab, "fenladex_udf_draritix_control_eol_item_valuation");
+            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_item_valuation");
 
             var isCacheHit           = false;
             var isExecuted           = true;
@@ -612,11 +612,11 @@ namespace Draritix.Producer.Control
             {
                 // Syntactic sugar: if missing, the current administration is used.
                 //
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
                 // See if we can retrieve a cached result.
                 //
-                var fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlItemValuationsInformation", new object[] { fieldName, divisionCode, itemCode, warehouseCode, executionHint, isNoValueNA, resultAggregationMethod });
+                var fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlItemValuationsInformation", new object[] { fieldName, divisionCode, itemCode, warehouseCode, executionHint, isNoValueNA, resultAggregationMethod });
 
                 // When the function cache is disabled, every call reaches the service.
                 var cachedEntry = IsFunctionCacheEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
@@ -635,7 +635,7 @@ namespace Draritix.Producer.Control
                     }
                 }
 
-                output   = UdfExactOnline.Current.GetEolXmlItemValuationsInformation(aaa, aab, fieldName, divisionCode, itemCode, warehouseCode, executionHint, isNoValueNA, resultAggregationMethod);
+                output   = UdfExactOnline.Current.GetEolXmlItemValuationsInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, itemCode, warehouseCode, executionHint, isNoValueNA, resultAggregationMethod);
                 // Error results are kept out of the cache.
                 isExecuted  = UdfUtilities.IsExcelError(output);
 
@@ -645,7 +645,7 @@ namespace Draritix.Producer.Control
 
                     var newCacheEntry    = new StorageEntry<UdfFunctionCacheEntryValue>(cachedValue, null, cachedValue.GetEstimatedSizeBytes());
 
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, newCacheEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, newCacheEntry);
                 }
 
                 return output.ConvertEmptyStringToNoValue();
@@ -653,7 +653,7 @@ namespace Draritix.Producer.Control
             finally
             {
                 queuedTimer.Stop();
-                UdfUtilities.LogUdf(aaa, aab, "GetEolXmlItemValuationsInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, itemCode, warehouseCode);
+                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlItemValuationsInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, itemCode, warehouseCode);
             }
         }
 
@@ -673,7 +673,7 @@ namespace Draritix.Producer.Control
             string fieldName, string divisionCode, string foreignCurrencyCode, DateTime calendarDate, bool useExactMatchOnly, int searchMaxDaysBefore, int searchMaxDaysAfter, string executionHint,             bool isNoValueNA, ResultAggregationMethod resultAggregationMethod)
         {
             // Usage is traced before any other work.
-            this.TraceUdfUsage(aaa, aab, "fenladex_udf_draritix_control_eol_exchange_rate");
+            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_exchange_rate");
 
             var isCacheHit           = false;
             var isExecuted           = true;
@@ -686,7 +686,7 @@ namespace Draritix.Producer.Control
             {
                 // Syntactic sugar: if missing, the current administration is used.
                 //
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
                 // Clear time part of the date when DateTime is used.
                 //
@@ -694,7 +694,7 @@ namespace Draritix.Producer.Control
 
                 // See if we can retrieve a cached result.
                 //
-                var fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlExchangeRateInformation", new object[] { fieldName, divisionCode, foreignCurrencyCode, calendarDate, useExactMatchOnly, searchMaxDaysBefore, searchMaxDaysAfter, executionHint, isNoValueNA, resultAggregationMethod });
+                var fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlExchangeRateInformation", new object[] { fieldName, divisionCode, foreignCurrencyCode, calendarDate, useExactMatchOnly, searchMaxDaysBefore, searchMaxDaysAfter, executionHint, isNoValueNA, resultAggregationMethod });
 
                 // Because the date was truncated before the fingerprint, calls for 10:15 and 16:40
                 // on the same day share one cache entry.
@@ -716,7 +716,7 @@ namespace Draritix.Producer.Control
 
                 // The service receives the truncated date, so the time of day never affects the
                 // rate lookup.
-                output   = UdfExactOnline.Current.GetEolXmlExchangeRateInformation(aaa, aab, fieldName, divisionCode, foreignCurrencyCode, calendarDate, useExactMatchOnly, searchMaxDaysBefore, searchMaxDaysAfter, executionHint, isNoValueNA, resultAggregationMethod);
+                output   = UdfExactOnline.Current.GetEolXmlExchangeRateInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, foreignCurrencyCode, calendarDate, useExactMatchOnly, searchMaxDaysBefore, searchMaxDaysAfter, executionHint, isNoValueNA, resultAggregationMethod);
                 // Error results are not cached, so a failed rate lookup is retried on the next
                 // recalculation.
                 isExecuted  = UdfUtilities.IsExcelError(output);
@@ -727,7 +727,7 @@ namespace Draritix.Producer.Control
 
                     var newCacheEntry    = new StorageEntry<UdfFunctionCacheEntryValue>(cachedValue, null, cachedValue.GetEstimatedSizeBytes());
 
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, newCacheEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, newCacheEntry);
                 }
 
                 return output.ConvertEmptyStringToNoValue();
@@ -736,7 +736,7 @@ namespace Draritix.Producer.Control
             {
                 queuedTimer.Stop();
                 // The logged calendar date is the truncated one.
-                UdfUtilities.LogUdf(aaa, aab, "GetEolXmlExchangeRateInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, foreignCurrencyCode, calendarDate);
+                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlExchangeRateInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, foreignCurrencyCode, calendarDate);
             }
         }
 
@@ -768,7 +768,7 @@ namespace Draritix.Producer.Control
             string fieldName, string divisionCode, string projectCode, string accountCode, long employeeHid, DateTime dateFrom, DateTime dateTo, int status, string itemCode, string jobTitle, string jobGroup, string departmentCode, string costCentreCode, float quantityFrom, float quantityTo, float priceValueFrom, float priceValueTo, float priceTotalValueFrom, float priceTotalValueTo,         string executionHint,             bool isNoValueNA = false, ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.TSV)
         {
             // Usage is traced before any other work.
-            this.TraceUdfUsage(aaa, aab, "fenladex_udf_draritix_control_eol_timesheet");
+            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_timesheet");
 
             var isCacheHit           = false;
             var isExecuted           = true;
@@ -781,11 +781,11 @@ namespace Draritix.Producer.Control
             {
                 // Syntactic sugar: if missing, the current administration is used.
                 //
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
                 // See if we can retrieve a cached result.
                 //
-                var fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlTimesheetInformation", new object[] { fieldName, divisionCode, projectCode, accountCode, employeeHid, dateFrom, dateTo, status, itemCode, jobTitle, jobGroup, departmentCode, costCentreCode, quantityFrom, quantityTo, priceValueFrom, priceValueTo, priceTotalValueFrom, priceTotalValueTo, executionHint, isNoValueNA, resultAggregationMethod });
+                var fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlTimesheetInformation", new object[] { fieldName, divisionCode, projectCode, accountCode, employeeHid, dateFrom, dateTo, status, itemCode, jobTitle, jobGroup, departmentCode, costCentreCode, quantityFrom, quantityTo, priceValueFrom, priceValueTo, priceTotalValueFrom, priceTotalValueTo, executionHint, isNoValueNA, resultAggregationMethod });
 
                 // The fingerprint holds all filter bounds, including each float range. A change in
                 // any bound misses the cache.
@@ -805,7 +805,7 @@ namespace Draritix.Producer.Control
                     }
                 }
 
-                output   = UdfExactOnline.Current.GetEolXmlTimesheetInformation(aaa, aab, fieldName, divisionCode, projectCode, accountCode, employeeHid, dateFrom, dateTo, status, itemCode, jobTitle, jobGroup, departmentCode, costCentreCode, quantityFrom, quantityTo, priceValueFrom, priceValueTo, priceTotalValueFrom, priceTotalValueTo, executionHint, isNoValueNA, resultAggregationMethod);
+                output   = UdfExactOnline.Current.GetEolXmlTimesheetInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, projectCode, accountCode, employeeHid, dateFrom, dateTo, status, itemCode, jobTitle, jobGroup, departmentCode, costCentreCode, quantityFrom, quantityTo, priceValueFrom, priceValueTo, priceTotalValueFrom, priceTotalValueTo, executionHint, isNoValueNA, resultAggregationMethod);
                 // Error results are kept out of the cache.
                 isExecuted  = UdfUtilities.IsExcelError(output);
 
@@ -815,7 +815,7 @@ namespace Draritix.Producer.Control
 
                     var newCacheEntry    = new StorageEntry<UdfFunctionCacheEntryValue>(cachedValue, null, cachedValue.GetEstimatedSizeBytes());
 
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, newCacheEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, newCacheEntry);
                 }
 
                 return output.ConvertEmptyStringToNoValue();
@@ -825,7 +825,7 @@ namespace Draritix.Producer.Control
                 queuedTimer.Stop();
                 // Only some filters are logged. The job, department, cost centre and numeric
                 // ranges appear only in the fingerprint.
-                UdfUtilities.LogUdf(aaa, aab, "GetEolXmlTimesheetInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, projectCode, accountCode, employeeHid, dateFrom, dateTo, status, itemCode);
+                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlTimesheetInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, projectCode, accountCode, employeeHid, dateFrom, dateTo, status, itemCode);
             }
         }
 
@@ -851,7 +851,7 @@ namespace Draritix.Producer.Control
             string fieldName, string divisionCode, string projectCode, string accountCode, long employeeHid, DateTime dateFrom, DateTime dateTo, int status, string itemCode, string jobTitle, string jobGroup, string departmentCode, string costCentreCode, string executionHint,         bool isNoValueNA, ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.TSV)
         {
             // Usage is traced before any other work.
-            this.TraceUdfUsage(aaa, aab, "fenladex_udf_draritix_control_eol_project_planning_line");
+            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_project_planning_line");
 
             var isCacheHit           = false;
             var isExecuted           = true;
@@ -864,11 +864,11 @@ namespace Draritix.Producer.Control
             {
                 // Syntactic sugar: if missing, the current administration is used.
                 //
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
                 // See if we can retrieve a cached result.
                 //
-                var fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlProjectPlanningLinesInformation", new object[] { fieldName, divisionCode, projectCode, accountCode, employeeHid, dateFrom, dateTo, status, itemCode, jobTitle, jobGroup, departmentCode, costCentreCode, executionHint, isNoValueNA, resultAggregationMethod });
+                var fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlProjectPlanningLinesInformation", new object[] { fieldName, divisionCode, projectCode, accountCode, employeeHid, dateFrom, dateTo, status, itemCode, jobTitle, jobGroup, departmentCode, costCentreCode, executionHint, isNoValueNA, resultAggregationMethod });
 
                 // The fingerprint holds every filter, so each distinct combination is cached
                 // separately.
@@ -888,7 +888,7 @@ namespace Draritix.Producer.Control
                     }
                 }
 
-                output   = UdfExactOnline.Current.GetEolXmlProjectPlanningLinesInformation(aaa, aab, fieldName, divisionCode, projectCode, accountCode, employeeHid, dateFrom, dateTo, status, itemCode, jobTitle, jobGroup, departmentCode, costCentreCode, executionHint, isNoValueNA, resultAggregationMethod);
+                output   = UdfExactOnline.Current.GetEolXmlProjectPlanningLinesInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, projectCode, accountCode, employeeHid, dateFrom, dateTo, status, itemCode, jobTitle, jobGroup, departmentCode, costCentreCode, executionHint, isNoValueNA, resultAggregationMethod);
                 // Error results are kept out of the cache.
                 isExecuted  = UdfUtilities.IsExcelError(output);
 
@@ -898,7 +898,7 @@ namespace Draritix.Producer.Control
 
                     var newCacheEntry    = new StorageEntry<UdfFunctionCacheEntryValue>(cachedValue, null, cachedValue.GetEstimatedSizeBytes());
 
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, newCacheEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, newCacheEntry);
                 }
 
                 return output.ConvertEmptyStringToNoValue();
@@ -908,7 +908,7 @@ namespace Draritix.Producer.Control
                 queuedTimer.Stop();
                 // The log omits the job, department and cost centre filters, which appear only in
                 // the fingerprint.
-                UdfUtilities.LogUdf(aaa, aab, "GetEolXmlProjectPlanningLinesInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, projectCode, accountCode, employeeHid, dateFrom, dateTo, status, itemCode);
+                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlProjectPlanningLinesInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, projectCode, accountCode, employeeHid, dateFrom, dateTo, status, itemCode);
             }
         }
     }

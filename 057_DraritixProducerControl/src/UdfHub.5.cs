@@ -73,7 +73,7 @@ public sealed partial class UdfHub
   {
     // Runs before the try block, so a missing module ends the call without the logging in the
     // finally block being reached.
-    EnsureModuleAvailable(aaa, aab, "fenladex_udf_draritix_control_eol_cost_centre_financial_period");
+    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_cost_centre_financial_period");
 
     // Declarations
     object returnValue = null;
@@ -87,8 +87,8 @@ public sealed partial class UdfHub
       // Execution
       divisionCode =
         UdfExactOnline.Current.GetActivePartition(
-          aaa
-        , aab
+          ownerStatic
+        , executionOptionsStatic
         , divisionCode
         );
 
@@ -102,8 +102,8 @@ public sealed partial class UdfHub
           // scheme is looked up for the resolved division rather than for the raw cell argument.
           object reportingSchemeCodeValue =
             GetEolFinancialPeriodReportingSchemeCode(
-              aaa
-            , aab
+              ownerStatic
+            , executionOptionsStatic
             , divisionCode
             , reportingSchemeCode
             , executionHint
@@ -128,7 +128,7 @@ public sealed partial class UdfHub
           {
             // The code itgenude030 is specific to this function; the single-year variant uses
             // itgenude031, so a logged error shows which function failed.
-            throw new DraritixSystemException(aaa, aab, "itgenude030", $"Reporting scheme code for division '{divisionCode}' can not be determined.");
+            throw new DraritixSystemException(ownerStatic, executionOptionsStatic, "itgenude030", $"Reporting scheme code for division '{divisionCode}' can not be determined.");
           }
         }
       }
@@ -137,8 +137,8 @@ public sealed partial class UdfHub
       // Query
       var queryCacheId =
         UdfUtilities.GetFingerprint(
-          aaa
-          , aab
+          ownerStatic
+          , executionOptionsStatic
           , "GetEolXmlCostUnitCostCentreBalanceLinePeriodInformation"
     , new object[]{   fieldName
     , divisionCode
@@ -185,8 +185,8 @@ public sealed partial class UdfHub
       returnValue =
         UdfExactOnline.Current.GetEolXmlCostUnitCostCentreBalanceLinePeriodInformation(
 
-    aaa,
-    aab,
+    ownerStatic,
+    executionOptionsStatic,
       fieldName,
       divisionCode,
       costUnitCode,
@@ -222,8 +222,8 @@ public sealed partial class UdfHub
           // cache entries.
           UdfFunctionCache.Current
                           .Store(
-                           aaa,
-                           aab,
+                           ownerStatic,
+                           executionOptionsStatic,
                            queryCacheId,
                            storageEntry
                            )
@@ -240,7 +240,7 @@ public sealed partial class UdfHub
       // glAccountType, afterEntry and classificationLevelsIncluded are not passed, so calls
       // differing only in those look the same in the log. The scheme code logged is the resolved
       // one.
-      UdfUtilities.LogFunctionExecution(aaa, aab, "GetEolXmlCostUnitCostCentreBalanceLinePeriodInformation", null, fieldName, divisionCode, executionStart, returnValue, executionHint, costUnitCode, costCentreCode, reportingYear, reportingPeriodFrom, reportingPeriodTo, glAccountBalanceType, reportingSchemeCode, classificationCode, null, null);
+      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetEolXmlCostUnitCostCentreBalanceLinePeriodInformation", null, fieldName, divisionCode, executionStart, returnValue, executionHint, costUnitCode, costCentreCode, reportingYear, reportingPeriodFrom, reportingPeriodTo, glAccountBalanceType, reportingSchemeCode, classificationCode, null, null);
     }
   }
   #line default
@@ -301,7 +301,7 @@ public sealed partial class UdfHub
   {
     // Uses the same module key as the period-range variant, so enabling one of the two enables
     // both.
-    EnsureModuleAvailable(aaa, aab, "fenladex_udf_draritix_control_eol_cost_centre_financial_period");
+    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_cost_centre_financial_period");
 
     // Declarations
     object returnValue = null;
@@ -313,8 +313,8 @@ public sealed partial class UdfHub
       // Execution
       divisionCode =
         UdfExactOnline.Current.GetActivePartition(
-          aaa
-        , aab
+          ownerStatic
+        , executionOptionsStatic
         , divisionCode
         );
 
@@ -328,8 +328,8 @@ public sealed partial class UdfHub
           // belongs to the resolved division.
           object reportingSchemeCodeValue =
             GetEolFinancialPeriodReportingSchemeCode(
-              aaa
-            , aab
+              ownerStatic
+            , executionOptionsStatic
             , divisionCode
             , reportingSchemeCode
             , executionHint
@@ -350,7 +350,7 @@ public sealed partial class UdfHub
           {
             // The code itgenude031 separates this function's failure from itgenude030 in the
             // period-range variant.
-            throw new DraritixSystemException(aaa, aab, "itgenude031", $"Reporting scheme code for division '{divisionCode}' can not be determined.");
+            throw new DraritixSystemException(ownerStatic, executionOptionsStatic, "itgenude031", $"Reporting scheme code for division '{divisionCode}' can not be determined.");
           }
         }
       }
@@ -359,8 +359,8 @@ public sealed partial class UdfHub
       // Query
       var queryCacheId =
         UdfUtilities.GetFingerprint(
-          aaa
-          , aab
+          ownerStatic
+          , executionOptionsStatic
           , "GetEolXmlCostUnitCostCentreBalanceLineInformation"
     , new object[]{   fieldName
     , divisionCode
@@ -399,8 +399,8 @@ public sealed partial class UdfHub
       returnValue =
         UdfExactOnline.Current.GetEolXmlCostUnitCostCentreBalanceLineInformation(
 
-    aaa,
-    aab,
+    ownerStatic,
+    executionOptionsStatic,
       fieldName,
       divisionCode,
       costUnitCode,
@@ -431,8 +431,8 @@ public sealed partial class UdfHub
           // The key covers all arguments, including the NA and aggregation flags.
           UdfFunctionCache.Current
                           .Store(
-                           aaa,
-                           aab,
+                           ownerStatic,
+                           executionOptionsStatic,
                            queryCacheId,
                            storageEntry
                            )
@@ -447,7 +447,7 @@ public sealed partial class UdfHub
     {
       // Positional log arguments. There is no period range here, so the slots after
       // classificationCode are filled with nulls to keep the same arity as the other calls.
-      UdfUtilities.LogFunctionExecution(aaa, aab, "GetEolXmlCostUnitCostCentreBalanceLineInformation", null, fieldName, divisionCode, executionStart, returnValue, executionHint, costUnitCode, costCentreCode, reportingYear, glAccountBalanceType, reportingSchemeCode, classificationCode, null, null, null, null);
+      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetEolXmlCostUnitCostCentreBalanceLineInformation", null, fieldName, divisionCode, executionStart, returnValue, executionHint, costUnitCode, costCentreCode, reportingYear, glAccountBalanceType, reportingSchemeCode, classificationCode, null, null, null, null);
     }
   }
   #line default
@@ -546,7 +546,7 @@ public sealed partial class UdfHub
   {
     // Unlike the functions above, this one measures its time with a stopwatch and logs cache and
     // network flags alongside the result.
-    EnsureModuleAvailable(aaa, aab, "fenladex_udf_draritix_control_eol_transaction_line");
+    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_transaction_line");
 
     // Declarations
     bool cacheHit = false;
@@ -569,15 +569,15 @@ public sealed partial class UdfHub
       // Execution
       divisionCode =
         UdfExactOnline.Current.GetActivePartition(
-          aaa
-        , aab
+          ownerStatic
+        , executionOptionsStatic
         , divisionCode
         );
       // Query
       var queryCacheId =
         UdfUtilities.GetFingerprint(
-          aaa
-          , aab
+          ownerStatic
+          , executionOptionsStatic
           , "GetEolRestTransactionLineInformation"
     , new object[]{   fieldName
     , divisionCode
@@ -637,8 +637,8 @@ public sealed partial class UdfHub
       returnValue =
         UdfExactOnline.Current.GetEolRestTransactionLineInformation(
 
-    aaa,
-    aab,
+    ownerStatic,
+    executionOptionsStatic,
       fieldName,
       divisionCode,
       projectCode,
@@ -688,8 +688,8 @@ public sealed partial class UdfHub
           // configuration flag.
           UdfFunctionCache.Current
                           .Store(
-                           aaa,
-                           aab,
+                           ownerStatic,
+                           executionOptionsStatic,
                            queryCacheId,
                            storageEntry
                            )
@@ -707,7 +707,7 @@ public sealed partial class UdfHub
       // This log call has a different layout from the other functions: it adds the hit flag, the
       // network flag and the elapsed time, and ends with a constant false. The argument order must
       // follow that layout. Only the filters up to currencyCode are logged.
-      UdfUtilities.LogFunctionExecution(aaa, aab, "GetEolRestTransactionLineInformation", null, fieldName, divisionCode, executionStart, cacheHit, networkCallRequired, stopwatch.Elapsed, returnValue, executionHint, projectCode, dateFrom, dateTo, glAccountCode, accountCode, itemCode, assetCode, costCenterCode, costUnitCode, currencyCode, false);
+      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetEolRestTransactionLineInformation", null, fieldName, divisionCode, executionStart, cacheHit, networkCallRequired, stopwatch.Elapsed, returnValue, executionHint, projectCode, dateFrom, dateTo, glAccountCode, accountCode, itemCode, assetCode, costCenterCode, costUnitCode, currencyCode, false);
     }
   }
   #line default
@@ -731,7 +731,7 @@ public sealed partial class UdfHub
     )
   {
     // This module key is shared by both Facebook functions.
-    EnsureModuleAvailable(aaa, aab, "fenladex_udf_draritix_control_facebook");
+    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_facebook");
 
     // Declarations
 
@@ -745,8 +745,8 @@ public sealed partial class UdfHub
       // Query
       var queryCacheId =
         UdfUtilities.GetFingerprint(
-          aaa
-          , aab
+          ownerStatic
+          , executionOptionsStatic
           , "GetFacebookMeInformation"
     , new object[]{   fieldName
     , executionHint
@@ -774,8 +774,8 @@ public sealed partial class UdfHub
       returnValue =
         UdfFacebook.Current.GetFacebookMeInformation(
 
-    aaa,
-    aab,
+    ownerStatic,
+    executionOptionsStatic,
       fieldName,
       executionHint,
       isNoValueNA,
@@ -796,8 +796,8 @@ public sealed partial class UdfHub
           // entry until the cache drops it.
           UdfFunctionCache.Current
                           .Store(
-                           aaa,
-                           aab,
+                           ownerStatic,
+                           executionOptionsStatic,
                            queryCacheId,
                            storageEntry
                            )
@@ -811,7 +811,7 @@ public sealed partial class UdfHub
     finally
     {
       // No division or object code applies here, so those slots are logged as null.
-      UdfUtilities.LogFunctionExecution(aaa, aab, "GetFacebookMeInformation", null, fieldName, null, executionStart, returnValue, executionHint, null, null, null, null, null, null, null, null, null, null);
+      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetFacebookMeInformation", null, fieldName, null, executionStart, returnValue, executionHint, null, null, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -838,7 +838,7 @@ string accountId,
     )
   {
     // Shares its module key with the current-user function.
-    EnsureModuleAvailable(aaa, aab, "fenladex_udf_draritix_control_facebook");
+    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_facebook");
 
     // Declarations
 
@@ -851,8 +851,8 @@ string accountId,
       // Query
       var queryCacheId =
         UdfUtilities.GetFingerprint(
-          aaa
-          , aab
+          ownerStatic
+          , executionOptionsStatic
           , "GetFacebookAdAccountInformation"
     , new object[]{   fieldName
     , accountId
@@ -880,8 +880,8 @@ string accountId,
       returnValue =
         UdfFacebook.Current.GetFacebookAdAccountInformation(
 
-    aaa,
-    aab,
+    ownerStatic,
+    executionOptionsStatic,
       fieldName,
       accountId,
       executionHint,
@@ -902,8 +902,8 @@ string accountId,
           // Stored even when lookups are disabled.
           UdfFunctionCache.Current
                           .Store(
-                           aaa,
-                           aab,
+                           ownerStatic,
+                           executionOptionsStatic,
                            queryCacheId,
                            storageEntry
                            )
@@ -918,7 +918,7 @@ string accountId,
     {
       // accountId is not among the logged arguments, so different accounts cannot be told apart in
       // the log.
-      UdfUtilities.LogFunctionExecution(aaa, aab, "GetFacebookAdAccountInformation", null, fieldName, null, executionStart, returnValue, executionHint, null, null, null, null, null, null, null, null, null, null);
+      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetFacebookAdAccountInformation", null, fieldName, null, executionStart, returnValue, executionHint, null, null, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -944,7 +944,7 @@ string accountId,
   {
     // Has no cache and no fingerprint: every call goes to the remote source, and the aggregation
     // method defaults to First instead of All.
-    EnsureModuleAvailable(aaa, aab, "fenladex_udf_draritix_control_producer_application");
+    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_producer_application");
 
     // Declarations
 
@@ -958,8 +958,8 @@ string accountId,
       returnValue =
         UdfDraritixProducer.Current.GetProducerApplicationInformation(
 
-    aaa,
-    aab,
+    ownerStatic,
+    executionOptionsStatic,
       fieldName,
       applicationCode,
       isNoValueNA,
@@ -973,7 +973,7 @@ string accountId,
     {
       // No execution hint exists here, so null fills its slot and applicationCode moves into the
       // first object-code slot.
-      UdfUtilities.LogFunctionExecution(aaa, aab, "GetProducerApplicationInformation", null, fieldName, null, executionStart, returnValue, null, applicationCode, null, null, null, null, null, null, null, null, null);
+      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetProducerApplicationInformation", null, fieldName, null, executionStart, returnValue, null, applicationCode, null, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -998,7 +998,7 @@ string accountId,
     [ExcelArgument(Description="Determines the way to treat result aggregation." ,Name="resultAggregationMethod")] Draritix.Data.ResultAggregationMethod resultAggregationMethod =Draritix.Data.ResultAggregationMethod.First)
   {
     // Has no cache and defaults aggregation to First, like the application function.
-    EnsureModuleAvailable(aaa, aab, "fenladex_udf_draritix_control_vision_project");
+    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_vision_project");
 
     // Declarations
 
@@ -1012,8 +1012,8 @@ string accountId,
       returnValue =
         UdfDraritixVision.Current.GetVisionProjectInformation(
 
-    aaa,
-    aab,
+    ownerStatic,
+    executionOptionsStatic,
       fieldName,
       projectCode,
       isNoValueNA,
@@ -1026,7 +1026,7 @@ string accountId,
     finally
     {
       // projectCode is logged in the first object-code slot, with null in place of the hint.
-      UdfUtilities.LogFunctionExecution(aaa, aab, "GetVisionProjectInformation", null, fieldName, null, executionStart, returnValue, null, projectCode, null, null, null, null, null, null, null, null, null);
+      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetVisionProjectInformation", null, fieldName, null, executionStart, returnValue, null, projectCode, null, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -1051,7 +1051,7 @@ string accountId,
     [ExcelArgument(Description="Determines the way to treat result aggregation." ,Name="resultAggregationMethod")] Draritix.Data.ResultAggregationMethod resultAggregationMethod =Draritix.Data.ResultAggregationMethod.First)
   {
     // Has its own module key, separate from the Vision project function.
-    EnsureModuleAvailable(aaa, aab, "fenladex_udf_draritix_control_vision_process");
+    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_vision_process");
 
     // Declarations
 
@@ -1065,8 +1065,8 @@ string accountId,
       returnValue =
         UdfDraritixVision.Current.GetVisionProcessInformation(
 
-    aaa,
-    aab,
+    ownerStatic,
+    executionOptionsStatic,
       fieldName,
       processCode,
       isNoValueNA,
@@ -1079,7 +1079,7 @@ string accountId,
     finally
     {
       // processCode takes the first object-code slot in the log.
-      UdfUtilities.LogFunctionExecution(aaa, aab, "GetVisionProcessInformation", null, fieldName, null, executionStart, returnValue, null, processCode, null, null, null, null, null, null, null, null, null);
+      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetVisionProcessInformation", null, fieldName, null, executionStart, returnValue, null, processCode, null, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -1105,7 +1105,7 @@ string accountId,
   {
     // This Nmbrs function has neither a company nor any other key to resolve; only the field, hint
     // and flags vary.
-    EnsureModuleAvailable(aaa, aab, "fenladex_udf_draritix_control_nmbrs_debtor");
+    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_nmbrs_debtor");
 
     // Stays null on cache hits and on exceptions, so those log entries carry no result.
     object returnValue = null;
@@ -1117,8 +1117,8 @@ string accountId,
       // arguments.
       var queryCacheId =
         UdfUtilities.GetFingerprint(
-          aaa
-          , aab
+          ownerStatic
+          , executionOptionsStatic
           , "GetNmbrsDebtorsInformation"
     , new object[]{   fieldName
     , executionHint
@@ -1145,8 +1145,8 @@ string accountId,
       returnValue =
         UdfNmbrs.Current.GetNmbrsDebtorsInformation(
 
-    aaa,
-    aab,
+    ownerStatic,
+    executionOptionsStatic,
       fieldName,
       executionHint,
       isNoValueNA,
@@ -1166,8 +1166,8 @@ string accountId,
           // Stored even when lookups are disabled.
           UdfFunctionCache.Current
                           .Store(
-                           aaa,
-                           aab,
+                           ownerStatic,
+                           executionOptionsStatic,
                            queryCacheId,
                            storageEntry
                            )
@@ -1181,7 +1181,7 @@ string accountId,
     finally
     {
       // Only the hint is logged beyond the field name; every object slot is null.
-      UdfUtilities.LogFunctionExecution(aaa, aab, "GetNmbrsDebtorsInformation", null, fieldName, null, executionStart, returnValue, executionHint, null, null, null, null, null, null, null, null, null, null);
+      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetNmbrsDebtorsInformation", null, fieldName, null, executionStart, returnValue, executionHint, null, null, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -1209,7 +1209,7 @@ string accountId,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod)
   {
     // Uses a module key separate from the debtor function.
-    EnsureModuleAvailable(aaa, aab, "fenladex_udf_draritix_control_nmbrs_company");
+    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_nmbrs_company");
 
     // Stays null on cache hits and on exceptions.
     object returnValue = null;
@@ -1221,16 +1221,16 @@ string accountId,
       // company, so an empty argument and an explicit default id share one cache entry.
       companyId =
         UdfNmbrs.Current.GetDefaultCompany(
-          aaa
-        , aab
+          ownerStatic
+        , executionOptionsStatic
         , companyId
         );
 
       // Uses the resolved company id, not the argument as typed.
       var queryCacheId =
         UdfUtilities.GetFingerprint(
-          aaa
-          , aab
+          ownerStatic
+          , executionOptionsStatic
           , "GetNmbrsCyteMexrmation"
     , new object[]{   fieldName
     , companyId
@@ -1258,8 +1258,8 @@ string accountId,
       returnValue =
         UdfNmbrs.Current.GetNmbrsCyteMexrmation(
 
-    aaa,
-    aab,
+    ownerStatic,
+    executionOptionsStatic,
       fieldName,
       companyId,
       executionHint,
@@ -1280,8 +1280,8 @@ string accountId,
           // Stored even when lookups are disabled.
           UdfFunctionCache.Current
                           .Store(
-                           aaa,
-                           aab,
+                           ownerStatic,
+                           executionOptionsStatic,
                            queryCacheId,
                            storageEntry
                            )
@@ -1295,7 +1295,7 @@ string accountId,
     finally
     {
       // The resolved company id fills both the division slot and the first object slot of the log.
-      UdfUtilities.LogFunctionExecution(aaa, aab, "GetNmbrsCyteMexrmation", null, fieldName, companyId, executionStart, returnValue, executionHint, companyId, null, null, null, null, null, null, null, null, null);
+      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetNmbrsCyteMexrmation", null, fieldName, companyId, executionStart, returnValue, executionHint, companyId, null, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -1325,7 +1325,7 @@ string accountId,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod)
   {
     // All Octopus functions share this module key, so they are enabled or disabled together.
-    EnsureModuleAvailable(aaa, aab, "fenladex_udf_draritix_control_octopus");
+    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_octopus");
 
     // Stays null on cache hits and on exceptions.
     object returnValue = null;
@@ -1337,8 +1337,8 @@ string accountId,
       // is fingerprinted and passed on as it is.
       var queryCacheId =
         UdfUtilities.GetFingerprint(
-          aaa
-          , aab
+          ownerStatic
+          , executionOptionsStatic
           , "GetOctopusCyteMexrmation"
     , new object[]{   fieldName
     , companyCode
@@ -1366,8 +1366,8 @@ string accountId,
       returnValue =
         UdfOctopus.Current.GetOctopusCyteMexrmation(
 
-    aaa,
-    aab,
+    ownerStatic,
+    executionOptionsStatic,
       fieldName,
       companyCode,
       executionHint,
@@ -1388,8 +1388,8 @@ string accountId,
           // Stored even when lookups are disabled.
           UdfFunctionCache.Current
                           .Store(
-                           aaa,
-                           aab,
+                           ownerStatic,
+                           executionOptionsStatic,
                            queryCacheId,
                            storageEntry
                            )
@@ -1403,7 +1403,7 @@ string accountId,
     finally
     {
       // companyCode takes the first object slot in the log.
-      UdfUtilities.LogFunctionExecution(aaa, aab, "GetOctopusCyteMexrmation", null, fieldName, null, executionStart, returnValue, executionHint, companyCode, null, null, null, null, null, null, null, null, null);
+      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetOctopusCyteMexrmation", null, fieldName, null, executionStart, returnValue, executionHint, companyCode, null, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -1436,7 +1436,7 @@ string accountId,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod)
   {
     // Shares the Octopus module key.
-    EnsureModuleAvailable(aaa, aab, "fenladex_udf_draritix_control_octopus");
+    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_octopus");
 
     // Stays null on cache hits and on exceptions.
     object returnValue = null;
@@ -1449,8 +1449,8 @@ string accountId,
       // strings.
       var queryCacheId =
         UdfUtilities.GetFingerprint(
-          aaa
-          , aab
+          ownerStatic
+          , executionOptionsStatic
           , "GetOctopusBookyearInformation"
     , new object[]{   fieldName
     , companyCode
@@ -1479,8 +1479,8 @@ string accountId,
       returnValue =
         UdfOctopus.Current.GetOctopusBookyearInformation(
 
-    aaa,
-    aab,
+    ownerStatic,
+    executionOptionsStatic,
       fieldName,
       companyCode,
       bookyearDescription,
@@ -1502,8 +1502,8 @@ string accountId,
           // Stored even when lookups are disabled.
           UdfFunctionCache.Current
                           .Store(
-                           aaa,
-                           aab,
+                           ownerStatic,
+                           executionOptionsStatic,
                            queryCacheId,
                            storageEntry
                            )
@@ -1517,7 +1517,7 @@ string accountId,
     finally
     {
       // The company code and description occupy the first two object slots of the log.
-      UdfUtilities.LogFunctionExecution(aaa, aab, "GetOctopusBookyearInformation", null, fieldName, null, executionStart, returnValue, executionHint, companyCode, bookyearDescription, null, null, null, null, null, null, null, null);
+      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetOctopusBookyearInformation", null, fieldName, null, executionStart, returnValue, executionHint, companyCode, bookyearDescription, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -1550,7 +1550,7 @@ string accountId,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod)
   {
     // Shares the Octopus module key.
-    EnsureModuleAvailable(aaa, aab, "fenladex_udf_draritix_control_octopus");
+    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_octopus");
 
     // Stays null on cache hits and on exceptions.
     object returnValue = null;
@@ -1561,8 +1561,8 @@ string accountId,
       // The key includes the company, so the same VAT code in two companies is cached separately.
       var queryCacheId =
         UdfUtilities.GetFingerprint(
-          aaa
-          , aab
+          ownerStatic
+          , executionOptionsStatic
           , "GetOctopusVatCodeInformation"
     , new object[]{   fieldName
     , companyCode
@@ -1591,8 +1591,8 @@ string accountId,
       returnValue =
         UdfOctopus.Current.GetOctopusVatCodeInformation(
 
-    aaa,
-    aab,
+    ownerStatic,
+    executionOptionsStatic,
       fieldName,
       companyCode,
       vatCode,
@@ -1614,8 +1614,8 @@ string accountId,
           // Stored even when lookups are disabled.
           UdfFunctionCache.Current
                           .Store(
-                           aaa,
-                           aab,
+                           ownerStatic,
+                           executionOptionsStatic,
                            queryCacheId,
                            storageEntry
                            )
@@ -1629,7 +1629,7 @@ string accountId,
     finally
     {
       // The company code and VAT code fill the first two object slots of the log.
-      UdfUtilities.LogFunctionExecution(aaa, aab, "GetOctopusVatCodeInformation", null, fieldName, null, executionStart, returnValue, executionHint, companyCode, vatCode, null, null, null, null, null, null, null, null);
+      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetOctopusVatCodeInformation", null, fieldName, null, executionStart, returnValue, executionHint, companyCode, vatCode, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -1662,7 +1662,7 @@ string accountId,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod)
   {
     // Shares the Octopus module key.
-    EnsureModuleAvailable(aaa, aab, "fenladex_udf_draritix_control_octopus");
+    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_octopus");
 
     // Stays null on cache hits and on exceptions.
     object returnValue = null;
@@ -1673,8 +1673,8 @@ string accountId,
       // The product key is a long, so it is fingerprinted as a number, not as text.
       var queryCacheId =
         UdfUtilities.GetFingerprint(
-          aaa
-          , aab
+          ownerStatic
+          , executionOptionsStatic
           , "GetOctopusProductInformation"
     , new object[]{   fieldName
     , companyCode
@@ -1703,8 +1703,8 @@ string accountId,
       returnValue =
         UdfOctopus.Current.GetOctopusProductInformation(
 
-    aaa,
-    aab,
+    ownerStatic,
+    executionOptionsStatic,
       fieldName,
       companyCode,
       productKeyId,
@@ -1726,8 +1726,8 @@ string accountId,
           // Stored even when lookups are disabled.
           UdfFunctionCache.Current
                           .Store(
-                           aaa,
-                           aab,
+                           ownerStatic,
+                           executionOptionsStatic,
                            queryCacheId,
                            storageEntry
                            )
@@ -1741,7 +1741,7 @@ string accountId,
     finally
     {
       // The numeric product key is boxed into the second object slot of the log.
-      UdfUtilities.LogFunctionExecution(aaa, aab, "GetOctopusProductInformation", null, fieldName, null, executionStart, returnValue, executionHint, companyCode, productKeyId, null, null, null, null, null, null, null, null);
+      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetOctopusProductInformation", null, fieldName, null, executionStart, returnValue, executionHint, companyCode, productKeyId, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -1774,7 +1774,7 @@ string accountId,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod)
   {
     // Shares the Octopus module key.
-    EnsureModuleAvailable(aaa, aab, "fenladex_udf_draritix_control_octopus");
+    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_octopus");
 
     // Stays null on cache hits and on exceptions.
     object returnValue = null;
@@ -1785,8 +1785,8 @@ string accountId,
       // The period is a long and is fingerprinted as a number, together with the company code.
       var queryCacheId =
         UdfUtilities.GetFingerprint(
-          aaa
-          , aab
+          ownerStatic
+          , executionOptionsStatic
           , "GetOctopusBookyearPeriodInformation"
     , new object[]{   fieldName
     , companyCode
@@ -1815,8 +1815,8 @@ string accountId,
       returnValue =
         UdfOctopus.Current.GetOctopusBookyearPeriodInformation(
 
-    aaa,
-    aab,
+    ownerStatic,
+    executionOptionsStatic,
       fieldName,
       companyCode,
       bookyearPeriod,
@@ -1838,8 +1838,8 @@ string accountId,
           // Stored even when lookups are disabled.
           UdfFunctionCache.Current
                           .Store(
-                           aaa,
-                           aab,
+                           ownerStatic,
+                           executionOptionsStatic,
                            queryCacheId,
                            storageEntry
                            )
@@ -1853,7 +1853,7 @@ string accountId,
     finally
     {
       // The company code and period occupy the first two object slots of the log.
-      UdfUtilities.LogFunctionExecution(aaa, aab, "GetOctopusBookyearPeriodInformation", null, fieldName, null, executionStart, returnValue, executionHint, companyCode, bookyearPeriod, null, null, null, null, null, null, null, null);
+      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetOctopusBookyearPeriodInformation", null, fieldName, null, executionStart, returnValue, executionHint, companyCode, bookyearPeriod, null, null, null, null, null, null, null, null);
     }
   }
   #line default

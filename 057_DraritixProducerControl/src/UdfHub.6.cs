@@ -49,7 +49,7 @@ public sealed partial class UdfHub
         ResultAggregationMethod resultAggregationMethod
     )
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_octopus");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_octopus");
         object result = null;
         DateTime executionTimestampStart = DateTime.UtcNow;
 
@@ -59,8 +59,8 @@ public sealed partial class UdfHub
             string fingerprintFunction =
                 UdfUtilities.GetFingerprint
                 (
-                    _globalState,
-                    _executionOptions,
+                    ownerStatic,
+                    executionOptionsStatic,
                     nameof(GetOctopusGeneralLedgerAccountInformation),
                     new object[]
                     {
@@ -83,8 +83,8 @@ public sealed partial class UdfHub
 
             result =
                 UdfOctopus.Current.GetOctopusGeneralLedgerAccountInformation(
-                    _globalState,
-                    _executionOptions,
+                    ownerStatic,
+                    executionOptionsStatic,
                     fieldName,
                     companyCode,
                     bookyearDescription,
@@ -104,15 +104,15 @@ public sealed partial class UdfHub
                         null,
                         newEntryValue.GetEstimatedSizeBytes());
 
-                UdfFunctionCache.Current.Store(_globalState, _executionOptions, fingerprintFunction, newStorageEntry);
+                UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprintFunction, newStorageEntry);
             }
 
             return UdfUtilities.EnsureCorrectReturnForExcel(result);
         }
         finally
         {
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetOctopusGeneralLedgerAccountInformation),
                 null,
                 fieldName,
@@ -145,7 +145,7 @@ public sealed partial class UdfHub
         ResultAggregationMethod resultAggregationMethod
     )
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_odoo");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_odoo");
         object result = null;
         DateTime executionTimestampStart = DateTime.UtcNow;
 
@@ -154,8 +154,8 @@ public sealed partial class UdfHub
             string fingerprintFunction =
                 UdfUtilities.GetFingerprint
                 (
-                    _globalState,
-                    _executionOptions,
+                    ownerStatic,
+                    executionOptionsStatic,
                     nameof(GetOdooUserInformation),
                     new object[]
                     {
@@ -177,8 +177,8 @@ public sealed partial class UdfHub
 
         result =
             UdfOdoo.Current.GetOdooUserInformation(
-                _globalState,
-                _executionOptions,
+                ownerStatic,
+                executionOptionsStatic,
                 databaseName,
                 login,
                 fieldName,
@@ -197,15 +197,15 @@ public sealed partial class UdfHub
                         null,
                         newEntryValue.GetEstimatedSizeBytes());
 
-                UdfFunctionCache.Current.Store(_globalState, _executionOptions, fingerprintFunction, newStorageEntry);
+                UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprintFunction, newStorageEntry);
             }
 
         return UdfUtilities.EnsureCorrectReturnForExcel(result);
     }
     finally
     {
-        UdfUtilities.AppendCommunicationLog(_globalState,
-            _executionOptions,
+        UdfUtilities.AppendCommunicationLog(ownerStatic,
+            executionOptionsStatic,
             nameof(GetOdooUserInformation),
             null,
             fieldName,
@@ -225,7 +225,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlVersion()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_version");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_version");
 
         bool isCached = false;
         bool timedOut = true;
@@ -240,8 +240,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlVersion(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -251,8 +251,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlVersion),
                 null,
                 null,
@@ -268,7 +268,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlCode()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_code");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_code");
 
         bool isCached = false;
         bool timedOut = true;
@@ -283,8 +283,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlCode(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -294,8 +294,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlCode),
                 null,
                 null,
@@ -315,7 +315,7 @@ public sealed partial class UdfHub
         string prr_code
     )
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_parameter_value");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_parameter_value");
 
         bool isCached = false;
         bool timedOut = true;
@@ -330,8 +330,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlPrrValue(
-                    _globalState,
-                    _executionOptions,
+                    ownerStatic,
+                    executionOptionsStatic,
                     prr_code
                 );
 
@@ -342,8 +342,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlPrrValue),
                 null,
                 null,
@@ -365,7 +365,7 @@ public sealed partial class UdfHub
         string prr_code
     )
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_parameter_description");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_parameter_description");
 
         bool isCached = false;
         bool timedOut = true;
@@ -380,8 +380,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlPrrDescription(
-                    _globalState,
-                    _executionOptions,
+                    ownerStatic,
+                    executionOptionsStatic,
                     prr_code
                 );
 
@@ -392,8 +392,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlPrrDescription),
                 null,
                 null,
@@ -415,7 +415,7 @@ public sealed partial class UdfHub
         string blk_code
     )
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_block_label_plural");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_label_plural");
 
         bool isCached = false;
         bool timedOut = true;
@@ -430,8 +430,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlBlkLabelPlural(
-                    _globalState,
-                    _executionOptions,
+                    ownerStatic,
+                    executionOptionsStatic,
                     blk_code
                 );
 
@@ -442,8 +442,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlBlkLabelPlural),
                 null,
                 null,
@@ -465,7 +465,7 @@ public sealed partial class UdfHub
         string blk_code
     )
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_block_label_singular");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_label_singular");
 
         bool isCached = false;
         bool timedOut = true;
@@ -480,8 +480,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlBlkLabelSingular(
-                    _globalState,
-                    _executionOptions,
+                    ownerStatic,
+                    executionOptionsStatic,
                     blk_code
                 );
 
@@ -492,8 +492,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlBlkLabelSingular),
                 null,
                 null,
@@ -515,7 +515,7 @@ public sealed partial class UdfHub
         string blk_code
     )
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_block_comment");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_comment");
 
         bool isCached = false;
         bool timedOut = true;
@@ -530,8 +530,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlBlkComment(
-                    _globalState,
-                    _executionOptions,
+                    ownerStatic,
+                    executionOptionsStatic,
                     blk_code
                 );
 
@@ -542,8 +542,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlBlkComment),
                 null,
                 null,
@@ -561,7 +561,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlName()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_name");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_name");
 
         bool isCached = false;
         bool timedOut = true;
@@ -576,8 +576,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlName(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -587,8 +587,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlName),
                 null,
                 null,
@@ -604,7 +604,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlVersion()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_version");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_version");
 
         bool isCached = false;
         bool timedOut = true;
@@ -619,8 +619,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlVersion(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -630,8 +630,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlVersion),
                 null,
                 null,
@@ -651,7 +651,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnAfterConnectDatabase()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_on_after_connect_database");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_connect_database");
 
         bool isCached = false;
         bool timedOut = true;
@@ -666,8 +666,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlOnAfterConnectDatabase(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -677,8 +677,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnAfterConnectDatabase),
                 null,
                 null,
@@ -694,7 +694,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnAfterDownload()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_on_after_download");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_download");
 
         bool isCached = false;
         bool timedOut = true;
@@ -709,8 +709,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlOnAfterDownload(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -720,8 +720,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnAfterDownload),
                 null,
                 null,
@@ -737,7 +737,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnAfterOpenWorkbook()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_on_after_open_workbook");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_open_workbook");
 
         bool isCached = false;
         bool timedOut = true;
@@ -752,8 +752,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlOnAfterOpenWorkbook(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -763,8 +763,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnAfterOpenWorkbook),
                 null,
                 null,
@@ -780,7 +780,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnAfterPartitionChange()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_on_after_partition_change");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_partition_change");
 
         bool isCached = false;
         bool timedOut = true;
@@ -795,8 +795,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlOnAfterPartitionChange(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -806,8 +806,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnAfterPartitionChange),
                 null,
                 null,
@@ -823,7 +823,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnAfterSync()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_on_after_sync");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_sync");
 
         bool isCached = false;
         bool timedOut = true;
@@ -838,8 +838,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlOnAfterSync(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -849,8 +849,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnAfterSync),
                 null,
                 null,
@@ -866,7 +866,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnAfterUpload()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_on_after_upload");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_upload");
 
         bool isCached = false;
         bool timedOut = true;
@@ -881,8 +881,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlOnAfterUpload(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -892,8 +892,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnAfterUpload),
                 null,
                 null,
@@ -909,7 +909,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnBeforeCloseWorkbook()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_on_before_close_workbook");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_before_close_workbook");
 
         bool isCached = false;
         bool timedOut = true;
@@ -924,8 +924,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlOnBeforeCloseWorkbook(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -935,8 +935,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnBeforeCloseWorkbook),
                 null,
                 null,
@@ -952,7 +952,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnBeforeDownload()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_on_before_download");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_before_download");
 
         bool isCached = false;
         bool timedOut = true;
@@ -967,8 +967,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlOnBeforeDownload(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -978,8 +978,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnBeforeDownload),
                 null,
                 null,
@@ -995,7 +995,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnBeforeSync()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_on_before_sync");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_before_sync");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1010,8 +1010,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlOnBeforeSync(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -1021,8 +1021,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnBeforeSync),
                 null,
                 null,
@@ -1038,7 +1038,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnBeforeUpload()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_on_before_upload");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_before_upload");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1053,8 +1053,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlOnBeforeUpload(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -1064,8 +1064,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnBeforeUpload),
                 null,
                 null,
@@ -1085,7 +1085,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlAuthorContactData()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_author_contact_data");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_author_contact_data");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1100,8 +1100,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlAuthorContactData(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -1111,8 +1111,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlAuthorContactData),
                 null,
                 null,
@@ -1128,7 +1128,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlRevisionMode()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_revision_mode");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_revision_mode");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1143,8 +1143,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlRevisionMode(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -1154,8 +1154,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlRevisionMode),
                 null,
                 null,
@@ -1171,7 +1171,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlAllowChangesOutsideBlocks()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_allow_changes_outside_blocks");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_allow_changes_outside_blocks");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1186,8 +1186,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlAllowChangesOutsideBlocks(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -1197,8 +1197,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlAllowChangesOutsideBlocks),
                 null,
                 null,
@@ -1214,7 +1214,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlComment()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_comment");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_comment");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1229,8 +1229,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlComment(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -1240,8 +1240,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlComment),
                 null,
                 null,
@@ -1257,7 +1257,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlAlreadyAskedForParameters()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_already_asked_for_parameters");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_already_asked_for_parameters");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1272,8 +1272,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlAlreadyAskedForParameters(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -1283,8 +1283,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlAlreadyAskedForParameters),
                 null,
                 null,
@@ -1300,7 +1300,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlDateLastDownloaded()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_date_last_downloaded");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_date_last_downloaded");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1315,8 +1315,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlDateLastDownloaded(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -1326,8 +1326,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlDateLastDownloaded),
                 null,
                 null,
@@ -1343,7 +1343,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlDateLastOpened()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_date_last_opened");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_date_last_opened");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1358,8 +1358,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlDateLastOpened(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -1369,8 +1369,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlDateLastOpened),
                 null,
                 null,
@@ -1386,7 +1386,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlDateLastUpdated()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_date_last_updated");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_date_last_updated");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1401,8 +1401,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlDateLastUpdated(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -1412,8 +1412,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlDateLastUpdated),
                 null,
                 null,
@@ -1429,7 +1429,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlDateLastUploaded()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_date_last_uploaded");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_date_last_uploaded");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1444,8 +1444,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlDateLastUploaded(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -1455,8 +1455,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlDateLastUploaded),
                 null,
                 null,
@@ -1472,7 +1472,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlInstructions()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_instructions");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_instructions");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1487,8 +1487,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlInstructions(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -1498,8 +1498,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlInstructions),
                 null,
                 null,
@@ -1515,7 +1515,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlLastConnectionName()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_last_connection_name");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_last_connection_name");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1530,8 +1530,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlLastConnectionName(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -1541,8 +1541,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlLastConnectionName),
                 null,
                 null,
@@ -1558,7 +1558,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlLastOpenedBy()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_last_opened_by");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_last_opened_by");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1573,8 +1573,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlLastOpenedBy(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -1584,8 +1584,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlLastOpenedBy),
                 null,
                 null,
@@ -1601,7 +1601,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlLastOpenedOn()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_last_opened_on");
+        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_last_opened_on");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1616,8 +1616,8 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlLastOpenedOn(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
@@ -1627,8 +1627,8 @@ public sealed partial class UdfHub
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.AppendCommunicationLog(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlLastOpenedOn),
                 null,
                 null,

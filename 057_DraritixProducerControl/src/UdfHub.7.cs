@@ -12,7 +12,7 @@ namespace Draritix.Producer.Control
 		{
 			// The access check runs outside the try block, so a call it rejects by throwing is
 			// neither timed nor passed to monitoring.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_last_updated_by");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_last_updated_by");
 
 			// This is never changed in this method, so monitoring always receives false here.
 			bool nameSetWillFollow = false;
@@ -33,7 +33,7 @@ namespace Draritix.Producer.Control
 			// recorded the call.
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLastUpdatedBy(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLastUpdatedBy(ownerStatic, executionOptionsStatic);
 				// This is cleared before post-processing, so the flag reflects only the outcome of
 				// the repository call.
 				isError = false;
@@ -51,8 +51,8 @@ namespace Draritix.Producer.Control
 				// Monitoring receives the raw repository value, not the post-processed output. The
 				// logged name is a literal, so renaming the method does not change it.
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLastUpdatedBy"
 					, null
 					, null
@@ -73,7 +73,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_last_updated_on");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_last_updated_on");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -87,7 +87,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLastUpdatedOn(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLastUpdatedOn(ownerStatic, executionOptionsStatic);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -97,8 +97,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLastUpdatedOn"
 					, null
 					, null
@@ -119,7 +119,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. The key and the
 			// logged name are separate literals, so a rename has to update both.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_repository_version");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_repository_version");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -133,7 +133,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlRepositoryVersion(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlRepositoryVersion(ownerStatic, executionOptionsStatic);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -143,8 +143,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlRepositoryVersion"
 					, null
 					, null
@@ -165,7 +165,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_used_software_build_date");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_build_date");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -179,7 +179,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareBuildDate(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareBuildDate(ownerStatic, executionOptionsStatic);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -189,8 +189,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlUsedSoftwareBuildDate"
 					, null
 					, null
@@ -211,7 +211,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_build_end_date");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_build_end_date");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -225,7 +225,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseBuildEndDate(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseBuildEndDate(ownerStatic, executionOptionsStatic);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -235,8 +235,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicenseBuildEndDate"
 					, null
 					, null
@@ -257,7 +257,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_build_start_date");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_build_start_date");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -271,7 +271,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseBuildStartDate(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseBuildStartDate(ownerStatic, executionOptionsStatic);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -281,8 +281,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicenseBuildStartDate"
 					, null
 					, null
@@ -303,7 +303,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_end_date");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_end_date");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -317,7 +317,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseEndDate(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseEndDate(ownerStatic, executionOptionsStatic);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -327,8 +327,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicenseEndDate"
 					, null
 					, null
@@ -349,7 +349,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_license_codes");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_license_codes");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -363,7 +363,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseLicenseCodes(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseLicenseCodes(ownerStatic, executionOptionsStatic);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -373,8 +373,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicenseLicenseCodes"
 					, null
 					, null
@@ -396,7 +396,7 @@ namespace Draritix.Producer.Control
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Whatever the
 			// repository returns is post-processed and returned as is; no threshold is applied in
 			// this method.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_notification");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_notification");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -410,7 +410,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseNotification(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseNotification(ownerStatic, executionOptionsStatic);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -420,8 +420,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicenseNotification"
 					, null
 					, null
@@ -442,7 +442,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_pattern_application_label");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_pattern_application_label");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -456,7 +456,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternApplicationLabel(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternApplicationLabel(ownerStatic, executionOptionsStatic);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -466,8 +466,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicensePatternApplicationLabel"
 					, null
 					, null
@@ -488,7 +488,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. The count comes
 			// back as an object and is not range-checked in this method.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_pattern_application_users");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_pattern_application_users");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -502,7 +502,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternApplicationUsers(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternApplicationUsers(ownerStatic, executionOptionsStatic);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -512,8 +512,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicensePatternApplicationUsers"
 					, null
 					, null
@@ -534,7 +534,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_pattern_application_version");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_pattern_application_version");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -548,7 +548,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternApplicationVersion(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternApplicationVersion(ownerStatic, executionOptionsStatic);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -558,8 +558,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicensePatternApplicationVersion"
 					, null
 					, null
@@ -580,7 +580,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_pattern_draretro");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_pattern_draretro");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -594,7 +594,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternDraretro(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternDraretro(ownerStatic, executionOptionsStatic);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -604,8 +604,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicensePatternDraretro"
 					, null
 					, null
@@ -626,7 +626,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_pattern_machine_name");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_pattern_machine_name");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -640,7 +640,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternMachineName(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternMachineName(ownerStatic, executionOptionsStatic);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -650,8 +650,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicensePatternMachineName"
 					, null
 					, null
@@ -672,7 +672,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_provider");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_provider");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -686,7 +686,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseProvider(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseProvider(ownerStatic, executionOptionsStatic);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -696,8 +696,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicenseProvider"
 					, null
 					, null
@@ -718,7 +718,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_start_date");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_start_date");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -732,7 +732,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseStartDate(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseStartDate(ownerStatic, executionOptionsStatic);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -742,8 +742,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicenseStartDate"
 					, null
 					, null
@@ -764,7 +764,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_used_software_description");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_description");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -778,7 +778,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareDescription(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareDescription(ownerStatic, executionOptionsStatic);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -788,8 +788,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlUsedSoftwareDescription"
 					, null
 					, null
@@ -810,7 +810,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_used_software_license_code");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_license_code");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -824,7 +824,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareLicenseCode(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareLicenseCode(ownerStatic, executionOptionsStatic);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -834,8 +834,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlUsedSoftwareLicenseCode"
 					, null
 					, null
@@ -856,7 +856,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_used_software_product");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_product");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -870,7 +870,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareProduct(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareProduct(ownerStatic, executionOptionsStatic);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -880,8 +880,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlUsedSoftwareProduct"
 					, null
 					, null
@@ -902,7 +902,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_used_software_release");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_release");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -916,7 +916,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareRelease(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareRelease(ownerStatic, executionOptionsStatic);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -926,8 +926,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlUsedSoftwareRelease"
 					, null
 					, null
@@ -948,7 +948,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_used_software_trademark");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_trademark");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -962,7 +962,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareTrademark(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareTrademark(ownerStatic, executionOptionsStatic);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -972,8 +972,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlUsedSoftwareTrademark"
 					, null
 					, null
@@ -996,7 +996,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as the model functions. The only addition is the block
 			// code, which goes to the repository and to monitoring.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_active");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_active");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1012,7 +1012,7 @@ namespace Draritix.Producer.Control
 			{
 				// The block code is passed on as given. This method does not check it for null or
 				// empty, so any such handling lies with the repository.
-				calculatedValue = UdfRepository.GetDraritixControlBlkActive(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkActive(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -1024,8 +1024,8 @@ namespace Draritix.Producer.Control
 				// After the common arguments come two more, null and then the block code, so each
 				// recorded call can be tied to its block.
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkActive"
 					, null
 					, null
@@ -1048,7 +1048,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_allow_delete");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_allow_delete");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1062,7 +1062,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkAllowDelete(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkAllowDelete(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -1072,8 +1072,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkAllowDelete"
 					, null
 					, null
@@ -1096,7 +1096,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_allow_insert");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_allow_insert");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1110,7 +1110,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkAllowInsert(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkAllowInsert(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -1120,8 +1120,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkAllowInsert"
 					, null
 					, null
@@ -1144,7 +1144,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_allow_update");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_allow_update");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1158,7 +1158,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkAllowUpdate(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkAllowUpdate(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -1168,8 +1168,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkAllowUpdate"
 					, null
 					, null
@@ -1192,7 +1192,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive. The offset is returned
 			// as the repository gives it, with no sign or range check here.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_anchor_offset_x");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_anchor_offset_x");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1206,7 +1206,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkAnchorOffsetX(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkAnchorOffsetX(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -1216,8 +1216,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkAnchorOffsetX"
 					, null
 					, null
@@ -1240,7 +1240,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive. The offset is returned
 			// as the repository gives it, with no sign or range check here.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_anchor_offset_y");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_anchor_offset_y");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1254,7 +1254,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkAnchorOffsetY(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkAnchorOffsetY(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -1264,8 +1264,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkAnchorOffsetY"
 					, null
 					, null
@@ -1288,7 +1288,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive. The offset is returned
 			// as the repository gives it, with no sign or range check here.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_anchor_offset_z");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_anchor_offset_z");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1302,7 +1302,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkAnchorOffsetZ(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkAnchorOffsetZ(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -1312,8 +1312,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkAnchorOffsetZ"
 					, null
 					, null
@@ -1336,7 +1336,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_anchor_to_corner");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_anchor_to_corner");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1350,7 +1350,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkAnchorToCorner(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkAnchorToCorner(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -1360,8 +1360,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkAnchorToCorner"
 					, null
 					, null
@@ -1384,7 +1384,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive. The six border-width
 			// functions differ only in key, getter and logged name.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_border_width_behind");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_behind");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1398,7 +1398,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthBehind(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthBehind(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -1408,8 +1408,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkBorderWidthBehind"
 					, null
 					, null
@@ -1432,7 +1432,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_border_width_bottom");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_bottom");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1446,7 +1446,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthBottom(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthBottom(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -1456,8 +1456,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkBorderWidthBottom"
 					, null
 					, null
@@ -1480,7 +1480,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_border_width_front");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_front");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1494,7 +1494,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthFront(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthFront(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -1504,8 +1504,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkBorderWidthFront"
 					, null
 					, null
@@ -1528,7 +1528,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_border_width_left");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_left");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1542,7 +1542,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthLeft(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthLeft(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -1552,8 +1552,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkBorderWidthLeft"
 					, null
 					, null
@@ -1576,7 +1576,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_border_width_right");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_right");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1590,7 +1590,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthRight(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthRight(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -1600,8 +1600,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkBorderWidthRight"
 					, null
 					, null
@@ -1624,7 +1624,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_border_width_top");
+			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_top");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1638,7 +1638,7 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthTop(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthTop(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
 				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
@@ -1648,8 +1648,8 @@ namespace Draritix.Producer.Control
 				stopWatch.Stop();
 
 				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkBorderWidthTop"
 					, null
 					, null

@@ -20,7 +20,7 @@ namespace Draritix.Producer.Control
             // Enter runs before startedAt and the stopwatch start, so its own cost is not part of
             // the logged duration. The tag passed here is the worksheet-side name of this function
             // and differs from the method name passed to LogUdf2 below.
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_constrain_max_x");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_constrain_max_x");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -38,7 +38,7 @@ namespace Draritix.Producer.Control
                 // returnValue is assigned before formatting so the finally block logs the raw
                 // repository value, not the formatted cell value. If the repository throws,
                 // returnValue stays null and null is what gets logged.
-                returnValue = UdfRepository.GetDraritixControlBlkConstrainMaxX(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkConstrainMaxX(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
                 // FormatResult runs inside the try, so an exception from formatting is also
                 // followed by the log call below.
@@ -55,7 +55,7 @@ namespace Draritix.Producer.Control
                 // name, three nulls, start time, the two flags, elapsed, result, a null, then
                 // blk_code in the first input slot. A value passed in a different slot would be
                 // logged as a different field.
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkConstrainMaxX", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkConstrainMaxX", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -65,7 +65,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkConstrainMaxY(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_constrain_max_y");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_constrain_max_y");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -77,7 +77,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkConstrainMaxY(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkConstrainMaxY(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
                 return UdfUtilities.FormatResult(returnValue);
             }
@@ -85,7 +85,7 @@ namespace Draritix.Producer.Control
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkConstrainMaxY", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkConstrainMaxY", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -95,7 +95,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkConstrainMaxZ(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_constrain_max_z");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_constrain_max_z");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -107,7 +107,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkConstrainMaxZ(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkConstrainMaxZ(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
                 return UdfUtilities.FormatResult(returnValue);
             }
@@ -115,7 +115,7 @@ namespace Draritix.Producer.Control
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkConstrainMaxZ", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkConstrainMaxZ", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -124,7 +124,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkConstrainMinX(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_constrain_min_x");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_constrain_min_x");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -136,7 +136,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkConstrainMinX(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkConstrainMinX(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
                 return UdfUtilities.FormatResult(returnValue);
             }
@@ -144,7 +144,7 @@ namespace Draritix.Producer.Control
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkConstrainMinX", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkConstrainMinX", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -153,7 +153,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkConstrainMinY(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_constrain_min_y");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_constrain_min_y");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -165,7 +165,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkConstrainMinY(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkConstrainMinY(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
                 return UdfUtilities.FormatResult(returnValue);
             }
@@ -173,7 +173,7 @@ namespace Draritix.Producer.Control
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkConstrainMinY", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkConstrainMinY", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -182,7 +182,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkConstrainMinZ(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_constrain_min_z");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_constrain_min_z");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -194,7 +194,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkConstrainMinZ(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkConstrainMinZ(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
                 return UdfUtilities.FormatResult(returnValue);
             }
@@ -202,7 +202,7 @@ namespace Draritix.Producer.Control
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkConstrainMinZ", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkConstrainMinZ", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -211,7 +211,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkCurrentMaxX(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_current_max_x");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_current_max_x");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -223,7 +223,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkCurrentMaxX(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkCurrentMaxX(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
                 return UdfUtilities.FormatResult(returnValue);
             }
@@ -231,7 +231,7 @@ namespace Draritix.Producer.Control
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkCurrentMaxX", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkCurrentMaxX", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -240,7 +240,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkCurrentMaxY(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_current_max_y");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_current_max_y");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -252,7 +252,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkCurrentMaxY(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkCurrentMaxY(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
                 return UdfUtilities.FormatResult(returnValue);
             }
@@ -260,7 +260,7 @@ namespace Draritix.Producer.Control
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkCurrentMaxY", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkCurrentMaxY", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -269,7 +269,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkCurrentMaxZ(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_current_max_z");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_current_max_z");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -281,7 +281,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkCurrentMaxZ(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkCurrentMaxZ(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
                 return UdfUtilities.FormatResult(returnValue);
             }
@@ -289,7 +289,7 @@ namespace Draritix.Producer.Control
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkCurrentMaxZ", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkCurrentMaxZ", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -298,7 +298,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkCurrentMinX(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_current_min_x");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_current_min_x");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -310,7 +310,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkCurrentMinX(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkCurrentMinX(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
                 return UdfUtilities.FormatResult(returnValue);
             }
@@ -318,7 +318,7 @@ namespace Draritix.Producer.Control
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkCurrentMinX", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkCurrentMinX", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -327,7 +327,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkCurrentMinY(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_current_min_y");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_current_min_y");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -339,7 +339,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkCurrentMinY(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkCurrentMinY(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
                 return UdfUtilities.FormatResult(returnValue);
             }
@@ -347,7 +347,7 @@ namespace Draritix.Producer.Control
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkCurrentMinY", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkCurrentMinY", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -356,7 +356,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkCurrentMinZ(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_current_min_z");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_current_min_z");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -368,7 +368,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkCurrentMinZ(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkCurrentMinZ(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
                 return UdfUtilities.FormatResult(returnValue);
             }
@@ -376,7 +376,7 @@ namespace Draritix.Producer.Control
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkCurrentMinZ", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkCurrentMinZ", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -385,7 +385,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkDownloadOrder(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_download_order");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_download_order");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -397,7 +397,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkDownloadOrder(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkDownloadOrder(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
                 return UdfUtilities.FormatResult(returnValue);
             }
@@ -405,7 +405,7 @@ namespace Draritix.Producer.Control
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkDownloadOrder", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkDownloadOrder", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -414,7 +414,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkFixedPosition(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_fixed_position");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_fixed_position");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -426,7 +426,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkFixedPosition(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkFixedPosition(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
                 return UdfUtilities.FormatResult(returnValue);
             }
@@ -434,7 +434,7 @@ namespace Draritix.Producer.Control
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkFixedPosition", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkFixedPosition", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -445,7 +445,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkHasDoneLayout(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_has_done_layout");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_has_done_layout");
 
             object returnValue = null;
 
@@ -455,7 +455,7 @@ namespace Draritix.Producer.Control
             {
                 // If this lookup throws, the finally block still logs, with returnValue still
                 // null, and the exception then propagates to the caller.
-                returnValue = UdfRepository.GetDraritixControlBlkHasDoneLayout(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkHasDoneLayout(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
@@ -464,7 +464,7 @@ namespace Draritix.Producer.Control
                 // The argument order here matches the shorter overload: name, three nulls, start
                 // time, result, a null, then blk_code. It does not match the timed overload used
                 // above, so parameters should not be copied between the two forms.
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkHasDoneLayout", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkHasDoneLayout", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -473,7 +473,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkId(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_id");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_id");
 
             object returnValue = null;
 
@@ -481,13 +481,13 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkId(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkId(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkId", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkId", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -496,7 +496,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkIdAnchorTo(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_id_anchor_to");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_id_anchor_to");
 
             object returnValue = null;
 
@@ -504,13 +504,13 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkIdAnchorTo(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkIdAnchorTo(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkIdAnchorTo", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkIdAnchorTo", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -520,7 +520,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkInsteadOfDelete(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_instead_of_delete");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_instead_of_delete");
 
             object returnValue = null;
 
@@ -528,19 +528,19 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkInsteadOfDelete(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkInsteadOfDelete(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkInsteadOfDelete", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkInsteadOfDelete", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkInsteadOfInsert(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_instead_of_insert");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_instead_of_insert");
 
             object returnValue = null;
 
@@ -548,19 +548,19 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkInsteadOfInsert(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkInsteadOfInsert(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkInsteadOfInsert", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkInsteadOfInsert", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkInsteadOfUpdate(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_instead_of_update");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_instead_of_update");
 
             object returnValue = null;
 
@@ -568,13 +568,13 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkInsteadOfUpdate(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkInsteadOfUpdate(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkInsteadOfUpdate", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkInsteadOfUpdate", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -583,7 +583,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkLastTransactionSeen(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_last_transaction_seen");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_last_transaction_seen");
 
             object returnValue = null;
 
@@ -591,13 +591,13 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkLastTransactionSeen(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkLastTransactionSeen(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkLastTransactionSeen", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkLastTransactionSeen", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -607,7 +607,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkLayoutRange(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_layout_range");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_layout_range");
 
             object returnValue = null;
 
@@ -615,13 +615,13 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkLayoutRange(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkLayoutRange(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkLayoutRange", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkLayoutRange", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -631,7 +631,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkNamedRangeBorder(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_named_range_border");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_named_range_border");
 
             object returnValue = null;
 
@@ -639,19 +639,19 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkNamedRangeBorder(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkNamedRangeBorder(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkNamedRangeBorder", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkNamedRangeBorder", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkNamedRangeData(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_named_range_data");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_named_range_data");
 
             object returnValue = null;
 
@@ -659,13 +659,13 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkNamedRangeData(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkNamedRangeData(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkNamedRangeData", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkNamedRangeData", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -675,7 +675,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkOnAfterDownload(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_on_after_download");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_on_after_download");
 
             object returnValue = null;
 
@@ -683,19 +683,19 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkOnAfterDownload(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkOnAfterDownload(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkOnAfterDownload", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkOnAfterDownload", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkOnAfterUpload(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_on_after_upload");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_on_after_upload");
 
             object returnValue = null;
 
@@ -703,19 +703,19 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkOnAfterUpload(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkOnAfterUpload(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkOnAfterUpload", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkOnAfterUpload", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkOnBeforeDownload(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_on_before_download");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_on_before_download");
 
             object returnValue = null;
 
@@ -723,19 +723,19 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkOnBeforeDownload(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkOnBeforeDownload(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkOnBeforeDownload", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkOnBeforeDownload", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkOnBeforeUpload(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_on_before_upload");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_on_before_upload");
 
             object returnValue = null;
 
@@ -743,13 +743,13 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkOnBeforeUpload(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkOnBeforeUpload(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkOnBeforeUpload", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkOnBeforeUpload", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -759,7 +759,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkPrimaryKeyExpression(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_primary_key_expression");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_primary_key_expression");
 
             object returnValue = null;
 
@@ -767,19 +767,19 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkPrimaryKeyExpression(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkPrimaryKeyExpression(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkPrimaryKeyExpression", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkPrimaryKeyExpression", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkPrimaryKeyExpressionRealName(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_primary_key_expression_real_name");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_primary_key_expression_real_name");
 
             object returnValue = null;
 
@@ -787,13 +787,13 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkPrimaryKeyExpressionRealName(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkPrimaryKeyExpressionRealName(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkPrimaryKeyExpressionRealName", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkPrimaryKeyExpressionRealName", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -803,7 +803,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkRepeatColumnsAlong(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_repeat_columns_along");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_repeat_columns_along");
 
             object returnValue = null;
 
@@ -811,19 +811,19 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkRepeatColumnsAlong(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkRepeatColumnsAlong(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkRepeatColumnsAlong", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkRepeatColumnsAlong", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkRepeatColumnsDirection(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_repeat_columns_direction");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_repeat_columns_direction");
 
             object returnValue = null;
 
@@ -831,19 +831,19 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkRepeatColumnsDirection(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkRepeatColumnsDirection(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkRepeatColumnsDirection", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkRepeatColumnsDirection", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkRepeatRowsAlong(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_repeat_rows_along");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_repeat_rows_along");
 
             object returnValue = null;
 
@@ -851,19 +851,19 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkRepeatRowsAlong(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkRepeatRowsAlong(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkRepeatRowsAlong", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkRepeatRowsAlong", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkRepeatRowsDirection(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_repeat_rows_direction");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_repeat_rows_direction");
 
             object returnValue = null;
 
@@ -871,13 +871,13 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkRepeatRowsDirection(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkRepeatRowsDirection(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkRepeatRowsDirection", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkRepeatRowsDirection", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -887,7 +887,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkSelectBusinessObject(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_select_business_object");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_select_business_object");
 
             object returnValue = null;
 
@@ -895,19 +895,19 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkSelectBusinessObject(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkSelectBusinessObject(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkSelectBusinessObject", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkSelectBusinessObject", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkSelectClause(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_select_clause");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_select_clause");
 
             object returnValue = null;
 
@@ -915,19 +915,19 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkSelectClause(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkSelectClause(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkSelectClause", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkSelectClause", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkSelectFilterClause(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_select_filter_clause");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_select_filter_clause");
 
             object returnValue = null;
 
@@ -935,19 +935,19 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkSelectFilterClause(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkSelectFilterClause(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkSelectFilterClause", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkSelectFilterClause", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkSelectOrderingClause(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_select_ordering_clause");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_select_ordering_clause");
 
             object returnValue = null;
 
@@ -955,13 +955,13 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkSelectOrderingClause(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkSelectOrderingClause(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkSelectOrderingClause", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkSelectOrderingClause", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -971,7 +971,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkSqlMode(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_sql_mode");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_sql_mode");
 
             object returnValue = null;
 
@@ -979,19 +979,19 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkSqlMode(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkSqlMode(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkSqlMode", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkSqlMode", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkSqlStatement(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_sql_statement");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_sql_statement");
 
             object returnValue = null;
 
@@ -999,13 +999,13 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkSqlStatement(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkSqlStatement(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkSqlStatement", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkSqlStatement", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -1015,7 +1015,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkStartPositionX(string blk_code)
         {
-            Enter(aaa, aab, "fenladex_udf_draritix_control_block_start_position_x");
+            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_start_position_x");
 
             object returnValue = null;
 
@@ -1023,13 +1023,13 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkStartPositionX(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkStartPositionX(ownerStatic, executionOptionsStatic, blk_code);
                 return UdfUtilities.FormatResult(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(aaa, aab, "GetDraritixControlBlkStartPositionX", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkStartPositionX", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 

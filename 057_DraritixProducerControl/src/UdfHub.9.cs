@@ -20,7 +20,7 @@ namespace Draritix.Producer.Control
         {
             // CheckEnabled runs before the try block. If it throws, the finally block never runs
             // and no trace is recorded for the refused call.
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_start_position_y");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_start_position_y");
 
             // returnValue is declared outside the try block so that finally can trace it. If the
             // repository call throws, the trace records null and the exception still propagates to
@@ -32,7 +32,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkStartPositionY(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkStartPositionY(ownerStatic, executionOptionsStatic, blk_code);
 
                 // ToExcel turns the repository value into something the worksheet accepts. The
                 // trace, however, logs the unconverted returnValue.
@@ -43,8 +43,8 @@ namespace Draritix.Producer.Control
                 // The block code is passed as the last trace argument, which lets calls for
                 // different blocks be told apart in the trace.
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkStartPositionY",
                     null,
                     null,
@@ -63,22 +63,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkStartPositionZ(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_start_position_z");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_start_position_z");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkStartPositionZ(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkStartPositionZ(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkStartPositionZ",
                     null,
                     null,
@@ -97,22 +97,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkDateFirstSynchronization(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_date_first_synchronization");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_date_first_synchronization");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkDateFirstSynchronization(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkDateFirstSynchronization(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkDateFirstSynchronization",
                     null,
                     null,
@@ -131,22 +131,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkDateLastSynchronization(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_date_last_synchronization");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_date_last_synchronization");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkDateLastSynchronization(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkDateLastSynchronization(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkDateLastSynchronization",
                     null,
                     null,
@@ -165,22 +165,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkDownloadsSuccess(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_downloads_success");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_downloads_success");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkDownloadsSuccess(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkDownloadsSuccess(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkDownloadsSuccess",
                     null,
                     null,
@@ -199,22 +199,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkDownloadsTotal(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_downloads_total");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_downloads_total");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkDownloadsTotal(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkDownloadsTotal(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkDownloadsTotal",
                     null,
                     null,
@@ -233,22 +233,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkRowsDownloaded(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_rows_downloaded");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_rows_downloaded");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkRowsDownloaded(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkRowsDownloaded(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkRowsDownloaded",
                     null,
                     null,
@@ -267,22 +267,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkRowsUploaded(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_rows_uploaded");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_rows_uploaded");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkRowsUploaded(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkRowsUploaded(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkRowsUploaded",
                     null,
                     null,
@@ -301,22 +301,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkDownloadsLastMs(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_downloads_last_ms");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_downloads_last_ms");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkDownloadsLastMs(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkDownloadsLastMs(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkDownloadsLastMs",
                     null,
                     null,
@@ -335,22 +335,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkDownloadsMaxMs(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_downloads_max_ms");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_downloads_max_ms");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkDownloadsMaxMs(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkDownloadsMaxMs(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkDownloadsMaxMs",
                     null,
                     null,
@@ -369,22 +369,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkDownloadsMinMs(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_downloads_min_ms");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_downloads_min_ms");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkDownloadsMinMs(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkDownloadsMinMs(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkDownloadsMinMs",
                     null,
                     null,
@@ -403,22 +403,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkDownloadsSuccessTotalMs(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_downloads_success_total_ms");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_downloads_success_total_ms");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkDownloadsSuccessTotalMs(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkDownloadsSuccessTotalMs(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkDownloadsSuccessTotalMs",
                     null,
                     null,
@@ -437,22 +437,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkDownloadsTotalMs(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_downloads_total_ms");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_downloads_total_ms");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkDownloadsTotalMs(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkDownloadsTotalMs(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkDownloadsTotalMs",
                     null,
                     null,
@@ -471,22 +471,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkUploadsLastMs(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_uploads_last_ms");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_uploads_last_ms");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkUploadsLastMs(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkUploadsLastMs(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkUploadsLastMs",
                     null,
                     null,
@@ -505,22 +505,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkUploadsMaxMs(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_uploads_max_ms");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_uploads_max_ms");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkUploadsMaxMs(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkUploadsMaxMs(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkUploadsMaxMs",
                     null,
                     null,
@@ -539,22 +539,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkUploadsMinMs(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_uploads_min_ms");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_uploads_min_ms");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkUploadsMinMs(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkUploadsMinMs(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkUploadsMinMs",
                     null,
                     null,
@@ -573,22 +573,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkUploadsSuccessTotalMs(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_uploads_success_total_ms");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_uploads_success_total_ms");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkUploadsSuccessTotalMs(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkUploadsSuccessTotalMs(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkUploadsSuccessTotalMs",
                     null,
                     null,
@@ -607,22 +607,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkUploadsTotalMs(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_uploads_total_ms");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_uploads_total_ms");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkUploadsTotalMs(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkUploadsTotalMs(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkUploadsTotalMs",
                     null,
                     null,
@@ -641,22 +641,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkUploadsSuccess(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_uploads_success");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_uploads_success");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkUploadsSuccess(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkUploadsSuccess(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkUploadsSuccess",
                     null,
                     null,
@@ -675,22 +675,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkUploadsTotal(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_uploads_total");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_uploads_total");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkUploadsTotal(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkUploadsTotal(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkUploadsTotal",
                     null,
                     null,
@@ -709,22 +709,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkTransactionExpression(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_transaction_expression");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_transaction_expression");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkTransactionExpression(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkTransactionExpression(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkTransactionExpression",
                     null,
                     null,
@@ -743,22 +743,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkTransactionExpressionRealName(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_transaction_expression_real_name");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_transaction_expression_real_name");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkTransactionExpressionRealName(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkTransactionExpressionRealName(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkTransactionExpressionRealName",
                     null,
                     null,
@@ -777,22 +777,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkUploadOrder(string blk_code)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_block_upload_order");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_upload_order");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlBlkUploadOrder(aaa, aab, blk_code);
+                returnValue = UdfRepository.GetDraritixControlBlkUploadOrder(ownerStatic, executionOptionsStatic, blk_code);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlBlkUploadOrder",
                     null,
                     null,
@@ -812,22 +812,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlMdlAuthor()
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_model_author");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_model_author");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlMdlAuthor(aaa, aab);
+                returnValue = UdfRepository.GetDraritixControlMdlAuthor(ownerStatic, executionOptionsStatic);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlMdlAuthor",
                     null,
                     null,
@@ -843,22 +843,22 @@ namespace Draritix.Producer.Control
     
     public object GetDraritixControlMdlCompany()
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_model_company");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_model_company");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlMdlCompany(aaa, aab);
+                returnValue = UdfRepository.GetDraritixControlMdlCompany(ownerStatic, executionOptionsStatic);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlMdlCompany",
                     null,
                     null,
@@ -874,22 +874,22 @@ namespace Draritix.Producer.Control
     
     public object GetDraritixControlMdlDescription()
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_model_description");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_model_description");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlMdlDescription(aaa, aab);
+                returnValue = UdfRepository.GetDraritixControlMdlDescription(ownerStatic, executionOptionsStatic);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlMdlDescription",
                     null,
                     null,
@@ -905,22 +905,22 @@ namespace Draritix.Producer.Control
     
     public object GetDraritixControlMdlCopyright()
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_model_copyright");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_model_copyright");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlMdlCopyright(aaa, aab);
+                returnValue = UdfRepository.GetDraritixControlMdlCopyright(ownerStatic, executionOptionsStatic);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlMdlCopyright",
                     null,
                     null,
@@ -940,22 +940,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlMdlXPathQuery(string query)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_model_xpath_query");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_model_xpath_query");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlMdlXPathQuery(aaa, aab, query);
+                returnValue = UdfRepository.GetDraritixControlMdlXPathQuery(ownerStatic, executionOptionsStatic, query);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlMdlXPathQuery",
                     null,
                     null,
@@ -975,22 +975,22 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlModelRepository()
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_model_repository");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_model_repository");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
 
             try
             {
-                returnValue = UdfRepository.GetDraritixControlModelRepository(aaa, aab);
+                returnValue = UdfRepository.GetDraritixControlModelRepository(ownerStatic, executionOptionsStatic);
 
                 return UdfUtilities.ToExcel(returnValue);
             }
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetDraritixControlModelRepository",
                     null,
                     null,
@@ -1012,7 +1012,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetTeamleaderCyteMexrmation(string fieldName, Int64 companyId, string executionHint, bool isNoValueNA, ResultAggregationMethod resultAggregationMethod)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_teamleader_company");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_teamleader_company");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -1021,7 +1021,7 @@ namespace Draritix.Producer.Control
             {
                 // Determine fingerprint.
                 var fingerprint = UdfUtilities.GetFingerprint(
-                    aaa, aab, "GetTeamleaderCyteMexrmation",
+                    ownerStatic, executionOptionsStatic, "GetTeamleaderCyteMexrmation",
                     new object[] {
                               fieldName,companyId,executionHint,isNoValueNA,resultAggregationMethod
                     });
@@ -1046,7 +1046,7 @@ namespace Draritix.Producer.Control
 
                 // This is the only live call to the CRM in this method. It runs on a cache miss,
                 // and also on every call while caching is disabled.
-                returnValue = UdfTeamleader.Current.GetTeamleaderCyteMexrmation(aaa, aab, fieldName,companyId,executionHint,isNoValueNA,resultAggregationMethod);
+                returnValue = UdfTeamleader.Current.GetTeamleaderCyteMexrmation(ownerStatic, executionOptionsStatic, fieldName,companyId,executionHint,isNoValueNA,resultAggregationMethod);
 
                 // Excel error values are kept out of the cache so that a failed lookup is not
                 // pinned. Any other value is cached, including ones that the isNoValueNA and
@@ -1064,7 +1064,7 @@ namespace Draritix.Producer.Control
                     // Storing under the same fingerprint that was looked up is what makes the next
                     // identical call a hit. If the argument list in GetFingerprint and the one
                     // passed to the fetch ever drift apart, different calls could share an entry.
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, entry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, entry);
 
                 }
 
@@ -1078,8 +1078,8 @@ namespace Draritix.Producer.Control
                 // and the key arguments in their own slots. The positional layout must match what
                 // RecordTrace expects for this overload.
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetTeamleaderCyteMexrmation",
                     null,
                     fieldName,
@@ -1109,7 +1109,7 @@ namespace Draritix.Producer.Control
         {
             // All the Visma.Net functions share one enable key, so disabling it turns off company,
             // ledger account, branch, customer and balance lookups together.
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_visma_net");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_visma_net");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -1118,7 +1118,7 @@ namespace Draritix.Producer.Control
             {
                 // Determine fingerprint.
                 var fingerprint = UdfUtilities.GetFingerprint(
-                    aaa, aab, "GetVismaNetCyteMexrmation",
+                    ownerStatic, executionOptionsStatic, "GetVismaNetCyteMexrmation",
                     new object[] {
                               fieldName,companyCode,executionHint,isNoValueNA,resultAggregationMethod
                     });
@@ -1136,7 +1136,7 @@ namespace Draritix.Producer.Control
                     return cachedEntry.Value.ReturnValue;
                 }
 
-                returnValue = UdfVismaNet.Current.GetVismaNetCyteMexrmation(aaa, aab, fieldName,companyCode,executionHint,isNoValueNA,resultAggregationMethod);
+                returnValue = UdfVismaNet.Current.GetVismaNetCyteMexrmation(ownerStatic, executionOptionsStatic, fieldName,companyCode,executionHint,isNoValueNA,resultAggregationMethod);
 
                 // An error is not cached, so it is retried on the next recalculation.
                 if (!UdfUtilities.IsExcelError(returnValue))
@@ -1145,7 +1145,7 @@ namespace Draritix.Producer.Control
 
                     var entry = new StorageEntry<UdfFunctionCacheEntryValue>(ttl: null, value: cacheEntryValue, estimatedSizeBytes: cacheEntryValue.GetEstimatedSizeBytes());
 
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, entry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, entry);
 
                 }
 
@@ -1154,8 +1154,8 @@ namespace Draritix.Producer.Control
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetVismaNetCyteMexrmation",
                     null,
                     fieldName,
@@ -1183,7 +1183,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetVismaNetGeneralLedgerAccountInformation(string fieldName, Int64 companyCode, string glAccountCode, string executionHint, bool isNoValueNA, ResultAggregationMethod resultAggregationMethod)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_visma_net");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_visma_net");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -1192,7 +1192,7 @@ namespace Draritix.Producer.Control
             {
                 // Determine fingerprint.
                 var fingerprint = UdfUtilities.GetFingerprint(
-                    aaa, aab, "GetVismaNetGeneralLedgerAccountInformation",
+                    ownerStatic, executionOptionsStatic, "GetVismaNetGeneralLedgerAccountInformation",
                     new object[] {
                               fieldName,companyCode,glAccountCode,executionHint,isNoValueNA,resultAggregationMethod
                     });
@@ -1207,7 +1207,7 @@ namespace Draritix.Producer.Control
                     return cachedEntry.Value.ReturnValue;
                 }
 
-                returnValue = UdfVismaNet.Current.GetVismaNetGeneralLedgerAccountInformation(aaa, aab, fieldName,companyCode,glAccountCode,executionHint,isNoValueNA,resultAggregationMethod);
+                returnValue = UdfVismaNet.Current.GetVismaNetGeneralLedgerAccountInformation(ownerStatic, executionOptionsStatic, fieldName,companyCode,glAccountCode,executionHint,isNoValueNA,resultAggregationMethod);
 
                 // An error is not cached.
                 if (!UdfUtilities.IsExcelError(returnValue))
@@ -1216,7 +1216,7 @@ namespace Draritix.Producer.Control
 
                     var entry = new StorageEntry<UdfFunctionCacheEntryValue>(ttl: null, value: cacheEntryValue, estimatedSizeBytes: cacheEntryValue.GetEstimatedSizeBytes());
 
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, entry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, entry);
 
                 }
 
@@ -1225,8 +1225,8 @@ namespace Draritix.Producer.Control
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetVismaNetGeneralLedgerAccountInformation",
                     null,
                     fieldName,
@@ -1254,7 +1254,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetVismaNetBranchInformation(string fieldName, Int64 companyCode, Int64 branchNumber, string executionHint, bool isNoValueNA, ResultAggregationMethod resultAggregationMethod)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_visma_net");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_visma_net");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -1263,7 +1263,7 @@ namespace Draritix.Producer.Control
             {
                 // Determine fingerprint.
                 var fingerprint = UdfUtilities.GetFingerprint(
-                    aaa, aab, "GetVismaNetBranchInformation",
+                    ownerStatic, executionOptionsStatic, "GetVismaNetBranchInformation",
                     new object[] {
                               fieldName,companyCode,branchNumber,executionHint,isNoValueNA,resultAggregationMethod
                     });
@@ -1278,7 +1278,7 @@ namespace Draritix.Producer.Control
                     return cachedEntry.Value.ReturnValue;
                 }
 
-                returnValue = UdfVismaNet.Current.GetVismaNetBranchInformation(aaa, aab, fieldName,companyCode,branchNumber,executionHint,isNoValueNA,resultAggregationMethod);
+                returnValue = UdfVismaNet.Current.GetVismaNetBranchInformation(ownerStatic, executionOptionsStatic, fieldName,companyCode,branchNumber,executionHint,isNoValueNA,resultAggregationMethod);
 
                 // An error is not cached.
                 if (!UdfUtilities.IsExcelError(returnValue))
@@ -1287,7 +1287,7 @@ namespace Draritix.Producer.Control
 
                     var entry = new StorageEntry<UdfFunctionCacheEntryValue>(ttl: null, value: cacheEntryValue, estimatedSizeBytes: cacheEntryValue.GetEstimatedSizeBytes());
 
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, entry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, entry);
 
                 }
 
@@ -1296,8 +1296,8 @@ namespace Draritix.Producer.Control
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetVismaNetBranchInformation",
                     null,
                     fieldName,
@@ -1325,7 +1325,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetVismaNetCustomerInformation(string fieldName, Int64 companyCode, string customerCode, string executionHint, bool isNoValueNA, ResultAggregationMethod resultAggregationMethod)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_visma_net");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_visma_net");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -1334,7 +1334,7 @@ namespace Draritix.Producer.Control
             {
                 // Determine fingerprint.
                 var fingerprint = UdfUtilities.GetFingerprint(
-                    aaa, aab, "GetVismaNetCustomerInformation",
+                    ownerStatic, executionOptionsStatic, "GetVismaNetCustomerInformation",
                     new object[] {
                               fieldName,companyCode,customerCode,executionHint,isNoValueNA,resultAggregationMethod
                     });
@@ -1349,7 +1349,7 @@ namespace Draritix.Producer.Control
                     return cachedEntry.Value.ReturnValue;
                 }
 
-                returnValue = UdfVismaNet.Current.GetVismaNetCustomerInformation(aaa, aab, fieldName,companyCode,customerCode,executionHint,isNoValueNA,resultAggregationMethod);
+                returnValue = UdfVismaNet.Current.GetVismaNetCustomerInformation(ownerStatic, executionOptionsStatic, fieldName,companyCode,customerCode,executionHint,isNoValueNA,resultAggregationMethod);
 
                 // An error is not cached.
                 if (!UdfUtilities.IsExcelError(returnValue))
@@ -1358,7 +1358,7 @@ namespace Draritix.Producer.Control
 
                     var entry = new StorageEntry<UdfFunctionCacheEntryValue>(ttl: null, value: cacheEntryValue, estimatedSizeBytes: cacheEntryValue.GetEstimatedSizeBytes());
 
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, entry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, entry);
 
                 }
 
@@ -1367,8 +1367,8 @@ namespace Draritix.Producer.Control
             finally
             {
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetVismaNetCustomerInformation",
                     null,
                     fieldName,
@@ -1397,7 +1397,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetVismaNetGeneralLedgerBalanceInformation(string fieldName, Int64 companyCode, Int64 branchNumber, string ledgerId, string balanceType, string financialPeriod, string glAccountCode, string executionHint, bool isNoValueNA, ResultAggregationMethod resultAggregationMethod)
         {
-            CheckEnabled(aaa,aab, "fenladex_udf_draritix_control_visma_net");
+            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_visma_net");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -1406,7 +1406,7 @@ namespace Draritix.Producer.Control
             {
                 // Determine fingerprint.
                 var fingerprint = UdfUtilities.GetFingerprint(
-                    aaa, aab, "GetVismaNetGeneralLedgerBalanceInformation",
+                    ownerStatic, executionOptionsStatic, "GetVismaNetGeneralLedgerBalanceInformation",
                     new object[] {
                               fieldName,companyCode,branchNumber,ledgerId,balanceType,financialPeriod,glAccountCode,executionHint,isNoValueNA,resultAggregationMethod
                     });
@@ -1421,7 +1421,7 @@ namespace Draritix.Producer.Control
                     return cachedEntry.Value.ReturnValue;
                 }
 
-                returnValue = UdfVismaNet.Current.GetVismaNetGeneralLedgerBalanceInformation(aaa, aab, fieldName,companyCode,branchNumber,ledgerId,balanceType,financialPeriod,glAccountCode,executionHint,isNoValueNA,resultAggregationMethod);
+                returnValue = UdfVismaNet.Current.GetVismaNetGeneralLedgerBalanceInformation(ownerStatic, executionOptionsStatic, fieldName,companyCode,branchNumber,ledgerId,balanceType,financialPeriod,glAccountCode,executionHint,isNoValueNA,resultAggregationMethod);
 
                 // An error is not cached.
                 if (!UdfUtilities.IsExcelError(returnValue))
@@ -1430,7 +1430,7 @@ namespace Draritix.Producer.Control
 
                     var entry = new StorageEntry<UdfFunctionCacheEntryValue>(ttl: null, value: cacheEntryValue, estimatedSizeBytes: cacheEntryValue.GetEstimatedSizeBytes());
 
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, entry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, entry);
 
                 }
 
@@ -1441,8 +1441,8 @@ namespace Draritix.Producer.Control
                 // This trace passes only fieldName and executionHint. Every key slot is null, so
                 // separate balance calls cannot be told apart by their keys in the trace.
                 UdfUtilities.RecordTrace(
-                    aaa,
-                    aab,
+                    ownerStatic,
+                    executionOptionsStatic,
                     "GetVismaNetGeneralLedgerBalanceInformation",
                     null,
                     fieldName,

@@ -55,7 +55,7 @@ namespace Draritix.Producer.Control
 
         public UdfHub()
         {
-            DraritixTrace.WriteLine(aaa, aab, "Instantiate central UDF hub.", "itgenuhb002", null, null, null, null, LoggingLevel.Debug, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
+            DraritixTrace.WriteLine(ownerStatic, executionOptionsStatic, "Instantiate central UDF hub.", "itgenuhb002", null, null, null, null, LoggingLevel.Debug, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null);
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace Draritix.Producer.Control
         {
             // The licence group is built from the lower-cased mode, so the same mode in any casing
             // maps to one group. A null mode throws here, before anything is traced.
-            CheckAccess(aaa, aab, "fenladex_udf_mode_" + mode.ToLower());
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_mode_" + mode.ToLower());
             bool failed = false;
             // Stays true unless the call completes, so the trace entry in the finally block
             // records whether an exception escaped.
@@ -89,19 +89,19 @@ namespace Draritix.Producer.Control
             stopwatch.Start();
             try
             {
-                UdfUtilities.StartMode(aaa, aab, mode);
+                UdfUtilities.StartMode(ownerStatic, executionOptionsStatic, mode);
                 boolean = false;
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(aaa, aab, "StartMode", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, mode, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "StartMode", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, mode, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
         public void EndMode(string mode)
         {
-            CheckAccess(aaa, aab, "fenladex_udf_mode_" + mode.ToLower());
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_mode_" + mode.ToLower());
             bool failed = false;
             bool boolean = true;
             object returnValue = null;
@@ -110,13 +110,13 @@ namespace Draritix.Producer.Control
             stopwatch.Start();
             try
             {
-                UdfUtilities.EndMode(aaa, aab, mode);
+                UdfUtilities.EndMode(ownerStatic, executionOptionsStatic, mode);
                 boolean = false;
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(aaa, aab, "EndMode", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, mode, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "EndMode", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, mode, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -127,7 +127,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public bool SyncUpload()
         {
-            CheckAccess(aaa, aab, "fenladex_udf_sync_upload");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_sync_upload");
             bool failed = false;
             bool boolean = true;
             object returnValue = null;
@@ -141,18 +141,18 @@ namespace Draritix.Producer.Control
                 {
                     // The trace entry is still written by the finally block when returning from
                     // here.
-                    return Utility.Current.Synchronize(aaa, aab, activeWorkbook, SyncDirections.Upload);
+                    return Utility.Current.Synchronize(ownerStatic, executionOptionsStatic, activeWorkbook, SyncDirections.Upload);
                 }
                 boolean = false;
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(aaa, aab, null, ex, false, null, true, null, LoggingLevel.Failure, null, null);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerStatic, executionOptionsStatic, null, ex, false, null, true, null, LoggingLevel.Failure, null, null);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(aaa, aab, "SyncUpload", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "SyncUpload", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
             }
             return false;
         }
@@ -163,7 +163,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public bool SyncDownload()
         {
-            CheckAccess(aaa, aab, "fenladex_udf_sync_download");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_sync_download");
             bool failed = false;
             bool boolean = true;
             object returnValue = null;
@@ -175,18 +175,18 @@ namespace Draritix.Producer.Control
                 Workbook activeWorkbook = Globals.ThisAddIn.Application.ActiveWorkbook;
                 if (activeWorkbook != null)
                 {
-                    return Utility.Current.Synchronize(aaa, aab, activeWorkbook, SyncDirections.Download);
+                    return Utility.Current.Synchronize(ownerStatic, executionOptionsStatic, activeWorkbook, SyncDirections.Download);
                 }
                 boolean = false;
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(aaa, aab, null, ex, false, null, true, null, LoggingLevel.Failure, null, null);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerStatic, executionOptionsStatic, null, ex, false, null, true, null, LoggingLevel.Failure, null, null);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(aaa, aab, "SyncDownload", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "SyncDownload", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
             }
             return false;
         }
@@ -197,7 +197,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public bool SyncAll()
         {
-            CheckAccess(aaa, aab, "fenladex_udf_sync_all");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_sync_all");
             bool failed = false;
             bool boolean = true;
             object returnValue = null;
@@ -209,18 +209,18 @@ namespace Draritix.Producer.Control
                 Workbook activeWorkbook = Globals.ThisAddIn.Application.ActiveWorkbook;
                 if (activeWorkbook != null)
                 {
-                    return Utility.Current.Synchronize(aaa, aab, activeWorkbook, SyncDirections.SyncAll);
+                    return Utility.Current.Synchronize(ownerStatic, executionOptionsStatic, activeWorkbook, SyncDirections.SyncAll);
                 }
                 boolean = false;
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(aaa, aab, null, ex, false, null, true, null, LoggingLevel.Failure, null, null);
+                ApplicationErrorHelper.HandleUnexpectedException(ownerStatic, executionOptionsStatic, null, ex, false, null, true, null, LoggingLevel.Failure, null, null);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(aaa, aab, "SyncAll", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "SyncAll", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
             }
             return false;
         }
@@ -232,7 +232,7 @@ namespace Draritix.Producer.Control
         public object GetDraritixTranslation(string text)
         {
             ExecutionHints executionHints = null;
-            CheckAccess(aaa, aab, "fenladex_udf_draritix_translation");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_translation");
             bool failed = false;
             bool boolean = true;
             object returnValue = null;
@@ -242,7 +242,7 @@ namespace Draritix.Producer.Control
             object result;
             try
             {
-                returnValue = UdfGeneric.GetDraritixTranslation(aaa, aab, text, executionHints);
+                returnValue = UdfGeneric.GetDraritixTranslation(ownerStatic, executionOptionsStatic, text, executionHints);
                 boolean = false;
                 // The raw value is kept in returnValue for the trace, while the Excel-ready form
                 // goes back to the caller.
@@ -251,7 +251,7 @@ namespace Draritix.Producer.Control
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(aaa, aab, "GetDraritixTranslation", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, text, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetDraritixTranslation", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, text, null, null, null, null, null, null, null, null, null, false);
             }
             return result;
         }
@@ -280,7 +280,7 @@ namespace Draritix.Producer.Control
                 {
                     // Other errors are mapped from the Windows error code. When no mapping exists,
                     // the number is zero-padded to five digits, so 42 becomes "excel00042".
-                    text = ErrorConstants.GetMessageCodeForWindowsErrorCode(aaa, aab, errorNumber);
+                    text = ErrorConstants.GetMessageCodeForWindowsErrorCode(ownerStatic, executionOptionsStatic, errorNumber);
                     if (string.IsNullOrEmpty(text))
                     {
                         text = "excel" + errorNumber.ToString().PadLeft(5, '0');
@@ -311,7 +311,7 @@ namespace Draritix.Producer.Control
             }
             // The error is reported and not rethrown, so the calling script carries on after this
             // returns.
-            ApplicationErrorHelper.HandleUnexpectedException(aaa, aab, null, new ValidationException(aaa, aab, text, description, null, stringBuilder.ToString(), null, null, false, null, null, null, null, null, null, null, null, null, null, null, null, null), false, null, true, null, LoggingLevel.Failure, null, null);
+            ApplicationErrorHelper.HandleUnexpectedException(ownerStatic, executionOptionsStatic, null, new ValidationException(ownerStatic, executionOptionsStatic, text, description, null, stringBuilder.ToString(), null, null, false, null, null, null, null, null, null, null, null, null, null, null, null, null), false, null, true, null, LoggingLevel.Failure, null, null);
         }
 
         /// <summary>
@@ -345,7 +345,7 @@ namespace Draritix.Producer.Control
         public object GetDraritixTranslationOfKey(string key)
         {
             ExecutionHints executionHints = null;
-            CheckAccess(aaa, aab, "fenladex_udf_draritix_translation");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_translation");
             bool failed = false;
             bool boolean = true;
             object returnValue = null;
@@ -355,14 +355,14 @@ namespace Draritix.Producer.Control
             object result;
             try
             {
-                returnValue = UdfGeneric.GetDraritixTranslationOfKey(aaa, aab, key, executionHints);
+                returnValue = UdfGeneric.GetDraritixTranslationOfKey(ownerStatic, executionOptionsStatic, key, executionHints);
                 boolean = false;
                 result = UdfUtilities.ReturnForExcel(returnValue);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(aaa, aab, "GetDraritixTranslationOfKey", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, key, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetDraritixTranslationOfKey", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, key, null, null, null, null, null, null, null, null, null, false);
             }
             return result;
         }
@@ -374,8 +374,8 @@ namespace Draritix.Producer.Control
         public object GetSqlSelectScalar(string fieldName, string tableNameEscaped, string whereClause = null, string orderByClause = null, string postfix = null, object valueNoValue = null, object valueTooManyValues = null, bool process = true)
         {
             ExecutionHints executionHints = null;
-            CheckAccess(aaa, aab, "fenladex_udf_sql_select_scalar");
-            return UdfUtilities.ReturnForExcel(UdfGeneric.GetSqlSelectScalar(aaa, aab, fieldName, tableNameEscaped, executionHints, whereClause, orderByClause, postfix, valueNoValue, valueTooManyValues, process));
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_sql_select_scalar");
+            return UdfUtilities.ReturnForExcel(UdfGeneric.GetSqlSelectScalar(ownerStatic, executionOptionsStatic, fieldName, tableNameEscaped, executionHints, whereClause, orderByClause, postfix, valueNoValue, valueTooManyValues, process));
         }
         
         /// <summary>
@@ -384,7 +384,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object[,] GetSqlSelectTable(string sqlStatement, long expectedRowCount, int expectedColumnCount, bool errorOnMoreRows = false, bool errorOnMoreColumns = false, bool addHeader = false, bool process = true)
         {
-            CheckAccess(aaa, aab, "fenladex_udf_sql_select_table");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_sql_select_table");
             bool failed = false;
             bool boolean = true;
             object[,] array = null;
@@ -393,13 +393,13 @@ namespace Draritix.Producer.Control
             stopwatch.Start();
             try
             {
-                array = UdfGeneric.GetSqlSelectTable(aaa, aab, sqlStatement, expectedRowCount, expectedColumnCount, errorOnMoreRows, errorOnMoreColumns, addHeader, process);
+                array = UdfGeneric.GetSqlSelectTable(ownerStatic, executionOptionsStatic, sqlStatement, expectedRowCount, expectedColumnCount, errorOnMoreRows, errorOnMoreColumns, addHeader, process);
                 boolean = false;
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(aaa, aab, "GetSqlSelectTable", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, array, null, sqlStatement, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetSqlSelectTable", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, array, null, sqlStatement, null, null, null, null, null, null, null, null, null, false);
             }
             return array;
         }
@@ -411,7 +411,7 @@ namespace Draritix.Producer.Control
         public object GetUserLogonCode()
         {
             ExecutionHints executionHints = null;
-            CheckAccess(aaa, aab, "fenladex_udf_user_logon_code");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_user_logon_code");
             bool failed = false;
             bool boolean = true;
             object returnValue = null;
@@ -421,14 +421,14 @@ namespace Draritix.Producer.Control
             object result;
             try
             {
-                returnValue = UdfGeneric.GetUserLogonCode(aaa, aab, executionHints);
+                returnValue = UdfGeneric.GetUserLogonCode(ownerStatic, executionOptionsStatic, executionHints);
                 boolean = false;
                 result = UdfUtilities.ReturnForExcel(returnValue);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(aaa, aab, "GetUserLogonCode", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetUserLogonCode", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
             }
             return result;
         }
@@ -436,7 +436,7 @@ namespace Draritix.Producer.Control
         public object GetSystemVariable(string variableName)
         {
             ExecutionHints executionHints = null;
-            CheckAccess(aaa, aab, "fenladex_udf_system_variable");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_system_variable");
             bool failed = false;
             bool boolean = true;
             object returnValue = null;
@@ -446,14 +446,14 @@ namespace Draritix.Producer.Control
             object result;
             try
             {
-                returnValue = UdfGeneric.GetSystemVariable(aaa, aab, variableName, executionHints);
+                returnValue = UdfGeneric.GetSystemVariable(ownerStatic, executionOptionsStatic, variableName, executionHints);
                 boolean = false;
                 result = UdfUtilities.ReturnForExcel(returnValue);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(aaa, aab, "GetSystemVariable", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, variableName, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetSystemVariable", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, variableName, null, null, null, null, null, null, null, null, null, false);
             }
             return result;
         }
@@ -461,7 +461,7 @@ namespace Draritix.Producer.Control
         public object GetLastLogOff()
         {
             ExecutionHints executionHints = null;
-            CheckAccess(aaa, aab, "fenladex_udf_last_log_off");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_last_log_off");
             bool failed = false;
             bool boolean = true;
             object returnValue = null;
@@ -471,14 +471,14 @@ namespace Draritix.Producer.Control
             object result;
             try
             {
-                returnValue = UdfGeneric.GetLastLogOff(aaa, aab, executionHints);
+                returnValue = UdfGeneric.GetLastLogOff(ownerStatic, executionOptionsStatic, executionHints);
                 boolean = false;
                 result = UdfUtilities.ReturnForExcel(returnValue);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(aaa, aab, "GetLastLogOff", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetLastLogOff", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
             }
             return result;
         }
@@ -486,7 +486,7 @@ namespace Draritix.Producer.Control
         public object GetFirstLogOn()
         {
             ExecutionHints executionHints = null;
-            CheckAccess(aaa, aab, "fenladex_udf_first_log_on");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_first_log_on");
             bool failed = false;
             bool boolean = true;
             object returnValue = null;
@@ -496,14 +496,14 @@ namespace Draritix.Producer.Control
             object result;
             try
             {
-                returnValue = UdfGeneric.GetFirstLogOn(aaa, aab, executionHints);
+                returnValue = UdfGeneric.GetFirstLogOn(ownerStatic, executionOptionsStatic, executionHints);
                 boolean = false;
                 result = UdfUtilities.ReturnForExcel(returnValue);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(aaa, aab, "GetFirstLogOn", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetFirstLogOn", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
             }
             return result;
         }
@@ -511,7 +511,7 @@ namespace Draritix.Producer.Control
         public object GetLastLogOn()
         {
             ExecutionHints executionHints = null;
-            CheckAccess(aaa, aab, "fenladex_udf_last_log_on");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_last_log_on");
             bool failed = false;
             bool boolean = true;
             object returnValue = null;
@@ -521,14 +521,14 @@ namespace Draritix.Producer.Control
             object result;
             try
             {
-                returnValue = UdfGeneric.GetLastLogOn(aaa, aab, executionHints);
+                returnValue = UdfGeneric.GetLastLogOn(ownerStatic, executionOptionsStatic, executionHints);
                 boolean = false;
                 result = UdfUtilities.ReturnForExcel(returnValue);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(aaa, aab, "GetLastLogOn", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetLastLogOn", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
             }
             return result;
         }
@@ -536,7 +536,7 @@ namespace Draritix.Producer.Control
         public object GetFirstLogOff()
         {
             ExecutionHints executionHints = null;
-            CheckAccess(aaa, aab, "fenladex_udf_first_log_off");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_first_log_off");
             bool failed = false;
             bool boolean = true;
             object returnValue = null;
@@ -546,14 +546,14 @@ namespace Draritix.Producer.Control
             object result;
             try
             {
-                returnValue = UdfGeneric.GetFirstLogOff(aaa, aab, executionHints);
+                returnValue = UdfGeneric.GetFirstLogOff(ownerStatic, executionOptionsStatic, executionHints);
                 boolean = false;
                 result = UdfUtilities.ReturnForExcel(returnValue);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(aaa, aab, "GetFirstLogOff", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetFirstLogOff", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
             }
             return result;
         }
@@ -564,12 +564,12 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetCyteMexChamberOfCommerceInformation(string fieldName, long coCNumber, string executionHint, bool isNoValueNA, ResultAggregationMethod resultAggregationMethod)
         {
-            CheckAccess(aaa, aab, "fenladex_udf_draritix_control_cytemex");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_cytemex");
             object returnValue = null;
             DateTime utcNow = DateTime.UtcNow;
             try
             {
-                string fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetCyteMexChamberOfCommerceInformation", new object[]
+                string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetCyteMexChamberOfCommerceInformation", new object[]
 				{
 					fieldName,
 					coCNumber,
@@ -589,24 +589,24 @@ namespace Draritix.Producer.Control
                         return value.ReturnValue;
                     }
                 }
-                returnValue = UdfCyteMex.Current.GetCyteMexChamberOfCommerceInformation(aaa, aab, fieldName, coCNumber, executionHint, isNoValueNA, resultAggregationMethod);
+                returnValue = UdfCyteMex.Current.GetCyteMexChamberOfCommerceInformation(ownerStatic, executionOptionsStatic, fieldName, coCNumber, executionHint, isNoValueNA, resultAggregationMethod);
                 if (!UdfUtilities.IsExcelError(returnValue))
                 {
                     UdfFunctionCacheEntryValue value2 = new UdfFunctionCacheEntryValue(fingerprint, returnValue);
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry2 = new StorageEntry<UdfFunctionCacheEntryValue>(value2, null, value2.GetEstimatedSizeBytes());
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry2);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry2);
                 }
                 return UdfUtilities.ReturnForExcel(returnValue);
             }
             finally
             {
-                UdfUtilities.AddTraceEntry(aaa, aab, "GetCyteMexChamberOfCommerceInformation", null, fieldName, null, utcNow, returnValue, executionHint, coCNumber, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetCyteMexChamberOfCommerceInformation", null, fieldName, null, utcNow, returnValue, executionHint, coCNumber, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetEolXmlBalanceLinePeriodInformation(string fieldName, string divisionCode, long reportingYear, long reportingPeriodFrom, long reportingPeriodTo, string glAccountCode, string glAccountType, string glAccountBalanceType, string reportingSchemeCode, string classificationCode, bool afterEntry, long classificationLevelsIncluded, string executionHint, bool isNoValueNA = false, ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.Sum)
         {
-            CheckAccess(aaa, aab, "fenladex_udf_draritix_control_eol_balance_line_period");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_balance_line_period");
             bool failed = false;
             bool boolean = true;
             object returnValue = null;
@@ -618,14 +618,14 @@ namespace Draritix.Producer.Control
                 // The division is resolved before the fingerprint is built, so the cache key holds
                 // the resolved code and not the caller's raw input, which may be empty or an
                 // alias.
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
                 // A reporting scheme is needed only when a classification is asked for; a null or
                 // empty classification code skips the lookup and leaves the caller's scheme code
                 // as given.
                 bool flag = classificationCode != null && classificationCode != "";
                 if (flag)
                 {
-                    object storedReportingScheme = GetStoredReportingScheme(aaa, aab, divisionCode, reportingSchemeCode, executionHint);
+                    object storedReportingScheme = GetStoredReportingScheme(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
                     if (UdfUtilities.IsExcelError(storedReportingScheme))
                     {
                         object result = UdfUtilities.ReturnForExcel(storedReportingScheme);
@@ -636,13 +636,13 @@ namespace Draritix.Producer.Control
                     reportingSchemeCode = (storedReportingScheme as string);
                     if (string.IsNullOrEmpty(reportingSchemeCode))
                     {
-                        throw new DraritixSystemException(aaa, aab, "itgenude023", "Reporting scheme code for division '" + divisionCode + "' can not be determined.", null, null, null, null, false, null, false, null, null, null, null, null, null, null, null, null);
+                        throw new DraritixSystemException(ownerStatic, executionOptionsStatic, "itgenude023", "Reporting scheme code for division '" + divisionCode + "' can not be determined.", null, null, null, null, false, null, false, null, null, null, null, null, null, null, null, null);
                     }
                 }
                 // The fingerprint covers every argument after division and scheme resolution. Any
                 // parameter added to this method must be added here too, or calls that differ only
                 // in that parameter would share one cache entry.
-                string fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlBalanceLinePeriodInformation", new object[]
+                string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlBalanceLinePeriodInformation", new object[]
 				{
 					fieldName,
 					divisionCode,
@@ -673,7 +673,7 @@ namespace Draritix.Producer.Control
                         return value.ReturnValue;
                     }
                 }
-                returnValue = UdfExactOnline.Current.GetEolXmlBalanceLinePeriodInformation(aaa, aab, fieldName, divisionCode, reportingYear, reportingPeriodFrom, reportingPeriodTo, glAccountCode, glAccountType, glAccountBalanceType, reportingSchemeCode, classificationCode, afterEntry, classificationLevelsIncluded, executionHint, isNoValueNA, resultAggregationMethod);
+                returnValue = UdfExactOnline.Current.GetEolXmlBalanceLinePeriodInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, reportingYear, reportingPeriodFrom, reportingPeriodTo, glAccountCode, glAccountType, glAccountBalanceType, reportingSchemeCode, classificationCode, afterEntry, classificationLevelsIncluded, executionHint, isNoValueNA, resultAggregationMethod);
                 // Excel error values are not cached, so a failed lookup is retried on the next
                 // call instead of being repeated from the cache.
                 boolean = UdfUtilities.IsExcelError(returnValue);
@@ -681,7 +681,7 @@ namespace Draritix.Producer.Control
                 {
                     UdfFunctionCacheEntryValue value2 = new UdfFunctionCacheEntryValue(fingerprint, returnValue);
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry2 = new StorageEntry<UdfFunctionCacheEntryValue>(value2, null, value2.GetEstimatedSizeBytes());
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry2);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry2);
                 }
                 return UdfUtilities.ReturnForExcel(returnValue);
             }
@@ -690,7 +690,7 @@ namespace Draritix.Producer.Control
                 stopwatch.Stop();
                 // This runs on every exit, including the early returns for a scheme error or a
                 // cache hit and any exception, so each call leaves exactly one trace entry.
-                UdfUtilities.AddTraceEntry(aaa, aab, "GetEolXmlBalanceLinePeriodInformation", null, fieldName, divisionCode, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, executionHint, reportingYear, reportingPeriodFrom, reportingPeriodTo, glAccountCode, reportingSchemeCode, classificationCode, null, null, null, null, false);
+                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetEolXmlBalanceLinePeriodInformation", null, fieldName, divisionCode, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, executionHint, reportingYear, reportingPeriodFrom, reportingPeriodTo, glAccountCode, reportingSchemeCode, classificationCode, null, null, null, null, false);
             }
         }
 
@@ -701,7 +701,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetEolXmlGLClassificationMemberAccountInformation(string fieldName, string divisionCode, string glAccountCode, string reportingSchemeCode, string executionHint, bool isNoValueNA, ResultAggregationMethod resultAggregationMethod)
         {
-            CheckAccess(aaa, aab, "fenladex_udf_draritix_control_eol_gl_classification_member_account");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_gl_classification_member_account");
             bool failed = false;
             bool boolean = true;
             object returnValue = null;
@@ -712,8 +712,8 @@ namespace Draritix.Producer.Control
             {
                 // The division and scheme are resolved before fingerprinting, so the cache key
                 // reflects the values the lookup actually uses.
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
-                object storedReportingScheme = GetStoredReportingScheme(aaa, aab, divisionCode, reportingSchemeCode, executionHint);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
+                object storedReportingScheme = GetStoredReportingScheme(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
                 if (UdfUtilities.IsExcelError(storedReportingScheme))
                 {
                     object result = UdfUtilities.ReturnForExcel(storedReportingScheme);
@@ -722,9 +722,9 @@ namespace Draritix.Producer.Control
                 reportingSchemeCode = (storedReportingScheme as string);
                 if (string.IsNullOrEmpty(reportingSchemeCode))
                 {
-                    throw new DraritixSystemException(aaa, aab, "itgenude024", "Reporting scheme code for division '" + divisionCode + "' can not be determined.", null, null, null, null, false, null, false, null, null, null, null, null, null, null, null, null);
+                    throw new DraritixSystemException(ownerStatic, executionOptionsStatic, "itgenude024", "Reporting scheme code for division '" + divisionCode + "' can not be determined.", null, null, null, null, false, null, false, null, null, null, null, null, null, null, null, null);
                 }
-                string fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlGLClassificationMemberAccountInformation", new object[]
+                string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlGLClassificationMemberAccountInformation", new object[]
 				{
 					fieldName,
 					divisionCode,
@@ -745,21 +745,21 @@ namespace Draritix.Producer.Control
                         return value.ReturnValue;
                     }
                 }
-                returnValue = UdfExactOnline.Current.GetEolXmlGLClassificationMemberAccountInformation(aaa, aab, fieldName, divisionCode, glAccountCode, reportingSchemeCode, executionHint, isNoValueNA, resultAggregationMethod);
+                returnValue = UdfExactOnline.Current.GetEolXmlGLClassificationMemberAccountInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, glAccountCode, reportingSchemeCode, executionHint, isNoValueNA, resultAggregationMethod);
                 // Excel error results are not cached, so they are fetched again on the next call.
                 boolean = UdfUtilities.IsExcelError(returnValue);
                 if (!boolean)
                 {
                     UdfFunctionCacheEntryValue value2 = new UdfFunctionCacheEntryValue(fingerprint, returnValue);
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry2 = new StorageEntry<UdfFunctionCacheEntryValue>(value2, null, value2.GetEstimatedSizeBytes());
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry2);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry2);
                 }
                 return UdfUtilities.ReturnForExcel(returnValue);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(aaa, aab, "GetEolXmlGLClassificationMemberAccountInformation", null, fieldName, divisionCode, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, executionHint, glAccountCode, reportingSchemeCode, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetEolXmlGLClassificationMemberAccountInformation", null, fieldName, divisionCode, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, executionHint, glAccountCode, reportingSchemeCode, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -769,7 +769,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetEolXmlGLClassificationMemberClassificationInformation(string fieldName, string divisionCode, string reportingSchemeCode, string classificationCode, string childClassificationCode, int depth, int childDepth, int depthDistance, string executionHint, bool isNoValueNA, ResultAggregationMethod resultAggregationMethod)
         {
-            CheckAccess(aaa, aab, "fenladex_udf_draritix_control_eol_gl_classification_member_classification");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_gl_classification_member_classification");
             bool failed = false;
             bool boolean = true;
             object returnValue = null;
@@ -778,8 +778,8 @@ namespace Draritix.Producer.Control
             stopwatch.Start();
             try
             {
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
-                object storedReportingScheme = GetStoredReportingScheme(aaa, aab, divisionCode, reportingSchemeCode, executionHint);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
+                object storedReportingScheme = GetStoredReportingScheme(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
                 if (UdfUtilities.IsExcelError(storedReportingScheme))
                 {
                     object result = UdfUtilities.ReturnForExcel(storedReportingScheme);
@@ -788,11 +788,11 @@ namespace Draritix.Producer.Control
                 reportingSchemeCode = (storedReportingScheme as string);
                 if (string.IsNullOrEmpty(reportingSchemeCode))
                 {
-                    throw new DraritixSystemException(aaa, aab, "itgenude025", "Reporting scheme code for division '" + divisionCode + "' can not be determined.", null, null, null, null, false, null, false, null, null, null, null, null, null, null, null, null);
+                    throw new DraritixSystemException(ownerStatic, executionOptionsStatic, "itgenude025", "Reporting scheme code for division '" + divisionCode + "' can not be determined.", null, null, null, null, false, null, false, null, null, null, null, null, null, null, null, null);
                 }
                 // The depth, child depth and depth distance are all part of the key, so calls that
                 // differ only in depth get separate cache entries.
-                string fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlGLClassificationMemberClassificationInformation", new object[]
+                string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlGLClassificationMemberClassificationInformation", new object[]
 				{
 					fieldName,
 					divisionCode,
@@ -817,20 +817,20 @@ namespace Draritix.Producer.Control
                         return value.ReturnValue;
                     }
                 }
-                returnValue = UdfExactOnline.Current.GetEolXmlGLClassificationMemberClassificationInformation(aaa, aab, fieldName, divisionCode, reportingSchemeCode, classificationCode, childClassificationCode, depth, childDepth, depthDistance, executionHint, isNoValueNA, resultAggregationMethod);
+                returnValue = UdfExactOnline.Current.GetEolXmlGLClassificationMemberClassificationInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, reportingSchemeCode, classificationCode, childClassificationCode, depth, childDepth, depthDistance, executionHint, isNoValueNA, resultAggregationMethod);
                 boolean = UdfUtilities.IsExcelError(returnValue);
                 if (!boolean)
                 {
                     UdfFunctionCacheEntryValue value2 = new UdfFunctionCacheEntryValue(fingerprint, returnValue);
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry2 = new StorageEntry<UdfFunctionCacheEntryValue>(value2, null, value2.GetEstimatedSizeBytes());
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry2);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry2);
                 }
                 return UdfUtilities.ReturnForExcel(returnValue);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(aaa, aab, "GetEolXmlGLClassificationMemberClassificationInformation", null, fieldName, divisionCode, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, executionHint, reportingSchemeCode, classificationCode, childClassificationCode, null, null, null, null, null, null, null, false);
+                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetEolXmlGLClassificationMemberClassificationInformation", null, fieldName, divisionCode, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, executionHint, reportingSchemeCode, classificationCode, childClassificationCode, null, null, null, null, null, null, null, false);
             }
         }
     }

@@ -25,7 +25,7 @@ namespace Draritix.Producer.Control {
         public object GetEolXmlBalanceLineInformation(string fieldName, string divisionCode, long reportingYear, string glAccountCode, string glAccountType, string glAccountBalanceType, string reportingSchemeCode, string classificationCode, bool afterEntry, long classificationLevelsIncluded, string executionHint, bool isNoValueNA = false, Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Sum) {
             // The flags start pessimistic: an exception or early return before a successful result
             // is recorded in the finally block as an error with no cache hit.
-            A(aaa, aab, "fenladex_udf_draritix_control_eol_balance_line");
+            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_balance_line");
             bool cacheHit = false;
             bool isError = true;
             object result = null;
@@ -39,11 +39,11 @@ namespace Draritix.Producer.Control {
                 // The resolved division replaces the argument before the fingerprint is built. A
                 // blank and an explicit code that resolve to the same division therefore share one
                 // cache entry.
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
                 // A reporting scheme is only needed when a classification is given. Without one,
                 // reportingSchemeCode goes into the fingerprint and the call exactly as passed.
                 if (!string.IsNullOrEmpty(classificationCode)) {
-                    object reportingScheme = A(aaa, aab, divisionCode, reportingSchemeCode, executionHint);
+                    object reportingScheme = A(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
                     // An error value from the scheme lookup is returned as is. result stays null
                     // and isError stays true, so the finally block records an error without
                     // calling the service.
@@ -55,14 +55,14 @@ namespace Draritix.Producer.Control {
                     // than returned as a cell value. The finally block still records the attempt
                     // as an error.
                     if (string.IsNullOrEmpty(reportingSchemeCode)) {
-                        throw new DraritixSystemException(aaa, aab, "itgenude026", "Reporting scheme code for division '" + divisionCode + "' can not be determined.", null, null, null, null, false, null, false, null, null, null, null, null, null, null, null, null);
+                        throw new DraritixSystemException(ownerStatic, executionOptionsStatic, "itgenude026", "Reporting scheme code for division '" + divisionCode + "' can not be determined.", null, null, null, null, false, null, false, null, null, null, null, null, null, null, null, null);
                     }
                 }
                 // The fingerprint must list every argument that changes the answer. executionHint
                 // is included, so the same query with a different hint is fetched and cached
                 // separately. Any new parameter has to be added here, or calls that differ only in
                 // it would share one cached value.
-                string fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlBalanceLineInformation", new object[] { fieldName, divisionCode, reportingYear, glAccountCode, glAccountType, glAccountBalanceType, reportingSchemeCode, classificationCode, afterEntry, classificationLevelsIncluded, executionHint, isNoValueNA, resultAggregationMethod });
+                string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlBalanceLineInformation", new object[] { fieldName, divisionCode, reportingYear, glAccountCode, glAccountType, glAccountBalanceType, reportingSchemeCode, classificationCode, afterEntry, classificationLevelsIncluded, executionHint, isNoValueNA, resultAggregationMethod });
                 // When c_ is false the lookup is skipped, but good results are still stored
                 // further down.
                 StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
@@ -79,7 +79,7 @@ namespace Draritix.Producer.Control {
                         return cachedValue.ReturnValue;
                     }
                 }
-                result = UdfExactOnline.Current.GetEolXmlBalanceLineInformation(aaa, aab, fieldName, divisionCode, reportingYear, glAccountCode, glAccountType, glAccountBalanceType, reportingSchemeCode, classificationCode, afterEntry, classificationLevelsIncluded, executionHint, isNoValueNA, resultAggregationMethod);
+                result = UdfExactOnline.Current.GetEolXmlBalanceLineInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, reportingYear, glAccountCode, glAccountType, glAccountBalanceType, reportingSchemeCode, classificationCode, afterEntry, classificationLevelsIncluded, executionHint, isNoValueNA, resultAggregationMethod);
                 // Only non-error results are cached. An error is fetched again on the next call
                 // instead of being replayed from the cache.
                 isError = UdfUtilities.IsExcelError(result);
@@ -90,7 +90,7 @@ namespace Draritix.Producer.Control {
                     // The estimated size is passed along with the entry so the cache can account
                     // for its memory.
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
                 return UdfUtilities.A(result);
             }
@@ -99,7 +99,7 @@ namespace Draritix.Producer.Control {
                 // This runs on every exit path: hit, fresh result, early error return or
                 // exception. Only a subset of the arguments is recorded; the rest are passed as
                 // null.
-                UdfUtilities.A(aaa, aab, "GetEolXmlBalanceLineInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, reportingYear, glAccountCode, reportingSchemeCode, classificationCode, null, null, null, null, null, null, false);
+                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlBalanceLineInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, reportingYear, glAccountCode, reportingSchemeCode, classificationCode, null, null, null, null, null, null, false);
             }
         }
         /// <summary>
@@ -113,7 +113,7 @@ namespace Draritix.Producer.Control {
         /// <param name="resultAggregationMethod">The way how to handle multiple rows, for example 'SingleValue' for fetching a single value.</param>
         /// <returns>The G/L account information of the specified field.</returns>
         public object GetEolXmlGlAccountInformation(string fieldName, string divisionCode, string glAccountCode, string executionHint, bool isNoValueNA = false, Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.SingleValue) {
-            A(aaa, aab, "fenladex_udf_draritix_control_eol_gl_account");
+            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_gl_account");
             bool cacheHit = false;
             bool isError = true;
             object result = null;
@@ -121,10 +121,10 @@ namespace Draritix.Producer.Control {
             Stopwatch stopwatch = new Stopwatch();
             stopwatch.Start();
             try {
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
                 // As in the balance function, the resolved division and executionHint are part of
                 // the key, so changing only the hint bypasses earlier cached answers.
-                string fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlGlAccountInformation", new object[] { fieldName, divisionCode, glAccountCode, executionHint, isNoValueNA, resultAggregationMethod });
+                string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlGlAccountInformation", new object[] { fieldName, divisionCode, glAccountCode, executionHint, isNoValueNA, resultAggregationMethod });
                 StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (cacheEntry != null) {
                     UdfFunctionCacheEntryValue cachedValue = cacheEntry.Value;
@@ -136,13 +136,13 @@ namespace Draritix.Producer.Control {
                         return cachedValue.ReturnValue;
                     }
                 }
-                result = UdfExactOnline.Current.GetEolXmlGlAccountInformation(aaa, aab, fieldName, divisionCode, glAccountCode, executionHint, isNoValueNA, resultAggregationMethod);
+                result = UdfExactOnline.Current.GetEolXmlGlAccountInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, glAccountCode, executionHint, isNoValueNA, resultAggregationMethod);
                 // Errors are not stored, so a failing lookup is retried on each call.
                 isError = UdfUtilities.IsExcelError(result);
                 if (!isError) {
                     UdfFunctionCacheEntryValue newValue = new UdfFunctionCacheEntryValue(fingerprint, result);
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
                 return UdfUtilities.A(result);
             }
@@ -150,7 +150,7 @@ namespace Draritix.Producer.Control {
                 stopwatch.Stop();
                 // Recorded on every exit, including exceptions, with isError still true unless a
                 // result or hit was reached.
-                UdfUtilities.A(aaa, aab, "GetEolXmlGlAccountInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, glAccountCode, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlGlAccountInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, glAccountCode, null, null, null, null, null, null, null, null, null, false);
             }
         }
         /// <summary>
@@ -165,7 +165,7 @@ namespace Draritix.Producer.Control {
         /// <param name="resultAggregationMethod">The way how to handle multiple rows, for example 'SingleValue' for fetching a single value.</param>
         /// <returns>The G/L account category information of the specified field.</returns>
         public object GetEolXmlGlAccountCategoryInformation(string fieldName, string divisionCode, string reportingSchemeCode, string classificationCode, string executionHint, bool isNoValueNA = false, Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.SingleValue) {
-            A(aaa, aab, "fenladex_udf_draritix_control_eol_gl_account_category");
+            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_gl_account_category");
             bool cacheHit = false;
             bool isError = true;
             DateTime startedUtc = DateTime.UtcNow;
@@ -173,10 +173,10 @@ namespace Draritix.Producer.Control {
             stopwatch.Start();
             object result = null;
             try {
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
                 // Unlike the balance and budget functions, this function always resolves the
                 // reporting scheme, even when classificationCode is empty.
-                object reportingScheme = A(aaa, aab, divisionCode, reportingSchemeCode, executionHint);
+                object reportingScheme = A(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
                 // An error from the scheme lookup is passed back without calling the service and
                 // is recorded as an error.
                 if (UdfUtilities.IsExcelError(reportingScheme)) {
@@ -186,11 +186,11 @@ namespace Draritix.Producer.Control {
                 // An empty resolved scheme cannot be used for the query, so it is raised as an
                 // exception and recorded as an error in the finally block.
                 if (string.IsNullOrEmpty(reportingSchemeCode)) {
-                    throw new DraritixSystemException(aaa, aab, "itgenude027", "Reporting scheme code for division '" + divisionCode + "' can not be determined.", null, null, null, null, false, null, false, null, null, null, null, null, null, null, null, null);
+                    throw new DraritixSystemException(ownerStatic, executionOptionsStatic, "itgenude027", "Reporting scheme code for division '" + divisionCode + "' can not be determined.", null, null, null, null, false, null, false, null, null, null, null, null, null, null, null, null);
                 }
                 // The key uses the resolved scheme code rather than the argument, so a blank
                 // argument and the explicit scheme it resolves to share an entry.
-                string fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlGlAccountCategoryInformation", new object[] { fieldName, divisionCode, reportingSchemeCode, classificationCode, executionHint, isNoValueNA, resultAggregationMethod });
+                string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlGlAccountCategoryInformation", new object[] { fieldName, divisionCode, reportingSchemeCode, classificationCode, executionHint, isNoValueNA, resultAggregationMethod });
                 StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (cacheEntry != null) {
                     UdfFunctionCacheEntryValue cachedValue = cacheEntry.Value;
@@ -201,13 +201,13 @@ namespace Draritix.Producer.Control {
                         return cachedValue.ReturnValue;
                     }
                 }
-                result = UdfExactOnline.Current.GetEolXmlGlAccountCategoryInformation(aaa, aab, fieldName, divisionCode, reportingSchemeCode, classificationCode, executionHint, isNoValueNA, resultAggregationMethod);
+                result = UdfExactOnline.Current.GetEolXmlGlAccountCategoryInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, reportingSchemeCode, classificationCode, executionHint, isNoValueNA, resultAggregationMethod);
                 // Only non-error results are cached.
                 isError = UdfUtilities.IsExcelError(result);
                 if (!isError) {
                     UdfFunctionCacheEntryValue newValue = new UdfFunctionCacheEntryValue(fingerprint, result);
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
                 return UdfUtilities.A(result);
             }
@@ -215,7 +215,7 @@ namespace Draritix.Producer.Control {
                 stopwatch.Stop();
                 // Runs on every exit path, including the early scheme error return and the
                 // exception above.
-                UdfUtilities.A(aaa, aab, "GetEolXmlGlAccountCategoryInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, reportingSchemeCode, classificationCode, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlGlAccountCategoryInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, reportingSchemeCode, classificationCode, null, null, null, null, null, null, null, null, false);
             }
         }
         /// <summary>
@@ -231,7 +231,7 @@ namespace Draritix.Producer.Control {
         /// <param name="resultAggregationMethod">The way how to handle multiple rows, for example 'SingleValue' for fetching a single value.</param>
         /// <returns>The financial period information of the specified field.</returns>
         public object GetEolXmlFinPeriodInformation(string fieldName, string divisionCode, DateTime calendarDate, long reportingYear, long reportingPeriod, string executionHint, bool isNoValueNA = false, Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.SingleValue) {
-            A(aaa, aab, "fenladex_udf_draritix_control_eol_fin_period");
+            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_fin_period");
             bool cacheHit = false;
             bool isError = true;
             object result = null;
@@ -239,11 +239,11 @@ namespace Draritix.Producer.Control {
             Stopwatch stopwatch = new Stopwatch();
             stopwatch.Start();
             try {
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
                 // calendarDate, reportingYear and reportingPeriod are all in the key, so any
                 // difference in one of them is cached separately even when it leads to the same
                 // period.
-                string fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlFinPeriodInformation", new object[] { fieldName, divisionCode, calendarDate, reportingYear, reportingPeriod, executionHint, isNoValueNA, resultAggregationMethod });
+                string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlFinPeriodInformation", new object[] { fieldName, divisionCode, calendarDate, reportingYear, reportingPeriod, executionHint, isNoValueNA, resultAggregationMethod });
                 StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (cacheEntry != null) {
                     UdfFunctionCacheEntryValue cachedValue = cacheEntry.Value;
@@ -255,20 +255,20 @@ namespace Draritix.Producer.Control {
                         return cachedValue.ReturnValue;
                     }
                 }
-                result = UdfExactOnline.Current.GetEolXmlFinPeriodInformation(aaa, aab, fieldName, divisionCode, calendarDate, reportingYear, reportingPeriod, executionHint, isNoValueNA, resultAggregationMethod);
+                result = UdfExactOnline.Current.GetEolXmlFinPeriodInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, calendarDate, reportingYear, reportingPeriod, executionHint, isNoValueNA, resultAggregationMethod);
                 // Errors are not cached and are fetched again on the next call.
                 isError = UdfUtilities.IsExcelError(result);
                 if (!isError) {
                     UdfFunctionCacheEntryValue newValue = new UdfFunctionCacheEntryValue(fingerprint, result);
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
                 return UdfUtilities.A(result);
             }
             finally {
                 stopwatch.Stop();
                 // calendarDate is part of the key but is not among the recorded arguments.
-                UdfUtilities.A(aaa, aab, "GetEolXmlFinPeriodInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, reportingYear, reportingPeriod, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlFinPeriodInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, reportingYear, reportingPeriod, null, null, null, null, null, null, null, null, false);
             }
         }
         /// <summary>
@@ -279,7 +279,7 @@ namespace Draritix.Producer.Control {
         /// <param name="executionHint">An arbitrary text; choose it and see it in the statistics when the function takes long. For example, maybe it concerns a sheet name, function name and line.</param>
         /// <returns>The code domain value description information.</returns>
         public object GetEolXmlCodeDomainValueDescription(string codeDomain, string codeValue, string executionHint) {
-            A(aaa, aab, "fenladex_udf_draritix_control_eol_code_domain_value_description");
+            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_code_domain_value_description");
             bool cacheHit = false;
             bool isError = true;
             object result = null;
@@ -290,7 +290,7 @@ namespace Draritix.Producer.Control {
                 // This is the only function here that does not resolve a division, and the key
                 // leaves out both the division and executionHint. Calls with the same domain and
                 // value share one entry whatever their hint or active company.
-                string fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlCodeDomainValueDescription", new object[] { codeDomain, codeValue });
+                string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlCodeDomainValueDescription", new object[] { codeDomain, codeValue });
                 StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (cacheEntry != null) {
                     UdfFunctionCacheEntryValue cachedValue = cacheEntry.Value;
@@ -302,20 +302,20 @@ namespace Draritix.Producer.Control {
                 }
                 // executionHint still reaches the service call even though it does not affect the
                 // cache key.
-                result = UdfExactOnline.Current.GetEolXmlCodeDomainValueDescription(aaa, aab, codeDomain, codeValue, executionHint);
+                result = UdfExactOnline.Current.GetEolXmlCodeDomainValueDescription(ownerStatic, executionOptionsStatic, codeDomain, codeValue, executionHint);
                 // Only non-error descriptions are cached.
                 isError = UdfUtilities.IsExcelError(result);
                 if (!isError) {
                     UdfFunctionCacheEntryValue newValue = new UdfFunctionCacheEntryValue(fingerprint, result);
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
                 return UdfUtilities.A(result);
             }
             finally {
                 stopwatch.Stop();
                 // The hint is not recorded here (null), unlike in the other functions.
-                UdfUtilities.A(aaa, aab, "GetEolXmlCodeDomainValueDescription", null, null, null, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, null, codeDomain, codeValue, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlCodeDomainValueDescription", null, null, null, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, null, codeDomain, codeValue, null, null, null, null, null, null, null, null, false);
             }
         }
         /// <summary>
@@ -329,7 +329,7 @@ namespace Draritix.Producer.Control {
         /// <param name="resultAggregationMethod">The way how to handle multiple rows, for example 'SingleValue' for fetching a single value.</param>
         /// <returns>The account information of the specified field.</returns>
         public object GetEolXmlAccountInformation(string fieldName, string divisionCode, string accountCode, string executionHint, bool isNoValueNA = false, Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.SingleValue) {
-            A(aaa, aab, "fenladex_udf_draritix_control_eol_account");
+            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_account");
             bool cacheHit = false;
             bool isError = true;
             object result = null;
@@ -337,9 +337,9 @@ namespace Draritix.Producer.Control {
             Stopwatch stopwatch = new Stopwatch();
             stopwatch.Start();
             try {
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
                 // The resolved division and executionHint are part of the key.
-                string fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlAccountInformation", new object[] { fieldName, divisionCode, accountCode, executionHint, isNoValueNA, resultAggregationMethod });
+                string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlAccountInformation", new object[] { fieldName, divisionCode, accountCode, executionHint, isNoValueNA, resultAggregationMethod });
                 StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (cacheEntry != null) {
                     UdfFunctionCacheEntryValue cachedValue = cacheEntry.Value;
@@ -350,19 +350,19 @@ namespace Draritix.Producer.Control {
                         return cachedValue.ReturnValue;
                     }
                 }
-                result = UdfExactOnline.Current.GetEolXmlAccountInformation(aaa, aab, fieldName, divisionCode, accountCode, executionHint, isNoValueNA, resultAggregationMethod);
+                result = UdfExactOnline.Current.GetEolXmlAccountInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, accountCode, executionHint, isNoValueNA, resultAggregationMethod);
                 // Errors are not cached.
                 isError = UdfUtilities.IsExcelError(result);
                 if (!isError) {
                     UdfFunctionCacheEntryValue newValue = new UdfFunctionCacheEntryValue(fingerprint, result);
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
                 return UdfUtilities.A(result);
             }
             finally {
                 stopwatch.Stop();
-                UdfUtilities.A(aaa, aab, "GetEolXmlAccountInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, accountCode, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlAccountInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, accountCode, null, null, null, null, null, null, null, null, null, false);
             }
         }
         /// <summary>
@@ -385,7 +385,7 @@ namespace Draritix.Producer.Control {
         /// <param name="resultAggregationMethod">The way how to handle multiple rows, for example 'SingleValue' for fetching a single value.</param>
         /// <returns>The account receivable (AR) outstanding item information of the specified field.</returns>
         public object GetEolXmlAROutstandingItemInformation(string fieldName, string divisionCode, string accountCode, DateTime refDate, long entryNumberFrom, long entryNumberTo, DateTime invoiceDateFrom, DateTime invoiceDateTo, DateTime dueDateFrom, DateTime dueDateTo, string currencyCode, int numberOfReminders, string executionHint, bool isNoValueNA = false, Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Sum) {
-            A(aaa, aab, "fenladex_udf_draritix_control_eol_ar_outstanding_item");
+            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_ar_outstanding_item");
             bool cacheHit = false;
             bool isError = true;
             object result = null;
@@ -393,10 +393,10 @@ namespace Draritix.Producer.Control {
             Stopwatch stopwatch = new Stopwatch();
             stopwatch.Start();
             try {
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
                 // Every filter bound, the currency and numberOfReminders are in the key, so each
                 // combination of filters is cached separately.
-                string fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlAROutstandingItemInformation", new object[] { fieldName, divisionCode, accountCode, refDate, entryNumberFrom, entryNumberTo, invoiceDateFrom, invoiceDateTo, dueDateFrom, dueDateTo, currencyCode, numberOfReminders, executionHint, isNoValueNA, resultAggregationMethod });
+                string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlAROutstandingItemInformation", new object[] { fieldName, divisionCode, accountCode, refDate, entryNumberFrom, entryNumberTo, invoiceDateFrom, invoiceDateTo, dueDateFrom, dueDateTo, currencyCode, numberOfReminders, executionHint, isNoValueNA, resultAggregationMethod });
                 StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (cacheEntry != null) {
                     UdfFunctionCacheEntryValue cachedValue = cacheEntry.Value;
@@ -407,13 +407,13 @@ namespace Draritix.Producer.Control {
                         return cachedValue.ReturnValue;
                     }
                 }
-                result = UdfExactOnline.Current.GetEolXmlAROutstandingItemInformation(aaa, aab, fieldName, divisionCode, accountCode, refDate, entryNumberFrom, entryNumberTo, invoiceDateFrom, invoiceDateTo, dueDateFrom, dueDateTo, currencyCode, numberOfReminders, executionHint, isNoValueNA, resultAggregationMethod);
+                result = UdfExactOnline.Current.GetEolXmlAROutstandingItemInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, accountCode, refDate, entryNumberFrom, entryNumberTo, invoiceDateFrom, invoiceDateTo, dueDateFrom, dueDateTo, currencyCode, numberOfReminders, executionHint, isNoValueNA, resultAggregationMethod);
                 // Errors are not cached and are retried on the next call.
                 isError = UdfUtilities.IsExcelError(result);
                 if (!isError) {
                     UdfFunctionCacheEntryValue newValue = new UdfFunctionCacheEntryValue(fingerprint, result);
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
                 return UdfUtilities.A(result);
             }
@@ -421,7 +421,7 @@ namespace Draritix.Producer.Control {
                 stopwatch.Stop();
                 // Only the account, reference date and entry number bounds are recorded. Date
                 // ranges, currency and reminders are not.
-                UdfUtilities.A(aaa, aab, "GetEolXmlAROutstandingItemInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, accountCode, refDate, entryNumberFrom, entryNumberTo, null, null, null, null, null, null, false);
+                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlAROutstandingItemInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, accountCode, refDate, entryNumberFrom, entryNumberTo, null, null, null, null, null, null, false);
             }
         }
         /// <summary>
@@ -443,7 +443,7 @@ namespace Draritix.Producer.Control {
         /// <param name="resultAggregationMethod">The way how to handle multiple rows, for example 'SingleValue' for fetching a single value.</param>
         /// <returns>The account payable (AP) outstanding item information of the specified field.</returns>
         public object GetEolXmlAPOutstandingItemInformation(string fieldName, string divisionCode, string accountCode, DateTime refDate, long entryNumberFrom, long entryNumberTo, DateTime invoiceDateFrom, DateTime invoiceDateTo, DateTime dueDateFrom, DateTime dueDateTo, string currencyCode, string executionHint, bool isNoValueNA = false, Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Sum) {
-            A(aaa, aab, "fenladex_udf_draritix_control_eol_ap_outstanding_item");
+            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_ap_outstanding_item");
             bool cacheHit = false;
             bool isError = true;
             object result = null;
@@ -451,9 +451,9 @@ namespace Draritix.Producer.Control {
             Stopwatch stopwatch = new Stopwatch();
             stopwatch.Start();
             try {
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
                 // Same key as the receivables function but without a reminders count.
-                string fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlAPOutstandingItemInformation", new object[] { fieldName, divisionCode, accountCode, refDate, entryNumberFrom, entryNumberTo, invoiceDateFrom, invoiceDateTo, dueDateFrom, dueDateTo, currencyCode, executionHint, isNoValueNA, resultAggregationMethod });
+                string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlAPOutstandingItemInformation", new object[] { fieldName, divisionCode, accountCode, refDate, entryNumberFrom, entryNumberTo, invoiceDateFrom, invoiceDateTo, dueDateFrom, dueDateTo, currencyCode, executionHint, isNoValueNA, resultAggregationMethod });
                 StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (cacheEntry != null) {
                     UdfFunctionCacheEntryValue cachedValue = cacheEntry.Value;
@@ -464,20 +464,20 @@ namespace Draritix.Producer.Control {
                         return cachedValue.ReturnValue;
                     }
                 }
-                result = UdfExactOnline.Current.GetEolXmlAPOutstandingItemInformation(aaa, aab, fieldName, divisionCode, accountCode, refDate, entryNumberFrom, entryNumberTo, invoiceDateFrom, invoiceDateTo, dueDateFrom, dueDateTo, currencyCode, executionHint, isNoValueNA, resultAggregationMethod);
+                result = UdfExactOnline.Current.GetEolXmlAPOutstandingItemInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, accountCode, refDate, entryNumberFrom, entryNumberTo, invoiceDateFrom, invoiceDateTo, dueDateFrom, dueDateTo, currencyCode, executionHint, isNoValueNA, resultAggregationMethod);
                 // Errors are not cached.
                 isError = UdfUtilities.IsExcelError(result);
                 if (!isError) {
                     UdfFunctionCacheEntryValue newValue = new UdfFunctionCacheEntryValue(fingerprint, result);
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
                 return UdfUtilities.A(result);
             }
             finally {
                 stopwatch.Stop();
                 // Only the account, reference date and entry number bounds are recorded.
-                UdfUtilities.A(aaa, aab, "GetEolXmlAPOutstandingItemInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, accountCode, refDate, entryNumberFrom, entryNumberTo, null, null, null, null, null, null, false);
+                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlAPOutstandingItemInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, accountCode, refDate, entryNumberFrom, entryNumberTo, null, null, null, null, null, null, false);
             }
         }
         /// <summary>
@@ -491,7 +491,7 @@ namespace Draritix.Producer.Control {
         /// <param name="resultAggregationMethod">The way how to handle multiple rows, for example 'SingleValue' for fetching a single value.</param>
         /// <returns>The asset group information of the specified field.</returns>
         public object GetEolXmlAssetGroupInformation(string fieldName, string divisionCode, string assetGroupCode, string executionHint, bool isNoValueNA = false, Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.SingleValue) {
-            A(aaa, aab, "fenladex_udf_draritix_control_eol_asset_group");
+            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_asset_group");
             bool cacheHit = false;
             bool isError = true;
             object result = null;
@@ -499,9 +499,9 @@ namespace Draritix.Producer.Control {
             Stopwatch stopwatch = new Stopwatch();
             stopwatch.Start();
             try {
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
                 // The resolved division and executionHint are part of the key.
-                string fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlAssetGroupInformation", new object[] { fieldName, divisionCode, assetGroupCode, executionHint, isNoValueNA, resultAggregationMethod });
+                string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlAssetGroupInformation", new object[] { fieldName, divisionCode, assetGroupCode, executionHint, isNoValueNA, resultAggregationMethod });
                 StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (cacheEntry != null) {
                     UdfFunctionCacheEntryValue cachedValue = cacheEntry.Value;
@@ -512,19 +512,19 @@ namespace Draritix.Producer.Control {
                         return cachedValue.ReturnValue;
                     }
                 }
-                result = UdfExactOnline.Current.GetEolXmlAssetGroupInformation(aaa, aab, fieldName, divisionCode, assetGroupCode, executionHint, isNoValueNA, resultAggregationMethod);
+                result = UdfExactOnline.Current.GetEolXmlAssetGroupInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, assetGroupCode, executionHint, isNoValueNA, resultAggregationMethod);
                 // Errors are not cached.
                 isError = UdfUtilities.IsExcelError(result);
                 if (!isError) {
                     UdfFunctionCacheEntryValue newValue = new UdfFunctionCacheEntryValue(fingerprint, result);
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
                 return UdfUtilities.A(result);
             }
             finally {
                 stopwatch.Stop();
-                UdfUtilities.A(aaa, aab, "GetEolXmlAssetGroupInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, assetGroupCode, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlAssetGroupInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, assetGroupCode, null, null, null, null, null, null, null, null, null, false);
             }
         }
         /// <summary>
@@ -538,7 +538,7 @@ namespace Draritix.Producer.Control {
         /// <param name="resultAggregationMethod">The way how to handle multiple rows, for example 'SingleValue' for fetching a single value.</param>
         /// <returns>The asset information of the specified field.</returns>
         public object GetEolXmlAssetInformation(string fieldName, string divisionCode, string assetCode, string executionHint, bool isNoValueNA = false, Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.SingleValue) {
-            A(aaa, aab, "fenladex_udf_draritix_control_eol_asset");
+            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_asset");
             bool cacheHit = false;
             bool isError = true;
             object result = null;
@@ -546,9 +546,9 @@ namespace Draritix.Producer.Control {
             Stopwatch stopwatch = new Stopwatch();
             stopwatch.Start();
             try {
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
                 // The resolved division and executionHint are part of the key.
-                string fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlAssetInformation", new object[] { fieldName, divisionCode, assetCode, executionHint, isNoValueNA, resultAggregationMethod });
+                string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlAssetInformation", new object[] { fieldName, divisionCode, assetCode, executionHint, isNoValueNA, resultAggregationMethod });
                 StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (cacheEntry != null) {
                     UdfFunctionCacheEntryValue cachedValue = cacheEntry.Value;
@@ -559,19 +559,19 @@ namespace Draritix.Producer.Control {
                         return cachedValue.ReturnValue;
                     }
                 }
-                result = UdfExactOnline.Current.GetEolXmlAssetInformation(aaa, aab, fieldName, divisionCode, assetCode, executionHint, isNoValueNA, resultAggregationMethod);
+                result = UdfExactOnline.Current.GetEolXmlAssetInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, assetCode, executionHint, isNoValueNA, resultAggregationMethod);
                 // Errors are not cached.
                 isError = UdfUtilities.IsExcelError(result);
                 if (!isError) {
                     UdfFunctionCacheEntryValue newValue = new UdfFunctionCacheEntryValue(fingerprint, result);
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
                 return UdfUtilities.A(result);
             }
             finally {
                 stopwatch.Stop();
-                UdfUtilities.A(aaa, aab, "GetEolXmlAssetInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, assetCode, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlAssetInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, assetCode, null, null, null, null, null, null, null, null, null, false);
             }
         }
         /// <summary>
@@ -597,7 +597,7 @@ namespace Draritix.Producer.Control {
         /// <param name="resultAggregationMethod">The way how to handle multiple rows, for example 'SingleValue' for fetching a single value.</param>
         /// <returns>The budget line period information of the specified field for reporting year, financial month and classifications.</returns>
         public object GetEolXmlBudgetLinePeriodInformation(string fieldName, string divisionCode, string budgetScenarioCode, int budgetFinancialYear, int budgetFinancialPeriodFrom, int budgetFinancialPeriodTo, string glAccountCode, string glAccountType, string glAccountBalanceType, string reportingSchemeCode, string classificationCode, string costUnitCode, string costCentreCode, string itemCode, long classificationLevelsIncluded, string executionHint, bool isNoValueNA = false, Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Sum) {
-            A(aaa, aab, "fenladex_udf_draritix_control_eol_budget_line_period");
+            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_budget_line_period");
             bool cacheHit = false;
             bool isError = true;
             object result = null;
@@ -605,11 +605,11 @@ namespace Draritix.Producer.Control {
             Stopwatch stopwatch = new Stopwatch();
             stopwatch.Start();
             try {
-                divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+                divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
                 // As in the balance function, the reporting scheme is only resolved when a
                 // classification is given.
                 if (!string.IsNullOrEmpty(classificationCode)) {
-                    object reportingScheme = A(aaa, aab, divisionCode, reportingSchemeCode, executionHint);
+                    object reportingScheme = A(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
                     // A scheme lookup error is returned without calling the service and is
                     // recorded as an error.
                     if (UdfUtilities.IsExcelError(reportingScheme)) {
@@ -619,13 +619,13 @@ namespace Draritix.Producer.Control {
                     // An empty scheme is raised as an exception, and the finally block still
                     // records the call.
                     if (string.IsNullOrEmpty(reportingSchemeCode)) {
-                        throw new DraritixSystemException(aaa, aab, "itgenude028", "Reporting scheme code for division '" + divisionCode + "' can not be determined.", null, null, null, null, false, null, false, null, null, null, null, null, null, null, null, null);
+                        throw new DraritixSystemException(ownerStatic, executionOptionsStatic, "itgenude028", "Reporting scheme code for division '" + divisionCode + "' can not be determined.", null, null, null, null, false, null, false, null, null, null, null, null, null, null, null, null);
                     }
                 }
                 // The key holds the resolved division and scheme plus every filter. Adding a
                 // parameter without adding it here would make calls that differ only in it share
                 // one cached value.
-                string fingerprint = UdfUtilities.GetFingerprint(aaa, aab, "GetEolXmlBudgetLinePeriodInformation", new object[] { fieldName, divisionCode, budgetScenarioCode, budgetFinancialYear, budgetFinancialPeriodFrom, budgetFinancialPeriodTo, glAccountCode, glAccountType, glAccountBalanceType, reportingSchemeCode, classificationCode, costUnitCode, costCentreCode, itemCode, classificationLevelsIncluded, executionHint, isNoValueNA, resultAggregationMethod });
+                string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlBudgetLinePeriodInformation", new object[] { fieldName, divisionCode, budgetScenarioCode, budgetFinancialYear, budgetFinancialPeriodFrom, budgetFinancialPeriodTo, glAccountCode, glAccountType, glAccountBalanceType, reportingSchemeCode, classificationCode, costUnitCode, costCentreCode, itemCode, classificationLevelsIncluded, executionHint, isNoValueNA, resultAggregationMethod });
                 StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (cacheEntry != null) {
                     UdfFunctionCacheEntryValue cachedValue = cacheEntry.Value;
@@ -636,13 +636,13 @@ namespace Draritix.Producer.Control {
                         return cachedValue.ReturnValue;
                     }
                 }
-                result = UdfExactOnline.Current.GetEolXmlBudgetLinePeriodInformation(aaa, aab, fieldName, divisionCode, budgetScenarioCode, budgetFinancialYear, budgetFinancialPeriodFrom, budgetFinancialPeriodTo, glAccountCode, glAccountType, glAccountBalanceType, reportingSchemeCode, classificationCode, costUnitCode, costCentreCode, itemCode, classificationLevelsIncluded, executionHint, isNoValueNA, resultAggregationMethod);
+                result = UdfExactOnline.Current.GetEolXmlBudgetLinePeriodInformation(ownerStatic, executionOptionsStatic, fieldName, divisionCode, budgetScenarioCode, budgetFinancialYear, budgetFinancialPeriodFrom, budgetFinancialPeriodTo, glAccountCode, glAccountType, glAccountBalanceType, reportingSchemeCode, classificationCode, costUnitCode, costCentreCode, itemCode, classificationLevelsIncluded, executionHint, isNoValueNA, resultAggregationMethod);
                 // Errors are not cached.
                 isError = UdfUtilities.IsExcelError(result);
                 if (!isError) {
                     UdfFunctionCacheEntryValue newValue = new UdfFunctionCacheEntryValue(fingerprint, result);
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
-                    UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+                    UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
                 return UdfUtilities.A(result);
             }
@@ -650,7 +650,7 @@ namespace Draritix.Producer.Control {
                 stopwatch.Stop();
                 // Cost unit, cost centre, item, account type and balance type are not among the
                 // recorded arguments.
-                UdfUtilities.A(aaa, aab, "GetEolXmlBudgetLinePeriodInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, budgetScenarioCode, budgetFinancialYear, budgetFinancialPeriodFrom, budgetFinancialPeriodTo, glAccountCode, reportingSchemeCode, classificationCode, null, null, null, false);
+                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlBudgetLinePeriodInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, budgetScenarioCode, budgetFinancialYear, budgetFinancialPeriodFrom, budgetFinancialPeriodTo, glAccountCode, reportingSchemeCode, classificationCode, null, null, null, false);
             }
         }
     }
