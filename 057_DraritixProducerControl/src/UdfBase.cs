@@ -335,7 +335,7 @@ public abstract class UdfBase : IUdfBase
         }
 
         UdfCheckAnswer checkConfiguredAnswer =
-            UdfUtilities.CheckConfiguredAnswer(
+            UdfUtilities.HasModelDataContextAndModelLoaded(
                 owner,
                 executionOptions);
 

@@ -147,7 +147,7 @@ namespace Draritix.Producer.Control
 
                 var failedCheck = new UdfCheckAnswer(false, "itgenuck014", "Error occurred.");
                 // The full exception text is attached to the error result.
-                return UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception, eh, failedCheck, $"{x}");
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, eh, failedCheck, $"{x}");
             }
         }
 

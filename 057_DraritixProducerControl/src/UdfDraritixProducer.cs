@@ -97,7 +97,7 @@ public class UdfDraritixProducer
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
 
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck221", "Error on execution."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck221", "Error on execution."), string.Format("{0}", ex));
         }
     }
 

@@ -119,7 +119,7 @@ namespace Draritix.Producer.Control
         // back to the function that raised it.
         UdfCheckAnswer udfCheckAnswerNoConnect = new UdfCheckAnswer(false, "itgenuck222", "Error on execution.");
 
-        return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, ErrOrigin.Exception, executionHints, udfCheckAnswerNoConnect, $"{ex}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, udfCheckAnswerNoConnect, $"{ex}");
       }
     }
 
@@ -202,7 +202,7 @@ namespace Draritix.Producer.Control
         // Each function uses its own code string here, so this one identifies the process lookup.
         UdfCheckAnswer udfCheckAnswerNoConnect = new UdfCheckAnswer(false, "itgenuck223", "Error on execution.");
 
-        return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, ErrOrigin.Exception, executionHints, udfCheckAnswerNoConnect, $"{ex}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, udfCheckAnswerNoConnect, $"{ex}");
       }
     }
 

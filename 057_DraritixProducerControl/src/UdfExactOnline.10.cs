@@ -644,7 +644,7 @@ namespace Draritix.Producer.Control
                     "Error on execution.");
 
                 return
-                    UdfUtilities.GetExcelErrorWrapperError(
+                    UdfUtilities.GetExcelErrorWrapperValue(
                         owner,
                         executionOptions,
                         ErrOrigin.Exception,
@@ -1044,7 +1044,7 @@ namespace Draritix.Producer.Control
                     "Error on execution.");
 
                 return
-                    UdfUtilities.GetExcelErrorWrapperError(
+                    UdfUtilities.GetExcelErrorWrapperValue(
                         owner,
                         executionOptions,
                         ErrOrigin.Exception,
@@ -1305,7 +1305,7 @@ namespace Draritix.Producer.Control
                     "Error on execution.");
 
                 return
-                    UdfUtilities.GetExcelErrorWrapperError(
+                    UdfUtilities.GetExcelErrorWrapperValue(
                         owner,
                         executionOptions,
                         ErrOrigin.Exception,
@@ -1639,7 +1639,7 @@ namespace Draritix.Producer.Control
                     "Error on execution.");
 
                 return
-                    UdfUtilities.GetExcelErrorWrapperError(
+                    UdfUtilities.GetExcelErrorWrapperValue(
                         owner,
                         executionOptions,
                         ErrOrigin.Exception,
@@ -1917,7 +1917,7 @@ namespace Draritix.Producer.Control
                     "Error on execution.");
 
                 return
-                    UdfUtilities.GetExcelErrorWrapperError(
+                    UdfUtilities.GetExcelErrorWrapperValue(
                         owner,
                         executionOptions,
                         ErrOrigin.Exception,

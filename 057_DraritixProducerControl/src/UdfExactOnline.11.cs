@@ -197,7 +197,7 @@ namespace Draritix.Producer.Control
                 UdfCheckAnswer checkAnswer = new UdfCheckAnswer(false, "itgenuck071", "Error occurred.");
 
                 // The full exception text, including the stack trace, goes into the error value.
-                return UdfUtilities.GetExcelErrorWrapperErr(owner, executionOptions
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions
                     , ErrOrigin.Exception, hints, checkAnswer, string.Format("{0}", e));
             }
         }
@@ -288,7 +288,7 @@ namespace Draritix.Producer.Control
 
                 UdfCheckAnswer checkAnswer = new UdfCheckAnswer(false, "itgenuck072", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapperErr(owner, executionOptions
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions
                     , ErrOrigin.Exception, hints, checkAnswer, string.Format("{0}", e));
             }
         }
@@ -518,7 +518,7 @@ namespace Draritix.Producer.Control
 
                 UdfCheckAnswer checkAnswer = new UdfCheckAnswer(false, "itgenuck073", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapperErr(owner, executionOptions
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions
                     , ErrOrigin.Exception, hints, checkAnswer, string.Format("{0}", e));
             }
         }
@@ -626,7 +626,7 @@ namespace Draritix.Producer.Control
 
                 UdfCheckAnswer checkAnswer = new UdfCheckAnswer(false, "itgenuck074", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapperErr(owner, executionOptions
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions
                     , ErrOrigin.Exception, hints, checkAnswer, string.Format("{0}", e));
             }
         }
@@ -730,7 +730,7 @@ namespace Draritix.Producer.Control
 
                 UdfCheckAnswer checkAnswer = new UdfCheckAnswer(false, "itgenuck075", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapperErr(owner, executionOptions
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions
                     , ErrOrigin.Exception, hints, checkAnswer, string.Format("{0}", e));
             }
         }
@@ -820,7 +820,7 @@ namespace Draritix.Producer.Control
 
                 UdfCheckAnswer checkAnswer = new UdfCheckAnswer(false, "itgenuck076", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapperErr(owner, executionOptions
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions
                     , ErrOrigin.Exception, hints, checkAnswer, string.Format("{0}", e));
             }
         }

@@ -313,7 +313,7 @@ namespace Draritix.Producer.Control
 
                 var answer = new UdfCheckAnswer(false, "itgenuck255", "Error occurred.");
 
-                return UdfUtilities.GetExcelError(owner, executionOptions, ErrOrigin.Exception, executionHints, answer, $"{exception}");
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, answer, $"{exception}");
             }
         }
 

@@ -332,7 +332,7 @@ namespace Draritix.Producer.Control
           executionOptions,
           exception);
 
-        return UdfUtilities.GetExcelErrorWrapperErr(
+        return UdfUtilities.GetExcelErrorWrapperValue(
           owner,
           executionOptions,
           ErrOrigin.Exception,
@@ -678,7 +678,7 @@ namespace Draritix.Producer.Control
           executionOptions,
           exception);
 
-        return UdfUtilities.GetExcelErrorWrapperErr(
+        return UdfUtilities.GetExcelErrorWrapperValue(
           owner,
           executionOptions,
           ErrOrigin.Exception,
@@ -881,7 +881,7 @@ namespace Draritix.Producer.Control
           executionOptions,
           exception);
 
-        return UdfUtilities.GetExcelErrorWrapperErr(
+        return UdfUtilities.GetExcelErrorWrapperValue(
           owner,
           executionOptions,
           ErrOrigin.Exception,
@@ -1084,7 +1084,7 @@ namespace Draritix.Producer.Control
           executionOptions,
           exception);
 
-        return UdfUtilities.GetExcelErrorWrapperErr(
+        return UdfUtilities.GetExcelErrorWrapperValue(
           owner,
           executionOptions,
           ErrOrigin.Exception,

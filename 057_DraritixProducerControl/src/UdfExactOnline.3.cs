@@ -211,7 +211,7 @@ namespace Draritix.Producer.Control
 
                             // When result caching is switched off, entry is always null, so the
                             // table is reloaded on every call.
-                            var entry = !UdfHub.c_ExactOnlineOptimizeIsResultCached
+                            var entry = !UdfHub.c_
                                     ? null
                                     : UdfFunctionRowsCache.Current.LookupEntry(fingerprint);
 
@@ -450,7 +450,7 @@ namespace Draritix.Producer.Control
                 // spreadsheet function never throws.
                 var result = new UdfCheckAnswer(false, "itgenuck024", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception, executionHints, result, $"{e}");
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, result, $"{e}");
             }
         }
 
@@ -550,7 +550,7 @@ namespace Draritix.Producer.Control
                             reportingSchemeCode,
                             isNoValueNA});
 
-                    var entry = !UdfHub.c_ExactOnlineOptimizeIsResultCached
+                    var entry = !UdfHub.c_
                             ? null
                             : UdfFunctionRowsCache.Current.LookupEntry(fingerprint);
 
@@ -737,7 +737,7 @@ namespace Draritix.Producer.Control
 
                 var result = new UdfCheckAnswer(false, "itgenuck025", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception, executionHints, result, $"{e}");
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, result, $"{e}");
             }
         }
 
@@ -880,7 +880,7 @@ namespace Draritix.Producer.Control
 
                 var result = new UdfCheckAnswer(false, "itgenuck026", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception, executionHints, result, $"{e}");
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, result, $"{e}");
             }
         }
 

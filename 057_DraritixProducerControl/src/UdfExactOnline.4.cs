@@ -44,9 +44,9 @@ namespace Draritix.Producer.Control
             {
                 // This check returns null when a connection is available, and a non-null answer
                 // means a failure.
-                var checkAnswer = UdfUtilities.GetCheckAnswerIfNoOpenConnection();
+                var checkAnswer = UdfUtilities.HasModelDataContextAndConnected(owner, executionOptions);
 
-                if (checkAnswer != null)
+                if (!checkAnswer.IsSuccess)
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.NoModelAndOpenConnection, executionHints, checkAnswer);
                 }
@@ -421,7 +421,7 @@ namespace Draritix.Producer.Control
                 var checkAnswer = new UdfCheckAnswer(false,
                     "itgenuck027", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception,
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception,
                     executionHints, checkAnswer, $"{ex}");
             }
         }
@@ -444,7 +444,7 @@ namespace Draritix.Producer.Control
             {
                 // Unlike the balance function, this check always returns an answer object, and
                 // failure is signalled through IsSuccess.
-                var checkAnswer = GetCheckAnswerIfNoOpenConnection(owner, executionOptions);
+                var checkAnswer = UdfUtilities.HasModelDataContextAndConnected(owner, executionOptions);
 
                 if (checkAnswer.IsSuccess != true)
                 {
@@ -512,7 +512,7 @@ namespace Draritix.Producer.Control
                 var checkAnswer = new UdfCheckAnswer(false,
                     "itgenuck028", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception,
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception,
                     executionHints, checkAnswer, $"{ex}");
             }
         }
@@ -538,7 +538,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                var checkAnswer = GetCheckAnswerIfNoOpenConnection(owner, executionOptions);
+                var checkAnswer = UdfUtilities.HasModelDataContextAndConnected(owner, executionOptions);
 
                 if (checkAnswer.IsSuccess != true)
                 {
@@ -684,7 +684,7 @@ namespace Draritix.Producer.Control
                 var checkAnswer = new UdfCheckAnswer(false,
                     "itgenuck029", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception,
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception,
                     executionHints, checkAnswer, $"{ex}");
             }
         }

@@ -427,7 +427,7 @@ public partial class UdfExactOnline : UdfBase
                           );
 
       return
-        UdfUtilities.GetExcelErrorWrapperError(owner
+        UdfUtilities.GetExcelErrorWrapperValue(owner
                                               , executionOptions
                                               , ErrOrigin.Exception
                                               , parsedHints
@@ -630,7 +630,7 @@ public partial class UdfExactOnline : UdfBase
                           );
 
       return
-        UdfUtilities.GetExcelErrorWrapperError(owner
+        UdfUtilities.GetExcelErrorWrapperValue(owner
                                               , executionOptions
                                               , ErrOrigin.Exception
                                               , parsedHints
@@ -829,7 +829,7 @@ public partial class UdfExactOnline : UdfBase
                           );
 
       return
-        UdfUtilities.GetExcelErrorWrapperError(owner
+        UdfUtilities.GetExcelErrorWrapperValue(owner
                                               , executionOptions
                                               , ErrOrigin.Exception
                                               , parsedHints

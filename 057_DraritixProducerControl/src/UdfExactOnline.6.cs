@@ -79,7 +79,7 @@ namespace Draritix.Producer.Control
                         , executionOptions
                         , NAOrigin.InvalidExactOnlineYear
                         , executionHints
-                        , dataAsObject: reportingYear);
+                        , context: reportingYear);
                 }
 
                 if (!IsValidPeriod(reportingPeriodFrom))
@@ -89,7 +89,7 @@ namespace Draritix.Producer.Control
                         , executionOptions
                         , NAOrigin.InvalidExactOnlinePeriod
                         , executionHints
-                        , dataAsObject: reportingPeriodFrom);
+                        , context: reportingPeriodFrom);
                 }
 
                 if (!IsValidPeriod(reportingPeriodTo))
@@ -99,7 +99,7 @@ namespace Draritix.Producer.Control
                         , executionOptions
                         , NAOrigin.InvalidExactOnlinePeriod
                         , executionHints
-                        , dataAsObject: reportingPeriodTo);
+                        , context: reportingPeriodTo);
                 }
 
                 if (!IsValidClassificationLevelsIncluded(classificationLevelsIncluded))
@@ -109,7 +109,7 @@ namespace Draritix.Producer.Control
                         , executionOptions
                         , NAOrigin.InvalidExactOnlineClassificationLevelsIncluded
                         , executionHints
-                        , dataAsObject: classificationLevelsIncluded);
+                        , context: classificationLevelsIncluded);
                 }
 
                 // With afterEntry, the entity that includes entries not yet processed is read.
@@ -698,7 +698,7 @@ namespace Draritix.Producer.Control
                     , "itgenuck036"
                     , "Error on execution.");
 
-                return UdfUtilities.GetExcelErrorWrapperError(
+                return UdfUtilities.GetExcelErrorWrapperValue(
                     owner
                     , executionOptions
                     , ErrOrigin.Exception

@@ -561,7 +561,7 @@ namespace Draritix.Producer.Control
 
                 // Exceptions are never rethrown to Excel. The cell receives an error wrapper
                 // holding the exception text instead.
-                return UdfUtilities.GetUdfReturnWrapper(owner, executionOptions, ErrOrigin.Exception, executionHintEffective, checkAnswer, string.Format("{0}", ex));
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHintEffective, checkAnswer, string.Format("{0}", ex));
             }
         }
     }

@@ -206,7 +206,7 @@ namespace Draritix.Producer.Control
                 // Any exception becomes an Excel error value instead of propagating into Excel.
                 // The exception text is passed along as detail.
                 return
-                    UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
+                    UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
             }
         }
         /// <summary>
@@ -324,7 +324,7 @@ namespace Draritix.Producer.Control
                 UdfCheckAnswer errorAnswer =
                    new UdfCheckAnswer(false, "itgenuck068", "Error occurred.");
                 return
-                    UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
+                    UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
             }
         }
         /// <summary>
@@ -543,7 +543,7 @@ namespace Draritix.Producer.Control
                    new UdfCheckAnswer(false, "itgenuck057", "Error on execution.");
 
                 return
-                    UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
+                    UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
             }
         }
         /// <summary>
@@ -653,7 +653,7 @@ namespace Draritix.Producer.Control
                    new UdfCheckAnswer(false, "itgenuck042", "Error on execution.");
 
                 return
-                    UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
+                    UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
 
             }
         }
@@ -812,7 +812,7 @@ namespace Draritix.Producer.Control
                 UdfCheckAnswer errorAnswer =
                    new UdfCheckAnswer(false, "itgenuck069", "Error occurred.");
                 return
-                    UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
+                    UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
             }
         }
         /// <summary>
@@ -1032,7 +1032,7 @@ namespace Draritix.Producer.Control
                    new UdfCheckAnswer(false, "itgenuck070", "Error occurred.");
 
                 return
-                    UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
+                    UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
             }
         }
 

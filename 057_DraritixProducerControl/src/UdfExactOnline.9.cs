@@ -240,7 +240,7 @@ namespace Draritix.Producer.Control
 
                 // The full exception text is passed on, so the error return can carry the details.
                 return
-                    UdfUtilities.GetErrorReturnBasedOnSource(owner,
+                    UdfUtilities.GetExcelErrorWrapperValue(owner,
                                                              executionOptions,
                                                              ErrOrigin.Exception,
                                                              hints,
@@ -702,7 +702,7 @@ namespace Draritix.Producer.Control
                                        "Error on execution.");
 
                 return
-                    UdfUtilities.GetErrorReturnBasedOnSource(owner,
+                    UdfUtilities.GetExcelErrorWrapperValue(owner,
                                                              executionOptions,
                                                              ErrOrigin.Exception,
                                                              hints,
@@ -1002,7 +1002,7 @@ namespace Draritix.Producer.Control
                                        "Error on execution.");
 
                 return
-                    UdfUtilities.GetErrorReturnBasedOnSource(owner,
+                    UdfUtilities.GetExcelErrorWrapperValue(owner,
                                                              executionOptions,
                                                              ErrOrigin.Exception,
                                                              hints,

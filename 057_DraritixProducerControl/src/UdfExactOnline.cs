@@ -413,7 +413,7 @@ namespace Draritix.Producer.Control
         var answerUnexpected = new UdfCheckAnswer(false, "itgenuck015", "Error occurred.");
 
         // The full exception text is passed along with the error value.
-        return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, ErrOrigin.Exception, executionHints, answerUnexpected, $"{problem}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, answerUnexpected, $"{problem}");
       }
     }
 
@@ -570,7 +570,7 @@ namespace Draritix.Producer.Control
 
         var answerUnexpected = new UdfCheckAnswer(false, "itgenuck016", "Error occurred.");
 
-        return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, ErrOrigin.Exception, executionHints, answerUnexpected, $"{problem}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, answerUnexpected, $"{problem}");
       }
     }
 
@@ -693,7 +693,7 @@ namespace Draritix.Producer.Control
 
         var answerUnexpected = new UdfCheckAnswer(false, "itgenuck017", "Error occurred.");
 
-        return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, ErrOrigin.Exception, executionHints, answerUnexpected, $"{problem}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, answerUnexpected, $"{problem}");
       }
     }
 
@@ -826,7 +826,7 @@ namespace Draritix.Producer.Control
 
         var answerUnexpected = new UdfCheckAnswer(false, "itgenuck018", "Error occurred.");
 
-        return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, ErrOrigin.Exception, executionHints, answerUnexpected, $"{problem}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, answerUnexpected, $"{problem}");
       }
     }
 
@@ -943,7 +943,7 @@ namespace Draritix.Producer.Control
 
         var answerUnexpected = new UdfCheckAnswer(false, "itgenuck019", "Error occurred.");
 
-        return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, ErrOrigin.Exception, executionHints, answerUnexpected, $"{problem}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, answerUnexpected, $"{problem}");
       }
     }
 

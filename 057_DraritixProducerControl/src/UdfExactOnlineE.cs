@@ -530,7 +530,7 @@ namespace Draritix.Producer.Control
         // The exception is turned into a parsed error value for the cell instead of being rethrown
         // to the spreadsheet host.
         var dummy1 = new UdfCheckAnswer(false, "itgenuck038", "Error on execution.");
-        return UdfUtilities.GetExcelErrorParsedWrapper(owner, executionOptions, ErrOrigin.Exception, executionHints, dummy1, $"{e}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, dummy1, $"{e}");
       }
     }
 
@@ -634,7 +634,7 @@ namespace Draritix.Producer.Control
         UdfUtilities.HandleUdfException(owner, executionOptions, e);
 
         var dummy1 = new UdfCheckAnswer(false, "itgenuck039", "Error on execution.");
-        return UdfUtilities.GetExcelErrorParsedWrapper(owner, executionOptions, ErrOrigin.Exception, executionHints, dummy1, $"{e}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, dummy1, $"{e}");
       }
     }
 
@@ -740,7 +740,7 @@ namespace Draritix.Producer.Control
         UdfUtilities.HandleUdfException(owner, executionOptions, e);
 
         var dummy1 = new UdfCheckAnswer(false, "itgenuck040", "Error on execution.");
-        return UdfUtilities.GetExcelErrorParsedWrapper(owner, executionOptions, ErrOrigin.Exception, executionHints, dummy1, $"{e}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, dummy1, $"{e}");
       }
     }
   }

@@ -259,7 +259,7 @@ public class UdfFacebook : UdfBase
           );
 
       return
-        UdfUtilities.GetExcelErrorWrapperNA(
+        UdfUtilities.GetExcelErrorWrapperValue(
           owner,
           executionOptions,
           ErrOrigin.Exception,
@@ -449,7 +449,7 @@ public class UdfFacebook : UdfBase
           );
 
       return
-        UdfUtilities.GetExcelErrorWrapperNA(
+        UdfUtilities.GetExcelErrorWrapperValue(
           owner,
           executionOptions,
           ErrOrigin.Exception,

@@ -50,4 +50,27 @@ public class UdfFunctionRowsCache
             60 * 60)
     {
     }
+
+    /// <summary>
+    /// Removes the entries past their lifetime or, with purgeAll (as when a database is opened), all entries: the
+    /// cache then starts anew (written from its caller, UdfUtilities.ClearUdfCache).
+    /// </summary>
+    /// <returns>Number of entries removed.</returns>
+    public int Purge(GlobalState owner, ExecutionOptions executionOptions, bool purgeAll)
+    {
+        if (!purgeAll)
+        {
+            return Purge(owner, executionOptions);
+        }
+
+        lock (Guard)
+        {
+            if (ReferenceEquals(current, this))
+            {
+                current = null;
+            }
+        }
+
+        return Count;
+    }
 }

@@ -55,7 +55,7 @@ public class UdfGeneric
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
             
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck076", "Error occurred."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck076", "Error occurred."), string.Format("{0}", ex));
         }
     }
     
@@ -74,7 +74,7 @@ public class UdfGeneric
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
             
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck077", "Error occurred."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck077", "Error occurred."), string.Format("{0}", ex));
         }
     }
     
@@ -107,7 +107,7 @@ public class UdfGeneric
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
     
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck078", "Error occurred."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck078", "Error occurred."), string.Format("{0}", ex));
         }
     }
   
@@ -139,7 +139,7 @@ public class UdfGeneric
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
     
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck079", "Error occurred."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck079", "Error occurred."), string.Format("{0}", ex));
         }
     }
   
@@ -169,7 +169,7 @@ public class UdfGeneric
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
     
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck080", "Error occurred."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck080", "Error occurred."), string.Format("{0}", ex));
         }
     }
 
@@ -198,7 +198,7 @@ public class UdfGeneric
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
     
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck081", "Error occurred."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck081", "Error occurred."), string.Format("{0}", ex));
         }
     }
   
@@ -227,7 +227,7 @@ public class UdfGeneric
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
     
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck082", "Error occurred."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck082", "Error occurred."), string.Format("{0}", ex));
         }
     }
     
@@ -241,7 +241,7 @@ public class UdfGeneric
             {
                 // Only a model is required here, not a connection, so system variables can be read
                 // while disconnected.
-                var haveModel = UdfUtilities.HasModel(owner, executionOptions);
+                var haveModel = UdfUtilities.HasModelLoaded(owner, executionOptions);
 
                 if (!haveModel.IsSuccess)
                 {
@@ -257,7 +257,7 @@ public class UdfGeneric
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
     
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck083", "Error occurred."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck083", "Error occurred."), string.Format("{0}", ex));
         }
     }
     
@@ -289,7 +289,7 @@ public class UdfGeneric
                 }
                 else
                 {
-                    return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Unsupported, executionHints, new UdfCheckAnswer(false, "itgenuck251", "SQL execution is disabled."), null);
+                    return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Unsupported, executionHints, new UdfCheckAnswer(false, "itgenuck251", "SQL execution is disabled."), null);
                 }
             }
             
@@ -305,7 +305,7 @@ public class UdfGeneric
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
             
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck013", "Error on execution."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck013", "Error on execution."), string.Format("{0}", ex));
         }
     }
     
@@ -404,7 +404,7 @@ public class UdfGeneric
                 {
                     DraritixTrace.WriteLine(owner, executionOptions, "Translation exception in Excel error: " + ex, "itgenuck246", level: LoggingLevel.Info);
                     shouldStore = true;
-                    return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck084", "Error occurred."), string.Format("{0}", ex));
+                    return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck084", "Error occurred."), string.Format("{0}", ex));
                 }
           
                 // The result is cached even when it is valueNoValue or valueTooManyValues, so
@@ -427,12 +427,12 @@ public class UdfGeneric
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
             
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck220", "Error on execution."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck220", "Error on execution."), string.Format("{0}", ex));
         }
         finally
         {
             stopwatch.Stop();
-            UdfUtilities.AddToUdfTelemetry(owner, executionOptions, "GetSqlSelectScalar", tableNameEscaped, fieldName, null, startUtc, cacheHit, shouldStore, stopwatch.Elapsed, result);
+            UdfUtilities.HandleExternalAccess(owner, executionOptions, "GetSqlSelectScalar", tableNameEscaped, fieldName, null, startUtc, cacheHit, shouldStore, stopwatch.Elapsed, result);
         } 
     }
     
@@ -651,7 +651,7 @@ public class UdfGeneric
         {
             stopwatch.Stop();
             // Telemetry is recorded on every exit, including the early null returns.
-            UdfUtilities.AddToUdfTelemetry(owner, executionOptions, "GetSqlSelectScalar", null, null, null, startUtc, cacheHit, shouldStore, stopwatch.Elapsed, null, null, sqlStatement);
+            UdfUtilities.HandleExternalAccess(owner, executionOptions, "GetSqlSelectScalar", null, null, null, startUtc, cacheHit, shouldStore, stopwatch.Elapsed, null, null, sqlStatement);
         } 
     }
 }

@@ -36,7 +36,7 @@ namespace Draritix.Producer.Control
     {
       // The option name is specific to this function; it is applied before anything else so that
       // the rest of the call runs under it.
-      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_budget_line");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_budget_line");
 
       Boolean cacheHit = false;
       // This starts as true so that an exception thrown before the result is checked is still
@@ -70,7 +70,7 @@ namespace Draritix.Producer.Control
             new Object[] { fieldName, divisionCode, budgetScenarioCode, budgetFinancialYear, glAccountCode, costUnitCode, costCentreCode, itemCode, executionHint, isNoValueNA, resultAggregationMethod});
 
         // With caching disabled the lookup is skipped entirely and the service is always called.
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -129,7 +129,7 @@ namespace Draritix.Producer.Control
           UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
@@ -138,7 +138,7 @@ namespace Draritix.Producer.Control
         // This runs on every exit path (cache hit, fresh result or exception), so each call
         // produces exactly one log entry. The criteria that do not apply to this function are
         // passed as null.
-        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlBudgetLineInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,budgetScenarioCode, budgetFinancialYear, glAccountCode, costUnitCode, costCentreCode, itemCode, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlBudgetLineInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,budgetScenarioCode, budgetFinancialYear, glAccountCode, costUnitCode, costCentreCode, itemCode, null, null, null, null, false);
       }
     }
 
@@ -163,7 +163,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_account_contact");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_account_contact");
 
       Boolean cacheHit = false;
       // This starts as true so that a failure before the error check is logged as an exception.
@@ -190,7 +190,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlAccountContactInformation",
             new Object[] { fieldName, divisionCode, accountCode, contactNumber, useDefault, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -240,14 +240,14 @@ namespace Draritix.Producer.Control
           UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
         sw.Stop();
 
         // This logs once per call on every exit path, including cache hits and exceptions.
-        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlAccountContactInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, null, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlAccountContactInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, null, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -270,7 +270,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_account_classification");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_account_classification");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -297,7 +297,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlAccountClassificationInformation",
             new Object[] { fieldName, divisionCode, accountCode, classificationNumber, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -344,14 +344,14 @@ namespace Draritix.Producer.Control
           UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlAccountClassificationInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, classificationNumber, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlAccountClassificationInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, classificationNumber, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -372,7 +372,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_invoice");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_invoice");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -398,7 +398,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlInvoiceInformation",
             new Object[] { fieldName, divisionCode, invoiceNumber, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -444,14 +444,14 @@ namespace Draritix.Producer.Control
           UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
         sw.Stop();
 
         // This logs once per call whatever the outcome, including cache hits.
-        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlInvoiceInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,invoiceNumber, null, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlInvoiceInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,invoiceNumber, null, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -474,7 +474,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_invoice_payment");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_invoice_payment");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -500,7 +500,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlInvoicePaymentInformation",
             new Object[] { fieldName, divisionCode, invoiceNumber, journalCode, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -547,14 +547,14 @@ namespace Draritix.Producer.Control
           UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlInvoicePaymentInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,invoiceNumber, journalCode, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlInvoicePaymentInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,invoiceNumber, journalCode, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -579,7 +579,7 @@ namespace Draritix.Producer.Control
     {
       // Unlike the other functions, isNoValueNA and resultAggregationMethod have no defaults here,
       // so callers must pass both.
-      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_invoice_line");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_invoice_line");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -605,7 +605,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlInvoiceLineInformation",
             new Object[] { fieldName, divisionCode, invoiceNumber, lineNumber, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -652,14 +652,14 @@ namespace Draritix.Producer.Control
           UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlInvoiceLineInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,invoiceNumber, lineNumber, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlInvoiceLineInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,invoiceNumber, lineNumber, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -680,7 +680,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_budget_scenario");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_budget_scenario");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -706,7 +706,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlBudgetScenarioInformation",
             new Object[] { fieldName, divisionCode, budgetScenarioCode, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -752,14 +752,14 @@ namespace Draritix.Producer.Control
           UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlBudgetScenarioInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,budgetScenarioCode, null, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlBudgetScenarioInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,budgetScenarioCode, null, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -784,7 +784,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_account_address");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_account_address");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -810,7 +810,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlAccountAddressInformation",
             new Object[] { fieldName, divisionCode, accountCode, addressType, useDefault, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -858,14 +858,14 @@ namespace Draritix.Producer.Control
           UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlAccountAddressInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, addressType, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlAccountAddressInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, addressType, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -894,7 +894,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_account_bank_account");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_account_bank_account");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -920,7 +920,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlAccountBankAccountInformation",
             new Object[] { fieldName, divisionCode, accountCode, useDefault, formatCode, currencyCode, countryCode, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -970,14 +970,14 @@ namespace Draritix.Producer.Control
           UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlAccountBankAccountInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, null, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlAccountBankAccountInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, null, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -998,7 +998,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_payment_condition");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_payment_condition");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -1024,7 +1024,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlPaymentConditionInformation",
             new Object[] { fieldName, divisionCode, paymentConditionCode, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -1070,14 +1070,14 @@ namespace Draritix.Producer.Control
           UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlPaymentConditionInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,paymentConditionCode, null, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlPaymentConditionInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,paymentConditionCode, null, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -1096,7 +1096,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_division");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_division");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -1123,7 +1123,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlDivisionInformation",
             new Object[] { fieldName, divisionCode, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -1168,7 +1168,7 @@ namespace Draritix.Producer.Control
           UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
@@ -1176,7 +1176,7 @@ namespace Draritix.Producer.Control
 
         // Apart from the hint, there are no search criteria to log, so all of those slots are
         // null.
-        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlDivisionInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,null, null, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlDivisionInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,null, null, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -1211,7 +1211,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.MostRecent)
     {
-      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_division");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_division");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -1257,7 +1257,7 @@ namespace Draritix.Producer.Control
           "GetEolRestDivisionInformation",
             new Object[] { fieldName, divisionCode, hid, chamberOfCommerceNumber, vatNumber, email, customerCode, description, website, city, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -1310,7 +1310,7 @@ namespace Draritix.Producer.Control
           UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
@@ -1318,7 +1318,7 @@ namespace Draritix.Producer.Control
 
         // Unlike the other functions, all eight search criteria are logged here, along with the
         // division code as it was after the conditional resolution.
-        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolRestDivisionInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,hid, chamberOfCommerceNumber, vatNumber, email, customerCode, description, website, city, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolRestDivisionInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,hid, chamberOfCommerceNumber, vatNumber, email, customerCode, description, website, city, null, null, false);
       }
     }
 
@@ -1339,7 +1339,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_project");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_project");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -1365,7 +1365,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlProjectInformation",
             new Object[] { fieldName, divisionCode, projectCode, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -1411,14 +1411,14 @@ namespace Draritix.Producer.Control
           UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(ownerStatic, executionOptionsStatic, "GetEolXmlProjectInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,projectCode, null, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlProjectInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,projectCode, null, null, null, null, null, null, null, null, null, false);
       }
     }
   }

@@ -34,7 +34,7 @@ namespace Draritix.Producer.Control
           [ExcelFunctionParameter(ExcelFunctionParameterKind.Option)] ResultAggregationMethod resultAggregationMethod = 0
           )
       {
-        TouchUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_item");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_item");
 
         bool blnCacheUsed = false;
         // This starts as true so that a call ending in an exception is logged as an error by the
@@ -66,7 +66,7 @@ namespace Draritix.Producer.Control
                         resultAggregationMethod);
 
             // The flag only disables the lookup; the store below does not check it.
-            var entry = !ENABLE_FUNCTION_CACHING ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
+            var entry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
 
             // An entry whose value is null is treated as a miss, and the function fetches again.
             if (entry is not null)
@@ -100,13 +100,13 @@ namespace Draritix.Producer.Control
                 var functionCacheValue = new UdfFunctionCacheEntryValue(functionCacheKey, result);
                 // The memory estimate comes from the value so that the cache can account for large
                 // table results.
-                var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, memoryEstimate: functionCacheValue.GetEstimatedSizeBytes());
+                var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, estimatedSizeBytes: functionCacheValue.GetEstimatedSizeBytes());
                 UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, functionCacheKey, functionCacheEntry);
             }
 
             // Conversion is applied to fresh results only; cached entries hold the unconverted
             // result.
-            return UdfUtilities.ConvertToCellResult(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
@@ -114,7 +114,7 @@ namespace Draritix.Producer.Control
             // call produces exactly one measurement entry.
             ostMeasure.Stop();
 
-            UdfUtilities.InsertMeasureInformation(ownerStatic, executionOptionsStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic,
                 "GetEolXmlItemInformation",
                 null,
                 fieldName,
@@ -164,7 +164,7 @@ namespace Draritix.Producer.Control
           [ExcelFunctionParameter(ExcelFunctionParameterKind.Option)] ResultAggregationMethod resultAggregationMethod = 0
           )
       {
-        TouchUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_item_price");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_item_price");
 
         bool blnCacheUsed = false;
         var blnErrorOccurred = true;
@@ -197,7 +197,7 @@ namespace Draritix.Producer.Control
                         resultAggregationMethod);
 
             // The same cache lookup rules apply as for item information.
-            var entry = !ENABLE_FUNCTION_CACHING ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
+            var entry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
 
             if (entry is not null)
             {
@@ -233,17 +233,17 @@ namespace Draritix.Producer.Control
             if (!blnErrorOccurred)
             {
                 var functionCacheValue = new UdfFunctionCacheEntryValue(functionCacheKey, result);
-                var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, memoryEstimate: functionCacheValue.GetEstimatedSizeBytes());
+                var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, estimatedSizeBytes: functionCacheValue.GetEstimatedSizeBytes());
                 UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, functionCacheKey, functionCacheEntry);
             }
 
-            return UdfUtilities.ConvertToCellResult(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             ostMeasure.Stop();
 
-            UdfUtilities.InsertMeasureInformation(ownerStatic, executionOptionsStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic,
                 "GetEolXmlItemPriceInformation",
                 null,
                 fieldName,
@@ -292,7 +292,7 @@ namespace Draritix.Producer.Control
           [ExcelFunctionParameter(ExcelFunctionParameterKind.Option)] ResultAggregationMethod resultAggregationMethod = 0
           )
       {
-        TouchUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_item_account");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_item_account");
 
         bool blnCacheUsed = false;
         var blnErrorOccurred = true;
@@ -321,7 +321,7 @@ namespace Draritix.Producer.Control
                         isNoValueNA,
                         resultAggregationMethod);
 
-            var entry = !ENABLE_FUNCTION_CACHING ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
+            var entry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
 
             if (entry is not null)
             {
@@ -356,17 +356,17 @@ namespace Draritix.Producer.Control
             if (!blnErrorOccurred)
             {
                 var functionCacheValue = new UdfFunctionCacheEntryValue(functionCacheKey, result);
-                var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, memoryEstimate: functionCacheValue.GetEstimatedSizeBytes());
+                var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, estimatedSizeBytes: functionCacheValue.GetEstimatedSizeBytes());
                 UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, functionCacheKey, functionCacheEntry);
             }
 
-            return UdfUtilities.ConvertToCellResult(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             ostMeasure.Stop();
 
-            UdfUtilities.InsertMeasureInformation(ownerStatic, executionOptionsStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic,
                 "GetEolXmlItemAccountInformation",
                 null,
                 fieldName,
@@ -400,7 +400,7 @@ namespace Draritix.Producer.Control
           [ExcelFunctionParameter(ExcelFunctionParameterKind.Option)] ResultAggregationMethod resultAggregationMethod = 0
           )
       {
-        TouchUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_cost_unit");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_cost_unit");
 
         bool blnCacheUsed = false;
         var blnErrorOccurred = true;
@@ -423,7 +423,7 @@ namespace Draritix.Producer.Control
                         isNoValueNA,
                         resultAggregationMethod);
 
-            var entry = !ENABLE_FUNCTION_CACHING ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
+            var entry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
 
             if (entry is not null)
             {
@@ -451,17 +451,17 @@ namespace Draritix.Producer.Control
             if (!blnErrorOccurred)
             {
                 var functionCacheValue = new UdfFunctionCacheEntryValue(functionCacheKey, result);
-                var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, memoryEstimate: functionCacheValue.GetEstimatedSizeBytes());
+                var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, estimatedSizeBytes: functionCacheValue.GetEstimatedSizeBytes());
                 UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, functionCacheKey, functionCacheEntry);
             }
 
-            return UdfUtilities.ConvertToCellResult(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             ostMeasure.Stop();
 
-            UdfUtilities.InsertMeasureInformation(ownerStatic, executionOptionsStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic,
                 "GetEolXmlCostUnitInformation",
                 null,
                 fieldName,
@@ -510,7 +510,7 @@ namespace Draritix.Producer.Control
           bool isNoValueNA,
           [ExcelFunctionParameter(ExcelFunctionParameterKind.Option)] ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.Sum)
       {
-        TouchUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_cost_centre_financial_period");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_cost_centre_financial_period");
 
         bool blnCacheUsed = false;
         var blnErrorOccurred = true;
@@ -533,7 +533,7 @@ namespace Draritix.Producer.Control
             // is not attempted with an unknown scheme.
             if (UdfUtilities.IsExcelError(tmpReportingSchemeCode))
             {
-              return UdfUtilities.ConvertToCellResult(tmpReportingSchemeCode);
+              return UdfUtilities.UnwrapUS(tmpReportingSchemeCode);
             }
 
             // A non-string result becomes null through the cast and is rejected by the check
@@ -564,7 +564,7 @@ namespace Draritix.Producer.Control
                         isNoValueNA,
                         resultAggregationMethod);
 
-            var entry = !ENABLE_FUNCTION_CACHING ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
+            var entry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
 
             if (entry is not null)
             {
@@ -600,11 +600,11 @@ namespace Draritix.Producer.Control
             if (!blnErrorOccurred)
             {
                 var functionCacheValue = new UdfFunctionCacheEntryValue(functionCacheKey, result);
-                var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, memoryEstimate: functionCacheValue.GetEstimatedSizeBytes());
+                var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, estimatedSizeBytes: functionCacheValue.GetEstimatedSizeBytes());
                 UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, functionCacheKey, functionCacheEntry);
             }
 
-            return UdfUtilities.ConvertToCellResult(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         catch (Exception e)
         {
@@ -629,7 +629,7 @@ namespace Draritix.Producer.Control
         {
             ostMeasure.Stop();
 
-            UdfUtilities.InsertMeasureInformation(ownerStatic, executionOptionsStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic,
                 "GetEolCostUnitCostCentreBalanceLineTotalsInformation",
                 null,
                 fieldName,
@@ -715,7 +715,7 @@ namespace Draritix.Producer.Control
                         isNoValueNA,
                         resultAggregationMethod);
 
-            var entry = !ENABLE_FUNCTION_CACHING ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
+            var entry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
 
             if (entry is not null)
             {
@@ -784,12 +784,12 @@ namespace Draritix.Producer.Control
               if (!blnErrorOccurred)
               {
                 var functionCacheValue = new UdfFunctionCacheEntryValue(functionCacheKey, result);
-                var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, memoryEstimate: functionCacheValue.GetEstimatedSizeBytes());
+                var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, estimatedSizeBytes: functionCacheValue.GetEstimatedSizeBytes());
                 UdfFunctionCache.Current.Store(owner, executionOptions, functionCacheKey, functionCacheEntry);
               }
             }
 
-            return UdfUtilities.ConvertToCellResult(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         catch (Exception e)
         {
@@ -805,7 +805,7 @@ namespace Draritix.Producer.Control
         {
             ostMeasure.Stop();
 
-            UdfUtilities.InsertMeasureInformation(owner, executionOptions,
+            UdfUtilities.HandleExternalAccess(owner, executionOptions,
                 "GetEolRestReportingSchemeInformation",
                 null,
                 fieldName,
@@ -869,7 +869,7 @@ namespace Draritix.Producer.Control
           bool preventWriteToMeasurementLog)
       {
         // The result is converted here because the core method returns the raw value.
-        return UdfUtilities.ConvertToCellResult(GetEolRestMainReportingSchemeCodeCore(divisionCode, reportingSchemeCode, executionHint, preventWriteToMeasurementLog));
+        return UdfUtilities.UnwrapUS(GetEolRestMainReportingSchemeCodeCore(divisionCode, reportingSchemeCode, executionHint, preventWriteToMeasurementLog));
       }
 
       /// <summary>
@@ -887,7 +887,7 @@ namespace Draritix.Producer.Control
           bool preventWriteToMeasurementLog
           )
       {
-        TouchUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_gl_scheme");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_gl_scheme");
 
         bool blnCacheUsed = false;
         var blnErrorOccurred = true;
@@ -911,7 +911,7 @@ namespace Draritix.Producer.Control
                         divisionCode,
                         reportingSchemeCode);
 
-            var entry = !ENABLE_FUNCTION_CACHING ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
+            var entry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
 
             if (entry is not null)
             {
@@ -942,7 +942,7 @@ namespace Draritix.Producer.Control
               }
 
               var functionCacheValue = new UdfFunctionCacheEntryValue(functionCacheKey, result);
-                var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, memoryEstimate: functionCacheValue.GetEstimatedSizeBytes());
+                var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, estimatedSizeBytes: functionCacheValue.GetEstimatedSizeBytes());
                 UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, functionCacheKey, functionCacheEntry);
             }
 
@@ -962,7 +962,7 @@ namespace Draritix.Producer.Control
           {
             ostMeasure.Stop();
 
-            UdfUtilities.InsertMeasureInformation(ownerStatic, executionOptionsStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic,
                     "GetEolRestMainReportingSchemeCode",
                     null,
                     null,
@@ -997,7 +997,7 @@ namespace Draritix.Producer.Control
           [ExcelFunctionParameter(ExcelFunctionParameterKind.Option)] ResultAggregationMethod resultAggregationMethod = 0
           )
       {
-        TouchUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_cost_centre");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_cost_centre");
 
         bool blnCacheUsed = false;
         var blnErrorOccurred = true;
@@ -1020,7 +1020,7 @@ namespace Draritix.Producer.Control
                         isNoValueNA,
                         resultAggregationMethod);
 
-            var entry = !ENABLE_FUNCTION_CACHING ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
+            var entry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
 
             if (entry is not null)
             {
@@ -1048,17 +1048,17 @@ namespace Draritix.Producer.Control
             if (!blnErrorOccurred)
             {
                 var functionCacheValue = new UdfFunctionCacheEntryValue(functionCacheKey, result);
-                var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, memoryEstimate: functionCacheValue.GetEstimatedSizeBytes());
+                var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, estimatedSizeBytes: functionCacheValue.GetEstimatedSizeBytes());
                 UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, functionCacheKey, functionCacheEntry);
             }
 
-            return UdfUtilities.ConvertToCellResult(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             ostMeasure.Stop();
 
-            UdfUtilities.InsertMeasureInformation(ownerStatic, executionOptionsStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic,
                 "GetEolXmlCostCentreInformation",
                 null,
                 fieldName,
@@ -1122,7 +1122,7 @@ namespace Draritix.Producer.Control
           [ExcelFunctionParameter(ExcelFunctionParameterKind.Option)] ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.Sum
           )
       {
-        TouchUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_gl_transaction_line");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_gl_transaction_line");
 
         bool blnCacheUsed = false;
         var blnErrorOccurred = true;
@@ -1146,7 +1146,7 @@ namespace Draritix.Producer.Control
 
             if (UdfUtilities.IsExcelError(tmpReportingSchemeCode))
             {
-              return UdfUtilities.ConvertToCellResult(tmpReportingSchemeCode);
+              return UdfUtilities.UnwrapUS(tmpReportingSchemeCode);
             }
 
             reportingSchemeCode = tmpReportingSchemeCode as string;
@@ -1182,7 +1182,7 @@ namespace Draritix.Producer.Control
                         isNoValueNA,
                         resultAggregationMethod);
 
-            var entry = !ENABLE_FUNCTION_CACHING ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
+            var entry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
 
             if (entry is not null)
             {
@@ -1225,11 +1225,11 @@ namespace Draritix.Producer.Control
             if (!blnErrorOccurred)
             {
                 var functionCacheValue = new UdfFunctionCacheEntryValue(functionCacheKey, result);
-                var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, memoryEstimate: functionCacheValue.GetEstimatedSizeBytes());
+                var functionCacheEntry = new StorageEntry<UdfFunctionCacheEntryValue>(functionCacheValue, estimatedSizeBytes: functionCacheValue.GetEstimatedSizeBytes());
                 UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, functionCacheKey, functionCacheEntry);
             }
 
-            return UdfUtilities.ConvertToCellResult(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
@@ -1237,7 +1237,7 @@ namespace Draritix.Producer.Control
 
             // More lookup codes are logged here than for the other functions, so a slow or failing
             // transaction line query can be traced to its filters.
-            UdfUtilities.InsertMeasureInformation(ownerStatic, executionOptionsStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic,
                 "GetEolXmlGlTransactionLinesInformation",
                 null,
                 fieldName,

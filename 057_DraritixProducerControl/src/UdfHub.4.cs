@@ -30,7 +30,7 @@ namespace Draritix.Producer.Control
         {
             // Usage is traced before any other work, so every call is counted, including those
             // later answered from the cache or ending in an exception.
-            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_gl_transaction");
+            this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_gl_transaction");
 
             // These three values are read by the finally block. On a cache hit, output stays null,
             // so the log records no output for that call.
@@ -56,7 +56,7 @@ namespace Draritix.Producer.Control
 
                 // When the function cache is disabled, the lookup is skipped and every call goes
                 // to the service.
-                var cachedEntry = IsFunctionCacheEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 // An entry whose Value is null counts as a miss, and execution falls through to
                 // the service call.
@@ -106,7 +106,7 @@ namespace Draritix.Producer.Control
                 queuedTimer.Stop();
                 // The log gets the resolved division code, not the raw argument, because
                 // divisionCode was reassigned in the try block.
-                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlGlTransactionsInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, entryFrom, entryTo, transactionDateFrom, transactionDateTo, journalCode, transactionType);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlGlTransactionsInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, entryFrom, entryTo, transactionDateFrom, transactionDateTo, journalCode, transactionType);
             }
         }
 
@@ -139,7 +139,7 @@ namespace Draritix.Producer.Control
         {
             // Posting has no fingerprint, cache lookup or timing. Every worksheet recalculation
             // passes straight through to the posting call.
-            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_post_gl_transaction_line");
+            this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_post_gl_transaction_line");
 
             // All cell references are handed on untyped. Conversion and validation of each
             // argument happen in the called method.
@@ -158,7 +158,7 @@ namespace Draritix.Producer.Control
             string fieldName, string divisionCode, long employeeHid, string executionHint,         bool isNoValueNA = false, ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.Single)
         {
             // Usage is traced before any other work, including for calls answered from the cache.
-            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_employee");
+            this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_employee");
 
             var isCacheHit           = false;
             var isExecuted           = true;
@@ -178,7 +178,7 @@ namespace Draritix.Producer.Control
                 var fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlEmployeeInformation", new object[] { fieldName, divisionCode, employeeHid, executionHint, isNoValueNA, resultAggregationMethod });
 
                 // When the function cache is disabled, every call reaches the service.
-                var cachedEntry = IsFunctionCacheEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 // An entry whose Value is null is treated as a miss.
                 if (cachedEntry != null)
@@ -217,7 +217,7 @@ namespace Draritix.Producer.Control
                 // The finally block logs hits, misses and exceptions alike, each with elapsed
                 // time.
                 queuedTimer.Stop();
-                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlEmployeeInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, employeeHid);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlEmployeeInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, employeeHid);
             }
         }
 
@@ -234,7 +234,7 @@ namespace Draritix.Producer.Control
             string fieldName, string divisionCode, long employeeHid, DateTime calendarDate, string executionHint,         bool isNoValueNA = false, ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.TSV)
         {
             // Usage is traced before any other work.
-            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_employment_salary");
+            this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_employment_salary");
 
             var isCacheHit           = false;
             var isExecuted           = true;
@@ -254,7 +254,7 @@ namespace Draritix.Producer.Control
                 var fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlEmploymentSalaryInformation", new object[] { fieldName, divisionCode, employeeHid, calendarDate, executionHint, isNoValueNA, resultAggregationMethod });
 
                 // When the function cache is disabled, the lookup is skipped.
-                var cachedEntry = IsFunctionCacheEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 if (cachedEntry != null)
                 {
@@ -289,7 +289,7 @@ namespace Draritix.Producer.Control
             {
                 queuedTimer.Stop();
                 // The log includes the calendar date but not the aggregation or no-value settings.
-                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlEmploymentSalaryInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, employeeHid, calendarDate);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlEmploymentSalaryInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, employeeHid, calendarDate);
             }
         }
 
@@ -306,7 +306,7 @@ namespace Draritix.Producer.Control
             string fieldName, string divisionCode, string itemCode, string warehouseCode, string executionHint,         bool isNoValueNA = false, ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.TSV)
         {
             // Usage is traced before any other work.
-            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_item_warehouse");
+            this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_item_warehouse");
 
             var isCacheHit           = false;
             var isExecuted           = true;
@@ -327,7 +327,7 @@ namespace Draritix.Producer.Control
 
                 // The fingerprint includes both the item code and the warehouse code. A different
                 // warehouse gives a separate cache entry.
-                var cachedEntry = IsFunctionCacheEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 if (cachedEntry != null)
                 {
@@ -361,7 +361,7 @@ namespace Draritix.Producer.Control
             finally
             {
                 queuedTimer.Stop();
-                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlItemWarehousesInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, itemCode, warehouseCode);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlItemWarehousesInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, itemCode, warehouseCode);
             }
         }
 
@@ -382,7 +382,7 @@ namespace Draritix.Producer.Control
             string fieldName, string divisionCode, string itemCode, string accountCode, DateTime entryDateFrom, DateTime entryDateTo, DateTime deliveryDateFrom, DateTime deliveryDateTo, string executionHint,         bool isNoValueNA = false, ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.TSV)
         {
             // Usage is traced before any other work.
-            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_delivery_line");
+            this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_delivery_line");
 
             var isCacheHit           = false;
             var isExecuted           = true;
@@ -403,7 +403,7 @@ namespace Draritix.Producer.Control
 
                 // The fingerprint covers all four date bounds. Changing any one of them misses the
                 // cache.
-                var cachedEntry = IsFunctionCacheEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 if (cachedEntry != null)
                 {
@@ -439,7 +439,7 @@ namespace Draritix.Producer.Control
                 queuedTimer.Stop();
                 // Only the entry dates are logged. The delivery dates are still part of the
                 // fingerprint.
-                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlDeliveryLinesInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, itemCode, accountCode, entryDateFrom, entryDateTo);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlDeliveryLinesInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, itemCode, accountCode, entryDateFrom, entryDateTo);
             }
         }
 
@@ -455,7 +455,7 @@ namespace Draritix.Producer.Control
             string fieldName, string divisionCode, string itemCode, string executionHint,         bool isNoValueNA = false, ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.Single)
         {
             // Usage is traced before any other work.
-            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_bill_of_material");
+            this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_bill_of_material");
 
             var isCacheHit           = false;
             var isExecuted           = true;
@@ -476,7 +476,7 @@ namespace Draritix.Producer.Control
 
                 // The cache key includes the execution hint, so a hint such as hd=yes gives its
                 // own entry instead of reusing an unhinted one.
-                var cachedEntry = IsFunctionCacheEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 if (cachedEntry != null)
                 {
@@ -510,7 +510,7 @@ namespace Draritix.Producer.Control
             finally
             {
                 queuedTimer.Stop();
-                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlBillOfMaterialsInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, itemCode);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlBillOfMaterialsInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, itemCode);
             }
         }
 
@@ -527,7 +527,7 @@ namespace Draritix.Producer.Control
             string fieldName, string divisionCode, string itemCode, string warehouseCode, string executionHint,         bool isNoValueNA = false, ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.TSV)
         {
             // Usage is traced before any other work.
-            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_stock_position");
+            this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_stock_position");
 
             var isCacheHit           = false;
             var isExecuted           = true;
@@ -548,7 +548,7 @@ namespace Draritix.Producer.Control
 
                 // The warehouse code is part of the fingerprint, so the same item in another
                 // warehouse is cached separately.
-                var cachedEntry = IsFunctionCacheEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 if (cachedEntry != null)
                 {
@@ -582,7 +582,7 @@ namespace Draritix.Producer.Control
             finally
             {
                 queuedTimer.Stop();
-                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlStockPositionsInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, itemCode, warehouseCode);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlStockPositionsInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, itemCode, warehouseCode);
             }
         }
 
@@ -599,7 +599,7 @@ namespace Draritix.Producer.Control
             string fieldName, string divisionCode, string itemCode, string warehouseCode, string executionHint,         bool isNoValueNA = false, ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.TSV)
         {
             // Usage is traced before any other work.
-            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_item_valuation");
+            this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_item_valuation");
 
             var isCacheHit           = false;
             var isExecuted           = true;
@@ -619,7 +619,7 @@ namespace Draritix.Producer.Control
                 var fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlItemValuationsInformation", new object[] { fieldName, divisionCode, itemCode, warehouseCode, executionHint, isNoValueNA, resultAggregationMethod });
 
                 // When the function cache is disabled, every call reaches the service.
-                var cachedEntry = IsFunctionCacheEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 if (cachedEntry != null)
                 {
@@ -653,7 +653,7 @@ namespace Draritix.Producer.Control
             finally
             {
                 queuedTimer.Stop();
-                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlItemValuationsInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, itemCode, warehouseCode);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlItemValuationsInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, itemCode, warehouseCode);
             }
         }
 
@@ -673,7 +673,7 @@ namespace Draritix.Producer.Control
             string fieldName, string divisionCode, string foreignCurrencyCode, DateTime calendarDate, bool useExactMatchOnly, int searchMaxDaysBefore, int searchMaxDaysAfter, string executionHint,             bool isNoValueNA, ResultAggregationMethod resultAggregationMethod)
         {
             // Usage is traced before any other work.
-            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_exchange_rate");
+            this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_exchange_rate");
 
             var isCacheHit           = false;
             var isExecuted           = true;
@@ -698,7 +698,7 @@ namespace Draritix.Producer.Control
 
                 // Because the date was truncated before the fingerprint, calls for 10:15 and 16:40
                 // on the same day share one cache entry.
-                var cachedEntry = IsFunctionCacheEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 if (cachedEntry != null)
                 {
@@ -736,7 +736,7 @@ namespace Draritix.Producer.Control
             {
                 queuedTimer.Stop();
                 // The logged calendar date is the truncated one.
-                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlExchangeRateInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, foreignCurrencyCode, calendarDate);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlExchangeRateInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, foreignCurrencyCode, calendarDate);
             }
         }
 
@@ -768,7 +768,7 @@ namespace Draritix.Producer.Control
             string fieldName, string divisionCode, string projectCode, string accountCode, long employeeHid, DateTime dateFrom, DateTime dateTo, int status, string itemCode, string jobTitle, string jobGroup, string departmentCode, string costCentreCode, float quantityFrom, float quantityTo, float priceValueFrom, float priceValueTo, float priceTotalValueFrom, float priceTotalValueTo,         string executionHint,             bool isNoValueNA = false, ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.TSV)
         {
             // Usage is traced before any other work.
-            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_timesheet");
+            this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_timesheet");
 
             var isCacheHit           = false;
             var isExecuted           = true;
@@ -789,7 +789,7 @@ namespace Draritix.Producer.Control
 
                 // The fingerprint holds all filter bounds, including each float range. A change in
                 // any bound misses the cache.
-                var cachedEntry = IsFunctionCacheEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 if (cachedEntry != null)
                 {
@@ -825,7 +825,7 @@ namespace Draritix.Producer.Control
                 queuedTimer.Stop();
                 // Only some filters are logged. The job, department, cost centre and numeric
                 // ranges appear only in the fingerprint.
-                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlTimesheetInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, projectCode, accountCode, employeeHid, dateFrom, dateTo, status, itemCode);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlTimesheetInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, projectCode, accountCode, employeeHid, dateFrom, dateTo, status, itemCode);
             }
         }
 
@@ -851,7 +851,7 @@ namespace Draritix.Producer.Control
             string fieldName, string divisionCode, string projectCode, string accountCode, long employeeHid, DateTime dateFrom, DateTime dateTo, int status, string itemCode, string jobTitle, string jobGroup, string departmentCode, string costCentreCode, string executionHint,         bool isNoValueNA, ResultAggregationMethod resultAggregationMethod = ResultAggregationMethod.TSV)
         {
             // Usage is traced before any other work.
-            this.TraceUdfUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_project_planning_line");
+            this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_project_planning_line");
 
             var isCacheHit           = false;
             var isExecuted           = true;
@@ -872,7 +872,7 @@ namespace Draritix.Producer.Control
 
                 // The fingerprint holds every filter, so each distinct combination is cached
                 // separately.
-                var cachedEntry = IsFunctionCacheEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 if (cachedEntry != null)
                 {
@@ -908,7 +908,7 @@ namespace Draritix.Producer.Control
                 queuedTimer.Stop();
                 // The log omits the job, department and cost centre filters, which appear only in
                 // the fingerprint.
-                UdfUtilities.LogUdf(ownerStatic, executionOptionsStatic, "GetEolXmlProjectPlanningLinesInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, projectCode, accountCode, employeeHid, dateFrom, dateTo, status, itemCode);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlProjectPlanningLinesInformation", null, fieldName, divisionCode, queued, isCacheHit, isExecuted, queuedTimer.Elapsed, output, executionHint, projectCode, accountCode, employeeHid, dateFrom, dateTo, status, itemCode);
             }
         }
     }

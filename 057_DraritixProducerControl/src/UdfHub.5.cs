@@ -73,7 +73,7 @@ public sealed partial class UdfHub
   {
     // Runs before the try block, so a missing module ends the call without the logging in the
     // finally block being reached.
-    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_cost_centre_financial_period");
+    CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_cost_centre_financial_period");
 
     // Declarations
     object returnValue = null;
@@ -115,7 +115,7 @@ public sealed partial class UdfHub
             // A lookup error is handed back as the cell's error before the cache is touched, so
             // nothing is stored for this input and the next recalculation tries again. returnValue
             // is still null here, so the log records no result.
-            return UdfUtilities.ToExcelValue(reportingSchemeCodeValue);
+            return UdfUtilities.UnwrapUS(reportingSchemeCodeValue);
           }
           // The "as" cast gives null when the lookup returns a non-string value, and the empty
           // check below then treats it as undeterminable.
@@ -164,7 +164,7 @@ public sealed partial class UdfHub
       // further down does not check this flag, so entries are still written while lookups are
       // switched off.
       var cachedResult =
-        globalConfiguration_cacheResultValues
+        c_
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -232,7 +232,7 @@ public sealed partial class UdfHub
       }
 
       // Return result to user.
-      return UdfUtilities.ToExcelValue(returnValue);
+      return UdfUtilities.UnwrapUS(returnValue);
     }
     finally
     {
@@ -240,7 +240,7 @@ public sealed partial class UdfHub
       // glAccountType, afterEntry and classificationLevelsIncluded are not passed, so calls
       // differing only in those look the same in the log. The scheme code logged is the resolved
       // one.
-      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetEolXmlCostUnitCostCentreBalanceLinePeriodInformation", null, fieldName, divisionCode, executionStart, returnValue, executionHint, costUnitCode, costCentreCode, reportingYear, reportingPeriodFrom, reportingPeriodTo, glAccountBalanceType, reportingSchemeCode, classificationCode, null, null);
+      UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlCostUnitCostCentreBalanceLinePeriodInformation", null, fieldName, divisionCode, executionStart, returnValue, executionHint, costUnitCode, costCentreCode, reportingYear, reportingPeriodFrom, reportingPeriodTo, glAccountBalanceType, reportingSchemeCode, classificationCode, null, null);
     }
   }
   #line default
@@ -301,7 +301,7 @@ public sealed partial class UdfHub
   {
     // Uses the same module key as the period-range variant, so enabling one of the two enables
     // both.
-    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_cost_centre_financial_period");
+    CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_cost_centre_financial_period");
 
     // Declarations
     object returnValue = null;
@@ -340,7 +340,7 @@ public sealed partial class UdfHub
           {
             // The error is returned before any caching, so a failed scheme lookup is retried on
             // the next calculation.
-            return UdfUtilities.ToExcelValue(reportingSchemeCodeValue);
+            return UdfUtilities.UnwrapUS(reportingSchemeCodeValue);
           }
           // A non-string result becomes null and is caught by the empty check below.
           reportingSchemeCode = reportingSchemeCodeValue as string;
@@ -383,7 +383,7 @@ public sealed partial class UdfHub
       // Lookup happens only when result caching is enabled; storing below does not depend on this
       // flag.
       var cachedResult =
-        globalConfiguration_cacheResultValues
+        c_
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -441,13 +441,13 @@ public sealed partial class UdfHub
       }
 
       // Return result to user.
-      return UdfUtilities.ToExcelValue(returnValue);
+      return UdfUtilities.UnwrapUS(returnValue);
     }
     finally
     {
       // Positional log arguments. There is no period range here, so the slots after
       // classificationCode are filled with nulls to keep the same arity as the other calls.
-      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetEolXmlCostUnitCostCentreBalanceLineInformation", null, fieldName, divisionCode, executionStart, returnValue, executionHint, costUnitCode, costCentreCode, reportingYear, glAccountBalanceType, reportingSchemeCode, classificationCode, null, null, null, null);
+      UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlCostUnitCostCentreBalanceLineInformation", null, fieldName, divisionCode, executionStart, returnValue, executionHint, costUnitCode, costCentreCode, reportingYear, glAccountBalanceType, reportingSchemeCode, classificationCode, null, null, null, null);
     }
   }
   #line default
@@ -546,7 +546,7 @@ public sealed partial class UdfHub
   {
     // Unlike the functions above, this one measures its time with a stopwatch and logs cache and
     // network flags alongside the result.
-    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_transaction_line");
+    CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_transaction_line");
 
     // Declarations
     bool cacheHit = false;
@@ -614,7 +614,7 @@ public sealed partial class UdfHub
       // before being fingerprinted, so the key uses the active partition rather than the raw
       // argument.
       var cachedResult =
-        globalConfiguration_cacheResultValues
+        c_
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -698,7 +698,7 @@ public sealed partial class UdfHub
       }
 
       // Return result to user.
-      return UdfUtilities.ToExcelValue(returnValue);
+      return UdfUtilities.UnwrapUS(returnValue);
     }
     finally
     {
@@ -707,7 +707,7 @@ public sealed partial class UdfHub
       // This log call has a different layout from the other functions: it adds the hit flag, the
       // network flag and the elapsed time, and ends with a constant false. The argument order must
       // follow that layout. Only the filters up to currencyCode are logged.
-      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetEolRestTransactionLineInformation", null, fieldName, divisionCode, executionStart, cacheHit, networkCallRequired, stopwatch.Elapsed, returnValue, executionHint, projectCode, dateFrom, dateTo, glAccountCode, accountCode, itemCode, assetCode, costCenterCode, costUnitCode, currencyCode, false);
+      UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolRestTransactionLineInformation", null, fieldName, divisionCode, executionStart, cacheHit, networkCallRequired, stopwatch.Elapsed, returnValue, executionHint, projectCode, dateFrom, dateTo, glAccountCode, accountCode, itemCode, assetCode, costCenterCode, costUnitCode, currencyCode, false);
     }
   }
   #line default
@@ -731,7 +731,7 @@ public sealed partial class UdfHub
     )
   {
     // This module key is shared by both Facebook functions.
-    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_facebook");
+    CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_facebook");
 
     // Declarations
 
@@ -757,7 +757,7 @@ public sealed partial class UdfHub
 
       // Lookup happens only when result caching is enabled.
       var cachedResult =
-        globalConfiguration_cacheResultValues
+        c_
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -806,12 +806,12 @@ public sealed partial class UdfHub
       }
 
       // Return result to user.
-      return UdfUtilities.ToExcelValue(returnValue);
+      return UdfUtilities.UnwrapUS(returnValue);
     }
     finally
     {
       // No division or object code applies here, so those slots are logged as null.
-      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetFacebookMeInformation", null, fieldName, null, executionStart, returnValue, executionHint, null, null, null, null, null, null, null, null, null, null);
+      UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetFacebookMeInformation", null, fieldName, null, executionStart, returnValue, executionHint, null, null, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -838,7 +838,7 @@ string accountId,
     )
   {
     // Shares its module key with the current-user function.
-    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_facebook");
+    CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_facebook");
 
     // Declarations
 
@@ -864,7 +864,7 @@ string accountId,
 
       // Lookup happens only when result caching is enabled.
       var cachedResult =
-        globalConfiguration_cacheResultValues
+        c_
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -912,13 +912,13 @@ string accountId,
       }
 
       // Return result to user.
-      return UdfUtilities.ToExcelValue(returnValue);
+      return UdfUtilities.UnwrapUS(returnValue);
     }
     finally
     {
       // accountId is not among the logged arguments, so different accounts cannot be told apart in
       // the log.
-      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetFacebookAdAccountInformation", null, fieldName, null, executionStart, returnValue, executionHint, null, null, null, null, null, null, null, null, null, null);
+      UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetFacebookAdAccountInformation", null, fieldName, null, executionStart, returnValue, executionHint, null, null, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -944,7 +944,7 @@ string accountId,
   {
     // Has no cache and no fingerprint: every call goes to the remote source, and the aggregation
     // method defaults to First instead of All.
-    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_producer_application");
+    CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_producer_application");
 
     // Declarations
 
@@ -967,13 +967,13 @@ string accountId,
       );
 
       // Return result to user.
-      return UdfUtilities.ToExcelValue(returnValue);
+      return UdfUtilities.UnwrapUS(returnValue);
     }
     finally
     {
       // No execution hint exists here, so null fills its slot and applicationCode moves into the
       // first object-code slot.
-      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetProducerApplicationInformation", null, fieldName, null, executionStart, returnValue, null, applicationCode, null, null, null, null, null, null, null, null, null);
+      UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetProducerApplicationInformation", null, fieldName, null, executionStart, returnValue, null, applicationCode, null, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -998,7 +998,7 @@ string accountId,
     [ExcelArgument(Description="Determines the way to treat result aggregation." ,Name="resultAggregationMethod")] Draritix.Data.ResultAggregationMethod resultAggregationMethod =Draritix.Data.ResultAggregationMethod.First)
   {
     // Has no cache and defaults aggregation to First, like the application function.
-    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_vision_project");
+    CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_vision_project");
 
     // Declarations
 
@@ -1021,12 +1021,12 @@ string accountId,
       );
 
       // Return result to user.
-      return UdfUtilities.ToExcelValue(returnValue);
+      return UdfUtilities.UnwrapUS(returnValue);
     }
     finally
     {
       // projectCode is logged in the first object-code slot, with null in place of the hint.
-      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetVisionProjectInformation", null, fieldName, null, executionStart, returnValue, null, projectCode, null, null, null, null, null, null, null, null, null);
+      UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetVisionProjectInformation", null, fieldName, null, executionStart, returnValue, null, projectCode, null, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -1051,7 +1051,7 @@ string accountId,
     [ExcelArgument(Description="Determines the way to treat result aggregation." ,Name="resultAggregationMethod")] Draritix.Data.ResultAggregationMethod resultAggregationMethod =Draritix.Data.ResultAggregationMethod.First)
   {
     // Has its own module key, separate from the Vision project function.
-    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_vision_process");
+    CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_vision_process");
 
     // Declarations
 
@@ -1074,12 +1074,12 @@ string accountId,
       );
 
       // Return result to user.
-      return UdfUtilities.ToExcelValue(returnValue);
+      return UdfUtilities.UnwrapUS(returnValue);
     }
     finally
     {
       // processCode takes the first object-code slot in the log.
-      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetVisionProcessInformation", null, fieldName, null, executionStart, returnValue, null, processCode, null, null, null, null, null, null, null, null, null);
+      UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetVisionProcessInformation", null, fieldName, null, executionStart, returnValue, null, processCode, null, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -1105,7 +1105,7 @@ string accountId,
   {
     // This Nmbrs function has neither a company nor any other key to resolve; only the field, hint
     // and flags vary.
-    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_nmbrs_debtor");
+    CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_nmbrs_debtor");
 
     // Stays null on cache hits and on exceptions, so those log entries carry no result.
     object returnValue = null;
@@ -1129,7 +1129,7 @@ string accountId,
 
       // Lookup happens only when result caching is enabled.
       var cachedResult =
-        globalConfiguration_cacheResultValues
+        c_
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -1176,12 +1176,12 @@ string accountId,
       }
 
       // Return result to user.
-      return UdfUtilities.ToExcelValue(returnValue);
+      return UdfUtilities.UnwrapUS(returnValue);
     }
     finally
     {
       // Only the hint is logged beyond the field name; every object slot is null.
-      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetNmbrsDebtorsInformation", null, fieldName, null, executionStart, returnValue, executionHint, null, null, null, null, null, null, null, null, null, null);
+      UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetNmbrsDebtorsInformation", null, fieldName, null, executionStart, returnValue, executionHint, null, null, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -1209,7 +1209,7 @@ string accountId,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod)
   {
     // Uses a module key separate from the debtor function.
-    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_nmbrs_company");
+    CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_nmbrs_company");
 
     // Stays null on cache hits and on exceptions.
     object returnValue = null;
@@ -1242,7 +1242,7 @@ string accountId,
 
       // Lookup happens only when result caching is enabled.
       var cachedResult =
-        globalConfiguration_cacheResultValues
+        c_
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -1290,12 +1290,12 @@ string accountId,
       }
 
       // Return result to user.
-      return UdfUtilities.ToExcelValue(returnValue);
+      return UdfUtilities.UnwrapUS(returnValue);
     }
     finally
     {
       // The resolved company id fills both the division slot and the first object slot of the log.
-      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetNmbrsCyteMexrmation", null, fieldName, companyId, executionStart, returnValue, executionHint, companyId, null, null, null, null, null, null, null, null, null);
+      UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetNmbrsCyteMexrmation", null, fieldName, companyId, executionStart, returnValue, executionHint, companyId, null, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -1325,7 +1325,7 @@ string accountId,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod)
   {
     // All Octopus functions share this module key, so they are enabled or disabled together.
-    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_octopus");
+    CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_octopus");
 
     // Stays null on cache hits and on exceptions.
     object returnValue = null;
@@ -1350,7 +1350,7 @@ string accountId,
 
       // Lookup happens only when result caching is enabled.
       var cachedResult =
-        globalConfiguration_cacheResultValues
+        c_
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -1398,12 +1398,12 @@ string accountId,
       }
 
       // Return result to user.
-      return UdfUtilities.ToExcelValue(returnValue);
+      return UdfUtilities.UnwrapUS(returnValue);
     }
     finally
     {
       // companyCode takes the first object slot in the log.
-      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetOctopusCyteMexrmation", null, fieldName, null, executionStart, returnValue, executionHint, companyCode, null, null, null, null, null, null, null, null, null);
+      UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetOctopusCyteMexrmation", null, fieldName, null, executionStart, returnValue, executionHint, companyCode, null, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -1436,7 +1436,7 @@ string accountId,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod)
   {
     // Shares the Octopus module key.
-    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_octopus");
+    CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_octopus");
 
     // Stays null on cache hits and on exceptions.
     object returnValue = null;
@@ -1463,7 +1463,7 @@ string accountId,
 
       // Lookup happens only when result caching is enabled.
       var cachedResult =
-        globalConfiguration_cacheResultValues
+        c_
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -1512,12 +1512,12 @@ string accountId,
       }
 
       // Return result to user.
-      return UdfUtilities.ToExcelValue(returnValue);
+      return UdfUtilities.UnwrapUS(returnValue);
     }
     finally
     {
       // The company code and description occupy the first two object slots of the log.
-      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetOctopusBookyearInformation", null, fieldName, null, executionStart, returnValue, executionHint, companyCode, bookyearDescription, null, null, null, null, null, null, null, null);
+      UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetOctopusBookyearInformation", null, fieldName, null, executionStart, returnValue, executionHint, companyCode, bookyearDescription, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -1550,7 +1550,7 @@ string accountId,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod)
   {
     // Shares the Octopus module key.
-    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_octopus");
+    CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_octopus");
 
     // Stays null on cache hits and on exceptions.
     object returnValue = null;
@@ -1575,7 +1575,7 @@ string accountId,
 
       // Lookup happens only when result caching is enabled.
       var cachedResult =
-        globalConfiguration_cacheResultValues
+        c_
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -1624,12 +1624,12 @@ string accountId,
       }
 
       // Return result to user.
-      return UdfUtilities.ToExcelValue(returnValue);
+      return UdfUtilities.UnwrapUS(returnValue);
     }
     finally
     {
       // The company code and VAT code fill the first two object slots of the log.
-      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetOctopusVatCodeInformation", null, fieldName, null, executionStart, returnValue, executionHint, companyCode, vatCode, null, null, null, null, null, null, null, null);
+      UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetOctopusVatCodeInformation", null, fieldName, null, executionStart, returnValue, executionHint, companyCode, vatCode, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -1662,7 +1662,7 @@ string accountId,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod)
   {
     // Shares the Octopus module key.
-    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_octopus");
+    CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_octopus");
 
     // Stays null on cache hits and on exceptions.
     object returnValue = null;
@@ -1687,7 +1687,7 @@ string accountId,
 
       // Lookup happens only when result caching is enabled.
       var cachedResult =
-        globalConfiguration_cacheResultValues
+        c_
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -1736,12 +1736,12 @@ string accountId,
       }
 
       // Return result to user.
-      return UdfUtilities.ToExcelValue(returnValue);
+      return UdfUtilities.UnwrapUS(returnValue);
     }
     finally
     {
       // The numeric product key is boxed into the second object slot of the log.
-      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetOctopusProductInformation", null, fieldName, null, executionStart, returnValue, executionHint, companyCode, productKeyId, null, null, null, null, null, null, null, null);
+      UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetOctopusProductInformation", null, fieldName, null, executionStart, returnValue, executionHint, companyCode, productKeyId, null, null, null, null, null, null, null, null);
     }
   }
   #line default
@@ -1774,7 +1774,7 @@ string accountId,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod)
   {
     // Shares the Octopus module key.
-    EnsureModuleAvailable(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_octopus");
+    CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_octopus");
 
     // Stays null on cache hits and on exceptions.
     object returnValue = null;
@@ -1799,7 +1799,7 @@ string accountId,
 
       // Lookup happens only when result caching is enabled.
       var cachedResult =
-        globalConfiguration_cacheResultValues
+        c_
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -1848,12 +1848,12 @@ string accountId,
       }
 
       // Return result to user.
-      return UdfUtilities.ToExcelValue(returnValue);
+      return UdfUtilities.UnwrapUS(returnValue);
     }
     finally
     {
       // The company code and period occupy the first two object slots of the log.
-      UdfUtilities.LogFunctionExecution(ownerStatic, executionOptionsStatic, "GetOctopusBookyearPeriodInformation", null, fieldName, null, executionStart, returnValue, executionHint, companyCode, bookyearPeriod, null, null, null, null, null, null, null, null);
+      UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetOctopusBookyearPeriodInformation", null, fieldName, null, executionStart, returnValue, executionHint, companyCode, bookyearPeriod, null, null, null, null, null, null, null, null);
     }
   }
   #line default

@@ -49,7 +49,7 @@ public sealed partial class UdfHub
         ResultAggregationMethod resultAggregationMethod
     )
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_octopus");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_octopus");
         object result = null;
         DateTime executionTimestampStart = DateTime.UtcNow;
 
@@ -74,7 +74,7 @@ public sealed partial class UdfHub
                     }
                  );
 
-            var storageEntry = !useMemoryCache ? null : UdfFunctionCache.Current.LookupEntry(fingerprintFunction);
+            var storageEntry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(fingerprintFunction);
 
             if (storageEntry?.Value is UdfFunctionCacheEntryValue entryValue)
             {
@@ -107,11 +107,11 @@ public sealed partial class UdfHub
                 UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprintFunction, newStorageEntry);
             }
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetOctopusGeneralLedgerAccountInformation),
                 null,
@@ -145,7 +145,7 @@ public sealed partial class UdfHub
         ResultAggregationMethod resultAggregationMethod
     )
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_odoo");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_odoo");
         object result = null;
         DateTime executionTimestampStart = DateTime.UtcNow;
 
@@ -168,7 +168,7 @@ public sealed partial class UdfHub
                     }
                  );
 
-            var storageEntry = !useMemoryCache ? null : UdfFunctionCache.Current.LookupEntry(fingerprintFunction);
+            var storageEntry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(fingerprintFunction);
 
             if (storageEntry?.Value is UdfFunctionCacheEntryValue entryValue)
             {
@@ -200,11 +200,11 @@ public sealed partial class UdfHub
                 UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprintFunction, newStorageEntry);
             }
 
-        return UdfUtilities.EnsureCorrectReturnForExcel(result);
+        return UdfUtilities.UnwrapUS(result);
     }
     finally
     {
-        UdfUtilities.AppendCommunicationLog(ownerStatic,
+        UdfUtilities.HandleExternalAccess(ownerStatic,
             executionOptionsStatic,
             nameof(GetOdooUserInformation),
             null,
@@ -225,7 +225,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlVersion()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_version");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_version");
 
         bool isCached = false;
         bool timedOut = true;
@@ -246,12 +246,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlVersion),
                 null,
@@ -268,7 +268,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlCode()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_code");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_code");
 
         bool isCached = false;
         bool timedOut = true;
@@ -289,12 +289,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlCode),
                 null,
@@ -315,7 +315,7 @@ public sealed partial class UdfHub
         string prr_code
     )
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_parameter_value");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_parameter_value");
 
         bool isCached = false;
         bool timedOut = true;
@@ -337,12 +337,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlPrrValue),
                 null,
@@ -365,7 +365,7 @@ public sealed partial class UdfHub
         string prr_code
     )
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_parameter_description");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_parameter_description");
 
         bool isCached = false;
         bool timedOut = true;
@@ -387,12 +387,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlPrrDescription),
                 null,
@@ -415,7 +415,7 @@ public sealed partial class UdfHub
         string blk_code
     )
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_label_plural");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_label_plural");
 
         bool isCached = false;
         bool timedOut = true;
@@ -437,12 +437,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlBlkLabelPlural),
                 null,
@@ -465,7 +465,7 @@ public sealed partial class UdfHub
         string blk_code
     )
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_label_singular");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_label_singular");
 
         bool isCached = false;
         bool timedOut = true;
@@ -487,12 +487,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlBlkLabelSingular),
                 null,
@@ -515,7 +515,7 @@ public sealed partial class UdfHub
         string blk_code
     )
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_comment");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_comment");
 
         bool isCached = false;
         bool timedOut = true;
@@ -537,12 +537,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlBlkComment),
                 null,
@@ -561,7 +561,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlName()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_name");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_name");
 
         bool isCached = false;
         bool timedOut = true;
@@ -582,12 +582,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlName),
                 null,
@@ -604,7 +604,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlVersion()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_version");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_version");
 
         bool isCached = false;
         bool timedOut = true;
@@ -625,12 +625,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlVersion),
                 null,
@@ -651,7 +651,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnAfterConnectDatabase()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_connect_database");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_connect_database");
 
         bool isCached = false;
         bool timedOut = true;
@@ -672,12 +672,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnAfterConnectDatabase),
                 null,
@@ -694,7 +694,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnAfterDownload()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_download");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_download");
 
         bool isCached = false;
         bool timedOut = true;
@@ -715,12 +715,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnAfterDownload),
                 null,
@@ -737,7 +737,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnAfterOpenWorkbook()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_open_workbook");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_open_workbook");
 
         bool isCached = false;
         bool timedOut = true;
@@ -758,12 +758,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnAfterOpenWorkbook),
                 null,
@@ -780,7 +780,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnAfterPartitionChange()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_partition_change");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_partition_change");
 
         bool isCached = false;
         bool timedOut = true;
@@ -801,12 +801,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnAfterPartitionChange),
                 null,
@@ -823,7 +823,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnAfterSync()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_sync");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_sync");
 
         bool isCached = false;
         bool timedOut = true;
@@ -844,12 +844,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnAfterSync),
                 null,
@@ -866,7 +866,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnAfterUpload()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_upload");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_upload");
 
         bool isCached = false;
         bool timedOut = true;
@@ -887,12 +887,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnAfterUpload),
                 null,
@@ -909,7 +909,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnBeforeCloseWorkbook()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_before_close_workbook");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_before_close_workbook");
 
         bool isCached = false;
         bool timedOut = true;
@@ -930,12 +930,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnBeforeCloseWorkbook),
                 null,
@@ -952,7 +952,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnBeforeDownload()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_before_download");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_before_download");
 
         bool isCached = false;
         bool timedOut = true;
@@ -973,12 +973,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnBeforeDownload),
                 null,
@@ -995,7 +995,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnBeforeSync()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_before_sync");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_before_sync");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1016,12 +1016,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnBeforeSync),
                 null,
@@ -1038,7 +1038,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnBeforeUpload()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_before_upload");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_before_upload");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1059,12 +1059,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnBeforeUpload),
                 null,
@@ -1085,7 +1085,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlAuthorContactData()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_author_contact_data");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_author_contact_data");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1106,12 +1106,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlAuthorContactData),
                 null,
@@ -1128,7 +1128,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlRevisionMode()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_revision_mode");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_revision_mode");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1149,12 +1149,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlRevisionMode),
                 null,
@@ -1171,7 +1171,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlAllowChangesOutsideBlocks()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_allow_changes_outside_blocks");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_allow_changes_outside_blocks");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1192,12 +1192,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlAllowChangesOutsideBlocks),
                 null,
@@ -1214,7 +1214,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlComment()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_comment");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_comment");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1235,12 +1235,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlComment),
                 null,
@@ -1257,7 +1257,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlAlreadyAskedForParameters()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_already_asked_for_parameters");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_already_asked_for_parameters");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1278,12 +1278,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlAlreadyAskedForParameters),
                 null,
@@ -1300,7 +1300,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlDateLastDownloaded()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_date_last_downloaded");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_date_last_downloaded");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1321,12 +1321,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlDateLastDownloaded),
                 null,
@@ -1343,7 +1343,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlDateLastOpened()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_date_last_opened");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_date_last_opened");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1364,12 +1364,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlDateLastOpened),
                 null,
@@ -1386,7 +1386,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlDateLastUpdated()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_date_last_updated");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_date_last_updated");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1407,12 +1407,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlDateLastUpdated),
                 null,
@@ -1429,7 +1429,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlDateLastUploaded()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_date_last_uploaded");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_date_last_uploaded");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1450,12 +1450,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlDateLastUploaded),
                 null,
@@ -1472,7 +1472,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlInstructions()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_instructions");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_instructions");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1493,12 +1493,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlInstructions),
                 null,
@@ -1515,7 +1515,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlLastConnectionName()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_last_connection_name");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_last_connection_name");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1536,12 +1536,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlLastConnectionName),
                 null,
@@ -1558,7 +1558,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlLastOpenedBy()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_last_opened_by");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_last_opened_by");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1579,12 +1579,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlLastOpenedBy),
                 null,
@@ -1601,7 +1601,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlLastOpenedOn()
     {
-        LogUsage(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_last_opened_on");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_last_opened_on");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1622,12 +1622,12 @@ public sealed partial class UdfHub
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(ownerStatic,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
                 executionOptionsStatic,
                 nameof(GetDraritixControlMdlLastOpenedOn),
                 null,

@@ -12,7 +12,7 @@ namespace Draritix.Producer.Control
 		{
 			// The access check runs outside the try block, so a call it rejects by throwing is
 			// neither timed nor passed to monitoring.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_last_updated_by");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_last_updated_by");
 
 			// This is never changed in this method, so monitoring always receives false here.
 			bool nameSetWillFollow = false;
@@ -40,7 +40,7 @@ namespace Draritix.Producer.Control
 
 				// The return value is computed before the finally block runs, so the elapsed time
 				// includes post-processing.
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
@@ -50,7 +50,7 @@ namespace Draritix.Producer.Control
 
 				// Monitoring receives the raw repository value, not the post-processed output. The
 				// logged name is a literal, so renaming the method does not change it.
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlMdlLastUpdatedBy"
@@ -73,7 +73,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_last_updated_on");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_last_updated_on");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -90,13 +90,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlMdlLastUpdatedOn(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlMdlLastUpdatedOn"
@@ -119,7 +119,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. The key and the
 			// logged name are separate literals, so a rename has to update both.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_repository_version");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_repository_version");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -136,13 +136,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlMdlRepositoryVersion(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlMdlRepositoryVersion"
@@ -165,7 +165,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_build_date");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_build_date");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -182,13 +182,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareBuildDate(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlMdlUsedSoftwareBuildDate"
@@ -211,7 +211,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_build_end_date");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_build_end_date");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -228,13 +228,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseBuildEndDate(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlMdlLicenseBuildEndDate"
@@ -257,7 +257,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_build_start_date");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_build_start_date");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -274,13 +274,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseBuildStartDate(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlMdlLicenseBuildStartDate"
@@ -303,7 +303,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_end_date");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_end_date");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -320,13 +320,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseEndDate(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlMdlLicenseEndDate"
@@ -349,7 +349,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_license_codes");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_license_codes");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -366,13 +366,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseLicenseCodes(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlMdlLicenseLicenseCodes"
@@ -396,7 +396,7 @@ namespace Draritix.Producer.Control
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Whatever the
 			// repository returns is post-processed and returned as is; no threshold is applied in
 			// this method.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_notification");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_notification");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -413,13 +413,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseNotification(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlMdlLicenseNotification"
@@ -442,7 +442,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_pattern_application_label");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_pattern_application_label");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -459,13 +459,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternApplicationLabel(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlMdlLicensePatternApplicationLabel"
@@ -488,7 +488,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. The count comes
 			// back as an object and is not range-checked in this method.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_pattern_application_users");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_pattern_application_users");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -505,13 +505,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternApplicationUsers(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlMdlLicensePatternApplicationUsers"
@@ -534,7 +534,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_pattern_application_version");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_pattern_application_version");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -551,13 +551,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternApplicationVersion(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlMdlLicensePatternApplicationVersion"
@@ -580,7 +580,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_pattern_draretro");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_pattern_draretro");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -597,13 +597,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternDraretro(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlMdlLicensePatternDraretro"
@@ -626,7 +626,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_pattern_machine_name");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_pattern_machine_name");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -643,13 +643,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternMachineName(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlMdlLicensePatternMachineName"
@@ -672,7 +672,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_provider");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_provider");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -689,13 +689,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseProvider(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlMdlLicenseProvider"
@@ -718,7 +718,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_start_date");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_start_date");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -735,13 +735,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseStartDate(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlMdlLicenseStartDate"
@@ -764,7 +764,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_description");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_description");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -781,13 +781,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareDescription(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlMdlUsedSoftwareDescription"
@@ -810,7 +810,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_license_code");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_license_code");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -827,13 +827,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareLicenseCode(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlMdlUsedSoftwareLicenseCode"
@@ -856,7 +856,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_product");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_product");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -873,13 +873,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareProduct(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlMdlUsedSoftwareProduct"
@@ -902,7 +902,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_release");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_release");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -919,13 +919,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareRelease(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlMdlUsedSoftwareRelease"
@@ -948,7 +948,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_trademark");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_trademark");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -965,13 +965,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareTrademark(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlMdlUsedSoftwareTrademark"
@@ -996,7 +996,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as the model functions. The only addition is the block
 			// code, which goes to the repository and to monitoring.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_active");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_active");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1015,7 +1015,7 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlBlkActive(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
@@ -1023,7 +1023,7 @@ namespace Draritix.Producer.Control
 
 				// After the common arguments come two more, null and then the block code, so each
 				// recorded call can be tied to its block.
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlBlkActive"
@@ -1048,7 +1048,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_allow_delete");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_allow_delete");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1065,13 +1065,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlBlkAllowDelete(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlBlkAllowDelete"
@@ -1096,7 +1096,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_allow_insert");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_allow_insert");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1113,13 +1113,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlBlkAllowInsert(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlBlkAllowInsert"
@@ -1144,7 +1144,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_allow_update");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_allow_update");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1161,13 +1161,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlBlkAllowUpdate(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlBlkAllowUpdate"
@@ -1192,7 +1192,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive. The offset is returned
 			// as the repository gives it, with no sign or range check here.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_anchor_offset_x");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_anchor_offset_x");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1209,13 +1209,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlBlkAnchorOffsetX(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlBlkAnchorOffsetX"
@@ -1240,7 +1240,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive. The offset is returned
 			// as the repository gives it, with no sign or range check here.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_anchor_offset_y");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_anchor_offset_y");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1257,13 +1257,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlBlkAnchorOffsetY(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlBlkAnchorOffsetY"
@@ -1288,7 +1288,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive. The offset is returned
 			// as the repository gives it, with no sign or range check here.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_anchor_offset_z");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_anchor_offset_z");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1305,13 +1305,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlBlkAnchorOffsetZ(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlBlkAnchorOffsetZ"
@@ -1336,7 +1336,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_anchor_to_corner");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_anchor_to_corner");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1353,13 +1353,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlBlkAnchorToCorner(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlBlkAnchorToCorner"
@@ -1384,7 +1384,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive. The six border-width
 			// functions differ only in key, getter and logged name.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_behind");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_behind");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1401,13 +1401,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthBehind(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlBlkBorderWidthBehind"
@@ -1432,7 +1432,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_bottom");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_bottom");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1449,13 +1449,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthBottom(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlBlkBorderWidthBottom"
@@ -1480,7 +1480,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_front");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_front");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1497,13 +1497,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthFront(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlBlkBorderWidthFront"
@@ -1528,7 +1528,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_left");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_left");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1545,13 +1545,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthLeft(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlBlkBorderWidthLeft"
@@ -1576,7 +1576,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_right");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_right");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1593,13 +1593,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthRight(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlBlkBorderWidthRight"
@@ -1624,7 +1624,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_top");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_top");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1641,13 +1641,13 @@ namespace Draritix.Producer.Control
 				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthTop(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
+				UdfUtilities.HandleExternalAccess(
 					ownerStatic
 					, executionOptionsStatic
 					, "GetDraritixControlBlkBorderWidthTop"

@@ -20,7 +20,7 @@ namespace Draritix.Producer.Control
             // Enter runs before startedAt and the stopwatch start, so its own cost is not part of
             // the logged duration. The tag passed here is the worksheet-side name of this function
             // and differs from the method name passed to LogUdf2 below.
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_constrain_max_x");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_constrain_max_x");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -42,7 +42,7 @@ namespace Draritix.Producer.Control
                 succes = false;
                 // FormatResult runs inside the try, so an exception from formatting is also
                 // followed by the log call below.
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
@@ -55,7 +55,7 @@ namespace Draritix.Producer.Control
                 // name, three nulls, start time, the two flags, elapsed, result, a null, then
                 // blk_code in the first input slot. A value passed in a different slot would be
                 // logged as a different field.
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkConstrainMaxX", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkConstrainMaxX", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -65,7 +65,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkConstrainMaxY(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_constrain_max_y");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_constrain_max_y");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -79,13 +79,13 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkConstrainMaxY(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkConstrainMaxY", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkConstrainMaxY", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -95,7 +95,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkConstrainMaxZ(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_constrain_max_z");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_constrain_max_z");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -109,13 +109,13 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkConstrainMaxZ(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkConstrainMaxZ", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkConstrainMaxZ", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -124,7 +124,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkConstrainMinX(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_constrain_min_x");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_constrain_min_x");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -138,13 +138,13 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkConstrainMinX(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkConstrainMinX", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkConstrainMinX", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -153,7 +153,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkConstrainMinY(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_constrain_min_y");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_constrain_min_y");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -167,13 +167,13 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkConstrainMinY(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkConstrainMinY", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkConstrainMinY", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -182,7 +182,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkConstrainMinZ(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_constrain_min_z");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_constrain_min_z");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -196,13 +196,13 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkConstrainMinZ(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkConstrainMinZ", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkConstrainMinZ", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -211,7 +211,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkCurrentMaxX(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_current_max_x");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_current_max_x");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -225,13 +225,13 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkCurrentMaxX(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkCurrentMaxX", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkCurrentMaxX", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -240,7 +240,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkCurrentMaxY(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_current_max_y");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_current_max_y");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -254,13 +254,13 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkCurrentMaxY(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkCurrentMaxY", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkCurrentMaxY", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -269,7 +269,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkCurrentMaxZ(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_current_max_z");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_current_max_z");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -283,13 +283,13 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkCurrentMaxZ(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkCurrentMaxZ", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkCurrentMaxZ", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -298,7 +298,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkCurrentMinX(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_current_min_x");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_current_min_x");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -312,13 +312,13 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkCurrentMinX(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkCurrentMinX", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkCurrentMinX", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -327,7 +327,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkCurrentMinY(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_current_min_y");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_current_min_y");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -341,13 +341,13 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkCurrentMinY(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkCurrentMinY", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkCurrentMinY", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -356,7 +356,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkCurrentMinZ(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_current_min_z");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_current_min_z");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -370,13 +370,13 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkCurrentMinZ(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkCurrentMinZ", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkCurrentMinZ", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -385,7 +385,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkDownloadOrder(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_download_order");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_download_order");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -399,13 +399,13 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkDownloadOrder(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkDownloadOrder", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkDownloadOrder", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -414,7 +414,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkFixedPosition(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_fixed_position");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_fixed_position");
             bool wereThereExceptions = false;
 
             bool succes = true; // Unless timeout.
@@ -428,13 +428,13 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkFixedPosition(ownerStatic, executionOptionsStatic, blk_code);
                 succes = false;
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 sw.Stop();
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkFixedPosition", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkFixedPosition", null, null, null, startedAt, wereThereExceptions, succes, sw.Elapsed, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -445,7 +445,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkHasDoneLayout(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_has_done_layout");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_has_done_layout");
 
             object returnValue = null;
 
@@ -456,7 +456,7 @@ namespace Draritix.Producer.Control
                 // If this lookup throws, the finally block still logs, with returnValue still
                 // null, and the exception then propagates to the caller.
                 returnValue = UdfRepository.GetDraritixControlBlkHasDoneLayout(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
@@ -464,7 +464,7 @@ namespace Draritix.Producer.Control
                 // The argument order here matches the shorter overload: name, three nulls, start
                 // time, result, a null, then blk_code. It does not match the timed overload used
                 // above, so parameters should not be copied between the two forms.
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkHasDoneLayout", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkHasDoneLayout", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -473,7 +473,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkId(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_id");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_id");
 
             object returnValue = null;
 
@@ -482,12 +482,12 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkId(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkId", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkId", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -496,7 +496,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkIdAnchorTo(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_id_anchor_to");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_id_anchor_to");
 
             object returnValue = null;
 
@@ -505,12 +505,12 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkIdAnchorTo(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkIdAnchorTo", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkIdAnchorTo", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -520,7 +520,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkInsteadOfDelete(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_instead_of_delete");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_instead_of_delete");
 
             object returnValue = null;
 
@@ -529,18 +529,18 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkInsteadOfDelete(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkInsteadOfDelete", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkInsteadOfDelete", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkInsteadOfInsert(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_instead_of_insert");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_instead_of_insert");
 
             object returnValue = null;
 
@@ -549,18 +549,18 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkInsteadOfInsert(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkInsteadOfInsert", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkInsteadOfInsert", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkInsteadOfUpdate(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_instead_of_update");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_instead_of_update");
 
             object returnValue = null;
 
@@ -569,12 +569,12 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkInsteadOfUpdate(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkInsteadOfUpdate", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkInsteadOfUpdate", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -583,7 +583,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkLastTransactionSeen(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_last_transaction_seen");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_last_transaction_seen");
 
             object returnValue = null;
 
@@ -592,12 +592,12 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkLastTransactionSeen(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkLastTransactionSeen", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkLastTransactionSeen", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -607,7 +607,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkLayoutRange(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_layout_range");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_layout_range");
 
             object returnValue = null;
 
@@ -616,12 +616,12 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkLayoutRange(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkLayoutRange", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkLayoutRange", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -631,7 +631,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkNamedRangeBorder(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_named_range_border");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_named_range_border");
 
             object returnValue = null;
 
@@ -640,18 +640,18 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkNamedRangeBorder(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkNamedRangeBorder", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkNamedRangeBorder", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkNamedRangeData(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_named_range_data");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_named_range_data");
 
             object returnValue = null;
 
@@ -660,12 +660,12 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkNamedRangeData(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkNamedRangeData", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkNamedRangeData", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -675,7 +675,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkOnAfterDownload(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_on_after_download");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_on_after_download");
 
             object returnValue = null;
 
@@ -684,18 +684,18 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkOnAfterDownload(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkOnAfterDownload", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkOnAfterDownload", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkOnAfterUpload(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_on_after_upload");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_on_after_upload");
 
             object returnValue = null;
 
@@ -704,18 +704,18 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkOnAfterUpload(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkOnAfterUpload", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkOnAfterUpload", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkOnBeforeDownload(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_on_before_download");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_on_before_download");
 
             object returnValue = null;
 
@@ -724,18 +724,18 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkOnBeforeDownload(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkOnBeforeDownload", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkOnBeforeDownload", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkOnBeforeUpload(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_on_before_upload");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_on_before_upload");
 
             object returnValue = null;
 
@@ -744,12 +744,12 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkOnBeforeUpload(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkOnBeforeUpload", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkOnBeforeUpload", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -759,7 +759,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkPrimaryKeyExpression(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_primary_key_expression");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_primary_key_expression");
 
             object returnValue = null;
 
@@ -768,18 +768,18 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkPrimaryKeyExpression(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkPrimaryKeyExpression", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkPrimaryKeyExpression", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkPrimaryKeyExpressionRealName(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_primary_key_expression_real_name");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_primary_key_expression_real_name");
 
             object returnValue = null;
 
@@ -788,12 +788,12 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkPrimaryKeyExpressionRealName(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkPrimaryKeyExpressionRealName", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkPrimaryKeyExpressionRealName", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -803,7 +803,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkRepeatColumnsAlong(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_repeat_columns_along");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_repeat_columns_along");
 
             object returnValue = null;
 
@@ -812,18 +812,18 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkRepeatColumnsAlong(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkRepeatColumnsAlong", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkRepeatColumnsAlong", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkRepeatColumnsDirection(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_repeat_columns_direction");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_repeat_columns_direction");
 
             object returnValue = null;
 
@@ -832,18 +832,18 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkRepeatColumnsDirection(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkRepeatColumnsDirection", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkRepeatColumnsDirection", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkRepeatRowsAlong(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_repeat_rows_along");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_repeat_rows_along");
 
             object returnValue = null;
 
@@ -852,18 +852,18 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkRepeatRowsAlong(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkRepeatRowsAlong", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkRepeatRowsAlong", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkRepeatRowsDirection(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_repeat_rows_direction");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_repeat_rows_direction");
 
             object returnValue = null;
 
@@ -872,12 +872,12 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkRepeatRowsDirection(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkRepeatRowsDirection", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkRepeatRowsDirection", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -887,7 +887,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkSelectBusinessObject(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_select_business_object");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_select_business_object");
 
             object returnValue = null;
 
@@ -896,18 +896,18 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkSelectBusinessObject(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkSelectBusinessObject", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkSelectBusinessObject", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkSelectClause(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_select_clause");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_select_clause");
 
             object returnValue = null;
 
@@ -916,18 +916,18 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkSelectClause(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkSelectClause", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkSelectClause", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkSelectFilterClause(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_select_filter_clause");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_select_filter_clause");
 
             object returnValue = null;
 
@@ -936,18 +936,18 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkSelectFilterClause(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkSelectFilterClause", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkSelectFilterClause", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkSelectOrderingClause(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_select_ordering_clause");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_select_ordering_clause");
 
             object returnValue = null;
 
@@ -956,12 +956,12 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkSelectOrderingClause(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkSelectOrderingClause", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkSelectOrderingClause", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -971,7 +971,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkSqlMode(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_sql_mode");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_sql_mode");
 
             object returnValue = null;
 
@@ -980,18 +980,18 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkSqlMode(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkSqlMode", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkSqlMode", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
         public object GetDraritixControlBlkSqlStatement(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_sql_statement");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_sql_statement");
 
             object returnValue = null;
 
@@ -1000,12 +1000,12 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkSqlStatement(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkSqlStatement", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkSqlStatement", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -1015,7 +1015,7 @@ namespace Draritix.Producer.Control
         /// </summary>
         public object GetDraritixControlBlkStartPositionX(string blk_code)
         {
-            Enter(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_start_position_x");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_start_position_x");
 
             object returnValue = null;
 
@@ -1024,12 +1024,12 @@ namespace Draritix.Producer.Control
             try
             {
                 returnValue = UdfRepository.GetDraritixControlBlkStartPositionX(ownerStatic, executionOptionsStatic, blk_code);
-                return UdfUtilities.FormatResult(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
 
-                UdfUtilities.LogUdf2(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkStartPositionX", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixControlBlkStartPositionX", null, null, null, startedAt, returnValue, null, blk_code, null, null, null, null, null, null, null, null, null);
             }
         }
 

@@ -20,7 +20,7 @@ namespace Draritix.Producer.Control
         {
             // CheckEnabled runs before the try block. If it throws, the finally block never runs
             // and no trace is recorded for the refused call.
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_start_position_y");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_start_position_y");
 
             // returnValue is declared outside the try block so that finally can trace it. If the
             // repository call throws, the trace records null and the exception still propagates to
@@ -36,13 +36,13 @@ namespace Draritix.Producer.Control
 
                 // ToExcel turns the repository value into something the worksheet accepts. The
                 // trace, however, logs the unconverted returnValue.
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 // The block code is passed as the last trace argument, which lets calls for
                 // different blocks be told apart in the trace.
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkStartPositionY",
@@ -63,7 +63,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkStartPositionZ(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_start_position_z");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_start_position_z");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -72,11 +72,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkStartPositionZ(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkStartPositionZ",
@@ -97,7 +97,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkDateFirstSynchronization(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_date_first_synchronization");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_date_first_synchronization");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -106,11 +106,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkDateFirstSynchronization(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkDateFirstSynchronization",
@@ -131,7 +131,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkDateLastSynchronization(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_date_last_synchronization");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_date_last_synchronization");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -140,11 +140,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkDateLastSynchronization(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkDateLastSynchronization",
@@ -165,7 +165,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkDownloadsSuccess(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_downloads_success");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_downloads_success");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -174,11 +174,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkDownloadsSuccess(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkDownloadsSuccess",
@@ -199,7 +199,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkDownloadsTotal(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_downloads_total");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_downloads_total");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -208,11 +208,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkDownloadsTotal(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkDownloadsTotal",
@@ -233,7 +233,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkRowsDownloaded(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_rows_downloaded");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_rows_downloaded");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -242,11 +242,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkRowsDownloaded(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkRowsDownloaded",
@@ -267,7 +267,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkRowsUploaded(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_rows_uploaded");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_rows_uploaded");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -276,11 +276,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkRowsUploaded(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkRowsUploaded",
@@ -301,7 +301,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkDownloadsLastMs(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_downloads_last_ms");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_downloads_last_ms");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -310,11 +310,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkDownloadsLastMs(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkDownloadsLastMs",
@@ -335,7 +335,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkDownloadsMaxMs(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_downloads_max_ms");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_downloads_max_ms");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -344,11 +344,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkDownloadsMaxMs(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkDownloadsMaxMs",
@@ -369,7 +369,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkDownloadsMinMs(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_downloads_min_ms");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_downloads_min_ms");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -378,11 +378,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkDownloadsMinMs(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkDownloadsMinMs",
@@ -403,7 +403,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkDownloadsSuccessTotalMs(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_downloads_success_total_ms");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_downloads_success_total_ms");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -412,11 +412,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkDownloadsSuccessTotalMs(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkDownloadsSuccessTotalMs",
@@ -437,7 +437,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkDownloadsTotalMs(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_downloads_total_ms");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_downloads_total_ms");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -446,11 +446,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkDownloadsTotalMs(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkDownloadsTotalMs",
@@ -471,7 +471,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkUploadsLastMs(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_uploads_last_ms");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_uploads_last_ms");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -480,11 +480,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkUploadsLastMs(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkUploadsLastMs",
@@ -505,7 +505,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkUploadsMaxMs(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_uploads_max_ms");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_uploads_max_ms");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -514,11 +514,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkUploadsMaxMs(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkUploadsMaxMs",
@@ -539,7 +539,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkUploadsMinMs(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_uploads_min_ms");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_uploads_min_ms");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -548,11 +548,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkUploadsMinMs(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkUploadsMinMs",
@@ -573,7 +573,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkUploadsSuccessTotalMs(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_uploads_success_total_ms");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_uploads_success_total_ms");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -582,11 +582,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkUploadsSuccessTotalMs(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkUploadsSuccessTotalMs",
@@ -607,7 +607,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkUploadsTotalMs(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_uploads_total_ms");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_uploads_total_ms");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -616,11 +616,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkUploadsTotalMs(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkUploadsTotalMs",
@@ -641,7 +641,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkUploadsSuccess(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_uploads_success");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_uploads_success");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -650,11 +650,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkUploadsSuccess(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkUploadsSuccess",
@@ -675,7 +675,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkUploadsTotal(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_uploads_total");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_uploads_total");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -684,11 +684,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkUploadsTotal(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkUploadsTotal",
@@ -709,7 +709,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkTransactionExpression(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_transaction_expression");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_transaction_expression");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -718,11 +718,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkTransactionExpression(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkTransactionExpression",
@@ -743,7 +743,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkTransactionExpressionRealName(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_transaction_expression_real_name");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_transaction_expression_real_name");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -752,11 +752,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkTransactionExpressionRealName(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkTransactionExpressionRealName",
@@ -777,7 +777,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlBlkUploadOrder(string blk_code)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_upload_order");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_block_upload_order");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -786,11 +786,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlBlkUploadOrder(ownerStatic, executionOptionsStatic, blk_code);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlBlkUploadOrder",
@@ -812,7 +812,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlMdlAuthor()
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_model_author");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_model_author");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -821,11 +821,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlMdlAuthor(ownerStatic, executionOptionsStatic);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlMdlAuthor",
@@ -843,7 +843,7 @@ namespace Draritix.Producer.Control
     
     public object GetDraritixControlMdlCompany()
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_model_company");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_model_company");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -852,11 +852,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlMdlCompany(ownerStatic, executionOptionsStatic);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlMdlCompany",
@@ -874,7 +874,7 @@ namespace Draritix.Producer.Control
     
     public object GetDraritixControlMdlDescription()
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_model_description");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_model_description");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -883,11 +883,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlMdlDescription(ownerStatic, executionOptionsStatic);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlMdlDescription",
@@ -905,7 +905,7 @@ namespace Draritix.Producer.Control
     
     public object GetDraritixControlMdlCopyright()
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_model_copyright");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_model_copyright");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -914,11 +914,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlMdlCopyright(ownerStatic, executionOptionsStatic);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlMdlCopyright",
@@ -940,7 +940,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlMdlXPathQuery(string query)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_model_xpath_query");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_model_xpath_query");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -949,11 +949,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlMdlXPathQuery(ownerStatic, executionOptionsStatic, query);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlMdlXPathQuery",
@@ -975,7 +975,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetDraritixControlModelRepository()
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_model_repository");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_model_repository");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -984,11 +984,11 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfRepository.GetDraritixControlModelRepository(ownerStatic, executionOptionsStatic);
 
-                return UdfUtilities.ToExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetDraritixControlModelRepository",
@@ -1012,7 +1012,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetTeamleaderCyteMexrmation(string fieldName, Int64 companyId, string executionHint, bool isNoValueNA, ResultAggregationMethod resultAggregationMethod)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_teamleader_company");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_teamleader_company");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -1027,10 +1027,10 @@ namespace Draritix.Producer.Control
                     });
 
                 // The fingerprint is computed even when caching is off, but it is only used for
-                // lookup and store. With udfFunctionCachingEnabled_ false the lookup is skipped,
+                // lookup and store. With c_ false the lookup is skipped,
                 // yet the store below still runs, so entries build up and are read again once
                 // caching is switched on.
-                var cachedEntry = udfFunctionCachingEnabled_
+                var cachedEntry = c_
                     ? UdfFunctionCache.Current.LookupEntry(fingerprint)
                     : null;
 
@@ -1059,7 +1059,7 @@ namespace Draritix.Producer.Control
                     // A null ttl is passed, so expiry is left to UdfFunctionCache. The size
                     // estimate comes from the entry value and lets the cache weigh this entry
                     // against the others it holds.
-                    var entry = new StorageEntry<UdfFunctionCacheEntryValue>(ttl: null, value: cacheEntryValue, estimatedSizeBytes: cacheEntryValue.GetEstimatedSizeBytes());
+                    var entry = new StorageEntry<UdfFunctionCacheEntryValue>(purgeableAfterUtc: null, value: cacheEntryValue, estimatedSizeBytes: cacheEntryValue.GetEstimatedSizeBytes());
 
                     // Storing under the same fingerprint that was looked up is what makes the next
                     // identical call a hit. If the argument list in GetFingerprint and the one
@@ -1070,14 +1070,14 @@ namespace Draritix.Producer.Control
 
                 // Only the live path converts through ToExcel. The value cached above is the raw,
                 // unconverted result.
-                return UdfUtilities.ToExcel( returnValue );
+                return UdfUtilities.UnwrapUS( returnValue );
             }
             finally
             {
                 // Unlike the block and model functions, these calls trace fieldName, executionHint
                 // and the key arguments in their own slots. The positional layout must match what
                 // RecordTrace expects for this overload.
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetTeamleaderCyteMexrmation",
@@ -1109,7 +1109,7 @@ namespace Draritix.Producer.Control
         {
             // All the Visma.Net functions share one enable key, so disabling it turns off company,
             // ledger account, branch, customer and balance lookups together.
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_visma_net");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_visma_net");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -1126,7 +1126,7 @@ namespace Draritix.Producer.Control
                 // Same cache gate as the other lookups. The fingerprint includes the function
                 // name, so identical arguments passed to two different Visma.Net functions do not
                 // collide.
-                var cachedEntry = udfFunctionCachingEnabled_
+                var cachedEntry = c_
                     ? UdfFunctionCache.Current.LookupEntry(fingerprint)
                     : null;
 
@@ -1143,17 +1143,17 @@ namespace Draritix.Producer.Control
                 {
                     var cacheEntryValue = new UdfFunctionCacheEntryValue(fingerprint, returnValue);
 
-                    var entry = new StorageEntry<UdfFunctionCacheEntryValue>(ttl: null, value: cacheEntryValue, estimatedSizeBytes: cacheEntryValue.GetEstimatedSizeBytes());
+                    var entry = new StorageEntry<UdfFunctionCacheEntryValue>(purgeableAfterUtc: null, value: cacheEntryValue, estimatedSizeBytes: cacheEntryValue.GetEstimatedSizeBytes());
 
                     UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, entry);
 
                 }
 
-                return UdfUtilities.ToExcel( returnValue );
+                return UdfUtilities.UnwrapUS( returnValue );
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetVismaNetCyteMexrmation",
@@ -1183,7 +1183,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetVismaNetGeneralLedgerAccountInformation(string fieldName, Int64 companyCode, string glAccountCode, string executionHint, bool isNoValueNA, ResultAggregationMethod resultAggregationMethod)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_visma_net");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_visma_net");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -1197,7 +1197,7 @@ namespace Draritix.Producer.Control
                               fieldName,companyCode,glAccountCode,executionHint,isNoValueNA,resultAggregationMethod
                     });
 
-                var cachedEntry = udfFunctionCachingEnabled_
+                var cachedEntry = c_
                     ? UdfFunctionCache.Current.LookupEntry(fingerprint)
                     : null;
 
@@ -1214,17 +1214,17 @@ namespace Draritix.Producer.Control
                 {
                     var cacheEntryValue = new UdfFunctionCacheEntryValue(fingerprint, returnValue);
 
-                    var entry = new StorageEntry<UdfFunctionCacheEntryValue>(ttl: null, value: cacheEntryValue, estimatedSizeBytes: cacheEntryValue.GetEstimatedSizeBytes());
+                    var entry = new StorageEntry<UdfFunctionCacheEntryValue>(purgeableAfterUtc: null, value: cacheEntryValue, estimatedSizeBytes: cacheEntryValue.GetEstimatedSizeBytes());
 
                     UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, entry);
 
                 }
 
-                return UdfUtilities.ToExcel( returnValue );
+                return UdfUtilities.UnwrapUS( returnValue );
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetVismaNetGeneralLedgerAccountInformation",
@@ -1254,7 +1254,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetVismaNetBranchInformation(string fieldName, Int64 companyCode, Int64 branchNumber, string executionHint, bool isNoValueNA, ResultAggregationMethod resultAggregationMethod)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_visma_net");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_visma_net");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -1268,7 +1268,7 @@ namespace Draritix.Producer.Control
                               fieldName,companyCode,branchNumber,executionHint,isNoValueNA,resultAggregationMethod
                     });
 
-                var cachedEntry = udfFunctionCachingEnabled_
+                var cachedEntry = c_
                     ? UdfFunctionCache.Current.LookupEntry(fingerprint)
                     : null;
 
@@ -1285,17 +1285,17 @@ namespace Draritix.Producer.Control
                 {
                     var cacheEntryValue = new UdfFunctionCacheEntryValue(fingerprint, returnValue);
 
-                    var entry = new StorageEntry<UdfFunctionCacheEntryValue>(ttl: null, value: cacheEntryValue, estimatedSizeBytes: cacheEntryValue.GetEstimatedSizeBytes());
+                    var entry = new StorageEntry<UdfFunctionCacheEntryValue>(purgeableAfterUtc: null, value: cacheEntryValue, estimatedSizeBytes: cacheEntryValue.GetEstimatedSizeBytes());
 
                     UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, entry);
 
                 }
 
-                return UdfUtilities.ToExcel( returnValue );
+                return UdfUtilities.UnwrapUS( returnValue );
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetVismaNetBranchInformation",
@@ -1325,7 +1325,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetVismaNetCustomerInformation(string fieldName, Int64 companyCode, string customerCode, string executionHint, bool isNoValueNA, ResultAggregationMethod resultAggregationMethod)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_visma_net");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_visma_net");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -1339,7 +1339,7 @@ namespace Draritix.Producer.Control
                               fieldName,companyCode,customerCode,executionHint,isNoValueNA,resultAggregationMethod
                     });
 
-                var cachedEntry = udfFunctionCachingEnabled_
+                var cachedEntry = c_
                     ? UdfFunctionCache.Current.LookupEntry(fingerprint)
                     : null;
 
@@ -1356,17 +1356,17 @@ namespace Draritix.Producer.Control
                 {
                     var cacheEntryValue = new UdfFunctionCacheEntryValue(fingerprint, returnValue);
 
-                    var entry = new StorageEntry<UdfFunctionCacheEntryValue>(ttl: null, value: cacheEntryValue, estimatedSizeBytes: cacheEntryValue.GetEstimatedSizeBytes());
+                    var entry = new StorageEntry<UdfFunctionCacheEntryValue>(purgeableAfterUtc: null, value: cacheEntryValue, estimatedSizeBytes: cacheEntryValue.GetEstimatedSizeBytes());
 
                     UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, entry);
 
                 }
 
-                return UdfUtilities.ToExcel( returnValue );
+                return UdfUtilities.UnwrapUS( returnValue );
             }
             finally
             {
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetVismaNetCustomerInformation",
@@ -1397,7 +1397,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public object GetVismaNetGeneralLedgerBalanceInformation(string fieldName, Int64 companyCode, Int64 branchNumber, string ledgerId, string balanceType, string financialPeriod, string glAccountCode, string executionHint, bool isNoValueNA, ResultAggregationMethod resultAggregationMethod)
         {
-            CheckEnabled(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_visma_net");
+            CheckAccess(ownerStatic,executionOptionsStatic, "fenladex_udf_draritix_control_visma_net");
 
             object returnValue = null;
             var udfStartTs = DateTime.UtcNow;
@@ -1411,7 +1411,7 @@ namespace Draritix.Producer.Control
                               fieldName,companyCode,branchNumber,ledgerId,balanceType,financialPeriod,glAccountCode,executionHint,isNoValueNA,resultAggregationMethod
                     });
 
-                var cachedEntry = udfFunctionCachingEnabled_
+                var cachedEntry = c_
                     ? UdfFunctionCache.Current.LookupEntry(fingerprint)
                     : null;
 
@@ -1428,19 +1428,19 @@ namespace Draritix.Producer.Control
                 {
                     var cacheEntryValue = new UdfFunctionCacheEntryValue(fingerprint, returnValue);
 
-                    var entry = new StorageEntry<UdfFunctionCacheEntryValue>(ttl: null, value: cacheEntryValue, estimatedSizeBytes: cacheEntryValue.GetEstimatedSizeBytes());
+                    var entry = new StorageEntry<UdfFunctionCacheEntryValue>(purgeableAfterUtc: null, value: cacheEntryValue, estimatedSizeBytes: cacheEntryValue.GetEstimatedSizeBytes());
 
                     UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, entry);
 
                 }
 
-                return UdfUtilities.ToExcel( returnValue );
+                return UdfUtilities.UnwrapUS( returnValue );
             }
             finally
             {
                 // This trace passes only fieldName and executionHint. Every key slot is null, so
                 // separate balance calls cannot be told apart by their keys in the trace.
-                UdfUtilities.RecordTrace(
+                UdfUtilities.HandleExternalAccess(
                     ownerStatic,
                     executionOptionsStatic,
                     "GetVismaNetGeneralLedgerBalanceInformation",

@@ -95,7 +95,7 @@ namespace Draritix.Producer.Control
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "StartMode", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, mode, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "StartMode", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, mode, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -116,7 +116,7 @@ namespace Draritix.Producer.Control
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "EndMode", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, mode, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "EndMode", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, mode, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -152,7 +152,7 @@ namespace Draritix.Producer.Control
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "SyncUpload", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "SyncUpload", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
             }
             return false;
         }
@@ -186,7 +186,7 @@ namespace Draritix.Producer.Control
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "SyncDownload", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "SyncDownload", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
             }
             return false;
         }
@@ -220,7 +220,7 @@ namespace Draritix.Producer.Control
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "SyncAll", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "SyncAll", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
             }
             return false;
         }
@@ -246,12 +246,12 @@ namespace Draritix.Producer.Control
                 boolean = false;
                 // The raw value is kept in returnValue for the trace, while the Excel-ready form
                 // goes back to the caller.
-                result = UdfUtilities.ReturnForExcel(returnValue);
+                result = UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetDraritixTranslation", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, text, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixTranslation", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, text, null, null, null, null, null, null, null, null, null, false);
             }
             return result;
         }
@@ -334,7 +334,7 @@ namespace Draritix.Producer.Control
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(owner, executionOptions, "SendMessageToTrace", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(owner, executionOptions, "SendMessageToTrace", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -357,12 +357,12 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfGeneric.GetDraritixTranslationOfKey(ownerStatic, executionOptionsStatic, key, executionHints);
                 boolean = false;
-                result = UdfUtilities.ReturnForExcel(returnValue);
+                result = UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetDraritixTranslationOfKey", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, key, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetDraritixTranslationOfKey", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, key, null, null, null, null, null, null, null, null, null, false);
             }
             return result;
         }
@@ -375,7 +375,7 @@ namespace Draritix.Producer.Control
         {
             ExecutionHints executionHints = null;
             CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_sql_select_scalar");
-            return UdfUtilities.ReturnForExcel(UdfGeneric.GetSqlSelectScalar(ownerStatic, executionOptionsStatic, fieldName, tableNameEscaped, executionHints, whereClause, orderByClause, postfix, valueNoValue, valueTooManyValues, process));
+            return UdfUtilities.UnwrapUS(UdfGeneric.GetSqlSelectScalar(ownerStatic, executionOptionsStatic, fieldName, tableNameEscaped, executionHints, whereClause, orderByClause, postfix, valueNoValue, valueTooManyValues, process));
         }
         
         /// <summary>
@@ -399,7 +399,7 @@ namespace Draritix.Producer.Control
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetSqlSelectTable", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, array, null, sqlStatement, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetSqlSelectTable", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, array, null, sqlStatement, null, null, null, null, null, null, null, null, null, false);
             }
             return array;
         }
@@ -423,12 +423,12 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfGeneric.GetUserLogonCode(ownerStatic, executionOptionsStatic, executionHints);
                 boolean = false;
-                result = UdfUtilities.ReturnForExcel(returnValue);
+                result = UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetUserLogonCode", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetUserLogonCode", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
             }
             return result;
         }
@@ -448,12 +448,12 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfGeneric.GetSystemVariable(ownerStatic, executionOptionsStatic, variableName, executionHints);
                 boolean = false;
-                result = UdfUtilities.ReturnForExcel(returnValue);
+                result = UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetSystemVariable", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, variableName, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetSystemVariable", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, variableName, null, null, null, null, null, null, null, null, null, false);
             }
             return result;
         }
@@ -473,12 +473,12 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfGeneric.GetLastLogOff(ownerStatic, executionOptionsStatic, executionHints);
                 boolean = false;
-                result = UdfUtilities.ReturnForExcel(returnValue);
+                result = UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetLastLogOff", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetLastLogOff", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
             }
             return result;
         }
@@ -498,12 +498,12 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfGeneric.GetFirstLogOn(ownerStatic, executionOptionsStatic, executionHints);
                 boolean = false;
-                result = UdfUtilities.ReturnForExcel(returnValue);
+                result = UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetFirstLogOn", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetFirstLogOn", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
             }
             return result;
         }
@@ -523,12 +523,12 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfGeneric.GetLastLogOn(ownerStatic, executionOptionsStatic, executionHints);
                 boolean = false;
-                result = UdfUtilities.ReturnForExcel(returnValue);
+                result = UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetLastLogOn", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetLastLogOn", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
             }
             return result;
         }
@@ -548,12 +548,12 @@ namespace Draritix.Producer.Control
             {
                 returnValue = UdfGeneric.GetFirstLogOff(ownerStatic, executionOptionsStatic, executionHints);
                 boolean = false;
-                result = UdfUtilities.ReturnForExcel(returnValue);
+                result = UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetFirstLogOff", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetFirstLogOff", null, null, null, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, null, null, null, null, null, null, null, null, null, null, null, false);
             }
             return result;
         }
@@ -596,11 +596,11 @@ namespace Draritix.Producer.Control
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry2 = new StorageEntry<UdfFunctionCacheEntryValue>(value2, null, value2.GetEstimatedSizeBytes());
                     UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry2);
                 }
-                return UdfUtilities.ReturnForExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
-                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetCyteMexChamberOfCommerceInformation", null, fieldName, null, utcNow, returnValue, executionHint, coCNumber, null, null, null, null, null, null, null, null, null);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetCyteMexChamberOfCommerceInformation", null, fieldName, null, utcNow, returnValue, executionHint, coCNumber, null, null, null, null, null, null, null, null, null);
             }
         }
 
@@ -625,10 +625,10 @@ namespace Draritix.Producer.Control
                 bool flag = classificationCode != null && classificationCode != "";
                 if (flag)
                 {
-                    object storedReportingScheme = GetStoredReportingScheme(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
+                    object storedReportingScheme = GetEolRestMainReportingSchemeCode(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
                     if (UdfUtilities.IsExcelError(storedReportingScheme))
                     {
-                        object result = UdfUtilities.ReturnForExcel(storedReportingScheme);
+                        object result = UdfUtilities.UnwrapUS(storedReportingScheme);
                         return result;
                     }
                     // Anything other than a non-empty string, including a non-string value, ends
@@ -683,14 +683,14 @@ namespace Draritix.Producer.Control
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry2 = new StorageEntry<UdfFunctionCacheEntryValue>(value2, null, value2.GetEstimatedSizeBytes());
                     UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry2);
                 }
-                return UdfUtilities.ReturnForExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 stopwatch.Stop();
                 // This runs on every exit, including the early returns for a scheme error or a
                 // cache hit and any exception, so each call leaves exactly one trace entry.
-                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetEolXmlBalanceLinePeriodInformation", null, fieldName, divisionCode, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, executionHint, reportingYear, reportingPeriodFrom, reportingPeriodTo, glAccountCode, reportingSchemeCode, classificationCode, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlBalanceLinePeriodInformation", null, fieldName, divisionCode, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, executionHint, reportingYear, reportingPeriodFrom, reportingPeriodTo, glAccountCode, reportingSchemeCode, classificationCode, null, null, null, null, false);
             }
         }
 
@@ -713,10 +713,10 @@ namespace Draritix.Producer.Control
                 // The division and scheme are resolved before fingerprinting, so the cache key
                 // reflects the values the lookup actually uses.
                 divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
-                object storedReportingScheme = GetStoredReportingScheme(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
+                object storedReportingScheme = GetEolRestMainReportingSchemeCode(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
                 if (UdfUtilities.IsExcelError(storedReportingScheme))
                 {
-                    object result = UdfUtilities.ReturnForExcel(storedReportingScheme);
+                    object result = UdfUtilities.UnwrapUS(storedReportingScheme);
                     return result;
                 }
                 reportingSchemeCode = (storedReportingScheme as string);
@@ -754,12 +754,12 @@ namespace Draritix.Producer.Control
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry2 = new StorageEntry<UdfFunctionCacheEntryValue>(value2, null, value2.GetEstimatedSizeBytes());
                     UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry2);
                 }
-                return UdfUtilities.ReturnForExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetEolXmlGLClassificationMemberAccountInformation", null, fieldName, divisionCode, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, executionHint, glAccountCode, reportingSchemeCode, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlGLClassificationMemberAccountInformation", null, fieldName, divisionCode, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, executionHint, glAccountCode, reportingSchemeCode, null, null, null, null, null, null, null, null, false);
             }
         }
 
@@ -779,10 +779,10 @@ namespace Draritix.Producer.Control
             try
             {
                 divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
-                object storedReportingScheme = GetStoredReportingScheme(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
+                object storedReportingScheme = GetEolRestMainReportingSchemeCode(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
                 if (UdfUtilities.IsExcelError(storedReportingScheme))
                 {
-                    object result = UdfUtilities.ReturnForExcel(storedReportingScheme);
+                    object result = UdfUtilities.UnwrapUS(storedReportingScheme);
                     return result;
                 }
                 reportingSchemeCode = (storedReportingScheme as string);
@@ -825,12 +825,12 @@ namespace Draritix.Producer.Control
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry2 = new StorageEntry<UdfFunctionCacheEntryValue>(value2, null, value2.GetEstimatedSizeBytes());
                     UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry2);
                 }
-                return UdfUtilities.ReturnForExcel(returnValue);
+                return UdfUtilities.UnwrapUS(returnValue);
             }
             finally
             {
                 stopwatch.Stop();
-                UdfUtilities.AddTraceEntry(ownerStatic, executionOptionsStatic, "GetEolXmlGLClassificationMemberClassificationInformation", null, fieldName, divisionCode, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, executionHint, reportingSchemeCode, classificationCode, childClassificationCode, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlGLClassificationMemberClassificationInformation", null, fieldName, divisionCode, utcNow, failed, boolean, stopwatch.Elapsed, returnValue, executionHint, reportingSchemeCode, classificationCode, childClassificationCode, null, null, null, null, null, null, null, false);
             }
         }
     }

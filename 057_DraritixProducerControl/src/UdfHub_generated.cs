@@ -25,7 +25,7 @@ namespace Draritix.Producer.Control {
         public object GetEolXmlBalanceLineInformation(string fieldName, string divisionCode, long reportingYear, string glAccountCode, string glAccountType, string glAccountBalanceType, string reportingSchemeCode, string classificationCode, bool afterEntry, long classificationLevelsIncluded, string executionHint, bool isNoValueNA = false, Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Sum) {
             // The flags start pessimistic: an exception or early return before a successful result
             // is recorded in the finally block as an error with no cache hit.
-            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_balance_line");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_balance_line");
             bool cacheHit = false;
             bool isError = true;
             object result = null;
@@ -43,12 +43,12 @@ namespace Draritix.Producer.Control {
                 // A reporting scheme is only needed when a classification is given. Without one,
                 // reportingSchemeCode goes into the fingerprint and the call exactly as passed.
                 if (!string.IsNullOrEmpty(classificationCode)) {
-                    object reportingScheme = A(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
+                    object reportingScheme = GetEolRestMainReportingSchemeCode(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
                     // An error value from the scheme lookup is returned as is. result stays null
                     // and isError stays true, so the finally block records an error without
                     // calling the service.
                     if (UdfUtilities.IsExcelError(reportingScheme)) {
-                        return UdfUtilities.A(reportingScheme);
+                        return UdfUtilities.UnwrapUS(reportingScheme);
                     }
                     reportingSchemeCode = reportingScheme as string;
                     // An empty or non-string scheme is treated as undeterminable and thrown rather
@@ -92,14 +92,14 @@ namespace Draritix.Producer.Control {
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
                     UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
-                return UdfUtilities.A(result);
+                return UdfUtilities.UnwrapUS(result);
             }
             finally {
                 stopwatch.Stop();
                 // This runs on every exit path: hit, fresh result, early error return or
                 // exception. Only a subset of the arguments is recorded; the rest are passed as
                 // null.
-                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlBalanceLineInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, reportingYear, glAccountCode, reportingSchemeCode, classificationCode, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlBalanceLineInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, reportingYear, glAccountCode, reportingSchemeCode, classificationCode, null, null, null, null, null, null, false);
             }
         }
         /// <summary>
@@ -113,7 +113,7 @@ namespace Draritix.Producer.Control {
         /// <param name="resultAggregationMethod">The way how to handle multiple rows, for example 'SingleValue' for fetching a single value.</param>
         /// <returns>The G/L account information of the specified field.</returns>
         public object GetEolXmlGlAccountInformation(string fieldName, string divisionCode, string glAccountCode, string executionHint, bool isNoValueNA = false, Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.SingleValue) {
-            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_gl_account");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_gl_account");
             bool cacheHit = false;
             bool isError = true;
             object result = null;
@@ -144,13 +144,13 @@ namespace Draritix.Producer.Control {
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
                     UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
-                return UdfUtilities.A(result);
+                return UdfUtilities.UnwrapUS(result);
             }
             finally {
                 stopwatch.Stop();
                 // Recorded on every exit, including exceptions, with isError still true unless a
                 // result or hit was reached.
-                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlGlAccountInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, glAccountCode, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlGlAccountInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, glAccountCode, null, null, null, null, null, null, null, null, null, false);
             }
         }
         /// <summary>
@@ -165,7 +165,7 @@ namespace Draritix.Producer.Control {
         /// <param name="resultAggregationMethod">The way how to handle multiple rows, for example 'SingleValue' for fetching a single value.</param>
         /// <returns>The G/L account category information of the specified field.</returns>
         public object GetEolXmlGlAccountCategoryInformation(string fieldName, string divisionCode, string reportingSchemeCode, string classificationCode, string executionHint, bool isNoValueNA = false, Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.SingleValue) {
-            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_gl_account_category");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_gl_account_category");
             bool cacheHit = false;
             bool isError = true;
             DateTime startedUtc = DateTime.UtcNow;
@@ -176,11 +176,11 @@ namespace Draritix.Producer.Control {
                 divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
                 // Unlike the balance and budget functions, this function always resolves the
                 // reporting scheme, even when classificationCode is empty.
-                object reportingScheme = A(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
+                object reportingScheme = GetEolRestMainReportingSchemeCode(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
                 // An error from the scheme lookup is passed back without calling the service and
                 // is recorded as an error.
                 if (UdfUtilities.IsExcelError(reportingScheme)) {
-                    return UdfUtilities.A(reportingScheme);
+                    return UdfUtilities.UnwrapUS(reportingScheme);
                 }
                 reportingSchemeCode = reportingScheme as string;
                 // An empty resolved scheme cannot be used for the query, so it is raised as an
@@ -209,13 +209,13 @@ namespace Draritix.Producer.Control {
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
                     UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
-                return UdfUtilities.A(result);
+                return UdfUtilities.UnwrapUS(result);
             }
             finally {
                 stopwatch.Stop();
                 // Runs on every exit path, including the early scheme error return and the
                 // exception above.
-                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlGlAccountCategoryInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, reportingSchemeCode, classificationCode, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlGlAccountCategoryInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, reportingSchemeCode, classificationCode, null, null, null, null, null, null, null, null, false);
             }
         }
         /// <summary>
@@ -231,7 +231,7 @@ namespace Draritix.Producer.Control {
         /// <param name="resultAggregationMethod">The way how to handle multiple rows, for example 'SingleValue' for fetching a single value.</param>
         /// <returns>The financial period information of the specified field.</returns>
         public object GetEolXmlFinPeriodInformation(string fieldName, string divisionCode, DateTime calendarDate, long reportingYear, long reportingPeriod, string executionHint, bool isNoValueNA = false, Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.SingleValue) {
-            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_fin_period");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_fin_period");
             bool cacheHit = false;
             bool isError = true;
             object result = null;
@@ -263,12 +263,12 @@ namespace Draritix.Producer.Control {
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
                     UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
-                return UdfUtilities.A(result);
+                return UdfUtilities.UnwrapUS(result);
             }
             finally {
                 stopwatch.Stop();
                 // calendarDate is part of the key but is not among the recorded arguments.
-                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlFinPeriodInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, reportingYear, reportingPeriod, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlFinPeriodInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, reportingYear, reportingPeriod, null, null, null, null, null, null, null, null, false);
             }
         }
         /// <summary>
@@ -279,7 +279,7 @@ namespace Draritix.Producer.Control {
         /// <param name="executionHint">An arbitrary text; choose it and see it in the statistics when the function takes long. For example, maybe it concerns a sheet name, function name and line.</param>
         /// <returns>The code domain value description information.</returns>
         public object GetEolXmlCodeDomainValueDescription(string codeDomain, string codeValue, string executionHint) {
-            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_code_domain_value_description");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_code_domain_value_description");
             bool cacheHit = false;
             bool isError = true;
             object result = null;
@@ -310,12 +310,12 @@ namespace Draritix.Producer.Control {
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
                     UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
-                return UdfUtilities.A(result);
+                return UdfUtilities.UnwrapUS(result);
             }
             finally {
                 stopwatch.Stop();
                 // The hint is not recorded here (null), unlike in the other functions.
-                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlCodeDomainValueDescription", null, null, null, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, null, codeDomain, codeValue, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlCodeDomainValueDescription", null, null, null, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, null, codeDomain, codeValue, null, null, null, null, null, null, null, null, false);
             }
         }
         /// <summary>
@@ -329,7 +329,7 @@ namespace Draritix.Producer.Control {
         /// <param name="resultAggregationMethod">The way how to handle multiple rows, for example 'SingleValue' for fetching a single value.</param>
         /// <returns>The account information of the specified field.</returns>
         public object GetEolXmlAccountInformation(string fieldName, string divisionCode, string accountCode, string executionHint, bool isNoValueNA = false, Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.SingleValue) {
-            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_account");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_account");
             bool cacheHit = false;
             bool isError = true;
             object result = null;
@@ -358,11 +358,11 @@ namespace Draritix.Producer.Control {
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
                     UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
-                return UdfUtilities.A(result);
+                return UdfUtilities.UnwrapUS(result);
             }
             finally {
                 stopwatch.Stop();
-                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlAccountInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, accountCode, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlAccountInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, accountCode, null, null, null, null, null, null, null, null, null, false);
             }
         }
         /// <summary>
@@ -385,7 +385,7 @@ namespace Draritix.Producer.Control {
         /// <param name="resultAggregationMethod">The way how to handle multiple rows, for example 'SingleValue' for fetching a single value.</param>
         /// <returns>The account receivable (AR) outstanding item information of the specified field.</returns>
         public object GetEolXmlAROutstandingItemInformation(string fieldName, string divisionCode, string accountCode, DateTime refDate, long entryNumberFrom, long entryNumberTo, DateTime invoiceDateFrom, DateTime invoiceDateTo, DateTime dueDateFrom, DateTime dueDateTo, string currencyCode, int numberOfReminders, string executionHint, bool isNoValueNA = false, Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Sum) {
-            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_ar_outstanding_item");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_ar_outstanding_item");
             bool cacheHit = false;
             bool isError = true;
             object result = null;
@@ -415,13 +415,13 @@ namespace Draritix.Producer.Control {
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
                     UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
-                return UdfUtilities.A(result);
+                return UdfUtilities.UnwrapUS(result);
             }
             finally {
                 stopwatch.Stop();
                 // Only the account, reference date and entry number bounds are recorded. Date
                 // ranges, currency and reminders are not.
-                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlAROutstandingItemInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, accountCode, refDate, entryNumberFrom, entryNumberTo, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlAROutstandingItemInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, accountCode, refDate, entryNumberFrom, entryNumberTo, null, null, null, null, null, null, false);
             }
         }
         /// <summary>
@@ -443,7 +443,7 @@ namespace Draritix.Producer.Control {
         /// <param name="resultAggregationMethod">The way how to handle multiple rows, for example 'SingleValue' for fetching a single value.</param>
         /// <returns>The account payable (AP) outstanding item information of the specified field.</returns>
         public object GetEolXmlAPOutstandingItemInformation(string fieldName, string divisionCode, string accountCode, DateTime refDate, long entryNumberFrom, long entryNumberTo, DateTime invoiceDateFrom, DateTime invoiceDateTo, DateTime dueDateFrom, DateTime dueDateTo, string currencyCode, string executionHint, bool isNoValueNA = false, Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Sum) {
-            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_ap_outstanding_item");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_ap_outstanding_item");
             bool cacheHit = false;
             bool isError = true;
             object result = null;
@@ -472,12 +472,12 @@ namespace Draritix.Producer.Control {
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
                     UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
-                return UdfUtilities.A(result);
+                return UdfUtilities.UnwrapUS(result);
             }
             finally {
                 stopwatch.Stop();
                 // Only the account, reference date and entry number bounds are recorded.
-                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlAPOutstandingItemInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, accountCode, refDate, entryNumberFrom, entryNumberTo, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlAPOutstandingItemInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, accountCode, refDate, entryNumberFrom, entryNumberTo, null, null, null, null, null, null, false);
             }
         }
         /// <summary>
@@ -491,7 +491,7 @@ namespace Draritix.Producer.Control {
         /// <param name="resultAggregationMethod">The way how to handle multiple rows, for example 'SingleValue' for fetching a single value.</param>
         /// <returns>The asset group information of the specified field.</returns>
         public object GetEolXmlAssetGroupInformation(string fieldName, string divisionCode, string assetGroupCode, string executionHint, bool isNoValueNA = false, Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.SingleValue) {
-            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_asset_group");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_asset_group");
             bool cacheHit = false;
             bool isError = true;
             object result = null;
@@ -520,11 +520,11 @@ namespace Draritix.Producer.Control {
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
                     UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
-                return UdfUtilities.A(result);
+                return UdfUtilities.UnwrapUS(result);
             }
             finally {
                 stopwatch.Stop();
-                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlAssetGroupInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, assetGroupCode, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlAssetGroupInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, assetGroupCode, null, null, null, null, null, null, null, null, null, false);
             }
         }
         /// <summary>
@@ -538,7 +538,7 @@ namespace Draritix.Producer.Control {
         /// <param name="resultAggregationMethod">The way how to handle multiple rows, for example 'SingleValue' for fetching a single value.</param>
         /// <returns>The asset information of the specified field.</returns>
         public object GetEolXmlAssetInformation(string fieldName, string divisionCode, string assetCode, string executionHint, bool isNoValueNA = false, Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.SingleValue) {
-            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_asset");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_asset");
             bool cacheHit = false;
             bool isError = true;
             object result = null;
@@ -567,11 +567,11 @@ namespace Draritix.Producer.Control {
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
                     UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
-                return UdfUtilities.A(result);
+                return UdfUtilities.UnwrapUS(result);
             }
             finally {
                 stopwatch.Stop();
-                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlAssetInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, assetCode, null, null, null, null, null, null, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlAssetInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, assetCode, null, null, null, null, null, null, null, null, null, false);
             }
         }
         /// <summary>
@@ -597,7 +597,7 @@ namespace Draritix.Producer.Control {
         /// <param name="resultAggregationMethod">The way how to handle multiple rows, for example 'SingleValue' for fetching a single value.</param>
         /// <returns>The budget line period information of the specified field for reporting year, financial month and classifications.</returns>
         public object GetEolXmlBudgetLinePeriodInformation(string fieldName, string divisionCode, string budgetScenarioCode, int budgetFinancialYear, int budgetFinancialPeriodFrom, int budgetFinancialPeriodTo, string glAccountCode, string glAccountType, string glAccountBalanceType, string reportingSchemeCode, string classificationCode, string costUnitCode, string costCentreCode, string itemCode, long classificationLevelsIncluded, string executionHint, bool isNoValueNA = false, Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Sum) {
-            A(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_budget_line_period");
+            CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_budget_line_period");
             bool cacheHit = false;
             bool isError = true;
             object result = null;
@@ -609,11 +609,11 @@ namespace Draritix.Producer.Control {
                 // As in the balance function, the reporting scheme is only resolved when a
                 // classification is given.
                 if (!string.IsNullOrEmpty(classificationCode)) {
-                    object reportingScheme = A(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
+                    object reportingScheme = GetEolRestMainReportingSchemeCode(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
                     // A scheme lookup error is returned without calling the service and is
                     // recorded as an error.
                     if (UdfUtilities.IsExcelError(reportingScheme)) {
-                        return UdfUtilities.A(reportingScheme);
+                        return UdfUtilities.UnwrapUS(reportingScheme);
                     }
                     reportingSchemeCode = reportingScheme as string;
                     // An empty scheme is raised as an exception, and the finally block still
@@ -644,13 +644,13 @@ namespace Draritix.Producer.Control {
                     StorageEntry<UdfFunctionCacheEntryValue> storageEntry = new StorageEntry<UdfFunctionCacheEntryValue>(newValue, null, newValue.GetEstimatedSizeBytes());
                     UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
                 }
-                return UdfUtilities.A(result);
+                return UdfUtilities.UnwrapUS(result);
             }
             finally {
                 stopwatch.Stop();
                 // Cost unit, cost centre, item, account type and balance type are not among the
                 // recorded arguments.
-                UdfUtilities.A(ownerStatic, executionOptionsStatic, "GetEolXmlBudgetLinePeriodInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, budgetScenarioCode, budgetFinancialYear, budgetFinancialPeriodFrom, budgetFinancialPeriodTo, glAccountCode, reportingSchemeCode, classificationCode, null, null, null, false);
+                UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlBudgetLinePeriodInformation", null, fieldName, divisionCode, startedUtc, cacheHit, isError, stopwatch.Elapsed, result, executionHint, budgetScenarioCode, budgetFinancialYear, budgetFinancialPeriodFrom, budgetFinancialPeriodTo, glAccountCode, reportingSchemeCode, classificationCode, null, null, null, false);
             }
         }
     }

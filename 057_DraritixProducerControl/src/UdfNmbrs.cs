@@ -120,7 +120,7 @@ namespace Draritix.Producer.Control
 
         UdfCheckAnswer udfCheckAnswerNoConnect = new UdfCheckAnswer(false, "itgenuck224", "Error on execution.");
 
-        return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, ErrOrigin.Exception, executionHints, udfCheckAnswerNoConnect, $"{ex}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, udfCheckAnswerNoConnect, $"{ex}");
       }
     }
 
@@ -192,7 +192,7 @@ namespace Draritix.Producer.Control
 
         UdfCheckAnswer udfCheckAnswerNoConnect = new UdfCheckAnswer(false, "itgenuck225", "Error on execution.");
 
-        return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, ErrOrigin.Exception, executionHints, udfCheckAnswerNoConnect, $"{ex}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, udfCheckAnswerNoConnect, $"{ex}");
       }
     }
 

@@ -178,7 +178,7 @@ namespace Draritix.Producer.Control
 
                 var modelCheck= new UdfCheckAnswer(false, "itgenuck055", "Error on execution.");
 
-                return UdfUtilities.GetExcelError(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
             }
         }
 #endif
@@ -325,7 +325,7 @@ namespace Draritix.Producer.Control
 
                 var modelCheck= new UdfCheckAnswer(false, "itgenuck226", "Error on execution.");
 
-                return UdfUtilities.GetExcelError(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
             }
         }
 #endif
@@ -472,7 +472,7 @@ namespace Draritix.Producer.Control
 
                 var modelCheck= new UdfCheckAnswer(false, "itgenuck227", "Error on execution.");
 
-                return UdfUtilities.GetExcelError(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
             }
         }
 #endif
@@ -619,7 +619,7 @@ namespace Draritix.Producer.Control
 
                 var modelCheck= new UdfCheckAnswer(false, "itgenuck054", "Error on execution.");
 
-                return UdfUtilities.GetExcelError(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
             }
         }
 #endif
@@ -766,7 +766,7 @@ namespace Draritix.Producer.Control
 
                 var modelCheck= new UdfCheckAnswer(false, "itgenuck228", "Error on execution.");
 
-                return UdfUtilities.GetExcelError(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
             }
         }
 #endif
@@ -957,7 +957,7 @@ namespace Draritix.Producer.Control
 
                 var modelCheck= new UdfCheckAnswer(false, "itgenuck229", "Error on execution.");
 
-                return UdfUtilities.GetExcelError(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
             }
         }
 #endif

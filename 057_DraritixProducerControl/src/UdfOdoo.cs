@@ -174,7 +174,7 @@ namespace Draritix.Producer.Control
 
                 var modelCheck= new UdfCheckAnswer(false, "itgenuoo001", "Error occurred.");
 
-                return UdfUtilities.GetExcelError(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
             }
         }
 #endif

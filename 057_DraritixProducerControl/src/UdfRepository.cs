@@ -65,7 +65,7 @@ namespace Draritix.Producer.Control
                 // Formatting with string.Format("{0}", ex) calls ex.ToString(). The detail
                 // therefore carries the exception type, message, inner exceptions and stack trace,
                 // not just Message.
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -121,7 +121,7 @@ namespace Draritix.Producer.Control
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck059", "Error on execution.");
 
                 // The stack-trace text from ex.ToString() goes along with the error value.
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -184,7 +184,7 @@ namespace Draritix.Producer.Control
                 // event procedure getters.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck112", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -243,7 +243,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck113", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -300,7 +300,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck061", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -358,7 +358,7 @@ namespace Draritix.Producer.Control
                 // execution.". The code, not the message, identifies the function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck065", "Error occurred.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -414,7 +414,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck114", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -470,7 +470,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck115", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -527,7 +527,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck116", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -583,7 +583,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck117", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -640,7 +640,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck060", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -696,7 +696,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck118", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -743,7 +743,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck119", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -790,7 +790,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck120", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -836,7 +836,7 @@ namespace Draritix.Producer.Control
                 // Pairs with the message "Error occurred."; the code identifies the function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck066", "Error occurred.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -883,7 +883,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck121", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -930,7 +930,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck122", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -976,7 +976,7 @@ namespace Draritix.Producer.Control
                 // Pairs with the message "Error occurred."; the code identifies the function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck067", "Error occurred.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -1022,7 +1022,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck123", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -1070,7 +1070,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck124", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -1116,7 +1116,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck125", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -1162,7 +1162,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck126", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -1208,7 +1208,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck127", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -1254,7 +1254,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck128", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -1300,7 +1300,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck129", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -1346,7 +1346,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck130", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -1392,7 +1392,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck131", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -1438,7 +1438,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck132", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -1484,7 +1484,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck133", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -1530,7 +1530,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck134", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -1577,7 +1577,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck135", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -1635,7 +1635,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck136", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -1691,7 +1691,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck137", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -1747,7 +1747,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck138", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -1803,7 +1803,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck139", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -1859,7 +1859,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck140", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -1915,7 +1915,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck141", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -1971,7 +1971,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck142", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -2027,7 +2027,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck143", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -2083,7 +2083,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck144", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -2140,7 +2140,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck145", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -2197,7 +2197,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck146", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -2253,7 +2253,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck147", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -2300,7 +2300,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck148", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -2347,7 +2347,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck149", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -2393,7 +2393,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck150", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -2439,7 +2439,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck151", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -2485,7 +2485,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck152", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -2531,7 +2531,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck153", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -2577,7 +2577,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck154", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -2623,7 +2623,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck155", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -2668,7 +2668,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck062", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -2731,7 +2731,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck156", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -2792,7 +2792,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck157", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -2850,7 +2850,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck158", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -2911,7 +2911,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck159", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -2969,7 +2969,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck160", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -3027,7 +3027,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck161", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -3085,7 +3085,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck162", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -3143,7 +3143,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck163", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -3201,7 +3201,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck164", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -3260,7 +3260,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck165", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -3318,7 +3318,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck166", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -3376,7 +3376,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck167", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -3435,7 +3435,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck168", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -3494,7 +3494,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck169", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -3552,7 +3552,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck170", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -3610,7 +3610,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck171", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -3668,7 +3668,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck172", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -3726,7 +3726,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck173", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -3784,7 +3784,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck174", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -3844,7 +3844,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck175", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -3902,7 +3902,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck176", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -3960,7 +3960,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck177", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -4018,7 +4018,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck178", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -4076,7 +4076,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck179", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -4134,7 +4134,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck180", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -4193,7 +4193,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck181", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -4251,7 +4251,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck182", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -4309,7 +4309,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck183", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -4366,7 +4366,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck184", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -4424,7 +4424,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck185", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -4482,7 +4482,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck186", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -4540,7 +4540,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck187", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -4598,7 +4598,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck188", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -4656,7 +4656,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck189", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -4715,7 +4715,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck190", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -4773,7 +4773,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck191", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -4844,7 +4844,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck192", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -4912,7 +4912,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck193", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -4980,7 +4980,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck194", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -5038,7 +5038,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck195", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -5097,7 +5097,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck196", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -5155,7 +5155,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck197", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -5213,7 +5213,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck198", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -5282,7 +5282,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck199", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -5350,7 +5350,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck200", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -5418,7 +5418,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck201", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -5486,7 +5486,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck202", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -5545,7 +5545,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck203", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -5604,7 +5604,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck204", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -5663,7 +5663,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck205", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -5721,7 +5721,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck206", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -5779,7 +5779,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck207", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -5837,7 +5837,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck208", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -5907,7 +5907,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck209", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -5975,7 +5975,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck210", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -6043,7 +6043,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck211", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -6111,7 +6111,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck212", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -6170,7 +6170,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck213", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -6239,7 +6239,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck214", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -6297,7 +6297,7 @@ namespace Draritix.Producer.Control
                 // Pairs with the message "Error occurred."; the code identifies the function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck110", "Error occurred.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -6355,7 +6355,7 @@ namespace Draritix.Producer.Control
                 // Pairs with the message "Error occurred."
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck109", "Error occurred.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -6413,7 +6413,7 @@ namespace Draritix.Producer.Control
                 // Pairs with the message "Error occurred."
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck107", "Error occurred.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -6472,7 +6472,7 @@ namespace Draritix.Producer.Control
                 // Pairs with the message "Error occurred."
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck108", "Error occurred.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -6530,7 +6530,7 @@ namespace Draritix.Producer.Control
                 // Pairs with the message "Error occurred."
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck106", "Error occurred.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -6590,7 +6590,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck215", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -6648,7 +6648,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck216", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -6706,7 +6706,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck217", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -6764,7 +6764,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck218", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -6823,7 +6823,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck219", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -6881,7 +6881,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck230", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -6939,7 +6939,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck231", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -6999,7 +6999,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck232", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -7057,7 +7057,7 @@ namespace Draritix.Producer.Control
                 // Pairs with the message "Error occurred."
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck100", "Error occurred.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -7115,7 +7115,7 @@ namespace Draritix.Producer.Control
                 // Pairs with the message "Error occurred."
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck101", "Error occurred.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -7173,7 +7173,7 @@ namespace Draritix.Producer.Control
                 // Pairs with the message "Error occurred."
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck102", "Error occurred.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -7231,7 +7231,7 @@ namespace Draritix.Producer.Control
                 // Pairs with the message "Error occurred."
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck098", "Error occurred.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -7290,7 +7290,7 @@ namespace Draritix.Producer.Control
                 // Pairs with the message "Error occurred."
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck103", "Error occurred.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -7348,7 +7348,7 @@ namespace Draritix.Producer.Control
                 // Pairs with the message "Error occurred."
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck099", "Error occurred.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -7406,7 +7406,7 @@ namespace Draritix.Producer.Control
                 // Pairs with the message "Error occurred."
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck104", "Error occurred.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -7464,7 +7464,7 @@ namespace Draritix.Producer.Control
                 // Pairs with the message "Error occurred."
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck097", "Error occurred.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -7522,7 +7522,7 @@ namespace Draritix.Producer.Control
                 // Pairs with the message "Error occurred."
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck096", "Error occurred.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -7581,7 +7581,7 @@ namespace Draritix.Producer.Control
                 // Pairs with the message "Error occurred."
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck105", "Error occurred.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -7639,7 +7639,7 @@ namespace Draritix.Producer.Control
                 // Pairs with the message "Error occurred."
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck095", "Error occurred.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -7697,7 +7697,7 @@ namespace Draritix.Producer.Control
                 // Pairs with the message "Error occurred."
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck094", "Error occurred.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null
@@ -7758,7 +7758,7 @@ namespace Draritix.Producer.Control
                 // Distinct code for this function.
                 UdfCheckAnswer uca = new UdfCheckAnswer(false, "itgenuck053", "Error on execution.");
 
-                return UdfUtilities.GetErrorForExceptionWrapper(owner
+                return UdfUtilities.GetExcelErrorWrapperValue(owner
                         , executionOptions
                         , ErrOrigin.Exception
                         , null

@@ -138,7 +138,7 @@ namespace Draritix.Producer.Control
         // The code "itgenuck041" marks errors that come from this method.
         var ca = new UdfCheckAnswer(false, "itgenuck041", "Error on execution.");
 
-        return UdfUtilities.GetExcelErrorWrapperError(owner
+        return UdfUtilities.GetExcelErrorWrapperValue(owner
          , executionOptions
          , ErrOrigin.Exception
          , eh

@@ -24,7 +24,7 @@ namespace Draritix.Producer.Control
     /// the error wrappers are held in static fields, so every formula call in the process shares
     /// them.
     /// </summary>
-    public static class UdfUtilities
+    public static partial class UdfUtilities
     {
         /// <summary>
         /// The date that is used in a date range to specify infinite.
@@ -98,7 +98,7 @@ namespace Draritix.Producer.Control
             var owner = GlobalState.ForProperty(nameof(UdfUtilities));
             var executionOptions = ProducerExecutionOptions.GetExecutionOptions(owner, null);
 
-            var dataContext = DataContext.CurrentNullable;
+            var dataContext = DataContextBase.GetCurrentNullable(owner, executionOptions);
             var connectionManager = dataContext?.GetConnectionManager(owner, executionOptions);
 
             if (connectionManager != null)
@@ -232,7 +232,7 @@ namespace Draritix.Producer.Control
 
             // A slow call may ask for the calculation to be aborted. This runs before the warning
             // is written, so the abort decision does not wait for tracing.
-            CalculationAbort.CheckAbortAfterSlow(owner, executionOptions, durationTotal);
+            CalculationAbort.AccumulateCalculationDuration(owner, executionOptions, durationTotal);
 
             var durationTotalInMilliseconds = durationTotal.TotalMilliseconds;
 
@@ -244,9 +244,9 @@ namespace Draritix.Producer.Control
                     executionOptions,
                     $"Retrieval of field '{fieldOrColumnName}' in '{alias}' for partition '{partitionName}' took rather long in '{udfName}' ({durationTotalInMilliseconds:N0} ms).",
                     "itgenuut006",
-                    udfContext,
-                    durationTotalInMilliseconds,
-                    null,
+                    naturalKey: udfContext,
+                    durationMs: durationTotalInMilliseconds,
+                    quantity: null,
                     loggingLevel: LoggingLevel.Warning
                 );
             }
@@ -264,7 +264,7 @@ namespace Draritix.Producer.Control
         {
             try
             {
-                if (args.EventType == Draritix.Data.EventType.OpenedDatabase)
+                if (args.EventType == Draritix.Data.EventType.Opened)
                 {
                     UdfUtilities.ClearUdfCache(args.Owner, args.ExecutionOptions);
                 }
@@ -353,7 +353,7 @@ namespace Draritix.Producer.Control
         {
             // A formula ended by an aborted calculation is expected, so it is only traced and
             // never reported to the user.
-            if (CalculationAbort.IsAbortRequested && CalculationAbort.IsExceptionAbort(ex))
+            if (CalculationAbort.IsAbortRequested && CalculationAbort.IsAbortException(ex))
             {
                 DraritixTrace.WriteLine(
                     owner,
@@ -558,7 +558,7 @@ namespace Draritix.Producer.Control
                ExecutionOptions executionOptions,
                NAOrigin naOrigin,
                ExecutionHints executionHints,
-               UdfCheckAnswer udfCheckAnswer,
+               UdfCheckAnswer udfCheckAnswer = null,
                Object context = null
         )
         {
@@ -834,7 +834,7 @@ namespace Draritix.Producer.Control
         /// <returns><c>true</c> if model loaded; otherwise, <c>false</c>.</returns>
         public static UdfCheckAnswer HasModelLoaded(GlobalState owner, ExecutionOptions executionOptions)
         {
-            var haveToAbort = CalculationAbort.GetAbortUdfCheckAnswer();
+            var haveToAbort = CalculationAbort.GetAbortAnswer();
 
             if (haveToAbort != null)
             {
@@ -848,13 +848,13 @@ namespace Draritix.Producer.Control
                 return HAS_MODEL_LOADED_INTERMEDIATE;
             }
 
-            CAddInApplication addIn;
+            ThisRibbonCollection addIn;
 
             try
             {
                 // Reading the add-in can throw NullReferenceException during startup or shutdown.
                 // That case is reported as "not loaded" instead of failing the formula.
-                addIn = CDoStart.ThisAddIn;
+                addIn = Globals.Ribbons;
             }
             catch (NullReferenceException ex)
             {
@@ -874,7 +874,7 @@ namespace Draritix.Producer.Control
             if (addIn != null)
             {
                 // GetModelCacheIfLoaded is used so this check never triggers loading a model.
-                modelCache = CDoStart.ThisAddIn?.ModelCache?.GetModelCacheIfLoaded();
+                modelCache = Globals.Ribbons?.ActionsRibbon?.GetModelCacheIfLoaded();
             }
             else
             {
@@ -933,7 +933,7 @@ namespace Draritix.Producer.Control
                 return HAS_MODEL_DATA_CONTEXT_AND_CONNECTED_NO_DATA_CONTEXT;
             }
 
-            var connectionManager = DataContext.CurrentNullable?.GetConnectionManager(owner, executionOptions);
+            var connectionManager = DataContextBase.GetCurrentNullable(owner, executionOptions)?.GetConnectionManager(owner, executionOptions);
 
             if (connectionManager == null)
             {
@@ -956,7 +956,7 @@ namespace Draritix.Producer.Control
                 return udfCheckAnswerHasModelDataContextAndModelLoaded;
             }
 
-            var connectionManager = DataContext.CurrentNullable?.GetConnectionManager(owner, executionOptions);
+            var connectionManager = DataContextBase.GetCurrentNullable(owner, executionOptions)?.GetConnectionManager(owner, executionOptions);
 
             // The earlier check already made sure a connection manager exists, which is why this
             // dereference does not test for null.
@@ -1060,11 +1060,11 @@ namespace Draritix.Producer.Control
                         executionHints.IsShowProgress)
                     {
                         // The dialog is modal, so the calculation waits until the user closes it.
-                        using (var form = new FactsForm(owner, executionOptions))
+                        using (var form = new FactsForm(owner, executionOptions, false))
                         {
                             var fullQualifiedName = entityFields.GetFullQualifiedName(owner, executionOptions);
 
-                            form.SetDataSource(owner, executionOptions, resultSet, fullQualifiedName);
+                            form.SetDataSource(resultSet);
 
                             form.Text =
                                 GenericUIHelper.FormatWindowTitle(
@@ -1120,8 +1120,8 @@ namespace Draritix.Producer.Control
                     {
                         // Each field's keys include its position, so several fields do not
                         // overwrite one another.
-                        ex.Data.AddOrKeepUntyped(owner, executionOptions, $"draritix-udf-get-results-field{field.Position}-name", field.Name);
-                        ex.Data.AddOrKeepUntyped(owner, executionOptions, $"draritix-udf-get-results-field{field.Position}-dotnet-data-type", field.DotnetDataType);
+                        ex.Data.AddOrKeepUntyped(owner, executionOptions, $"draritix-udf-get-results-field{field.Column?.Position}-name", field.Name);
+                        ex.Data.AddOrKeepUntyped(owner, executionOptions, $"draritix-udf-get-results-field{field.Column?.Position}-dotnet-data-type", field.DotnetDataType);
                     }
                 }
 
@@ -1142,7 +1142,7 @@ namespace Draritix.Producer.Control
 
                 IConnectionDataProvider provider;
 
-                var dataContext = DataContext.CurrentNullable;
+                var dataContext = DataContextBase.GetCurrentNullable(owner, executionOptions);
                 var connectionManager = dataContext?.GetConnectionManager(owner, executionOptions);
 
                 // Without a connection manager, the provider stays null and the validation error
@@ -1395,13 +1395,13 @@ namespace Draritix.Producer.Control
                     // That cancellation arrives as an OperationCanceledException, which is caught
                     // at the end.
                     var (status, resultSetFetch, rows) =
-                        CalculationAbort.Evaluate(owner, executionOptions, executionOptionsFetch =>
-                            provider.Fetch(owner, executionOptionsFetch, null, entityFields, queryObject, parameters)
+                        CalculationAbort.RunAbortable(owner, executionOptions, executionOptionsFetch =>
+                            provider.Fetch(owner, executionOptionsFetch, null, entityFields, queryObject, parameters, false, false, 0, false)
                         );
 
                     resultSet = resultSetFetch;
 
-                    if (status != ActionResultStatus.Success)
+                    if (status != ActionResultStatus.Successful)
                     {
                         throw new DraritixSystemException(
                             owner,
@@ -1412,7 +1412,7 @@ namespace Draritix.Producer.Control
                 }
                 catch (OAuthException)
                 {
-                    var connectionManager = DataContext.CurrentNullable?.GetConnectionManager(owner, executionOptions);
+                    var connectionManager = DataContextBase.GetCurrentNullable(owner, executionOptions)?.GetConnectionManager(owner, executionOptions);
 
                     connectionManager.RefreshOAuthToken(
                         owner,
@@ -1421,13 +1421,13 @@ namespace Draritix.Producer.Control
                         null);
 
                     var (status, resultSetFetch, rows) =
-                         CalculationAbort.Evaluate(owner, executionOptions, executionOptionsFetch =>
-                             provider.Fetch(owner, executionOptionsFetch, null, entityFields, queryObject, parameters)
+                         CalculationAbort.RunAbortable(owner, executionOptions, executionOptionsFetch =>
+                             provider.Fetch(owner, executionOptionsFetch, null, entityFields, queryObject, parameters, false, false, 0, false)
                          );
 
                     resultSet = resultSetFetch;
 
-                    if (status != ActionResultStatus.Success)
+                    if (status != ActionResultStatus.Successful)
                     {
                         throw new DraritixSystemException(
                             owner,
@@ -1606,7 +1606,7 @@ namespace Draritix.Producer.Control
         {
             try
             {
-                var cache = CDoStart.ThisAddIn?.ModelCache;
+                var cache = Globals.Ribbons?.ActionsRibbon;
                 var modelCache = cache?.ModelCache;
 
                 if (modelCache == null) return;
@@ -1615,7 +1615,7 @@ namespace Draritix.Producer.Control
                 // spelling exactly.
                 if (Enum.TryParse(mode, out ExternalFeatureMode globalModeType))
                 {
-                    Utility.Current.StartMode(owner, executionOptions, globalModeType, CDoStart.ExcelAddIn.Application.ActiveWorkbook);
+                    Utility.Current.StartMode(owner, executionOptions, globalModeType, Globals.ThisAddIn.Application.ActiveWorkbook);
                 }
                 // else ignore parse errors; formerly raising exception.
             }
@@ -1634,7 +1634,7 @@ namespace Draritix.Producer.Control
             {
                 if (Enum.TryParse(mode, out ExternalFeatureMode globalModeType))
                 {
-                    Utility.Current.EndMode(owner, executionOptions, globalModeType, CDoStart.ExcelAddIn.Application.ActiveWorkbook);
+                    Utility.Current.EndMode(owner, executionOptions, globalModeType, Globals.ThisAddIn.Application.ActiveWorkbook);
                 }
             }
             catch (Exception ex)

@@ -202,7 +202,7 @@ namespace Draritix.Producer.Control
         // came from.
         var ca = new UdfCheckAnswer(false, "itgenuck051", "Error on execution.");
 
-        return UdfUtilities.GetExcelErrorWrapperError(owner
+        return UdfUtilities.GetExcelErrorWrapperValue(owner
          , executionOptions
          , ErrOrigin.Exception
          , eh
@@ -336,7 +336,7 @@ namespace Draritix.Producer.Control
 
         var ca = new UdfCheckAnswer(false, "itgenuck093", "Error occurred.");
 
-        return UdfUtilities.GetExcelErrorWrapperError(owner
+        return UdfUtilities.GetExcelErrorWrapperValue(owner
          , executionOptions
          , ErrOrigin.Exception
          , eh
@@ -468,7 +468,7 @@ namespace Draritix.Producer.Control
 
         var ca = new UdfCheckAnswer(false, "itgenuck052", "Error on execution.");
 
-        return UdfUtilities.GetExcelErrorWrapperError(owner
+        return UdfUtilities.GetExcelErrorWrapperValue(owner
          , executionOptions
          , ErrOrigin.Exception
          , eh
@@ -599,7 +599,7 @@ namespace Draritix.Producer.Control
 
         var ca = new UdfCheckAnswer(false, "itgenuck092", "Error occurred.");
 
-        return UdfUtilities.GetExcelErrorWrapperError(owner
+        return UdfUtilities.GetExcelErrorWrapperValue(owner
          , executionOptions
          , ErrOrigin.Exception
          , eh
@@ -787,7 +787,7 @@ namespace Draritix.Producer.Control
         // 091 balance.
         var ca = new UdfCheckAnswer(false, "itgenuck091", "Error occurred.");
 
-        return UdfUtilities.GetExcelErrorWrapperError(owner
+        return UdfUtilities.GetExcelErrorWrapperValue(owner
          , executionOptions
          , ErrOrigin.Exception
          , eh

@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Concurrent;
+using Draritix.Basics;
+
+namespace Draritix.Producer.Control
+{
+    /// <summary>
+    /// UdfUtilities' members that the worksheet functions call and that no file of the add-in declares, written from
+    /// their callers.
+    /// </summary>
+    public static partial class UdfUtilities
+    {
+        /// <summary>
+        /// Handles an external access by a formula that measures no duration of its own (the untimed form of the
+        /// worksheet functions' trace): the duration runs from the start of the call up to now.
+        /// </summary>
+        internal static void HandleExternalAccess(
+            GlobalState owner, ExecutionOptions executionOptions,
+            string udfName, string alias, string fieldOrColumnName, string partitionName,
+            DateTime startTimestamp, Object returnValue,
+            String field01Value = null, Object field02Value = null, Object field03Value = null, Object field04Value = null,
+            Object field05Value = null, Object field06Value = null, Object field07Value = null,
+            Object field08Value = null,
+            Object field09Value = null,
+            Object field10Value = null,
+            Object field11Value = null)
+        {
+            HandleExternalAccess(
+                owner, executionOptions,
+                udfName, alias, fieldOrColumnName, partitionName,
+                startTimestamp,
+                false, IsExcelError(returnValue), DateTime.UtcNow - startTimestamp, returnValue, field01Value, field02Value, field03Value,
+                field04Value, field05Value, field06Value, field07Value, field08Value, field09Value,
+                field10Value, field11Value);
+        }
+    }
+
+    /// <summary>
+    /// The timing of one call of a worksheet function, as HandleExternalAccess records it (written from that caller).
+    /// </summary>
+    internal sealed class UdfTiming
+    {
+        public UdfTiming(
+            GlobalState owner, ExecutionOptions executionOptions,
+            string udfName, string alias, string fieldOrColumnName, string partitionName,
+            DateTime startTimestamp, DateTime endTimestamp, bool isExceedingTimeLimit, bool isError,
+            TimeSpan durationTotal, bool forceAdd, object returnValue,
+            string field01Value, object field02Value, object field03Value, object field04Value,
+            object field05Value, object field06Value, object field07Value, object field08Value,
+            object field09Value, object field10Value, object field11Value,
+            string udfContext)
+        {
+            UdfName = udfName;
+            Alias = alias;
+            FieldOrColumnName = fieldOrColumnName;
+            PartitionName = partitionName;
+            StartTimestamp = startTimestamp;
+            EndTimestamp = endTimestamp;
+            IsExceedingTimeLimit = isExceedingTimeLimit;
+            IsError = isError;
+            DurationTotal = durationTotal;
+            ForceAdd = forceAdd;
+            ReturnValue = returnValue;
+            FieldValues = new object[] { field01Value, field02Value, field03Value, field04Value, field05Value, field06Value, field07Value, field08Value, field09Value, field10Value, field11Value };
+            UdfContext = udfContext;
+        }
+
+        public string UdfName { get; }
+
+        public string Alias { get; }
+
+        public string FieldOrColumnName { get; }
+
+        public string PartitionName { get; }
+
+        public DateTime StartTimestamp { get; }
+
+        public DateTime EndTimestamp { get; }
+
+        public bool IsExceedingTimeLimit { get; }
+
+        public bool IsError { get; }
+
+        public TimeSpan DurationTotal { get; }
+
+        public bool ForceAdd { get; }
+
+        public object ReturnValue { get; }
+
+        public object[] FieldValues { get; }
+
+        public string UdfContext { get; }
+    }
+
+    /// <summary>
+    /// The timings of the worksheet functions' calls of this process (written from its caller, HandleExternalAccess):
+    /// the latest <see cref="Capacity"/> calls are kept.
+    /// </summary>
+    internal sealed class UdfTimingsCollection
+    {
+        private const int Capacity = 10000;
+
+        private readonly ConcurrentQueue<UdfTiming> timings = new ConcurrentQueue<UdfTiming>();
+
+        public static UdfTimingsCollection Current { get; } = new UdfTimingsCollection();
+
+        public void Add(UdfTiming udfTiming)
+        {
+            timings.Enqueue(udfTiming);
+
+            while (timings.Count > Capacity && timings.TryDequeue(out _))
+            {
+            }
+        }
+    }
+}
