@@ -68,7 +68,7 @@ namespace Draritix.Producer.Control
                 // The connection manager is fetched before the check runs and is later reused to
                 // read the dossier's entity fields.
                 var connectionManagerHandlingResult = DataContext.Current.GetConnectionManager(owner, executionOptions);
-                var check = GetCheckOnModelAndOpenConnection(owner, executionOptions);
+                var check = IsInstalled(owner, executionOptions);
 
                 // Checked before the parameters, so a missing model or closed connection is
                 // reported first, even when the arguments are also invalid.
@@ -94,7 +94,7 @@ namespace Draritix.Producer.Control
                 var entitySetProjection = "dutchBusinessGetDossier";
 
                 var entityFields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                         owner,
                         executionOptions,
                         null,

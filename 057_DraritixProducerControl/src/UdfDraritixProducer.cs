@@ -41,7 +41,7 @@ public class UdfDraritixProducer
 
         try
         {
-            var model = HasModelDataContextAndConnected(owner, executionOptions);
+            var model = UdfUtilities.HasModelDataContextAndConnected(owner, executionOptions);
 
             if (!model.IsSuccess)
             {
@@ -63,7 +63,7 @@ public class UdfDraritixProducer
             string entityName = "FENLADEX_APPLICATIONS_V";
 
             // A null field collection for the view gives #N/A instead of running a query.
-            EntityFieldCollection pb = DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null,DataContext.Current.GetConnectionManager(owner, executionOptions), entityName);
+            EntityFieldCollection pb = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null,DataContext.Current.GetConnectionManager(owner, executionOptions), entityName);
 
             if (pb is not null)
             {

@@ -45,7 +45,7 @@ namespace Draritix.Producer.Control
 
       try
       {
-        UdfCheckAnswer udfCheckAnswer = CheckConnection(owner, executionOptions);
+        UdfCheckAnswer udfCheckAnswer = IsInstalled(owner, executionOptions);
         if (!udfCheckAnswer.IsSuccess)
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.NoModelAndOpenConnection, executionHints, udfCheckAnswer, null);
@@ -68,7 +68,7 @@ namespace Draritix.Producer.Control
 
         // Loads the column metadata of the view. The "PJT_CODE" lookup below needs this collection
         // to exist first.
-        Draritix.Data.EntityFieldCollection entityFields = Draritix.Data.DataUtility.GetEntityFieldsOfTable(
+        Draritix.Data.EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(
           owner,
           executionOptions,
           null,
@@ -136,7 +136,7 @@ namespace Draritix.Producer.Control
 
       try
       {
-        UdfCheckAnswer udfCheckAnswer = CheckConnection(owner, executionOptions);
+        UdfCheckAnswer udfCheckAnswer = IsInstalled(owner, executionOptions);
         if (!udfCheckAnswer.IsSuccess)
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.NoModelAndOpenConnection, executionHints, udfCheckAnswer, null);
@@ -157,7 +157,7 @@ namespace Draritix.Producer.Control
         //
         string tableName = "BUBS_TAKEN_V";
 
-        Draritix.Data.EntityFieldCollection entityFields = Draritix.Data.DataUtility.GetEntityFieldsOfTable(
+        Draritix.Data.EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(
           owner,
           executionOptions,
           null,

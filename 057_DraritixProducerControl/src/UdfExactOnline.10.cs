@@ -184,7 +184,7 @@ namespace Draritix.Producer.Control
             {
                 // Prerequisites are checked before any argument so that a missing model or closed
                 // connection is reported first, whatever else is wrong with the call.
-                UdfCheckAnswer check = this.CheckPrerequisites(
+                UdfCheckAnswer check = this.IsInstalled(
                     owner,
                     executionOptions);
 
@@ -230,7 +230,7 @@ namespace Draritix.Producer.Control
 
                 // The account code must pass the long check before any filter is built; the value
                 // is still passed on as the original string when the filter is added.
-                if (!DataUtility.IsLong(
+                if (!UdfUtilities.IsLong(
                         owner,
                         executionOptions,
                         accountCode))
@@ -288,7 +288,7 @@ namespace Draritix.Producer.Control
                 // Null means the entity has no field definitions on this connection; that case
                 // falls through to the MissingEntityFields error below.
                 var fields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                         owner,
                         executionOptions,
                         null,
@@ -766,7 +766,7 @@ namespace Draritix.Producer.Control
             try
             {
                 // Prerequisites first, so connection problems mask argument problems.
-                UdfCheckAnswer check = this.CheckPrerequisites(
+                UdfCheckAnswer check = this.IsInstalled(
                     owner,
                     executionOptions);
 
@@ -817,7 +817,7 @@ namespace Draritix.Producer.Control
                 #endregion
 
                 var fields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                         owner,
                         executionOptions,
                         null,
@@ -1131,7 +1131,7 @@ namespace Draritix.Producer.Control
             try
             {
                 // Connection and model checks precede argument checks.
-                UdfCheckAnswer check = this.CheckPrerequisites(
+                UdfCheckAnswer check = this.IsInstalled(
                     owner,
                     executionOptions);
 
@@ -1193,7 +1193,7 @@ namespace Draritix.Producer.Control
                 var entityName = WrapEntityName("Invoices");
 
                 var fields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                         owner,
                         executionOptions,
                         null,
@@ -1397,7 +1397,7 @@ namespace Draritix.Producer.Control
             try
             {
                 // Checked before arguments, like the other functions.
-                UdfCheckAnswer check = this.CheckPrerequisites(
+                UdfCheckAnswer check = this.IsInstalled(
                     owner,
                     executionOptions);
 
@@ -1458,7 +1458,7 @@ namespace Draritix.Producer.Control
                 var entityName = "ExactOnlineREST.FinancialTransaction.TransactionLines";
 
                 var fields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                         owner,
                         executionOptions,
                         null,
@@ -1731,7 +1731,7 @@ namespace Draritix.Producer.Control
             try
             {
                 // Connection and model checks come before any argument check.
-                UdfCheckAnswer check = this.CheckPrerequisites(
+                UdfCheckAnswer check = this.IsInstalled(
                     owner,
                     executionOptions);
 
@@ -1792,7 +1792,7 @@ namespace Draritix.Producer.Control
                 var entityName = WrapEntityName("InvoiceLines");
 
                 var fields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                         owner,
                         executionOptions,
                         null,

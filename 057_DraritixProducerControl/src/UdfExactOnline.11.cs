@@ -46,7 +46,7 @@ namespace Draritix.Producer.Control
                 // Prerequisites.
                 //
 
-                UdfCheckAnswer checkAnswer = CheckEnvironment(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 // The environment check runs first, so a missing model or connection is reported
                 // ahead of any parameter problem.
@@ -73,7 +73,7 @@ namespace Draritix.Producer.Control
                 // Check if the parameters make sense.
                 //
                 EntityFieldCollection entityFields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                        owner
                       , executionOptions
                       , null
@@ -224,7 +224,7 @@ namespace Draritix.Producer.Control
                 // Prerequisites.
                 //
 
-                UdfCheckAnswer checkAnswer = CheckEnvironment(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (checkAnswer.IsSuccess == false)
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.NoModelAndOpenConnection, hints, checkAnswer);
@@ -244,7 +244,7 @@ namespace Draritix.Producer.Control
                 // Check if the parameters make sense.
                 //
                 EntityFieldCollection entityFields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                        owner
                       , executionOptions
                       , null
@@ -326,7 +326,7 @@ namespace Draritix.Producer.Control
                 // Prerequisites.
                 //
 
-                UdfCheckAnswer checkAnswer = CheckEnvironment(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (checkAnswer.IsSuccess == false)
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.NoModelAndOpenConnection, hints, checkAnswer);
@@ -346,7 +346,7 @@ namespace Draritix.Producer.Control
                 // Check if the parameters make sense.
                 //
                 EntityFieldCollection entityFields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                        owner
                       , executionOptions
                       , null
@@ -547,7 +547,7 @@ namespace Draritix.Producer.Control
                 // Prerequisites.
                 //
 
-                UdfCheckAnswer checkAnswer = CheckEnvironment(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (checkAnswer.IsSuccess == false)
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.NoModelAndOpenConnection, hints, checkAnswer);
@@ -564,7 +564,7 @@ namespace Draritix.Producer.Control
                 // Check if the parameters make sense.
                 //
                 EntityFieldCollection entityFields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                        owner
                       , executionOptions
                       , null
@@ -654,7 +654,7 @@ namespace Draritix.Producer.Control
                 // Prerequisites.
                 //
 
-                UdfCheckAnswer checkAnswer = CheckEnvironment(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (checkAnswer.IsSuccess == false)
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.NoModelAndOpenConnection, hints, checkAnswer);
@@ -671,7 +671,7 @@ namespace Draritix.Producer.Control
                 // Check if the parameters make sense.
                 //
                 EntityFieldCollection entityFields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                        owner
                       , executionOptions
                       , null
@@ -757,7 +757,7 @@ namespace Draritix.Producer.Control
                 // Prerequisites.
                 //
 
-                UdfCheckAnswer checkAnswer = CheckEnvironment(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (checkAnswer.IsSuccess == false)
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.NoModelAndOpenConnection, hints, checkAnswer);
@@ -779,7 +779,7 @@ namespace Draritix.Producer.Control
                 // Check if the parameters make sense.
                 //
                 EntityFieldCollection entityFields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                        owner
                       , executionOptions
                       , null

@@ -44,7 +44,7 @@ public partial class UdfExactOnline
         {
             // The model and connection are checked first; every later step, including the entity
             // field lookup, needs the open connection.
-            var checkAnswer = CheckModelAndOpenDatabaseConnection(owner, executionOptions);
+            var checkAnswer = IsInstalled(owner, executionOptions);
 
             if (!checkAnswer.IsSuccess)
             {
@@ -105,7 +105,7 @@ public partial class UdfExactOnline
             var entityName = GetEolV1RestApiName("Projects");
 
             var entityFields =
-                DataUtility.GetEntityFieldsOfTable(
+                UdfUtilities.GetEntityFieldsOfTable(
                     owner
                     , executionOptions
                     , null
@@ -256,7 +256,7 @@ public partial class UdfExactOnline
 
         try
         {
-            var checkAnswer = CheckModelAndOpenDatabaseConnection(owner, executionOptions);
+            var checkAnswer = IsInstalled(owner, executionOptions);
 
             if (!checkAnswer.IsSuccess)
             {
@@ -295,7 +295,7 @@ public partial class UdfExactOnline
             }
 
             // The account code must parse as a long; otherwise NA comes back with the given code.
-            if (!DataUtility.IsLong(owner, executionOptions, accountCode))
+            if (!UdfUtilities.IsLong(owner, executionOptions, accountCode))
             {
                 return
                     UdfUtilities.GetExcelErrorWrapperNA(
@@ -334,7 +334,7 @@ public partial class UdfExactOnline
                 : "ProjectPlanningLinesExtended";
 
             var entityFields =
-                DataUtility.GetEntityFieldsOfTable(
+                UdfUtilities.GetEntityFieldsOfTable(
                     owner
                     , executionOptions
                     , null
@@ -663,7 +663,7 @@ public partial class UdfExactOnline
 
         try
         {
-            var checkAnswer = CheckModelAndOpenDatabaseConnection(owner, executionOptions);
+            var checkAnswer = IsInstalled(owner, executionOptions);
 
             if (!checkAnswer.IsSuccess)
             {
@@ -706,7 +706,7 @@ public partial class UdfExactOnline
             var entityName = GetEolV1RestApiName("StockPositions");
 
             var entityFields =
-                DataUtility.GetEntityFieldsOfTable(
+                UdfUtilities.GetEntityFieldsOfTable(
                     owner
                     , executionOptions
                     , null
@@ -885,7 +885,7 @@ public partial class UdfExactOnline
 
         try
         {
-            var checkAnswer = CheckModelAndOpenDatabaseConnection(owner, executionOptions);
+            var checkAnswer = IsInstalled(owner, executionOptions);
 
             if (!checkAnswer.IsSuccess)
             {
@@ -924,7 +924,7 @@ public partial class UdfExactOnline
             }
 
             // The account code must parse as a long; otherwise NA comes back with the given code.
-            if (!DataUtility.IsLong(owner, executionOptions, accountCode))
+            if (!UdfUtilities.IsLong(owner, executionOptions, accountCode))
             {
                 return
                     UdfUtilities.GetExcelErrorWrapperNA(
@@ -966,7 +966,7 @@ public partial class UdfExactOnline
                 : "TimeTransactionsExtended";
 
             var entityFields =
-                DataUtility.GetEntityFieldsOfTable(
+                UdfUtilities.GetEntityFieldsOfTable(
                     owner
                     , executionOptions
                     , null

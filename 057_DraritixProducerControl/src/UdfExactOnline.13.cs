@@ -94,7 +94,7 @@ namespace Draritix.Producer.Control
                 // "ExactOnlineREST..TransactionLines".
                 var fullTableName = QueryTableRest(tableName);
 
-                var entityAnswer = DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, DataContext.Current.GetConnectionManager(owner, executionOptions), fullTableName);
+                var entityAnswer = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, DataContext.Current.GetConnectionManager(owner, executionOptions), fullTableName);
 
                 // A null field collection means the table could not be described; that falls
                 // through to the MissingEntityFields #N/A below.

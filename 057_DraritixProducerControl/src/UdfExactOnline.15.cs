@@ -196,7 +196,7 @@ public partial class UdfExactOnline
                                                    String                glAccountBalanceType)
     {
         string tableName = GetTableName("GLAccounts");
-        EntityFieldCollection glAccountEntityFields = DataUtility.GetEntityFieldsOfTable(owner,
+        EntityFieldCollection glAccountEntityFields = UdfUtilities.GetEntityFieldsOfTable(owner,
                                                                                                      executionOptions,
                                                                                                      null,
                                                                                                      DataContext.Current.GetConnectionManager(owner, executionOptions),
@@ -275,7 +275,7 @@ public partial class UdfExactOnline
         ConnectionManager    connectionManager = DataContext.Current.GetConnectionManager(owner, executionOptions);
         
         String    tableName = GetTableName("GLAccounts");
-        EntityFieldCollection entityFields = DataUtility.GetEntityFieldsOfTable(owner,
+        EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner,
                                                                                 executionOptions,
                                                                                 null,
                                                                                 connectionManager,
@@ -448,7 +448,7 @@ public partial class UdfExactOnline
             if (glAccountsResultSet == null)
             {
                 string    tableName                 = GetTableName("GLClassificationMemberAccounts");
-                EntityFieldCollection entityFields = DataUtility.GetEntityFieldsOfTable(owner,
+                EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner,
                                                                                         executionOptions,
                                                                                         null,
                                                                                         DataContext.Current.GetConnectionManager(owner, executionOptions),

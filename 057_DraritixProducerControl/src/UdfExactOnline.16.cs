@@ -230,7 +230,7 @@ public partial class UdfExactOnline : UdfBase
 
           EntityFieldCollection
             tableEntityFields =
-              DataUtility.GetEntityFieldsOfTable(
+              UdfUtilities.GetEntityFieldsOfTable(
                 owner,
                 executionOptions,
                 null,
@@ -546,7 +546,7 @@ public partial class UdfExactOnline : UdfBase
 
     EntityFieldCollection
       tableEntityFields =
-        DataUtility.GetEntityFieldsOfTable(
+        UdfUtilities.GetEntityFieldsOfTable(
           owner,
           executionOptions,
           null,

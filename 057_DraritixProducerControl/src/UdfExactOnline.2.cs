@@ -79,7 +79,7 @@ namespace Draritix.Producer.Control
         // The expiration check runs first, so an expired state yields "not available" before any
         // input is checked.
         var expirationAnswer =
-          this.CheckExpiration(
+          this.IsInstalled(
             owner,
             executionOptions);
 
@@ -122,7 +122,7 @@ namespace Draritix.Producer.Control
         // The account code is optional. If it is given it must parse as a whole number, so a value
         // such as "12A" returns "not available" before any query is built.
         if (!string.IsNullOrEmpty(accountCode) &&
-            !DataUtility.IsLong(owner, executionOptions, accountCode))
+            !UdfUtilities.IsLong(owner, executionOptions, accountCode))
         {
           return
             UdfUtilities.GetExcelErrorWrapperNA(
@@ -141,7 +141,7 @@ namespace Draritix.Producer.Control
         // Field metadata is looked up for the entity; null means the entity is unknown to the
         // connection, and the call returns "not available" instead of indexing into it.
         var entityFields =
-          DataUtility.GetEntityFieldsOfTable(
+          UdfUtilities.GetEntityFieldsOfTable(
             owner,
             executionOptions,
             null,
@@ -413,7 +413,7 @@ namespace Draritix.Producer.Control
         // The expiration check runs first, so an expired state yields "not available" before any
         // input is checked.
         var expirationAnswer =
-          this.CheckExpiration(
+          this.IsInstalled(
             owner,
             executionOptions);
 
@@ -456,7 +456,7 @@ namespace Draritix.Producer.Control
         // The account code is optional. If it is given it must parse as a whole number, so a value
         // such as "12A" returns "not available" before any query is built.
         if (!string.IsNullOrEmpty(accountCode) &&
-            !DataUtility.IsLong(owner, executionOptions, accountCode))
+            !UdfUtilities.IsLong(owner, executionOptions, accountCode))
         {
           return
             UdfUtilities.GetExcelErrorWrapperNA(
@@ -475,7 +475,7 @@ namespace Draritix.Producer.Control
         // Field metadata is looked up for the entity; null means the entity is unknown to the
         // connection, and the call returns "not available" instead of indexing into it.
         var entityFields =
-          DataUtility.GetEntityFieldsOfTable(
+          UdfUtilities.GetEntityFieldsOfTable(
             owner,
             executionOptions,
             null,
@@ -730,7 +730,7 @@ namespace Draritix.Producer.Control
       try
       {
         var expirationAnswer =
-          this.CheckExpiration(
+          this.IsInstalled(
             owner,
             executionOptions);
 
@@ -789,7 +789,7 @@ namespace Draritix.Producer.Control
           GetQualifiedEntityName("AssetGroups");
 
         var entityFields =
-          DataUtility.GetEntityFieldsOfTable(
+          UdfUtilities.GetEntityFieldsOfTable(
             owner,
             executionOptions,
             null,
@@ -933,7 +933,7 @@ namespace Draritix.Producer.Control
       try
       {
         var expirationAnswer =
-          this.CheckExpiration(
+          this.IsInstalled(
             owner,
             executionOptions);
 
@@ -992,7 +992,7 @@ namespace Draritix.Producer.Control
           GetQualifiedEntityName("Assets");
 
         var entityFields =
-          DataUtility.GetEntityFieldsOfTable(
+          UdfUtilities.GetEntityFieldsOfTable(
             owner,
             executionOptions,
             null,

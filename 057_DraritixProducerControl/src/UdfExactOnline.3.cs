@@ -98,7 +98,7 @@ namespace Draritix.Producer.Control
                 // Checks run in a fixed order: connection, field name, division, year,
                 // classification levels. The first failure decides which NA origin is reported,
                 // and no query is built before all of them pass.
-                var checkResult = CheckModelAndCurrentConnection(owner, executionOptions);
+                var checkResult = IsInstalled(owner, executionOptions);
 
                 if (!checkResult.IsSuccess)
                 {
@@ -140,7 +140,7 @@ namespace Draritix.Producer.Control
 
                 // A null result means the table's entity fields are unknown. The method then
                 // returns the MissingEntityFields NA value instead of querying.
-                var entityName = Draritix.Data.DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
+                var entityName = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
                 if (entityName != null)
                 {
@@ -495,7 +495,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                var checkResult = CheckModelAndCurrentConnection(owner, executionOptions);
+                var checkResult = IsInstalled(owner, executionOptions);
 
                 if (!checkResult.IsSuccess)
                 {
@@ -528,7 +528,7 @@ namespace Draritix.Producer.Control
                 // entityName and so relies on it being non-null.
                 var tableName = TableName("GLClassificationMemberAccounts");
 
-                var entityName = Draritix.Data.DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
+                var entityName = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
                 // Might be many GL account codes for a single member, so optimization is viable.
                 if (c_ExactOnlineOptimizeLookups
@@ -767,7 +767,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                var checkResult = CheckModelAndCurrentConnection(owner, executionOptions);
+                var checkResult = IsInstalled(owner, executionOptions);
 
                 if (!checkResult.IsSuccess)
                 {
@@ -786,7 +786,7 @@ namespace Draritix.Producer.Control
 
                 var tableName = TableName("GLClassificationMemberClassifications");
 
-                var entityName = Draritix.Data.DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
+                var entityName = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
                 if (entityName != null)
                 {

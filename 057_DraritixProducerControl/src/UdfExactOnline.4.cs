@@ -89,7 +89,7 @@ namespace Draritix.Producer.Control
 
                 string entityName = afterEntry ? GetPhysicalEntityName("BalanceLinesPerPeriod") : GetPhysicalEntityName("BalanceLinesPerPeriodProcessed");
 
-                var entityFields = DataUtility.GetEntityFieldsOfTable(owner, executionOptions,
+                var entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions,
                     null, DataContext.Current.GetConnectionManager(owner, executionOptions), entityName);
 
                 if (entityFields != null)
@@ -467,7 +467,7 @@ namespace Draritix.Producer.Control
                 // literally.
                 string entityName = GetPhysicalEntityName("BillOfMaterials");
 
-                var entityFields = DataUtility.GetEntityFieldsOfTable(owner, executionOptions,
+                var entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions,
                     null, DataContext.Current.GetConnectionManager(owner, executionOptions), entityName);
 
                 if (entityFields != null)
@@ -580,7 +580,7 @@ namespace Draritix.Producer.Control
 
                 string entityName = GetPhysicalEntityName("BudgetLines");
 
-                var entityFields = DataUtility.GetEntityFieldsOfTable(owner, executionOptions,
+                var entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions,
                     null, DataContext.Current.GetConnectionManager(owner, executionOptions), entityName);
 
                 if (entityFields != null)

@@ -46,7 +46,7 @@ public partial class UdfExactOnline : UdfBase
     {
       // Every other check comes after this one, so a missing model or connection is reported
       // before any argument problem.
-      var check = Check(owner, executionOptions);
+      var check = IsInstalled(owner, executionOptions);
 
       if (!check.IsSuccess) {
         return
@@ -174,7 +174,7 @@ public partial class UdfExactOnline : UdfBase
       // The table name goes through GetReportingSchemeTableForStorage, and its entity fields are
       // looked up through the current data context's connection manager.
       var entityName = GetReportingSchemeTableForStorage("BudgetLinesPerPeriod");
-      var efc        = DataUtility.GetEntityFieldsOfTable(owner,
+      var efc        = UdfUtilities.GetEntityFieldsOfTable(owner,
                                                       executionOptions,
                                                       null,
                                                       ((DataContextBase) DataContext.Current).GetConnectionManager(owner, executionOptions),
@@ -516,7 +516,7 @@ public partial class UdfExactOnline : UdfBase
 
     try
     {
-      var check = Check(owner, executionOptions);
+      var check = IsInstalled(owner, executionOptions);
 
       if (!check.IsSuccess) {
         return
@@ -564,7 +564,7 @@ public partial class UdfExactOnline : UdfBase
       var entityName = GetReportingSchemeTableForStorage("BudgetScenarios");
 
       
-      var efc = DataUtility.GetEntityFieldsOfTable(
+      var efc = UdfUtilities.GetEntityFieldsOfTable(
         owner
         ,executionOptions
         ,null
@@ -708,7 +708,7 @@ public partial class UdfExactOnline : UdfBase
 
     try
     {
-      var check = Check(owner, executionOptions);
+      var check = IsInstalled(owner, executionOptions);
 
       if (!check.IsSuccess) {
         return
@@ -753,7 +753,7 @@ public partial class UdfExactOnline : UdfBase
 
       var entityName = GetReportingSchemeTableForStorage("CostCenters");
 
-      var efc = DataUtility.GetEntityFieldsOfTable(
+      var efc = UdfUtilities.GetEntityFieldsOfTable(
         owner
         ,executionOptions
         ,null

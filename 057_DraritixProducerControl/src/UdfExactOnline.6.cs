@@ -125,7 +125,7 @@ namespace Draritix.Producer.Control
                     entityCostAnalysisBalanceLines = GetEntityPath("BalanceLinesPerPeriodCostAnalysisProcessed");
                 }
 
-                var entityFieldsCostAnalysisBalanceLines = DataUtility.GetEntityFieldsOfTable(
+                var entityFieldsCostAnalysisBalanceLines = UdfUtilities.GetEntityFieldsOfTable(
                     owner
                     , executionOptions
                     , null

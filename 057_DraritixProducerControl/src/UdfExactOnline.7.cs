@@ -39,7 +39,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                UdfCheckAnswer connectionCheck = CheckModelAndConnection(owner, executionOptions);
+                UdfCheckAnswer connectionCheck = IsInstalled(owner, executionOptions);
 
                 // The checks run in order and return an Excel #N/A wrapper on the first failure,
                 // before any metadata or data is fetched.

@@ -48,7 +48,7 @@ namespace Draritix.Producer.Control
             {
                 // The model and connection are checked first, so that no input validation or
                 // metadata lookup runs without an open connection.
-                UdfCheckAnswer checkAnswer = CheckModelAndConnection(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (!checkAnswer.IsSuccess)
                 {
@@ -67,7 +67,7 @@ namespace Draritix.Producer.Control
 
                 // The account code is validated as a whole number before it is used as an equality
                 // filter on DELIVERY_ACCOUNT_CODE_ATTR.
-                if (!Draritix.Data.DataUtility.IsLong(owner, executionOptions, accountCode))
+                if (!UdfUtilities.IsLong(owner, executionOptions, accountCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, eh, null, accountCode);
                 }
@@ -86,7 +86,7 @@ namespace Draritix.Producer.Control
 
                 // The entity fields describe the table's columns. Null means the table is unknown
                 // on this connection, and the else branch returns NA.
-                Draritix.Data.EntityFieldCollection entityFields = Draritix.Data.DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
+                Draritix.Data.EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
                 if (entityFields != null)
                 {
@@ -236,7 +236,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                UdfCheckAnswer checkAnswer = CheckModelAndConnection(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (!checkAnswer.IsSuccess)
                 {
@@ -269,7 +269,7 @@ namespace Draritix.Producer.Control
 
                 // The administration metadata comes from the table named by GetFullTableName,
                 // using the current connection manager.
-                Draritix.Data.EntityFieldCollection entityFields = Draritix.Data.DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
+                Draritix.Data.EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
                 if (entityFields != null)
                 {
@@ -369,7 +369,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                UdfCheckAnswer checkAnswer = CheckModelAndConnection(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (!checkAnswer.IsSuccess)
                 {
@@ -416,7 +416,7 @@ namespace Draritix.Producer.Control
                     "ExactOnlineREST.System.SystemDivisions";
 
                 // Null means the system divisions table is not available on this connection.
-                Draritix.Data.EntityFieldCollection entityFields = Draritix.Data.DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
+                Draritix.Data.EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
                 if (entityFields != null)
                 {
@@ -574,7 +574,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                UdfCheckAnswer checkAnswer = CheckModelAndConnection(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (!checkAnswer.IsSuccess)
                 {
@@ -600,7 +600,7 @@ namespace Draritix.Producer.Control
                 string tableName =
                     GetFullTableName("Employees");
 
-                Draritix.Data.EntityFieldCollection entityFields = Draritix.Data.DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
+                Draritix.Data.EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
                 if (entityFields != null)
                 {
@@ -687,7 +687,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                UdfCheckAnswer checkAnswer = CheckModelAndConnection(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (!checkAnswer.IsSuccess)
                 {
@@ -713,7 +713,7 @@ namespace Draritix.Producer.Control
                 string tableName =
                     GetFullTableName("EmploymentSalaries");
 
-                Draritix.Data.EntityFieldCollection entityFields = Draritix.Data.DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
+                Draritix.Data.EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
                 if (entityFields != null)
                 {
@@ -851,7 +851,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                UdfCheckAnswer checkAnswer = CheckModelAndConnection(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (!checkAnswer.IsSuccess)
                 {
@@ -869,7 +869,7 @@ namespace Draritix.Producer.Control
                 string tableName =
                     GetFullTableName("ExchangeRates");
 
-                Draritix.Data.EntityFieldCollection entityFields = Draritix.Data.DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
+                Draritix.Data.EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
                 if (entityFields != null)
                 {

@@ -35,7 +35,7 @@ namespace Draritix.Producer.Control
             {
                 // The readiness check comes first, so a missing model or connection is reported as
                 // #N/A before any argument is checked.
-                UdfCheckAnswer connectionCheckAnswer = CheckReady(owner, executionOptions);
+                UdfCheckAnswer connectionCheckAnswer = IsInstalled(owner, executionOptions);
 
                 if (!connectionCheckAnswer.IsSuccess)
                 {
@@ -94,7 +94,7 @@ namespace Draritix.Producer.Control
                 // so all four functions resolve their tables the same way.
                 string tableName = GetEolSchemaName("FinPeriods");
 
-                EntityFieldCollection efc = DataUtility.GetEntityFieldsOfTable(owner,
+                EntityFieldCollection efc = UdfUtilities.GetEntityFieldsOfTable(owner,
                                                                                executionOptions,
                                                                                null,
                                                                                Data.DataContext.Current.GetConnectionManager(owner, executionOptions),
@@ -275,7 +275,7 @@ namespace Draritix.Producer.Control
                 // because the catch block never uses them.
                 ExecutionHints hints = ExecutionHints.Parse(owner, executionOptions, executionHint);
 
-                UdfCheckAnswer connectionCheckAnswer = CheckReady(owner, executionOptions);
+                UdfCheckAnswer connectionCheckAnswer = IsInstalled(owner, executionOptions);
 
                 if (!connectionCheckAnswer.IsSuccess)
                 {
@@ -392,7 +392,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                UdfCheckAnswer connectionCheckAnswer = CheckReady(owner, executionOptions);
+                UdfCheckAnswer connectionCheckAnswer = IsInstalled(owner, executionOptions);
 
                 if (!connectionCheckAnswer.IsSuccess)
                 {
@@ -449,7 +449,7 @@ namespace Draritix.Producer.Control
 
                 string tableName = GetEolSchemaName("GLAccountCategories");
 
-                EntityFieldCollection efc = DataUtility.GetEntityFieldsOfTable(owner,
+                EntityFieldCollection efc = UdfUtilities.GetEntityFieldsOfTable(owner,
                                                                                executionOptions,
                                                                                null,
                                                                                Data.DataContext.Current.GetConnectionManager(owner, executionOptions),
@@ -729,7 +729,7 @@ namespace Draritix.Producer.Control
             {
                 // The same order of checks as the other XML functions: readiness first, then the
                 // field name, the division and the account code.
-                UdfCheckAnswer connectionCheckAnswer = CheckReady(owner, executionOptions);
+                UdfCheckAnswer connectionCheckAnswer = IsInstalled(owner, executionOptions);
 
                 if (!connectionCheckAnswer.IsSuccess)
                 {
@@ -774,7 +774,7 @@ namespace Draritix.Producer.Control
 
                 string tableName = GetEolSchemaName("GLAccounts");
 
-                EntityFieldCollection efc = DataUtility.GetEntityFieldsOfTable(owner,
+                EntityFieldCollection efc = UdfUtilities.GetEntityFieldsOfTable(owner,
                                                                                executionOptions,
                                                                                null,
                                                                                Data.DataContext.Current.GetConnectionManager(owner, executionOptions),

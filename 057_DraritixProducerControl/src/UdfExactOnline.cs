@@ -287,7 +287,7 @@ namespace Draritix.Producer.Control
       {
         // Models for the corporate administration available?
 
-        var answerModelDataFlow = CheckModelDataFlow(owner, executionOptions);
+        var answerModelDataFlow = IsInstalled(owner, executionOptions);
 
         // The model check comes first; without a model and open connection no other argument is
         // checked.
@@ -318,14 +318,14 @@ namespace Draritix.Producer.Control
 
         // The account code must parse as a long; a code with letters or a decimal point returns
         // #N/A before any query is built.
-        if (!DataUtility.IsLong(owner, executionOptions, accountCode))
+        if (!UdfUtilities.IsLong(owner, executionOptions, accountCode))
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
         // The entity name goes through GetEntityName, so it may differ from the literal passed in.
         var entityName = GetEntityName("AccountAddresses");
-        var entityFields  = DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, ((DataContext)DataContext.Current).GetConnectionManager(owner, executionOptions), entityName);
+        var entityFields  = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, ((DataContext)DataContext.Current).GetConnectionManager(owner, executionOptions), entityName);
 
         // Null entity fields mean the entity has no known field list; the function then returns
         // #N/A for missing entity fields instead of building a query.
@@ -446,7 +446,7 @@ namespace Draritix.Producer.Control
 
         // Models for the corporate administration available?
 
-        var answerModelDataFlow = CheckModelDataFlow(owner, executionOptions);
+        var answerModelDataFlow = IsInstalled(owner, executionOptions);
 
         if (!answerModelDataFlow.IsSuccess)
         {
@@ -470,13 +470,13 @@ namespace Draritix.Producer.Control
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
-        if (!DataUtility.IsLong(owner, executionOptions, accountCode))
+        if (!UdfUtilities.IsLong(owner, executionOptions, accountCode))
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
         var entityName = GetEntityName("AccountBankAccounts");
-        var entityFields  = DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, connectionManager, entityName);
+        var entityFields  = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, connectionManager, entityName);
 
         if (entityFields != null)
         {
@@ -599,7 +599,7 @@ namespace Draritix.Producer.Control
 
         // Models for the corporate administration available?
 
-        var answerModelDataFlow = CheckModelDataFlow(owner, executionOptions);
+        var answerModelDataFlow = IsInstalled(owner, executionOptions);
 
         if (!answerModelDataFlow.IsSuccess)
         {
@@ -623,13 +623,13 @@ namespace Draritix.Producer.Control
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
-        if (!DataUtility.IsLong(owner, executionOptions, accountCode))
+        if (!UdfUtilities.IsLong(owner, executionOptions, accountCode))
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
         var entityName = GetEntityName("AccountClassifications");
-        var entityFields  = DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, connectionManager, entityName);
+        var entityFields  = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, connectionManager, entityName);
 
         if (entityFields != null)
         {
@@ -720,7 +720,7 @@ namespace Draritix.Producer.Control
       {
         // Models for the corporate administration available?
 
-        var answerModelDataFlow = CheckModelDataFlow(owner, executionOptions);
+        var answerModelDataFlow = IsInstalled(owner, executionOptions);
 
         if (!answerModelDataFlow.IsSuccess)
         {
@@ -744,13 +744,13 @@ namespace Draritix.Producer.Control
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
-        if (!DataUtility.IsLong(owner, executionOptions, accountCode))
+        if (!UdfUtilities.IsLong(owner, executionOptions, accountCode))
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
         var entityName = GetEntityName("AccountContacts");
-        var entityFields  = DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, ((DataContext)DataContext.Current).GetConnectionManager(owner, executionOptions), entityName);
+        var entityFields  = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, ((DataContext)DataContext.Current).GetConnectionManager(owner, executionOptions), entityName);
 
         if (entityFields != null)
         {
@@ -851,7 +851,7 @@ namespace Draritix.Producer.Control
       {
         // Models for the corporate administration available?
 
-        var answerModelDataFlow = CheckModelDataFlow(owner, executionOptions);
+        var answerModelDataFlow = IsInstalled(owner, executionOptions);
 
         if (!answerModelDataFlow.IsSuccess)
         {
@@ -875,13 +875,13 @@ namespace Draritix.Producer.Control
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
-        if (!DataUtility.IsLong(owner, executionOptions, accountCode))
+        if (!UdfUtilities.IsLong(owner, executionOptions, accountCode))
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
         var entityName = GetEntityName("Accounts");
-        var entityFields  = DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, ((DataContext)DataContext.Current).GetConnectionManager(owner, executionOptions), entityName);
+        var entityFields  = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, ((DataContext)DataContext.Current).GetConnectionManager(owner, executionOptions), entityName);
 
         if (entityFields != null)
         {
@@ -977,7 +977,7 @@ namespace Draritix.Producer.Control
 
       // Without a provider part the division code must parse as a long, so "123" passes and "abc"
       // or "12.5" fails.
-      return DataUtility.IsLong(owner, executionOptions, divisionCode);
+      return UdfUtilities.IsLong(owner, executionOptions, divisionCode);
     }
 
     #endregion Private methods

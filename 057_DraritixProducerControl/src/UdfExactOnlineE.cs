@@ -63,7 +63,7 @@ namespace Draritix.Producer.Control
       {
         // Every check before the query returns a "not available" value instead of throwing, so a
         // bad argument in one cell never reaches the catch block.
-        UdfCheckAnswer checkAnswer = CheckCurrentModel(owner, executionOptions);
+        UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
         if (!checkAnswer.IsSuccess)
         {
@@ -121,7 +121,7 @@ namespace Draritix.Producer.Control
             queryTable = "ExactOnlineREST.Balances.BalanceLineTotalsCostAnalysisAllProcessed";
           }
 
-          EntityFieldCollection efc0 = DataUtility.GetEntityFieldsOfTable(owner, executionOptions, (SqlExecutionStep)null,
+          EntityFieldCollection efc0 = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, (SqlExecutionStep)null,
                                                                           DataContext.Current.GetConnectionManager(
                                                                             owner,
                                                                             executionOptions),
@@ -552,7 +552,7 @@ namespace Draritix.Producer.Control
 
       try
       {
-        UdfCheckAnswer checkAnswer = CheckCurrentModel(owner, executionOptions);
+        UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
         if (!checkAnswer.IsSuccess)
         {
@@ -577,7 +577,7 @@ namespace Draritix.Producer.Control
         
         string queryTable = GetEolXmlCostUnitTable("CostUnits");
 
-        EntityFieldCollection efc0 = DataUtility.GetEntityFieldsOfTable(owner, executionOptions, (SqlExecutionStep)null,
+        EntityFieldCollection efc0 = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, (SqlExecutionStep)null,
                                                                         DataContext.Current.GetConnectionManager(owner,
                                                                           executionOptions),
                                                                         queryTable,
@@ -657,7 +657,7 @@ namespace Draritix.Producer.Control
 
       try
       {
-        UdfCheckAnswer checkAnswer = CheckCurrentModel(owner, executionOptions);
+        UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
         if (!checkAnswer.IsSuccess)
         {
@@ -676,7 +676,7 @@ namespace Draritix.Producer.Control
 
         string queryTable = "ExactOnlineREST.Financial.GLSchemes";
 
-        EntityFieldCollection efc0 = DataUtility.GetEntityFieldsOfTable(owner, executionOptions, (SqlExecutionStep)null,
+        EntityFieldCollection efc0 = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, (SqlExecutionStep)null,
                                                                         DataContext.Current.GetConnectionManager(owner,
                                                                           executionOptions),
                                                                         queryTable,

@@ -42,7 +42,7 @@ namespace Draritix.Producer.Control
         // the catch block turns it into an exception error.
         Draritix.Data.ConnectionManager connectionManager = Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-        UdfCheckAnswer udfCheckAnswer = CheckConnection(owner, executionOptions);
+        UdfCheckAnswer udfCheckAnswer = IsInstalled(owner, executionOptions);
         if (!udfCheckAnswer.IsSuccess)
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.NoModelAndOpenConnection, executionHints, udfCheckAnswer, null);
@@ -67,7 +67,7 @@ namespace Draritix.Producer.Control
 
         // The ID filter compares against a whole number, so a value like "12a" is rejected here
         // with an NA.
-        if (!Draritix.Data.DataUtility.IsLong(owner, executionOptions, companyId) )
+        if (!UdfUtilities.IsLong(owner, executionOptions, companyId) )
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidParameterValue, executionHints, null,
             $"companyId:{companyId}");
@@ -77,7 +77,7 @@ namespace Draritix.Producer.Control
         //
         string tableName = "Companies";
 
-        Draritix.Data.EntityFieldCollection entityFields = Draritix.Data.DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, connectionManager, tableName);
+        Draritix.Data.EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, connectionManager, tableName);
 
         if (entityFields == null)
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingEntityFields, executionHints, null, null);
@@ -139,7 +139,7 @@ namespace Draritix.Producer.Control
       {
         Draritix.Data.ConnectionManager connectionManager = Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-        UdfCheckAnswer udfCheckAnswer = CheckConnection(owner, executionOptions);
+        UdfCheckAnswer udfCheckAnswer = IsInstalled(owner, executionOptions);
         if (!udfCheckAnswer.IsSuccess)
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.NoModelAndOpenConnection, executionHints, udfCheckAnswer, null);
@@ -154,7 +154,7 @@ namespace Draritix.Producer.Control
         //
         string tableName = "Debtors";
 
-        Draritix.Data.EntityFieldCollection entityFields = Draritix.Data.DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, connectionManager, tableName);
+        Draritix.Data.EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, connectionManager, tableName);
 
         if (entityFields == null)
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingEntityFields, executionHints, null, null);

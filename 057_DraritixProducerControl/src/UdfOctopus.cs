@@ -89,7 +89,7 @@ namespace Draritix.Producer.Control
             {
                 var connectionManager= DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-                var modelCheck = DatabaseModelOpenConnectionCheck(owner, executionOptions);
+                var modelCheck = IsInstalled(owner, executionOptions);
 
                 if (!modelCheck.IsSuccess)
                 {
@@ -117,7 +117,7 @@ namespace Draritix.Producer.Control
 
                 var tableName= "Dossiers";
 
-                var fields= DataUtility.GetEntityFieldsOfTable(
+                var fields= UdfUtilities.GetEntityFieldsOfTable(
                     owner,
                     executionOptions,
                     null,
@@ -207,7 +207,7 @@ namespace Draritix.Producer.Control
             {
                 var connectionManager= DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-                var modelCheck = DatabaseModelOpenConnectionCheck(owner, executionOptions);
+                var modelCheck = IsInstalled(owner, executionOptions);
 
                 if (!modelCheck.IsSuccess)
                 {
@@ -259,7 +259,7 @@ namespace Draritix.Producer.Control
 
                 var tableName= "Bookyears";
 
-                var fields= DataUtility.GetEntityFieldsOfTable(
+                var fields= UdfUtilities.GetEntityFieldsOfTable(
                     owner,
                     executionOptions,
                     null,
@@ -354,7 +354,7 @@ namespace Draritix.Producer.Control
             {
                 var connectionManager= DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-                var modelCheck = DatabaseModelOpenConnectionCheck(owner, executionOptions);
+                var modelCheck = IsInstalled(owner, executionOptions);
 
                 if (!modelCheck.IsSuccess)
                 {
@@ -406,7 +406,7 @@ namespace Draritix.Producer.Control
 
                 var tableName= "VATCodes";
 
-                var fields= DataUtility.GetEntityFieldsOfTable(
+                var fields= UdfUtilities.GetEntityFieldsOfTable(
                     owner,
                     executionOptions,
                     null,
@@ -501,7 +501,7 @@ namespace Draritix.Producer.Control
             {
                 var connectionManager= DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-                var modelCheck = DatabaseModelOpenConnectionCheck(owner, executionOptions);
+                var modelCheck = IsInstalled(owner, executionOptions);
 
                 if (!modelCheck.IsSuccess)
                 {
@@ -553,7 +553,7 @@ namespace Draritix.Producer.Control
 
                 var tableName= "Products";
 
-                var fields= DataUtility.GetEntityFieldsOfTable(
+                var fields= UdfUtilities.GetEntityFieldsOfTable(
                     owner,
                     executionOptions,
                     null,
@@ -648,7 +648,7 @@ namespace Draritix.Producer.Control
             {
                 var connectionManager= DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-                var modelCheck = DatabaseModelOpenConnectionCheck(owner, executionOptions);
+                var modelCheck = IsInstalled(owner, executionOptions);
 
                 if (!modelCheck.IsSuccess)
                 {
@@ -700,7 +700,7 @@ namespace Draritix.Producer.Control
 
                 var tableName= "BookyearPeriods";
 
-                var fields= DataUtility.GetEntityFieldsOfTable(
+                var fields= UdfUtilities.GetEntityFieldsOfTable(
                     owner,
                     executionOptions,
                     null,
@@ -796,7 +796,7 @@ namespace Draritix.Producer.Control
             {
                 var connectionManager= DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-                var modelCheck = DatabaseModelOpenConnectionCheck(owner, executionOptions);
+                var modelCheck = IsInstalled(owner, executionOptions);
 
                 if (!modelCheck.IsSuccess)
                 {
@@ -860,7 +860,7 @@ namespace Draritix.Producer.Control
 
                 var tableName= "Accounts";
 
-                var fields= DataUtility.GetEntityFieldsOfTable(
+                var fields= UdfUtilities.GetEntityFieldsOfTable(
                     owner,
                     executionOptions,
                     null,
@@ -985,7 +985,7 @@ namespace Draritix.Producer.Control
                 return true;
             }
 
-            return DataUtility.IsLong(owner, executionOptions, companyCode);
+            return UdfUtilities.IsLong(owner, executionOptions, companyCode);
         }
 #endif
         #endregion

@@ -78,7 +78,7 @@ namespace Draritix.Producer.Control
             {
                 var connectionManager= DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-                var modelCheck = DatabaseModelOpenConnectionCheck(owner, executionOptions);
+                var modelCheck = IsInstalled(owner, executionOptions);
 
                 if (!modelCheck.IsSuccess)
                 {
@@ -117,7 +117,7 @@ namespace Draritix.Producer.Control
 
                 var tableName= "res.users";
 
-                var fields= DataUtility.GetEntityFieldsOfTable(
+                var fields= UdfUtilities.GetEntityFieldsOfTable(
                     owner,
                     executionOptions,
                     null,

@@ -14,7 +14,7 @@ namespace Draritix.Producer.Control
     /// <summary>
     /// UDF repository for the Control.
     /// </summary>
-    public class UdfRepository
+    public partial class UdfRepository
                                 : UdfBase
     {
         /// <summary>

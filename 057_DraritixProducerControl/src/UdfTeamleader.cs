@@ -42,7 +42,7 @@ namespace Draritix.Producer.Control
 
         // The model and connection check runs first, so a missing connection always reports
         // NoModelAndOpenConnection.
-        var ca = CheckModelAndConnection(owner, executionOptions);
+        var ca = IsInstalled(owner, executionOptions);
 
         if (!ca.IsSuccess)
         {
@@ -82,7 +82,7 @@ namespace Draritix.Producer.Control
         const string tableName = "Company";
 
         var tableMetadata =
-          DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
+          UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
 
         if (tableMetadata != null)
         {

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Concurrent;
+using System.Globalization;
 using Draritix.Basics;
+using Draritix.Data;
 
 namespace Draritix.Producer.Control
 {
@@ -32,6 +34,33 @@ namespace Draritix.Producer.Control
                 false, IsExcelError(returnValue), DateTime.UtcNow - startTimestamp, returnValue, field01Value, field02Value, field03Value,
                 field04Value, field05Value, field06Value, field07Value, field08Value, field09Value,
                 field10Value, field11Value);
+        }
+
+        /// <summary>
+        /// The fields of a table of the connection, from the definition of the table in the connection's metadata; null
+        /// when no data container of the connection knows the table. The table name may be qualified with catalog,
+        /// schema and data container alias; a data container alias given apart qualifies it.
+        /// </summary>
+        public static EntityFieldCollection GetEntityFieldsOfTable(
+            GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep,
+            ConnectionManager connectionManager, string tableName, string dataContainerAlias = null)
+        {
+            string fullQualifiedName = string.IsNullOrEmpty(dataContainerAlias) ? tableName : tableName + "@" + dataContainerAlias;
+
+            ObjectDefinition objectDefinition =
+                connectionManager
+                    ?.GetDatabaseMetadata(owner, executionOptions, sqlExecutionStep)
+                    ?.GetObjectDefinitionByName(owner, executionOptions, sqlExecutionStep, fullQualifiedName);
+
+            return objectDefinition == null ? null : new DynamicEntityFieldCollection(owner, executionOptions, sqlExecutionStep, objectDefinition);
+        }
+
+        /// <summary>
+        /// Whether a text is a whole number within the range of a long, such as an account code.
+        /// </summary>
+        public static bool IsLong(GlobalState owner, ExecutionOptions executionOptions, string value)
+        {
+            return long.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out _);
         }
     }
 

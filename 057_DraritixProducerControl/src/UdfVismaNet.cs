@@ -105,7 +105,7 @@ namespace Draritix.Producer.Control
 
         // The connection check comes before any argument validation, so a missing model or
         // connection gives #N/A even when the arguments are also wrong.
-        var ca = CheckModelAndConnection(owner, executionOptions);
+        var ca = IsInstalled(owner, executionOptions);
 
         if (!ca.IsSuccess)
         {
@@ -131,7 +131,7 @@ namespace Draritix.Producer.Control
         const string tableName = "AvailableContexts";
 
         var tableMetadata =
-          DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
+          UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
 
         // If the table metadata is missing, the method falls through to a MissingEntityFields
         // #N/A.
@@ -235,7 +235,7 @@ namespace Draritix.Producer.Control
       {
         var connection = DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-        var ca = CheckModelAndConnection(owner, executionOptions);
+        var ca = IsInstalled(owner, executionOptions);
 
         if (!ca.IsSuccess)
         {
@@ -259,7 +259,7 @@ namespace Draritix.Producer.Control
         const string tableName = "Customers";
 
         var tableMetadata =
-          DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
+          UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
 
         if (tableMetadata != null)
         {
@@ -367,7 +367,7 @@ namespace Draritix.Producer.Control
       {
         var connection = DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-        var ca = CheckModelAndConnection(owner, executionOptions);
+        var ca = IsInstalled(owner, executionOptions);
 
         if (!ca.IsSuccess)
         {
@@ -391,7 +391,7 @@ namespace Draritix.Producer.Control
         const string tableName = "Branches";
 
         var tableMetadata =
-          DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
+          UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
 
         if (tableMetadata != null)
         {
@@ -499,7 +499,7 @@ namespace Draritix.Producer.Control
       {
         var connection = DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-        var ca = CheckModelAndConnection(owner, executionOptions);
+        var ca = IsInstalled(owner, executionOptions);
 
         if (!ca.IsSuccess)
         {
@@ -523,7 +523,7 @@ namespace Draritix.Producer.Control
         const string tableName = "Accounts";
 
         var tableMetadata =
-          DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
+          UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
 
         if (tableMetadata != null)
         {
@@ -636,7 +636,7 @@ namespace Draritix.Producer.Control
       {
         var connection = DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-        var ca = CheckModelAndConnection(owner, executionOptions);
+        var ca = IsInstalled(owner, executionOptions);
 
         if (!ca.IsSuccess)
         {
@@ -660,7 +660,7 @@ namespace Draritix.Producer.Control
         const string tableName = "GeneralLedgerBalances";
 
         var tableMetadata =
-          DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
+          UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
 
         if (tableMetadata != null)
         {
