@@ -79,7 +79,7 @@ public class UdfDraritixProducer
                 if (!String.IsNullOrEmpty(applicationCode))
                 {
                     // Filters the view on its APN_CODE column.
-                    fo.AddFilter(owner, executionOptions, pb["APN_CODE"], CompareOperator.EQUAL_TO, applicationCode);
+                    fo.AddFilter(owner, executionOptions, pb["APN_CODE"], CompareOperator.Equals, applicationCode);
                 }
 
 

@@ -92,7 +92,7 @@ namespace Draritix.Producer.Control
         // projectCode has already been checked for empty above, so this filter is always added.
         if (!string.IsNullOrEmpty(projectCode))
           query.AddFilter(owner, executionOptions, entityFields["PJT_CODE"],
-            Draritix.Data.CompareOperator.Eq,
+            Draritix.Data.CompareOperator.Equals,
             projectCode
           );
 
@@ -178,7 +178,7 @@ namespace Draritix.Producer.Control
 
         if (!string.IsNullOrEmpty(processCode))
           query.AddFilter(owner, executionOptions, entityFields["TAK_CODE"],
-            Draritix.Data.CompareOperator.Eq,
+            Draritix.Data.CompareOperator.Equals,
             processCode
           );
 

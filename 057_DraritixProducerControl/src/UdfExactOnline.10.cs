@@ -424,7 +424,7 @@ namespace Draritix.Producer.Control
                             owner,
                             executionOptions,
                             entryDateAttr,
-                            CompareOperator.GreaterThanOrEquals,
+                            CompareOperator.MoreThanOrEqual,
                             entryDateFrom);
 
                         if (!hints.IsFetchAllRows)
@@ -451,7 +451,7 @@ namespace Draritix.Producer.Control
                             owner,
                             executionOptions,
                             fields["DATE"],
-                            CompareOperator.LessThanOrEquals,
+                            CompareOperator.LessThanOrEqual,
                             entryDateTo);
 
                         if (!hints.IsFetchAllRows)
@@ -500,7 +500,7 @@ namespace Draritix.Producer.Control
                             owner,
                             executionOptions,
                             lineAttr,
-                            CompareOperator.GreaterThanOrEquals,
+                            CompareOperator.MoreThanOrEqual,
                             lineFrom);
                     }
 
@@ -510,7 +510,7 @@ namespace Draritix.Producer.Control
                             owner,
                             executionOptions,
                             lineAttr,
-                            CompareOperator.LessThanOrEquals,
+                            CompareOperator.LessThanOrEqual,
                             lineTo);
                     }
 
@@ -522,7 +522,7 @@ namespace Draritix.Producer.Control
                             owner,
                             executionOptions,
                             entryAttr,
-                            CompareOperator.GreaterThanOrEquals,
+                            CompareOperator.MoreThanOrEqual,
                             entryFrom);
 
                         if (!hints.IsFetchAllRows)
@@ -542,7 +542,7 @@ namespace Draritix.Producer.Control
                             owner,
                             executionOptions,
                             entryAttr,
-                            CompareOperator.LessThanOrEquals,
+                            CompareOperator.LessThanOrEqual,
                             entryTo
                         );
 
@@ -898,7 +898,7 @@ namespace Draritix.Producer.Control
                             owner,
                             executionOptions,
                             transactionDate,
-                            CompareOperator.GreaterThanOrEquals,
+                            CompareOperator.MoreThanOrEqual,
                             transactionDateFrom);
 
                         if (!hints.IsFetchAllRows)
@@ -922,7 +922,7 @@ namespace Draritix.Producer.Control
                             owner,
                             executionOptions,
                             transactionDate,
-                            CompareOperator.LessThanOrEquals,
+                            CompareOperator.LessThanOrEqual,
                             transactionDateTo);
 
                         if (!hints.IsFetchAllRows)
@@ -957,7 +957,7 @@ namespace Draritix.Producer.Control
                             owner,
                             executionOptions,
                             entryAttr,
-                            CompareOperator.GreaterThanOrEquals,
+                            CompareOperator.MoreThanOrEqual,
                             entryFrom);
 
                         if (!hints.IsFetchAllRows)
@@ -978,7 +978,7 @@ namespace Draritix.Producer.Control
                             owner,
                             executionOptions,
                             entryAttr,
-                            CompareOperator.LessThanOrEquals,
+                            CompareOperator.LessThanOrEqual,
                             entryTo
                         );
 
@@ -1524,7 +1524,7 @@ namespace Draritix.Producer.Control
                         owner,
                         executionOptions,
                         lineNumberAttr,
-                        CompareOperator.GreaterThan,
+                        CompareOperator.MoreThan,
                         0);
 
                     // Exact-specific deviation in data model definition. 

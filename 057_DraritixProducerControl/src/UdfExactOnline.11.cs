@@ -488,7 +488,7 @@ namespace Draritix.Producer.Control
                         owner,
                         executionOptions,
                         colStartDate,
-                        CompareOperator.LessOrEquals,
+                        CompareOperator.LessThanOrEqual,
                         calendarDateUtc, null
                     );
 

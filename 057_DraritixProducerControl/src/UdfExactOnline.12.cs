@@ -141,7 +141,7 @@ public partial class UdfExactOnline
                         , CompareOperator.Equals
                         , projectCode
                         , null
-                        , LogicalOperator.None);
+                        , LogicalOperator.And);
 
                 // Performance filters are added only when the hints do not ask for all rows; with
                 // that hint the query relies on the plain filters alone.
@@ -412,7 +412,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , projectCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 // The account filter also feeds a performance filter unless all rows are
@@ -427,7 +427,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , accountCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
@@ -445,7 +445,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , itemCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 // An employee id of 0 means "any employee".
@@ -459,7 +459,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , employeeHid
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
@@ -474,10 +474,10 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnDateTo
-                            , CompareOperator.GreaterThanOrEqual
+                            , CompareOperator.MoreThanOrEqual
                             , dateFrom
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
@@ -497,7 +497,7 @@ public partial class UdfExactOnline
                             , CompareOperator.LessThan
                             , dateTo
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
@@ -516,7 +516,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , status
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
@@ -536,7 +536,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , jobTitle
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (!string.IsNullOrEmpty(jobGroup))
@@ -549,7 +549,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , jobGroup
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (!string.IsNullOrEmpty(departmentCode))
@@ -562,7 +562,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , departmentCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (!string.IsNullOrEmpty(costCentreCode))
@@ -575,7 +575,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , costCentreCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 // Order matters here: divisionCode is split first, and the remaining code is then
@@ -745,7 +745,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , itemCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
@@ -763,7 +763,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , warehouseCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
@@ -1050,7 +1050,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , projectCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (!string.IsNullOrEmpty(accountCode))
@@ -1063,7 +1063,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , accountCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
@@ -1081,7 +1081,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , itemCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 // An employee id of 0 means "any employee".
@@ -1095,7 +1095,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , employeeHid
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
@@ -1110,10 +1110,10 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnDate
-                            , CompareOperator.GreaterThanOrEqual
+                            , CompareOperator.MoreThanOrEqual
                             , dateFrom
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
@@ -1131,7 +1131,7 @@ public partial class UdfExactOnline
                             , CompareOperator.LessThan
                             , dateTo
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
@@ -1150,7 +1150,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , status
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
@@ -1168,10 +1168,10 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnQuantity
-                            , CompareOperator.GreaterThanOrEqual
+                            , CompareOperator.MoreThanOrEqual
                             , quantityFrom
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (quantityTo >= 0)
@@ -1184,7 +1184,7 @@ public partial class UdfExactOnline
                             , CompareOperator.LessThanOrEqual
                             , quantityTo
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (priceValueFrom >= 0)
@@ -1194,10 +1194,10 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnPriceValue
-                            , CompareOperator.GreaterThanOrEqual
+                            , CompareOperator.MoreThanOrEqual
                             , priceValueFrom
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (priceValueTo >= 0)
@@ -1210,7 +1210,7 @@ public partial class UdfExactOnline
                             , CompareOperator.LessThanOrEqual
                             , priceValueTo
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (priceTotalValueFrom >= 0)
@@ -1220,10 +1220,10 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnPriceTotalValue
-                            , CompareOperator.GreaterThanOrEqual
+                            , CompareOperator.MoreThanOrEqual
                             , priceTotalValueFrom
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (priceTotalValueTo >= 0)
@@ -1236,7 +1236,7 @@ public partial class UdfExactOnline
                             , CompareOperator.LessThanOrEqual
                             , priceTotalValueTo
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 // These four filters use columns that exist only on the extended entity.
@@ -1250,7 +1250,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , jobTitle
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (!string.IsNullOrEmpty(jobGroup))
@@ -1263,7 +1263,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , jobGroup
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (!string.IsNullOrEmpty(departmentCode))
@@ -1276,7 +1276,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , departmentCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (!string.IsNullOrEmpty(costCentreCode))
@@ -1289,7 +1289,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , costCentreCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 // Split first; RewriteDivisionCodeToCDiv reads the divisionCode value updated

@@ -152,11 +152,11 @@ namespace Draritix.Producer.Control
                         }
                         else if (dateFrom.HasValue)
                         {
-                            queryObject.AddFilter(owner, executionOptions, dateColumn, CompareOperator.GreaterThanOrEquals, dateFrom);
+                            queryObject.AddFilter(owner, executionOptions, dateColumn, CompareOperator.MoreThanOrEqual, dateFrom);
                         }
                         else if (dateTo.HasValue)
                         {
-                            queryObject.AddFilter(owner, executionOptions, dateColumn, CompareOperator.SmallerThanOrEquals, dateTo);
+                            queryObject.AddFilter(owner, executionOptions, dateColumn, CompareOperator.LessThanOrEqual, dateTo);
                         }
                     }
 
@@ -242,11 +242,11 @@ namespace Draritix.Producer.Control
                         }
                         else if (reportingPeriodFrom != 0)
                         {
-                            queryObject.AddFilter(owner, executionOptions, financialPeriodColumn, CompareOperator.GreaterThanOrEquals, reportingPeriodFrom);
+                            queryObject.AddFilter(owner, executionOptions, financialPeriodColumn, CompareOperator.MoreThanOrEqual, reportingPeriodFrom);
                         }
                         else if (reportingPeriodTo != 0)
                         {
-                            queryObject.AddFilter(owner, executionOptions, financialPeriodColumn, CompareOperator.SmallerThanOrEquals, reportingPeriodTo);
+                            queryObject.AddFilter(owner, executionOptions, financialPeriodColumn, CompareOperator.LessThanOrEqual, reportingPeriodTo);
                         }
                     }
 
@@ -258,11 +258,11 @@ namespace Draritix.Producer.Control
                         }
                         else if (entryNumberFrom != 0)
                         {
-                            queryObject.AddFilter(owner, executionOptions, entryNumberColumn, CompareOperator.GreaterThanOrEquals, entryNumberFrom);
+                            queryObject.AddFilter(owner, executionOptions, entryNumberColumn, CompareOperator.MoreThanOrEqual, entryNumberFrom);
                         }
                         else if (entryNumberTo != 0)
                         {
-                            queryObject.AddFilter(owner, executionOptions, entryNumberColumn, CompareOperator.SmallerThanOrEquals, entryNumberTo);
+                            queryObject.AddFilter(owner, executionOptions, entryNumberColumn, CompareOperator.LessThanOrEqual, entryNumberTo);
                         }
                     }
 
@@ -274,11 +274,11 @@ namespace Draritix.Producer.Control
                         }
                         else if (invoiceNumberFrom != 0)
                         {
-                            queryObject.AddFilter(owner, executionOptions, invoiceNumberColumn, CompareOperator.GreaterThanOrEquals, invoiceNumberFrom);
+                            queryObject.AddFilter(owner, executionOptions, invoiceNumberColumn, CompareOperator.MoreThanOrEqual, invoiceNumberFrom);
                         }
                         else if (invoiceNumberTo != 0)
                         {
-                            queryObject.AddFilter(owner, executionOptions, invoiceNumberColumn, CompareOperator.SmallerThanOrEquals, invoiceNumberTo);
+                            queryObject.AddFilter(owner, executionOptions, invoiceNumberColumn, CompareOperator.LessThanOrEqual, invoiceNumberTo);
                         }
                     }
 
@@ -362,13 +362,13 @@ namespace Draritix.Producer.Control
                                 {
                                     basicFilters.Add(
                                         new SimpleFilter(
-                                            owner, executionOptions, column, CompareOperator.GreaterThanOrEquals, start));
+                                            owner, executionOptions, column, CompareOperator.MoreThanOrEqual, start));
                                 }
                                 else if (!string.IsNullOrEmpty(end))
                                 {
                                     basicFilters.Add(
                                         new SimpleFilter(
-                                            owner, executionOptions, column, CompareOperator.SmallerThanOrEquals, end));
+                                            owner, executionOptions, column, CompareOperator.LessThanOrEqual, end));
                                 }
                                 else
                                 {
@@ -620,11 +620,11 @@ namespace Draritix.Producer.Control
                     }
                     else if (!string.IsNullOrEmpty(fromValue))
                     {
-                        return new SimpleFilter(owner, executionOptions, field, CompareOperator.GreaterThanOrEquals, fromValue);
+                        return new SimpleFilter(owner, executionOptions, field, CompareOperator.MoreThanOrEqual, fromValue);
                     }
                     else
                     {
-                        return new SimpleFilter(owner, executionOptions, field, CompareOperator.SmallerThanOrEquals, toValue);
+                        return new SimpleFilter(owner, executionOptions, field, CompareOperator.LessThanOrEqual, toValue);
                     }
                 }
                 else

@@ -472,7 +472,7 @@ public partial class UdfExactOnline
                 };
 
                 // Without this filter, classifications get GL accounts depending on other schemes.
-                queryObject.AddFilter(owner, executionOptions, glAccountCodeColumn, CompareOperator.IsNotNull, false, null, LogicalOperator.And);
+                queryObject.AddFilter(owner, executionOptions, glAccountCodeColumn, CompareOperator.IsNull, false, null, LogicalOperator.And);
 
                 if (!String.IsNullOrEmpty(reportingSchemeCode))
                 {
@@ -562,7 +562,7 @@ public partial class UdfExactOnline
                 result.Add(owner,
                            executionOptions,
                            entityField,
-                           CompareOperator.OneOf,
+                           CompareOperator.In,
                            glAccountsUsed);
             }
             else

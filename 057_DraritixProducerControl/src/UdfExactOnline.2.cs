@@ -203,7 +203,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             filterExactOnlineField,
-            CompareOperator.Eq,
+            CompareOperator.Equals,
             accountCode);
         }
 
@@ -214,7 +214,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             filterCurrencyFields,
-            CompareOperator.Eq,
+            CompareOperator.Equals,
             currencyCode);
         }
 
@@ -239,7 +239,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             numberFields,
-            CompareOperator.Ge,
+            CompareOperator.MoreThanOrEqual,
             entryNumberFrom);
         }
 
@@ -249,7 +249,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             numberFields,
-            CompareOperator.Le,
+            CompareOperator.LessThanOrEqual,
             entryNumberTo);
         }
 
@@ -261,7 +261,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             invoiceDateFields,
-            CompareOperator.Ge,
+            CompareOperator.MoreThanOrEqual,
             invoiceDateFrom);
         }
 
@@ -271,7 +271,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             invoiceDateFields,
-            CompareOperator.Le,
+            CompareOperator.LessThanOrEqual,
             invoiceDateTo);
         }
 
@@ -281,7 +281,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             dueDateFields,
-            CompareOperator.Ge,
+            CompareOperator.MoreThanOrEqual,
             dueDateFrom);
         }
 
@@ -291,7 +291,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             dueDateFields,
-            CompareOperator.Le,
+            CompareOperator.LessThanOrEqual,
             dueDateTo);
         }
 
@@ -537,7 +537,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             filterExactOnlineField,
-            CompareOperator.Eq,
+            CompareOperator.Equals,
             accountCode);
         }
 
@@ -548,7 +548,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             filterCurrencyFields,
-            CompareOperator.Eq,
+            CompareOperator.Equals,
             currencyCode);
         }
 
@@ -573,7 +573,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             numberFields,
-            CompareOperator.Ge,
+            CompareOperator.MoreThanOrEqual,
             entryNumberFrom);
         }
 
@@ -583,7 +583,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             numberFields,
-            CompareOperator.Le,
+            CompareOperator.LessThanOrEqual,
             entryNumberTo);
         }
 
@@ -607,7 +607,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             invoiceDateFields,
-            CompareOperator.Ge,
+            CompareOperator.MoreThanOrEqual,
             invoiceDateFrom);
         }
 
@@ -617,7 +617,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             invoiceDateFields,
-            CompareOperator.Le,
+            CompareOperator.LessThanOrEqual,
             invoiceDateTo);
         }
 
@@ -627,7 +627,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             dueDateFields,
-            CompareOperator.Ge,
+            CompareOperator.MoreThanOrEqual,
             dueDateFrom);
         }
 
@@ -637,7 +637,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             dueDateFields,
-            CompareOperator.Le,
+            CompareOperator.LessThanOrEqual,
             dueDateTo);
         }
 
@@ -829,7 +829,7 @@ namespace Draritix.Producer.Control
           owner,
           executionOptions,
           filterExactOnlineField,
-          CompareOperator.Eq,
+          CompareOperator.Equals,
           assetGroupCode);
 
         // When all rows are requested, the code is applied only as a row filter. Otherwise it is
@@ -1032,7 +1032,7 @@ namespace Draritix.Producer.Control
           owner,
           executionOptions,
           filterExactOnlineField,
-          CompareOperator.Eq,
+          CompareOperator.Equals,
           assetCode);
 
         // When all rows are requested, the code is applied only as a row filter. Otherwise it is

@@ -385,12 +385,12 @@ namespace Draritix.Producer.Control
                     {
                         if (reportingPeriodFrom != 0)
                         {
-                            whereClause.AddFilter(owner, executionOptions, columnReportingPeriod, CompareOperator.GreaterThanOrEqualsTo, reportingPeriodFrom);
+                            whereClause.AddFilter(owner, executionOptions, columnReportingPeriod, CompareOperator.MoreThanOrEqual, reportingPeriodFrom);
                         }
 
                         if (reportingPeriodTo != 0)
                         {
-                            whereClause.AddFilter(owner, executionOptions, columnReportingPeriod, CompareOperator.LessThanOrEqualsTo, reportingPeriodTo);
+                            whereClause.AddFilter(owner, executionOptions, columnReportingPeriod, CompareOperator.LessThanOrEqual, reportingPeriodTo);
                         }
                     }
 

@@ -277,7 +277,7 @@ public partial class UdfExactOnline : UdfBase
         query.AddFilter(owner,
                         executionOptions,
                         periodsBudgetLinePeriodAttr,
-                        CompareOperator.GreaterThanOrEqual,
+                        CompareOperator.MoreThanOrEqual,
                         budgetFinancialPeriodFrom);
 
         query.AddFilter(owner,

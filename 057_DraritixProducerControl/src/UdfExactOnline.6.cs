@@ -572,7 +572,7 @@ namespace Draritix.Producer.Control
                                 owner
                                 , executionOptions
                                 , fieldReportingPeriod
-                                , compareOperator: CompareOperator.GreaterEqual
+                                , compareOperator: CompareOperator.MoreThanOrEqual
                                 , filterValue: reportingPeriodFrom);
 
                         // The period bound is also passed as a restriction hint unless all rows
@@ -595,7 +595,7 @@ namespace Draritix.Producer.Control
                                 owner
                                 , executionOptions
                                 , fieldReportingPeriod
-                                , compareOperator: CompareOperator.LessEqual
+                                , compareOperator: CompareOperator.LessThanOrEqual
                                 , filterValue: reportingPeriodTo);
 
                         if (!executionHints.IsFetchAllRows)
@@ -620,7 +620,7 @@ namespace Draritix.Producer.Control
                                     owner
                                     , executionOptions
                                     , fieldCostCentreCodeFilter
-                                    , compareOperator: CompareOperator.ValueIsNull
+                                    , compareOperator: CompareOperator.IsNull
                                     , filterValue: true);
                         }
                         else
@@ -643,7 +643,7 @@ namespace Draritix.Producer.Control
                                     owner
                                     , executionOptions
                                     , fieldCostUnitCodeFilter
-                                    , compareOperator: CompareOperator.ValueIsNull
+                                    , compareOperator: CompareOperator.IsNull
                                     , filterValue: true);
                         }
                         else

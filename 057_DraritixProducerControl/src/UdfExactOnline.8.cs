@@ -146,25 +146,25 @@ namespace Draritix.Producer.Control
                     if (!IsUndefinedDate(entryDateFrom))
                     {
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, entryDateColumn, CompareOperator.GreaterEqual, entryDateFrom);
+                            .AddFilter(owner, executionOptions, entryDateColumn, CompareOperator.MoreThanOrEqual, entryDateFrom);
                     }
 
                     if (!IsUndefinedDate(entryDateTo))
                     {
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, entryDateColumn, CompareOperator.LessEqual, entryDateTo);
+                            .AddFilter(owner, executionOptions, entryDateColumn, CompareOperator.LessThanOrEqual, entryDateTo);
                     }
 
                     if (!IsUndefinedDate(deliveryDateFrom))
                     {
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, deliveryDateColumn, CompareOperator.GreaterEqual, deliveryDateFrom);
+                            .AddFilter(owner, executionOptions, deliveryDateColumn, CompareOperator.MoreThanOrEqual, deliveryDateFrom);
                     }
 
                     if (!IsUndefinedDate(deliveryDateTo))
                     {
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, deliveryDateColumn, CompareOperator.LessEqual, deliveryDateTo);
+                            .AddFilter(owner, executionOptions, deliveryDateColumn, CompareOperator.LessThanOrEqual, deliveryDateTo);
                     }
 
                     // SplitPartitionAndProvider must run before AddDivisionFilter. It takes the
@@ -776,7 +776,7 @@ namespace Draritix.Producer.Control
                     // moment and either ends on or after it or has no end date. The start filter
                     // is added to the query separately from the end-date group.
                     autopaymentQueryObjectSingle
-                        .AddFilter(owner, executionOptions, startDateColumn, CompareOperator.LessEqual, calendarDateUtc);
+                        .AddFilter(owner, executionOptions, startDateColumn, CompareOperator.LessThanOrEqual, calendarDateUtc);
 
                     // The two end-date conditions go into a FilterGroup joined by Or. This keeps
                     // open-ended salaries with a null ENDDATE in the result. Adding them as plain
@@ -787,7 +787,7 @@ namespace Draritix.Producer.Control
                             FilterGroup(owner, executionOptions);
 
                     fg
-                        .Add(owner, executionOptions, endDateColumn, CompareOperator.GreaterEqual, calendarDateUtc);
+                        .Add(owner, executionOptions, endDateColumn, CompareOperator.MoreThanOrEqual, calendarDateUtc);
                     fg
                         .Add(owner, executionOptions, endDateColumn, CompareOperator.IsNull, true, LogicalOperator.Or);
 
@@ -948,7 +948,7 @@ namespace Draritix.Producer.Control
                         // We are looking for an exchange rate for a foreign currency at a certain date. Hence the most appropriate exchange rate is the last one before that date.
 
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, dateColumn, CompareOperator.LessEqual,
+                            .AddFilter(owner, executionOptions, dateColumn, CompareOperator.LessThanOrEqual,
                                     calendarDate
                                         .AddDays(searchMaxDaysAfter));
 
@@ -957,7 +957,7 @@ namespace Draritix.Producer.Control
                         // the calendar date. If the range holds several rates, the choice between
                         // them is left to resultAggregationMethod.
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, dateColumn, CompareOperator.GreaterEqual,
+                            .AddFilter(owner, executionOptions, dateColumn, CompareOperator.MoreThanOrEqual,
                                     calendarDate
                                         .AddDays(-searchMaxDaysBefore));
 

@@ -142,13 +142,13 @@ namespace Draritix.Producer.Control
                     queryObject.AddFilter(owner,
                                           executionOptions,
                                           startDateDatabaseColumn,
-                                          CompareOperator.GreaterEqual,
+                                          CompareOperator.MoreThanOrEqual,
                                           calendarDate);
 
                     queryObject.AddFilter(owner,
                                           executionOptions,
                                           endDateDatabaseColumn,
-                                          CompareOperator.SmallerEqual,
+                                          CompareOperator.LessThanOrEqual,
                                           calendarDate);
                 }
 
@@ -169,7 +169,7 @@ namespace Draritix.Producer.Control
                     queryObject.AddFilter(owner,
                                           executionOptions,
                                           periodNumberAttributeColumn,
-                                          CompareOperator.SmallerEqual,
+                                          CompareOperator.LessThanOrEqual,
                                           reportingPeriod);
                 }
 

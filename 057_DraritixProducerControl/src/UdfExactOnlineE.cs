@@ -458,7 +458,7 @@ namespace Draritix.Producer.Control
             // The year bound is exclusive, and 0 means no year filter.
             if (reportingYearExcl != 0)
             {
-              qo0.AddFilter(owner, executionOptions, yearColumn, CompareOperator.SmallerThan, reportingYearExcl);
+              qo0.AddFilter(owner, executionOptions, yearColumn, CompareOperator.LessThan, reportingYearExcl);
             }
 
             // Null skips the filter. An empty string asks for rows where the cost centre is null.

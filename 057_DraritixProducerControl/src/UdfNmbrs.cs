@@ -97,7 +97,7 @@ namespace Draritix.Producer.Control
           };
 
         query.AddFilter(owner, executionOptions, entityFields["ID"],
-          Draritix.Data.CompareOperator.Eq,
+          Draritix.Data.CompareOperator.Equals,
           companyId
         );
 
