@@ -96,7 +96,7 @@ public abstract class UdfBase : IUdfBase
         if (providerForAlias is not null)
         {
             var visiblePartitions =
-                providerForAlias.GetPartitionsCached(owner, executionOptions, null, allVisible: false)
+                providerForAlias.GetPartitionsCached(owner, executionOptions, null, false)
                     .Item2?.SelectedPartitionCodes
                     .ToArray();
 

@@ -84,7 +84,8 @@ public class UdfFacebook : UdfBase
         executionOptionsStatic,
         1,
         "id",
-        "string"
+        "string",
+        null
       );
   }
 
@@ -169,7 +170,7 @@ public class UdfFacebook : UdfBase
 
       EntityFieldCollection
         tableEntityFields =
-          DataUtility
+          UdfUtilities
               .GetEntityFieldsOfTable(
               owner,
               executionOptions,
@@ -352,7 +353,7 @@ public class UdfFacebook : UdfBase
 
       EntityFieldCollection
         tableEntityFields =
-          DataUtility
+          UdfUtilities
               .GetEntityFieldsOfTable(
               owner,
               executionOptions,

@@ -49,7 +49,7 @@ public class UdfGeneric
                 }
             }
             
-            return Helpers.Translations.GetTranslation(owner, executionOptions, text);
+            return Draritix.Basics.Helpers.Translations.GetTranslation(owner, executionOptions, text);
         }
         catch (Exception ex)
         {
@@ -68,7 +68,7 @@ public class UdfGeneric
         // model and connection; any failure lands in the exception handler below.
         try
         {
-            return Helpers.Translations.GetTranslationOfKey(owner, executionOptions, key);
+            return Draritix.Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, key);
         }
         catch (Exception ex)
         {
@@ -285,7 +285,7 @@ public class UdfGeneric
                 {
                     // Runs through CalculationAbort so a cancelled calculation raises
                     // OperationCanceledException, which is turned into an #N/A below.
-                    return CalculationAbort.Execute(owner, executionOptions, executionOptionsFetch => (object)DataContext.Current.ActionProcedures.PassthroughSqlActionScalar(owner, executionOptionsFetch, sqlStatement));
+                    return CalculationAbort.RunAbortable(owner, executionOptions, executionOptionsFetch => (object)DataContext.Current.GetConnectionManager(owner, executionOptionsFetch).PassthroughSqlActionScalar(owner, executionOptionsFetch, sqlStatement, null, null, null));
                 }
                 else
                 {
@@ -363,7 +363,7 @@ public class UdfGeneric
 
                 try
                 {
-                    var resultSet = CalculationAbort.Execute(owner, executionOptions, executionOptionsFetch => DataContext.Current.ActionProcedures.PassthroughSqlActionTable(owner, executionOptionsFetch, sqlSelectStatement));
+                    var resultSet = CalculationAbort.RunAbortable(owner, executionOptions, executionOptionsFetch => DataContext.Current.ActionProcedures.PassthroughSqlActionTable(owner, executionOptionsFetch, sqlSelectStatement, null));
 
                     // Zero rows gives valueNoValue and more than one row gives valueTooManyValues;
                     // the same rule then applies to the columns of the single row. For example,
@@ -467,7 +467,7 @@ public class UdfGeneric
                     return null;
                 }
 
-                ResultSet resultSet = CalculationAbort.Execute(owner, executionOptions, executionOptionsFetch => cm.PassthroughSqlActionTable(owner, executionOptionsFetch, sqlStatement) );
+                ResultSet resultSet = CalculationAbort.RunAbortable(owner, executionOptions, executionOptionsFetch => cm.PassthroughSqlActionTable(owner, executionOptionsFetch, sqlStatement, null) );
 
                 if (resultSet is null || resultSet?.Data is null || resultSet?.Fields is null)
                 {
@@ -542,7 +542,7 @@ public class UdfGeneric
                                     {
                                         // Only labels containing a {res: token are passed through
                                         // the translator; other labels are used as they are.
-                                        s = Helpers.Translations.GetTranslation(owner, executionOptions, s);
+                                        s = Draritix.Basics.Helpers.Translations.GetTranslation(owner, executionOptions, s);
                                     }
                                 }
                                 else

@@ -691,7 +691,7 @@ namespace Draritix.Producer.Control
           [ExcelFunctionParameter(ExcelFunctionParameterKind.Option)] ResultAggregationMethod resultAggregationMethod = 0
           )
       {
-        TouchUsage(owner, executionOptions, "fenladex_udf_draritix_control_eol_gl_scheme");
+        CheckAccess(owner, executionOptions, "fenladex_udf_draritix_control_eol_gl_scheme");
 
         bool blnCacheUsed = false;
         var blnErrorOccurred = true;

@@ -101,7 +101,7 @@ public sealed partial class UdfHub
           // This runs after the division code has been replaced by the active partition, so the
           // scheme is looked up for the resolved division rather than for the raw cell argument.
           object reportingSchemeCodeValue =
-            GetEolFinancialPeriodReportingSchemeCode(
+            GetEolRestMainReportingSchemeCode(
               ownerStatic
             , executionOptionsStatic
             , divisionCode
@@ -327,7 +327,7 @@ public sealed partial class UdfHub
           // Runs after the division has been resolved to the active partition, so the scheme
           // belongs to the resolved division.
           object reportingSchemeCodeValue =
-            GetEolFinancialPeriodReportingSchemeCode(
+            GetEolRestMainReportingSchemeCode(
               ownerStatic
             , executionOptionsStatic
             , divisionCode

@@ -70,7 +70,7 @@ namespace Draritix.Producer.Control
                 throw new DraritixLicenceException(gs, eo, "itgenlic367", StringifyFormat.FormatSafe(DataContext.Current.Translations.fenladex_lic367_user_message_par1, new object[]
                     {
                         functionGroup
-                    }), DataContext.Current.Translations.fenladex_lic367_hint, null, null, null, null, null, null, null, null, null, null, null, null);
+                    }), DataContext.Current.Translations.fenladex_lic367_hint);
             }
         }
 

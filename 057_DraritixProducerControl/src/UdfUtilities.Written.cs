@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Globalization;
+using System.Runtime.CompilerServices;
 using Draritix.Basics;
 using Draritix.Data;
 
@@ -61,6 +62,77 @@ namespace Draritix.Producer.Control
         public static bool IsLong(GlobalState owner, ExecutionOptions executionOptions, string value)
         {
             return long.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out _);
+        }
+
+        /// <summary>
+        /// The value of a worksheet function as the worksheet gets it (as <see cref="UnwrapUS"/>), with an empty text as
+        /// no value.
+        /// </summary>
+        public static object ConvertEmptyStringToNoValue(this object value)
+        {
+            return value is string text && text.Length == 0 ? null : UnwrapUS(value);
+        }
+
+        /// <summary>
+        /// The first and last moments (UTC) at which a connection was opened and closed, as its status changes report
+        /// them (<see cref="OnConnectionStatusChange"/>).
+        /// </summary>
+        private sealed class ConnectionMoments
+        {
+            public DateTime? FirstOpenedUtc;
+            public DateTime? LastOpenedUtc;
+            public DateTime? FirstClosedUtc;
+            public DateTime? LastClosedUtc;
+        }
+
+        private static readonly ConditionalWeakTable<ConnectionManager, ConnectionMoments> connectionMoments = new ConditionalWeakTable<ConnectionManager, ConnectionMoments>();
+
+        /// <summary>
+        /// Notes the moment of an opening or closing of the connection.
+        /// </summary>
+        private static void RecordConnectionMoment(ConnectionManager connectionManager, EventType eventType)
+        {
+            if (connectionManager == null || (eventType != EventType.Opened && eventType != EventType.Disconnected))
+            {
+                return;
+            }
+
+            DateTime now = DateTime.UtcNow;
+            ConnectionMoments moments = connectionMoments.GetValue(connectionManager, _ => new ConnectionMoments());
+
+            lock (moments)
+            {
+                if (eventType == EventType.Opened)
+                {
+                    moments.FirstOpenedUtc ??= now;
+                    moments.LastOpenedUtc = now;
+                }
+                else
+                {
+                    moments.FirstClosedUtc ??= now;
+                    moments.LastClosedUtc = now;
+                }
+            }
+        }
+
+        private static ConnectionMoments GetConnectionMoments(ConnectionManager connectionManager)
+        {
+            return connectionMoments.TryGetValue(connectionManager, out ConnectionMoments moments) ? moments : new ConnectionMoments();
+        }
+
+        /// <summary>
+        /// The moments at which the connection was opened and closed, as the worksheet functions of the log-on and
+        /// log-off read them; null while it was not.
+        /// </summary>
+        extension(ConnectionManager connectionManager)
+        {
+            public DateTime? FirstOpenedUtc => GetConnectionMoments(connectionManager).FirstOpenedUtc;
+
+            public DateTime? LastOpenedUtc => GetConnectionMoments(connectionManager).LastOpenedUtc;
+
+            public DateTime? FirstClosedUtc => GetConnectionMoments(connectionManager).FirstClosedUtc;
+
+            public DateTime? LastClosedUtc => GetConnectionMoments(connectionManager).LastClosedUtc;
         }
     }
 

@@ -264,6 +264,8 @@ namespace Draritix.Producer.Control
         {
             try
             {
+                RecordConnectionMoment(sender as ConnectionManager, args.EventType);
+
                 if (args.EventType == Draritix.Data.EventType.Opened)
                 {
                     UdfUtilities.ClearUdfCache(args.Owner, args.ExecutionOptions);
@@ -1162,7 +1164,7 @@ namespace Draritix.Producer.Control
                     {
                         // mustThrowOnNotFound makes an unknown alias fail inside the lookup, so a
                         // null from it is not added to the cache.
-                        provider = connectionManager.GetActiveProviderByConnectionAlias(owner, executionOptions, providerAlias, mustThrowOnNotFound: true)
+                        provider = connectionManager.GetActiveProviderByConnectionAlias(owner, executionOptions, providerAlias, failWhenNotFound: true)
                             as IConnectionDataProvider;
 
                         DictProviders[providerAlias] = provider;
@@ -1417,8 +1419,7 @@ namespace Draritix.Producer.Control
                     connectionManager.RefreshOAuthToken(
                         owner,
                         executionOptions,
-                        provider.DataContainer?.Alias ?? provider.DataContainerAlias,
-                        null);
+                        provider);
 
                     var (status, resultSetFetch, rows) =
                          CalculationAbort.RunAbortable(owner, executionOptions, executionOptionsFetch =>
