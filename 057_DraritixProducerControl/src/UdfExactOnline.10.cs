@@ -283,7 +283,7 @@ namespace Draritix.Producer.Control
 
                 // Entity names are wrapped here, while the payment function uses a fixed REST
                 // entity name; the field keys read below differ per entity.
-                var entityName = WrapEntityName("GLTransactionLines");
+                var entityName = QueryTableSoap("GLTransactionLines");
 
                 // Null means the entity has no field definitions on this connection; that case
                 // falls through to the MissingEntityFields error below.
@@ -407,7 +407,7 @@ namespace Draritix.Producer.Control
                         // and narrowed only by the local filters added above.
                         if (!hints.IsFetchAllRows)
                         {
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -418,7 +418,7 @@ namespace Draritix.Producer.Control
 
                     // Only dates that are not "unspecified" add a bound, so the default range
                     // arguments add no filter when they are treated as unspecified.
-                    if (!IsUnspecifiedDate(entryDateFrom))
+                    if (!IsZeroNullOrInvalidDate(entryDateFrom))
                     {
                         qo.AddFilter(
                             owner,
@@ -432,7 +432,7 @@ namespace Draritix.Producer.Control
                             // The server receives the date as text with two-digit day, two-digit
                             // month and four-digit year, separated by dashes; the local filter
                             // keeps the DateTime value.
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -445,7 +445,7 @@ namespace Draritix.Producer.Control
 
                     // The upper bound is inclusive on both sides; a date with a time part after
                     // midnight may fall outside a bound given as a plain day.
-                    if (!IsUnspecifiedDate(entryDateTo))
+                    if (!IsZeroNullOrInvalidDate(entryDateTo))
                     {
                         qo.AddFilter(
                             owner,
@@ -456,7 +456,7 @@ namespace Draritix.Producer.Control
 
                         if (!hints.IsFetchAllRows)
                         {
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -481,7 +481,7 @@ namespace Draritix.Producer.Control
 
                         if (!hints.IsFetchAllRows)
                         {
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -527,7 +527,7 @@ namespace Draritix.Producer.Control
 
                         if (!hints.IsFetchAllRows)
                         {
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -548,7 +548,7 @@ namespace Draritix.Producer.Control
 
                         if (!hints.IsFetchAllRows)
                         {
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -598,7 +598,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             ref divisionCode);
 
-                    this.ApplyDivisionFilter(
+                    this.AddDivisionRowFilters(
                         owner,
                         executionOptions,
                         divisionCode,
@@ -812,7 +812,7 @@ namespace Draritix.Producer.Control
                 // Header-level transactions use their own entity and field keys, which differ from
                 // those of the transaction lines.
                 var entityName =
-                    WrapEntityName("GLTransactions");
+                    QueryTableSoap("GLTransactions");
 
                 #endregion
 
@@ -869,7 +869,7 @@ namespace Draritix.Producer.Control
 
                         if (!hints.IsFetchAllRows)
                         {
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -892,7 +892,7 @@ namespace Draritix.Producer.Control
 
                     // Unlike the line function, no check rejects a reversed date range here; such
                     // a range simply returns no rows.
-                    if (!IsUnspecifiedDate(transactionDateFrom))
+                    if (!IsZeroNullOrInvalidDate(transactionDateFrom))
                     {
                         qo.AddFilter(
                             owner,
@@ -905,7 +905,7 @@ namespace Draritix.Producer.Control
                         {
                             // The server receives day, month and year as dash-separated text; the
                             // local filter compares the DateTime itself.
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -916,7 +916,7 @@ namespace Draritix.Producer.Control
                         }
                     }
 
-                    if (!IsUnspecifiedDate(transactionDateTo))
+                    if (!IsZeroNullOrInvalidDate(transactionDateTo))
                     {
                         qo.AddFilter(
                             owner,
@@ -927,7 +927,7 @@ namespace Draritix.Producer.Control
 
                         if (!hints.IsFetchAllRows)
                         {
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -962,7 +962,7 @@ namespace Draritix.Producer.Control
 
                         if (!hints.IsFetchAllRows)
                         {
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -984,7 +984,7 @@ namespace Draritix.Producer.Control
 
                         if (!hints.IsFetchAllRows)
                         {
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -1002,7 +1002,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             ref divisionCode);
 
-                    this.ApplyDivisionFilter(
+                    this.AddDivisionRowFilters(
                         owner,
                         executionOptions,
                         divisionCode,
@@ -1190,7 +1190,7 @@ namespace Draritix.Producer.Control
 
                 // The invoice header entity; its invoice number key differs from the one used for
                 // invoice lines.
-                var entityName = WrapEntityName("Invoices");
+                var entityName = QueryTableSoap("Invoices");
 
                 var fields =
                     UdfUtilities.GetEntityFieldsOfTable(
@@ -1238,14 +1238,14 @@ namespace Draritix.Producer.Control
                     // filters; both are skipped together when all rows are fetched.
                     if (!hints.IsFetchAllRows)
                     {
-                        this.AddServerFilter(
+                        this.AddEqualsFilter(
                             owner,
                             executionOptions,
                             qo,
                             abi,
                             invoiceNumber);
 
-                        this.AddServerFilter(
+                        this.AddEqualsFilter(
                             owner,
                             executionOptions,
                             qo,
@@ -1261,7 +1261,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             ref divisionCode);
 
-                    this.ApplyDivisionFilter(
+                    this.AddDivisionRowFilters(
                         owner,
                         executionOptions,
                         divisionCode,
@@ -1590,7 +1590,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             ref divisionCode);
 
-                    this.ApplyDivisionFilter(
+                    this.AddDivisionRowFilters(
                         owner,
                         executionOptions,
                         divisionCode,
@@ -1789,7 +1789,7 @@ namespace Draritix.Producer.Control
 
                 // Invoice line entity; its invoice number key differs from that of the invoice
                 // header entity.
-                var entityName = WrapEntityName("InvoiceLines");
+                var entityName = QueryTableSoap("InvoiceLines");
 
                 var fields =
                     UdfUtilities.GetEntityFieldsOfTable(
@@ -1839,14 +1839,14 @@ namespace Draritix.Producer.Control
                     // all rows are fetched.
                     if (!hints.IsFetchAllRows)
                     {
-                        this.AddServerFilter(
+                        this.AddEqualsFilter(
                             owner,
                             executionOptions,
                             qo,
                             abi,
                             invoiceNumber);
 
-                        this.AddServerFilter(
+                        this.AddEqualsFilter(
                             owner,
                             executionOptions,
                             qo,
@@ -1874,7 +1874,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             ref divisionCode);
 
-                    this.ApplyDivisionFilter(
+                    this.AddDivisionRowFilters(
                         owner,
                         executionOptions,
                         divisionCode,

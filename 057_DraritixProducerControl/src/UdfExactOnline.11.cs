@@ -56,7 +56,7 @@ namespace Draritix.Producer.Control
                 if (string.IsNullOrEmpty(fieldName))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, hints, null);
 
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, hints, null, divisionCode);
 
                 // The empty value is still appended, so the error detail reads "itemCode:" with
@@ -67,7 +67,7 @@ namespace Draritix.Producer.Control
                 // The metadata lookup and every column name below depend on this entity type. A
                 // column missing from its fields makes the indexer fail, and the catch block turns
                 // that failure into an error value.
-                string baseType = GetBaseEntityType("ItemAccounts");
+                string baseType = QueryTableSoap("ItemAccounts");
 
                 //
                 // Check if the parameters make sense.
@@ -110,7 +110,7 @@ namespace Draritix.Producer.Control
                     // Unless the hints ask for all rows, the item code is also used as a partition
                     // filter so that only the data for this item is requested.
                     if (!hints.IsFetchAllRows)
-                        AddPartitionFilter(owner, executionOptions, queryObject, cItemCode, itemCode);
+                        AddEqualsFilter(owner, executionOptions, queryObject, cItemCode, itemCode);
 
                     if (!string.IsNullOrEmpty(unitCode))
                         queryObject.AddFilter(
@@ -175,7 +175,7 @@ namespace Draritix.Producer.Control
                     // partition filter below, which uses the rewritten code.
                     string provider = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddPartitionFilter(owner, executionOptions, divisionCode, entityFields, queryObject);
+                    AddEqualsFilter(owner, executionOptions, divisionCode, entityFields, queryObject);
 
                     return UdfUtilities.GetResults(owner, executionOptions, provider, entityFields, queryObject
                         , isNoValueNA
@@ -232,13 +232,13 @@ namespace Draritix.Producer.Control
                 if (string.IsNullOrEmpty(fieldName))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, hints, null);
 
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, hints, null, divisionCode);
 
                 if (string.IsNullOrEmpty(itemCode))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidParameterValue, hints, null, "itemCode:" + itemCode);
 
-                string baseType = GetBaseEntityType("Items");
+                string baseType = QueryTableSoap("Items");
 
                 //
                 // Check if the parameters make sense.
@@ -268,11 +268,11 @@ namespace Draritix.Producer.Control
                     // Like the supplier item lookup, the fetch-all hint turns off the item code
                     // partition filter.
                     if (!hints.IsFetchAllRows)
-                        AddPartitionFilter(owner, executionOptions, queryObject, cItemCode, itemCode);
+                        AddEqualsFilter(owner, executionOptions, queryObject, cItemCode, itemCode);
 
                     string provider = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddPartitionFilter(owner, executionOptions, divisionCode, entityFields, queryObject);
+                    AddEqualsFilter(owner, executionOptions, divisionCode, entityFields, queryObject);
 
                     return UdfUtilities.GetResults(owner, executionOptions, provider, entityFields, queryObject, isNoValueNA, resultAggregationMethod, hints, fieldName);
                 }
@@ -334,13 +334,13 @@ namespace Draritix.Producer.Control
                 if (string.IsNullOrEmpty(fieldName))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, hints, null);
 
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, hints, null, divisionCode);
 
                 if (string.IsNullOrEmpty(itemCode))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidParameterValue, hints, null, "itemCode:" + itemCode);
 
-                string baseType = GetBaseEntityType("ItemPrices");
+                string baseType = QueryTableSoap("ItemPrices");
 
                 //
                 // Check if the parameters make sense.
@@ -380,7 +380,7 @@ namespace Draritix.Producer.Control
                         );
 
                     if (!hints.IsFetchAllRows)
-                        AddPartitionFilter(owner, executionOptions, queryObject, cItemCode, itemCode);
+                        AddEqualsFilter(owner, executionOptions, queryObject, cItemCode, itemCode);
 
                     // An empty project code is not a wildcard: it selects only prices without a
                     // project.
@@ -502,7 +502,7 @@ namespace Draritix.Producer.Control
 
                     string provider = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddPartitionFilter(owner, executionOptions, divisionCode, entityFields, queryObject);
+                    AddEqualsFilter(owner, executionOptions, divisionCode, entityFields, queryObject);
 
                     return UdfUtilities.GetResults(owner, executionOptions, provider, entityFields, queryObject, isNoValueNA, resultAggregationMethod, hints, fieldName);
                 }
@@ -555,10 +555,10 @@ namespace Draritix.Producer.Control
                 if (string.IsNullOrEmpty(fieldName))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, hints, null);
 
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, hints, null, divisionCode);
 
-                string baseType = GetBaseEntityType("ItemValuations");
+                string baseType = QueryTableSoap("ItemValuations");
 
                 //
                 // Check if the parameters make sense.
@@ -662,10 +662,10 @@ namespace Draritix.Producer.Control
                 if (string.IsNullOrEmpty(fieldName))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, hints, null);
 
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, hints, null, divisionCode);
 
-                string baseType = GetBaseEntityType("ItemWarehouses");
+                string baseType = QueryTableSoap("ItemWarehouses");
 
                 //
                 // Check if the parameters make sense.
@@ -699,7 +699,7 @@ namespace Draritix.Producer.Control
                             );
 
                         if (!hints.IsFetchAllRows)
-                            AddPartitionFilter(owner, executionOptions, queryObject, cItemCode, itemCode);
+                            AddEqualsFilter(owner, executionOptions, queryObject, cItemCode, itemCode);
                     }
 
                     if (!string.IsNullOrEmpty(warehouseCode))
@@ -714,7 +714,7 @@ namespace Draritix.Producer.Control
 
                     // The division partition filter is always added here, even when no item or
                     // warehouse code narrows the rows.
-                    AddPartitionFilter(owner, executionOptions, divisionCode, entityFields, queryObject);
+                    AddEqualsFilter(owner, executionOptions, divisionCode, entityFields, queryObject);
 
                     return UdfUtilities.GetResults(owner, executionOptions, provider, entityFields, queryObject, isNoValueNA, resultAggregationMethod, hints, fieldName);
                 }
@@ -765,7 +765,7 @@ namespace Draritix.Producer.Control
                 if (string.IsNullOrEmpty(fieldName))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, hints, null);
 
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, hints, null, divisionCode);
 
                 // An empty payment condition code gives #N/A rather than returning every condition
@@ -773,7 +773,7 @@ namespace Draritix.Producer.Control
                 if (string.IsNullOrEmpty(paymentConditionCode))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidParameterValue, hints, null, "paymentConditionCode:" + paymentConditionCode);
 
-                string baseType = GetBaseEntityType("PaymentConditions");
+                string baseType = QueryTableSoap("PaymentConditions");
 
                 //
                 // Check if the parameters make sense.
@@ -804,7 +804,7 @@ namespace Draritix.Producer.Control
                     // uses it.
                     string provider = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddPartitionFilter(owner, executionOptions, divisionCode, entityFields, queryObject);
+                    AddEqualsFilter(owner, executionOptions, divisionCode, entityFields, queryObject);
 
                     return UdfUtilities.GetResults(owner, executionOptions, provider, entityFields, queryObject, isNoValueNA, resultAggregationMethod, hints, fieldName);
                 }

@@ -74,7 +74,7 @@ public partial class UdfExactOnline
 
             // An invalid division ends the call with NA and carries the given code along for the
             // message.
-            if (!CheckExactOnlineDivisionSpecification(owner, executionOptions, divisionCode))
+            if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
             {
                 return
                     UdfUtilities.GetExcelErrorWrapperNA(
@@ -147,7 +147,7 @@ public partial class UdfExactOnline
                 // that hint the query relies on the plain filters alone.
                 if (!executionHints.IsFetchAllRows)
                 {
-                    AddPerformanceFilter(owner, executionOptions, queryObject, aaz, projectCode);
+                    AddEqualsFilter(owner, executionOptions, queryObject, aaz, projectCode);
                 }
 
                 // SplitPartitionAndProvider may rewrite divisionCode through ref. It must run
@@ -156,7 +156,7 @@ public partial class UdfExactOnline
                 var providerIdToUse =
                     SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                RewriteDivisionCodeToCDiv(
+                AddDivisionRowFilters(
                     owner,
                     executionOptions,
                     divisionCode,
@@ -282,7 +282,7 @@ public partial class UdfExactOnline
                         , null);
             }
 
-            if (!CheckExactOnlineDivisionSpecification(owner, executionOptions, divisionCode))
+            if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
             {
                 return
                     UdfUtilities.GetExcelErrorWrapperNA(
@@ -431,7 +431,7 @@ public partial class UdfExactOnline
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, filterColumnAccount, accountCode);
+                        AddEqualsFilter(owner, executionOptions, queryObject, filterColumnAccount, accountCode);
                     }
                 }
 
@@ -463,11 +463,11 @@ public partial class UdfExactOnline
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, filterColumnEmployee, employeeHid);
+                        AddEqualsFilter(owner, executionOptions, queryObject, filterColumnEmployee, employeeHid);
                     }
                 }
 
-                if (!IsEmptyDateTime(dateFrom))
+                if (!IsZeroNullOrInvalidDate(dateFrom))
                 {
                     queryObject
                         .AddFilter(
@@ -483,11 +483,11 @@ public partial class UdfExactOnline
                     {
                         // The date is passed in day-month-year text with two-digit day and month;
                         // for example, day 5 of month 3 starts with "05-03-".
-                        AddPerformanceFilter(owner, executionOptions, queryObject, aba, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateFrom));
+                        AddEqualsFilter(owner, executionOptions, queryObject, aba, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateFrom));
                     }
                 }
 
-                if (!IsEmptyDateTime(dateTo))
+                if (!IsZeroNullOrInvalidDate(dateTo))
                 {
                     queryObject
                         .AddFilter(
@@ -501,7 +501,7 @@ public partial class UdfExactOnline
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, abb, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateTo));
+                        AddEqualsFilter(owner, executionOptions, queryObject, abb, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateTo));
                     }
                 }
 
@@ -520,7 +520,7 @@ public partial class UdfExactOnline
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, filterColumnStatus, status);
+                        AddEqualsFilter(owner, executionOptions, queryObject, filterColumnStatus, status);
                     }
                 }
 
@@ -583,7 +583,7 @@ public partial class UdfExactOnline
                 var providerIdToUse =
                     SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                RewriteDivisionCodeToCDiv(
+                AddDivisionRowFilters(
                     owner,
                     executionOptions,
                     divisionCode,
@@ -689,7 +689,7 @@ public partial class UdfExactOnline
                         , null);
             }
 
-            if (!CheckExactOnlineDivisionSpecification(owner, executionOptions, divisionCode))
+            if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
             {
                 return
                     UdfUtilities.GetExcelErrorWrapperNA(
@@ -749,7 +749,7 @@ public partial class UdfExactOnline
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, aaz, itemCode);
+                        AddEqualsFilter(owner, executionOptions, queryObject, aaz, itemCode);
                     }
                 }
 
@@ -767,7 +767,7 @@ public partial class UdfExactOnline
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, filterColumnWarehouse, warehouseCode);
+                        AddEqualsFilter(owner, executionOptions, queryObject, filterColumnWarehouse, warehouseCode);
                     }
                 }
 
@@ -776,7 +776,7 @@ public partial class UdfExactOnline
                 var providerIdToUse =
                     SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                RewriteDivisionCodeToCDiv(
+                AddDivisionRowFilters(
                     owner,
                     executionOptions,
                     divisionCode,
@@ -911,7 +911,7 @@ public partial class UdfExactOnline
                         , null);
             }
 
-            if (!CheckExactOnlineDivisionSpecification(owner, executionOptions, divisionCode))
+            if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
             {
                 return
                     UdfUtilities.GetExcelErrorWrapperNA(
@@ -939,8 +939,8 @@ public partial class UdfExactOnline
             // A reversed date range gives no rows. It yields NA only when isNoValueNA is set;
             // otherwise it yields no value (null), so a cell with a reversed range shows empty
             // instead of an error.
-            if (  !IsEmptyDateTime(dateTo)
-               && !IsEmptyDateTime(dateTo)
+            if (  !IsZeroNullOrInvalidDate(dateTo)
+               && !IsZeroNullOrInvalidDate(dateTo)
                && dateTo < dateFrom)
             {
                 return
@@ -1067,7 +1067,7 @@ public partial class UdfExactOnline
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, filterColumnAccount, accountCode);
+                        AddEqualsFilter(owner, executionOptions, queryObject, filterColumnAccount, accountCode);
                     }
                 }
 
@@ -1099,11 +1099,11 @@ public partial class UdfExactOnline
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, filterColumnEmployee, employeeHid);
+                        AddEqualsFilter(owner, executionOptions, queryObject, filterColumnEmployee, employeeHid);
                     }
                 }
 
-                if (!IsEmptyDateTime(dateFrom))
+                if (!IsZeroNullOrInvalidDate(dateFrom))
                 {
                     queryObject
                         .AddFilter(
@@ -1117,11 +1117,11 @@ public partial class UdfExactOnline
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, aba, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateFrom));
+                        AddEqualsFilter(owner, executionOptions, queryObject, aba, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateFrom));
                     }
                 }
 
-                if (!IsEmptyDateTime(dateTo))
+                if (!IsZeroNullOrInvalidDate(dateTo))
                 {
                     queryObject
                         .AddFilter(
@@ -1135,7 +1135,7 @@ public partial class UdfExactOnline
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, abb, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateTo));
+                        AddEqualsFilter(owner, executionOptions, queryObject, abb, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateTo));
                     }
                 }
 
@@ -1154,7 +1154,7 @@ public partial class UdfExactOnline
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, filterColumnStatus, status);
+                        AddEqualsFilter(owner, executionOptions, queryObject, filterColumnStatus, status);
                     }
                 }
 
@@ -1297,7 +1297,7 @@ public partial class UdfExactOnline
                 var providerIdToUse =
                     SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                RewriteDivisionCodeToCDiv(
+                AddDivisionRowFilters(
                     owner,
                     executionOptions,
                     divisionCode,

@@ -195,7 +195,7 @@ public partial class UdfExactOnline
                                                    String                divisionCode ,
                                                    String                glAccountBalanceType)
     {
-        string tableName = GetTableName("GLAccounts");
+        string tableName = QueryTableSoap("GLAccounts");
         EntityFieldCollection glAccountEntityFields = UdfUtilities.GetEntityFieldsOfTable(owner,
                                                                                                      executionOptions,
                                                                                                      null,
@@ -225,7 +225,7 @@ public partial class UdfExactOnline
         }
 
         // Restricts the query to the given division.
-        AddProviderAddressDelimitedIdentifierFilterSafe(owner,
+        AddDivisionRowFilters(owner,
                                                         executionOptions,
                                                         divisionCode,
                                                         glAccountEntityFields,
@@ -274,7 +274,7 @@ public partial class UdfExactOnline
 
         ConnectionManager    connectionManager = DataContext.Current.GetConnectionManager(owner, executionOptions);
         
-        String    tableName = GetTableName("GLAccounts");
+        String    tableName = QueryTableSoap("GLAccounts");
         EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner,
                                                                                 executionOptions,
                                                                                 null,
@@ -303,7 +303,7 @@ public partial class UdfExactOnline
                                                     executionOptions,
                                                     ref divisionCode);
 
-        AddProviderAddressDelimitedIdentifierFilterSafe(owner,
+        AddDivisionRowFilters(owner,
                                                         executionOptions,
                                                         divisionCode,
                                                         entityFields,
@@ -390,7 +390,7 @@ public partial class UdfExactOnline
 
             // The inputs are checked before the fingerprint is built, so invalid arguments are
             // never cached and always raise an error.
-            if (!AreLevelsValid(classificationLevelsIncluded))
+            if (!IsValidClassificationLevelsIncluded(classificationLevelsIncluded))
             {
                 throw new DraritixSystemException(owner, executionOptions, "itgenude009", "The number of levels down must be null or a positive value.", $"Choose a different value instead of '{classificationLevelsIncluded}'.");
             }
@@ -447,7 +447,7 @@ public partial class UdfExactOnline
 
             if (glAccountsResultSet == null)
             {
-                string    tableName                 = GetTableName("GLClassificationMemberAccounts");
+                string    tableName                 = QueryTableSoap("GLClassificationMemberAccounts");
                 EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner,
                                                                                         executionOptions,
                                                                                         null,
@@ -528,7 +528,7 @@ public partial class UdfExactOnline
 
                 if (!String.IsNullOrEmpty(classificationCode))
                 {
-                    HashSet<string> classificationCodes = GetClassificationCodes(owner,
+                    HashSet<string> classificationCodes = GetDependentClassificationCodes(owner,
                                                                                  executionOptions,
                                                                                  divisionCode,
                                                                                  reportingSchemeCode,

@@ -224,7 +224,7 @@ public partial class UdfExactOnline : UdfBase
         {
           string
             fqTableName =
-              GetFullyQualifiedODataTableName(
+              QueryTableSoap(
                 tableName
               );
 
@@ -272,7 +272,7 @@ public partial class UdfExactOnline : UdfBase
                   "DEPTH_DISTANCE"
                 ],
               CompareOperator
-               .GreaterOrEqual,
+               .MoreThanOrEqual,
               classificationLevels
             );
           }

@@ -136,7 +136,7 @@ namespace Draritix.Producer.Control
 
         // Fixed region: General constants
         var entityName =
-          GetQualifiedEntityName("APOutstandingItems");
+          QueryTableSoap("APOutstandingItems");
 
         // Field metadata is looked up for the entity; null means the entity is unknown to the
         // connection, and the call returns "not available" instead of indexing into it.
@@ -218,12 +218,12 @@ namespace Draritix.Producer.Control
             currencyCode);
         }
 
-        if (!IsMinimumDateValue(refDate))
+        if (!IsZeroNullOrInvalidDate(refDate))
         {
           // Unlike the other dates, the reference date goes in as a query parameter, not as a row
           // filter. It is passed as a day-month-year string, e.g. 5 March 2024 becomes
           // "05-03-2024".
-          AddQueryParameter(
+          AddEqualsFilter(
             owner,
             executionOptions,
             qo,
@@ -255,7 +255,7 @@ namespace Draritix.Producer.Control
 
         // A date equal to the minimum date value counts as "not given" and adds no filter. Both
         // ends are inclusive, and a "from" later than "to" is not rejected.
-        if (!IsMinimumDateValue(invoiceDateFrom))
+        if (!IsZeroNullOrInvalidDate(invoiceDateFrom))
         {
           qo.AddFilter(
             owner,
@@ -265,7 +265,7 @@ namespace Draritix.Producer.Control
             invoiceDateFrom);
         }
 
-        if (!IsMinimumDateValue(invoiceDateTo))
+        if (!IsZeroNullOrInvalidDate(invoiceDateTo))
         {
           qo.AddFilter(
             owner,
@@ -275,7 +275,7 @@ namespace Draritix.Producer.Control
             invoiceDateTo);
         }
 
-        if (!IsMinimumDateValue(dueDateFrom))
+        if (!IsZeroNullOrInvalidDate(dueDateFrom))
         {
           qo.AddFilter(
             owner,
@@ -285,7 +285,7 @@ namespace Draritix.Producer.Control
             dueDateFrom);
         }
 
-        if (!IsMinimumDateValue(dueDateTo))
+        if (!IsZeroNullOrInvalidDate(dueDateTo))
         {
           qo.AddFilter(
             owner,
@@ -303,7 +303,7 @@ namespace Draritix.Producer.Control
             executionOptions,
             ref divisionCode);
 
-        SetProviderPartitionInformation(
+        AddDivisionRowFilters(
           owner,
           executionOptions,
           divisionCode,
@@ -470,7 +470,7 @@ namespace Draritix.Producer.Control
 
         // Fixed region: General constants
         var entityName =
-          GetQualifiedEntityName("AROutstandingItems");
+          QueryTableSoap("AROutstandingItems");
 
         // Field metadata is looked up for the entity; null means the entity is unknown to the
         // connection, and the call returns "not available" instead of indexing into it.
@@ -552,12 +552,12 @@ namespace Draritix.Producer.Control
             currencyCode);
         }
 
-        if (!IsMinimumDateValue(refDate))
+        if (!IsZeroNullOrInvalidDate(refDate))
         {
           // Unlike the other dates, the reference date goes in as a query parameter, not as a row
           // filter. It is passed as a day-month-year string, e.g. 5 March 2024 becomes
           // "05-03-2024".
-          AddQueryParameter(
+          AddEqualsFilter(
             owner,
             executionOptions,
             qo,
@@ -591,7 +591,7 @@ namespace Draritix.Producer.Control
         // reminders; it means "any number of reminders".
         if (numberOfReminders != 0)
         {
-          AddQueryParameter(
+          AddEqualsFilter(
                 owner,
                 executionOptions,
                 qo,
@@ -601,7 +601,7 @@ namespace Draritix.Producer.Control
 
         // A date equal to the minimum date value counts as "not given" and adds no filter. Both
         // ends are inclusive, and a "from" later than "to" is not rejected.
-        if (!IsMinimumDateValue(invoiceDateFrom))
+        if (!IsZeroNullOrInvalidDate(invoiceDateFrom))
         {
           qo.AddFilter(
             owner,
@@ -611,7 +611,7 @@ namespace Draritix.Producer.Control
             invoiceDateFrom);
         }
 
-        if (!IsMinimumDateValue(invoiceDateTo))
+        if (!IsZeroNullOrInvalidDate(invoiceDateTo))
         {
           qo.AddFilter(
             owner,
@@ -621,7 +621,7 @@ namespace Draritix.Producer.Control
             invoiceDateTo);
         }
 
-        if (!IsMinimumDateValue(dueDateFrom))
+        if (!IsZeroNullOrInvalidDate(dueDateFrom))
         {
           qo.AddFilter(
             owner,
@@ -631,7 +631,7 @@ namespace Draritix.Producer.Control
             dueDateFrom);
         }
 
-        if (!IsMinimumDateValue(dueDateTo))
+        if (!IsZeroNullOrInvalidDate(dueDateTo))
         {
           qo.AddFilter(
             owner,
@@ -649,7 +649,7 @@ namespace Draritix.Producer.Control
             executionOptions,
             ref divisionCode);
 
-        SetProviderPartitionInformation(
+        AddDivisionRowFilters(
           owner,
           executionOptions,
           divisionCode,
@@ -786,7 +786,7 @@ namespace Draritix.Producer.Control
 
         // Fixed region: General constants
         var entityName =
-          GetQualifiedEntityName("AssetGroups");
+          QueryTableSoap("AssetGroups");
 
         var entityFields =
           UdfUtilities.GetEntityFieldsOfTable(
@@ -836,7 +836,7 @@ namespace Draritix.Producer.Control
         // also sent as a query parameter.
         if (!executionHints.IsFetchAllRows)
         {
-          AddQueryParameter(
+          AddEqualsFilter(
             owner,
             executionOptions,
             qo,
@@ -852,7 +852,7 @@ namespace Draritix.Producer.Control
             executionOptions,
             ref divisionCode);
 
-        SetProviderPartitionInformation(
+        AddDivisionRowFilters(
           owner,
           executionOptions,
           divisionCode,
@@ -989,7 +989,7 @@ namespace Draritix.Producer.Control
 
         // Fixed region: General constants
         var entityName =
-          GetQualifiedEntityName("Assets");
+          QueryTableSoap("Assets");
 
         var entityFields =
           UdfUtilities.GetEntityFieldsOfTable(
@@ -1039,7 +1039,7 @@ namespace Draritix.Producer.Control
         // also sent as a query parameter.
         if (!executionHints.IsFetchAllRows)
         {
-          AddQueryParameter(
+          AddEqualsFilter(
             owner,
             executionOptions,
             qo,
@@ -1055,7 +1055,7 @@ namespace Draritix.Producer.Control
             executionOptions,
             ref divisionCode);
 
-        SetProviderPartitionInformation(
+        AddDivisionRowFilters(
           owner,
           executionOptions,
           divisionCode,

@@ -110,32 +110,32 @@ namespace Draritix.Producer.Control
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, executionHints, null, null);
                 }
 
-                if (!ExactOnlineDivisionSpecificationValid(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, divisionCode);
                 }
 
-                if (!ExactOnlineYearValid(reportingYear))
+                if (!IsDocumentYearValidEolSoap(reportingYear))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineYear, executionHints, null, reportingYear);
                 }
 
-                if (!ExactOnlineClassificationLevelsIncludedValid(classificationLevelsIncluded))
+                if (!IsValidClassificationLevelsIncluded(classificationLevelsIncluded))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineClassificationLevelsIncluded, executionHints, null, classificationLevelsIncluded);
                 }
 
                 // The default is overwritten on both branches below. afterEntry true reads
                 // BalanceLines, and false reads BalanceLinesProcessed.
-                var tableName = TableName("BalanceLines");
+                var tableName = QueryTableSoap("BalanceLines");
 
                 if (afterEntry)
                 {
-                    tableName = TableName("BalanceLines");
+                    tableName = QueryTableSoap("BalanceLines");
                 }
                 else
                 {
-                    tableName = TableName("BalanceLinesProcessed");
+                    tableName = QueryTableSoap("BalanceLinesProcessed");
                 }
 
                 // A null result means the table's entity fields are unknown. The method then
@@ -230,7 +230,7 @@ namespace Draritix.Producer.Control
                                     null, null, null, null,
                                     LoggingLevel.Info);
 
-                                PrepareExactOnlineDivisionFilter(owner, executionOptions, divisionCode, entityName, query);
+                                AddDivisionRowFilters(owner, executionOptions, divisionCode, entityName, query);
 
                                 // No account filter is added here. Every account of the division
                                 // and year is fetched, so that later calls can be answered from
@@ -423,7 +423,7 @@ namespace Draritix.Producer.Control
                     var providerAlias =
                         SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    PrepareExactOnlineDivisionFilter(owner, executionOptions, divisionCode, entityName, query);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityName, query);
 
                     return
                         UdfUtilities.GetResults(
@@ -519,14 +519,14 @@ namespace Draritix.Producer.Control
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, executionHints, null, null);
                 }
 
-                if (!ExactOnlineDivisionSpecificationValid(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, divisionCode);
                 }
 
                 // The null check on entityName comes after the cached branch. That branch indexes
                 // entityName and so relies on it being non-null.
-                var tableName = TableName("GLClassificationMemberAccounts");
+                var tableName = QueryTableSoap("GLClassificationMemberAccounts");
 
                 var entityName = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
@@ -575,7 +575,7 @@ namespace Draritix.Producer.Control
 
                         UdfUtilities.CheckFieldName(owner, executionOptions, fieldName);
 
-                        PrepareExactOnlineDivisionFilter(owner, executionOptions, divisionCode, entityName, queryAll);
+                        AddDivisionRowFilters(owner, executionOptions, divisionCode, entityName, queryAll);
 
                         // This check always passes, because an empty scheme code already returned
                         // NA above.
@@ -779,12 +779,12 @@ namespace Draritix.Producer.Control
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, executionHints, null, null);
                 }
 
-                if (!ExactOnlineDivisionSpecificationValid(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, divisionCode);
                 }
 
-                var tableName = TableName("GLClassificationMemberClassifications");
+                var tableName = QueryTableSoap("GLClassificationMemberClassifications");
 
                 var entityName = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 

@@ -57,37 +57,37 @@ namespace Draritix.Producer.Control
                         owner, executionOptions, NAOrigin.MissingFieldName, executionHints);
                 }
 
-                if (!IsDivisionSpecified(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, divisionCode);
                 }
 
-                if (!IsReportingYearSpecified(reportingYear))
+                if (!IsDocumentYearValidEolSoap(reportingYear))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner, executionOptions, NAOrigin.InvalidExactOnlineYear, executionHints, null, reportingYear);
                 }
 
-                if (!IsReportingPeriodSpecified(reportingPeriodFrom))
+                if (!IsMonthValidEolSoap(reportingPeriodFrom))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner, executionOptions, NAOrigin.InvalidExactOnlinePeriod, executionHints, null, reportingPeriodFrom);
                 }
 
-                if (!IsReportingPeriodSpecified(reportingPeriodTo))
+                if (!IsMonthValidEolSoap(reportingPeriodTo))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner, executionOptions, NAOrigin.InvalidExactOnlinePeriod, executionHints, null, reportingPeriodTo);
                 }
 
-                if (!IsClassificationLevelsIncludedValid(classificationLevelsIncluded))
+                if (!IsValidClassificationLevelsIncluded(classificationLevelsIncluded))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner, executionOptions, NAOrigin.InvalidExactOnlineClassificationLevelsIncluded, executionHints, null, classificationLevelsIncluded);
                 }
 
-                string entityName = afterEntry ? GetPhysicalEntityName("BalanceLinesPerPeriod") : GetPhysicalEntityName("BalanceLinesPerPeriodProcessed");
+                string entityName = afterEntry ? QueryTableSoap("BalanceLinesPerPeriod") : QueryTableSoap("BalanceLinesPerPeriodProcessed");
 
                 var entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions,
                     null, DataContext.Current.GetConnectionManager(owner, executionOptions), entityName);
@@ -163,7 +163,7 @@ namespace Draritix.Producer.Control
                                 // The query built here has only division, year and select columns.
                                 // No account or period filter is added, so the preload holds all
                                 // accounts and periods for the year.
-                                AddExactOnlineAdministrationIdentifierFilterIfApplicable(owner, executionOptions, divisionCode, entityFields, whereClause);
+                                AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, whereClause);
 
                                 // A zero year means no specific year. It then selects rows with
                                 // prevyears 5 instead of pinning a reporting year with prevyears
@@ -398,7 +398,7 @@ namespace Draritix.Producer.Control
                     // division code without the prefix.
                     var providerManagerPrefix = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddExactOnlineAdministrationIdentifierFilterIfApplicable(owner, executionOptions, divisionCode, entityFields, whereClause);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, whereClause);
 
                     // No value needs to be null to avoid division by zero if result from first row is zero.
 
@@ -457,7 +457,7 @@ namespace Draritix.Producer.Control
                         owner, executionOptions, NAOrigin.MissingFieldName, executionHints);
                 }
 
-                if (!IsDivisionSpecified(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, divisionCode);
@@ -465,7 +465,7 @@ namespace Draritix.Producer.Control
 
                 // The entity name is resolved through GetPhysicalEntityName and not used
                 // literally.
-                string entityName = GetPhysicalEntityName("BillOfMaterials");
+                string entityName = QueryTableSoap("BillOfMaterials");
 
                 var entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions,
                     null, DataContext.Current.GetConnectionManager(owner, executionOptions), entityName);
@@ -493,7 +493,7 @@ namespace Draritix.Producer.Control
                     // filter is added.
                     var providerManagerPrefix = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddExactOnlineAdministrationIdentifierFilterIfApplicable(owner, executionOptions, divisionCode, entityFields, whereClause);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, whereClause);
 
                     return UdfUtilities.GetResults(
                         owner, executionOptions, providerManagerPrefix, entityFields, whereClause, isNoValueNA, resultAggregationMethod,
@@ -551,7 +551,7 @@ namespace Draritix.Producer.Control
                         owner, executionOptions, NAOrigin.MissingFieldName, executionHints);
                 }
 
-                if (!IsDivisionSpecified(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, divisionCode);
@@ -572,13 +572,13 @@ namespace Draritix.Producer.Control
                         owner, executionOptions, NAOrigin.InvalidExactOnlineYear, executionHints, null, budgetFinancialYear);
                 }
 
-                if (!IsReportingYearSpecified(budgetFinancialYear))
+                if (!IsDocumentYearValidEolSoap(budgetFinancialYear))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner, executionOptions, NAOrigin.InvalidExactOnlineYear, executionHints, null, budgetFinancialYear);
                 }
 
-                string entityName = GetPhysicalEntityName("BudgetLines");
+                string entityName = QueryTableSoap("BudgetLines");
 
                 var entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions,
                     null, DataContext.Current.GetConnectionManager(owner, executionOptions), entityName);
@@ -637,7 +637,7 @@ namespace Draritix.Producer.Control
                     // the scenario and year equality filters always apply.
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddExtraFilter(owner, executionOptions, whereClause, aaz, budgetScenarioCode);
+                        AddEqualsFilter(owner, executionOptions, whereClause, aaz, budgetScenarioCode);
                     }
 
                     whereClause.AddFilter(owner, executionOptions, columnBudgetSceneCode, CompareOperator.Equals, budgetScenarioCode);
@@ -645,8 +645,8 @@ namespace Draritix.Producer.Control
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddExtraFilter(owner, executionOptions, whereClause, L, budgetFinancialYear);
-                        AddExtraFilter(owner, executionOptions, whereClause, l, budgetFinancialYear);
+                        AddEqualsFilter(owner, executionOptions, whereClause, L, budgetFinancialYear);
+                        AddEqualsFilter(owner, executionOptions, whereClause, l, budgetFinancialYear);
                     }
 
                     if (itemCode != null)
@@ -665,7 +665,7 @@ namespace Draritix.Producer.Control
                     // filter above.
                     var providerManagerPrefix = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddExactOnlineAdministrationIdentifierFilterIfApplicable(owner, executionOptions, divisionCode, entityFields, whereClause);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, whereClause);
 
                     return UdfUtilities.GetResults(
                         owner, executionOptions, providerManagerPrefix, entityFields, whereClause, isNoValueNA, resultAggregationMethod,

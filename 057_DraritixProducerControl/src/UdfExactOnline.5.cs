@@ -67,7 +67,7 @@ public partial class UdfExactOnline : UdfBase
                                              );
       }
 
-      if (!IsCorrectDivisionCode(owner, executionOptions, divisionCode)) {
+      if (!IsValidDivisionCode(owner, executionOptions, divisionCode)) {
         return
           UdfUtilities.GetExcelErrorWrapperNA(owner
                                              , executionOptions
@@ -137,7 +137,7 @@ public partial class UdfExactOnline : UdfBase
                                              );
       }
 
-      if (!IsCorrectPeriod (budgetFinancialPeriodFrom)) {
+      if (!IsMonthValidEolSoap (budgetFinancialPeriodFrom)) {
         return
           UdfUtilities.GetExcelErrorWrapperNA(owner
                                              , executionOptions
@@ -148,7 +148,7 @@ public partial class UdfExactOnline : UdfBase
                                              );
       }
 
-      if (!IsCorrectPeriod (budgetFinancialPeriodTo)) {
+      if (!IsMonthValidEolSoap (budgetFinancialPeriodTo)) {
         return
           UdfUtilities.GetExcelErrorWrapperNA(owner
                                              , executionOptions
@@ -160,7 +160,7 @@ public partial class UdfExactOnline : UdfBase
       }
 
 
-      if (!IsCorrectClassificationLevelsIncluded (classificationLevelsIncluded)) {
+      if (!IsValidClassificationLevelsIncluded (classificationLevelsIncluded)) {
         return
           UdfUtilities.GetExcelErrorWrapperNA(owner
                                              , executionOptions
@@ -537,7 +537,7 @@ public partial class UdfExactOnline : UdfBase
                                              );
       }
 
-      if (!IsCorrectDivisionCode(owner, executionOptions, divisionCode)) {
+      if (!IsValidDivisionCode(owner, executionOptions, divisionCode)) {
         return
           UdfUtilities.GetExcelErrorWrapperNA(owner
                                              , executionOptions
@@ -729,7 +729,7 @@ public partial class UdfExactOnline : UdfBase
                                              );
       }
 
-      if (!IsCorrectDivisionCode(owner, executionOptions, divisionCode)) {
+      if (!IsValidDivisionCode(owner, executionOptions, divisionCode)) {
         return
           UdfUtilities.GetExcelErrorWrapperNA(owner
                                              , executionOptions

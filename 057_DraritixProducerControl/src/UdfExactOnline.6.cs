@@ -72,7 +72,7 @@ namespace Draritix.Producer.Control
                         , divisionCode: divisionCode);
                 }
 
-                if (!IsValidYear(reportingYear))
+                if (!IsDocumentYearValidEolSoap(reportingYear))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner
@@ -82,7 +82,7 @@ namespace Draritix.Producer.Control
                         , context: reportingYear);
                 }
 
-                if (!IsValidPeriod(reportingPeriodFrom))
+                if (!IsMonthValidEolSoap(reportingPeriodFrom))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner
@@ -92,7 +92,7 @@ namespace Draritix.Producer.Control
                         , context: reportingPeriodFrom);
                 }
 
-                if (!IsValidPeriod(reportingPeriodTo))
+                if (!IsMonthValidEolSoap(reportingPeriodTo))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner
@@ -118,11 +118,11 @@ namespace Draritix.Producer.Control
 
                 if (afterEntry)
                 {
-                    entityCostAnalysisBalanceLines = GetEntityPath("BalanceLinesPerPeriodCostAnalysis");
+                    entityCostAnalysisBalanceLines = QueryTableSoap("BalanceLinesPerPeriodCostAnalysis");
                 }
                 else
                 {
-                    entityCostAnalysisBalanceLines = GetEntityPath("BalanceLinesPerPeriodCostAnalysisProcessed");
+                    entityCostAnalysisBalanceLines = QueryTableSoap("BalanceLinesPerPeriodCostAnalysisProcessed");
                 }
 
                 var entityFieldsCostAnalysisBalanceLines = UdfUtilities.GetEntityFieldsOfTable(
@@ -222,7 +222,7 @@ namespace Draritix.Producer.Control
                                 , null
                                 , LoggingLevel.Debug);
 
-                            FilterDivision(owner, executionOptions, divisionCode, entityFieldsCostAnalysisBalanceLines, queryObject);
+                            AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFieldsCostAnalysisBalanceLines, queryObject);
 
                             // A year of 0 selects the rows flagged with previous-years value 5
                             // instead of a single year. A specific year also requires a value of 0
@@ -579,7 +579,7 @@ namespace Draritix.Producer.Control
                         // are to be fetched.
                         if (!executionHints.IsFetchAllRows)
                         {
-                            AddRestrictionTypeHint(
+                            AddEqualsFilter(
                                 owner
                                 , executionOptions
                                 , queryObject
@@ -600,7 +600,7 @@ namespace Draritix.Producer.Control
 
                         if (!executionHints.IsFetchAllRows)
                         {
-                            AddRestrictionTypeHint(
+                            AddEqualsFilter(
                                 owner
                                 , executionOptions
                                 , queryObject
@@ -662,7 +662,7 @@ namespace Draritix.Producer.Control
                         // other filters have been added.
                         var partition = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                        FilterDivision(
+                        AddDivisionRowFilters(
                             owner
                             , executionOptions
                             , divisionCode

@@ -53,17 +53,17 @@ namespace Draritix.Producer.Control
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, executionHintEffective, null, null);
                 }
 
-                if (!DelegatableIsExactOnlineCompanyCode(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHintEffective, null, divisionCode);
                 }
 
-                if (!IsValidYear(reportingYear))
+                if (!IsDocumentYearValidEolSoap(reportingYear))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineYear, executionHintEffective, null, reportingYear);
                 }
 
-                if (!IsValidClassificationLevel(classificationLevelsIncluded))
+                if (!IsValidClassificationLevelsIncluded(classificationLevelsIncluded))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineClassificationLevelsIncluded, executionHintEffective, null, classificationLevelsIncluded);
                 }
@@ -169,7 +169,7 @@ namespace Draritix.Producer.Control
                                   eventKind: LoggingLevel.Debug
                                 );
 
-                            AddCompanyCodeFilter(owner, executionOptions, divisionCode, blcEntityFields, glAccountBalancesQuery);
+                            AddDivisionRowFilters(owner, executionOptions, divisionCode, blcEntityFields, glAccountBalancesQuery);
 
                             // A non-zero year filters on that reporting year with previous-year
                             // offset 0. Year 0 filters only on previous-year offset 5, without a
@@ -520,7 +520,7 @@ namespace Draritix.Producer.Control
                     // and account type lookups above receive divisionCode as passed in.
                     string objectPartitionForBlUnit = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddCompanyCodeFilter(owner, executionOptions, divisionCode, blcEntityFields, glAccountBalancesQuery);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, blcEntityFields, glAccountBalancesQuery);
 
                     return UdfUtilities.GetResults
                                            ( owner, executionOptions,

@@ -60,7 +60,7 @@ namespace Draritix.Producer.Control
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, eh);
                 }
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, eh, null, divisionCode);
                 }
@@ -82,7 +82,7 @@ namespace Draritix.Producer.Control
                 }
 
                 string tableName =
-                    GetFullTableName("DeliveryLines");
+                    QueryTableSoap("DeliveryLines");
 
                 // The entity fields describe the table's columns. Null means the table is unknown
                 // on this connection, and the else branch returns NA.
@@ -143,25 +143,25 @@ namespace Draritix.Producer.Control
                     // Each date bound is added only when the date is not the undefined marker, so
                     // either side of a range can be left open. The example uses DATE(1900;1;1) for
                     // an open bound.
-                    if (!IsUndefinedDate(entryDateFrom))
+                    if (!IsZeroNullOrInvalidDate(entryDateFrom))
                     {
                         autopaymentQueryObjectSingle
                             .AddFilter(owner, executionOptions, entryDateColumn, CompareOperator.MoreThanOrEqual, entryDateFrom);
                     }
 
-                    if (!IsUndefinedDate(entryDateTo))
+                    if (!IsZeroNullOrInvalidDate(entryDateTo))
                     {
                         autopaymentQueryObjectSingle
                             .AddFilter(owner, executionOptions, entryDateColumn, CompareOperator.LessThanOrEqual, entryDateTo);
                     }
 
-                    if (!IsUndefinedDate(deliveryDateFrom))
+                    if (!IsZeroNullOrInvalidDate(deliveryDateFrom))
                     {
                         autopaymentQueryObjectSingle
                             .AddFilter(owner, executionOptions, deliveryDateColumn, CompareOperator.MoreThanOrEqual, deliveryDateFrom);
                     }
 
-                    if (!IsUndefinedDate(deliveryDateTo))
+                    if (!IsZeroNullOrInvalidDate(deliveryDateTo))
                     {
                         autopaymentQueryObjectSingle
                             .AddFilter(owner, executionOptions, deliveryDateColumn, CompareOperator.LessThanOrEqual, deliveryDateTo);
@@ -172,7 +172,7 @@ namespace Draritix.Producer.Control
                     // what the division filter uses.
                     string providerName =
                         SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
-                    AddDivisionFilter(owner, executionOptions, divisionCode, entityFields, autopaymentQueryObjectSingle);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, autopaymentQueryObjectSingle);
                     // GetResults applies isNoValueNA and the aggregation method to the query
                     // outcome and returns the cell value.
                     return
@@ -259,13 +259,13 @@ namespace Draritix.Producer.Control
 
                 }
 
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, eh, null, divisionCode);
                 }
 
                 string tableName =
-                    GetFullTableName("AllAdministrations");
+                    QueryTableSoap("AllAdministrations");
 
                 // The administration metadata comes from the table named by GetFullTableName,
                 // using the current connection manager.
@@ -404,7 +404,7 @@ namespace Draritix.Producer.Control
 
                     }
 
-                    if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                    if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                     {
                         return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, eh, null, divisionCode);
                     }
@@ -584,7 +584,7 @@ namespace Draritix.Producer.Control
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, eh);
                 }
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, eh, null, divisionCode);
                 }
@@ -598,7 +598,7 @@ namespace Draritix.Producer.Control
                 }
 
                 string tableName =
-                    GetFullTableName("Employees");
+                    QueryTableSoap("Employees");
 
                 Draritix.Data.EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
@@ -636,7 +636,7 @@ namespace Draritix.Producer.Control
                     // GetResults.
                     string providerName =
                             SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
-                    AddDivisionFilter(owner, executionOptions, divisionCode, entityFields, autopaymentQueryObjectSingle);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, autopaymentQueryObjectSingle);
                     return
                         UdfUtilities.GetResults(owner, executionOptions, providerName, entityFields, autopaymentQueryObjectSingle, isNoValueNA, resultAggregationMethod, eh, fieldName);
                 }
@@ -697,7 +697,7 @@ namespace Draritix.Producer.Control
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, eh);
                 }
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, eh, null, divisionCode);
                 }
@@ -711,7 +711,7 @@ namespace Draritix.Producer.Control
                 }
 
                 string tableName =
-                    GetFullTableName("EmploymentSalaries");
+                    QueryTableSoap("EmploymentSalaries");
 
                 Draritix.Data.EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
@@ -760,13 +760,13 @@ namespace Draritix.Producer.Control
                         // to this employee instead of loading every salary row.
                         if (!eh.IsFetchAllRows)
                         {
-                            FetchLimitFilterHint(owner, executionOptions,
+                            AddEqualsFilter(owner, executionOptions,
                                 autopaymentQueryObjectSingle, employeeHidColumn, employeeHid);
                         }
                     }
 
                     // An undefined calendar date means the salary valid right now, in UTC.
-                    if (IsUndefinedDate(calendarDateUtc))
+                    if (IsZeroNullOrInvalidDate(calendarDateUtc))
                     {
                         calendarDateUtc =
                             DateTime.UtcNow;
@@ -796,7 +796,7 @@ namespace Draritix.Producer.Control
                     
                     string providerName =
                             SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
-                    AddDivisionFilter(owner, executionOptions, divisionCode, entityFields, autopaymentQueryObjectSingle);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, autopaymentQueryObjectSingle);
                     return
                         UdfUtilities.GetResults(owner, executionOptions, providerName, entityFields, autopaymentQueryObjectSingle, isNoValueNA, resultAggregationMethod, eh, fieldName);
                 }
@@ -861,13 +861,13 @@ namespace Draritix.Producer.Control
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, eh);
                 }
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, eh, null, divisionCode);
                 }
 
                 string tableName =
-                    GetFullTableName("ExchangeRates");
+                    QueryTableSoap("ExchangeRates");
 
                 Draritix.Data.EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
@@ -904,7 +904,7 @@ namespace Draritix.Producer.Control
 
                     // An undefined date means today in local time, not UTC as in the salary
                     // lookup.
-                    if (IsUndefinedDate(calendarDate))
+                    if (IsZeroNullOrInvalidDate(calendarDate))
                     {
                         calendarDate =
                             System.DateTime.Today;
@@ -973,7 +973,7 @@ namespace Draritix.Producer.Control
                     string providerName =
                             SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddDivisionFilter(owner, executionOptions, divisionCode, entityFields, autopaymentQueryObjectSingle);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, autopaymentQueryObjectSingle);
 
                     // isNoValueNA is deliberately passed as false here so that a missing rate
                     // comes back as null instead of an error value. Only then can the

@@ -57,7 +57,7 @@ namespace Draritix.Producer.Control
 
                 // The division is validated as given, before SplitPartitionAndProvider rewrites it
                 // further down.
-                if (!IsExactOnlineDivisionSpecificationValid(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return
                         UdfUtilities.GetExcelErrorWrapperNA(owner,
@@ -80,7 +80,7 @@ namespace Draritix.Producer.Control
                                                                reportingYear);
                 }
 
-                if (!IsReportingPeriodValid(reportingPeriod))
+                if (!IsMonthValidEolSoap(reportingPeriod))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner,
                                                                executionOptions,
@@ -92,7 +92,7 @@ namespace Draritix.Producer.Control
 
                 // The physical table name comes from GetEolSchemaName instead of being hard-coded,
                 // so all four functions resolve their tables the same way.
-                string tableName = GetEolSchemaName("FinPeriods");
+                string tableName = QueryTableSoap("FinPeriods");
 
                 EntityFieldCollection efc = UdfUtilities.GetEntityFieldsOfTable(owner,
                                                                                executionOptions,
@@ -182,7 +182,7 @@ namespace Draritix.Producer.Control
 
                 // The division condition has to be added after the split, because it takes the
                 // rewritten division code.
-                AddDivisionConditionIfPresent(owner,
+                AddDivisionRowFilters(owner,
                                               executionOptions,
                                               divisionCode,
                                               efc,
@@ -287,7 +287,7 @@ namespace Draritix.Producer.Control
                                                             connectionCheckAnswer);
                 }
 
-                if (!IsExactOnlineDivisionSpecificationValid(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return
                         UdfUtilities.GetExcelErrorWrapperNA(owner,
@@ -412,7 +412,7 @@ namespace Draritix.Producer.Control
                                                                hints);
                 }
 
-                if (!IsExactOnlineDivisionSpecificationValid(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return
                         UdfUtilities.GetExcelErrorWrapperNA(owner,
@@ -447,7 +447,7 @@ namespace Draritix.Producer.Control
                                                                $"classificationCode:{classificationCode}");
                 }
 
-                string tableName = GetEolSchemaName("GLAccountCategories");
+                string tableName = QueryTableSoap("GLAccountCategories");
 
                 EntityFieldCollection efc = UdfUtilities.GetEntityFieldsOfTable(owner,
                                                                                executionOptions,
@@ -484,7 +484,7 @@ namespace Draritix.Producer.Control
 
                 // The scheme condition is added before the optimization branch, so the preloaded
                 // table holds only the members of one reporting scheme.
-                AddExactOnlineReportingSchemeWhereCondition(owner,
+                AddEqualsFilter(owner,
                                                             executionOptions,
                                                             queryObject,
                                                             abh,
@@ -498,7 +498,7 @@ namespace Draritix.Producer.Control
 
                 // The division condition is added before the branch, so both the preload query and
                 // the direct query are limited to the division.
-                AddDivisionConditionIfPresent(owner,
+                AddDivisionRowFilters(owner,
                                               executionOptions,
                                               divisionCode,
                                               efc,
@@ -749,7 +749,7 @@ namespace Draritix.Producer.Control
                                                                hints);
                 }
 
-                if (!IsExactOnlineDivisionSpecificationValid(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return
                         UdfUtilities.GetExcelErrorWrapperNA(owner,
@@ -772,7 +772,7 @@ namespace Draritix.Producer.Control
                                                                $"glAccountCode:{glAccountCode}");
                 }
 
-                string tableName = GetEolSchemaName("GLAccounts");
+                string tableName = QueryTableSoap("GLAccounts");
 
                 EntityFieldCollection efc = UdfUtilities.GetEntityFieldsOfTable(owner,
                                                                                executionOptions,
@@ -854,7 +854,7 @@ namespace Draritix.Producer.Control
 
                         // The division condition is only added on a cache miss. A cache hit never
                         // runs the query.
-                        AddDivisionConditionIfPresent(owner,
+                        AddDivisionRowFilters(owner,
                                                       executionOptions,
                                                       divisionCode,
                                                       efc,
@@ -971,7 +971,7 @@ namespace Draritix.Producer.Control
                                                                                ref divisionCode);
 
 
-                AddDivisionConditionIfPresent(owner,
+                AddDivisionRowFilters(owner,
                                               executionOptions,
                                               divisionCode,
                                               efc,

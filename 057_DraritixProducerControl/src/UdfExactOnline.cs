@@ -324,7 +324,7 @@ namespace Draritix.Producer.Control
         }
 
         // The entity name goes through GetEntityName, so it may differ from the literal passed in.
-        var entityName = GetEntityName("AccountAddresses");
+        var entityName = QueryTableSoap("AccountAddresses");
         var entityFields  = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, ((DataContext)DataContext.Current).GetConnectionManager(owner, executionOptions), entityName);
 
         // Null entity fields mean the entity has no known field list; the function then returns
@@ -355,7 +355,7 @@ namespace Draritix.Producer.Control
             // This condition uses the class-level account code column, not the ACCOUNT_CODE_ATTR
             // column read from the entity fields, so both conditions are present unless all rows
             // are fetched.
-            AddMostEfficientAccountCondition(owner, executionOptions, query, ColumnAccountAccountCode, accountCode);
+            AddEqualsFilter(owner, executionOptions, query, ColumnAccountAccountCode, accountCode);
           }
 
           // ReSharper disable once MergeConditionalExpression
@@ -377,7 +377,7 @@ namespace Draritix.Producer.Control
 
           // This filter is added last, after the account and optional filters, and only once the
           // division code has been split.
-          AddDivisionCondition(owner, executionOptions, divisionCode, entityFields, query);
+          AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, query);
 
           // Determine results.
 
@@ -475,7 +475,7 @@ namespace Draritix.Producer.Control
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
-        var entityName = GetEntityName("AccountBankAccounts");
+        var entityName = QueryTableSoap("AccountBankAccounts");
         var entityFields  = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, connectionManager, entityName);
 
         if (entityFields != null)
@@ -498,7 +498,7 @@ namespace Draritix.Producer.Control
           // before the entity filter on the account column.
           if (!executionHints.IsFetchAllRows)
           {
-            AddMostEfficientAccountCondition(owner, executionOptions, query, ColumnAccountAccountCode    , accountCode);
+            AddEqualsFilter(owner, executionOptions, query, ColumnAccountAccountCode    , accountCode);
           }
 
           query.AddFilter(owner, executionOptions, columnAccount, CompareOperator.Equals, accountCode);
@@ -537,7 +537,7 @@ namespace Draritix.Producer.Control
 
           var divisionNameOnly = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-          AddDivisionCondition(owner, executionOptions, divisionCode, entityFields, query);
+          AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, query);
 
           // Determine results.
 
@@ -628,7 +628,7 @@ namespace Draritix.Producer.Control
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
-        var entityName = GetEntityName("AccountClassifications");
+        var entityName = QueryTableSoap("AccountClassifications");
         var entityFields  = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, connectionManager, entityName);
 
         if (entityFields != null)
@@ -648,7 +648,7 @@ namespace Draritix.Producer.Control
 
           if (!executionHints.IsFetchAllRows)
           {
-            AddMostEfficientAccountCondition(owner, executionOptions, query, ColumnAccountAccountCode    , accountCode);
+            AddEqualsFilter(owner, executionOptions, query, ColumnAccountAccountCode    , accountCode);
           }
 
           query.AddFilter(owner, executionOptions, columnAccount, CompareOperator.Equals, accountCode);
@@ -660,7 +660,7 @@ namespace Draritix.Producer.Control
 
           var divisionNameOnly = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-          AddDivisionCondition(owner, executionOptions, divisionCode, entityFields, query);
+          AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, query);
 
           // Determine results.
 
@@ -749,7 +749,7 @@ namespace Draritix.Producer.Control
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
-        var entityName = GetEntityName("AccountContacts");
+        var entityName = QueryTableSoap("AccountContacts");
         var entityFields  = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, ((DataContext)DataContext.Current).GetConnectionManager(owner, executionOptions), entityName);
 
         if (entityFields != null)
@@ -768,7 +768,7 @@ namespace Draritix.Producer.Control
 
           if (!executionHints.IsFetchAllRows)
           {
-            AddMostEfficientAccountCondition(owner, executionOptions, query, ColumnAccountAccountCode    , accountCode);
+            AddEqualsFilter(owner, executionOptions, query, ColumnAccountAccountCode    , accountCode);
           }
 
           query.AddFilter(owner, executionOptions, columnAccount, CompareOperator.Equals, accountCode);
@@ -793,7 +793,7 @@ namespace Draritix.Producer.Control
 
           var divisionNameOnly = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-          AddDivisionCondition(owner, executionOptions, divisionCode, entityFields, query);
+          AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, query);
 
           // Determine results.
 
@@ -880,7 +880,7 @@ namespace Draritix.Producer.Control
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
-        var entityName = GetEntityName("Accounts");
+        var entityName = QueryTableSoap("Accounts");
         var entityFields  = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, ((DataContext)DataContext.Current).GetConnectionManager(owner, executionOptions), entityName);
 
         if (entityFields != null)
@@ -903,14 +903,14 @@ namespace Draritix.Producer.Control
           // lookup.
           if (!executionHints.IsFetchAllRows)
           {
-            AddMostEfficientAccountCondition(owner, executionOptions, query, ColumnAccountAccountCode    , accountCode);
+            AddEqualsFilter(owner, executionOptions, query, ColumnAccountAccountCode    , accountCode);
           }
 
           // Check division with filter options.
 
           var divisionNameOnly = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-          AddDivisionCondition(owner, executionOptions, divisionCode, entityFields, query);
+          AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, query);
 
           // Determine results.
 

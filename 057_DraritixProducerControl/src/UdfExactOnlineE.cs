@@ -75,17 +75,17 @@ namespace Draritix.Producer.Control
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, executionHints);
         }
 
-        if (!IsValidDivision(owner, executionOptions, divisionCode))
+        if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, divisionCode);
         }
 
-        if (!IsValidYear(reportingYearExcl))
+        if (!IsDocumentYearValidEolSoap(reportingYearExcl))
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineYear, executionHints, null, reportingYearExcl);
         }
 
-        if (!IsValidClassificationLevels(classificationLevelsIncluded))
+        if (!IsValidClassificationLevelsIncluded(classificationLevelsIncluded))
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineClassificationLevelsIncluded, executionHints, null, classificationLevelsIncluded);
         }
@@ -564,7 +564,7 @@ namespace Draritix.Producer.Control
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, executionHints);
         }
 
-        if (!IsValidDivision(owner, executionOptions, divisionCode))
+        if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, divisionCode);
         }
@@ -603,7 +603,7 @@ namespace Draritix.Producer.Control
           // The parallel fetch is only added when the hints do not ask for all rows to be fetched.
           if (!executionHints.IsFetchAllRows)
           {
-            AddParallelFetch(owner, executionOptions, qo0, aaz, costUnitCode);
+            AddEqualsFilter(owner, executionOptions, qo0, aaz, costUnitCode);
           }
 
           {
@@ -669,7 +669,7 @@ namespace Draritix.Producer.Control
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, executionHints);
         }
 
-        if (!IsValidDivision(owner, executionOptions, divisionCode))
+        if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, divisionCode);
         }
