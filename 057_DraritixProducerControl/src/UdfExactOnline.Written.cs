@@ -1,4 +1,5 @@
-using System.Linq;
+using System;
+using Draritix.Data;
 
 namespace Draritix.Producer.Control
 {
@@ -13,6 +14,64 @@ namespace Draritix.Producer.Control
         /// selectors' fallback names them: a text without them is compared as it is.
         /// </summary>
         private static readonly char[] abz = { _xmlNameSeparator, _xmlValueBlank, _xmlValueMask };
+
+        // The renamed members below hold the columns of the Exact Online tables that the functions filter and select
+        // on (by their use: the division, the codes, the server-side parameters), the name of the division field and the
+        // topic of the upload. Their values are in no file of the source, as those of the first commit's own column
+        // fields (ColumnAccount...), which no file sets: reading one throws, and the function answers with its own error
+        // value.
+        private static DatabaseColumn aaz => Absent<DatabaseColumn>(nameof(aaz));
+
+        private static DatabaseColumn aba => Absent<DatabaseColumn>(nameof(aba));
+
+        private static DatabaseColumn abb => Absent<DatabaseColumn>(nameof(abb));
+
+        private static DatabaseColumn abc => Absent<DatabaseColumn>(nameof(abc));
+
+        private static DatabaseColumn abd => Absent<DatabaseColumn>(nameof(abd));
+
+        private static DatabaseColumn abf => Absent<DatabaseColumn>(nameof(abf));
+
+        private static DatabaseColumn abg => Absent<DatabaseColumn>(nameof(abg));
+
+        private static DatabaseColumn abh => Absent<DatabaseColumn>(nameof(abh));
+
+        private static DatabaseColumn abi => Absent<DatabaseColumn>(nameof(abi));
+
+        private static DatabaseColumn abj => Absent<DatabaseColumn>(nameof(abj));
+
+        private static DatabaseColumn abk => Absent<DatabaseColumn>(nameof(abk));
+
+        private static DatabaseColumn abl => Absent<DatabaseColumn>(nameof(abl));
+
+        private static DatabaseColumn abm => Absent<DatabaseColumn>(nameof(abm));
+
+        private static DatabaseColumn abn => Absent<DatabaseColumn>(nameof(abn));
+
+        private static DatabaseColumn abo => Absent<DatabaseColumn>(nameof(abo));
+
+        private static DatabaseColumn abp => Absent<DatabaseColumn>(nameof(abp));
+
+        private static DatabaseColumn abq => Absent<DatabaseColumn>(nameof(abq));
+
+        private static DatabaseColumn abr => Absent<DatabaseColumn>(nameof(abr));
+
+        private static DatabaseColumn abs => Absent<DatabaseColumn>(nameof(abs));
+
+        private static DatabaseColumn cItemCode => Absent<DatabaseColumn>(nameof(cItemCode));
+
+        private static DatabaseColumn L => Absent<DatabaseColumn>(nameof(L));
+
+        private static DatabaseColumn l => Absent<DatabaseColumn>(nameof(l));
+
+        private static string d => Absent<string>(nameof(d));
+
+        private static string K => Absent<string>(nameof(K));
+
+        private static T Absent<T>(string name)
+        {
+            throw new NotSupportedException($"The value of UdfExactOnline's renamed member '{name}' is in no file of the source.");
+        }
 
         /// <summary>
         /// Whether the number of classification levels to include is valid: 0 for every depth, else the depth from
