@@ -598,7 +598,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             ref divisionCode);
 
-                    this.AddDivisionRowFilters(
+                    AddDivisionRowFilters(
                         owner,
                         executionOptions,
                         divisionCode,
@@ -1002,7 +1002,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             ref divisionCode);
 
-                    this.AddDivisionRowFilters(
+                    AddDivisionRowFilters(
                         owner,
                         executionOptions,
                         divisionCode,
@@ -1261,7 +1261,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             ref divisionCode);
 
-                    this.AddDivisionRowFilters(
+                    AddDivisionRowFilters(
                         owner,
                         executionOptions,
                         divisionCode,
@@ -1590,7 +1590,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             ref divisionCode);
 
-                    this.AddDivisionRowFilters(
+                    AddDivisionRowFilters(
                         owner,
                         executionOptions,
                         divisionCode,
@@ -1874,7 +1874,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             ref divisionCode);
 
-                    this.AddDivisionRowFilters(
+                    AddDivisionRowFilters(
                         owner,
                         executionOptions,
                         divisionCode,

@@ -199,7 +199,7 @@ public partial class UdfExactOnline
                   , "Error occurred.");
 
             return UdfUtilities
-                .GetExcelErrorWrapperNA(
+                .GetExcelErrorWrapperValue(
                     owner
                     , executionOptions
                     , ErrOrigin.Exception
@@ -624,7 +624,7 @@ public partial class UdfExactOnline
                   , "Error occurred.");
 
             return UdfUtilities
-                .GetExcelErrorWrapperNA(
+                .GetExcelErrorWrapperValue(
                     owner
                     , executionOptions
                     , ErrOrigin.Exception
@@ -816,7 +816,7 @@ public partial class UdfExactOnline
                   , "Error occurred.");
 
             return UdfUtilities
-                .GetExcelErrorWrapperNA(
+                .GetExcelErrorWrapperValue(
                     owner
                     , executionOptions
                     , ErrOrigin.Exception
@@ -1338,7 +1338,7 @@ public partial class UdfExactOnline
                   , "Error occurred.");
 
             return UdfUtilities
-                .GetExcelErrorWrapperNA(
+                .GetExcelErrorWrapperValue(
                     owner
                     , executionOptions
                     , ErrOrigin.Exception

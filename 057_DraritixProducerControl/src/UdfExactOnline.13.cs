@@ -75,7 +75,7 @@ namespace Draritix.Producer.Control
                 // returns #N/A with the offending value and never reaches the service.
                 if (!IsDivisionCodeValid(owner, executionOptions, divisionCode))
                 {
-                    return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, invalidValue: divisionCode);
+                    return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, context: divisionCode);
                 }
 
                 // The plain TransactionLines table is used as soon as a project, ledger account,

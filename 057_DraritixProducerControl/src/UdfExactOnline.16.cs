@@ -157,7 +157,7 @@ public partial class UdfExactOnline : UdfBase
       // further down always consults the cache.
       StorageEntry<UdfFunctionCacheEntryValue>?
         entry =
-          UdfHub.LogicalCachingEnabled == false
+          UdfHub.c_ == false
             ? null
             : UdfFunctionCache
              .Current

@@ -112,7 +112,7 @@ namespace Draritix.Producer.Control
                     // given, aggregation is FIRST, and exactly one of account code or
                     // classification code is set. Everything else falls through to the direct
                     // query below.
-                    if (UsePeriodLinesPerPeriodProcessedDirectInstead
+                    if (c_ExactOnlineOptimizeLookups
                         &&
                         string.IsNullOrEmpty(glAccountBalanceType) &&
                         resultAggregationMethod == ResultAggregationMethod.FIRST &&
@@ -142,7 +142,7 @@ namespace Draritix.Producer.Control
 
                             // Determine balances for 'prevyears'=0 upfront.
 
-                            var preloadedEntry = UdfHub.CacheUdfResults
+                            var preloadedEntry = UdfHub.c_
                                 ? UdfFunctionRowsCache.Current.LookupEntry(preloadedKey)
                                 : null;
 

@@ -69,7 +69,7 @@ namespace Draritix.Producer.Control
                         , executionOptions
                         , NAOrigin.InvalidExactOnlineDivisionSpecification
                         , executionHints
-                        , divisionCode: divisionCode);
+                        , context: divisionCode);
                 }
 
                 if (!IsDocumentYearValidEolSoap(reportingYear))
@@ -166,7 +166,7 @@ namespace Draritix.Producer.Control
                     // from rows for one division and year. That means no balance type or account
                     // type filter, a plain sum, and exactly one of account code or classification.
                     // Any other mix falls through to the direct query below.
-                    if (HasCacheMechanismForGetEolXmlCostUnitCostCentreBalanceLinePeriodInformation
+                    if (c_ExactOnlineOptimizeLookups
                         && string.IsNullOrEmpty(glAccountBalanceType)
                         && resultAggregationMethod == ResultAggregationMethod.Sum
                         && string.IsNullOrEmpty(glAccountType)
@@ -199,7 +199,7 @@ namespace Draritix.Producer.Control
                                 , isNoValueNA
                                 });
 
-                        var cacheEntry = UdfHub.HasCacheMechanism
+                        var cacheEntry = UdfHub.c_
                             ? UdfFunctionRowsCache.Current.LookupEntry(cacheKey)
                             : null;
 
@@ -235,14 +235,14 @@ namespace Draritix.Producer.Control
                                     , executionOptions
                                     , fieldReportingYear
                                     , compareOperator: CompareOperator.Equals
-                                    , filterValue: reportingYear);
+                                    , val: reportingYear);
 
                                 queryObject.AddFilter(
                                     owner
                                     , executionOptions
                                     , fieldPreviousYears
                                     , compareOperator: CompareOperator.Equals
-                                    , filterValue: 0);
+                                    , val: 0);
                             }
                             else
                             {
@@ -251,7 +251,7 @@ namespace Draritix.Producer.Control
                                     , executionOptions
                                     , fieldPreviousYears
                                     , compareOperator: CompareOperator.Equals
-                                    , filterValue: 5);
+                                    , val: 5);
                             }
 
                             // The column order is fixed and the in-memory code depends on it.
@@ -486,7 +486,7 @@ namespace Draritix.Producer.Control
                                 , executionOptions
                                 , fieldGlAccountCode
                                 , compareOperator: CompareOperator.Equals
-                                , filterValue: glAccountCode);
+                                , val: glAccountCode);
                     }
 
                     if (!string.IsNullOrEmpty(classificationCode))
@@ -521,7 +521,7 @@ namespace Draritix.Producer.Control
                                 , executionOptions
                                 , fieldGlAccountBalanceType
                                 , compareOperator: CompareOperator.Equals
-                                , filterValue: glAccountBalanceType);
+                                , val: glAccountBalanceType);
                     }
 
                     if (!string.IsNullOrEmpty(glAccountType))
@@ -544,7 +544,7 @@ namespace Draritix.Producer.Control
                                 , executionOptions
                                 , fieldReportingYear
                                 , compareOperator: CompareOperator.Equals
-                                , filterValue: reportingYear);
+                                , val: reportingYear);
 
                         queryObject
                             .AddFilter(
@@ -552,7 +552,7 @@ namespace Draritix.Producer.Control
                                 , executionOptions
                                 , fieldPreviousYears
                                 , compareOperator: CompareOperator.Equals
-                                , filterValue: 0);
+                                , val: 0);
                     }
                     else
                     {
@@ -562,7 +562,7 @@ namespace Draritix.Producer.Control
                                 , executionOptions
                                 , fieldPreviousYears
                                 , compareOperator: CompareOperator.Equals
-                                , filterValue: 5);
+                                , val: 5);
                     }
 
                     if (reportingPeriodFrom != 0)
@@ -573,7 +573,7 @@ namespace Draritix.Producer.Control
                                 , executionOptions
                                 , fieldReportingPeriod
                                 , compareOperator: CompareOperator.MoreThanOrEqual
-                                , filterValue: reportingPeriodFrom);
+                                , val: reportingPeriodFrom);
 
                         // The period bound is also passed as a restriction hint unless all rows
                         // are to be fetched.
@@ -596,7 +596,7 @@ namespace Draritix.Producer.Control
                                 , executionOptions
                                 , fieldReportingPeriod
                                 , compareOperator: CompareOperator.LessThanOrEqual
-                                , filterValue: reportingPeriodTo);
+                                , val: reportingPeriodTo);
 
                         if (!executionHints.IsFetchAllRows)
                         {
@@ -621,7 +621,7 @@ namespace Draritix.Producer.Control
                                     , executionOptions
                                     , fieldCostCentreCodeFilter
                                     , compareOperator: CompareOperator.IsNull
-                                    , filterValue: true);
+                                    , val: true);
                         }
                         else
                         {
@@ -644,7 +644,7 @@ namespace Draritix.Producer.Control
                                     , executionOptions
                                     , fieldCostUnitCodeFilter
                                     , compareOperator: CompareOperator.IsNull
-                                    , filterValue: true);
+                                    , val: true);
                         }
                         else
                         {

@@ -121,7 +121,7 @@ namespace Draritix.Producer.Control
                     // classification code is given. The cached rows are not filtered by balance
                     // type or account type, and the in-memory loop can only add values together.
                     // Any other combination falls through to a direct query.
-                    if (USE_OPTIMIZATION_COST_UNIT_COST_CENTRE_BALANCE_LINE_CACHE
+                    if (c_ExactOnlineOptimizeLookups
 
                         && (string.IsNullOrEmpty(glAccountBalanceType)
 
@@ -151,7 +151,7 @@ namespace Draritix.Producer.Control
                         // rewritten by SplitPartitionAndProvider.
                         string cacheKey = UdfUtilities.GetFingerprint(owner, executionOptions, "GetEolXmlCostUnitCostCentreBalanceLineInformationoptimization", objectName, fieldName, objectPartitionCode, divisionCode, reportingYear, isNoValueNA);
 
-                        StorageEntry<UdfFunctionRowsCacheEntryValue> storageEntry = UdfHub.USE_CACHE ? UdfFunctionRowsCache.Current.LookupEntry(cacheKey)
+                        StorageEntry<UdfFunctionRowsCacheEntryValue> storageEntry = UdfHub.c_ ? UdfFunctionRowsCache.Current.LookupEntry(cacheKey)
                                                                                                      : null;
 
                         object result;
@@ -166,7 +166,7 @@ namespace Draritix.Producer.Control
                                 ( owner, executionOptions,
                                   "Preload lookup table for GetEolXmlCostUnitCostCentreBalanceLineInformation.",
                                   "itgenude056",
-                                  eventKind: LoggingLevel.Debug
+                                  loggingLevel: LoggingLevel.Debug
                                 );
 
                             AddDivisionRowFilters(owner, executionOptions, divisionCode, blcEntityFields, glAccountBalancesQuery);

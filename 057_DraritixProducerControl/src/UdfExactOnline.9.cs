@@ -523,7 +523,7 @@ namespace Draritix.Producer.Control
                     // Cached entries are only read when pooling is on. A new table is still stored
                     // below either way.
                     StorageEntry<UdfFunctionRowsCacheEntryValue> entry =
-                        !UdfHub.Pooling
+                        !UdfHub.c_
                             ? null
                             : UdfFunctionRowsCache.Current.LookupEntry(fingerprint);
 
@@ -539,7 +539,7 @@ namespace Draritix.Producer.Control
                                                  executionOptions,
                                                  "Preload lookup table for GetEolXmlGlAccountCategoryInformation.",
                                                  "itgenude058",
-                                                 tracingLevel: LoggingLevel.Info);
+                                                 loggingLevel: LoggingLevel.Info);
 
                         // The code column is appended after the requested field. Each row then
                         // holds the field at index 0 and the classification code at index 1, and
@@ -834,7 +834,7 @@ namespace Draritix.Producer.Control
 
                     // Cached entries are only read when pooling is on.
                     StorageEntry<UdfFunctionRowsCacheEntryValue> entry =
-                        !UdfHub.Pooling
+                        !UdfHub.c_
                             ? null
                             : UdfFunctionRowsCache.Current.LookupEntry(fingerprint);
 
@@ -850,7 +850,7 @@ namespace Draritix.Producer.Control
                                                  executionOptions,
                                                  "Preload lookup table for GetEolXmlGlAccountInformation.",
                                                  "itgenude059",
-                                                 tracingLevel: LoggingLevel.Info);
+                                                 loggingLevel: LoggingLevel.Info);
 
                         // The division condition is only added on a cache miss. A cache hit never
                         // runs the query.
@@ -1024,7 +1024,7 @@ namespace Draritix.Producer.Control
                     ? ProducerExecutionOptions
                           .GetExecutionOptions(owner,
                                                executionOptions,
-                                               draritixCacheLoaderAssembly: null,
+                                               assembly: null,
                                                signalMissingExceptionOrWarning: false,
                                                implementationName: $"GetExecutionOptionsGlAccounts")
                     : executionOptions.Clone(owner,
@@ -1050,7 +1050,7 @@ namespace Draritix.Producer.Control
                     ? ProducerExecutionOptions
                           .GetExecutionOptions(owner,
                                                executionOptions,
-                                               draritixCacheLoaderAssembly: null,
+                                               assembly: null,
                                                signalMissingExceptionOrWarning: false,
                                                implementationName: $"GetExecutionOptionsGlAccountCategories")
                     : executionOptions.Clone(owner,
@@ -1076,7 +1076,7 @@ namespace Draritix.Producer.Control
                     ? ProducerExecutionOptions
                           .GetExecutionOptions(owner,
                                                executionOptions,
-                                               draritixCacheLoaderAssembly: null,
+                                               assembly: null,
                                                signalMissingExceptionOrWarning: false,
                                                implementationName: $"GetExecutionOptionsGlClassificationMemberClassifications")
                     : executionOptions.Clone(owner,
@@ -1102,7 +1102,7 @@ namespace Draritix.Producer.Control
                     ? ProducerExecutionOptions
                           .GetExecutionOptions(owner,
                                                executionOptions,
-                                               draritixCacheLoaderAssembly: null,
+                                               assembly: null,
                                                signalMissingExceptionOrWarning: false,
                                                implementationName: $"GetExecutionOptionsGlClassificationMemberAccounts")
                     : executionOptions.Clone(owner,

@@ -74,6 +74,12 @@ namespace Draritix.Producer.Control
         }
 
         /// <summary>
+        /// Whether the lookups of the balance and classification functions read the whole table of a division once
+        /// into the rows cache and answer from it, rather than query each call (on; no file switches it).
+        /// </summary>
+        private static bool c_ExactOnlineOptimizeLookups = true;
+
+        /// <summary>
         /// Whether the number of classification levels to include is valid: 0 for every depth, else the depth from
         /// which the members count (as GetDependentClassificationCodes applies it).
         /// </summary>

@@ -157,7 +157,7 @@ namespace Draritix.Producer.Control
 
             // The result for a single Repository has been cached when the same query is repeated.
 
-            if (UseRepeatingQueryRecognition
+            if (c_ExactOnlineOptimizeLookups
               && resultAggregationMethod == ResultAggregationMethod.AddOptimistically
               && string.IsNullOrEmpty(glAccountType)
               && ((string.IsNullOrEmpty(glAccountCode) && !string.IsNullOrEmpty(classificationCode))
@@ -183,7 +183,7 @@ namespace Draritix.Producer.Control
 
               // With the local cache off the lookup is skipped, so every call preloads and queries
               // again. The result is still stored below.
-              StorageEntry<UdfFunctionRowsCacheEntryValue> entryOverview = UdfHub.UseLocalCache ? UdfFunctionRowsCache.Current.LookupEntry(key) : null;
+              StorageEntry<UdfFunctionRowsCacheEntryValue> entryOverview = UdfHub.c_ ? UdfFunctionRowsCache.Current.LookupEntry(key) : null;
 
               object result;
 
