@@ -175,7 +175,7 @@ namespace Draritix.Producer.Control
                     // partition filter below, which uses the rewritten code.
                     string provider = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddEqualsFilter(owner, executionOptions, divisionCode, entityFields, queryObject);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, queryObject);
 
                     return UdfUtilities.GetResults(owner, executionOptions, provider, entityFields, queryObject
                         , isNoValueNA
@@ -272,7 +272,7 @@ namespace Draritix.Producer.Control
 
                     string provider = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddEqualsFilter(owner, executionOptions, divisionCode, entityFields, queryObject);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, queryObject);
 
                     return UdfUtilities.GetResults(owner, executionOptions, provider, entityFields, queryObject, isNoValueNA, resultAggregationMethod, hints, fieldName);
                 }
@@ -502,7 +502,7 @@ namespace Draritix.Producer.Control
 
                     string provider = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddEqualsFilter(owner, executionOptions, divisionCode, entityFields, queryObject);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, queryObject);
 
                     return UdfUtilities.GetResults(owner, executionOptions, provider, entityFields, queryObject, isNoValueNA, resultAggregationMethod, hints, fieldName);
                 }
@@ -714,7 +714,7 @@ namespace Draritix.Producer.Control
 
                     // The division partition filter is always added here, even when no item or
                     // warehouse code narrows the rows.
-                    AddEqualsFilter(owner, executionOptions, divisionCode, entityFields, queryObject);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, queryObject);
 
                     return UdfUtilities.GetResults(owner, executionOptions, provider, entityFields, queryObject, isNoValueNA, resultAggregationMethod, hints, fieldName);
                 }
@@ -804,7 +804,7 @@ namespace Draritix.Producer.Control
                     // uses it.
                     string provider = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddEqualsFilter(owner, executionOptions, divisionCode, entityFields, queryObject);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, queryObject);
 
                     return UdfUtilities.GetResults(owner, executionOptions, provider, entityFields, queryObject, isNoValueNA, resultAggregationMethod, hints, fieldName);
                 }

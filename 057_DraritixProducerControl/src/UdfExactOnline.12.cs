@@ -102,7 +102,7 @@ public partial class UdfExactOnline
 
             // The logical name is mapped to the REST API entity name before its fields are looked
             // up.
-            var entityName = GetEolV1RestApiName("Projects");
+            var entityName = QueryTableRest("Projects");
 
             var entityFields =
                 UdfUtilities.GetEntityFieldsOfTable(
@@ -703,7 +703,7 @@ public partial class UdfExactOnline
 
             // The logical name is mapped to the REST API entity name before its fields are looked
             // up.
-            var entityName = GetEolV1RestApiName("StockPositions");
+            var entityName = QueryTableRest("StockPositions");
 
             var entityFields =
                 UdfUtilities.GetEntityFieldsOfTable(

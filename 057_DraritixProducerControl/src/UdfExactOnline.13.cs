@@ -59,7 +59,7 @@ namespace Draritix.Producer.Control
             {
                 // Model and connection are checked first, so a missing connection is reported as
                 // such rather than as a field or division error.
-                var checkAnswer = CheckModelAndProviderConnection(owner, executionOptions);
+                var checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (!checkAnswer.IsSuccess)
                 {
@@ -73,7 +73,7 @@ namespace Draritix.Producer.Control
 
                 // The division is validated before any table lookup, so an invalid division
                 // returns #N/A with the offending value and never reaches the service.
-                if (!IsDivisionCodeValid(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, context: divisionCode);
                 }

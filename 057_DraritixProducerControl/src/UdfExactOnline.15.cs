@@ -233,11 +233,11 @@ public partial class UdfExactOnline
 
         // The adjusted options are used only for the fetch itself. The connection manager is still
         // taken with the caller's options.
-        ExecutionOptions adjustedExecutionOptions = ParametersBadOneToGoodOne(owner, executionOptions);
+        ExecutionOptions adjustedExecutionOptions = GetExecutionOptionsGlAccounts(owner, executionOptions);
 
         ResultSet result = DataContext.Current.GetConnectionManager(owner, executionOptions)
                                       .Fetch(owner,
-                                             adjustedExecutionOptions,
+                                             adjustedExecutionOptions, null,
                                              glAccountEntityFields,
                                              glAccountQuery);
         return result;
@@ -309,11 +309,11 @@ public partial class UdfExactOnline
                                                         entityFields,
                                                         queryObject);
 
-        ExecutionOptions adjustedExecutionOptions = ParametersBadOneToGoodOne(owner, executionOptions);
+        ExecutionOptions adjustedExecutionOptions = GetExecutionOptionsGlAccounts(owner, executionOptions);
 
         ResultSet resultSet =
             connectionManager.Fetch(owner,
-                                    adjustedExecutionOptions,
+                                    adjustedExecutionOptions, null,
                                     entityFields,
                                     queryObject);
 
@@ -488,11 +488,11 @@ public partial class UdfExactOnline
 
                 // Classification fetches use their own execution options, not the
                 // ParametersBadOneToGoodOne ones used for the GL account queries.
-                ExecutionOptions adjustedExecutionOptions = GetClassificationExecutionOptions(owner, executionOptions);
+                ExecutionOptions adjustedExecutionOptions = GetExecutionOptionsGlClassificationMemberAccounts(owner, executionOptions);
 
                 glAccountsResultSet = DataContext.Current.GetConnectionManager(owner, executionOptions)
                                                  .Fetch(owner,
-                                                        adjustedExecutionOptions,
+                                                        adjustedExecutionOptions, null,
                                                         entityFields,
                                                         queryObject);
 

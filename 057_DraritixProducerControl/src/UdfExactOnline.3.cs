@@ -710,7 +710,7 @@ namespace Draritix.Producer.Control
                     // Separate execution options are used for this table's query. The caller's
                     // options are not passed on.
                     var newExecutionOptions =
-                        CreateExecutionOptionsForGLClassificationMemberAccounts(
+                        GetExecutionOptionsGlClassificationMemberAccounts(
                             owner,
                             executionOptions);
 
@@ -853,7 +853,7 @@ namespace Draritix.Producer.Control
 
                     // The query runs with options built for this table, not with the caller's own.
                     var newExecutionOptions =
-                        CreateExecutionOptionsForGLClassificationMemberClassifications(
+                        GetExecutionOptionsGlClassificationMemberClassifications(
                             owner,
                             executionOptions);
 

@@ -102,7 +102,7 @@ public partial class UdfExactOnline : UdfBase
                                              );
       }
 
-      if (!IsCorrectYear (budgetFinancialYear)) {
+      if (!IsDocumentYearValidEolSoap (budgetFinancialYear)) {
         return
           UdfUtilities.GetExcelErrorWrapperNA(owner
                                              , executionOptions
@@ -173,7 +173,7 @@ public partial class UdfExactOnline : UdfBase
 
       // The table name goes through GetReportingSchemeTableForStorage, and its entity fields are
       // looked up through the current data context's connection manager.
-      var entityName = GetReportingSchemeTableForStorage("BudgetLinesPerPeriod");
+      var entityName = QueryTableSoap("BudgetLinesPerPeriod");
       var efc        = UdfUtilities.GetEntityFieldsOfTable(owner,
                                                       executionOptions,
                                                       null,
@@ -236,7 +236,7 @@ public partial class UdfExactOnline : UdfBase
         // These extra Condense calls run only when the hints do not ask to fetch all rows; the
         // equality filters that follow are added in both cases.
         if (!parsedHints.IsFetchAllRows) {
-          Condense(owner, 
+          AddEqualsFilter(owner, 
             executionOptions, 
             query, 
             aaz,     
@@ -259,12 +259,12 @@ public partial class UdfExactOnline : UdfBase
         // Skipped when the hints ask to fetch all rows, like the scenario call above; the year
         // filter itself is always added.
         if (!parsedHints.IsFetchAllRows) {
-          Condense(owner,
+          AddEqualsFilter(owner,
             executionOptions, 
             query, 
             L,   
             budgetFinancialYear);
-          Condense(owner,
+          AddEqualsFilter(owner,
             executionOptions, 
             query, 
             l,    
@@ -387,7 +387,7 @@ public partial class UdfExactOnline : UdfBase
 
         // Runs after every other filter has been added to the query, with the divisionCode
         // returned by SplitPartitionAndProvider.
-        Condense(owner,
+        AddDivisionRowFilters(owner,
           executionOptions, 
           divisionCode, 
           efc, 
@@ -561,7 +561,7 @@ public partial class UdfExactOnline : UdfBase
                                              );
       }
 
-      var entityName = GetReportingSchemeTableForStorage("BudgetScenarios");
+      var entityName = QueryTableSoap("BudgetScenarios");
 
       
       var efc = UdfUtilities.GetEntityFieldsOfTable(
@@ -594,7 +594,7 @@ public partial class UdfExactOnline : UdfBase
         // stay.
         var partition = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-        Condense(owner,
+        AddDivisionRowFilters(owner,
           executionOptions, 
           divisionCode, 
           efc, 
@@ -751,7 +751,7 @@ public partial class UdfExactOnline : UdfBase
                                              );
       }
 
-      var entityName = GetReportingSchemeTableForStorage("CostCenters");
+      var entityName = QueryTableSoap("CostCenters");
 
       var efc = UdfUtilities.GetEntityFieldsOfTable(
         owner
@@ -782,7 +782,7 @@ public partial class UdfExactOnline : UdfBase
         // As in the budget line function, this call runs only when the hints do not ask to fetch
         // all rows; the equality filter above always applies.
         if (!parsedHints.IsFetchAllRows) {
-          Condense(owner,
+          AddEqualsFilter(owner,
             executionOptions, 
             query, 
             aaz,
@@ -792,7 +792,7 @@ public partial class UdfExactOnline : UdfBase
         // divisionCode may be rewritten here by ref before Condense uses it.
         var partition = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-        Condense(owner,
+        AddDivisionRowFilters(owner,
           executionOptions, 
           divisionCode, 
           efc, 

@@ -41,7 +41,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                var connection = GetCurrentUdfConnection(owner, executionOptions);
+                var connection = IsInstalled(owner, executionOptions);
 
                 if (!connection.IsSuccess)
                 {
@@ -62,7 +62,7 @@ namespace Draritix.Producer.Control
                         , executionHints);
                 }
 
-                if (!ValidateDivision(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner

@@ -74,15 +74,15 @@ namespace Draritix.Producer.Control
                 // variant is read. The choice is also part of the cache key through objectName.
                 if (afterEntry)
                 {
-                    objectName = GetObjectName("BalanceLinesCostAnalysis");
+                    objectName = QueryTableSoap("BalanceLinesCostAnalysis");
                 }
                 else
                 {
-                    objectName = GetObjectName("BalanceLinesCostAnalysisProcessed");
+                    objectName = QueryTableSoap("BalanceLinesCostAnalysisProcessed");
                 }
 
                 EntityFieldCollection blcEntityFields
-                                      = DataUtility.GetEntityFieldsOfTable
+                                      = UdfUtilities.GetEntityFieldsOfTable
                                         ( owner, executionOptions,
                                                   null,
                                                   DataContext.Current.GetConnectionManager(owner, executionOptions),

@@ -70,7 +70,7 @@ namespace Draritix.Producer.Control
 
                 // Zero reaches here as a valid year and later means "no year filter", so this
                 // check has to let it through.
-                if (!IsReportingYearValid(reportingYear))
+                if (!IsDocumentYearValidEolSoap(reportingYear))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner,
                                                                executionOptions,
@@ -1025,8 +1025,8 @@ namespace Draritix.Producer.Control
                           .GetExecutionOptions(owner,
                                                executionOptions,
                                                assembly: null,
-                                               signalMissingExceptionOrWarning: false,
-                                               implementationName: $"GetExecutionOptionsGlAccounts")
+                                               excludeIpV6AddressLookup: false,
+                                               callerMemberName: $"GetExecutionOptionsGlAccounts")
                     : executionOptions.Clone(owner,
                                              executionOptions,
                                              "GetExecutionOptionsGlAccounts");
@@ -1051,8 +1051,8 @@ namespace Draritix.Producer.Control
                           .GetExecutionOptions(owner,
                                                executionOptions,
                                                assembly: null,
-                                               signalMissingExceptionOrWarning: false,
-                                               implementationName: $"GetExecutionOptionsGlAccountCategories")
+                                               excludeIpV6AddressLookup: false,
+                                               callerMemberName: $"GetExecutionOptionsGlAccountCategories")
                     : executionOptions.Clone(owner,
                                              executionOptions,
                                              "GetExecutionOptionsGlAccountCategories");
@@ -1077,8 +1077,8 @@ namespace Draritix.Producer.Control
                           .GetExecutionOptions(owner,
                                                executionOptions,
                                                assembly: null,
-                                               signalMissingExceptionOrWarning: false,
-                                               implementationName: $"GetExecutionOptionsGlClassificationMemberClassifications")
+                                               excludeIpV6AddressLookup: false,
+                                               callerMemberName: $"GetExecutionOptionsGlClassificationMemberClassifications")
                     : executionOptions.Clone(owner,
                                              executionOptions,
                                              "GetExecutionOptionsGlClassificationMemberClassifications");
@@ -1103,8 +1103,8 @@ namespace Draritix.Producer.Control
                           .GetExecutionOptions(owner,
                                                executionOptions,
                                                assembly: null,
-                                               signalMissingExceptionOrWarning: false,
-                                               implementationName: $"GetExecutionOptionsGlClassificationMemberAccounts")
+                                               excludeIpV6AddressLookup: false,
+                                               callerMemberName: $"GetExecutionOptionsGlClassificationMemberAccounts")
                     : executionOptions.Clone(owner,
                                              executionOptions,
                                              "GetExecutionOptionsGlClassificationMemberAccounts");

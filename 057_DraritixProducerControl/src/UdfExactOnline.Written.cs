@@ -79,6 +79,16 @@ namespace Draritix.Producer.Control
         /// </summary>
         private static bool c_ExactOnlineOptimizeLookups = true;
 
+        // The maximum ages in the disk cache of the general ledger's accounts, categories and classification members
+        // (GetExecutionOptionsGl...): no file gives them, so a result in the disk cache is not reused.
+        private const int glAccountsMaximumAgeSeconds = 0;
+
+        private const int glAccountCategoriesMaximumAgeSeconds = 0;
+
+        private const int glClassificationMemberClassificationsMaximumAgeSeconds = 0;
+
+        private const int glClassificationMemberAccountsMaximumAgeSeconds = 0;
+
         /// <summary>
         /// Whether the number of classification levels to include is valid: 0 for every depth, else the depth from
         /// which the members count (as GetDependentClassificationCodes applies it).
