@@ -490,7 +490,7 @@ namespace Draritix.Producer.Control
                 // by SqlUtility.MatchesValueLiteral.
                 yield return
                     v => v == fullFilterTextPart
-                         || SqlUtility.MatchesValueLiteral(localOwner, localExecutionOptions, v, fullFilterTextPart);
+                         || SqlUtility.MatchesValueLike(localOwner, localExecutionOptions, v, fullFilterTextPart, false);
             }
         }
 

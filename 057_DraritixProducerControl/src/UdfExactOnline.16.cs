@@ -322,9 +322,9 @@ public partial class UdfExactOnline : UdfBase
                .Fetch(
                   owner,
                   executionOptions,
+                  null,
                   tableEntityFields,
-                  getClassificationMemberClassificationsQueryObject,
-                  null
+                  getClassificationMemberClassificationsQueryObject
                 );
 
           UdfFunctionCacheEntryValue
@@ -596,9 +596,9 @@ public partial class UdfExactOnline : UdfBase
            .Fetch(
               owner,
               executionOptions,
+              null,
               tableEntityFields,
-              glJournalByDivisionAndTypeQueryObject,
-              null
+              glJournalByDivisionAndTypeQueryObject
             );
 
     if (getJournalResultSet is { Data.Count: > 0 })
@@ -737,7 +737,7 @@ public partial class UdfExactOnline : UdfBase
           yield
             return
               UdfExactOnline
-               .CreateFilterMethod(
+               .GetRunTypeCodePredicate(
                   owner,
                   executionOptions,
                   token
@@ -749,7 +749,7 @@ public partial class UdfExactOnline : UdfBase
         yield
           return
             UdfExactOnline
-             .CreateFilterMethod(
+             .GetRunTypeCodePredicate(
                 owner,
                 executionOptions,
                 fullFilterText

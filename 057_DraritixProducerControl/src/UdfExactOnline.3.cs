@@ -387,7 +387,7 @@ namespace Draritix.Producer.Control
                     if (!string.IsNullOrEmpty(glAccountType))
                     {
                         var classificationCriterium =
-                            GetEolXmlFilterGroupForGLAccountType(
+                            GetEolXmlFilterGroupForGlAccountType(
                                 owner, executionOptions, divisionCode, glAccountType, eacode);
 
                         query.AddFilterGroup(classificationCriterium, LogicalOperator.And);

@@ -265,7 +265,7 @@ namespace Draritix.Producer.Control
                                 {
                                     // A plain account code is matched against the preloaded keys,
                                     // so codes absent from the preload yield no lines.
-                                    glAccountCodesToUse = GetEolXmlGlAccountCodesForTextReferenceImport(
+                                    glAccountCodesToUse = FindMatchingGLAccountCodes(
                                         owner, executionOptions, balances.Keys, glAccountCode);
                                 }
                                 else
@@ -333,7 +333,7 @@ namespace Draritix.Producer.Control
                     if (!string.IsNullOrEmpty(glAccountBalanceType))
                     {
                         // Check prevents dead ends later on.
-                        ValidateEquals(owner, executionOptions, glAccountBalanceType);
+                        CheckExactOnlineYearsBalanceType(owner, executionOptions, glAccountBalanceType);
 
                         whereClause.AddFilter(
                             owner, executionOptions,
@@ -343,7 +343,7 @@ namespace Draritix.Producer.Control
 
                     if (!string.IsNullOrEmpty(glAccountType))
                     {
-                        FilterGroup filterGroup = GetFilterGroupFromGlAccountType(
+                        FilterGroup filterGroup = GetEolXmlFilterGroupForGlAccountType(
                             owner, executionOptions, divisionCode, glAccountType, columnGlAccountType);
 
                         whereClause.AddFilterGroup(filterGroup, LogicalOperator.And);
@@ -604,7 +604,7 @@ namespace Draritix.Producer.Control
                     // provider split below.
                     if (!string.IsNullOrEmpty(glAccountCodeFilter))
                     {
-                        AddGlAccountFilterWithSelectors(owner, executionOptions, glAccountCodeFilter, columnGlAccountType, whereClause, ref divisionCode);
+                        Condense(owner, executionOptions, glAccountCodeFilter, columnGlAccountType, whereClause, ref divisionCode);
                     }
 
                     // For cost unit, cost centre and item, null means no filter and an empty

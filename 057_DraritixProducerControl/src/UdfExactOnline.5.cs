@@ -291,7 +291,7 @@ public partial class UdfExactOnline : UdfBase
         // used; the filter group is built and added either way.
         if (!string.IsNullOrEmpty(glAccountBalanceType))
         {
-          IsCorrectGlAccountBalanceType(owner, executionOptions, glAccountBalanceType);
+          CheckExactOnlineYearsBalanceType(owner, executionOptions, glAccountBalanceType);
 
           var filterGroupBalanceLine = GetEolXmlBalanceLinesFilterGroupForGlAccountBalanceType(owner
                                                                                       , executionOptions

@@ -374,7 +374,7 @@ namespace Draritix.Producer.Control
                                 // The account code argument may be a pattern or a list, so it is
                                 // resolved against the account codes actually present in the
                                 // cached table.
-                                glAccountCodeSelectors = GetMatchingGlAccountCodes(
+                                glAccountCodeSelectors = FindMatchingGLAccountCodes(
                                     owner
                                     , executionOptions
                                     , lookupTableToUse.Keys
@@ -392,11 +392,11 @@ namespace Draritix.Producer.Control
                                     , "Unsupported type of GL Account Balance Line Period Cost Analysis cache use.");
                             }
 
-                            var costCentreCodesMatchers = FiltersToFunctions(
+                            var costCentreCodesMatchers = CreateValueFilter(
                                 owner
                                 , executionOptions
                                 , costCentreCode).ToArray();
-                            var costUnitCodeMatchers = FiltersToFunctions(owner, executionOptions
+                            var costUnitCodeMatchers = CreateValueFilter(owner, executionOptions
                                 , costUnitCode).ToArray();
 
                             foreach (var glAccountCodeSelector in glAccountCodeSelectors)
@@ -513,7 +513,7 @@ namespace Draritix.Producer.Control
 
                     if (!string.IsNullOrEmpty(glAccountBalanceType))
                     {
-                        ValidateGlAccountBalanceType(owner, executionOptions, glAccountBalanceType);
+                        CheckExactOnlineYearsBalanceType(owner, executionOptions, glAccountBalanceType);
 
                         queryObject
                             .AddFilter(
@@ -526,7 +526,7 @@ namespace Draritix.Producer.Control
 
                     if (!string.IsNullOrEmpty(glAccountType))
                     {
-                        var factory = GetFilterGroupFactoryForClassification(
+                        var factory = GetEolXmlFilterGroupForGlAccountType(
                             owner
                             , executionOptions
                             , divisionCode

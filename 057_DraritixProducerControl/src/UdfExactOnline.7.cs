@@ -306,7 +306,7 @@ namespace Draritix.Producer.Control
                                 // rows only, so accounts without any cached rows never become
                                 // relevant.
                                 relevantGlAccounts
-                                    = CostAnalysisLineCache(owner, executionOptions,
+                                    = FindMatchingGLAccountCodes(owner, executionOptions,
                                                             rowsPerGlAccountCached.Keys,
                                                             glAccountCode
                                                            );
@@ -316,12 +316,12 @@ namespace Draritix.Producer.Control
                                 throw new DraritixSystemException(owner, executionOptions, "itgenude019", "Unsupported type of GL Account Balance Line Cost Analysis cache use.");
                             }
 
-                            Func<string, bool> [] valuesToMatchCostCentreCode = CreateTraversableSelectors
+                            Func<string, bool> [] valuesToMatchCostCentreCode = CreateValueFilter
                                                                                     ( owner, executionOptions,
                                                                                         costCentreCode
                                                                                     ).ToArray();
 
-                            Func<string, bool> [] valuesToMatchCostUnitCode = CreateTraversableSelectors
+                            Func<string, bool> [] valuesToMatchCostUnitCode = CreateValueFilter
                                                                                   ( owner, executionOptions,
                                                                                       costUnitCode
                                                                                   ).ToArray();
@@ -418,7 +418,7 @@ namespace Draritix.Producer.Control
                     if (!string.IsNullOrEmpty(glAccountBalanceType))
                     {
                         // The balance type is checked before it is used as a filter value.
-                        DelegatableIsAllowedBalanceType(owner, executionOptions, glAccountBalanceType);
+                        CheckExactOnlineYearsBalanceType(owner, executionOptions, glAccountBalanceType);
 
                         glAccountBalancesQuery.AddFilter
                             ( owner, executionOptions,
@@ -431,7 +431,7 @@ namespace Draritix.Producer.Control
                     if (!string.IsNullOrEmpty(glAccountType))
                     {
                         FilterGroup glTypeFilter
-                                    = DelegatableGetFilterGroupForGlAccountType
+                                    = GetEolXmlFilterGroupForGlAccountType
                                         ( owner, executionOptions,
                                           divisionCode,
                                           glAccountType,

@@ -300,12 +300,11 @@ namespace Draritix.Producer.Control
 
                 // Lookup division main reporting scheme code.
 
-                object result = UdfHub.Current.GetEolRestDivisionInformation(owner,
+                object result = GetEolRestDivisionInformation(owner,
                                                                              executionOptions,
                                                                              "CODE",
                                                                              divisionCode,
-                                                                             null,
-                                                                             true,
+                                                                             0, null, null, null, null, null, null, null,
                                                                              null,
                                                                              false,
                                                                              ResultAggregationMethod.Undefined);
@@ -505,7 +504,7 @@ namespace Draritix.Producer.Control
                                               queryObject);
 
                 // Optimization when retrieving all reporting scheme members.
-                if (PreloadLookupTables
+                if (c_ExactOnlineOptimizeLookups
                     && resultAggregationMethod == ResultAggregationMethod.Undefined)
                 {
                     // The fingerprint covers every input except the classification code. One
@@ -559,7 +558,7 @@ namespace Draritix.Producer.Control
                                                                  hints,
                                                                  fieldName);
 
-                        result = internalResult.ReturnValueObject;
+                        result = internalResult.Item1;
 
                         // When no result set data is returned, the raw result (for example an
                         // error or #N/A) is passed back without being cached, so a failed load is
@@ -812,7 +811,7 @@ namespace Draritix.Producer.Control
                     };
 
                 // Optimization when retrieving all accounts.
-                if (PreloadLookupTables
+                if (c_ExactOnlineOptimizeLookups
                     && resultAggregationMethod == ResultAggregationMethod.Undefined)
                 {
                     // Here the split is done inside the branch, before the fingerprint, so the
@@ -876,7 +875,7 @@ namespace Draritix.Producer.Control
                                                                  hints,
                                                                  fieldName);
 
-                        result = internalResult.ReturnValueObject;
+                        result = internalResult.Item1;
 
                         // When no data comes back, the result is returned as it is and nothing is
                         // cached.

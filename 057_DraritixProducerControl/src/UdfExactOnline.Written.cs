@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using Draritix.Basics;
 using Draritix.Data;
 
 namespace Draritix.Producer.Control
@@ -88,6 +91,62 @@ namespace Draritix.Producer.Control
         private const int glClassificationMemberClassificationsMaximumAgeSeconds = 0;
 
         private const int glClassificationMemberAccountsMaximumAgeSeconds = 0;
+
+        /// <summary>
+        /// Dates before this moment (Excel's day zero and the unset date among them) count as no date: the day after
+        /// Excel's day zero.
+        /// </summary>
+        private static readonly DateTime JustAfterBeginOfTheWorld = UdfUtilities.VBA_DEFAULT_DATE.AddDays(1);
+
+        /// <summary>
+        /// The general ledger account codes among the given ones that a selector (a code, a list, a range or a pattern,
+        /// as <see cref="CreateValueFilter"/> reads it) picks.
+        /// </summary>
+        private static HashSet<string> FindMatchingGLAccountCodes(GlobalState owner, ExecutionOptions executionOptions, IEnumerable<string> glAccountCodes, string glAccountCodeSelector)
+        {
+            Func<string, bool>[] selectors = CreateValueFilter(owner, executionOptions, glAccountCodeSelector).ToArray();
+
+            return new HashSet<string>(glAccountCodes.Where(code => selectors.Any(selector => selector(code))));
+        }
+
+        /// <summary>
+        /// The divisions that a division specification resolves to (the active partition when none is given), each
+        /// with whether it is a valid division; the specification is replaced by the resolved one (for Condense).
+        /// </summary>
+        private Dictionary<string, bool> IsCorrectDivisionCode(GlobalState owner, ExecutionOptions executionOptions, ref string divisionCode)
+        {
+            divisionCode = GetActivePartition(owner, executionOptions, divisionCode);
+
+            Dictionary<string, bool> result = new Dictionary<string, bool>();
+
+            if (IsValidDivisionCode(owner, executionOptions, divisionCode))
+            {
+                result.Add(divisionCode, true);
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// The general ledger account codes of the divisions that a selector of account codes picks (for Condense).
+        /// </summary>
+        private IEnumerable<string> GetDivisionsFilter(GlobalState owner, ExecutionOptions executionOptions, IEnumerable<string> divisions, string glAccountCodeFilter)
+        {
+            HashSet<string> result = new HashSet<string>();
+
+            foreach (string division in divisions)
+            {
+                string divisionCode = division;
+                Dictionary<string, string> glAccountBalanceTypes = GetEolXmlGlAccountBalanceTypes(owner, executionOptions, ref divisionCode);
+
+                if (glAccountBalanceTypes != null)
+                {
+                    result.UnionWith(FindMatchingGLAccountCodes(owner, executionOptions, glAccountBalanceTypes.Keys, glAccountCodeFilter));
+                }
+            }
+
+            return result;
+        }
 
         /// <summary>
         /// Whether the number of classification levels to include is valid: 0 for every depth, else the depth from

@@ -103,7 +103,7 @@ namespace Draritix.Producer.Control
           // A G/L account of type "W" always yields zero, whatever cost unit, cost centre or year
           // is asked for.
           if (!string.IsNullOrEmpty(glAccountCode)
-            && GetEolXmlGlAccountTotalBalancePerDivisionAndAccountCode(owner, executionOptions, divisionCode, glAccountCode) == "W")
+            && GetEolXmlGlAccountBalanceType(owner, executionOptions, divisionCode, glAccountCode) == "W")
           {
             // Skip untreated balance lines with B/S type.
 
@@ -137,11 +137,11 @@ namespace Draritix.Producer.Control
             int index = 0;
 
             DatabaseColumn valueBalance           = efc0.GetField(owner, executionOptions, fieldName).Clone(owner, executionOptions, index++);
-            DatabaseColumn glAccountCodeColumn    = efc0["COSTCENTER_COSTANALYSIS_YEAR_YEARS_BALANCE_CODE_ATTR"]           .Clone(owner, executionOptions, index++);
-            DatabaseColumn yearColumn             = efc0["COSTCENTER_COSTANALYSIS_YEAR_REPORTINGYEAR_ATTR"]                .Clone(owner, executionOptions, index++);
-            DatabaseColumn costCentreCodeColumn   = efc0["COSTCENTER_CODE_ATTR"]                                           .Clone(owner, executionOptions, index++);
-            DatabaseColumn costUnitCodeColumn     = efc0["CODE_ATTR"]                                                      .Clone(owner, executionOptions, index++);
-            DatabaseColumn glAccountTypeColumn    = efc0["COSTCENTER_COSTANALYSIS_YEAR_YEARS_BALANCE_BALANCETYPE_ATTR"]    .Clone(owner, executionOptions, index++);
+            DatabaseColumn glAccountCodeColumn    = ((DatabaseColumn)efc0["COSTCENTER_COSTANALYSIS_YEAR_YEARS_BALANCE_CODE_ATTR"])           .Clone(owner, executionOptions, index++);
+            DatabaseColumn yearColumn             = ((DatabaseColumn)efc0["COSTCENTER_COSTANALYSIS_YEAR_REPORTINGYEAR_ATTR"])                .Clone(owner, executionOptions, index++);
+            DatabaseColumn costCentreCodeColumn   = ((DatabaseColumn)efc0["COSTCENTER_CODE_ATTR"])                                           .Clone(owner, executionOptions, index++);
+            DatabaseColumn costUnitCodeColumn     = ((DatabaseColumn)efc0["CODE_ATTR"])                                                      .Clone(owner, executionOptions, index++);
+            DatabaseColumn glAccountTypeColumn    = ((DatabaseColumn)efc0["COSTCENTER_COSTANALYSIS_YEAR_YEARS_BALANCE_BALANCETYPE_ATTR"])    .Clone(owner, executionOptions, index++);
 
             QueryObject qo0 = new QueryObject();
             // Only balance lines of type "B" are queried. The cached path still checks the type
@@ -193,10 +193,10 @@ namespace Draritix.Producer.Control
               }
               else
               {
-                DraritixTrace.WriteLine(executionOptions, "Preload lookup table for GetEolCostUnitCostCentreBalanceLineTotalsInformation.",
+                DraritixTrace.WriteLine(owner, executionOptions, "Preload lookup table for GetEolCostUnitCostCentreBalanceLineTotalsInformation.",
                   "itgenude057", loggingLevel: LoggingLevel.Debug);
 
-                FetchAllBalanceLineTotalsCostAnalysisAll(owner,
+                AddDivisionRowFilters(owner,
                   executionOptions,
                   divisionCode,
                   efc0,
@@ -291,13 +291,13 @@ namespace Draritix.Producer.Control
                   {
                     // An account of type "B" is widened to the accounts found in the cached keys
                     // for it. Any other type gives an empty set, so the total is zero.
-                    if (this.GetEolXmlGlAccountTotalBalancePerDivisionAndAccountCode(owner,
+                    if (this.GetEolXmlGlAccountBalanceType(owner,
                           executionOptions,
                           divisionCode,
                           glAccountCode) == "B")
                     {
                       accountsForClassification =
-                        GetAccountsForTopTypeAndRootPerDivision(owner,
+                        FindMatchingGLAccountCodes(owner,
                           executionOptions,
                           lookup.Keys,
                           glAccountCode);
@@ -318,8 +318,8 @@ namespace Draritix.Producer.Control
                   }
 
                   // The selector strings are parsed once per call, not once per row.
-                  var costCentreCodeFilters = GetFilters(owner, executionOptions, costCentreCode).ToArray();
-                  var costUnitCodeFilters = GetFilters(owner, executionOptions, costUnitCode).ToArray();
+                  var costCentreCodeFilters = CreateValueFilter(owner, executionOptions, costCentreCode).ToArray();
+                  var costUnitCodeFilters = CreateValueFilter(owner, executionOptions, costUnitCode).ToArray();
                   
                   // Accounts without cached rows add nothing. An empty account set returns 0, not
                   // "not available".
@@ -450,7 +450,7 @@ namespace Draritix.Producer.Control
 
             if (!string.IsNullOrEmpty(glAccountType))
             {
-              FilterGroup fg = GetFilterForAccountTopType(owner, executionOptions, divisionCode, glAccountType, glAccountCodeColumn);
+              FilterGroup fg = GetEolXmlFilterGroupForGlAccountType(owner, executionOptions, divisionCode, glAccountType, glAccountCodeColumn);
 
               qo0.AddFilterGroup(fg);
             }
@@ -490,7 +490,7 @@ namespace Draritix.Producer.Control
             {
               string divisionCodeWithoutPartitionProvider = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-              FetchAllBalanceLineTotalsCostAnalysisAll(owner,
+              AddDivisionRowFilters(owner,
                 executionOptions,
                 divisionCode,
                 efc0,
@@ -575,7 +575,7 @@ namespace Draritix.Producer.Control
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidParameterValue, executionHints,null, "costUnitCode:" + costUnitCode);
         }
         
-        string queryTable = GetEolXmlCostUnitTable("CostUnits");
+        string queryTable = QueryTableSoap("CostUnits");
 
         EntityFieldCollection efc0 = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, (SqlExecutionStep)null,
                                                                         DataContext.Current.GetConnectionManager(owner,
@@ -611,7 +611,7 @@ namespace Draritix.Producer.Control
             // and the results use the stripped one.
             string divisionCodeWithoutPartitionProvider = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-            FetchAllOptions(owner, executionOptions, divisionCode,  efc0, qo0);
+            AddDivisionRowFilters(owner, executionOptions, divisionCode,  efc0, qo0);
 
             return UdfUtilities.GetResults(owner, executionOptions,
               divisionCodeWithoutPartitionProvider,
@@ -716,7 +716,7 @@ namespace Draritix.Producer.Control
           {
             string divisionCodeWithoutPartitionProvider = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-            FetchAllOptions(owner, executionOptions, divisionCode,  efc0, qo0);
+            AddDivisionRowFilters(owner, executionOptions, divisionCode,  efc0, qo0);
             
             return UdfUtilities.GetResults(owner, executionOptions,
               divisionCodeWithoutPartitionProvider,

@@ -65,6 +65,14 @@ namespace Draritix.Producer.Control
         }
 
         /// <summary>
+        /// The moment rounded to the nearest whole interval (a day, for the exchange rates' calendar date).
+        /// </summary>
+        internal static DateTime Round(this DateTime value, TimeSpan interval)
+        {
+            return new DateTime((value.Ticks + interval.Ticks / 2) / interval.Ticks * interval.Ticks, value.Kind);
+        }
+
+        /// <summary>
         /// The value of a worksheet function as the worksheet gets it (as <see cref="UnwrapUS"/>), with an empty text as
         /// no value.
         /// </summary>
