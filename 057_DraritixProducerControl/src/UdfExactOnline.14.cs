@@ -92,7 +92,7 @@ namespace Draritix.Producer.Control
         {
           UtilityBase.Current.CheckBasicFunctionAccess(owner, executionOptions, "fenladex_sql_insert", false);
 
-          if (!LicenseUtility.IsModuleLicensed(owner, executionOptions, "DraritixSqlInsert"))
+          if (!Draritix.Basics.LicenseUtility.IsModuleLicensed(owner, executionOptions, "DraritixSqlInsert"))
           {
             throw new DraritixLicenceException(
               owner, executionOptions,
@@ -289,10 +289,10 @@ namespace Draritix.Producer.Control
             // it.
             if (ourExecutionHint.IsShowProgress)
             {
-              using (FactsForm t = new FactsForm(owner, executionOptions))
+              using (FactsForm t = new FactsForm(owner, executionOptions, false))
               {
                 const string tableName = "GeneralLedgerTransactionLines";
-                t.SetDataSource(owner, executionOptions, dtr, tableName);
+                t.SetDataSource(dtr);
                 t.Text = GenericUIHelper.FormatWindowTitle(owner, executionOptions, DataContext.Current.Translations.fenladex_progress, tableName);
                 t.ShowDialog();
               }
@@ -342,7 +342,7 @@ namespace Draritix.Producer.Control
             var allUniqueDivisionCodes =
               dtr.Data
                 .Select(m => DataBasicUtility.ConvertToString(owner, executionOptions, m[positionDivisionCode]))
-                .Distinct(GenericDataComparer.CaseSensitiveVariant)
+                .Distinct<string>(GenericDataComparer.CaseSensitiveVariant)
               ;
 
             DraritixTrace.WriteLine(owner,
@@ -518,7 +518,7 @@ namespace Draritix.Producer.Control
 
                     filteredTransactionHeaders.Fields = dtcTransactionHeader;
 
-                    var sortTransactionHeaders = new SortExpressions();
+                    var sortTransactionHeaders = new SortExpressions(5);
 
                     // The sort order matches the header columns, with ACT placed before ENTRY_NR
                     // when the account is grouped in the header, so the transactions in the XML
@@ -1021,10 +1021,10 @@ namespace Draritix.Producer.Control
 
                 var rowsAdded =
                   dataProvider.ExecuteAction(
-                    owner, executionOptions,
+                    owner, executionOptions, null,
                     "eol_batch_import_xml",
-                    "GLTransactionLines",
-                    parameters
+                    parameters,
+                    "GLTransactionLines"
                     );
 
                 DraritixTrace.WriteLine(owner,

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Draritix.Basics;
 using Draritix.Data;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Draritix.Producer.Control
 {
@@ -146,6 +147,81 @@ namespace Draritix.Producer.Control
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// The general ledger transaction lines to upload, one row for each cell of the common size of the ranges
+        /// (row by row): each field takes the value of its range at that cell, converted as the upload converts a
+        /// scalar, or its scalar when no range is given; a range of one cell serves every row.
+        /// </summary>
+        private static ResultSet GetData(
+            GlobalState owner, ExecutionOptions executionOptions, SparseArrayPool sparseArrayPool,
+            Excel.Range divisionE, string division,
+            Excel.Range financialYearE, long? financialYear,
+            Excel.Range financialPeriodE, long? financialPeriod,
+            Excel.Range journalCodeE, string journalCode,
+            Excel.Range entryNumberE, string entryNumber,
+            Excel.Range financialDateE, DateTime? financialDate,
+            Excel.Range glAccountCodeE, string glAccountCode,
+            Excel.Range glAccountCodeIntermediateE, string glAccountCodeIntermediate,
+            Excel.Range descriptionE, string description,
+            Excel.Range noteE, string note,
+            Excel.Range costCentreCodeE, string costCentreCode,
+            Excel.Range costUnitCodeE, string costUnitCode,
+            Excel.Range assetCodeE, string assetCode,
+            Excel.Range projectCodeE, string projectCode,
+            Excel.Range quantityE, decimal? quantity,
+            Excel.Range accountCodeE, decimal? accountCode,
+            Excel.Range ourRefE, string ourRef,
+            Excel.Range debitAmountE, decimal? debitAmount,
+            Excel.Range creditAmountE, decimal? creditAmount,
+            long arraySizeRows, int arraySizeColumns)
+        {
+            Func<object, object> text = value => DataBasicUtility.ConvertToString(owner, executionOptions, value);
+            Func<object, object> number = value => DataUtility.ConvertTo<long?>(owner, executionOptions, value, null, false);
+            Func<object, object> date = value => Utility.Current.ConvertExcelDateToDateTime(owner, executionOptions, value, true);
+            Func<object, object> amount = value => DataUtility.ConvertToDecimal(owner, executionOptions, value);
+
+            var fields = new (string Name, string DotnetDataType, Excel.Range Range, object Value, Func<object, object> Convert)[]
+            {
+                (_fieldNAccountAddressDivisionCode, DotnetDataType.String, divisionE, division, text),
+                (_fieldNAccountAddressFinYear, DotnetDataType.Int64, financialYearE, financialYear, number),
+                (_fieldNAccountAddressFinPeriod, DotnetDataType.Int64, financialPeriodE, financialPeriod, number),
+                (_fieldNAccountAddressJournalCode, DotnetDataType.String, journalCodeE, journalCode, text),
+                (_fieldNAccountAddressEntryNumber, DotnetDataType.String, entryNumberE, entryNumber, text),
+                (_fieldNAccountAddressFinancialDate, DotnetDataType.DateTime, financialDateE, financialDate, date),
+                (_fieldNAccountAddressGlAccount, DotnetDataType.String, glAccountCodeE, glAccountCode, text),
+                (_fieldNAccountAddressGlAccountInternal, DotnetDataType.String, glAccountCodeIntermediateE, glAccountCodeIntermediate, text),
+                (_fieldNAccountAddressDescription, DotnetDataType.String, descriptionE, description, text),
+                (_fieldNAccountAddressNote, DotnetDataType.String, noteE, note, text),
+                (_fieldNAccountAddressCostCenter, DotnetDataType.String, costCentreCodeE, costCentreCode, text),
+                (_fieldNAccountAddressCostUnit, DotnetDataType.String, costUnitCodeE, costUnitCode, text),
+                (_fieldNAccountAddressAsset, DotnetDataType.String, assetCodeE, assetCode, text),
+                (_fieldNAccountAddressProject, DotnetDataType.String, projectCodeE, projectCode, text),
+                (_fieldNAccountAddressQuantity, DotnetDataType.Decimal, quantityE, quantity, amount),
+                (_fieldNAccountAddressAccountCode, DotnetDataType.Decimal, accountCodeE, accountCode, amount),
+                (_fieldNAccountAddressOurRef, DotnetDataType.String, ourRefE, ourRef, text),
+                (_fieldNAccountAddressDebitAmount, DotnetDataType.Decimal, debitAmountE, debitAmount, amount),
+                (_fieldNAccountAddressCreditAmount, DotnetDataType.Decimal, creditAmountE, creditAmount, amount)
+            };
+
+            var columns = new DatabaseColumnDefinitionCollection(owner, executionOptions, fields.Select((field, position) => new DatabaseColumn(owner, executionOptions, field.Name, field.DotnetDataType, position: position)));
+            var data = new List<ISparseArray>();
+
+            for (int row = 1; row <= arraySizeRows; row++)
+            {
+                for (int column = 1; column <= arraySizeColumns; column++)
+                {
+                    data.Add(SparseArray.CreateWithPooling(owner, executionOptions, sparseArrayPool,
+                        fields.Select(field => field.Range == null
+                            ? field.Value
+                            : field.Convert(field.Range.Rows.Count == 1 && field.Range.Columns.Count == 1
+                                ? field.Range.Value2
+                                : ((Excel.Range)field.Range.Cells[row, column]).Value2))));
+                }
+            }
+
+            return new ResultSet(owner, executionOptions, null, columns, data);
         }
 
         /// <summary>

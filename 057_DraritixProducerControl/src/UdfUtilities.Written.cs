@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml;
 using System.Globalization;
 using System.Runtime.CompilerServices;
 using Draritix.Basics;
@@ -62,6 +65,79 @@ namespace Draritix.Producer.Control
         public static bool IsLong(GlobalState owner, ExecutionOptions executionOptions, string value)
         {
             return long.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out _);
+        }
+
+        /// <summary>
+        /// Writes an element with a value, nothing when there is no value (as the uploads' XML leaves out what is not
+        /// given).
+        /// </summary>
+        internal static void WriteElementWithValue(this XmlWriter writer, string elementName, object value)
+        {
+            if (value != null)
+            {
+                writer.WriteStartElement(elementName);
+                writer.WriteValue(value);
+                writer.WriteEndElement();
+            }
+        }
+
+        /// <summary>
+        /// Writes an attribute with a value, nothing when there is no value.
+        /// </summary>
+        internal static void WriteAttributeWithValue(this XmlWriter writer, string attributeName, object value)
+        {
+            if (value != null)
+            {
+                writer.WriteStartAttribute(attributeName);
+                writer.WriteValue(value);
+                writer.WriteEndAttribute();
+            }
+        }
+
+        /// <summary>
+        /// Sorts the rows of a result set by the sortings, first sorting first; the sortings' fields are found by name
+        /// among the result set's fields, and the values compared with the given comparer.
+        /// </summary>
+        internal static void Sort(this ResultSet resultSet, GlobalState owner, ExecutionOptions executionOptions, SortExpressions sortExpressions, IComparer<object> comparer)
+        {
+            var keys = sortExpressions
+                .Select(sortExpression => (Position: resultSet.Fields.GetPositionByColumnNameUnchecked(owner, executionOptions, sortExpression.Field.Name), Sign: sortExpression.SortDirection == SortDirection.Descending ? -1 : 1))
+                .Where(key => key.Position >= 0)
+                .ToArray();
+
+            resultSet.Data.Sort((left, right) =>
+            {
+                foreach (var key in keys)
+                {
+                    int comparison = comparer.Compare(left[key.Position], right[key.Position]);
+
+                    if (comparison != 0)
+                    {
+                        return key.Sign * comparison;
+                    }
+                }
+
+                return 0;
+            });
+        }
+
+        /// <summary>
+        /// The audit information of a result set (its statement, user and connection) as XML, for a comment of the XML
+        /// that an upload sends; empty without audit information. A comment holds no "--", so such a pair is split.
+        /// </summary>
+        internal static string GetAuditInformationXmlOutput(this ResultSet resultSet, GlobalState owner, ExecutionOptions executionOptions)
+        {
+            if (resultSet.AuditInformation == null)
+            {
+                return string.Empty;
+            }
+
+            using (var writer = new System.IO.StringWriter(CultureInfo.InvariantCulture))
+            {
+                new System.Xml.Serialization.XmlSerializer(typeof(ResultSetAuditInformation)).Serialize(writer, resultSet.AuditInformation);
+
+                return writer.ToString().Replace("--", "- -");
+            }
         }
 
         /// <summary>
