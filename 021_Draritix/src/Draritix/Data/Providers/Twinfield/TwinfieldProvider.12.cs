@@ -42,7 +42,7 @@ public partial class TwinfieldProvider: SoapWithOAuthProvider
       {
          // An office listed here is accepted before the client ID is looked at, so it passes even
          // for an empty or extended-limit client ID.
-         if (additionalAllowedOffices != null && additionalAllowedOffices.Contains(partitionCode))
+         if (UniqueValues != null && UniqueValues.Contains(partitionCode))
          {
             DraritixTrace.WriteLine(owner, executionOptions, $"Use of the partition '{partitionCode}' is allowed.", "itgentfr292",
                loggingLevel: LoggingLevel.Info);
@@ -58,8 +58,7 @@ public partial class TwinfieldProvider: SoapWithOAuthProvider
                StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_tfr280_msg_par1"), partitionCode),
                Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_tfr280_hint"),
                partitionCode: partitionCode,
-               objectName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
-               clientId: clientId);
+               naturalKey: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
          }
 
          DraritixTrace.WriteLine(owner, executionOptions, $"Use of the partition '{partitionCode}' is not allowed with an Draritix client ID, but a different client ID '{clientId}' is used.", "itgentfr281",
@@ -289,7 +288,7 @@ public partial class TwinfieldProvider: SoapWithOAuthProvider
       attributes.Add(owner, executionOptions, new ProviderAttribute<string>(owner, executionOptions, sqlExecutionStep, typeof(TwinfieldProvider),
          "additional-allowed-offices", "{res:fenladex_twinfield_additional_allowed_offices}", "{res:fenladex_twinfield_additional_allowed_offices_description}", null,
          null, GetAdditionalAllowedOffices, SetAdditionalAllowedOffices,
-         false, false, false, false, ProviderAttributeValueDisplaySecurityLevel.Hidden, null, null, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
+         false, false, false, false, ProviderAttributeValueDisplaySecurityLevel.Hide, null, null, null, true, false, false, false, false, ProviderAttributeValueKind.Text, null, false));
 
       return attributes;
    }
@@ -366,7 +365,7 @@ public partial class TwinfieldProvider: SoapWithOAuthProvider
                hint      = HttpHelperExtended.GetOAuthCredentialsInvalidTipAfterLogOn(owner, executionOptions, base.Manager, translatedDisplayName, IsUsingCodeGrantFlow);
             }
 
-            var exception = CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, errorCode, null, message, hint);
+            var exception = CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, errorCode, null, message, hint, null, null, null);
             // The update count goes with the exception so that handlers further up can see which
             // case was hit.
             exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-twinfield-oauth-token-updates", OAuthTokenUpdates, false);

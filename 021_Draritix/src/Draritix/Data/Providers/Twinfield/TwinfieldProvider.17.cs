@@ -1044,7 +1044,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
       // A collection table, one with a non-empty XPath, is written one row at a time without
       // batching.
-      TryWriteOnce(
+      DimensionWriteWithRetry(
         owner,
         executionOptions,
         sqlExecutionStep,
@@ -1081,7 +1081,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
     // Neither a writable dimension nor a write model table matches, so nothing is written and
     // NOT_FOUND is returned.
-    return (ActionResultStatus.NOT_FOUND, null
+    return (ActionResultStatus.Incapable, null
       );
     // ReSharper restore LocalVariableHidesOuterVariable
   }
@@ -1479,7 +1479,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
     {
       foreach ((ISparseArray sparseArray, DatabaseColumnDefinitionCollection columns) in rows)
       {
-        TryWriteOnce(
+        DimensionWriteWithRetry(
           owner,
           executionOptions,
           sqlExecutionStep,

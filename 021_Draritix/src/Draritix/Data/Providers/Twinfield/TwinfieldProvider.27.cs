@@ -194,8 +194,8 @@ public partial class TwinfieldProvider
                     
                     data = Post(owner, executionOptions, sqlExecutionStep, "READ", serviceUrl, headers, bodyBytes, objectDefinition, cacheSettings, checksum, out statistics,
                         contentType,
-                        logFile: null, postCompression: true, byPassCache:false, partitionCode: serviceRequest.PartitionCode, requestType: "POST",
-                        obfuscationRegexes:null, parameterList: parameterList, logFilter: logFilter);
+                        contentType: null, authenticate: true, preventRetryOnAuthenticationFailure:false, partitionCode: serviceRequest.PartitionCode, method: "POST",
+                        callSafeNameOverrule:null, parameters: parameterList, requestParametersString: logFilter);
 
                     success = true;
                 }
@@ -204,7 +204,7 @@ public partial class TwinfieldProvider
                     // The original exception is rethrown once MAXIMUM_REQUEST_TRIES posts have
                     // failed or the failure is not a recoverable expired session; with a limit of
                     // 3, at most 3 posts are made.
-                    if (tryCount >= MAXIMUM_REQUEST_TRIES || !this.TryRecoverExpiredSession(owner, executionOptions, ex, serviceRequest.PartitionCode, tableOwner))
+                    if (tryCount >= PageSize || !this.TryRecoverExpiredSession(owner, executionOptions, ex, serviceRequest.PartitionCode, tableOwner))
                         throw;
 
                     // A failed login rethrows the post exception, not a login error, so callers
@@ -238,8 +238,8 @@ public partial class TwinfieldProvider
                 fieldMappings =
                   allFields
                     .Fields
-                    .Where(c => c.FieldName != null)
-                    .ToDictionarySafe(owner, executionOptions, c => c.FieldName, c => c);
+                    .Where(c => c.XmlName != null)
+                    .ToDictionarySafe(owner, executionOptions, c => c.XmlName, c => c);
 
                 // Only GetBudgetTotalResult elements at this exact path become rows. The prefixes
                 // are local to the namespace manager; matching is by the namespace URIs added
@@ -289,7 +289,7 @@ public partial class TwinfieldProvider
                               {
                                   // I should not see fields not mentioned in the result set.
 
-                                  if (rowProgress.IsOneMessageLogged(importedFieldName))
+                                  if (rowProgress.ReportIfFirst(importedFieldName))
                                       DraritixTrace.WriteLine(
                                         owner
                                       , executionOptions
