@@ -26,8 +26,8 @@ public partial class UdfExactOnline : UdfBase
     IEnumerable<ExactOnlineProvider> providers =
       DataContext.Current
       ?.GetConnectionManager(owner, executionOptions)
-      ?.GetActiveDataProvidersByType<ExactOnlineProvider>(owner,
-        executionOptions);
+      ?.GetActiveDataProvidersSortedByPreference(owner,
+        executionOptions).OfType<ExactOnlineProvider>();
 
     if (providers != null)
     {
