@@ -163,7 +163,7 @@ namespace Draritix.Producer.Control
                     // The cached path is only taken when the result is a plain sum and there is no
                     // balance type or account type filter. Any other combination needs those
                     // filters in the query itself, so it falls through to the direct query below.
-                    if (   c_ExactOnlineOptimizeLookups
+                    if (   EOL_USE_LOOKUP_OPTIMIZATIONS
                         && string.IsNullOrEmpty(glAccountBalanceType)
                         && resultAggregationMethod == ResultAggregationMethod.Sum
                         && string.IsNullOrEmpty(glAccountType)
@@ -531,7 +531,7 @@ namespace Draritix.Producer.Control
                 var entityName = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
                 // Might be many GL account codes for a single member, so optimization is viable.
-                if (c_ExactOnlineOptimizeLookups
+                if (EOL_USE_LOOKUP_OPTIMIZATIONS
                     && resultAggregationMethod == ResultAggregationMethod.Concatenate)
                 {
                     var providerAlias =

@@ -112,7 +112,7 @@ namespace Draritix.Producer.Control
                     // given, aggregation is FIRST, and exactly one of account code or
                     // classification code is set. Everything else falls through to the direct
                     // query below.
-                    if (c_ExactOnlineOptimizeLookups
+                    if (EOL_USE_LOOKUP_OPTIMIZATIONS
                         &&
                         string.IsNullOrEmpty(glAccountBalanceType) &&
                         resultAggregationMethod == ResultAggregationMethod.FIRST &&

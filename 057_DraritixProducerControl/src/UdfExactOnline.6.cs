@@ -166,7 +166,7 @@ namespace Draritix.Producer.Control
                     // from rows for one division and year. That means no balance type or account
                     // type filter, a plain sum, and exactly one of account code or classification.
                     // Any other mix falls through to the direct query below.
-                    if (c_ExactOnlineOptimizeLookups
+                    if (EOL_USE_LOOKUP_OPTIMIZATIONS
                         && string.IsNullOrEmpty(glAccountBalanceType)
                         && resultAggregationMethod == ResultAggregationMethod.Sum
                         && string.IsNullOrEmpty(glAccountType)

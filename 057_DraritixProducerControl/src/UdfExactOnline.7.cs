@@ -121,7 +121,7 @@ namespace Draritix.Producer.Control
                     // classification code is given. The cached rows are not filtered by balance
                     // type or account type, and the in-memory loop can only add values together.
                     // Any other combination falls through to a direct query.
-                    if (c_ExactOnlineOptimizeLookups
+                    if (EOL_USE_LOOKUP_OPTIMIZATIONS
 
                         && (string.IsNullOrEmpty(glAccountBalanceType)
 

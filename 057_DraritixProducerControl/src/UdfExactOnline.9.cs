@@ -504,7 +504,7 @@ namespace Draritix.Producer.Control
                                               queryObject);
 
                 // Optimization when retrieving all reporting scheme members.
-                if (c_ExactOnlineOptimizeLookups
+                if (EOL_USE_LOOKUP_OPTIMIZATIONS
                     && resultAggregationMethod == ResultAggregationMethod.Undefined)
                 {
                     // The fingerprint covers every input except the classification code. One
@@ -811,7 +811,7 @@ namespace Draritix.Producer.Control
                     };
 
                 // Optimization when retrieving all accounts.
-                if (c_ExactOnlineOptimizeLookups
+                if (EOL_USE_LOOKUP_OPTIMIZATIONS
                     && resultAggregationMethod == ResultAggregationMethod.Undefined)
                 {
                     // Here the split is done inside the branch, before the fingerprint, so the
@@ -1033,7 +1033,7 @@ namespace Draritix.Producer.Control
             // Results may come from the disk cache, but only while they are younger than the
             // account-specific maximum age.
             queryExecutionOptions.RetrieveFromDiskCache = true;
-            queryExecutionOptions.RetrieveFromDiskCacheMaxAgeSec = glAccountsMaximumAgeSeconds;
+            queryExecutionOptions.RetrieveFromDiskCacheMaxAgeSec = EOL_CACHE_MAX_AGE_SEC_GL_ACCOUNTS;
 
             return queryExecutionOptions;
         }
@@ -1058,7 +1058,7 @@ namespace Draritix.Producer.Control
 
             // The disk cache is allowed, limited to the maximum age for categories.
             queryExecutionOptions.RetrieveFromDiskCache = true;
-            queryExecutionOptions.RetrieveFromDiskCacheMaxAgeSec = glAccountCategoriesMaximumAgeSeconds;
+            queryExecutionOptions.RetrieveFromDiskCacheMaxAgeSec = EOL_CACHE_MAX_AGE_SEC_GL_ACCOUNT_CATEGORIES;
 
             return queryExecutionOptions;
         }
@@ -1084,7 +1084,7 @@ namespace Draritix.Producer.Control
 
             // The disk cache is allowed, limited to the maximum age for member classifications.
             queryExecutionOptions.RetrieveFromDiskCache = true;
-            queryExecutionOptions.RetrieveFromDiskCacheMaxAgeSec = glClassificationMemberClassificationsMaximumAgeSeconds;
+            queryExecutionOptions.RetrieveFromDiskCacheMaxAgeSec = EOL_CACHE_MAX_AGE_SEC_GL_MEMBER_CLASSIFICATIONS;
 
             return queryExecutionOptions;
         }
@@ -1110,7 +1110,7 @@ namespace Draritix.Producer.Control
 
             // The disk cache is allowed, limited to the maximum age for member accounts.
             queryExecutionOptions.RetrieveFromDiskCache = true;
-            queryExecutionOptions.RetrieveFromDiskCacheMaxAgeSec = glClassificationMemberAccountsMaximumAgeSeconds;
+            queryExecutionOptions.RetrieveFromDiskCacheMaxAgeSec = EOL_CACHE_MAX_AGE_SEC_GL_MEMBER_ACCOUNTS;
 
             return queryExecutionOptions;
         }

@@ -79,19 +79,21 @@ namespace Draritix.Producer.Control
 
         /// <summary>
         /// Whether the lookups of the balance and classification functions read the whole table of a division once
-        /// into the rows cache and answer from it, rather than query each call (on; no file switches it).
+        /// into the rows cache and answer from it, rather than query each call: the Control provider's setting
+        /// eol-use-lookup-optimizations, on by default.
         /// </summary>
-        private static bool c_ExactOnlineOptimizeLookups = true;
+        internal static bool EOL_USE_LOOKUP_OPTIMIZATIONS = true;
 
-        // The maximum ages in the disk cache of the general ledger's accounts, categories and classification members
-        // (GetExecutionOptionsGl...): no file gives them, so a result in the disk cache is not reused.
-        private const int glAccountsMaximumAgeSeconds = 0;
+        // The maximum ages in seconds in the disk cache of the general ledger's accounts, classification members and
+        // account categories (GetExecutionOptionsGl...): the Control provider's settings
+        // eol-http-disk-cache-max-sec-gl-..., 46,800 seconds by default.
+        internal static int EOL_CACHE_MAX_AGE_SEC_GL_ACCOUNTS = 46800;
 
-        private const int glAccountCategoriesMaximumAgeSeconds = 0;
+        internal static int EOL_CACHE_MAX_AGE_SEC_GL_MEMBER_ACCOUNTS = 46800;
 
-        private const int glClassificationMemberClassificationsMaximumAgeSeconds = 0;
+        internal static int EOL_CACHE_MAX_AGE_SEC_GL_ACCOUNT_CATEGORIES = 46800;
 
-        private const int glClassificationMemberAccountsMaximumAgeSeconds = 0;
+        internal static int EOL_CACHE_MAX_AGE_SEC_GL_MEMBER_CLASSIFICATIONS = 46800;
 
         /// <summary>
         /// Dates before this moment (Excel's day zero and the unset date among them) count as no date: the day after

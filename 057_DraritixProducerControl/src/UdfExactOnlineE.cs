@@ -157,7 +157,7 @@ namespace Draritix.Producer.Control
 
             // The result for a single Repository has been cached when the same query is repeated.
 
-            if (c_ExactOnlineOptimizeLookups
+            if (EOL_USE_LOOKUP_OPTIMIZATIONS
               && resultAggregationMethod == ResultAggregationMethod.AddOptimistically
               && string.IsNullOrEmpty(glAccountType)
               && ((string.IsNullOrEmpty(glAccountCode) && !string.IsNullOrEmpty(classificationCode))

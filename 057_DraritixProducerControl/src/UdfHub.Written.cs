@@ -6,9 +6,19 @@ namespace Draritix.Producer.Control
     public sealed partial class UdfHub
     {
         /// <summary>
-        /// Whether the worksheet functions read their cached results (<see cref="c_"/>); on until it is switched off.
+        /// Whether the worksheet functions read their cached results: the Control provider's setting
+        /// use-udf-result-cache, on by default.
         /// </summary>
-        private static bool aac = true;
+        internal static bool UdfCacheEnabled { get; set; } = true;
+
+        /// <summary>
+        /// The switch of the cached results under the name that <see cref="c_"/> reads.
+        /// </summary>
+        private static bool aac
+        {
+            get => UdfCacheEnabled;
+            set => UdfCacheEnabled = value;
+        }
 
         /// <summary>
         /// Guards the creation of the single hub (<see cref="Current"/>).
