@@ -5,6 +5,7 @@ using System.Linq;
 using System.Xml;
 using System.Globalization;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using Draritix.Basics;
 using Draritix.Data;
 
@@ -221,81 +222,108 @@ namespace Draritix.Producer.Control
     }
 
     /// <summary>
-    /// The timing of one call of a worksheet function, as HandleExternalAccess records it (written from that caller).
+    /// The measurement of one call of a worksheet function, as HandleExternalAccess records it and the Control provider
+    /// reads it (its table UDFMeasurements); written from those callers. The latest <see cref="Capacity"/> measurements
+    /// of this process are kept.
     /// </summary>
-    internal sealed class UdfTiming
+    internal sealed class UdfMeasurement
     {
-        public UdfTiming(
+        private const int Capacity = 10000;
+
+        private static readonly ConcurrentQueue<UdfMeasurement> measurements = new ConcurrentQueue<UdfMeasurement>();
+
+        private static long lastId;
+
+        /// <param name="isFromUdfCache">Whether the value came from the worksheet functions' cache (the callers pass that in
+        /// HandleExternalAccess's isExceedingTimeLimit).</param>
+        /// <param name="isLowResMeasurement">Whether the duration was measured from the moments alone (a calculation that was
+        /// ended, which forces the measurement).</param>
+        public UdfMeasurement(
             GlobalState owner, ExecutionOptions executionOptions,
             string udfName, string alias, string fieldOrColumnName, string partitionName,
-            DateTime startTimestamp, DateTime endTimestamp, bool isExceedingTimeLimit, bool isError,
-            TimeSpan durationTotal, bool forceAdd, object returnValue,
+            DateTime startTimestamp, DateTime endTimestamp, bool isFromUdfCache, bool isError,
+            TimeSpan durationTotal, bool isLowResMeasurement, object returnValue,
             string field01Value, object field02Value, object field03Value, object field04Value,
             object field05Value, object field06Value, object field07Value, object field08Value,
             object field09Value, object field10Value, object field11Value,
             string udfContext)
         {
-            UdfName = udfName;
-            Alias = alias;
-            FieldOrColumnName = fieldOrColumnName;
-            PartitionName = partitionName;
-            StartTimestamp = startTimestamp;
-            EndTimestamp = endTimestamp;
-            IsExceedingTimeLimit = isExceedingTimeLimit;
+            Id = Interlocked.Increment(ref lastId);
+            UdfMethodName = udfName;
+            TableName = alias;
+            ColumnName = fieldOrColumnName;
+            PartitionCode = partitionName;
+            Started = startTimestamp;
+            Ended = endTimestamp;
+            Duration = durationTotal;
+            ExecutionHint = field01Value;
             IsError = isError;
-            DurationTotal = durationTotal;
-            ForceAdd = forceAdd;
-            ReturnValue = returnValue;
-            FieldValues = new object[] { field01Value, field02Value, field03Value, field04Value, field05Value, field06Value, field07Value, field08Value, field09Value, field10Value, field11Value };
-            UdfContext = udfContext;
+            IsFromUdfCache = isFromUdfCache;
+            IsLowResMeasurement = isLowResMeasurement;
+            ProblemCategory = (returnValue as UdfCheckAnswer)?.Category;
+            ProblemText = (returnValue as UdfCheckAnswer)?.Text;
+            Result = returnValue is UdfCheckAnswer ? null : returnValue;
+            Parameter1Value = field02Value;
+            Parameter2Value = field03Value;
+            Parameter3Value = field04Value;
+            Parameter4Value = field05Value;
+            Parameter5Value = field06Value;
+            Parameter6Value = field07Value;
+            Parameter7Value = field08Value;
+            Parameter8Value = field09Value;
+            Parameter9Value = field10Value;
+            Parameter10Value = field11Value;
+            ExcelContext = udfContext;
         }
 
-        public string UdfName { get; }
-
-        public string Alias { get; }
-
-        public string FieldOrColumnName { get; }
-
-        public string PartitionName { get; }
-
-        public DateTime StartTimestamp { get; }
-
-        public DateTime EndTimestamp { get; }
-
-        public bool IsExceedingTimeLimit { get; }
-
+        public long Id { get; }
+        public string UdfMethodName { get; }
+        public string TableName { get; }
+        public string ColumnName { get; }
+        public string PartitionCode { get; }
+        public DateTime Started { get; }
+        public DateTime Ended { get; }
+        public TimeSpan Duration { get; }
+        public string ExecutionHint { get; }
         public bool IsError { get; }
+        public bool IsFromUdfCache { get; }
+        public bool IsLowResMeasurement { get; }
+        public string ProblemCategory { get; }
+        public string ProblemText { get; }
+        public object Result { get; }
+        public object Parameter1Value { get; }
+        public object Parameter2Value { get; }
+        public object Parameter3Value { get; }
+        public object Parameter4Value { get; }
+        public object Parameter5Value { get; }
+        public object Parameter6Value { get; }
+        public object Parameter7Value { get; }
+        public object Parameter8Value { get; }
+        public object Parameter9Value { get; }
+        public object Parameter10Value { get; }
+        public string ExcelContext { get; }
 
-        public TimeSpan DurationTotal { get; }
-
-        public bool ForceAdd { get; }
-
-        public object ReturnValue { get; }
-
-        public object[] FieldValues { get; }
-
-        public string UdfContext { get; }
-    }
-
-    /// <summary>
-    /// The timings of the worksheet functions' calls of this process (written from its caller, HandleExternalAccess):
-    /// the latest <see cref="Capacity"/> calls are kept.
-    /// </summary>
-    internal sealed class UdfTimingsCollection
-    {
-        private const int Capacity = 10000;
-
-        private readonly ConcurrentQueue<UdfTiming> timings = new ConcurrentQueue<UdfTiming>();
-
-        public static UdfTimingsCollection Current { get; } = new UdfTimingsCollection();
-
-        public void Add(UdfTiming udfTiming)
+        public static void Add(UdfMeasurement measurement)
         {
-            timings.Enqueue(udfTiming);
+            measurements.Enqueue(measurement);
 
-            while (timings.Count > Capacity && timings.TryDequeue(out _))
+            while (measurements.Count > Capacity && measurements.TryDequeue(out _))
             {
             }
         }
+
+        public static UdfMeasurement[] GetMeasurements()
+        {
+            return measurements.ToArray();
+        }
+    }
+
+    /// <summary>
+    /// The Excel that the worksheet functions run in, as the Control provider reads its workbooks (written from that
+    /// caller): the add-in's application.
+    /// </summary>
+    internal static class UdfDataPerThreadModel
+    {
+        internal static Microsoft.Office.Interop.Excel.Application Application => Globals.ThisAddIn.Application;
     }
 }

@@ -217,7 +217,7 @@ namespace Draritix.Producer.Control
                 udfContext = null;
             }
 
-            var udfTiming = new UdfTiming(
+            var udfTiming = new UdfMeasurement(
                 owner, executionOptions,
                 udfName, alias, fieldOrColumnName, partitionName,
                 startTimestamp, end, isExceedingTimeLimit, isError, durationTotal, forceAdd, returnValue,
@@ -228,7 +228,7 @@ namespace Draritix.Producer.Control
 
             // Every call is recorded, fast ones included. The 500 ms threshold below only controls
             // the trace warning.
-            UdfTimingsCollection.Current.Add(udfTiming);
+            UdfMeasurement.Add(udfTiming);
 
             // A slow call may ask for the calculation to be aborted. This runs before the warning
             // is written, so the abort decision does not wait for tracing.
