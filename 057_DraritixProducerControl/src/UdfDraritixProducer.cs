@@ -41,7 +41,7 @@ public class UdfDraritixProducer
 
         try
         {
-            var model = HasModelDataContextAndConnected(owner, executionOptions);
+            var model = UdfUtilities.HasModelDataContextAndConnected(owner, executionOptions);
 
             if (!model.IsSuccess)
             {
@@ -63,7 +63,7 @@ public class UdfDraritixProducer
             string entityName = "FENLADEX_APPLICATIONS_V";
 
             // A null field collection for the view gives #N/A instead of running a query.
-            EntityFieldCollection pb = DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null,DataContext.Current.GetConnectionManager(owner, executionOptions), entityName);
+            EntityFieldCollection pb = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null,DataContext.Current.GetConnectionManager(owner, executionOptions), entityName);
 
             if (pb is not null)
             {
@@ -79,7 +79,7 @@ public class UdfDraritixProducer
                 if (!String.IsNullOrEmpty(applicationCode))
                 {
                     // Filters the view on its APN_CODE column.
-                    fo.AddFilter(owner, executionOptions, pb["APN_CODE"], CompareOperator.EQUAL_TO, applicationCode);
+                    fo.AddFilter(owner, executionOptions, pb["APN_CODE"], CompareOperator.Equals, applicationCode);
                 }
 
 
@@ -97,7 +97,7 @@ public class UdfDraritixProducer
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
 
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck221", "Error on execution."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck221", "Error on execution."), string.Format("{0}", ex));
         }
     }
 

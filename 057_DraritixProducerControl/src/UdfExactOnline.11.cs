@@ -46,7 +46,7 @@ namespace Draritix.Producer.Control
                 // Prerequisites.
                 //
 
-                UdfCheckAnswer checkAnswer = CheckEnvironment(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 // The environment check runs first, so a missing model or connection is reported
                 // ahead of any parameter problem.
@@ -56,7 +56,7 @@ namespace Draritix.Producer.Control
                 if (string.IsNullOrEmpty(fieldName))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, hints, null);
 
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, hints, null, divisionCode);
 
                 // The empty value is still appended, so the error detail reads "itemCode:" with
@@ -67,13 +67,13 @@ namespace Draritix.Producer.Control
                 // The metadata lookup and every column name below depend on this entity type. A
                 // column missing from its fields makes the indexer fail, and the catch block turns
                 // that failure into an error value.
-                string baseType = GetBaseEntityType("ItemAccounts");
+                string baseType = QueryTableSoap("ItemAccounts");
 
                 //
                 // Check if the parameters make sense.
                 //
                 EntityFieldCollection entityFields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                        owner
                       , executionOptions
                       , null
@@ -110,7 +110,7 @@ namespace Draritix.Producer.Control
                     // Unless the hints ask for all rows, the item code is also used as a partition
                     // filter so that only the data for this item is requested.
                     if (!hints.IsFetchAllRows)
-                        AddPartitionFilter(owner, executionOptions, queryObject, cItemCode, itemCode);
+                        AddEqualsFilter(owner, executionOptions, queryObject, cItemCode, itemCode);
 
                     if (!string.IsNullOrEmpty(unitCode))
                         queryObject.AddFilter(
@@ -175,7 +175,7 @@ namespace Draritix.Producer.Control
                     // partition filter below, which uses the rewritten code.
                     string provider = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddPartitionFilter(owner, executionOptions, divisionCode, entityFields, queryObject);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, queryObject);
 
                     return UdfUtilities.GetResults(owner, executionOptions, provider, entityFields, queryObject
                         , isNoValueNA
@@ -197,7 +197,7 @@ namespace Draritix.Producer.Control
                 UdfCheckAnswer checkAnswer = new UdfCheckAnswer(false, "itgenuck071", "Error occurred.");
 
                 // The full exception text, including the stack trace, goes into the error value.
-                return UdfUtilities.GetExcelErrorWrapperErr(owner, executionOptions
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions
                     , ErrOrigin.Exception, hints, checkAnswer, string.Format("{0}", e));
             }
         }
@@ -224,7 +224,7 @@ namespace Draritix.Producer.Control
                 // Prerequisites.
                 //
 
-                UdfCheckAnswer checkAnswer = CheckEnvironment(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (checkAnswer.IsSuccess == false)
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.NoModelAndOpenConnection, hints, checkAnswer);
@@ -232,19 +232,19 @@ namespace Draritix.Producer.Control
                 if (string.IsNullOrEmpty(fieldName))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, hints, null);
 
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, hints, null, divisionCode);
 
                 if (string.IsNullOrEmpty(itemCode))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidParameterValue, hints, null, "itemCode:" + itemCode);
 
-                string baseType = GetBaseEntityType("Items");
+                string baseType = QueryTableSoap("Items");
 
                 //
                 // Check if the parameters make sense.
                 //
                 EntityFieldCollection entityFields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                        owner
                       , executionOptions
                       , null
@@ -268,11 +268,11 @@ namespace Draritix.Producer.Control
                     // Like the supplier item lookup, the fetch-all hint turns off the item code
                     // partition filter.
                     if (!hints.IsFetchAllRows)
-                        AddPartitionFilter(owner, executionOptions, queryObject, cItemCode, itemCode);
+                        AddEqualsFilter(owner, executionOptions, queryObject, cItemCode, itemCode);
 
                     string provider = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddPartitionFilter(owner, executionOptions, divisionCode, entityFields, queryObject);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, queryObject);
 
                     return UdfUtilities.GetResults(owner, executionOptions, provider, entityFields, queryObject, isNoValueNA, resultAggregationMethod, hints, fieldName);
                 }
@@ -288,7 +288,7 @@ namespace Draritix.Producer.Control
 
                 UdfCheckAnswer checkAnswer = new UdfCheckAnswer(false, "itgenuck072", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapperErr(owner, executionOptions
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions
                     , ErrOrigin.Exception, hints, checkAnswer, string.Format("{0}", e));
             }
         }
@@ -326,7 +326,7 @@ namespace Draritix.Producer.Control
                 // Prerequisites.
                 //
 
-                UdfCheckAnswer checkAnswer = CheckEnvironment(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (checkAnswer.IsSuccess == false)
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.NoModelAndOpenConnection, hints, checkAnswer);
@@ -334,19 +334,19 @@ namespace Draritix.Producer.Control
                 if (string.IsNullOrEmpty(fieldName))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, hints, null);
 
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, hints, null, divisionCode);
 
                 if (string.IsNullOrEmpty(itemCode))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidParameterValue, hints, null, "itemCode:" + itemCode);
 
-                string baseType = GetBaseEntityType("ItemPrices");
+                string baseType = QueryTableSoap("ItemPrices");
 
                 //
                 // Check if the parameters make sense.
                 //
                 EntityFieldCollection entityFields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                        owner
                       , executionOptions
                       , null
@@ -380,7 +380,7 @@ namespace Draritix.Producer.Control
                         );
 
                     if (!hints.IsFetchAllRows)
-                        AddPartitionFilter(owner, executionOptions, queryObject, cItemCode, itemCode);
+                        AddEqualsFilter(owner, executionOptions, queryObject, cItemCode, itemCode);
 
                     // An empty project code is not a wildcard: it selects only prices without a
                     // project.
@@ -488,7 +488,7 @@ namespace Draritix.Producer.Control
                         owner,
                         executionOptions,
                         colStartDate,
-                        CompareOperator.LessOrEquals,
+                        CompareOperator.LessThanOrEqual,
                         calendarDateUtc, null
                     );
 
@@ -502,7 +502,7 @@ namespace Draritix.Producer.Control
 
                     string provider = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddPartitionFilter(owner, executionOptions, divisionCode, entityFields, queryObject);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, queryObject);
 
                     return UdfUtilities.GetResults(owner, executionOptions, provider, entityFields, queryObject, isNoValueNA, resultAggregationMethod, hints, fieldName);
                 }
@@ -518,7 +518,7 @@ namespace Draritix.Producer.Control
 
                 UdfCheckAnswer checkAnswer = new UdfCheckAnswer(false, "itgenuck073", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapperErr(owner, executionOptions
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions
                     , ErrOrigin.Exception, hints, checkAnswer, string.Format("{0}", e));
             }
         }
@@ -547,7 +547,7 @@ namespace Draritix.Producer.Control
                 // Prerequisites.
                 //
 
-                UdfCheckAnswer checkAnswer = CheckEnvironment(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (checkAnswer.IsSuccess == false)
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.NoModelAndOpenConnection, hints, checkAnswer);
@@ -555,16 +555,16 @@ namespace Draritix.Producer.Control
                 if (string.IsNullOrEmpty(fieldName))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, hints, null);
 
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, hints, null, divisionCode);
 
-                string baseType = GetBaseEntityType("ItemValuations");
+                string baseType = QueryTableSoap("ItemValuations");
 
                 //
                 // Check if the parameters make sense.
                 //
                 EntityFieldCollection entityFields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                        owner
                       , executionOptions
                       , null
@@ -626,7 +626,7 @@ namespace Draritix.Producer.Control
 
                 UdfCheckAnswer checkAnswer = new UdfCheckAnswer(false, "itgenuck074", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapperErr(owner, executionOptions
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions
                     , ErrOrigin.Exception, hints, checkAnswer, string.Format("{0}", e));
             }
         }
@@ -654,7 +654,7 @@ namespace Draritix.Producer.Control
                 // Prerequisites.
                 //
 
-                UdfCheckAnswer checkAnswer = CheckEnvironment(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (checkAnswer.IsSuccess == false)
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.NoModelAndOpenConnection, hints, checkAnswer);
@@ -662,16 +662,16 @@ namespace Draritix.Producer.Control
                 if (string.IsNullOrEmpty(fieldName))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, hints, null);
 
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, hints, null, divisionCode);
 
-                string baseType = GetBaseEntityType("ItemWarehouses");
+                string baseType = QueryTableSoap("ItemWarehouses");
 
                 //
                 // Check if the parameters make sense.
                 //
                 EntityFieldCollection entityFields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                        owner
                       , executionOptions
                       , null
@@ -699,7 +699,7 @@ namespace Draritix.Producer.Control
                             );
 
                         if (!hints.IsFetchAllRows)
-                            AddPartitionFilter(owner, executionOptions, queryObject, cItemCode, itemCode);
+                            AddEqualsFilter(owner, executionOptions, queryObject, cItemCode, itemCode);
                     }
 
                     if (!string.IsNullOrEmpty(warehouseCode))
@@ -714,7 +714,7 @@ namespace Draritix.Producer.Control
 
                     // The division partition filter is always added here, even when no item or
                     // warehouse code narrows the rows.
-                    AddPartitionFilter(owner, executionOptions, divisionCode, entityFields, queryObject);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, queryObject);
 
                     return UdfUtilities.GetResults(owner, executionOptions, provider, entityFields, queryObject, isNoValueNA, resultAggregationMethod, hints, fieldName);
                 }
@@ -730,7 +730,7 @@ namespace Draritix.Producer.Control
 
                 UdfCheckAnswer checkAnswer = new UdfCheckAnswer(false, "itgenuck075", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapperErr(owner, executionOptions
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions
                     , ErrOrigin.Exception, hints, checkAnswer, string.Format("{0}", e));
             }
         }
@@ -757,7 +757,7 @@ namespace Draritix.Producer.Control
                 // Prerequisites.
                 //
 
-                UdfCheckAnswer checkAnswer = CheckEnvironment(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (checkAnswer.IsSuccess == false)
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.NoModelAndOpenConnection, hints, checkAnswer);
@@ -765,7 +765,7 @@ namespace Draritix.Producer.Control
                 if (string.IsNullOrEmpty(fieldName))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, hints, null);
 
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, hints, null, divisionCode);
 
                 // An empty payment condition code gives #N/A rather than returning every condition
@@ -773,13 +773,13 @@ namespace Draritix.Producer.Control
                 if (string.IsNullOrEmpty(paymentConditionCode))
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidParameterValue, hints, null, "paymentConditionCode:" + paymentConditionCode);
 
-                string baseType = GetBaseEntityType("PaymentConditions");
+                string baseType = QueryTableSoap("PaymentConditions");
 
                 //
                 // Check if the parameters make sense.
                 //
                 EntityFieldCollection entityFields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                        owner
                       , executionOptions
                       , null
@@ -804,7 +804,7 @@ namespace Draritix.Producer.Control
                     // uses it.
                     string provider = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddPartitionFilter(owner, executionOptions, divisionCode, entityFields, queryObject);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, queryObject);
 
                     return UdfUtilities.GetResults(owner, executionOptions, provider, entityFields, queryObject, isNoValueNA, resultAggregationMethod, hints, fieldName);
                 }
@@ -820,7 +820,7 @@ namespace Draritix.Producer.Control
 
                 UdfCheckAnswer checkAnswer = new UdfCheckAnswer(false, "itgenuck076", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapperErr(owner, executionOptions
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions
                     , ErrOrigin.Exception, hints, checkAnswer, string.Format("{0}", e));
             }
         }

@@ -59,7 +59,7 @@ namespace Draritix.Producer.Control
             {
                 // Model and connection are checked first, so a missing connection is reported as
                 // such rather than as a field or division error.
-                var checkAnswer = CheckModelAndProviderConnection(owner, executionOptions);
+                var checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (!checkAnswer.IsSuccess)
                 {
@@ -73,9 +73,9 @@ namespace Draritix.Producer.Control
 
                 // The division is validated before any table lookup, so an invalid division
                 // returns #N/A with the offending value and never reaches the service.
-                if (!IsDivisionCodeValid(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
-                    return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, invalidValue: divisionCode);
+                    return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, context: divisionCode);
                 }
 
                 // The plain TransactionLines table is used as soon as a project, ledger account,
@@ -94,7 +94,7 @@ namespace Draritix.Producer.Control
                 // "ExactOnlineREST..TransactionLines".
                 var fullTableName = QueryTableRest(tableName);
 
-                var entityAnswer = DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, DataContext.Current.GetConnectionManager(owner, executionOptions), fullTableName);
+                var entityAnswer = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, DataContext.Current.GetConnectionManager(owner, executionOptions), fullTableName);
 
                 // A null field collection means the table could not be described; that falls
                 // through to the MissingEntityFields #N/A below.
@@ -152,11 +152,11 @@ namespace Draritix.Producer.Control
                         }
                         else if (dateFrom.HasValue)
                         {
-                            queryObject.AddFilter(owner, executionOptions, dateColumn, CompareOperator.GreaterThanOrEquals, dateFrom);
+                            queryObject.AddFilter(owner, executionOptions, dateColumn, CompareOperator.MoreThanOrEqual, dateFrom);
                         }
                         else if (dateTo.HasValue)
                         {
-                            queryObject.AddFilter(owner, executionOptions, dateColumn, CompareOperator.SmallerThanOrEquals, dateTo);
+                            queryObject.AddFilter(owner, executionOptions, dateColumn, CompareOperator.LessThanOrEqual, dateTo);
                         }
                     }
 
@@ -242,11 +242,11 @@ namespace Draritix.Producer.Control
                         }
                         else if (reportingPeriodFrom != 0)
                         {
-                            queryObject.AddFilter(owner, executionOptions, financialPeriodColumn, CompareOperator.GreaterThanOrEquals, reportingPeriodFrom);
+                            queryObject.AddFilter(owner, executionOptions, financialPeriodColumn, CompareOperator.MoreThanOrEqual, reportingPeriodFrom);
                         }
                         else if (reportingPeriodTo != 0)
                         {
-                            queryObject.AddFilter(owner, executionOptions, financialPeriodColumn, CompareOperator.SmallerThanOrEquals, reportingPeriodTo);
+                            queryObject.AddFilter(owner, executionOptions, financialPeriodColumn, CompareOperator.LessThanOrEqual, reportingPeriodTo);
                         }
                     }
 
@@ -258,11 +258,11 @@ namespace Draritix.Producer.Control
                         }
                         else if (entryNumberFrom != 0)
                         {
-                            queryObject.AddFilter(owner, executionOptions, entryNumberColumn, CompareOperator.GreaterThanOrEquals, entryNumberFrom);
+                            queryObject.AddFilter(owner, executionOptions, entryNumberColumn, CompareOperator.MoreThanOrEqual, entryNumberFrom);
                         }
                         else if (entryNumberTo != 0)
                         {
-                            queryObject.AddFilter(owner, executionOptions, entryNumberColumn, CompareOperator.SmallerThanOrEquals, entryNumberTo);
+                            queryObject.AddFilter(owner, executionOptions, entryNumberColumn, CompareOperator.LessThanOrEqual, entryNumberTo);
                         }
                     }
 
@@ -274,11 +274,11 @@ namespace Draritix.Producer.Control
                         }
                         else if (invoiceNumberFrom != 0)
                         {
-                            queryObject.AddFilter(owner, executionOptions, invoiceNumberColumn, CompareOperator.GreaterThanOrEquals, invoiceNumberFrom);
+                            queryObject.AddFilter(owner, executionOptions, invoiceNumberColumn, CompareOperator.MoreThanOrEqual, invoiceNumberFrom);
                         }
                         else if (invoiceNumberTo != 0)
                         {
-                            queryObject.AddFilter(owner, executionOptions, invoiceNumberColumn, CompareOperator.SmallerThanOrEquals, invoiceNumberTo);
+                            queryObject.AddFilter(owner, executionOptions, invoiceNumberColumn, CompareOperator.LessThanOrEqual, invoiceNumberTo);
                         }
                     }
 
@@ -313,7 +313,7 @@ namespace Draritix.Producer.Control
 
                 var answer = new UdfCheckAnswer(false, "itgenuck255", "Error occurred.");
 
-                return UdfUtilities.GetExcelError(owner, executionOptions, ErrOrigin.Exception, executionHints, answer, $"{exception}");
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, answer, $"{exception}");
             }
         }
 
@@ -362,13 +362,13 @@ namespace Draritix.Producer.Control
                                 {
                                     basicFilters.Add(
                                         new SimpleFilter(
-                                            owner, executionOptions, column, CompareOperator.GreaterThanOrEquals, start));
+                                            owner, executionOptions, column, CompareOperator.MoreThanOrEqual, start));
                                 }
                                 else if (!string.IsNullOrEmpty(end))
                                 {
                                     basicFilters.Add(
                                         new SimpleFilter(
-                                            owner, executionOptions, column, CompareOperator.SmallerThanOrEquals, end));
+                                            owner, executionOptions, column, CompareOperator.LessThanOrEqual, end));
                                 }
                                 else
                                 {
@@ -490,7 +490,7 @@ namespace Draritix.Producer.Control
                 // by SqlUtility.MatchesValueLiteral.
                 yield return
                     v => v == fullFilterTextPart
-                         || SqlUtility.MatchesValueLiteral(localOwner, localExecutionOptions, v, fullFilterTextPart);
+                         || SqlUtility.MatchesValueLike(localOwner, localExecutionOptions, v, fullFilterTextPart, false);
             }
         }
 
@@ -620,11 +620,11 @@ namespace Draritix.Producer.Control
                     }
                     else if (!string.IsNullOrEmpty(fromValue))
                     {
-                        return new SimpleFilter(owner, executionOptions, field, CompareOperator.GreaterThanOrEquals, fromValue);
+                        return new SimpleFilter(owner, executionOptions, field, CompareOperator.MoreThanOrEqual, fromValue);
                     }
                     else
                     {
-                        return new SimpleFilter(owner, executionOptions, field, CompareOperator.SmallerThanOrEquals, toValue);
+                        return new SimpleFilter(owner, executionOptions, field, CompareOperator.LessThanOrEqual, toValue);
                     }
                 }
                 else

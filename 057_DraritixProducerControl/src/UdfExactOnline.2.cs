@@ -79,7 +79,7 @@ namespace Draritix.Producer.Control
         // The expiration check runs first, so an expired state yields "not available" before any
         // input is checked.
         var expirationAnswer =
-          this.CheckExpiration(
+          this.IsInstalled(
             owner,
             executionOptions);
 
@@ -122,7 +122,7 @@ namespace Draritix.Producer.Control
         // The account code is optional. If it is given it must parse as a whole number, so a value
         // such as "12A" returns "not available" before any query is built.
         if (!string.IsNullOrEmpty(accountCode) &&
-            !DataUtility.IsLong(owner, executionOptions, accountCode))
+            !UdfUtilities.IsLong(owner, executionOptions, accountCode))
         {
           return
             UdfUtilities.GetExcelErrorWrapperNA(
@@ -136,12 +136,12 @@ namespace Draritix.Producer.Control
 
         // Fixed region: General constants
         var entityName =
-          GetQualifiedEntityName("APOutstandingItems");
+          QueryTableSoap("APOutstandingItems");
 
         // Field metadata is looked up for the entity; null means the entity is unknown to the
         // connection, and the call returns "not available" instead of indexing into it.
         var entityFields =
-          DataUtility.GetEntityFieldsOfTable(
+          UdfUtilities.GetEntityFieldsOfTable(
             owner,
             executionOptions,
             null,
@@ -203,7 +203,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             filterExactOnlineField,
-            CompareOperator.Eq,
+            CompareOperator.Equals,
             accountCode);
         }
 
@@ -214,16 +214,16 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             filterCurrencyFields,
-            CompareOperator.Eq,
+            CompareOperator.Equals,
             currencyCode);
         }
 
-        if (!IsMinimumDateValue(refDate))
+        if (!IsZeroNullOrInvalidDate(refDate))
         {
           // Unlike the other dates, the reference date goes in as a query parameter, not as a row
           // filter. It is passed as a day-month-year string, e.g. 5 March 2024 becomes
           // "05-03-2024".
-          AddQueryParameter(
+          AddEqualsFilter(
             owner,
             executionOptions,
             qo,
@@ -239,7 +239,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             numberFields,
-            CompareOperator.Ge,
+            CompareOperator.MoreThanOrEqual,
             entryNumberFrom);
         }
 
@@ -249,49 +249,49 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             numberFields,
-            CompareOperator.Le,
+            CompareOperator.LessThanOrEqual,
             entryNumberTo);
         }
 
         // A date equal to the minimum date value counts as "not given" and adds no filter. Both
         // ends are inclusive, and a "from" later than "to" is not rejected.
-        if (!IsMinimumDateValue(invoiceDateFrom))
+        if (!IsZeroNullOrInvalidDate(invoiceDateFrom))
         {
           qo.AddFilter(
             owner,
             executionOptions,
             invoiceDateFields,
-            CompareOperator.Ge,
+            CompareOperator.MoreThanOrEqual,
             invoiceDateFrom);
         }
 
-        if (!IsMinimumDateValue(invoiceDateTo))
+        if (!IsZeroNullOrInvalidDate(invoiceDateTo))
         {
           qo.AddFilter(
             owner,
             executionOptions,
             invoiceDateFields,
-            CompareOperator.Le,
+            CompareOperator.LessThanOrEqual,
             invoiceDateTo);
         }
 
-        if (!IsMinimumDateValue(dueDateFrom))
+        if (!IsZeroNullOrInvalidDate(dueDateFrom))
         {
           qo.AddFilter(
             owner,
             executionOptions,
             dueDateFields,
-            CompareOperator.Ge,
+            CompareOperator.MoreThanOrEqual,
             dueDateFrom);
         }
 
-        if (!IsMinimumDateValue(dueDateTo))
+        if (!IsZeroNullOrInvalidDate(dueDateTo))
         {
           qo.AddFilter(
             owner,
             executionOptions,
             dueDateFields,
-            CompareOperator.Le,
+            CompareOperator.LessThanOrEqual,
             dueDateTo);
         }
 
@@ -303,7 +303,7 @@ namespace Draritix.Producer.Control
             executionOptions,
             ref divisionCode);
 
-        SetProviderPartitionInformation(
+        AddDivisionRowFilters(
           owner,
           executionOptions,
           divisionCode,
@@ -332,7 +332,7 @@ namespace Draritix.Producer.Control
           executionOptions,
           exception);
 
-        return UdfUtilities.GetExcelErrorWrapperErr(
+        return UdfUtilities.GetExcelErrorWrapperValue(
           owner,
           executionOptions,
           ErrOrigin.Exception,
@@ -413,7 +413,7 @@ namespace Draritix.Producer.Control
         // The expiration check runs first, so an expired state yields "not available" before any
         // input is checked.
         var expirationAnswer =
-          this.CheckExpiration(
+          this.IsInstalled(
             owner,
             executionOptions);
 
@@ -456,7 +456,7 @@ namespace Draritix.Producer.Control
         // The account code is optional. If it is given it must parse as a whole number, so a value
         // such as "12A" returns "not available" before any query is built.
         if (!string.IsNullOrEmpty(accountCode) &&
-            !DataUtility.IsLong(owner, executionOptions, accountCode))
+            !UdfUtilities.IsLong(owner, executionOptions, accountCode))
         {
           return
             UdfUtilities.GetExcelErrorWrapperNA(
@@ -470,12 +470,12 @@ namespace Draritix.Producer.Control
 
         // Fixed region: General constants
         var entityName =
-          GetQualifiedEntityName("AROutstandingItems");
+          QueryTableSoap("AROutstandingItems");
 
         // Field metadata is looked up for the entity; null means the entity is unknown to the
         // connection, and the call returns "not available" instead of indexing into it.
         var entityFields =
-          DataUtility.GetEntityFieldsOfTable(
+          UdfUtilities.GetEntityFieldsOfTable(
             owner,
             executionOptions,
             null,
@@ -537,7 +537,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             filterExactOnlineField,
-            CompareOperator.Eq,
+            CompareOperator.Equals,
             accountCode);
         }
 
@@ -548,16 +548,16 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             filterCurrencyFields,
-            CompareOperator.Eq,
+            CompareOperator.Equals,
             currencyCode);
         }
 
-        if (!IsMinimumDateValue(refDate))
+        if (!IsZeroNullOrInvalidDate(refDate))
         {
           // Unlike the other dates, the reference date goes in as a query parameter, not as a row
           // filter. It is passed as a day-month-year string, e.g. 5 March 2024 becomes
           // "05-03-2024".
-          AddQueryParameter(
+          AddEqualsFilter(
             owner,
             executionOptions,
             qo,
@@ -573,7 +573,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             numberFields,
-            CompareOperator.Ge,
+            CompareOperator.MoreThanOrEqual,
             entryNumberFrom);
         }
 
@@ -583,7 +583,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             numberFields,
-            CompareOperator.Le,
+            CompareOperator.LessThanOrEqual,
             entryNumberTo);
         }
 
@@ -591,7 +591,7 @@ namespace Draritix.Producer.Control
         // reminders; it means "any number of reminders".
         if (numberOfReminders != 0)
         {
-          AddQueryParameter(
+          AddEqualsFilter(
                 owner,
                 executionOptions,
                 qo,
@@ -601,43 +601,43 @@ namespace Draritix.Producer.Control
 
         // A date equal to the minimum date value counts as "not given" and adds no filter. Both
         // ends are inclusive, and a "from" later than "to" is not rejected.
-        if (!IsMinimumDateValue(invoiceDateFrom))
+        if (!IsZeroNullOrInvalidDate(invoiceDateFrom))
         {
           qo.AddFilter(
             owner,
             executionOptions,
             invoiceDateFields,
-            CompareOperator.Ge,
+            CompareOperator.MoreThanOrEqual,
             invoiceDateFrom);
         }
 
-        if (!IsMinimumDateValue(invoiceDateTo))
+        if (!IsZeroNullOrInvalidDate(invoiceDateTo))
         {
           qo.AddFilter(
             owner,
             executionOptions,
             invoiceDateFields,
-            CompareOperator.Le,
+            CompareOperator.LessThanOrEqual,
             invoiceDateTo);
         }
 
-        if (!IsMinimumDateValue(dueDateFrom))
+        if (!IsZeroNullOrInvalidDate(dueDateFrom))
         {
           qo.AddFilter(
             owner,
             executionOptions,
             dueDateFields,
-            CompareOperator.Ge,
+            CompareOperator.MoreThanOrEqual,
             dueDateFrom);
         }
 
-        if (!IsMinimumDateValue(dueDateTo))
+        if (!IsZeroNullOrInvalidDate(dueDateTo))
         {
           qo.AddFilter(
             owner,
             executionOptions,
             dueDateFields,
-            CompareOperator.Le,
+            CompareOperator.LessThanOrEqual,
             dueDateTo);
         }
 
@@ -649,7 +649,7 @@ namespace Draritix.Producer.Control
             executionOptions,
             ref divisionCode);
 
-        SetProviderPartitionInformation(
+        AddDivisionRowFilters(
           owner,
           executionOptions,
           divisionCode,
@@ -678,7 +678,7 @@ namespace Draritix.Producer.Control
           executionOptions,
           exception);
 
-        return UdfUtilities.GetExcelErrorWrapperErr(
+        return UdfUtilities.GetExcelErrorWrapperValue(
           owner,
           executionOptions,
           ErrOrigin.Exception,
@@ -730,7 +730,7 @@ namespace Draritix.Producer.Control
       try
       {
         var expirationAnswer =
-          this.CheckExpiration(
+          this.IsInstalled(
             owner,
             executionOptions);
 
@@ -786,10 +786,10 @@ namespace Draritix.Producer.Control
 
         // Fixed region: General constants
         var entityName =
-          GetQualifiedEntityName("AssetGroups");
+          QueryTableSoap("AssetGroups");
 
         var entityFields =
-          DataUtility.GetEntityFieldsOfTable(
+          UdfUtilities.GetEntityFieldsOfTable(
             owner,
             executionOptions,
             null,
@@ -829,14 +829,14 @@ namespace Draritix.Producer.Control
           owner,
           executionOptions,
           filterExactOnlineField,
-          CompareOperator.Eq,
+          CompareOperator.Equals,
           assetGroupCode);
 
         // When all rows are requested, the code is applied only as a row filter. Otherwise it is
         // also sent as a query parameter.
         if (!executionHints.IsFetchAllRows)
         {
-          AddQueryParameter(
+          AddEqualsFilter(
             owner,
             executionOptions,
             qo,
@@ -852,7 +852,7 @@ namespace Draritix.Producer.Control
             executionOptions,
             ref divisionCode);
 
-        SetProviderPartitionInformation(
+        AddDivisionRowFilters(
           owner,
           executionOptions,
           divisionCode,
@@ -881,7 +881,7 @@ namespace Draritix.Producer.Control
           executionOptions,
           exception);
 
-        return UdfUtilities.GetExcelErrorWrapperErr(
+        return UdfUtilities.GetExcelErrorWrapperValue(
           owner,
           executionOptions,
           ErrOrigin.Exception,
@@ -933,7 +933,7 @@ namespace Draritix.Producer.Control
       try
       {
         var expirationAnswer =
-          this.CheckExpiration(
+          this.IsInstalled(
             owner,
             executionOptions);
 
@@ -989,10 +989,10 @@ namespace Draritix.Producer.Control
 
         // Fixed region: General constants
         var entityName =
-          GetQualifiedEntityName("Assets");
+          QueryTableSoap("Assets");
 
         var entityFields =
-          DataUtility.GetEntityFieldsOfTable(
+          UdfUtilities.GetEntityFieldsOfTable(
             owner,
             executionOptions,
             null,
@@ -1032,14 +1032,14 @@ namespace Draritix.Producer.Control
           owner,
           executionOptions,
           filterExactOnlineField,
-          CompareOperator.Eq,
+          CompareOperator.Equals,
           assetCode);
 
         // When all rows are requested, the code is applied only as a row filter. Otherwise it is
         // also sent as a query parameter.
         if (!executionHints.IsFetchAllRows)
         {
-          AddQueryParameter(
+          AddEqualsFilter(
             owner,
             executionOptions,
             qo,
@@ -1055,7 +1055,7 @@ namespace Draritix.Producer.Control
             executionOptions,
             ref divisionCode);
 
-        SetProviderPartitionInformation(
+        AddDivisionRowFilters(
           owner,
           executionOptions,
           divisionCode,
@@ -1084,7 +1084,7 @@ namespace Draritix.Producer.Control
           executionOptions,
           exception);
 
-        return UdfUtilities.GetExcelErrorWrapperErr(
+        return UdfUtilities.GetExcelErrorWrapperValue(
           owner,
           executionOptions,
           ErrOrigin.Exception,

@@ -98,7 +98,7 @@ namespace Draritix.Producer.Control
                 // Checks run in a fixed order: connection, field name, division, year,
                 // classification levels. The first failure decides which NA origin is reported,
                 // and no query is built before all of them pass.
-                var checkResult = CheckModelAndCurrentConnection(owner, executionOptions);
+                var checkResult = IsInstalled(owner, executionOptions);
 
                 if (!checkResult.IsSuccess)
                 {
@@ -110,37 +110,37 @@ namespace Draritix.Producer.Control
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, executionHints, null, null);
                 }
 
-                if (!ExactOnlineDivisionSpecificationValid(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, divisionCode);
                 }
 
-                if (!ExactOnlineYearValid(reportingYear))
+                if (!IsDocumentYearValidEolSoap(reportingYear))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineYear, executionHints, null, reportingYear);
                 }
 
-                if (!ExactOnlineClassificationLevelsIncludedValid(classificationLevelsIncluded))
+                if (!IsValidClassificationLevelsIncluded(classificationLevelsIncluded))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineClassificationLevelsIncluded, executionHints, null, classificationLevelsIncluded);
                 }
 
                 // The default is overwritten on both branches below. afterEntry true reads
                 // BalanceLines, and false reads BalanceLinesProcessed.
-                var tableName = TableName("BalanceLines");
+                var tableName = QueryTableSoap("BalanceLines");
 
                 if (afterEntry)
                 {
-                    tableName = TableName("BalanceLines");
+                    tableName = QueryTableSoap("BalanceLines");
                 }
                 else
                 {
-                    tableName = TableName("BalanceLinesProcessed");
+                    tableName = QueryTableSoap("BalanceLinesProcessed");
                 }
 
                 // A null result means the table's entity fields are unknown. The method then
                 // returns the MissingEntityFields NA value instead of querying.
-                var entityName = Draritix.Data.DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
+                var entityName = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
                 if (entityName != null)
                 {
@@ -163,7 +163,7 @@ namespace Draritix.Producer.Control
                     // The cached path is only taken when the result is a plain sum and there is no
                     // balance type or account type filter. Any other combination needs those
                     // filters in the query itself, so it falls through to the direct query below.
-                    if (   c_ExactOnlineOptimizeLookups
+                    if (   EOL_USE_LOOKUP_OPTIMIZATIONS
                         && string.IsNullOrEmpty(glAccountBalanceType)
                         && resultAggregationMethod == ResultAggregationMethod.Sum
                         && string.IsNullOrEmpty(glAccountType)
@@ -211,7 +211,7 @@ namespace Draritix.Producer.Control
 
                             // When result caching is switched off, entry is always null, so the
                             // table is reloaded on every call.
-                            var entry = !UdfHub.c_ExactOnlineOptimizeIsResultCached
+                            var entry = !UdfHub.c_
                                     ? null
                                     : UdfFunctionRowsCache.Current.LookupEntry(fingerprint);
 
@@ -230,7 +230,7 @@ namespace Draritix.Producer.Control
                                     null, null, null, null,
                                     LoggingLevel.Info);
 
-                                PrepareExactOnlineDivisionFilter(owner, executionOptions, divisionCode, entityName, query);
+                                AddDivisionRowFilters(owner, executionOptions, divisionCode, entityName, query);
 
                                 // No account filter is added here. Every account of the division
                                 // and year is fetched, so that later calls can be answered from
@@ -387,7 +387,7 @@ namespace Draritix.Producer.Control
                     if (!string.IsNullOrEmpty(glAccountType))
                     {
                         var classificationCriterium =
-                            GetEolXmlFilterGroupForGLAccountType(
+                            GetEolXmlFilterGroupForGlAccountType(
                                 owner, executionOptions, divisionCode, glAccountType, eacode);
 
                         query.AddFilterGroup(classificationCriterium, LogicalOperator.And);
@@ -423,7 +423,7 @@ namespace Draritix.Producer.Control
                     var providerAlias =
                         SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    PrepareExactOnlineDivisionFilter(owner, executionOptions, divisionCode, entityName, query);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityName, query);
 
                     return
                         UdfUtilities.GetResults(
@@ -450,7 +450,7 @@ namespace Draritix.Producer.Control
                 // spreadsheet function never throws.
                 var result = new UdfCheckAnswer(false, "itgenuck024", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception, executionHints, result, $"{e}");
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, result, $"{e}");
             }
         }
 
@@ -495,7 +495,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                var checkResult = CheckModelAndCurrentConnection(owner, executionOptions);
+                var checkResult = IsInstalled(owner, executionOptions);
 
                 if (!checkResult.IsSuccess)
                 {
@@ -519,19 +519,19 @@ namespace Draritix.Producer.Control
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, executionHints, null, null);
                 }
 
-                if (!ExactOnlineDivisionSpecificationValid(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, divisionCode);
                 }
 
                 // The null check on entityName comes after the cached branch. That branch indexes
                 // entityName and so relies on it being non-null.
-                var tableName = TableName("GLClassificationMemberAccounts");
+                var tableName = QueryTableSoap("GLClassificationMemberAccounts");
 
-                var entityName = Draritix.Data.DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
+                var entityName = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
                 // Might be many GL account codes for a single member, so optimization is viable.
-                if (c_ExactOnlineOptimizeLookups
+                if (EOL_USE_LOOKUP_OPTIMIZATIONS
                     && resultAggregationMethod == ResultAggregationMethod.Concatenate)
                 {
                     var providerAlias =
@@ -550,7 +550,7 @@ namespace Draritix.Producer.Control
                             reportingSchemeCode,
                             isNoValueNA});
 
-                    var entry = !UdfHub.c_ExactOnlineOptimizeIsResultCached
+                    var entry = !UdfHub.c_
                             ? null
                             : UdfFunctionRowsCache.Current.LookupEntry(fingerprint);
 
@@ -575,7 +575,7 @@ namespace Draritix.Producer.Control
 
                         UdfUtilities.CheckFieldName(owner, executionOptions, fieldName);
 
-                        PrepareExactOnlineDivisionFilter(owner, executionOptions, divisionCode, entityName, queryAll);
+                        AddDivisionRowFilters(owner, executionOptions, divisionCode, entityName, queryAll);
 
                         // This check always passes, because an empty scheme code already returned
                         // NA above.
@@ -710,7 +710,7 @@ namespace Draritix.Producer.Control
                     // Separate execution options are used for this table's query. The caller's
                     // options are not passed on.
                     var newExecutionOptions =
-                        CreateExecutionOptionsForGLClassificationMemberAccounts(
+                        GetExecutionOptionsGlClassificationMemberAccounts(
                             owner,
                             executionOptions);
 
@@ -737,7 +737,7 @@ namespace Draritix.Producer.Control
 
                 var result = new UdfCheckAnswer(false, "itgenuck025", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception, executionHints, result, $"{e}");
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, result, $"{e}");
             }
         }
 
@@ -767,7 +767,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                var checkResult = CheckModelAndCurrentConnection(owner, executionOptions);
+                var checkResult = IsInstalled(owner, executionOptions);
 
                 if (!checkResult.IsSuccess)
                 {
@@ -779,14 +779,14 @@ namespace Draritix.Producer.Control
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, executionHints, null, null);
                 }
 
-                if (!ExactOnlineDivisionSpecificationValid(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, divisionCode);
                 }
 
-                var tableName = TableName("GLClassificationMemberClassifications");
+                var tableName = QueryTableSoap("GLClassificationMemberClassifications");
 
-                var entityName = Draritix.Data.DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
+                var entityName = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
                 if (entityName != null)
                 {
@@ -853,7 +853,7 @@ namespace Draritix.Producer.Control
 
                     // The query runs with options built for this table, not with the caller's own.
                     var newExecutionOptions =
-                        CreateExecutionOptionsForGLClassificationMemberClassifications(
+                        GetExecutionOptionsGlClassificationMemberClassifications(
                             owner,
                             executionOptions);
 
@@ -880,7 +880,7 @@ namespace Draritix.Producer.Control
 
                 var result = new UdfCheckAnswer(false, "itgenuck026", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception, executionHints, result, $"{e}");
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, result, $"{e}");
             }
         }
 

@@ -41,7 +41,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                var connection = GetCurrentUdfConnection(owner, executionOptions);
+                var connection = IsInstalled(owner, executionOptions);
 
                 if (!connection.IsSuccess)
                 {
@@ -62,44 +62,44 @@ namespace Draritix.Producer.Control
                         , executionHints);
                 }
 
-                if (!ValidateDivision(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner
                         , executionOptions
                         , NAOrigin.InvalidExactOnlineDivisionSpecification
                         , executionHints
-                        , divisionCode: divisionCode);
+                        , context: divisionCode);
                 }
 
-                if (!IsValidYear(reportingYear))
+                if (!IsDocumentYearValidEolSoap(reportingYear))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner
                         , executionOptions
                         , NAOrigin.InvalidExactOnlineYear
                         , executionHints
-                        , dataAsObject: reportingYear);
+                        , context: reportingYear);
                 }
 
-                if (!IsValidPeriod(reportingPeriodFrom))
+                if (!IsMonthValidEolSoap(reportingPeriodFrom))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner
                         , executionOptions
                         , NAOrigin.InvalidExactOnlinePeriod
                         , executionHints
-                        , dataAsObject: reportingPeriodFrom);
+                        , context: reportingPeriodFrom);
                 }
 
-                if (!IsValidPeriod(reportingPeriodTo))
+                if (!IsMonthValidEolSoap(reportingPeriodTo))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner
                         , executionOptions
                         , NAOrigin.InvalidExactOnlinePeriod
                         , executionHints
-                        , dataAsObject: reportingPeriodTo);
+                        , context: reportingPeriodTo);
                 }
 
                 if (!IsValidClassificationLevelsIncluded(classificationLevelsIncluded))
@@ -109,7 +109,7 @@ namespace Draritix.Producer.Control
                         , executionOptions
                         , NAOrigin.InvalidExactOnlineClassificationLevelsIncluded
                         , executionHints
-                        , dataAsObject: classificationLevelsIncluded);
+                        , context: classificationLevelsIncluded);
                 }
 
                 // With afterEntry, the entity that includes entries not yet processed is read.
@@ -118,14 +118,14 @@ namespace Draritix.Producer.Control
 
                 if (afterEntry)
                 {
-                    entityCostAnalysisBalanceLines = GetEntityPath("BalanceLinesPerPeriodCostAnalysis");
+                    entityCostAnalysisBalanceLines = QueryTableSoap("BalanceLinesPerPeriodCostAnalysis");
                 }
                 else
                 {
-                    entityCostAnalysisBalanceLines = GetEntityPath("BalanceLinesPerPeriodCostAnalysisProcessed");
+                    entityCostAnalysisBalanceLines = QueryTableSoap("BalanceLinesPerPeriodCostAnalysisProcessed");
                 }
 
-                var entityFieldsCostAnalysisBalanceLines = DataUtility.GetEntityFieldsOfTable(
+                var entityFieldsCostAnalysisBalanceLines = UdfUtilities.GetEntityFieldsOfTable(
                     owner
                     , executionOptions
                     , null
@@ -166,7 +166,7 @@ namespace Draritix.Producer.Control
                     // from rows for one division and year. That means no balance type or account
                     // type filter, a plain sum, and exactly one of account code or classification.
                     // Any other mix falls through to the direct query below.
-                    if (HasCacheMechanismForGetEolXmlCostUnitCostCentreBalanceLinePeriodInformation
+                    if (EOL_USE_LOOKUP_OPTIMIZATIONS
                         && string.IsNullOrEmpty(glAccountBalanceType)
                         && resultAggregationMethod == ResultAggregationMethod.Sum
                         && string.IsNullOrEmpty(glAccountType)
@@ -199,7 +199,7 @@ namespace Draritix.Producer.Control
                                 , isNoValueNA
                                 });
 
-                        var cacheEntry = UdfHub.HasCacheMechanism
+                        var cacheEntry = UdfHub.c_
                             ? UdfFunctionRowsCache.Current.LookupEntry(cacheKey)
                             : null;
 
@@ -222,7 +222,7 @@ namespace Draritix.Producer.Control
                                 , null
                                 , LoggingLevel.Debug);
 
-                            FilterDivision(owner, executionOptions, divisionCode, entityFieldsCostAnalysisBalanceLines, queryObject);
+                            AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFieldsCostAnalysisBalanceLines, queryObject);
 
                             // A year of 0 selects the rows flagged with previous-years value 5
                             // instead of a single year. A specific year also requires a value of 0
@@ -235,14 +235,14 @@ namespace Draritix.Producer.Control
                                     , executionOptions
                                     , fieldReportingYear
                                     , compareOperator: CompareOperator.Equals
-                                    , filterValue: reportingYear);
+                                    , val: reportingYear);
 
                                 queryObject.AddFilter(
                                     owner
                                     , executionOptions
                                     , fieldPreviousYears
                                     , compareOperator: CompareOperator.Equals
-                                    , filterValue: 0);
+                                    , val: 0);
                             }
                             else
                             {
@@ -251,7 +251,7 @@ namespace Draritix.Producer.Control
                                     , executionOptions
                                     , fieldPreviousYears
                                     , compareOperator: CompareOperator.Equals
-                                    , filterValue: 5);
+                                    , val: 5);
                             }
 
                             // The column order is fixed and the in-memory code depends on it.
@@ -374,7 +374,7 @@ namespace Draritix.Producer.Control
                                 // The account code argument may be a pattern or a list, so it is
                                 // resolved against the account codes actually present in the
                                 // cached table.
-                                glAccountCodeSelectors = GetMatchingGlAccountCodes(
+                                glAccountCodeSelectors = FindMatchingGLAccountCodes(
                                     owner
                                     , executionOptions
                                     , lookupTableToUse.Keys
@@ -392,11 +392,11 @@ namespace Draritix.Producer.Control
                                     , "Unsupported type of GL Account Balance Line Period Cost Analysis cache use.");
                             }
 
-                            var costCentreCodesMatchers = FiltersToFunctions(
+                            var costCentreCodesMatchers = CreateValueFilter(
                                 owner
                                 , executionOptions
                                 , costCentreCode).ToArray();
-                            var costUnitCodeMatchers = FiltersToFunctions(owner, executionOptions
+                            var costUnitCodeMatchers = CreateValueFilter(owner, executionOptions
                                 , costUnitCode).ToArray();
 
                             foreach (var glAccountCodeSelector in glAccountCodeSelectors)
@@ -486,7 +486,7 @@ namespace Draritix.Producer.Control
                                 , executionOptions
                                 , fieldGlAccountCode
                                 , compareOperator: CompareOperator.Equals
-                                , filterValue: glAccountCode);
+                                , val: glAccountCode);
                     }
 
                     if (!string.IsNullOrEmpty(classificationCode))
@@ -513,7 +513,7 @@ namespace Draritix.Producer.Control
 
                     if (!string.IsNullOrEmpty(glAccountBalanceType))
                     {
-                        ValidateGlAccountBalanceType(owner, executionOptions, glAccountBalanceType);
+                        CheckExactOnlineYearsBalanceType(owner, executionOptions, glAccountBalanceType);
 
                         queryObject
                             .AddFilter(
@@ -521,12 +521,12 @@ namespace Draritix.Producer.Control
                                 , executionOptions
                                 , fieldGlAccountBalanceType
                                 , compareOperator: CompareOperator.Equals
-                                , filterValue: glAccountBalanceType);
+                                , val: glAccountBalanceType);
                     }
 
                     if (!string.IsNullOrEmpty(glAccountType))
                     {
-                        var factory = GetFilterGroupFactoryForClassification(
+                        var factory = GetEolXmlFilterGroupForGlAccountType(
                             owner
                             , executionOptions
                             , divisionCode
@@ -544,7 +544,7 @@ namespace Draritix.Producer.Control
                                 , executionOptions
                                 , fieldReportingYear
                                 , compareOperator: CompareOperator.Equals
-                                , filterValue: reportingYear);
+                                , val: reportingYear);
 
                         queryObject
                             .AddFilter(
@@ -552,7 +552,7 @@ namespace Draritix.Producer.Control
                                 , executionOptions
                                 , fieldPreviousYears
                                 , compareOperator: CompareOperator.Equals
-                                , filterValue: 0);
+                                , val: 0);
                     }
                     else
                     {
@@ -562,7 +562,7 @@ namespace Draritix.Producer.Control
                                 , executionOptions
                                 , fieldPreviousYears
                                 , compareOperator: CompareOperator.Equals
-                                , filterValue: 5);
+                                , val: 5);
                     }
 
                     if (reportingPeriodFrom != 0)
@@ -572,14 +572,14 @@ namespace Draritix.Producer.Control
                                 owner
                                 , executionOptions
                                 , fieldReportingPeriod
-                                , compareOperator: CompareOperator.GreaterEqual
-                                , filterValue: reportingPeriodFrom);
+                                , compareOperator: CompareOperator.MoreThanOrEqual
+                                , val: reportingPeriodFrom);
 
                         // The period bound is also passed as a restriction hint unless all rows
                         // are to be fetched.
                         if (!executionHints.IsFetchAllRows)
                         {
-                            AddRestrictionTypeHint(
+                            AddEqualsFilter(
                                 owner
                                 , executionOptions
                                 , queryObject
@@ -595,12 +595,12 @@ namespace Draritix.Producer.Control
                                 owner
                                 , executionOptions
                                 , fieldReportingPeriod
-                                , compareOperator: CompareOperator.LessEqual
-                                , filterValue: reportingPeriodTo);
+                                , compareOperator: CompareOperator.LessThanOrEqual
+                                , val: reportingPeriodTo);
 
                         if (!executionHints.IsFetchAllRows)
                         {
-                            AddRestrictionTypeHint(
+                            AddEqualsFilter(
                                 owner
                                 , executionOptions
                                 , queryObject
@@ -620,8 +620,8 @@ namespace Draritix.Producer.Control
                                     owner
                                     , executionOptions
                                     , fieldCostCentreCodeFilter
-                                    , compareOperator: CompareOperator.ValueIsNull
-                                    , filterValue: true);
+                                    , compareOperator: CompareOperator.IsNull
+                                    , val: true);
                         }
                         else
                         {
@@ -643,8 +643,8 @@ namespace Draritix.Producer.Control
                                     owner
                                     , executionOptions
                                     , fieldCostUnitCodeFilter
-                                    , compareOperator: CompareOperator.ValueIsNull
-                                    , filterValue: true);
+                                    , compareOperator: CompareOperator.IsNull
+                                    , val: true);
                         }
                         else
                         {
@@ -662,7 +662,7 @@ namespace Draritix.Producer.Control
                         // other filters have been added.
                         var partition = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                        FilterDivision(
+                        AddDivisionRowFilters(
                             owner
                             , executionOptions
                             , divisionCode
@@ -698,7 +698,7 @@ namespace Draritix.Producer.Control
                     , "itgenuck036"
                     , "Error on execution.");
 
-                return UdfUtilities.GetExcelErrorWrapperError(
+                return UdfUtilities.GetExcelErrorWrapperValue(
                     owner
                     , executionOptions
                     , ErrOrigin.Exception

@@ -287,7 +287,7 @@ namespace Draritix.Producer.Control
       {
         // Models for the corporate administration available?
 
-        var answerModelDataFlow = CheckModelDataFlow(owner, executionOptions);
+        var answerModelDataFlow = IsInstalled(owner, executionOptions);
 
         // The model check comes first; without a model and open connection no other argument is
         // checked.
@@ -318,14 +318,14 @@ namespace Draritix.Producer.Control
 
         // The account code must parse as a long; a code with letters or a decimal point returns
         // #N/A before any query is built.
-        if (!DataUtility.IsLong(owner, executionOptions, accountCode))
+        if (!UdfUtilities.IsLong(owner, executionOptions, accountCode))
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
         // The entity name goes through GetEntityName, so it may differ from the literal passed in.
-        var entityName = GetEntityName("AccountAddresses");
-        var entityFields  = DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, ((DataContext)DataContext.Current).GetConnectionManager(owner, executionOptions), entityName);
+        var entityName = QueryTableSoap("AccountAddresses");
+        var entityFields  = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, ((DataContext)DataContext.Current).GetConnectionManager(owner, executionOptions), entityName);
 
         // Null entity fields mean the entity has no known field list; the function then returns
         // #N/A for missing entity fields instead of building a query.
@@ -355,7 +355,7 @@ namespace Draritix.Producer.Control
             // This condition uses the class-level account code column, not the ACCOUNT_CODE_ATTR
             // column read from the entity fields, so both conditions are present unless all rows
             // are fetched.
-            AddMostEfficientAccountCondition(owner, executionOptions, query, ColumnAccountAccountCode, accountCode);
+            AddEqualsFilter(owner, executionOptions, query, ColumnAccountAccountCode, accountCode);
           }
 
           // ReSharper disable once MergeConditionalExpression
@@ -377,7 +377,7 @@ namespace Draritix.Producer.Control
 
           // This filter is added last, after the account and optional filters, and only once the
           // division code has been split.
-          AddDivisionCondition(owner, executionOptions, divisionCode, entityFields, query);
+          AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, query);
 
           // Determine results.
 
@@ -413,7 +413,7 @@ namespace Draritix.Producer.Control
         var answerUnexpected = new UdfCheckAnswer(false, "itgenuck015", "Error occurred.");
 
         // The full exception text is passed along with the error value.
-        return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, ErrOrigin.Exception, executionHints, answerUnexpected, $"{problem}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, answerUnexpected, $"{problem}");
       }
     }
 
@@ -446,7 +446,7 @@ namespace Draritix.Producer.Control
 
         // Models for the corporate administration available?
 
-        var answerModelDataFlow = CheckModelDataFlow(owner, executionOptions);
+        var answerModelDataFlow = IsInstalled(owner, executionOptions);
 
         if (!answerModelDataFlow.IsSuccess)
         {
@@ -470,13 +470,13 @@ namespace Draritix.Producer.Control
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
-        if (!DataUtility.IsLong(owner, executionOptions, accountCode))
+        if (!UdfUtilities.IsLong(owner, executionOptions, accountCode))
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
-        var entityName = GetEntityName("AccountBankAccounts");
-        var entityFields  = DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, connectionManager, entityName);
+        var entityName = QueryTableSoap("AccountBankAccounts");
+        var entityFields  = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, connectionManager, entityName);
 
         if (entityFields != null)
         {
@@ -498,7 +498,7 @@ namespace Draritix.Producer.Control
           // before the entity filter on the account column.
           if (!executionHints.IsFetchAllRows)
           {
-            AddMostEfficientAccountCondition(owner, executionOptions, query, ColumnAccountAccountCode    , accountCode);
+            AddEqualsFilter(owner, executionOptions, query, ColumnAccountAccountCode    , accountCode);
           }
 
           query.AddFilter(owner, executionOptions, columnAccount, CompareOperator.Equals, accountCode);
@@ -537,7 +537,7 @@ namespace Draritix.Producer.Control
 
           var divisionNameOnly = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-          AddDivisionCondition(owner, executionOptions, divisionCode, entityFields, query);
+          AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, query);
 
           // Determine results.
 
@@ -570,7 +570,7 @@ namespace Draritix.Producer.Control
 
         var answerUnexpected = new UdfCheckAnswer(false, "itgenuck016", "Error occurred.");
 
-        return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, ErrOrigin.Exception, executionHints, answerUnexpected, $"{problem}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, answerUnexpected, $"{problem}");
       }
     }
 
@@ -599,7 +599,7 @@ namespace Draritix.Producer.Control
 
         // Models for the corporate administration available?
 
-        var answerModelDataFlow = CheckModelDataFlow(owner, executionOptions);
+        var answerModelDataFlow = IsInstalled(owner, executionOptions);
 
         if (!answerModelDataFlow.IsSuccess)
         {
@@ -623,13 +623,13 @@ namespace Draritix.Producer.Control
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
-        if (!DataUtility.IsLong(owner, executionOptions, accountCode))
+        if (!UdfUtilities.IsLong(owner, executionOptions, accountCode))
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
-        var entityName = GetEntityName("AccountClassifications");
-        var entityFields  = DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, connectionManager, entityName);
+        var entityName = QueryTableSoap("AccountClassifications");
+        var entityFields  = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, connectionManager, entityName);
 
         if (entityFields != null)
         {
@@ -648,7 +648,7 @@ namespace Draritix.Producer.Control
 
           if (!executionHints.IsFetchAllRows)
           {
-            AddMostEfficientAccountCondition(owner, executionOptions, query, ColumnAccountAccountCode    , accountCode);
+            AddEqualsFilter(owner, executionOptions, query, ColumnAccountAccountCode    , accountCode);
           }
 
           query.AddFilter(owner, executionOptions, columnAccount, CompareOperator.Equals, accountCode);
@@ -660,7 +660,7 @@ namespace Draritix.Producer.Control
 
           var divisionNameOnly = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-          AddDivisionCondition(owner, executionOptions, divisionCode, entityFields, query);
+          AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, query);
 
           // Determine results.
 
@@ -693,7 +693,7 @@ namespace Draritix.Producer.Control
 
         var answerUnexpected = new UdfCheckAnswer(false, "itgenuck017", "Error occurred.");
 
-        return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, ErrOrigin.Exception, executionHints, answerUnexpected, $"{problem}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, answerUnexpected, $"{problem}");
       }
     }
 
@@ -720,7 +720,7 @@ namespace Draritix.Producer.Control
       {
         // Models for the corporate administration available?
 
-        var answerModelDataFlow = CheckModelDataFlow(owner, executionOptions);
+        var answerModelDataFlow = IsInstalled(owner, executionOptions);
 
         if (!answerModelDataFlow.IsSuccess)
         {
@@ -744,13 +744,13 @@ namespace Draritix.Producer.Control
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
-        if (!DataUtility.IsLong(owner, executionOptions, accountCode))
+        if (!UdfUtilities.IsLong(owner, executionOptions, accountCode))
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
-        var entityName = GetEntityName("AccountContacts");
-        var entityFields  = DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, ((DataContext)DataContext.Current).GetConnectionManager(owner, executionOptions), entityName);
+        var entityName = QueryTableSoap("AccountContacts");
+        var entityFields  = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, ((DataContext)DataContext.Current).GetConnectionManager(owner, executionOptions), entityName);
 
         if (entityFields != null)
         {
@@ -768,7 +768,7 @@ namespace Draritix.Producer.Control
 
           if (!executionHints.IsFetchAllRows)
           {
-            AddMostEfficientAccountCondition(owner, executionOptions, query, ColumnAccountAccountCode    , accountCode);
+            AddEqualsFilter(owner, executionOptions, query, ColumnAccountAccountCode    , accountCode);
           }
 
           query.AddFilter(owner, executionOptions, columnAccount, CompareOperator.Equals, accountCode);
@@ -793,7 +793,7 @@ namespace Draritix.Producer.Control
 
           var divisionNameOnly = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-          AddDivisionCondition(owner, executionOptions, divisionCode, entityFields, query);
+          AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, query);
 
           // Determine results.
 
@@ -826,7 +826,7 @@ namespace Draritix.Producer.Control
 
         var answerUnexpected = new UdfCheckAnswer(false, "itgenuck018", "Error occurred.");
 
-        return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, ErrOrigin.Exception, executionHints, answerUnexpected, $"{problem}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, answerUnexpected, $"{problem}");
       }
     }
 
@@ -851,7 +851,7 @@ namespace Draritix.Producer.Control
       {
         // Models for the corporate administration available?
 
-        var answerModelDataFlow = CheckModelDataFlow(owner, executionOptions);
+        var answerModelDataFlow = IsInstalled(owner, executionOptions);
 
         if (!answerModelDataFlow.IsSuccess)
         {
@@ -875,13 +875,13 @@ namespace Draritix.Producer.Control
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
-        if (!DataUtility.IsLong(owner, executionOptions, accountCode))
+        if (!UdfUtilities.IsLong(owner, executionOptions, accountCode))
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, executionHints, null, accountCode);
         }
 
-        var entityName = GetEntityName("Accounts");
-        var entityFields  = DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, ((DataContext)DataContext.Current).GetConnectionManager(owner, executionOptions), entityName);
+        var entityName = QueryTableSoap("Accounts");
+        var entityFields  = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, ((DataContext)DataContext.Current).GetConnectionManager(owner, executionOptions), entityName);
 
         if (entityFields != null)
         {
@@ -903,14 +903,14 @@ namespace Draritix.Producer.Control
           // lookup.
           if (!executionHints.IsFetchAllRows)
           {
-            AddMostEfficientAccountCondition(owner, executionOptions, query, ColumnAccountAccountCode    , accountCode);
+            AddEqualsFilter(owner, executionOptions, query, ColumnAccountAccountCode    , accountCode);
           }
 
           // Check division with filter options.
 
           var divisionNameOnly = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-          AddDivisionCondition(owner, executionOptions, divisionCode, entityFields, query);
+          AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, query);
 
           // Determine results.
 
@@ -943,7 +943,7 @@ namespace Draritix.Producer.Control
 
         var answerUnexpected = new UdfCheckAnswer(false, "itgenuck019", "Error occurred.");
 
-        return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, ErrOrigin.Exception, executionHints, answerUnexpected, $"{problem}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, answerUnexpected, $"{problem}");
       }
     }
 
@@ -977,7 +977,7 @@ namespace Draritix.Producer.Control
 
       // Without a provider part the division code must parse as a long, so "123" passes and "abc"
       // or "12.5" fails.
-      return DataUtility.IsLong(owner, executionOptions, divisionCode);
+      return UdfUtilities.IsLong(owner, executionOptions, divisionCode);
     }
 
     #endregion Private methods

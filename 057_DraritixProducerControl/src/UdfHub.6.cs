@@ -49,7 +49,7 @@ public sealed partial class UdfHub
         ResultAggregationMethod resultAggregationMethod
     )
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_octopus");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_octopus");
         object result = null;
         DateTime executionTimestampStart = DateTime.UtcNow;
 
@@ -59,8 +59,8 @@ public sealed partial class UdfHub
             string fingerprintFunction =
                 UdfUtilities.GetFingerprint
                 (
-                    _globalState,
-                    _executionOptions,
+                    ownerStatic,
+                    executionOptionsStatic,
                     nameof(GetOctopusGeneralLedgerAccountInformation),
                     new object[]
                     {
@@ -74,7 +74,7 @@ public sealed partial class UdfHub
                     }
                  );
 
-            var storageEntry = !useMemoryCache ? null : UdfFunctionCache.Current.LookupEntry(fingerprintFunction);
+            var storageEntry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(fingerprintFunction);
 
             if (storageEntry?.Value is UdfFunctionCacheEntryValue entryValue)
             {
@@ -83,8 +83,8 @@ public sealed partial class UdfHub
 
             result =
                 UdfOctopus.Current.GetOctopusGeneralLedgerAccountInformation(
-                    _globalState,
-                    _executionOptions,
+                    ownerStatic,
+                    executionOptionsStatic,
                     fieldName,
                     companyCode,
                     bookyearDescription,
@@ -104,15 +104,15 @@ public sealed partial class UdfHub
                         null,
                         newEntryValue.GetEstimatedSizeBytes());
 
-                UdfFunctionCache.Current.Store(_globalState, _executionOptions, fingerprintFunction, newStorageEntry);
+                UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprintFunction, newStorageEntry);
             }
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetOctopusGeneralLedgerAccountInformation),
                 null,
                 fieldName,
@@ -145,7 +145,7 @@ public sealed partial class UdfHub
         ResultAggregationMethod resultAggregationMethod
     )
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_odoo");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_odoo");
         object result = null;
         DateTime executionTimestampStart = DateTime.UtcNow;
 
@@ -154,8 +154,8 @@ public sealed partial class UdfHub
             string fingerprintFunction =
                 UdfUtilities.GetFingerprint
                 (
-                    _globalState,
-                    _executionOptions,
+                    ownerStatic,
+                    executionOptionsStatic,
                     nameof(GetOdooUserInformation),
                     new object[]
                     {
@@ -168,7 +168,7 @@ public sealed partial class UdfHub
                     }
                  );
 
-            var storageEntry = !useMemoryCache ? null : UdfFunctionCache.Current.LookupEntry(fingerprintFunction);
+            var storageEntry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(fingerprintFunction);
 
             if (storageEntry?.Value is UdfFunctionCacheEntryValue entryValue)
             {
@@ -177,8 +177,8 @@ public sealed partial class UdfHub
 
         result =
             UdfOdoo.Current.GetOdooUserInformation(
-                _globalState,
-                _executionOptions,
+                ownerStatic,
+                executionOptionsStatic,
                 databaseName,
                 login,
                 fieldName,
@@ -197,15 +197,15 @@ public sealed partial class UdfHub
                         null,
                         newEntryValue.GetEstimatedSizeBytes());
 
-                UdfFunctionCache.Current.Store(_globalState, _executionOptions, fingerprintFunction, newStorageEntry);
+                UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprintFunction, newStorageEntry);
             }
 
-        return UdfUtilities.EnsureCorrectReturnForExcel(result);
+        return UdfUtilities.UnwrapUS(result);
     }
     finally
     {
-        UdfUtilities.AppendCommunicationLog(_globalState,
-            _executionOptions,
+        UdfUtilities.HandleExternalAccess(ownerStatic,
+            executionOptionsStatic,
             nameof(GetOdooUserInformation),
             null,
             fieldName,
@@ -225,7 +225,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlVersion()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_version");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_version");
 
         bool isCached = false;
         bool timedOut = true;
@@ -240,19 +240,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlVersion(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlVersion),
                 null,
                 null,
@@ -268,7 +268,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlCode()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_code");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_code");
 
         bool isCached = false;
         bool timedOut = true;
@@ -283,19 +283,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlCode(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlCode),
                 null,
                 null,
@@ -315,7 +315,7 @@ public sealed partial class UdfHub
         string prr_code
     )
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_parameter_value");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_parameter_value");
 
         bool isCached = false;
         bool timedOut = true;
@@ -330,20 +330,20 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlPrrValue(
-                    _globalState,
-                    _executionOptions,
+                    ownerStatic,
+                    executionOptionsStatic,
                     prr_code
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlPrrValue),
                 null,
                 null,
@@ -365,7 +365,7 @@ public sealed partial class UdfHub
         string prr_code
     )
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_parameter_description");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_parameter_description");
 
         bool isCached = false;
         bool timedOut = true;
@@ -380,20 +380,20 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlPrrDescription(
-                    _globalState,
-                    _executionOptions,
+                    ownerStatic,
+                    executionOptionsStatic,
                     prr_code
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlPrrDescription),
                 null,
                 null,
@@ -415,7 +415,7 @@ public sealed partial class UdfHub
         string blk_code
     )
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_block_label_plural");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_label_plural");
 
         bool isCached = false;
         bool timedOut = true;
@@ -430,20 +430,20 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlBlkLabelPlural(
-                    _globalState,
-                    _executionOptions,
+                    ownerStatic,
+                    executionOptionsStatic,
                     blk_code
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlBlkLabelPlural),
                 null,
                 null,
@@ -465,7 +465,7 @@ public sealed partial class UdfHub
         string blk_code
     )
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_block_label_singular");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_label_singular");
 
         bool isCached = false;
         bool timedOut = true;
@@ -480,20 +480,20 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlBlkLabelSingular(
-                    _globalState,
-                    _executionOptions,
+                    ownerStatic,
+                    executionOptionsStatic,
                     blk_code
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlBlkLabelSingular),
                 null,
                 null,
@@ -515,7 +515,7 @@ public sealed partial class UdfHub
         string blk_code
     )
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_block_comment");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_comment");
 
         bool isCached = false;
         bool timedOut = true;
@@ -530,20 +530,20 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlBlkComment(
-                    _globalState,
-                    _executionOptions,
+                    ownerStatic,
+                    executionOptionsStatic,
                     blk_code
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlBlkComment),
                 null,
                 null,
@@ -561,7 +561,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlName()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_name");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_name");
 
         bool isCached = false;
         bool timedOut = true;
@@ -576,19 +576,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlName(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlName),
                 null,
                 null,
@@ -604,7 +604,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlVersion()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_version");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_version");
 
         bool isCached = false;
         bool timedOut = true;
@@ -619,19 +619,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlVersion(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlVersion),
                 null,
                 null,
@@ -651,7 +651,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnAfterConnectDatabase()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_on_after_connect_database");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_connect_database");
 
         bool isCached = false;
         bool timedOut = true;
@@ -666,19 +666,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlOnAfterConnectDatabase(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnAfterConnectDatabase),
                 null,
                 null,
@@ -694,7 +694,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnAfterDownload()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_on_after_download");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_download");
 
         bool isCached = false;
         bool timedOut = true;
@@ -709,19 +709,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlOnAfterDownload(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnAfterDownload),
                 null,
                 null,
@@ -737,7 +737,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnAfterOpenWorkbook()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_on_after_open_workbook");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_open_workbook");
 
         bool isCached = false;
         bool timedOut = true;
@@ -752,19 +752,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlOnAfterOpenWorkbook(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnAfterOpenWorkbook),
                 null,
                 null,
@@ -780,7 +780,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnAfterPartitionChange()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_on_after_partition_change");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_partition_change");
 
         bool isCached = false;
         bool timedOut = true;
@@ -795,19 +795,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlOnAfterPartitionChange(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnAfterPartitionChange),
                 null,
                 null,
@@ -823,7 +823,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnAfterSync()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_on_after_sync");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_sync");
 
         bool isCached = false;
         bool timedOut = true;
@@ -838,19 +838,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlOnAfterSync(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnAfterSync),
                 null,
                 null,
@@ -866,7 +866,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnAfterUpload()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_on_after_upload");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_after_upload");
 
         bool isCached = false;
         bool timedOut = true;
@@ -881,19 +881,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlOnAfterUpload(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnAfterUpload),
                 null,
                 null,
@@ -909,7 +909,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnBeforeCloseWorkbook()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_on_before_close_workbook");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_before_close_workbook");
 
         bool isCached = false;
         bool timedOut = true;
@@ -924,19 +924,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlOnBeforeCloseWorkbook(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnBeforeCloseWorkbook),
                 null,
                 null,
@@ -952,7 +952,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnBeforeDownload()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_on_before_download");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_before_download");
 
         bool isCached = false;
         bool timedOut = true;
@@ -967,19 +967,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlOnBeforeDownload(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnBeforeDownload),
                 null,
                 null,
@@ -995,7 +995,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnBeforeSync()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_on_before_sync");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_before_sync");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1010,19 +1010,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlOnBeforeSync(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnBeforeSync),
                 null,
                 null,
@@ -1038,7 +1038,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlOnBeforeUpload()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_on_before_upload");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_on_before_upload");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1053,19 +1053,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlOnBeforeUpload(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlOnBeforeUpload),
                 null,
                 null,
@@ -1085,7 +1085,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlAuthorContactData()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_author_contact_data");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_author_contact_data");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1100,19 +1100,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlAuthorContactData(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlAuthorContactData),
                 null,
                 null,
@@ -1128,7 +1128,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlRevisionMode()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_revision_mode");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_revision_mode");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1143,19 +1143,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlRevisionMode(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlRevisionMode),
                 null,
                 null,
@@ -1171,7 +1171,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlAllowChangesOutsideBlocks()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_allow_changes_outside_blocks");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_allow_changes_outside_blocks");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1186,19 +1186,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlAllowChangesOutsideBlocks(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlAllowChangesOutsideBlocks),
                 null,
                 null,
@@ -1214,7 +1214,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlComment()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_comment");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_comment");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1229,19 +1229,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlComment(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlComment),
                 null,
                 null,
@@ -1257,7 +1257,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlAlreadyAskedForParameters()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_already_asked_for_parameters");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_already_asked_for_parameters");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1272,19 +1272,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlAlreadyAskedForParameters(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlAlreadyAskedForParameters),
                 null,
                 null,
@@ -1300,7 +1300,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlDateLastDownloaded()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_date_last_downloaded");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_date_last_downloaded");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1315,19 +1315,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlDateLastDownloaded(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlDateLastDownloaded),
                 null,
                 null,
@@ -1343,7 +1343,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlDateLastOpened()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_date_last_opened");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_date_last_opened");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1358,19 +1358,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlDateLastOpened(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlDateLastOpened),
                 null,
                 null,
@@ -1386,7 +1386,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlDateLastUpdated()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_date_last_updated");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_date_last_updated");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1401,19 +1401,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlDateLastUpdated(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlDateLastUpdated),
                 null,
                 null,
@@ -1429,7 +1429,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlDateLastUploaded()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_date_last_uploaded");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_date_last_uploaded");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1444,19 +1444,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlDateLastUploaded(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlDateLastUploaded),
                 null,
                 null,
@@ -1472,7 +1472,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlInstructions()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_instructions");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_instructions");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1487,19 +1487,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlInstructions(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlInstructions),
                 null,
                 null,
@@ -1515,7 +1515,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlLastConnectionName()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_last_connection_name");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_last_connection_name");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1530,19 +1530,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlLastConnectionName(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlLastConnectionName),
                 null,
                 null,
@@ -1558,7 +1558,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlLastOpenedBy()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_last_opened_by");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_last_opened_by");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1573,19 +1573,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlLastOpenedBy(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlLastOpenedBy),
                 null,
                 null,
@@ -1601,7 +1601,7 @@ public sealed partial class UdfHub
 
     public object GetDraritixControlMdlLastOpenedOn()
     {
-        LogUsage(_globalState, _executionOptions, "fenladex_udf_draritix_control_model_last_opened_on");
+        CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_last_opened_on");
 
         bool isCached = false;
         bool timedOut = true;
@@ -1616,19 +1616,19 @@ public sealed partial class UdfHub
         {
             result =
                 UdfRepository.GetDraritixControlMdlLastOpenedOn(
-                    _globalState,
-                    _executionOptions
+                    ownerStatic,
+                    executionOptionsStatic
                 );
 
             timedOut = false;
 
-            return UdfUtilities.EnsureCorrectReturnForExcel(result);
+            return UdfUtilities.UnwrapUS(result);
         }
         finally
         {
             executionTimeWatch.Stop();
-            UdfUtilities.AppendCommunicationLog(_globalState,
-                _executionOptions,
+            UdfUtilities.HandleExternalAccess(ownerStatic,
+                executionOptionsStatic,
                 nameof(GetDraritixControlMdlLastOpenedOn),
                 null,
                 null,

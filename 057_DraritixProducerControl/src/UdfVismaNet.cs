@@ -105,7 +105,7 @@ namespace Draritix.Producer.Control
 
         // The connection check comes before any argument validation, so a missing model or
         // connection gives #N/A even when the arguments are also wrong.
-        var ca = CheckModelAndConnection(owner, executionOptions);
+        var ca = IsInstalled(owner, executionOptions);
 
         if (!ca.IsSuccess)
         {
@@ -131,7 +131,7 @@ namespace Draritix.Producer.Control
         const string tableName = "AvailableContexts";
 
         var tableMetadata =
-          DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
+          UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
 
         // If the table metadata is missing, the method falls through to a MissingEntityFields
         // #N/A.
@@ -202,7 +202,7 @@ namespace Draritix.Producer.Control
         // came from.
         var ca = new UdfCheckAnswer(false, "itgenuck051", "Error on execution.");
 
-        return UdfUtilities.GetExcelErrorWrapperError(owner
+        return UdfUtilities.GetExcelErrorWrapperValue(owner
          , executionOptions
          , ErrOrigin.Exception
          , eh
@@ -235,7 +235,7 @@ namespace Draritix.Producer.Control
       {
         var connection = DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-        var ca = CheckModelAndConnection(owner, executionOptions);
+        var ca = IsInstalled(owner, executionOptions);
 
         if (!ca.IsSuccess)
         {
@@ -259,7 +259,7 @@ namespace Draritix.Producer.Control
         const string tableName = "Customers";
 
         var tableMetadata =
-          DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
+          UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
 
         if (tableMetadata != null)
         {
@@ -336,7 +336,7 @@ namespace Draritix.Producer.Control
 
         var ca = new UdfCheckAnswer(false, "itgenuck093", "Error occurred.");
 
-        return UdfUtilities.GetExcelErrorWrapperError(owner
+        return UdfUtilities.GetExcelErrorWrapperValue(owner
          , executionOptions
          , ErrOrigin.Exception
          , eh
@@ -367,7 +367,7 @@ namespace Draritix.Producer.Control
       {
         var connection = DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-        var ca = CheckModelAndConnection(owner, executionOptions);
+        var ca = IsInstalled(owner, executionOptions);
 
         if (!ca.IsSuccess)
         {
@@ -391,7 +391,7 @@ namespace Draritix.Producer.Control
         const string tableName = "Branches";
 
         var tableMetadata =
-          DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
+          UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
 
         if (tableMetadata != null)
         {
@@ -468,7 +468,7 @@ namespace Draritix.Producer.Control
 
         var ca = new UdfCheckAnswer(false, "itgenuck052", "Error on execution.");
 
-        return UdfUtilities.GetExcelErrorWrapperError(owner
+        return UdfUtilities.GetExcelErrorWrapperValue(owner
          , executionOptions
          , ErrOrigin.Exception
          , eh
@@ -499,7 +499,7 @@ namespace Draritix.Producer.Control
       {
         var connection = DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-        var ca = CheckModelAndConnection(owner, executionOptions);
+        var ca = IsInstalled(owner, executionOptions);
 
         if (!ca.IsSuccess)
         {
@@ -523,7 +523,7 @@ namespace Draritix.Producer.Control
         const string tableName = "Accounts";
 
         var tableMetadata =
-          DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
+          UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
 
         if (tableMetadata != null)
         {
@@ -599,7 +599,7 @@ namespace Draritix.Producer.Control
 
         var ca = new UdfCheckAnswer(false, "itgenuck092", "Error occurred.");
 
-        return UdfUtilities.GetExcelErrorWrapperError(owner
+        return UdfUtilities.GetExcelErrorWrapperValue(owner
          , executionOptions
          , ErrOrigin.Exception
          , eh
@@ -636,7 +636,7 @@ namespace Draritix.Producer.Control
       {
         var connection = DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-        var ca = CheckModelAndConnection(owner, executionOptions);
+        var ca = IsInstalled(owner, executionOptions);
 
         if (!ca.IsSuccess)
         {
@@ -660,7 +660,7 @@ namespace Draritix.Producer.Control
         const string tableName = "GeneralLedgerBalances";
 
         var tableMetadata =
-          DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
+          UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, connection, tableName);
 
         if (tableMetadata != null)
         {
@@ -787,7 +787,7 @@ namespace Draritix.Producer.Control
         // 091 balance.
         var ca = new UdfCheckAnswer(false, "itgenuck091", "Error occurred.");
 
-        return UdfUtilities.GetExcelErrorWrapperError(owner
+        return UdfUtilities.GetExcelErrorWrapperValue(owner
          , executionOptions
          , ErrOrigin.Exception
          , eh
