@@ -8,10 +8,9 @@ using Draritix.Producer.Windows.Forms;
 namespace Draritix.Producer.QueryTool.Check
 {
     /// <summary>
-    /// Runs the Query Tool's start as the program does: its Main with the command line. The start stops where Mono
-    /// loads the utility (062's UtilityBase names WPF's ImageSource, which Mono does not have); the checks take what the
-    /// start did before that point. Prints each check and
-    /// "N passed, N failed".
+    /// Runs the Query Tool's start as the program does: its Main with the command line. The start stops at the code's
+    /// own stop: the utility's constructor (062's UtilityBase) reads 062's hidden strings, which stay hidden; the checks
+    /// take what the start did before that point. Prints each check and "N passed, N failed".
     /// </summary>
     public static class Program
     {
@@ -42,8 +41,9 @@ namespace Draritix.Producer.QueryTool.Check
             try
             {
                 Exception stop = RunMain("/script=" + script, "/exitafterexecute");
-                Check(stop is TypeLoadException && stop.Message.Contains("UtilityBase"),
-                      "the start stops where Mono loads the utility: " + stop?.GetType().Name);
+                Check(stop is NotSupportedException && stop.Message.Contains("hidden strings")
+                      && stop.StackTrace.Contains("UtilityBase..ctor"),
+                      "the start stops at the utility's hidden strings: " + stop?.GetType().Name + " " + stop?.Message);
                 Check(StartupWork.ExitAfterExecute && StartupWork.Take() == "select 1 as x",
                       "/script= with /exitafterexecute hands the file's statements to the query window, which closes after them");
 
