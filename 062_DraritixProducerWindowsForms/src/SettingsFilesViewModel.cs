@@ -8,7 +8,7 @@ using System.Windows.Input;
 using Draritix.Basics;
 using Draritix.Data;
 using Microsoft.Win32;
-using static Draritix.Producer.Data.ApplicationErrorHelper;
+using static Draritix.Producer.ApplicationErrorHelper;
 
 namespace Draritix.Producer.Windows.Forms
 {

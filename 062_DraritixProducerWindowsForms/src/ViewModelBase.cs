@@ -14,8 +14,14 @@ namespace Draritix.Producer.Windows.Forms
     /// leverage functionality provided by DependencyProperties, like 
     /// data binding support.
     /// </summary>
-    public class ViewModelBase : DependencyObject, IRequestCloseViewModel
+    public class ViewModelBase : DependencyObject, IRequestCloseViewModel, IViewModelHelper
     {
+        // The windows' bases (ApplicationWindowBase, RibbonWindowBase) take their model as IViewModelHelper and hand it the
+        // window's state.
+        Draritix.Basics.GlobalState IViewModelHelper.Owner { get => Owner; set => Owner = value; }
+
+        Draritix.Basics.ExecutionOptions IViewModelHelper.ExecutionOptions { get => ExecutionOptions; set => ExecutionOptions = value; }
+
         /// <summary>
         /// Backing delegate for the explicit event accessors, read directly by OnRequestClose and
         /// CanRequestClose.
@@ -157,7 +163,7 @@ namespace Draritix.Producer.Windows.Forms
         /// The dialog result to use if rertying the close
         /// through an attached dialog.
         /// </param>
-        protected void OnRequestClose(bool? dialogResult = null)
+        protected virtual void OnRequestClose(bool? dialogResult = null)
         {
             // With no subscribers the delegate is null, and calling it would throw.
             if (_requestClose != null)

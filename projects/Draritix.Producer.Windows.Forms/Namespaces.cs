@@ -187,3 +187,8 @@ namespace Infragistics.Documents.Report.Text { }
 namespace Microsoft.WindowsAPICodePack.Dialogs { }
 namespace Fluent { }
 namespace AvalonDock { }
+namespace Draritix.Data.Resources { }
+namespace Draritix.Persist { }
+namespace Draritix.Producer.Data.DataSets.Runtime { }
+namespace Draritix.Producer.ExtendedFileAccess { }
+namespace Infragistics.Windows.Editors { }

@@ -1,5 +1,5 @@
 // Compile-only stand-in for the Fluent.Ribbon library (WPF), which no registry serves: the window, commands, ribbon,
-// buttons, menu items and message box that the Authenticator and the Data Loader call, on the plain WPF controls. WPF does not run here.
+// tabs, groups, buttons, combo box, menu items and message box that the Authenticator, the Data Loader and 062's WPF windows call, on the plain WPF controls. WPF does not run here.
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -43,6 +43,28 @@ public class Ribbon : TabControl
         add => SelectionChanged += value;
         remove => SelectionChanged -= value;
     }
+}
+
+/// <summary>A tab of the ribbon: its groups, shown side by side.</summary>
+[ContentProperty(nameof(Groups))]
+public class RibbonTabItem : TabItem
+{
+    public RibbonTabItem()
+    {
+        Content = new ItemsControl { ItemsSource = Groups };
+    }
+
+    public System.Collections.ObjectModel.ObservableCollection<RibbonGroupBox> Groups { get; } = new System.Collections.ObjectModel.ObservableCollection<RibbonGroupBox>();
+}
+
+/// <summary>A group of a ribbon tab's controls, under its header.</summary>
+public class RibbonGroupBox : HeaderedItemsControl
+{
+}
+
+/// <summary>A combo box of the ribbon: the WPF combo box.</summary>
+public class ComboBox : System.Windows.Controls.ComboBox
+{
 }
 
 /// <summary>A button with a header.</summary>
