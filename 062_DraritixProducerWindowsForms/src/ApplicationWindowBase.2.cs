@@ -700,7 +700,7 @@ public class ApplicationWindowBase<M> : Window, IPrivacyMode
 
     private void SetFocusOnFirstField()
     {
-        ExtensionMethods.SetFocusOnFirstInputElement(this);
+        this.SetFocusOnFirstInputElement();
     }
 
     private void ApplyPrivacyMode()

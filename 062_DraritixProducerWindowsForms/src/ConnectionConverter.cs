@@ -15,7 +15,7 @@ public class ConnectionConverter : IValueConverter
         GlobalState.ForAuto(nameof(ConnectionConverter));
 
     private static readonly ExecutionOptions _executionOptions =
-        ProducerExecutionOptions.GetExecutionOptions(_owner);
+        ProducerExecutionOptions.GetExecutionOptions(_owner, null);
 
     /// <summary>
     /// A log-on view model becomes a tree root, or null when there are no groups. Null stays null,
@@ -40,7 +40,7 @@ public class ConnectionConverter : IValueConverter
         else if (value != null)
         {
             throw new DraritixSystemException(_owner, _executionOptions,
-                                                nameof(DraritixProducerMessages.itgenccr002));
+                                                nameof(DraritixProducerMessages.itgenccr002), "The value is no log-on view model.");
         }
 
         return null;
@@ -49,7 +49,7 @@ public class ConnectionConverter : IValueConverter
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
     {
         throw new DraritixSystemException(_owner, _executionOptions,
-                                           nameof(DraritixProducerMessages.itgenccr003));
+                                           nameof(DraritixProducerMessages.itgenccr003), "Not available.");
     }
 
     /// <summary>
@@ -94,7 +94,7 @@ public class ConnectionConverter : IValueConverter
 
             // Only connections that have a backing database whose licence is valid are listed. The
             // status is asked once, here.
-            foreach (Connection connection in ConnectionGroup.Databases.Where(x => x.BackingDatabase != null && x.BackingDatabase.GetLicenseStatus(_owner, _executionOptions).IsLicensed))
+            foreach (Connection connection in ConnectionGroup.Databases.Where(x => x.BackingDatabase != null && x.BackingDatabase.IsUseLicensed(_owner, _executionOptions)))
             {
                 Children.Add(new ConnectionTreeViewItem(this, connection, GetActiveConnection));
             }

@@ -261,7 +261,7 @@ namespace Draritix.Producer.Windows.Forms
       var attributes =
         _provider.ProviderAttributes
                  .Where(c => c.AllowSetFromConnectionString && !c.Obsoleted &&
-                             c.ValueDisplaySecurityLevel != ProviderAttributeValueDisplaySecurityLevel.Internal)
+                             c.ValueDisplaySecurityLevel != ProviderAttributeValueDisplaySecurityLevel.Hide)
                  .ToList();
 
       attributes.Sort(
@@ -318,9 +318,9 @@ namespace Draritix.Producer.Windows.Forms
             key,
             propertyDescriptor.DisplayName,
             propertyDescriptor.Description,
-            settingsCategory: null,
+            category: null,
             propertyDescriptor.PropertyType,
-            ProviderAttributeValueKind.NotReported,
+            ProviderAttributeValueKind.Text,
             allowedValues: null,
             (propertyDescriptor.Attributes[typeof(DefaultValueAttribute)] as DefaultValueAttribute)?.Value,
             isSensitive,
@@ -403,9 +403,9 @@ namespace Draritix.Producer.Windows.Forms
           trimmedParameterName,
           trimmedParameterName,
           description: null,
-          settingsCategory: null,
+          category: null,
           typeof(string),
-          ProviderAttributeValueKind.NotReported,
+          ProviderAttributeValueKind.Text,
           allowedValues: null,
           defaultValue : null,
           isSensitive  : false,
@@ -540,7 +540,7 @@ namespace Draritix.Producer.Windows.Forms
     // Credentials are sensitive, as are text attributes whose code suggests a secret.
     private static bool _pmIsSensitive(IProviderAttribute attribute)
     {
-      if (attribute.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.Credential)
+      if (attribute.ValueDisplaySecurityLevel == ProviderAttributeValueDisplaySecurityLevel.BlackPasswordUnmaskable)
       {
         return true;
       }

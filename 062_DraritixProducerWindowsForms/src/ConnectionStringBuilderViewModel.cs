@@ -236,7 +236,7 @@ namespace Draritix.Producer.Windows.Forms
  property.Description,
  null,
  property.PropertyType,
- ProviderAttributeValueKind.None,
+ ProviderAttributeValueKind.Text,
  null,
  (property.Attributes[typeof(DefaultValueAttribute)] is DefaultValueAttribute da) ? da.Value : null,
  isSecret,

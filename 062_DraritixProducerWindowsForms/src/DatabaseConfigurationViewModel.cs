@@ -31,9 +31,7 @@ namespace Draritix.Producer.Windows.Forms
                                                       // the execution options are built from the
                                                       // constructor's owner argument; the executionOptions
                                                       // parameter is not used.
-                                                      var dw = new AutoDiscoverWindow(Owner, Draritix.Data.ProducerExecutionOptions.GetExecutionOptions(owner, null), false, false);
-                                                      
-                                                      dw.ShowDialog();
+                                                      UtilityBase.Current.OpenAutoDiscoveryDialog(Owner, Draritix.Data.ProducerExecutionOptions.GetExecutionOptions(owner, null), false, false);
                                                     });
     }
 

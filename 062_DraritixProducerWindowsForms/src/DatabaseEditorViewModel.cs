@@ -184,7 +184,7 @@ namespace Draritix.Producer.Windows.Forms
            , groupName
            , database
            , sourceFileNamePath
-           , global::A.c.A(owner, executionOptions)
+           , SettingsFileServiceFactory.Create(owner, executionOptions)
            )
     {
     }
@@ -653,7 +653,8 @@ namespace Draritix.Producer.Windows.Forms
                                                      , draritixProvider
                                                      , draritixConnectionString
                                                      , true
-                                                     , false);
+                                                     , false
+                                                     , null, null, Editability.Auto, Editability.Auto, null, null, null, null);
 
         var database = new SerializableDatabase
                        {
@@ -807,6 +808,7 @@ namespace Draritix.Producer.Windows.Forms
                                                                       , false
                                                                       , true
                                                                       , DefaultAliasFor(Database, driverName)
+                                                                      , null, Editability.Auto, Editability.Auto, null, null, null, null
                                                                        );
 
         Database.DataContainers.Add(added);
@@ -1205,7 +1207,7 @@ namespace Draritix.Producer.Windows.Forms
       // No reasons means the definition is saved as it is.
       var reasons = Database.GetInvalidReasons(Owner, ExecutionOptions);
 
-      if (reasons.Count == 0)
+      if (reasons.Count() == 0)
       { return; }
 
       string databaseLabel = _groupName + "\\" + Database.Name;

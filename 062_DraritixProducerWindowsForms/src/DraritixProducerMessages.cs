@@ -7,5 +7,9 @@ namespace Draritix.Producer.Windows.Forms
     public class DraritixProducerMessages : Draritix.Data.Messages.MessageCodes
     {
         public const string itgencvr001 = "itgencvr001";
+
+        public const string itgenccr002 = "itgenccr002";
+
+        public const string itgenccr003 = "itgenccr003";
     }
 }

@@ -51,4 +51,32 @@ public static class InformationProtectionPolicy
     {
         return window.MoveFocus(new TraversalRequest(FocusNavigationDirection.First));
     }
+
+    /// <summary>
+    /// Moves the keyboard focus to the first focusable element of the type below the element, in the order of the visual
+    /// tree; false when there is none.
+    /// </summary>
+    public static bool SetFocusOnFirstInputElement<T>(this System.Windows.Media.Visual element) where T : System.Windows.Media.Visual, IInputElement
+    {
+        int childCount = System.Windows.Media.VisualTreeHelper.GetChildrenCount(element);
+
+        for (int index = 0; index < childCount; index++)
+        {
+            if (System.Windows.Media.VisualTreeHelper.GetChild(element, index) is System.Windows.Media.Visual child)
+            {
+                if (child is T inputElement && inputElement.Focusable)
+                {
+                    FocusManager.SetFocusedElement(element, inputElement);
+                    return true;
+                }
+
+                if (child.SetFocusOnFirstInputElement<T>())
+                {
+                    return true;
+                }
+            }
+        }
+
+        return false;
+    }
 }

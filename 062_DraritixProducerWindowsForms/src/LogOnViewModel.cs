@@ -1667,14 +1667,12 @@ namespace Draritix.Producer.Windows.Forms
                     false
                 );
 
-                var discoveryWindow = new AutoDiscoverWindow(
+                var gotConnections = UtilityBase.Current.OpenAutoDiscoveryDialog(
                     owner,
                     executionOptions,
                     false,
                     false
                 );
-
-                var gotConnections = discoveryWindow.ShowDialog(owner, executionOptions) == true;
 
                 if (gotConnections)
                 {

@@ -10,6 +10,7 @@ using System.Windows;
 using System.Windows.Media;
 using Draritix.Basics;
 using Draritix.Producer.Data;
+using Translations = Draritix.Producer.Data.Translations; // the Producer's translations, which these texts read
 using Nodify;
 
 namespace Draritix.Producer.Windows.Forms

@@ -44,7 +44,7 @@ public static class ProgressHelpCards
   /// </summary>
   public static List<TailLine> OperatorTailLines()
   {
-    Translations translations = DataContext.Current.Translations;
+    Draritix.Producer.Data.Translations translations = DataContext.Current.Translations;
 
     return Numbered(
       translations.fenladex_querytool_progress_help_card_step,
@@ -61,7 +61,7 @@ public static class ProgressHelpCards
   /// </summary>
   public static List<TailLine> PlatformTailLines()
   {
-    Translations translations = DataContext.Current.Translations;
+    Draritix.Producer.Data.Translations translations = DataContext.Current.Translations;
 
     return Numbered(
       translations.fenladex_querytool_progress_help_platform_card,
@@ -77,7 +77,7 @@ public static class ProgressHelpCards
   /// </summary>
   public static List<TailLine> FileReadTailLines()
   {
-    Translations translations = DataContext.Current.Translations;
+    Draritix.Producer.Data.Translations translations = DataContext.Current.Translations;
 
     return Numbered(
       translations.fenladex_querytool_progress_help_files_band,

@@ -34,7 +34,7 @@ namespace Draritix.Producer.Windows.Forms
                 executionOptions
             )
         {
-            settingsFileService = owner.GetServiceInstanceInContext(
+            settingsFileService = SettingsFileServiceFactory.Create(owner,
                 executionOptions
             );
 

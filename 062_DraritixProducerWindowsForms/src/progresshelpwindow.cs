@@ -10,6 +10,7 @@ using System.Windows.Shapes;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
+using Translations = Draritix.Producer.Data.Translations; // the Producer's translations, which these texts read
 using WpfBrushes = System.Windows.Media.Brushes;
 namespace Draritix.Producer.Windows.Forms;
 public partial class ProgressHelpWindow : Window

@@ -13,6 +13,7 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using Draritix.Basics;
 using Draritix.Producer.Data;
+using Translations = Draritix.Producer.Data.Translations; // the Producer's translations, which these texts read
 
 namespace Draritix.Producer.Windows.Forms;
 
