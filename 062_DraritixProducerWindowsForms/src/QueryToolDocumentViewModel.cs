@@ -2584,4 +2584,19 @@ public class QueryToolDocumentViewModel:
             }
         }
     }
+
+    /// <summary>
+    /// Asks the user for the document's hint (its current hint given to change) and sets it when the user confirms.
+    /// </summary>
+    public System.Threading.Tasks.Task SetHintFromUserAsync(GlobalState owner, ExecutionOptions executionOptions)
+    {
+        string hint = Hint;
+
+        if (GenericUIHelper.UserInteraction.AskQuestionString(owner, executionOptions, null, ref hint, DataContext.Current.Translations.fenladex_querytool_set_hint_title))
+        {
+            Hint = hint;
+        }
+
+        return System.Threading.Tasks.Task.CompletedTask;
+    }
 }

@@ -111,5 +111,10 @@ namespace Draritix.Producer.Windows.Forms
       Title     = title;
       IsVisible = isVisible;
     }
+
+    /// <summary>
+    /// The Windows Forms control that the Query Tool's window hosts for this pane, once it has made it.
+    /// </summary>
+    public object Tag { get; set; }
   }
 }

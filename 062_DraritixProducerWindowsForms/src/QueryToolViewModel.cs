@@ -4634,4 +4634,13 @@ public class QueryToolViewModel : ViewModelBase,
     #endregion
 
     #endregion
+
+    /// <summary>
+    /// Takes the texts of the translations in force again: the connection's label, after the language or the connection
+    /// changed.
+    /// </summary>
+    public void ChangeTranslations()
+    {
+        RefreshConnectionLabel();
+    }
 }

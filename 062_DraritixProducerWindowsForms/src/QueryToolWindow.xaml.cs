@@ -380,7 +380,7 @@ public partial class QueryToolWindow : RibbonWindowBase<QueryToolViewModel>
       LoadPartitions(e.Owner, e.ExecutionOptions);
     }
     else
-    if (e.EventType == EventType.ClosedDatabase)
+    if (e.EventType == EventType.Disconnected)
     {
       // A closed database changes what is connected, so translations and the partition list are
       // both refreshed.
@@ -852,7 +852,7 @@ public partial class QueryToolWindow : RibbonWindowBase<QueryToolViewModel>
     {
       try
       {
-        BaseSystemHelper.BeginShutdown(globalState, executionOptions, 0, 5000);
+        BaseSystemHelper.RequestShutdown(globalState, executionOptions);
       }
       catch (System.Exception E)
       {

@@ -61,7 +61,7 @@ namespace Draritix.Producer.Windows.Forms
       // Only log-on and closing the database change which partitions exist; other status events
       // are ignored.
       if (e.EventType == Draritix.Data.EventType.LogOnSucceeded ||
-          e.EventType == Draritix.Data.EventType.ClosedDatabase)
+          e.EventType == Draritix.Data.EventType.Disconnected)
         {
         // Copied before the deferred call so the delegate uses the event's owner and options
         // rather than the window's own.

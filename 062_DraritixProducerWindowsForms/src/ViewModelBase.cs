@@ -14,8 +14,21 @@ namespace Draritix.Producer.Windows.Forms
     /// leverage functionality provided by DependencyProperties, like 
     /// data binding support.
     /// </summary>
-    public class ViewModelBase : DependencyObject, IRequestCloseViewModel, IViewModelHelper
+    public class ViewModelBase : DependencyObject, IRequestCloseViewModel, IViewModelHelper, System.ComponentModel.INotifyPropertyChanged
     {
+        /// <summary>
+        /// Raised for the properties that are no dependency properties when the view model says they changed.
+        /// </summary>
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Tells the bindings (and the listeners of PropertyChanged) that the property changed.
+        /// </summary>
+        protected internal void OnPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+
         // The windows' bases (ApplicationWindowBase, RibbonWindowBase) take their model as IViewModelHelper and hand it the
         // window's state.
         Draritix.Basics.GlobalState IViewModelHelper.Owner { get => Owner; set => Owner = value; }

@@ -107,12 +107,14 @@ namespace AvalonDock
         /// <summary>Floats a content in a window of its own.</summary>
         public void Float(Layout.LayoutContent content)
         {
+            content.IsFloating = true;
             ContentFloating?.Invoke(this, new ContentFloatingEventArgs(content));
         }
 
         /// <summary>Docks a floating content again.</summary>
         public void Dock(Layout.LayoutContent content)
         {
+            content.IsFloating = false;
             ContentDocked?.Invoke(this, new ContentDockedEventArgs(content));
             LayoutFloatingWindowControlClosed?.Invoke(this, new LayoutFloatingWindowControlClosedEventArgs(content));
         }
@@ -320,6 +322,18 @@ namespace AvalonDock.Layout
         public object Content { get; set; }
 
         public bool IsSelected { get; set; }
+
+        /// <summary>The place and size of the content's window when it floats.</summary>
+        public double FloatingLeft { get; set; }
+
+        public double FloatingTop { get; set; }
+
+        public double FloatingWidth { get; set; }
+
+        public double FloatingHeight { get; set; }
+
+        /// <summary>Whether the content floats in a window of its own.</summary>
+        public bool IsFloating { get; set; }
     }
 
     /// <summary>A document of the layout.</summary>
