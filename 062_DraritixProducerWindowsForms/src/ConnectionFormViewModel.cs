@@ -408,7 +408,7 @@ namespace Draritix.Producer.Windows.Forms
           ProviderAttributeValueKind.Text,
           allowedValues: null,
           defaultValue : null,
-          isSensitive  : false,
+          isSecret     : false,
           isRequired   : false,
           displayOrder : int.MaxValue,
           ConnectionFieldSource.Other

@@ -1027,7 +1027,7 @@ namespace Draritix.Producer.Windows.Forms
 
         // Credential containers always show the fixed credentials icon. Other containers ask their
         // driver for one.
-        System.Windows.Media.ImageSource icon = dataContainer is SerializableCredentialsDataContainer ? UtilityBase.GetCurrent(owner, executionOptions)?.CreateWpfImageSourceFromResourceUri(owner, executionOptions, "/Resources/draritix_credentials_server_16.png") : GetProviderIcon(owner, executionOptions, providerManager, dataContainer.ProviderName);
+        System.Windows.Media.ImageSource icon = dataContainer is SerializableCredentialsDataContainer ? UtilityBase.Current?.CreateWpfImageSourceFromResourceUri(owner, executionOptions, "/Resources/draritix_credentials_server_16.png") : GetProviderIcon(owner, executionOptions, providerManager, dataContainer.ProviderName);
 
         var dataNode = new DataContainerNodeViewModel(dataContainer, connectionForm)
                        {

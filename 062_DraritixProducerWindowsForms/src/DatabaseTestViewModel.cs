@@ -371,7 +371,7 @@ namespace Draritix.Producer.Windows.Forms
                 return;
             }
 
-            foreach (string dataContainerName in dataContainerList.SplitCsv())
+            foreach (string dataContainerName in dataContainerList.SplitCsv().SelectMany(fields => fields))
             {
                 // Blank entries and "*" inside the list are skipped. For example "a, ,*,b" gives
                 // the two children "a" and "b".
@@ -492,7 +492,7 @@ namespace Draritix.Producer.Windows.Forms
                     .GetDatabaseConnectionInfo
                         (
                         Owner, ExecutionOptions, null,
-                        providerManager,
+                        (ConnectionManager)providerManager,
                         dataContainer,
                         credentials,
                         _database.Name

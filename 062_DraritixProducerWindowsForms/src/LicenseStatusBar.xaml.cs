@@ -18,10 +18,10 @@ namespace Draritix.Producer.Windows.Forms
     static readonly Basics.ExecutionOptions executionOptionsForConstructor =
       ProducerExecutionOptions.GetExecutionOptions(
         ownerForConstructor,
-        executionOptions: null,
-        procedureAssemblyOfCaller: null,
-        debugThisRequest: false,
-        returnMemberName: "executionOptionsForConstructor");
+        executionOptionsBase: null,
+        assembly: null,
+        excludeIpV6AddressLookup: false,
+        callerMemberName: "executionOptionsForConstructor");
 
     public LicenseStatusBar()
       : base(ownerForConstructor, executionOptionsForConstructor)
@@ -80,13 +80,13 @@ namespace Draritix.Producer.Windows.Forms
       // ErrorBox.
       switch (Model?.LicenseStatus)
       {
-        case LicenseValidationResult.ValidNoExpiry:
+        case LicenseStatus.LicenseValid:
           return (Style)FindResource("SuccessBox");
 
-        case LicenseValidationResult.ExpiredWarning:
+        case LicenseStatus.LicenseExpiringSoon:
         // Both an expiring license and an expiry warning show the warning style; only a license
         // without expiry shows success.
-        case LicenseValidationResult.ValidWithExpiry:
+        case LicenseStatus.LicenseTrial:
           return (Style)FindResource("WarningBox");
 
         default:

@@ -423,6 +423,14 @@ public class LicenseViewModel : ViewModelBase
     /// Expiring soon is checked before trial, so an expiring trial shows as expiring. The icon and
     /// shop text have no expiring case and fall to their default branch.
     /// </summary>
+    /// <summary>
+    /// Whether the program may go on once the licence window closes: a valid licence agreement is in force.
+    /// </summary>
+    public bool WantToContinueAfterClosing()
+    {
+        return IsValidLicenseAgreement;
+    }
+
     internal LicenseStatus LicenseStatus
     {
         get
@@ -655,7 +663,7 @@ public class LicenseViewModel : ViewModelBase
                 LicenseUtility.DecryptLicenseKey(
                     owner,
                     executionOptions,
-                    UserSettings.GetEncryptedLicenseKey(owner, executionOptions)?.Bytes);
+                    Draritix.Producer.UserSettings.GetEncryptedLicenseKey(owner, executionOptions)?.Bytes, false, null);
 
             if (!string.IsNullOrEmpty(licenseKey))
             {
@@ -671,7 +679,7 @@ public class LicenseViewModel : ViewModelBase
             #endregion Load license key from existing user settings
 
             double applicationOpenMs = (DateTime.UtcNow - start).TotalMilliseconds;
-            DraritixTrace.WriteLine(owner, executionOptions, $"Initializing {nameof(LicenseViewModel)} took {applicationOpenMs:N0} ms", "itgenlil022", durationTotalMs: applicationOpenMs);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Initializing {nameof(LicenseViewModel)} took {applicationOpenMs:N0} ms", "itgenlil022", durationMs: applicationOpenMs);
 
             // Thrown only after the stored key has been loaded and the timing has been logged. The
             // outer catch then reports all collected errors.
@@ -731,7 +739,7 @@ public class LicenseViewModel : ViewModelBase
                     owner,
                     executionOptions,
                     "itgenlic214",
-                    message: DataContext.Current.Translations.fenladex_agreement_key_clipboard_empty,
+                    errorMessage: DataContext.Current.Translations.fenladex_agreement_key_clipboard_empty,
                     hint: DataContext.Current.Translations.fenladex_agreement_key_clipboard_empty_hint);
             }
 
@@ -757,7 +765,7 @@ public class LicenseViewModel : ViewModelBase
                     // Both loads must stay harmless when repeated.
                     ValidateLicenseKeyUnsafe(owner, executionOptions, old_licenseKey, old_fileOrigin);
 
-                    string buildConfiguration = AssemblyInfo.GetApplicationAssemblyInfo(owner, executionOptions).BuildConfiguration;
+                    string buildConfiguration = AssemblyInfo.GetApplicationAssemblyInfo(owner, executionOptions).Configuration;
 
                     throw new ValidationException(
                         owner, executionOptions, "itgenlic183",
@@ -849,7 +857,7 @@ public class LicenseViewModel : ViewModelBase
                     owner,
                     executionOptions,
                     $"Validate agreement key of {licenseKey.Length:N0} characters.", "itgenlil024",
-                    durationUnitSize: (long)licenseKey.Length);
+                    quantity: (long)licenseKey.Length);
 
                 var connectionManager = DataContext.Current.GetConnectionManager(owner, executionOptions);
 
@@ -895,18 +903,18 @@ public class LicenseViewModel : ViewModelBase
                         // Store the license for future usage at connection managers.
                         bool savingKeyOfferWaitDialog =
                             !string.Equals(
-                                LicenseUtility.DecryptLicenseKey(owner, executionOptions, UserSettings.GetEncryptedLicenseKey(owner, executionOptions)?.Bytes),
+                                LicenseUtility.DecryptLicenseKey(owner, executionOptions, Draritix.Producer.UserSettings.GetEncryptedLicenseKey(owner, executionOptions)?.Bytes, false, null),
                                 licenseKey,
                                 StringComparison.Ordinal);
 
-                        byte[] bytes = LicenseUtility.EncryptLicenseKey(owner, executionOptions, licenseKey);
+                        byte[] bytes = LicenseUtility.EncryptLicenseKey(owner, executionOptions, licenseKey, true);
                         string encryptionApproach = LicenseUtility.GetEncryptionApproach(owner, executionOptions);
 
-                        UserSettings.SetEncryptedLicenseKey(owner, executionOptions, new SerializableByteArray(bytes), encryptionApproach);
+                        Draritix.Producer.UserSettings.SetEncryptedLicenseKey(owner, executionOptions, new SerializableByteArray(bytes), encryptionApproach);
 
                         // Persist at once so the key also survives when the screen is closed
                         // without agreeing.
-                        UtilityBase.Current.SaveApplicationSettings(owner, executionOptions);
+                        UtilityBase.Current.SaveApplicationSettings(owner, executionOptions, false);
 
                         IsLicenseExpiringSoon = LicenseUtility.GetIsCurrentLicenseExpiringSoon(owner, executionOptions);
 
@@ -1039,7 +1047,7 @@ public class LicenseViewModel : ViewModelBase
             }
 
             double validationMs = (DateTime.UtcNow - timingStart).TotalMilliseconds;
-            DraritixTrace.WriteLine(owner, executionOptions, $"Validating agreement key took {validationMs:N0} ms", "itgenlil026", durationTotalMs: validationMs);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Validating agreement key took {validationMs:N0} ms", "itgenlil026", durationMs: validationMs);
         }
         catch (Exception ex)
         {
@@ -1131,13 +1139,13 @@ public class LicenseViewModel : ViewModelBase
                 userSettings.DateTimeLicenseAcceptedUtc  = null;
                 userSettings.LicenseAcceptedVia          = null;
 
-                UtilityBase.Current.SaveApplicationSettings(owner, executionOptions);
+                UtilityBase.Current.SaveApplicationSettings(owner, executionOptions, false);
 
                 LicenseAgreementAcceptedText = null;
             }
 
             double openAgreementMs = (DateTime.UtcNow - timingStart).TotalMilliseconds;
-            DraritixTrace.WriteLine(owner, executionOptions, $"Updating agreement took {openAgreementMs:N0} ms", "itgenlil028", durationTotalMs: openAgreementMs);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Updating agreement took {openAgreementMs:N0} ms", "itgenlil028", durationMs: openAgreementMs);
         }
         catch (Exception ex)
         {
@@ -1279,7 +1287,7 @@ public class LicenseViewModel : ViewModelBase
                             .ToList());
 
                 double openAgreementMs = (DateTime.UtcNow - timingStart).TotalMilliseconds;
-                DraritixTrace.WriteLine(owner, executionOptions, $@"Retrieving and sorting agreement details took {openAgreementMs:N0} ms.", "itgenlil029", durationTotalMs: openAgreementMs);
+                DraritixTrace.WriteLine(owner, executionOptions, $@"Retrieving and sorting agreement details took {openAgreementMs:N0} ms.", "itgenlil029", durationMs: openAgreementMs);
             }
             else
             {
@@ -1581,14 +1589,14 @@ public class LicenseViewModel : ViewModelBase
                 Exception callMeReceived =
                     new ValidationException(owner, functionExecutionOptions, "itgenlil019", DataContext.Current.Translations.fenladex_lil019_confirmation_par1.FormatSafe(phoneNumber));
 
-                ApplicationErrorHelper.HandleUnexpectedException(Owner, functionExecutionOptions, null, callMeReceived, loggingConstraint:LoggingLevel.Info);
+                ApplicationErrorHelper.HandleUnexpectedException(Owner, functionExecutionOptions, null, callMeReceived, level:LoggingLevel.Info);
             }
             else
             {
                 Exception phoneNumberInvalid =
                     new DraritixLicenceException(owner, functionExecutionOptions, "itgenlil012", DataContext.Current.Translations.fenladex_enter_valid_phone_number);
 
-                ApplicationErrorHelper.HandleUnexpectedException(Owner, functionExecutionOptions, null, phoneNumberInvalid, loggingConstraint:LoggingLevel.Warning);
+                ApplicationErrorHelper.HandleUnexpectedException(Owner, functionExecutionOptions, null, phoneNumberInvalid, level:LoggingLevel.Warning);
             }
         }
         catch (Exception ex)
@@ -1616,7 +1624,7 @@ public class LicenseViewModel : ViewModelBase
             userSettings.LastAcceptedLicenseVariantCode = licenseInfo?.VariantCode;
             userSettings.LicenseAcceptedVia = "interactive";
 
-            UtilityBase.Current.SaveApplicationSettings(owner, executionOptions);
+            UtilityBase.Current.SaveApplicationSettings(owner, executionOptions, false);
 
             var licenseAccepted =
                 new DraritixLicenceException(

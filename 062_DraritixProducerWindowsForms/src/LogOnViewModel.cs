@@ -2077,8 +2077,7 @@ namespace Draritix.Producer.Windows.Forms
                         owner,
                         executionOptions,
                         CurrentDatabase,
-                        dataContainers,
-                        null
+                        dataContainers
                     );
 
                 foreach (
@@ -3312,7 +3311,7 @@ namespace Draritix.Producer.Windows.Forms
                     preparedLogOnDatabase.FullName,
                     specifiedLogOnProviderAttributes,
                     true,
-                    ref skipped
+                    out skipped
                 );
 
                 if (skipped)

@@ -1293,7 +1293,7 @@ namespace Draritix.Producer.Windows.Forms
                 // Fragment values overwrite query values with the same key, so a token returned in
                 // the fragment wins.
                 var nvc1 = HttpHelper.ParseQueryString(owner, executionOptions, uri.Query);
-                var nvc2 = HttpHelper.ParseFragment(owner, executionOptions, uri.Fragment);
+                var nvc2 = HttpHelper.ParseQueryString(owner, executionOptions, uri.Fragment.TrimStart('#'));
 
                 if (nvc2 != null)
                     foreach (var key in nvc2.AllKeys)
@@ -1379,7 +1379,7 @@ namespace Draritix.Producer.Windows.Forms
                                 this._callingProvider,
                                 "itgenoam015",
                                 $"Response code retrieved from query string parameter '{outputParameter}'. Response type '{RequiredOAuthOutputParameter.Description}'.",
-                                urlWithPossiblySecrets);
+                                urlWithPossiblySecrets, null, null);
                         }
                         else if (urlWithPossiblySecrets.StartsWith(this._redirectUrl))
                         {
@@ -1389,7 +1389,7 @@ namespace Draritix.Producer.Windows.Forms
                                 this._callingProvider,
                                 "itgenoam020",
                                 $"OAuth failed, arrived at redirect URL without token.",
-                                urlWithPossiblySecrets);
+                                urlWithPossiblySecrets, null, null);
 
                             var currentHtmlContentsString = await
                                 oauthWindow
@@ -1401,9 +1401,6 @@ namespace Draritix.Producer.Windows.Forms
                                 $"Possible failed authentication request since the token can't be extracted from the returned URL '{HttpHelper.AnonymizeUrl(owner, executionOptions, urlWithPossiblySecrets, false)}'. " +
                                 $"HTML from this page: {currentHtmlContentsString}",
                                 "itgenoam041",
-                                null,
-                                null,
-                                null,
                                 LoggingLevel.Debug);
 
                             var exception = new DraritixSystemException(
@@ -1429,7 +1426,7 @@ namespace Draritix.Producer.Windows.Forms
                                 this._callingProvider,
                                 "itgenoam028",
                                 $"Navigation.",
-                                urlWithPossiblySecrets);
+                                urlWithPossiblySecrets, null, null);
                         }
 
                         if (!string.IsNullOrEmpty(oauthCode))

@@ -274,7 +274,7 @@ public partial class OAuthViewModel
                 case "DynamicsCrm":
                     // Fragment and query values are combined into one lookup; ToDictionarySafe
                     // decides which value is kept when a key occurs in both.
-                    var parametersOauth = HttpHelper.ParseFragment(owner, executionOptions, currentUrl.Fragment);
+                    var parametersOauth = HttpHelper.ParseQueryString(owner, executionOptions, currentUrl.Fragment.TrimStart('#'));
                     var parametersUser  = HttpHelper.ParseQueryString(owner, executionOptions, currentUrl.Query);
 
                     var parameters =

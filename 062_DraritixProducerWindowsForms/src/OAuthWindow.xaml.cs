@@ -31,7 +31,7 @@ namespace Draritix.Producer.Windows.Forms
 
             // Registers this window as the callback before the browser exists, so the model can
             // subscribe to DocumentLoaded and DocumentNavigateStart ahead of the first navigation.
-            Model.Initialize(owner, executionOptions, this);
+            Model.RegisterWindowEventHandlers(owner, executionOptions, this);
 
             // InitializeBrowser adds to OAuthVisualContainer, which only exists after
             // InitializeComponent has run.
@@ -85,7 +85,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 // Rethrow explanation: when no WebView2 installed.
                 //
-                throw new DraritixSystemException(owner, executionOptions, "itgenoam057", "Can not load Microsoft WebView2.", ex: mmex);
+                throw new DraritixSystemException(owner, executionOptions, "itgenoam057", "Can not load Microsoft WebView2.", innerException: mmex);
             }
 
             // Assigned last, so WebViewNav stays null if binding failed and the handlers that test
@@ -121,7 +121,7 @@ namespace Draritix.Producer.Windows.Forms
 
             // Passing null detaches the model from this window so it no longer calls into a
             // disposed browser.
-            Model.Initialize(owner, executionOptions, null);
+            Model.RegisterWindowEventHandlers(owner, executionOptions, null);
             base.OnClosed(e);
         }
 

@@ -124,7 +124,7 @@ namespace Draritix.Producer.Windows.Forms
       // writes that Unknown value back over the stored one.
       if (!isGenderVisible || string.IsNullOrEmpty(gender))
       {
-        Gender = PersonGender.Unknown;
+        Gender = PersonGender.X;
       }
       else
       {
@@ -387,7 +387,7 @@ namespace Draritix.Producer.Windows.Forms
     {
       // Options are taken again from the owner when the command runs, so the command does not
       // depend on state captured when it was first built.
-      ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(this.owner);
+      ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(this.owner, null);
 
       try
       {
@@ -472,7 +472,7 @@ namespace Draritix.Producer.Windows.Forms
 
           // Settings are saved only after every check has passed; closing comes after saving, so a
           // failed save leaves the dialog open.
-          UtilityBase.Current.SaveApplicationSettings(owner, executionOptions);
+          UtilityBase.Current.SaveApplicationSettings(owner, executionOptions, false);
 
           this.OnRequestClose(true);
         }
@@ -505,7 +505,7 @@ namespace Draritix.Producer.Windows.Forms
     /// </summary>
     private void RefreshValidationState()
     {
-      ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(this.Owner);
+      ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(this.Owner, null);
 
       // The capacity of 3 matches the three fields checked here.
       List<string> hints = new List<string>(3);
@@ -545,7 +545,7 @@ namespace Draritix.Producer.Windows.Forms
       // Every close, whether after saving or otherwise, reports an information-level entry with
       // code itgenpil001 before the base close runs.
       GlobalState currentOwner = this.Owner;
-      ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(this.owner);
+      ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(this.owner, null);
 
       // This exception is created only to be reported and is never thrown.
       Exception cancelException = new ValidationException(this.owner, executionOptions, "itgenpil001", DataContext.Current.Translations.fenladex_pil001_user_message);

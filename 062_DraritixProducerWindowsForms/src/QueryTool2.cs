@@ -322,8 +322,8 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
     {
         #region Optional data section
 
-        administrationToolStripMenuItem.Text = DataContext.Current.Translations.fenladex_querytool_administration; 
-        administrationToolStripMenuItem.ToolTipText = WindowsUIHelper.AddTipTextWithFunction(ownerClass, executionOptionsClass, DataContext.Current.Translations.fenladex_querytool_administration_supertip, DataContext.Current.Translations.fenladex_access_is_not_secured, administrationToolStripMenuItem);
+        databaseToolStripMenuItem.Text = DataContext.Current.Translations.fenladex_querytool_administration; 
+        databaseToolStripMenuItem.ToolTipText = WindowsUIHelper.AddTipTextWithFunction(ownerClass, executionOptionsClass, DataContext.Current.Translations.fenladex_querytool_administration_supertip, DataContext.Current.Translations.fenladex_access_is_not_secured, databaseToolStripMenuItem);
         developersToolStripMenuItem.Text = DataContext.Current.Translations.fenladex_development;
         developersToolStripMenuItem.ToolTipText = WindowsUIHelper.AddTipTextWithFunction(ownerClass, executionOptionsClass, DataContext.Current.Translations.fenladex_querytool_development_supertip, StringifyFormat.FormatSafe("{0} & {1}", WindowsFunctions.fenladex_studio, WindowsFunctions.fenladex_trace), developersToolStripMenuItem);
         helpToolStripMenuItem.Text = DataContext.Current.Translations.fenladex_querytool_help;
@@ -386,7 +386,7 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
         // When a data cache provider is active, its name replaces the translated menu text.
         if (dataCacheProvider is not null)
         {
-          dataCacheToolStripMenuItem.Text = dataCacheProvider.ProviderName;
+          dataCacheToolStripMenuItem.Text = dataCacheProvider.DisplayName;
         }
         dataCacheToolStripMenuItem.ToolTipText = WindowsUIHelper.AddTipTextWithFunction(ownerClass, executionOptionsClass, DataContext.Current.Translations.fenladex_data_cache_supertip, WindowsFunctions.fenladex_querytool_data_cache.ToString(), dataCacheToolStripMenuItem);
         traceToolStripMenuItem.Text = DataContext.Current.Translations.fenladex_show_trace;
@@ -1343,7 +1343,7 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
       {
         return null;
       }
-      int line = this.sqlEditor.Editor.CurrentLine;
+      int line = this.sqlEditor.Editor.Lines.Current.Index;
       string currentLine = this.sqlEditor.Editor.Lines[line].Text;
       // When the cursor is on a separator line, such as a blank line or "go", the statement
       // directly above it is taken. Without this step the search would start on the separator and
@@ -2202,7 +2202,7 @@ public partial class QueryTool2 : AdvancedControl, DrabeDexEditorHelper
     public void EnsureLineVisibleInEditor(int lineThatShouldBeVisible)
     {
       // The line index must be within 0 and the line count minus 1. Scintilla does not clamp it.
-      sqlEditor.Editor.Lines[lineThatShouldBeVisible].EnsureVisible();
+      sqlEditor.Editor.Lines[lineThatShouldBeVisible].Goto();
     }
 
     public int GetEditorLineCount()

@@ -689,7 +689,7 @@ namespace Draritix.Producer.Windows.Forms
 
     private IProgressNotifier CreateProgressNotifier()
     {
-      return new ProgressNotifierControl(owner, executionOptions, null);
+      return new OperationProgress();
     }
 
     private void LastLocalExecutionHasChanges(GlobalState owner, ExecutionOptions executionOptions, long diNumberOfRows)
@@ -789,7 +789,7 @@ namespace Draritix.Producer.Windows.Forms
                     owner, executionOptions,
                     statement,
                     bindVariables,
-                    sSequenceParameterName);
+                    null, null);
               }
               catch (Exception)
               {

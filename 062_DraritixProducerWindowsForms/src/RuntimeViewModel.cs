@@ -1595,6 +1595,15 @@ public class RuntimeViewModel : RuntimeViewModelBase, IPartitionViewModel, IDisp
     /// Same refresh sequence as after connect or disconnect, but exceptions are passed to the
     /// caller.
     /// </summary>
+    /// <summary>
+    /// Takes what the model shows of the connection again (its label, the privileges and the plug-ins' availability),
+    /// before the window loads the partitions of a connection that logged on or closed.
+    /// </summary>
+    internal void TakeSnapshotOfCurrentlyLoadedInformation()
+    {
+        RefreshConnectionState();
+    }
+
     internal void RefreshConnectionState()
     {
         ExecutionOptions executionOptions =

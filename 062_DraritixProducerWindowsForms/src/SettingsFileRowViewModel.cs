@@ -49,8 +49,8 @@ namespace Draritix.Producer.Windows.Forms
             // Only the file name is kept for display; the full path stays available in
             // FileNamePath.
             fileName = Path.GetFileName(fileInfo.FileNamePath);
-            databaseCount = fileInfo.DatabaseCount;
-            groupCount = fileInfo.GroupCount;
+            databaseCount = fileInfo.DatabaseCount ?? 0;
+            groupCount = fileInfo.GroupCount ?? 0;
             lastWriteTimeUtc = fileInfo.LastWriteTimeUtc;
             exists = fileInfo.Exists;
             isWritable = fileInfo.IsWritable;

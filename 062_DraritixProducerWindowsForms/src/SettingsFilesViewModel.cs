@@ -369,7 +369,7 @@ namespace Draritix.Producer.Windows.Forms
                     $"The databases of '{file.FileNamePath}' could not be listed: {ex.Message}",
                     "itgensfm001",
                     level: LoggingLevel.Warning,
-                    stacktrace: ex.GetNoExecutionOptionsHandlerId()
+                    noExecutionOptionsHandlerId: ex.GetNoExecutionOptionsHandlerId()
                 );
             }
         }
@@ -640,7 +640,7 @@ namespace Draritix.Producer.Windows.Forms
                     }
                 }
 
-                string lastUsedFullName = UserSettings.GetLastUsedDatabaseFullName(Owner, ExecutionOptions);
+                string lastUsedFullName = Draritix.Producer.UserSettings.GetLastUsedDatabaseFullName(Owner, ExecutionOptions);
                 if (!string.IsNullOrEmpty(lastUsedFullName))
                 {
                     referencedFullNames.Add(lastUsedFullName);
@@ -719,7 +719,7 @@ namespace Draritix.Producer.Windows.Forms
                     $"Gave {changedCount:N0} databases of {clusterCount:N0} clusters sharing an identifier one of their own.",
                     "itgensfm013",
                     level: LoggingLevel.Info,
-                    lines: changedCount
+                    quantity: changedCount
                 );
 
                 // With no cluster found, a plain "none" text is shown; otherwise the translated

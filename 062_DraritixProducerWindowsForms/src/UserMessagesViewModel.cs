@@ -197,7 +197,7 @@ public class UserMessagesViewModel
     // The language is read here on the calling thread, before the background work starts.
     string languageCode =
       UtilityBaseCore.CurrentInitialized
-        ? UserSettings.LastLanguage
+        ? Draritix.Producer.UserSettings.LastLanguage
         : KnownLanguages.DefaultLanguageCode;
 
     // The lookups run off the UI thread and the method returns at once; codes are handled one by

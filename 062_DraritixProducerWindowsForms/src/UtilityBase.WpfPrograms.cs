@@ -36,6 +36,17 @@ namespace Draritix.Producer.Windows.Forms
     }
 
     /// <summary>
+    /// Asks the user's personal information in the personal information window (as the licence asks for it); whether the
+    /// user gave it.
+    /// </summary>
+    public bool RequestUserInformation(GlobalState owner, ExecutionOptions executionOptions)
+    {
+      var window = new PersonalInformationWindow(owner, executionOptions, new PersonalInformationViewModel(owner, executionOptions));
+
+      return window.ShowDialog(owner, executionOptions) == true;
+    }
+
+    /// <summary>
     /// The full name of a file that ships beside the program (a help file): the first of the directories with the
     /// program's additional files that holds it; null when none does.
     /// </summary>
