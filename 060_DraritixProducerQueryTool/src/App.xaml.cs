@@ -23,7 +23,7 @@ namespace Draritix.Producer.QueryTool
     protected override void OnStartup(StartupEventArgs e)
     {
       GlobalState         owner         = GlobalState        .FromBootState();
-      ProducerExecutionOptions executionOptions =
+      ExecutionOptions executionOptions =
                            ProducerExecutionOptions.GetExecutionOptions(owner, null, Assembly.GetExecutingAssembly(), 
                                                                         true, nameof(OnStartup));
       
@@ -37,7 +37,7 @@ namespace Draritix.Producer.QueryTool
       // A null result means the command line was fully handled, for example by showing help or
       // reporting invalid arguments. Handle has already set exitCode, so start-up stops before any
       // tracing or user interface is set up.
-      if (handled.IsNull())
+      if (handled == null)
       {
         Shutdown(exitCode);
         
@@ -170,7 +170,7 @@ namespace Draritix.Producer.QueryTool
           owner, executionOptions, "Start utility initialization.",
           "itgenapp064");
         
-        utility = Utility.GetCurrent(owner, executionOptions);
+        utility = Utility.Current;
       }
       catch (Exception exception)
       {
@@ -229,7 +229,7 @@ namespace Draritix.Producer.QueryTool
           {
             UtilityBaseCore
               .HandleUnexpectedExceptionDuringBoot(
-                owner, executionOptions, null, pendingExceptions[0]);
+                owner, executionOptions, null, pendingExceptions[0], false, null);
 
             DraritixTrace
               .WriteLine(
@@ -251,7 +251,7 @@ namespace Draritix.Producer.QueryTool
                 
             UtilityBaseCore
               .HandleUnexpectedExceptionDuringBoot(
-                owner, executionOptions, null, new AggregateException(message, pendingExceptions));
+                owner, executionOptions, null, new AggregateException(message, pendingExceptions), false, null);
 
             DraritixTrace
               .WriteLine(
@@ -373,7 +373,9 @@ namespace Draritix.Producer.QueryTool
               // configuration run.
               if (!compatible)
               {
-                return false;
+                throw new ValidationException(
+                  args.Owner, args.ExecutionOptions, "itgenapp122",
+                  "The database is not compatible with this version of the application.");
               }
 
               DateTime utcStartCheckLicense = DateTime.UtcNow;
@@ -384,8 +386,8 @@ namespace Draritix.Producer.QueryTool
                   EventType.StatusReport, null, DataContext.Current.Translations.fenladex_check_license_dot);
               
               Utility
-                .GetCurrent(args.Owner, args.ExecutionOptions)
-                .CheckLicense(args.Owner, args.ExecutionOptions);
+                .Current
+                .CheckLicense();
               
               passed = DateTime.UtcNow - utcStartCheckLicense;
               
@@ -405,8 +407,8 @@ namespace Draritix.Producer.QueryTool
                   args.Owner, args.ExecutionOptions, "itgenapp020",
                   EventType.StatusReport, null, DataContext.Current.Translations.fenladex_configure_user_dot);
 
-              Utility.GetCurrent(args.Owner, args.ExecutionOptions)
-                     .SetCurrentUser(args.Owner, args.ExecutionOptions);
+              Utility.Current
+                     .SetCurrentUser();
 
               passed = DateTime.UtcNow - utcStartSetCurrentUser;
               
@@ -416,21 +418,21 @@ namespace Draritix.Producer.QueryTool
                   $"Action 'Configure user' took {passed.TotalMilliseconds:N0} ms.",
                   "itgenapp102", null, null, passed.TotalMilliseconds);
 
-              return true;
+              return;
             }
             catch (Exception exception)
             {
               ApplicationErrorHelper.HandleUnexpectedException(
                 args.Owner, args.ExecutionOptions, null, exception);
 
-              return false;
+              throw;
             }
           };
         
 
         // The module licence is checked before the user privilege. Both failures report the same
         // not-authorized message under different codes and exit with code 4.
-        if (!LicenseUtility.IsModuleLicensed(owner, executionOptions, "ProdDraritixQueryTool"))
+        if (!Draritix.Basics.LicenseUtility.IsModuleLicensed(owner, executionOptions, "ProdDraritixQueryTool"))
         {
           Exception exceptionNotAuthorized =
             new DraritixLicenceException(
@@ -447,7 +449,7 @@ namespace Draritix.Producer.QueryTool
           GenericUIHelper.UserInteraction
                          .HardExitApplication(
                            owner, executionOptions, "itgenapp005",
-                           "Application not authorized", exitCode);
+                           "Application not authorized", exitCode, null);
         }
         else if (!utility.IsUserPrivileged(owner, executionOptions, "fenladex_querytool"))
         {
@@ -466,7 +468,7 @@ namespace Draritix.Producer.QueryTool
           GenericUIHelper.UserInteraction
             .HardExitApplication(
               owner, executionOptions, "itgenapp005",
-              "Application not authorized", exitCode);
+              "Application not authorized", exitCode, null);
         }
         else if (utility.CheckConnection(owner, executionOptions, false, false))
         {
@@ -550,7 +552,7 @@ namespace Draritix.Producer.QueryTool
           GenericUIHelper.UserInteraction
             .HardExitApplication(
               owner, executionOptions, "itgenapp006",
-              "Application finished", 0);
+              "Application finished", 0, null);
         }
         else
         {
@@ -566,14 +568,14 @@ namespace Draritix.Producer.QueryTool
           GenericUIHelper.UserInteraction
             .HardExitApplication(
               owner, executionOptions, "itgenapp007",
-              "Could not log in", exitCode);
+              "Could not log in", exitCode, null);
         }
       }
       catch (Exception exception)
       {
         UtilityBaseCore
           .HandleUnexpectedExceptionDuringBoot(
-            owner, executionOptions, null, exception);
+            owner, executionOptions, null, exception, false, null);
         
         DraritixTrace
           .WriteLine(
@@ -593,7 +595,7 @@ namespace Draritix.Producer.QueryTool
     {
       // On exit, the options are requested without running work units, so shutdown does not start
       // new work.
-      ProducerExecutionOptions.GetExecutionOptions(GlobalState.FromBootState(), null, null, executeWorkUnits: false, 
+      ProducerExecutionOptions.GetExecutionOptions(GlobalState.FromBootState(), null, null, false,
                                                    nameof(OnExit));
 
       base.OnExit(e);
