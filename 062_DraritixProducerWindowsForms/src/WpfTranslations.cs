@@ -1,10 +1,10 @@
-// The typed translations that 062's WPF windows and view models read and that no fragment of 059's Translations holds,
-// read by their name as 059's fragments read theirs (Translations.WindowsForms.cs): extension properties, so that they
+// The typed translations that 062's WPF windows and view models, and its Windows Forms screens that nothing else creates,
+// read and that no fragment of 059's Translations holds, are read by their name as 059's fragments read theirs (Translations.WindowsForms.cs): extension properties, so that they
 // stand beside 059's class without changing it.
 namespace Draritix.Producer.Windows.Forms;
 
 /// <summary>
-/// The translations of the WPF windows, by their key.
+/// The translations of those screens, by their key.
 /// </summary>
 public static class WpfTranslations
 {
@@ -38,11 +38,15 @@ public static class WpfTranslations
 
         public string fenladex_agreement_text_copied => translations.GetTranslation("fenladex_agreement_text_copied");
 
+        public string fenladex_configure => translations.GetTranslation("fenladex_configure");
+
         public string fenladex_edit_agreement => translations.GetTranslation("fenladex_edit_agreement");
 
         public string fenladex_enter_valid_phone_number => translations.GetTranslation("fenladex_enter_valid_phone_number");
 
         public string fenladex_error_occurred_attempting_save_personal_information_restart_and_try_again => translations.GetTranslation("fenladex_error_occurred_attempting_save_personal_information_restart_and_try_again");
+
+        public string fenladex_event_log => translations.GetTranslation("fenladex_event_log");
 
         public string fenladex_lic183_hint => translations.GetTranslation("fenladex_lic183_hint");
 
