@@ -11,6 +11,7 @@ using System.Windows.Forms.VisualStyles;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Producer.Data;
+using Translations = Draritix.Producer.Data.Translations; // the Producer's translations, which these texts read
 
 namespace Draritix.Producer.Windows.Forms;
 
@@ -1616,8 +1617,8 @@ public class ConnectionActivityForm : AdvancedForm
       // filter index is mapped back to it.
       ExportFormats[] formats = new[]
                                   {
-                                    ExportFormats.Csv, ExportFormats.Xls, ExportFormats.Json
-                                  , ExportFormats.Jsonl
+                                    ExportFormats.Csv, ExportFormats.Xlsx, ExportFormats.Json
+                                  , ExportFormats.NdJson
                                   };
 
       using (SaveFileDialog dlg = new SaveFileDialog())
@@ -1708,12 +1709,12 @@ public class ConnectionActivityForm : AdvancedForm
     {
       case ExportFormats.Json:
         return "json";
-      case ExportFormats.Jsonl:
+      case ExportFormats.NdJson:
         return "ndjson";
     }
 
     // The Excel format is written as a 2007 workbook, hence xlsx.
-    if (format == ExportFormats.Xls)
+    if (format == ExportFormats.Xlsx)
     {
       return "xlsx";
     }
@@ -1774,12 +1775,12 @@ public class ConnectionActivityForm : AdvancedForm
           WriteToJson(savedTo, columns, rows, false);
           break;
 
-        case ExportFormats.Jsonl:
+        case ExportFormats.NdJson:
           WriteToJson(savedTo, columns, rows, true);
           break;
 
         default:
-          if (format == ExportFormats.Xls)
+          if (format == ExportFormats.Xlsx)
           {
             WriteToXlsx(savedTo, columns, rows);
           }
@@ -1809,8 +1810,8 @@ public class ConnectionActivityForm : AdvancedForm
         .RegisterFileAction(
                             owner
                           , executionOptions
-                          , ManagedFileStoreAction.Save
-                          , ManagedFileTypes.FileOutput
+                          , ManagedFileStoreAction.Write
+                          , ManagedFileTypes.Exports
                           , "itgenacm053"
                           , savedTo
                           , bytes

@@ -124,7 +124,7 @@ namespace Draritix.Producer.Windows.Forms
             catch (System.Exception e)
             {
                 // Failures are only traced. The timer keeps ticking, so the next tick tries again.
-                DraritixTrace.WriteLine(_owner, _executionOptions, $"Observing the activity on the connections failed with: {e}.", "itgenacm004", traceTags: LoggingTags.ExceptionHandlingTags);
+                DraritixTrace.WriteLine(_owner, _executionOptions, $"Observing the activity on the connections failed with: {e}.", "itgenacm004", loggingTags: LoggingTags.ExceptionHandlingTags);
             }
         }
 
@@ -243,7 +243,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (System.Exception e)
             {
-                DraritixTrace.WriteLine(_owner, _executionOptions, $"Opening the window of the connection activity failed with: {e}.", "itgenacm004", traceTags: LoggingTags.ExceptionHandlingTags);
+                DraritixTrace.WriteLine(_owner, _executionOptions, $"Opening the window of the connection activity failed with: {e}.", "itgenacm004", loggingTags: LoggingTags.ExceptionHandlingTags);
             }
         }
 
@@ -271,7 +271,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (System.Exception c)
             {
-                DraritixTrace.WriteLine(_owner, _executionOptions, $"Starting or stopping the observation of the connection activity failed with: {c}. The dot keeps whatever state it was in.", traceTags: LoggingTags.ExceptionHandlingTags);
+                DraritixTrace.WriteLine(_owner, _executionOptions, $"Starting or stopping the observation of the connection activity failed with: {c}. The dot keeps whatever state it was in.", loggingTags: LoggingTags.ExceptionHandlingTags);
             }
         }
 
@@ -289,7 +289,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (System.Exception ex)
             {
-                DraritixTrace.WriteLine(_owner, _executionOptions, $"Stopping the observation of the connection activity failed with: {ex}.", "itgenube399", traceTags: LoggingTags.ExceptionHandlingTags);
+                DraritixTrace.WriteLine(_owner, _executionOptions, $"Stopping the observation of the connection activity failed with: {ex}.", "itgenube399", loggingTags: LoggingTags.ExceptionHandlingTags);
             }
 
             try
@@ -298,7 +298,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (System.Exception ex)
             {
-                DraritixTrace.WriteLine(_owner, _executionOptions, $"Closing the window of the connection activity failed with: {ex}.", "itgenube399", traceTags: LoggingTags.ExceptionHandlingTags);
+                DraritixTrace.WriteLine(_owner, _executionOptions, $"Closing the window of the connection activity failed with: {ex}.", "itgenube399", loggingTags: LoggingTags.ExceptionHandlingTags);
             }
 
             try
@@ -307,7 +307,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (System.Exception ex)
             {
-                DraritixTrace.WriteLine(_owner, _executionOptions, $"Putting away the overlay of the connection activity failed with: {ex}.", "itgenube399", traceTags: LoggingTags.ExceptionHandlingTags);
+                DraritixTrace.WriteLine(_owner, _executionOptions, $"Putting away the overlay of the connection activity failed with: {ex}.", "itgenube399", loggingTags: LoggingTags.ExceptionHandlingTags);
             }
         }
 

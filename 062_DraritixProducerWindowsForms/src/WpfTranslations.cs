@@ -40,6 +40,46 @@ public static class WpfTranslations
 
         public string fenladex_configure => translations.GetTranslation("fenladex_configure");
 
+        public string fenladex_connection_activity_call_filtered_out => translations.GetTranslation("fenladex_connection_activity_call_filtered_out");
+
+        public string fenladex_connection_activity_copy_cell => translations.GetTranslation("fenladex_connection_activity_copy_cell");
+
+        public string fenladex_connection_activity_details => translations.GetTranslation("fenladex_connection_activity_details");
+
+        public string fenladex_connection_activity_exclude_cached => translations.GetTranslation("fenladex_connection_activity_exclude_cached");
+
+        public string fenladex_connection_activity_export => translations.GetTranslation("fenladex_connection_activity_export");
+
+        public string fenladex_connection_activity_fetching_ahead_supertip => translations.GetTranslation("fenladex_connection_activity_fetching_ahead_supertip");
+
+        public string fenladex_connection_activity_goto_progress => translations.GetTranslation("fenladex_connection_activity_goto_progress");
+
+        public string fenladex_connection_activity_goto_usql => translations.GetTranslation("fenladex_connection_activity_goto_usql");
+
+        public string fenladex_connection_activity_group => translations.GetTranslation("fenladex_connection_activity_group");
+
+        public string fenladex_connection_activity_group_supertip => translations.GetTranslation("fenladex_connection_activity_group_supertip");
+
+        public string fenladex_connection_activity_keep_refreshing => translations.GetTranslation("fenladex_connection_activity_keep_refreshing");
+
+        public string fenladex_connection_activity_only_with_error => translations.GetTranslation("fenladex_connection_activity_only_with_error");
+
+        public string fenladex_connection_activity_period => translations.GetTranslation("fenladex_connection_activity_period");
+
+        public string fenladex_connection_activity_period_supertip => translations.GetTranslation("fenladex_connection_activity_period_supertip");
+
+        public string fenladex_connection_activity_progress_gone => translations.GetTranslation("fenladex_connection_activity_progress_gone");
+
+        public string fenladex_connection_activity_search => translations.GetTranslation("fenladex_connection_activity_search");
+
+        public string fenladex_connection_activity_search_supertip => translations.GetTranslation("fenladex_connection_activity_search_supertip");
+
+        public string fenladex_connection_activity_status_par5 => translations.GetTranslation("fenladex_connection_activity_status_par5");
+
+        public string fenladex_connection_activity_title => translations.GetTranslation("fenladex_connection_activity_title");
+
+        public string fenladex_connection_activity_various => translations.GetTranslation("fenladex_connection_activity_various");
+
         public string fenladex_edit_agreement => translations.GetTranslation("fenladex_edit_agreement");
 
         public string fenladex_enter_valid_phone_number => translations.GetTranslation("fenladex_enter_valid_phone_number");
@@ -81,6 +121,8 @@ public static class WpfTranslations
         public string fenladex_please_enter_person_information => translations.GetTranslation("fenladex_please_enter_person_information");
 
         public string fenladex_querytool_set_hint => translations.GetTranslation("fenladex_querytool_set_hint");
+
+        public string fenladex_save_file_to => translations.GetTranslation("fenladex_save_file_to");
 
         public string fenladex_unknown_error_text_oauth_logon_window => translations.GetTranslation("fenladex_unknown_error_text_oauth_logon_window");
 
