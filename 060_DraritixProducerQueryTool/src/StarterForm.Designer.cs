@@ -3,6 +3,7 @@ using Draritix.Producer.Data;
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using DataContext=Draritix.Producer.Data.DataContext;
 
@@ -10,6 +11,11 @@ namespace Draritix.Producer.QueryTool
 {
   public class StarterForm : Form
   {
+    // The state and options of the start's calls (the form has no caller that hands them).
+    private static readonly Draritix.Basics.GlobalState owner = Draritix.Basics.GlobalState.ForAuto(nameof(StarterForm));
+
+    private static readonly Draritix.Basics.ExecutionOptions executionOptions = Draritix.Data.ProducerExecutionOptions.GetExecutionOptions(owner, null);
+
     private ApplicationContext applicationContext;
 
     public StarterForm(ApplicationContext applicationContext)
@@ -24,15 +30,9 @@ namespace Draritix.Producer.QueryTool
       Icon = Utility.Current.
         ApplicationIcon;
 
-      var tfn = Utility.Current.
-        GetTranslationFileName();
-
-      if ( ! File.Exists(tfn) )
-        File.WriteAllText(tfn, Utility.Current.
-                                 GetDefaultTranslationsFile(null));
-
-      DataContext.Current.
-        LoadTranslations(tfn);
+      // The translations of the user's language are made and loaded (the utility's translations file of another version).
+      Utility.Current.
+        CreateAndLoadTranslations(owner, executionOptions);
     }
 
     protected override void OnShown(EventArgs e)
@@ -41,7 +41,7 @@ namespace Draritix.Producer.QueryTool
 
       try
       {
-        var sfn = Utility.Current.GetDefaultSettingsFileName();
+        var sfn = Utility.Current.UsedSettingsFileName;
 
         if ( ! String.IsNullOrEmpty(sfn) )
           Draritix.Data.DataContextProvider.Current.
@@ -79,14 +79,13 @@ namespace Draritix.Producer.QueryTool
       try
       {
         DataContext.Current.
-          ConnectionManager.
-          DelayedLogin +=
+          GetConnectionManager(owner, executionOptions).
+          DelayedLogOn +=
           (sender1, e1) =>
           {
             try
             {
-              var userName = Utility.Current.
-                UserName;
+              var userName = e1.CredentialsContainer?.FirstOrDefault().Value?.UserLogOnCode;
 
               var externalJobId = String.
                 Format("IQ-{0}-{1}",
@@ -118,37 +117,34 @@ namespace Draritix.Producer.QueryTool
 
                 Draritix.Data.
                   DataContextProvider.Current.
-                  FireEvent(Draritix.Data.EventType.ProceduralMessage,
+                  FireEvent(Draritix.Data.EventType.StatusReport,
                             DataContext.Current.Translations.
                               fenladex_logging_on);
 
                 if ( ! isDbConnection )
                 {
-                  var ipAddress = Utility.
-                    Current.
-                    IpAddress;
+                  var ipAddress = Draritix.Basics.BaseSystemHelper.GetIpV6AddressDeviceInternal(e1.Owner, e1.ExecutionOptions, DataContext.Current.GetConnectionManager(owner, executionOptions));
 
                   Trace.WriteLine(String.Format("Connect using restricted login as {0} from IP {1}.", userName, ipAddress));
 
                   DataContext.Current.
                     ActionProcedures.
-                    RestrictedAccessLogin(softwareVersionText,
+                    RestrictedAccessLogOn(e1.Owner, e1.ExecutionOptions,
+                                          softwareVersionText,
                                           "Login",
                                           userName,
-                                          Utility.Current.Password == null ? null :
-                                          Utility.Current.DecryptPassword(Utility.Current.Password.Bytes),
+                                          e1.CredentialsContainer?.FirstOrDefault().Value?.Password,
                                           "Login",
-                                          Utility.Current.
-                                            IpAddress,
+                                          ipAddress,
                                           Utility.Current.
                                             FullHostName,
                                           "N/A",
                                           externalJobId,
-                                          Utility.
-                                            Current.
-                                            GetDefaultSettingsFileName(),
-                                          Windows.Forms.UtilityBase.Current.
-                                            AutoConnect);
+                                          UserSettings.GetAutoLogOn(owner, executionOptions),
+                                          null,
+                                          Utility.Current.ApplicationName,
+                                          Utility.Current.CurrentVersion,
+                                          Environment.UserName);
                 }
                 else
                 {
@@ -170,18 +166,20 @@ namespace Draritix.Producer.QueryTool
 
                 Draritix.Data.
                   DataContextProvider.Current.
-                  FireEvent(Draritix.Data.EventType.ProceduralMessage,
+                  FireEvent(Draritix.Data.EventType.StatusReport,
                             DataContext.Current.Translations.
                               fenladex_checking_compatibility);
 
-                DataContext.Current.ActionProcedures.ExecuteLogonChecks("fenladex_querytool",
-                                                                        Utility.Current.GetDefaultSettingsFileName(),
+                DataContext.Current.ActionProcedures.ExecuteLogonChecks(e1.Owner, e1.ExecutionOptions,
+                                                                        "fenladex_querytool",
+                                                                        Utility.Current.UsedSettingsFileName,
                                                                         Utility.Current.ConnectionName,
                                                                         null,
                                                                         Utility.Current.UserNameWithDomain,
                                                                         Utility.Current.FullHostName,
                                                                         softwareVersionText,
-                                                                        "Login");
+                                                                        "Login",
+                                                                        null, null);
 
                 Trace.WriteLine(String.Format("Action {0} took {1:N0} ms.",
                                               "Executing logon checks",
@@ -192,7 +190,7 @@ namespace Draritix.Producer.QueryTool
 
                 Draritix.Data.
                   DataContextProvider.Current.
-                  FireEvent(Draritix.Data.EventType.ProceduralMessage,
+                  FireEvent(Draritix.Data.EventType.StatusReport,
                             DataContext.Current.Translations.
                               fenladex_checking_license);
 
@@ -213,7 +211,7 @@ namespace Draritix.Producer.QueryTool
               {
                 if ( ! String.IsNullOrEmpty(userName) )
                   Utility.Current.
-                    SetCurrentUser(userName);
+                    SetCurrentUser();
               }
               catch
               {
@@ -221,14 +219,15 @@ namespace Draritix.Producer.QueryTool
                   throw;
               }
 
-              return true;
+              return;
             }
             catch ( Exception ex1 )
             {
               Utility.Current.
                 HandleUnexpectedException(ex1, false);
 
-              return false;
+              // A refused log-on fails the open (044's DelayedLogOn is an EventHandler).
+              throw;
             }
           };
 
