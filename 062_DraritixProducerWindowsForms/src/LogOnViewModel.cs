@@ -1667,14 +1667,12 @@ namespace Draritix.Producer.Windows.Forms
                     false
                 );
 
-                var discoveryWindow = new AutoDiscoverWindow(
+                var gotConnections = UtilityBase.Current.OpenAutoDiscoveryDialog(
                     owner,
                     executionOptions,
                     false,
                     false
                 );
-
-                var gotConnections = discoveryWindow.ShowDialog(owner, executionOptions) == true;
 
                 if (gotConnections)
                 {
@@ -2079,8 +2077,7 @@ namespace Draritix.Producer.Windows.Forms
                         owner,
                         executionOptions,
                         CurrentDatabase,
-                        dataContainers,
-                        null
+                        dataContainers
                     );
 
                 foreach (
@@ -3314,7 +3311,7 @@ namespace Draritix.Producer.Windows.Forms
                     preparedLogOnDatabase.FullName,
                     specifiedLogOnProviderAttributes,
                     true,
-                    ref skipped
+                    out skipped
                 );
 
                 if (skipped)
