@@ -298,6 +298,16 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
     }
 
     IsInitialized = true;
+
+    OnAfterInitialize(owner, executionOptions);
+  }
+
+  /// <summary>
+  /// Called at the end of Initialize, once the manager and the attribute values are set; a provider adds what it
+  /// builds from them (such as a rate limiter of its own).
+  /// </summary>
+  protected virtual void OnAfterInitialize(GlobalState owner, ExecutionOptions executionOptions)
+  {
   }
 
   /// <inheritdoc/>

@@ -102,6 +102,8 @@ public static class Providers
         ["ActiveCampaign"] = typeof(Draritix.Data.Providers.ActiveCampaign.ActiveCampaignProvider),
         ["DraritixStatuspage"] = typeof(DraritixStatuspageProvider),
         ["Smartsheet"] = typeof(SmartsheetProvider),
+        // issue 46 (i46a): 021's SaaS families, part 3
+        ["OpenBesluitvorming"] = typeof(Draritix.Data.Providers.OpenBesluitvorming.OpenBesluitvormingProvider),
     };
 
     /// <summary>

@@ -26,7 +26,7 @@ public partial class OpenBesluitvormingProvider :
 
         // Supplier mode emits one row per entry of the suppliers array. The other two modes read
         // only the sources array.
-        if (context.Mode == ExportEntity.bronnenbeheer_suppliers)
+        if (context.Mode == ExportEntity.SupplierStatuses)
         {
             foreach (JsonNode supplierStatus in OpenBesluitvormingJson.GetArray(sourcesResponse, "suppliers"))
             {
@@ -61,7 +61,7 @@ public partial class OpenBesluitvormingProvider :
             // and the source contributes no sample rows, because GetArray returns an empty array.
             JsonNode coverage = OpenBesluitvormingJson.Get(source, "coverage");
 
-            if (context.Mode == ExportEntity.bronnenbeheer_coverage_missing_sample)
+            if (context.Mode == ExportEntity.SourceCoverageMissingSamples)
             {
                 // The position restarts at 1 for each source. For example, three sample ids give
                 // positions 1, 2 and 3, numbered in array order.
@@ -144,7 +144,7 @@ public partial class OpenBesluitvormingProvider :
                 prefix,
                 continuationToken,
                 out string? nextContinuationToken,
-                out Draritix.Basics.ExecutionStatistics _);
+                out ExecutionStatistics _);
 
             // Values are yielded lazily, so the next page is requested only after the caller has
             // consumed the current one.

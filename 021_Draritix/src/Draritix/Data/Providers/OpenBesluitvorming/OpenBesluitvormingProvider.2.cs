@@ -138,7 +138,7 @@ namespace Draritix.Data.Providers.OpenBesluitvorming
                                     $"{folderDefinition.Item1}_{string.Join("_", folderDefinition.Item2)}_fk",
                                     folderDefinition.Item2, ExportSchema,
                                     folderDefinition.Item3, folderDefinition.Item4,
-                                    KeyGuarantee.Unknown)))
+                                    KeyGuarantee.Declared)))
                     .Concat(
                         ColumnRelationDescriptions.Select(folderDefinition =>
                             (folderDefinition.Item1,
@@ -147,7 +147,7 @@ namespace Draritix.Data.Providers.OpenBesluitvorming
                                     folderDefinition.Item2,
                                     folderDefinition.Item3, folderDefinition.Item4,
                                     folderDefinition.Item5,
-                                    KeyGuarantee.Unknown,
+                                    KeyGuarantee.Declared,
                                     ForeignKeyKind.Textual,
                                     folderDefinition.Item6))))
                     .GroupBy(f => f.Item1)
@@ -203,7 +203,7 @@ namespace Draritix.Data.Providers.OpenBesluitvorming
                 tableFunctionParameters is null ? "table" : "tablefunction",
                 "{res:" + labelResourceKey + "}",
                 url, null, null,
-                isChild, primaryKeyField, ODataFieldSelectionMethod.Explicit, null,
+                isChild, primaryKeyField, ODataFieldSelectionMethod.NotRequired, null,
                 GenericProvider.STATIC_AVG_LATENCY_MS,
                 GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE,
                 GenericProvider.STATIC_AVG_POINT_QUERY_ROWS_PER_MINUTE,
@@ -239,7 +239,7 @@ namespace Draritix.Data.Providers.OpenBesluitvorming
         {
             // Only the type name "binary" gets a data format, so that file content is handled as
             // bytes. Every other type keeps none.
-            DataFormat? dataFormat = dataType == "binary" ? DataFormat.BinaryContent : null;
+            DataFormat? dataFormat = dataType == "binary" ? DataFormat.Base64Decode : null;
 
             AddField(owner, executionOptions, sqlExecutionStep, element, fieldName, dataType, isNullable,
                 null, null, null, null,

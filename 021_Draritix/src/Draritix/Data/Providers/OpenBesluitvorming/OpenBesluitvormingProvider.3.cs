@@ -5,9 +5,6 @@ using Newtonsoft.Json;
 using App.Discretion;
 
 using Draritix.Basics;
-using Draritix.Data.DDL;
-using Draritix.Data.DML;
-using Draritix.Data.Exceptions;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
 
@@ -1373,7 +1370,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
         slotBasedRateLimit = new SlotbasedRateLimit(
             owner,
             executionOptions,
-            SlotbasedRateLimitType.DynamicDelayReset,
+            SlotbasedRateLimitType.ProviderInstance,
             Name + "-Storage",
             60000,
             60000,
@@ -1453,7 +1450,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
         return base.DelayBeforeRequestWhenRequired(owner, executionOptions, sqlExecutionStep, url, partitionCode, objectDefinition);
     }
 
-    protected override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    public override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     {
         DraritixTrace.WriteLine(
             owner,
@@ -1560,7 +1557,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
         .ClonePredefinedAndMerge(
             owner,
             executionOptions,
-            CacheType.GlobalDisabled,
+            CacheType.Temporary,
             IsPublicDataSource);
 
     /// <summary>
@@ -1571,6 +1568,6 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
                 .ClonePredefinedAndMerge(
                     owner,
                     executionOptions,
-                    CacheType.ApplicationUserAllImmutable,
+                    CacheType.Permanent,
                     IsPublicDataSource);
 }

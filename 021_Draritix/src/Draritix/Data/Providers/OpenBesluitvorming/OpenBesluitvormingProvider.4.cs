@@ -13,28 +13,11 @@ using System.Net.Http.Headers;
 using System.Runtime.CompilerServices;
 using System.Text;
 using App.Discretion;
-using Draritix.Data.Deprecated;
-using Draritix.Data.Json;
 using Draritix.Data.Providers.FileManagement;
-using Draritix.Data.Quality;
 using Draritix.Data.Providers.Http;
-using Draritix.Data.Customize.Model.Metadata.Databases.Http;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Sql;
 using Draritix.Basics;
-using Draritix.Host;
-using Draritix.Exceptions;
-using Draritix.Interfaces;
-using Draritix.Types;
-using Draritix.Exceptions.Security;
-using Draritix.Models;
-using Draritix.Enumerations;
-using Draritix.Customize.Model.Enumerations;
-using Draritix.Querying;
 using Draritix.Sql;
-using Draritix.Sql.Model;
-using Draritix.Workers;
-using Draritix.Workers.SimpleTransport;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -75,7 +58,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
 
     switch (kind)
     {
-      case ExportEntity.Meeting:
+      case ExportEntity.Meetings:
         result["start_date"] = OpenBesluitvormingJson.GetUtcTimestamp(entity, "start_date");
         result["end_date"] = OpenBesluitvormingJson.GetUtcTimestamp(entity, "end_date");
         result["location"] = OpenBesluitvormingJson.GetString(entity, "location");
@@ -83,7 +66,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
         result["committee_entity_id"] = OpenBesluitvormingJson.GetString(entity, "committee");
         result["attachment_entity_ids"] = OpenBesluitvormingJson.GetCommaSeparated(entity, "attachment");
         break;
-      case ExportEntity.Document:
+      case ExportEntity.Documents:
       {
         JsonNode derived = OpenBesluitvormingJson.Get(entity, "derived_content");
         JsonArray mediaUrls = OpenBesluitvormingJson.GetArray(entity, "media_urls");
@@ -113,7 +96,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
         result["extraction_quality_score"] = OpenBesluitvormingJson.GetDecimal(derived, "extraction_quality_score");
         break;
       }
-      case ExportEntity.Motion:
+      case ExportEntity.Motions:
       {
         JsonNode vote = OpenBesluitvormingJson.Get(entity, "tally");
         JsonArray attachments = OpenBesluitvormingJson.GetArray(entity, "attachment");
@@ -139,7 +122,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
         result["vote_summary"] = OpenBesluitvormingJson.GetString(entity, "vote_summary");
         break;
       }
-      case ExportEntity.Recording:
+      case ExportEntity.Recordings:
       {
         JsonNode transcript = OpenBesluitvormingJson.Get(entity, "derived_content");
         result["meeting_entity_id"] = OpenBesluitvormingJson.GetString(entity, "meeting");
@@ -159,8 +142,8 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
         break;
       }
       // Committees and parent organizations both take their parent from "subOrganizationOf".
-      case ExportEntity.Committee:
-      case ExportEntity.ParentOrganization:
+      case ExportEntity.Committees:
+      case ExportEntity.Parties:
         result["parent_organization_id"] = OpenBesluitvormingJson.GetString(entity, "subOrganizationOf");
         break;
     }

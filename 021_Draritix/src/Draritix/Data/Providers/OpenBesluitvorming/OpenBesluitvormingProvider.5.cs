@@ -54,7 +54,7 @@ namespace Draritix.Data.Providers.OpenBesluitvorming
                         executionOptions,
                         "EnsureDeletedScan");
 
-                    background.SessionIOOrigin = SessionIOOrigin.Maintenance;
+                    background.SessionIOOrigin = SessionIOOrigin.Preemptive;
 
                     // The scan itself gets no cancellation token and reads pages of 1000 rows.
                     _ = Task.Run(
@@ -521,35 +521,9 @@ namespace Draritix.Data.Providers.OpenBesluitvorming
                 // so far.
                 if (read.TryBegin())
                 {
-                    _ = Task.Run(() =>
-                    {
-                        try
-                        {
-                            string? cursor = null;
-
-                            do
-                            {
-                                (IReadOnlyList<DocumentRecord> page, string? next) = ReadDocumentPage(
-                                    owner,
-                                    executionOptions,
-                                    sourceKey,
-                                    cursor);
-
-                                // The page without a next cursor is appended as the last page,
-                                // which marks the read complete.
-                                read.Append(page, next == null);
-
-                                cursor = next;
-                            }
-                            while (cursor != null);
-                        }
-                        catch (Exception)
-                        {
-                            // On any failure the read is aborted; pages appended before stay in
-                            // the snapshot.
-                            read.Abort();
-                        }
-                    });
+                    // The page without a next cursor is the last page, which marks the read complete;
+                    // on a failure the pages read before stay in the snapshot.
+                    _ = Task.Run(() => read.Read(cursor => ReadDocumentPage(owner, executionOptions, sourceKey, cursor), CancellationToken.None));
                 }
 
                 // Waits at most ShortDelay for the first page, so a listing returns quickly and is

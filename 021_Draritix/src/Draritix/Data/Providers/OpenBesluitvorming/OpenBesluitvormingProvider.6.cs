@@ -7,12 +7,8 @@ using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Models;
 using Draritix.Data.Providers.FileManagement;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.OpenBesluitvorming.Open_Raadsinformatie;
-using Draritix.Data.Remote.DataModel.Models;
-using Draritix.Data.Remote.Models;
 
 namespace Draritix.Data.Providers.OpenBesluitvorming;
 

@@ -3,7 +3,6 @@ using System.Text.Json.Nodes;
 
 using App.Discretion;
 using Draritix.Basics;
-using Draritix.Data.Interfaces.Parsing;
 using Draritix.Data.Providers.OData;
 
 namespace Draritix.Data.Providers.OpenBesluitvorming;
@@ -27,8 +26,8 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
         switch (selectNode.Mode)
         {
             // Document and file metadata use the same row shape.
-            case ExportEntity.DocumentMetadata:
-            case ExportEntity.FileMetadata:
+            case ExportEntity.DocumentById:
+            case ExportEntity.MeetingById:
                 yield return new JsonObject
                 {
                     ["entity_id"] = entityId,
@@ -44,7 +43,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
 
                 yield break;
 
-            case ExportEntity.MotionMetadata:
+            case ExportEntity.MotionById:
                 JsonNode? motion = OpenBesluitvormingJson.Get(entity, "motion");
                 // The vote counts come from the tally inside the motion object, not from the
                 // entity.
@@ -69,13 +68,13 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
 
                 yield break;
 
-            case ExportEntity.MeetingAgenda:
+            case ExportEntity.MeetingAgendaItemsById:
                 foreach (JsonObject row in AgendaRows(entityId, OpenBesluitvormingJson.GetArray(entity, "agenda"), null, 0))
                     yield return row;
 
                 yield break;
 
-            case ExportEntity.MeetingDocuments:
+            case ExportEntity.MeetingDocumentsById:
                 // Meeting documents are read from the agenda array rather than from a separate
                 // field.
                 foreach (JsonObject row in ListDocumentRows(entityId, OpenBesluitvormingJson.GetArray(entity, "agenda")))
@@ -83,7 +82,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
 
                 yield break;
 
-            case ExportEntity.MeetingMotions:
+            case ExportEntity.MeetingMotionsById:
                 foreach (JsonNode member in OpenBesluitvormingJson.GetArray(entity, "motions"))
                 {
                     // Each motion's vote counts come from that motion's own tally.
@@ -104,7 +103,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
 
                 yield break;
 
-            case ExportEntity.MeetingRecordings:
+            case ExportEntity.MeetingRecordingsById:
                 foreach (JsonNode recording in OpenBesluitvormingJson.GetArray(entity, "recordings"))
                     yield return new JsonObject
                     {
@@ -119,7 +118,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
 
                 yield break;
 
-            case ExportEntity.RecordingSegments:
+            case ExportEntity.RecordingSegmentsById:
                 foreach (JsonNode recording in OpenBesluitvormingJson.GetArray(entity, "recordings"))
                 {
                     string? recordingId = OpenBesluitvormingJson.GetString(recording, "id");
@@ -140,7 +139,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
 
                 yield break;
 
-            case ExportEntity.DocumentText:
+            case ExportEntity.DocumentTextById:
                 yield return new JsonObject
                 {
                     ["entity_id"] = entityId,

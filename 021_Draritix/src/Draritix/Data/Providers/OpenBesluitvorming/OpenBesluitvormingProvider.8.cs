@@ -30,7 +30,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
 
             switch (request.Mode)
             {
-                case ExportEntity.AgendaItem:
+                case ExportEntity.MeetingAgendaItems:
                     foreach (JsonObject row
                              in AgendaRows(entityId,
                                  OpenBesluitvormingJson.GetArray(payload, "agenda"), null, 0))
@@ -48,7 +48,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
                     break;
 
                 // One row per vote, linked back to the motion through entity_id.
-                case ExportEntity.Vote:
+                case ExportEntity.MotionVotes:
                     foreach (var vote
                              in OpenBesluitvormingJson.GetArray(payload, "votes"))
                     {
@@ -71,7 +71,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
                     break;
 
                 // One row per chapter, linked back to the recording through entity_id.
-                case ExportEntity.Chapter:
+                case ExportEntity.RecordingChapters:
                     foreach (var chapter
                              in OpenBesluitvormingJson.GetArray(payload, "chapters"))
                     {

@@ -13,7 +13,6 @@ namespace Draritix.Data.Providers.OpenBesluitvorming;
 /// </summary>
 public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFileManagementProvider, IConnectionDataProvider, IDataProvider, DrabeDexProvider, IBasicProviderInfo, IDmlProvider
 {
-  private const string ProviderName = "OpenBesluitvorming";
   private const string CatalogCatalog = "Catalog";
   private const string ExportCatalog = "Export";
   private const string SearchCatalog = "Search";
@@ -39,9 +38,6 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
   /// example, a source of 20 000 records takes 20 requests at 1 000 records each.
   /// </summary>
   private const string SnapshotHow = " Read from the export of the platform, 1 000 records per request, for every selected source: a full read of every source takes over 100 minutes at the rate limit of the platform, one source of 20 000 records some 20 seconds. Narrow it with use <source>@obv.";
-  private const string BaseUrl = "https://openbesluitvorming.nl";
-  internal const string ProviderChecksum = "cdf953aba8aaf895945b68092b4ab2ebefcdababba8444bfb5f63646a9b4dd07";
-  private const string RateLimitRemainingHeader = "RateLimit-Remaining";
   private const long RetryLimit = 3L;
   private const int RateLimitSlots = 2;
   /// <summary>
@@ -50,18 +46,12 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
   /// </summary>
   private const int RequestsPerHour = 6000;
   private SlotbasedRateLimit rateLimit;
-  internal const int MaxConcurrentRequests = 10;
-  internal const int BatchSize = 100;
-  private PartitionCollection partitions;
   private FileManagementTree fileManagementTree;
   private const int SearchPageSize = 500;
   private const int ExportPageSize = 1000;
   private const int DefaultPageSize = 100;
-  private const string NextCursorHeader = "X-Next-Cursor";
-  private const string HasMoreHeader = "X-Has-More";
-  private const string PdfPageCountHeader = "X-Pdf-Page-Count";
 
-  private void AddEntities(GlobalState globalState, ExecutionOptions options, SqlExecutionStep? sqlExecutionStep, DataContainerMetadata dataSource)
+  private void DefineEntities(GlobalState globalState, ExecutionOptions options, SqlExecutionStep? sqlExecutionStep, DataContainerMetadata dataSource)
   {
       #region obv.Meetings
 
@@ -71,7 +61,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
 
       // The size figure 150000 matches MeetingsQuota. The other tables follow the same pattern
       // with their own constants.
-      ODataObjectDefinition meetingsObjectDefinition = this.AddSimpleObject(
+      ODataObjectDefinition meetingsObjectDefinition = this.AddObjectDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -90,14 +80,14 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
 
       // The short form of SimpleAddProperty is used only for the first column of the tables keyed
       // on entity_id: meetings, documents, motions, recordings, committees and parties.
-      SimpleAddProperty(
+      AddEntityFields(
           globalState,
           options,
           sqlExecutionStep,
           meetingsObjectDefinition,
           "meeting");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -107,7 +97,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The start of the meeting, UTC.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -117,7 +107,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The end of the meeting, UTC.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -127,7 +117,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "Where the meeting is held.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -137,7 +127,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The status as the source system words it; every system has its own words.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -147,7 +137,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The committee holding the meeting.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -161,7 +151,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
       #region obv.MeetingAgendaItems
       // Agenda items are keyed by the pair of meeting and agenda item id, not by the agenda item
       // id alone. Any lookup or join must use both columns.
-      ODataObjectDefinition meetingAgendaItemsObjectDefinition = this.AddSimpleObject(
+      ODataObjectDefinition meetingAgendaItemsObjectDefinition = this.AddObjectDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -178,7 +168,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           1500000,
           "The items of the agendas of the meetings, sub-items included." + OpenBesluitvormingProvider.SnapshotHow);
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -188,7 +178,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           false,
           "The meeting.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -198,7 +188,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           false,
           "The id of the agenda item.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -208,7 +198,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The item this one is a sub-item of; empty at the top.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -218,7 +208,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           false,
           "The source.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -228,7 +218,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The position on the agenda.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -238,7 +228,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The number on the agenda as printed, such as 4a; only some systems have it.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -248,7 +238,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The title of the item.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -258,7 +248,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The description of the item.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -268,7 +258,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The kind of item, such as agenda_point.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -280,7 +270,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
 
       // Depth cannot be empty. A top item has depth 0 and an empty parent_agenda_item_id, and a
       // sub-item of it has depth 1.
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -290,7 +280,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           false,
           "0 for an item at the top.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -302,7 +292,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
       #endregion
 
       #region obv.Documents
-      ODataObjectDefinition documentsObjectDefinition = this.AddSimpleObject(
+      ODataObjectDefinition documentsObjectDefinition = this.AddObjectDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -319,14 +309,14 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           5900000,
           "The documents: proposals, letters, minutes, motions as files, attachments. The text is not in this table; read it with DocumentTextById, the file with DocumentPdfById." + OpenBesluitvormingProvider.SnapshotHow);
 
-      SimpleAddProperty(
+      AddEntityFields(
           globalState,
           options,
           sqlExecutionStep,
           documentsObjectDefinition,
           "document");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -336,7 +326,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The name of the file.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -346,7 +336,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The kind of file, such as application/pdf.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -356,7 +346,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "Where the source system publishes the file. Part of iBabs refuses it; DocumentPdfById reads the copy of the platform.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -366,7 +356,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "Where the platform keeps its copy of the file.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -378,7 +368,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
 
       // meeting_entity_id is empty for register documents and motion attachments. To find what
       // such a document belongs to, use referenced_by_entity_id.
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -388,7 +378,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The meeting at which the document was last discussed; empty for a register document and for an attachment of a motion.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -400,7 +390,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
 
       // page_count is capped at 40 while source_page_count is not. A 120-page file gives 40 and
       // 120, so page_count cannot be used to measure the length of a file.
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -410,7 +400,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The number of pages the text was extracted from; at most 40.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -420,7 +410,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The number of pages of the file.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -430,7 +420,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "How well the text could be extracted, such as ok or suspect; a scan has no text.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -442,7 +432,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
       #endregion
 
       #region obv.Motions
-      ODataObjectDefinition motionsObjectDefinition = this.AddSimpleObject(
+      ODataObjectDefinition motionsObjectDefinition = this.AddObjectDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -459,14 +449,14 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           50000,
           "The motions and amendments, with their outcome. Around 40 percent have no text; the votes per member are in MotionVotes." + OpenBesluitvormingProvider.SnapshotHow);
 
-      SimpleAddProperty(
+      AddEntityFields(
           globalState,
           options,
           sqlExecutionStep,
           motionsObjectDefinition,
           "motion");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -476,7 +466,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "Motion or amendment, as the source system words it.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -488,7 +478,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
 
       // result is the normalised form of status, with five values. Filter on result rather than on
       // status, because status uses each source's own wording.
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -498,7 +488,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The outcome normalised: aangenomen, verworpen, ingetrokken, aangehouden or overig. overig also covers a tie and a status about the follow-up. Empty with votes present: the outcome was not written down.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -508,7 +498,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "A date the source system gives the motion, UTC.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -518,7 +508,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The description of the motion.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -528,7 +518,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The meeting in which it was decided; empty when the reference could not be resolved.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -538,7 +528,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The agenda item it was decided under.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -548,7 +538,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The raw text of the source system naming the agenda item, when no reference could be made.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -558,7 +548,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The document with the text of the motion.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -568,7 +558,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The members who submitted it, separated by a comma.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -580,7 +570,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
 
       // The party of a proposer is often missing here. The party of a vote is taken from
       // MotionVotes instead.
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -590,7 +580,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The parties derived from the proposers; often empty. For the party of a vote use MotionVotes.group_name.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -600,7 +590,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The number of votes in favour.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -610,7 +600,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The number of votes against.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -625,7 +615,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
       // The key is the pair of motion and voter, so there is at most one row per member per
       // motion. Abstentions and absences have no row, which means counting rows gives votes cast,
       // not members present.
-      ODataObjectDefinition motionVotesObjectDefinition = this.AddSimpleObject(
+      ODataObjectDefinition motionVotesObjectDefinition = this.AddObjectDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -642,7 +632,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           500000,
           "The vote of every member on every motion, where the council votes digitally: 67 of 142 iBabs municipalities in July 2026, no Notubiz source. Only voor and tegen exist; a member who abstained or was absent has no row." + OpenBesluitvormingProvider.SnapshotHow);
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -654,7 +644,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
 
       // voter_id is stable only within one source. The same id in two sources need not be the same
       // person, so join on it together with source_key.
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -664,7 +654,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           false,
           "The member; stable within one source, without a national register.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -674,7 +664,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           false,
           "The source.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -685,7 +675,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           "The name of the member as the source writes it.");
 
       // Only the two values voor and tegen occur, so this column cannot be empty.
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -695,7 +685,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           false,
           "voor or tegen.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -707,7 +697,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
 
       // The same party can appear under several spellings, so grouping by group_name splits it.
       // group_id is the better column for grouping within one source.
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -719,7 +709,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
       #endregion
 
       #region obv.Recordings
-      ODataObjectDefinition recordingsObjectDefinition = this.AddSimpleObject(
+      ODataObjectDefinition recordingsObjectDefinition = this.AddObjectDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -736,14 +726,14 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           3700,
           "The video and audio registrations of meetings. The transcript is in RecordingSegmentsById; the media are never stored by the platform." + OpenBesluitvormingProvider.SnapshotHow);
 
-      SimpleAddProperty(
+      AddEntityFields(
           globalState,
           options,
           sqlExecutionStep,
           recordingsObjectDefinition,
           "recording");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -753,7 +743,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The meeting recorded.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -763,7 +753,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "video or audio.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -773,7 +763,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The start of the registration, UTC.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -783,7 +773,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The length in seconds.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -793,7 +783,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The system publishing the registration.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -803,7 +793,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The page of the player of the source system.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -813,7 +803,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The file of the registration at the source system.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -823,7 +813,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The stream that can be played from any moment.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -833,7 +823,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The kind of file, such as video/mp4.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -843,7 +833,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The size of the file in bytes.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -853,7 +843,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The language of the transcript.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -863,7 +853,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "asr when the transcript is speech recognition: no reliable punctuation and no speakers.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -873,7 +863,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The number of fragments of the transcript.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -887,7 +877,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
       #region obv.RecordingChapters
       // Chapters are keyed by recording and start_seconds. Two chapters that start at the same
       // second of one recording would share a key.
-      ODataObjectDefinition recordingChaptersObjectDefinition = this.AddSimpleObject(
+      ODataObjectDefinition recordingChaptersObjectDefinition = this.AddObjectDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -904,7 +894,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           30000,
           "The chapters of the registrations: the timeline that ties the video to the agenda." + OpenBesluitvormingProvider.SnapshotHow);
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -915,7 +905,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           "The registration.");
 
       // start_seconds is part of the key, so it cannot be empty.
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -925,7 +915,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           false,
           "Where the chapter starts, in seconds from the start.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -935,7 +925,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           false,
           "The source.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -945,7 +935,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "Where it ends.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -955,7 +945,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           true,
           "The title, usually that of the agenda item.");
 
-      SimpleAddProperty(
+      AddFieldDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -979,7 +969,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
       {
         // The description is built from the table name, so "Committees" gives "The committees of
         // the organisation; …".
-        ODataObjectDefinition objectDefinition = this.AddSimpleObject(
+        ODataObjectDefinition objectDefinition = this.AddObjectDefinition(
           globalState,
           options,
           sqlExecutionStep,
@@ -997,14 +987,14 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           "The " + tableName.ToLowerInvariant() + " of the organisation; published by GemeenteOplossingen and Parlaeus sources only, and not documented by the platform." + OpenBesluitvormingProvider.SnapshotHow);
 
         // The key column differs per table: committee for Committees, party for Parties.
-        SimpleAddProperty(
+        AddEntityFields(
             globalState,
             options,
             sqlExecutionStep,
             objectDefinition,
             primaryKey);
 
-        SimpleAddProperty(
+        AddFieldDefinition(
             globalState,
             options,
             sqlExecutionStep,
@@ -1021,7 +1011,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
         // No cache: the feed is the thing to be read fresh.
         TableFunctionParameterList parameters = new TableFunctionParameterList(2);
         // The feed is always read for one source at a time, so the source is its first parameter.
-        parameters.Add(CreateTextParameter(globalState, options, "source_key", true, "The source, such as houten."));
+        parameters.Add(CreateTableFunctionParameter(globalState, options, "source_key", true, "The source, such as houten."));
         // from_seq is inclusive, so passing the last seq read would return that row again. Leaving
         // it empty reads the feed from its start.
         parameters.Add(new TableFunctionParameter(globalState, options, "from_seq", "int64", "number", false, null, "The first position to read, inclusive; from the start when empty. Store the highest seq read plus one to continue later."));
@@ -1030,7 +1020,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
         // /api/export/changes instead of the snapshot. It has no size figure, and its key is the
         // pair source_key and seq. Rows come in seq order, so to resume after reading up to seq
         // 4711, call again with from_seq 4712.
-        ODataObjectDefinition exportChangesDefinition = this.AddSimpleObject(
+        ODataObjectDefinition exportChangesDefinition = this.AddObjectDefinition(
             globalState,
             options,
             sqlExecutionStep,
@@ -1049,7 +1039,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
 
         // Because a seq is never reused, the highest seq stored is enough to continue without gaps
         // or repeats.
-        SimpleAddProperty(
+        AddFieldDefinition(
             globalState,
             options,
             sqlExecutionStep,
@@ -1059,7 +1049,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
             false,
             "The position in the feed; never reused.");
 
-        SimpleAddProperty(
+        AddFieldDefinition(
             globalState,
             options,
             sqlExecutionStep,
@@ -1069,7 +1059,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
             false,
             "The source.");
 
-        SimpleAddProperty(
+        AddFieldDefinition(
             globalState,
             options,
             sqlExecutionStep,
@@ -1079,7 +1069,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
             false,
             "upsert for a new or changed version, delete for a removal.");
 
-        SimpleAddProperty(
+        AddFieldDefinition(
             globalState,
             options,
             sqlExecutionStep,
@@ -1089,7 +1079,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
             false,
             "When the platform recorded it, UTC.");
 
-        SimpleAddProperty(
+        AddFieldDefinition(
             globalState,
             options,
             sqlExecutionStep,
@@ -1101,7 +1091,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
 
         // entity_type names six kinds of entity, while the description of entity_id names only
         // four.
-        SimpleAddProperty(
+        AddFieldDefinition(
             globalState,
             options,
             sqlExecutionStep,
@@ -1111,7 +1101,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
             false,
             "Meeting, Document, Motion, Recording, Committee or Party.");
 
-        SimpleAddProperty(
+        AddFieldDefinition(
             globalState,
             options,
             sqlExecutionStep,
@@ -1121,7 +1111,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
             true,
             "The council information system.");
 
-        SimpleAddProperty(
+        AddFieldDefinition(
             globalState,
             options,
             sqlExecutionStep,
@@ -1131,7 +1121,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
             true,
             "The id of the version.");
 
-        SimpleAddProperty(
+        AddFieldDefinition(
             globalState,
             options,
             sqlExecutionStep,
@@ -1141,7 +1131,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
             true,
             "The SHA-256 of the content.");
 
-        SimpleAddProperty(
+        AddFieldDefinition(
             globalState,
             options,
             sqlExecutionStep,
@@ -1152,7 +1142,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
             "The version of the record format.");
 
         // removal_reason is empty for older removals as well as for every upsert.
-        SimpleAddProperty(
+        AddFieldDefinition(
             globalState,
             options,
             sqlExecutionStep,
@@ -1164,7 +1154,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
 
         // This is filled only for a removal of a document at the source. Other rows leave it
         // empty.
-        SimpleAddProperty(
+        AddFieldDefinition(
             globalState,
             options,
             sqlExecutionStep,
@@ -1175,7 +1165,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
             "For a document removed at the source, the meeting it was taken off.");
 
         // For a delete, payload is empty, so a copy must use entity_id to know what to remove.
-        SimpleAddProperty(
+        AddFieldDefinition(
             globalState,
             options,
             sqlExecutionStep,

@@ -16,13 +16,13 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
     /// data.
     /// </summary>
     internal CacheSettings CreateThirtyDayCacheSettings(GlobalState owner, ExecutionOptions executionOptions)
-      => PredefinedCacheSettings.AllUserEnabledMax30DaysNoEncryptionSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.PlatformIndependent, IsPublicDataSource);
+      => PredefinedCacheSettings.AllUserEnabledMax30DaysNoEncryptionSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
     /// <summary>
     /// Same as the thirty-day settings, but limited to one day.
     /// </summary>
     internal CacheSettings CreateOneDayCacheSettings(GlobalState owner, ExecutionOptions executionOptions)
-      => PredefinedCacheSettings.AllUserEnabledMax1DayNoEncryptionSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.PlatformIndependent, IsPublicDataSource);
+      => PredefinedCacheSettings.AllUserEnabledMax1DayNoEncryptionSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
     
     /// <summary>
     /// Gets the text of a call to the API.
@@ -272,7 +272,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
     public override Boolean IsDataModelStatic
       => true;
     
-    public override (ActionResultStatus ActionResultStatus, PartitionInfo PartitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Boolean failWhenPartitionListNotAvailable)
+    public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Boolean failWhenPartitionListNotAvailable)
     {
       // Before the provider is opened no catalog call is made; the result is Fail with no
       // partition info.
@@ -283,7 +283,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
         PartitionInfo partitionInfoOpen
           = null;
 
-        return (ActionResultStatus.Fail, partitionInfoOpen);
+        return (ActionResultStatus.Error, partitionInfoOpen);
       }
 
       // The partition list is built once and kept; the second null check inside the lock stops
@@ -310,7 +310,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
       PartitionInfo partitionInfo
         = new PartitionInfo(owner, executionOptions, Manager, this, partitions, selectedPartitionCodesLocal.ToArray());
 
-      return (ActionResultStatus.Success, partitionInfo);
+      return (ActionResultStatus.Successful, partitionInfo);
     }
 
     /// <summary>
@@ -323,7 +323,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
       // there is no source context yet.
       JsonArray sources
         = OpenBesluitvormingJson.GetArray(
-            GetResponseJson(owner, executionOptions, sqlExecutionStep, "/api/sources", GetMetadataCacheSettings(owner, executionOptions).CloneAndMerge(owner, executionOptions, CacheType.PlatformIndependent, IsPublicDataSource), null, null, null, "DEFAULT", "sources"),
+            GetResponseJson(owner, executionOptions, sqlExecutionStep, "/api/sources", GetMetadataCacheSettings(owner, executionOptions).CloneAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource), null, null, null, "DEFAULT", "sources"),
             "sources");
 
       PartitionCollection result
@@ -375,20 +375,18 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           new Partition(
             owner,
             executionOptions,
-            partitionCode: key,
-            tenantCode: key,
-            label: label,
+            code: key,
+            shortName: key,
+            name: label,
             description: $"{label} ({organizationType}, {OpenBesluitvormingJson.GetString(source, "supplier")})",
+            allowWrite: false,
 
-            defaultPartition: false,
-            selected: isSelected,
+            isSelectedByDefault: false,
+            isSelected: isSelected,
             
-            isEnabled: true,
+            isActive: true,
 
-            organizationName: label + " (" + key + ")",
-
-            areaCode: organizationType,
-            countryCode: OpenBesluitvormingJson.GetString(source, "supplier")
+            companyName: label + " (" + key + ")"
     ));
       }
       
@@ -519,35 +517,35 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
       switch (context.Mode)
       {
         case ExportEntity.Sources: return EnumerateSources(context);
-        case ExportEntity.SourceStatus:
-        case ExportEntity.SourceImports:
-        case ExportEntity.SourceCoverage: return EnumerateSourceStatus(context);
-        case ExportEntity.Stats: return EnumerateStats(context);
+        case ExportEntity.SourceStatuses:
+        case ExportEntity.SupplierStatuses:
+        case ExportEntity.SourceCoverageMissingSamples: return EnumerateSourceStatus(context);
+        case ExportEntity.Statistics: return EnumerateStats(context);
         case ExportEntity.Meetings:
         // Several objects share one record type: Meetings and AgendaItems read meeting records,
         // Motions and Amendments motion records, Recordings and RecordingSegments recording
         // records.
-        case ExportEntity.AgendaItems: return ReadEntityRecords(context, "meeting");
+        case ExportEntity.MeetingAgendaItems: return ReadEntityRecords(context, "meeting");
         case ExportEntity.Documents: return ReadEntityRecords(context, "document");
         case ExportEntity.Motions:
-        case ExportEntity.Amendments: return ReadEntityRecords(context, "motion");
+        case ExportEntity.MotionVotes: return ReadEntityRecords(context, "motion");
         case ExportEntity.Recordings:
-        case ExportEntity.RecordingSegments: return ReadEntityRecords(context, "recording");
+        case ExportEntity.RecordingChapters: return ReadEntityRecords(context, "recording");
         case ExportEntity.Committees: return ReadEntityRecords(context, "committee");
         case ExportEntity.Parties: return ReadEntityRecords(context, "party");
-        case ExportEntity.Changes: return EnumerateChanges(context);
+        case ExportEntity.ExportChanges: return EnumerateChanges(context);
         case ExportEntity.SearchResults: return EnumerateSearchResults(context);
-        case ExportEntity.Persons:
-        case ExportEntity.Memberships:
-        case ExportEntity.Organizations:
-        case ExportEntity.Posts:
-        case ExportEntity.Votes:
-        case ExportEntity.VoteEvents:
-        case ExportEntity.Decisions:
-        case ExportEntity.Events:
-        case ExportEntity.NewsItems: return EnumerateEntityRows(context);
-        case ExportEntity.PdfDocuments: return ReadPdfDocuments(context);
-        case ExportEntity.PdfPages: return ReadPdfPages(context);
+        case ExportEntity.MeetingById:
+        case ExportEntity.DocumentById:
+        case ExportEntity.MotionById:
+        case ExportEntity.MeetingAgendaItemsById:
+        case ExportEntity.MeetingDocumentsById:
+        case ExportEntity.MeetingMotionsById:
+        case ExportEntity.MeetingRecordingsById:
+        case ExportEntity.RecordingSegmentsById:
+        case ExportEntity.DocumentTextById: return EnumerateEntityRows(context);
+        case ExportEntity.DocumentPdfById: return ReadPdfDocuments(context);
+        case ExportEntity.DocumentPageImageById: return ReadPdfPages(context);
 
         // An export entity without a reader fails with itgenobv016 rather than returning no rows.
         default:
