@@ -104,6 +104,7 @@ public static class Providers
         ["Smartsheet"] = typeof(SmartsheetProvider),
         // issue 46 (i46a): 021's SaaS families, part 3
         ["OpenBesluitvorming"] = typeof(Draritix.Data.Providers.OpenBesluitvorming.OpenBesluitvormingProvider),
+        ["SnelStart"] = typeof(Draritix.Data.Providers.Snelstart.SnelstartProvider),
     };
 
     /// <summary>

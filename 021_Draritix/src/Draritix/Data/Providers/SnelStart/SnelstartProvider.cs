@@ -19,7 +19,7 @@ namespace Draritix.Data.Providers.Snelstart
   /// 
   /// Created on 2022-04-01.
   /// </summary>
-  public partial class SnelstartProvider : ODataProvider 
+  public partial class SnelstartProvider : JsonProviderFromHttpBase 
   {
     private const string ProviderName = "Snelstart";
 
@@ -43,7 +43,7 @@ namespace Draritix.Data.Providers.Snelstart
     /// <summary>
     /// Creates the provider.
     /// </summary>
-    public SnelstartProvider(GlobalState owner, ExecutionOptions executionOptions) : base(owner, executionOptions)
+    public SnelstartProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) : base(owner, executionOptions, sqlExecutionStep)
     {
       // Most presentation values are empty strings, and the logon and password modes take the enum
       // default.
@@ -76,10 +76,10 @@ namespace Draritix.Data.Providers.Snelstart
     /// <summary>
     /// Inject the metadata way to early for UI processing.
     /// </summary>
-    protected override void RegisterDataContainerMetadata(GlobalState owner, ExecutionOptions executionOptions, IConnection connection, DataContainerMetadata dataContainerMetadata) 
+    protected override void RegisterDataContainerMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IConnection connection, DataContainerMetadata dataContainerMetadata) 
     {
       // The base registration runs first, and the entity and its fields are added on top of it.
-      base.RegisterDataContainerMetadata(owner, executionOptions, connection, dataContainerMetadata);
+      base.RegisterDataContainerMetadata(owner, executionOptions, sqlExecutionStep, connection, dataContainerMetadata);
       
       string catalog = MainCatalog;
             
@@ -87,57 +87,52 @@ namespace Draritix.Data.Providers.Snelstart
       // selection.
       TableFunctionParameterList parametersFields = new TableFunctionParameterList();
       
-      parametersFields.Add(owner, executionOptions, "Table name", ODataTokens.ODATA_DATATYPE_TEXT, true);
+      parametersFields.Add(owner, executionOptions, "Table name", EdmDataType.String, true);
 
       TableFunctionParameterList parametersGet = new TableFunctionParameterList();
       
-      parametersGet.Add(owner, executionOptions, "Resource", ODataTokens.ODATA_DATATYPE_TEXT, true);
-      parametersGet.Add(owner, executionOptions, "Filter", ODataTokens.ODATA_DATATYPE_TEXT, true);
+      parametersGet.Add(owner, executionOptions, "Resource", EdmDataType.String, true);
+      parametersGet.Add(owner, executionOptions, "Filter", EdmDataType.String, true);
       
       TableFunctionParameterList parametersRowCount = new TableFunctionParameterList();
       
-      parametersRowCount.Add(owner, executionOptions, "Resource", ODataTokens.ODATA_DATATYPE_TEXT, true);
+      parametersRowCount.Add(owner, executionOptions, "Resource", EdmDataType.String, true);
       
       TableFunctionParameterList parametersGetKvk = new TableFunctionParameterList();
       
-      parametersGetKvk.Add(owner, executionOptions, "Resource", ODataTokens.ODATA_DATATYPE_TEXT, true);
+      parametersGetKvk.Add(owner, executionOptions, "Resource", EdmDataType.String, true);
 
       // The entity is created before its fields because each AddField call refers to it through
       // fakturen.Name. It is a dictionary with dynamic JSON column loading, and updates are off
       // while inserts are on.
-      ODataObjectDefinition fakturen = AddODataEntity(owner, executionOptions, dataContainerMetadata, catalog, MainCatalog,
+      // No file holds the service URL of the invoices (the third value, empty): the registration fails with the base's
+      // own error for it (itgenoda757). The newer form has no settings for the values the older form named
+      // hideWhenNotSelected, isDictionary and useDynamicJsonColumnLoading (true), isSelectForUpdateSupported and
+      // isInsertIntoSupported (false), nonLicensedObjectMessage and the grants tables (null).
+      ODataObjectDefinition fakturen = AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalog, MainCatalog,
         "Fakturen", 
         "Faktuur", "", "", null, null, false, 
         null,
-        ODataFieldSelectionMethod.FunctionPerResource, null, null, null, null, null,
+        ODataFieldSelectionMethod.NotRequired, null, null, null, null, null,
         "faktuur_lijsten", 
         parametersFields  , null, null, 
         null,
-        hideWhenNotSelected: true,
-        isSelectForUpdateSupported: false,
-        isInsertIntoSupported: false,
-        isUpdateSupported: false,
-        nonLicensedObjectMessage: null,
-        grantsTable: null, 
-        columnGrantsTable: null,
-        uniqueTableGrantsTable: null,
-        isDictionary: true,
-        useDynamicJsonColumnLoading: true,
-        isInsertSupported: true
+        canUpdate: false,
+        canInsert: true
       );
 
       // Each field maps a text column to a source path of the same name.
-      AddField(owner, executionOptions, dataContainerMetadata, catalog, MainCatalog, fakturen.Name, "boekstuk_nr", ODataTokens.ODATA_DATATYPE_TEXT, true, null, null, null, "boekstuk_nr");
+      AddField(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalog, MainCatalog, fakturen.TableName, "boekstuk_nr", EdmDataType.String, true, null, null, null, "boekstuk_nr");
 
-      AddField(owner, executionOptions, dataContainerMetadata, catalog, MainCatalog, fakturen.Name, "konto_nr", ODataTokens.ODATA_DATATYPE_TEXT, true, null, null, null, "konto_nr");
+      AddField(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalog, MainCatalog, fakturen.TableName, "konto_nr", EdmDataType.String, true, null, null, null, "konto_nr");
 
-      AddField(owner, executionOptions, dataContainerMetadata, catalog, MainCatalog, fakturen.Name, "contact_id", ODataTokens.ODATA_DATATYPE_TEXT, true, null, null, null, "contact_id");
+      AddField(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalog, MainCatalog, fakturen.TableName, "contact_id", EdmDataType.String, true, null, null, null, "contact_id");
 
-      AddField(owner, executionOptions, dataContainerMetadata, catalog, MainCatalog, fakturen.Name, "subsidiecode", ODataTokens.ODATA_DATATYPE_TEXT, true, null, null, null, "subsidiecode");
+      AddField(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalog, MainCatalog, fakturen.TableName, "subsidiecode", EdmDataType.String, true, null, null, null, "subsidiecode");
 
-      AddField(owner, executionOptions,
-        dataContainerMetadata, catalog, MainCatalog, fakturen.Name,
-        "type", ODataTokens.ODATA_DATATYPE_TEXT, true, null, null, null, "type");
+      AddField(owner, executionOptions, sqlExecutionStep,
+        dataContainerMetadata, catalog, MainCatalog, fakturen.TableName,
+        "type", EdmDataType.String, true, null, null, null, "type");
     }
     #endregion
     #region ._Locality.............................................            
@@ -213,7 +208,7 @@ namespace Draritix.Data.Providers.Snelstart
     /// <summary>
     /// URL with the documentation for technical users.
     /// </summary>
-    public override string TechnicalDocumentationURL => technicalDocumentationUrl;
+    public override string PlatformTechnicalDocumentationURL => technicalDocumentationUrl;
 
     /// <summary>
     /// The curated support page with general information.
@@ -326,15 +321,15 @@ namespace Draritix.Data.Providers.Snelstart
     /// <summary>
     /// Check that the base URLs are OK.
     /// </summary>
-    protected override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions)
+    public override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     {
       // Writes a trace line naming this step before the URL is set.
       DraritixTrace.WriteLine(owner, executionOptions, ResourceNamespace + ":" + ResourceRoot + ".Json_API_Key");
 
       // The base URL must be set before the base check runs, so that the check sees this value.
-      ApiBaseUrl = "https://api.sbx.snelstart.nl/v2";
+      SetApiBaseUrl(owner, executionOptions, "https://api.sbx.snelstart.nl/v2");
 
-      base.CheckUrls(owner, executionOptions);
+      base.CheckUrls(owner, executionOptions, sqlExecutionStep);
     }
     #endregion
     #region .._Sessions............................................
@@ -343,7 +338,7 @@ namespace Draritix.Data.Providers.Snelstart
     /// with a message. This methods extracts that information.
     /// </summary>
 #pragma warning disable 1591
-    public override ODataErrorProcessingInstructions GetErrorFromResponseContent(GlobalState owner, ExecutionOptions executionOptions, string responseText, ObjectDefinition objectDefinition, QueryObject queryObject, string partitionCode, HttpWebResponse httpWebResponse, ParameterList parameters, string url, DateTime occurredUtc)
+    public override ODataErrorProcessingInstructions GetErrorFromResponseContent(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string responseText, ObjectDefinition objectDefinition, QueryObject queryObject, string partitionCode, HttpWebResponsePayload httpWebResponse, ParameterList parameters, string url, DateTime occurredUtc)
 #pragma warning restore 1591
     {
       // Check for a valid JSON response.
@@ -361,7 +356,7 @@ namespace Draritix.Data.Providers.Snelstart
             owner, executionOptions,
             rawError.error_code.ToString(), rawError.error_description,
             null, null, null, // details, logErrorId, correlationId,
-            occurredUtc);
+            occurredUtc, Name, objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), partitionCode);
 
           return new ODataErrorProcessingInstructions(o2);
         }
@@ -376,7 +371,7 @@ namespace Draritix.Data.Providers.Snelstart
     /// Performs an active login.
     /// </summary>
 #pragma warning disable 1591
-    protected override bool Login(GlobalState owner, ExecutionOptions executionOptions, Credentials credentials)
+    protected override bool Login(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Credentials credentials)
 #pragma warning restore 1591
     {
       // No login request is made. A login always reports success.
@@ -387,9 +382,11 @@ namespace Draritix.Data.Providers.Snelstart
     /// Ensures authentication is performed for the current HTTPWebRequest.
     /// </summary>
 #pragma warning disable 1591
-    protected override void AddAuthenticationToRequest(GlobalState owner, ExecutionOptions executionOptions, HttpWebRequest request)
+    protected override void AddAuthenticationToRequest(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IDraritixHttpRequest request)
 #pragma warning restore 1591
     {
+      // No file shows how SnelStart authenticates (the key of the subscription, the token request that Auth's
+      // TokenResponse answers, ApplicationKey's value): the requests go without it.
     }
     #endregion
     #region .._Monitoring..........................................
@@ -402,11 +399,11 @@ namespace Draritix.Data.Providers.Snelstart
     #endregion
     #region .._Retrieval...........................................
 #pragma warning disable 1591
-    public override void OnAfterOpen(GlobalState owner, ExecutionOptions executionOptions)
+    protected override void OnAfterOpenInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string context)
 #pragma warning restore 1591
     {
       // Base opening runs first so that the ID and language set below are not overwritten by it.
-      base.OnAfterOpen(owner, executionOptions);
+      base.OnAfterOpenInternal(owner, executionOptions, sqlExecutionStep, context);
       
       DraritixTrace.WriteLine(owner, executionOptions, ResourceNamespace + ":" + ResourceRoot + ".OnAfterOpen()");
 
@@ -476,17 +473,17 @@ namespace Draritix.Data.Providers.Snelstart
                         // and ({{VALUE}} <= 9)".
                         filterPart.Append(string.Format(@"({0} <= {{{{VALUE}}}}) and ({{{{VALUE}}}} <= {1})", filter.Value, filter.Value2));
                       break;
-                    case CompareOperator.Equal:
+                    case CompareOperator.Equals:
                       // Equal is the only handled operator that leaves completePart unset. Its
                       // part therefore has no "$filter=" prefix and is SourcePath followed by "(x
                       // eq '{{VALUE}}')", with the placeholder quoted.
                       filterPart.Append(string.Format(@"({0} eq '{{{{VALUE}}}}')", filter.Value));
                       break;
-                    case CompareOperator.GreaterOrEqual:
+                    case CompareOperator.MoreThanOrEqual:
                         completePart = "$filter=";
                         filterPart.Append(string.Format(@"({0} ge {{{{VALUE}}}})", filter.Value));
                       break;
-                    case CompareOperator.Greater:
+                    case CompareOperator.MoreThan:
                         completePart = "$filter=";
                         filterPart.Append(string.Format(@"({0} gt {{{{VALUE}}}})", filter.Value));
                       break;
@@ -494,11 +491,11 @@ namespace Draritix.Data.Providers.Snelstart
                         completePart = "$filter=";
                         filterPart.Append(string.Format(@"({0} in ({{{{VALUE}}}}))", filter.Value));
                       break;
-                    case CompareOperator.LessOrEqual:
+                    case CompareOperator.LessThanOrEqual:
                         completePart = "$filter=";
                         filterPart.Append(string.Format(@"({0} le {{{{VALUE}}}})", filter.Value));
                       break;
-                    case CompareOperator.Less:
+                    case CompareOperator.LessThan:
                         completePart = "$filter=";
                         filterPart.Append(string.Format(@"({0} lt {{{{VALUE}}}})", filter.Value));
                       break;
@@ -513,10 +510,6 @@ namespace Draritix.Data.Providers.Snelstart
                     case CompareOperator.NotLike:
                         completePart = "$filter=";
                         filterPart.Append(string.Format(@"not contains({0},{{{{VALUE}}}})", filter.Value));
-                      break;
-                    case CompareOperator.NotNull:
-                        completePart = "$filter=";
-                        filterPart.Append(string.Format(@"({0} ne null)", filter.Value));
                       break;
                     // An operator with no case here goes to the client-side list, but SourcePath
                     // and "&" are still appended to the result below.
@@ -565,8 +558,7 @@ namespace Draritix.Data.Providers.Snelstart
         if (simpleFilter == null ||
             !string.Equals(simpleFilter.Field?.Name, objectDefinition.PrimaryKeyField, StringComparison.OrdinalIgnoreCase))
         {
-          throw new DraritixSystemException(owner, executionOptions, "Missing condition for update", "UPDATE requires an equal comparison to the Id",
-            occurredOnUtc: null, dataContainerKind: null, dataContainerName: null);
+          throw new DraritixSystemException(owner, executionOptions, "Missing condition for update", "UPDATE requires an equal comparison to the Id");
         }
 
         object idToDelete = simpleFilter.Value;
@@ -598,8 +590,7 @@ namespace Draritix.Data.Providers.Snelstart
         if (simpleFilter == null ||
             !string.Equals(simpleFilter.Field?.Name, objectDefinition.PrimaryKeyField, StringComparison.OrdinalIgnoreCase))
         {
-          throw new DraritixSystemException(owner, executionOptions, "Missing condition for deletes", "DELETE requires an equal comparison to the Id",
-            occurredOnUtc: null, dataContainerKind: null, dataContainerName: null);
+          throw new DraritixSystemException(owner, executionOptions, "Missing condition for deletes", "DELETE requires an equal comparison to the Id");
         }
 
         object idToDelete = simpleFilter.Value;
@@ -642,11 +633,11 @@ namespace Draritix.Data.Providers.Snelstart
     /// custom filter on the instance level, if set.
     /// </summary>
 #pragma warning disable 1591
-    protected override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, bool failWhenPartitionListNotAvailable)
+    public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, bool failWhenPartitionListNotAvailable)
     {
       // Success is returned with no partition lists, even when failWhenPartitionListNotAvailable
       // is true, because partitions are not supported.
-      return (ActionResultStatus.Success, new PartitionInfo(owner, executionOptions, Manager, this, null, null));
+      return (ActionResultStatus.Successful, new PartitionInfo(owner, executionOptions, Manager, this, null, null));
     }
 #pragma warning restore 1591
     
