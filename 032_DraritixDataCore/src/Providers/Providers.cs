@@ -105,6 +105,7 @@ public static class Providers
         // issue 46 (i46a): 021's SaaS families, part 3
         ["OpenBesluitvorming"] = typeof(Draritix.Data.Providers.OpenBesluitvorming.OpenBesluitvormingProvider),
         ["SnelStart"] = typeof(Draritix.Data.Providers.Snelstart.SnelstartProvider),
+        ["Stripo"] = typeof(Draritix.Data.Providers.Stripo.StripoProvider),
     };
 
     /// <summary>

@@ -15,7 +15,7 @@ namespace Draritix.Data.Providers.Stripo;
 public partial class StripoProvider : JsonProviderFromHttpBase, IFileManagementProvider, IFileManagementWebAddressProvider
 {
     /// <inheritdoc/>
-    public override Editability PasswordMode => Editability.Mandatory;
+    public override Editability PasswordMode => Editability.Editable;
 
     /// <inheritdoc/>
     public override Guid DefaultConnectionId => new Guid("0EB3FE3A-4C6F-4FAB-A307-93660CE76406");
@@ -52,7 +52,7 @@ public partial class StripoProvider : JsonProviderFromHttpBase, IFileManagementP
 
     /// <inheritdoc/>
     public override IReadOnlyDictionary<string, DiscretionType> AssessedDiscretionTypes =>
-        StripoDiscretionTypes.Types;
+        DiscretionRegistry2.ColumnDiscretions;
 
 
     /// <inheritdoc/>
@@ -118,18 +118,17 @@ public partial class StripoProvider : JsonProviderFromHttpBase, IFileManagementP
                 true,
                 true,
                 false,
-                ProviderAttributeValueDisplaySecurityLevel.All,
+                ProviderAttributeValueDisplaySecurityLevel.Show,
                 null,
                 ProviderAttributeCategories.Behaviour.DisplayOrderBandStart + 10,
-                ProviderAttributeCategories.Behaviour,
-                allowInConfigurationLink: true)
+                ProviderAttributeCategories.Behaviour)
         );
 
         return providerAttributes;
     }
 
     /// <inheritdoc/>
-    protected override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    public override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     {
         DraritixTrace.WriteLine(owner, executionOptions, "Configure URLs of Stripo provider.", "itgenstp301");
 
@@ -182,7 +181,8 @@ public partial class StripoProvider : JsonProviderFromHttpBase, IFileManagementP
             false,
             out var executionStatistics,
             out _,
-            null);
+            null,
+            true);
 
         // An invalid key is detected by status before any parsing. Other failing statuses still
         // reach the parse below.
@@ -331,7 +331,7 @@ public partial class StripoProvider : JsonProviderFromHttpBase, IFileManagementP
     {
         // These are cache settings for login and default sends, cloned from a predefined
         // all-users-disabled set rather than taken from the execution options.
-        return PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.AllUsers, IsPublicDataSource);
+        return PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
     }
 
 
@@ -390,7 +390,9 @@ public partial class StripoProvider : JsonProviderFromHttpBase, IFileManagementP
                 null,
                 true,
                 out executionStatistics,
-                out _);
+                out _,
+                null,
+                true);
 
             return result;
         }
@@ -716,7 +718,7 @@ public partial class StripoProvider : JsonProviderFromHttpBase, IFileManagementP
         // Partitions are not supported, so the list is always empty and the result is reported as
         // a success.
         return new ValueTuple<ActionResultStatus, PartitionInfo> (
-            ActionResultStatus.Success, 
+            ActionResultStatus.Successful, 
             new PartitionInfo(
                 owner, 
                 executionOptions, 
@@ -823,7 +825,7 @@ from   Stripo.Account.OrganizationLimits olt";
         // case. Other operators are ignored.
         foreach (SimpleFilter filter in queryObject.GetAllFilters())
         {
-            if (filter.CompareOperator == CompareOperator.Eq &&
+            if (filter.CompareOperator == CompareOperator.Equals &&
                 string.Equals(filter.Field?.Name, columnName, StringComparison.OrdinalIgnoreCase))
             {
                 return DataBasicUtility.ConvertToString(owner, executionOptions, filter.Value);

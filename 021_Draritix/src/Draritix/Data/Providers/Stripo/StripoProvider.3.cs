@@ -322,8 +322,7 @@ namespace Draritix.Data.Providers.Stripo
               resourceId);
         }
 
-        protected override (ActionResultStatus status, InsertResponse?
-            insertResponse) InsertReturningMessage(
+        protected override (ActionResultStatus, InsertResponse?) InsertReturningMessage(
             GlobalState owner,
             ExecutionOptions executionOptions,
             SqlExecutionStep? sqlExecutionStep,
@@ -359,10 +358,10 @@ namespace Draritix.Data.Providers.Stripo
 
             switch (apiRequestOptions.Operation)
             {
-                case TableKind.A:
-                case TableKind.c:
+                case TableKind.Emails:
+                case TableKind.Templates:
                     {
-                        var isEmail = apiRequestOptions.Operation == TableKind.A;
+                        var isEmail = apiRequestOptions.Operation == TableKind.Emails;
                         var folderBodyField = isEmail
                                                   ? "emailName"
                                                   : "templateName";
@@ -479,10 +478,10 @@ namespace Draritix.Data.Providers.Stripo
                         break;
                     }
 
-                case TableKind.C:
-                case TableKind.E:
+                case TableKind.EmailFolders:
+                case TableKind.TemplateFolders:
                     {
-                        var isEmail = apiRequestOptions.Operation == TableKind.C;
+                        var isEmail = apiRequestOptions.Operation == TableKind.EmailFolders;
 
                         var requestBody = new JsonObject
                         {
@@ -505,7 +504,7 @@ namespace Draritix.Data.Providers.Stripo
                         break;
                     }
 
-                case TableKind.G:
+                case TableKind.SrtTransformers:
                     {
                         var name = apiRequestOptions.GetRequiredText("name");
 
@@ -529,7 +528,7 @@ namespace Draritix.Data.Providers.Stripo
                            apiRequestOptions.Definition.CallSafeName);
             }
 
-            return (ActionResultStatus.Executed,
+            return (ActionResultStatus.Successful,
                     new InsertResponse(identifier,
                                        1,
                                        apiResponse?.ToJsonString()
@@ -579,8 +578,7 @@ namespace Draritix.Data.Providers.Stripo
             return result;
         }
 
-        protected override (ActionResultStatus status, long?
-                unaffectedRows) UpdateReturningMessage(
+        protected override (ActionResultStatus, long) UpdateReturningMessage(
                 GlobalState owner,
                 ExecutionOptions executionOptions,
                 EntityFieldCollection? entityFields,
@@ -610,10 +608,10 @@ namespace Draritix.Data.Providers.Stripo
 
             switch (apiRequestOptions.Operation)
             {
-                case TableKind.A:
-                case TableKind.c:
+                case TableKind.Emails:
+                case TableKind.Templates:
                     {
-                        var isEmail = apiRequestOptions.Operation == TableKind.A;
+                        var isEmail = apiRequestOptions.Operation == TableKind.Emails;
 
                         // preheader can be changed only when isEmail is true.
                         if (isEmail)
@@ -668,7 +666,7 @@ namespace Draritix.Data.Providers.Stripo
                         break;
                     }
 
-                case TableKind.G:
+                case TableKind.SrtTransformers:
                     {
                         apiRequestOptions.CheckChangeableColumns(["configuration"]);
 
@@ -700,7 +698,7 @@ namespace Draritix.Data.Providers.Stripo
             }
 
             // One row is reported per statement, since the key names a single resource.
-            return (ActionResultStatus.Executed,
+            return (ActionResultStatus.Successful,
                     1
                    );
         }
@@ -766,7 +764,7 @@ namespace Draritix.Data.Providers.Stripo
                     saveRequestView);
         }
 
-        protected override (ActionResultStatus status, long? unaffectedRows) DeleteReturningMessage(
+        protected override (ActionResultStatus status, long affected) DeleteReturningMessage(
                                                                                                     GlobalState owner,
                                                                                                     ExecutionOptions executionOptions,
                                                                                                     SqlExecutionStep? sqlExecutionStep,
@@ -798,19 +796,19 @@ namespace Draritix.Data.Providers.Stripo
             // those inserted through the folder endpoints, ends in the validation error.
             switch (apiRequestOptions.Operation)
             {
-                case TableKind.A:
+                case TableKind.Emails:
                     apiRequestOptions.CallProviderEndpoint("DELETE",
                                        $@"/v1/emails/{UrlEncode(apiRequestOptions.GetKeyColumnValue("email_id"))}",
                                        null);
                     break;
 
-                case TableKind.c:
+                case TableKind.Templates:
                     apiRequestOptions.CallProviderEndpoint("DELETE",
                                        $@"/v1/templates/{UrlEncode(apiRequestOptions.GetKeyColumnValue("template_id"))}",
                                        null);
                     break;
 
-                case TableKind.G:
+                case TableKind.SrtTransformers:
                     apiRequestOptions.CallProviderEndpoint("DELETE",
                             $@"/v1/srt?name={UrlEncode(apiRequestOptions.GetKeyColumnValue("name"))}",
                             null);
@@ -821,7 +819,7 @@ namespace Draritix.Data.Providers.Stripo
                            apiRequestOptions.Definition.CallSafeName);
             }
 
-            return (ActionResultStatus.Executed,
+            return (ActionResultStatus.Successful,
                     1
                    );
         }

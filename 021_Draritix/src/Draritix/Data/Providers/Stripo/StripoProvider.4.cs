@@ -14,11 +14,9 @@ using System.Text.Json.Serialization;
 using App.Discretion;
 using Draritix.Basics;
 using Draritix.Configuration;
-using Draritix.Data.Exceptions;
 using Draritix.Data.Providers;
 using Draritix.Data.Providers.FileManagement;
 using Draritix.Data.Providers.OData;
-using Draritix.Util;
 
 using DataBasicUtility = Draritix.Basics.DataBasicUtility;
 
@@ -217,7 +215,7 @@ public partial class StripoProvider
 
           // Content lives in a separate table keyed by the email or template id. Without a
           // matching row the file has no content and null is returned.
-          var row = Fetch(owner, executionOptions, isEmail ? emailContentsTable : templateContentsTable, ["html"], null, null, [(isEmail ? "email_id" : "template_id", CompareOperator.Equal, (object?)ParseId(file.Id))], true, null).FirstOrDefault();
+          var row = Fetch(owner, executionOptions, isEmail ? emailContentsTable : templateContentsTable, ["html"], null, null, [(isEmail ? "email_id" : "template_id", CompareOperator.Equals, (object?)ParseId(file.Id))], true, null).FirstOrDefault();
 
           if (row != null)
           {

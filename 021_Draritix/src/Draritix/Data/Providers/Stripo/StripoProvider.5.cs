@@ -1,7 +1,6 @@
 using App.Discretion;
 
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.OData;
 
 using System.Collections.Generic;

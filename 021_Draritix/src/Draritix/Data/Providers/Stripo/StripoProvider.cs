@@ -884,7 +884,7 @@ public partial class StripoProvider : JsonProviderFromHttpBase, IFileManagementP
     /// A user logon code must always be supplied and can be edited, and there is no default code or
     /// password to fall back on.
     /// </summary>
-    public override Editability UserLogonCodeMode => Editability.RequiredAndEditable;
+    public override Editability UserLogonCodeMode => Editability.Editable;
 
     public override bool UseSystemTextJson => true;
 
