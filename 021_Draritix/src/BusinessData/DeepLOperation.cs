@@ -47,4 +47,18 @@ internal enum DeepLOperation
     Value38 = 38,
     Value39 = 39,
     Value40 = 40,
+
+    // The names the table registrations give the values their readers take (DeepLProvider.3.cs, .4.cs and .5.cs).
+    fenladex_dpl_document_statuses_by_id = Value15,
+    fenladex_dpl_document_results_by_id = Value16,
+    fenladex_dpl_quality_evaluations_by_job_id = Value17,
+    fenladex_dpl_quality_evaluation_segments = Value18,
+    fenladex_dpl_quality_evaluation_issues = Value19,
+    fenladex_dpl_quality_evaluation_terms = Value20,
+    StyleRuleLists = Value24,
+    StyleRuleListConfiguredRules = Value25,
+    StyleRuleListCustomInstructions = Value26,
+    DeveloperKeys = Value38,
+    UsageAnalytics = Value39,
+    CustomTagUsageAnalytics = Value40,
 }

@@ -38,7 +38,7 @@ internal static class JsonHelpers
         }
     }
 
-    internal static string GetPropertyText(JsonNode p, string propertyName) => GetScalarText(p is JsonObject jo && jo.TryGetPropertyValue(propertyName, out JsonNode v) ? v : null);
+    internal static string GetPropertyText(this JsonNode p, string propertyName) => GetScalarText(p is JsonObject jo && jo.TryGetPropertyValue(propertyName, out JsonNode v) ? v : null);
     /// <summary>
     /// Numbers come back as their raw JSON text, so no precision is lost. Objects, arrays and null
     /// give null.
@@ -67,12 +67,12 @@ internal static class JsonHelpers
     /// Parsing through decimal accepts "12.0" and "1e3". The cast truncates, so 12.9 becomes 12,
     /// and a value outside the long range throws OverflowException.
     /// </summary>
-    internal static long? GetPropertyLong(JsonNode node, string p) => !(GetPropertyText(node, p) is { } s && decimal.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out decimal d)) ? null : (long)d;
+    internal static long? GetPropertyLong(this JsonNode node, string p) => !(GetPropertyText(node, p) is { } s && decimal.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out decimal d)) ? null : (long)d;
     internal static decimal? GetPropertyDecimal(JsonNode node, string p) => !(GetPropertyText(node, p) is { } s && decimal.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out decimal d)) ? null : d;
     /// <summary>
     /// Matches only lowercase "true" or "false", so a string such as "True" gives null.
     /// </summary>
-    internal static bool? GetPropertyBool(JsonNode node, string p) => GetPropertyText(node, p) switch {
+    internal static bool? GetPropertyBool(this JsonNode node, string p) => GetPropertyText(node, p) switch {
         "true" => true,
         "false" => false,
         _ => null
@@ -86,7 +86,7 @@ internal static class JsonHelpers
     /// Never returns null. A missing or non-array property gives a new empty array that is not
     /// attached to the node.
     /// </summary>
-    internal static JsonArray GetPropertyArray(JsonNode node, string p) => node is JsonObject jo && jo.TryGetPropertyValue(p, out JsonNode v) && v is JsonArray ja
+    internal static JsonArray GetPropertyArray(this JsonNode node, string p) => node is JsonObject jo && jo.TryGetPropertyValue(p, out JsonNode v) && v is JsonArray ja
         ? ja
         : new JsonArray();
     internal static JsonNode DeepCloneNode(JsonNode p) => p?.DeepClone();
@@ -94,7 +94,7 @@ internal static class JsonHelpers
     /// The value is cloned so it can be added under another parent, since a node may have only one
     /// parent.
     /// </summary>
-    internal static JsonNode GetPropertyClone(JsonNode p, string propertyName) => p is JsonObject jo && jo.TryGetPropertyValue(propertyName, out JsonNode v)
+    internal static JsonNode GetPropertyClone(this JsonNode p, string propertyName) => p is JsonObject jo && jo.TryGetPropertyValue(propertyName, out JsonNode v)
         ? DeepCloneNode(v)
         : null;
 }

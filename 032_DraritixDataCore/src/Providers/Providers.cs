@@ -106,6 +106,7 @@ public static class Providers
         ["OpenBesluitvorming"] = typeof(Draritix.Data.Providers.OpenBesluitvorming.OpenBesluitvormingProvider),
         ["SnelStart"] = typeof(Draritix.Data.Providers.Snelstart.SnelstartProvider),
         ["Stripo"] = typeof(Draritix.Data.Providers.Stripo.StripoProvider),
+        ["DeepL"] = typeof(Draritix.Data.Providers.DeepL.DeepLProvider),
     };
 
     /// <summary>

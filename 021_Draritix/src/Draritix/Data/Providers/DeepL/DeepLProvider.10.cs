@@ -4,7 +4,6 @@ using System.Text.Json.Nodes;
 
 using BusinessData;
 using Draritix.Basics;
-using Draritix.Data.CommandProcessor;
 using Draritix.Data.Providers.OData;
 
 namespace Draritix.Data.Providers.DeepL;
@@ -256,7 +255,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 
 		// identityOut stays null for tables keyed by parent ids and language pairs. The raw
 		// response JSON is returned as the message.
-		return (ActionResultStatus.OkDoWaitStable, new InsertResponse(identityOut, 1,
+		return (ActionResultStatus.Successful, new InsertResponse(identityOut, 1,
 			result?.ToJsonString()));
 	}
 
@@ -333,7 +332,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 					// If the entry is already gone, 0 rows are reported and nothing is sent.
 					int index = entries.FindIndex(e => e.SourceText == sourceTextOld);
 					if (index < 0)
-						return (ActionResultStatus.OkDoWaitStable, 0);
+						return (ActionResultStatus.Successful, 0);
 
 					// A column that is not supplied keeps its current value, so a source-only
 					// change keeps the old target text.
@@ -365,7 +364,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 				// nothing.
 				if (rules[icx.GetKeyValue("category")] is not JsonObject categoryRules
 				    || !categoryRules.ContainsKey(icx.GetKeyValue("rule")))
-					return (ActionResultStatus.OkDoWaitStable, 0);
+					return (ActionResultStatus.Successful, 0);
 
 				categoryRules[icx.GetKeyValue("rule")] = icx.GetRequiredValue("value");
 				icx.SendRequest("PUT", $"/v3/style_rules/{EscapeId(styleId)}/configured_rules", rules, false);
@@ -468,7 +467,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 
 		// Every handled update that reaches this point reports one row. Cases with nothing to
 		// change returned 0 earlier.
-		return (ActionResultStatus.OkDoWaitStable, 1);
+		return (ActionResultStatus.Successful, 1);
 	}
 
 	protected override (ActionResultStatus, long) DeleteReturningMessage(GlobalState owner,
@@ -507,7 +506,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 				// Every entry with this source text is removed. If the list is left empty,
 				// SyncGlossaryDictionary deletes the whole dictionary.
 				if (entries.RemoveAll(e => e.SourceText == sourceText) == 0)
-					return (ActionResultStatus.OkDoWaitStable, 0);
+					return (ActionResultStatus.Successful, 0);
 
 				SyncGlossaryDictionary(icx, glossaryId, sourceLang, targetLang, entries);
 				break;
@@ -524,7 +523,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 
 				if (rules[icx.GetKeyValue("category")] is not JsonObject categoryRules
 				    || !categoryRules.Remove(icx.GetKeyValue("rule"))) // False means the rule was not defined.
-					return (ActionResultStatus.OkDoWaitStable, 0);
+					return (ActionResultStatus.Successful, 0);
 
 				icx.SendRequest("PUT", $"/v3/style_rules/{EscapeId(styleId)}/configured_rules", rules, false);
 				break;
@@ -563,7 +562,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 				// The match is ordinal, so terms that differ only in case are kept. All equal
 				// duplicates go.
 				if (termEntries.RemoveAll(f => string.Equals(f, term, StringComparison.Ordinal)) == 0)
-					return (ActionResultStatus.OkDoWaitStable, 0);
+					return (ActionResultStatus.Successful, 0);
 
 				SyncSpokenTermLists(icx, termId, termLang, termEntries);
 				break;
@@ -583,14 +582,13 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 
 		// One row is reported whenever the request was sent. Cases that found nothing returned 0
 		// earlier.
-		return (ActionResultStatus.OkDoWaitStable, 1);
+		return (ActionResultStatus.Successful, 1);
 	}
 
 	// ------------------------------------------------------------------
 	// Request helpers.
 	// ------------------------------------------------------------------
 
-	private const string FileContentsField = "file_contents";
 
 	/// <summary>
 	/// Rewrites the entries of a glossary dictionary; an empty list removes the dictionary.

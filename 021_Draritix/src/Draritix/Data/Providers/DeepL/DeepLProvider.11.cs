@@ -2,9 +2,6 @@ using BusinessData;
 
 using Draritix.Basics;
 using Draritix.Data.Providers.OData;
-using Draritix.Diagnostics;
-using Draritix.Host;
-using Draritix.Util;
 
 using System;
 using System.Collections.Generic;
@@ -374,7 +371,7 @@ public partial class DeepLProvider
         ref OptionsBuilder builder)
     {
       string
-        value = builder.request.text(name);
+        value = builder.request.GetParameterText(name);
 
       // Any non-null text is copied, the empty string included. Otherwise the key is left as it
       // was, so an option the caller did not give stays out of the body.
@@ -391,7 +388,7 @@ public partial class DeepLProvider
         ref OptionsBuilder builder)
     {
       bool?
-        value = builder.request.boolean(name);
+        value = builder.request.GetParameterBool(name);
 
       // A false value is sent explicitly; only a missing value leaves the option out.
       if (value.HasValue)
@@ -404,7 +401,7 @@ public partial class DeepLProvider
       string name,
       ref OptionsBuilder builder)
     {
-      string value = builder.request.text(name);
+      string value = builder.request.GetParameterText(name);
       if (value != null)
       {
         JsonArray list = new JsonArray();
@@ -433,7 +430,7 @@ public partial class DeepLProvider
       /// Table with the figures.
       /// </summary>
       internal static readonly StaticThroughputTable Throughput = new(
-        new StaticThroughputFigures(31d),
+        new StaticThroughputFigures(31d, null, null, null),
         "DeepL.Glossaries.Glossaries\t32.0\t\t\t\nDeepL.Glossaries.GlossaryDictionaries\t38.0\t\t\t\n" +
         "DeepL.Glossaries.GlossaryEntries\t40.0\t\t\t\nDeepL.Languages.LanguageFeatures\t33.0\t\t\t\n" +
         "DeepL.Languages.Languages\t31.0\t\t\t\nDeepL.Languages.LanguagesByResource\t29.0\t\t\t\n" +

@@ -13,9 +13,11 @@ namespace Draritix.Data.Providers.DeepL {
             SqlExecutionStep sqlExecutionStep,
             DataContainerMetadata dataContainerMetadata
         ) {
+            RequestContext parameterContext = new RequestContext { owner = owner, executionOptions = executionOptions };
+
             // The document status and document result objects are both keyed by document_id and
             // both live under the "Documents" group.
-            ODataObjectDefinition objectDefinition = AddObject(
+            ODataObjectDefinition objectDefinition = CreateODataObjectDefinition(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
@@ -27,7 +29,7 @@ namespace Draritix.Data.Providers.DeepL {
                 "/v2/document/{document_id}",
                 null,
                 null,
-                false.AsBooleanArray(),
+                BuildDocumentParameters(ref parameterContext),
                 false,
                 false,
                 false,
@@ -151,7 +153,7 @@ namespace Draritix.Data.Providers.DeepL {
             // The result endpoint hands out a document only once and then deletes it, so a second
             // read of this object for the same document_id fails. Any caller that needs the file
             // again must keep the first download rather than query this object again.
-            ODataObjectDefinition resultObject = AddObject(
+            ODataObjectDefinition resultObject = CreateODataObjectDefinition(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
@@ -163,7 +165,7 @@ namespace Draritix.Data.Providers.DeepL {
                 "/v2/document/{document_id}/result",
                 null,
                 null,
-                false.AsBooleanArray(),
+                BuildDocumentParameters(ref parameterContext),
                 false,
                 false,
                 false,
@@ -218,7 +220,7 @@ namespace Draritix.Data.Providers.DeepL {
             // Quality evaluation objects pass true.AsBooleanArray() where the document objects
             // pass false. Keep this value the same across the four objects that share the quality
             // evaluation path.
-            ODataObjectDefinition qualityObject = AddObject(
+            ODataObjectDefinition qualityObject = CreateODataObjectDefinition(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
@@ -230,7 +232,7 @@ namespace Draritix.Data.Providers.DeepL {
                 "/v1/quality-evaluations/{job_id}",
                 null,
                 null,
-                true.AsBooleanArray(),
+                BuildQualityEvaluationParameters(ref parameterContext),
                 false,
                 false,
                 false,
@@ -352,7 +354,7 @@ namespace Draritix.Data.Providers.DeepL {
             // evaluation state object, "/v1/quality-evaluations/{job_id}". They differ only in
             // their operation and in which part of the response they expose, so a change to that
             // path has to be made in all four.
-            ODataObjectDefinition segmentObject = AddObject(
+            ODataObjectDefinition segmentObject = CreateODataObjectDefinition(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
@@ -364,7 +366,7 @@ namespace Draritix.Data.Providers.DeepL {
                 "/v1/quality-evaluations/{job_id}",
                 null,
                 null,
-                true.AsBooleanArray(),
+                BuildQualityEvaluationParameters(ref parameterContext),
                 false,
                 false,
                 false,
@@ -486,7 +488,7 @@ namespace Draritix.Data.Providers.DeepL {
 
             // One row is produced for each issue found in a segment. A segment whose issue_count
             // is 0 has no rows here.
-            ODataObjectDefinition issueObject = AddObject(
+            ODataObjectDefinition issueObject = CreateODataObjectDefinition(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
@@ -498,7 +500,7 @@ namespace Draritix.Data.Providers.DeepL {
                 "/v1/quality-evaluations/{job_id}",
                 null,
                 null,
-                true.AsBooleanArray(),
+                BuildQualityEvaluationParameters(ref parameterContext),
                 false,
                 false,
                 false,
@@ -689,7 +691,7 @@ namespace Draritix.Data.Providers.DeepL {
             // One row is produced for each glossary term pair applied to a segment. A segment with
             // no applied terms yields no rows, and the same pair can appear once for each segment
             // it was applied in.
-            ODataObjectDefinition termObject = AddObject(
+            ODataObjectDefinition termObject = CreateODataObjectDefinition(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
@@ -701,7 +703,7 @@ namespace Draritix.Data.Providers.DeepL {
                 "/v1/quality-evaluations/{job_id}",
                 null,
                 null,
-                true.AsBooleanArray(),
+                BuildQualityEvaluationParameters(ref parameterContext),
                 false,
                 false,
                 false,

@@ -1,7 +1,5 @@
 using Draritix.Basics;
-using Draritix.Data.ODataUtils.Support;
 using Draritix.Data.Providers.OData;
-using Draritix.Sax;
 
 
 namespace Draritix.Data.Providers.DeepL;

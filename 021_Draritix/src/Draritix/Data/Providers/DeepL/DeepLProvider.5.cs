@@ -1,7 +1,6 @@
 using BusinessData;
 using Draritix.Basics;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.Sql;
 
 namespace Draritix.Data.Providers.DeepL;
 
@@ -15,11 +14,11 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
         // The keys table is the only one given a key column and a true, true, true flag set. The
         // two usage tables below pass none of these, so rows here can be addressed by key_id and
         // rows there cannot.
-        var odod = AddObject(p_gls, p_eo, sqlExecutionStep, dcm, "Admin"            , "DeveloperKeys", DeepLOperation.DeveloperKeys
+        var odod = CreateODataObjectDefinition(p_gls, p_eo, sqlExecutionStep, dcm, "Admin"            , "DeveloperKeys", DeepLOperation.DeveloperKeys
                                    , "fenladex_dpl_developer_keys"
                                    , "/v2/admin/developer-keys"
                                    , "key_id" , null     , null     , true , true , true
-                                   , objectDescription: "The developer keys of the organisation; needs an admin key. A delete deactivates the key, permanently, and the key stays listed.");
+                                   , documentationCommentOuter: "The developer keys of the organisation; needs an admin key. A delete deactivates the key, permanently, and the key stays listed.");
 
         // key_id is passed to AddObject as the key column but is flagged here as not part of the
         // key and not excepted on write. Change the two together, or lookups and writes may
@@ -46,19 +45,19 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
         // The capacity of 3 matches the three parameters added below. Keep the two in step when
         // adding one.
         var tfpl = new TableFunctionParameterList(3);
-        tfpl.Add (new TableFunctionParameter(p_gls, p_eo, "start_date", "datetime", "date"     , isMandatory: true, null, "The first day of the period."));
-        tfpl.Add (new TableFunctionParameter(p_gls, p_eo, "end_date"  , "datetime", "date"     , isMandatory: true, null, "The last day of the period."));
+        tfpl.Add (new TableFunctionParameter(p_gls, p_eo, "start_date", "datetime", "date"     , isPresenceRequired: true, null, "The first day of the period."));
+        tfpl.Add (new TableFunctionParameter(p_gls, p_eo, "end_date"  , "datetime", "date"     , isPresenceRequired: true, null, "The last day of the period."));
         // Because this is optional, leaving it empty yields a single total row. That is why
         // api_key and api_key_label are empty on that row.
-        tfpl.Add (new TableFunctionParameter(p_gls, p_eo, "group_by"  , "string"  , "varchar2" , isMandatory: false, null, "Empty for one total, key per key, or key_and_day per key and day."));
+        tfpl.Add (new TableFunctionParameter(p_gls, p_eo, "group_by"  , "string"  , "varchar2" , isPresenceRequired: false, null, "Empty for one total, key per key, or key_and_day per key and day."));
 
         // The parameter list takes the place of a key column. Every read of this table must supply
         // start_date and end_date.
-        var odod_ua = AddObject(p_gls, p_eo, sqlExecutionStep, dcm, "Admin"           , "UsageAnalyticsByStartDate", DeepLOperation.UsageAnalytics
+        var odod_ua = CreateODataObjectDefinition(p_gls, p_eo, sqlExecutionStep, dcm, "Admin"           , "UsageAnalyticsByStartDate", DeepLOperation.UsageAnalytics
                                    , "fenladex_dpl_usage_analytics"
                                    , "/v2/admin/analytics"
                                    , null     , null     , tfpl     , false, false, false
-                                   , objectDescription: "The usage of the organisation over a period, in total, per key or per key and day; needs an admin key.");
+                                   , documentationCommentOuter: "The usage of the organisation over a period, in total, per key or per key and day; needs an admin key.");
 
         AddField   (p_gls, p_eo, sqlExecutionStep, odod_ua, "api_key"                       , "string"     , true
                   , description: "The masked key; empty on the total.");
@@ -84,15 +83,15 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
         // This is a separate list instead of a reuse of tfpl. The third parameter differs,
         // aggregate_by here versus group_by there, and each takes different values.
         var tfpl_c = new TableFunctionParameterList(3);
-        tfpl_c.Add (new TableFunctionParameter(p_gls, p_eo, "start_date"  , "datetime", "date"     , isMandatory: true, null, "The first day of the period."));
-        tfpl_c.Add (new TableFunctionParameter(p_gls, p_eo, "end_date"    , "datetime", "date"     , isMandatory: true, null, "The last day of the period."));
-        tfpl_c.Add (new TableFunctionParameter(p_gls, p_eo, "aggregate_by", "string"  , "varchar2", isMandatory: false, null, "period (default) or day."));
+        tfpl_c.Add (new TableFunctionParameter(p_gls, p_eo, "start_date"  , "datetime", "date"     , isPresenceRequired: true, null, "The first day of the period."));
+        tfpl_c.Add (new TableFunctionParameter(p_gls, p_eo, "end_date"    , "datetime", "date"     , isPresenceRequired: true, null, "The last day of the period."));
+        tfpl_c.Add (new TableFunctionParameter(p_gls, p_eo, "aggregate_by", "string"  , "varchar2", isPresenceRequired: false, null, "period (default) or day."));
 
-        var odod_c = AddObject(p_gls, p_eo, sqlExecutionStep, dcm, "Admin"                      , "CustomTagUsageAnalyticsByStartDate", DeepLOperation.CustomTagUsageAnalytics
+        var odod_c = CreateODataObjectDefinition(p_gls, p_eo, sqlExecutionStep, dcm, "Admin"                      , "CustomTagUsageAnalyticsByStartDate", DeepLOperation.CustomTagUsageAnalytics
                                    , "fenladex_dpl_custom_tag_usage_analytics"
                                    , "/v2/admin/analytics/custom-tags"
                                    , null     , null     , tfpl_c   , false, false, false
-                                   , objectDescription: "The usage per custom reporting tag over a period; needs an admin key.");
+                                   , documentationCommentOuter: "The usage per custom reporting tag over a period; needs an admin key.");
 
         // The columns differ from the per-key usage table. There is no
         // document_translation_characters and there is an added speech_to_speech_minutes, so the

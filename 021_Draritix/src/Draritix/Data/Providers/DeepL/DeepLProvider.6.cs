@@ -96,7 +96,6 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 
     private DateTime? usageRefreshedAt;
 
-    private const int PageSize = 500;
 
     private const string FileContentsField = "file_contents";
 
@@ -359,7 +358,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
                 f.Item4,
                 f.Item5,
                 f.Item6,
-                KeyGuarantee.None)));
+                KeyGuarantee.Declared)));
 
         // The "_cnd" suffix keeps an inferred key from taking the name of a declared key on the
         // same columns.
@@ -370,8 +369,8 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
                 f.Item4,
                 f.Item5,
                 f.Item6,
-                KeyGuarantee.None,
-                ForeignKeyKind.Inferred,
+                KeyGuarantee.Declared,
+                ForeignKeyKind.Textual,
                 "Follows from the names of the columns and held in every row of the test account on 2026-10-31; not stated by DeepL.")));
 
         // Keys are grouped per object because assigning ForeignKeys replaces the whole array.
@@ -462,7 +461,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
             null,
             false,
             primaryKeyField,
-            ODataFieldSelectionMethod.All,
+            ODataFieldSelectionMethod.NotRequired,
             null,
             GenericProvider.STATIC_AVG_LATENCY_MS,
             GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE,

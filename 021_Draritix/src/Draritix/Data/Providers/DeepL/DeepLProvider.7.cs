@@ -48,7 +48,8 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
                         "Languages",
                         "GlossaryLanguagePairs",
                         false,
-                        "select src.lang source_lang\r\n,      tgt.lang target_lang\r\nfrom   LanguagesByResource('glossary') src\r\njoin   LanguagesByResource('glossary') tgt\r\non     tgt.lang != src.lang\r\nand    tgt.usable_as_target\r\nwhere  src.usable_as_source"
+                        "select src.lang source_lang\r\n,      tgt.lang target_lang\r\nfrom   LanguagesByResource('glossary') src\r\njoin   LanguagesByResource('glossary') tgt\r\non     tgt.lang != src.lang\r\nand    tgt.usable_as_target\r\nwhere  src.usable_as_source",
+                        null
                     );
 
                     // The collection is published only after it has been fully filled. Threads

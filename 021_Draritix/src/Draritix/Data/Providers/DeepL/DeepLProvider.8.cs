@@ -8,12 +8,9 @@ using BusinessData;
 
 using Draritix.Basics;
 using Draritix.Data.Providers.Http;
-using Draritix.Data.Providers.Json;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Sql;
-using Draritix.Resources.Internal;
 
-using ExecutionStatistics = Draritix.Basics.ExecutionStatistics;
+using ExecutionStatistics = Draritix.Data.ExecutionStatistics;
 using IDraritixHttpRequest = Draritix.Basics.IDraritixHttpRequest;
 
 namespace Draritix.Data.Providers.DeepL;
@@ -274,14 +271,14 @@ public partial class DeepLProvider(GlobalState owner, ExecutionOptions execution
     /// </summary>
     public override
         Editability
-        UserLogonCodeMode { get { return Editability.Required; } }
+        UserLogonCodeMode { get { return Editability.Editable; } }
 
     /// <summary>
     /// Indicates the editability of the password.
     /// </summary>
     public override
         Editability
-        PasswordMode { get { return Editability.Optional; } }
+        PasswordMode { get { return Editability.Auto; } }
 
     /// <summary>
     /// Identifier to use for adding as connection.
@@ -385,7 +382,7 @@ public partial class DeepLProvider(GlobalState owner, ExecutionOptions execution
     /// </summary>
     public override IReadOnlyDictionary<string, DiscretionType>
         AssessedDiscretionTypes =>
-        DiscretionTypeCatalog2.A;
+        DiscretionLookup.ColumnDiscretionTypes;
 
     /// <summary>
     /// When true, no license is required to use this community capable provider.
@@ -718,11 +715,11 @@ public partial class DeepLProvider(GlobalState owner, ExecutionOptions execution
                     (_, _, _sqlExecutionStep) => null,
                     GetFirstSetting,
                     SetFirstSetting,
-                    isDatabaseLimit: false,
-                    isConfigurable: true,
-                    isRequiredForUse: true,
-                    isInDeveloperMode: true,
-                    displaySecurity: ProviderAttributeValueDisplaySecurityLevel.PartlyObfuscated,
+                    allowSetFromSetStatement: false,
+                    allowSetFromConnectionString: true,
+                    allowSetFromProviderFile: true,
+                    allowSetFromLogOn: true,
+                    valueDisplaySecurityLevel: ProviderAttributeValueDisplaySecurityLevel.Obfuscate,
                     displayOrder: ProviderAttributeCategories.Authentication.DisplayOrderBandStart + 10,
                     category: ProviderAttributeCategories.Authentication
                 )
@@ -746,11 +743,11 @@ public partial class DeepLProvider(GlobalState owner, ExecutionOptions execution
                     (_, _, _sqlExecutionStep) => null,
                     GetSecondSetting,
                     SetSecondSetting,
-                    isDatabaseLimit: true,
-                    isConfigurable: true,
-                    isRequiredForUse: true,
-                    isInDeveloperMode: false,
-                    displaySecurity: ProviderAttributeValueDisplaySecurityLevel.Open,
+                    allowSetFromSetStatement: true,
+                    allowSetFromConnectionString: true,
+                    allowSetFromProviderFile: true,
+                    allowSetFromLogOn: false,
+                    valueDisplaySecurityLevel: ProviderAttributeValueDisplaySecurityLevel.Show,
                     displayOrder: ProviderAttributeCategories.Behaviour.DisplayOrderBandStart + 10,
                     category: ProviderAttributeCategories.Behaviour
                 )
@@ -773,11 +770,11 @@ public partial class DeepLProvider(GlobalState owner, ExecutionOptions execution
                     (_, _, _sqlExecutionStep) => 0L,
                     GetFirstLongSetting,
                     SetFirstLongSetting,
-                    isDatabaseLimit: true,
-                    isConfigurable: true,
-                    isRequiredForUse: true,
-                    isInDeveloperMode: false,
-                    displaySecurity: ProviderAttributeValueDisplaySecurityLevel.Open,
+                    allowSetFromSetStatement: true,
+                    allowSetFromConnectionString: true,
+                    allowSetFromProviderFile: true,
+                    allowSetFromLogOn: false,
+                    valueDisplaySecurityLevel: ProviderAttributeValueDisplaySecurityLevel.Show,
                     displayOrder: ProviderAttributeCategories.Behaviour.DisplayOrderBandStart + 20,
                     category: ProviderAttributeCategories.Behaviour
                 )
@@ -801,14 +798,13 @@ public partial class DeepLProvider(GlobalState owner, ExecutionOptions execution
                     (_, _, _sqlExecutionStep) => 0L,
                     GetSecondLongSetting,
                     null,
-                    isDatabaseLimit: false,
-                    isConfigurable: false,
-                    isRequiredForUse: false,
-                    isInDeveloperMode: false,
-                    displaySecurity: ProviderAttributeValueDisplaySecurityLevel.Open,
+                    allowSetFromSetStatement: false,
+                    allowSetFromConnectionString: false,
+                    allowSetFromProviderFile: false,
+                    allowSetFromLogOn: false,
+                    valueDisplaySecurityLevel: ProviderAttributeValueDisplaySecurityLevel.Show,
                     displayOrder: ProviderAttributeCategories.Behaviour.DisplayOrderBandStart + 21,
-                    category: ProviderAttributeCategories.Behaviour,
-                    isObservability: true
+                    category: ProviderAttributeCategories.Behaviour
                 )
             );
 
@@ -829,11 +825,11 @@ public partial class DeepLProvider(GlobalState owner, ExecutionOptions execution
                     (_, _, _sqlExecutionStep) => 120000,
                     GetCountSetting,
                     SetCountSetting,
-                    isDatabaseLimit: true,
-                    isConfigurable: true,
-                    isRequiredForUse: true,
-                    isInDeveloperMode: false,
-                    displaySecurity: ProviderAttributeValueDisplaySecurityLevel.Open,
+                    allowSetFromSetStatement: true,
+                    allowSetFromConnectionString: true,
+                    allowSetFromProviderFile: true,
+                    allowSetFromLogOn: false,
+                    valueDisplaySecurityLevel: ProviderAttributeValueDisplaySecurityLevel.Show,
                     displayOrder: ProviderAttributeCategories.Performance.DisplayOrderBandStart + 10,
                     category: ProviderAttributeCategories.Performance
                 )
@@ -845,7 +841,7 @@ public partial class DeepLProvider(GlobalState owner, ExecutionOptions execution
     /// <summary>
     /// Check if the URLs to be used are set.
     /// </summary>
-    protected override void
+    public override void
         CheckUrls(
             GlobalState owner,
             ExecutionOptions executionOptions,
@@ -1088,7 +1084,7 @@ public partial class DeepLProvider(GlobalState owner, ExecutionOptions execution
                 .ClonePredefinedAndMerge(
                     owner,
                     executionOptions,
-                    CacheType.Unknown,
+                    CacheType.Temporary,
                     this.IsPublicDataSource);
     }
 

@@ -199,14 +199,14 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
   public override bool SupportsSimpleFilterDelete => true;
 
   /// <inheritdoc />
-  public override (ActionResultStatus actionResultStatus, PartitionInfo partitionInfo) GetPartitionsUncached(
+  public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(
     GlobalState owner,
     ExecutionOptions executionOptions,
     SqlExecutionStep sqlExecutionStep,
     bool failWhenPartitionListNotAvailable)
   {
     // Partitions are not supported, so there is always one partition info with no partition list.
-    return (actionResultStatus: ActionResultStatus.Success, new PartitionInfo(owner, executionOptions, Manager, this, null, null));
+    return (ActionResultStatus.Successful, new PartitionInfo(owner, executionOptions, Manager, this, null, null));
   }
 
   /// <inheritdoc />
@@ -302,7 +302,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
     {
       // The first equality filter on the field wins, and the field name is compared
       // case-insensitively. Other compare operators are ignored.
-      if (simpleFilter.CompareOperator == CompareOperator.Equal && string.Equals(simpleFilter.Field?.Name, fieldName, StringComparison.OrdinalIgnoreCase))
+      if (simpleFilter.CompareOperator == CompareOperator.Equals && string.Equals(simpleFilter.Field?.Name, fieldName, StringComparison.OrdinalIgnoreCase))
       {
         return DataBasicUtility.ConvertToString(owner, executionOptions, simpleFilter.Value);
       }
