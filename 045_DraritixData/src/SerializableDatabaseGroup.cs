@@ -60,6 +60,11 @@ public class SerializableDatabaseGroup
     public static readonly Guid GroupBusinessAppsDefaultId = new Guid("3f6b2a90-5c1d-4e87-b2a4-9d0e7c51f863");
 
     /// <summary>
+    /// Identifier of the group of Exact databases (Exact Online and its sub-providers).
+    /// </summary>
+    public static readonly Guid GroupExactDefaultId = new Guid("af03ccf0-10f4-4074-aec1-473f2188615f");
+
+    /// <summary>
     /// Identifier of the group of public data sources.
     /// </summary>
     public static readonly Guid GroupPublicDataDefaultId = new Guid("9e2d4b61-7a3c-4f18-8c05-b1e6d2a9f437");

@@ -107,6 +107,7 @@ public static class Providers
         ["SnelStart"] = typeof(Draritix.Data.Providers.Snelstart.SnelstartProvider),
         ["Stripo"] = typeof(Draritix.Data.Providers.Stripo.StripoProvider),
         ["DeepL"] = typeof(Draritix.Data.Providers.DeepL.DeepLProvider),
+        ["GrippCrm"] = typeof(Draritix.Data.Providers.GrippCrm.GrippCrmProvider),
     };
 
     /// <summary>

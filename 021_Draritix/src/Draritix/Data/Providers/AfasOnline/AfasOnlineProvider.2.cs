@@ -553,7 +553,7 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
 
   protected override string GetInvalidPasswordMessage() => "fenladex_incorrect_token";
 
-  protected override (bool WithSpecials, string data) GetAndReadTextFromServiceResponse(
+  protected override (bool, string) GetAndReadTextFromServiceResponse(
     GlobalState owner,
     ExecutionOptions executionOptions,
     SqlExecutionStep sqlExecutionStep,

@@ -1,7 +1,6 @@
 using System.Globalization;
 using System.Text;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.OData;
 
 using Newtonsoft.Json;

@@ -51,7 +51,7 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
   /// <summary>
   /// The page size of 10,000 stays below this cap of 50,000.
   /// </summary>
-  public override int? PageSizeMaximum => 50_000;
+  public int? PageSizeMaximum => 50_000;
   
   #endregion database group
 
@@ -73,7 +73,7 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
   }
 
   #region overrides
-  protected override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+  public override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
   {
     owner.DraritixTraceWriteLine(
       executionOptions.SessionIdentification,

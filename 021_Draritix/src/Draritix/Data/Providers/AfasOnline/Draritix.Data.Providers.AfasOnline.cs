@@ -46,16 +46,11 @@ namespace Draritix.Data.Providers.AfasOnline {
 
         /// <inheritdoc />
         public override (
-            ActionResultStatus
-                ActionResultStatus,
-            DataContainerColumnMetadata
-                DataContainerColumnMetadata,
-            string
-                ProductName,
-            string
-                ProductVersion,
-            string
-                MinimumRequiredDriverVersion) GetObjectMetadata(
+            ActionResultStatus,
+            DataContainerColumnMetadata,
+            string,
+            string,
+            string) GetObjectMetadata(
             GlobalState
                 owner,
             ExecutionOptions
@@ -207,16 +202,11 @@ namespace Draritix.Data.Providers.AfasOnline {
 
         /// <inheritdoc />
         public override (
-            ActionResultStatus
-                ActionResultStatus,
-            DataContainerColumnMetadata
-                DataContainerColumnMetadata,
-            string
-                ProductName,
-            string
-                ProductVersion,
-            string
-                MinimumRequiredDriverVersion) GetObjectMetadata(
+            ActionResultStatus,
+            DataContainerColumnMetadata,
+            string,
+            string,
+            string) GetObjectMetadata(
             GlobalState
                 owner,
             ExecutionOptions

@@ -1,19 +1,18 @@
 using Draritix.Basics;
 using Draritix.Data.Core;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.SQL.QueryModel.SemanticResolution.QueryElements.StatementLevel.TableElements;
 using System;
 using System.Collections.Generic;
 using ExecutionOptions = Draritix.Basics.ExecutionOptions;
 
 namespace Draritix.Data.Providers.GrippCrm;
 
-public partial class GrippCrmProvider : JsonProviderFromHttpBase, Draritix.Data.Providers.IFileManagementProvider
-                                                                , Draritix.Data.Providers.IConnectionDataProvider
-                                                                , Draritix.Data.Providers.IDataProvider
-                                                                , Draritix.Data.Providers.DrabeDexProvider
+public partial class GrippCrmProvider : JsonProviderFromHttpBase, Draritix.Data.IFileManagementProvider
+                                                                , Draritix.Data.IConnectionDataProvider
+                                                                , Draritix.Data.IDataProvider
+                                                                , Draritix.Data.DrabeDexProvider
                                                                 , Draritix.Basics.IBasicProviderInfo
-                                                                , Draritix.Data.Providers.IDmlProvider
+                                                                , Draritix.Data.IDmlProvider
 {
 }
 

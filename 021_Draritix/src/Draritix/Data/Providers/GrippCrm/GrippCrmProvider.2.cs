@@ -6,10 +6,6 @@ using System.Collections.Generic;
 
 using Draritix.Basics;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.DataDictionary;
-using Draritix.Data.Providers.ProviderSpecific.Json;
-using Draritix.Sql.Definitions.Read.Table.Native;
-using Draritix.Sql.Execution.Core;
 
 namespace Draritix.Data.Providers.GrippCrm;
 

@@ -119,7 +119,7 @@ public partial class GrippCrmProvider : JsonProviderFromHttpBase, IFileManagemen
           var errorMessageBuilder = new StringBuilder(128);
 
           errorMessageBuilder.Append(message.Description);
-          errorMessageBuilder.Append(Environment.NewLine);
+          errorMessageBuilder.Append(System.Environment.NewLine);
 
           // The translated prefix and separator are only added when more than one error follows.
           if (message.Errors.Count > 1)
@@ -380,7 +380,8 @@ public partial class GrippCrmProvider : JsonProviderFromHttpBase, IFileManagemen
             new ODataErrorProcessingInstructions(
               providerError,
               invalidAccessKeyUser,
-              invalidAccessKey)
+              invalidAccessKey,
+              false)
             {
               MinimumBackoffTimeMs =
                 minimumBackOffTimeMs,
@@ -543,7 +544,7 @@ public partial class GrippCrmProvider : JsonProviderFromHttpBase, IFileManagemen
         executionOptions,
         "itgengrp041",
         Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_grp041_user_message"),
-        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_grp041_hint_par1").FormatSafe(Translations.GetTranslation(owner, executionOptions, CommercialName)));
+        Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_grp041_hint_par1").FormatSafe(((ITranslator)Helpers.Translations).GetTranslation(owner, executionOptions, CommercialName)));
     }
 
     dataContainerIdBuilder.Append(Encryption.DetermineChecksum(owner, executionOptions, Password));

@@ -97,7 +97,7 @@ namespace Draritix.Data.Providers.GrippCrm
                             if (!String.IsNullOrEmpty(grippCrmObjectDefinition.PrimaryKeyField))
                             {
                                 DatabaseColumn databaseColumn = grippCrmObjectDefinition.GetFields(owner, executionOptions, sqlExecutionStep).GetDatabaseColumnDefinitionByColumnNameSafe(owner, executionOptions,
-                                    grippCrmObjectDefinition.PrimaryKeyField, storeInCache: true);
+                                    grippCrmObjectDefinition.PrimaryKeyField);
 
                                 String sortName;
 
@@ -309,12 +309,10 @@ namespace Draritix.Data.Providers.GrippCrm
                         ref rowsRetrieved,
                         additionalResultInformation,
                         callSafeNameOverrule,
-                        rateLimitWanted: true,
+                        allowRetry: true,
                         selectFields,
                         namedArrayPool: namedArrayPool,
-                        accept: "application/json",
-                        skipResponseCharacterFixing: false,
-                        postDataForBinding: postDataForBinding);
+                        acceptMimeType: "application/json");
 
                     if (grippCrmObjectDefinition.IsFileContents)
                     {
@@ -346,7 +344,7 @@ namespace Draritix.Data.Providers.GrippCrm
                     if (rowLimitOptional is not null &&
                         rowsRetrieved >= rowLimitOptional)
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"Requested number of rows {rowLimitOptional:N0} has been fetched: {rowsRetrieved:N0} rows.", "itgengrp017", minutelyapicallsremaining: rowsRetrieved);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"Requested number of rows {rowLimitOptional:N0} has been fetched: {rowsRetrieved:N0} rows.", "itgengrp017", quantity: rowsRetrieved);
                         moreDataToBeFetched = false;
                     }
                     else
@@ -425,10 +423,19 @@ namespace Draritix.Data.Providers.GrippCrm
             return new RateLimitInfo(
                 owner, 
                 executionOptions,
-                firstApiCallIncrement: 1,
+                consumptionLastCall: 1,
+                dailyLimit: null,
+                dailyLastRemaining: null,
+                dailyLimitResetDateUtc: null,
                 hourlyLimit: hourlyLimit,
                 hourlyLastRemaining: hourlyLastRemaining,
-                hourlyResetDateUtc: hourlyResetDate,
+                hourlyLimitResetDateUtc: hourlyResetDate,
+                minutelyLimit: null,
+                minutelyLastRemaining: null,
+                minutelyResetDateUtc: null,
+                secondlyLimit: null,
+                secondlyLastRemaining: null,
+                secondlyResetDateUtc: null,
                 partitionCode: partitionCode,
                 objectDefinition: objectDefinition,
                 remoteCorrelationIds: remoteCorrelationIds);
@@ -459,7 +466,7 @@ namespace Draritix.Data.Providers.GrippCrm
                     rateLimitInfo.HourlyLastRemaining is Int64 hourlyLastRemaining &&
                     hourlyLastRemaining * 20 <= rateLimitInfo.HourlyLimit)
                     {
-                        DraritixTrace.WriteLine(owner, executionOptions, $"Gripp CRM allows {hourlyLastRemaining:N0} more calls this hour, of {rateLimitInfo.HourlyLimit:N0} calls per hour.", "itgengrp058", level: LoggingLevel.Warning, minutelyapicallsremaining: hourlyLastRemaining);
+                        DraritixTrace.WriteLine(owner, executionOptions, $"Gripp CRM allows {hourlyLastRemaining:N0} more calls this hour, of {rateLimitInfo.HourlyLimit:N0} calls per hour.", "itgengrp058", level: LoggingLevel.Warning, quantity: hourlyLastRemaining);
                     }
 
                     // An empty partition code is mapped to "DEFAULT". This is the same key the
@@ -497,12 +504,12 @@ namespace Draritix.Data.Providers.GrippCrm
                                         // is never enlarged here.
                                         if (rateLimit.NumberOfSlotsInPeriod > recommendAllowedSlotCount)
                                         {
-                                            DraritixTrace.WriteLine(owner, executionOptions, $"Reduce partition-based rate limiter length from {PartitionSlotbasedRateLimitSlots:N0} to {recommendAllowedSlotCount:N0} slots by replacing the rate limiter.", "itgengrp020", minutelyapicallsremaining: recommendAllowedSlotCount);
+                                            DraritixTrace.WriteLine(owner, executionOptions, $"Reduce partition-based rate limiter length from {PartitionSlotbasedRateLimitSlots:N0} to {recommendAllowedSlotCount:N0} slots by replacing the rate limiter.", "itgengrp020", quantity: recommendAllowedSlotCount);
 
                                             PartitionSlotbasedRateLimits[partitionCode] = new SlotbasedRateLimit(
                                                 owner,
                                                 executionOptions,
-                                                SlotbasedRateLimitType.NumberInTimeframe,
+                                                SlotbasedRateLimitType.Partition,
                                                 rateLimit.Code,
                                                 rateLimit.DurationPeriodMs,
                                                 rateLimit.DurationPeriodMs,
@@ -517,7 +524,7 @@ namespace Draritix.Data.Providers.GrippCrm
                             // When the minutely allowance is used up, the thread waits one full
                             // limiter period. It does not wait when that length is zero or
                             // negative.
-                            if (PartitionSlotbasedRateLimitLengthMs > 0)
+                            if (DefaultPartitionSlotbasedRateLimitLengthMs > 0)
                             {
                                 // - Allow it to refresh itself.
 
@@ -525,7 +532,7 @@ namespace Draritix.Data.Providers.GrippCrm
                                     owner,
                                     executionOptions,
                                     sqlExecutionStep,
-                                    PartitionSlotbasedRateLimitLengthMs, 
+                                    DefaultPartitionSlotbasedRateLimitLengthMs, 
                                     "itgengrp048", "rate limit gripp crm api", 
                                     partitionCode, objectDefinition?.GetFullQualifiedName(owner,
                                         executionOptions, 
@@ -595,10 +602,10 @@ namespace Draritix.Data.Providers.GrippCrm
                                                      SqlExecutionStep sqlExecutionStep, ObjectDefinition objectDefinition, Boolean withFilter)
         {
             // The same cost is reported whether or not a filter is present.
-            return RowCountCost.FilterygGood;
+            return RowCountCost.OneRequest;
         }
 
-        protected override (ActionResultStatus actionResultStatus, Object[] nonnullValues) FetchAggregatesInternal(GlobalState owner, ExecutionOptions executionOptions,
+        protected override (ActionResultStatus, Object[]) FetchAggregatesInternal(GlobalState owner, ExecutionOptions executionOptions,
                                                                                                                     SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields,
                                                                                                                     QueryObject queryObject, ParameterList parameters,
                                                                                                                     AggregateRequest[] aggregateRequests)
@@ -606,14 +613,14 @@ namespace Draritix.Data.Providers.GrippCrm
             // Only a request made up entirely of COUNT aggregates without a point in time is
             // answered here. Every other case returns Ambiguous with no values.
             if (aggregateRequests is not null && aggregateRequests.Length > 0 &&
-                !aggregateRequests.Any((AggregateRequest i) => i.Function != AggregateType.Count) &&
+                !aggregateRequests.Any((AggregateRequest i) => i.Function != AggregateFunction.Count) &&
                 (queryObject is null || queryObject.PointInTime is null))
             {
                 // Only the count itself can be answered from the get response.                
             }
             else
             {
-                return (ActionResultStatus.Ambiguous, null);
+                return (ActionResultStatus.Incapable, null);
             }
 
             String dataMenuTableName = entityFields.GetFullQualifiedName(owner, executionOptions);
@@ -638,7 +645,7 @@ namespace Draritix.Data.Providers.GrippCrm
                 {
                     Note($"it is not a table of the rows of one Gripp entity.", "itgenagg096");
 
-                    return (ActionResultStatus.Ambiguous, null);
+                    return (ActionResultStatus.Incapable, null);
                 }
 
                 FilterParams params1 = this.BuildServerFilters(grippCrmObjectDefinition, queryObject, out Boolean filtersFullyApplied);
@@ -653,7 +660,7 @@ namespace Draritix.Data.Providers.GrippCrm
                 {
                     Note($"Gripp does not apply every filter, so the rows left to the client would change the count.", "itgenagg097");
 
-                    return (ActionResultStatus.Ambiguous, null);
+                    return (ActionResultStatus.Incapable, null);
                 }
 
                 Root grippRequests = new Root();
@@ -708,12 +715,10 @@ namespace Draritix.Data.Providers.GrippCrm
                     ref rowsRetrieved,
                     additionalResultInformation,
                     null,
-                    rateLimitWanted: true,
+                    allowRetry: true,
                     null,
                     namedArrayPool: new NamedArrayPool(100000),
-                    accept: "application/json",
-                    skipResponseCharacterFixing: false,
-                    postDataForBinding: req);
+                    acceptMimeType: "application/json");
 
                 // Without a numeric total in the response no count can be given, so it falls back
                 // to Ambiguous.
@@ -726,14 +731,14 @@ namespace Draritix.Data.Providers.GrippCrm
                 }
                 else
                 {
-                    return (ActionResultStatus.Ambiguous, null);
+                    return (ActionResultStatus.Incapable, null);
                 }                
 
-                DraritixTrace.WriteLine(owner, executionOptions, $"Pushed a count to '{this.Name}' for '{dataMenuTableName}', answering {totalCount:N0}.", "itgenagg095", minutelyapicallsremaining: totalCount);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Pushed a count to '{this.Name}' for '{dataMenuTableName}', answering {totalCount:N0}.", "itgenagg095", quantity: totalCount);
 
                 // Every requested COUNT gets the same total. For example, three COUNT requests and
                 // a total of 42 give [42, 42, 42].
-                return (ActionResultStatus.Success, Enumerable.Repeat<Object>(totalCount, aggregateRequests.Length).ToArray());
+                return (ActionResultStatus.Successful, Enumerable.Repeat<Object>(totalCount, aggregateRequests.Length).ToArray());
             }
             catch (Exception aggregatePushdownNotPossible)
             {
@@ -741,7 +746,7 @@ namespace Draritix.Data.Providers.GrippCrm
                 // being thrown.
                 Note(aggregatePushdownNotPossible.Message, "itgenagg096");
 
-                return (ActionResultStatus.Ambiguous, null);
+                return (ActionResultStatus.Incapable, null);
             }
         }
     }

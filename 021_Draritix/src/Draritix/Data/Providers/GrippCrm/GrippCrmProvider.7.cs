@@ -1,6 +1,5 @@
 namespace Draritix.Data.Providers.GrippCrm;
 using Draritix.Basics;
-using Draritix.Basics.Interfaces;
 using Draritix.Data.Providers.OData;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -34,7 +33,7 @@ public partial class GrippCrmProvider : JsonProviderFromHttpBase
         // conversion.
         if (token.Type == JTokenType.String)
         {
-            if (token.Value<string>()?.StartsWith("0000-", StringComparison.Ordinal) ?? false)
+            if (token.ToObject<string>()?.StartsWith("0000-", StringComparison.Ordinal) ?? false)
             {
                 return null;
             }
@@ -161,22 +160,22 @@ public partial class GrippCrmProvider : JsonProviderFromHttpBase
             // else stays local.
             string? filterType = simpleFilter.CompareOperator switch
                                  {
-                                     CompareOperator.Equal => "equals",
+                                     CompareOperator.Equals => "equals",
                                      CompareOperator.NotEqual => "notequals",                  
                                      CompareOperator.In => "in", 
                                      CompareOperator.NotIn => "notin", 
                                      CompareOperator.Between => "between",  
                                      CompareOperator.IsNull => simpleFilter.Value is bool parameterBool ? (parameterBool ? "isnull" : "isnotnull") : null,
-                                     CompareOperator.GreaterThanOrEqual => "greaterequals", 
-                                     CompareOperator.GreaterThan => "greater",       
-                                     CompareOperator.LesserThanOrEqual => "lessequals",    
-                                     CompareOperator.LesserThan => "less",                  
+                                     CompareOperator.MoreThanOrEqual => "greaterequals", 
+                                     CompareOperator.MoreThan => "greater",       
+                                     CompareOperator.LessThanOrEqual => "lessequals",    
+                                     CompareOperator.LessThan => "less",                  
                                      CompareOperator.Like => "like",             
-                                     CompareOperator.Containing => "like", 
+                                     CompareOperator.Contains => "like", 
                                      _ => null
                                  }; 
 
-            if (simpleFilter.CompareOperator == CompareOperator.Containing)
+            if (simpleFilter.CompareOperator == CompareOperator.Contains)
             {
                 // Containing becomes a like pattern before the like checks below run. "abc" is
                 // sent as "%abc%", so an underscore in the searched text also keeps this filter
@@ -363,7 +362,7 @@ public partial class GrippCrmProvider : JsonProviderFromHttpBase
     /// Reads a Gripp JSON response into rows. API errors are either treated as empty results or
     /// turned into exceptions, and working hours and custom field values get their own row shapes.
     /// </summary>
-    protected override (bool allowCaching, string? cachingReference) ReadDataFromJsonToken(
+    protected override (bool, string?) ReadDataFromJsonToken(
         GlobalState owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep sqlExecutionStep,
@@ -401,13 +400,13 @@ public partial class GrippCrmProvider : JsonProviderFromHttpBase
                 // A batch response holds one entry per call. Only entries with a non-empty error
                 // take part in the error handling below.
                 var grippResults = token.Children
-                                        .Where(i => !string.IsNullOrEmpty(i["error"]?.Value<string>()))
+                                        .Where(i => !string.IsNullOrEmpty(i["error"]?.ToObject<string>()))
                                         .Select(i => new
                                                      {
-                                                         Id = i["id"]?.Value<string>(),
-                                                         Code = i["error_code"]?.Value<string>(),
+                                                         Id = i["id"]?.ToObject<string>(),
+                                                         Code = i["error_code"]?.ToObject<string>(),
                                                          Result = i["result"]?.ToString(),
-                                                         Text = i["error"]?.Value<string>()
+                                                         Text = i["error"]?.ToObject<string>()
                                                      })
                                         .ToArray();
                 
@@ -490,7 +489,7 @@ public partial class GrippCrmProvider : JsonProviderFromHttpBase
                                             $"Format error with ID '{e.Id}', code '{e.Code}', result '{e.Result}' and text '{e.Text}'.",
                                             "itgengrp028",
                                             LoggingLevel.Error,
-                                            errorCategory: e.Code);
+                                            code: e.Code);
 
                                         string message;
                                         string error;
@@ -587,7 +586,7 @@ public partial class GrippCrmProvider : JsonProviderFromHttpBase
                                         {
                                             // Long results are shortened in the middle to 100
                                             // characters, so the message stays readable.
-                                            message = $"{e.Code}: {e.Text} ({e.Result.TruncateMiddleWithEllipsis(100, "...")})";
+                                            message = $"{e.Code}: {e.Text} ({e.Result.CutOutWithEllipsis(100, "...")})";
                                             error = "itgengrp010";
                                         }
                                         else if (!string.IsNullOrEmpty(e.Code) && !string.IsNullOrEmpty(e.Text))
@@ -619,7 +618,7 @@ public partial class GrippCrmProvider : JsonProviderFromHttpBase
                                                 ((ITranslator)Helpers.Translations).GetTranslation(owner, executionOptions, CommercialName));
                                         }
                                         
-                                        return new DraritixSqlException(owner, executionOptions, error, message, id: e.Id);
+                                        return new DraritixSqlException(owner, executionOptions, error, message, naturalKey: e.Id);
                                     }));
 
                     if (ex != null)
@@ -651,7 +650,7 @@ public partial class GrippCrmProvider : JsonProviderFromHttpBase
                                                                          basePath,
                                                                          allFieldTypes,
                                                                          fileContent,
-                                                                         namedArrayPool))
+                                                                         namedArrayPool, objectDefinition, queryObject, parameters, partitionCode, url, fullQualifiedNameOverrule))
                             {
                                 rows.Add(workArray);
 
@@ -798,7 +797,7 @@ public partial class GrippCrmProvider : JsonProviderFromHttpBase
                                                                          basePath,
                                                                          allFieldTypes,
                                                                          result,
-                                                                         namedArrayPool))
+                                                                         namedArrayPool, objectDefinition, queryObject, parameters, partitionCode, url, fullQualifiedNameOverrule))
                             {
                                 rows.Add(workArray);
 
@@ -818,7 +817,7 @@ public partial class GrippCrmProvider : JsonProviderFromHttpBase
                                                                  basePath,
                                                                  allFieldTypes,
                                                                  tokenOfInterest,
-                                                                 namedArrayPool))
+                                                                 namedArrayPool, objectDefinition, queryObject, parameters, partitionCode, url, fullQualifiedNameOverrule))
                     {
                         rows.Add(workArray);
 
@@ -837,7 +836,7 @@ public partial class GrippCrmProvider : JsonProviderFromHttpBase
                                                              basePath,
                                                              allFieldTypes,
                                                              token,
-                                                             namedArrayPool))
+                                                             namedArrayPool, objectDefinition, queryObject, parameters, partitionCode, url, fullQualifiedNameOverrule))
                 {
                     rows.Add(workArray);
 

@@ -1,5 +1,15 @@
 namespace Draritix.Data.Providers.GrippCrm;
 
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+
+using Draritix.Basics;
+using Draritix.Data.Providers.FileManagement;
+using Draritix.Data.Providers.OData;
+
 /// <summary>
 /// Provider van gegevens uit Gripp CRM.
 /// </summary>
@@ -237,7 +247,7 @@ public partial class GrippCrmProvider: JsonProviderFromHttpBase, IFileManagement
   {
     // Partitions are not supported, so this always reports Proper with one PartitionInfo for this
     // provider.
-    return (ActionResultStatus.Proper, new PartitionInfo(owner, executionOptions, Manager, this));
+    return (ActionResultStatus.Successful, new PartitionInfo(owner, executionOptions, Manager, this, null, null));
   }
 
   #endregion
@@ -275,20 +285,20 @@ public partial class GrippCrmProvider: JsonProviderFromHttpBase, IFileManagement
     {
       switch (walkInfo.DataFormat)
       {
-        case DataFormat.EpochSeconds:
+        case DataFormat.DateTimeAsUnixEpoch:
           // Nullable, so a JSON null gives a null epoch instead of an error.
           var epochSeconds = tokenValue.ToObject<long?>();
 
           result = ConvertUnixEpochToDateTime(owner, executionOptions, epochSeconds);
           break;
 
-        case DataFormat.EpochMilliseconds:
+        case DataFormat.DateTimeAsUnixMilliEpoch:
           var unixTime = tokenValue.ToObject<long?>();
 
           result = ConvertUnixEpochMilliToDateTime(owner, executionOptions, unixTime);
           break;
 
-        case DataFormat.Decimal:
+        case DataFormat.DecimalCommaAsSeparator:
           // Decimals are read as text and parsed with the nl-NL culture, in which the comma is the
           // decimal separator. For example, "12,50" gives 12.5.
           var decimalValueAsString = tokenValue.ToObject<string>();
@@ -324,7 +334,7 @@ public partial class GrippCrmProvider: JsonProviderFromHttpBase, IFileManagement
                 // A scalar whose text starts with "0000-" is a zero date and becomes null. The
                 // method returns here, so neither the converter nor the trimming below runs for
                 // it.
-                if (tokenValue.Value<string>()?.StartsWith("0000-") == true)
+                if (tokenValue.ToObject<string>()?.StartsWith("0000-") == true)
                 {
                   return null;
                 }
@@ -371,7 +381,7 @@ public partial class GrippCrmProvider: JsonProviderFromHttpBase, IFileManagement
             }
             catch (Exception e)
             {
-              var tokenAsString = tokenValue.Value<string>();
+              var tokenAsString = tokenValue.ToObject<string>();
 
               // The field name and type name are also stored in the exception data, so they remain
               // available apart from the message text.
@@ -379,7 +389,7 @@ public partial class GrippCrmProvider: JsonProviderFromHttpBase, IFileManagement
                                                                             executionOptions,
                                                                             "itgengrp007",
                                                                             $"Can't convert field '{walkInfo.Name}' with value '{tokenAsString}' to type '{walkInfo.Type.GetReadableName()}'.",
-                                                                            e);
+                                                                            innerException: e);
 
               exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-grippcrm-extract-field-name", walkInfo.Name, false);
               exception.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-grippcrm-extract-field-type-name", walkInfo.Type.FullName, false);

@@ -8,7 +8,6 @@ using Draritix.Data;
 using Draritix.Data.Providers;
 using Draritix.Data.Providers.FileManagement;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.Throughput;
 
 namespace Draritix.Data.Providers.GrippCrm;
 
@@ -280,7 +279,7 @@ public partial class GrippCrmProvider
 
             foreach (var attachmentTable in kind.Attachments)
             {
-                var filters = new (string, CompareOperator, object)[] { (ParentIdColumn, CompareOperator.Equal, recordId.Value) };
+                var filters = new (string, CompareOperator, object)[] { (ParentIdColumn, CompareOperator.Equals, recordId.Value) };
 
                 foreach (var row in Fetch(owner, executionOptions, attachmentTable, new[] { kind.Link + "_id", kind.Link + "_searchname" }, null, null, filters, true, null))
                 {
@@ -383,7 +382,7 @@ public partial class GrippCrmProvider
             string table,
             DateTime sinceLocal)
         {
-            var filters = new (string, CompareOperator, object)[] { ("updatedon_date", CompareOperator.GreaterThanOrEqual, sinceLocal) };
+            var filters = new (string, CompareOperator, object)[] { ("updatedon_date", CompareOperator.MoreThanOrEqual, sinceLocal) };
 
             return
                 Fetch(owner, executionOptions, table, new[] { "id", "updatedon_date" }, null, null, filters, true, null);

@@ -1,25 +1,10 @@
 using System;
-using Draritix.Automation;
-using Draritix.Cryptography;
 
-using FluentFTP.Helpers;
 
 using Draritix.Basics;
-using Draritix.Collections;
 using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.OData.Helpers;
-using Draritix.Data.DataDictionary;
-using Draritix.Data.Providers.ProviderSpecific;
-using Draritix.Data.Providers.ProviderSpecific.Json;
-using Draritix.Diagnostics.Diagnostic;
-using Draritix.Extensibility;
 using Draritix.Net;
-using Draritix.Security;
-using Draritix.Sql.Definitions.Core;
-using Draritix.Sql.Definitions.Read.Table.Native;
-using Draritix.Sql.Execution.Core;
-using Draritix.Text;
 
 using Newtonsoft.Json.Linq;
 
@@ -30,14 +15,10 @@ using System.Data.SqlTypes;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Text.Json;
-using Draritix.Serialization;
 
 using DataColumn = System.Data.DataColumn;
-using FileInfo = Draritix.Data.Providers.FileManagement.FileInfo;
-using JsonPropertyAttribute = Draritix.Automation.JsonPropertyAttribute;
 using YamlDotNet.Serialization;
 using YamlDotNet.Serialization.NamingConventions;
-using IDeserializer = Draritix.Automation.IDeserializer;
 
 namespace Draritix.Data.Providers.GrippCrm;
 
@@ -130,7 +111,7 @@ public partial class GrippCrmProvider
   /// <param name="owner">          Owner.</param>
   /// <param name="executionOptions">Execution options.</param>
   /// <param name="sqlExecutionStep">SQL execution step.</param>
-  protected override void CheckUrls(
+  public override void CheckUrls(
     GlobalState owner,
     ExecutionOptions executionOptions,
     SqlExecutionStep sqlExecutionStep)
@@ -282,7 +263,7 @@ public partial class GrippCrmProvider
   /// <summary>
   ///   Type of password way of handling within the loginform.
   /// </summary>
-  public override Editability PasswordMode => Editability.Required;
+  public override Editability PasswordMode => Editability.Editable;
 
   /// <summary>
   ///   Global identifier of the default platform connection to use.
@@ -356,7 +337,7 @@ public partial class GrippCrmProvider
   /// <summary>
   /// Offered discretion.
   /// </summary>
-  public override IReadOnlyDictionary<string, DiscretionType> AssessedDiscretionTypes => global::Discretion.DiscretionCatalog2.AssessedDiscretionTypes;
+  public override IReadOnlyDictionary<string, DiscretionType> AssessedDiscretionTypes => global::Discretion.ColumnDiscretionLookup.DiscretionByColumn;
 
   /// <summary>
   ///   Is the <b>Community edition</b> of the SQL engine (<code>true</code>) or the <b>Full Edition</b> (<code>false</code>)?

@@ -1,8 +1,5 @@
 using Draritix.Basics;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.DataDictionary;
-using Draritix.DataDictionary;
-using Draritix.Sql.Execution.Core;
 
 namespace Draritix.Data.Providers.GrippCrm;
 
@@ -183,6 +180,7 @@ public partial class GrippCrmProvider
         owner,
         eo,
         0,
+        fromOneTableField.SourceAlias,
         fromOneTableField.Name
       );
 
@@ -279,8 +277,7 @@ public partial class GrippCrmProvider
       null,
       null,
       null,
-      "::ancestor." + sourcePath,
-      sourcePath: sourcePath);
+      "::ancestor." + sourcePath);
 
     return parentIdColumn;
   }

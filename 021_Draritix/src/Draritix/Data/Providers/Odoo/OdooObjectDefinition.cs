@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.OData;
 
 namespace Draritix.Data.Providers.Odoo;

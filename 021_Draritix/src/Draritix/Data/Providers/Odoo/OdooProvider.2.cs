@@ -5,7 +5,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using Draritix.Basics;
-using Draritix.Data.Providers.Negotiation;
 using Draritix.Data.Providers.Odoo.JsonRpc.Response.SearchRead;
 using Draritix.Data.Providers.OData;
 

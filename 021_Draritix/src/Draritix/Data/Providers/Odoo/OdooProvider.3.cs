@@ -8,15 +8,12 @@ using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 using Draritix.Basics;
-using Draritix.Data.Interfaces;
 using Draritix.Data.Providers.OData;
 using Draritix.Data.Providers.Odoo.JsonRpc.Request;
 using Draritix.Data.Providers.Odoo.JsonRpc.Response;
 using Draritix.Data.Providers.Odoo.JsonRpc.Response.SearchRead;
-using Draritix.Data.Providers.Transform;
 using Microsoft.OData.Edm;
 using Newtonsoft.Json;
-using Space = Draritix.Basics.Space;
 using static Draritix.Basics.Helpers;
 
 namespace Draritix.Data.Providers.Odoo;
@@ -148,7 +145,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
 	{
 	}
 
-	protected override void CheckUrls(
+	public override void CheckUrls(
 		GlobalState owner,
 		ExecutionOptions executionOptions,
 		SqlExecutionStep? sqlExecutionStep

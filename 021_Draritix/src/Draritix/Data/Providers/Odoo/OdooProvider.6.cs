@@ -12,11 +12,8 @@ using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
 using Draritix.Basics;
-using Draritix.Data.OData.Json;
 using Draritix.Data.Providers.Odoo.JsonRpc.Response.Shared;
-using Draritix.Data.Providers.Odoo.Json;
 using Newtonsoft.Json.Linq;
-using Draritix.Data.Query;
 
 namespace Draritix.Data.Providers.Odoo;
 

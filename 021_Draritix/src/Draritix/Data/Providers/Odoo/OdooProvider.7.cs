@@ -24,7 +24,7 @@ public partial class OdooProvider
     /// count and add them here. Whatever Odoo cannot answer makes this report no success,
     /// so that the rows are read after all.
     /// </summary>
-    protected override (ActionResultStatus aggregateRequestStatus, object[] aggregates)
+    protected override (ActionResultStatus, object[])
     FetchAggregatesInternal(
         GlobalState                   owner
       , ExecutionOptions              executionOptions

@@ -13,7 +13,6 @@ using Draritix.Data.Providers.Http;
 using Draritix.Data.Providers.OData;
 using Draritix.Data.Providers.Odoo;
 using Draritix.Data.Providers.Odoo.JsonRpc.Request;
-using Draritix.Data.Providers.Odoo.JsonRpc.Response.GetColumn;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Draritix.Data.Providers.Odoo.JsonRpc.Response.Shared;

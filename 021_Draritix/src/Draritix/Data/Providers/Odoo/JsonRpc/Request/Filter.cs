@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Draritix.Basics;
-using Draritix.Data.Providers.Sql;
 
 namespace Draritix.Data.Providers.Odoo.JsonRpc.Request;
 
