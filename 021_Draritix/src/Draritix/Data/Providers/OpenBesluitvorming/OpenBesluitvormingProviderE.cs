@@ -52,7 +52,25 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
       string partitionCode,
       out ExecutionStatistics executionStatistics,
       string callSafeName = null)
-      => HttpWorker.GetInternal(owner, executionOptions, sqlExecutionStep, this, BuildApiUrl(path), null, acceptType, objectDefinition, queryObject, partitionCode, cacheSettings, callSafeName, true, false, parameters, null, null, true, out executionStatistics, out _, null, true);
+    {
+      try
+      {
+        return HttpWorker.GetInternal(owner, executionOptions, sqlExecutionStep, this, BuildApiUrl(path), null, acceptType, objectDefinition, queryObject, partitionCode, cacheSettings, callSafeName, true, false, parameters, null, null, true, out executionStatistics, out _, null, true);
+      }
+      catch (DraritixHttpException exception) when (exception.ResponsePayload != null)
+      {
+        // An error answer of the platform is raised with its message code and text (GetErrorFromResponseContent, whose
+        // codes IsNotFoundError looks for); one it gives none for as it came.
+        Exception refusal = GetErrorFromResponseContent(owner, executionOptions, sqlExecutionStep, exception.ResponsePayload.Payload, objectDefinition, queryObject, partitionCode, exception.ResponsePayload, parameters, BuildApiUrl(path), DateTime.UtcNow)?.GetException(owner, executionOptions, objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep) ?? callSafeName);
+
+        if (refusal == null)
+        {
+          throw;
+        }
+
+        throw refusal;
+      }
+    }
 
     /// <summary>
     /// Parses the JSON answer of a call.
