@@ -1168,6 +1168,8 @@ public partial class DeepLProvider(GlobalState owner, ExecutionOptions execution
             string? providerObjectName = null,
             string? application = null)
     {
+      try
+      {
         // The comparison is ordinal and case-sensitive. Only the exact text "GET" takes the GET
         // path; anything else, including "get", is sent through Post with the method passed on
         // unchanged.
@@ -1243,6 +1245,20 @@ public partial class DeepLProvider(GlobalState owner, ExecutionOptions execution
 
             return result;
         }
+      }
+      catch (DraritixHttpException exception) when (exception.ResponsePayload != null)
+      {
+        // An error answer of DeepL is raised with its message code and text (GetErrorFromResponseContent); one it
+        // gives none for as it came.
+        Exception refusal = GetErrorFromResponseContent(owner, executionOptions, sqlExecutionStep, exception.ResponsePayload.Payload, objectDefinition, queryObject, null, exception.ResponsePayload, parameterList, url, DateTime.UtcNow)?.GetException(owner, executionOptions, objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep) ?? providerObjectName);
+
+        if (refusal == null)
+        {
+          throw;
+        }
+
+        throw refusal;
+      }
     }
 
     /// <summary>
