@@ -567,7 +567,7 @@ namespace Draritix.Data.Providers.Stripo
             // Names are matched case-insensitively. Parameters with names not listed are dropped.
             foreach (Parameter parameter in parameters)
             {
-                if (System.MemoryExtensions.Contains((System.ReadOnlySpan<string>)columns,
+                if (System.Linq.Enumerable.Contains(columns,
                                                      parameter.Name,
                                                      System.StringComparer.OrdinalIgnoreCase))
                 {
