@@ -108,6 +108,7 @@ public static class Providers
         ["Stripo"] = typeof(Draritix.Data.Providers.Stripo.StripoProvider),
         ["DeepL"] = typeof(Draritix.Data.Providers.DeepL.DeepLProvider),
         ["GrippCrm"] = typeof(Draritix.Data.Providers.GrippCrm.GrippCrmProvider),
+        ["AfasOnline"] = typeof(Draritix.Data.Providers.AfasOnline.AfasOnlineProvider),
     };
 
     /// <summary>

@@ -200,7 +200,7 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
         GetMetadataCacheSettings(owner, executionOptions).CloneAndMerge(
           owner,
           executionOptions,
-          CacheType.TryCacheThenServiceThenExit,
+          CacheType.Temporary,
           IsPublicDataSource),
         true,
         false,
@@ -259,7 +259,7 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
 
           // Data container ID.
 
-          dataContainerIdBuilder.Append(GetApiBaseUrlTrimSlash(owner, executionOptions));
+          dataContainerIdBuilder.Append(GetApiBaseUrlTrimSlash(owner, executionOptions, null));
           break;
       }
 
@@ -415,14 +415,13 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
         executionOptions,
         $"Data container ID is '{DataContainerId}', app is '{UserLogonCode}', group is '{Password}'.",
         "itgenaoe032",
-        applicationName: UserLogonCode,
-        roleId: Password);
+        userName: UserLogonCode);
 
       return;
     }
 
     // This is reached only when metainfo deserializes to null. Every non-null path returns above.
-    CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, "itgenaoe002");
+    throw CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, "itgenaoe002", null, null, null, null, null, null);
   }
 
   /// <summary>
@@ -496,7 +495,7 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
           GetMetadataCacheSettings(owner, executionOptions).CloneAndMerge(
             owner,
             executionOptions,
-            CacheType.TryCacheThenServiceThenExit,
+            CacheType.Temporary,
             IsPublicDataSource),
           true,
           false,
@@ -608,7 +607,7 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
               // Cache always effective (TryCacheThenServiceThenExit), no throttling and kept forever.
 
               cacheSettings = PredefinedCacheSettings.AllUserPermanentSettings
-               .ClonePredefinedAndMerge(owner, executionOptions, CacheType.TryCacheThenServiceThenExit, IsPublicDataSource);
+               .ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
               break;
 
             default:
@@ -662,7 +661,6 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
               fields,
               queryObject,
               parameters,
-              out _,
               ref rowsRetrieved,
               additionalInfo,
               url,
@@ -711,9 +709,9 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
               $"Retrieved page {pagesRetrieved:N0} in {elapsedMilliseconds:N0} ms using '{HttpHelper.AnonymizeUrl(owner, executionOptions, url)}' of '{objectDefinition?.CallSafeName}'.",
               "itgenaoe051",
               elapsedMilliseconds: elapsedMilliseconds,
-              threadId: partitionCode,
-              connectorName: callSafeName,
-              recordCountRetrieved: pagesRetrieved);
+              partitionCode: partitionCode,
+              callSafeName: callSafeName,
+              numberOfRows: pagesRetrieved);
           }
           else
           {
@@ -723,9 +721,9 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
               $"Retrieved page {pagesRetrieved:N0} of partition '{partitionCode}' in {elapsedMilliseconds:N0} ms using '{HttpHelper.AnonymizeUrl(owner, executionOptions, url)}' of '{objectDefinition?.CallSafeName}'.",
               "itgenaoe052",
               elapsedMilliseconds: elapsedMilliseconds,
-              threadId: partitionCode,
-              connectorName: callSafeName,
-              recordCountRetrieved: pagesRetrieved);
+              partitionCode: partitionCode,
+              callSafeName: callSafeName,
+              numberOfRows: pagesRetrieved);
           }
 
           if (token is not null)
@@ -743,13 +741,12 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
               fields,
               queryObject,
               parameters,
-              out _,
               ref rowsRetrieved,
               additionalInfo,
               url,
               partitionCode,
               selectFields,
-              callSafeNameOverrule: callSafeNameOverrule,
+              callSafeNameOverrule,
               namedArrayPool).Item2;
           }
           else
@@ -763,9 +760,9 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
           executionOptions,
           $"Total number of retrieved rows is {rowsRetrieved:N0} in partition '{partitionCode}' of '{objectDefinition?.CallSafeName}', total bytes {executionStatistics?.RetrievedBytes:N0}.",
           "itgenaoe053",
-          threadId: partitionCode,
-          connectorName: callSafeName,
-          recordCountRetrieved: rowsRetrieved);
+          partitionCode: partitionCode,
+          callSafeName: callSafeName,
+          numberOfRows: rowsRetrieved);
       }
       catch (DraritixHttpException draritixHttpException)
       {
@@ -791,8 +788,8 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
                     "itgenaoe054",
                     Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_oda275_user_message"),
                     innerException: draritixHttpException,
-                    threadId: partitionCode,
-                    connectorName: callSafeName);
+                    partitionCode: partitionCode,
+                    tableName: callSafeName);
 
                   validationException.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-afas-url", url);
 

@@ -110,8 +110,8 @@ public partial class AfasOnlineProvider :
 
                         var rowsInResponse = rowsPart.Children.Count;
 
-                        var takeCount = token["take"]?.Value<int>();
-                        var skipCount = token["skip"]?.Value<int>();
+                        var takeCount = token["take"]?.ToObject<int>();
+                        var skipCount = token["skip"]?.ToObject<int>();
 
                         // A further page is requested only when the page came back full. A short
                         // page ends paging, and so does a response without "take", because
@@ -176,7 +176,7 @@ public partial class AfasOnlineProvider :
                     // The capacity of 2 matches the two columns set below.
                     var resultRow = NamedArray.CreateWithPooling(owner, executionOptions, namedArrayPool, 2);
 
-                    var base64 = filedata?.Value<string>();
+                    var base64 = filedata?.ToObject<string>();
                     // An absent or empty filedata leaves the column unset rather than an empty
                     // byte array. Invalid base64 throws a FormatException, which the catch below
                     // extends with the base path.
@@ -185,7 +185,7 @@ public partial class AfasOnlineProvider :
                         resultRow["filedata"] = Convert.FromBase64String(base64);
                     }
 
-                    resultRow["mimetype"] = mimetypeReport?.Value<string>();
+                    resultRow["mimetype"] = mimetypeReport?.ToObject<string>();
 
                     IncreaseLogicalSessionIORows(
                         owner,
@@ -207,14 +207,14 @@ public partial class AfasOnlineProvider :
                     var mimetype = token["mimetype"];
 
                     var resultRowFile = NamedArray.CreateWithPooling(owner, executionOptions, namedArrayPool, 3);
-                    resultRowFile["filename"] = filename?.Value<string>();
-                    var base64File = filedataFile?.Value<string>();
+                    resultRowFile["filename"] = filename?.ToObject<string>();
+                    var base64File = filedataFile?.ToObject<string>();
                     if (!string.IsNullOrEmpty(base64File))
                     {
                         resultRowFile["filedata"] = Convert.FromBase64String(base64File);
                     }
 
-                    resultRowFile["mimetype"] = mimetype?.Value<string>();
+                    resultRowFile["mimetype"] = mimetype?.ToObject<string>();
 
                     IncreaseLogicalSessionIORows(
                         owner,
@@ -232,7 +232,7 @@ public partial class AfasOnlineProvider :
 
                     var resultRowVersion = NamedArray.CreateWithPooling(owner, executionOptions, namedArrayPool, 1);
                     var version = token["version"];
-                    resultRowVersion["version"] = version?.Value<string>();
+                    resultRowVersion["version"] = version?.ToObject<string>();
 
                     IncreaseLogicalSessionIORows(
                         owner,
@@ -259,18 +259,18 @@ public partial class AfasOnlineProvider :
 
                         var info = token["info"];
 
-                        var metaInfoSection = info?["envid"]?.Value<string>();
+                        var metaInfoSection = info?["envid"]?.ToObject<string>();
 
-                        var authorizationGroup  = info?["group"]?.Value<string>();
+                        var authorizationGroup  = info?["group"]?.ToObject<string>();
                         var resultRowMetaInfo = NamedArray.CreateWithPooling(owner, executionOptions, namedArrayPool, 10);
 
                         resultRowMetaInfo["environment_id"] = metaInfoSection;
                         resultRowMetaInfo["environment_type"] = DetermineEnvironmentType(metaInfoSection);
                         resultRowMetaInfo["subscription_number"] = SubscriptionNumber;
-                        resultRowMetaInfo["app_name"] = info?["appName"]?.Value<string>();
+                        resultRowMetaInfo["app_name"] = info?["appName"]?.ToObject<string>();
                         resultRowMetaInfo["authorization_group"] = authorizationGroup;
                         resultRowMetaInfo["user_log_on_code"] = ExtractUserLogOnCode(authorizationGroup);
-                        resultRowMetaInfo["token_expiry"] = info?["tokenExpiry"]?.Value<string>();
+                        resultRowMetaInfo["token_expiry"] = info?["tokenExpiry"]?.ToObject<string>();
                         // A count stays null when the section is absent, which differs from zero
                         // for an empty section.
                         resultRowMetaInfo["get_connectors_count"] = token["getConnectors"]?.Children.Count;
@@ -318,8 +318,8 @@ public partial class AfasOnlineProvider :
                                     var resultRowConnector = NamedArray.CreateWithPooling(owner, executionOptions, namedArrayPool, 3);
 
                                     resultRowConnector["connector_type"] = section.ConnectorType;
-                                    resultRowConnector["id"] = connector["id"]?.Value<string>();
-                                    resultRowConnector["description"] = connector["description"]?.Value<string>();
+                                    resultRowConnector["id"] = connector["id"]?.ToObject<string>();
+                                    resultRowConnector["description"] = connector["description"]?.ToObject<string>();
 
                                     IncreaseLogicalSessionIORows(
                                         owner,
@@ -928,7 +928,7 @@ public partial class AfasOnlineProvider :
             // well, and the message then shows an empty column name.
             if (filter.Field == null
                 || !keyColumns.Contains(filter.Field.Name, SqlUtility.ColumnNameComparer)
-                || filter.CompareOperator != CompareOperator.Equal)
+                || filter.CompareOperator != CompareOperator.Equals)
             {
                 throw new ValidationException(owner,
                     executionOptions,

@@ -75,10 +75,7 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
   #region overrides
   public override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
   {
-    owner.DraritixTraceWriteLine(
-      executionOptions.SessionIdentification,
-      "itgenaoe029",
-      "Configure URLs of AFAS Online provider.");
+    DraritixTrace.WriteLine(owner, executionOptions, "Configure URLs of AFAS Online provider.", "itgenaoe029");
 
     // Only null is rejected. Zero or a negative number is written into the host name unchanged.
     if (SubscriptionNumber == null)
@@ -163,7 +160,7 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
         "{res:fenladex_aoe_subscription_number}",
         "{res:fenladex_aoe_subscription_number_description}",
         null,
-        getDefaultValueMethod: null,
+        defaultValueGetter: null,
         (owner, executionOptions, sqlExecutionStep) =>
         {
           return SubscriptionNumber;
@@ -192,7 +189,7 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
         "{res:fenladex_aoe_environment_type}",
         "{res:fenladex_pae_environment_type}",
         null,
-        getDefaultValueMethod: null,
+        defaultValueGetter: null,
         (owner, executionOptions, sqlExecutionStep) =>
         {
           return EnvironmentType;
@@ -221,7 +218,7 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
         "{res:fenladex_aoe_add_sort_get}",
         "{res:fenladex_pae_analysis_add_default_sort_get_connectors}",
         null,
-        getDefaultValueMethod: (owner, executionOptions, _sqlExecutionStep) => true,
+        defaultValueGetter: (owner, executionOptions, _sqlExecutionStep) => true,
         (owner, executionOptions, sqlExecutionStep) =>
         {
           return ForceCacheBinaryConnectors;
@@ -251,7 +248,7 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
         null,
         "{res:fenladex_pae_metadata_retrieval_max_analysis}",
         null,
-        getDefaultValueMethod: (owner, executionOptions, _sqlExecutionStep) => 3,
+        defaultValueGetter: (owner, executionOptions, _sqlExecutionStep) => 3,
         (owner, executionOptions, sqlExecutionStep) =>
         {
           return MetadataRetrievalMaxTries;
@@ -281,7 +278,7 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
         null,
         "{res:fenladex_pae_metadata_retrieval_parallel_max}",
         null,
-        getDefaultValueMethod: (owner, executionOptions, _sqlExecutionStep) => 8,
+        defaultValueGetter: (owner, executionOptions, _sqlExecutionStep) => 8,
         (owner, executionOptions, sqlExecutionStep) =>
         {
           return MetadataRetrievalParallelMax;
@@ -311,7 +308,7 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
         "{res:fenladex_aoe_force_cache_binary_connectors_indefinitely}",
         "{res:fenladex_aoe_force_cache_binary_connectors_indefinitely_desc}",
         null,
-        getDefaultValueMethod: (owner, executionOptions, _sqlExecutionStep) => true,
+        defaultValueGetter: (owner, executionOptions, _sqlExecutionStep) => true,
         (owner, executionOptions, sqlExecutionStep) =>
         {
           return ForceCacheBinaryConnectorsIndefinitely;
@@ -409,7 +406,7 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
   /// Only the token is entered, in the password field. The user logon code is never asked for.
   /// </summary>
   public override Editability UserLogonCodeMode => Editability.Hidden;
-  public override Editability PasswordMode => Editability.Available;
+  public override Editability PasswordMode => Editability.Editable;
   public override Guid DefaultConnectionId => new Guid("9CC7ED7D-6262-4DC6-B72D-FB58680ACF18");
 
   /// <summary>
@@ -445,7 +442,7 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
   public override string DownloadImplementationURL => null;
   public override bool IsProductionUseAllowed => true;
   public override bool IsPublicDataSource => false;
-  public override IReadOnlyDictionary<string,DiscretionType> AssessedDiscretionTypes => global::BusinessData.DiscretionTypeCatalog.DiscretionTypes;
+  public override IReadOnlyDictionary<string,DiscretionType> AssessedDiscretionTypes => global::BusinessData.DiscretionLookup.ColumnDiscretionTypes;
 
   #endregion metadata
 
@@ -560,7 +557,7 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
             }
 
             messageAll.Append(
-              ", ".JoinNull(
+              StringifyFormat.JoinNull(", ", 
                 message.Errors?.Select(
                   i =>
                   {
@@ -606,19 +603,12 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
             }
             else
             {
-              owner.DraritixTraceWriteLine(
-                executionOptions.SessionIdentification,
-                "itgenaoe055",
-                $"Unknown AFAS error code {errorCode}, from {responseText?.CutOutWithEllipsis(512)}", 
-                traceLevel: LoggingLevel.Warning);
+              DraritixTrace.WriteLine(owner, executionOptions, $"Unknown AFAS error code {errorCode}, from {responseText?.CutOutWithEllipsis(512)}", "itgenaoe055", LoggingLevel.Warning);
             }
 
             OData3Error connectorGetError = new OData3Error(owner, executionOptions, errorCode, messageAll.ToString(), null, null, null, occurredUtc, Name, schemaFullName, partitionCode);
             var result = new ODataErrorProcessingInstructions(connectorGetError);
-            owner.DraritixTraceWriteLine(
-              executionOptions.SessionIdentification,
-              "itgenaoe037",
-              $"Mapped AFAS error to {connectorGetError.Label}, from {responseText?.CutOutWithEllipsis(512)}");
+            DraritixTrace.WriteLine(owner, executionOptions, $"Mapped AFAS error to {connectorGetError.Label}, from {responseText?.CutOutWithEllipsis(512)}", "itgenaoe037");
             return result;
           }
         }
@@ -698,20 +688,12 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
             {
               errorNumberValue = "itgenaoe044";
 
-              owner.DraritixTraceWriteLine(
-                executionOptions.SessionIdentification,
-                "itgenaoe057",
-                $"Unknown AFAS error code {errorNumberValue}, from {responseText?.CutOutWithEllipsis(512)}",
-                traceLevel: LoggingLevel.Warning);
+              DraritixTrace.WriteLine(owner, executionOptions, $"Unknown AFAS error code {errorNumberValue}, from {responseText?.CutOutWithEllipsis(512)}", "itgenaoe057", LoggingLevel.Warning);
             }
           }
           else
           {
-            owner.DraritixTraceWriteLine(
-              executionOptions.SessionIdentification,
-              "itgenaoe056",
-              $"Unknown AFAS error code {errorNumberValue}, from {responseText?.CutOutWithEllipsis(512)}",
-              traceLevel: LoggingLevel.Warning);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Unknown AFAS error code {errorNumberValue}, from {responseText?.CutOutWithEllipsis(512)}", "itgenaoe056", LoggingLevel.Warning);
           }
 
           // The log reference is placed in a translated sentence through FormatSafe, so the error
@@ -731,10 +713,7 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
 
           var result = new ODataErrorProcessingInstructions(connectorGetError);
 
-          owner.DraritixTraceWriteLine(
-            executionOptions.SessionIdentification,
-            "itgenaoe038",
-            $"Mapped AFAS error to {connectorGetError.Label}, from {responseText?.CutOutWithEllipsis(512)}");
+          DraritixTrace.WriteLine(owner, executionOptions, $"Mapped AFAS error to {connectorGetError.Label}, from {responseText?.CutOutWithEllipsis(512)}", "itgenaoe038");
 
           return result;
         }
@@ -743,10 +722,7 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
 
     // Null tells the caller this text could not be mapped. The trace keeps its first 512
     // characters.
-    owner.DraritixTraceWriteLine(
-      executionOptions.SessionIdentification,
-      "itgenaoe039",
-      $"Could not map text to AFAS error: {responseText?.CutOutWithEllipsis(512)}");
+    DraritixTrace.WriteLine(owner, executionOptions, $"Could not map text to AFAS error: {responseText?.CutOutWithEllipsis(512)}", "itgenaoe039");
 
     return null;
   }

@@ -36,11 +36,12 @@ namespace Draritix.Data.Providers.AfasOnline {
             // description, then adds each (Id, DataType) pair as a field in the given order. With
             // no pairs, the entity has no fields.
             AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, schemaName, tableName, "table", "{res:fenladex_aoe_" + tableName + "}",
-                path);
+                path, null, null, false, null, ODataFieldSelectionMethod.NotRequired, null,
+                GenericProvider.STATIC_AVG_LATENCY_MS, GenericProvider.STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE, GenericProvider.STATIC_AVG_POINT_QUERY_ROWS_PER_MINUTE, GenericProvider.STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE);
             foreach ((string Id, string DataType) field in fields) {
                 string fieldName = field.Id;
                 string dataType = field.DataType;
-                AddField(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, schemaName, tableName, fieldName, dataType);
+                AddField(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, schemaName, tableName, fieldName, dataType, true);
             }
         }
 
@@ -176,7 +177,7 @@ namespace Draritix.Data.Providers.AfasOnline {
                                            "' could not be determined.",
                             null, null, fullyQualifiedName);
                     }
-                    status = ActionResultStatus.Succeeded;
+                    status = ActionResultStatus.Successful;
                 } else {
                     // A provider that is not open is not an exception here. The call logs an error
                     // and returns ProviderNotOpened with no metadata.
@@ -187,7 +188,7 @@ namespace Draritix.Data.Providers.AfasOnline {
                     productName = null;
                     productVersion = null;
                     minimumRequiredDriverVersion = null;
-                    status = ActionResultStatus.ProviderNotOpened;
+                    status = ActionResultStatus.Disconnected;
                 }
                 return (status, dataContainerColumnMetadata, productName, productVersion, minimumRequiredDriverVersion);
             } catch (Exception exception) {
@@ -276,7 +277,7 @@ namespace Draritix.Data.Providers.AfasOnline {
                     productName = null;
                     productVersion = null;
                     minimumRequiredDriverVersion = null;
-                    actionResultStatus = ActionResultStatus.Succeeded;
+                    actionResultStatus = ActionResultStatus.Successful;
                 } else {
                     // As in the other overload, a closed provider yields ProviderNotOpened and
                     // null metadata instead of an exception.
@@ -286,7 +287,7 @@ namespace Draritix.Data.Providers.AfasOnline {
                     productName = null;
                     productVersion = null;
                     minimumRequiredDriverVersion = null;
-                    actionResultStatus = ActionResultStatus.ProviderNotOpened;
+                    actionResultStatus = ActionResultStatus.Disconnected;
                 }
                 return (actionResultStatus, dataContainerColumnMetadata, productName, productVersion, minimumRequiredDriverVersion);
             } catch (Exception exception) {
@@ -363,7 +364,7 @@ namespace Draritix.Data.Providers.AfasOnline {
 
                     CacheSettings
                         metadataCacheSettings = GetMetadataCacheSettings(owner, executionOptions)
-                            .CloneAndMerge(owner, executionOptions, CacheType.Full, IsPublicDataSource);
+                            .CloneAndMerge(owner, executionOptions, CacheType.Permanent, IsPublicDataSource);
 
                     int tryCount = 0;
                     // At least one attempt is always made. A setting of 0 or less still gives one
@@ -612,7 +613,7 @@ namespace Draritix.Data.Providers.AfasOnline {
         private UpdateMetainfo.RootObject GetUpdateMetainfo(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string connectorName) {
             string path = "metainfo/update/" + connectorName;
             CacheSettings cacheSettings = GetMetadataCacheSettings(owner, executionOptions)
-                .CloneAndMerge(owner, executionOptions, CacheType.Full, IsPublicDataSource);
+                .CloneAndMerge(owner, executionOptions, CacheType.Permanent, IsPublicDataSource);
             try {
                 return GetAndDeserializeJson<UpdateMetainfo.RootObject>(owner, executionOptions, sqlExecutionStep, path,
                     null, null, null, cacheSettings, true, false, null,
