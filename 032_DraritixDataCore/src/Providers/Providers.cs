@@ -109,6 +109,7 @@ public static class Providers
         ["DeepL"] = typeof(Draritix.Data.Providers.DeepL.DeepLProvider),
         ["GrippCrm"] = typeof(Draritix.Data.Providers.GrippCrm.GrippCrmProvider),
         ["AfasOnline"] = typeof(Draritix.Data.Providers.AfasOnline.AfasOnlineProvider),
+        ["Odoo"] = typeof(Draritix.Data.Providers.Odoo.OdooProvider),
     };
 
     /// <summary>

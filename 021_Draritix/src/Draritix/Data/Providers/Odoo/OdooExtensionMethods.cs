@@ -10,6 +10,8 @@ using ResponseRoot = Draritix.Data.Providers.Odoo.JsonRpc.Response.Shared.Root;
 
 namespace Draritix.Data.Providers.Odoo
 {
+    using Error = Draritix.Data.Providers.Odoo.JsonRpc.Response.Shared.Error;
+
     public static class OdooExtensionMethods
     {
         /// <summary>

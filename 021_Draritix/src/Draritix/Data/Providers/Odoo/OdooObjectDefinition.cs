@@ -129,11 +129,14 @@ public class OdooObjectDefinition
   /// <param name="staticAverageWriteRowsPerMinute">
   /// The static (not derived from table evaluation) average write rows per minute of a query.
   /// </param>
-  /// <param name="parameters">
+  /// <param name="tableFunctionParameters">
   /// If applicable, the parameters to pass to the REST server to modify the result set, usually tied to pagination.
   /// </param>
   /// <param name="webhookTopic">
   /// For inbound tables, the used webhook URL.
+  /// </param>
+  /// <param name="technicalDocumentation">
+  /// Optional technical documentation of the entity (AddOdooEntity passes it).
   /// </param>
   /// <param name="clientSideCacheable">
   /// Is it allowed to retrieve data from this object and store it in memory?
@@ -183,18 +186,19 @@ public class OdooObjectDefinition
     bool? valid,
     bool isPartitionSpecific,
     string labelList,
-    long? staticAverageAccessLatencyMs,
+    double? staticAverageAccessLatencyMs,
     int? staticAverageFullScanRowsPerMinute,
     int? staticAveragePointQueryRowsPerMinute,
     int? staticAverageWriteRowsPerMinute,
-    TableFunctionParameterList parameters,
+    TableFunctionParameterList tableFunctionParameters,
     string webhookTopic,
+    string technicalDocumentation,
     bool clientSideCacheable,
     bool supportsBatchInsert,
     bool supportsFiltering,
     string modelName,
     string[] selectableFields,
-    object tag)
+    object tag = null)
     : base(owner, executionOptions, serviceUrl, null, null,
            null, null, serverSideFilterFields, defaultFilters, ODataFieldSelectionMethod.NotAllowed,
            basePath, catalog, schema, name, type, description, callSafeName,
@@ -203,12 +207,13 @@ public class OdooObjectDefinition
            shortName, example, valid, isPartitionSpecific,
            labelList,
            staticAverageAccessLatencyMs, staticAverageFullScanRowsPerMinute, staticAveragePointQueryRowsPerMinute, staticAverageWriteRowsPerMinute,
-           parameters,
+           tableFunctionParameters,
            webhookTopic,
+           technicalDocumentation,
            clientSideCacheable,
            supportsBatchInsert,
            supportsFiltering,
-           tag
+           tag: tag
       )
   {
     // These assignments run only after the base constructor has returned. Any base code that runs

@@ -324,7 +324,26 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
                                                          isNullable,
                                                          null,
                                                          false,
-                                                         column.Name
+                                                         column.Name,
+                                                         null,
+                                                         null,
+                                                         null,
+                                                         false,
+                                                         false,
+                                                         null,
+                                                         false,
+                                                         false,
+                                                         false,
+                                                         false,
+                                                         false,
+                                                         false,
+                                                         false,
+                                                         false,
+                                                         false,
+                                                         false,
+                                                         false,
+                                                         false,
+                                                         null
                             )
                         );
 
@@ -361,7 +380,21 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
                                                          null,
                                                          null,
                                                          true,
-                                                         false
+                                                         false,
+                                                         null,
+                                                         false,
+                                                         false,
+                                                         false,
+                                                         false,
+                                                         false,
+                                                         false,
+                                                         false,
+                                                         false,
+                                                         false,
+                                                         false,
+                                                         false,
+                                                         false,
+                                                         null
                         )
                     );
 
@@ -383,9 +416,43 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
                                                      "varchar2",
                                                      null,
                                                      null,
-                                                     DataFormat.Json,
-                                                     nullable: true,
-                                                     description: description
+                                                     null /* the JSON format of this value: DataFormat has none, the reader gives the array's text */,
+                                                     null,
+                                                     null,
+                                                     description,
+                                                     null,
+                                                     null,
+                                                     null,
+                                                     null,
+                                                     null,
+                                                     null,
+                                                     null,
+                                                     null,
+                                                     null,
+                                                     null,
+                                                     true,
+                                                     null,
+                                                     false,
+                                                     null,
+                                                     null,
+                                                     null,
+                                                     null,
+                                                     false,
+                                                     false,
+                                                     null,
+                                                     false,
+                                                     false,
+                                                     false,
+                                                     false,
+                                                     false,
+                                                     false,
+                                                     false,
+                                                     false,
+                                                     false,
+                                                     false,
+                                                     false,
+                                                     false,
+                                                     null
                         )
                 );
 
@@ -531,9 +598,9 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
                                            null,
                                            null,
                                            column.FieldDescription,
-                                           textPadding: TextPadding.RightPad,
+                                           minimumLengthPadding: TextPadding.Left,
                                            nullable: isNullable,
-                                           readOnly: isReadOnly)
+                                           userChangeable: !isReadOnly)
                         );
                     
                     break;
@@ -742,9 +809,9 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
                     // per entry in LanguageMap after the three fixed ones.
                     var updateTranslationParameters = new TableFunctionParameterList(4)
                                         {
-                                            new TableFunctionParameter(owner, executionOptions, "model_name", "string", "varchar2", true, description: "Name of the model, typically shown in the URL of the browser."),
-                                            new TableFunctionParameter(owner, executionOptions, "field_name", "string", "varchar2", true,description: "Name of a translateable field."),
-                                            new TableFunctionParameter(owner, executionOptions, "id", "int64", "numeric", true,description: "Unique ID of the row for which a column contents is to be translated.")
+                                            new TableFunctionParameter(owner, executionOptions, "model_name", "string", "varchar2", true, documentation: "Name of the model, typically shown in the URL of the browser."),
+                                            new TableFunctionParameter(owner, executionOptions, "field_name", "string", "varchar2", true, documentation: "Name of a translateable field."),
+                                            new TableFunctionParameter(owner, executionOptions, "id", "int64", "numeric", true, documentation: "Unique ID of the row for which a column contents is to be translated.")
                                         };
 
                     // Without a language map the procedure has only the three required key

@@ -336,7 +336,9 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
 					null,
 					out _,
 					"application/json",
-					"application/json"
+					"application/json",
+					null,
+					null
 				);
 
 			success =

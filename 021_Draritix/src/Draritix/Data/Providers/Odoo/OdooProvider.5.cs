@@ -40,7 +40,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
             .ClonePredefinedAndMerge(
               owner
             , executionOptions
-            , cacheType: CacheType.IncludeXMetaData
+            , cacheType: CacheType.Temporary
             , isPublicData: IsPublicDataSource
             );
             
@@ -73,13 +73,9 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
           ,null
           , out var executionStatistics
           , out _
-          , mediaType: "application/json"
-          , includeResponseMetaData: true
-          , isMultiResponsePagingSupported: false
-          , table: null
-          , additionalSchema: null
-          , operation: "Login"
-          , versionHash: null
+          , mimeType: "application/json"
+          , callSafeNameOverrule: "Login"
+          , postDataCacheKey: null
           );
 
         // An empty reply gives no way to tell a server fault from a login failure, so it is
@@ -138,7 +134,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
         {
           // The JSON-RPC error object is checked before Result, so server-side errors are reported
           // before the credentials check.
-          responseRoot.EnsureSuccessful(owner, executionOptions, "itgenodo030", loginRequest, responseMessage, null, false, loggedSessionIo: executionStatistics?.LoggedSessionIO);
+          responseRoot.EnsureSuccessful(owner, executionOptions, "itgenodo030", loginRequest, responseMessage, null, false, loggedSessionIO: executionStatistics?.LoggedSessionIO);
           
           // A successful call with no result is treated as a rejected user name or password.
           if (responseRoot.Result is null)
@@ -227,7 +223,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
               .ClonePredefinedAndMerge(
                 owner
                 , executionOptions
-                , cacheType: CacheType.IncludeXMetaData
+                , cacheType: CacheType.Temporary
                 , isPublicData: IsPublicDataSource
               );
 
@@ -267,13 +263,9 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
             , null
             , out var languagesExecutionStatistics
             , out _
-            , mediaType: "application/json"
-            , includeResponseMetaData: true
-            , isMultiResponsePagingSupported: false
-            , table: null
-            , additionalSchema: null
-            , operation: "Languages"
-            , versionHash: encryptedTargetDecacheKey
+            , mimeType: "application/json"
+          , callSafeNameOverrule: "Languages"
+          , postDataCacheKey: encryptedTargetDecacheKey
             );
 
           // An empty reply is rejected before deserializing.
@@ -302,7 +294,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
           
           try
           {
-            responseSearchLangsRoot.EnsureSuccessful(owner, executionOptions, "itgenodo128", languagesRequest, languagesMessage, null, false, loggedSessionIo: languagesExecutionStatistics?.LoggedSessionIO);
+            responseSearchLangsRoot.EnsureSuccessful(owner, executionOptions, "itgenodo128", languagesRequest, languagesMessage, null, false, loggedSessionIO: languagesExecutionStatistics?.LoggedSessionIO);
           }
           catch (Exception)
           {
@@ -344,13 +336,9 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
                   , null
                   , out var retryExecutionStatistics
                   , out _
-                  , mediaType: "application/json"
-                  , includeResponseMetaData: true
-                  , isMultiResponsePagingSupported: false
-                  , table: null
-                  , additionalSchema: null
-                  , operation: "Languages"
-                  , versionHash: encryptedTargetDecacheKey
+                  , mimeType: "application/json"
+          , callSafeNameOverrule: "Languages"
+          , postDataCacheKey: encryptedTargetDecacheKey
                 );
 
               if (string.IsNullOrEmpty(languagesMessage))
@@ -376,7 +364,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
               }
 
               // There is only one retry. A second failure propagates to the caller.
-              responseSearchLangsRoot.EnsureSuccessful(owner, executionOptions, "itgenodo131", languagesRequest, languagesMessage, null, false, loggedSessionIo: retryExecutionStatistics?.LoggedSessionIO);
+              responseSearchLangsRoot.EnsureSuccessful(owner, executionOptions, "itgenodo131", languagesRequest, languagesMessage, null, false, loggedSessionIO: retryExecutionStatistics?.LoggedSessionIO);
             }
             else
             {

@@ -14,8 +14,12 @@ using System.Text.RegularExpressions;
 using Draritix.Basics;
 using Draritix.Data.Providers.Odoo.JsonRpc.Response.Shared;
 using Newtonsoft.Json.Linq;
+using Root = Draritix.Data.Providers.Odoo.JsonRpc.Request.Root;
 
 namespace Draritix.Data.Providers.Odoo;
+
+using Filter = Draritix.Data.Providers.Odoo.JsonRpc.Request.Filter;
+using Error = Draritix.Data.Providers.Odoo.JsonRpc.Response.Shared.Error;
 
 /// <summary>
 /// An Odoo ERP (https://www.odoo.com/) data provider using their pseudo-odata service.
@@ -133,8 +137,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
                 null,
                 null,
                 null,
-                contentChecksum: checksum,
-                contentDescriptionOverride: argsJson);
+                postDataCacheKey: checksum);
 
           // Trap here on empty result:
           if (String.IsNullOrEmpty(responseText))
@@ -182,8 +185,8 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
               $"Retrieved page {pagesRetrieved:N0} in {durationTotalMilliseconds:N0} ms using '{HttpHelper.AnonymizeUrl(globalState, executionOptions, url)}' of '{objectDefinition.CallSafeName}'.",
               "itgenodo009",
               LoggingLevel.Debug,
-              durationAsMilliseconds: durationTotalMilliseconds,
-              eventCounter: pagesRetrieved);
+              durationMs: durationTotalMilliseconds,
+              quantity: pagesRetrieved);
             // Set after the log line so the row reader, the totals log and the outer catch all see
             // a named partition; the caller's value is not changed.
             partitionCode = "DEFAULT";
@@ -196,8 +199,8 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
               $"Retrieved page {pagesRetrieved:N0} of partition '{partitionCode}' in {durationTotalMilliseconds:N0} ms using '{HttpHelper.AnonymizeUrl(globalState, executionOptions, url)}' of '{objectDefinition.CallSafeName}'.",
               "itgenodo010",
               LoggingLevel.Debug,
-              durationAsMilliseconds: durationTotalMilliseconds,
-              eventCounter: pagesRetrieved);
+              durationMs: durationTotalMilliseconds,
+              quantity: pagesRetrieved);
           }
 
           var success = false;
@@ -243,7 +246,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
                   url,
                   partitionCode,
                   selectFields,
-                  callSafeNameOverrule: callSafeNameOverrule,
+                  callSafeNameOverrule,
                   namedArrayPool);
 
               // Only a full page asks for another one; a short page ends paging. When the total is
@@ -265,13 +268,13 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
             $"Total number of retrieved rows is {rowsRetrieved:N0} in partition '{partitionCode}' of '{objectDefinition.CallSafeName}', total bytes {executionStatistics?.RetrievedBytes:N0}.",
             "itgenodo011",
             LoggingLevel.Debug,
-            eventCounter: rowsRetrieved);
+            quantity: rowsRetrieved);
 
           return (success, nextUrl);
         }
         catch (DraritixHttpException ex)
         {
-          DraritixTrace.CompleteExecutionOptionData(globalState, executionOptions, ex.GetNoExecutionOptionsHandlerId());
+          DraritixTrace.CompleteExecutionOptionData(globalState, executionOptions, ex.GetNoExecutionOptionsHandlerId(), false);
 
           var userException = HttpHelper.TryTranslateTransportFailure(globalState, executionOptions, ex);
 
@@ -377,12 +380,12 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
         var elements =
           simpleFilter.CompareOperator switch
           {
-            CompareOperator.Equal          => Filter.Equal(globalState, executionOptions, simpleFilter.Field, simpleFilter.Value),
+            CompareOperator.Equals         => Filter.Equal(globalState, executionOptions, simpleFilter.Field, simpleFilter.Value),
             CompareOperator.NotEqual       => Filter.NotEqual(globalState, executionOptions, simpleFilter.Field, simpleFilter.Value),
             CompareOperator.LessThan       => Filter.LessThan(globalState, executionOptions, simpleFilter.Field, simpleFilter.Value),
-            CompareOperator.LessEqual      => Filter.LessThanOrEqual(globalState, executionOptions, simpleFilter.Field, simpleFilter.Value),
-            CompareOperator.GreaterThan    => Filter.GreaterThan(globalState, executionOptions, simpleFilter.Field, simpleFilter.Value),
-            CompareOperator.GreaterEqual   => Filter.GreaterThanOrEqual(globalState, executionOptions, simpleFilter.Field, simpleFilter.Value),
+            CompareOperator.LessThanOrEqual => Filter.LessThanOrEqual(globalState, executionOptions, simpleFilter.Field, simpleFilter.Value),
+            CompareOperator.MoreThan       => Filter.GreaterThan(globalState, executionOptions, simpleFilter.Field, simpleFilter.Value),
+            CompareOperator.MoreThanOrEqual => Filter.GreaterThanOrEqual(globalState, executionOptions, simpleFilter.Field, simpleFilter.Value),
             CompareOperator.In             => Filter.In(globalState, executionOptions, simpleFilter.Field, simpleFilter.Value),
             CompareOperator.NotIn          => Filter.NotIn(globalState, executionOptions, simpleFilter.Field, simpleFilter.Value),
             CompareOperator.Between        => Filter.Between(globalState, executionOptions, simpleFilter.Field, simpleFilter.Value, simpleFilter.Value2),
@@ -434,7 +437,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
         };
 
       // The version reply may be served from cache for up to ten hours.
-      var cacheSettings = PredefinedCacheSettings.AllUserEnabledMax10HoursSettings.ClonePredefinedAndMerge(globalState, executionOptions, CacheType.Default, IsPublicDataSource);
+      var cacheSettings = PredefinedCacheSettings.AllUserEnabledMax10HoursSettings.ClonePredefinedAndMerge(globalState, executionOptions, CacheType.Temporary, IsPublicDataSource);
 
       var responseText =
         PostJson(
@@ -510,5 +513,5 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
     SqlExecutionStep sqlExecutionStep,
     ObjectDefinition objectDefinition,
     bool withFilter)
-    => RowCountCost.Log;
+    => RowCountCost.OneRequest;
 }

@@ -38,7 +38,7 @@ public partial class OdooProvider
         // Nothing was asked for, so no call is made and the caller keeps its own path.
         if (aggregateRequests == null || aggregateRequests.Length == 0)
         {
-            return (ActionResultStatus.NoSuccess, null);
+            return (ActionResultStatus.Incapable, null);
         }
 
         // Computed before the try block because the catch block logs it; moving it inside would
@@ -51,7 +51,7 @@ public partial class OdooProvider
             // cannot be answered over the Odoo model as it is now.
             if (queryObject != null && queryObject.PointInTime != null)
             {
-                return (ActionResultStatus.NoSuccess, null);
+                return (ActionResultStatus.Incapable, null);
             }
 
             var objectDefinition =
@@ -69,12 +69,12 @@ public partial class OdooProvider
                                          provider: Name,
                                          sqlStatement: fullQualifiedName);
 
-                return (ActionResultStatus.NoSuccess, null);
+                return (ActionResultStatus.Incapable, null);
             }
 
             // The selection is expressed as an Odoo domain so the model counts and adds up
             // instead of Draritix receiving every row to do the same arithmetic.
-            List<Filter> filters;
+            List<JsonRpc.Request.Filter> filters;
             bool         allFiltersTranslated;
 
             if (queryObject == null || !queryObject.HasAnyFilter)
@@ -99,7 +99,7 @@ public partial class OdooProvider
                                          provider: Name,
                                          sqlStatement: fullQualifiedName);
 
-                return (ActionResultStatus.NoSuccess, null);
+                return (ActionResultStatus.Incapable, null);
             }
 
             // A filter list with no entries is sent the same way as no filters at all: an empty
@@ -128,7 +128,7 @@ public partial class OdooProvider
                 // instead.
                 if (!count.HasValue)
                 {
-                    return (ActionResultStatus.NoSuccess, null);
+                    return (ActionResultStatus.Incapable, null);
                 }
 
                 // One entry per request, so the result lines up with aggregateRequests by index.
@@ -147,7 +147,7 @@ public partial class OdooProvider
                                          provider: Name,
                                          sqlStatement: fullQualifiedName);
 
-                return (ActionResultStatus.Success, answeredCounts);
+                return (ActionResultStatus.Successful, answeredCounts);
             }
 
             // Every requested aggregate becomes one entry of the 'aggregates' specification of
@@ -172,7 +172,7 @@ public partial class OdooProvider
                     {
                         if (aggregateRequest.Column == null)
                         {
-                            return (ActionResultStatus.NoSuccess, null);
+                            return (ActionResultStatus.Incapable, null);
                         }
 
                         // The enum name is lowercased to form the operator, e.g. column 'amount'
@@ -193,7 +193,7 @@ public partial class OdooProvider
                                                  provider: Name,
                                                  sqlStatement: fullQualifiedName);
 
-                        return (ActionResultStatus.NoSuccess, null);
+                        return (ActionResultStatus.Incapable, null);
                 }
             }
 
@@ -208,7 +208,7 @@ public partial class OdooProvider
                                          provider: Name,
                                          sqlStatement: fullQualifiedName);
 
-                return (ActionResultStatus.NoSuccess, null);
+                return (ActionResultStatus.Incapable, null);
             }
 
             // A null release already returned above, so Value is always set here. From release 18
@@ -251,7 +251,7 @@ public partial class OdooProvider
                                          provider: Name,
                                          sqlStatement: fullQualifiedName);
 
-                return (ActionResultStatus.NoSuccess, null);
+                return (ActionResultStatus.Incapable, null);
             }
 
             var aggregates = new object[aggregateRequests.Length];
@@ -286,7 +286,7 @@ public partial class OdooProvider
                                              provider: Name,
                                              sqlStatement: fullQualifiedName);
 
-                    return (ActionResultStatus.NoSuccess, null);
+                    return (ActionResultStatus.Incapable, null);
                 }
 
                 aggregates[index] = converted;
@@ -300,7 +300,7 @@ public partial class OdooProvider
                                      provider: Name,
                                      sqlStatement: fullQualifiedName);
 
-            return (ActionResultStatus.Success, aggregates);
+            return (ActionResultStatus.Successful, aggregates);
         }
         catch (Exception ex)
         {
@@ -313,7 +313,7 @@ public partial class OdooProvider
                                      provider: Name,
                                      sqlStatement: fullQualifiedName);
 
-            return (ActionResultStatus.NoSuccess, null);
+            return (ActionResultStatus.Incapable, null);
         }
     }
 }

@@ -28,7 +28,7 @@ namespace Draritix.Data.Providers.Odoo
             // other early return here leads to.
             if (groupingColumns == null || groupingColumns.Length == 0 || aggregateRequests == null || aggregateRequests.Length == 0)
             {
-                return (ActionResultStatus.Unsupported, null);
+                return (ActionResultStatus.Incapable, null);
             }
 
             string dataSourceName = entityFields.GetFullQualifiedName(owner, executionOptions);
@@ -38,7 +38,7 @@ namespace Draritix.Data.Providers.Odoo
                 // A query that asks for data as of a point in time is never grouped on the server.
                 if (queryObject != null && queryObject.PointInTime.HasValue)
                 {
-                    return (ActionResultStatus.Unsupported, null);
+                    return (ActionResultStatus.Incapable, null);
                 }
 
                 // A maximum of zero or less switches grouping off for this data container.
@@ -55,7 +55,7 @@ namespace Draritix.Data.Providers.Odoo
                         dataSourceContext: dataSourceName,
                         dataSourceProvider: Name);
 
-                    return (ActionResultStatus.Unsupported, null);
+                    return (ActionResultStatus.Incapable, null);
                 }
 
                 var objectDefinition = GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep).GetObjectDefinitionByName(owner, executionOptions, sqlExecutionStep, dataSourceName) as OdooObjectDefinition;
@@ -64,7 +64,7 @@ namespace Draritix.Data.Providers.Odoo
                 // 'formatted_read_group' on.
                 if (objectDefinition == null || string.IsNullOrEmpty(objectDefinition.ModelName))
                 {
-                    return (ActionResultStatus.Unsupported, null);
+                    return (ActionResultStatus.Incapable, null);
                 }
 
                 // The group by is only pushed when every filter could be expressed: skipping one would make the model group more rows than the query asked for.
@@ -93,7 +93,7 @@ namespace Draritix.Data.Providers.Odoo
                         dataSourceContext: dataSourceName,
                         dataSourceProvider: Name);
 
-                    return (ActionResultStatus.Unsupported, null);
+                    return (ActionResultStatus.Incapable, null);
                 }
 
                 // With no filter, the domain is an empty array, so the model groups all of its
@@ -117,13 +117,12 @@ namespace Draritix.Data.Providers.Odoo
                     {
                         // The row count per group is read from the answer under '__count'. It is
                         // left out of the aggregates that are sent.
-                        case AggregateFunction.AllRows:
+                        case AggregateFunction.Count when request.Column == null:
                             aggregateExpressions[i] = "__count";
                             continue;
 
                         // These become "field:function". For example, Sum over column
                         // 'amount_total' is sent as "amount_total:sum".
-                        case AggregateFunction.All:
                         case AggregateFunction.Sum:
                         case AggregateFunction.Count:
                             break;
@@ -138,14 +137,14 @@ namespace Draritix.Data.Providers.Odoo
                                 dataSourceContext: dataSourceName,
                                 dataSourceProvider: Name);
 
-                            return (ActionResultStatus.Unsupported, null);
+                            return (ActionResultStatus.Incapable, null);
                     }
 
                     // Every aggregate other than the row count needs a column to name in the
                     // expression.
                     if (request.Column == null)
                     {
-                        return (ActionResultStatus.Unsupported, null);
+                        return (ActionResultStatus.Incapable, null);
                     }
 
                     // The same string is used later as the key to find this aggregate in each
@@ -166,7 +165,7 @@ namespace Draritix.Data.Providers.Odoo
                         dataSourceContext: dataSourceName,
                         dataSourceProvider: Name);
 
-                    return (ActionResultStatus.Unsupported, null);
+                    return (ActionResultStatus.Incapable, null);
                 }
 
                 // Release 18 and later are asked through 'formatted_read_group', and older
@@ -221,7 +220,7 @@ namespace Draritix.Data.Providers.Odoo
                         dataSourceContext: dataSourceName,
                         dataSourceProvider: Name);
 
-                    return (ActionResultStatus.Unsupported, null);
+                    return (ActionResultStatus.Incapable, null);
                 }
 
                 // The limit goes one past the maximum in order to be able to tell that the model answered too many groups.
@@ -237,7 +236,7 @@ namespace Draritix.Data.Providers.Odoo
                         dataSourceContext: dataSourceName,
                         dataSourceProvider: Name);
 
-                    return (ActionResultStatus.Unsupported, null);
+                    return (ActionResultStatus.Incapable, null);
                 }
 
                 var rows = new List<object[]>(groups.Count);
@@ -248,7 +247,7 @@ namespace Draritix.Data.Providers.Odoo
                     // partial set of groups would give wrong totals.
                     if (token is not JObject group)
                     {
-                        return (ActionResultStatus.Unsupported, null);
+                        return (ActionResultStatus.Incapable, null);
                     }
 
                     // Grouping values come first and aggregates follow in request order. With 2
@@ -273,7 +272,7 @@ namespace Draritix.Data.Providers.Odoo
                                 dataSourceContext: dataSourceName,
                                 dataSourceProvider: Name);
 
-                            return (ActionResultStatus.Unsupported, null);
+                            return (ActionResultStatus.Incapable, null);
                         }
 
                         var nil = groupingValue.Type == JTokenType.Null;
@@ -306,7 +305,7 @@ namespace Draritix.Data.Providers.Odoo
                                 dataSourceContext: dataSourceName,
                                 dataSourceProvider: Name);
 
-                            return (ActionResultStatus.Unsupported, null);
+                            return (ActionResultStatus.Incapable, null);
                         }
 
                         object storage = ConvertValueToColumnType(owner, executionOptions, groupingValue.ToObject<object>(), groupingColumns[i]);
@@ -324,7 +323,7 @@ namespace Draritix.Data.Providers.Odoo
                                 dataSourceContext: dataSourceName,
                                 dataSourceProvider: Name);
 
-                            return (ActionResultStatus.Unsupported, null);
+                            return (ActionResultStatus.Incapable, null);
                         }
 
                         row[i] = storage;
@@ -345,7 +344,7 @@ namespace Draritix.Data.Providers.Odoo
                                 dataSourceContext: dataSourceName,
                                 dataSourceProvider: Name);
 
-                            return (ActionResultStatus.Unsupported, null);
+                            return (ActionResultStatus.Incapable, null);
                         }
 
                         // Null or false becomes no value for every aggregate. Unlike the grouping
@@ -373,7 +372,7 @@ namespace Draritix.Data.Providers.Odoo
                                 dataSourceContext: dataSourceName,
                                 dataSourceProvider: Name);
 
-                            return (ActionResultStatus.Unsupported, null);
+                            return (ActionResultStatus.Incapable, null);
                         }
 
                         row[groupingColumns.Length + i] = storage;
@@ -392,7 +391,7 @@ namespace Draritix.Data.Providers.Odoo
                     dataSourceContext: dataSourceName,
                     dataSourceProvider: Name);
 
-                return (ActionResultStatus.Success, rows);
+                return (ActionResultStatus.Successful, rows);
             }
             catch (Exception exception)
             {
@@ -405,7 +404,7 @@ namespace Draritix.Data.Providers.Odoo
                     dataSourceContext: dataSourceName,
                     dataSourceProvider: Name);
 
-                return (ActionResultStatus.Unsupported, null);
+                return (ActionResultStatus.Incapable, null);
             }
         }
 
@@ -603,7 +602,7 @@ namespace Draritix.Data.Providers.Odoo
                 parameterList.Add(keywordArguments);
             }
 
-            var request = new Request.Root();
+            var request = new JsonRpc.Request.Root();
             request.Params.Service = "object";
             request.Params.Method = "execute_kw";
             request.Params.Args = parameterList;
@@ -625,7 +624,7 @@ namespace Draritix.Data.Providers.Odoo
                 _ => "WRITE"
             };
 
-            Basics.ExecutionStatistics executionStatistics;
+            ExecutionStatistics executionStatistics;
             OData.ODataErrorProcessingInstructions odataErrorProcessingInstructions;
 
             var rawReply = PostJson(

@@ -16,8 +16,11 @@ using Draritix.Data.Providers.Odoo.JsonRpc.Request;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Draritix.Data.Providers.Odoo.JsonRpc.Response.Shared;
+using Root = Draritix.Data.Providers.Odoo.JsonRpc.Request.Root;
 
 namespace Draritix.Data.Providers.Odoo;
+
+using Error = Draritix.Data.Providers.Odoo.JsonRpc.Response.Shared.Error;
 
 public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementProvider, IConnectionDataProvider, IDataProvider, DrabeDexProvider, IBasicProviderInfo, IDmlProvider
 {
@@ -131,10 +134,10 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
       var lstPart = new PartitionCollection(1);
 
       var result = new PartitionInfo(owner, executionOptions, Manager, this, lstPart, null);
-      return (ActionResultStatus.Available, result);
+      return (ActionResultStatus.Successful, result);
     }
 
-    return (ActionResultStatus.NotAvailable, null);
+    return (ActionResultStatus.Incapable, null);
   }
 
   /// <summary>
@@ -332,7 +335,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
             true,
             parameters,
             out executionStatistics, out errorProcessingInstructions, "application/json", true, false, null, null, null,
-            signature, requestPayloadStr);
+            signature);
 
           // A null or empty body is an error, not an empty result.
           if (string.IsNullOrEmpty(responseStr))
@@ -435,7 +438,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
         {
           DraritixTrace.CompleteExecutionOptionData(owner, executionOptions, exHttp.GetNoExecutionOptionsHandlerId(), false);
 
-          var exInvHttp = exHttp.TryTranslateTransportFailure(owner, executionOptions);
+          var exInvHttp = HttpHelper.TryTranslateTransportFailure(owner, executionOptions, exHttp);
 
           if (exInvHttp != null)
           {
@@ -501,7 +504,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
 
     // Caching is disabled for this write, so every call reaches the service.
     var cacheSettings = PredefinedCacheSettings.AllUserDisabledSettings.ClonePredefinedAndMerge(owner, executionOptions,
-      CacheType.AbsoluteTimeout, IsPublicDataSource);
+      CacheType.Temporary, IsPublicDataSource);
 
     var callSafeNameOverrule = "translations";
 
@@ -560,9 +563,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
           null,
           out executionStatistics, out errorProcessingInstructions, "application/json", true, false,
           null, null,
-          callSafeNameOverrule,
-          null,
-          requestPayloadStr);
+          callSafeNameOverrule);
 
         if (string.IsNullOrEmpty(responseStr))
         {
@@ -640,7 +641,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
       {
         DraritixTrace.CompleteExecutionOptionData(owner, executionOptions, exHttp.GetNoExecutionOptionsHandlerId(), false);
 
-        var exInvHttp = exHttp.TryTranslateTransportFailure(owner, executionOptions);
+        var exInvHttp = HttpHelper.TryTranslateTransportFailure(owner, executionOptions, exHttp);
 
         if (exInvHttp != null)
         {

@@ -50,10 +50,10 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
     Root<IrModelField> irModelFields;
     try
     {
-      CacheSettings cacheSettings = PredefinedCacheSettings.AllUserEnabledMax10HoursSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Any, IsPublicDataSource);
+      CacheSettings cacheSettings = PredefinedCacheSettings.AllUserEnabledMax10HoursSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
       Root irModelsRoot = new Root { Params = {
         Service = "object", Method = "execute_kw", Args = new() {
-          DatabaseName, eq_, Password, "ir.model", "search_read", Array.Empty<object>()
+          DatabaseName, NullableLongValue, Password, "ir.model", "search_read", Array.Empty<object>()
         } } };
       string irModelsReq = JsonConvert.SerializeObject(irModelsRoot);
       string irModelsArgs = JsonConvert.SerializeObject(irModelsRoot.Params.Args);
@@ -61,7 +61,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
       // and is handed to PostJson with the request.
       string irModelsChecksum = Encryption.DetermineChecksum(owner, executionOptions, EncodingUtility.Utf8NoBom.GetBytes(irModelsArgs));
       string irModelsResp = PostJson(owner, executionOptions, sqlExecutionStep, SchemaMethod.READ.ToString(), string.Empty, irModelsReq, cacheSettings, null, null, true, null, out ExecutionStatistics irModelsSearchExecutionStatistics, out errorProcessingInstructions, "application/json", true, false, null, null, "IrModels", irModelsChecksum);
-      if (string.IsNullOrEmpty(irModelsResp)) throw new DraritixSqlException(owner, executionOptions, "itgenodo082", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_odo082_msg"), errorObject: null, null, resolution: null);
+      if (string.IsNullOrEmpty(irModelsResp)) throw new DraritixSqlException(owner, executionOptions, "itgenodo082", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_odo082_msg"));
       try
       {
         // The converter is passed in so the server's JSON values are read in the shape the typed
@@ -77,7 +77,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
       {
         // A failure here is retried only when the answer came from cache. A fresh answer that
         // fails is rethrown as is.
-        irModels.EnsureSuccessful(owner, executionOptions, "itgenodo031", irModelsRoot, irModelsResp, null, false, loggedSessionIo: irModelsSearchExecutionStatistics?.LoggedSessionIO);
+        irModels.EnsureSuccessful(owner, executionOptions, "itgenodo031", irModelsRoot, irModelsResp, null, false, loggedSessionIO: irModelsSearchExecutionStatistics?.LoggedSessionIO);
       }
       catch (Exception)
       { if (irModelsSearchExecutionStatistics is { FromCache: true })
@@ -97,7 +97,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
           // the answer being taken from cache. The storing settings are copied unchanged, so the
           // fresh answer is stored by the same rules as before.
           irModelsResp = PostJson(owner, executionOptions, sqlExecutionStep, SchemaMethod.READ.ToString(), string.Empty, irModelsReq, noCacheSettings, null, null, true, null, out ExecutionStatistics noCacheIgnore, out errorProcessingInstructions, "application/json", true, false, null, null, "IrModels", irModelsChecksum);
-          if (string.IsNullOrEmpty(irModelsResp)) throw new DraritixSqlException(owner, executionOptions, "itgenodo083", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_odo083_msg"), errorObject: null, null, resolution: null);
+          if (string.IsNullOrEmpty(irModelsResp)) throw new DraritixSqlException(owner, executionOptions, "itgenodo083", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_odo083_msg"));
           try
           {
             irModels = JsonConvert.DeserializeObject<Root<IrModel>>(irModelsResp, OdooJsonConverter);
@@ -108,7 +108,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
           }
           if (irModels is null) throw new DraritixSystemException(owner, executionOptions, "itgenodo042", "Can't retrieve models.", null, null, null, null);
           // The retry result is not caught again: a second failure ends the registration.
-          irModels.EnsureSuccessful(owner, executionOptions, "itgenodo043", irModelsRoot, irModelsResp, null, false, loggedSessionIo: noCacheIgnore?.LoggedSessionIO);
+          irModels.EnsureSuccessful(owner, executionOptions, "itgenodo043", irModelsRoot, irModelsResp, null, false, loggedSessionIO: noCacheIgnore?.LoggedSessionIO);
         }
         else
           throw;
@@ -121,16 +121,16 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
     // all fields of all models.
     try
     {
-      CacheSettings cacheSettings = PredefinedCacheSettings.AllUserEnabledMax10HoursSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Any, IsPublicDataSource);
+      CacheSettings cacheSettings = PredefinedCacheSettings.AllUserEnabledMax10HoursSettings.ClonePredefinedAndMerge(owner, executionOptions, CacheType.Temporary, IsPublicDataSource);
       Root irModelFieldsRoot = new Root { Params = {
         Service = "object", Method = "execute_kw", Args = new() {
-          DatabaseName, eq_, Password, "ir.model.fields", "search_read", Array.Empty<object>()
+          DatabaseName, NullableLongValue, Password, "ir.model.fields", "search_read", Array.Empty<object>()
         } } };
       string irModelFieldsReq = JsonConvert.SerializeObject(irModelFieldsRoot);
       string irModelFieldsArgs = JsonConvert.SerializeObject(irModelFieldsRoot.Params.Args);
       string irModelFieldsChecksum = Encryption.DetermineChecksum(owner, executionOptions, EncodingUtility.Utf8NoBom.GetBytes(irModelFieldsArgs));
       string irModelFieldsResp = PostJson(owner, executionOptions, sqlExecutionStep, SchemaMethod.READ.ToString(), string.Empty, irModelFieldsReq, cacheSettings, null, null, true, null, out ExecutionStatistics irModelsFieldsSearchExecutionStatistics, out errorProcessingInstructions, "application/json", true, false, null, null, "IrModelFields", irModelFieldsChecksum);
-      if (string.IsNullOrEmpty(irModelFieldsResp)) throw new DraritixSqlException(owner, executionOptions, "itgenodo084", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_odo084_msg"), errorObject: null, null, resolution: null);
+      if (string.IsNullOrEmpty(irModelFieldsResp)) throw new DraritixSqlException(owner, executionOptions, "itgenodo084", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_odo084_msg"));
       try
       {
         irModelFields = JsonConvert.DeserializeObject<Root<IrModelField>>(irModelFieldsResp, OdooJsonConverter);
@@ -142,7 +142,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
       if (irModelFields is null) throw new DraritixSystemException(owner, executionOptions, "itgenodo026", "Can't retrieve model fields.", null, null, null, null);
       try
       {
-        irModelFields.EnsureSuccessful(owner, executionOptions, "itgenodo032", irModelFieldsRoot, irModelFieldsResp, null, false, loggedSessionIo: irModelsFieldsSearchExecutionStatistics?.LoggedSessionIO);
+        irModelFields.EnsureSuccessful(owner, executionOptions, "itgenodo032", irModelFieldsRoot, irModelFieldsResp, null, false, loggedSessionIO: irModelsFieldsSearchExecutionStatistics?.LoggedSessionIO);
       }
       catch (Exception)
       { if (irModelsFieldsSearchExecutionStatistics is { FromCache: true })
@@ -159,7 +159,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
             cacheSettings.Compression,
             cacheSettings.IsPublicData);
           irModelFieldsResp = PostJson(owner, executionOptions, sqlExecutionStep, SchemaMethod.READ.ToString(), string.Empty, irModelFieldsReq, noCacheSettings, null, null, true, null, out ExecutionStatistics noCacheIgnore, out errorProcessingInstructions, "application/json", true, false, null, null, "IrModelFields", irModelFieldsChecksum);
-          if (string.IsNullOrEmpty(irModelFieldsResp)) throw new DraritixSqlException(owner, executionOptions, "itgenodo085", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_odo085_msg"), errorObject: null, null, resolution: null);
+          if (string.IsNullOrEmpty(irModelFieldsResp)) throw new DraritixSqlException(owner, executionOptions, "itgenodo085", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_odo085_msg"));
           try
           {
             irModelFields = JsonConvert.DeserializeObject<Root<IrModelField>>(irModelFieldsResp, OdooJsonConverter);
@@ -169,7 +169,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
             throw;
           }
           if (irModelFields is null) throw new DraritixSystemException(owner, executionOptions, "itgenodo044", "Can't retrieve model fields.", null, null, null, null);
-          irModelFields.EnsureSuccessful(owner, executionOptions, "itgenodo045", irModelFieldsRoot, irModelFieldsResp, null, false, loggedSessionIo: noCacheIgnore?.LoggedSessionIO);
+          irModelFields.EnsureSuccessful(owner, executionOptions, "itgenodo045", irModelFieldsRoot, irModelFieldsResp, null, false, loggedSessionIO: noCacheIgnore?.LoggedSessionIO);
         }
         else
         { throw;
@@ -197,7 +197,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
         // A model with no fields is only logged as a warning and gets no table.
         if (!irModelFieldsByModel.TryGetValue(modelName, out IrModelField[] irModelFieldsForThisModel))
         {
-          DraritixTrace.WriteLine(owner, executionOptions, $"Missing fields for model '{modelName}'.", "itgenodo028", LoggingLevel.Warning, modelName: modelName);
+          DraritixTrace.WriteLine(owner, executionOptions, $"Missing fields for model '{modelName}'.", "itgenodo028", LoggingLevel.Warning, naturalKey: modelName);
         }
         else
         {
@@ -303,13 +303,13 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
             columns?.ToArray(),
             "result[*]",
             null,
-            doCreate: true, doUpdate: true, doDelete: true, retrieveServiceUrl: true,
+            canSelect: true, canInsert: true, canUpdate: true, canDelete: true,
             objectDescription,
             null,
             null,
             modelInfo.DisplayName,
             null,
-            doReturnInResult: true, doReturnOutResult: true, doReturnSingleResult: true);
+            clientSideCacheable: true, supportsBatchInsert: true, supportsFiltering: true);
 
           // The position is passed by reference, so it carries across all fields of this model.
           // Its value at the point of failure is attached to any error.
@@ -320,7 +320,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
           foreach (IrModelField modelField in selectableFields ?? irModelFieldsForThisModel)
           {
             try
-            { RegisterMetadataField(owner, executionOptions, sqlExecutionStep, objectDefinition, ref fieldPosition, modelField);
+            { AddFieldColumn(owner, executionOptions, sqlExecutionStep, objectDefinition, ref fieldPosition, modelField);
             }
             catch (Exception e)
             {
@@ -336,7 +336,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
           // ir.attachment. They receive the full field list, not the filtered one.
           if (string.Equals(modelName, AttachmentModelName, StringComparison.Ordinal))
           {
-            AddVirtualTableIrAttachmentWithContent(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, mainCatalog, modelSchema, irModelFieldsForThisModel);
+            AddAttachmentContentEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, mainCatalog, modelSchema, irModelFieldsForThisModel);
             AddVirtualAttributeIrAttachmentLink   (owner, executionOptions, sqlExecutionStep, dataContainerMetadata, mainCatalog, modelSchema, irModelFieldsForThisModel);
           }
         }
