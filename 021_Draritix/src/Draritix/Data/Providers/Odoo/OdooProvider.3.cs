@@ -328,7 +328,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
 		try
 		{
 			body =
-				HttpHelper.Get(
+				GetProbeAnswer(
 					owner,
 					executionOptions,
 					Manager,

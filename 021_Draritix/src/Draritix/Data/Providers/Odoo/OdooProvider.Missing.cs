@@ -33,6 +33,13 @@ public partial class OdooProvider
     private static JsonConverter SearchReadConverter => OdooJsonConverter;
 
     /// <summary>
+    /// The paths of the columns AddFieldColumn registers are relative to the row under the base path result[*] (name,
+    /// country_id[0]), as the new path syntax reads them; the old one counts the parts of the paths and would read a
+    /// one-part path two levels up, in the envelope of the answer.
+    /// </summary>
+    protected override bool UseNewJsonPathSyntax => true;
+
+    /// <summary>
     /// The kind of call the schema reads report to the session log (PostJson's sessionIOAction).
     /// </summary>
     private enum SchemaMethod
@@ -164,6 +171,23 @@ public partial class OdooProvider
         }
 
         UpdateFieldTranslations(owner, executionOptions, sqlExecutionStep, modelName, fieldName, id, values);
+    }
+
+    /// <summary>
+    /// The GET of the probe of CheckUrls. The probe reads a refused GET in the form of the helper it was written for: a
+    /// ValidationException itgenhhr019 over the DraritixHttpException with the answer's status and body. HttpHelper.Get
+    /// now lets the DraritixHttpException itself through; it is given in that form.
+    /// </summary>
+    private static string GetProbeAnswer(GlobalState owner, ExecutionOptions executionOptions, IBasicProviderManager manager, string url, string ifNoneMatchEtag, out string etag, string mimeType, string userAgent, long? timeoutMs, Dictionary<string, object> headers)
+    {
+        try
+        {
+            return HttpHelper.Get(owner, executionOptions, manager, url, ifNoneMatchEtag, out etag, mimeType, userAgent, timeoutMs, headers);
+        }
+        catch (DraritixHttpException exception)
+        {
+            throw new ValidationException(owner, executionOptions, "itgenhhr019", exception.Message, innerException: exception);
+        }
     }
 
     // The file management the provider claims (IFileManagementProvider), on the tree its field fileManagementTree holds.
