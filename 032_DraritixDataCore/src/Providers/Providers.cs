@@ -110,6 +110,7 @@ public static class Providers
         ["GrippCrm"] = typeof(Draritix.Data.Providers.GrippCrm.GrippCrmProvider),
         ["AfasOnline"] = typeof(Draritix.Data.Providers.AfasOnline.AfasOnlineProvider),
         ["Odoo"] = typeof(Draritix.Data.Providers.Odoo.OdooProvider),
+        ["Notubiz"] = typeof(Draritix.Data.Providers.Notubiz.NotubizProvider),
     };
 
     /// <summary>

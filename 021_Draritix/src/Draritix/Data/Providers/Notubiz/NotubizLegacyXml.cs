@@ -73,9 +73,9 @@ namespace Draritix.Data.Providers.Notubiz {
         // for any unknown shape.
         throw new Draritix.Basics.DraritixSystemException(owner, executionOptions, "itgennbz025",
           Draritix.Basics.StringifyFormat.FormatSafe(
-            NotubizProvider.S(owner, executionOptions, "fenladex_nbz_unexpected_answer_par2", "Notubiz answered {0} in a shape the driver does not know: {1}"),
+            NotubizProvider.Translate(owner, executionOptions, "fenladex_nbz_unexpected_answer_par2", "Notubiz answered {0} in a shape the driver does not know: {1}"),
             path,
-            NotubizProvider.S(owner, executionOptions, "fenladex_nbz_empty_answer", "an empty answer")));
+            NotubizProvider.Translate(owner, executionOptions, "fenladex_nbz_empty_answer", "an empty answer")));
       }
 
       XDocument xDocument;
@@ -88,7 +88,7 @@ namespace Draritix.Data.Providers.Notubiz {
       {
         throw new Draritix.Basics.DraritixSystemException(owner, executionOptions, "itgennbz025",
           Draritix.Basics.StringifyFormat.FormatSafe(
-            NotubizProvider.S(owner, executionOptions, "fenladex_nbz_unexpected_answer_par2", "Notubiz answered {0} in a shape the driver does not know: {1}"),
+            NotubizProvider.Translate(owner, executionOptions, "fenladex_nbz_unexpected_answer_par2", "Notubiz answered {0} in a shape the driver does not know: {1}"),
             path,
             exc.Message));
       }
@@ -100,7 +100,7 @@ namespace Draritix.Data.Providers.Notubiz {
       {
         throw new Draritix.Basics.DraritixSystemException(owner, executionOptions, "itgennbz025",
           Draritix.Basics.StringifyFormat.FormatSafe(
-            NotubizProvider.S(owner, executionOptions, "fenladex_nbz_unexpected_answer_par2", "Notubiz answered {0} in a shape the driver does not know: {1}"),
+            NotubizProvider.Translate(owner, executionOptions, "fenladex_nbz_unexpected_answer_par2", "Notubiz answered {0} in a shape the driver does not know: {1}"),
             path,
             xml.Length > 256 ? xml.Substring(0, 256) : xml));
       }

@@ -26,7 +26,7 @@ public partial class NotubizProvider :
         {
             if (ctr.Context == ColumnKind2.Value19)
             {
-                JsonObject result = CreateEventRecord(eventJson);
+                JsonObject result = ToEventRow(eventJson);
 
                 JsonNode? eventTypeData = NotubizJson.Get(eventJson, "event_type_data");
 
@@ -79,7 +79,7 @@ public partial class NotubizProvider :
 
         foreach (var identifier in identifiers)
         {
-            foreach (JsonNode meetingJson in ListMeetingsForAssembly(ctr, identifier))
+            foreach (JsonNode meetingJson in GetAssemblyMeetings(ctr, identifier))
             {
                 yield return new JsonObject
                 {
@@ -128,7 +128,7 @@ public partial class NotubizProvider :
                      NotubizJson.GetLong(NotubizJson.Get(agendaPoint, "parent"), "id"),
                      0))
         {
-            yield return CreateAgendaPointRecord(
+            yield return ToAgendaItemRow(
                 node,
                 meetingIdentifier,
                 null,
@@ -143,7 +143,7 @@ public partial class NotubizProvider :
     {
         long documentIdentifier = ctr.ReadRequiredLong("document_id");
 
-        JsonNode? jsonAsset = GetDocument(ctr, documentIdentifier);
+        JsonNode? jsonAsset = FetchDocument(ctr, documentIdentifier);
 
         if (jsonAsset == null)
         {
@@ -157,7 +157,7 @@ public partial class NotubizProvider :
         {
             case ColumnKind2.Value32:
             {
-                yield return CreateDocumentRecord(jsonAsset);
+                yield return ToDocumentRow(jsonAsset);
 
                 break;
             }
@@ -213,7 +213,7 @@ public partial class NotubizProvider :
 
         // The helper's version is reported, which is not necessarily the requested one.
         var (assetData, jsonAsset, version) =
-            GetDocumentContents(ctr, documentIdentifier, ctr.ReadNullableLong("version"));
+            DownloadDocument(ctr, documentIdentifier, ctr.ReadNullableLong("version"));
 
         if (assetData == null)
         {

@@ -51,7 +51,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
                         long? gremiumId = NotubizJson.GetLong(gremiumFieldSetting, "gremium_id");
                         foreach (JsonNode fieldSetting in NotubizJson.GetList(gremiumFieldSetting, "fields_settings"))
                         {
-                            JsonObject fieldRow = NotubizProvider.ToJsonObject(fieldSetting);
+                            JsonObject fieldRow = NotubizProvider.ToFieldSettingRow(fieldSetting);
                             fieldRow["organisation_id"] = organisationId;
                             fieldRow["gremium_id"] = gremiumId;
                             if (entityName != null)
@@ -81,7 +81,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
                 string folderDocumentPropertyName = settingsName;
                 foreach (JsonNode fieldSetting in NotubizJson.GetList(NotubizJson.Get(entityTypeSettings, folderDocumentPropertyName), "fields_settings"))
                 {
-                    JsonObject fieldRow = NotubizProvider.ToJsonObject(fieldSetting);
+                    JsonObject fieldRow = NotubizProvider.ToFieldSettingRow(fieldSetting);
                     fieldRow["organisation_id"] = organisationId;
                     yield return fieldRow;
                 }
@@ -93,7 +93,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
                 {
                     foreach (JsonNode fieldSetting in NotubizJson.GetList(moduleSetting, "fields_settings"))
                     {
-                        JsonObject fieldRow = NotubizProvider.ToJsonObject(fieldSetting);
+                        JsonObject fieldRow = NotubizProvider.ToFieldSettingRow(fieldSetting);
                         fieldRow["organisation_id"] = organisationId;
                         fieldRow["module_id"] = NotubizJson.GetLong(moduleSetting, "module_id");
                         fieldRow["module_name"] = NotubizJson.GetString(moduleSetting, "name");

@@ -3,20 +3,7 @@ using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
-using Draritix.Data.Common;
-using Draritix.Data.DataProviders.DynamicManagementFunctions;
-using Draritix.Data.DirectOData.Helper;
-using Draritix.Data.Function;
-using Draritix.Data.Helper.FileManagement;
-using Draritix.Data.Interfaces;
-using Draritix.Data.Interfaces.DataProviderInterface;
-using Draritix.Data.Interfaces.FunctionInterface;
-using Draritix.Data.Interfaces.SqlParserInterface;
-using Draritix.Data.OData.Helper;
-using Draritix.Data.Providers.DataProvider;
-using Draritix.Data.Providers.InstanceProvider.FileManagement;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.SqlParser.Ast;
 
 using Discretion;
 
@@ -59,11 +46,11 @@ public partial class NotubizProvider : JsonProviderFromHttpBase,
     /// </summary>
     private IEnumerable<JsonObject> ListItemsForEvent(ParameterReader p_parent_context, long p_event_id, long? p_organisation_id)
                     {
-        IEnumerable<JsonNode?> v_js_es = GetEventItemNodes(p_parent_context, p_event_id);
+        IEnumerable<JsonNode?> v_js_es = GetEventMedia(p_parent_context, p_event_id);
 
         foreach (JsonNode v_js_e in v_js_es)
         {
-            yield return CreateEventItem(
+            yield return ToMediaRow(
                     v_js_e!,
                     p_event_id,
                     p_organisation_id);
@@ -121,7 +108,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase,
                     {
         long? v_organisationid = ParsePartitionId(p_parent_context);
 
-        IEnumerable<JsonNode?> v_js_os = GetOrganisationNodes(p_parent_context);
+        IEnumerable<JsonNode?> v_js_os = GetModules(p_parent_context);
 
         foreach (JsonNode v_js_o in v_js_os)
         {

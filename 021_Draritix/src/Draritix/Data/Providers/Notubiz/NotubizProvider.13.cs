@@ -9,7 +9,7 @@ using Draritix.Data.Providers.OData;
 
 namespace Draritix.Data.Providers.Notubiz;
 
-public partial class NotubizProvider : JsonProviderFromHttpBase, Interfaces.IFileManagementProvider
+public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagementProvider
 {
     /// <summary>
     /// One row per organisation. The three module flags come from nested objects under modules,
@@ -137,9 +137,9 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, Interfaces.IFil
     {
         long eventId = scope.ReadRequiredLong("event_id");
 
-        foreach (JsonNode media in GetMediaForEvent(scope, eventId))
+        foreach (JsonNode media in GetEventMedia(scope, eventId))
         {
-            string? subtitleUrl = GetSubtitleUrl(media);
+            string? subtitleUrl = GetSubtitlesPathAndQuery(media);
 
             if (subtitleUrl is null)
             {

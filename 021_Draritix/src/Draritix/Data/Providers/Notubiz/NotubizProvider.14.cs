@@ -3,7 +3,6 @@ using System.Text.Json.Nodes;
 using Discretion;
 using Draritix.Basics;
 using Draritix.Data.Providers.OData;
-using Environment = Draritix.Basics.Environment;
 
 namespace Draritix.Data.Providers.Notubiz;
 
@@ -79,10 +78,10 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
             // Both bounds are formatted as soon as either one is set, so an open side still
             // reaches FormatDateFilter as null.
             var dateFromText = mainDateFrom != null || mainDateTo != null
-                ? FormatDateFilter(mainDateFrom, true)
+                ? ToFilterText(mainDateFrom, true)
                 : null;
             var dateToText = mainDateFrom != null || mainDateTo != null
-                ? FormatDateFilter(mainDateTo, false)
+                ? ToFilterText(mainDateTo, false)
                 : null;
 
             // Pages of 500 start at offset 0. A total of 1,200 gives requests at 0, 500 and 1,000.

@@ -11,8 +11,6 @@ using System.Text.Json.Nodes;
 using Discretion;
 using Draritix.Basics;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.Query;
-using Draritix.Data.Query.Metadata;
 
 namespace Draritix.Data.Providers.Notubiz;
 
@@ -26,15 +24,6 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
   /// </summary>
   private const string ProviderName = @"Notubiz";
 
-  internal const string DirectorySchema = @"Directory";
-  internal const string OrganisationSchema = @"Organisation";
-  internal const string SettingsSchema = @"Settings";
-  internal const string ModulesSchema = @"Modules";
-  internal const string EventsSchema = @"Events";
-  internal const string DocumentsSchema = @"Documents";
-  internal const string MediaSchema = @"Media";
-  internal const string PeopleSchema = @"People";
-  internal const string FoldersSchema = @"Folders";
 
   private const long RowsSmall = 400L;
   private const long RowsMedium = 6000L;
@@ -68,18 +57,12 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
   public override RowCountCost GetRowCountCost(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Draritix.Basics.SqlExecutionStep sqlExecutionStep, ObjectDefinition objectDefinition, bool withFilter)
   {
     // Always Expensive, with or without a filter.
-    return RowCountCost.Expensive;
+    return RowCountCost.SeveralRequests;
   }
 
-  private DateTime? WindowEnd
-    = null;
 
   private const string ApiBaseAddress = @"https://api.notubiz.nl";
-  internal const string DriverVersion = @"1.17.0";
-  internal const string ProviderDomain = @"notubiz.nl";
 
-  internal const string NonActiveOrganisationMessage = @"This organisation is non-active.";
-  internal const string UnknownOrganisationMessage = @"This organisation does not exist.";
 
   private const string OneRequestPerOrganisationHint = @" One request per selected organisation; narrow it with use, for instance use 1550@nbz.";
 
@@ -88,7 +71,6 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
   private const string OneRequestPerCallNote = @" One request per call; an id Notubiz does not know answers no rows.";
   private const string SettingsCostNote = @" From the settings of the organisation, about 110 to 210 KB per organisation." + OneRequestPerOrganisationHint;
   private const string RegisterSliceNote = @" Read per register in slices of 500 entries by id: a register of 10 000 entries takes 20 requests. A filter on module_id, on id or on main_date is passed to Notubiz." + OneRequestPerOrganisationHint;
-  private const string PersonalDataNote = @" Holds names and addresses of public officials as Notubiz publishes them, which is personal data.";
 
   private PartitionCollection Partitions;
   private Draritix.Data.Providers.FileManagement.FileManagementTree? FileTree;
@@ -98,8 +80,6 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
   /// step with these values.
   /// </summary>
   private const int DefaultPageSize = 500;
-  internal const int EventsPerRequest = 200;
-  internal const int EntriesPerSlice = 500;
 
   /// <summary>
   /// Answers a count, minimum or maximum of the events, the module items or
@@ -113,7 +93,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
     // read the rows instead.
     if (aggregateRequests == null || aggregateRequests.Length == 0 || queryObject?.PointInTime != null || queryObject?.ChildExistsFilters?.Count > 0)
     {
-      return (ActionResultStatus.NotSupported, null);
+      return (ActionResultStatus.Incapable, null);
     }
 
     string fullQualifiedName = entityFields.GetFullQualifiedName(owner, executionOptions);
@@ -124,7 +104,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
     // and Value43 uses CountFolders. Any other tag, or no definition, falls back to reading rows.
     if (!(definition?.Tag is ColumnKind2 kind) || kind != ColumnKind2.Value19 && kind != ColumnKind2.Value15 && kind != ColumnKind2.Value43)
     {
-      return (ActionResultStatus.NotSupported, null);
+      return (ActionResultStatus.Incapable, null);
     }
 
     foreach (AggregateRequest request in aggregateRequests)
@@ -143,7 +123,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
       {
         DraritixTrace.WriteLine(owner, executionOptions, $"No aggregate pushed to '{fullQualifiedName}': Notubiz does not answer '{request}'.", @"itgennbz021", LoggingLevel.Debug);
 
-        return (ActionResultStatus.NotSupported, null);
+        return (ActionResultStatus.Incapable, null);
       }
     }
 
@@ -155,7 +135,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
     {
       DraritixTrace.WriteLine(owner, executionOptions, "No aggregate pushed to '" + fullQualifiedName + "': " + reason, @"itgennbz021", LoggingLevel.Debug);
 
-      return (ActionResultStatus.NotSupported, null);
+      return (ActionResultStatus.Incapable, null);
     }
 
     string[]? selectedPartitions = queryObject == null ? null : GetPartitionsFromQueryObject(owner, executionOptions, sqlExecutionStep, definition, queryObject);
@@ -174,7 +154,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
     // answering zero.
     if (partitions.Length == 0)
     {
-      return (ActionResultStatus.NotSupported, null);
+      return (ActionResultStatus.Incapable, null);
     }
 
     // Each slot starts as null: a count turns it into 0 plus the first organisation's count, and
@@ -220,7 +200,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
     {
       DraritixTrace.WriteLine(owner, executionOptions, $"The aggregate of '{fullQualifiedName}' failed ({ex.GetType().Name}: {ex.Message}); the rows are read instead.", @"itgennbz021", LoggingLevel.Warning);
 
-      return (ActionResultStatus.NotSupported, null);
+      return (ActionResultStatus.Incapable, null);
     }
 
     // Logged as one row, however many requests the organisations took.
@@ -228,7 +208,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
 
     DraritixTrace.WriteLine(owner, executionOptions, $"Answered {aggregateRequests.Length:N0} aggregate(s) of '{fullQualifiedName}' from Notubiz over {partitions.Length:N0} organisation(s).", @"itgennbz022", LoggingLevel.Debug);
 
-    return (ActionResultStatus.Success, results);
+    return (ActionResultStatus.Successful, results);
   }
 
   private static bool IsNamedColumn(DatabaseColumn? column, string name)
@@ -290,7 +270,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
     {
       string? fieldName = filter.Field?.Name;
       CompareOperator compareOperator = filter.CompareOperator;
-      bool isEqualOrIn = compareOperator == CompareOperator.Equal || compareOperator == CompareOperator.In;
+      bool isEqualOrIn = compareOperator == CompareOperator.Equals || compareOperator == CompareOperator.In;
 
       bool applied;
 
@@ -327,7 +307,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
 
           // A null archive state makes the assignment yield null, so the filter counts as not
           // applied.
-          case @"archive_state" when compareOperator == CompareOperator.Equal:
+          case @"archive_state" when compareOperator == CompareOperator.Equals:
             applied = (filters.ArchiveState = Draritix.Basics.DataBasicUtility.ConvertToString(owner, executionOptions, filter.Value, CultureInfo.InvariantCulture)) != null;
             break;
 
@@ -386,12 +366,12 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
     {
       // An equal filter narrows both ends to the one value. Strict less-than, greater-than and
       // other operators refuse pushdown.
-      case CompareOperator.Equal:
+      case CompareOperator.Equals:
         filters.DateFrom = MinDate(filters.DateFrom, value.Value);
         filters.DateTo = MaxDate(filters.DateTo, value.Value);
         return true;
 
-      case CompareOperator.GreaterThanOrEqual:
+      case CompareOperator.MoreThanOrEqual:
         filters.DateFrom = MinDate(filters.DateFrom, value.Value);
         return true;
 
@@ -518,8 +498,8 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
     return new (string, string?)[]
     {
       (@"organisation", organisationCode),
-      (@"date_from", hasDates ? FormatDateParameter(filters.DateFrom, true) : null),
-      (@"date_to", hasDates ? FormatDateParameter(filters.DateTo, false) : null),
+      (@"date_from", hasDates ? ToFilterText(filters.DateFrom, true) : null),
+      (@"date_to", hasDates ? ToFilterText(filters.DateTo, false) : null),
       (@"limit", @"1"),
       (@"start", start)
     };
@@ -610,7 +590,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
       sqlExecutionStep = sqlExecutionStep
     };
 
-    foreach ((string schema, string table, string[] columns, string description) in UniqueKeys)
+    foreach ((string schema, string table, string[] columns, string description) in MeasuredUniqueKeys)
     {
       ObjectDefinition? definition = FindObjectDefinition(schema, table, ref registration);
 
@@ -619,7 +599,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
         // Unique keys are appended to those already defined, named table_columns_cand, so a second
         // run adds them again.
         definition.UniqueKeys = (definition.UniqueKeys ?? new UniqueKeyDefinition[0])
-          .Append(new UniqueKeyDefinition(table + @"_" + string.Join(@"_", columns) + @"_cand", columns, false, KeyGuarantee.Documented, UniqueKeyKind.Candidate, description))
+          .Append(new UniqueKeyDefinition(table + @"_" + string.Join(@"_", columns) + @"_cand", columns, false, KeyGuarantee.Declared, UniqueKeyKind.Candidate, description))
           .ToArray()
           ;
       }
@@ -628,9 +608,9 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
     // Plain, textual and candidate references get the suffixes _fk, _txt and _cand, so one column
     // list can carry one of each.
     var foreignKeysByTable = ForeignKeys
-      .Select(f => (Schema: f.Item1, Table: f.Item2, Key: new ForeignKeyDefinition(f.Item2 + @"_" + string.Join(@"_", f.Item3) + @"_fk", f.Item3, f.Item4, f.Item5, f.Item6, KeyGuarantee.Documented)))
-      .Concat(ForeignKeysWithDescription.Select(f => (Schema: f.Item1, Table: f.Item2, Key: new ForeignKeyDefinition(f.Item2 + @"_" + string.Join(@"_", f.Item3) + @"_txt", f.Item3, f.Item4, f.Item5, f.Item6, KeyGuarantee.Documented, ForeignKeyKind.Textual, f.Item7))))
-      .Concat(ColumnReferences.Select(f => (Schema: f.Item1, Table: f.Item2, Key: new ForeignKeyDefinition(f.Item2 + @"_" + string.Join(@"_", f.Item3) + @"_cand", f.Item3, f.Item4, f.Item5, f.Item6, KeyGuarantee.Documented, ForeignKeyKind.Candidate, f.Item7))))
+      .Select(f => (Schema: f.Item1, Table: f.Item2, Key: new ForeignKeyDefinition(f.Item2 + @"_" + string.Join(@"_", f.Item3) + @"_fk", f.Item3, f.Item4, f.Item5, f.Item6, KeyGuarantee.Declared)))
+      .Concat(PartialForeignKeys.Select(f => (Schema: f.Item1, Table: f.Item2, Key: new ForeignKeyDefinition(f.Item2 + @"_" + string.Join(@"_", f.Item3) + @"_txt", f.Item3, f.Item4, f.Item5, f.Item6, KeyGuarantee.Declared, ForeignKeyKind.Textual, f.Item7))))
+      .Concat(MeasuredForeignKeys.Select(f => (Schema: f.Item1, Table: f.Item2, Key: new ForeignKeyDefinition(f.Item2 + @"_" + string.Join(@"_", f.Item3) + @"_cand", f.Item3, f.Item4, f.Item5, f.Item6, KeyGuarantee.Declared, ForeignKeyKind.Candidate, f.Item7))))
       .GroupBy(f => (f.Schema, f.Table))
       ;
 
@@ -681,7 +661,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
           null,
           extendCatalogName,
           primaryKeyField,
-          ODataFieldSelectionMethod.All,
+          ODataFieldSelectionMethod.NotRequired,
           null,
           STATIC_AVG_LATENCY_MS,
           STATIC_AVG_FULL_SCAN_ROWS_PER_MINUTE,

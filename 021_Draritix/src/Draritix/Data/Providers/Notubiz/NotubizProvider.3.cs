@@ -66,7 +66,7 @@ public
       // The two-hour figure covers the listing alone. Almost two hours at 60 requests a minute is
       // under 7,200 requests, or under 18 for each of the 407 organisations. That is about one
       // request per calendar year of the window, as long as a year holds no more than 200 events.
-      var evt = this.addTable(owner, executionOptions, sqlExecutionStep, metadata , "Events", "Events", global::Discretion.ColumnKind2.Value19,               "/events", true, "id", null, null, 40000,
+      var evt = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, metadata , "Events", "Events", global::Discretion.ColumnKind2.Value19,               "/events", true, "id", null, null, 40000,
                               "The meetings and assemblies of every selected organisation in the window of the connection. The meetings of an assembly are not listed here; they are in Meetings. Events that only members of the council may see are listed, but their content cannot be read. A count, a filter on start_date, gremium_id or archive_state and the first or last start_date are answered by Notubiz. Read for the window of the connection, by default from 2010 to the end of next year, a calendar year at a time and 200 events per request; a filter on start_date narrows the window. All 407 organisations over that window take almost two hours at 60 requests a minute, so select an organisation with use and a period."                                          );
       this.AddEventFields(owner, executionOptions, sqlExecutionStep, evt);
       // Unlike in AddMeetingColumns, the counts here are nullable. A row of Events is a meeting or
@@ -77,7 +77,7 @@ public
 
       // A numbered field may hold several values, so a row is identified by event, field and
       // value_position together. A field with two values gives two rows, with positions 1 and 2.
-      var evtAtt = this.addTable(owner, executionOptions, sqlExecutionStep, metadata , "Events", "EventAttributes", global::Discretion.ColumnKind2.Value20,    "/events", true, null, new[] { "event_id", "field_id", "value_position" }, null, 160000,
+      var evtAtt = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, metadata , "Events", "EventAttributes", global::Discretion.ColumnKind2.Value20,    "/events", true, null, new[] { "event_id", "field_id", "value_position" }, null, 160000,
                                  "Every value of every numbered field of the events; the names of the fields are in EventFieldDefinitions. Read for the window of the connection, by default from 2010 to the end of next year, a calendar year at a time and 200 events per request; a filter on start_date narrows the window. All 407 organisations over that window take almost two hours at 60 requests a minute, so select an organisation with use and a period."                                               );
       this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, evtAtt, "event_id", "int64", false, "The event."             );
       this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, evtAtt, "organisation_id", "int64", false, "The organisation."             );
@@ -89,7 +89,7 @@ public
 
       // This reads /events/assemblies/{id}, one request per assembly. Events lists an assembly but
       // not its meetings, so linking an assembly to its rows in Meetings goes through this table.
-      var evtAss = this.addTable(owner, executionOptions, sqlExecutionStep, metadata , "Events", "AssemblyMeetings", global::Discretion.ColumnKind2.Value21,    "/events/assemblies/{id}", true, null, new[] { "assembly_id", "meeting_id" }, null, 40000,
+      var evtAss = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, metadata , "Events", "AssemblyMeetings", global::Discretion.ColumnKind2.Value21,    "/events/assemblies/{id}", true, null, new[] { "assembly_id", "meeting_id" }, null, 40000,
                                  "The meetings of the assemblies: an assembly is an evening of several meetings, and only this table names them. Costs one request per assembly of the window, after the listing of the events. Read for the window of the connection, by default from 2010 to the end of next year, a calendar year at a time and 200 events per request; a filter on start_date narrows the window. All 407 organisations over that window take almost two hours at 60 requests a minute, so select an organisation with use and a period.");
       this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, evtAss, "assembly_id", "int64", false, "The assembly.");
       this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, evtAss, "meeting_id", "int64", false, "The meeting." );
@@ -101,20 +101,20 @@ public
       // events take about 1 minute and 270 take 4.5, which gives the 1 to 5 minutes of the
       // description. Events still lists a meeting only members of the council may see, while this
       // table leaves it out.
-      var evtMee = this.addTable(owner, executionOptions, sqlExecutionStep, metadata , "Events", "Meetings", global::Discretion.ColumnKind2.Value22,    "/events/meetings/{id}", true, "id", null, null, 35000,
+      var evtMee = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, metadata , "Events", "Meetings", global::Discretion.ColumnKind2.Value22,    "/events/meetings/{id}", true, "id", null, null, 35000,
                                  "The meetings of every selected organisation in the window, the meetings of assemblies included. A meeting only members of the council may see is left out with a warning. Costs one request per meeting of the window, after the listing of the events: a typical year of an organisation holds 50 to 270 events, 1 to 5 minutes at 60 requests a minute. For one meeting use the table functions MeetingById and AgendaItemsByMeetingId, which take one request. Read for the window of the connection, by default from 2010 to the end of next year, a calendar year at a time and 200 events per request; a filter on start_date narrows the window. All 407 organisations over that window take almost two hours at 60 requests a minute, so select an organisation with use and a period.");
       this.AddMeetingColumns(owner, executionOptions, sqlExecutionStep, evtMee);
 
       // Meetings, AgendaItems, AgendaItemAttributes, MeetingDocuments, AgendaItemDocuments,
       // MeetingModuleItems and AgendaItemModuleItems all read /events/meetings/{id}. Each of them
       // therefore costs one request per meeting of the window.
-      var evtAgePoi = this.addTable(owner, executionOptions, sqlExecutionStep, metadata , "Events", "AgendaItems", global::Discretion.ColumnKind2.Value23,    "/events/meetings/{id}", true, "id", null, null, 500000,
+      var evtAgePoi = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, metadata , "Events", "AgendaItems", global::Discretion.ColumnKind2.Value23,    "/events/meetings/{id}", true, "id", null, null, 500000,
                                     "The agenda items of the meetings, sub-items included as rows with a parent_id. Costs one request per meeting of the window, after the listing of the events: a typical year of an organisation holds 50 to 270 events, 1 to 5 minutes at 60 requests a minute. For one meeting use the table functions MeetingById and AgendaItemsByMeetingId, which take one request. Read for the window of the connection, by default from 2010 to the end of next year, a calendar year at a time and 200 events per request; a filter on start_date narrows the window. All 407 organisations over that window take almost two hours at 60 requests a minute, so select an organisation with use and a period.");
       this.AddAgendaItemColumns(owner, executionOptions, sqlExecutionStep, evtAgePoi);
 
       // The key follows the same rule as EventAttributes, per agenda item. A field with several
       // values gives one row per value_position.
-      var evtAgePoiAtt = this.addTable(owner, executionOptions, sqlExecutionStep, metadata , "Events", "AgendaItemAttributes", global::Discretion.ColumnKind2.Value24,    "/events/meetings/{id}", true, null, new[] { "agenda_item_id", "field_id", "value_position" }, null, 1000000,
+      var evtAgePoiAtt = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, metadata , "Events", "AgendaItemAttributes", global::Discretion.ColumnKind2.Value24,    "/events/meetings/{id}", true, null, new[] { "agenda_item_id", "field_id", "value_position" }, null, 1000000,
                                        "Every value of every numbered field of the agenda items; the names of the fields are in AgendaItemFieldDefinitions. Costs one request per meeting of the window, after the listing of the events: a typical year of an organisation holds 50 to 270 events, 1 to 5 minutes at 60 requests a minute. For one meeting use the table functions MeetingById and AgendaItemsByMeetingId, which take one request. Read for the window of the connection, by default from 2010 to the end of next year, a calendar year at a time and 200 events per request; a filter on start_date narrows the window. All 407 organisations over that window take almost two hours at 60 requests a minute, so select an organisation with use and a period.");
       this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, evtAgePoiAtt, "agenda_item_id", "int64", false, "The agenda item."                );
       this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, evtAgePoiAtt, "meeting_id", "int64", false, "The meeting."                );
@@ -126,7 +126,7 @@ public
 
       // A row is identified by meeting and document. The document columns describe only the
       // current version; older versions come from DocumentVersionsById.
-      var evtMeeDoc = this.addTable(owner, executionOptions, sqlExecutionStep, metadata , "Events", "MeetingDocuments", global::Discretion.ColumnKind2.Value25,    "/events/meetings/{id}", true, null, new[] { "meeting_id", "document_id" }, null, 1000000,
+      var evtMeeDoc = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, metadata , "Events", "MeetingDocuments", global::Discretion.ColumnKind2.Value25,    "/events/meetings/{id}", true, null, new[] { "meeting_id", "document_id" }, null, 1000000,
                                     "The documents of the meetings themselves, such as the invitation; the documents of the agenda items are in AgendaItemDocuments. Costs one request per meeting of the window, after the listing of the events: a typical year of an organisation holds 50 to 270 events, 1 to 5 minutes at 60 requests a minute. For one meeting use the table functions MeetingById and AgendaItemsByMeetingId, which take one request. Read for the window of the connection, by default from 2010 to the end of next year, a calendar year at a time and 200 events per request; a filter on start_date narrows the window. All 407 organisations over that window take almost two hours at 60 requests a minute, so select an organisation with use and a period.");
       this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, evtMeeDoc, "meeting_id", "int64", false, "The meeting."   );
       this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, evtMeeDoc, "organisation_id", "int64", true, "The organisation."   );
@@ -134,7 +134,7 @@ public
 
       // A row is identified by agenda item and document, so the same document_id may occur once
       // under each item it is attached to.
-      var evtAgePoiDoc = this.addTable(owner, executionOptions, sqlExecutionStep, metadata , "Events", "AgendaItemDocuments", global::Discretion.ColumnKind2.Value26,    "/events/meetings/{id}", true, null, new[] { "agenda_item_id", "document_id" }, null, 1000000,
+      var evtAgePoiDoc = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, metadata , "Events", "AgendaItemDocuments", global::Discretion.ColumnKind2.Value26,    "/events/meetings/{id}", true, null, new[] { "agenda_item_id", "document_id" }, null, 1000000,
                                        "The documents of the agenda items: proposals, letters, minutes. The file is DocumentFileById. Costs one request per meeting of the window, after the listing of the events: a typical year of an organisation holds 50 to 270 events, 1 to 5 minutes at 60 requests a minute. For one meeting use the table functions MeetingById and AgendaItemsByMeetingId, which take one request. Read for the window of the connection, by default from 2010 to the end of next year, a calendar year at a time and 200 events per request; a filter on start_date narrows the window. All 407 organisations over that window take almost two hours at 60 requests a minute, so select an organisation with use and a period.");
       this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, evtAgePoiDoc, "agenda_item_id", "int64", false, "The agenda item."   );
       this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, evtAgePoiDoc, "meeting_id", "int64", false, "The meeting."   );
@@ -143,7 +143,7 @@ public
 
       // A row is identified by meeting and entry. field_id tells which field of the entry makes
       // the link.
-      var evtMeeModItm = this.addTable(owner, executionOptions, sqlExecutionStep, metadata , "Events", "MeetingModuleItems", global::Discretion.ColumnKind2.Value27,    "/events/meetings/{id}", true, null, new[] { "meeting_id", "module_item_id" }, null, 35000,
+      var evtMeeModItm = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, metadata , "Events", "MeetingModuleItems", global::Discretion.ColumnKind2.Value27,    "/events/meetings/{id}", true, null, new[] { "meeting_id", "module_item_id" }, null, 35000,
                                        "The register entries linked to the meetings themselves. Costs one request per meeting of the window, after the listing of the events: a typical year of an organisation holds 50 to 270 events, 1 to 5 minutes at 60 requests a minute. For one meeting use the table functions MeetingById and AgendaItemsByMeetingId, which take one request. Read for the window of the connection, by default from 2010 to the end of next year, a calendar year at a time and 200 events per request; a filter on start_date narrows the window. All 407 organisations over that window take almost two hours at 60 requests a minute, so select an organisation with use and a period.");
       this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, evtMeeModItm, "meeting_id", "int64", false, "The meeting."   );
       this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, evtMeeModItm, "module_item_id", "int64", false, "The entry, a row of ModuleItems."   );
@@ -152,7 +152,7 @@ public
 
       // A row is identified by agenda item and entry. meeting_id is carried along so the rows can
       // be grouped by meeting without a join through AgendaItems.
-      var evtAgePoiModItm = this.addTable(owner, executionOptions, sqlExecutionStep, metadata , "Events", "AgendaItemModuleItems", global::Discretion.ColumnKind2.Value28,    "/events/meetings/{id}", true, null, new[] { "agenda_item_id", "module_item_id" }, null, 500000,
+      var evtAgePoiModItm = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, metadata , "Events", "AgendaItemModuleItems", global::Discretion.ColumnKind2.Value28,    "/events/meetings/{id}", true, null, new[] { "agenda_item_id", "module_item_id" }, null, 500000,
                                           "The register entries linked to the agenda items, such as the motions submitted under an item. Costs one request per meeting of the window, after the listing of the events: a typical year of an organisation holds 50 to 270 events, 1 to 5 minutes at 60 requests a minute. For one meeting use the table functions MeetingById and AgendaItemsByMeetingId, which take one request. Read for the window of the connection, by default from 2010 to the end of next year, a calendar year at a time and 200 events per request; a filter on start_date narrows the window. All 407 organisations over that window take almost two hours at 60 requests a minute, so select an organisation with use and a period.");
       this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, evtAgePoiModItm, "agenda_item_id", "int64", false, "The agenda item."   );
       this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, evtAgePoiModItm, "module_item_id", "int64", false, "The entry, a row of ModuleItems."   );
@@ -162,19 +162,19 @@ public
 
       // The argument is named meeting_id, but the answering row carries the id in the column id,
       // as in Meetings.
-      var evtMeeById = this.addTable(owner, executionOptions, sqlExecutionStep, metadata, "Events", "MeetingById", global::Discretion.ColumnKind2.Value29, "/events/meetings/{id}", false, "id", null, idArgument(owner, executionOptions, "meeting_id", "The id of the meeting, such as an id of Events or a meeting_id of AssemblyMeetings."), 1,
+      var evtMeeById = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, metadata, "Events", "MeetingById", global::Discretion.ColumnKind2.Value29, "/events/meetings/{id}", false, "id", null, CreateIdParameters(owner, executionOptions, "meeting_id", "The id of the meeting, such as an id of Events or a meeting_id of AssemblyMeetings."), 1,
                                      "One meeting. A meeting only members of the council may see answers no rows. One request per call; an id Notubiz does not know answers no rows.");
       this.AddMeetingColumns(owner, executionOptions, sqlExecutionStep, evtMeeById);
 
       // This has the same columns as AgendaItems but is read for one meeting. It costs one request
       // instead of one per meeting of the window.
-      var evtAgePoiByMeeId = this.addTable(owner, executionOptions, sqlExecutionStep, metadata, "Events", "AgendaItemsByMeetingId", global::Discretion.ColumnKind2.Value30, "/events/meetings/{id}", false, "id", null, idArgument(owner, executionOptions, "meeting_id", "The id of the meeting."), 25,
+      var evtAgePoiByMeeId = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, metadata, "Events", "AgendaItemsByMeetingId", global::Discretion.ColumnKind2.Value30, "/events/meetings/{id}", false, "id", null, CreateIdParameters(owner, executionOptions, "meeting_id", "The id of the meeting."), 25,
                                            "The agenda of one meeting, sub-items included. One request per call; an id Notubiz does not know answers no rows.");
       this.AddAgendaItemColumns(owner, executionOptions, sqlExecutionStep, evtAgePoiByMeeId);
 
       // This reads /agenda_items/agenda_points/{id} rather than the meeting. It answers the item
       // and its sub-items, so an item with sub-items gives more than one row.
-      var evtAgePoiById = this.addTable(owner, executionOptions, sqlExecutionStep, metadata, "Events", "AgendaItemById", global::Discretion.ColumnKind2.Value31, "/agenda_items/agenda_points/{id}", false, "id", null, idArgument(owner, executionOptions, "agenda_item_id", "The id of the agenda item."), 1,
+      var evtAgePoiById = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, metadata, "Events", "AgendaItemById", global::Discretion.ColumnKind2.Value31, "/agenda_items/agenda_points/{id}", false, "id", null, CreateIdParameters(owner, executionOptions, "agenda_item_id", "The id of the agenda item."), 1,
                                         "One agenda item with its sub-items. One request per call; an id Notubiz does not know answers no rows.");
       this.AddAgendaItemColumns(owner, executionOptions, sqlExecutionStep, evtAgePoiById);
     }
@@ -221,13 +221,13 @@ public
 
       // The id comes back in document_id, the column MeetingDocuments and AgendaItemDocuments
       // carry as well, so the row joins to them on it.
-      var docById = this.addTable(owner, executionOptions, sqlExecutionStep, metadata, "Documents", "DocumentById", global::Discretion.ColumnKind2.Value32, "/document/{id}", false, "document_id", null, argument(ref context), 1,
+      var docById = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, metadata, "Documents", "DocumentById", global::Discretion.ColumnKind2.Value32, "/document/{id}", false, "document_id", null, argument(ref context), 1,
                                   "One document without its file. One request per call; an id Notubiz does not know answers no rows.");
       this.AddDocumentColumns(owner, executionOptions, sqlExecutionStep, docById);
 
       // There is one row per version, identified by document_id and version. is_current marks the
       // version that the document columns of the other tables describe.
-      var docVerById = this.addTable(owner, executionOptions, sqlExecutionStep, metadata, "Documents", "DocumentVersionsById", global::Discretion.ColumnKind2.Value33, "/document/{id}", false, null, new[] { "document_id", "version" }, argument(ref context), 2,
+      var docVerById = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, metadata, "Documents", "DocumentVersionsById", global::Discretion.ColumnKind2.Value33, "/document/{id}", false, null, new[] { "document_id", "version" }, argument(ref context), 2,
                                      "The versions of one document; every version can be read with DocumentFileById. One request per call; an id Notubiz does not know answers no rows.");
       this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, docVerById, "document_id", "int64", false, "The document."   );
       this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, docVerById, "version", "int32", false, "The version."  );
@@ -240,7 +240,7 @@ public
       // A row is identified by all four key columns. A document attached in two versions, or to
       // two agenda items, gives a row for each. Only connection_type 1 is resolved, to an agenda
       // item.
-      var docConById = this.addTable(owner, executionOptions, sqlExecutionStep, metadata, "Documents", "DocumentConnectionsById", global::Discretion.ColumnKind2.Value34, "/document/{id}", false, null, new[] { "document_id", "version", "connection_type", "connection_id" }, argument(ref context), 1,
+      var docConById = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, metadata, "Documents", "DocumentConnectionsById", global::Discretion.ColumnKind2.Value34, "/document/{id}", false, null, new[] { "document_id", "version", "connection_type", "connection_id" }, argument(ref context), 1,
                                      "Where one document is attached: connection type 1 is an agenda item, whose id is connection_id; types 16 and 17 were not resolved. One request per call; an id Notubiz does not know answers no rows.");
       this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, docConById, "document_id", "int64", false, "The document."  );
       this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, docConById, "version", "int32", false, "The version."  );
@@ -258,7 +258,7 @@ public
       // Answering from the disk cache rests on a changed document getting a higher version. A
       // given document_id and version keeps the same file, so a cached file stays valid for its
       // key.
-      var docFilById = this.addTable(owner, executionOptions, sqlExecutionStep, metadata, "Documents", "DocumentFileById", global::Discretion.ColumnKind2.Value35, "/document/{id}/{version}", false, null, new[] { "document_id", "version" }, p3, 1,
+      var docFilById = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, metadata, "Documents", "DocumentFileById", global::Discretion.ColumnKind2.Value35, "/document/{id}/{version}", false, null, new[] { "document_id", "version" }, p3, 1,
                                      "The file of one version of a document, mostly a PDF. Fetched once per machine and then answered from the shared disk cache, since a changed document gets a new version: two requests the first time, one afterwards. One request per call; an id Notubiz does not know answers no rows.");
       this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, docFilById, "document_id", "int64", false, "The document."  );
       this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, docFilById, "version", "int32", false, "The version."  );
@@ -298,13 +298,13 @@ public
     {
       // About half of the meetings have no recording, so this table holds fewer rows than
       // Meetings. The file itself is not fetched; only download_url is given.
-      var media = this.addTable(owner, options, sqlExecutionStep, dataContainerMetadata, "Media", "Media", global::Discretion.ColumnKind2.Value36,       "/media", true, null, null, null, 15000,
+      var media = this.AddNotubizEntity(owner, options, sqlExecutionStep, dataContainerMetadata, "Media", "Media", global::Discretion.ColumnKind2.Value36,       "/media", true, null, null, null, 15000,
                                 "The video and audio recordings of the meetings; about half of the meetings have none. The file is not downloaded, its address is given. Costs one request per meeting of the window, after the listing of the events: a typical year of an organisation holds 50 to 270 events, 1 to 5 minutes at 60 requests a minute. For one meeting use the table functions MeetingById and AgendaItemsByMeetingId, which take one request. Read for the window of the connection, by default from 2010 to the end of next year, a calendar year at a time and 200 events per request; a filter on start_date narrows the window. All 407 organisations over that window take almost two hours at 60 requests a minute, so select an organisation with use and a period."                                                           );
       this.AddRecordingColumns(owner, options, sqlExecutionStep, media);
 
       // The argument event_id is the id of the meeting. A meeting may have both a video and an
       // audio recording, so the answer can hold more than one row.
-      var medById = this.addTable(owner, options, sqlExecutionStep, dataContainerMetadata, "Media", "MediaByEventId", global::Discretion.ColumnKind2.Value37, "/media", false, null, null, this.idArgument(owner, options, "event_id", "The id of the meeting."), 1,
+      var medById = this.AddNotubizEntity(owner, options, sqlExecutionStep, dataContainerMetadata, "Media", "MediaByEventId", global::Discretion.ColumnKind2.Value37, "/media", false, null, null, CreateIdParameters(owner, options, "event_id", "The id of the meeting."), 1,
                                   "The recordings of one meeting. One request per call; an id Notubiz does not know answers no rows.");
       this.AddRecordingColumns(owner, options, sqlExecutionStep, medById);
 
@@ -312,7 +312,7 @@ public
       // with media_id. The cost is one request plus one per transcript. A meeting with a video and
       // an audio recording, both with subtitles, costs three requests, and a recording without a
       // transcript adds none.
-      var subCueByEveId = this.addTable(owner, options, sqlExecutionStep, dataContainerMetadata, "Media", "SubtitleCuesByEventId", global::Discretion.ColumnKind2.Value38, "/media/subtitles", false, null, new[] { "media_id", "cue_number" }, this.idArgument(owner, options, "event_id", "The id of the meeting."), 3000,
+      var subCueByEveId = this.AddNotubizEntity(owner, options, sqlExecutionStep, dataContainerMetadata, "Media", "SubtitleCuesByEventId", global::Discretion.ColumnKind2.Value38, "/media/subtitles", false, null, new[] { "media_id", "cue_number" }, CreateIdParameters(owner, options, "event_id", "The id of the meeting."), 3000,
                                         "What was said in the recordings of one meeting, fragment by fragment, as Notubiz publishes the subtitles: the speech of public officials and of residents who spoke, which is personal data. One request for the recordings and one per transcript.");
       this.AddFieldWithDescription(owner, options, sqlExecutionStep, subCueByEveId, "media_id", "int64", false, "The recording.");
       this.AddFieldWithDescription(owner, options, sqlExecutionStep, subCueByEveId, "event_id", "int64", false, "The meeting.");

@@ -26,7 +26,6 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
   /// exists, so this instance field always starts at 2010-01-01 and never at default(DateTime).
   /// </summary>
   private DateTime eventsFromDateValue = DefaultWindowStart;
-  private static readonly DateTime DefaultWindowStart = new DateTime(2010, 1, 1);
 
   private readonly object partitionLock = new object();
 
@@ -258,8 +257,8 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
         ProviderAttribute<String>(owner, executionOptions, sqlExecutionStep, typeof(NotubizProvider), "events-from-date", null,
           "{res:fenladex_nbz_events_from_date_desc}", null, (n, o, _sqlExecutionStep) =>
             DefaultWindowStart.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), GetEventsFromDateText, SetEventsFromDateText, true, true,
-          true, false, ProviderAttributeValueDisplaySecurityLevel.Principal, null, null, null, true, false,
-          false, false, false, ProviderAttributeValueKind.None, null,
+          true, false, ProviderAttributeValueDisplaySecurityLevel.Show, null, null, null, true, false,
+          false, false, false, ProviderAttributeValueKind.Text, null,
           false));
     // The default text is empty. ParseDateSetting reads empty as null, which is the state in which
     // EffectiveEventsToDate supplies its own end.
@@ -269,8 +268,8 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
         sqlExecutionStep, typeof(NotubizProvider), "events-to-date", null,
         "{res:fenladex_nbz_events_to_date_desc}", null,
         (n, o, _sqlExecutionStep) => String.Empty, GetEventsToDateText, SetEventsToDateText, true, true, true,
-        false, ProviderAttributeValueDisplaySecurityLevel.Principal, null, null, null, true, false, false, false,
-        false, ProviderAttributeValueKind.None, null,
+        false, ProviderAttributeValueDisplaySecurityLevel.Show, null, null, null, true, false, false, false,
+        false, ProviderAttributeValueKind.Text, null,
         false));
 
     return attributes;
@@ -309,7 +308,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
   /// <param name="owner"></param>
   /// <param name="executionOptions"></param>
   /// <param name="sqlExecutionStep"></param>
-  protected override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, ExecutionContext sqlExecutionStep)
+  public override void CheckUrls(GlobalState owner, ExecutionOptions executionOptions, ExecutionContext sqlExecutionStep)
   {
     DraritixTrace.WriteLine(owner, executionOptions,
       "Configure URLs of Notubiz provider.", "itgennbz001",
@@ -431,14 +430,14 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
   {
     // Passing IsPublicDataSource, which is always true here, lets the worker apply the cache
     // settings meant for public data.
-    return HttpWorkerConfig.GetCacheSettingsFromExecutionOptions(n, o, new bool?(this.IsPublicDataSource));
+    return HttpWorkerConfig.GetCacheSettingsFromExecutionOptions(n, o, this.IsPublicDataSource);
   }
 
   internal CacheSettings GetPredefinedCacheSettings(GlobalState n, ExecutionOptions o)
   {
     // These predefined settings cache per result set, with the same public-data flag.
     return PredefinedCacheSettings.AllUserInmutableSettings.ClonePredefinedAndMerge(n, o,
-      CacheType.PerResultSet, new bool?(this.IsPublicDataSource));
+      CacheType.Temporary, new bool?(this.IsPublicDataSource));
   }
 
   internal string GetResponseText(GlobalState n, ExecutionOptions o, ExecutionContext sqlExecutionStep, string p, string q,
@@ -473,7 +472,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
   {
     // Speakers, Parties, PartyMembers, Folders and FolderAttributes pass true together with an
     // {id} path. Their descriptions state one request per selected organisation.
-    ODataObjectDefinition q = RegisterTable(n, o, sqlExecutionStep,
+    ODataObjectDefinition q = AddNotubizEntity(n, o, sqlExecutionStep,
         p, "People",
         "Speakers",
         global::Discretion.ColumnKind2.Value39,
@@ -542,7 +541,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
       "When it last changed, UTC.");
 
     // Parties passes no id column, because the group of members without a party has no id.
-    ODataObjectDefinition r = RegisterTable(n, o, sqlExecutionStep,
+    ODataObjectDefinition r = AddNotubizEntity(n, o, sqlExecutionStep,
         p, "People",
         "Parties",
         global::Discretion.ColumnKind2.Value40,
@@ -577,7 +576,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
 
     // PartyMembers uses the same path as Parties, so both tables are read from the same
     // per-organisation response.
-    ODataObjectDefinition s = RegisterTable(n, o, sqlExecutionStep,
+    ODataObjectDefinition s = AddNotubizEntity(n, o, sqlExecutionStep,
         p, "People",
         "PartyMembers",
         global::Discretion.ColumnKind2.Value41,
@@ -625,11 +624,11 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
 
     // Unlike the organisation tables, this one passes false and requires the event_id parameter,
     // so each call reads exactly one meeting.
-    ODataObjectDefinition t = RegisterTable(n, o, sqlExecutionStep,
+    ODataObjectDefinition t = AddNotubizEntity(n, o, sqlExecutionStep,
         p, "People",
         "SpeakerIndexationsByEventId",
         global::Discretion.ColumnKind2.Value42,
-        "/events/{id}", false, "id", null, CreateIdParameter(n, o, "event_id",
+        "/events/{id}", false, "id", null, CreateIdParameters(n, o, "event_id",
             "The id of the meeting."), 100L,
         "Who spoke when in one meeting, per agenda item, from the older XML layer of Notubiz: " +
            "one row per moment a speaker starts. Only organisations that record speakers answer rows; " +
@@ -687,7 +686,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
   {
     // This table only lists top-level dossiers. Sub-folders and documents are not part of the
     // response this table reads.
-    ODataObjectDefinition q = RegisterTable(n, o, sqlExecutionStep,
+    ODataObjectDefinition q = AddNotubizEntity(n, o, sqlExecutionStep,
         p, "Folders",
         "Folders",
         global::Discretion.ColumnKind2.Value43,
@@ -758,7 +757,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
     // FolderAttributes uses the same path as Folders. The three columns together take the place of
     // a single id column, because one numbered field of a dossier can hold several values,
     // numbered from 1 by value_position.
-    ODataObjectDefinition r = RegisterTable(n, o, sqlExecutionStep,
+    ODataObjectDefinition r = AddNotubizEntity(n, o, sqlExecutionStep,
         p, "Folders",
         "FolderAttributes",
         global::Discretion.ColumnKind2.Value44,

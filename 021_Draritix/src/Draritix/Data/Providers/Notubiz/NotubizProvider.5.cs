@@ -10,16 +10,12 @@ using Discretion;
 
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.KindsData;
 using Draritix.Data.Providers;
 using Draritix.Data.Providers.FileManagement;
 using Draritix.Data.Providers.OData;
-using Draritix.SqlProcessing;
-using Draritix.Util;
 using System.Runtime.CompilerServices;
 using System.Text.Json;
 
-using CacheType = Draritix.Data.Providers.CacheType;
 
 namespace Draritix.Data.Providers.Notubiz;
 
@@ -115,7 +111,7 @@ namespace Draritix.Data.Providers.Notubiz;
             isDelayRequired = true;
          }
          else if ((status == 403 || (status == 400 && body is null))
-                  && url is not null && DocumentPathPattern.IsMatch(url))
+                  && url is not null && DocumentPathRegex.IsMatch(url))
          {
             // A document version that Notubiz does not publish.
 
@@ -220,9 +216,9 @@ namespace Draritix.Data.Providers.Notubiz;
                                   messageCode,
                                   detail,
 
-                                  envitIssueType: null,
-                                  envitHandlingInstructions: null,
-                                  envitDocumentationReferences: null,
+                                  null,
+                                  null,
+                                  null,
 
                                   occurredUtc,
                                   Name,
@@ -278,9 +274,9 @@ namespace Draritix.Data.Providers.Notubiz;
                                                        "fenladex_nbz_no_rights_hint",
                                                        "Notubiz needs no log-on. Choose a meeting, document or register the organisation publishes.")
                                            : kindRequest,
-                                        exception: ex,
+                                        innerException: ex,
                                         partitionCode: partitionCode,
-                                        objectName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
+                                        naturalKey: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
       }
 
       internal static string Translate(GlobalState owner,
@@ -359,7 +355,7 @@ namespace Draritix.Data.Providers.Notubiz;
                                      "itgennbz019",
                                      LoggingLevel.Debug);
 
-            return (ActionResultStatus.NotCompleted, null);
+            return (ActionResultStatus.Disconnected, null);
          }
 
          // Checked again under partitionLock, so concurrent first calls load the organisations
@@ -394,7 +390,7 @@ namespace Draritix.Data.Providers.Notubiz;
                   Partitions,
                   ids.ToArray());
 
-         return (ActionResultStatus.Complete, partitionInfo);
+         return (ActionResultStatus.Successful, partitionInfo);
       }
 
       /// <summary>
@@ -414,7 +410,7 @@ namespace Draritix.Data.Providers.Notubiz;
                                                      BuildQueryUrl("/organisations", Array.Empty<(string, string)>()),
                                                      GetMetadataCacheSettings(owner, executionOptions).
                                                         CloneAndMerge(owner, executionOptions,
-                                                                      CacheType.Data,
+                                                                      CacheType.Temporary,
                                                                       IsPublicDataSource),
                                                      null,
                                                      null,
@@ -464,7 +460,7 @@ namespace Draritix.Data.Providers.Notubiz;
                                               false,
                                               isSelected,
                                               true,
-                                              label: $"{name} ({partitionId})"));
+                                              forcedLabel: $"{name} ({partitionId})"));
          }
 
          return partitionObjectCollection;
@@ -941,7 +937,7 @@ namespace Draritix.Data.Providers.Notubiz;
                continue;
             }
 
-            if (filter.CompareOperator == CompareOperator.Eq)
+            if (filter.CompareOperator == CompareOperator.Equals)
             {
                long? single = ConvertToLong(owner, executionOptions, filter.Value);
 
@@ -988,7 +984,7 @@ namespace Draritix.Data.Providers.Notubiz;
          foreach (SimpleFilter filter in GetAndFilters(queryObject))
          {
             // The first equality on the column wins; other operators are ignored.
-            if (filter.CompareOperator == CompareOperator.Eq
+            if (filter.CompareOperator == CompareOperator.Equals
                 && string.Equals(filter.Field?.Name, column, StringComparison.OrdinalIgnoreCase))
             {
                return DataBasicUtility.ConvertToString(owner,
@@ -1032,7 +1028,7 @@ namespace Draritix.Data.Providers.Notubiz;
 
             switch (filter.CompareOperator)
             {
-               case CompareOperator.Eq:
+               case CompareOperator.Equals:
                   // An equality moves both bounds, so two different equalities give a from later
                   // than upTo.
                   from = MinDate(from, date.Value);
@@ -1041,13 +1037,13 @@ namespace Draritix.Data.Providers.Notubiz;
 
                // Strict and non-strict bounds are not told apart here; both take the value as it
                // is.
-               case CompareOperator.Gt:
-               case CompareOperator.Ge:
+               case CompareOperator.MoreThan:
+               case CompareOperator.MoreThanOrEqual:
                   from = MinDate(from, date.Value);
                   break;
 
-               case CompareOperator.Lt:
-               case CompareOperator.Le:
+               case CompareOperator.LessThan:
+               case CompareOperator.LessThanOrEqual:
                   upTo = MaxDate(upTo, date.Value);
                   break;
             }

@@ -74,8 +74,8 @@ public partial class NotubizProvider
             // Only events whose permission_group is exactly "public" are listed.
             return
                 Fetch(globalState, executionOptions, "Events", ["id", "type", "title", "start_date", "permission_group", "last_modified"],
-                      folder.Partition, null, [("gremium_id", CompareOperator.Equal, long.Parse(gremiumId ?? "0", System.Globalization.CultureInfo.InvariantCulture)),
-                                               ("start_date", CompareOperator.GreaterThanOrEqual, window.From),
+                      folder.Partition, null, [("gremium_id", CompareOperator.Equals, long.Parse(gremiumId ?? "0", System.Globalization.CultureInfo.InvariantCulture)),
+                                               ("start_date", CompareOperator.MoreThanOrEqual, window.From),
                                                ("start_date", CompareOperator.LessThanOrEqual, window.To)
                                               ], true)
                 .Where(row => string.Equals(ToText(row[4]), "public", StringComparison.Ordinal) &&
@@ -110,7 +110,7 @@ public partial class NotubizProvider
         private IEnumerable<FileTreeItem> ListAssemblyMeetings(GlobalState globalState, ExecutionOptions executionOptions, FileTreeNode folder)
         {
             List<object[]> meetings = Fetch(globalState, executionOptions, "AssemblyMeetings", ["meeting_id", "start_date", "meeting_order"],
-                                           folder.Partition, null, [("assembly_id", CompareOperator.Equal, long.Parse(folder.Id ?? "0", System.Globalization.CultureInfo.InvariantCulture))], true);
+                                           folder.Partition, null, [("assembly_id", CompareOperator.Equals, long.Parse(folder.Id ?? "0", System.Globalization.CultureInfo.InvariantCulture))], true);
 
             List<FileTreeItem> items = [];
 
@@ -140,14 +140,14 @@ public partial class NotubizProvider
             long meetingId = long.Parse(folder.Id ?? "0", System.Globalization.CultureInfo.InvariantCulture);
 
             ValueTuple<string, CompareOperator, object>[] meetingFilter =
-                [("meeting_id", CompareOperator.Equal, meetingId)];
+                [("meeting_id", CompareOperator.Equals, meetingId)];
 
             string[] documentColumns = ["document_id", "title", "file_name", "file_size", "version", "last_modified"];
 
             // The landing page is set only when exactly one meeting row matches, and is cleared
             // otherwise.
             List<object[]> landingPages = Fetch(globalState, executionOptions, "Meetings", ["url"],
-                                                folder.Partition, null, [("id", CompareOperator.Equal, meetingId)], true);
+                                                folder.Partition, null, [("id", CompareOperator.Equals, meetingId)], true);
 
             // The meeting landing page is kept on the folder item.
             folder.Item.Tag = landingPages.Count == 1 ? ToText(landingPages[0][0]) : null;
@@ -323,8 +323,8 @@ public partial class NotubizProvider
             List<object[]> moduleItems = Fetch(globalState, executionOptions, "ModuleItems",
                                                ["id", "title", "main_date", "document_count", "last_modified"],
                                                folder.Partition, null,
-                                               [("module_id", CompareOperator.Equal, moduleId),
-                                                ("main_date", CompareOperator.GreaterThanOrEqual, window.From),
+                                               [("module_id", CompareOperator.Equals, moduleId),
+                                                ("main_date", CompareOperator.MoreThanOrEqual, window.From),
                                                 ("main_date", CompareOperator.LessThanOrEqual, window.To)], true)
                                          .Where(row => row[2] is DateTime date && NotubizJson.ToLocal(date).Year == year &&
                                                        Convert.ToInt64(row[3] ?? 0, System.Globalization.CultureInfo.InvariantCulture) > 0)
@@ -342,7 +342,7 @@ public partial class NotubizProvider
             ILookup<string, object[]> documents = Fetch(globalState, executionOptions, "ModuleItemDocuments",
                                                         ["document_id", "title", "file_name", "file_size", "version", "last_modified", "module_item_id"],
                                                         folder.Partition, null,
-                                                        [("module_id", CompareOperator.Equal, moduleId),
+                                                        [("module_id", CompareOperator.Equals, moduleId),
                                                          ("module_item_id", CompareOperator.In, moduleItemIds)], true)
                                                  .ToLookup(row => ToText(row[6]));
 

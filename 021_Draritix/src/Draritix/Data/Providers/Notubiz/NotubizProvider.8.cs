@@ -12,18 +12,8 @@ using System.Text.Json.Nodes;
 using System.Web;
 using Discretion;
 using Draritix.Basics;
-using Draritix.Data.Infrastructure;
-using Draritix.Data.ProviderInfrastructure;
-using Draritix.Data.ProviderInfrastructure.Generic;
-using Draritix.Data.Providers.ADAPI;
-using Draritix.Data.Providers.ADO;
-using Draritix.Data.Providers.Concurrency;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.ProviderGovernance;
 using Draritix.Data.Providers.Rest;
-using Draritix.DataSetConfiguration;
-using Draritix.Models;
-using Draritix.Util;
 
 namespace Draritix.Data.Providers.Notubiz;
 

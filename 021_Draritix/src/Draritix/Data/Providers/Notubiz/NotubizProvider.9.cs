@@ -5,25 +5,13 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Web;
 
-using Draritix.AdapterFramework.Providers;
-using Draritix.AdapterFramework.Connections;
-using Draritix.AdapterFramework.Resources;
 
-using Draritix.Data.Interfaces.Managements;
-using Draritix.Data.Interfaces.Providers;
 using Draritix.Data.Providers.OData;
 
-using Draritix.DataSets;
-using Draritix.Providers;
-using Draritix.Providers.BasicAuthentications;
-using Draritix.Providers.OData;
-using Draritix.SqlSelect;
 
 using Discretion;
 
-using NSwag;
 
-using File = Draritix.Platform.Databases.File;
 
 namespace Draritix.Data.Providers.Notubiz;
 
@@ -58,7 +46,7 @@ public partial class NotubizProvider
         {
             case ColumnKind2.Value22:
             {
-                var row = GetFlattenedModuleFieldRow(meeting);
+                var row = ToEventRow(meeting);
                 row["parent_id"] = NotubizJson.GetLong(NotubizJson.Get(meeting, "parent"), "id");
                 row["url"] = NotubizJson.GetString(meeting, "url");
                 row["template"] = NotubizJson.GetBool(meeting, "template");
@@ -81,7 +69,7 @@ public partial class NotubizProvider
                 var position = 0;
                 foreach (var agendaItem in agendaItems)
                 {
-                    var row = GetAgendaItemRow(
+                    var row = ToAgendaItemRow(
                         agendaItem.Item,
                         meetingId,
                         organisationId,
@@ -125,7 +113,7 @@ public partial class NotubizProvider
                         continue;
                     }
 
-                    var module = FlattenNamedObject(document);
+                    var module = ToDocumentRow(document);
                     module["meeting_id"] = meetingId;
                     module["organisation_id"] = organisationId;
 
@@ -151,7 +139,7 @@ public partial class NotubizProvider
                             continue;
                         }
 
-                        var module = FlattenNamedObject(document);
+                        var module = ToDocumentRow(document);
                         module["agenda_item_id"] = agendaItemId;
                         module["meeting_id"] = meetingId;
                         module["organisation_id"] = organisationId;
@@ -238,13 +226,13 @@ public partial class NotubizProvider
                     ["id"] = moduleItemId,
                     ["organisation_id"] = organisationId,
                     ["module_id"] = moduleId,
-                    ["title"] = NotubizProvider.GetAttributeValue(item, 1),
+                    ["title"] = NotubizProvider.GetAttributeContent(item, 1),
                     ["main_date"] = NotubizJson.ToUtcTimestamp(
-                        NotubizProvider.GetAttributeValue(item, 15) ??
-                        NotubizProvider.GetAttributeValue(item, 44)),
+                        NotubizProvider.GetAttributeContent(item, 15) ??
+                        NotubizProvider.GetAttributeContent(item, 44)),
                     ["confidential"] = NotubizJson.GetLong(item, "confidential"),
                     ["permission_group"] = NotubizJson.GetString(item, "permission_group"),
-                    ["document_count"] = NotubizProvider.GetDocuments(item).Count(),
+                    ["document_count"] = NotubizProvider.GetDocumentReferences(item).Count(),
                     ["creation_date"] = NotubizJson.ToUtcTimestamp(NotubizJson.GetString(item, "creation_date")),
                     ["last_modified"] = NotubizJson.ToUtcTimestamp(NotubizJson.GetString(item, "last_modified"))
                 };
@@ -289,9 +277,9 @@ public partial class NotubizProvider
 
             case ColumnKind2.Value17:
             {
-                foreach (var (document, fieldId) in NotubizProvider.GetDocuments(item))
+                foreach (var (document, fieldId) in NotubizProvider.GetDocumentReferences(item))
                 {
-                    var row = FlattenNamedObject(document);
+                    var row = ToDocumentRow(document);
                     row["module_item_id"] = moduleItemId;
                     row["organisation_id"] = organisationId;
                     row["module_id"] = moduleId;

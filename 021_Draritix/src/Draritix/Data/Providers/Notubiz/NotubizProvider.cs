@@ -12,7 +12,7 @@ namespace Draritix.Data.Providers.Notubiz;
 /// Provider reading the council information of Notubiz: organisations, meetings, agendas,
 /// documents, media and speakers.
 /// </summary>
-public class NotubizProvider : JsonProviderFromHttpBase
+public partial class NotubizProvider : JsonProviderFromHttpBase
   , IFileManagementProvider
   , IFileManagementWebAddressProvider
 {
@@ -109,11 +109,6 @@ public class NotubizProvider : JsonProviderFromHttpBase
   /// </summary>
   private const string PersonalDataNote =
     " Holds names and addresses of public officials as Notubiz publishes them, which is personal data.";
-
-  /// <summary>
-  /// Root of every request. It has no trailing slash, so paths appended to it must start with one.
-  /// </summary>
-  private const string ApiBaseUrl = "https://api.notubiz.nl";
 
   internal const string DriverVersion = "1.17.0";
 

@@ -14,7 +14,7 @@ public partial class NotubizProvider : Draritix.Data.Providers.OData.JsonProvide
         // null there, so its values carry no format. The description is the only other per-field
         // value. Every other argument is fixed, so all fields of this provider share those
         // settings.
-        this.AddField(owner, executionOptions, sqlExecutionStep, definition, name, dataType, nullable, null, null, null, null, dataType == "binary" ? (DataFormat?)DataFormat.Base64Binary : null, null, null, null, true, null, description, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null, null, null, null, null, null, null, null, null, null, null, null);
+        this.AddField(owner, executionOptions, sqlExecutionStep, definition, name, dataType, nullable, null, null, null, null, dataType == "binary" ? (DataFormat?)DataFormat.Base64Decode : null, null, null, null, true, null, description, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false, null, null, null, null, null, null, null, null, null, null, null, null, null);
     }
 
     /// <summary>
@@ -64,7 +64,7 @@ public partial class NotubizProvider : Draritix.Data.Providers.OData.JsonProvide
         // Its description promises one request for all organisations, while every per-organisation
         // container passes true. The key is the single column "id" and the composite key is null.
         // Across this file, each container sets exactly one of the two.
-        var organisations = this.DefineContainer(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Directory", "Organisations", global::Discretion.ColumnKind2.Value0, "/organisations", false, "id", null, null, 400L, "The councils, provinces, water authorities and joint arrangements in the directory of Notubiz, one row per organisation and one request for all of them. The id is also the code of the partition: use 1550@nbz reads only Ermelo. Organisations that no longer use Notubiz and test organisations are listed too.");
+        var organisations = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Directory", "Organisations", global::Discretion.ColumnKind2.Value0, "/organisations", false, "id", null, null, 400L, "The councils, provinces, water authorities and joint arrangements in the directory of Notubiz, one row per organisation and one request for all of them. The id is also the code of the partition: use 1550@nbz reads only Ermelo. Organisations that no longer use Notubiz and test organisations are listed too.");
 
         // The id doubles as the partition code that "use" takes, so 1550 here matches use 1550@nbz
         // in the descriptions.
@@ -86,7 +86,7 @@ public partial class NotubizProvider : Draritix.Data.Providers.OData.JsonProvide
     {
         // The single key column "organisation_id" must name a field added below; it is added
         // first. The path placeholder is {id}, while the column is organisation_id.
-        var details = this.DefineContainer(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Organisation", "OrganisationDetails", global::Discretion.ColumnKind2.Value1, "/organisations/{id}", true, "organisation_id", null, null, 400L, "The details of every selected organisation. An organisation that no longer uses Notubiz answers no row and a warning. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
+        var details = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Organisation", "OrganisationDetails", global::Discretion.ColumnKind2.Value1, "/organisations/{id}", true, "organisation_id", null, null, 400L, "The details of every selected organisation. An organisation that no longer uses Notubiz answers no row and a warning. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
 
         this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, details, "organisation_id", "int64", false, "The organisation.");
         this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, details, "name", "string", false, "The name of the organisation.");
@@ -99,7 +99,7 @@ public partial class NotubizProvider : Draritix.Data.Providers.OData.JsonProvide
         // OrganisationDomains, OrganisationFeatures and GremiumTypes read the same path as
         // OrganisationDetails. The four differ only in name, kind value, key and fields. Each
         // needs its own ColumnKind2 value, Value1 to Value4 here.
-        var domains = this.DefineContainer(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Organisation", "OrganisationDomains", global::Discretion.ColumnKind2.Value2, "/organisations/{id}", true, null, new[] { "organisation_id", "domain" }, null, 800L, "The public sites of every selected organisation, such as ermelo.raadsinformatie.nl and ermelo.notubiz.nl. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
+        var domains = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Organisation", "OrganisationDomains", global::Discretion.ColumnKind2.Value2, "/organisations/{id}", true, null, new[] { "organisation_id", "domain" }, null, 800L, "The public sites of every selected organisation, such as ermelo.raadsinformatie.nl and ermelo.notubiz.nl. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
 
         this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, domains, "organisation_id", "int64", false, "The organisation.");
         this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, domains, "domain", "string", false, "The host name of the site.");
@@ -108,7 +108,7 @@ public partial class NotubizProvider : Draritix.Data.Providers.OData.JsonProvide
         this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, domains, "position", "int32", false, "The position in the list, from 1.");
 
         // Kind is part of the key, so a module and a switch that share a name stay separate rows.
-        var features = this.DefineContainer(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Organisation", "OrganisationFeatures", global::Discretion.ColumnKind2.Value3, "/organisations/{id}", true, null, new[] { "organisation_id", "kind", "name" }, null, 24000L, "Which parts of Notubiz every selected organisation uses: the modules, such as voting and written questions, and about 40 switches of the product whose meaning Notubiz does not document. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
+        var features = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Organisation", "OrganisationFeatures", global::Discretion.ColumnKind2.Value3, "/organisations/{id}", true, null, new[] { "organisation_id", "kind", "name" }, null, 24000L, "Which parts of Notubiz every selected organisation uses: the modules, such as voting and written questions, and about 40 switches of the product whose meaning Notubiz does not document. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
 
         this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, features, "organisation_id", "int64", false, "The organisation.");
         // The two kinds fill different columns. A module uses enabled and custom_name, and a
@@ -121,7 +121,7 @@ public partial class NotubizProvider : Draritix.Data.Providers.OData.JsonProvide
 
         // Unlike Gremia, this key pairs id with organisation_id, so the same kind id may appear
         // under several organisations.
-        var gremiumTypes = this.DefineContainer(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Organisation", "GremiumTypes", global::Discretion.ColumnKind2.Value4, "/organisations/{id}", true, null, new[] { "organisation_id", "id" }, null, 4000L, "The kinds of gremium every selected organisation distinguishes, such as Raad and Commissie, with the colour of the calendar. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
+        var gremiumTypes = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Organisation", "GremiumTypes", global::Discretion.ColumnKind2.Value4, "/organisations/{id}", true, null, new[] { "organisation_id", "id" }, null, 4000L, "The kinds of gremium every selected organisation distinguishes, such as Raad and Commissie, with the colour of the calendar. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
 
         this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, gremiumTypes, "organisation_id", "int64", false, "The organisation.");
         this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, gremiumTypes, "id", "int64", false, "The id of the kind.");
@@ -132,7 +132,7 @@ public partial class NotubizProvider : Draritix.Data.Providers.OData.JsonProvide
 
         // Gremia is keyed on id alone, without organisation_id, although it is read per
         // organisation. Events name their gremium through gremium_id, which refers to this id.
-        var gremia = this.DefineContainer(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Organisation", "Gremia", global::Discretion.ColumnKind2.Value5, "/organisations/{id}/gremia", true, "id", null, null, 6000L, "The bodies of every selected organisation that meet: the council, its committees, the executive. An event names its gremium by gremium_id. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
+        var gremia = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Organisation", "Gremia", global::Discretion.ColumnKind2.Value5, "/organisations/{id}/gremia", true, "id", null, null, 6000L, "The bodies of every selected organisation that meet: the council, its committees, the executive. An event names its gremium by gremium_id. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
 
         this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, gremia, "id", "int64", false, "The id of the gremium.");
         this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, gremia, "organisation_id", "int64", false, "The organisation.");
@@ -151,7 +151,7 @@ public partial class NotubizProvider : Draritix.Data.Providers.OData.JsonProvide
         // GremiumPermissionGroups and GremiumRetentionPeriods read the same path as Gremia. They
         // split each gremium into several rows, so their keys start with gremium_id and leave out
         // organisation_id.
-        var permissionGroups = this.DefineContainer(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Organisation", "GremiumPermissionGroups", global::Discretion.ColumnKind2.Value6, "/organisations/{id}/gremia", true, null, new[] { "gremium_id", "body", "permission_group" }, null, 24000L, "Who may see the content of every gremium, per body. Only content of the group public is answered by the driver; the others are members of the council and the staff. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
+        var permissionGroups = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Organisation", "GremiumPermissionGroups", global::Discretion.ColumnKind2.Value6, "/organisations/{id}/gremia", true, null, new[] { "gremium_id", "body", "permission_group" }, null, 24000L, "Who may see the content of every gremium, per body. Only content of the group public is answered by the driver; the others are members of the council and the staff. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
 
         this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, permissionGroups, "gremium_id", "int64", false, "The gremium.");
         this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, permissionGroups, "organisation_id", "int64", false, "The organisation.");
@@ -160,7 +160,7 @@ public partial class NotubizProvider : Draritix.Data.Providers.OData.JsonProvide
         // listed but their content is not read.
         this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, permissionGroups, "permission_group", "string", false, "public, members, content_management, agendacommission or not_public.");
 
-        var retentionPeriods = this.DefineContainer(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Organisation", "GremiumRetentionPeriods", global::Discretion.ColumnKind2.Value7, "/organisations/{id}/gremia", true, null, new[] { "gremium_id", "selection_list_id", "selection_list_number" }, null, 6000L, "How long the records of every gremium are kept, per selection list of the archives. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
+        var retentionPeriods = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Organisation", "GremiumRetentionPeriods", global::Discretion.ColumnKind2.Value7, "/organisations/{id}/gremia", true, null, new[] { "gremium_id", "selection_list_id", "selection_list_number" }, null, 6000L, "How long the records of every gremium are kept, per selection list of the archives. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
 
         this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, retentionPeriods, "gremium_id", "int64", false, "The gremium.");
         this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, retentionPeriods, "organisation_id", "int64", false, "The organisation.");
@@ -206,7 +206,7 @@ public partial class NotubizProvider : Draritix.Data.Providers.OData.JsonProvide
         {
             // The key is gremium_id with field_id, without organisation_id, so the names are held
             // per gremium rather than per organisation.
-            var definition = this.DefineContainer(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Settings", name, kind, "/organisations/{id}/entity_type_settings", true, null, new[] { "gremium_id", "field_id" }, null, 50000L, "The names every gremium of the selected organisations gives to the numbered fields of its " + subject + "; join on field_id to read the values with their name. From the settings of the organisation, about 110 to 210 KB per organisation. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
+            var definition = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Settings", name, kind, "/organisations/{id}/entity_type_settings", true, null, new[] { "gremium_id", "field_id" }, null, 50000L, "The names every gremium of the selected organisations gives to the numbered fields of its " + subject + "; join on field_id to read the values with their name. From the settings of the organisation, about 110 to 210 KB per organisation. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
 
             this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, definition, "organisation_id", "int64", false, "The organisation.");
             this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, definition, "gremium_id", "int64", false, "The gremium.");
@@ -224,7 +224,7 @@ public partial class NotubizProvider : Draritix.Data.Providers.OData.JsonProvide
         {
             // Entity is part of the key because the same field_id can be named once for resolution
             // and once for resolution_agenda_point.
-            var definition = this.DefineContainer(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Settings", "ResolutionFieldDefinitions", global::Discretion.ColumnKind2.Value10, "/organisations/{id}/entity_type_settings", true, null, new[] { "gremium_id", "entity", "field_id" }, null, 50000L, "The names every gremium of the selected organisations gives to the numbered fields of its resolutions and of the agenda items of a resolution. From the settings of the organisation, about 110 to 210 KB per organisation. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
+            var definition = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Settings", "ResolutionFieldDefinitions", global::Discretion.ColumnKind2.Value10, "/organisations/{id}/entity_type_settings", true, null, new[] { "gremium_id", "entity", "field_id" }, null, 50000L, "The names every gremium of the selected organisations gives to the numbered fields of its resolutions and of the agenda items of a resolution. From the settings of the organisation, about 110 to 210 KB per organisation. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
 
             this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, definition, "organisation_id", "int64", false, "The organisation.");
             this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, definition, "gremium_id", "int64", false, "The gremium.");
@@ -238,7 +238,7 @@ public partial class NotubizProvider : Draritix.Data.Providers.OData.JsonProvide
         // is only spliced into the description of FolderFieldDefinitions.
         foreach (var (name, kind, subject) in new[] { ("DocumentFieldDefinitions", global::Discretion.ColumnKind2.Value11, "documents"), ("FolderFieldDefinitions", global::Discretion.ColumnKind2.Value12, "dossiers") })
         {
-            var definition = this.DefineContainer(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Settings", name, kind, "/organisations/{id}/entity_type_settings", true, null, new[] { "organisation_id", "field_id" }, null, 4000L, "The names every selected organisation gives to the numbered fields of its " + subject + ". From the settings of the organisation, about 110 to 210 KB per organisation. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
+            var definition = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Settings", name, kind, "/organisations/{id}/entity_type_settings", true, null, new[] { "organisation_id", "field_id" }, null, 4000L, "The names every selected organisation gives to the numbered fields of its " + subject + ". From the settings of the organisation, about 110 to 210 KB per organisation. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
 
             this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, definition, "organisation_id", "int64", false, "The organisation.");
             this.AddSettingFields(owner, executionOptions, sqlExecutionStep, definition);
@@ -248,7 +248,7 @@ public partial class NotubizProvider : Draritix.Data.Providers.OData.JsonProvide
             // A field number means something only within one register, so module_id sits between
             // organisation_id and field_id in the key. A join to ModuleItemValues has to match
             // both module_id and field_id.
-            var definition = this.DefineContainer(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Settings", "ModuleFieldDefinitions", global::Discretion.ColumnKind2.Value13, "/organisations/{id}/entity_type_settings", true, null, new[] { "organisation_id", "module_id", "field_id" }, null, 15000L, "The names every selected organisation gives to the numbered fields of the entries of its registers; join on module_id and field_id to read the values of ModuleItemValues with their name. One organisation of 30 measured has registers without settings. From the settings of the organisation, about 110 to 210 KB per organisation. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
+            var definition = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Settings", "ModuleFieldDefinitions", global::Discretion.ColumnKind2.Value13, "/organisations/{id}/entity_type_settings", true, null, new[] { "organisation_id", "module_id", "field_id" }, null, 15000L, "The names every selected organisation gives to the numbered fields of the entries of its registers; join on module_id and field_id to read the values of ModuleItemValues with their name. One organisation of 30 measured has registers without settings. From the settings of the organisation, about 110 to 210 KB per organisation. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
 
             this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, definition, "organisation_id", "int64", false, "The organisation.");
             this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, definition, "module_id", "int64", false, "The register.");
@@ -289,7 +289,7 @@ public partial class NotubizProvider : Draritix.Data.Providers.OData.JsonProvide
     {
         // The register id is shared across organisations, but the name is not. The key therefore
         // pairs organisation_id with id.
-        var modules = this.DefineContainer(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Modules", "Modules", global::Discretion.ColumnKind2.Value14, "/organisations/{id}/modules", true, null, new[] { "organisation_id", "id" }, null, 1500L, "The registers of every selected organisation, such as incoming documents, written questions, motions and commitments. The id is the same register in every organisation; the name may differ. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
+        var modules = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Modules", "Modules", global::Discretion.ColumnKind2.Value14, "/organisations/{id}/modules", true, null, new[] { "organisation_id", "id" }, null, 1500L, "The registers of every selected organisation, such as incoming documents, written questions, motions and commitments. The id is the same register in every organisation; the name may differ. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
 
         this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, modules, "organisation_id", "int64", false, "The organisation.");
         this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, modules, "id", "int64", false, "The register, such as 4 for written questions.");
@@ -299,14 +299,14 @@ public partial class NotubizProvider : Draritix.Data.Providers.OData.JsonProvide
         // ModuleItems, ModuleItemValues and ModuleItemDocuments read the same per-register path in
         // slices of 500 entries. The number of requests is the entry count divided by 500, rounded
         // up. For example, 1 200 entries take 3 requests: 500, 500 and 200.
-        var moduleItems = this.DefineContainer(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Modules", "ModuleItems", global::Discretion.ColumnKind2.Value15, "/modules/{module}/items", true, "id", null, null, 500000L, "The entries of the registers of every selected organisation, such as a written question or a motion. The fields of an entry are in ModuleItemValues. Read per register in slices of 500 entries by id: a register of 10 000 entries takes 20 requests. A filter on module_id, on id or on main_date is passed to Notubiz. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
+        var moduleItems = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Modules", "ModuleItems", global::Discretion.ColumnKind2.Value15, "/modules/{module}/items", true, "id", null, null, 500000L, "The entries of the registers of every selected organisation, such as a written question or a motion. The fields of an entry are in ModuleItemValues. Read per register in slices of 500 entries by id: a register of 10 000 entries takes 20 requests. A filter on module_id, on id or on main_date is passed to Notubiz. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
 
         this.AddEntryFields(owner, executionOptions, sqlExecutionStep, moduleItems);
 
         // A field that holds several values gives one row per value. Those rows share
         // module_item_id and field_id and differ in value_position, which counts from 1. That is
         // why value_position is in the key.
-        var moduleItemValues = this.DefineContainer(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Modules", "ModuleItemValues", global::Discretion.ColumnKind2.Value16, "/modules/{module}/items", true, null, new[] { "module_item_id", "field_id", "value_position" }, null, 3000000L, "Every value of every field of the entries of the registers, one row per value. A value that points at a party, a person, a gremium or an agenda item names it in reference_label. Read per register in slices of 500 entries by id: a register of 10 000 entries takes 20 requests. A filter on module_id, on id or on main_date is passed to Notubiz. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
+        var moduleItemValues = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Modules", "ModuleItemValues", global::Discretion.ColumnKind2.Value16, "/modules/{module}/items", true, null, new[] { "module_item_id", "field_id", "value_position" }, null, 3000000L, "Every value of every field of the entries of the registers, one row per value. A value that points at a party, a person, a gremium or an agenda item names it in reference_label. Read per register in slices of 500 entries by id: a register of 10 000 entries takes 20 requests. A filter on module_id, on id or on main_date is passed to Notubiz. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
 
         this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, moduleItemValues, "module_item_id", "int64", false, "The entry.");
         this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, moduleItemValues, "organisation_id", "int64", false, "The organisation.");
@@ -326,7 +326,7 @@ public partial class NotubizProvider : Draritix.Data.Providers.OData.JsonProvide
 
         // Field_id is nullable and not in the key. An attachment has no field, so one document is
         // keyed by module_item_id and document_id alone.
-        var moduleItemDocuments = this.DefineContainer(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Modules", "ModuleItemDocuments", global::Discretion.ColumnKind2.Value17, "/modules/{module}/items", true, null, new[] { "module_item_id", "document_id" }, null, 1000000L, "The documents of the entries of the registers. The file is DocumentFileById. Read per register in slices of 500 entries by id: a register of 10 000 entries takes 20 requests. A filter on module_id, on id or on main_date is passed to Notubiz. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
+        var moduleItemDocuments = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Modules", "ModuleItemDocuments", global::Discretion.ColumnKind2.Value17, "/modules/{module}/items", true, null, new[] { "module_item_id", "document_id" }, null, 1000000L, "The documents of the entries of the registers. The file is DocumentFileById. Read per register in slices of 500 entries by id: a register of 10 000 entries takes 20 requests. A filter on module_id, on id or on main_date is passed to Notubiz. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
 
         this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, moduleItemDocuments, "module_item_id", "int64", false, "The entry.");
         this.AddFieldWithDescription(owner, executionOptions, sqlExecutionStep, moduleItemDocuments, "organisation_id", "int64", false, "The organisation.");
@@ -339,7 +339,7 @@ public partial class NotubizProvider : Draritix.Data.Providers.OData.JsonProvide
         // This call is not per organisation; it passes false and takes the entry id as its one
         // parameter. The parameter is named module_item_id while the key column is id. An unknown
         // id answers no rows, not an error.
-        var moduleItemById = this.DefineContainer(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Modules", "ModuleItemById", global::Discretion.ColumnKind2.Value18, "/modules/0/items/{id}", false, "id", null, CreateIdParameters(owner, executionOptions, "module_item_id", "The id of the entry, such as a module_item_id of an agenda item."), 1L, "One entry of a register. One request per call; an id Notubiz does not know answers no rows.");
+        var moduleItemById = this.AddNotubizEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, "Modules", "ModuleItemById", global::Discretion.ColumnKind2.Value18, "/modules/0/items/{id}", false, "id", null, CreateIdParameters(owner, executionOptions, "module_item_id", "The id of the entry, such as a module_item_id of an agenda item."), 1L, "One entry of a register. One request per call; an id Notubiz does not know answers no rows.");
 
         this.AddEntryFields(owner, executionOptions, sqlExecutionStep, moduleItemById);
     }

@@ -165,7 +165,7 @@ public partial class NotubizProvider
                 continue;
             }
         
-            foreach (var vergadering in ListItemsForEvent(cn, organisatieId.Value))
+            foreach (var vergadering in GetAssemblyMeetings(cn, organisatieId.Value))
             {
                 var vergaderingId = NotubizJson.GetLong(vergadering, "id");
         
