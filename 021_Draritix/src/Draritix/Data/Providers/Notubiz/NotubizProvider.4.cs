@@ -445,9 +445,26 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
     ParameterList parameters, string s, out ExecutionStatistics t, String callSafeName = null)
   {
     // The path is made absolute here, so callers pass only the part below the base address.
-    return HttpWorker.GetInternal(n, o, sqlExecutionStep, this, BuildApiUrl(p), null, q, objectDefinition, queryObject, s, r, callSafeName, true,
-      false, parameters, null, null, true, out t, out var _, null, true);
+    try
+    {
+      return HttpWorker.GetInternal(n, o, sqlExecutionStep, this, BuildApiUrl(p), null, q, objectDefinition, queryObject, s, r, callSafeName, true,
+        false, parameters, null, null, true, out t, out var _, null, true);
+    }
+    catch (DraritixHttpException exception) when (exception.ResponsePayload != null)
+    {
+      throw RefusalOf(n, o, sqlExecutionStep, exception, objectDefinition, queryObject, parameters, s, BuildApiUrl(p), callSafeName) ?? throw exception;
+    }
   }
+
+  /// <summary>
+  /// An error answer of Notubiz as the provider raises it: with the message code and text of GetErrorFromResponseContent,
+  /// whose codes IsReadWithoutRows and IsOrganisationUnavailable look for; null for one it gives none for, which is raised as
+  /// it came. The HTTP worker rethrows the answer's DraritixHttpException.
+  /// </summary>
+  private Exception RefusalOf(GlobalState owner, ExecutionOptions executionOptions, ExecutionContext sqlExecutionStep, DraritixHttpException exception,
+    ObjectDefinition objectDefinition, QueryObject queryObject, ParameterList parameters, string partitionCode, string url, string callSafeName)
+    => GetErrorFromResponseContent(owner, executionOptions, sqlExecutionStep, exception.ResponsePayload.Payload, objectDefinition, queryObject, partitionCode,
+         exception.ResponsePayload, parameters, url, DateTime.UtcNow)?.GetException(owner, executionOptions, objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep) ?? callSafeName);
 
   internal System.Text.Json.Nodes.JsonNode GetJson(GlobalState owner, ExecutionOptions executionOptions, ExecutionContext n, String path,
     CacheSettings cacheSettings, ObjectDefinition o, QueryObject p, ParameterList q, string partitionCode, String r = null)
@@ -462,8 +479,15 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
     CacheSettings cacheSettings, ObjectDefinition o, QueryObject p, ParameterList q, out ExecutionStatistics r)
   {
     // Paths are made absolute here, as in GetResponseText, and any content type is accepted.
-    return GetBytes(owner, executionOptions, n, BuildApiUrl(path), o, p, "*/*", "DEFAULT", cacheSettings, true, true, false, null,
-      q, false, null, out r, null);
+    try
+    {
+      return GetBytes(owner, executionOptions, n, BuildApiUrl(path), o, p, "*/*", "DEFAULT", cacheSettings, true, true, false, null,
+        q, false, null, out r, null);
+    }
+    catch (DraritixHttpException exception) when (exception.ResponsePayload != null)
+    {
+      throw RefusalOf(owner, executionOptions, n, exception, o, p, q, "DEFAULT", BuildApiUrl(path), null) ?? throw exception;
+    }
   }
 
   #region Model
