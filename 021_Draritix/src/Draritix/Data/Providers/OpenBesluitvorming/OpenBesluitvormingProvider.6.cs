@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.Net;
+using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
 using System.Text.Json;
@@ -7,12 +8,8 @@ using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Draritix.Basics;
 using Draritix.Data;
-using Draritix.Data.Models;
 using Draritix.Data.Providers.FileManagement;
 using Draritix.Data.Providers.OData;
-using Draritix.Data.Providers.OpenBesluitvorming.Open_Raadsinformatie;
-using Draritix.Data.Remote.DataModel.Models;
-using Draritix.Data.Remote.Models;
 
 namespace Draritix.Data.Providers.OpenBesluitvorming;
 
