@@ -159,6 +159,33 @@ namespace Draritix.Producer.Control
         }
 
         /// <summary>
+        /// Whether Excel gives no cells for a table, which the Control provider then leaves out of the workbook's objects
+        /// and reads as missing: its range is none, or reading it is refused.
+        /// </summary>
+        public bool HasInvalidListRange(GlobalState owner, ExecutionOptions executionOptions, ListObject listObject)
+        {
+            try
+            {
+                return listObject.Range == null;
+            }
+            catch (System.Runtime.InteropServices.COMException)
+            {
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Whether a name gives no cells of the model's data, which the Control provider then leaves out of the workbook's
+        /// objects and reads as missing: one of Excel's own names (IsSystemNamedAddress), or a name whose cells were
+        /// deleted (its reference holds #REF!).
+        /// </summary>
+        public bool HasInvalidListRange(GlobalState owner, ExecutionOptions executionOptions, Name name)
+        {
+            return IsSystemNamedAddress(owner, executionOptions, name)
+                || System.Convert.ToString(name.RefersTo).Contains("#REF!");
+        }
+
+        /// <summary>
         /// The steps of installing a model (InstallModel) after its repository is read: its handlers and its
         /// components. No file of the add-in says what they install, so they refuse with their message.
         /// </summary>

@@ -140,6 +140,13 @@ namespace Microsoft.Office.Interop.Excel
         /// </summary>
         public ProtectedViewWindow ActiveProtectedViewWindow => null;
 
+        public ProtectedViewWindows ProtectedViewWindows { get; } = new ProtectedViewWindows();
+
+        /// <summary>
+        /// Whether the host takes the user's input; the stand-in has no user, so it only keeps the value.
+        /// </summary>
+        public bool Interactive { get; set; } = true;
+
         public Dialogs Dialogs { get; } = new Dialogs();
 
         public AutoCorrect AutoCorrect { get; } = new AutoCorrect();
@@ -948,7 +955,7 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        public object NumberFormat
+        public dynamic NumberFormat
         {
             get => Same(cell => cell?.NumberFormat ?? "General");
             set
@@ -1758,6 +1765,14 @@ namespace Microsoft.Office.Interop.Excel
     public class ProtectedViewWindow
     {
         public bool Visible { get; set; }
+    }
+
+    /// <summary>
+    /// The host's windows in protected view: the stand-in shows none.
+    /// </summary>
+    public class ProtectedViewWindows
+    {
+        public int Count => 0;
     }
 
     /// <summary>

@@ -14,7 +14,7 @@ using Microsoft.Office.Interop.Excel;
 
 namespace Draritix.Producer.Control.Provider
 {
-    public class DraritixControlProvider: GenericServiceDataProvider
+    public partial class DraritixControlProvider: GenericServiceDataProvider
     {
         public const int DEFAULT_ORDER_PROVIDER = 90100;
 
@@ -483,7 +483,8 @@ namespace Draritix.Producer.Control.Provider
                                                                                            var hostResourceSize = j.EstimatedSizeBytes;
                                                                                            var recordsAffected = resultSet == null ? 0 : resultSet.Data.Count();
 
-                                                                                           RegisterSessionIO(owner, executionOptions, sqlExecutionStep, kind, fetchStartUtc, (int)durationDotnetMilliseconds, durationCpuMilliseconds, durationNonCpuMilliseconds, durationNetworkMilliseconds, requestSuccessful, null, errorMessage, errorMessageCode, partition, hostResourceSize, syncCost, roundTrips, recordsAffected, objectDefinition, executionOptions.GetOrAddConcurrentActions(), parameters: parameters);
+                                                                                           RegisterSessionIO(owner, executionOptions, sqlExecutionStep, kind, fetchStartUtc, (int)durationDotnetMilliseconds, durationCpuMilliseconds, durationNonCpuMilliseconds, durationNetworkMilliseconds, requestSuccessful, null, errorMessage, errorMessageCode, partition, hostResourceSize, syncCost, roundTrips, recordsAffected, objectDefinition, Manager.ConcurrentActions, null, parameters: parameters);
+                                                                                           return default;
                                                                                        }
                                                                             )
                                                               );
@@ -869,7 +870,8 @@ namespace Draritix.Producer.Control.Provider
                                 , roundTrips
                                 , recordsAffected
                                 , objectDefinition
-                                , executionOptions.GetOrAddConcurrentActions()
+                                , Manager.ConcurrentActions
+                                , null
                                 , parameters: parameters);
                         }
                     }
