@@ -210,9 +210,7 @@ namespace Draritix.Producer.Control;
 
 				// UDF exceptions held back while alerts were off are shown once Excel is
 				// responsive again.
-#if DRARITIX_WORKSHEET_FUNCTIONS // the worksheet functions (Udf*.cs) wait in the project file's own group
 				UdfUtilities.ProcessUnprocessedUdfExceptions(owner, executionOptions);
-#endif
 			}
 		}
 	}

@@ -452,12 +452,10 @@ public partial class Utility : UtilityBase
                                                   {
                                                       DraritixTrace.WriteLine(j.Owner, j.ExecutionOptions, $"Inform all UDFs that partitions have changed to '{j.EventContext?.NaturalKey}'.", "itgenuct330", loggingLevel: LoggingLevel.Info);
 
-#if DRARITIX_WORKSHEET_FUNCTIONS // the worksheet functions (Udf*.cs) wait in the project file's own group
                                                       foreach (UdfBase udfBase in UdfBase.All)
                                                       {
                                                           udfBase.PurgeCachesOnPartitionChange(j.Owner, j.ExecutionOptions);
                                                       }
-#endif
                                                   }
 
                                                   return true;
