@@ -10,8 +10,9 @@ namespace Draritix.Producer.Control.Check
     /// Runs the add-in's jobs that build without the Windows Forms layer (062): the column expressions ($C{...}) of a
     /// formula are read by the add-in's grammar, as its visitor reads them (the text around them passed on, each
     /// expression's turning method, block, sheet and points), and a malformed expression stays in the text as it was,
-    /// where the sync's check finds its "$C{" marker; the model repository kept in the workbook reads back from its XML; the
-    /// add-in starts in the Excel host's stand-in to where it stops. Prints each check and "N passed, N failed".
+    /// where the sync's check finds its "$C{" marker; the model repository kept in the workbook reads back from its XML; a
+    /// worksheet function's cache key keeps its call's parameters apart; the add-in starts in the Excel host's stand-in to
+    /// where it stops. Prints each check and "N passed, N failed".
     /// </summary>
     public static class Program
     {
@@ -88,6 +89,14 @@ namespace Draritix.Producer.Control.Check
             Check(cube.Width == 3 && cube.Height == 3 && cube.Depth == 1 && !cube.IsEmpty
                   && noRows.Height == 0 && noRows.IsEmpty && noRows.Clone(owner, options).Equals(noRows),
                   "a block's cube counts both corners; a block without rows is an empty cube");
+
+            // A worksheet function's result is cached under the fingerprint of its call: the same call has the same key,
+            // a text holding "-" and a type's letter ("a-sb") is no second parameter ("a", "b"), and a number is no text.
+            string key = UdfUtilities.GetFingerprint(owner, options, "GetSqlSelectScalar", "a-sb", 1);
+            Check(key == UdfUtilities.GetFingerprint(owner, options, "GetSqlSelectScalar", "a-sb", 1)
+                  && UdfUtilities.GetFingerprint(owner, options, "GetSqlSelectScalar", "a", "b", 1) != key
+                  && UdfUtilities.GetFingerprint(owner, options, "GetSqlSelectScalar", "a-sb", "1") != key,
+                  $"a worksheet function's cache key keeps its call's parameters apart: {key}");
 
             AddInStartsInTheHost();
 
