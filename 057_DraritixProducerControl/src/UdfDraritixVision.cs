@@ -45,7 +45,7 @@ namespace Draritix.Producer.Control
 
       try
       {
-        UdfCheckAnswer udfCheckAnswer = CheckConnection(owner, executionOptions);
+        UdfCheckAnswer udfCheckAnswer = IsInstalled(owner, executionOptions);
         if (!udfCheckAnswer.IsSuccess)
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.NoModelAndOpenConnection, executionHints, udfCheckAnswer, null);
@@ -68,7 +68,7 @@ namespace Draritix.Producer.Control
 
         // Loads the column metadata of the view. The "PJT_CODE" lookup below needs this collection
         // to exist first.
-        Draritix.Data.EntityFieldCollection entityFields = Draritix.Data.DataUtility.GetEntityFieldsOfTable(
+        Draritix.Data.EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(
           owner,
           executionOptions,
           null,
@@ -92,7 +92,7 @@ namespace Draritix.Producer.Control
         // projectCode has already been checked for empty above, so this filter is always added.
         if (!string.IsNullOrEmpty(projectCode))
           query.AddFilter(owner, executionOptions, entityFields["PJT_CODE"],
-            Draritix.Data.CompareOperator.Eq,
+            Draritix.Data.CompareOperator.Equals,
             projectCode
           );
 
@@ -119,7 +119,7 @@ namespace Draritix.Producer.Control
         // back to the function that raised it.
         UdfCheckAnswer udfCheckAnswerNoConnect = new UdfCheckAnswer(false, "itgenuck222", "Error on execution.");
 
-        return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, ErrOrigin.Exception, executionHints, udfCheckAnswerNoConnect, $"{ex}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, udfCheckAnswerNoConnect, $"{ex}");
       }
     }
 
@@ -136,7 +136,7 @@ namespace Draritix.Producer.Control
 
       try
       {
-        UdfCheckAnswer udfCheckAnswer = CheckConnection(owner, executionOptions);
+        UdfCheckAnswer udfCheckAnswer = IsInstalled(owner, executionOptions);
         if (!udfCheckAnswer.IsSuccess)
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.NoModelAndOpenConnection, executionHints, udfCheckAnswer, null);
@@ -157,7 +157,7 @@ namespace Draritix.Producer.Control
         //
         string tableName = "BUBS_TAKEN_V";
 
-        Draritix.Data.EntityFieldCollection entityFields = Draritix.Data.DataUtility.GetEntityFieldsOfTable(
+        Draritix.Data.EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(
           owner,
           executionOptions,
           null,
@@ -178,7 +178,7 @@ namespace Draritix.Producer.Control
 
         if (!string.IsNullOrEmpty(processCode))
           query.AddFilter(owner, executionOptions, entityFields["TAK_CODE"],
-            Draritix.Data.CompareOperator.Eq,
+            Draritix.Data.CompareOperator.Equals,
             processCode
           );
 
@@ -202,7 +202,7 @@ namespace Draritix.Producer.Control
         // Each function uses its own code string here, so this one identifies the process lookup.
         UdfCheckAnswer udfCheckAnswerNoConnect = new UdfCheckAnswer(false, "itgenuck223", "Error on execution.");
 
-        return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, ErrOrigin.Exception, executionHints, udfCheckAnswerNoConnect, $"{ex}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, udfCheckAnswerNoConnect, $"{ex}");
       }
     }
 

@@ -184,7 +184,7 @@ namespace Draritix.Producer.Control
             {
                 // Prerequisites are checked before any argument so that a missing model or closed
                 // connection is reported first, whatever else is wrong with the call.
-                UdfCheckAnswer check = this.CheckPrerequisites(
+                UdfCheckAnswer check = this.IsInstalled(
                     owner,
                     executionOptions);
 
@@ -230,7 +230,7 @@ namespace Draritix.Producer.Control
 
                 // The account code must pass the long check before any filter is built; the value
                 // is still passed on as the original string when the filter is added.
-                if (!DataUtility.IsLong(
+                if (!UdfUtilities.IsLong(
                         owner,
                         executionOptions,
                         accountCode))
@@ -283,12 +283,12 @@ namespace Draritix.Producer.Control
 
                 // Entity names are wrapped here, while the payment function uses a fixed REST
                 // entity name; the field keys read below differ per entity.
-                var entityName = WrapEntityName("GLTransactionLines");
+                var entityName = QueryTableSoap("GLTransactionLines");
 
                 // Null means the entity has no field definitions on this connection; that case
                 // falls through to the MissingEntityFields error below.
                 var fields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                         owner,
                         executionOptions,
                         null,
@@ -407,7 +407,7 @@ namespace Draritix.Producer.Control
                         // and narrowed only by the local filters added above.
                         if (!hints.IsFetchAllRows)
                         {
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -418,13 +418,13 @@ namespace Draritix.Producer.Control
 
                     // Only dates that are not "unspecified" add a bound, so the default range
                     // arguments add no filter when they are treated as unspecified.
-                    if (!IsUnspecifiedDate(entryDateFrom))
+                    if (!IsZeroNullOrInvalidDate(entryDateFrom))
                     {
                         qo.AddFilter(
                             owner,
                             executionOptions,
                             entryDateAttr,
-                            CompareOperator.GreaterThanOrEquals,
+                            CompareOperator.MoreThanOrEqual,
                             entryDateFrom);
 
                         if (!hints.IsFetchAllRows)
@@ -432,7 +432,7 @@ namespace Draritix.Producer.Control
                             // The server receives the date as text with two-digit day, two-digit
                             // month and four-digit year, separated by dashes; the local filter
                             // keeps the DateTime value.
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -445,18 +445,18 @@ namespace Draritix.Producer.Control
 
                     // The upper bound is inclusive on both sides; a date with a time part after
                     // midnight may fall outside a bound given as a plain day.
-                    if (!IsUnspecifiedDate(entryDateTo))
+                    if (!IsZeroNullOrInvalidDate(entryDateTo))
                     {
                         qo.AddFilter(
                             owner,
                             executionOptions,
                             fields["DATE"],
-                            CompareOperator.LessThanOrEquals,
+                            CompareOperator.LessThanOrEqual,
                             entryDateTo);
 
                         if (!hints.IsFetchAllRows)
                         {
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -481,7 +481,7 @@ namespace Draritix.Producer.Control
 
                         if (!hints.IsFetchAllRows)
                         {
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -500,7 +500,7 @@ namespace Draritix.Producer.Control
                             owner,
                             executionOptions,
                             lineAttr,
-                            CompareOperator.GreaterThanOrEquals,
+                            CompareOperator.MoreThanOrEqual,
                             lineFrom);
                     }
 
@@ -510,7 +510,7 @@ namespace Draritix.Producer.Control
                             owner,
                             executionOptions,
                             lineAttr,
-                            CompareOperator.LessThanOrEquals,
+                            CompareOperator.LessThanOrEqual,
                             lineTo);
                     }
 
@@ -522,12 +522,12 @@ namespace Draritix.Producer.Control
                             owner,
                             executionOptions,
                             entryAttr,
-                            CompareOperator.GreaterThanOrEquals,
+                            CompareOperator.MoreThanOrEqual,
                             entryFrom);
 
                         if (!hints.IsFetchAllRows)
                         {
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -542,13 +542,13 @@ namespace Draritix.Producer.Control
                             owner,
                             executionOptions,
                             entryAttr,
-                            CompareOperator.LessThanOrEquals,
+                            CompareOperator.LessThanOrEqual,
                             entryTo
                         );
 
                         if (!hints.IsFetchAllRows)
                         {
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -598,7 +598,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             ref divisionCode);
 
-                    this.ApplyDivisionFilter(
+                    AddDivisionRowFilters(
                         owner,
                         executionOptions,
                         divisionCode,
@@ -644,7 +644,7 @@ namespace Draritix.Producer.Control
                     "Error on execution.");
 
                 return
-                    UdfUtilities.GetExcelErrorWrapperError(
+                    UdfUtilities.GetExcelErrorWrapperValue(
                         owner,
                         executionOptions,
                         ErrOrigin.Exception,
@@ -766,7 +766,7 @@ namespace Draritix.Producer.Control
             try
             {
                 // Prerequisites first, so connection problems mask argument problems.
-                UdfCheckAnswer check = this.CheckPrerequisites(
+                UdfCheckAnswer check = this.IsInstalled(
                     owner,
                     executionOptions);
 
@@ -812,12 +812,12 @@ namespace Draritix.Producer.Control
                 // Header-level transactions use their own entity and field keys, which differ from
                 // those of the transaction lines.
                 var entityName =
-                    WrapEntityName("GLTransactions");
+                    QueryTableSoap("GLTransactions");
 
                 #endregion
 
                 var fields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                         owner,
                         executionOptions,
                         null,
@@ -869,7 +869,7 @@ namespace Draritix.Producer.Control
 
                         if (!hints.IsFetchAllRows)
                         {
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -892,20 +892,20 @@ namespace Draritix.Producer.Control
 
                     // Unlike the line function, no check rejects a reversed date range here; such
                     // a range simply returns no rows.
-                    if (!IsUnspecifiedDate(transactionDateFrom))
+                    if (!IsZeroNullOrInvalidDate(transactionDateFrom))
                     {
                         qo.AddFilter(
                             owner,
                             executionOptions,
                             transactionDate,
-                            CompareOperator.GreaterThanOrEquals,
+                            CompareOperator.MoreThanOrEqual,
                             transactionDateFrom);
 
                         if (!hints.IsFetchAllRows)
                         {
                             // The server receives day, month and year as dash-separated text; the
                             // local filter compares the DateTime itself.
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -916,18 +916,18 @@ namespace Draritix.Producer.Control
                         }
                     }
 
-                    if (!IsUnspecifiedDate(transactionDateTo))
+                    if (!IsZeroNullOrInvalidDate(transactionDateTo))
                     {
                         qo.AddFilter(
                             owner,
                             executionOptions,
                             transactionDate,
-                            CompareOperator.LessThanOrEquals,
+                            CompareOperator.LessThanOrEqual,
                             transactionDateTo);
 
                         if (!hints.IsFetchAllRows)
                         {
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -957,12 +957,12 @@ namespace Draritix.Producer.Control
                             owner,
                             executionOptions,
                             entryAttr,
-                            CompareOperator.GreaterThanOrEquals,
+                            CompareOperator.MoreThanOrEqual,
                             entryFrom);
 
                         if (!hints.IsFetchAllRows)
                         {
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -978,13 +978,13 @@ namespace Draritix.Producer.Control
                             owner,
                             executionOptions,
                             entryAttr,
-                            CompareOperator.LessThanOrEquals,
+                            CompareOperator.LessThanOrEqual,
                             entryTo
                         );
 
                         if (!hints.IsFetchAllRows)
                         {
-                            this.AddServerFilter(
+                            this.AddEqualsFilter(
                                 owner,
                                 executionOptions,
                                 qo,
@@ -1002,7 +1002,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             ref divisionCode);
 
-                    this.ApplyDivisionFilter(
+                    AddDivisionRowFilters(
                         owner,
                         executionOptions,
                         divisionCode,
@@ -1044,7 +1044,7 @@ namespace Draritix.Producer.Control
                     "Error on execution.");
 
                 return
-                    UdfUtilities.GetExcelErrorWrapperError(
+                    UdfUtilities.GetExcelErrorWrapperValue(
                         owner,
                         executionOptions,
                         ErrOrigin.Exception,
@@ -1131,7 +1131,7 @@ namespace Draritix.Producer.Control
             try
             {
                 // Connection and model checks precede argument checks.
-                UdfCheckAnswer check = this.CheckPrerequisites(
+                UdfCheckAnswer check = this.IsInstalled(
                     owner,
                     executionOptions);
 
@@ -1190,10 +1190,10 @@ namespace Draritix.Producer.Control
 
                 // The invoice header entity; its invoice number key differs from the one used for
                 // invoice lines.
-                var entityName = WrapEntityName("Invoices");
+                var entityName = QueryTableSoap("Invoices");
 
                 var fields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                         owner,
                         executionOptions,
                         null,
@@ -1238,14 +1238,14 @@ namespace Draritix.Producer.Control
                     // filters; both are skipped together when all rows are fetched.
                     if (!hints.IsFetchAllRows)
                     {
-                        this.AddServerFilter(
+                        this.AddEqualsFilter(
                             owner,
                             executionOptions,
                             qo,
                             abi,
                             invoiceNumber);
 
-                        this.AddServerFilter(
+                        this.AddEqualsFilter(
                             owner,
                             executionOptions,
                             qo,
@@ -1261,7 +1261,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             ref divisionCode);
 
-                    this.ApplyDivisionFilter(
+                    AddDivisionRowFilters(
                         owner,
                         executionOptions,
                         divisionCode,
@@ -1305,7 +1305,7 @@ namespace Draritix.Producer.Control
                     "Error on execution.");
 
                 return
-                    UdfUtilities.GetExcelErrorWrapperError(
+                    UdfUtilities.GetExcelErrorWrapperValue(
                         owner,
                         executionOptions,
                         ErrOrigin.Exception,
@@ -1397,7 +1397,7 @@ namespace Draritix.Producer.Control
             try
             {
                 // Checked before arguments, like the other functions.
-                UdfCheckAnswer check = this.CheckPrerequisites(
+                UdfCheckAnswer check = this.IsInstalled(
                     owner,
                     executionOptions);
 
@@ -1458,7 +1458,7 @@ namespace Draritix.Producer.Control
                 var entityName = "ExactOnlineREST.FinancialTransaction.TransactionLines";
 
                 var fields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                         owner,
                         executionOptions,
                         null,
@@ -1524,7 +1524,7 @@ namespace Draritix.Producer.Control
                         owner,
                         executionOptions,
                         lineNumberAttr,
-                        CompareOperator.GreaterThan,
+                        CompareOperator.MoreThan,
                         0);
 
                     // Exact-specific deviation in data model definition. 
@@ -1590,7 +1590,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             ref divisionCode);
 
-                    this.ApplyDivisionFilter(
+                    AddDivisionRowFilters(
                         owner,
                         executionOptions,
                         divisionCode,
@@ -1639,7 +1639,7 @@ namespace Draritix.Producer.Control
                     "Error on execution.");
 
                 return
-                    UdfUtilities.GetExcelErrorWrapperError(
+                    UdfUtilities.GetExcelErrorWrapperValue(
                         owner,
                         executionOptions,
                         ErrOrigin.Exception,
@@ -1731,7 +1731,7 @@ namespace Draritix.Producer.Control
             try
             {
                 // Connection and model checks come before any argument check.
-                UdfCheckAnswer check = this.CheckPrerequisites(
+                UdfCheckAnswer check = this.IsInstalled(
                     owner,
                     executionOptions);
 
@@ -1789,10 +1789,10 @@ namespace Draritix.Producer.Control
 
                 // Invoice line entity; its invoice number key differs from that of the invoice
                 // header entity.
-                var entityName = WrapEntityName("InvoiceLines");
+                var entityName = QueryTableSoap("InvoiceLines");
 
                 var fields =
-                    DataUtility.GetEntityFieldsOfTable(
+                    UdfUtilities.GetEntityFieldsOfTable(
                         owner,
                         executionOptions,
                         null,
@@ -1839,14 +1839,14 @@ namespace Draritix.Producer.Control
                     // all rows are fetched.
                     if (!hints.IsFetchAllRows)
                     {
-                        this.AddServerFilter(
+                        this.AddEqualsFilter(
                             owner,
                             executionOptions,
                             qo,
                             abi,
                             invoiceNumber);
 
-                        this.AddServerFilter(
+                        this.AddEqualsFilter(
                             owner,
                             executionOptions,
                             qo,
@@ -1874,7 +1874,7 @@ namespace Draritix.Producer.Control
                             executionOptions,
                             ref divisionCode);
 
-                    this.ApplyDivisionFilter(
+                    AddDivisionRowFilters(
                         owner,
                         executionOptions,
                         divisionCode,
@@ -1917,7 +1917,7 @@ namespace Draritix.Producer.Control
                     "Error on execution.");
 
                 return
-                    UdfUtilities.GetExcelErrorWrapperError(
+                    UdfUtilities.GetExcelErrorWrapperValue(
                         owner,
                         executionOptions,
                         ErrOrigin.Exception,

@@ -44,7 +44,7 @@ public partial class UdfExactOnline
         {
             // The model and connection are checked first; every later step, including the entity
             // field lookup, needs the open connection.
-            var checkAnswer = CheckModelAndOpenDatabaseConnection(owner, executionOptions);
+            var checkAnswer = IsInstalled(owner, executionOptions);
 
             if (!checkAnswer.IsSuccess)
             {
@@ -74,7 +74,7 @@ public partial class UdfExactOnline
 
             // An invalid division ends the call with NA and carries the given code along for the
             // message.
-            if (!CheckExactOnlineDivisionSpecification(owner, executionOptions, divisionCode))
+            if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
             {
                 return
                     UdfUtilities.GetExcelErrorWrapperNA(
@@ -102,10 +102,10 @@ public partial class UdfExactOnline
 
             // The logical name is mapped to the REST API entity name before its fields are looked
             // up.
-            var entityName = GetEolV1RestApiName("Projects");
+            var entityName = QueryTableRest("Projects");
 
             var entityFields =
-                DataUtility.GetEntityFieldsOfTable(
+                UdfUtilities.GetEntityFieldsOfTable(
                     owner
                     , executionOptions
                     , null
@@ -141,13 +141,13 @@ public partial class UdfExactOnline
                         , CompareOperator.Equals
                         , projectCode
                         , null
-                        , LogicalOperator.None);
+                        , LogicalOperator.And);
 
                 // Performance filters are added only when the hints do not ask for all rows; with
                 // that hint the query relies on the plain filters alone.
                 if (!executionHints.IsFetchAllRows)
                 {
-                    AddPerformanceFilter(owner, executionOptions, queryObject, aaz, projectCode);
+                    AddEqualsFilter(owner, executionOptions, queryObject, aaz, projectCode);
                 }
 
                 // SplitPartitionAndProvider may rewrite divisionCode through ref. It must run
@@ -156,7 +156,7 @@ public partial class UdfExactOnline
                 var providerIdToUse =
                     SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                RewriteDivisionCodeToCDiv(
+                AddDivisionRowFilters(
                     owner,
                     executionOptions,
                     divisionCode,
@@ -199,7 +199,7 @@ public partial class UdfExactOnline
                   , "Error occurred.");
 
             return UdfUtilities
-                .GetExcelErrorWrapperNA(
+                .GetExcelErrorWrapperValue(
                     owner
                     , executionOptions
                     , ErrOrigin.Exception
@@ -256,7 +256,7 @@ public partial class UdfExactOnline
 
         try
         {
-            var checkAnswer = CheckModelAndOpenDatabaseConnection(owner, executionOptions);
+            var checkAnswer = IsInstalled(owner, executionOptions);
 
             if (!checkAnswer.IsSuccess)
             {
@@ -282,7 +282,7 @@ public partial class UdfExactOnline
                         , null);
             }
 
-            if (!CheckExactOnlineDivisionSpecification(owner, executionOptions, divisionCode))
+            if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
             {
                 return
                     UdfUtilities.GetExcelErrorWrapperNA(
@@ -295,7 +295,7 @@ public partial class UdfExactOnline
             }
 
             // The account code must parse as a long; otherwise NA comes back with the given code.
-            if (!DataUtility.IsLong(owner, executionOptions, accountCode))
+            if (!UdfUtilities.IsLong(owner, executionOptions, accountCode))
             {
                 return
                     UdfUtilities.GetExcelErrorWrapperNA(
@@ -334,7 +334,7 @@ public partial class UdfExactOnline
                 : "ProjectPlanningLinesExtended";
 
             var entityFields =
-                DataUtility.GetEntityFieldsOfTable(
+                UdfUtilities.GetEntityFieldsOfTable(
                     owner
                     , executionOptions
                     , null
@@ -412,7 +412,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , projectCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 // The account filter also feeds a performance filter unless all rows are
@@ -427,11 +427,11 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , accountCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, filterColumnAccount, accountCode);
+                        AddEqualsFilter(owner, executionOptions, queryObject, filterColumnAccount, accountCode);
                     }
                 }
 
@@ -445,7 +445,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , itemCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 // An employee id of 0 means "any employee".
@@ -459,35 +459,35 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , employeeHid
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, filterColumnEmployee, employeeHid);
+                        AddEqualsFilter(owner, executionOptions, queryObject, filterColumnEmployee, employeeHid);
                     }
                 }
 
-                if (!IsEmptyDateTime(dateFrom))
+                if (!IsZeroNullOrInvalidDate(dateFrom))
                 {
                     queryObject
                         .AddFilter(
                             owner
                             , executionOptions
                             , filterColumnDateTo
-                            , CompareOperator.GreaterThanOrEqual
+                            , CompareOperator.MoreThanOrEqual
                             , dateFrom
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
                         // The date is passed in day-month-year text with two-digit day and month;
                         // for example, day 5 of month 3 starts with "05-03-".
-                        AddPerformanceFilter(owner, executionOptions, queryObject, aba, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateFrom));
+                        AddEqualsFilter(owner, executionOptions, queryObject, aba, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateFrom));
                     }
                 }
 
-                if (!IsEmptyDateTime(dateTo))
+                if (!IsZeroNullOrInvalidDate(dateTo))
                 {
                     queryObject
                         .AddFilter(
@@ -497,11 +497,11 @@ public partial class UdfExactOnline
                             , CompareOperator.LessThan
                             , dateTo
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, abb, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateTo));
+                        AddEqualsFilter(owner, executionOptions, queryObject, abb, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateTo));
                     }
                 }
 
@@ -516,11 +516,11 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , status
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, filterColumnStatus, status);
+                        AddEqualsFilter(owner, executionOptions, queryObject, filterColumnStatus, status);
                     }
                 }
 
@@ -536,7 +536,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , jobTitle
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (!string.IsNullOrEmpty(jobGroup))
@@ -549,7 +549,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , jobGroup
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (!string.IsNullOrEmpty(departmentCode))
@@ -562,7 +562,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , departmentCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (!string.IsNullOrEmpty(costCentreCode))
@@ -575,7 +575,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , costCentreCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 // Order matters here: divisionCode is split first, and the remaining code is then
@@ -583,7 +583,7 @@ public partial class UdfExactOnline
                 var providerIdToUse =
                     SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                RewriteDivisionCodeToCDiv(
+                AddDivisionRowFilters(
                     owner,
                     executionOptions,
                     divisionCode,
@@ -624,7 +624,7 @@ public partial class UdfExactOnline
                   , "Error occurred.");
 
             return UdfUtilities
-                .GetExcelErrorWrapperNA(
+                .GetExcelErrorWrapperValue(
                     owner
                     , executionOptions
                     , ErrOrigin.Exception
@@ -663,7 +663,7 @@ public partial class UdfExactOnline
 
         try
         {
-            var checkAnswer = CheckModelAndOpenDatabaseConnection(owner, executionOptions);
+            var checkAnswer = IsInstalled(owner, executionOptions);
 
             if (!checkAnswer.IsSuccess)
             {
@@ -689,7 +689,7 @@ public partial class UdfExactOnline
                         , null);
             }
 
-            if (!CheckExactOnlineDivisionSpecification(owner, executionOptions, divisionCode))
+            if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
             {
                 return
                     UdfUtilities.GetExcelErrorWrapperNA(
@@ -703,10 +703,10 @@ public partial class UdfExactOnline
 
             // The logical name is mapped to the REST API entity name before its fields are looked
             // up.
-            var entityName = GetEolV1RestApiName("StockPositions");
+            var entityName = QueryTableRest("StockPositions");
 
             var entityFields =
-                DataUtility.GetEntityFieldsOfTable(
+                UdfUtilities.GetEntityFieldsOfTable(
                     owner
                     , executionOptions
                     , null
@@ -745,11 +745,11 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , itemCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, aaz, itemCode);
+                        AddEqualsFilter(owner, executionOptions, queryObject, aaz, itemCode);
                     }
                 }
 
@@ -763,11 +763,11 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , warehouseCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, filterColumnWarehouse, warehouseCode);
+                        AddEqualsFilter(owner, executionOptions, queryObject, filterColumnWarehouse, warehouseCode);
                     }
                 }
 
@@ -776,7 +776,7 @@ public partial class UdfExactOnline
                 var providerIdToUse =
                     SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                RewriteDivisionCodeToCDiv(
+                AddDivisionRowFilters(
                     owner,
                     executionOptions,
                     divisionCode,
@@ -816,7 +816,7 @@ public partial class UdfExactOnline
                   , "Error occurred.");
 
             return UdfUtilities
-                .GetExcelErrorWrapperNA(
+                .GetExcelErrorWrapperValue(
                     owner
                     , executionOptions
                     , ErrOrigin.Exception
@@ -885,7 +885,7 @@ public partial class UdfExactOnline
 
         try
         {
-            var checkAnswer = CheckModelAndOpenDatabaseConnection(owner, executionOptions);
+            var checkAnswer = IsInstalled(owner, executionOptions);
 
             if (!checkAnswer.IsSuccess)
             {
@@ -911,7 +911,7 @@ public partial class UdfExactOnline
                         , null);
             }
 
-            if (!CheckExactOnlineDivisionSpecification(owner, executionOptions, divisionCode))
+            if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
             {
                 return
                     UdfUtilities.GetExcelErrorWrapperNA(
@@ -924,7 +924,7 @@ public partial class UdfExactOnline
             }
 
             // The account code must parse as a long; otherwise NA comes back with the given code.
-            if (!DataUtility.IsLong(owner, executionOptions, accountCode))
+            if (!UdfUtilities.IsLong(owner, executionOptions, accountCode))
             {
                 return
                     UdfUtilities.GetExcelErrorWrapperNA(
@@ -939,8 +939,8 @@ public partial class UdfExactOnline
             // A reversed date range gives no rows. It yields NA only when isNoValueNA is set;
             // otherwise it yields no value (null), so a cell with a reversed range shows empty
             // instead of an error.
-            if (  !IsEmptyDateTime(dateTo)
-               && !IsEmptyDateTime(dateTo)
+            if (  !IsZeroNullOrInvalidDate(dateTo)
+               && !IsZeroNullOrInvalidDate(dateTo)
                && dateTo < dateFrom)
             {
                 return
@@ -966,7 +966,7 @@ public partial class UdfExactOnline
                 : "TimeTransactionsExtended";
 
             var entityFields =
-                DataUtility.GetEntityFieldsOfTable(
+                UdfUtilities.GetEntityFieldsOfTable(
                     owner
                     , executionOptions
                     , null
@@ -1050,7 +1050,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , projectCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (!string.IsNullOrEmpty(accountCode))
@@ -1063,11 +1063,11 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , accountCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, filterColumnAccount, accountCode);
+                        AddEqualsFilter(owner, executionOptions, queryObject, filterColumnAccount, accountCode);
                     }
                 }
 
@@ -1081,7 +1081,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , itemCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 // An employee id of 0 means "any employee".
@@ -1095,33 +1095,33 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , employeeHid
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, filterColumnEmployee, employeeHid);
+                        AddEqualsFilter(owner, executionOptions, queryObject, filterColumnEmployee, employeeHid);
                     }
                 }
 
-                if (!IsEmptyDateTime(dateFrom))
+                if (!IsZeroNullOrInvalidDate(dateFrom))
                 {
                     queryObject
                         .AddFilter(
                             owner
                             , executionOptions
                             , filterColumnDate
-                            , CompareOperator.GreaterThanOrEqual
+                            , CompareOperator.MoreThanOrEqual
                             , dateFrom
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, aba, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateFrom));
+                        AddEqualsFilter(owner, executionOptions, queryObject, aba, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateFrom));
                     }
                 }
 
-                if (!IsEmptyDateTime(dateTo))
+                if (!IsZeroNullOrInvalidDate(dateTo))
                 {
                     queryObject
                         .AddFilter(
@@ -1131,11 +1131,11 @@ public partial class UdfExactOnline
                             , CompareOperator.LessThan
                             , dateTo
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, abb, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateTo));
+                        AddEqualsFilter(owner, executionOptions, queryObject, abb, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateTo));
                     }
                 }
 
@@ -1150,11 +1150,11 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , status
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddPerformanceFilter(owner, executionOptions, queryObject, filterColumnStatus, status);
+                        AddEqualsFilter(owner, executionOptions, queryObject, filterColumnStatus, status);
                     }
                 }
 
@@ -1168,10 +1168,10 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnQuantity
-                            , CompareOperator.GreaterThanOrEqual
+                            , CompareOperator.MoreThanOrEqual
                             , quantityFrom
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (quantityTo >= 0)
@@ -1184,7 +1184,7 @@ public partial class UdfExactOnline
                             , CompareOperator.LessThanOrEqual
                             , quantityTo
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (priceValueFrom >= 0)
@@ -1194,10 +1194,10 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnPriceValue
-                            , CompareOperator.GreaterThanOrEqual
+                            , CompareOperator.MoreThanOrEqual
                             , priceValueFrom
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (priceValueTo >= 0)
@@ -1210,7 +1210,7 @@ public partial class UdfExactOnline
                             , CompareOperator.LessThanOrEqual
                             , priceValueTo
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (priceTotalValueFrom >= 0)
@@ -1220,10 +1220,10 @@ public partial class UdfExactOnline
                             owner
                             , executionOptions
                             , filterColumnPriceTotalValue
-                            , CompareOperator.GreaterThanOrEqual
+                            , CompareOperator.MoreThanOrEqual
                             , priceTotalValueFrom
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (priceTotalValueTo >= 0)
@@ -1236,7 +1236,7 @@ public partial class UdfExactOnline
                             , CompareOperator.LessThanOrEqual
                             , priceTotalValueTo
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 // These four filters use columns that exist only on the extended entity.
@@ -1250,7 +1250,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , jobTitle
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (!string.IsNullOrEmpty(jobGroup))
@@ -1263,7 +1263,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , jobGroup
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (!string.IsNullOrEmpty(departmentCode))
@@ -1276,7 +1276,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , departmentCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 if (!string.IsNullOrEmpty(costCentreCode))
@@ -1289,7 +1289,7 @@ public partial class UdfExactOnline
                             , CompareOperator.Equals
                             , costCentreCode
                             , null
-                            , LogicalOperator.None);
+                            , LogicalOperator.And);
                 }
 
                 // Split first; RewriteDivisionCodeToCDiv reads the divisionCode value updated
@@ -1297,7 +1297,7 @@ public partial class UdfExactOnline
                 var providerIdToUse =
                     SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                RewriteDivisionCodeToCDiv(
+                AddDivisionRowFilters(
                     owner,
                     executionOptions,
                     divisionCode,
@@ -1338,7 +1338,7 @@ public partial class UdfExactOnline
                   , "Error occurred.");
 
             return UdfUtilities
-                .GetExcelErrorWrapperNA(
+                .GetExcelErrorWrapperValue(
                     owner
                     , executionOptions
                     , ErrOrigin.Exception

@@ -195,8 +195,8 @@ public partial class UdfExactOnline
                                                    String                divisionCode ,
                                                    String                glAccountBalanceType)
     {
-        string tableName = GetTableName("GLAccounts");
-        EntityFieldCollection glAccountEntityFields = DataUtility.GetEntityFieldsOfTable(owner,
+        string tableName = QueryTableSoap("GLAccounts");
+        EntityFieldCollection glAccountEntityFields = UdfUtilities.GetEntityFieldsOfTable(owner,
                                                                                                      executionOptions,
                                                                                                      null,
                                                                                                      DataContext.Current.GetConnectionManager(owner, executionOptions),
@@ -225,7 +225,7 @@ public partial class UdfExactOnline
         }
 
         // Restricts the query to the given division.
-        AddProviderAddressDelimitedIdentifierFilterSafe(owner,
+        AddDivisionRowFilters(owner,
                                                         executionOptions,
                                                         divisionCode,
                                                         glAccountEntityFields,
@@ -233,11 +233,11 @@ public partial class UdfExactOnline
 
         // The adjusted options are used only for the fetch itself. The connection manager is still
         // taken with the caller's options.
-        ExecutionOptions adjustedExecutionOptions = ParametersBadOneToGoodOne(owner, executionOptions);
+        ExecutionOptions adjustedExecutionOptions = GetExecutionOptionsGlAccounts(owner, executionOptions);
 
         ResultSet result = DataContext.Current.GetConnectionManager(owner, executionOptions)
                                       .Fetch(owner,
-                                             adjustedExecutionOptions,
+                                             adjustedExecutionOptions, null,
                                              glAccountEntityFields,
                                              glAccountQuery);
         return result;
@@ -274,8 +274,8 @@ public partial class UdfExactOnline
 
         ConnectionManager    connectionManager = DataContext.Current.GetConnectionManager(owner, executionOptions);
         
-        String    tableName = GetTableName("GLAccounts");
-        EntityFieldCollection entityFields = DataUtility.GetEntityFieldsOfTable(owner,
+        String    tableName = QueryTableSoap("GLAccounts");
+        EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner,
                                                                                 executionOptions,
                                                                                 null,
                                                                                 connectionManager,
@@ -303,17 +303,17 @@ public partial class UdfExactOnline
                                                     executionOptions,
                                                     ref divisionCode);
 
-        AddProviderAddressDelimitedIdentifierFilterSafe(owner,
+        AddDivisionRowFilters(owner,
                                                         executionOptions,
                                                         divisionCode,
                                                         entityFields,
                                                         queryObject);
 
-        ExecutionOptions adjustedExecutionOptions = ParametersBadOneToGoodOne(owner, executionOptions);
+        ExecutionOptions adjustedExecutionOptions = GetExecutionOptionsGlAccounts(owner, executionOptions);
 
         ResultSet resultSet =
             connectionManager.Fetch(owner,
-                                    adjustedExecutionOptions,
+                                    adjustedExecutionOptions, null,
                                     entityFields,
                                     queryObject);
 
@@ -390,7 +390,7 @@ public partial class UdfExactOnline
 
             // The inputs are checked before the fingerprint is built, so invalid arguments are
             // never cached and always raise an error.
-            if (!AreLevelsValid(classificationLevelsIncluded))
+            if (!IsValidClassificationLevelsIncluded(classificationLevelsIncluded))
             {
                 throw new DraritixSystemException(owner, executionOptions, "itgenude009", "The number of levels down must be null or a positive value.", $"Choose a different value instead of '{classificationLevelsIncluded}'.");
             }
@@ -414,9 +414,9 @@ public partial class UdfExactOnline
             // accounts for the same classification.
             string          fingerprint       = UdfUtilities.GetFingerprint(owner, executionOptions, "GetEolXmlFilterGroupForClassification",
                                                                             divisionCode, reportingSchemeCode, classificationCode, entityField.Name, classificationLevelsIncluded);
-            // When UdfHub.UseFunctionCache is off, both lookups are skipped and everything is
+            // When UdfHub.c_ is off, both lookups are skipped and everything is
             // fetched again, but the results are still stored at the end.
-            StorageEntry<UdfFunctionCacheEntryValue> functionCacheEntry = UdfHub.UseFunctionCache ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+            StorageEntry<UdfFunctionCacheEntryValue> functionCacheEntry = UdfHub.c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
             if (functionCacheEntry?.Value != null)
             {
@@ -438,7 +438,7 @@ public partial class UdfExactOnline
             String glAccountsResultSetFingerprint = UdfUtilities.GetFingerprint(owner, executionOptions, "GetEolXmlFilterGroupForClassification",
                                                                                 "glAccountsResultSet", divisionCode, reportingSchemeCode);
 
-            StorageEntry<UdfFunctionCacheEntryValue> glAccountsResultSetFunctionCacheEntry = UdfHub.UseFunctionCache ? UdfFunctionCache.Current.LookupEntry(glAccountsResultSetFingerprint) : null;
+            StorageEntry<UdfFunctionCacheEntryValue> glAccountsResultSetFunctionCacheEntry = UdfHub.c_ ? UdfFunctionCache.Current.LookupEntry(glAccountsResultSetFingerprint) : null;
 
             if (glAccountsResultSetFunctionCacheEntry?.Value != null)
             {
@@ -447,8 +447,8 @@ public partial class UdfExactOnline
 
             if (glAccountsResultSet == null)
             {
-                string    tableName                 = GetTableName("GLClassificationMemberAccounts");
-                EntityFieldCollection entityFields = DataUtility.GetEntityFieldsOfTable(owner,
+                string    tableName                 = QueryTableSoap("GLClassificationMemberAccounts");
+                EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner,
                                                                                         executionOptions,
                                                                                         null,
                                                                                         DataContext.Current.GetConnectionManager(owner, executionOptions),
@@ -472,7 +472,7 @@ public partial class UdfExactOnline
                 };
 
                 // Without this filter, classifications get GL accounts depending on other schemes.
-                queryObject.AddFilter(owner, executionOptions, glAccountCodeColumn, CompareOperator.IsNotNull, false, null, LogicalOperator.And);
+                queryObject.AddFilter(owner, executionOptions, glAccountCodeColumn, CompareOperator.IsNull, false, null, LogicalOperator.And);
 
                 if (!String.IsNullOrEmpty(reportingSchemeCode))
                 {
@@ -488,11 +488,11 @@ public partial class UdfExactOnline
 
                 // Classification fetches use their own execution options, not the
                 // ParametersBadOneToGoodOne ones used for the GL account queries.
-                ExecutionOptions adjustedExecutionOptions = GetClassificationExecutionOptions(owner, executionOptions);
+                ExecutionOptions adjustedExecutionOptions = GetExecutionOptionsGlClassificationMemberAccounts(owner, executionOptions);
 
                 glAccountsResultSet = DataContext.Current.GetConnectionManager(owner, executionOptions)
                                                  .Fetch(owner,
-                                                        adjustedExecutionOptions,
+                                                        adjustedExecutionOptions, null,
                                                         entityFields,
                                                         queryObject);
 
@@ -528,7 +528,7 @@ public partial class UdfExactOnline
 
                 if (!String.IsNullOrEmpty(classificationCode))
                 {
-                    HashSet<string> classificationCodes = GetClassificationCodes(owner,
+                    HashSet<string> classificationCodes = GetDependentClassificationCodes(owner,
                                                                                  executionOptions,
                                                                                  divisionCode,
                                                                                  reportingSchemeCode,
@@ -562,7 +562,7 @@ public partial class UdfExactOnline
                 result.Add(owner,
                            executionOptions,
                            entityField,
-                           CompareOperator.OneOf,
+                           CompareOperator.In,
                            glAccountsUsed);
             }
             else

@@ -26,8 +26,8 @@ public partial class UdfExactOnline : UdfBase
     IEnumerable<ExactOnlineProvider> providers =
       DataContext.Current
       ?.GetConnectionManager(owner, executionOptions)
-      ?.GetActiveDataProvidersByType<ExactOnlineProvider>(owner,
-        executionOptions);
+      ?.GetActiveDataProvidersSortedByPreference(owner,
+        executionOptions).OfType<ExactOnlineProvider>();
 
     if (providers != null)
     {
@@ -157,7 +157,7 @@ public partial class UdfExactOnline : UdfBase
       // further down always consults the cache.
       StorageEntry<UdfFunctionCacheEntryValue>?
         entry =
-          UdfHub.LogicalCachingEnabled == false
+          UdfHub.c_ == false
             ? null
             : UdfFunctionCache
              .Current
@@ -224,13 +224,13 @@ public partial class UdfExactOnline : UdfBase
         {
           string
             fqTableName =
-              GetFullyQualifiedODataTableName(
+              QueryTableSoap(
                 tableName
               );
 
           EntityFieldCollection
             tableEntityFields =
-              DataUtility.GetEntityFieldsOfTable(
+              UdfUtilities.GetEntityFieldsOfTable(
                 owner,
                 executionOptions,
                 null,
@@ -272,7 +272,7 @@ public partial class UdfExactOnline : UdfBase
                   "DEPTH_DISTANCE"
                 ],
               CompareOperator
-               .GreaterOrEqual,
+               .MoreThanOrEqual,
               classificationLevels
             );
           }
@@ -322,9 +322,9 @@ public partial class UdfExactOnline : UdfBase
                .Fetch(
                   owner,
                   executionOptions,
+                  null,
                   tableEntityFields,
-                  getClassificationMemberClassificationsQueryObject,
-                  null
+                  getClassificationMemberClassificationsQueryObject
                 );
 
           UdfFunctionCacheEntryValue
@@ -546,7 +546,7 @@ public partial class UdfExactOnline : UdfBase
 
     EntityFieldCollection
       tableEntityFields =
-        DataUtility.GetEntityFieldsOfTable(
+        UdfUtilities.GetEntityFieldsOfTable(
           owner,
           executionOptions,
           null,
@@ -596,9 +596,9 @@ public partial class UdfExactOnline : UdfBase
            .Fetch(
               owner,
               executionOptions,
+              null,
               tableEntityFields,
-              glJournalByDivisionAndTypeQueryObject,
-              null
+              glJournalByDivisionAndTypeQueryObject
             );
 
     if (getJournalResultSet is { Data.Count: > 0 })
@@ -737,7 +737,7 @@ public partial class UdfExactOnline : UdfBase
           yield
             return
               UdfExactOnline
-               .CreateFilterMethod(
+               .GetRunTypeCodePredicate(
                   owner,
                   executionOptions,
                   token
@@ -749,7 +749,7 @@ public partial class UdfExactOnline : UdfBase
         yield
           return
             UdfExactOnline
-             .CreateFilterMethod(
+             .GetRunTypeCodePredicate(
                 owner,
                 executionOptions,
                 fullFilterText

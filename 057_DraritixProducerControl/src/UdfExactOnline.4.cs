@@ -44,9 +44,9 @@ namespace Draritix.Producer.Control
             {
                 // This check returns null when a connection is available, and a non-null answer
                 // means a failure.
-                var checkAnswer = UdfUtilities.GetCheckAnswerIfNoOpenConnection();
+                var checkAnswer = UdfUtilities.HasModelDataContextAndConnected(owner, executionOptions);
 
-                if (checkAnswer != null)
+                if (!checkAnswer.IsSuccess)
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.NoModelAndOpenConnection, executionHints, checkAnswer);
                 }
@@ -57,39 +57,39 @@ namespace Draritix.Producer.Control
                         owner, executionOptions, NAOrigin.MissingFieldName, executionHints);
                 }
 
-                if (!IsDivisionSpecified(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, divisionCode);
                 }
 
-                if (!IsReportingYearSpecified(reportingYear))
+                if (!IsDocumentYearValidEolSoap(reportingYear))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner, executionOptions, NAOrigin.InvalidExactOnlineYear, executionHints, null, reportingYear);
                 }
 
-                if (!IsReportingPeriodSpecified(reportingPeriodFrom))
+                if (!IsMonthValidEolSoap(reportingPeriodFrom))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner, executionOptions, NAOrigin.InvalidExactOnlinePeriod, executionHints, null, reportingPeriodFrom);
                 }
 
-                if (!IsReportingPeriodSpecified(reportingPeriodTo))
+                if (!IsMonthValidEolSoap(reportingPeriodTo))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner, executionOptions, NAOrigin.InvalidExactOnlinePeriod, executionHints, null, reportingPeriodTo);
                 }
 
-                if (!IsClassificationLevelsIncludedValid(classificationLevelsIncluded))
+                if (!IsValidClassificationLevelsIncluded(classificationLevelsIncluded))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner, executionOptions, NAOrigin.InvalidExactOnlineClassificationLevelsIncluded, executionHints, null, classificationLevelsIncluded);
                 }
 
-                string entityName = afterEntry ? GetPhysicalEntityName("BalanceLinesPerPeriod") : GetPhysicalEntityName("BalanceLinesPerPeriodProcessed");
+                string entityName = afterEntry ? QueryTableSoap("BalanceLinesPerPeriod") : QueryTableSoap("BalanceLinesPerPeriodProcessed");
 
-                var entityFields = DataUtility.GetEntityFieldsOfTable(owner, executionOptions,
+                var entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions,
                     null, DataContext.Current.GetConnectionManager(owner, executionOptions), entityName);
 
                 if (entityFields != null)
@@ -112,7 +112,7 @@ namespace Draritix.Producer.Control
                     // given, aggregation is FIRST, and exactly one of account code or
                     // classification code is set. Everything else falls through to the direct
                     // query below.
-                    if (UsePeriodLinesPerPeriodProcessedDirectInstead
+                    if (EOL_USE_LOOKUP_OPTIMIZATIONS
                         &&
                         string.IsNullOrEmpty(glAccountBalanceType) &&
                         resultAggregationMethod == ResultAggregationMethod.FIRST &&
@@ -142,7 +142,7 @@ namespace Draritix.Producer.Control
 
                             // Determine balances for 'prevyears'=0 upfront.
 
-                            var preloadedEntry = UdfHub.CacheUdfResults
+                            var preloadedEntry = UdfHub.c_
                                 ? UdfFunctionRowsCache.Current.LookupEntry(preloadedKey)
                                 : null;
 
@@ -163,7 +163,7 @@ namespace Draritix.Producer.Control
                                 // The query built here has only division, year and select columns.
                                 // No account or period filter is added, so the preload holds all
                                 // accounts and periods for the year.
-                                AddExactOnlineAdministrationIdentifierFilterIfApplicable(owner, executionOptions, divisionCode, entityFields, whereClause);
+                                AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, whereClause);
 
                                 // A zero year means no specific year. It then selects rows with
                                 // prevyears 5 instead of pinning a reporting year with prevyears
@@ -265,7 +265,7 @@ namespace Draritix.Producer.Control
                                 {
                                     // A plain account code is matched against the preloaded keys,
                                     // so codes absent from the preload yield no lines.
-                                    glAccountCodesToUse = GetEolXmlGlAccountCodesForTextReferenceImport(
+                                    glAccountCodesToUse = FindMatchingGLAccountCodes(
                                         owner, executionOptions, balances.Keys, glAccountCode);
                                 }
                                 else
@@ -333,7 +333,7 @@ namespace Draritix.Producer.Control
                     if (!string.IsNullOrEmpty(glAccountBalanceType))
                     {
                         // Check prevents dead ends later on.
-                        ValidateEquals(owner, executionOptions, glAccountBalanceType);
+                        CheckExactOnlineYearsBalanceType(owner, executionOptions, glAccountBalanceType);
 
                         whereClause.AddFilter(
                             owner, executionOptions,
@@ -343,7 +343,7 @@ namespace Draritix.Producer.Control
 
                     if (!string.IsNullOrEmpty(glAccountType))
                     {
-                        FilterGroup filterGroup = GetFilterGroupFromGlAccountType(
+                        FilterGroup filterGroup = GetEolXmlFilterGroupForGlAccountType(
                             owner, executionOptions, divisionCode, glAccountType, columnGlAccountType);
 
                         whereClause.AddFilterGroup(filterGroup, LogicalOperator.And);
@@ -385,12 +385,12 @@ namespace Draritix.Producer.Control
                     {
                         if (reportingPeriodFrom != 0)
                         {
-                            whereClause.AddFilter(owner, executionOptions, columnReportingPeriod, CompareOperator.GreaterThanOrEqualsTo, reportingPeriodFrom);
+                            whereClause.AddFilter(owner, executionOptions, columnReportingPeriod, CompareOperator.MoreThanOrEqual, reportingPeriodFrom);
                         }
 
                         if (reportingPeriodTo != 0)
                         {
-                            whereClause.AddFilter(owner, executionOptions, columnReportingPeriod, CompareOperator.LessThanOrEqualsTo, reportingPeriodTo);
+                            whereClause.AddFilter(owner, executionOptions, columnReportingPeriod, CompareOperator.LessThanOrEqual, reportingPeriodTo);
                         }
                     }
 
@@ -398,7 +398,7 @@ namespace Draritix.Producer.Control
                     // division code without the prefix.
                     var providerManagerPrefix = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddExactOnlineAdministrationIdentifierFilterIfApplicable(owner, executionOptions, divisionCode, entityFields, whereClause);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, whereClause);
 
                     // No value needs to be null to avoid division by zero if result from first row is zero.
 
@@ -421,7 +421,7 @@ namespace Draritix.Producer.Control
                 var checkAnswer = new UdfCheckAnswer(false,
                     "itgenuck027", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception,
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception,
                     executionHints, checkAnswer, $"{ex}");
             }
         }
@@ -444,7 +444,7 @@ namespace Draritix.Producer.Control
             {
                 // Unlike the balance function, this check always returns an answer object, and
                 // failure is signalled through IsSuccess.
-                var checkAnswer = GetCheckAnswerIfNoOpenConnection(owner, executionOptions);
+                var checkAnswer = UdfUtilities.HasModelDataContextAndConnected(owner, executionOptions);
 
                 if (checkAnswer.IsSuccess != true)
                 {
@@ -457,7 +457,7 @@ namespace Draritix.Producer.Control
                         owner, executionOptions, NAOrigin.MissingFieldName, executionHints);
                 }
 
-                if (!IsDivisionSpecified(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, divisionCode);
@@ -465,9 +465,9 @@ namespace Draritix.Producer.Control
 
                 // The entity name is resolved through GetPhysicalEntityName and not used
                 // literally.
-                string entityName = GetPhysicalEntityName("BillOfMaterials");
+                string entityName = QueryTableSoap("BillOfMaterials");
 
-                var entityFields = DataUtility.GetEntityFieldsOfTable(owner, executionOptions,
+                var entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions,
                     null, DataContext.Current.GetConnectionManager(owner, executionOptions), entityName);
 
                 if (entityFields != null)
@@ -493,7 +493,7 @@ namespace Draritix.Producer.Control
                     // filter is added.
                     var providerManagerPrefix = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddExactOnlineAdministrationIdentifierFilterIfApplicable(owner, executionOptions, divisionCode, entityFields, whereClause);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, whereClause);
 
                     return UdfUtilities.GetResults(
                         owner, executionOptions, providerManagerPrefix, entityFields, whereClause, isNoValueNA, resultAggregationMethod,
@@ -512,7 +512,7 @@ namespace Draritix.Producer.Control
                 var checkAnswer = new UdfCheckAnswer(false,
                     "itgenuck028", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception,
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception,
                     executionHints, checkAnswer, $"{ex}");
             }
         }
@@ -538,7 +538,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                var checkAnswer = GetCheckAnswerIfNoOpenConnection(owner, executionOptions);
+                var checkAnswer = UdfUtilities.HasModelDataContextAndConnected(owner, executionOptions);
 
                 if (checkAnswer.IsSuccess != true)
                 {
@@ -551,7 +551,7 @@ namespace Draritix.Producer.Control
                         owner, executionOptions, NAOrigin.MissingFieldName, executionHints);
                 }
 
-                if (!IsDivisionSpecified(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, divisionCode);
@@ -572,15 +572,15 @@ namespace Draritix.Producer.Control
                         owner, executionOptions, NAOrigin.InvalidExactOnlineYear, executionHints, null, budgetFinancialYear);
                 }
 
-                if (!IsReportingYearSpecified(budgetFinancialYear))
+                if (!IsDocumentYearValidEolSoap(budgetFinancialYear))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(
                         owner, executionOptions, NAOrigin.InvalidExactOnlineYear, executionHints, null, budgetFinancialYear);
                 }
 
-                string entityName = GetPhysicalEntityName("BudgetLines");
+                string entityName = QueryTableSoap("BudgetLines");
 
-                var entityFields = DataUtility.GetEntityFieldsOfTable(owner, executionOptions,
+                var entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions,
                     null, DataContext.Current.GetConnectionManager(owner, executionOptions), entityName);
 
                 if (entityFields != null)
@@ -604,7 +604,7 @@ namespace Draritix.Producer.Control
                     // provider split below.
                     if (!string.IsNullOrEmpty(glAccountCodeFilter))
                     {
-                        AddGlAccountFilterWithSelectors(owner, executionOptions, glAccountCodeFilter, columnGlAccountType, whereClause, ref divisionCode);
+                        Condense(owner, executionOptions, glAccountCodeFilter, columnGlAccountType, whereClause, ref divisionCode);
                     }
 
                     // For cost unit, cost centre and item, null means no filter and an empty
@@ -637,7 +637,7 @@ namespace Draritix.Producer.Control
                     // the scenario and year equality filters always apply.
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddExtraFilter(owner, executionOptions, whereClause, aaz, budgetScenarioCode);
+                        AddEqualsFilter(owner, executionOptions, whereClause, aaz, budgetScenarioCode);
                     }
 
                     whereClause.AddFilter(owner, executionOptions, columnBudgetSceneCode, CompareOperator.Equals, budgetScenarioCode);
@@ -645,8 +645,8 @@ namespace Draritix.Producer.Control
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddExtraFilter(owner, executionOptions, whereClause, L, budgetFinancialYear);
-                        AddExtraFilter(owner, executionOptions, whereClause, l, budgetFinancialYear);
+                        AddEqualsFilter(owner, executionOptions, whereClause, L, budgetFinancialYear);
+                        AddEqualsFilter(owner, executionOptions, whereClause, l, budgetFinancialYear);
                     }
 
                     if (itemCode != null)
@@ -665,7 +665,7 @@ namespace Draritix.Producer.Control
                     // filter above.
                     var providerManagerPrefix = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddExactOnlineAdministrationIdentifierFilterIfApplicable(owner, executionOptions, divisionCode, entityFields, whereClause);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, whereClause);
 
                     return UdfUtilities.GetResults(
                         owner, executionOptions, providerManagerPrefix, entityFields, whereClause, isNoValueNA, resultAggregationMethod,
@@ -684,7 +684,7 @@ namespace Draritix.Producer.Control
                 var checkAnswer = new UdfCheckAnswer(false,
                     "itgenuck029", "Error occurred.");
 
-                return UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception,
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception,
                     executionHints, checkAnswer, $"{ex}");
             }
         }

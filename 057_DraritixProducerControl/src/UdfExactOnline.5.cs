@@ -46,7 +46,7 @@ public partial class UdfExactOnline : UdfBase
     {
       // Every other check comes after this one, so a missing model or connection is reported
       // before any argument problem.
-      var check = Check(owner, executionOptions);
+      var check = IsInstalled(owner, executionOptions);
 
       if (!check.IsSuccess) {
         return
@@ -67,7 +67,7 @@ public partial class UdfExactOnline : UdfBase
                                              );
       }
 
-      if (!IsCorrectDivisionCode(owner, executionOptions, divisionCode)) {
+      if (!IsValidDivisionCode(owner, executionOptions, divisionCode)) {
         return
           UdfUtilities.GetExcelErrorWrapperNA(owner
                                              , executionOptions
@@ -102,7 +102,7 @@ public partial class UdfExactOnline : UdfBase
                                              );
       }
 
-      if (!IsCorrectYear (budgetFinancialYear)) {
+      if (!IsDocumentYearValidEolSoap (budgetFinancialYear)) {
         return
           UdfUtilities.GetExcelErrorWrapperNA(owner
                                              , executionOptions
@@ -137,7 +137,7 @@ public partial class UdfExactOnline : UdfBase
                                              );
       }
 
-      if (!IsCorrectPeriod (budgetFinancialPeriodFrom)) {
+      if (!IsMonthValidEolSoap (budgetFinancialPeriodFrom)) {
         return
           UdfUtilities.GetExcelErrorWrapperNA(owner
                                              , executionOptions
@@ -148,7 +148,7 @@ public partial class UdfExactOnline : UdfBase
                                              );
       }
 
-      if (!IsCorrectPeriod (budgetFinancialPeriodTo)) {
+      if (!IsMonthValidEolSoap (budgetFinancialPeriodTo)) {
         return
           UdfUtilities.GetExcelErrorWrapperNA(owner
                                              , executionOptions
@@ -160,7 +160,7 @@ public partial class UdfExactOnline : UdfBase
       }
 
 
-      if (!IsCorrectClassificationLevelsIncluded (classificationLevelsIncluded)) {
+      if (!IsValidClassificationLevelsIncluded (classificationLevelsIncluded)) {
         return
           UdfUtilities.GetExcelErrorWrapperNA(owner
                                              , executionOptions
@@ -173,8 +173,8 @@ public partial class UdfExactOnline : UdfBase
 
       // The table name goes through GetReportingSchemeTableForStorage, and its entity fields are
       // looked up through the current data context's connection manager.
-      var entityName = GetReportingSchemeTableForStorage("BudgetLinesPerPeriod");
-      var efc        = DataUtility.GetEntityFieldsOfTable(owner,
+      var entityName = QueryTableSoap("BudgetLinesPerPeriod");
+      var efc        = UdfUtilities.GetEntityFieldsOfTable(owner,
                                                       executionOptions,
                                                       null,
                                                       ((DataContextBase) DataContext.Current).GetConnectionManager(owner, executionOptions),
@@ -236,7 +236,7 @@ public partial class UdfExactOnline : UdfBase
         // These extra Condense calls run only when the hints do not ask to fetch all rows; the
         // equality filters that follow are added in both cases.
         if (!parsedHints.IsFetchAllRows) {
-          Condense(owner, 
+          AddEqualsFilter(owner, 
             executionOptions, 
             query, 
             aaz,     
@@ -259,12 +259,12 @@ public partial class UdfExactOnline : UdfBase
         // Skipped when the hints ask to fetch all rows, like the scenario call above; the year
         // filter itself is always added.
         if (!parsedHints.IsFetchAllRows) {
-          Condense(owner,
+          AddEqualsFilter(owner,
             executionOptions, 
             query, 
             L,   
             budgetFinancialYear);
-          Condense(owner,
+          AddEqualsFilter(owner,
             executionOptions, 
             query, 
             l,    
@@ -277,7 +277,7 @@ public partial class UdfExactOnline : UdfBase
         query.AddFilter(owner,
                         executionOptions,
                         periodsBudgetLinePeriodAttr,
-                        CompareOperator.GreaterThanOrEqual,
+                        CompareOperator.MoreThanOrEqual,
                         budgetFinancialPeriodFrom);
 
         query.AddFilter(owner,
@@ -291,7 +291,7 @@ public partial class UdfExactOnline : UdfBase
         // used; the filter group is built and added either way.
         if (!string.IsNullOrEmpty(glAccountBalanceType))
         {
-          IsCorrectGlAccountBalanceType(owner, executionOptions, glAccountBalanceType);
+          CheckExactOnlineYearsBalanceType(owner, executionOptions, glAccountBalanceType);
 
           var filterGroupBalanceLine = GetEolXmlBalanceLinesFilterGroupForGlAccountBalanceType(owner
                                                                                       , executionOptions
@@ -387,7 +387,7 @@ public partial class UdfExactOnline : UdfBase
 
         // Runs after every other filter has been added to the query, with the divisionCode
         // returned by SplitPartitionAndProvider.
-        Condense(owner,
+        AddDivisionRowFilters(owner,
           executionOptions, 
           divisionCode, 
           efc, 
@@ -427,7 +427,7 @@ public partial class UdfExactOnline : UdfBase
                           );
 
       return
-        UdfUtilities.GetExcelErrorWrapperError(owner
+        UdfUtilities.GetExcelErrorWrapperValue(owner
                                               , executionOptions
                                               , ErrOrigin.Exception
                                               , parsedHints
@@ -516,7 +516,7 @@ public partial class UdfExactOnline : UdfBase
 
     try
     {
-      var check = Check(owner, executionOptions);
+      var check = IsInstalled(owner, executionOptions);
 
       if (!check.IsSuccess) {
         return
@@ -537,7 +537,7 @@ public partial class UdfExactOnline : UdfBase
                                              );
       }
 
-      if (!IsCorrectDivisionCode(owner, executionOptions, divisionCode)) {
+      if (!IsValidDivisionCode(owner, executionOptions, divisionCode)) {
         return
           UdfUtilities.GetExcelErrorWrapperNA(owner
                                              , executionOptions
@@ -561,10 +561,10 @@ public partial class UdfExactOnline : UdfBase
                                              );
       }
 
-      var entityName = GetReportingSchemeTableForStorage("BudgetScenarios");
+      var entityName = QueryTableSoap("BudgetScenarios");
 
       
-      var efc = DataUtility.GetEntityFieldsOfTable(
+      var efc = UdfUtilities.GetEntityFieldsOfTable(
         owner
         ,executionOptions
         ,null
@@ -594,7 +594,7 @@ public partial class UdfExactOnline : UdfBase
         // stay.
         var partition = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-        Condense(owner,
+        AddDivisionRowFilters(owner,
           executionOptions, 
           divisionCode, 
           efc, 
@@ -630,7 +630,7 @@ public partial class UdfExactOnline : UdfBase
                           );
 
       return
-        UdfUtilities.GetExcelErrorWrapperError(owner
+        UdfUtilities.GetExcelErrorWrapperValue(owner
                                               , executionOptions
                                               , ErrOrigin.Exception
                                               , parsedHints
@@ -708,7 +708,7 @@ public partial class UdfExactOnline : UdfBase
 
     try
     {
-      var check = Check(owner, executionOptions);
+      var check = IsInstalled(owner, executionOptions);
 
       if (!check.IsSuccess) {
         return
@@ -729,7 +729,7 @@ public partial class UdfExactOnline : UdfBase
                                              );
       }
 
-      if (!IsCorrectDivisionCode(owner, executionOptions, divisionCode)) {
+      if (!IsValidDivisionCode(owner, executionOptions, divisionCode)) {
         return
           UdfUtilities.GetExcelErrorWrapperNA(owner
                                              , executionOptions
@@ -751,9 +751,9 @@ public partial class UdfExactOnline : UdfBase
                                              );
       }
 
-      var entityName = GetReportingSchemeTableForStorage("CostCenters");
+      var entityName = QueryTableSoap("CostCenters");
 
-      var efc = DataUtility.GetEntityFieldsOfTable(
+      var efc = UdfUtilities.GetEntityFieldsOfTable(
         owner
         ,executionOptions
         ,null
@@ -782,7 +782,7 @@ public partial class UdfExactOnline : UdfBase
         // As in the budget line function, this call runs only when the hints do not ask to fetch
         // all rows; the equality filter above always applies.
         if (!parsedHints.IsFetchAllRows) {
-          Condense(owner,
+          AddEqualsFilter(owner,
             executionOptions, 
             query, 
             aaz,
@@ -792,7 +792,7 @@ public partial class UdfExactOnline : UdfBase
         // divisionCode may be rewritten here by ref before Condense uses it.
         var partition = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-        Condense(owner,
+        AddDivisionRowFilters(owner,
           executionOptions, 
           divisionCode, 
           efc, 
@@ -829,7 +829,7 @@ public partial class UdfExactOnline : UdfBase
                           );
 
       return
-        UdfUtilities.GetExcelErrorWrapperError(owner
+        UdfUtilities.GetExcelErrorWrapperValue(owner
                                               , executionOptions
                                               , ErrOrigin.Exception
                                               , parsedHints

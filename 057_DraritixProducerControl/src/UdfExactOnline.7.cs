@@ -39,7 +39,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                UdfCheckAnswer connectionCheck = CheckModelAndConnection(owner, executionOptions);
+                UdfCheckAnswer connectionCheck = IsInstalled(owner, executionOptions);
 
                 // The checks run in order and return an Excel #N/A wrapper on the first failure,
                 // before any metadata or data is fetched.
@@ -53,17 +53,17 @@ namespace Draritix.Producer.Control
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, executionHintEffective, null, null);
                 }
 
-                if (!DelegatableIsExactOnlineCompanyCode(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHintEffective, null, divisionCode);
                 }
 
-                if (!IsValidYear(reportingYear))
+                if (!IsDocumentYearValidEolSoap(reportingYear))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineYear, executionHintEffective, null, reportingYear);
                 }
 
-                if (!IsValidClassificationLevel(classificationLevelsIncluded))
+                if (!IsValidClassificationLevelsIncluded(classificationLevelsIncluded))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineClassificationLevelsIncluded, executionHintEffective, null, classificationLevelsIncluded);
                 }
@@ -74,15 +74,15 @@ namespace Draritix.Producer.Control
                 // variant is read. The choice is also part of the cache key through objectName.
                 if (afterEntry)
                 {
-                    objectName = GetObjectName("BalanceLinesCostAnalysis");
+                    objectName = QueryTableSoap("BalanceLinesCostAnalysis");
                 }
                 else
                 {
-                    objectName = GetObjectName("BalanceLinesCostAnalysisProcessed");
+                    objectName = QueryTableSoap("BalanceLinesCostAnalysisProcessed");
                 }
 
                 EntityFieldCollection blcEntityFields
-                                      = DataUtility.GetEntityFieldsOfTable
+                                      = UdfUtilities.GetEntityFieldsOfTable
                                         ( owner, executionOptions,
                                                   null,
                                                   DataContext.Current.GetConnectionManager(owner, executionOptions),
@@ -121,7 +121,7 @@ namespace Draritix.Producer.Control
                     // classification code is given. The cached rows are not filtered by balance
                     // type or account type, and the in-memory loop can only add values together.
                     // Any other combination falls through to a direct query.
-                    if (USE_OPTIMIZATION_COST_UNIT_COST_CENTRE_BALANCE_LINE_CACHE
+                    if (EOL_USE_LOOKUP_OPTIMIZATIONS
 
                         && (string.IsNullOrEmpty(glAccountBalanceType)
 
@@ -151,7 +151,7 @@ namespace Draritix.Producer.Control
                         // rewritten by SplitPartitionAndProvider.
                         string cacheKey = UdfUtilities.GetFingerprint(owner, executionOptions, "GetEolXmlCostUnitCostCentreBalanceLineInformationoptimization", objectName, fieldName, objectPartitionCode, divisionCode, reportingYear, isNoValueNA);
 
-                        StorageEntry<UdfFunctionRowsCacheEntryValue> storageEntry = UdfHub.USE_CACHE ? UdfFunctionRowsCache.Current.LookupEntry(cacheKey)
+                        StorageEntry<UdfFunctionRowsCacheEntryValue> storageEntry = UdfHub.c_ ? UdfFunctionRowsCache.Current.LookupEntry(cacheKey)
                                                                                                      : null;
 
                         object result;
@@ -166,10 +166,10 @@ namespace Draritix.Producer.Control
                                 ( owner, executionOptions,
                                   "Preload lookup table for GetEolXmlCostUnitCostCentreBalanceLineInformation.",
                                   "itgenude056",
-                                  eventKind: LoggingLevel.Debug
+                                  loggingLevel: LoggingLevel.Debug
                                 );
 
-                            AddCompanyCodeFilter(owner, executionOptions, divisionCode, blcEntityFields, glAccountBalancesQuery);
+                            AddDivisionRowFilters(owner, executionOptions, divisionCode, blcEntityFields, glAccountBalancesQuery);
 
                             // A non-zero year filters on that reporting year with previous-year
                             // offset 0. Year 0 filters only on previous-year offset 5, without a
@@ -306,7 +306,7 @@ namespace Draritix.Producer.Control
                                 // rows only, so accounts without any cached rows never become
                                 // relevant.
                                 relevantGlAccounts
-                                    = CostAnalysisLineCache(owner, executionOptions,
+                                    = FindMatchingGLAccountCodes(owner, executionOptions,
                                                             rowsPerGlAccountCached.Keys,
                                                             glAccountCode
                                                            );
@@ -316,12 +316,12 @@ namespace Draritix.Producer.Control
                                 throw new DraritixSystemException(owner, executionOptions, "itgenude019", "Unsupported type of GL Account Balance Line Cost Analysis cache use.");
                             }
 
-                            Func<string, bool> [] valuesToMatchCostCentreCode = CreateTraversableSelectors
+                            Func<string, bool> [] valuesToMatchCostCentreCode = CreateValueFilter
                                                                                     ( owner, executionOptions,
                                                                                         costCentreCode
                                                                                     ).ToArray();
 
-                            Func<string, bool> [] valuesToMatchCostUnitCode = CreateTraversableSelectors
+                            Func<string, bool> [] valuesToMatchCostUnitCode = CreateValueFilter
                                                                                   ( owner, executionOptions,
                                                                                       costUnitCode
                                                                                   ).ToArray();
@@ -418,7 +418,7 @@ namespace Draritix.Producer.Control
                     if (!string.IsNullOrEmpty(glAccountBalanceType))
                     {
                         // The balance type is checked before it is used as a filter value.
-                        DelegatableIsAllowedBalanceType(owner, executionOptions, glAccountBalanceType);
+                        CheckExactOnlineYearsBalanceType(owner, executionOptions, glAccountBalanceType);
 
                         glAccountBalancesQuery.AddFilter
                             ( owner, executionOptions,
@@ -431,7 +431,7 @@ namespace Draritix.Producer.Control
                     if (!string.IsNullOrEmpty(glAccountType))
                     {
                         FilterGroup glTypeFilter
-                                    = DelegatableGetFilterGroupForGlAccountType
+                                    = GetEolXmlFilterGroupForGlAccountType
                                         ( owner, executionOptions,
                                           divisionCode,
                                           glAccountType,
@@ -520,7 +520,7 @@ namespace Draritix.Producer.Control
                     // and account type lookups above receive divisionCode as passed in.
                     string objectPartitionForBlUnit = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddCompanyCodeFilter(owner, executionOptions, divisionCode, blcEntityFields, glAccountBalancesQuery);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, blcEntityFields, glAccountBalancesQuery);
 
                     return UdfUtilities.GetResults
                                            ( owner, executionOptions,
@@ -561,7 +561,7 @@ namespace Draritix.Producer.Control
 
                 // Exceptions are never rethrown to Excel. The cell receives an error wrapper
                 // holding the exception text instead.
-                return UdfUtilities.GetUdfReturnWrapper(owner, executionOptions, ErrOrigin.Exception, executionHintEffective, checkAnswer, string.Format("{0}", ex));
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHintEffective, checkAnswer, string.Format("{0}", ex));
             }
         }
     }

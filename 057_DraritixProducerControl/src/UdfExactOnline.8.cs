@@ -48,7 +48,7 @@ namespace Draritix.Producer.Control
             {
                 // The model and connection are checked first, so that no input validation or
                 // metadata lookup runs without an open connection.
-                UdfCheckAnswer checkAnswer = CheckModelAndConnection(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (!checkAnswer.IsSuccess)
                 {
@@ -60,14 +60,14 @@ namespace Draritix.Producer.Control
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, eh);
                 }
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, eh, null, divisionCode);
                 }
 
                 // The account code is validated as a whole number before it is used as an equality
                 // filter on DELIVERY_ACCOUNT_CODE_ATTR.
-                if (!Draritix.Data.DataUtility.IsLong(owner, executionOptions, accountCode))
+                if (!UdfUtilities.IsLong(owner, executionOptions, accountCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineAccountCode, eh, null, accountCode);
                 }
@@ -82,11 +82,11 @@ namespace Draritix.Producer.Control
                 }
 
                 string tableName =
-                    GetFullTableName("DeliveryLines");
+                    QueryTableSoap("DeliveryLines");
 
                 // The entity fields describe the table's columns. Null means the table is unknown
                 // on this connection, and the else branch returns NA.
-                Draritix.Data.EntityFieldCollection entityFields = Draritix.Data.DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
+                Draritix.Data.EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
                 if (entityFields != null)
                 {
@@ -143,28 +143,28 @@ namespace Draritix.Producer.Control
                     // Each date bound is added only when the date is not the undefined marker, so
                     // either side of a range can be left open. The example uses DATE(1900;1;1) for
                     // an open bound.
-                    if (!IsUndefinedDate(entryDateFrom))
+                    if (!IsZeroNullOrInvalidDate(entryDateFrom))
                     {
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, entryDateColumn, CompareOperator.GreaterEqual, entryDateFrom);
+                            .AddFilter(owner, executionOptions, entryDateColumn, CompareOperator.MoreThanOrEqual, entryDateFrom);
                     }
 
-                    if (!IsUndefinedDate(entryDateTo))
+                    if (!IsZeroNullOrInvalidDate(entryDateTo))
                     {
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, entryDateColumn, CompareOperator.LessEqual, entryDateTo);
+                            .AddFilter(owner, executionOptions, entryDateColumn, CompareOperator.LessThanOrEqual, entryDateTo);
                     }
 
-                    if (!IsUndefinedDate(deliveryDateFrom))
+                    if (!IsZeroNullOrInvalidDate(deliveryDateFrom))
                     {
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, deliveryDateColumn, CompareOperator.GreaterEqual, deliveryDateFrom);
+                            .AddFilter(owner, executionOptions, deliveryDateColumn, CompareOperator.MoreThanOrEqual, deliveryDateFrom);
                     }
 
-                    if (!IsUndefinedDate(deliveryDateTo))
+                    if (!IsZeroNullOrInvalidDate(deliveryDateTo))
                     {
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, deliveryDateColumn, CompareOperator.LessEqual, deliveryDateTo);
+                            .AddFilter(owner, executionOptions, deliveryDateColumn, CompareOperator.LessThanOrEqual, deliveryDateTo);
                     }
 
                     // SplitPartitionAndProvider must run before AddDivisionFilter. It takes the
@@ -172,7 +172,7 @@ namespace Draritix.Producer.Control
                     // what the division filter uses.
                     string providerName =
                         SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
-                    AddDivisionFilter(owner, executionOptions, divisionCode, entityFields, autopaymentQueryObjectSingle);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, autopaymentQueryObjectSingle);
                     // GetResults applies isNoValueNA and the aggregation method to the query
                     // outcome and returns the cell value.
                     return
@@ -206,7 +206,7 @@ namespace Draritix.Producer.Control
                 // Any exception becomes an Excel error value instead of propagating into Excel.
                 // The exception text is passed along as detail.
                 return
-                    UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
+                    UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
             }
         }
         /// <summary>
@@ -236,7 +236,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                UdfCheckAnswer checkAnswer = CheckModelAndConnection(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (!checkAnswer.IsSuccess)
                 {
@@ -259,17 +259,17 @@ namespace Draritix.Producer.Control
 
                 }
 
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, eh, null, divisionCode);
                 }
 
                 string tableName =
-                    GetFullTableName("AllAdministrations");
+                    QueryTableSoap("AllAdministrations");
 
                 // The administration metadata comes from the table named by GetFullTableName,
                 // using the current connection manager.
-                Draritix.Data.EntityFieldCollection entityFields = Draritix.Data.DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
+                Draritix.Data.EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
                 if (entityFields != null)
                 {
@@ -324,7 +324,7 @@ namespace Draritix.Producer.Control
                 UdfCheckAnswer errorAnswer =
                    new UdfCheckAnswer(false, "itgenuck068", "Error occurred.");
                 return
-                    UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
+                    UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
             }
         }
         /// <summary>
@@ -369,7 +369,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                UdfCheckAnswer checkAnswer = CheckModelAndConnection(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (!checkAnswer.IsSuccess)
                 {
@@ -404,7 +404,7 @@ namespace Draritix.Producer.Control
 
                     }
 
-                    if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                    if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                     {
                         return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, eh, null, divisionCode);
                     }
@@ -416,7 +416,7 @@ namespace Draritix.Producer.Control
                     "ExactOnlineREST.System.SystemDivisions";
 
                 // Null means the system divisions table is not available on this connection.
-                Draritix.Data.EntityFieldCollection entityFields = Draritix.Data.DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
+                Draritix.Data.EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
                 if (entityFields != null)
                 {
@@ -543,7 +543,7 @@ namespace Draritix.Producer.Control
                    new UdfCheckAnswer(false, "itgenuck057", "Error on execution.");
 
                 return
-                    UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
+                    UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
             }
         }
         /// <summary>
@@ -574,7 +574,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                UdfCheckAnswer checkAnswer = CheckModelAndConnection(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (!checkAnswer.IsSuccess)
                 {
@@ -584,7 +584,7 @@ namespace Draritix.Producer.Control
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, eh);
                 }
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, eh, null, divisionCode);
                 }
@@ -598,9 +598,9 @@ namespace Draritix.Producer.Control
                 }
 
                 string tableName =
-                    GetFullTableName("Employees");
+                    QueryTableSoap("Employees");
 
-                Draritix.Data.EntityFieldCollection entityFields = Draritix.Data.DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
+                Draritix.Data.EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
                 if (entityFields != null)
                 {
@@ -636,7 +636,7 @@ namespace Draritix.Producer.Control
                     // GetResults.
                     string providerName =
                             SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
-                    AddDivisionFilter(owner, executionOptions, divisionCode, entityFields, autopaymentQueryObjectSingle);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, autopaymentQueryObjectSingle);
                     return
                         UdfUtilities.GetResults(owner, executionOptions, providerName, entityFields, autopaymentQueryObjectSingle, isNoValueNA, resultAggregationMethod, eh, fieldName);
                 }
@@ -653,7 +653,7 @@ namespace Draritix.Producer.Control
                    new UdfCheckAnswer(false, "itgenuck042", "Error on execution.");
 
                 return
-                    UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
+                    UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
 
             }
         }
@@ -687,7 +687,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                UdfCheckAnswer checkAnswer = CheckModelAndConnection(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (!checkAnswer.IsSuccess)
                 {
@@ -697,7 +697,7 @@ namespace Draritix.Producer.Control
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, eh);
                 }
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, eh, null, divisionCode);
                 }
@@ -711,9 +711,9 @@ namespace Draritix.Producer.Control
                 }
 
                 string tableName =
-                    GetFullTableName("EmploymentSalaries");
+                    QueryTableSoap("EmploymentSalaries");
 
-                Draritix.Data.EntityFieldCollection entityFields = Draritix.Data.DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
+                Draritix.Data.EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
                 if (entityFields != null)
                 {
@@ -760,13 +760,13 @@ namespace Draritix.Producer.Control
                         // to this employee instead of loading every salary row.
                         if (!eh.IsFetchAllRows)
                         {
-                            FetchLimitFilterHint(owner, executionOptions,
+                            AddEqualsFilter(owner, executionOptions,
                                 autopaymentQueryObjectSingle, employeeHidColumn, employeeHid);
                         }
                     }
 
                     // An undefined calendar date means the salary valid right now, in UTC.
-                    if (IsUndefinedDate(calendarDateUtc))
+                    if (IsZeroNullOrInvalidDate(calendarDateUtc))
                     {
                         calendarDateUtc =
                             DateTime.UtcNow;
@@ -776,7 +776,7 @@ namespace Draritix.Producer.Control
                     // moment and either ends on or after it or has no end date. The start filter
                     // is added to the query separately from the end-date group.
                     autopaymentQueryObjectSingle
-                        .AddFilter(owner, executionOptions, startDateColumn, CompareOperator.LessEqual, calendarDateUtc);
+                        .AddFilter(owner, executionOptions, startDateColumn, CompareOperator.LessThanOrEqual, calendarDateUtc);
 
                     // The two end-date conditions go into a FilterGroup joined by Or. This keeps
                     // open-ended salaries with a null ENDDATE in the result. Adding them as plain
@@ -787,7 +787,7 @@ namespace Draritix.Producer.Control
                             FilterGroup(owner, executionOptions);
 
                     fg
-                        .Add(owner, executionOptions, endDateColumn, CompareOperator.GreaterEqual, calendarDateUtc);
+                        .Add(owner, executionOptions, endDateColumn, CompareOperator.MoreThanOrEqual, calendarDateUtc);
                     fg
                         .Add(owner, executionOptions, endDateColumn, CompareOperator.IsNull, true, LogicalOperator.Or);
 
@@ -796,7 +796,7 @@ namespace Draritix.Producer.Control
                     
                     string providerName =
                             SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
-                    AddDivisionFilter(owner, executionOptions, divisionCode, entityFields, autopaymentQueryObjectSingle);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, autopaymentQueryObjectSingle);
                     return
                         UdfUtilities.GetResults(owner, executionOptions, providerName, entityFields, autopaymentQueryObjectSingle, isNoValueNA, resultAggregationMethod, eh, fieldName);
                 }
@@ -812,7 +812,7 @@ namespace Draritix.Producer.Control
                 UdfCheckAnswer errorAnswer =
                    new UdfCheckAnswer(false, "itgenuck069", "Error occurred.");
                 return
-                    UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
+                    UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
             }
         }
         /// <summary>
@@ -851,7 +851,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                UdfCheckAnswer checkAnswer = CheckModelAndConnection(owner, executionOptions);
+                UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
                 if (!checkAnswer.IsSuccess)
                 {
@@ -861,15 +861,15 @@ namespace Draritix.Producer.Control
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, eh);
                 }
-                if (!IsValidDivisionSpecification(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, eh, null, divisionCode);
                 }
 
                 string tableName =
-                    GetFullTableName("ExchangeRates");
+                    QueryTableSoap("ExchangeRates");
 
-                Draritix.Data.EntityFieldCollection entityFields = Draritix.Data.DataUtility.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
+                Draritix.Data.EntityFieldCollection entityFields = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, null, Draritix.Producer.Data.DataContext.Current.GetConnectionManager(owner, executionOptions), tableName);
 
                 if (entityFields != null)
                 {
@@ -904,7 +904,7 @@ namespace Draritix.Producer.Control
 
                     // An undefined date means today in local time, not UTC as in the salary
                     // lookup.
-                    if (IsUndefinedDate(calendarDate))
+                    if (IsZeroNullOrInvalidDate(calendarDate))
                     {
                         calendarDate =
                             System.DateTime.Today;
@@ -948,7 +948,7 @@ namespace Draritix.Producer.Control
                         // We are looking for an exchange rate for a foreign currency at a certain date. Hence the most appropriate exchange rate is the last one before that date.
 
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, dateColumn, CompareOperator.LessEqual,
+                            .AddFilter(owner, executionOptions, dateColumn, CompareOperator.LessThanOrEqual,
                                     calendarDate
                                         .AddDays(searchMaxDaysAfter));
 
@@ -957,7 +957,7 @@ namespace Draritix.Producer.Control
                         // the calendar date. If the range holds several rates, the choice between
                         // them is left to resultAggregationMethod.
                         autopaymentQueryObjectSingle
-                            .AddFilter(owner, executionOptions, dateColumn, CompareOperator.GreaterEqual,
+                            .AddFilter(owner, executionOptions, dateColumn, CompareOperator.MoreThanOrEqual,
                                     calendarDate
                                         .AddDays(-searchMaxDaysBefore));
 
@@ -973,7 +973,7 @@ namespace Draritix.Producer.Control
                     string providerName =
                             SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    AddDivisionFilter(owner, executionOptions, divisionCode, entityFields, autopaymentQueryObjectSingle);
+                    AddDivisionRowFilters(owner, executionOptions, divisionCode, entityFields, autopaymentQueryObjectSingle);
 
                     // isNoValueNA is deliberately passed as false here so that a missing rate
                     // comes back as null instead of an error value. Only then can the
@@ -1032,7 +1032,7 @@ namespace Draritix.Producer.Control
                    new UdfCheckAnswer(false, "itgenuck070", "Error occurred.");
 
                 return
-                    UdfUtilities.GetExcelErrorWrapper(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
+                    UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, eh, errorAnswer, string.Format("{0}", argEx));
             }
         }
 

@@ -35,7 +35,7 @@ namespace Draritix.Producer.Control
             {
                 // The readiness check comes first, so a missing model or connection is reported as
                 // #N/A before any argument is checked.
-                UdfCheckAnswer connectionCheckAnswer = CheckReady(owner, executionOptions);
+                UdfCheckAnswer connectionCheckAnswer = IsInstalled(owner, executionOptions);
 
                 if (!connectionCheckAnswer.IsSuccess)
                 {
@@ -57,7 +57,7 @@ namespace Draritix.Producer.Control
 
                 // The division is validated as given, before SplitPartitionAndProvider rewrites it
                 // further down.
-                if (!IsExactOnlineDivisionSpecificationValid(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return
                         UdfUtilities.GetExcelErrorWrapperNA(owner,
@@ -70,7 +70,7 @@ namespace Draritix.Producer.Control
 
                 // Zero reaches here as a valid year and later means "no year filter", so this
                 // check has to let it through.
-                if (!IsReportingYearValid(reportingYear))
+                if (!IsDocumentYearValidEolSoap(reportingYear))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner,
                                                                executionOptions,
@@ -80,7 +80,7 @@ namespace Draritix.Producer.Control
                                                                reportingYear);
                 }
 
-                if (!IsReportingPeriodValid(reportingPeriod))
+                if (!IsMonthValidEolSoap(reportingPeriod))
                 {
                     return UdfUtilities.GetExcelErrorWrapperNA(owner,
                                                                executionOptions,
@@ -92,9 +92,9 @@ namespace Draritix.Producer.Control
 
                 // The physical table name comes from GetEolSchemaName instead of being hard-coded,
                 // so all four functions resolve their tables the same way.
-                string tableName = GetEolSchemaName("FinPeriods");
+                string tableName = QueryTableSoap("FinPeriods");
 
-                EntityFieldCollection efc = DataUtility.GetEntityFieldsOfTable(owner,
+                EntityFieldCollection efc = UdfUtilities.GetEntityFieldsOfTable(owner,
                                                                                executionOptions,
                                                                                null,
                                                                                Data.DataContext.Current.GetConnectionManager(owner, executionOptions),
@@ -142,13 +142,13 @@ namespace Draritix.Producer.Control
                     queryObject.AddFilter(owner,
                                           executionOptions,
                                           startDateDatabaseColumn,
-                                          CompareOperator.GreaterEqual,
+                                          CompareOperator.MoreThanOrEqual,
                                           calendarDate);
 
                     queryObject.AddFilter(owner,
                                           executionOptions,
                                           endDateDatabaseColumn,
-                                          CompareOperator.SmallerEqual,
+                                          CompareOperator.LessThanOrEqual,
                                           calendarDate);
                 }
 
@@ -169,7 +169,7 @@ namespace Draritix.Producer.Control
                     queryObject.AddFilter(owner,
                                           executionOptions,
                                           periodNumberAttributeColumn,
-                                          CompareOperator.SmallerEqual,
+                                          CompareOperator.LessThanOrEqual,
                                           reportingPeriod);
                 }
 
@@ -182,7 +182,7 @@ namespace Draritix.Producer.Control
 
                 // The division condition has to be added after the split, because it takes the
                 // rewritten division code.
-                AddDivisionConditionIfPresent(owner,
+                AddDivisionRowFilters(owner,
                                               executionOptions,
                                               divisionCode,
                                               efc,
@@ -240,7 +240,7 @@ namespace Draritix.Producer.Control
 
                 // The full exception text is passed on, so the error return can carry the details.
                 return
-                    UdfUtilities.GetErrorReturnBasedOnSource(owner,
+                    UdfUtilities.GetExcelErrorWrapperValue(owner,
                                                              executionOptions,
                                                              ErrOrigin.Exception,
                                                              hints,
@@ -275,7 +275,7 @@ namespace Draritix.Producer.Control
                 // because the catch block never uses them.
                 ExecutionHints hints = ExecutionHints.Parse(owner, executionOptions, executionHint);
 
-                UdfCheckAnswer connectionCheckAnswer = CheckReady(owner, executionOptions);
+                UdfCheckAnswer connectionCheckAnswer = IsInstalled(owner, executionOptions);
 
                 if (!connectionCheckAnswer.IsSuccess)
                 {
@@ -287,7 +287,7 @@ namespace Draritix.Producer.Control
                                                             connectionCheckAnswer);
                 }
 
-                if (!IsExactOnlineDivisionSpecificationValid(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return
                         UdfUtilities.GetExcelErrorWrapperNA(owner,
@@ -300,12 +300,11 @@ namespace Draritix.Producer.Control
 
                 // Lookup division main reporting scheme code.
 
-                object result = UdfHub.Current.GetEolRestDivisionInformation(owner,
+                object result = GetEolRestDivisionInformation(owner,
                                                                              executionOptions,
                                                                              "CODE",
                                                                              divisionCode,
-                                                                             null,
-                                                                             true,
+                                                                             0, null, null, null, null, null, null, null,
                                                                              null,
                                                                              false,
                                                                              ResultAggregationMethod.Undefined);
@@ -392,7 +391,7 @@ namespace Draritix.Producer.Control
 
             try
             {
-                UdfCheckAnswer connectionCheckAnswer = CheckReady(owner, executionOptions);
+                UdfCheckAnswer connectionCheckAnswer = IsInstalled(owner, executionOptions);
 
                 if (!connectionCheckAnswer.IsSuccess)
                 {
@@ -412,7 +411,7 @@ namespace Draritix.Producer.Control
                                                                hints);
                 }
 
-                if (!IsExactOnlineDivisionSpecificationValid(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return
                         UdfUtilities.GetExcelErrorWrapperNA(owner,
@@ -447,9 +446,9 @@ namespace Draritix.Producer.Control
                                                                $"classificationCode:{classificationCode}");
                 }
 
-                string tableName = GetEolSchemaName("GLAccountCategories");
+                string tableName = QueryTableSoap("GLAccountCategories");
 
-                EntityFieldCollection efc = DataUtility.GetEntityFieldsOfTable(owner,
+                EntityFieldCollection efc = UdfUtilities.GetEntityFieldsOfTable(owner,
                                                                                executionOptions,
                                                                                null,
                                                                                Data.DataContext.Current.GetConnectionManager(owner, executionOptions),
@@ -484,7 +483,7 @@ namespace Draritix.Producer.Control
 
                 // The scheme condition is added before the optimization branch, so the preloaded
                 // table holds only the members of one reporting scheme.
-                AddExactOnlineReportingSchemeWhereCondition(owner,
+                AddEqualsFilter(owner,
                                                             executionOptions,
                                                             queryObject,
                                                             abh,
@@ -498,14 +497,14 @@ namespace Draritix.Producer.Control
 
                 // The division condition is added before the branch, so both the preload query and
                 // the direct query are limited to the division.
-                AddDivisionConditionIfPresent(owner,
+                AddDivisionRowFilters(owner,
                                               executionOptions,
                                               divisionCode,
                                               efc,
                                               queryObject);
 
                 // Optimization when retrieving all reporting scheme members.
-                if (PreloadLookupTables
+                if (EOL_USE_LOOKUP_OPTIMIZATIONS
                     && resultAggregationMethod == ResultAggregationMethod.Undefined)
                 {
                     // The fingerprint covers every input except the classification code. One
@@ -523,7 +522,7 @@ namespace Draritix.Producer.Control
                     // Cached entries are only read when pooling is on. A new table is still stored
                     // below either way.
                     StorageEntry<UdfFunctionRowsCacheEntryValue> entry =
-                        !UdfHub.Pooling
+                        !UdfHub.c_
                             ? null
                             : UdfFunctionRowsCache.Current.LookupEntry(fingerprint);
 
@@ -539,7 +538,7 @@ namespace Draritix.Producer.Control
                                                  executionOptions,
                                                  "Preload lookup table for GetEolXmlGlAccountCategoryInformation.",
                                                  "itgenude058",
-                                                 tracingLevel: LoggingLevel.Info);
+                                                 loggingLevel: LoggingLevel.Info);
 
                         // The code column is appended after the requested field. Each row then
                         // holds the field at index 0 and the classification code at index 1, and
@@ -559,7 +558,7 @@ namespace Draritix.Producer.Control
                                                                  hints,
                                                                  fieldName);
 
-                        result = internalResult.ReturnValueObject;
+                        result = internalResult.Item1;
 
                         // When no result set data is returned, the raw result (for example an
                         // error or #N/A) is passed back without being cached, so a failed load is
@@ -702,7 +701,7 @@ namespace Draritix.Producer.Control
                                        "Error on execution.");
 
                 return
-                    UdfUtilities.GetErrorReturnBasedOnSource(owner,
+                    UdfUtilities.GetExcelErrorWrapperValue(owner,
                                                              executionOptions,
                                                              ErrOrigin.Exception,
                                                              hints,
@@ -729,7 +728,7 @@ namespace Draritix.Producer.Control
             {
                 // The same order of checks as the other XML functions: readiness first, then the
                 // field name, the division and the account code.
-                UdfCheckAnswer connectionCheckAnswer = CheckReady(owner, executionOptions);
+                UdfCheckAnswer connectionCheckAnswer = IsInstalled(owner, executionOptions);
 
                 if (!connectionCheckAnswer.IsSuccess)
                 {
@@ -749,7 +748,7 @@ namespace Draritix.Producer.Control
                                                                hints);
                 }
 
-                if (!IsExactOnlineDivisionSpecificationValid(owner, executionOptions, divisionCode))
+                if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
                 {
                     return
                         UdfUtilities.GetExcelErrorWrapperNA(owner,
@@ -772,9 +771,9 @@ namespace Draritix.Producer.Control
                                                                $"glAccountCode:{glAccountCode}");
                 }
 
-                string tableName = GetEolSchemaName("GLAccounts");
+                string tableName = QueryTableSoap("GLAccounts");
 
-                EntityFieldCollection efc = DataUtility.GetEntityFieldsOfTable(owner,
+                EntityFieldCollection efc = UdfUtilities.GetEntityFieldsOfTable(owner,
                                                                                executionOptions,
                                                                                null,
                                                                                Data.DataContext.Current.GetConnectionManager(owner, executionOptions),
@@ -812,7 +811,7 @@ namespace Draritix.Producer.Control
                     };
 
                 // Optimization when retrieving all accounts.
-                if (PreloadLookupTables
+                if (EOL_USE_LOOKUP_OPTIMIZATIONS
                     && resultAggregationMethod == ResultAggregationMethod.Undefined)
                 {
                     // Here the split is done inside the branch, before the fingerprint, so the
@@ -834,7 +833,7 @@ namespace Draritix.Producer.Control
 
                     // Cached entries are only read when pooling is on.
                     StorageEntry<UdfFunctionRowsCacheEntryValue> entry =
-                        !UdfHub.Pooling
+                        !UdfHub.c_
                             ? null
                             : UdfFunctionRowsCache.Current.LookupEntry(fingerprint);
 
@@ -850,11 +849,11 @@ namespace Draritix.Producer.Control
                                                  executionOptions,
                                                  "Preload lookup table for GetEolXmlGlAccountInformation.",
                                                  "itgenude059",
-                                                 tracingLevel: LoggingLevel.Info);
+                                                 loggingLevel: LoggingLevel.Info);
 
                         // The division condition is only added on a cache miss. A cache hit never
                         // runs the query.
-                        AddDivisionConditionIfPresent(owner,
+                        AddDivisionRowFilters(owner,
                                                       executionOptions,
                                                       divisionCode,
                                                       efc,
@@ -876,7 +875,7 @@ namespace Draritix.Producer.Control
                                                                  hints,
                                                                  fieldName);
 
-                        result = internalResult.ReturnValueObject;
+                        result = internalResult.Item1;
 
                         // When no data comes back, the result is returned as it is and nothing is
                         // cached.
@@ -971,7 +970,7 @@ namespace Draritix.Producer.Control
                                                                                ref divisionCode);
 
 
-                AddDivisionConditionIfPresent(owner,
+                AddDivisionRowFilters(owner,
                                               executionOptions,
                                               divisionCode,
                                               efc,
@@ -1002,7 +1001,7 @@ namespace Draritix.Producer.Control
                                        "Error on execution.");
 
                 return
-                    UdfUtilities.GetErrorReturnBasedOnSource(owner,
+                    UdfUtilities.GetExcelErrorWrapperValue(owner,
                                                              executionOptions,
                                                              ErrOrigin.Exception,
                                                              hints,
@@ -1024,9 +1023,9 @@ namespace Draritix.Producer.Control
                     ? ProducerExecutionOptions
                           .GetExecutionOptions(owner,
                                                executionOptions,
-                                               draritixCacheLoaderAssembly: null,
-                                               signalMissingExceptionOrWarning: false,
-                                               implementationName: $"GetExecutionOptionsGlAccounts")
+                                               assembly: null,
+                                               excludeIpV6AddressLookup: false,
+                                               callerMemberName: $"GetExecutionOptionsGlAccounts")
                     : executionOptions.Clone(owner,
                                              executionOptions,
                                              "GetExecutionOptionsGlAccounts");
@@ -1034,7 +1033,7 @@ namespace Draritix.Producer.Control
             // Results may come from the disk cache, but only while they are younger than the
             // account-specific maximum age.
             queryExecutionOptions.RetrieveFromDiskCache = true;
-            queryExecutionOptions.RetrieveFromDiskCacheMaxAgeSec = glAccountsMaximumAgeSeconds;
+            queryExecutionOptions.RetrieveFromDiskCacheMaxAgeSec = EOL_CACHE_MAX_AGE_SEC_GL_ACCOUNTS;
 
             return queryExecutionOptions;
         }
@@ -1050,16 +1049,16 @@ namespace Draritix.Producer.Control
                     ? ProducerExecutionOptions
                           .GetExecutionOptions(owner,
                                                executionOptions,
-                                               draritixCacheLoaderAssembly: null,
-                                               signalMissingExceptionOrWarning: false,
-                                               implementationName: $"GetExecutionOptionsGlAccountCategories")
+                                               assembly: null,
+                                               excludeIpV6AddressLookup: false,
+                                               callerMemberName: $"GetExecutionOptionsGlAccountCategories")
                     : executionOptions.Clone(owner,
                                              executionOptions,
                                              "GetExecutionOptionsGlAccountCategories");
 
             // The disk cache is allowed, limited to the maximum age for categories.
             queryExecutionOptions.RetrieveFromDiskCache = true;
-            queryExecutionOptions.RetrieveFromDiskCacheMaxAgeSec = glAccountCategoriesMaximumAgeSeconds;
+            queryExecutionOptions.RetrieveFromDiskCacheMaxAgeSec = EOL_CACHE_MAX_AGE_SEC_GL_ACCOUNT_CATEGORIES;
 
             return queryExecutionOptions;
         }
@@ -1076,16 +1075,16 @@ namespace Draritix.Producer.Control
                     ? ProducerExecutionOptions
                           .GetExecutionOptions(owner,
                                                executionOptions,
-                                               draritixCacheLoaderAssembly: null,
-                                               signalMissingExceptionOrWarning: false,
-                                               implementationName: $"GetExecutionOptionsGlClassificationMemberClassifications")
+                                               assembly: null,
+                                               excludeIpV6AddressLookup: false,
+                                               callerMemberName: $"GetExecutionOptionsGlClassificationMemberClassifications")
                     : executionOptions.Clone(owner,
                                              executionOptions,
                                              "GetExecutionOptionsGlClassificationMemberClassifications");
 
             // The disk cache is allowed, limited to the maximum age for member classifications.
             queryExecutionOptions.RetrieveFromDiskCache = true;
-            queryExecutionOptions.RetrieveFromDiskCacheMaxAgeSec = glClassificationMemberClassificationsMaximumAgeSeconds;
+            queryExecutionOptions.RetrieveFromDiskCacheMaxAgeSec = EOL_CACHE_MAX_AGE_SEC_GL_MEMBER_CLASSIFICATIONS;
 
             return queryExecutionOptions;
         }
@@ -1102,16 +1101,16 @@ namespace Draritix.Producer.Control
                     ? ProducerExecutionOptions
                           .GetExecutionOptions(owner,
                                                executionOptions,
-                                               draritixCacheLoaderAssembly: null,
-                                               signalMissingExceptionOrWarning: false,
-                                               implementationName: $"GetExecutionOptionsGlClassificationMemberAccounts")
+                                               assembly: null,
+                                               excludeIpV6AddressLookup: false,
+                                               callerMemberName: $"GetExecutionOptionsGlClassificationMemberAccounts")
                     : executionOptions.Clone(owner,
                                              executionOptions,
                                              "GetExecutionOptionsGlClassificationMemberAccounts");
 
             // The disk cache is allowed, limited to the maximum age for member accounts.
             queryExecutionOptions.RetrieveFromDiskCache = true;
-            queryExecutionOptions.RetrieveFromDiskCacheMaxAgeSec = glClassificationMemberAccountsMaximumAgeSeconds;
+            queryExecutionOptions.RetrieveFromDiskCacheMaxAgeSec = EOL_CACHE_MAX_AGE_SEC_GL_MEMBER_ACCOUNTS;
 
             return queryExecutionOptions;
         }

@@ -63,7 +63,7 @@ namespace Draritix.Producer.Control
       {
         // Every check before the query returns a "not available" value instead of throwing, so a
         // bad argument in one cell never reaches the catch block.
-        UdfCheckAnswer checkAnswer = CheckCurrentModel(owner, executionOptions);
+        UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
         if (!checkAnswer.IsSuccess)
         {
@@ -75,17 +75,17 @@ namespace Draritix.Producer.Control
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, executionHints);
         }
 
-        if (!IsValidDivision(owner, executionOptions, divisionCode))
+        if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, divisionCode);
         }
 
-        if (!IsValidYear(reportingYearExcl))
+        if (!IsDocumentYearValidEolSoap(reportingYearExcl))
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineYear, executionHints, null, reportingYearExcl);
         }
 
-        if (!IsValidClassificationLevels(classificationLevelsIncluded))
+        if (!IsValidClassificationLevelsIncluded(classificationLevelsIncluded))
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineClassificationLevelsIncluded, executionHints, null, classificationLevelsIncluded);
         }
@@ -103,7 +103,7 @@ namespace Draritix.Producer.Control
           // A G/L account of type "W" always yields zero, whatever cost unit, cost centre or year
           // is asked for.
           if (!string.IsNullOrEmpty(glAccountCode)
-            && GetEolXmlGlAccountTotalBalancePerDivisionAndAccountCode(owner, executionOptions, divisionCode, glAccountCode) == "W")
+            && GetEolXmlGlAccountBalanceType(owner, executionOptions, divisionCode, glAccountCode) == "W")
           {
             // Skip untreated balance lines with B/S type.
 
@@ -121,7 +121,7 @@ namespace Draritix.Producer.Control
             queryTable = "ExactOnlineREST.Balances.BalanceLineTotalsCostAnalysisAllProcessed";
           }
 
-          EntityFieldCollection efc0 = DataUtility.GetEntityFieldsOfTable(owner, executionOptions, (SqlExecutionStep)null,
+          EntityFieldCollection efc0 = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, (SqlExecutionStep)null,
                                                                           DataContext.Current.GetConnectionManager(
                                                                             owner,
                                                                             executionOptions),
@@ -137,11 +137,11 @@ namespace Draritix.Producer.Control
             int index = 0;
 
             DatabaseColumn valueBalance           = efc0.GetField(owner, executionOptions, fieldName).Clone(owner, executionOptions, index++);
-            DatabaseColumn glAccountCodeColumn    = efc0["COSTCENTER_COSTANALYSIS_YEAR_YEARS_BALANCE_CODE_ATTR"]           .Clone(owner, executionOptions, index++);
-            DatabaseColumn yearColumn             = efc0["COSTCENTER_COSTANALYSIS_YEAR_REPORTINGYEAR_ATTR"]                .Clone(owner, executionOptions, index++);
-            DatabaseColumn costCentreCodeColumn   = efc0["COSTCENTER_CODE_ATTR"]                                           .Clone(owner, executionOptions, index++);
-            DatabaseColumn costUnitCodeColumn     = efc0["CODE_ATTR"]                                                      .Clone(owner, executionOptions, index++);
-            DatabaseColumn glAccountTypeColumn    = efc0["COSTCENTER_COSTANALYSIS_YEAR_YEARS_BALANCE_BALANCETYPE_ATTR"]    .Clone(owner, executionOptions, index++);
+            DatabaseColumn glAccountCodeColumn    = ((DatabaseColumn)efc0["COSTCENTER_COSTANALYSIS_YEAR_YEARS_BALANCE_CODE_ATTR"])           .Clone(owner, executionOptions, index++);
+            DatabaseColumn yearColumn             = ((DatabaseColumn)efc0["COSTCENTER_COSTANALYSIS_YEAR_REPORTINGYEAR_ATTR"])                .Clone(owner, executionOptions, index++);
+            DatabaseColumn costCentreCodeColumn   = ((DatabaseColumn)efc0["COSTCENTER_CODE_ATTR"])                                           .Clone(owner, executionOptions, index++);
+            DatabaseColumn costUnitCodeColumn     = ((DatabaseColumn)efc0["CODE_ATTR"])                                                      .Clone(owner, executionOptions, index++);
+            DatabaseColumn glAccountTypeColumn    = ((DatabaseColumn)efc0["COSTCENTER_COSTANALYSIS_YEAR_YEARS_BALANCE_BALANCETYPE_ATTR"])    .Clone(owner, executionOptions, index++);
 
             QueryObject qo0 = new QueryObject();
             // Only balance lines of type "B" are queried. The cached path still checks the type
@@ -157,7 +157,7 @@ namespace Draritix.Producer.Control
 
             // The result for a single Repository has been cached when the same query is repeated.
 
-            if (UseRepeatingQueryRecognition
+            if (EOL_USE_LOOKUP_OPTIMIZATIONS
               && resultAggregationMethod == ResultAggregationMethod.AddOptimistically
               && string.IsNullOrEmpty(glAccountType)
               && ((string.IsNullOrEmpty(glAccountCode) && !string.IsNullOrEmpty(classificationCode))
@@ -183,7 +183,7 @@ namespace Draritix.Producer.Control
 
               // With the local cache off the lookup is skipped, so every call preloads and queries
               // again. The result is still stored below.
-              StorageEntry<UdfFunctionRowsCacheEntryValue> entryOverview = UdfHub.UseLocalCache ? UdfFunctionRowsCache.Current.LookupEntry(key) : null;
+              StorageEntry<UdfFunctionRowsCacheEntryValue> entryOverview = UdfHub.c_ ? UdfFunctionRowsCache.Current.LookupEntry(key) : null;
 
               object result;
 
@@ -193,10 +193,10 @@ namespace Draritix.Producer.Control
               }
               else
               {
-                DraritixTrace.WriteLine(executionOptions, "Preload lookup table for GetEolCostUnitCostCentreBalanceLineTotalsInformation.",
+                DraritixTrace.WriteLine(owner, executionOptions, "Preload lookup table for GetEolCostUnitCostCentreBalanceLineTotalsInformation.",
                   "itgenude057", loggingLevel: LoggingLevel.Debug);
 
-                FetchAllBalanceLineTotalsCostAnalysisAll(owner,
+                AddDivisionRowFilters(owner,
                   executionOptions,
                   divisionCode,
                   efc0,
@@ -291,13 +291,13 @@ namespace Draritix.Producer.Control
                   {
                     // An account of type "B" is widened to the accounts found in the cached keys
                     // for it. Any other type gives an empty set, so the total is zero.
-                    if (this.GetEolXmlGlAccountTotalBalancePerDivisionAndAccountCode(owner,
+                    if (this.GetEolXmlGlAccountBalanceType(owner,
                           executionOptions,
                           divisionCode,
                           glAccountCode) == "B")
                     {
                       accountsForClassification =
-                        GetAccountsForTopTypeAndRootPerDivision(owner,
+                        FindMatchingGLAccountCodes(owner,
                           executionOptions,
                           lookup.Keys,
                           glAccountCode);
@@ -318,8 +318,8 @@ namespace Draritix.Producer.Control
                   }
 
                   // The selector strings are parsed once per call, not once per row.
-                  var costCentreCodeFilters = GetFilters(owner, executionOptions, costCentreCode).ToArray();
-                  var costUnitCodeFilters = GetFilters(owner, executionOptions, costUnitCode).ToArray();
+                  var costCentreCodeFilters = CreateValueFilter(owner, executionOptions, costCentreCode).ToArray();
+                  var costUnitCodeFilters = CreateValueFilter(owner, executionOptions, costUnitCode).ToArray();
                   
                   // Accounts without cached rows add nothing. An empty account set returns 0, not
                   // "not available".
@@ -450,7 +450,7 @@ namespace Draritix.Producer.Control
 
             if (!string.IsNullOrEmpty(glAccountType))
             {
-              FilterGroup fg = GetFilterForAccountTopType(owner, executionOptions, divisionCode, glAccountType, glAccountCodeColumn);
+              FilterGroup fg = GetEolXmlFilterGroupForGlAccountType(owner, executionOptions, divisionCode, glAccountType, glAccountCodeColumn);
 
               qo0.AddFilterGroup(fg);
             }
@@ -458,7 +458,7 @@ namespace Draritix.Producer.Control
             // The year bound is exclusive, and 0 means no year filter.
             if (reportingYearExcl != 0)
             {
-              qo0.AddFilter(owner, executionOptions, yearColumn, CompareOperator.SmallerThan, reportingYearExcl);
+              qo0.AddFilter(owner, executionOptions, yearColumn, CompareOperator.LessThan, reportingYearExcl);
             }
 
             // Null skips the filter. An empty string asks for rows where the cost centre is null.
@@ -490,7 +490,7 @@ namespace Draritix.Producer.Control
             {
               string divisionCodeWithoutPartitionProvider = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-              FetchAllBalanceLineTotalsCostAnalysisAll(owner,
+              AddDivisionRowFilters(owner,
                 executionOptions,
                 divisionCode,
                 efc0,
@@ -530,7 +530,7 @@ namespace Draritix.Producer.Control
         // The exception is turned into a parsed error value for the cell instead of being rethrown
         // to the spreadsheet host.
         var dummy1 = new UdfCheckAnswer(false, "itgenuck038", "Error on execution.");
-        return UdfUtilities.GetExcelErrorParsedWrapper(owner, executionOptions, ErrOrigin.Exception, executionHints, dummy1, $"{e}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, dummy1, $"{e}");
       }
     }
 
@@ -552,7 +552,7 @@ namespace Draritix.Producer.Control
 
       try
       {
-        UdfCheckAnswer checkAnswer = CheckCurrentModel(owner, executionOptions);
+        UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
         if (!checkAnswer.IsSuccess)
         {
@@ -564,7 +564,7 @@ namespace Draritix.Producer.Control
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, executionHints);
         }
 
-        if (!IsValidDivision(owner, executionOptions, divisionCode))
+        if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, divisionCode);
         }
@@ -575,9 +575,9 @@ namespace Draritix.Producer.Control
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidParameterValue, executionHints,null, "costUnitCode:" + costUnitCode);
         }
         
-        string queryTable = GetEolXmlCostUnitTable("CostUnits");
+        string queryTable = QueryTableSoap("CostUnits");
 
-        EntityFieldCollection efc0 = DataUtility.GetEntityFieldsOfTable(owner, executionOptions, (SqlExecutionStep)null,
+        EntityFieldCollection efc0 = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, (SqlExecutionStep)null,
                                                                         DataContext.Current.GetConnectionManager(owner,
                                                                           executionOptions),
                                                                         queryTable,
@@ -603,7 +603,7 @@ namespace Draritix.Producer.Control
           // The parallel fetch is only added when the hints do not ask for all rows to be fetched.
           if (!executionHints.IsFetchAllRows)
           {
-            AddParallelFetch(owner, executionOptions, qo0, aaz, costUnitCode);
+            AddEqualsFilter(owner, executionOptions, qo0, aaz, costUnitCode);
           }
 
           {
@@ -611,7 +611,7 @@ namespace Draritix.Producer.Control
             // and the results use the stripped one.
             string divisionCodeWithoutPartitionProvider = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-            FetchAllOptions(owner, executionOptions, divisionCode,  efc0, qo0);
+            AddDivisionRowFilters(owner, executionOptions, divisionCode,  efc0, qo0);
 
             return UdfUtilities.GetResults(owner, executionOptions,
               divisionCodeWithoutPartitionProvider,
@@ -634,7 +634,7 @@ namespace Draritix.Producer.Control
         UdfUtilities.HandleUdfException(owner, executionOptions, e);
 
         var dummy1 = new UdfCheckAnswer(false, "itgenuck039", "Error on execution.");
-        return UdfUtilities.GetExcelErrorParsedWrapper(owner, executionOptions, ErrOrigin.Exception, executionHints, dummy1, $"{e}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, dummy1, $"{e}");
       }
     }
 
@@ -657,7 +657,7 @@ namespace Draritix.Producer.Control
 
       try
       {
-        UdfCheckAnswer checkAnswer = CheckCurrentModel(owner, executionOptions);
+        UdfCheckAnswer checkAnswer = IsInstalled(owner, executionOptions);
 
         if (!checkAnswer.IsSuccess)
         {
@@ -669,14 +669,14 @@ namespace Draritix.Producer.Control
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.MissingFieldName, executionHints);
         }
 
-        if (!IsValidDivision(owner, executionOptions, divisionCode))
+        if (!IsValidDivisionCode(owner, executionOptions, divisionCode))
         {
           return UdfUtilities.GetExcelErrorWrapperNA(owner, executionOptions, NAOrigin.InvalidExactOnlineDivisionSpecification, executionHints, null, divisionCode);
         }
 
         string queryTable = "ExactOnlineREST.Financial.GLSchemes";
 
-        EntityFieldCollection efc0 = DataUtility.GetEntityFieldsOfTable(owner, executionOptions, (SqlExecutionStep)null,
+        EntityFieldCollection efc0 = UdfUtilities.GetEntityFieldsOfTable(owner, executionOptions, (SqlExecutionStep)null,
                                                                         DataContext.Current.GetConnectionManager(owner,
                                                                           executionOptions),
                                                                         queryTable,
@@ -716,7 +716,7 @@ namespace Draritix.Producer.Control
           {
             string divisionCodeWithoutPartitionProvider = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-            FetchAllOptions(owner, executionOptions, divisionCode,  efc0, qo0);
+            AddDivisionRowFilters(owner, executionOptions, divisionCode,  efc0, qo0);
             
             return UdfUtilities.GetResults(owner, executionOptions,
               divisionCodeWithoutPartitionProvider,
@@ -740,7 +740,7 @@ namespace Draritix.Producer.Control
         UdfUtilities.HandleUdfException(owner, executionOptions, e);
 
         var dummy1 = new UdfCheckAnswer(false, "itgenuck040", "Error on execution.");
-        return UdfUtilities.GetExcelErrorParsedWrapper(owner, executionOptions, ErrOrigin.Exception, executionHints, dummy1, $"{e}");
+        return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, dummy1, $"{e}");
       }
     }
   }

@@ -49,13 +49,13 @@ public class UdfGeneric
                 }
             }
             
-            return Helpers.Translations.GetTranslation(owner, executionOptions, text);
+            return Draritix.Basics.Helpers.Translations.GetTranslation(owner, executionOptions, text);
         }
         catch (Exception ex)
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
             
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck076", "Error occurred."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck076", "Error occurred."), string.Format("{0}", ex));
         }
     }
     
@@ -68,13 +68,13 @@ public class UdfGeneric
         // model and connection; any failure lands in the exception handler below.
         try
         {
-            return Helpers.Translations.GetTranslationOfKey(owner, executionOptions, key);
+            return Draritix.Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, key);
         }
         catch (Exception ex)
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
             
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck077", "Error occurred."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck077", "Error occurred."), string.Format("{0}", ex));
         }
     }
     
@@ -107,7 +107,7 @@ public class UdfGeneric
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
     
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck078", "Error occurred."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck078", "Error occurred."), string.Format("{0}", ex));
         }
     }
   
@@ -139,7 +139,7 @@ public class UdfGeneric
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
     
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck079", "Error occurred."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck079", "Error occurred."), string.Format("{0}", ex));
         }
     }
   
@@ -169,7 +169,7 @@ public class UdfGeneric
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
     
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck080", "Error occurred."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck080", "Error occurred."), string.Format("{0}", ex));
         }
     }
 
@@ -198,7 +198,7 @@ public class UdfGeneric
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
     
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck081", "Error occurred."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck081", "Error occurred."), string.Format("{0}", ex));
         }
     }
   
@@ -227,7 +227,7 @@ public class UdfGeneric
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
     
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck082", "Error occurred."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck082", "Error occurred."), string.Format("{0}", ex));
         }
     }
     
@@ -241,7 +241,7 @@ public class UdfGeneric
             {
                 // Only a model is required here, not a connection, so system variables can be read
                 // while disconnected.
-                var haveModel = UdfUtilities.HasModel(owner, executionOptions);
+                var haveModel = UdfUtilities.HasModelLoaded(owner, executionOptions);
 
                 if (!haveModel.IsSuccess)
                 {
@@ -257,7 +257,7 @@ public class UdfGeneric
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
     
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck083", "Error occurred."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck083", "Error occurred."), string.Format("{0}", ex));
         }
     }
     
@@ -285,11 +285,11 @@ public class UdfGeneric
                 {
                     // Runs through CalculationAbort so a cancelled calculation raises
                     // OperationCanceledException, which is turned into an #N/A below.
-                    return CalculationAbort.Execute(owner, executionOptions, executionOptionsFetch => (object)DataContext.Current.ActionProcedures.PassthroughSqlActionScalar(owner, executionOptionsFetch, sqlStatement));
+                    return CalculationAbort.RunAbortable(owner, executionOptions, executionOptionsFetch => (object)DataContext.Current.GetConnectionManager(owner, executionOptionsFetch).PassthroughSqlActionScalar(owner, executionOptionsFetch, sqlStatement, null, null, null));
                 }
                 else
                 {
-                    return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Unsupported, executionHints, new UdfCheckAnswer(false, "itgenuck251", "SQL execution is disabled."), null);
+                    return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Unsupported, executionHints, new UdfCheckAnswer(false, "itgenuck251", "SQL execution is disabled."), null);
                 }
             }
             
@@ -305,7 +305,7 @@ public class UdfGeneric
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
             
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck013", "Error on execution."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck013", "Error on execution."), string.Format("{0}", ex));
         }
     }
     
@@ -363,7 +363,7 @@ public class UdfGeneric
 
                 try
                 {
-                    var resultSet = CalculationAbort.Execute(owner, executionOptions, executionOptionsFetch => DataContext.Current.ActionProcedures.PassthroughSqlActionTable(owner, executionOptionsFetch, sqlSelectStatement));
+                    var resultSet = CalculationAbort.RunAbortable(owner, executionOptions, executionOptionsFetch => DataContext.Current.ActionProcedures.PassthroughSqlActionTable(owner, executionOptionsFetch, sqlSelectStatement, null));
 
                     // Zero rows gives valueNoValue and more than one row gives valueTooManyValues;
                     // the same rule then applies to the columns of the single row. For example,
@@ -404,7 +404,7 @@ public class UdfGeneric
                 {
                     DraritixTrace.WriteLine(owner, executionOptions, "Translation exception in Excel error: " + ex, "itgenuck246", level: LoggingLevel.Info);
                     shouldStore = true;
-                    return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck084", "Error occurred."), string.Format("{0}", ex));
+                    return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck084", "Error occurred."), string.Format("{0}", ex));
                 }
           
                 // The result is cached even when it is valueNoValue or valueTooManyValues, so
@@ -427,12 +427,12 @@ public class UdfGeneric
         {
             UdfUtilities.HandleUdfException(owner, executionOptions, ex);
             
-            return UdfUtilities.GetExcelErrorValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck220", "Error on execution."), string.Format("{0}", ex));
+            return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, new UdfCheckAnswer(false, "itgenuck220", "Error on execution."), string.Format("{0}", ex));
         }
         finally
         {
             stopwatch.Stop();
-            UdfUtilities.AddToUdfTelemetry(owner, executionOptions, "GetSqlSelectScalar", tableNameEscaped, fieldName, null, startUtc, cacheHit, shouldStore, stopwatch.Elapsed, result);
+            UdfUtilities.HandleExternalAccess(owner, executionOptions, "GetSqlSelectScalar", tableNameEscaped, fieldName, null, startUtc, cacheHit, shouldStore, stopwatch.Elapsed, result);
         } 
     }
     
@@ -467,7 +467,7 @@ public class UdfGeneric
                     return null;
                 }
 
-                ResultSet resultSet = CalculationAbort.Execute(owner, executionOptions, executionOptionsFetch => cm.PassthroughSqlActionTable(owner, executionOptionsFetch, sqlStatement) );
+                ResultSet resultSet = CalculationAbort.RunAbortable(owner, executionOptions, executionOptionsFetch => cm.PassthroughSqlActionTable(owner, executionOptionsFetch, sqlStatement, null) );
 
                 if (resultSet is null || resultSet?.Data is null || resultSet?.Fields is null)
                 {
@@ -542,7 +542,7 @@ public class UdfGeneric
                                     {
                                         // Only labels containing a {res: token are passed through
                                         // the translator; other labels are used as they are.
-                                        s = Helpers.Translations.GetTranslation(owner, executionOptions, s);
+                                        s = Draritix.Basics.Helpers.Translations.GetTranslation(owner, executionOptions, s);
                                     }
                                 }
                                 else
@@ -651,7 +651,7 @@ public class UdfGeneric
         {
             stopwatch.Stop();
             // Telemetry is recorded on every exit, including the early null returns.
-            UdfUtilities.AddToUdfTelemetry(owner, executionOptions, "GetSqlSelectScalar", null, null, null, startUtc, cacheHit, shouldStore, stopwatch.Elapsed, null, null, sqlStatement);
+            UdfUtilities.HandleExternalAccess(owner, executionOptions, "GetSqlSelectScalar", null, null, null, startUtc, cacheHit, shouldStore, stopwatch.Elapsed, null, null, sqlStatement);
         } 
     }
 }

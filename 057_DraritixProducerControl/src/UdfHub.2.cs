@@ -36,7 +36,7 @@ namespace Draritix.Producer.Control
     {
       // The option name is specific to this function; it is applied before anything else so that
       // the rest of the call runs under it.
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_budget_line");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_budget_line");
 
       Boolean cacheHit = false;
       // This starts as true so that an exception thrown before the result is checked is still
@@ -60,17 +60,17 @@ namespace Draritix.Producer.Control
         // The division is resolved before fingerprinting. This lets an empty divisionCode and an
         // explicit code for the same active partition share one cache entry, and lets the log show
         // the resolved code.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlBudgetLineInformation",
             new Object[] { fieldName, divisionCode, budgetScenarioCode, budgetFinancialYear, glAccountCode, costUnitCode, costCentreCode, itemCode, executionHint, isNoValueNA, resultAggregationMethod});
 
         // With caching disabled the lookup is skipped entirely and the service is always called.
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -94,8 +94,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlBudgetLineInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       budgetScenarioCode,
@@ -126,10 +126,10 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
@@ -138,7 +138,7 @@ namespace Draritix.Producer.Control
         // This runs on every exit path (cache hit, fresh result or exception), so each call
         // produces exactly one log entry. The criteria that do not apply to this function are
         // passed as null.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlBudgetLineInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,budgetScenarioCode, budgetFinancialYear, glAccountCode, costUnitCode, costCentreCode, itemCode, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlBudgetLineInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,budgetScenarioCode, budgetFinancialYear, glAccountCode, costUnitCode, costCentreCode, itemCode, null, null, null, null, false);
       }
     }
 
@@ -163,7 +163,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_account_contact");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_account_contact");
 
       Boolean cacheHit = false;
       // This starts as true so that a failure before the error check is logged as an exception.
@@ -181,16 +181,16 @@ namespace Draritix.Producer.Control
       {
         // The division is resolved before fingerprinting, so an empty code and the explicit active
         // code hit the same cache entry.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlAccountContactInformation",
             new Object[] { fieldName, divisionCode, accountCode, contactNumber, useDefault, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -212,8 +212,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlAccountContactInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       accountCode,
@@ -237,17 +237,17 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
         sw.Stop();
 
         // This logs once per call on every exit path, including cache hits and exceptions.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlAccountContactInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, null, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlAccountContactInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, null, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -270,7 +270,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_account_classification");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_account_classification");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -288,16 +288,16 @@ namespace Draritix.Producer.Control
       {
         // The division is resolved before the fingerprint, so an empty code and the active
         // division share a cache key.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlAccountClassificationInformation",
             new Object[] { fieldName, divisionCode, accountCode, classificationNumber, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -318,8 +318,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlAccountClassificationInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       accountCode,
@@ -341,17 +341,17 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlAccountClassificationInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, classificationNumber, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlAccountClassificationInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, classificationNumber, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -372,7 +372,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_invoice");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_invoice");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -389,16 +389,16 @@ namespace Draritix.Producer.Control
       try
       {
         // The division is resolved before fingerprinting, for a consistent cache key.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlInvoiceInformation",
             new Object[] { fieldName, divisionCode, invoiceNumber, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -419,8 +419,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlInvoiceInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       invoiceNumber,
@@ -441,17 +441,17 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
         sw.Stop();
 
         // This logs once per call whatever the outcome, including cache hits.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlInvoiceInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,invoiceNumber, null, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlInvoiceInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,invoiceNumber, null, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -474,7 +474,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_invoice_payment");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_invoice_payment");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -491,16 +491,16 @@ namespace Draritix.Producer.Control
       try
       {
         // The division is resolved before fingerprinting, for a consistent cache key.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlInvoicePaymentInformation",
             new Object[] { fieldName, divisionCode, invoiceNumber, journalCode, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -521,8 +521,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlInvoicePaymentInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       invoiceNumber,
@@ -544,17 +544,17 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlInvoicePaymentInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,invoiceNumber, journalCode, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlInvoicePaymentInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,invoiceNumber, journalCode, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -579,7 +579,7 @@ namespace Draritix.Producer.Control
     {
       // Unlike the other functions, isNoValueNA and resultAggregationMethod have no defaults here,
       // so callers must pass both.
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_invoice_line");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_invoice_line");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -596,16 +596,16 @@ namespace Draritix.Producer.Control
       try
       {
         // The division is resolved before fingerprinting, for a consistent cache key.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlInvoiceLineInformation",
             new Object[] { fieldName, divisionCode, invoiceNumber, lineNumber, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -626,8 +626,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlInvoiceLineInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       invoiceNumber,
@@ -649,17 +649,17 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlInvoiceLineInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,invoiceNumber, lineNumber, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlInvoiceLineInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,invoiceNumber, lineNumber, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -680,7 +680,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_budget_scenario");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_budget_scenario");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -697,16 +697,16 @@ namespace Draritix.Producer.Control
       try
       {
         // The division is resolved before fingerprinting, for a consistent cache key.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlBudgetScenarioInformation",
             new Object[] { fieldName, divisionCode, budgetScenarioCode, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -727,8 +727,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlBudgetScenarioInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       budgetScenarioCode,
@@ -749,17 +749,17 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlBudgetScenarioInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,budgetScenarioCode, null, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlBudgetScenarioInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,budgetScenarioCode, null, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -784,7 +784,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_account_address");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_account_address");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -801,16 +801,16 @@ namespace Draritix.Producer.Control
       try
       {
         // The division is resolved before fingerprinting, for a consistent cache key.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlAccountAddressInformation",
             new Object[] { fieldName, divisionCode, accountCode, addressType, useDefault, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -831,8 +831,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlAccountAddressInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       accountCode,
@@ -855,17 +855,17 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlAccountAddressInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, addressType, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlAccountAddressInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, addressType, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -894,7 +894,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_account_bank_account");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_account_bank_account");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -911,16 +911,16 @@ namespace Draritix.Producer.Control
       try
       {
         // The division is resolved before fingerprinting, for a consistent cache key.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlAccountBankAccountInformation",
             new Object[] { fieldName, divisionCode, accountCode, useDefault, formatCode, currencyCode, countryCode, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -941,8 +941,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlAccountBankAccountInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       accountCode,
@@ -967,17 +967,17 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlAccountBankAccountInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, null, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlAccountBankAccountInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,accountCode, null, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -998,7 +998,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_payment_condition");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_payment_condition");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -1015,16 +1015,16 @@ namespace Draritix.Producer.Control
       try
       {
         // The division is resolved before fingerprinting, for a consistent cache key.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlPaymentConditionInformation",
             new Object[] { fieldName, divisionCode, paymentConditionCode, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -1045,8 +1045,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlPaymentConditionInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       paymentConditionCode,
@@ -1067,17 +1067,17 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlPaymentConditionInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,paymentConditionCode, null, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlPaymentConditionInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,paymentConditionCode, null, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -1096,7 +1096,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_division");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_division");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -1114,16 +1114,16 @@ namespace Draritix.Producer.Control
       {
         // Here the division is itself the record looked up. An empty code therefore returns the
         // active partition's own data.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlDivisionInformation",
             new Object[] { fieldName, divisionCode, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -1144,8 +1144,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlDivisionInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       executionHint,      
@@ -1165,10 +1165,10 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
@@ -1176,7 +1176,7 @@ namespace Draritix.Producer.Control
 
         // Apart from the hint, there are no search criteria to log, so all of those slots are
         // null.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlDivisionInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,null, null, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlDivisionInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,null, null, null, null, null, null, null, null, null, null, false);
       }
     }
 
@@ -1211,7 +1211,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.MostRecent)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_division");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_division");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -1247,17 +1247,17 @@ namespace Draritix.Producer.Control
           // With every criterion empty, an empty divisionCode becomes the active partition. This
           // happens before fingerprinting, so the cache key holds the resolved division and not
           // the empty input.
-          divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+          divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
         }
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolRestDivisionInformation",
             new Object[] { fieldName, divisionCode, hid, chamberOfCommerceNumber, vatNumber, email, customerCode, description, website, city, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -1278,8 +1278,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolRestDivisionInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       hid,
@@ -1307,10 +1307,10 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
@@ -1318,7 +1318,7 @@ namespace Draritix.Producer.Control
 
         // Unlike the other functions, all eight search criteria are logged here, along with the
         // division code as it was after the conditional resolution.
-        UdfUtilities.Log(aaa, aab, "GetEolRestDivisionInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,hid, chamberOfCommerceNumber, vatNumber, email, customerCode, description, website, city, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolRestDivisionInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,hid, chamberOfCommerceNumber, vatNumber, email, customerCode, description, website, city, null, null, false);
       }
     }
 
@@ -1339,7 +1339,7 @@ namespace Draritix.Producer.Control
       Boolean isNoValueNA = false,
       Draritix.Data.ResultAggregationMethod resultAggregationMethod = Draritix.Data.ResultAggregationMethod.Error)
     {
-      SetOptions(aaa, aab, "fenladex_udf_draritix_control_eol_project");
+      CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_eol_project");
 
       Boolean cacheHit = false;
       // This starts as true so that an early failure is logged as an exception.
@@ -1356,16 +1356,16 @@ namespace Draritix.Producer.Control
       try
       {
         // The division is resolved before fingerprinting, for a consistent cache key.
-        divisionCode = UdfExactOnline.Current.GetActivePartition(aaa, aab, divisionCode);
+        divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
 
         // Performance: avoid multiple reads.
         var fingerprint = UdfUtilities.GetFingerprint(
-          aaa,
-          aab,
+          ownerStatic,
+          executionOptionsStatic,
           "GetEolXmlProjectInformation",
             new Object[] { fieldName, divisionCode, projectCode, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = EnableCache
+        var functionCachedResult = c_
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -1386,8 +1386,8 @@ namespace Draritix.Producer.Control
           UdfExactOnline
             .Current
             .GetEolXmlProjectInformation(
-              aaa,
-              aab,
+              ownerStatic,
+              executionOptionsStatic,
                fieldName,
       divisionCode,
       projectCode,
@@ -1408,17 +1408,17 @@ namespace Draritix.Producer.Control
               null,
               cachedResult.GetEstimatedSizeBytes());
 
-          UdfFunctionCache.Current.Store(aaa, aab, fingerprint, storageEntry);
+          UdfFunctionCache.Current.Store(ownerStatic, executionOptionsStatic, fingerprint, storageEntry);
         }
 
-        return UdfUtilities.GetExcelValue(excelReturnValue);
+        return UdfUtilities.UnwrapUS(excelReturnValue);
       }
       finally
       {
         sw.Stop();
 
         // This logs once per call whatever the outcome.
-        UdfUtilities.Log(aaa, aab, "GetEolXmlProjectInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,projectCode, null, null, null, null, null, null, null, null, null, false);
+        UdfUtilities.HandleExternalAccess(ownerStatic, executionOptionsStatic, "GetEolXmlProjectInformation", sql, fieldName, divisionCode, now, cacheHit, isException, sw.Elapsed, excelReturnValue, executionHint,projectCode, null, null, null, null, null, null, null, null, null, false);
       }
     }
   }

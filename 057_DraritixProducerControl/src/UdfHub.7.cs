@@ -12,7 +12,7 @@ namespace Draritix.Producer.Control
 		{
 			// The access check runs outside the try block, so a call it rejects by throwing is
 			// neither timed nor passed to monitoring.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_last_updated_by");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_last_updated_by");
 
 			// This is never changed in this method, so monitoring always receives false here.
 			bool nameSetWillFollow = false;
@@ -33,14 +33,14 @@ namespace Draritix.Producer.Control
 			// recorded the call.
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLastUpdatedBy(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLastUpdatedBy(ownerStatic, executionOptionsStatic);
 				// This is cleared before post-processing, so the flag reflects only the outcome of
 				// the repository call.
 				isError = false;
 
 				// The return value is computed before the finally block runs, so the elapsed time
 				// includes post-processing.
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
@@ -50,9 +50,9 @@ namespace Draritix.Producer.Control
 
 				// Monitoring receives the raw repository value, not the post-processed output. The
 				// logged name is a literal, so renaming the method does not change it.
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLastUpdatedBy"
 					, null
 					, null
@@ -73,7 +73,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_last_updated_on");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_last_updated_on");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -87,18 +87,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLastUpdatedOn(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLastUpdatedOn(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLastUpdatedOn"
 					, null
 					, null
@@ -119,7 +119,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. The key and the
 			// logged name are separate literals, so a rename has to update both.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_repository_version");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_repository_version");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -133,18 +133,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlRepositoryVersion(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlRepositoryVersion(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlRepositoryVersion"
 					, null
 					, null
@@ -165,7 +165,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_used_software_build_date");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_build_date");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -179,18 +179,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareBuildDate(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareBuildDate(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlUsedSoftwareBuildDate"
 					, null
 					, null
@@ -211,7 +211,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_build_end_date");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_build_end_date");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -225,18 +225,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseBuildEndDate(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseBuildEndDate(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicenseBuildEndDate"
 					, null
 					, null
@@ -257,7 +257,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_build_start_date");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_build_start_date");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -271,18 +271,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseBuildStartDate(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseBuildStartDate(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicenseBuildStartDate"
 					, null
 					, null
@@ -303,7 +303,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_end_date");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_end_date");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -317,18 +317,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseEndDate(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseEndDate(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicenseEndDate"
 					, null
 					, null
@@ -349,7 +349,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_license_codes");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_license_codes");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -363,18 +363,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseLicenseCodes(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseLicenseCodes(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicenseLicenseCodes"
 					, null
 					, null
@@ -396,7 +396,7 @@ namespace Draritix.Producer.Control
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Whatever the
 			// repository returns is post-processed and returned as is; no threshold is applied in
 			// this method.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_notification");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_notification");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -410,18 +410,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseNotification(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseNotification(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicenseNotification"
 					, null
 					, null
@@ -442,7 +442,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_pattern_application_label");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_pattern_application_label");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -456,18 +456,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternApplicationLabel(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternApplicationLabel(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicensePatternApplicationLabel"
 					, null
 					, null
@@ -488,7 +488,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. The count comes
 			// back as an object and is not range-checked in this method.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_pattern_application_users");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_pattern_application_users");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -502,18 +502,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternApplicationUsers(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternApplicationUsers(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicensePatternApplicationUsers"
 					, null
 					, null
@@ -534,7 +534,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_pattern_application_version");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_pattern_application_version");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -548,18 +548,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternApplicationVersion(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternApplicationVersion(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicensePatternApplicationVersion"
 					, null
 					, null
@@ -580,7 +580,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_pattern_draretro");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_pattern_draretro");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -594,18 +594,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternDraretro(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternDraretro(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicensePatternDraretro"
 					, null
 					, null
@@ -626,7 +626,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_pattern_machine_name");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_pattern_machine_name");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -640,18 +640,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternMachineName(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicensePatternMachineName(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicensePatternMachineName"
 					, null
 					, null
@@ -672,7 +672,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_provider");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_provider");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -686,18 +686,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseProvider(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseProvider(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicenseProvider"
 					, null
 					, null
@@ -718,7 +718,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_license_start_date");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_license_start_date");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -732,18 +732,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseStartDate(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlLicenseStartDate(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlLicenseStartDate"
 					, null
 					, null
@@ -764,7 +764,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_used_software_description");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_description");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -778,18 +778,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareDescription(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareDescription(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlUsedSoftwareDescription"
 					, null
 					, null
@@ -810,7 +810,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_used_software_license_code");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_license_code");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -824,18 +824,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareLicenseCode(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareLicenseCode(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlUsedSoftwareLicenseCode"
 					, null
 					, null
@@ -856,7 +856,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_used_software_product");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_product");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -870,18 +870,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareProduct(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareProduct(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlUsedSoftwareProduct"
 					, null
 					, null
@@ -902,7 +902,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_used_software_release");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_release");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -916,18 +916,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareRelease(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareRelease(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlUsedSoftwareRelease"
 					, null
 					, null
@@ -948,7 +948,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlMdlLastUpdatedBy. Only the
 			// permission key, repository getter and logged name differ.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_model_used_software_trademark");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_model_used_software_trademark");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -962,18 +962,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareTrademark(aaa, aab);
+				calculatedValue = UdfRepository.GetDraritixControlMdlUsedSoftwareTrademark(ownerStatic, executionOptionsStatic);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlMdlUsedSoftwareTrademark"
 					, null
 					, null
@@ -996,7 +996,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as the model functions. The only addition is the block
 			// code, which goes to the repository and to monitoring.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_active");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_active");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1012,10 +1012,10 @@ namespace Draritix.Producer.Control
 			{
 				// The block code is passed on as given. This method does not check it for null or
 				// empty, so any such handling lies with the repository.
-				calculatedValue = UdfRepository.GetDraritixControlBlkActive(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkActive(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
@@ -1023,9 +1023,9 @@ namespace Draritix.Producer.Control
 
 				// After the common arguments come two more, null and then the block code, so each
 				// recorded call can be tied to its block.
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkActive"
 					, null
 					, null
@@ -1048,7 +1048,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_allow_delete");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_allow_delete");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1062,18 +1062,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkAllowDelete(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkAllowDelete(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkAllowDelete"
 					, null
 					, null
@@ -1096,7 +1096,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_allow_insert");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_allow_insert");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1110,18 +1110,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkAllowInsert(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkAllowInsert(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkAllowInsert"
 					, null
 					, null
@@ -1144,7 +1144,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_allow_update");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_allow_update");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1158,18 +1158,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkAllowUpdate(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkAllowUpdate(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkAllowUpdate"
 					, null
 					, null
@@ -1192,7 +1192,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive. The offset is returned
 			// as the repository gives it, with no sign or range check here.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_anchor_offset_x");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_anchor_offset_x");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1206,18 +1206,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkAnchorOffsetX(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkAnchorOffsetX(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkAnchorOffsetX"
 					, null
 					, null
@@ -1240,7 +1240,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive. The offset is returned
 			// as the repository gives it, with no sign or range check here.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_anchor_offset_y");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_anchor_offset_y");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1254,18 +1254,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkAnchorOffsetY(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkAnchorOffsetY(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkAnchorOffsetY"
 					, null
 					, null
@@ -1288,7 +1288,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive. The offset is returned
 			// as the repository gives it, with no sign or range check here.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_anchor_offset_z");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_anchor_offset_z");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1302,18 +1302,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkAnchorOffsetZ(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkAnchorOffsetZ(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkAnchorOffsetZ"
 					, null
 					, null
@@ -1336,7 +1336,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_anchor_to_corner");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_anchor_to_corner");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1350,18 +1350,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkAnchorToCorner(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkAnchorToCorner(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkAnchorToCorner"
 					, null
 					, null
@@ -1384,7 +1384,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive. The six border-width
 			// functions differ only in key, getter and logged name.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_border_width_behind");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_behind");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1398,18 +1398,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthBehind(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthBehind(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkBorderWidthBehind"
 					, null
 					, null
@@ -1432,7 +1432,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_border_width_bottom");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_bottom");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1446,18 +1446,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthBottom(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthBottom(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkBorderWidthBottom"
 					, null
 					, null
@@ -1480,7 +1480,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_border_width_front");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_front");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1494,18 +1494,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthFront(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthFront(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkBorderWidthFront"
 					, null
 					, null
@@ -1528,7 +1528,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_border_width_left");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_left");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1542,18 +1542,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthLeft(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthLeft(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkBorderWidthLeft"
 					, null
 					, null
@@ -1576,7 +1576,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_border_width_right");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_right");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1590,18 +1590,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthRight(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthRight(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkBorderWidthRight"
 					, null
 					, null
@@ -1624,7 +1624,7 @@ namespace Draritix.Producer.Control
 		{
 			// This follows the same steps as GetDraritixControlBlkActive, with the block code
 			// passed on in the same way.
-			this.CheckUdfAllowed(aaa, aab, "fenladex_udf_draritix_control_block_border_width_top");
+			this.CheckAccess(ownerStatic, executionOptionsStatic, "fenladex_udf_draritix_control_block_border_width_top");
 
 			bool nameSetWillFollow = false;
 			bool isError = true;
@@ -1638,18 +1638,18 @@ namespace Draritix.Producer.Control
 
 			try
 			{
-				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthTop(aaa, aab, blk_code);
+				calculatedValue = UdfRepository.GetDraritixControlBlkBorderWidthTop(ownerStatic, executionOptionsStatic, blk_code);
 				isError = false;
 
-				return UdfUtilities.PostProcessUdfOutput(calculatedValue);
+				return UdfUtilities.UnwrapUS(calculatedValue);
 			}
 			finally
 			{
 				stopWatch.Stop();
 
-				UdfUtilities.HandleUdfInvocationMonitoring(
-					aaa
-					, aab
+				UdfUtilities.HandleExternalAccess(
+					ownerStatic
+					, executionOptionsStatic
 					, "GetDraritixControlBlkBorderWidthTop"
 					, null
 					, null

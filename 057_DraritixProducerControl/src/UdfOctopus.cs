@@ -89,7 +89,7 @@ namespace Draritix.Producer.Control
             {
                 var connectionManager= DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-                var modelCheck = DatabaseModelOpenConnectionCheck(owner, executionOptions);
+                var modelCheck = IsInstalled(owner, executionOptions);
 
                 if (!modelCheck.IsSuccess)
                 {
@@ -117,7 +117,7 @@ namespace Draritix.Producer.Control
 
                 var tableName= "Dossiers";
 
-                var fields= DataUtility.GetEntityFieldsOfTable(
+                var fields= UdfUtilities.GetEntityFieldsOfTable(
                     owner,
                     executionOptions,
                     null,
@@ -178,7 +178,7 @@ namespace Draritix.Producer.Control
 
                 var modelCheck= new UdfCheckAnswer(false, "itgenuck055", "Error on execution.");
 
-                return UdfUtilities.GetExcelError(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
             }
         }
 #endif
@@ -207,7 +207,7 @@ namespace Draritix.Producer.Control
             {
                 var connectionManager= DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-                var modelCheck = DatabaseModelOpenConnectionCheck(owner, executionOptions);
+                var modelCheck = IsInstalled(owner, executionOptions);
 
                 if (!modelCheck.IsSuccess)
                 {
@@ -259,7 +259,7 @@ namespace Draritix.Producer.Control
 
                 var tableName= "Bookyears";
 
-                var fields= DataUtility.GetEntityFieldsOfTable(
+                var fields= UdfUtilities.GetEntityFieldsOfTable(
                     owner,
                     executionOptions,
                     null,
@@ -325,7 +325,7 @@ namespace Draritix.Producer.Control
 
                 var modelCheck= new UdfCheckAnswer(false, "itgenuck226", "Error on execution.");
 
-                return UdfUtilities.GetExcelError(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
             }
         }
 #endif
@@ -354,7 +354,7 @@ namespace Draritix.Producer.Control
             {
                 var connectionManager= DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-                var modelCheck = DatabaseModelOpenConnectionCheck(owner, executionOptions);
+                var modelCheck = IsInstalled(owner, executionOptions);
 
                 if (!modelCheck.IsSuccess)
                 {
@@ -406,7 +406,7 @@ namespace Draritix.Producer.Control
 
                 var tableName= "VATCodes";
 
-                var fields= DataUtility.GetEntityFieldsOfTable(
+                var fields= UdfUtilities.GetEntityFieldsOfTable(
                     owner,
                     executionOptions,
                     null,
@@ -472,7 +472,7 @@ namespace Draritix.Producer.Control
 
                 var modelCheck= new UdfCheckAnswer(false, "itgenuck227", "Error on execution.");
 
-                return UdfUtilities.GetExcelError(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
             }
         }
 #endif
@@ -501,7 +501,7 @@ namespace Draritix.Producer.Control
             {
                 var connectionManager= DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-                var modelCheck = DatabaseModelOpenConnectionCheck(owner, executionOptions);
+                var modelCheck = IsInstalled(owner, executionOptions);
 
                 if (!modelCheck.IsSuccess)
                 {
@@ -553,7 +553,7 @@ namespace Draritix.Producer.Control
 
                 var tableName= "Products";
 
-                var fields= DataUtility.GetEntityFieldsOfTable(
+                var fields= UdfUtilities.GetEntityFieldsOfTable(
                     owner,
                     executionOptions,
                     null,
@@ -619,7 +619,7 @@ namespace Draritix.Producer.Control
 
                 var modelCheck= new UdfCheckAnswer(false, "itgenuck054", "Error on execution.");
 
-                return UdfUtilities.GetExcelError(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
             }
         }
 #endif
@@ -648,7 +648,7 @@ namespace Draritix.Producer.Control
             {
                 var connectionManager= DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-                var modelCheck = DatabaseModelOpenConnectionCheck(owner, executionOptions);
+                var modelCheck = IsInstalled(owner, executionOptions);
 
                 if (!modelCheck.IsSuccess)
                 {
@@ -700,7 +700,7 @@ namespace Draritix.Producer.Control
 
                 var tableName= "BookyearPeriods";
 
-                var fields= DataUtility.GetEntityFieldsOfTable(
+                var fields= UdfUtilities.GetEntityFieldsOfTable(
                     owner,
                     executionOptions,
                     null,
@@ -766,7 +766,7 @@ namespace Draritix.Producer.Control
 
                 var modelCheck= new UdfCheckAnswer(false, "itgenuck228", "Error on execution.");
 
-                return UdfUtilities.GetExcelError(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
             }
         }
 #endif
@@ -796,7 +796,7 @@ namespace Draritix.Producer.Control
             {
                 var connectionManager= DataContext.Current.GetConnectionManager(owner, executionOptions);
 
-                var modelCheck = DatabaseModelOpenConnectionCheck(owner, executionOptions);
+                var modelCheck = IsInstalled(owner, executionOptions);
 
                 if (!modelCheck.IsSuccess)
                 {
@@ -860,7 +860,7 @@ namespace Draritix.Producer.Control
 
                 var tableName= "Accounts";
 
-                var fields= DataUtility.GetEntityFieldsOfTable(
+                var fields= UdfUtilities.GetEntityFieldsOfTable(
                     owner,
                     executionOptions,
                     null,
@@ -957,7 +957,7 @@ namespace Draritix.Producer.Control
 
                 var modelCheck= new UdfCheckAnswer(false, "itgenuck229", "Error on execution.");
 
-                return UdfUtilities.GetExcelError(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
+                return UdfUtilities.GetExcelErrorWrapperValue(owner, executionOptions, ErrOrigin.Exception, executionHints, modelCheck, String.Format("{0}", ex));
             }
         }
 #endif
@@ -985,7 +985,7 @@ namespace Draritix.Producer.Control
                 return true;
             }
 
-            return DataUtility.IsLong(owner, executionOptions, companyCode);
+            return UdfUtilities.IsLong(owner, executionOptions, companyCode);
         }
 #endif
         #endregion

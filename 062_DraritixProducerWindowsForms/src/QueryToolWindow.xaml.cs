@@ -380,7 +380,7 @@ public partial class QueryToolWindow : RibbonWindowBase<QueryToolViewModel>
       LoadPartitions(e.Owner, e.ExecutionOptions);
     }
     else
-    if (e.EventType == EventType.ClosedDatabase)
+    if (e.EventType == EventType.Disconnected)
     {
       // A closed database changes what is connected, so translations and the partition list are
       // both refreshed.
@@ -808,8 +808,8 @@ public partial class QueryToolWindow : RibbonWindowBase<QueryToolViewModel>
 
   private void QueryToolProgress_Loaded(object sender, RoutedEventArgs eventArgs)
   {
-    if (sender is QueryToolProgressView queryToolProgressView &&
-        queryToolProgressView.DataContext is QueryToolProgressViewModel queryToolProgressViewModel)
+    if (sender is DrabeDexProgressHelper queryToolProgressView &&
+        (sender as FrameworkElement)?.DataContext is QueryToolProgressViewModel queryToolProgressViewModel)
     {
       queryToolProgressViewModel.Document.SetSqlProgressHelper(queryToolProgressView);
     }
@@ -852,7 +852,7 @@ public partial class QueryToolWindow : RibbonWindowBase<QueryToolViewModel>
     {
       try
       {
-        BaseSystemHelper.BeginShutdown(globalState, executionOptions, 0, 5000);
+        BaseSystemHelper.RequestShutdown(globalState, executionOptions);
       }
       catch (System.Exception E)
       {

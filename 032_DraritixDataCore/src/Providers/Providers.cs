@@ -135,6 +135,17 @@ public static class Providers
         ["Easyflex"] = typeof(Draritix.Data.Providers.Easyflex.EasyflexProvider),
         ["NmbrsNl"] = typeof(Draritix.Data.Providers.Nmbrs.NmbrsNlProvider),
         ["Waypoint"] = typeof(Draritix.Data.Providers.Waypoint.WaypointProvider),
+        // issue 45 (i45c): Twinfield on SoapWithOAuthProvider
+        ["Twinfield"] = typeof(Draritix.Data.Providers.Twinfield.TwinfieldProvider),
+        // issue 46 (i46a): 021's SaaS families, part 3
+        ["OpenBesluitvorming"] = typeof(Draritix.Data.Providers.OpenBesluitvorming.OpenBesluitvormingProvider),
+        ["SnelStart"] = typeof(Draritix.Data.Providers.Snelstart.SnelstartProvider),
+        ["Stripo"] = typeof(Draritix.Data.Providers.Stripo.StripoProvider),
+        ["DeepL"] = typeof(Draritix.Data.Providers.DeepL.DeepLProvider),
+        ["GrippCrm"] = typeof(Draritix.Data.Providers.GrippCrm.GrippCrmProvider),
+        ["AfasOnline"] = typeof(Draritix.Data.Providers.AfasOnline.AfasOnlineProvider),
+        ["Odoo"] = typeof(Draritix.Data.Providers.Odoo.OdooProvider),
+        ["Notubiz"] = typeof(Draritix.Data.Providers.Notubiz.NotubizProvider),
         // issue 45 (i45d): Exact Online: the combined provider and its REST, XML and Premium providers under their own names
         ["ExactOnlineAll"] = typeof(Draritix.Data.Providers.ExactOnline.ExactOnlineProvider),
         ["ExactOnlineRest"] = typeof(Draritix.Data.Providers.ExactOnline.ExactOnlineRestProvider),

@@ -102,7 +102,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                 (
                     owner,
                     executionOptions,
-                    f => f.GetRequiredSourcePath(owner, executionOptions),
+                    f => f.SourcePath,
                     f => f
                 );
 
@@ -137,8 +137,8 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
             // When either flag is set, the raw page is traced before parsing, so it appears in the
             // log even if parsing then throws.
-            if (this.ar_
-                || this.as_)
+            if (this.HasDimensions
+                || this.UseSoapCache)
             {
                 DraritixTrace.WriteLine
                 (
@@ -514,7 +514,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                                         // Text with no code, or whose code has no source-path
                                         // definition, is dropped rather than treated as an error.
                                         // The validator decides whether this occurrence is traced.
-                                        if (invocationRecurrer.ReportShouldClose(currentFieldCode))
+                                        if (invocationRecurrer.ReportIfFirst(currentFieldCode))
                                         {
                                             DraritixTrace.WriteLine
                                             (

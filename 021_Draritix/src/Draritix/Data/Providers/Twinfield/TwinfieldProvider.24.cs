@@ -53,8 +53,7 @@ var twinfieldProvider = this;
                     executionOptions,
                     $"Reading page {pageIndex+1} (size {pageSize:N0}) of {fullQualifiedObjectName} for partition {serviceRequest.PartitionCode}.",
                     "itgentfr172",
-                    processInformation:
-                    new LoggingProcessInformation(level: LoggingLevel.Info, entity: fullQualifiedObjectName, identifier: serviceRequest.PartitionCode));
+                    loggingLevel: LoggingLevel.Info, tableName: fullQualifiedObjectName, partitionCode: serviceRequest.PartitionCode);
 
                   int? retrievedRows = 0;
                   string freShortInvokePayload = null;
@@ -97,13 +96,13 @@ var twinfieldProvider = this;
                     var xmlTraceData = freShortInvokeCallSoapXml.ToString();
 
                     var xmlResponse =
-                      twinfieldProvider.Invoke(owner, executionOptions, sqlExecutionStep, "READ",
+                      twinfieldProvider.PostSoapProcessXml(owner, executionOptions, sqlExecutionStep, "READ",
                                                serviceRequest.ServiceUrl, objectDefinition.Topic, xmlTraceData,
                                                objectDefinition, queryObject, cacheSettings,
                                                out executionStatistics,
-                                               accept: "application/soap+xml, text/xml;q=0.9",
+                                               mimeType: "application/soap+xml, text/xml;q=0.9",
                                                partitionCode: serviceRequest.PartitionCode,
-                                               parameters: parameterList, fullQualifiedTableLikeName: freShortInvokeBodySource, technicalSwitch: "dimensions");
+                                               parameters: parameterList, action: freShortInvokeBodySource, actionDetail: "dimensions");
 
                     // Both a null and an empty answer count as a failed retrieval.
                     if (String.IsNullOrEmpty(xmlResponse))
@@ -141,7 +140,7 @@ var twinfieldProvider = this;
                     throw;
                   }
 
-                  var metadataFields = allFields.Fields.Where(f => f.SourcePath != null).ToDictionarySafe(owner, executionOptions, f => f.GetRequiredSourcePath(owner, executionOptions), f => f);
+                  var metadataFields = allFields.Fields.Where(f => f.SourcePath != null).ToDictionarySafe(owner, executionOptions, f => f.SourcePath, f => f);
                   
                   // The full response body is traced when either request or response logging is
                   // switched on.
@@ -152,8 +151,7 @@ var twinfieldProvider = this;
                       executionOptions,
                       freShortInvokeBody,
                       "itgentfr298",
-                      processInformation:
-                      new LoggingProcessInformation(level: LoggingLevel.Info, additionalInfo: Name, entity: objectDefinition.TableName, identifier: serviceRequest.PartitionCode));
+                      loggingLevel: LoggingLevel.Info, providerName: Name, tableName: objectDefinition.TableName, partitionCode: serviceRequest.PartitionCode);
                   }
 
 
@@ -248,10 +246,10 @@ var twinfieldProvider = this;
 
                           // One dimension may produce zero or more rows. Each yielded row adds one
                           // to the session's I/O row count.
-                          var sparseArrays = XmlUtility.ProcessDataNew(owner, executionOptions, sqlExecutionStep, twinfieldProvider, sparseArrayPool,
+                          var sparseArrays = XmlUtility.ProcessData(owner, executionOptions, sqlExecutionStep, twinfieldProvider.Manager, sparseArrayPool,
                                                              singleXmlDocument,
                                                              objectDefinition.Topic, objectDefinition, allFields,
-                                                             serviceRequest.AdditionalInfo);
+                                                             serviceRequest.AdditionalInfo, objectDefinition.DefaultNamespacePrefix, false, null, true);
 
                           foreach (var sparseArray in sparseArrays)
                           {

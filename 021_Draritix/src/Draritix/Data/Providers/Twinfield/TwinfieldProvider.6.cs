@@ -22,7 +22,7 @@ public partial class TwinfieldProvider
       {
         if (PredefinedQueryCache is null)
         {
-          var pdf = base.GetViews( owner, executionOptions, sqlExecutionStep);
+          var pdf = base.GetViews( owner, executionOptions, sqlExecutionStep) ?? new PredefinedQueryDefinitions();
 
           pdf.Add( owner, executionOptions, sqlExecutionStep, MainCatalog, "Views", "Periods", false,
             """
@@ -571,7 +571,7 @@ public partial class TwinfieldProvider
         queryObject,
         parameters,
         sharedObjects)
-      .ToAsyncEnumerableCancellableThrough(owner, executionOptions);
+      .ToAsyncEnumerable();
   }
 
   private static readonly (
