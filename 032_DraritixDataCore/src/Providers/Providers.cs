@@ -146,6 +146,11 @@ public static class Providers
         ["AfasOnline"] = typeof(Draritix.Data.Providers.AfasOnline.AfasOnlineProvider),
         ["Odoo"] = typeof(Draritix.Data.Providers.Odoo.OdooProvider),
         ["Notubiz"] = typeof(Draritix.Data.Providers.Notubiz.NotubizProvider),
+        // issue 45 (i45d): Exact Online: the combined provider and its REST, XML and Premium providers under their own names
+        ["ExactOnlineAll"] = typeof(Draritix.Data.Providers.ExactOnline.ExactOnlineProvider),
+        ["ExactOnlineRest"] = typeof(Draritix.Data.Providers.ExactOnline.ExactOnlineRestProvider),
+        ["ExactOnline"] = typeof(Draritix.Data.Providers.ExactOnline.ExactOnlineXmlProvider),
+        ["ExactOnlinePremium"] = typeof(Draritix.Data.Providers.ExactOnline.ExactOnlinePremiumProvider),
     };
 
     /// <summary>
