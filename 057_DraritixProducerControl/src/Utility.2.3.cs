@@ -628,7 +628,6 @@ namespace Draritix.Producer.Control
 
             // The provider is registered at position 90100. Whether it is allowed is evaluated
             // through the delegate, not at registration time.
-#if DRARITIX_WORKSHEET_FUNCTIONS // the provider waits with UdfExactOnline and UdfHub, whose settings it reads, for 021's Exact Online provider in the project file's own group
             DataContext.Current.GetConnectionManager(owner, executionOptions)
                 .RegisterProvider<Provider.DraritixControlProvider>(
                     owner,
@@ -642,7 +641,6 @@ namespace Draritix.Producer.Control
                             "DraritixControl"),
                     null,
                     false);
-#endif
         }
 
         public override string ServerPrefixUrl => null;

@@ -487,11 +487,7 @@ namespace Draritix.Producer.Control
                                     ((_Application)Globals.ThisAddIn.Application).Run
                                     (
                                         "I_RegisterCallback",
-#if DRARITIX_WORKSHEET_FUNCTIONS // the worksheet functions' hub (UdfHub*.cs) waits with UdfExactOnline for 021's Exact Online provider in the project file's own group
                                         UdfHub.Current,
-#else
-                                        null,
-#endif
                                         Type.Missing,
                                         Type.Missing,
                                         Type.Missing,

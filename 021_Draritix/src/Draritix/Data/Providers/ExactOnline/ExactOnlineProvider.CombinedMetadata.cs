@@ -14,7 +14,7 @@ public partial class ExactOnlineProvider
   /// <summary>
   /// The object definitions of the sub-providers, each with the sub-provider it came from.
   /// </summary>
-  private CombinedDataContainerMetadata GetDataContainerMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+  public CombinedDataContainerMetadata GetDataContainerMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
   {
     EnsureMetadataLoaded(owner, executionOptions, sqlExecutionStep);
 
