@@ -40,24 +40,26 @@ namespace Draritix.Producer.Windows.Forms
     {
       // Built once per process in the static constructor, before any instance is created; later
       // instances reuse it.
-      cellDefinitions = new SearchCellDefinitionCollection();
+      GlobalState owner = GlobalState.ForAuto();
+      ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(owner, null);
+      cellDefinitions = new SearchCellDefinitionCollection(owner, executionOptions);
 
       SearchGroupDefinition groupDefinition = cellDefinitions.DefaultGroup;
 
       SearchColumnDefinition columnDefinition;
 
-      columnDefinition = groupDefinition.Add();
+      columnDefinition = groupDefinition.Add(owner, executionOptions);
       // Application code is matched exactly, while the name below allows phonetic and between
       // matching, so a near-miss code finds nothing.
-      columnDefinition.Add(FenladexApplicationsVFields.Current.apn_code, null, null, null, null, SearchFieldOptions.ExactText, null, null, null, null, null, null, null, null);
-      columnDefinition.Add(FenladexApplicationsVFields.Current.apn_name, null, null, null, null, SearchFieldOptions.Phonetic | SearchFieldOptions.Between, null, null, null, null, null, null, null, null);
+      columnDefinition.Add(owner, executionOptions, FenladexApplicationsVFields.Current.apn_code, null, null, null, null, SearchFieldOptions.ExactText, null, null, null, null, null, null, null, null);
+      columnDefinition.Add(owner, executionOptions, FenladexApplicationsVFields.Current.apn_name, null, null, null, null, SearchFieldOptions.Phonetic | SearchFieldOptions.Between, null, null, null, null, null, null, null, null);
     }
 
     /// <summary>
     /// Initializes a new instance of the &lt;see cref="ApplicationSearch"&gt; class.
     /// </summary>
     public ApplicationSearch()
-      : base(Resources.Language.SearchTitle_Applications)
+      : base(Properties.Resources.Language.SearchTitle_Applications)
     {
     }
 

@@ -37,7 +37,7 @@ namespace Draritix.Producer.Windows.Forms
 
                 if (displayCache.IsLoaded)
                 {
-                    sqlEditor.SetDataSource((string)displayCache.Tag);
+                    sqlEditor.Text = (string)displayCache.Tag;
                 }
                 else
                 {
@@ -147,7 +147,7 @@ namespace Draritix.Producer.Windows.Forms
                     // The editor starts with empty source text. A row's code is loaded only when
                     // that row is selected.
                     sqlEditor.SetDataSource(String.Empty, hideSaveButton, confirmChanges, toolStrip, menuStrip, statusStrip, "");
-                    sqlEditor.FullEditor = (ScreenCommandEditor)fullEditor;
+                    sqlEditor.FullEditor = (DraritixScintilla)fullEditor;
                 }
             }
             catch (Exception ex)

@@ -185,7 +185,8 @@ namespace Draritix.Producer.Windows.Forms
         //
         // Runtime Version
         //
-        var clr_versions = DataUtility.GetNETFrameworkVersions();
+        GlobalState owner = GlobalState.ForAuto();
+        var clr_versions = SystemUtility.GetNETFrameworkVersions(owner, ProducerExecutionOptions.GetExecutionOptions(owner, null), out _, out _);
         platformVersionTextBox.Text = string.Join(Environment.NewLine, clr_versions);
 
         int i_nr_of_displayed_lines = platformVersionTextBox.Lines.Count();
@@ -427,7 +428,8 @@ namespace Draritix.Producer.Windows.Forms
       // file is missing.
       System.IO.File.Delete(UtilityBase.Current.GetTranslationFileName());
 
-      UtilityBase.Current.CreateAndLoadTranslations();
+      GlobalState owner = GlobalState.ForAuto();
+      UtilityBase.Current.CreateAndLoadTranslations(owner, ProducerExecutionOptions.GetExecutionOptions(owner, null));
 
       this.translationsInMemoryValueLabel.Text = String.Format("{0:N0}", DataContext.Current.TranslationsCount);
     }

@@ -81,7 +81,7 @@ namespace Draritix.Producer.Windows.Forms
         {
             // A missing or empty setting counts as true, so archiving is on unless the setting is
             // explicitly false.
-            Archive = UtilityBase.Current.GetBootStrap(ConfigurationKey.BOOTSTRAP_DOCUMENT_ARCHIVE_BOOLEAN).IfNullOrEmpty((object)true) == true;
+            Archive = DataUtility.ConvertToBoolean(UtilityBase.Current.GetBootStrap(ConfigurationKey.BOOTSTRAP_DOCUMENT_ARCHIVE_BOOLEAN)).GetValueOrDefault(true);
 
             Properties = new Dictionary<String, Object>();
 
@@ -130,7 +130,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <param name="supportedFormats">Used in case the document should be stored in the database.</param>
         public DocumentWrapper(String name, Dictionary<String, Object> properties, List<DocumentFormat> supportedFormats)
         {
-            Archive = UtilityBase.Current.GetBootStrap(ConfigurationKey.BOOTSTRAP_DOCUMENT_ARCHIVE_BOOLEAN).IfNullOrEmpty((object)true) == true;
+            Archive = DataUtility.ConvertToBoolean(UtilityBase.Current.GetBootStrap(ConfigurationKey.BOOTSTRAP_DOCUMENT_ARCHIVE_BOOLEAN)).GetValueOrDefault(true);
 
             DatabaseItem = new FenladexDocumentsREntity();
             // Any directory part of the name is stripped, so only the file name is stored in

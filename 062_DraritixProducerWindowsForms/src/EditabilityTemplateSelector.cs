@@ -44,4 +44,16 @@ namespace Draritix.Producer.Windows.Forms
             return null;
         }
     }
+
+    /// <summary>
+    /// The default editability of a filter object, which the template selector reads: 045's FilterObject holds none, and
+    /// how it is made is in no file, so it is declared absent.
+    /// </summary>
+    internal static class FilterObjectEditability
+    {
+        public static Editability? GetDefaultEditability(this FilterObject filterObject)
+        {
+            throw new System.NotSupportedException("The default editability of a filter object is not part of the source.");
+        }
+    }
 }

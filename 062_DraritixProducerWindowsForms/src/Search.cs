@@ -29,7 +29,7 @@ namespace Draritix.Producer.Windows.Forms
         }
 
         public Search()
-            : base(searchPanels, DataContext.Current.ProductName)
+            : base(searchPanels, UtilityBase.Current.ApplicationName)
         {
         }
 

@@ -18,7 +18,7 @@ namespace Draritix.Producer.Windows.Forms
     /// </summary>
     public abstract class SearchBase : UserControl, IDocumentManager, ISearchBase, IDocument
     {
-        public event ItemSelectedEventHandler ItemSelected;
+        public event SearchItemSelectedEventHandler ItemSelected;
 
         private bool shouldInitialize;
         private bool datasourceChanged;
@@ -72,17 +72,17 @@ namespace Draritix.Producer.Windows.Forms
             {
                 // This only sets a flag. The retitle waits for the next AfterLogin, when
                 // translations for the new language are available.
-                case EventType.AfterChangeForcedLanguage:
+                case EventType.LanguageChanged:
                     languageChanged = true;
                     break;
-                case EventType.AfterLogin:
+                case EventType.LogOnSucceeded:
                     if (languageChanged)
                     {
                         // StatusChange may be raised off the UI thread. Controls must only be
                         // touched on the thread that created them, so the update is marshalled
                         // there.
                         if (InvokeRequired)
-                            ExtensionMethods.BeginInvoke(this, (Action)(() =>
+                            BeginInvoke((Action)(() =>
                                 {
                                     UpdateAfterLogon();
                                 }));
@@ -105,9 +105,9 @@ namespace Draritix.Producer.Windows.Forms
             {
                 RefreshContent();
 
-                if (ParentForm is SearchBaseForm)
+                if (ParentForm is ISearchBaseForm)
                 {
-                    ParentForm.Text = ((SearchBaseForm)ParentForm).Title;
+                    ParentForm.Text = ((ISearchBaseForm)ParentForm).Title;
                 }
             }
             finally
@@ -211,6 +211,8 @@ namespace Draritix.Producer.Windows.Forms
 
         public virtual void Activate()
         {
+            GlobalState owner = GlobalState.ForAuto();
+            ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(owner, null);
             try
             {
                 // A control that is not currently active subscribes to provider status changes
@@ -234,7 +236,7 @@ namespace Draritix.Producer.Windows.Forms
 
                 if (shouldInitialize)
                 {
-                    UtilityBase.Current.RaiseAddInEvent(AddInEvents.BeforeControlInitialize,
+                    UtilityBase.Current.RaiseAddInEvent(AddInEvents.BeforeInitialize,
                         Function, this, null);
 
                     // This runs once per instance, because shouldInitialize is cleared below.
@@ -302,7 +304,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     shouldInitialize = false;
 
-                    UtilityBase.Current.RaiseAddInEvent(AddInEvents.AfterControlInitialize,
+                    UtilityBase.Current.RaiseAddInEvent(AddInEvents.AfterInitialize,
                         Function, this, null);
                 }
 
@@ -321,7 +323,7 @@ namespace Draritix.Producer.Windows.Forms
                 // in the block further down.
                 if (datasourceChanged && !languageChanged)
                 {
-                    UtilityBase.Current.RaiseAddInEvent(AddInEvents.BeforeControlActivate,
+                    UtilityBase.Current.RaiseAddInEvent(AddInEvents.BeforeActivate,
                         Function, this, null);
 
                     this.imageList.Images.Clear();
@@ -376,10 +378,10 @@ namespace Draritix.Producer.Windows.Forms
                                 spControl = (System.Windows.Forms.Control)searchControl;
                             }
 
-                            if (!string.IsNullOrEmpty(sp.Function))
+                            if (!string.IsNullOrEmpty(sp.FunctionCode))
                             {
                                 bool isPrivileged;
-                                if (!(UtilityBase.Current.IsUserPrivileged(sp.Function, out isPrivileged))
+                                if (!(UtilityBase.Current.IsUserPrivileged(sp.FunctionCode, out isPrivileged))
                                     && (isPrivileged || !sp.IsEditControl))
                                 {
                                     continue;
@@ -427,7 +429,7 @@ namespace Draritix.Producer.Windows.Forms
                             // The data source is set before CheckTabShow runs, so the predicate
                             // sees a fully configured panel.
                             sp.SetDataSource(
-                                customFilter, selectedReferenceTable, selectedReferenceNaturalKey, allowedTableReferences,
+                                OlderSearchFilters.ToQueryObject(customFilter), selectedReferenceTable, selectedReferenceNaturalKey, allowedTableReferences,
                                 this.arguments);
 
                             if (dataSource.CheckTabShow != null)
@@ -438,13 +440,13 @@ namespace Draritix.Producer.Windows.Forms
 
                             // Selections in any panel are relayed to this control's ItemSelected
                             // subscribers, with this control as sender.
-                            sp.ItemSelected += new ItemSelectedEventHandler(searchPanel_ItemSelected);
+                            sp.ItemSelected += new SearchItemSelectedEventHandler(searchPanel_ItemSelected);
 
                             TabPage tabPage = new TabPage();
 
-                            if (sp.IconSmall != null)
+                            if (sp.GetIconSmall(owner, executionOptions) != null)
                             {
-                                imageList.Images.Add(sp.IconSmall);
+                                imageList.Images.Add(sp.GetIconSmall(owner, executionOptions));
                                 tabPage.ImageIndex = imageIndex++;
                             }
 
@@ -499,7 +501,7 @@ namespace Draritix.Producer.Windows.Forms
                                                 tvFindParentTabPage.Text = "no title";
 
                                             if (tvFindParentTabPage.ImageIndex > 0)
-                                                imageList.Images[tvFindParentTabPage.ImageIndex] = sp2.IconSmall;
+                                                imageList.Images[tvFindParentTabPage.ImageIndex] = sp2.GetIconSmall(owner, executionOptions);
                                         }
                                     }
                                 }
@@ -611,7 +613,7 @@ namespace Draritix.Producer.Windows.Forms
 
                 isActivated = true;
 
-                UtilityBase.Current.RaiseAddInEvent(AddInEvents.AfterControlActivate,
+                UtilityBase.Current.RaiseAddInEvent(AddInEvents.AfterActivate,
                     Function, this, null);
             }
             catch (Exception exception)
@@ -681,7 +683,7 @@ namespace Draritix.Producer.Windows.Forms
         /// </summary>
         public void AddSearchPanel<T>(CheckTabShowEventHandler checkTabShow = null) where T : ISearchPanelBase
         {
-            dataSources.Add(new SearchPanelDefinition(typeof(T), checkTabShow));
+            dataSources.Add(new SearchPanelDefinition(typeof(T), checkTabShow, false));
         }
 
         /// <summary>
@@ -692,7 +694,7 @@ namespace Draritix.Producer.Windows.Forms
             return (SearchBase)Activator.CreateInstance(GetType());
         }
 
-        private void searchPanel_ItemSelected(object sender, ItemSelectedEventArgs e)
+        private void searchPanel_ItemSelected(object sender, SearchItemSelectedEventArgs e)
         {
             try
             {
@@ -915,6 +917,11 @@ namespace Draritix.Producer.Windows.Forms
         }
 
         #region IDocumentManager Members
+
+        void ISearchBase.SetDataSource(QueryObject customFilter, string selectedReferenceTable, string selectedReferenceNaturalKey, string[] allowedTableReferences, Dictionary<string, object> arguments)
+            => SetDataSource(OlderSearchFilters.ToFilterObject(customFilter), selectedReferenceTable, selectedReferenceNaturalKey, allowedTableReferences, arguments); // the contract's filter form
+
+        public IEntityCollection SelectedRows => ((ISearchPanelBase)tabControl.SelectedTab.Controls[0]).SelectedRows; // as SelectedRow, of the selected panel
 
         /// <summary>
         /// This assumes a selected tab whose first child is a search panel. Before activation, or

@@ -17,7 +17,7 @@ namespace Draritix.Producer.Windows.Forms
     public class SearchBaseForm<SB> : System.Windows.Forms.Form, ISearchBaseForm, IDocumentManager
     where SB : SearchBase, new()
     {
-        private ItemSelectedEventHandler ItemSelectedHandler;
+        private SearchItemSelectedEventHandler ItemSelectedHandler;
 
         private ToolStripContainer toolStripContainer1;
 
@@ -72,7 +72,7 @@ namespace Draritix.Producer.Windows.Forms
             searchBase.Location = new Point(0, 0);
             searchBase.Name = "searchBase";
             searchBase.TabIndex = 0;
-            searchBase.ItemSelected += new ItemSelectedEventHandler(searchBase_ItemSelected);
+            searchBase.ItemSelected += new SearchItemSelectedEventHandler(searchBase_ItemSelected);
 
             statusStrip1.Dock = DockStyle.None;
             statusStrip1.Location = new Point(0, 0);
@@ -99,17 +99,17 @@ namespace Draritix.Producer.Windows.Forms
         /// read at the start of the pass. Otherwise the loop retries, so a concurrent add or remove
         /// is not lost.
         /// </summary>
-        public event ItemSelectedEventHandler ItemSelected
+        public event SearchItemSelectedEventHandler ItemSelected
         {
             add
             {
-                ItemSelectedEventHandler handler = ItemSelectedHandler;
-                ItemSelectedEventHandler handlerOriginal;
+                SearchItemSelectedEventHandler handler = ItemSelectedHandler;
+                SearchItemSelectedEventHandler handlerOriginal;
 
                 do
                 {
                     handlerOriginal = handler;
-                    ItemSelectedEventHandler handlerNew = (ItemSelectedEventHandler)Delegate.Combine(handlerOriginal, value);
+                    SearchItemSelectedEventHandler handlerNew = (SearchItemSelectedEventHandler)Delegate.Combine(handlerOriginal, value);
                     handler = System.Threading.Interlocked.CompareExchange(ref ItemSelectedHandler, handlerNew, handlerOriginal);
                 }
                 while (handler != handlerOriginal);
@@ -117,13 +117,13 @@ namespace Draritix.Producer.Windows.Forms
             // Same retry loop as add, with Delegate.Remove.
             remove
             {
-                ItemSelectedEventHandler handler = ItemSelectedHandler;
-                ItemSelectedEventHandler handlerOriginal;
+                SearchItemSelectedEventHandler handler = ItemSelectedHandler;
+                SearchItemSelectedEventHandler handlerOriginal;
 
                 do
                 {
                     handlerOriginal = handler;
-                    ItemSelectedEventHandler handlerNew = (ItemSelectedEventHandler)Delegate.Remove(handlerOriginal, value);
+                    SearchItemSelectedEventHandler handlerNew = (SearchItemSelectedEventHandler)Delegate.Remove(handlerOriginal, value);
                     handler = System.Threading.Interlocked.CompareExchange(ref ItemSelectedHandler, handlerNew, handlerOriginal);
                 }
                 while (handler != handlerOriginal);
@@ -216,6 +216,9 @@ namespace Draritix.Producer.Windows.Forms
                 bool displayed = UtilityBase.Current.HandleUnexpectedException(x, true, null, false, "");
             }
         }
+
+        void ISearchBaseForm.SetDataSource(QueryObject customFilter, string selectedReferenceTable, string selectedReferenceNaturalKey, string[] allowedTableReferences, Dictionary<string, object> arguments)
+            => SetDataSource(OlderSearchFilters.ToFilterObject(customFilter), selectedReferenceTable, selectedReferenceNaturalKey, allowedTableReferences, arguments); // the contract's filter form
 
         object ISearchBaseForm.Tag
         {
@@ -357,7 +360,7 @@ namespace Draritix.Producer.Windows.Forms
             }
         }
 
-        private void searchBase_ItemSelected(object sender, ItemSelectedEventArgs e)
+        private void searchBase_ItemSelected(object sender, SearchItemSelectedEventArgs e)
         {
             try
             {

@@ -15,5 +15,8 @@ namespace Draritix.Producer.Windows.Forms
     To = 32, // 0x00000020
     NumberDisallowNegative = 64, // 0x00000040
     NumberRequirePositive = 128, // 0x00000080
+    ExactText = 256, // the older search panels' matches (ApplicationSearch, TableSearch, TableColumnSearch): the whole text
+    Phonetic = 512, // by sound
+    Between = 1024, // within a range
   }
 }

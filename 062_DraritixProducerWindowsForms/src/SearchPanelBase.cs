@@ -40,7 +40,7 @@ namespace Draritix.Producer.Windows.Forms
 		private UserControl gridPanelControl;
 		private Panel searchListPanel;
 
-		public event ItemSelectedEventHandler ItemSelected;
+		public event SearchItemSelectedEventHandler ItemSelected;
 		public event TitleChangedEventHandler TitleChanged;
 		public event EventHandler DataSourceChanged;
 		public event EventHandler NumberOfRecordsChanged;
@@ -92,7 +92,7 @@ namespace Draritix.Producer.Windows.Forms
 						// The refresh is queued on the control's thread instead of running inside
 						// the status handler, and the flag is then reset so that one language
 						// change gives one refresh.
-						ExtensionMethods.BeginInvoke(this, new Action(() => { RefreshContent(); }));
+						BeginInvoke(new Action(() => { RefreshContent(); }));
 						languageChanged = Lookups.EmbeddedDataReader.ReadInt32(9064) != 0;
 					}
 					break;
@@ -295,13 +295,14 @@ namespace Draritix.Producer.Windows.Forms
 					tableShortKey = item.Factory.EntityFields.TableShortKey;
 				}
 
-				ItemSelected(this, new ItemSelectedEventArgs(item, tableShortKey, naturalKey));
+				GlobalState owner = GlobalState.ForAuto();
+				ItemSelected(this, new SearchItemSelectedEventArgs(owner, ProducerExecutionOptions.GetExecutionOptions(owner, null), item, tableShortKey, naturalKey));
 			}
 		}
 
 		public virtual List<EntityField> GetDefaultFields()
 		{
-			return CellDefinitions.GetFields();
+			return CellDefinitions.GetFields().Select(column => (EntityField)column).ToList();
 		}
 
 		public void SetDataSource(FilterObject customFilter, string selectedReferenceTable, string selectedReferenceNaturalKey, string[] allowedTableReferences, Dictionary<string, object> arguments)
@@ -540,7 +541,7 @@ namespace Draritix.Producer.Windows.Forms
 									// The value is also passed to SetFieldValue and then
 									// validated, so the control's own state follows the text that
 									// was written.
-									textWithButton.SetFieldValue(controlName, Lookups.EmbeddedStringReader.ReadString(15641), val);
+									textWithButton.ExecuteLostFocus();
 									textWithButton.Validate();
 								}
 							}
@@ -606,7 +607,7 @@ namespace Draritix.Producer.Windows.Forms
 						{
 							// A display control with no branch here is an error, not something to
 							// skip quietly.
-							throw new Exception(string.Format(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_unknown_displaycontrol_on_detailspanebase, this.GetType().ToString(), controlName, field.EntityField.DisplayControl));
+							throw new Exception(string.Format(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_unknown_displaycontrol_on_detailspanebase, this.GetType().ToString(), controlName, field.DatabaseColumn.DisplayControl));
 						}
 
 						return;
@@ -732,7 +733,7 @@ namespace Draritix.Producer.Windows.Forms
 						}
 						else
 						{
-							throw new Exception(string.Format(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_unknown_displaycontrol_on_detailspanebase, this.GetType().ToString(), field.EntityField.FieldName, field.EntityField.DisplayControl));
+							throw new Exception(string.Format(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_unknown_displaycontrol_on_detailspanebase, this.GetType().ToString(), field.DatabaseColumn.Name, field.DatabaseColumn.DisplayControl));
 						}
 
 						// A matched field whose control is absent or of another type gives null,
@@ -770,7 +771,7 @@ namespace Draritix.Producer.Windows.Forms
 
 			if (cellDefinition.GetDataSource != null)
 			{
-				IEnumerable<object> dataSource = cellDefinition.GetDataSource(this, EventArgs.Empty);
+				IEnumerable<object> dataSource = cellDefinition.GetDataSource();
 				comboBox.DataSource = dataSource;
 				comboBox.DisplayMember = options.DisplayMember;
 
@@ -809,7 +810,7 @@ namespace Draritix.Producer.Windows.Forms
 
 				if (options.GetFilterObject != null)
 				{
-					filterObject = options.GetFilterObject(this, new GetFilterObjectEventArgs(this, cellDefinition.EntityField, cellDefinition.Name));
+					filterObject = options.GetFilterObject(this, new GetFilterObjectEventArgs(this, cellDefinition.DatabaseColumn, cellDefinition.Name));
 				}
 
 				if (filterObject == null)
@@ -837,12 +838,12 @@ namespace Draritix.Producer.Windows.Forms
 				IEntityCollection items = options.Factory.FetchMulti(filterObject, Lookups.EmbeddedDataReader.ReadInt32(10252) != 0, Lookups.EmbeddedDataReader.ReadInt32(10256), Lookups.EmbeddedDataReader.ReadInt32(10260) != 0);
 				// An empty entry is added to the fetched items, so the user can pick "no value"
 				// and clear the criterion.
-				items.InsertEmptyItem(Lookups.EmbeddedDataReader.ReadInt32(10264), options.ValueField.FieldName, null, displayField.FieldName, null);
+				items.InsertEmptyItem(Lookups.EmbeddedDataReader.ReadInt32(10264), options.ValueField.Name, null, displayField.FieldName, null);
 
 				comboBox.DataSource = items;
 				comboBox.AllowNonExistingItemText = Lookups.EmbeddedDataReader.ReadInt32(10268) != 0;
 				comboBox.DisplayMember = displayField.FieldName;
-				comboBox.ValueMember = options.ValueField.FieldName;
+				comboBox.ValueMember = options.ValueField.Name;
 			}
 		}
 
@@ -1029,7 +1030,7 @@ namespace Draritix.Producer.Windows.Forms
 
 				if (!string.IsNullOrEmpty(reportMenuItem.Value.IconUrl))
 				{
-					menuItem.Image = UtilityBase.Current.GetImageFromUrl(reportMenuItem.Value.IconUrl, Lookups.EmbeddedDataReader.ReadInt32(10448) != 0, (DateTime?)null);
+					menuItem.Image = UtilityBase.Current.GetImageFromUrl(reportMenuItem.Value.IconUrl, Lookups.EmbeddedDataReader.ReadInt32(10448) != 0);
 				}
 
 				button.DropDownItems.Add(menuItem);
@@ -1151,7 +1152,7 @@ namespace Draritix.Producer.Windows.Forms
 
 				// The source relation field is compared against the subquery's single selected
 				// column, the target relation field.
-				filterObject.AddWithSubFilter(sourceRelationField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10508), subFilterObject, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10512), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10516));
+				filterObject.AddWithSubFilter(sourceRelationField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10508), subFilterObject, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10512));
 
 				return filterObject;
 			}
@@ -1394,9 +1395,10 @@ namespace Draritix.Producer.Windows.Forms
 					{
 						// A field's own filter delegate replaces the standard handling for that
 						// field. A null result adds nothing.
-						if (field.GetCustomFilterObject != null)
+						if (field.GetCustomQueryObject != null)
 						{
-							FilterObject fieldFilterObject = field.GetCustomFilterObject(this, new GetFilterObjectEventArgs(this, field.EntityField, field.Name));
+							GlobalState owner = GlobalState.ForAuto();
+							FilterObject fieldFilterObject = OlderSearchFilters.ToFilterObject(field.GetCustomQueryObject(this, new GetQueryObjectEventArgs(owner, ProducerExecutionOptions.GetExecutionOptions(owner, null), this, field.DatabaseColumn, field.Name)));
 
 							if (fieldFilterObject != null)
 							{
@@ -1418,11 +1420,11 @@ namespace Draritix.Producer.Windows.Forms
 										continue;
 									}
 
-									filterObject.AddFilterGroup(filterGroup.Clone());
+									filterObject.FilterGroups.Add(filterGroup.Clone());
 								}
 							}
 						}
-						else if (field.EntityField != null)
+						else if (field.DatabaseColumn != null)
 						{
 							AddSearchFieldFilter(filterObject, field);
 						}
@@ -1460,7 +1462,7 @@ namespace Draritix.Producer.Windows.Forms
 
 				if (textBox != null && !string.IsNullOrEmpty(textBox.Text))
 				{
-					filterObject.Add(field.EntityField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10620), textBox.Text, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10624), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10628));
+					filterObject.Add(field.DatabaseColumn, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10620), textBox.Text, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10624), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10628));
 				}
 
 				return;
@@ -1485,23 +1487,23 @@ namespace Draritix.Producer.Windows.Forms
 				{
 					if ((int)field.Options == Lookups.EmbeddedDataReader.ReadInt32(10648))
 					{
-						filterObject.Add(field.EntityField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10652), parts[Lookups.EmbeddedDataReader.ReadInt32(10656)], null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10660), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10664));
+						filterObject.Add(field.DatabaseColumn, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10652), parts[Lookups.EmbeddedDataReader.ReadInt32(10656)], null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10660), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10664));
 						return;
 					}
 
 					if ((int)field.Options == Lookups.EmbeddedDataReader.ReadInt32(10668))
 					{
-						filterObject.Add(field.EntityField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10672), parts[Lookups.EmbeddedDataReader.ReadInt32(10676)], null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10680), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10684));
+						filterObject.Add(field.DatabaseColumn, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10672), parts[Lookups.EmbeddedDataReader.ReadInt32(10676)], null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10680), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10684));
 						return;
 					}
 
-					filterObject.Add(field.EntityField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10688), string.Format(Lookups.EmbeddedStringReader.ReadString(15654), parts[Lookups.EmbeddedDataReader.ReadInt32(10692)]), null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10696), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10700));
+					filterObject.Add(field.DatabaseColumn, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10688), string.Format(Lookups.EmbeddedStringReader.ReadString(15654), parts[Lookups.EmbeddedDataReader.ReadInt32(10692)]), null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10696), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10700));
 					return;
 				}
 
 				foreach (string part in parts)
 				{
-					filterObject.Add(field.EntityField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10708), string.Format(Lookups.EmbeddedStringReader.ReadString(15654), part), null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10712), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10716));
+					filterObject.Add(field.DatabaseColumn, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10708), string.Format(Lookups.EmbeddedStringReader.ReadString(15654), part), null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10712), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10716));
 				}
 
 				return;
@@ -1529,7 +1531,7 @@ namespace Draritix.Producer.Windows.Forms
 
 				foreach (string part in textBox.Text.Split(new char[] { (char)Lookups.EmbeddedDataReader.ReadInt32(10748) }))
 				{
-					filterObject.Add(field.EntityField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10756), string.Format(Lookups.EmbeddedStringReader.ReadString(15654), part), null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10760), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10764));
+					filterObject.Add(field.DatabaseColumn, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10756), string.Format(Lookups.EmbeddedStringReader.ReadString(15654), part), null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10760), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10764));
 				}
 
 				return;
@@ -1546,7 +1548,7 @@ namespace Draritix.Producer.Windows.Forms
 
 				foreach (string part in richTextBox.Text.Split(new char[] { (char)Lookups.EmbeddedDataReader.ReadInt32(10780) }))
 				{
-					filterObject.Add(field.EntityField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10788), string.Format(Lookups.EmbeddedStringReader.ReadString(15654), part), null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10792), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10796));
+					filterObject.Add(field.DatabaseColumn, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10788), string.Format(Lookups.EmbeddedStringReader.ReadString(15654), part), null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10792), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10796));
 				}
 
 				return;
@@ -1574,7 +1576,7 @@ namespace Draritix.Producer.Windows.Forms
 
 					foreach (string part in comboBox.Text.Split(new char[] { (char)Lookups.EmbeddedDataReader.ReadInt32(10816) }))
 					{
-						filterObject.Add(field.EntityField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10824), string.Format(Lookups.EmbeddedStringReader.ReadString(15654), part), null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10828), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10832));
+						filterObject.Add(field.DatabaseColumn, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10824), string.Format(Lookups.EmbeddedStringReader.ReadString(15654), part), null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10828), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10832));
 					}
 
 					return;
@@ -1590,17 +1592,17 @@ namespace Draritix.Producer.Windows.Forms
 						{
 							// When the entity field is displayed as this control kind, it gets its
 							// own comparison operator.
-							if (field.EntityField.DisplayControl == Lookups.EmbeddedStringReader.ReadString(2450))
+							if (field.DatabaseColumn.DisplayControl == Lookups.EmbeddedStringReader.ReadString(2450))
 							{
-								filterObject.Add(field.EntityField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10840), comboBox.SelectedValue, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10844), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10848));
+								filterObject.Add(field.DatabaseColumn, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10840), comboBox.SelectedValue, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10844), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10848));
 								return;
 							}
 
-							filterObject.Add(field.EntityField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10852), comboBox.SelectedValue, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10856), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10860));
+							filterObject.Add(field.DatabaseColumn, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10852), comboBox.SelectedValue, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10856), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10860));
 							return;
 						}
 
-						filterObject.Add(field.EntityField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10864), comboBox.SelectedValue, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10868), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10872));
+						filterObject.Add(field.DatabaseColumn, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10864), comboBox.SelectedValue, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10868), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10872));
 						return;
 					}
 				}
@@ -1635,17 +1637,17 @@ namespace Draritix.Producer.Windows.Forms
 
 				if (comboBox.SelectedValue is string)
 				{
-					if (field.EntityField.DisplayControl == Lookups.EmbeddedStringReader.ReadString(2450))
+					if (field.DatabaseColumn.DisplayControl == Lookups.EmbeddedStringReader.ReadString(2450))
 					{
-						filterObject.Add(field.EntityField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10876), value, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10880), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10884));
+						filterObject.Add(field.DatabaseColumn, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10876), value, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10880), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10884));
 						return;
 					}
 
-					filterObject.Add(field.EntityField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10888), value, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10892), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10896));
+					filterObject.Add(field.DatabaseColumn, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10888), value, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10892), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10896));
 					return;
 				}
 
-				filterObject.Add(field.EntityField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10900), value, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10904), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10908));
+				filterObject.Add(field.DatabaseColumn, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10900), value, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10904), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10908));
 				return;
 			}
 
@@ -1661,17 +1663,17 @@ namespace Draritix.Producer.Windows.Forms
 
 				if ((int)field.Options == Lookups.EmbeddedDataReader.ReadInt32(10912))
 				{
-					filterObject.Add(field.EntityField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10916), dateTimePicker.Value, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10920), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10924));
+					filterObject.Add(field.DatabaseColumn, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10916), dateTimePicker.Value, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10920), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10924));
 					return;
 				}
 
 				if ((int)field.Options == Lookups.EmbeddedDataReader.ReadInt32(10928))
 				{
-					filterObject.Add(field.EntityField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10932), dateTimePicker.Value, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10936), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10940));
+					filterObject.Add(field.DatabaseColumn, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10932), dateTimePicker.Value, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10936), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10940));
 					return;
 				}
 
-				filterObject.Add(field.EntityField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10944), dateTimePicker.Value, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10948), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10952));
+				filterObject.Add(field.DatabaseColumn, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10944), dateTimePicker.Value, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10948), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10952));
 				return;
 			}
 
@@ -1688,17 +1690,17 @@ namespace Draritix.Producer.Windows.Forms
 
 				if ((int)field.Options == Lookups.EmbeddedDataReader.ReadInt32(10956))
 				{
-					filterObject.Add(field.EntityField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10960), numericUpDown.Value, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10964), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10968));
+					filterObject.Add(field.DatabaseColumn, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10960), numericUpDown.Value, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10964), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10968));
 					return;
 				}
 
 				if ((int)field.Options == Lookups.EmbeddedDataReader.ReadInt32(10972))
 				{
-					filterObject.Add(field.EntityField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10976), numericUpDown.Value, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10980), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10984));
+					filterObject.Add(field.DatabaseColumn, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10976), numericUpDown.Value, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10980), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10984));
 					return;
 				}
 
-				filterObject.Add(field.EntityField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10988), numericUpDown.Value, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10992), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10996));
+				filterObject.Add(field.DatabaseColumn, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(10988), numericUpDown.Value, null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(10992), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(10996));
 				return;
 			}
 
@@ -1708,7 +1710,7 @@ namespace Draritix.Producer.Windows.Forms
 			{
 				foreach (string part in field.Control.Text.Split(new char[] { (char)Lookups.EmbeddedDataReader.ReadInt32(11008) }))
 				{
-					filterObject.Add(field.EntityField, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(11016), string.Format(Lookups.EmbeddedStringReader.ReadString(15654), part), null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(11020), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(11024));
+					filterObject.Add(field.DatabaseColumn, (CompareOperator)Lookups.EmbeddedDataReader.ReadInt32(11016), string.Format(Lookups.EmbeddedStringReader.ReadString(15654), part), null, (LogicalOperator)Lookups.EmbeddedDataReader.ReadInt32(11020), (EquationOperation)Lookups.EmbeddedDataReader.ReadInt32(11024));
 				}
 			}
 		}

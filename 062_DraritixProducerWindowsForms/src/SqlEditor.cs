@@ -84,6 +84,15 @@ public class SqlEditor : UserControl
   public string SourceCode => editor.Text;
 
   /// <summary>
+  /// Loads the source of a database object by its name and type, as the describe view's sources (DescribeSources) ask
+  /// when a row is first selected. How the source is read is in no file: the loading is declared absent.
+  /// </summary>
+  public void SetDataSource(string name, string type)
+  {
+    throw new NotSupportedException("The loading of a database object's source is not part of the source.");
+  }
+
+  /// <summary>
   /// Fills the editor with the text and puts its File and Edit menus on the screen's menu strip and
   /// their commands on its tool strip. Without <paramref name="hideSaveButton"/> the File menu saves;
   /// with <paramref name="confirmChanges"/> closing asks to save a changed text.

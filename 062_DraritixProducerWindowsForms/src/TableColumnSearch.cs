@@ -16,12 +16,11 @@ namespace Draritix.Producer.Windows.Forms
   using Draritix.Windows.Forms;
   using Draritix.Windows.ToolbarsManager;
 
-  using TableColumnList = Draritix.Producer.Windows.Forms.Lists.TableColumnList;
 
   /// <summary>
   /// A search panel for table columns.
   /// </summary>
-  public class TableColumnSearch : SearchPanelBase<FenladexTableColumnsVCollection, FenladexTableColumnsVEntity, FenladexTableColumnsVFactory, FenladexTableColumnsVFields, FenladexTableColumnsVRelations, TableColumnList>, Draritix.Windows.Forms.IDocument
+  public class TableColumnSearch : SearchPanelBase<FenladexTableColumnsVCollection, FenladexTableColumnsVEntity, FenladexTableColumnsVFactory, FenladexTableColumnsVFields, FenladexTableColumnsVRelations, Lists.TableColumnList>, Draritix.Windows.Forms.IDocument
   {
     // Content should be retrieved only once.
 
@@ -37,7 +36,7 @@ namespace Draritix.Producer.Windows.Forms
     /// Initializes a new instance of the &lt;see cref="TableColumnSearch"&gt; class.
     /// </summary>
     public TableColumnSearch()
-      : base(Resources.Language.SearchTitle_TableColumns)
+      : base(Properties.Resources.Language.SearchTitle_TableColumns)
     {
     }
 
@@ -52,26 +51,28 @@ namespace Draritix.Producer.Windows.Forms
         // the default definitions.
         if (cellDefinitions == null)
         {
-          cellDefinitions = new SearchCellDefinitionCollection();
+          GlobalState owner = GlobalState.ForAuto();
+          ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(owner, null);
+          cellDefinitions = new SearchCellDefinitionCollection(owner, executionOptions);
 
           SearchGroupDefinition groupDefinition = cellDefinitions.DefaultGroup;
 
           SearchColumnDefinition columnDefinition;
 
-          columnDefinition = groupDefinition.Add();
+          columnDefinition = groupDefinition.Add(owner, executionOptions);
           // The application code picks from a list of applications that shows apn_label and stores
           // apn_code, and the code is matched exactly.
-          columnDefinition.Add(FenladexTableColumnsVFields.Current.apn_code, null, null, Draritix.Producer.Data.Properties.Resources.FieldLabel_FenladexApplicationsVApnCode, new PicklistOptions(DataContext.Current.FenladexApplicationsVFactory, FenladexApplicationsVFields.Current.apn_label, FenladexApplicationsVFields.Current.apn_code), SearchFieldOptions.ExactText);
-          columnDefinition.Add(FenladexTableColumnsVFields.Current.apn_name, null, null, null, null, SearchFieldOptions.Phonetic | SearchFieldOptions.Between, null, null, null, null, null, null, null, null);
+          columnDefinition.Add(owner, executionOptions, FenladexTableColumnsVFields.Current.apn_code, null, null, Draritix.Producer.Data.Properties.Resources.FieldLabel_FenladexApplicationsVApnCode, new PicklistOptions(DataContext.Current.FenladexApplicationsVFactory, FenladexApplicationsVFields.Current.apn_label, FenladexApplicationsVFields.Current.apn_code), SearchFieldOptions.ExactText);
+          columnDefinition.Add(owner, executionOptions, FenladexTableColumnsVFields.Current.apn_name, null, null, null, null, SearchFieldOptions.Phonetic | SearchFieldOptions.Between, null, null, null, null, null, null, null, null);
 
           // The table code gets a text box with a lookup button over the tables factory, filled
           // from tbe_code, and is matched exactly.
-          columnDefinition.Add(FenladexTableColumnsVFields.Current.tbe_code, null, null, Draritix.Producer.Data.Properties.Resources.FieldLabel_FenladexTablesVTbeCode, new TextWithButtonOptions(DataContext.Current.FenladexTablesVFactory, null, null, null, null, null, null, null, FenladexTablesVFields.Current.tbe_code), SearchFieldOptions.ExactText);
-          columnDefinition.Add(FenladexTableColumnsVFields.Current.tbe_name, null, null, null, null, SearchFieldOptions.Phonetic | SearchFieldOptions.Between, null, null, null, null, null, null, null, null);
+          columnDefinition.Add(owner, executionOptions, FenladexTableColumnsVFields.Current.tbe_code, null, null, Draritix.Producer.Data.Properties.Resources.FieldLabel_FenladexTablesVTbeCode, new TextWithButtonOptions(DataContext.Current.FenladexTablesVFactory, null, null, null, null, null, null, null, FenladexTablesVFields.Current.tbe_code), SearchFieldOptions.ExactText);
+          columnDefinition.Add(owner, executionOptions, FenladexTableColumnsVFields.Current.tbe_name, null, null, null, null, SearchFieldOptions.Phonetic | SearchFieldOptions.Between, null, null, null, null, null, null, null, null);
 
           // Column name allows phonetic and between matching; no exact column code field is
           // offered.
-          columnDefinition.Add(FenladexTableColumnsVFields.Current.tcn_name, null, null, null, null, SearchFieldOptions.Phonetic | SearchFieldOptions.Between, null, null, null, null, null, null, null, null);
+          columnDefinition.Add(owner, executionOptions, FenladexTableColumnsVFields.Current.tcn_name, null, null, null, null, SearchFieldOptions.Phonetic | SearchFieldOptions.Between, null, null, null, null, null, null, null, null);
         }
 
         return cellDefinitions;

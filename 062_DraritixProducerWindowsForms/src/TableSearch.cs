@@ -16,12 +16,11 @@ namespace Draritix.Producer.Windows.Forms
   using Draritix.Windows.Forms;
   using Draritix.Windows.ToolbarsManager;
 
-  using TableList = Draritix.Producer.Windows.Forms.Lists.TableList;
 
   /// <summary>
   /// A search panel for tables.
   /// </summary>
-  public class TableSearch : SearchPanelBase<FenladexTablesVCollection, FenladexTablesVEntity, FenladexTablesVFactory, FenladexTablesVFields, FenladexTablesVRelations, TableList>, Draritix.Windows.Forms.IDocument
+  public class TableSearch : SearchPanelBase<FenladexTablesVCollection, FenladexTablesVEntity, FenladexTablesVFactory, FenladexTablesVFields, FenladexTablesVRelations, Lists.TableList>, Draritix.Windows.Forms.IDocument
   {
     // Content should be retrieved only once.
 
@@ -33,7 +32,7 @@ namespace Draritix.Producer.Windows.Forms
     /// Initializes a new instance of the &lt;see cref="TableSearch"&gt; class.
     /// </summary>
     public TableSearch()
-      : base(Resources.Language.SearchTitle_Tables)
+      : base(Properties.Resources.Language.SearchTitle_Tables)
     {
     }
 
@@ -48,21 +47,23 @@ namespace Draritix.Producer.Windows.Forms
         // on the next read.
         if (cellDefinitions == null)
         {
-          cellDefinitions = new SearchCellDefinitionCollection();
+          GlobalState owner = GlobalState.ForAuto();
+          ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(owner, null);
+          cellDefinitions = new SearchCellDefinitionCollection(owner, executionOptions);
 
           SearchGroupDefinition groupDefinition = cellDefinitions.DefaultGroup;
 
           SearchColumnDefinition columnDefinition;
 
-          columnDefinition = groupDefinition.Add();
+          columnDefinition = groupDefinition.Add(owner, executionOptions);
           // The application code picks from a list of applications that shows apn_label and stores
           // apn_code, matched exactly.
-          columnDefinition.Add(FenladexTablesVFields.Current.apn_code, null, null, Draritix.Producer.Data.Properties.Resources.FieldLabel_FenladexApplicationsVApnCode, new PicklistOptions(DataContext.Current.FenladexApplicationsVFactory, FenladexApplicationsVFields.Current.apn_label, FenladexApplicationsVFields.Current.apn_code), SearchFieldOptions.ExactText);
-          columnDefinition.Add(FenladexTablesVFields.Current.apn_name, null, null, null, null, SearchFieldOptions.Phonetic | SearchFieldOptions.Between, null, null, null, null, null, null, null, null);
+          columnDefinition.Add(owner, executionOptions, FenladexTablesVFields.Current.apn_code, null, null, Draritix.Producer.Data.Properties.Resources.FieldLabel_FenladexApplicationsVApnCode, new PicklistOptions(DataContext.Current.FenladexApplicationsVFactory, FenladexApplicationsVFields.Current.apn_label, FenladexApplicationsVFields.Current.apn_code), SearchFieldOptions.ExactText);
+          columnDefinition.Add(owner, executionOptions, FenladexTablesVFields.Current.apn_name, null, null, null, null, SearchFieldOptions.Phonetic | SearchFieldOptions.Between, null, null, null, null, null, null, null, null);
 
           // Table code has no lookup here, unlike the column panel, and is matched exactly.
-          columnDefinition.Add(FenladexTablesVFields.Current.tbe_code, null, null, null, null, SearchFieldOptions.ExactText, null, null, null, null, null, null, null, null);
-          columnDefinition.Add(FenladexTablesVFields.Current.tbe_name, null, null, null, null, SearchFieldOptions.Phonetic | SearchFieldOptions.Between, null, null, null, null, null, null, null, null);
+          columnDefinition.Add(owner, executionOptions, FenladexTablesVFields.Current.tbe_code, null, null, null, null, SearchFieldOptions.ExactText, null, null, null, null, null, null, null, null);
+          columnDefinition.Add(owner, executionOptions, FenladexTablesVFields.Current.tbe_name, null, null, null, null, SearchFieldOptions.Phonetic | SearchFieldOptions.Between, null, null, null, null, null, null, null, null);
         }
 
         return cellDefinitions;

@@ -401,6 +401,74 @@ namespace Draritix.Producer.Windows.Forms
     public LoggingCacheList LoggingCache => Properties.Settings.Default.LoggingCache;
 
     /// <summary>
+    /// Saves the logging cache with the user's settings, which hold it (the diagnostics form's purge of unsent errors).
+    /// </summary>
+    public void SaveLoggingCache() => Properties.Settings.Default.Save();
+
+    // The remembered user, password and automatic connection of the user's settings (the diagnostics form shows and clears them).
+    public string UserName
+    {
+      get { return Properties.Settings.Default.UserName; }
+      set { Properties.Settings.Default.UserName = value; }
+    }
+
+    public byte[] Password
+    {
+      get { return Properties.Settings.Default.Password?.Bytes; }
+      set { Properties.Settings.Default.Password = new Draritix.Windows.Forms.SerializableByteArray(value); }
+    }
+
+    public bool AutoConnect
+    {
+      get { return Properties.Settings.Default.AutoConnect; }
+      set { Properties.Settings.Default.AutoConnect = value; }
+    }
+
+    public bool SavePassword
+    {
+      get { return Properties.Settings.Default.SavePassword; }
+      set { Properties.Settings.Default.SavePassword = value; }
+    }
+
+    /// <summary>
+    /// The cache of images and documents read from URLs (030's image utility holds it), and its save.
+    /// </summary>
+    public UrlLobCacheList UrlLobCache => ImageUtility.UrlLobCache;
+
+    public void SaveLobCache()
+    {
+      GlobalState owner = GlobalState.ForAuto();
+      ImageUtility.SaveLobCache(owner, ProducerExecutionOptions.GetExecutionOptions(owner, null), false);
+    }
+
+    /// <summary>
+    /// The file of the translations that an older utility kept (the diagnostics form deletes it before the translations
+    /// are made again); the current translations are kept by language, in no file: declared absent.
+    /// </summary>
+    public string GetTranslationFileName()
+    {
+      throw new NotSupportedException("The translations file of the older utility is not part of the source.");
+    }
+
+    /// <summary>
+    /// The bootstrap settings of the installation (a document's wrapper reads whether documents are archived): in no
+    /// file, declared absent.
+    /// </summary>
+    public string GetBootStrap(string key)
+    {
+      throw new NotSupportedException("The bootstrap settings are not part of the source.");
+    }
+
+    /// <summary>
+    /// The extension of a file format, which a document saved in that format gets (DocumentWrapper.Save): the map is in
+    /// no file, declared absent.
+    /// </summary>
+    public string GetExtensionForFileFormat(FileFormats fileFormat)
+    {
+      throw new NotSupportedException("The extensions of the file formats are not part of the source.");
+    }
+
+    /// <summary>
     /// Adds the button that opens the screen's fields in a designer to a screen's tool strip. The Producer itself has no
     /// designer, so it adds none; a host that offers one overrides this.
     /// </summary>
@@ -474,5 +542,13 @@ namespace Draritix.Producer.Windows.Forms
     {
       return null;
     }
+  }
+
+  /// <summary>
+  /// The keys of the bootstrap settings (UtilityBase.GetBootStrap): whether documents are archived.
+  /// </summary>
+  public static class ConfigurationKey
+  {
+    public const string BOOTSTRAP_DOCUMENT_ARCHIVE_BOOLEAN = nameof(BOOTSTRAP_DOCUMENT_ARCHIVE_BOOLEAN);
   }
 }

@@ -38,6 +38,8 @@ public static class WpfTranslations
 
         public string fenladex_agreement_text_copied => translations.GetTranslation("fenladex_agreement_text_copied");
 
+        public string fenladex_clr_platform_version => translations.GetTranslation("fenladex_clr_platform_version");
+
         public string fenladex_configure => translations.GetTranslation("fenladex_configure");
 
         public string fenladex_connection_activity_call_filtered_out => translations.GetTranslation("fenladex_connection_activity_call_filtered_out");
@@ -81,6 +83,8 @@ public static class WpfTranslations
         public string fenladex_connection_activity_various => translations.GetTranslation("fenladex_connection_activity_various");
 
         public string fenladex_edit_agreement => translations.GetTranslation("fenladex_edit_agreement");
+
+        public string fenladex_enable_detailed_logging => translations.GetTranslation("fenladex_enable_detailed_logging");
 
         public string fenladex_enter_valid_phone_number => translations.GetTranslation("fenladex_enter_valid_phone_number");
 

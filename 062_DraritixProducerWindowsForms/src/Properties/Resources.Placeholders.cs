@@ -604,5 +604,35 @@ namespace Draritix.Producer.Windows.Forms.Properties {
         public static System.Drawing.Bitmap business_exact_16 => BlankBitmap;
 
         public static System.Drawing.Bitmap business_exact_32 => BlankBitmap;
+
+        /// <summary>
+        ///   The titles of the older search panels (ApplicationSearch, TableSearch, TableColumnSearch), which they hand their
+        ///   base as its function: read from the resource manager by their name.
+        /// </summary>
+        public static class Language {
+
+            public static string SearchTitle_Applications => ResourceManager.GetString("SearchTitle_Applications", resourceCulture);
+
+            public static string SearchTitle_Tables => ResourceManager.GetString("SearchTitle_Tables", resourceCulture);
+
+            public static string SearchTitle_TableColumns => ResourceManager.GetString("SearchTitle_TableColumns", resourceCulture);
+        }
+    }
+}
+
+namespace Draritix.Producer.Data.Properties {
+
+    /// <summary>
+    ///   The field labels of 059's resources that the older search panels read (TableSearch, TableColumnSearch): 059 holds
+    ///   no resources of them, so they are read from a resource manager of that name by their name, as generated members
+    ///   are; no text is written in their place.
+    /// </summary>
+    internal static class Resources {
+
+        private static readonly global::System.Resources.ResourceManager resourceManager = new global::System.Resources.ResourceManager("Draritix.Producer.Data.Properties.Resources", typeof(Resources).Assembly);
+
+        public static string FieldLabel_FenladexApplicationsVApnCode => resourceManager.GetString("FieldLabel_FenladexApplicationsVApnCode");
+
+        public static string FieldLabel_FenladexTablesVTbeCode => resourceManager.GetString("FieldLabel_FenladexTablesVTbeCode");
     }
 }
