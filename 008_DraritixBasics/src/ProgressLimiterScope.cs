@@ -19,6 +19,8 @@ namespace Draritix.Basics
         /// <summary>
         /// Any scope other than one partition's group or the single site-wide group.
         /// </summary>
-        Other
+        Other,
+        PerMinute, // named by the Query Tool's progress help (062, its sample limiters)
+        PerDay // the same
     }
 }

@@ -13,6 +13,7 @@ namespace Draritix.Basics
         Waiting,
         Running,
         Done,
-        Failed
+        Failed,
+        Skipped // named by the Query Tool's progress drawer (062): an end state besides Done
     }
 }

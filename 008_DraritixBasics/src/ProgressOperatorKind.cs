@@ -39,6 +39,8 @@ namespace Draritix.Basics
         /// <summary>
         /// An aggregate computed by parallel workers and combined.
         /// </summary>
-        ParallelAggregate = 25
+        ParallelAggregate = 25,
+        Call, // named by the Query Tool's progress drawer (its call cards, 062)
+        LateralJoin // named by the same (a card that always folds)
     }
 }

@@ -30,5 +30,6 @@ public enum SqlExecutionFileIndexUse
     /// An aggregate answered from the index
     /// alone with no file opened.
     /// </summary>
-    Aggregate
+    Aggregate,
+    FullSortedListing // named by the Query Tool's progress help (062, its sample file read)
 }

@@ -40,7 +40,7 @@ namespace Draritix.Producer.Windows.Forms
       QueryToolProgressView ?voortgang =
         FindAncestor<QueryToolProgressView>(buttonElement);
 
-      voortgang?.ToggleNodeExpansion(node);
+      voortgang?.FoldCard(node);
     }
 
     private void CardMergedBadge_Click(object sender, RoutedEventArgs e)
@@ -54,7 +54,7 @@ namespace Draritix.Producer.Windows.Forms
       QueryToolProgressView ?voortgang =
         FindAncestor<QueryToolProgressView>(buttonElement);
 
-      voortgang?.ZoomToMergedNode(node);
+      voortgang?.ShowMerged(node);
     }
 
     /// <summary>

@@ -39,7 +39,7 @@ public sealed class ProgressEditor : NodifyEditor
     // A template without a decorator canvas simply leaves Decorators null.
     if (Decorators != null)
     {
-      AutomationProperties.SetName(Decorators, DataContext.Current.Translations.fenladex_querytool_progress_lines);
+      AutomationProperties.SetName(Decorators, Draritix.Producer.Data.DataContext.Current.Translations.fenladex_querytool_progress_lines);
     }
   }
 

@@ -390,7 +390,7 @@ namespace Draritix.Producer.Windows.Forms
             card.PaceText = GetPaceText(owner, executionOptions, node);
             card.IsOverPartitions = node.IsOverPartitions;
             card.HasBuffer = node.HasBuffer;
-            card.BufferText = node.HasBuffer ? global::A.i.A(owner, executionOptions, node.RowsBuffered, node.RowsBufferedMax) : null;
+            card.BufferText = node.HasBuffer ? ProgressDescriptor.FormatBuffer(owner, executionOptions, node.RowsBuffered, node.RowsBufferedMax) : null;
             // Capped at 1, so a buffer holding more than its maximum is shown as full.
             card.BufferFraction = node.HasBuffer ? Math.Min(1.0, (double) node.RowsBuffered / (double) node.RowsBufferedMax) : 0.0;
             card.ShareOfStatement = node.ShareOfStatement;
@@ -404,13 +404,13 @@ namespace Draritix.Producer.Windows.Forms
             card.LogoText = string.Equals(card.Subtitle, node.DataContainerAlias, StringComparison.OrdinalIgnoreCase) ? null : node.DataContainerAlias;
             // The first line includes rows read from files when any were read. Otherwise it shows
             // the rows out, taking a missing count as 0.
-            card.FiguresFirstLine = (((node.FileReads?.RowsRead ?? 0L) > 0L) ? (node.RowsOut.HasValue ? global::A.i.A(owner, executionOptions, node.RowsOut.Value, node.FileReads.RowsRead, node.ElapsedMs) : global::A.i.a(owner, executionOptions, node.FileReads.RowsRead, node.ElapsedMs)) : global::A.i.A(owner, executionOptions, node.RowsOut.GetValueOrDefault(), node.ElapsedMs));
-            card.FiguresSecondLine = ((node.Calls > 0) ? global::A.i.A(owner, executionOptions, (long) node.Calls, FormatBytes(owner, executionOptions, node.BytesMoved)) : null);
+            card.FiguresFirstLine = (((node.FileReads?.RowsRead ?? 0L) > 0L) ? (node.RowsOut.HasValue ? ProgressDescriptor.FormatRowsAndPace(owner, executionOptions, node.RowsOut.Value, node.FileReads.RowsRead, node.ElapsedMs) : ProgressDescriptor.FormatFileRows(owner, executionOptions, node.FileReads.RowsRead, node.ElapsedMs)) : ProgressDescriptor.FormatRowsAndPace(owner, executionOptions, node.RowsOut.GetValueOrDefault(), node.ElapsedMs));
+            card.FiguresSecondLine = ((node.Calls > 0) ? ProgressDescriptor.FormatCallsAndBytes(owner, executionOptions, (long) node.Calls, FormatBytes(owner, executionOptions, node.BytesMoved)) : null);
             if (node.IsOverPartitions)
             {
                 // At least 1, so a total of 0 divides safely and all three fractions come out 0.
                 long num9 = Math.Max(1L, node.PartitionsTotal);
-                card.PartitionsText = (node.Kind == ProgressOperatorKind.TableFunction) ? global::A.i.A(owner, executionOptions, node.PartitionsTotal) : (node.IsOverFiles ? global::A.i.A(owner, executionOptions, node.PartitionsDone, node.PartitionsTotal, node.PartitionsActive) : global::A.i.A(owner, executionOptions, node.PartitionsDone, node.PartitionsActive, node.PartitionsQueued, node.PartitionsTotal));
+                card.PartitionsText = (node.Kind == ProgressOperatorKind.TableFunction) ? ProgressDescriptor.FormatPartitions(owner, executionOptions, node.PartitionsTotal) : (node.IsOverFiles ? ProgressDescriptor.FormatPartitions(owner, executionOptions, node.PartitionsDone, node.PartitionsTotal, node.PartitionsActive) : ProgressDescriptor.FormatPartitions(owner, executionOptions, node.PartitionsDone, node.PartitionsActive, node.PartitionsQueued, node.PartitionsTotal));
                 card.PartitionsDoneFraction = ((double) node.PartitionsDone / (double) num9);
                 card.PartitionsActiveFraction = ((double) node.PartitionsActive / (double) num9);
                 card.PartitionsFailedFraction = ((double) node.PartitionsFailed / (double) num9);
@@ -419,11 +419,11 @@ namespace Draritix.Producer.Windows.Forms
             {
                 card.PartitionsText = null;
             }
-            card.FileBytesText = global::A.i.A(owner, executionOptions, node);
-            card.FileIndexText = global::A.i.a(owner, executionOptions, node);
-            card.FileProblemText = global::A.i.B(owner, executionOptions, node);
+            card.FileBytesText = ProgressDescriptor.FormatFileBytes(owner, executionOptions, node);
+            card.FileIndexText = ProgressDescriptor.FormatFileIndex(owner, executionOptions, node);
+            card.FileProblemText = ProgressDescriptor.FormatFileProblems(owner, executionOptions, node);
             card.FileProblemBrush = ((node.FileReads?.FailedStatement ?? false) || ((node.FileReads?.FilesFailed ?? 0L) > 0L)) ? CreateBrush(AppTheme.ErrorText) : CreateBrush(AppTheme.DimmedText);
-            card.FilePhaseText = global::A.i.b(owner, executionOptions, node);
+            card.FilePhaseText = ProgressDescriptor.FormatFilePhase(owner, executionOptions, node);
             // At least 1 ms, for the same reason. Each share is capped at 1: for example, 1,500 ms
             // of CPU within 1,000 ms elapsed shows as 1.0.
             double num12 = Math.Max(1.0, (double) node.ElapsedMs);
@@ -437,7 +437,7 @@ namespace Draritix.Producer.Windows.Forms
             card.RingBrush = CreateBrush(ConnectionActivityPalette.GetColorOfBand(band));
             // Only the two busiest bands tint the card, at 10% opacity; any other band leaves it
             // transparent.
-            card.TintBrush = ((band == ConnectionActivityBand.Working) || (band == ConnectionActivityBand.Limiting)) ? CreateBrush(ConnectionActivityPalette.GetColorOfBand(band), 0.1) : Brushes.Transparent;
+            card.TintBrush = ((band == ConnectionActivityBand.Heavy) || (band == ConnectionActivityBand.Saturated)) ? CreateBrush(ConnectionActivityPalette.GetColorOfBand(band), 0.1) : Brushes.Transparent;
             Brush brush2;
             // The border follows card.State, which already folds in the snapshot failure above,
             // rather than node.State.
@@ -468,7 +468,7 @@ namespace Draritix.Producer.Windows.Forms
         }
         private void UpdateCallCard(GlobalState owner, ExecutionOptions executionOptions, ProgressGraphNodeViewModel card, ProgressNode node)
         {
-            card.FiguresFirstLine = global::A.i.A(owner, executionOptions, (long) node.Calls, FormatBytes(owner, executionOptions, node.BytesReceived + node.BytesSent));
+            card.FiguresFirstLine = ProgressDescriptor.FormatCallsAndBytes(owner, executionOptions, (long) node.Calls, FormatBytes(owner, executionOptions, node.BytesReceived + node.BytesSent));
             card.FiguresSecondLine = ((node.CallsFromCache > 0) ? string.Format("{0:N0} from cache", node.CallsFromCache) : null);
             card.RefusalsText = ((node.Refusals > 0) ? string.Format("{0:N0} refused", node.Refusals) : null);
             // Limiter chips are rebuilt from scratch, so the chips never outnumber the node's
@@ -732,13 +732,13 @@ namespace Draritix.Producer.Windows.Forms
             }
             if (ratio < 2.0)
             {
-                return ConnectionActivityBand.Moderate;
+                return ConnectionActivityBand.Sustained;
             }
             if (ratio < 5.0)
             {
-                return ConnectionActivityBand.Working;
+                return ConnectionActivityBand.Heavy;
             }
-            return ConnectionActivityBand.Limiting;
+            return ConnectionActivityBand.Saturated;
         }
         /// <summary>
         /// Uses binary units and the invariant culture. For example, 1,610,612,736 bytes gives "1.5
@@ -827,15 +827,15 @@ namespace Draritix.Producer.Windows.Forms
             }
             switch (node.Pace)
             {
-                case ProgressPace.ThrottleAt1PerSecond:
+                case ProgressPace.OnePerSecond:
                     return "1 row/s";
-                case ProgressPace.ThrottleAt10PerSecond:
+                case ProgressPace.TenPerSecond:
                     return "10 rows/s";
-                case ProgressPace.ThrottleAt100PerSecond:
+                case ProgressPace.HundredPerSecond:
                     return "100 rows/s";
-                case ProgressPace.ThrottleAt1000PerSecond:
+                case ProgressPace.ThousandPerSecond:
                     return "1.000 rows/s";
-                case ProgressPace.ThrottleAt10000PerSecond:
+                case ProgressPace.TenThousandPerSecond:
                     return "10.000 rows/s";
                 default:
                     return null;

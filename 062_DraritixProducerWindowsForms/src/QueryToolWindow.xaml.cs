@@ -808,8 +808,8 @@ public partial class QueryToolWindow : RibbonWindowBase<QueryToolViewModel>
 
   private void QueryToolProgress_Loaded(object sender, RoutedEventArgs eventArgs)
   {
-    if (sender is DrabeDexProgressHelper queryToolProgressView &&
-        (sender as FrameworkElement)?.DataContext is QueryToolProgressViewModel queryToolProgressViewModel)
+    if (sender is QueryToolProgressView queryToolProgressView &&
+        queryToolProgressView.DataContext is QueryToolProgressViewModel queryToolProgressViewModel)
     {
       queryToolProgressViewModel.Document.SetSqlProgressHelper(queryToolProgressView);
     }

@@ -194,7 +194,7 @@ public partial class ProgressHelpWindow : Window
     private ProgressGraphNodeViewModel Sample(GlobalState owner, ExecutionOptions executionOptions)
     {
         Translations translations = Draritix.Producer.Data.DataContext.Current.Translations;
-        ProgressGraphNodeViewModel progressGraphNodeViewModel = new(owner, executionOptions, 1L) { Kind = ProgressOperatorKind.TableOrView, GlyphKey = "ProgressGlyph_TableRead", Title = translations.fenladex_querytool_progress_help_glyph_read, Subtitle = "TransactionLines (eol)", Height = 124.0, State = ProgressNodeState.Active, CallsInFlight = 32, HasChevron = true, MergedCount = 12, LogoText = "eol", PaceText = "1 k/s", ShareOfStatement = 0.62, FiguresFirstLine = ProgressDescriptor.FormatRowsAndPace(owner, executionOptions, 4812330L, 372000.0), FiguresSecondLine = ProgressDescriptor.FormatCallsAndBytes(owner, executionOptions, 1318L, "1,9 GB"), IsOverPartitions = true, PartitionsText = ProgressDescriptor.FormatPartitions(owner, executionOptions, 612L, 32L, 354L, 1000L), PartitionsDoneFraction = 0.612, PartitionsActiveFraction = 0.032, PartitionsFailedFraction = 0.002, HasBuffer = true, BufferText = ProgressDescriptor.FormatBuffer(owner, executionOptions, 1240L, 10000L), BufferFraction = 0.124, CpuFraction = 0.10, IoFraction = 0.44, SleepFraction = 0.12, LimiterFraction = 0.14, RefusedFraction = 0.04, PacedFraction = 0.08 };
+        ProgressGraphNodeViewModel progressGraphNodeViewModel = new(owner, executionOptions, 1L) { Kind = ProgressOperatorKind.TableRead, GlyphKey = "ProgressGlyph_TableRead", Title = translations.fenladex_querytool_progress_help_glyph_read, Subtitle = "TransactionLines (eol)", Height = 124.0, State = ProgressNodeState.Running, CallsInFlight = 32, HasChevron = true, MergedCount = 12, LogoText = "eol", PaceText = "1 k/s", ShareOfStatement = 0.62, FiguresFirstLine = ProgressDescriptor.FormatRowsAndPace(owner, executionOptions, 4812330L, 372000.0), FiguresSecondLine = ProgressDescriptor.FormatCallsAndBytes(owner, executionOptions, 1318L, "1,9 GB"), IsOverPartitions = true, PartitionsText = ProgressDescriptor.FormatPartitions(owner, executionOptions, 612L, 32L, 354L, 1000L), PartitionsDoneFraction = 0.612, PartitionsActiveFraction = 0.032, PartitionsFailedFraction = 0.002, HasBuffer = true, BufferText = ProgressDescriptor.FormatBuffer(owner, executionOptions, 1240L, 10000L), BufferFraction = 0.124, CpuFraction = 0.10, IoFraction = 0.44, SleepFraction = 0.12, LimiterFraction = 0.14, RefusedFraction = 0.04, PacedFraction = 0.08 };
         Colour(progressGraphNodeViewModel);
         return progressGraphNodeViewModel;
     }
@@ -209,8 +209,8 @@ public partial class ProgressHelpWindow : Window
         // total.
         ProgressNode progressNode = new()
         {
-            Kind = ProgressOperatorKind.TableOrView,
-            WorkUnit = SqlExecutionWorkUnit.File,
+            Kind = ProgressOperatorKind.TableRead,
+            WorkUnit = SqlExecutionWorkUnit.Files,
             PartitionsTotal = 42625L,
             PartitionsDone = 21390L,
             PartitionsActive = 32L,
@@ -226,12 +226,12 @@ public partial class ProgressHelpWindow : Window
         // 0.00075 active. If you change the counts, keep these in step.
         ProgressGraphNodeViewModel progressGraphNodeViewModel = new(owner, executionOptions, 3L)
         {
-            Kind = ProgressOperatorKind.TableOrView,
+            Kind = ProgressOperatorKind.TableRead,
             GlyphKey = "ProgressGlyph_TableRead",
             Title = translations.fenladex_querytool_progress_help_glyph_read,
             Subtitle = "Logging (trace)",
             Height = 103.0 + ProgressFileLines.GetLineCount(progressNode) * 13.0,
-            State = ProgressNodeState.Active,
+            State = ProgressNodeState.Running,
             CallsInFlight = 32,
             LogoText = "trace",
             ShareOfStatement = 0.97,
@@ -259,12 +259,12 @@ public partial class ProgressHelpWindow : Window
     {
         ProgressGraphNodeViewModel progressGraphNodeViewModel = new(owner, executionOptions, 2L)
         {
-            Kind = ProgressOperatorKind.PlatformCall,
+            Kind = ProgressOperatorKind.Platform,
             GlyphKey = "ProgressGlyph_Platform",
             Title = "eol",
             Subtitle = "ExactOnlineAll",
             Height = 25.0 * 4.0,
-            State = ProgressNodeState.Active,
+            State = ProgressNodeState.Running,
             FiguresFirstLine = ProgressDescriptor.FormatCallsAndBytes(owner, executionOptions, 1318L, "1,9 GB"),
             RefusalsText = "6 refused",
             IsLimiting = true,
@@ -301,8 +301,8 @@ public partial class ProgressHelpWindow : Window
     /// </summary>
     private static void Colour(ProgressGraphNodeViewModel node)
     {
-        node.RingBrush = Brush(ConnectionActivityPalette.GetColorOfBand(ConnectionActivityBand.Busy));
-        node.TintBrush = Brush(ConnectionActivityPalette.GetColorOfBand(ConnectionActivityBand.Busy), 0.1);
+        node.RingBrush = Brush(ConnectionActivityPalette.GetColorOfBand(ConnectionActivityBand.Heavy));
+        node.TintBrush = Brush(ConnectionActivityPalette.GetColorOfBand(ConnectionActivityBand.Heavy), 0.1);
         node.BorderBrush = Brush(AppTheme.Accent);
     }
     private void OnSectionSelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -375,7 +375,7 @@ public partial class QueryToolProgressView : UserControl, IProgressStatementView
 
       // Only insert and update cards offer freezing the writes. The action then freezes every
       // insert and update step in the snapshot, not just this card.
-      if (node.Kind == ProgressOperatorKind.Insert || node.Kind == ProgressOperatorKind.Update) {
+      if (node.Kind == ProgressOperatorKind.Write) {
         MenuItem freezeWritesItem = CreateMenuItem(translations.fenladex_querytool_progress_menu_freeze_writes, node, MenuFreezeWrites_Click);
 
         menu.Items.Add(new Separator());
@@ -456,7 +456,7 @@ public partial class QueryToolProgressView : UserControl, IProgressStatementView
     _document = document;
     // The options are rebuilt for the document's owner, replacing the defaults made for the
     // constructor's own state.
-    _owner = document.Owner;
+    _owner = ((IViewModelHelper)document).Owner;
     _executionOptions = ExecutionOptions.GetDefaultExecutionOptions(_owner);
   }
 
@@ -666,7 +666,7 @@ public partial class QueryToolProgressView : UserControl, IProgressStatementView
     // The signed wheel delta sits in the high word of wParam, and the cast to short keeps its
     // sign. A positive value means a tilt to the right, so it moves the viewport right; for
     // example 0x00780000 gives 120, one click.
-    short tilt = (short)(wParam.ToInt64() >> 16);
+    short tilt = (short)((long)wParam >> 16);
 
     ScrollDrawing(_owner, _executionOptions, wheelToTheRight: true, tilt);
 
@@ -1085,7 +1085,7 @@ public partial class QueryToolProgressView : UserControl, IProgressStatementView
 
   #region Freezing all the work
   private void Pace_Changed(object sender, SelectionChangedEventArgs e) {
-    if (CmbReadingPace.SelectedItem is ComboBoxItem { Tag: ProgressPace pace }) {
+    if (CmbReadingPace.SelectedItem is System.Windows.Controls.ComboBoxItem { Tag: ProgressPace pace }) {
       _statementPace = pace;
 
       if (_rowTap != null) {
@@ -1199,7 +1199,7 @@ public partial class QueryToolProgressView : UserControl, IProgressStatementView
   /// over partitions or its platform can report them.
   /// </summary>
   private bool _mayReadPartitions(GlobalState owner, ExecutionOptions executionOptions, ProgressNode node)
-    => node.Kind != ProgressOperatorKind.Exchange
+    => node.Kind != ProgressOperatorKind.Worker
        && (node.IsOverPartitions || _platformReader.SupportsPartitions(owner, executionOptions, node.DataContainerAlias, node.ProviderName));
   #endregion
 
@@ -1253,7 +1253,7 @@ public partial class QueryToolProgressView : UserControl, IProgressStatementView
 
     // Unfreezing returns the step to Inherit rather than FullSpeed, so it follows the statement's
     // pace again.
-    GetControlOfCard(_rowTap, card.Id).Pace = frozen ? ProgressPace.Frozen : ProgressPace.Inherit;
+    GetControlOfCard(_rowTap, card.Id).Pace = frozen ? ProgressPace.Frozen : ProgressPace.Inherited;
   }
 
   private void MenuStep_Click(object sender, RoutedEventArgs e) {
@@ -1278,7 +1278,7 @@ public partial class QueryToolProgressView : UserControl, IProgressStatementView
     }
 
     foreach (ProgressNode node in Graph.Snapshot.Nodes) {
-      if (node.Kind == ProgressOperatorKind.Insert || node.Kind == ProgressOperatorKind.Update) {
+      if (node.Kind == ProgressOperatorKind.Write) {
         GetControlOfCard(_rowTap, node.Id).Pace = ProgressPace.Frozen;
       }
     }
@@ -1512,7 +1512,7 @@ public partial class QueryToolProgressView : UserControl, IProgressStatementView
       StatementChoice.Items.Clear();
 
       foreach (var entry in _history) {
-        StatementChoice.Items.Add(new ComboBoxItem { Content = entry.Label, Tag = entry });
+        StatementChoice.Items.Add(new System.Windows.Controls.ComboBoxItem { Content = entry.Label, Tag = entry });
       }
 
       if (StatementChoice.Items.Count > 0) {
@@ -1531,7 +1531,7 @@ public partial class QueryToolProgressView : UserControl, IProgressStatementView
         return;
       }
 
-      if (StatementChoice.SelectedItem is not ComboBoxItem { Tag: ProgressStatementHistoryEntry entry }) {
+      if (StatementChoice.SelectedItem is not System.Windows.Controls.ComboBoxItem { Tag: ProgressStatementHistoryEntry entry }) {
         return;
       }
 
@@ -1673,11 +1673,11 @@ public partial class QueryToolProgressView : UserControl, IProgressStatementView
     return
       new[] {
         (ProgressPace.FullSpeed,                   translations.fenladex_querytool_progress_pace_full_speed),
-        (ProgressPace.Period10000,                StringifyFormat.FormatSafe(translations.fenladex_querytool_progress_pace_par1, 10000)),
-        (ProgressPace.Period1000,                 StringifyFormat.FormatSafe(translations.fenladex_querytool_progress_pace_par1, 1000)),
-        (ProgressPace.Period100,                  StringifyFormat.FormatSafe(translations.fenladex_querytool_progress_pace_par1, 100)),
-        (ProgressPace.Period10,                   StringifyFormat.FormatSafe(translations.fenladex_querytool_progress_pace_par1, 10)),
-        (ProgressPace.Terminal,                     translations.fenladex_querytool_progress_pace_one_row),
+        (ProgressPace.TenThousandPerSecond,       StringifyFormat.FormatSafe(translations.fenladex_querytool_progress_pace_par1, 10000)),
+        (ProgressPace.ThousandPerSecond,          StringifyFormat.FormatSafe(translations.fenladex_querytool_progress_pace_par1, 1000)),
+        (ProgressPace.HundredPerSecond,           StringifyFormat.FormatSafe(translations.fenladex_querytool_progress_pace_par1, 100)),
+        (ProgressPace.TenPerSecond,               StringifyFormat.FormatSafe(translations.fenladex_querytool_progress_pace_par1, 10)),
+        (ProgressPace.OnePerSecond,                 translations.fenladex_querytool_progress_pace_one_row),
         (ProgressPace.Frozen,                     translations.fenladex_querytool_progress_pace_frozen)
       };
   }
@@ -1691,7 +1691,7 @@ public partial class QueryToolProgressView : UserControl, IProgressStatementView
     foreach (var pace in paces) {
       // The pace travels as the tag, not parsed from the label, which is
       // translated.
-      var item = new ComboBoxItem {
+      var item = new System.Windows.Controls.ComboBoxItem {
         Content = translations.fenladex_querytool_progress_menu_pace + ": " + pace.Label,
         Tag     = pace.Pace
       };
