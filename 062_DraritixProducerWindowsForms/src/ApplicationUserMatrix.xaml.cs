@@ -42,8 +42,8 @@ namespace Draritix.Producer.Windows.Forms
     public ApplicationUserMatrix()
     {
       _gsContext        = GlobalState.ForWpf(this, "ApplicationUserMatrix");
-      var eoInitial = ProducerExecutionOptions.GetExecutionOptions(_gsContext);
-      _executionOptions = eoInitial.CloneWithGuiAction(_gsContext, eoInitial, "fenladex_application_user_details");
+      var eoInitial = ProducerExecutionOptions.GetExecutionOptions(_gsContext, null);
+      _executionOptions = eoInitial.CloneWithGuiAction(_gsContext, eoInitial, "fenladex_application_user_details", nameof(ApplicationUserMatrix));
 
       // The privilege check runs once, on first use of AllowEdit, and its answer is kept for the
       // life of this document.
@@ -227,7 +227,7 @@ namespace Draritix.Producer.Windows.Forms
               if (_aplApplicationUsers[i, j] == null)
               {
                 // No mapping available; insert a new row in EF when changing.
-                var auw = new FenladexApplicationUsersVEntity(_gsContext, _executionOptions)
+                var auw = new FenladexApplicationUsersVEntity()
                 {
                   usr_code = uws[i].usr_code,
                   apn_code = aws[j].apn_code,

@@ -21,7 +21,7 @@ public class PrivilegeEditor : ValueEditor, INotifyPropertyChanged
     private static readonly GlobalState ownerClass = GlobalState.ForAuto(nameof(PrivilegeEditor), "owner");
 
     private static readonly ExecutionOptions
-        executionOptionsClass = ProducerExecutionOptions.GetExecutionOptions(ownerClass);
+        executionOptionsClass = ProducerExecutionOptions.GetExecutionOptions(ownerClass, null);
 
     private PropertyChangedEventHandler PropertyChangedEvent;
     /// <summary>
@@ -120,7 +120,7 @@ public class PrivilegeEditor : ValueEditor, INotifyPropertyChanged
             ApplicationErrorHelper.HandleUnexpectedException(
                 ownerClass,
                 executionOptionsClass,
-                parentGlobalState: null,
+                messageId: null,
                 ex
             );
         }

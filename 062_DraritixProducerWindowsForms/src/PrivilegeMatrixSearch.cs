@@ -15,6 +15,8 @@ using System.Windows.Threading;
 
 namespace Draritix.Producer.Windows.Forms;
 
+using Record = Infragistics.Windows.DataPresenter.Record; // the grid's row: Draritix.Producer.Record is a namespace
+
 /// <summary>
 /// Search toolbar for a privilege matrix. Filters columns and rows (grant records) over the
 /// already loaded matrix on the column labels and the row text, case insensitive, with optional
@@ -379,7 +381,7 @@ public sealed class PrivilegeMatrixSearch
                                                        fieldItem));
    }
 
-   /// <summary>True when the cell holds a non <see cref="RightLevel.None"/> privilege value.</summary>
+   /// <summary>True when the cell holds a non <see cref="PrivilegeLevel.NoRights"/> privilege value.</summary>
    private static bool HasGrant (Record   recordItem,
                                  Field fieldItem)
    {
@@ -392,7 +394,7 @@ public sealed class PrivilegeMatrixSearch
       // Only cells whose value is a privilege wrapper with a level other than None count; any
       // other value counts as no grant.
       return dataRecord.GetCellValue (fieldItem) is IPrivilegeWrapper privilegeWrapper &&
-             privilegeWrapper.Level != RightLevel.None;
+             privilegeWrapper.Level != PrivilegeLevel.NoRights;
    }
 
    /// <summary>Label of a column when it is text, otherwise its name.</summary>

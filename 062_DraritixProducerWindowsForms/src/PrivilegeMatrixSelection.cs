@@ -560,7 +560,7 @@ public sealed class PrivilegeMatrixSelection
       return null;
     }
 
-    var cell = Utilities.GetAncestorFromType(
+    var cell = Infragistics.Windows.Utilities.GetAncestorFromType(
       d,
       typeof(CellValuePresenter),
       true

@@ -64,7 +64,8 @@ public partial class RoleFunctionMatrix : UserControl, IDocument
         .CloneWithGuiAction(
           _state
         , executionOptions
-        , onGuiAction: "fenladex_role_function_details"
+        , guiAction: "fenladex_role_function_details"
+        , cause: nameof(RoleFunctionMatrix)
         );
       
       // Lazy so the privilege check runs once, on first use in Activate, not in the constructor.
@@ -157,7 +158,7 @@ public partial class RoleFunctionMatrix : UserControl, IDocument
         , _executionOptions
         , $"Saving the matrix was ended on request of the user: {x.Message}"
         , "itgenrfm001"
-        , eventType: LoggingLevel.Warning
+        , loggingLevel: LoggingLevel.Warning
         );
 
         // Skips the success message, since not every cell was saved.
@@ -167,9 +168,9 @@ public partial class RoleFunctionMatrix : UserControl, IDocument
       GenericUIHelper.ReportMessage(
         _state
       , _executionOptions
-      , context: null
+      , messageId: null
       , Draritix.Producer.Data.DataContext.Current.Translations.fenladex_changes_saved
-      , onGuiAction: "itgenrfm002"
+      , messageCode: "itgenrfm002"
       );
     }
 
@@ -391,8 +392,6 @@ public partial class RoleFunctionMatrix : UserControl, IDocument
               {
                 var columnToWrite =
                   new FenladexRoleFunctionsVEntity(
-                    _state
-                  , _executionOptions
                   );
 
                 columnToWrite.ftn_code = fenladexFunctionsVCollection[i].ftn_code;
@@ -485,8 +484,8 @@ public partial class RoleFunctionMatrix : UserControl, IDocument
           , _executionOptions
           , $"Built the role function matrix of {fenladexFunctionsVCollection.Count:N0} functions and {fenladexRolesVCollection.Count:N0} roles from {fenladexRoleFunctionsVCollection.Count:N0} granted authorisations."
           , "itgenrfm005"
-          , eventType: LoggingLevel.Warning
-          , estimatedRecordsAffected: (long)(fenladexFunctionsVCollection.Count * fenladexRolesVCollection.Count)
+          , loggingLevel: LoggingLevel.Warning
+          , recordsAffected: (long)(fenladexFunctionsVCollection.Count * fenladexRolesVCollection.Count)
           );
 
             // Set only on success; after an exception the next activation rebuilds everything.
@@ -499,7 +498,7 @@ public partial class RoleFunctionMatrix : UserControl, IDocument
         ApplicationErrorHelper.HandleUnexpectedException(
           _state
           , _executionOptions
-          , context: null
+          , messageId: null
           , x
           );
       }

@@ -65,12 +65,12 @@ namespace Draritix.Producer.Windows.Forms
             ExecutionOptions
                 classExecutionOptions
                     = ProducerExecutionOptions.GetExecutionOptions(
-                        _classState);
+                        _classState, null);
 
             // The screen key passed here is the same one used for the change-rights check below.
             _classExecutionOptionsForGui =
                 classExecutionOptions.CloneWithGuiAction(
-                    _classState, classExecutionOptions, "fenladex_user_role_details");
+                    _classState, classExecutionOptions, "fenladex_user_role_details", nameof(UserRoleMatrix));
 
             // Lazy Initialization.
             this._lazyAllowEdit = new Lazy<Boolean>(() => this.ShouldAllowEdit());
@@ -165,10 +165,10 @@ namespace Draritix.Producer.Windows.Forms
                         ;
 
                     var cpFieldsUsers
-                        = DatabaseColumnList.Construct(
+                        = new DatabaseColumnList(new DatabaseColumn[] {
                             FenladexUsersVFields.Current.usr_code,
                             FenladexUsersVFields.Current.usr_label
-                        );
+                        });
 
                     var sortsUsers
                         = new QueryObject(
@@ -191,9 +191,9 @@ namespace Draritix.Producer.Windows.Forms
                             );
 
                     var cpFieldsRoles
-                        = DatabaseColumnList.Construct(
+                        = new DatabaseColumnList(new DatabaseColumn[] {
                             FenladexRolesVFields.Current.rle_code
-                        );
+                        });
 
                     var sortsRoles
                         = new QueryObject(
@@ -216,11 +216,11 @@ namespace Draritix.Producer.Windows.Forms
                             );
 
                     var cpFieldsUserRoles
-                        = DatabaseColumnList.Construct(
+                        = new DatabaseColumnList(new DatabaseColumn[] {
                             FenladexUserRolesVFields.Current.ure_id,
                             FenladexUserRolesVFields.Current.usr_code,
                             FenladexUserRolesVFields.Current.rle_code
-                        );
+                        });
 
                     var sortsUserRoles
                         = new QueryObject(
@@ -399,7 +399,7 @@ namespace Draritix.Producer.Windows.Forms
                             {
                                 var entity
                                     = new
-                                        FenladexUserRolesVEntity(this._classState, this._classExecutionOptionsForGui)
+                                        FenladexUserRolesVEntity()
                                         {
                                             usr_code = collectionUsers[iUser].usr_code,
                                             rle_code = collectionRoles[iRole].rle_code

@@ -118,11 +118,33 @@ public static class WpfTranslations
 
         public string fenladex_oam029_user_message_par1 => translations.GetTranslation("fenladex_oam029_user_message_par1");
 
+        public string fenladex_operation_saving_par1 => translations.GetTranslation("fenladex_operation_saving_par1");
+
         public string fenladex_personal_information_required => translations.GetTranslation("fenladex_personal_information_required");
 
         public string fenladex_pil001_user_message => translations.GetTranslation("fenladex_pil001_user_message");
 
         public string fenladex_please_enter_person_information => translations.GetTranslation("fenladex_please_enter_person_information");
+
+        public string fenladex_privilege_granted => translations.GetTranslation("fenladex_privilege_granted");
+
+        public string fenladex_privilege_hide_empty_columns => translations.GetTranslation("fenladex_privilege_hide_empty_columns");
+
+        public string fenladex_privilege_hide_empty_columns_supertip => translations.GetTranslation("fenladex_privilege_hide_empty_columns_supertip");
+
+        public string fenladex_privilege_hide_empty_rows => translations.GetTranslation("fenladex_privilege_hide_empty_rows");
+
+        public string fenladex_privilege_hide_empty_rows_supertip => translations.GetTranslation("fenladex_privilege_hide_empty_rows_supertip");
+
+        public string fenladex_privilege_next_level => translations.GetTranslation("fenladex_privilege_next_level");
+
+        public string fenladex_privilege_no_rights => translations.GetTranslation("fenladex_privilege_no_rights");
+
+        public string fenladex_privilege_not_granted => translations.GetTranslation("fenladex_privilege_not_granted");
+
+        public string fenladex_privilege_read_and_write => translations.GetTranslation("fenladex_privilege_read_and_write");
+
+        public string fenladex_privilege_set_level_supertip_par1 => translations.GetTranslation("fenladex_privilege_set_level_supertip_par1");
 
         public string fenladex_querytool_progress_calls_bounded_title_par3 => translations.GetTranslation("fenladex_querytool_progress_calls_bounded_title_par3");
 

@@ -96,6 +96,7 @@ namespace Draritix.Producer.Plugins { }
 namespace Draritix.Producer.Properties { }
 namespace Draritix.Producer.Query { }
 namespace Draritix.Producer.Query.Asynchronous { }
+namespace Draritix.Producer.Privilege { }
 namespace Draritix.Producer.Record.View { }
 namespace Draritix.Producer.UserInterface { }
 namespace Draritix.Producer.Utility { }
@@ -192,3 +193,4 @@ namespace Draritix.Persist { }
 namespace Draritix.Producer.Data.DataSets.Runtime { }
 namespace Draritix.Producer.ExtendedFileAccess { }
 namespace Infragistics.Windows.Editors { }
+namespace Infragistics.Windows.Controls { }
