@@ -275,7 +275,7 @@ namespace Draritix.Producer.Windows.Forms
                 // The window and WebView2 must be created on the UI thread. The return below reads
                 // retval after this call, so the callback must have finished by the time
                 // InvokeOnUIThread returns.
-                Draritix.Basics.UtilityBase.Current!.InvokeOnUIThread(owner, executionOptions,
+                UtilityBase.Current!.InvokeOnUIThread(owner, executionOptions,
                     @object => callback(@object), true,
                     "itgenoap082");
             }
@@ -317,7 +317,7 @@ namespace Draritix.Producer.Windows.Forms
                 phases.Add("itgenoap033");
                 // WebView2 must be present before the window is built. Its absence becomes a
                 // user-facing validation error that carries a hint.
-                if (!Draritix.Basics.UtilityBase.Current!.EnsureWebView2Installed(owner, executionOptions))
+                if (!UtilityBase.Current!.EnsureWebView2Installed(owner, executionOptions))
                 {
                     phases.Add("itgenoap066");
                     throw new Draritix.Basics.ValidationException(owner, executionOptions,
@@ -418,14 +418,14 @@ namespace Draritix.Producer.Windows.Forms
                                 {
                                     phases.Add("itgenoap041");
 
-                                    if (model.OAuthToken != null)
+                                    if (model.Token != null)
                                     {
                                         phases.Add("itgenoap042");
                                         Draritix.Basics.DraritixTrace.WriteLine(owner, executionOptions,
                                             $"The OAuth window returned an OAuth token.",
                                             "itgenoap027",
                                             loggingLevel: Draritix.Basics.LoggingLevel.Debug);
-                                        return model.OAuthToken;
+                                        return model.Token;
                                     }
 
                                     phases.Add("itgenoap043");

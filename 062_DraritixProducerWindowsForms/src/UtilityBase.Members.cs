@@ -451,6 +451,38 @@ namespace Draritix.Producer.Windows.Forms
     }
 
     /// <summary>
+    /// Runs the callback on the UI thread (the application's UI dispatcher), waiting for it to end when asked; the browser
+    /// sign-in (OAuthUIProvider) makes its window there.
+    /// </summary>
+    public void InvokeOnUIThread(GlobalState owner, ExecutionOptions executionOptions, Action<object> callback, bool waitForCompletion, string messageCode)
+    {
+      if (waitForCompletion)
+      {
+        Draritix.Producer.UiDispatcher.Current.Invoke(() => callback(null));
+      }
+      else
+      {
+        Draritix.Producer.UiDispatcher.Current.Post(() => callback(null));
+      }
+    }
+
+    /// <summary>
+    /// Whether the WebView2 runtime that the browser sign-in (OAuthUIProvider) shows its pages in is installed; when it is
+    /// not, the sign-in tells the user to install it.
+    /// </summary>
+    public bool EnsureWebView2Installed(GlobalState owner, ExecutionOptions executionOptions)
+    {
+      try
+      {
+        return !string.IsNullOrEmpty(Microsoft.Web.WebView2.Core.CoreWebView2Environment.GetAvailableBrowserVersionString());
+      }
+      catch (Microsoft.Web.WebView2.Core.WebView2RuntimeNotFoundException)
+      {
+        return false;
+      }
+    }
+
+    /// <summary>
     /// The bootstrap settings of the installation (a document's wrapper reads whether documents are archived): in no
     /// file, declared absent.
     /// </summary>
