@@ -10,7 +10,7 @@ namespace Draritix.Tests.Providers;
 
 /// <summary>
 /// The rules that Exact Online's REST provider rests on, in its base <see cref="ODataV2WithOAuthProviderBase"/> (the
-/// provider itself is not in the build yet): the smallest subclass of that base, registered and instantiated by name
+/// provider has its own test in ExactOnlineProviderTests): the smallest subclass of that base, registered and instantiated by name
 /// as the program does, reads an OData version 2 feed of a loopback stand-in of the service, behind the licence check
 /// of the fetch (module DraritixSqlSelect), with the per-partition reader the fetch joins.
 /// </summary>
