@@ -1,7 +1,6 @@
 // What ActionsRibbon's buttons open and no file of the build holds, declared absent: each throws where it is made, and the
 // button's handler reports it. SaveDocumentsForm and DataManagementForm (the save of a document in several formats, the
-// database management) are in no file; DocumentWrapper and DocumentFormat stand in 062's DocumentProcessing.cs, which 062's
-// project leaves out (it reads bootstrap settings and a map of formats to extensions that no file holds); MainWindow is
+// database management) are in no file (the documents they take are 062's DocumentWrapper and DocumentFormat); MainWindow is
 // 062's WPF Studio window, which 062's project leaves out. IdentityHelper names the assembly that holds the ODBC data
 // models the post-deployment action (InstallerBase) writes; the class and those resources are in no file, so its reading
 // of them finds nothing.
@@ -17,22 +16,6 @@ namespace Draritix.Producer.Composition
     internal static NotSupportedException InNoFile(string name)
     {
       return new NotSupportedException(name + " is in no file of the build.");
-    }
-  }
-
-  internal sealed class DocumentFormat
-  {
-    public DocumentFormat(FileFormats format, Func<byte[]> content, bool selected)
-    {
-      throw Absent.InNoFile(nameof(DocumentFormat));
-    }
-  }
-
-  internal sealed class DocumentWrapper
-  {
-    public DocumentWrapper(string name, Dictionary<string, object> properties, List<DocumentFormat> supportedFormats)
-    {
-      throw Absent.InNoFile(nameof(DocumentWrapper));
     }
   }
 
