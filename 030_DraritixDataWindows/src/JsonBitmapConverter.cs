@@ -46,7 +46,7 @@ public class JsonBitmapConverter : Newtonsoft.Json.JsonConverter
         // The token is expected to be a JSON string holding Base64 text, the same format that
         // WriteJson produces.
         string? base64String = (string?)reader.Value;
-        byte[] bytes = Encryption.FromBase64String(GlobalState.ForAuto(nameof(ReadJson)), ExecutionOptions.None, base64String);
+        byte[] bytes = Encryption.FromBase64String(GlobalState.ForAuto(nameof(ReadJson)), ExecutionOptions.Current, base64String);
 
         // The stream is left open because GDI+ may read from it for as long as the image exists.
         MemoryStream ms = new(bytes);

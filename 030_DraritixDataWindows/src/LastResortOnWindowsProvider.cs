@@ -101,12 +101,12 @@ namespace Draritix.Data.Windows
         /// <summary>
         /// User name mode. Not applicable.
         /// </summary>
-        public override Editability UserLogonCodeMode => Editability.NotApplicable;
+        public override Editability UserLogonCodeMode => Editability.Hidden;
 
         /// <summary>
         /// Password mode. Not applicable.
         /// </summary>
-        public override Editability PasswordMode => Editability.NotApplicable;
+        public override Editability PasswordMode => Editability.Hidden;
 
         /// <summary>
         /// If supported, connection identifier which may be specified in the connection string to identify the connection.
@@ -195,12 +195,12 @@ namespace Draritix.Data.Windows
                         if (Manager.ActiveConnectionProvider != null
                             && !Manager.ActiveConnectionProvider.IsRemote)
                         {
-                            return (ActionResultStatus.OK,
+                            return (ActionResultStatus.Successful,
                                 GetUserInformation(owner, executionOptions)?.FullName);
                         }
                         else
                         {
-                            return (ActionResultStatus.NotImplemented,
+                            return (ActionResultStatus.Incapable,
                                 null);
                         }
                     }
@@ -210,12 +210,12 @@ namespace Draritix.Data.Windows
                         if (Manager.ActiveConnectionProvider != null
                             && !Manager.ActiveConnectionProvider.IsRemote)
                         {
-                            return (ActionResultStatus.OK,
+                            return (ActionResultStatus.Successful,
                                 GetUserInformation(owner, executionOptions)?.EmailAddress);
                         }
                         else
                         {
-                            return (ActionResultStatus.NotImplemented,
+                            return (ActionResultStatus.Incapable,
                                 null);
                         }
                     }
@@ -225,12 +225,12 @@ namespace Draritix.Data.Windows
                         if (Manager.ActiveConnectionProvider != null
                             && !Manager.ActiveConnectionProvider.IsRemote)
                         {
-                            return (ActionResultStatus.OK,
+                            return (ActionResultStatus.Successful,
                                 GetUserInformation(owner, executionOptions)?.LogOnCode);
                         }
                         else
                         {
-                            return (ActionResultStatus.NotImplemented,
+                            return (ActionResultStatus.Incapable,
                                 null);
                         }
                     }
@@ -238,52 +238,52 @@ namespace Draritix.Data.Windows
                 case "GetCurrentUserLanguage":
                     // The language is lowercased here only; the "lge_code" column in the session
                     // table returns it unchanged.
-                    return (ActionResultStatus.OK,
+                    return (ActionResultStatus.Successful,
                         GetUserInformation(owner, executionOptions)?.Language?.ToLower());
 
                 case "GetCurrentUserPhoneNumber":
-                    return (ActionResultStatus.OK,
+                    return (ActionResultStatus.Successful,
                         GetUserInformation(owner, executionOptions)?.PhoneNumber);
 
                 case "GetCurrentUserMobileNumber":
-                    return (ActionResultStatus.OK,
+                    return (ActionResultStatus.Successful,
                         GetUserInformation(owner, executionOptions)?.MobileNumber);
 
                 case "GetCurrentUserTwitter":
-                    return (ActionResultStatus.OK,
+                    return (ActionResultStatus.Successful,
                         GetUserInformation(owner, executionOptions)?.Twitter);
 
                 case "GetCurrentUserLinkedIn":
-                    return (ActionResultStatus.OK,
+                    return (ActionResultStatus.Successful,
                         GetUserInformation(owner, executionOptions)?.LinkedIn);
 
                 case "GetCurrentUserWebSite":
-                    return (ActionResultStatus.OK,
+                    return (ActionResultStatus.Successful,
                         GetUserInformation(owner, executionOptions)?.WebSite);
 
                 case "GetCurrentUserSkype":
-                    return (ActionResultStatus.OK,
+                    return (ActionResultStatus.Successful,
                         GetUserInformation(owner, executionOptions)?.Skype);
 
                 case "GetCurrentCompanyId":
-                    return (ActionResultStatus.OK,
+                    return (ActionResultStatus.Successful,
                         GetUserInformation(owner, executionOptions)?.CompanyId);
 
                 case "GetCurrentCompanyName":
-                    return (ActionResultStatus.OK,
+                    return (ActionResultStatus.Successful,
                         GetUserInformation(owner, executionOptions)?.CompanyName);
 
                 case "GetDatabaseVersion":
-                    return (ActionResultStatus.OK,
+                    return (ActionResultStatus.Successful,
                         GetDatabaseVersion(owner, executionOptions));
 
                 case "GetDataContainerId":
-                    return (ActionResultStatus.OK,
+                    return (ActionResultStatus.Successful,
                         DataContainerId);
             }
 
             // An unknown action never throws; it reports NotImplemented with a null value.
-            return (ActionResultStatus.NotImplemented,
+            return (ActionResultStatus.Incapable,
                 null);
         }
 
@@ -348,7 +348,7 @@ namespace Draritix.Data.Windows
                     selectFromCode);
             }
 
-            var result = ActionResultStatus.OK;
+            var result = ActionResultStatus.Successful;
 
             // User information is resolved once before the table check, and it is also fetched for
             // tables handed on to the base class.
@@ -367,7 +367,7 @@ namespace Draritix.Data.Windows
                 retrievedRows = 1;
                 resultSet = new ResultSet(
                     owner, executionOptions, Manager, "itgenlrp032",
-                    QueryTreeType.Register, 3, retrievedRows);
+                    QueryTreeType.InternalProvider, 3, retrievedRows);
 
                 resultSet.Fields.Add(
                     owner, executionOptions,
@@ -409,7 +409,7 @@ namespace Draritix.Data.Windows
                 retrievedRows = 1;
                 resultSet = new ResultSet(
                     owner, executionOptions, Manager, "itgenlrp033",
-                    QueryTreeType.Register, entityFields.Count, retrievedRows);
+                    QueryTreeType.InternalProvider, entityFields.Count, retrievedRows);
 
                 // The row is sized to the requested field count, and each value goes at the index
                 // of the column just added, so fields and values stay aligned.
@@ -534,7 +534,7 @@ namespace Draritix.Data.Windows
             string? userFriendlyName;
             // The picture is always the bundled default thumbnail; nothing in this method replaces
             // it.
-            byte[]  pictureBlob = Resources.default_user_thumbnail_64x64;
+            byte[]  pictureBlob = Properties.Resources.default_user_thumbnail_64x64;
             string?  firstName;
             string? lastName;
 

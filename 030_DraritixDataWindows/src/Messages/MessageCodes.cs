@@ -228,5 +228,11 @@ namespace Draritix.Data.Windows.Messages
     public const string itgenwmr013 = "itgenwmr013";
     public const string itgenhpr001 = "itgenhpr001";
     public const string itgenhpr002 = "itgenhpr002";
+    public const string itgenlic311 = "itgenlic311";
+    public const string itgenlpr001 = "itgenlpr001";
+    public const string itgenlpr002 = "itgenlpr002";
+    public const string itgenlpr004 = "itgenlpr004";
+    public const string itgenlpr007 = "itgenlpr007";
+    public const string itgenlpr016 = "itgenlpr016";
   }
 }

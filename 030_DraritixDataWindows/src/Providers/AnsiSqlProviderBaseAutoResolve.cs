@@ -793,7 +793,7 @@ public abstract class AnsiSqlProviderBaseAutoResolve : AnsiSqlProviderBase {
               executionOptions,
               "itgenase019",
               $"Can not load the provider with name '{ProviderInvariantName}'.",
-              $"Please make sure that the provider is installed in a {DeviceInfoUtility.GetProcessArchitectureBits()}-bit version.{additionalDownload}",
+              $"Please make sure that the provider is installed in a {(Environment.Is64BitProcess ? 64 : 32)}-bit version.{additionalDownload}",
               null, null,
               exception);
           }

@@ -127,12 +127,12 @@ public class DraritixAdoNetProvider
     /// <summary>
     /// Default account under which to logon.
     /// </summary>
-    public override Editability UserLogonCodeMode => Editability.NotVisible;
+    public override Editability UserLogonCodeMode => Editability.Hidden;
 
     /// <summary>
     /// Default password to use.
     /// </summary>
-    public override Editability PasswordMode => Editability.NotVisible;
+    public override Editability PasswordMode => Editability.Hidden;
 
     /// <summary>
     /// Default connection ID to use.
@@ -317,14 +317,14 @@ public class DraritixAdoNetProvider
     /// <returns>
     /// The requested partitions.
     /// </returns>
-    public override (ActionResultStatus status, PartitionInfo partitionInfo) GetPartitionsUncached(
+    public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(
         GlobalState owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep sqlExecutionStep,
         bool failWhenPartitionListNotAvailable)
     {
         // Ado.Net does not follow our partitioning model.
-        return (ActionResultStatus.Succeed, new PartitionInfo(owner, executionOptions, Manager, this, null));
+        return (ActionResultStatus.Successful, new PartitionInfo(owner, executionOptions, Manager, this, null, null));
     }
 
     /// <summary>
@@ -405,7 +405,7 @@ public class DraritixAdoNetProvider
                         ObjectDefinition definitionTable =
                             new ObjectDefinition(owner, executionOptions, tableCatalog, tableSchema, tableName, tableType, null, callSafeName, null, documentation, labelSingular, labelPlural,
                                 createDate, updateDate, estimatedNumberOfRows, estimatedSizeKb, canSelect, canInsert, canUpdate, canDelete,
-                                shortName, example, isValid, isPartitionSpecific,
+                                shortName, example, isValid, isPartitionSpecific, null, null, null, null, null, null,
                                 tableFullName);
 
                         // Tables are keyed by their fully qualified name, so the lowercasing above
@@ -418,7 +418,7 @@ public class DraritixAdoNetProvider
                         // The list of column labels of the dictionary table is attached before
                         // rethrowing, so a failure caused by a renamed or missing column can be
                         // diagnosed from the exception alone.
-                        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ado-table-columns", tableDataDictionaryTables.GetDataTableColumnLabels());
+                        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ado-table-columns", SqlUtility.GetDataTableColumnLabels(tableDataDictionaryTables));
                         throw;
                     }
                 }
@@ -523,7 +523,7 @@ public class DraritixAdoNetProvider
                                         tableSpecification.CatalogName, tableSpecification.SchemaName, tableSpecification.ObjectName,
                                         "table", null, GetCallSafeTableName(owner, executionOptions, sqlExecutionStep, tableId), null, null, null,
                                         null, null, null, null, null, true, true, true,
-                                        true, null, null, null);
+                                        true, null, null, null, false, null, null, null, null, null, null);
                                     dataContainerMetadata.Add(owner, executionOptions, sqlExecutionStep, tableDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
                                         tableDefinition);
                                 }
@@ -571,7 +571,7 @@ public class DraritixAdoNetProvider
                                                         "table", null,
                                                         GetCallSafeTableName(owner, executionOptions, sqlExecutionStep, tableId), null, null,
                                                         null, null, null, null, null, null,
-                                                        true, true, true, true);
+                                                        true, true, true, true, null, null, null, false, null, null, null, null, null, null);
                                                 dataContainerMetadata.Add(owner, executionOptions, sqlExecutionStep,
                                                      tableDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), tableDefinition);
                                             }
@@ -588,7 +588,7 @@ public class DraritixAdoNetProvider
                                         if (!string.IsNullOrEmpty(columnDataTypeNameLowercase))
                                         {
                                             columnDotNetDataType = DotnetDataType.DatabaseDataTypeToDotnetDataType(owner, executionOptions,
-                                                columnDataTypeNameLowercase, precision: null, throwWhenNotFound: false);
+                                                columnDataTypeNameLowercase, null, false);
                                         }
                                         else
                                         {
@@ -629,7 +629,7 @@ public class DraritixAdoNetProvider
                                     // The outer handler adds the labels of the schema table's
                                     // columns, so errors from a missing "column_name" or
                                     // "datatype" show what the provider returned.
-                                    ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ado-columns-columns", tableTableColumns.GetDataTableColumnLabels());
+                                    ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-ado-columns-columns", SqlUtility.GetDataTableColumnLabels(tableTableColumns));
                                     throw;
                                 }
                             }

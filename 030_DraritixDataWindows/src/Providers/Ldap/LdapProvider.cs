@@ -5,6 +5,7 @@ using System.Text;
 using Draritix.Basics;
 using Draritix.Data.Messages;
 using Draritix.Data.Providers;
+using MessageCodes = Draritix.Data.Windows.Messages.MessageCodes;
 
 namespace Draritix.Data.Windows.Providers.Ldap
 {
@@ -129,7 +130,7 @@ namespace Draritix.Data.Windows.Providers.Ldap
           true,
           true,
           false,
-          ProviderAttributeValueDisplaySecurityLevel.Public));
+          ProviderAttributeValueDisplaySecurityLevel.Show));
 
       result.Add(
         owner,
@@ -150,7 +151,7 @@ namespace Draritix.Data.Windows.Providers.Ldap
           true,
           true,
           false,
-          ProviderAttributeValueDisplaySecurityLevel.Public));
+          ProviderAttributeValueDisplaySecurityLevel.Show));
 
       return result;
     }
@@ -330,7 +331,7 @@ namespace Draritix.Data.Windows.Providers.Ldap
     /// <returns>
     ///   Action execution results.
     /// </returns>
-    public override (ActionResultStatus Status, long NumberOfUpdates) ExecuteAction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string action, ParameterList parameters, string callSafeNameOverrule = null)
+    public override (ActionResultStatus, long) ExecuteAction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string action, ParameterList parameters, string callSafeNameOverrule = null)
     {
       // Only this action name is handled; any other action falls through and reports NotExecuted
       // with -1 updates.
@@ -364,7 +365,7 @@ namespace Draritix.Data.Windows.Providers.Ldap
         if (result)
         {
           // ReSharper disable once RedundantArgumentDefaultValue
-          return (ActionResultStatus.Completed, 1);
+          return (ActionResultStatus.Successful, 1);
         }
         else
         {
@@ -378,7 +379,7 @@ namespace Draritix.Data.Windows.Providers.Ldap
       }
 
       // ReSharper disable once RedundantArgumentDefaultValue
-      return (ActionResultStatus.NotExecuted, -1);
+      return (ActionResultStatus.Incapable, -1);
     }
 
     /// <summary>
@@ -395,7 +396,7 @@ namespace Draritix.Data.Windows.Providers.Ldap
     /// <param name="pagingSteps">The paging steps.</param>
     /// <param name="fetchCount"></param>
     /// <returns></returns>
-    protected override (ActionResultStatus Status, ResultSet ResultSet, long RecordsAffected) FetchInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, bool fetchSingle, bool fetchCountFirst, int pagingSteps, bool fetchCount)
+    protected override (ActionResultStatus, ResultSet, long) FetchInternal(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters, bool fetchSingle, bool fetchCountFirst, int pagingSteps, bool fetchCount)
     {
       if (entityFields == null)
       {
@@ -409,7 +410,7 @@ namespace Draritix.Data.Windows.Providers.Ldap
 
       // The license check runs before any data is built, so an unlicensed select fails even for
       // the "usr" table.
-      if (!LicenseUtility.IsModuleLicensed(owner, executionOptions, Module.DraritixSqlSelect)
+      if (!LicenseUtility.IsModuleLicensed(owner, executionOptions, LicenseModules.DraritixSqlSelect)
           && LicenseUtility.DoesSelectRequireLicense(owner, executionOptions, entityFields.GetFullQualifiedName(owner, executionOptions)))
       {
         throw
@@ -433,7 +434,7 @@ namespace Draritix.Data.Windows.Providers.Ldap
       if (entityFields is { TableShortKey: not null }
           && entityFields.TableShortKey == "usr")
       {
-        ResultSet usr = new ResultSet(owner, executionOptions, Manager, MessageCodes.itgenlpr016, QueryTreeType.ResultSet, entityFields.Count, 1);
+        ResultSet usr = new ResultSet(owner, executionOptions, Manager, MessageCodes.itgenlpr016, QueryTreeType.InternalProvider, entityFields.Count, 1);
 
         // The row has room for every requested field; fields not recognised below stay null.
         ISparseArray row = SparseArray.CreateWithPooling(owner, executionOptions, 3, entityFields.Count, pool);
@@ -475,7 +476,7 @@ namespace Draritix.Data.Windows.Providers.Ldap
         long recordsAffected = usr.Data.Count;
 
         // ReSharper disable once RedundantArgumentDefaultValue
-        return (ActionResultStatus.Completed, usr, recordsAffected);
+        return (ActionResultStatus.Successful, usr, recordsAffected);
       }
 
       var result = base.FetchInternal(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters, fetchSingle, fetchCountFirst, pagingSteps, fetchCount);

@@ -143,7 +143,7 @@ namespace Draritix.Data.Windows.Providers.Logging
                     true,
                     true,
                     false,
-                    ProviderAttributeValueDisplaySecurityLevel.Normal,
+                    ProviderAttributeValueDisplaySecurityLevel.Show,
                     null));
 
             // Only the log location attribute is exposed.
@@ -388,14 +388,14 @@ namespace Draritix.Data.Windows.Providers.Logging
         /// <br/>
         /// Used to create new and test existing connections.
         /// </summary>
-        public override Editability UserLogonCodeMode => Editability.READONLY;
+        public override Editability UserLogonCodeMode => Editability.ReadOnly;
 
         /// <summary>
         /// Scenario under which the password can be edited.<br/>
         /// <br/>
         /// Used to create new and test existing connections.
         /// </summary>
-        public override Editability PasswordMode => Editability.READONLY;
+        public override Editability PasswordMode => Editability.ReadOnly;
 
         /// <summary>
         /// Every instance reports the same fixed connection id.
@@ -503,7 +503,7 @@ namespace Draritix.Data.Windows.Providers.Logging
         /// <summary>
         /// Invoked right after the connection is to be reinitialized.
         /// </summary>
-        public override void AfterReinitializeConnection(GlobalState owner, ExecutionOptions executionOptions)
+        public void AfterReinitializeConnection(GlobalState owner, ExecutionOptions executionOptions)
         {
             AddTrace("ReInitializeConnection");
         }
@@ -517,7 +517,7 @@ namespace Draritix.Data.Windows.Providers.Logging
 
             // Transactions are only recorded and never started. Each transaction call reports the
             // action as unsupported and ignored.
-            return ActionResultStatus.UNSUPPORTED_ACTION_IGNORE;
+            return ActionResultStatus.Incapable;
         }
 
         /// <summary>
@@ -529,7 +529,7 @@ namespace Draritix.Data.Windows.Providers.Logging
             // file.
             AddTrace(owner, executionOptions, "End transaction", new Dictionary<String, Object> { { "transactionCompletion", transactionCompletion } });
 
-            return ActionResultStatus.UNSUPPORTED_ACTION_IGNORE;
+            return ActionResultStatus.Incapable;
         }
 
         /// <summary>
@@ -537,7 +537,7 @@ namespace Draritix.Data.Windows.Providers.Logging
         /// <br/>
         /// Named parameters are optional and would normally correspond to bind variables.
         /// </summary>
-        public override (ActionResultStatus sourceResultStatus, Int64 affectedRecordCount)
+        public override (ActionResultStatus, Int64)
         ExecuteAction(
             GlobalState      owner                   ,
             ExecutionOptions executionOptions        ,
@@ -568,14 +568,14 @@ namespace Draritix.Data.Windows.Providers.Logging
 
             // No rows are touched, so the status marks the action as ignored, and the count is -1
             // rather than a real number.
-            return (ActionResultStatus.UNSUPPORTED_ACTION_IGNORE, -1);
+            return (ActionResultStatus.Incapable, -1);
         }
 
         /// <summary>
         /// Executes an action returning a single value, such as a query comprising a synchronous request to an endpoint.
         /// </summary>
         public override
-        (ActionResultStatus sourceResultStatus, Object value)
+        (ActionResultStatus, Object)
         ExecuteScalar(
             GlobalState       owner                   ,
             ExecutionOptions  executionOptions        ,
@@ -604,14 +604,14 @@ namespace Draritix.Data.Windows.Providers.Logging
                 );
             }
             // No value is produced, so callers receive null along with the ignored status.
-            return (ActionResultStatus.UNSUPPORTED_ACTION_IGNORE, null);
+            return (ActionResultStatus.Incapable, null);
         }
 
         /// <summary>
         /// Executes an action returning a result set, such as a select query.
         /// </summary>
         public override
-        (ActionResultStatus sourceResultStatus, ResultSet resultSet)
+        (ActionResultStatus, ResultSet)
         ExecuteTable(
             GlobalState      owner                   , 
             ExecutionOptions executionOptions        , 
@@ -641,7 +641,7 @@ namespace Draritix.Data.Windows.Providers.Logging
             }
 
             // No result set is built, so callers receive null along with the ignored status.
-            return (ActionResultStatus.UNSUPPORTED_ACTION_IGNORE, null);
+            return (ActionResultStatus.Incapable, null);
         }
 
         /// <summary>
@@ -660,7 +660,7 @@ namespace Draritix.Data.Windows.Providers.Logging
         /// <param name="pagingSteps">Suggested paginign steps; use rows (can be null).</param>
         /// <param name="fetchCount">Whether to fetch a record count as an approximation of the number of records.</param>
         /// <returns>Tuple with the status, the result set and the source record count.</returns>
-        protected override (ActionResultStatus sourceResultStatus, ResultSet resultSet, Int64 sourceRecordCount)
+        protected override (ActionResultStatus, ResultSet, Int64)
         FetchInternal(
             GlobalState      owner                   ,
             ExecutionOptions executionOptions        ,
@@ -704,7 +704,7 @@ namespace Draritix.Data.Windows.Providers.Logging
             );
 
             // No rows are fetched, so the result set is null and the source record count is -1.
-            return (ActionResultStatus.UNSUPPORTED_ACTION_IGNORE, null, -1);
+            return (ActionResultStatus.Incapable, null, -1);
         }
 
         /// <summary>
@@ -719,7 +719,7 @@ namespace Draritix.Data.Windows.Providers.Logging
         /// <param name="identifiedBy">Qualification method of the field set.</param>
         /// <param name="attachTo">Field serving as the next qualification.</param>
         /// <returns>Result status of the action</returns>
-        public override (ActionResultStatus actionResultStatus, InsertResponse insertResult)
+        public override (ActionResultStatus, InsertResponse)
         Insert(
             GlobalState           owner                   ,
             ExecutionOptions      executionOptions        ,
@@ -775,7 +775,7 @@ namespace Draritix.Data.Windows.Providers.Logging
             );
 
             // No insert happens, so the insert response is null.
-            return (ActionResultStatus.UNSUPPORTED_ACTION_IGNORE, null);
+            return (ActionResultStatus.Incapable, null);
         }
 
         /// <summary>
@@ -792,7 +792,7 @@ namespace Draritix.Data.Windows.Providers.Logging
         /// <param name="identifiedBy">Qualification method of the field set.</param>
         /// <param name="attachTo">Field serving as the next qualification.</param>
         /// <returns>Tuple with both a completion status and the insert response.</returns>
-        public override (ActionResultStatus sourceResultStatus, InsertResponse insertResponse)
+        public override (ActionResultStatus, InsertResponse)
         InsertReturnAffectedCount(
             GlobalState      owner                          ,
             ExecutionOptions executionOptions               ,
@@ -845,14 +845,14 @@ namespace Draritix.Data.Windows.Providers.Logging
 
             // This variant reports a failed insert response instead of null, so callers that
             // inspect the response see a failure.
-            return (ActionResultStatus.UNSUPPORTED_ACTION_IGNORE, InsertResponse.ACTION_FAILED);
+            return (ActionResultStatus.Incapable, InsertResponse.ACTION_FAILED);
         }
 
         /// <summary>
         /// Updates all rows with the specified column names and values.
         /// </summary>
         /// <returns>Tuple with the status and the number of updated rows.</returns>
-        public override (ActionResultStatus sourceResultStatus, Int64 affectedRecordCount)
+        public override (ActionResultStatus, Int64)
         Update(
             GlobalState           owner            ,
             ExecutionOptions      executionOptions ,
@@ -878,14 +878,14 @@ namespace Draritix.Data.Windows.Providers.Logging
             );
 
             // No rows are updated, so the count is -1.
-            return (ActionResultStatus.UNSUPPORTED_ACTION_IGNORE, -1);
+            return (ActionResultStatus.Incapable, -1);
         }
 
         /// <summary>
         /// Deletes all rows.
         /// </summary>
         /// <returns>Tuple with the status and the number of deleted rows.</returns>
-        public override (ActionResultStatus sourceResultStatus, Int64 affectedRecordCount)
+        public override (ActionResultStatus, Int64)
         Delete(
             GlobalState           owner            ,
             ExecutionOptions      executionOptions ,
@@ -908,7 +908,7 @@ namespace Draritix.Data.Windows.Providers.Logging
             );
 
             // No rows are deleted, so the count is -1.
-            return (ActionResultStatus.UNSUPPORTED_ACTION_IGNORE, -1);
+            return (ActionResultStatus.Incapable, -1);
         }
 
         /// <summary>
@@ -921,7 +921,7 @@ namespace Draritix.Data.Windows.Providers.Logging
         /// <param name="actionSql">Provider specific action (such as an API request).</param>
         /// <param name="callSafeNameOverrule">Optional name for error reporting.</param>
         /// <returns>Tuple with both a completion status and the number of affected records.</returns>
-        public override (ActionResultStatus sourceResultStatus, Int64 affectedRecordCount)
+        public override (ActionResultStatus, Int64)
         PassthroughSqlAction(
             GlobalState       owner                   ,
             ExecutionOptions  executionOptions        ,
@@ -958,7 +958,7 @@ namespace Draritix.Data.Windows.Providers.Logging
             }
 
             // No action runs, so the count is -1.
-            return (ActionResultStatus.UNSUPPORTED_ACTION_IGNORE, -1);
+            return (ActionResultStatus.Incapable, -1);
         }
 
         /// <summary>
@@ -971,7 +971,7 @@ namespace Draritix.Data.Windows.Providers.Logging
         /// <param name="actionSql">Provider specific action (such as an API request).</param>
         /// <param name="callSafeNameOverrule">Optional name for error reporting.</param>
         /// <returns>Tuple with both a completion status and the value returned from the template.</returns>
-        public override (ActionResultStatus sourceResultStatus, Object value)
+        public override (ActionResultStatus, Object)
         PassthroughSqlActionScalar(
             GlobalState      owner                  ,
             ExecutionOptions executionOptions       ,
@@ -1020,7 +1020,7 @@ namespace Draritix.Data.Windows.Providers.Logging
             );
 
             // No value is produced, so callers receive null.
-            return (ActionResultStatus.UNSUPPORTED_ACTION_IGNORE, null);
+            return (ActionResultStatus.Incapable, null);
         }
 
         /// <summary>
@@ -1033,7 +1033,7 @@ namespace Draritix.Data.Windows.Providers.Logging
         /// <param name="actionSql">Provider specific action (such as an API request).</param>
         /// <param name="callSafeNameOverrule">Optional name for error reporting.</param>
         /// <returns>Tuple with both a completion status and the result set.</returns>
-        public override (ActionResultStatus sourceResultStatus, ResultSet resultSet)
+        public override (ActionResultStatus, ResultSet)
         PassthroughSqlActionTable(
             GlobalState      owner                  ,
             ExecutionOptions executionOptions       ,
@@ -1073,7 +1073,7 @@ namespace Draritix.Data.Windows.Providers.Logging
             }
 
             // No result set is built, so callers receive null.
-            return (ActionResultStatus.UNSUPPORTED_ACTION_IGNORE, null);
+            return (ActionResultStatus.Incapable, null);
         }
 
         /// <summary>
@@ -1084,7 +1084,7 @@ namespace Draritix.Data.Windows.Providers.Logging
         /// <summary>
         /// Returns a list of available partitions for the current user in the database.
         /// </summary>
-        public override (ActionResultStatus sourceResultStatus, PartitionInfo result)
+        public override (ActionResultStatus, PartitionInfo)
         GetPartitionsUncached(
             GlobalState      owner                        , 
             ExecutionOptions executionOptions             , 
@@ -1096,7 +1096,7 @@ namespace Draritix.Data.Windows.Providers.Logging
             // when no list is available.
             AddTrace("GetPartitions");
 
-            return (ActionResultStatus.UNSUPPORTED_ACTION_IGNORE, null);
+            return (ActionResultStatus.Incapable, null);
         }
 
         /// <summary>
@@ -1116,7 +1116,7 @@ namespace Draritix.Data.Windows.Providers.Logging
             AddTrace("SetSelectedPartitions");
 
             // The partition selection is left unchanged.
-            return ActionResultStatus.UNSUPPORTED_ACTION_IGNORE;
+            return ActionResultStatus.Incapable;
         }
 
         /// <summary>
@@ -1129,7 +1129,7 @@ namespace Draritix.Data.Windows.Providers.Logging
         /// <param name="actionSql">SQL statement to execute.</param>
         /// <param name="parameters">Any optional bind variables.</param>
         /// <returns>Database columns implied by the query.</returns>
-        public override (ActionResultStatus sourceResultStatus, DatabaseColumnDefinitionCollection databaseColumnDefinitionCollection)
+        public override (ActionResultStatus, DatabaseColumnDefinitionCollection)
         GetQueryMetadata(
             GlobalState      owner                        , 
             ExecutionOptions executionOptions             , 
@@ -1173,7 +1173,7 @@ namespace Draritix.Data.Windows.Providers.Logging
             }
 
             // No column definitions are derived, so callers receive null.
-            return (ActionResultStatus.UNSUPPORTED_ACTION_IGNORE, null);
+            return (ActionResultStatus.Incapable, null);
         }
 
         /// <summary>
@@ -1183,7 +1183,7 @@ namespace Draritix.Data.Windows.Providers.Logging
         /// <param name="executionOptions">Execution execution options to apply.</param>
         /// <param name="sqlExecutionStep">SQL/DML execution state.</param>
         /// <returns>Tuple with the status and the database metadata.</returns>
-        public override (ActionResultStatus sourceResultStatus, DatabaseMetadata result)
+        public override (ActionResultStatus, DatabaseMetadata)
         GetDatabaseMetadata(
             GlobalState      owner                        , 
             ExecutionOptions executionOptions             , 
@@ -1192,13 +1192,13 @@ namespace Draritix.Data.Windows.Providers.Logging
             // No metadata object is created, so callers receive null.
             AddTrace("GetDatabaseMetadata");
 
-            return (ActionResultStatus.UNSUPPORTED_ACTION_IGNORE, null);
+            return (ActionResultStatus.Incapable, null);
         }
 
         /// <summary>
         /// Gets object metadata for the specified object, this may also contain a simple verification and corrections to the name.
         /// </summary>
-        public override (ActionResultStatus sourceResultStatus, DataContainerColumnMetadata result, String _1, String _2, String _3) 
+        public override (ActionResultStatus, DataContainerColumnMetadata, String, String, String) 
         GetObjectMetadata(
             GlobalState           owner                  , 
             ExecutionOptions      executionOptions       , 
@@ -1219,7 +1219,7 @@ namespace Draritix.Data.Windows.Providers.Logging
             );
 
             // All metadata and name parts are null, whatever the object name.
-            return (ActionResultStatus.UNSUPPORTED_ACTION_IGNORE, null, null, null, null);
+            return (ActionResultStatus.Incapable, null, null, null, null);
         }
 
         private void Initialize(GlobalState owner, ExecutionOptions executionOptions)

@@ -368,7 +368,7 @@ catch (Exception ex)
         /// <param name="sqlExecutionStep">Execution step to register the partitions in.</param>
         /// <param name="failWhenPartitionListNotAvailable">Fail when the provider does not supply partition information.</param>
         /// <returns>List of partitions.</returns>
-        public override (ActionResultStatus resultStatus, PartitionInfo partitions)
+        public override (ActionResultStatus, PartitionInfo)
             GetPartitionsUncached(
                 GlobalState owner,
                 ExecutionOptions executionOptions,

@@ -377,7 +377,7 @@ namespace Draritix.Data.Windows.Providers.OracleManaged
         /// <summary>
         /// Returns the minimum required version of the server or NULL if no minimum.
         /// </summary>
-        protected override (int version, int release)? MinimumSupportedDatabaseVersion => OracleProviderUtility.MINIMUM_SUPPORTED_VERSION;
+        protected override (int, int)? MinimumSupportedDatabaseVersion => OracleProviderUtility.MINIMUM_SUPPORTED_VERSION;
 
         /// <summary>
         /// Whether RDBMS is supported as data cache backing database.

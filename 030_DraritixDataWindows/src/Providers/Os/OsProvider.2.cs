@@ -11,7 +11,7 @@ namespace Draritix.Data.Windows.Providers.Os
     /// <summary>OS access provider.</summary>
     public partial class OsProvider : GenericServiceDataProvider
     {
-        protected override ( ActionResultStatus ActionResultStatus, YieldedResultSet YieldedResultSet) FetchYieldUnfilteredInternal (
+        protected override (ActionResultStatus, YieldedResultSet) FetchYieldUnfilteredInternal (
             GlobalState owner,
             ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep,
@@ -103,7 +103,7 @@ namespace Draritix.Data.Windows.Providers.Os
 
                     yieldedResultSet.Data = new[] { new PartitionData(owner, executionOptions, DataContainerId, Abbreviation, "DEFAULT", this, allFiles.Select(context.CreateStringRow).ToAsyncEnumerable()) };
 
-                    actionResult = ActionResultStatus.Succes;
+                    actionResult = ActionResultStatus.Successful;
 
                     break;
                 }
@@ -132,7 +132,7 @@ namespace Draritix.Data.Windows.Providers.Os
 
                     int columnOffset = 0;
 
-                    yieldedResultSet.Fields.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, columnOffset++, ActionName, "string", "varchar2", isNullable: false));
+                    yieldedResultSet.Fields.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, columnOffset++, ActionName, "string", "varchar2", nullable: false));
                     yieldedResultSet.Fields.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, columnOffset++, FilePathSourceName, "string", "varchar2"));
                     yieldedResultSet.Fields.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, columnOffset++, FilePathTargetName, "string", "varchar2"));
                     yieldedResultSet.Fields.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, columnOffset++, StartTimeName, "datetime", "datetime"));
@@ -146,7 +146,7 @@ namespace Draritix.Data.Windows.Providers.Os
                     // stay in the order CreateFileActionRow fills them.
                     yieldedResultSet.Data = new[] { new PartitionData(owner, executionOptions, DataContainerId, Abbreviation, "DEFAULT", this, FileActions.Select(context.CreateFileActionRow).ToAsyncEnumerable()) };
 
-                    actionResult = ActionResultStatus.Succes;
+                    actionResult = ActionResultStatus.Successful;
 
                     break;
                 }
@@ -195,7 +195,7 @@ namespace Draritix.Data.Windows.Providers.Os
                     {
                         byte[] fileBytes = FileBasicUtility.ReadAllBytesFromFile(owner, executionOptions, filePath);
 
-                        actionResult = ActionResultStatus.Succes;
+                        actionResult = ActionResultStatus.Successful;
 
                         // The whole file is loaded into memory as one blob cell; the file path is
                         // the first column.
@@ -208,7 +208,7 @@ namespace Draritix.Data.Windows.Providers.Os
                     {
                         if (ignoreErrors)
                         {
-                            actionResult = ActionResultStatus.Succes;
+                            actionResult = ActionResultStatus.Successful;
 
                             // With IgnoreErrors a missing file still yields one row, holding the
                             // path and a null content cell, so callers can tell which file was
@@ -287,7 +287,7 @@ namespace Draritix.Data.Windows.Providers.Os
 
                     // Set before the existence check; only the missing-file branch without
                     // IgnoreErrors overrides it.
-                    actionResult = ActionResultStatus.Succes;
+                    actionResult = ActionResultStatus.Successful;
 
                     ( int                        maxParallelism,
                                                  _ ) = GetMaximumNumberPartitionWorkers(owner, executionOptions);
@@ -315,7 +315,7 @@ namespace Draritix.Data.Windows.Providers.Os
                     {
                         if (ignoreErrors)
                         {
-                            actionResult = ActionResultStatus.Succes;
+                            actionResult = ActionResultStatus.Successful;
 
                             yieldedResultSet.Data = new[] { new PartitionData(owner, executionOptions, DataContainerId, Abbreviation, "DEFAULT", this, new SparseArray[] {
 
@@ -327,7 +327,7 @@ namespace Draritix.Data.Windows.Providers.Os
                             // Unlike ReadFile, a missing file without IgnoreErrors returns Failure
                             // with no result set instead of throwing; the audit below then
                             // receives a null result set.
-                            actionResult     = ActionResultStatus.Failure;
+                            actionResult     = ActionResultStatus.Error;
                             yieldedResultSet = null;
                         }
                     }
@@ -413,7 +413,7 @@ namespace Draritix.Data.Windows.Providers.Os
 
                     yieldedResultSet.Data = new[] { new PartitionData(owner, executionOptions, DataContainerId, Abbreviation, "DEFAULT", this, new ISparseArray[] { sparsArray }.ToAsyncEnumerable()) };
 
-                    actionResult = ActionResultStatus.Succes;
+                    actionResult = ActionResultStatus.Successful;
                     break;
                 }
 
@@ -432,7 +432,7 @@ namespace Draritix.Data.Windows.Providers.Os
                     string  textContent       = DataBasicUtility.ConvertToString(owner, executionOptions, parameters.GetValueOrDefault(owner, executionOptions, CsvFormat));
                     int?    maxFieldCount     = DataUtility.ConvertToInt32(owner, executionOptions, parameters.GetValueOrDefault(owner, executionOptions, MaxEntriesPerRowName));
 
-                    actionResult = ActionResultStatus.Succes;
+                    actionResult = ActionResultStatus.Successful;
 
                     ( int                        maxParallelism,
                                                  _ ) = GetMaximumNumberPartitionWorkers(owner, executionOptions);
@@ -487,7 +487,7 @@ namespace Draritix.Data.Windows.Providers.Os
 
                     yieldedResultSet = new YieldedResultSet(owner, executionOptions, Manager, PageSize, maxParallelism);
 
-                    actionResult = ActionResultStatus.Succes;
+                    actionResult = ActionResultStatus.Successful;
 
                     yieldedResultSet.Fields = dataContainer.GetFields(owner, executionOptions, sqlExecutionStep);
 
@@ -672,7 +672,7 @@ namespace Draritix.Data.Windows.Providers.Os
 
                     yieldedResultSet.Data = new[] { new PartitionData(owner, executionOptions, DataContainerId, Abbreviation, "DEFAULT", this, allDirectories.Select(context.CreateValueRow).ToAsyncEnumerable()) };
 
-                    actionResult = ActionResultStatus.Succes;
+                    actionResult = ActionResultStatus.Successful;
 
                     break;
                 }

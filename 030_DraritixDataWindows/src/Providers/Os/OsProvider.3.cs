@@ -29,7 +29,7 @@ namespace Draritix.Data.Windows.Providers.Os
         /// </param>
         /// <param name="attachTo">Data source to use.</param>
 
-        public override (ActionResultStatus resultStatus, InsertResponse insertResponse) InsertReturnAffectedCount(
+        public override (ActionResultStatus, InsertResponse) InsertReturnAffectedCount(
             GlobalState owner,
             ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep,
@@ -130,8 +130,8 @@ namespace Draritix.Data.Windows.Providers.Os
                             filePath,
                             overwriteExisting,
                             retryCount,
-                            retryOperationWaitMsec,
-                            retryIntervalMsec,
+                            (int)retryOperationWaitMsec,
+                            (int)retryIntervalMsec,
                             "Insert on " + tableName + " removes file " + filePath,
                             true);
 
@@ -149,7 +149,7 @@ namespace Draritix.Data.Windows.Providers.Os
                                 null,
                                 null));
 
-                        resultStatus          = ActionResultStatus.Ok;
+                        resultStatus          = ActionResultStatus.Successful;
                         response.RowsInserted = 1;
                         break;
 
@@ -195,7 +195,7 @@ namespace Draritix.Data.Windows.Providers.Os
                                 filePathTarget,
                                 null));
 
-                        resultStatus          = ActionResultStatus.Ok;
+                        resultStatus          = ActionResultStatus.Successful;
                         response.RowsInserted = 1;
                         break;
 
@@ -263,7 +263,7 @@ namespace Draritix.Data.Windows.Providers.Os
                         finally
                         {
                             ManagedFilesUtility.RegisterFileCopy(
-                                owner, executionOptions, ManagedFileTypes.Modifiable, "itgenopr031",
+                                owner, executionOptions, ManagedFileTypes.FileTransfers, "itgenopr031",
                                 filePathSource, filePathTarget, copyFileSizeBytes, false, copyException);
 
                             span                     = DateTime.UtcNow - actionStartedUtc;
@@ -291,7 +291,7 @@ namespace Draritix.Data.Windows.Providers.Os
                             }
                         }
 
-                        resultStatus          = ActionResultStatus.Ok;
+                        resultStatus          = ActionResultStatus.Successful;
                         response.RowsInserted = 1;
                         break;
 
@@ -339,7 +339,7 @@ namespace Draritix.Data.Windows.Providers.Os
                                 filePathTarget,
                                 null));
 
-                        resultStatus          = ActionResultStatus.Ok;
+                        resultStatus          = ActionResultStatus.Successful;
                         response.RowsInserted = 1;
                         break;
 
@@ -397,7 +397,7 @@ namespace Draritix.Data.Windows.Providers.Os
                                 filePath,
                                 null));
 
-                        resultStatus          = ActionResultStatus.Ok;
+                        resultStatus          = ActionResultStatus.Successful;
                         response.RowsInserted = 1;
                         break;
 

@@ -150,10 +150,10 @@ namespace Draritix.Data.Windows.Providers.Os
             null;
 
         /// <inheritdoc/>
-        public override Editability UserLogonCodeMode => Editability.NotAvailable;
+        public override Editability UserLogonCodeMode => Editability.Hidden;
 
         /// <inheritdoc/>
-        public override Editability PasswordMode => Editability.NotAvailable;
+        public override Editability PasswordMode => Editability.Hidden;
 
         /// <inheritdoc/>
         public override Guid DefaultConnectionId =>
@@ -364,7 +364,7 @@ namespace Draritix.Data.Windows.Providers.Os
             if (objectDefinition is { SchemaName: cSchema })
             {
                 var OpenStatus
-                    = ActionResultStatus.HandledCompleteScan;
+                    = ActionResultStatus.Successful;
 
                 YieldedResultSet OpenResult;
 
@@ -401,7 +401,7 @@ namespace Draritix.Data.Windows.Providers.Os
                       bool okay = false;
 
                       var wmiRows = WmiUtility.GetWmiRows(owner, executionOptions, objectQuery);
-                      ResultSet resultSet = new ResultSet(owner, executionOptions, Manager, "itgenwmr011", QueryTreeType.ControlProvider);
+                      ResultSet resultSet = new ResultSet(owner, executionOptions, Manager, "itgenwmr011", QueryTreeType.InternalProvider);
 
                       // All rows in the same collection; all need all the columns.
                       //
@@ -429,7 +429,7 @@ namespace Draritix.Data.Windows.Providers.Os
                               // value at position i.
                               if (first)
                               {
-                                resultSet.Fields.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, i, propertyColumn.Name));
+                                resultSet.Fields.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, propertyColumn.Name, position: i));
                               }
 
                               // The value is read by property name and converted to the .NET type
@@ -541,7 +541,7 @@ namespace Draritix.Data.Windows.Providers.Os
                         );
                       }
 
-                      OpenStatus = ActionResultStatus.HandledCompleteScan;
+                      OpenStatus = ActionResultStatus.Successful;
                       OpenResult = resultSet.ToYieldedResultSet(owner, executionOptions, Manager, this);
                     }
                     finally
@@ -554,7 +554,7 @@ namespace Draritix.Data.Windows.Providers.Os
                 {
                     // A closed provider reports the request as not handled and returns no result
                     // instead of throwing.
-                    OpenStatus = ActionResultStatus.NotHandled;
+                    OpenStatus = ActionResultStatus.Incapable;
 
                     DraritixTrace.WriteLine
                         (owner
@@ -787,7 +787,7 @@ namespace Draritix.Data.Windows.Providers.Os
               }
               return (value as string) ?? value.ToString();
           }
-            var type = DotnetDataType.GetType(owner, executionOptions, typeDotnet);
+            var type = DotnetDataType.GetType(owner, executionOptions, typeDotnet, false);
             
             // Values already of the target type are returned as they are, avoiding a conversion.
             if (value.GetType() == type)
@@ -885,7 +885,7 @@ namespace Draritix.Data.Windows.Providers.Os
         {
           // Partitions are not supported, so the result carries no partition list.
           return
-                (ActionResultStatus.HandledCompleteScan, new PartitionInfo(owner, executionOptions, Manager, this, null)
+                (ActionResultStatus.Successful, new PartitionInfo(owner, executionOptions, Manager, this, null, null)
                 );
 
         }
@@ -969,17 +969,26 @@ namespace Draritix.Data.Windows.Providers.Os
                       "system view",
                       "System view used for automation",
                       objectName,
-                      null, null, null, null
+                      null, null, null, null,
+                      null, null, null, null, true, false, false, false, null, null, null, false, null, null, null, null, null, null,
+                      getFieldsFunc: getViewFieldsDelegate
                      )
-                     {
-                         GetViewFieldsDelegate = getViewFieldsDelegate
-                     }
                 );
             }
           }
         }
         #endregion Metadata Retrieval
         #endregion Schema Metadata
+
+        /// <summary>
+        /// The fields of a default view: those of its WMI class.
+        /// </summary>
+        private DatabaseColumnDefinitionCollection GetViewFields(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectDefinition objectDefinition)
+        {
+            int idCounter = 0;
+            GetObjectDefinitionFields(owner, executionOptions, sqlExecutionStep, objectDefinition, ref idCounter, out DatabaseColumnDefinitionCollection result);
+            return result;
+        }
 
         /// <inheritdoc/>
         protected override void AddProviderPropertiesToException(

@@ -23,7 +23,7 @@ public partial class OutlookProvider
     : GenericServiceDataProvider
 {
     /// <inheritdoc />
-    public override (ActionResultStatus result, PartitionInfo value) GetPartitionsUncached(GlobalState owner,
+    public override (ActionResultStatus, PartitionInfo) GetPartitionsUncached(GlobalState owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep sqlExecutionStep,
         bool failWhenPartitionListNotAvailable)
