@@ -609,6 +609,14 @@ namespace Draritix.Data.Windows.Providers.Os
                 return true;
             }
 
+            return GetWmiClassFields(owner, executionOptions, objectDefinition, out result);
+        }
+
+        /// <summary>
+        /// The fields of the object's WMI class, read from the class's properties; false when it has none.
+        /// </summary>
+        private bool GetWmiClassFields(GlobalState owner, ExecutionOptions executionOptions, ObjectDefinition objectDefinition, out DatabaseColumnDefinitionCollection result)
+        {
           // The class handle is disposed when the method returns, including when an exception is
           // thrown.
           string className = objectDefinition.TableName;
@@ -969,7 +977,7 @@ namespace Draritix.Data.Windows.Providers.Os
                       "system view",
                       "System view used for automation",
                       objectName,
-                      null, null, null, null,
+                      null, null, objectName, objectName,
                       null, null, null, null, true, false, false, false, null, null, null, false, null, null, null, null, null, null,
                       getFieldsFunc: getViewFieldsDelegate
                      )
@@ -985,8 +993,7 @@ namespace Draritix.Data.Windows.Providers.Os
         /// </summary>
         private DatabaseColumnDefinitionCollection GetViewFields(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectDefinition objectDefinition)
         {
-            int idCounter = 0;
-            GetObjectDefinitionFields(owner, executionOptions, sqlExecutionStep, objectDefinition, ref idCounter, out DatabaseColumnDefinitionCollection result);
+            GetWmiClassFields(owner, executionOptions, objectDefinition, out DatabaseColumnDefinitionCollection result);
             return result;
         }
 
