@@ -17,19 +17,10 @@ namespace Draritix.Data.Windows.Providers.OracleManaged
     /// <summary>
     /// Provider for Oracle ADO .NET Managed based data source.
     /// </summary>
-    public class OracleManagedProvider: AnsiSqlProviderBaseAutoResolve
+    public partial class OracleManagedProvider: AnsiSqlProviderBaseAutoResolve
     {
-        /// <summary>
-        /// Returns the provider name.
-        /// </summary>
-        public override string
-            Name
-        {
-            get
-            {
-                return "Oracle-Managed";
-            }
-        }
+        // The provider's name is OracleManagedProvider.cs's (OracleManaged), under which it is registered; this file's
+        // other version of it ("Oracle-Managed") is not built.
 
 
         /// <summary>
@@ -379,12 +370,13 @@ catch (Exception ex)
             // whatever failWhenPartitionListNotAvailable says.
             return
                 (
-                    ActionResultStatus.Success,
+                    ActionResultStatus.Successful,
                     new PartitionInfo(
                         owner,
                         executionOptions,
                         Manager,
                         this,
+                        null,
                         null)
                 );
         }
@@ -417,6 +409,7 @@ catch (Exception ex)
                     executionOptions,
                     Manager,
                     this,
+                    null,
                     null);
         }
 
@@ -789,7 +782,7 @@ and   s.table_name   = t.object_name
                             }
 
                             // An equality on the primary key field sets ordered.
-                            if (sf.CompareOperator == CompareOperator.Equal &&
+                            if (sf.CompareOperator == CompareOperator.Equals &&
                                 sf.Field == entityFields.GetPrimaryKeyField(owner, executionOptions))
                             {
                                 convertSingleFilterToOrdered = true;
@@ -798,7 +791,7 @@ and   s.table_name   = t.object_name
 
                             // An equality on the only natural key field sets ordered; a natural
                             // key of two or more fields never does.
-                            if (sf.CompareOperator == CompareOperator.Equal)
+                            if (sf.CompareOperator == CompareOperator.Equals)
                             {
                                 var naturalKeys = entityFields.GetNaturalKeyFields(owner, executionOptions);
                                 if (naturalKeys != null && naturalKeys.Count == 1 &&

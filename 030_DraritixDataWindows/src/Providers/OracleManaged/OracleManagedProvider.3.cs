@@ -143,7 +143,8 @@ namespace Draritix.Data.Windows.Providers.OracleManaged
                         null,
                         null,    // frameworkSchema
                         false,   // cache mechanism enabled
-                        null     // select statement
+                        null,    // select statement
+                        null, null, null, null, null, null
                       );
 
                     GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep, connection)

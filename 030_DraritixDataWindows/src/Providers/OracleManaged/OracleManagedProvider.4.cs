@@ -63,7 +63,7 @@ namespace Draritix.Data.Windows.Providers.OracleManaged
 
         if (SetClientIdAsDraritixSessionId)
         {
-          IUserInformation userInformation = GetUserInformation(owner, executionOptions);
+          UserInformation userInformation = GetUserInformation(owner, executionOptions);
 
           // If no user information is available, the null-conditional yields null. String
           // concatenation treats null as empty, so the value still starts with "@bribetra:" followed by
@@ -228,7 +228,7 @@ namespace Draritix.Data.Windows.Providers.OracleManaged
       if (e != null)
       {
         DatabaseMessage databaseMessage =
-          new DatabaseMessage(autoGlobalState, defaultExecutionOptions, DatabaseMessageType.Information, e.Source, null, e.Message);
+          new DatabaseMessage(autoGlobalState, defaultExecutionOptions, DatabaseMessageType.Notification, e.Source, null, e.Message);
 
         RegisterDatabaseMessage(autoGlobalState, defaultExecutionOptions, databaseMessage);
       }

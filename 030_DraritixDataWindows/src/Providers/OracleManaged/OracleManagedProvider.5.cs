@@ -253,7 +253,7 @@ public partial class OracleManagedProvider : AnsiSqlProviderBaseAutoResolve
             !(sqlNow?.Contains(@"select ") == true &&
               sqlNow.Contains(@" from sys.dual")))
         {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Query executed identical statements already {LastActionSqlIdenticalCount:N0} times in a row previously. Possible 'select fields' issue with query: {sqlNow}", "itgenora157", logLevel: LoggingLevel.Warning, numberOfNetwork: LastActionSqlIdenticalCount); // Test: TST-029211.
+            DraritixTrace.WriteLine(owner, executionOptions, $"Query executed identical statements already {LastActionSqlIdenticalCount:N0} times in a row previously. Possible 'select fields' issue with query: {sqlNow}", "itgenora157", logLevel: LoggingLevel.Warning, quantity: LastActionSqlIdenticalCount); // Test: TST-029211.
         }
     }
 
@@ -580,7 +580,7 @@ begin");
         }
         catch (Exception ex)
         {
-            throw new ValidationException(owner, executionOptions, "itgenora048", Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ora048_user_message_par1").FormatSafe(tableSpecification.Name), context: tableSpecification.Context, innerException: ex);
+            throw new ValidationException(owner, executionOptions, "itgenora048", Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_ora048_user_message_par1").FormatSafe(tableSpecification.Name), innerException: ex);
         }
     }
 
@@ -652,6 +652,6 @@ begin");
 
         DraritixTrace.WriteLine(owner, executionOptions, "Ensure table dropped not possible since provider not open.", "itgenora165", logLevel: LoggingLevel.Warning);
 
-        return ActionResultStatus.Failed;
+        return ActionResultStatus.Error;
     }
 }

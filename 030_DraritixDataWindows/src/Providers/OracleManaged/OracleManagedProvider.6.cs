@@ -110,7 +110,7 @@ namespace Draritix.Data.Windows.Providers.OracleManaged
           DraritixTrace.WriteLine(owner, executionOptions, "Maintain view not possible since provider not open.", "itgenora166", loggingLevel: LoggingLevel.Warning);
 
           rowsAffected = -1;
-          return ActionResultStatus.FAIL;
+          return ActionResultStatus.Error;
         }
       }
 

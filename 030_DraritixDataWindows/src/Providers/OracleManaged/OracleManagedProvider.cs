@@ -260,12 +260,12 @@ namespace Draritix.Data.Windows.Providers.OracleManaged
         /// <summary>
         /// User logon code alteration mode if not overridden in the connection string.
         /// </summary>
-        public override Editability UserLogonCodeMode => Editability.NotEditable;
+        public override Editability UserLogonCodeMode => Editability.ReadOnly;
 
         /// <summary>
         ///  Password alteration mode if not overridden in the connection string.
         /// </summary>
-        public override Editability PasswordMode => Editability.NotEditable;
+        public override Editability PasswordMode => Editability.ReadOnly;
 
         /// <summary>
         /// Identifier of this connection within the framework.
@@ -353,7 +353,7 @@ namespace Draritix.Data.Windows.Providers.OracleManaged
         /// <param name="owner">Owner of database resources.</param>
         /// <param name="executionOptions">Options controlling the execution of the query/command.</param>
         /// <returns>Maximum or null when no limitation is known.</returns>
-        public override int? GetMaximumNumberOfParallelNativeCallRequests(
+        public override int GetDefaultMaximumNumberOfParallelNativeCallRequests(
             GlobalState owner,
             ExecutionOptions executionOptions
             )
@@ -493,7 +493,7 @@ namespace Draritix.Data.Windows.Providers.OracleManaged
 
                     // The drain reports zero rows because output lines are forwarded to listeners,
                     // not counted as result rows.
-                    io.Complete(owner, executionOptions, success: true, rowCount: 0);
+                    io.Complete(owner, executionOptions, successful: true, errorMessage: null, errorMessageCode: null, rowCount: 0);
                 }
             }
             catch (Exception ex)
@@ -635,14 +635,14 @@ namespace Draritix.Data.Windows.Providers.OracleManaged
                     }
                     // Success is completed only after the reader is disposed, so the row count
                     // covers the whole read.
-                    io.Complete(owner, executionOptions, success: true, rowCount: rowCount);
+                    io.Complete(owner, executionOptions, successful: true, errorMessage: null, errorMessageCode: null, rowCount: rowCount);
                 }
 
                 // The second query is wrapped so that any failure is only traced; the user
                 // information is still built from the first query.
                 try
                 {
-                    using IDbCommand sessionIdCommand = CreateCommand(owner, executionOptions, sqlExecutionStep, connection);
+                    using IDbCommand sessionIdCommand = CreateCommand(owner, executionOptions, sqlExecutionStep, connection, null);
                     {
                         const string statement =
                             "select /* itgenora092 */ sys_context('USERENV', 'SERVER_HOST'), sys_context('USERENV', 'DB_UNIQUE_NAME'), sys_context('USERENV', 'SID') from dual";
@@ -706,7 +706,7 @@ namespace Draritix.Data.Windows.Providers.OracleManaged
                             throw;
                         }
 
-                        io.Complete(owner, executionOptions, success: true, rowCount: rowCount);
+                        io.Complete(owner, executionOptions, successful: true, errorMessage: null, errorMessageCode: null, rowCount: rowCount);
                     }
                 }
                 catch (Exception ex)
@@ -811,7 +811,7 @@ namespace Draritix.Data.Windows.Providers.OracleManaged
             {
                 // Every failure to obtain the factory is wrapped in one SQL exception with code
                 // itgenora008, naming the provider invariant name in the user message.
-                ITranslator translator = Draritix.Basics.Helpers.Translations;
+                ITranslator translator = (ITranslator)Draritix.Basics.Helpers.Translations;
 
                 throw new DraritixSqlException(
                           owner
@@ -890,7 +890,7 @@ begin";
 
                 // Fields are enumerated before the first Read so the result set has its columns
                 // even when the reader returns no rows.
-                EnumerateFields(owner, executionOptions, sqlExecutionStep, connection, dataReader, resultSet.Fields);
+                EnumerateFields(owner, executionOptions, sqlExecutionStep, connection, dataReader, resultSet.Fields, null);
 
                 // The field count is read once and passed to every row read instead of being
                 // queried per row.

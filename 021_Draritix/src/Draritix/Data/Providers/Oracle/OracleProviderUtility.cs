@@ -8,7 +8,7 @@ namespace Draritix.Data.Providers.Oracle;
 /// <summary>
 /// The Oracle dialect of the provider as plain functions: statements, keys, names and limits.
 /// </summary>
-public static class OracleProviderUtility
+public static partial class OracleProviderUtility
 {
     /// <summary>
     /// Oldest release supported: 12.1 (all_users.oracle_maintained, offset/fetch paging).
