@@ -328,6 +328,22 @@ namespace Draritix.Producer
                 Dictionary<string, Type> providers = new Dictionary<string, Type> { { "DraritixProducer", typeof(DraritixProducerDataProvider) } };
 #endif
 
+#if NETFRAMEWORK
+                // The Windows programs' providers (030, Draritix.Data.Windows), found by name as the core cannot reference
+                // them; before the core's, as a name already registered is kept: the Windows form of the OS provider is the
+                // one named Os. Their failure is reported, and the core's providers are registered all the same.
+                try
+                {
+                    Type.GetType("Draritix.Data.Windows.Providers.Providers, Draritix.Data.Windows")
+                        ?.GetMethod("Register")
+                        ?.Invoke(null, new object[] { owner, executionOptions, sqlExecutionStep, DataContext.Current.GetConnectionManager(owner, executionOptions), false, null });
+                }
+                catch (Exception e)
+                {
+                    ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, e);
+                }
+#endif
+
                 // The connection manager is cast to IProviderManager. If it is not one, the cast
                 // throws, and the catch below reports the error instead of passing it on.
                 Draritix.Data.Core.Providers.Providers.Register(

@@ -9,6 +9,8 @@ namespace Draritix.Data.Querying { }
 namespace Draritix.Data.Subquery { }
 namespace Draritix.Data.Types { }
 namespace Draritix.Data.Query { }
+namespace Draritix.Data.Query.ADO { }
+namespace Draritix.Data.Query.Windows { }
 namespace Draritix.Data.Remote { }
 namespace Draritix.Data.Providers.Framework { }
 namespace Draritix.Data.Providers.Common.Types { }

@@ -35,7 +35,7 @@ namespace Microsoft.Office.Interop.Outlook
     /// <summary>
     /// The host's session (its mail stores); no store stands behind it.
     /// </summary>
-    public class NameSpace
+    public partial class NameSpace
     {
     }
 

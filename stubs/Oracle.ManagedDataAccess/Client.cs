@@ -288,6 +288,8 @@ namespace Oracle.ManagedDataAccess.Client
         public string DataSource => string.Empty;
 
         public string Procedure => string.Empty;
+
+        public bool IsRecoverable => false;
     }
 
     public sealed class OracleBulkCopy : IDisposable

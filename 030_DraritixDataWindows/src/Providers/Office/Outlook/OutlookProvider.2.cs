@@ -34,7 +34,7 @@ namespace Draritix.Data.Windows.Providers.Office.Outlook
     {
       // Reuses the session from OfficeGlobals, and may start a new Outlook instance when none is
       // running.
-      NameSpace oApp = OfficeGlobals.Outlook.GetApplicationSession(owner, executionOptions, Manager, allowNewApplicationInstance: true);
+      NameSpace oApp = OfficeGlobals.Outlook.GetApplicationSession(owner, executionOptions, Manager, throwError: true);
 
       String tableName = requestedObjectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep);
 
@@ -270,7 +270,7 @@ namespace Draritix.Data.Windows.Providers.Office.Outlook
       // Unlike appointments, contacts resolve their fields here from the object definition.
       DatabaseColumnDefinitionCollection requestedObjectDefinitionFields = requestedObjectDefinition.GetFields(owner, executionOptions, sqlExecutionStep);
 
-      NameSpace oApp = OfficeGlobals.Outlook.GetApplicationSession(owner, executionOptions, Manager, allowNewApplicationInstance: true);
+      NameSpace oApp = OfficeGlobals.Outlook.GetApplicationSession(owner, executionOptions, Manager, throwError: true);
       MAPIFolder? folder;
 
       // Same folder resolution as for appointments.

@@ -407,7 +407,7 @@ public partial class OutlookProvider : GenericServiceDataProvider
 
                 // The count is the number of entry ids selected by the query. Items skipped under
                 // ignoreComException still count, because the delete helpers report nothing back.
-                return (ActionResultStatus.Finished, deleteContactEntryIds.Count);
+                return (ActionResultStatus.Successful, deleteContactEntryIds.Count);
 
             case AppointmentsTableName:
                 List<string> deleteAppointmentEntryIds =
@@ -415,7 +415,7 @@ public partial class OutlookProvider : GenericServiceDataProvider
 
                 DeleteAppointment(owner, executionOptions, deleteAppointmentEntryIds, ignoreComException);
 
-                return (ActionResultStatus.Finished, deleteAppointmentEntryIds.Count);
+                return (ActionResultStatus.Successful, deleteAppointmentEntryIds.Count);
 
             case MailsTableName:
                 List<string> deleteMailEntryIds =
@@ -423,7 +423,7 @@ public partial class OutlookProvider : GenericServiceDataProvider
 
                 DeleteMail(owner, executionOptions, deleteMailEntryIds, ignoreComException);
 
-                return (ActionResultStatus.Finished, deleteMailEntryIds.Count);
+                return (ActionResultStatus.Successful, deleteMailEntryIds.Count);
 
             default:
                 return base.Delete(owner, executionOptions, sqlExecutionStep, entityFields, queryObject);

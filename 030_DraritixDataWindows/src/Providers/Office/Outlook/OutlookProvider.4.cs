@@ -6,9 +6,7 @@ using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 
-using AttachmentCollection = Draritix.Data.DataProviders.AttachmentCollection;
-using IApplicationSession = Draritix.Data.OfficeInterface.IApplicationSession;
-using PartitionStatistics = Draritix.Data.DataProviders.PartitionStatistics;
+using PartitionStatistics = Draritix.Data.PartitionStatistics;
 
 namespace Draritix.Data.Windows.Providers.Office.Outlook;
 
@@ -43,7 +41,7 @@ public partial class OutlookProvider
                     "Get partitions uncached not possible since provider not open.",
                     "itgenour055");
 
-                return new(ActionResultStatus.NeedsOpen, null);
+                return new(ActionResultStatus.Disconnected, null);
             }
 
             PartitionCollection partitionList = new PartitionCollection();
@@ -57,7 +55,7 @@ public partial class OutlookProvider
                     owner,
                     executionOptions,
                     Manager,
-                    handleExceptionAsThreadAbort: false,
+                    false,
                     10000);
 
             if (session == null)
@@ -66,7 +64,7 @@ public partial class OutlookProvider
                     executionOptions,
                     "There is no Outlook application session.",
                     "itgenour037");
-                return new(ActionResultStatus.Failed, null);
+                return new(ActionResultStatus.Error, null);
             }
 
             string mailboxServerName;
@@ -99,14 +97,14 @@ public partial class OutlookProvider
                     "itgenour053",
                     loggingLevel: LoggingLevel.Warning);
 
-                return new(ActionResultStatus.Failed, null);
+                return new(ActionResultStatus.Error, null);
             }
 
             DraritixTrace.WriteLine(owner,
                 executionOptions,
                 $"The Exchange mailbox server name is '{mailboxServerName}'.",
                 "itgenour034",
-                detail: mailboxServerName);
+                parameter1: mailboxServerName);
 
             ExchangeMailboxServerName = mailboxServerName;
 
@@ -130,7 +128,7 @@ public partial class OutlookProvider
                 executionOptions,
                 $"The calculated Exchange company name is '{companyName}'.",
                 "itgenour035",
-                detail: companyName);
+                parameter1: companyName);
 
             DefaultExchangeCompanyName = companyName;
 
@@ -173,10 +171,7 @@ public partial class OutlookProvider
                                 false,
                                 isSelected,
                                 isOpenedWhenOpeningAll,
-                                subsidiaryIdentifier: null,
-                                defaultPartitionCurrency,
-                                defaultPartitionRuleSetName,
-                                companyName);
+                                companyName: companyName);
 
                             if (partitionCodeAlreadyFound.TryGetValue(
                                     code,
@@ -191,12 +186,12 @@ public partial class OutlookProvider
                                         executionOptions,
                                         $"Found another store (probably identical) open store that maps to partition '{code}'",
                                         "itgenour052",
-                                        detail: fullIdentifier,
+                                        parameter1: fullIdentifier,
                                         partitionCode: code,
-                                        data1: displayName,
-                                        data2: description,
-                                        data3: knownValue.displayName,
-                                        data4: knownValue.filePath);
+                                        parameter2: displayName,
+                                        parameter3: description,
+                                        parameter4: knownValue.displayName,
+                                        parameter5: knownValue.filePath);
                                 }
                                 else
                                 {
@@ -212,8 +207,8 @@ public partial class OutlookProvider
                                             executionOptions,
                                             "fenladex_sql_our021_user_message_par3")
                                             .FormatSafe(store.FilePath, knownValue.fullIdentifier
-                                                .CutOutWithEllipsis(), fullIdentifier
-                                                .CutOutWithEllipsis()),
+                                                .CutOutWithEllipsis(100), fullIdentifier
+                                                .CutOutWithEllipsis(100)),
                                         ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner,
                                             executionOptions,
                                             "fenladex_sql_our021_hint"),
@@ -338,7 +333,7 @@ public partial class OutlookProvider
                 {
                     var details = StringifyFormat.JoinNull(", ", partitionCodeAlreadyFound.Select(x => x.Value.displayName));
 
-                    DraritixException ex = new DraritixSqlException
+                    DraritixSqlException ex = new DraritixSqlException
                     (
                         owner,
                         executionOptions,
@@ -361,7 +356,7 @@ public partial class OutlookProvider
                     "The Outlook stores could not be established.",
                     "itgenour060");
 
-                return new(ActionResultStatus.Failed, null);
+                return new(ActionResultStatus.Error, null);
             }
 
             // The default selection passed on is exactly the partitions marked selected above, in
@@ -535,7 +530,7 @@ public partial class OutlookProvider
                         results.Add(DataBasicUtility.ConvertToString(owner, executionOptions, filter.Value));
                         return results;
                     }
-                    else if (filter.CompareOperator == CompareOperator.InList && filter.Value is IEnumerable<String> elms)
+                    else if (filter.CompareOperator == CompareOperator.In && filter.Value is IEnumerable<String> elms)
                     {
                         results.AddRange(elms.Select(j => DataBasicUtility.ConvertToString(owner, executionOptions, j)));
                         return results;
@@ -557,7 +552,7 @@ public partial class OutlookProvider
             querySource.SelectFields = new DatabaseColumnList(new[]{idFieldDefinition});
 
             var (result, resultSet, _) =
-                Fetch(owner, executionOptions, sqlExecutionStep, entityFields, querySource, null);
+                Fetch(owner, executionOptions, sqlExecutionStep, entityFields, querySource, null, false, false, 0, false);
 
             // An unsuccessful fetch returns an empty list instead of throwing.
             if (result.IsSuccessState())

@@ -134,9 +134,9 @@ public partial class OutlookProvider : GenericServiceDataProvider
           opts,
           $"Collect shared folders in store '{navigationFolder.DisplayName}'.",
           "itgenour049",
-          sensitiveData: navigationFolder.DisplayName,
-          errorContext: fullObjectName,
-          portionTime: LoggingLevel.Debug);
+          parameter1: navigationFolder.DisplayName,
+          parameter2: fullObjectName,
+          loggingLevel: LoggingLevel.Debug);
 
         Folder folder;
         try
@@ -152,7 +152,7 @@ public partial class OutlookProvider : GenericServiceDataProvider
             opts,
             $"Determination of the folder behind the Outlook navigation folder failed with: {e}. Continue without a folder.",
             "itgenour128",
-            portionTime: LoggingLevel.Error,
+            loggingLevel: LoggingLevel.Error,
             tags: LoggingTags.ExceptionHandlingTags);
 
           folder = null;
@@ -164,9 +164,9 @@ public partial class OutlookProvider : GenericServiceDataProvider
             opts,
             $"Failed collecting shared calendars folders in store '{navigationFolder.DisplayName}'. Exception: {ex}",
             "itgenour050",
-            sensitiveData: navigationFolder.DisplayName,
-            errorContext: fullObjectName,
-            portionTime: LoggingLevel.Debug);
+            parameter1: navigationFolder.DisplayName,
+            parameter2: fullObjectName,
+            loggingLevel: LoggingLevel.Debug);
 
           folder = null;
         }

@@ -215,7 +215,7 @@ namespace Draritix.Data.Windows.Providers.Office.Outlook
                   $"Retrieve page {pageNumber:N0} with mails.",
                   "itgenour027",
                   level: LoggingLevel.Debug,
-                  parametersXml: pageNumber, objectName: fullQualifiedName);
+                  parameter1: pageNumber, objectName: fullQualifiedName);
               object[,] values;
 
               try
