@@ -6,17 +6,22 @@ using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.Core;
 using Draritix.Data.Windows.Providers.Ldap;
+using Draritix.Data.Windows.Providers.Office;
+using Draritix.Data.Windows.Providers.Office.Outlook;
+using Draritix.Data.Windows.Providers.OracleManaged;
 using Draritix.Data.Windows.Providers.Os;
 using LastResortOnWindowsProvider = Draritix.Data.Windows.LastResortOnWindowsProvider;
+using Outlook = Microsoft.Office.Interop.Outlook;
 
 namespace Draritix.Data.Windows.Check
 {
     /// <summary>
-    /// Runs 030's Windows-side providers as a Windows program holds them: registered by name with its connection manager
-    /// (030's own registration, Providers.cs, waits for the Outlook and Oracle managed providers), then used through it.
-    /// The Windows OS provider lists the files of a folder made here; the last-resort provider answers its scalar actions
-    /// and stops at the user picture, which is not part of the source; the WMI provider's fetch reaches System.Management,
-    /// which Mono does not serve; the LDAP provider's fetch stops at the licence check of a SELECT, and its log-on reaches
+    /// Runs 030's Windows-side providers as a Windows program holds them: registered by 030's registration (which the
+    /// Windows programs' utility calls) with a connection manager, then found by name through it. The Windows OS provider
+    /// lists the files of a folder made here; the last-resort provider answers its scalar actions and gives the operating
+    /// system's user; the Outlook provider lists the stores of the Outlook session made here in the Office stand-in, as
+    /// the Outlook add-in hands it the host's application; the WMI provider's fetch reaches System.Management, which Mono
+    /// does not serve; the LDAP provider's fetch stops at the licence check of a SELECT, and its log-on reaches
     /// System.DirectoryServices, which Mono does not serve. Prints each check and "N passed, N failed".
     /// </summary>
     public static class Program
@@ -40,17 +45,24 @@ namespace Draritix.Data.Windows.Check
                 DependencyInjectionContainer.RegisterType<ITranslationsHelper, SharedTranslationsHelper>(owner, executionOptions, nameof(Program), () => new SharedTranslationsHelper(owner, executionOptions));
                 Draritix.Data.Windows.DependencyInjection.Helpers.Register(owner, executionOptions);
 
+                // The Outlook host's application, as the Outlook add-in hands it to 030 when it starts: a session with two
+                // stores, made here in the Office stand-in.
+                var application = new Outlook.Application("16.0.0.0");
+                application.Session.ExchangeMailboxServerName = "mailbox@example.org";
+                Outlook.Store personal = application.Session.AddStore("Personal", Path.Combine(configurationFolder, "personal.pst"));
+                personal.GetRootFolder().AddFolder("Inbox", Outlook.OlDefaultFolders.olFolderInbox).Add(new Outlook.MailItem { Subject = "Welcome" });
+                application.Session.AddStore("Archive", Path.Combine(configurationFolder, "archive.pst"));
+                OfficeGlobals.Outlook.SetApplication(owner, executionOptions, application);
+
+                // 030's registration, as the Windows programs' utility (006) calls it; LDAP, which it does not name, by name.
                 var connectionManager = new ConnectionManager(owner, executionOptions);
-                connectionManager.RegisterProviders(owner, executionOptions, null, connectionManager.GetProviderRegistrations(owner, executionOptions, new Dictionary<string, Type>
-                {
-                    ["Os"] = typeof(OsProvider),
-                    ["LastResortOnWindows"] = typeof(LastResortOnWindowsProvider),
-                    ["Wmi"] = typeof(WmiProvider),
-                    ["Ldap"] = typeof(LdapProvider)
-                }));
+                Draritix.Data.Windows.Providers.Providers.Register(owner, executionOptions, null, connectionManager, false, null);
+                connectionManager.RegisterProviders(owner, executionOptions, null, connectionManager.GetProviderRegistrations(owner, executionOptions, new Dictionary<string, Type> { ["Ldap"] = typeof(LdapProvider) }));
 
                 OsProviderListsFiles(connectionManager);
                 LastResortAnswers(connectionManager);
+                OutlookListsTheStores(connectionManager);
+                RegistrationNamesTheProviders(connectionManager);
                 WmiReachesSystemManagement(connectionManager);
                 LdapStopsAtTheLicenceAndTheDirectory(connectionManager);
             }
@@ -96,7 +108,7 @@ namespace Draritix.Data.Windows.Check
 
         /// <summary>
         /// The last-resort provider gives the OS version as the database version, reports an unknown action and the user's
-        /// name without an active local connection as incapable, and stops at the user picture when it reads the user.
+        /// name without an active local connection as incapable, and gives the operating system's user.
         /// </summary>
         private static void LastResortAnswers(ConnectionManager connectionManager)
         {
@@ -109,9 +121,36 @@ namespace Draritix.Data.Windows.Check
                   && provider.ExecuteScalar(owner, executionOptions, null, "NoSuchAction", null).Item1 == ActionResultStatus.Incapable,
                   "the user's name without an active local connection, and an unknown action, are incapable");
 
-            Exception stop = Catch(() => provider.ExecuteScalar(owner, executionOptions, null, "GetCurrentUserPhoneNumber", null));
-            Console.WriteLine("The user's information stops at: " + Innermost(stop)?.Message);
-            Check(Innermost(stop) is NotSupportedException && Innermost(stop).Message.Contains("default_user_thumbnail_64x64"), "reading the user stops at the user picture, which is not part of the source");
+            UserInformation user = provider.GetUserInformation(owner, executionOptions);
+            Check(user.LogOnCode == provider.GetUserLogOnCode(owner, executionOptions) && !string.IsNullOrEmpty(user.LogOnCode) && !string.IsNullOrEmpty(user.Language),
+                  $"the user is the operating system's, with a language: {user.LogOnCode}, {user.Language}");
+        }
+
+        /// <summary>
+        /// The Outlook provider lists the session's stores as its partitions: a code from each store's identity, its name,
+        /// its file as description, and the company from the Exchange server's domain.
+        /// </summary>
+        private static void OutlookListsTheStores(ConnectionManager connectionManager)
+        {
+            var provider = (OutlookProvider)connectionManager.GetActiveProviderByConnectionAlias(owner, executionOptions, null, "Outlook", true);
+            (ActionResultStatus status, PartitionInfo partitions) = provider.GetPartitionsUncached(owner, executionOptions, null, true);
+
+            Check(status == ActionResultStatus.Successful && partitions.PartitionNames.SequenceEqual(new[] { "Personal", "Archive" })
+                  && partitions.PartitionDescriptions.All(description => description.EndsWith(".pst")) && partitions.PartitionCodes.Distinct().Count() == 2,
+                  "the Outlook provider lists the stores as partitions: " + string.Join(", ", partitions?.Partitions.Select(partition => partition.Code + " " + partition.Name) ?? new string[0]));
+            Check(provider.DefaultExchangeCompanyName == "example.org", "the partitions' company is the Exchange server's domain: " + provider.DefaultExchangeCompanyName);
+        }
+
+        /// <summary>
+        /// 030's registration names its Windows providers: the Oracle managed provider (no Oracle server is here to open it),
+        /// WMI, and the OS provider in its Windows form.
+        /// </summary>
+        private static void RegistrationNamesTheProviders(ConnectionManager connectionManager)
+        {
+            Check(connectionManager.InstantiateProvider(owner, executionOptions, "OracleManaged") is OracleManagedProvider oracle && oracle.Name == "OracleManaged"
+                  && connectionManager.InstantiateProvider(owner, executionOptions, "Wmi") is WmiProvider
+                  && connectionManager.GetActiveProviderByConnectionAlias(owner, executionOptions, null, "Os", true) is OsProvider,
+                  "030's registration names the Oracle managed, WMI and Windows OS providers");
         }
 
         /// <summary>
