@@ -682,7 +682,7 @@ namespace Draritix.Data.Windows
     /// <summary>
     /// Callback of the function to retrieve the last SQL statement executed.
     /// </summary>
-    public Func<GlobalState, ExecutionOptions, string> LastErrorStatementCallBack
+    Func<GlobalState, ExecutionOptions, string> IErrorHelper.LastErrorStatementCallBack
     {
       // The callback is stored in static state on SystemUtility, so setting it through any
       // instance affects all of them.

@@ -45,7 +45,7 @@ public sealed class SystemHelper : BaseSystemHelper, ISystemHelper, ISignedHelpe
                     if (!_rsaCryptoServiceProviderAvailableCompleted)
                     {
                         GlobalState owner = GlobalState.ForProperty(nameof(IsRsaCryptoServiceProviderAvailable));
-                        ExecutionOptions executionOptions = ExecutionOptions.Current;
+                        ExecutionOptions executionOptions = ExecutionOptions.None;
 
                         if (IsParallelsMachine)
                         {
@@ -215,7 +215,7 @@ public sealed class SystemHelper : BaseSystemHelper, ISystemHelper, ISignedHelpe
     /// <param name="owner">Our global state.</param>
     /// <param name="executionOptions">What we want to implement.</param>
     /// <param name="providerManager">Our data provider manager.</param>
-    public void Preload(
+    void ISystemHelper.Preload(
         GlobalState owner,
         ExecutionOptions executionOptions,
         IBasicProviderManager? providerManager)
@@ -243,7 +243,7 @@ public sealed class SystemHelper : BaseSystemHelper, ISystemHelper, ISignedHelpe
         return SystemUtility.GetOfficeUserInformation(owner, executionOptions, providerManager, true);
     }
 
-    public List<DiscoveredEmailAddress> GetUserDiscoveredEmailAddresses(GlobalState owner, ExecutionOptions executionOptions)
+    List<DiscoveredEmailAddress> ISystemHelper.GetUserDiscoveredEmailAddresses(GlobalState owner, ExecutionOptions executionOptions)
     {
         return SystemUtility.GetUserDiscoveredEmailAddresses(owner, executionOptions);
     }
@@ -265,14 +265,14 @@ public sealed class SystemHelper : BaseSystemHelper, ISystemHelper, ISignedHelpe
     /// The value is computed once per instance, under its own lock, and cached; later reads return
     /// the cached value.
     /// </summary>
-    public uint? StackSizeInBytes
+    uint? ISystemHelper.StackSizeInBytes
     {
         get
         {
             // The owner and options are created on every read, even when the cached value is
             // returned.
-            GlobalState owner = GlobalState.ForAuto(nameof(StackSizeInBytes));
-            ExecutionOptions executionOptions = ExecutionOptions.Current;
+            GlobalState owner = GlobalState.ForAuto(nameof(ISystemHelper.StackSizeInBytes));
+            ExecutionOptions executionOptions = ExecutionOptions.None;
 
             if (!_stackSize.HasValue)
             {
@@ -313,5 +313,5 @@ public sealed class SystemHelper : BaseSystemHelper, ISystemHelper, ISignedHelpe
         }
     }
 
-    public string HelperPlatform => "SystemHelperWindows";
+    string ISystemHelper.HelperPlatform => "SystemHelperWindows";
 }

@@ -450,7 +450,7 @@ namespace Draritix.Data.Windows.Providers.Oracle
         /// <param name="originalNullable">Called nullable.</param>
         /// <param name="columnName">Called column name.</param>
         /// <returns>Corrected metadata.</returns>
-        protected override (short?, short?, bool) FixWrongMetadataColumnDataType(GlobalState owner, ExecutionOptions executionOptions, string dotnetDataType, string databaseDataType, short? originalPrecision, short? originalScale, bool originalNullable, string columnName)
+        protected override (short? precision, short? scale, bool nullable) FixWrongMetadataColumnDataType(GlobalState owner, ExecutionOptions executionOptions, string dotnetDataType, string databaseDataType, short? originalPrecision, short? originalScale, bool originalNullable, string columnName)
         {
             short? precision = originalPrecision;
             short? scale = originalScale;
