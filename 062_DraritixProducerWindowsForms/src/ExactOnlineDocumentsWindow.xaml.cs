@@ -40,7 +40,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception ex)
             {
-                ApplicationErrorHelper.HandleUnexpectedException(this.owner, this.executionOptions, default, ex, exceptionIsCritical: false);
+                ApplicationErrorHelper.HandleUnexpectedException(this.owner, this.executionOptions, default, ex);
             }
         }
     }

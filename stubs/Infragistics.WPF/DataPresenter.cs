@@ -1,9 +1,9 @@
 // Stand-in for the Infragistics WPF data presenter (XamDataGrid, not served by any registry): the members that 062's
-// compare and patch windows and its privilege matrices call, on WPF's DataGrid. Its rows are the records, its columns the
-// fields of its field layout: the columns it makes from the data (one layout over them), or, once a layout is added, the
-// fields of that layout (their name, label, width, fixed place, whether they are edited, and the editor that shows their
-// cells); the field layout settings say whether the columns are made from the data, rows added or deleted, and cells
-// selected in ranges. Like the suite, it adds and deletes no rows unless told to.
+// compare and patch windows, its privilege matrices and its Exact Online documents window call, on WPF's DataGrid. Its
+// rows are the records, its columns the fields of its field layout: the columns it makes from the data (one layout over
+// them), or, once a layout is added, the fields of that layout (their name, label, width, fixed place, whether they are
+// edited, and the editor that shows their cells); the field layout settings say whether the columns are made from the
+// data, rows added or deleted, and cells selected in ranges. Like the suite, it adds and deletes no rows unless told to.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -411,6 +411,9 @@ namespace Infragistics.Windows.DataPresenter
         public Cell ActiveCell => GetCell(CurrentCell);
 
         public new SelectedItemsHolder SelectedItems { get; }
+
+        /// <summary>The data item of the selected row, or null.</summary>
+        public object SelectedDataItem => SelectedItem == CollectionView.NewItemPlaceholder ? null : SelectedItem;
 
         internal DataRecord GetRecord(object dataItem)
         {
