@@ -548,6 +548,14 @@ namespace Draritix.Producer.Data
         }
       }
 
+      public FenladexLggParameterValuesVFactory FenladexLggParameterValuesVFactory
+      {
+        get
+        {
+          return GetFactory<FenladexLggParameterValuesVFactory>(@"fenladex_lgg_parameter_values_v");
+        }
+      }
+
       public FenladexLicensesVFactory FenladexLicensesVFactory
       {
         get
@@ -1209,6 +1217,8 @@ namespace Draritix.Producer.Data
                 return typeof(Draritix.Producer.Data.FenladexLceUsageRFactory);
               case(@"fenladex_lge_picklist_r"):
                 return typeof(Draritix.Producer.Data.FenladexLgePicklistRFactory);
+              case(@"fenladex_lgg_parameter_values_v"):
+                return typeof(Draritix.Producer.Data.FenladexLggParameterValuesVFactory);
               case(@"fenladex_licenses_v"):
                 return typeof(Draritix.Producer.Data.FenladexLicensesVFactory);
               case(@"fenladex_logging_v"):

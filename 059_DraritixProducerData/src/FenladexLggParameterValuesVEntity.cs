@@ -9,7 +9,13 @@ namespace Draritix.Producer.Data
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public class FenladexLggParameterValuesVEntity : Draritix.Data.EntityBase
     {
-     
+        /// <summary>
+        /// The owner and execution options that the fields are read and set with: those of the empty record's
+        /// constructor; a record read from a row has an automatic owner and no options.
+        /// </summary>
+        private readonly Draritix.Basics.GlobalState ownerClass = Draritix.Basics.GlobalState.ForAuto(nameof(FenladexLggParameterValuesVEntity), null);
+        private readonly Draritix.Basics.ExecutionOptions executionOptionsClass;
+
         /// <summary>
         /// Empty record bound to the parameter values factory of the current data context.
         /// </summary>
@@ -17,9 +23,10 @@ namespace Draritix.Producer.Data
             Draritix.Basics.GlobalState owner
             , Draritix.Basics.ExecutionOptions executionOptions
         )
-            : base(owner, executionOptions, DataContext.Current.FenladexLggParameterValuesVFactory)
+            : base(DataContext.Current.FenladexLggParameterValuesVFactory, null, null, null)
         {
-            // Do nothing.
+            this.ownerClass = owner;
+            this.executionOptionsClass = executionOptions;
         }
 
         /// <summary>
@@ -27,13 +34,11 @@ namespace Draritix.Producer.Data
         /// null.
         /// </summary>
         public FenladexLggParameterValuesVEntity(
-            Draritix.Basics.GlobalState owner
-            , Draritix.Basics.ExecutionOptions executionOptions
-            , System.DateTime? pointInTime
-            , Draritix.Data.DatabaseColumnDefinitionCollection fields
-            , System.Collections.Generic.IEnumerable<object> values
+            System.DateTime? pointInTime
+            , System.Collections.Generic.List<Draritix.Data.FieldDefinition> fields
+            , System.Collections.Generic.List<object> values
         )
-            : base(owner, executionOptions, DataContext.Current.FenladexLggParameterValuesVFactory, pointInTime, fields, values)
+            : base(DataContext.Current.FenladexLggParameterValuesVFactory, pointInTime, fields, values)
         {
             // Do nothing.
         }
@@ -45,7 +50,7 @@ namespace Draritix.Producer.Data
         public FenladexLggParameterValuesVEntity Clone(
             Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
         {
-            return (FenladexLggParameterValuesVEntity)base.Clone(owner, executionOptions);
+            return (FenladexLggParameterValuesVEntity)base.Clone();
         }
         public   System.Decimal?    lgg_id
         {

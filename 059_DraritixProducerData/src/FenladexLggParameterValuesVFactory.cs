@@ -64,7 +64,7 @@ namespace Draritix.Producer.Data
 			var filter = new QueryObject();
 			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.lpe_id, CompareOperator.Equals, lpe_id, null, LogicalOperator.And, null, EquationOperation.None, null ) );
 
-            return this.FetchSingle( owner, executionOptions, filter, false );
+            return this.FetchSingle( owner, executionOptions, filter );
         }
 
 		/// <summary>
@@ -118,21 +118,19 @@ namespace Draritix.Producer.Data
 			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.lgg_seq, CompareOperator.Equals, lgg_seq, null, LogicalOperator.And, null, EquationOperation.None, null ) );
 			filter.AddFilter( owner, executionOptions, new SimpleFilter( owner, executionOptions, EntityFields.lpe_code, CompareOperator.Equals, lpe_code, null, LogicalOperator.And, null, EquationOperation.None, null ) );
 
-            return this.FetchSingle( owner, executionOptions, filter, false );
+            return this.FetchSingle( owner, executionOptions, filter );
         }
 
 		/// <summary>
 		/// Creates a new instance of a FenladexLggParameterValuesVEntity using the values profided (ordered by the field collection)
 		/// </summary>
-		/// <param name="owner">Active owner.</param>
-		/// <param name="executionOptions">Execution options for the HTTP request.<param> 
 		/// <param name="pointInTime">Point in time to use for database requests.<param> 
 		/// <param name="fields">The field definitions, ordered by index.</param>
 		/// <param name="values">The values in the order of the fields.</param>
 		/// <returns>The new instance.</returns>
-		public override FenladexLggParameterValuesVEntity CreateEntity( GlobalState owner, ExecutionOptions executionOptions, System.Nullable<System.DateTime> pointInTime, DatabaseColumnDefinitionCollection fields, IEnumerable<Object> values ) 
+		public override FenladexLggParameterValuesVEntity CreateEntity( System.Nullable<System.DateTime> pointInTime, List<FieldDefinition> fields, List<Object> values ) 
         {
- 			return new FenladexLggParameterValuesVEntity(owner, executionOptions, pointInTime, fields, values);
+ 			return new FenladexLggParameterValuesVEntity(pointInTime, fields, values);
 		}
 
 		/// <summary>

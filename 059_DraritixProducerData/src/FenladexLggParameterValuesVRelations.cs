@@ -26,7 +26,7 @@ namespace Draritix.Producer.Data
 		/// <param name="executionOptions">Options in executing queries.</param>
 	    private FenladexLggParameterValuesVRelations(GlobalState owner, ExecutionOptions executionOptions)
 		{
-            this.AddSafe(owner, executionOptions, "LpeFromFenladexLoggingVUsingLggId", new EntityRelation("LpeFromFenladexLoggingVUsingLggId", false, DataContext.Current.FenladexLggParameterValuesVFactory, new DatabaseColumn[] { FenladexLggParameterValuesVFields.Current.lgg_seq }, "{res:fenladex_code}",  DataContext.Current.FenladexLoggingVFactory, new DatabaseColumn[] { FenladexLoggingVFields.Current.lgg_seq }, "{res:fenladex_code_values}"));
+            this.AddSafe(owner, executionOptions, "LpeFromFenladexLoggingVUsingLggId", new EntityRelation("LpeFromFenladexLoggingVUsingLggId", false, DataContext.Current.FenladexLggParameterValuesVFactory, new EntityField[] { FenladexLggParameterValuesVFields.Current.lgg_seq }, "{res:fenladex_code}",  DataContext.Current.FenladexLoggingVFactory, new EntityField[] { FenladexLoggingVFields.Current.lgg_seq }, "{res:fenladex_code_values}"));
         }
         #endregion
 

@@ -28,7 +28,7 @@ namespace Draritix.Producer.Windows.Forms
 
       // Only the logging sequence is marked as visible in all modes. The code and value columns
       // use the default visibility.
-      lpvfView.Add(ownerClass, executionOptionsClass, FenladexLggParameterValuesVFields.Current.lgg_seq, isAllVisible: true);
+      lpvfView.Add(ownerClass, executionOptionsClass, FenladexLggParameterValuesVFields.Current.lgg_seq, options: DetailsEditFieldOptions.Read | DetailsEditFieldOptions.Insert | DetailsEditFieldOptions.Update);
       lpvfView.Add(ownerClass, executionOptionsClass, FenladexLggParameterValuesVFields.Current.lpe_code);
       lpvfView.Add(ownerClass, executionOptionsClass, FenladexLggParameterValuesVFields.Current.lpe_value);
       #endregion Column(s) of {Logging Parameter Values} view

@@ -26,10 +26,10 @@ namespace Draritix.Producer.Windows.Forms
             var rto = new DisplayColumnDefinitionCollection();
 
             // lgg_seq comes first so each parameter can be tied to the logged step it belongs to.
-            rto.Add(ownerClass, executionOptionsClass, FenladexLggParameterValuesVFields.Current.lgg_seq,  ColumnOptions.None);
-            rto.Add(ownerClass, executionOptionsClass, FenladexLggParameterValuesVFields.Current.lpe_code, ColumnOptions.None);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLggParameterValuesVFields.Current.lgg_seq, options: ColumnOptions.None);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLggParameterValuesVFields.Current.lpe_code, options: ColumnOptions.None);
             // Parameter values may be long or hold line breaks, so they wrap inside the cell.
-            rto.Add(ownerClass, executionOptionsClass, FenladexLggParameterValuesVFields.Current.lpe_value,  ColumnOptions.CellMultiline);
+            rto.Add(ownerClass, executionOptionsClass, FenladexLggParameterValuesVFields.Current.lpe_value, options: ColumnOptions.CellMultiline);
 
             return rto;
         }
