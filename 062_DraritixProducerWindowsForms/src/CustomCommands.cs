@@ -277,5 +277,42 @@ namespace Draritix.Producer.Windows.Forms
                 "Merge",
                 "ApplicationVersionControlMerge",
                 typeof(Window1));
+
+        // The names of the commands (the second argument of each constructor above), which the main window's handler
+        // dispatches on.
+        public const string CutCommand_Name = "Cut";
+        public const string CopyCommand_Name = "Copy";
+        public const string PasteCommand_Name = "Paste";
+        public const string ConnectCommand_Name = "Connect";
+        public const string SettingsCommand_Name = "Settings";
+        public const string DisconnectCommand_Name = "Disconnect";
+        public const string PreferencesCommand_Name = "Preferences";
+        public const string HelpCommand_Name = "Help";
+        public const string GotoDefinitionCommand_Name = "GotoDefinition";
+        public const string OpenInNewCommand_Name = "OpenInNew";
+        public const string OutputCommand_Name = "Output";
+        public const string SearchCommand_Name = "Search";
+        public const string ApplicationAddCommand_Name = "ApplicationAdd";
+        public const string ApplicationDeleteCommand_Name = "ApplicationDelete";
+        public const string ApplicationSaveCommand_Name = "ApplicationSave";
+        public const string ApplicationRevertCommand_Name = "ApplicationRevert";
+        public const string ApplicationDistributeExcelCommand_Name = "ApplicationDistributeExcel";
+        public const string ApplicationDistributeSQLLoaderCommand_Name = "ApplicationDistributeSQLLoader";
+        public const string ApplicationDistributeSQLLoaderMetadataCommand_Name = "ApplicationDistributeSQLLoaderMetadata";
+        public const string ApplicationDistributeSQLLoaderSeedCommand_Name = "ApplicationDistributeSQLLoaderSeed";
+        public const string ApplicationDistributeSQLLoaderTranslationsCommand_Name = "ApplicationDistributeSQLLoaderTranslations";
+        public const string ApplicationDistributeSQLLoaderAllCommand_Name = "ApplicationDistributeSQLLoaderAll";
+        public const string ApplicationDistributeXmlCommand_Name = "ApplicationDistributeXml";
+        public const string ApplicationPublishDatamodelCommand_Name = "ApplicationPublishDatamodel";
+        public const string ApplicationPublishERDCommand_Name = "ApplicationPublishERD";
+        public const string ApplicationDevelopAutocompleteCommand_Name = "ApplicationDevelopAutocomplete";
+        public const string ApplicationDevelopBuildCommand_Name = "ApplicationDevelopBuild";
+        public const string ApplicationDevelopBuildAllCommand_Name = "ApplicationDevelopBuildAll";
+        public const string ApplicationDevelopWizardsCommand_Name = "ApplicationDevelopWizards";
+        public const string ApplicationDevelopQuerytoolCommand_Name = "ApplicationDevelopQuerytool";
+        public const string ApplicationVersionControlCompareContentsCommand_Name = "ApplicationVersionControlCompareContents";
+        public const string ApplicationVersionControlCompareApplicationsCommand_Name = "ApplicationVersionControlCompareApplications";
+        public const string ApplicationVersionControlLoadPatchCommand_Name = "ApplicationVersionControlLoadPatch";
+        public const string ApplicationVersionControlMergeCommand_Name = "ApplicationVersionControlMerge";
     }
 }

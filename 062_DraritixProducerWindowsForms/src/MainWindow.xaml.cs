@@ -104,7 +104,7 @@ namespace Draritix.Producer.Windows.Forms
 
             // The icon is converted once, here; the application menu shows it through the
             // ApplicationIcon binding.
-            ApplicationIcon = UtilityBase.Current.ConvertIconToBitmapImage(UtilityBase.Current.ApplicationIcon);
+            ApplicationIcon = ImagingUtility.ConvertIconToBitmapImage(UtilityBase.Current.ApplicationIcon);
         }
 
         public Studio StudioControl
@@ -198,7 +198,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     ApplicationLanguageSummaryForm form = new ApplicationLanguageSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -213,7 +213,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     ApplicationSummaryForm form = new ApplicationSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -228,7 +228,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     ApplicationUserSummaryForm form = new ApplicationUserSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -243,7 +243,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     AttributeRuleSummaryForm form = new AttributeRuleSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -258,7 +258,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     CodeSummaryForm form = new CodeSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -273,7 +273,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     CodeValueSummaryForm form = new CodeValueSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -292,7 +292,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     FunctionSummaryForm form = new FunctionSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -307,7 +307,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     GlossarySummaryForm form = new GlossarySummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -322,7 +322,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     GlossaryTermSummaryForm form = new GlossaryTermSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -337,7 +337,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     IndexColumnSummaryForm form = new IndexColumnSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -352,7 +352,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     IndexSummaryForm form = new IndexSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -367,7 +367,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     InteractionSummaryForm form = new InteractionSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -382,7 +382,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     LanguageSummaryForm form = new LanguageSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -397,7 +397,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     ModuleLanguageSummaryForm form = new ModuleLanguageSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -412,7 +412,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     ModuleSummaryForm form = new ModuleSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -427,7 +427,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     ModuleParameterSummaryForm form = new ModuleParameterSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -442,7 +442,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     ModuleViewUsageSummaryForm form = new ModuleViewUsageSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -457,7 +457,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     RefConstraintSummaryForm form = new RefConstraintSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -472,7 +472,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     RoleFunctionSummaryForm form = new RoleFunctionSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -487,7 +487,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     RoleSummaryForm form = new RoleSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -502,7 +502,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     TableColumnSummaryForm form = new TableColumnSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -517,7 +517,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     TableSummaryForm form = new TableSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -532,7 +532,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     TransactionSummaryForm form = new TransactionSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -547,7 +547,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     TranslationSummaryForm form = new TranslationSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -562,7 +562,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     UserSummaryForm form = new UserSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -577,7 +577,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     UserRoleSummaryForm form = new UserRoleSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -592,7 +592,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     ViewColumnSummaryForm form = new ViewColumnSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -607,7 +607,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     ViewElementSummaryForm form = new ViewElementSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -622,7 +622,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     ViewSummaryForm form = new ViewSummaryForm();
 
-                    form.SetDataSource(result, null, false);
+                    form.SetDataSource(result, null);
                     form.Show();
                 }
             }
@@ -674,10 +674,10 @@ namespace Draritix.Producer.Windows.Forms
 
             switch (ev)
             {
-                case EventType.StatementStart:
+                case EventType.ExternalRequestStarted: // a statement's request to the database (StatementStart of another version)
                     waiting = true;
                     break;
-                case EventType.StatementEnd:
+                case EventType.ExternalRequestEnded: // its end (StatementEnd)
                     // Only a StatementEnd that follows a StatementStart triggers a reset. Repeated
                     // ends, ends with no start, and any other event type change nothing. If Reset
                     // throws, waiting stays true.

@@ -179,7 +179,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <summary>
         /// Exports the application's repository part for SQL*Loader, as the application's entity information does.
         /// </summary>
-        private void SqlLoaderExecute(FenladexApplicationsVEntity application, RepositoryExportType exportType)
+        internal void SqlLoaderExecute(FenladexApplicationsVEntity application, RepositoryExportType exportType)
         {
             var owner = Draritix.Basics.GlobalState.ForAuto(nameof(Studio), nameof(SqlLoaderExecute));
 

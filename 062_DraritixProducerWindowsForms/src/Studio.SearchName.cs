@@ -10,7 +10,7 @@ namespace Draritix.Producer.Windows.Forms
         /// The name of the object tree's node of a row of the list that the content pane shows: the lists show the children
         /// of the selected node, and CreateNode names an entity's node by its parent's name and its primary key.
         /// </summary>
-        private string ConstructSearchName(IEntity row)
+        internal string ConstructSearchName(IEntity row)
         {
             TreeNode parent = treeView1.SelectedNode;
 

@@ -12,6 +12,8 @@ public static class WpfTranslations
     {
         public string fenladex_acquire_agreement => translations.GetTranslation("fenladex_acquire_agreement");
 
+        public string fenladex_add_supertip => translations.GetTranslation("fenladex_add_supertip");
+
         public string fenladex_agree_conditions => translations.GetTranslation("fenladex_agree_conditions");
 
         public string fenladex_agreed_agreement_on_datetime_par2 => translations.GetTranslation("fenladex_agreed_agreement_on_datetime_par2");
@@ -38,7 +40,21 @@ public static class WpfTranslations
 
         public string fenladex_agreement_text_copied => translations.GetTranslation("fenladex_agreement_text_copied");
 
+        public string fenladex_apply_patch => translations.GetTranslation("fenladex_apply_patch");
+
+        public string fenladex_auto_complete => translations.GetTranslation("fenladex_auto_complete");
+
+        public string fenladex_build_all => translations.GetTranslation("fenladex_build_all");
+
+        public string fenladex_build_supertip => translations.GetTranslation("fenladex_build_supertip");
+
         public string fenladex_clr_platform_version => translations.GetTranslation("fenladex_clr_platform_version");
+
+        public string fenladex_compare_applications => translations.GetTranslation("fenladex_compare_applications");
+
+        public string fenladex_compare_contents => translations.GetTranslation("fenladex_compare_contents");
+
+        public string fenladex_configuration_supertip => translations.GetTranslation("fenladex_configuration_supertip");
 
         public string fenladex_configure => translations.GetTranslation("fenladex_configure");
 
@@ -82,15 +98,33 @@ public static class WpfTranslations
 
         public string fenladex_connection_activity_various => translations.GetTranslation("fenladex_connection_activity_various");
 
+        public string fenladex_copy_supertip => translations.GetTranslation("fenladex_copy_supertip");
+
+        public string fenladex_cut_supertip => translations.GetTranslation("fenladex_cut_supertip");
+
+        public string fenladex_datamodel => translations.GetTranslation("fenladex_datamodel");
+
+        public string fenladex_datamodel_supertip => translations.GetTranslation("fenladex_datamodel_supertip");
+
+        public string fenladex_delete_supertip => translations.GetTranslation("fenladex_delete_supertip");
+
+        public string fenladex_disconnect_supertip => translations.GetTranslation("fenladex_disconnect_supertip");
+
+        public string fenladex_distribute => translations.GetTranslation("fenladex_distribute");
+
         public string fenladex_edit_agreement => translations.GetTranslation("fenladex_edit_agreement");
 
         public string fenladex_enable_detailed_logging => translations.GetTranslation("fenladex_enable_detailed_logging");
 
         public string fenladex_enter_valid_phone_number => translations.GetTranslation("fenladex_enter_valid_phone_number");
 
+        public string fenladex_erd_supertip => translations.GetTranslation("fenladex_erd_supertip");
+
         public string fenladex_error_occurred_attempting_save_personal_information_restart_and_try_again => translations.GetTranslation("fenladex_error_occurred_attempting_save_personal_information_restart_and_try_again");
 
         public string fenladex_event_log => translations.GetTranslation("fenladex_event_log");
+
+        public string fenladex_excel_supertip => translations.GetTranslation("fenladex_excel_supertip");
 
         public string fenladex_lic183_hint => translations.GetTranslation("fenladex_lic183_hint");
 
@@ -106,6 +140,8 @@ public static class WpfTranslations
 
         public string fenladex_lil019_confirmation_par1 => translations.GetTranslation("fenladex_lil019_confirmation_par1");
 
+        public string fenladex_merge_applications => translations.GetTranslation("fenladex_merge_applications");
+
         public string fenladex_oam006_user_message => translations.GetTranslation("fenladex_oam006_user_message");
 
         public string fenladex_oam007_user_message_par1 => translations.GetTranslation("fenladex_oam007_user_message_par1");
@@ -118,7 +154,11 @@ public static class WpfTranslations
 
         public string fenladex_oam029_user_message_par1 => translations.GetTranslation("fenladex_oam029_user_message_par1");
 
+        public string fenladex_open_in_new_supertip => translations.GetTranslation("fenladex_open_in_new_supertip");
+
         public string fenladex_operation_saving_par1 => translations.GetTranslation("fenladex_operation_saving_par1");
+
+        public string fenladex_output_supertip => translations.GetTranslation("fenladex_output_supertip");
 
         public string fenladex_personal_information_required => translations.GetTranslation("fenladex_personal_information_required");
 
@@ -536,6 +576,8 @@ public static class WpfTranslations
 
         public string fenladex_save_file_to => translations.GetTranslation("fenladex_save_file_to");
 
+        public string fenladex_sqlloader_supertip => translations.GetTranslation("fenladex_sqlloader_supertip");
+
         public string fenladex_unknown_error_text_oauth_logon_window => translations.GetTranslation("fenladex_unknown_error_text_oauth_logon_window");
 
         public string fenladex_use_free_license_tooltip => translations.GetTranslation("fenladex_use_free_license_tooltip");
@@ -545,5 +587,9 @@ public static class WpfTranslations
         public string fenladex_use_trial_license_tooltip => translations.GetTranslation("fenladex_use_trial_license_tooltip");
 
         public string fenladex_user_messages_exit_product_par1 => translations.GetTranslation("fenladex_user_messages_exit_product_par1");
+
+        public string fenladex_wizards_supertip => translations.GetTranslation("fenladex_wizards_supertip");
+
+        public string fenladex_xml_supertip => translations.GetTranslation("fenladex_xml_supertip");
     }
 }
