@@ -22,7 +22,7 @@ namespace Draritix.Producer.Windows.Forms {
         public TestUserInteraction(
             GlobalState     owner
             , ExecutionOptions executionOptions
-            ) {
+            ) : base(owner, executionOptions) {
             try {
                 DraritixTrace.WriteLine(
                     owner,
@@ -32,7 +32,7 @@ namespace Draritix.Producer.Windows.Forms {
                     logCategory: LoggingLevel.Debug);
                 }
             catch (Exception e) {
-                UtilityBaseCore.HandleUnexpectedExceptionDuringBoot(owner, executionOptions, null, e);
+                UtilityBaseCore.HandleUnexpectedExceptionDuringBoot(owner, executionOptions, null, e, false, null);
                 }
             }
         
@@ -61,6 +61,8 @@ namespace Draritix.Producer.Windows.Forms {
             , ExecutionOptions executionOptions
             , Guid?   messageId
             , string  message
+            , string kindRequest
+            , string naturalKey
             , MessageType           messageType = MessageType.Information
             , string                messageCode = null
             ) {
@@ -72,6 +74,8 @@ namespace Draritix.Producer.Windows.Forms {
             , ExecutionOptions executionOptions
             , Guid?   messageId
             , string  message
+            , string kindRequest
+            , string naturalKey
             , MessageType           messageType = MessageType.Information
             , string                messageCode = null
             ) {
@@ -83,6 +87,8 @@ namespace Draritix.Producer.Windows.Forms {
             , ExecutionOptions   executionOptions
             , Guid?     messageId
             , string    message
+            , string kindRequest
+            , string naturalKey
             , MessageType             messageType = MessageType.Information
             , QuestionResult?         defaultDecision = null
             , string                  messageCode = null
@@ -103,6 +109,8 @@ namespace Draritix.Producer.Windows.Forms {
             , ExecutionOptions   executionOptions
             , Guid?     messageId
             , string    message
+            , string kindRequest
+            , string naturalKey
             , MessageType             messageType = MessageType.Information
             , QuestionResult?         defaultDecision = null
             , string                  messageCode = null
@@ -260,7 +268,7 @@ namespace Draritix.Producer.Windows.Forms {
         public override bool OpenPreferencesDialog(
             GlobalState    owner
             , ExecutionOptions    executionOptions
-            , PreferencePanes              pane = PreferencePanes.All
+            , PreferencePanes              pane = PreferencePanes.Default
             )
             {
             DraritixTrace.WriteLine(
@@ -275,7 +283,7 @@ namespace Draritix.Producer.Windows.Forms {
             return true;
             }
 
-        public override void ShowAdvertorialDialog(
+        public void ShowAdvertorialDialog( // not on ConsoleUserInteractionBase: nothing asks it
             GlobalState   owner
             , ExecutionOptions   executionOptions
             , Advertorial  advertorial
@@ -404,8 +412,6 @@ namespace Draritix.Producer.Windows.Forms {
                 ex?.GetAllDataAsDictionary(
                     owner
                     , executionOptions
-                    , null
-                    , withExceptionCopy: true
                     );
 
             // The initial capacity of 2048 is only a sizing hint. The builder grows if the data is
@@ -465,7 +471,7 @@ namespace Draritix.Producer.Windows.Forms {
             // With no overview file set, output goes to the console. Text is written as given,
             // with no newline added.
             if (!string.IsNullOrEmpty(ActualOverviewLogFile)) {
-                FileBasicUtility.AppendAllTextToFile(owner, executionOptions, ActualOverviewLogFile, text);
+                FileBasicUtility.AppendAllTextToFile(owner, executionOptions, ActualOverviewLogFile, text, false);
                 }
             else {
                 Console.Out.WriteLine(text);
@@ -490,7 +496,7 @@ namespace Draritix.Producer.Windows.Forms {
             // Unlike AppendToOverviewLog, a newline is added for the file, so each message
             // occupies its own line. Console.WriteLine already ends the line.
             if (!string.IsNullOrEmpty(ActualOverviewLogFile)) {
-                FileBasicUtility.AppendAllTextToFile(owner, executionOptions, ActualOverviewLogFile, text + Environment.NewLine);
+                FileBasicUtility.AppendAllTextToFile(owner, executionOptions, ActualOverviewLogFile, text + Environment.NewLine, false);
                 }
             else {
                 Console.Out.WriteLine(text);
@@ -511,7 +517,7 @@ namespace Draritix.Producer.Windows.Forms {
             // The error file receives the text without an added newline. The trailing newlines in
             // the formatted entry separate the entries.
             if (!string.IsNullOrEmpty(ActualErrorLogFile)) {
-                FileBasicUtility.AppendAllTextToFile(owner, executionOptions, ActualErrorLogFile, text);
+                FileBasicUtility.AppendAllTextToFile(owner, executionOptions, ActualErrorLogFile, text, false);
                 }
             else {
                 Console.Error.WriteLine(text);
@@ -532,7 +538,7 @@ namespace Draritix.Producer.Windows.Forms {
             Console.Error.WriteLine(text);
 
             if (!string.IsNullOrEmpty(ActualErrorLogFile)) {
-                FileBasicUtility.AppendAllTextToFile(owner, executionOptions, ActualErrorLogFile, text);
+                FileBasicUtility.AppendAllTextToFile(owner, executionOptions, ActualErrorLogFile, text, false);
                 }
             }
 
@@ -557,7 +563,7 @@ namespace Draritix.Producer.Windows.Forms {
 
             // CurrentNullable allows exit before any data context exists. In that case null is
             // passed as the provider manager.
-            BaseSystemHelper.Exit(owner, executionOptions, exitCode, ex, true, (IBasicProviderManager) Data.DataContext.CurrentNullable?.ConnectionManager);
+            BaseSystemHelper.Exit(owner, executionOptions, exitCode, ex, true, (IBasicProviderManager) DataContextBase.GetCurrentNullable(owner, executionOptions)?.ConnectionManager);
             }
         
         protected override QuestionResult AskCorrectXml(
@@ -588,7 +594,7 @@ namespace Draritix.Producer.Windows.Forms {
                 // an interactive window. The lambda is evaluated by the connection manager, so
                 // whether "OAuthHeadless" is allowed is decided there. The value 10010 is passed
                 // as given.
-                Data.DataContext.Current.ConnectionManager.RegisterProvider<OAuthBackgroundProvider>(owner, executionOptions, null, 10010, () => KnownProviders.IsProviderAllowed(owner, executionOptions, "OAuthHeadless"));
+                Draritix.Producer.Data.DataContext.Current.ConnectionManager.RegisterProvider<OAuthBackgroundProvider>(owner, executionOptions, null, 10010, () => KnownProviders.IsProviderAllowed(owner, executionOptions, "OAuthHeadless"), attributeValues: null, essential: false);
 
                 DraritixTrace.WriteLine(
                     owner,
@@ -608,7 +614,7 @@ namespace Draritix.Producer.Windows.Forms {
                     "itgentun014",
                     logCategory: LoggingLevel.Debug);
 
-                UtilityBaseCore.HandleUnexpectedExceptionDuringBoot(owner, executionOptions, null, e);
+                UtilityBaseCore.HandleUnexpectedExceptionDuringBoot(owner, executionOptions, null, e, false, null);
                 }
             }
 
@@ -618,13 +624,27 @@ namespace Draritix.Producer.Windows.Forms {
             , string memoryKeyCode
             , Guid? messageId
             , string message
+            , string kindRequest
+            , string naturalKey
             , MessageType messageType = MessageType.Information
             , QuestionResult? defaultDecision = null
             , string messageCode = null
             ) {
             // There is no memory of earlier answers in test mode. memoryKeyCode is ignored, and
             // the plain yes/no default is returned.
-            return AskQuestionYesNo(owner, executionOptions, messageId, message, messageType, defaultDecision, messageCode);
+            return AskQuestionYesNo(owner, executionOptions, messageId, message, kindRequest, naturalKey, messageType, defaultDecision, messageCode);
             }
+
+        // ITestMaster's forms, which the application tester calls without an owner and options, hand on to the forms
+        // above; a line of the overview ends with a new line in the file (the console's WriteLine ends it there).
+        private static GlobalState TestMasterOwner => GlobalState.ForAuto(nameof(TestUserInteraction), nameof(ITestMaster));
+
+        void ITestMaster.AppendToErrorLog(Type controlType, string text, string context) => AppendToErrorLog(TestMasterOwner, ExecutionOptions.Current, controlType, text, context);
+
+        void ITestMaster.AppendToErrorLog(Type controlType, Exception ex, string context) => AppendToErrorLog(TestMasterOwner, ExecutionOptions.Current, controlType, ex, context);
+
+        void ITestMaster.AppendToOverviewLog(string text) => AppendToOverviewLog(TestMasterOwner, ExecutionOptions.Current, text);
+
+        void ITestMaster.AppendLineToOverviewLog(string text) => AppendToOverviewLog(TestMasterOwner, ExecutionOptions.Current, string.IsNullOrEmpty(ActualOverviewLogFile) ? text : text + Environment.NewLine);
     }
     }
