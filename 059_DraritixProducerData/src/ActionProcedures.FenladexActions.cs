@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Diagnostics;
 using System.Text;
 using Draritix.Basics;
@@ -287,6 +288,42 @@ namespace Draritix.Data
                         rs.GetFieldValueFromRow<decimal?>(owner, executionOptions, "bytes", row)));
                 }
             }
+
+            return list;
+        }
+
+        /// <summary>
+        /// The repository's find that the Studio's main window searches with: the results by weight, heaviest first.
+        /// </summary>
+        public List<FindResult> Find(string query)
+        {
+            GlobalState owner = GlobalState.ForMethod(nameof(Find));
+            ExecutionOptions executionOptions = ExecutionOptions.Current;
+            var input = new ParameterList();
+
+            input.Add(owner, executionOptions, new Parameter("p_query", query));
+
+            var rs = ExecuteActionTable(owner, executionOptions, FenladexActions.Find, null, input);
+            var list = new List<FindResult>();
+
+            if (rs?.Data != null)
+            {
+                foreach (ISparseArray row in rs.Data)
+                {
+                    list.Add(new FindResult(
+                        rs.GetFieldValueFromRow<string>(owner, executionOptions, "serial", row),
+                        rs.GetFieldValueFromRow<decimal?>(owner, executionOptions, "weight", row),
+                        rs.GetFieldValueFromRow<string>(owner, executionOptions, "apn_code", row),
+                        rs.GetFieldValueFromRow<string>(owner, executionOptions, "description", row),
+                        rs.GetFieldValueFromRow<decimal?>(owner, executionOptions, "tbe_tab", row),
+                        rs.GetFieldValueFromRow<string>(owner, executionOptions, "dsp_sht", row),
+                        rs.GetFieldValueFromRow<byte[]>(owner, executionOptions, "url_to_navigate", row)));
+                }
+
+                list = list.OrderByDescending(x => x.Weight).ToList();
+            }
+
+            Trace.WriteLine(string.Format(@"...Find for {0} returned {1} results", query, list.Count));
 
             return list;
         }
