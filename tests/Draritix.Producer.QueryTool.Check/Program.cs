@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Draritix.Producer.QueryTool;
 using Draritix.Producer.Windows.Forms;
@@ -23,17 +24,26 @@ namespace Draritix.Producer.QueryTool.Check
             string folder = Path.GetDirectoryName(typeof(CommandLineOptions).Assembly.Location);
 
             // An unknown option: the program itself, in a process of its own, writes the usage and ends with 6.
-            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "Draritix.Producer.QueryTool.exe") + "\" /nonsense")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true
-            };
-            using (Process process = Process.Start(start))
+            using (Process process = StartProgram(folder, "/nonsense"))
             {
                 string output = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
                 Check(process.ExitCode == 6 && output.Contains("/script=<file>") && output.Contains("/exitafterexecute"),
                       $"an unknown option gives the usage and exit code {process.ExitCode}");
+            }
+
+            // /execute= started as README starts the program: the run gets past the loading of the program (its assembly's
+            // WPF attributes) and ends at the utility's hidden strings.
+            using (Process process = StartProgram(folder, "\"/execute=select 1 from dual\" /exitafterexecute"))
+            {
+                var output = process.StandardOutput.ReadToEndAsync();
+                string error = process.StandardError.ReadToEnd();
+                process.WaitForExit();
+                string end = output.Result + error;
+                Check(process.ExitCode != 0 && end.Contains("NotSupportedException: EmbeddedStringReader")
+                      && end.Contains("hidden strings") && end.Contains("UtilityBase..ctor") && !end.Contains("TypeLoadException"),
+                      $"the program started with /execute= ends at the utility's hidden strings (exit code {process.ExitCode}): "
+                      + end.Trim().Split('\n').LastOrDefault(line => line.Contains("Exception")));
             }
 
             string script = Path.Combine(Path.GetTempPath(), "querytool-check-" + Guid.NewGuid().ToString("N") + ".sql");
@@ -58,6 +68,20 @@ namespace Draritix.Producer.QueryTool.Check
 
             Console.WriteLine($"{passed} passed, {failed} failed");
             return failed == 0 ? 0 : 1;
+        }
+
+        /// <summary>
+        /// Starts the Query Tool's exe with the arguments in a process of its own under Mono, its output read by the caller.
+        /// </summary>
+        private static Process StartProgram(string folder, string arguments)
+        {
+            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "Draritix.Producer.QueryTool.exe") + "\" " + arguments)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            };
+            return Process.Start(start);
         }
 
         /// <summary>
