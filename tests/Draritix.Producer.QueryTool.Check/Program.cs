@@ -24,27 +24,18 @@ namespace Draritix.Producer.QueryTool.Check
             string folder = Path.GetDirectoryName(typeof(CommandLineOptions).Assembly.Location);
 
             // An unknown option: the program itself, in a process of its own, writes the usage and ends with 6.
-            using (Process process = StartProgram(folder, "/nonsense"))
-            {
-                string output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-                Check(process.ExitCode == 6 && output.Contains("/script=<file>") && output.Contains("/exitafterexecute"),
-                      $"an unknown option gives the usage and exit code {process.ExitCode}");
-            }
+            int exitCode = RunProgram(folder, "/nonsense", out string output, out _);
+            Check(exitCode == 6 && output.Contains("/script=<file>") && output.Contains("/exitafterexecute"),
+                  $"an unknown option gives the usage and exit code {exitCode}");
 
             // /execute= started as README starts the program: the run gets past the loading of the program (its assembly's
             // WPF attributes) and ends at the utility's hidden strings.
-            using (Process process = StartProgram(folder, "\"/execute=select 1 from dual\" /exitafterexecute"))
-            {
-                var output = process.StandardOutput.ReadToEndAsync();
-                string error = process.StandardError.ReadToEnd();
-                process.WaitForExit();
-                string end = output.Result + error;
-                Check(process.ExitCode != 0 && end.Contains("NotSupportedException: EmbeddedStringReader")
-                      && end.Contains("hidden strings") && end.Contains("UtilityBase..ctor") && !end.Contains("TypeLoadException"),
-                      $"the program started with /execute= ends at the utility's hidden strings (exit code {process.ExitCode}): "
-                      + end.Trim().Split('\n').LastOrDefault(line => line.Contains("Exception")));
-            }
+            exitCode = RunProgram(folder, "\"/execute=select 1 from dual\" /exitafterexecute", out output, out string error);
+            string end = output + error;
+            Check(exitCode != 0 && end.Contains("NotSupportedException: EmbeddedStringReader")
+                  && end.Contains("hidden strings") && end.Contains("UtilityBase..ctor") && !end.Contains("TypeLoadException"),
+                  $"the program started with /execute= ends at the utility's hidden strings (exit code {exitCode}): "
+                  + end.Trim().Split('\n').LastOrDefault(line => line.Contains("Exception")));
 
             string script = Path.Combine(Path.GetTempPath(), "querytool-check-" + Guid.NewGuid().ToString("N") + ".sql");
             File.WriteAllText(script, "select 1 as x");
@@ -71,9 +62,9 @@ namespace Draritix.Producer.QueryTool.Check
         }
 
         /// <summary>
-        /// Starts the Query Tool's exe with the arguments in a process of its own under Mono, its output read by the caller.
+        /// Runs the Query Tool's exe with the arguments in a process of its own under Mono to its end; returns its exit code.
         /// </summary>
-        private static Process StartProgram(string folder, string arguments)
+        private static int RunProgram(string folder, string arguments, out string output, out string error)
         {
             var start = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "Draritix.Producer.QueryTool.exe") + "\" " + arguments)
             {
@@ -81,7 +72,14 @@ namespace Draritix.Producer.QueryTool.Check
                 RedirectStandardOutput = true,
                 RedirectStandardError = true
             };
-            return Process.Start(start);
+            using (Process process = Process.Start(start))
+            {
+                var standardOutput = process.StandardOutput.ReadToEndAsync();
+                error = process.StandardError.ReadToEnd();
+                process.WaitForExit();
+                output = standardOutput.Result;
+                return process.ExitCode;
+            }
         }
 
         /// <summary>
