@@ -93,6 +93,8 @@ namespace Draritix.Producer.Composition.Word
             get {
                 if (Utility.Current == null)
                 {
+                    // UtilityBase takes the user interaction that the program registered before it creates its utility.
+                    GenericUIHelper.UserInteraction = new UserInteraction(owner, executionOptions, GetMasterApplication());
                     Utility.Current = new ApplicationUtility();
                 }
 

@@ -45,6 +45,8 @@ namespace Draritix.Producer.QueryTool
             {
                 if (UtilityBase.Current == null)
                 {
+                    // UtilityBase takes the user interaction that the program registered before it creates its utility.
+                    GenericUIHelper.UserInteraction = new UserInteraction(owner, executionOptions, GetMasterApplication());
                     SetCurrent(owner, executionOptions, new Utility());
                 }
 

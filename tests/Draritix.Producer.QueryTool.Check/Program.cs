@@ -29,11 +29,13 @@ namespace Draritix.Producer.QueryTool.Check
                   $"an unknown option gives the usage and exit code {exitCode}");
 
             // /execute= started as README starts the program: the run gets past the loading of the program (its assembly's
-            // WPF attributes) and ends at the utility's hidden strings.
+            // WPF attributes) and the start-up steps (no itgenube182: the program registered its user interaction) and
+            // ends at the utility's hidden strings.
             exitCode = RunProgram(folder, "\"/execute=select 1 from dual\" /exitafterexecute", out output, out string error);
             string end = output + error;
             Check(exitCode != 0 && end.Contains("NotSupportedException: EmbeddedStringReader")
-                  && end.Contains("hidden strings") && end.Contains("UtilityBase..ctor") && !end.Contains("TypeLoadException"),
+                  && end.Contains("hidden strings") && end.Contains("UtilityBase..ctor") && !end.Contains("TypeLoadException")
+                  && !end.Contains("itgenube182"),
                   $"the program started with /execute= ends at the utility's hidden strings (exit code {exitCode}): "
                   + end.Trim().Split('\n').LastOrDefault(line => line.Contains("Exception")));
 
