@@ -191,7 +191,7 @@ namespace Draritix.Data.Windows
                     {
                         // Full name, e-mail and logon code come only from a local active
                         // connection; with no connection or a remote one they report
-                        // NotImplemented rather than this machine's user.
+                        // Incapable rather than this machine's user.
                         if (Manager.ActiveConnectionProvider != null
                             && !Manager.ActiveConnectionProvider.IsRemote)
                         {
@@ -282,7 +282,7 @@ namespace Draritix.Data.Windows
                         DataContainerId);
             }
 
-            // An unknown action never throws; it reports NotImplemented with a null value.
+            // An unknown action never throws; it reports Incapable with a null value.
             return (ActionResultStatus.Incapable,
                 null);
         }

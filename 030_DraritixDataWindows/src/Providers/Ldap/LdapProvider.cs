@@ -333,7 +333,7 @@ namespace Draritix.Data.Windows.Providers.Ldap
     /// </returns>
     public override (ActionResultStatus, long) ExecuteAction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string action, ParameterList parameters, string callSafeNameOverrule = null)
     {
-      // Only this action name is handled; any other action falls through and reports NotExecuted
+      // Only this action name is handled; any other action falls through and reports Incapable
       // with -1 updates.
       if (action == "RestrictedAccessLogOn")
       {

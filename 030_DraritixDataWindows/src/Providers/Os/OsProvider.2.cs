@@ -324,7 +324,7 @@ namespace Draritix.Data.Windows.Providers.Os
                         }
                         else
                         {
-                            // Unlike ReadFile, a missing file without IgnoreErrors returns Failure
+                            // Unlike ReadFile, a missing file without IgnoreErrors returns Error
                             // with no result set instead of throwing; the audit below then
                             // receives a null result set.
                             actionResult     = ActionResultStatus.Error;
