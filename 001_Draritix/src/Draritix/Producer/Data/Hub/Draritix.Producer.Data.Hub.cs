@@ -336,11 +336,11 @@ namespace Draritix.Producer.Data.Hub
                             MessageType.Information,
                             "itgendhb040");
 
-                        return parsedExitCode;
+                        goto runEnded;
                     }
 
                     // A debug comparison replaces the whole run: no connection is made and its
-                    // result becomes the exit code. This return, like the earlier ones, still runs
+                    // result becomes the exit code. This early exit, like the earlier ones, still runs
                     // the finally block, which can override the code after a stop signal.
                     if (debugCompare != null && debugCompare.Length > 0)
                     {
@@ -351,7 +351,7 @@ namespace Draritix.Producer.Data.Hub
                             false,
                             ScriptingLanguageStatementType.None);
 
-                        return compareExitCode;
+                        goto runEnded;
                     }
 
                     try
@@ -1169,6 +1169,7 @@ namespace Draritix.Producer.Data.Hub
             }
 
             // The stop is reported as completed only after the log file has been closed.
+            runEnded:
             if (ConsoleSignalHandler.StopRequested)
             {
                 ConsoleSignalHandler.ReportStopCompleted(owner, executionOptions);
