@@ -383,9 +383,9 @@ internal partial class QueryEngine
                 exitSpecification.ExitCode ??= exitSpecification.ErrorOccurred == true ? 3 : 0;
               }
 
-              // Ending through END without an error is recorded as ABORTED, because the script
-              // stopped before its last statement.
-              sessionOutcome = exitSpecification.ErrorOccurred == true ? "FAILED" : "ABORTED";
+              // Ending through END without an error is recorded as COMPLETED, because the script
+              // ended on request rather than through a stop.
+              sessionOutcome = exitSpecification.ErrorOccurred == true ? "FAILED" : "COMPLETED";
               sessionExitCode = exitSpecification.ExitCode;
               return;
             }
