@@ -163,4 +163,14 @@ public class DataHubOptionsTests
         Assert.AreEqual(1, ((ScriptingLanguageNextStepSpecification)unknown[3]).ExitCode);
         Assert.Throws<TargetInvocationException>(() => Parse("/tableformat:round"));
     }
+
+    /// <summary>
+    /// /t asks for the timestamp before each line of output; /timestamp:false leaves it off.
+    /// </summary>
+    [TestMethod]
+    public void TimestampSwitchSetsThePrefix()
+    {
+        Assert.IsTrue((bool)Parse("/t").Values[10]);
+        Assert.IsFalse((bool)Parse("/timestamp:false").Values[10]);
+    }
 }

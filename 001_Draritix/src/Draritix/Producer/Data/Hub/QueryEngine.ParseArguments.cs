@@ -476,7 +476,7 @@ namespace Draritix.Producer.Data.Hub
                                     case "timestamp":
                                         {
                                             isSecuritySensitive = false;
-                                            prefixOutputWithTimestamp = !(DataUtility.ConvertToBoolean(owner, executionOptions, argumentValue) ?? true);
+                                            prefixOutputWithTimestamp = DataUtility.ConvertToBoolean(owner, executionOptions, argumentValue) ?? true;
                                         }
                                         break;
 
