@@ -101,7 +101,10 @@ public partial class Utility : UtilityBase
                 new DatabaseColumnList
                 {
                     FenladexUsersVFields.Current.usr_code,
-                    FenladexUsersVFields.Current.usr_name
+                    FenladexUsersVFields.Current.usr_name,
+                    FenladexUsersVFields.Current.usr_email_address,
+                    FenladexUsersVFields.Current.usr_phone_number,
+                    FenladexUsersVFields.Current.usr_ldap_user
                 };
 
             QueryObject fenladexUsersVrqObj = new QueryObject(null, null, fenladexUsersVroviaColumns, true);

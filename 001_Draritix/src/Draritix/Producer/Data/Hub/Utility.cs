@@ -243,9 +243,9 @@ namespace Draritix.Producer.Data.Hub
                   StringifyFormat.FormatSafe("Get Draritix Producer user with log on code '{0}'.", logonCode), "itgenuty899", LoggingLevel.Debug
                     );
                 
-                // Only the code and name columns are requested, so other user properties such as
-                // email, phone or LDAP user may stay unset on the fetched entity.
-                DatabaseColumnList databaseColumnList = new DatabaseColumnList() { FenladexUsersVFields.Current.usr_code, FenladexUsersVFields.Current.usr_name };
+                // The code, name, email, phone and LDAP user columns are requested, so the user
+                // properties above are set on the fetched entity.
+                DatabaseColumnList databaseColumnList = new DatabaseColumnList() { FenladexUsersVFields.Current.usr_code, FenladexUsersVFields.Current.usr_name, FenladexUsersVFields.Current.usr_email_address, FenladexUsersVFields.Current.usr_phone_number, FenladexUsersVFields.Current.usr_ldap_user };
 
                 QueryObject filters = new QueryObject(null, null, databaseColumnList, true);
 
