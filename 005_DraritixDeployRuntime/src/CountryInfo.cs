@@ -342,7 +342,7 @@ namespace Draritix.Deploy.Runtime
             Australia = new CountryInfo(name : "Australia", isoCode : "AU", null,"61", "0", "au", "en", "fenladex_msi_country_australia");
             AustralianAntarcticTerritory = new CountryInfo(name : "Australian Antarctic Territory", isoCode : "AQ", null,"672", "0", "au", "en", "fenladex_msi_country_au_ant");
             Austria = new CountryInfo(name : "Austria", isoCode : "AT", ibanLength : 20,"43", "0", "at", "de", "fenladex_msi_country_austria");
-            Azerbaijan = new CountryInfo(name : "Azerbaijan", isoCode : "AZ", ibanLength : 20,"994", "0", "az", "az", "fenladex_msi_country_azerbaijan");
+            Azerbaijan = new CountryInfo(name : "Azerbaijan", isoCode : "AZ", ibanLength : 28,"994", "0", "az", "az", "fenladex_msi_country_azerbaijan");
             Bahamas_The = new CountryInfo(name : "Bahamas, The", isoCode : "BS", null,"1242", "1", "bs", "en", "fenladex_msi_country_bahamas");
             Bahrain = new CountryInfo(name : "Bahrain", isoCode : "BH", ibanLength : 22,"973", null, "bh", "ar", "fenladex_msi_country_bahrain");
             Bangladesh = new CountryInfo(name : "Bangladesh", isoCode : "BD", null,"880", "0", "bd", "bn", "fenladex_msi_country_bangladesh");
@@ -409,7 +409,7 @@ namespace Draritix.Deploy.Runtime
             Gabon = new CountryInfo(name : "Gabon", isoCode : "GA", null,"241", null, "ga", "fr", "fenladex_msi_country_gabon");
             Gambia = new CountryInfo(name : "Gambia, The", isoCode : "GM", null, "220", null, "gm", "en", "fenladex_msi_country_gambia_the");
             Georgia = new CountryInfo(name : "Georgia", isoCode : "GE", ibanLength : 22,"995", "0", "ge", "ka", "fenladex_msi_country_georgia");
-            Ghana = new CountryInfo(name : "Ghana", isoCode : "GH", null,"223", "0", "gh", "en", "fenladex_msi_country_ghana");
+            Ghana = new CountryInfo(name : "Ghana", isoCode : "GH", null,"233", "0", "gh", "en", "fenladex_msi_country_ghana");
             Gibraltar = new CountryInfo(name : "Gibraltar", isoCode : "GI", ibanLength : 23,"350", null, "gi", "en", "fenladex_msi_country_gibraltar");
             Greece = new CountryInfo(name : "Greece", isoCode : "GR", ibanLength : 27,"30", "0", "gr", "el", "fenladex_msi_country_greece");
             Greenland = new CountryInfo(name : "Greenland", isoCode : "GL", ibanLength : 18,"299", null, "gl", "kl", "fenladex_msi_country_greenland");
@@ -470,7 +470,7 @@ namespace Draritix.Deploy.Runtime
             Mayotte = new CountryInfo(name : "Mayotte", isoCode : "YT", null,"262", null, "yt", "fr", "fenladex_msi_country_mayotte");
             Mexico = new CountryInfo(name : "Mexico", isoCode : "MX", null,"52", "01", "mx", "es", "fenladex_msi_country_mexico");
             Micronesia = new CountryInfo(name : "Micronesia", isoCode : "FM", null,"691", "1", "fm", "en", "fenladex_msi_country_micronesia");
-            Moldova = new CountryInfo(name : "Moldova", isoCode : "MD", ibanLength : 24,"372", "0", "md", "ro", "fenladex_msi_country_moldova");
+            Moldova = new CountryInfo(name : "Moldova", isoCode : "MD", ibanLength : 24,"373", "0", "md", "ro", "fenladex_msi_country_moldova");
             Monaco = new CountryInfo(name : "Monaco", isoCode : "MC", ibanLength : 27,"377", null, "mc", "fr", "fenladex_msi_country_monaco");
             Mongolia = new CountryInfo(name : "Mongolia", isoCode : "MN", null,"976", "0", "mn", "mn", "fenladex_msi_country_mongolia");
             Montenegro = new CountryInfo(name : "Montenegro", isoCode : "ME", ibanLength : 22,"382", "0", "me", "sr", "fenladex_msi_country_montenegro");
@@ -766,7 +766,7 @@ namespace Draritix.Deploy.Runtime
 
             // This EU set drives IsEuMember and IsCountryEuMember. Membership is exactly this
             // list, and no flag is stored on the entries themselves.
-            EuCountries = new List<CountryInfo>{Austria, Belgium, Bulgaria, Cyprus, CzechRepublic, Germany, Denmark, Estonia, Spain, Finland, France, Greece, Croatia, Hungary, Ireland, IsleOfMan, Italy, Lithuania, Luxembourg, Latvia, Monaco, Malta, TheNetherlands, Poland, Portugal, Romania, Sweden, Slovenia, Slovakia}.ToArray();
+            EuCountries = new List<CountryInfo>{Austria, Belgium, Bulgaria, Cyprus, CzechRepublic, Germany, Denmark, Estonia, Spain, Finland, France, Greece, Croatia, Hungary, Ireland, Italy, Lithuania, Luxembourg, Latvia, Malta, TheNetherlands, Poland, Portugal, Romania, Sweden, Slovenia, Slovakia}.ToArray();
             // A duplicate entry in the list above throws here, and the whole type then fails to
             // initialise.
             EuMemberCountriesMapping = EuCountries.ToDictionary(e => e.IsoCode, e=>e);
@@ -774,7 +774,7 @@ namespace Draritix.Deploy.Runtime
             // This SEPA set is separate from the EU set. Overlap between the two lists is checked
             // nowhere, so each list has to be kept up to date on its own.
             SepaCountries = new List<CountryInfo> {Belgium, Bulgaria, Cyprus, Denmark, Germany, Estonia, Finland, France, Greece, Hungary, Ireland, Italy, Latvia, Lithuania, Luxembourg, Malta,
-                                                TheNetherlands, Austria, Poland, Portugal, Romania, Slovenia, Slovakia, Spain, CzechRepublic, Sweden, Norway, Liechtenstein, Iceland, Switzerland, Monaco, GreatBritain}.ToArray();
+                                                TheNetherlands, Austria, Poland, Portugal, Romania, Slovenia, Slovakia, Spain, CzechRepublic, Sweden, Norway, Liechtenstein, Iceland, Switzerland, Monaco, GreatBritain, Croatia}.ToArray();
             // The same duplicate rule as for the other mappings applies.
             SepaCountriesMapping = SepaCountries.ToDictionary(e => e.IsoCode, e=>e);
         }
