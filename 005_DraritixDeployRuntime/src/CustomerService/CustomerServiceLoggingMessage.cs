@@ -377,6 +377,7 @@ public sealed class CustomerServiceLoggingMessage
                     BillingId = BillingId,
                     BillingReference = BillingReference,
                     CallerAction = CallerAction,
+                    CallerUser = CallerUser,
                     CallerLanguage = CallerLanguage,
                     CallerMachineName = CallerMachineName,
                     CallerModule = CallerModule,
