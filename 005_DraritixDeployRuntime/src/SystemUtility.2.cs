@@ -945,9 +945,9 @@ namespace Draritix.Deploy.Runtime
 
             foreach (DiscoveredEmailAddress discoveredEmailAddress in pg)
             {
-                // Cache key of the per-call validity map; allowNonServiceArea and verifyARecord
-                // are not part of it, so calls that differ only in those share an entry.
-                string key = $"{discoveredEmailAddress.EmailAddress}-{verifyRfcConformance}-{verifyMxRecord}-{allowNonBusiness}-{allowTemporary}-{allowAnonymous}";
+                // Cache key of the per-call validity map; verifyARecord is not part of it, so
+                // calls that differ only in that share an entry.
+                string key = $"{discoveredEmailAddress.EmailAddress}-{verifyRfcConformance}-{verifyMxRecord}-{allowNonBusiness}-{allowNonServiceArea}-{allowTemporary}-{allowAnonymous}";
 
                 if (!ph.TryGetValue(key, out var valid))
                 {
