@@ -834,13 +834,18 @@ namespace Draritix.Deploy.Runtime
         public static string GetValidWixIdText(SessionState sessionState, string txt, string context)
         {
             // Every character outside ASCII letters, digits, underscore and period is dropped, so
-            // "My Dir-1" becomes "MyDir1"; input made only of such characters gives an empty
-            // string, not null.
+            // "My Dir-1" becomes "MyDir1"; input made only of such characters gives "_", not
+            // null.
             var result = txt == null || string.IsNullOrEmpty(txt)
                 ? null
                 : txt.Aggregate(
                     new StringBuilder(txt.Length), (a, ch) => ((ch >= 'a' && ch <= 'z') || (ch >= 'A' && ch <= 'Z') || (ch >= '0' && ch <= '9') || ch == '_' || ch == '.') ? a.Append(ch) : a
                 ).ToString();
+
+            if (result != null && (result.Length == 0 || char.IsDigit(result[0])))
+            {
+                result = "_" + result;
+            }
 
             var rewriteCount = 0;
 
