@@ -467,8 +467,8 @@ namespace Draritix.Deploy.Runtime
                 }
 
                 // The message code is lowercased and prefixed. For example, "InstallFiles" becomes
-                // the key "fenladex_msi_action_installfiles". Lowercasing uses the current culture.
-                var translatedValue = GetTranslationOfKey(sessionState, staticValues, "fenladex_msi_action_" + messageCode.ToLower(), out var found);
+                // the key "fenladex_msi_action_installfiles". Lowercasing uses the invariant culture.
+                var translatedValue = GetTranslationOfKey(sessionState, staticValues, "fenladex_msi_action_" + messageCode.ToLowerInvariant(), out var found);
 
                 // When not found, the value is the generated key itself rather than null. Callers
                 // should check found before showing it.
