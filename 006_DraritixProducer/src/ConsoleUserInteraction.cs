@@ -1551,7 +1551,7 @@ namespace Draritix.Producer
                   }
                 }
               }
-              else if (currentInput != null)
+              else
               {
                 // Every key that is not Enter or Backspace is appended, including control keys
                 // that carry a KeyChar.
