@@ -614,7 +614,7 @@ public class ConsoleUtility
 
     Print(owner, executionOptions, string.Empty, false, true);
 
-    if (GetHasInteractiveConsole(owner, executionOptions))
+    if (GetHasInteractiveConsole(owner, executionOptions) && applicationNameVersion != null)
     {
       // The window title is only touched when someone is at the console.
       TrySetTitle(applicationNameVersion);
