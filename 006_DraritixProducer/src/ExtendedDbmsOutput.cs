@@ -573,9 +573,9 @@ public static class BatchScriptGenerator
             sb.Append($" /user:\"{DollarVariableReference("DRARITIX_USR")}\"");
         }
 
-        // This test does not look at Encrypt, so an EncryptedPassword still set while Encrypt is
-        // false adds this switch without the matching variable assignment above.
-        if (!string.IsNullOrEmpty(encryptedPassword))
+        // This test matches the one for the variable assignment above, so the switch is added only
+        // when the variable exists.
+        if (configuration.Encrypt && !string.IsNullOrEmpty(encryptedPassword))
         {
             sb.Append($" /encryptedpassword:\"{DollarVariableReference("DRARITIX_ENCRYPTED_PWD")}\"");
         }
