@@ -502,10 +502,10 @@ public static class FileLocations
             {
                 if (_directoriesWithAdditionalFiles == null)
                 {
-                    // The dictionary is assigned to the shared field before it is filled, so a
-                    // thread that sees the field as non-null outside the lock can read it while
-                    // entries are still being added.
-                    _directoriesWithAdditionalFiles = new Dictionary<string, string>(6);
+                    // The dictionary is filled locally and assigned to the shared field only when
+                    // complete, so a thread that sees the field as non-null outside the lock
+                    // always reads a filled dictionary.
+                    Dictionary<string, string> directories = new Dictionary<string, string>(6);
 
                     // Path.GetDirectoryName returns null for a root or empty location, and the
                     // empty check skips it.
@@ -517,7 +517,7 @@ public static class FileLocations
                         // assembly folder and the application folder match, the entry stays
                         // labelled "executing assembly". The order of the additions below decides
                         // which label wins.
-                        _directoriesWithAdditionalFiles.AddOrKeep(owner, executionOptions, executingDir, "executing assembly");
+                        directories.AddOrKeep(owner, executionOptions, executingDir, "executing assembly");
                     }
 
                     // Normally, VSTO-installations do not consider the RunAs.exe-location to be the applications's lication.
@@ -526,7 +526,7 @@ public static class FileLocations
 
                     if (!string.IsNullOrEmpty(executingDir))
                     {
-                        _directoriesWithAdditionalFiles.AddOrKeep(owner, executionOptions, executingDir, "VSTO application folder");
+                        directories.AddOrKeep(owner, executionOptions, executingDir, "VSTO application folder");
                     }
 
                     string applicationAssemblyLocation = AssemblyInfo.GetApplicationAssembly(owner, executionOptions)?.Location;
@@ -539,18 +539,20 @@ public static class FileLocations
 
                         if (!string.IsNullOrEmpty(executingDir))
                         {
-                            _directoriesWithAdditionalFiles.AddOrKeep(owner, executionOptions, executingDir, "application assembly");
+                            directories.AddOrKeep(owner, executionOptions, executingDir, "application assembly");
                         }
                     }
                     
                     // Resolving the data directory here can throw when no location can be
-                    // determined, which leaves the shared dictionary partly filled.
+                    // determined, in which case the shared field stays unset.
                     executingDir = GetApplicationDataDirectory(owner, executionOptions);
 
                     if (!string.IsNullOrEmpty(executingDir))
                     {
-                        _directoriesWithAdditionalFiles.AddOrKeep(owner, executionOptions, executingDir, "application data");
+                        directories.AddOrKeep(owner, executionOptions, executingDir, "application data");
                     }
+
+                    _directoriesWithAdditionalFiles = directories;
                 }
             }
         }
