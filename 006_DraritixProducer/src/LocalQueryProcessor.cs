@@ -2170,7 +2170,7 @@ public class LocalQueryProcessor
               }
 
               // Fetch all rows for export.
-              fetchMoreRows(
+              fetchMoreRows?.Invoke(
                 owner,
                 executionOptions,
                 int.MaxValue);
