@@ -344,8 +344,8 @@ public class ProductUserSettings : ISerializableQueryable
         {
             // Only changes of single values in loaded state are registered.
 
-            if (existingValue is not IEnumerable
-                && newValue is not IEnumerable
+            if ((existingValue is string || existingValue is not IEnumerable)
+                && (newValue is string || newValue is not IEnumerable)
             )
             {
                 if (comparer.Compare(existingValue, newValue) != 0)
