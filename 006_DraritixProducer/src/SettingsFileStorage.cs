@@ -164,6 +164,13 @@ public static class SettingsFileStorage
                 "itgensfe004",
                 LoggingLevel.Warning,
                 handlerId: ex.GetNoExecutionOptionsHandlerId());
+
+            // An older '.json' file would be preferred by 'Read' over the XML file just written, so it is removed
+            // together with its remembered state; the next read then uses the XML file. A failed delete is ignored.
+            FileBasicUtility.EnsureFileDeleted(owner, executionOptions, settingsJsonFileNamePath, ignoreError: true, registerAsManagedFile: false);
+
+            S_lastReadOrWrittenJson.TryRemove(settingsJsonFileNamePath, out _);
+            S_lastReadOrWrittenText.TryRemove(settingsJsonFileNamePath, out _);
         }
     }
 }
