@@ -508,6 +508,9 @@ public class SqlHistoryStore
             {
                 historyEntry = Items[lookupIndex];
 
+                // An entry created in progress already counts this run, so its completion adds none.
+                bool createdInProgress = historyEntry.InProgress && historyEntry.CompletedWithoutError == null;
+
                 historyEntry.StartedUtc = startedUtc;
                 historyEntry.InProgress = inProgress;
 
@@ -519,7 +522,7 @@ public class SqlHistoryStore
                 }
                 else
                 {
-                    historyEntry.NumberOfExecutions = historyEntry.NumberOfExecutions + 1;
+                    historyEntry.NumberOfExecutions = historyEntry.NumberOfExecutions + (createdInProgress ? 0 : 1);
                     historyEntry.RowsAffected = rowsAffected;
                     historyEntry.TotalRowsAffected = historyEntry.TotalRowsAffected + rowsAffected;
 
