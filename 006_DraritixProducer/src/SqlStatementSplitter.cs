@@ -231,7 +231,7 @@ public static class SqlStatementSplitter
 
     /// <summary>
     /// The statement of the lines <paramref name="first"/> .. <paramref name="last"/> after
-    /// removing the empty lines at the start and end. Null when those line are all without
+    /// removing the separating lines at the start and end. Null when those line are all without
     /// executable statement.
     /// </summary>
     private static SqlStatementText? Trim(
@@ -241,14 +241,14 @@ public static class SqlStatementSplitter
         int first,
         int last)
     {
-        // Both loops use plain whitespace, so a GO or slash line inside the range stays part of
-        // the statement.
-        while (first <= last && System.MemoryExtensions.Trim(text.AsSpan(lineStarts[first], lineEnds[first] - lineStarts[first])).IsEmpty)
+        // Both loops skip separating lines, so a GO or slash line at either edge of the range is
+        // not part of the statement.
+        while (first <= last && IsSeparatingLine(text.AsSpan(lineStarts[first], lineEnds[first] - lineStarts[first])))
         {
             first++;
         }
 
-        while (last >= first && System.MemoryExtensions.Trim(text.AsSpan(lineStarts[last], lineEnds[last] - lineStarts[last])).IsEmpty)
+        while (last >= first && IsSeparatingLine(text.AsSpan(lineStarts[last], lineEnds[last] - lineStarts[last])))
         {
             last--;
         }
@@ -275,11 +275,18 @@ public static class SqlStatementSplitter
 
         // The text is trimmed again because the first line may begin with indentation. The offsets
         // still cover the full first and last lines.
+        var statementText = text.Substring(
+                lineStarts[first],
+                trimmedEndsAt - lineStarts[first])
+            .Trim();
+
+        if (statementText.Length == 0)
+        {
+            return null;
+        }
+
         return new SqlStatementText(
-            text.Substring(
-                    lineStarts[first],
-                    trimmedEndsAt - lineStarts[first])
-                .Trim(),
+            statementText,
             first,
             last,
             lineStarts[first],
