@@ -589,12 +589,12 @@ public abstract partial class UtilityBaseCore
                  canBeCached = true;
                  break;
                case "workingset":
-                 // The working set is a live memory figure, yet it is cached here. Later calls
-                 // return the amount measured on the first request.
+                 // The working set is a live memory figure, so it is evaluated on every call and
+                 // never cached.
                  value = Environment.WorkingSet;
 
                  found = true;
-                 canBeCached = true;
+                 canBeCached = false;
                  break;
                case "currentdirectory":
                  // The current directory can be changed while the process runs, so it is evaluated
