@@ -351,7 +351,9 @@ namespace Draritix.Producer
                         sb.Append(replacedText.AsSpan(0, m.Index));
                     }
 
-                    sb.Append(valueObject);
+                    string valueText = valueObject?.ToString();
+
+                    sb.Append(string.IsNullOrEmpty(valueText) ? defaultValue : valueText);
 
                     if (m.Index + m.Length < replacedText.Length)
                     {
@@ -770,13 +772,13 @@ namespace Draritix.Producer
                     sbouter.Append("select ");
                     // Each requested column is prefixed with the outer alias o, so columns "a" and
                     // "b" become "o.a, o.b".
-                    sbouter.Append(StringifyFormat.JoinNull(", ", columns?.Select(f => "o." + f)));
+                    sbouter.Append(noColumns ? "o.*" : StringifyFormat.JoinNull(", ", columns?.Select(f => "o." + f)));
                     sbouter.Append(" from (");
                     sbouter.Append(innerQueryWithIndex);
                     sbouter.Append(") o ");
                     // Row numbers start at 1, so a limit of 50 keeps rows 1 to 50 of the numbered
-                    // set; the helper column bribetra$idx is left out because only the listed columns
-                    // are selected from o.
+                    // set; when columns are listed the helper column bribetra$idx is left out because
+                    // only those columns are selected from o.
                     sbouter.Append($"where bribetra$idx between 1 and {maximumNumberOfRowsToRetrieve}");
 
                     return sbouter.ToString();
