@@ -128,11 +128,14 @@ namespace Draritix.Producer
                                         // Matching interface was found
                                         DraritixTrace.WriteLine(owner, executionOptions, "Register add-in '{0}'.".FormatSafe(loadedAddIn.Name), "itgenube309");
 
-                                        // Each match replaces AddIn on the shared cache entry, so
-                                        // when several types in one assembly implement the
-                                        // interface, the one met last in the type list is the one
-                                        // kept.
-                                        loadedAddIn.AddIn = loadedAddIn.Assembly?.CreateInstance(loadedType.FullName) as IProducerAddIn;
+                                        // A match sets AddIn on the shared cache entry only while
+                                        // that entry is not yet initialised, so when several types
+                                        // in one assembly implement the interface, the first one
+                                        // initialised is the one kept.
+                                        if (!loadedAddIn.IsInitialized)
+                                        {
+                                            loadedAddIn.AddIn = loadedAddIn.Assembly?.CreateInstance(loadedType.FullName) as IProducerAddIn;
+                                        }
 
                                         if (!AddIns.ContainsKey(loadedAddIn.Name))
                                         {
