@@ -853,15 +853,15 @@ public abstract partial class UtilityBaseCore
           {
             try
             {
-              // This reads the settings while the change is still in progress. The values sent may
-              // therefore be the ones from before this change, depending on when the task runs.
+              // The last name is taken from NewValue rather than from the settings, because the
+              // settings may still hold the old name while the change is in progress.
               SynchronizeMasterDataContainerToServer
               (
                 owner
                 , executionOptionsSend
                 , globalUserSettings.PersonEmailAddress
                 , globalUserSettings.PersonFirstName
-                , globalUserSettings.PersonLastName
+                , e.NewValue as string
                 , globalUserSettings.PersonGender
                 , globalUserSettings.PersonPhoneWorkNumber
                 , null
