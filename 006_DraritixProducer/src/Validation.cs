@@ -574,9 +574,9 @@ namespace Draritix.Producer
                     return responseEmailAddressInvalid;
                 }
 
-                // Asks the service with both record checks off. Results are shared through the
-                // service-result cache in ValidateEmailAddress.
-                var resultMinors = ValidateEmailAddress(owner, executionOptions, emailAddress, false, false, languageCode);
+                // Asks the service with the caller's MX flag and the A-record check off. Results are
+                // shared through the service-result cache in ValidateEmailAddress.
+                var resultMinors = ValidateEmailAddress(owner, executionOptions, emailAddress, verifyMxRecord, false, languageCode);
                 var responseDefinitelyInvalid = !resultMinors.Valid;
 
                 if (failOnInvalid == true && responseDefinitelyInvalid)
