@@ -1153,11 +1153,11 @@ namespace Infragistics.Controls.Maps
             FastItemsSource fiss = sender as FastItemsSource;
             switch (ea.Action)
             {
-                // ea.Position is an index into ChildItems, so it assumes the changed item's node
-                // sits at that index.
+                // ea.Position is relative to the source, so the source's start index is added to
+                // find the changed item's node in ChildItems.
                 case FastItemsSourceEventAction.Change:
                     // ChildPropertyName changed
-                    var parentNode = ChildItems[ea.Position];
+                    var parentNode = ChildItems[GetItemsSourceStartIndex(fiss) + ea.Position];
                     if (parentNode.NodeLayout != null && parentNode.ChildPropertyNamesByItemsSource.ContainsValue(ea.PropertyName))
                     {
 
