@@ -180,14 +180,21 @@ namespace Draritix.Basics
                                          quantity: newPartNumber,
                                          tags: LoggingTags.LoggerTags);
 
+                List<Exception> exceptions = new();
+
                 // Runs on every switch, but CleanUpFiles returns at once until its own randomized
-                // purge time has passed.
-                CleanUpFiles(owner, executionOptions);
+                // purge time has passed. A purge failure is raised after the next part exists.
+                try
+                {
+                    CleanUpFiles(owner, executionOptions);
+                }
+                catch (Exception ex)
+                {
+                    exceptions.Add(ex);
+                }
 
                 string fileNamePathNext            = FileBasicUtility.GetFileNameWithProcessInformation(owner, executionOptions, null, FileNamePathMask, _nodeName, newPartNumber, false);
                 string cachedFileNameWritingCurrent = CachedFile?.FileNameWriting;
-
-                List<Exception> exceptions = new();
 
                 try
                 {
@@ -618,6 +625,7 @@ namespace Draritix.Basics
                 }
                 catch
                 {
+                    _cachedFileNextPurge = now.AddSeconds(Random.Shared.Next(DebugSymbolTraceCacheSec, CacheBufferSeconds));
                     throw;
                 }
             }
