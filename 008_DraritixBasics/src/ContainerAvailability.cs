@@ -371,7 +371,7 @@ public sealed class ContainerAvailability
 
             // When the version is unknown (null) this reads the version 1 path, since
             // GetValueOrDefault yields 0 there.
-            string pidsText = ReadFileOrNull(CgroupVersion.GetValueOrDefault() == 2 ? "/sys/fs/cgroup/pids.max" : "/sys/fs/cgroup/pids/pids.limit");
+            string pidsText = ReadFileOrNull(CgroupVersion.GetValueOrDefault() == 2 ? "/sys/fs/cgroup/pids.max" : "/sys/fs/cgroup/pids/pids.max");
 
             // NumberStyles.None rejects signs and spaces, so the text "max" of an unlimited
             // version 2 group, a negative value or a missing file all leave the limit null; zero
