@@ -1464,7 +1464,7 @@ namespace Draritix.Basics
             Afghanistan = new CountryInfo("Afghanistan", "AF", null, "93", "0", "af", "af", "fenladex_country_afghanistan", new[] { UtcOffset.UtcPlus0430 } );
             // The calling code may hold a space between its parts, as "358 18" does here, so
             // callers must not assume the value is digits only.
-            Aland = new CountryInfo("Aland", "AX", null, "358 18", null, "ax", "sv", "fenladex_country_aland", new[] { UtcOffset.UtcPlus0300 } );
+            Aland = new CountryInfo("Aland", "AX", null, "358 18", null, "ax", "sv", "fenladex_country_aland", new[] { UtcOffset.UtcPlus0200 } );
             Algeria = new CountryInfo("Algeria", "DZ", null, "213", "0", "dz", "ar", "fenladex_country_algeria", new[] { UtcOffset.UtcPlus0100 } );
             AmericanSamoa = new CountryInfo("American Samoa", "AS", null, "1684", "1", "as", "en", "fenladex_country_american_samoa", new[] { UtcOffset.UtcMin1100 } );
             Andorra = new CountryInfo("Andorra", "AD", 24, "376", null, "ad", "ca", "fenladex_country_andorra", new[] { UtcOffset.UtcPlus0100 } );
@@ -1548,7 +1548,7 @@ namespace Draritix.Basics
             Gabon = new CountryInfo("Gabon", "GA", null, "241", null, "ga", "fr", "fenladex_country_gabon", new[] { UtcOffset.UtcPlus0100 } );
             Gambia = new CountryInfo("Gambia, The", "GM", null, "220", null, "gm", "en", "fenladex_country_gambia_the", new[] { UtcOffset.Utc } );
             Georgia = new CountryInfo("Georgia", "GE", 22, "995", "0", "ge", "ka", "fenladex_country_georgia", new[] { UtcOffset.UtcPlus0400 } );
-            Ghana = new CountryInfo("Ghana", "GH", null, "223", "0", "gh", "en", "fenladex_country_ghana", new[] { UtcOffset.Utc } );
+            Ghana = new CountryInfo("Ghana", "GH", null, "233", "0", "gh", "en", "fenladex_country_ghana", new[] { UtcOffset.Utc } );
             Gibraltar = new CountryInfo("Gibraltar", "GI", 23, "350", null, "gi", "en", "fenladex_country_gibraltar", new[] { UtcOffset.UtcPlus0100 } );
             Greece = new CountryInfo("Greece", "GR", 27, "30", "0", "gr", "el", "fenladex_country_greece", new[] { UtcOffset.UtcPlus0200 } );
             Greenland = new CountryInfo("Greenland", "GL", 18, "299", null, "gl", "kl", "fenladex_country_greenland", new[] { UtcOffset.UtcMin0400, UtcOffset.UtcMin0300, UtcOffset.UtcMin0100, UtcOffset.Utc } );
@@ -1612,7 +1612,7 @@ namespace Draritix.Basics
             Mayotte = new CountryInfo("Mayotte", "YT", null, "262", null, "yt", "fr", "fenladex_country_mayotte", new[] { UtcOffset.UtcPlus0300 } );
             Mexico = new CountryInfo("Mexico", "MX", null, "52", "01", "mx", "es", "fenladex_country_mexico", new[] { UtcOffset.UtcMin0800, UtcOffset.UtcMin0700, UtcOffset.UtcMin0600, UtcOffset.UtcMin0500 } );
             Micronesia = new CountryInfo("Micronesia", "FM", null, "691", "1", "fm", "en", "fenladex_country_micronesia", new[] { UtcOffset.UtcPlus1000, UtcOffset.UtcPlus1100 } );
-            Moldova = new CountryInfo("Moldova", "MD", 24, "372", "0", "md", "ro", "fenladex_country_moldova", new[] { UtcOffset.UtcPlus0200 } );
+            Moldova = new CountryInfo("Moldova", "MD", 24, "373", "0", "md", "ro", "fenladex_country_moldova", new[] { UtcOffset.UtcPlus0200 } );
             Monaco = new CountryInfo("Monaco", "MC", 27, "377", null, "mc", "fr", "fenladex_country_monaco", new[] { UtcOffset.UtcPlus0100 } );
             Mongolia = new CountryInfo("Mongolia", "MN", null, "976", "0", "mn", "mn", "fenladex_country_mongolia", new[] { UtcOffset.UtcPlus0700, UtcOffset.UtcPlus0800 } );
             Montenegro = new CountryInfo("Montenegro", "ME", 22, "382", "0", "me", "sr", "fenladex_country_montenegro", new[] { UtcOffset.UtcPlus0100 } );
