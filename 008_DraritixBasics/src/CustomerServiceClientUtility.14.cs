@@ -69,7 +69,7 @@ public static partial class CustomerServiceClientUtility
                 // Set only after the call returns without throwing, which ends the loop.
                 sent = true;
             }
-            catch (Exception ex) when (isRestartable)
+            catch (Exception ex) when (isRestartable && !cancellationToken.IsCancellationRequested)
             {
                 // When the send is not restartable the filter does not match and the first failure
                 // propagates unchanged.
@@ -154,7 +154,7 @@ public static partial class CustomerServiceClientUtility
 
                 sent = true;
             }
-            catch (Exception ex) when (isRestartable)
+            catch (Exception ex) when (isRestartable && !cancellationToken.IsCancellationRequested)
             {
                 // The 6th failure rethrows, so the loop always ends either sent or with an
                 // exception.
