@@ -56,7 +56,7 @@ namespace Draritix.Basics
                     contentType: contentTypeHeader,
                     method: method,
                     isSessionMaintaining: true,
-                    isDeveloperMode: success);
+                    isDeveloperMode: developerMode);
 
                 httpRequest.CookieContainer = cookies;
 
