@@ -284,8 +284,8 @@ namespace Draritix.Basics
                                             x);
                                     }
 
-                                    // No wait happens between tries here; tryIntervalSec only
-                                    // appears in this log text.
+                                    // Wait tryIntervalSec seconds between tries, as stated in
+                                    // this log text.
                                     DraritixTrace.WriteLine(owner, executionOptions,
                                         $"Retrieval of device information failed during try #{executedTries:N0}. Maximum number of tries is {maxTries:N0} with a interval of {tryIntervalSec:N0} sec.",
                                         "itgencsy080",
@@ -295,6 +295,10 @@ namespace Draritix.Basics
                                         null,
                                         executedTries,
                                         LoggingTags.CustomerServiceLoggerTags);
+
+                                    ThreadBasicUtility.Sleep(owner, executionOptions, tryIntervalSec.Value * 1000,
+                                                             "itgencsy323",
+                                                             "retry get my info", null, null, executedTries);
                                 }
 
                                 executedTries++;
