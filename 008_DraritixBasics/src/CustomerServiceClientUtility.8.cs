@@ -261,7 +261,7 @@ public static partial class CustomerServiceClientUtility
         GuiModuleVersion = guiModuleVersion,
         TimeOccurredUtc = GetUtcNowCorrected(owner, executionOptions),
         PoolIdentity = manager.GetPoolIdentity(owner, executionOptions) ?? executionOptions.PoolIdentityId,
-        DataContainerID = DeviceInfoUtility.UserLogonCodeWithDomain,
+        DataContainerID = dataContainerId,
         LanguageCode = languageCode,
       };
 
