@@ -173,7 +173,7 @@ public class JsonAddressee
     [JsonDocumentation("Unique identifier of the addressee.", AvailableSince="25.0")]
     [JsonProperty("uid")]
     [JsonPropertyName("uid")]
-    public Guid Uid { get; } = Uuid7Utility.CreateNew();
+    public Guid Uid { get; set; } = Uuid7Utility.CreateNew();
 
     /// <summary>
     /// Date and time the addressee was created.
