@@ -166,8 +166,9 @@ namespace Draritix.Basics
             ThrowIfCannotBeHonored(owner, executionOptions);
 
             // When the request carries its own cancellation token, the call runs on a copy of
-            // the execution options with that token.
+            // the execution options with a token linked to both that token and the options' token.
             ExecutionOptions executionOptionsOfCall = executionOptions;
+            System.Threading.CancellationTokenSource? linked = null;
             // A default token cannot be cancelled, and a token equal to the one of the options
             // needs no copy; only a distinct cancellable token causes a clone, so the options
             // passed in are never changed.
@@ -175,7 +176,8 @@ namespace Draritix.Basics
                 && _cancellationToken != executionOptions.CancellationToken)
             {
                 executionOptionsOfCall = executionOptions.Clone(owner, executionOptions, nameof(GetResponseAsync));
-                executionOptionsOfCall.CancellationToken = _cancellationToken;
+                linked = System.Threading.CancellationTokenSource.CreateLinkedTokenSource(executionOptions.CancellationToken, _cancellationToken);
+                executionOptionsOfCall.CancellationToken = linked.Token;
             }
 
             // Timeout bounds the wait for the answer.
@@ -208,6 +210,7 @@ namespace Draritix.Basics
                     System.Net.HttpStatusCode status = answer.StatusCode;
                     answer.Dispose();
                     bound?.Dispose();
+                    linked?.Dispose();
 
                     throw new DraritixHttpException(
                         HttpHelper.GetCounterpartyAnsweredText(owner, executionOptions, status),
@@ -237,6 +240,7 @@ namespace Draritix.Basics
                 // The token of the call is passed, so a cancellation by the request's own token is
                 // classified the same as one by the options.
                 System.Net.WebExceptionStatus status = DraritixHttpException.ClassifyTransportStatus(owner, executionOptions, ex, executionOptionsOfCall.CancellationToken);
+                linked?.Dispose();
 
                 throw new DraritixHttpException(
                     $"The call to '{RequestUri}' failed with {status}: {ex.Message}",
