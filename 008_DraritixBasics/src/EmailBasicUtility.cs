@@ -41,7 +41,7 @@ namespace Draritix.Basics
                     result =
                         emailAddress.ToLower().TrimAllWhitespaces();
 
-                if(result.Contains("+"))
+                if(!allowPlusSign && result.Contains("+"))
                 {
                    result = Regex.Replace(result, @"\+.*@", "@");
                 };

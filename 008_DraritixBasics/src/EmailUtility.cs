@@ -133,7 +133,7 @@ public static partial class EmailUtility
         dnsVerificationUnavailable;
 
     /// <summary>
-    /// Retrieves the cleaned (aliasless) email address or null if invalid.
+    /// Retrieves the cleaned (aliasless unless allowPlusSign) email address or null if invalid.
     /// </summary>
     /// <param name="owner"></param>
     /// <param name="executionOptions">Execution tracing information.</param>
@@ -151,7 +151,7 @@ public static partial class EmailUtility
             
             var recordedInputEmailAddress = emailAddress.ToLower().TrimAllWhitespaces();
 
-            if (recordedInputEmailAddress.Contains("+"))
+            if (!allowPlusSign && recordedInputEmailAddress.Contains("+"))
             {
                 // Remove anything after first + sign before at sign
                 recordedInputEmailAddress = Regex.Replace(recordedInputEmailAddress, @"\+.*@", "@");
