@@ -26,7 +26,7 @@ namespace Draritix.Basics
     /// <summary>
     /// The key joins the address, seven of the flags and the requester's external IPv6 address with
     /// "-". The same address checked for different requesters therefore gets separate entries. The
-    /// port is not part of the key.
+    /// port is not part of the key; the constructor appends the non-service-area allowance.
     /// </summary>
     public string GetCacheKey(GlobalState owner, ExecutionOptions executionOptions, string emailAddress, bool verifyRfcConformance, bool verifyMxRecord, bool verifyARecord, bool allowNonBusiness, bool allowTemporary, bool allowAnonymous, bool allowDraritix)
     {
@@ -63,7 +63,7 @@ namespace Draritix.Basics
       CacheKey = GetCacheKey(owner, executionOptions,
                             testedEmailAddress, verifyRfcConformance, verifyMxRecord,
                             verifyARecord,
-                            allowNonBusiness, allowTemporary, allowAnonymous, allowDraritix);
+                            allowNonBusiness, allowTemporary, allowAnonymous, allowDraritix) + $"-{allowNonServiceArea}";
     }
   }
 }
