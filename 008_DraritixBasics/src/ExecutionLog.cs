@@ -293,10 +293,10 @@ public class ExecutionLog
         sb.Append("<STARTTIMEUTC>");
         // The format has no zone suffix, so unlike the JSON output it carries no Z marker; for
         // example 10:15:30.1234567 on 22 Sep 2026 becomes 2026-09-22T10:15:30.1234567.
-        sb.Append(StartTimeUtc.ToString("yyyy-MM-dd'T'HH:mm:ss.fffffff"));
+        sb.Append(StartTimeUtc.ToString("yyyy-MM-dd'T'HH:mm:ss.fffffff", System.Globalization.CultureInfo.InvariantCulture));
         sb.Append("</STARTTIMEUTC>");
         sb.Append("<ENDTIMEUTC>");
-        sb.Append(EndTimeUtc.ToString("yyyy-MM-dd'T'HH:mm:ss.fffffff"));
+        sb.Append(EndTimeUtc.ToString("yyyy-MM-dd'T'HH:mm:ss.fffffff", System.Globalization.CultureInfo.InvariantCulture));
         sb.Append("</ENDTIMEUTC>");
         sb.Append("<EXITCODE>");
         sb.Append(ExitCode);
