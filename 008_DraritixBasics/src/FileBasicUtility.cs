@@ -563,22 +563,27 @@ public static partial class FileBasicUtility
                 if (!dzv.ContainsKey(
                         directory))
                 {
-                    // Remembered before the creation attempt, so if creation throws the directory
-                    // stays remembered, and later calls return false without trying again.
-                    dzv.AddOrKeep(
-                        owner,
-                        executionOptions,
-                        directory,
-                        NormalizeDirectoryForMemoryKey(
-                            owner,
-                            executionOptions,
-                            directory));
-
-                    return EnsureDirectoryExists(
+                    bool created = EnsureDirectoryExists(
                         owner,
                         executionOptions,
                         directory,
                         ignoreUnexpectedException);
+
+                    // Remembered only once the directory exists, so a failed creation is tried
+                    // again on a later call.
+                    if (created || Directory.Exists(directory))
+                    {
+                        dzv.AddOrKeep(
+                            owner,
+                            executionOptions,
+                            directory,
+                            NormalizeDirectoryForMemoryKey(
+                                owner,
+                                executionOptions,
+                                directory));
+                    }
+
+                    return created;
                 }
             }
             finally
