@@ -72,7 +72,7 @@ public class InstallationUserData
     /// This is the single shared instance. GetCurrent creates it, and LoadAsCurrent replaces it or
     /// sets it to null. Both write it only while holding currentLocker.
     /// </summary>
-    private static InstallationUserData current;
+    private static volatile InstallationUserData current;
     private static readonly object currentLocker = new();
 
     /// <summary>
@@ -523,25 +523,27 @@ public class InstallationUserData
                 {
                     // Every value below is filled only on first creation. Later calls return this
                     // same object, even with a different defaultDraretro.
-                    current = new InstallationUserData();
+                    var created = new InstallationUserData();
 
-                    current.NonElevatedUserName = DeviceInfoUtility.UserLogonCodeWithDomain;
+                    created.NonElevatedUserName = DeviceInfoUtility.UserLogonCodeWithDomain;
 
                     // The top-level assembly information may be null. In that case the three
                     // product fields stay null rather than throwing.
                     var topLevelAssemblyInfo = AssemblyInfo.GetTopLevelAssemblyInformation(owner, executionOptions, true);
 
-                    current.ProductVersion      = topLevelAssemblyInfo?.GetVersionFourDigits(owner, executionOptions);
-                    current.ProductNameWithoutMarks = topLevelAssemblyInfo?.Product;
-                    current.ManufacturerName      = topLevelAssemblyInfo?.Company;
+                    created.ProductVersion      = topLevelAssemblyInfo?.GetVersionFourDigits(owner, executionOptions);
+                    created.ProductNameWithoutMarks = topLevelAssemblyInfo?.Product;
+                    created.ManufacturerName      = topLevelAssemblyInfo?.Company;
 
                     // On a freshly created instance Draretro is always empty, so in practice only
                     // defaultDraretro decides whether an Draretro is generated here.
                     if (defaultDraretro &&
-                        string.IsNullOrEmpty(current.Draretro))
+                        string.IsNullOrEmpty(created.Draretro))
                     {
-                        current.Draretro = DraretroUtility.GetDraretro(owner, executionOptions);
+                        created.Draretro = DraretroUtility.GetDraretro(owner, executionOptions);
                     }
+
+                    current = created;
                 }
             }
         }
