@@ -36,6 +36,12 @@ public static class JsonSchemaGenerator
     private static readonly ConcurrentDictionary<(Type, string?, bool), string> Cache = new ConcurrentDictionary<(Type, string?, bool), string>();
 
     /// <summary>
+    /// Undokumentierte Typen, die auf dem aktuellen Thread gerade eingebettet werden.
+    /// </summary>
+    [ThreadStatic]
+    private static HashSet<Type>? InliningTypes;
+
+    /// <summary>
     /// Liefert das JSON Schema zum Wurzeltyp, wiederverwendet das bereits
     /// erzeugte Artefakt zu derselben Typ- und Optionskombination.
     /// </summary>
@@ -338,14 +344,23 @@ public static class JsonSchemaGenerator
         if (isObject)
         {
             // Only types carrying JsonDocumentationAttribute go to $defs and are shared by $ref;
-            // undocumented classes are inlined at every use. Those are not cycle-checked, so a
-            // self-referencing undocumented class recurses without end.
-            if (unwrapped.GetCustomAttribute<JsonDocumentationAttribute>(true) is not null)
+            // undocumented classes are inlined at every use. An undocumented class met again while
+            // it is being inlined is also moved to $defs and referenced there.
+            InliningTypes ??= new HashSet<Type>();
+            if (unwrapped.GetCustomAttribute<JsonDocumentationAttribute>(true) is not null || InliningTypes.Contains(unwrapped))
             {
                 writer.WriteString("$ref", "#/$defs/" + GetDefinitionName(unwrapped, definitionNames, pendingDefinitions));
                 return;
             }
-            WriteTypeSchema(writer, unwrapped, options, definitionNames, pendingDefinitions, false);
+            InliningTypes.Add(unwrapped);
+            try
+            {
+                WriteTypeSchema(writer, unwrapped, options, definitionNames, pendingDefinitions, false);
+            }
+            finally
+            {
+                InliningTypes.Remove(unwrapped);
+            }
             return;
         }
 
@@ -416,11 +431,11 @@ public static class JsonSchemaGenerator
 
         if (documentation.AllowedValues is { Length: > 0 })
         {
-            // IgnoreCase only adds the all-lower and all-upper forms: "Info" becomes "info" and
-            // "INFO", while "Info" itself is no longer accepted.
+            // IgnoreCase only adds the all-lower and all-upper forms: "Info" becomes "Info",
+            // "info" and "INFO".
             IEnumerable<string> allowedValues = documentation.IgnoreCase
                 ? documentation.AllowedValues
-                    .SelectMany(_value => new[] { _value.ToLowerInvariant(), _value.ToUpperInvariant() })
+                    .SelectMany(_value => new[] { _value, _value.ToLowerInvariant(), _value.ToUpperInvariant() })
                     .Distinct(StringComparer.Ordinal)
                 : documentation.AllowedValues;
             writer.WriteStartArray("enum");

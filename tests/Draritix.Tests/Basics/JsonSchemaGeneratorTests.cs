@@ -23,8 +23,15 @@ public class JsonSchemaGeneratorTests
         public string Mode { get; set; }
     }
 
+    public sealed class TreeNode
+    {
+        public string Name { get; set; }
+
+        public TreeNode Child { get; set; }
+    }
+
     /// <summary>
-    /// The schema follows the documentation attributes: title, required, lengths, formats, allowed values in lower and upper case and the
+    /// The schema follows the documentation attributes: title, required, lengths, formats, allowed values as declared and in lower and upper case and the
     /// combination rules of the properties.
     /// </summary>
     [TestMethod]
@@ -41,10 +48,22 @@ public class JsonSchemaGeneratorTests
         Assert.AreEqual("password", properties.GetProperty("Password").GetProperty("format").GetString());
 
         List<string> modes = properties.GetProperty("Mode").GetProperty("enum").EnumerateArray().Select(_e => _e.GetString()).ToList();
-        CollectionAssert.AreEquivalent(new[] { "local", "LOCAL", "cloud", "CLOUD" }, modes);
+        CollectionAssert.AreEquivalent(new[] { "Local", "local", "LOCAL", "Cloud", "cloud", "CLOUD" }, modes);
 
         string text = root.GetRawText();
         StringAssert.Contains(text, "anyOf");
         StringAssert.Contains(text, "\"not\"");
+    }
+
+    /// <summary>
+    /// An undocumented class that holds its own type, such as a tree node, is moved to $defs and referenced there instead of being
+    /// inlined without end.
+    /// </summary>
+    [TestMethod]
+    public void SelfReferencingClassEndsInDefinition()
+    {
+        using JsonDocument schema = JsonDocument.Parse(JsonSchemaGenerator.Generate(typeof(TreeNode), new JsonSchemaOptions()));
+
+        Assert.IsTrue(schema.RootElement.GetProperty("$defs").TryGetProperty("treeNode", out _));
     }
 }
