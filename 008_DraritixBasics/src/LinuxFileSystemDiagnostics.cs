@@ -175,7 +175,7 @@ public static class LinuxFileSystemDiagnostics
       return null;
     }
 
-    var (mountPoint, readOnly) = FindMount(ReadLines("/proc/self/mountinfo"), path);
+    var (mountPoint, readOnly) = FindMount(ReadLines("/proc/self/mountinfo"), Path.GetFullPath(path));
 
     if (mountPoint == null)
     {
