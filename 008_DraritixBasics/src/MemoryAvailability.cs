@@ -325,10 +325,10 @@ public sealed class MemoryAvailability
             return new MemoryAvailability();
         }
 
-        // Swap is the part of the virtual memory beyond the physical memory.
+        // Swap is the part of the commit limit (page file total) beyond the physical memory.
         
-        var hostSwap = memoryStatusEx.ullTotalVirtual > memoryStatusEx.ullTotalPhys
-            ? memoryStatusEx.ullTotalVirtual - memoryStatusEx.ullTotalPhys
+        var hostSwap = memoryStatusEx.ullTotalPageFile > memoryStatusEx.ullTotalPhys
+            ? memoryStatusEx.ullTotalPageFile - memoryStatusEx.ullTotalPhys
             : (ulong) 0;
 
         return Combine(
@@ -444,7 +444,7 @@ public sealed class MemoryAvailability
     /// </summary>
     private static ulong? DetermineHeapHardLimitBytes()
     {
-        var value = AppContext.GetData("GCHeapHardLimit");
+        var value = AppContext.GetData("GCHeapHardLimit") ?? AppContext.GetData("System.GC.HeapHardLimit");
 
         // The setting may be stored as a number or a string, so it is converted to text before
         // parsing; zero counts as unset.
