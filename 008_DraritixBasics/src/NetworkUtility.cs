@@ -322,7 +322,9 @@ public class NetworkUtility
         }
         else
         {
-            ipDevice = ipAddressUser;
+            ipDevice = ipAddressUser.AddressFamily == AddressFamily.InterNetwork
+                ? ipAddressUser.MapToIPv6()
+                : ipAddressUser;
         }
 
         // The machine name can only mark the connection as internal when no user address was
@@ -363,7 +365,9 @@ public class NetworkUtility
         }
         else
         {
-            ipUser = ipAddressUser;
+            ipUser = ipAddressUser.AddressFamily == AddressFamily.InterNetwork
+                ? ipAddressUser.MapToIPv6()
+                : ipAddressUser;
             DraritixTrace.WriteLine(owner, executionOptions, $"IP address user external presented: {ipUser}.", "itgennuy003", LoggingLevel.Debug);
         }
 
