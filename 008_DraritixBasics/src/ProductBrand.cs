@@ -722,6 +722,14 @@ The email contains the license key for the license {unt_serienummer} granted to 
 
     private static Dictionary<String, ProductBrand> brandByProductName = new Dictionary<String, ProductBrand>(4);
 
+    private static Boolean TryGetCachedBrand(String key, out ProductBrand result)
+    {
+        lock (brandByProductName)
+        {
+            return brandByProductName.TryGetValue(key, out result);
+        }
+    }
+
     /// <summary>
     /// Extracts the brand of the given product name.
     /// </summary>
@@ -740,9 +748,9 @@ The email contains the license key for the license {unt_serienummer} granted to 
         var productNameUppercased = productName.ToUpperInvariant();
 
         // Cache keyed by the upper-cased name, so "Exact Online" and "EXACT ONLINE" share one
-        // entry. A hit returns without taking the lock. The map gains one entry per distinct name
-        // seen.
-        if (!brandByProductName.TryGetValue(productNameUppercased, out var result))
+        // entry. A hit is read under the lock and returns without classifying. The map gains one
+        // entry per distinct name seen.
+        if (!TryGetCachedBrand(productNameUppercased, out var result))
         {
             lock (brandByProductName)
             {
