@@ -279,7 +279,9 @@ public sealed class ProgressSnapshotReader
 
             if (node.Summarised != null)
             {
-                RememberAwaitedTime(node.Summarised);
+                // The bracket shares the id of its standing node, so it is recorded under the
+                // complement of that id to keep the two entries apart.
+                RememberAwaitedTime(node.Summarised, ~node.Summarised.Id);
 
                 // Nodes beneath a summarised bracket share their ids with the steps they came from
                 // and are recorded too, so their in-window time can be taken from the same
@@ -300,8 +302,9 @@ public sealed class ProgressSnapshotReader
 
         awaitedHistory.Enqueue((takenUtc, awaitedMsByNodeId));
 
-        void RememberAwaitedTime(ProgressNode node)
+        void RememberAwaitedTime(ProgressNode node, long? key = null)
         {
+            long id = key ?? node.Id;
             if (!node.RowsOutAwaitedMs.HasValue)
             {
                 return;
@@ -309,10 +312,10 @@ public sealed class ProgressSnapshotReader
 
             double awaitedMs = node.RowsOutAwaitedMs.Value;
 
-            awaitedMsByNodeId[node.Id] = awaitedMs;
+            awaitedMsByNodeId[id] = awaitedMs;
 
             double awaitedBeforeMs = baseline.HasValue &&
-                                     baseline.Value.RowsOutAwaitedMs.TryGetValue(node.Id, out double earlierMs)
+                                     baseline.Value.RowsOutAwaitedMs.TryGetValue(id, out double earlierMs)
                                          ? earlierMs
                                          : 0;
 
@@ -545,7 +548,7 @@ public sealed class ProgressSnapshotReader
         // statement runs, so its elapsed time stops growing after the statement ends.
         DateTime endedUtc = step.EndedUtc ?? snapshot.EndedUtc ?? takenUtc;
 
-        node.ElapsedMs = endedUtc.Subtract(step.StartedUtc ?? takenUtc).TotalMilliseconds;
+        node.ElapsedMs = endedUtc.Subtract(step.StartedUtc ?? endedUtc).TotalMilliseconds;
 
         (node.GcCollectionsGeneration0,
                 node.GcCollectionsGeneration1,
