@@ -644,7 +644,7 @@ namespace Draritix.Basics
                     if (IsKanji(current)) {
                         mode = ENC_KANJI;
                     }
-                    if (IsByte(current) && !IsAlphanumeric(current)) {
+                    if (!IsKanji(current) && !IsAlphanumeric(current)) {
                         mode = EncodingByte;
                     }
                     if (IsAlphanumeric(current) && !IsNumeric(current)) {
@@ -694,7 +694,7 @@ namespace Draritix.Basics
                         if (IsKanji(data[position])) {
                             mode = ENC_KANJI;
                         }
-                        if (IsByte(data[position]) && !IsAlphanumeric(data[position])) {
+                        if (!IsKanji(data[position]) && !IsAlphanumeric(data[position])) {
                             mode = EncodingByte;
                         }
                         // Alphanumeric mode changes to numeric only for 13, 15 or 17 digits in a
@@ -709,7 +709,7 @@ namespace Draritix.Basics
                         if (IsKanji(data[position])) {
                             mode = ENC_KANJI;
                         }
-                        if (IsByte(data[position]) && !IsAlphanumeric(data[position])) {
+                        if (!IsKanji(data[position]) && !IsAlphanumeric(data[position])) {
                             mode = EncodingByte;
                         }
                         if (IsAlphanumeric(data[position]) && !IsNumeric(data[position])) {
