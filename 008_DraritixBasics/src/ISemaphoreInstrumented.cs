@@ -61,7 +61,7 @@ public interface ISemaphoreInstrumented
     double WaitAverageDurationMs { get; }
 
     /// <summary>
-    /// Mean of the squared durations of the waits in milliseconds.
+    /// Standard deviation of the durations of the waits in milliseconds.
     /// </summary>
     double WaitStandardDeviationDurationMs { get; }
 

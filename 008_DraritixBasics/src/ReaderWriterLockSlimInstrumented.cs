@@ -200,7 +200,7 @@ namespace Draritix.Basics
             // LockRecursionException from the underlying lock.
             rwsl = new ReaderWriterLockSlim(recursionPolicy);
 
-            // Stored for CurrentUsedReadCount and UsedReadCount only. The underlying
+            // Stored for reference only. The underlying
             // ReaderWriterLockSlim does not receive this value, so it does not cap how many
             // readers may enter.
             this.maxCount = maxCount;
@@ -783,7 +783,7 @@ namespace Draritix.Basics
         public long TimeoutCounter => timeoutCounter;
 
         /// <inheritdoc cref="ISemaphoreInstrumented.CurrentUsedReadCount"/>
-        public int CurrentUsedReadCount => maxCount - rwsl.CurrentReadCount;
+        public int CurrentUsedReadCount => rwsl.CurrentReadCount;
 
         /// <summary>
         /// Gets a value that indicates the current number of times that any thread has entered the lock in read mode.
@@ -800,7 +800,7 @@ namespace Draritix.Basics
         public double WaitAverageDurationMs => waitDurationCount == 0 ? 0 : (waitDurationMillisecondsTotal / waitDurationCount);
 
         /// <inheritdoc cref="ISemaphoreInstrumented.WaitStandardDeviationDurationMs"/>
-        public double WaitStandardDeviationDurationMs => waitDurationCount == 0 ? 0 : (waitDurationMillisecondsSumSquared / waitDurationCount);
+        public double WaitStandardDeviationDurationMs => waitDurationCount == 0 ? 0 : Math.Sqrt(Math.Max(0, (waitDurationMillisecondsSumSquared / waitDurationCount) - (WaitAverageDurationMs * WaitAverageDurationMs)));
 
         /// <summary>
         /// Integer long division, converted to decimal only afterwards. Returns zero when no waits
@@ -814,7 +814,7 @@ namespace Draritix.Basics
         public decimal ActiveStandardDeviation => activeTotal == 0 ? decimal.Zero : activeSumSquared / activeTotal;
 
         /// <inheritdoc cref="ISemaphoreInstrumented.UsedReadCount"/>
-        public int UsedReadCount => maxCount - rwsl.CurrentReadCount;
+        public int UsedReadCount => rwsl.CurrentReadCount;
 
         /// <summary>
         /// Returns an empty sequence and does not keep an action history.

@@ -204,7 +204,7 @@ public class SemaphoreSlimInstrumented : ISemaphoreInstrumented
     public int CurrentWaitingCount => waitCounter;
     public long WaitsCompletedCount => Interlocked.Read(ref waitDurationCount);
     public double WaitAverageDurationMs => waitDurationCount == 0 ? 0 : waitDurationMillisecondsTotal / waitDurationCount;
-    public double WaitStandardDeviationDurationMs => waitDurationCount == 0 ? 0 : waitDurationMillisecondsSumSquared / waitDurationCount;
+    public double WaitStandardDeviationDurationMs => waitDurationCount == 0 ? 0 : Math.Sqrt(Math.Max(0, waitDurationMillisecondsSumSquared / waitDurationCount - WaitAverageDurationMs * WaitAverageDurationMs));
     public int UsedReadCount => maxCount - semaphore.CurrentCount;
 
     /// <summary>
