@@ -22,7 +22,7 @@ public class RlsAclRoleEnumerable: IEnumerable<string>
   /// <summary>
   /// Regular expression for valid roles.
   /// </summary>
-  private static Regex _roleRegex = new Regex("[A-Z0-9@-]+",RegexOptions.Compiled);
+  private static Regex _roleRegex = new Regex("^[A-Z0-9@-]+\\z",RegexOptions.Compiled);
 
   /// <summary>
   /// Constructor.
