@@ -215,10 +215,14 @@ namespace Draritix.Basics;
 				System.Collections.IEnumerable? enumerable;
 				// A string is IEnumerable too, but it never reaches here: IsValue takes string
 				// first, so only real collections are joined, e.g. a list of 1 and 2 gives "1, 2";
-				// a null list gives no row here and falls to the class branch below.
+				// a null list or dictionary gives one empty row with the setting name.
 				if (!((enumerable = obj as System.Collections.IEnumerable) is null))
 				{
 					yield return new RuntimeSettingValue(settingName, string.Join(", ", enumerable.Cast<object>().Select((object _v) => Convert.ToString(_v, CultureInfo.InvariantCulture))), description, className);
+				}
+				else if (typeof(System.Collections.IEnumerable).IsAssignableFrom(type2))
+				{
+					yield return new RuntimeSettingValue(settingName, null, description, className);
 				}
 				else if (type2.IsClass)
 				{
