@@ -59,6 +59,8 @@ public sealed class SerializableByteArray :
 
         byte[] bytesFromXml = bytesSerializer.Deserialize(xmlReader) as byte[];
 
+        xmlReader.ReadEndElement();
+
         // A null result keeps any previously set bytes instead of clearing them.
         if (bytesFromXml != null)
             Bytes = bytesFromXml;

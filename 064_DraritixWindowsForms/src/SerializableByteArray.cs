@@ -29,6 +29,7 @@ namespace Draritix.Windows.Forms {
             // Steps past the wrapper element to the serialized array.
             reader.Read();
             byte[] bytes = serializer.Deserialize(reader) as byte[];
+            reader.ReadEndElement();
             // If nothing deserializes as a byte array, the current bytes are kept.
             if (bytes == null) return;
             this.bytes = bytes;
