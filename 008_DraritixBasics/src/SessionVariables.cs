@@ -227,6 +227,12 @@ public class SessionVariables
       // concurrent change.
       if(_stubVariables.TryGetValue(key, out var variableAsObject))
       {
+        // A task stored by GetOrSetAsync is waited for and its result is used as the value.
+        if(variableAsObject is Task<object> variableAsTask && variableAsObject is not T)
+        {
+          variableAsObject = variableAsTask.GetAwaiter().GetResult();
+        }
+
         // A stored value of the wrong type throws. A missing key or a stored null both return
         // default(T).
         if(variableAsObject is T typedVariable)
