@@ -335,6 +335,7 @@ public static class TranslationQualityChecks
 
         // default(char) stands for "no letter", so a text such as "123" skips the comparison.
         if (sourceFirst != default(char) && targetFirst != default(char) &&
+            (Char.IsUpper(targetFirst) || Char.IsLower(targetFirst)) &&
             Char.IsUpper(sourceFirst) != Char.IsUpper(targetFirst))
             return Char.IsUpper(sourceFirst)
                 ? "the source starts with a capital, the target does not"
@@ -350,7 +351,7 @@ public static class TranslationQualityChecks
         {
             char firstLetter = _GetFirstLetter(word);
 
-            if (firstLetter != default(char) && !Char.IsUpper(firstLetter) && word.Length > 0)
+            if (firstLetter != default(char) && Char.IsLower(firstLetter) && word.Length > 0)
                 return "a label: every loose word of the target is capitalised (I18N-20), \"" + word + "\" is not";
         }
 
