@@ -8,7 +8,7 @@ namespace Draritix.Basics;
 public sealed class UnixFileStatus
 {
     private const int AT_FDCWD = -100;
-    private const int AT_STATX_FORCE_SYNC = 0x0800;
+    private const int AT_STATX_FORCE_SYNC = 0x2000;
     private const int AT_SYMLINK_NOFOLLOW = 0x0100;
     /// <summary>
     /// Requests the basic fields plus birth time, mount id, direct I/O alignment and subvolume; the
