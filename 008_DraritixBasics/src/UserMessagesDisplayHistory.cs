@@ -246,10 +246,17 @@ public class UserMessagesDisplayHistory
             return false;
         }
 
-        // Earlier displays are matched by label only. Any entries dropped by maintenance no longer
-        // count towards the limit.
+        // Earlier displays are matched by the same key RegisterDisplay stores: the label, or the
+        // ID key when there is no label. Any entries dropped by maintenance no longer count
+        // towards the limit.
+        string label = userMessage.Label;
+        if (string.IsNullOrEmpty(label) && userMessage.Id.HasValue)
+        {
+            label = $"ID:{userMessage.Id}";
+        }
+
         DateTime[] timeOfDisplaysUtc = [.. Messages
-            .Where(x => x.Label == userMessage.Label)
+            .Where(x => x.Label == label)
             .Select(x => x.DisplayStartUtc)];
 
         // For example, with a limit of 3 and three recorded displays, the message is refused.
