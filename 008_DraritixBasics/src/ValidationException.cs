@@ -650,7 +650,7 @@ namespace Draritix.Basics
             set
             {
                 // The backing field is set before the early return, so an empty code is still
-                // stored. MessageCodeNumber is set only in the empty case.
+                // stored. MessageCodeNumber is set to 0 in the empty case.
                 _messageCode = value;
 
                 // Fins out the default event id.
@@ -707,6 +707,7 @@ namespace Draritix.Basics
 
                 // Only the last three digits count, times ten, leaving the last digit free for the
                 // prefix class. Example: "b12345" gives 345 * 10 = 3450.
+                MessageCodeNumber = messageNumber;
                 DefaultEventId = (messageNumber % 1000) * 10;
 
                 // The prefix digit is added only if a non-digit was found before index 0. In
@@ -897,6 +898,7 @@ namespace Draritix.Basics
            if (ex is ValidationException incomingValidation)
            {
                newException = incomingValidation;
+               return true;
            }
 
            // The pattern captures the text after the database prefix up to the first newline as
@@ -933,8 +935,7 @@ namespace Draritix.Basics
               return true;
            }
 
-           // Without a match the result is false and null, even for an input that already is a
-           // validation exception.
+           // Without a match the result is false and null.
            newException = null;
            return false;
         }
