@@ -204,9 +204,11 @@ namespace Infragistics.Windows.DataPresenter
             if (currentDataItem == null)
                 return false;
 
-            // The indexer throws if no entry exists, but such records return earlier because their
-            // data item is null.
-            object originalDataItem = _indexToDataItemMap[index];
+            // A record with no data item captured at construction cannot be matched, so it is
+            // not deleted.
+            object originalDataItem;
+            if (!_indexToDataItemMap.TryGetValue(index, out originalDataItem))
+                return false;
 
             if (false == ClipboardOperationInfo.IsSameDataItem(currentDataItem, originalDataItem, this.DataPresenter.DataItemEqualityComparerResolved)) 
                 return false;
