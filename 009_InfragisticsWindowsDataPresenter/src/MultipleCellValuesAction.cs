@@ -443,7 +443,7 @@ namespace Infragistics.Windows.DataPresenter
                         }
                         finally
                         {
-                            if (!suspendInit)
+                            if (suspendInit)
                             {
                                 dp.ResumeInitializeRecordFor(record);
 
