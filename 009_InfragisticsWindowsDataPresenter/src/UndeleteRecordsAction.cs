@@ -119,7 +119,7 @@ namespace Infragistics.Windows.DataPresenter
 
                     if (managerToRecordMap.TryGetValue(manager, out matchingDataItem) == false)
                     {
-                        matchingDataItem = new Dictionary<object, UndeleteRecordsStrategy.RecordInfo>();
+                        matchingDataItem = new Dictionary<object, UndeleteRecordsStrategy.RecordInfo>(manager.DataItemComparer);
                         managerToRecordMap[manager] = matchingDataItem;
                     }
 
