@@ -27,8 +27,8 @@ public class RateLimitControl
 {
 	/// <summary>
 	/// Shared by every instance in the process and keyed by slot name only, so two configurations
-	/// using the same slot name count against one measurement. Reads go without a lock; only
-	/// creation is locked.
+	/// using the same slot name count against one measurement. Reads and creation are both
+	/// done under a lock.
 	/// </summary>
 	private static Dictionary<string, RateLimitControlSlotMeasurement> rateLimitMeasuremensPerSlotName = new Dictionary<string, RateLimitControlSlotMeasurement>();
 	private List<RateLimitControlElement> rateLimitControlList;
@@ -291,7 +291,7 @@ public class RateLimitControl
 			// limited.
 			if (!string.IsNullOrEmpty(slot.Name))
 			{
-				if (!rateLimitMeasuremensPerSlotName.TryGetValue(slot.Name, out RateLimitControlSlotMeasurement slotMeasurement))
+				RateLimitControlSlotMeasurement slotMeasurement;
 				{
 					lock (rateLimitMeasuremensPerSlotName)
 					{
