@@ -34,7 +34,10 @@ public static class AdmissionLanes {
     private static TokenBucketRateLimiter cUnknownRemoteValidationLimiter;
     private static SemaphoreSlim cUnknownRemoteValidationConcurrency;
 
-    // Serializes replacing the registration.
+    // Remote validations admitted and not yet released, across registrations.
+    private static int cUnknownRemoteValidationsInFlight;
+
+    // Serializes replacing the registration and the admission of remote validations.
     private static readonly object cRegisterLock = new();
 
     /// <summary>
@@ -67,7 +70,8 @@ public static class AdmissionLanes {
 
             cUnknownRemoteValidationConcurrency = unknown is null || unknown.MaxConcurrentRemoteValidations <= 0
                 ? null
-                : new SemaphoreSlim(unknown.MaxConcurrentRemoteValidations, unknown.MaxConcurrentRemoteValidations);
+                : new SemaphoreSlim(Math.Max(0, unknown.MaxConcurrentRemoteValidations - cUnknownRemoteValidationsInFlight),
+                                    unknown.MaxConcurrentRemoteValidations);
         }
     }
 
@@ -170,30 +174,40 @@ public static class AdmissionLanes {
     /// one of these limits has been reached.
     /// </summary>
     public static bool TryEnterRemoteValidation() {
-        SemaphoreSlim concurrency = cUnknownRemoteValidationConcurrency;
-        TokenBucketRateLimiter limiter = cUnknownRemoteValidationLimiter;
+        lock (cRegisterLock) {
+            SemaphoreSlim concurrency = cUnknownRemoteValidationConcurrency;
+            TokenBucketRateLimiter limiter = cUnknownRemoteValidationLimiter;
 
-        if (concurrency != null && !concurrency.Wait(0)) {
-            return false;
-        }
-
-        if (limiter != null) {
-            using RateLimitLease lease = limiter.AttemptAcquire(1);
-
-            if (!lease.IsAcquired) {
-                concurrency?.Release();
+            if (concurrency != null && !concurrency.Wait(0)) {
                 return false;
             }
-        }
 
-        return true;
+            if (limiter != null) {
+                using RateLimitLease lease = limiter.AttemptAcquire(1);
+
+                if (!lease.IsAcquired) {
+                    concurrency?.Release();
+                    return false;
+                }
+            }
+
+            cUnknownRemoteValidationsInFlight++;
+            return true;
+        }
     }
 
     /// <summary>
     /// Releases a remote validation slot of the tier of unknown connections.
     /// </summary>
     public static void ExitRemoteValidation() {
-        cUnknownRemoteValidationConcurrency?.Release();
+        lock (cRegisterLock) {
+            cUnknownRemoteValidationsInFlight--;
+
+            if (cUnknownRemoteValidationConcurrency != null
+                && cUnknownRemoteValidationsInFlight < cCurrent.Unknown.MaxConcurrentRemoteValidations) {
+                cUnknownRemoteValidationConcurrency.Release();
+            }
+        }
     }
 
     /// <summary>
@@ -204,6 +218,7 @@ public static class AdmissionLanes {
             cCurrent = null;
             cUnknownRemoteValidationLimiter = null;
             cUnknownRemoteValidationConcurrency = null;
+            cUnknownRemoteValidationsInFlight = 0;
         }
     }
 }
