@@ -757,6 +757,11 @@ public sealed class AspNetCoreEnvironmentHelper:
                             "Databases");
                     }
 
+                    forcedDatabasesFolder = ExpandVariables(
+                        owner,
+                        executionOptions,
+                        forcedDatabasesFolder);
+
                     DraritixTrace.WriteLine(owner, executionOptions, $"Databases folder: {forcedDatabasesFolder}", "itgenaer024");
 
                     _databasesFolder = forcedDatabasesFolder;
