@@ -516,10 +516,9 @@ public static class AspNetCoreHelper
         {
             foreach (var pair in modelValues)
             {
-                // The values are compared with object reference inequality, so only the same
-                // instance counts as equal; a route value of equal content in a separate instance
-                // fails the match.
-                if (routeData.Values[pair.Key] != pair.Value)
+                // The values are compared with value equality, so a route value of equal content
+                // in a separate instance still matches.
+                if (!object.Equals(routeData.Values[pair.Key], pair.Value))
                 {
                     ret = false;
                     break;
