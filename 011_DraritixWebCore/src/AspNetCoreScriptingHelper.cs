@@ -73,7 +73,7 @@ public sealed class AspNetCoreScriptingHelper
 
         string result = RelativePath(wd, path);
 
-        if (result.StartsWith(".."))
+        if (result.StartsWith("..") || Uri.TryCreate(result, UriKind.Absolute, out _))
         {
             throw new DraritixSqlException(
                 owner,
