@@ -1556,6 +1556,9 @@ namespace Draritix.Web.Core
 
                                     _sessionUids.TryRemove(sessionId, out _);
 
+                                    // Call the clear method to clear all the elements from the session and remove them.
+                                    sessionVariables.Clear(owner, executionOptions);
+
                                     // Also track we destroyed a session.
                                     countDestroyedSessions++;
                                     _sessionsEnded++;
