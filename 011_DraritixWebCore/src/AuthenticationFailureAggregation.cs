@@ -94,9 +94,8 @@ public static class AuthenticationFailureAggregation
             {
                 byIpAddress.Add((kvp.Key, kvp.Value.FailureCount, kvp.Value.DistinctCounterparts.Count, kvp.Value.StartedAtUtc));
 
-                // This adds one per open record that has already been reported, not the number of
-                // failures.
-                failures += kvp.Value.WasReported ? 1 : 0;
+                // Failures are summed from the account records only, since every failure is
+                // counted there once, while server addresses are not tracked here.
             }
         }
 
@@ -111,7 +110,7 @@ public static class AuthenticationFailureAggregation
 
             lock (kvp.Value)
             {
-                failures += kvp.Value.WasReported ? 1 : 0;
+                failures += kvp.Value.FailureCount;
             }
         }
 
