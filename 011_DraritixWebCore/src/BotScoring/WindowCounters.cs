@@ -69,7 +69,7 @@ public sealed class WindowCounters
             // We won the starter of this slot - discard its old contents.
             // A lost race against a reader is harmless: the worst outcome is one
             // stale bucket in an aggregate that averages over a minute anyway.
-            ClosePeriods(second);
+            ClosePeriods(second, currentSecond);
             Volatile.Write(ref requests[slot], 0);
             Volatile.Write(ref pages[slot], 0);
             Volatile.Write(ref assets[slot], 0);
@@ -193,7 +193,7 @@ public sealed class WindowCounters
         return Volatile.Read(in slotSecond[slot]) == previousSecond ? Volatile.Read(in requests[slot]) : 0;
     }
 
-    void ClosePeriods(long newSecond)
+    void ClosePeriods(long newSecond, long replacedSecond)
     {
         // The handler is copied to a local so a concurrent reassignment cannot null it between the
         // check and the calls.
@@ -211,7 +211,7 @@ public sealed class WindowCounters
         var lastClosedSlot = -1;
         for (var slot = 0; slot < BUCKETS; slot++)
         {
-            var storedSecond = Volatile.Read(in slotSecond[slot]);
+            var storedSecond = slot == (int)(newSecond % BUCKETS) ? replacedSecond : Volatile.Read(in slotSecond[slot]);
             if (storedSecond < newSecond && storedSecond > lastClosedSecond)
             {
                 lastClosedSecond = storedSecond;

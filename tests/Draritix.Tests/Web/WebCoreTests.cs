@@ -1,5 +1,6 @@
 using System.Net;
 using System.Text.Json;
+using Draritix.Web.Core.BotScoring;
 using Draritix.Web.Core.TestEndpoint;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
@@ -45,5 +46,22 @@ public class WebCoreTests
         Assert.AreEqual("itgentte019", root.GetProperty("MessageCode").GetString(), body);
 
         await app.StopAsync();
+    }
+
+    /// <summary>
+    /// A cluster back after a whole idle window lands in the slot of its last active period: that period's requests feed the
+    /// baseline, then each skipped period as zero.
+    /// </summary>
+    [TestMethod]
+    public void ClusterBaselineTakesTheLastPeriodAfterAWholeIdleWindow()
+    {
+        var cluster = new ClusterEntry(1, 12, 0.5);
+
+        cluster.Window.Record(100, RequestResourceKind.Page, false, false, 1);
+        cluster.Window.Record(101, RequestResourceKind.Page, false, false, 2);
+        cluster.Window.Record(160, RequestResourceKind.Page, false, false, 3);
+
+        // Seeded with the 2 requests of period 10, then halved for each of the five empty periods 11 to 15.
+        Assert.AreEqual(0.0625, cluster.Baseline);
     }
 }
