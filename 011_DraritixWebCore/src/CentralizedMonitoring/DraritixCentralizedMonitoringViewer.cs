@@ -225,7 +225,10 @@ public class DraritixCentralizedMonitoringViewer
             executionOptions,
             httpContext,
             clientToProductWebSocket,
-            socketFinishedTcs);
+            socketFinishedTcs)
+            .ContinueWith(
+                t => socketFinishedTcs.TrySetException(t.Exception!.InnerExceptions),
+                TaskContinuationOptions.OnlyOnFaulted);
 
         _monitoringSockets.Add(clientToProductWebSocket);
 
@@ -935,6 +938,11 @@ public class DraritixCentralizedMonitoringViewer
                 return unfilteredRequests
                         .Where(b => b.SessionId == sessionIdFilter)
                         .ToArray();
+            }
+            else if (forceMultiOrgView != true)
+            {
+                // Restricted user without a session: nothing visible.
+                return [];
             }
             else
             {
