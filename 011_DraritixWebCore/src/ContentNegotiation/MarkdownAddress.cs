@@ -39,9 +39,13 @@ public static class MarkdownAddress
         // and "/" gives an empty string.
         var firstSegment = (path ?? string.Empty).TrimStart('/').Split('/', 2)[0];
 
-        return IsMarkdownAddress(firstSegment)
-            ? firstSegment[..^Suffix.Length]
-            : firstSegment;
+        if (!IsMarkdownAddress(firstSegment))
+        {
+            return firstSegment;
+        }
+
+        var name = firstSegment[..^Suffix.Length];
+        return string.Equals(name, IndexName, StringComparison.OrdinalIgnoreCase) ? string.Empty : name;
     }
 
     /// <summary>
