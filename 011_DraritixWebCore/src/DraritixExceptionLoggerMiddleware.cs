@@ -131,7 +131,7 @@ namespace Draritix.Web.Core
                 {
                     // The data context is only looked up when session support is registered, since
                     // GetDataContext is called with the HttpContext session in play.
-                    if (options.TryUseDataContext)
+                    if (options != null && options.TryUseDataContext)
                     {
                         if (httpContext.Features.Get<ISessionFeature>() != null)
                         {
