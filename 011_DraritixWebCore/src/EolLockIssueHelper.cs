@@ -442,14 +442,14 @@ public static class EolLockIssueHelper
                 return (d, false, reasonCode: "itgeneli036");
             }
 
-            // An acquiring request that is no longer in the local monitoring list is reported even
-            // if UsedReadCount is 0, because this check comes before the used-count check.
-            if (!requests.TryGetValue(d.RequestIdLastAcquisition, out MonitoredRequest req))
+            // An acquiring request that is no longer in the local monitoring list is reported only
+            // while the lock is still in use.
+            if (!requests.TryGetValue(d.RequestIdLastAcquisition, out MonitoredRequest req) && d.UsedReadCount != 0)
             {
                 return (d, true, reasonCode: "itgeneli037");
             }
 
-            // For a request that is still known, a lock nobody holds is not a problem.
+            // A lock nobody holds is not a problem.
             if (d.UsedReadCount == 0)
             {
                 return (d, false, reasonCode: "itgeneli044");
