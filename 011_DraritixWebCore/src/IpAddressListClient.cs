@@ -277,9 +277,25 @@ public static class IpAddressListClient
 
         request.Content = new StringContent(JsonConvert.SerializeObject(changes), Encoding.UTF8, "application/json");
 
-        using var response = await httpClient
-            .SendAsync(request, cancellationToken)
-            .ConfigureAwait(false);
+        HttpResponseMessage sent;
+
+        try
+        {
+            sent = await httpClient
+                .SendAsync(request, cancellationToken)
+                .ConfigureAwait(false);
+        }
+        catch
+        {
+            foreach (var entry in changes)
+            {
+                reportedQueue.Enqueue(entry);
+            }
+
+            throw;
+        }
+
+        using var response = sent;
 
         // A rejected batch is queued again at the tail, behind blocks queued in the meantime. The
         // throw then lets the loop log the failure.
