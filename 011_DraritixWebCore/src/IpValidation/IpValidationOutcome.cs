@@ -675,6 +675,13 @@ public class IpValidationOutcome
             TimeZone                    = TimeZone,
             UserCount                   = UserCount,
             UserType                    = UserType,
+            LastSeenDate                = LastSeenDate,
+            QueryDate                   = QueryDate,
+            DaysSeenCount               = DaysSeenCount,
+            Network                     = Network,
+            NetworkMask                 = NetworkMask,
+            ConnectionType              = ConnectionType,
+            RegisteredCountryIsoCode    = RegisteredCountryIsoCode,
         };
     }
 
