@@ -563,7 +563,7 @@ public static class AdminConfigurationPage
                 return "-";
 
             case string text when Uri.TryCreate(text, UriKind.Absolute, out var address) && address.Scheme.StartsWith("http", StringComparison.OrdinalIgnoreCase) || (address != null && address.Scheme.StartsWith("ws", StringComparison.OrdinalIgnoreCase)):
-                return address.GetLeftPart(UriPartial.Path);
+                return address.GetComponents(UriComponents.SchemeAndServer | UriComponents.Path, UriFormat.UriEscaped);
 
             case string text:
                 return text;
