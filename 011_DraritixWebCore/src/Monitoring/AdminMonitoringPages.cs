@@ -437,7 +437,8 @@ public static class AdminMonitoringPages
                              .ToList()
             : await RowsAsync(
                 host,
-                $"select e.message_code, max(e.level), count(*) + sum(e.suppressed), " +
+                $"select e.message_code, case min(case e.level when 'critical' then 0 when 'error' then 1 else 2 end) " +
+                $"when 0 then 'critical' when 1 then 'error' else max(e.level) end, count(*) + sum(e.suppressed), " +
                 $"min(e.occurred_at), max(e.occurred_at), string_agg(distinct n.machine_name, ', ') " +
                 $"from {events} e join {nodes} n on n.{host.ProcessKeyColumn} = e.{host.ProcessReferenceColumn} " +
                 $"where {where} group by e.message_code order by 3 desc limit 50",
