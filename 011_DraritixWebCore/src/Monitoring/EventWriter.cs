@@ -19,7 +19,7 @@ public sealed class EventWriter
   // not be able to grow an unlimited backlog in memory.
   private readonly Channel<string> _queue = Channel.CreateBounded<string>(new BoundedChannelOptions(10000)
   {
-    FullMode = BoundedChannelFullMode.DropWrite,
+    FullMode = BoundedChannelFullMode.Wait,
     SingleReader = true
   });
 
