@@ -186,7 +186,9 @@ public class DraritixRequestFilteringMiddleware
 
         if (matched == null)
         {
-            string? remoteIp = executionOptions.GuiExternalIpV6Address?.MapToIPv6().ToString();
+            string? remoteIp = executionOptions.GuiExternalIpV6Address is { } remoteAddress
+                ? (remoteAddress.IsIPv4MappedToIPv6 ? remoteAddress.MapToIPv4() : remoteAddress).ToString()
+                : null;
 
             // A missing or empty address or user agent never matches, even when the regex would
             // accept an empty string.
