@@ -134,7 +134,9 @@ public class ChunkedDualStream : Stream
   public override async Task FlushAsync(CancellationToken cancellationToken)
   {
     // The chunk is handed out after the primary flush has finished, whether or not it succeeded.
-    await _primaryStream.FlushAsync(cancellationToken).ContinueWith(FlushWriteBuffer);
+    var flushTask = _primaryStream.FlushAsync(cancellationToken);
+    await flushTask.ContinueWith(FlushWriteBuffer);
+    await flushTask;
   }
 
   public override int GetHashCode()
