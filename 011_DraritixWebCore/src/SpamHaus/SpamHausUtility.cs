@@ -95,7 +95,18 @@ public static class SpamHausUtility
 
       string jsonText = DownloadList(owner, executionOptions, manager, downloadIntervalDays, fileName, signatureFileNamePath, url, listDescription, fallbackText);
 
-      ParseList(owner, executionOptions, storage, jsonText);
+      try
+      {
+        ParseList(owner, executionOptions, storage, jsonText);
+      }
+      catch (Exception ex)
+        when (jsonText != fallbackText)
+      {
+        Basics.DraritixTrace.WriteLine(owner, executionOptions, $"{listDescription} can not be parsed, use static fallback. Cause: {ex.ToStringWithData(owner, executionOptions)}", "itgenshy015", LoggingLevel.Warning);
+
+        // Entries parsed before the failing line are dropped, so only the fallback is used.
+        storage.Clear();
+      }
 
       // An empty result means the downloaded file was corrupt or there was
       // no internet and no usable cache: use the built-in fallback.
@@ -275,8 +286,8 @@ public static class SpamHausUtility
 
             if (string.IsNullOrEmpty(key))
             {
-              // One entry without a key aborts the whole parse. The catch in InitList then
-              // rethrows, and the fallback is not tried.
+              // One entry without a key aborts the whole parse. InitList then drops the parsed
+              // entries and uses the fallback.
               throw new DraritixSystemException(owner, executionOptions, "itgenshy005", "The key is missing.");
             }
 
