@@ -426,7 +426,7 @@ public class TestEndpointResponse
          "IP country code."
        , AvailableSince = "25.0"
        )]
-    [JsonProperty("IpCountryIpCountryCode")]
+    [JsonProperty("IpCountryCode")]
     [JsonPropertyName("IpCountryCode")]
     public string? IpCountryCode
       { get; }
