@@ -146,9 +146,9 @@ namespace Draritix.Web.Core.Translations
             sb.Append(defaultLanguageCode);
             sb.AppendLine("', current: function()" +
                           "\r\n  {" +
-                          "\r\n    var c = this[currentLanguage];" +
+                          "\r\n    var c = this[this.currentLanguage];" +
                           "\r\n    if (c) return c;" +
-                          "\r\n    alert('itgenthr002: Translations for ' + currentLanguage + ' not available.');" +
+                          "\r\n    alert('itgenthr002: Translations for ' + this.currentLanguage + ' not available.');" +
                           "\r\n  }" +
                           "\r\n, format(text, par0, par1, par2)" +
                           "\r\n  {" +
