@@ -126,6 +126,7 @@ public static class ActivityLine
         if ( withoutPaths.Contains( " failed", StringComparison.OrdinalIgnoreCase )
              || trimmed.StartsWith( "Failed to ", StringComparison.Ordinal )
              || withoutPaths.Contains( "refused", StringComparison.OrdinalIgnoreCase )
+             || ReadOnlyRefusedRegex.IsMatch( line )
              || withoutPaths.Contains( "Exception", StringComparison.Ordinal )
              || MessageCodeRegex.IsMatch( withoutPaths ) )
         {
