@@ -100,7 +100,8 @@ namespace Draritix.Drive.Configuration
                         // A group without an integer sortingOrder sorts after every numbered
                         // group.
                         int sortingOrder =
-                            group.TryGetProperty("sortingOrder", out JsonElement order)
+                            group.ValueKind == JsonValueKind.Object
+                            && group.TryGetProperty("sortingOrder", out JsonElement order)
                             && order.TryGetInt32(out int sorting)
                                 ? sorting
                                 : int.MaxValue;
@@ -226,7 +227,8 @@ namespace Draritix.Drive.Configuration
         {
             // An empty string is treated like an absent property, so "" never counts as an id,
             // name or alias.
-            if (!element.TryGetProperty(name, out JsonElement value)
+            if (element.ValueKind != JsonValueKind.Object
+                || !element.TryGetProperty(name, out JsonElement value)
                 || value.ValueKind != JsonValueKind.String)
             {
                 return null;
