@@ -93,9 +93,9 @@ public static class EngineProcessFile
     // An app process id still in use but started after the engine is a reuse of the id, so the app
     // that started the engine is gone.
     return
-      entry.AppProcessId <= 0 ||
-      startOf(entry.AppProcessId) is not { } appStart ||
-      appStart > entry.StartedUtc + StartTolerance;
+      entry.AppProcessId > 0 &&
+      (startOf(entry.AppProcessId) is not { } appStart ||
+      appStart > entry.StartedUtc + StartTolerance);
   }
 
   /// <summary>

@@ -109,6 +109,21 @@ public class DriveAppTests
     }
 
     /// <summary>
+    /// A running engine is ended as left behind only when the app that started it is gone; a scheduled engine (app
+    /// process 0) that still runs is not.
+    /// </summary>
+    [TestMethod]
+    public void OnlyAnEngineOfAGoneAppIsLeftBehind()
+    {
+        var started = new DateTime(2026, 11, 6, 10, 0, 0, DateTimeKind.Utc);
+        int engine = Environment.ProcessId + 2;
+        Func<int, DateTime?> startOf = process => process == engine ? started : null;
+
+        Assert.IsFalse(EngineProcessFile.IsLeftBehind(new EngineProcessFile.Entry(engine, started, 0), startOf, Environment.ProcessId));
+        Assert.IsTrue(EngineProcessFile.IsLeftBehind(new EngineProcessFile.Entry(engine, started, Environment.ProcessId + 1), startOf, Environment.ProcessId));
+    }
+
+    /// <summary>
     /// The beta ends at midnight (UTC) of 6 February 2027, and ends soon from fourteen days before.
     /// </summary>
     [TestMethod]
