@@ -131,7 +131,7 @@ public static class ConnectUserTokens
 
             // A refusal arrives as a bad request with the failure code in the error description.
             var errorAnswer = response.StatusCode == HttpStatusCode.BadRequest
-                ? JsonSerializer.Deserialize<ConnectTokenErrorAnswer>(responseText)
+                ? ReadErrorAnswer(responseText)
                 : null;
 
             var failureCode = GetFailureCode(errorAnswer?.ErrorDescription)
@@ -221,6 +221,21 @@ public static class ConnectUserTokens
 
         return Convert.ToHexString(
             hmac.ComputeHash(Encoding.UTF8.GetBytes(userName.Trim().ToLowerInvariant() + "\n" + password)));
+    }
+
+    /// <summary>
+    /// Reads the error answer of the token endpoint, otherwise none when it is not readable.
+    /// </summary>
+    private static ConnectTokenErrorAnswer ReadErrorAnswer(string responseText)
+    {
+        try
+        {
+            return JsonSerializer.Deserialize<ConnectTokenErrorAnswer>(responseText);
+        }
+        catch (JsonException)
+        {
+            return null;
+        }
     }
 
     /// <summary>
