@@ -195,9 +195,11 @@ public class CustomResponseCacheAttribute : ActionFilterAttribute
     /// <inheritdoc />
     public override void OnActionExecuted(ActionExecutedContext context)
     {
-        // This checks only CacheProfileName, not the authenticated variant, so cookies are
-        // stripped by the base profile even when another profile was applied.
-        var profile = CacheProfileName;
+        // This checks the same profile that OnActionExecuting applied, so cookies are
+        // stripped only when that profile is cacheable.
+        var profile = context.HttpContext.User.Identity?.IsAuthenticated == true && !string.IsNullOrEmpty(CacheProfileNameWhenAuthenticated)
+            ? CacheProfileNameWhenAuthenticated
+            : CacheProfileName;
 
         // Stop Rackspace Proxy Network switching to non-cacheable and on to cacheable.
         if (profile == "Public1Day" ||
