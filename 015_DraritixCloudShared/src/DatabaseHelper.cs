@@ -282,7 +282,8 @@ public static class DatabaseHelper
         {
             // For an IPv4 address both forms are computed, so a list entry in either notation
             // matches.
-            if (actualClientIpV6Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
+            if (actualClientIpV6Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork
+                || actualClientIpV6Address.IsIPv4MappedToIPv6)
             {
                 actualClientIpAddressV4 = actualClientIpV6Address.MapToIPv4().ToString();
                 actualClientIpAddressV6 = actualClientIpV6Address.ToString();
