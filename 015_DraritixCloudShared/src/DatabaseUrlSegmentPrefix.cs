@@ -14,7 +14,7 @@ public static class DatabaseUrlSegmentPrefix
     /// </summary>
     private static readonly Dictionary<string, string> _replaceValues = new()
     {
-        { " B\\.V\\.", "" },
+        { " B\\.V\\.(?!B\\.A\\.)", "" },
         { " BV$", "" },
 
         { " N\\.V\\.", "" },
