@@ -117,7 +117,7 @@ namespace Draritix.Cloud.Shared
         /// <param name="executionOptions">Execute options to use.</param>
         public static System.String fenladex_cloud_connectors_list_head_par1(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_connectors_list_head_par2");
+            return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_connectors_list_head_par1");
         }
 
         /// <summary>
@@ -217,7 +217,7 @@ namespace Draritix.Cloud.Shared
         /// <param name="executionOptions">Execute options to use.</param>
         public static System.String fenladex_cloud_contact_support_when_having_questions_par2(GlobalState owner, ExecutionOptions executionOptions)
         {
-            return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_contact_support_when_having_questions_par1");
+            return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_contact_support_when_having_questions_par2");
         }
 
         /// <summary>
