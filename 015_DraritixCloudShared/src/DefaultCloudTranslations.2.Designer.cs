@@ -434,7 +434,7 @@ namespace Draritix.Cloud.Shared
         
         public static string? fenladex_cloud_close_application(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
         {
-            return GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_close_application_flag");
+            return GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_close_application");
         }
         
         public static string? fenladex_cloud_cloud_aria_security_email(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
