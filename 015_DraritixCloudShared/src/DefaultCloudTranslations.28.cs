@@ -85,7 +85,7 @@ namespace Draritix.Cloud.Shared
         }
         public static System.String fenladex_cloud_new_user_email_connecting_your_first_database_par1(GlobalState owner, ExecutionOptions executionOptions) 
         {
-            return GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_new_user_email_connecting_your_first_database");
+            return GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_new_user_email_connecting_your_first_database_par1");
         }
         /// <summary>
         /// This key is distinct from fenladex_cloud_new_user_email_6d_code above, which differs only
@@ -327,7 +327,7 @@ namespace Draritix.Cloud.Shared
         }
         public static System.String fenladex_cloud_number_of_rows_sql_engine_in(GlobalState owner, ExecutionOptions executionOptions) 
         {
-            return GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_number_of_sql_engine_in");
+            return GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_number_of_rows_sql_engine_in");
         }
         public static System.String fenladex_cloud_number_of_selected_partitions(GlobalState owner, ExecutionOptions executionOptions) 
         {
