@@ -254,7 +254,7 @@ public partial class DefaultCloudTranslations: DefaultTranslations
 
     public static string fenladex_cloud_bridge_online_unpure_url_tip(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_bridge_online_unpure_url");
+        return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_bridge_online_unpure_url_tip");
     }
 
 
