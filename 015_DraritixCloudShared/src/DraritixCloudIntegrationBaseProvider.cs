@@ -923,6 +923,8 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
       // Request.Form throws when the request has no form content type. Checking the form feature
       // and HasFormContentType first turns a non-form request into a null result instead of an
       // exception.
+      _ = HttpContext.Request.HasFormContentType;
+
       var formFeature = HttpContext.Features.Get<IFormFeature>();
 
       if (formFeature is not null)
@@ -1020,6 +1022,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
 
       string[]? result;
 
+      _ = HttpContext.Request.HasFormContentType;
       var formFeature = HttpContext.Features.Get<IFormFeature>();
 
       if (formFeature is not null)
@@ -1112,6 +1115,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
 
       string? result;
 
+      _ = HttpContext.Request.HasFormContentType;
       var formFeature = HttpContext.Features.Get<IFormFeature>();
 
       if (formFeature is not null)
@@ -1203,6 +1207,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
 
       long? result;
 
+      _ = HttpContext.Request.HasFormContentType;
       var formFeature = HttpContext.Features.Get<IFormFeature>();
 
       if (formFeature is not null)
@@ -1292,6 +1297,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
 
       string? result;
 
+      _ = HttpContext.Request.HasFormContentType;
       var formFeature = HttpContext.Features.Get<IFormFeature>();
 
       if (formFeature is not null)
@@ -1381,6 +1387,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
 
       string? result;
 
+      _ = HttpContext.Request.HasFormContentType;
       var formFeature = HttpContext.Features.Get<IFormFeature>();
 
       if (formFeature is not null)
@@ -1470,6 +1477,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
 
       byte[]? result;
 
+      _ = HttpContext.Request.HasFormContentType;
       var formFeature = HttpContext.Features.Get<IFormFeature>();
 
       if (formFeature is not null)
@@ -1567,6 +1575,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
 
       string[]? result;
 
+      _ = HttpContext.Request.HasFormContentType;
       var formFeature = HttpContext.Features.Get<IFormFeature>();
 
       if (formFeature is not null)
@@ -1661,6 +1670,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
 
       string? result;
 
+      _ = HttpContext.Request.HasFormContentType;
       var formFeature = HttpContext.Features.Get<IFormFeature>();
 
       if (formFeature is not null)
