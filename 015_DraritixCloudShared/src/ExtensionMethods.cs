@@ -39,7 +39,7 @@ namespace Draritix.Cloud.Shared
   public static class ExtensionMethods
   {
     private const string DashboardIndexActionName = "Index";
-    private const string DashboardControllerName = "DashboardController";
+    private const string DashboardControllerName = "Dashboard";
     private const string DelegationRedirectKey = "Draritix.Cloud.RedirectFromChangeDelegation";
     private const string ViewDataKeyMessages = "Messages";
     private const string TempDataKeyMessages = "Messages";
@@ -700,7 +700,7 @@ namespace Draritix.Cloud.Shared
       // takes priority over every other answer.
       if (controller.IsRedirectFromDelegation(owner, executionOptions))
       {
-        return controller.RedirectToAction(DashboardControllerName + DashboardIndexActionName, DashboardControllerName);
+        return controller.RedirectToAction(DashboardIndexActionName, DashboardControllerName);
       }
 
       // Not-found codes are handled before the breadcrumb and message store are touched, so no
@@ -953,7 +953,7 @@ namespace Draritix.Cloud.Shared
 
       if (controller.IsRedirectFromDelegation(owner, executionOptions))
       {
-        return controller.RedirectToAction(DashboardControllerName + DashboardIndexActionName, DashboardControllerName);
+        return controller.RedirectToAction(DashboardIndexActionName, DashboardControllerName);
       }
 
       if (ex is ValidationException vex && !string.IsNullOrEmpty(vex.MessageCode) && warningCodes.Contains(vex.MessageCode))
@@ -1075,7 +1075,7 @@ namespace Draritix.Cloud.Shared
 
       if (controller.IsRedirectFromDelegation(owner, executionOptions))
       {
-        return controller.RedirectToAction(DashboardControllerName + DashboardIndexActionName, DashboardControllerName);
+        return controller.RedirectToAction(DashboardIndexActionName, DashboardControllerName);
       }
 
       if (ex is ValidationException vex && !string.IsNullOrEmpty(vex.MessageCode) && warningCodes.Contains(vex.MessageCode))
@@ -1269,7 +1269,7 @@ namespace Draritix.Cloud.Shared
 
       if (controller.IsRedirectFromDelegation(owner, executionOptions))
       {
-        return controller.RedirectToAction(DashboardControllerName + DashboardIndexActionName, DashboardControllerName);
+        return controller.RedirectToAction(DashboardIndexActionName, DashboardControllerName);
       }
 
       if (ex is ValidationException vex && !string.IsNullOrEmpty(vex.MessageCode) && warningCodes.Contains(vex.MessageCode))
@@ -1423,7 +1423,7 @@ namespace Draritix.Cloud.Shared
 
       if (controller.IsRedirectFromDelegation(owner, executionOptions))
       {
-        return controller.RedirectToAction(DashboardControllerName + DashboardIndexActionName, DashboardControllerName);
+        return controller.RedirectToAction(DashboardIndexActionName, DashboardControllerName);
       }
 
       if (ex is ValidationException vex && !string.IsNullOrEmpty(vex.MessageCode) && warningCodes.Contains(vex.MessageCode))
@@ -1601,7 +1601,7 @@ namespace Draritix.Cloud.Shared
 
       if (controller.IsRedirectFromDelegation(owner, executionOptions))
       {
-        return controller.RedirectToAction(DashboardControllerName + DashboardIndexActionName, DashboardControllerName);
+        return controller.RedirectToAction(DashboardIndexActionName, DashboardControllerName);
       }
 
       return controller.ItemNotFoundAnswer(owner, executionOptions, messageCode, msg, hint, exceptionUid);
