@@ -10,6 +10,7 @@ namespace Draritix.Cloud.Shared.Models;
 /// from the response cache, fresh and from another source.
 /// </summary>
 [JsonDocumentation ("One client's usage for one day, split into rows/bytes/duration/requests/API-calls/API-rows from the response cache, fresh and from another source.", Title = "Client Day Usage Statistics", AvailableSince = "26.0")]
+[JsonObject (MemberSerialization.OptIn)]
 public class ClientDayUsageStatistics
 {
   /// <summary>
