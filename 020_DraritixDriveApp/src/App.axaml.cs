@@ -372,12 +372,12 @@ public partial class App : Avalonia.Application
                     // Cues are fractions of the duration. Here 0 is the start and 1 is the end, so
                     // the angle runs from 0 to 360 evenly across each iteration.
                     Cue = new Cue(0d),
-                    Setters = { new Setter(RotateTransform.AngleProperty, 0d) }
+                    Setters = { new Setter(Visual.RenderTransformProperty, TransformOperations.Parse("rotate(0deg)")) }
                 },
                 new KeyFrame
                 {
                     Cue = new Cue(1d),
-                    Setters = { new Setter(RotateTransform.AngleProperty, 360d) }
+                    Setters = { new Setter(Visual.RenderTransformProperty, TransformOperations.Parse("rotate(360deg)")) }
                 }
             }
         };
