@@ -89,12 +89,13 @@ public sealed class ConnectionActivityWindow : Window
             // model would keep the closed window alive and keep queueing refreshes for it.
             _model.PropertyChanged -= ModelChanged;
             _model.Rows.CollectionChanged -= RowsChanged;
+            DriveTexts.Current.LanguageChanged -= OnLanguageChanged;
         };
         _model.PropertyChanged += ModelChanged;
         _model.Rows.CollectionChanged += RowsChanged;
         // Language changes are posted to the UI thread because the event may be raised from
         // another thread and ApplyTexts touches controls.
-        DriveTexts.Current.LanguageChanged += () => Dispatcher.UIThread.Post(ApplyTexts);
+        DriveTexts.Current.LanguageChanged += OnLanguageChanged;
         ApplyTexts();
     }
 
@@ -106,6 +107,8 @@ public sealed class ConnectionActivityWindow : Window
     private void ModelChanged(object? _, PropertyChangedEventArgs e) => Queue();
 
     private void RowsChanged(object? _, NotifyCollectionChangedEventArgs e) => Queue();
+
+    private void OnLanguageChanged() => Dispatcher.UIThread.Post(ApplyTexts);
 
     /// <summary>
     /// Defers the refresh of the calls list to after the current UI operation.
