@@ -21,6 +21,9 @@ internal static class ExplorerStatusRegistrar
     /// </summary>
     public static bool? RegisterExplorerStatus(string binaryLocation, bool isUacElevationPermitted)
     {
+        if (!OperatingSystem.IsWindows())
+            return null;
+
         var aumId = PackageIdentity.GetPackageFamilyName();
         var sid = WindowsIdentity.GetCurrent().User?.Value;
 
