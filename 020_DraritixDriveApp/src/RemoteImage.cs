@@ -92,7 +92,9 @@ public static class RemoteImage
 	private static async Task<Bitmap?> LoadImageAsync(string url)
 	{
 		// Local asset shipped with the application.
-		Uri assetUri = new Uri("avares://Draritix.Drive.App/Assets/Platforms/" + Path.GetFileName(new Uri(url).AbsolutePath));
+		if (!Uri.TryCreate(url, UriKind.Absolute, out Uri? parsedUrl))
+			return null;
+		Uri assetUri = new Uri("avares://Draritix.Drive.App/Assets/Platforms/" + Path.GetFileName(parsedUrl.AbsolutePath));
 		if (AssetLoader.Exists(assetUri))
 		{
 			using Stream assetStream = AssetLoader.Open(assetUri);
