@@ -91,7 +91,7 @@ internal static partial class SwaggerSchemaImporter
             var queryIndex = operationPath.IndexOf('?');
             if (queryIndex > 0)
             {
-                operationPath = operationPath.Substring(0, queryIndex - 2);
+                operationPath = operationPath.Substring(0, queryIndex);
             }
 
             // A null method gives a null verb, which concatenation and Append treat as empty, so
@@ -645,7 +645,7 @@ internal static partial class SwaggerSchemaImporter
                         case JsonObjectType.File:
                         {
                             var nullable = hasNullableParent
-                                            || (!(schema is JsonSchemaProperty jsp) || jsp.IsRequired);
+                                            || (!(schema is JsonSchemaProperty jsp) || !jsp.IsRequired);
 
                             var flattenedFieldPathParts = parentFullPathParts;
 
