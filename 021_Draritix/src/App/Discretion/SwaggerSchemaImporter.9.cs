@@ -33,6 +33,16 @@ internal static partial class SwaggerSchemaImporter
 
                 foreach (var child in token.Children)
                 {
+                    if (child.IsScalar)
+                    {
+                        if (!child.IsNull && totalPath is not null)
+                        {
+                            yield return (totalPath, child.Kind);
+                        }
+
+                        continue;
+                    }
+
                     // All items share one path, so the same path can appear once for each item.
                     foreach (var childFound in Flatten(owner, executionOptions, child, totalPath))
                     {
