@@ -74,7 +74,7 @@ namespace BusinessData
                 var sb = new StringBuilder();
                 await foreach (var chunk in ReadPlpBuffersAsync(tokenStreamHandler, owner, executionOptions, pool).ConfigureAwait(false))
                 {
-                    sb.Append(Encoding.ASCII.GetString(chunk.Data));
+                    sb.Append(Encoding.ASCII.GetString(chunk.Data, 0, chunk.Length));
                     pool?.Return(owner, executionOptions, chunk);
                 }
 
