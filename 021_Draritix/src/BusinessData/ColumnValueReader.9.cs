@@ -27,14 +27,22 @@ internal partial class ColumnValueReader : ArgumentAccess.ValueReaderBase
             // Lob - read the chunks
             //
             StringBuilder builder = new StringBuilder();
+            Decoder decoder = Encoding.Unicode.GetDecoder();
             // The chunks are joined in the order they arrive to build the full value.
             await foreach (ByteBuffer chunk in ReadPlpBuffersAsync(tokenStreamHandler, owner, executionOptions, pool).ConfigureAwait(continueOnCapturedContext: false))
             {
-                // Each chunk is decoded as UTF-16LE on its own. GetString returns a new string, so
-                // the chunk can go back to the pool right after.
-                builder.Append(Encoding.Unicode.GetString(chunk.Data));
+                // The chunks are decoded as UTF-16LE by one decoder that keeps partial characters
+                // across chunks. GetChars copies into a new array, so the chunk can go back to the
+                // pool right after.
+                char[] chars = new char[decoder.GetCharCount(chunk.Data, 0, chunk.Data.Length)];
+                decoder.GetChars(chunk.Data, 0, chunk.Data.Length, chars, 0);
+                builder.Append(chars);
                 pool?.Return(owner, executionOptions, chunk);
             }
+
+            char[] tail = new char[decoder.GetCharCount(new byte[0], 0, 0, true)];
+            decoder.GetChars(new byte[0], 0, 0, tail, 0, true);
+            builder.Append(tail);
 
             result = builder.ToString();
         }
