@@ -307,7 +307,7 @@ namespace BusinessData
                                 if (marker != null)
                                 {
                                     JObject markerLengths;
-                                    if ((markerLengths = marker["lengths"] as JObject) != null)
+                                    if ((markerLengths = (marker as JObject)?["lengths"] as JObject) != null)
                                     {
                                         // A null length becomes -1. That never equals a real
                                         // length or the null returned for a missing file, so that
