@@ -1231,7 +1231,7 @@ internal static class ReplicaResultCache
             text != null && text.Length > 30 ? "..." : null));
 
         row.SetValue("tln_text_unesc",
-                text != null && text.EndsWith(@"\", StringComparison.Ordinal) ?
+                text != null && text.Contains(@"\", StringComparison.Ordinal) ?
                 TLN_TEXT_CONTROL_CHARACTER_PATTERN.Replace(text, match => ((char) Convert.ToInt32(match.Groups[1].Value, 16)).ToString()) :
                 text
             );
