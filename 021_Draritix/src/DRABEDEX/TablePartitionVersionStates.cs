@@ -17,7 +17,7 @@ namespace DRABEDEX
         /// Built on first read of All and then reused. The outer null check skips the lock once the
         /// set exists. The inner check stops a second waiting thread from building it again.
         /// </summary>
-        private static HashSet<char> states = null;
+        private static volatile HashSet<char> states = null;
         private static readonly object statesLock = new object();
 
         /// <summary>
@@ -33,15 +33,16 @@ namespace DRABEDEX
                     {
                         if (states == null)
                         {
-                            states = new HashSet<char>(8);
-                            states.Add(StateD);
-                            states.Add(StateI);
-                            states.Add(StateL);
-                            states.Add(StateO);
-                            states.Add(StateP);
-                            states.Add(StateR);
-                            states.Add(StateS);
-                            states.Add(StateV);
+                            HashSet<char> built = new HashSet<char>(8);
+                            built.Add(StateD);
+                            built.Add(StateI);
+                            built.Add(StateL);
+                            built.Add(StateO);
+                            built.Add(StateP);
+                            built.Add(StateR);
+                            built.Add(StateS);
+                            built.Add(StateV);
+                            states = built;
                         }
                     }
                 }
