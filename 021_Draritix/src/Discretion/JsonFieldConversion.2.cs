@@ -1125,9 +1125,9 @@ internal static class JsonFieldConversion
 
                         rows
                             .Add(valueInfo.NamedArray);
-                    }
 
-                    rowsRetrieved++;
+                        rowsRetrieved++;
+                    }
                 }
             }
 
@@ -1823,11 +1823,12 @@ internal static class JsonFieldConversion
                     case DataFormat.DurationToSeconds:
                     {
                         // TimeSpan.TryParse uses the current culture and accepts forms such as
-                        // "01:30:00", which gives 5400 seconds; anything else gives null. The cast
+                        // "01:30:00", which gives 5400 seconds; ISO 8601 durations such as
+                        // "PT1H30M" are accepted too, and anything else gives null. The cast
                         // drops fractions of a second.
                         if (token is not null &&
                             token.Kind() == JsonValueKind.String &&
-                            TimeSpan.TryParse(
+                            TryParseDuration(
                                               token.ValueOrDefault<String>(owner, executionOptions),
                                               out var odataDuration
                                              ))
@@ -2001,9 +2002,10 @@ internal static class JsonFieldConversion
                 // cleaning, and reach only CheckFieldValue.
                 if (result is DateTime dt)
                 {
-                    // Apply the date time kind of the provider.
+                    // Apply the date time kind of the provider to a value that states none.
 
                     if (self is GenericProvider gp &&
+                        dt.Kind == DateTimeKind.Unspecified &&
                         gp.DateTimeKindWhenPlatformStatesNone != dt.Kind)
                     {
                         // SpecifyKind only relabels the kind and keeps the clock time unchanged;
@@ -2365,7 +2367,7 @@ internal static class JsonFieldConversion
                                         {
                                             const Int32 multiplier = 100;
 
-                                            var result4 = pdValue4 * multiplier;
+                                            var result4 = checked(pdValue4 * multiplier);
 
                                             result2 =
                                                 result4;
@@ -2532,8 +2534,9 @@ internal static class JsonFieldConversion
                         var k =
                             lowerTreeList.Count;
 
-                        // Pads with nulls up to the index, then appends a fresh subtree. For
-                        // example, on an empty list, index 2 gives [null, null, subtree].
+                        // Pads with nulls up to the index, then reuses the subtree at the index or
+                        // places a fresh one there. For example, on an empty list, index 2 gives
+                        // [null, null, subtree].
                         while (k < position)
                         {
                             lowerTreeList
@@ -2542,10 +2545,26 @@ internal static class JsonFieldConversion
                         }
 
                         var newTree =
-                            new Tree<String, Object>();
+                            position >= 0 && position < lowerTreeList.Count
+                                ? lowerTreeList[position.Value]
+                                : null;
 
-                        lowerTreeList
-                            .Add(newTree);
+                        if (newTree is null)
+                        {
+                            newTree =
+                                new Tree<String, Object>();
+
+                            if (position >= 0 && position < lowerTreeList.Count)
+                            {
+                                lowerTreeList[position.Value] =
+                                    newTree;
+                            }
+                            else
+                            {
+                                lowerTreeList
+                                    .Add(newTree);
+                            }
+                        }
 
                         tree =
                             newTree;
@@ -2893,7 +2912,7 @@ internal static class JsonFieldConversion
                                         {
                                             const Int32 multiplier = 100;
 
-                                            var result5 = pdValue4 * multiplier;
+                                            var result5 = checked(pdValue4 * multiplier);
 
                                             result3 =
                                                 result5;
@@ -2926,11 +2945,11 @@ internal static class JsonFieldConversion
                                         // Eight digits, year first.
                                         case DateTime pdValue:
                                             result3 =
-                                                pdValue.ToString("yyyyMMdd");
+                                                pdValue.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
                                             break;
                                         case DateTimeOffset pdValue:
                                             result3 =
-                                                pdValue.ToString("yyyyMMdd");
+                                                pdValue.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
                                             break;
                                         default:
                                             throw new
@@ -2958,11 +2977,11 @@ internal static class JsonFieldConversion
                                         case DateTime pdValue:
                                             // Year, month and day separated by hyphens.
                                             result3 =
-                                                pdValue.ToString("yyyy-MM-dd");
+                                                pdValue.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
                                             break;
                                         case DateTimeOffset pdValue:
                                             result3 =
-                                                pdValue.ToString("yyyy-MM-dd");
+                                                pdValue.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
                                             break;
                                         default:
                                             throw new
@@ -2992,11 +3011,11 @@ internal static class JsonFieldConversion
                                             // machine's local time zone regardless of Kind; a
                                             // DateTimeOffset writes its own offset.
                                             result3 =
-                                                pdValue.ToString("yyyy-MM-ddTHH:mm:sszzz");
+                                                pdValue.ToString("yyyy-MM-ddTHH:mm:sszzz", CultureInfo.InvariantCulture);
                                             break;
                                         case DateTimeOffset pdValue:
                                             result3 =
-                                                pdValue.ToString("yyyy-MM-ddTHH:mm:sszzz");
+                                                pdValue.ToString("yyyy-MM-ddTHH:mm:sszzz", CultureInfo.InvariantCulture);
                                             break;
                                         default:
                                             throw new
@@ -3144,10 +3163,26 @@ internal static class JsonFieldConversion
                         }
 
                         var newTree =
-                            new Tree<String, Object>();
+                            position >= 0 && position < lowerTreeList.Count
+                                ? lowerTreeList[position.Value]
+                                : null;
 
-                        lowerTreeList
-                            .Add(newTree);
+                        if (newTree is null)
+                        {
+                            newTree =
+                                new Tree<String, Object>();
+
+                            if (position >= 0 && position < lowerTreeList.Count)
+                            {
+                                lowerTreeList[position.Value] =
+                                    newTree;
+                            }
+                            else
+                            {
+                                lowerTreeList
+                                    .Add(newTree);
+                            }
+                        }
 
                         tree =
                             newTree;
@@ -3368,6 +3403,38 @@ internal static class JsonFieldConversion
 
         return
             result;
+    }
+
+    /// <summary>
+    /// Parses a duration as a TimeSpan string or as an ISO 8601 duration.
+    /// </summary>
+    internal static Boolean TryParseDuration(String? text, out TimeSpan duration)
+    {
+        if (TimeSpan.TryParse(text, out duration))
+        {
+            return true;
+        }
+
+        if (String.IsNullOrEmpty(text))
+        {
+            return false;
+        }
+
+        try
+        {
+            duration = System.Xml.XmlConvert.ToTimeSpan(text);
+            return true;
+        }
+        catch (FormatException)
+        {
+            duration = default;
+            return false;
+        }
+        catch (OverflowException)
+        {
+            duration = default;
+            return false;
+        }
     }
 
     /// <summary>
