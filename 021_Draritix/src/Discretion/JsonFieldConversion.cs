@@ -390,11 +390,12 @@ internal static partial class JsonFieldConversion
                         break;
                 }
 
-                // A DateTime whose kind differs from the provider's configured kind gets that kind
+                // A DateTime with an unspecified kind gets the provider's configured kind
                 // stamped on it without shifting the clock value, so later comparisons and
                 // serialization treat all times alike.
                 if (value is DateTime jsonTime
                     && self is GenericProvider genericProvider
+                    && jsonTime.Kind == DateTimeKind.Unspecified
                     && genericProvider.DateTimeKindWhenPlatformStatesNone != jsonTime.Kind)
                 {
                     value = DateTime.SpecifyKind(jsonTime, genericProvider.DateTimeKindWhenPlatformStatesNone);
