@@ -257,7 +257,7 @@ internal static class ParameterTreeBuilder
                                     if (partsToDrop > 0)
                                     {
                                         // Rise from token in hierarchy.
-                                        while (partsToDrop > 0)
+                                        while (partsToDrop > 0 && fieldToken is not null)
                                         {
                                             fieldToken = fieldToken?.Parent;
                                             if (fieldToken is not null)
@@ -1693,10 +1693,10 @@ internal static class ParameterTreeBuilder
                         if (token is not null
                             && token.Type == JTokenType.String)
                         {
-                            // TimeSpan text becomes whole seconds with fractions dropped. Example:
-                            // "01:30:00" becomes 5400. Unparseable text or a non-string token
-                            // gives null.
-                            newValue = TimeSpan.TryParse(
+                            // TimeSpan or ISO 8601 text becomes whole seconds with fractions
+                            // dropped. Example: "01:30:00" and "PT1H30M" become 5400. Unparseable
+                            // text or a non-string token gives null.
+                            newValue = JsonFieldConversion.TryParseDuration(
                                     token.Value<string>(),
                                     out var ts)
                                 ? (long)ts.TotalSeconds
@@ -1820,7 +1820,7 @@ internal static class ParameterTreeBuilder
                 {
                     // Reached when a JProperty is passed in, as for the single-field case, so the
                     // conversion reads the property's value rather than the property.
-                    if (jp.Type == JTokenType.String)
+                    if (jp.Value.Type == JTokenType.String)
                     {
                         realValue = string.IsNullOrEmpty(jp.Value
                                 .Value<string>())
@@ -2222,7 +2222,7 @@ internal static class ParameterTreeBuilder
                                             // Integer input uses the same scale of 100 as the
                                             // decimal branch. Any other CLR type for this format
                                             // throws below.
-                                            int ci = iv * 100;
+                                            int ci = checked(iv * 100);
 
                                             subResult =
                                                 ci;
@@ -2745,7 +2745,7 @@ internal static class ParameterTreeBuilder
                                         }
                                         else if (parameter.Value is int iv)
                                         {
-                                            int ci = iv * 100;
+                                            int ci = checked(iv * 100);
 
                                             subResult =
                                                 ci;
@@ -2776,12 +2776,12 @@ internal static class ParameterTreeBuilder
                                             // shape that the YearMonthDay read format accepts for
                                             // date-only values.
                                             subResult =
-                                                dv.ToString("yyyyMMdd");
+                                                dv.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
                                         }
                                         else if (parameter.Value is DateTimeOffset dov)
                                         {
                                             subResult =
-                                                dov.ToString("yyyyMMdd");
+                                                dov.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
                                         }
                                         else
                                         {
@@ -2806,12 +2806,12 @@ internal static class ParameterTreeBuilder
                                         if (parameter.Value is DateTime dv)
                                         {
                                             subResult =
-                                                dv.ToString("yyyy-MM-dd");
+                                                dv.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
                                         }
                                         else if (parameter.Value is DateTimeOffset dov)
                                         {
                                             subResult =
-                                                dov.ToString("yyyy-MM-dd");
+                                                dov.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
                                         }
                                         else
                                         {
@@ -2838,12 +2838,12 @@ internal static class ParameterTreeBuilder
                                             // "zzz" writes the offset as +hh:mm, so the text
                                             // carries its zone.
                                             subResult =
-                                                dv.ToString("yyyy-MM-ddTHH:mm:sszzz");
+                                                dv.ToString("yyyy-MM-ddTHH:mm:sszzz", CultureInfo.InvariantCulture);
                                         }
                                         else if (parameter.Value is DateTimeOffset dov)
                                         {
                                             subResult =
-                                                dov.ToString("yyyy-MM-ddTHH:mm:sszzz");
+                                                dov.ToString("yyyy-MM-ddTHH:mm:sszzz", CultureInfo.InvariantCulture);
                                         }
                                         else
                                         {
