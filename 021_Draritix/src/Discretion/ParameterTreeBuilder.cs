@@ -4,6 +4,7 @@ using Draritix.Data.Providers.OData;
 
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using System.Runtime.CompilerServices;
@@ -226,9 +227,9 @@ internal static partial class ParameterTreeBuilder
                       fieldValue = (int)(temp * 100);
                       break;
                     case int temp:
-                      // int multiplication is unchecked by default, so amounts above about 21
-                      // million wrap instead of failing.
-                      fieldValue = temp * 100;
+                      // int multiplication is checked here, so amounts above about 21 million
+                      // fail instead of wrapping.
+                      fieldValue = checked(temp * 100);
                       break;
                     // Only decimal and int are accepted; long, double and string amounts are
                     // rejected.
@@ -355,19 +356,27 @@ internal static partial class ParameterTreeBuilder
               );
             }
 
-            // Gaps are padded with null entries. A new node is then always appended, so "a[0].x"
-            // and "a[0].y" from two fields end up in two separate elements rather than sharing
-            // one. For example, two fields at position 1 give [null, {x}, {y}].
+            // Gaps are padded with null entries. An element already at the position is reused, so
+            // "a[0].x" and "a[0].y" from two fields share one element. For example, two fields at
+            // position 1 give [null, {x, y}].
             for (int run = currentNodeChildrenList.Count; run < position; run++)
             {
               currentNodeChildrenList.Add(null);
             }
 
-            var newChildNode = new Tree<string, object?>();
+            if (position >= 0 && position < currentNodeChildrenList.Count)
+            {
+              currentNodeChildrenList[position.Value] ??= new Tree<string, object?>();
+              currentNode = currentNodeChildrenList[position.Value];
+            }
+            else
+            {
+              var newChildNode = new Tree<string, object?>();
 
-            currentNodeChildrenList.Add(newChildNode);
+              currentNodeChildrenList.Add(newChildNode);
 
-            currentNode = newChildNode;
+              currentNode = newChildNode;
+            }
           }
           else
           {
@@ -669,7 +678,7 @@ internal static partial class ParameterTreeBuilder
                       fieldValue = (int)(temp * 100);
                       break;
                     case int temp:
-                      fieldValue = temp * 100;
+                      fieldValue = checked(temp * 100);
                       break;
                     default:
                       throw new DraritixSystemException(
@@ -691,13 +700,13 @@ internal static partial class ParameterTreeBuilder
                 {
                   if (field.Value is DateTime dateTimeValue)
                   {
-                    // These date strings are built with the current culture, so the calendar and
-                    // digits follow the thread culture.
-                    fieldValue = dateTimeValue.ToString("yyyyMMdd");
+                    // These date strings are built with the invariant culture, so the calendar and
+                    // separators do not follow the thread culture.
+                    fieldValue = dateTimeValue.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
                   }
                   else if (field.Value is DateTimeOffset dateTimeOffsetValue)
                   {
-                    fieldValue = dateTimeOffsetValue.ToString("yyyyMMdd");
+                    fieldValue = dateTimeOffsetValue.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
                   }
                   else
                   {
@@ -721,11 +730,11 @@ internal static partial class ParameterTreeBuilder
                 {
                   if (field.Value is DateTime dateTimeValue)
                   {
-                    fieldValue = dateTimeValue.ToString("yyyy-MM-dd");
+                    fieldValue = dateTimeValue.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
                   }
                   else if (field.Value is DateTimeOffset dateTimeOffsetValue)
                   {
-                    fieldValue = dateTimeOffsetValue.ToString("yyyy-MM-dd");
+                    fieldValue = dateTimeOffsetValue.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
                   }
                   else
                   {
@@ -752,11 +761,11 @@ internal static partial class ParameterTreeBuilder
                     // "zzz" gives the local UTC offset for a DateTime, even when its kind is UTC,
                     // while a DateTimeOffset uses its own offset. For example, a time at 14:05:09
                     // with a +02:00 offset gives "2024-01-31T14:05:09+02:00".
-                    fieldValue = dateTimeValue.ToString("yyyy-MM-ddTHH:mm:sszzz");
+                    fieldValue = dateTimeValue.ToString("yyyy-MM-ddTHH:mm:sszzz", CultureInfo.InvariantCulture);
                   }
                   else if (field.Value is DateTimeOffset dateTimeOffsetValue)
                   {
-                    fieldValue = dateTimeOffsetValue.ToString("yyyy-MM-ddTHH:mm:sszzz");
+                    fieldValue = dateTimeOffsetValue.ToString("yyyy-MM-ddTHH:mm:sszzz", CultureInfo.InvariantCulture);
                   }
                   else
                   {
@@ -870,18 +879,26 @@ internal static partial class ParameterTreeBuilder
               );
             }
 
-            // As in the overload above, padding is followed by an unconditional append, so each
-            // intermediate array component creates a new element.
+            // As in the overload above, an element already at the position is reused; otherwise
+            // the list is padded and a new element is appended.
             for (int run = currentNodeChildrenList.Count; run < position; run++)
             {
               currentNodeChildrenList.Add(null);
             }
 
-            var newChildNode = new Tree<string, object?>();
+            if (position >= 0 && position < currentNodeChildrenList.Count)
+            {
+              currentNodeChildrenList[position.Value] ??= new Tree<string, object?>();
+              currentNode = currentNodeChildrenList[position.Value];
+            }
+            else
+            {
+              var newChildNode = new Tree<string, object?>();
 
-            currentNodeChildrenList.Add(newChildNode);
+              currentNodeChildrenList.Add(newChildNode);
 
-            currentNode = newChildNode;
+              currentNode = newChildNode;
+            }
           }
           else
           {
