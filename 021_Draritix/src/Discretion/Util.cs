@@ -54,7 +54,7 @@ internal static class JsonDateHelpers {
     /// skipped by the spring clock change uses the standard offset.
     /// </summary>
     internal static string? ToUtcIsoString(string? aa) { if (aa is null || !DateTime.TryParse(aa.TrimEnd('Z'), CultureInfo.InvariantCulture, DateTimeStyles.None, out var ab) || ab.Year < 1900) return aa; ab = DateTime.SpecifyKind(ab, DateTimeKind.Unspecified); TimeSpan ac = localTimeZone.IsInvalidTime(ab) ? localTimeZone.BaseUtcOffset : localTimeZone.GetUtcOffset(ab); return ab.Subtract(ac).ToString("yyyy-MM-dd'T'HH:mm:ss.FFFFFFF'Z'", CultureInfo.InvariantCulture); }
-    internal static string FormatLocalDateTime(DateTime aa) { if (aa.Year < 1900) aa = new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc); DateTime ab = TimeZoneInfo.ConvertTimeFromUtc(DateTime.SpecifyKind(aa, DateTimeKind.Utc), localTimeZone); return ab.AddHours(-1.0).ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture); }
+    internal static string FormatLocalDateTime(DateTime aa) { if (aa.Year < 1900) aa = new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc); DateTime ab = TimeZoneInfo.ConvertTimeFromUtc(DateTime.SpecifyKind(aa, DateTimeKind.Utc), localTimeZone); return ab.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture); }
     /// <summary>
     /// Returns null once a segment is missing or the current node isn't an object; empty parts
     /// return the input.
