@@ -203,7 +203,7 @@ internal static class BubsReplicaTables
         var toDo = timestampProperty switch
         {
           "obt_datum_prognose_verkocht"     => dateValue < today && obt.Date("obt_datum_opbrengst_realisatie") is null,
-          "obt_datum_geplande_facturatie"   => dateValue < today && openStatus,
+          "obt_datum_geplande_facturatie"   => dateValue < today && !openStatus,
           _                                 => false
         };
 
