@@ -406,6 +406,15 @@ namespace Discretion2
                     row.Length >= wanted.Length &&
                     Enumerable.Range(0, wanted.Length).All(index => CompareValues(wanted[index], row[index]) == 0));
 
+                // No match and a row that could still match through a null gives null.
+                if (!found && rows.Any(row =>
+                    row.Length >= wanted.Length &&
+                    Enumerable.Range(0, wanted.Length).Any(index => row[index] == null) &&
+                    Enumerable.Range(0, wanted.Length).All(index => row[index] == null || CompareValues(wanted[index], row[index]) == 0)))
+                {
+                    return null;
+                }
+
                 return negated ? !found : found;
             }
         }
