@@ -472,7 +472,7 @@ public abstract partial class AnsiSqlProviderBase
                                 : simpleFilter.Value2 is string fieldValueString
                                 && bool.TryParse(fieldValueString, out bool fieldValueBoolean)
                                     ? fieldValueBoolean ? "Y" : "N"
-                                    : simpleFilter.Value is bool fieldValueBooleanDirect
+                                    : simpleFilter.Value2 is bool fieldValueBooleanDirect
                                         ? fieldValueBooleanDirect
                                             ? "Y"
                                             : "N"
@@ -583,7 +583,7 @@ public abstract partial class AnsiSqlProviderBase
         if (IsOpened)
         {
             string sqlCommand = nativePlatformRequest.PayloadText;
-            ParameterList? sqlParameters = null;
+            ParameterList? sqlParameters = parameters;
 
             // An empty payload throws instead of returning Error.
             if (string.IsNullOrEmpty(sqlCommand))
