@@ -287,11 +287,11 @@ namespace Draritix.Data
         {
             get
             {
-                return defaultSchemaName;
+                return dataSourceDataSourceProductName;
             }
             private set
             {
-                defaultSchemaName = value;
+                dataSourceDataSourceProductName = value;
             }
         }
 
