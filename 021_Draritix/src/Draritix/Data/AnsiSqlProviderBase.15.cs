@@ -630,7 +630,9 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
       throw new DraritixSystemException(owner, executionOptions,
         "itgenase471", "Database connection could not be retrieved.");
 
-    return nativeConnection.GetSchema(collectionName);
+    return restrictionValues is null
+      ? nativeConnection.GetSchema(collectionName)
+      : nativeConnection.GetSchema(collectionName, restrictionValues);
   }
 
   protected virtual DataTable GetDataDictionaryColumnsTable(
