@@ -726,6 +726,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
           if (released && pooledConnection != null)
           {
             ReleasePooledConnection(owner, executionOptions, sqlExecutionStep, pooledConnection);
+            pooledConnection = null;
           }
         }
 
