@@ -1036,9 +1036,9 @@ namespace Draritix.Data
             // Start the query.
             try
             {
-              // Delete binds only the where parameters, taken from the original query object,
-              // because it has no values to set.
-              parameterValues = GetQueryObjectSqlParameters(owner, executionOptions, queryObject);
+              // Delete binds only the where parameters, taken from the query object the where
+              // clause came from, because it has no values to set.
+              parameterValues = GetQueryObjectSqlParameters(owner, executionOptions, sqlWhereClause.QueryObject);
 
               var res = PassthroughSqlAction(
                 owner,
