@@ -2,6 +2,7 @@ using Draritix.Basics;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -178,8 +179,9 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                     result.Append(' ');
                 }
 
-                // Case-insensitive comparison requires Value and Value2 to be strings or null,
-                // while Reference accepts any value. As a result, a DatabaseColumn on the right
+                // Case-insensitive comparison requires Value and Value2 to be strings or null (In
+                // and NotIn also accept a list of strings as Value), while Reference accepts any
+                // value. As a result, a DatabaseColumn on the right
                 // can only be compared with Reference.
                 switch (simpleFilter.EquationOperation)
                 {
@@ -188,7 +190,9 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                         break;
                     case EquationOperation.ToLowerCompare:
                     case EquationOperation.ToUpperCompare:
-                        if (simpleFilter.Value != null && !(simpleFilter.Value is string))
+                        if (simpleFilter.Value != null && !(simpleFilter.Value is string) &&
+                            !((simpleFilter.CompareOperator == CompareOperator.In || simpleFilter.CompareOperator == CompareOperator.NotIn) &&
+                              simpleFilter.Value is IEnumerable inValues && inValues.Cast<object>().All(v => v is null or string)))
                         {
                             DraritixSystemException bStr =
                                 new(owner, executionOptions, "itgenase056",
@@ -985,7 +989,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                 result = true;
                 break;
             case decimal decimalValue:
-                sqlConstantExpression = $"{decimalValue}";
+                sqlConstantExpression = decimalValue.ToString(CultureInfo.InvariantCulture);
                 result = true;
                 break;
             // Single quotes are doubled so the value stays inside one literal, for example it's
