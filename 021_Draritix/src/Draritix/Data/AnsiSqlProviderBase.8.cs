@@ -1010,6 +1010,28 @@ namespace Draritix.Data
                 }
                 catch (Exception Ex)
                 {
+                    // The point in time is reset before the error leaves this method.
+                    if (queryObject.PointInTime != null)
+                    {
+                        ParameterList resetPointInTimeParameterList = new(1);
+
+                        resetPointInTimeParameterList.Add(
+                            owner,
+                            executionOptions,
+                            "1",
+                            "datetime",
+                            null,
+                            false);
+
+                        Manager.ExecuteAction(
+                            owner,
+                            executionOptions,
+                            sqlExecutionStep,
+                            "SetPointInTime",
+                            resetPointInTimeParameterList,
+                            dataContainerObjectName);
+                    }
+
                     // HandleException receives the failing statement and its parameters. Its
                     // result is rethrown with the original stack trace, and the following throw is
                     // never reached.
@@ -1092,7 +1114,17 @@ namespace Draritix.Data
 
                     // The table is awaited in full before its rows are merged, so the statements
                     // are read one at a time.
-                    ResultSet tableResult = await sqlActionTableStreamResult.tableAsync;
+                    ResultSet tableResult;
+
+                    try
+                    {
+                        tableResult = await sqlActionTableStreamResult.tableAsync;
+                    }
+                    catch
+                    {
+                        sqlActionTableStreamResult.afterEvent(null);
+                        throw;
+                    }
 
                     if (tableResult == null)
                     {
@@ -1130,6 +1162,28 @@ namespace Draritix.Data
                 }
                 catch (Exception ex)
                 {
+                    // The point in time is reset before the error leaves this method.
+                    if (queryObject.PointInTime != null)
+                    {
+                        ParameterList resetPointInTimeParameterList = new(1);
+
+                        resetPointInTimeParameterList.Add(
+                            owner,
+                            executionOptions,
+                            "1",
+                            "datetime",
+                            null,
+                            false);
+
+                        Manager.ExecuteAction(
+                            owner,
+                            executionOptions,
+                            sqlExecutionStep,
+                            "SetPointInTime",
+                            resetPointInTimeParameterList,
+                            dataContainerObjectName);
+                    }
+
                     // Errors are wrapped with the statement and parameters and rethrown with the
                     // original stack trace. The throw that follows only satisfies the compiler.
                     ExceptionDispatchInfo.Capture(
