@@ -189,7 +189,7 @@ namespace Draritix.Data
                                     {
                                         parameterValue2 = parsed ? "Y" : "N";
                                     }
-                                    else if (fs.Value is bool value)
+                                    else if (fs.Value2 is bool value)
                                     {
                                         parameterValue2 = value ? "Y" : "N";
                                     }
@@ -285,7 +285,7 @@ namespace Draritix.Data
             {
                 var sqlText = nativePlatformRequest.PayloadText;
 
-                ParameterList parameters2 = null;
+                ParameterList parameters2 = parameters;
 
                 // An empty payload throws instead of returning a failed status.
                 if (string.IsNullOrEmpty(sqlText))
