@@ -359,8 +359,8 @@ public abstract partial class AnsiSqlProviderBase
           if (value is BigInteger integer)
           {
             return typed
-              ? (decimal)integer
-              : (decimal)(long)integer;
+              ? (object)(decimal)integer
+              : (long)integer;
           }
 
           return typed
