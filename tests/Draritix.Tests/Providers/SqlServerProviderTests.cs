@@ -57,6 +57,21 @@ public class SqlServerProviderTests
     }
 
     [TestMethod]
+    public void CaseInsensitiveInListLowersEachValue()
+    {
+        var group = new FilterGroup(owner, executionOptions);
+        group.SimpleFilters.Add(new SimpleFilter(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "name", "string"), CompareOperator.In, new[] { "Ada", "Bob" }, equationOperation: EquationOperation.ToLower));
+        int parameterCounter = 0, numberOfItemsInGroups = 0;
+        bool needsWhere = false;
+
+        // The list of texts is compared case-insensitively, each value lowered as the column is.
+        string sql = new SqlServer().GetFilterGroupSqlWhereClause(owner, executionOptions, null, group, null, false, ref parameterCounter, ref numberOfItemsInGroups, ref needsWhere, true);
+
+        StringAssert.Contains(sql, "lower(name) in (lower(@");
+        StringAssert.Contains(sql, "), lower(@");
+    }
+
+    [TestMethod]
     public void DdlLockResourceIsQuotedLiteral()
     {
         var sql = new SqlServer().LockSql("O'Hara");

@@ -772,6 +772,16 @@ namespace Draritix.Data
         }
         catch (Exception exception)
         {
+          // The point in time is cleared before the error leaves this method.
+          if (queryObject.PointInTime.HasValue)
+          {
+            var resetParameters = new ParameterList(1);
+
+            resetParameters.Add(owner, executionOptions, "1", "datetime", null);
+
+            Manager.ExecuteAction(owner, executionOptions, sqlExecutionStep, "SetPointInTime", resetParameters);
+          }
+
           // HandleException receives the failing statement and its parameters. Capture().Throw()
           // rethrows it with the original stack trace.
           ExceptionDispatchInfo.Capture(HandleException(owner, executionOptions, sqlExecutionStep, exception, selectFromRowSql, parameters)).Throw();

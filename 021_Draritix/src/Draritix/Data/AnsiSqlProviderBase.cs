@@ -1903,6 +1903,15 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
             }
             catch (Exception e)
             {
+                if (queryObject.PointInTime is not null)
+                {
+                    var resetParameterList = new ParameterList(1);
+                    resetParameterList.Add(owner, executionOptions, "1", "datetime", null);
+                    Manager.ExecuteAction(owner, executionOptions, sqlExecutionStep,
+                                          "SetPointInTime", resetParameterList,
+                                          entityFieldName);
+                }
+
                 // HandleException returns the exception to raise, and ExceptionDispatchInfo keeps
                 // its original stack trace. The throw after it is never reached; C# flow analysis
                 // does not know that Throw never returns.
@@ -2183,15 +2192,17 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                     sb.Append(' ');
                 }
 
-                // Lower and Upper accept only string or null values, and both Value and Value2 are
-                // checked. Raw accepts any type.
+                // Lower and Upper accept only string or null values (In and NotIn also a list of
+                // strings), and both Value and Value2 are checked. Raw accepts any type.
                 switch (filter.EquationOperation)
                 {
                     case EquationOperation.None:
                         // Okay.
                         break;
                     case EquationOperation.ToLower or EquationOperation.ToUpper:
-                        if (filter.Value is not null && filter.Value is not string)
+                        if (filter.Value is not null && filter.Value is not string
+                            && !(filter.CompareOperator is CompareOperator.In or CompareOperator.NotIn
+                                 && filter.Value is System.Collections.IEnumerable inValues && inValues.Cast<object>().All(v => v is null or string)))
                         {
                             Exception exceptionInvalidValue1 = new DraritixSystemException(owner, executionOptions,
                                 "itgenase056",
