@@ -750,18 +750,28 @@ public class InMemoryStorageProvider :
 
         // CheckRow runs before Add, so a row it rejects never enters table.Data.Data. The row
         // number passed is always 0 for a single insert.
-        SqlUtility.CheckRow(
-            owner,
-            executionOptions,
-            sqlExecutionStep,
-            Manager,
-            newRow,
-            table.Data.Fields,
-            0,
-            table.ObjectDefinition,
-            messageCode,
-            true,
-            "insert");
+        try
+        {
+            SqlUtility.CheckRow(
+                owner,
+                executionOptions,
+                sqlExecutionStep,
+                Manager,
+                newRow,
+                table.Data.Fields,
+                0,
+                table.ObjectDefinition,
+                messageCode,
+                true,
+                "insert");
+        }
+        catch
+        {
+            // Index entries for the rejected row were already made; rebuild whole index.
+            table.InvalidateIndexes();
+
+            throw;
+        }
 
         table.Data.Data.Add(newRow);
         // The row count and size estimates grow with each successful insert. The size grows by
@@ -1759,13 +1769,13 @@ public class InMemoryStorageProvider :
                         tableNameWithoutAlias));
             }
 
-            // The row id index is fetched once, before any row is removed. Delete invalidates
-            // indexes itself, which is why both Update and Delete obtain the index through
-            // EnsureIndexValid rather than from table.Indexes.
-            var rowIdIndex = table.EnsureIndexValid(rowIdColumnDefinition.Position);
-
+            // The row id index is fetched again for each id, since every removal shifts later
+            // rows. Delete invalidates indexes itself, which is why both Update and Delete obtain
+            // the index through EnsureIndexValid rather than from table.Indexes.
             foreach (var rowId in rowIds)
             {
+                var rowIdIndex = table.EnsureIndexValid(rowIdColumnDefinition.Position);
+
                 if (rowIdIndex.TryGetValue(rowId, out var rowNumbers))
                 {
                     // One transaction id is taken per matched id and shared by all rows removed
