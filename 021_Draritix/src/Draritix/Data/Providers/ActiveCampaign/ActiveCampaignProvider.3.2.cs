@@ -32,9 +32,10 @@ public partial class ActiveCampaignProvider : ODataProvider
         {
             object? result;
 
-            // Arrays are joined into one string with ", " as separator. This happens ahead of, and
-            // regardless of, the field's data format or type.
-            if (o is JArray oArray)
+            // Arrays are joined into one string with ", " as separator. This happens ahead of the
+            // field's data format or type, except for the PHP-serialized array formats.
+            if (o is JArray oArray
+                && jsonWalkInfo.DataFormat is not (DataFormat.PhpSerializedStringArray or DataFormat.PhpSerializedInt64Array or DataFormat.PhpSerializedInt64ArraySorted))
             {
                 result = StringifyFormat.JoinNull(", ", oArray.ToObject<object[]>());
             }
