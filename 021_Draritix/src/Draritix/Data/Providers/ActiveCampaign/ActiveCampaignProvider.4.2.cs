@@ -120,7 +120,7 @@ namespace Draritix.Data.Providers.ActiveCampaign
                           }
                         }
                       }
-                      else if (levelDifference < 0)
+                      else if (levelDifference <= 0)
                       {
                         // This takes the segments from index levelCount-1 up to, but not
                         // including, the last one. For example, basePath "data" (1) and path
