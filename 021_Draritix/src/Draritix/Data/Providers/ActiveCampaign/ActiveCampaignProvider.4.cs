@@ -528,7 +528,7 @@ namespace Draritix.Data.Providers.ActiveCampaign
             }
 
             // Reached only when the reply, or the user inside it, is null.
-            CreateAuthenticationException(
+            throw CreateAuthenticationException(
                                           owner
                                         , executionOptions
                                         , sqlExecutionStep
