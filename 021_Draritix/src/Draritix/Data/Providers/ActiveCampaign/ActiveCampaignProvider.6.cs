@@ -40,10 +40,11 @@ public partial class ActiveCampaignProvider
         {
             object result;
 
-            // Every array value is joined here into one text with ", " between the elements,
-            // whatever the data format of the field. The format switch below therefore only sees
-            // scalars and objects.
-            if (jsonValue.IsArray)
+            // An array value is joined here into one text with ", " between the elements, unless
+            // the field has an array data format. The format switch below therefore only sees
+            // scalars, objects and the arrays of array-format fields.
+            if (jsonValue.IsArray &&
+                jsonWalk.DataFormat is not (DataFormat.ArrayAsCommaSeparatedString or DataFormat.ArrayAsSortedCommaSeparatedString))
             {
                 // Turn array into CSV.
                 result =
