@@ -147,7 +147,7 @@ public partial class ActiveCampaignProvider : ODataProvider
 		}
 		else
 		{
-			CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, "itgenacn002");
+			throw CreateAuthenticationException(owner, executionOptions, sqlExecutionStep, "itgenacn002");
 		}
 	}
 
@@ -623,7 +623,7 @@ public partial class ActiveCampaignProvider : ODataProvider
 										case "int64":
 										case "string":
 											AddParameterName(segmentCode);
-											serviceBuilder.Append(filter.Value);
+											serviceBuilder.Append(WebUtility.UrlEncode(filter.Value?.ToString()));
 
 											fps = false;
 
