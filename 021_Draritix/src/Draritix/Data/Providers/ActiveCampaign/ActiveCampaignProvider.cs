@@ -154,8 +154,8 @@ public partial class ActiveCampaignProvider : JsonProviderFromHttpBase
                             case CompareOperator.In:
                                 // Lists use a separate prefix in SourceAdditionalInfo2. The prefix
                                 // is repeated once per element, for example three ids give three
-                                // arguments. An empty list still counts as handled and adds
-                                // nothing.
+                                // arguments. An empty list adds nothing and is left for local
+                                // filtering.
                                 string? urlParameterArray = filter.Field.SourceAdditionalInfo2;
 
                                 if (!string.IsNullOrEmpty(urlParameterArray))
@@ -174,9 +174,8 @@ public partial class ActiveCampaignProvider : JsonProviderFromHttpBase
                                                     fullServiceUrlStringBuilder.AppendSeparator(ref containsQuestionMark, ref nextIsAmpersand);
                                                     fullServiceUrlStringBuilder.Append(urlParameterArray);
                                                     fullServiceUrlStringBuilder.Append(UrlEncodeFilterValue(value));
+                                                    notHandled = false;
                                                 }
-
-                                                notHandled = false;
                                             }
 
                                             break;
@@ -193,10 +192,17 @@ public partial class ActiveCampaignProvider : JsonProviderFromHttpBase
                                 switch (filter.Field.DotnetDataType)
                                 {
                                     case "string":
-                                        fullServiceUrlStringBuilder.AppendSeparator(ref containsQuestionMark, ref nextIsAmpersand);
-                                        fullServiceUrlStringBuilder.Append(queryString);
-                                        fullServiceUrlStringBuilder.Append(UrlEncodeFilterValue(filter.Value));
-                                        notHandled = false;
+                                        // Only a pattern without wildcards matches like an exact
+                                        // value; any other pattern is filtered locally.
+                                        string? likePattern = DataBasicUtility.ConvertToString(owner, executionOptions, filter.Value);
+
+                                        if ((likePattern ?? string.Empty).IndexOfAny(new[] { '%', '_' }) < 0)
+                                        {
+                                            fullServiceUrlStringBuilder.AppendSeparator(ref containsQuestionMark, ref nextIsAmpersand);
+                                            fullServiceUrlStringBuilder.Append(queryString);
+                                            fullServiceUrlStringBuilder.Append(UrlEncodeFilterValue(filter.Value));
+                                            notHandled = false;
+                                        }
 
                                         break;
                                 }
