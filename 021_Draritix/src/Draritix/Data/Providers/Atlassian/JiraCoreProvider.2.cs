@@ -1082,7 +1082,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
     {
         // description	Workflow/description	The description of the workflow.		string
         // transitions	Workflow/transitions	The transitions of the workflow.		string
-        // statuses	Workflow/statuses	The statuses of the workflow.		int64
+        // statuses	Workflow/statuses	The statuses of the workflow.		string
 
         this.AddColumn(
             owner,
@@ -1133,7 +1133,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             apiControlTableName,
             
             "statuses",
-            "int64",
+            "string",
             true,
             parentPropertyName,
             "The statuses of the workflow.",
