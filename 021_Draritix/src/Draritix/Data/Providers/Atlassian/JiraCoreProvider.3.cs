@@ -786,7 +786,7 @@ public partial class JiraCoreProvider : AtlassianBaseProvider
             "{res:fenladex_jira_default_share_scope}",
             $"{jiraApi}/filter/defaultShareScope",
             columnPrimaryKey: null,
-            objectNameItems: "groups[*]",
+            objectNameItems: null,
             objectDescription:
             "Default sharing settings for new filters and dashboards for a user.");
 
