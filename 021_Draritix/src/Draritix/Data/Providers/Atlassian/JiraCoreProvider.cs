@@ -2178,7 +2178,7 @@ namespace Draritix.Data.Providers.Atlassian
                 catalog,
                 schema,
                 tableName,
-                "subtask ",
+                "subtask",
                 "boolean",
                 true,
                 jsonPath,
