@@ -773,14 +773,7 @@ namespace Draritix.Data
         catch (Exception exception)
         {
           // The point in time is cleared before the error leaves this method.
-          if (queryObject.PointInTime.HasValue)
-          {
-            var resetParameters = new ParameterList(1);
-
-            resetParameters.Add(owner, executionOptions, "1", "datetime", null);
-
-            Manager.ExecuteAction(owner, executionOptions, sqlExecutionStep, "SetPointInTime", resetParameters);
-          }
+          ResetPointInTime(owner, executionOptions, sqlExecutionStep, queryObject);
 
           // HandleException receives the failing statement and its parameters. Capture().Throw()
           // rethrows it with the original stack trace.
@@ -793,14 +786,7 @@ namespace Draritix.Data
       }
 
       // Passing null clears the point in time set before the statements ran.
-      if (queryObject.PointInTime.HasValue)
-      {
-        var parameters = new ParameterList(1);
-
-        parameters.Add(owner, executionOptions, "1", "datetime", null);
-
-        Manager.ExecuteAction(owner, executionOptions, sqlExecutionStep, "SetPointInTime", parameters);
-      }
+      ResetPointInTime(owner, executionOptions, sqlExecutionStep, queryObject);
 
       return result;
     }

@@ -1011,26 +1011,7 @@ namespace Draritix.Data
                 catch (Exception Ex)
                 {
                     // The point in time is reset before the error leaves this method.
-                    if (queryObject.PointInTime != null)
-                    {
-                        ParameterList resetPointInTimeParameterList = new(1);
-
-                        resetPointInTimeParameterList.Add(
-                            owner,
-                            executionOptions,
-                            "1",
-                            "datetime",
-                            null,
-                            false);
-
-                        Manager.ExecuteAction(
-                            owner,
-                            executionOptions,
-                            sqlExecutionStep,
-                            "SetPointInTime",
-                            resetPointInTimeParameterList,
-                            dataContainerObjectName);
-                    }
+                    ResetPointInTime(owner, executionOptions, sqlExecutionStep, queryObject, dataContainerObjectName);
 
                     // HandleException receives the failing statement and its parameters. Its
                     // result is rethrown with the original stack trace, and the following throw is
@@ -1057,27 +1038,7 @@ namespace Draritix.Data
 
             // Resets the point in time by passing null, after the rows of every statement have
             // been merged.
-            if (queryObject.PointInTime != null)
-            {
-                ParameterList pointInTimeParameterList = new(1);
-
-                pointInTimeParameterList.Add(
-                    owner,
-                    executionOptions,
-                    "1",
-                    "datetime",
-                    null,
-                    false);
-
-                // Return not required; only fails at errors.
-                Manager.ExecuteAction(
-                    owner,
-                    executionOptions,
-                    sqlExecutionStep,
-                    "SetPointInTime",
-                    pointInTimeParameterList,
-                    dataContainerObjectName);
-            }
+            ResetPointInTime(owner, executionOptions, sqlExecutionStep, queryObject, dataContainerObjectName);
 
             return result;
         }
@@ -1163,26 +1124,7 @@ namespace Draritix.Data
                 catch (Exception ex)
                 {
                     // The point in time is reset before the error leaves this method.
-                    if (queryObject.PointInTime != null)
-                    {
-                        ParameterList resetPointInTimeParameterList = new(1);
-
-                        resetPointInTimeParameterList.Add(
-                            owner,
-                            executionOptions,
-                            "1",
-                            "datetime",
-                            null,
-                            false);
-
-                        Manager.ExecuteAction(
-                            owner,
-                            executionOptions,
-                            sqlExecutionStep,
-                            "SetPointInTime",
-                            resetPointInTimeParameterList,
-                            dataContainerObjectName);
-                    }
+                    ResetPointInTime(owner, executionOptions, sqlExecutionStep, queryObject, dataContainerObjectName);
 
                     // Errors are wrapped with the statement and parameters and rethrown with the
                     // original stack trace. The throw that follows only satisfies the compiler.
@@ -1205,6 +1147,21 @@ namespace Draritix.Data
                 }
             }
 
+            ResetPointInTime(owner, executionOptions, sqlExecutionStep, queryObject, dataContainerObjectName);
+
+            return result;
+        }
+
+        /// <summary>
+        /// Resets the point in time of a query object that has one, by passing null.
+        /// </summary>
+        private void ResetPointInTime(
+            GlobalState owner,
+            ExecutionOptions executionOptions,
+            SqlExecutionStep sqlExecutionStep,
+            QueryObject queryObject,
+            string callSafeNameOverrule = null)
+        {
             if (queryObject.PointInTime != null)
             {
                 ParameterList pointInTimeParameterList = new(1);
@@ -1224,10 +1181,8 @@ namespace Draritix.Data
                     sqlExecutionStep,
                     "SetPointInTime",
                     pointInTimeParameterList,
-                    dataContainerObjectName);
+                    callSafeNameOverrule);
             }
-
-            return result;
         }
     }
 }

@@ -1903,14 +1903,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
             }
             catch (Exception e)
             {
-                if (queryObject.PointInTime is not null)
-                {
-                    var resetParameterList = new ParameterList(1);
-                    resetParameterList.Add(owner, executionOptions, "1", "datetime", null);
-                    Manager.ExecuteAction(owner, executionOptions, sqlExecutionStep,
-                                          "SetPointInTime", resetParameterList,
-                                          entityFieldName);
-                }
+                ResetPointInTime(owner, executionOptions, sqlExecutionStep, queryObject, entityFieldName);
 
                 // HandleException returns the exception to raise, and ExceptionDispatchInfo keeps
                 // its original stack trace. The throw after it is never reached; C# flow analysis
@@ -1923,14 +1916,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
             }
         }
 
-        if (queryObject.PointInTime is not null)
-        {
-            var parameterList = new ParameterList(1);
-            parameterList.Add(owner, executionOptions, "1", "datetime", null);
-            Manager.ExecuteAction(owner, executionOptions, sqlExecutionStep,
-                                  "SetPointInTime", parameterList,
-                                  entityFieldName);
-        }
+        ResetPointInTime(owner, executionOptions, sqlExecutionStep, queryObject, entityFieldName);
 
         if (sparseArrays.Count == 0)
         {
