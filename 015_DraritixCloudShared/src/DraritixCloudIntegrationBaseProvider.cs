@@ -900,6 +900,17 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
     return responseStream;
   }
 
+  /// <summary>
+  /// The form feature of the request. Reading HasFormContentType first makes ASP.NET Core add the
+  /// feature when nothing has read the form or its content type yet.
+  /// </summary>
+  private IFormFeature? GetFormFeature()
+  {
+    _ = HttpContext.Request.HasFormContentType;
+
+    return HttpContext.Features.Get<IFormFeature>();
+  }
+
   public string? GetRequestFormValue(
     GlobalState      owner,
     ExecutionOptions executionOptions,
@@ -923,9 +934,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
       // Request.Form throws when the request has no form content type. Checking the form feature
       // and HasFormContentType first turns a non-form request into a null result instead of an
       // exception.
-      _ = HttpContext.Request.HasFormContentType;
-
-      var formFeature = HttpContext.Features.Get<IFormFeature>();
+      var formFeature = GetFormFeature();
 
       if (formFeature is not null)
       {
@@ -1022,8 +1031,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
 
       string[]? result;
 
-      _ = HttpContext.Request.HasFormContentType;
-      var formFeature = HttpContext.Features.Get<IFormFeature>();
+      var formFeature = GetFormFeature();
 
       if (formFeature is not null)
       {
@@ -1115,8 +1123,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
 
       string? result;
 
-      _ = HttpContext.Request.HasFormContentType;
-      var formFeature = HttpContext.Features.Get<IFormFeature>();
+      var formFeature = GetFormFeature();
 
       if (formFeature is not null)
       {
@@ -1207,8 +1214,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
 
       long? result;
 
-      _ = HttpContext.Request.HasFormContentType;
-      var formFeature = HttpContext.Features.Get<IFormFeature>();
+      var formFeature = GetFormFeature();
 
       if (formFeature is not null)
       {
@@ -1297,8 +1303,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
 
       string? result;
 
-      _ = HttpContext.Request.HasFormContentType;
-      var formFeature = HttpContext.Features.Get<IFormFeature>();
+      var formFeature = GetFormFeature();
 
       if (formFeature is not null)
       {
@@ -1387,8 +1392,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
 
       string? result;
 
-      _ = HttpContext.Request.HasFormContentType;
-      var formFeature = HttpContext.Features.Get<IFormFeature>();
+      var formFeature = GetFormFeature();
 
       if (formFeature is not null)
       {
@@ -1477,8 +1481,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
 
       byte[]? result;
 
-      _ = HttpContext.Request.HasFormContentType;
-      var formFeature = HttpContext.Features.Get<IFormFeature>();
+      var formFeature = GetFormFeature();
 
       if (formFeature is not null)
       {
@@ -1575,8 +1578,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
 
       string[]? result;
 
-      _ = HttpContext.Request.HasFormContentType;
-      var formFeature = HttpContext.Features.Get<IFormFeature>();
+      var formFeature = GetFormFeature();
 
       if (formFeature is not null)
       {
@@ -1670,8 +1672,7 @@ public abstract class DraritixCloudIntegrationBaseProvider: ICloudServerIntegrat
 
       string? result;
 
-      _ = HttpContext.Request.HasFormContentType;
-      var formFeature = HttpContext.Features.Get<IFormFeature>();
+      var formFeature = GetFormFeature();
 
       if (formFeature is not null)
       {

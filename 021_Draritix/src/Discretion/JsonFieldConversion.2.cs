@@ -2544,30 +2544,22 @@ internal static class JsonFieldConversion
                             k++;
                         }
 
-                        var newTree =
-                            position >= 0 && position < lowerTreeList.Count
-                                ? lowerTreeList[position.Value]
-                                : null;
-
-                        if (newTree is null)
+                        if (position >= 0 && position < lowerTreeList.Count)
                         {
-                            newTree =
+                            tree =
+                                lowerTreeList[position.Value] ??= new Tree<String, Object>();
+                        }
+                        else
+                        {
+                            var newTree =
                                 new Tree<String, Object>();
 
-                            if (position >= 0 && position < lowerTreeList.Count)
-                            {
-                                lowerTreeList[position.Value] =
-                                    newTree;
-                            }
-                            else
-                            {
-                                lowerTreeList
-                                    .Add(newTree);
-                            }
-                        }
+                            lowerTreeList
+                                .Add(newTree);
 
-                        tree =
-                            newTree;
+                            tree =
+                                newTree;
+                        }
                     }
                     else
                     {
@@ -3162,30 +3154,22 @@ internal static class JsonFieldConversion
                             k++;
                         }
 
-                        var newTree =
-                            position >= 0 && position < lowerTreeList.Count
-                                ? lowerTreeList[position.Value]
-                                : null;
-
-                        if (newTree is null)
+                        if (position >= 0 && position < lowerTreeList.Count)
                         {
-                            newTree =
+                            tree =
+                                lowerTreeList[position.Value] ??= new Tree<String, Object>();
+                        }
+                        else
+                        {
+                            var newTree =
                                 new Tree<String, Object>();
 
-                            if (position >= 0 && position < lowerTreeList.Count)
-                            {
-                                lowerTreeList[position.Value] =
-                                    newTree;
-                            }
-                            else
-                            {
-                                lowerTreeList
-                                    .Add(newTree);
-                            }
-                        }
+                            lowerTreeList
+                                .Add(newTree);
 
-                        tree =
-                            newTree;
+                            tree =
+                                newTree;
+                        }
                     }
                     else
                     {
