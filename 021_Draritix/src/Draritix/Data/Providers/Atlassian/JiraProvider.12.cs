@@ -130,9 +130,9 @@ namespace Draritix.Data.Providers.Atlassian
                 filter.CompareOperator == CompareOperator.Eq)
             {
               builderFilters.Append("status = ");
-              // The value is appended without quoting, so values containing spaces or JQL
-              // operators change the query.
-              builderFilters.Append(filter.Value);
+              // The value is appended as a quoted JQL string, so spaces and operators stay part of
+              // the value.
+              builderFilters.Append(QuoteJqlValue(filter.Value));
               builderFilters.Append(" and ");
 
               continue;
@@ -141,7 +141,7 @@ namespace Draritix.Data.Providers.Atlassian
                 filter.CompareOperator == CompareOperator.Eq)
             {
               builderFilters.Append("comment = ");
-              builderFilters.Append(filter.Value);
+              builderFilters.Append(QuoteJqlValue(filter.Value));
               builderFilters.Append(" and ");
 
               continue;
@@ -150,7 +150,7 @@ namespace Draritix.Data.Providers.Atlassian
                 filter.CompareOperator == CompareOperator.Eq)
             {
               builderFilters.Append("text = ");
-              builderFilters.Append(filter.Value);
+              builderFilters.Append(QuoteJqlValue(filter.Value));
               builderFilters.Append(" and ");
 
               continue;
@@ -158,7 +158,11 @@ namespace Draritix.Data.Providers.Atlassian
           }
         }
 
-        // Each clause ends in " and ", so a non-empty result always carries that trailing text.
+        // Each clause ends in " and ", so the trailing separator is removed from a non-empty result.
+        if (builderFilters.Length > 0)
+        {
+          builderFilters.Length -= " and ".Length;
+        }
         jqlFilters = builderFilters.ToString();
 
         // Both parts present gives "(base) AND (filters)"; with only one present it is used alone,
@@ -249,6 +253,12 @@ namespace Draritix.Data.Providers.Atlassian
       {
         yield return namedArray;
       }
+    }
+
+    private static string QuoteJqlValue(object value)
+    {
+      var text = System.Convert.ToString(value) ?? string.Empty;
+      return "\"" + text.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
     }
 
     /// <inheritdoc />
