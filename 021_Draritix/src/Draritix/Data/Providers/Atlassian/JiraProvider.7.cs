@@ -55,9 +55,9 @@ namespace Draritix.Data.Providers.Atlassian
       _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects_statuses", "get", true, apiFirstPart, "statuses", null, odataMethod, null);
       _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects_versions", "search", true, apiFirstPart, "version", null, odataMethod, null);
       _connect_all_get_simple(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, "atlassian_jira_projects_roles", "get", true, apiFirstPart, "role", null, odataMethod, null);
-      // Role sub-resources are rooted at apiFirstPart combined with "roles", which is a separate
-      // base from the "role" segment used on the line above.
-      _jira_project_roles_get(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, _combine_path(apiFirstPart, "roles"), _combine_odata_method(null, "roles"));
+      // Role sub-resources are rooted at apiFirstPart combined with "role", the same segment
+      // used on the line above.
+      _jira_project_roles_get(gs, executionOptions, dataContainerMetadata, schemaName, tableName, otherApi, _combine_path(apiFirstPart, "role"), _combine_odata_method(null, "roles"));
     }
 
     /// <summary>
