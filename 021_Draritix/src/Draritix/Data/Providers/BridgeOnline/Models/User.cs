@@ -6,7 +6,7 @@ namespace Draritix.Data.Providers.BridgeOnline.Models
     /// <summary>
     /// Model for BrigeOnline Account Information.
     /// </summary>
-    public class User
+    public partial class User
     {
         /// <summary>
         /// Creates default.
