@@ -70,7 +70,7 @@ public partial class CalendlyProvider : ODataWithOAuthProvider
                                 var parentJtoken  = relevantJToken.Path;
                                 if (deltaNrNodes > 0)
                                 {
-                                    while (deltaNrNodes > 0)
+                                    while (deltaNrNodes > 0 && relevantJToken != null)
                                     {
                                         relevantJToken = relevantJToken?.Parent;
                                         if (relevantJToken?.Path.Length < parentJtoken.Length)
