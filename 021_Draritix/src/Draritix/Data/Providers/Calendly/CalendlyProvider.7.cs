@@ -14,7 +14,7 @@ namespace Draritix.Data.Providers.Calendly;
 /// OData provider that authenticates with OAuth. Constants here fix the catalog, view categories,
 /// table names and setting keys the provider exposes.
 /// </summary>
-public class CalendlyProvider : ODataWithOAuthProvider
+public partial class CalendlyProvider
   {
     #region Constants
 
