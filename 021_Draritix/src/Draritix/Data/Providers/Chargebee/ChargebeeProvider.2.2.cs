@@ -333,7 +333,7 @@ public partial class ChargebeeProvider : ODataProvider
         }
 
         // A missing, null or empty next_offset ends paging.
-        string nextOffset = token["next_offset"]
+        string nextOffset = (token as JObject)?["next_offset"]
           ?.Value<string>();
 
         string nextOffsetUrl;
@@ -447,7 +447,7 @@ public partial class ChargebeeProvider : ODataProvider
       }
 
       // Paging here follows the same next_offset rule as the branch above.
-      string nextOffset2 = token["next_offset"]
+      string nextOffset2 = (token as JObject)?["next_offset"]
         ?.Value<string>();
 
       string nextOffsetUrl2;
