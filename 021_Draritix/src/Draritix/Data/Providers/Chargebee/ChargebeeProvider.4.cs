@@ -130,20 +130,22 @@ public partial class ChargebeeProvider
   private static readonly DateTime DRIVER_LAST_FULL_REVIEW_ON = new(2020, 11, 16);
   private static readonly DateTime DRIVER_LAST_DISCRETION_REVIEW_ON = new(2026, 12, 5);
 
+  private string pageCursorValue;
+
   /// <summary>
-  /// The page cursor accessors read and write SiteName, so setting a cursor replaces the site name
-  /// on this instance and reading one returns it. None of the owner, options or step arguments is
+  /// The page cursor accessors read and write a field of their own on this instance, apart from
+  /// SiteName. None of the owner, options or step arguments is
   /// read, so every step run through this instance sees the same value.
   /// </summary>
   private string GetPageCursor(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
   {
-    return SiteName;
+    return pageCursorValue;
   }
 
   private void SetPageCursor(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, string value)
   {
     // The value is stored as given; null or empty is not rejected here.
-    SiteName = value;
+    pageCursorValue = value;
   }
 
   /// <summary>
