@@ -12,8 +12,7 @@ namespace Draritix.Data.Providers.Chargebee;
 /// <summary>
 ///  Provider to get data from ChargeBee.
 /// </summary>
-public class ChargebeeProvider
-    : ODataProvider
+public partial class ChargebeeProvider
 {
     /// <summary>
     /// The catalog under which this provider's tables are grouped, returned unchanged by
