@@ -460,7 +460,7 @@ namespace Draritix.Data.Providers.Crisp {
 
               builder.Append(parameter.Name);
               builder.Append('=');
-              builder.Append(parameterValue);
+              builder.Append(Uri.EscapeDataString(parameterValue));
             }
           }
         }
