@@ -181,7 +181,7 @@ public partial class CrispProvider : ODataProvider
 
             sb.Append(parameter.Name);
             sb.Append('=');
-            sb.Append(parameterValueAsString);
+            sb.Append(Uri.EscapeDataString(parameterValueAsString));
           }
         }
       }
@@ -454,7 +454,7 @@ public partial class CrispProvider : ODataProvider
         return oow;
       }
 
-      oow = base.GetPsqlPackages(owner, executionOptions, sqlExecutionStep);
+      var packages = base.GetPsqlPackages(owner, executionOptions, sqlExecutionStep);
 
       // The three functions registered below make up the crp_people package.
       var crpPeopleFunctions =
@@ -597,7 +597,7 @@ public partial class CrispProvider : ODataProvider
         );
       
       // The crp_people package is added on top of the packages from the base provider.
-      oow
+      packages
         .Add(
           "crp_people",
           new PredefinedPackage(
@@ -608,6 +608,8 @@ public partial class CrispProvider : ODataProvider
             null,
             crpPeopleFunctions)
         );
+
+      oow = packages;
     }
 
     return oow;

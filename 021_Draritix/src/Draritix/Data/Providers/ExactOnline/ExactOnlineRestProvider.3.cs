@@ -43,10 +43,10 @@ namespace Draritix.Data.Providers.ExactOnline
                     {
                         // The packages inherited from the OData base come first, and the Exact
                         // Online packages are added to that same collection. The field is assigned
-                        // here, before the additions are finished. A caller that passes the outer
-                        // check without taking the lock can therefore see a set that does not yet
-                        // contain eol_invoice or eol_premium.
-                        psqlPackages = base.GetPsqlPackages(owner, executionOptions, sqlExecutionStep);
+                        // only after the additions are finished, so a caller that passes the outer
+                        // check without taking the lock never sees a set without eol_invoice or
+                        // eol_premium.
+                        var packages = base.GetPsqlPackages(owner, executionOptions, sqlExecutionStep);
 
                         #region Procedure eol_invoice.print
 
@@ -656,7 +656,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         // eol_invoice is added only after its function list is complete. The
                         // package name appears twice in this call, once as the key and once inside
                         // the package, and the two must match.
-                        psqlPackages.AddSafe(owner, executionOptions, "eol_invoice", new PredefinedPackage(owner, executionOptions, "eol_invoice", "Invoice metadata package", "Invoice procedure calls.", eol_invoice__package__functions));
+                        packages.AddSafe(owner, executionOptions, "eol_invoice", new PredefinedPackage(owner, executionOptions, "eol_invoice", "Invoice metadata package", "Invoice procedure calls.", eol_invoice__package__functions));
                         
                         #region Procedure eol_premium.set_custom_field_value
 
@@ -772,7 +772,9 @@ namespace Draritix.Data.Providers.ExactOnline
 
                         // The eol_premium package is registered under the same name that it
                         // carries. This completes the set before construction leaves the lock.
-                        psqlPackages.AddSafe(owner, executionOptions, "eol_premium", new PredefinedPackage(owner, executionOptions, "eol_premium", "Exact Online Premium", "Exact Online Premium procedure calls.", eol_premium__package__functions));
+                        packages.AddSafe(owner, executionOptions, "eol_premium", new PredefinedPackage(owner, executionOptions, "eol_premium", "Exact Online Premium", "Exact Online Premium procedure calls.", eol_premium__package__functions));
+
+                        psqlPackages = packages;
                     }
                 }
             }

@@ -336,12 +336,14 @@ namespace Draritix.Data.Providers.Swagger
                 {
                     if (duq == null)
                     {
-                        duq = base.GetPsqlPackages(owner, executionOptions, sqlExecutionStep);
+                        var packages = base.GetPsqlPackages(owner, executionOptions, sqlExecutionStep);
 
                         if (dup != null)
                         {
-                            duq.AddRange(owner, executionOptions, dup);
+                            packages.AddRange(owner, executionOptions, dup);
                         }
+
+                        duq = packages;
                     }
                 }
             }
