@@ -473,6 +473,11 @@ namespace Draritix.Data.Providers.DataCache {
                   ? Math.Max(maxId, maximumIdRetrieved.Value)
                   : maxId;
 
+                // Without remote deletion the next page starts after the highest ID of this page.
+                if (!deleteMessages) {
+                  minimumId = maxId + 1;
+                }
+
                 var messageGroupComparer = DerivedAnonymousTypeEqualityComparer.Create<DataReplicatorMessageGroup>(
                   new[] { new DataReplicatorMessageGroup() },
                   (x, y) => x.ProviderName == y.ProviderName

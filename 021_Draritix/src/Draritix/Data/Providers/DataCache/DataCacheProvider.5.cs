@@ -658,6 +658,12 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                             minimumIdRetrieved = minimumIdRetrieved.HasValue ? Math.Min(currentMinimumIdRetrieved, minimumIdRetrieved.Value) : currentMinimumIdRetrieved;
                             maximumIdRetrieved = maximumIdRetrieved.HasValue ? Math.Max(currentMaximumIdRetrieved, maximumIdRetrieved.Value) : currentMaximumIdRetrieved;
 
+                            // Without remote deletion the next page starts after the highest ID of this page.
+                            if (!deleteMessages)
+                            {
+                                minimumId = currentMaximumIdRetrieved + 1;
+                            }
+
                             // Messages are grouped by provider, data container, partition, action,
                             // object and sub-object. Each group records its message count and
                             // received-date span. DownloadCount is 1 because a group stands for
