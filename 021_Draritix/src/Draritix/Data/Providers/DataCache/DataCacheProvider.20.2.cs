@@ -994,6 +994,15 @@ namespace Draritix.Data.Providers.DataCache
                 "count-metadata-get-version",
                 1);
 
+            if (!actionResultStatus.IsSuccessState())
+            {
+                throw new DraritixSystemException(
+                    owner,
+                    executionOptions,
+                    "itgendch662",
+                    $"Could not retrieve the Data Cache settings due to status '{actionResultStatus}'.");
+            }
+
             int repoDataModelVersion;
 
             if (outputDataSet.Data.Count == 1)
