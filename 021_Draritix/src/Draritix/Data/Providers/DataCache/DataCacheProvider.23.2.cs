@@ -353,6 +353,11 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         // Partition not replicated, so nothing to do with this partition but mark as forwarded.
                         //
                         DraritixTrace.WriteLine(owner, executionOptions, $"Batch #{batchNumber}: Partition '{partitionId}' is not replicated. Mark incoming messages on webhook topic '{webhookTopic}' as processed.", "itgendci064");
+                        if (explosionTables == null || explosionTables.Count == 0)
+                        {
+                            // Store each message once, with a null table_full_qualified_name.
+                            explosionTables = new List<string> { null };
+                        }
                         forwardedFlag = 'Y';
                         // Every forwarded row of the batch gets the same timestamp, the moment
                         // processing of the groups started, not the time of its own insert.

@@ -1038,8 +1038,8 @@ public partial class DataCacheProvider
           // The forwarded flag is decided once per object/sub-object group and applies to every
           // row of that group. A partition missing from the repository wins over table matching,
           // so such messages are always stored as 'Y'. Here providerTableNames keeps what the
-          // topic lookup found. If that lookup gave null, the messages in this group are counted
-          // as forwarded but produce no rows at all.
+          // topic lookup found. If that lookup gave null or nothing, each message is stored once,
+          // with a null table_full_qualified_name.
           if (dataContainerForMessageApplicationPartition is null)
           {
             DraritixTrace.WriteLine(
@@ -1048,6 +1048,11 @@ public partial class DataCacheProvider
               $"Batch #{batchNumber}: Partition '{applicationPartition}' is not replicated. Mark incoming messages on webhook topic '{webhookTopic}' as processed.",
               "itgendci064"
             );
+
+            if (providerTableNames == null || providerTableNames.Count == 0)
+            {
+              providerTableNames = new List<string> { null };
+            }
 
             forwardedFlag = 'Y';
             dateForwarded = startDateTimeUtc;
