@@ -429,11 +429,11 @@ and    ( ( active_flag
 
             // Mirrors the switch statement in memory under dataCacheLocker. Other ready versions
             // become inactive and obsolete, matching what the SQL just wrote. The loop only visits
-            // versions whose cached State is READY.
+            // this version and versions whose cached State is READY.
             lock (dataCacheLocker) {
               foreach (
                 DcTablePartitionVersion dcTablePartitionVersion in tablePartition.TablePartitionVersions.Where(
-                  x => x.State == TablePartitionVersionStates.STATE_READY
+                  x => x == tablePartitionVersion || x.State == TablePartitionVersionStates.STATE_READY
                 )
               ) {
                 if (dcTablePartitionVersion == tablePartitionVersion) {
@@ -548,7 +548,7 @@ and    ( ( active_flag
           // ToArray copies the matches while the lock is held, so MakeInactive runs outside the
           // lock on a stable list.
           otherReadyPartitionVersions = tablePartition.TablePartitionVersions
-                                                      .Where(x => x.State == TablePartitionVersionStates.STATE_READY && x.ActiveFlag == TablePartitionVersionActiveFlags.FLAG_TRUE).ToArray();
+                                                      .Where(x => x != tablePartitionVersion && x.State == TablePartitionVersionStates.STATE_READY && x.ActiveFlag == TablePartitionVersionActiveFlags.FLAG_TRUE).ToArray();
         }
 
         if (otherReadyPartitionVersions.Length == 0)
