@@ -1815,6 +1815,8 @@ namespace Draritix.Data.Providers.DataCache
                                                 tablePartitionVersion,
                                                 'O',
                                                 null);
+
+                                            throw;
                                         }
                                         else
                                         {
@@ -2182,10 +2184,11 @@ namespace Draritix.Data.Providers.DataCache
                         tablePartitionVersion.Label);
 
                     // loadCacheOccurred only becomes true after every batch is loaded, so any
-                    // failure during loading puts the version back to 'I'. The next call then
+                    // failure during loading puts the version back to 'I', unless it was set to
+                    // 'O' because facts table columns are missing. The next call then
                     // starts again with view maintenance and a fresh seed. A failure while
                     // reverting is only traced, and the original exception is rethrown either way.
-                    if (!loadCacheOccurred)
+                    if (!loadCacheOccurred && tablePartitionVersion.State != 'O')
                     {
                         try
                         {
