@@ -1214,6 +1214,8 @@ public partial class DataCacheProvider: GenericServiceDataProvider
                                     RegisterEventLog(owner, executionOptions, sqlExecutionStep, new DcEventLog(owner, executionOptions, "itgendch140", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_dch140_user_message_par3"), tablePartitionVersion.Label, missingFieldNames, exception1), table.DcrId, table.Id, tablePartitionVersion.Id, tablePartition1.Id, tablePartition1.Partition.Id, null, null, null, null, null, null, null, null, tablePartitionVersion.Label, null, null), false);
 
                                     SetTablePartitionVersionState(owner, executionOptions, sqlExecutionStep, "itgendch219", null, tablePartitionVersion, 'O', null); 
+
+                                    return tablePartitionVersion.State;
                                   }
                                 else
                                   {
