@@ -192,8 +192,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 // Delete a batch of rows.
                 QueryObject qoOuter = new QueryObject();
 
-                // Only versions that have a row count and are in state "P" go into the id filter.
-                qoOuter.AddFilter(owner, executionOptions, new DatabaseColumn(owner, executionOptions, CacheFactsIdColumnName, "decimal"), CompareOperator.Contains, tablePartitionVersionGroup.Where(l => l.TablePartitionVersionRowCount.HasValue && "P" == l.FileStateCurrent).Select(l => l.Id));
+                // Versions that lack a row count or are in state "P" go into the id filter.
+                qoOuter.AddFilter(owner, executionOptions, new DatabaseColumn(owner, executionOptions, CacheFactsIdColumnName, "decimal"), CompareOperator.Contains, tablePartitionVersionGroup.Where(l => !l.TablePartitionVersionRowCount.HasValue || "P" == l.FileStateCurrent).Select(l => l.Id));
 
                 // NumberOfRows caps each delete batch. The returned tuple carries rows deleted
                 // (Item2), database ms (Item3), lock ms (Item4) and batch count (Item5).
@@ -395,12 +395,17 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                         $"and    tbe.facts_table_name = {nfg.SqlPrefixParameter}{factsTableNameName}{Environment.NewLine}" +
                                         $"and    tpn.state != 'D'";
 
-            var (_, currentTablePartitionVersions) = nfg.PassthroughSqlActionTable(
+            var (currentTablePartitionVersionsStatus, currentTablePartitionVersions) = nfg.PassthroughSqlActionTable(
                        owner
                        , executionOptions
                        , sqlExecutionStep
                        , queryFactsTableCurrentWithSmallerSql
                        , parameterList);
+
+            if (!currentTablePartitionVersionsStatus.IsSuccessState())
+            {
+                throw new DraritixSystemException(owner, executionOptions, "itgendci386", $"Invalid result status '{currentTablePartitionVersionsStatus}'.");
+            }
 
             // Columns are read before branching because both delete paths need them.
             var entityFieldCollection = GetDatabaseTableColumns(owner, executionOptions, sqlExecutionStep, factsTableName);
