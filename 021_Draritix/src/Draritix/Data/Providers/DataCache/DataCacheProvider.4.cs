@@ -703,7 +703,7 @@ namespace Draritix.Data.Providers.DataCache {
           if (usedTrickleLoading) {
             // Trickle loading is driven by webhook messages, so a topic is required to find which
             // messages to mark as handled.
-            if (string.IsNullOrEmpty(objectDefinition.WebhookTopic)) {
+            if (updateStrategy == DcUpdateStrategy.TrickleLoading && string.IsNullOrEmpty(objectDefinition.WebhookTopic)) {
               throw new DraritixSystemException(
                   owner,
                   executionOptions,
