@@ -789,7 +789,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                 (
                     clientState,
                     executionOptions,
-                    41,
+                    43,
                     sparseArrayPool,
                     [
                         row[bookmark],
