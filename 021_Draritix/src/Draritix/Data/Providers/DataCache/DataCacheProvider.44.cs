@@ -385,7 +385,7 @@ namespace Draritix.Data.Providers.DataCache
                 var sparseArray = SparseArray.CreateWithPooling(
                     globalState,
                     executionOptions,
-                    27,
+                    33,
                     sparseArrayPool,
                     [
                         values[code_columnIndex],
