@@ -337,8 +337,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                             // and the case ends as Succeeded.
                             if (resultSetLockEscalationDisable is { Data: not null })
                             {
-                                // The flags ask the helper to raise on partial success, on an
-                                // empty source and on cancellation. Any such exception reaches the
+                                // The flags ask the helper to raise on partial success and on
+                                // cancellation, not on an empty source. Any such exception reaches the
                                 // catch below and fails the action, unless IgnoreErrors is set.
                                 ParallelUtility.ForEachWithAggregatedExceptions(
                                     owner,
@@ -390,7 +390,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                                             rowCountReported;
                                     },
                                     raiseExceptionOnPartialSuccess: true,
-                                    raiseExceptionOnEmptySource: true,
+                                    raiseExceptionOnEmptySource: false,
                                     treatCanceledAsFailure: true);
                             }
 
