@@ -163,8 +163,9 @@ namespace Draritix.Data.Providers.DataCache
                                                              }
                                                            );
 
-        // A version that is not supported is skipped silently, with no trace line and no counter.
-        if (!sourceProvider.IsSupportedVersion)
+        // A version that is not supported, or a provider without metadata, is skipped silently,
+        // with no trace line and no counter.
+        if (!sourceProvider.IsSupportedVersion || sourceProvider.DatabaseMetadata == null)
         {
           continue;
         }
@@ -172,7 +173,7 @@ namespace Draritix.Data.Providers.DataCache
         var curProvider                   = sourceProvider.DataProvider;
         var curDatabaseMetadata           = sourceProvider.DatabaseMetadata;
         var curProviderTablePartitions    = sourceProvider.ProviderTablePartitions;
-        var curProviderCachedTableInParti = sourceProvider.CachedTableDefinition;
+        var curProviderCachedTableInParti = sourceProvider.CachedTableDefinition ?? curDatabaseMetadata.GetObjectDefinitionByName(owner, executionOptions, sqlExecutionStep, fullTableName);
 
         var curProviderCachedTable = curDatabaseMetadata.GetObjectDefinitionByName(owner, executionOptions, sqlExecutionStep, refTableName);
 
@@ -185,7 +186,7 @@ namespace Draritix.Data.Providers.DataCache
 
           DraritixTrace.WriteLine(owner, executionOptions, skipped1message);
         }
-        else if (curProviderCachedTableInParti.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep) != curProviderCachedTable.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep))
+        else if (curProviderCachedTableInParti?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep) != curProviderCachedTable.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep))
         {
           var skipped2message = $"Data container ID '{curPartitionRefreshDataContainerId}', partition '{partitionCode}' on alias '{curProvider.DataContainerAlias}' for table '{curProviderCachedTable.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)}' not refreshed; the table is not requested in the refresh statement.";
 
