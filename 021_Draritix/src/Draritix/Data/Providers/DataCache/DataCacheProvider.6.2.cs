@@ -254,16 +254,16 @@ namespace Draritix.Data.Providers.DataCache
     {
       DraritixTrace.WriteLine(owner, executionOptions, $"Parallel refresh #{parallelLoopIndex:N0}: partition '{fullQualifiedName}' in data container '{dataContainerId}'.");
 
-      // One iteration per distinct dcenddataprovidername within this table. Every field is taken
-      // from the first row of its group. The group key is used below as the data container ID for
+      // One iteration per distinct dcendpartition within this table. Every field is taken
+      // from the first row of its group. The data container ID of this table is used below for
       // the provider lookup.
       foreach (var tablePartition in
                obsoleteTablePartitions
-                 .GroupBy(f => f.dcenddataprovidername)
+                 .GroupBy(f => f.dcendpartition)
                  .Select(f =>
                  new
                  {
-                   DataContainerId = f.Key,
+                   DataContainerId = dataContainerId,
                    MaterializeAllThreshold = f.Select(f => f.dcendmaterialiseallthreshold).First(),
                    dcenddataprovidername = f.Select(f => f.dcenddataprovidername).First(),
                    dcendpartition = f.Select(f => f.dcendpartition).First(),
