@@ -196,9 +196,20 @@ public partial class DataCacheProvider : GenericServiceDataProvider
               vmap.AddSafe(owner, executionOptions, "{environmentprefix}", environmentPrefix);
               
               int? collisionCount = null;
-              // Unlike the code collection above, this read of the dictionary takes no read lock
+              // Like the code collection above, this read of the dictionary takes a read lock
               // on slim.
-              HashSet<string> knownLvViewNames = dictionary.SelectMany(dataContainerEntry => dataContainerEntry.Value.Tables.Values.Select(table => table.LogicalViewOverallViewName)).ToHashSet();
+              HashSet<string> knownLvViewNames;
+
+              slim.EnterReadLock();
+
+              try
+              {
+                knownLvViewNames = dictionary.SelectMany(dataContainerEntry => dataContainerEntry.Value.Tables.Values.Select(table => table.LogicalViewOverallViewName)).ToHashSet();
+              }
+              finally
+              {
+                slim.ExitReadLock();
+              }
 
               string strViewOverallViewName;
               // The first attempt passes a null collision count. Each clash with a known view name

@@ -257,7 +257,18 @@ public partial class DataCacheProvider
 
               // This loop re-checks candidates only against names already held in memory. The set
               // is built once, so candidates generated inside the loop are not added to it.
-              var allOverallViewNames = this.dataContainers.SelectMany(kvp => kvp.Value.Tables.Select(kvpInner => kvpInner.Value.LogicalViewOverallViewName)).ToHashSet();
+              HashSet<string> allOverallViewNames;
+
+              // Like the code collection above, this read of the cached tables takes the read lock.
+              cacheLock.EnterReadLock();
+              try
+              {
+                allOverallViewNames = this.dataContainers.SelectMany(kvp => kvp.Value.Tables.Select(kvpInner => kvpInner.Value.LogicalViewOverallViewName)).ToHashSet();
+              }
+              finally
+              {
+                cacheLock.ExitReadLock();
+              }
 
               // The first candidate has no counter suffix, and later ones end in 2, 3, 4 and so
               // on. For example, if "v_orders" is taken, "v_orders2" is tried next. The loop ends
