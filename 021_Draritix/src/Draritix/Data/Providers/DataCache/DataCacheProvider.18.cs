@@ -566,17 +566,22 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                             currentlyActiveTablePartitionVersion.StoredInDatabaseFlag =='Y'
                            )
                         {
-                            oldDataFetch =
-                                factsProvider.FetchYieldUnfiltered(
-                                    owner,
-                                    executionOptions,
-                                    sqlExecutionStep,
-                                    CreateEntityFieldCollection(
+                            // The read on the backing provider runs under databaseLock, like the fetch
+                            // of the incoming messages.
+                            lock (databaseLock)
+                            {
+                                oldDataFetch =
+                                    factsProvider.FetchYieldUnfiltered(
                                         owner,
                                         executionOptions,
                                         sqlExecutionStep,
-                                        factsTableName),
-                                    filtersOnPartitionWithChangedOrMaybeDeletedPrimaryKeys, null, false, false, 0, false);
+                                        CreateEntityFieldCollection(
+                                            owner,
+                                            executionOptions,
+                                            sqlExecutionStep,
+                                            factsTableName),
+                                        filtersOnPartitionWithChangedOrMaybeDeletedPrimaryKeys, null, false, false, 0, false);
+                            }
                         }
                         else
                         {

@@ -562,21 +562,25 @@ public partial class DataCacheProvider : GenericServiceDataProvider
             }
             else if (UseDbAccess() && currentlyActiveTablePartitionVersion.StoredInDatabaseFlag == 'Y')
             {
-              (ActionResultStatus actionResult, YieldedResultSet yrsCurrentData2) =
-                factsProvider.FetchYieldUnfiltered(
-                  owner,
-                  executionOptions,
-                  sqlExecutionStep,
-                  GetFactsTableFieldCollection(
+              // Calls to the facts provider are serialized through factsLock.
+              lock (factsLock)
+              {
+                (ActionResultStatus actionResult, YieldedResultSet yrsCurrentData2) =
+                  factsProvider.FetchYieldUnfiltered(
                     owner,
                     executionOptions,
                     sqlExecutionStep,
-                    sFactsTableName
-                  ),
-                  qoOldData
-                );
+                    GetFactsTableFieldCollection(
+                      owner,
+                      executionOptions,
+                      sqlExecutionStep,
+                      sFactsTableName
+                    ),
+                    qoOldData
+                  );
 
-              fetchedCache = (actionResult, yrsCurrentData2);
+                fetchedCache = (actionResult, yrsCurrentData2);
+              }
             }
             else
             {
