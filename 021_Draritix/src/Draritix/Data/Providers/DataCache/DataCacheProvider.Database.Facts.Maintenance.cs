@@ -57,6 +57,16 @@ public partial class DataCacheProvider
           parameters
         );
 
+      if (!tupleQueryObject.Item1.IsSuccessState())
+      {
+        throw new DraritixSystemException(
+          owner,
+          executionOptions,
+          "itgendci386",
+          $"Invalid result status '{tupleQueryObject.Item1}'."
+        );
+      }
+
       // A null or empty data set means the metadata knows no live versions for this table, so the
       // else branch deletes every fact.
       var versionsToKeep = tupleQueryObject.Item2;
