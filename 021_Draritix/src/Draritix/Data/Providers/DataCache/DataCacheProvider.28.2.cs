@@ -137,9 +137,9 @@ namespace Draritix.Data.Providers.DataCache
             currentTablePartition.ChangeInRowCountFromPreviousVersionLast   = newChangeInRowCountFromPreviousVersionLast;
             currentTablePartition.ChangeInRowCountFromPreviousVersionFirst  = currentTablePartition.ChangeInRowCountFromPreviousVersionFirst ?? newChangeInRowCountFromPreviousVersionLast;
             currentTablePartition.ChangeInRowCountFromPreviousVersionMin    = min(currentTablePartition.ChangeInRowCountFromPreviousVersionMin, currentTablePartitionVersion.ChangeInRowCountFromPreviousVersion);
-            // A missing maximum counts as 0, so this maximum never drops below 0. Example: no
-            // earlier maximum and a change of -5 stores 0.
-            currentTablePartition.ChangeInRowCountFromPreviousVersionMax    = Math.Max(currentTablePartition.ChangeInRowCountFromPreviousVersionMax ?? 0, newChangeInRowCountFromPreviousVersionLast);
+            // A missing maximum starts from the current change. Example: no earlier maximum and a
+            // change of -5 stores -5.
+            currentTablePartition.ChangeInRowCountFromPreviousVersionMax    = Math.Max(currentTablePartition.ChangeInRowCountFromPreviousVersionMax ?? newChangeInRowCountFromPreviousVersionLast, newChangeInRowCountFromPreviousVersionLast);
             currentTablePartition.ChangeInRowCountFromPreviousVersionTotal  = (currentTablePartition.ChangeInRowCountFromPreviousVersionTotal ?? 0) + newChangeInRowCountFromPreviousVersionLast;
                                                                             
             var newCountRowsDeletedLast                             = currentTablePartitionVersion.NumberOfRowsDeletedFromPreviousVersion ?? 0;

@@ -122,8 +122,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     dataCacheTablePartition_.CountRowsTotal = historicalCountRowsTotal;
 
     // Each group below follows the same pattern: last is the current value, first is kept once
-    // set, minimum uses the nullable source, maximum is floored at zero, and total is a running
-    // sum. A missing source value is stored as zero in last, first, maximum and total.
+    // set, minimum uses the nullable source, maximum is floored at zero (except for the net change),
+    // and total is a running sum. A missing source value is stored as zero in last, first, maximum and total.
     decimal currentCountRowsPreviousVersion = dataCacheTablePartitionVersion_.NumberOfRowsFromPreviousVersion ?? 0;
     dataCacheTablePartition_.CountRowsPreviousLast = currentCountRowsPreviousVersion;
     dataCacheTablePartition_.CountRowsPreviousFirst = dataCacheTablePartition_.CountRowsPreviousFirst ?? currentCountRowsPreviousVersion;
@@ -132,13 +132,13 @@ public partial class DataCacheProvider : GenericServiceDataProvider
     dataCacheTablePartition_.CountRowsPreviousTotal = (dataCacheTablePartition_.CountRowsPreviousTotal ?? 0) + currentCountRowsPreviousVersion;
 
     // Despite the "updated" in its name, this variable holds the net change in row count, which
-    // may be negative. Its maximum is still floored at zero, so a run of shrinking versions gives
-    // a maximum of 0 while the minimum stays negative.
+    // may be negative. Its maximum starts from the first recorded value, so a run of shrinking
+    // versions gives a negative maximum.
     decimal currentCountRowsUpdatedFromPreviousVersion = dataCacheTablePartitionVersion_.ChangeInRowCountFromPreviousVersion ?? 0;
     dataCacheTablePartition_.ChangeInRowCountFromPreviousVersionLast = currentCountRowsUpdatedFromPreviousVersion;
     dataCacheTablePartition_.ChangeInRowCountFromPreviousVersionFirst = dataCacheTablePartition_.ChangeInRowCountFromPreviousVersionFirst ?? currentCountRowsUpdatedFromPreviousVersion;
     dataCacheTablePartition_.ChangeInRowCountFromPreviousVersionMin = min(dataCacheTablePartition_.ChangeInRowCountFromPreviousVersionMin, dataCacheTablePartitionVersion_.ChangeInRowCountFromPreviousVersion);
-    dataCacheTablePartition_.ChangeInRowCountFromPreviousVersionMax = Math.Max(dataCacheTablePartition_.ChangeInRowCountFromPreviousVersionMax ?? 0, currentCountRowsUpdatedFromPreviousVersion);
+    dataCacheTablePartition_.ChangeInRowCountFromPreviousVersionMax = Math.Max(dataCacheTablePartition_.ChangeInRowCountFromPreviousVersionMax ?? currentCountRowsUpdatedFromPreviousVersion, currentCountRowsUpdatedFromPreviousVersion);
     dataCacheTablePartition_.ChangeInRowCountFromPreviousVersionTotal = (dataCacheTablePartition_.ChangeInRowCountFromPreviousVersionTotal ?? 0) + currentCountRowsUpdatedFromPreviousVersion;
 
     decimal currentCountRowsDeletedFromPreviousVersion = dataCacheTablePartitionVersion_.NumberOfRowsDeletedFromPreviousVersion ?? 0;
