@@ -92,6 +92,21 @@ public class DeepLProviderTests
     }
 
     [TestMethod]
+    public void TheSegmentsOfAQualityEvaluationCarryItsJobId()
+    {
+        using var service = new LoopbackService(_ => (200, "application/json",
+            """{"job_id":"job-1","status":"done","segments":[{"segment_index":0,"segment_score":90,"source":"Hallo","target":"Hello","errors":[]}]}"""));
+        LoopbackDeepLProvider provider = Open(service);
+        var parameters = new ParameterList(1);
+        parameters.Add(owner, executionOptions, new Parameter(owner, executionOptions, "job_id", "string", "job-1"));
+
+        NamedArray row = provider.Read(provider.Table("Documents", "QualityEvaluationSegmentsByJobId"), parameters).Single();
+
+        Assert.AreEqual("job-1", row["job_id"]);
+        Assert.AreEqual("GET /v1/quality-evaluations/job-1 HTTP/1.1", service.Requests.Single().RequestLine);
+    }
+
+    [TestMethod]
     public void ATextBeyondTheBudgetOfBilledCharactersIsRefusedBeforeAnyRequest()
     {
         using var service = new LoopbackService(_ => (200, "application/json", "{}"));

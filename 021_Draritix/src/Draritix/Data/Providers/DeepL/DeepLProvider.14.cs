@@ -55,6 +55,7 @@ namespace Draritix.Data.Providers.DeepL
                         yield return new DeepLRow(
                             new JsonObject
                             {
+                                ["job_id"] = jobId,
                                 ["segment_index"] = JsonHelpers.GetPropertyLong(segment, "segment_index"),
                                 ["segment_score"] = JsonHelpers.GetPropertyDecimal(segment, "segment_score"),
                                 ["source"] = JsonHelpers.GetPropertyText(segment, "source"),
@@ -81,6 +82,7 @@ namespace Draritix.Data.Providers.DeepL
                             yield return new DeepLRow(
                                 new JsonObject
                                 {
+                                    ["job_id"] = jobId,
                                     ["segment_index"] = JsonHelpers.GetPropertyLong(segment, "segment_index"),
                                     ["issue_ordinal"] = ++issueOrdinal,
                                     ["type"] = JsonHelpers.GetPropertyText(issue, "type"),
@@ -103,6 +105,7 @@ namespace Draritix.Data.Providers.DeepL
                         yield return new DeepLRow(
                             new JsonObject
                             {
+                                ["job_id"] = jobId,
                                 ["segment_index"] = JsonHelpers.GetPropertyLong(segment, "segment_index"),
                                 ["source_term"] = JsonHelpers.GetPropertyText(termPair, "source_term"),
                                 ["target_term"] = JsonHelpers.GetPropertyText(termPair, "target_term"),

@@ -373,6 +373,27 @@ namespace Draritix.Data.Providers.DeepL {
                 "The evaluated segments of a document, with their quality score."
             );
 
+            AddField(
+                owner,
+                executionOptions,
+                sqlExecutionStep,
+                segmentObject,
+                "job_id",
+                "string",
+                false,
+                null,
+                null,
+                null,
+                null,
+                null,
+                null,
+                null,
+                null,
+                true,
+                null,
+                "The quality evaluation job id."
+            );
+
             // segment_index counts from 0 in reading order and is the column that ties segments to
             // the issues and glossary terms of the same job. The issues and terms objects each
             // declare it with the same name and type.
@@ -505,6 +526,27 @@ namespace Draritix.Data.Providers.DeepL {
                 false,
                 false,
                 "The issues a quality evaluation found per segment."
+            );
+
+            AddField(
+                owner,
+                executionOptions,
+                sqlExecutionStep,
+                issueObject,
+                "job_id",
+                "string",
+                false,
+                null,
+                null,
+                null,
+                null,
+                null,
+                null,
+                null,
+                null,
+                true,
+                null,
+                "The quality evaluation job id."
             );
 
             // This is the same zero-based segment_index as in the segments object, and it is used
@@ -708,6 +750,27 @@ namespace Draritix.Data.Providers.DeepL {
                 false,
                 false,
                 "The glossary term pairs applied per segment when the document was translated."
+            );
+
+            AddField(
+                owner,
+                executionOptions,
+                sqlExecutionStep,
+                termObject,
+                "job_id",
+                "string",
+                false,
+                null,
+                null,
+                null,
+                null,
+                null,
+                null,
+                null,
+                null,
+                true,
+                null,
+                "The quality evaluation job id."
             );
 
             // This is the same zero-based segment_index, used to join each term to its segment.
