@@ -20,10 +20,10 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
                                    , "key_id" , null     , null     , true , true , true
                                    , documentationCommentOuter: "The developer keys of the organisation; needs an admin key. A delete deactivates the key, permanently, and the key stays listed.");
 
-        // key_id is passed to AddObject as the key column but is flagged here as not part of the
-        // key and not excepted on write. Change the two together, or lookups and writes may
+        // key_id is passed to AddObject as the key column and is flagged here as part of the
+        // key and excepted on write. Change the two together, or lookups and writes may
         // disagree on how a row is identified.
-        AddField   (p_gls, p_eo, sqlExecutionStep, odod, "key_id"                      , "string"     , false, isPartOfKey: false, isExceptOnWrite: false
+        AddField   (p_gls, p_eo, sqlExecutionStep, odod, "key_id"                      , "string"     , false, isPartOfKey: true, isExceptOnWrite: true
                   , description: "The id of the key.");
         AddField   (p_gls, p_eo, sqlExecutionStep, odod, "label"                       , "string"     , true
                   , description: "The label of the key.");
