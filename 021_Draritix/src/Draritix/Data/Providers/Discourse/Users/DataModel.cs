@@ -300,10 +300,10 @@ public class User
     public List<object> UnconfirmedEmails { get; set; }
 
     /// <summary>
-    /// A DateTime here, while LastSeenAt below is object. This field is the one that fails on a
-    /// JSON null, and LastSeenAt passes null through.
+    /// A DateTime here, while LastSeenAt below is object. A JSON null here is skipped and leaves
+    /// DateTime.MinValue, and LastSeenAt passes null through.
     /// </summary>
-    [JsonProperty(PropertyName = "last_posted_at")]
+    [JsonProperty(PropertyName = "last_posted_at", NullValueHandling = NullValueHandling.Ignore)]
     public DateTime LastPostedAt { get; set; }
 
     /// <summary>
