@@ -49,6 +49,12 @@ public static class JdbcUrlParser
         return ParseHostPortDatabase(target.Substring(2), '/', out host, out port, out database);
       }
 
+      if (target.IndexOf('/') >= 0)
+      {
+        // For example "db1:1521/ORCL" gives host db1, port 1521 and database ORCL.
+        return ParseHostPortDatabase(target, '/', out host, out port, out database);
+      }
+
       // @host:port:service
       var parts = target.Split(':');
 
