@@ -154,6 +154,13 @@ public static class TnsNamesParser
 
     while (index >= 0)
     {
+      // Only a whole key counts, so PORT is not found inside TRANSPORT_CONNECT_TIMEOUT.
+      if (index > 0 && (Char.IsLetterOrDigit(descriptor[index - 1]) || descriptor[index - 1] == '_'))
+      {
+        index = descriptor.IndexOf(findThis, index + findThis.Length, StringComparison.OrdinalIgnoreCase);
+        continue;
+      }
+
       var equals = descriptor.IndexOf('=', index);
 
       if (equals < 0)
