@@ -15,7 +15,7 @@ namespace Draritix.Data.Providers.Dummy;
 /// Derived Estate statistics views: views that are not present in the replica, but computed from it.
 /// Views can also be defined as external text by means of <see cref="DummyEstateViewDefinitions"/>.
 /// </summary>
-public static class DummyEstateStatistics
+public static partial class DummyEstateStatistics
   {
     /// <summary>
     /// Hours as they are shown in Estate statistics: hours:minutes. Over 24 hours an extra "day(s)" in front.
