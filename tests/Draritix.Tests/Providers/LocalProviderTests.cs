@@ -78,4 +78,27 @@ public class LocalProviderTests
         Assert.AreEqual("itgendmy042", ex.MessageCode);
         StringAssert.Contains(ex.Message, "customers.ndjson' line 3");
     }
+
+    /// <summary>
+    /// A view definitions file edited into a view whose name is no text keeps serving its last good read.
+    /// </summary>
+    [TestMethod]
+    public void ViewDefinitionsWithNameThatIsNoTextKeepTheLastGoodRead()
+    {
+        string folder = Directory.CreateTempSubdirectory("draritix-views").FullName;
+
+        try
+        {
+            string file = Path.Combine(folder, DummyEstateViewDefinitions.FileName);
+            File.WriteAllLines(file, ["""{ "@views": 1 }""", """{ "name": "open_orders", "select": "select * from orders" }"""]);
+            Assert.AreEqual("select * from orders", DummyEstateViewDefinitions.Select("open_orders", [folder]));
+
+            File.AppendAllLines(file, ["""{ "name": { "en": "closed_orders" }, "select": "select 1" }"""]);
+            Assert.AreEqual("select * from orders", DummyEstateViewDefinitions.Select("open_orders", [folder]));
+        }
+        finally
+        {
+            Directory.Delete(folder, true);
+        }
+    }
 }

@@ -181,7 +181,7 @@ public static class DummyEstateViewDefinitions
                 entry.Views           = ReadFile(fileName);
                 entry.Unusable        = null;
             }
-            catch (Exception x) when (x is JsonException or IOException or InvalidDataException)
+            catch (Exception x) when (x is JsonException or IOException or InvalidDataException or ArgumentException)
             {
                 // Views is left as it was, so the last good read, or an empty set, is still
                 // served.

@@ -243,7 +243,7 @@ namespace Draritix.Data.Providers.Dummy
                     cache.Views = ParseDefinitionFile(file);
                     cache.LastError = null;
                 }
-                catch (Exception ex) when (ex is JsonException or IOException or InvalidDataException)
+                catch (Exception ex) when (ex is JsonException or IOException or InvalidDataException or ArgumentException)
                 {
                     cache.LastError = ex.Message;
 
