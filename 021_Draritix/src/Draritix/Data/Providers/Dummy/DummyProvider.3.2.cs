@@ -141,9 +141,11 @@ namespace Draritix.Data.Providers.Dummy
 
                         // The base packages are taken first and the "fenladex_dummy" package is added
                         // to them.
-                        msd = base.GetPsqlPackages(owner, executionOptions, sqlExecutionStep);
+                        var packages = base.GetPsqlPackages(owner, executionOptions, sqlExecutionStep);
 
-                        msd.Add("fenladex_dummy", new PredefinedPackage(owner, executionOptions, "fenladex_dummy", "Draritix Dummy Package", "Samples of procedure calls.", ppfs));
+                        packages.Add("fenladex_dummy", new PredefinedPackage(owner, executionOptions, "fenladex_dummy", "Draritix Dummy Package", "Samples of procedure calls.", ppfs));
+
+                        msd = packages;
                     }
                 }
             }
