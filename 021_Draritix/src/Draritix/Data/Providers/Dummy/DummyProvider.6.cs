@@ -542,7 +542,7 @@ public partial class DummyProvider : GenericConnectionDataProvider, IFileManagem
             null,
             (_, _, _) => null,
             GetWritable,
-            SetSlotCount,
+            SetWritable,
             false,
             true,
             true,

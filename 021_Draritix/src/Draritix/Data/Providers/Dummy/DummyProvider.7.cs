@@ -359,7 +359,7 @@ public partial class DummyProvider
         return allTablesWritableSetting;
     }
 
-    private void SetSlotCount(GlobalState gs, ExecutionOptions eo, SqlExecutionStep _sqlExecutionStep, bool? value)
+    private void SetWritable(GlobalState gs, ExecutionOptions eo, SqlExecutionStep _sqlExecutionStep, bool? value)
     {
         allTablesWritableSetting = value;
     }
