@@ -1,3 +1,4 @@
+using System.Reflection;
 using Draritix.Basics;
 using Draritix.Data;
 using Draritix.Data.Providers.ExactOnline;
@@ -41,5 +42,31 @@ public class ExactOnlineProviderTests
         DraritixLicenceException refusal = Assert.ThrowsExactly<DraritixLicenceException>(() => provider.Open(owner, executionOptions, null, null, null, null, nameof(ExactOnlineProviderTests), false, out _));
 
         Assert.AreEqual("itgenlic546", refusal.MessageCode);
+    }
+
+    [TestMethod]
+    public void AFailedLoadOfTheGlAccountsOfADivisionIsNotKeptForTheNextLookup()
+    {
+        var backingProvider = DispatchProxy.Create<IDmlProvider, FailingFetch>();
+        var glAccounts = new ExactOnlineGlAccounts();
+
+        // Each lookup fetches again and fails with its own error, instead of the first error kept in the cache.
+        for (var lookup = 1; lookup <= 2; lookup++)
+        {
+            InvalidOperationException failure = Assert.ThrowsExactly<InvalidOperationException>(() => glAccounts.GetDivisionGlAccounts(owner, executionOptions, backingProvider, 1, false, false, null, false, false, null, false, null));
+
+            Assert.AreEqual($"fetch {lookup}", failure.Message);
+        }
+    }
+
+    /// <summary>
+    /// A backing provider whose every fetch fails, each with its own number.
+    /// </summary>
+    public class FailingFetch : DispatchProxy
+    {
+        private int fetches;
+
+        protected override object? Invoke(MethodInfo? targetMethod, object?[]? args)
+            => targetMethod?.Name == nameof(IDmlProvider.Fetch) ? throw new InvalidOperationException($"fetch {++fetches}") : null;
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Threading;
 
 using Draritix.Basics;
@@ -33,7 +34,22 @@ namespace Draritix.Data.Providers.ExactOnline
                         () => FetchDivisionAccountClassifications(owner, executionOptions, backingProvider, divisionNumber, sqlExecutionStep),
                         LazyThreadSafetyMode.ExecutionAndPublication));
 
-            divisionAccountClassifications.Value.AccountClassifications.TryGetValue(accountClassificationId, out var result);
+            ExactOnlineDivisionAccountClassifications loaded;
+
+            try
+            {
+                loaded = divisionAccountClassifications.Value;
+            }
+            catch (Exception)
+            {
+                // A failed load is not kept: only this entry is removed, so the next lookup loads again.
+                ((ICollection<KeyValuePair<int, Lazy<ExactOnlineDivisionAccountClassifications>>>)accountClassifications)
+                    .Remove(new KeyValuePair<int, Lazy<ExactOnlineDivisionAccountClassifications>>(divisionNumber, divisionAccountClassifications));
+
+                throw;
+            }
+
+            loaded.AccountClassifications.TryGetValue(accountClassificationId, out var result);
 
             return result;
         }

@@ -120,8 +120,9 @@ namespace Draritix.Data.Providers.ExactOnline
     }
 
     /// <summary>
-    /// Process-wide cache of GL accounts per division. An entry is replaced only on a forced reload
-    /// or after a cancelled load; otherwise each division is fetched at most once per entry.
+    /// Process-wide cache of GL accounts per division. An entry is replaced on a forced reload or
+    /// after a cancelled load and removed after a failed load; otherwise each division is fetched
+    /// at most once per entry.
     /// </summary>
     public class ExactOnlineGlAccounts
     {
@@ -862,7 +863,7 @@ namespace Draritix.Data.Providers.ExactOnline
             {
                 // A cancelled load must not stay cached, so the entry is replaced by a new Lazy
                 // and loaded once more. If that retry is cancelled too, the exception propagates.
-                // Other exceptions stay in the stored Lazy until a forced reload.
+                // Other exceptions remove the stored Lazy, so the next lookup loads again.
                 lazyDivisionGlAccounts =
                     GlAccounts
                         .AddOrUpdate(
@@ -912,6 +913,14 @@ namespace Draritix.Data.Providers.ExactOnline
 
                 return
                     lazyDivisionGlAccounts.Value;
+            }
+            catch (Exception)
+            {
+                // Only this faulted entry is removed, so an entry installed meanwhile stays.
+                ((ICollection<KeyValuePair<int, Lazy<ExactOnlineDivisionGlAccounts>>>)GlAccounts)
+                    .Remove(new KeyValuePair<int, Lazy<ExactOnlineDivisionGlAccounts>>(divisionNumber, lazyDivisionGlAccounts));
+
+                throw;
             }
         }
     }
