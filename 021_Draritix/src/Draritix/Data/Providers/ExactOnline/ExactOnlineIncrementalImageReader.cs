@@ -1150,7 +1150,7 @@ internal static class ExactOnlineIncrementalImageReader
 
         if (segment.IsBinary)
         {
-          var directDecode = convertRows && settings.DirectDecode;
+          var directDecode = convertRows && settings.DirectDecode && correctRow is null;
 
           // Decoders and converters are taken from bags, so each is used by one task at a time. A
           // decoder is built with the row converter only for direct decoding. The settings are the
@@ -1168,6 +1168,14 @@ internal static class ExactOnlineIncrementalImageReader
 
           // Rows decoded directly are already converted.
           convertRows = convertRows && !directDecode;
+
+          if (correctRow is not null)
+          {
+            for (var i = 0; i < rows.Count; i++)
+            {
+              correctRow(rows[i]);
+            }
+          }
         }
         else
         {
@@ -1297,6 +1305,20 @@ internal static class ExactOnlineIncrementalImageReader
 
       while (position < bytes.Length)
       {
+        var between = bytes[position];
+
+        if (between == (byte) ' '
+            || between == (byte) '\r'
+            || between == (byte) '\n'
+            || between == (byte) '\t'
+            || between == (byte) ','
+            || between == (byte) '['
+            || between == (byte) ']')
+        {
+          position++;
+          continue;
+        }
+
         if (bytes[position] != (byte) '{')
         {
           throw FormatFailure(
