@@ -13,7 +13,7 @@ namespace Draritix.Data.Providers.ExactOnline;
 /// <remarks>
 /// API for serialization.
 /// </remarks>
-internal class ExactOnlineIncrementalStatistic
+internal partial class ExactOnlineIncrementalStatistic
 {
   /// <summary>
   /// UUIDv7 for the created download.
