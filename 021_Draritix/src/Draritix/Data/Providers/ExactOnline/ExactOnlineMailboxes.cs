@@ -301,6 +301,8 @@ AddDatabaseColumnString (owner, executionOptions, ordinalPosition++, databaseCol
       // The cache is keyed by customer only. divisionNumber is used just when a load runs, so a
       // later call with another division gets the set loaded for the first one, until forceReload
       // replaces it.
+      lock (Mailboxes)
+      {
       if (!Mailboxes.ContainsKey(customerId) || forceReload)
       {
         lock (Mailboxes)
@@ -319,5 +321,6 @@ AddDatabaseColumnString (owner, executionOptions, ordinalPosition++, databaseCol
       }
                                             
       return Mailboxes[customerId];
+      }
     }
 }
