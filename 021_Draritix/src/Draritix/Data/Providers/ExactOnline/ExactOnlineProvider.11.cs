@@ -429,8 +429,8 @@ namespace Draritix.Data.Providers.ExactOnline
                                     Id = row.CustomerId.Value
                                 };
 
-                                custRow.Name = row.CustomerCode;
-                                custRow.Code = row.CustomerName;
+                                custRow.Name = row.CustomerName;
+                                custRow.Code = row.CustomerCode;
                                 custRow.FirstDivisionNumber = row.Code;
                                 custRow.FirstDivisionName = row.Description;
                                 custRow.DivisionCount = 0;
