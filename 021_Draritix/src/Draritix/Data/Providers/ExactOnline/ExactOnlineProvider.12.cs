@@ -191,12 +191,8 @@ namespace Draritix.Data.Providers.ExactOnline {
     }
 
     protected bool HideEmptyColumns {
-      get {
-        return isLoggedIn;
-      }
-      set {
-        isLoggedIn = value;
-      }
+      get;
+      set;
     }
 
     public (ActionResultStatus, long) ExecuteAction(
