@@ -72,6 +72,8 @@ public partial class ExactOnlineProvider: IConnectionDataProvider, IDataProvider
                     {
                       // The simplified exception is what gets stored, not the original one.
                       lastException = ErrorConstants.SimplifyException(owner, executionOptions, e);
+                      resultStatus = ActionResultStatus.Error;
+                      results = null;
                     }
                   finally
                     {
@@ -143,6 +145,8 @@ public partial class ExactOnlineProvider: IConnectionDataProvider, IDataProvider
                   catch (Exception e)
                     {
                       lastException = ErrorConstants.SimplifyException(owner, executionOptions, e);
+                      resultStatus = ActionResultStatus.Error;
+                      results = null;
                     }
                   finally
                     {
@@ -203,6 +207,8 @@ public partial class ExactOnlineProvider: IConnectionDataProvider, IDataProvider
                   catch (Exception e)
                     {
                       lastException = ErrorConstants.SimplifyException(owner, executionOptions, e);
+                      resultStatus = ActionResultStatus.Error;
+                      results = null;
                     }
                   finally
                     {
