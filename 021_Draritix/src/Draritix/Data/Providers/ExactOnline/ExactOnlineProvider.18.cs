@@ -241,13 +241,18 @@ public partial class ExactOnlineProvider : IConnectionDataProvider, IDataProvide
             }
 
             // Attachments can move to another document only within the same division. The content
-            // is stored under the new path first and the source is deleted afterwards. The nested
+            // is stored under the new path first and the source is deleted afterwards, unless the
+            // store already replaced it at the same path. The nested
             // Delete takes the same lock again, which a C# lock allows on the same thread.
             if (source?.Cursor == EntryKind.Custom && targetFolder?.Cursor == EntryKind.Extended && targetFolder.ContinuationToken == source.ContinuationToken)
             {
                 var data = GetAttachmentContent(owner, executionOptions, source.ContinuationToken, source.SessionId) ?? throw CreatePathNotFoundException(owner, executionOptions, sourcePath);
+                var replacesSource = cacheByName.TryGetValue(targetPath, out var existingTarget) && existingTarget.Cursor == EntryKind.Custom && existingTarget.SessionId == source.SessionId;
                 var moved = StoreAttachment(owner, executionOptions, targetPath, targetFolder, newSubject, data);
-                Delete(owner, executionOptions, sourcePath);
+                if (!replacesSource)
+                {
+                    Delete(owner, executionOptions, sourcePath);
+                }
                 return moved;
             }
 
