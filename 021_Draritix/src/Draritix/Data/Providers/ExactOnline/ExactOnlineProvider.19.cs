@@ -560,7 +560,7 @@ namespace Draritix.Data.Providers.ExactOnline
             var extension = hasExtension ? name.Substring(dotPosition) : string.Empty;
             string candidate = name;
             int sequence = 2;
-            while (entries.Any(existing => string.Equals(existing.Name, candidate, System.StringComparison.OrdinalIgnoreCase)))
+            while (entries.Any(existing => string.Equals(SplitLastPathSegment(existing.Name).BaseName, candidate, System.StringComparison.OrdinalIgnoreCase)))
             {
                 candidate = $"{baseName} ({sequence}){extension}";
                 sequence++;
