@@ -272,7 +272,7 @@ public partial class ExactOnlineProvider
           1; // Bug 27000: [ETL] [Exact Online data source] Onvoldoende precisie in berekening omzetvolume per administratie vereenvoudigt rekening.
 
         // Periods of 28 to 31 days count as monthly, with factor 12. Otherwise 365 / daysCovered
-        // is integer division: a 91-day quarter gives 4 and a 120-day period gives 3.
+        // is decimal division: a 91-day quarter gives about 4.01 and a 120-day period about 3.04.
         decimal monthsInYear;
 
         if (daysCovered >= 28 && daysCovered <= 31)
@@ -281,7 +281,7 @@ public partial class ExactOnlineProvider
         }
         else
         {
-          monthsInYear = 365 / daysCovered;
+          monthsInYear = 365m / daysCovered;
         }
 
         var counters =
