@@ -867,7 +867,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                 var providerAttributeValueDisplaySecurityLevelXml =
                     new HashSet<string>(
-                        RestProvider.ProviderAttributes.UniqueCodes);
+                        XmlProvider.ProviderAttributes.UniqueCodes);
 
                 clonedDataContainerXml.SetConnectionString(
                     owner,
