@@ -191,7 +191,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             owner,
                             executionOptions);
 
-                        var uniqueCodes = new HashSet<string>(RestProvider.ProviderAttributes.UniqueCodes);
+                        var uniqueCodes = new HashSet<string>(XmlProvider.ProviderAttributes.UniqueCodes);
 
                         restContainer.ConnectionString =
                             container.GetConnectionAttributes(
