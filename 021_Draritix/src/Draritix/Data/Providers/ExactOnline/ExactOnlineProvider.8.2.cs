@@ -85,7 +85,10 @@ namespace Draritix.Data.Providers.ExactOnline
         {
             (ActionResultStatus restStatus, PartitionInfo? restPartitions) = RestProvider.GetPartitionsCached(owner, executionOptions, sqlExecutionStep, failWhenPartitionListNotAvailable, allowRetrieval);
             
-            (ActionResultStatus xmlStatus, PartitionInfo? xmlPartitions) = XmlProvider.GetPartitionsCached(owner, executionOptions, sqlExecutionStep, failWhenPartitionListNotAvailable, allowRetrieval);
+            if (XmlProvider != null)
+            {
+                (ActionResultStatus xmlStatus, PartitionInfo? xmlPartitions) = XmlProvider.GetPartitionsCached(owner, executionOptions, sqlExecutionStep, failWhenPartitionListNotAvailable, allowRetrieval);
+            }
 
             {
                 // The returned partition info points at this provider instead of the REST provider
