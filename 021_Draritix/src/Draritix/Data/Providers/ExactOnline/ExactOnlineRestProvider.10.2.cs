@@ -1805,7 +1805,7 @@ namespace Draritix.Data.Providers.ExactOnline
               RowCountPrevious = metadata?.RowCount,
               Version = statistic.Version,
               AlgorithmVersion = 10,
-              CreatedUtc = statistic.CreatedUtc,
+              CreatedUtc = (oldResults != null ? metadata?.CreatedUtc : null) ?? statistic.CreatedUtc,
               LastModifiedUtc = DateTime.UtcNow,
               DownloadDurationDeletedRowsLast = statistic.DownloadDurationDeletedRowsLast,
               DownloadDurationPreviousRowsLast = statistic.DownloadDurationPreviousRowsLast,
