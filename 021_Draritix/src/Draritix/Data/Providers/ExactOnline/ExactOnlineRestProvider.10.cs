@@ -87,7 +87,7 @@ public partial class ExactOnlineRestProvider : ODataV2WithOAuthProviderBase, IDo
       staticAverageWriteRowsPerMinute = 300;
     }
 
-    ODataObjectDefinition odataTableObjectDefinition = base.AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, schemaName, tableName, tableType, labelPlural, serviceUrl, metadataUrl, serverSideFields, isPartitionSpecific, primaryKeyField, fieldSelectionMethod, defaultFilters, staticAverageAccessLatencyMs, staticAverageFullScanRowsPerMinute, staticAveragePointQueryRowsPerMinute, staticAverageWriteRowsPerMinute, basePath, tableFunctionParameters, serviceUrlForInsert, serviceUrlForUpdate, serviceUrlForDelete, canSelect, canInsert, canUpdate, canDelete, documentation, example, webhookTopic, description, technicalDocumentation, clientSideCacheable, supportsBatchInsert, supportsFiltering)!;
+    ODataObjectDefinition odataTableObjectDefinition = base.AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, schemaName, tableName, tableType, labelPlural, serviceUrl, metadataUrl, serverSideFields, isPartitionSpecific, primaryKeyField, fieldSelectionMethod, defaultFilters, staticAverageAccessLatencyMs, staticAverageFullScanRowsPerMinute, staticAveragePointQueryRowsPerMinute, staticAverageWriteRowsPerMinute, basePath, tableFunctionParameters, serviceUrlForInsert, serviceUrlForUpdate, serviceUrlForDelete, canSelect, canInsert, canUpdate, canDelete, documentation, example, webhookTopic, description, technicalDocumentation, clientSideCacheable, supportsBatchInsert, supportsFiltering, serviceReturnsXml, tag)!;
     bool obsolete = false;
     // Only partition-specific table functions in MainCatalog get the extra "division" int32
     // parameter.
