@@ -1335,7 +1335,7 @@ select fyr.DIVISION DIVISION_CODE
 ,      fyr.FINYEAR costcenter_costanalysis_year_reportingyear_attr
 ,      ble.costcenter_costanalysis_period_REPORTINGPERIOD_ATTR reportingperiod_attr
 ,      ble.COSTCENTER_COSTANALYSIS_PERIOD_PERIODS_YEAR_YEARS_BALANCE_CODE_ATTR 
-       code_attr 
+       gl_account_code_attr 
        label '{{res:fenladex_eol_gl_account_code}}'
 ,      ble.COSTCENTER_COSTANALYSIS_PERIOD_PERIODS_YEAR_YEARS_BALANCE_DESCRIPTION 
        description
@@ -1352,7 +1352,7 @@ select fyr.DIVISION DIVISION_CODE
 ,      ble.COSTCENTER_COSTANALYSIS_PERIOD_PERIODS_YEAR_OPEN year_open
 ,      ble.COSTCENTER_COSTANALYSIS_PERIOD_PERIODS_YEAR_DEBIT year_debit
 ,      ble.COSTCENTER_COSTANALYSIS_PERIOD_PERIODS_YEAR_CREDIT year_credit
-,      ble.COSTCENTER_COSTANALYSIS_PERIOD_PERIODS_YEAR_OPEN year_open
+,      ble.COSTCENTER_COSTANALYSIS_PERIOD_PERIODS_YEAR_CLOSE year_close
 from   ExactOnlineREST.Financial.FinancialYears fyr
 join   ExactOnlineXML.XML.BalanceLinesPerPeriodCostAnalysisEx(division => fyr.DIVISION, Params_Year => fyr.FINYEAR) ble
 ",
