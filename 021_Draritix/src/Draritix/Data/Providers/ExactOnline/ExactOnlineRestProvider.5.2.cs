@@ -333,7 +333,7 @@ public partial class ExactOnlineRestProvider : ODataWithOAuthProvider, IDocument
         
         ParallelUtility.ForEachWithAggregatedExceptions(
                         owner, executionOptions,
-                        deleteKeys.GroupBy(p => p.Partition),
+                        valuesAffected.GroupBy(p => p.Partition),
                         new ParallelOptions
                         {
                           MaxDegreeOfParallelism = maximumDegreesOfParallelism
