@@ -1031,7 +1031,7 @@ public partial class ExactOnlineRestProvider
                         ,      fyr.FINYEAR costcenter_costanalysis_year_reportingyear_attr
                         ,      ble.costcenter_costanalysis_period_REPORTINGPERIOD_ATTR reportingperiod_attr
                         ,      ble.COSTCENTER_COSTANALYSIS_PERIOD_PERIODS_YEAR_YEARS_BALANCE_CODE_ATTR 
-                               code_attr 
+                               gl_account_code_attr 
                                label '{res:fenladex_eol_gl_account_code}'
                         ,      ble.COSTCENTER_COSTANALYSIS_PERIOD_PERIODS_YEAR_YEARS_BALANCE_DESCRIPTION 
                                description
@@ -1048,7 +1048,7 @@ public partial class ExactOnlineRestProvider
                         ,      ble.COSTCENTER_COSTANALYSIS_PERIOD_PERIODS_YEAR_OPEN year_open
                         ,      ble.COSTCENTER_COSTANALYSIS_PERIOD_PERIODS_YEAR_DEBIT year_debit
                         ,      ble.COSTCENTER_COSTANALYSIS_PERIOD_PERIODS_YEAR_CREDIT year_credit
-                        ,      ble.COSTCENTER_COSTANALYSIS_PERIOD_PERIODS_YEAR_OPEN year_open
+                        ,      ble.COSTCENTER_COSTANALYSIS_PERIOD_PERIODS_YEAR_CLOSE year_close
                         from   ExactOnlineREST.Financial.FinancialYears fyr
                         join   ExactOnlineXML.XML.BalanceLinesPerPeriodCostAnalysisEx(division => fyr.DIVISION, Params_Year => fyr.FINYEAR) ble
 
@@ -1120,6 +1120,7 @@ public partial class ExactOnlineRestProvider
 
                     // Sums the rows of BalanceLinesCostAnalysisAll per account, cost center and
                     // year, so the API call cost is that of the underlying view.
+                    if (useXmlProvider)
                     result.Add(owner, executionOptions, sqlExecutionStep, MainCatalog, "Balances", "BalanceLineTotalsCostAnalysisAll", false, """
 
                     select ble.division_code
@@ -1150,6 +1151,7 @@ public partial class ExactOnlineRestProvider
 
                     // Sums the rows of BalanceLinesCostAnalysisAllProcessed with the same grouping
                     // as the previous view.
+                    if (useXmlProvider)
                     result.Add(owner, executionOptions, sqlExecutionStep, MainCatalog, "Balances", "BalanceLineTotalsCostAnalysisAllProcessed", false, """
 
                     select ble.division_code
