@@ -1147,7 +1147,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
           // These matching columns come after the listed ones, so the copy loop below leaves them
           // out.
-          this.AddSelectColumn(owner, executionOptions, fie0, "EMPLOYMENTORGANIZATIONS_EMPLOYMENT_HID_ATTR", false);
+          this.AddSelectColumn(owner, executionOptions, fie0, "EMPLOYMENTORGANIZATIONS_EMPLOYMENT_EMPLOYEE_EMPLOYEEHID_ATTR", false);
           this.AddSelectColumn(owner, executionOptions, fie0, "STARTDATE", false);
           this.AddSelectColumn(owner, executionOptions, fie0, "ENDDATE", true);
 
@@ -1205,7 +1205,7 @@ public partial class ExactOnlineXmlProvider: XmlProviderFromHttpBase
 
               var employeeId = DataUtility.ConvertToInt32(owner, executionOptions, row1[res1.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "EMPLOYEE_EMPLOYEEHID_ATTR")]);
 
-              var employeePos = res.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "EMPLOYMENTORGANIZATIONS_EMPLOYMENT_HID_ATTR");
+              var employeePos = res.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "EMPLOYMENTORGANIZATIONS_EMPLOYMENT_EMPLOYEE_EMPLOYEEHID_ATTR");
               var startDatePos = res.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "STARTDATE");
               var endDatePos = res.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "ENDDATE");
 
