@@ -409,15 +409,15 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
           updateSqlBuilder.Append(xmlColumnDefinition.Name);
           updateSqlBuilder.Append(" = ");
 
-          if (originalValue == null)
+          if (columnValue.Value == null)
           {
             updateSqlBuilder.Append("null");
           }
-          else if (originalValue is string)
+          else if (columnValue.Value is string)
           {
             updateSqlBuilder.Append('\'');
             // Single quotes are doubled, so O'Brien becomes 'O''Brien'.
-            updateSqlBuilder.Append(originalValue.ToString().Replace("'", "''"));
+            updateSqlBuilder.Append(columnValue.Value.ToString().Replace("'", "''"));
             updateSqlBuilder.Append('\'');
           }
           else
