@@ -170,7 +170,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                 defaultDataSource,
                                 defaultTableChangeMonitoringIsSupported,
                                 columnPrefixOnSelect,
-                                name,
+                                alias,
                                 cacheTimeToLiveHours,
                                 limit,
                                 fetchSize,
