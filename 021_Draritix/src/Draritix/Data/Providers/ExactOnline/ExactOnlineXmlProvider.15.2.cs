@@ -116,6 +116,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
         // replaces executionStatistics through its out parameter.
         ExecutionStatistics                    executionStatistics         = null;
         bool                                   hasCompletedWithoutError    = false;
+        DateTime                               retrievalStartTime          = DateTime.UtcNow;
 
         // The loop runs at least once. It ends when a page has been parsed, when an ignored 403
         // sets retrievalFinished, or when an exception escapes.
@@ -612,6 +613,8 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                         throw;
                                     }
 
+                                    (e as WebException)?.Response?.Dispose();
+
                                     DraritixTrace.WriteLine(
                                         owner,
                                         options,
@@ -767,7 +770,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                         // Response is null when no HTTP answer arrived, for example on a timeout
                         // or a failed connection. The status-less switch below handles that case.
-                        HttpWebResponse     response = e.Response as HttpWebResponse;
+                        using HttpWebResponse     response = e.Response as HttpWebResponse;
 
                         if (response != null)
                         {
@@ -1526,9 +1529,10 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                         e.Data.AddOrKeepUntyped(owner, options, "draritix-exactonline-download-attempt", downloadAttempt);
 
                         // When ignoreHttpError is true nothing is thrown, whatever the attempt
-                        // number. The outputs are reset and the loop runs again, unless a case
-                        // such as the ignored 403 has already set retrievalFinished. When it is
-                        // null or false, the tenth attempt rethrows and earlier attempts retry.
+                        // number. The outputs are reset and the loop runs again until the tenth
+                        // attempt, unless a case such as the ignored 403 has already set
+                        // retrievalFinished. When it is null or false, the tenth attempt rethrows
+                        // and earlier attempts retry.
                         if (ignoreHttpError != true)
                         {
                             if (downloadAttempt >= 10)
@@ -1541,6 +1545,10 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
                                 throw exceptionDecorated;
                             }
+                        }
+                        else if (downloadAttempt >= 10)
+                        {
+                            retrievalFinished = true;
                         }
 
                         // The outputs are cleared before the loop repeats or, after an ignored
@@ -1597,9 +1605,9 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                     // attempt.
                     result.LoadXml(xmlData);
 
-                    elapsedCumulativeMs              = xmlData.Length;
+                    elapsedCumulativeMs              = (long)(DateTime.UtcNow - retrievalStartTime).TotalMilliseconds;
 
-                    timeOnServerMs                   = elapsedCumulativeMs;
+                    timeOnServerMs                   = timeOnServerCallMs;
 
                     // This scans the parsed document for error entries and counts them by
                     // severity: fatal, no access, normal and warning. It returns the element that
