@@ -615,10 +615,6 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
                                 cntFailed += 1;
 
                                 lastFailed = responseFragmentStruct;
-
-                                // After a failed fragment, the running count is reset to zero. Any
-                                // later successful fragments add to it again from zero.
-                                insertResponse.RowsInserted = 0;
                             }
                             else
                             {

@@ -448,7 +448,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                                         lastHavingErrorResult = uploadXmlTopic;
 
-                                        insertResponse.RowsInserted = 0;
+                                        insertResponse.RowsInserted = messagesSuccessCounter;
                                     }
                                     else
                                     {
