@@ -56,7 +56,7 @@ namespace Draritix.Data.Providers.ExactOnline
       var xmlSubmissionStringBuilder = new StringBuilder(16 * 1024);
 
       using (var xmlSubmissionWriter = XmlWriter.Create(
-               xmlSubmissionStringBuilder,
+               new Utf8StringWriter(xmlSubmissionStringBuilder),
                new XmlWriterSettings
                {
                  Encoding = EncodingUtility.Utf8NoBom,
@@ -355,6 +355,7 @@ namespace Draritix.Data.Providers.ExactOnline
         xmlSubmissionWriter.WriteEndElement();
 
         xmlSubmissionWriter.WriteEndDocument();
+        xmlSubmissionWriter.Flush();
 
         xmlSubmission = xmlSubmissionStringBuilder.ToString();
       }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text;
 using System.Xml;
@@ -45,7 +46,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
             Indent = true
         };
 
-        using (var writer = XmlWriter.Create(xmlBuilder, settings))
+        using (var writer = XmlWriter.Create(new Utf8StringWriter(xmlBuilder), settings))
         {
             writer.WriteStartDocument();
             writer.WriteStartElement("eExact");
@@ -317,5 +318,17 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
 
             throw;
         }
+    }
+
+    /// <summary>
+    /// String writer that reports UTF-8 as its encoding.
+    /// </summary>
+    private sealed class Utf8StringWriter : StringWriter
+    {
+        public Utf8StringWriter(StringBuilder builder) : base(builder)
+        {
+        }
+
+        public override Encoding Encoding => Encoding.UTF8;
     }
 }
