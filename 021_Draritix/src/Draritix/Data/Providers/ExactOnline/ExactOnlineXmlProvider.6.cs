@@ -102,7 +102,7 @@ namespace Draritix.Data.Providers.ExactOnline
             // The same two timeouts are passed both to the request and to DoRequest, so both use
             // the same values on every try.
             long
-                timeoutMsToUse          = httpWorkerConfig.HttpGetTimeoutMs,
+                timeoutMsToUse          = timeoutMs ?? httpWorkerConfig.HttpGetTimeoutMs,
                 timeoutMaxOnRetryMsToUse = httpWorkerConfig.HttpGetTimeoutMaxOnRetryMs;
 
             string contentToReturn;
