@@ -165,16 +165,6 @@ namespace Draritix.Data.Providers.ExactOnline
 
                     SetExactApiUserAgent(owner, executionOptions, sqlExecutionStep, httpWebRequest);
 
-                    using (Stream requestStream = httpWebRequest.GetRequestStream())
-                    {
-                        // The body is sent as UTF-8. The byte count can exceed payload.Length,
-                        // which counts characters; the traces and the payload-length entry use the
-                        // character count.
-                        byte[] bytes = Encoding.UTF8.GetBytes(payload);
-
-                        requestStream.Write(bytes, 0, bytes.Length);
-                    }
-
                     bool successfulAttempt = false;
                     long responseSize = 0L;
                     // The estimated size is taken from the request, not the response. It is only
@@ -203,6 +193,16 @@ namespace Draritix.Data.Providers.ExactOnline
                         // This sits inside the try so that simulated failures take the same catch
                         // paths as real ones.
                         SimulateHttpErrors(owner, executionOptions);
+
+                        using (Stream requestStream = httpWebRequest.GetRequestStream())
+                        {
+                            // The body is sent as UTF-8. The byte count can exceed payload.Length,
+                            // which counts characters; the traces and the payload-length entry use the
+                            // character count.
+                            byte[] bytes = Encoding.UTF8.GetBytes(payload);
+
+                            requestStream.Write(bytes, 0, bytes.Length);
+                        }
 
                         using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
                         {
@@ -307,14 +307,19 @@ namespace Draritix.Data.Providers.ExactOnline
                                     parameter1: partitionCode,
                                     tableName: containerTableName);
 
-                                // doneUploading stays false on this path, so another attempt
-                                // follows with the same payload.
+                                // doneUploading stays false on this path unless retrying is off or
+                                // the cap is reached, so another attempt follows with the same payload.
                                 responseException = new ValidationException(owner, executionOptions, "itgeneox001", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_request_failed"));
 
                                 responseErrorsOnly = null;
                                 responseXmlPayloadRetry = null;
                                 successfulAttempt = false;
                                 responseText = null;
+
+                                if (!allowRetry || attempt >= 10)
+                                {
+                                    doneUploading = true;
+                                }
                             }
 
                             HttpStatusCode? httpWebResponseStatusCode = HttpHelper.GetHttpGetWebResponseStatusCode(owner, executionOptions, httpWebResponse);
