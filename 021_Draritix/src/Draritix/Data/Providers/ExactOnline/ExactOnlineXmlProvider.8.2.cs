@@ -60,14 +60,14 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
           sb.Append(column.Name);
           sb.Append(" = ");
 
-          if (oldValue == null)
+          if (parameter.Value == null)
           {
             sb.Append("null");
           }
-          else if (oldValue is string)
+          else if (parameter.Value is string)
           {
             sb.Append('\'');
-            sb.Append(oldValue);
+            sb.Append(parameter.Value);
             sb.Append('\'');
           }
           else
