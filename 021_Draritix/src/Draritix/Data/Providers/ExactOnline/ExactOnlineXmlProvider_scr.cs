@@ -696,7 +696,7 @@ namespace Draritix.Data.Providers.ExactOnline
 	            // depend on the hierarchy's physical column order.
 	            int ixParentCode = rsHierarchy.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "PARENT_CODE_ATTR");
 	            int ixCode = rsHierarchy.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "CODE_ATTR");
-	            int ixSchemeCode = rsHierarchy.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "SCHEME_CODE_ATTR");
+	            int ixSchemeCode = rsHierarchy.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "GLACCOUNTSCHEME_CODE_ATTR");
 	            int ixDepth = rsHierarchy.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "CLASSIFICATION_DEPTH");
 
 	            long pseudoRowNumberValue = 1;
@@ -1006,7 +1006,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                 // The match columns follow the listed employment columns, so the copy loop by
                 // index only picks up the listed ones.
-                AddFieldCodeDesc(owner, executionOptions, dclEmploymentOrganizations, "EMPLOYMENTORGANIZATIONS_EMPLOYMENT_HID_ATTR", false);
+                AddFieldCodeDesc(owner, executionOptions, dclEmploymentOrganizations, "EMPLOYMENTORGANIZATIONS_EMPLOYMENT_EMPLOYEE_EMPLOYEEHID_ATTR", false);
                 AddFieldCodeDesc(owner, executionOptions, dclEmploymentOrganizations, "STARTDATE", false);
                 AddFieldCodeDesc(owner, executionOptions, dclEmploymentOrganizations, "ENDDATE", true);
 
@@ -1039,7 +1039,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 int ixPlanningStartDate = rsPlanningLines.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "STARTDATE");
                 int ixEmployeeHid = rsPlanningLines.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "EMPLOYEE_EMPLOYEEHID_ATTR");
                 int ixEmploymentDivisionCode = rsEmploymentOrganizations.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "DIVISION_CODE");
-                int ixEmploymentHid = rsEmploymentOrganizations.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "EMPLOYMENTORGANIZATIONS_EMPLOYMENT_HID_ATTR");
+                int ixEmploymentHid = rsEmploymentOrganizations.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "EMPLOYMENTORGANIZATIONS_EMPLOYMENT_EMPLOYEE_EMPLOYEEHID_ATTR");
                 int ixStartDate = rsEmploymentOrganizations.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "STARTDATE");
                 int ixEndDate = rsEmploymentOrganizations.Fields.GetPositionByColumnNameSafe(owner, executionOptions, "ENDDATE");
 
