@@ -50,9 +50,9 @@ internal static class ExactOnlineRestMetadataColumns
         // AddField's default.
         provider.AddField(owner, executionOptions, sqlExecutionStep, dc, "Caption", "string", isPrimaryKey: false, null, null, null, null, null, null, null
                           , null, false, null, "Custom field description.", null, null, null, null, null, null, null, null, isReadOnly: false);
-        provider.AddField(owner, executionOptions, sqlExecutionStep, dc, "PropertyName", "string", isPrimaryKey: false, null, null, null, null, null, null, null
+        provider.AddField(owner, executionOptions, sqlExecutionStep, dc, "PropertyName", "string", isPrimaryKey: true, null, null, null, null, null, null, null
                           , null, false, null, "The name of the custom field.");
-        // RefersTo is the only column marked as primary key.
+        // PropertyName and RefersTo together form the primary key.
         provider.AddField(owner, executionOptions, sqlExecutionStep, dc, "RefersTo", "string", isPrimaryKey: true, null, null, null, null, null, null, null
                           , null, false, null, "The name of the referencing entity. The supported values are Item, Account, Project, Opportunity, SalesOrder, Contact, User, Employee and Document.", null, null, null, null, null, null, null, null, isReadOnly: false);
         provider.AddField(owner, executionOptions, sqlExecutionStep, dc, "Type", "string", isPrimaryKey: false, null, null, null, null, null, null, null

@@ -227,7 +227,7 @@ namespace Draritix.Data.Providers.ExactOnline.Metadata.Columns
                                , entity
                                ,   "PropertyName"
                                ,   "string"
-                               ,   false
+                               ,   true
                                , null
                                , null
                                , null
