@@ -243,7 +243,7 @@ namespace Draritix.Data.Providers.Facebook
             foreach (ISparseArray subitem in
               GetMetadataRows(owner, executionOptions, sqlExecutionStep, sparseArrayPool,
                   connectUrl,
-                  connectKey, recurse))
+                  connectKey, false))
             {
               yield return subitem;
             }
