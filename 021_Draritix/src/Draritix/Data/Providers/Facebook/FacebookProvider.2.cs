@@ -1332,7 +1332,7 @@ public partial class FacebookProvider: JsonProviderFromHttpWithOAuthBase
                           containerPath,
                           documentation,
                           columnPrefix,
-                          "Video ID.",
+                          "Custom audience ID.",
                           isQueryable);
         ColPlusAdd(gs,
                           eo,
