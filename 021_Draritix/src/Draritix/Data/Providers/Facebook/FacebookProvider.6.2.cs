@@ -803,7 +803,7 @@ namespace Draritix.Data.Providers.Facebook
         catalogName,
         schemaName,
         tableName,
-        "audience_network_positions ",
+        "audience_network_positions",
         "string",
         true,
         jsonPath,
