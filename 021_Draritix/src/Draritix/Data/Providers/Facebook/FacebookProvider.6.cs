@@ -375,7 +375,7 @@ namespace Draritix.Data.Providers.Facebook
           sqlExecutionStep,
           metaBattlegroundContainer,
           schemaName, modelName, workName,
-          "audience_network_positions ",
+          "audience_network_positions",
           "string",
           true, propertyPrefix, "JSON array.",
           blownUpWithSingular,
