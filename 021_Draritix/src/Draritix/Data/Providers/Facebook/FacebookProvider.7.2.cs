@@ -808,7 +808,7 @@ namespace Draritix.Data.Providers.Facebook
           containerMetadata,
           tableName, tableAlias, columnPrefix,
           "actor_id", // alias1
-          "int32", // type
+          "decimal", // type
           true, // canBeNull
           path,
           "The actor ID (Page ID) of this creative.", //description
@@ -1103,7 +1103,7 @@ namespace Draritix.Data.Providers.Facebook
           containerMetadata,
           tableName, tableAlias, columnPrefix,
           "object_id", // alias1
-          "int32", // type
+          "decimal", // type
           true, // canBeNull
           path,
           "The ID of the promoted_object or object that is relevant to the ad and ad type.", //description
@@ -1176,7 +1176,7 @@ namespace Draritix.Data.Providers.Facebook
           containerMetadata,
           tableName, tableAlias, columnPrefix,
           "product_set_id", // alias1
-          "int32", // type
+          "decimal", // type
           true, // canBeNull
           path,
           "The ID of the product set for this creative. See dynamic product ads for more detail.", //description
