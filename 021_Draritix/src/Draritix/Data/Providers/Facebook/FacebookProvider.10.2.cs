@@ -104,7 +104,7 @@ namespace Draritix.Data.Providers.Facebook
         dataTypeName,
         baseUrl,
         "app_id",
-        "int32",
+        "decimal",
         true,
         moniker,
         "App ID for app-owned Pages and app Pages.",
