@@ -167,7 +167,7 @@ public partial class FacebookProvider
     private void AddCustomAudienceColumns(GlobalState globalState, ExecutionOptions executionOptions
         , SqlExecutionStep sqlExecutionStep, DataContainerMetadata metadata, string containerName, string schemaName, string tableName, string columnPrefix, bool columnFlag, bool includeNested)
     {
-        A(globalState, executionOptions, sqlExecutionStep, metadata, containerName, schemaName, tableName, columnPrefix, "Video ID.", columnFlag);
+        A(globalState, executionOptions, sqlExecutionStep, metadata, containerName, schemaName, tableName, columnPrefix, "Custom audience ID.", columnFlag);
         // account_id is declared string here as in the insights columns, so the two can be matched
         // without a type conversion.
         A(globalState, executionOptions, sqlExecutionStep, metadata, containerName, schemaName, tableName, "account_id", "string", true, columnPrefix, "Ad account ID.", columnFlag);
