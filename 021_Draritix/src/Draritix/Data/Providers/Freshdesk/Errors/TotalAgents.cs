@@ -14,9 +14,9 @@ public class TotalAgents
   /// </summary>
   public long All => FullTime + Occasional + FieldService + Collaborators;
   /// <summary>
-  /// Bound to the JSON key "field"; renaming the property does not change which key is read.
+  /// Bound to the JSON key "full_time"; renaming the property does not change which key is read.
   /// </summary>
-  [JsonProperty("field")]
+  [JsonProperty("full_time")]
     public long FullTime { get; set; }
 
   [JsonProperty("occasional")]
