@@ -214,11 +214,11 @@ namespace Draritix.Data.Providers.Freshdesk
         {
             // This uses the same check, lock, check pattern as GetViews, so the code lists are
             // built once per provider instance.
-            if (predefinedCodeValueTables == null)
+            if (!predefinedCodeValueTablesReady)
             {
                 lock (jrh)
                 {
-                    if (predefinedCodeValueTables == null)
+                    if (!predefinedCodeValueTablesReady)
                     {
                         // The domains are registered under MainCatalog, the same catalog the
                         // predefined views use.
@@ -403,6 +403,8 @@ namespace Draritix.Data.Providers.Freshdesk
                             };
 
                         predefinedCodeValueTables.Add(owner, executionOptions, "AutoTicketAssignTypes", cvt15);
+
+                        predefinedCodeValueTablesReady = true;
                     }
                 }
             }
@@ -783,6 +785,7 @@ namespace Draritix.Data.Providers.Freshdesk
         /// GetPredefinedCodeValueTables call fills it.
         /// </summary>
         private PredefinedDomains predefinedCodeValueTables;
+        private volatile bool predefinedCodeValueTablesReady;
 
         /// <summary>
         /// Creates but only after too many requests, whereas subsequent request are using a new provider.

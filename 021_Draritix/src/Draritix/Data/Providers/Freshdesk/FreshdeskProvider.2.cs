@@ -92,6 +92,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
 
     private PredefinedQueryDefinitions? predefinedQueries;
     private PredefinedDomains? predefinedDomains;
+    private volatile bool predefinedDomainsReady;
 
     private Partition? primaryPartition;
     private Partition? secondaryPartition;
@@ -294,11 +295,11 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
     {
         // This uses the same double-checked pattern as GetViews: the outer test avoids the lock,
         // and the inner test keeps construction to a single thread.
-        if (this.predefinedDomains == null)
+        if (!this.predefinedDomainsReady)
         {
             lock (this.DomainsLock)
             {
-                if (this.predefinedDomains == null)
+                if (!this.predefinedDomainsReady)
                 {
                     // The catalog passed here is MainCatalog, the same catalog the views are
                     // registered under.
@@ -488,6 +489,8 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
                         };
 
                     this.predefinedDomains.Add(owner, executionOptions, "AutoTicketAssignTypes", autoTicketAssignTypes);
+
+                    this.predefinedDomainsReady = true;
                 }
             }
         }
