@@ -391,7 +391,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
         }
 
         // A null result falls through to the unmapped trace and a null return.
-        if (messageAlt != null)
+        if (messageAlt != null && (!String.IsNullOrEmpty(messageAlt.Code) || !String.IsNullOrEmpty(messageAlt.Message)))
         {
           // {
           //   "code": "invalid_value",
