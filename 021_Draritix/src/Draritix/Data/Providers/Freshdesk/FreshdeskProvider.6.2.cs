@@ -85,6 +85,7 @@ namespace Draritix.Data.Providers.Freshdesk
         // An array response holds the rows directly. Any other token shape is walked by the
         // generic extractor below.
         JArray tokenAsArray = token as JArray;
+        long rowsRetrievedBefore = rowsRetrieved;
 
         if (tokenAsArray != null)
         {
@@ -158,7 +159,7 @@ namespace Draritix.Data.Providers.Freshdesk
           // rowsRetrieved is the running total over all pages read so far, not the size of this
           // page. A multiple of 30 means every page so far was full, so another one may follow.
           // Any other total means a short page ended the data.
-          if (rowsRetrieved % 30 == 0)
+          if (rowsRetrieved % 30 == 0 && rowsRetrieved > rowsRetrievedBefore)
           {
             // Increase the page number, more data might be available.
             url ??= "";
@@ -191,7 +192,7 @@ namespace Draritix.Data.Providers.Freshdesk
 
           // Paging by page number only continues for page sizes up to 300. With a larger size, one
           // response is read and paging stops.
-          if (rowsRetrieved % pageSize == 0 &&
+          if (rowsRetrieved % pageSize == 0 && rowsRetrieved > rowsRetrievedBefore &&
               pageSize <= 300)
           {
             // Increase the page number, more data might be available.
