@@ -30,9 +30,9 @@ namespace Draritix.Data.Providers.Freshdesk
             {
                 IEnumerable<JToken> rowTokens = root.SelectTokens(rowPath);
 
-                // Splitting on '[' as well as '.' makes an indexer such as "tickets[*]" add one
+                // Splitting only on '.' keeps an indexer such as "tickets[*]" from adding a
                 // part to the depth.
-                string[] rowPathParts = rowPath.Split('.', '[');
+                string[] rowPathParts = rowPath.Split('.');
                 int rowPathDepth = rowPathParts.Length;
                 int rowIndex = 0;
 
@@ -111,7 +111,7 @@ namespace Draritix.Data.Providers.Freshdesk
 
                                     string relativePath = StringifyFormat.JoinNull(
                                         ".",
-                                        pathParts.Skip(pathParts.Length + levels - 1).Take((long)(0 - levels))
+                                        pathParts.Skip(pathParts.Length + levels).Take((long)(-1 - levels))
                                     );
 
                                     if (!string.IsNullOrEmpty(relativePath))
