@@ -80,6 +80,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
       bool   shouldFetchNextPage;
       string nextPageUrl;
       long   waitMilliSecondsNeeded;
+      long   rowsBeforeThisPage = rowsRetrieved;
 
       if (token != null && token.IsArray )
       {
@@ -124,7 +125,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
           // Search results come in fixed pages of 30. A total that is a whole multiple of 30 is
           // taken to mean another page may follow. Any remainder means the last page was short,
           // and paging stops.
-          if ((rowsRetrieved % 30) == 0)
+          if (rowsRetrieved > rowsBeforeThisPage && (rowsRetrieved % 30) == 0)
           {
             // Page size is fixed at 30.
             //
@@ -154,7 +155,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
 
           // Same rule as search, but with the configured page size. With 100 per page, 200 rows
           // request page 3 and 250 rows stop.
-          if ((rowsRetrieved % calculatedPageSize) == 0)
+          if (rowsRetrieved > rowsBeforeThisPage && (rowsRetrieved % calculatedPageSize) == 0)
           {
             long pageNumber = (rowsRetrieved / calculatedPageSize) + 1;
 
@@ -530,7 +531,7 @@ public partial class FreshdeskProvider : JsonProviderFromHttpBase, IFileManageme
 
             result.Append(parameter.Name);
             result.Append('=');
-            result.Append(value);
+            result.Append(Uri.EscapeDataString(value));
           }
         }
       }
