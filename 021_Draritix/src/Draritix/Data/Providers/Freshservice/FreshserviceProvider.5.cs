@@ -323,6 +323,7 @@ namespace Draritix.Data.Providers.Freshservice
           var secondsCovered = (int)(highestUpdatedAt - startingPointLastUpdatedLastDateIncremental).TotalSeconds;
 
           int maximumSecondsCovered;
+          var pageNumberRequested = initialPageNumber;
 
           // Pages with updates within 30 days of the week-floored now may span one hour before a
           // restart. Older pages may span one day.
@@ -415,6 +416,8 @@ namespace Draritix.Data.Providers.Freshservice
             // Re-retrieve from the Freshservice API in case cache was outdated.
             forceFreshData = true;
             fetchMore = true;
+            // Request the same short page again instead of the next one.
+            initialPageNumber = Math.Min(initialPageNumber, pageNumberRequested);
 
             DraritixTrace.WriteLine(context, options, $"Need to fetch more tickets since the page was not full with {pageSize:N0} tickets. The page from disk cache may miss tickets that a fresh Freshservice API request would return for group '{groupShort}'.", "itgenfsr231", LoggingLevel.Debug, null, $"{highestUpdatedAt}", null, null, null, null, tableFullName, null, null, null, groupShort);
 
