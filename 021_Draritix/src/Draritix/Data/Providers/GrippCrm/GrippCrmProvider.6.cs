@@ -353,7 +353,7 @@ namespace Draritix.Data.Providers.GrippCrm
                         // with a page size of 250, three pages holding 750 rows may be followed by
                         // more, but 3 pages holding 720 rows mean the last page was short and the
                         // data has ended.
-                        if (pagesRetrieved * pageSize == rowsRetrieved)
+                        if (paging is not null && pagesRetrieved * pageSize == rowsRetrieved)
                         {
                             // The total reported by the service saves one request. With a total of
                             // 500 and a page size of 250, fetching stops after two pages instead
