@@ -646,15 +646,15 @@ namespace Draritix.Data.Providers.IbmDb2
                             // The restrictions select a single table, so the table_name of the
                             // first row names the table for every row in dt.
                             DataRow firstColumn = dt.Rows[0];
-                            string catalogName = null;
-                            string schemaName = null;
+                            string catalogName = Convert.ToString(firstColumn["table_catalog"]);
+                            string schemaName = Convert.ToString(firstColumn["table_schema"]);
                             string objectName;
 
                             string simpleTableName = Convert.ToString(firstColumn["table_name"]);
 
-                            // The lock key is built from catalogName and schemaName, which are
-                            // still null here, so it reduces to the table name alone. For example,
-                            // table ORDERS gives "ibm-retrieve-metadata-..ORDERS". string.Intern
+                            // The lock key is built from catalogName, schemaName and the table
+                            // name. For example, table ORDERS in schema SCH of catalog CAT gives
+                            // "ibm-retrieve-metadata-CAT.SCH.ORDERS". string.Intern
                             // makes every thread that builds the same key lock on one shared
                             // string instance, so two lookups of the same table run one after the
                             // other.
@@ -662,8 +662,8 @@ namespace Draritix.Data.Providers.IbmDb2
                             {
                                 if (objectDefinition == null)
                                 {
-                                    // The lookup key has null catalog and schema, so the existing
-                                    // definition is found by table name alone.
+                                    // The lookup key has catalog, schema and table name, so the
+                                    // existing definition is found by its qualified name.
                                     var n = new ObjectSpecification(catalogName, schemaName, simpleTableName);
 
                                     objectDefinition =
