@@ -217,7 +217,7 @@ public class InMemoryTable
                   // Count is the number of distinct values, nulls counted as one. With a single
                   // distinct value, a found non-null value is held by every row, so an existing
                   // candidate set is kept as is and only a first filter takes a copy.
-                  if (index.Count == 1)
+                  if (index.Count == 1 && value != null)
                   {
                     matchingRowIndexes ??= new HashSet<long>(rowIndexes);
                   }
@@ -250,7 +250,7 @@ public class InMemoryTable
                 {
                   // With a single distinct value, a found non-null value is held by every row, so
                   // no row passes.
-                  if (index.Count == 1)
+                  if (index.Count == 1 && value != null)
                   {
                     matchingRowIndexes = new HashSet<long>();
                   }
@@ -315,6 +315,11 @@ public class InMemoryTable
     if (queryObject?.FilterGroups != null)
     {
       Dictionary<int, List<SimpleFilter>> retval = new(1);
+
+      if (!queryObject.FilterGroups.All(fg => fg.LogicalOperator == LogicalOperator.And))
+      {
+        return null;
+      }
 
       foreach (FilterGroup fg in queryObject.FilterGroups)
       {
