@@ -254,7 +254,7 @@ namespace Draritix.Data.Providers.InMemory
                                     // When the index holds a single distinct value and it matches,
                                     // every row holds it, so the filter cannot narrow an existing
                                     // set; it only seeds one when none exists.
-                                    if (index.Count == 1)
+                                    if (index.Count == 1 && value != null)
                                     {
                                         matchingRows ??= new HashSet<long>(candidateRows);
                                     }
@@ -282,7 +282,7 @@ namespace Draritix.Data.Providers.InMemory
                                 {
                                     // If the only distinct value is the excluded one, no row can
                                     // match.
-                                    if (index.Count == 1)
+                                    if (index.Count == 1 && value != null)
                                     {
                                         matchingRows = new HashSet<long>();
                                     }
@@ -330,6 +330,11 @@ namespace Draritix.Data.Providers.InMemory
             if (queryObject?.FilterGroups != null)
             {
                 var clientSideFilters = new Dictionary<int, List<SimpleFilter>>(1);
+                // Top-level groups joined by OR cannot be intersected, so the read is unfiltered.
+                if (!queryObject.FilterGroups.All(fg => fg.LogicalOperator == LogicalOperator.And))
+                {
+                    return null;
+                }
                 foreach (FilterGroup filterGroup in queryObject.FilterGroups)
                 {
                     GetServerSideFiltersRecursive(owner, executionOptions, filterGroup, fields, clientSideFilters);
@@ -346,7 +351,7 @@ namespace Draritix.Data.Providers.InMemory
             // Only groups whose direct sub-groups and simple filters all use AND are harvested; a
             // group with any OR contributes nothing and its sub-groups are not visited, because
             // the collected filters are applied by intersection.
-            if (filterGroup != null && filterGroup.FilterGroups.All(fg => fg.LogicalOperator == LogicalOperator.And) && filterGroup.SimpleFilters.All(sf => sf.LogicalOperator == LogicalOperator.And))
+            if (filterGroup != null && (filterGroup.FilterGroups == null || filterGroup.FilterGroups.All(fg => fg.LogicalOperator == LogicalOperator.And)) && (filterGroup.SimpleFilters == null || filterGroup.SimpleFilters.All(sf => sf.LogicalOperator == LogicalOperator.And)))
             {
                 if (filterGroup.FilterGroups != null)
                 {
