@@ -88,7 +88,7 @@ public partial class KnackProvider : ODataProvider
     string                             schemaName,
     string                             domainKey,
     HashSet<string>                    usedNames,
-    Object                             apiObject,
+    Draritix.Data.Providers.Knack.Applications.Object apiObject,
     Field                              field
   )
   {
