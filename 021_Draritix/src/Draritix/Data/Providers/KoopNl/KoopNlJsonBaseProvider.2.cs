@@ -4553,7 +4553,7 @@ namespace Draritix.Data.Providers.KoopNl
                 "string",
                 "{res:fenladex_koopop_title}",
                 true,
-                sourcePathPrefix + ".originalData.meta.owmskern.title",
+                sourcePathPrefix + "originalData.meta.owmskern.title",
                 canScan: true,
                 canSearch: true,
                 canSort: true,

@@ -390,7 +390,7 @@ namespace Draritix.Data.Providers.KoopNl
             // passes and with no short name. The Alt suffix keeps the column name distinct from
             // Subject.
             AddFieldRegular(owner, executionOptions, sqlExecutionStep, od, columnNamePrefix + "SubjectAlt", "string", "{res:fenladex_koopop_subject}", true, sourcePathPrefix + "originalData.meta.owmsmantel.subject", true, true, true, null, true, true, true, false, false, true, true, true, false);
-            AddFieldScheme(owner, executionOptions, sqlExecutionStep, od, columnNamePrefix + "TitleAlt", "string", "{res:fenladex_koopop_title}", true, sourcePathPrefix + ".originalData.meta.owmskern.title", true, true, true, null, true, true, true, false, false, true, true, true, false);
+            AddFieldScheme(owner, executionOptions, sqlExecutionStep, od, columnNamePrefix + "TitleAlt", "string", "{res:fenladex_koopop_title}", true, sourcePathPrefix + "originalData.meta.owmskern.title", true, true, true, null, true, true, true, false, false, true, true, true, false);
             // The only datetimeoffset column. Unlike the datetime columns, it takes all-false
             // flags.
             AddFieldRegular(owner, executionOptions, sqlExecutionStep, od, columnNamePrefix + "Timestamp", "datetimeoffset", "{res:fenladex_koopnl_timestamp}", true, sourcePathPrefix + "enrichedData.timestamp", false, false, false, null, false, false, false, false, false, false, false, false, false);
