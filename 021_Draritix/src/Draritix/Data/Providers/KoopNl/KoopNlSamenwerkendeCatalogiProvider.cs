@@ -76,7 +76,7 @@ public class KoopNlSamenwerkendeCatalogiProvider
         {
             // Catalog name seen in SQL. The search area comes from SruProductArea, not from this
             // value.
-            return "OfficielePublicaties";
+            return "SamenwerkendeCatalogi";
         }
     }
     
