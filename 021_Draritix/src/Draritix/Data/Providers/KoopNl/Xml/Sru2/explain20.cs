@@ -460,11 +460,11 @@ namespace Draritix.Data.Providers.KoopNl.Xml.Sru2
         private System.DateTime dateModifiedField;
         
         /// <summary>
-        /// No element name is given, so the serializer matches the element by the property name,
-        /// DateModified. DataType date reads only a date, such as 2024-05-01, into a DateTime at
+        /// The serializer matches the element by the name given below, dateModified.
+        /// DataType date reads only a date, such as 2024-05-01, into a DateTime at
         /// midnight.
         /// </summary>
-        [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
+        [System.Xml.Serialization.XmlElementAttribute("dateModified", DataType="date")]
         public System.DateTime DateModified {
             get {
                 return this.dateModifiedField;
