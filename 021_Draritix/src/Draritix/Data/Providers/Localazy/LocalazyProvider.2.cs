@@ -128,7 +128,7 @@ public partial class LocalazyProvider
                 null,
                 null,
                 false,
-                "id",
+                null,
                 ODataFieldSelectionMethod.NotRequired,
                 null,
                 GenericProvider.STATIC_AVG_LATENCY_MS,
