@@ -545,7 +545,7 @@ join   ProjectLinksByProjectId(pjt.id) d"
                 if (predefinedDomains == null)
                 {
                     // All four code lists are added to this object under the main catalog.
-                    predefinedDomains =
+                    var domains =
                         new PredefinedDomains(
                             owner, executionOptions, MainCatalog
                         );
@@ -559,7 +559,7 @@ join   ProjectLinksByProjectId(pjt.id) d"
                             { "restricted", "Restricted" },
                         };
 
-                    predefinedDomains
+                    domains
                         .Add(
                             owner
                             , executionOptions
@@ -576,7 +576,7 @@ join   ProjectLinksByProjectId(pjt.id) d"
                             { "informal", "Informal" },
                         };
 
-                    predefinedDomains
+                    domains
                         .Add(
                             owner
                             , executionOptions
@@ -598,7 +598,7 @@ join   ProjectLinksByProjectId(pjt.id) d"
                             { "developer", "Developer" },
                         };
 
-                    predefinedDomains
+                    domains
                         .Add(
                             owner
                             , executionOptions
@@ -617,13 +617,17 @@ join   ProjectLinksByProjectId(pjt.id) d"
                             { "tag_promoted", "Tag promoted" },
                         };
 
-                    predefinedDomains
+                    domains
                         .Add(
                             owner
                             , executionOptions
                             , @"WebhookEventTypes"
                             , webhookEventTypes
                         );
+
+                    // Assigned only after every code list is added, so a thread that skips the
+                    // lock never sees a half-built set.
+                    predefinedDomains = domains;
                 }
             }
         }
