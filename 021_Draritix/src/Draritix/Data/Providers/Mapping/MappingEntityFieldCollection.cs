@@ -7,7 +7,7 @@ namespace Draritix.Data.Providers.Mapping;
 /// Presents another table's field metadata under its own qualified table and time-travel names.
 /// Everything else is read from the wrapped collection on each access.
 /// </summary>
-public class MappingEntityFieldCollection : EntityFieldCollection
+public partial class MappingEntityFieldCollection : EntityFieldCollection
 {
     private EntityFieldCollection wrappedEntityFieldCollection;
     private string _fullQualifiedTableName;
