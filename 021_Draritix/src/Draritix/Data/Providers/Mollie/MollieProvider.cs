@@ -402,7 +402,7 @@ public partial class MollieProvider : JsonProviderFromHttpBase
         AddV2Field("Chargebacks", "amount_currency", "string", false, "amount.currency");
         AddV2Field("Chargebacks", "settlementAmount_value", "decimal", false, "settlementAmount.value");
         AddV2Field("Chargebacks", "settlementAmount_currency", "string", false, "settlementAmount.currency");
-        AddV2Field("Chargebacks", "reversedAt", "datetime", false);
+        AddV2Field("Chargebacks", "reversedAt", "datetime", true);
         AddV2Field("Chargebacks", "reason_code", "string", true, "reason.code");
         AddV2Field("Chargebacks", "reason_description", "string", true, "reason.description");
         AddV2Field("Chargebacks", "createdAt", "datetime", false);
