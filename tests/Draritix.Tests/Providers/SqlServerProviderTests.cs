@@ -103,4 +103,15 @@ public class SqlServerProviderTests
             CultureInfo.CurrentCulture = culture;
         }
     }
+
+    /// <summary>
+    /// A column of the type null (a result column holding only nulls) is created as text: varchar of the largest length.
+    /// </summary>
+    [TestMethod]
+    public void ColumnOfTypeNullIsCreatedAsVarcharMax()
+    {
+        var column = new ColumnSpecification(owner, executionOptions, "note", "null", null, null, null, null, true, null, null, null, null, null, null);
+
+        Assert.AreEqual("varchar(MAX)", new SqlServer().ConvertToDatabaseDatatype(owner, executionOptions, "t", column, true));
+    }
 }

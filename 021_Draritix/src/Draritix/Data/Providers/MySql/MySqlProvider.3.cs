@@ -475,6 +475,8 @@ public partial class MySqlProvider : AnsiSqlProviderBase
 
                 if (column.DotnetDataType == "string"
                     ||
+                    column.DotnetDataType == "null"
+                    ||
                     column.DotnetDataType == "byte[]")
                 {
                     sb.Append('(');

@@ -949,7 +949,7 @@ end;
                 var builder = new StringBuilder(64);
                 builder.Append(nonStandardDatabaseDataType);
 
-                if (column.DotnetDataType is "string" or "byte[]")
+                if (column.DotnetDataType is "string" or "null" or "byte[]")
                 {
                     builder.Append('(');
                     builder.Append(column.MaximumLengthCharacters);

@@ -576,7 +576,7 @@ public partial class SqlServerProvider
 
         dataTypeBuilder.Append(dbDataType);
 
-        if (column.DotnetDataType == "char" || column.DotnetDataType == "string" || column.DotnetDataType == "byte[]")
+        if (column.DotnetDataType == "char" || column.DotnetDataType == "string" || column.DotnetDataType == "null" || column.DotnetDataType == "byte[]")
         {
           dataTypeBuilder.Append('(');
 
