@@ -331,8 +331,8 @@ namespace Draritix.Data.Providers.Nextcloud
         /// </summary>
         public string ServerVersion
         {
-            get => connectionUrl;
-            private set => connectionUrl = value;
+            get;
+            private set;
         }
 
         /// <summary>
