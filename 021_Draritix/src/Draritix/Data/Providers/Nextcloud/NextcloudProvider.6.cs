@@ -1009,7 +1009,7 @@ public partial class NextcloudProvider : SwaggerHttpProvider, IFileManagementPro
                   case "file_contents":
                     // The contents are downloaded once per listed response, and only when this
                     // column is among the field types.
-                    value = GetFileContents(owner, executionOptions, sqlExecutionStep, url, objectDefinition, partitionCode, etag);
+                    value = GetFileContents(owner, executionOptions, sqlExecutionStep, String.IsNullOrEmpty(href) ? url : href!, objectDefinition, partitionCode, etag);
                     break;
 
                   default:
