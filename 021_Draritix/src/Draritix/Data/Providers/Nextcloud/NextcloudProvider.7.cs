@@ -116,7 +116,7 @@ namespace Draritix.Data.Providers.Nextcloud
             // An empty Name4 means the answer itself is the keyed map.
             var navigationToken = string.IsNullOrEmpty(keyedMap.Name4)
                 ? root
-                : root?[keyedMap.Name4];
+                : (root as JObject)?[keyedMap.Name4];
 
             var navigationObject = navigationToken as JObject;
 
@@ -387,10 +387,12 @@ namespace Draritix.Data.Providers.Nextcloud
 
                 if (serviceUrl.Contains(searchFor))
                 {
-                    // The first filter on the primary key column supplies the value, whatever its
-                    // compare operator. Without such a filter the placeholder stays in the URL as
-                    // it is.
-                    var primaryKeyFilter = queryObject?.GetAllFilters().FirstOrDefault(_ => SqlUtility.ColumnNameComparer.Equals(_.Field?.Name, objectDefinition.PrimaryKeyField));
+                    // The first equality filter on the primary key column supplies the value, and
+                    // only when every filter is AND-ed. Without such a filter the placeholder stays
+                    // in the URL as it is.
+                    var primaryKeyFilter = queryObject != null && queryObject.AreAllFiltersAnd
+                        ? queryObject.GetAllFilters().FirstOrDefault(_ => _.CompareOperator == CompareOperator.Equals && SqlUtility.ColumnNameComparer.Equals(_.Field?.Name, objectDefinition.PrimaryKeyField))
+                        : null;
 
                     if (primaryKeyFilter != null)
                     {
