@@ -43,7 +43,9 @@ namespace Draritix.Data.Providers.Nmbrs
                           // The views are listed so that each comes after the views it selects
                           // from: PayrollYears first, then CompanyRuns, then the views that join
                           // CompanyRuns.
-                          _v1Views = new PredefinedQueryDefinitions();
+                          // Filled in a local that shares the field's name; the field is assigned
+                          // only once every view is added, so no thread sees a half-filled set.
+                          var _v1Views = new PredefinedQueryDefinitions();
 
                           #region DebtorAccountAndContacts
 
@@ -979,6 +981,8 @@ join   Nmbrs.Employees.EmployeeWageTaxes(emp.id) t",
                                        "{res:fenladex_nmbrs_employee_wage_taxes}");
 
                           #endregion
+
+                          this._v1Views = _v1Views;
                       }
                     }
                 }

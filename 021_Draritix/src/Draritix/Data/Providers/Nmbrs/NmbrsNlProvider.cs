@@ -1,3 +1,4 @@
+using System.Threading;
 using Draritix.Data.Providers.Soap;
 using Draritix.Basics;
 
@@ -22,10 +23,10 @@ namespace Draritix.Data.Providers.Nmbrs
         lock (v2ViewsLock)
           if (v2Views is null)
           {
-            // The set is assigned before its views are added, and it is filled while the lock is
-            // held. Callers that find it non-null here take the early path and return without
-            // waiting on the lock.
-            v2Views = new PredefinedQueryDefinitions();
+            // The set is built in a local and filled while the lock is held. Only then is it
+            // assigned to the shared field. Callers that find the field non-null take the early
+            // path and return without waiting on the lock.
+            var v2Views = new PredefinedQueryDefinitions();
 
             // Every view is registered under the main catalog and ViewsSchemaName. Because of
             // this, the queries can refer to one another as Nmbrs.Views.<name>.
@@ -646,6 +647,8 @@ select cwe.*
 from   Nmbrs.Views.CompanyRuns crn
 join   Nmbrs.Company.CompanyRunWageCodesV2ByCompanyRunYear(crn.company_code, crn.id, crn.year) cwe
 ", "{res:fenladex_nmbrs_company_run_wage_codes}");
+
+            Volatile.Write(ref this.v2Views, v2Views);
           }
 
       // The same instance is returned to every caller, so a change made to it by one caller is
