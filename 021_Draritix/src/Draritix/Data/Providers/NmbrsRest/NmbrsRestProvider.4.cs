@@ -44,7 +44,7 @@ public partial class NmbrsRestProvider: JsonProviderFromHttpWithOAuthBase, IFile
 
         var isNullable =
           nmbrsRestTable.Source?.Items.FirstOrDefault(u => u.Column == columnParameter)
-            ?.Required ?? true;
+            ?.Required != true;
 
         tableFunctionParameterList.Add(
           new TableFunctionParameter(
