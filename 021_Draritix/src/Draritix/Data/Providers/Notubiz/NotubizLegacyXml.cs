@@ -11,7 +11,7 @@ namespace Draritix.Data.Providers.Notubiz {
   /// Reads the speaker indexation of an event's agenda items: one record per "speaker_index",
   /// with the speaker's details looked up in the event's own speaker list.
   /// </summary>
-  public static class NotubizLegacyXml
+  public static partial class NotubizLegacyXml
   {
     /// <summary>
     /// One speaker indexation of an agenda item. Speaker details (name, function, party) come
