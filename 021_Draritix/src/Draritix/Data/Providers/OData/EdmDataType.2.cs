@@ -53,7 +53,7 @@ namespace Draritix.Data.Providers.OData
             edmDataType = StripEdmNamespaceFromEdmDataType(edmDataType);
 
             // Lowercasing lets "Edm.Int32" → "Int32" → "int32" match the lowercase constants.
-            switch (edmDataType.ToLower())
+            switch (edmDataType.ToLowerInvariant())
             {
                 case Binary:
                     return ByteArray;
@@ -124,7 +124,7 @@ namespace Draritix.Data.Providers.OData
 
             edmDataType = StripEdmNamespaceFromEdmDataType(edmDataType);
 
-            switch (edmDataType.ToLower())
+            switch (edmDataType.ToLowerInvariant())
             {
                 case Binary:
                     return "blob";

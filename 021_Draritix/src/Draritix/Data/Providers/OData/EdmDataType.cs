@@ -52,7 +52,7 @@ public class EdmDataType
 
         edmDataType = PurgeEdmDataType(edmDataType);
 
-        return edmDataType.ToLower() switch
+        return edmDataType.ToLowerInvariant() switch
                {
                    Binary      => ByteArray
                  , Boolean     => Boolean
@@ -105,7 +105,7 @@ public class EdmDataType
 
         edmDataType = PurgeEdmDataType(edmDataType);
 
-        return edmDataType.ToLower() switch
+        return edmDataType.ToLowerInvariant() switch
                {
                    Binary      => "blob"
                  , Boolean     => "char"
