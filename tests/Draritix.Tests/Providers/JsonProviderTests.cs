@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -198,6 +199,56 @@ public class JsonProviderTests
         Assert.HasCount(1, urls);
         Assert.AreEqual("http://127.0.0.1:9/odata/Items?$filter=((Name eq 'O''Brien' and Id gt 1L))", Uri.UnescapeDataString(urls[0]));
         Assert.AreEqual("Note", clientSideFilters.Single().Value.Single().Field.Name);
+    }
+
+    [TestMethod]
+    public void AContainsFilterSendsTheTextAsOneQuotedLiteral()
+    {
+        LoopbackODataProvider provider = Open(9);
+        JsonDatabaseColumnDefinition name = new JsonDatabaseColumnDefinition(owner, executionOptions, provider.Items.GetFields(owner, executionOptions, null).Fields.Single(c => c.Name == "Name"));
+
+        (string[] urls, _) = provider.Urls(new QueryObject(owner, executionOptions, new SimpleFilter(owner, executionOptions, name, CompareOperator.Contains, "an")));
+
+        Assert.AreEqual("http://127.0.0.1:9/odata/Items?$filter=((contains(Name, 'an')))", Uri.UnescapeDataString(urls.Single()));
+    }
+
+    [TestMethod]
+    public void ADoubleKeepsItsDecimalPointUnderACultureWithADecimalComma()
+    {
+        LoopbackODataProvider provider = Open(9);
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("nl-NL");
+
+        try
+        {
+            Assert.AreEqual("1.5", provider.ConvertValueToEdmTypeValue(owner, executionOptions, 1.5d, "double", "Amount", 0, TextPadding.None, null));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+    }
+
+    [TestMethod]
+    public void ARepeatedConditionUnderMixedAndAndOrStaysWhenItsGroupIsLifted()
+    {
+        // a and b or a: dropping the second a would leave a and b.
+        var filters = new ODataFilterCollection
+        {
+            new ODataFilter
+            {
+                ChildFilters = new ODataFilterCollection
+                {
+                    new ODataFilter { FilterText = "Name eq 'a'" },
+                    new ODataFilter { FilterText = "Id gt 1", LogicalOperator = LogicalOperator.And },
+                    new ODataFilter { FilterText = "Name eq 'a'", LogicalOperator = LogicalOperator.Or }
+                }
+            }
+        };
+
+        filters.FlattenAndDeduplicateODataFilters(owner, executionOptions);
+
+        CollectionAssert.AreEqual(new[] { "Name eq 'a'", "Id gt 1", "Name eq 'a'" }, filters.Select(f => f.FilterText).ToArray());
     }
 
     [TestMethod]

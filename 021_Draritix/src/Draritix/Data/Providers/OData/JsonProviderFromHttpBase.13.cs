@@ -227,7 +227,7 @@ namespace Draritix.Data.Providers.OData
 
                             if (!String.IsNullOrEmpty(s))
                             {
-                                if (double.TryParse(s, out var result))
+                                if (double.TryParse(s, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var result))
                                 {
                                     converted = result;
                                 }
@@ -263,7 +263,7 @@ namespace Draritix.Data.Providers.OData
 
                             if (!string.IsNullOrEmpty(s))
                             {
-                                if (double.TryParse(s, out var result))
+                                if (double.TryParse(s, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var result))
                                 {
                                     converted = result;
                                 }
