@@ -203,4 +203,21 @@ public class ODataV2ProviderTests
         Assert.AreEqual(("GET /api/v1/1/financial/Items HTTP/1.1", "Bearer token-2"), requests[1]);
         Assert.AreEqual("token-2", provider.GetOAuthToken(owner, executionOptions).TokenValue);
     }
+
+    [TestMethod]
+    public async Task KeepsTheRefreshTokenWhenTheTokenReplyBringsNoNewOne()
+    {
+        (TcpListener listener, int port) = Listen();
+        Task<List<(string Request, string Authorization)>> server = Serve(listener,
+            """{"access_token":"token-2","token_type":"bearer","expires_in":600}""");
+        LoopbackODataV2Provider provider = Open(port);
+        provider.UseDataContainer(new SerializableDataContainer(owner, executionOptions, 10, "LoopbackODataV2", $"api-url=http://127.0.0.1:{port}", true, true, null, null, Editability.Never, Editability.Never, null, null, null, null));
+        provider.SetOAuthRefreshToken(owner, executionOptions, "refresh-token-1");
+
+        await Task.Run(() => provider.SetOAuthToken(owner, executionOptions, null, new OAuthToken(owner, executionOptions, "refresh-token-1", OAuthTokenType.RefreshToken, null, "client", "secret", null, provider)));
+
+        Assert.AreEqual("POST /api/oauth2/token HTTP/1.1", (await server).Single().Request);
+        Assert.AreEqual("token-2", provider.GetOAuthToken(owner, executionOptions).TokenValue);
+        Assert.AreEqual("refresh-token-1", provider.OAuthRefreshToken);
+    }
 }

@@ -874,9 +874,9 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase
 
       oAuthEvents.RegisterEvent(owner, executionOptions, this, "itgenoda216", $"Acquired new {DisplayName} access token.", tokenUrl, oauthClientId, oauthClientSecret, accessToken, refreshToken, null, accessTokenExpirationUtc);
 
-      // The stored refresh token is replaced whenever it differs from the reply. If the reply
-      // carries no refresh token while one is stored, null is stored in its place.
-      if (OAuthRefreshToken != refreshTokenReceived)
+      // The stored refresh token is replaced whenever the reply carries a different one. A reply
+      // without a refresh token keeps the stored one.
+      if (!string.IsNullOrEmpty(refreshTokenReceived) && OAuthRefreshToken != refreshTokenReceived)
       {
         DraritixTrace.WriteLine(owner, executionOptions, $"A new {DisplayName} refresh token has been received.",  "itgenoda574", tags: LoggingTags.OAuthTags, containerId: DataContainerAlias, containerName: Name);
 

@@ -289,7 +289,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
         accessTokenExpiresAt);
 
       // This compares against the stored refresh token, not the token passed in.
-      if (OAuthRefreshToken != refreshTokenNew)
+      if (!string.IsNullOrEmpty(refreshTokenNew) && OAuthRefreshToken != refreshTokenNew)
       {
         // This is no sensitive information, since it has changed.
         //

@@ -301,7 +301,7 @@ public abstract partial class SoapWithOAuthProvider : SoapProvider, ISupportsOAu
 
                 // The access token is already stored at this point. OAuthRefreshToken still holds
                 // the token that was sent, so this compares the sent token with the one returned.
-                if (OAuthRefreshToken != refreshToken)
+                if (!string.IsNullOrEmpty(refreshToken) && OAuthRefreshToken != refreshToken)
                 {
                     DraritixTrace.WriteLine(
                         owner,

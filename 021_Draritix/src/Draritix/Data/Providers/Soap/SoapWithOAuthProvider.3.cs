@@ -285,11 +285,10 @@ namespace Draritix.Data.Providers.Soap
                         )
                       ;
 
-                    // This branch runs whenever the response's refresh token differs from the
-                    // stored one. A response without refresh_token yields null, which also
-                    // differs, so SetOAuthRefreshToken receives null. The else branch runs only
-                    // when the server repeats the stored token.
-                    if (OAuthRefreshToken != refreshTokenHere)
+                    // This branch runs whenever the response carries a refresh token that differs
+                    // from the stored one. A response without refresh_token keeps the stored
+                    // token, and the else branch runs then too.
+                    if (!string.IsNullOrEmpty(refreshTokenHere) && OAuthRefreshToken != refreshTokenHere)
                     {
                         DraritixTrace.WriteLine(owner, executionOptions, $"A new {DisplayName} refresh token has been received.", "itgenswr169"
                           , tags: LoggingTags.OAuthTags, providerName: Name, dataContainerAlias: DataContainerAlias
