@@ -52,10 +52,10 @@ public class JsonWalkInfo
     public JsonPathParts SimplePath { get; }
 
     /// <summary>
-    /// Splits on a '.' only when no ']' follows it before the next '['. So "a.b[x.y].c" gives "a",
+    /// Splits on a '.' or '/' only when no ']' follows it before the next '['. So "a.b[x.y].c" gives "a",
     /// "b[x.y]" and "c", and the dot inside the brackets stays.
     /// </summary>
-    private static readonly Regex PathDivisionRegex = new Regex(@"\.(?![^\[]*\])", RegexOptions.Compiled);
+    private static readonly Regex PathDivisionRegex = new Regex(@"[./](?![^\[]*\])", RegexOptions.Compiled);
     private static readonly char[] PathSeparators = ['/', '.'];
 
     /// <summary>
@@ -72,7 +72,7 @@ public class JsonWalkInfo
             return path.Split(PathSeparators);
         }
 
-        // On this branch only '.' divides the path, and a '/' stays inside its part.
+        // On this branch '.' and '/' divide the path only outside brackets.
         return PathDivisionRegex.Split(path);
     }
 
