@@ -454,6 +454,11 @@ public static partial class ODataEdmV4
                             // never collide in the same list.
                             var parameterName = entityType.Name + parentKey.Name;
 
+                            // A type met again at a deeper level, such as a self-referencing
+                            // navigation property, also carries the depth in its parameter name.
+                            if (path?.Contains("{" + parameterName + "}") == true)
+                                parameterName = entityType.Name + depth.ToString(CultureInfo.InvariantCulture) + parentKey.Name;
+
                             stringBuilder.Append("{");
                             stringBuilder.Append(parameterName);
                             stringBuilder.Append("}");

@@ -1187,6 +1187,11 @@ public static class ODataEdmV4
         // the path gains "{OrderID}/".
         var keyName = entityType.Name + key.Name;
 
+        // A type met again at a deeper level, such as a self-referencing navigation property,
+        // also carries the depth in its parameter name.
+        if (parentName?.Contains("{" + keyName + "}") == true)
+          keyName = entityType.Name + recursionDepth.ToString(CultureInfo.InvariantCulture) + key.Name;
+
         resultParentName.Append("{");
         resultParentName.Append(keyName);
         resultParentName.Append("}");

@@ -696,6 +696,11 @@ public static class ODataEdmV4
                 string keyPartName =
                     entityType.Name + keyPart.Name;
 
+                // A type met again at a deeper level, such as a self-referencing navigation
+                // property, also carries the depth in its parameter name.
+                if (path?.Contains("{" + keyPartName + "}") == true)
+                    keyPartName = entityType.Name + depth.ToString(CultureInfo.InvariantCulture) + keyPart.Name;
+
                 functionPath.Append("{");
                 functionPath.Append(keyPartName);
                 functionPath.Append("}");
