@@ -222,6 +222,7 @@ namespace Draritix.Data.Providers.OData
                         var sequenceLogicalOperator = new List<ODataFilter>(Count);
 
                         var changed = false;
+                        var previousMerged = false;
 
                         for (int i = 1; i < Count; i++)
                         {
@@ -272,7 +273,7 @@ namespace Draritix.Data.Providers.OData
                                     }
                                 }
                             }
-                            else
+                            else if (!previousMerged)
                             {
                                 sequenceLogicalOperator.Add(previousFilter);
                             }
@@ -283,6 +284,8 @@ namespace Draritix.Data.Providers.OData
                             {
                                 sequenceLogicalOperator.Add(thisFilter);
                             }
+
+                            previousMerged = merged;
                         }
 
                         // Replace with simplified nodeset.
