@@ -267,11 +267,13 @@ public class ODataFilterCollection: List<ODataFilter>
                  new List<ODataFilter>(liftedFilters.Count);
         var structuralTexts =
                  new HashSet<string>(StringComparer.Ordinal);
+        // Repeats are dropped only when the entries share one operator.
+        var hasOneOperator = liftedFilters.Skip(1).Select(p => p.LogicalOperator).Distinct().Count() < 2;
         foreach (var filter in liftedFilters)
         {
             // Keeps the first occurrence. Repeating a condition under one AND or one OR does not
             // change the result. Comparison is ordinal.
-            if (!structuralTexts.Add(GetStructuralText(filter))) continue;
+            if (hasOneOperator && !structuralTexts.Add(GetStructuralText(filter))) continue;
             distinctFilters.Add(filter);
         }
 
@@ -795,6 +797,7 @@ public class ODataFilterCollection: List<ODataFilter>
             {
                 var newFilters = new List<ODataFilter>(Count);
                 var hasChanges = false;
+                var previousMerged = false;
 
                 for (var i = 1; i < Count; i++)
                 {
@@ -815,7 +818,7 @@ public class ODataFilterCollection: List<ODataFilter>
                     {
                         // The previous filter cannot be extended, so it is a combination of its own and
                         // cannot be merged into another one. Keep it as is and continue with the next one.
-                        newFilters.Add(previous);
+                        if (!previousMerged) newFilters.Add(previous);
                     }
                     else if(current.LogicalOperator != expectedOperator ||
                        current.ChildFilters == null ||
@@ -844,6 +847,8 @@ public class ODataFilterCollection: List<ODataFilter>
                     {
                         newFilters.Add(current);
                     }
+
+                    previousMerged = merged;
                 }
 
                 // The list is rebuilt only when something was merged.
