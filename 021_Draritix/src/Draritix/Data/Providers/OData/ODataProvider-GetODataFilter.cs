@@ -256,8 +256,8 @@ public abstract partial class ODataProvider : HttpBasedProvider
                 }
 
                 // Reached only for patterns that the exact, endswith and startswith forms could
-                // not express.
-                if (filterText == null && !string.IsNullOrEmpty(pattern))
+                // not express. These coarse filters are not built for Unlike.
+                if (filterText == null && !string.IsNullOrEmpty(pattern) && !negate)
                 {
                     if (fieldDefinition.MaximumLengthCharacters.HasValue)
                     {
@@ -265,7 +265,7 @@ public abstract partial class ODataProvider : HttpBasedProvider
 
                         // If the pattern without gwm characters is longer than the field's maximum
                         // length, no value can match. The filter is then the always-false "1 eq
-                        // 0", which becomes always-true for Unlike.
+                        // 0".
                         if (withoutWildcards.Length > fieldDefinition.MaximumLengthCharacters)
                         {
                             filterText = "1 eq 0";
@@ -335,8 +335,8 @@ public abstract partial class ODataProvider : HttpBasedProvider
                     return null;
                 }
 
-                // Unlike is the negation of the whole built expression, including the always-false
-                // "1 eq 0" and the length-bounded form.
+                // Unlike is the negation of the whole built expression: equality, startswith or
+                // endswith.
                 if (negate)
                 {
                     DraritixTrace.WriteLine(owner, executionOptions, $"Using field '{fieldDefinition.Name}' from object '{dataObject}' for server-side filtering operator 'not like'.", "itgenoda694");
@@ -359,11 +359,11 @@ public abstract partial class ODataProvider : HttpBasedProvider
 
                 if (SupportedEdmVersion >= 4)
                 {
-                    filterText = $"contains({fieldDefinition.FilterNameNn}, '{encodedValue}')";
+                    filterText = $"contains({fieldDefinition.FilterNameNn}, {encodedValue})";
                 }
                 else
                 {
-                    filterText = $"substringof('{encodedValue}',{fieldDefinition.FilterNameNn})";
+                    filterText = $"substringof({encodedValue},{fieldDefinition.FilterNameNn})";
                 }
 
                 var probability = GetEqualityProbability(owner, executionOptions, fieldDefinition, value, false);
