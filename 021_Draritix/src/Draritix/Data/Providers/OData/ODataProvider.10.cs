@@ -489,7 +489,7 @@ namespace Draritix.Data.Providers.OData
 
                                 if (jTokenAsProperty != null)
                                 {
-                                    if (jTokenAsProperty.Type == JTokenType.String && string.IsNullOrEmpty(jTokenAsProperty.Value.Value<string>()))
+                                    if (jTokenAsProperty.Value.Type == JTokenType.String && string.IsNullOrEmpty(jTokenAsProperty.Value.Value<string>()))
                                     {
                                         // OData/SharePoint 2010 nullable string demands.
                                         convertedTokenValue = null; // to be generic
