@@ -322,9 +322,9 @@ public abstract partial class ODataProvider
         var parts                = targetPropertyName.Split('.');
         var currentParameterList = parameterListTree;
 
-        // Every array segment in the middle of a path appends a new element after padding. An
-        // index below the current count does not address an existing element. So "b[0].x" and then
-        // "b[0].y" end up at positions 0 and 1.
+        // An array segment in the middle of a path addresses the element at its index, padding
+        // with null and appending when needed. So "b[0].x" and then "b[0].y" share the element at
+        // position 0.
         foreach (var part in parts.Take(parts.Length - 1))
         {
           var idx = part.IndexOf('[');
@@ -391,10 +391,26 @@ public abstract partial class ODataProvider
               #pragma warning restore CS8601
             }
 
-            var propertyParameterListForCurrentPropertyOnArray =
-              new Tree<string, object>();
+            var existingArrayPosition =
+              propertyArrayIndexNullable >= 0 && propertyArrayIndexNullable < propertyParameterListForCurrentPropertyList.Count;
 
-            propertyParameterListForCurrentPropertyList.Add(propertyParameterListForCurrentPropertyOnArray);
+            Tree<string, object> propertyParameterListForCurrentPropertyOnArray =
+              existingArrayPosition ? propertyParameterListForCurrentPropertyList[propertyArrayIndexNullable.Value] : null;
+
+            if (propertyParameterListForCurrentPropertyOnArray == null)
+            {
+              propertyParameterListForCurrentPropertyOnArray = new Tree<string, object>();
+
+              if (existingArrayPosition)
+              {
+                propertyParameterListForCurrentPropertyList[propertyArrayIndexNullable.Value] = propertyParameterListForCurrentPropertyOnArray;
+              }
+              else
+              {
+                propertyParameterListForCurrentPropertyList.Add(propertyParameterListForCurrentPropertyOnArray);
+              }
+            }
+
             currentParameterList = propertyParameterListForCurrentPropertyOnArray;
           }
           else
