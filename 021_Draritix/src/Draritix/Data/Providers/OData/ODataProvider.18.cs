@@ -63,7 +63,7 @@ public abstract partial class ODataProvider
     var rowCounter = maxRowId + 1;
 
     var dataContainerMetadata  = GetDataContainerMetadata(globalState, executionOptions, executionStep);
-    var dataContainerMetadata2 = dataContainerMetadata.Where(pair => pair.Value.IsAuthentication);
+    var dataContainerMetadata2 = dataContainerMetadata.Where(pair => ! pair.Value.IsAuthentication);
 
     var metadataAllEndpointsAllObjects =
       dataContainerMetadata2.
@@ -72,12 +72,12 @@ public abstract partial class ODataProvider
           pair => pair.Key,
           pair => (ODataObjectDefinition)pair.Value);
 
-    // Several registered definitions can share one endpoint; each yields its own set of parameter
+    // Several registered definitions can share one service URL; each yields its own set of parameter
     // rows.
     var metadataDistinctEndpointsAllObjects =
       metadataAllEndpointsAllObjects
         .Values
-        .GroupBy(i => (string) i.Endpoint)
+        .GroupBy(i => (string) i.ServiceUrlForSelect)
         .ToDictionarySafe(
           globalState, executionOptions,
           i => i.Key,
