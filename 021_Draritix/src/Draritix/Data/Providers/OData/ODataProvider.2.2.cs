@@ -470,9 +470,9 @@ namespace Draritix.Data.Providers.OData
           multiPartChangeSet.AppendLine(batchBoundary);
 
           multiPartChangeSet.AppendLine($"{HeaderNames.ContentType}: multipart/mixed;boundary={changesetBoundary}");
-          // Content-Length is the character count of the changeset, which equals its byte count
-          // only while the JSON stays ASCII; the whole message is UTF-8 encoded afterwards.
-          multiPartChangeSet.AppendLine($"{HeaderNames.ContentLength}: {requestSets.Length}");
+          // Content-Length is the UTF-8 byte count of the changeset, matching the encoding of the
+          // whole message afterwards.
+          multiPartChangeSet.AppendLine($"{HeaderNames.ContentLength}: {Encoding.UTF8.GetByteCount(requestSets)}");
 
           multiPartChangeSet.AppendLine();
           multiPartChangeSet.AppendLine(requestSets);
