@@ -772,11 +772,12 @@ public abstract partial class ODataProvider
                     String[] partitionEndpointsAvailable =
                         (executionOptions?.ForcePartitionsOutOfContext ?? false) && expectedPartitions!=null
                             ? expectedPartitions
-                            : GetPartitionsToQuery(
+                            : (GetPartitionsToQuery(
                                     owner,
                                     executionOptions,
                                     sqlExecutionStep,
                                     dataContainer)
+                                ?? Array.Empty<String>())
                                 .Where(p => p!=ObjectDefinition.PartitionNone)
                                 .ToArray();
 
