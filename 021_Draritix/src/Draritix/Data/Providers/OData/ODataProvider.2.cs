@@ -509,7 +509,7 @@ namespace Draritix.Data.Providers.OData
                                             executionOptions,
                                             sqlExecutionStep,
                                             "GET",
-                                            $"{oDataObjectDefinition.ServiceUrlForSelect}&$skip={allJsonRows.Count}",
+                                            $"{fullServiceUrls[0]}&$skip={allJsonRows.Count}",
                                             fullQualifiedName,
                                             parameters,
                                             allFieldTypes,
