@@ -146,6 +146,7 @@ public abstract partial class ODataProvider : HttpBasedProvider, IJsonConsumingP
             remoteCorrelationIds: executionStatistics?.RemoteCorrelationIds);
 
           nextUrl = null;
+          shouldContinue = false;
         }
       }
       while (shouldContinue);
