@@ -234,7 +234,11 @@ public abstract partial class ODataProvider : HttpBasedProvider
                     dataPerPartition =
                         inputResultSet.Data.GroupBy(
                                 h =>
-                                    h[partitionColumnCol]
+                                {
+                                    string groupCode = DataBasicUtility.ConvertToString(owner, executionOptions, h[partitionColumnCol]);
+
+                                    return string.IsNullOrEmpty(groupCode) && partitions != null && partitions.Length == 1 ? partitions[0] : groupCode;
+                                }
                             )
                             .ToDictionarySafe(
                                 owner,
@@ -243,9 +247,9 @@ public abstract partial class ODataProvider : HttpBasedProvider
                                 {
                                     string partitionCode;
 
-                                    // Rows are grouped on the raw cell value and only the key is
-                                    // turned into a string. When exactly one partition is
-                                    // targeted, an empty code in the data means that partition.
+                                    // Rows are grouped on the cell value turned into a string.
+                                    // When exactly one partition is targeted, an empty code in
+                                    // the data means that partition.
                                     partitionCode = DataBasicUtility.ConvertToString(owner, executionOptions, h.Key);
 
                                     // Default partition is used to partition the URL but omitted in the data.
@@ -537,7 +541,7 @@ public abstract partial class ODataProvider : HttpBasedProvider
             // The changeset is nested as one part of the outer batch, so its boundary must match
             // the chgsetid used for the part delimiters above.
             fullPostBuilder.AppendLine($"{HeaderNames.ContentType}: multipart/mixed;boundary={chgsetid}");
-            fullPostBuilder.AppendLine($"{HeaderNames.ContentLength}: {changesString.Length}");
+            fullPostBuilder.AppendLine($"{HeaderNames.ContentLength}: {Encoding.UTF8.GetByteCount(changesString)}");
 
             fullPostBuilder.AppendLine();
 
