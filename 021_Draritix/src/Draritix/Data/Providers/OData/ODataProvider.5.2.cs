@@ -152,20 +152,24 @@ public abstract partial class ODataProvider : HttpBasedProvider,
         string                        callSafeNameOverrule                   = null
     )
     {
-        // Every field is wrapped in its own boundary and closing marker, and the boundary must
-        // match the one in the content type passed below. Names and values are URL-encoded, not
+        // Every field starts with its own boundary line and one closing marker ends the body; the
+        // boundary must match the one in the content type passed below. Names and values are
         // sent raw. postValues must not be null here, unlike the form-encoded variant.
         string postText =
             StringifyFormat.JoinNull(
                 string.Empty,
                 postValues
                     .Select(h =>
-                                "\n---------------------------DRARITIX\n" +
-                                $"Content-Disposition: form-data; name=\"{HttpHelper.UrlEncode(owner, executionOptions, h.Key)}\"\n\n" +
-                                $"{HttpHelper.UrlEncode(owner, executionOptions, h.Value)}\n" +
-                                "---------------------------DRARITIX--"
+                                "\n-----------------------------DRARITIX\n" +
+                                $"Content-Disposition: form-data; name=\"{h.Key}\"\n\n" +
+                                $"{h.Value}"
                            )
             );
+
+        if (!string.IsNullOrEmpty(postText))
+        {
+            postText += "\n-----------------------------DRARITIX--\n";
+        }
 
         // Always sends a body; with no values the text and thus the body is empty.
         byte[] postData = Encoding.UTF8.GetBytes(postText);
