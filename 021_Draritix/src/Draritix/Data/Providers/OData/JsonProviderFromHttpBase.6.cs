@@ -321,9 +321,9 @@ public abstract partial class JsonProviderFromHttpBase
         }
 
         // For "api/v1/Items" this gives the batch URL "api/v1/$batch" and the relative URL
-        // "/Items". The relative part keeps its leading slash because it starts at the slash.
+        // "Items", which the service resolves against the batch URL.
         string batchUrl = divisionUrl.Substring(0, lastSlashPosition + 1) + "$batch";
-        string relativeUrl = divisionUrl.Substring(lastSlashPosition);
+        string relativeUrl = divisionUrl.Substring(lastSlashPosition + 1);
 
         // Batch size precedence: the caller's value, then the provider setting, then 250 rows.
         long batchSizeRows = maxBatchSizeRows ?? MaxNumberOfRowsInBatchedInsert ?? 250L;

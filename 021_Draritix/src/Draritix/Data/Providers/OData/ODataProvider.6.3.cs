@@ -104,7 +104,7 @@ public abstract partial class ODataProvider : HttpBasedProvider
     string
       batchUrl = $"{serviceUrl.Substring(0, lastIndexOfSlash + 1)}$batch";
     string
-      rootUrl = serviceUrl.Substring(lastIndexOfSlash);
+      rootUrl = serviceUrl.Substring(lastIndexOfSlash + 1);
 
     // Maximum number of POST requests in one BATCH call.
     foreach (var partitionOfMaximumNumberOfRowsInBatchedInsert in rows.Select(x => x.ToStringInvariant()).GroupPer(ownerGlobalState, executionOptions, maximumNumberOfRowsInBatchedInsert))
@@ -167,7 +167,7 @@ public abstract partial class ODataProvider : HttpBasedProvider
       // down announces the batch boundary. Swapping the two leaves the service unable to split the
       // parts.
       rq.AppendLine($"{HeaderNames.ContentType}: {"multipart/mixed"};boundary={boundary}");
-      rq.AppendLine($"{HeaderNames.ContentLength}: {batchContent.Length}");
+      rq.AppendLine($"{HeaderNames.ContentLength}: {Encoding.UTF8.GetByteCount(batchContent)}");
       rq.AppendLine();
       rq.AppendLine(batchContent);
       rq.Append("--");
@@ -507,7 +507,9 @@ public abstract partial class ODataProvider : HttpBasedProvider
           (partitionCode, parallelLoopState, arg3) => {
             var
               serviceUrlToUse =
-                objectDefinition.ServiceUrl.Replace(ServiceUrlPartitionPlaceHolder, partitionCode);
+                string.IsNullOrEmpty(ServiceUrlPartitionPlaceHolder)
+                  ? objectDefinition.ServiceUrl
+                  : objectDefinition.ServiceUrl.Replace(ServiceUrlPartitionPlaceHolder, partitionCode);
 
             // Capped at 120 characters to stay within the 128-character limit of the call name.
             var
