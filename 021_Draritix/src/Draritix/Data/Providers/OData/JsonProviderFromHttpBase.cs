@@ -3020,12 +3020,12 @@ namespace Draritix.Data.Providers.OData
 
                     if (SupportedEdmVersion >= 4)
                     {
-                        // The value is put inside quotes here, so it must not already be quoted.
-                        filterx = $"contains({fieldDefinition.FilterNameNn}, '{value}')";
+                        // The value is already a quoted literal.
+                        filterx = $"contains({fieldDefinition.FilterNameNn}, {value})";
                     }
                     else
                     {
-                        filterx = $"substringof('{value}',{fieldDefinition.FilterNameNn})";
+                        filterx = $"substringof({value},{fieldDefinition.FilterNameNn})";
                     }
 
                     var probability = GetProbabilityUsingEqualsOperator(owner, executionOptions, fieldDefinition, query, false);

@@ -343,7 +343,7 @@ namespace Draritix.Data.Providers.OData
                             // pre-filter built from the longest literal piece of the pattern, so
                             // it may return more rows than the pattern matches but should not drop
                             // matching ones.
-                            if (usedFilter == null && !String.IsNullOrEmpty(str))
+                            if (usedFilter == null && !String.IsNullOrEmpty(str) && !negate)
                             {
                                 // With a known maximum length, the minimum length implied by the
                                 // pattern is computed from the string with the jdv characters
@@ -463,9 +463,8 @@ namespace Draritix.Data.Providers.OData
                             }
 
                             // The not(...) wrapper is applied here for every LIKE form, so a
-                            // NOT_LIKE condition inverts equality, startswith, endswith, contains
-                            // or the length-plus-contains filter alike. Note that "1 eq 0" also
-                            // becomes not(1 eq 0) and then matches every row.
+                            // NOT_LIKE condition inverts equality, startswith or endswith alike.
+                            // The coarse fallback filters are not built for NOT_LIKE.
                             if (!string.IsNullOrEmpty(usedFilter))
                             {
                                 if (negate)
@@ -508,13 +507,12 @@ namespace Draritix.Data.Providers.OData
 
                             if (SupportedEdmVersion >= 4)
                             {
-                                // In this case the value string is also placed inside single
-                                // quotes within the filter text.
-                                usedFilter = $"contains({fieldDefinition.FilterNameNn}, '{valueString}')";
+                                // The value string is already a quoted literal.
+                                usedFilter = $"contains({fieldDefinition.FilterNameNn}, {valueString})";
                             }
                             else
                             {
-                                usedFilter = $"substringof('{valueString}',{fieldDefinition.FilterNameNn})";
+                                usedFilter = $"substringof({valueString},{fieldDefinition.FilterNameNn})";
                             }
 
                             var prob = GetProbabilityUsingEqualsOperator(owner, executionOptions, fieldDefinition, value, false);
@@ -543,9 +541,10 @@ namespace Draritix.Data.Providers.OData
                             if (valueString != "null" && valueString2 != "null")
                             {
                                 // The range is inclusive on both ends, using ge and le.
-                                // NOT_BETWEEN produces the same range text and differs only in the
-                                // probability estimate that is passed.
-                                var usedFilter = $"{fieldDefinition.FilterNameNn}{"%20"}ge{"%20"}{valueString}{"%20"}and{"%20"}{fieldDefinition.FilterNameNn}{"%20"}le{"%20"}{valueString2}";
+                                // NOT_BETWEEN selects values outside that range, using lt or gt.
+                                var usedFilter = compareOperator == CompareOperator.NOT_BETWEEN
+                                    ? $"({fieldDefinition.FilterNameNn}{"%20"}lt{"%20"}{valueString}{"%20"}or{"%20"}{fieldDefinition.FilterNameNn}{"%20"}gt{"%20"}{valueString2})"
+                                    : $"{fieldDefinition.FilterNameNn}{"%20"}ge{"%20"}{valueString}{"%20"}and{"%20"}{fieldDefinition.FilterNameNn}{"%20"}le{"%20"}{valueString2}";
 
                                 var prob = GetProbabilityUsingEqualsOperator(
                                     owner,
