@@ -163,7 +163,7 @@ public abstract partial class ODataProvider
                     // null. Anything that does not parse as a double raises a validation error.
                     return string.IsNullOrEmpty(converted)
                         ? "null"
-                        : double.TryParse(converted, out double converted2)
+                        : double.TryParse(converted, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double converted2)
                             ? converted2.ToString(CultureInfo.InvariantCulture)
                             : throw new ValidationException(owner, executionOptions, "itgenoda287", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_unknown_conversion_to_some_type_par2"), value, "float"), null, null, naturalKey);
                 }
