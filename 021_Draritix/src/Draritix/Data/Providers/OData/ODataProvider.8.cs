@@ -164,7 +164,8 @@ public abstract partial class ODataProvider
         "application/json",
         callSafeNameOverrule,
         dataContainerIdOverrule,
-        dataContainerAliasOverrule: null);
+        dataContainerAliasOverrule: null,
+        publicQueryParameters: publicQueryParameters);
 
   /// <summary>
   /// Get data using the HTTP API and deserializes that to an object of the indicated type.
@@ -1039,7 +1040,7 @@ public abstract partial class ODataProvider
           throwExceptionOnNonSuccessfulStatusCode,
           timeoutMs,
           out executionStatistics,
-          null);
+          publicQueryParameters);
 
   /// <summary>
   /// Post JSON data to the provider and returns a typed result.
