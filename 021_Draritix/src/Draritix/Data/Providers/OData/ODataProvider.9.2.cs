@@ -623,7 +623,7 @@ public abstract partial class ODataProvider : HttpBasedProvider
         double? doubleValue;
         if (!string.IsNullOrEmpty(stringValueAsDouble))
         {
-            if (double.TryParse(stringValueAsDouble, out var doubleResult))
+            if (double.TryParse(stringValueAsDouble, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var doubleResult))
                 doubleValue = doubleResult;
             else
                 throw new ValidationException(
@@ -670,9 +670,7 @@ public abstract partial class ODataProvider : HttpBasedProvider
     [Obfuscation(Feature = "renaming", Exclude = true)]
     protected long ExtractRowsFromJsonData(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectDefinition objectDefinition, QueryObject queryObject, ParameterList parameters, List<NamedArray> rows, string basePath, List<JsonWalkInfo> allFieldTypes, JToken dataToken, JsonDatabaseColumnDefinitionCollection fields, AdditionalResultInformation additionalInfo, string partitionCode, HashSet<string?> selectFields, string? url, string? callSafeNameOverrule)
     {
-        // The two branches count differently. The parallel branch adds one per row produced, while
-        // the sequential branch adds one per top-level token, however many rows that token yields,
-        // including none.
+        // Both branches add one per row produced.
         long rowNumberAssignedAtRetrieval = 0;
         try
         {
@@ -740,9 +738,8 @@ public abstract partial class ODataProvider : HttpBasedProvider
                         FillInPseudoColumnsDuringProcess(owner, executionOptions, sqlExecutionStep, objectDefinition, resultRowWithToken.TokenInformation, resultRowWithToken.Row, fields, additionalInfo, selectFields, callSafeNameOverrule);
 
                         rows.Add(resultRowWithToken.Row);
+                        rowNumberAssignedAtRetrieval++;
                     }
-
-                    rowNumberAssignedAtRetrieval++;
                 }
         }
         catch (Exception e)
