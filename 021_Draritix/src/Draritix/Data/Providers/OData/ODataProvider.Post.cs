@@ -312,15 +312,15 @@ public abstract partial class ODataProvider
     {
         // postValues is not checked for null, so a null dictionary makes Select throw
         // ArgumentNullException before any request is sent. Each value becomes its own block that
-        // opens with the boundary line and closes with the boundary followed by "--". The blocks
-        // are concatenated with no separator.
+        // opens with the delimiter line. The blocks are concatenated with no separator, and a single
+        // closing delimiter ending in "--" follows the last block.
         string postString =
             StringifyFormat.JoinNull(
                 string.Empty,
                 postValues
                     .Select(
                         h =>
-                            $"\n{"---------------------------DRARITIX"}\nContent-Disposition: form-data; name=\"{HttpHelper.UrlEncode(owner, executionOptions, h.Key)}\"\n\n{HttpHelper.UrlEncode(owner, executionOptions, h.Value)}\n{"---------------------------DRARITIX"}--"));
+                            $"--{"---------------------------DRARITIX"}\r\nContent-Disposition: form-data; name=\"{HttpHelper.UrlEncode(owner, executionOptions, h.Key)}\"\r\n\r\n{h.Value}\r\n")) + $"--{"---------------------------DRARITIX"}--\r\n";
 
         #region Form the message body for the request
 
@@ -466,7 +466,7 @@ public abstract partial class ODataProvider
                             defaultContentType: contentType,
                             authenticate: true,
                             preventRetryOnAuthenticationFailure: preventRetryOnAuthenticationFailure,
-                            partitionCode: null,
+                            partitionCode: partitionCode,
                             method: method,
                             callSafeNameOverrule: callSafeNameOverrule,
                             throwExceptionOnNonSuccessfulStatusCode: true,
