@@ -332,9 +332,9 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
                     accessTokenExpiresAtUtcTime = null;
                 }
 
-                // Plain string comparison: any change, including to or from null, goes through
-                // SetOAuthRefreshToken and is logged by length only.
-                if (OAuthRefreshToken != newRefreshToken)
+                // A reply without refresh_token keeps the stored one; any other change goes
+                // through SetOAuthRefreshToken and is logged by length only.
+                if (!string.IsNullOrEmpty(newRefreshToken) && OAuthRefreshToken != newRefreshToken)
                 {
                     DraritixTrace.WriteLine(
                         owner,

@@ -323,10 +323,10 @@ tokenUrl, clientId, clientSecret, null, null, authorizationCode);
                     // 10:00:00 UTC with expires_in 3600 gives 11:00:00 UTC.
                     DateTime? expiresAtUtc = expiresIn.HasValue ? startAction.AddSeconds(expiresIn.Value) : (DateTime?)null;
 
-                    // Plain string inequality, so a response without refresh_token while one is
-                    // stored counts as a change, and null is then passed to SetOAuthRefreshToken
-                    // in place of the stored value.
-                    if (OAuthRefreshToken != refreshToken)
+                    // A response without refresh_token keeps the stored value; otherwise plain
+                    // string inequality decides whether the refresh token is replaced through
+                    // SetOAuthRefreshToken.
+                    if (refreshToken != null && OAuthRefreshToken != refreshToken)
                     {
                         DraritixTrace.WriteLine(
                             owner,

@@ -285,9 +285,9 @@ namespace Draritix.Data.Providers.OData
 
                     // This runs before the access token is checked, so a response with a new
                     // refresh token but no access token still replaces the stored refresh token
-                    // before throwing. A response without refresh_token gives null here. If a
-                    // refresh token is already stored, that null differs from it and clears it.
-                    if (OAuthRefreshToken != refreshToken)
+                    // before throwing. A response without refresh_token gives null here, and the
+                    // stored refresh token is then kept.
+                    if (!string.IsNullOrEmpty(refreshToken) && OAuthRefreshToken != refreshToken)
                     {
                         DraritixTrace.WriteLine(
                             owner,
