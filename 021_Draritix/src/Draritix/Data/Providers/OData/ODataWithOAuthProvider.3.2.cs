@@ -293,10 +293,10 @@ namespace Draritix.Data.Providers.OData
                     accessToken: token,
                     refreshToken: refreshToken);
 
-                // A reply without refresh_token leaves newRefreshToken null. That differs from the
-                // non-empty stored token, so this branch runs and assigns null. The else branch
-                // runs only when the server returns the same refresh token string.
-                if (OAuthRefreshToken != newRefreshToken)
+                // A reply without refresh_token leaves newRefreshToken null, and the stored refresh
+                // token is then kept. The else branch runs when the server returns no refresh
+                // token or the same refresh token string.
+                if (!string.IsNullOrEmpty(newRefreshToken) && OAuthRefreshToken != newRefreshToken)
                 {
                     DraritixTrace.WriteLine(owner, executionOptions, $"A new {DisplayName} refresh token has been received.", code: "itgenoda561", connection: Name, dataContainerAlias: DataContainerAlias, loggingLevel: LoggingLevel.Debug, loggingTags: LoggingTags.OAuthTags);
 
