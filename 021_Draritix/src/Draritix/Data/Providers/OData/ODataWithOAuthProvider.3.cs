@@ -185,7 +185,7 @@ namespace Draritix.Data.Providers.OData
 
                 // Compared against the currently stored refresh token property, not the local copy
                 // taken from the token passed in.
-                if (OAuthRefreshToken != newRefreshToken)
+                if (!string.IsNullOrEmpty(newRefreshToken) && OAuthRefreshToken != newRefreshToken)
                 {
                     DraritixTrace.WriteLine(
                         owner, executionOptions,
