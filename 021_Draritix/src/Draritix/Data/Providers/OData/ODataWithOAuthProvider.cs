@@ -230,7 +230,7 @@ public abstract partial class ODataWithOAuthProvider : ODataProvider, ISupportsO
 
                 // Plain string equality: an identical refresh token leaves the stored one
                 // untouched.
-                if (this.OAuthRefreshToken != refreshToken)
+                if (!string.IsNullOrEmpty(refreshToken) && this.OAuthRefreshToken != refreshToken)
                 {
                   DraritixTrace.WriteLine(owner, executionOptions, $"A new {this.DisplayName} refresh token has been received.", "itgenoda561", logCallsOwnershipFormat: LoggingTags.OAuthTags, dataProvider: this.Name, dataContainerName: this.DataContainerAlias);
                   
