@@ -1626,8 +1626,8 @@ public class OdbcProvider
                       break;
 
                     case "-2":
-                      databaseDataType = "bit";
-                      invariantDataType = "boolean";
+                      databaseDataType = @"binary";
+                      invariantDataType = "byte[]";
                       break;
 
                     case "93":
