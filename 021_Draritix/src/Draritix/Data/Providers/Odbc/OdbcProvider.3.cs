@@ -592,13 +592,13 @@ public class OdbcProvider : AnsiSqlProviderBase
                                                 caseSensitive = true;
                                                 break;
 
-                                            case "-2":
                                             case "-7":
                                                 fieldTypeName = "bit";
                                                 fieldDataTypeName = "boolean";
                                                 isUnknown = false;
                                                 break;
 
+                                            case "-2":
                                             case "-3":
                                             case "-4":
                                                 fieldTypeName = "varbinary";
