@@ -527,8 +527,8 @@ namespace Draritix.Data.Providers.Odbc
                                                 break;
 
                                             case "-2":
-                                                typeName = "bit";
-                                                csharpDataType = "boolean";
+                                                typeName = "binary";
+                                                csharpDataType = "byte[]";
                                                 unknown = false;
                                                 break;
 
