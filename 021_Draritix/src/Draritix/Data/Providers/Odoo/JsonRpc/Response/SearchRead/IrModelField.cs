@@ -34,7 +34,7 @@ public class IrModelField
 
   [JsonProperty("complete_name")]
   [JsonPropertyName("complete_name")]
-  public bool? CompleteName
+  public string CompleteName
   {
     get;
     set;
