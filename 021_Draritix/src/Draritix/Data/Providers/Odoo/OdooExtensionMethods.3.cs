@@ -308,7 +308,8 @@ public static class OdooExtensionMethods
             //    raise AccessError(_("No value found for %s.%s") % (self._name, operation))
             // odoo.exceptions.AccessError: No value found for account.move.write
 
-            return;
+            headerErrorMessage = errorDataMessage;
+            break;
           // With code 200, an unlisted message gives "Odoo Server Error: <data message>", or just
           // "Odoo Server Error" when there is no data message.
           default:
