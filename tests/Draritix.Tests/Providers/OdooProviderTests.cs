@@ -57,6 +57,17 @@ public class OdooProviderTests
 
             return new QueryObject(owner, executionOptions, new SimpleFilter(owner, executionOptions, field, compareOperator, value));
         }
+
+        /// <summary>
+        /// The count of the values of the column of the table, as the aggregate of a query asks Odoo for it.
+        /// </summary>
+        internal object[] CountValues(string schemaName, string tableName, string column)
+        {
+            var table = GetDataContainerMetadata(owner, executionOptions, null).Values.Single(o => o.SchemaName == schemaName && o.TableName == tableName);
+            var field = GetFieldsForObject(owner, executionOptions, null, table.GetFullQualifiedName(owner, executionOptions, null)).Single(c => c.Name == column);
+
+            return FetchAggregatesInternal(owner, executionOptions, null, new DynamicEntityFieldCollection(owner, executionOptions, null, table), null, null, [new AggregateRequest(AggregateFunction.Count, field)]).Item2;
+        }
     }
 
     private const string Models = """{"jsonrpc":"2.0","id":1,"result":[{"id":80,"model":"res.partner","name":"Contact","info":"Partners"},{"id":81,"model":"res.company","name":"Companies"}]}""";
@@ -128,5 +139,21 @@ public class OdooProviderTests
         var refusal = Assert.Throws<Exception>(() => provider.Read("res", "partner", null));
 
         StringAssert.Contains(refusal.Message, "the partner is archived");
+    }
+
+    /// <summary>
+    /// A count of a column counts its values, not the rows: Odoo is asked for the count of the field by read_group, not
+    /// for the number of rows by search_count.
+    /// </summary>
+    [TestMethod]
+    public void ACountOfAColumnCountsItsValuesNotTheRows()
+    {
+        using var service = new LoopbackService(Server(request =>
+            request.Body.Contains("\"search_count\"") ? (200, "application/json", """{"jsonrpc":"2.0","id":1,"result":5}""")
+            : request.Body.Contains("\"read_group\"") ? (200, "application/json", """{"jsonrpc":"2.0","id":1,"result":[{"__count":5,"country_id:count":3}]}""")
+            : (200, "application/json", """{"jsonrpc":"2.0","id":1,"result":{"server_version_info":[17,0,0,"final",0]}}""")));
+        LoopbackOdooProvider provider = Open(service);
+
+        Assert.AreEqual(3L, provider.CountValues("res", "partner", "country_id").Single());
     }
 }

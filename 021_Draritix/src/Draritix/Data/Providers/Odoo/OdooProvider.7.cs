@@ -110,7 +110,7 @@ public partial class OdooProvider
 
             // A count with no column at all is answered by 'search_count', which exists on
             // every release. Without filters the domain is an empty list.
-            if (aggregateRequests.All(i => i.Function == AggregateFunction.Count))
+            if (aggregateRequests.All(i => i.Function == AggregateFunction.Count && i.Column == null))
             {
                 var count =
                     ExecuteKwForCount(owner
@@ -161,9 +161,12 @@ public partial class OdooProvider
                 switch (aggregateRequest.Function)
                 {
                     case AggregateFunction.Count:
-                        // A count mixed with other aggregates uses the group's own row count, so
-                        // the mix still takes a single call.
-                        aggregateSpecifications[index] = "__count";
+                        // A count with no column mixed with other aggregates uses the group's own
+                        // row count, and a count over a column counts its non-empty values, so the
+                        // mix still takes a single call.
+                        aggregateSpecifications[index] = aggregateRequest.Column == null
+                                                             ? "__count"
+                                                             : $"{aggregateRequest.Column.Name}:count";
                         break;
 
                     case AggregateFunction.Sum:
