@@ -687,7 +687,7 @@ namespace Draritix.Data.Providers.Freshdesk
 
               urlBuilder.Append(parameter.Name);
               urlBuilder.Append('=');
-              urlBuilder.Append(parameterValueString);
+              urlBuilder.Append(Uri.EscapeDataString(parameterValueString));
             }
           }
 
