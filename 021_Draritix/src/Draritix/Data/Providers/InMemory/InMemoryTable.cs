@@ -327,14 +327,10 @@ namespace Draritix.Data.Providers.InMemory
         }
         private Dictionary<int, List<SimpleFilter>> GetFilters(GlobalState owner, ExecutionOptions executionOptions, QueryObject queryObject, DatabaseColumnDefinitionCollection fields)
         {
-            if (queryObject?.FilterGroups != null)
+            // Top-level groups joined by OR cannot be intersected, so the read is unfiltered.
+            if (queryObject?.FilterGroups != null && queryObject.FilterGroups.All(fg => fg.LogicalOperator == LogicalOperator.And))
             {
                 var clientSideFilters = new Dictionary<int, List<SimpleFilter>>(1);
-                // Top-level groups joined by OR cannot be intersected, so the read is unfiltered.
-                if (!queryObject.FilterGroups.All(fg => fg.LogicalOperator == LogicalOperator.And))
-                {
-                    return null;
-                }
                 foreach (FilterGroup filterGroup in queryObject.FilterGroups)
                 {
                     GetServerSideFiltersRecursive(owner, executionOptions, filterGroup, fields, clientSideFilters);
