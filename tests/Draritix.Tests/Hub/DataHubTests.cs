@@ -53,6 +53,41 @@ public class DataHubTests
     }
 
     /// <summary>
+    /// SIGTERM stops a run through the signal handler that the Hub's start installs: the stop message is written and,
+    /// as the run does not stop in time (in a terminal it waits at the licence refusal's question), the process ends
+    /// with 143 within the stop budget. The Hub runs in a terminal of its own (script), its pid echoed before the exec.
+    /// </summary>
+    [TestMethod]
+    public void SigtermEndsTheRunWith143()
+    {
+        string folder = Directory.CreateTempSubdirectory("draritix-hub").FullName;
+        File.WriteAllText(Path.Combine(folder, "sample.sql"), "select * from dual\n");
+        var start = new System.Diagnostics.ProcessStartInfo("script") { RedirectStandardInput = true, RedirectStandardOutput = true };
+        foreach (string argument in new[] { "-qfec", $"echo pid $$; exec dotnet '{hub.Location}' /f:{folder}/sample.sql", "/dev/null" })
+        {
+            start.ArgumentList.Add(argument);
+        }
+
+        using var process = System.Diagnostics.Process.Start(start);
+        var printed = new System.Text.StringBuilder();
+        string pid = null;
+        for (string line; !printed.ToString().Contains("itgencun046") && (line = process.StandardOutput.ReadLine()) != null;)
+        {
+            printed.AppendLine(line);
+            pid ??= line.StartsWith("pid ") ? line[4..].Trim() : null;
+        }
+
+        var stopWatch = System.Diagnostics.Stopwatch.StartNew();
+        System.Diagnostics.Process.Start("kill", ["-TERM", pid]).WaitForExit();
+        printed.Append(process.StandardOutput.ReadToEnd());
+        process.WaitForExit();
+
+        Assert.AreEqual(143, process.ExitCode, printed.ToString());
+        StringAssert.Contains(printed.ToString(), "itgensig012");
+        Assert.IsTrue(stopWatch.ElapsedMilliseconds < 3 * ConsoleSignalHandler.STOP_BUDGET_MS, printed.ToString());
+    }
+
+    /// <summary>
     /// Behind the licence checks (the product's own test licence system installed for the test, see
     /// <see cref="Sql.StubLicence"/>), the Hub takes the steps its run takes: its utility starts and reads the arguments;
     /// it logs on to the PostgreSQL database of the settings with the steps after the log-on's own licence check
