@@ -517,12 +517,12 @@ public abstract partial class GenericProvider
   protected bool IsDataContainerMetadataLoaded { get; set; }
 
   /// <summary>
-  /// Forgets the loaded metadata, so it is loaded again on the next use.
+  /// Forgets the loaded metadata, so it is loaded again on the next use. The caches stay: they are reset when the
+  /// provider opens (<see cref="ResetCache"/>), which empties the tables of an in-memory store.
   /// </summary>
   public virtual void ForgetDataContainerMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
   {
     IsDataContainerMetadataLoaded = false;
-    ResetCache(owner, executionOptions, sqlExecutionStep);
   }
 
   /// <summary>

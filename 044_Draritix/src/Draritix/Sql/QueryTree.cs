@@ -280,6 +280,10 @@ internal abstract partial class QueryTree : DraritixSQLBaseVisitor<QueryTree>
                 return new DeleteStatementTree(owner, executionOptions, sqlExecutionStep, manager, executionEnvironment, queryPlanState)
                     .Prepare(owner, executionOptions, sqlExecutionStep, deleteStatement);
 
+            case DraritixSQL.DdlStatementContext ddlStatement:
+                return new DdlStatementTree(owner, executionOptions, sqlExecutionStep, manager, executionEnvironment, queryPlanState)
+                    .Prepare(owner, executionOptions, sqlExecutionStep, ddlStatement);
+
             default:
                 throw new DraritixSystemException(owner, executionOptions, "itgensql902", $"No tree can be created from a parse tree of type '{context.GetType().Name}'.");
         }

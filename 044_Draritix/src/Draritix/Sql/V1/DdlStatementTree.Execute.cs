@@ -377,11 +377,10 @@ internal partial class DdlStatementTree
             }
 
             var name             = TransformToExpression.GetNameFromIdentifier(owner, executionOptions, sqlExecutionStep, argument.identifier());
-            var databaseDataType = argument.sqlDataTypeExtended().GetText();
-            var dotnetDataType   = DotnetDataType.DatabaseDataTypeToDotnetDataType(owner, executionOptions, databaseDataType, null, false);
+            var dataType         = TransformToExpression.ParseDataTypeExtended(owner, executionOptions, sqlExecutionStep, manager, argument.sqlDataTypeExtended());
             var isKey            = argument.columnConstraint().Any(constraint => constraint.PRIMARY() != null);
 
-            yield return new DatabaseColumn(owner, executionOptions, position++, name, dotnetDataType, databaseDataType)
+            yield return new DatabaseColumn(owner, executionOptions, position++, name, dataType.DotnetDataType, dataType.DatabaseDataType, dataType.DataLength, precision: dataType.Precision, scale: dataType.Scale)
                          {
                              Nullable = !isKey
                          };

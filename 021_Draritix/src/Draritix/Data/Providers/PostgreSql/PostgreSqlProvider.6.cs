@@ -67,6 +67,11 @@ public partial class PostgreSqlProvider
   /// </summary>
   private static string EnsureCompatibleNameCase(string name) => name?.ToLowerInvariant();
 
+  /// <summary>
+  /// Lower case, as the catalog holds the names that are not quoted; the check after a create compares its columns so.
+  /// </summary>
+  public override DatabaseIdentifierNameCasing RecommendedIdentifierCasing => DatabaseIdentifierNameCasing.Lower;
+
   protected override string GetCurrentPartition(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IConnection pooledConnection)
   {
     return DataBasicUtility.ConvertToString(owner, executionOptions, RetrieveSimpleScalar(owner, executionOptions, sqlExecutionStep, pooledConnection, "select /* itgenpsr195 */ current_database()", null, "current_database"));
