@@ -142,6 +142,8 @@ public class DataCacheProviderTests
         dataCache.BackingProvider = "PostgreSql";
         dataCache.BackingConnectionString = PostgreSqlConnectionString;
         SetMember(dataCache, "BackingDatabaseProvider", backing);
+        // The backing connection is no data container of the connection (the step after the backing open).
+        connectionManager.UnregisterAsActiveConnectionProvider(owner, executionOptions, backing);
         Invoke(dataCache, "EnsureDataModel", owner, executionOptions, null, backing);
         Invoke(dataCache, "LoadDefinitionsFromDatabaseIntoMemory", owner, executionOptions, null);
         SetMember(dataCache, "BackingDatabaseProviderOpened", true);
@@ -244,16 +246,11 @@ public class DataCacheProviderTests
     }
 
     /// <summary>
-    /// ALTER PERSISTENT CACHE parses into the DDL statement of the cache, and its execution (behind the engine's licence
-    /// check of a statement's rows, itgenfrt026) reaches the step of the data cache, which looks for the data cache of the
-    /// connection: a connection without one refuses the statement with the engine's message for it.
+    /// The DDL statement tree of a statement of the engine, prepared on the connection manager.
     /// </summary>
-    [TestMethod]
-    public void AlterPersistentCacheReachesTheDataCacheStep()
+    private static (Type, object) PrepareDdlStatement(ConnectionManager connectionManager, string sql)
     {
-        ConnectionManager connectionManager = CreateConnectionManager();
-        connectionManager.RegisterAsActiveConnectionProvider(owner, executionOptions, OpenPostgreSql(connectionManager, "db"));
-        var batch = (Draritix.Sql.DraritixSQL.SqlBatchContext)connectionManager.SqlEngine.GetParseTrees(owner, executionOptions, "alter persistent cache load")[0];
+        var batch = (Draritix.Sql.DraritixSQL.SqlBatchContext)connectionManager.SqlEngine.GetParseTrees(owner, executionOptions, sql)[0];
         var ddl = batch.sqlOrPSqlStatement()[0].sqlStatement().ddlStatement();
 
         Type treeType = typeof(ConnectionManager).Assembly.GetType("Draritix.Sql.V1.DdlStatementTree", true)!;
@@ -264,11 +261,53 @@ public class DataCacheProviderTests
         object tree = constructor.Invoke([owner, executionOptions, null, connectionManager, environment, Activator.CreateInstance(constructor.GetParameters()[5].ParameterType)]);
         treeType.GetMethods().First(m => m.Name == "Prepare" && m.GetParameters().Length == 4).Invoke(tree, [owner, executionOptions, null, ddl]);
 
+        return (treeType, tree);
+    }
+
+    /// <summary>
+    /// ALTER PERSISTENT CACHE parses into the DDL statement of the cache, and its execution (behind the engine's licence
+    /// check of a statement's rows, itgenfrt026) reaches the step of the data cache, which looks for the data cache of the
+    /// connection: a connection without one refuses the statement with the engine's message for it.
+    /// </summary>
+    [TestMethod]
+    public void AlterPersistentCacheReachesTheDataCacheStep()
+    {
+        ConnectionManager connectionManager = CreateConnectionManager();
+        connectionManager.RegisterAsActiveConnectionProvider(owner, executionOptions, OpenPostgreSql(connectionManager, "db"));
+        (Type treeType, object tree) = PrepareDdlStatement(connectionManager, "alter persistent cache load");
+
         var rows = (IAsyncEnumerable<ISparseArray>)treeType.GetMethod("EvaluateCacheAlter", BindingFlags.NonPublic | BindingFlags.Instance)!
             .Invoke(tree, [owner, executionOptions, null, null, executionOptions.GetSparseArrayObjectPool()])!;
         var ex = Assert.ThrowsExactly<DraritixSqlException>(() => rows.GetAsyncEnumerator().MoveNextAsync().AsTask().GetAwaiter().GetResult());
 
         Assert.AreEqual("AlterPersistentCacheLoadStatement", treeType.GetProperty("SubAction", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(tree)!.ToString());
         Assert.AreEqual("itgensql092", ex.MessageCode);
+    }
+
+    /// <summary>
+    /// ALTER PERSISTENT CACHE TABLE ... REFRESH FORCE reads a loaded table's source again: the statement's values are
+    /// handed to the data cache's refresh as its execution hands them after the licence checks (the engine's of a
+    /// statement's rows, itgenfrt026, and the data cache's, itgenlic649), and the refresh loads the partition into a new
+    /// ready version, so the next select gives the row changed at the source.
+    /// </summary>
+    [TestMethod]
+    public void RefreshesTheLoadedPartitionOfATable()
+    {
+        DropDataModel();
+        RunOnPostgreSql("drop table if exists cached_source_rows; create table cached_source_rows (id integer primary key, name text not null); insert into cached_source_rows values (1, 'Ann'), (2, 'Bob')");
+        ConnectionManager connectionManager = CreateConnectionManager();
+        PostgreSql source = OpenPostgreSql(connectionManager, "src");
+        DataCacheProvider dataCache = OpenDataCacheWithItsDataModel(connectionManager, OpenPostgreSql(connectionManager, "dcbacking"));
+        SelectThroughTheDataCache(connectionManager, source, "cached_source_rows");
+        RunOnPostgreSql("update cached_source_rows set name = 'Bea' where id = 2");
+        (Type treeType, object tree) = PrepareDdlStatement(connectionManager, "alter persistent cache table cached_source_rows@src refresh force");
+        object? Value(string name) => treeType.GetProperty(name, BindingFlags.NonPublic | BindingFlags.Instance) is { } property ? property.GetValue(tree) : treeType.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(tree);
+
+        long refreshed = dataCache.RefreshTable(owner, executionOptions, null, connectionManager, (bool)Value("IncludeObsoleteTablePartitionVersionsOnly")!, (string)Value("FullTableName")!, (string)Value("DataContainerAlias")!,
+            (SetPartitionMode)Value("PartitionMode")!, (string?)Value("PartitionCode"), (int?)Value("Parallel"), (DcUpdateStrategy)Value("updateStrategy")!, (long?)Value("readyVersionMinimumFreshnessAgeMs"));
+
+        Assert.AreEqual(1L, refreshed);
+        Assert.AreEqual("1 O 2;2 R 2", QueryPostgreSql("select string_agg(version || ' ' || state || ' ' || count_rows, ';' order by version) from dc_table_partition_versions"));
+        Assert.AreEqual("1 Ann;2 Bea", SelectThroughTheDataCache(connectionManager, source, "cached_source_rows"));
     }
 }

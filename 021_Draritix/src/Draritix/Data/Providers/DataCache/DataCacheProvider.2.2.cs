@@ -268,6 +268,9 @@ namespace Draritix.Data.Providers.DataCache
                       // they fire even when Open fails.
                       IncreaseStatistic(owner, executionOptions, sqlExecutionStep, "count-backing-open", 1);
 
+                      // The backing connection serves the cache alone: Open registered it beside the
+                      // connection's data containers, where a refresh would take it for a source.
+                      Manager.UnregisterAsActiveConnectionProvider(owner, executionOptions, connectionProvider);
                       Manager.RegisterAsActiveConnectionProvider(owner, executionOptions, masterProvider);
 
                       // The event uses the anonymized connection string as its natural key, so the

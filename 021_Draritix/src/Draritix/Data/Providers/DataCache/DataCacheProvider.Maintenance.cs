@@ -215,6 +215,14 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         result = tableStructuresDefinitionTablePartitionVersions.Single();
 
         result.SetTablePartition(dcTablePartition);
+
+        // A version above the last one issued raises it on the table partition's row, which a
+        // refresh numbers its next version from.
+        if (!(result.Version <= dcTablePartition.VersionLastIssued))
+        {
+          ChangeVersionLast(owner, executionOptions, sqlExecutionStep, result);
+        }
+
         // Cached counts are cleared for the new version object before it becomes visible in
         // memory.
         ClearCountsCache(owner, executionOptions, sqlExecutionStep, result);
