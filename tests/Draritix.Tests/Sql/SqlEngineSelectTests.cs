@@ -188,4 +188,37 @@ public class SqlEngineSelectTests
         Assert.AreEqual("itgendut002", typeError.MessageCode);
         StringAssert.Contains(typeError.Message, "ten");
     }
+
+    /// <summary>
+    /// A table created with a column of a length is in the database with that column, after the check of the provider
+    /// that the table is there (itgenase097, whose columns the database holds in lower case); a table created as a
+    /// select holds the selected row; both are dropped.
+    /// </summary>
+    [TestMethod]
+    public void CreateSelectAndDropTablesInTheDatabase()
+    {
+        Draritix.Tests.Providers.SqlDatabaseProviderTests.RunOnPostgreSql("drop table if exists probe_u; drop table if exists probe_v");
+        object Scalar(string sql)
+        {
+            using var connection = new NpgsqlConnection(PostgreSqlConnectionString);
+            connection.Open();
+            using var command = new NpgsqlCommand(sql, connection);
+
+            return command.ExecuteScalar();
+        }
+
+        try
+        {
+            Assert.AreEqual("0", Rows(Select("create table probe_u@pa (a int, c varchar(10))").Rows));
+            Assert.AreEqual("1", Rows(Select("create table probe_v@pa as select 1 a from dual@datadictionary").Rows));
+            Assert.AreEqual("varchar 10", Scalar("select udt_name || ' ' || character_maximum_length from information_schema.columns where table_name = 'probe_u' and column_name = 'c'"));
+            Assert.AreEqual("1", Rows(Select("select a from probe_v@pa").Rows));
+            Assert.AreEqual("1;1", Rows(Select("drop table probe_u@pa").Rows) + ";" + Rows(Select("drop table probe_v@pa").Rows));
+            Assert.AreEqual(0L, Scalar("select count(*) from pg_class where relname in ('probe_u', 'probe_v')"));
+        }
+        finally
+        {
+            Draritix.Tests.Providers.SqlDatabaseProviderTests.RunOnPostgreSql("drop table if exists probe_u; drop table if exists probe_v; drop sequence if exists probe_u_seq, probe_v_seq");
+        }
+    }
 }
