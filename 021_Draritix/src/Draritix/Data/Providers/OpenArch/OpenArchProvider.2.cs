@@ -1154,10 +1154,10 @@ public partial class OpenArchProvider: JsonProviderFromHttpBase
             parameterList.Add(owner, executionOptions, "eventplace", "string", isRequired: false);
             parameterList.Add(owner, executionOptions, "eventyearstart", "int32", isRequired: false);
             parameterList.Add(owner, executionOptions, "eventyearend", "int32", isRequired: false);
-            // This filter is declared as int32, while the breakdown function declares a parameter
-            // of the same name as a string. Values are passed with the declared type of each
+            // This filter is declared as a string, like the parameter of the same name in the
+            // breakdown function. Values are passed with the declared type of each
             // function.
-            parameterList.Add(owner, executionOptions, "eventtype", "int32", isRequired: false);
+            parameterList.Add(owner, executionOptions, "eventtype", "string", isRequired: false);
             parameterList.Add(owner, executionOptions, "number_show", "int32", isRequired: false);
             parameterList.Add(owner, executionOptions, "lang", "string", isRequired: false);
 
