@@ -26,6 +26,7 @@ public sealed class DeletedDocumentsIndex
     private readonly string? storePath;
 
     private readonly object gate = new();
+    private readonly StringBuilder pending = new();
     private readonly Dictionary<string, DocumentGegevens> details = new(StringComparer.Ordinal);
     private readonly Dictionary<string, DeletedDocument> records = new(StringComparer.Ordinal);
     private long cursor;
@@ -143,17 +144,20 @@ public sealed class DeletedDocumentsIndex
     private void Append(StringBuilder lines)
     {
         // Without a store path the index lives only in memory, and an empty batch writes nothing.
-        if (storePath is null || lines.Length == 0)
+        if (storePath is null || (lines.Length == 0 && pending.Length == 0))
         {
             return;
         }
 
+        pending.Append(lines);
+
         try
         {
             Directory.CreateDirectory(Path.GetDirectoryName(storePath)!);
-            // Write failures are swallowed. The in-memory state has then moved on, but the log has
-            // not, so after a restart the feed is read again from the last cursor on disk.
-            File.AppendAllText(storePath, lines.ToString(), new UTF8Encoding(false));
+            // Lines that fail to write are kept and written first on the next append, so a later
+            // cursor line never lands in the log ahead of them.
+            File.AppendAllText(storePath, pending.ToString(), new UTF8Encoding(false));
+            pending.Clear();
         }
         catch (IOException) { }
         catch (UnauthorizedAccessException) { }
