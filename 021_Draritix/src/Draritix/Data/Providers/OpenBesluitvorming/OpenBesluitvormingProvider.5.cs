@@ -713,7 +713,8 @@ namespace Draritix.Data.Providers.OpenBesluitvorming
             {
                 List<FileTreeItem> list = ResolveItemSizes(owner, executionOptions, path, items);
 
-                // This only adds the path; a path is taken off the pending set through SetPending.
+                // ResolveItemSizes has taken the path off when every size is known; an incomplete
+                // read puts it back.
                 if (!isComplete)
                 {
                     incompleteSources.Add(path);
