@@ -316,13 +316,14 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
         }
       }
 
-      // Every partition built is passed on as a code, in catalog order.
+      // Every selected partition is passed on as a code, in catalog order.
       List<string> selectedPartitionCodesLocal
         = new List<string>(partitions.Count);
 
       foreach (Partition partition in partitions)
       {
-        selectedPartitionCodesLocal.Add(partition.Code);
+        if (SelectedPartitionCodes == null || Array.IndexOf(SelectedPartitionCodes, partition.Code) >= 0)
+          selectedPartitionCodesLocal.Add(partition.Code);
       }
 
       PartitionInfo partitionInfo
