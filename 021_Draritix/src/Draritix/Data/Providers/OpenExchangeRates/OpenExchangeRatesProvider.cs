@@ -1,3 +1,5 @@
+using System.Globalization;
+
 using Draritix.Basics;
 
 using Draritix.Data.Providers.OData;
@@ -86,7 +88,7 @@ public partial class OpenExchangeRatesProvider
             fullServiceUrl =
                 fullServiceUrl.Replace(
                   $"{{{parameter.Name}}}",
-                  ((DateTime)dateValue).ToString("yyyy-MM-ddTHH:mm:00Z")
+                  ((DateTime)dateValue).ToString("yyyy-MM-ddTHH:mm:00Z", CultureInfo.InvariantCulture)
                 );
           }
           else
@@ -94,7 +96,7 @@ public partial class OpenExchangeRatesProvider
             fullServiceUrl =
                 fullServiceUrl.Replace(
                   $"{{{parameter.Name}}}",
-                  ((DateTime)dateValue).ToString("yyyy-MM-dd")
+                  ((DateTime)dateValue).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)
                 );
           }
         }
