@@ -317,7 +317,7 @@ namespace Draritix.Data.Providers.Oracle
                 // cleared when neither flag is set.
                 clientInfo = clientInfo?.CutOutWithEllipsis(64);
                 oracleDbConnection.ClientInfo = clientInfo;
-                oracleDbConnection.InfoMessage += HandleOracleInfoMessage;
+                oracleDbConnection.InfoMessage += HandleInfoMessage;
 
                 using (var setStateCommand = oracleDbConnection.CreateCommand())
                 {
