@@ -72,10 +72,10 @@ public partial class OracleCoreProvider : AnsiSqlProviderBase
         }
 
         // Compares against the reported scale, not the adjusted one, so a scale above the
-        // precision is capped to the precision. For example, precision 10 with scale 127 becomes
-        // scale 10, and precision 5 with scale 8 becomes scale 5. This cap can also replace the
+        // precision is capped to the precision, unless the scale was cleared as unspecified.
+        // For example, precision 5 with scale 8 becomes scale 5. This cap can also replace the
         // zero scale set for integer types.
-        if (precision != null && precision < originalScale)
+        if (precision != null && scale != null && precision < originalScale)
         {
             scale = precision;
         }
