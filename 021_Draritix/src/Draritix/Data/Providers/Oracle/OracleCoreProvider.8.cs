@@ -195,19 +195,24 @@ public partial class OracleCoreProvider
     }
 
     string alterColumnDdl;
+    string alterColumnNullabilityDdl;
     // For clob and blob columns, the modify only restates null or not null. For any other type,
-    // the full nullable column DDL is reused.
+    // the full nullable column DDL is reused, which leaves the nullability as it is; where the
+    // nullability is wrong, it also states null or not null as specified.
     if ((databaseDataTypeInDdlStatement == "clob") || (databaseDataTypeInDdlStatement == "blob"))
     {
       alterColumnDdl = $"{(columnSpecification.Nullable ? null : "not ")}null";
+      alterColumnNullabilityDdl = alterColumnDdl;
     }
     else
     {
       alterColumnDdl = addNullableColumnDdl;
+      alterColumnNullabilityDdl = $"{addNullableColumnDdl} {(columnSpecification.Nullable ? null : "not ")}null";
     }
 
     var alterTableModifyDdl = $"alter /* itgenora752 */ table {escapedTableName} modify {escapedColumnName} {alterColumnDdl}";
     var alterTableModifySql = ValueAsSqlValue(owner, executionOptions, alterTableModifyDdl, "varchar2");
+    var alterTableModifyNullabilitySql = ValueAsSqlValue(owner, executionOptions, $"alter /* itgenora752 */ table {escapedTableName} modify {escapedColumnName} {alterColumnNullabilityDdl}", "varchar2");
 
     // The migration rule takes precedence over the default rule. The value is placed unquoted as a
     // SQL expression. If both are empty, no update is emitted at all.
@@ -324,10 +329,11 @@ begin");
 
     if (columnSpecification.MaximumLengthCharacters is not null)
     {
-      // Character length is not checked for LOB columns.
+      // Character length is not checked for LOB columns. A raw column has no character length,
+      // so its length in bytes is checked.
       if (databaseDataTypeInDdlStatement is not "clob" and not "blob")
       {
-        builder.AppendLine($"      and    tcn.char_length  >= {columnSpecification.MaximumLengthCharacters}");
+        builder.AppendLine($"      and    tcn.{(databaseDataTypeInDdlStatement.StartsWith("raw") ? "data" : "char")}_length  >= {columnSpecification.MaximumLengthCharacters}");
       }
     }
 
@@ -367,7 +373,7 @@ begin");
       builder.AppendLine($"      execute immediate {updateSetMissingSql};");
     }
 
-    builder.AppendLine($"      execute immediate {alterTableModifySql};");
+    builder.AppendLine($"      execute immediate {alterTableModifyNullabilitySql};");
     builder.AppendLine("    elsif not l_column_data_type_correct");
     builder.AppendLine("    then");
     builder.AppendLine($"      execute immediate {alterTableModifySql};");
@@ -379,7 +385,7 @@ begin");
       builder.AppendLine($"      execute immediate {updateSetMissingSql};");
     }
 
-    builder.AppendLine($"      execute immediate {alterTableModifySql};");
+    builder.AppendLine($"      execute immediate {alterTableModifyNullabilitySql};");
     builder.AppendLine("    end if;");
     builder.AppendLine("  end if;");
 
