@@ -11,7 +11,7 @@ namespace Draritix.Data.Providers.Oracle;
 /// <summary>
 /// Analysis of exceptions raised by the Oracle driver, accessed without a compile-time reference.
 /// </summary>
-public static class OracleErrorUtility
+public static partial class OracleErrorUtility
 {
     /// <summary>
     /// Per-row failures reported in the <c>OracleException.Errors</c> of an array-bind DML statement (ORA-24381).
