@@ -466,8 +466,13 @@ public partial class PostgreSqlProvider
     var sqlAddColumnWithNullable =
       string.IsNullOrEmpty(sqlAddColumnWithNullableDraft) ? null : ValueAsSqlValue(owner, executionOptions, sqlAddColumnWithNullableDraft, "varchar2");
 
+    // PostgreSQL does not accept the integers 0 and 1 as a boolean value, so they are written as
+    // false and true.
+    var defaultRule =
+      column.DotnetDataType == "boolean" ? column.DefaultRule switch {"0" => "false", "1" => "true", _ => column.DefaultRule} : column.DefaultRule;
+
     var sqlAddDefaultConstraintDraft =
-      string.IsNullOrEmpty(column.DefaultRule) ? null : $"alter /* {"itgenpsr050"} */ table {escapedTableName} alter {escapedColumnName} set default {column.DefaultRule}";
+      string.IsNullOrEmpty(column.DefaultRule) ? null : $"alter /* {"itgenpsr050"} */ table {escapedTableName} alter {escapedColumnName} set default {defaultRule}";
 
     var sqlAddDefaultConstraint =
       string.IsNullOrEmpty(sqlAddDefaultConstraintDraft) ? null : ValueAsSqlValue(owner, executionOptions, sqlAddDefaultConstraintDraft, "varchar2");
@@ -488,7 +493,7 @@ public partial class PostgreSqlProvider
     // Without a migration rule, the default rule also fills existing nulls.
     var migrationRule = !string.IsNullOrEmpty(column.MigrationRule)
       ? column.MigrationRule
-      : column.DefaultRule;
+      : defaultRule;
 
     // Expected to be the same on all DMBSes.
     var sqlModifyMigrationRuleAfterColumnCreationDraft = $"update /* {"itgenpsr046"} */ {escapedTableName} set {escapedColumnName} = {migrationRule} where {escapedColumnName} is null";
