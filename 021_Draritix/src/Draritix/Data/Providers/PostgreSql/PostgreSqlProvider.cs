@@ -129,9 +129,10 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
             else
             {
                 columnsOfTable.Add(columnName);
+                continue;
             }
 
-            // Counts key columns, not tables. A table with a three-column key adds three.
+            // Counts tables, not key columns. A table with a three-column key adds one.
             primaryKeyColumnCount++;
         }
 
@@ -345,7 +346,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
                 exceptions.Add(missingTablesException);
             }
 
-            // Reported when there are more key column rows than tables and views loaded together.
+            // Reported when there are more tables with a primary key than tables and views loaded together.
             if (primaryKeyColumnCount > tableCount + viewCount)
             {
                 Exception countException = new DraritixSqlException(owner, executionOptions, "itgenpsr061", StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psr061_user_message_par3"), primaryKeyColumnCount, tableCount, viewCount), StringifyFormat.FormatSafe(Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_psr061_hint_par1"), checkDataDictionaryTableColumnsCompletenessVariable));
