@@ -555,7 +555,7 @@ public partial class PostmanProvider : HttpBasedProvider
         // and a text rather than thrown, so one bad source does not hide the others.
         if (fef == null)
         {
-            fef = new Dictionary<string, (PostmanCollection postmanCollection, string errorMessageCode, string errorMessageText)>();
+            var collections = new Dictionary<string, (PostmanCollection postmanCollection, string errorMessageCode, string errorMessageText)>();
 
             string[] directories = fed;
             List<(string header, string body)> postmanHeadLines = new List<(string header, string body)>();
@@ -631,7 +631,7 @@ public partial class PostmanProvider : HttpBasedProvider
                         // entry. A file found through two overlapping directories, such as a
                         // parent and its subfolder, therefore appears only once, with the last
                         // read kept.
-                        fef[filePath] = (postmanCollection, errorMessageCode, errorMessageText);
+                        collections[filePath] = (postmanCollection, errorMessageCode, errorMessageText);
                     }
                 }
 
@@ -712,11 +712,13 @@ public partial class PostmanProvider : HttpBasedProvider
                     // Keys are the URLs as given. A URL listed twice is downloaded twice and the
                     // last result replaces the first, and a URL equal to a file path replaces that
                     // file's entry.
-                    fef[url] = (postmanCollection, errorMessageCode, errorMessageText);
+                    collections[url] = (postmanCollection, errorMessageCode, errorMessageText);
                 }
 
                 DraritixTrace.WriteLine(owner, executionOptions, $"Processed {urls.Length:N0} URLs.", "itgenpmn016", dataContainerAlias: DataContainerAlias, yieldedRows: postmanHeadLines.Count, providerName: Name);
             }
+
+            fef = collections;
         }
     }
 
