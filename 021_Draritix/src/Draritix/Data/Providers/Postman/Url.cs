@@ -103,7 +103,7 @@ namespace Draritix.Data.Providers.Postman
             // An empty array keeps the default host of "localhost".
             if (Host is { } &&
                 Host.Any())
-                result.Host = StringifyFormat.JoinNull("/", Host);
+                result.Host = StringifyFormat.JoinNull(".", Host);
 
             // UriBuilder rejects a scheme name that is not valid by throwing ArgumentException, so
             // an odd Protocol value makes ToString throw.
