@@ -438,7 +438,8 @@ namespace Draritix.Data.Providers.Simplicate
 
             // The id is read from data.id and otherwise from data itself. The insert always
             // reports one record, with the response serialized without indentation.
-            var resultId = responseToken?[DataKey]?[IdKey]?.Value<string>() ?? responseToken?[DataKey]?.Value<string>();
+            var dataToken = responseToken?[DataKey];
+            var resultId = dataToken is JObject dataObject ? (dataObject[IdKey] as JValue)?.Value<string>() : (dataToken as JValue)?.Value<string>();
 
             return (ActionResultStatus.Successful, new InsertResponse(resultId, 1L, responseToken?.ToString(Newtonsoft.Json.Formatting.None)));
         }
