@@ -469,9 +469,9 @@ namespace Draritix.Data.Providers.Snelstart
                         completePart = "$filter=";
                         // The doubled braces are format escapes. string.Format turns each "{{{{"
                         // into "{{", so the text keeps a literal "{{VALUE}}" placeholder for later
-                        // substitution. With Value "5" and Value2 "9" this gives "(5 <= {{VALUE}})
-                        // and ({{VALUE}} <= 9)".
-                        filterPart.Append(string.Format(@"({0} <= {{{{VALUE}}}}) and ({{{{VALUE}}}} <= {1})", filter.Value, filter.Value2));
+                        // substitution. With Value "5" and Value2 "9" this gives "(5 le {{VALUE}})
+                        // and ({{VALUE}} le 9)".
+                        filterPart.Append(string.Format(@"({0} le {{{{VALUE}}}}) and ({{{{VALUE}}}} le {1})", filter.Value, filter.Value2));
                       break;
                     case CompareOperator.Equals:
                       // Equal is the only handled operator that leaves completePart unset. Its
@@ -554,8 +554,9 @@ namespace Draritix.Data.Providers.Snelstart
         SimpleFilter simpleFilter = queryObject.GetAllFilters().SingleOrDefault();
 
         // The field name must match the primary key field, ignoring case. A filter without a field
-        // counts as a mismatch. Only the field is checked here, not the operator.
+        // counts as a mismatch. The operator must be an equal comparison.
         if (simpleFilter == null ||
+            simpleFilter.CompareOperator != CompareOperator.Equals ||
             !string.Equals(simpleFilter.Field?.Name, objectDefinition.PrimaryKeyField, StringComparison.OrdinalIgnoreCase))
         {
           throw new DraritixSystemException(owner, executionOptions, "Missing condition for update", "UPDATE requires an equal comparison to the Id");
@@ -563,7 +564,7 @@ namespace Draritix.Data.Providers.Snelstart
 
         object idToDelete = simpleFilter.Value;
 
-        string suffix = string.Format("({0})", idToDelete);
+        string suffix = string.Format("{0}", idToDelete);
 
         // A slash is added only when missing, so a base that already ends in "/" does not get a
         // double slash.
@@ -588,6 +589,7 @@ namespace Draritix.Data.Providers.Snelstart
         SimpleFilter simpleFilter = queryObject.GetAllFilters().SingleOrDefault();
 
         if (simpleFilter == null ||
+            simpleFilter.CompareOperator != CompareOperator.Equals ||
             !string.Equals(simpleFilter.Field?.Name, objectDefinition.PrimaryKeyField, StringComparison.OrdinalIgnoreCase))
         {
           throw new DraritixSystemException(owner, executionOptions, "Missing condition for deletes", "DELETE requires an equal comparison to the Id");
