@@ -431,7 +431,7 @@ namespace Draritix.Data.Providers.Soap
             var oauthEndpoint = GetOAuthAuthenticationEndpoint(owner, executionOptions, sqlExecutionStep, apiUrl, connectionAttributes);
 
             // An empty token URL is normalized to null, so callers only need to test for null.
-            if (!string.IsNullOrEmpty(oauthEndpoint.TokenUrl))
+            if (!string.IsNullOrEmpty(oauthEndpoint?.TokenUrl))
             {
                 return oauthEndpoint.TokenUrl;
             }
