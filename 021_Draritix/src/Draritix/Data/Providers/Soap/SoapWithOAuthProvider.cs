@@ -428,9 +428,9 @@ public abstract partial class SoapWithOAuthProvider
 
     // An empty token URL becomes null, so callers only need to test for null.
     var result =
-      string.IsNullOrEmpty(oAuthAuthenticationEndpoint.TokenUrl)
+      string.IsNullOrEmpty(oAuthAuthenticationEndpoint?.TokenUrl)
         ? null
-        : oAuthAuthenticationEndpoint.TokenUrl;
+        : oAuthAuthenticationEndpoint?.TokenUrl;
 
     return result;
   }
