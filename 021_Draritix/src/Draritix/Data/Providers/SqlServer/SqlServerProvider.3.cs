@@ -159,11 +159,12 @@ public partial class SqlServerProvider
       stringBuilder.AppendLineWindows(ddl);
     }
 
-    // The script is built before the locks are taken. The table lock is taken before the column
-    // lock, and any caller holding both must use the same order to avoid deadlock.
-    using (KeyedLock.Enter(DdlLockPrefix + standardizedTableName))
+    // The script is built before the locks are taken. The table and column locks are taken in
+    // ordinal order of their keys, and any caller holding both must use the same order to avoid
+    // deadlock.
+    using (KeyedLock.Enter(DdlLockPrefix + (string.CompareOrdinal(standardizedTableName, standardizedColumnName) <= 0 ? standardizedTableName : standardizedColumnName)))
     {
-      using (KeyedLock.Enter(DdlLockPrefix + standardizedColumnName))
+      using (KeyedLock.Enter(DdlLockPrefix + (string.CompareOrdinal(standardizedTableName, standardizedColumnName) <= 0 ? standardizedColumnName : standardizedTableName)))
       {
         try
         {
@@ -207,13 +208,13 @@ public partial class SqlServerProvider
       GetStandardizedIdentifier(owner, executionOptions, nonStandardizedTableName, true);
 
     string standardizedEscapedNonQualifiedTableName =
-      GetStandardizedIdentifier(owner, executionOptions, standardizedNonQualifiedTableName, true);
+      GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, standardizedNonQualifiedTableName, false);
 
     var nonStandardizedIndexName =
       index.Name;
 
     string standardizedEscapedName =
-      GetStandardizedIdentifier(owner, executionOptions, nonStandardizedIndexName, true);
+      GetEscapedIdentifier(owner, executionOptions, sqlExecutionStep, GetStandardizedIdentifier(owner, executionOptions, nonStandardizedIndexName, true), false);
 
     string standardizedName =
       GetStandardizedIdentifier(owner, executionOptions, nonStandardizedIndexName, true);
@@ -414,7 +415,7 @@ public partial class SqlServerProvider
     ddl.AppendLineWindows($"      )");
     ddl.AppendLineWindows($"    begin");
 
-    if (!string.IsNullOrEmpty(migrationRule))
+    if (!column.Nullable && !string.IsNullOrEmpty(migrationRule))
     {
       // Rows that are still null are filled before the alter, so that switching the column to not
       // null does not fail on them.
