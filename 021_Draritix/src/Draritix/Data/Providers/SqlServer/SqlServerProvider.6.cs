@@ -258,7 +258,7 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
           owner,
           executionOptions,
           sqlExecutionStep,
-          nonStandardTableName);
+          standardizedTableName);
 
       // Quotes are doubled inside the object_id literal. For example, O'Brien becomes 'O''Brien'.
       // The 'U' type makes the check match user tables only, so a view with the same name is never
@@ -530,12 +530,13 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
     string sql =
       sql0.ToString();
 
-    // The table lock is taken before the column lock and released in reverse order. The column key
-    // holds only the column name, so dropping a column of that name in any other table waits too.
+    // The table and column locks are taken in ordinal order of their keys and released in reverse
+    // order. The column key holds only the column name, so dropping a column of that name in any
+    // other table waits too.
     using (KeyedLock.Enter(
-      DdlLockPrefix + standardizedTableName))
+      DdlLockPrefix + (string.CompareOrdinal(standardizedTableName, standardizedColumnName) <= 0 ? standardizedTableName : standardizedColumnName)))
     using (KeyedLock.Enter(
-      DdlLockPrefix + standardizedColumnName))
+      DdlLockPrefix + (string.CompareOrdinal(standardizedTableName, standardizedColumnName) <= 0 ? standardizedColumnName : standardizedTableName)))
       try
       {
         return
