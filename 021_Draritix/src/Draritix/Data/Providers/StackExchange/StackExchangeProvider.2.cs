@@ -100,7 +100,7 @@ namespace Draritix.Data.Providers.StackExchange
                 sqlColumnAlias,
                 singularTypeIdentifier,
                 GetFieldName(fieldPrefix, "reputation"),
-                "string",
+                "int32",
                 true,
                 description: null,
                 defaultValue: null,
