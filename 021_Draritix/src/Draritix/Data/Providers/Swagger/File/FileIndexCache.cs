@@ -615,7 +615,19 @@ public static class FileIndexCache
 		// The first ordinal is counted from files.bin itself, not taken from meta.bin.
 		int renderedCount = CountEntries(Path.Combine(directory, "files.bin"));
 		var persistedColumns = new List<string>(columns);
-		int appended = WriteEntries(owner, executionOptions, directory, bytes, renderedCount, persistedColumns);
+		int appended;
+
+		try
+		{
+			appended = WriteEntries(owner, executionOptions, directory, bytes, renderedCount, persistedColumns);
+		}
+		catch
+		{
+			// Entries may already have been appended in part; without meta.bin the directory counts
+			// as incomplete, so a later load renders it again.
+			System.IO.File.Delete(Path.Combine(directory, "meta.bin"));
+			throw;
+		}
 
 		if (appended < 0)
 		{
