@@ -132,14 +132,22 @@ public sealed class FileIndexColumns : IEnumerable<KeyValuePair<string, FileInde
 
         // Materialized members are checked first. A name is moved out of _rawRanges when parsed,
         // so each name sits in only one dictionary and Count can add both.
-        if (_members?.TryGetValue(columnName, out var materialized) == true)
-        {
-            statistics = materialized;
+        ReadOnlyMemory<byte> raw = default;
+        bool hasRaw;
 
-            return true;
+        lock (_sync)
+        {
+            if (_members?.TryGetValue(columnName, out var materialized) == true)
+            {
+                statistics = materialized;
+
+                return true;
+            }
+
+            hasRaw = _rawRanges?.TryGetValue(columnName, out raw) == true;
         }
 
-        if (_rawRanges?.TryGetValue(columnName, out var raw) == true)
+        if (hasRaw)
         {
             FileIndexColumnStatistics? column;
 
@@ -158,7 +166,7 @@ public sealed class FileIndexColumns : IEnumerable<KeyValuePair<string, FileInde
             {
                 // Removed even when parsing fails or yields null, so a bad column is parsed only
                 // once and is reported as absent afterwards.
-                _rawRanges.Remove(columnName);
+                _rawRanges?.Remove(columnName);
 
                 if (column is not null)
                 {
