@@ -562,14 +562,9 @@ public static class FileIndexManifest
             // The offset is relative to this line, since the reader spans only it.
             int columnsStart = checked((int) reader.TokenStartIndex);
 
-            // The end of the object is found by scanning back from the end of the line for the
-            // closing brace.
-            ReadOnlySpan<byte> lineSpan = line.Span;
-            int columnsEnd = lineSpan.Length;
-
-            while (columnsEnd > columnsStart && lineSpan[columnsEnd - 1] != (byte) '}') {
-              columnsEnd--;
-            }
+            // The end of the object is found by skipping to its own matching closing brace.
+            reader.Skip();
+            int columnsEnd = checked((int) reader.TokenStartIndex) + 1;
 
             if (columnsEnd <= columnsStart) {
               return null;
