@@ -590,7 +590,7 @@ namespace Draritix.Data.Providers.Swagger.File
             var firstResponse =
                 operation.Operation.Responses
                     .Where(i => i.Key.StartsWith("2"))
-                    .OrderBy(i => Convert.ToInt32(i.Key))
+                    .OrderBy(i => int.TryParse(i.Key, out var code) ? code : int.MaxValue)
                     .FirstOrDefault();
 
             if (!string.IsNullOrEmpty(firstResponse.Key) && firstResponse.Value != null)
