@@ -295,7 +295,7 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
             operation.Operation
                 .Responses
                 .Where(i => i.Key.StartsWith("2"))
-                .OrderBy(i => Convert.ToInt32(i.Key))
+                .OrderBy(i => int.TryParse(i.Key, out var code) ? code : int.MaxValue)
                 .FirstOrDefault();
 
         if (!string.IsNullOrEmpty(successResponse.Key) && successResponse.Value != null)
