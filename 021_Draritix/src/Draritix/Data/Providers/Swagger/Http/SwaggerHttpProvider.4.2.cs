@@ -163,6 +163,8 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
                                             .Select(i => i.Name)
                                             .ToArray();
 
+                if (missingParameters.Length > 0)
+                {
                 throw new DraritixSqlException(
                           owner
                         , executionOptions
@@ -182,6 +184,7 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
                         , null
                         , partitionCode
                     );
+                }
             }
         }
 
@@ -495,9 +498,9 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
 
                 byte[]? resultAnswerByteArray;
 
-                // Exactly one of resultAnswer and resultAnswerByteArray is set per page, chosen by
-                // producesBinaryDocument.
-                if (producesBinaryDocument)
+                // Exactly one of resultAnswer and resultAnswerByteArray is set per page: the bytes
+                // for a binary document, or an image that no other kind below reads as text.
+                if (producesBinaryDocument || (producesImageDocument && !producesJson && !producesTextDocument && !producesCsvDocument && !producesXmlDocument))
                 {
                     resultAnswer = null;
 
@@ -872,7 +875,7 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
                         }
                         else if (producesImageDocument)
                         {
-                            answerData = resultAnswer;
+                            answerData = resultAnswerByteArray;
                             columnName = fields.Count == 1
                                 ? fields[0].Name
                                 : "IMAGE";
