@@ -310,7 +310,7 @@ namespace Draritix.Data.Providers.Swagger.Http
               // appended, so with no spec types and no request type the list is
               // [application/json].
               var preferredContentTypes =
-                operation.Operation.Consumes ??
+                operation.Operation.Consumes?.ToList() ??
                 operation.Operation.ActualConsumes?.ToList() ??
                 new List<string>(1);
 
