@@ -71,7 +71,12 @@ public abstract partial class SwaggerHttpProvider
         }
 
         var requestQueryString = requestSwaggerRequest.AsQueryString(owner, executionOptions);
-        string requestFormData = null;
+        string requestFormData =
+            !string.IsNullOrEmpty(requestSwaggerRequest.BodyRawString)
+                ? requestSwaggerRequest.BodyRawString
+                : requestSwaggerRequest.Body.Count > 0
+                    ? JsonConvert.SerializeObject(requestSwaggerRequest.Body, new TreeToJsonConverter(owner, executionOptions))
+                    : null;
 
         // The cache key is computed once, before the loop. The same key serves the memory lookup,
         // the disk lookup and both stores of every attempt.
