@@ -496,10 +496,9 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
                         break;
                     case NSwag.OpenApiParameterKind.Path:
                         string actualName = $"{{{c.Name}}}";
-                        // The path value is not URL-encoded here; encoding in
-                        // ConstructUrlForSwaggerRequest applies to query entries only. A null
-                        // value removes the placeholder.
-                        url = url.Replace(actualName, parameterValue);
+                        // The path value is URL-encoded here, so reserved characters stay inside
+                        // the path segment. A null value removes the placeholder.
+                        url = url.Replace(actualName, parameterValue is null ? null : Uri.EscapeDataString(parameterValue));
 
                         break;
                     case NSwag.OpenApiParameterKind.Query:
