@@ -337,7 +337,7 @@ public abstract partial class SwaggerHttpProvider
 									    .Count >
 								    0)
 								{
-									List<string>? consumes = operation.Operation.Consumes ??
+									List<string>? consumes = operation.Operation.Consumes?.ToList() ??
 									                          operation.Operation.ActualConsumes?.ToList();
 
 									consumes ??= new List<string>(1);
