@@ -95,15 +95,16 @@ public abstract partial class SwaggerHttpProvider
         }
         else
         {
-            // A function that declares parameters cannot be called without arguments. The message
-            // lists the parameters that are required and have no default, and that list can be
-            // empty.
+            // A function that declares required parameters without a default cannot be called
+            // without arguments. The message lists the parameters that are required and have no
+            // default.
             if (tableFunction.Parameters != null)
             {
                 var missingParameterNames =
                     tableFunction.Parameters.Where(i => i.IsPresenceRequired && i.DefaultValue == null).Select(i => i.Name).ToArray()
                         ;
 
+                if (missingParameterNames.Length > 0)
                 throw new DraritixSqlException(
                     owner,
                     executionOptions,
@@ -373,7 +374,7 @@ public abstract partial class SwaggerHttpProvider
                 string? responseText;
                 byte[]? responseData;
 
-                if (producesBinaryDocument)
+                if (producesBinaryDocument || (producesImageDocument && !producesJson && !producesTextDocument && !producesCsvDocument && !producesXmlDocument))
                 {
                     responseText = null;
 
@@ -680,7 +681,7 @@ public abstract partial class SwaggerHttpProvider
                         }
                         else if (producesImageDocument)
                         {
-                            answerDocumentOrText = responseText!;
+                            answerDocumentOrText = responseData!;
                             bytesColumnName      = fields.Count == 1 ? fields[0].Name : "IMAGE";
                         }
                         else
