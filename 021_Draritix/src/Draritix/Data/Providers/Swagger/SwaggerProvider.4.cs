@@ -546,7 +546,7 @@ public abstract partial class SwaggerProvider : JsonProviderFromHttpWithOAuthBas
         {
           opPath = opPath.Substring(
             0,
-            indexQuestionMark - 2);
+            indexQuestionMark);
         }
 
         // A null method contributes nothing to the name, because both Append and concatenation
@@ -1033,7 +1033,7 @@ public abstract partial class SwaggerProvider : JsonProviderFromHttpWithOAuthBas
                   var nullable =
                     valueCanBeNull ||
                     schema is not JsonSchemaProperty jsp ||
-                    jsp.IsRequired;
+                    !jsp.IsRequired;
 
                   var fnp =
                     fieldNamePrefix;
