@@ -49,13 +49,14 @@ public abstract partial class SwaggerProvider
             {
               foreach (var lIgnoreRuleForType in JsonPathsNotToBeDescended)
               {
-                // Rules without a table name are skipped. The name is used as key exactly as
-                // given, so it must equal the fullQualifiedName passed in later, "~" included.
+                // Rules without a table name are skipped. The name is used as key in lower
+                // case, so it must equal the fullQualifiedName passed in later, "~" included.
                 if (!String.IsNullOrEmpty(lIgnoreRuleForType.RequestedTableName))
                 {
                   var lTableNameKey =
                     lIgnoreRuleForType
-                      .RequestedTableName;
+                      .RequestedTableName
+                      .ToLowerInvariant();
 
                   // Several rules for the same table go into one shared list.
                   if (!newLookup.TryGetValue(
