@@ -735,7 +735,7 @@ namespace Draritix.Data.Providers.Swagger
       {
         // OData may return values for specified propertyNames plus ones which are required to link them to each another.
         // If the names are distinct, add them to the result set, otherwise count them once.
-        if (!sortedKey.StartsWith(lastKey))
+        if (!sortedKey.StartsWith(lastKey + "."))
         {
           result.Add(sortedKey, 1);
           lastKey = sortedKey;
@@ -812,7 +812,7 @@ namespace Draritix.Data.Providers.Swagger
       {
         // OData may return values for specified propertyNames plus ones which are required to link them to each another.
         // If the names are distinct, add them to the result set, otherwise count them once.
-        if (!sortedKey.StartsWith(lastKey))
+        if (!sortedKey.StartsWith(lastKey + "."))
         {
           result.Add(sortedKey, 1);
           lastKey = sortedKey;
@@ -873,6 +873,11 @@ namespace Draritix.Data.Providers.Swagger
             var jArray = (JArray)jToken;
 
             var previousPathWithBrackets = $@"{previousPath}[]";
+
+            if (jArray.First == null)
+            {
+              break;
+            }
 
               // Only the first element is walked, so the paths of an array come from its first
               // item.
