@@ -103,15 +103,19 @@ namespace Draritix.Data.Providers.Swagger
             // query string.
             if (!string.IsNullOrEmpty(forcedNextPageUrl))
             {
-                var forecastedUrl = new Uri(forcedNextPageUrl);
+                var forecastedUrl = new Uri(forcedNextPageUrl, UriKind.RelativeOrAbsolute);
+                string forecastedQuery;
 
                 if (forecastedUrl.IsAbsoluteUri)
                 {
                     newUrl = forecastedUrl.GetLeftPart(UriPartial.Path);
+                    forecastedQuery = forecastedUrl.Query;
                 }
                 else
                 {
                     newUrl = this.Url;
+                    var queryStart = forcedNextPageUrl.IndexOf('?');
+                    forecastedQuery = queryStart >= 0 ? forcedNextPageUrl.Substring(queryStart) : string.Empty;
                 }
 
                 clonedQueryString = ExtensionMethods.Clone<string, string>(QueryString, owner, executionOptions);
@@ -119,7 +123,7 @@ namespace Draritix.Data.Providers.Swagger
                 // Pairs from the next-page URL overwrite keys of the same name and add new keys.
                 // Other keys from this request are kept. For example, {page=1, size=50} with
                 // "?page=2" gives {page=2, size=50}.
-                foreach (var aQueryPair in HttpHelper.ParseQueryStringToDictionary(owner, executionOptions, forecastedUrl.Query))
+                foreach (var aQueryPair in HttpHelper.ParseQueryStringToDictionary(owner, executionOptions, forecastedQuery))
                 {
                     clonedQueryString[aQueryPair.Key] = aQueryPair.Value;
                 }
