@@ -761,9 +761,11 @@ public class SwiftMt940RaboProvider
          try
          {
             // Empty lines are skipped here, so they neither end a statement nor raise an error.
+            // So is the block-4 trailer "-}" on the last line, or before a final line break.
             if (string.IsNullOrEmpty(line)
-               || (lineNumberLocal == lines.Length + 1
-                   && line == @"-}"))
+               || (line == @"-}"
+                   && (lineNumberLocal == lines.Length - 1
+                       || (lineNumberLocal == lines.Length - 2 && lines[lineNumberLocal + 1].Length == 0))))
             {
                continue;
             }
@@ -999,6 +1001,7 @@ public class SwiftMt940RaboProvider
                }
 
                case "60F":
+               case "60M":
                   // :60F:C111208EUR199433,62
                   if (columnIndex != 2)
                   {
@@ -1645,6 +1648,7 @@ CD: Code
                // Same layout as :60F:, e.g. "C111213EUR195090,35" gives "C", 2011-12-13 and
                // 195090.35.
                case "62F":
+               case "62M":
                {
                   // :62F:C111213EUR195090,35
                   if (columnIndex != 2)
