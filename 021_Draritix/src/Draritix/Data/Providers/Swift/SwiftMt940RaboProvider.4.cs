@@ -708,7 +708,7 @@ public class SwiftMt940RaboProvider
                     continue;
                 }
 
-                if (i == lines.Length - 1 && line == "-}")
+                if (line == "-}" && (i == lines.Length - 1 || (i == lines.Length - 2 && lines[i + 1].Length == 0)))
                 {
                     // end message in transmission.
                     continue;
