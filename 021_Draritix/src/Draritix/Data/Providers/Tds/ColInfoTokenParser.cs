@@ -37,9 +37,9 @@ namespace Draritix.Data.Providers.Tds
                 byte tablenNum = data.ReadUInt8(owner, executionOptions, "itgenogn798", i++);
                 var status = (ColInfo.ColPropertyStatus)data.ReadUInt8(owner, executionOptions, "itgenogn799", i++);
                 string column_name = null;
-                // Only DifferentName entries carry a B_VARCHAR name; reading it for other statuses
-                // would misalign every following entry.
-                if (status == ColInfo.ColPropertyStatus.DifferentName)
+                // Only entries with the DifferentName bit carry a B_VARCHAR name; reading it for
+                // other entries would misalign every following entry.
+                if ((status & ColInfo.ColPropertyStatus.DifferentName) != 0)
                 {
                     // The index advances by reference past the name's length prefix and
                     // characters.
