@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Text;
 using System.Xml;
 
 using Draritix.Basics;
@@ -176,7 +177,7 @@ public static class TweedeKamerV2SyncFeedEntityReader
 
             var entityDepth = reader.Depth;
 
-            // ReadElementContentAsString positions on the next node; do not read past it a second time.
+            // ReadPropertyText positions on the next node; do not read past it a second time.
             var readNext = true;
 
             while (!readNext || reader.Read())
@@ -224,20 +225,44 @@ public static class TweedeKamerV2SyncFeedEntityReader
                     continue;
                 }
 
-                // This is taken before reading, because ReadElementContentAsString moves the
+                // This is taken before reading, because ReadPropertyText moves the
                 // reader. A self-closing element gives null; an element with an empty body gives
                 // an empty string.
                 var isEmpty = reader.IsEmptyElement;
 
-                entity.ColumnValues[columnName] = isEmpty ? null : reader.ReadElementContentAsString();
+                entity.ColumnValues[columnName] = isEmpty ? null : ReadPropertyText(reader);
 
-                // After ReadElementContentAsString the reader is already on the next node. After a
+                // After ReadPropertyText the reader is already on the next node. After a
                 // self-closing element it is not, so the loop must read.
                 readNext = isEmpty;
             }
         }
 
         return entity;
+    }
+
+    /// <summary>
+    /// Reads the text of a property element, passing over nested markup, and leaves the reader
+    /// on the node after its end tag.
+    /// </summary>
+    private static string ReadPropertyText(XmlReader reader)
+    {
+        var depth = reader.Depth;
+        var text = new StringBuilder();
+
+        while (reader.Read() && reader.Depth > depth)
+        {
+            if (reader.NodeType == XmlNodeType.Text || reader.NodeType == XmlNodeType.CDATA
+                || reader.NodeType == XmlNodeType.SignificantWhitespace || reader.NodeType == XmlNodeType.Whitespace)
+            {
+                text.Append(reader.Value);
+            }
+        }
+
+        // Moves past the end tag of the property.
+        reader.Read();
+
+        return text.ToString();
     }
 
     private static void AddReference(
