@@ -432,7 +432,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
           yield break;
         }
 
-        yield return (Code: code, Year: year.ToString(), periodCount);
+        yield return (Code: code, Year: year.ToString(), Period: period);
       }
 
       if (year > 2003)
@@ -468,7 +468,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
           Year: year.ToString(), Period: period);
       }
 
-      periodCount += 450;
+      periodCount++;
     }
   }
 }
