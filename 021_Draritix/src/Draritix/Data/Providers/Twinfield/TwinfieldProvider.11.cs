@@ -98,8 +98,8 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
       int attempt = 0;
       string? response = null;
 
-      // The header and its bytes are built once, before the loop, so every attempt posts the same
-      // bytes with the same checksum.
+      // The header and its bytes are built before the loop and built again after each new login,
+      // so every attempt posts the current token with the same checksum.
       string requestWithHeader = BuildSoapHeader(owner, executionOptions, sqlExecutionStep, request, partitionCode, false);
 
       var requestBytes = EncodingUtility.Utf8NoBom.GetBytes(requestWithHeader);
@@ -131,6 +131,9 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
           // Force reauthentication; preventing infinite loop when reauthentication does not work.
           if (!SoapLogin(owner, executionOptions, nameof(PostSoapProcessXml), false, attempt, out bool _, out string _, out string _))
             throw;
+
+          requestWithHeader = BuildSoapHeader(owner, executionOptions, sqlExecutionStep, request, partitionCode, false);
+          requestBytes = EncodingUtility.Utf8NoBom.GetBytes(requestWithHeader);
         }
       }
       while (!succeeded);
@@ -236,6 +239,9 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
           // Force reauthentication; preventing infinite loop when reauthentication does not work.
           if (!SoapLogin(owner, executionOptions, nameof(PostSoapHierarchy), false, attempt, out bool _, out string _, out string _))
             throw;
+
+          requestWithHeader = BuildSoapHeader(owner, executionOptions, sqlExecutionStep, request, selectedPartitionCode, false);
+          requestBytes = EncodingUtility.Utf8NoBom.GetBytes(requestWithHeader);
         }
       }
 
@@ -355,6 +361,9 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
           // Force reauthentication; preventing infinite loop when reauthentication does not work.
           if (!SoapLogin(owner, executionOptions, nameof(PostSoapDeclarations), false, attempt, out bool _, out string _, out string _))
             throw;
+
+          requestWithHeader = BuildSoapHeader(owner, executionOptions, sqlExecutionStep, request, selectedPartitionCode, false);
+          requestBytes = EncodingUtility.Utf8NoBom.GetBytes(requestWithHeader);
         }
 
       DraritixTrace.WriteLine(owner, executionOptions, $"Retrieved {response?.Length:N0} characters on topic '{topic}' for partition '{selectedPartitionCode}'.",
