@@ -108,7 +108,7 @@ public partial class TwinfieldProvider: SoapWithOAuthProvider
 
       // Only detail text that begins with a message element is parsed here. Anything else keeps
       // the base handling.
-      if (!faultDetail.StartsWith("<message"))
+      if (faultDetail == null || !faultDetail.StartsWith("<message"))
       {
          return base.GetSoapErrorFromFaultDetail(owner, executionOptions, sqlExecutionStep, objectDefinition, partitionCode, faultCode, faultDetail);
       }
