@@ -63,12 +63,17 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
         {
             PartitionCollection result = new PartitionCollection(CompanyList.Count + 1);
 
-            // Sorts the shared CompanyList in place by code with the default string comparer. This
+            // Sorts a copy of the shared CompanyList by code with the default string comparer. This
             // makes "first partition" deterministic: with codes "B200" and "A100", A100 becomes
             // the first and, without a stored selection, the only default.
-            CompanyList.Sort((ca, cb) => Comparer<string>.Default.Compare(ca.Code, cb.Code));
+            List<Company> sortedCompanies;
+            lock (syncRoot)
+            {
+                sortedCompanies = new List<Company>(CompanyList);
+            }
+            sortedCompanies.Sort((ca, cb) => Comparer<string>.Default.Compare(ca.Code, cb.Code));
 
-            foreach (Company company in CompanyList)
+            foreach (Company company in sortedCompanies)
             {
                 // With a stored selection, only companies whose code is listed are selected, and
                 // the first company gets no special treatment. Without one, only the first company
