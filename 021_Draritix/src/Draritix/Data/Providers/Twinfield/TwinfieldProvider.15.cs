@@ -167,7 +167,7 @@ public partial class TwinfieldProvider
     do {
       // Cancellation is checked before each try, so a cancel during a wait stops the work before a
       // new request is sent.
-      executionOptions.CancellationToken.ThrowIfCancellationRequested();
+      executionOptions?.CancellationToken.ThrowIfCancellationRequested();
       loopStart = DateTime.UtcNow;
 
       try1++;
@@ -416,11 +416,11 @@ public partial class TwinfieldProvider
                                 );
 
         // This branch handles an OAuth exception anywhere in the chain while try1 is below
-        // PageSize and allowRetryOnOAuthException is false. In every other case an OAuth exception
+        // PageSize and allowRetryOnOAuthException is true. In every other case an OAuth exception
         // goes through the recoverable classification below.
         if (ex.IsSelfOrInnerOAuthException()
             && try1 < PageSize
-            && !allowRetryOnOAuthException
+            && allowRetryOnOAuthException
            ) {
           DraritixTrace.WriteLine(owner,
                                    executionOptions,
