@@ -1427,7 +1427,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 
           // Cancellation is checked after the wait and before the next request, so a cancelled
           // statement sends no further attempt for this row.
-          executionOptions.CancellationToken.ThrowIfCancellationRequested();
+          executionOptions?.CancellationToken.ThrowIfCancellationRequested();
 
           attempt++;
         }
