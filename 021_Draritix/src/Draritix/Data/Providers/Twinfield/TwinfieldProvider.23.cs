@@ -151,7 +151,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 				twinfieldObjectsUsingCodeFromDefinition.Contains(
 					objectDefinition.Topic);
 
-			// For a count-only query, only the first column with a non-empty field name is made
+			// For a count-only query, only the first column that maps to a SQL column is made
 			// visible. This keeps the response small while still returning one row per record.
 			// Browse codes that derive their code from the definition are excluded because they
 			// group and sum. For them, the visible columns decide how rows are combined, and so
@@ -160,7 +160,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
 			{
 				string? singleColumnName =
 					twinfieldColumns
-					.Select(c => c.FieldName)
+					.Select(c => string.IsNullOrEmpty(c.FieldName) ? null : fieldsBySourcePath.TryGetValueOrDefault(c.FieldName)?.Name)
 					.FirstOrDefault(c => !string.IsNullOrEmpty(c));
 
 				if (!string.IsNullOrEmpty(singleColumnName))
