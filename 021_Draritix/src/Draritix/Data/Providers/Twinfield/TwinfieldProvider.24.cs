@@ -293,6 +293,8 @@ var twinfieldProvider = this;
                       break;
 
                     case XmlNodeType.XmlDeclaration:
+                    case XmlNodeType.Whitespace:
+                    case XmlNodeType.SignificantWhitespace:
                       break; // Ignore.
 
                     case XmlNodeType.Attribute:
