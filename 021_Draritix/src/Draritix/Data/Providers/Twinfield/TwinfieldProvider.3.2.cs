@@ -600,7 +600,7 @@ namespace Draritix.Data.Providers.Twinfield
                 format = "yyyyMMddHHmmss";
               }
 
-              xmlValue = dateTimeValue.ToString(format);
+              xmlValue = dateTimeValue.ToString(format, CultureInfo.InvariantCulture);
               return true;
             }
           }
