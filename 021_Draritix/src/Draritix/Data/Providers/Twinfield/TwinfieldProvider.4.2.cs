@@ -499,8 +499,8 @@ namespace Draritix.Data.Providers.Twinfield
                             partition, method,
                             null,
                             parameterList,
-                            baseSoapAction,
-                            soapBodyInformation
+                            soapBodyInformation,
+                            baseSoapAction
                         );
 
                         success = true;
