@@ -12,12 +12,12 @@ public partial class TwinfieldProvider
         SoapWithOAuthProvider
 {
     /// <summary>
-    /// The answer comes from ReadOnlyFlag rather than a fixed value.
+    /// OAuth authentication is always supported by this provider.
     /// </summary>
     public override bool
         SupportsOAuthAuthentication
         =>
-        ReadOnlyFlag;
+        true;
 
     private static void AddCodeValueForeignKeys(
         GlobalState
