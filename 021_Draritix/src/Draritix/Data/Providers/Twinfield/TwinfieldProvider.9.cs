@@ -513,7 +513,7 @@ public partial class TwinfieldProvider : SoapWithOAuthProvider
                 // A non-empty CustomDataFormat on the field overrides the default format. The
                 // default writes the value as 14 digits, year first down to seconds, with no
                 // separators.
-                toValue = constraintValueDateTime.ToString(formatString);
+                toValue = constraintValueDateTime.ToString(formatString, CultureInfo.InvariantCulture);
                 
                 return true;
         }
