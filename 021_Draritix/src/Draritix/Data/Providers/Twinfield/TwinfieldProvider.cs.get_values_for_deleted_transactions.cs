@@ -139,7 +139,7 @@ public partial class TwinfieldProvider : Draritix.Data.Providers.Soap.SoapWithOA
                 {
                     // A failure is retried only while retries is below MaxEvaluationRetries and
                     // the failure is recognised as an expired session. After a successful
-                    // SoapLogin the same queryBytes are posted again.
+                    // SoapLogin the request is rebuilt with the new session header and posted again.
                     if (retries < PageSize &&
                         TryRecoverExpiredSession(owner, executionOptions, x, serviceRequest.PartitionCode, fullQualifiedName))
                     {
@@ -147,6 +147,9 @@ public partial class TwinfieldProvider : Draritix.Data.Providers.Soap.SoapWithOA
                         {
                             throw;
                         }
+
+                        urlHash = BuildSoapHeader(owner, executionOptions, sqlExecutionStep, query, serviceRequest.PartitionCode, true);
+                        queryBytes = EncodingUtility.Utf8NoBom.GetBytes(urlHash);
                     }
                     else
                     {
