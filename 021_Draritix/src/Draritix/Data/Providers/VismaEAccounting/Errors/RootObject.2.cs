@@ -16,7 +16,7 @@ namespace Draritix.Data.Providers.VismaEAccounting.Errors
     /// names.
     /// </summary>
     [global::System.Reflection.Obfuscation(Feature = "renaming", Exclude=true, ApplyToMembers=true)]
-    public class RootObject 
+    public partial class RootObject 
     {
 
         /// <summary>
