@@ -1133,7 +1133,7 @@ public class VismaEAccountingProvider : SwaggerHttpProvider
     string t
       = columnNames;
 
-    if (MAPPINGS.TryGetValue(columnNames, out var altColumnNames))
+    if (columnNames != null && MAPPINGS.TryGetValue(columnNames, out var altColumnNames))
     {
       columnNames = altColumnNames;
     }
