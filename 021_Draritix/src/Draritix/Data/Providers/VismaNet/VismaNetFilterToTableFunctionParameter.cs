@@ -145,7 +145,7 @@ namespace Draritix.Data.Providers.VismaNet
         }
       }
 
-      string[] candidates = ClosedDomain.Where(c => !excluded.Any(e => string.Equals(c, e, StringComparison.OrdinalIgnoreCase))).ToArray();
+      string[] candidates = ClosedDomain.Where(c => excluded.Any(e => string.Equals(c, e, StringComparison.OrdinalIgnoreCase))).ToArray();
 
       if (candidates.Length == 0 || candidates.Length > MAX_FAN_OUT_REQUESTS)
       {
