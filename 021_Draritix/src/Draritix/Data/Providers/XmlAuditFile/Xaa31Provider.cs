@@ -59,7 +59,7 @@ namespace Draritix.Data.Providers.XmlAuditFile
     /// <summary>
     /// Predefined domains to retrieve not in the XAA service yet.
     /// </summary>
-    private PredefinedDomains _predefinedDomains;
+    private volatile PredefinedDomains _predefinedDomains;
 
     /// <summary>
     /// Lock guarding the creation of the predefined domains.
@@ -361,7 +361,7 @@ This data driver for the point of sale systems is supported by Draritix.";
           if (_predefinedDomains == null)
           {
             // Both code lists below are added to this one instance, which is tied to MainCatalog.
-            _predefinedDomains = new PredefinedDomains(owner, executionOptions, MainCatalog);
+            var predefinedDomains = new PredefinedDomains(owner, executionOptions, MainCatalog);
 
             {
               // These are the two-digit type codes. Each code is the prefix of the five-digit IDs
@@ -466,7 +466,7 @@ This data driver for the point of sale systems is supported by Draritix.";
               };
 
               // Registered under the domain name BasicTypeCodes on the shared instance.
-              _predefinedDomains.Add(
+              predefinedDomains.Add(
                 owner,
                 executionOptions,
                 "BasicTypeCodes",
@@ -660,13 +660,16 @@ This data driver for the point of sale systems is supported by Draritix.";
 
               // Added to the same instance as BasicTypeCodes, so every caller gets both lists from
               // one object.
-              _predefinedDomains.Add(
+              predefinedDomains.Add(
                 owner,
                 executionOptions,
                 "PredefinedBasicID",
                 codeValuePairs
               );
             }
+
+            // Published only after both code lists are added.
+            _predefinedDomains = predefinedDomains;
           }
         }
       }
