@@ -73,9 +73,9 @@ namespace Draritix.Data
                         {
                             // Each attribute advances the shared ordinal by one through the ref
                             // parameter.
-                            var xmlDatabaseColumnDefinition = GetFieldFromXmlSchemaAttribute(gs, executionOptions, sqlExecutionStep, xmlSchema, xmlObjectDefinition, elementName, xmlSchemaElement, topic, xmlPath, ref xmlPathSequence);
+                            var xmlDatabaseColumnDefinition = GetFieldFromXmlSchemaAttribute(gs, executionOptions, sqlExecutionStep, xmlSchema, xmlObjectDefinition, elementName, xmlSchemaElement, xmlPath, topic, ref xmlPathSequence);
 
-                            AddToResult(gs, executionOptions, newColumns, xmlDatabaseColumnDefinition);
+                            AddToResult(gs, executionOptions, columns, xmlDatabaseColumnDefinition);
                         }
                     }
                 }
