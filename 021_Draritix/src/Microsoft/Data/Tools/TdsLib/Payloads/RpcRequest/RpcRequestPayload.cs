@@ -159,11 +159,17 @@ public class RpcRequestPayload : Payload
 
                     buffers.Add(ColumnTypeInfoWriter.BuildColumnTypeInfo(owner, executionOptions, pool, tvp.TypeInfo, tvp.ParameterMetadata, null, tdsVersion));
 
-                    // A default-value parameter carries type info but no value bytes.
+                    // A default-value parameter carries type info and a null value.
                     if (!tvp.IsDefaultValue)
                     {
                         ColumnDataWriter.BuildColumnData(owner, executionOptions, pool,
                             buffers, tvp.ParameterMetadata, tvp.TypeInfo, tvp.Value,
+                            tdsVersion, rowDataCache);
+                    }
+                    else
+                    {
+                        ColumnDataWriter.BuildColumnData(owner, executionOptions, pool,
+                            buffers, tvp.ParameterMetadata, tvp.TypeInfo, null,
                             tdsVersion, rowDataCache);
                     }
                 }
