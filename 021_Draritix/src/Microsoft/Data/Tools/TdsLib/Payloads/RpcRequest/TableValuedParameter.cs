@@ -99,7 +99,7 @@ public class TableValuedParameters : List<TableValuedParameter>
             var parameterList = new ParameterList();
             foreach (var tvp in this)
             {
-                if (!string.IsNullOrEmpty(tvp.ParameterMetadata))
+                if (!string.IsNullOrEmpty(tvp.ParameterMetadata) && !tvp.ParameterMetadata.Contains(" "))
                 {
                     var parameterValue = tvp.Value!;
 
@@ -124,7 +124,7 @@ public class TableValuedParameters : List<TableValuedParameter>
                 }
                 else
                 {
-                    var definitionParts = tvp.ParameterMetadata.Split(' ');
+                    var definitionParts = (tvp.ParameterMetadata ?? string.Empty).Split(' ');
                     if (definitionParts.Length == 2)
                     {
                         var parameterName = definitionParts[0];
