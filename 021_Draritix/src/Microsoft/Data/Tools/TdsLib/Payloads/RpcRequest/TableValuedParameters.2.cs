@@ -53,7 +53,7 @@ namespace Microsoft.Data.Tools.TdsLib.Payloads.RpcRequest
                     }
                     else
                     {
-                        var parameterNameDataType = parameter.ParameterMetadata.Split(' ', StringSplitOptions.None);
+                        var parameterNameDataType = (parameter.ParameterMetadata ?? string.Empty).Split(' ', StringSplitOptions.None);
 
                         // Only metadata of exactly two parts is used, e.g. "id int"; a double
                         // space gives three parts and the entry is skipped.
