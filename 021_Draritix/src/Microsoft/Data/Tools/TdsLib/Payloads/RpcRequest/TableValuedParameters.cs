@@ -37,7 +37,7 @@ namespace Microsoft.Data.Tools.TdsLib.Payloads.RpcRequest
 
                 foreach (TableValuedParameter parameter in this)
                 {
-                    if (!string.IsNullOrEmpty(parameter.ParameterMetadata))
+                    if (!string.IsNullOrEmpty(parameter.ParameterMetadata) && parameter.ParameterMetadata.IndexOf(' ') < 0)
                     {
                         object typedValue = parameter.Value;
 
@@ -66,7 +66,7 @@ namespace Microsoft.Data.Tools.TdsLib.Payloads.RpcRequest
                             result.Add(owner, executionOptions, existingParameter);
                         }
                     }
-                    else
+                    else if (!string.IsNullOrEmpty(parameter.ParameterMetadata))
                     {
                         string[] parameterNameAndDatatype = parameter.ParameterMetadata.Split(' ');
                         // Only metadata of exactly two space-separated tokens is used, e.g. "@id
