@@ -348,7 +348,7 @@ namespace Microsoft.Data.Tools.TdsLib
             },
             {
                 Tokens.ColMetadata.ColumnDataType.BitN,
-                "byte[]"
+                "boolean"
             },
             {
                 Tokens.ColMetadata.ColumnDataType.Bit,
