@@ -181,11 +181,11 @@ public static partial class ColumnDataWriter
         }
 
         // Scale picks how many bytes the time part takes; the date always takes 3 and the offset
-        // 2. Scale 0 and anything above 7 are not listed, so they throw here. For example, scale 7
+        // 2. Anything above 7 is not listed, so it throws here. For example, scale 7
         // gives 5 + 3 + 2 = 10 data bytes.
         var scaleCalculationResult = typeInfo.Scale.Value switch
         {
-            1 or 2 => new { TimeByteSize = 3, TotalWriteSize = 3 + 3 + 2 },
+            0 or 1 or 2 => new { TimeByteSize = 3, TotalWriteSize = 3 + 3 + 2 },
             3 or 4 => new { TimeByteSize = 4, TotalWriteSize = 4 + 3 + 2 },
             5 or 6 or 7 => new { TimeByteSize = 5, TotalWriteSize = 5 + 3 + 2 },
             _ => throw new DraritixTdsException(gs, o, "itgenrtr116", Draritix.Basics.StringifyFormat.FormatSafe(Draritix.Basics.Helpers.Translations.GetTranslation(gs, o, "{res:fenladex_uss_unexpected_scale_dot_par1}"), typeInfo.Scale), columnName: columnName),
@@ -232,9 +232,9 @@ public static partial class ColumnDataWriter
 
         // First 3 to 5 bytes contain the time component.
         uint ticks = 0u;
-        // The time and date bytes come from this value's own clock time (TimeOfDay and Date). The
+        // The time and date bytes come from this value's UTC time (TimeOfDay and Date). The
         // offset is sent on its own in the last two bytes.
-        TimeSpan result = dateTimeOffset.TimeOfDay;
+        TimeSpan result = dateTimeOffset.UtcDateTime.TimeOfDay;
         // Each time-size case writes the integral time little-endian, lowest byte first. Only as
         // many bytes as the scale allows are kept; higher bits are dropped by the shifts and byte
         // casts.
@@ -289,7 +289,7 @@ public static partial class ColumnDataWriter
         }
 
         // Date component - always 3 bytes.
-        var dateTicks = (int)(dateTimeOffset.Date - TdsConstants.Sql0001DateTimeValue).TotalDays;
+        var dateTicks = (int)(dateTimeOffset.UtcDateTime.Date - TdsConstants.Sql0001DateTimeValue).TotalDays;
         byte b1_3 = (byte)(dateTicks);
         byte b2_3 = (byte)(dateTicks >> 8);
         byte b3_3 = (byte)(dateTicks >> 16);
