@@ -6,7 +6,7 @@ namespace TdsReaders
     using P = Draritix.Basics.Helpers;
     using Q = Draritix.Basics.ITranslator;
     using R = Microsoft.Data.Tools.TdsLib.Execution;
-    internal partial class ColumnValueReader : global::A.ValueReaderBase
+    internal partial class ColumnValueReader : A.ValueReaderBase
     {
         /// <summary>
         /// Reads one column value from the stream, choosing the reader from typeInfo.ColumnDataType
