@@ -57,7 +57,7 @@ namespace TdsReaders
 					// ArgumentOutOfRangeException for offsets beyond ±14 hours.
 					short offsetMinutes = await tokenStreamHandler.ReadInt16LE(owner, executionOptions, pool, "itgenogn622").DisabledConfigureAwait(false);
 
-					return new DateTimeOffset(dateTime, TimeSpan.FromMinutes((long)offsetMinutes));
+					return new DateTimeOffset(dateTime.Ticks, TimeSpan.Zero).ToOffset(TimeSpan.FromMinutes((long)offsetMinutes));
 				}
 
 				case 9:
@@ -77,7 +77,7 @@ namespace TdsReaders
 
 					short offsetMinutes = await tokenStreamHandler.ReadInt16LE(owner, executionOptions, pool, "itgenogn630").DisabledConfigureAwait(false);
 
-					return new DateTimeOffset(dateTime, TimeSpan.FromMinutes((long)offsetMinutes));
+					return new DateTimeOffset(dateTime.Ticks, TimeSpan.Zero).ToOffset(TimeSpan.FromMinutes((long)offsetMinutes));
 				}
 
 				case 10:
@@ -100,7 +100,7 @@ namespace TdsReaders
 
 					short offsetMinutes = await tokenStreamHandler.ReadInt16LE(owner, executionOptions, pool, "itgenogn639").DisabledConfigureAwait(false);
 
-					return new DateTimeOffset(dateTime, TimeSpan.FromMinutes((long)offsetMinutes));
+					return new DateTimeOffset(dateTime.Ticks, TimeSpan.Zero).ToOffset(TimeSpan.FromMinutes((long)offsetMinutes));
 				}
 
 				default:
