@@ -154,6 +154,7 @@ namespace Draritix.SupportAssistant
       List<string> applicationPaths = new List<string>(2);
       applicationPaths.Add("14.0");
       applicationPaths.Add("15.0");
+      applicationPaths.Add("16.0");
 
       // Collects one translated line per reported change. The caller treats an empty result as "no
       // changes".
