@@ -19,7 +19,7 @@ namespace Draritix.Data
         /// </summary>
         public override String SqlParameterFormat { get => "{0}"; }
 
-        public override String VirtualIndexColumnName { get => "NEXTVALUE FOR IVESQLINDEX‌​"; }
+        public override String VirtualIndexColumnName { get => "NEXTVALUE FOR IVESQLINDEX"; }
 
         public override String ProviderName { get => "IBM.Data.DB2.iSeries"; }
 
@@ -47,7 +47,7 @@ namespace Draritix.Data
         {
             object result;
 
-            var status = PassthroughSqlActionScalar("select GETVARIABLE (\'SYSIBM.VERSION\') from fromfirst_sysibm__sysdummy1", null, out result);
+            var status = PassthroughSqlActionScalar("select GETVARIABLE (\'SYSIBM.VERSION\') from sysibm.sysdummy1", null, out result);
 
             // Any status other than Success gives null instead of throwing, so callers must allow
             // for an unknown version.
