@@ -117,8 +117,8 @@ internal static class LoginThrottle
 			return;
 		}
 
-		// Expired entries are removed first. If the dictionary is still full, every entry is
-		// dropped, which also resets the counts of active users.
+		// Expired entries are removed first. If the dictionary is still full, the entries with the
+		// fewest failures are dropped until it is below the limit.
 		foreach (var kv in users.Where(kv => nowUtc - kv.Value.LastAttemptUtc >= EntryLifetime).ToList())
 		{
 			users.TryRemove(kv);
@@ -126,7 +126,11 @@ internal static class LoginThrottle
 
 		if (users.Count >= MaxTrackedUsers)
 		{
-			users.Clear();
+			foreach (var kv in users.OrderBy(kv => kv.Value.AttemptCount).ThenBy(kv => kv.Value.LastAttemptUtc)
+				.Take(users.Count - MaxTrackedUsers + 1).ToList())
+			{
+				users.TryRemove(kv);
+			}
 		}
 	}
 
