@@ -343,7 +343,7 @@ internal class MonitorShellVisitor
                 null);
         }
 
-        if (this.context?.ConnectionStatistics != null)
+        if (this.context?.ConnectionStatistics?.List != null)
         {
             result.AddLine(state, options, Draritix.Basics.StringifyFormat.FormatSafe(Translations.GetTranslation(state, options, "{res:fenladex_uss_ush_conn_part_id_par1}"), partialConnectionId));
 
@@ -521,7 +521,7 @@ internal class MonitorShellVisitor
         }
 
         // Without connection statistics nothing is printed, not even the header line.
-        if (this.context?.ConnectionStatistics != null)
+        if (this.context?.ConnectionStatistics?.List != null)
         {
             result.AddLine(state, options, Draritix.Basics.StringifyFormat.FormatSafe(Translations.GetTranslation(state, options, "{res:fenladex_uss_ush_conn_part_id_par1}"), partialStatementId));
 
@@ -672,7 +672,7 @@ internal class MonitorShellVisitor
     {
         var result = new TextTableWriter();
 
-        if (this.context?.ConnectionStatistics != null)
+        if (this.context?.ConnectionStatistics?.List != null)
         {
             var columns = new Columns(state, options);
             columns.Add(new Column { Label = Translations.GetTranslation(state, options, "{res:fenladex_uss_ush_id}"), Width = 36 });
