@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -84,8 +85,17 @@ internal static class QueryRewriter
                         QueryRewriteRule enabledRule          = rules          .First    ( );
                         Boolean          isLastEnabledRuleDone = false;
 
+                        // Rule and statement pairs already evaluated. Evaluation is deterministic,
+                        // so a repeated pair would repeat forever.
+                        HashSet<(QueryRewriteRule, String)> visitedStates = new();
+
                         while (!isLastEnabledRuleDone)
                         {
+                            if (!visitedStates.Add((enabledRule, inputSql)))
+                            {
+                                throw new InvalidOperationException($"The query rewrite rules form a cycle at rule {enabledRule.Code} without changing the SQL statement.");
+                            }
+
                             String?                specificCodeOnNext;
 
                             // The list was built from enabled rules only. This check still routes
