@@ -475,10 +475,10 @@ internal class ResultCursor
     if (cache == null)
         throw new InvalidOperationException();
 
-    // Example: Count 10 and offset 4 give a delta of 5. Setting the offset to Count makes the next
+    // Example: Count 10 and offset 4 give a delta of 6. Setting the offset to Count makes the next
     // MoveNext read a fresh chunk. This only reaches the end of the buffered chunk, not the end of
     // the result.
-    var deltaToLast = cache. Count - cacheOffset - 1;
+    var deltaToLast = cache. Count - cacheOffset;
     cacheOffset = cache. Count;
     RowIndex += deltaToLast;
   }
@@ -548,6 +548,7 @@ internal class ResultCursor
     // Full array provided; no last record detected yet.
 
     cache = localItems;
+    cacheOffset = 0;
 
     return returned;
   }
