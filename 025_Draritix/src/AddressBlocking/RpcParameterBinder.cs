@@ -403,8 +403,8 @@ internal static class RpcParameterBinder
     )
     {
         // Entries are checked in list order, and for each entry the name test runs before the
-        // position test. An earlier entry at the requested position is therefore taken before a
-        // later entry with the matching name is reached.
+        // position test. An entry at the requested position is taken when it has no name, or when
+        // no entry in the list carries the matching name.
         for (var i = 0; i < parametersByNameAndIndex.Count; i++)
         {
             var p = parametersByNameAndIndex[i];
@@ -431,7 +431,8 @@ internal static class RpcParameterBinder
             // Positional fallback applies only while no out-of-position name match has happened.
             // The index is the entry's original position, not its current slot in the shrinking
             // list.
-            if (orderedOnlyParameters && p.index == index)
+            if (orderedOnlyParameters && p.index == index
+                && (string.IsNullOrEmpty(p.name) || !parametersByNameAndIndex.Exists(q => string.Equals(q.name, name, StringComparison.OrdinalIgnoreCase))))
             {
                 parametersByNameAndIndex.RemoveAt(i);
 
