@@ -446,7 +446,7 @@ public static class UssAdminPages
 
     // A null connection list counts as zero open connections.
     int open = StaticContext.statistics?.Snapshot().Count(_c => _c.Active) ?? 0;
-    (long Calls, long Plans, long Statements, long Failures, DateTime Started)? guard = Startup.BuildStamp;
+    (long Calls, long Plans, long Statements, long Failures, DateTime Started)? guard = AddressBlocking.ApiHelper.PeekStatistics();
 
     Dictionary<string, string> help = new(StringComparer.Ordinal);
     StringBuilder start = new();
