@@ -102,7 +102,7 @@ public class TdsServerStoredProcedureParameter
   /// <summary>
   /// If this is an output parameter.
   /// </summary>
-  public bool IsOutputParameter => false;
+  public bool IsOutputParameter => IsOutput;
 
   /// <summary>
   /// If this is a cursor parameter.
