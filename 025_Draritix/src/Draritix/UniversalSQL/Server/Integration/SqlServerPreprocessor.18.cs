@@ -97,6 +97,8 @@ internal static partial class SqlServerPreprocessor {
       serverHelper.ServerHostName,
       false
     );
+
+    yield return row;
   }
 
   /// <summary>
