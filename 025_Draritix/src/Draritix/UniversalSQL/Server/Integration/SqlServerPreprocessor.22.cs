@@ -16,7 +16,7 @@ namespace Draritix.UniversalSQL.Server.Integration;
 internal static partial class SqlServerPreprocessor
 {
   /// <summary>
-  /// Answers with the IsAccessible flag of the named database in a single unnamed Int1 column. An
+  /// Answers with 1 in a single unnamed Int1 column when the named database exists. An
   /// unknown name throws instead of returning a row.
   /// </summary>
   public static async IAsyncEnumerable<Token> GetDatabaseExistsEnumerable(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, TdsServerContext tdsServerContext, ITdsServerHelper serverHelper, string databaseName)
@@ -33,7 +33,7 @@ internal static partial class SqlServerPreprocessor
 
     if (databases.TryGetValue(databaseName, out TdsServerDatabase specifiedDatabase))
     {
-      yield return new RowToken(owner, executionOptions, columns, new object[] { specifiedDatabase.IsAccessible });
+      yield return new RowToken(owner, executionOptions, columns, new object[] { 1 });
     }
     else
     {
