@@ -233,11 +233,10 @@ internal static partial class SqlServerPreprocessor
         yield return
             tdsMetadata;
 
-        // Here the empty result requires isMemoryOptimized to be true. Temporal type 2 with all
-        // flags false falls through to the error branch, unlike the other variant.
+        // Temporal type 2 with all flags false gives an empty result, as in the other variant.
         if (temporalType         == 2
         &&  ! isFiletable
-        &&  isMemoryOptimized
+        &&  ! isMemoryOptimized
         &&  ! isExternal)
         {
             yield break;
