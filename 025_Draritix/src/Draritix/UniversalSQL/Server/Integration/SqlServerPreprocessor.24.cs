@@ -40,7 +40,7 @@ namespace Draritix.UniversalSQL.Server.Integration
           , TdsDataModel.NewBitColumn     (owner, executionOptions, "Database_IsSqlDw"        , false)
           , TdsDataModel.NewBitColumn     (owner, executionOptions, "Database_IsFullTextEnabled", false)
 
-          , TdsDataModel.NewBitColumn     (owner, executionOptions, "RecoveryModel"           , false)
+          , TdsDataModel.NewInt1Column    (owner, executionOptions, "RecoveryModel"           , false)
           , TdsDataModel.NewInt1Column    (owner, executionOptions, "UserAccess"              , false)
           , TdsDataModel.NewBitColumn     (owner, executionOptions, "ReadOnly"                , false)
           , TdsDataModel.NewNVarCharColumn(owner, executionOptions, "Database_DatabaseName2"     , 2000, false)
