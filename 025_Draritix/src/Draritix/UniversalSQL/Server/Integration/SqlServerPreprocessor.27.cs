@@ -109,7 +109,7 @@ internal static partial class SqlServerPreprocessor
                 TdsDataModel.NewBitColumn(owner, executionOptions, "IsForeignKey", false),
                 TdsDataModel.NewNVarCharColumn(owner, executionOptions, "DataType", 2000, false),
                 TdsDataModel.NewNVarCharColumn(owner, executionOptions, "SystemType", 2000, false),
-                TdsDataModel.NewInt4Column(owner, executionOptions, "Length", false),
+                TdsDataModel.NewInt4Column(owner, executionOptions, "Length", true),
                 TdsDataModel.NewInt4Column(owner, executionOptions, "NumericPrecision", true),
                 TdsDataModel.NewInt4Column(owner, executionOptions, "NumericScale", true),
                 TdsDataModel.NewBitColumn(owner, executionOptions, "Nullable", true),
