@@ -153,7 +153,7 @@ static partial class SqlServerPreprocessor
          TdsDataModel.NewGuidColumn(owner, executionOptions, "Database_DatabaseGuid"),
          TdsDataModel.NewBitColumn(owner, executionOptions, "Database_IsSqlDw"),
          TdsDataModel.NewBitColumn(owner, executionOptions, "Database_IsFullTextEnabled"),
-         TdsDataModel.NewBitColumn(owner, executionOptions, "RecoveryModel"),
+         TdsDataModel.NewInt1Column(owner, executionOptions, "RecoveryModel"),
          TdsDataModel.NewInt1Column(owner, executionOptions, "UserAccess"),
          TdsDataModel.NewBitColumn(owner, executionOptions, "ReadOnly"),
          TdsDataModel.NewNVarCharColumn(owner, executionOptions, "Database_DatabaseName2")
