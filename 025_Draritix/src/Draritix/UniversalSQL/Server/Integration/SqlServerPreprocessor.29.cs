@@ -267,7 +267,13 @@ namespace Draritix.UniversalSQL.Server.Integration
       }
 
       // The current database supplies both the table list and the default TABLE_CATALOG value.
-      TdsServerDatabase currentDatabase = await tdsServerContext.GetCurrentDatabase(owner, executionOptions, serverHelper);
+      TdsServerDatabase? currentDatabase = await tdsServerContext.GetCurrentDatabase(owner, executionOptions, serverHelper);
+
+      if (currentDatabase is null)
+      {
+        throw new DraritixTdsException(owner, executionOptions, "itgenssr030", ((ITranslator)Helpers.Translations).GetTranslation(owner, executionOptions, "{res:fenladex_uss_no_current_database_dot}"), null);
+      }
+
       // Rows come out in the dictionary's enumeration order, not sorted by schema or name.
       Dictionary<string, TdsServerTable> tables = await currentDatabase.AllTables;
       
