@@ -1108,12 +1108,12 @@ SELECT name, cast(value as nvarchar(4000)) FROM fn_listextendedproperty('microso
 ";
 
             // The same shared version definitions and generator as RunSsmsInitialQuery2 are used,
-            // with the same three names.
+            // with EngineEdition added as a fourth name.
             IAsyncEnumerable<Token> i = RunSyntheticQueryAsync(
                 owner, executionOptions,
 
                 s_versionColumnDefinitions,
-                new[] { "DBVersion", "Edition", "IsLocalDB" },
+                new[] { "DBVersion", "Edition", "IsLocalDB", "EngineEdition" },
                 s_generateInitialVersionData,
                 connVersionSql);
 
