@@ -723,13 +723,13 @@ internal static partial class SqlServerPreprocessor
     {
         var colMd = new[]
         {
-            col<Lex>(NVarChar(128), "las_update", Identity, "10"),
+            col<Lex>(DateTimeOffset7, "las_update", Identity, "10"),
             col<Lex>(DateTimeOffset7, "mod_date", Identity, "11"),
             col<Lex>(DateTimeOffset7, "inc_date", Identity, "12"),
             col<Lex>(DateTimeOffset7, "owner", Identity, "13"),
             col<Lex>(DateTimeOffset7, "count", Identity, "14"),
             col<Lex>(DateTimeOffset7, "pricing", Identity, "15"),
-            col<Lex>(DateTimeOffset7, "name", Identity, "16"),
+            col<Lex>(NVarChar(128), "name", Identity, "16"),
             col<Lex>(DateTimeOffset7, "istable", Identity, "17"),
             col<Lex>(DateTimeOffset7, "status", Identity, "18"),
         };
