@@ -74,15 +74,15 @@ internal static partial class SqlServerPreprocessor
 
             int? length;
 
-            // A missing character length or the value 65535 is reported as -1; a column of 50
-            // characters reports 50.
-            if (column.Metadata.TypeInfo.LengthCharacters == null || column.Metadata.TypeInfo.LengthCharacters == 65535)
+            // A character length of 65535 is reported as -1; a missing character length falls back
+            // to the byte length; a column of 50 characters reports 50.
+            if (column.Metadata.TypeInfo.LengthCharacters == 65535)
             {
                 length = -1;
             }
             else
             {
-                length = (int?)(column.Metadata.TypeInfo.LengthCharacters ?? column.Metadata.TypeInfo.LengthBytes);
+                length = (int?)(column.Metadata.TypeInfo.LengthCharacters ?? column.Metadata.TypeInfo.LengthBytes) ?? -1;
             }
 
             // Values must match the metadata columns in count and order, 17 in all. DataTypeSchema
