@@ -143,8 +143,8 @@ namespace Draritix.UniversalSQL.Server.Integration
             bool procedures)
         {
             // Callers may pass null metadata, as GetFunctions does when no containers exist.
-            // Reaching OriginatingProvider here needs a non-null value.
-            if ((dataContainerMetadata.OriginatingProvider as DataDictionaryProvider) is not
+            // A null value yields an empty list, like a provider that is not a data dictionary.
+            if ((dataContainerMetadata?.OriginatingProvider as DataDictionaryProvider) is not
                 { } dataDictionaryProvider)
             {
                 return new List<IDmlObjectSpec>();
