@@ -57,9 +57,10 @@ public abstract partial class TdsServerHelper: ITdsServerHelper
 
             foreach(var currentContainer in databaseMetadata.Values.Where(m => m.OriginatingProvider?.IsServiceProvider??false))
             {
-                // Only definitions whose table type starts with "function" are taken; the switch
-                // below rejects any such type it does not map instead of silently skipping it.
-                foreach (var objectDefinition in currentContainer.ObjectDefinitions.Where(m => m.TableType?.StartsWith("function")??false))
+                // Definitions whose table type starts with "function", and table and pipelined table
+                // functions, are taken; the switch below rejects any such type it does not map
+                // instead of silently skipping it.
+                foreach (var objectDefinition in currentContainer.ObjectDefinitions.Where(m => (m.TableType?.StartsWith("function")??false) || m.TableType == "tablefunction" || m.TableType == "piplinedtablefunction"))
                 {
                     string objectType;
 
