@@ -112,6 +112,7 @@ public partial class TdsServer: IDisposable
         }
 
         ISparseArray lastRowPailArray = SparseArray.CreateWithPooling(owner, executionOptions, objectPoolFactory, 1);
+        lastRowPailArray[0] = 1;
 
         for (int i = 0; i < useRows; i++)
         {
