@@ -80,8 +80,9 @@ public partial class TdsServer : IDisposable
   {
     // Workaround to continue after an error.
     //
-    cancellationToken = CancellationTokenSource.CreateLinkedTokenSource(
-      cancellationToken, applicationStopToken).Token;
+    using CancellationTokenSource linkedTokenSource = CancellationTokenSource.CreateLinkedTokenSource(
+      cancellationToken, applicationStopToken);
+    cancellationToken = linkedTokenSource.Token;
 
     // The outer finally clears the local token once enumeration ends or is abandoned.
     try
@@ -279,9 +280,8 @@ public partial class TdsServer : IDisposable
             message,
             ServerHostName);
 
-          // Outside cancellation this handler records the error in the client log and monitoring
-          // only; no error token is sent from here.
-          if (cancellationToken.IsCancellationRequested)
+          // This handler records the error in the client log and monitoring and sends the error
+          // token to the client.
           {
             await SendErrorAsync(
               new List<Token>
