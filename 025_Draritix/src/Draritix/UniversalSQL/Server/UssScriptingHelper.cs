@@ -83,7 +83,9 @@ public sealed class UssScriptingHelper
     {
         // Both arguments must be absolute paths; a relative one makes the Uri constructor throw.
         var iwdUri = new Uri(
-            initialDirectory
+            System.IO.Path.EndsInDirectorySeparator(initialDirectory)
+                ? initialDirectory
+                : initialDirectory + System.IO.Path.DirectorySeparatorChar
         );
 
         var relativeUri =
