@@ -244,9 +244,9 @@ public static class Utility
 														? $"certificate-{i:00}-root.pem"
 														: $"certificate-{i:00}-intermediate.pem";
 
-								chain = intermediate.ExportCertificatePem();
+								var intermediatePem = intermediate.ExportCertificatePem();
 
-								FileBasicUtility.WriteAllTextToFile(owner, executionOptions, Path.Combine(targetDirectory, variePath), chain);
+								FileBasicUtility.WriteAllTextToFile(owner, executionOptions, Path.Combine(targetDirectory, variePath), intermediatePem);
 							}
 						}
 					}
