@@ -1047,7 +1047,7 @@ namespace Draritix.Drive.Repository.UniversalSql
         }
 
         /// <summary>Indicator if operations will make changes remote.</summary>
-        public bool IsReadOnly => provider.CanChange;
+        public bool IsReadOnly => !provider.CanChange;
 
         /// <summary>Retrieves the change sequence number of the last change.</summary>
         public long GetLatestChange()
