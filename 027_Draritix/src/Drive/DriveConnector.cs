@@ -278,7 +278,7 @@ internal sealed class DriveConnector
         return web.GetWebAddress(globalState, executionOptions, owner.Value.Inner);
     }
 
-    public bool CanChange => !fileChangeConfigured || providers.All(IsConnectionReadOnly);
+    public bool CanChange => fileChangeConfigured && !providers.All(IsConnectionReadOnly);
 
     private static string CombinePath(string prefix, string path)
     {
