@@ -44,6 +44,11 @@ namespace Draritix.Data.Windows
                     throw new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error());
                 }
             }
+            catch
+            {
+                UndoImpersonation();
+                throw;
+            }
             finally
             {
                 // Both handles are closed even after a successful impersonation; closing them here
