@@ -46,6 +46,10 @@ public class JsonBitmapConverter : Newtonsoft.Json.JsonConverter
         // The token is expected to be a JSON string holding Base64 text, the same format that
         // WriteJson produces.
         string? base64String = (string?)reader.Value;
+        if (base64String == null)
+        {
+            return null;
+        }
         byte[] bytes = Encryption.FromBase64String(GlobalState.ForAuto(nameof(ReadJson)), ExecutionOptions.Current, base64String);
 
         // The stream is left open because GDI+ may read from it for as long as the image exists.
