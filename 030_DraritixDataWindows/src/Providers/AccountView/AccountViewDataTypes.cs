@@ -87,7 +87,7 @@ namespace Draritix.Data.Windows.Providers.AccountView
                 case Date:
                     return "DateTime";
                 case Memo:
-                    return "Decimal(15,3)";
+                    return "nvarchar(max)";
                 case Boolean:
                     return "Decimal(15,3)";
                 case Currency:
@@ -99,7 +99,7 @@ namespace Draritix.Data.Windows.Providers.AccountView
                 case Float:
                     return "Decimal(15,3)";
                 case String:
-                    return "Decimal(15,3)";
+                    return "nvarchar(max)";
                 default:
                     DraritixTrace.WriteLine(owner, executionOptions,
                         $"Accountview data type {accountViewDataType} for {tableName}.{fieldName} is unknown");
