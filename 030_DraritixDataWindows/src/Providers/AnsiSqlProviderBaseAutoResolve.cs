@@ -7,6 +7,7 @@ using System.Data.Common;
 using System.IO;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Draritix.Basics;
 
 /// <summary>
@@ -946,14 +947,16 @@ public abstract class AnsiSqlProviderBaseAutoResolve : AnsiSqlProviderBase {
 
       try {
         // Looking up the version while an exception is being handled can itself run the GAC scan
-        // on the first call. An InvalidOperationException there is ignored so the original
-        // exception is not replaced.
-        highestVersion = GetHighestClientVersion(
-          owner,
-          executionOptions,
-          sqlExecutionStep);
+        // on the first call. Any exception there is ignored so the original exception is not
+        // replaced, and no lookup is started while this thread is already inside one.
+        highestVersion = Monitor.IsEntered(_lockGetHighestClientVersion)
+          ? null
+          : GetHighestClientVersion(
+            owner,
+            executionOptions,
+            sqlExecutionStep);
       }
-      catch (InvalidOperationException) {
+      catch (Exception) {
         highestVersion = null;
       }
 
