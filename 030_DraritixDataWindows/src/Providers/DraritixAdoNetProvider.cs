@@ -381,13 +381,13 @@ public class DraritixAdoNetProvider
                         // Name is not lowercased.
                         string labelPlural = Convert.ToString(rowTable["label_plural"]);
                         // Name is not lowercased.
-                        DateTime? createDate = Convert.ToDateTime(rowTable["creation_date"]);
-                        // Convert.ToDateTime, Convert.ToInt64 and Convert.ToBoolean return a value
-                        // or throw, and a nullable target never receives null here; a DBNull in
-                        // any of these columns throws and stops registration of all tables.
-                        DateTime? updateDate = Convert.ToDateTime(rowTable["last_update_date"]);
-                        long? estimatedNumberOfRows = Convert.ToInt64(rowTable["estimated_number_of_rows"]);
-                        long? estimatedSizeKb = Convert.ToInt64(rowTable["estimated_size_kb"]);
+                        DateTime? createDate = rowTable.IsNull("creation_date") ? (DateTime?)null : Convert.ToDateTime(rowTable["creation_date"]);
+                        // Nullable targets receive null when the column holds DBNull; a DBNull in
+                        // any of the non-nullable boolean columns still throws and stops
+                        // registration of all tables.
+                        DateTime? updateDate = rowTable.IsNull("last_update_date") ? (DateTime?)null : Convert.ToDateTime(rowTable["last_update_date"]);
+                        long? estimatedNumberOfRows = rowTable.IsNull("estimated_number_of_rows") ? (long?)null : Convert.ToInt64(rowTable["estimated_number_of_rows"]);
+                        long? estimatedSizeKb = rowTable.IsNull("estimated_size_kb") ? (long?)null : Convert.ToInt64(rowTable["estimated_size_kb"]);
                         bool canSelect = Convert.ToBoolean(rowTable["can_select"]);
                         bool canInsert = Convert.ToBoolean(rowTable["can_insert"]);
                         bool canUpdate = Convert.ToBoolean(rowTable["can_update"]);
@@ -396,7 +396,7 @@ public class DraritixAdoNetProvider
                         // shortName not lowercased.
                         string example = Convert.ToString(rowTable["example"]);
                         // example not lowercased
-                        bool? isValid = Convert.ToBoolean(rowTable["valid"]);
+                        bool? isValid = rowTable.IsNull("valid") ? (bool?)null : Convert.ToBoolean(rowTable["valid"]);
                         // Every column read by name must exist in the data dictionary table,
                         // otherwise the indexer throws and the exception handler below attaches
                         // the available column labels.
@@ -486,11 +486,13 @@ public class DraritixAdoNetProvider
                     {
                         var firstRow = tableTableColumns.Rows[0];
 
-                        // Catalog and schema stay null whatever the specification held, so the
-                        // lookup key, the lock name and any new definition use only the table
-                        // name.
-                        string tableCatalog = null;
-                        string tableSchema = null;
+                        // Catalog and schema are taken from the returned rows in lowercase, so the
+                        // lookup key, the lock name and any new definition use the full
+                        // qualification.
+                        string tableCatalog = Convert.ToString(firstRow["table_catalog"]);
+                        tableCatalog = !string.IsNullOrEmpty(tableCatalog) ? tableCatalog.ToLower() : null;
+                        string tableSchema = Convert.ToString(firstRow["table_schema"]);
+                        tableSchema = !string.IsNullOrEmpty(tableSchema) ? tableSchema.ToLower() : null;
                         string tableObjectName = Convert.ToString(firstRow["table_name"]);
                         tableObjectName = !string.IsNullOrEmpty(tableObjectName) ? tableObjectName.ToLower() : null;
 
@@ -637,11 +639,14 @@ public class DraritixAdoNetProvider
                     }
                     else
                     {
-                        // An empty column list is treated as a missing table and always raises,
-                        // irrespective of raiseErrorIfNotFound.
+                        // An empty column list is treated as a missing table and raises only when
+                        // raiseErrorIfNotFound is set.
                         var tableName = tableId.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep);
 
-                        throw new DraritixSystemException(owner, executionOptions, "itgeniat003", "The columns of the table '" + tableName + "' could not be determined.", null, null, tableName);
+                        if (raiseErrorIfNotFound)
+                        {
+                            throw new DraritixSystemException(owner, executionOptions, "itgeniat003", "The columns of the table '" + tableName + "' could not be determined.", null, null, tableName);
+                        }
                     }
                 }
             }
