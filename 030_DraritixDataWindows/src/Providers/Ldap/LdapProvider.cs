@@ -340,17 +340,16 @@ namespace Draritix.Data.Windows.Providers.Ldap
         string useCode = null;
         string password = null;
 
-        // The logon code is read only when the list holds more than 3 entries, and the password
-        // only when it holds more than 9; with fewer entries the value stays null and the logon
-        // fails in the directory bind.
-        if (parameters is {  Count: >3})
+        // The logon code and the password are read whenever a parameter list is given; a value
+        // that is missing stays null and the logon fails in the directory bind.
+        if (parameters != null)
         {
           var dbd = parameters.GetValueOrDefault(owner, executionOptions, "USERLOGONCODE");
 
           useCode = DataBasicUtility.ConvertToString(owner, executionOptions, dbd);
         }
 
-        if (parameters is { Count: > 9 })
+        if (parameters != null)
         {
           var dbd = parameters.GetValueOrDefault(owner, executionOptions, "PASSWORD");
 
