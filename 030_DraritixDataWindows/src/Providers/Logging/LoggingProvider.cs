@@ -38,6 +38,11 @@ namespace Draritix.Data.Windows.Providers.Logging
         static Queue<String> queue;
 
         /// <summary>
+        /// Guards enqueuing and the exchange of the queue instance.
+        /// </summary>
+        static readonly Object queueLock = new Object();
+
+        /// <summary>
         /// Queue capacity.
         /// </summary>
         static Int32 queueCapacity;
@@ -176,9 +181,13 @@ namespace Draritix.Data.Windows.Providers.Logging
                 }
 
                 // The listener is registered with both the Debug and the Trace listener
-                // collections, so messages written through either reach this log.
+                // collections, so messages written through either reach this log; where both are
+                // one collection, as on the classic framework, it is added once.
                 System.Diagnostics.Debug.Listeners.Add(debugTraceListener);
-                System.Diagnostics.Trace.Listeners.Add(debugTraceListener);
+                if (!System.Diagnostics.Trace.Listeners.Contains(debugTraceListener))
+                {
+                    System.Diagnostics.Trace.Listeners.Add(debugTraceListener);
+                }
 
                 // Only the instance that runs this block is subscribed, and only its Uninitialize
                 // removes the handler.
@@ -263,8 +272,12 @@ namespace Draritix.Data.Windows.Providers.Logging
             // Swapping in a fresh queue lets callers keep enqueuing into the new instance while
             // this pass drains the old one without holding its lock. After the exchange, only this
             // worker reads currentQueue.
-            Queue<String> currentQueue = 
-                Interlocked.Exchange(ref queue, newQueue);
+            Queue<String> currentQueue;
+            lock (queueLock)
+            {
+                currentQueue = 
+                    Interlocked.Exchange(ref queue, newQueue);
+            }
 
             // The field only ever receives a queue created in this class, so this guards just
             // against the exchange returning no instance.
@@ -1291,9 +1304,9 @@ namespace Draritix.Data.Windows.Providers.Logging
             // current at that moment. Entries are dropped only if no queue exists.
             if (queue != null)
             {
-                // The lock is taken on the queue instance itself. Because the worker replaces the
-                // instance, the lock covers enqueuing into one specific queue.
-                lock (queue)
+                // The lock is shared with the worker's exchange, so an entry is never added to a
+                // queue that the worker is already draining.
+                lock (queueLock)
                 {
                     queue.Enqueue(messageLine);
                 }
