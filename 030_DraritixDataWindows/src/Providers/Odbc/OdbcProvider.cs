@@ -531,8 +531,8 @@ public class OdbcProvider : AnsiSqlProviderBaseAutoResolve
     {
         get
         {
-            // Taking element 0 of a one-character literal yields the char '*'.
-            return @"*"[0];
+            // Taking element 0 of a one-character literal yields the char '%'.
+            return @"%"[0];
         }
     }
 
