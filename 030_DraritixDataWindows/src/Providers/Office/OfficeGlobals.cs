@@ -239,6 +239,7 @@ public static class OfficeGlobals
             if (com.ErrorCode == -2147023174)
             {
               // RPC server unavailable
+              _application = null;
               foundSession = null;
               caught = com;
             }
