@@ -198,7 +198,7 @@ namespace Draritix.Data.Windows.Providers.Office.Outlook
                     // The full body is not in the table, so each row's item is opened by its
                     // EntryID. This costs one extra Outlook call per row.
                     String entryId = (String)values[rowNumber, entryIdNamedPositionCol!.Value];
-                    MailItem? mailItem = null;
+                    dynamic? mailItem = null;
 
                     try {
                       // Uses the store of the folder being read, so items are looked up in that
