@@ -246,7 +246,7 @@ public partial class OutlookProvider : GenericServiceDataProvider
     }
 
     /// <summary>
-    /// Updates the given mail entry ids as NoteItem objects, looked up in the store of the default
+    /// Updates the given mail entry ids as MailItem objects, looked up in the store of the default
     /// inbox.
     /// </summary>
     private void UpdateMail(
@@ -306,12 +306,12 @@ public partial class OutlookProvider : GenericServiceDataProvider
                 {
                     try
                     {
-                        NoteItem objectFromEntryId = null;
+                        MailItem objectFromEntryId = null;
 
                         try
                         {
                             objectFromEntryId =
-                                (NoteItem)oNS.GetItemFromID(entryId, folderContacts.StoreID);
+                                (MailItem)oNS.GetItemFromID(entryId, folderContacts.StoreID);
 
                             if (
                                 SetProperties(owner, executionOptions, objectFromEntryId, mailProperties.Value, parameters)
@@ -321,9 +321,9 @@ public partial class OutlookProvider : GenericServiceDataProvider
                             }
                             else
                             {
-                                // NoteItem is closed directly, without the interface cast the
-                                // contact and appointment updates use.
-                                objectFromEntryId.Close(OlInspectorClose.olDiscard);
+                                // MailItem is closed through its interface, like the
+                                // contact and appointment updates.
+                                ((_MailItem)objectFromEntryId).Close(OlInspectorClose.olDiscard);
                             }
                         }
                         finally
@@ -624,7 +624,7 @@ public partial class OutlookProvider : GenericServiceDataProvider
     }
 
     /// <summary>
-    /// Deletes the given mail entry ids as NoteItem objects from the store of the default inbox,
+    /// Deletes the given mail entry ids as MailItem objects from the store of the default inbox,
     /// under the same rules as DeleteContact.
     /// </summary>
     private void DeleteMail(
@@ -674,12 +674,12 @@ public partial class OutlookProvider : GenericServiceDataProvider
         {
             try
             {
-                NoteItem objectFromEntryId = null;
+                MailItem objectFromEntryId = null;
 
                 try
                 {
                     objectFromEntryId =
-                        (NoteItem)oNS.GetItemFromID(entryId, folderContacts.StoreID);
+                        (MailItem)oNS.GetItemFromID(entryId, folderContacts.StoreID);
 
                     objectFromEntryId.Delete();
                 }
