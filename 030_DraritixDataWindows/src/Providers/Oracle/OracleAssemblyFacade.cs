@@ -45,7 +45,7 @@ namespace Draritix.Data.Windows.Providers.Oracle
       }
       else if (value.Equals(oracleDecimalZero))
       {
-        return 0;
+        return 0m;
       }
       else
       {
@@ -170,7 +170,6 @@ namespace Draritix.Data.Windows.Providers.Oracle
       {
         var readerType = reader.GetType();
 
-        intFetchSizeSetter = readerType.GetProperty("FetchSize");
         getOracleDecimal = readerType.GetMethod("GetOracleDecimal");
 
         var decimalType = getOracleDecimal.ReturnType;
@@ -194,6 +193,9 @@ namespace Draritix.Data.Windows.Providers.Oracle
                                                                   }, null);
 
         decVal = decimalType.GetProperty("Value");
+
+        // Assigned last because it is the guard for this method.
+        intFetchSizeSetter = readerType.GetProperty("FetchSize");
       }
     }
 
@@ -206,12 +208,14 @@ namespace Draritix.Data.Windows.Providers.Oracle
       {
         var commandType = command.GetType();
 
-        initialLOBFetchSizeSetter = commandType.GetProperty("InitialLOBFetchSize");
         bindByNameSetter = commandType.GetProperty("BindByName");
         addToStatementCacheSetter = commandType.GetProperty("AddToStatementCache");
         // On the command, FetchSize is set with a long value, while the reader's FetchSize is set
         // with an int.
         longFetchSizeSetter = commandType.GetProperty("FetchSize");
+
+        // Assigned last because it is the guard for this method.
+        initialLOBFetchSizeSetter = commandType.GetProperty("InitialLOBFetchSize");
       }
     }
 
