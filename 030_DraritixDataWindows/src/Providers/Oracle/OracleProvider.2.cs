@@ -703,6 +703,12 @@ and   s.table_name   = t.object_name
 
                 foreach (DataRow dataRow in columnsTable.Rows)
                 {
+                  // Only columns of the owner of the first row belong to this definition.
+                  if (DataBasicUtility.ConvertToString(owner, executionOptions, dataRow[schemaNameOwner]) != schemaNameActual)
+                  {
+                    continue;
+                  }
+
                   try
                   {
                     const string chidCaption = "column_name";
@@ -721,7 +727,7 @@ and   s.table_name   = t.object_name
                       // Exception handling.
                       ////////////////////////////
 
-                      if (dataType!.StartsWith("timestamp("))
+                      if (dataType?.StartsWith("timestamp(") == true)
                       {
                         // e.g. TIMESTAMP(1) 
                         dataType = "timestamp";
