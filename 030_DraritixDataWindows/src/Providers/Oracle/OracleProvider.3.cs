@@ -41,11 +41,11 @@ namespace Draritix.Data.Windows.Providers.Oracle
     /// </summary>
     public bool ReturnNullOnOra22288
     {
-      get => initialized;
+      get;
 
       private
 
-      set => initialized = value;
+      set;
     }
 
     /// <summary>
