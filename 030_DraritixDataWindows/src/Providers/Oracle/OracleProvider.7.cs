@@ -256,9 +256,9 @@ public partial class OracleProvider : AnsiSqlProviderBaseAutoResolve
 
       if (addColumnPlSqlPreamble)
       {
-        // The preamble declares the variables shared by every column block, and the matching outer
-        // end is written only together with it, so a sequence of columns is framed by exactly one
-        // declare/end pair.
+        // The preamble declares the variables for the column block, and the matching outer end is
+        // written only together with it; a column block without the preamble declares the same
+        // variables itself.
         plSqlBuilder.AppendLine(
           "\r\ndeclare\r\n  l_dummy                    pls_integer;\r\n  l_column_missing           boolean;\r\n  l_column_data_type_correct boolean;\r\n  l_column_nullable_correct  boolean;\r\nbegin"
         );
@@ -268,6 +268,14 @@ public partial class OracleProvider : AnsiSqlProviderBaseAutoResolve
       plSqlBuilder.Append("-- Check column ");
       plSqlBuilder.AppendLine(columnSpecification.ToString());
       plSqlBuilder.AppendLine("--");
+
+      if (!addColumnPlSqlPreamble)
+      {
+        plSqlBuilder.AppendLine(
+          "declare\r\n  l_dummy                    pls_integer;\r\n  l_column_missing           boolean;\r\n  l_column_data_type_correct boolean;\r\n  l_column_nullable_correct  boolean;"
+        );
+      }
+
       plSqlBuilder.AppendLine("begin");
 
       // select into with no match raises no_data_found, which is how absence is detected; the
