@@ -261,7 +261,7 @@ namespace Draritix.Data.Windows.Providers.Oracle
                   // A missing or unparsable IP address leaves ipAddress null, so ClientIpV6Address
                   // becomes null instead of throwing; IPv4 addresses are stored in their
                   // IPv6-mapped form.
-                  IPAddress.TryParse(dr.GetString(0), out var ipAddress);
+                  IPAddress.TryParse(dr.IsDBNull(0) ? null : dr.GetString(0), out var ipAddress);
 
                   ClientIpV6Address = ipAddress?.MapToIPv6();
                   DbSessionId = dr.GetString(1);
