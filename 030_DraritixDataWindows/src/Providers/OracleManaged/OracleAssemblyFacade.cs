@@ -107,6 +107,10 @@ namespace Draritix.Data.Windows.Providers.OracleManaged
       else
       {
         // Readers from other providers return their own decimal value without the rounding.
+        if (dataReader.IsDBNull(i))
+        {
+          return null;
+        }
         return dataReader.GetDecimal(i);
       }
     }
