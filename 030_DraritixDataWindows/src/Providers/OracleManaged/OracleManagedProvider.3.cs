@@ -163,10 +163,16 @@ namespace Draritix.Data.Windows.Providers.OracleManaged
                 // them.
                 DatabaseColumnDefinitionCollection fields = objectDefinition.GetFields(owner, executionOptions, sqlExecutionStep);
 
-                // Every row of the schema table describes one column of the single table found;
+                // Each row of the owner of the first row describes one column of the table found;
                 // the first row only supplied owner and table name.
                 foreach (DataRow rowColumn in schema.Rows)
                 {
+                  // Only columns of the owner of the first row belong to this definition.
+                  if (DataBasicUtility.ConvertToString(owner, executionOptions, rowColumn["owner"]) != schema_name)
+                  {
+                    continue;
+                  }
+
                   try
                   {
                     string columnName = DataBasicUtility.ConvertToString(owner, executionOptions, rowColumn["column_name"]);
@@ -180,7 +186,7 @@ namespace Draritix.Data.Windows.Providers.OracleManaged
                     {
                       // Any timestamp with fractional precision, e.g. "timestamp(6)", collapses to
                       // plain "timestamp", and its precision and scale are then dropped below.
-                      if (databaseDataType.StartsWith("timestamp("))
+                      if (databaseDataType?.StartsWith("timestamp(") == true)
                       {
                         databaseDataType = "timestamp";
                       }
