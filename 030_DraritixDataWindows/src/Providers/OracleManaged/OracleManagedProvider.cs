@@ -601,12 +601,12 @@ namespace Draritix.Data.Windows.Providers.OracleManaged
                                 // A value that does not parse as an IP address leaves the address
                                 // null instead of throwing; a parsed IPv4 address is stored in its
                                 // IPv6-mapped form so all client addresses share one format.
-                                IPAddress.TryParse(dataReader.GetString(0), out IPAddress clientIpAddress);
+                                IPAddress.TryParse(dataReader.IsDBNull(0) ? null : dataReader.GetString(0), out IPAddress clientIpAddress);
                                 ClientIpV6Address = clientIpAddress?.MapToIPv6();
-                                DbSessionId = dataReader.GetString(1);
-                                ClientHostName = dataReader.GetString(2);
-                                ClientOsUser = dataReader.GetString(3);
-                                DbSessionUser = dataReader.GetString(4);
+                                DbSessionId = dataReader.IsDBNull(1) ? null : dataReader.GetString(1);
+                                ClientHostName = dataReader.IsDBNull(2) ? null : dataReader.GetString(2);
+                                ClientOsUser = dataReader.IsDBNull(3) ? null : dataReader.GetString(3);
+                                DbSessionUser = dataReader.IsDBNull(4) ? null : dataReader.GetString(4);
                             }
                             else
                             {
