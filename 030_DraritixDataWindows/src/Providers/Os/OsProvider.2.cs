@@ -377,7 +377,7 @@ namespace Draritix.Data.Windows.Providers.Os
                     }
 
                     // ReSharper disable once RedundantNameQualifier
-                    System.Text.RegularExpressions.MatchCollection matches = System.Text.RegularExpressions.Regex.Matches(textContent, regularExpression);
+                    System.Text.RegularExpressions.MatchCollection matches = System.Text.RegularExpressions.Regex.Matches(textContent ?? string.Empty, regularExpression);
 
                     // Sized so the row holds the three leading cells plus one cell per match, for
                     // example 4 matches give 3 + 4 - 1 = 6, which is one short of the last match
