@@ -52,13 +52,12 @@ namespace Draritix.Data.Windows.Providers.WebService
 
                 double weight;
 
-                // Once local hits exceed server hits the third logarithm becomes NaN or negative
-                // infinity, and an entry read at its creation tick yields positive infinity.
+                // The server-hit term and the age are floored at one so every logarithm stays finite.
                 weight =
                     (Math.Log10((double)(CompressedSize + 256UL))) +
                     (Math.Log10((double)countHits)) +
-                    (Math.Log10((double)(ServerSideCacheHits - CacheHits + 1))) -
-                    (Math.Log10(DateTime.UtcNow.Subtract(EntryDateUtc).TotalSeconds));
+                    (Math.Log10((double)Math.Max(ServerSideCacheHits - CacheHits + 1, 1))) -
+                    (Math.Log10(Math.Max(DateTime.UtcNow.Subtract(EntryDateUtc).TotalSeconds, 1.0)));
 
                 return weight;
             }
