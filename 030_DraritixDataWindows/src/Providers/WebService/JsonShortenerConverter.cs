@@ -229,7 +229,7 @@ namespace Draritix.Data.Windows.Providers.WebService
       tw.WritePropertyAndValue(PropNameItemNumber, xmlDatabaseColumnDefinition_IN.Name,                                                                       _webServiceUtility.JsonSerializer);
       tw.WritePropertyAndValue(PropNameItemType,   EncodeDataType(owner, executionOptions, xmlDatabaseColumnDefinition_IN.DotnetDataType),                     _webServiceUtility.JsonSerializer);
       tw.WritePropertyAndValue(PropNameColumn,     EncodeDataTypeFromDatabaseType(owner, executionOptions, xmlDatabaseColumnDefinition_IN.DatabaseDataType),   _webServiceUtility.JsonSerializer);
-      tw.WritePropertyAndValue(PropNameSourcePath, EncodeDataTypeFromDatabaseType(owner, executionOptions, xmlDatabaseColumnDefinition_IN.DatabaseDataType),   _webServiceUtility.JsonSerializer);
+      tw.WritePropertyAndValue(PropNameSourcePath, EncodeDataTypeFromDatabaseType(owner, executionOptions, xmlDatabaseColumnDefinition_IN.SourcePath),         _webServiceUtility.JsonSerializer);
       tw.WriteEndObject();
     }
 
@@ -260,13 +260,13 @@ namespace Draritix.Data.Windows.Providers.WebService
         // registered types inside them are decoded too.
         var items = JsonConvert.DeserializeObject<Dictionary<int, object>>(property.ToString(), _webServiceUtility.JsonConverters);
 
-        // With no count given, the highest key is used: keys {0, 3, 7} give a count of 7, not 8. A
-        // null or empty item set gives 0.
+        // With no count given, one more than the highest key is used: keys {0, 3, 7} give a count
+        // of 8. A null or empty item set gives 0.
         if (resultsCount == null)
         {
           if (items != null &&
               items.Count > 0)
-          { resultsCount = items.Keys.Max();
+          { resultsCount = items.Keys.Max() + 1;
           }
           else
           { resultsCount = 0;
@@ -1192,7 +1192,7 @@ namespace Draritix.Data.Windows.Providers.WebService
     {
       // Convert.ToDecimal returns 0 for a null string, so a JSON null reads as 0 rather than as
       // null.
-      return Convert.ToDecimal(serializer.ReadAsString());
+      return Convert.ToDecimal(serializer.Value);
     }
 
     #endregion Generic encoding
