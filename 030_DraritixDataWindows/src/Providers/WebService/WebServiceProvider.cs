@@ -2532,6 +2532,8 @@ namespace Draritix.Data.Windows.Providers.WebService
             // stays empty when opening fails.
             var result = new List<SerializableDatabase>();
 
+            WebServiceProvider provider = null;
+
             try
             {
                 DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe(SELBENOR.BO.E(59370), discoverySourceName, url));
@@ -2556,7 +2558,7 @@ namespace Draritix.Data.Windows.Providers.WebService
                 // A separate provider with DummyProviderManager keeps discovery away from this
                 // provider's connection and from the real manager. The dummy's register,
                 // unregister and transaction calls do nothing.
-                var provider = new WebServiceProvider(owner, executionOptions);
+                provider = new WebServiceProvider(owner, executionOptions);
 
                 var dummyProviderManager = new DummyProviderManager();
 
@@ -2690,6 +2692,11 @@ namespace Draritix.Data.Windows.Providers.WebService
 
                 // Only the general case also traces the url.
                 DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe(SELBENOR.BO.E(59566), url, x));
+            }
+            finally
+            {
+                // Closes the temporary provider's service session, whether discovery succeeded or not.
+                provider?.CloseClient(owner, executionOptions);
             }
 
             return result;
