@@ -141,14 +141,14 @@ namespace Draritix.Data {
             System.IntPtr ptrToBits;
             BitmapInfoHeader bmi;
             __getDimensionInformationAndBitmapBitsFromDIB(ptrToDib, out ptrToBits, out bmi);
-            // A negative biHeight marks a top-down DIB; the Bitmap constructor here uses the value
-            // as given.
-            Bitmap bmp = new Bitmap(bmi.__biWidth, bmi.__biHeight);
+            // A negative biHeight marks a top-down DIB; the Bitmap constructor here uses its
+            // absolute value.
+            Bitmap bmp = new Bitmap(bmi.__biWidth, Math.Abs(bmi.__biHeight));
             Graphics g = Graphics.FromImage(bmp);
             IntPtr hdc = g.GetHdc();
             // The full DIB pointer is passed as the BITMAPINFO, so the header and the color table
             // are read from it; the last argument 0 selects RGB color table entries.
-            int i = __SetDIBitsToDevice(hdc, 0, 0, bmi.__biWidth, bmi.__biHeight, 0, 0, 0, bmi.__biHeight, ptrToBits, ptrToDib, 0);
+            int i = __SetDIBitsToDevice(hdc, 0, 0, bmi.__biWidth, Math.Abs(bmi.__biHeight), 0, 0, 0, Math.Abs(bmi.__biHeight), ptrToBits, ptrToDib, 0);
             // The HDC has to be released before the Bitmap is used or returned, because GDI+ keeps
             // the Graphics locked while the HDC is held.
             g.ReleaseHdc(hdc);
@@ -183,8 +183,8 @@ namespace Draritix.Data {
                             || ((resultUrlLobCacheElement.Content == null) 
                                 || ((resultUrlLobCacheElement.Content.Length == 0) 
                                     || (resultUrlLobCacheElement.PreviousParsingFailed == true))))) {
-                    // On every miss this returns null rather than returnValueWhenNotAvailable.
-                    return null;
+                    // On every miss this returns returnValueWhenNotAvailable.
+                    return returnValueWhenNotAvailable;
                 }
                 Image result = null;
                 System.IO.MemoryStream ms = null;
@@ -207,10 +207,10 @@ namespace Draritix.Data {
             }
             catch (System.Exception exception) {
                 // Every failure, including the ones rethrown above, ends here and is only logged;
-                // callers receive null, never an exception.
+                // callers receive returnValueWhenNotAvailable, never an exception.
                 dataContext.Error.HandleUnexpectedException(owner, executionOptions, null, exception, false, null, false, url, Draritix.Basics.LoggingLevel.Error);
             }
-            return null;
+            return returnValueWhenNotAvailable;
         }
         
         /// <summary>
@@ -235,10 +235,10 @@ namespace Draritix.Data {
             // are done by value.
             string derivedContentPostfix = Draritix.Basics.StringifyFormat.FormatSafe(SELBENOR.BO.E(1113), ((object)(source)));
             Image result;
-            // A cached hit returns a shared Image instance; the disposal rule in the remarks
-            // applies to it as well.
+            // A cached hit returns a copy of the shared Image instance; the disposal rule in the
+            // remarks applies to it as well.
             if (WeakDerivedImageCache.TryGetValue(owner, executionOptions, imageBytes, derivedContentPostfix, out result)) {
-                return result;
+                return (Image)result.Clone();
             }
             System.IO.MemoryStream ms = null;
             try {
@@ -262,7 +262,7 @@ namespace Draritix.Data {
             }
             // Only images that parsed successfully are memorized; failures throw before this
             // point.
-            WeakDerivedImageCache.Memorize(owner, executionOptions, imageBytes, derivedContentPostfix, result);
+            WeakDerivedImageCache.Memorize(owner, executionOptions, imageBytes, derivedContentPostfix, (Image)result.Clone());
             return result;
         }
         
@@ -412,6 +412,12 @@ namespace Draritix.Data {
             if (((p == 0) 
                         && (info.__biBitCount <= 8))) {
                 p = (1 << info.__biBitCount);
+            }
+            // With bitfields compression and a 40-byte header, three color masks precede the
+            // color table.
+            if (((info.__biCompression == 3) 
+                        && (info.__biSize == 40))) {
+                p = (p + 3);
             }
             // The pixel bits start after the header (biSize bytes) and the color table (p entries
             // of 4 bytes each). For example, an 8-bit DIB with biClrUsed 0 and a 40-byte header
