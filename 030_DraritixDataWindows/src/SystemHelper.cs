@@ -65,7 +65,7 @@ public sealed class SystemHelper : BaseSystemHelper, ISystemHelper, ISignedHelpe
                                 nameof(SystemHelper) + '.' + nameof(IsRsaCryptoServiceProviderAvailable),
                                 "RSA Crypto Service Provider is available");
 
-                            _rsaCryptoServiceProviderAvailable = false;
+                            _rsaCryptoServiceProviderAvailable = true;
                         }
 
                         // The flag is set last, after the result field, so a caller that sees it
@@ -193,7 +193,7 @@ public sealed class SystemHelper : BaseSystemHelper, ISystemHelper, ISignedHelpe
         [DllImport("kernel32.dll", SetLastError = true)]
         internal static extern bool ReadProcessMemory(IntPtr hProcess, uint lpBaseAddress, [Out] byte[] lpBuffer, uint nSize, IntPtr lpNumberOfBytesRead);
         [DllImport("kernel32.dll", SetLastError = true)]
-        internal static extern void GetCurrentThreadStackLimits(out uint low, out uint high);
+        internal static extern void GetCurrentThreadStackLimits(out nuint low, out nuint high);
     }
     [Flags]
     internal enum MemoryAllocationProtectionConstants : int
@@ -289,11 +289,11 @@ public sealed class SystemHelper : BaseSystemHelper, ISystemHelper, ISignedHelpe
                             // The stack size is the high limit minus the low limit reported by
                             // Windows for the calling thread, so the cached value describes the
                             // first thread that reads it.
-                            NativeMethods.GetCurrentThreadStackLimits(out uint stackStart, out uint stackEnd);
+                            NativeMethods.GetCurrentThreadStackLimits(out nuint stackStart, out nuint stackEnd);
 
                             // For example, limits of 0x00100000 and 0x00140000 give 0x40000, which
                             // is 262144 bytes.
-                            _stackSize = stackEnd - stackStart;
+                            _stackSize = (uint)(stackEnd - stackStart);
                         }
                         catch (Exception e)
                         {
