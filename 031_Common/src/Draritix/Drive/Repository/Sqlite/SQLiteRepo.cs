@@ -93,8 +93,9 @@ namespace Draritix.Drive.Repository.Sqlite
                     INSERT INTO Changes (DirectoryId) VALUES (NEW.DirectoryId);
                 END;
 
+                DROP TRIGGER IF EXISTS trg_files_update;
                 CREATE TRIGGER IF NOT EXISTS trg_files_update AFTER UPDATE ON Files
-                WHEN OLD.Id IS NOT NEW.Id OR OLD.Name IS NOT NEW.Name OR OLD.DirectoryId IS NOT NEW.DirectoryId OR OLD.Size IS NOT NEW.Size
+                WHEN OLD.Id IS NOT NEW.Id OR OLD.Name IS NOT NEW.Name OR OLD.DirectoryId IS NOT NEW.DirectoryId OR OLD.Size IS NOT NEW.Size OR OLD.LastModifiedDate IS NOT NEW.LastModifiedDate
                 BEGIN
                     INSERT INTO Changes (DirectoryId) VALUES (OLD.DirectoryId);
                     INSERT INTO Changes (DirectoryId) SELECT NEW.DirectoryId WHERE NEW.DirectoryId IS NOT OLD.DirectoryId;
