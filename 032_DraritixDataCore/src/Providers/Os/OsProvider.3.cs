@@ -220,10 +220,13 @@ public partial class OsProvider
             {
               // On the diagnostic path, this counts the entries that match the target file name to
               // show what already exists at the target. If the target directory itself is missing,
-              // this lookup throws from inside the callback.
+              // the count is zero.
+              var targetDirectory = Path.GetDirectoryName(filePathTarget)!;
               var filesCopied =
-                Directory.GetFileSystemEntries(Path.GetDirectoryName(filePathTarget)!, 
-                  Path.GetFileName(filePathTarget)).Length;
+                Directory.Exists(targetDirectory)
+                  ? Directory.GetFileSystemEntries(targetDirectory, 
+                      Path.GetFileName(filePathTarget)).Length
+                  : 0;
 
               // When exactly one match exists it is described in full. For any other count,
               // including zero, only the number is reported, for example "0 found".
