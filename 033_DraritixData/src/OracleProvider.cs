@@ -140,7 +140,7 @@ namespace Draritix.Data
             // V$VERSION can return several banner rows; each is joined into a single string.
             var resultstatus =
                 this.PassthroughSqlActionTable(
-                    "SELECT banner FROM V$VERSION;",
+                    "SELECT banner FROM V$VERSION",
                     null,
                     out resultSet
                 );
