@@ -75,8 +75,9 @@ namespace Infragistics.Controls.Description
             }
             else if (curr == '"')
             {
-                // The scan only has to find the closing quote; a backslash skips the following
-                // quote so \" stays inside the string, and other escapes are left for Unescape.
+                // The scan only has to find the closing quote; a backslash skips a following quote
+                // or backslash, so \" stays inside the string and \\ does not escape the quote after
+                // it; other escapes are left for Unescape.
                 string str = "";
                 int nextQuotePosition = currPosition;
                 bool foundNextQuote = false;
@@ -87,7 +88,7 @@ namespace Infragistics.Controls.Description
                     {
                         if (nextQuotePosition + 1 < fullLen)
                         {
-                            if (input[nextQuotePosition + 1] == '"')
+                            if (input[nextQuotePosition + 1] == '"' || input[nextQuotePosition + 1] == '\\')
                             {
                                 nextQuotePosition++;
                             }
