@@ -364,6 +364,7 @@ namespace Infragistics.Controls.Layouts.Implementation
                                     this.pointer.Margin = new Thickness(0, 0, 0, 0);
                                     break;
                             }
+                            ((FrameworkElement)((Border)this.pointer.Children[0])).Margin = new Thickness(0);
                             // Rows left from an earlier Top or Bottom layout would otherwise still
                             // split the grid.
                             this.contentShadowContainer.RowDefinitions.Clear();
