@@ -743,7 +743,7 @@ namespace Infragistics.Controls.Layouts
          // Drops the echo of a property this control is pushing right now. Only that one name is
          // suppressed; other properties the implementation changes as a side effect still flow
          // back and are mirrored.
-         if (e.PropertyName == this._innerPropertyBeingSet)
+         if (this._innerPropertyBeingSet != null && e.PropertyName == this._innerPropertyBeingSet)
          {
           return;
          }
