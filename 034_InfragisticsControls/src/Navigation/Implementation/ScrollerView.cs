@@ -307,10 +307,23 @@ internal class ScrollerView : IScrollerView
         ContentContainer = (FrameworkElement)content;
         ScrollContainer.Content = ContentContainer;
 
-        // Handlers are attached without detaching from a previous content, so calling this again
-        // with new content adds another set on the shared containers.
+        // Handlers are detached from a previous content and the shared containers before being
+        // attached, so calling this again does not add another set.
         if (_useGestureRecognizer && ContentContainer != null)
         {
+            if (prev != null)
+            {
+                prev.TouchDown  -= ContentContainer_TouchDown;
+                prev.TouchMove  -= ContentContainer_TouchMove;
+                prev.TouchUp    -= ContentContainer_TouchUp;
+                prev.RequestBringIntoView -= ContentContainer_RequestBringIntoView;
+            }
+            ScrollContainer.PreviewMouseWheel -= ContentContainer_MouseWheel;
+            RootContainer.PreviewMouseDown -= ContentContainer_MouseDown;
+            RootContainer.MouseLeave       -= RootContainer_MouseLeave;
+            RootContainer.PreviewMouseMove -= ContentContainer_MouseMove;
+            RootContainer.PreviewMouseUp   -= ContentContainer_MouseUp;
+
             ContentContainer.TouchDown  += ContentContainer_TouchDown;
             ContentContainer.TouchMove  += ContentContainer_TouchMove;
             ContentContainer.TouchUp    += ContentContainer_TouchUp;
@@ -396,9 +409,13 @@ internal class ScrollerView : IScrollerView
         {
             e.Handled = true;
             ContentContainer.CaptureMouse();
+            OnContactStart(point, false);
         }
-
-        OnContactStart(point, false);
+        else
+        {
+            _inInertia = false;
+            CancelInertia();
+        }
     }
 
     private void OnContactStart(Point point, bool isFinger)
@@ -590,6 +607,7 @@ internal class ScrollerView : IScrollerView
             // Cleared before removal so callbacks raised during removal see no container.
             RootContainer = null;
             prev?.Children.Remove(ScrollContainer);
+            ScrollContainer.Content = null;
         }
 
         if (container != null)
@@ -673,6 +691,9 @@ internal class ScrollerView : IScrollerView
             // Reports the initial viewport; it may still be zero before layout, and Loaded and
             // SizeChanged report the real size later.
             Model.OnViewportSizeChanged(ScrollContainer.ViewportWidth, ScrollContainer.ViewportHeight, true);
+
+            if (ContentContainer != null)
+                ProvideContent(ContentContainer);
         }
     }
 
