@@ -50,7 +50,7 @@ namespace Infragistics.Controls
 				{
 					// New timers run at Render priority and are marked busy before the lock is
 					// released.
-					timer = new DispatcherTimer(DispatcherPriority.Render);
+					timer = new DispatcherTimer(DispatcherPriority.Render, this._dispatcher);
 					this._inUse.Add(true);
 					this._timers.Add(timer);
 				}
