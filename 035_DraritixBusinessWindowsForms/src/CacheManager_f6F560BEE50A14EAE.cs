@@ -523,9 +523,9 @@ namespace Draritix.Business.Windows.Forms
             get
             {
                 // This counts selected partitions across every partition group, so two groups with
-                // one selection each give 2 and return true. It throws when PartitionInfo is null.
+                // one selection each give 2 and return true. It returns false when PartitionInfo is null.
                 return
-                    PartitionInfo
+                    (PartitionInfo ?? new PartitionInfo[0])
                     .SelectMany(pi => pi.Partitions.SelectedPartitions)
                     .Count()
                     > 1;
