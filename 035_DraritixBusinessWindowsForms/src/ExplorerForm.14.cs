@@ -153,17 +153,17 @@ public partial class ExplorerForm : AdvancedForm, IDocumentManager
             () => targetGrid.InitializeRow += Grid_InitializeRow,
             () => targetGrid.InitializeRow -= Grid_InitializeRow));
         eventBindings.Add(Tuple.Create<Action, Action>(
-            () => grid.MouseEnterElement += Grid_MouseEnterElement,
-            () => grid.MouseEnterElement -= Grid_MouseEnterElement));
+            () => targetGrid.MouseEnterElement += Grid_MouseEnterElement,
+            () => targetGrid.MouseEnterElement -= Grid_MouseEnterElement));
         eventBindings.Add(Tuple.Create<Action, Action>(
-            () => grid.MouseLeaveElement += Grid_MouseLeaveElement,
-            () => grid.MouseLeaveElement -= Grid_MouseLeaveElement));
+            () => targetGrid.MouseLeaveElement += Grid_MouseLeaveElement,
+            () => targetGrid.MouseLeaveElement -= Grid_MouseLeaveElement));
         eventBindings.Add(Tuple.Create<Action, Action>(
-            () => grid.InitializeLayout += Grid_InitializeLayout,
-            () => grid.InitializeLayout -= Grid_InitializeLayout));
+            () => targetGrid.InitializeLayout += Grid_InitializeLayout,
+            () => targetGrid.InitializeLayout -= Grid_InitializeLayout));
         eventBindings.Add(Tuple.Create<Action, Action>(
-            () => grid.DoubleClickRow += Grid_DoubleClickRow,
-            () => grid.DoubleClickRow -= Grid_DoubleClickRow));
+            () => targetGrid.DoubleClickRow += Grid_DoubleClickRow,
+            () => targetGrid.DoubleClickRow -= Grid_DoubleClickRow));
     }
 
     /// <summary>
