@@ -91,7 +91,7 @@ namespace Draritix.Business.Windows.Forms
         {
           // The condition entity carries only the expanded label, so the query filters on
           // ptn_label alone.
-          var partition = R<PartitionList>().Empty;
+          var partition = R<BusPartitionsREntity>().Empty;
 
           partition.ptn_label = node.ExpandValue;
 
