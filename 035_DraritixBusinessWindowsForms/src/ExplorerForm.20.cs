@@ -28,16 +28,23 @@ namespace Draritix.Business.Windows.Forms
       // handler does nothing.
       NodeLoader nodLoader = lodExplorer?.Tag as NodeLoader;
 
-      if (nodLoader != null && e.Item != null)
+      try
       {
-        // Wait for natural expansion so other event handlers are processed too.
-        await Task.Yield();
+        if (nodLoader != null && e.Item != null)
+        {
+          // Wait for natural expansion so other event handlers are processed too.
+          await Task.Yield();
 
-        // Children are fetched before the node for the selected item is created, so that node ends
-        // up last in the returned list.
-        var nodes = await nodLoader.GetChildren(owner, executionOptions);
+          // Children are fetched before the node for the selected item is created, so that node ends
+          // up last in the returned list.
+          var nodes = await nodLoader.GetChildren(owner, executionOptions);
 
-        nodes.Add(await nodLoader.CreateChildNodeFunc(nodLoader, e.Item));
+          nodes.Add(await nodLoader.CreateChildNodeFunc(nodLoader, e.Item));
+        }
+      }
+      catch (Exception exception)
+      {
+        ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, exception);
       }
     }
 
