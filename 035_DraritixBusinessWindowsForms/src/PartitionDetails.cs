@@ -135,15 +135,14 @@ public class PartitionDetails : DetailsBase<BusPartitionsRCollection, BusPartiti
 		/// <param name="e">Event details.</param>
 		void Generate_Auditfile_Click(object sender, EventArgs e)
 		{
-			ExecutionOptions lExecutionOptions = null;
+			ExecutionOptions lExecutionOptions = this.executionOptions;
 			try
 			{
 				// Only a click on a menu item starts the export.
 				if (sender is ToolStripItem)
 				{
-					// Exports the partition currently shown on the screen; the local execution
-					// options passed here, not those of the screen, are also the ones given to the
-					// error handler below.
+					// Exports the partition currently shown on the screen; the screen's execution options
+					// passed here are also the ones given to the error handler below.
 					Utility.Current.ExportPartitionToXaf(this.owner, lExecutionOptions, Item);
 				}
 			}
