@@ -812,17 +812,16 @@ end;
                     break;
 
                 case "byte[]":
-                    // Follows the same 1 to 4000 rule as strings. With includeLength, length 1
-                    // gives "char(1)", 100 gives "varchar2(100)" and anything else gives "blob".
+                    // Lengths 1 to 2000, the largest raw of a database with standard string sizes,
+                    // map to raw. With includeLength, length 1 gives "raw(1)", 100 gives "raw(100)"
+                    // and anything else gives "blob".
                     nonStandardizeIdentifierClosures =
-                            column.MaximumLengthCharacters is not null and not 0 and <= 4000;
+                            column.MaximumLengthCharacters is not null and not 0 and <= 2000;
 
                     nonStandardDatabaseDataType      =
                         !nonStandardizeIdentifierClosures
                             ? "blob"
-                            : column.MaximumLengthCharacters == 1
-                                ? "char"
-                                : "varchar2";
+                            : "raw";
 
                     break;
 
