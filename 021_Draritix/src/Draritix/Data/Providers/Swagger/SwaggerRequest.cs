@@ -121,22 +121,26 @@ namespace Draritix.Data.Providers.Swagger
 
             if (!String.IsNullOrEmpty(forcedNextPageUrl))
             {
-                var forcedNextPageUri = new Uri(forcedNextPageUrl);
+                var forcedNextPageUri = new Uri(forcedNextPageUrl, UriKind.RelativeOrAbsolute);
+                string forcedNextPageQuery;
 
                 if (forcedNextPageUri.IsAbsoluteUri)
                 {
                     forcedUrl = forcedNextPageUri.GetLeftPart(UriPartial.Path);
+                    forcedNextPageQuery = forcedNextPageUri.Query;
                 }
                 else
                 {
                     forcedUrl = Url;
+                    var queryStart = forcedNextPageUrl.IndexOf('?');
+                    forcedNextPageQuery = queryStart >= 0 ? forcedNextPageUrl.Substring(queryStart) : string.Empty;
                 }
 
                 forcedQueryString = QueryString.Clone();
 
                 // Next-page parameters replace same-named ones; parameters absent from the
                 // next-page URL are kept.
-                var forcedQueryParameters = HttpHelper.DataAsUrlQueryStringToDictionary(owner, executionOptions, forcedNextPageUri.Query);
+                var forcedQueryParameters = HttpHelper.DataAsUrlQueryStringToDictionary(owner, executionOptions, forcedNextPageQuery);
 
                 foreach (var kvp in forcedQueryParameters)
                 {

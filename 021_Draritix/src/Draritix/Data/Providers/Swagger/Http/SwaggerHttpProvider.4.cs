@@ -305,9 +305,10 @@ public abstract partial class SwaggerHttpProvider
 
                     var publicQueryParameters = requestSwaggerRequest.PublicQueryParameters;
 
-                    // Binary responses come back as bytes and leave jsonString null. All other
-                    // types come back as a string and leave contentAsBytes null.
-                    if (isBinary)
+                    // Binary responses, and images that no other kind below reads as text, come
+                    // back as bytes and leave jsonString null. All other types come back as a
+                    // string and leave contentAsBytes null.
+                    if (isBinary || (isImage && !isJson && !isPlainText && !isCsv && !isXml))
                     {
                         jsonString = null;
                         ExecuteSwaggerRequestBytes(
@@ -672,7 +673,7 @@ public abstract partial class SwaggerHttpProvider
                         }
                         else if (isImage)
                         {
-                            parsedContent = jsonString;
+                            parsedContent = contentAsBytes;
 
                             columnName = (sgo.Count == 1) ? sgo[0].Name : "IMAGE";
                         }

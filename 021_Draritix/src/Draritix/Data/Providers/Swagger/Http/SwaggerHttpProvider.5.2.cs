@@ -326,11 +326,11 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
             OpenApiOperationDescription operation)
     {
         // Only the lowest 2xx status is used. For example, responses 200, 201 and 204 yield 200
-        // only. Every key starting with "2" is parsed by Convert.ToInt32 for ordering and must
-        // therefore be numeric, otherwise a FormatException is thrown.
+        // only. A key starting with "2" that is not numeric, such as the range "2XX", comes after
+        // the numeric ones.
         KeyValuePair<string, OpenApiResponse> successResponseWithPayload = operation.Operation.Responses
             .Where(i => i.Key.StartsWith("2"))
-            .OrderBy(i => Convert.ToInt32(i.Key))
+            .OrderBy(i => int.TryParse(i.Key, out var code) ? code : int.MaxValue)
             .FirstOrDefault();
 
         // With no 2xx response, FirstOrDefault returns a default pair with a null Key, and nothing
