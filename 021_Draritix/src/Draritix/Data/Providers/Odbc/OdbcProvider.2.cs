@@ -426,9 +426,9 @@ public class OdbcProvider
   public override char SqlPrefixParameter => '@';
 
   /// <summary>
-  /// The character that represents the like wildcard for ODBC, the *.
+  /// The character that represents the like wildcard for ODBC, the %.
   /// </summary>
-  public override char SqlLikeWildcardCharacter => '*';
+  public override char SqlLikeWildcardCharacter => '%';
 
   /// <summary>
   /// The symbol for the virtual index column, which is bribetra$idx$.

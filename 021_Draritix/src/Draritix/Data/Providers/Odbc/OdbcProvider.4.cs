@@ -306,7 +306,7 @@ namespace Draritix.Data.Providers.Odbc
       protected override int IndexEntryMaxBytes => 768;
 
       public override char SqlPrefixParameter => '@';
-      public override char SqlLikeWildcardCharacter => '*';
+      public override char SqlLikeWildcardCharacter => '%';
 
       public override string VirtualIndexColumnName => "bribetra$idx$";
       public override string ProviderInvariantName => "System.Data.Odbc";
