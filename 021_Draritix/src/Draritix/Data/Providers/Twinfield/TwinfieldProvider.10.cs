@@ -922,6 +922,9 @@ public partial class TwinfieldProvider
             {
               throw;
             }
+
+            soapXml = BuildSoapHeader(owner, executionOptions, sqlExecutionStep, submitParameters, partition, false);
+            finderBytes = EncodingUtility.Utf8NoBom.GetBytes(soapXml);
           }
           else
           {

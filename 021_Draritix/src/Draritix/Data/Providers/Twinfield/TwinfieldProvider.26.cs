@@ -202,6 +202,9 @@ namespace Draritix.Data.Providers.Twinfield
                             {
                                 throw;
                             }
+
+                            soapHeader = BuildSoapHeader(owner, executionOptions, sqlExecutionStep, finalBody, serviceRequest.PartitionCode, true);
+                            binaryBody = EncodingUtility.Utf8NoBom.GetBytes(soapHeader);
                         }
                         else
                         {

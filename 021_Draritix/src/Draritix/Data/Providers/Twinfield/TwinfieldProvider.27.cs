@@ -177,8 +177,8 @@ public partial class TwinfieldProvider
                     
             var success = false;
             var tryCount = 0;
-            // The header is built and encoded once, and the same bytes are used for every attempt
-            // in the loop below.
+            // The header is built and encoded before the loop below, and again after each new
+            // login.
             var body = BuildSoapHeader(owner, executionOptions, sqlExecutionStep, postQuery, serviceRequest.PartitionCode, true);
             var bodyBytes = EncodingUtility.Utf8NoBom.GetBytes(body);
 
@@ -211,6 +211,9 @@ public partial class TwinfieldProvider
                     // see why the request failed.
                     if (!SoapLogin(owner, executionOptions, "GetSoapQuery", false, tryCount, out _, out _, out _))
                         throw;
+
+                    body = BuildSoapHeader(owner, executionOptions, sqlExecutionStep, postQuery, serviceRequest.PartitionCode, true);
+                    bodyBytes = EncodingUtility.Utf8NoBom.GetBytes(body);
                 }
             }
 
