@@ -1102,6 +1102,7 @@ namespace Microsoft.Data.Tools.TdsLib.Tokens.Row
                 byte timeValueUnits;
                 switch (typeInfo.Scale.Value)
                 {
+                    case 0:
                     case 1:
                     case 2:
                         timeValueUnits = 3;
