@@ -241,6 +241,7 @@ internal static class OfficeAddInEnabler
         {
             "14.0",
             "15.0",
+            "16.0",
         };
 
         // Collects one translated line per recorded change. Its text is the method's return value,
