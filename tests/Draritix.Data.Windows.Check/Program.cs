@@ -99,6 +99,11 @@ namespace Draritix.Data.Windows.Check
 
                 Exception refusal = Catch(() => Fetch(connectionManager, "Os", "files", Parameters(("path", ""))));
                 Check(refusal is ValidationException validation && validation.MessageCode == "itgenrest007", "an empty path is refused: " + refusal?.GetType().Name);
+
+                // A pattern without the row's text (a null text) gives one row without a match.
+                ResultSet split = null;
+                Exception splitError = Catch(() => split = Fetch(connectionManager, "Os", "regexp_split_row", Parameters(("regex", "[0-9]+"))));
+                Check(splitError == null && split.Data.Count == 1 && (bool)split.Data[0][0] == false, "a pattern without the row's text gives one row without a match: " + splitError?.GetType().Name);
             }
             finally
             {

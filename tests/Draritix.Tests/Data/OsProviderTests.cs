@@ -74,4 +74,33 @@ public class OsProviderTests
         var ex = Assert.ThrowsExactly<ValidationException>(() => ListFiles(connectionManager, "", "*"));
         Assert.AreEqual("itgenrest007", ex.MessageCode);
     }
+
+    /// <summary>
+    /// A copy into a folder that does not exist, with errors ignored and no folder creation asked for, is done as an
+    /// ignored failure: the insert of the copy action succeeds.
+    /// </summary>
+    [TestMethod]
+    public void CopyIntoMissingFolderWithErrorsIgnoredSucceeds()
+    {
+        string folder = Directory.CreateTempSubdirectory("draritix-os").FullName;
+        File.WriteAllText(Path.Combine(folder, "a.txt"), "a");
+
+        try
+        {
+            var provider = (OsProvider)CreateConnectionManagerWithOsProvider().GetActiveProviderByConnectionAlias(owner, executionOptions, null, "Os", true);
+            ObjectDefinition copyActions = provider.GetDataContainerMetadata(owner, executionOptions, null).GetObjectDefinitionByName(owner, executionOptions, null, "file_copy_actions");
+            var parameters = new ParameterList();
+            parameters.Add(owner, executionOptions, "file_path_source", "string", Path.Combine(folder, "a.txt"));
+            parameters.Add(owner, executionOptions, "file_path_target", "string", Path.Combine(folder, "missing", "a.txt"));
+            parameters.Add(owner, executionOptions, "ignore_error", "boolean", true);
+
+            var (_, response) = provider.InsertReturnAffectedCount(owner, executionOptions, new SqlExecutionStep(owner, executionOptions, "test", null), new DynamicEntityFieldCollection(owner, executionOptions, null, copyActions), parameters, null, null, null);
+
+            Assert.AreEqual(1, response.RowsInserted);
+        }
+        finally
+        {
+            Directory.Delete(folder, true);
+        }
+    }
 }

@@ -92,7 +92,8 @@ public class RepositoryTests
 
     /// <summary>
     /// SQLite keeps a file in segments of 1 MiB: a file written in two pieces across a segment boundary reads back
-    /// whole after the database is opened again, and the change feed of its triggers names the folder.
+    /// whole after the database is opened again, and the change feed of its triggers names the folder, also when the
+    /// file is written again at the same version and size.
     /// </summary>
     [TestMethod]
     public void SqliteRepositoryKeepsAFileAcrossSegmentsAndReopening()
@@ -116,6 +117,10 @@ public class RepositoryTests
             CollectionAssert.AreEqual(content, repository.GetFileContentsById(version, 0, content.Length));
             CollectionAssert.AreEqual(content[(SQLiteRepo.SegmentSize - 5)..(SQLiteRepo.SegmentSize + 5)], repository.GetFileContentsById(version, SQLiteRepo.SegmentSize - 5, 10));
             CollectionAssert.AreEqual(new[] { 11 }, repository.GetDirectoriesChangedSince(before).ToArray());
+
+            long read = repository.GetLatestChange();
+            Assert.IsTrue(repository.SetFileContents(@"SubDir1\big.bin", version, 0, content.Length, content[..10]));
+            CollectionAssert.AreEqual(new[] { 11 }, repository.GetDirectoriesChangedSince(read).ToArray(), "a rewrite of the same size");
         }
 
         Directory.Delete(folder, true);

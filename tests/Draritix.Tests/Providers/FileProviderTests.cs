@@ -148,6 +148,21 @@ public class FileProviderTests
     }
 
     /// <summary>
+    /// A transmission's header blocks and its closing "-}" before the last line break are passed over, and the
+    /// intermediate balances of a statement split over pages are read as its balances.
+    /// </summary>
+    [TestMethod]
+    public void Mt940TransmissionWithIntermediateBalancesIsRead()
+    {
+        Dictionary<string, object> statement = ReadMt940("BankStatements",
+            "{1:F01RABONL2UXXXX0000000000}\r\n{2:I940RABONL2UXXXXN}\r\n{4:\r\n:20:940S170725\r\n:25:NL12RABO0123456789 EUR\r\n" +
+            ":28C:00002\r\n:60M:C170724EUR1000,00\r\n:62M:C170725EUR1015,50\r\n-}\r\n").Single();
+
+        Assert.AreEqual(1000.00m, statement["OpeningBalanceAmount"]);
+        Assert.AreEqual(1015.50m, statement["ClosingBalanceAmount"]);
+    }
+
+    /// <summary>
     /// A malformed line fails the read with its error and the line it stands on; a record before the first :20: has no
     /// statement.
     /// </summary>

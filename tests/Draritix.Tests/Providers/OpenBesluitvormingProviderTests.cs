@@ -99,4 +99,26 @@ public class OpenBesluitvormingProviderTests
         Assert.IsEmpty(meeting);
         StringAssert.Contains(refusal.Message, "Open Besluitvorming: Unknown parameter Leave it out. (HTTP 400, invalid_parameter, request r2)");
     }
+
+    /// <summary>
+    /// A batch of the deleted-documents feed whose write to the log fails once is written with the next batch, so the
+    /// index read back from the log after a restart still holds its deletions.
+    /// </summary>
+    [TestMethod]
+    public void DeletionsOfABatchWhoseWriteFailedAreKeptAfterARestart()
+    {
+        string folder = Directory.CreateTempSubdirectory().FullName;
+        string log = Path.Combine(folder, "houten.deleted.jsonl");
+        var index = new DeletedDocumentsIndex("houten", folder);
+
+        Directory.CreateDirectory(log); // the log cannot be written for now
+        index.Apply([new DeletedDocumentsIndex.FeedRecord(1, "delete", "d1", "Document", DateTime.UtcNow, null, null, null)]);
+        Directory.Delete(log);
+        index.Apply([new DeletedDocumentsIndex.FeedRecord(2, "delete", "d2", "Document", DateTime.UtcNow, null, null, null)]);
+
+        var (documents, _) = new DeletedDocumentsIndex("houten", folder).Snapshot(null);
+
+        CollectionAssert.AreEquivalent(new[] { "d1", "d2" }, documents.Select(d => d.Id).ToArray());
+        Directory.Delete(folder, true);
+    }
 }

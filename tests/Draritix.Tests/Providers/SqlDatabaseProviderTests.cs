@@ -190,6 +190,25 @@ public class SqlDatabaseProviderTests
     }
 
     /// <summary>
+    /// PostgreSQL: a table with a boolean column whose default rule is 1 is created, and a row added without the column
+    /// takes true.
+    /// </summary>
+    [TestMethod]
+    public void PostgreSqlCreatesBooleanColumnWithDefaultRuleOne()
+    {
+        RunOnPostgreSql("drop table if exists pgmy_flags");
+
+        PostgreSql provider = OpenBehindLicenceCheck<PostgreSql>("PostgreSql", PostgreSqlConnectionString);
+        var active = new ColumnSpecification(owner, executionOptions, "active", "boolean", null, null, null, null, false, "1", null, null, null, null, null);
+        ActionResultStatus status = provider.EnsureTableExists(owner, executionOptions, null, null, new TableSpecification("test", "pgmy_flags", "pgmy_flags", [active], null, "id", "int64"), 10);
+        provider.PassthroughSqlAction(owner, executionOptions, null, "insert into pgmy_flags (id) values (1)", null, null);
+        var (_, resultSet) = provider.PassthroughSqlActionTable(owner, executionOptions, null, "select active from pgmy_flags", null);
+
+        Assert.AreEqual(ActionResultStatus.Successful, status);
+        Assert.AreEqual(true, resultSet.Data.Single()[0]);
+    }
+
+    /// <summary>
     /// The PostgreSQL password file found on the workstation gives a connection per line with a host; a backslash escapes
     /// a colon, '*' stands for any database, and comments and lines for any host give none.
     /// </summary>

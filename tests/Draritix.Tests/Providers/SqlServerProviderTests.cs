@@ -29,6 +29,18 @@ public class SqlServerProviderTests
         public string PlanSql(string backendId) => BuildPlanStatement("select 1", backendId);
 
         public string CancelCheckSql(string backendId, DateTime endedUtc) => BuildAfterCancelCheckStatement(backendId, endedUtc);
+
+        // The statements of a DDL step are kept instead of run, on a container without tables.
+        public string LastSql;
+
+        public override DataContainerMetadata GetDataContainerMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+            => new(owner, executionOptions, this);
+
+        public override (ActionResultStatus resultStatus, long lastRowCount) PassthroughSqlAction(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string actionSql, ParameterList parameters, string callSafeNameOverrule)
+        {
+            LastSql = actionSql;
+            return (ActionResultStatus.Successful, 0);
+        }
     }
 
     [TestMethod]
@@ -113,5 +125,22 @@ public class SqlServerProviderTests
         var column = new ColumnSpecification(owner, executionOptions, "note", "null", null, null, null, null, true, null, null, null, null, null, null);
 
         Assert.AreEqual("varchar(MAX)", new SqlServer().ConvertToDatabaseDatatype(owner, executionOptions, "t", column, true));
+    }
+
+    /// <summary>
+    /// A nullable column that exists keeps its nulls when its specification with a default is applied again: only a new
+    /// column has them filled with the default.
+    /// </summary>
+    [TestMethod]
+    public void ExistingNullableColumnKeepsItsNulls()
+    {
+        var provider = new SqlServer();
+        var column = new ColumnSpecification(owner, executionOptions, "note", "string", null, 100, null, null, true, "'-'", null, null, null, null, null);
+
+        provider.EnsureColumnExists(owner, executionOptions, null, null, "t", column, null);
+
+        string sql = provider.LastSql;
+        StringAssert.Contains(sql.Substring(0, sql.IndexOf("\r\nelse\r\n")), "update /* itgenspr071 */");
+        Assert.DoesNotContain("update /* itgenspr071 */", sql.Substring(sql.IndexOf("\r\nelse\r\n")));
     }
 }

@@ -66,14 +66,14 @@ public class SwaggerProviderTests
     /// Writes the specification and the order files of partition "acme", opens the provider on them with the extra
     /// settings, and gives the table of the orders with its rows by column name.
     /// </summary>
-    private static (ObjectDefinition Table, List<Dictionary<string, object>> Rows) ReadOrders(string ordersJson, Dictionary<string, object>? extraSettings = null)
+    private static (ObjectDefinition Table, List<Dictionary<string, object>> Rows) ReadOrders(string ordersJson, Dictionary<string, object>? extraSettings = null, string specification = Specification)
     {
         string folder = Directory.CreateTempSubdirectory("draritix-swagger").FullName;
 
         try
         {
             string specificationPath = Path.Combine(folder, "shop.json");
-            File.WriteAllText(specificationPath, Specification);
+            File.WriteAllText(specificationPath, specification);
 
             string dataFolder = Path.Combine(folder, "data");
             Directory.CreateDirectory(Path.Combine(dataFolder, "acme", "orders"));
@@ -134,6 +134,17 @@ public class SwaggerProviderTests
 
         Assert.ThrowsExactly<DraritixSqlException>(() => ReadOrders(ordersWithRepeat, new Dictionary<string, object> { ["duplicate-row-mode"] = "Error" }));
         Assert.ThrowsExactly<DraritixSystemException>(() => ReadOrders(ordersWithRepeat, new Dictionary<string, object> { ["duplicate-row-mode"] = "Sometimes" }));
+    }
+
+    /// <summary>
+    /// A success response declared by its range ("2XX", as OpenAPI 3 allows) gives the table and its rows as "200" does.
+    /// </summary>
+    [TestMethod]
+    public void RangeSuccessResponseGivesTable()
+    {
+        List<Dictionary<string, object>> rows = ReadOrders("""[ { "id": 1, "customer": "Jansen" } ]""", null, Specification.Replace("\"200\"", "\"2XX\"")).Rows;
+
+        Assert.AreEqual("Jansen", rows.Single()["customer"]);
     }
 }
 
@@ -279,5 +290,43 @@ public class SwaggerHttpProviderTests
             listener.Stop();
             Directory.Delete(folder, true);
         }
+    }
+
+    /// <summary>
+    /// A success response declared by its range ("2XX", as OpenAPI 3 allows) gives the table as "200" does.
+    /// </summary>
+    [TestMethod]
+    public void RangeSuccessResponseGivesTable()
+    {
+        string folder = Directory.CreateTempSubdirectory("draritix-swagger-http").FullName;
+        using var service = new LoopbackService(request => (200, "application/json", "[]"));
+
+        try
+        {
+            string specification = SaasSwaggerFamiliesTests.Specification("/orders", "getOrders", "Orders", [], null, "id:integer").Replace("\"200\"", "\"2XX\"");
+
+            Assert.AreEqual(1, SaasSwaggerFamiliesTests.Tables(SaasSwaggerFamiliesTests.Open("GitLab", specification, service.Url, folder)).Length);
+        }
+        finally
+        {
+            Directory.Delete(folder, true);
+        }
+    }
+
+    /// <summary>
+    /// A next-page link that gives only a query, relative to the request, keeps the address of the request; its
+    /// parameters replace those of the same name and the others stay.
+    /// </summary>
+    [TestMethod]
+    public void RelativeNextPageKeepsAddressAndTakesQuery()
+    {
+        var request = new Draritix.Data.Providers.Swagger.SwaggerRequest { Url = "https://service.example/orders" };
+        request.QueryString["page"] = "1";
+        request.QueryString["size"] = "50";
+
+        Draritix.Data.Providers.Swagger.SwaggerRequest next = request.Clone(owner, executionOptions, "?page=2");
+
+        Assert.AreEqual("https://service.example/orders", next.Url);
+        CollectionAssert.AreEquivalent(new Dictionary<string, string> { ["page"] = "2", ["size"] = "50" }, next.QueryString);
     }
 }

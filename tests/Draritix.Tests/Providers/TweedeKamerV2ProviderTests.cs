@@ -140,4 +140,23 @@ public class TweedeKamerV2ProviderTests
         StringAssert.Contains(first, "GewijzigdOp ge " + since.ToLocalTime().ToString("yyyy-MM-ddTHH:mm:sszzz"));
         StringAssert.Contains(service.Requests[2].RequestLine, "$skiptoken=2");
     }
+
+    /// <summary>
+    /// A property of a SyncFeed entity that holds markup, such as the note of an activity, is read as its text.
+    /// </summary>
+    [TestMethod]
+    public void ASyncFeedPropertyWithNestedMarkupIsReadAsItsText()
+    {
+        var entry = new TweedeKamerV2SyncFeedEntry
+        {
+            Id = "a-1",
+            Category = "activiteit",
+            EntityXml = """<activiteit id="a-1" xmlns="http://www.tweedekamer.nl/xsd/tkData/v1-0"><noot>Zie <b>bijlage</b>.</noot><onderwerp>Debat</onderwerp></activiteit>"""
+        };
+
+        TweedeKamerV2SyncFeedEntity entity = TweedeKamerV2SyncFeedEntityReader.ReadEntity(owner, executionOptions, entry, (_, _) => false, (_, _) => null)!;
+
+        Assert.AreEqual("Zie bijlage.", entity.ColumnValues["Notitie"]);
+        Assert.AreEqual("Debat", entity.ColumnValues["onderwerp"]);
+    }
 }

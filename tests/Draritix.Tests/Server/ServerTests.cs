@@ -411,7 +411,7 @@ public class ServerTests
 
     /// <summary>
     /// RPC requests refused by the code with their own errors: sp_execute (which the code does not serve) and an
-    /// sp_executesql without a statement.
+    /// sp_executesql without a statement, its named arguments in either order.
     /// </summary>
     [TestMethod]
     public async Task RpcRequestsAreRefusedWithTheirErrors()
@@ -423,6 +423,7 @@ public class ServerTests
 
         Assert.AreEqual("itgenusr075", await Refusal(SqlProcId.Sp_Execute, Number("@handle", 1)));
         Assert.AreEqual("itgenusr005", await Refusal(SqlProcId.Sp_ExecuteSql, Text("@stmt", ""), Text("@params", "")));
+        Assert.AreEqual("itgenusr005", await Refusal(SqlProcId.Sp_ExecuteSql, Text("@params", "@id int"), Text("@stmt", ""), Number("@id", 1)));
     }
 
     /// <summary>
@@ -529,6 +530,18 @@ public class ServerRuleTests
 
         Assert.AreEqual(2, applied);
         Assert.AreEqual("select * from orders o", sql);
+    }
+
+    /// <summary>
+    /// A rule that names itself when it does not match ends the rewriting with an error instead of running forever.
+    /// </summary>
+    [TestMethod]
+    [Timeout(60_000)]
+    public void RewriteRuleThatNamesItselfEndsWithAnError()
+    {
+        StaticContext.Config.QueryRewriteRules = [new QueryRewriteRule { Code = "a", SortingOrder = "1", RegexPattern = "old_orders", Replacement = "x", NextCodeOnNoMatch = "a" }];
+
+        Assert.ThrowsExactly<InvalidOperationException>(() => AddressBlocking.QueryRewriter.QueryRewriting(owner, executionOptions, null, null, "select 1", false, null));
     }
 
     /// <summary>
