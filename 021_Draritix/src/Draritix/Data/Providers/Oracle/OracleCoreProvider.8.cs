@@ -123,11 +123,6 @@ public partial class OracleCoreProvider
     return WorkstationDiscoveryHelper.BuildGroup(owner, executionOptions, this, observableCollection);
   }
 
-  private void HandleOracleInfoMessage(object sender, OracleInfoMessageEventArgs e)
-  {
-    this.HandleInfoMessage(sender, e);
-  }
-
   /// <summary>
   /// This is an iterator method, so the argument checks and the precision and scale limits only
   /// throw when the result is first enumerated, not when the method is called.
@@ -195,24 +190,23 @@ public partial class OracleCoreProvider
     }
 
     string alterColumnDdl;
-    string alterColumnNullabilityDdl;
+    string nullabilityDdl = $"{(columnSpecification.Nullable ? null : "not ")}null";
     // For clob and blob columns, the modify only restates null or not null. For any other type,
     // the full nullable column DDL is reused, which leaves the nullability as it is; where the
     // nullability is wrong, it also states null or not null as specified.
-    if ((databaseDataTypeInDdlStatement == "clob") || (databaseDataTypeInDdlStatement == "blob"))
+    bool isLob = (databaseDataTypeInDdlStatement == "clob") || (databaseDataTypeInDdlStatement == "blob");
+    if (isLob)
     {
-      alterColumnDdl = $"{(columnSpecification.Nullable ? null : "not ")}null";
-      alterColumnNullabilityDdl = alterColumnDdl;
+      alterColumnDdl = nullabilityDdl;
     }
     else
     {
       alterColumnDdl = addNullableColumnDdl;
-      alterColumnNullabilityDdl = $"{addNullableColumnDdl} {(columnSpecification.Nullable ? null : "not ")}null";
     }
 
     var alterTableModifyDdl = $"alter /* itgenora752 */ table {escapedTableName} modify {escapedColumnName} {alterColumnDdl}";
     var alterTableModifySql = ValueAsSqlValue(owner, executionOptions, alterTableModifyDdl, "varchar2");
-    var alterTableModifyNullabilitySql = ValueAsSqlValue(owner, executionOptions, $"alter /* itgenora752 */ table {escapedTableName} modify {escapedColumnName} {alterColumnNullabilityDdl}", "varchar2");
+    var alterTableModifyNullabilitySql = ValueAsSqlValue(owner, executionOptions, isLob ? alterTableModifyDdl : $"{alterTableModifyDdl} {nullabilityDdl}", "varchar2");
 
     // The migration rule takes precedence over the default rule. The value is placed unquoted as a
     // SQL expression. If both are empty, no update is emitted at all.

@@ -162,9 +162,12 @@ public partial class SqlServerProvider
     // The script is built before the locks are taken. The table and column locks are taken in
     // ordinal order of their keys, and any caller holding both must use the same order to avoid
     // deadlock.
-    using (KeyedLock.Enter(DdlLockPrefix + (string.CompareOrdinal(standardizedTableName, standardizedColumnName) <= 0 ? standardizedTableName : standardizedColumnName)))
+    var (firstLockName, secondLockName) = string.CompareOrdinal(standardizedTableName, standardizedColumnName) <= 0
+      ? (standardizedTableName, standardizedColumnName)
+      : (standardizedColumnName, standardizedTableName);
+    using (KeyedLock.Enter(DdlLockPrefix + firstLockName))
     {
-      using (KeyedLock.Enter(DdlLockPrefix + (string.CompareOrdinal(standardizedTableName, standardizedColumnName) <= 0 ? standardizedColumnName : standardizedTableName)))
+      using (KeyedLock.Enter(DdlLockPrefix + secondLockName))
       {
         try
         {

@@ -533,10 +533,13 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
     // The table and column locks are taken in ordinal order of their keys and released in reverse
     // order. The column key holds only the column name, so dropping a column of that name in any
     // other table waits too.
+    var (firstLockName, secondLockName) = string.CompareOrdinal(standardizedTableName, standardizedColumnName) <= 0
+      ? (standardizedTableName, standardizedColumnName)
+      : (standardizedColumnName, standardizedTableName);
     using (KeyedLock.Enter(
-      DdlLockPrefix + (string.CompareOrdinal(standardizedTableName, standardizedColumnName) <= 0 ? standardizedTableName : standardizedColumnName)))
+      DdlLockPrefix + firstLockName))
     using (KeyedLock.Enter(
-      DdlLockPrefix + (string.CompareOrdinal(standardizedTableName, standardizedColumnName) <= 0 ? standardizedColumnName : standardizedTableName)))
+      DdlLockPrefix + secondLockName))
       try
       {
         return
