@@ -58,7 +58,7 @@ public class HttpWorkerTests
                 {
                     accepted = await listener.AcceptTcpClientAsync();
                 }
-                catch (Exception exception) when (exception is SocketException or ObjectDisposedException)
+                catch (Exception exception) when (exception is SocketException or ObjectDisposedException or InvalidOperationException)
                 {
                     // Stopped by the test before all answers were asked for.
                     break;

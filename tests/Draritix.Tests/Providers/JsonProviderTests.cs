@@ -105,7 +105,7 @@ public class JsonProviderTests
                 {
                     accepted = await listener.AcceptTcpClientAsync();
                 }
-                catch (Exception exception) when (exception is SocketException or ObjectDisposedException)
+                catch (Exception exception) when (exception is SocketException or ObjectDisposedException or InvalidOperationException)
                 {
                     break;
                 }
