@@ -254,13 +254,16 @@ public partial class OracleProvider : AnsiSqlProviderBaseAutoResolve
 
       var plSqlBuilder = new StringBuilder(512);
 
+      // The variables of a column block, declared by the preamble or, without it, by the block.
+      const string columnBlockDeclarations = "declare\r\n  l_dummy                    pls_integer;\r\n  l_column_missing           boolean;\r\n  l_column_data_type_correct boolean;\r\n  l_column_nullable_correct  boolean;";
+
       if (addColumnPlSqlPreamble)
       {
         // The preamble declares the variables for the column block, and the matching outer end is
         // written only together with it; a column block without the preamble declares the same
         // variables itself.
         plSqlBuilder.AppendLine(
-          "\r\ndeclare\r\n  l_dummy                    pls_integer;\r\n  l_column_missing           boolean;\r\n  l_column_data_type_correct boolean;\r\n  l_column_nullable_correct  boolean;\r\nbegin"
+          "\r\n" + columnBlockDeclarations + "\r\nbegin"
         );
       }
 
@@ -272,7 +275,7 @@ public partial class OracleProvider : AnsiSqlProviderBaseAutoResolve
       if (!addColumnPlSqlPreamble)
       {
         plSqlBuilder.AppendLine(
-          "declare\r\n  l_dummy                    pls_integer;\r\n  l_column_missing           boolean;\r\n  l_column_data_type_correct boolean;\r\n  l_column_nullable_correct  boolean;"
+          columnBlockDeclarations
         );
       }
 

@@ -160,14 +160,11 @@ public partial class SqlServerProvider
     }
 
     // The script is built before the locks are taken. The table and column locks are taken in
-    // ordinal order of their keys, and any caller holding both must use the same order to avoid
-    // deadlock.
-    var (firstLockName, secondLockName) = string.CompareOrdinal(standardizedTableName, standardizedColumnName) <= 0
-      ? (standardizedTableName, standardizedColumnName)
-      : (standardizedColumnName, standardizedTableName);
-    using (KeyedLock.Enter(DdlLockPrefix + firstLockName))
+    // the order that every caller holding both uses, to avoid deadlock.
+    var (firstLockName, secondLockName) = InDdlLockOrder(standardizedTableName, standardizedColumnName);
+    using (KeyedLock.Enter(firstLockName))
     {
-      using (KeyedLock.Enter(DdlLockPrefix + secondLockName))
+      using (KeyedLock.Enter(secondLockName))
       {
         try
         {

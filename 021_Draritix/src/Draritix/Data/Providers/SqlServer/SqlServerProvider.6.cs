@@ -530,16 +530,14 @@ public partial class SqlServerProvider : AnsiSqlProviderBase
     string sql =
       sql0.ToString();
 
-    // The table and column locks are taken in ordinal order of their keys and released in reverse
-    // order. The column key holds only the column name, so dropping a column of that name in any
-    // other table waits too.
-    var (firstLockName, secondLockName) = string.CompareOrdinal(standardizedTableName, standardizedColumnName) <= 0
-      ? (standardizedTableName, standardizedColumnName)
-      : (standardizedColumnName, standardizedTableName);
+    // The table and column locks are taken in the order that every caller holding both uses, and
+    // released in reverse order. The column key holds only the column name, so dropping a column
+    // of that name in any other table waits too.
+    var (firstLockName, secondLockName) = InDdlLockOrder(standardizedTableName, standardizedColumnName);
     using (KeyedLock.Enter(
-      DdlLockPrefix + firstLockName))
+      firstLockName))
     using (KeyedLock.Enter(
-      DdlLockPrefix + secondLockName))
+      secondLockName))
       try
       {
         return

@@ -19,6 +19,15 @@ public partial class SqlServerProvider
     private const string DdlLockPrefix = "sqlserver-ddl$";
 
     /// <summary>
+    /// The lock keys of a table and a column in the one order (ordinal) in which every DDL that holds both takes them,
+    /// so that two such statements cannot deadlock.
+    /// </summary>
+    private static (string First, string Second) InDdlLockOrder(string standardizedTableName, string standardizedColumnName)
+        => string.CompareOrdinal(standardizedTableName, standardizedColumnName) <= 0
+            ? (DdlLockPrefix + standardizedTableName, DdlLockPrefix + standardizedColumnName)
+            : (DdlLockPrefix + standardizedColumnName, DdlLockPrefix + standardizedTableName);
+
+    /// <summary>
     /// Key column name used when a table specification names none.
     /// </summary>
     private const string IdentityColumnName = "[id]";
