@@ -1087,13 +1087,16 @@ namespace Draritix.Business.Windows.Forms
                                     // Controls with no function code are created but not mapped.
                                     if (!string.IsNullOrEmpty(functionCode))
                                     {
-                                        _cachedFunctionToControlMapping.AddSafe(
-                                            owner,
-                                            executionOptions,
-                                            functionCode,
-                                            controlType.Key);
+                                        lock (typeToController)
+                                        {
+                                            _cachedFunctionToControlMapping.AddSafe(
+                                                owner,
+                                                executionOptions,
+                                                functionCode,
+                                                controlType.Key);
 
-                                        scannedControls++;
+                                            scannedControls++;
+                                        }
                                     }
                                 }
                                 catch (ArgumentException argumentException)
