@@ -148,10 +148,10 @@ namespace App.Installer
 
                 if (imgData != null)
                 {
-                    using var ms = new MemoryStream(imgData); 
+                    var ms = new MemoryStream(imgData); 
                     
-                    // GDI+ may keep reading the source stream after FromStream returns. Disposing
-                    // the MemoryStream here relies on the data being fully read by then.
+                    // GDI+ may keep reading the source stream after FromStream returns, so the
+                    // MemoryStream is left open for the lifetime of the image.
                     return Image.FromStream(ms);
                 }
 
