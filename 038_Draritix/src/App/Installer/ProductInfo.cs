@@ -166,8 +166,8 @@ namespace App.Installer
         }
 
         /// <summary>
-        /// Both singletons read from this executing assembly, not the entry assembly. Each is built
-        /// once under its own lock, so they are separate objects with equal values.
+        /// This singleton reads from this executing assembly; the current one reads from the entry
+        /// assembly. Each is built once under its own lock, so they are separate objects.
         /// </summary>
         public static ProductInfo GetInstance(SessionState sessionState)
         {
@@ -195,7 +195,7 @@ namespace App.Installer
                 {
                     if (ProductInfo.currentInstance == null)
                     {
-                        Assembly assembly = Assembly.GetExecutingAssembly();
+                        Assembly assembly = Assembly.GetEntryAssembly();
                         ProductInfo.currentInstance = ProductInfo.Create(sessionState, assembly);
                     }
                 }
