@@ -222,7 +222,7 @@ namespace Draritix.Authenticator
         private void ReloadAccount(GlobalState owner, ExecutionOptions executionOptions, bool updateUsage)
         {
             // The updateUsage flag decides whether this lookup also counts a use. Edit passes
-            // true, and code generation passes false.
+            // false, and code generation passes true.
             var serializableTotpAccount = Utility.GetCredentialsCache(owner, executionOptions).IncrementAccountUsage(owner, executionOptions, 
 				this.Id,
 				updateUsage);
@@ -278,9 +278,9 @@ namespace Draritix.Authenticator
             // The code is computed from the values held before the reload. A concurrent change in
             // the cache only affects the next call.
             var password = TimebasedOnetimePasswordGenerator.GetOneTimePassword(owner, executionOptions, key, this.GenerationInterval, this.PasswordLength, this.StartOfEpoch, this.Algorithm);
-            // This reloads without counting a use, so viewing or copying a code refreshes the
-            // fields but leaves the usage counter alone.
-            this.ReloadAccount(owner, executionOptions, false);
+            // This reloads and counts a use, so viewing or copying a code refreshes the
+            // fields and records the use.
+            this.ReloadAccount(owner, executionOptions, true);
 
             return password;
         }
@@ -511,9 +511,9 @@ namespace Draritix.Authenticator
                                 this._owner, this._executionOptions,
                                 editedSerializableTotpAccount);
 
-                            // The cache is written first, then the reload counts a use and pulls
+                            // The cache is written first, then the reload pulls
                             // back the stored values, and only then is the parent saved.
-                            this.ReloadAccount(this._owner, this._executionOptions, true);
+                            this.ReloadAccount(this._owner, this._executionOptions, false);
 
                             this._parent.Save(this._owner, this._executionOptions);
                         }
