@@ -806,10 +806,10 @@ namespace Draritix.Authenticator
                                     , "itgenapp006"
                                     , logLevel: LoggingLevel.Failure);
 
-            // Without the integration helper nothing can be reported or shown, so a system
-            // exception replaces the original one.
+            // Without the integration helper nothing can be reported, so the problem is only
+            // shown.
             if (authenticatorHelper == null)
-                throw new DraritixSystemException(owner, executionOptions, "itgenapp064", "Missing authentication helper.");
+                DraritixTrace.WriteLine(owner, executionOptions, "Missing authentication helper. Show the problem without reporting it.", "itgenapp064", logLevel: LoggingLevel.Failure);
 
             Task? reportTask;
 
@@ -817,7 +817,7 @@ namespace Draritix.Authenticator
             {
                 // A failure to start the report is logged and does not stop the user from seeing
                 // the problem.
-                reportTask = authenticatorHelper.SendCustomerServiceMessage(owner
+                reportTask = authenticatorHelper?.SendCustomerServiceMessage(owner
                                                                            , executionOptions
                                                                            , ex.GetMessageCode(owner, executionOptions, "itgenapp061")
                                                                            , ex.GetAllMessages(owner, executionOptions, false, null, true, true, true, true));
