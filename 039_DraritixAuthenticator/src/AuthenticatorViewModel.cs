@@ -238,8 +238,9 @@ public class AuthenticatorViewModel : AsyncDependencyObject, IWindowHelperReceiv
     }
     catch (Exception exception)
     {
-      // Reported through the window helper, so the helper must already be set here.
-      WindowHelper.HandleException(
+      // Reported through the utility, as the window helper would, because the window helper is
+      // not set yet during construction.
+      Utility.HandleException(
           owner
         , executionOptions
         , null
