@@ -277,6 +277,11 @@ public class FindGeneratedPasswordViewModel : DependencyObject, IWindowHelperRec
       text.Append(global::WindowInterop.ApplicationIntegration.GetTranslation(_owner, _executionOptions, "fenladex_auth_no_accounts_to_search_dot"));
     }
 
+    if (text.Length == 0)
+    {
+      text.Append("No account found that would have generated this password.");
+    }
+
     WindowHelper.ShowMessage(
       _owner,
       _executionOptions,
