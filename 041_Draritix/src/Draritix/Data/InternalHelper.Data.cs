@@ -29,6 +29,7 @@ namespace Draritix.Data
 
 		private static bool _firstChanceExceptionHandlingInProgress = false;
 
+		[ThreadStatic]
 		private static bool _isInitializing = false;
 		private static bool _isInitialized = false;
 		private static bool _initializationException = false;
@@ -552,6 +553,7 @@ namespace Draritix.Data
 		[SecurityCritical]
 		private static void CurrentDomain_FirstChanceException(object sender, FirstChanceExceptionEventArgs e)
 		{
+			bool tEntered = false;
 			try
 			{
 				// Guards against re-entry. Logging below can raise exceptions of its own, and each
@@ -564,6 +566,7 @@ namespace Draritix.Data
 						if (!_firstChanceExceptionHandlingInProgress)
 						{
 							_firstChanceExceptionHandlingInProgress = true;
+							tEntered = true;
 
 							Exception tException = e.Exception;
 							string    tMessage   = tException.Message;
@@ -598,10 +601,12 @@ namespace Draritix.Data
 			}
 			finally
 			{
-				// Runs on every exit, even on a call that found the flag already set. A nested or
-				// concurrent call can therefore clear the flag while an outer call is still
-				// logging.
-				_firstChanceExceptionHandlingInProgress = false;
+				// Only the call that set the flag clears it, so a nested or concurrent call
+				// cannot clear it while an outer call is still logging.
+				if (tEntered)
+				{
+					_firstChanceExceptionHandlingInProgress = false;
+				}
 			}
 		}
 	}
