@@ -90,7 +90,7 @@ namespace Draritix.AdoNet.Helpers
           }
           else
           {
-             CurrentVersion = "?";
+             CurrentVersion = productVersion.VersionLabel;
           }
        }
 
