@@ -47,6 +47,10 @@ namespace Draritix.Configuration
         internal void Remove(string name)
         {
             bool removed = m_providers.Remove(name);
+            if(removed)
+            {
+                m_orderedProviders.RemoveAll(kv => kv.Key == name);
+            }
         }
 
         IEnumerator IEnumerable.GetEnumerator()
