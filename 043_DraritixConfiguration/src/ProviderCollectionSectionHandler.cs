@@ -6,7 +6,7 @@ namespace Draritix.Configuration
 {
 
     /// <summary>
-    /// Builds one collection from every child of the section's "providers" element, in document
+    /// Builds one collection from every child element of the section's "providers" element, in document
     /// order.
     /// </summary>
     public class ProviderCollectionSectionHandler : IConfigurationSectionHandler
@@ -22,6 +22,10 @@ namespace Draritix.Configuration
             foreach (XmlNode providerNode in section["providers"].ChildNodes)
             {
                 var child = providerNode;
+                if (child.NodeType != XmlNodeType.Element)
+                {
+                    continue;
+                }
 
                 var name = null as string;
                 if (!(child.Attributes["name"]  == null))
