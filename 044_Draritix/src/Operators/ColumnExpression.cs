@@ -59,7 +59,7 @@ internal sealed class ColumnExpression : ExecutionNode
         if (( optimizerMode & OptimizerMode.CompleteObjects ) == OptimizerMode.CompleteObjects)
         {
             // Metadata is looked up again by alias in the current tables layout. If there is no
-            // layout, the new node is given null metadata.
+            // layout, the new node keeps the metadata captured at construction.
             var columnMetadata  = optimizeContext.GetTablesLayout()
                 ?.GetColumnMetadata(function, executionOptions, optimizeContext, GetAliasedColumn());
 
@@ -67,7 +67,7 @@ internal sealed class ColumnExpression : ExecutionNode
                 function, executionOptions,
                 Query(),
                 GetAliasedColumn(),
-                columnMetadata!);
+                columnMetadata ?? Column);
         }
         else
         {

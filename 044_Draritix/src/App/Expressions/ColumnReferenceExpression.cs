@@ -51,8 +51,8 @@ namespace App.Expressions
             OptimizerMode optimizerMode)
         {
             // The column metadata is resolved again from the scope only when CompleteObjects is
-            // fully set in the mode. The lookup through b may give null, and the new node is built
-            // with that null anyway.
+            // fully set in the mode. The lookup through b may give null, and the original metadata
+            // is kept in that case.
             if ((optimizerMode & OptimizerMode.CompleteObjects) == OptimizerMode.CompleteObjects)
             {
                 var actualFieldMeta =
@@ -70,7 +70,7 @@ namespace App.Expressions
                         executionOptions,
                         ((NamedElement)this).A,
                         columnExpression,
-                        actualFieldMeta!);
+                        actualFieldMeta ?? columnMetadata);
             }
 
             return this;

@@ -32,7 +32,7 @@ internal sealed class ColumnReferenceExpression : FirehoseSettings
         OptimizerContext context, OptimizerMode mode)
     {
         // Only a complete-objects pass looks up metadata; if the lookup context is absent, a copy
-        // with null metadata is returned.
+        // with the original metadata is returned.
         if ((mode & OptimizerMode.CompleteObjects) == OptimizerMode.CompleteObjects)
         {
             DatabaseColumn? getColumnMetadata =
@@ -48,7 +48,7 @@ internal sealed class ColumnReferenceExpression : FirehoseSettings
                 executionOptions,
                 OriginalExpressionText,
                 Column,
-                getColumnMetadata);
+                getColumnMetadata ?? ColumnMetadata);
         }
 
         return this;
