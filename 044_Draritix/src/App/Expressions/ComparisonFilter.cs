@@ -449,15 +449,15 @@ namespace App.Expressions
           rightMeta?.ExpressionEvaluatesToNull
         );
 
-      // UsesField reads both metas without a null check, so both operands must be non-null by this
-      // point. The result counts as a simple filter only when filter data was produced.
+      // UsesField treats a null operand as reading no field. The result counts as a simple filter
+      // only when filter data was produced.
       return
         new ExpressionMeta(
           globalState,
           executionOptions,
           expressionTree,
           filterData,
-          leftMeta.UsesField || rightMeta.UsesField,
+          (leftMeta?.UsesField ?? false) || (rightMeta?.UsesField ?? false),
           filterData != null,
           null,
           fieldEqualityPredicates
