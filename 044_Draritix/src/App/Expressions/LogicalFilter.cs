@@ -425,23 +425,23 @@ namespace App.Expressions
           if (rightMeta.Expression is ConstantExpression rightConstantExpression)
           {
 
-            // Three-valued AND: null on either side gives null, even when the other side is false,
-            // e.g. NULL AND false gives null here.
+            // Three-valued AND: false on either side gives false, otherwise null on either side
+            // gives null, e.g. NULL AND false gives false here.
             Boolean? leftValue = DataUtility.ConvertToBoolean(globalState, executionOptions, leftConstantExpression.Value);
             Boolean? rightValue = DataUtility.ConvertToBoolean(globalState, executionOptions, rightConstantExpression.Value);
 
             Boolean? result;
 
-            if (leftValue == null || rightValue == null)
-            {
-
-              result = null;
-
-            }
-            else if (leftValue == false || rightValue == false)
+            if (leftValue == false || rightValue == false)
             {
 
               result = false;
+
+            }
+            else if (leftValue == null || rightValue == null)
+            {
+
+              result = null;
 
             }
             else
