@@ -248,7 +248,7 @@ namespace App.Expressions
                                         typeof(ExecutionOptions)),
                                     Expression.Constant(
                                         queryState.B,
-                                        typeof(QueryState)),
+                                        typeof(IProviderManager)),
                                     Coerce.Convert(
                                         owner,
                                         executionOptions,

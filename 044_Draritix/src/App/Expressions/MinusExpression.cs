@@ -149,7 +149,8 @@ namespace App.Expressions
                                       true,
                                       true);
           }
-          else if (DotnetDataType.IsNumericDataType(valueLeft.GetType())
+          else if (returnType != typeof(DateTime?)
+                   && DotnetDataType.IsNumericDataType(valueLeft.GetType())
                    && GenericDataComparer.CaseInsensitiveVariant.Equals(valueLeft, 0)
                   )
           {
@@ -206,7 +207,7 @@ namespace App.Expressions
                                                                                   Expression.Call(minusMethodInfo,
                                                                                                   Expression.Constant(owner, typeof(GlobalState)),
                                                                                                   Expression.Constant(executionOptions, typeof(ExecutionOptions)),
-                                                                                                  Expression.Constant(queryState.ProviderManager, typeof(QueryState)),
+                                                                                                  Expression.Constant(queryState.ProviderManager, typeof(IProviderManager)),
                                                                                                   Coerce.Convert(owner, executionOptions, leftParameter, typeof(object)),
                                                                                                   Coerce.Convert(owner, executionOptions, rightParameter, typeof(object)))
                                                                                  , returnType),
