@@ -65,14 +65,14 @@ namespace App.Expressions
 			}
 			else
 			{
-				// Checks that the operand can be treated as a decimal before the negate node is
-				// built; the returned value is not used.
-				Coerce.ConvertToDecimal(
+				// Converts the operand to a decimal before the negate node is
+				// built; the negate node is built on the converted value.
+				var asDecimal = Coerce.ConvertToDecimal(
 					owner, executionOptions,
 					result.Expression,
 					true);
 
-				newExpression = Expression.Negate(result?.Expression);
+				newExpression = Expression.Negate(asDecimal);
 				// No compile-time value is known for a non-constant operand.
 				newValue = null;
 			}
