@@ -215,7 +215,7 @@ namespace App.Expressions
                                                         Expression.Call(plusMethodInfo,
                                                                         Expression.Constant(owner, typeof(GlobalState)),
                                                                         Expression.Constant(executionOptions, typeof(ExecutionOptions)),
-                                                                        Expression.Constant(queryState.ProviderManager, typeof(QueryState)),
+                                                                        Expression.Constant(queryState.ProviderManager, typeof(IProviderManager)),
                                                                         Coerce.Convert(owner, executionOptions, leftExpXpr.Expression, typeof(object)),
                                                                         Coerce.Convert(owner, executionOptions, rightExpXpr.Expression, typeof(object)))
                                                         , returnType)
