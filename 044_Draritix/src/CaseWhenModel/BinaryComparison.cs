@@ -223,7 +223,7 @@ internal sealed class BinaryComparison : BooleanExpression
                 options,
                 expression,
                 filter,
-                leftExpressionMeta.UsesField || rightExpressionMeta.UsesField,
+                leftExpressionMeta?.UsesField == true || rightExpressionMeta?.UsesField == true,
                 filter != null,
                 null,
                 fieldEqualityComparisons);

@@ -241,10 +241,9 @@ internal sealed class ComparisonExpression(GlobalState globalState, ExecutionOpt
                 return res;
             }, leftExpr?.ExpressionEvaluatesToNull, rightExpr?.ExpressionEvaluatesToNull);
 
-        // leftExpr and rightExpr are dereferenced here without null checks, so this point needs
-        // both operands present even though earlier code tolerates nulls.
+        // A null operand counts as reading no field, as earlier code tolerates nulls.
         var result = new ExpressionMeta(globalState, executionOptions, expression, resData,
-            leftExpr.UsesField || rightExpr.UsesField,
+            leftExpr?.UsesField == true || rightExpr?.UsesField == true,
             resData != null, default, fieldEqualityComparisons);
         return result;
     }
