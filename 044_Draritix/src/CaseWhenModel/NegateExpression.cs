@@ -98,16 +98,16 @@ namespace CaseWhenModel
             }
             else
             {
-                // The result of this conversion is not used; only the operand expression itself is
-                // negated below.
-                Coerce.ConvertToDecimal(owner,
+                // The operand is converted to decimal and the converted expression is negated
+                // below.
+                Expression convertedSub = Coerce.ConvertToDecimal(owner,
                                          executionOptions,
                                          sub.Expression,
                                          true);
 
                 return new ExpressionMeta(owner,
                                           executionOptions,
-                                          Expression.Negate(sub?.Expression),
+                                          Expression.Negate(convertedSub),
                                           null,
                                           sub.UsesField,
                                           false,
