@@ -70,10 +70,9 @@ namespace CaseWhenModel
             // A constant operand is folded into a Boolean constant instead of emitting a Not node.
             if (sub?.Expression is ConstantExpression constantSub)
             {
-                // A null or unconvertible operand falls back to true and so becomes false; NOT
-                // NULL therefore folds to false, not to NULL.
+                // A null or unconvertible operand stays null; NOT NULL therefore folds to NULL.
                 Expression newExpression =
-                    Expression.Constant(!(DataUtility.ConvertToBoolean(owner, executionOptions, constantSub.Value) ?? true), typeof(Boolean));
+                    Expression.Constant(!DataUtility.ConvertToBoolean(owner, executionOptions, constantSub.Value), typeof(Boolean?));
 
                 // No data value is attached to the folded result, unlike the negate and literal
                 // nodes.

@@ -73,14 +73,15 @@ internal sealed class NotExpression : UnaryNode
         object? constantValue;
 
         // A constant operand is folded at build time, so NOT costs nothing per row.
-        // ConvertToBoolean gives a nullable result, and a null or unconvertible constant defaults
-        // to true. That makes NOT of such a constant fold to false rather than to SQL NULL.
+        // ConvertToBoolean gives a nullable result, and a null or unconvertible constant
+        // folds to SQL NULL.
         if (subMeta?.Expression is ConstantExpression constExpr)
         {
-            resultExpression    = Expression.Constant(
-                !DataUtility.ConvertToBoolean(
-                    function, executionOptions, constExpr.Value)
-                .GetValueOrDefault(true), typeof(Boolean));
+            var constantBoolean = DataUtility.ConvertToBoolean(
+                    function, executionOptions, constExpr.Value);
+            resultExpression    = constantBoolean.HasValue
+                ? Expression.Constant(!constantBoolean.Value, typeof(Boolean))
+                : Expression.Constant(null, typeof(Boolean?));
 
             // The folded result is only put into the expression; the meta's constant value stays
             // null, so callers must read the constant from the ConstantExpression itself.

@@ -71,11 +71,12 @@ internal sealed class NotExpression : BooleanExpression
     // A constant operand is inverted now so that filters built from parameters stay constant.
     if (constantSubBooleanExpression != null)
     {
-      // Constant inversion is required for parameterized filtering optimization.
+      // Constant inversion is required for parameterized filtering optimization. A null or
+      // unconvertible constant folds to null.
       boundExpression            =
         Expression.Constant(
-          !(DataUtility.ConvertToBoolean(owner, executionOptions, constantSubBooleanExpression.Value) ?? true),
-          typeof(bool)
+          !DataUtility.ConvertToBoolean(owner, executionOptions, constantSubBooleanExpression.Value),
+          typeof(bool?)
         );
 
       // No bound value is kept for the folded constant; it lives only in the expression.

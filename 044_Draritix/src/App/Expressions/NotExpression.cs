@@ -46,11 +46,12 @@ namespace App.Expressions
 
 			if (result?.Expression is ConstantExpression asConstant) // Incoming value is already constant: fold constants.
 			{
-				// A null or unconvertible constant defaults to true before negation, so it folds
-				// to false. Example: true gives false, null gives false.
-				newExpression = Expression.Constant(
-					!DataUtility.ConvertToBoolean(owner, executionOptions, asConstant.Value).GetValueOrDefault(true),
-					typeof(bool));
+				// A null or unconvertible constant folds to null. Example: true gives false, null
+				// gives null.
+				var asBoolean = DataUtility.ConvertToBoolean(owner, executionOptions, asConstant.Value);
+				newExpression = asBoolean.HasValue
+					? Expression.Constant(!asBoolean.Value, typeof(bool))
+					: Expression.Constant(null, typeof(bool?));
 
 				// Unlike negation, the folded bool is not exposed as the known value.
 				newValue = null;
