@@ -415,6 +415,11 @@ namespace Draritix.Data
             }
 
             result.PictureVectorUrl = this.PictureVectorUrl;
+            result.PicturePixelatedUrl = this.PicturePixelatedUrl;
+            result.MinimumDisplayDurationSec = this.MinimumDisplayDurationSec;
+            result.MaximumDisplayDurationSec = this.MaximumDisplayDurationSec;
+            result.DisplaySize = this.DisplaySize;
+            result.Category = this.Category;
             result.VideoUrl = this.VideoUrl;
             result.LandingPage1Url = this.LandingPage1Url;
             result.LandingPage2Url = this.LandingPage2Url;
