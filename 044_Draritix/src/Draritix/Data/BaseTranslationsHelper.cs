@@ -443,10 +443,20 @@ namespace Draritix.Data
                 "itgentse030", LoggingLevel.Debug,
                 null, null, null, text.IfNullOrEmpty(string.Empty).Length);
 
-            Read(
+            var loadedTranslations = Read(
                 owner, executionOptions,
                 text, expectedLanguageCode: expectedLanguageCode,
                 null);
+
+            lock (Translations)
+            {
+                Translations[expectedLanguageCode] = loadedTranslations;
+            }
+
+            GetLanguageComposedTranslationsCache(
+                owner, executionOptions,
+                expectedLanguageCode)
+                .Purge(applyLock: true);
 
             DraritixTrace.WriteLine(
                 owner, executionOptions,
