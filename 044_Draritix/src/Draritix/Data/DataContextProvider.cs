@@ -196,11 +196,11 @@ namespace Draritix.Data
         {
             get
             {
-                // When the active connection allows the user name to be edited in any way, its
-                // DefaultUsername is returned and the value set here is ignored. Only
-                // Editability.Never falls back to the stored field.
+                // When the active connection does not allow the user name to be edited, its
+                // DefaultUsername is returned and the value set here is ignored. Otherwise the
+                // stored field is used.
                 if (this.ActiveConnection != null
-                &&  this.ActiveConnection.UsernameMode != Editability.Never)
+                &&  this.ActiveConnection.UsernameMode == Editability.Never)
                 {
                     return this.ActiveConnection.DefaultUsername;
                 }
@@ -223,10 +223,10 @@ namespace Draritix.Data
         {
             get
             {
-                // Same rule as Username: the stored password is used only when the active
-                // connection's PasswordMode is Never or there is no active connection.
+                // Same rule as Username: the stored password is used unless the active
+                // connection's PasswordMode is Never.
                 if (this.ActiveConnection != null
-                &&  this.ActiveConnection.PasswordMode != Editability.Never)
+                &&  this.ActiveConnection.PasswordMode == Editability.Never)
                 {
                     return this.ActiveConnection.DefaultPassword;
                 }
