@@ -317,10 +317,12 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 
  {
 
-   // The pool reservation is released only after the last row has been yielded, so it stays held
-   // while the caller is still enumerating. It is never released if GetSafeJsonToken fails (early
-   // yield break), if the root is not an object (throw), or if the caller stops enumerating early.
+   // The pool reservation stays held while the caller is still enumerating. It is released when
+   // enumeration ends, whether by the last row, an early yield break, a throw or the caller stopping.
    sparseArrayPool.ReserveTemporarily(executionEnvironment, executionOptions, providerManager.ExecutionContext.CurrentThreadId);
+
+   try
+   {
 
 
 
@@ -431,8 +433,12 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 
 
 
-   // This line runs only when the caller enumerates to the end.
-   sparseArrayPool.ReleaseThreadTemporarily(executionEnvironment, executionOptions);
+   }
+   finally
+   {
+     // This line runs however enumeration ends.
+     sparseArrayPool.ReleaseThreadTemporarily(executionEnvironment, executionOptions);
+   }
 
  }
 
