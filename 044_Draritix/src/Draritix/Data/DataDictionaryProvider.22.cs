@@ -88,7 +88,7 @@ public partial class DataDictionaryProvider
                             // The 11 passed as the width must match the number of values that
                             // follow. The values are in catalogue column order, and each column
                             // name is noted beside its value. PROVIDER_FUNCTION_NAME is filled
-                            // from SourceColumnName.
+                            // from the function key.
                             var result
                                 = SparseArray.CreateWithPooling(owner, executionOptions, 11, sparseArrayPool,
                                                                 provider.Value.Name,                             // PROVIDER_NAME
@@ -97,7 +97,7 @@ public partial class DataDictionaryProvider
                                                                 provider.Value.DataContainerAlias,               // PROVIDER_DATA_CONTAINER_ALIAS
                                                                 provider.Value.DataContainerId,                  // PROVIDER_DATA_CONTAINER_ID
                                                                 provider.Value.ObjectId,                         // PROVIDER_INSTANCE_UID
-                                                                parameter.SourceColumnName,                      // PROVIDER_FUNCTION_NAME
+                                                                functionKey.Key,                                 // PROVIDER_FUNCTION_NAME
                                                                 parameter.FromParameterName,                     // PROVIDER_FUNCTION_PARAMETER_FROM
                                                                 parameter.ToParameterName,                       // PROVIDER_FUNCTION_PARAMETER_TO
                                                                 parameter.Documentation,                         // PROVIDER_FUNCTION_PARAMETER_DOCUMENTATION
