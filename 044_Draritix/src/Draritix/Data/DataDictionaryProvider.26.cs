@@ -44,7 +44,7 @@ public partial class DataDictionaryProvider
                 }
 
                 // The leading 7 is passed ahead of the pool and the seven values that follow; the
-                // same leading number appears in GetOAuthFlows, while the other tables pass 34 and
+                // same leading number appears in GetOAuthFlows, while the other tables pass 35 and
                 // 77.
                 yield return SparseArray.CreateWithPooling(owner, executionOptions,
                     7,
@@ -82,7 +82,7 @@ public partial class DataDictionaryProvider
         foreach (ManagedFileAction currentAction in storeFileActions)
         {
             yield return SparseArray.CreateWithPooling(owner, executionOptions,
-                34,
+                35,
                 sparseArrayPool,
                 currentAction.Uid,
                 currentAction.DateRegistered,
