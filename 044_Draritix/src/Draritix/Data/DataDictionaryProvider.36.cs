@@ -58,7 +58,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
                 yield return SparseArray.CreateWithPooling(
                     owner,
                     executionOptions,
-                    17,
+                    18,
                     sparseArrayPool,
                     [
                         cacheEntryRaw.Key,
