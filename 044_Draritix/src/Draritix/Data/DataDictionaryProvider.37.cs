@@ -76,10 +76,10 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
                              in
                              new[] { sqlStep }.Traverse(s => s.Children))
                     {
-                        // The count 77 must equal the number of values passed after the pool;
+                        // The count 78 must equal the number of values passed after the pool;
                         // adding or removing a column means changing both together, and keeping
                         // the order in line with the column definitions.
-                        yield return SparseArray.CreateWithPooling(owner, executionOptions, 77, sparseArrayPool,
+                        yield return SparseArray.CreateWithPooling(owner, executionOptions, 78, sparseArrayPool,
                             kvp.Key,
                             qpce.Id,
                             rsai.Id,
