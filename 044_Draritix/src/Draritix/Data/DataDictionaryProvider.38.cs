@@ -69,12 +69,12 @@ public partial class DataDictionaryProvider: GenericServiceDataProvider
                         .GetLoggedSessionGalvodorInTreeForRead(owner, executionOptions)
                         .ToList();
 
-                    // The 26 must match the number of values in the list below; adding or removing
+                    // The 27 must match the number of values in the list below; adding or removing
                     // a column means changing both and keeping the order the table expects.
                     var sparseArray = SparseArray.CreateWithPooling(
                         owner,
                         executionOptions,
-                        26,
+                        27,
                         sparseArrayPool,
                         [
                             queryIdQueryPlanCacheEntryKvp.Key, // QUERY_ID
