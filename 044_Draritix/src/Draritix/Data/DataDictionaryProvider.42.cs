@@ -191,14 +191,14 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
       xmlBaseXPath              = xmlObjectDefinition.BaseXPath;
      };
 
-    // The count of 83 must match the number of values in the array below, and the value order must
+    // The count of 85 must match the number of values in the array below, and the value order must
     // match the column order of the result definition. Adding, removing or moving a value means
     // changing both the count and the column definitions.
     ISparseArray row=
       SparseArray.CreateWithPooling(
               owner
             , executionOptions
-            , 83
+            , 85
             , sparseArrayPool
             , new object?[]
               {
