@@ -64,7 +64,7 @@ namespace Draritix.Data
         userInformation?.PictureBlob,
         userInformation?.PictureMimeType,
         userInformation?.PictureUrl,
-        userInformation?.LogOnCode,
+        null, // UserRoles: UserInformation holds no roles.
 
         userInformation?.LastLogonUtc,
         userInformation?.CompanyId,
@@ -221,8 +221,8 @@ namespace Draritix.Data
             predefinedQuery.Path,
             predefinedQuery.Technology==null ? (object)DBNull.Value : (object)((JsonNamingConventions)predefinedQuery.Technology).ToString(),
             predefinedQuery.Description,
-            string.Join(", ", predefinedQuery.OutputFieldNames.Select(f => $":{f}")),
-            string.Join(", ", predefinedQuery.AvailableParameterNames.Select(f => $":{f}")));
+            string.Join(", ", predefinedQuery.AvailableParameterNames.Select(f => $":{f}")),
+            string.Join(", ", predefinedQuery.OutputFieldNames.Select(f => $":{f}")));
         }
       }
     }
