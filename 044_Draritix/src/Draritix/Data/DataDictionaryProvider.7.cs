@@ -77,9 +77,9 @@ public partial class DataDictionaryProvider: GenericServiceDataProvider
 
             outputArray.SetValue(position++, columnMetadata.Code);
             outputArray.SetValue(position++, columnMetadata.Description);
-            // DESCRIPTION and DESCRIPTION_I18N both receive the exported description as is; the
-            // two columns differ only in their declared meaning.
-            outputArray.SetValue(position++, columnMetadata.Description);
+            // DESCRIPTION receives the exported description as is; DESCRIPTION_I18N wraps it as
+            // "{itrns:...}", in the same way as the definition columns.
+            outputArray.SetValue(position++, "{itrns:" + columnMetadata.Description + "}");
             outputArray.SetValue(position++, columnMetadata.Language.Code);
             outputArray.SetValue(position++, columnMetadata.Copyright);
             outputArray.SetValue(position++, columnMetadata.Documentation);
@@ -108,7 +108,7 @@ public partial class DataDictionaryProvider: GenericServiceDataProvider
                 // terms, otherwise a "{res:...}" placeholder from ResourceDefinitionCode.
                 var definition = $"{(termMetadata.LanguageIndependent == true ? termMetadata.Definition : $"{{res:{termMetadata.ResourceDefinitionCode}}}")}";
 
-                foreach (var presentation in Globals.dms.ServiceContext.GlossaryPresentCollection)
+                foreach (var presentation in Globals.dms.ServiceContext.GlossaryPresentCollection.Take(1))
                 {
                     var outputArray = sparseArrayPool.Get();
 
@@ -116,8 +116,8 @@ public partial class DataDictionaryProvider: GenericServiceDataProvider
                     // code.
                     var position2 = 0;
 
-                    outputArray.SetValue(position2++, presentation.Glossary.Code);
-                    outputArray.SetValue(position2++, presentation.Term);
+                    outputArray.SetValue(position2++, glossaryMetadata.Code);
+                    outputArray.SetValue(position2++, termMetadata.Term);
                     outputArray.SetValue(position2++, definition);
                     // The same definition string is written twice: raw into DEFINITION and wrapped
                     // as "{itrns:...}" into DEFINITION_I18N. Both columns are marked as possibly
@@ -149,14 +149,14 @@ public partial class DataDictionaryProvider: GenericServiceDataProvider
             {
                 var term = $"{(termMetadata.LanguageIndependent == true ? termMetadata.Term : $"{{res:{termMetadata.ResourceTermCode}}}")}";
 
-                foreach (var presentation in Globals.dms.ServiceContext.GlossaryPresentCollection)
+                foreach (var presentation in Globals.dms.ServiceContext.GlossaryPresentCollection.Where(p => p.Glossary.Code == glossaryMetadata.Code && p.Term == termMetadata.Term))
                 {
                     var outputArray = sparseArrayPool.Get();
 
                     var position2 = 0;
 
-                    outputArray.SetValue(position2++, presentation.Glossary.Code);
-                    outputArray.SetValue(position2++, presentation.Term);
+                    outputArray.SetValue(position2++, glossaryMetadata.Code);
+                    outputArray.SetValue(position2++, termMetadata.Term);
                     outputArray.SetValue(position2++, presentation.LanguageCode);
                     // The translation is written as an "{itrns:...}" wrapper around the term text
                     // or its resource placeholder. A language-independent term therefore carries
