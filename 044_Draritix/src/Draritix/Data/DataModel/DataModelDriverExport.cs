@@ -2713,7 +2713,7 @@ public static class DataModelDriverExport
 							typesByTable
 							);
 
-						// A column without a referenced column gets the matching column of the referenced primary key.
+						// Each column gets the matching referenced column; when the key fell back, that is the column of the referenced primary key.
 
 						if (
 						reason
@@ -2743,8 +2743,16 @@ public static class DataModelDriverExport
 								referencedColumnObject[
 									"referencedColumn"
 								]
-								==
-								null
+									?.GetValue
+									<
+										string
+									>
+									(
+									)
+								!=
+								referenced[
+									i
+								]
 								)
 								{
 									// The positions line up because referenced came from the
