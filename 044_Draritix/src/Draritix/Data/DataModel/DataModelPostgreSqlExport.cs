@@ -105,7 +105,7 @@ public static class DataModelPostgreSqlExport {
                $"left\r\njoin   pg_class r on r.oid = o.confrelid\r\n" +
                $"left\r\njoin   pg_namespace rn on rn.oid = r.relnamespace\r\n" +
                // A constraint a partitioned parent keeps in place for its partitions is read from the parent alone.
-               $"where  n.nspname = {schema_literal} and c.relkind in ('r', 'p') and not c.relispartition and c.relname like {pattern_literal} and o.contype in ('p', 'u', 'f', 'c') and o.conparentid = 0\r\n" +
+               $"where  n.nspname = {schema_literal} and c.relkind in ('r', 'p') and not c.relispartition and c.relname like {pattern_literal} and o.contype in ('p', 'u', 'f', 'c', 'x') and o.conparentid = 0\r\n" +
                $"order  by c.relname, o.conname";
 
          case "indexes":
@@ -754,6 +754,10 @@ public static class DataModelPostgreSqlExport {
                   .Add(new JsonObject
                        {["name"]= name, ["condition"]= DataModelPostgreSqlExport.condition(definition, columnNames[tableName], dialect)});
 
+               break;
+
+            case "x":
+               notes.Add($"The exclusion constraint '{name}' of the table '{tableName}' is not in the format; make it by a change set.");
                break;
          } // switch (kind)
       }
