@@ -556,7 +556,10 @@ public static class DataModelPostgreSqlStatements
             if (source.CurrentValue.HasValue)
             {
                 // Synchronise only after every statement which may consume values has been emitted.
-                this.Emit(100, $"select setval({Literal(source.Name)}, {FormatNumber(source.CurrentValue.Value)})", SequenceSynchronisationOrder);
+                // A value outside the sequence bounds is one step before its start (never used), so
+                // the next value is set to the start instead.
+                string value = FormatNumber(source.CurrentValue.Value);
+                this.Emit(100, $"select case when {value} between seqmin and seqmax then setval({Literal(source.Name)}, {value}) else setval({Literal(source.Name)}, {value} + seqincrement, false) end from pg_catalog.pg_sequence where seqrelid = {Literal(source.Name)}::regclass", SequenceSynchronisationOrder);
             }
         }
 
