@@ -236,6 +236,7 @@ public static class DataModelProjection
 
         List<string> ordered = [];
         HashSet<string> placed = new(StringComparer.Ordinal);
+        HashSet<int> placedIndexes = new();
         
         // Each pass of the while loop adds at least one name: either one product whose
         // dependencies are all placed, or, on a cycle, every name still left. For example, with A
@@ -252,7 +253,7 @@ public static class DataModelProjection
                 // Dependencies on products outside this model are ignored, as are dependencies
                 // that are not strings. A product whose dependencies are all outside the model is
                 // placed as if it had none.
-                if (!placed.Contains(names[i]) &&
+                if (!placedIndexes.Contains(i) &&
                     (products[i]["dependsOn"] as JsonArray ?? new JsonArray()).Select(DataModelWriter.AsString)
                     .Where(
                         d => d is not null &&
@@ -263,6 +264,7 @@ public static class DataModelProjection
                 {
                     ordered.Add(names[i]);
                     placed.Add(names[i]);
+                    placedIndexes.Add(i);
                     // The scan restarts from the top after each placement, so among the products
                     // that are ready, the one listed first in the model always goes first.
                     break;
@@ -276,7 +278,7 @@ public static class DataModelProjection
             {
                 // On a cycle, the remaining names keep their model order and no further dependency
                 // order is attempted for them.
-                ordered.AddRange(names.Where(d => !placed.Contains(d)));
+                ordered.AddRange(names.Where((d, i) => !placedIndexes.Contains(i)));
             }
         }
         
@@ -871,8 +873,7 @@ public static class DataModelProjection
                 // columns collected so far.
                 this.AddRowId(specification);
             }
-
-            if (table["primaryKey"] is JsonObject primaryKey)
+            else if (table["primaryKey"] is JsonObject primaryKey)
             {
                 specification.PrimaryKeyName = this.Bind(primaryKey["name"]);
                 specification.PrimaryKeyColumns.AddRange(this.Columns(primaryKey["columns"]));
