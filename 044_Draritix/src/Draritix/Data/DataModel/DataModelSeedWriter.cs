@@ -283,7 +283,7 @@ public sealed class DataModelSeedWriter
                 , _executionOptions
                 , column
                 , CompareOperator.Equals
-                , ConvertValue(seed, column, row.TryGetValue(keyColumn, out object value) ? value : null)
+                , ConvertValue(seed, column, row.TryGetValue(keyColumn, out object value) ? value : row.FirstOrDefault(c => string.Equals(c.Key, keyColumn, StringComparison.OrdinalIgnoreCase)).Value)
                 , null);
         }
 
