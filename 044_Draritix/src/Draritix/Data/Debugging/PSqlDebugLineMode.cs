@@ -25,7 +25,7 @@ namespace Draritix.Data.Debugging
         /// Accepts both "=" and ":=" with optional spaces, so "set n := 5" and "set n=5" give name
         /// "n" and value "5".
         /// </summary>
-        static readonly Regex setValue = new Regex(@"^(?<name>\S+)\s*:?=\s*(?<value>.+)$", RegexOptions.CultureInvariant);
+        static readonly Regex setValue = new Regex(@"^(?<name>\S+?)\s*:?=\s*(?<value>.+)$", RegexOptions.CultureInvariant);
         public PSqlDebugLineMode(PSqlDebugChannel channel, bool ndjson)
         {
             this.channel = channel;
