@@ -902,7 +902,7 @@ public sealed partial class PSqlDebugSession : PSqlDebugContext, IDisposable, IP
                                 // conversion and checks as SetValue.
                                 PSqlDebugEvaluation assigned =
                                     SetValue(variable,
-                                             result.Text ?? throw new DraritixSystemException(state.Owner, state.Frame.ExecutionOptions, "itgendbg220", "Missing result text."),
+                                             result.Value ?? throw new DraritixSystemException(state.Owner, state.Frame.ExecutionOptions, "itgendbg220", "Missing result value."),
                                              frameId);
 
                                 assigned.Text =
@@ -1086,12 +1086,16 @@ public sealed partial class PSqlDebugSession : PSqlDebugContext, IDisposable, IP
                 continue;
             }
 
-            // Each watch goes through Evaluate without confirmation, so a watch that writes is
-            // refused rather than run on every refresh.
+            // An assignment is refused here, and each other watch goes through Evaluate without
+            // confirmation, so a watch that writes is refused rather than run on every refresh.
             watch.Result =
-                Evaluate(watch.Expression,
-                         frameId,
-                         false);
+                assignment.IsMatch(watch.Expression)
+                    ? Refusal(watch.Expression,
+                              "itgendbg008",
+                              "An assignment changes a variable and is not run as a watch.")
+                    : Evaluate(watch.Expression,
+                               frameId,
+                               false);
         }
 
         return snapshot;
