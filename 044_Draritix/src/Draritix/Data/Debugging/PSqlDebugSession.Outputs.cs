@@ -123,7 +123,7 @@ public sealed partial class PSqlDebugSession
 			e =>
 			{
 				location.Worker = frame.Worker;
-				e.AllStop = secondary;
+				e.AllStop = !secondary;
 
 				fill?.Invoke(e);
 			});
@@ -168,6 +168,12 @@ public sealed partial class PSqlDebugSession
 
 				if (command.Kind == CommandKind.Stop)
 				{
+					lock (stateLock)
+					{
+						ReleasePausedThread(state);
+					}
+
+					command.Done.Set();
 					throw CreateStopException(owner, frame.ExecutionOptions);
 				}
 
@@ -630,7 +636,7 @@ public sealed partial class PSqlDebugSession
 		}
 
 		PSqlDebugJournal? journal = Journal;
-		if (journal == null || journal.Level < PSqlDebugJournalLevel.Calls)
+		if (journal == null)
 		{
 			return;
 		}
@@ -649,6 +655,11 @@ public sealed partial class PSqlDebugSession
 			{
 				journalWrites.Remove(frame.Id);
 			}
+		}
+
+		if (journal.Level < PSqlDebugJournalLevel.Calls)
+		{
+			return;
 		}
 
 		JsonObject record =
