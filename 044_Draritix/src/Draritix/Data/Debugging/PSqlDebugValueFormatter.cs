@@ -19,6 +19,8 @@ public static class PSqlDebugValueFormatter
             null or DBNull => "null",
             string s => "'" + s.Replace("'", "''") + "'",
             char c => "'" + (c == '\'' ? "''" : c.ToString()) + "'",
+            DateTime or DateTimeOffset => "'" + FormatPlain(value) + "'",
+            byte[] bytes => "hex_to_blob('" + Convert.ToHexString(bytes) + "')",
             _ => FormatPlain(value)
         };
     }
