@@ -235,6 +235,12 @@ namespace Draritix.Data
 
                         return (translations_fr, $"Resource {nameof(translations_fr)}");
 
+                    case "hi":
+                        DraritixTrace.WriteLine(owner, executionOptions, "Retrieve Hindi translations from resources.", "itgendtf010", LoggingLevel.Debug, null,
+                            null, null, null, LoggingTags.I18n);
+
+                        return (translations_hi, $"Resource {nameof(translations_hi)}");
+
                     case "it":
                         DraritixTrace.WriteLine(owner, executionOptions, "Retrieve Italian translations from resources.", "itgendtf011", LoggingLevel.Debug, null,
                             null, null, null, LoggingTags.I18n);
