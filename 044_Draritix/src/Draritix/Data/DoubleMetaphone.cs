@@ -33,7 +33,7 @@ public class DoubleMetaphone
 
     private static readonly Regex MbTest = new Regex("EIM|OEK|OLM|OLZ", RegexOptions.Compiled);
 
-    private static readonly Regex IseyTest = new Regex("E|[DMNR]|UY|OO", RegexOptions.Compiled);
+    private static readonly Regex IseyTest = new Regex("E[DMNR]|UY|OO", RegexOptions.Compiled);
 
     /// <summary>
     /// Returns the part of the word in [begin, begin + length) that lies inside the word, and never
@@ -238,11 +238,11 @@ public class DoubleMetaphone
                 primaryBuilder.Append("P");
                 secondaryBuilder.Append("P");
 
-                // A doubled B is coded once. i moves two here and the loop adds one more, so the
-                // character after "BB" is skipped as well.
+                // A doubled B is coded once. i moves one here and the loop adds one more, so both
+                // Bs are consumed.
                 if (i + 1 < wordLength && word[i + 1] == currentChar)
                 {
-                    i = i + 2;
+                    i = i + 1;
                 }
                 break;
 
@@ -408,9 +408,9 @@ public class DoubleMetaphone
             }
         }
 
-        // Substring(i, 6) throws for words shorter than six characters that start with C. That
-        // exception turns into the ValidationException of the caller.
-        if (i == 0 && word.Substring(i, 6) == "CEASAR")
+        // SafeSubstring gives a shorter string for words under six characters, so they do not
+        // match here.
+        if (i == 0 && SafeSubstring(word, i, 6) == "CEASAR")
         {
             primaryBuilder.Append("K");
             secondaryBuilder.Append("K");
@@ -441,12 +441,12 @@ public class DoubleMetaphone
             }
             // Greek roots at the start, but not "chore"
             else if (i + 1 < wordLength && i == 0 &&
-                     (word.Substring(i + 1, 5) == "HARAC" ||
-                      word.Substring(i + 1, 5) == "HARIS" ||
-                      word.Substring(i + 1, 3) == "HOR" ||
-                      word.Substring(i + 1, 3) == "HYM" ||
-                      word.Substring(i + 1, 3) == "HIA" ||
-                      word.Substring(i + 1, 3) == "HEM") &&
+                     (SafeSubstring(word, i + 1, 5) == "HARAC" ||
+                      SafeSubstring(word, i + 1, 5) == "HARIS" ||
+                      SafeSubstring(word, i + 1, 3) == "HOR" ||
+                      SafeSubstring(word, i + 1, 3) == "HYM" ||
+                      SafeSubstring(word, i + 1, 3) == "HIA" ||
+                      SafeSubstring(word, i + 1, 3) == "HEM") &&
                      !word.StartsWith("CHORE"))
             {
                 primaryBuilder.Append("K");
@@ -465,7 +465,7 @@ public class DoubleMetaphone
                 secondaryBuilder.Append("K");
             }
             // Greek, such as "orchestra", "architect" and "orchid"
-            else if (i - 2 + 6 < wordLength &&
+            else if (i > 1 && i - 2 + 6 < wordLength &&
                      (word.Substring(i - 2, 6) == "ORCHES" ||
                       word.Substring(i - 2, 6) == "ARCHIT" ||
                       word.Substring(i - 2, 6) == "ORCHID"))
@@ -479,11 +479,11 @@ public class DoubleMetaphone
                 secondaryBuilder.Append("K");
             }
             else if (i + 2 < wordLength &&
-                     (word[i - 1] == 'A' ||
+                     (i == 0 ||
+                      word[i - 1] == 'A' ||
                       word[i - 1] == 'O' ||
                       word[i - 1] == 'U' ||
-                      word[i - 1] == 'E' ||
-                      i == 0) &&
+                      word[i - 1] == 'E') &&
                      (word[i + 2] == 'L' ||
                       word[i + 2] == 'R' ||
                       word[i + 2] == 'N' ||
@@ -585,7 +585,7 @@ public class DoubleMetaphone
     
         // CK, CG and CQ are coded as one K. The following letter is consumed so it adds no second
         // K.
-        if (i + 2 < wordLength && (word.Substring(i, 2) == "CK" || word.Substring(i, 2) == "CG" || word.Substring(i, 2) == "CQ"))
+        if (i + 1 < wordLength && (word.Substring(i, 2) == "CK" || word.Substring(i, 2) == "CG" || word.Substring(i, 2) == "CQ"))
         {
             primaryBuilder.Append("K");
             secondaryBuilder.Append("K");
@@ -594,7 +594,7 @@ public class DoubleMetaphone
         }
     
         // C before I, E or Y is soft and coded as S. The vowel after it is consumed.
-        if (i + 2 < wordLength && (word.Substring(i, 2) == "CI" || word.Substring(i, 2) == "CE" || word.Substring(i, 2) == "CY"))
+        if (i + 1 < wordLength && (word.Substring(i, 2) == "CI" || word.Substring(i, 2) == "CE" || word.Substring(i, 2) == "CY"))
         {
             // Italian, such as "ciao"
             if (i + 3 < wordLength && (word.Substring(i, 3) == "CIO" || word.Substring(i, 3) == "CIE" || word.Substring(i, 3) == "CIA"))
@@ -735,7 +735,7 @@ public class DoubleMetaphone
             else
             {
                 // not e.g. Cagney
-                if (word.Substring(i + 2, 2) != "EY" && word[i + 1] != 'Y' && !WaseTest.IsMatch(word[0].ToString()))
+                if (SafeSubstring(word, i + 2, 2) != "EY" && word[i + 1] != 'Y' && !WaseTest.IsMatch(word[0].ToString()))
                 {
                     primaryBuilder.Append("N");
                     secondaryBuilder.Append("KN");
@@ -761,7 +761,7 @@ public class DoubleMetaphone
         }
 
         // "-ges-" "-gep-" "-gel-" "-gie-" etc
-        if (i == 1)
+        if (i == 0)
         {
             if (i + 1 < wordLength && word[i + 1] == 'Y' ||
                 (i + 2 < wordLength && (
@@ -787,7 +787,7 @@ public class DoubleMetaphone
         }
 
         // "-ges-"  "-gy-"
-        if (word.Substring(i + 1, 2) == "ES" || word[i + 1] == 'Y')
+        if (SafeSubstring(word, i + 1, 2) == "ES" || (i + 1 < wordLength && word[i + 1] == 'Y'))
         {
             if (!word.StartsWith("DANGER") || !word.StartsWith("RANGER") || !word.StartsWith("MANGER"))
             {
@@ -809,14 +809,14 @@ public class DoubleMetaphone
             (i > 0 && i + 2 < wordLength && (word.Substring(i - 1, 4) == "AGGI" || word.Substring(i - 1, 4) == "OGGI")))
         {
             //"Germanic"
-            if (word.StartsWith("VAN ") || word.StartsWith("VON ") || word.StartsWith("SCH") || word.Substring(i + 1, 2) == "ET")
+            if (word.StartsWith("VAN ") || word.StartsWith("VON ") || word.StartsWith("SCH") || SafeSubstring(word, i + 1, 2) == "ET")
             {
                 primaryBuilder.Append("K");
                 secondaryBuilder.Append("K");
             }
             else
             {
-                if (word.Substring(i + 1, 4) == "IER ")
+                if (SafeSubstring(word, i + 1, 4) == "IER ")
                 {
                     primaryBuilder.Append("J");
                     secondaryBuilder.Append("J");
@@ -830,7 +830,7 @@ public class DoubleMetaphone
 
             i = i + 1;
         }
-        else if (word[i + 1] == 'G')
+        else if (i + 1 < wordLength && word[i + 1] == 'G')
         {
             i = i + 1;
         }
@@ -854,7 +854,7 @@ public class DoubleMetaphone
         }
         else
         {
-            if (i > 0 && Vowels.Contains(word[i - 1]) && Vowels.Contains(word[i + 1]))
+            if (i > 0 && Vowels.Contains(word[i - 1]) && i + 1 < word.Length && Vowels.Contains(word[i + 1]))
             {
                 primaryBuilder.Append("H");
                 secondaryBuilder.Append("H");
@@ -942,7 +942,7 @@ public class DoubleMetaphone
                      (word[i - 1] == 'I' && (word[i + 2] == 'O' || word[i + 2] == 'A'))
                  )
                 ) ||
-                (word[i - 1] == 'A' && word[i + 2] == 'E' && (wordLength - 1 == 79 || ChyTest.IsMatch(word.Substring(wordLength - 2))))
+                (i > 0 && i + 2 < wordLength && word[i - 1] == 'A' && word[i + 2] == 'E' && (wordLength - 1 == 79 || ChyTest.IsMatch(word.Substring(wordLength - 2))))
             )
             {
                 primaryBuilder.Append("L");
@@ -963,7 +963,7 @@ public class DoubleMetaphone
         if (!(i + 3 < wordLength && word[i + 1] == 'M'))
         {
             // silent in "dumb" and "thumber"
-            if (!(i > 0 && word[i - 1] == 'U' && word[i + 1] == 'B' && (i + 1 == wordLength - 1 || (word[i + 2] == 'E' && word[i + 3] == 'R'))))
+            if (!(i > 0 && word[i - 1] == 'U' && i + 1 < wordLength && word[i + 1] == 'B' && (i + 1 == wordLength - 1 || (word[i + 2] == 'E' && word[i + 3] == 'R'))))
             {
                 primaryBuilder.Append("M");
                 secondaryBuilder.Append("M");
@@ -1081,9 +1081,8 @@ public class DoubleMetaphone
                 // "sch"
                 if (i + 2 < wordLength && word[i + 2] == 'H')
                 {
-                    // The second argument is passed as a length, not an end index, so the text
-                    // tested grows with i.
-                    if (i + 5 < wordLength && IseyTest.IsMatch(word.Substring(i + 3, i + 5)))
+                    // Tests the two letters that follow SCH.
+                    if (i + 5 < wordLength && IseyTest.IsMatch(word.Substring(i + 3, 2)))
                     {
                         // "schoener"
                         if (i + 4 < wordLength && word[i + 3] == 'E' && (word[i + 4] == 'R' || word[i + 4] == 'N'))
@@ -1177,7 +1176,7 @@ public class DoubleMetaphone
         {
             primaryBuilder.Append("X");
             secondaryBuilder.Append("X");
-            i = i + 3;
+            i = i + 2;
             return;
         }
 
@@ -1304,9 +1303,9 @@ public class DoubleMetaphone
             return;
         }
 
-        // Reads word[i + 2] once ZZ is found, so a word ending in "ZZ" throws here and is reported
-        // by the caller.
-        if ((i + 1 < wordLength && word[i + 1] == 'Z' && (word[i + 2] == 'A' || word[i + 2] == 'I' || word[i + 2] == 'O')) ||
+        // Reads word[i + 2] only when it lies inside the word, so a word ending in "ZZ" does not
+        // match this first test.
+        if ((i + 2 < wordLength && word[i + 1] == 'Z' && (word[i + 2] == 'A' || word[i + 2] == 'I' || word[i + 2] == 'O')) ||
             (WaseTest.IsMatch(word[0].ToString(CultureInfo.InvariantCulture)) && i > 0 && word[i - 1] != 'T')
         )
         {
