@@ -39,14 +39,12 @@ namespace Draritix.Data
     #endregion
 
     /// <summary>
-    /// Always puts the empty item at index 1, not 0, and raises ItemAdded again after
-    /// InsertEmptyItem has raised it.
+    /// Always puts the empty item at index 0, before all other items.
     /// </summary>
     public void AddEmptyItem(string valueField, object valueValue, string displayField, object displayValue)
     {
-      int newIndex = 1;
+      int newIndex = 0;
       InsertEmptyItem(newIndex, valueField, valueValue, displayField, displayValue);
-      OnListChanged(ListChangedType.ItemAdded, newIndex, newIndex);
     }
 
     /// <summary>
@@ -74,7 +72,6 @@ namespace Draritix.Data
       }
 
       Insert(index, emptyEntity);
-      OnListChanged(ListChangedType.ItemAdded, index, index);
     }
 
     private FilterObject filterObject;
@@ -101,9 +98,8 @@ namespace Draritix.Data
     /// </summary>
     public void Save()
     {
-      // Saves only rows that are loaded, but loops up to FetchedCount. Under paging these two can
-      // differ.
-      for (int r = 0; r < this.FetchedCount; r += 1)
+      // Saves only rows that are loaded, looping up to FetchedRowsCount.
+      for (int r = 0; r < this.FetchedRowsCount; r += 1)
       {
         E entity = this.FetchedRows[r];
         entity.Save();
@@ -118,13 +114,14 @@ namespace Draritix.Data
     /// </summary>
     public void Refresh()
     {
-      // Every Refresh switches count-first mode back on, so Count reports fetchedCount from here
-      // on.
-      fetchedCountFirst = true;
+      // Refresh takes the count now, so count-first mode is switched off and later item access
+      // does not refresh again.
+      fetchedCountFirst = false;
 
       if (this.filterObject != null)
       {
         this.list.Clear();
+        OnListChanged(ListChangedType.Reset, 0, 0);
 
         FilterObject tmpFilter;
 
@@ -320,6 +317,8 @@ namespace Draritix.Data
     {
       EnsureFetchedUntilEnd();
       this.list.RemoveAt(index);
+      if (this.fetchedCount > this.list.Count)
+        this.fetchedCount = this.list.Count;
       OnListChanged(ListChangedType.ItemDeleted, index, index);
     }
 
@@ -391,6 +390,7 @@ namespace Draritix.Data
         fetchedCountFirst = false;
 
       this.list.Clear();
+      this.fetchedCount = 0;
       OnListChanged(ListChangedType.Reset, 0, 0);
     }
 
