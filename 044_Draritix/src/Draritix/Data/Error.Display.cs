@@ -191,6 +191,8 @@ public partial class Error
                     ) ;
 
                     sendToCentralLogging = false;
+
+                    return false;
                 }
             }
 
