@@ -103,9 +103,13 @@ namespace Draritix.Data
                 }
 
                 case "timespan":
+                {
+                    return TimeExcel;
+                }
+
                 case "datetimeoffset":
                 {
-                    return @"ttttt";
+                    return DateTimeExcel;
                 }
 
                 case "boolean":
@@ -881,7 +885,7 @@ namespace Draritix.Data
                         }
 
                         // Name the range of data.
-                        int ultimateRowIndex = rowIndex - 1;
+                        int ultimateRowIndex = Math.Max(rowIndex - 1, headerRowIndex);
 
                         ExcelRange dataRange = excelWorksheet
                             .Cells[headerRowIndex, 1, ultimateRowIndex, columnPositions.Length];
