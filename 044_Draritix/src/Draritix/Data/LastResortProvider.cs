@@ -1397,7 +1397,7 @@ namespace Draritix.Data
                 computedLanguageCode
             )
             {
-                EmailAddress = phoneNumber,
+                EmailAddress = emailAddress,
                 PhoneNumber = null,
                 LastLogonUtc = lastLogonDt,
                 MobileNumber = mobileNumber,
