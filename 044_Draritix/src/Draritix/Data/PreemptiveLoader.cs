@@ -327,6 +327,7 @@ public sealed class PreemptiveLoader : IDisposable
   public void Dispose()
   {
     this.connectionManager.ExternalRequest -= this.OnExternalRequest;
+    this.cancellationTokenSource?.Cancel();
     this.cancellationTokenSource?.Dispose();
     this.cancellationTokenSource = null;
   }
@@ -645,6 +646,9 @@ public sealed class PreemptiveLoader : IDisposable
 
   private void ReopenStaleImages(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions)
   {
+    // Each provider is drained once, so every candidate of that provider sees all its entries.
+    var drained = this.candidates.Select(c => c.Provider).OfType<GenericProvider>().Distinct().ToDictionary(p => p, p => p.DrainStaleImagesServed(owner, executionOptions).ToList());
+
     foreach (var candidate in this.candidates)
     {
       if (candidate.Provider is not GenericProvider genericProvider)
@@ -652,7 +656,7 @@ public sealed class PreemptiveLoader : IDisposable
         continue;
       }
 
-      foreach (var staleImageServed in genericProvider.DrainStaleImagesServed(owner, executionOptions))
+      foreach (var staleImageServed in drained[genericProvider])
       {
         if (string.Equals(staleImageServed.Item1.TableName, candidate.ObjectDefinition.TableName, StringComparison.OrdinalIgnoreCase) == false)
         {
