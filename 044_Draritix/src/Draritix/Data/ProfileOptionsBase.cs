@@ -31,27 +31,29 @@ namespace Draritix.Data
         /// </summary>
         public T GetProfileOption<T>(string profileOption)
         {
-            if (profileOptionCache == null)
+            var cache = profileOptionCache;
+            if (cache == null)
             {
                 var allProfileOptions = DataContextProvider.Current.DataContext.ActionProcedures.GetDefaultProfileOptions();
 
-                profileOptionCache = new Dictionary<string, object>();
+                cache = new Dictionary<string, object>();
                 foreach (var kvp in allProfileOptions)
                 {
-                    profileOptionCache.Add(kvp.Key, kvp.Value);
+                    cache.Add(kvp.Key, kvp.Value);
                 }
+                profileOptionCache = cache;
             }
 
             object value;
 
-            lock (profileOptionCache)
+            lock (cache)
             {
-                if (!profileOptionCache.TryGetValue(profileOption, out value))
+                if (!cache.TryGetValue(profileOption, out value))
                 {
                     try
                     {
                         value = DataContextProvider.Current.DataContext.ActionProcedures.GetProfileOption(profileOption);
-                        profileOptionCache.Add(profileOption, value);
+                        cache.Add(profileOption, value);
                     }
                     catch (Exception ex)
                     {
