@@ -112,8 +112,8 @@ public static class ProviderAttributesHelper
         out bool                                                 decryptionErrorsOccurred)
     {
         var attributesForLogOn          = new List<ProviderAttributeWrapper>();
-        // Only the result of the last container checked is kept, because each call overwrites this
-        // flag; an error in an earlier container is not reported.
+        // The results of all containers checked are OR-ed into this flag, so an error in any
+        // container is reported.
         bool             localDecryptionErrorsOccurred = false;
 
         if (serializableDatabase != null)
@@ -134,7 +134,10 @@ public static class ProviderAttributesHelper
                     {
                         var providerAttributes = provider.ProviderAttributes;
                         var connectionAttributes =
-                            container.GetConnectionAttributes(owner, executionOptions, ignoreDecryptionErrors, out localDecryptionErrorsOccurred);
+                            container.GetConnectionAttributes(owner, executionOptions, ignoreDecryptionErrors, out var containerErr);
+
+                        localDecryptionErrorsOccurred =
+                            localDecryptionErrorsOccurred || containerErr;
 
                         // Values from the connection string are laid over the provider defaults,
                         // so the form shows what is stored now.
