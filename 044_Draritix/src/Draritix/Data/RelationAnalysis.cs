@@ -2708,9 +2708,10 @@ namespace Draritix.Data
             Add(columnName);
           }
 
-          foreach (RelationCarriedAttribute carriedAttribute in relationWork.Analysed.CarriedAttributes)
+          // The carried columns of the whole shared index, also those of relations already settled.
+          foreach (string carriedColumnName in relationWork.Index.CarriedAttributeColumns)
           {
-            Add(carriedAttribute.ParentColumnName);
+            Add(carriedColumnName);
           }
         }
       }
