@@ -139,11 +139,13 @@ public class SerializableDefinedDatabases
 
     /// <summary>
     /// The settings files in JSON of the databases folder; the settings files written by discovery come first, so
-    /// that the databases of the other files replace theirs.
+    /// that the databases of the other files replace theirs, and the user settings file of the current user comes last,
+    /// so that its databases always win.
     /// </summary>
     public static SettingsFilesConfiguration SearchSettingsFiles(GlobalState owner, ExecutionOptions executionOptions)
     {
         string folder = Draritix.Basics.Helpers.Environment.GetDatabasesFolder(owner, executionOptions);
+        string userFileName = SettingsFileService.GetUserSettingsFileName(DeviceInfoUtility.GetUserLogonCodeWithDomainWhenAccessible(owner, executionOptions));
 
         var result = new SettingsFilesConfiguration();
 
@@ -153,7 +155,7 @@ public class SerializableDefinedDatabases
             folder,
             SearchSettingsFilesInFolder(owner, executionOptions, folder, null)
                 .Where(IsJsonFile)
-                .Select(f => new SettingsFile(f, IsDiscoveryFile(f) ? 0 : 1, IsDiscoveryFile(f))));
+                .Select(f => new SettingsFile(f, IsDiscoveryFile(f) ? 0 : string.Equals(Path.GetFileName(f), userFileName, StringComparison.OrdinalIgnoreCase) ? 2 : 1, IsDiscoveryFile(f))));
 
         return result;
     }

@@ -349,7 +349,9 @@ public sealed class SettingsFileService
                 Priority =
                     isDiscovery
                         ? 1
-                        : 100
+                        : kind == SettingsFileKind.User
+                            ? 101
+                            : 100
             };
 
         // Discovery is a merge of the operating system analyses and cannot be written to.
@@ -541,6 +543,9 @@ public sealed class SettingsFileService
         var discoverySettingsFileName =
             Path.GetFileName(discoverySettingsFileNamePath);
 
+        var userSettingsFileNamePath =
+            GetUserSettingsFileNamePath(owner, executionOptions);
+
         // All patterns, so the legacy XML files are also found.
         //
         var fileNamePaths =
@@ -608,7 +613,9 @@ public sealed class SettingsFileService
                             fileNamePath,
                             isDiscovery
                                 ? 1
-                                : 100,
+                                : string.Equals(fileNamePath, userSettingsFileNamePath, StringComparison.OrdinalIgnoreCase)
+                                    ? 101
+                                    : 100,
                             isDiscovery));
                 }
             }
