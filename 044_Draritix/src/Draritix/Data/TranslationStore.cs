@@ -376,7 +376,12 @@ namespace Draritix.Data
         public string Translate(string key)
         {
             string translation;
-            if (!Translations.TryGetValue(key, out translation))
+            bool found;
+            lock (Translations)
+            {
+                found = Translations.TryGetValue(key, out translation);
+            }
+            if (!found)
             {
                 // lookup database
                 Trace.WriteLine(string.Format("Looking up translation '{0}.", key));
