@@ -320,7 +320,20 @@ namespace Draritix.Data
         /// <param name="key">Key to get the value for.</param>
         /// <returns>Value of the key, i.e. the direct child.</returns>
         /// <exception cref="KeyNotFoundException">The given key does not exist.</exception>
-        public NullAcceptingTree<K, V> this[K key] { get => sortedDictionary[key]; set => sortedDictionary[key] = value; }
+        public NullAcceptingTree<K, V> this[K key]
+        {
+            get => sortedDictionary[key];
+            set
+            {
+                // Like Add, the setter sets the Key and Parent of a non-null tree it stores.
+                sortedDictionary[key] = value;
+                if (value != null)
+                {
+                    value.Key = key;
+                    value.Parent = this;
+                }
+            }
+        }
 
         /// <summary>
         /// Value for the given index.

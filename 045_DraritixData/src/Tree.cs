@@ -190,9 +190,13 @@ namespace Draritix.Data
             }
             set
             {
-                // Unlike Add, this setter stores the value directly and leaves its Key and Parent
-                // as they were.
+                // Like Add, this setter sets the Key and Parent of a non-null tree it stores.
                 dictionary[key] = value;
+                if (value != null)
+                {
+                    value.Key = key;
+                    value.Parent = this;
+                }
             }
         }
 

@@ -187,9 +187,13 @@ namespace Draritix.Data
             }
             set
             {
-                // Unlike Add, the indexer stores the tree without setting its Key or Parent, so a
-                // tree placed this way keeps whatever Key and Parent it had before.
+                // Like Add, the indexer sets the Key and Parent of a non-null tree it stores.
                 children[key] = value;
+                if (value != null)
+                {
+                    value.Key = key;
+                    value.Parent = this;
+                }
             }
         }
 
