@@ -54,7 +54,7 @@ internal sealed class DivideExpression : ArithmeticOperationBase
     {
         ExpressionMeta leftMeta = Left.BuildExpression(owner, executionOptions, statementExecutionPlan, expressionContext);
         ExpressionMeta rightMeta = Right.BuildExpression(owner, executionOptions, statementExecutionPlan, expressionContext);
-        // The operator info is captured once and embedded in the runtime call as a constant.
+        // The operator info is captured once and its provider manager embedded in the runtime call as a constant.
         var numericTypeDefinition = expressionContext.NumericTypeDefinition;
 
         Type commonBaseType;
@@ -99,7 +99,7 @@ internal sealed class DivideExpression : ArithmeticOperationBase
                     // so the error is raised at execution time.
                     if (!IsZero(rightConstant))
                     {
-                        object? newObject = Divide(owner, executionOptions, numericTypeDefinition.OperatorInfo, leftConstant, rightConstant);
+                        object? newObject = Divide(owner, executionOptions, numericTypeDefinition.OperatorInfo.ProviderManager, leftConstant, rightConstant);
 
                         return new ExpressionMeta(
                             owner,
@@ -176,7 +176,7 @@ internal sealed class DivideExpression : ArithmeticOperationBase
                             divideMethodInfo,
                             Expression.Constant(owner, typeof(GlobalState)),
                             Expression.Constant(executionOptions, typeof(ExecutionOptions)),
-                            Expression.Constant(numericTypeDefinition.OperatorInfo, typeof(SqlOperatorInfo)),
+                            Expression.Constant(numericTypeDefinition.OperatorInfo.ProviderManager, typeof(IProviderManager)),
                             Coerce.Convert(owner, executionOptions, p1, typeof(object)),
                             Coerce.Convert(owner, executionOptions, p2, typeof(object))),
                         commonBaseType),
