@@ -415,7 +415,7 @@ namespace Draritix.Sql.Transform
           executionOptions,
           resultingExpression,
           simpleFilter,
-          leftExpressionMeta.UsesField || rightExpressionMeta.UsesField,
+          leftExpressionMeta?.UsesField == true || rightExpressionMeta?.UsesField == true,
           (simpleFilter != null),
         (bool?) null,
           fieldEqualityComparisons
