@@ -38,7 +38,7 @@ internal sealed class FunctionCallExpression(GlobalState owner, ExecutionOptions
                       A(globalState,
                         executionOptions,
                         sqlExecutionStep,
-                        new EvaluationContext(globalState, executionOptions, parserState.A, new ResultSetAuditInformation(globalState, executionOptions), new ExecutionEnvironment(null, QueryMode.PSQL), new ScopeValues(parserState.A), null), this).Expression as System.Linq.Expressions.ConstantExpression;
+                        new EvaluationContext(globalState, executionOptions, parserState.A, new ResultSetAuditInformation(globalState, executionOptions), new ExecutionEnvironment(null, QueryMode.PSQL), new ScopeValues(parserState.A), null), new FunctionCallExpression(globalState, executionOptions, base.A, this.Name, foldedArguments)).Expression as System.Linq.Expressions.ConstantExpression;
 
                 // If evaluation does not yield a constant expression, the call is kept with its
                 // folded arguments so it is evaluated at run time.

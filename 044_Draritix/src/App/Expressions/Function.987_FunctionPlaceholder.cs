@@ -68,7 +68,7 @@ namespace App.Expressions
                             , new ExecutionEnvironment(null, QueryMode.PSQL, executionOptions)
                             , new QueryState(parserState.Provider)
                             , null)
-                        , this).Expression as System.Linq.Expressions.ConstantExpression;
+                        , new FunctionCall(owner, executionOptions, this.Source, this.FunctionName, optimized)).Expression as System.Linq.Expressions.ConstantExpression;
 
                     if (lambda != null)
                     {

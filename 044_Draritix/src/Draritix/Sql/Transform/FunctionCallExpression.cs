@@ -111,7 +111,13 @@ internal sealed class FunctionCallExpression
                         new SqlOperatorInfo(executionEnvironment.Session),
                         null
                     )
-                    , this
+                    , new FunctionCallExpression(
+                        owner,
+                        executionOptions,
+                        OriginalExpressionText,
+                        FunctionName,
+                        optimizedExpressions
+                    )
                 ).Expression as ConstantExpression;
 
             // When binding yields anything other than a constant, the call node is kept with its
