@@ -173,7 +173,8 @@ namespace Draritix.Sql.Transform
 
           else if
           (
-            DotnetDataType.IsNumericDataType(leftNumericValue.GetType())
+            resultingType != typeof(DateTime?)
+            && DotnetDataType.IsNumericDataType(leftNumericValue.GetType())
             && GenericDataComparer.CaseInsensitiveVariant.Equals(leftNumericValue, 0)
           )
             return
@@ -240,7 +241,7 @@ namespace Draritix.Sql.Transform
               rightExpressionMeta.Expression,
               Expression.Constant(null, resultingType),
               (leftPar, rightPar) =>
-                Sql.V2.Coerce.Convert(globalState, executionOptions, Expression.Call(minusMethodInfo, Expression.Constant(globalState, typeof(Basics.GlobalState)), Expression.Constant(executionOptions, typeof(Basics.ExecutionOptions)), Expression.Constant(operatorInfo.ProviderManager, typeof(SqlOperatorInfo)), Sql.V2.Coerce.Convert(globalState, executionOptions, leftPar, typeof(object)), Sql.V2.Coerce.Convert(globalState, executionOptions, rightPar, typeof(object))), resultingType),
+                Sql.V2.Coerce.Convert(globalState, executionOptions, Expression.Call(minusMethodInfo, Expression.Constant(globalState, typeof(Basics.GlobalState)), Expression.Constant(executionOptions, typeof(Basics.ExecutionOptions)), Expression.Constant(operatorInfo.ProviderManager, typeof(IProviderManager)), Sql.V2.Coerce.Convert(globalState, executionOptions, leftPar, typeof(object)), Sql.V2.Coerce.Convert(globalState, executionOptions, rightPar, typeof(object))), resultingType),
               leftExpressionMeta.ExpressionEvaluatesToNull,
               rightExpressionMeta.ExpressionEvaluatesToNull
             ),
