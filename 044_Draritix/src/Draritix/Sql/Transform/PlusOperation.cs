@@ -243,7 +243,7 @@ namespace Draritix.Sql.Transform
 
                 Expression.Constant(globalState, typeof(Basics.GlobalState)),
                 Expression.Constant(executionOptions, typeof(Basics.ExecutionOptions)),
-                Expression.Constant(operatorInfo.ProviderManager, typeof(SqlOperatorInfo)),
+                Expression.Constant(operatorInfo.ProviderManager, typeof(IProviderManager)),
 
                 Sql.V2.Coerce.Convert(globalState, executionOptions, leftExpressionMeta.Expression, typeof(object)),
                 Sql.V2.Coerce.Convert(globalState, executionOptions, rightExpressionMeta.Expression, typeof(object))
