@@ -1653,9 +1653,9 @@ public static class CloudHttp
       // a "//" or a scheme from them.
       string address = location.Trim();
 
-      // Absolute http and https addresses are returned after trimming and nothing else. They are
-      // not checked for control characters or backslashes, unlike relative locations.
-      if (IsAbsoluteHttpLocation(address))
+      // Absolute http and https addresses are returned after trimming and nothing else. One that
+      // holds a control character falls through and is rejected below; backslashes are not checked.
+      if (IsAbsoluteHttpLocation(address) && !address.Any(char.IsControl))
       {
         return address;
       }
