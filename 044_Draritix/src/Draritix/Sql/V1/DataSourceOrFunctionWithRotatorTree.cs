@@ -482,7 +482,7 @@ namespace Draritix.Sql.V1
                                     }
                                     else
                                     {
-                                        coercedValue = null;
+                                        coercedValue = constantValue;
                                     }
                                 }
 
