@@ -34,6 +34,8 @@ namespace Draritix.Sql.V1
 
     private RotatedDataContainer defaultRotatorDataContainer;
 
+    private bool rotatorFromDataDictionary;
+
     private string CatalogName { get; set; }
     private string SchemaName { get; set; }
     private string TableName { get; set; }
@@ -131,9 +133,9 @@ namespace Draritix.Sql.V1
 
             if (objectDefinition is null)
             {
-                // The DataDictionary retry happens only without a rotator. A table that names a
-                // container explicitly fails straight away.
-                if (DataContainerRotator == null)
+                // The DataDictionary retry happens only without a rotator from OnPrepare. A table
+                // that names a container explicitly fails straight away.
+                if (DataContainerRotator == null || rotatorFromDataDictionary)
                 {
                     // Retry with the DataDictionary.
                     var providerReflection = Manager.GetActiveProviderByConnectionAlias(owner, executionOptions, sqlExecutionStep, "DataDictionary", false);
@@ -155,9 +157,10 @@ namespace Draritix.Sql.V1
                         }
 
                         // The rotator is set before the field count is checked and stays set even
-                        // if the next checks throw. A later execution of this tree then skips this
-                        // retry and reads from the DataDictionary.
+                        // if the next checks throw. A later execution of this tree runs this retry
+                        // again and reads from the DataDictionary.
                         DataContainerRotator = new DataContainerRotatorFixed(owner, executionOptions, "DataDictionary");
+                        rotatorFromDataDictionary = true;
 
                         if (fieldsByTable is null || fieldsByTable.Count == 0)
                         {
