@@ -242,9 +242,9 @@ public static class DbmsAudit
     string refKey = null;
     string refTableCode = null;
     string text = null;
-    // Starts from the default session ID so that an absent session_id argument keeps it; only an
-    // explicit null or empty argument falls through to the manager's session below.
-    string sessionId = CustomerServiceClientUtility.DefaultSessionId;
+    // Starts from the manager's session ID so that an absent session_id argument keeps it; an
+    // explicit null or empty argument also falls back to the manager's session below.
+    string sessionId = manager.SessionId;
     string dataContainerId = null;
     // A new UUIDv7 is assigned up front so the message always carries an ID, even when arguments
     // is null or message_uid is not passed.
