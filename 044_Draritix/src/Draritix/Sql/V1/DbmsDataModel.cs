@@ -2054,9 +2054,9 @@ public static class DbmsDataModel
       }
     }
 
-    // A single product is passed on as null, so the run takes the only product of the model
-    // without naming it.
-    return all.Count > 1
+    // The only product of the model is passed on as null, so the run takes it without naming it.
+    // A product picked out of several by the change set code keeps its name.
+    return all.Count > 1 || all.Count < DataModelProjection.GetProductNamesInOrder(imported.Model).Count
       ? all.Select(n => (string)n).ToList()
       : new List<string> { null };
   }
