@@ -270,7 +270,7 @@ internal partial class DdlStatementTree
 
     string?
       nonStandardizedPartitionCode =
-        null;
+        NonStandardizedPartitionCode;
 
     // CREATE TABLE ... AS SELECT: the query is prepared and executed on cloned options, so setting
     // DerivesDiscretionTypes does not affect the caller's options.
