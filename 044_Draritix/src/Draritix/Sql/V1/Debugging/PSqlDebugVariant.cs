@@ -14,6 +14,7 @@ internal sealed class PSqlDebugVariant
 {
   private readonly Func<GlobalState, ExecutionOptions, SqlExecutionStep, (ProjectionMeta, PSqlDebugUnit)> compiler;
   private (ProjectionMeta ProjectionMeta, PSqlDebugUnit Unit)? compiled;
+  private volatile bool isCompiled;
   private readonly object compileLock = new();
 
   /// <summary>
@@ -40,7 +41,7 @@ internal sealed class PSqlDebugVariant
 
   internal (ProjectionMeta ProjectionMeta, PSqlDebugUnit Unit) Get(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
   {
-    (ProjectionMeta, PSqlDebugUnit)? result = compiled;
+    (ProjectionMeta, PSqlDebugUnit)? result = isCompiled ? compiled : null;
 
     // Double-checked locking: the fast path reads without the lock, and the value is read again
     // under the lock so the compiler runs at most once.
@@ -57,6 +58,7 @@ internal sealed class PSqlDebugVariant
           // compile.
           result.Value.Item2.CreatedUtc = CreatedUtc;
           compiled = result;
+          isCompiled = true;
         }
       }
     }
