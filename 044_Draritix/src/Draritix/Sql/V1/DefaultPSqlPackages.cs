@@ -14,9 +14,9 @@ namespace Draritix.Sql.V1
   /// </summary>
   public static class DefaultPSqlPackages
     {
-    internal const BindingFlags PUBLIC_INSTANCE_STATIC = BindingFlags.Public;
+    internal const BindingFlags PUBLIC_INSTANCE_STATIC = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public;
     internal const BindingFlags PUBLIC_STATIC = BindingFlags.Static | BindingFlags.Public;
-    internal const BindingFlags NONPUBLIC_INSTANCE_STATIC = BindingFlags.NonPublic;
+    internal const BindingFlags NONPUBLIC_INSTANCE_STATIC = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic;
     internal const BindingFlags NONPUBLIC_STATIC = BindingFlags.Static | BindingFlags.NonPublic;
 
     private static readonly object _lock = new object();
