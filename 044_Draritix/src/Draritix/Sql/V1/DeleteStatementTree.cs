@@ -494,7 +494,19 @@ internal class DeleteStatementTree
         var whereQueryObject =
           new QueryObject();
 
-        if (providerForDelete.SupportsSimpleFilterDelete)
+        // A LIMIT cannot be expressed as a simple filter, so it forces row-by-row deletion.
+        if (limit != null)
+        {
+          rowsToDelete =
+            new TopIterator(
+              owner,
+              executionOptions,
+              Manager,
+              rowsToDelete,
+              limit.Value);
+        }
+
+        if (providerForDelete.SupportsSimpleFilterDelete && limit == null)
         {
           DraritixTrace.WriteLine(
             owner,
