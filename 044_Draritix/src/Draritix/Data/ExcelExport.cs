@@ -1176,7 +1176,7 @@ namespace Draritix.Data
                 {
                     // Determine width based upon column values; number of cells limited to speed up processing. 
 
-                    for (var iCol = 1; iCol < worksheet.Dimension.Columns + 1; iCol++)
+                    for (var iCol = 1; iCol <= (worksheet.Dimension?.End.Column ?? 0); iCol++)
                     {
                         var txt =
                             string.Empty;

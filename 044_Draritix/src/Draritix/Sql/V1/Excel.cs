@@ -1791,10 +1791,11 @@ namespace Draritix.Sql.V1
 
                     var pad = MeasureString("    ", graphics, font);
 
-                    // Columns are walked from 1 up to the used dimension's column count, not from
+                    // Columns are walked from 1 up to the used dimension's end column, not from
                     // the dimension's start column, so a sheet whose data starts at column C still
-                    // measures columns A and B. Dimension is read on every pass.
-                    for (int colNum = 1; colNum < worksheet.Dimension.Columns + 1; colNum++)
+                    // measures columns A and B. An empty sheet has no dimension and is skipped.
+                    // Dimension is read on every pass.
+                    for (int colNum = 1; colNum <= (worksheet.Dimension?.End.Column ?? 0); colNum++)
                     {
                         string longestText = string.Empty;
                         // GetExcelColumnName takes a 0-based number, hence colNum - 1; the
