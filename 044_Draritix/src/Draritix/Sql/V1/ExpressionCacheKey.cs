@@ -754,6 +754,14 @@ namespace Draritix.Sql.V1
                         }
 
                         count += 1;
+
+                        // Collections whose count was not found above are limited here.
+                        if (count > maximumElementCount)
+                        {
+                            NotSupported = true;
+
+                            return;
+                        }
                     }
 
                     if (structured)
@@ -776,11 +784,21 @@ namespace Draritix.Sql.V1
 
                 // Fallback text is formatted with the current culture, so the same value can give
                 // different keys under different cultures.
+                string text = value is IFormattable formattable
+                                ? formattable.ToString(null, CultureInfo.CurrentCulture)
+                                : value.ToString();
+
+                // The default text form is only the type name and does not identify the value.
+                if (text == type.ToString())
+                {
+                    NotSupported = true;
+
+                    return;
+                }
+
                 WriteByte(TAG_VALUE);
                 WriteType(type);
-                WriteString(value is IFormattable formattable
-                                ? formattable.ToString(null, CultureInfo.CurrentCulture)
-                                : value.ToString());
+                WriteString(text);
             }
 
             /// <summary>
