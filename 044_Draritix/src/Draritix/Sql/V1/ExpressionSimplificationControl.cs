@@ -155,7 +155,7 @@ public static class ExpressionSimplificationControl
     /// <see cref="DisableAll"/>.
     /// </summary>
     public static bool IsEnabled(string ruleGroup) =>
-        !disableAll && !disabledRuleGroups.ContainsKey(ruleGroup);
+        !disableAll && !disabledRuleGroups.ContainsKey(All) && !disabledRuleGroups.ContainsKey(ruleGroup);
 
     /// <summary>
     /// Number of times a rule group has caused a subexpression to be rewritten, since the
