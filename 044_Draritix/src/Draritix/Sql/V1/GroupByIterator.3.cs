@@ -104,9 +104,9 @@ namespace Draritix.Sql.V1
           case "uint64":
             ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToULong(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
             break;
-          // sbyte goes through ConvertToByte like byte, so both produce the same result type.
+          // sbyte goes through ConvertToSByte, so negative values keep their sign and type.
           case "sbyte":
-            ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToByte(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
+            ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToSByte(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));
             break;
           case "byte":
             ConstantProjectionFunction = (ConstantProjectionFunction) ((_owner, _executionOptions, _sqlExecutionStep, n, group, o, p, q, r, s, t, u) => (object) DataUtility.ConvertToByte(owner, executionOptions, group.FirstOrDefault<ISparseArray>(filter)?[index]));

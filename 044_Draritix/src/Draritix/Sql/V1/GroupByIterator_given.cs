@@ -95,9 +95,9 @@ namespace Draritix.Sql.V1
           aggregateCalculator = (_owner, _executionOptions, _sqlExecutionStep, _sparseArrayPool, group, cycleCalculation, beforeData, metadata, storedData, linkedData, linkedDataMetadata, current) => DataUtility.ConvertToUInt32(owner, executionOptions, group.LastOrDefault(filter)?[index]); break;
         case "uint64":
           aggregateCalculator = (_owner, _executionOptions, _sqlExecutionStep, _sparseArrayPool, group, cycleCalculation, beforeData, metadata, storedData, linkedData, linkedDataMetadata, current) => DataUtility.ConvertToULong(owner, executionOptions, group.LastOrDefault(filter)?[index]); break;
-        // sbyte goes through ConvertToByte, the same converter as byte.
+        // sbyte goes through ConvertToSByte, so negative values keep their sign and type.
         case "sbyte":
-          aggregateCalculator = (_owner, _executionOptions, _sqlExecutionStep, _sparseArrayPool, group, cycleCalculation, beforeData, metadata, storedData, linkedData, linkedDataMetadata, current) => DataUtility.ConvertToByte(owner, executionOptions, group.LastOrDefault(filter)?[index]); break;
+          aggregateCalculator = (_owner, _executionOptions, _sqlExecutionStep, _sparseArrayPool, group, cycleCalculation, beforeData, metadata, storedData, linkedData, linkedDataMetadata, current) => DataUtility.ConvertToSByte(owner, executionOptions, group.LastOrDefault(filter)?[index]); break;
         case "byte":
           aggregateCalculator = (_owner, _executionOptions, _sqlExecutionStep, _sparseArrayPool, group, cycleCalculation, beforeData, metadata, storedData, linkedData, linkedDataMetadata, current) => DataUtility.ConvertToByte(owner, executionOptions, group.LastOrDefault(filter)?[index]); break;
         case "string":
