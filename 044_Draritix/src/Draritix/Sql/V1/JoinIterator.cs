@@ -430,11 +430,16 @@ namespace Draritix.Sql.V1
 							break;
 
 						case JoinType.LeftOuter:
-							leftFirehoseResultSet.ExtendMinimumFilterQueryObject(
-								owner,
-								executionOptions,
-								queryObjectLeft,
-								filterSource);
+							// Conditions of its own on clause on the preserved left hand side do not
+							// remove rows of that side; these are padded instead.
+							if (!ReferenceEquals(queryObject, onClauseQueryObject))
+							{
+								leftFirehoseResultSet.ExtendMinimumFilterQueryObject(
+									owner,
+									executionOptions,
+									queryObjectLeft,
+									filterSource);
+							}
 
 							// Only the conditions of its own on clause on the right hand side are handed
 							// to the firehose of that side; other filters on that side would turn the
@@ -486,11 +491,16 @@ namespace Draritix.Sql.V1
 									filterSource);
 							}
 
-							rightFirehoseResultSet.ExtendMinimumFilterQueryObject(
-								owner,
-								executionOptions,
-								queryObjectRight,
-								filterSource);
+							// Conditions of its own on clause on the preserved right hand side do not
+							// remove rows of that side; these are padded instead.
+							if (!ReferenceEquals(queryObject, onClauseQueryObject))
+							{
+								rightFirehoseResultSet.ExtendMinimumFilterQueryObject(
+									owner,
+									executionOptions,
+									queryObjectRight,
+									filterSource);
+							}
 							break;
 
 						// Any join type other than full outer, inner, left outer or right outer
