@@ -237,8 +237,8 @@ internal class NgramTableTree : QueryTree<NgramTableSpecContext>, IParsingTableT
         SqlColumnDefinitionCollection oldNewTriggerFields, ISparseArray oldTriggerRow,
         ISparseArray newTriggerRow, SqlColumnDefinitionCollection sourceTriggerFields, ISparseArray sourceTriggerRow)
     {
-        var text = Evaluate(owner, executionOptions, sqlExecutionStep, queryStatePerExecution, sparseArrayPool, outerRow, oldNewTriggerFields, oldTriggerRow, newTriggerRow, sourceTriggerFields, sourceTriggerRow, DataFieldParameter);
-        var sizeValue = Evaluate(owner, executionOptions, sqlExecutionStep, queryStatePerExecution, sparseArrayPool, outerRow, oldNewTriggerFields, oldTriggerRow, newTriggerRow, sourceTriggerFields, sourceTriggerRow, SizeFieldParameter);
+        var text = Evaluate(owner, executionOptions, sqlExecutionStep, queryStatePerExecution, sparseArrayPool, outerRow, pSqlVariableRow, oldNewTriggerFields, oldTriggerRow, newTriggerRow, sourceTriggerFields, sourceTriggerRow, DataFieldParameter);
+        var sizeValue = Evaluate(owner, executionOptions, sqlExecutionStep, queryStatePerExecution, sparseArrayPool, outerRow, pSqlVariableRow, oldNewTriggerFields, oldTriggerRow, newTriggerRow, sourceTriggerFields, sourceTriggerRow, SizeFieldParameter);
         
         string textNonNull;
 
@@ -387,6 +387,7 @@ internal class NgramTableTree : QueryTree<NgramTableSpecContext>, IParsingTableT
     /// Evaluates a parameter.
     /// </summary>
     private static object Evaluate(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IQueryStatePerExecution queryStatePerExecution, SparseArrayPool sparseArrayPool, ISparseArray outerRow,
+        ISparseArray pSqlVariableRow,
         SqlColumnDefinitionCollection oldNewTriggerFields, ISparseArray oldTriggerRow, ISparseArray newTriggerRow,
         SqlColumnDefinitionCollection sourceTriggerFields, ISparseArray sourceTriggerRow,
         NamedParameter parameter)
@@ -412,7 +413,7 @@ internal class NgramTableTree : QueryTree<NgramTableSpecContext>, IParsingTableT
             sparseArrayPool,
             queryStatePerExecution,
             outerRow,
-            null, // PSqlVariableRow
+            pSqlVariableRow,
             oldNewTriggerFields,
             oldTriggerRow,
             newTriggerRow,
