@@ -146,7 +146,14 @@ namespace Draritix.Sql.V1
                                         );
                                 }
 
-                                sortOverFullSet = true;
+                                // The column is neither in the output nor before the DISTINCT.
+                                throw new Basics.DraritixSqlException(
+                                    owner,
+                                    executionOptions,
+                                    "itgensql509",
+                                    Draritix.Basics.StringifyFormat.FormatSafe(Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql509_user_message_par1"), d.Name),
+                                    Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql509_hint")
+                                    );
                             }
                             else
                             {
