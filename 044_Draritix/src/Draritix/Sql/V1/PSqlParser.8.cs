@@ -739,9 +739,11 @@ namespace Draritix.Sql.V1
                                     null);
                         }
 
-                        // INTO targets of native SQL are not registered as parallel writes, unlike
+                        // INTO targets of native SQL are registered as parallel writes, like
                         // the other INTO forms in this file.
                         intoVariableFieldDefinitionsList.Add(psqlVariable.FieldDefinition);
+
+                        scope.RegisterParallelWrite(psqlVariable);
                     }
                 }
 
