@@ -428,7 +428,7 @@ namespace Draritix.Sql.V1
 
                 // On the fresh path the count check comes before Fetch, so a mismatch is raised
                 // before any rows are read.
-                if (intoVariables != null && intoVariables.Length != fields.Count)
+                if (intoVariables != null && intoVariables.Length > 0 && intoVariables.Length != fields.Count)
                 {
                     throw CreateIntoVariableCountException(owner, executionOptions, fields.Count, intoVariables.Length);
                 }
