@@ -55,7 +55,7 @@ internal class PSqlFunctionSpec : IDmlObjectSpec
   /// <summary>
   /// Dotnet datatype resultaat.
   /// </summary>
-  public string ReturnDotnetDataType { get; }
+  public string ReturnDotnetDataType { get; set; }
 
   /// <summary>
   /// Expliciet opgegeven parameters in aanroep.

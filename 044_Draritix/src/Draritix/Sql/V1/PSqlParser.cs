@@ -308,8 +308,10 @@ namespace Draritix.Sql.V1
                 }
                 else
                 {
-                    // Unlike procedures, an existing function spec keeps its previous
-                    // InputParameters; the arguments parsed below go only into the local list.
+                    // As for procedures, an existing function spec takes the parameters, return
+                    // type and source text of this definition.
+                    spec.InputParameters = inputParameters;
+                    spec.ReturnDotnetDataType = returningDotnetDataType;
                     spec.PublicSourceDefinition = functionSpec.GetOriginalText();
                 }
 
@@ -336,10 +338,9 @@ namespace Draritix.Sql.V1
                 #region Body
                 DraritixSQL.PSqlBlockOptionalDeclareContext body = functionSpec.body;
 
-                // The tree is typed with the spec's return type, which for an existing spec may
-                // come from the earlier definition rather than this returnType.
+                // The tree is typed with the return type parsed from this definition.
                 PSqlStatementTree subtree = new PSqlStatementTree(
-                    owner, executionOptions, sqlExecutionStep, manager, spec.ReturnDotnetDataType,
+                    owner, executionOptions, sqlExecutionStep, manager, returningDotnetDataType,
                     new ExecutionEnvironment(owner, executionOptions, sqlExecutionStep, QueryMode.PSQL, functionScope), queryPlanState);
 
                 QueryStatePerExecution queryStatePerExecution = new QueryStatePerExecution(owner, executionOptions, functionScope.Manager, "ParseFunctionSpec");
