@@ -592,14 +592,15 @@ public class PSqlScope
           .GetColumns(owner, executionOptions, sqlExecutionStep);
     }
 
-    // Without local trigger records, this jumps straight to the root scope, skipping intermediate
-    // ancestors. If there is no parent, GetTriggerRecord throws for the missing record.
+    // Without local trigger records, this uses the nearest ancestor carrying them, or else the
+    // root scope. If there is no parent, GetTriggerRecord throws for the missing record.
     PSqlScope?
       root = Parent;
 
     if (root != null)
     {
-      while (root.Parent != null)
+      while (root.Parent != null &&
+             !root.HasTriggerRecords)
       {
         root = root.Parent;
       }
