@@ -1071,19 +1071,33 @@ namespace Draritix.Sql.V1
                         // MoveNextAndFillVariables both advances the shared enumerator and writes
                         // into this worker's private variable row. The ordinal is drawn under the
                         // same lock, so ordinal order is record order.
-                        lock (fetchLocker)
+                        try
                         {
-                            iteratorRow = PSqlParser.MoveNextAndFillVariables(
-                                workerOwner,
-                                workerExecutionOptions,
-                                workerStep,
-                                recordSet,
-                                workerVariableRow,
-                                fieldsToVariables);
-                            // The ordinal is also counted for the fetch that finds the end of the
-                            // record set, so after the loop nextOrdinal can be one higher than the
-                            // number of iterations that ran.
-                            iterationOrdinal = nextOrdinal++;
+                            lock (fetchLocker)
+                            {
+                                iteratorRow = PSqlParser.MoveNextAndFillVariables(
+                                    workerOwner,
+                                    workerExecutionOptions,
+                                    workerStep,
+                                    recordSet,
+                                    workerVariableRow,
+                                    fieldsToVariables);
+                                // The ordinal is also counted for the fetch that finds the end of the
+                                // record set, so after the loop nextOrdinal can be one higher than the
+                                // number of iterations that ran.
+                                iterationOrdinal = nextOrdinal++;
+                            }
+                        }
+                        catch (Exception exception)
+                        {
+                            lock (failureLocker)
+                            {
+                                failures.Add(new UnitFailure(exception, spec.SourceDescription, DateTime.UtcNow));
+                            }
+
+                            Volatile.Write(ref stopDispatch, 1);
+
+                            return;
                         }
 
                         if (iteratorRow is null)
