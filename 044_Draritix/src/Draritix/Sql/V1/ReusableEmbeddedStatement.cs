@@ -132,6 +132,12 @@ internal sealed class ReusableEmbeddedStatement
             // The first call builds and fetches; later calls rebind the per-execution state and
             // reopen the snapshot before fetching again. Rebinding must happen before reopening so
             // that the reopened scan sees the current state.
+            if (reusable.status == STATUS_NOT_REUSABLE)
+            {
+                return
+                    false;
+            }
+
             if (reusable.status == STATUS_NOT_BUILT)
             {
                 if (!reusable.TryBuild(
