@@ -549,8 +549,6 @@ namespace Draritix.Sql.V1
                 pairs.Add((outerAlias, outerColumn, innerColumn));
             }
 
-            pairs = pairs.Where((p, i) => SqlUtility.ColumnNameComparer.Equals(p.OuterAlias, p.OuterColumn) ? false : true).ToList();
-
             if (pairs.Count == 0)
             {
                 return NoSemiJoinRetirement("it has no correlation");
