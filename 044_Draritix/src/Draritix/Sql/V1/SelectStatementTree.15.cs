@@ -131,8 +131,8 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
             }
         }
 
-        descend(tree);
+        bool walkHeld = descend(tree);
 
-        return readsAColumn;
+        return walkHeld && readsAColumn;
     }
 }
