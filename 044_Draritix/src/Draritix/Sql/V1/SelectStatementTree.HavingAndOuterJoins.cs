@@ -370,6 +370,10 @@ internal partial class SelectStatementTree
         {
             switch (node)
             {
+                // An aggregate reads all rows of a group, so a conjunct with it stays above the grouping.
+                case AggregateFunctionContext:
+                    return false;
+
                 case ExpressionContext expression when expression.fieldIdentifier() is { } fieldIdentifier:
                 {
                     var qualifier = TransformToExpression.GetNameFromIdentifier(owner, executionOptions, sqlExecutionStep, TransformToExpression.GetQualifierOfFieldIdentifier(fieldIdentifier), true);
@@ -381,7 +385,7 @@ internal partial class SelectStatementTree
                     {
                         // An unqualified name of a select list alias that the source can not resolve is not read as a column.
                         if (name != null && otherAliases.Contains(name) && !dataToReturn.CanBeResolved(owner, executionOptions, null, name))
-                            break;
+                            return false;
                     }
                     else if (expressionParser.IsSourceAlias(qualifier))
                         break;
