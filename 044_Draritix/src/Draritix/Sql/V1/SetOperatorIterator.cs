@@ -284,10 +284,10 @@ public class SetOperatorIterator
                 leftField.DotnetDataType = matchingDatatype;
             }
 
-            // Only UNION and UNION ALL can emit rows from the right side as they are, so only
-            // those widen a non-nullable column to nullable. MINUS and INTERSECT emit only left
-            // rows, and DISTINCT ON prefers them.
-            if (leftField.Nullable == false && Method != CombineMethod.Minus && Method != CombineMethod.Intersect && Method != CombineMethod.UnionDistinctOn)
+            // UNION, UNION ALL and UNION DISTINCT ON can emit rows from the right side as they
+            // are, so those widen a non-nullable column to nullable. MINUS and INTERSECT emit only
+            // left rows; DISTINCT ON prefers them, but emits a right row when a group has no left row.
+            if (leftField.Nullable == false && Method != CombineMethod.Minus && Method != CombineMethod.Intersect)
             {
                 if (rightField.Nullable != false)
                 {
