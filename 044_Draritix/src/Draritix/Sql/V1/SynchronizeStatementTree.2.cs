@@ -449,7 +449,7 @@ partial class SynchronizeStatementTree
     return CreateResultSet(
       owner
     , executionOptionsOriginal
-    , LeftFullTableName
+    , RightFullTableName
     , new DataSourceFunc(
         (
           _owner
