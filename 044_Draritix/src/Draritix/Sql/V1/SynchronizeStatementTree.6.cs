@@ -121,13 +121,14 @@ partial class SynchronizeStatementTree
                     , budgets.RowsInsertAttempted
                     , budgets);
 
-          // True when the batch cap is larger than the pending row count. It is also set further
+          // True when a positive batch cap is smaller than the pending row count. It is also set further
           // down when a chunk is cut to the remaining row budget. With failOnMaximumInsertedRows
           // set, it makes the method throw itgensse036 after all inserts have run.
           var shouldRestartBudget =
             initialMaximumBatchSize
                     is { } iMaxBatchSize &&
-                iMaxBatchSize > partialBatchRowsNotInLeft.Length;
+                iMaxBatchSize > 0 &&
+                iMaxBatchSize < partialBatchRowsNotInLeft.Length;
 
           // Only a positive cap trims the work. A null, zero or negative cap keeps every pending
           // row. Example: a cap of 500 with 1,200 pending rows processes only the first 500 in
@@ -310,12 +311,12 @@ partial class SynchronizeStatementTree
                                 )
                             , row)).ToList();
 
-            // The right-hand definition must support insert. This is checked before any
+            // The left-hand definition must support insert. This is checked before any
             // before-insert trigger runs or any row is sent.
-            if (!rightObjectDefinition.CanInsert)
+            if (!leftObjectDefinition.CanInsert)
             {
               var message =
-                rightObjectDefinition.GetSupportedOperationsLabel(
+                leftObjectDefinition.GetSupportedOperationsLabel(
                   owner
                   , executionOptions);
 
@@ -327,7 +328,7 @@ partial class SynchronizeStatementTree
                                 owner
                                 , executionOptions
                                 , "fenladex_sql_sql340_user_message_par2")
-                              , rightObjectDefinition.GetFullQualifiedName(
+                              , leftObjectDefinition.GetFullQualifiedName(
                                   owner
                                   , executionOptions
                                   , sqlExecutionStep)
