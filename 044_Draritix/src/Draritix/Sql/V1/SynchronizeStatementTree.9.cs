@@ -385,7 +385,7 @@ namespace Draritix.Sql.V1
                                         sqlExecutionStep,
                                         leftRow1,
                                         matchedRow,
-                                        this.rightObjectDefinitionFields,
+                                        sqlColumnDefinitionCollection,
                                         doNotUpdateFieldsHashSet,
                                         doNotForCompareUpdateFieldsHashSet,
                                         false,
