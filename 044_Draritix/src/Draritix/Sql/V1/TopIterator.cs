@@ -22,7 +22,7 @@ public class TopIterator : FirehoseResultSet
   protected override String GetPlanParameters(GlobalState owner, ExecutionOptions executionOptions)
     => $"{maximumNumberOfRows}";
 
-  protected override bool IsRowCountPreserving => true;
+  protected override bool IsRowCountPreserving => false;
 
   /// <summary>
   /// Top is not commutative with a filter: filtering before or after the limit yields different
