@@ -84,9 +84,9 @@ internal partial class TransformToExpression
                     }
                     break;
                 case "year":
-                    // Only the month is compared, so every day of June already rounds up. Example:
-                    // 2023-06-01 becomes 2024-01-01, while 2023-05-31 becomes 2023-01-01.
-                    if (dateToRoundValue.Month < 6)
+                    // Only the month is compared, so every day of July already rounds up. Example:
+                    // 2023-07-01 becomes 2024-01-01, while 2023-06-30 becomes 2023-01-01.
+                    if (dateToRoundValue.Month < 7)
                     {
                         dateToRoundValue = new DateTime(dateToRoundValue.Year, 1, 1, 0, 0, 0, dateToRoundValue.Kind);
                     }
@@ -100,54 +100,54 @@ internal partial class TransformToExpression
                     // February 2024 has 29 days, giving 14; a 31-day month gives 15.
                     int daysInMonth = DateTime.DaysInMonth(dateToRoundValue.Year, dateToRoundValue.Month) / 2;
 
-                    // In each quarter the first two months round to the first month of that
-                    // quarter when the day is on or before the half, and everything later goes to
-                    // the third month. Example: May 20 becomes April 1 and May 10 also becomes
-                    // April 1, while June 1 becomes June 1.
+                    // In each quarter the first month, and the second month up to its half, round
+                    // to the first month of that quarter, and everything later goes to the start
+                    // of the next quarter. Example: April 20 and May 10 become April 1, while May 20
+                    // and June 1 become July 1.
                     if (dateToRoundValue.Month >= 4 && dateToRoundValue.Month <= 6)
                     {
-                        if (dateToRoundValue.Month <= 5 && dateToRoundValue.Day <= daysInMonth)
+                        if (dateToRoundValue.Month < 5 || dateToRoundValue.Month == 5 && dateToRoundValue.Day <= daysInMonth)
                         {
                             dateToRoundValue = new DateTime(dateToRoundValue.Year, 4, 1, 0, 0, 0, dateToRoundValue.Kind);
                         }
                         else
                         {
-                            dateToRoundValue = new DateTime(dateToRoundValue.Year, 6, 1, 0, 0, 0, dateToRoundValue.Kind);
+                            dateToRoundValue = new DateTime(dateToRoundValue.Year, 7, 1, 0, 0, 0, dateToRoundValue.Kind);
                         }
                     }
                     else if (dateToRoundValue.Month >= 7 && dateToRoundValue.Month <= 9)
                     {
-                        if (dateToRoundValue.Month <= 8 && dateToRoundValue.Day <= daysInMonth)
+                        if (dateToRoundValue.Month < 8 || dateToRoundValue.Month == 8 && dateToRoundValue.Day <= daysInMonth)
                         {
                             dateToRoundValue = new DateTime(dateToRoundValue.Year, 7, 1, 0, 0, 0, dateToRoundValue.Kind);
                         }
                         else
                         {
-                            dateToRoundValue = new DateTime(dateToRoundValue.Year, 9, 1, 0, 0, 0, dateToRoundValue.Kind);
+                            dateToRoundValue = new DateTime(dateToRoundValue.Year, 10, 1, 0, 0, 0, dateToRoundValue.Kind);
                         }
                     }
                     else if (dateToRoundValue.Month >= 10 && dateToRoundValue.Month <= 12)
                     {
-                        if (dateToRoundValue.Month <= 11 && dateToRoundValue.Day <= daysInMonth)
+                        if (dateToRoundValue.Month < 11 || dateToRoundValue.Month == 11 && dateToRoundValue.Day <= daysInMonth)
                         {
                             dateToRoundValue = new DateTime(dateToRoundValue.Year, 10, 1, 0, 0, 0, dateToRoundValue.Kind);
                         }
                         else
                         {
-                            dateToRoundValue = new DateTime(dateToRoundValue.Year, 12, 1, 0, 0, 0, dateToRoundValue.Kind);
+                            dateToRoundValue = new DateTime(dateToRoundValue.Year + 1, 1, 1, 0, 0, 0, dateToRoundValue.Kind);
                         }
                     }
                     else
                     {
-                        // Months 1 to 3 are handled here. Example: February 10 becomes January 1,
-                        // February 20 becomes March 1.
-                        if (dateToRoundValue.Month <= 2 && dateToRoundValue.Day <= daysInMonth)
+                        // Months 1 to 3 are handled here. Example: January 20 and February 10
+                        // become January 1, February 20 becomes April 1.
+                        if (dateToRoundValue.Month < 2 || dateToRoundValue.Month == 2 && dateToRoundValue.Day <= daysInMonth)
                         {
                             dateToRoundValue = new DateTime(dateToRoundValue.Year, 1, 1, 0, 0, 0, dateToRoundValue.Kind);
                         }
                         else
                         {
-                            dateToRoundValue = new DateTime(dateToRoundValue.Year, 3, 1, 0, 0, 0, dateToRoundValue.Kind);
+                            dateToRoundValue = new DateTime(dateToRoundValue.Year, 4, 1, 0, 0, 0, dateToRoundValue.Kind);
                         }
                     }
                     break;
