@@ -1109,6 +1109,8 @@ namespace Draritix.Sql.V1
                 case "dy":
                 case "day":
                 case "y":
+                case "dd":
+                case "d":
                     result = start.AddDays(amount);
                     break;
                 case "week":
