@@ -341,9 +341,9 @@ partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionAndFilter>
                 }
             case "month dd, yyyy hh:mi am" :
                 {
-                    // The Oracle "hh" is mapped to .NET "HH" next to "tt", so the hour is read on
-                    // a 24-hour clock.
-                    return "MMMM d, yyyy HH:mm tt";
+                    // The Oracle "hh" is mapped to .NET "hh" next to "tt", so the hour is read on
+                    // a 12-hour clock.
+                    return "MMMM d, yyyy hh:mm tt";
                 }
             case "yyyy-mm-dd\"t\"hh24:mi:ss.ff3\"z\"" :
                 {
@@ -744,6 +744,12 @@ partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionAndFilter>
 
                 // Each earlier occurrence is searched from one before the start of the previous
                 // match, walking backwards through the expression.
+                if (retval == 0)
+                {
+                    retval = -1;
+                    break;
+                }
+
                 retval = expression.LastIndexOf(searchText, retval - 1, StringComparison.Ordinal);
 
                 if (retval == -1)
@@ -927,7 +933,7 @@ partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionAndFilter>
 
         if (input is sbyte sbyteValue)
         {
-            return new byte[] { Convert.ToByte(sbyteValue) };
+            return new byte[] { unchecked((byte)sbyteValue) };
         }
 
         // Any other input type, such as a date or a floating-point number, is rejected with a
