@@ -559,7 +559,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       DateTime dateTimeWithoutNull
          = (DateTime) dateTime;
 
-      return (dateTimeWithoutNull.DayOfYear - (int) dateTimeWithoutNull.DayOfWeek + TicksPerMicrosecond) / 7;
+      return (dateTimeWithoutNull.DayOfYear - (int) dateTimeWithoutNull.DayOfWeek + 12) / 7;
    }
 
    [return: NotNullIfNotNull(nameof(dateTime))]
