@@ -566,7 +566,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
    {
       foreach (string? trim in trimStrings)
       {
-         if (trim is null)
+         if (string.IsNullOrEmpty(trim))
          {
             continue;
          }
@@ -599,7 +599,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
       // Unlike the left-trim seeder, values are cast rather than converted, so a non-string
       // argument throws InvalidCastException. Null and empty entries are kept in the set and are
-      // later skipped or matched by RTrimText.
+      // later skipped by RTrimText.
       foreach (object? toTrim in args)
       {
          result.Add((string?)toTrim);
@@ -702,20 +702,20 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       }
 
       // When showDays is false, the full total hours replace the day and hour split. Example: 36.5
-      // gives "37:30" because "N0" rounds 36.5 up. In the negative branch the sign is kept on the
+      // gives "36:30" because the hours are truncated. In the negative branch the sign is kept on the
       // hours only.
       if (showDays.HasValue && !showDays.Value)
       {
          if (timeSpan < TimeSpan.Zero)
          {
-            totalText.Append(timeSpan.TotalHours.ToString("N0"));
+            totalText.Append(Math.Truncate(timeSpan.TotalHours).ToString("0"));
 
             totalText.Append(':');
             totalText.Append(Math.Abs(timeSpan.Minutes).ToString("00"));
          }
          else
          {
-            totalText.Append(Math.Abs(timeSpan.TotalHours).ToString("N0"));
+            totalText.Append(Math.Truncate(Math.Abs(timeSpan.TotalHours)).ToString("0"));
 
             totalText.Append(':');
             totalText.Append(Math.Abs(timeSpan.Minutes).ToString("00"));
