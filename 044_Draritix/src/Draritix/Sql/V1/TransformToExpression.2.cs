@@ -572,7 +572,20 @@ namespace Draritix.Sql.V1
                     Expression.NewArrayInit(typeof(object), bookmarkExprs);
 
                 result =
-                    new ExpressionAndFilter(owner, executionOptions, arrayExpr, null, false, false, false);
+                    new ExpressionAndFilter(
+                        owner,
+                        executionOptions,
+                        arrayExpr,
+                        null,
+                        false,
+                        false,
+                        false,
+                        null,
+                        null,
+                        ConcatUsedFields(
+                            owner,
+                            executionOptions,
+                            exprs.Select(e => e.FieldsUsed).ToArray()));
             }
 
             return
