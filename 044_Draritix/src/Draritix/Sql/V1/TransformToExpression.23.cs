@@ -34,9 +34,9 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         {
             var value = ((ConstantExpression)expressions[0]).Value;
 
-            // Every argument after the value goes to the seeder, including a trailing default,
-            // unlike the non-constant branch which strips it first.
-            var decodePairExpressions = expressions.Skip(1).Cast<ConstantExpression>().Select(cex => cex.Value).ToArray();
+            // Every argument after the value goes to the seeder, except a trailing default,
+            // as in the non-constant branch.
+            var decodePairExpressions = expressions.Skip(1).Take(expressions.Length % 2 == 0 ? expressions.Length - 2 : expressions.Length - 1).Cast<ConstantExpression>().Select(cex => cex.Value).ToArray();
             var dict = DecodeDictionarySeeder(owner, executionOptions, sqlExecutionStep, decodePairExpressions);
 
             // Arguments are value, then search/result pairs, then an optional default; an even
