@@ -301,7 +301,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                     hashExpressionParameter,
                     hashExpression),
                 Expression.Call(
-                    LTrimTextMethodInfo,
+                    RTrimTextMethodInfo,
                     OwnerParameterExpression,
                     ExecutionOptionsParameterExpression,
                     SqlExecutionStepParameterExpression,
