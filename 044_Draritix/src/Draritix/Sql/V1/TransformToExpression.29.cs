@@ -618,11 +618,10 @@ namespace Draritix.Sql.V1
                                 SqlExecutionStepParameterExpression,
                                 v)
                         ));
-                // On the runtime path the data and null flag of the argument are passed on
-                // unchanged as this call's own, and data is not reset to null here the way the
-                // other handlers reset it.
-                data = expressionAndFilters[0].Data;
-                expressionEvaluatesToNull = expressionAndFilters[0].ExpressionEvaluatesToNull;
+                // On the runtime path the result is not known yet, so data is reset to null and
+                // the null flag is left unknown.
+                data = null;
+                expressionEvaluatesToNull = null;
             }
 
             return
