@@ -481,7 +481,7 @@ internal partial class TransformToExpression
           convertToDateTimeKeepingLocalMethodInfo,
           OwnerParameterExpression,
           ExecutionOptionsParameterExpression,
-          outcome);
+          System.Linq.Expressions.Expression.Convert(outcome, typeof(object)));
     }
 
     return Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager, outcome, returnType);
