@@ -420,12 +420,12 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
       var isUnknownResult = false;
       bool? evaluated;
       
-      // Unlike equals, IS with a null literal is not unknown; the folded value is true and the
-      // unknown flag is still raised for the caller.
+      // Unlike equals, IS with a null literal is not unknown; the folded value is true only when
+      // both are null, and the unknown flag is still raised for the caller.
       if (leftValue  == null
           || rightValue == null)
       {
-        evaluated       = true;
+        evaluated       = leftValue == null && rightValue == null;
         isUnknownResult = true;
       }
       else
