@@ -246,9 +246,10 @@ namespace Draritix.Sql.V1
 
                     object? member = row[0];
 
-                    // Only a plain null marks an unknown member here. A DBNull from a result set
-                    // row is passed on to SqlEquals.
-                    if (member == null)
+                    // A plain null or a DBNull from a result set row marks an unknown member
+                    // here.
+                    if ((member == null) ||
+                        (member is DBNull))
                     {
                         result = null;
                     }
