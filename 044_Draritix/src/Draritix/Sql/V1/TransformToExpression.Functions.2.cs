@@ -470,6 +470,11 @@ internal
         string input
     )
     {
+        if (string.IsNullOrEmpty(input))
+        {
+            return null;
+        }
+
         // Only the first UTF-16 unit of the input is encoded, so a character outside the basic
         // plane yields just its first surrogate.
         var chars = input.ToCharArray();
