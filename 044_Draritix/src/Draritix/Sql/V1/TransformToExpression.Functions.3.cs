@@ -276,7 +276,7 @@ namespace Draritix.Sql.V1
       var scale = ctx.scale != null ? Coerce.ConvertToInt16(owner, executionOptions, sqlExecutionStep, manager, ctx.scale) : (short?)null;
       // Without a NULL token nullability stays unspecified (null). "NOT NULL" gives true and a
       // bare "NULL" gives false.
-      var notNull = ctx.NULL() != null ? ctx.NOT() == null : (bool?)null;
+      var notNull = ctx.NULL() != null ? ctx.NOT() != null : (bool?)null;
       var visibleName = ctx.labeled() != null ? Coerce.ConvertToString(owner, executionOptions, sqlExecutionStep, ctx.labeled()?.stringConstant()) : null;
       
       var netType = DotnetDataType.DatabaseDataTypeToDotnetDataType(owner, executionOptions, dataType, dataLength, false);
@@ -716,10 +716,10 @@ namespace Draritix.Sql.V1
         // A null countryCode is passed straight to the parser, which then needs a number in
         // international form starting with "+".
         var phoneNumberParsed = phoneNumberUtil.Parse(phoneNumber, countryCode);
-        // E.164 is built from the country code and the national number only. For example, country
+        // E.164 is formatted by libphonenumber from the parsed number. For example, country
         // 31 and national 201234567 give "+31201234567". Any extension is dropped, and leading
-        // zeros stored separately by libphonenumber are not added back.
-        var e164 = $"+{phoneNumberParsed.CountryCode}{phoneNumberParsed.NationalNumber}";
+        // zeros stored separately by libphonenumber are kept.
+        var e164 = phoneNumberUtil.Format(phoneNumberParsed, PhoneNumberFormat.E164);
 
         return e164;
       }
