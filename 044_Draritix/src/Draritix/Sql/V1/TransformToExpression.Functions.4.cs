@@ -49,10 +49,11 @@ internal partial class TransformToExpression
 
     var nativeType = typeof(string);
 
-    // Folding to a constant needs only the value and the length to be constants. Otherwise every
-    // row builds the call at run time.
+    // Folding to a constant needs the value, the length and any pad text to be constants. Otherwise
+    // every row builds the call at run time.
     if (expressions[0] is ConstantExpression value1Expression
       && expressions[1] is ConstantExpression value2Expression
+      && (expressions.Length < 3 || expressions[2] is ConstantExpression)
       )
     {
       var value1 = DataBasicUtility.ConvertToString(owner, executionOptions, value1Expression.Value);
