@@ -136,7 +136,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
 
         // A generator is rebuilt only when the seed changes, so repeated calls with the same seed
         // continue one sequence instead of returning the same first value each time.
-        if (random == null || lastSeed != seed)
+        if (random == null || (seed.HasValue && lastSeed != seed))
         {
           if (seed.HasValue)
           {
