@@ -123,7 +123,7 @@ internal partial class TransformToExpression
       {
         // For a scale group whose units value is 1, the digit is dropped so 1000 reads "duizend",
         // not "eenduizend". The same rule also drops "een" before "miljoen".
-        if (powerOfThousand == 0 || workingValue % 10 > 1)
+        if (powerOfThousand == 0 || workingValue % 10 > 1 || workingClass.Item1 > 99)
         {
           // Original group value is checked because workingValue was already reduced to the last
           // two digits. Example: 105 gives "honderd" + "en" + "vijf".
@@ -176,9 +176,12 @@ internal partial class TransformToExpression
         else
         {
           // Dutch puts the unit before the tens with "en" between, as in 21 giving "eenentwintig".
-          // For a round ten the unit appends nothing, so 20 gives "entwintig".
+          // For a round ten neither the unit nor "en" is appended, so 20 gives "twintig".
           ToDutchSpeech0To9(owner, executionOptions, sqlExecutionStep, result, workingValue % 10);
-          result.Append("en");
+          if (workingValue % 10 > 0)
+          {
+            result.Append("en");
+          }
 
           switch (workingValue / 10)
           {
