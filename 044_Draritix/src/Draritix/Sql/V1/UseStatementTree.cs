@@ -179,12 +179,15 @@ class UseStatementTree : QueryTree<DraritixSQL.UseStatementContext>
                                                        SqlColumnDefinitionCollection oldNewTriggerFields, ISparseArray oldTriggerRow, ISparseArray newTriggerRow,
                                                        SqlColumnDefinitionCollection sourceTriggerFields, ISparseArray sourceTriggerRow)
     {
-        // Rows from an inline select are appended to this list as SelectOne specifications.
-        // Grouping below therefore treats them exactly like an explicit list that names partition
-        // codes.
+        // Rows from an inline select are appended to a copy of this list as SelectOne
+        // specifications. Grouping below therefore treats them exactly like an explicit list that
+        // names partition codes.
         useSpecifications = 
             useSpecifications 
             ?? new List<UseSpecification>();
+
+        List<UseSpecification> fetchSpecifications =
+            new List<UseSpecification>(useSpecifications);
 
         if (results != null)
         {
@@ -244,7 +247,7 @@ class UseStatementTree : QueryTree<DraritixSQL.UseStatementContext>
                         : null;
 
                 // Add specification.
-                useSpecifications
+                fetchSpecifications
                     .Add(new UseSpecification(owner,
                                               executionOptions,
                                               SetPartitionMode.SpecificList,
@@ -262,7 +265,7 @@ class UseStatementTree : QueryTree<DraritixSQL.UseStatementContext>
         
         // SET PARTITION applications are pushed back to the underlying data.
         (string, UseSpecification[])[] specificsPerContainer =
-            useSpecifications
+            fetchSpecifications
                 .GroupBy(u => u.DataContainerAlias)
                 .Select(g => (g.Key, g.ToArray()))
                 .ToArray();
