@@ -583,8 +583,7 @@ namespace Draritix.Sql.V1
               break;
 
             // Syncing both ways never deletes. Surplus right rows are copied to the left instead,
-            // and this happens even when only deletes are enabled, since the outer check also lets
-            // the delete flag through.
+            // but only when insert is allowed.
             case SyncDirection.BothWays:
               allowDeletesRightSide = false;
               break;
@@ -593,9 +592,9 @@ namespace Draritix.Sql.V1
               throw new DraritixSystemException (owner, executionOptions, "itgensql256", "Unexpected sync direction.");
           }
 
-          // Recorded as "delete", "none" (to the right without delete permission) or
+          // Recorded as "delete", "none" (without the delete or insert permission) or
           // "insert_left".
-          summary.RightOnlyAction = allowDeletesRightSide ? (allowDeletes ? "delete" : "none") : "insert_left";
+          summary.RightOnlyAction = allowDeletesRightSide ? (allowDeletes ? "delete" : "none") : (allowInserts ? "insert_left" : "none");
 
           if (allowDeletesRightSide)
           {
@@ -627,7 +626,7 @@ namespace Draritix.Sql.V1
                   );
             }
           }
-          else
+          else if (allowInserts)
           {
             InsertOnLeft
                 (
