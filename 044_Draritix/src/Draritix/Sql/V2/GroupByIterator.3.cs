@@ -107,11 +107,10 @@ public partial class GroupByIterator : FirehoseResultSet
                         group.Min(k => DataUtility.ConvertToLong(owner, executionOptions, k[index]));
                     break;
 
-                // sbyte uses the same converter as byte, so both are compared as the result of
-                // ConvertToByte.
+                // sbyte is read through ConvertToSByte, so negative values keep their sign.
                 case "sbyte":
                     handler = (_owner, _executionOptions, _sqlExecutionStep, pool, group, distinct, row0, scd, prow0, sArr0, scd0, row) => 
-                        group.Min(k => DataUtility.ConvertToByte(owner, executionOptions, k[index]));
+                        group.Min(k => DataUtility.ConvertToSByte(owner, executionOptions, k[index]));
                     break;
 
                 case "byte":
