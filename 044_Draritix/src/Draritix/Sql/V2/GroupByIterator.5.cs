@@ -361,7 +361,7 @@ namespace Draritix.Sql.V2
                                     // Do NOT move to EnsureReady of result set, as the collection is not yet available.
                                     //
                                     return
-                                        (short?)group
+                                        group
                                             .Select(k => (int?)DataUtility.ConvertToShort(owner, executionOptions, k[index])).Distinct().Average();
                                 };
                         }
