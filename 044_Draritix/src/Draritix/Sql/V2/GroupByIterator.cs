@@ -629,7 +629,7 @@ public partial class GroupByIterator
                 , aggregateByColumnsSparse
                 )
                  => group.Max( k
-                             => DataUtility.ConvertToByte
+                             => DataUtility.ConvertToSByte
                                   ( owner
                                   , executionOptions
                                   , k[ index ]!
