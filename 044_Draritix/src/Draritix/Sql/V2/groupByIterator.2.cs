@@ -94,9 +94,9 @@ namespace Draritix.Sql.V2
           case "int64":
             computeDelegate = (_owner, _executionOptions, _sqlExecutionStep, _, group, _, _, _, _, _, _, _) => DataUtility.ConvertToLong(owner, executionOptions, group.LastOrDefault(filter)?[index]);
             break;
-          // sbyte goes through the same byte conversion as byte.
+          // sbyte is converted to a signed byte, keeping null as null.
           case "sbyte":
-            computeDelegate = (_owner, _executionOptions, _sqlExecutionStep, _, group, _, _, _, _, _, _, _) => DataUtility.ConvertToByte(owner, executionOptions, group.LastOrDefault(filter)?[index]);
+            computeDelegate = (_owner, _executionOptions, _sqlExecutionStep, _, group, _, _, _, _, _, _, _) => DataUtility.ConvertToSByte(owner, executionOptions, group.LastOrDefault(filter)?[index]);
             break;
           case "byte":
             computeDelegate = (_owner, _executionOptions, _sqlExecutionStep, _, group, _, _, _, _, _, _, _) => DataUtility.ConvertToByte(owner, executionOptions, group.LastOrDefault(filter)?[index]);
