@@ -213,13 +213,13 @@ namespace CaseWhenModel
                         Boolean? leftValue = DataUtility.ConvertToBoolean(owner, executionOptions,constantLeftExpression.Value);
                         Boolean? rightValue = DataUtility.ConvertToBoolean(owner, executionOptions,constantRightExpression.Value);
 
-                        // Two constants under AND: unknown if either is null, otherwise false if
-                        // either is false. For example, true and null gives null, and false and
-                        // true gives false.
-                        Boolean? value = (!leftValue.HasValue || !rightValue.HasValue)
-                            ? (Boolean?) null
-                            : leftValue == false || rightValue== false
-                                ? false
+                        // Two constants under AND: false if either is false, otherwise unknown if
+                        // either is null. For example, true and null gives null, and false and
+                        // null gives false.
+                        Boolean? value = leftValue == false || rightValue== false
+                            ? false
+                            : (!leftValue.HasValue || !rightValue.HasValue)
+                                ? (Boolean?) null
                                 : true;
 
                         return new ExpressionMeta(owner,

@@ -290,17 +290,17 @@ internal sealed class LogicalExpression : BooleanExpression
 
         bool? result;
 
-        // A NULL on either side gives NULL, even when the other side is false. For example, NULL
-        // AND FALSE evaluates to NULL here, not false.
-        if (leftBoolean == null || rightBoolean == null)
+        // A false side gives false, even when the other side is NULL; otherwise a NULL on either
+        // side gives NULL. For example, NULL AND FALSE evaluates to false.
+        if (leftBoolean == false || rightBoolean == false)
         {
-          result                                       = null;
+          result                                       = false;
         }
         else
         {
-          if (leftBoolean == false || rightBoolean == false)
+          if (leftBoolean == null || rightBoolean == null)
           {
-            result                                     = false;
+            result                                     = null;
           }
           else
           {
