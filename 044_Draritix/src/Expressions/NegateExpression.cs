@@ -90,10 +90,10 @@ internal sealed class NegateExpression : Expression2
     }
     else
     {
-      Coerce.ConvertToDecimal(owner, executionOptions, subExpressionMeta!.Expression, true);
+      Expression decimalSubExpression = Coerce.ConvertToDecimal(owner, executionOptions, subExpressionMeta!.Expression, true);
       // A non-constant operand is negated inside the expression tree, and its value becomes known
       // only at execution.
-      boundExpression            = Expression.Negate(subExpressionMeta?.Expression);
+      boundExpression            = Expression.Negate(decimalSubExpression);
       boundExpressionValue       = null;
     }
 
