@@ -90,13 +90,13 @@ internal sealed class NegateExpression : ExecutionNode
         }
         else
         {
-            Coerce.ConvertToDecimal(function, executionOptions, subMeta.Expression, true);
+            var convertedOperand = Coerce.ConvertToDecimal(function, executionOptions, subMeta.Expression, true);
 
-            // Expression.Negate works on the operand's own type, so that type must support unary
-            // minus when the expression tree is built.
+            // Expression.Negate works on the operand converted to decimal, so any operand type
+            // that converts to decimal can be negated.
             resultExpression    =
                 Expression.Negate(
-                    subMeta?.Expression);
+                    convertedOperand);
 
             constantValue       = null;
         }
