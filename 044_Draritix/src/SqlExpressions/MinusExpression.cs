@@ -145,6 +145,8 @@ namespace SqlExpressions
                 // 0 - x is rewritten as plain negation of the right side, avoiding the runtime
                 // call; the result type is then the right side's own type, not expressionType.
                 if (leftMeta.Expression is ConstantExpression llceNotNull1 &&
+                    expressionType != typeof(DateTime?) &&
+                    rightMeta.Expression is not ConstantExpression { Value: null } &&
                     DotnetDataType.IsNumericDataType(llceNotNull1.Value.GetType()) &&
                     GenericDataComparer.CaseInsensitiveVariant.Equals(llceNotNull1.Value, 0))
                 {
@@ -160,7 +162,7 @@ namespace SqlExpressions
                 }
 
                 // This check comes after the left-side shortcuts; a left zero with a right NULL is
-                // handled by the negation above, not here.
+                // also handled here.
                 if (rightMeta.Expression is ConstantExpression { Value: null } rlce)
                 {
                     var result =
@@ -197,7 +199,7 @@ namespace SqlExpressions
                                     Expression.Constant(globalState, typeof(GlobalState)),
                                     Expression.Constant(executionOptions, typeof(ExecutionOptions)),
                                     Expression.Constant(operationInfo.ProviderManager,
-                                        typeof(ArithmeticOperationInfo)),
+                                        typeof(IProviderManager)),
                                     Coerce.Convert(globalState, executionOptions, leftExpression, typeof(object)),
                                     Coerce.Convert(globalState, executionOptions, rightExpression, typeof(object))
                                 ), expressionType),

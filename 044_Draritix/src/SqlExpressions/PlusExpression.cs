@@ -199,7 +199,7 @@ internal sealed class PlusExpression(
                         plusMethodInfo,
                         Expression.Constant(globalState, typeof(GlobalState)),
                         Expression.Constant(executionOptions, typeof(ExecutionOptions)),
-                        Expression.Constant(operationInfo.ProviderManager, typeof(ArithmeticOperationInfo)),
+                        Expression.Constant(operationInfo.ProviderManager, typeof(IProviderManager)),
                         Coerce.Convert(globalState, executionOptions, leftMeta.Expression, typeof(object)),
                         Coerce.Convert(globalState, executionOptions, rightMeta.Expression, typeof(object))
                     ), type);
