@@ -424,6 +424,11 @@ public class AnonymizationMap<T> : IAnonymizationMap<T>, IAnonymizationMapGeneri
                         // generated value before either one is registered.
                         lock (mappings)
                         {
+                            if (mappings.TryGetValue(originalValue, out var existingAnonymizedValue))
+                            {
+                                return existingAnonymizedValue;
+                            }
+
                             return PerformAnonymization(owner,
                                 executionOptions, originalValue,
                                 maxLength);
