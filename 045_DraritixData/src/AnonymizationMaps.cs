@@ -103,6 +103,11 @@ namespace Draritix.Data
                 throw new DraritixSystemException(owner, executionOptions, "itgenams001", "Type missing.");
             }
 
+            if (returnType.IsValueType && Nullable.GetUnderlyingType(returnType) == null)
+            {
+                returnType = typeof(Nullable<>).MakeGenericType(returnType);
+            }
+
             ConcurrentDictionary<string, IAnonymizationMapGeneric> availableMaps
                 = GetTypeSpecificMaps(
                       owner
