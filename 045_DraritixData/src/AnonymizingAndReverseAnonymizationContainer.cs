@@ -535,7 +535,7 @@ class
         RegisterPreferredAnonymizedValue(owner, executionOptions, "info@company491.example");
         RegisterPreferredAnonymizedValue(owner, executionOptions, "info@company492.example");
         RegisterPreferredAnonymizedValue(owner, executionOptions, "info@company493.example");
-        RegisterPreferredAnonymizedValue(owner, executionOptions, "info@company494.example, servicedesk@company494-support.example");
+        RegisterPreferredAnonymizedValue(owner, executionOptions, "info@company494.example");
         RegisterPreferredAnonymizedValue(owner, executionOptions, "info@company495.example");
         RegisterPreferredAnonymizedValue(owner, executionOptions, "info@company496.example");
         RegisterPreferredAnonymizedValue(owner, executionOptions, "info@company497.example");
