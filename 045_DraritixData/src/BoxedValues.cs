@@ -244,15 +244,15 @@ public static class BoxedValues
             }
         }
 
-        // Equality on DateTime compares ticks only, so a Local or Unspecified midnight of
-        // 1970-01-01 also returns the Utc epoch box and loses its kind; the same applies to the
-        // minimum value.
-        if (value == unixEpochUtcValue)
+        // Equality on DateTime compares ticks only, so the kind is checked too, keeping a Local or
+        // Unspecified midnight of 1970-01-01 from taking the Utc epoch box; the same applies to
+        // the minimum value.
+        if (value == unixEpochUtcValue && value.Kind == DateTimeKind.Utc)
         {
             return UnixEpochUtc;
         }
 
-        if (value == minimumUtcValue)
+        if (value == minimumUtcValue && value.Kind == DateTimeKind.Utc)
         {
             return MinimumUtc;
         }
