@@ -18,8 +18,8 @@ namespace Draritix.Data
         private readonly CachedEnumerableCache _cache;
 
         /// <summary>
-        /// The source is enumerated at most once and lazily, shared by all enumerators created from
-        /// this instance.
+        /// The source is enumerated lazily, shared by all enumerators created from this instance,
+        /// and read again only past the cached items if released before completion.
         /// </summary>
         public CachedEnumerable(
               GlobalState            owner
@@ -101,7 +101,11 @@ namespace Draritix.Data
                             , "Disposing the cache enumerator."
                             , "itgendsp011"
                         );
-                        enumerator.Dispose();
+                        lock (backingCache)
+                        {
+                            enumerator.Dispose();
+                            enumerator = null;
+                        }
                     }
                 }
                 else
@@ -136,8 +140,9 @@ namespace Draritix.Data
 
                 this._cache = cachedEnumerable;
 
-                // The source enumerator is created once, under lock, by the first enumerator;
-                // later ones reuse it. After full caching it is null and no longer needed.
+                // The source enumerator is created under lock by the first enumerator, or again
+                // after it was released, skipping the cached items; later ones reuse it. After full
+                // caching it is null and no longer needed.
                 if (!this._cache.entireEnumerableCached
                     && this._cache.enumerator == null
                    )
@@ -152,6 +157,10 @@ namespace Draritix.Data
                             }
 
                             this._cache.enumerator = this._cache.enumerable.GetEnumerator();
+
+                            for (int i = 0; i < this._cache.backingCache.Count && this._cache.enumerator.MoveNext(); i++)
+                            {
+                            }
                         }
                     }
                 }
@@ -300,6 +309,13 @@ namespace Draritix.Data
 
                         this._cache.enumerator = null;
                     }
+                }
+
+                // The source may have been completed by another thread after the first count check.
+                if (index < this._cache.backingCache.Count)
+                {
+                    item = this._cache.backingCache[index];
+                    return true;
                 }
 
                 item = default(T);
