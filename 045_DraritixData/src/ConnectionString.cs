@@ -182,6 +182,7 @@ public static class ConnectionString
                 }
                 else
                 {
+                  actualEscape = terminatingEscape;
                   inEscape = false;
                 }
               }
