@@ -64,10 +64,9 @@ namespace Draritix.Data
                     }
                     catch (Exception ex)
                     {
-                        // The message embeds the whole mapped text, including any password it
-                        // holds.
+                        // The message does not include the mapped text.
                         throw new DraritixConnectionStringParseException(
-                            $"Cannot parse '{mappedConnectionString}'.",
+                            "Cannot parse the connection string.",
                             ex);
                     }
 
