@@ -906,7 +906,9 @@ public static partial class CustomerServiceUtility
            );
 
     // The only unique index beyond the technical keys is on seq. It makes each sequence number
-    // occur at most once in a load.
+    // occur at most once in a load. It covers only filled seq values, since seq is normally empty
+    // in every row of a load and some databases treat repeated nulls in a unique index as
+    // duplicates.
     result.Indexes.Add(
       new IndexSpecification(
         owner,
@@ -917,7 +919,7 @@ public static partial class CustomerServiceUtility
         {
           "seq"
         }
-      )
+      ) { Predicate = "seq is not null" }
     );
 
     AddDefaultCentralLoggingMetrics(
