@@ -562,7 +562,7 @@ public static partial class CustomerServiceUtility
 
   // Index: cs_ivn_n2
   {
-   IndexSpecification indexSpecification = new IndexSpecification(owner, executionOptions, "cs_ivn_n2", true, new [] {
+   IndexSpecification indexSpecification = new IndexSpecification(owner, executionOptions, "cs_ivn_n2", false, new [] {
     "date_query"
    });
    result.Indexes.Add(indexSpecification);
