@@ -166,10 +166,11 @@ public static partial class CustomerServiceUtility
 
             // These assignments come last, after the loop. A thread that passes the unlocked check
             // above therefore finds a catalogue that is already complete.
-            customerServiceDataContainerMetadataLatest = dataContainerMetadataLatest;
-            // The specification list is published after the catalogue, with the same contents and
-            // order in which they were registered.
+            // The specification list is published before the catalogue, with the same contents and
+            // order in which they were registered, so a caller that sees the catalogue set also
+            // sees the list.
             customerServiceTableSpecifications = tableSpecifications;
+            customerServiceDataContainerMetadataLatest = dataContainerMetadataLatest;
         }
     }
 

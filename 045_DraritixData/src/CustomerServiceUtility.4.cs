@@ -577,8 +577,8 @@ public static partial class CustomerServiceUtility
     // Check whether we know the entities already.
     PopulateTableSpecifications(owner, executionOptions, sqlExecutionStep, manager, forceReload);
 
-    // PopulateTableSpecifications assigns the list before it adds any entries, so a null here
-    // means no load has completed or started on this path. The check turns that case into a system
+    // PopulateTableSpecifications assigns the list only after it is filled, so a null here
+    // means no load has completed on this path. The check turns that case into a system
     // exception with its own code, instead of returning null to the caller.
     if (tableSpecifications == null)
     {
@@ -614,12 +614,12 @@ public static partial class CustomerServiceUtility
           // A fresh catalogue replaces the old one, so entries from an earlier load are not
           // carried into a reload. The instance is created without a data provider. Only the
           // definitions added in the loop below are placed in it.
-          dataContainerMetadata = new DataContainerMetadata(owner, executionOptions, (IDataProvider)null);
+          DataContainerMetadata loadedMetadata = new DataContainerMetadata(owner, executionOptions, (IDataProvider)null);
 
           // The list is also replaced on each load. The capacity of 50 is only an initial size.
           // More than ninety specifications are added below, so the list grows while it is being
           // filled, and the final count is not capped at 50.
-          tableSpecifications = new List<TableSpecification>(50);
+          List<TableSpecification> tableSpecifications = new List<TableSpecification>(50);
         
           // Each entry calls a V9 builder directly. It does not go through the cached Latest
           // getters in this file, so a forced reload does not clear or refresh those separate
@@ -717,8 +717,8 @@ public static partial class CustomerServiceUtility
           tableSpecifications.Add(GetCsVersionsTableSpecificationV9(owner, executionOptions, manager));
           
           // Registration runs only after the whole list is built. If any builder above throws, no
-          // entry from this load is registered. In that case the catalogue field already points to
-          // the new, empty instance.
+          // entry from this load is registered. In that case the shared fields keep their earlier
+          // values and are not replaced.
           foreach(TableSpecification tableSpecification in tableSpecifications)
           {
             // The object definition comes from each table specification, and the false argument is
@@ -731,8 +731,13 @@ public static partial class CustomerServiceUtility
             // catalogue Add. The same specification can therefore be keyed differently under
             // different steps. Only the step given to the call that actually performs the load is
             // used.
-            dataContainerMetadata.Add(owner, executionOptions, sqlExecutionStep, objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), objectDefinition);
+            loadedMetadata.Add(owner, executionOptions, sqlExecutionStep, objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), objectDefinition);
           }
+
+          // The complete list is stored before the catalogue, so a caller that sees the catalogue
+          // set also sees the finished list.
+          CustomerServiceUtility.tableSpecifications = tableSpecifications;
+          dataContainerMetadata = loadedMetadata;
         }
       }
     }
