@@ -905,12 +905,15 @@ public sealed class DatabaseColumnDefinitionCollection : IColumnDefinitionCollec
         }
       }
 
-      // Setting replaces only the list entry; the name dictionary is left as it is.
+      // Setting replaces the list entry and updates the name dictionary to match.
       set
       {
         try
         {
+          DatabaseColumn oldItem = fieldsList[index];
           fieldsList[index] = value;
+          fields.Remove(oldItem.NameWithSourceAlias);
+          fields[value.NameWithSourceAlias] = value;
         }
         catch (ArgumentOutOfRangeException e)
         {
