@@ -257,7 +257,7 @@ public static class DatabaseDataType
             { typeof(byte[]),            DatabaseDataType.blob},      
 
             // Integers
-            { typeof(byte),              DatabaseDataType._byte},
+            { typeof(byte),              DatabaseDataType.number},
 
             // When reading, NULL can also be encountered and DBNull.Value could be read.
             { typeof(byte?),             DatabaseDataType.number},
@@ -434,6 +434,7 @@ public static class DatabaseDataType
             case DatabaseDataType.datetime:
             case DatabaseDataType.interval:
             case DatabaseDataType.datetime2:
+            case DatabaseDataType.datetimeoffset:
             case DatabaseDataType.timestamp:
             case DatabaseDataType.smalldatetime:
             case DatabaseDataType.time_with_time_zone:
