@@ -127,15 +127,15 @@ public class DatabaseIdentifierNameCasing
     }
 
     // Approach names are compared, not instances, so an equal approach built from a string behaves
-    // like the shared one. ToLower and ToUpper follow the current culture.
+    // like the shared one. Casing uses the invariant culture.
     if (Approach == Lower.Approach)
     {
-      return identifierName.ToLower();
+      return identifierName.ToLowerInvariant();
     }
 
     if (Approach == Upper.Approach)
     {
-      return identifierName.ToUpper();
+      return identifierName.ToUpperInvariant();
     }
 
     if (Approach == Mixed.Approach)
