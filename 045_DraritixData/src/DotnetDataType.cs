@@ -705,8 +705,14 @@ public static class DotnetDataType
 		var dictionary = nullable ? DotNetDataTypeToNullableType : DotNetDataTypeToType;
 
 		Type t;
+		bool found;
 
-		if (!dictionary.TryGetValue(dotnetDataType, out t))
+		lock (dictionary)
+		{
+			found = dictionary.TryGetValue(dotnetDataType, out t);
+		}
+
+		if (!found)
 		{
 			// The lookup is checked again inside the lock so that two threads missing the cache at
 			// once compute and store an entry only once.
@@ -837,7 +843,15 @@ public static class DotnetDataType
 			// The result is cached per Type, so the warning for an unrecognised type is written
 			// only the first time it is seen. A null type makes the lookup throw, and the catch
 			// block then skips adding the type name.
-			if (!TypeToDotNetDataType.TryGetValue(type, out var dotnetDataType))
+			string dotnetDataType;
+			bool found;
+
+			lock (TypeToDotNetDataType)
+			{
+				found = TypeToDotNetDataType.TryGetValue(type, out dotnetDataType);
+			}
+
+			if (!found)
 			{
 				lock (TypeToDotNetDataType)
 				{
