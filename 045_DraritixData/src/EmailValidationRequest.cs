@@ -72,8 +72,8 @@ namespace Draritix.Data;
       /// </summary>
       public bool AllowNonServiceArea
          {
-         // Not part of the cache key, so requests that differ only in this flag produce the same
-         // key.
+         // Appended to the cache key by the constructor, so requests that differ only in this flag
+         // produce different keys.
          get;
          private set;
          }
@@ -205,6 +205,6 @@ namespace Draritix.Data;
          CacheKey =
             GetCacheKey(
                testedEmailAddress, verifyRfcConformance, verifyMxRecord, verifyARecord, allowNonBusiness, allowTemporary, allowAnonymous,
-               allowDraritix, externalIpAddressRequester);
+               allowDraritix, externalIpAddressRequester) + $"-{allowNonServiceArea}";
          }
       }
