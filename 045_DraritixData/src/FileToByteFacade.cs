@@ -56,9 +56,9 @@ namespace Draritix.Data
 
       public static implicit operator byte[](FileToByteFacade m)
       {
-         // Returns null instead of throwing when there is no instance, no file name, or no file on
-         // disk at that path.
-         if (m == null || string.IsNullOrEmpty(m.FileName) || !IOFile.Exists(m.FileName))
+         // Returns null instead of throwing when there is no instance, or when nothing is cached and
+         // there is no file name or no file on disk at that path.
+         if (m == null || (m.bytes == null && (string.IsNullOrEmpty(m.FileName) || !IOFile.Exists(m.FileName))))
             return null;
 
          return m.Bytes;
