@@ -345,12 +345,23 @@ public static class FileUtility
 
       if (!Directory.Exists(TempFolder)) // Instant return when already exists.
       {
-        // The owner-only mode (read, write, execute for the user) applies only when the folder is
-        // created here. An existing folder keeps whatever mode it has.
+        // The owner-only mode (read, write, execute for the user) is given when the folder is
+        // created here. An existing folder gets the same mode below.
         Directory.CreateDirectory(
           TempFolder,
           UnixFileMode.UserExecute | UnixFileMode.UserWrite | UnixFileMode.UserRead);
       }
+
+      // The folder must be a real directory and not a symbolic link.
+      if (new DirectoryInfo(TempFolder).Attributes.HasFlag(FileAttributes.ReparsePoint))
+      {
+        throw new IOException(StringifyFormat.FormatSafe("Temporary folder '{0}' is a symbolic link.", TempFolder));
+      }
+
+      // Setting the mode fails for a folder owned by another user, so such a folder is never used.
+      File.SetUnixFileMode(
+        TempFolder,
+        UnixFileMode.UserExecute | UnixFileMode.UserWrite | UnixFileMode.UserRead);
     }
 
     // Still needed on Windows and when no uid is known, because only the Unix branch creates the
