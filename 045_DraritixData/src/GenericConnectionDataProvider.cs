@@ -710,9 +710,9 @@ namespace Draritix.Data
                 {
                     if (!string.IsNullOrEmpty(credentials.UserLogOnCode) || !string.IsNullOrEmpty(credentials.Password))
                     {
-                        // The rewritten string returned here is discarded. The later steps still
-                        // use the connectionString read above.
-                        SetUserLogonCodeAndPasswordConnectionString(owner, executionOptions, sqlExecutionStep, DataContainer,
+                        // The rewritten string replaces the connectionString read above for the
+                        // later steps.
+                        connectionString = SetUserLogonCodeAndPasswordConnectionString(owner, executionOptions, sqlExecutionStep, DataContainer,
                             connectionString, credentials.UserLogOnCode, credentials.Password);
                     }
                 }
