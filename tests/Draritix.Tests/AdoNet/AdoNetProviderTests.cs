@@ -81,4 +81,20 @@ public class AdoNetProviderTests
 
         CollectionAssert.AreEqual(new[] { "2 Venus", "3 Earth" }, rows);
     }
+
+    /// <summary>
+    /// The connection string that a connection opens with is split into its pairs: a quoted value with a doubled quote
+    /// is read whole, with one quote, also when further pairs follow it.
+    /// </summary>
+    [TestMethod]
+    public void QuotedValueWithADoubledQuoteIsReadWhole()
+    {
+        ConnectionStringAttributes attributes = ConnectionString.GetConnectionAttributes(owner, executionOptions, null, null,
+            "provider=PostgreSql;Password='dra''ritix';Host=127.0.0.1", "DraritixConnection");
+
+        Assert.IsTrue(attributes.TryGetValue("Password", out object password));
+        Assert.AreEqual("dra'ritix", password);
+        Assert.IsTrue(attributes.TryGetValue("Host", out object host));
+        Assert.AreEqual("127.0.0.1", host);
+    }
 }

@@ -69,4 +69,25 @@ public class EntityEditTests
         Assert.IsNull(copy.apn_code, "a copy has no values as read to go back to");
         Assert.AreEqual(42m, application.GetPrimaryKeyValue(Owner, Options), "the copy leaves the entity it was made from");
     }
+
+    /// <summary>
+    /// The empty item that a details screen puts before the rows of a pick list for a nullable field is at index 0 and
+    /// announced to the bound control once, also on a pick list without rows.
+    /// </summary>
+    [TestMethod]
+    public void AnEmptyPickListItemIsFirstAndAnnouncedOnce()
+    {
+        var pickList = new FenladexApplicationsVCollection();
+        var added = new List<int>();
+        string code = FenladexApplicationsVFields.Current.apn_code.FieldName;
+
+        pickList.ListChanged += (sender, e) => { if (e.ListChangedType == System.ComponentModel.ListChangedType.ItemAdded) added.Add(e.NewIndex); };
+
+        pickList.AddEmptyItem(code, null, code, null);
+        pickList.InsertEmptyItem(0, code, "ALL", null, null);
+
+        Assert.AreEqual(2, pickList.Count);
+        CollectionAssert.AreEqual(new[] { 0, 0 }, added);
+        Assert.AreEqual("ALL", pickList[0].apn_code);
+    }
 }

@@ -208,4 +208,58 @@ public class DataModelPackageTests
         Assert.IsFalse(JsonNode.Parse(Call(manager, "compare", arguments))!["differences"]!.AsArray()
             .Any(difference => difference!["difference"]!.GetValue<string>() == "missing"));
     }
+
+    /// <summary>
+    /// Two products of the same name are each placed once in the order of the products; the second is not taken as placed with the
+    /// first, which left the ordering loop without end.
+    /// </summary>
+    [TestMethod]
+    [Timeout(20000)]
+    public void ProductsOfTheSameNameAreEachOrdered()
+    {
+        var model = new JsonObject { ["products"] = new JsonArray(new JsonObject { ["name"] = "shop" }, new JsonObject { ["name"] = "shop" }, new JsonObject { ["name"] = "base" }) };
+
+        CollectionAssert.AreEqual(new[] { "shop", "shop", "base" }, DataModelProjection.GetProductNamesInOrder(model));
+    }
+
+    /// <summary>
+    /// Under the rowid convention a table's primary key is the row identifier alone, also where the table declares a key of its own.
+    /// </summary>
+    [TestMethod]
+    public void RowIdConventionGivesTheTableItsKeyAlone()
+    {
+        JsonObject model = Model();
+        model["products"]![0]!["conventions"] = new JsonObject { ["rowid"] = new JsonObject() };
+
+        var order = DataModelProjection.Project(owner, executionOptions, model, null, "postgresql", null, null).Tables.Single(table => table.Name == "dm_order");
+
+        CollectionAssert.AreEqual(new[] { "rowid$" }, order.PrimaryKeyColumns.ToArray());
+        Assert.AreEqual("dm_order_pkey", order.PrimaryKeyName);
+    }
+
+    /// <summary>
+    /// A sequence the model records as never used (its value one step before its start) is created and set so that its next value is
+    /// its start; setval with that value is below the sequence's minimum and failed the apply.
+    /// </summary>
+    [TestMethod]
+    public void ApplyCreatesUnusedSequenceWhoseNextValueIsItsStart()
+    {
+        RunOnPostgreSql("drop schema if exists dm_sequence cascade; create schema dm_sequence");
+
+        ConnectionManager manager = ManagerWithPostgreSql();
+        var arguments = new Dictionary<string, object> { ["data_container_alias"] = "db", ["parameters"] = "{ \"schema\": \"dm_sequence\" }" };
+
+        JsonObject model = Model();
+        model["products"]![0]!["parameters"] = new JsonArray(new JsonObject { ["name"] = "schema", ["position"] = "0010", ["default"] = "dm_sequence" });
+        model["products"]![0]!["sequences"] = new JsonArray(new JsonObject { ["name"] = "dm_invoice_seq", ["start"] = 1, ["increment"] = 1, ["currentValue"] = 0 });
+
+        Assert.AreEqual("[]\r\n", Call(manager, "import_model", new() { ["model"] = model.ToJsonString(), ["data_container_alias"] = "db" }));
+        Call(manager, "apply", arguments);
+        Assert.AreEqual("succeeded", JsonNode.Parse(Call(manager, "status", arguments))!["lastSynchronisation"]!["outcome"]!.GetValue<string>());
+
+        using var connection = new NpgsqlConnection(PostgreSqlConnectionString);
+        connection.Open();
+        using var command = new NpgsqlCommand("select nextval('dm_sequence.dm_invoice_seq')", connection);
+        Assert.AreEqual(1L, command.ExecuteScalar());
+    }
 }

@@ -148,6 +148,22 @@ public class SqlEngineDmlTests
     }
 
     /// <summary>
+    /// A delete with a limit and no where clause removes no more rows than its limit.
+    /// </summary>
+    [TestMethod]
+    public void DeleteWithLimitAndNoWhereClauseRemovesAtMostTheLimit()
+    {
+        using var licence = StubLicence.Install(owner, executionOptions);
+        SqlDatabaseProviderTests.RunOnPostgreSql("drop table if exists engine_orders; create table engine_orders (id integer primary key, customer text not null, amount numeric(10, 2) not null); insert into engine_orders values (1, 'b', 20), (2, 'a', 5), (3, 'c', 7.5)");
+        var connectionManager = OpenPostgreSql();
+
+        long deleted = RowsAffected(connectionManager, "delete from engine_orders@db limit 2");
+
+        Assert.AreEqual(2L, deleted);
+        Assert.AreEqual(1, ReadBack().Split(';').Length);
+    }
+
+    /// <summary>
     /// The statements of a PSQL block are handed to the trees of their kinds: an insert in a loop takes its values from
     /// the block's variable and the loop's index, and a delete after the loop removes the rows its where clause picks.
     /// </summary>

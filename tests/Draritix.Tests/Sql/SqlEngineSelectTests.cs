@@ -153,6 +153,17 @@ public class SqlEngineSelectTests
     }
 
     /// <summary>
+    /// A having on the sum of a column filters the groups by their sum, not the rows by their amount.
+    /// </summary>
+    [TestMethod]
+    public void HavingOnAnAggregateOfAColumnFiltersTheGroups()
+    {
+        var (_, rows) = Select("select customer_id, sum(amount) as total from engine_orders@pa group by customer_id having sum(amount) > 40 order by customer_id");
+
+        Assert.AreEqual("1 50;2 45", Rows(rows));
+    }
+
+    /// <summary>
     /// A union gives each row of both terms once; a distinct gives each value once.
     /// </summary>
     [TestMethod]
@@ -220,5 +231,98 @@ public class SqlEngineSelectTests
         {
             Draritix.Tests.Providers.SqlDatabaseProviderTests.RunOnPostgreSql("drop table if exists probe_u; drop table if exists probe_v; drop sequence if exists probe_u_seq, probe_v_seq");
         }
+    }
+
+    /// <summary>
+    /// The value of one expression selected from the data dictionary's single row.
+    /// </summary>
+    private object Value(string expression) => Select($"select {expression} as v from dual@datadictionary").Rows[0][0];
+
+    /// <summary>
+    /// date_round to a quarter gives the nearest quarter start: a date of the quarter's first month goes back to its
+    /// start, one past the half of the second month on to the next quarter's; to a year, a June date goes back to
+    /// the year's start.
+    /// </summary>
+    [TestMethod]
+    public void DateRoundGivesTheNearestQuarterOrYearStart()
+    {
+        Assert.AreEqual(new DateTime(2023, 4, 1), Value("date_round('quarter', to_date('2023-04-20', 'yyyy-mm-dd'))"));
+        Assert.AreEqual(new DateTime(2023, 7, 1), Value("date_round('quarter', to_date('2023-05-20', 'yyyy-mm-dd'))"));
+        Assert.AreEqual(new DateTime(2023, 1, 1), Value("date_round('year', to_date('2023-06-15', 'yyyy-mm-dd'))"));
+    }
+
+    /// <summary>
+    /// dateadd takes the day interval by its abbreviations too.
+    /// </summary>
+    [TestMethod]
+    public void DateAddTakesTheDayAbbreviation()
+    {
+        Assert.AreEqual(new DateTime(2023, 4, 22), Value("dateadd('dd', 2, to_date('2023-04-20', 'yyyy-mm-dd'))"));
+    }
+
+    /// <summary>
+    /// to_date reads the hour of a mask with a meridian indicator on a twelve-hour clock; instr searching backwards for
+    /// an occurrence past the one at the first character finds none.
+    /// </summary>
+    [TestMethod]
+    public void ToDateReadsTwelveHourClockAndInstrStopsAtTheFirstCharacter()
+    {
+        Assert.AreEqual(new DateTime(2023, 6, 5, 15, 15, 0), Value("to_date('June 5, 2023 03:15 PM', 'month dd, yyyy hh:mi am')"));
+        Assert.AreEqual(0L, Convert.ToInt64(Value("instr('abcab', 'ab', -1, 3)")));
+    }
+
+    /// <summary>
+    /// The week of datepart counts from the week of January 1, which is week 1 also when the year starts on a
+    /// Saturday.
+    /// </summary>
+    [TestMethod]
+    public void DatePartWeekOfJanuaryFirstIsOne()
+    {
+        Assert.AreEqual("1 2", $"{Value("datepart('week', to_date('2022-01-01', 'yyyy-mm-dd'))")} {Value("datepart('week', to_date('2022-01-02', 'yyyy-mm-dd'))")}");
+    }
+
+    /// <summary>
+    /// convertnumerictotime without days gives the whole hours, not rounded.
+    /// </summary>
+    [TestMethod]
+    public void ConvertNumericToTimeWithoutDaysTruncatesTheHours()
+    {
+        Assert.AreEqual("36:45", Value("convertnumerictotime(36.75, false, false, null, false)"));
+    }
+
+    /// <summary>
+    /// rtrimtext of a value computed per row removes the text from its end, as for a constant.
+    /// </summary>
+    [TestMethod]
+    public void RTrimTextOfRowValueTrimsTheEnd()
+    {
+        Assert.AreEqual("xyAb", Value("rtrimtext('xy' || dummy_string || 'bxy', 'xy')"));
+    }
+
+    /// <summary>
+    /// phone_number_to_e164 keeps the leading zero that belongs to an Italian number.
+    /// </summary>
+    [TestMethod]
+    public void PhoneNumberToE164KeepsItalianLeadingZero()
+    {
+        Assert.AreEqual("+390212345678", Value("phone_number_to_e164('02 1234 5678', 'IT')"));
+    }
+
+    /// <summary>
+    /// lpad with a pad text computed per row pads with it.
+    /// </summary>
+    [TestMethod]
+    public void LPadWithRowPadText()
+    {
+        Assert.AreEqual("AAab", Value("lpad('ab', 4, dummy_string)"));
+    }
+
+    /// <summary>
+    /// number_to_speech in Dutch writes the unit of a thousands group of hundreds, and a round ten alone.
+    /// </summary>
+    [TestMethod]
+    public void NumberToDutchSpeechOfHundredsThousandsAndRoundTens()
+    {
+        Assert.AreEqual("honderdeneenduizend twintig", $"{Value("number_to_speech(101000, 'nl')")} {Value("number_to_speech(20, 'nl')")}");
     }
 }
