@@ -118,45 +118,37 @@ namespace Draritix.Sql.V1
                                 index = ubaSli.IndexOf(owner, executionOptions, d.Alias, d.Name, true);
                                 sortOverFullSet = true;
                             }
-                            else if (di != null)
-                            {
-                                // DISTINCT collapses pre-projection columns (e.g. DateTime) to their projected type (e.g. Date).
-                                // Sorting over the pre-projection set silently drops the distinguishing precision, producing
-                                // non-deterministic tie-breaking across provider runs.
-                                var distinctUnderlying = di.ResultSetBeforeProjection;
-                                // A DISTINCT over a select list is looked through one more level
-                                // to reach the columns before that projection.
-                                if (distinctUnderlying is SelectListIterator iterMay)
-                                {
-                                    distinctUnderlying = iterMay.ResultSetBeforeProjection;
-                                }
-
-                                // Sorting by a column that DISTINCT has removed is refused rather
-                                // than sorting on values that no longer define the returned rows.
-                                if (distinctUnderlying?.IndexOf(owner, executionOptions, d.Alias, d.Name, true) >= 0)
-                                {
-                                    throw new Basics.DraritixSqlException(
-                                        owner,
-                                        executionOptions,
-                                        "itgensql482",
-                                        Draritix.Basics.StringifyFormat.FormatSafe(Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql482_user_message_par1"), d.Name),
-                                        Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql482_hint"),
-                                        null,
-                                        d.Name
-                                        );
-                                }
-
-                                // The column is neither in the output nor before the DISTINCT.
-                                throw new Basics.DraritixSqlException(
-                                    owner,
-                                    executionOptions,
-                                    "itgensql509",
-                                    Draritix.Basics.StringifyFormat.FormatSafe(Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql509_user_message_par1"), d.Name),
-                                    Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql509_hint")
-                                    );
-                            }
                             else
                             {
+                                if (di != null)
+                                {
+                                    // DISTINCT collapses pre-projection columns (e.g. DateTime) to their projected type (e.g. Date).
+                                    // Sorting over the pre-projection set silently drops the distinguishing precision, producing
+                                    // non-deterministic tie-breaking across provider runs.
+                                    var distinctUnderlying = di.ResultSetBeforeProjection;
+                                    // A DISTINCT over a select list is looked through one more level
+                                    // to reach the columns before that projection.
+                                    if (distinctUnderlying is SelectListIterator iterMay)
+                                    {
+                                        distinctUnderlying = iterMay.ResultSetBeforeProjection;
+                                    }
+
+                                    // Sorting by a column that DISTINCT has removed is refused rather
+                                    // than sorting on values that no longer define the returned rows.
+                                    if (distinctUnderlying?.IndexOf(owner, executionOptions, d.Alias, d.Name, true) >= 0)
+                                    {
+                                        throw new Basics.DraritixSqlException(
+                                            owner,
+                                            executionOptions,
+                                            "itgensql482",
+                                            Draritix.Basics.StringifyFormat.FormatSafe(Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql482_user_message_par1"), d.Name),
+                                            Basics.Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_sql482_hint"),
+                                            null,
+                                            d.Name
+                                            );
+                                    }
+                                }
+
                                 // The column is neither in the output nor reachable before
                                 // projection.
                                 throw new Basics.DraritixSqlException(

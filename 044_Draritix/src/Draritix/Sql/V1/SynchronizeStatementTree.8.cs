@@ -481,7 +481,6 @@ internal partial class SynchronizeStatementTree : StatementTree<DraritixSQL.Sync
                         var side = GetNextSide()!;
 
                         var rightRowsIndexed = new NullAcceptingDictionary<object, SyncMatch>();
-                        var rightRowsByKey = new NullAcceptingDictionary<object, ISparseArray>();
 
                         // Target rows whose identifier fails the validity check, depending on the
                         // null-ignore option, are not indexed and so cannot be matched.
@@ -495,7 +494,6 @@ internal partial class SynchronizeStatementTree : StatementTree<DraritixSQL.Sync
                             }
 
                             rightRowsIndexed[rightKey!] = new SyncMatch(rightRow);
-                            rightRowsByKey[rightKey!] = rightRow;
                         }
 
                         // The second side handed out is the source; its rows drive inserts and
@@ -545,7 +543,6 @@ internal partial class SynchronizeStatementTree : StatementTree<DraritixSQL.Sync
 
                             // Lookup in the mapped right side.
                             SyncMatch? syncMatched = null;
-                            ISparseArray? rightRowMatched = null;
 
                             // A row with state code 3 is never looked up, so it always counts as
                             // unmatched and takes the insert path.
@@ -553,15 +550,14 @@ internal partial class SynchronizeStatementTree : StatementTree<DraritixSQL.Sync
                                 var indexableKeyToMatchWithRight = CreateIdentifyingKey(row, identifyingColumnsLeftSide);
 
                                 syncMatched = rightRowsIndexed.ExistingOrDefault(indexableKeyToMatchWithRight!);
-                                rightRowMatched = rightRowsByKey.ExistingOrDefault(indexableKeyToMatchWithRight!);
                             }
 
-                            var allFieldsMatch = rightRowMatched == null ||
+                            var allFieldsMatch = syncMatched == null ||
                                                  matchingFieldsLeftToRightMinExcluded.Values.All(f =>
                                                      f.Item1.Equals(primaryKeyColumnLeftTarget) ||
                                                      f.Item2.Equals(primaryKeyColumnRightTarget) ||
                                                      Equals(f.Item3(row1[f.Item4]),
-                                                         rightRowMatched![rightFields.IndexOf(owner, executionOptions, f.Item2)]));
+                                                         syncMatched.Row[rightFields.IndexOf(owner, executionOptions, f.Item2)]));
 
                             // No matching target row means the source row becomes an insert.
                             var needsInsert  = syncMatched == null;
