@@ -437,9 +437,9 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
     }
 
     // A zero or negative timeout only polls: unfinished work returns false at once instead of
-    // blocking. Timeout.Infinite is -1, so it also falls here and returns false rather than
-    // waiting.
-    if (timeoutMs <= 0)
+    // blocking. Timeout.Infinite is -1 and is excluded here, so it waits until the work is no
+    // longer running.
+    if (timeoutMs <= 0 && timeoutMs != Timeout.Infinite)
     {
       return false;
     }
@@ -550,7 +550,9 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
       return null;
     }
 
-    List<PreemptiveLoadCandidate>? result = null;
+    // The list exists before the loop, so it stays empty when no definition declares preemptive
+    // loading.
+    List<PreemptiveLoadCandidate> result = new List<PreemptiveLoadCandidate>();
     var metadata = GetDataContainerMetadata(owner, executionOptions, sqlExecutionStep);
 
     // Only object definitions that declare preemptive loading become candidates; all others are
@@ -563,10 +565,6 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
       {
         continue;
       }
-
-      // The list is created only on the first candidate, so it stays null when no definition
-      // declares preemptive loading.
-      result ??= new List<PreemptiveLoadCandidate>();
 
       // Partition-specific definitions are loaded for all partitions, all others for a single
       // partition. Row estimate, row cap, priority and freshness come straight from the definition

@@ -130,11 +130,14 @@ namespace Draritix.Data.Providers.ExactOnline {
           // Uses &= and not &&, so every provider is still waited on after one reports false.
           result &= dataProvider.WaitForBackgroundWork(owner, executionOptions, ms);
 
-          ms -=(int) (DateTime.UtcNow - beforeTime).TotalMilliseconds;
+          // Timeout.Infinite stays infinite for every provider. Once the budget is used up, the
+          // later providers are still called, with 0 ms.
+          if (ms != Timeout.Infinite) {
+            ms -=(int) (DateTime.UtcNow - beforeTime).TotalMilliseconds;
 
-          // Once the budget is used up, the later providers are still called, with 0 ms.
-          if (ms < 0) {
-            ms = 0;
+            if (ms < 0) {
+              ms = 0;
+            }
           }
         }
       }
