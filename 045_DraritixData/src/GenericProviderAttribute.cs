@@ -775,6 +775,8 @@ namespace Draritix.Data
         /// </summary>
         public IProviderAttribute Clone(Draritix.Basics.GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
         {
+            var currentValue = GetValue(owner, executionOptions, sqlExecutionStep);
+
             var result =
                     new GenericProviderAttribute(owner, executionOptions, sqlExecutionStep,
                         DefiningType,
@@ -806,10 +808,10 @@ namespace Draritix.Data
                         Origin = Origin
                     };
 
-            // The value is read from the source before the clone's own SetValue. Because both
+            // The value is read from the source before the clone is constructed. Because both
             // share delegates and the constructor has just applied the default, this puts the
             // source's value back. It bypasses origin checks and is skipped when unchanged.
-            result.SetValue(owner, executionOptions, sqlExecutionStep, GetValue(owner, executionOptions, sqlExecutionStep));
+            result.SetValue(owner, executionOptions, sqlExecutionStep, currentValue);
 
             return result;
         }

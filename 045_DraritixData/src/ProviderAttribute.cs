@@ -760,6 +760,10 @@ public partial class ProviderAttribute<T> : IProviderAttribute
         ExecutionOptions      executionOptions,
         SqlExecutionStep      sqlExecutionStep)
     {
+        // The current value is read before the constructor applies the default through the shared
+        // setter; write-only attributes are cloned without any value.
+        var     currentValue = HasGetter ? GetValue(owner, executionOptions, sqlExecutionStep) : null;
+
         // Array arguments are copied with ToArray so the clone cannot change the source's codes or
         // allowed values; the delegates themselves are shared.
         var     target =
@@ -796,15 +800,14 @@ public partial class ProviderAttribute<T> : IProviderAttribute
         // Origin.
         target.Origin = Origin;
 
-        // The current value is pushed through the shared setter; write-only attributes are cloned
-        // without any value.
+        // The current value is pushed back through the shared setter.
         if (HasGetter)
         {
             target.SetValue(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
-                GetValue(owner, executionOptions, sqlExecutionStep));
+                currentValue);
         }
 
         return target;
