@@ -55,6 +55,7 @@ public class JsonDatabaseColumnDefinition
     LabelPluralPostfix   = field.LabelPluralPostfix;
     Nullable             = field.Nullable;
     Origin               = field.Origin;
+    FilterName           = field.FilterName;
     FetchByDefault       = field.FetchByDefault;
     DerivedValue         = field.DerivedValue;
     InfluencesInsert     = field.InfluencesInsert;
@@ -345,6 +346,7 @@ public class JsonDatabaseColumnDefinition
                // These properties are not constructor parameters. Leaving one out here would
                // silently reset it in every clone.
                FetchByDefault       = FetchByDefault,
+               PostProcessGetValue  = PostProcessGetValue,
                OriginalDatabaseDataType = OriginalDatabaseDataType,
                UserChangeable       = UserChangeable,
                LabelHeading         = LabelHeading,
