@@ -737,9 +737,12 @@ public sealed partial class JsonValueRef
 
         if (jsonElement is { } element)
         {
-            // The element is wrapped into a JsonValue so both System.Text.Json paths share one
-            // conversion through ValueAs.
-            return JsonValue.Create(element).ValueAs(owner, executionOptions, type);
+            // An object or array is deserialized into a new instance; a scalar is turned into a
+            // node so both System.Text.Json paths share one conversion through ValueAs, and a json
+            // null or undefined element gives null.
+            return element.ValueKind is JsonValueKind.Object or JsonValueKind.Array
+                ? element.Deserialize(type, JsonNodeExtensions.TolerantSerializerOptions)
+                : NodeOf(element).ValueAs(owner, executionOptions, type);
         }
 
         // A view over a node always has a non-null node, so no null check is needed here.
