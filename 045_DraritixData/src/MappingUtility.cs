@@ -598,8 +598,15 @@ public static class MappingUtility
     {
       foreach (var filter in targetFilterGroup.SimpleFilters)
       {
-        result.SimpleFilters.Add
-          (ConvertFilter(owner, executionOptions, filter, mapping, fieldCollection));
+        var convertedFilter =
+          ConvertFilter(owner, executionOptions, filter, mapping, fieldCollection);
+
+        // Filters whose field can't be mapped to a source column are left out of the source query;
+        // a filter without a field stays.
+        if (filter?.Field == null || mapping.ContainsKey(filter.Field.Name))
+        {
+          result.SimpleFilters.Add(convertedFilter);
+        }
       }
     }
 
@@ -648,7 +655,8 @@ public static class MappingUtility
       else
       {
         // A filter field without a mapping rule, including a constant column, is only logged at
-        // debug level. The clone is returned with its field left as it was.
+        // debug level. The clone is returned with its field left as it was, and the calling group
+        // leaves it out of the source query.
         DraritixTrace.WriteLine
         (
           owner
