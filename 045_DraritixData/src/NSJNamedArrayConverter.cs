@@ -58,6 +58,20 @@ namespace Draritix.Data
         /// <exception cref="DraritixSystemException">Missing key or unsupported token.</exception>
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
+            if (reader.TokenType == JsonToken.Null)
+            {
+                return null;
+            }
+
+            if (reader.TokenType != JsonToken.StartObject)
+            {
+                throw new DraritixSystemException(
+                    this.owner,
+                    this.executionOptions,
+                    "itgennnr005",
+                    $"Token type {reader.TokenType} is not supported.");
+            }
+
             // Capacity zero leaves sizing to the pool and the row's own growth.
             var namedArray = NamedArray.CreateWithPooling(this.owner, this.executionOptions, this.namedArrayPool, 0);
 
