@@ -115,7 +115,7 @@ namespace Draritix.Data
             // cache; with null sets every name is kept and none is read as a GUID.
             this.hasLimitation = true;
             this.guidPropertyNames = guidPropertyNames;
-            this.keepPropertyNames = keepPropertyNames;
+            this.keepPropertyNames = keepPropertyNames?.Count > 0 ? keepPropertyNames : null;
         }
 
         /// <summary>
