@@ -48,7 +48,7 @@ namespace Draritix.Data
         /// </summary>
         private TValue NullKeyValueOrDefault
         {
-            // Used where an absent null key may count as default(TValue), as in Contains.
+            // Used where reading the null key must not throw, as in Contains.
             get
             {
                 ValueTuple<TValue>? nullKeyValue = _nullKeyValue;
@@ -342,9 +342,13 @@ namespace Draritix.Data
         {
             if (item.Key is null)
             {
+                if (!_isNullKeySet)
+                {
+                    return false;
+                }
+
                 // When both the given value and the stored value are null, the pair counts as
-                // contained even if the null key was never set, because NullKeyValueOrDefault
-                // stands in default for a missing value.
+                // contained.
                 if (item.Value != null || NullKeyValueOrDefault != null)
                 {
                     return item.Value?.Equals(NullKeyValueOrDefault) == true;
