@@ -163,9 +163,8 @@ namespace Draritix.Data
         /// <returns>Clone, deep copy.</returns>
         public NullAcceptingTree<K, V> Clone(GlobalState owner, ExecutionOptions executionOptions)
         {
-            // The copy is built with the default comparer, so a tree created with a custom
-            // comparer is cloned into the default sort order.
-            NullAcceptingTree<K, V> result = new NullAcceptingTree<K, V>();
+            // The copy is built with this tree's comparer, so it keeps the same sort order.
+            NullAcceptingTree<K, V> result = new NullAcceptingTree<K, V>(sortedDictionary.Comparer);
 
             if (Value is ICloneable)
             {
@@ -188,11 +187,10 @@ namespace Draritix.Data
                     key = (K)((ICloneable)key).Clone();
                 }
 
-                // A child node is cloned only if it implements ICloneable; otherwise the same
-                // child instance is added, and its Parent and Key are moved onto the copy.
-                if (value is ICloneable)
+                // Each child node is cloned deeply, so the original child keeps its Parent and Key.
+                if (value != null)
                 {
-                    value = (NullAcceptingTree<K, V>)((ICloneable)value).Clone();
+                    value = value.Clone(owner, executionOptions);
                 }
 
                 result.Add(owner, executionOptions, key, value);

@@ -92,9 +92,9 @@ namespace Draritix.Data
 
         public Tree<K, V> Clone()
         {
-            // The copy uses the default comparer, and its own Key and Parent stay unset until it
+            // The copy uses this tree's comparer, and its own Key and Parent stay unset until it
             // is attached to a tree.
-            Tree<K, V> result = new Tree<K, V>();
+            Tree<K, V> result = new Tree<K, V>(dictionary.Comparer);
 
             if (this.Value is ICloneable)
             {
