@@ -152,7 +152,7 @@ public static partial class OAuthHelper
                 stream.Write(postData, 0, postData.Length);
             }
 
-            bool logNativeCalls = logNativeCallsToDisk && logNativeCallsToTrace;
+            bool logNativeCalls = logNativeCallsToDisk || logNativeCallsToTrace;
             string operationName = nameof(ExchangeOAuthRefreshTokenForAccessToken);
             Guid operationTraceId = Uuid7Utility.CreateNew();
             string? requestDataLogging = AnonymizeTokens(postDataString);

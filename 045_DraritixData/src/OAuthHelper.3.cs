@@ -152,7 +152,7 @@ namespace Draritix.Data
                     requestStream.Write(postBytes, 0, postBytes.Length);                    
                 }
 
-                var nativeCallsToLog = logNativeCallsToDisk && logNativeCallsToTrace;
+                var nativeCallsToLog = logNativeCallsToDisk || logNativeCallsToTrace;
                 var trackingCallName = $"{nameof(ExchangeOAuthRefreshTokenForAccessTokenGitHub)}";
                 var nativeCallId = Uuid7Utility.CreateNew();
 

@@ -229,11 +229,10 @@ public static partial class OAuthHelper
         stream.Write(bodyBytes, 0, bodyBytes.Length);
       }
 
-      // Disk logging of the native call needs both flags set; with only logNativeCallsToDisk true,
-      // nothing is passed to NativeCallLogger by this method. The non-short-circuit & gives the
-      // same result as && for two bools.
+      // The native call is logged when disk or trace logging is on; NativeCallLogger writes to
+      // each target whose flag is set.
       var nativeCallLogToDiskRequested  =    logNativeCallsToDisk
-                                           & logNativeCallsToTrace;
+                                           | logNativeCallsToTrace;
       var initiator = "ExchangeOAuthClientCredentialsForAccessTokenEncoded";
 
       // One identifier per call, shared by whichever log entry is written for it.

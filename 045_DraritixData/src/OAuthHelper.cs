@@ -106,9 +106,9 @@ namespace Draritix.Data{
           requestStream.Write(data, 0, data.Length);
         }
 
-        // Raw HTTP traffic is logged only when both disk and trace logging are on. With just one
-        // of the two flags set, nothing is logged here.
-        var both = logNativeCallsToDisk && logNativeCallsToTrace;
+        // Raw HTTP traffic is logged when disk or trace logging is on; NativeCallLogger writes to
+        // each target whose flag is set.
+        var either = logNativeCallsToDisk || logNativeCallsToTrace;
         var httpType = "ExchangeCodeForTokenGitHub";
         // A single identifier links all native call log entries for this one exchange.
         var nativeCallId = Uuid7Utility.CreateNew();
@@ -134,7 +134,7 @@ namespace Draritix.Data{
               HttpStatusCode? statusCode = null;
               var output = HttpHelper.GetUncompressedAnswer(owner, executionOptions, httpGetDecompressedWebResponse, 30000, out response, out responseDetails, out statusCode);
     
-              if (both) {
+              if (either) {
                 string activityName = httpType + "-" + "success";
                 HttpStatusCode? responseStatusCode = HttpHelper.GetHttpGetWebResponseStatusCode(owner, executionOptions, httpGetDecompressedWebResponse);
                 string requestHeaders = HttpHelper.GetHttpRequestHeadersUserFriendlyString(owner, executionOptions, request);
@@ -324,7 +324,7 @@ namespace Draritix.Data{
               output, 
               redirectUri, false);
 
-            if (!analysed && both) {
+            if (!analysed && either) {
               string resultInformation = null;
               // The message code of the built exception goes into the activity name, so the log
               // entry tells the failure kinds apart.
@@ -376,7 +376,7 @@ namespace Draritix.Data{
           }
 
         } catch (Exception e) {
-          if (both && !analysed) {
+          if (either && !analysed) {
             var stopped = DateTime.UtcNow;
             string resultInformation = null;
             var activityName = httpType + "-" + "exception1-" + e.GetMessageCode(owner, executionOptions, "itgenoah120");
