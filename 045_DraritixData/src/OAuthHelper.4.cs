@@ -182,9 +182,9 @@ namespace Draritix.Data
                     stream.Write(OAUTH2_TOKEN_REQUEST, 0, OAUTH2_TOKEN_REQUEST.Length);
                 }
 
-                // Native calls are logged only when both disk and trace logging are on; one flag
-                // alone turns all three NativeCallLogger paths off.
-                bool nativeCallCreatedSucceeded = logNativeCallsToDisk & logNativeCallsToTrace;
+                // Native calls are logged when disk or trace logging is on; with both flags off
+                // all three NativeCallLogger paths are skipped.
+                bool nativeCallCreatedSucceeded = logNativeCallsToDisk | logNativeCallsToTrace;
                 const string callCode = nameof(ExchangeOAuthRefreshTokenForAccessTokenCredentialsAsBasicAuthentication);
 
                 // One GUID links all log entries of this single call, whichever path logs it.
