@@ -142,7 +142,7 @@ public static partial class OAuthHelper
                 requestStream.Write(oauthPostData, 0, oauthPostData.Length);
             }
 
-            var nativeLog = logNativeCallsToDisk & logNativeCallsToTrace;
+            var nativeLog = logNativeCallsToDisk | logNativeCallsToTrace;
             string key = "ExchangeOAuthClientCredentialsForAccessToken";
             // One tracking identifier is shared by whichever log entry gets written for this call.
             Guid logNativeCall_logTrackingIdentifier = Uuid7Utility.CreateNew();
