@@ -430,6 +430,7 @@ namespace Draritix.Data
             LabelPlural                 = labelPlural;
             LabelSingular               = labelSingular;
             TechnicalDocumentation      = technicalDocumentation;
+            TableFunctionParameters     = tableFunctionParameterList;
 
             // The column collection is created after the TableName setter has run. At that point
             // _fields is still null, so the setter's recomputation does not reach any columns. The
