@@ -194,11 +194,11 @@ namespace Draritix.Data
             // name says that field is secret or personal; the name and the sign stay in place.
             result = Regex.Replace(
                 result,
-                "(?<key>[?&;]\\s*[A-Za-z_][A-Za-z0-9_.-]*)=(?<value>[^&#\\s]*)",
+                "(?<key>(?:^|[?&;\\s])\\s*[A-Za-z_][A-Za-z0-9_.-]*)=(?<value>[^&#\\s]*)",
                 delegate(Match match)
                 {
-                    return IsSecretName(match.Groups["key"].Value.TrimStart('?', '&', ';', ' '))
-                        || IsPersonalName(match.Groups["key"].Value.TrimStart('?', '&', ';', ' '))
+                    return IsSecretName(match.Groups["key"].Value.TrimStart('?', '&', ';', ' ', '\t', '\r', '\n'))
+                        || IsPersonalName(match.Groups["key"].Value.TrimStart('?', '&', ';', ' ', '\t', '\r', '\n'))
                             ? match.Groups["key"].Value + "=" + Describe(match.Groups["value"].Value, null)
                             : match.Value;
                 },
