@@ -124,7 +124,7 @@ public class PartitionStatistic
 
             // Each pass tests the lowest bit and then shifts, so the last iteration that saw a 1
             // is the highest set bit position.
-            for (var iteration = 1; iteration <= 32; iteration++)
+            for (var iteration = 1; iteration <= 64; iteration++)
             {
                 // Evaluate rightmost bit.
                 if ((positive & 1) == 1)
