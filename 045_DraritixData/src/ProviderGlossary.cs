@@ -98,10 +98,11 @@ public class ProviderGlossary
   /// </summary>
   [JsonProperty("terms")]
   [System.Text.Json.Serialization.JsonPropertyName("terms")]
+  [System.Text.Json.Serialization.JsonInclude]
   [JsonDocumentation(
     "The terms, in the order in which they are best read.",
     AvailableSince = "27.0")]
-  public List<ProviderGlossaryTerm> Terms { get; } = new List<ProviderGlossaryTerm>();
+  public List<ProviderGlossaryTerm> Terms { get; private set; } = new List<ProviderGlossaryTerm>();
 
   /// <summary>
   /// A driver that does not expose a glossary offers an empty one.
