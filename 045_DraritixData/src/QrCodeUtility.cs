@@ -56,8 +56,8 @@ public static class QrCodeUtility
     }
 
     // Currency and amount joined with no separator, e.g. "EUR" and 12.50 give "EUR12.50". The
-    // decimal is formatted with the current culture.
-    var amountCombined = $"{currencyCode}{amount}";
+    // decimal is formatted with the invariant culture.
+    var amountCombined = FormattableString.Invariant($"{currencyCode}{amount}");
 
     // The IBAN is the only required recipient field; it is checked before the length checks.
     if (String.IsNullOrEmpty(recipientIban))
