@@ -302,6 +302,9 @@ public class RateLimitInfo
         result.PreviousEstablishedUtc = PreviousEstablishedUtc;
 
         result.PreviousDailyLimitRemaining = PreviousDailyLimitRemaining;
+        result.PreviousHourlyLimitRemaining = PreviousHourlyLimitRemaining;
+        result.PreviousMinutelyLimitRemaining = PreviousMinutelyLimitRemaining;
+        result.PreviousSecondlyLimitRemaining = PreviousSecondlyLimitRemaining;
         result.FirstEstablishedUtc = FirstEstablishedUtc;
         result.FirstDailyLimitRemaining = FirstDailyLimitRemaining;
         result.FirstMinutelyLimitRemaining = FirstMinutelyLimitRemaining;
