@@ -47,9 +47,9 @@ public class SerializableCredentialsDataContainer: DataContainer
         , string databaseSegment
         , string serverUrl
         , string dataContainerAliasList
-    ) : this(owner, executionOptions)
+    ) : base(owner, executionOptions, true, order, null, null, Editability.ReadOnly, Editability.ReadOnly, null, null, null, null)
     {
-        // The order argument is not stored; it is left at the value the base constructor received.
+        // The order argument is passed on to the base constructor.
         DatabaseSegment = databaseSegment;
         ServerUrl = serverUrl;
         DataContainerList = dataContainerAliasList;
