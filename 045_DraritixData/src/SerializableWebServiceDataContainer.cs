@@ -31,10 +31,9 @@ public class SerializableWebServiceDataContainer : DataContainer
   private WebServiceCompressionType useCompression;
   private string testUrl;
   private int? maxTestDurationMs;
-  private int maxTestDurationMsXml;
   private bool testConnection;
   private string remoteConnectionName;
-  private bool allowConnectionStringRewrite;
+  private bool allowConnectionStringRewrite = true;
 
   /// <summary>
   ///   2020-10: Default constructor is required for serialisation XML
@@ -229,10 +228,10 @@ public class SerializableWebServiceDataContainer : DataContainer
   [EditorBrowsable(EditorBrowsableState.Never)]
   public int __MaxTestDurationMs
   {
-    // This backing field is separate from maxTestDurationMs, so a value read from the
-    // "testduration" attribute lands here and not in MaxTestDurationMs.
-    get => maxTestDurationMsXml;
-    set => maxTestDurationMsXml = value;
+    // This property reads and writes MaxTestDurationMs, so a value read from the
+    // "testduration" attribute lands in MaxTestDurationMs.
+    get => MaxTestDurationMs.GetValueOrDefault();
+    set => MaxTestDurationMs = value;
   }
 
   /// <summary>
@@ -277,8 +276,8 @@ public class SerializableWebServiceDataContainer : DataContainer
   [DefaultValue(true)]
   public bool AllowConnectionStringRewrite
   {
-    // DefaultValue(true) makes XmlSerializer omit the attribute when true, while the field itself
-    // starts as false, so a fresh instance still writes false explicitly.
+    // DefaultValue(true) makes XmlSerializer omit the attribute when true, and the field itself
+    // starts as true, so an omitted attribute reads back as true.
     get => allowConnectionStringRewrite;
     set => allowConnectionStringRewrite = value;
   }
@@ -291,9 +290,12 @@ public class SerializableWebServiceDataContainer : DataContainer
   /// <returns></returns>
   public override DataContainer Clone(GlobalState owner, ExecutionOptions executionOptions)
   {
-    // The two-argument constructor passes true and order 0 to the base; every copied value is set
-    // explicitly below.
-    var result = new SerializableWebServiceDataContainer(owner, executionOptions);
+    // The full constructor hands the logon and password modes, labels and hints to the base; the
+    // other copied values are also set explicitly below.
+    var result = new SerializableWebServiceDataContainer(owner, executionOptions, Order, Url, MessageEncoding,
+      UseCompression, TestUrl, TestDatabaseConnection, MaxTestDurationMs, RemoteFullDatabaseName,
+      AllowConnectionStringRewrite, Alias, Comment, UserLogonCodeMode, PasswordMode, UserLogonCodeLabel,
+      UserLogonCodeHint, PasswordLabel, PasswordHint);
 
     // Web-service specific values first, then the base-class values; Order and
     // AllowConnectionStringRewrite are assigned twice with the same source, so the result matches
