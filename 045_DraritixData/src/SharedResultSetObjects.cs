@@ -580,7 +580,7 @@ public class SharedResultSetObjects
       return;
     }
     
-    // Multiple readers serialize writes here. Lookups elsewhere do not take this lock.
+    // Multiple readers serialize writes here. Lookups in GetCompressedNamedArray do not take this lock.
     lock (_stringMd5LockObject)
     {
       StringMd5ToStringDictionary[key] = key;
@@ -710,9 +710,12 @@ public class SharedResultSetObjects
       }
       else
       {
-        // Multi-reader lookup without the lock. The add happens later under the lock, so two
+        // Multi-reader lookup under the lock. The add happens later in a separate lock, so two
         // threads may both count the same string as new.
-        found = StringMd5ToStringDictionary.TryGetValue(valAsString, out existing);
+        lock (_stringMd5LockObject)
+        {
+          found = StringMd5ToStringDictionary.TryGetValue(valAsString, out existing);
+        }
       }
 
       if (found && existing != null)
@@ -877,36 +880,37 @@ public class SharedResultSetObjects
     bool            found;
     byte[]?         value;
     string          md5AsHex;
+    HashSet<byte[]>? hashSet;
 
     lock (_byteArrayMd5LockObject)
     {
       // The lock serializes use of the shared MD5 instance. BitConverter gives an upper-case,
       // dash-separated hex string used as the key.
       md5AsHex = BitConverter.ToString(MD5.ComputeHash(valAsBytes));
-    }
 
-    // Several distinct arrays may share one hash, so the bucket holds a set and contents are
-    // compared byte by byte.
-    if (ByteArrayMd5ToFieldNameDictionary.TryGetValue(md5AsHex, out var hashSet))
-    {
-      found   = false;
-      value   = null;
-
-      foreach (var hashSetMember in hashSet)
+      // Several distinct arrays may share one hash, so the bucket holds a set and contents are
+      // compared byte by byte.
+      if (ByteArrayMd5ToFieldNameDictionary.TryGetValue(md5AsHex, out hashSet))
       {
-        // HashSet<byte[]> compares references only, so content equality must be checked
-        // explicitly.
-        if (hashSetMember.AsSpan().SequenceEqual(valAsBytes.AsSpan()))
+        found   = false;
+        value   = null;
+
+        foreach (var hashSetMember in hashSet)
         {
-          value   = hashSetMember;
-          found   = true;
+          // HashSet<byte[]> compares references only, so content equality must be checked
+          // explicitly.
+          if (hashSetMember.AsSpan().SequenceEqual(valAsBytes.AsSpan()))
+          {
+            value   = hashSetMember;
+            found   = true;
+          }
         }
       }
-    }
-    else
-    {
-      found   = false;
-      value   = null;
+      else
+      {
+        found   = false;
+        value   = null;
+      }
     }
 
     if (found)
@@ -967,18 +971,21 @@ public class SharedResultSetObjects
         DraritixTrace.WriteLine(owner, executionOptions, $"Add very large blob of {valByteArray_L_length:N0} bytes to shared result set #{ObjectId:N0} at MD5 '{md5AsHex}'.", "itgensrt008", LoggingLevel.Debug, null, Name, null, ( long ) valByteArray_L_length);
       }
 
-      // New byte array
-      if (hashSet == null)
+      lock (_byteArrayMd5LockObject)
       {
-        // Assumption hashes identical unlikely collision.
-        var hashSet2 = new HashSet<byte[]> { valAsBytes };
-        // First array with this hash starts a new bucket.
-        ByteArrayMd5ToFieldNameDictionary.AddSafe(owner, executionOptions, md5AsHex, hashSet2);
-      }
-      else
-      {
-        // Assumption hashes identical unlikely collision.
-        hashSet.Add(valAsBytes);
+        // New byte array
+        if (!ByteArrayMd5ToFieldNameDictionary.TryGetValue(md5AsHex, out hashSet))
+        {
+          // Assumption hashes identical unlikely collision.
+          var hashSet2 = new HashSet<byte[]> { valAsBytes };
+          // First array with this hash starts a new bucket.
+          ByteArrayMd5ToFieldNameDictionary.AddSafe(owner, executionOptions, md5AsHex, hashSet2);
+        }
+        else
+        {
+          // Assumption hashes identical unlikely collision.
+          hashSet.Add(valAsBytes);
+        }
       }
     }
   }
@@ -1352,6 +1359,13 @@ public class SharedResultSetObjects
         // The key is stored under its canonical instance, so equal field names across rows
         // reference one string.
         outArray[existing] = resLoc;
+      }
+    }
+    else
+    {
+      foreach (var entry in namedArray)
+      {
+        outArray[entry.Key] = entry.Value;
       }
     }
 
