@@ -208,7 +208,7 @@ public class SlotbasedRateLimit
     [MemberNotNull(nameof(SlotStartMomentsUtc))]
     public void Resize(GlobalState owner, ExecutionOptions executionOptions, long? numberOfSlotsInPeriod, long? numberOfSlotsInPeriodSpecification, double durationPeriodMs, double durationPeriodSpecificationMs)
     {
-        lock (this)
+        lock (_lock)
         {
             DurationPeriodMs = durationPeriodMs;
             DurationPeriodSpecificationMs = durationPeriodSpecificationMs;
@@ -220,7 +220,7 @@ public class SlotbasedRateLimit
     [MemberNotNull(nameof(SlotStartMomentsUtc))]
     public void Resize(GlobalState owner, ExecutionOptions executionOptions, long? numberOfSlotsInPeriod, long? numberOfSlotsInPeriodSpecification)
     {
-        lock (this)
+        lock (_lock)
         {
             NumberOfSlotsInPeriod = numberOfSlotsInPeriod;
             NumberOfSlotsInPeriodSpecification = numberOfSlotsInPeriodSpecification;
