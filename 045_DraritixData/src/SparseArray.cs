@@ -1632,7 +1632,7 @@ public sealed class SparseArray : ISparseArray, IResettable
     public override long GetEstimateSizeBytes(GlobalState owner, ExecutionOptions executionOptions)
     {
         // The estimate is cached once computed. Nothing shown resets the cache when values change,
-        // except that a freshly built instance starts as not estimated.
+        // except that a freshly built or cleared instance starts as not estimated.
         if (lastEstimatedSize != NOT_ESTIMATED)
         {
             return lastEstimatedSize;
@@ -1708,12 +1708,12 @@ public sealed class SparseArray : ISparseArray, IResettable
     /// <inheritdoc />
     public override ISparseArray Clone(GlobalState owner, ExecutionOptions executionOptions)
     {
-        // The clone shares the same storage object and is marked read-only. The first write to the
-        // clone copies the storage, so the original's values stay unaffected.
+        // The clone gets its own copy of the storage and is marked read-only, so writes to either
+        // instance leave the other unaffected.
         return new SparseArray(
             owner,
             executionOptions,
-            Storage,
+            Storage?.Clone(owner, executionOptions),
             Length,
             true,
             IsCompressed);
@@ -1994,8 +1994,10 @@ public sealed class SparseArray : ISparseArray, IResettable
     public override void Clear()
     {
         // Clear keeps the storage object for pooled reuse, but resets the length, the compressed
-        // and read-only flags, and the text-clean mark.
+        // and read-only flags, the text-clean mark, and the cached hash code and size estimate.
         this.Storage?.Clear();
+        needRecalculationOfHashCode = true;
+        lastEstimatedSize = NOT_ESTIMATED;
         LastPositionSet = -1;
         isCompressed = false;
         isReadOnly = false;
