@@ -505,9 +505,9 @@ public sealed class SqlColumnDefinitionCollection : IColumnDefinitionCollection
 
     public void Clear()
     {
-        // A new list replaces the old one. The cached Fields wrapper still points at the old list,
-        // so it goes stale after Clear.
+        // A new list replaces the old one, and the cached Fields wrapper is rebuilt over it.
         clear(0);
+        fieldsReadOnly = fields.AsReadOnly();
     }
 
     private static ExecutionOptions eoContainsOrDefault => ExecutionOptions.GetDefaultExecutionOptionsWithoutWaiting(globalStateContains, ref eoContains, "ExecutionOptionsContains");
