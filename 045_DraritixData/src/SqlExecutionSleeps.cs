@@ -16,8 +16,8 @@ namespace Draritix.Data;
 public sealed class SqlExecutionSleeps : ICollection<SqlExecutionSleep>
 {
   /// <summary>
-  /// Every access to this list should hold _sync. Add(sleep), AddRange, the enumerable constructor
-  /// and ToString do not take the lock, so they are not synchronized against the locked members.
+  /// Every access to this list should hold _sync. Only the enumerable constructor does not take the
+  /// lock, as no other thread can reach the instance before construction completes.
   /// </summary>
   private readonly List<SqlExecutionSleep> _sleeps = new();
   private readonly object _sync = new object();
@@ -53,7 +53,10 @@ public sealed class SqlExecutionSleeps : ICollection<SqlExecutionSleep>
   /// <param name="sleep">Sleep to add.</param>
   public void Add(SqlExecutionSleep sleep)
   {
-    _sleeps.Add(sleep);
+    lock (_sync)
+    {
+      _sleeps.Add(sleep);
+    }
   }
 
   /// <summary>
@@ -62,7 +65,10 @@ public sealed class SqlExecutionSleeps : ICollection<SqlExecutionSleep>
   /// <param name="sleeps">Sleeps to add.</param>
   public void AddRange(IEnumerable<SqlExecutionSleep> sleeps)
   {
-    _sleeps.AddRange(sleeps);
+    lock (_sync)
+    {
+      _sleeps.AddRange(sleeps);
+    }
   }
 
   /// <summary>
@@ -253,20 +259,23 @@ public sealed class SqlExecutionSleeps : ICollection<SqlExecutionSleep>
     // An empty collection prints "none". Otherwise it prints the count and the summed durations,
     // for example two sleeps of 100 and 250 ms against an expected 100 and 200 give "2: actual 350
     // ms, expected 300 ms."
-    if (_sleeps.Count == 0)
+    lock (_sync)
     {
-      return "none";
-    }
-    
-    var result = new StringBuilder(128);
-    result.Append(_sleeps.Count);
-    result.Append(": actual ");
-    // A long sum throws OverflowException if the combined durations exceed long.MaxValue.
-    result.Append(_sleeps.Select(b => b.ActualDurationMs).Sum());
-    result.Append(" ms, expected ");
-    result.Append(_sleeps.Select(b => b.ExpectedDurationMs).Sum());
-    result.Append(" ms.");
+      if (_sleeps.Count == 0)
+      {
+        return "none";
+      }
+      
+      var result = new StringBuilder(128);
+      result.Append(_sleeps.Count);
+      result.Append(": actual ");
+      // A long sum throws OverflowException if the combined durations exceed long.MaxValue.
+      result.Append(_sleeps.Select(b => b.ActualDurationMs).Sum());
+      result.Append(" ms, expected ");
+      result.Append(_sleeps.Select(b => b.ExpectedDurationMs).Sum());
+      result.Append(" ms.");
 
-    return result.ToString();
+      return result.ToString();
+    }
   }
 }
