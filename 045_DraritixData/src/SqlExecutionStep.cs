@@ -668,8 +668,8 @@ public class SqlExecutionStep
 
     /// <summary>
     /// This makes a deep copy of the subtree, with children, sleeps and session I/Os cloned
-    /// recursively. The constructor registers the copy in the original Parent's children and
-    /// assigns it a new id.
+    /// recursively. The copy keeps the original Parent reference without being registered in
+    /// its children, and is assigned a new id.
     /// </summary>
     public SqlExecutionStep Clone(
         GlobalState owner,
@@ -678,7 +678,7 @@ public class SqlExecutionStep
         var result = new SqlExecutionStep(
             owner,
             executionOptions,
-            Parent,
+            None,
             Description,
             Parameters,
             Alias,
@@ -691,6 +691,7 @@ public class SqlExecutionStep
             BytesIn,
             BytesOut)
         {
+            Parent = Parent,
             Depth = Depth,
             DurationCpuMs = DurationCpuMs,
             DurationIoMs = DurationIoMs,
@@ -706,10 +707,15 @@ public class SqlExecutionStep
             TaskId = TaskId
         };
         
-        // Each cloned child is built with the original child's Parent. It therefore attaches
-        // itself to the original step and gets a Parent that points there, while also being added
-        // to result.Children here.
-        result.Children.AddRange(Children.Select(g=>g.Clone(owner, executionOptions)));
+        // Each cloned child is re-pointed at the copy and added to result.Children here, leaving
+        // the original step's children untouched.
+        result.Children.AddRange(Children.Select(g=>
+        {
+            var childClone = g.Clone(owner, executionOptions);
+            childClone.Parent = result;
+            childClone.ParentId = result.Id;
+            return childClone;
+        }).ToList());
         result.Sleeps.AddRange(Sleeps.Select(g=>g.Clone(owner, executionOptions)));
         result.LoggedSessionGalvoDor.AddRange(LoggedSessionGalvoDor.Select(g=>g.Clone(owner, executionOptions)));
 
