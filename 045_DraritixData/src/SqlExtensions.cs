@@ -49,7 +49,7 @@ public static class SqlExtensions
     public static string EscapeSymbolName(this string name, GlobalState owner, ExecutionOptions executionOptions)
     {
         // Escape with blackets [] when Transact-SQL quoted entity.
-        return name.IndexOfAny(SymbolNameEscapeTargetCharacters) >= 0 ? $"[{name}]" : name;
+        return name.IndexOfAny(SymbolNameEscapeTargetCharacters) >= 0 ? $"[{name.Replace("]", "]]")}]" : name;
     }
 
     /// <summary>
