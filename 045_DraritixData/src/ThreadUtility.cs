@@ -105,9 +105,9 @@ public static class ThreadUtility
     /// </summary>
     public static Task<double> PauseKeepingOwnThread(GlobalState owner, ExecutionOptions? executionOptions, SqlExecutionStep? sqlExecutionStep, TimeSpan delay, CancellationToken? cancellationToken = null, string? messageCodeOrigin = null, string? descriptionOrigin = null, string? partitionCode = null, string? tableName = null, int consecutiveSleeps = 0)
     {
-        // On a thread-pool thread this uses an ordinary async delay; the blocking sleep below
-        // keeps the current thread and is used only for other threads.
-        if (Thread.CurrentThread.IsThreadPoolThread)
+        // On a thread-pool thread without a debugger this uses an ordinary async delay; the blocking
+        // sleep below keeps the current thread and is used for other threads and while debugging.
+        if (Thread.CurrentThread.IsThreadPoolThread && !System.Diagnostics.Debugger.IsAttached)
         {
             if (cancellationToken != null)
             {
