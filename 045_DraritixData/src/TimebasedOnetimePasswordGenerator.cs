@@ -133,8 +133,10 @@ public static class TimebasedOnetimePasswordGenerator
 
     var hashAlgorithm = ToHashAlgoritm(owner, executionOptions, algorithm, sharedSecret);
 
-    // Loop from moment now back until one TOTP-refresh-slot before expiry.
-    while (timeStamp > refreshIntervalOneTimePasswordSeconds)
+    // Loop from moment now back over the current slot and at most ten previous slots, the most
+    // that verification accepts.
+    var slotsToSearch = 11;
+    while (timeStamp > refreshIntervalOneTimePasswordSeconds && slotsToSearch-- > 0)
     {
       var generated = GetOneTimePasswordForTimestamp(
         timeStamp,
@@ -176,9 +178,8 @@ public static class TimebasedOnetimePasswordGenerator
     {
       case null:
       case "SHA1":
-        // Twenty characters is not in the permitted lengths of 16, 32 and 64, so a SHA1 secret
-        // made here fails Clean when it is used.
-        length = 20;
+        // Thirty-two characters carry 160 bits, the key size of SHA1.
+        length = MediumSecretLength;
         break;
 
       case "SHA256":
@@ -223,18 +224,8 @@ public static class TimebasedOnetimePasswordGenerator
     , int nextSlotsToTest = 0 // Do not allow future slots
     )
   {
-    // Verification runs without the lock; only a failed attempt takes the per-secret lock and is
-    // counted against the rate limit, so valid codes are not slowed.
-    var result = VerifyPassword(
-      owner, executionOptions, sqlExecutionStep,
-      sharedSecretBase32, password, intervalSeconds, digits, startOfEpoch, algorithm,
-      previousSlotsToTest, nextSlotsToTest
-    );
-
-    if (result)
-    {
-      return result;
-    }
+    // Verification runs under the per-secret lock; only a failed attempt is counted against the
+    // rate limit.
 
     // Lock per default on this shared secret.
 
@@ -249,7 +240,7 @@ public static class TimebasedOnetimePasswordGenerator
 
     var cancellationToken = executionOptions.CancellationToken;
 
-    // Waits at most 15 seconds for other failed attempts on the same secret; on timeout the caller
+    // Waits at most 15 seconds for other attempts on the same secret; on timeout the caller
     // gets a validation error rather than a result.
     if (!lck.Wait(owner, executionOptions, 15000, cancellationToken, "itgentor012"))
     {
@@ -263,6 +254,17 @@ public static class TimebasedOnetimePasswordGenerator
 
     try
     {
+      var result = VerifyPassword(
+        owner, executionOptions, sqlExecutionStep,
+        sharedSecretBase32, password, intervalSeconds, digits, startOfEpoch, algorithm,
+        previousSlotsToTest, nextSlotsToTest
+      );
+
+      if (result)
+      {
+        return result;
+      }
+
       // One brute-force state per raw secret, created on first failure with a bucket of ten
       // one-minute slots.
       var bruteForce2Secret =
@@ -386,7 +388,8 @@ public static class TimebasedOnetimePasswordGenerator
 
       var refreshIntervalOneTimePasswordSeconds = (ulong) intervalSeconds;
 
-      var unixTimestamp = DataUtility.ConvertToUnixEpoch(owner, executionOptions, utcNow);
+      var localStartOfEpoch = startOfEpoch ?? _unixEpoch;
+      var unixTimestamp = (long?) utcNow.Subtract(localStartOfEpoch).TotalSeconds;
       var actualPassword = GetOneTimePasswordForTimestamp((ulong) unixTimestamp!, refreshIntervalOneTimePasswordSeconds, digits, hashAlgorithm);
 
       // First, we check the actual/current time to generate a token
@@ -426,7 +429,7 @@ public static class TimebasedOnetimePasswordGenerator
 
         // Slots shift the corrected current time by whole intervals; slot -1 with 30 seconds
         // checks the code of the previous interval.
-        unixTimestamp = DataUtility.ConvertToUnixEpoch(owner, executionOptions, utcNow.AddSeconds(slot * intervalSeconds));
+        unixTimestamp = (long?) utcNow.AddSeconds(slot * intervalSeconds).Subtract(localStartOfEpoch).TotalSeconds;
         actualPassword = GetOneTimePasswordForTimestamp((ulong) unixTimestamp!, refreshIntervalOneTimePasswordSeconds, digits, hashAlgorithm);
 
         if (passWord == actualPassword)
