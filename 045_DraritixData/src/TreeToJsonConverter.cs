@@ -91,7 +91,7 @@ public class TreeToJsonConverter : JsonConverter
           return;
         }
 
-        if (localValue is List<object>)
+        if (localValue is IEnumerable and not string)
         {
           serializer.Serialize(writer, localValue);
           return;
