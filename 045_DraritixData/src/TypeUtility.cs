@@ -133,7 +133,7 @@ namespace Draritix.Data
 
                                 AssemblyInfo.InfoToTrace(owner, executionOptions, r);
 
-                                return r.GetType(fullTypeName);
+                                return r.GetType(fullTypeName, failOnError);
                             }
                             catch (Exception)
                             {
