@@ -63,7 +63,7 @@ public class XmlDatabaseColumnDefinition
       return xmlNameTarget;
     }
 
-    var newPath = xmlNameTarget[(pos + 1)..];
+    var newPath = (xmlNameTarget[0] == '@' ? "@" : "") + xmlNameTarget[(pos + 1)..];
     return newPath;
   }
 
