@@ -463,7 +463,7 @@ namespace Draritix.Data
                 string fieldList = match.Groups[3].Value;
                 if (!string.IsNullOrEmpty(fieldList))
                 {
-                    fields = fieldList.Split(",".ToCharArray());
+                    fields = fieldList.Split(",".ToCharArray()).Select(f => f.Trim()).ToArray();
                     if (fields != null && fields.Length == 1)
                     {
                         // A lone "*" means all fields and is turned into null. GetData treats null
@@ -1296,7 +1296,7 @@ namespace Draritix.Data
                             Func<FieldDefinition, bool> parser = delegate(FieldDefinition x)
                             {
                                 // Requested fields are matched to schema names regardless of case.
-                                // The text between commas is compared as split from the SQL.
+                                // The text between commas is compared with surrounding whitespace trimmed.
                                 return string.Equals(x.Name, field, StringComparison.OrdinalIgnoreCase);
                             };
 
