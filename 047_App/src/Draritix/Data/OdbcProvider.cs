@@ -145,10 +145,10 @@ namespace Draritix.Data
                         stringBuilder.Append("?");
                         command.Parameters.Add(CreateParameter(command, "?", foundParameter.Value));
 
-                        // This skips the key, and the shared increment below covers the two
-                        // braces. For example, "{id}" at 5 moves l to 5+2+1 = 8, just past the
-                        // closing brace.
-                        l += foundParameter.Key.Length;
+                        // This skips the key and the opening brace, and the shared increment below
+                        // covers the closing brace. For example, "{id}" at 5 moves l to 5+2+1+1 = 9,
+                        // just past the closing brace.
+                        l += foundParameter.Key.Length + 1;
                     }
                     else
                     {
