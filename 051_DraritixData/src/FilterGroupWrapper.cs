@@ -29,8 +29,8 @@ namespace Draritix.Data
         public LogicalOperator LogicalOperator { get; set; }
 
         /// <summary>
-        /// LogicalOperator is not copied back here, so the rebuilt group keeps FilterGroup's
-        /// default operator.
+        /// LogicalOperator is copied back here, so the rebuilt group keeps the wrapped group's
+        /// operator.
         /// </summary>
         public FilterGroup ToFilterGroup(EntityFieldCollection entityFields)
         {
@@ -38,6 +38,8 @@ namespace Draritix.Data
 
             foreach (var item in this.Filters)
                 filterGroup.Filters.Add(item.ToFilter(entityFields));
+
+            filterGroup.LogicalOperator = this.LogicalOperator;
 
             return filterGroup;
         }
