@@ -486,10 +486,10 @@ namespace Draritix.Deploy
         public string DlvrItApiKey { get; set; } = "<dlvrit-api-key>";
         
         /// <summary>
-        /// Newtonsoft.Json adds file entries to this existing list by default, so the placeholder
-        /// identifiers stay in the list unless object creation is set to replace it.
+        /// Object creation is set to replace, so entries from the file replace the placeholder
+        /// identifiers instead of being added to them.
         /// </summary>
-        [JsonProperty("dlvrItPublishAccountIds")]
+        [JsonProperty("dlvrItPublishAccountIds", ObjectCreationHandling = ObjectCreationHandling.Replace)]
         public List<string> DlvrItPublishAccountIds { get; set; } = new List<string>
         {
             "<dlvrit-account-id-1>",
@@ -529,14 +529,13 @@ namespace Draritix.Deploy
         private static DeploymentConfiguration current;
 
         /// <summary>
-        /// Ignoring default values means a JSON value equal to the CLR default, such as false for a
-        /// bool, is skipped on reading, so properties whose initializer is true keep true even when
-        /// the file says false.
+        /// Including default values means a JSON value equal to the CLR default, such as false for a
+        /// bool, is applied on reading, so the file can turn off properties whose initializer is true.
         /// </summary>
         private static JsonSerializerSettings defaultJsonSerializerSettings = new JsonSerializerSettings
         {
             NullValueHandling    = NullValueHandling.Ignore,
-            DefaultValueHandling = DefaultValueHandling.Ignore,
+            DefaultValueHandling = DefaultValueHandling.Include,
             DateFormatHandling   = DateFormatHandling.IsoDateFormat,
             Formatting           = Newtonsoft.Json.Formatting.None
         };
