@@ -144,9 +144,9 @@ namespace Draritix.Deploy
                                     // LoaderExceptions can contain null entries, hence the filter.
                                     foreach (var loaderException in rtlException.LoaderExceptions.Where(x => x != null))
                                     {
-                                        // Only loader exceptions mentioning AWSSDK.Core are
-                                        // collected; all others are neither counted nor logged.
-                                        if (loaderException!.Message.Contains("AWSSDK.Core"))
+                                        // Every non-null loader exception is collected, counted and
+                                        // described.
+                                        if (loaderException != null)
                                         {
                                             loaderExceptionCount++;
 
@@ -162,7 +162,7 @@ namespace Draritix.Deploy
                                         }
                                     }
 
-                                    // With no AWSSDK.Core loader exception the result counts as
+                                    // With no loader exception the result counts as
                                     // non-critical, and only the generic message is logged.
                                     noCriticalErrorOccurred = noInterestingLoaderException;
 
@@ -170,9 +170,8 @@ namespace Draritix.Deploy
                                     {
                                         var loaderMessage = loaderSb.ToString();
 
-                                        // Any collected entry mentions AWSSDK.Core, so the message
-                                        // always contains it once one is collected; the first
-                                        // branch is then not reached.
+                                        // Loader problems not mentioning AWSSDK.Core are logged;
+                                        // those mentioning it can be ignored.
                                         if (!loaderMessage.Contains("AWSSDK.Core"))
                                         {
                                             LogUtility.LogLine(sessionStateStatic, $"Reflection loader problems: " + loaderMessage, "itgenmsj292");
@@ -327,9 +326,8 @@ namespace Draritix.Deploy
                 LogUtility.LogLine(sessionStateStatic, "Stack trace of exception:", "itgenmsi512");
                 try
                 {
-                    // Environment.StackTrace gives the handler's own stack, not the stack stored
-                    // in the exception.
-                    var st = Environment.StackTrace;
+                    // The stack stored in the exception, not the handler's own stack.
+                    var st = exception.StackTrace;
 
                     if (!String.IsNullOrEmpty(st))
                     {
