@@ -64,7 +64,7 @@ internal class AssemblyInfoUtility
 
         // A non-numeric build label throws here, outside the try block, so it is not wrapped in a
         // DeployException. An empty label counts as 0, giving build 1.
-        var buildNumber = 1 + Convert.ToInt32(sv.Build);
+        var buildNumber = 1 + Convert.ToInt32(string.IsNullOrEmpty(sv.Build) ? "0" : sv.Build);
         SemVersion nsv = sv.Change(build: $"{buildNumber}");
 
         var newVersionString = nsv.ToString();
