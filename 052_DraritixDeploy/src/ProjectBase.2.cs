@@ -651,14 +651,14 @@ namespace Draritix.Deploy
                     "Installed OR (NETFRAMEWORK45 AND NETFRAMEWORK45 >= \"#528040\")",
                     Product.ProductNameWithoutMarks + " requires Microsoft .NET Framework 4.8 or greater to be installed. Please install a supported Microsoft .NET Framework version, such as from https://support.microsoft.com/nl-nl/topic/microsoft-net-framework-4-8-offline-installatieprogramma-voor-windows-9d23f658-3b97-68ab-d013-aa3c3e7495e0."));
 
-            // Missing means 1000 MB. Unlike the other checks this one has no Installed clause, so
-            // it also applies on repair and uninstall.
+            // Missing means 1000 MB. Like the other checks this one has an Installed clause, so
+            // it does not apply on repair and uninstall.
             int physicalMemoryMinimumMb =
                 Product.MinimumPhysicalMemoryMb ?? 1000;
 
             result.Add(
                 new LaunchCondition(
-                    $"PhysicalMemory >= {physicalMemoryMinimumMb}"
+                    $"Installed OR PhysicalMemory >= {physicalMemoryMinimumMb}"
                   , $"{Product.ProductNameWithoutMarks} requires at least {physicalMemoryMinimumMb:N0} MB of physical memory. Please configure more physical memory for use by applications."));
 
             // Zero means VersionNT 601 by default. The message text does not depend on this
