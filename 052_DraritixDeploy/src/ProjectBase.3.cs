@@ -25,7 +25,7 @@ namespace Draritix.Deploy
         /// <param name="sessionState"></param>
         private void CreateNuGetPackage(SessionState sessionState)
         {
-            string nupkgFileFullName = Product.NuGetNupkgFileName;
+            string nupkgFileFullName = Path.Combine(Product.NuGetNupkgTargetFolder, Product.NuGetNupkgFileName);
 
             if (File.Exists(nupkgFileFullName))
             {
@@ -90,10 +90,11 @@ namespace Draritix.Deploy
 
             var p = System.Diagnostics.Process.Start(processStartInfo);
 
-            // Both streams are redirected. stdout is read to the end before stderr, so a child
-            // that fills the stderr pipe while stdout is still open can block both processes.
+            // Both streams are redirected. stderr is read asynchronously while stdout is read to
+            // the end, so neither pipe can fill up and block both processes.
+            var stderrTask = p.StandardError.ReadToEndAsync();
             var stdout = p.StandardOutput.ReadToEnd();
-            var stderr = p.StandardError.ReadToEnd();
+            var stderr = stderrTask.Result;
             // The return value of WaitForExit is ignored. If the 30 second timeout expires,
             // reading ExitCode on a process that is still running throws
             // InvalidOperationException.
@@ -237,8 +238,9 @@ namespace Draritix.Deploy
 
                 var p2 = System.Diagnostics.Process.Start(processStartInfo2);
 
+                var stderr2Task = p2.StandardError.ReadToEndAsync();
                 var stdout2 = p2.StandardOutput.ReadToEnd();
-                var stderr2 = p2.StandardError.ReadToEnd();
+                var stderr2 = stderr2Task.Result;
                 p2.WaitForExit(30000);
                 LogUtility.LogLine(sessionState, $"Nuget sign ended with exit code {p2.ExitCode:N0}.", "itgenmsj661");
 
@@ -398,8 +400,9 @@ namespace Draritix.Deploy
 
             var p = System.Diagnostics.Process.Start(processStartInfo);
 
+            var stderrTask = p.StandardError.ReadToEndAsync();
             var stdout = p.StandardOutput.ReadToEnd();
-            var stderr = p.StandardError.ReadToEnd();
+            var stderr = stderrTask.Result;
             p.WaitForExit(30000);
 
             LogUtility.LogLine(sessionState, $"Choco push ended with exit code {p.ExitCode:N0}.", "itgenmsi624");
