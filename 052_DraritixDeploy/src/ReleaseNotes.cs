@@ -424,8 +424,8 @@ namespace Draritix.Deploy
             }
 
             // The format string carries one placeholder, {3}, inside two attributes. The second
-            // argument is the literal text "{releaseNote.BuildNumber}", not an interpolated value.
-            sb.AppendFormat("<a href=\"{0}/{1}\"><h{2} class=\"releasenotesbuildheading\" data-transaction-name=\"Build {3}\" insp-label=\"Build {3}\">", buildSpecificHyperlink, SecurityElement.Escape("{releaseNote.BuildNumber}"), 2, HttpUtility.HtmlAttributeEncode(releaseNote.VersionLabel));
+            // argument is the build's version label, as used by the RSS build links.
+            sb.AppendFormat("<a href=\"{0}/{1}\"><h{2} class=\"releasenotesbuildheading\" data-transaction-name=\"Build {3}\" insp-label=\"Build {3}\">", buildSpecificHyperlink, SecurityElement.Escape(releaseNote.VersionLabel ?? ""), 2, HttpUtility.HtmlAttributeEncode(releaseNote.VersionLabel));
             sb.AppendFormat("Build {0}", SecurityElement.Escape(releaseNote.VersionLabel ?? ""));
             // The heading level is passed as 2 to the format above but closed here with a literal
             // h2, so the two must be changed together.
