@@ -42,13 +42,13 @@ namespace Draritix.Deploy.Specification
         public static readonly List<string> AllLanguageCodes = new List<string>() { "en-US", "nl-NL", "de-DE", "fr-FR", "cs-CZ", "da-DK", "es-ES", "it-IT", "nb-NO", "pl-PL", "ar-OM", "fi-FI", "ja-JP", "ko-KR", "pt-PT", "sv-SE" };
 
         /// <summary>
-        /// Null and default values are left out of the saved JSON, so a property at its default is
-        /// not written and reads back through its initializer.
+        /// Null values are left out of the saved JSON, so a null property is not written and
+        /// reads back through its initializer.
         /// </summary>
         private static JsonSerializerSettings jsonSerializerSettings = new JsonSerializerSettings()
         {
             NullValueHandling = NullValueHandling.Ignore,
-            DefaultValueHandling = DefaultValueHandling.Ignore,
+            DefaultValueHandling = DefaultValueHandling.Include,
             DateFormatHandling = DateFormatHandling.IsoDateFormat,
             Formatting = Newtonsoft.Json.Formatting.None
         };
@@ -1732,8 +1732,8 @@ namespace Draritix.Deploy.Specification
         /// Language codes to be supported by the MSI, for example "en-US".
         /// </summary>
         [NotNull]
-        [JsonProperty("languageCodes")]
-        public List<string> MsiLanguageCodes { get; set; } = DefaultLanguageCodes;
+        [JsonProperty("languageCodes", ObjectCreationHandling = ObjectCreationHandling.Replace)]
+        public List<string> MsiLanguageCodes { get; set; } = new List<string>(DefaultLanguageCodes);
 
         /// <summary>
         /// When code signing files after dotBlur obfuscation, sign the files in parallel tasks.
