@@ -193,10 +193,9 @@ namespace Draritix.Deploy.VisualStudio2017
     }
 
     /// <summary>
-    /// Only the child element is bound to the MSBuild 2003 namespace; the other members use no
-    /// namespace.
+    /// The child element uses no namespace, like the other members.
     /// </summary>
-    [System.Xml.Serialization.XmlElementAttribute(ElementName = "Version", Namespace = "http://schemas.microsoft.com/developer/msbuild/2003")]
+    [System.Xml.Serialization.XmlElementAttribute(ElementName = "Version")]
     public string VersionElement
     {
       get
