@@ -665,6 +665,16 @@ namespace Draritix.Deploy.CA
                     : "Normal User";
         }
 
+        private static int CompareProductVersions(string left, string right)
+        {
+            if (Version.TryParse(left, out var leftVersion) && Version.TryParse(right, out var rightVersion))
+            {
+                return leftVersion.CompareTo(rightVersion);
+            }
+
+            return string.Compare(left, right);
+        }
+
         /// <summary>
         /// Builds "Software\&lt;COMPANYNAME&gt;\&lt;PRODUCTNAMEWITHOUTMARKS&gt;". Both properties
         /// must be non-empty, otherwise the key would fall directly under Software.
@@ -1036,7 +1046,7 @@ namespace Draritix.Deploy.CA
             // is sent and the stored record is kept unchanged.
             if (productManufacturerName == sv.ManufacturerName
                 && productNameWithoutMarks == sv.ProductNameWithoutMarks
-                && string.Compare(productVersion, sv.ProductVersion) < 0 )
+                && CompareProductVersions(productVersion, sv.ProductVersion) < 0 )
             {
                 LogUtility.LogLine(
                     sessionState, 
