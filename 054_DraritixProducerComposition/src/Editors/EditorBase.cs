@@ -74,9 +74,9 @@ namespace Draritix.Producer.Composition.Editors
         /// <returns>True if all is OK or false if the request to deactivate should be vetoed.</returns>
         public virtual bool Deactivate()
         {
-            bool result = false;
-            // The base always returns false, which per the contract above vetoes deactivation; a
-            // subclass has to override this to allow it.
+            bool result = true;
+            // The base always returns true, which per the contract above allows deactivation; a
+            // subclass has to override this to veto it.
             return result;
         }
 
