@@ -90,6 +90,12 @@ namespace Draritix.Producer.Composition.Editors
                     // the one holding "ab" passes the check.
                     await Task.Delay(1000);
 
+                    // The editor may have been closed during the delay.
+                    if (IsDisposed || Disposing || !IsHandleCreated)
+                    {
+                        return;
+                    }
+
                     // Only translate when the text has not changed during the delay.
                     if (fieldEdit.Text == localTextCopy)
                     {
@@ -99,6 +105,10 @@ namespace Draritix.Producer.Composition.Editors
                         // translation lookup stays on the pool thread.
                         Invoke(new System.Windows.Forms.MethodInvoker(() => { NoTranslation.Text = translation; }));
                     }
+                }
+                catch (ObjectDisposedException)
+                {
+                    // The editor was closed before the label could be updated.
                 }
                 catch (Exception ex)
                 {
