@@ -44,8 +44,8 @@ namespace Draritix.Producer.Composition.Editors
       Button.MinimumSize = new Size( 18, 30 );
       Button.Click += (sender, args) =>
         {
-          // The value flips only when the password check returns false.
-          if (    !Utility.Current.CheckCentralModelLockPassword( MasterControl.ModelCache.Document )
+          // The value flips only when the password check returns true.
+          if (    Utility.Current.CheckCentralModelLockPassword( MasterControl.ModelCache.Document )
                )
           {
             SetValue( !GetValue() );
