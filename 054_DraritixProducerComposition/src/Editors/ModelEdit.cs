@@ -924,6 +924,7 @@ namespace Draritix.Producer.Composition.Editors
             // centralModelPasswordBox
             //
             this.centralModelPasswordBox.Anchor = ((AnchorStyles)((AnchorStyles.Left | AnchorStyles.Right)));
+            this.centralModelPasswordBox.DataBindings.Add(new Binding("Text", this.icn_models_vBindingSource, "mdl_password_unlock_central_model", true, DataSourceUpdateMode.OnPropertyChanged));
             this.centralModelPasswordBox.Location = new Point(194, 168);
             this.centralModelPasswordBox.Name = "centralModelPasswordBox";
             this.centralModelPasswordBox.Size = new Size(368, 20);
