@@ -249,7 +249,7 @@ namespace Draritix.Producer.Composition
                 Utility.Current.HandleUnexpectedException(e, true);
             }
 
-            return true;
+            return false;
         }
 
         public void ActivateRibbonButton(GlobalState owner, ExecutionOptions executionOptions, string key, string text, Image image, CustomButtonClickEventHandler eventHandler)
