@@ -85,11 +85,11 @@ namespace Draritix.Producer.Composition
                 GetAssemblyStreamAsBytes(Assembly.GetAssembly(typeof(InstallerBase)), "LGPL.txt"));
 
             // Write key information to the correct Registry section
-            RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(@"Software\ODBC\ODBC.INI");
+            RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(@"Software\ODBC\ODBC.INI");
 
             try
             {
-                RegistryKey odbcRegistryKey = registryKey.OpenSubKey("ODBC Data Sources", true);
+                RegistryKey odbcRegistryKey = registryKey.CreateSubKey("ODBC Data Sources");
 
                 try
                 {
