@@ -573,7 +573,10 @@ namespace Draritix.Producer.Composition
                 switch (k)
                 {
                     case Keys.Enter:
-                        ContextSensitiveMenuActionDelete();
+                        if (tvModel.SelectedNode != null)
+                        {
+                            tvModel.SelectedNode.Toggle();
+                        }
                         break;
                 }
             }
@@ -712,10 +715,12 @@ namespace Draritix.Producer.Composition
         /// </summary>
         private bool Save()
         {
+            icn_database_v oldSettings = null;
+
             try
             {
                 // Current value in cache.
-                icn_database_v oldSettings = cache.Settings;
+                oldSettings = cache.Settings;
 
                 // Replace cache by most recent version.
                 cache.Settings = settings;
@@ -773,6 +778,13 @@ namespace Draritix.Producer.Composition
             catch (Exception ex)
             {
                 Utility.Current.HandleUnexpectedException(ex, Constants.DIALOG_SHOW, null, Constants.DIALOG_CAUGHT);
+
+                if (oldSettings != null)
+                {
+                    cache.Settings = oldSettings;
+                }
+
+                return false;
             }
 
             return true;
@@ -1138,7 +1150,7 @@ namespace Draritix.Producer.Composition
             // 
             this.exitToolStripMenuItem.Name = "exitToolStripMenuItem";
             this.exitToolStripMenuItem.ShortcutKeyDisplayString = "ESC";
-            this.exitToolStripMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Escape;
+            this.exitToolStripMenuItem.ShortcutKeys = System.Windows.Forms.Keys.None;
             this.exitToolStripMenuItem.Size = new System.Drawing.Size(148, 22);
             this.exitToolStripMenuItem.Text = "Exit";
             this.exitToolStripMenuItem.Click += new System.EventHandler(this.exitToolStripMenuItem_Click);
