@@ -313,6 +313,7 @@ namespace Draritix.Producer.Composition
       this.Margin = new System.Windows.Forms.Padding(4, 4, 4, 4);
       this.Name = "ModelRepositoryForm";
       this.Text = "ModelRepositoryForm";
+      this.FormClosing += this.OnClosing;
       this.m_pnlLayoutGrid.ResumeLayout(false);
       this.m_pnlLayoutGrid.PerformLayout();
       this.m_pnlSaveCancel.ResumeLayout(false);
