@@ -1008,7 +1008,7 @@ namespace Draritix.Producer.Composition
 
         // The counter advances for every row, even when nothing is added, so each row copy gets a
         // unique key (start, sequence) under the common root. A repeated key would make Add throw.
-        int currentSequence = _maxTreeNodeSequenceNumber++;
+        int currentSequence = ++_maxTreeNodeSequenceNumber;
 
         if (foreachBlock.NumberOfRows != 0)
         {
