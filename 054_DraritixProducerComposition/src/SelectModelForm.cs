@@ -224,6 +224,12 @@ namespace Draritix.Producer.Composition
             try
             {
                 Trace.WriteLine(string.Format(LoggerControl.TraceFormat, DateTime.Now.GetTimeWithMilliseconds(), this.Name, "Background update completed."));
+
+                // A request that arrived after the loop ended still needs a pass.
+                if (this.doRepaint)
+                {
+                    this.RefreshCore();
+                }
             }
             catch (Exception exception)
             {
