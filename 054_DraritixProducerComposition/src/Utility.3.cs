@@ -681,7 +681,7 @@ namespace Draritix.Producer.Composition
                 newModel.mdl_name = originalModel.mdl_name;
                 newModel.mdl_version = originalModel.mdl_version;
                 newModel.mdl_description = originalModel.mdl_description;
-                newModel.mdl_auto_publish = false;
+                newModel.mdl_auto_publish = originalModel.mdl_auto_publish;
                 newModel.mdl_copyright = originalModel.mdl_copyright;
                 newModel.mdl_comment = originalModel.mdl_comment;
                 newModel.mdl_company = originalModel.mdl_company;
@@ -740,7 +740,7 @@ namespace Draritix.Producer.Composition
                 newParameter.prr_code = originalParameter.prr_code;
                 newParameter.prr_description = originalParameter.prr_description;
                 newParameter.prr_value = originalParameter.prr_value;
-                newParameter.prr_document_property_name = originalParameter.prr_code;
+                newParameter.prr_document_property_name = originalParameter.prr_document_property_name;
 
                 result.parameters.Add(newParameter);
             }
