@@ -499,9 +499,9 @@ namespace Draritix.Producer.Composition
                         Current.CloseDocument(document);
                     }
 
-                    // Cancelling still yields true, so callers cannot tell a completed publication
+                    // Cancelling yields false, so callers can tell a completed publication
                     // from a cancelled one by the return value.
-                    result = true;
+                    result = false;
                 }
 
                 if (result)
