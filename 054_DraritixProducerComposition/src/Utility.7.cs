@@ -179,9 +179,14 @@ namespace Draritix.Producer.Composition
                 icn_blocks_v targetBlock;
                 // This step relies on the block loop above having put every source field's block
                 // into targetBlocksByBlkCode by code. A block that was skipped there because its
-                // central model flag was set leaves targetBlock null for its fields.
+                // central model flag was set leaves targetBlock null, and its fields are skipped.
                 bool blockExists = targetBlocksByBlkCode.TryGetValue(blockPerSettings.blk_code, out targetBlock);
-                Debug.Assert(blockExists, "Synchronized central block must exist for field " + settingsFieldModel.fid_name);
+                Debug.Assert(blockExists || blockPerSettings.blk_from_central_model_flag, "Synchronized central block must exist for field " + settingsFieldModel.fid_name);
+
+                if (!blockExists)
+                {
+                    continue;
+                }
 
                 Dictionary<string, icn_fields_v> existingBlockFieldsByFidName;
                 bool existingBlockFieldsByFidNameExists = existingFieldsByBlockByFidName.TryGetValue(targetBlock.blk_code, out existingBlockFieldsByFidName);
@@ -448,7 +453,7 @@ namespace Draritix.Producer.Composition
                               + Environment.NewLine + "<xsl:output method='text' encoding='utf-8' indent='no' omit-xml-declaration='yes'/>"
                               + Environment.NewLine + "<!-- Parameter: blk_id (optional) -->"
                               + Environment.NewLine + "<xsl:template match=\"IntegratedModel\">"
-                              + Environment.NewLine + "<xsl:text>{0}</xsl:text>"
+                              + Environment.NewLine + "<xsl:value-of select=\"{0}\"/>"
                               + Environment.NewLine + "</xsl:template>"
                               + Environment.NewLine + "</xsl:stylesheet>";
 
