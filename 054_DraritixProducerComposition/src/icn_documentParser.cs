@@ -542,7 +542,7 @@ public class icn_documentParser : Parser
 
     			        _helper.GetQueryFromBlock((fs != null ? fs.query : default(string)), out method, out parameterList, out userScopeTitle, out listSize);
 
-    			        if (!string.IsNullOrEmpty(scopeTitle)) 
+    			        if (string.IsNullOrEmpty(scopeTitle)) 
     			        {
     			            scopeTitle = userScopeTitle;
     			        }
