@@ -606,7 +606,7 @@ namespace Draritix.Producer.Composition.Word
             }
 
             string fileExtension;
-            switch ((Microsoft.Office.Interop.Word.WdSaveFormat) GlobalsHandler.Current.ActiveDocument.SaveFormat )
+            switch ((Microsoft.Office.Interop.Word.WdSaveFormat) entity.SaveFormat )
             {
                 case WdSaveFormat.wdFormatDocument:
                     fileExtension = "doc";
