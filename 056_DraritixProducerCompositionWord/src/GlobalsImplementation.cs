@@ -259,9 +259,20 @@ namespace Draritix.Producer.Composition.Word
                 case Draritix.Producer.Windows.Forms.FileFormats.Microsoft_Native:
                     string tmp2 = System.IO.Path.GetTempFileName();
 
+                    // A copy is written and opened hidden so the open document keeps its own file name.
+                    string tmpCopy = System.IO.Path.GetTempFileName();
+                    System.Runtime.InteropServices.ComTypes.IPersistFile persistFile = wordDocument as System.Runtime.InteropServices.ComTypes.IPersistFile;
+                    persistFile.Save(tmpCopy, false);
+                    object copyPath = tmpCopy;
+                    object no = false;
+                    object missing = System.Reflection.Missing.Value;
+                    // Not converted, not in the recent files, not visible (the 2nd, 4th and 12th arguments).
+                    Document copy = wordDocument.Application.Documents.Open(ref copyPath, ref no, ref missing, ref no, ref missing, ref missing, ref missing, ref missing
+                        , ref missing, ref missing, ref missing, ref no, ref missing, ref missing, ref missing, ref missing);
+
                     // Writes the Word .doc format (wdFormatDocument); all other SaveAs2 arguments
                     // keep Word's defaults.
-                    wordDocument.SaveAs2(tmp2
+                    copy.SaveAs2(tmp2
                         , WdSaveFormat.wdFormatDocument
                         , System.Reflection.Missing.Value
                         , System.Reflection.Missing.Value
@@ -277,6 +288,8 @@ namespace Draritix.Producer.Composition.Word
                         , System.Reflection.Missing.Value
                         , System.Reflection.Missing.Value
                         , System.Reflection.Missing.Value);
+                    copy.Close();
+                    System.IO.File.Delete(tmpCopy);
 
                     fileBytes = System.IO.File.ReadAllBytes(tmp2);
                     System.IO.File.Delete(tmp2);
@@ -346,12 +359,9 @@ namespace Draritix.Producer.Composition.Word
 
                     Selection currentSelection = activeWordDocument.Application.Selection;
 
-                    if (activeWordDocument.Application.Options.ReplaceSelection == false)
-                    {
-                        // Collapsing to the start puts the left-hand text before the selection
-                        // when ReplaceSelection is off.
-                        currentSelection.Collapse(WdCollapseDirection.wdCollapseStart);
-                    }
+                    // Collapsing to the start puts the left-hand text before the selection
+                    // whatever the ReplaceSelection option.
+                    currentSelection.Collapse(WdCollapseDirection.wdCollapseStart);
 
                     currentSelection.TypeText(leftSideText);
                     currentSelection.Select();
