@@ -100,6 +100,7 @@ namespace Draritix.Producer.Control
 
                     if (saveAsResult != null)
                     {
+                        workbook.SaveAs(saveAsResult, Utility.Current.GetExcelFileFormat(owner, executionOptions, System.IO.Path.GetExtension(saveAsResult)));
                         targetPath = saveAsResult;
                     }
                     else
