@@ -224,13 +224,18 @@ namespace Draritix.Producer.Control
                     HistorySplitButton   .Label = Utility.Current.TruncateString(string.Format(DataContext.Current.Translations.fenladex_control_ribbon_connected_to_user_and_connection, CacheManager.Current.CurrentUser != null && !string.IsNullOrEmpty(CacheManager.Current.CurrentUser.usr_name) ? CacheManager.Current.CurrentUser.usr_name : DataContext.Current.Translations.fenladex_unknown_user, Utility.Current.ConnectionName), 128);
                     System.Drawing.Image image;
 
-                    // Only WebService has an image here. Any other configured type throws
-                    // NotImplementedException, and nothing in this method catches it.
+                    // Only WebService has an image here. The design controller type keeps the
+                    // current image; any other configured type throws NotImplementedException,
+                    // and nothing in this method catches it.
                     switch (DataContext.Current.ConnectionManager.ConnectionType)
                     {
 
                         case ConnectionType.WebService:
                             image = ButtonImages.connect_webservice_32;
+                            break;
+
+                        case ConnectionType.DesignController:
+                            image = HistorySplitButton.Image;
                             break;
 
                         default:
