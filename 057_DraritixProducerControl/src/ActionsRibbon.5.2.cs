@@ -721,12 +721,17 @@ namespace Draritix.Producer.Control
                    , messageId: "itgencrn039");
 
                 // Ignore calculate as we need the sheet.
-                if (!Utility.Current.IsSystemCurrentlyWorking)
-                {
-                    Utility.Current.IsDraritixControlModel(
+                if (!Utility.Current.IsSystemCurrentlyWorking
+                    && Utility.Current.IsDraritixControlModel(
                         owner,
                         executionOptions,
-                        workbook);
+                        workbook))
+                {
+                    Utility.Current.SaveWorkbookRepository(
+                       owner
+                       , executionOptions
+                       , null
+                       , workbook);
                 }
             }
             catch (Exception ex)
