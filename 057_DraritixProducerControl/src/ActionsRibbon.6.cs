@@ -47,26 +47,31 @@ namespace Draritix.Producer.Control
                             Excel.Workbook b = Globals.ThisAddIn.Application.ActiveWorkbook;
                             
                             // The write below happens with the workbook unprotected, and
-                            // protection is put back once the change is registered. If anything
-                            // between here and the protect call throws, the catch below does not
-                            // reprotect it or clear the working flag.
+                            // protection is put back once the change is registered, or when
+                            // anything between here and the protect call throws, along with
+                            // clearing the working flag.
                             Utility.Current.UnprotectWorkbook(b);
 
-                            Utility.Current.SystemCurrentlyWorking = true;
+                            try
+                            {
+                                Utility.Current.SystemCurrentlyWorking = true;
 
-                            // Read before the write below so the pending change records the value
-                            // the cell held before the dialog's choice.
-                            object old_value = r.Value2;
+                                // Read before the write below so the pending change records the value
+                                // the cell held before the dialog's choice.
+                                object old_value = r.Value2;
 
-                            object new_value = csv.SelectedValue;
+                                object new_value = csv.SelectedValue;
 
-                            r.Value2 = new_value;
+                                r.Value2 = new_value;
 
-                            iea_pending_changes_v pending_change = Utility.Current.RegisterPendingChange(b, r, old_value, new_value, SelectedBlock);
+                                iea_pending_changes_v pending_change = Utility.Current.RegisterPendingChange(b, r, old_value, new_value, SelectedBlock);
+                            }
+                            finally
+                            {
+                                Utility.Current.SystemCurrentlyWorking = false;
 
-                            Utility.Current.SystemCurrentlyWorking = false;
-
-                            Utility.Current.ProtectWorkbook(b);
+                                Utility.Current.ProtectWorkbook(b);
+                            }
 
                             SetFillColorCell(Globals.ThisAddIn.Application.ActiveSheet, r);
                         }
