@@ -193,7 +193,7 @@ namespace Draritix.Producer.Control
         UpdateFactsEndPoint(owner, executionOptions);
       }
 
-      if (_workbook != null)
+      if (_workbook != null && _block != null)
       {
         UpdateCurrentWorkSheet(owner, executionOptions);
       }
