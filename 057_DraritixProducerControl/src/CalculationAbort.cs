@@ -244,9 +244,9 @@ namespace Draritix.Producer.Control
             long previousTicks = Interlocked.Exchange(ref _lastObservationTicks, now.Ticks);
 
             // A gap longer than ObservationGapSec starts a new measurement. For example, a
-            // previous observation at 10 s and this one at 17 s is a 7 s gap, which exceeds 5 s,
+            // previous observation at 10 s and this retrieval starting at 17 s is a 7 s gap, which exceeds 5 s,
             // so the elapsed time restarts before this retrieval is added.
-            if (previousTicks != 0 && (now - new DateTime(previousTicks, DateTimeKind.Utc)) > TimeSpan.FromSeconds(ObservationGapSec))
+            if (previousTicks != 0 && (now - timeSpan - new DateTime(previousTicks, DateTimeKind.Utc)) > TimeSpan.FromSeconds(ObservationGapSec))
             {
                 // The previous observation lies considerably back in time: the measured duration restarts here.
 
