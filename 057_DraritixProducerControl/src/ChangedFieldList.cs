@@ -56,7 +56,7 @@ namespace Draritix.Producer.Control
               e.Handled = true;
               // The indexer throws if fid_id is missing from the field list, so every changed
               // field must refer to a field of the current database.
-              iea_fields_v field = _fieldsByNbr[changedField.fid_id];
+              iea_fields_v field = FieldsFor(uiRow)[changedField.fid_id];
               return field.fid_name;
 
             // Not handled, since the column is not editable.
@@ -93,7 +93,7 @@ namespace Draritix.Producer.Control
 
               case ConversionDirection.ToDisplayText:
                 e.Handled = true;
-                iea_fields_v field = _fieldsByNbr[changedField.fid_id];
+                iea_fields_v field = FieldsFor(uiRow)[changedField.fid_id];
                 return Convert.ToString(field.fid_precision);
 
               case ConversionDirection.ToEditText:
@@ -129,7 +129,7 @@ namespace Draritix.Producer.Control
 
               case ConversionDirection.ToDisplayText:
                 e.Handled = true;
-                iea_fields_v field = _fieldsByNbr[changedField.fid_id];
+                iea_fields_v field = FieldsFor(uiRow)[changedField.fid_id];
                 return Convert.ToString(field.fid_scale);
 
               case ConversionDirection.ToEditText:
@@ -201,10 +201,14 @@ namespace Draritix.Producer.Control
     List<iea_changed_fields_v> _workingData;
 
     /// <summary>
-    /// Static: the last SetDataSource call on any instance replaces the lookup that every panel's
-    /// converters read.
+    /// Per instance: the converters read the lookup of the panel that owns the grid.
     /// </summary>
-    private static Dictionary<long, iea_fields_v> _fieldsByNbr;
+    private Dictionary<long, iea_fields_v> _fieldsByNbr;
+
+    private static Dictionary<long, iea_fields_v> FieldsFor(UltraGridRow uiRow)
+    {
+      return ((ChangedFieldList)uiRow.Band.Layout.Grid.Parent)._fieldsByNbr;
+    }
 
     private IContainer     components;
     private UltraGrid      uiChangedFieldList;
