@@ -177,9 +177,9 @@ namespace Draritix.Producer.Control
             // the min X, Y or Z, so that axis spans one cell. Example: min Y 7 and max Y 7 stay 7
             // and 7, giving a height of 1.
             return new Cube(
-                MinPoint.X + (xDistance >= 0 ? 0 : xDistance * -1L),
-                MinPoint.Y + (yDistance >= 0 ? 0 : yDistance * -1L),
-                MinPoint.Z + (zDistance >= 0 ? 0 : zDistance * -1L),
+                MinPoint.X,
+                MinPoint.Y,
+                MinPoint.Z,
                 (xDistance > 0 ? MaxPoint.X : MinPoint.X),
                 (yDistance > 0 ? MaxPoint.Y : MinPoint.Y),
                 (zDistance > 0 ? MaxPoint.Z : MinPoint.Z),
