@@ -163,7 +163,7 @@ namespace Draritix.Producer.Control.Editors
                     // square root shown is about 141.
                     double sqrv2 =
                         _block.blk_stat_pow_duration_ms_2_total
-                        - Math.Pow(avg, 2) * _block.blk_stat_downloads_total;
+                        - Math.Pow(avg, 2) * _block.blk_stat_downloads_success;
                     // Math.Abs keeps Math.Sqrt from returning NaN when the difference comes out
                     // slightly below zero.
                     double stddev = Math.Sqrt(Math.Abs(sqrv2));
