@@ -193,7 +193,7 @@ public class FieldEdit : EditorBase
 
       // Upload options need both the named privilege and a block that allows insert or update.
       // Either one alone is not enough.
-      Boolean isUploadAllowed = Utility.Current.IsUserPrivileged(owner: owner, executionOptions: executionOptions, "fenladex_control_synchronize_upload") && (this._currentBlock.blk_allow_insert_flag || this._currentBlock.blk_allow_update_flag);
+      Boolean isUploadAllowed = Utility.Current.IsUserPrivileged(owner: owner, executionOptions: executionOptions, "fenladex_control_synchronize_upload") && this._currentBlock != null && (this._currentBlock.blk_allow_insert_flag || this._currentBlock.blk_allow_update_flag);
 
       // The chained assignment gives all six sync-back controls the same visibility.
       fid_expression_sync_back_fieldLabel.Visible = fid_expression_sync_back_fieldTextBox.Visible = fid_expression_sync_back_fieldInformationButton.Visible = fid_sync_back_flagLabel.Visible = fid_sync_back_flagInformationButton.Visible = fid_sync_back_flagCheckBox.Visible = isUploadAllowed;
@@ -270,12 +270,13 @@ public class FieldEdit : EditorBase
         await Task.Delay(200); // 200ms
 
         // A mismatch means a later keystroke has its own pending task, which will do the work.
-        if (!String.Equals(this.fid_label_singularTextBox.Text, originalText))
+        string currentText = (string)this.Invoke((Func<string>)(() => this.fid_label_singularTextBox.Text));
+        if (!String.Equals(currentText, originalText))
         {
           return; // Lijkt erop dat zojuist nog geschreven wordt.
         }
 
-        String translation = ((ITranslator)Draritix.Basics.Helpers.Translations).GetTranslation(ownerClass, executionOptionsClass, this.fid_label_singularTextBox.Text);
+        String translation = ((ITranslator)Draritix.Basics.Helpers.Translations).GetTranslation(ownerClass, executionOptionsClass, currentText);
 
         // The translation is computed off the UI thread, and the label may only be changed on the
         // thread that owns it.
