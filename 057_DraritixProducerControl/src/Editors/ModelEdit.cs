@@ -124,12 +124,11 @@ namespace Draritix.Producer.Control.Editors
                         currentEntity.mdl_date_last_uploaded.Value.ToString("g"));
                 }
 
-                // Expects mdl_date_last_opened to hold a value. When it is null, Value throws, the
-                // handler runs, and the update and connection labels keep their previous text.
+                // When mdl_date_last_opened is null, the date part of the label is left empty.
                 lblOpenInfo.Text = string.Format(DataContext.Current.Translations.fenladex_last_opened_format,
                     currentEntity.mdl_last_opened_by,
                     currentEntity.mdl_last_opened_on,
-                    currentEntity.mdl_date_last_opened.Value.ToString("g"));
+                    currentEntity.mdl_date_last_opened.HasValue ? currentEntity.mdl_date_last_opened.Value.ToString("g") : string.Empty);
 
                 // Whether the model was updated is decided by the updater name, not the date. With
                 // a name present, mdl_date_last_updated must hold a value.
