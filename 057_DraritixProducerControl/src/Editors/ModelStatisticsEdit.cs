@@ -64,7 +64,7 @@ public class ModelStatisticsEdit
                 executionOptionsClass);
 
             assembly_build_dateDateTimePicker.Enabled = false;
-            assembly_build_dateDateTimePicker.Value = remote_executor_assembly.BuildDateUtc.GetValueOrDefault();
+            assembly_build_dateDateTimePicker.Value = remote_executor_assembly.BuildDateUtc.GetValueOrDefault(DateTimePicker.MinimumDateTime);
 
             assembly_descriptionTextBox.Text = remote_executor_assembly.Description;
             assembly_license_codeTextBox.Text = remote_executor_assembly.LicenseCode;
@@ -165,7 +165,7 @@ public class ModelStatisticsEdit
                     DataContext.Current.Translations.fenladex_last_opened_format,
                     iea_models_v_item.mdl_last_opened_by,
                     iea_models_v_item.mdl_last_opened_on,
-                    iea_models_v_item.mdl_date_last_opened.Value.ToString("G")
+                    iea_models_v_item.mdl_date_last_opened.HasValue ? iea_models_v_item.mdl_date_last_opened.Value.ToString("G") : string.Empty
                 )
                 ;
 
