@@ -35,7 +35,7 @@ namespace Draritix.Producer.Control.Editors
                 bool showUpload;
 
                 // When the user lacks the model-triggers privilege, the per-operation checks are
-                // skipped and every section stays visible; the upload and download privileges only
+                // skipped and every section is hidden; the upload and download privileges only
                 // narrow the view for users who hold it.
                 if (Utility.Current.IsUserPrivileged(ownerClass, executionOptionsClass, "fenladex_control_model_triggers"))
                 {
@@ -49,9 +49,9 @@ namespace Draritix.Producer.Control.Editors
                 }
                 else
                 {
-                    showSynchronize = true;
-                    showDownload    = true;
-                    showUpload      = true;
+                    showSynchronize = false;
+                    showDownload    = false;
+                    showUpload      = false;
                 }
 
                 // Only the synchronize, download and upload rows are toggled here. The
