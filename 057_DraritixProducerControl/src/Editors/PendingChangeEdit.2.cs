@@ -76,7 +76,7 @@ namespace Draritix.Producer.Control.Editors
                     iea_blocks_v block = ModelRepository.GetBlocks(owner, executionOptions, settings).
                         Where(i => i.blk_id == pendingChange.blk_id).FirstOrDefault();
                     
-                    blk_codeLabel1.Text = block.blk_code;
+                    blk_codeLabel1.Text = block != null ? block.blk_code : String.Empty;
 
                     // The action label is also set by hand so that it shows the translated text
                     // rather than the enum name.

@@ -115,7 +115,7 @@ namespace Draritix.Producer.Control.Editors
           // If several blocks share the blk_id, only the first is shown.
           var block = blocks.FirstOrDefault();
 
-          labelDataLocationData.Text = block.blk_code;
+          labelDataLocationData.Text = block != null ? block.blk_code : String.Empty;
 
           // Any action other than these three leaves the label text from the previously shown
           // change.
