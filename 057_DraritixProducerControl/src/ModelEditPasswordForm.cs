@@ -121,6 +121,7 @@ namespace Draritix.Producer.Control
             }
             catch (Exception ex)
             {
+                e.Cancel = true;
                 Producer.ApplicationErrorHelper.HandleUnexpectedException(this.owner, this.executionOptions, null, ex);
             }
         }
