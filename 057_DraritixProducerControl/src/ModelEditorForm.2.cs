@@ -414,6 +414,7 @@ namespace Draritix.Producer.Control
             if (!((IDocument)control).Deactivate())
             {
               e.Cancel = true;
+              return;
             }
           }
 
@@ -1583,11 +1584,13 @@ namespace Draritix.Producer.Control
     /// <returns>Whether the save was a success.</returns>
     private bool CheckAndSaveModel(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions executionOptions, Boolean optionilgRefreshFormAndCloseMessage = false)
     {
+      iea_database_v originalDatabase = null;
+
       try
       {
-        // The current settings are kept so they can be put back if validation fails or the user
-        // gives up on an unreadable save.
-        iea_database_v originalDatabase = modelCache.Settings;
+        // The current settings are kept so they can be put back if validation fails, the save
+        // throws or the user gives up on an unreadable save.
+        originalDatabase = modelCache.Settings;
 
         // Hook location validation reads the settings from the cache, so the working copy is
         // placed there before validating.
@@ -1646,11 +1649,20 @@ namespace Draritix.Producer.Control
               modelCache.Settings = originalDatabase;
               return true;
             }
+            else
+            {
+              modelCache.Settings = originalDatabase;
+            }
           }
         }
       }
       catch (Exception ex)
       {
+        if (originalDatabase != null && modelCache.Settings == localDatabase)
+        {
+          modelCache.Settings = originalDatabase;
+        }
+
         ApplicationErrorHelper.HandleUnexpectedException(owner, executionOptions, null, ex);
       }
 
