@@ -694,7 +694,7 @@ namespace Draritix.Producer.Control
       this.modelTreeView.TabIndex = 0;
       this.modelTreeView.BeforeSelect += new System.Windows.Forms.TreeViewCancelEventHandler(this.modelTreeView_BeforeSelect);
       this.modelTreeView.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.modelTreeView_AfterSelect);
-      this.modelTreeView.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.treeView_KeyPress);
+      this.modelTreeView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.treeView_KeyDown);
       this.modelTreeView.MouseDown += new System.Windows.Forms.MouseEventHandler(this.modelTreeView_MouseDown);
       // 
       // contextMenuModelTree
@@ -765,7 +765,7 @@ namespace Draritix.Producer.Control
       // 
       this.exitToolStripMenuItem.Name = "exitToolStripMenuItem";
       this.exitToolStripMenuItem.ShortcutKeyDisplayString = "";
-      this.exitToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.X)));
+      this.exitToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Alt | System.Windows.Forms.Keys.F4)));
       this.exitToolStripMenuItem.Size = new System.Drawing.Size(167, 22);
       this.exitToolStripMenuItem.Text = "Exit";
       this.exitToolStripMenuItem.Click += new System.EventHandler(this.exitToolStripMenuItem_Click);
@@ -932,6 +932,9 @@ namespace Draritix.Producer.Control
             if (!form.Deactivate())
               e.Cancel = true;
           }
+
+          if (e.Cancel)
+            return;
 
           // Clear the right panel.
 
@@ -1523,11 +1526,11 @@ namespace Draritix.Producer.Control
     }
     #endregion
 
-    private void treeView_KeyPress(object sender, KeyPressEventArgs e)
+    private void treeView_KeyDown(object sender, KeyEventArgs e)
     {
       try
       {
-        Keys keyEvent = (Keys)e.KeyChar;
+        Keys keyEvent = e.KeyCode;
 
         switch (keyEvent)
         {
@@ -1742,9 +1745,11 @@ namespace Draritix.Producer.Control
     /// </summary>
     private bool SaveModelChanges()
     {
+      iea_database_v modelSave = null;
+
       try
       {
-        var modelSave = modelCache.Settings;
+        modelSave = modelCache.Settings;
 
         modelCache.Settings = model;
 
@@ -1776,7 +1781,7 @@ namespace Draritix.Producer.Control
         }
 
         // The dialog defaults to Cancel (Button2). Retry puts the previous settings back and
-        // returns true. Cancel leaves the edited model in the cache and ends at the final return
+        // returns true. Cancel also puts the previous settings back and ends at the final return
         // false.
         if (System.Windows.Forms.MessageBox.Show(DataContext.Current.Translations.fenladex_cannot_save_should_exit
           , CacheManager.Current.ApplicationName, MessageBoxButtons.RetryCancel, MessageBoxIcon.Error, MessageBoxDefaultButton.Button2) == DialogResult.Retry)
@@ -1785,9 +1790,14 @@ namespace Draritix.Producer.Control
 
           return true;
         }
+
+        modelCache.Settings = modelSave;
       }
       catch (Exception ex)
       {
+        if (modelSave != null && modelCache.Settings == model)
+          modelCache.Settings = modelSave;
+
         Utility.Current.HandleUnexpectedException(ex);
       }
 
