@@ -1057,9 +1057,14 @@ namespace Draritix.Producer.Control
         {
             // Checked before any target value is written, and nothing in the target database has
             // been changed yet, so a refused import leaves the current model exactly as it was.
-            if (!Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_control_use_model_security") && !string.IsNullOrEmpty(sourceRepository.mdl_password_edit_model))
+            if (!Utility.Current.IsUserPrivileged(owner, executionOptions, "fenladex_control_use_model_security") && !string.IsNullOrEmpty(sourceRepository?.mdl_password_edit_model))
             {
                 throw new ValidationException(owner, executionOptions, "itgenmry002", DataContext.Current.Translations.fenladex_merged_model_has_password_for_editing_model_security_model_not_authorized, DataContext.Current.Translations.fenladex_chk_auth_license);
+            }
+
+            if (sourceRepository == null || targetRepository == null)
+            {
+                return;
             }
 
             // Every model property is copied from the source regardless of isFirstImport,
