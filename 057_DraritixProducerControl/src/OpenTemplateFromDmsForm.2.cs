@@ -258,6 +258,12 @@ namespace Draritix.Producer.Control
             try
             {
                 DraritixTrace.WriteLine(owner, executionOptions, $"{DateTime.UtcNow.ToString("hh:mm:ss.fff")} | {Name} | {"Worker completed..."}", "itgenotm012");
+
+                // A load requested after DoLoad returned is started here, once the worker is free.
+                if (needsRefetch)
+                {
+                    DisplayTemplates();
+                }
             }
             catch (Exception exception)
             {
