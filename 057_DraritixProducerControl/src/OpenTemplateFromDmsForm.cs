@@ -194,6 +194,12 @@ namespace Draritix.Producer.Control
             try
             {
                 Trace.WriteLine(string.Format("{0}: {1} write background working completed.", DateTime.Now.ToString("HH:mm:ss.fff"), this.Name));
+
+                // A request made after the fetch loop ended but before this completion still needs a fetch.
+                if (_busyWriteQueriesTemplates)
+                {
+                    StartWriteQueryTemplates();
+                }
             }
             catch (Exception exception)
             {
