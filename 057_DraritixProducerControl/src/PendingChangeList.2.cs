@@ -26,8 +26,8 @@ public partial class PendingChangeList : AdvancedControl, IDocument
   #endregion
 
   /// <summary>
-  /// The two display converters below are static lambdas, so they can read only static state such
-  /// as _blocks, not instance fields.
+  /// The two display converters below are static lambdas, so they reach instance state such as
+  /// _blocks through the list that owns the grid.
   /// </summary>
   static PendingChangeList()
   {
@@ -66,7 +66,7 @@ public partial class PendingChangeList : AdvancedControl, IDocument
                 e.Handled = true;
                 // If blk_id has no entry in _blocks, the indexer throws and the catch path leaves
                 // the cell unconverted.
-                return _blocks[row.blk_id].blk_code;
+                return GetOwnerList(e.Context as UltraGridCell)._blocks[row.blk_id].blk_code;
 
               default:
                 e.Handled = false;
@@ -187,11 +187,22 @@ public partial class PendingChangeList : AdvancedControl, IDocument
   private iea_database_v _settings;
   private List<iea_pending_changes_v> _pendingChanges;
   /// <summary>
-  /// This field is static so the static converters can reach it. Each call to
-  /// InternalResetInterface replaces it for all open instances, so the last data source loaded
-  /// decides the block codes for every list.
+  /// Holds the blocks of this list's data source. The static converters reach it through the
+  /// list that owns the grid.
   /// </summary>
-  private static Dictionary<long, iea_blocks_v> _blocks;
+  private Dictionary<long, iea_blocks_v> _blocks;
+
+  private static PendingChangeList GetOwnerList(UltraGridCell cell)
+  {
+    System.Windows.Forms.Control control = cell.Row.Band.Layout.Grid;
+
+    while (control != null && !(control is PendingChangeList))
+    {
+      control = control.Parent;
+    }
+
+    return control as PendingChangeList;
+  }
 
   public void SetDataSource(GlobalState owner, ExecutionOptions executionOptions, iea_database_v settings, List<iea_pending_changes_v> pendingChanges)
   {
