@@ -138,7 +138,7 @@ namespace Draritix.Producer.Control
           e.Handled = true;
           // Throws KeyNotFoundException when the row's blk_id is not among the blocks of the
           // current settings, or when no data source has been set yet.
-          iea_blocks_v block = blocksPerId[(long)pendingChange.blk_id];
+          iea_blocks_v block = GetOwnerList(cell).blocksPerId[(long)pendingChange.blk_id];
           return block.blk_code;
 
         // For any other direction the cell gets null.
@@ -276,11 +276,22 @@ namespace Draritix.Producer.Control
     private iea_database_v settings;
     private List<iea_pending_changes_v> pendingChanges;
     /// <summary>
-    /// Static because the static cell callbacks read it. Every UpdateDataSource call replaces it,
-    /// so all instances resolve block codes against the blocks of the most recently loaded
-    /// settings.
+    /// The blocks of this list's settings. The static cell callbacks reach it through the list
+    /// that owns the grid.
     /// </summary>
-    private static Dictionary<long, iea_blocks_v> blocksPerId;
+    private Dictionary<long, iea_blocks_v> blocksPerId;
+
+    private static PendingChangeList GetOwnerList(UltraGridCell cell)
+    {
+      System.Windows.Forms.Control control = cell.Row.Band.Layout.Grid;
+
+      while (control != null && !(control is PendingChangeList))
+      {
+        control = control.Parent;
+      }
+
+      return control as PendingChangeList;
+    }
 
     #region public Activate
     public void Activate()
@@ -388,11 +399,11 @@ namespace Draritix.Producer.Control
       ultraGridColumn5.Header.VisiblePosition = 4;
       ultraGridColumn6.Header.VisiblePosition = 5;
       ultraGridColumn7.Header.VisiblePosition = 6;
-      ultraGridColumn8.Format = "g-YY-MM-dd\\TH:mm:ss.FZZZK";
+      ultraGridColumn8.Format = "yyyy-MM-dd\\THH:mm:ss.FFFK";
       ultraGridColumn8.Header.VisiblePosition = 7;
       ultraGridColumn9.Header.VisiblePosition = 8;
       ultraGridColumn10.Header.VisiblePosition = 9;
-      ultraGridColumn11.Format = "g-YY-MM-dd\\TH:mm:ss.FZZZK";
+      ultraGridColumn11.Format = "yyyy-MM-dd\\THH:mm:ss.FFFK";
       ultraGridColumn11.Header.VisiblePosition = 10;
       ultraGridColumn12.Header.VisiblePosition = 11;
       ultraGridColumn13.Header.VisiblePosition = 12;
