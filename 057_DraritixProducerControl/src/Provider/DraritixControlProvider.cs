@@ -494,6 +494,7 @@ namespace Draritix.Producer.Control.Provider
                                     errorMessage          = null;
                                     errorMessageCode      = null;
                                     requestSuccessful     = true;
+                                    addedRtt              = true;
 
                                     return (result, resultSet);
                                 }
