@@ -59,12 +59,14 @@ namespace Draritix.Producer.Control
                     if (firstTimeConversion)
                     {
                         // The bundled default carries the same identifiers for every workbook, so
-                        // each new workbook gets fresh GUIDs. This only changes the in-memory
-                        // copy; the XML saved below is the unmodified string.
+                        // each new workbook gets fresh GUIDs. The XML saved below is serialized
+                        // again from the in-memory copy so it carries them.
                         foreach (var model in repositoryInMemory.models)
                         {
                             model.mdl_unique_identifier = Guid.NewGuid().ToString();
                         }
+
+                        xmlContentsily = repositoryInMemory.Serialize();
                     }
 
                     // The password is taken from the first model, so the repository must contain
