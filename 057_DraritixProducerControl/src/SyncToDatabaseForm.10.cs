@@ -186,9 +186,9 @@ namespace Draritix.Producer.Control
     {
       try
       {
-        // Failures in DoWork are handled inside it and end as Cancelled, so an error is only
-        // reported here together with a cancellation.
-        if (e.Cancelled)
+        // Most failures in DoWork are handled inside it and end as Cancelled; an error that
+        // escapes it is reported here as well and also ends the dialog as cancelled.
+        if (e.Cancelled || e.Error != null)
         {
           if (e.Error != null)
           {
@@ -274,8 +274,7 @@ namespace Draritix.Producer.Control
 
         DraritixTrace.WriteLine(owner, executionOptions, "Check whether the workbook has an Draritix Control repository.", "itgensdf081");
 
-        // This check reports the problem but does not set Cancel or return, so the sync goes on
-        // afterwards.
+        // This check reports the problem and cancels the sync.
         if (!Utility.Current.IsDraritixControlModel(owner, executionOptions, _workbook))
         {
           HandleGuiCallbackException(
@@ -289,6 +288,8 @@ namespace Draritix.Producer.Control
                 .Current
                 .Translations
                 .fenladex_control_ip_workbook_expected));
+          e.Cancel = true;
+          return;
         }
 
         var controlModel = ModelRepository.GetModel(owner, executionOptions, _modelCache.Settings);
