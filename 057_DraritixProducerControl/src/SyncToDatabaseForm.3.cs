@@ -1148,19 +1148,23 @@ namespace Draritix.Producer.Control
 
                                                         // The same choice as for updates: Yes drops the
                                                         // change, No keeps it pending, Cancel rolls
-                                                        // everything back. This call is made directly from
-                                                        // the worker thread, without going through the UI
-                                                        // thread.
-                                                        var answer = GenericUIHelper.AskQuestionYesNoCancel(
+                                                        // everything back. The question is asked on the UI
+                                                        // thread because this code runs on the background
+                                                        // worker.
+                                                        var answer = Draritix.Producer.Office.OfficeUtility.InvokeOnHostUIThread(
                                                             owner,
                                                             executionOptions,
-                                                            null,
-                                                            question,
-                                                            null,
-                                                            null,
-                                                            MessageType.Question,
-                                                            QuestionResult.No,
-                                                            "itgensdf042");
+                                                            () => GenericUIHelper.AskQuestionYesNoCancel(
+                                                                owner,
+                                                                executionOptions,
+                                                                null,
+                                                                question,
+                                                                null,
+                                                                null,
+                                                                MessageType.Question,
+                                                                QuestionResult.No,
+                                                                "itgensdf042"),
+                                                            "SyncToDatabaseForm_SyncUpload");
 
                                                         switch (answer)
                                                         {
