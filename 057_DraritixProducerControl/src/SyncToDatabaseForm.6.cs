@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Media;
@@ -111,7 +112,15 @@ namespace Draritix.Producer.Control
 
           if (lBackupSheetName.Length > 31)
           {
-            lBackupSheetName = lBackupSheetName.Substring(0, 31);
+            string lTruncatedName = lBackupSheetName.Substring(0, 31);
+            lBackupSheetName = lTruncatedName;
+
+            // Keep truncated names distinct when long sheet names share their leading characters.
+            for (int lSuffix = 2; lDictionaryToCreate.Values.Contains(lBackupSheetName, StringComparer.OrdinalIgnoreCase); lSuffix++)
+            {
+              string lSuffixText = "~" + lSuffix;
+              lBackupSheetName = lTruncatedName.Substring(0, 31 - lSuffixText.Length) + lSuffixText;
+            }
           }
 
           lDictionaryToCreate.AddSafe(owner, executionOptions, lSheetName, lBackupSheetName);
