@@ -160,10 +160,10 @@ namespace Draritix.Producer.Control
       {
         // Block may have no fields at all.
         excelValuesPasteArray = null;
-        metadataCellContents = null;
+        // Every layout writes each row's start cell and key text here (SyncDownloadRow needs it).
+        metadataCellContents = new string[numberOfRows+fakeRowCount, 2];
         // A paste array exists only when neither repeat direction is Records and the block is not
-        // the debug formula block. Otherwise both arrays stay null, and the paste below is
-        // skipped.
+        // the debug formula block. Otherwise it stays null, and the paste below is skipped.
         if (block.blk_repeat_rows_along == iea_blocks_vBlk_repeat_rows_along.Fields || block.blk_repeat_rows_along == iea_blocks_vBlk_repeat_rows_along.Neither)
         {
           if (block.blk_repeat_columns_along == iea_blocks_vBlk_repeat_columns_along.Fields || block.blk_repeat_columns_along == iea_blocks_vBlk_repeat_columns_along.Neither)
@@ -176,12 +176,10 @@ namespace Draritix.Producer.Control
               if (block.blk_repeat_columns_along == iea_blocks_vBlk_repeat_columns_along.Fields)
               {
                 excelValuesPasteArray = new object[numberOfRows+fakeRowCount, numberOfColumns];
-                metadataCellContents = new string[numberOfRows+fakeRowCount,2];
               }
               else
               {
                 excelValuesPasteArray = new object[numberOfColumns, numberOfRows+fakeRowCount];
-                metadataCellContents = new string[numberOfColumns, 2];
               }
             }
           }
