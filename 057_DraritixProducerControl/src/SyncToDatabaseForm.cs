@@ -270,6 +270,9 @@ namespace Draritix.Producer.Control
         if (!Utility.Current.HasRepositoryWorksheet(_excelWorkbook))
         {
           CloseFormAutomaticallyDueToUnhandlableException(new ArgumentException(DataContext.Current.Translations.fenladex_control_ip_workbook_expected));
+          args.Cancel = true;
+
+          return;
         }
 
         #endregion RepositoryCheck
@@ -1617,7 +1620,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     private void ProcessExpressionChanges(ExpressionChange[] allChanges)
     {
-      if (allChanges.Length <= 1)
+      if (allChanges.Length == 0)
       {
         return;
       }
