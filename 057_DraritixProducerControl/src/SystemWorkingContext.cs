@@ -161,6 +161,8 @@ namespace Draritix.Producer.Control;
 					null, null, null, LoggingLevel.Debug, null, null, null, null, null, null, null, null,
 					null, null, null, null, null, null, null);
 
+				try
+				{
 				if (!_preventLockingWorkbook)
 				{
 					// This lock happens on dispose even when this context never unlocked the
@@ -182,11 +184,15 @@ namespace Draritix.Producer.Control;
 						null, null, null, null, null, null, null);
 				}
 
+				}
+				finally
+				{
 				if (_restoreStateInDispose)
 				{
 					// The Excel state is restored only if this context switched it off during
 					// unlock.
 					SetExcelState(_owner, _executionOptions, responsive: true);
+				}
 				}
 			}
 			else
