@@ -31,16 +31,16 @@ public abstract class UdfBase : IUdfBase
     /// <summary>
     /// Maps a partition code, optionally followed by '@' and a provider alias, to its provider alias and partition code.
     ///
-    /// The lookup is first done without a lock.
+    /// The lookup is first done under the lock.
     ///
     /// When not found, the lock is entered, the lookup is done again and the split result is added.
     /// 
-    /// When found, the value is returned directly without a lock.
+    /// When found, the value is returned directly.
     /// </summary>
     private Dictionary<string, (string providerAlias, string partitionCode)> mapPartitionCodeWithoutAlias2PartitionCodeWithAlias = new();
 
     /// <summary>
-    /// Guards only writes to the split map; reads happen outside the lock.
+    /// Guards reads and writes of the split map.
     /// </summary>
     private object lockPartitionCodeWithoutAlias2PartitionCodeWithAlias =
         new();
@@ -145,12 +145,21 @@ public abstract class UdfBase : IUdfBase
             return null;
         }
 
-        // Double-checked lookup: the unlocked read avoids locking on hits, and the second read
+        // Double-checked lookup: the first read is taken under the lock, and the second read
         // inside the lock stops two threads adding the same key, which Add would reject with an
         // exception.
-        if (!mapPartitionCodeWithoutAlias2PartitionCodeWithAlias.TryGetValue(
-                partitionCode,
-                out var pair))
+        (string providerAlias, string partitionCode) pair;
+        bool foundPair;
+
+        lock (lockPartitionCodeWithoutAlias2PartitionCodeWithAlias)
+        {
+            foundPair =
+                mapPartitionCodeWithoutAlias2PartitionCodeWithAlias.TryGetValue(
+                    partitionCode,
+                    out pair);
+        }
+
+        if (!foundPair)
         {
             lock (lockPartitionCodeWithoutAlias2PartitionCodeWithAlias)
             {
@@ -225,9 +234,18 @@ public abstract class UdfBase : IUdfBase
         // A null alias becomes an empty string here, so "100" and "100@" share one cache entry.
         string combinedCode = partitionCodeWithoutAlias + "@" + providerAlias;
 
-        if (!mapPartitionCodeWihoutAlias2VisibleWithAlias.TryGetValue(
-                combinedCode,
-                out var visible))
+        bool visible;
+        bool foundVisible;
+
+        lock (lockPartitionCodeWihoutAlias2VisibleWithAlias)
+        {
+            foundVisible =
+                mapPartitionCodeWihoutAlias2VisibleWithAlias.TryGetValue(
+                    combinedCode,
+                    out visible);
+        }
+
+        if (!foundVisible)
         {
             lock (lockPartitionCodeWihoutAlias2VisibleWithAlias)
             {
