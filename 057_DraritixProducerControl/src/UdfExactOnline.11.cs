@@ -495,7 +495,7 @@ namespace Draritix.Producer.Control
                     // The end date conditions go in their own group so that their Or joins only
                     // these two conditions and not the other filters.
                     FilterGroup noEndDateFilterGroup = new FilterGroup(owner, executionOptions);
-                    noEndDateFilterGroup.Add(owner, executionOptions, colEndDate, CompareOperator.LessThan, calendarDateUtc);
+                    noEndDateFilterGroup.Add(owner, executionOptions, colEndDate, CompareOperator.MoreThan, calendarDateUtc);
                     noEndDateFilterGroup.Add(owner, executionOptions, colEndDate, CompareOperator.IsNull, true, logicalOperator: LogicalOperator.Or);
 
                     queryObject.AddFilterGroup(noEndDateFilterGroup);
@@ -602,9 +602,9 @@ namespace Draritix.Producer.Control
                     // divisionCode is used in the filter below.
                     string provider = SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    // The division filter is added only when an item code is given. With an empty
-                    // item code the query is not restricted by division.
-                    if (!string.IsNullOrEmpty(itemCode))
+                    // The division filter is added whenever a division code is given, with or
+                    // without an item code.
+                    if (!string.IsNullOrEmpty(divisionCode))
                         queryObject.AddFilter(
                             owner,
                             executionOptions,
