@@ -309,7 +309,9 @@ public partial class UdfExactOnline
 
             // A reversed date range yields NA only when isNoValueNA is set, else no value (null).
             // Two equal dates pass this check, including two unset dates.
-            if (dateTo < dateFrom)
+            if (  !IsZeroNullOrInvalidDate(dateFrom)
+               && !IsZeroNullOrInvalidDate(dateTo)
+               && dateTo < dateFrom)
             {
                 return
                     isNoValueNA
