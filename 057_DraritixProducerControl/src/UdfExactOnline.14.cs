@@ -699,10 +699,8 @@ namespace Draritix.Producer.Control
                               )
                             );
 
-                        // A header row without an entry number does not filter on ENTRY_NR, so it
-                        // takes in every line with the same journal, year, period (and account),
-                        // including lines that do have an entry number. Such lines could then be
-                        // counted twice against totalProcessedRows.
+                        // A header row without an entry number takes in only the lines with the
+                        // same journal, year, period (and account) that also have no entry number.
                         if ( !string.IsNullOrEmpty( entryNumber  ))
                         {
                           selectStatementPartition.AddFilter(
@@ -712,6 +710,18 @@ namespace Draritix.Producer.Control
                                 new DatabaseColumn(owner,  executionOptions, "ENTRY_NR", "int32", null, null),
                                 CompareOperator.Equals,
                                 ia[positionEntryNumber]
+                                )
+                              );
+                        }
+                        else
+                        {
+                          selectStatementPartition.AddFilter(
+                              owner, executionOptions,
+                              new SimpleFilter(
+                                owner,  executionOptions,
+                                new DatabaseColumn(owner,  executionOptions, "ENTRY_NR", "int32", null, null),
+                                CompareOperator.IsNull,
+                                true
                                 )
                               );
                         }
@@ -957,15 +967,13 @@ namespace Draritix.Producer.Control
 
                       // The Topics block is written inside the GLTransactions element, after each
                       // GLTransaction, so every header row produces its own GLTransactions wrapper
-                      // with a Topic count that is the running total of transactions so far in
-                      // this division, not the count for this wrapper alone. For example, with
-                      // three header rows the Topic counts written are 1, 2 and 3.
+                      // with a Topic count of the single transaction that this wrapper holds.
                       xmlTextWriter.WriteStartElement("Topics");
                       xmlTextWriter.WriteStartElement("Topic");
                       // K is the topic code of this upload; the same value is passed as the topic
                       // parameter of the batch import, so the two must stay equal.
                       xmlTextWriter.WriteAttributeString("code", K);
-                      xmlTextWriter.WriteAttributeWithValue("count", transactions);
+                      xmlTextWriter.WriteAttributeWithValue("count", 1L);
                       xmlTextWriter.WriteEndElement();
                       xmlTextWriter.WriteEndElement();
                       xmlTextWriter.WriteEndElement();
