@@ -148,7 +148,7 @@ public partial class UdfExactOnline
         ResultSet resultSet = GetEOLXmlGLAccountsResultSet(owner, executionOptions, provider, divisionCode, null);
 
         Dictionary<String, String> result =
-            new Dictionary<String, String>(resultSet.Data.Count);
+            new Dictionary<String, String>(resultSet?.Data?.Count ?? 0);
 
         if (resultSet?.Data != null)
         {
@@ -413,7 +413,7 @@ public partial class UdfExactOnline
             // The levels are part of the key because different depths give different sets of
             // accounts for the same classification.
             string          fingerprint       = UdfUtilities.GetFingerprint(owner, executionOptions, "GetEolXmlFilterGroupForClassification",
-                                                                            divisionCode, reportingSchemeCode, classificationCode, entityField.Name, classificationLevelsIncluded);
+                                                                            divisionCode, reportingSchemeCode, classificationCode, entityField.Name, classificationLevelsIncluded, filterGlAccountBalanceType ?? String.Empty);
             // When UdfHub.c_ is off, both lookups are skipped and everything is
             // fetched again, but the results are still stored at the end.
             StorageEntry<UdfFunctionCacheEntryValue> functionCacheEntry = UdfHub.c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
