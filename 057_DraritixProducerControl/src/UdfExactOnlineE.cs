@@ -228,7 +228,7 @@ namespace Draritix.Producer.Control
                   return result1;
                 }
 
-                result = result1;
+                result = resultSet.Data;
 
                 // Only a list of rows can be grouped. Any other result is cached as null, and a
                 // later call with the same key then gets null back.
