@@ -270,7 +270,7 @@ namespace Draritix.Producer.Control
                 // Boom" carry one of our own message codes. The colon must be at index 11, so the
                 // code is the first 11 characters, "itgenabc123". The text from index 13 on,
                 // "Boom", skips the colon and the single space after it.
-                if (errorNumber == -2146233088 && !String.IsNullOrEmpty(description) && description.StartsWith("fenladex") && description.IndexOf(':') == 11)
+                if (errorNumber == -2146233088 && !String.IsNullOrEmpty(description) && (description.StartsWith("itgen", StringComparison.Ordinal) || description.StartsWith("fenladex", StringComparison.Ordinal)) && description.IndexOf(':') == 11)
                 {
                     // Assume our own codes.
                     text = description.Substring(0, 11);
