@@ -1160,14 +1160,27 @@ namespace Draritix.Producer.Control
                 }
                 else
                 {
-                    if (!DictProviders.TryGetValue(providerAlias, out provider))
+                    Dictionary<string, IConnectionDataProvider> dictProviders;
+                    bool isFound;
+
+                    lock (padlockProviders)
+                    {
+                        StartupProviders();
+                        dictProviders = DictProviders;
+                        isFound = dictProviders.TryGetValue(providerAlias, out provider);
+                    }
+
+                    if (!isFound)
                     {
                         // mustThrowOnNotFound makes an unknown alias fail inside the lookup, so a
                         // null from it is not added to the cache.
                         provider = connectionManager.GetActiveProviderByConnectionAlias(owner, executionOptions, providerAlias, failWhenNotFound: true)
                             as IConnectionDataProvider;
 
-                        DictProviders[providerAlias] = provider;
+                        lock (padlockProviders)
+                        {
+                            dictProviders[providerAlias] = provider;
+                        }
                     }
                 }
 
