@@ -225,7 +225,16 @@ namespace Draritix.Producer.Control
                 {
                     if (kvp.Value != null)
                     {
-                        additionalSelectFieldsExpressions.AppendFormat(", {0}", kvp.Value.Name);
+                        var expression = kvp.Key;
+                        if (string.Equals(kvp.Key, block.blk_primary_key_expression_real_name, StringComparison.OrdinalIgnoreCase))
+                        {
+                            expression = block.blk_primary_key_expression;
+                        }
+                        else if (string.Equals(kvp.Key, block.blk_transaction_expression_real_name, StringComparison.OrdinalIgnoreCase))
+                        {
+                            expression = block.blk_transaction_expression;
+                        }
+                        additionalSelectFieldsExpressions.AppendFormat(", {0}", expression);
                     }
                     else
                     {
@@ -476,11 +485,10 @@ namespace Draritix.Producer.Control
 
                 if (!blockInfoCacheLoaded2)
                 {
-                    // Unlike the key, the transaction entry is keyed by its expression text and
-                    // not by its real name. It is filled in below only when the database returns a
-                    // column with that name.
+                    // Like the key, the transaction entry is keyed by its real name. It is filled
+                    // in below when the database returns a column with that name.
                     additionalSelectFields.AddSafe(owner, executionOptions,
-                        block.blk_transaction_expression, null);
+                        block.blk_transaction_expression_real_name, null);
                 }
             }
 
