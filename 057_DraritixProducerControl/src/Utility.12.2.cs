@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 using Draritix.Basics;
 using Draritix.Data;
@@ -382,7 +383,10 @@ namespace Draritix.Producer.Control
                     else if (rr.NumberFormat is string numberFormatString)
                     {
                         numberFormatString
-                            = numberFormatString.ToLower();
+                            = Regex.Replace(
+                                numberFormatString.ToLower()
+                                , @"\[(?![hms]+\])[^\]]*\]|""[^""]*""|\\.|[_*]."
+                                , string.Empty);
 
                         if (
                             numberFormatString.Contains('y') ||
