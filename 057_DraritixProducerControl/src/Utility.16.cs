@@ -197,8 +197,12 @@ namespace Draritix.Producer.Control
 
           foreach (var kvp in additionalSelectFields)
           {
-            // Each additional column gets a leading comma so it extends the select list.
-            sbFields.AppendFormat(",{0}", kvp.Value.Name);
+            // Each additional column gets a leading comma so it extends the select list. The key and
+            // the transaction column are selected by their expressions, as on the uncached path.
+            string expression = kvp.Key == block.blk_primary_key_expression_real_name ? block.blk_primary_key_expression
+                              : kvp.Key == block.blk_transaction_expression_real_name ? block.blk_transaction_expression
+                              : kvp.Key;
+            sbFields.AppendFormat(",{0}", expression);
           }
 
           return sql.Replace(" FROM ", sbFields.ToString());
@@ -446,7 +450,7 @@ namespace Draritix.Producer.Control
       while (regexMatch.Success)
       {
         // string regexMatch.Value starts with '@', but dictionary indexes do not.
-        string parameterCode = regexMatch.Groups[1].Value;
+        string parameterCode = regexMatch.Value.Substring(1);
 
         iea_parameters_v parameterValue;
 
@@ -456,7 +460,7 @@ namespace Draritix.Producer.Control
           string parameterValueToUse = !string.IsNullOrEmpty(parameterValue.prr_current_value)
             ? parameterValue.prr_current_value
             : parameterValue.prr_default_value;
-          s = s.Substring(0, regexMatch.Index) + string.Format("?", parameterValue.prr_code) + s.Substring(regexMatch.Index + regexMatch.Groups[0].Value.Length + 1);
+          s = s.Substring(0, regexMatch.Index) + string.Format("?", parameterValue.prr_code) + s.Substring(regexMatch.Index + regexMatch.Groups[0].Value.Length);
 
           parameterList.Add(parameterValue.prr_code, parameterValueToUse);
 
@@ -486,7 +490,7 @@ namespace Draritix.Producer.Control
 
       while (regexMatch.Success)
       {
-        string expression = regexMatch.Groups[1].Value;
+        string expression = regexMatch.Value.Substring(1, regexMatch.Value.Length - 2);
 
         try
         {
@@ -505,7 +509,7 @@ namespace Draritix.Producer.Control
           s =
             s.Substring(0, regexMatch.Index) +
             string.Format("?", expressionCode) +
-            s.Substring(regexMatch.Index + regexMatch.Groups[0].Value.Length + 1);
+            s.Substring(regexMatch.Index + regexMatch.Groups[0].Value.Length);
 
           parameterList.Add(expressionCode, result);
 
