@@ -164,11 +164,11 @@ public partial class Utility:
     if (string.IsNullOrEmpty(name))
       return string.Empty;
 
-    // The name is read from the worksheet again here; the quotes wrap it unchanged, so a name that
-    // itself holds a quote is not escaped.
+    // The name is read from the worksheet again here; inside the quotes, a quote that the name
+    // itself holds is doubled.
     return
       ExcelIdentifierNeedsQuotes(owner, executionOptions, name)
-        ? "'" + worksheet.Name + "'"
+        ? "'" + worksheet.Name.Replace("'", "''") + "'"
         : name;
   }
 
