@@ -95,7 +95,13 @@ namespace Draritix.Producer.Control
                     {
                         if (!schemaFieldDefinitions.TryGetValue(field.fid_expression_sync_back_field, out schemaFieldDefinition))
                         {
-                            recordFieldDefinitions.TryGetValue(field.fid_expression_sync_back_field, out schemaFieldDefinition);
+                            if (!recordFieldDefinitions.TryGetValue(field.fid_expression_sync_back_field, out schemaFieldDefinition))
+                            {
+                                throw new Exception(
+                                    String.Format(
+                                        DataContext.Current.Translations.fenladex_uty271_msg_par3,
+                                        field.fid_expression_sync_back_field, field.fid_name, block.blk_code));
+                            }
                         }
 
                         // A GEOMETRY sync-back column must have both precision and scale.
