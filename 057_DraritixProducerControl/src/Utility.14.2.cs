@@ -965,9 +965,9 @@ namespace Draritix.Producer.Control
                 correctedNewValue =
                     newValue;
 
-                // This compares object references, so two separately boxed equal values of another
-                // type, such as two bools, are reported as changed.
-                if (oldValue != newValue)
+                // This compares the values, so two separately boxed equal values of another type,
+                // such as two bools, are no change.
+                if (!Equals(oldValue, newValue))
                 {
                     return
                         true;

@@ -235,7 +235,7 @@ namespace Draritix.Producer.Control
                 correctedOldValue = oldValue;
                 correctedNewValue = newValue;
 
-                if (oldValue != newValue)
+                if (!Equals(oldValue, newValue))
                 {
                     return true;
                 }
@@ -481,7 +481,8 @@ namespace Draritix.Producer.Control
                 return string.Format(
                     "{0}1:{1}{2}",
                     Current.MinCellName,
-                    Current.MaxCellName);
+                    Current.MaxCellName,
+                    Current.MaxRowNumber);
             }
         }
 
@@ -548,10 +549,10 @@ namespace Draritix.Producer.Control
             // COM indexer throws.
             Excel.Worksheet worksheet = workbook.Worksheets[Current.EmptyWorksheetName];
 
-            // Both ends use absolute ($) references in one column, rows 1 to height. The long
-            // width is cast to int and reduced by one before conversion.
+            // Both ends use absolute ($) references, from column A to the width column, rows 1 to
+            // height. The long width is cast to int and reduced by one before conversion.
             return string.Format(
-                "'{0}'!${1}$1:${1}${2}",
+                "'{0}'!$A$1:${1}${2}",
                 worksheet.Name,
                 ColumnIndexToLetters((int)width - 1),
                 height);
@@ -574,7 +575,7 @@ namespace Draritix.Producer.Control
             // reference is relative, and x is 1-based so it is reduced by one.
             return string.Format(
                 "'{0}'!{1}{2}",
-                worksheet.Name,
+                worksheet.Name.Replace("'", "''"),
                 ColumnIndexToLetters((int)x - 1),
                 y);
         }
