@@ -271,6 +271,8 @@ namespace Draritix.Producer.Control
             {
               worksheet.Visible = XlSheetVisibility.xlSheetVisible;
 
+              UnprotectWorksheet(owner, executionOptions, worksheet, passwordBlockSave);
+
               DraritixTrace.WriteLine(owner, executionOptions, $"Set layout worksheet visible '{worksheet.Name}'."
                 , "itgenuct180");
             }
