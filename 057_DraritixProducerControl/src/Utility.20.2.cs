@@ -253,6 +253,9 @@ public partial class Utility : UtilityBase
                 }
             }
 
+            // A copy: the first axis pass moves the corners of the cube passed in.
+            var originalCube = currentCube.Clone(owner, executionOptions);
+
             // Declaration driven resizing.
 
             AdjustBlockDimensionOneAxis(
@@ -322,8 +325,8 @@ public partial class Utility : UtilityBase
                 default(iea_blocks_vBlk_repeat_rows_direction)
             );
 
-            // The anchor points here come from the cube as it stands after the three axis passes,
-            // not from the cube passed in.
+            // The current anchor points here come from the cube passed in, not from the cube as it
+            // stands after the three axis passes.
             if (!growthPresent)
             {
                 // Shift anchored if only moved.
@@ -336,7 +339,7 @@ public partial class Utility : UtilityBase
                         GetCornerPointFromCube(
                             owner,
                             executionOptions,
-                            currentCube,
+                            originalCube,
                             anchoredBlock.blk_anchor_to_corner!.Value);
 
                     var desiredAnchorPoint =
