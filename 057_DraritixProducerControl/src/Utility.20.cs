@@ -256,11 +256,11 @@ namespace Draritix.Producer.Control
                                 break;
                         }
 
-                        // The amount is scaled by the gap setting. With distance_between_blocks 1
-                        // and adjustment 2 this passes 2; with a gap of 2 it passes 4.
+                        // The amount is the same adjustment used for the bounds, whatever the gap
+                        // setting is.
                         MarkFromPointToPoint(
                             modelCache, workbook, blocks, currentBlock, currentCube, desiredCube,
-                            adjustmentBackStartPoint, Settings.Default.distance_between_blocks * adjustment
+                            adjustmentBackStartPoint, adjustment
                         );
 
                         // Second half of the move: the opposite face follows by the same amount,
