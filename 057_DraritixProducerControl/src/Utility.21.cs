@@ -130,8 +130,6 @@ namespace Draritix.Producer.Control
                     throw new Exception(UITexts.resourceManager.GetString("error_unapproved_block_dimension_change"));
                 }
             }
-
-            repeat_rows_direction = iea_blocks_vBlk_repeat_rows_direction.iea_blocks_vBlk_repeat_rows_direction_Left;
         }
 
         /// <summary>
