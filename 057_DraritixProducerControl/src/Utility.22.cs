@@ -687,15 +687,27 @@ namespace Draritix.Producer.Control
                         }
                     }
 
-                    // An exception between here and the reset goes to the empty catch below, which
-                    // leaves SystemCurrentlyWorking set and the workbook unprotected.
+                    // An exception between here and the reset still protects the workbook again
+                    // and clears SystemCurrentlyWorking before it reaches the catch below.
                     Current.SystemCurrentlyWorking = true;
-                    Current.UnprotectWorkbook(workbook);
-                    // This receives the outer border as read and the shrunken cube, along with
-                    // every block, so that the other blocks can be adjusted relative to this one.
-                    Current.AdjustBlockDimensions(modelCache, workbook, Current.GetBlocks(modelCache.Settings), block, outerBorder, currentBlockCube, desiredStartPoint);
-                    Current.ProtectWorkbook(workbook);
-                    Current.SystemCurrentlyWorking = false;
+                    try
+                    {
+                        Current.UnprotectWorkbook(workbook);
+                        // This receives the outer border as read and the shrunken cube, along with
+                        // every block, so that the other blocks can be adjusted relative to this one.
+                        Current.AdjustBlockDimensions(modelCache, workbook, Current.GetBlocks(modelCache.Settings), block, outerBorder, currentBlockCube, desiredStartPoint);
+                    }
+                    finally
+                    {
+                        try
+                        {
+                            Current.ProtectWorkbook(workbook);
+                        }
+                        finally
+                        {
+                            Current.SystemCurrentlyWorking = false;
+                        }
+                    }
                 }
             }
             catch (Exception)
