@@ -153,8 +153,6 @@ namespace Draritix.Producer.Control
                         DataContext.Current.Translations.fenladex_control_indeterminate_move_direction);
                 }
             }
-
-            repeatRowsDirection = iea_blocks_vBlk_repeat_rows_direction.MinusPlus;
         }
 
         /// <summary>
