@@ -202,6 +202,7 @@ namespace Draritix.Producer.Control
     /// </summary>
     public void MarkRowAsNew(Workbook workbook, iea_blocks_v block, Cube selectedRows)
     {
+      var wasWorking = Current.SystemCurrentlyWorking;
       try
       {
         var modelCache = Current.GetModelCache(workbook);
@@ -388,10 +389,13 @@ namespace Draritix.Producer.Control
       }
       finally
       {
-        // Runs on every path, including when the guards skipped the work, so the flag always ends
-        // false and the workbook protected.
-        Current.SystemCurrentlyWorking = false;
-        Current.ProtectWorkbook(workbook);
+        // Runs on every path, including when EditMode skipped the work, so the flag ends false and
+        // the workbook protected, unless another operation had already set the flag on entry.
+        if (!wasWorking)
+        {
+          Current.SystemCurrentlyWorking = false;
+          Current.ProtectWorkbook(workbook);
+        }
       }
     }
   }
