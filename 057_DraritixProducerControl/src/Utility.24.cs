@@ -9,12 +9,14 @@ namespace Draritix.Producer.Control
     {
         public void MarkRowAsUpdated(Workbook workbook, iea_blocks_v block, Cube selectedRows)
         {
+            var workingFlagSet = false;
+
             try
             {
                 var modelCache = Current.GetModelCache(workbook);
 
-                // Returning here still runs the finally block, so SystemCurrentlyWorking is set to
-                // false and the workbook is protected even though nothing was unprotected.
+                // Returning here still runs the finally block, but it leaves SystemCurrentlyWorking
+                // and the workbook protection untouched because nothing was changed yet.
                 if (modelCache.EditMode)
                 {
                     return;
@@ -50,6 +52,7 @@ namespace Draritix.Producer.Control
 
                 // Prevent recursion in change handler when updating cube styling.
                 Current.SystemCurrentlyWorking = true;
+                workingFlagSet = true;
 
                 Current.UnprotectWorkbook(workbook);
 
@@ -188,10 +191,13 @@ namespace Draritix.Producer.Control
             }
             finally
             {
-                // Allow again.
-                Current.SystemCurrentlyWorking = false;
+                if (workingFlagSet)
+                {
+                    // Allow again.
+                    Current.SystemCurrentlyWorking = false;
 
-                Current.ProtectWorkbook(workbook);
+                    Current.ProtectWorkbook(workbook);
+                }
             }
         }
 
