@@ -483,7 +483,7 @@ namespace Draritix.Producer.Control
 
           // Publishing onto the source path would strip the source workbook itself, so this is
           // refused before any save.
-          if (targetFullName.ToString().Equals(existingFullName))
+          if (targetFullName.ToString().Equals(existingFullName, StringComparison.OrdinalIgnoreCase))
           {
             throw new Exception(DataContext.Current.Translations.fenladex_cannot_publish_to_same_file_error);
           }
@@ -634,7 +634,14 @@ namespace Draritix.Producer.Control
               foreach (Microsoft.Office.Core.DocumentProperty ep in
                 (Microsoft.Office.Core.DocumentProperties)targetWorkbook.BuiltinDocumentProperties)
               {
-                ep.Value = string.Empty;
+                try
+                {
+                  ep.Value = string.Empty;
+                }
+                catch (Exception)
+                {
+                  // Typed or read-only property that cannot take an empty string; left as is.
+                }
               }
 
               foreach (Microsoft.Office.Core.DocumentProperty ep in
