@@ -255,9 +255,9 @@ namespace Draritix.Producer.Control
     {
       KeyValuePair<object[,], Point3d> result;
 
-      // Reading without the lock skips locking once a block is cached. The lookup is repeated
+      // The first lookup holds the lock only for the read itself. The lookup is repeated
       // inside the lock so that only one thread reads a block's range and adds it.
-      if (!valuesPerBlockCache.TryGetValue(block.blk_code, out result))
+      if (!TryGetCachedValues(valuesPerBlockCache, block.blk_code, out result))
       {
         lock (cacheLock)
         {
@@ -273,7 +273,15 @@ namespace Draritix.Producer.Control
 
             // The origin is the range's top-left column and row. Z comes from the cell of the
             // first request for this block code and stays cached with it.
-            result = new KeyValuePair<object[,], Point3d>((object[,])range.Value2, new Point3d(range.Column, range.Row, cellPoint.Z));
+            object rangeValue = range.Value2;
+            object[,] values = rangeValue as object[,];
+            if (values == null)
+            {
+              values = (object[,])Array.CreateInstance(typeof(object), new[] { 1, 1 }, new[] { 1, 1 });
+              values[1, 1] = rangeValue;
+            }
+
+            result = new KeyValuePair<object[,], Point3d>(values, new Point3d(range.Column, range.Row, cellPoint.Z));
 
             valuesPerBlockCache.Add(block.blk_code, result);
           }
@@ -281,6 +289,14 @@ namespace Draritix.Producer.Control
       }
 
       return result;
+    }
+
+    private bool TryGetCachedValues(Dictionary<String, KeyValuePair<object[,], Point3d>> cache, String blockCode, out KeyValuePair<object[,], Point3d> values)
+    {
+      lock (cacheLock)
+      {
+        return cache.TryGetValue(blockCode, out values);
+      }
     }
 
     private class CellSnapshot
