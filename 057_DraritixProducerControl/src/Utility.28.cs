@@ -97,7 +97,7 @@ namespace Draritix.Producer.Control
       ExecutionOptions executionOptions,
       FileFormats fileFormat = FileFormats.Default)
     {
-      _ = Globals.ThisAddIn.Application.ActiveWorkbook;
+      Workbook activeWorkbook = Globals.ThisAddIn.Application.ActiveWorkbook;
       byte[] numArray;
       switch (fileFormat)
       {
@@ -106,6 +106,7 @@ namespace Draritix.Producer.Control
           string tempFileName = Draritix.Data.FileUtility.GetTempFileName(owner, executionOptions, Path.GetTempPath());
           try
           {
+            activeWorkbook.SaveCopyAs(tempFileName);
             numArray = FileBasicUtility.ReadAllBytesFromFile(owner, executionOptions, tempFileName);
             break;
           }
