@@ -2321,14 +2321,18 @@ namespace Draritix.Producer.Control
                         modelHeaderCell.Value = "Model@";
                         modelHeaderCell.Font.Bold = true;
 
-                        // The version cell is written again after labelling. When the chain ran,
-                        // the last step has already stored 13 there.
-                        Current.GetExcelRangeWithinWorksheet(
-                            worksheet,
-                            Current.FormatColumnAndRowCode(
-                                Current.RepositoryVersionColumn,
-                                Current.RepositorySettingsFirstRow),
-                            false).Value = 13;
+                        // The version cell is written again after labelling, only for a legacy
+                        // model or one that reached 13. When the chain ran, the last step has
+                        // already stored 13 there.
+                        if (currentVersion == 0x0d || currentVersion == 0)
+                        {
+                            Current.GetExcelRangeWithinWorksheet(
+                                worksheet,
+                                Current.FormatColumnAndRowCode(
+                                    Current.RepositoryVersionColumn,
+                                    Current.RepositorySettingsFirstRow),
+                                false).Value = 13;
+                        }
                     }
                 }
             }
