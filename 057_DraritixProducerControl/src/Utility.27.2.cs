@@ -314,10 +314,10 @@ namespace Draritix.Producer.Control
                       Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                       Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing))
                 {
-                    // If the name did not change, the user saved over the same file. Removing
-                    // facts would then wipe the source model, so a validation error is raised
-                    // instead.
-                    if (workbook.FullName == originalFullName)
+                    // If the name did not change, letter case aside, the user saved over the same
+                    // file. Removing facts would then wipe the source model, so a validation error
+                    // is raised instead.
+                    if (string.Equals(workbook.FullName, originalFullName, StringComparison.OrdinalIgnoreCase))
                     {
                         throw new ValidationException(
                             owner, 

@@ -88,9 +88,9 @@ namespace Draritix.Producer.Control
                     }
 
                     // Publishing over the source path would strip content from the original file
-                    // and leave nothing to reopen afterwards. The comparison is an exact,
-                    // case-sensitive string match.
-                    if (toFile == sourceFilePath)
+                    // and leave nothing to reopen afterwards. The comparison ignores letter case,
+                    // as file paths do.
+                    if (string.Equals(toFile, sourceFilePath, StringComparison.OrdinalIgnoreCase))
                     {
                         throw new ValidationException(
                             owner, executionOptions, "itgenuty021",
