@@ -576,6 +576,9 @@ namespace Draritix.Producer.Control
                                                 if (changeSetRow.Values.Count == 0)
                                                 {
                                                     Current.DeletePendingChange(modelCache.Settings, pendingChangeCollection, changeSetRow.PendingChange);
+
+                                                    iea_pending_changes_v removedPendingChange;
+                                                    pendingChangeDictionary.TryRemove(changeSetRow.PendingChange.pce_id, out removedPendingChange);
                                                 }
                                             }
                                         }

@@ -564,6 +564,9 @@ namespace Draritix.Producer.Control
                                         if (cachedChangePerKey.Values.Count == 0)
                                         {
                                             ModelRepository.DeletePendingChange(owner, executionOptions, modelCache.Settings, existingPendingChanges, cachedChangePerKey.PendingChange);
+
+                                            iea_pending_changes_v removedPendingChange;
+                                            pendingChangeDictionary.TryRemove(cachedChangePerKey.PendingChange.pce_id, out removedPendingChange);
                                         }
                                     }
                                 }
