@@ -16,47 +16,55 @@ namespace Draritix.Producer.Control
   {
     public KeyValuePair<object[,], Point3d> GetRangeAsObjectset(GlobalState owner, ExecutionOptions executionOptions, ModelCache modelCache, Microsoft.Office.Interop.Excel.Workbook workbook, Dictionary<string, KeyValuePair<object[,], Point3d>> valuesPerBlockCache, iea_blocks_v block, Point3d cellPoint)
     {
-      // The second lookup under the lock catches a result that another caller stored while this
-      // one was waiting, so each block code is read from Excel once and then served from the
-      // cache.
-      if (!valuesPerBlockCache.TryGetValue(block.blk_code, out KeyValuePair<object[,], Point3d> result))
+      KeyValuePair<object[,], Point3d> result;
+
+      // Parallel callers share the cache, a plain dictionary, so it is read and filled under the
+      // lock; each block code is read from Excel once and then served from the cache.
+      lock (staticLock)
       {
-        lock (staticLock)
+        if (!valuesPerBlockCache.TryGetValue(block.blk_code, out result))
         {
-          if (!valuesPerBlockCache.TryGetValue(block.blk_code, out result))
-          {
-            Cube blockCube = ConvertBlockToCube(owner, executionOptions, block);
+          Cube blockCube = ConvertBlockToCube(owner, executionOptions, block);
 
-            string areaLabel =
-              ConvertCubeToExcelRangeLabel(
-                owner,
-                executionOptions,
-                modelCache,
-                workbook,
-                blockCube);
-
-            DraritixTrace.WriteLine(
+          string areaLabel =
+            ConvertCubeToExcelRangeLabel(
               owner,
               executionOptions,
-              $"Getting range '{areaLabel}' for block '{block.blk_code}'",
-              "itgenuct255",
-              null, null, null, null,
-              LoggingLevel.Debug);
+              modelCache,
+              workbook,
+              blockCube);
 
-            Range excelRange = GetExcelRange(owner, executionOptions, areaLabel);
+          DraritixTrace.WriteLine(
+            owner,
+            executionOptions,
+            $"Getting range '{areaLabel}' for block '{block.blk_code}'",
+            "itgenuct255",
+            null, null, null, null,
+            LoggingLevel.Debug);
 
-            // The cached array comes from Excel's Value2 and is indexed from 1. The point stores
-            // the range's top-left corner as X = column and Y = row, plus the Z of the cell point
-            // passed on the call that filled the cache.
-            result =
-              new KeyValuePair<object[,], Point3d>(
-                (object[,])excelRange.Value2,
-                new Point3d((long)excelRange.Column, (long)excelRange.Row, cellPoint.Z));
+          Range excelRange = GetExcelRange(owner, executionOptions, areaLabel);
 
-            // The cache key is the block code only, so later calls for the same block get this
-            // stored result whatever cell point they pass.
-            valuesPerBlockCache.AddSafe(owner, executionOptions, block.blk_code, result);
+          // The cached array comes from Excel's Value2 and is indexed from 1. The point stores
+          // the range's top-left corner as X = column and Y = row, plus the Z of the cell point
+          // passed on the call that filled the cache.
+          // A range of one cell gives its value itself, not an array; it is held as a one-based
+          // array of that one cell, as Excel gives larger ranges.
+          object value2 = excelRange.Value2;
+          object[,] values = value2 as object[,];
+          if (values == null)
+          {
+            values = (object[,])Array.CreateInstance(typeof(object), new[] { 1, 1 }, new[] { 1, 1 });
+            values[1, 1] = value2;
           }
+
+          result =
+            new KeyValuePair<object[,], Point3d>(
+              values,
+              new Point3d((long)excelRange.Column, (long)excelRange.Row, cellPoint.Z));
+
+          // The cache key is the block code only, so later calls for the same block get this
+          // stored result whatever cell point they pass.
+          valuesPerBlockCache.AddSafe(owner, executionOptions, block.blk_code, result);
         }
       }
 
@@ -122,7 +130,7 @@ namespace Draritix.Producer.Control
         if (result.HasValue &&
             result.Value == QuestionResult.Yes)
         {
-          foreach (iea_blocks_v block in ModelRepository.GetBlocks(owner, executionOptions, modelCache.Settings))
+          foreach (iea_blocks_v block in blocksToMove)
           {
             if (block.blk_current_min_z.HasValue)
             {
@@ -205,7 +213,7 @@ namespace Draritix.Producer.Control
         if (result.HasValue &&
             result.Value == QuestionResult.Yes)
         {
-          foreach (iea_blocks_v block in ModelRepository.GetBlocks(owner, executionOptions, modelCache.Settings))
+          foreach (iea_blocks_v block in blocksToMove)
           {
             if (block.blk_current_min_z.HasValue)
             {
@@ -424,7 +432,7 @@ namespace Draritix.Producer.Control
             {
               // No name for this number.
 
-              if (sheetNumbersPerName.TryGetValue(block.blk_current_min_z_name, out long oldZNumber))
+              if (block.blk_current_min_z_name != null && sheetNumbersPerName.TryGetValue(block.blk_current_min_z_name, out long oldZNumber))
               {
                 // The block's number is past the last counted sheet, but its stored sheet still
                 // exists at another number. Yes moves the block to that number, and Cancel stops
