@@ -88,10 +88,9 @@ namespace Draritix.Producer.Control
             {
                 bool? isLocked = DataUtility.ConvertToBoolean(owner, executionOptions, range.Locked);
 
-                // Only a fully locked range is written. A range whose Locked value does not
-                // convert to true is left unchanged, and that includes a mix of locked and
-                // unlocked cells.
-                if (isLocked == true)
+                // Any value other than false is written as unlocked, so a range with mixed
+                // locking ends up fully unlocked.
+                if (isLocked != false)
                 {
                     range.Locked = false;
                 }
@@ -574,9 +573,9 @@ namespace Draritix.Producer.Control
 
                                 sb.AppendLine();
 
-                                // The hint text is read from the text constants. A sheet with no
-                                // constants gets the fallback line.
-                                string strings4Translation = RetrieveStrings4Translation(owner, executionOptions, constantTranslatableRange);
+                                // The hint text is read from the text formulas and constants. A
+                                // sheet with neither gets the fallback line.
+                                string strings4Translation = RetrieveStrings4Translation(owner, executionOptions, usedTranslatableRange);
 
                                 if (!string.IsNullOrEmpty(strings4Translation))
                                 {

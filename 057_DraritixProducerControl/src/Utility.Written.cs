@@ -200,19 +200,19 @@ namespace Draritix.Producer.Control
         }
 
         /// <summary>
-        /// The translation hints of a worksheet's text constants: a line for each cell that holds text, with its address
-        /// and its text; null when the sheet has no text constants.
+        /// The translation hints of a worksheet's text formulas and constants: a line for each cell that holds text, with
+        /// its address and its text; null when the sheet has neither.
         /// </summary>
-        private string RetrieveStrings4Translation(GlobalState owner, ExecutionOptions executionOptions, Range constantTranslatableRange)
+        private string RetrieveStrings4Translation(GlobalState owner, ExecutionOptions executionOptions, Range translatableRange)
         {
-            if (constantTranslatableRange == null)
+            if (translatableRange == null)
             {
                 return null;
             }
 
             var result = new System.Text.StringBuilder();
 
-            foreach (Range cell in constantTranslatableRange.Cells)
+            foreach (Range cell in translatableRange.Cells)
             {
                 if (cell.Value is string text && text.Length != 0)
                 {
