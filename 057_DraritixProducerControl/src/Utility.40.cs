@@ -235,16 +235,15 @@ public partial class Utility : UtilityBase
 
                     if (isCustomXlamFolderSpecified && Directory.Exists(customXlamFolder))
                     {
-                        xlamFolder = customXlamFolder;
-
                         // The ID comes from the first 8 hex characters of the checksum of the
                         // lower-cased path, so the same folder always gets the same ID whatever
                         // its casing. Eight hex digits fit in a long without overflow. For
                         // example, "0000ff10" parses to 65296. If parsing fails the discard keeps
                         // customXlamFolderId at 0, so the name then gets the suffix "-0".
-                        _ = long.TryParse(Encryption.DetermineChecksum(owner, executionOptions, xlamFolder.ToLower()).Substring(0, 8), NumberStyles.HexNumber, null, out long customXlamFolderId);
+                        _ = long.TryParse(Encryption.DetermineChecksum(owner, executionOptions, customXlamFolder.ToLower()).Substring(0, 8), NumberStyles.HexNumber, null, out long customXlamFolderId);
 
                         xlamShortName = $"{customXlamFolderId}";
+                        xlamFolder = customXlamFolder;
 
                         DraritixTrace.WriteLine(owner, executionOptions, $"Found deviating XLAM folder defined by environment variable '{DRARITIX_CONTROL_XLAM_FOLDER_ENVVAR_NAME}' (ID '{xlamShortName}'): {customXlamFolder}", "itgenuct003", loggingLevel: LoggingLevel.Info);
                     }
