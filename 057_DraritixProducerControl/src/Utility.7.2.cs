@@ -133,6 +133,9 @@ namespace Draritix.Producer.Control
                             if (xlamAddIn != null)
                             {
                                 xlamAddIn.Installed = false;
+
+                                // The add-in at the wrong location stays disabled.
+                                xlamAddIn = null;
                             }
                         }
                         else
