@@ -137,7 +137,7 @@ namespace Draritix.Producer.Control
         // This holds a block id from the same source, so it stays valid because block ids are
         // copied without change.
         c_blk.blk_id_anchor_to = i_blk.blk_id_anchor_to;
-        // Eight corner values are mapped by name; any other source value leaves the target at its
+        // Nine corner values are mapped by name; any other source value leaves the target at its
         // starting value.
         switch (i_blk.blk_anchor_to_corner)
         {
@@ -164,6 +164,9 @@ namespace Draritix.Producer.Control
             break;
           case RepositoryV6.iea_blocks_vBlk_anchor_to_corner.Top:
             c_blk.blk_anchor_to_corner = iea_blocks_vBlk_anchor_to_corner.Top;
+            break;
+          case RepositoryV6.iea_blocks_vBlk_anchor_to_corner.Bottom:
+            c_blk.blk_anchor_to_corner = iea_blocks_vBlk_anchor_to_corner.Bottom;
             break;
         }
         c_blk.blk_anchor_offset_x = i_blk.blk_anchor_offset_x;
