@@ -164,9 +164,12 @@ namespace Draritix.Producer.Control
                                 eVal);
                         }
 
-                        foreach (var cacheAddIn in tiCache.HookProviders)
+                        if (bFirstLoad)
                         {
-                            cacheAddIn.AddIn.Deactivate();
+                            foreach (var cacheAddIn in tiCache.HookProviders)
+                            {
+                                cacheAddIn.AddIn.Deactivate();
+                            }
                         }
 
                         if (Current.IsUserPrivileged(p_gsi, p_eoi, "fenladex_control_define_extensions"))
@@ -810,7 +813,10 @@ namespace Draritix.Producer.Control
                          */
                         else
                         {
-                            tiCache.NeedsToRunStartupTriggers = true;
+                            if (bFirstLoad)
+                            {
+                                tiCache.NeedsToRunStartupTriggers = true;
+                            }
 
                             DraritixTrace.WriteLine(
                                 p_gsi,
