@@ -39,6 +39,7 @@ namespace Draritix.Producer.Control
                 workbook.Application.ScreenUpdating = false;
                 // This flag stays true until the rebuild completes.
                 Current.SystemCurrentlyWorking      = true;
+                reProtect = true;
 
                 // ... and unprotected.
                 Current.UnprotectWorkbook(workbook);
@@ -331,7 +332,7 @@ namespace Draritix.Producer.Control
 
                     // Saving over the file that is currently open is refused, because the copy is
                     // stripped afterwards.
-                    if (String.Equals(filenameObject.ToString(), orgFileName))
+                    if (String.Equals(filenameObject.ToString(), orgFileName, StringComparison.OrdinalIgnoreCase))
                     {
                         throw new Exception(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_cannot_publish_to_same_file_error);
                     }
