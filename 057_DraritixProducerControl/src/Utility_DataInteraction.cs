@@ -41,16 +41,16 @@ namespace Draritix.Producer.Control
         }
         else
         {
-          return String.Format("[{0}]A1:[{3}]{4}1:{0}{1}:{3}{2}", xlWorksheetFrom.Name, ColumnIndexToLetters((int)x1 - 1), y1, ColumnIndexToLetters((int)x2 - 1), y2);
+          return String.Format("[{0}]A1:[{3}]{4}1:{0}{1}:{3}{4}", xlWorksheetFrom.Name, ColumnIndexToLetters((int)x1 - 1), y1, ColumnIndexToLetters((int)x2 - 1), y2);
         }
       }
       else if (useFixedPositioning)
       {
-        return String.Format("[{0}]A1:[{1}]A1:{0}{2}1:${0}${3}:${1}${4}", xlWorksheetFrom.Name, ColumnIndexToLetters((int)x1 - 1), y1, xlWorksheetTo.Name, ColumnIndexToLetters((int)x2 - 1), y2);
+        return String.Format("[{0}]A1:[{3}]A1:{0}{2}1:${0}${4}:${1}${5}", xlWorksheetFrom.Name, ColumnIndexToLetters((int)x1 - 1), y1, xlWorksheetTo.Name, ColumnIndexToLetters((int)x2 - 1), y2);
       }
       else
       {
-        return String.Format("[{0}]A1:[{1}]A1:{0}{2}1:{3}{4}", xlWorksheetFrom.Name, ColumnIndexToLetters((int)x1 - 1), y1, xlWorksheetTo.Name, ColumnIndexToLetters((int)x2 - 1), y2);
+        return String.Format("[{0}]A1:[{3}]A1:{0}{2}1:{4}{5}", xlWorksheetFrom.Name, ColumnIndexToLetters((int)x1 - 1), y1, xlWorksheetTo.Name, ColumnIndexToLetters((int)x2 - 1), y2);
       }
     }
 
