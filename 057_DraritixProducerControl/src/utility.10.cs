@@ -318,6 +318,7 @@ namespace Draritix.Producer.Control
         hook2.hok_definition = hook.hok_definition;
         hook2.hok_location_url = hook.hok_location_url;
         hook2.hok_checksum = hook.hok_checksum;
+        hook2.hok_content = hook.hok_content;
         if (hook2.hok_content != null)
         {
           // Who cares if it was compressed or not; depending on the 'compression' algorithm.
