@@ -38,7 +38,7 @@ namespace Draritix.Producer.Control.RepositoryV12 {
 				// The compare skips the event when the same number is assigned again.
 				if ((!this.cfd_idField.Equals(value) == true)) {
 					this.cfd_idField = value;
-					this.OnPropertyChanged("cfd_id");
+					this.OnPropertyChanged("ChangedFieldId");
 				};
             }
         }
@@ -51,7 +51,7 @@ namespace Draritix.Producer.Control.RepositoryV12 {
             set {
 				if ((!this.fid_idField.Equals(value) == true)) {
 					this.fid_idField = value;
-					this.OnPropertyChanged("fid_id");
+					this.OnPropertyChanged("FieldId");
 				};
             }
         }
@@ -64,7 +64,7 @@ namespace Draritix.Producer.Control.RepositoryV12 {
             set {
 				if ((!this.pce_idField.Equals(value) == true)) {
 					this.pce_idField = value;
-					this.OnPropertyChanged("pce_id");
+					this.OnPropertyChanged("PceId");
 				};
             }
         }

@@ -77,7 +77,7 @@ namespace Draritix.Producer.Control.RepositoryV12
             set {
                 if ((this.hok_idField.Equals(value) != true)) {
                     this.hok_idField = value;
-                    this.OnPropertyChanged("hok_id");
+                    this.OnPropertyChanged("HookId");
                 }
             }
         }
@@ -90,7 +90,7 @@ namespace Draritix.Producer.Control.RepositoryV12
             set {
                 if ((this.mdl_idField.Equals(value) != true)) {
                     this.mdl_idField = value;
-                    this.OnPropertyChanged("mdl_id");
+                    this.OnPropertyChanged("ModelId");
                 }
             }
         }
