@@ -57,7 +57,7 @@ namespace Draritix.Producer.Control.RepositoryV7 {
             set {
                 if ((this.pce_idField.Equals(value) != true)) {
                     this.pce_idField = value;
-                    this.OnPropertyChanged("pce_id");
+                    this.OnPropertyChanged("PceId");
                 }
             }
         }
@@ -83,7 +83,7 @@ namespace Draritix.Producer.Control.RepositoryV7 {
             set {
                 if ((this.blk_idField.Equals(value) != true)) {
                     this.blk_idField = value;
-                    this.OnPropertyChanged("blk_id");
+                    this.OnPropertyChanged("BlockId");
                 }
             }
         }

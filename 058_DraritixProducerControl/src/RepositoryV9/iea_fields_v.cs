@@ -106,7 +106,7 @@ namespace Draritix.Producer.Control.RepositoryV9 {
             set {
                 if ((this.fid_idField.Equals(value) != true)) {
                     this.fid_idField = value;
-                    this.OnPropertyChanged("fid_id");
+                    this.OnPropertyChanged("FieldId");
                 }
             }
         }
@@ -119,7 +119,7 @@ namespace Draritix.Producer.Control.RepositoryV9 {
             set {
                 if ((this.blk_idField.Equals(value) != true)) {
                     this.blk_idField = value;
-                    this.OnPropertyChanged("blk_id");
+                    this.OnPropertyChanged("BlockId");
                 }
             }
         }
