@@ -26,7 +26,7 @@ namespace Draritix.Data
 
         /// <summary>
         /// Measures the connection: one fill of about 100,000 bytes, then 100 empty calls. Gives the rate of the fill
-        /// (characters returned over the call time divided by the iterations, per 1000) and the average time of an
+        /// (characters returned over the time of that one call, per 1000) and the average time of an
         /// empty call in milliseconds.
         /// </summary>
         public decimal TestFillOutput(out double latencyInMs)
@@ -47,7 +47,7 @@ namespace Draritix.Data
 
             var before = DateTime.Now;
             var result = ExecuteActionScalar<string>(owner, executionOptions, FenladexActions.TestFillOutputGetOutput, null, new ParameterList());
-            var roundTripInMs = (DateTime.Now - before).TotalMilliseconds / iterations;
+            var roundTripInMs = (DateTime.Now - before).TotalMilliseconds;
 
             Trace.WriteLine(string.Format(@"...testing {0} calls ping...", iterations));
 

@@ -44,7 +44,7 @@ namespace Draritix.Producer.Data
         {
             // Outside an APEX session the v() lookups return null. Fallbacks then apply: 'notset'
             // for the app, the database user, and the session id.
-            var query = "begin marga_misc.get_current_usr_language( p_appl_code  => nvl(v('APP_ID'), 'notset')\n                                    , p_system_user => nvl(v('APP_USER'), user)\n                                    , p_session     => nvl(v('APP_SESSION'), sys_context('USERENV', 'SESSIONID'))\n                                    , :v_function_return\n                                    ); end;";
+            var query = "begin marga_misc.get_current_usr_language( nvl(v('APP_ID'), 'notset')\n                                    , nvl(v('APP_USER'), user)\n                                    , nvl(v('APP_SESSION'), sys_context('USERENV', 'SESSIONID'))\n                                    , :v_function_return\n                                    ); end;";
             var parameters = new ParameterList();
 
             var result = ExecuteActionScalar<string>(query, parameters);
@@ -76,9 +76,9 @@ namespace Draritix.Producer.Data
           , string p_gui_ip_address_external
           )
         {
-            // The block has no semicolon after the closing bracket before "end". Bind names must
+            // The call ends with a semicolon after the closing bracket before "end". Bind names must
             // match the parameter names added below.
-            var query = "begin marga_api.execute_logon_checks\n( p_function => :p_function\n, p_settings => :p_settings\n, p_connection => :p_connection\n, p_context => :p_context\n, p_gui_os_user => :p_gui_os_user\n, p_gui_machine => :p_gui_machine\n, p_gui_module => :p_gui_module\n, p_gui_action => :p_gui_action\n, p_gui_ip_address_internal => :p_gui_ip_address_internal\n, p_gui_ip_address_external => :p_gui_ip_address_external\n) end;";
+            var query = "begin marga_api.execute_logon_checks\n( p_function => :p_function\n, p_settings => :p_settings\n, p_connection => :p_connection\n, p_context => :p_context\n, p_gui_os_user => :p_gui_os_user\n, p_gui_machine => :p_gui_machine\n, p_gui_module => :p_gui_module\n, p_gui_action => :p_gui_action\n, p_gui_ip_address_internal => :p_gui_ip_address_internal\n, p_gui_ip_address_external => :p_gui_ip_address_external\n); end;";
 
             Trace.WriteLine
                 (string.Format
@@ -143,14 +143,13 @@ namespace Draritix.Producer.Data
 
                 var before = DateTime.Now;
 
-                // Only one call is timed, yet the elapsed time is divided by the iteration count,
-                // so the figure is total time over 100 and not time per call.
+                // Only one call is timed, so its elapsed time is the time per call.
                 var result = ExecuteActionScalar<string>("MARGA_ACTION_PROC.test_fill_string", "");
 
                 var passedTime = DateTime.Now - before;
                 // A very fast call can make this zero, and the rate division below then gives
                 // infinity, which Convert.ToDecimal rejects with an exception.
-                var roundTripInMs = passedTime.TotalMilliseconds / iterations;
+                var roundTripInMs = passedTime.TotalMilliseconds;
 
                 // Test.
 
@@ -173,8 +172,8 @@ namespace Draritix.Producer.Data
                 latencyInMs = (DateTime.Now - before).TotalMilliseconds / iterations;
 
                 // The rate is characters returned by the single timed fill call divided by the
-                // per-call time (total time over 100), then by 1000. Example: 33333 chars with a
-                // 500 ms call gives 5 ms per call, 33333 / 5 / 1000 = about 6.67. The length
+                // time of that call, then by 1000. Example: 33333 chars with a
+                // 500 ms call gives 33333 / 500 / 1000 = about 0.067. The length
                 // counts characters, not bytes, and a null result throws here.
                 return Convert.ToDecimal((((String)result).Length / roundTripInMs) / 1000);
             }
@@ -227,7 +226,7 @@ namespace Draritix.Producer.Data
 
             // dbms_output.get_lines fills the buffered lines only after dbms_output.enable has
             // been called on the same session.
-            var actioned = ExecuteActionScalar<string>("begin dbms_output.get_lines(:v_lines, :v_numlines); return :v_lines; end;"
+            var actioned = ExecuteActionScalar<string>("declare v_line varchar2(32767); v_status integer; v_lines varchar2(32767); begin loop dbms_output.get_line(v_line, v_status); exit when v_status <> 0; v_lines := v_lines || v_line || chr(10); end loop; :v_function_return := v_lines; end;"
                                                     , parameters
                                                     );
 
