@@ -68,12 +68,12 @@ get { return "fenladex"; }
         }
 
         /// <summary>
-        /// PK returns the shared instance's pk field. It is not looked up by column name like the
-        /// other key properties.
+        /// PK returns the shared instance's pk field. It is taken from the GSY_ID column on first use
+        /// and kept for later calls.
         /// </summary>
         public override EntityField PK
         {
-            get { return Current.pk; }
+            get { return Current.pk ?? (Current.pk = Current.GlossaryId); }
         }
 
         /// <summary>
