@@ -288,7 +288,7 @@ namespace Draritix.Producer.Data {
 
         public override string TimeTravelTableName {
           get {
-            return "smintf_subsequent_registrations_tt";
+            return "fenladex_index_columns_v_tt";
           }
         }
 
