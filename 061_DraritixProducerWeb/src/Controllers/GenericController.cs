@@ -927,7 +927,7 @@ namespace Draritix.Producer.Web.Controllers
                         fetchPositions.AddSafe(owner, executionOptions, index++, model.Layout.PrimaryKeyField);
                     }
 
-                    if (!fetchPositions.ContainsValue(model.Layout.NaturalKeyField))
+                    if (!string.IsNullOrEmpty(model.Layout.NaturalKeyField) && !fetchPositions.ContainsValue(model.Layout.NaturalKeyField))
                     {
                         fetchPositions.AddSafe(owner, executionOptions, index++, model.Layout.NaturalKeyField);
                     }
@@ -1428,7 +1428,8 @@ namespace Draritix.Producer.Web.Controllers
                 ShowCallInformation(owner, executionOptions, "Edit", application, module);
 
                 GenericEditModel model;
-                if (TempData["PreviousModel"] != null)
+                var previousModelRestored = TempData["PreviousModel"] != null;
+                if (previousModelRestored)
                 {
                     model = (GenericEditModel)TempData["PreviousModel"];
                     TempData["PreviousModel"] = null;
@@ -1483,7 +1484,7 @@ namespace Draritix.Producer.Web.Controllers
                         var newValues = Utility.Current.ExtractRowsFromResult(owner, executionOptions, resultSet1, model.Layout, fetchPositions, out var fetchedColumns);
                         model.FetchedColumns = fetchedColumns;
 
-                        if (newValues.Count == 1)
+                        if (newValues.Count == 1 && !previousModelRestored)
                         {
                             model.Row = newValues[0];
                         }
@@ -1709,7 +1710,7 @@ namespace Draritix.Producer.Web.Controllers
                             }
 
                             updateStatement.AppendFormat("{0} = :u{1}", change.Key, i);
-                            updateParameters.Add(owner, executionOptions, "u" + i, "int32", change.Value);
+                            updateParameters.Add(owner, executionOptions, "u" + i, null, change.Value);
 
                             i++;
                         }
@@ -1767,7 +1768,7 @@ namespace Draritix.Producer.Web.Controllers
 
                             insertStatement.Append(change.Key);
                             insertStatementEnding.AppendFormat(":i{0}", i);
-                            insertParameters.Add(owner, executionOptions, "i" + i, "int32", change.Value);
+                            insertParameters.Add(owner, executionOptions, "i" + i, null, change.Value);
 
                             i++;
                         }
@@ -2116,8 +2117,11 @@ namespace Draritix.Producer.Web.Controllers
 
                     var concatenatedFieldSelection = new StringBuilder();
                     concatenatedFieldSelection.Append(screenLayout.PrimaryKeyField);
-                    concatenatedFieldSelection.Append(",");
-                    concatenatedFieldSelection.Append(screenLayout.NaturalKeyField);
+                    if (!string.IsNullOrEmpty(screenLayout.NaturalKeyField))
+                    {
+                        concatenatedFieldSelection.Append(",");
+                        concatenatedFieldSelection.Append(screenLayout.NaturalKeyField);
+                    }
 
                     GenericColumn fileColumn = null;
                     foreach (var column in screenLayout.Columns)
