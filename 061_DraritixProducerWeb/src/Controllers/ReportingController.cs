@@ -382,6 +382,10 @@ namespace Draritix.Producer.Web.Controllers
                             throw;
                         }
                     }
+                    catch (ValidationException)
+                    {
+                        throw;
+                    }
                     catch (System.Exception)
                     {
                         // Some terrible literal pattern mismatch. Report all, so something gets reported anyway and gets fixed in due time.
