@@ -253,7 +253,7 @@ public class DatabaseCache
     // counts as loaded.
     if (allInfo == null)
     {
-      allInfo = new GenericAllModel();
+      var result = new GenericAllModel();
       var allArray = new Dictionary<string, Application>();
 
       var allQuery = new QueryObject();
@@ -282,7 +282,7 @@ public class DatabaseCache
 
             allArray.AddSafe(owner, executionOptions, record.apn_prefix, application);
 
-            allInfo.Applications.Add(application);
+            result.Applications.Add(application);
           }
 
           // Define module in application.
@@ -297,6 +297,8 @@ public class DatabaseCache
           application.Modules.Add(module);
         }
       }
+
+      allInfo = result;
     }
 
     return allInfo;
