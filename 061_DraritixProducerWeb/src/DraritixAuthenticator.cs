@@ -1098,8 +1098,9 @@ namespace Draritix.Producer.Web
           return true;
         }
 
-        // No privileges are loaded, or the application or module is unknown: the module is denied.
-        if (DatabasePrivilegesR == null || !DatabasePrivilegesR.TryGetValue(application, out Dictionary<string, PrivilegeInfo> privs) ||
+        // No privileges are loaded, or the module is unknown: the module is denied. All module rows
+        // are stored under the application key "?".
+        if (DatabasePrivilegesR == null || !DatabasePrivilegesR.TryGetValue("?", out Dictionary<string, PrivilegeInfo> privs) ||
             privs == null || !privs.TryGetValue(module, out PrivilegeInfo privilegeInfo))
         {
           return false;
