@@ -380,7 +380,7 @@ namespace Draritix.Producer.Web
                             );
 
                         answer = answer.Concat(new MvcHtmlString(
-                            StringifyFormat.FormatSafe("<datalist id=\"{0}\" data-ajax=\"false\" data-url=\"{1}\" />",
+                            StringifyFormat.FormatSafe("<datalist id=\"{0}\" data-ajax=\"false\" data-url=\"{1}\"></datalist>",
                                 picklistListId, picklistUrl)));
 
                         return answer;
@@ -412,7 +412,7 @@ namespace Draritix.Producer.Web
                             );
 
                         answer = answer.Concat(new MvcHtmlString(
-                            StringifyFormat.FormatSafe("<datalist id=\"{0}\" data-ajax=\"true\" data-url=\"{1}\" />",
+                            StringifyFormat.FormatSafe("<datalist id=\"{0}\" data-ajax=\"true\" data-url=\"{1}\"></datalist>",
                                 picklistListId, picklistUrl)));
 
                         return answer;
@@ -725,7 +725,7 @@ namespace Draritix.Producer.Web
                             );
 
                         answer = answer.Concat(new MvcHtmlString(
-                            StringifyFormat.FormatSafe("<datalist id=\"{0}\" data-ajax=\"false\" data-url=\"{1}\" />",
+                            StringifyFormat.FormatSafe("<datalist id=\"{0}\" data-ajax=\"false\" data-url=\"{1}\"></datalist>",
                                 picklistListId, picklistUrl)));
 
                         return answer;
@@ -754,7 +754,7 @@ namespace Draritix.Producer.Web
                             );
 
                         answer = answer.Concat(new MvcHtmlString(
-                            StringifyFormat.FormatSafe("<datalist id=\"{0}\" data-ajax=\"true\" data-url=\"{1}\" />",
+                            StringifyFormat.FormatSafe("<datalist id=\"{0}\" data-ajax=\"true\" data-url=\"{1}\"></datalist>",
                                 picklistListId, picklistUrl)));
 
                         return answer;
@@ -1059,7 +1059,7 @@ namespace Draritix.Producer.Web
                     
                     if (!string.IsNullOrEmpty(fileName))
                     {
-                        if (model.FetchedColumns.TryGetValue(fileName, out var fromFileNameColumnIndex))
+                        if (model.FetchedColumns != null && model.FetchedColumns.TryGetValue(fileName, out var fromFileNameColumnIndex))
                         {
                             fromFileName =
                                 DataBasicUtility.ConvertToString(gs, executionOptions, row.OriginalValues[fromFileNameColumnIndex]);
@@ -1206,7 +1206,9 @@ namespace Draritix.Producer.Web
                         absoluteUri = HttpHelper.ConstructUri(gs, executionOptions, url, UriKind.RelativeOrAbsolute);
                     }
 
-                    if (absoluteUri == null)
+                    if (absoluteUri == null
+                        || (absoluteUri.IsAbsoluteUri
+                            && (absoluteUri.Scheme == "javascript" || absoluteUri.Scheme == "vbscript")))
                     {
                         htmlAttributes.AddSafe(gs, executionOptions, "itemprop", "url");
 
