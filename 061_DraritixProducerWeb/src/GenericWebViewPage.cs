@@ -263,7 +263,7 @@ namespace Draritix.Producer.Web
                             }
                         ).Concat(
                             new MvcHtmlString(
-                                $@"<datalist id=""{picklistId}"" data-ajax=""false"" data-url=""{picklistUrl}"" />"
+                                $@"<datalist id=""{picklistId}"" data-ajax=""false"" data-url=""{picklistUrl}""></datalist>"
                             )
                         );
 
@@ -282,7 +282,7 @@ namespace Draritix.Producer.Web
                             }
                         ).Concat(
                             new MvcHtmlString(
-                                $@"<datalist id=""{picklistIdPwT}"" data-ajax=""true"" data-url=""{picklistUrlPwT}"" />"
+                                $@"<datalist id=""{picklistIdPwT}"" data-ajax=""true"" data-url=""{picklistUrlPwT}""></datalist>"
                             )
                         );
 
@@ -539,7 +539,7 @@ namespace Draritix.Producer.Web
                             }
                         ).Concat(
                             new MvcHtmlString(
-                                $@"<datalist id=""{picklistId}"" data-ajax=""false"" data-url=""{picklistUrl}"" />"
+                                $@"<datalist id=""{picklistId}"" data-ajax=""false"" data-url=""{picklistUrl}""></datalist>"
                             )
                         );
 
@@ -558,7 +558,7 @@ namespace Draritix.Producer.Web
                             }
                         ).Concat(
                             new MvcHtmlString(
-                                $@"<datalist id=""{picklistIdPwT}"" data-ajax=""true"" data-url=""{picklistUrlPwT}"" />"
+                                $@"<datalist id=""{picklistIdPwT}"" data-ajax=""true"" data-url=""{picklistUrlPwT}""></datalist>"
                             )
                         );
 
@@ -854,7 +854,7 @@ namespace Draritix.Producer.Web
 
                         if (!string.IsNullOrEmpty(dn))
                         {
-                          if (model.FetchedColumns.TryGetValue(dn, out ordinal))
+                          if (model.FetchedColumns != null && model.FetchedColumns.TryGetValue(dn, out ordinal))
                           {
                             originalFileName =
                               Draritix.Basics.DataBasicUtility.ConvertToString(
@@ -998,7 +998,9 @@ namespace Draritix.Producer.Web
                           uri2 = Draritix.Basics.HttpHelper.ConstructUri(gs, eo, s, UriKind.RelativeOrAbsolute);
                         }
 
-                        if (uri2 == null)
+                        if (uri2 == null
+                            || (uri2.IsAbsoluteUri
+                                && (uri2.Scheme == "javascript" || uri2.Scheme == "vbscript")))
                         {
                             attributions.AddSafe(gs, eo, "itemprop", "url");
 
