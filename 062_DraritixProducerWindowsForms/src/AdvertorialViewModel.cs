@@ -144,7 +144,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     // Wait as far as the advertorial said.
 
-                    DisableButton1WithDelay(advertorial.MinimumDisplayDurationSec ?? TheMinimumDisplayMs);
+                    DisableButton1WithDelay((advertorial.MinimumDisplayDurationSec * 1000) ?? TheMinimumDisplayMs);
 
                     // The minimum timer, which enables closing, is started just before this one.
                     // Both run at the same time and are not linked. If the maximum is the shorter
@@ -152,7 +152,7 @@ namespace Draritix.Producer.Windows.Forms
                     // rejects, such as a negative number other than -1, throws inside the task.
                     // That exception goes to the error handler, and the timer's action never
                     // happens.
-                    DisableButton2WithDelay(advertorial.MaximumDisplayDurationSec ?? TheMaximumDisplayMs);
+                    DisableButton2WithDelay((advertorial.MaximumDisplayDurationSec * 1000) ?? TheMaximumDisplayMs);
                 }
                 else
                 {
