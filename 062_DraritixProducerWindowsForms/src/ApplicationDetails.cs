@@ -238,14 +238,12 @@ namespace Draritix.Producer.Windows.Forms
             {
                 if (sender is ToolStripDropDownButton button)
                 {
-                    // Item is read once here and stored in every menu item's Tag, so a click
-                    // exports the entity that was shown when the drop-down was first opened, not
-                    // whatever is shown at click time.
+                    // Item is read here and stored in every menu item's Tag; a click exports the
+                    // entity that is shown at click time.
                     var repository = Item;
 
-                    // The menu items are built only on the first opening, so the repository
-                    // captured in each Tag is the Item current at that moment; later openings
-                    // reuse those items and their Tags even if Item has since changed.
+                    // The menu items are built only on the first opening; later openings reuse
+                    // those items and their Tags.
                     if (!button.HasDropDownItems)
                     {
                         ToolStripMenuItem ts;
@@ -304,7 +302,7 @@ namespace Draritix.Producer.Windows.Forms
                     {
                         var parameters = (KeyValuePair<RepositoryExportType, FenladexApplicationsVEntity>)tag;
 
-                        var currentDossier = parameters.Value;
+                        var currentDossier = Item;
                         var exportType = parameters.Key;
 
                         // Each export type (metadata, seeds, translations or all) is passed on
