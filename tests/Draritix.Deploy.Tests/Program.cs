@@ -30,6 +30,9 @@ namespace Draritix.Deploy.Tests
                 (nameof(ReleaseNoteIsMergedInTheLibrarysOrder), ReleaseNoteIsMergedInTheLibrarysOrder),
                 (nameof(ReleaseCandidateIsTaggedInGitOnlyWhenAllIsCommitted), ReleaseCandidateIsTaggedInGitOnlyWhenAllIsCommitted),
                 (nameof(InstallerDefinitionNamesTheFilesAndFeature), InstallerDefinitionNamesTheFilesAndFeature),
+                (nameof(ReleaseNotesHtmlLinksEachBuildToItsPage), ReleaseNotesHtmlLinksEachBuildToItsPage),
+                (nameof(ProductSavedWithADialogOffReadsBackOff), ProductSavedWithADialogOffReadsBackOff),
+                (nameof(DeploymentConfigurationFileTurnsSigningOffAndNamesItsAccounts), DeploymentConfigurationFileTurnsSigningOffAndNamesItsAccounts),
             };
 
             int failed = 0;
@@ -158,6 +161,48 @@ namespace Draritix.Deploy.Tests
             var feature = definition.Descendants("Feature").Single();
             AreEqual("Complete", (string)feature.Attribute("Id"));
             AreEqual(2, feature.Elements("ComponentRef").Count());
+        }
+
+        /// <summary>
+        /// The HTML of release notes grouped by build links each build's heading to that build's page.
+        /// </summary>
+        private static void ReleaseNotesHtmlLinksEachBuildToItsPage()
+        {
+            var notes = new ReleaseNotes();
+            notes.Notes.Add(Note("1.2.4", ReleaseNoteCategory.Enhancement, 1, "Faster start", true));
+
+            string html = ReleaseNotes.GetReleaseNotesHtml(notes, true, false, "https://example.invalid/builds", false);
+
+            AreEqual(true, html.Contains("<a href=\"https://example.invalid/builds/1.2.4\">"));
+        }
+
+        /// <summary>
+        /// A product saved with a dialog turned off (its default is on) reads back with the dialog off.
+        /// </summary>
+        private static void ProductSavedWithADialogOffReadsBackOff()
+        {
+            var sessionState = new SessionState();
+            Directory.CreateDirectory(Root);
+            string path = Path.Combine(Root, "product.json");
+            new Product { IncludeInstallerEmailDialog = false }.SaveToFile(sessionState, path);
+
+            AreEqual(false, Product.LoadFromFile(sessionState, path).IncludeInstallerEmailDialog);
+        }
+
+        /// <summary>
+        /// A deployment configuration file turns code signing off and names the accounts to publish to, in place of
+        /// the placeholders.
+        /// </summary>
+        private static void DeploymentConfigurationFileTurnsSigningOffAndNamesItsAccounts()
+        {
+            Directory.CreateDirectory(Root);
+            string path = Path.Combine(Root, "deployment.json");
+            File.WriteAllText(path, "{ \"codeSignAssembly\": false, \"dlvrItPublishAccountIds\": [ \"account-1\" ] }");
+
+            var configuration = DeploymentConfiguration.GetConfiguration(new SessionState(), path);
+
+            AreEqual(false, configuration.CodeSignAssembly);
+            AreEqual("account-1", string.Join("|", configuration.DlvrItPublishAccountIds));
         }
 
         private static void AreEqual<T>(T expected, T actual)

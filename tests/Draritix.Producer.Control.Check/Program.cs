@@ -100,6 +100,9 @@ namespace Draritix.Producer.Control.Check
 
             AddInStartsInTheHost();
 
+            RibbonAndModelEditor(owner, options);
+            RepositoryChangeNotices();
+
             Console.WriteLine($"{passed} passed, {failed} failed");
             return failed == 0 ? 0 : 1;
         }
@@ -167,6 +170,38 @@ namespace Draritix.Producer.Control.Check
             Check(stop?.InnerException is NotSupportedException && stop.InnerException.Message.StartsWith("BRIBETRA.JOB.B")
                   && where != null && where.StartsWith("at Draritix.Producer.Control.Globals.set_Factory") && host.AddIn == null,
                   "the start stops at the first hidden read: ThisAddIn's constructor hands Globals the factory, whose setter compares it with a hidden object");
+        }
+
+        /// <summary>
+        /// The ribbon's and the model editor's jobs that run without the Windows Forms layer: a block's layout moves the
+        /// blocks anchored to it from its cube with every axis at least one cell.
+        /// </summary>
+        private static void RibbonAndModelEditor(Draritix.Basics.GlobalState owner, Draritix.Basics.ExecutionOptions options)
+        {
+            // A block without rows (rows 5 to 4 of columns C to E) anchors its blocks as if it held its first row: the
+            // cube with every axis at least one cell spans row 5 alone.
+            var atLeastOne = new Cube(3, 5, 1, 5, 4, 1).GetCubeWithAllAxisAtLeastOne(owner, options);
+            Check(atLeastOne.MinPoint.Y == 5 && atLeastOne.MaxPoint.Y == 5 && atLeastOne.Width == 3 && atLeastOne.Depth == 1 && !atLeastOne.IsEmpty,
+                  $"a block without rows anchors from a cube of its first row: rows {atLeastOne.MinPoint.Y} to {atLeastOne.MaxPoint.Y}");
+        }
+
+        /// <summary>
+        /// The model repository's notices: a field and a hook of the repository (version 12) tell their listeners
+        /// the name of the property that changed, so a view bound to that property shows the new value.
+        /// </summary>
+        private static void RepositoryChangeNotices()
+        {
+            var changed = new System.Collections.Generic.List<string>();
+            var field = new RepositoryV12.iea_fields_v();
+            var hook = new RepositoryV12.iea_hooks_v();
+            field.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+            hook.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+            field.FieldId = 1;
+            field.BlockId = 2;
+            hook.HookId = 3;
+            hook.ModelId = 4;
+            Check(changed.SequenceEqual(new[] { "FieldId", "BlockId", "HookId", "ModelId" }),
+                  $"the repository's fields and hooks name the property that changed: {string.Join(", ", changed)}");
         }
 
         private static void Check(bool condition, string what)

@@ -42,6 +42,27 @@ public class AuthenticatorTests
     }
 
     /// <summary>
+    /// A secret made for the default algorithm gives codes, a code made from another start of epoch passes the check
+    /// with that start, and the time of a code that none of the recent intervals gave is not found.
+    /// </summary>
+    [TestMethod]
+    public void GeneratedSecretsCodesAndTimesHoldTogether()
+    {
+        string secret = TimebasedOnetimePasswordGenerator.GenerateSharedSecret(owner, executionOptions);
+        var startOfEpoch = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
+        string code = TimebasedOnetimePasswordGenerator.GetOneTimePassword(owner, executionOptions, secret, 30, 6, startOfEpoch, "SHA1");
+        Assert.IsTrue(TimebasedOnetimePasswordGenerator.VerifyPasswordLocked(owner, executionOptions, null, secret, code, 30, 6, startOfEpoch));
+
+        var hmac = new HMACSHA1(DataUtility.FromBase32String(owner, executionOptions, secret));
+        long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        var recentCodes = Enumerable.Range(-2, 16).Select(slot => TimebasedOnetimePasswordGenerator.GetOneTimePasswordForTimestamp((ulong)(now - slot * 30), 30, 6, hmac)).ToHashSet();
+        string unknownCode = Enumerable.Range(0, 1000000).First(c => !recentCodes.Contains(c)).ToString("D6");
+
+        Assert.IsNull(TimebasedOnetimePasswordGenerator.GetOneTimePasswordGenerationUtcTime(owner, executionOptions, unknownCode, secret, 6, "SHA1", 30));
+    }
+
+    /// <summary>
     /// An account added without an id gets one; the keychain file keeps its secret encrypted and gives it back; an
     /// identical account is found with its registration as creation time, another secret is not; an edit and a use
     /// are kept in the file; a deleted account is gone, and a use of it fails.
