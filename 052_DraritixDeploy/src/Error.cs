@@ -144,22 +144,18 @@ namespace Draritix.Deploy
                                     // LoaderExceptions can contain null entries, hence the filter.
                                     foreach (var loaderException in rtlException.LoaderExceptions.Where(x => x != null))
                                     {
-                                        // Every non-null loader exception is collected, counted and
-                                        // described.
-                                        if (loaderException != null)
-                                        {
-                                            loaderExceptionCount++;
+                                        // Every loader exception is collected, counted and described.
+                                        loaderExceptionCount++;
 
-                                            loaderSb.AppendLine();
-                                            loaderSb.AppendFormat("Messages of loader exception #{0:N0}: ", loaderExceptionCount);
-                                            loaderSb.AppendLine(loaderException.Message);
+                                        loaderSb.AppendLine();
+                                        loaderSb.AppendFormat("Messages of loader exception #{0:N0}: ", loaderExceptionCount);
+                                        loaderSb.AppendLine(loaderException.Message);
 
-                                            loaderSb.AppendLine();
-                                            loaderSb.AppendFormat("Stack trace of loader exception #{0:N0}: ", loaderExceptionCount);
-                                            loaderSb.AppendLine(loaderException.StackTrace);
+                                        loaderSb.AppendLine();
+                                        loaderSb.AppendFormat("Stack trace of loader exception #{0:N0}: ", loaderExceptionCount);
+                                        loaderSb.AppendLine(loaderException.StackTrace);
 
-                                            noInterestingLoaderException = false;
-                                        }
+                                        noInterestingLoaderException = false;
                                     }
 
                                     // With no loader exception the result counts as
