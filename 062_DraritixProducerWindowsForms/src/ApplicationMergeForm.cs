@@ -74,7 +74,7 @@ namespace Draritix.Producer.Windows.Forms
         private void button1_Click(object sender, EventArgs e)
         {
 
-            if (this.applicationMainComboBox.SelectedItem == null || this.applicationSideComboBox.SelectedItem == null || this.applicationMainComboBox.SelectedItem == null)
+            if (this.applicationMainComboBox.SelectedItem == null || this.applicationSideComboBox.SelectedItem == null || this.applicationBaseComboBox.SelectedItem == null)
             {
                 // This is thrown from the click handler, so it reaches the form's unhandled
                 // exception handling rather than a validation message.
