@@ -152,7 +152,7 @@ where  app.apn_code = '{0}'
                 //----------------------------
                 FilterObject reportFilter = new FilterObject();
                 reportFilter.Add(FenladexViewsVFields.Current.apn_code, CompareOperator.Equals, application.apn_code);
-                reportFilter.Add(FenladexViewsVFields.Current.viw_hard_coded_flag, CompareOperator.NotEqual, true);    // Post-1.4.7 include NULL.
+                reportFilter.Add(FenladexViewsVFields.Current.viw_hard_coded_flag, CompareOperator.Equals, true);    // Hard-coded views only.
 
                 FenladexViewsVCollection reports = DataContext.Current.FenladexViewsVFactory.FetchMulti(reportFilter);
 
