@@ -459,21 +459,24 @@ namespace Draritix.Producer.Windows.Forms
 
                                         // The PNG and the keyword file share one base name, built
                                         // from the type name and the prefix.
-                                        string outputFileName = Path.Combine(outputDirectory, string.Format("{0}.png", ConvertScreenNameToFileName(type.Name, screenshotPrefix)));
-                                        
-                                        SaveBitmap(bitmap, outputFileName, DateTime.Now);
-
-                                        numberOfImages += 1;
-
-                                        // The check runs after the file is saved, so maxImageFiles
-                                        // + 1 images are written before the run stops. For
-                                        // example, with a limit of 10 the 11th PNG is still saved.
-                                        if (numberOfImages > maxImageFiles)
+                                        if (!string.IsNullOrEmpty(outputDirectory))
                                         {
-                                            throw new Exception("This is getting out of hand now. Too many image files.");
-                                        }
+                                            string outputFileName = Path.Combine(outputDirectory, string.Format("{0}.png", ConvertScreenNameToFileName(type.Name, screenshotPrefix)));
+                                        
+                                            SaveBitmap(bitmap, outputFileName, DateTime.Now);
 
-                                        Console.WriteLine("Progress " + numberOfImages + ": " + outputFileName);
+                                            numberOfImages += 1;
+
+                                            // The check runs after the file is saved, so maxImageFiles
+                                            // + 1 images are written before the run stops. For
+                                            // example, with a limit of 10 the 11th PNG is still saved.
+                                            if (numberOfImages > maxImageFiles)
+                                            {
+                                                throw new Exception("This is getting out of hand now. Too many image files.");
+                                            }
+
+                                            Console.WriteLine("Progress " + numberOfImages + ": " + outputFileName);
+                                        }
                                     }
                                     finally
                                     {
@@ -485,7 +488,7 @@ namespace Draritix.Producer.Windows.Forms
 
                                     // A null keyword list writes no keyword file. An empty list
                                     // writes an empty file.
-                                    if (tabIndex != null)
+                                    if (tabIndex != null && !string.IsNullOrEmpty(outputDirectory))
                                     {
                                         File.WriteAllText(Path.Combine(outputDirectory, string.Format("{0}_TabIndex.txt", ConvertScreenNameToFileName(type.Name, screenshotPrefix))), tabIndex);
                                     }
