@@ -296,6 +296,7 @@ namespace Draritix.Producer.Windows.Forms
             }
             catch (Exception exception)
             {
+                e.Cancel = true;
                 UtilityBase.Current.HandleUnexpectedException(exception);
             }
         }
