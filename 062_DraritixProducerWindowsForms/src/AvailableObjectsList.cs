@@ -119,6 +119,9 @@ public class AvailableObjectsList : AdvancedControl, IDocument
   {
     if (disposing)
     {
+      Producer.Data.DataContext.Current.GetConnectionManager(ownerClass, executionOptionsClass).StatusChange
+        -= Current_StatusChange;
+
       try
       {
         // Cancels before disposing, so retrievals in progress see the cancellation and stop
