@@ -6,8 +6,8 @@ using Draritix.Basics;
 namespace Draritix.Producer.Windows.Forms;
 
 /// <summary>
-/// Chooses a template from a nullable yes/no item: true and false each get their own template, and
-/// anything that is not a bool gets no template.
+/// Chooses a template from a nullable yes/no item: true and false each get their own template, a null
+/// item gets the null template, and anything else that is not a bool gets no template.
 /// </summary>
 public class BooleanTemplateSelector : DataTemplateSelector
 {
@@ -43,11 +43,11 @@ public class BooleanTemplateSelector : DataTemplateSelector
 
     public override DataTemplate SelectTemplate(object item, DependencyObject container)
     {
-        // A null item or one that is not a bool ends up as null here, so both lead to the final
-        // return of null.
+        // A null item or one that is not a bool ends up as null here; a null item leads to
+        // NullTemplate, anything else that is not a bool to the final return of null.
         bool? isVisible = item as bool?;
 
-        if (isVisible != null)
+        if (item == null || isVisible != null)
         {
             if (isVisible != null)
             {
