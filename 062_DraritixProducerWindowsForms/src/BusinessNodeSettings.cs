@@ -15,8 +15,8 @@ namespace Draritix.Producer.Windows.Forms;
 public class BusinessNodeSettings
 {
 	/// <summary>
-	/// Shared by all callers and filled lazily; entries are never removed, so each type's settings
-	/// are built once per process. The dictionary has no locking.
+	/// Shared by all callers and filled lazily; entries are never removed, so each cached type's
+	/// settings are built once per process. The dictionary has no locking.
 	/// </summary>
 	private static Dictionary<Type, BusinessNodeSettings> knownTypes = new Dictionary<Type, BusinessNodeSettings>();
 
@@ -69,7 +69,7 @@ public class BusinessNodeSettings
 		Type dataType = data.GetType();
 
 		// The cache key is the runtime type, so the first instance of a type decides its settings
-		// for every later instance of that type.
+		// for every later instance of that type; views are the exception and are never cached.
 		if (!knownTypes.ContainsKey(dataType))
 		{
 			// Order of these type tests matters: "is" also matches subclasses, so a derived entity
@@ -246,10 +246,9 @@ public class BusinessNodeSettings
 			else
 			if (data is FenladexViewsVEntity)
 			{
-					// ChildCollections depends on viw_hard_coded_flag of whichever view reaches
-					// this first; that choice is cached and reused for all later views of the same
-					// type, whatever their own flag.
-					knownTypes[dataType] =
+					// ChildCollections depends on the viw_hard_coded_flag of each view, so these
+					// settings are built on every call and not cached.
+					return
 						new BusinessNodeSettings
 						{
 							DisplayField        = "viw_label",
