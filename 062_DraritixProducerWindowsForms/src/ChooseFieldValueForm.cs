@@ -132,7 +132,7 @@ namespace Draritix.Producer.Windows.Forms
     {
       // Parameter Validaties
       //
-      if (String.IsNullOrEmpty(listCodeField) && String.IsNullOrEmpty(listValueField))
+      if (String.IsNullOrEmpty(listCodeField))
       {
         throw new ValidationException(
           owner,
@@ -140,7 +140,7 @@ namespace Draritix.Producer.Windows.Forms
           "itgencfv004",
           DataContext.Current.Translations.fenladex_select_clause_must_be_provided_query_metadata);
       }
-      // Only the source is required. A missing code field alone is accepted when a value field is
+      // The source is required as well. A missing value field alone is accepted when a code field is
       // given.
       if (String.IsNullOrEmpty(listSource))
       {
