@@ -244,14 +244,14 @@ namespace Draritix.Producer.Windows.Forms
                         break;
 
                     // The child columns here are apn_idx_code and tbe_idx_code, not apn_code and
-                    // tbe_code. The third filter pairs idx_name of the index-column fields with
-                    // itself.
+                    // tbe_code. The third filter pairs the index's idx_name with idx_name of the
+                    // index-column fields.
                     case "Tree_IDX_ICN":
                         _CollectionSettingsDictionary[collectionType] = new CollectionNodeSettings
                         {
                             Filters = new CollectionFilter[] { new CollectionFilter(owner, executionOptions, FenladexIndexesVFields.Current.apn_code, FenladexIndexColumnsVFields.Current.apn_idx_code),
                                                                new CollectionFilter(owner, executionOptions, FenladexIndexesVFields.Current.tbe_code, FenladexIndexColumnsVFields.Current.tbe_idx_code),
-                                                               new CollectionFilter(owner, executionOptions, FenladexIndexColumnsVFields.Current.idx_name, FenladexIndexColumnsVFields.Current.idx_name) },
+                                                               new CollectionFilter(owner, executionOptions, FenladexIndexesVFields.Current.idx_name, FenladexIndexColumnsVFields.Current.idx_name) },
                             LabelPlural = DataContext.Current.Translations.fenladex_index_columns,
                             LabelField = FenladexIndexColumnsVFields.Current.icn_label,
                             Factory = DataContext.Current.FenladexIndexColumnsVFactory,
