@@ -62,9 +62,9 @@ namespace Draritix.Producer.Windows.Forms.Communication
                     // the same application share one pipe; the version is passed along but never
                     // used in the name.
                     string pipeName = string.Format("Performinator.{0}", applicationName);
-                    // One server instance allowed per pipe name, so a second listener for the same
-                    // name fails while this one is still waiting or serving.
-                    var pipeServer = new NamedPipeServerStream(pipeName, PipeDirection.InOut, 1, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
+                    // Multiple server instances allowed per pipe name, so a new listener for the same
+                    // name can be created while this one is still waiting or serving.
+                    var pipeServer = new NamedPipeServerStream(pipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
                     // The wait does not block this thread; the callback runs on a thread-pool
                     // thread once a client connects.
                     IAsyncResult result = pipeServer.BeginWaitForConnection(
