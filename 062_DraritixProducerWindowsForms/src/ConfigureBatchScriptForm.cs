@@ -16,6 +16,7 @@ public partial class ConfigureBatchScriptForm : AdvancedForm
 {
     private List<string> _databaseFullNames;
     private BatchScriptConfiguration _configuration;
+    private string _loadedEncryptedPassword;
 
     /// <summary>
     /// Creates a new form for configuring a batch script.
@@ -143,6 +144,7 @@ public partial class ConfigureBatchScriptForm : AdvancedForm
             {
                 passwordTextBox.Text =
                     batchScriptConfiguration.EncryptedPassword;
+                _loadedEncryptedPassword = batchScriptConfiguration.EncryptedPassword;
             }
             else
             {
@@ -229,7 +231,11 @@ public partial class ConfigureBatchScriptForm : AdvancedForm
         // With encryption on, only EncryptedPassword is written and credentials.Password is left
         // untouched. A null result from the encryption clears EncryptedPassword instead of keeping
         // an older value.
-        if (Configuration.Encrypt)
+        if (Configuration.Encrypt && !string.IsNullOrEmpty(_loadedEncryptedPassword) && passwordTextBox.Text == _loadedEncryptedPassword)
+        {
+            Configuration.EncryptedPassword = _loadedEncryptedPassword;
+        }
+        else if (Configuration.Encrypt)
             {
             byte [] encryptedBytes = SecurityUtility.EncryptPasswordStrongKey(owner, executionOptions, passwordTextBox.Text, true);
 
