@@ -1104,11 +1104,10 @@ public class ConnectionActivityForm : AdvancedForm
                                      ? 0L
                                      : (long)Math.Round(Math.Min(1d, fetchingAheadRatio / busyRatio) * 100d);
 
-    // This takes the last call in the shown order, so what counts as the last start depends on the
-    // sort column and direction.
+    // This takes the latest start among the shown calls, whatever the sort column and direction.
     string lastStarted = calls.Count == 0
                            ? "-"
-                           : calls[calls.Count - 1].ExecutionDateUtc.ToString("HH:mm:ss", CultureInfo.CurrentCulture);
+                           : calls.Max(call => call.ExecutionDateUtc).ToString("HH:mm:ss", CultureInfo.CurrentCulture);
 
     // A failed refresh replaces the whole status with its message until a refresh succeeds.
     if (_refreshFailedWith != null)
