@@ -365,7 +365,7 @@ public class ConnectionStringBuilderViewModel
         // "provider=Sql;connectionString={a=1}".
         if (original == null || brace < 0 || close <= brace)
         {
-            return "provider={0};connectionString={{{1}}}".FormatSafe(driver, native);
+            return "provider={0};connectionString={{{1}}}".FormatSafe(driver ?? (original == null ? null : Split(original).driverName), native);
         }
 
         var front = original.Substring(0, brace);

@@ -339,7 +339,7 @@ namespace Draritix.Producer.Windows.Forms
  // "provider=Oracle;connectionString={a=1}".
  return StringifyFormat.FormatSafe(
  "provider={0};connectionString={{{1}}}",
- driver,
+ driver ?? (original is null ? null : Split(original).DriverName),
  native);
  }
 
