@@ -19,8 +19,11 @@ namespace Draritix.Producer.Windows.Forms
             DataContext = ViewModel = viewModel;
 
             // The translated format string takes the platform name as its only argument.
-            this.Title = String.Format(Producer.Data.DataContext.Current.Translations.fenladex_define_props_of_service_0, this.ViewModel.PlatformItem.Name);
-            this.Icon = this.ViewModel.PlatformItem.Icon;
+            if (this.ViewModel != null)
+            {
+                this.Title = String.Format(Producer.Data.DataContext.Current.Translations.fenladex_define_props_of_service_0, this.ViewModel.PlatformItem.Name);
+                this.Icon = this.ViewModel.PlatformItem.Icon;
+            }
         }
 
         private ConnectionStringEditViewModel ViewModel
