@@ -41,6 +41,8 @@ public static class ControlExtensions
             DataContext.Current.GetConnectionManager(owner, executionOptions).StatusChange += LanguageChanged;
             control.Disposed += Control_Disposed;
 
+            if (!ReferenceEquals(_control, control))
+                _lastRequestedValue = null;
             _control = control;
             _control.Text = Translate(owner, executionOptions, text);
         }
@@ -51,11 +53,12 @@ public static class ControlExtensions
 
     private static void Control_Disposed(object? sender, EventArgs e)
     {
-        GlobalState globalState = GlobalState.ForWinForms(_control, nameof(Control_Disposed));
+        Control? disposedControl = sender as Control ?? _control;
+        GlobalState globalState = GlobalState.ForWinForms(disposedControl, nameof(Control_Disposed));
         ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(globalState, null);
 
         DataContext.Current.GetConnectionManager(globalState, executionOptions).StatusChange -= LanguageChanged;
-        _control!.Disposed -= Control_Disposed;
+        disposedControl!.Disposed -= Control_Disposed;
     }
 
     private static bool LanguageChanged(object sender, StatusChangeEventArgs args)
