@@ -90,9 +90,9 @@ namespace Draritix.Producer.Windows.Forms
                         pictureBackgroundHoverImage =
                             Properties.Resources.dashboard_button_background_hover;
 
-                    // Each group takes two rows: a caption row, and a row whose cells hold the
-                    // buttons.
-                    int rowCount = DashboardGroups.Count * 2; // Group + items
+                    // Each group takes three rows: a caption row, a row whose cells hold the
+                    // buttons, and a row for the item captions.
+                    int rowCount = DashboardGroups.Count * 3; // Group + items + item captions
                     // At least four columns, widened to the largest group so that each item in a
                     // group gets its own column.
                     int columnCount = 4;
@@ -134,12 +134,13 @@ namespace Draritix.Producer.Windows.Forms
                     {
                         RowStyle csAbsolute = new RowStyle();
 
-                        // Even rows, the captions, are fixed at 40 pixels; odd rows, the buttons,
-                        // share the rest as percent rows.
-                        int relIndex = rowIndex % 2;
+                        // The group caption rows and the item caption rows are fixed at 40 pixels;
+                        // the button rows share the rest as percent rows.
+                        int relIndex = rowIndex % 3;
                         switch (relIndex)
                         {
                             case 0:
+                            case 2:
                                 csAbsolute.SizeType = SizeType.Absolute;
                                 csAbsolute.Height = 40;
                                 break;
@@ -328,7 +329,7 @@ namespace Draritix.Producer.Windows.Forms
 							AdvancedLabelCell.TextAlign = 
 								System.Drawing.ContentAlignment.BottomLeft;
 
-							// The item's caption goes in the next row, which is the percent row of
+							// The item's caption goes in the next row, which is the last row of
 							// this group, under the button.
 							layoutPanel.Controls.Add(AdvancedLabelCell, colIdx, rowIdx+1);
 
@@ -336,7 +337,7 @@ namespace Draritix.Producer.Windows.Forms
                         }
 
                         // After each group the column goes back to 0 and the row moves past the
-                        // 40-pixel row and the percent row.
+                        // percent row of the buttons and the 40-pixel row of their captions.
                         colIdx = 0;
                         rowIdx += 2;
                     }
