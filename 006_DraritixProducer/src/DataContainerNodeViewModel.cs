@@ -85,10 +85,11 @@ public class DataContainerNodeViewModel : DatabaseEditorNodeViewModel
     }
     set
     {
-      // Skips equal values so a rebinding with the same text neither clears an existing error nor
-      // reassigns the alias.
+      // Skips equal values: the stored alias is valid, so only its error is cleared and the alias
+      // is not reassigned.
       if (string.Equals(DataContainer.Alias, value, StringComparison.Ordinal))
       {
+        AliasError = null;
         return;
       }
 

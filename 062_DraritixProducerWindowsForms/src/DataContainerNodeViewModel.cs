@@ -52,9 +52,12 @@ namespace Draritix.Producer.Windows.Forms
  get => dataContainer.Alias;
  set
  {
- // Same value: no write, so a valid alias's error is not cleared and the label is not rebuilt.
+ // Same value: no write and the label is not rebuilt; the stored alias is valid, so its error is cleared.
  if (string.Equals(dataContainer.Alias, value, StringComparison.Ordinal))
+ {
+ AliasError = null;
  return;
+ }
 
  try
  {
