@@ -196,7 +196,7 @@ namespace Draritix.Producer.Windows.Forms
           {
             (resultStatus, resultSet) = provider.
                                           FetchYieldUnfiltered(owner,
-                                                               executionOptions,
+                                                               loadExecutionOptions,
                                                                null,
                                                                dataSelectFieldCollection,
                                                                queryObject,
