@@ -261,8 +261,8 @@ namespace Draritix.Producer.Windows.Forms
             {
                 try
                 {
-                    // A null source leaves the label text as it is; only a non-null source
-                    // rewrites it. The label falls back in order: the source's own label, then its
+                    // A null source resets the label to the "select source" prompt in brackets. For
+                    // a non-null source the label falls back in order: the source's own label, then its
                     // table name, then a fixed text for a SQL statement, then the "select source"
                     // prompt in brackets.
                     if (dataLoaderViewModel.Source != null)
@@ -276,6 +276,8 @@ namespace Draritix.Producer.Windows.Forms
                                         ? DataContext.Current.Translations.fenladex_sql_statement
                                         : $"({DataContext.Current.Translations.fenladex_select_source})";
                     }
+                    else
+                        dataLoaderViewModel.SourceLabel = $"({DataContext.Current.Translations.fenladex_select_source})";
 
                     // Run is enabled only when source, mapping and target are all set, so its
                     // state is refreshed whenever any of the three changes, including when it
@@ -322,6 +324,8 @@ namespace Draritix.Producer.Windows.Forms
                                 ? dataLoaderViewModel.Transformation.Label
                                 : columnLabel;
                     }
+                    else
+                        dataLoaderViewModel.TransformationLabel = $"({DataContext.Current.Translations.fenladex_select_mapping})";
 
                     dataLoaderViewModel.RunCommand.UpdateCanExecuteState();
                 }
@@ -359,6 +363,8 @@ namespace Draritix.Producer.Windows.Forms
                                         ? DataContext.Current.Translations.fenladex_sql_statement
                                         : $"({DataContext.Current.Translations.fenladex_select_target})";
                     }
+                    else
+                        dataLoaderViewModel.TargetLabel = $"({DataContext.Current.Translations.fenladex_select_target})";
 
                     dataLoaderViewModel.RunCommand.UpdateCanExecuteState();
                 }
@@ -702,9 +708,11 @@ namespace Draritix.Producer.Windows.Forms
                     switch (messageBoxResult)
                     {
                         case MessageBoxResult.Yes:
-                            // If the user cancels the save dialog, Save returns quietly and the
-                            // reset below still runs, so the unsaved changes are then discarded.
+                            // If the save dialog is cancelled or the write fails, the changes
+                            // stay unsaved and nothing is reset.
                             Save(false);
+                            if (HasChanged)
+                                return;
                             break;
 
                         case MessageBoxResult.Cancel:
@@ -723,8 +731,7 @@ namespace Draritix.Producer.Windows.Forms
 
         /// <summary>
         /// Clearing the three parts fires their change handlers, which refresh the Run state. The
-        /// labels keep their last text because the handlers only rewrite labels for non-null
-        /// values.
+        /// handlers also reset the labels to their prompts.
         /// </summary>
         private void Reset()
         {
