@@ -321,7 +321,8 @@ public class DatabaseWizardViewModel
 
             case DatabaseWizardStep.LogOnFields:
                 // The container is committed when leaving LogOnFields; going Back from Save and
-                // Next again would find it already cleared.
+                // Next again would find it already cleared; choosing the driver or kind again takes
+                // the added container out first.
                 CommitDataContainer();
                 CurrentStep = DatabaseWizardStep.Save;
                 break;
@@ -380,6 +381,11 @@ public class DatabaseWizardViewModel
     /// </summary>
     private void BuildDataContainer()
     {
+        if (DataContainerBeingMade != null)
+        {
+            Database.DataContainers.Remove(DataContainerBeingMade);
+        }
+
         // Orders step by 10 in insertion order: the first container gets 10, the third 30.
         int order = (Database.DataContainers.Count + 1) * 10;
 
@@ -412,6 +418,11 @@ public class DatabaseWizardViewModel
     /// </summary>
     private void BuildCredentialsDataContainer()
     {
+        if (DataContainerBeingMade != null)
+        {
+            Database.DataContainers.Remove(DataContainerBeingMade);
+        }
+
         int order = (Database.DataContainers.Count + 1) * 10;
 
         SerializableCredentialsDataContainer credentials = new SerializableCredentialsDataContainer(

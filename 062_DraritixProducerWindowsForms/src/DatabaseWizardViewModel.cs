@@ -397,8 +397,13 @@ namespace Draritix.Producer.Windows.Forms
         private void SelectDriver()
         {
             // With two containers already added, this gives (2 + 1) * 10 = 30. Going Back and
-            // choosing again rebuilds the container with the same order, since nothing was added
-            // yet.
+            // choosing again rebuilds the container with the same order, since one already added
+            // for this pass is taken out first.
+            if (DataContainerBeingMade != null)
+            {
+                Database.DataContainers.Remove(DataContainerBeingMade);
+            }
+
             int order = (Database.DataContainers.Count + 1) * 10;
 
             SerializableDataContainer container = new SerializableDataContainer();
@@ -422,6 +427,11 @@ namespace Draritix.Producer.Windows.Forms
         // ten times the number it will have in the list. It has no connection form.
         private void MakeCredentialsDataContainer()
         {
+            if (DataContainerBeingMade != null)
+            {
+                Database.DataContainers.Remove(DataContainerBeingMade);
+            }
+
             int order = (Database.DataContainers.Count + 1) * 10;
 
             var credentials = new SerializableCredentialsDataContainer(Owner, ExecutionOptions);
