@@ -102,9 +102,8 @@ public class DateTimeOffsetGroupByEvaluator: IGroupByEvaluator
 
   {
 
-    // Cast to DateTime, not DateTimeOffset, so a boxed DateTimeOffset cell throws here even though
-    // GetGroupByValue reads offsets.
-    var cell     = (DateTime?)row.Cells[groupbyRow.Column].Value;
+    // Cast the cell to DateTimeOffset, matching the offsets read by GetGroupByValue.
+    var cell     = (DateTimeOffset?)row.Cells[groupbyRow.Column].Value;
 
     var groupBy  = (DateTime?)groupbyRow.Value;
 
