@@ -204,8 +204,8 @@ namespace Draritix.Producer.Windows.Forms
 
                 nameValue.Text               = name;
                 shortNameValue.Text          = schemaName;
-                fullQualifiedNameValue.Text  = callSafeName;
-                callSafeNameValue.Text       = fullyQualifiedName;
+                fullQualifiedNameValue.Text  = fullyQualifiedName;
+                callSafeNameValue.Text       = callSafeName;
                 objectTypeValue.Text         = type;
                 descriptionValue.Text        = returnType;
                 exampleValue.Text            = example;
