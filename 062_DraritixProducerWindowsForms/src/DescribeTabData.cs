@@ -186,7 +186,7 @@ namespace Draritix.Producer.Windows.Forms
                 }
 
                 // Compare if we need to fetch another bunch of records
-                if (e.Row.Index >= this.fetchedRows)
+                while (e.Row.Index >= this.fetchedRows)
                 {
                     // The next page starts at fetchedRows. After 200 rows, a request for row 230
                     // asks for min 200 and max 200. The results are appended, so list positions
@@ -196,6 +196,11 @@ namespace Draritix.Producer.Windows.Forms
                     fields.Add("max", this.MAX_STEP_COUNT);
 
                     var stepData = actionProcedures.PassthroughSqlActionTable(nameQueryExpression, fields);
+
+                    if (stepData.Result.Count == 0)
+                    {
+                        break;
+                    }
 
                     this.dataTable.Result.AddRange(stepData.Result);
 
