@@ -39,7 +39,7 @@ namespace Draritix.Producer.Windows.Forms.Details
       // options are read as an integer from embedded data and cast to the DetailsFieldOptions
       // enum.
       defaultGroup.Add(
-        FenladexModuleViewUsagesVFields.Current.mde_code,
+        FenladexModuleParametersVFields.Current.mde_code,
         null,
         null,
         (DetailsFieldOptions)EmbeddedDataReader.ReadInt32(25580),
