@@ -98,7 +98,7 @@ namespace Draritix.Producer.Windows.Forms
         private bool m_refetchSkippedDueToInactive = false;
 
         /// <summary>
-        /// Whether the language has been changed since the last log on.
+        /// Whether the language has been changed since the controls were last rebuilt.
         /// </summary>
         private bool m_languageSet;
 
@@ -261,10 +261,6 @@ namespace Draritix.Producer.Windows.Forms
                     {
                         RefreshContent(se.Owner, se.ExecutionOptions);
                     });
-
-                // The flag is cleared right after scheduling, so one language change causes one
-                // refresh. Activate reads it later and may see it already false.
-                m_languageSet = false;
             }
 
             return true;
@@ -902,6 +898,11 @@ namespace Draritix.Producer.Windows.Forms
                         // block resumes it even when building fails.
                         WindowsUIHelper.SuspendPainting(Handle);
 
+                        foreach (Control oldControl in Controls.Cast<Control>().ToArray())
+                        {
+                            oldControl.Dispose();
+                        }
+
                         Controls.Clear();
 
                         // New workers are created on every rebuild. Their handlers refer to this
@@ -1453,6 +1454,8 @@ namespace Draritix.Producer.Windows.Forms
                             InitializeDocument();
                             RefreshTitle();
                         }
+
+                        m_languageSet = false;
                     }
                     catch (Exception ex)
                     {

@@ -64,6 +64,10 @@ namespace Draritix.Producer.Windows.Forms
 
         private ToolStripSplitButton refreshToolStripButton;
 
+        private Infragistics.Win.UltraWinToolTip.UltraToolTipManager toolTipManager;
+
+        private Infragistics.Win.ToolTip toolTip;
+
         #endregion Member variables
         
         #region Constructor
@@ -127,8 +131,8 @@ namespace Draritix.Producer.Windows.Forms
                 {
                     if (this.languageChanged)
                     {
-                        // BeginInvoke needs a handle. Without one, the rebuild is skipped but the
-                        // flag is still cleared below.
+                        // BeginInvoke needs a handle. Without one, the rebuild is skipped and the
+                        // flag is cleared at once. Otherwise the rebuild clears it.
                         if (this.IsHandleCreated)
                         {
                             // The rebuild is queued onto the UI thread because the status change
@@ -141,8 +145,10 @@ namespace Draritix.Producer.Windows.Forms
                                 }
                                 );
                         }
-
-                        this.languageChanged = false;
+                        else
+                        {
+                            this.languageChanged = false;
+                        }
                     }
 
                     break;
@@ -489,7 +495,8 @@ namespace Draritix.Producer.Windows.Forms
         {
             try
             {
-                // Every activation that follows a Deactivate subscribes to status changes again.
+                // Every activation that follows a Deactivate renews the subscription to status
+                // changes.
                 if (!isActivated)
                 {
                     this.firstLoad = true;
@@ -497,6 +504,7 @@ namespace Draritix.Producer.Windows.Forms
 
                 if (this.firstLoad)
                 {
+                    Draritix.Data.DataContextProvider.Current.StatusChange -= DataContextProvider_StatusChange;
                     Draritix.Data.DataContextProvider.Current.StatusChange += DataContextProvider_StatusChange;
                     this.firstLoad = false;
                 }
@@ -522,6 +530,21 @@ namespace Draritix.Producer.Windows.Forms
                         // half-built layout does not flicker. The finally block resumes it.
                         UtilityBase.Current.SuspendPainting(this.Handle);
 
+                        foreach (Control oldControl in this.Controls.Cast<Control>().ToArray())
+                        {
+                            oldControl.Dispose();
+                        }
+
+                        if (this.toolTipManager != null)
+                        {
+                            this.toolTipManager.Dispose();
+                        }
+
+                        if (this.toolTip != null)
+                        {
+                            this.toolTip.Dispose();
+                        }
+
                         this.Controls.Clear();
 
                         // New workers are created on every rebuild. The refresh timer relies on
@@ -538,6 +561,7 @@ namespace Draritix.Producer.Windows.Forms
 
                         var ultraToolTipManager = new Infragistics.Win.UltraWinToolTip.UltraToolTipManager();
                         ultraToolTipManager.ContainingControl = this;
+                        this.toolTipManager = ultraToolTipManager;
 
                         var tipInfo = new Infragistics.Win.ToolTip(this);
                         tipInfo.ToolTipTextStyle = ToolTipTextStyle.Normal;
@@ -545,6 +569,7 @@ namespace Draritix.Producer.Windows.Forms
                         // The tooltip is shared by all documentation labels. The hover handlers
                         // adjust its margins before each Show.
                         tipInfo.RightMargin = 200;
+                        this.toolTip = tipInfo;
 
                         var pnlScrollableView = new Panel();
                         pnlScrollableView.Location = new Point(0, 0);
@@ -1235,15 +1260,18 @@ namespace Draritix.Producer.Windows.Forms
                                                 case 18:
                                                     {
                                                         // PICTURE.
-                                                        Image imageFromField;
+                                                        Image imageFromField = null;
                                                         // The field value is read as image bytes and
                                                         // decoded. Image.FromStream throws on data it cannot
                                                         // decode, and the exception ends the whole rebuild.
                                                         var byteArr = DataUtility.ConvertToByteArr(Item.GetField(detailsFieldDefinition.DatabaseColumn));
 
-                                                        using (var arrImage = new MemoryStream(byteArr))
+                                                        if (byteArr != null && byteArr.Length > 0)
                                                         {
-                                                            imageFromField = Image.FromStream(arrImage);
+                                                            using (var arrImage = new MemoryStream(byteArr))
+                                                            {
+                                                                imageFromField = Image.FromStream(arrImage);
+                                                            }
                                                         }
 
                                                         if (imageFromField == null)
@@ -1401,16 +1429,16 @@ namespace Draritix.Producer.Windows.Forms
                                                     if (c3 != null)
                                                     {
                                                         var i6 = (int)c3.Tag;
-                                                        var tableLayoutPanel2 = UtilityBase.Current.FindParentOrSelf<TableLayoutPanel>(c3);
+                                                        var tableLayoutPanel2 = UtilityBase.Current.FindParentOrSelf<TableLayoutPanel>(c3.Parent);
 
                                                         if (tableLayoutPanel2 != null)
                                                         {
                                                             var tableLayoutPanelCellPosition = tableLayoutPanel2.GetPositionFromControl(c3);
 
                                                             // Column positions are mapped to a slot with (Column
-                                                            // + 1) / 2. For example, grid column 1 gives slot 1
-                                                            // and grid column 4 gives slot 2.
-                                                            heightInfo[i6][(tableLayoutPanelCellPosition.Column + 1) / 2, tableLayoutPanelCellPosition.Row] = c3.Height;
+                                                            // - 1) / 3. For example, grid column 1 gives slot 0
+                                                            // and grid column 4 gives slot 1.
+                                                            heightInfo[i6][(tableLayoutPanelCellPosition.Column - 1) / 3, tableLayoutPanelCellPosition.Row] = c3.Height;
                                                         }
                                                     }
                                                 };
@@ -1502,6 +1530,8 @@ namespace Draritix.Producer.Windows.Forms
                             this.InitializeDocument();
                             this.RefreshTitle();
                         }
+
+                        this.languageChanged = false;
                     }
                     catch (Exception ex)
                     {

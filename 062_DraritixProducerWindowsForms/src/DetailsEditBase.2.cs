@@ -699,14 +699,18 @@ namespace Draritix.Producer.Windows.Forms
 
                                 // Binary image based.
                                 //
-                                Image image;
+                                Image image = null;
 
                                 // The field's bytes are decoded into an image. The copy into a new
                                 // Bitmap lets the stream and the decoded image be disposed at
                                 // once, which Image.FromStream would otherwise need kept open.
-                                using (var stream = new MemoryStream(DataUtility.ConvertToByteArr(Item.GetField(cellDefinition.DatabaseColumn)))) {
-                                  using (Image loadedImage = Image.FromStream(stream)) {
-                                    image = new Bitmap(loadedImage);
+                                var bytes = DataUtility.ConvertToByteArr(Item.GetField(cellDefinition.DatabaseColumn));
+
+                                if (bytes != null && bytes.Length > 0) {
+                                  using (var stream = new MemoryStream(bytes)) {
+                                    using (Image loadedImage = Image.FromStream(stream)) {
+                                      image = new Bitmap(loadedImage);
+                                    }
                                   }
                                 }
 
