@@ -89,7 +89,7 @@ namespace Draritix.Producer.Windows.Forms
 
                             if (null != elem)
                             {
-                                PropertyInfo prop = elem.GetType().GetProperty(picklistOptions.ValueMember);
+                                PropertyInfo prop = elem.GetType().GetProperty(comboBox.ValueMember);
 
                                 if (null != prop)
                                 {
@@ -293,7 +293,7 @@ namespace Draritix.Producer.Windows.Forms
                     textBox.Anchor = AnchorStyles.Left;
 
                     textBox.MaximumLineCount = 10;
-                    textBox.Multiline = false;
+                    textBox.Multiline = cellDefinition.Height > 1;
 
                     // Minimum is 6 character widths wide and one font height per line plus 6
                     // pixels. For example, with a 13-pixel font and Height 3, the height is 13*3+6
