@@ -29,15 +29,15 @@ namespace Draritix.Producer.Windows.Forms
       /// </summary>
       private Control CreateFileUploadControl(EntityField entityField)
       {
-         // The label column takes the full percentage width and the button column is sized at 0
-         // percent. The panel stays between 100 and 200 pixels wide and at most 20 pixels high, so
+         // The label column takes the full percentage width and the button column is sized to fit
+         // the button. The panel stays between 100 and 200 pixels wide and at most 20 pixels high, so
          // it fits a single editor row.
          TableLayoutPanel panel = new TableLayoutPanel()
          {
             ColumnStyles =
             {
                new ColumnStyle(SizeType.Percent, 100F),
-               new ColumnStyle(SizeType.Percent, 0F)
+               new ColumnStyle(SizeType.AutoSize)
             },
             MinimumSize = new System.Drawing.Size(100, 0),
             MaximumSize = new System.Drawing.Size(200, 20)
@@ -321,6 +321,10 @@ namespace Draritix.Producer.Windows.Forms
             {
                // Data change notifications.
                //
+               if (previousItem != null)
+               {
+                  previousItem.FieldChanged -= new FieldChangedEventHandler(Item_FieldChanged);
+               }
                Item.FieldChanged += new FieldChangedEventHandler(Item_FieldChanged);
                // The previous item is kept because, once Item turns null, it is the only way to
                // reach the object that still holds the subscription.
