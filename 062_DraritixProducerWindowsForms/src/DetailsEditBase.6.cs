@@ -326,11 +326,11 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                               );
 
                 RefreshTitle2ParentFormWhenPossible();
+
+                _isRefreshOnLanguageChangeRequested = false;
             }
                             )
                        );
-
-            _isRefreshOnLanguageChangeRequested = false;
         }
 
         return true;
@@ -421,13 +421,13 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                 return false;
             }
 
-            // A new item that already has a natural key but no primary key is reported as not
+            // A new item that already has a natural key but no primary key is reported as
             // needing a save, whatever its dirty state.
             if (_item.GetPrimaryKeyValueNullable(ownerClass, executionOptionsClass) == null &&
                 _item.GetNaturalKeyValue(ownerClass, executionOptionsClass) != null
                )
             {
-                return false;
+                return true;
             }
 
             return (_item.IsDirty);
@@ -2054,10 +2054,10 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
                                 Item.IsCopy == false
                                )
                             {
-                                // Time is stored as the current time of day on the minimum date,
+                                // Time is stored as the current time of day on the picker's minimum date,
                                 // which matches the picker's one-day range.
                                 Item.SetField(owner, executionOptions, cellDefinition.DatabaseColumn,
-                                              new DateTime().Add(DateTime.Now.TimeOfDay));
+                                              DateTimePicker.MinDateTime.AddSeconds((int)DateTime.Now.TimeOfDay.TotalSeconds));
                             }
 
                             timeControl.Checked = !(cellDefinition.DatabaseColumn.Nullable ?? true);
@@ -3817,6 +3817,11 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
             }
             else
             {
+                if (_entityPrevious != null)
+                {
+                    _entityPrevious.FieldChanged -= SpecificFieldChanged;
+                }
+
                 _item.FieldChanged += SpecificFieldChanged;
                 _entityPrevious = _item;
             }
