@@ -284,9 +284,9 @@ namespace Draritix.Producer.Windows.Forms
                     // Height is the editor's desired height plus 40 pixels for the button row and
                     // status strip.
                     int height = this.DetailsEditBase.DesiredSize.Height + 40;
-                    // The cap is at most 200 pixels and shrinks further on screens shorter than
-                    // 220 pixels.
-                    int max = Math.Min(200, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 20);
+                    // The cap is at most 500 pixels and shrinks further on screens shorter than
+                    // 520 pixels.
+                    int max = Math.Min(500, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 20);
 
                     // Any height below 500 or above the cap is replaced by the cap, so with the
                     // shown bounds the result is always the cap.
