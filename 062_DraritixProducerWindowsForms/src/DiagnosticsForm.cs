@@ -118,14 +118,12 @@ namespace Draritix.Producer.Windows.Forms
         foreach (System.Management.ManagementObject sd_os in sd_searcher.Get())
         {
           String s_detail = Convert.ToString(sd_os["Caption"]);
-          // WMI returns the caption as one string; the display value is taken only when it
-          // contains a '|' and then only the text after the first one. Without a '|' the label
-          // keeps its designer text "-".
+          // WMI returns the caption as one string; the display value is the text before any '|'.
           String[] a_details = s_detail.Split(new[] { '|' });
 
-          if (a_details.Length > 1)
+          if (a_details.Length > 0)
           {
-            s_detail = a_details[1];
+            s_detail = a_details[0];
             osNameValueLabel.Text = s_detail;
 
             // Only the first matching operating system entry is shown; any further entries are
@@ -156,20 +154,20 @@ namespace Draritix.Producer.Windows.Forms
 
         foreach (System.Management.ManagementObject sd_system in sd_searcher.Get())
         {
-          // The value is read as text and split on '|' in the same way as the caption, so only a
-          // value holding a '|' with a number after it counts toward the total.
+          // The value is read as text and split on '|' in the same way as the caption, so the text
+          // before any '|' counts toward the total when it is a number.
           String s_detail = Convert.ToString(sd_system["TotalPhysicalMemory"]);
           String[] a_details = s_detail.Split(new[] { '|' });
 
-          if (a_details.Length > 1)
+          if (a_details.Length > 0)
           {
-            s_detail = a_details[1];
+            s_detail = a_details[0];
 
             Int64 ui64_detail;
 
             // A part that does not parse as a 64-bit integer is skipped, not treated as an error,
             // so the total may stay at zero.
-            if (Int64.TryParse(a_details[1], out ui64_detail))
+            if (Int64.TryParse(a_details[0], out ui64_detail))
             {
               // Totals from several computer system entries are added together.
               ui64_physical_memory += ui64_detail;
