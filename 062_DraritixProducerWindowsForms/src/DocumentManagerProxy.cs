@@ -188,9 +188,8 @@ public class DocumentManagerProxy : IDocumentManager
 
   {
 
-    // Always null, whatever content panel was passed to the constructor; callers must not rely on
-    // getting the stored panel back.
-    get { return null; }
+    // Returns the content panel that was passed to the constructor.
+    get { return toolStripContentPanel; }
 
   }
   
