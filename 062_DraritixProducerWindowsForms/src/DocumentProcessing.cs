@@ -84,6 +84,7 @@ namespace Draritix.Producer.Windows.Forms
             Archive = DataUtility.ConvertToBoolean(UtilityBase.Current.GetBootStrap(ConfigurationKey.BOOTSTRAP_DOCUMENT_ARCHIVE_BOOLEAN)).GetValueOrDefault(true);
 
             Properties = new Dictionary<String, Object>();
+            SupportedFormats = new List<DocumentFormat>();
 
             if (databaseItem != null)
             {
@@ -112,9 +113,9 @@ namespace Draritix.Producer.Windows.Forms
                         if (nextPropertyElements.Length != 2)
                             continue;
 
-                        // Values are read back still HTML-encoded as Save wrote them, and come
+                        // Keys and values are decoded from the HTML encoding Save applied, and come
                         // back as strings whatever their type was when saved.
-                        Properties.AddSafe(nextPropertyElements[0], nextPropertyElements[1]);
+                        Properties.AddSafe(HttpUtility.HtmlDecode(nextPropertyElements[0]), HttpUtility.HtmlDecode(nextPropertyElements[1]));
                     }
                 }
             }
@@ -258,10 +259,10 @@ namespace Draritix.Producer.Windows.Forms
 
                 foreach (var nextProperty in Properties)
                 {
-                    // Encoding keeps separators out of keys and values only for characters that
-                    // HTML encoding escapes; raw line feeds and carriage returns in a value pass
-                    // through unchanged and break parsing on load.
-                    propertiesBuilder.AppendFormat("{0}\n{1}\r", HttpUtility.HtmlEncode(nextProperty.Key), HttpUtility.HtmlEncode(Convert.ToString(nextProperty.Value)));
+                    // Encoding keeps separators out of keys and values; line feeds and carriage
+                    // returns are written as numeric character references, which HTML decoding
+                    // restores on load.
+                    propertiesBuilder.AppendFormat("{0}\n{1}\r", HttpUtility.HtmlEncode(nextProperty.Key).Replace("\n", "&#10;").Replace("\r", "&#13;"), HttpUtility.HtmlEncode(Convert.ToString(nextProperty.Value)).Replace("\n", "&#10;").Replace("\r", "&#13;"));
                 }
 
                 DatabaseItem.dct_properties = propertiesBuilder.ToString();
