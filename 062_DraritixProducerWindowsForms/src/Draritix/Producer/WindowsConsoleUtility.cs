@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace Draritix.Producer
@@ -11,7 +12,7 @@ namespace Draritix.Producer
             { 
                 // SendWait types the default into the focused window before ReadLine starts, so
                 // the user sees it as editable input; Enter accepts it.
-                SendKeys.SendWait(defaultText);
+                SendKeys.SendWait(Regex.Replace(defaultText, @"[+^%~(){}\[\]]", "{$0}"));
             }
 
             return Console.ReadLine();
