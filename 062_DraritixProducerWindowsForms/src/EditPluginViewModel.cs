@@ -764,9 +764,9 @@ namespace Draritix.Producer.Windows.Forms
                 // though the file does not.
                 Close(true);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                throw;
+                ApplicationErrorHelper.HandleUnexpectedException(Owner, executionOptions, null, ex);
             }
         }
 
