@@ -302,10 +302,11 @@ namespace Draritix.Producer.Windows.Forms
                 String textFormatTemplate = Draritix.Producer.Data.DataContext.Current.Translations.fenladex_error_window_details_error_message_copy_clipboard_template;
                 Object[] textFormatArguments = new Object[5];
 
-                textFormatArguments[0] = this;
+                textFormatArguments[0] = this.ErrorMessage;
                 textFormatArguments[1] = this.ApplicationService.ApplicationName;
                 textFormatArguments[2] = this.ApplicationService.CurrentVersion;
                 textFormatArguments[3] = this.ErrorFullMessage;
+                textFormatArguments[4] = this.DetailsText;
 
                 Clipboard.SetText(String.Format(textFormatTemplate, textFormatArguments));
             }
