@@ -102,15 +102,15 @@ namespace Draritix.Producer.Windows.Forms
             toolStripFound = true;
             foreach (ToolStripItem item in toolStrip.Items)
             {
-              // Only the first item of the reused strip is checked. If it carries the tag set
+              // Each item of the reused strip is checked. If it carries the tag set
               // below, it is removed so that rebuilding does not stack a second export button. The
               // break comes right after a removal, so the collection is never enumerated after it
               // has changed.
-              if (item.Tag.ToString().Equals("fenladexTreeContextMenu"))
+              if ("fenladexTreeContextMenu".Equals(item.Tag))
               {
                 toolStrip.Items.Remove(item);
+                break;
               }
-              break;
             }
             break;
           }
@@ -159,9 +159,9 @@ namespace Draritix.Producer.Windows.Forms
           exportToolStripDropDownButton.Tag = "fenladexTreeContextMenu";
           int ix = toolStrip.Items.Add(exportToolStripDropDownButton);
         }
-        else
+        else if (toolStrip.Items.Count == 0)
         {
-          // With no export entry allowed for the user, the whole strip is hidden rather than shown
+          // With no export entry allowed for the user, an empty strip is hidden rather than shown
           // empty.
           toolStrip.Visible = false;
         }
@@ -373,7 +373,7 @@ namespace Draritix.Producer.Windows.Forms
             xr.WriteStartDocument();
             // The XML root element is named after the first root node's text, with spaces turned
             // into underscores. Every root's children are written inside this one element.
-            xr.WriteStartElement(tv.Nodes[0].Text.Replace(' ', '_'));
+            xr.WriteStartElement(XmlConvert.EncodeLocalName(tv.Nodes[0].Text.Replace(' ', '_')));
             break;
           case "txt":
           case "png":
@@ -402,7 +402,7 @@ namespace Draritix.Producer.Windows.Forms
 
           case "png":
             // The image is sized from the measured text, so the font size sets the image size.
-            Font font = new Font("Arial", 2);
+            Font font = new Font("Arial", this.Font.Size);
             Color textColor = Color.Black;
             Color backColor = Color.White;
             Image img = DrawText(treeText, font, textColor, backColor);
@@ -433,9 +433,9 @@ namespace Draritix.Producer.Windows.Forms
           switch (export)
           {
             case "xml":
-              // Element names come from node text with only spaces replaced, so the text must
-              // otherwise be a valid XML name.
-              xr.WriteStartElement(xml.Text.Replace(' ', '_'));
+              // Element names come from node text with spaces replaced and other illegal
+              // characters encoded, so each one is a valid XML name.
+              xr.WriteStartElement(XmlConvert.EncodeLocalName(xml.Text.Replace(' ', '_')));
               saveNode2(xml.Nodes, export);
               xr.WriteEndElement();
               break;
@@ -454,7 +454,7 @@ namespace Draritix.Producer.Windows.Forms
           switch (export)
           {
             case "xml":
-              xr.WriteStartElement(xml.Text.Replace(' ', '_'));
+              xr.WriteStartElement(XmlConvert.EncodeLocalName(xml.Text.Replace(' ', '_')));
               xr.WriteEndElement();
               break;
 
