@@ -91,7 +91,7 @@ namespace Draritix.Producer.Windows.Forms
 
                         feedbackSubject =
                             String.Format(
-                                "Environment.{0}={1}; Environment.{2}={3}; Environment.{4}={5}; Environment.{6}={7}; Environment.{8}={9}; Environment.{10}={11}; Environment.{12}={13}; Environment.{14}={15}; Environment.{16}={17}; Environment.{18}={19}; Environment.{20}={21}; Environment.{22}={23}; Environment.{24}={25}; Environment.{26}={27}",
+                                "Environment.{0}={1}; Environment.{2}={3}; Environment.{4}={5}; Environment.{6}={7}; Environment.{8}={9}; Environment.{10}={11}; Environment.{12}={13}; Environment.{14}={15}; Environment.{16}={17}; Environment.{18}={19}; Environment.{20}={21}; Environment.{22}={23}; Environment.{24}={25}",
                                 "MachineName",
                                 System.Environment.MachineName,
                                 "UserDomainName",
