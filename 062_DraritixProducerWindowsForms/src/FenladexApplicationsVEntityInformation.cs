@@ -174,7 +174,7 @@ namespace Draritix.Producer.Windows.Forms
                             owner,
                             executionOptions,
                             application.apn_code,
-                            Path.GetFileNameWithoutExtension(controlFile),
+                            Path.GetFileNameWithoutExtension(fd.FileName),
                             exportType);
               // The control file is written as ASCII. The data file uses the default encoding of
               // WriteAllTextToFile.
