@@ -36,7 +36,16 @@ namespace Draritix.Producer.Windows.Forms
             {
                 this.SuspendLayout();
 
+                System.Windows.Forms.PictureBox oldPb = this.pb;
                 this.Controls.Clear();
+                if (oldPb != null)
+                {
+                    Image oldImage = oldPb.Image;
+                    oldPb.Image = null;
+                    if (oldImage != null)
+                        oldImage.Dispose();
+                    oldPb.Dispose();
+                }
 
                 this.pb = new System.Windows.Forms.PictureBox();
                 this.pb.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -48,12 +57,14 @@ namespace Draritix.Producer.Windows.Forms
                 this.pb.Image = System.Drawing.Image.FromStream(new MemoryStream(Bytes));
 
                 DeterminePictureBoxSizeMode();
-
-                this.ResumeLayout();
             }
             catch (Exception ex)
             {
                 UtilityBase.Current.HandleUnexpectedException(ex, false);
+            }
+            finally
+            {
+                this.ResumeLayout();
             }
         }
 

@@ -108,12 +108,14 @@ namespace Draritix.Producer.Windows.Forms
                      this.pagesListBox.SelectedItems.Add(this.pagesListBox.Items[0], true);
                      pagesListBox.Focus();
                 }
-
-                this.ResumeLayout();
             }
             catch (Exception ex)
             {
                 UtilityBase.Current.HandleUnexpectedException(ex);
+            }
+            finally
+            {
+                this.ResumeLayout();
             }
         }
 
