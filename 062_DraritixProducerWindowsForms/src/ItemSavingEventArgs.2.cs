@@ -28,7 +28,7 @@ public class ItemSavingEventArgs: EventArgs
 
   {
 
-    // Cancel has no setter, so it always reads false here.
+    // Cancel starts as false here.
     Item = item;
 
   }
@@ -51,5 +51,5 @@ public class ItemSavingEventArgs: EventArgs
 
   /// </summary>
 
-  public bool Cancel { get; }
+  public bool Cancel { get; set; }
 }
