@@ -40,5 +40,9 @@ public class ItemSavingEventArgs<E> : EventArgs where E : EntityBase
 		{
 			return cancel;
 		}
+		set
+		{
+			cancel = value;
+		}
 	}
 }
