@@ -296,7 +296,7 @@ namespace Draritix.Producer.Windows.Forms
                     {
                       List<EntityField> efsl = new List<EntityField>();
                       efsl.Add(localColumnDefinition2.PickListFactory.EntityFields.PK);
-                      efsl.Add(localColumnDefinition2.PickListDisplayField);
+                      efsl.Add(displayField);
                       if (displayField != localColumnDefinition2.PickListValueField)
                       {
                         efsl.Add(localColumnDefinition2.PickListValueField);
@@ -316,7 +316,7 @@ namespace Draritix.Producer.Windows.Forms
                     {
                       pickListRowsCollection.InsertEmptyItem(
                         0,
-                        localColumnDefinition2.PickListValueField.FieldName, null, localColumnDefinition2.PickListDisplayField.FieldName,
+                        localColumnDefinition2.PickListValueField.FieldName, null, displayField.FieldName,
                         null);
                     }
 
@@ -675,6 +675,7 @@ namespace Draritix.Producer.Windows.Forms
           ultraGrid1.MouseDown += new MouseEventHandler(this.ultraGrid1_MouseDown);
           ultraGrid1.DoubleClickRow += new DoubleClickRowEventHandler(this.ultraGrid1_DoubleClickRow);
           ultraGrid1.AfterRowActivate += new EventHandler(this.ultraGrid1_AfterRowActivate);
+          this.UltraGrid.EndUpdate();
           this.ultraGrid1.ResumeLayout(false);
         }
         #endregion
@@ -952,29 +953,34 @@ namespace Draritix.Producer.Windows.Forms
           UtilityBase.Current.RaiseAddInEvent("fenladex_list_data_source_changed", function, this, null, Collection);
 
           this.UltraGrid.BeginUpdate();
-
-          // Resetting the count to zero before setting the new count makes the virtual rows
-          // request their cell values again, instead of reusing rows from the previous collection.
-          ultraDataSource1.Rows.SetCount(0);
-
-          if (Collection != null)
+          try
           {
-            ultraDataSource1.Rows.SetCount(Collection.Count);
-          }
+            // Resetting the count to zero before setting the new count makes the virtual rows
+            // request their cell values again, instead of reusing rows from the previous collection.
+            ultraDataSource1.Rows.SetCount(0);
 
-          this.UltraGrid.DataBind();
-
-          foreach (KeyValuePair<string, ColumnDefinition> kvp in columnDefinitions)
-          {
-            ColumnDefinition cd = kvp.Value;
-            if ((cd.Options & ColumnOptions.IsPickListKey) != 0)
+            if (Collection != null)
             {
-              UltraGridBand primaryBand = this.UltraGrid.DisplayLayout.Bands[0];
-              UltraGridColumn column1 = primaryBand.Columns[cd.Key];
+              ultraDataSource1.Rows.SetCount(Collection.Count);
+            }
+
+            this.UltraGrid.DataBind();
+
+            foreach (KeyValuePair<string, ColumnDefinition> kvp in columnDefinitions)
+            {
+              ColumnDefinition cd = kvp.Value;
+              if ((cd.Options & ColumnOptions.IsPickListKey) != 0)
+              {
+                UltraGridBand primaryBand = this.UltraGrid.DisplayLayout.Bands[0];
+                UltraGridColumn column1 = primaryBand.Columns[cd.Key];
+              }
             }
           }
-
-          this.UltraGrid.EndUpdate();
+          finally
+          {
+            // EndUpdate also runs when counting or binding throws, so the grid is not left frozen.
+            this.UltraGrid.EndUpdate();
+          }
 
           datasourceChanged = false;
 

@@ -499,7 +499,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
                     // at position 0, so row indexes in the drop-down include that blank entry.
                     if (columnDefinition.DatabaseColumn.Nullable.GetValueOrDefault(true))
                     {
-                        pickList.InsertEmptyItem(ownerClass, executionOptionsClass, 0, columnDefinition.PickListValueField.Name, null, columnDefinition.PickListDisplayField.Name, null);
+                        pickList.InsertEmptyItem(ownerClass, executionOptionsClass, 0, columnDefinition.PickListValueField.Name, null, (columnDefinition.PickListDisplayField ?? columnDefinition.PickListValueField).Name, null);
                     }
 
                     if (pickList != null)
