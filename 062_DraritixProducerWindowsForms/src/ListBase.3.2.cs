@@ -612,9 +612,11 @@ namespace Draritix.Producer.Windows.Forms
                 {
                     UtilityBase.Current.RaiseAddInEvent(ownerClass, executionOptionsClass, "BEFORE_ACTIVATE", FunctionCode, this, null, Collection);
 
-                    // BeginUpdate is paired with EndUpdate after DataBind. If an exception is
-                    // thrown between them, EndUpdate is not reached.
+                    // BeginUpdate is paired with EndUpdate after DataBind. EndUpdate also runs
+                    // when an exception is thrown between them.
                     UltraGrid.BeginUpdate();
+                    try
+                    {
 
                     // The row count is reset before it is set again, so rows from an earlier
                     // source are not kept.
@@ -650,7 +652,11 @@ namespace Draritix.Producer.Windows.Forms
                         : RowSizing.Free;
 
                     UltraGrid.DataBind();
-                    UltraGrid.EndUpdate();
+                    }
+                    finally
+                    {
+                        UltraGrid.EndUpdate();
+                    }
 
                     // dkx is cleared only after the grid has been bound. A failure above leaves
                     // dkx set, so the next call binds again.
