@@ -229,13 +229,14 @@ namespace Draritix.Producer.Windows.Forms
 
                         try
                         {
-                            // Stored bytes are decoded into an image; the image is read while the
+                            // Stored bytes are decoded into an image; the image is copied while the
                             // stream is still open inside the using block.
                             if (colDef.DisplayControl == @"PictureBox" && value != null)
                             {
                                 using (MemoryStream ms = new MemoryStream(DataUtility.ConvertToByteArr(value)))
+                                using (System.Drawing.Image img = System.Drawing.Image.FromStream(ms))
                                 {
-                                    value = System.Drawing.Image.FromStream(ms);
+                                    value = new Bitmap(img);
                                 }
                             }
                             else 
