@@ -433,7 +433,7 @@ AddEditFormCustomDataSource(editForm, false, SelectedRow);
         } else {
           System.Diagnostics.Trace.WriteLine(String.Format(DataContext.Current.Translations.fenladex_dddeventsource_traceinfo_0, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"), Name, "Not started applyRefreshBackgroundWorker since handler is not created.")); 
           
-          needsRefetch = false;
+          needsRefetch = true;
         }
       } catch (Exception ex) {
         UtilityBase.Current.HandleUnexpectedException(ex);
