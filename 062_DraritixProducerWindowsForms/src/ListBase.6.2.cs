@@ -111,6 +111,8 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
                 UltraGrid.DoubleClickRow += UltraGrid_DoubleClickRow;
 
                 UltraGrid.AfterRowActivate += new EventHandler(this.AfterRowActivate);
+
+                UltraGrid.EndUpdate();
             }
             finally {
                 UltraGrid.ResumeLayout(true);
@@ -521,12 +523,13 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
             if(item is null)
                 return;
 
-            // An entity without a primary key but with a natural key is not saved here. The list
-            // is reloaded instead, so it shows the stored version of that item. Any failure
+            // An entity without a primary key but with a natural key is saved, and the list is
+            // then reloaded, so it shows the stored version of that item. Any failure
             // carries the natural key and is rethrown to the caller.
             if (item.GetPrimaryKeyValueNullable(owner, executionOptions) == null && item.GetNaturalKeyValue(owner, executionOptions) != null) {
                 try {
                     // The result may be a specific changed item, for example when a key field has changed.
+                    item.Save(owner, executionOptions);
 					RefreshContent(owner, executionOptions);
 				}
 				catch (Exception ex) {
