@@ -123,7 +123,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
             // and leaves the selection empty.
             if (null != wanted)
             {
-                foreach (UltraGridRow row in UltraGrid.Rows)
+                foreach (UltraGridRow row in UltraGrid.Rows.GetAllNonGroupByRows())
                 {
                     UltraDataRow udta = (UltraDataRow)row.ListObject;
 
@@ -279,7 +279,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
 
             int selected = 0;
 
-            foreach (UltraGridRow row in UltraGrid.Rows)
+            foreach (UltraGridRow row in UltraGrid.Rows.GetAllNonGroupByRows())
             {
                 UltraDataRow udta = (UltraDataRow)row.ListObject;
 

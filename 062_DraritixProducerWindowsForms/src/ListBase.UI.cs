@@ -131,15 +131,16 @@ namespace Draritix.Producer.Windows.Forms
 
                 var selected = 0;
 
-                // Only the top level of UltraGrid.Rows is walked, so records shown under group-by
-                // headings are not reached by this loop.
-                foreach (var row in UltraGrid.Rows)
+                // All data rows are walked, including records shown under group-by headings.
+                foreach (var row in UltraGrid.Rows.GetAllNonGroupByRows())
                 {
                     var dr = (Infragistics.Win.UltraWinDataSource.UltraDataRow)row.ListObject;
 
                     if (dr != null)
                     {
-                        if (selectableEntities.ContainsKey(collection[dr.Index].GetField(entityFieldPk)))
+                        var rowPk = collection[dr.Index].GetField(entityFieldPk);
+
+                        if (rowPk != null && selectableEntities.ContainsKey(rowPk))
                         {
                             row.Selected = true;
 
