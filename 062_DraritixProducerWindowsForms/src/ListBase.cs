@@ -538,13 +538,13 @@ namespace Draritix.Producer.Windows.Forms
             }
 
             Type type = this.GetType();
-            // Looks up a static or instance method with this name whose single parameter type
-            // matches the runtime type of the data item exactly, so an overload declared for a
-            // base type or interface is not found. Returning null lets the caller report the
+            // Looks up a static or instance method with this name whose single parameter takes
+            // the runtime type of the data item. This method itself (parameter object) is not
+            // taken, as invoking it would recurse. Returning null lets the caller report the
             // failure.
-            System.Reflection.MethodInfo mi = type.GetMethod("ConvertDataItemToCollection", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new Type[] { dataItem.GetType() }, null);
+            System.Reflection.MethodInfo mi = type.GetMethod("ConvertDataItemToCollection", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new Type[] { dataItem.GetType() }, null);
 
-            if (mi == null)
+            if (mi == null || mi.GetParameters()[0].ParameterType == typeof(object))
             {
                 return null;
             }
@@ -757,11 +757,11 @@ namespace Draritix.Producer.Windows.Forms
 
                 // Rows are matched on primary key value with Equals, so the given entity need not
                 // be the same instance as the one in the collection. Only the first matching row
-                // is selected and activated.
+                // is selected and activated; records under group-by headings are walked too.
                 EntityField fldPk = collection.Factory.EntityFields.PK;
                 object pkValue = entity.GetField(fldPk);
 
-                foreach (UltraGridRow row in UltraGrid.Rows)
+                foreach (UltraGridRow row in UltraGrid.Rows.GetAllNonGroupByRows())
                 {
                     UltraDataRow gridRow = row.ListObject as UltraDataRow;
 
