@@ -241,8 +241,12 @@ public partial class LogOnWindow : ApplicationWindowBase<LogOnViewModel>
 
         TreeViewItem containedItem = treeViewItem;
 
-        // Input stays disabled while the selected node has children.
-        Model.IsInputDisabled = containedItem.HasItems;
+        // Input stays disabled while the selected node has children. Model is null when the
+        // window was built without one.
+        if (Model != null)
+        {
+            Model.IsInputDisabled = containedItem.HasItems;
+        }
     }
 
     private void databaseSearchTextBox_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
