@@ -176,7 +176,10 @@ namespace Draritix.Producer.Windows.Forms.Model
                 // Removed children are not visited.
                 if (onlyShowDifferences)
                 {
-                    hidden = new List<System.Tuple<int, TreeNode>>();
+                    if (hidden == null)
+                    {
+                        hidden = new List<System.Tuple<int, TreeNode>>();
+                    }
 
                     for (int i = 0; i < Children.Count; i++)
                     {
@@ -220,11 +223,11 @@ namespace Draritix.Producer.Windows.Forms.Model
 
                     if (hidden != null)
                     {
-                        foreach (var tuple in hidden)
+                        for (int h = hidden.Count - 1; h >= 0; h--)
                         {
-                            // Hidden children go back in the order they were recorded, each at its
-                            // stored index.
-                            Children.Insert(tuple.Item1, tuple.Item2);
+                            // Hidden children go back in the reverse of the order they were
+                            // recorded, each at its stored index.
+                            Children.Insert(hidden[h].Item1, hidden[h].Item2);
                         }
 
                         hidden = null;
