@@ -50,7 +50,7 @@ namespace Draritix.Producer.Windows.Forms
 			string keyString = keyParts[0];
 			for (int i = 1; i < keyParts.Length - 1; i++)
 			{
-				keyString = keyString + ":" + keyParts[i];
+				keyString = keyString + "+" + keyParts[i];
 			}
 			ModifierKeys modifiers = (ModifierKeys)_modifierKeysConverter.ConvertFrom(keyString);
 			List<Key> keys = new List<Key>();
