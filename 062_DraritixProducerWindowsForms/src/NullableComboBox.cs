@@ -162,8 +162,8 @@ namespace Draritix.Producer.Windows.Forms
         {
             try
             {
-                // The new item becomes a real row of the binding source. ValueMember and
-                // DisplayMember must name public properties of its type.
+                // The new item becomes a real row of the binding source. A ValueMember or
+                // DisplayMember that names no public property of its type is left unset.
                 object newItem = b.AddNew();
                 Type type = newItem.GetType();
 
@@ -171,23 +171,23 @@ namespace Draritix.Producer.Windows.Forms
 
                 // String value members get an empty string and all other types get null, so the
                 // empty row never matches a real key.
-                if (valueProperty.PropertyType == typeof(string))
+                if (valueProperty?.PropertyType == typeof(string))
                 {
                     valueProperty.SetValue(newItem, String.Empty, null);
                 }
-                else if (valueProperty.PropertyType == typeof(decimal?))
+                else if (valueProperty?.PropertyType == typeof(decimal?))
                 {
                     valueProperty.SetValue(newItem, null, null);
                 }
                 else
                 {
                     // unbound item type
-                    valueProperty.SetValue(newItem, null, null);
+                    valueProperty?.SetValue(newItem, null, null);
                 }
 
 
                 // An empty display text makes the row appear blank in the list.
-                type.GetProperty(this.DisplayMember).SetValue(newItem, String.Empty, null);
+                type.GetProperty(this.DisplayMember)?.SetValue(newItem, String.Empty, null);
             }
             catch (InvalidOperationException)
             {

@@ -100,30 +100,29 @@ namespace Draritix.Windows.Forms
 
                             var t = obj.GetType();
 
-                            // ValueMember and DisplayMember must name public properties of the new
-                            // row type; otherwise GetProperty returns null and the SetValue call
-                            // throws.
+                            // A ValueMember or DisplayMember that names no public property of the
+                            // new row type is left unset.
                             var valueProperty = t.GetProperty(ValueMember);
 
-                            if (valueProperty.PropertyType == typeof(String))
+                            if (valueProperty?.PropertyType == typeof(String))
                             {
                                 // String values become empty rather than null; every other type,
                                 // DateTime included, is set to null, which a non-nullable value
                                 // type rejects.
                                 valueProperty.SetValue(obj, string.Empty, null);
                             }
-                            else if (valueProperty.PropertyType == typeof(DateTime))
+                            else if (valueProperty?.PropertyType == typeof(DateTime))
                             {
                                 valueProperty.SetValue(obj, null, null);
                             }
                             else
                             {
-                                valueProperty.SetValue(obj, null, null);
+                                valueProperty?.SetValue(obj, null, null);
                             }
 
                             var displayProperty = t.GetProperty(DisplayMember);
 
-                            displayProperty.SetValue(obj, string.Empty, null);
+                            displayProperty?.SetValue(obj, string.Empty, null);
 
 
                             adding = false;
