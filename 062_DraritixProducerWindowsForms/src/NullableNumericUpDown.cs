@@ -154,7 +154,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <summary>
         /// Gets or sets least element in range.
         /// </summary>
-        [DefaultValue(0)]
+        [DefaultValue(typeof(decimal), "-1000000")]
         public decimal Minimum
         {
             get
@@ -300,6 +300,13 @@ namespace Draritix.Producer.Windows.Forms
         public void EndInit()
         {
             updating = false;
+            if (myValue != null)
+            {
+                myValue = GetValueWithinRange(myValue.Value);
+                oldValue = myValue;
+            }
+            editTextUpdate = true;
+            UpdateEditText();
         }
 
 
