@@ -66,7 +66,7 @@ namespace Draritix.Producer.Windows.Forms
         {
             // The separator is read once, from the culture current at construction, while
             // OnKeyPress reads it again on every key.
-            _regex = new Regex(@"^(?<hours>(\d+))" + DateTimeFormatInfo.CurrentInfo.TimeSeparator + @"(?<minutes>([0-5]{1}[0-9]{0,1})?)$");
+            _regex = new Regex(@"^(?<hours>(\d+))" + Regex.Escape(DateTimeFormatInfo.CurrentInfo.TimeSeparator) + @"(?<minutes>([0-5]{1}[0-9]{0,1})?)$");
         }
 
         #endregion // Constructor
@@ -165,7 +165,7 @@ namespace Draritix.Producer.Windows.Forms
         public void BeginInit()
         {
             // Until EndInit, Value skips the range check and the text is not updated; EndInit
-            // itself does not refresh the text.
+            // then clamps the value and refreshes the text.
             _ignoreUpdateEditText = true;
         }
 
@@ -175,6 +175,12 @@ namespace Draritix.Producer.Windows.Forms
         public void EndInit()
         {
             _ignoreUpdateEditText = false;
+            if (_value.HasValue)
+            {
+                _value = QuantumValueIfNeeded(_value.Value);
+            }
+            _reformatNecessary = true;
+            UpdateEditText();
         }
 
         /// <summary>
@@ -522,7 +528,7 @@ namespace Draritix.Producer.Windows.Forms
                 // 2.3333 gives "2:20".
                 int hour = Convert.ToInt32(Decimal.Truncate(Convert.ToDecimal(value)));
                 int minutes = Convert.ToInt32((Convert.ToDecimal(Convert.ToDecimal(value) - hour) * new decimal(60)));
-                return StringifyFormat.FormatSafe("{0}:{1}", hour, minutes.ToString().PadLeft(2, Convert.ToChar("0")));
+                return StringifyFormat.FormatSafe("{0}" + DateTimeFormatInfo.CurrentInfo.TimeSeparator + "{1}", hour, minutes.ToString().PadLeft(2, Convert.ToChar("0")));
             }
         }
 
