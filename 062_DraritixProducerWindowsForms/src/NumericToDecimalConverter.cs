@@ -64,6 +64,18 @@ namespace Draritix.Producer.Windows.Forms
         {
           convertedValue = DataUtility.ConvertToULong(owner, executionOptions, value);
         }
+        else if (targetType == typeof(decimal) || targetType == typeof(decimal?))
+        {
+          convertedValue = DataUtility.ConvertToDecimal(owner, executionOptions, value);
+        }
+        else if (targetType == typeof(byte) || targetType == typeof(byte?))
+        {
+          convertedValue = DataUtility.ConvertToByte(owner, executionOptions, value);
+        }
+        else if (targetType == typeof(sbyte) || targetType == typeof(sbyte?))
+        {
+          convertedValue = DataUtility.ConvertToSByte(owner, executionOptions, value);
+        }
         else if (targetType == typeof(object))
         {
           // An object target takes the value as it came from the control.
