@@ -313,7 +313,7 @@ namespace Draritix.Producer.Windows.Forms
 
             // A log-off URL is opened first only when one is configured. Otherwise sign-in starts
             // directly at the authentication URL.
-            if (_doLogOff)
+            if (!string.IsNullOrEmpty(oauthInformation.LogOffUrl))
             {
                 DraritixTrace.WriteLine(owner, executionOptions, "Log off first.", "itgenoam039");
 
