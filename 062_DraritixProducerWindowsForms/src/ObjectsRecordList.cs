@@ -105,6 +105,7 @@ namespace Draritix.Producer.Windows.Forms
                 if (!string.IsNullOrEmpty(this.sqlStatement))
                 {
                     var applyQueryExecutionBackgroundWorker = new BackgroundWorker();
+                    applyQueryExecutionBackgroundWorker.WorkerSupportsCancellation = true;
 
                     // Form can be cancelled by user using cancel button
                     var progressExecutionForm = new ProgressExecutionForm();
@@ -171,7 +172,7 @@ namespace Draritix.Producer.Windows.Forms
                     // runs as a plain action and leaves the grid empty.
                     if (sql.StartsWith("SELECT ", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        String estimateCountQuery = string.Format(@"SELECT COUNT(1) FROM ({0})", sql.Replace(COMMENT_PREFIX, "--"));
+                        String estimateCountQuery = string.Format("SELECT COUNT(1) FROM ({0}\n)", sql.Replace(COMMENT_PREFIX, "--"));
 
                         // The count sizes the virtual grid before any rows are fetched. A count
                         // above int.MaxValue makes Convert.ToInt32 throw, which the handler below
@@ -183,14 +184,15 @@ namespace Draritix.Producer.Windows.Forms
 
                         // The statement becomes a CTE, and the row limit is bound through
                         // :rowCountToFetch rather than written into the text.
-                        this.nameQueryExpression = string.Format(@"WITH     INV$$_ROW_SET_ AS ({0})
+                        this.nameQueryExpression = string.Format(@"WITH     INV$$_ROW_SET_ AS ({0}
+)
 SELECT   /*+ json_formatting=pretty */
          * 
 FROM     INV$$_ROW_SET_ AS OF_THAT_WE_ARE_PROUD_OF
 LIMIT    :rowCountToFetch", sql.Replace(COMMENT_PREFIX, "--"));
 
                         var parameterList = new ParameterList();
-                        parameterList.Add("rowCountToFetch", 0);
+                        parameterList.Add("rowCountToFetch", MAX_STEP_COUNT);
                         parameterList.Add("maximumStepSize", MAX_STEP_COUNT);
 
                         this.actionTable = actionProcedures.PassthroughSqlActionTable(this.nameQueryExpression, parameterList);

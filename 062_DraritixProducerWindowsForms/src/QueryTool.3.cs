@@ -436,6 +436,7 @@ namespace Draritix.Producer.Windows.Forms
         QueryExecutionHandler queryExecutionHandler = new QueryExecutionHandler();
         queryExecutionHandler.queryTool = this;
         queryExecutionHandler.applyQueryExecutionBackgroundWorker = new BackgroundWorker();
+        queryExecutionHandler.applyQueryExecutionBackgroundWorker.WorkerSupportsCancellation = true;
         queryExecutionHandler.progressExecutionForm = new ProgressExecutionForm();
         queryExecutionHandler.progressExecutionForm.Abort += queryExecutionHandler.CancelQuery;
         queryExecutionHandler.applyQueryExecutionBackgroundWorker.DoWork += queryExecutionHandler.OnDoWork;
