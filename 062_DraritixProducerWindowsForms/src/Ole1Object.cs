@@ -169,10 +169,10 @@ public class Ole1Object
             int stringLength = BitConverter.ToUInt16(contents, positionStartLength);
 
             // A zero length yields an empty string. The next position is then the content start
-            // plus 2, not plus the length.
+            // itself, since no bytes follow.
             if (stringLength == 0)
             {
-                nextPosition = positionStartContents + 2;
+                nextPosition = positionStartContents;
                 return string.Empty;
             }
 
