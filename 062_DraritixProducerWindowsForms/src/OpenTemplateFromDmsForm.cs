@@ -142,8 +142,9 @@ namespace Draritix.Producer.Windows.Forms
                                                   DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"),
                                                   this.Name));
 
-                    // The running fetch loop sees this flag and fetches again with the current
-                    // search text, so text typed during a fetch is not lost.
+                    // The running fetch loop, or the worker's completion handler, sees this flag
+                    // and fetches again with the current search text, so text typed during a
+                    // fetch is not lost.
                     this.needsRefetch = true;
                 }
             }
@@ -211,6 +212,11 @@ namespace Draritix.Producer.Windows.Forms
                         "{0} {1}: Background thread fetching data ended",
                         DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"),
                         this.Name));
+
+                if (this.needsRefetch)
+                {
+                    this.ApplyFilter();
+                }
             }
             catch (Exception ex)
             {

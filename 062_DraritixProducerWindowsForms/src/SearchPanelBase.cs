@@ -933,7 +933,7 @@ namespace Draritix.Producer.Windows.Forms
 			try
 			{
 				// If a search is already in progress, needsRefetch is set instead, so the running
-				// fetch loop makes one more pass.
+				// fetch loop, or the worker's completion handler, makes one more pass.
 				if (!applyFilterBackgroundWorker.IsBusy && this.IsHandleCreated)
 				{
 					applyFilterBackgroundWorker.RunWorkerAsync();
@@ -953,6 +953,11 @@ namespace Draritix.Producer.Windows.Forms
 		private void applyFilterBackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
 			TraceStep(Lookups.EmbeddedStringReader.ReadString(14915));
+
+			if (needsRefetch)
+			{
+				ApplyFilter();
+			}
 		}
 
 		private void applyFilterBackgroundWorker_DoWork(object sender, DoWorkEventArgs e)

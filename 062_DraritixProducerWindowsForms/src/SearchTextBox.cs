@@ -137,6 +137,11 @@ namespace Draritix.Producer.Windows.Forms
             try
             {
                 System.Diagnostics.Trace.WriteLine(String.Format("{0}: {1}.applyFilterBackgroundWorker: http://stackoverflow.com/questions/578971", DateTime.Now.ToString("hh:mm:ss.ffff"), this.Name));
+
+                if (needsRefetch)
+                {
+                    ApplyFilter();
+                }
             }
             catch (Exception ex)
             {
@@ -243,7 +248,8 @@ namespace Draritix.Producer.Windows.Forms
 
         /// <summary>
         /// If a fetch is already running or there is no handle yet, the request is remembered in
-        /// needsRefetch instead. The running loop, or OnHandleCreated, then fetches again.
+        /// needsRefetch instead. The running loop, the worker's completion handler, or
+        /// OnHandleCreated then fetches again.
         /// </summary>
         private void ApplyFilter()
         {
