@@ -199,9 +199,12 @@ public class OracleNetServicesV3Parser : Parser {
     	    		    // Oracle Net Services Version 3.g:31:5: ( LEFT_PAREN value_list RIGHT_PAREN )
     	    		    {
     	    		    	Match(input,LEFT_PAREN,Follow._LEFT_PAREN_in_parameter185); 
+    	    		    	value3 = new ParserRuleReturnScope<IToken>();
+    	    		    	value3.Start = input.LT(1);
     	    		    	PushFollow(Follow._value_list_in_parameter208);
     	    		    	value_list();
     	    		    	state._fsp--;
+    	    		    	value3.Stop = input.LT(-1);
     	    		    	Match(input,RIGHT_PAREN,Follow._RIGHT_PAREN_in_parameter227); 
     	    		    
     	    		    }
