@@ -192,8 +192,8 @@ namespace Draritix.Producer.Windows.Forms
         {
             foreach (PatchLoader.PatchError pe in _patchLoader.errorList)
             {
-                // An error without an entity is identified by its index instead.
-                string entityId = pe.entity == null ? pe.index : pe.entity.NK.ToString();
+                // An error without an entity or natural key object is identified by its index instead.
+                string entityId = pe.entity == null || pe.entity.NK == null ? pe.index : pe.entity.NK.ToString();
                 _patchChanges.Add(new PatchChanges(
                                       false, _preloadImages["red"],
                                       entityId,
