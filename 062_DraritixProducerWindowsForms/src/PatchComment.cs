@@ -92,7 +92,7 @@ namespace Draritix.Producer.Windows.Forms
 			BackgroundWorker bgw = new BackgroundWorker();
 			bgw.DoWork+=new DoWorkEventHandler(bgw_DoWork);
 			bgw.RunWorkerCompleted+=new RunWorkerCompletedEventHandler(bgw_RunWorkerCompleted);
-			bgw.RunWorkerAsync();
+			bgw.RunWorkerAsync(patchCommentBox.Text);
 			
 			// The form is only hidden, not closed, so its fields stay alive until the worker
 			// completes and closes it.
@@ -107,13 +107,17 @@ namespace Draritix.Producer.Windows.Forms
 		/// <param name="e">the eventarguments of the sender object</param>
 		private void bgw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-			// Nothing here requests cancellation, so this check alone decides whether the patch
-			// text is shown.
-			if (!e.Cancelled)
+			// Nothing here requests cancellation, so the patch text is shown unless the work
+			// failed; a failure is reported instead.
+			if (!e.Cancelled && e.Error == null)
 			{
 				PatchDisplay pd = new PatchDisplay();
 				pd.showText(e.Result.ToString());
 				pd.Show();
+			}
+			else if (e.Error != null)
+			{
+				UtilityBase.Current.HandleUnexpectedException(e.Error);
 			}
 
             // BackgroundWorker raises completion on the thread that started it, so both forms can
@@ -131,7 +135,7 @@ namespace Draritix.Producer.Windows.Forms
 		private void bgw_DoWork(object sender, DoWorkEventArgs e)
 		{
 			StringBuilder sb = new StringBuilder();
-			PatchSaveFormat saveData = PatchSaveFormat.Create(treenode, patchCommentBox.Text);
+			PatchSaveFormat saveData = PatchSaveFormat.Create(treenode, (string)e.Argument);
 			
 			XmlSerializer xms = new XmlSerializer(typeof(PatchSaveFormat));
 			// The XML lands in sb; because a StringWriter reports UTF-16, the XML declaration
