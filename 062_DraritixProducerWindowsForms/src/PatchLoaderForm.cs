@@ -12,6 +12,7 @@ namespace Draritix.Producer.Windows.Forms;
 public class PatchLoaderForm : AdvancedForm
 {
     private PatchSaveFormat patch = null;
+    private PatchSaveFormat filePatch = null;
     private const string ProgramRight = "fenladex_studio_apply_patch";
 
     private System.ComponentModel.IContainer components = null;
@@ -87,6 +88,7 @@ public class PatchLoaderForm : AdvancedForm
                 {
                     Exception caughtException = null;
                     long? length = null;
+                    filePatch = null;
 
                     try
                     {
@@ -97,6 +99,8 @@ public class PatchLoaderForm : AdvancedForm
                                 PatchValidate.Text =
                                     DataContext.Current.Translations.fenladex_invalid_syntax;
                             }
+
+                            filePatch = this.patch;
 
                             length = fs.BaseStream.Length;
                         }
@@ -141,6 +145,8 @@ public class PatchLoaderForm : AdvancedForm
     private bool ReadPatchFile(System.IO.TextReader stream)
     {
         System.Diagnostics.Trace.Assert(stream != null, "stream cannot be null!");
+
+        this.patch = null;
 
         try
         {
@@ -242,6 +248,27 @@ public class PatchLoaderForm : AdvancedForm
 
                     return;
                 }
+            }
+            else
+            {
+                this.patch = filePatch;
+            }
+
+            if (this.patch == null)
+            {
+                ApplicationErrorHelper.HandleUnexpectedException(
+                    owner,
+                    executionOptions,
+                null,
+                    new Basics.ValidationException(
+                        owner,
+                        executionOptions,
+                        "itgenplw003",
+                        DataContext.Current.Translations.fenladex_no_patch_content_was_entered
+                    )
+                );
+
+                return;
             }
 
             patchLoader = new PatchLoader(applicationEntity, this.patch);
