@@ -89,6 +89,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     if (!readPatch(stream))
                     {
+                        psf = null;
                         this.PatchValidate.Text = DataContext.Current.TranslationKeys.fenladex_invalid_syntax;
                     }
                 }
@@ -179,6 +180,11 @@ namespace Draritix.Producer.Windows.Forms
                     UtilityBase.Current.HandleUnexpectedException(new Exception(Translations.Current.fenladex_select_software_patch));
                     return;
                 }
+            }
+            if (null == psf)
+            {
+                UtilityBase.Current.HandleUnexpectedException(new Exception(Translations.Current.fenladex_select_software_patch));
+                return;
             }
             PatchLoader pl = new PatchLoader(selectedEntity, psf);
             pl.Load();
