@@ -12,7 +12,7 @@ namespace Draritix.Producer.Windows.Forms
 {
     /// <summary>
     /// Settings pane for the user's own profile. The controls are built on the first Activate, not
-    /// in the constructor. The value of each field at build time is kept in a persisted* field so
+    /// in the constructor. The value of each field at build time, or at the last save, is kept in a persisted* field so
     /// that Save writes only the settings the user actually changed.
     /// </summary>
     public class PersonalInformationConfigurationPane : AdvancedControl, IConfigurationPane, IDocument
@@ -25,17 +25,17 @@ namespace Draritix.Producer.Windows.Forms
         private bool _isInitialised;
 
         /// <summary>
-        /// The three gender flags mirror the radio buttons as they were at load. Activate sets at
-        /// most one of them to true; the others keep their default false. Save compares all three
-        /// against the buttons to detect a change.
+        /// The three gender flags mirror the radio buttons as they were at load or at the last
+        /// save. Activate sets at most one of them to true; the others keep their default false.
+        /// Save compares all three against the buttons to detect a change.
         /// </summary>
         private bool persistedGenderMale;
         private bool persistedGenderFemale;
         private bool persistedGenderUnspecified;
         /// <summary>
-        /// The persisted* strings hold the values read from the settings when the pane was built.
-        /// They are assigned only in Activate, so Save always compares against the load-time
-        /// values.
+        /// The persisted* strings hold the values read from the settings when the pane was built,
+        /// or written at the last save. They are assigned in Activate and refreshed after each
+        /// save, so Save compares against the values last loaded or written.
         /// </summary>
         private string persistedFirstName;
         private string persistedLastName;
@@ -197,7 +197,7 @@ namespace Draritix.Producer.Windows.Forms
                     }
                 }
 
-                // Each text field is written only when it differs from its load-time snapshot.
+                // Each text field is written only when it differs from its snapshot.
                 // Untouched fields are left as they are in the stored settings.
                 if (!DataUtility.AreEqual(ownerClass, executionOptionsClass, txtFirstName.Text, persistedFirstName))
                 {
@@ -298,12 +298,33 @@ namespace Draritix.Producer.Windows.Forms
                 }
 
                 // The changed flag gathers the results of all the comparisons. This keeps the
-                // application settings from being saved when nothing differs from what was loaded.
+                // application settings from being saved when nothing differs from what was last loaded or saved.
                 if (changed)
                 {
                     // All changed properties are saved together in one call, after every
                     // comparison has run.
                     UtilityBase.Current.SaveApplicationSettings(ownerClass, executionOptionsClass, false);
+
+                    persistedEmailAddress = emailAddress;
+                    persistedGenderMale = rbtnGenderMale.Checked;
+                    persistedGenderFemale = rbtnGenderFemale.Checked;
+                    persistedGenderUnspecified = rbtnGenderUnspecified.Checked;
+                    persistedFirstName = txtFirstName.Text;
+                    persistedLastName = txtLastName.Text;
+                    persistedJobTitle = txtJobTitle.Text;
+                    persistedPhoneMobile = txtPhoneMobile.Text;
+                    persistedSkype = txtSkype.Text;
+                    persistedPhoneWork = txtPhoneWork.Text;
+                    persistedUrlLinkedIn = txtUrlLinkedIn.Text;
+                    persistedUrlXing = txtXing.Text;
+                    persistedUrlFacebook = txtUrlFacebook.Text;
+                    persistedUrlTwitter = txtUrlTwitter.Text;
+                    persistedUrlWebsite = txtUrlWebsite.Text;
+                    persistedUrlBlog = txtUrlBlog.Text;
+                    persistedUrlRss = txtUrlRss.Text;
+                    persistedPreferedSupportEngineer = txtPreferedSupportEngineer.Text;
+                    persistedSendNews = chkBoxSendNews.Checked;
+                    persistedSendSupportMessages = chkBoxSendSupportMessages.Checked;
                 }
                 else
                 {
