@@ -212,10 +212,15 @@ namespace Draritix.Producer.Windows.Forms
 
         try
         {
-          // A JSON literal null deserializes to null, in which case setting FileNamePath throws a
-          // NullReferenceException that this inner catch does not handle; it reaches the outer
-          // catch instead.
+          // Empty text or a JSON literal null deserializes to null, which is reported as the same
+          // validation error as bytes that are not JSON at all.
           par = JsonConvert.DeserializeObject<Plugin>(json);
+          if (par == null)
+          {
+            throw new ValidationException(owner, executionOptions,
+                                          "itgenpgn001",
+                                          DataContext.Current.Translations.fenladex_pgn001_user_message);
+          }
           // FileNamePath is ignored by both JSON libraries, so it is never restored from the file
           // and has to be set here after every load.
           par.FileNamePath = fileNamePath;
