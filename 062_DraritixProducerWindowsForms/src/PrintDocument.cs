@@ -170,8 +170,15 @@ namespace Draritix.Producer.Windows.Forms
       lRangeToFormat.Range.Min = _currentPosition;
       lRangeToFormat.Range.Max = _textLength;
 
-      // The returned position is where the next page starts.
-      _currentPosition = FormatRange (true, ref lRangeToFormat);
+      try
+      {
+        // The returned position is where the next page starts.
+        _currentPosition = FormatRange (true, ref lRangeToFormat);
+      }
+      finally
+      {
+        graphics.ReleaseHdc (lRangeToFormat.Hdc);
+      }
     }
 
     private int FormatRange (bool draw, ref RangeToFormat rangeToFormat)
