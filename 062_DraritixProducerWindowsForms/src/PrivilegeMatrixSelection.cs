@@ -353,8 +353,12 @@ public sealed class PrivilegeMatrixSelection
         return;
       }
 
-      // When no press was recorded since the last handled release, the click is applied without
-      // the same-cell and drag-distance checks.
+      // When no press was recorded since the last handled release, the release is ignored.
+      if (!_possiblyHandleMouseUp)
+      {
+        return;
+      }
+
       if (_possiblyHandleMouseUp)
       {
         if (_mouseDownCell != null
