@@ -73,6 +73,9 @@ namespace Draritix.Producer.Windows.Forms
         {
             // Stopping the timer ends the label refresh.
             second.Stop();
+            if (this.cancel != null)
+                this.cancel();
+            this.Close();
         }
     }
 }
