@@ -86,6 +86,7 @@ namespace Draritix.Producer.Windows.Forms
                 // Listeners are told one last time before the event is cleared.
                 OnDataSourceChanged();
                 DataSourceChanged = null;
+                DataContextProvider.Current.StatusChange -= new StatusChangeEventHandler(language_StatusChange);
             }
 
             base.Dispose(disposing);
@@ -190,9 +191,10 @@ namespace Draritix.Producer.Windows.Forms
             }
 
             GridItem parentGridItem = selectedGridItem;
-            // Climbs to the enclosing category; this assumes the grid is categorized, which
-            // propertyGrid_PropertySortChanged enforces by switching NoSort back to Categorized.
-            while (parentGridItem.GridItemType != GridItemType.Category)
+            // Climbs to the enclosing category, or to the root when the grid is sorted
+            // alphabetically and has no categories (propertyGrid_PropertySortChanged switches only
+            // NoSort back to Categorized).
+            while (parentGridItem.GridItemType != GridItemType.Category && parentGridItem.Parent != null)
             {
                 parentGridItem = parentGridItem.Parent;
             }
@@ -615,6 +617,10 @@ namespace Draritix.Producer.Windows.Forms
                 {
                     // Layout creation must happen in the initialized form.
                     Controls.Clear();
+                    if (propertyGrid != null)
+                    {
+                        propertyGrid.Dispose();
+                    }
 
                     propertyGrid = new PropertyGrid();
 
@@ -681,6 +687,7 @@ namespace Draritix.Producer.Windows.Forms
                     // The toolbar is rebuilt each time, so its title and custom buttons follow
                     // language and data changes; custom button items move from the old strip into
                     // the new one.
+                    ToolStrip oldToolStrip = toolStrip;
                     toolStrip = new ToolStrip();
                     toolStrip.Stretch = true;
 
@@ -691,6 +698,11 @@ namespace Draritix.Producer.Windows.Forms
                     foreach (ToolStripItem item in CustomToolStripButtons)
                     {
                         toolStrip.Items.Add(item);
+                    }
+
+                    if (oldToolStrip != null)
+                    {
+                        oldToolStrip.Dispose();
                     }
 
                     // Reports and menu system.
