@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Diagnostics;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
@@ -136,7 +137,8 @@ namespace Draritix.Producer.Windows.Forms
                     saveFileDialog1.DefaultExt = ".pdf";
                     saveFileDialog1.FileName = "Result.pdf";
                     saveFileDialog1.Filter = String.Format("{0} (*.pdf)|*.pdf", DataContext.Current.Translations.fenladex_adobe_pdf_document);
-                    if (saveFileDialog1.ShowDialog() == DialogResult.OK)
+                    doOpenAfterSave = saveFileDialog1.ShowDialog() == DialogResult.OK;
+                    if (doOpenAfterSave)
                     {
                         ultraGridDocumentExporter1.Export(ultraGrid, saveFileDialog1.FileName, GridExportFileFormat.PDF);
                     }
@@ -146,7 +148,8 @@ namespace Draritix.Producer.Windows.Forms
                     saveFileDialog1.DefaultExt = ".xps";
                     saveFileDialog1.FileName = "Result.xps";
                     saveFileDialog1.Filter = String.Format("{0} (*.xps)|*.xps", DataContext.Current.Translations.fenladex_microsoft_xps_document);
-                    if (saveFileDialog1.ShowDialog() == DialogResult.OK)
+                    doOpenAfterSave = saveFileDialog1.ShowDialog() == DialogResult.OK;
+                    if (doOpenAfterSave)
                     {
                         ultraGridDocumentExporter1.Export(ultraGrid, saveFileDialog1.FileName, GridExportFileFormat.XPS);
                     }
@@ -391,7 +394,7 @@ namespace Draritix.Producer.Windows.Forms
                 MessageBox.Show(DataContext.Current.Translations.fenladex_cannot_write_to_file, UtilityBase.Current.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
 
-            return true;
+            return false;
         }
 
         /// <summary>
@@ -554,6 +557,7 @@ namespace Draritix.Producer.Windows.Forms
                         headerString.AppendLine("INSERT INTO TABLE (");
 
                         int ctr = 0;
+                        int firstColumn = 0;
 
                         foreach (Draritix.Data.FieldDefinition field in actionTable.Fields)
                         {
@@ -564,19 +568,20 @@ namespace Draritix.Producer.Windows.Forms
                             if (field.Name.Equals("[*RID]"))
                             {
                                 columnTypes[ctr] = field.Name;
+                                if (ctr == firstColumn) firstColumn += 1;
                             }
                             else
                             {
                                 // A comma goes before every column after the first. Newlines are
                                 // removed from names so each bracketed name stays on the header
                                 // line.
-                                if (ctr == 0) postFixString = ""; else postFixString = ",";
+                                if (ctr == firstColumn) postFixString = ""; else postFixString = ",";
 
                                 headerString.AppendFormat(string.Concat(postFixString, "[{0}]"), field.Name.Replace(Environment.NewLine, ""));
                             }
                             ctr += 1;
                         }
-                        headerString.AppendLine(") VALUES (");
+                        headerString.AppendLine(") VALUES");
 
                         foreach (ISparseArray row in actionTable.Result)
                         {
@@ -591,7 +596,7 @@ namespace Draritix.Producer.Windows.Forms
 
                             foreach (object data in row)
                             {
-                                if (ctr == 0) postFixString = ""; else postFixString = ",";
+                                if (ctr == firstColumn) postFixString = ""; else postFixString = ",";
 
                                 // A null value becomes an unquoted NULL whatever the column type,
                                 // so no type conversion is attempted.
@@ -619,8 +624,8 @@ namespace Draritix.Producer.Windows.Forms
                                         case "SMALLINT":
                                         {
                                             // Numeric and bit values are written unquoted, using
-                                            // their current-culture string form.
-                                            dataString.AppendFormat(String.Concat(postFixString, "{0}", Environment.NewLine), data);
+                                            // their invariant-culture string form.
+                                            dataString.AppendFormat(CultureInfo.InvariantCulture, String.Concat(postFixString, "{0}", Environment.NewLine), data);
                                         }
                                             break;
 
@@ -628,11 +633,10 @@ namespace Draritix.Producer.Windows.Forms
                                         case "DATETIME":
                                         case "SMALLDATETIME":
                                         {
-                                            // The date is written as month-day-year followed by
-                                            // the time of day, and wrapped in CONVERT with style
-                                            // 102. Each part is taken from a fresh
-                                            // Convert.ToDateTime call.
-                                            dataString.AppendFormat(String.Concat(postFixString, "CONVERT(DATETIME, '{0}-{1}-{2} {3}', 102)", Environment.NewLine), Convert.ToDateTime(data).Month, Convert.ToDateTime(data).Day, Convert.ToDateTime(data).Year, Convert.ToDateTime(data).TimeOfDay);
+                                            // The date is written as year.month.day followed by
+                                            // the time of day to milliseconds, and wrapped in
+                                            // CONVERT with style 102.
+                                            dataString.AppendFormat(String.Concat(postFixString, "CONVERT(DATETIME, '{0}', 102)", Environment.NewLine), Convert.ToDateTime(data).ToString("yyyy.MM.dd HH:mm:ss.fff", CultureInfo.InvariantCulture));
                                         }
                                             break;
 
