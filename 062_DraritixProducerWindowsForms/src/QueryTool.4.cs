@@ -66,12 +66,12 @@ namespace Draritix.Producer.Windows.Forms
           }
           else
           {
-            fetchData = false;
+            fetchData = true;
           }
         }
         else
         {
-          fetchData = false;
+          fetchData = true;
         }
 
         progressExecutionForm.Show(this);
@@ -181,7 +181,7 @@ namespace Draritix.Producer.Windows.Forms
                     // The second query fetches only a window of rows between the "from" and "to"
                     // parameters. Each parameter placeholder is built from the provider's
                     // SqlParameterFormat.
-                    nameQueryExpression = string.Format("SELECT * FROM ({0}) t WHERE ROWNUM {1} {2}",
+                    nameQueryExpression = string.Format("SELECT * FROM ({0}) t WHERE ROWNUM BETWEEN {1} AND {2}",
                                                         sqlStatement.Replace(";", ""),
                                                         string.Format(
                                                           Draritix.Producer.Data.DataContext.Current.
@@ -321,8 +321,8 @@ namespace Draritix.Producer.Windows.Forms
             else
             {
               DateTime  execute_start = DateTime.Now;
-              // Statements that match none of the prefixes above run without the bind parameters.
-              int       num_Remove4   = ha.PassthroughSqlAction(sqlStatement);                        // dbms_Action
+              // Statements that match none of the prefixes above run with the bind parameters.
+              int       num_Remove4   = ha.PassthroughSqlAction(sqlStatement, parameterList);         // dbms_Action
               DateTime  execute_end   = DateTime.Now;
 
               this.rowsAffectedToolStripStatusLabel.Text = string.Format("{0} {1}", num_Remove4.ToString(CultureInfo.GetCultureInfo("en-us")), Draritix.Producer.Data.DataContext.Current.Translations.fenladex_rows_affected);
@@ -399,6 +399,7 @@ namespace Draritix.Producer.Windows.Forms
       // Not: Control+F, which is used by the editor or it is too drastic to remove that binding.
       if ((keyData & Keys.Control) == Keys.Control)
       if ((keyData & Keys.Shift) == Keys.Shift)
+      if ((keyData & Keys.KeyCode) == Keys.F)
       {
         if (UtilityBase.Current.IsUserPrivileged("editor_Execute"))
         {
@@ -411,7 +412,7 @@ namespace Draritix.Producer.Windows.Forms
 
       // Control+F7
       if ((keyData & Keys.Control) == Keys.Control)
-      if ((keyData & Keys.F7) == Keys.F7)
+      if ((keyData & Keys.KeyCode) == Keys.F7)
       {
         if (UtilityBase.Current.IsUserPrivileged("editor_ExecuteWithExplainPlan"))
         {
@@ -424,7 +425,7 @@ namespace Draritix.Producer.Windows.Forms
 
       // Control+A
       if ((keyData & Keys.Control) == Keys.Control)
-      if ((keyData & Keys.A) == Keys.A)
+      if ((keyData & Keys.KeyCode) == Keys.A)
       {
         if (dbms_outputRichTextBox.Focused)
         {
@@ -438,7 +439,7 @@ namespace Draritix.Producer.Windows.Forms
       // Control+Tab.
       // Shift-Control+Tab.
       else if ((keyData & Keys.Control) == Keys.Control)
-      if ((keyData & Keys.Tab) == Keys.Tab)
+      if ((keyData & Keys.KeyCode) == Keys.Tab)
       {
         if (sqlEditor.Editor.Focused)
         {
