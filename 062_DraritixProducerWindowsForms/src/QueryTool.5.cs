@@ -72,7 +72,7 @@ namespace Draritix.Producer.Windows.Forms
       string cursorLineText = this.sqlEditor.Editor.Lines[cursorLine].Text;
 
       // If the caret sits on an empty line, the block just above it is taken instead.
-      if (string.IsNullOrEmpty(cursorLineText))
+      if (string.IsNullOrWhiteSpace(cursorLineText))
       {
         cursorLine--;
       }
