@@ -356,8 +356,8 @@ namespace Draritix.Producer.Windows.Forms
         {
             Boolean noSelection = String.IsNullOrEmpty(dbms_outputRichTextBox.SelectedText);
 
-            dbmsCopyContextMenuItem.Enabled = noSelection;
-            dbmsCutContextMenuItem.Enabled = noSelection;
+            dbmsCopyContextMenuItem.Enabled = !noSelection;
+            dbmsCutContextMenuItem.Enabled = !noSelection;
         }
 
         private void AddExportMenuForGrid(UltraGrid ultraGrid, ToolStrip toolStrip)
