@@ -1162,7 +1162,7 @@ public class QueryToolDocumentViewModel:
                         {
                             var parameterNames =
                                 objectDefinition
-                                    .TableFunctionParameters.ToString(
+                                    .TableFunctionParameters?.ToString(
                                         ", ", ":", String.Empty, String.Empty, false);
                             sqlText.Append("(");
                             sqlText.Append(parameterNames);
