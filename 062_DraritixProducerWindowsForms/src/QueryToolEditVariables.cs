@@ -415,7 +415,7 @@ namespace Draritix.Producer.Windows.Forms
             // The parameter name drops the first character of the variable, so ":id" becomes "id".
             BindVariables.Add(
               vtv1.Variable.Substring(1),
-              vtv1.Value.ToString()
+              Convert.ToString(vtv1.Value)
             );
               
             break;
@@ -437,7 +437,7 @@ namespace Draritix.Producer.Windows.Forms
           case CHAR:
             BindVariables.Add(
               vtv1.Variable.Substring(1),
-              vtv1.Value.ToString().Trim()
+              Convert.ToString(vtv1.Value).Trim()
             );
               
             break;
@@ -452,13 +452,13 @@ namespace Draritix.Producer.Windows.Forms
           case NCHAR:
             BindVariables.Add(
               vtv1.Variable.Substring(1),
-              vtv1.Value.ToString().Trim()
+              Convert.ToString(vtv1.Value).Trim()
             );
             break;
           case VARCHAR2:
             BindVariables.Add(
               vtv1.Variable.Substring(1),
-              vtv1.Value.ToString()
+              Convert.ToString(vtv1.Value)
             );
             break;
         }
