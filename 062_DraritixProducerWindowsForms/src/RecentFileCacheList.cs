@@ -30,6 +30,7 @@ namespace Draritix.Producer.Windows.Forms
          bool result = reader.Read();
          // A result that is not an ArrayList gives null, which leaves the list unchanged.
          ArrayList recentFiles = serializer.Deserialize(reader) as ArrayList;
+         reader.ReadEndElement();
 
          if (recentFiles == null)
             return;
