@@ -144,7 +144,7 @@ namespace Draritix.Producer.Windows.Forms
             filterGroup.Add(
                 ownerClass
                 , executionOptionsClass
-                , FenladexRefConstraintsVFields.Current.tbe_to_id
+                , FenladexRefConstraintsVFields.Current.tbe_from_id
                 , CompareOperator.Equals
                 , source.tbe_id
                 , LogicalOperator.And);
