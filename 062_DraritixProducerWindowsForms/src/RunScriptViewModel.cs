@@ -138,8 +138,8 @@ namespace Draritix.Producer.Windows.Forms
       Title = GenericUIHelper.FormatWindowTitle(owner, executionOptions,
                                                 pluginScript.Name);
 
-      // Stop clears IsRunning in a finally block, even when Cancel throws, and that re-enables Run
-      // right away.
+      // Stop clears IsRunning in a finally block, even when Cancel throws, but only when the
+      // background task has already ended; otherwise the task clears it when it ends.
       StopCommand = new RelayCommand(
                                      obj =>
                                      {
@@ -149,7 +149,7 @@ namespace Draritix.Producer.Windows.Forms
                                        }
                                        finally
                                        {
-                                         IsRunning = false;
+                                         IsRunning = Task != null && !Task.IsCompleted;
                                        }
                                      },
                                      obj => IsRunning);
@@ -504,6 +504,7 @@ namespace Draritix.Producer.Windows.Forms
 
       // https://msdn.microsoft.com/en-us/library/dd460717(v=vs.110).aspx
       // To enable better responsiveness while avoiding the dangers of running code on the main UI thread
+      IsRunning = true;
       Task = Task.Run(() => RunInternal(owner, executionOptionsRun, pluginScriptName, statements, bindVariables), cts.Token);
     }
 
@@ -514,9 +515,8 @@ namespace Draritix.Producer.Windows.Forms
       DraritixTrace.WriteLine(owner, executionOptions, "Run Draritix SQL.", "itgenrvl015",
                                 null, null, null, null, LoggingLevel.Info);
 
-      // IsRunning is set from the pool thread and not before Task.Run, so until this line runs the
-      // Run command can still be executed. A second Run call replaces cts and Task, and the first
-      // run's token source is then out of reach of Stop and Dispose.
+      // IsRunning is already set by Run before Task.Run, so the Run command cannot be executed
+      // again while this run is pending. It is set once more here from the pool thread.
       IsRunning = true;
 
       Boolean bSuccess = false;
@@ -674,8 +674,8 @@ namespace Draritix.Producer.Windows.Forms
       finally
       {
         // This is always reset, whether the run succeeded, was cancelled, aborted or failed, so
-        // the Run command becomes available again. Stop also sets it right away, before the
-        // background work has actually ended.
+        // the Run command becomes available again. Stop leaves it set while the background work
+        // has not yet ended.
         IsRunning = false;
 
         // Cancelled and aborted runs are recorded as FAILED together with real errors, because
