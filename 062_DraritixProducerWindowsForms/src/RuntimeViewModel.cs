@@ -1073,8 +1073,21 @@ public class RuntimeViewModel : RuntimeViewModelBase, IPartitionViewModel, IDisp
 
         // Sorting the plug-ins
 
-        Plugins =
-            new AsyncObservableCollection<PluginViewModel>(Plugins.OrderBy(i => i.Plugin.SortingOrder).ThenBy(i => i.Plugin.Name));
+        // Sorted in place on the UI thread, so the bound collection stays the same instance and
+        // entries added meanwhile are kept.
+        Dispatcher.Invoke(() =>
+        {
+            List<PluginViewModel> sorted =
+                Plugins.OrderBy(i => i.Plugin.SortingOrder).ThenBy(i => i.Plugin.Name).ToList();
+            for (int index = 0; index < sorted.Count; index++)
+            {
+                int oldIndex = Plugins.IndexOf(sorted[index]);
+                if (oldIndex >= 0 && oldIndex != index && index < Plugins.Count)
+                {
+                    Plugins.Move(oldIndex, index);
+                }
+            }
+        });
     }
 
     /// <summary>
