@@ -224,6 +224,7 @@ namespace Draritix.Producer.Windows.Forms
 
                 if (firstLoad)
                 {
+                    DataContextProvider.Current.StatusChange -= DataContextProvider_StatusChange;
                     DataContextProvider.Current.StatusChange += DataContextProvider_StatusChange;
 
                     firstLoad = false;
@@ -352,7 +353,10 @@ namespace Draritix.Producer.Windows.Forms
 
                     // Removing the pages drops the old panels. New instances are created for every
                     // rebuild.
+                    List<TabPage> oldTabPages = this.tabControl.TabPages.Cast<TabPage>().ToList();
                     this.tabControl.Controls.Clear();
+                    foreach (TabPage oldTabPage in oldTabPages)
+                        oldTabPage.Dispose();
 
                     foreach (SearchPanelDefinition dataSource in this.dataSources)
                     {
@@ -562,6 +566,8 @@ namespace Draritix.Producer.Windows.Forms
                             }
                         }
                     }
+
+                    datasourceChanged = false;
                 }
 
                 // This is the language refresh path. Each page takes its text from the translated
