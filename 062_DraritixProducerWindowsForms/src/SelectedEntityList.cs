@@ -22,6 +22,7 @@ namespace Draritix.Producer.Windows.Forms
         private IDocumentManager documentManager;
         private Studio studioForm;
         private List<TreeNode> checkedNodesList;
+        private List<TreeNode> boundNodesList;
         private IContainer components;
         private BindingSource fenladexSelectedEntityBindingSource;
         private ContextMenuStrip contextMenuStrip1;
@@ -67,10 +68,9 @@ namespace Draritix.Producer.Windows.Forms
                 return;
             }
 
-            // This relies on row N of the grid matching entry N of checkedNodesList. Bind adds no
-            // row for a tag of an unlisted type, and sorting through the headers can reorder rows,
-            // so any change to either must keep the two lists aligned.
-            TreeNode selectedNode = checkedNodesList[ultraGrid1.ActiveRow.Index];
+            // The row's list index is used, so sorting does not affect the mapping. boundNodesList
+            // holds only the nodes that produced a row, in the order of the bound list.
+            TreeNode selectedNode = boundNodesList[ultraGrid1.ActiveRow.ListIndex];
             // This changes the selection in the tree that owns the node, so the node must still
             // belong to a TreeView.
             selectedNode.TreeView.SelectedNode = selectedNode;
@@ -84,7 +84,7 @@ namespace Draritix.Producer.Windows.Forms
         {
             // Only the tree node is unchecked here. The grid is not rebound, so the row stays
             // until RefreshContent or SetDataSource runs again.
-            checkedNodesList[e.Row.Index].Checked = false;
+            boundNodesList[e.Row.ListIndex].Checked = false;
         }
 
         private void ultraGrid1_CellChange(object sender, CellEventArgs e)
@@ -148,8 +148,10 @@ namespace Draritix.Producer.Windows.Forms
             try
             {
                 List<SelectedEntity> list = new List<SelectedEntity>();
+                List<TreeNode> nodesWithRows = new List<TreeNode>();
                 foreach (TreeNode treeNode in checkedNodesList)
                 {
+                    int rowCount = list.Count;
                     // The tag is taken from the studio's display cache, not from TreeNode.Tag.
                     object tagObject = studioForm.DisplayCacheTag(treeNode);
 
@@ -268,7 +270,14 @@ namespace Draritix.Producer.Windows.Forms
 
                         list.Add(new SelectedEntity(entity.Factory.EntityFields.TableShortKey, entity.vcn_nk, entity.vcn_label));
                     }
+
+                    if (list.Count > rowCount)
+                    {
+                        nodesWithRows.Add(treeNode);
+                    }
                 }
+
+                boundNodesList = nodesWithRows;
 
                 // Assigning a new list replaces all rows at once. The previous list is not
                 // modified.
@@ -378,9 +387,9 @@ namespace Draritix.Producer.Windows.Forms
                         dataRow = ultraGridRow.ListObject as UltraDataRow;
                     }
 
-                    // When the active row does not wrap an UltraDataRow, the first selected row is
-                    // tried instead. Selected.Rows[0] requires at least one selected row.
-                    if (ultraGridRow == null || dataRow == null)
+                    // When there is no active row, the first selected row, if any, is tried
+                    // instead.
+                    if (ultraGridRow == null && ultraGrid1.Selected.Rows.Count > 0)
                     {
                         ultraGridRow = ultraGrid1.Selected.Rows[0];
 
@@ -392,13 +401,13 @@ namespace Draritix.Producer.Windows.Forms
 
                     // The index is accepted only inside [0, RecordCount); anything else falls back
                     // to 0.
-                    if (ultraGridRow == null || dataRow == null || dataRow.Index < 0 || dataRow.Index >= RecordCount)
+                    if (ultraGridRow == null || ultraGridRow.Index < 0 || ultraGridRow.Index >= RecordCount)
                     {
                         return 0;
                     }
                     else
                     {
-                        return dataRow.Index;
+                        return ultraGridRow.Index;
                     }
                 }
             }

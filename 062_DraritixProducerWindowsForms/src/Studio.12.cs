@@ -69,9 +69,8 @@ namespace Draritix.Producer.Windows.Forms
 
           if (NodeSelected(out contentControl))
           {
-            if (((DisplayCache) checkedNodesList[SelectedEntityList.RowSelected].Tag).Tag as EntityBase != null)
+            if (((DisplayCache) node.Tag).Tag as EntityBase != null)
             {
-              node = checkedNodesList[SelectedEntityList.RowSelected];
               entity = (EntityBase) ((DisplayCache) node.Tag).Tag;
             }
           }
