@@ -289,12 +289,11 @@ namespace Draritix.Producer.Windows.Forms
             var dr = optionsForm.ShowDialog();
             if (dr == DialogResult.OK)
             {
-              // Before the chosen name is assigned, it is taken off every grid row that holds it,
-              // so each name belongs to at most one query. This also clears it from sh itself, and
-              // sh gets it back on the next step.
-              for (int i = 0; i < this.ultraGrid1.Rows.Count; i++)
+              // Before the chosen name is assigned, it is taken off every stored query that holds
+              // it, whether or not the grid is grouped, so each name belongs to at most one query.
+              for (int i = 0; i < SqlHistoryStore.Current.Count; i++)
               {
-                SqlHistory sqlSingle = this.ultraGrid1.Rows[i].ListObject as SqlHistory;
+                SqlHistoryEntry sqlSingle = SqlHistoryStore.Current[i];
                 if (!string.IsNullOrEmpty(sqlSingle.Name))
                 {
                   if (sqlSingle.Name == comboBox.Text)
