@@ -102,9 +102,11 @@ namespace Draritix.Producer.Windows.Forms
 
                 List<TreeNode> nodelist = new List<TreeNode>();
 
-                 // BeginUpdate and EndUpdate enclose the whole load. An exception skips EndUpdate,
-                 // because the catch only reports it.
+                 // BeginUpdate and EndUpdate enclose the whole load. EndUpdate runs in a finally
+                 // block, so the tree repaints again even after an exception.
                  treeView1.BeginUpdate();
+                 try
+                 {
 
                 // Without the privilege no child nodes are built, but LoadNode still runs with an
                 // empty node list.
@@ -125,6 +127,10 @@ namespace Draritix.Producer.Windows.Forms
                         if (start < collection.Count)
                         {
                             count = Math.Min(collection.Count - start, 1000);
+                        }
+                        else
+                        {
+                            count = 0;
                         }
                     }
 
@@ -193,7 +199,11 @@ namespace Draritix.Producer.Windows.Forms
                 LoadNode(node, function, translation1, collection, tag, nodelist, tag.ToString());
 
                
-                treeView1.EndUpdate();
+                 }
+                 finally
+                 {
+                     treeView1.EndUpdate();
+                 }
             }
             catch (Exception ex)
             {
