@@ -180,15 +180,17 @@ namespace Draritix.Producer.Windows.Forms
               {
                 TreeNode[] result = treeView1.Nodes.Find(ConstructSearchName(dataRow), true);
                 TreeNode i = null;
-                if (result != null && result[0] != null)
+                if (result != null && result.Length > 0 && result[0] != null)
                 {
                   i = result[0];
                 }
 
-                if (i != node)
+                if (i != null && i != node)
                 {
                   if (i.Parent == node.Parent)
                   {
+                    if (((DisplayCache) i.Tag).revertItem == null)
+                      ((DisplayCache) i.Tag).revertItem = (IEntity) ((ICloneable) dataRow).Clone();
                     dataRow.SetField(entity.Factory.EntityFields.GetField(e.ChangedItem.PropertyDescriptor.Name),
                       e.ChangedItem.Value);
                     AddNodeToSaveList(e, dataRow, i);
@@ -208,6 +210,8 @@ namespace Draritix.Producer.Windows.Forms
               {
                 DisplayCache displayCache = (DisplayCache) item.Tag;
                 IEntity rowData = (IEntity) displayCache.Tag;
+                if (displayCache.revertItem == null)
+                  displayCache.revertItem = (IEntity) ((ICloneable) rowData).Clone();
                 rowData.SetField(entity.Factory.EntityFields.GetField(e.ChangedItem.PropertyDescriptor.Name),
                   e.ChangedItem.Value);
                 AddNodeToSaveList(e, rowData, item);
@@ -230,12 +234,13 @@ namespace Draritix.Producer.Windows.Forms
               {
                 TreeNode[] result = treeView1.Nodes.Find(ConstructSearchName(dataRow), true);
                 TreeNode i = null;
-                if (result != null && result[0] != null)
+                if (result != null && result.Length > 0 && result[0] != null)
                 {
                   i = result[0];
                 }
 
-                UndoMultiChange(e, node, entity, i);
+                if (i != null)
+                  UndoMultiChange(e, node, entity, i);
               }
 
               return;
