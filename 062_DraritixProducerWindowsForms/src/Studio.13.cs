@@ -141,10 +141,10 @@ namespace Draritix.Producer.Windows.Forms
                         messagePanel.Anchor = AnchorStyles.Bottom;
                         messagePanel.Dock = DockStyle.Left;
                         messagePanel.Controls.Add(control);
-                        // The child controls of the cached grid are cleared before the local
-                        // reference is swapped for the message panel. The cache keeps the emptied
-                        // grid, and only this call shows the message.
-                        secondaryControl.Controls.Clear();
+                        // The secondary panel is cleared before the local reference is swapped for
+                        // the message panel. The cache keeps the intact grid, and only this call
+                        // shows the message.
+                        secundaryContentPanel.Controls.Clear();
                         secondaryControl = messagePanel;
                     }
               }
@@ -156,6 +156,8 @@ namespace Draritix.Producer.Windows.Forms
                   cache.ContentControl   = contentControl;
                   cache.SecundaryContentControl = secondaryControl;
                   cache.IsLoaded = true;
+                  // Without the details privilege no new grid is built, and no data source is set.
+                  propertyGrid = secondaryControl as IPropertyGridBase;
 
                   if(cache.ContentControl != null)
                   {
@@ -170,7 +172,8 @@ namespace Draritix.Producer.Windows.Forms
                   }
                 }
 
-                propertyGrid.SetDataSource((IEntity) cache.Tag);
+                if(propertyGrid != null)
+                  propertyGrid.SetDataSource((IEntity) cache.Tag);
               }
             }
           }
