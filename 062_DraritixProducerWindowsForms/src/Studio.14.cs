@@ -391,16 +391,17 @@ namespace Draritix.Producer.Windows.Forms
           {
           // Module view usages appear under either a view or a module. The FetchTag says which
           // one, so it also says which parent entity type is looked up.
+          IEntity parentEntity;
           if (dc.FetchTag.ToString() != "FENLADEX_MODULE_VIEW_USAGES_VV")
             {
-            GetParentNodeAs<FenladexViewsVEntity>(node);
+            parentEntity = GetParentNodeAs<FenladexViewsVEntity>(node);
             }
           else
             {
-            GetParentNodeAs<FenladexModulesVEntity>(node);
+            parentEntity = GetParentNodeAs<FenladexModulesVEntity>(node);
             }
-          // Unlike the user-role, application-user, role-function and partition-user branches,
-          // this call passes null as the parent entity.
+          // Like the user-role, application-user, role-function and partition-user branches,
+          // this call passes the owning entity found above.
           SetCollectionControls(
             node,
             out contentControl,
@@ -409,7 +410,7 @@ namespace Draritix.Producer.Windows.Forms
             new ModuleViewUsageList(),
             new ModuleViewUsagePropertyGrid(),
             UtilityBase.Current.IsUserPrivileged("MODULE_TRANSLATION"),
-            null);
+            parentEntity);
           }
         else if (dc.Tag as Draritix.Producer.Data.FenladexModuleViewUsagesVEntity != null)
           {
@@ -659,15 +660,15 @@ namespace Draritix.Producer.Windows.Forms
         else if (dc.Tag as Draritix.Producer.Data.FenladexRoleFunctionsVCollection != null)
           {
           IEntity parentEntity;
-          // The test is inverted compared with the sibling branches. FENLADEX_FUNCTION_ROLES selects
-          // the role parent, and every other FetchTag selects the function parent.
+          // The test follows the sibling branches. FENLADEX_FUNCTION_ROLES selects
+          // the function parent, and every other FetchTag selects the role parent.
           if (dc.FetchTag.ToString() != "FENLADEX_FUNCTION_ROLES")
             {
-            parentEntity = GetParentNodeAs<FenladexFunctionsVEntity>(node);
+            parentEntity = GetParentNodeAs<FenladexRolesVEntity>(node);
             }
           else
             {
-            parentEntity = GetParentNodeAs<FenladexRolesVEntity>(node);
+            parentEntity = GetParentNodeAs<FenladexFunctionsVEntity>(node);
             }
 
           SetCollectionControls(
