@@ -164,9 +164,9 @@ namespace Draritix.Producer.Windows.Forms
         {
             try
             {
-                // F5 is compared through the KeyPress character code, so this case matches
-                // whatever character has the same numeric value as Keys.F5.
-                switch ((Keys)e.KeyChar)
+                // F5 arrives from treeView1_KeyDown with a Keys sender; a typed character with the
+                // same numeric value as Keys.F5 is not treated as F5.
+                switch (e.KeyChar == (char)Keys.F5 && !(sender is Keys) ? Keys.None : (Keys)e.KeyChar)
                 {
                     case Keys.F5:
                         this.SuspendLayout();
@@ -226,6 +226,10 @@ namespace Draritix.Producer.Windows.Forms
                         // Records that the selection moved by keyboard; the flag is read
                         // elsewhere.
                         keyNavigated = true;
+                        break;
+
+                    case Keys.F5:
+                        treeView1_KeyPress(Keys.F5, new KeyPressEventArgs((char)Keys.F5));
                         break;
                 }
             }
@@ -301,7 +305,7 @@ namespace Draritix.Producer.Windows.Forms
                         treeView1.SelectedNode = e.Node;
 
                         // Controle of de selectedNode het object kent
-                        if (((DisplayCache)e.Node.Tag).Tag is LocalIEntity)
+                        if (e.Node.Tag is DisplayCache && ((DisplayCache)e.Node.Tag).Tag is LocalIEntity)
                         {
                             // The shared menu is rebuilt on each right-click, so items from an
                             // earlier node never carry over.
@@ -532,6 +536,7 @@ namespace Draritix.Producer.Windows.Forms
                     // message box.
                     if (!checkedNodesList.Contains(e.Node)
                         && (checkedNodesList.Count == 0 || checkedNodesList.Count > 0 &&
+                            e.Node.Tag is DisplayCache && checkedNodesList[0].Tag is DisplayCache &&
                             ((DisplayCache)e.Node.Tag).Tag.GetType() ==
                             ((DisplayCache)checkedNodesList[0].Tag).Tag.GetType()))
                     {
@@ -556,11 +561,10 @@ namespace Draritix.Producer.Windows.Forms
                     {
                         checkedNodesList.RemoveAt(checkedNodeIndex);
                     }
-                    // The DisplayCache cast applies to every unticked node; a node whose Tag is
-                    // not a DisplayCache throws here.
-                    var displayCache = (DisplayCache)e.Node.Tag;
+                    // A node whose Tag is not a DisplayCache yields null here and is skipped.
+                    var displayCache = e.Node.Tag as DisplayCache;
 
-                    if (displayCache.Tag is LocalIEntity)
+                    if (displayCache != null && displayCache.Tag is LocalIEntity)
                     {
                         // Clearing the cached content control makes WorkProcedureContents rebuild
                         // the view for this entity instead of reusing the one shown while it was
