@@ -140,9 +140,12 @@ namespace Draritix.Producer.Windows.Forms
                                     }
                                 }
 
-                                // If the key is missing, TryGetValue sets defList to null. The
-                                // loop below then throws NullReferenceException.
-                                defs.TryGetValue(lookup, out defList);
+                                // If the key is missing, the method returns without changing the
+                                // selection.
+                                if (!defs.TryGetValue(lookup, out defList) || defList == null)
+                                {
+                                    return;
+                                }
 
                             // Each entry is one hop of the path. The source value is read from the
                             // entity selected at the start, and the search continues below the
@@ -153,13 +156,13 @@ namespace Draritix.Producer.Windows.Forms
                                     string destFetchTag = defList[i].DestFT;
 
                                     qfound = false;
+                                    bool appChecked = false;
 
                                     foreach (TreeNode sourceNode0 in nc)
                                     {
                                         // Top-level application nodes are handled here. The
-                                        // destination value is read from the current entity, not
-                                        // the candidate node's entity, so this only matches when
-                                        // two fields of the selected element agree.
+                                        // destination value is read from the candidate node's
+                                        // entity.
                                         if (ApplicationsEntityCast.AsApplicationsEntity(((Studio.DisplayCache)(sourceNode0.Tag)).Tag) != null)
                                         {
                                             if (destFetchTag.ToString().Equals(EmbeddedStringReader.ReadString(61156)))
@@ -167,7 +170,7 @@ namespace Draritix.Producer.Windows.Forms
                                                 gotoDisplayCacheItem = (Studio.DisplayCache)(sourceNode0.Tag);
                                                 gotoDataControlItem = (Draritix.Data.IEntity)(gotoDisplayCacheItem.Tag);
 
-                                                Object destValue = current.GetField(defList[i].destField);
+                                                Object destValue = gotoDataControlItem.GetField(defList[i].destField);
 
                                                 if (srcValue.Equals(destValue))
                                                 {
@@ -176,13 +179,10 @@ namespace Draritix.Producer.Windows.Forms
                                                     break;
                                                 }
 
-                                                // The first application node that does not match
-                                                // stops the whole search with a message. Later
-                                                // application nodes are never compared.
-                                                DialogResult dr = ShowMessage(EmbeddedStringReader.ReadString(87940) + node.Text + EmbeddedStringReader.ReadString(88039), null, null, (MessageBoxButtons)EmbeddedDataReader.ReadInt32(71744), null, (MessageBoxIcon)EmbeddedDataReader.ReadInt32(71748));
-
-                                                wasAborted = true;
-                                                break;
+                                                // An application node that does not match is
+                                                // skipped, and the next one is compared.
+                                                appChecked = true;
+                                                continue;
                                             }
                                         }
 
@@ -258,6 +258,13 @@ namespace Draritix.Producer.Windows.Forms
                                             }
                                         }
                                     }
+
+                                // When no application node matched, the search stops with a message.
+                                if (!qfound && !wasAborted && appChecked)
+                                {
+                                    DialogResult dr = ShowMessage(EmbeddedStringReader.ReadString(87940) + node.Text + EmbeddedStringReader.ReadString(88039), null, null, (MessageBoxButtons)EmbeddedDataReader.ReadInt32(71744), null, (MessageBoxIcon)EmbeddedDataReader.ReadInt32(71748));
+                                    wasAborted = true;
+                                }
 
                                 // A hop that finds nothing ends the path early. The later checks
                                 // then decide which node is left selected.
