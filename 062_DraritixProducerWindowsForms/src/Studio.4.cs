@@ -450,7 +450,7 @@ namespace Draritix.Producer.Windows.Forms
                                           // source table column, so the table-side application,
                                           // table and column are remembered. Otherwise the
                                           // view-side application and view are remembered.
-                                          if (syncConfiguration.FetchTag.ToString().Equals(Constants.FetchFenladexApplicationViewColumnReferencesTreeNodes))
+                                          if (syncConfiguration.FetchTag != null && syncConfiguration.FetchTag.ToString().Equals(Constants.FetchFenladexApplicationViewColumnReferencesTreeNodes))
                                           {
                                             applicationCodeRoot = hasViewColumn.apn_tbe_code;
                                             tableCodeRoot = hasViewColumn.tbe_code;
@@ -484,7 +484,7 @@ namespace Draritix.Producer.Windows.Forms
                                               // module-side application and module are kept;
                                               // anywhere else the view-side application and view
                                               // are kept.
-                                              if (syncConfiguration.FetchTag.ToString().Equals(Constants.FetchFenladexApplicationApplicationModuleViewUsageTreeNodes))
+                                              if (syncConfiguration.FetchTag != null && syncConfiguration.FetchTag.ToString().Equals(Constants.FetchFenladexApplicationApplicationModuleViewUsageTreeNodes))
                                               {
                                                 applicationCodeRoot = hasModuleViewUsage.apn_mde_code;
                                                 moduleCodeRoot = hasModuleViewUsage.mde_code;
