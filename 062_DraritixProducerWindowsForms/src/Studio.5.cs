@@ -275,7 +275,7 @@ namespace Draritix.Producer.Windows.Forms
             form.AutoScaleMode = AutoScaleMode.Font;
             form.Font = SystemFonts.IconTitleFont;
             // Read after the Font is set, so that the scale ratios below reflect that font.
-            System.Drawing.SizeF fontsize = form.AutoScaleDimensions;
+            System.Drawing.SizeF fontsize = form.CurrentAutoScaleDimensions;
             form.FormBorderStyle = FormBorderStyle.FixedDialog;
             form.MinimizeBox = false;
             form.MaximizeBox = false;
@@ -328,7 +328,7 @@ namespace Draritix.Producer.Windows.Forms
                 buttonNo.Text = "No";
                 buttonNo.DialogResult = System.Windows.Forms.DialogResult.No;
 
-                if (messageBoxButtons == MessageBoxButtons.AbortRetryIgnore)
+                if (messageBoxButtons == MessageBoxButtons.YesNoCancel)
                 {
                     buttonNo.Location = new Point(buttonCancel.Left - 8 - buttonNo.Width, buttonY);
                 }
@@ -347,7 +347,7 @@ namespace Draritix.Producer.Windows.Forms
 
                 // The width is the larger of the label row and the button span, plus a 12-pixel
                 // margin; the height puts a 12-pixel margin under the buttons.
-                form.ClientSize = new System.Drawing.Size(Math.Max(maxrow + 12, ((messageBoxButtons == MessageBoxButtons.AbortRetryIgnore) ? buttonCancel.Right : buttonNo.Right) - buttonYes.Left + 12), buttonY + buttonYes.Height + 12);
+                form.ClientSize = new System.Drawing.Size(Math.Max(maxrow + 12, ((messageBoxButtons == MessageBoxButtons.YesNoCancel) ? buttonCancel.Right : buttonNo.Right) - buttonYes.Left + 12), buttonY + buttonYes.Height + 12);
             }
 
             if ((messageBoxButtons == MessageBoxButtons.OK)
