@@ -74,7 +74,7 @@ namespace Draritix.Producer.Windows.Forms
 
                             // Find with true searches every level of the tree, not only the roots.
                             TreeNode[] fromNodes = treeView1.Nodes.Find(lastName, true);
-                            if (fromNodes != null) {
+                            if (fromNodes != null && fromNodes.Length > 0) {
                                 TreeNode parentNode = fromNodes[0].Parent;
                                 // The parent is refreshed rather than the node itself, so the
                                 // saved node is rebuilt along with its siblings.
@@ -95,7 +95,7 @@ namespace Draritix.Producer.Windows.Forms
                     foreach (var nodeInfo in expandedNodesList) {
                         if (nodeInfo.Value == 0) {
                             fromNodes2 = treeView1.Nodes.Find(nodeInfo.Key.Name, true);
-                            if (fromNodes2 != null) {
+                            if (fromNodes2 != null && fromNodes2.Length > 0) {
                                 if (fromNodes2[0].IsExpanded) {
                                     fromNodes2[0].Collapse();
                                 }
