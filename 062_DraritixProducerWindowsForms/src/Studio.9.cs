@@ -405,9 +405,9 @@ namespace Draritix.Producer.Windows.Forms
                 Studio.DisplayCache displayCache = (Studio.DisplayCache)this.treeView1.SelectedNode.Tag;
 
                 FenladexApplicationsVEntity item = (FenladexApplicationsVEntity)displayCache.Tag;
-                // The drop-down items are built only on the first opening. Each item's Tag keeps
-                // the application that was selected at that time, so a later selection change does
-                // not reach these items.
+                // The drop-down items are rebuilt on each opening, so each item's Tag keeps the
+                // application that is selected now.
+                sqlLoaderToolStripButtonLocal.DropDownItems.Clear();
                 if (!sqlLoaderToolStripButtonLocal.HasDropDownItems)
                 {
                     // The return values of Add are item indexes, not counts or error codes, and
