@@ -736,13 +736,14 @@ namespace Draritix.Producer.Windows.Forms
                 }
 
                 // The top tool strip is removed only when the child accepted deactivation and a
-                // manager panel exists; in every other case IsActivated is cleared instead.
+                // manager panel exists; IsActivated is cleared whenever the child accepted.
                 if (result && DocumentManager != null && DocumentManager.DefaultToolStripPanel != null &&
                     _topToolStrip != null)
                 {
                     DocumentManager.DefaultToolStripPanel.Controls.Remove(_topToolStrip);
                 }
-                else
+
+                if (result)
                 {
                     IsActivated = false;
                 }
