@@ -495,6 +495,11 @@ public abstract partial class SummaryBase<C, E, F, EF, R> : AdvancedControl, IDo
           toolStrip.Items.Add(cti);
         }
 
+        if (DocumentManager == null && toolStrip.Items.Count > 0)
+        {
+          DefaultToolStripPanel.Controls.Add(toolStrip);
+        }
+
         TabControl.Selected += tabControl_Selected;
         TabControl.Deselected += tabControl_Deselected;
         shouldInitialize = false;
@@ -963,6 +968,16 @@ public abstract partial class SummaryBase<C, E, F, EF, R> : AdvancedControl, IDo
             }
           }
         }
+
+        datasourceChanged = false;
+      }
+      // Without a rebuild, the selected tab's document is activated again, since Deactivate
+      // deactivates it.
+      else if (TabControl.SelectedTab != null
+        && TabControl.SelectedTab.Controls.Count > 0
+        && TabControl.SelectedTab.Controls[0] as IDocument != null)
+      {
+        ((IDocument)TabControl.SelectedTab.Controls[0]).Activate();
       }
 
       if (DocumentManager != null)
@@ -1173,6 +1188,7 @@ public abstract partial class SummaryBase<C, E, F, EF, R> : AdvancedControl, IDo
             && toolStrip != null)
           {
             DocumentManager.DefaultToolStripPanel.Controls.Remove(toolStrip);
+            IsActivated = false;
           }
           else
           {
@@ -1183,10 +1199,6 @@ public abstract partial class SummaryBase<C, E, F, EF, R> : AdvancedControl, IDo
         {
           IsActivated = false;
         }
-      }
-      else
-      {
-        IsActivated = false;
       }
     }
     catch (Exception ex)
