@@ -287,12 +287,8 @@ namespace Draritix.Producer.Windows.Forms
                     }
                 }
 
-                // This is reached only when no branch set Cancel. A null entity skips the prompt
-                // and comes straight here.
-                if (!e.Cancel)
-                {
-                    this.Dispose(true);
-                }
+                // The form is shown without a modal loop, so it is disposed after it closes; it is
+                // not disposed here, while the close is still running.
             }
             catch (Exception exception)
             {

@@ -93,6 +93,7 @@ namespace Draritix.Producer.Windows.Forms
 			this.ClientSize = new System.Drawing.Size(totalWidth, totalHeight);
 			this.Controls.Add(this.toolStripContainer1);
 			this.FormClosing += new FormClosingEventHandler(SummaryBaseForm_FormClosing);
+			this.FormClosed += new FormClosedEventHandler(SummaryBaseForm_FormClosed);
 
 			this.toolStripContainer1.BottomToolStripPanel.ResumeLayout(false);
 			this.toolStripContainer1.BottomToolStripPanel.PerformLayout();
@@ -293,11 +294,7 @@ namespace Draritix.Producer.Windows.Forms
 						}
 					}
 
-                // Resources are released right away only when the close goes ahead.
-                if (!e.Cancel)
-                {
-                    Dispose(true);
-                }
+                // Resources are released in FormClosed, which is raised only when the close goes ahead.
 				}
             catch (Exception ex)
 			{
@@ -306,6 +303,15 @@ namespace Draritix.Producer.Windows.Forms
                 UtilityBase.Current.HandleUnexpectedException(ex);
 				}
 			}
+
+		private void SummaryBaseForm_FormClosed(object sender, FormClosedEventArgs e)
+		{
+			// A modal form is left to its caller, which may still read from it.
+			if (!Modal)
+			{
+				Dispose(true);
+			}
+		}
 
 		protected override bool ProcessDialogKey(Keys keyData)
 			{
