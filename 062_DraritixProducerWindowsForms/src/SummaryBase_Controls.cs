@@ -81,6 +81,11 @@ namespace Draritix.Producer.Windows.Forms
         private int _defaultIndex = -1;
 
         /// <summary>
+        /// The label shown in place of the tab control when no tab is visible.
+        /// </summary>
+        private AdvancedLabel _noPrivilegesLabel;
+
+        /// <summary>
         /// Shows the context menu for a tab.
         /// </summary>
         /// <param name="sender">Ignored.</param>
@@ -618,6 +623,19 @@ namespace Draritix.Producer.Windows.Forms
 
                     // Old tab pages and their components are disposed, not just removed.
                     WindowsUIHelper.ClearAndDisposeControls(ownerClass, executionOptionsClass, TabControl.Controls);
+
+                    // The tab control takes back the place of the message shown after an
+                    // activation without visible tabs.
+                    if (_noPrivilegesLabel != null)
+                    {
+                        var labelParent = _noPrivilegesLabel.Parent;
+                        var labelIndex = labelParent.Controls.GetChildIndex(_noPrivilegesLabel);
+                        labelParent.Controls.Remove(_noPrivilegesLabel);
+                        _noPrivilegesLabel.Dispose();
+                        _noPrivilegesLabel = null;
+                        labelParent.Controls.Add(TabControl);
+                        labelParent.Controls.SetChildIndex(TabControl, labelIndex);
+                    }
 
                     TabControl.SuspendLayout();
 
@@ -1371,6 +1389,7 @@ namespace Draritix.Producer.Windows.Forms
                         };
 
                         col.Add(label);
+                        _noPrivilegesLabel = label;
                     }
 
                     // These resumes also run again in the finally block; resuming painting twice
