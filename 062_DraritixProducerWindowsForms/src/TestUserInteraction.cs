@@ -311,10 +311,10 @@ namespace Draritix.Producer.Windows.Forms {
             , Func<string, bool> validationFunction = null
             )
             {
-            AppendLineToOverviewLog(owner, executionOptions, new LogMessageEventArgs(owner, executionOptions, messageCode, messageType, $"Ask {title}: default is {input}."));
+            AppendLineToOverviewLog(owner, executionOptions, new LogMessageEventArgs(owner, executionOptions, messageCode, messageType, $"Ask {title}: default is {(secureInput ? "***" : input)}."));
 
             // Returning false means no answer was given. The ref input is left as the caller's
-            // default, and that value appears in the log line.
+            // default, and that value appears in the log line unless the input is secure.
             return false;
             }
 
