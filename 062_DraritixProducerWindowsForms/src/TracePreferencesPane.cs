@@ -400,7 +400,9 @@ public class TracePreferencesPane : AdvancedControl, IConfigurationPane, IDocume
         // The model is captured on the UI thread before the worker starts.
         var originalModel = GlobalTraceSettingsModel;
 
+        _updatingUi = true;
         SetUiReadOnly(false);
+        _updatingUi = false;
         try
         {
             try
