@@ -630,7 +630,7 @@ namespace Draritix.Producer.Windows.Forms
 							if (childNode != null)
 							{
 								string text = childNode.InnerText;
-								string translatableText = null;
+								string translatableText = text;
 
 								var isTranslatableNode = IsTranslatableTextSegment(text, resourceTypeToProcess, staticTextRegex);
 
