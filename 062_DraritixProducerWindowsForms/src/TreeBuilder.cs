@@ -256,25 +256,51 @@ public class TreeBuilder
         NodeSelectedEventArgs e)
     {
         // ChildrenChanged can fire off the UI thread while children load, so the TreeView is
-        // touched only through the dispatcher. The child is attached to whichever node is selected
-        // at that moment, not necessarily the node that raised the event.
+        // touched only through the dispatcher. The child is attached to the node of the loader
+        // that raised the event, or to the selected node when no such node is found.
         _dispatcher.Invoke(() =>
             {
                 // build the node that was just added
                 var wpfNode = BuildNode(e.Node);
 
                 // add to the tree
-                Trace.Assert(TreeView.SelectedNode != null, "Selected node can't be null!");
-                if (TreeView.SelectedNode != null)
+                var parentNode = FindNode(TreeView.Nodes, sender) ?? TreeView.SelectedNode;
+                Trace.Assert(parentNode != null, "Selected node can't be null!");
+                if (parentNode != null)
                 {
-                    TreeView.SelectedNode.Nodes.Add(wpfNode);
+                    parentNode.Nodes.Add(wpfNode);
 
-                    if (!TreeView.SelectedNode.IsExpanded)
+                    if (!parentNode.IsExpanded && parentNode == TreeView.SelectedNode)
                     {
-                        TreeView.SelectedNode.Expand();
+                        parentNode.Expand();
                     }
                 }
             });
+    }
+
+    /// <summary>
+    /// Finds the node whose tag is the given loader.
+    /// </summary>
+    /// <param name="nodes">The nodes to search.</param>
+    /// <param name="loader">The loader to look for.</param>
+    /// <returns>Returns the matching node, or null when none matches.</returns>
+    private TreeNode FindNode(TreeNodeCollection nodes, object loader)
+    {
+        foreach (TreeNode n in nodes)
+        {
+            if (n.Tag == loader)
+            {
+                return n;
+            }
+
+            var found = FindNode(n.Nodes, loader);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+
+        return null;
     }
 
     /// <summary>
@@ -460,8 +486,8 @@ public class TreeBuilder
                 if (!nodeLoader.IsLoaded)
                 {
                     // Detach the lazy-load placeholder and select the node before the loader fills
-                    // in children. n_ChildrenChanged adds each new child under
-                    // TreeView.SelectedNode, so the selection must point at this node before
+                    // in children. n_ChildrenChanged adds each new child under this node, and
+                    // expands it only while it is still TreeView.SelectedNode when
                     // EnsureChildrenLoaded raises ChildrenChanged.
                     await _dispatcher.InvokeAsync(() =>
                     {
