@@ -354,8 +354,8 @@ namespace Draritix.Producer.Windows.Forms
       private void XamDataTree_NodeExpansionChanging( object sender, CancellableNodeExpansionChangedEventArgs e )
       {
          Draritix.Producer.Windows.Forms.Model.TreeNode n = e.Node.Data as Draritix.Producer.Windows.Forms.Model.TreeNode;
-         n.IsExpanded = e.Node.IsExpanded;
-         if( e.Node.IsExpanded )
+         n.IsExpanded = !e.Node.IsExpanded;
+         if( n.IsExpanded )
          {
             foreach( Draritix.Producer.Windows.Forms.Model.TreeNode child in n.Children )
             {
