@@ -58,8 +58,8 @@ namespace Draritix.Producer.Windows.Forms
                 if (command != null)
                 {
                     // handledEventsToo is true so the handler still runs after the text box has
-                    // handled Paste itself. Setting a new non-null command again adds a further
-                    // handler, so it can run more than once per paste.
+                    // handled Paste itself. Any earlier handler is removed first so only one stays attached.
+                    ele.RemoveHandler(CommandManager.ExecutedEvent, new RoutedEventHandler(CommandExecuted));
                     ele.AddHandler(CommandManager.ExecutedEvent, new RoutedEventHandler(CommandExecuted), true);
                 }
 
@@ -91,9 +91,9 @@ namespace Draritix.Producer.Windows.Forms
                     var command = GetPasteCommand(ele);
                     var param = (ele as TextBox)?.Text;
 
-                    // The command must not be null here; the handler stays attached only while a
-                    // non-null command is set.
-                    if (command.CanExecute(param))
+                    // The handler stays attached only while a non-null command is set; a null
+                    // command is skipped.
+                    if (command != null && command.CanExecute(param))
                     {
                         command.Execute(param);
                     }
