@@ -236,19 +236,20 @@ namespace Draritix.Producer.Windows.Forms
           // Empty pieces are dropped, so "A;;B" or a trailing delimiter yields just A and B.
           string[] split = sValue.Split(new string[] { e.Delimiter }, StringSplitOptions.RemoveEmptyEntries);
 
-          // Multiple items to go through?
-          if (split.Length > 1)
+          // Any items to go through? A lone entry in brackets is one of the drop-down's own
+          // entries, such as "(All)" or "(Blanks)", which the callers keep in front of the values.
+          if (split.Length > 1 || (split.Length == 1 && !(sValue.StartsWith("(") && sValue.EndsWith(")"))))
           {
             // Loop trough the splitted values individually.
             foreach (string splitvalue in split)
             {
-              // Only items that split into two or more parts are added; an entry with no delimiter
-              // is skipped, so "A" alone never appears, while "A;B" adds A and B. The
+              // Every part is added; an entry with no delimiter adds itself, so "A" alone
+              // appears, while "A;B" adds A and B. The
               // ContainsValue check keeps each part once, since key and value are the same string.
               if (!result.ContainsValue(splitvalue))
               { result.AddSafe(splitvalue, splitvalue); }
             } // foreach (String splitvalue in split)
-          } // if (split.Length > 1)
+          } // if (split.Length > 1 || ...)
         } // if (!string.IsNullOrEmpty (value))
       } // for (int i = 0; i < e.ValueList.ValueListItems.Count; i++)
 
