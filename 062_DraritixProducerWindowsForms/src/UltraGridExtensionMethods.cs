@@ -311,12 +311,13 @@ namespace Draritix.Producer.Windows.Forms
 
                     // A key press while a cell is active sets a balloon tooltip holding that
                     // cell's value. A null value gives an empty tooltip.
+                    System.Windows.Forms.ToolTip toolTip1 = new System.Windows.Forms.ToolTip();
+                    ultraGrid.Disposed += delegate(object disposedSender, EventArgs disposedArgs) { toolTip1.Dispose(); };
                     ultraGrid.KeyDown += delegate(object sender, KeyEventArgs e)
                     {
                         if (ultraGrid.ActiveCell != null)
                         {
                             string cellText = ultraGrid.ActiveCell.Value != null ? ultraGrid.ActiveCell.Value.ToString() : string.Empty;
-                            System.Windows.Forms.ToolTip toolTip1 = new System.Windows.Forms.ToolTip();
 
                             toolTip1.SetToolTip(ultraGrid, cellText);
                             toolTip1.ToolTipIcon = System.Windows.Forms.ToolTipIcon.Info;
@@ -457,13 +458,16 @@ namespace Draritix.Producer.Windows.Forms
                                                               LibraryUserInterface.NotifyExternalFormatCreated(dir);
                                                           }
 
-                                                          // This restores the culture pushed before the
-                                                          // export.
-                                                          Draritix.Data.Formatting.FormatFactory.PopCultureInfo();
                                                         }
                                                         catch (Exception ex)
                                                         {
                                                           UtilityBase.Current.HandleUnexpectedException(ex);
+                                                        }
+                                                        finally
+                                                        {
+                                                          // This restores the culture pushed before the
+                                                          // export.
+                                                          Draritix.Data.Formatting.FormatFactory.PopCultureInfo();
                                                         }
                                                     }
                                                     );
