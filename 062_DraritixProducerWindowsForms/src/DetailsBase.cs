@@ -1268,10 +1268,9 @@ namespace Draritix.Producer.Windows.Forms
 
                                                         if (byteArr != null && byteArr.Length > 0)
                                                         {
-                                                            using (var arrImage = new MemoryStream(byteArr))
-                                                            {
-                                                                imageFromField = Image.FromStream(arrImage);
-                                                            }
+                                                            // The stream stays open for the image's lifetime, as Image.FromStream requires.
+                                                            var arrImage = new MemoryStream(byteArr);
+                                                            imageFromField = Image.FromStream(arrImage);
                                                         }
 
                                                         if (imageFromField == null)

@@ -82,10 +82,9 @@ namespace Draritix.Producer.Windows.Forms
 
                             if (buffer != null)
                             {
-                                using (var imageStream = new MemoryStream(buffer))
-                                {
-                                    image = Image.FromStream(imageStream);
-                                }
+                                // The stream stays open for the image's lifetime, as Image.FromStream requires.
+                                var imageStream = new MemoryStream(buffer);
+                                image = Image.FromStream(imageStream);
                             }
                             else
                             {
@@ -503,9 +502,10 @@ namespace Draritix.Producer.Windows.Forms
                             {
                                 Trace.WriteLine($"Creating instance of '{addInCache.Name}'...");
 
-                                // Each matching type overwrites AddIn on the same cache entry; the
-                                // last concrete type found in the assembly wins.
-                                addInCache.AddIn = addInCache.Assembly.CreateInstance(type.FullName) as IProducerAddIn;
+                                // AddIn is created only while the cache entry is not yet initialized;
+                                // the first initialized concrete type found in the assembly is kept.
+                                if (!addInCache.IsInitialized)
+                                    addInCache.AddIn = addInCache.Assembly.CreateInstance(type.FullName) as IProducerAddIn;
                                 if (!this.addIns.ContainsKey(addInCache.Name))
                                 {
                                     this.addIns.AddSafe(addInCache.Name, addInCache);
