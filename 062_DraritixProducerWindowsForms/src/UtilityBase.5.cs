@@ -581,11 +581,13 @@ namespace Draritix.Producer.Windows.Forms
         {
             DifferenceResult mResult = new DifferenceResult();
 
-            // If either text is null or empty, an empty result is returned with zero lengths and
-            // no edits, even when the other text is non-empty.
-            if (!string.IsNullOrEmpty(left))
+            // If both texts are null or empty, an empty result is returned with zero lengths and
+            // no edits.
+            left = left ?? string.Empty;
+            right = right ?? string.Empty;
+
+            if (left.Length > 0 || right.Length > 0)
             {
-                if (!string.IsNullOrEmpty(right))
                 {
                     // Build the d-path arrays.
 
@@ -599,6 +601,7 @@ namespace Draritix.Producer.Windows.Forms
                     bool[] x = new bool[left.Length];
                     bool[] y = new bool[right.Length];
 
+                    // An empty side marks the whole other text as inserted or deleted.
                     this.BuildModificationData(left, x, 0, left.Length, right, y, 0, right.Length, a1, a2);
 
                     // Find the "snakes" going through the squares.
