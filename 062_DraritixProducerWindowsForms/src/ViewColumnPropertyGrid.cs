@@ -291,7 +291,7 @@ public class ViewColumnPropertyGrid
                 null,
                 null,
                 null,
-                null,
+                tbe_code_GetFilterObject,
                 null,
                 false,
                 new TextWithButtonOptions
