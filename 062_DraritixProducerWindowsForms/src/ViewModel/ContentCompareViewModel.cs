@@ -456,7 +456,7 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
                                                               FenladexIndexesVFields.Current.tbe_code,
                                                               FenladexIndexColumnsVFields.Current.tbe_idx_code),
                                                             new CollectionFilter(
-                                                              FenladexIndexColumnsVFields.Current.idx_name,
+                                                              FenladexIndexesVFields.Current.idx_name,
                                                               FenladexIndexColumnsVFields.Current.idx_name),
                                                           },
                                                       Translation =
