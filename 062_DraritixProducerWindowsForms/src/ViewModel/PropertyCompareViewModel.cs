@@ -118,15 +118,19 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
                     }
 
                     var usedName = String.Empty;
-                    // Only a name equal to the previous column's name gets the suffix, so a third
-                    // identical name repeats the second's and raises DuplicateNameException.
-                    if (columnName.ToString() != currentNameFromSet)
+                    // A name already used by any column gets the lowest free numbered suffix.
+                    if (!DifferenceData.Columns.Contains(columnName.ToString()))
                     {
                         usedName = columnName.ToString();
                     }
                     else
                     {
-                        usedName = columnName.ToString() + " ({0})";
+                        int suffix = 2;
+                        do
+                        {
+                            usedName = columnName.ToString() + String.Format(" ({0})", suffix++);
+                        }
+                        while (DifferenceData.Columns.Contains(usedName));
                     }
 
                     currentNameFromSet = usedName;
