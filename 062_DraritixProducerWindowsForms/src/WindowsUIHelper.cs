@@ -2572,8 +2572,16 @@ namespace Draritix.Producer.Windows.Forms
 
         using var stream = assembly.GetManifestResourceStream(resourceName);
 
-        // The stream is disposed once the image is created.
-        return stream == null ? null : Image.FromStream(stream);
+        if (stream == null)
+        {
+          return null;
+        }
+
+        // The image is copied into a bitmap that no longer needs the stream, so the stream is
+        // disposed afterwards.
+        using var streamImage = Image.FromStream(stream);
+
+        return new Bitmap(streamImage);
       }
       catch (Exception ex)
       {
