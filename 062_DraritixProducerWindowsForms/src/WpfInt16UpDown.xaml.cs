@@ -41,7 +41,7 @@ public class WpfInt16UpDown : UserControl
     /// Clamps the incoming value into [MinValue, MaxValue] and also rewrites the text box to match.
     /// Null passes through and clears the text. The text is formatted with the same Culture that
     /// ParseStringToValue uses, so parsing it back gives the same number. Setting Text raises
-    /// TextChanged, which parses the text back into Value.
+    /// TextChanged, which parses the text back into Value while the text box lacks keyboard focus.
     /// </summary>
     private static object CoerceValue(DependencyObject e, object baseValue)
     {
@@ -367,12 +367,16 @@ public class WpfInt16UpDown : UserControl
     }
 
     /// <summary>
-    /// Every edit is parsed at once. Empty text, or text outside the short range such as "40000",
+    /// Text set while the text box lacks keyboard focus is parsed at once; typed text is parsed on
+    /// LostFocus or Return. Empty text, or text outside the short range such as "40000",
     /// makes Value null.
     /// </summary>
     private void TextBox_TextChanged(object sender, TextChangedEventArgs e)
     {
-        UpdateValueString();
+        if (!TextBox.IsKeyboardFocused)
+        {
+            UpdateValueString();
+        }
     }
 
     private void InitializeIncreaseButton()
@@ -409,14 +413,14 @@ public class WpfInt16UpDown : UserControl
         CommandBindings.Add(new CommandBinding(_commandUpdateValue, UpdateValue));
         CommandBindings.Add(new CommandBinding(_cancelChanges, UndoLastChange));
 
-        // These are class bindings on TextBox, matched for every TextBox. Prior and Next are Page
+        // These are input bindings on this control's own text box. Prior and Next are Page
         // Up and Page Down. A command runs only where an ancestor holds its CommandBinding.
-        CommandManager.RegisterClassInputBinding(typeof(System.Windows.Controls.TextBox), new KeyBinding(_commandMinorIncrease, new KeyGesture(Key.Up)));
-        CommandManager.RegisterClassInputBinding(typeof(System.Windows.Controls.TextBox), new KeyBinding(_commandMinorDecrease, new KeyGesture(Key.Down)));
-        CommandManager.RegisterClassInputBinding(typeof(System.Windows.Controls.TextBox), new KeyBinding(_commandMajorIncrease, new KeyGesture(Key.Prior)));
-        CommandManager.RegisterClassInputBinding(typeof(System.Windows.Controls.TextBox), new KeyBinding(_commandMajorDecrease, new KeyGesture(Key.Next)));
-        CommandManager.RegisterClassInputBinding(typeof(System.Windows.Controls.TextBox), new KeyBinding(_commandUpdateValue, new KeyGesture(Key.Return)));
-        CommandManager.RegisterClassInputBinding(typeof(System.Windows.Controls.TextBox), new KeyBinding(_cancelChanges, new KeyGesture(Key.Escape)));
+        TextBox?.InputBindings.Add(new KeyBinding(_commandMinorIncrease, new KeyGesture(Key.Up)));
+        TextBox?.InputBindings.Add(new KeyBinding(_commandMinorDecrease, new KeyGesture(Key.Down)));
+        TextBox?.InputBindings.Add(new KeyBinding(_commandMajorIncrease, new KeyGesture(Key.Prior)));
+        TextBox?.InputBindings.Add(new KeyBinding(_commandMajorDecrease, new KeyGesture(Key.Next)));
+        TextBox?.InputBindings.Add(new KeyBinding(_commandUpdateValue, new KeyGesture(Key.Return)));
+        TextBox?.InputBindings.Add(new KeyBinding(_cancelChanges, new KeyGesture(Key.Escape)));
     }
 
     private short? ParseStringToValue(string valueString)
