@@ -769,7 +769,7 @@ namespace Draritix.Producer.Windows.Forms
                         // This makes sure a provider that needs at least one partition never ends
                         // up with none. In that case, clicking the only selected partition keeps
                         // it selected instead of clearing it.
-                        if ((!partitionInfo.Provider.SupportsNoSelectedPartitions && targetSelectedPartitions.Count == 0) || changeToChecked)
+                        if ((!partitionInfo.Provider.SupportsNoSelectedPartitions && targetSelectedPartitions.Count == 0) || !changeToChecked)
                         {
                             targetSelectedPartitions.AddSafe(owner, executionOptions, chosenPartition.Code, chosenPartition);
                         }
