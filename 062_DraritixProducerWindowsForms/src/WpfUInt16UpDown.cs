@@ -49,8 +49,8 @@ namespace Draritix.Producer.Windows.Forms
 
         /// <summary>
         /// Clamps to [MinValue, MaxValue] and rewrites the TextBox text from the coerced value.
-        /// Writing the text raises TextChanged, which parses the text and sets Value again. A null
-        /// value leaves the text empty.
+        /// Writing the text raises TextChanged, which parses the text and sets Value again while the
+        /// text box lacks keyboard focus. A null value leaves the text empty.
         /// </summary>
         private static object CoerceValue(DependencyObject element, object baseValue)
         {
@@ -141,18 +141,11 @@ namespace Draritix.Producer.Windows.Forms
         }
 
         /// <summary>
-        /// Returning UnsetValue makes WPF reject the new value, so MinValue keeps its previous
-        /// value when 0 is assigned.
+        /// Every minimum, including 0, is accepted as assigned.
         /// </summary>
         private static object CoerceMinValue(DependencyObject element, object baseValue)
         {
-            ushort value = (ushort)baseValue;
-            if (value == ushort.MinValue)
-            {
-                return DependencyProperty.UnsetValue;
-            }
-
-            return value;
+            return (ushort)baseValue;
         }
 
         public ushort MinorDelta
@@ -325,7 +318,10 @@ namespace Draritix.Producer.Windows.Forms
 
         private void TextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
-            UpdateValueFromText();
+            if (!TextBox.IsKeyboardFocusWithin)
+            {
+                UpdateValueFromText();
+            }
         }
 
         private void AttachIncreaseButton()
@@ -364,23 +360,22 @@ namespace Draritix.Producer.Windows.Forms
             CommandBindings.Add(new CommandBinding(majorDecreaseCommand, MajorDecreaseExecuted));
             CommandBindings.Add(new CommandBinding(updateValueStringCommand, UpdateValueStringExecuted));
             CommandBindings.Add(new CommandBinding(cancelChangesCommand, CancelChangesExecuted));
-            // Class input bindings apply to every TextBox type. The command only runs when a
-            // CommandBinding for this instance's command is found on the route, which happens for
-            // the TextBox inside this control. Prior and Next are PageUp and PageDown.
-            CommandManager.RegisterClassInputBinding(typeof(TextBox), new KeyBinding(minorIncreaseCommand, new KeyGesture(Key.Up)));
-            CommandManager.RegisterClassInputBinding(typeof(TextBox), new KeyBinding(minorDecreaseCommand, new KeyGesture(Key.Down)));
-            CommandManager.RegisterClassInputBinding(typeof(TextBox), new KeyBinding(majorIncreaseCommand, new KeyGesture(Key.Prior)));
-            CommandManager.RegisterClassInputBinding(typeof(TextBox), new KeyBinding(majorDecreaseCommand, new KeyGesture(Key.Next)));
+            // The key bindings are added to this control's own text box, so they act only there.
+            // Prior and Next are PageUp and PageDown.
+            TextBox?.InputBindings.Add(new KeyBinding(minorIncreaseCommand, new KeyGesture(Key.Up)));
+            TextBox?.InputBindings.Add(new KeyBinding(minorDecreaseCommand, new KeyGesture(Key.Down)));
+            TextBox?.InputBindings.Add(new KeyBinding(majorIncreaseCommand, new KeyGesture(Key.Prior)));
+            TextBox?.InputBindings.Add(new KeyBinding(majorDecreaseCommand, new KeyGesture(Key.Next)));
             // Enter commits the typed text without moving focus.
-            CommandManager.RegisterClassInputBinding(typeof(TextBox), new KeyBinding(updateValueStringCommand, new KeyGesture(Key.Return)));
+            TextBox?.InputBindings.Add(new KeyBinding(updateValueStringCommand, new KeyGesture(Key.Return)));
             // Escape reverts the last text edit through the TextBox undo stack.
-            CommandManager.RegisterClassInputBinding(typeof(TextBox), new KeyBinding(cancelChangesCommand, new KeyGesture(Key.Escape)));
+            TextBox?.InputBindings.Add(new KeyBinding(cancelChangesCommand, new KeyGesture(Key.Escape)));
         }
 
         /// <summary>
-        /// Empty or unparsable text yields null. TryParse uses the current culture with integer
-        /// style, so text that contains group separators, signs out of range, or values above 65535
-        /// also yields null.
+        /// Empty or unparsable text yields null. TryParse uses the control's culture with integer
+        /// style and group separators, so text in "N" format parses back; negative values and
+        /// values above 65535 also yield null.
         /// </summary>
         private ushort? ParseValue(string text)
         {
@@ -389,7 +384,7 @@ namespace Draritix.Producer.Windows.Forms
                 return null;
             }
 
-            if (ushort.TryParse(text, out ushort parsed))
+            if (ushort.TryParse(text, NumberStyles.Integer | NumberStyles.AllowThousands, Culture, out ushort parsed))
             {
                 return parsed;
             }

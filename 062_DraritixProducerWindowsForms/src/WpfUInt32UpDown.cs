@@ -168,8 +168,8 @@ public class WpfUInt32UpDown : System.Windows.Controls.UserControl
     static object CoerceMinValue(DependencyObject element, object baseValue)
     {
         var value = (uint)baseValue;
-        // Returning UnsetValue keeps the previous effective minimum when 0 is assigned.
-        return value == 0 ? DependencyProperty.UnsetValue : value;
+        // Every minimum, including 0, is accepted as assigned.
+        return value;
     }
     
     /// <summary>
@@ -357,7 +357,7 @@ public class WpfUInt32UpDown : System.Windows.Controls.UserControl
 
     void TextBox_TextChanged(object sender, TextChangedEventArgs e)
     {
-        UpdateValueFromText();
+        if (!TextBox.IsKeyboardFocusWithin) UpdateValueFromText();
     }
 
     void AttachIncreaseButton()
@@ -394,14 +394,14 @@ public class WpfUInt32UpDown : System.Windows.Controls.UserControl
         CommandBindings.Add(new CommandBinding(majorDecreaseCommand, OnMajorDecreaseValue));
         CommandBindings.Add(new CommandBinding(updateValueStringCommand, OnUpdateValueString));
         CommandBindings.Add(new CommandBinding(cancelChangesCommand, OnCancelChanges));
-        // The key bindings are registered on the TextBox class, so the keys act on whichever text
-        // box has focus.
-        CommandManager.RegisterClassInputBinding(typeof(TextBox), new KeyBinding(minorIncreaseCommand, new KeyGesture(Key.Up)));
-        CommandManager.RegisterClassInputBinding(typeof(TextBox), new KeyBinding(minorDecreaseCommand, new KeyGesture(Key.Down)));
-        CommandManager.RegisterClassInputBinding(typeof(TextBox), new KeyBinding(majorIncreaseCommand, new KeyGesture(Key.PageUp)));
-        CommandManager.RegisterClassInputBinding(typeof(TextBox), new KeyBinding(majorDecreaseCommand, new KeyGesture(Key.PageDown)));
-        CommandManager.RegisterClassInputBinding(typeof(TextBox), new KeyBinding(updateValueStringCommand, new KeyGesture(Key.Return)));
-        CommandManager.RegisterClassInputBinding(typeof(TextBox), new KeyBinding(cancelChangesCommand, new KeyGesture(Key.Escape)));
+        // The key bindings are registered on this control's text box, so the keys act on it
+        // while it has focus.
+        TextBox?.InputBindings.Add(new KeyBinding(minorIncreaseCommand, new KeyGesture(Key.Up)));
+        TextBox?.InputBindings.Add(new KeyBinding(minorDecreaseCommand, new KeyGesture(Key.Down)));
+        TextBox?.InputBindings.Add(new KeyBinding(majorIncreaseCommand, new KeyGesture(Key.PageUp)));
+        TextBox?.InputBindings.Add(new KeyBinding(majorDecreaseCommand, new KeyGesture(Key.PageDown)));
+        TextBox?.InputBindings.Add(new KeyBinding(updateValueStringCommand, new KeyGesture(Key.Return)));
+        TextBox?.InputBindings.Add(new KeyBinding(cancelChangesCommand, new KeyGesture(Key.Escape)));
     }
 
     uint? ParseValue(string text)
@@ -409,7 +409,7 @@ public class WpfUInt32UpDown : System.Windows.Controls.UserControl
         // Empty text maps to a null Value, which means no value, rather than 0.
         if (string.IsNullOrEmpty(text)) return null;
         // Text that fails to parse as a uint also yields null.
-        if (uint.TryParse(text, out var parsed)) return parsed;
+        if (uint.TryParse(text, NumberStyles.Integer | NumberStyles.AllowThousands, Culture, out var parsed)) return parsed;
         return null;
     }
 
