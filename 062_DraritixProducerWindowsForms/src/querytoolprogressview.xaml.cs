@@ -659,7 +659,7 @@ public partial class QueryToolProgressView : UserControl, IProgressStatementView
   /// Reaction to a turn of the horizontal wheel: scrolls the drawing sideways.
   /// </summary>
   private nint TiltWheelHook(nint hwnd, int message, nint wParam, nint lParam, ref bool handled) {
-    if (message != WmMouseHWheel) {
+    if (message != WmMouseHWheel || !Editor.IsMouseOver) {
       return 0;
     }
 
