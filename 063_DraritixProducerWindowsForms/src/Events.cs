@@ -153,7 +153,7 @@ namespace Draritix.Producer.Windows.Forms
             return
                 result == null || result.Length == 0
                     ? null
-                    : (object)result[0];
+                    : (object)result;
         }
 
         private string GetValue(object o)
