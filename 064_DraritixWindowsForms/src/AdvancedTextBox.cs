@@ -161,7 +161,7 @@ namespace Draritix.Windows.Forms
             // afterwards. Mouse focus is handled in OnMouseUp.
             if (MouseButtons == MouseButtons.None)
             {
-                alreadyFocused = false;
+                alreadyFocused = true;
                 // Subscribers replace the default select-all.
                 if (mySelectionRequested != null)
                 {
@@ -183,7 +183,7 @@ namespace Draritix.Windows.Forms
                 // A drag that already selected text keeps its selection.
                 if (SelectionLength == 0)
                 {
-                    alreadyFocused = false;
+                    alreadyFocused = true;
                     if (mySelectionRequested != null)
                     {
                         mySelectionRequested(this, EventArgs.Empty);
