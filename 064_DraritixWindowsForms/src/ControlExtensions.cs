@@ -2,6 +2,7 @@ namespace Draritix.Windows.Forms
 {
     using Data;
     using System;
+    using System.Collections.Generic;
     using System.Windows.Forms;
 
     /// <summary>
@@ -10,11 +11,9 @@ namespace Draritix.Windows.Forms
     public static class ControlExtensions
     {
         /// <summary>
-        /// The last control passed to SetText, and its untranslated text. Both fields are static,
-        /// so they hold a single control and caption at a time.
+        /// Every control passed to SetText, with its untranslated text.
         /// </summary>
-        private static Control ctl1 = null;
-        private static string originalText = null;
+        private static readonly Dictionary<Control, string> originalTexts = new Dictionary<Control, string>();
 
         /// <summary>
         /// Sets the possibly translated text for this control.
@@ -34,11 +33,17 @@ namespace Draritix.Windows.Forms
 
                 control.Disposed += Control_Disposed;
 
-                // The control is stored before translating, because the status change handler
-                // writes to this field later.
-                ctl1 = control;
+                control.Text = Translate(text);
 
-                ctl1.Text = Translate(text);
+                // The first text and any later text containing "!!" are remembered, so translating
+                // again always starts from the key text.
+                lock (originalTexts)
+                {
+                    if (!originalTexts.ContainsKey(control) || (!string.IsNullOrEmpty(text) && text.Contains("!!")))
+                    {
+                        originalTexts[control] = text;
+                    }
+                }
             }
             catch (Exception)
             {
@@ -46,7 +51,7 @@ namespace Draritix.Windows.Forms
         }
 
         /// <summary>
-        /// Removes one status change subscription and detaches from the stored control.
+        /// Removes one status change subscription and detaches from the disposed control.
         /// </summary>
         private static void Control_Disposed(object sender, EventArgs e)
         {
@@ -55,7 +60,13 @@ namespace Draritix.Windows.Forms
                 .StatusChange -=
                 new StatusChangeEventHandler(ConnectionManager_StatusChange);
 
-            ctl1.Disposed -= Control_Disposed;
+            Control control = (Control) sender;
+            control.Disposed -= Control_Disposed;
+
+            lock (originalTexts)
+            {
+                originalTexts.Remove(control);
+            }
         }
 
         /// <summary>
@@ -68,20 +79,32 @@ namespace Draritix.Windows.Forms
         {
             if (e.EventType == EventType.LanguageChanged)
             {
-                // The stored control's thread decides whether the text must be marshalled with
-                // BeginInvoke.
-                if (ctl1.InvokeRequired)
+                List<KeyValuePair<Control, string>> entries;
+                lock (originalTexts)
                 {
-                    IAsyncResult result =
-                        ctl1.BeginInvoke(
-                            (MethodInvoker) delegate { ctl1.Text = Translate(originalText); }
-                            );
+                    entries = new List<KeyValuePair<Control, string>>(originalTexts);
                 }
-                else
+
+                foreach (KeyValuePair<Control, string> entry in entries)
                 {
-                    // Translate receives the stored original text, so the key is looked up again
-                    // in the new data context.
-                    ctl1.Text = Translate(originalText);
+                    Control control = entry.Key;
+                    string original = entry.Value;
+
+                    // Each stored control's thread decides whether the text must be marshalled with
+                    // BeginInvoke.
+                    if (control.InvokeRequired)
+                    {
+                        IAsyncResult result =
+                            control.BeginInvoke(
+                                (MethodInvoker) delegate { control.Text = Translate(original); }
+                                );
+                    }
+                    else
+                    {
+                        // Translate receives the stored original text, so the key is looked up again
+                        // in the new data context.
+                        control.Text = Translate(original);
+                    }
                 }
             }
 
@@ -91,21 +114,6 @@ namespace Draritix.Windows.Forms
         private static string Translate(string value)
         {
             string text = value;
-
-            // Remembers the first value and any later value containing "!!", so translating again
-            // always starts from the key text.
-            if (
-                originalText == null
-                ||
-                    (
-                        !string.IsNullOrEmpty(text)
-                        &&
-                        text.Contains("!!")
-                    )
-                )
-            {
-                originalText = value;
-            }
 
             if (!string.IsNullOrEmpty(text))
             {
