@@ -138,7 +138,7 @@ namespace Draritix.Windows.Forms
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            using (Graphics g = e.Graphics)
+            Graphics g = e.Graphics;
             {
                 g.SmoothingMode = SmoothingMode.AntiAlias;
 

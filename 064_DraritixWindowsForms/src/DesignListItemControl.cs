@@ -126,7 +126,7 @@ namespace Draritix.Windows.Forms
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            using (Graphics graphics = e.Graphics)
+            Graphics graphics = e.Graphics;
             {
                 // SmoothingMode is set before any drawing, so the rounded path and its border are
                 // antialiased the same way.
