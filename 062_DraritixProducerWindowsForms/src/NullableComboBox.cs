@@ -304,7 +304,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 var editorText = this.Text;
 
-                // Empty text skips the lookup only when non-existing text is allowed.
+                // Empty text skips the lookup and is accepted.
                 if (!string.IsNullOrEmpty(editorText) || !(AllowNonExistingItemText))
                 {
                     // now find the match
@@ -331,9 +331,9 @@ namespace Draritix.Producer.Windows.Forms
                         }
                     }
 
-                    // FindString matches by prefix, so a partial entry is accepted. With an empty
-                    // item list, any text is accepted.
-                    if ((FindString(this.Text) == -1) && (Items.Count > 0))
+                    // Unless non-existing text is allowed, only text equal to an item (in any case)
+                    // is accepted; empty text, and any text when the list is empty, pass.
+                    if (!string.IsNullOrEmpty(this.Text) && (FindStringExact(this.Text) == -1) && (Items.Count > 0))
                     {
                         return !this.AllowNonExistingItemText;
                     }

@@ -201,7 +201,7 @@ namespace Draritix.Windows.Forms
 
                     //Check if the text entered equals one of the items in the list. This is necessary, because input may have come without selecting an item from the list.
                     //Don't check for string.Empty, because this can cause problems in combination with setting SelectedIndex to -1.
-                    if (FindString(Text) == -1)
+                    if (!string.IsNullOrEmpty(text) && FindStringExact(Text) == -1)
                     {
                         //If any item is in the list, checking has results.
                         if (Items.Count > 0)
