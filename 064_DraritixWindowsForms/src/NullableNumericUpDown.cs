@@ -168,6 +168,7 @@ namespace Draritix.Windows.Forms
         public void EndInit()
         {
             initializing = false;
+            UpdateEditText();
         }
 
         /// <summary>
@@ -274,7 +275,7 @@ namespace Draritix.Windows.Forms
             if (currentValueChanged)
             {
                 // If the text is empty and value is set to Empty it's fine
-                if (Text != string.Empty)
+                if (Text != string.Empty || currentValue.HasValue)
                 {
                     SetTextInternal(GetNumberText(currentValue));
                 }
