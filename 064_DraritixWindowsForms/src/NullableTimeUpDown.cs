@@ -22,8 +22,9 @@ namespace Draritix.Windows.Forms
 
         private TextBox TextBox {
 			get {
-				if (Controls.Count >= 1) {
-					return (TextBox) Controls[0];
+				// The spin buttons come first among UpDownBase's children, the text box second.
+				if (Controls.Count >= 2) {
+					return (TextBox) Controls[1];
 				} else {
 					return null;
 				}
@@ -64,8 +65,12 @@ namespace Draritix.Windows.Forms
 			}
 			set {
 				currentValue = value;
-				// Marks the value as changed so the next text update reformats the text from it.
+				// Marks the value as changed so the text update reformats the text from it; outside a
+				// parse of typed text that update runs at once.
 				currentValueChanged = true;
+				if (!UserEdit) {
+					UpdateEditText();
+				}
 			}
 		}
 
@@ -129,7 +134,7 @@ namespace Draritix.Windows.Forms
 					} else {
 						var match = hoursMinutesRegex.Match(Text);
 						if (match.Success) {
-							var hours = match.Groups["hours"] == null ? 0 : Convert.ToInt32(match.Groups["hours"].Value); // $NON-NLS-1
+							var hours = !match.Groups["hours"].Success ? 0 : Convert.ToInt32(match.Groups["hours"].Value); // $NON-NLS-1
 							// Minutes are padded on the right, so "1:3" reads as 1:30, i.e. 1.5
 							// hours.
 							var minutes = match.Groups["minutes"] == null ? 0 : Convert.ToInt32(match.Groups["minutes"].Value.PadRight(2, '0')); // $NON-NLS-1
@@ -171,9 +176,9 @@ namespace Draritix.Windows.Forms
 				ParseEditText();
 			}
 
-			// Only text that starts with a digit is reformatted; empty text stays empty.
+			// Only empty text or text that starts with a digit is reformatted.
 			if (currentValueChanged) {
-				if (!string.IsNullOrEmpty(Text) && char.IsNumber(Text[0])) {
+				if (string.IsNullOrEmpty(Text) || char.IsNumber(Text[0])) {
 					SetTextInternal(GetNumberText(currentValue));
 				}
 			}
@@ -236,7 +241,7 @@ namespace Draritix.Windows.Forms
 							// Any existing separator is removed and re-inserted at the caret, and
 							// at most two digits are kept after it.
 							t = TextBox.Text.Replace(timeSep, "");
-							t = t.Insert(TextBox.SelectionStart, timeSep);
+							t = t.Insert(Math.Min(TextBox.SelectionStart, t.Length), timeSep);
 							var idx = t.IndexOf(timeSep);
 							var after = t.Substring(idx + timeSep.Length);
 							if (!string.IsNullOrEmpty(after)) {
@@ -289,7 +294,7 @@ namespace Draritix.Windows.Forms
 
 				}
 				ValidateEditText();
-				e.Handled = false;
+				e.Handled = true;
 			}
 
 			base.OnKeyPress(e);
