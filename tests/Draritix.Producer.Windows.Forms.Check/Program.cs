@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
+using System.Xml.Serialization;
 using Draritix.Basics;
 using Draritix.Basics.Licensing;
 using Draritix.Data;
@@ -46,13 +47,16 @@ namespace Draritix.Producer.Windows.Forms.Check
             DependencyInjectionContainer.RegisterType<ITranslationsHelper, SharedTranslationsHelper>(owner, executionOptions, nameof(Program), () => new SharedTranslationsHelper(owner, executionOptions));
 
             CreateTranslationsView();
+            UserSettingsKeepTheSettingsAfterTheRecentFiles();
 
             using (var licence = StubLicence.Install())
             {
                 StartUtility();
+                DifferenceOfAnEmptyText();
                 OpenRepository();
                 ListShowsTheTranslations();
                 EditScreenSavesTheTranslation();
+                DescriptionShowsTheRoutineNames();
                 RepositoryReadIsRefusedBySoftLicence();
             }
 
@@ -239,6 +243,57 @@ namespace Draritix.Producer.Windows.Forms.Check
 
                 Check(saved && Scalar("select tln_text from fenladex_translations_v where tln_id = 1") as string == "Afnemer" && !translation.IsDirty, $"the text typed into the edit screen is saved, and the database holds it: {Scalar("select tln_text from fenladex_translations_v where tln_id = 1")}");
             }
+        }
+
+        /// <summary>
+        /// The description of a database routine, as the Query Tool's describe pane shows it for a data container's alias:
+        /// the qualified name box holds the routine's qualified name and the call-safe box that name with the alias.
+        /// </summary>
+        private static void DescriptionShowsTheRoutineNames()
+        {
+            using (var form = new Form { Text = "Describe", Width = 600, Height = 400 })
+            {
+                var describe = new DescribeFunctionOrProcedure { Dock = DockStyle.Fill };
+                form.Controls.Add(describe);
+                form.Show();
+                describe.SetDataSource(new NativeRoutine(owner, executionOptions, null, "hr", null, "calc_bonus", "function", "numeric", null), "remote");
+                Application.DoEvents();
+                string qualified = describe.Controls.Find("fullQualifiedNameValue", true)[0].Text;
+                string callSafe = describe.Controls.Find("callSafeNameValue", true)[0].Text;
+
+                Check(qualified == "hr.calc_bonus" && callSafe == "hr.calc_bonus@remote", $"the qualified and call-safe names are in their own boxes: {qualified}, {callSafe}");
+            }
+        }
+
+        /// <summary>
+        /// The difference of an empty text and a filled one is the whole filled text, inserted or deleted in one block,
+        /// as the patches' check of how far a field strayed and the compare screens read it.
+        /// </summary>
+        private static void DifferenceOfAnEmptyText()
+        {
+            var inserted = UtilityBase.Current.Difference(string.Empty, "Klant");
+            var deleted = UtilityBase.Current.Difference("Klant", null);
+
+            Check(inserted.edits.Count == 1 && inserted.edits[0].insertedValues == "Klant" && inserted.insertCount == 5
+                  && deleted.edits.Count == 1 && deleted.edits[0].deletedValues == "Klant" && deleted.deleteCount == 5,
+                  $"an empty text against a filled one is the whole text inserted, and the reverse deleted: {inserted.edits.Count} and {deleted.edits.Count} edits");
+        }
+
+        /// <summary>
+        /// The user's settings file as the program writes and reads it (the XML serializer of UserSettings): the recent
+        /// files, and the settings written after them, come back.
+        /// </summary>
+        private static void UserSettingsKeepTheSettingsAfterTheRecentFiles()
+        {
+            var settings = new UserSettings { RecentFileCache = new RecentFileCacheList(), NumberOfApplicationStarts = 3, NumberOfConnectionsMade = 2 };
+            settings.RecentFileCache.Add(RecentFileOrigin.FileSystem, "Studio", null, "/tmp/model.sql");
+            var serializer = new XmlSerializer(typeof(UserSettings));
+            var xml = new StringWriter();
+            serializer.Serialize(xml, settings);
+            var read = (UserSettings)serializer.Deserialize(new StringReader(xml.ToString()));
+
+            Check(read.RecentFileCache?.Count == 1 && read.RecentFileCache[0].Fullpath == "/tmp/model.sql" && read.NumberOfApplicationStarts == 3 && read.NumberOfConnectionsMade == 2,
+                $"the settings file keeps the recent files and the settings after them: {read.RecentFileCache?.Count} recent files, {read.NumberOfApplicationStarts} starts, {read.NumberOfConnectionsMade} connections");
         }
 
         private static IEnumerable<Control> Descendants(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));

@@ -33,6 +33,15 @@ namespace Draritix.WindowsForms.Check
                 Check(upDown.Value == null, $"an emptied box is null: {upDown.Value?.ToString() ?? "null"}");
                 upDown.UpButton();
                 Check(upDown.Value == 0m, $"up from empty starts at the minimum: {upDown.Value}");
+                Check(upDown.Text == "0", $"the value stepped to from an empty box is shown: '{upDown.Text}'");
+
+                var combo = new NullableComboBox();
+                combo.Items.AddRange(new object[] { "Apple", "Banana" });
+                form.Controls.Add(combo);
+                combo.Text = "app";
+                bool prefixAccepted = form.ValidateChildren();
+                combo.Text = "";
+                Check(!prefixAccepted && form.ValidateChildren(), $"a typed prefix of an item is refused ({prefixAccepted}), an emptied box is not");
             }
 
             var cards = new DesignListItemCollection();
