@@ -44,23 +44,6 @@ namespace Draritix.Data
         }
 
         /// <summary>
-        /// Returns the value of the null key or default(TValue) if it has not been set.
-        /// </summary>
-        private TValue NullKeyValueOrDefault
-        {
-            // Used where reading the null key must not throw, as in Contains.
-            get
-            {
-                ValueTuple<TValue>? nullKeyValue = _nullKeyValue;
-                if (!nullKeyValue.HasValue)
-                {
-                    return default(TValue);
-                }
-                return nullKeyValue.GetValueOrDefault().Item1;
-            }
-        }
-
-        /// <summary>
         /// Setup the dictionary.
         /// </summary>
         public NullAcceptingDictionary()
@@ -349,9 +332,9 @@ namespace Draritix.Data
 
                 // When both the given value and the stored value are null, the pair counts as
                 // contained.
-                if (item.Value != null || NullKeyValueOrDefault != null)
+                if (item.Value != null || NullKeyValue != null)
                 {
-                    return item.Value?.Equals(NullKeyValueOrDefault) == true;
+                    return item.Value?.Equals(NullKeyValue) == true;
                 }
 
                 return true;

@@ -197,8 +197,8 @@ namespace Draritix.Data
                 "(?<key>(?:^|[?&;\\s])\\s*[A-Za-z_][A-Za-z0-9_.-]*)=(?<value>[^&#\\s]*)",
                 delegate(Match match)
                 {
-                    return IsSecretName(match.Groups["key"].Value.TrimStart('?', '&', ';', ' ', '\t', '\r', '\n'))
-                        || IsPersonalName(match.Groups["key"].Value.TrimStart('?', '&', ';', ' ', '\t', '\r', '\n'))
+                    string name = match.Groups["key"].Value.TrimStart('?', '&', ';', ' ', '\t', '\r', '\n');
+                    return IsSecretName(name) || IsPersonalName(name)
                             ? match.Groups["key"].Value + "=" + Describe(match.Groups["value"].Value, null)
                             : match.Value;
                 },

@@ -47,9 +47,9 @@ public class SerializableCredentialsDataContainer: DataContainer
         , string databaseSegment
         , string serverUrl
         , string dataContainerAliasList
-    ) : base(owner, executionOptions, true, order, null, null, Editability.ReadOnly, Editability.ReadOnly, null, null, null, null)
+    ) : this(owner, executionOptions)
     {
-        // The order argument is passed on to the base constructor.
+        Order = order;
         DatabaseSegment = databaseSegment;
         ServerUrl = serverUrl;
         DataContainerList = dataContainerAliasList;

@@ -291,30 +291,14 @@ public class SerializableWebServiceDataContainer : DataContainer
   public override DataContainer Clone(GlobalState owner, ExecutionOptions executionOptions)
   {
     // The full constructor hands the logon and password modes, labels and hints to the base; the
-    // other copied values are also set explicitly below.
+    // values it does not take are set below.
     var result = new SerializableWebServiceDataContainer(owner, executionOptions, Order, Url, MessageEncoding,
       UseCompression, TestUrl, TestDatabaseConnection, MaxTestDurationMs, RemoteFullDatabaseName,
       AllowConnectionStringRewrite, Alias, Comment, UserLogonCodeMode, PasswordMode, UserLogonCodeLabel,
       UserLogonCodeHint, PasswordLabel, PasswordHint);
 
-    // Web-service specific values first, then the base-class values; Order and
-    // AllowConnectionStringRewrite are assigned twice with the same source, so the result matches
-    // either way.
-    result.AllowConnectionStringRewrite = AllowConnectionStringRewrite;
-    result.MaxTestDurationMs            = MaxTestDurationMs;
-    result.MessageEncoding              = MessageEncoding;
-    result.Order                        = Order;
-    result.RemoteFullDatabaseName       = RemoteFullDatabaseName;
-    result.TestDatabaseConnection       = TestDatabaseConnection;
-    result.TestUrl                      = TestUrl;
-    result.Url                          = Url;
-    result.UseCompression               = UseCompression;
-
     result.Alias                     = Alias;
-    result.Order                     = Order;
     result.ProviderName              = ProviderName;
-    result.AllowConnectionStringRewrite = AllowConnectionStringRewrite;
-    result.Comment                   = Comment;
     result.Description               = Description;
     // The created fields are copied through their serialization setters so the clone keeps the
     // original creation data.

@@ -1022,9 +1022,8 @@ public sealed class SparseArray : ISparseArray, IResettable
             }
             else if (isReadOnly)
             {
-                // A read-only instance may share its storage with the instance it was cloned from,
-                // so the first write copies the storage and only then turns writable. Writing
-                // straight into shared storage would change the other instance as well.
+                // A read-only instance copies its storage on the first write and only then turns
+                // writable.
                 Storage = Storage.Clone(owner, executionOptions);
                 isReadOnly = false;
             }
@@ -1949,8 +1948,8 @@ public sealed class SparseArray : ISparseArray, IResettable
         // with a count of 2 keeps positions 0 to 7.
         int maxPositionToKeep = LastPositionSet - count;
 
-        // A read-only instance may share its storage, so it is not trimmed in place. A new array
-        // is built instead, and this instance stays unchanged.
+        // A read-only instance is not trimmed in place. A new array is built instead, and this
+        // instance stays unchanged.
         if (isReadOnly)
         {
             var result = CreateWithPooling(

@@ -507,7 +507,7 @@ public sealed class SqlColumnDefinitionCollection : IColumnDefinitionCollection
     {
         // A new list replaces the old one, and the cached Fields wrapper is rebuilt over it.
         clear(0);
-        fieldsReadOnly = fields.AsReadOnly();
+        fieldsReadOnly = null;
     }
 
     private static ExecutionOptions eoContainsOrDefault => ExecutionOptions.GetDefaultExecutionOptionsWithoutWaiting(globalStateContains, ref eoContains, "ExecutionOptionsContains");

@@ -161,8 +161,8 @@ public class SqlExecutionStep
             Depth    = parentStep.Depth + 1;
 
             // Constructing a step with a parent attaches it to that parent's children, which is a
-            // side effect on the parent. Any code that creates a step from an existing parent,
-            // Clone included, adds a sibling there.
+            // side effect on the parent. Any code that creates a step from an existing parent adds
+            // a sibling there.
             parentStep.Children.Add(this);
         }
 
@@ -715,7 +715,7 @@ public class SqlExecutionStep
             childClone.Parent = result;
             childClone.ParentId = result.Id;
             return childClone;
-        }).ToList());
+        }));
         result.Sleeps.AddRange(Sleeps.Select(g=>g.Clone(owner, executionOptions)));
         result.LoggedSessionGalvoDor.AddRange(LoggedSessionGalvoDor.Select(g=>g.Clone(owner, executionOptions)));
 

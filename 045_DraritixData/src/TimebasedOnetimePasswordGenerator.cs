@@ -178,11 +178,8 @@ public static class TimebasedOnetimePasswordGenerator
     {
       case null:
       case "SHA1":
-        // Thirty-two characters carry 160 bits, the key size of SHA1.
-        length = MediumSecretLength;
-        break;
-
       case "SHA256":
+        // Thirty-two characters carry 160 bits, the key size of SHA1.
         length = MediumSecretLength;
         break;
 

@@ -438,11 +438,11 @@ public class YieldedResultSet : IAuditable
         QueryTreeType?
             queryTreeType)
     {
+        EnsureAuditInformation(owner, executionOptions);
+
         // Partitions are read one after another in array order, each blocking on its async stream,
         // so MaximumNumberOfParallelPartitions does not apply here. The default token means this
         // enumeration cannot be cancelled.
-        EnsureAuditInformation(owner, executionOptions);
-
         return new ResultSet(owner, executionOptions, providerManager, originCode, queryTreeType, Fields, Data.SelectMany(c => c.Data.ToEnumerable(default)), AuditInformation);
     }
 

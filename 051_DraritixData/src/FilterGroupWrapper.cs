@@ -34,12 +34,10 @@ namespace Draritix.Data
         /// </summary>
         public FilterGroup ToFilterGroup(EntityFieldCollection entityFields)
         {
-            FilterGroup filterGroup = new FilterGroup();
+            FilterGroup filterGroup = new FilterGroup(this.LogicalOperator);
 
             foreach (var item in this.Filters)
                 filterGroup.Filters.Add(item.ToFilter(entityFields));
-
-            filterGroup.LogicalOperator = this.LogicalOperator;
 
             return filterGroup;
         }

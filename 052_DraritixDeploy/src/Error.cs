@@ -139,7 +139,6 @@ namespace Draritix.Deploy
                                     loaderSb.Append("Faulting references:");
 
                                     int loaderExceptionCount = 0;
-                                    var noInterestingLoaderException = true;
 
                                     // LoaderExceptions can contain null entries, hence the filter.
                                     foreach (var loaderException in rtlException.LoaderExceptions.Where(x => x != null))
@@ -154,15 +153,13 @@ namespace Draritix.Deploy
                                         loaderSb.AppendLine();
                                         loaderSb.AppendFormat("Stack trace of loader exception #{0:N0}: ", loaderExceptionCount);
                                         loaderSb.AppendLine(loaderException.StackTrace);
-
-                                        noInterestingLoaderException = false;
                                     }
 
                                     // With no loader exception the result counts as
                                     // non-critical, and only the generic message is logged.
-                                    noCriticalErrorOccurred = noInterestingLoaderException;
+                                    noCriticalErrorOccurred = loaderExceptionCount == 0;
 
-                                    if (!noInterestingLoaderException)
+                                    if (loaderExceptionCount > 0)
                                     {
                                         var loaderMessage = loaderSb.ToString();
 

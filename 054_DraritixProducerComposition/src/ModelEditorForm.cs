@@ -709,9 +709,9 @@ namespace Draritix.Producer.Composition
         }
 
         /// <summary>
-        /// Returns false when the user must stay in the editor, either because hook locations are
-        /// invalid or because a failed reload was not confirmed. In both cases the previous
-        /// cache.Settings is put back.
+        /// Returns false when the user must stay in the editor: hook locations are invalid, a failed
+        /// reload was not confirmed, or the save threw. In each case the previous cache.Settings is
+        /// put back, after a throw only when it was not null.
         /// </summary>
         private bool Save()
         {

@@ -191,11 +191,11 @@ namespace Draritix.Producer.Control
         UpdateBOttomRightPoint(owner, executionOptions);
         UpdateFactsStartPoint(owner, executionOptions);
         UpdateFactsEndPoint(owner, executionOptions);
-      }
 
-      if (_workbook != null && _block != null)
-      {
-        UpdateCurrentWorkSheet(owner, executionOptions);
+        if (_workbook != null)
+        {
+          UpdateCurrentWorkSheet(owner, executionOptions);
+        }
       }
     }
 

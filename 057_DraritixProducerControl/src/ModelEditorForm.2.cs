@@ -1642,16 +1642,13 @@ namespace Draritix.Producer.Control
                 Draritix.Producer.Data.DataContext.Current.Translations.fenladex_cannot_save_should_exit,
                 messageCode: "itgenmem019");
 
-            // Yes restores the settings that were in place before the save and reports success, so
-            // a closing form then closes. No returns false and the save counts as failed.
+            // Either answer restores the settings that were in place before the save. Yes reports
+            // success, so a closing form then closes. No returns false and the save counts as failed.
+            modelCache.Settings = originalDatabase;
+
             if (dialogResult is QuestionResult.Yes)
             {
-              modelCache.Settings = originalDatabase;
               return true;
-            }
-            else
-            {
-              modelCache.Settings = originalDatabase;
             }
           }
         }

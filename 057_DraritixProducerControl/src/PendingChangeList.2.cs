@@ -194,14 +194,7 @@ public partial class PendingChangeList : AdvancedControl, IDocument
 
   private static PendingChangeList GetOwnerList(UltraGridCell cell)
   {
-    System.Windows.Forms.Control control = cell.Row.Band.Layout.Grid;
-
-    while (control != null && !(control is PendingChangeList))
-    {
-      control = control.Parent;
-    }
-
-    return control as PendingChangeList;
+    return (PendingChangeList)cell.Row.Band.Layout.Grid.Parent;
   }
 
   public void SetDataSource(GlobalState owner, ExecutionOptions executionOptions, iea_database_v settings, List<iea_pending_changes_v> pendingChanges)

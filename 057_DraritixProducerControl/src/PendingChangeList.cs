@@ -283,14 +283,7 @@ namespace Draritix.Producer.Control
 
     private static PendingChangeList GetOwnerList(UltraGridCell cell)
     {
-      System.Windows.Forms.Control control = cell.Row.Band.Layout.Grid;
-
-      while (control != null && !(control is PendingChangeList))
-      {
-        control = control.Parent;
-      }
-
-      return control as PendingChangeList;
+      return (PendingChangeList)cell.Row.Band.Layout.Grid.Parent;
     }
 
     #region public Activate

@@ -31,11 +31,7 @@ public abstract class UdfBase : IUdfBase
     /// <summary>
     /// Maps a partition code, optionally followed by '@' and a provider alias, to its provider alias and partition code.
     ///
-    /// The lookup is first done under the lock.
-    ///
-    /// When not found, the lock is entered, the lookup is done again and the split result is added.
-    /// 
-    /// When found, the value is returned directly.
+    /// The lookup, and on a miss the add of the split result, are done under the lock.
     /// </summary>
     private Dictionary<string, (string providerAlias, string partitionCode)> mapPartitionCodeWithoutAlias2PartitionCodeWithAlias = new();
 
@@ -145,69 +141,56 @@ public abstract class UdfBase : IUdfBase
             return null;
         }
 
-        // Double-checked lookup: the first read is taken under the lock, and the second read
-        // inside the lock stops two threads adding the same key, which Add would reject with an
-        // exception.
+        // The lookup and the add share one lock, so no read overlaps an add and two threads
+        // cannot add the same key, which Add would reject with an exception.
         (string providerAlias, string partitionCode) pair;
-        bool foundPair;
 
         lock (lockPartitionCodeWithoutAlias2PartitionCodeWithAlias)
         {
-            foundPair =
-                mapPartitionCodeWithoutAlias2PartitionCodeWithAlias.TryGetValue(
+            if (!mapPartitionCodeWithoutAlias2PartitionCodeWithAlias.TryGetValue(
                     partitionCode,
-                    out pair);
-        }
-
-        if (!foundPair)
-        {
-            lock (lockPartitionCodeWithoutAlias2PartitionCodeWithAlias)
+                    out pair))
             {
-                if (!mapPartitionCodeWithoutAlias2PartitionCodeWithAlias.TryGetValue(
-                        partitionCode,
-                        out pair))
+                string provider;
+                string partition;
+
+                if (!string.IsNullOrEmpty(partitionCode))
                 {
-                    string provider;
-                    string partition;
+                    // Splits at the first '@', so "100@A@B" gives partition "100" and alias
+                    // "A@B"; "@A" gives an empty partition and alias "A".
+                    var idxPartitionCode = partitionCode.IndexOf('@');
 
-                    if (!string.IsNullOrEmpty(partitionCode))
+                    if (idxPartitionCode >= 0)
                     {
-                        // Splits at the first '@', so "100@A@B" gives partition "100" and alias
-                        // "A@B"; "@A" gives an empty partition and alias "A".
-                        var idxPartitionCode = partitionCode.IndexOf('@');
-
-                        if (idxPartitionCode >= 0)
-                        {
-                            provider =
-                                partitionCode.Substring(
-                                    idxPartitionCode + 1).StringInternOptional(true);
-                            partition =
-                                partitionCode.Substring(
-                                        0,
-                                        idxPartitionCode).StringInternOptional(true);
-                        }
-                        else
-                        {
-                            provider = null;
-                            partition = partitionCode;
-                        }
+                        provider =
+                            partitionCode.Substring(
+                                idxPartitionCode + 1).StringInternOptional(true);
+                        partition =
+                            partitionCode.Substring(
+                                    0,
+                                    idxPartitionCode).StringInternOptional(true);
                     }
                     else
                     {
                         provider = null;
                         partition = partitionCode;
                     }
-
-                    pair =
-                    (
-                        provider,
-                        partition
-                    );
-
-                    mapPartitionCodeWithoutAlias2PartitionCodeWithAlias.Add(
-                        partitionCode,
-                        pair);
                 }
+                else
+                {
+                    provider = null;
+                    partition = partitionCode;
+                }
+
+                pair =
+                (
+                    provider,
+                    partition
+                );
+
+                mapPartitionCodeWithoutAlias2PartitionCodeWithAlias.Add(
+                    partitionCode,
+                    pair);
             }
         }
 
@@ -235,53 +218,41 @@ public abstract class UdfBase : IUdfBase
         string combinedCode = partitionCodeWithoutAlias + "@" + providerAlias;
 
         bool visible;
-        bool foundVisible;
 
         lock (lockPartitionCodeWihoutAlias2VisibleWithAlias)
         {
-            foundVisible =
-                mapPartitionCodeWihoutAlias2VisibleWithAlias.TryGetValue(
+            if (!mapPartitionCodeWihoutAlias2VisibleWithAlias.TryGetValue(
                     combinedCode,
-                    out visible);
-        }
-
-        if (!foundVisible)
-        {
-            lock (lockPartitionCodeWihoutAlias2VisibleWithAlias)
+                    out visible))
             {
-                if (!mapPartitionCodeWihoutAlias2VisibleWithAlias.TryGetValue(
-                        combinedCode,
-                        out visible))
+                var partitionCodeString =
+                    UdfUtilities.GetProviderForAlias(
+                            owner,
+                            executionOptions,
+                            providerAlias)
+                        ?.GetPartitionsCached(
+                            owner,
+                            executionOptions,
+                            null,
+                            false,
+                            true)
+                        .Item2?.SelectedPartitionCodes;
+
+                // A missing provider or missing selected codes is cached as not visible, and
+                // stays so until the next purge.
+                if (partitionCodeString is not null)
                 {
-                    var partitionCodeString =
-                        UdfUtilities.GetProviderForAlias(
-                                owner,
-                                executionOptions,
-                                providerAlias)
-                            ?.GetPartitionsCached(
-                                owner,
-                                executionOptions,
-                                null,
-                                false,
-                                true)
-                            .Item2?.SelectedPartitionCodes;
-
-                    // A missing provider or missing selected codes is cached as not visible, and
-                    // stays so until the next purge.
-                    if (partitionCodeString is not null)
-                    {
-                        visible =
-                            partitionCodeString.Contains(partitionCodeWithoutAlias);
-                    }
-                    else
-                    {
-                        visible = false;
-                    }
-
-                    mapPartitionCodeWihoutAlias2VisibleWithAlias.Add(
-                        combinedCode,
-                        visible);
+                    visible =
+                        partitionCodeString.Contains(partitionCodeWithoutAlias);
                 }
+                else
+                {
+                    visible = false;
+                }
+
+                mapPartitionCodeWihoutAlias2VisibleWithAlias.Add(
+                    combinedCode,
+                    visible);
             }
         }
 
@@ -299,8 +270,7 @@ public abstract class UdfBase : IUdfBase
     {
         lock (lockPartitionCodeWihoutAlias2VisibleWithAlias)
         {
-            // Swaps in a new map instead of clearing it, so unlocked readers of the old instance
-            // never see it mid-change.
+            // Swaps in a new map instead of clearing it.
             mapPartitionCodeWihoutAlias2VisibleWithAlias = new();
         }
     }

@@ -255,48 +255,37 @@ namespace Draritix.Producer.Control
     {
       KeyValuePair<object[,], Point3d> result;
 
-      // The first lookup holds the lock only for the read itself. The lookup is repeated
-      // inside the lock so that only one thread reads a block's range and adds it.
-      if (!TryGetCachedValues(valuesPerBlockCache, block.blk_code, out result))
+      // The cache is a plain dictionary, so it is read and filled under the lock; only one
+      // thread reads a block's range and adds it.
+      lock (cacheLock)
       {
-        lock (cacheLock)
+        if (!valuesPerBlockCache.TryGetValue(block.blk_code, out result))
         {
-          if (!valuesPerBlockCache.TryGetValue(block.blk_code, out result))
+          Cube cube = Current.ConvertBlockToCube(block);
+
+          String rangeAddress = Current.ConvertCubeToExcelRange(modelCache, workbook, cube, false);
+
+          Trace.WriteLine(String.Format("Determining range values for block '{0}' for address '{1}'.", block.blk_code, rangeAddress));
+
+          Microsoft.Office.Interop.Excel.Range range = Current.GetExcelRange(rangeAddress, String.Empty);
+
+          // The origin is the range's top-left column and row. Z comes from the cell of the
+          // first request for this block code and stays cached with it.
+          object rangeValue = range.Value2;
+          object[,] values = rangeValue as object[,];
+          if (values == null)
           {
-            Cube cube = Current.ConvertBlockToCube(block);
-
-            String rangeAddress = Current.ConvertCubeToExcelRange(modelCache, workbook, cube, false);
-
-            Trace.WriteLine(String.Format("Determining range values for block '{0}' for address '{1}'.", block.blk_code, rangeAddress));
-
-            Microsoft.Office.Interop.Excel.Range range = Current.GetExcelRange(rangeAddress, String.Empty);
-
-            // The origin is the range's top-left column and row. Z comes from the cell of the
-            // first request for this block code and stays cached with it.
-            object rangeValue = range.Value2;
-            object[,] values = rangeValue as object[,];
-            if (values == null)
-            {
-              values = (object[,])Array.CreateInstance(typeof(object), new[] { 1, 1 }, new[] { 1, 1 });
-              values[1, 1] = rangeValue;
-            }
-
-            result = new KeyValuePair<object[,], Point3d>(values, new Point3d(range.Column, range.Row, cellPoint.Z));
-
-            valuesPerBlockCache.Add(block.blk_code, result);
+            values = (object[,])Array.CreateInstance(typeof(object), new[] { 1, 1 }, new[] { 1, 1 });
+            values[1, 1] = rangeValue;
           }
+
+          result = new KeyValuePair<object[,], Point3d>(values, new Point3d(range.Column, range.Row, cellPoint.Z));
+
+          valuesPerBlockCache.Add(block.blk_code, result);
         }
       }
 
       return result;
-    }
-
-    private bool TryGetCachedValues(Dictionary<String, KeyValuePair<object[,], Point3d>> cache, String blockCode, out KeyValuePair<object[,], Point3d> values)
-    {
-      lock (cacheLock)
-      {
-        return cache.TryGetValue(blockCode, out values);
-      }
     }
 
     private class CellSnapshot

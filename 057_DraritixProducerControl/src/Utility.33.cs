@@ -132,32 +132,19 @@ namespace Draritix.Producer.Control
         {
           foreach (iea_blocks_v block in blocksToMove)
           {
-            if (block.blk_current_min_z.HasValue)
-            {
-              long? newPositionZ = block.blk_current_min_z + 1;
+            long? newPositionZ = block.blk_current_min_z + 1;
 
-              DraritixTrace.WriteLine(
-                owner,
-                executionOptions,
-                $@"Move block '{block.blk_code}' from Z-position {block.blk_current_min_z:N0} to {newPositionZ:N0} to compensate for new worksheet '{insertedSheetName}'.",
-                "itgenuct256",
-                null, null, null, null,
-                LoggingLevel.Debug);
+            DraritixTrace.WriteLine(
+              owner,
+              executionOptions,
+              $@"Move block '{block.blk_code}' from Z-position {block.blk_current_min_z:N0} to {newPositionZ:N0} to compensate for new worksheet '{insertedSheetName}'.",
+              "itgenuct256",
+              null, null, null, null,
+              LoggingLevel.Debug);
 
-              // Start, minimum and maximum Z all get the same value, so after the move the block
-              // covers a single sheet.
-              block.blk_start_position_z = block.blk_current_max_z = block.blk_current_min_z = newPositionZ;
-            }
-            else
-            {
-              DraritixTrace.WriteLine(
-                owner,
-                executionOptions,
-                "Do not move block '" + block.blk_code + "' to compensate for new worksheet '" + insertedSheetName + "' since the is no current minimum value for the Z-axis.",
-                "itgenuct257",
-                null, null, null, null,
-                LoggingLevel.Debug);
-            }
+            // Start, minimum and maximum Z all get the same value, so after the move the block
+            // covers a single sheet.
+            block.blk_start_position_z = block.blk_current_max_z = block.blk_current_min_z = newPositionZ;
           }
         }
       }
@@ -215,31 +202,18 @@ namespace Draritix.Producer.Control
         {
           foreach (iea_blocks_v block in blocksToMove)
           {
-            if (block.blk_current_min_z.HasValue)
-            {
-              long? newPositionZ = block.blk_current_min_z - 1;
+            long? newPositionZ = block.blk_current_min_z - 1;
 
-              DraritixTrace.WriteLine(
-                owner,
-                executionOptions,
-                $@"Move block '{block.blk_code}' from Z-position {block.blk_current_min_z:N0} to {newPositionZ:N0} to compensate for deleted worksheet '{deletedSheetName}'.",
-                "itgenuct258",
-                null, null, null, null,
-                LoggingLevel.Debug);
+            DraritixTrace.WriteLine(
+              owner,
+              executionOptions,
+              $@"Move block '{block.blk_code}' from Z-position {block.blk_current_min_z:N0} to {newPositionZ:N0} to compensate for deleted worksheet '{deletedSheetName}'.",
+              "itgenuct258",
+              null, null, null, null,
+              LoggingLevel.Debug);
 
-              // As with an insert, start, minimum and maximum Z collapse onto one value.
-              block.blk_start_position_z = block.blk_current_max_z = block.blk_current_min_z = newPositionZ;
-            }
-            else
-            {
-              DraritixTrace.WriteLine(
-                owner,
-                executionOptions,
-                "Do not move block '" + block.blk_code + "' to compensate for deleted worksheet '" + deletedSheetName + "' since the is no current minimum value for the Z-axis.",
-                "itgenuct259",
-                null, null, null, null,
-                LoggingLevel.Debug);
-            }
+            // As with an insert, start, minimum and maximum Z collapse onto one value.
+            block.blk_start_position_z = block.blk_current_max_z = block.blk_current_min_z = newPositionZ;
           }
         }
       }

@@ -19,6 +19,7 @@ public class BusinessNodeSettings
 	/// settings are built once per process. The dictionary has no locking.
 	/// </summary>
 	private static Dictionary<Type, BusinessNodeSettings> knownTypes = new Dictionary<Type, BusinessNodeSettings>();
+	private static PropertyCategoryDefinition viewCellDefinitions;
 
 	/// <summary>
 	/// Display field.
@@ -252,7 +253,7 @@ public class BusinessNodeSettings
 						new BusinessNodeSettings
 						{
 							DisplayField        = "viw_label",
-							CellDefinitions     = new ViewPropertyGrid().CellDefinitions["DEFAULT"],
+							CellDefinitions     = viewCellDefinitions ??= new ViewPropertyGrid().CellDefinitions["DEFAULT"],
 							ChildCollections =
 								(data as FenladexViewsVEntity).viw_hard_coded_flag.GetValueOrDefault()
 									? Array.Empty<string>()

@@ -231,7 +231,7 @@ public partial class ConfigureBatchScriptForm : AdvancedForm
         // With encryption on, only EncryptedPassword is written and credentials.Password is left
         // untouched. A null result from the encryption clears EncryptedPassword instead of keeping
         // an older value.
-        if (Configuration.Encrypt && !string.IsNullOrEmpty(_loadedEncryptedPassword) && passwordTextBox.Text == _loadedEncryptedPassword)
+        if (Configuration.Encrypt && passwordTextBox.Text == _loadedEncryptedPassword)
         {
             Configuration.EncryptedPassword = _loadedEncryptedPassword;
         }

@@ -53,12 +53,12 @@ public static class ControlExtensions
 
     private static void Control_Disposed(object? sender, EventArgs e)
     {
-        Control? disposedControl = sender as Control ?? _control;
+        Control disposedControl = (Control)sender!;
         GlobalState globalState = GlobalState.ForWinForms(disposedControl, nameof(Control_Disposed));
         ExecutionOptions executionOptions = ProducerExecutionOptions.GetExecutionOptions(globalState, null);
 
         DataContext.Current.GetConnectionManager(globalState, executionOptions).StatusChange -= LanguageChanged;
-        disposedControl!.Disposed -= Control_Disposed;
+        disposedControl.Disposed -= Control_Disposed;
     }
 
     private static bool LanguageChanged(object sender, StatusChangeEventArgs args)

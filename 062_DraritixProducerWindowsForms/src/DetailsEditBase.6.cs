@@ -3808,20 +3808,13 @@ public abstract class DetailsEditBase<T0, T1, F, EF, R, EI> : AdvancedControl, I
         {
             // A cleared item unsubscribes from the previous entity. A new item is subscribed and
             // remembered so that it can be detached later.
-            if (_item == null)
+            if (_entityPrevious != null)
             {
-                if (_entityPrevious != null)
-                {
-                    _entityPrevious.FieldChanged -= SpecificFieldChanged;
-                }
+                _entityPrevious.FieldChanged -= SpecificFieldChanged;
             }
-            else
-            {
-                if (_entityPrevious != null)
-                {
-                    _entityPrevious.FieldChanged -= SpecificFieldChanged;
-                }
 
+            if (_item != null)
+            {
                 _item.FieldChanged += SpecificFieldChanged;
                 _entityPrevious = _item;
             }

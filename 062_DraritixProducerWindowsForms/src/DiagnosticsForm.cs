@@ -119,17 +119,11 @@ namespace Draritix.Producer.Windows.Forms
         {
           String s_detail = Convert.ToString(sd_os["Caption"]);
           // WMI returns the caption as one string; the display value is the text before any '|'.
-          String[] a_details = s_detail.Split(new[] { '|' });
+          osNameValueLabel.Text = s_detail.Split(new[] { '|' })[0];
 
-          if (a_details.Length > 0)
-          {
-            s_detail = a_details[0];
-            osNameValueLabel.Text = s_detail;
-
-            // Only the first matching operating system entry is shown; any further entries are
-            // skipped.
-            break;
-          }
+          // Only the first matching operating system entry is shown; any further entries are
+          // skipped.
+          break;
         }
 
         //
@@ -159,19 +153,14 @@ namespace Draritix.Producer.Windows.Forms
           String s_detail = Convert.ToString(sd_system["TotalPhysicalMemory"]);
           String[] a_details = s_detail.Split(new[] { '|' });
 
-          if (a_details.Length > 0)
+          Int64 ui64_detail;
+
+          // A part that does not parse as a 64-bit integer is skipped, not treated as an error,
+          // so the total may stay at zero.
+          if (Int64.TryParse(a_details[0], out ui64_detail))
           {
-            s_detail = a_details[0];
-
-            Int64 ui64_detail;
-
-            // A part that does not parse as a 64-bit integer is skipped, not treated as an error,
-            // so the total may stay at zero.
-            if (Int64.TryParse(a_details[0], out ui64_detail))
-            {
-              // Totals from several computer system entries are added together.
-              ui64_physical_memory += ui64_detail;
-            }
+            // Totals from several computer system entries are added together.
+            ui64_physical_memory += ui64_detail;
           }
         }
 

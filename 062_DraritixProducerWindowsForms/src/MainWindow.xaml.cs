@@ -995,8 +995,6 @@ namespace Draritix.Producer.Windows.Forms
             searchRibbonComboBox.Label = translations.fenladex_search;
             searchRibbonComboBox.ToolTipTitle = searchRibbonComboBox.Label + "<search shortcut>";
             searchRibbonComboBox.ToolTipDescription = translations.fenladex_search_supertip;
-            searchRibbonComboBox.DropDownOpened -= searchRibbonComboBox_DropDownOpened;
-            searchRibbonComboBox.DropDownOpened += searchRibbonComboBox_DropDownOpened;
 
             applicationRibbonTab.Header = translations.fenladex_application;
 

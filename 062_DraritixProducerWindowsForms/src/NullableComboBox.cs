@@ -305,7 +305,7 @@ namespace Draritix.Producer.Windows.Forms
                 var editorText = this.Text;
 
                 // Empty text skips the lookup and is accepted.
-                if (!string.IsNullOrEmpty(editorText) || !(AllowNonExistingItemText))
+                if (!string.IsNullOrEmpty(editorText))
                 {
                     // now find the match
                     if (!string.IsNullOrEmpty(editorText))
@@ -333,7 +333,7 @@ namespace Draritix.Producer.Windows.Forms
 
                     // Unless non-existing text is allowed, only text equal to an item (in any case)
                     // is accepted; empty text, and any text when the list is empty, pass.
-                    if (!string.IsNullOrEmpty(this.Text) && (FindStringExact(this.Text) == -1) && (Items.Count > 0))
+                    if ((FindStringExact(this.Text) == -1) && (Items.Count > 0))
                     {
                         return !this.AllowNonExistingItemText;
                     }

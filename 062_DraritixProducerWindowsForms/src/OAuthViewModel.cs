@@ -317,15 +317,8 @@ namespace Draritix.Producer.Windows.Forms
             {
                 DraritixTrace.WriteLine(owner, executionOptions, "Log off first.", "itgenoam039");
 
-                if (!string.IsNullOrEmpty(oauthInformation.LogOffUrl))
-                {
-                    urlToUse       = oauthInformation.LogOffUrl;
-                    this._doLogOff = true;
-                }
-                else
-                {
-                    urlToUse = oauthInformation.AuthenticationUrl;
-                }
+                urlToUse       = oauthInformation.LogOffUrl;
+                this._doLogOff = true;
             }
             else
             {

@@ -214,8 +214,8 @@ namespace Draritix.Producer.Windows.Forms
                     {
                         // A leading Skip tuple carries a null EditBlock, so Item3 cannot be read
                         // here.
-                        originalPosition = (current.Item3 != null ? current.Item3.beginLeft : 0) + EmbeddedDataReader.GetFlagValue(45940);
-                        destinationPosition = (current.Item3 != null ? current.Item3.beginLeft : 0) + EmbeddedDataReader.GetFlagValue(45944);
+                        originalPosition = EmbeddedDataReader.GetFlagValue(45940);
+                        destinationPosition = EmbeddedDataReader.GetFlagValue(45944);
                     }
                 }
 

@@ -234,19 +234,7 @@ public class PatchLoaderForm : AdvancedForm
                 }
                 else
                 {
-                    ApplicationErrorHelper.HandleUnexpectedException(
-                        owner,
-                        executionOptions,
-                null,
-                        new Basics.ValidationException(
-                            owner,
-                            executionOptions,
-                            "itgenplw003",
-                            DataContext.Current.Translations.fenladex_no_patch_content_was_entered
-                        )
-                    );
-
-                    return;
+                    this.patch = null;
                 }
             }
             else

@@ -119,7 +119,7 @@ namespace Draritix.Producer.Windows.Forms
                 if (ser.CanDeserialize(xre))
                 {
                     // psf is a field so that button1_Click can use it later. On the file tab that
-                    // is whatever the last successful read stored, which may be null.
+                    // is the result of the last file read, or null when that read failed.
                     psf = (PatchSaveFormat)ser.Deserialize(xre);
 
                     return true;

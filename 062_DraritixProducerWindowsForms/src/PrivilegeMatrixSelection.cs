@@ -359,22 +359,19 @@ public sealed class PrivilegeMatrixSelection
         return;
       }
 
-      if (_possiblyHandleMouseUp)
+      if (_mouseDownCell != null
+          && !AreSameCell(cell, _mouseDownCell))
       {
-        if (_mouseDownCell != null
-            && !AreSameCell(cell, _mouseDownCell))
-        {
-          return;
-        }
+        return;
+      }
 
-        // Movement beyond the system drag threshold on either axis counts as a range drag, not a
-        // click. For example, pressing at X=10 and releasing at X=30 is a drag whenever the
-        // horizontal threshold is below 20.
-        if (Math.Abs(e.GetPosition(_dataGrid).X - _mouseDownPosition.X) > SystemParameters.MinimumHorizontalDragDistance
-            || Math.Abs(e.GetPosition(_dataGrid).Y - _mouseDownPosition.Y) > SystemParameters.MinimumVerticalDragDistance)
-        {
-          return;
-        }
+      // Movement beyond the system drag threshold on either axis counts as a range drag, not a
+      // click. For example, pressing at X=10 and releasing at X=30 is a drag whenever the
+      // horizontal threshold is below 20.
+      if (Math.Abs(e.GetPosition(_dataGrid).X - _mouseDownPosition.X) > SystemParameters.MinimumHorizontalDragDistance
+          || Math.Abs(e.GetPosition(_dataGrid).Y - _mouseDownPosition.Y) > SystemParameters.MinimumVerticalDragDistance)
+      {
+        return;
       }
 
       // The timestamp is stored only after all checks pass, so the paired preview or bubbling call

@@ -79,8 +79,6 @@ namespace Draritix.Producer.Windows.Forms
         {
             if (disposing)
             {
-                countTimer.Stop();
-                countTimer.Tick -= new EventHandler(countTimer_Tick);
                 countTimer.Dispose();
                 if (components != null)
                 {

@@ -61,17 +61,8 @@ namespace Draritix.Producer.Windows.Forms
             if (QTEV.ShowDialog() == DialogResult.OK)
             {
               parameterList = QTEV.BindVariables;
-              fetchData     = true;
             }
           }
-          else
-          {
-            fetchData = true;
-          }
-        }
-        else
-        {
-          fetchData = true;
         }
 
         progressExecutionForm.Show(this);

@@ -515,10 +515,6 @@ namespace Draritix.Producer.Windows.Forms
       DraritixTrace.WriteLine(owner, executionOptions, "Run Draritix SQL.", "itgenrvl015",
                                 null, null, null, null, LoggingLevel.Info);
 
-      // IsRunning is already set by Run before Task.Run, so the Run command cannot be executed
-      // again while this run is pending. It is set once more here from the pool thread.
-      IsRunning = true;
-
       Boolean bSuccess = false;
       DateTime dtStart = DateTime.UtcNow;
       Int32 diNrTotal = 0;

@@ -11,8 +11,8 @@ using Draritix.Persistence;
 namespace Draritix.Producer.Windows.Forms
 {
     /// <summary>
-    /// Modal lookup window hosting one SB control. Closing it disposes it, except when it is shown
-    /// modally, where that is left to its caller.
+    /// Modal lookup window hosting one SB control. Shown without a modal loop, it is disposed by
+    /// WinForms after it closes; shown modally, that is left to its caller.
     /// </summary>
     public class SearchBaseForm<SB> : System.Windows.Forms.Form, ISearchBaseForm, IDocumentManager
     where SB : SearchBase, new()
@@ -84,7 +84,6 @@ namespace Draritix.Producer.Windows.Forms
             AutoScaleMode = AutoScaleMode.Font;
             ClientSize = new Size(w, h);
             Controls.Add(toolStripContainer1);
-            FormClosed += new FormClosedEventHandler(SearchBaseForm_FormClosed);
 
             toolStripContainer1.BottomToolStripPanel.ResumeLayout(false);
             toolStripContainer1.BottomToolStripPanel.PerformLayout();
@@ -373,24 +372,6 @@ namespace Draritix.Producer.Windows.Forms
 
                 DialogResult = DialogResult.OK;
                 Close();
-            }
-            catch (Exception x)
-            {
-                bool displayed = UtilityBase.Current.HandleUnexpectedException(x, true, null, false, "");
-            }
-        }
-
-        private void SearchBaseForm_FormClosed(object sender, FormClosedEventArgs e)
-        {
-            try
-            {
-                // Disposing here releases the form and the hosted control once the close has gone
-                // ahead, so a closed instance cannot be shown again. A modal form is left to its
-                // caller, which may still read from it.
-                if (!Modal)
-                {
-                    Dispose(true);
-                }
             }
             catch (Exception x)
             {

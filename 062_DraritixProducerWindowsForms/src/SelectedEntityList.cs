@@ -380,24 +380,6 @@ namespace Draritix.Producer.Windows.Forms
                 else
                 {
                     UltraGridRow ultraGridRow = ultraGrid1.ActiveRow;
-                    UltraDataRow dataRow = null;
-
-                    if (ultraGridRow != null)
-                    {
-                        dataRow = ultraGridRow.ListObject as UltraDataRow;
-                    }
-
-                    // When there is no active row, the first selected row, if any, is tried
-                    // instead.
-                    if (ultraGridRow == null && ultraGrid1.Selected.Rows.Count > 0)
-                    {
-                        ultraGridRow = ultraGrid1.Selected.Rows[0];
-
-                        if (ultraGridRow != null)
-                        {
-                            dataRow = ultraGridRow.ListObject as UltraDataRow;
-                        }
-                    }
 
                     // The index is accepted only inside [0, RecordCount); anything else falls back
                     // to 0.

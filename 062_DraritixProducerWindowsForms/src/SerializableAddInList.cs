@@ -66,7 +66,6 @@ namespace Draritix.Producer.Windows.Forms
 
           ArrayList arrayList = serializer.Deserialize(reader) as ArrayList;
 
-          reader.MoveToContent();
           reader.ReadEndElement();
 
           // A result that is not an ArrayList leaves the list unchanged.

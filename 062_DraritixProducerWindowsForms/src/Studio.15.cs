@@ -164,35 +164,8 @@ namespace Draritix.Producer.Windows.Forms
         {
             try
             {
-                // F5 arrives from treeView1_KeyDown with a Keys sender; a typed character with the
-                // same numeric value as Keys.F5 is not treated as F5.
-                switch (e.KeyChar == (char)Keys.F5 && !(sender is Keys) ? Keys.None : (Keys)e.KeyChar)
+                switch ((Keys)e.KeyChar)
                 {
-                    case Keys.F5:
-                        this.SuspendLayout();
-                        // Testen of node is geselecteerd!
-                        if (treeView1.SelectedNode != null)
-                        {
-                            var selectedNodeName = treeView1.SelectedNode.Name;
-                            var refreshingNode = treeView1.SelectedNode;
-
-                            RefreshContents(refreshingNode);
-                            ExpandNodes(refreshingNode.Name);
-                            NavigateToCurrentNode(selectedNodeName);
-                        }
-
-                        else
-                        {
-                            // With no selection, every root node is refreshed and expanded.
-                            foreach (TreeNode node in treeView1.Nodes)
-                            {
-                                RefreshContents(node);
-                                ExpandNodes(node.Name);
-                            }
-                        }
-                        this.ResumeLayout(false);
-                        break;
-
                     case Keys.Return:
                         if (treeView1.SelectedNode != null)
                         {
@@ -229,7 +202,28 @@ namespace Draritix.Producer.Windows.Forms
                         break;
 
                     case Keys.F5:
-                        treeView1_KeyPress(Keys.F5, new KeyPressEventArgs((char)Keys.F5));
+                        this.SuspendLayout();
+                        // Testen of node is geselecteerd!
+                        if (treeView1.SelectedNode != null)
+                        {
+                            var selectedNodeName = treeView1.SelectedNode.Name;
+                            var refreshingNode = treeView1.SelectedNode;
+
+                            RefreshContents(refreshingNode);
+                            ExpandNodes(refreshingNode.Name);
+                            NavigateToCurrentNode(selectedNodeName);
+                        }
+
+                        else
+                        {
+                            // With no selection, every root node is refreshed and expanded.
+                            foreach (TreeNode node in treeView1.Nodes)
+                            {
+                                RefreshContents(node);
+                                ExpandNodes(node.Name);
+                            }
+                        }
+                        this.ResumeLayout(false);
                         break;
                 }
             }

@@ -408,7 +408,6 @@ namespace Draritix.Producer.Windows.Forms
                 // The drop-down items are rebuilt on each opening, so each item's Tag keeps the
                 // application that is selected now.
                 sqlLoaderToolStripButtonLocal.DropDownItems.Clear();
-                if (!sqlLoaderToolStripButtonLocal.HasDropDownItems)
                 {
                     // The return values of Add are item indexes, not counts or error codes, and
                     // nothing reads them.

@@ -1188,17 +1188,10 @@ public abstract partial class SummaryBase<C, E, F, EF, R> : AdvancedControl, IDo
             && toolStrip != null)
           {
             DocumentManager.DefaultToolStripPanel.Controls.Remove(toolStrip);
-            IsActivated = false;
-          }
-          else
-          {
-            IsActivated = false;
           }
         }
-        else
-        {
-          IsActivated = false;
-        }
+
+        IsActivated = false;
       }
     }
     catch (Exception ex)

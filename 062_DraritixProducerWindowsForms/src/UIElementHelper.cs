@@ -55,19 +55,15 @@ namespace Draritix.Producer.Windows.Forms
 
             if (ele != null)
             {
+                // The handler can be removed because CommandExecuted is static and the new
+                // delegate matches the one added; removing first keeps only one attached.
+                ele.RemoveHandler(CommandManager.ExecutedEvent, new RoutedEventHandler(CommandExecuted));
+
                 if (command != null)
                 {
                     // handledEventsToo is true so the handler still runs after the text box has
-                    // handled Paste itself. Any earlier handler is removed first so only one stays attached.
-                    ele.RemoveHandler(CommandManager.ExecutedEvent, new RoutedEventHandler(CommandExecuted));
+                    // handled Paste itself.
                     ele.AddHandler(CommandManager.ExecutedEvent, new RoutedEventHandler(CommandExecuted), true);
-                }
-
-                else
-                {
-                    // The handler can be removed because CommandExecuted is static and the new
-                    // delegate matches the one added.
-                    ele.RemoveHandler(CommandManager.ExecutedEvent, new RoutedEventHandler(CommandExecuted));
                 }
             }
         }

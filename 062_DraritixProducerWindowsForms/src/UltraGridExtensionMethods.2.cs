@@ -238,7 +238,7 @@ namespace Draritix.Producer.Windows.Forms
 
           // Any items to go through? A lone entry in brackets is one of the drop-down's own
           // entries, such as "(All)" or "(Blanks)", which the callers keep in front of the values.
-          if (split.Length > 1 || (split.Length == 1 && !(sValue.StartsWith("(") && sValue.EndsWith(")"))))
+          if (split.Length > 1 || !(sValue.StartsWith("(") && sValue.EndsWith(")")))
           {
             // Loop trough the splitted values individually.
             foreach (string splitvalue in split)

@@ -586,8 +586,6 @@ namespace Draritix.Producer.Windows.Forms
             left = left ?? string.Empty;
             right = right ?? string.Empty;
 
-            if (left.Length > 0 || right.Length > 0)
-            {
                 {
                     // Build the d-path arrays.
 
@@ -667,7 +665,6 @@ namespace Draritix.Producer.Windows.Forms
                     mResult.rightLength = right.Length;
                     mResult.insertCount = insertCount;
                 }
-            }
 
             return mResult;
         }

@@ -94,7 +94,6 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
             DifferenceData.Columns.Add(DataContext.Current.Translations.fenladex_natural_key, typeof(Label));
 
             int counter = 0;
-            string currentNameFromSet = string.Empty;
 
             foreach (IEntity proc in properties)
             {
@@ -133,7 +132,6 @@ namespace Draritix.Producer.Windows.Forms.ViewModel
                         while (DifferenceData.Columns.Contains(usedName));
                     }
 
-                    currentNameFromSet = usedName;
                     DifferenceData.Columns.Add(usedName, typeof(Label));
                 }
                 catch (DuplicateNameException)
