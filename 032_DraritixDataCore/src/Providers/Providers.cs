@@ -70,11 +70,11 @@ public static class Providers
         ["UniversalSqlPostgreSql"] = typeof(UniversalSqlPostgreSqlProvider),
         ["Xaa31"] = typeof(Xaa31Provider),
         ["DataCache"] = typeof(DataCacheProvider),
-        // SaaS chunk 2 (issue 20)
+        // 021's SaaS families: the OData V4 services
         ["Matomo"] = typeof(Draritix.Data.Providers.Matomo.MatomoProvider),
         ["MicrosoftCloudOneNote"] = typeof(Draritix.Data.Providers.MicrosoftOneNote.MicrosoftOneNoteProvider),
         ["SilverEssence"] = typeof(Draritix.Data.Providers.SilverEssence.SilverEssenceProvider),
-        // issue 22: 021's SaaS families, chunk 4
+        // 021's SaaS families
         ["Autotask"] = typeof(Draritix.Data.Providers.AutoTask.AutoTaskProvider),
         ["GitLab"] = typeof(Draritix.Data.Providers.GitLab.GitLabProvider),
         ["Simplicate"] = typeof(Draritix.Data.Providers.Simplicate.SimplicateProvider),
@@ -97,15 +97,15 @@ public static class Providers
         ["Discourse"] = typeof(Draritix.Data.Providers.Discourse.DiscourseProvider),
         ["VismaEAccounting"] = typeof(Draritix.Data.Providers.VismaEAccounting.VismaEAccountingProvider),
         ["Localazy"] = typeof(LocalazyProvider),
-        // issue 22 (i22c): Nextcloud, ActiveCampaign
+        // Nextcloud, ActiveCampaign
         ["Nextcloud"] = typeof(Draritix.Data.Providers.Nextcloud.NextcloudProvider),
         ["ActiveCampaign"] = typeof(Draritix.Data.Providers.ActiveCampaign.ActiveCampaignProvider),
         ["DraritixStatuspage"] = typeof(DraritixStatuspageProvider),
         ["Smartsheet"] = typeof(SmartsheetProvider),
-        // issue 46 (i46b): OpenExchangeRates and Edifact (no file registers the tables of either)
+        // OpenExchangeRates and Edifact (no file registers the tables of either)
         ["OpenExchangeRates"] = typeof(Draritix.Data.Providers.OpenExchangeRates.OpenExchangeRatesProvider),
         ["Edifact"] = typeof(Draritix.Data.Providers.Edifact.EdifactProvider),
-        // issue 44 (i44c): Rdw, CbsNl, BridgeOnline, Chargebee, Brevo (as Sendinblue), Crisp, Knack, Atlassian
+        // Rdw, CbsNl, BridgeOnline, Chargebee, Brevo (as Sendinblue), Crisp, Knack, Atlassian
         ["RdwNl"] = typeof(Draritix.Data.Providers.Rdw.RdwNlProvider),
         ["CbsNl"] = typeof(Draritix.Data.Providers.CbsNl.CbsNlProvider),
         ["DraritixBridgeOnline"] = typeof(Draritix.Data.Providers.BridgeOnline.BridgeOnlineProvider),
@@ -114,7 +114,7 @@ public static class Providers
         ["Crisp"] = typeof(Draritix.Data.Providers.Crisp.CrispProvider),
         ["Knack"] = typeof(Draritix.Data.Providers.Knack.KnackProvider),
         ["JIRA"] = typeof(Draritix.Data.Providers.Atlassian.JiraProvider),
-        // issue 44 (i44b): 021's SaaS families Facebook, Freshdesk, Freshservice, Calendly, StackExchange, Roller, Dropbox
+        // 021's SaaS families Facebook, Freshdesk, Freshservice, Calendly, StackExchange, Roller, Dropbox
         ["Calendly"] = typeof(Draritix.Data.Providers.Calendly.CalendlyProvider),
         ["Dropbox"] = typeof(Draritix.Data.Providers.Dropbox.DropboxProvider),
         ["Facebook"] = typeof(Draritix.Data.Providers.Facebook.FacebookProvider),
@@ -122,22 +122,22 @@ public static class Providers
         ["Freshservice"] = typeof(Draritix.Data.Providers.Freshservice.FreshserviceProvider),
         ["Roller"] = typeof(Draritix.Data.Providers.Roller.RollerProvider),
         ["StackExchange"] = typeof(Draritix.Data.Providers.StackExchange.StackExchangeProvider),
-        // issue 44 (i44a): Webflow, Pipedrive, Moneybird, IonBiz, TeamleaderFocus (Teamleader), TeamleaderOrbitRegular (Orbit)
+        // Webflow, Pipedrive, Moneybird, IonBiz, TeamleaderFocus (Teamleader), TeamleaderOrbitRegular (Orbit)
         ["Webflow"] = typeof(Draritix.Data.Providers.Webflow.WebflowProvider),
         ["PipeDrive"] = typeof(Draritix.Data.Providers.Pipedrive.PipedriveProvider),
         ["Moneybird"] = typeof(Draritix.Data.Providers.Moneybird.MoneybirdProvider),
         ["IonBiz"] = typeof(Draritix.Data.Providers.IonBiz.IonBizProvider),
         ["Teamleader"] = typeof(Draritix.Data.Providers.TeamleaderFocus.TeamleaderFocusProvider),
         ["Orbit"] = typeof(Draritix.Data.Providers.TeamleaderOrbitRegular.TeamleaderOrbitRegularProvider),
-        // issue 45 (i45b): 021's SOAP families
+        // 021's SOAP families
         ["Yuki"] = typeof(Draritix.Data.Providers.Yuki.YukiProvider),
         ["LoketNl"] = typeof(Draritix.Data.Providers.LoketNlSoap.LoketNlSoapProvider),
         ["Easyflex"] = typeof(Draritix.Data.Providers.Easyflex.EasyflexProvider),
         ["NmbrsNl"] = typeof(Draritix.Data.Providers.Nmbrs.NmbrsNlProvider),
         ["Waypoint"] = typeof(Draritix.Data.Providers.Waypoint.WaypointProvider),
-        // issue 45 (i45c): Twinfield on SoapWithOAuthProvider
+        // Twinfield on SoapWithOAuthProvider
         ["Twinfield"] = typeof(Draritix.Data.Providers.Twinfield.TwinfieldProvider),
-        // issue 46 (i46a): 021's SaaS families, part 3
+        // 021's SaaS families on the JSON base
         ["OpenBesluitvorming"] = typeof(Draritix.Data.Providers.OpenBesluitvorming.OpenBesluitvormingProvider),
         ["SnelStart"] = typeof(Draritix.Data.Providers.Snelstart.SnelstartProvider),
         ["Stripo"] = typeof(Draritix.Data.Providers.Stripo.StripoProvider),
@@ -146,7 +146,7 @@ public static class Providers
         ["AfasOnline"] = typeof(Draritix.Data.Providers.AfasOnline.AfasOnlineProvider),
         ["Odoo"] = typeof(Draritix.Data.Providers.Odoo.OdooProvider),
         ["Notubiz"] = typeof(Draritix.Data.Providers.Notubiz.NotubizProvider),
-        // issue 45 (i45d): Exact Online: the combined provider and its REST, XML and Premium providers under their own names
+        // Exact Online: the combined provider and its REST, XML and Premium providers under their own names
         ["ExactOnlineAll"] = typeof(Draritix.Data.Providers.ExactOnline.ExactOnlineProvider),
         ["ExactOnlineRest"] = typeof(Draritix.Data.Providers.ExactOnline.ExactOnlineRestProvider),
         ["ExactOnline"] = typeof(Draritix.Data.Providers.ExactOnline.ExactOnlineXmlProvider),

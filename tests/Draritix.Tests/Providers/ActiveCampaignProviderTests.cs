@@ -7,7 +7,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace Draritix.Tests.Providers;
 
 /// <summary>
-/// The ActiveCampaign provider (021's SaaS chunk 4, on the JSON base), registered and instantiated by name as the
+/// The ActiveCampaign provider (021's SaaS families, on the JSON base), registered and instantiated by name as the
 /// program does, against a loopback stand-in of the API of the account. Its tables are the custom objects of the
 /// account; a select needs a licence that nothing grants here, so the rows are read behind that check with the request
 /// URL and the per-partition reader, as the fetch joins them.

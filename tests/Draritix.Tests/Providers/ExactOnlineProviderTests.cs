@@ -7,7 +7,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace Draritix.Tests.Providers;
 
 /// <summary>
-/// Exact Online's REST provider (021's SaaS families, issue 45): registered and instantiated by its name ExactOnlineRest,
+/// Exact Online's REST provider (021's SaaS families): registered and instantiated by its name ExactOnlineRest,
 /// as a REST provider of a combined Exact Online provider of its own, it lists its tables from the generated registrations
 /// that the files hold and refuses the list with its own check (itgeneor551), as most of the registrations are in no file.
 /// The listing needs no request to the service and comes after the open's licence checks, which no licence passes here:

@@ -8,7 +8,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 namespace Draritix.Tests.Providers;
 
 /// <summary>
-/// 021's SaaS families on the Swagger HTTP base (chunk 4): each is registered and instantiated by its name as the program
+/// 021's SaaS families on the Swagger HTTP base: each is registered and instantiated by its name as the program
 /// does (the program's registration of the data core), reads its tables from the OpenAPI specification of the setting swagger-specification-file and its rows from a
 /// loopback stand-in of the service at the setting api-url. The fetch needs the licensed module DraritixSqlSelect, which no
 /// licence grants here: the rows are read behind that check, as the fetch reads one partition.
