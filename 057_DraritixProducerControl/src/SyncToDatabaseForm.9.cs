@@ -82,11 +82,11 @@ public partial class SyncToDatabaseForm
         }
     }
 
-    // The evaluations logged in the current minute (c: that minute, D: how many so far), at most C a minute; the
+    // The evaluations logged in the current minute (that minute, how many so far), at most a fixed number a minute; the
     // fields are declared in no file, written from GetFieldValue below.
-    private int c;
-    private int D;
-    private const int C = 5;
+    private int loggedEvaluationsMinute;
+    private int loggedEvaluationsCount;
+    private const int MaxLoggedEvaluationsPerMinute = 5;
 
     /// <summary>
     /// Determines the value to paste in Excel for a field.
@@ -129,22 +129,22 @@ public partial class SyncToDatabaseForm
                 //
                 var minute = DateTime.UtcNow.Minute;
 
-                // The counter resets whenever the minute of the hour changes. With C at 5,
+                // The counter resets whenever the minute of the hour changes. With MaxLoggedEvaluationsPerMinute at 5,
                 // evaluations 0 to 4 in one minute are logged and the rest are dropped until the
                 // minute changes.
-                if (minute != c)
+                if (minute != loggedEvaluationsMinute)
                 {
-                    c = minute;
-                    D = 0;
+                    loggedEvaluationsMinute = minute;
+                    loggedEvaluationsCount = 0;
                 }
                 else
                 {
-                    D++;
+                    loggedEvaluationsCount++;
                 }
 
                 // Only the verbose logging is throttled; the evaluation itself runs for every
                 // call.
-                if (D < C)
+                if (loggedEvaluationsCount < MaxLoggedEvaluationsPerMinute)
                 {
                     if (result != null)
                     {

@@ -411,7 +411,7 @@ namespace Draritix.Producer.Control
                                 owner,
                                 executionOptions,
                                 qo,
-                                abk,
+                                JournalCodeParameter,
                                 journalCode);
                         }
                     }
@@ -436,7 +436,7 @@ namespace Draritix.Producer.Control
                                 owner,
                                 executionOptions,
                                 qo,
-                                abf,
+                                EntryDateFromParameter,
                                 StringifyFormat.FormatSafe(
                                     "{0:dd-MM-yyyy}",
                                     entryDateFrom));
@@ -460,7 +460,7 @@ namespace Draritix.Producer.Control
                                 owner,
                                 executionOptions,
                                 qo,
-                                abg,
+                                EntryDateToParameter,
                                 StringifyFormat.FormatSafe(
                                     "{0:dd-MM-yyyy}",
                                     entryDateTo));
@@ -485,7 +485,7 @@ namespace Draritix.Producer.Control
                                 owner,
                                 executionOptions,
                                 qo,
-                                abs,
+                                EntryStatusParameter,
                                 50 // Entry status Final
                             );
                         }
@@ -531,7 +531,7 @@ namespace Draritix.Producer.Control
                                 owner,
                                 executionOptions,
                                 qo,
-                                abm,
+                                EntryFromParameter,
                                 entryFrom);
                         }
                     }
@@ -552,7 +552,7 @@ namespace Draritix.Producer.Control
                                 owner,
                                 executionOptions,
                                 qo,
-                                abn,
+                                EntryToParameter,
                                 entryTo
                             );
                         }
@@ -873,7 +873,7 @@ namespace Draritix.Producer.Control
                                 owner,
                                 executionOptions,
                                 qo,
-                                abk,
+                                JournalCodeParameter,
                                 journalCode);
                         }
                     }
@@ -909,7 +909,7 @@ namespace Draritix.Producer.Control
                                 owner,
                                 executionOptions,
                                 qo,
-                                abf,
+                                EntryDateFromParameter,
                                 StringifyFormat.FormatSafe(
                                     "{0:dd-MM-yyyy}",
                                     transactionDateFrom));
@@ -931,7 +931,7 @@ namespace Draritix.Producer.Control
                                 owner,
                                 executionOptions,
                                 qo,
-                                abg,
+                                EntryDateToParameter,
                                 StringifyFormat.FormatSafe(
                                     "{0:dd-MM-yyyy}",
                                     transactionDateTo));
@@ -966,7 +966,7 @@ namespace Draritix.Producer.Control
                                 owner,
                                 executionOptions,
                                 qo,
-                                abm,
+                                EntryFromParameter,
                                 entryFrom);
                         }
                     }
@@ -988,7 +988,7 @@ namespace Draritix.Producer.Control
                                 owner,
                                 executionOptions,
                                 qo,
-                                abn,
+                                EntryToParameter,
                                 entryTo
                             );
                         }
@@ -1242,14 +1242,14 @@ namespace Draritix.Producer.Control
                             owner,
                             executionOptions,
                             qo,
-                            abi,
+                            InvoiceNumberFromParameter,
                             invoiceNumber);
 
                         this.AddEqualsFilter(
                             owner,
                             executionOptions,
                             qo,
-                            abj,
+                            InvoiceNumberToParameter,
                             invoiceNumber);
                     }
 
@@ -1490,7 +1490,7 @@ namespace Draritix.Producer.Control
                     {
                         fieldColumn,
                         // Need to select the filtered column.
-                        abd
+                        DivisionColumn
                     };
 
                     // The invoice number is filtered only locally here; no server filter is added
@@ -1843,14 +1843,14 @@ namespace Draritix.Producer.Control
                             owner,
                             executionOptions,
                             qo,
-                            abi,
+                            InvoiceNumberFromParameter,
                             invoiceNumber);
 
                         this.AddEqualsFilter(
                             owner,
                             executionOptions,
                             qo,
-                            abj,
+                            InvoiceNumberToParameter,
                             invoiceNumber);
                     }
 

@@ -147,7 +147,7 @@ public partial class UdfExactOnline
                 // that hint the query relies on the plain filters alone.
                 if (!executionHints.IsFetchAllRows)
                 {
-                    AddEqualsFilter(owner, executionOptions, queryObject, aaz, projectCode);
+                    AddEqualsFilter(owner, executionOptions, queryObject, CodeParameter, projectCode);
                 }
 
                 // SplitPartitionAndProvider may rewrite divisionCode through ref. It must run
@@ -485,7 +485,7 @@ public partial class UdfExactOnline
                     {
                         // The date is passed in day-month-year text with two-digit day and month;
                         // for example, day 5 of month 3 starts with "05-03-".
-                        AddEqualsFilter(owner, executionOptions, queryObject, aba, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateFrom));
+                        AddEqualsFilter(owner, executionOptions, queryObject, DateFromParameter, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateFrom));
                     }
                 }
 
@@ -503,7 +503,7 @@ public partial class UdfExactOnline
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddEqualsFilter(owner, executionOptions, queryObject, abb, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateTo));
+                        AddEqualsFilter(owner, executionOptions, queryObject, DateToParameter, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateTo));
                     }
                 }
 
@@ -751,7 +751,7 @@ public partial class UdfExactOnline
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddEqualsFilter(owner, executionOptions, queryObject, aaz, itemCode);
+                        AddEqualsFilter(owner, executionOptions, queryObject, CodeParameter, itemCode);
                     }
                 }
 
@@ -1038,7 +1038,7 @@ public partial class UdfExactOnline
                     new DatabaseColumnList
                         {
                             new DatabaseColumn(owner, executionOptions, fieldName, null, null, null)
-                            , abc
+                            , CodeColumn
                             , abl
                         };
 
@@ -1119,7 +1119,7 @@ public partial class UdfExactOnline
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddEqualsFilter(owner, executionOptions, queryObject, aba, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateFrom));
+                        AddEqualsFilter(owner, executionOptions, queryObject, DateFromParameter, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateFrom));
                     }
                 }
 
@@ -1137,7 +1137,7 @@ public partial class UdfExactOnline
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddEqualsFilter(owner, executionOptions, queryObject, abb, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateTo));
+                        AddEqualsFilter(owner, executionOptions, queryObject, DateToParameter, StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", dateTo));
                     }
                 }
 

@@ -513,16 +513,16 @@ namespace Draritix.Producer.Control
                     var fromValue = limits[0];
                     var toValue = limits[1];
 
-                    // A bound that contains any character of abz is rejected with a
+                    // A bound that contains any character of selectorCharacters is rejected with a
                     // ValidationException instead of being compared.
-                    if (fromValue.Any(p => abz.Contains(p)))
+                    if (fromValue.Any(p => selectorCharacters.Contains(p)))
                     {
                         throw new ValidationException(
                             owner, executionOptions, "itgenude061",
                             DataContext.Current.Translations.fenladex_ude061_msg);
                     }
 
-                    if (toValue.Any(p => abz.Contains(p)))
+                    if (toValue.Any(p => selectorCharacters.Contains(p)))
                     {
                         throw new ValidationException(
                             owner, executionOptions, "itgenude062",
@@ -598,16 +598,16 @@ namespace Draritix.Producer.Control
                     var fromValue = limits[0];
                     var toValue = limits[1];
 
-                    // Either bound containing a character of abz is refused, with a separate
+                    // Either bound containing a character of selectorCharacters is refused, with a separate
                     // message code for each side.
-                    if (fromValue.Any(p => abz.Contains(p)))
+                    if (fromValue.Any(p => selectorCharacters.Contains(p)))
                     {
                         throw new ValidationException(
                             owner, executionOptions, "itgenude063",
                             DataContext.Current.Translations.fenladex_ude063_msg);
                     }
 
-                    if (toValue.Any(p => abz.Contains(p)))
+                    if (toValue.Any(p => selectorCharacters.Contains(p)))
                     {
                         throw new ValidationException(
                             owner, executionOptions, "itgenude064",
@@ -650,7 +650,7 @@ namespace Draritix.Producer.Control
 
         /// <summary>
         /// Adds the filter for a selector value such as a list, range or wildcard. The selector
-        /// syntax is parsed only when the value contains a character of abz; otherwise the whole
+        /// syntax is parsed only when the value contains a character of selectorCharacters; otherwise the whole
         /// text is one equality test. Parts are trimmed, so "1, 2" filters on "1" and "2".
         /// </summary>
         protected void AddFilterWithSelectors(
@@ -661,7 +661,7 @@ namespace Draritix.Producer.Control
         {
             if (!string.IsNullOrEmpty(value))
             {
-                if (value.Any(p => abz.Contains(p)))
+                if (value.Any(p => selectorCharacters.Contains(p)))
                 {
                     // First ',' for OR.
                     if (value.Contains(','))
@@ -836,7 +836,7 @@ namespace Draritix.Producer.Control
             {
                 var divisionNumber = DataUtility.ConvertToLong(owner, executionOptions, divisionCode);
 
-                queryObject.AddFilter(owner, executionOptions, abd, CompareOperator.Equals, divisionNumber);
+                queryObject.AddFilter(owner, executionOptions, DivisionColumn, CompareOperator.Equals, divisionNumber);
             }
         }
 
@@ -844,7 +844,7 @@ namespace Draritix.Producer.Control
         {
             if (!string.IsNullOrEmpty(code))
             {
-                queryObject.AddFilter(owner, executionOptions, abc, CompareOperator.Equals, code);
+                queryObject.AddFilter(owner, executionOptions, CodeColumn, CompareOperator.Equals, code);
             }
         }
     }

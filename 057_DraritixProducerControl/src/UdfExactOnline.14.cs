@@ -970,9 +970,9 @@ namespace Draritix.Producer.Control
                       // with a Topic count of the single transaction that this wrapper holds.
                       xmlTextWriter.WriteStartElement("Topics");
                       xmlTextWriter.WriteStartElement("Topic");
-                      // K is the topic code of this upload; the same value is passed as the topic
+                      // UploadTopic is the topic code of this upload; the same value is passed as the topic
                       // parameter of the batch import, so the two must stay equal.
-                      xmlTextWriter.WriteAttributeString("code", K);
+                      xmlTextWriter.WriteAttributeString("code", UploadTopic);
                       xmlTextWriter.WriteAttributeWithValue("count", 1L);
                       xmlTextWriter.WriteEndElement();
                       xmlTextWriter.WriteEndElement();
@@ -1006,7 +1006,7 @@ namespace Draritix.Producer.Control
 
                 DraritixTrace.WriteLine(
                   owner, executionOptions,
-                  $"Upload XML topic '{K}' message: {xml}",
+                  $"Upload XML topic '{UploadTopic}' message: {xml}",
                   "itgenude045",
                   null,
                   null,
@@ -1023,7 +1023,7 @@ namespace Draritix.Producer.Control
                 // and the GLTransactionLines type select the service endpoint that the data
                 // provider calls.
                 var parameters = new ParameterList();
-                parameters.Add(owner, executionOptions, new Parameter(owner,  executionOptions, "topic", "string", K, false, null, false));
+                parameters.Add(owner, executionOptions, new Parameter(owner,  executionOptions, "topic", "string", UploadTopic, false, null, false));
                 parameters.Add(owner, executionOptions, new Parameter(owner,  executionOptions, "xml", "string", xml, false, null, false));
                 parameters.Add(owner, executionOptions, new Parameter(owner,  executionOptions, "division", "string", iDivisionCode, false, null, false));
 

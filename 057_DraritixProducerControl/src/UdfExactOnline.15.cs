@@ -414,9 +414,9 @@ public partial class UdfExactOnline
             // accounts for the same classification.
             string          fingerprint       = UdfUtilities.GetFingerprint(owner, executionOptions, "GetEolXmlFilterGroupForClassification",
                                                                             divisionCode, reportingSchemeCode, classificationCode, entityField.Name, classificationLevelsIncluded, filterGlAccountBalanceType ?? String.Empty);
-            // When UdfHub.c_ is off, both lookups are skipped and everything is
+            // When UdfHub.IsCacheReadEnabled is off, both lookups are skipped and everything is
             // fetched again, but the results are still stored at the end.
-            StorageEntry<UdfFunctionCacheEntryValue> functionCacheEntry = UdfHub.c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+            StorageEntry<UdfFunctionCacheEntryValue> functionCacheEntry = UdfHub.IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
             if (functionCacheEntry?.Value != null)
             {
@@ -438,7 +438,7 @@ public partial class UdfExactOnline
             String glAccountsResultSetFingerprint = UdfUtilities.GetFingerprint(owner, executionOptions, "GetEolXmlFilterGroupForClassification",
                                                                                 "glAccountsResultSet", divisionCode, reportingSchemeCode);
 
-            StorageEntry<UdfFunctionCacheEntryValue> glAccountsResultSetFunctionCacheEntry = UdfHub.c_ ? UdfFunctionCache.Current.LookupEntry(glAccountsResultSetFingerprint) : null;
+            StorageEntry<UdfFunctionCacheEntryValue> glAccountsResultSetFunctionCacheEntry = UdfHub.IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(glAccountsResultSetFingerprint) : null;
 
             if (glAccountsResultSetFunctionCacheEntry?.Value != null)
             {
@@ -477,7 +477,7 @@ public partial class UdfExactOnline
                 if (!String.IsNullOrEmpty(reportingSchemeCode))
                 {
                     DatabaseColumn schemeCodeColumn = entityFields["SCHEME_CODE_ATTR"];
-                    DatabaseColumn classificationSchemeCodeColumn = abh;
+                    DatabaseColumn classificationSchemeCodeColumn = ReportingSchemeCodeColumn;
 
                     queryObject.AddFilter(owner, executionOptions, schemeCodeColumn, CompareOperator.Equals, reportingSchemeCode, null, LogicalOperator.And);
                     queryObject.AddFilter(owner, executionOptions, classificationSchemeCodeColumn, CompareOperator.Equals, reportingSchemeCode, null, LogicalOperator.And);

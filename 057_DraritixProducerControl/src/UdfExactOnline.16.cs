@@ -157,7 +157,7 @@ public partial class UdfExactOnline : UdfBase
       // further down always consults the cache.
       StorageEntry<UdfFunctionCacheEntryValue>?
         entry =
-          UdfHub.c_ == false
+          UdfHub.IsCacheReadEnabled == false
             ? null
             : UdfFunctionCache
              .Current
@@ -294,7 +294,7 @@ public partial class UdfExactOnline : UdfBase
             getClassificationMemberClassificationsQueryObject.AddFilter(
               owner,
               executionOptions,
-              abh,
+              ReportingSchemeCodeColumn,
               CompareOperator
                .Equals,
               reportingSchemeCode
@@ -306,7 +306,7 @@ public partial class UdfExactOnline : UdfBase
             executionOptions,
             tableEntityFields
               [
-                d
+                DivisionFieldName
               ],
             CompareOperator.Equals,
             divisionCode
@@ -566,7 +566,7 @@ public partial class UdfExactOnline : UdfBase
           SelectFields =
           [
             tableEntityFields["glaccountcode"],
-            abd
+            DivisionColumn
           ]
         };
 
@@ -713,11 +713,11 @@ public partial class UdfExactOnline : UdfBase
         break;
     }
 
-    // Only text with one of the characters in abz goes through CreateFilterMethod; plain text is
+    // Only text with one of the characters in selectorCharacters goes through CreateFilterMethod; plain text is
     // compared exactly, even if it has commas.
     if (fullFilterText
      .Any(
-        m => abz.Contains(
+        m => selectorCharacters.Contains(
           m
         )
       ))

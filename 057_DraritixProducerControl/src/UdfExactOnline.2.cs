@@ -227,7 +227,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             qo,
-            abq,
+            ReferenceDateParameter,
             StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", refDate));
         }
 
@@ -561,7 +561,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             qo,
-            abq,
+            ReferenceDateParameter,
             StringifyFormat.FormatSafe("{0:dd-MM-yyyy}", refDate));
         }
 
@@ -595,7 +595,7 @@ namespace Draritix.Producer.Control
                 owner,
                 executionOptions,
                 qo,
-                abr,
+                NumberOfRemindersParameter,
                 numberOfReminders);
         }
 
@@ -840,7 +840,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             qo,
-            aaz,
+            CodeParameter,
             assetGroupCode);
         }
 
@@ -1043,7 +1043,7 @@ namespace Draritix.Producer.Control
             owner,
             executionOptions,
             qo,
-            aaz,
+            CodeParameter,
             assetCode);
         }
 

@@ -211,7 +211,7 @@ namespace Draritix.Producer.Control
 
                             // When result caching is switched off, entry is always null, so the
                             // table is reloaded on every call.
-                            var entry = !UdfHub.c_
+                            var entry = !UdfHub.IsCacheReadEnabled
                                     ? null
                                     : UdfFunctionRowsCache.Current.LookupEntry(fingerprint);
 
@@ -550,7 +550,7 @@ namespace Draritix.Producer.Control
                             reportingSchemeCode,
                             isNoValueNA});
 
-                    var entry = !UdfHub.c_
+                    var entry = !UdfHub.IsCacheReadEnabled
                             ? null
                             : UdfFunctionRowsCache.Current.LookupEntry(fingerprint);
 
@@ -680,7 +680,7 @@ namespace Draritix.Producer.Control
                     // No restrictions on '' (not yet) anymore; making the result smaller.
                     var rschemecode              = entityName["SCHEME_CODE_ATTR"];
 
-                    var eadivcode               = entityName[d];
+                    var eadivcode               = entityName[DivisionFieldName];
 
                     var query =
                         new QueryObject();
@@ -697,7 +697,7 @@ namespace Draritix.Producer.Control
                     if (!string.IsNullOrEmpty(reportingSchemeCode))
                     {
                         query.AddFilter(owner, executionOptions, rschemecode, CompareOperator.Equals, reportingSchemeCode, null, LogicalOperator.And, EquationOperation.None);
-                        query.AddFilter(owner, executionOptions, abh, CompareOperator.Equals, reportingSchemeCode, null, LogicalOperator.And, EquationOperation.None);
+                        query.AddFilter(owner, executionOptions, ReportingSchemeCodeColumn, CompareOperator.Equals, reportingSchemeCode, null, LogicalOperator.And, EquationOperation.None);
                     }
 
                     // The division code is rewritten by ref before it is used in the division
@@ -802,7 +802,7 @@ namespace Draritix.Producer.Control
                         var easchemecode = entityName["SCHEME_CODE_ATTR"];
 
                         query.AddFilter(owner, executionOptions, easchemecode, CompareOperator.Equals, reportingSchemeCode, null, LogicalOperator.And, EquationOperation.None);
-                        query.AddFilter(owner, executionOptions, abh, CompareOperator.Equals, reportingSchemeCode, null, LogicalOperator.And, EquationOperation.None);
+                        query.AddFilter(owner, executionOptions, ReportingSchemeCodeColumn, CompareOperator.Equals, reportingSchemeCode, null, LogicalOperator.And, EquationOperation.None);
                     }
 
                     if (!string.IsNullOrEmpty(childClassificationCode))
@@ -847,7 +847,7 @@ namespace Draritix.Producer.Control
                     var providerAlias =
                         SplitPartitionAndProvider(owner, executionOptions, ref divisionCode);
 
-                    var eadivcode = entityName[d];
+                    var eadivcode = entityName[DivisionFieldName];
 
                     query.AddFilter(owner, executionOptions, eadivcode, CompareOperator.Equals, divisionCode, null, LogicalOperator.And, EquationOperation.None);
 

@@ -142,7 +142,7 @@ namespace Draritix.Producer.Control
 
                             // Determine balances for 'prevyears'=0 upfront.
 
-                            var preloadedEntry = UdfHub.c_
+                            var preloadedEntry = UdfHub.IsCacheReadEnabled
                                 ? UdfFunctionRowsCache.Current.LookupEntry(preloadedKey)
                                 : null;
 
@@ -637,7 +637,7 @@ namespace Draritix.Producer.Control
                     // the scenario and year equality filters always apply.
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddEqualsFilter(owner, executionOptions, whereClause, aaz, budgetScenarioCode);
+                        AddEqualsFilter(owner, executionOptions, whereClause, CodeParameter, budgetScenarioCode);
                     }
 
                     whereClause.AddFilter(owner, executionOptions, columnBudgetSceneCode, CompareOperator.Equals, budgetScenarioCode);
@@ -645,8 +645,8 @@ namespace Draritix.Producer.Control
 
                     if (!executionHints.IsFetchAllRows)
                     {
-                        AddEqualsFilter(owner, executionOptions, whereClause, L, budgetFinancialYear);
-                        AddEqualsFilter(owner, executionOptions, whereClause, l, budgetFinancialYear);
+                        AddEqualsFilter(owner, executionOptions, whereClause, FinancialYearFromParameter, budgetFinancialYear);
+                        AddEqualsFilter(owner, executionOptions, whereClause, FinancialYearToParameter, budgetFinancialYear);
                     }
 
                     if (itemCode != null)

@@ -239,7 +239,7 @@ public partial class UdfExactOnline : UdfBase
           AddEqualsFilter(owner, 
             executionOptions, 
             query, 
-            aaz,     
+            CodeParameter,     
             budgetScenarioCode);
         }
 
@@ -262,12 +262,12 @@ public partial class UdfExactOnline : UdfBase
           AddEqualsFilter(owner,
             executionOptions, 
             query, 
-            L,   
+            FinancialYearFromParameter,   
             budgetFinancialYear);
           AddEqualsFilter(owner,
             executionOptions, 
             query, 
-            l,    
+            FinancialYearToParameter,    
             budgetFinancialYear);
         }
 
@@ -785,7 +785,7 @@ public partial class UdfExactOnline : UdfBase
           AddEqualsFilter(owner,
             executionOptions, 
             query, 
-            aaz,
+            CodeParameter,
             costCentreCode);
         }
 

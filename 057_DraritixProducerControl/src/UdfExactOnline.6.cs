@@ -199,7 +199,7 @@ namespace Draritix.Producer.Control
                                 , isNoValueNA
                                 });
 
-                        var cacheEntry = UdfHub.c_
+                        var cacheEntry = UdfHub.IsCacheReadEnabled
                             ? UdfFunctionRowsCache.Current.LookupEntry(cacheKey)
                             : null;
 
@@ -583,7 +583,7 @@ namespace Draritix.Producer.Control
                                 owner
                                 , executionOptions
                                 , queryObject
-                                , abo
+                                , ReportingPeriodFromParameter
                                 , reportingPeriodFrom);
                         }
                     }
@@ -604,7 +604,7 @@ namespace Draritix.Producer.Control
                                 owner
                                 , executionOptions
                                 , queryObject
-                                , abp
+                                , ReportingPeriodToParameter
                                 , reportingPeriodTo);
                         }
                     }

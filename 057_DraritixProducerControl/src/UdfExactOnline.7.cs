@@ -151,7 +151,7 @@ namespace Draritix.Producer.Control
                         // rewritten by SplitPartitionAndProvider.
                         string cacheKey = UdfUtilities.GetFingerprint(owner, executionOptions, "GetEolXmlCostUnitCostCentreBalanceLineInformationoptimization", objectName, fieldName, objectPartitionCode, divisionCode, reportingYear, isNoValueNA);
 
-                        StorageEntry<UdfFunctionRowsCacheEntryValue> storageEntry = UdfHub.c_ ? UdfFunctionRowsCache.Current.LookupEntry(cacheKey)
+                        StorageEntry<UdfFunctionRowsCacheEntryValue> storageEntry = UdfHub.IsCacheReadEnabled ? UdfFunctionRowsCache.Current.LookupEntry(cacheKey)
                                                                                                      : null;
 
                         object result;

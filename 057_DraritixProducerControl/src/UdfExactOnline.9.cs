@@ -486,7 +486,7 @@ namespace Draritix.Producer.Control
                 AddEqualsFilter(owner,
                                                             executionOptions,
                                                             queryObject,
-                                                            abh,
+                                                            ReportingSchemeCodeColumn,
                                                             reportingSchemeCode);
 
                 // The split rewrites divisionCode before the fingerprint is computed, so the cache
@@ -522,7 +522,7 @@ namespace Draritix.Producer.Control
                     // Cached entries are only read when pooling is on. A new table is still stored
                     // below either way.
                     StorageEntry<UdfFunctionRowsCacheEntryValue> entry =
-                        !UdfHub.c_
+                        !UdfHub.IsCacheReadEnabled
                             ? null
                             : UdfFunctionRowsCache.Current.LookupEntry(fingerprint);
 
@@ -833,7 +833,7 @@ namespace Draritix.Producer.Control
 
                     // Cached entries are only read when pooling is on.
                     StorageEntry<UdfFunctionRowsCacheEntryValue> entry =
-                        !UdfHub.c_
+                        !UdfHub.IsCacheReadEnabled
                             ? null
                             : UdfFunctionRowsCache.Current.LookupEntry(fingerprint);
 

@@ -17,64 +17,64 @@ namespace Draritix.Producer.Control
         /// The characters that make a filter text a selector (a range with '-', a pattern with '_' or '*'), as the
         /// selectors' fallback names them: a text without them is compared as it is.
         /// </summary>
-        private static readonly char[] abz = { _xmlNameSeparator, _xmlValueBlank, _xmlValueMask };
+        private static readonly char[] selectorCharacters = { _xmlNameSeparator, _xmlValueBlank, _xmlValueMask };
 
-        // The renamed members below hold the columns of the Exact Online tables that the functions filter and select
+        // The members below hold the columns of the Exact Online tables that the functions filter and select
         // on (by their use: the division, the codes, the server-side parameters), the name of the division field and the
         // topic of the upload. Their values are in no file of the source, as those of the first commit's own column
         // fields (ColumnAccount...), which no file sets: reading one throws, and the function answers with its own error
         // value.
-        private static DatabaseColumn aaz => Absent<DatabaseColumn>(nameof(aaz));
+        private static DatabaseColumn CodeParameter => Absent<DatabaseColumn>(nameof(CodeParameter));
 
-        private static DatabaseColumn aba => Absent<DatabaseColumn>(nameof(aba));
+        private static DatabaseColumn DateFromParameter => Absent<DatabaseColumn>(nameof(DateFromParameter));
 
-        private static DatabaseColumn abb => Absent<DatabaseColumn>(nameof(abb));
+        private static DatabaseColumn DateToParameter => Absent<DatabaseColumn>(nameof(DateToParameter));
 
-        private static DatabaseColumn abc => Absent<DatabaseColumn>(nameof(abc));
+        private static DatabaseColumn CodeColumn => Absent<DatabaseColumn>(nameof(CodeColumn));
 
-        private static DatabaseColumn abd => Absent<DatabaseColumn>(nameof(abd));
+        private static DatabaseColumn DivisionColumn => Absent<DatabaseColumn>(nameof(DivisionColumn));
 
-        private static DatabaseColumn abf => Absent<DatabaseColumn>(nameof(abf));
+        private static DatabaseColumn EntryDateFromParameter => Absent<DatabaseColumn>(nameof(EntryDateFromParameter));
 
-        private static DatabaseColumn abg => Absent<DatabaseColumn>(nameof(abg));
+        private static DatabaseColumn EntryDateToParameter => Absent<DatabaseColumn>(nameof(EntryDateToParameter));
 
-        private static DatabaseColumn abh => Absent<DatabaseColumn>(nameof(abh));
+        private static DatabaseColumn ReportingSchemeCodeColumn => Absent<DatabaseColumn>(nameof(ReportingSchemeCodeColumn));
 
-        private static DatabaseColumn abi => Absent<DatabaseColumn>(nameof(abi));
+        private static DatabaseColumn InvoiceNumberFromParameter => Absent<DatabaseColumn>(nameof(InvoiceNumberFromParameter));
 
-        private static DatabaseColumn abj => Absent<DatabaseColumn>(nameof(abj));
+        private static DatabaseColumn InvoiceNumberToParameter => Absent<DatabaseColumn>(nameof(InvoiceNumberToParameter));
 
-        private static DatabaseColumn abk => Absent<DatabaseColumn>(nameof(abk));
+        private static DatabaseColumn JournalCodeParameter => Absent<DatabaseColumn>(nameof(JournalCodeParameter));
 
         private static DatabaseColumn abl => Absent<DatabaseColumn>(nameof(abl));
 
-        private static DatabaseColumn abm => Absent<DatabaseColumn>(nameof(abm));
+        private static DatabaseColumn EntryFromParameter => Absent<DatabaseColumn>(nameof(EntryFromParameter));
 
-        private static DatabaseColumn abn => Absent<DatabaseColumn>(nameof(abn));
+        private static DatabaseColumn EntryToParameter => Absent<DatabaseColumn>(nameof(EntryToParameter));
 
-        private static DatabaseColumn abo => Absent<DatabaseColumn>(nameof(abo));
+        private static DatabaseColumn ReportingPeriodFromParameter => Absent<DatabaseColumn>(nameof(ReportingPeriodFromParameter));
 
-        private static DatabaseColumn abp => Absent<DatabaseColumn>(nameof(abp));
+        private static DatabaseColumn ReportingPeriodToParameter => Absent<DatabaseColumn>(nameof(ReportingPeriodToParameter));
 
-        private static DatabaseColumn abq => Absent<DatabaseColumn>(nameof(abq));
+        private static DatabaseColumn ReferenceDateParameter => Absent<DatabaseColumn>(nameof(ReferenceDateParameter));
 
-        private static DatabaseColumn abr => Absent<DatabaseColumn>(nameof(abr));
+        private static DatabaseColumn NumberOfRemindersParameter => Absent<DatabaseColumn>(nameof(NumberOfRemindersParameter));
 
-        private static DatabaseColumn abs => Absent<DatabaseColumn>(nameof(abs));
+        private static DatabaseColumn EntryStatusParameter => Absent<DatabaseColumn>(nameof(EntryStatusParameter));
 
         private static DatabaseColumn cItemCode => Absent<DatabaseColumn>(nameof(cItemCode));
 
-        private static DatabaseColumn L => Absent<DatabaseColumn>(nameof(L));
+        private static DatabaseColumn FinancialYearFromParameter => Absent<DatabaseColumn>(nameof(FinancialYearFromParameter));
 
-        private static DatabaseColumn l => Absent<DatabaseColumn>(nameof(l));
+        private static DatabaseColumn FinancialYearToParameter => Absent<DatabaseColumn>(nameof(FinancialYearToParameter));
 
-        private static string d => Absent<string>(nameof(d));
+        private static string DivisionFieldName => Absent<string>(nameof(DivisionFieldName));
 
-        private static string K => Absent<string>(nameof(K));
+        private static string UploadTopic => Absent<string>(nameof(UploadTopic));
 
         private static T Absent<T>(string name)
         {
-            throw new NotSupportedException($"The value of UdfExactOnline's renamed member '{name}' is in no file of the source.");
+            throw new NotSupportedException($"The value of UdfExactOnline's member '{name}' is in no file of the source.");
         }
 
         /// <summary>

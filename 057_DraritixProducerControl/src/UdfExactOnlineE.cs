@@ -183,7 +183,7 @@ namespace Draritix.Producer.Control
 
               // With the local cache off the lookup is skipped, so every call preloads and queries
               // again. The result is still stored below.
-              StorageEntry<UdfFunctionRowsCacheEntryValue> entryOverview = UdfHub.c_ ? UdfFunctionRowsCache.Current.LookupEntry(key) : null;
+              StorageEntry<UdfFunctionRowsCacheEntryValue> entryOverview = UdfHub.IsCacheReadEnabled ? UdfFunctionRowsCache.Current.LookupEntry(key) : null;
 
               object result;
 
@@ -603,7 +603,7 @@ namespace Draritix.Producer.Control
           // The parallel fetch is only added when the hints do not ask for all rows to be fetched.
           if (!executionHints.IsFetchAllRows)
           {
-            AddEqualsFilter(owner, executionOptions, qo0, aaz, costUnitCode);
+            AddEqualsFilter(owner, executionOptions, qo0, CodeParameter, costUnitCode);
           }
 
           {
@@ -696,7 +696,7 @@ namespace Draritix.Producer.Control
           qo0.SelectFields = new DatabaseColumnList
                                {
                                  selectColumn,
-                                 abd
+                                 DivisionColumn
                                };
 
           // An empty code adds no filter, so every scheme in the division is returned and combined

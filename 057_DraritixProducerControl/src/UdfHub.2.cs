@@ -70,7 +70,7 @@ namespace Draritix.Producer.Control
             new Object[] { fieldName, divisionCode, budgetScenarioCode, budgetFinancialYear, glAccountCode, costUnitCode, costCentreCode, itemCode, executionHint, isNoValueNA, resultAggregationMethod});
 
         // With caching disabled the lookup is skipped entirely and the service is always called.
-        var functionCachedResult = c_
+        var functionCachedResult = IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -190,7 +190,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlAccountContactInformation",
             new Object[] { fieldName, divisionCode, accountCode, contactNumber, useDefault, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = c_
+        var functionCachedResult = IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -297,7 +297,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlAccountClassificationInformation",
             new Object[] { fieldName, divisionCode, accountCode, classificationNumber, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = c_
+        var functionCachedResult = IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -398,7 +398,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlInvoiceInformation",
             new Object[] { fieldName, divisionCode, invoiceNumber, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = c_
+        var functionCachedResult = IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -500,7 +500,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlInvoicePaymentInformation",
             new Object[] { fieldName, divisionCode, invoiceNumber, journalCode, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = c_
+        var functionCachedResult = IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -605,7 +605,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlInvoiceLineInformation",
             new Object[] { fieldName, divisionCode, invoiceNumber, lineNumber, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = c_
+        var functionCachedResult = IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -706,7 +706,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlBudgetScenarioInformation",
             new Object[] { fieldName, divisionCode, budgetScenarioCode, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = c_
+        var functionCachedResult = IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -810,7 +810,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlAccountAddressInformation",
             new Object[] { fieldName, divisionCode, accountCode, addressType, useDefault, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = c_
+        var functionCachedResult = IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -920,7 +920,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlAccountBankAccountInformation",
             new Object[] { fieldName, divisionCode, accountCode, useDefault, formatCode, currencyCode, countryCode, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = c_
+        var functionCachedResult = IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -1024,7 +1024,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlPaymentConditionInformation",
             new Object[] { fieldName, divisionCode, paymentConditionCode, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = c_
+        var functionCachedResult = IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -1123,7 +1123,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlDivisionInformation",
             new Object[] { fieldName, divisionCode, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = c_
+        var functionCachedResult = IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -1257,7 +1257,7 @@ namespace Draritix.Producer.Control
           "GetEolRestDivisionInformation",
             new Object[] { fieldName, divisionCode, hid, chamberOfCommerceNumber, vatNumber, email, customerCode, description, website, city, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = c_
+        var functionCachedResult = IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;
@@ -1365,7 +1365,7 @@ namespace Draritix.Producer.Control
           "GetEolXmlProjectInformation",
             new Object[] { fieldName, divisionCode, projectCode, executionHint, isNoValueNA, resultAggregationMethod});
 
-        var functionCachedResult = c_
+        var functionCachedResult = IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(
               fingerprint)
           : null;

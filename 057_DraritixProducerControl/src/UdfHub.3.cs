@@ -66,7 +66,7 @@ namespace Draritix.Producer.Control
                         resultAggregationMethod);
 
             // The flag only disables the lookup; the store below does not check it.
-            var entry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
+            var entry = !IsCacheReadEnabled ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
 
             // An entry whose value is null is treated as a miss, and the function fetches again.
             if (entry is not null)
@@ -197,7 +197,7 @@ namespace Draritix.Producer.Control
                         resultAggregationMethod);
 
             // The same cache lookup rules apply as for item information.
-            var entry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
+            var entry = !IsCacheReadEnabled ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
 
             if (entry is not null)
             {
@@ -321,7 +321,7 @@ namespace Draritix.Producer.Control
                         isNoValueNA,
                         resultAggregationMethod);
 
-            var entry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
+            var entry = !IsCacheReadEnabled ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
 
             if (entry is not null)
             {
@@ -423,7 +423,7 @@ namespace Draritix.Producer.Control
                         isNoValueNA,
                         resultAggregationMethod);
 
-            var entry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
+            var entry = !IsCacheReadEnabled ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
 
             if (entry is not null)
             {
@@ -564,7 +564,7 @@ namespace Draritix.Producer.Control
                         isNoValueNA,
                         resultAggregationMethod);
 
-            var entry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
+            var entry = !IsCacheReadEnabled ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
 
             if (entry is not null)
             {
@@ -715,7 +715,7 @@ namespace Draritix.Producer.Control
                         isNoValueNA,
                         resultAggregationMethod);
 
-            var entry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
+            var entry = !IsCacheReadEnabled ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
 
             if (entry is not null)
             {
@@ -911,7 +911,7 @@ namespace Draritix.Producer.Control
                         divisionCode,
                         reportingSchemeCode);
 
-            var entry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
+            var entry = !IsCacheReadEnabled ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
 
             if (entry is not null)
             {
@@ -1020,7 +1020,7 @@ namespace Draritix.Producer.Control
                         isNoValueNA,
                         resultAggregationMethod);
 
-            var entry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
+            var entry = !IsCacheReadEnabled ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
 
             if (entry is not null)
             {
@@ -1182,7 +1182,7 @@ namespace Draritix.Producer.Control
                         isNoValueNA,
                         resultAggregationMethod);
 
-            var entry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
+            var entry = !IsCacheReadEnabled ? null : UdfFunctionCache.Current.LookupEntry(functionCacheKey);
 
             if (entry is not null)
             {

@@ -56,7 +56,7 @@ namespace Draritix.Producer.Control
 
                 // When the function cache is disabled, the lookup is skipped and every call goes
                 // to the service.
-                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 // An entry whose Value is null counts as a miss, and execution falls through to
                 // the service call.
@@ -178,7 +178,7 @@ namespace Draritix.Producer.Control
                 var fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlEmployeeInformation", new object[] { fieldName, divisionCode, employeeHid, executionHint, isNoValueNA, resultAggregationMethod });
 
                 // When the function cache is disabled, every call reaches the service.
-                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 // An entry whose Value is null is treated as a miss.
                 if (cachedEntry != null)
@@ -254,7 +254,7 @@ namespace Draritix.Producer.Control
                 var fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlEmploymentSalaryInformation", new object[] { fieldName, divisionCode, employeeHid, calendarDate, executionHint, isNoValueNA, resultAggregationMethod });
 
                 // When the function cache is disabled, the lookup is skipped.
-                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 if (cachedEntry != null)
                 {
@@ -327,7 +327,7 @@ namespace Draritix.Producer.Control
 
                 // The fingerprint includes both the item code and the warehouse code. A different
                 // warehouse gives a separate cache entry.
-                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 if (cachedEntry != null)
                 {
@@ -403,7 +403,7 @@ namespace Draritix.Producer.Control
 
                 // The fingerprint covers all four date bounds. Changing any one of them misses the
                 // cache.
-                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 if (cachedEntry != null)
                 {
@@ -476,7 +476,7 @@ namespace Draritix.Producer.Control
 
                 // The cache key includes the execution hint, so a hint such as hd=yes gives its
                 // own entry instead of reusing an unhinted one.
-                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 if (cachedEntry != null)
                 {
@@ -548,7 +548,7 @@ namespace Draritix.Producer.Control
 
                 // The warehouse code is part of the fingerprint, so the same item in another
                 // warehouse is cached separately.
-                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 if (cachedEntry != null)
                 {
@@ -619,7 +619,7 @@ namespace Draritix.Producer.Control
                 var fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlItemValuationsInformation", new object[] { fieldName, divisionCode, itemCode, warehouseCode, executionHint, isNoValueNA, resultAggregationMethod });
 
                 // When the function cache is disabled, every call reaches the service.
-                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 if (cachedEntry != null)
                 {
@@ -698,7 +698,7 @@ namespace Draritix.Producer.Control
 
                 // Because the date was truncated before the fingerprint, calls for 10:15 and 16:40
                 // on the same day share one cache entry.
-                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 if (cachedEntry != null)
                 {
@@ -789,7 +789,7 @@ namespace Draritix.Producer.Control
 
                 // The fingerprint holds all filter bounds, including each float range. A change in
                 // any bound misses the cache.
-                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 if (cachedEntry != null)
                 {
@@ -872,7 +872,7 @@ namespace Draritix.Producer.Control
 
                 // The fingerprint holds every filter, so each distinct combination is cached
                 // separately.
-                var cachedEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                var cachedEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
 
                 if (cachedEntry != null)
                 {

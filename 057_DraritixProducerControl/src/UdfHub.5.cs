@@ -164,7 +164,7 @@ public sealed partial class UdfHub
       // further down does not check this flag, so entries are still written while lookups are
       // switched off.
       var cachedResult =
-        c_
+        IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -383,7 +383,7 @@ public sealed partial class UdfHub
       // Lookup happens only when result caching is enabled; storing below does not depend on this
       // flag.
       var cachedResult =
-        c_
+        IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -614,7 +614,7 @@ public sealed partial class UdfHub
       // before being fingerprinted, so the key uses the active partition rather than the raw
       // argument.
       var cachedResult =
-        c_
+        IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -757,7 +757,7 @@ public sealed partial class UdfHub
 
       // Lookup happens only when result caching is enabled.
       var cachedResult =
-        c_
+        IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -864,7 +864,7 @@ string accountId,
 
       // Lookup happens only when result caching is enabled.
       var cachedResult =
-        c_
+        IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -1129,7 +1129,7 @@ string accountId,
 
       // Lookup happens only when result caching is enabled.
       var cachedResult =
-        c_
+        IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -1242,7 +1242,7 @@ string accountId,
 
       // Lookup happens only when result caching is enabled.
       var cachedResult =
-        c_
+        IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -1350,7 +1350,7 @@ string accountId,
 
       // Lookup happens only when result caching is enabled.
       var cachedResult =
-        c_
+        IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -1463,7 +1463,7 @@ string accountId,
 
       // Lookup happens only when result caching is enabled.
       var cachedResult =
-        c_
+        IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -1575,7 +1575,7 @@ string accountId,
 
       // Lookup happens only when result caching is enabled.
       var cachedResult =
-        c_
+        IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -1687,7 +1687,7 @@ string accountId,
 
       // Lookup happens only when result caching is enabled.
       var cachedResult =
-        c_
+        IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;
@@ -1799,7 +1799,7 @@ string accountId,
 
       // Lookup happens only when result caching is enabled.
       var cachedResult =
-        c_
+        IsCacheReadEnabled
           ? UdfFunctionCache.Current.LookupEntry(queryCacheId)
           : null
           ;

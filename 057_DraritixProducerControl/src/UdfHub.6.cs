@@ -74,7 +74,7 @@ public sealed partial class UdfHub
                     }
                  );
 
-            var storageEntry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(fingerprintFunction);
+            var storageEntry = !IsCacheReadEnabled ? null : UdfFunctionCache.Current.LookupEntry(fingerprintFunction);
 
             if (storageEntry?.Value is UdfFunctionCacheEntryValue entryValue)
             {
@@ -168,7 +168,7 @@ public sealed partial class UdfHub
                     }
                  );
 
-            var storageEntry = !c_ ? null : UdfFunctionCache.Current.LookupEntry(fingerprintFunction);
+            var storageEntry = !IsCacheReadEnabled ? null : UdfFunctionCache.Current.LookupEntry(fingerprintFunction);
 
             if (storageEntry?.Value is UdfFunctionCacheEntryValue entryValue)
             {

@@ -1027,10 +1027,10 @@ namespace Draritix.Producer.Control
                     });
 
                 // The fingerprint is computed even when caching is off, but it is only used for
-                // lookup and store. With c_ false the lookup is skipped,
+                // lookup and store. With IsCacheReadEnabled false the lookup is skipped,
                 // yet the store below still runs, so entries build up and are read again once
                 // caching is switched on.
-                var cachedEntry = c_
+                var cachedEntry = IsCacheReadEnabled
                     ? UdfFunctionCache.Current.LookupEntry(fingerprint)
                     : null;
 
@@ -1126,7 +1126,7 @@ namespace Draritix.Producer.Control
                 // Same cache gate as the other lookups. The fingerprint includes the function
                 // name, so identical arguments passed to two different Visma.Net functions do not
                 // collide.
-                var cachedEntry = c_
+                var cachedEntry = IsCacheReadEnabled
                     ? UdfFunctionCache.Current.LookupEntry(fingerprint)
                     : null;
 
@@ -1197,7 +1197,7 @@ namespace Draritix.Producer.Control
                               fieldName,companyCode,glAccountCode,executionHint,isNoValueNA,resultAggregationMethod
                     });
 
-                var cachedEntry = c_
+                var cachedEntry = IsCacheReadEnabled
                     ? UdfFunctionCache.Current.LookupEntry(fingerprint)
                     : null;
 
@@ -1268,7 +1268,7 @@ namespace Draritix.Producer.Control
                               fieldName,companyCode,branchNumber,executionHint,isNoValueNA,resultAggregationMethod
                     });
 
-                var cachedEntry = c_
+                var cachedEntry = IsCacheReadEnabled
                     ? UdfFunctionCache.Current.LookupEntry(fingerprint)
                     : null;
 
@@ -1339,7 +1339,7 @@ namespace Draritix.Producer.Control
                               fieldName,companyCode,customerCode,executionHint,isNoValueNA,resultAggregationMethod
                     });
 
-                var cachedEntry = c_
+                var cachedEntry = IsCacheReadEnabled
                     ? UdfFunctionCache.Current.LookupEntry(fingerprint)
                     : null;
 
@@ -1411,7 +1411,7 @@ namespace Draritix.Producer.Control
                               fieldName,companyCode,branchNumber,ledgerId,balanceType,financialPeriod,glAccountCode,executionHint,isNoValueNA,resultAggregationMethod
                     });
 
-                var cachedEntry = c_
+                var cachedEntry = IsCacheReadEnabled
                     ? UdfFunctionCache.Current.LookupEntry(fingerprint)
                     : null;
 

@@ -12,9 +12,9 @@ namespace Draritix.Producer.Control
         internal static bool UdfCacheEnabled { get; set; } = true;
 
         /// <summary>
-        /// The switch of the cached results under the name that <see cref="c_"/> reads.
+        /// The switch of the cached results under the name that <see cref="IsCacheReadEnabled"/> reads.
         /// </summary>
-        private static bool aac
+        private static bool cacheReadEnabled
         {
             get => UdfCacheEnabled;
             set => UdfCacheEnabled = value;
@@ -23,6 +23,6 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// Guards the creation of the single hub (<see cref="Current"/>).
         /// </summary>
-        private static readonly object aad = new object();
+        private static readonly object currentLock = new object();
     }
 }

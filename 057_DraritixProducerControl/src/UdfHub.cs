@@ -19,15 +19,15 @@ namespace Draritix.Producer.Control
         /// Switches cache reads on and off for the cached lookups below. It does not affect writes
         /// to the cache.
         /// </summary>
-        internal static bool c_
+        internal static bool IsCacheReadEnabled
         {
             get
             {
-                return aac;
+                return cacheReadEnabled;
             }
             set
             {
-                aac = value;
+                cacheReadEnabled = value;
             }
         }
 
@@ -41,7 +41,7 @@ namespace Draritix.Producer.Control
             {
                 if (object.ReferenceEquals(s_current, null))
                 {
-                    lock (aad)
+                    lock (currentLock)
                     {
                         if (object.ReferenceEquals(s_current, null))
                         {
@@ -577,8 +577,8 @@ namespace Draritix.Producer.Control
 					isNoValueNA,
 					resultAggregationMethod
 				});
-                // When c_ is false the cache is not read, but new results are still stored.
-                StorageEntry<UdfFunctionCacheEntryValue> storageEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                // When IsCacheReadEnabled is false the cache is not read, but new results are still stored.
+                StorageEntry<UdfFunctionCacheEntryValue> storageEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (storageEntry != null)
                 {
                     UdfFunctionCacheEntryValue value = storageEntry.Value;
@@ -660,9 +660,9 @@ namespace Draritix.Producer.Control
 					isNoValueNA,
 					resultAggregationMethod
 				});
-                // When c_ is false the cache is not read, but results are still stored below, so
+                // When IsCacheReadEnabled is false the cache is not read, but results are still stored below, so
                 // turning it back on serves entries written while it was off.
-                StorageEntry<UdfFunctionCacheEntryValue> storageEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                StorageEntry<UdfFunctionCacheEntryValue> storageEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (storageEntry != null)
                 {
                     UdfFunctionCacheEntryValue value = storageEntry.Value;
@@ -734,7 +734,7 @@ namespace Draritix.Producer.Control
 					isNoValueNA,
 					resultAggregationMethod
 				});
-                StorageEntry<UdfFunctionCacheEntryValue> storageEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                StorageEntry<UdfFunctionCacheEntryValue> storageEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (storageEntry != null)
                 {
                     UdfFunctionCacheEntryValue value = storageEntry.Value;
@@ -806,7 +806,7 @@ namespace Draritix.Producer.Control
 					isNoValueNA,
 					resultAggregationMethod
 				});
-                StorageEntry<UdfFunctionCacheEntryValue> storageEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                StorageEntry<UdfFunctionCacheEntryValue> storageEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (storageEntry != null)
                 {
                     UdfFunctionCacheEntryValue value = storageEntry.Value;

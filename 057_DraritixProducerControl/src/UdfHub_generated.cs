@@ -63,9 +63,9 @@ namespace Draritix.Producer.Control {
                 // separately. Any new parameter has to be added here, or calls that differ only in
                 // it would share one cached value.
                 string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlBalanceLineInformation", new object[] { fieldName, divisionCode, reportingYear, glAccountCode, glAccountType, glAccountBalanceType, reportingSchemeCode, classificationCode, afterEntry, classificationLevelsIncluded, executionHint, isNoValueNA, resultAggregationMethod });
-                // When c_ is false the lookup is skipped, but good results are still stored
+                // When IsCacheReadEnabled is false the lookup is skipped, but good results are still stored
                 // further down.
-                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (cacheEntry != null) {
                     UdfFunctionCacheEntryValue cachedValue = cacheEntry.Value;
                     // An entry whose value is null counts as a miss and falls through to a fresh
@@ -125,7 +125,7 @@ namespace Draritix.Producer.Control {
                 // As in the balance function, the resolved division and executionHint are part of
                 // the key, so changing only the hint bypasses earlier cached answers.
                 string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlGlAccountInformation", new object[] { fieldName, divisionCode, glAccountCode, executionHint, isNoValueNA, resultAggregationMethod });
-                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (cacheEntry != null) {
                     UdfFunctionCacheEntryValue cachedValue = cacheEntry.Value;
                     if (cachedValue != null) {
@@ -191,7 +191,7 @@ namespace Draritix.Producer.Control {
                 // The key uses the resolved scheme code rather than the argument, so a blank
                 // argument and the explicit scheme it resolves to share an entry.
                 string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlGlAccountCategoryInformation", new object[] { fieldName, divisionCode, reportingSchemeCode, classificationCode, executionHint, isNoValueNA, resultAggregationMethod });
-                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (cacheEntry != null) {
                     UdfFunctionCacheEntryValue cachedValue = cacheEntry.Value;
                     if (cachedValue != null) {
@@ -244,7 +244,7 @@ namespace Draritix.Producer.Control {
                 // difference in one of them is cached separately even when it leads to the same
                 // period.
                 string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlFinPeriodInformation", new object[] { fieldName, divisionCode, calendarDate, reportingYear, reportingPeriod, executionHint, isNoValueNA, resultAggregationMethod });
-                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (cacheEntry != null) {
                     UdfFunctionCacheEntryValue cachedValue = cacheEntry.Value;
                     if (cachedValue != null) {
@@ -291,7 +291,7 @@ namespace Draritix.Producer.Control {
                 // leaves out both the division and executionHint. Calls with the same domain and
                 // value share one entry whatever their hint or active company.
                 string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlCodeDomainValueDescription", new object[] { codeDomain, codeValue });
-                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (cacheEntry != null) {
                     UdfFunctionCacheEntryValue cachedValue = cacheEntry.Value;
                     if (cachedValue != null) {
@@ -340,7 +340,7 @@ namespace Draritix.Producer.Control {
                 divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
                 // The resolved division and executionHint are part of the key.
                 string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlAccountInformation", new object[] { fieldName, divisionCode, accountCode, executionHint, isNoValueNA, resultAggregationMethod });
-                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (cacheEntry != null) {
                     UdfFunctionCacheEntryValue cachedValue = cacheEntry.Value;
                     if (cachedValue != null) {
@@ -397,7 +397,7 @@ namespace Draritix.Producer.Control {
                 // Every filter bound, the currency and numberOfReminders are in the key, so each
                 // combination of filters is cached separately.
                 string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlAROutstandingItemInformation", new object[] { fieldName, divisionCode, accountCode, refDate, entryNumberFrom, entryNumberTo, invoiceDateFrom, invoiceDateTo, dueDateFrom, dueDateTo, currencyCode, numberOfReminders, executionHint, isNoValueNA, resultAggregationMethod });
-                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (cacheEntry != null) {
                     UdfFunctionCacheEntryValue cachedValue = cacheEntry.Value;
                     if (cachedValue != null) {
@@ -454,7 +454,7 @@ namespace Draritix.Producer.Control {
                 divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
                 // Same key as the receivables function but without a reminders count.
                 string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlAPOutstandingItemInformation", new object[] { fieldName, divisionCode, accountCode, refDate, entryNumberFrom, entryNumberTo, invoiceDateFrom, invoiceDateTo, dueDateFrom, dueDateTo, currencyCode, executionHint, isNoValueNA, resultAggregationMethod });
-                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (cacheEntry != null) {
                     UdfFunctionCacheEntryValue cachedValue = cacheEntry.Value;
                     if (cachedValue != null) {
@@ -502,7 +502,7 @@ namespace Draritix.Producer.Control {
                 divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
                 // The resolved division and executionHint are part of the key.
                 string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlAssetGroupInformation", new object[] { fieldName, divisionCode, assetGroupCode, executionHint, isNoValueNA, resultAggregationMethod });
-                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (cacheEntry != null) {
                     UdfFunctionCacheEntryValue cachedValue = cacheEntry.Value;
                     if (cachedValue != null) {
@@ -549,7 +549,7 @@ namespace Draritix.Producer.Control {
                 divisionCode = UdfExactOnline.Current.GetActivePartition(ownerStatic, executionOptionsStatic, divisionCode);
                 // The resolved division and executionHint are part of the key.
                 string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlAssetInformation", new object[] { fieldName, divisionCode, assetCode, executionHint, isNoValueNA, resultAggregationMethod });
-                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (cacheEntry != null) {
                     UdfFunctionCacheEntryValue cachedValue = cacheEntry.Value;
                     if (cachedValue != null) {
@@ -626,7 +626,7 @@ namespace Draritix.Producer.Control {
                 // parameter without adding it here would make calls that differ only in it share
                 // one cached value.
                 string fingerprint = UdfUtilities.GetFingerprint(ownerStatic, executionOptionsStatic, "GetEolXmlBudgetLinePeriodInformation", new object[] { fieldName, divisionCode, budgetScenarioCode, budgetFinancialYear, budgetFinancialPeriodFrom, budgetFinancialPeriodTo, glAccountCode, glAccountType, glAccountBalanceType, reportingSchemeCode, classificationCode, costUnitCode, costCentreCode, itemCode, classificationLevelsIncluded, executionHint, isNoValueNA, resultAggregationMethod });
-                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = c_ ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
+                StorageEntry<UdfFunctionCacheEntryValue> cacheEntry = IsCacheReadEnabled ? UdfFunctionCache.Current.LookupEntry(fingerprint) : null;
                 if (cacheEntry != null) {
                     UdfFunctionCacheEntryValue cachedValue = cacheEntry.Value;
                     if (cachedValue != null) {

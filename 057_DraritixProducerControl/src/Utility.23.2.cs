@@ -19,18 +19,18 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// Determines the move direction.
         /// </summary>
-        private void GetMoveDataPointBlockDirection(GlobalState i, ExecutionOptions j, Cube currentCube, Cube desiredCube, out iea_blocks_vBlk_repeat_rows_along repeatRowsAlong, out iea_blocks_vBlk_repeat_rows_direction repeatRowsDirection)
+        private void GetMoveDataPointBlockDirection(GlobalState owner, ExecutionOptions executionOptions, Cube currentCube, Cube desiredCube, out iea_blocks_vBlk_repeat_rows_along repeatRowsAlong, out iea_blocks_vBlk_repeat_rows_direction repeatRowsDirection)
         {
             // Both cubes are checked before any size or position is read, so a null side fails
             // with its own code rather than a null reference.
             if (currentCube == null)
             {
-                throw new DraritixSystemException(i, j, "itgenuty100", "Current cube cannot be null.");
+                throw new DraritixSystemException(owner, executionOptions, "itgenuty100", "Current cube cannot be null.");
             }
 
             if (desiredCube == null)
             {
-                throw new DraritixSystemException(i, j, "itgenuty101", "Desired cube cannot be null.");
+                throw new DraritixSystemException(owner, executionOptions, "itgenuty101", "Desired cube cannot be null.");
             }
 
             // A change in size takes precedence over a change in position. Position is only looked
@@ -90,7 +90,7 @@ namespace Draritix.Producer.Control
                 }
                 else
                 {
-                    throw new ValidationException(i, j, "itgenuty011",
+                    throw new ValidationException(owner, executionOptions, "itgenuty011",
                         DataContext.Current.Translations.fenladex_control_indeterminate_move_direction);
                 }
             }
@@ -149,7 +149,7 @@ namespace Draritix.Producer.Control
                 {
                     // Reached when the two cubes have equal size and an equal MinPoint, so no
                     // direction can be derived.
-                    throw new ValidationException(i, j, "itgenuty012",
+                    throw new ValidationException(owner, executionOptions, "itgenuty012",
                         DataContext.Current.Translations.fenladex_control_indeterminate_move_direction);
                 }
             }
@@ -158,16 +158,16 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// Checks if the current range has values.
         /// </summary>
-        private bool IsRangeWithValue(GlobalState i, ExecutionOptions j, Workbook workbook, String range)
+        private bool IsRangeWithValue(GlobalState owner, ExecutionOptions executionOptions, Workbook workbook, String range)
         {
             if (workbook == null)
             {
-                throw new DraritixSystemException(i, j, "itgenuty102", "Workbook cannot be null.");
+                throw new DraritixSystemException(owner, executionOptions, "itgenuty102", "Workbook cannot be null.");
             }
 
             if (string.IsNullOrEmpty(range))
             {
-                throw new DraritixSystemException(i, j, "itgenuty103", "Range cannot be null or empty.");
+                throw new DraritixSystemException(owner, executionOptions, "itgenuty103", "Range cannot be null or empty.");
             }
 
             DateTime start = DateTime.UtcNow;
@@ -182,12 +182,12 @@ namespace Draritix.Producer.Control
             // duration is truncated to int for the trace field.
             if (delta.TotalMilliseconds > 1000)
             {
-                DraritixTrace.WriteLine(i, j, StringifyFormat.FormatSafe("POSSIBLE PROBLEM: Determining range contains data took {0:N0} ms.", delta.TotalMilliseconds), "itgenuct210"
+                DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("POSSIBLE PROBLEM: Determining range contains data took {0:N0} ms.", delta.TotalMilliseconds), "itgenuct210"
                     , durationMs: (int) delta.TotalMilliseconds, loggingLevel:LoggingLevel.Warning);
             }
             else
             {
-                DraritixTrace.WriteLine(i, j, StringifyFormat.FormatSafe("Determining range contains data took {0:N0} ms.", delta.TotalMilliseconds), "itgenuct211"
+                DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Determining range contains data took {0:N0} ms.", delta.TotalMilliseconds), "itgenuct211"
                     , durationMs: (int) delta.TotalMilliseconds, loggingLevel:LoggingLevel.Debug);
             }
 
@@ -197,11 +197,11 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// Checks if the current range has values.
         /// </summary>
-        private bool IsRangeWithValue(GlobalState i, ExecutionOptions j, Range range)
+        private bool IsRangeWithValue(GlobalState owner, ExecutionOptions executionOptions, Range range)
         {
             if (range == null)
             {
-                throw new DraritixSystemException(i, j, "itgenuty104", "Range cannot be null.");
+                throw new DraritixSystemException(owner, executionOptions, "itgenuty104", "Range cannot be null.");
             }
 
             DateTime start = DateTime.UtcNow;
@@ -250,12 +250,12 @@ namespace Draritix.Producer.Control
 
             if (result)
             {
-                DraritixTrace.WriteLine(i, j, StringifyFormat.FormatSafe("Found boilerplate text."), "itgenuct212"
+                DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Found boilerplate text."), "itgenuct212"
                     , loggingLevel: LoggingLevel.Debug);
             }
             else
             {
-                DraritixTrace.WriteLine(i, j, StringifyFormat.FormatSafe("Did not find boilerplate text."), "itgenuct213"
+                DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Did not find boilerplate text."), "itgenuct213"
                     , loggingLevel: LoggingLevel.Debug);
             }
 
@@ -263,12 +263,12 @@ namespace Draritix.Producer.Control
 
             if (delta.TotalMilliseconds > 1000)
             {
-                DraritixTrace.WriteLine(i, j, StringifyFormat.FormatSafe("POSSIBLE PROBLEM: Determining range contains date took {0:N0} ms.", delta.TotalMilliseconds), "itgenuct214"
+                DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("POSSIBLE PROBLEM: Determining range contains date took {0:N0} ms.", delta.TotalMilliseconds), "itgenuct214"
                     , durationMs: (int)delta.TotalMilliseconds, loggingLevel: LoggingLevel.Warning);
             }
             else
             {
-                DraritixTrace.WriteLine(i, j, StringifyFormat.FormatSafe("Determining range contains date took {0:N0} ms.", delta.TotalMilliseconds), "itgenuct215"
+                DraritixTrace.WriteLine(owner, executionOptions, StringifyFormat.FormatSafe("Determining range contains date took {0:N0} ms.", delta.TotalMilliseconds), "itgenuct215"
                     , durationMs: (int)delta.TotalMilliseconds, loggingLevel: LoggingLevel.Debug);
             }
             return result;
@@ -341,16 +341,16 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// Does the cube and cube overlap?
         /// </summary>
-        private bool Intersects(GlobalState i, ExecutionOptions j, Cube cube1, Cube cube2)
+        private bool Intersects(GlobalState owner, ExecutionOptions executionOptions, Cube cube1, Cube cube2)
         {
             if (cube1 == null)
             {
-                throw new DraritixSystemException(i, j, "itgenuty111", "Cube 1 cannot be null.");
+                throw new DraritixSystemException(owner, executionOptions, "itgenuty111", "Cube 1 cannot be null.");
             }
 
             if (cube2 == null)
             {
-                throw new DraritixSystemException(i, j, "itgenuty112", "Cube 2 cannot be null.");
+                throw new DraritixSystemException(owner, executionOptions, "itgenuty112", "Cube 2 cannot be null.");
             }
 
             // The same inclusive per-axis interval test as the block overload. All three axes must
@@ -363,16 +363,16 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// Gets the move vector.
         /// </summary>
-        private Point3d GetMoveVector(GlobalState i, ExecutionOptions j, Point3d currentPoint, Point3d desiredPoint)
+        private Point3d GetMoveVector(GlobalState owner, ExecutionOptions executionOptions, Point3d currentPoint, Point3d desiredPoint)
         {
             if (currentPoint == null)
             {
-                throw new DraritixSystemException(i, j, "itgenuty113", "Current point cannot be null.");
+                throw new DraritixSystemException(owner, executionOptions, "itgenuty113", "Current point cannot be null.");
             }
 
             if (desiredPoint == null)
             {
-                throw new DraritixSystemException(i, j, "itgenuty114", "Desired point cannot be null.");
+                throw new DraritixSystemException(owner, executionOptions, "itgenuty114", "Desired point cannot be null.");
             }
 
             // The vector is desired minus current, so adding it to the current point yields the
@@ -384,18 +384,18 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// Gets the point nearest to the cube in the indicated direction.
         /// </summary>
-        private Point3d GetPointNearestGrowDirection(GlobalState i, ExecutionOptions j, Cube cube, iea_blocks_v block
+        private Point3d GetPointNearestGrowDirection(GlobalState owner, ExecutionOptions executionOptions, Cube cube, iea_blocks_v block
             , iea_blocks_vBlk_repeat_rows_along repeatRowsAlong, iea_blocks_vBlk_repeat_rows_direction repeatRowsDirection
             , bool borderless)
         {
             if (cube == null)
             {
-                throw new DraritixSystemException(i, j, "itgenuty115", "Cube cannot be null.");
+                throw new DraritixSystemException(owner, executionOptions, "itgenuty115", "Cube cannot be null.");
             }
 
             if (block == null)
             {
-                throw new DraritixSystemException(i, j, "itgenuty116", "Block cannot be null.");
+                throw new DraritixSystemException(owner, executionOptions, "itgenuty116", "Block cannot be null.");
             }
 
             try
@@ -471,7 +471,7 @@ namespace Draritix.Producer.Control
 
                     default:
                         {
-                            throw new DraritixSystemException(i, j, "itgenuty117",
+                            throw new DraritixSystemException(owner, executionOptions, "itgenuty117",
                                 StringifyFormat.FormatSafe("Repeat rows along '{0}' is not a valid value.",
                                     repeatRowsDirection));
                         }
@@ -482,7 +482,7 @@ namespace Draritix.Producer.Control
                 // point is rejected here.
                 if (!result.IsExcelValidPosition())
                 {
-                    throw new DraritixSystemException(i, j, "itgenuty622",
+                    throw new DraritixSystemException(owner, executionOptions, "itgenuty622",
                         StringifyFormat.FormatSafe("Point '{0}' on block '{1}' is an illegal Excel position.",
                             result.ToString(), cube.Block.blk_code) , "Please verify the current dimensions of the block to match the actual contents in the Excel worksheet."
                         , cube.Block.blk_code);
@@ -495,7 +495,7 @@ namespace Draritix.Producer.Control
                 // The block code is attached to the exception's data, and the bare throw keeps the
                 // original stack trace. Exceptions raised above this try block do not receive this
                 // tag.
-                e.Data.AddOrKeepUntyped(i, j, "draritix-control-get-point-nearest-grow-direction-block-code"
+                e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-get-point-nearest-grow-direction-block-code"
                     , block.blk_code);
                 throw;
             }
@@ -504,16 +504,16 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// Gets the point nearest to the cube in the indicated direction.
         /// </summary>
-        private Point3d GetPointNearestLowerDirection(GlobalState i, ExecutionOptions j, Cube cube, iea_blocks_v block, bool borderLess)
+        private Point3d GetPointNearestLowerDirection(GlobalState owner, ExecutionOptions executionOptions, Cube cube, iea_blocks_v block, bool borderLess)
         {
             if (cube == null)
             {
-                throw new DraritixSystemException(i, j, "itgenuty118", "Cube cannot be null.");
+                throw new DraritixSystemException(owner, executionOptions, "itgenuty118", "Cube cannot be null.");
             }
 
             if (block == null)
             {
-                throw new DraritixSystemException(i, j, "itgenuty119", "Block cannot be null.");
+                throw new DraritixSystemException(owner, executionOptions, "itgenuty119", "Block cannot be null.");
             }
 
             // This mirrors the grow case but reads the block's stored direction. MinusPlus selects
@@ -577,7 +577,7 @@ namespace Draritix.Producer.Control
             }
 
             // Reached only when the block's along value matches none of the three axes.
-            throw new DraritixSystemException(i, j, "itgenuty120",
+            throw new DraritixSystemException(owner, executionOptions, "itgenuty120",
                 StringifyFormat.FormatSafe("Repeat rows along '{0}' is not a valid value.",
                     block.blk_repeat_rows_direction));
         }
@@ -585,16 +585,16 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// Determines if the two cubes have the same size.
         /// </summary>
-        private bool IsSameSize(GlobalState i, ExecutionOptions j, Cube currentCube, Cube desiredCube)
+        private bool IsSameSize(GlobalState owner, ExecutionOptions executionOptions, Cube currentCube, Cube desiredCube)
         {
             if (currentCube == null)
             {
-                throw new DraritixSystemException(i, j, "itgenuty121", "Current cube cannot be null.");
+                throw new DraritixSystemException(owner, executionOptions, "itgenuty121", "Current cube cannot be null.");
             }
 
             if (desiredCube == null)
             {
-                throw new DraritixSystemException(i, j, "itgenuty122", "Desired cube cannot be null.");
+                throw new DraritixSystemException(owner, executionOptions, "itgenuty122", "Desired cube cannot be null.");
             }
 
             // Sizes are compared as MaxPoint minus MinPoint on each axis. For example, X spans of
@@ -608,16 +608,16 @@ namespace Draritix.Producer.Control
         /// <summary>
         /// Gets the translated cube.
         /// </summary>
-        private Cube GetTranslatedCube(GlobalState i, ExecutionOptions j, Cube cube, Point3d vector)
+        private Cube GetTranslatedCube(GlobalState owner, ExecutionOptions executionOptions, Cube cube, Point3d vector)
         {
             if (cube == null)
             {
-                throw new DraritixSystemException(i, j, "itgenuty123", "Cube cannot be null.");
+                throw new DraritixSystemException(owner, executionOptions, "itgenuty123", "Cube cannot be null.");
             }
 
             if (vector == null)
             {
-                throw new DraritixSystemException(i, j, "itgenuty124", "Point cannot be null.");
+                throw new DraritixSystemException(owner, executionOptions, "itgenuty124", "Point cannot be null.");
             }
 
             // Both corners are shifted by the same vector, so the size is unchanged. The new cube

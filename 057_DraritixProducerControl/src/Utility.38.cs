@@ -432,24 +432,24 @@ namespace Draritix.Producer.Control
         private void RegisterCallbackInternal(GlobalState owner, ExecutionOptions executionOptions)
         {
             // Fast lock. No need to try when there are three tries waiting.
-            if (!aki)
+            if (!isRegisteringCallback)
             {
                 // Slow lock as the race condition may lead to more than one thread executing the GUI buildup at the same time.
-                lock (akj)
+                lock (registerCallbackLock)
                 {
                     // Checked again under the lock because another thread may have set the flag
                     // between the unlocked check and getting the lock.
-                    if (!aki)
+                    if (!isRegisteringCallback)
                     {
                         try
                         {
                             // The flag is set before any work so a thread that passes the unlocked
                             // check in the meantime goes to the "already registering" branch.
-                            aki = true;
+                            isRegisteringCallback = true;
 
                             // The log message depends on history: no try yet, tries without any
                             // success, or at least one earlier success.
-                            if (akg == null && akc == null)
+                            if (registerCallbackLastSuccess == null && registerCallbackLastTry == null)
                             {
                                 DraritixTrace.WriteLine(
                                     owner,
@@ -457,15 +457,15 @@ namespace Draritix.Producer.Control
                                     "First try to register the Microsoft .NET management object with Microsoft Excel for use within VBA.",
                                     "itgenuct302");
                             }
-                            else if (akg == null && akc != null)
+                            else if (registerCallbackLastSuccess == null && registerCallbackLastTry != null)
                             {
                                 DraritixTrace.WriteLine(
                                     owner,
                                     executionOptions,
-                                    $"Try #{ake:N0} to register the Microsoft .NET management object with Microsoft Excel for use within VBA. Never succeeded, first try {akd} (UTC), last try {akc} (UTC).",
+                                    $"Try #{registerCallbackTryCount:N0} to register the Microsoft .NET management object with Microsoft Excel for use within VBA. Never succeeded, first try {registerCallbackFirstTry} (UTC), last try {registerCallbackLastTry} (UTC).",
                                     "itgenuct303",
                                     loggingLevel: LoggingLevel.Warning,
-                                    quantity: ake
+                                    quantity: registerCallbackTryCount
                                 );
                             }
                             else
@@ -473,9 +473,9 @@ namespace Draritix.Producer.Control
                                 DraritixTrace.WriteLine(
                                     owner,
                                     executionOptions,
-                                    $"Re-register the Microsoft .NET management object with Microsoft Excel for use within VBA. Last successful registration was at {akg} (UTC), last try at {akc} (UTC). { ake:N0} tries of which { akf:N0} successful.",
+                                    $"Re-register the Microsoft .NET management object with Microsoft Excel for use within VBA. Last successful registration was at {registerCallbackLastSuccess} (UTC), last try at {registerCallbackLastTry} (UTC). { registerCallbackTryCount:N0} tries of which { registerCallbackSuccessCount:N0} successful.",
                                     "itgenuct304",
-                                    quantity: ake);
+                                    quantity: registerCallbackTryCount);
                             }
 
                             var workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
@@ -519,14 +519,14 @@ namespace Draritix.Producer.Control
                                         Type.Missing
                                     );
 
-                                    akg = DateTime.UtcNow;
+                                    registerCallbackLastSuccess = DateTime.UtcNow;
 
-                                    if (akh == null)
+                                    if (registerCallbackFirstSuccess == null)
                                     {
-                                        akh = akg;
+                                        registerCallbackFirstSuccess = registerCallbackLastSuccess;
                                     }
 
-                                    ++akf;
+                                    ++registerCallbackSuccessCount;
                                 }
                                 catch (System.Runtime.InteropServices.COMException comEx)
                                 {
@@ -554,12 +554,12 @@ namespace Draritix.Producer.Control
                                 // registration report shows how many tries and successes came
                                 // before it. The values are read before the finally below updates
                                 // them.
-                                ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-addin-register-callback-last-try", akc, false);
-                                ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-addin-register-callback-first-try", akd, false);
-                                ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-addin-register-callback-try-count", ake, false);
-                                ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-addin-register-callback-success-count", akf, false);
-                                ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-addin-register-callback-last-success", akg, false);
-                                ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-addin-register-callback-first-success", akh, false);
+                                ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-addin-register-callback-last-try", registerCallbackLastTry, false);
+                                ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-addin-register-callback-first-try", registerCallbackFirstTry, false);
+                                ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-addin-register-callback-try-count", registerCallbackTryCount, false);
+                                ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-addin-register-callback-success-count", registerCallbackSuccessCount, false);
+                                ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-addin-register-callback-last-success", registerCallbackLastSuccess, false);
+                                ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-control-addin-register-callback-first-success", registerCallbackFirstSuccess, false);
 
                                 // A rethrow keeps the ValidationException with code itgentan002
                                 // intact, and RegisterCallback relies on that code to tell COM
@@ -570,13 +570,13 @@ namespace Draritix.Producer.Control
                             {
                                 // This runs on success, on failure and on early return, so every
                                 // attempt counts as a try.
-                                ake++;
-                                akc = DateTime.UtcNow;
+                                registerCallbackTryCount++;
+                                registerCallbackLastTry = DateTime.UtcNow;
 
                                 // The first-try time is set once and never overwritten.
-                                if (akd == null)
+                                if (registerCallbackFirstTry == null)
                                 {
-                                    akd = akc;
+                                    registerCallbackFirstTry = registerCallbackLastTry;
                                 }
                             }
                         }
@@ -585,7 +585,7 @@ namespace Draritix.Producer.Control
                             // The flag is cleared even when registration throws. Without this,
                             // every later call would log that registration is already running and
                             // never try again.
-                            aki = false;
+                            isRegisteringCallback = false;
                         }
                     }
 

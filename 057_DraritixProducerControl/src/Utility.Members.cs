@@ -61,21 +61,21 @@ namespace Draritix.Producer.Control
         // The state of the registration of the callback methods in Excel (RegisterCallbackInternal), declared in no
         // file: whether a try is under way and its lock, the first and last try, the tries and the successes, and the
         // first and last success (UTC).
-        private bool aki;
+        private bool isRegisteringCallback;
 
-        private readonly object akj = new object();
+        private readonly object registerCallbackLock = new object();
 
-        private DateTime? akc;
+        private DateTime? registerCallbackLastTry;
 
-        private DateTime? akd;
+        private DateTime? registerCallbackFirstTry;
 
-        private int ake;
+        private int registerCallbackTryCount;
 
-        private int akf;
+        private int registerCallbackSuccessCount;
 
-        private DateTime? akg;
+        private DateTime? registerCallbackLastSuccess;
 
-        private DateTime? akh;
+        private DateTime? registerCallbackFirstSuccess;
 
         /// <summary>
         /// Whether a name is one that Excel defines itself (its built-in names, such as a sheet's print area or filter

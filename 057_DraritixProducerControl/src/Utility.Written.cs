@@ -235,18 +235,18 @@ namespace Draritix.Producer.Control
         }
 
         /// <summary>
-        /// Where GetXlamAddIn found an add-in (f: in the host's add-ins) or why it found none (G: the host reports it
+        /// Where GetXlamAddIn found an add-in (ADDIN_FOUND_CONTEXT: in the host's add-ins) or why it found none (ADDIN_ABSENT_CONTEXT: the host reports it
         /// absent), and the context text that tells the installation of the worksheet functions that the XLAM was not found
         /// because the host reports it absent (ADDIN_CONTEXT_PREFIX and ADDIN_CONTEXT_FRAGMENT, as IsXlamAddInInstalled
         /// words it). No file holds these texts; they are written from their callers.
         /// </summary>
-        private const string f = "add-ins";
+        private const string ADDIN_FOUND_CONTEXT = "add-ins";
 
-        private const string G = "absent from the add-ins";
+        private const string ADDIN_ABSENT_CONTEXT = "absent from the add-ins";
 
         private const string ADDIN_CONTEXT_PREFIX = "not found (";
 
-        private const string ADDIN_CONTEXT_FRAGMENT = G;
+        private const string ADDIN_CONTEXT_FRAGMENT = ADDIN_ABSENT_CONTEXT;
 
         /// <summary>
         /// Whether the XLAM of the worksheet functions can be replaced: null when its file is absent or can be opened for

@@ -47,7 +47,7 @@ namespace Draritix.Producer.Control
                 
                 DraritixTrace.WriteLine(owner, executionOptions, $"Found add-in '{name}'.", "itgenuct313");
                 
-                return (addIn, f);
+                return (addIn, ADDIN_FOUND_CONTEXT);
             }
             catch (COMException ex)
             {
@@ -62,7 +62,7 @@ namespace Draritix.Producer.Control
                 {
                     DraritixTrace.WriteLine(owner, executionOptions, $"Ignoring error when getting XLAM '{name}' which is not present.", "itgenuct072");
 
-                    return (null, G);
+                    return (null, ADDIN_ABSENT_CONTEXT);
                 }
                 else
                 {
