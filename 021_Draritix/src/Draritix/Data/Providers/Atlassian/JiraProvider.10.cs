@@ -336,11 +336,11 @@ namespace Draritix.Data.Providers.Atlassian
             // and the second test inside the lock stops two threads that both saw null from
             // building the list twice. The list is built at most once per provider instance, so
             // later calls return the same object regardless of the owner or options they pass.
-            if (RX == null)
+            if (views == null)
             {
-                lock (JX)
+                lock (viewsLock)
                 {
-                    if (RX == null)
+                    if (views == null)
                     {
                         var catalog = MainCatalog;
 
@@ -352,15 +352,15 @@ namespace Draritix.Data.Providers.Atlassian
                         // only in the main catalog.
                         defs.Add(owner, executionOptions, null, catalog, DRABEDEX.MON.J(126489), DRABEDEX.MON.J(4445786), false, DRABEDEX.MON.J(4445799), DRABEDEX.MON.J(4446115));
 
-                        // RX is assigned only after the extra view has been added, so a thread
+                        // views is assigned only after the extra view has been added, so a thread
                         // that sees it non-null outside the lock never gets a list that is missing
                         // that view. Moving this assignment above the Add would break that.
-                        RX = defs;
+                        views = defs;
                     }
                 }
             }
 
-            return RX;
+            return views;
         }
     }
 }

@@ -17,9 +17,9 @@ namespace Draritix.Data.Providers.Atlassian
         /// <summary>
         /// The views, built on the first request (GetViews), and the lock of that build.
         /// </summary>
-        private PredefinedQueryDefinitions RX;
+        private PredefinedQueryDefinitions views;
 
-        private readonly object JX = new object();
+        private readonly object viewsLock = new object();
 
         /// <summary>
         /// The start of a parent path that names no array to step into: the pseudo paths (::ancestor, ::self).

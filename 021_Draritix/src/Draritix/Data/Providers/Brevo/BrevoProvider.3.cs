@@ -77,7 +77,7 @@ public partial class BrevoProvider
       sourceSingularLabel = labelSingular;
     }
 
-    internal String Name2 => name;
+    internal String Name => name;
     internal String Key => key;
 
     internal String Label => label;
@@ -86,7 +86,7 @@ public partial class BrevoProvider
 
     internal String SingularLabel => sourceSingularLabel;
 
-    public override String ToString ( ) => $"{Name2} ({Label})";
+    public override String ToString ( ) => $"{Name} ({Label})";
   }
 
   /// <summary>

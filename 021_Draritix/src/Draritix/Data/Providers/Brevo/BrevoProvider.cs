@@ -18,23 +18,23 @@ public partial class BrevoProvider
     /// </summary>
     /// <param name="owner">The owner of the executor.</param>
     /// <param name="executionOptions">Options for execution of SQL and other commands.</param>
-    /// <param name="p">Current execution step.</param>
-    /// <param name="q">Pool of Sparse Arrays.</param>
-    /// <param name="r">Query per execution data.</param>
+    /// <param name="sqlExecutionStep">Current execution step.</param>
+    /// <param name="sparseArrayPool">Pool of Sparse Arrays.</param>
+    /// <param name="queryStatePerExecution">Query per execution data.</param>
     /// <param name="arguments">Arguments.</param>
     /// <param name="callingProvider">Provider calling this method.</param>
-    /// <param name="s">Execution context.</param>
+    /// <param name="executionContext">Execution context.</param>
     /// <exception cref="DraritixSqlException"></exception>
     /// <exception cref="DraritixSystemException"></exception>
     private static void TrackEvent(
         GlobalState owner,
         ExecutionOptions executionOptions,
-        SqlExecutionStep p,
-        SparseArrayPool q,
-        IQueryStatePerExecution r,
+        SqlExecutionStep sqlExecutionStep,
+        SparseArrayPool sparseArrayPool,
+        IQueryStatePerExecution queryStatePerExecution,
         Dictionary<string, object>? arguments,
         IDataProvider callingProvider,
-        object s)
+        object executionContext)
     {
         // Handlers are static and receive the provider as an argument. The cast gives access to
         // the automation key and the public-data-source flag. Any other provider is raised as a
@@ -181,7 +181,7 @@ public partial class BrevoProvider
         _ = HttpWorker.Post(
             owner,
             executionOptions,
-            p,
+            sqlExecutionStep,
             brevoProvider,
             "WRITE",
             "https://in-automate.brevo.com/api/v2/trackEvent",
@@ -209,23 +209,23 @@ public partial class BrevoProvider
     /// </summary>
     /// <param name="owner">The owner of the executor.</param>
     /// <param name="executionOptions">Options for execution of SQL and other commands.</param>
-    /// <param name="p">Current execution step.</param>
-    /// <param name="q">Pool of Sparse Arrays.</param>
-    /// <param name="r">Query per execution data.</param>
+    /// <param name="sqlExecutionStep">Current execution step.</param>
+    /// <param name="sparseArrayPool">Pool of Sparse Arrays.</param>
+    /// <param name="queryStatePerExecution">Query per execution data.</param>
     /// <param name="arguments">Arguments.</param>
     /// <param name="callingProvider">Provider calling this method.</param>
-    /// <param name="s">Execution context.</param>
+    /// <param name="executionContext">Execution context.</param>
     /// <exception cref="DraritixSqlException"></exception>
     /// <exception cref="DraritixSystemException"></exception>
     private static void TrackLink(
         GlobalState owner,
         ExecutionOptions executionOptions,
-        SqlExecutionStep p,
-        SparseArrayPool q,
-        IQueryStatePerExecution r,
+        SqlExecutionStep sqlExecutionStep,
+        SparseArrayPool sparseArrayPool,
+        IQueryStatePerExecution queryStatePerExecution,
         Dictionary<string, object>? arguments,
         IDataProvider callingProvider,
-        object s)
+        object executionContext)
     {
         // Same validation order and request flow as TrackEvent, without event data. Email and link
         // are required, and properties are optional.
@@ -318,7 +318,7 @@ public partial class BrevoProvider
         _ = HttpWorker.Post(
             owner,
             executionOptions,
-            p,
+            sqlExecutionStep,
             brevoProvider,
             "WRITE",
             "https://in-automate.brevo.com/api/v2/trackLink",
@@ -346,23 +346,23 @@ public partial class BrevoProvider
     /// </summary>
     /// <param name="owner">The owner of the executor.</param>
     /// <param name="executionOptions">Options for execution of SQL and other commands.</param>
-    /// <param name="p">Current execution step.</param>
-    /// <param name="q">Pool of Sparse Arrays.</param>
-    /// <param name="r">Query per execution data.</param>
+    /// <param name="sqlExecutionStep">Current execution step.</param>
+    /// <param name="sparseArrayPool">Pool of Sparse Arrays.</param>
+    /// <param name="queryStatePerExecution">Query per execution data.</param>
     /// <param name="arguments">Arguments.</param>
     /// <param name="callingProvider">Provider calling this method.</param>
-    /// <param name="s">Execution context.</param>
+    /// <param name="executionContext">Execution context.</param>
     /// <exception cref="DraritixSqlException"></exception>
     /// <exception cref="DraritixSystemException"></exception>
     private static void TrackPage(
         GlobalState owner,
         ExecutionOptions executionOptions,
-        SqlExecutionStep p,
-        SparseArrayPool q,
-        IQueryStatePerExecution r,
+        SqlExecutionStep sqlExecutionStep,
+        SparseArrayPool sparseArrayPool,
+        IQueryStatePerExecution queryStatePerExecution,
         Dictionary<string, object>? arguments,
         IDataProvider callingProvider,
-        object s)
+        object executionContext)
     {
         // Same validation order and request flow as TrackLink, with the page in place of the link.
         // Email and page are required.
@@ -453,7 +453,7 @@ public partial class BrevoProvider
         _ = HttpWorker.Post(
             owner,
             executionOptions,
-            p,
+            sqlExecutionStep,
             brevoProvider,
             "WRITE",
             "https://in-automate.brevo.com/api/v2/trackPage",
@@ -481,23 +481,23 @@ public partial class BrevoProvider
     /// </summary>
     /// <param name="owner">The owner of the executor.</param>
     /// <param name="executionOptions">Options for execution of SQL and other commands.</param>
-    /// <param name="p">Current execution step.</param>
-    /// <param name="q">Pool of Sparse Arrays.</param>
-    /// <param name="r">Query per execution data.</param>
+    /// <param name="sqlExecutionStep">Current execution step.</param>
+    /// <param name="sparseArrayPool">Pool of Sparse Arrays.</param>
+    /// <param name="queryStatePerExecution">Query per execution data.</param>
     /// <param name="arguments">Arguments.</param>
     /// <param name="callingProvider">Provider calling this method.</param>
-    /// <param name="s">Execution context.</param>
+    /// <param name="executionContext">Execution context.</param>
     /// <exception cref="DraritixSqlException"></exception>
     /// <exception cref="DraritixSystemException"></exception>
     private static void InsertNote(
         GlobalState owner,
         ExecutionOptions executionOptions,
-        SqlExecutionStep p,
-        SparseArrayPool q,
-        IQueryStatePerExecution r,
+        SqlExecutionStep sqlExecutionStep,
+        SparseArrayPool sparseArrayPool,
+        IQueryStatePerExecution queryStatePerExecution,
         Dictionary<string, object>? arguments,
         IDataProvider callingProvider,
-        object s)
+        object executionContext)
     {
         // Adds one note to any mix of contacts, deals and companies. The text and at least one
         // target list are required.
@@ -643,7 +643,7 @@ public partial class BrevoProvider
         _ = HttpWorker.Post(
             owner,
             executionOptions,
-            p,
+            sqlExecutionStep,
             brevoProvider,
             "WRITE",
             url,

@@ -725,13 +725,13 @@ public partial class CalendlyProvider : JsonProviderFromHttpWithOAuthBase
   {
     get
     {
-      return StaticThroughputHolder2.Table;
+      return StaticThroughputHolder.Table;
     }
   }
 
   public override StaticThroughputTable? StaticThroughput => StaticThroughputOfCalendlyProvider;
 
-  private static class StaticThroughputHolder2
+  private static class StaticThroughputHolder
   {
     /// <summary>
     /// Each line of the text is one tab-separated row: an object name, a figure and empty columns.

@@ -24,19 +24,19 @@ public partial class CrispProvider : JsonProviderFromHttpBase
                                                                  ExecutionOptions executionOptions)
   {
     // This unlocked check lets every call after the first skip the lock.
-    if (aiat == null)
+    if (codeValueTables == null)
     {
-      lock (aiau)
+      lock (codeValueTablesLock)
       {
         // Checked again under the lock so that a thread which waited here does not build a second
-        // instance after another thread has already assigned aiat.
-        if (aiat == null)
+        // instance after another thread has already assigned codeValueTables.
+        if (codeValueTables == null)
         {
-          aiat = new PredefinedDomains(owner, executionOptions, MainCatalog);
+          codeValueTables = new PredefinedDomains(owner, executionOptions, MainCatalog);
         }
       }
     }
 
-    return aiat;
+    return codeValueTables;
   }
 }

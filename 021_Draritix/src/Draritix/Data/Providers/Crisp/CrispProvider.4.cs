@@ -207,18 +207,18 @@ public partial class CrispProvider : JsonProviderFromHttpBase
     }
 
     /// <summary>
-    /// Builds the filter mapping once and caches it in aiav. Callers read aiav outside the lock,
-    /// and the second null check under aiaw stops two racing callers from both building it. Only
+    /// Builds the filter mapping once and caches it in filterMapping. Callers read filterMapping outside the lock,
+    /// and the second null check under filterMappingLock stops two racing callers from both building it. Only
     /// the first caller's owner, executionOptions and sqlExecutionStep are used to build it. Every
     /// later call returns the cached mapping whatever arguments it passes.
     /// </summary>
     public override SimpleFilterToTableFunctionParameterMapping GetFilterToTableFunctionParameterMapping(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     {
-        if (aiav == null)
+        if (filterMapping == null)
         {
-            lock (aiaw)
+            lock (filterMappingLock)
             {
-                if (aiav == null)
+                if (filterMapping == null)
                 {
                     // Starts from the base mapping, so routes it already knows keep their entries
                     // and the routes below are added on top.
@@ -412,15 +412,15 @@ public partial class CrispProvider : JsonProviderFromHttpBase
                               , "An upper bound on the update date of the people profile is handed to the platform as the end of the date range of the people profile list, which narrows on the creation date; a profile is never created after it was updated, so no profile the predicate keeps is lost. A lower bound is not handed over, since a profile created long ago may have been updated today.")
                         });
 
-                    // Publish the mapping only after every route has been added. Assigning aiav
+                    // Publish the mapping only after every route has been added. Assigning filterMapping
                     // earlier would let a concurrent caller pass the outer null check and use a
                     // mapping that lacks some routes.
-                    aiav = result;
+                    filterMapping = result;
                 }
             }
         }
 
-        return aiav;
+        return filterMapping;
     }
 
     /// <summary>

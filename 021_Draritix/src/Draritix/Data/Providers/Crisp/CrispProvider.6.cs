@@ -82,47 +82,47 @@ namespace Draritix.Data.Providers.Crisp
     /// <summary>
     /// Gets the website identifier in use.
     /// </summary>
-    /// <param name="ba">Global state.</param>
-    /// <param name="bb">Execution options.</param>
+    /// <param name="owner">Global state.</param>
+    /// <param name="executionOptions">Execution options.</param>
     /// <param name="_sqlExecutionStep">Instructions.</param>
     /// <returns>The website identifier.</returns>
-    private string GetWebsiteIdForStep(GlobalState ba, ExecutionOptions bb, SqlExecutionStep _sqlExecutionStep)
+    private string GetWebsiteIdForStep(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
       {
       // The step is not passed on, so the result depends only on the global state and the options,
       // and every step that shares them gets the same website identifier.
-      return this.GetWebsiteId(ba, bb);
+      return this.GetWebsiteId(owner, executionOptions);
       }
 
     /// <summary>
     /// Sets the website identifier to use.
     /// </summary>
-    /// <param name="ba">Global state.</param>
-    /// <param name="bb">Execution options.</param>
+    /// <param name="owner">Global state.</param>
+    /// <param name="executionOptions">Execution options.</param>
     /// <param name="_sqlExecutionStep">Instructions.</param>
     /// <param name="value">Website identifier.</param>
-    private void SetWebsiteIdForStep(GlobalState ba, ExecutionOptions bb, SqlExecutionStep _sqlExecutionStep, string value)
+    private void SetWebsiteIdForStep(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, string value)
       {
       // The step is not passed on, so the value set here is not tied to this step; later reads
       // through GetWebsiteIdForStep with the same state and options return it for any step.
-      this.SetWebsiteId(ba, bb, value);
+      this.SetWebsiteId(owner, executionOptions, value);
       }
 
     /// <summary>
     /// All arguments are ignored: the flag lives on this provider instance, so every step run
     /// through one instance reads and overwrites a single shared value.
     /// </summary>
-    private bool GetPendingState(GlobalState ba, ExecutionOptions bb, SqlExecutionStep _sqlExecutionStep)
+    private bool GetPendingState(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
       {
-      return this.ps_;
+      return this.pendingState;
       }
 
     /// <summary>
     /// Whatever is passed as firstPage is what GetPendingState returns next; it stays on the
     /// instance until the next call to this method.
     /// </summary>
-    private void SetPendingState(GlobalState ba, ExecutionOptions bb, SqlExecutionStep _sqlExecutionStep, bool firstPage)
+    private void SetPendingState(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, bool firstPage)
       {
-      this.ps_ = firstPage;
+      this.pendingState = firstPage;
       }
     }
   }

@@ -70,13 +70,13 @@ namespace Draritix.Data.Providers.Crisp
         private const string CompanyDescriptionColumnName = "company_description";
         private const string CompanyTimezoneColumnName = "company_timezone";
 
-        // The lazily built code value tables and filter mapping, with their locks (the files name them aiat, aiau, aiav
-        // and aiaw), and the pending state of the paging (ps_).
-        private PredefinedDomains aiat;
-        private readonly object aiau = new object();
-        private SimpleFilterToTableFunctionParameterMapping aiav;
-        private readonly object aiaw = new object();
-        private bool ps_;
+        // The lazily built code value tables and filter mapping, with their locks, and the pending
+        // state of the paging.
+        private PredefinedDomains codeValueTables;
+        private readonly object codeValueTablesLock = new object();
+        private SimpleFilterToTableFunctionParameterMapping filterMapping;
+        private readonly object filterMappingLock = new object();
+        private bool pendingState;
 
         /// <summary>
         /// The website of the connection, in the routes' placeholder.

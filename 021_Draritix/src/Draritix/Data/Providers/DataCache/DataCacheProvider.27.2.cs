@@ -27,12 +27,12 @@ public partial class DataCacheProvider :
     /// This throws instead of returning null, so callers may use the result without their own null
     /// check.
     /// </summary>
-    private AnsiSqlProviderBase LookupBackingDatabaseProvider(GlobalState bs, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    private AnsiSqlProviderBase LookupBackingDatabaseProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     {
         if (BackingDatabaseProvider == null)
         {
             throw new DraritixSystemException(
-                bs, executionOptions, "itgendch647",
+                owner, executionOptions, "itgendch647",
                 $"The backing database provider has not been set."
             );
         }
@@ -41,7 +41,7 @@ public partial class DataCacheProvider :
     }
 
     private void IncrementProviderBackingDatabaseMetadataStatistic(
-               GlobalState                  bs
+               GlobalState                  owner
            ,   ExecutionOptions             executionOptions
            ,   SqlExecutionStep             sqlExecutionStep
            ,   DcTablePartitionVersion      tpv
@@ -55,7 +55,7 @@ public partial class DataCacheProvider :
                 && tpv.State != 'R')
             {
                 IncreaseStatistic(
-                        bs
+                        owner
                     ,   executionOptions
                     ,   sqlExecutionStep
                     ,   "count-metadata-table-partition-versions-ready"
@@ -67,7 +67,7 @@ public partial class DataCacheProvider :
                 && tpv.State != 'R')
             {
                 IncreaseStatistic(
-                        bs
+                        owner
                     ,   executionOptions
                     ,   sqlExecutionStep
                     ,   "count-metadata-table-partition-versions-ready-already-active"
@@ -79,7 +79,7 @@ public partial class DataCacheProvider :
                 && tpv.State == 'R')
             {
                 IncreaseStatistic(
-                        bs
+                        owner
                     ,   executionOptions
                     ,   sqlExecutionStep
                     ,   "count-metadata-table-partition-versions-ready-already-ready"
@@ -91,7 +91,7 @@ public partial class DataCacheProvider :
                 && tpv.State == 'R')
             {
                 IncreaseStatistic(
-                        bs
+                        owner
                     ,   executionOptions
                     ,   sqlExecutionStep
                     ,   "count-metadata-table-partition-versions-ready-wrong-done"
@@ -103,7 +103,7 @@ public partial class DataCacheProvider :
     }
 
     private void PersistTablePartitionVersionLast(
-                GlobalState               bs
+                GlobalState               owner
             ,   ExecutionOptions          executionOptions
             ,   SqlExecutionStep          sqlExecutionStep
             ,   DcTablePartitionVersion         tpv
@@ -114,37 +114,37 @@ public partial class DataCacheProvider :
         if (tpv == null)
         {
             throw new DraritixSystemException(
-                bs, executionOptions, "itgendch666",
+                owner, executionOptions, "itgendch666",
                 $"Missing table partition version."
             );
         }
 
         var entityFieldCollection
             = CreateEntityFieldCollection(
-               bs,
+               owner,
                executionOptions,
                sqlExecutionStep,
                GetTablePartitionsTableName()
                );
 
-        var bbdp = LookupBackingDatabaseProvider(bs, executionOptions, sqlExecutionStep);
+        var bbdp = LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep);
 
-        entityFieldCollection.Add(bs, executionOptions, PrimaryColumn(bs, executionOptions));
+        entityFieldCollection.Add(owner, executionOptions, PrimaryColumn(owner, executionOptions));
 
-        var tbe_id = entityFieldCollection.Add(bs, executionOptions, new DatabaseColumn(
-              bs, executionOptions
+        var tbe_id = entityFieldCollection.Add(owner, executionOptions, new DatabaseColumn(
+              owner, executionOptions
             , "tbe_id"
             , "decimal"
             ));
 
-        var ptn_id = entityFieldCollection.Add(bs, executionOptions, new DatabaseColumn(
-              bs, executionOptions
+        var ptn_id = entityFieldCollection.Add(owner, executionOptions, new DatabaseColumn(
+              owner, executionOptions
             , "ptn_id"
             , "decimal"
             ));
 
-        var version_last = entityFieldCollection.Add(bs, executionOptions, new DatabaseColumn(
-              bs, executionOptions
+        var version_last = entityFieldCollection.Add(owner, executionOptions, new DatabaseColumn(
+              owner, executionOptions
             , "version_last"
             , "decimal"
             ));
@@ -152,20 +152,20 @@ public partial class DataCacheProvider :
         var queryObject = new QueryObject();
         // Together with the ptn_id filter, this must narrow the update to the single partition row
         // checked below.
-        queryObject.AddFilter(bs, executionOptions
+        queryObject.AddFilter(owner, executionOptions
             , tbe_id, CompareOperator.Equals
             , tpv.TbeId
             );
-        queryObject.AddFilter(bs, executionOptions
+        queryObject.AddFilter(owner, executionOptions
             , ptn_id, CompareOperator.Equals
             , tpv.PtnId
             );
 
         var parameterList = new ParameterList();
-        parameterList.Add(bs, executionOptions, version_last.Name, "int32", tpv.Version);
+        parameterList.Add(owner, executionOptions, version_last.Name, "int32", tpv.Version);
 
         EnsureColumnsAndAddStringParameter(
-               bs
+               owner
            ,   executionOptions
            ,   sqlExecutionStep
            ,   bbdp
@@ -175,7 +175,7 @@ public partial class DataCacheProvider :
            );
 
         EnsureColumnsAndAddBoolParameter(
-               bs
+               owner
            ,   executionOptions
            ,   sqlExecutionStep
            ,   bbdp
@@ -203,7 +203,7 @@ public partial class DataCacheProvider :
         // This is built before VersionLastIssued is assigned, so the log records the previous
         // value beside the new one.
         var dcEventLog = new DcEventLog(
-               bs
+               owner
            ,   executionOptions
            ,   truthLabel
            ,   truthMessage
@@ -229,7 +229,7 @@ public partial class DataCacheProvider :
            );
 
         RegisterEventLog(
-               bs
+               owner
            ,   executionOptions
            ,   sqlExecutionStep
            ,   dcEventLog
@@ -237,7 +237,7 @@ public partial class DataCacheProvider :
 
         // Increment version last
         Trace.WriteLine(
-               bs
+               owner
            ,   executionOptions
            ,  $"Change version last of '{tp.Label}' from {tp.VersionLastIssued:N0} to {tpv.Version:N0}."
            ,   "itgendci091"
@@ -249,7 +249,7 @@ public partial class DataCacheProvider :
         if (tpv.Version <= tp.VersionLastIssued)
         {
             throw new DraritixSystemException(
-                bs, executionOptions, "itgendch685",
+                owner, executionOptions, "itgendch685",
                 $"The last version of table partition '{tp.Label}' can be incremented only.",
                 $"Please change the value from {tp.VersionLastIssued:N0} to a higher value instead to {tpv.Version:N0}."
             );
@@ -261,7 +261,7 @@ public partial class DataCacheProvider :
 
         var resultSet = (ResultSet) null!;
         var (resultStatus, recordsAffected) = bbdp.Update(
-                         bs
+                         owner
                      ,   executionOptions
                      ,   sqlExecutionStep
                      ,   entityFieldCollection
@@ -273,7 +273,7 @@ public partial class DataCacheProvider :
         if (!resultStatus.IsSuccessState())
         {
             throw new DraritixSystemException(
-                bs, executionOptions, "itgendch667",
+                owner, executionOptions, "itgendch667",
                 $"Invalid result status '{resultStatus}'."
             );
         }
@@ -283,7 +283,7 @@ public partial class DataCacheProvider :
         if (recordsAffected != 1)
         {
             throw new DraritixSystemException(
-                bs, executionOptions, "itgendch686",
+                owner, executionOptions, "itgendch686",
                 $"The version last of exactly one table partition should have been updated instead of {recordsAffected:N0} table partitions."
             );
         }
@@ -291,7 +291,7 @@ public partial class DataCacheProvider :
         // This is counted only after exactly one row was updated, so a failed or ambiguous update
         // never increments it.
         IncreaseStatistic(
-               bs
+               owner
            ,   executionOptions
            ,   sqlExecutionStep
            ,   "count-metadata-table-partitions-update-last-version"

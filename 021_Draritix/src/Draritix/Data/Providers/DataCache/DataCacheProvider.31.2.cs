@@ -26,7 +26,7 @@ public partial class DataCacheProvider
   /// <param name="refreshOrigin">Who triggered the data refresh.</param>
   /// <returns>Actual data; may differ from originally retrieved data due to different field sets.</returns>
   private PartitionData[] MaintainTablePartitionVersionFacts(
-    GlobalState bs,
+    GlobalState owner,
     ExecutionOptions executionOptions,
     SqlExecutionStep sqlExecutionStep,
     IDataProvider providerSource,
@@ -60,7 +60,7 @@ public partial class DataCacheProvider
       if (maxParallelRequests <= 0)
       {
         throw new DraritixSystemException(
-          bs,
+          owner,
           executionOptions,
           "itgendch269",
           "Maximum number of parallel requests must be positive.",
@@ -74,9 +74,9 @@ public partial class DataCacheProvider
         if (DefaultSkipClientSideChacheable)
         {
           DraritixTrace.WriteLine(
-            bs,
+            owner,
             executionOptions,
-            $"Can not use {ProviderName} for '{odNew.GetFullQualifiedName(bs, executionOptions, sqlExecutionStep)}'; not client-side cacheable.",
+            $"Can not use {ProviderName} for '{odNew.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)}'; not client-side cacheable.",
             "itgendci093"
           );
 
@@ -89,30 +89,30 @@ public partial class DataCacheProvider
         if (force)
         {
           DraritixTrace.WriteLine(
-            bs,
+            owner,
             executionOptions,
             "Open backing database since use of cache is enforced.",
             "itgendci094"
           );
 
-          EnsureBackingDatabaseOpened(bs, executionOptions, sqlExecutionStep, true, true);
+          EnsureBackingDatabaseOpened(owner, executionOptions, sqlExecutionStep, true, true);
         }
         else
         if (!string.IsNullOrEmpty(BackingConnectionString))
         {
           DraritixTrace.WriteLine(
-            bs,
+            owner,
             executionOptions,
             "Open backing database since cache connection string is set.",
             "itgendci095"
           );
 
-          EnsureBackingDatabaseOpened(bs, executionOptions, sqlExecutionStep, true, true);
+          EnsureBackingDatabaseOpened(owner, executionOptions, sqlExecutionStep, true, true);
         }
         else
         {
           DraritixTrace.WriteLine(
-            bs,
+            owner,
             executionOptions,
             "There is no backing database configured and use is not enforced. Skip use of cache.",
             "itgendci095"
@@ -127,10 +127,10 @@ public partial class DataCacheProvider
       {
         DraritixTrace.WriteLine
         (
-          bs,
+          owner,
           executionOptions,
           "Data Cache can not be used since the table '"
-            + odNew.GetFullQualifiedName(bs, executionOptions, sqlExecutionStep) + "' has parameter(s) with non-default values.",
+            + odNew.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep) + "' has parameter(s) with non-default values.",
           "itgendci096"
         );
 
@@ -141,16 +141,16 @@ public partial class DataCacheProvider
 
       DraritixTrace.WriteLine
       (
-        bs,
+        owner,
         executionOptions,
         "Use Data Cache to maintain table version facts for '"
-          + odNew.GetFullQualifiedName(bs, executionOptions, sqlExecutionStep) + "'.",
+          + odNew.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep) + "'.",
         "itgendci097"
       );
 
       if (providerSource == null)
       {
-        throw new DraritixSystemException(bs, executionOptions, "itgendci226", "Missing data source provider.");
+        throw new DraritixSystemException(owner, executionOptions, "itgendci226", "Missing data source provider.");
       }
 
       {
@@ -158,11 +158,11 @@ public partial class DataCacheProvider
 
         DcTablePartitionVersion[] tablePartitionVersions =
           GetTablePartitionVersions(
-            bs,
+            owner,
             executionOptions,
             sqlExecutionStep,
             dataContainerId,
-            fullQualifiedName: odNew.GetFullQualifiedName(bs, executionOptions, sqlExecutionStep),
+            fullQualifiedName: odNew.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep),
             'O'
           );
 
@@ -173,9 +173,9 @@ public partial class DataCacheProvider
           // Does not exist yet.
 
           DraritixTrace.WriteLine(
-            bs,
+            owner,
             executionOptions,
-            $"There are no purgeable table partition versions of all partitions on data container ID '{dataContainerId}' table '{odNew.GetFullQualifiedName(bs, executionOptions, sqlExecutionStep)}'.",
+            $"There are no purgeable table partition versions of all partitions on data container ID '{dataContainerId}' table '{odNew.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)}'.",
             "itgendci101"
           );
         }
@@ -189,7 +189,7 @@ public partial class DataCacheProvider
 
           // Failed versions are purged with a runtime limit of 5 × 60 = 300 seconds.
           long droppedFailedRetrieval = PurgeTablePartitions(
-            bs,
+            owner,
             executionOptions,
             sqlExecutionStep,
             partition,
@@ -199,9 +199,9 @@ public partial class DataCacheProvider
           );
 
           DraritixTrace.WriteLine(
-            bs,
+            owner,
             executionOptions,
-            $"Purged {droppedFailedRetrieval:N0} failed table partition versions of all partitions on data container ID '{dataContainerId}' table '{odNew.GetFullQualifiedName(bs, executionOptions, sqlExecutionStep)}' (maximum runtime {timeoutMaterializationOldSeconds:N0} seconds).",
+            $"Purged {droppedFailedRetrieval:N0} failed table partition versions of all partitions on data container ID '{dataContainerId}' table '{odNew.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)}' (maximum runtime {timeoutMaterializationOldSeconds:N0} seconds).",
             "itgendci098"
           );
 
@@ -210,7 +210,7 @@ public partial class DataCacheProvider
 
           // This purge has no runtime limit.
           long droppedRetrieval = DropTablePartitionVersions(
-            bs,
+            owner,
             executionOptions,
             sqlExecutionStep,
             partitionVersionToKeep,
@@ -220,9 +220,9 @@ public partial class DataCacheProvider
           );
           
           DraritixTrace.WriteLine(
-            bs,
+            owner,
             executionOptions,
-            $"Purged {droppedRetrieval:N0} table partition versions of all partitions on data container ID '{dataContainerId}' table '{odNew.GetFullQualifiedName(bs, executionOptions, sqlExecutionStep)}', irrespective of runtime.",
+            $"Purged {droppedRetrieval:N0} table partition versions of all partitions on data container ID '{dataContainerId}' table '{odNew.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)}', irrespective of runtime.",
             "itgendci099"
           );
 
@@ -234,7 +234,7 @@ public partial class DataCacheProvider
             const int timeoutMaterializationOldSeconds2 = 5 * 60;
 
             long droppedOld = DropTablePartitionVersions(
-              bs,
+              owner,
               executionOptions,
               sqlExecutionStep,
               tablePartitionVersions,
@@ -244,9 +244,9 @@ public partial class DataCacheProvider
             );
 
             DraritixTrace.WriteLine(
-              bs,
+              owner,
               executionOptions,
-              $"Purged {droppedOld:N0} table partition versions of all partitions on data container ID '{dataContainerId}' table '{odNew.GetFullQualifiedName(bs, executionOptions, sqlExecutionStep)}', limited to a database runtime of {timeoutMaterializationOldSeconds:N0} seconds.",
+              $"Purged {droppedOld:N0} table partition versions of all partitions on data container ID '{dataContainerId}' table '{odNew.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep)}', limited to a database runtime of {timeoutMaterializationOldSeconds:N0} seconds.",
               "itgendci100"
             );
 
@@ -259,7 +259,7 @@ public partial class DataCacheProvider
       // Clone so that replacing SelectFields does not change the caller's query. One clone is
       // shared by all partition workers.
       query =
-        query.Clone(bs, executionOptions);
+        query.Clone(owner, executionOptions);
 
       query.SelectFields =
         new DatabaseColumnList(columns);
@@ -267,12 +267,12 @@ public partial class DataCacheProvider
       // Exceptions from individual partitions are collected and raised together, so one failing
       // partition does not stop the others from starting.
       ParallelUtility.ForEachWithAggregatedExceptions<PartitionData>(
-        bs,
+        owner,
         executionOptions,
         yieldedPartitions,
         new ParallelOptions { MaxDegreeOfParallelism = maxParallelRequests },
         (partitionData, state, index) =>
-          MaintainTablePartitionVersionFactsOnePartition(bs, executionOptions, sqlExecutionStep, odNew, columns, partitionData, query, maxAgeMs, refreshOrigin),
+          MaintainTablePartitionVersionFactsOnePartition(owner, executionOptions, sqlExecutionStep, odNew, columns, partitionData, query, maxAgeMs, refreshOrigin),
         YieldedResultSet.Shuffle,
         true,
         true
@@ -285,14 +285,14 @@ public partial class DataCacheProvider
     {
       // Context is attached to the exception, and "throw;" then rethrows it with the original
       // stack trace.
-      e.Data.AddOrKeepUntyped(bs, executionOptions, "draritix-data-cache-maintain-tpnf-data-source-name", providerSource?.Name);
-      e.Data.AddOrKeepUntyped(bs, executionOptions, "draritix-data-cache-maintain-tpnf-full-qualified-name", odNew?.GetFullQualifiedName(bs, executionOptions, sqlExecutionStep));
-      e.Data.AddOrKeepUntyped(bs, executionOptions, "draritix-data-cache-maintain-tpnf-query-object", query?.ToString());
-      e.Data.AddOrKeepUntyped(bs, executionOptions, "draritix-data-cache-maintain-tpnf-parameters", parameters?.ToString());
-      e.Data.AddOrKeepUntyped(bs, executionOptions, "draritix-data-cache-maintain-tpnf-max-age-ms", maxAgeMs);
-      e.Data.AddOrKeepUntyped(bs, executionOptions, "draritix-data-cache-maintain-tpnf-force-use", force);
-      e.Data.AddOrKeepUntyped(bs, executionOptions, "draritix-data-cache-maintain-tpnf-max-parallel-requests", maxParallelRequests);
-      e.Data.AddOrKeepUntyped(bs, executionOptions, "draritix-data-cache-maintain-tpnf-refresh-origin", refreshOrigin);
+      e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-data-cache-maintain-tpnf-data-source-name", providerSource?.Name);
+      e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-data-cache-maintain-tpnf-full-qualified-name", odNew?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
+      e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-data-cache-maintain-tpnf-query-object", query?.ToString());
+      e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-data-cache-maintain-tpnf-parameters", parameters?.ToString());
+      e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-data-cache-maintain-tpnf-max-age-ms", maxAgeMs);
+      e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-data-cache-maintain-tpnf-force-use", force);
+      e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-data-cache-maintain-tpnf-max-parallel-requests", maxParallelRequests);
+      e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-data-cache-maintain-tpnf-refresh-origin", refreshOrigin);
 
       throw;
     }
@@ -312,7 +312,7 @@ public partial class DataCacheProvider
   /// <param name="maxAgeMs">Maximum age of table partition in milliseconds.</param>
   /// <param name="refreshOrigin">Who triggered the data refresh.</param>
   private void MaintainTablePartitionVersionFactsOnePartition(
-    GlobalState bs,
+    GlobalState owner,
     ExecutionOptions executionOptions,
     SqlExecutionStep sqlExecutionStep,
     ObjectDefinition odNew,
@@ -328,10 +328,10 @@ public partial class DataCacheProvider
     // real container.
     if (dataContainerId == DraretroBasicUtility.DataContainerIdBeforeSet)
     {
-      throw new DraritixSystemException(bs, executionOptions, "itgendci244", $"The data container has an invalid value '" + dataContainerId + "'.");
+      throw new DraritixSystemException(owner, executionOptions, "itgendci244", $"The data container has an invalid value '" + dataContainerId + "'.");
     }
 
-    PartitionData result = MaintainTablePartitionVersionFactsOnePartitionAllVersions(bs, executionOptions, sqlExecutionStep, odNew, columns, true, dataContainerId, yieldedPartitionData.PartitionCode, yieldedPartitionData.OriginatingProvider, query, maxAgeMs, refreshOrigin);
+    PartitionData result = MaintainTablePartitionVersionFactsOnePartitionAllVersions(owner, executionOptions, sqlExecutionStep, odNew, columns, true, dataContainerId, yieldedPartitionData.PartitionCode, yieldedPartitionData.OriginatingProvider, query, maxAgeMs, refreshOrigin);
 
     // A null result leaves the yielded data as it was.
     if (result != null)
@@ -341,7 +341,7 @@ public partial class DataCacheProvider
 
     // Call garbage collector to keep the process memory footprint as low as possible.
 
-    CollectGarbage(bs, executionOptions, sqlExecutionStep);
+    CollectGarbage(owner, executionOptions, sqlExecutionStep);
   }
 
   private void PurgeOldTablePartitionVersions(
@@ -529,7 +529,7 @@ public partial class DataCacheProvider
   }
 
   private bool UseCacheAfterMetadataExamination(
-    GlobalState bs,
+    GlobalState owner,
     ExecutionOptions executionOptions,
     SqlExecutionStep sqlExecutionStep,
     QueryObject query,
@@ -542,7 +542,7 @@ public partial class DataCacheProvider
     // Only the field counts are compared. A differing count rules out the cache whether or not
     // there are filters.
     if ( query.SelectFields != null
-         && query.SelectFields.Count != odNew.GetFields(bs, executionOptions, sqlExecutionStep).Count)
+         && query.SelectFields.Count != odNew.GetFields(owner, executionOptions, sqlExecutionStep).Count)
     {
       return false;
     }
@@ -617,23 +617,23 @@ public partial class DataCacheProvider
 
 
   private string DetermineViewRealName( 
-    GlobalState bs,
+    GlobalState owner,
     ExecutionOptions executionOptions,
     SqlExecutionStep sqlExecutionStep,
     string viewName)
   {
     try
     {
-      AnsiSqlProviderBase provider = LookupBackingDatabaseProvider(bs, executionOptions, sqlExecutionStep);
+      AnsiSqlProviderBase provider = LookupBackingDatabaseProvider(owner, executionOptions, sqlExecutionStep);
 
       if (string.IsNullOrEmpty(viewName))
       {
-        throw new DraritixSystemException(bs, executionOptions, "itgendch404", "Logical view name missing.");
+        throw new DraritixSystemException(owner, executionOptions, "itgendch404", "Logical view name missing.");
       }
 
       string viewNameWithCasing = viewName;
 
-      int maximumNameLength = provider.GetSqlIdentifierMaximumLength ( bs, executionOptions ) ;
+      int maximumNameLength = provider.GetSqlIdentifierMaximumLength ( owner, executionOptions ) ;
 
       // When a maximum length has been set, the stronger restriction is taken.
 
@@ -646,7 +646,7 @@ public partial class DataCacheProvider
       // Casing is applied before the length check, so the length is measured on the cased name.
       if (!string.IsNullOrEmpty(ForcedCasingLogicalViewName))
       {
-        viewNameWithCasing = ((DatabaseIdentifierNameCasing)ForcedCasingLogicalViewName).GetIdentifierWithCasing(bs, executionOptions, viewNameWithCasing);
+        viewNameWithCasing = ((DatabaseIdentifierNameCasing)ForcedCasingLogicalViewName).GetIdentifierWithCasing(owner, executionOptions, viewNameWithCasing);
       }
 
       // Names within the limit are returned unchanged. Longer names are cut and end in a checksum
@@ -660,7 +660,7 @@ public partial class DataCacheProvider
         if (maximumNameLength < ("ali__r".Length + md5tailLength))
           md5tailLength = 3;
 
-        string tail = Encryption.DetermineChecksum(bs, executionOptions, viewNameWithCasing).Substring(0, md5tailLength).ToLower();
+        string tail = Encryption.DetermineChecksum(owner, executionOptions, viewNameWithCasing).Substring(0, md5tailLength).ToLower();
 
         viewNameWithCasing = viewNameWithCasing.CutOutWithEllipsis(maximumNameLength, tail);
       }
@@ -669,7 +669,7 @@ public partial class DataCacheProvider
     }
     catch ( Exception e )
     {
-      e.Data.AddOrKeepUntyped(bs, executionOptions, "draritix-data-cache-map-view-name", viewName);
+      e.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-data-cache-map-view-name", viewName);
 
       throw;
     }

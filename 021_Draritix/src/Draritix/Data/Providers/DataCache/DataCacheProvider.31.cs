@@ -19,28 +19,28 @@ public partial class DataCacheProvider: GenericServiceDataProvider
     /// Writes the partition's logical view name and fingerprint to the row that matches its id. The
     /// update must affect exactly one row, otherwise it throws.
     /// </summary>
-    private void UpdateTablePartitionView(GlobalState pr, ExecutionOptions pv, SqlExecutionStep sqlExecutionStep, string state, DcTablePartition tp)
+    private void UpdateTablePartitionView(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string state, DcTablePartition tp)
     {
         // Checked before the backing provider is resolved, so a null partition never reaches the
         // database.
         if (tp == null)
         {
-            throw new DraritixSystemException(pr, pv, "itgendch463", "Table partition missing.");
+            throw new DraritixSystemException(owner, executionOptions, "itgendch463", "Table partition missing.");
         }
 
-        var ps = RequireBackingProvider(pr, pv, sqlExecutionStep);
+        var ps = RequireBackingProvider(owner, executionOptions, sqlExecutionStep);
 
-        var pt = CreateEntityFieldCollection(pr, pv, sqlExecutionStep, GetTablePartitionsTableName());
+        var pt = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, GetTablePartitionsTableName());
 
-        var idColumn = pt.Add(pr, pv, CreateIdColumn(pr, pv));
-        var viewNameColumn = pt.Add(pr, pv, new DatabaseColumn(pr, pv, "lv_ptn_view_name", "string"));
-        var viewMd5Column = pt.Add(pr, pv, new DatabaseColumn(pr, pv, "lv_ptn_view_md5", "string"));
+        var idColumn = pt.Add(owner, executionOptions, CreateIdColumn(owner, executionOptions));
+        var viewNameColumn = pt.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "lv_ptn_view_name", "string"));
+        var viewMd5Column = pt.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "lv_ptn_view_md5", "string"));
 
         var pu = new QueryObject();
 
         pu.AddFilter(
-            pr,
-            pv,
+            owner,
+            executionOptions,
             idColumn,
             CompareOperator.Equals,
             tp.Id);
@@ -48,15 +48,15 @@ public partial class DataCacheProvider: GenericServiceDataProvider
         var pw = new ParameterList();
 
         pw.Add(
-            pr,
-            pv,
+            owner,
+            executionOptions,
             viewNameColumn.Name,
             "string",
             tp.LogicalPartitionViewName);
 
         pw.Add(
-            pr,
-            pv,
+            owner,
+            executionOptions,
             viewMd5Column.Name,
             "string",
             tp.LogicalPartitionViewMd5);
@@ -64,8 +64,8 @@ public partial class DataCacheProvider: GenericServiceDataProvider
         // The string column and the tracking columns are added to pt only here, after the view
         // columns, so their ordinals come after them.
         EnsureColumnsAndAddStringParameter(
-            pr,
-            pv,
+            owner,
+            executionOptions,
             sqlExecutionStep,
             ps,
             pt,
@@ -73,8 +73,8 @@ public partial class DataCacheProvider: GenericServiceDataProvider
             "itgendch740");
 
         EnsureColumnsAndAddBoolParameter(
-            pr,
-            pv,
+            owner,
+            executionOptions,
             sqlExecutionStep,
             ps,
             pt,
@@ -85,8 +85,8 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         var (px, py) = ps
             .Update(
-                pr,
-                pv,
+                owner,
+                executionOptions,
                 sqlExecutionStep,
                 pt,
                 pu,
@@ -96,8 +96,8 @@ public partial class DataCacheProvider: GenericServiceDataProvider
         if (!px.IsSuccessState())
         {
             throw new DraritixSystemException(
-                pr,
-                pv,
+                owner,
+                executionOptions,
                 "itgendch464",
                 $"Invalid result status '{px}'."
             );
@@ -108,8 +108,8 @@ public partial class DataCacheProvider: GenericServiceDataProvider
         if (py != 1)
         {
             throw new DraritixSystemException(
-                pr,
-                pv,
+                owner,
+                executionOptions,
                 "itgendch721",
                 $"Exactly one row should have updated been instead instead of {py:N0}."
             );
@@ -117,8 +117,8 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         // Counted only once the single-row update has been confirmed.
         IncreaseStatistic(
-            pr,
-            pv,
+            owner,
+            executionOptions,
             sqlExecutionStep,
             "count-metadata-table-partitions-update-state",
             1);
@@ -128,32 +128,32 @@ public partial class DataCacheProvider: GenericServiceDataProvider
     /// Marks one partition version inactive ('N') in the database and on the object, then records
     /// the change in the event log.
     /// </summary>
-    private void InactivateTablePartitionVersion(GlobalState pr, ExecutionOptions pv, SqlExecutionStep sqlExecutionStep, DcTablePartitionVersion tpv)
+    private void InactivateTablePartitionVersion(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DcTablePartitionVersion tpv)
     {
         if (tpv == null)
         {
-            throw new DraritixSystemException(pr, pv, "itgendch270", "Table partition version missing.");
+            throw new DraritixSystemException(owner, executionOptions, "itgendch270", "Table partition version missing.");
         }
 
-        var ps = RequireBackingProvider(pr, pv, sqlExecutionStep);
+        var ps = RequireBackingProvider(owner, executionOptions, sqlExecutionStep);
 
         // The version, its pr_ and its table are all validated before any update. The event log
         // further down reads identifiers from all three.
-        tpv.Validate(pr, pv);
+        tpv.Validate(owner, executionOptions);
 
         var qg = tpv
             .TablePartition;
 
-        qg.Validate(pr, pv);
+        qg.Validate(owner, executionOptions);
         
         var pt = qg
             .Table;
 
-        pt.Validate(pr, pv);
+        pt.Validate(owner, executionOptions);
 
         DraritixTrace.WriteLine(
-            pr,
-            pv,
+            owner,
+            executionOptions,
             $"Inactivate version {tpv.Version} in state '{tpv.State}'.",
             "itgendci092",
             LoggingLevel.Debug
@@ -161,16 +161,16 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         var pu = new QueryObject();
 
-        var pv_ = CreateEntityFieldCollection(pr, pv, sqlExecutionStep, GetTablePartitionVersionsTableName());
+        var pv_ = CreateEntityFieldCollection(owner, executionOptions, sqlExecutionStep, GetTablePartitionVersionsTableName());
 
-        var idColumn = pv_.Add(pr, pv, CreateIdColumn(pr, pv));
-        var activeFlagColumn = pv_.Add(pr, pv, new DatabaseColumn(pr, pv, "active_flag", "char"));
+        var idColumn = pv_.Add(owner, executionOptions, CreateIdColumn(owner, executionOptions));
+        var activeFlagColumn = pv_.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "active_flag", "char"));
 
         var jf = new ParameterList(1);
 
         jf.Add(
-            pr,
-            pv,
+            owner,
+            executionOptions,
             activeFlagColumn.Name,
             "char",
             'N'
@@ -181,8 +181,8 @@ public partial class DataCacheProvider: GenericServiceDataProvider
         tpv.ActiveFlag = 'N';
         
         EnsureColumnsAndAddStringParameter(
-            pr,
-            pv,
+            owner,
+            executionOptions,
             sqlExecutionStep,
             ps,
             pv_,
@@ -190,8 +190,8 @@ public partial class DataCacheProvider: GenericServiceDataProvider
             "itgendch741");
 
         EnsureColumnsAndAddBoolParameter(
-            pr,
-            pv,
+            owner,
+            executionOptions,
             sqlExecutionStep,
             ps,
             pv_,
@@ -201,8 +201,8 @@ public partial class DataCacheProvider: GenericServiceDataProvider
         // The filter is added after the parameters, but the update below is what uses both of them
         // together.
         pu.AddFilter(
-            pr,
-            pv,
+            owner,
+            executionOptions,
             idColumn,
             CompareOperator.Equals,
             tpv.Id);
@@ -211,8 +211,8 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         var (pw, px) = ps
             .Update(
-                pr,
-                pv,
+                owner,
+                executionOptions,
                 sqlExecutionStep,
                 pv_,
                 pu,
@@ -224,8 +224,8 @@ public partial class DataCacheProvider: GenericServiceDataProvider
         if (!pw.IsSuccessState())
         {
             throw new DraritixSystemException(
-                pr,
-                pv,
+                owner,
+                executionOptions,
                 "itgendch225",
                 $"Invalid result status '{pw}'."
             );
@@ -234,16 +234,16 @@ public partial class DataCacheProvider: GenericServiceDataProvider
         if (px != 1)
         {
             throw new DraritixSystemException(
-                pr,
-                pv,
+                owner,
+                executionOptions,
                 "itgendch722",
                 $"Exactly one row should have updated been instead instead of {px:N0}."
             );
         }
 
         IncreaseStatistic(
-            pr,
-            pv,
+            owner,
+            executionOptions,
             sqlExecutionStep,
             "count-metadata-table-partition-versions-inactivate",
             1);
@@ -252,13 +252,13 @@ public partial class DataCacheProvider: GenericServiceDataProvider
         // comes from a translation key filled with the version label and state, and the event time
         // is taken in UTC.
         var qh = new DcEventLog(
-            pr,
-            pv,
+            owner,
+            executionOptions,
             "itgendch273",
             StringifyFormat.FormatSafe(
                 ((ITranslator)Helpers.Translations).GetTranslationOfKey(
-                    pr,
-                    pv,
+                    owner,
+                    executionOptions,
                     "fenladex_sql_dch273_user_message_par2"
                 ),
                 tpv.Label,
@@ -276,8 +276,8 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         // The false argument is passed through to RegisterEventLog unchanged.
         RegisterEventLog(
-            pr,
-            pv,
+            owner,
+            executionOptions,
             sqlExecutionStep,
             qh,
             false);
@@ -289,14 +289,14 @@ public partial class DataCacheProvider: GenericServiceDataProvider
     /// previous one, so with non-negative settings obsolete &lt;= droppable &lt;= metadata
     /// droppable always holds.
     /// </summary>
-    private void ComputeVersionDates(GlobalState pr, ExecutionOptions pv, SqlExecutionStep sqlExecutionStep, DcTablePartitionVersion tpv, long? addMs, DatabaseColumn obs, DatabaseColumn drp, DatabaseColumn a, ParameterList jt, DateTime now)
+    private void ComputeVersionDates(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DcTablePartitionVersion tpv, long? addMs, DatabaseColumn obs, DatabaseColumn drp, DatabaseColumn a, ParameterList jt, DateTime now)
     {
-        tpv.Validate(pr, pv);
+        tpv.Validate(owner, executionOptions);
         
         var qg = tpv
             .TablePartition;
 
-        qg.Validate(pr, pv);
+        qg.Validate(owner, executionOptions);
 
         var pt = qg
             .Table;
@@ -349,23 +349,23 @@ public partial class DataCacheProvider: GenericServiceDataProvider
         tpv.DateAtWhichBecomesDroppableUtc = df;
         tpv.DateAtWhichMetadataIsDroppableUtc = km;
 
-        jt.Add(pr, pv, obs.Name, "datetime", at);
-        jt.Add(pr, pv, drp.Name, "datetime", df);
-        jt.Add(pr, pv, a.Name, "datetime", km);
+        jt.Add(owner, executionOptions, obs.Name, "datetime", at);
+        jt.Add(owner, executionOptions, drp.Name, "datetime", df);
+        jt.Add(owner, executionOptions, a.Name, "datetime", km);
     }
 
     /// <summary>
     /// Ensures the string column exists in pt and adds value as its parameter. Both the column and
     /// the parameter use the same name n.
     /// </summary>
-    private void EnsureColumnsAndAddStringParameter(GlobalState pr, ExecutionOptions pv, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase ps, EntityFieldCollection pt, ParameterList pu, string value)
+    private void EnsureColumnsAndAddStringParameter(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase ps, EntityFieldCollection pt, ParameterList pu, string value)
     {
-        EnsureStringColumn(pr, pv, sqlExecutionStep, pt);
+        EnsureStringColumn(owner, executionOptions, sqlExecutionStep, pt);
 
-        AddStringParameter(pr, pv, sqlExecutionStep, ps, pu, value);
+        AddStringParameter(owner, executionOptions, sqlExecutionStep, ps, pu, value);
     }
 
-    private void EnsureStringColumn(GlobalState pr, ExecutionOptions pv, SqlExecutionStep sqlExecutionStep, EntityFieldCollection pt)
+    private void EnsureStringColumn(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection pt)
     {
         // The next free ordinal. It is taken once and then advanced locally, one step for each
         // column this method adds.
@@ -373,41 +373,41 @@ public partial class DataCacheProvider: GenericServiceDataProvider
 
         // This column is created with u: true, while the tracking columns in EnsureMetadataColumns
         // use u: false.
-        if (!pt.ContainsField(pr, pv, GetTransactionModifiedColumnName(pr, pv)))
+        if (!pt.ContainsField(owner, executionOptions, GetTransactionModifiedColumnName(owner, executionOptions)))
         {
-            pt.Add(pr,
-                pv,
+            pt.Add(owner,
+                executionOptions,
                 new DatabaseColumn(
-                    pr,
-                    pv,
+                    owner,
+                    executionOptions,
                     pw++,
-                    GetTransactionModifiedColumnName(pr, pv),
+                    GetTransactionModifiedColumnName(owner, executionOptions),
                     "string",
                     null,
                     fetchByDefault: true));
         }
     }
     
-    private void AddStringParameter(GlobalState pr, ExecutionOptions pv, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase ps, ParameterList pu, string value)
+    private void AddStringParameter(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase ps, ParameterList pu, string value)
     {
-        pu.Add(pr, pv, GetTransactionModifiedColumnName(pr, pv), "string", value);
+        pu.Add(owner, executionOptions, GetTransactionModifiedColumnName(owner, executionOptions), "string", value);
     }
     
-    private void EnsureColumnsAndAddBoolParameter(GlobalState pr, ExecutionOptions pv, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase ps, EntityFieldCollection pt, ParameterList pu, bool ignoreInsertErrors)
+    private void EnsureColumnsAndAddBoolParameter(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase ps, EntityFieldCollection pt, ParameterList pu, bool ignoreInsertErrors)
     {
-        EnsureMetadataColumns(pr, pv, sqlExecutionStep, pt);
+        EnsureMetadataColumns(owner, executionOptions, sqlExecutionStep, pt);
 
-        AddInsertionParameterss(pr, pv, sqlExecutionStep, ps, pu, ignoreInsertErrors);
+        AddInsertionParameterss(owner, executionOptions, sqlExecutionStep, ps, pu, ignoreInsertErrors);
     }
 
     /// <summary>
     /// Same pattern as the bool variant, but pm is also passed on as a further insertion parameter.
     /// </summary>
-    private void EnsureColumnsAndAddDecimalParameter(GlobalState pr, ExecutionOptions pv, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase ps, EntityFieldCollection pt, ParameterList pu, bool ignoreInsertErrors, decimal? pm)
+    private void EnsureColumnsAndAddDecimalParameter(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase ps, EntityFieldCollection pt, ParameterList pu, bool ignoreInsertErrors, decimal? pm)
     {
-        EnsureMetadataColumns(pr, pv, sqlExecutionStep, pt);
+        EnsureMetadataColumns(owner, executionOptions, sqlExecutionStep, pt);
 
-        AddInsertionParameterss(pr, pv, sqlExecutionStep, ps, pu, ignoreInsertErrors, pm);
+        AddInsertionParameterss(owner, executionOptions, sqlExecutionStep, ps, pu, ignoreInsertErrors, pm);
     }
 
     /// <summary>
@@ -416,145 +416,145 @@ public partial class DataCacheProvider: GenericServiceDataProvider
     /// and are used only by columns actually added. For example, with 5 fields and only two of
     /// these missing, those two get ordinals 5 and 6.
     /// </summary>
-    private void EnsureMetadataColumns(GlobalState pr, ExecutionOptions pv, SqlExecutionStep sqlExecutionStep, EntityFieldCollection pt)
+    private void EnsureMetadataColumns(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection pt)
     {
         int pw = pt.Count;
 
-        if (!pt.ContainsField(pr, pv, GetDateCreatedColumnName(pr, pv)))
+        if (!pt.ContainsField(owner, executionOptions, GetDateCreatedColumnName(owner, executionOptions)))
         {
-            pt.Add(pr,
-                pv,
+            pt.Add(owner,
+                executionOptions,
                 new DatabaseColumn(
-                    pr,
-                    pv,
+                    owner,
+                    executionOptions,
                     pw++,
-                    GetDateCreatedColumnName(pr, pv),
+                    GetDateCreatedColumnName(owner, executionOptions),
                     "datetime",
                     null,
                     fetchByDefault: false));
         }
 
-        if (!pt.ContainsField(pr, pv, GetCreatedByColumnName(pr, pv)))
+        if (!pt.ContainsField(owner, executionOptions, GetCreatedByColumnName(owner, executionOptions)))
         {
-            pt.Add(pr,
-                pv,
+            pt.Add(owner,
+                executionOptions,
                 new DatabaseColumn(
-                    pr,
-                    pv,
+                    owner,
+                    executionOptions,
                     pw++,
-                    GetCreatedByColumnName(pr, pv),
+                    GetCreatedByColumnName(owner, executionOptions),
                     "string",
                     null,
                     fetchByDefault: false));
         }
 
-        if (!pt.ContainsField(pr, pv, GetCreatedAtColumnName(pr, pv)))
+        if (!pt.ContainsField(owner, executionOptions, GetCreatedAtColumnName(owner, executionOptions)))
         {
-            pt.Add(pr,
-                pv,
+            pt.Add(owner,
+                executionOptions,
                 new DatabaseColumn(
-                    pr,
-                    pv,
+                    owner,
+                    executionOptions,
                     pw++,
-                    GetCreatedAtColumnName(pr, pv),
+                    GetCreatedAtColumnName(owner, executionOptions),
                     "string",
                     null,
                     fetchByDefault: false));
         }
 
-        if (!pt.ContainsField(pr, pv, GetSessionCreatedColumnName(pr, pv)))
+        if (!pt.ContainsField(owner, executionOptions, GetSessionCreatedColumnName(owner, executionOptions)))
         {
-            pt.Add(pr,
-                pv,
+            pt.Add(owner,
+                executionOptions,
                 new DatabaseColumn(
-                    pr,
-                    pv,
+                    owner,
+                    executionOptions,
                     pw++,
-                    GetSessionCreatedColumnName(pr, pv),
+                    GetSessionCreatedColumnName(owner, executionOptions),
                     "string",
                     null,
                     fetchByDefault: false));
         }
 
-        if (!pt.ContainsField(pr, pv, GetTransactionCreatedColumnName(pr, pv)))
+        if (!pt.ContainsField(owner, executionOptions, GetTransactionCreatedColumnName(owner, executionOptions)))
         {
-            pt.Add(pr,
-                pv,
+            pt.Add(owner,
+                executionOptions,
                 new DatabaseColumn(
-                    pr,
-                    pv,
+                    owner,
+                    executionOptions,
                     pw++,
-                    GetTransactionCreatedColumnName(pr, pv),
+                    GetTransactionCreatedColumnName(owner, executionOptions),
                     "string",
                     null,
                     fetchByDefault: false));
         }
 
-        if (!pt.ContainsField(pr, pv, GetDateModifiedColumnName(pr, pv)))
+        if (!pt.ContainsField(owner, executionOptions, GetDateModifiedColumnName(owner, executionOptions)))
         {
-            pt.Add(pr,
-                pv,
+            pt.Add(owner,
+                executionOptions,
                 new DatabaseColumn(
-                    pr,
-                    pv,
+                    owner,
+                    executionOptions,
                     pw++,
-                    GetDateModifiedColumnName(pr, pv),
+                    GetDateModifiedColumnName(owner, executionOptions),
                     "datetime",
                     null,
                     fetchByDefault: false));
         }
 
-        if (!pt.ContainsField(pr, pv, GetModifiedByColumnName(pr, pv)))
+        if (!pt.ContainsField(owner, executionOptions, GetModifiedByColumnName(owner, executionOptions)))
         {
-            pt.Add(pr,
-                pv,
+            pt.Add(owner,
+                executionOptions,
                 new DatabaseColumn(
-                    pr,
-                    pv,
+                    owner,
+                    executionOptions,
                     pw++,
-                    GetModifiedByColumnName(pr, pv),
+                    GetModifiedByColumnName(owner, executionOptions),
                     "string",
                     null,
                     fetchByDefault: false));
         }
 
-        if (!pt.ContainsField(pr, pv, GetModifiedAtColumnName(pr, pv)))
+        if (!pt.ContainsField(owner, executionOptions, GetModifiedAtColumnName(owner, executionOptions)))
         {
-            pt.Add(pr,
-                pv,
+            pt.Add(owner,
+                executionOptions,
                 new DatabaseColumn(
-                    pr,
-                    pv,
+                    owner,
+                    executionOptions,
                     pw++,
-                    GetModifiedAtColumnName(pr, pv),
+                    GetModifiedAtColumnName(owner, executionOptions),
                     "string",
                     null,
                     fetchByDefault: false));
         }
 
-        if (!pt.ContainsField(pr, pv, GetSessionModifiedColumnName(pr, pv)))
+        if (!pt.ContainsField(owner, executionOptions, GetSessionModifiedColumnName(owner, executionOptions)))
         {
-            pt.Add(pr,
-                pv,
+            pt.Add(owner,
+                executionOptions,
                 new DatabaseColumn(
-                    pr,
-                    pv,
+                    owner,
+                    executionOptions,
                     pw++,
-                    GetSessionModifiedColumnName(pr, pv),
+                    GetSessionModifiedColumnName(owner, executionOptions),
                     "string",
                     null,
                     fetchByDefault: false));
         }
 
-        if (!pt.ContainsField(pr, pv, GetTransactionModifiedColumnName(pr, pv)))
+        if (!pt.ContainsField(owner, executionOptions, GetTransactionModifiedColumnName(owner, executionOptions)))
         {
-            pt.Add(pr,
-                pv,
+            pt.Add(owner,
+                executionOptions,
                 new DatabaseColumn(
-                    pr,
-                    pv,
+                    owner,
+                    executionOptions,
                     pw++,
-                    GetTransactionModifiedColumnName(pr, pv),
+                    GetTransactionModifiedColumnName(owner, executionOptions),
                     "string",
                     null,
                     fetchByDefault: false));

@@ -9,22 +9,21 @@ public partial class DataCacheProvider: GenericServiceDataProvider
   {
   /// <summary>
   /// The plain field accessors in this file ignore all three leading parameters. Only the
-  /// delegating ones pass bt and bu on, and _sqlExecutionStep is never read here.
+  /// delegating ones pass owner and executionOptions on, and _sqlExecutionStep is never read here.
   /// </summary>
-  private void SetNumberSettingA(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, Int32? value)
+  private void SetNumberSettingA(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, Int32? value)
     {
     // Null is stored as given. The nullable settings in this file keep "no value" distinct from
     // zero.
     numberSettingA = value;
     }
 
-  private string GetForcedLogicalViewNameCasing(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private string GetForcedLogicalViewNameCasing(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = ForcedCasingLogicalViewName;
-    return _result;
+    return ForcedCasingLogicalViewName;
     }
 
-  private void SetForcedLogicalViewNameCasing(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, string value)
+  private void SetForcedLogicalViewNameCasing(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, string value)
     {
     // A null value is replaced by the Approach text of DatabaseIdentifierNameCasing.Unset, so
     // clearing this setting stores that text rather than null. Callers that test for "not set"
@@ -32,499 +31,455 @@ public partial class DataCacheProvider: GenericServiceDataProvider
     ForcedCasingLogicalViewName = value ?? DatabaseIdentifierNameCasing.Unset.Approach;
     }
 
-  private string GetBackingProviderName(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private string GetBackingProviderName(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = BackingProvider;
-    return _result;
+    return BackingProvider;
     }
 
-  private void SetBackingProviderName(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, string value)
+  private void SetBackingProviderName(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, string value)
     {
     // This goes through SetBackingDatabaseDataProviderName instead of assigning the property
     // directly. Whatever that method does on a change also happens here, so keep the call if this
     // setter is reworked.
-    SetBackingDatabaseDataProviderName(bt, bu, value);
+    SetBackingDatabaseDataProviderName(owner, executionOptions, value);
     }
 
-  private string GetProviderLabel(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private string GetProviderLabel(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = providerLabel;
-    return _result;
+    return providerLabel;
     }
 
-  private void SetProviderLabel(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, string value)
+  private void SetProviderLabel(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, string value)
     {
     // This goes through ApplyProviderLabel rather than writing providerLabel directly, unlike most
     // setters here. Replacing it with a plain assignment would skip whatever that method does.
-    ApplyProviderLabel(bt, bu, value);
+    ApplyProviderLabel(owner, executionOptions, value);
     }
 
-  private Int32? GetSqlIdentifierLimit(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private Int32? GetSqlIdentifierLimit(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = GetConnectionPoolSize(bt, bu);
-    return _result;
+    return GetConnectionPoolSize(owner, executionOptions);
     }
 
-  private void SetSqlIdentifierLimit(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, Int32? value)
+  private void SetSqlIdentifierLimit(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, Int32? value)
     {
-    SetConnectionPoolSize(bt, bu, value);
+    SetConnectionPoolSize(owner, executionOptions, value);
     }
 
-  private Int32? GetCacheSlotLimit(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private Int32? GetCacheSlotLimit(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = GetCacheSlotLimitValue(bt, bu);
-    return _result;
+    return GetCacheSlotLimitValue(owner, executionOptions);
     }
 
-  private void SetCacheSlotLimit(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, Int32? value)
+  private void SetCacheSlotLimit(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, Int32? value)
     {
     // This delegates to SetCacheSlotLimitValue, so the stored value lives wherever that method
     // keeps it, not in a field of this file.
-    SetCacheSlotLimitValue(bt, bu, value);
+    SetCacheSlotLimitValue(owner, executionOptions, value);
     }
 
-  private int GetPrimaryRetryCount(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private int GetPrimaryRetryCount(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = primaryRetryCount;
-    return _result;
+    return primaryRetryCount;
     }
 
-  private void SetPrimaryRetryCount(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, int value)
+  private void SetPrimaryRetryCount(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, int value)
     {
     primaryRetryCount = value;
     }
 
-  private int GetSecondaryRetryCount(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private int GetSecondaryRetryCount(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = secondaryRetryCount;
-    return _result;
+    return secondaryRetryCount;
     }
 
-  private void SetSecondaryRetryCount(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, int value)
+  private void SetSecondaryRetryCount(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, int value)
     {
     secondaryRetryCount = value;
     }
 
-  private int GetTertiaryRetryCount(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private int GetTertiaryRetryCount(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = tertiaryRetryCount;
-    return _result;
+    return tertiaryRetryCount;
     }
 
-  private void SetTertiaryRetryCount(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, int value)
+  private void SetTertiaryRetryCount(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, int value)
     {
     tertiaryRetryCount = value;
     }
 
-  private Int32? GetPooledSlotLimit(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private Int32? GetPooledSlotLimit(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = pooledSlotLimit;
-    return _result;
+    return pooledSlotLimit;
     }
 
-  private void SetPooledSlotLimit(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, Int32? value)
+  private void SetPooledSlotLimit(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, Int32? value)
     {
     // Null is kept as null, not turned into zero. Readers of pooledSlotLimit must handle the
     // missing case.
     pooledSlotLimit = value;
     }
 
-  private Int32? GetIdleSlotLimit(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private Int32? GetIdleSlotLimit(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = idleSlotLimit;
-    return _result;
+    return idleSlotLimit;
     }
 
-  private void SetIdleSlotLimit(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, Int32? value)
+  private void SetIdleSlotLimit(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, Int32? value)
     {
     idleSlotLimit = value;
     }
 
-  private bool GetStandardizeIdentifiers(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private bool GetStandardizeIdentifiers(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = StandardizeIdentifiers;
-    return _result;
+    return StandardizeIdentifiers;
     }
 
-  private void SetStandardizeIdentifiers(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, bool value)
+  private void SetStandardizeIdentifiers(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, bool value)
     {
     StandardizeIdentifiers = value;
     }
 
-  private bool GetStandardizeIdentifierCasing(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private bool GetStandardizeIdentifierCasing(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = StandardizeIdentifiersCasing;
-    return _result;
+    return StandardizeIdentifiersCasing;
     }
 
-  private void SetStandardizeIdentifierCasing(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, bool value)
+  private void SetStandardizeIdentifierCasing(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, bool value)
     {
     StandardizeIdentifiersCasing = value;
     }
 
-  private Int32? GetSqlIdentifierMaximumLength2(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private Int32? GetSqlIdentifierMaximumLength2(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = MaximumLengthIdentifiers;
-    return _result;
+    return MaximumLengthIdentifiers;
     }
 
-  private void SetSqlIdentifierMaximumLength(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, Int32? value)
+  private void SetSqlIdentifierMaximumLength(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, Int32? value)
     {
     MaximumLengthIdentifiers = value;
     }
 
-  private bool GetIdentifierComparisonForcedCaseSensitive(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private bool GetIdentifierComparisonForcedCaseSensitive(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = ForceCaseSensitiveIdentifiers;
-    return _result;
+    return ForceCaseSensitiveIdentifiers;
     }
 
-  private void SetIdentifierComparisonForcedCaseSensitive(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, bool value)
+  private void SetIdentifierComparisonForcedCaseSensitive(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, bool value)
     {
     ForceCaseSensitiveIdentifiers = value;
     }
 
-  private DatabaseIdentifierNameCasing GetForcedIdentifierCasing(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private DatabaseIdentifierNameCasing GetForcedIdentifierCasing(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = ForcedCasingIdentifiers;
-    return _result;
+    return ForcedCasingIdentifiers;
     }
 
-  private void SetForcedIdentifierCasing(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, DatabaseIdentifierNameCasing value)
+  private void SetForcedIdentifierCasing(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, DatabaseIdentifierNameCasing value)
     {
     // A null value becomes DatabaseIdentifierNameCasing.Unset, so the getter above never hands
     // back null after this setter has run.
     ForcedCasingIdentifiers = value ?? DatabaseIdentifierNameCasing.Unset;
     }
 
-  private Int64? GetMaximumSleepAcquirePooledConnectionMs(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private Int64? GetMaximumSleepAcquirePooledConnectionMs(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = BackingMaximumSleepRequestPooledConnectionMs;
-    return _result;
+    return BackingMaximumSleepRequestPooledConnectionMs;
     }
 
 
-  private Int64? GetMaximumSleepAcquireUnpooledConnectionMs(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private Int64? GetMaximumSleepAcquireUnpooledConnectionMs(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = BackingMaximumSleepRequestUnpooledConnectionMs;
-    return _result;
+    return BackingMaximumSleepRequestUnpooledConnectionMs;
     }
 
-  private void SetMaximumSleepAcquireUnpooledConnectionMs(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, Int64? value)
+  private void SetMaximumSleepAcquireUnpooledConnectionMs(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, Int64? value)
     {
     BackingMaximumSleepRequestUnpooledConnectionMs = value;
     }
 
-  private int GetSqlServerConnectRetryCount(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private int GetSqlServerConnectRetryCount(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = sqlServerConnectRetryCount;
-    return _result;
+    return sqlServerConnectRetryCount;
     }
 
-  private void SetSqlServerConnectRetryCount(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, int value)
+  private void SetSqlServerConnectRetryCount(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, int value)
     {
     sqlServerConnectRetryCount = value;
     }
 
-  private int GetSqlServerConnectRetryIntervalSec(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private int GetSqlServerConnectRetryIntervalSec(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = sqlServerConnectRetryIntervalSec;
-    return _result;
+    return sqlServerConnectRetryIntervalSec;
     }
 
-  private void SetSqlServerConnectRetryIntervalSec(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, int value)
+  private void SetSqlServerConnectRetryIntervalSec(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, int value)
     {
     // The interval is held in whole seconds, unlike the millisecond sleep limits above.
     sqlServerConnectRetryIntervalSec = value;
     }
 
-  private decimal GetFractionalLimit(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private decimal GetFractionalLimit(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = fractionalLimit;
-    return _result;
+    return fractionalLimit;
     }
 
-  private void SetFractionalLimit(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, decimal value)
+  private void SetFractionalLimit(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, decimal value)
     {
     // Decimal keeps fractional limits exact; no range check is made here.
     fractionalLimit = value;
     }
 
-  private int GetWaitMilliseconds(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private int GetWaitMilliseconds(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = waitMilliseconds;
-    return _result;
+    return waitMilliseconds;
     }
 
-  private void SetWaitMilliseconds(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, int value)
+  private void SetWaitMilliseconds(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, int value)
     {
     waitMilliseconds = value;
     }
 
-  private Int32? GetOptionalCountA(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private Int32? GetOptionalCountA(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = optionalCountA;
-    return _result;
+    return optionalCountA;
     }
 
-  private void SetOptionalCountA(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, Int32? value)
+  private void SetOptionalCountA(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, Int32? value)
     {
     optionalCountA = value;
     }
 
-  private Int32? GetOptionalCountB(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private Int32? GetOptionalCountB(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = optionalCountB;
-    return _result;
+    return optionalCountB;
     }
 
-  private void SetOptionalCountB(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, Int32? value)
+  private void SetOptionalCountB(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, Int32? value)
     {
     optionalCountB = value;
     }
 
-  private Int32? GetOptionalCountC(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private Int32? GetOptionalCountC(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = optionalCountC;
-    return _result;
+    return optionalCountC;
     }
 
-  private void SetOptionalCountC(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, Int32? value)
+  private void SetOptionalCountC(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, Int32? value)
     {
     optionalCountC = value;
     }
 
-  private int GetOrdinalA(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private int GetOrdinalA(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = ordinalA;
-    return _result;
+    return ordinalA;
     }
 
-  private void SetOrdinalA(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, int value)
+  private void SetOrdinalA(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, int value)
     {
     ordinalA = value;
     }
 
-  private int GetOrdinalB(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private int GetOrdinalB(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = ordinalB;
-    return _result;
+    return ordinalB;
     }
 
-  private void SetOrdinalB(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, int value)
+  private void SetOrdinalB(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, int value)
     {
     ordinalB = value;
     }
 
-  private int GetOrdinalC(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private int GetOrdinalC(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = ordinalC;
-    return _result;
+    return ordinalC;
     }
 
-  private void SetOrdinalC(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, int value)
+  private void SetOrdinalC(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, int value)
     {
     ordinalC = value;
     }
 
-  private int GetOrdinalD(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private int GetOrdinalD(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = ordinalD;
-    return _result;
+    return ordinalD;
     }
 
-  private void SetOrdinalD(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, int value)
+  private void SetOrdinalD(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, int value)
     {
     ordinalD = value;
     }
 
-  private int GetOrdinalE(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private int GetOrdinalE(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = ordinalE;
-    return _result;
+    return ordinalE;
     }
 
-  private void SetOrdinalE(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, int value)
+  private void SetOrdinalE(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, int value)
     {
     ordinalE = value;
     }
 
-  private int GetOrdinalF(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private int GetOrdinalF(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = ordinalF;
-    return _result;
+    return ordinalF;
     }
 
-  private void SetOrdinalF(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, int value)
+  private void SetOrdinalF(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, int value)
     {
     ordinalF = value;
     }
 
-  private int GetOrdinalG(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private int GetOrdinalG(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = ordinalG;
-    return _result;
+    return ordinalG;
     }
 
-  private void SetOrdinalG(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, int value)
+  private void SetOrdinalG(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, int value)
     {
     ordinalG = value;
     }
 
-  private int GetOrdinalH(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private int GetOrdinalH(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = ordinalH;
-    return _result;
+    return ordinalH;
     }
 
-  private void SetOrdinalH(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, int value)
+  private void SetOrdinalH(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, int value)
     {
     ordinalH = value;
     }
 
-  private int GetOrdinalI(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private int GetOrdinalI(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = ordinalI;
-    return _result;
+    return ordinalI;
     }
 
-  private void SetOrdinalI(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, int value)
+  private void SetOrdinalI(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, int value)
     {
     // This is the only ordinal setter that routes through an Apply method. A plain assignment to
     // ordinalI would bypass it.
-    ApplyOrdinalI(bt, bu, value);
+    ApplyOrdinalI(owner, executionOptions, value);
     }
 
-  private int GetOrdinalJ(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private int GetOrdinalJ(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = ordinalJ;
-    return _result;
+    return ordinalJ;
     }
 
-  private void SetOrdinalJ(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, int value)
+  private void SetOrdinalJ(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, int value)
     {
     ordinalJ = value;
     }
 
-  private int GetOrdinalK(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private int GetOrdinalK(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = ordinalK;
-    return _result;
+    return ordinalK;
     }
 
-  private void SetOrdinalK(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, int value)
+  private void SetOrdinalK(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, int value)
     {
     ordinalK = value;
     }
 
-  private int GetOrdinalL(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private int GetOrdinalL(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = ordinalL;
-    return _result;
+    return ordinalL;
     }
 
-  private void SetOrdinalL(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, int value)
+  private void SetOrdinalL(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, int value)
     {
     ordinalL = value;
     }
 
-  private string GetLabelText(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private string GetLabelText(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = labelText;
-    return _result;
+    return labelText;
     }
 
-  private void SetLabelText(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, string value)
+  private void SetLabelText(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, string value)
     {
     labelText = value;
     }
 
-  private bool GetUseOdsDefault(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private bool GetUseOdsDefault(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = UseOdsDefault;
-    return _result;
+    return UseOdsDefault;
     }
 
-  private void SetUseOdsDefault(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, bool value)
+  private void SetUseOdsDefault(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, bool value)
     {
     UseOdsDefault = value;
     }
 
-  private bool GetFlagA(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private bool GetFlagA(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = flagA;
-    return _result;
+    return flagA;
     }
 
-  private void SetFlagA(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, bool value)
+  private void SetFlagA(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, bool value)
     {
     flagA = value;
     }
 
-  private bool GetFlagB(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private bool GetFlagB(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = flagB;
-    return _result;
+    return flagB;
     }
 
-  private void SetFlagB(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, bool value)
+  private void SetFlagB(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, bool value)
     {
     // This routes through ApplyFlagB rather than assigning flagB, unlike flags A, D, E, F and G.
-    ApplyFlagB(bt, bu, value);
+    ApplyFlagB(owner, executionOptions, value);
     }
 
-  private bool GetFlagC(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private bool GetFlagC(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = flagC;
-    return _result;
+    return flagC;
     }
 
-  private void SetFlagC(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, bool value)
+  private void SetFlagC(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, bool value)
     {
     // This routes through ApplyFlagC rather than assigning flagC directly.
-    ApplyFlagC(bt, bu, value);
+    ApplyFlagC(owner, executionOptions, value);
     }
 
-  private bool GetFlagD(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private bool GetFlagD(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = flagD;
-    return _result;
+    return flagD;
     }
 
-  private void SetFlagD(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, bool value)
+  private void SetFlagD(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, bool value)
     {
     flagD = value;
     }
 
-  private bool GetFlagE(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private bool GetFlagE(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = flagE;
-    return _result;
+    return flagE;
     }
 
-  private void SetFlagE(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, bool value)
+  private void SetFlagE(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, bool value)
     {
     flagE = value;
     }
 
-  private bool GetFlagF(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private bool GetFlagF(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = flagF;
-    return _result;
+    return flagF;
     }
 
-  private void SetFlagF(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, bool value)
+  private void SetFlagF(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, bool value)
     {
     flagF = value;
     }
 
-  private bool GetFlagG(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep)
+  private bool GetFlagG(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
     {
-    var _result = flagG;
-    return _result;
+    return flagG;
     }
 
-  private void SetFlagG(GlobalState bt, ExecutionOptions bu, SqlExecutionStep _sqlExecutionStep, bool value)
+  private void SetFlagG(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, bool value)
     {
     flagG = value;
     }
@@ -613,8 +568,7 @@ public partial class DataCacheProvider: GenericServiceDataProvider
     /// </summary>
     public override string ToString()
       {
-      var _result = Statement;
-      return _result;
+      return Statement;
       }
 
     /// <summary>
@@ -625,21 +579,18 @@ public partial class DataCacheProvider: GenericServiceDataProvider
       {
       get
         {
-        var _result = Level >= 1 ? Level.Value : 1;
-        return _result;
+        return Level >= 1 ? Level.Value : 1;
         }
       }
     }
 
   internal static DateTime LaterOf(DateTime date, DateTime toDate)
     {
-    var _result = date > toDate ? toDate : date;
-    return _result;
+    return date > toDate ? toDate : date;
     }
 
   internal static DateTime EarlierOf(DateTime date, DateTime fromDate)
     {
-    var _result = date > fromDate ? date : fromDate;
-    return _result;
+    return date > fromDate ? date : fromDate;
     }
   }

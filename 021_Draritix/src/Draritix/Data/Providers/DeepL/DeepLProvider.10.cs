@@ -15,25 +15,25 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 		EntityFieldCollection entityFields, bool allowRetryOnConnectionLoss, ParameterList parameters,
 		object identifiedBy, object attachTo)
 	{
-		RequestContext2 icx = CreateObjectContext(owner, executionOptions, sqlExecutionStep, entityFields, null, parameters);
+		ObjectRequestContext context = CreateObjectContext(owner, executionOptions, sqlExecutionStep, entityFields, null, parameters);
 
 		// A null context means this table is not handled here, so the base provider's insert is
 		// used.
-		if (icx == null)
+		if (context == null)
 			return base.InsertReturningMessage(owner, executionOptions, sqlExecutionStep,
 				entityFields, allowRetryOnConnectionLoss, parameters, identifiedBy, attachTo);
 
 		JsonNode result      = null;
 		object   identityOut = null;
 
-		switch (icx.Reader)
+		switch (context.Reader)
 		{
 			case DeepLOperation.Value21:
 			{
-				result = icx.SendRequest("POST", "/v3/glossaries",
+				result = context.SendRequest("POST", "/v3/glossaries",
 					new JsonObject
 					{
-						["name"]         = icx.GetRequiredValue("name"),
+						["name"]         = context.GetRequiredValue("name"),
 						["dictionaries"] = new JsonArray()
 					}, false);
 				identityOut = JsonHelpers.GetPropertyText(result, "glossary_id");
@@ -42,43 +42,43 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 
 			case DeepLOperation.Value22:
 			{
-				string sourceLang  = icx.GetRequiredValue("source_lang");
-				string targetLang  = icx.GetRequiredValue("target_lang");
-				string glossaryId  = icx.GetParameterValue("glossary_id");
+				string sourceLang  = context.GetRequiredValue("source_lang");
+				string targetLang  = context.GetRequiredValue("target_lang");
+				string glossaryId  = context.GetParameterValue("glossary_id");
 
 				// Without glossary_id, a new glossary is created holding only this dictionary, and
 				// glossary_name is then required.
 				if (glossaryId == null)
 				{
 					// New glossary with one dictionary.
-					string glossaryName = icx.GetRequiredValue("glossary_name");
+					string glossaryName = context.GetRequiredValue("glossary_name");
 					// The glossary has no id yet, so the label for entry errors is built from its
 					// name, e.g. "Legal en-de".
-					result = icx.SendRequest("POST", "/v3/glossaries",
+					result = context.SendRequest("POST", "/v3/glossaries",
 						new JsonObject
 						{
 							["name"]         = glossaryName,
 							["dictionaries"] = new JsonArray(BuildGlossaryBody(sourceLang, targetLang,
-								BuildEntriesTsv(icx,
+								BuildEntriesTsv(context,
 									$"{glossaryName} {sourceLang}-{targetLang}")))
 						}, false);
 				}
 				else
 				{
 					// Existing glossary.
-					if (HasLanguagePair(icx, glossaryId, sourceLang, targetLang))
+					if (HasLanguagePair(context, glossaryId, sourceLang, targetLang))
 						throw new ValidationException(owner, executionOptions, "itgendpl021",
 							StringifyFormat.FormatSafe(
-								GetTranslation2(owner, executionOptions, "fenladex_dpl_dictionary_exists_par1"),
+								GetTranslation(owner, executionOptions, "fenladex_dpl_dictionary_exists_par1"),
 								FormatLanguagePair(glossaryId, sourceLang, targetLang)));
 
 					// Inserting a pair that already exists is rejected above. Changing an existing
 					// dictionary's entries goes through update.
-					result = icx.SendRequest("PUT", $"/v3/glossaries/{EscapeId(glossaryId)}/dictionaries",
+					result = context.SendRequest("PUT", $"/v3/glossaries/{EscapeId(glossaryId)}/dictionaries",
 						new JsonObject
 						{
 							["dictionaries"] = new JsonArray(BuildGlossaryBody(sourceLang, targetLang,
-								BuildEntriesTsv(icx, FormatLanguagePair(glossaryId, sourceLang, targetLang)))),
+								BuildEntriesTsv(context, FormatLanguagePair(glossaryId, sourceLang, targetLang)))),
 						}, false);
 				}
 
@@ -87,11 +87,11 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 
 			case DeepLOperation.Value23:
 			{
-				string glossaryId   = icx.GetRequiredValue("glossary_id");
-				string sourceLang   = icx.GetRequiredValue("source_lang");
-				string targetLang   = icx.GetRequiredValue("target_lang");
-				string sourceText   = icx.GetRequiredValue("source_text");
-				string targetText   = icx.GetRequiredValue("target_text");
+				string glossaryId   = context.GetRequiredValue("glossary_id");
+				string sourceLang   = context.GetRequiredValue("source_lang");
+				string targetLang   = context.GetRequiredValue("target_lang");
+				string sourceText   = context.GetRequiredValue("source_text");
+				string targetText   = context.GetRequiredValue("target_text");
 				// The TSV is built and checked before any request, so an invalid pair fails
 				// without touching the glossary.
 				string tsv          = DeepLGlossaryEntries.ToCheckedTsv(owner, executionOptions,
@@ -100,21 +100,21 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 
 				// Entries are only read when the pair exists. A missing pair has no entries to
 				// collide with.
-				if (HasLanguagePair(icx, glossaryId, sourceLang, targetLang))
+				if (HasLanguagePair(context, glossaryId, sourceLang, targetLang))
 				{
 					List<(string SourceText, string TargetText)> existing = GetGlossaryEntries(owner, executionOptions,
-						sqlExecutionStep, icx.TargetObject, glossaryId, sourceLang, targetLang, null);
+						sqlExecutionStep, context.TargetObject, glossaryId, sourceLang, targetLang, null);
 
 					// The source text is the entry key. The comparison is ordinal, so "Term" and
 					// "term" count as different entries.
 					if (existing.Exists(e => e.SourceText == sourceText))
 						throw new ValidationException(owner, executionOptions, "itgendpl030",
 							StringifyFormat.FormatSafe(
-								GetTranslation2(owner, executionOptions, "fenladex_dpl_entry_exists_par2"),
+								GetTranslation(owner, executionOptions, "fenladex_dpl_entry_exists_par2"),
 								FormatLanguagePair(glossaryId, sourceLang, targetLang), sourceText));
 				}
 
-				result = icx.SendRequest("PATCH", $"/v3/glossaries/{EscapeId(glossaryId)}",
+				result = context.SendRequest("PATCH", $"/v3/glossaries/{EscapeId(glossaryId)}",
 					new JsonObject
 					{
 						["dictionaries"] = new JsonArray(BuildGlossaryBody(sourceLang, targetLang, tsv)),
@@ -124,11 +124,11 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 
 			case DeepLOperation.Value24:
 			{
-				result = icx.SendRequest("POST", "/v3/style_rules",
+				result = context.SendRequest("POST", "/v3/style_rules",
 					new JsonObject
 					{
-						["name"]     = icx.GetRequiredValue("name"),
-						["language"] = icx.GetRequiredValue("language"),
+						["name"]     = context.GetRequiredValue("name"),
+						["language"] = context.GetRequiredValue("language"),
 					}, false);
 				identityOut = JsonHelpers.GetPropertyText(result, "style_id");
 				break;
@@ -136,9 +136,9 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 
 			case DeepLOperation.Value25:
 			{
-				string styleId  = icx.GetRequiredValue("style_id");
-				JsonObject rules = GetConfiguredRules(icx, styleId);
-				string category = icx.GetRequiredValue("category");
+				string styleId  = context.GetRequiredValue("style_id");
+				JsonObject rules = GetConfiguredRules(context, styleId);
+				string category = context.GetRequiredValue("category");
 
 				// A category that is missing, or whose value is not an object, gets a fresh
 				// object, so a non-object value is overwritten.
@@ -150,37 +150,37 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 
 				// An existing rule with this name is overwritten, since insert does not reject
 				// duplicates.
-				categoryRules[icx.GetRequiredValue("rule")] = icx.GetRequiredValue("value");
+				categoryRules[context.GetRequiredValue("rule")] = context.GetRequiredValue("value");
 
 				// The whole rules object is written back, so every other category must be carried
 				// over. That is why the current rules are read first and changed in place.
-				result = icx.SendRequest("PUT", $"/v3/style_rules/{EscapeId(styleId)}/configured_rules", rules, false);
+				result = context.SendRequest("PUT", $"/v3/style_rules/{EscapeId(styleId)}/configured_rules", rules, false);
 				break;
 			}
 
 			case DeepLOperation.Value26:
 			{
-				string styleId = icx.GetRequiredValue("style_id");
+				string styleId = context.GetRequiredValue("style_id");
 				JsonObject body = new()
 				{
-					["label"]  = icx.GetRequiredValue("label"),
-					["prompt"] = icx.GetRequiredValue("prompt"),
+					["label"]  = context.GetRequiredValue("label"),
+					["prompt"] = context.GetRequiredValue("prompt"),
 				};
 
-				string sourceLanguage = icx.GetParameterValue("source_language");
+				string sourceLanguage = context.GetParameterValue("source_language");
 				if (sourceLanguage != null)
 					body["source_language"] = sourceLanguage;
 
-				result = icx.SendRequest("POST", $"/v3/style_rules/{EscapeId(styleId)}/custom_instructions", body, false);
+				result = context.SendRequest("POST", $"/v3/style_rules/{EscapeId(styleId)}/custom_instructions", body, false);
 				break;
 			}
 
 			case DeepLOperation.Value32:
 			{
-				result = icx.SendRequest("POST", "/v3/spoken-terms",
+				result = context.SendRequest("POST", "/v3/spoken-terms",
 					new JsonObject
 					{
-						["name"]       = icx.GetRequiredValue("name"),
+						["name"]       = context.GetRequiredValue("name"),
 						["term_lists"] = new JsonArray(),
 					}, false);
 				identityOut = JsonHelpers.GetPropertyText(result, "spoken_terms_id");
@@ -191,20 +191,20 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 			{
 				JsonObject listBody = new()
 				{
-					["lang"]    = icx.GetRequiredValue("lang"),
-					["entries"] = icx.GetRequiredValue("entries"),
+					["lang"]    = context.GetRequiredValue("lang"),
+					["entries"] = context.GetRequiredValue("entries"),
 				};
 
 				// Without spoken_terms_id, a new set is created with this list as its only list,
 				// and spoken_terms_name is required only then.
-				string termId = icx.GetParameterValue("spoken_terms_id");
+				string termId = context.GetParameterValue("spoken_terms_id");
 
 				result = termId != null
-					? icx.SendRequest("PUT", $"/v3/spoken-terms/{EscapeId(termId)}/term-lists", listBody, false)
-					: icx.SendRequest("POST", "/v3/spoken-terms",
+					? context.SendRequest("PUT", $"/v3/spoken-terms/{EscapeId(termId)}/term-lists", listBody, false)
+					: context.SendRequest("POST", "/v3/spoken-terms",
 						new JsonObject
 						{
-							["name"]       = icx.GetRequiredValue("spoken_terms_name"),
+							["name"]       = context.GetRequiredValue("spoken_terms_name"),
 							["term_lists"] = new JsonArray(listBody),
 						}, false);
 
@@ -213,14 +213,14 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 
 			case DeepLOperation.Value34:
 			{
-				string termId = icx.GetRequiredValue("spoken_terms_id");
-				result = icx.SendRequest("PATCH", $"/v3/spoken-terms/{EscapeId(termId)}",
+				string termId = context.GetRequiredValue("spoken_terms_id");
+				result = context.SendRequest("PATCH", $"/v3/spoken-terms/{EscapeId(termId)}",
 					new JsonObject
 					{
 						["term_lists"] = new JsonArray(new JsonObject
 						{
-							["lang"]    = icx.GetRequiredValue("lang"),
-							["entries"] = icx.GetRequiredValue("term"),
+							["lang"]    = context.GetRequiredValue("lang"),
+							["entries"] = context.GetRequiredValue("term"),
 						}),
 					}, false);
 				break;
@@ -229,28 +229,28 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 			case DeepLOperation.Value38:
 			{
 				JsonObject body = new();
-				string label = icx.GetParameterValue("label");
+				string label = context.GetParameterValue("label");
 				if (label != null)
 					body["label"] = label;
 
-				result = icx.SendRequest("POST", "/v2/admin/developer-keys", body, true);
+				result = context.SendRequest("POST", "/v2/admin/developer-keys", body, true);
 				identityOut = JsonHelpers.GetPropertyText(result, "key_id");
 
-				JsonObject limits = BuildUsageLimits(icx);
+				JsonObject limits = BuildUsageLimits(context);
 				// Limits are applied in a second call that needs the new key_id. When the response
 				// has no key_id, limits are skipped without error. The message then holds the
 				// limits response, not the creation response.
 				if (limits != null && identityOut is string createdKeyId)
 				{
 					limits["key_id"] = createdKeyId;
-					result = icx.SendRequest("PUT", "/v2/admin/developer-keys/limits", limits, true);
+					result = context.SendRequest("PUT", "/v2/admin/developer-keys/limits", limits, true);
 				}
 
 				break;
 			}
 
 			default:
-				throw icx.CreateValidationError("fenladex_dpl_insert_not_supported_par1", new object[] { icx.TargetObject.CallSafeName });
+				throw context.CreateValidationError("fenladex_dpl_insert_not_supported_par1", new object[] { context.TargetObject.CallSafeName });
 		}
 
 		// identityOut stays null for tables keyed by parent ids and language pairs. The raw
@@ -264,35 +264,35 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 		QueryObject queryObject, ParameterList parameters,
 		SqlExecutionStep sqlExecutionStep, string partition)
 	{
-		RequestContext2 icx = CreateObjectContext(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters);
+		ObjectRequestContext context = CreateObjectContext(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters);
 
-		if (icx == null)
+		if (context == null)
 			return base.UpdateReturningMessage(owner, executionOptions, entityFields, queryObject,
 				parameters, sqlExecutionStep, partition);
 
-		switch (icx.Reader)
+		switch (context.Reader)
 		{
 			case DeepLOperation.Value21:
 			{
-				icx.CheckChangeableColumns(new[] { "name" });
-				icx.SendRequest("PATCH", $"/v3/glossaries/{EscapeId(icx.GetKeyValue("glossary_id"))}",
-					new JsonObject { ["name"] = icx.GetRequiredValue("name") }, false);
+				context.CheckChangeableColumns(new[] { "name" });
+				context.SendRequest("PATCH", $"/v3/glossaries/{EscapeId(context.GetKeyValue("glossary_id"))}",
+					new JsonObject { ["name"] = context.GetRequiredValue("name") }, false);
 				break;
 			}
 
 			case DeepLOperation.Value22:
 			{
-				icx.CheckChangeableColumns(new[] { "entries", "entries_format" });
+				context.CheckChangeableColumns(new[] { "entries", "entries_format" });
 
-				string glossaryId = icx.GetKeyValue("glossary_id");
-				string sourceLang = icx.GetKeyValue("source_lang");
-				string targetLang = icx.GetKeyValue("target_lang");
+				string glossaryId = context.GetKeyValue("glossary_id");
+				string sourceLang = context.GetKeyValue("source_lang");
+				string targetLang = context.GetKeyValue("target_lang");
 
-				icx.SendRequest("PUT", $"/v3/glossaries/{EscapeId(glossaryId)}/dictionaries",
+				context.SendRequest("PUT", $"/v3/glossaries/{EscapeId(glossaryId)}/dictionaries",
 					new JsonObject
 					{
 						["dictionaries"] = new JsonArray(BuildGlossaryBody(sourceLang, targetLang,
-							BuildEntriesTsv(icx, FormatLanguagePair(glossaryId, sourceLang, targetLang)))),
+							BuildEntriesTsv(context, FormatLanguagePair(glossaryId, sourceLang, targetLang)))),
 					}, false);
 
 				break;
@@ -300,24 +300,24 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 
 			case DeepLOperation.Value23:
 			{
-				icx.CheckChangeableColumns(new[] { "target_text", "source_text" });
+				context.CheckChangeableColumns(new[] { "target_text", "source_text" });
 
-				string glossaryId     = icx.GetKeyValue("glossary_id");
-				string sourceLang     = icx.GetKeyValue("source_lang");
-				string targetLang     = icx.GetKeyValue("target_lang");
-				string sourceTextOld  = icx.GetKeyValue("source_text");
+				string glossaryId     = context.GetKeyValue("glossary_id");
+				string sourceLang     = context.GetKeyValue("source_lang");
+				string targetLang     = context.GetKeyValue("target_lang");
+				string sourceTextOld  = context.GetKeyValue("source_text");
 
 				// A missing source_text, or one equal by ordinal comparison, keeps the entry key.
 				// Only the pair under the old source text is sent.
-				if (!icx.HasParameter("source_text")
-				    || string.Equals(icx.GetRequiredValue("source_text"), sourceTextOld, StringComparison.Ordinal))
+				if (!context.HasParameter("source_text")
+				    || string.Equals(context.GetRequiredValue("source_text"), sourceTextOld, StringComparison.Ordinal))
 				{
 					// The source text is unchanged: patch the pair in place in the dictionary.
 					string tsv = DeepLGlossaryEntries.ToCheckedTsv(owner, executionOptions,
-						new List<(string, string)> { (sourceTextOld, icx.GetRequiredValue("target_text")) },
+						new List<(string, string)> { (sourceTextOld, context.GetRequiredValue("target_text")) },
 						FormatLanguagePair(glossaryId, sourceLang, targetLang));
 
-					icx.SendRequest("PATCH", $"/v3/glossaries/{EscapeId(glossaryId)}",
+					context.SendRequest("PATCH", $"/v3/glossaries/{EscapeId(glossaryId)}",
 						new JsonObject
 						{
 							["dictionaries"] = new JsonArray(BuildGlossaryBody(sourceLang, targetLang, tsv)),
@@ -327,7 +327,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 				{
 					// The pair key is changed: rewrite the entries of the dictionary.
 					List<(string SourceText, string TargetText)> entries = GetGlossaryEntries(owner, executionOptions,
-						sqlExecutionStep, icx.TargetObject, glossaryId, sourceLang, targetLang, null);
+						sqlExecutionStep, context.TargetObject, glossaryId, sourceLang, targetLang, null);
 
 					// If the entry is already gone, 0 rows are reported and nothing is sent.
 					int index = entries.FindIndex(e => e.SourceText == sourceTextOld);
@@ -336,10 +336,10 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 
 					// A column that is not supplied keeps its current value, so a source-only
 					// change keeps the old target text.
-					entries[index] = (icx.HasParameter("source_text") ? icx.GetRequiredValue("source_text") : entries[index].SourceText,
-						icx.HasParameter("target_text") ? icx.GetRequiredValue("target_text") : entries[index].TargetText);
+					entries[index] = (context.HasParameter("source_text") ? context.GetRequiredValue("source_text") : entries[index].SourceText,
+						context.HasParameter("target_text") ? context.GetRequiredValue("target_text") : entries[index].TargetText);
 
-					SyncGlossaryDictionary(icx, glossaryId, sourceLang, targetLang, entries);
+					SyncGlossaryDictionary(context, glossaryId, sourceLang, targetLang, entries);
 				}
 
 				break;
@@ -347,114 +347,114 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 
 			case DeepLOperation.Value24:
 			{
-				icx.CheckChangeableColumns(new[] { "name" });
-				icx.SendRequest("PATCH", $"/v3/style_rules/{EscapeId(icx.GetKeyValue("style_id"))}",
-					new JsonObject { ["name"] = icx.GetRequiredValue("name") }, false);
+				context.CheckChangeableColumns(new[] { "name" });
+				context.SendRequest("PATCH", $"/v3/style_rules/{EscapeId(context.GetKeyValue("style_id"))}",
+					new JsonObject { ["name"] = context.GetRequiredValue("name") }, false);
 				break;
 			}
 
 			case DeepLOperation.Value25:
 			{
-				icx.CheckChangeableColumns(new[] { "value" });
+				context.CheckChangeableColumns(new[] { "value" });
 
-				string styleId = icx.GetKeyValue("style_id");
-				JsonObject rules = GetConfiguredRules(icx, styleId);
+				string styleId = context.GetKeyValue("style_id");
+				JsonObject rules = GetConfiguredRules(context, styleId);
 
 				// Unlike insert, an update of a rule that is not defined reports 0 rows and sends
 				// nothing.
-				if (rules[icx.GetKeyValue("category")] is not JsonObject categoryRules
-				    || !categoryRules.ContainsKey(icx.GetKeyValue("rule")))
+				if (rules[context.GetKeyValue("category")] is not JsonObject categoryRules
+				    || !categoryRules.ContainsKey(context.GetKeyValue("rule")))
 					return (ActionResultStatus.Successful, 0);
 
-				categoryRules[icx.GetKeyValue("rule")] = icx.GetRequiredValue("value");
-				icx.SendRequest("PUT", $"/v3/style_rules/{EscapeId(styleId)}/configured_rules", rules, false);
+				categoryRules[context.GetKeyValue("rule")] = context.GetRequiredValue("value");
+				context.SendRequest("PUT", $"/v3/style_rules/{EscapeId(styleId)}/configured_rules", rules, false);
 				break;
 			}
 
 			case DeepLOperation.Value26:
 			{
-				icx.CheckChangeableColumns(new[] { "label", "prompt", "source_language" });
+				context.CheckChangeableColumns(new[] { "label", "prompt", "source_language" });
 
-				string styleId     = icx.GetKeyValue("style_id");
-				string instruction = icx.GetKeyValue("instruction_id");
+				string styleId     = context.GetKeyValue("style_id");
+				string instruction = context.GetKeyValue("instruction_id");
 				string uri         = $"/v3/style_rules/{EscapeId(styleId)}/custom_instructions/{EscapeId(instruction)}";
 
 				// Read the current values for a partial update.
 				JsonNode current = SendJsonRequest(owner, executionOptions, sqlExecutionStep, "GET", uri,
-					null, false, true, GetCacheSettings2(owner, executionOptions), icx.TargetObject,
+					null, false, true, GetCacheSettings2(owner, executionOptions), context.TargetObject,
 					null, null, null, true, null);
 
 				JsonObject body = new()
 				{
-					["label"]  = icx.HasParameter("label")  ? icx.GetRequiredValue("label")  : JsonHelpers.GetPropertyText(current, "label"),
-					["prompt"] = icx.HasParameter("prompt") ? icx.GetRequiredValue("prompt") : JsonHelpers.GetPropertyText(current, "prompt"),
+					["label"]  = context.HasParameter("label")  ? context.GetRequiredValue("label")  : JsonHelpers.GetPropertyText(current, "label"),
+					["prompt"] = context.HasParameter("prompt") ? context.GetRequiredValue("prompt") : JsonHelpers.GetPropertyText(current, "prompt"),
 				};
 
 				// If source_language is given as null, it is left out of the body and dropped. If
 				// it is not given at all, the current value is kept.
-				string sourceLanguage = icx.HasParameter("source_language") ? icx.GetParameterValue("source_language") : JsonHelpers.GetPropertyText(current, "source_language");
+				string sourceLanguage = context.HasParameter("source_language") ? context.GetParameterValue("source_language") : JsonHelpers.GetPropertyText(current, "source_language");
 				if (sourceLanguage != null)
 					body["source_language"] = sourceLanguage;
 
-				icx.SendRequest("PUT", uri, body, false);
+				context.SendRequest("PUT", uri, body, false);
 				break;
 			}
 
 			case DeepLOperation.Value32:
 			{
-				icx.CheckChangeableColumns(new[] { "name" });
-				icx.SendRequest("PATCH", $"/v3/spoken-terms/{EscapeId(icx.GetKeyValue("spoken_terms_id"))}",
-					new JsonObject { ["name"] = icx.GetRequiredValue("name") }, false);
+				context.CheckChangeableColumns(new[] { "name" });
+				context.SendRequest("PATCH", $"/v3/spoken-terms/{EscapeId(context.GetKeyValue("spoken_terms_id"))}",
+					new JsonObject { ["name"] = context.GetRequiredValue("name") }, false);
 				break;
 			}
 
 			case DeepLOperation.Value33:
 			{
-				icx.CheckChangeableColumns(new[] { "entries" });
-				icx.SendRequest("PUT", $"/v3/spoken-terms/{EscapeId(icx.GetKeyValue("spoken_terms_id"))}/term-lists",
+				context.CheckChangeableColumns(new[] { "entries" });
+				context.SendRequest("PUT", $"/v3/spoken-terms/{EscapeId(context.GetKeyValue("spoken_terms_id"))}/term-lists",
 					new JsonObject
 					{
-						["lang"]    = icx.GetKeyValue("lang"),
-						["entries"] = icx.GetRequiredValue("entries"),
+						["lang"]    = context.GetKeyValue("lang"),
+						["entries"] = context.GetRequiredValue("entries"),
 					}, false);
 				break;
 			}
 
 			case DeepLOperation.Value38:
 			{
-				icx.CheckChangeableColumns(new[] { "label", "usage_limit_characters", "usage_limit_speech_to_text_ms", "is_deactivated" });
+				context.CheckChangeableColumns(new[] { "label", "usage_limit_characters", "usage_limit_speech_to_text_ms", "is_deactivated" });
 
-				string keyId = icx.GetKeyValue("key_id");
+				string keyId = context.GetKeyValue("key_id");
 
 				// The label and limit calls are sent before is_deactivated is checked, so a
 				// rejected reactivation request still leaves a changed label or limits applied.
-				if (icx.HasParameter("label"))
+				if (context.HasParameter("label"))
 				{
-					icx.SendRequest("PUT", "/v2/admin/developer-keys/label",
+					context.SendRequest("PUT", "/v2/admin/developer-keys/label",
 						new JsonObject
 						{
 							["key_id"] = keyId,
-							["label"]  = icx.GetRequiredValue("label"),
+							["label"]  = context.GetRequiredValue("label"),
 						}, true);
 				}
 
-				JsonObject limits = BuildUsageLimits(icx);
+				JsonObject limits = BuildUsageLimits(context);
 				if (limits != null)
 				{
 					limits["key_id"] = keyId;
-					icx.SendRequest("PUT", "/v2/admin/developer-keys/limits", limits, true);
+					context.SendRequest("PUT", "/v2/admin/developer-keys/limits", limits, true);
 				}
 
 				// Deactivation cannot be reversed: reactivation is not possible via API.
-				if (icx.HasParameter("is_deactivated"))
+				if (context.HasParameter("is_deactivated"))
 				{
 					// Only "true", in any case, is accepted. "false" or a null value throws,
 					// because a deactivated key cannot be turned back on.
-					if (!string.Equals(icx.GetParameterValue("is_deactivated"), "true", StringComparison.OrdinalIgnoreCase))
+					if (!string.Equals(context.GetParameterValue("is_deactivated"), "true", StringComparison.OrdinalIgnoreCase))
 						throw new ValidationException(owner, executionOptions, "itgendpl023",
-							GetTranslation2(owner, executionOptions, "fenladex_dpl_key_deactivation_permanent"));
+							GetTranslation(owner, executionOptions, "fenladex_dpl_key_deactivation_permanent"));
 
-					icx.SendRequest("PUT", "/v2/admin/developer-keys/deactivate",
+					context.SendRequest("PUT", "/v2/admin/developer-keys/deactivate",
 						new JsonObject { ["key_id"] = keyId }, true);
 				}
 
@@ -462,7 +462,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 			}
 
 			default:
-				throw icx.CreateValidationError("fenladex_dpl_update_not_supported_par1", new object[] { icx.TargetObject.CallSafeName });
+				throw context.CreateValidationError("fenladex_dpl_update_not_supported_par1", new object[] { context.TargetObject.CallSafeName });
 		}
 
 		// Every handled update that reaches this point reports one row. Cases with nothing to
@@ -474,97 +474,97 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 		ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep,
 		EntityFieldCollection entityFields, QueryObject queryObject, bool allowRetryOnConnectionLoss, string partitionCode)
 	{
-		RequestContext2 icx = CreateObjectContext(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, null);
+		ObjectRequestContext context = CreateObjectContext(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, null);
 
-		if (icx == null)
+		if (context == null)
 			return base.DeleteReturningMessage(owner, executionOptions, sqlExecutionStep,
 				entityFields, queryObject, allowRetryOnConnectionLoss, partitionCode);
 
-		switch (icx.Reader)
+		switch (context.Reader)
 		{
 			case DeepLOperation.Value21:
-				icx.SendRequest("DELETE", $"/v3/glossaries/{EscapeId(icx.GetKeyValue("glossary_id"))}", null, false);
+				context.SendRequest("DELETE", $"/v3/glossaries/{EscapeId(context.GetKeyValue("glossary_id"))}", null, false);
 				break;
 
 			case DeepLOperation.Value22:
-				icx.SendRequest("DELETE",
-					$"/v3/glossaries/{EscapeId(icx.GetKeyValue("glossary_id"))}/dictionaries"
-					+ $"?source_lang={EscapeId(icx.GetKeyValue("source_lang"))}&target_lang={EscapeId(icx.GetKeyValue("target_lang"))}",
+				context.SendRequest("DELETE",
+					$"/v3/glossaries/{EscapeId(context.GetKeyValue("glossary_id"))}/dictionaries"
+					+ $"?source_lang={EscapeId(context.GetKeyValue("source_lang"))}&target_lang={EscapeId(context.GetKeyValue("target_lang"))}",
 					null, false);
 				break;
 
 			case DeepLOperation.Value23:
 			{
-				string glossaryId = icx.GetKeyValue("glossary_id");
-				string sourceLang = icx.GetKeyValue("source_lang");
-				string targetLang = icx.GetKeyValue("target_lang");
-				string sourceText = icx.GetKeyValue("source_text");
+				string glossaryId = context.GetKeyValue("glossary_id");
+				string sourceLang = context.GetKeyValue("source_lang");
+				string targetLang = context.GetKeyValue("target_lang");
+				string sourceText = context.GetKeyValue("source_text");
 
 				List<(string SourceText, string TargetText)> entries = GetGlossaryEntries(owner, executionOptions,
-					sqlExecutionStep, icx.TargetObject, glossaryId, sourceLang, targetLang, null);
+					sqlExecutionStep, context.TargetObject, glossaryId, sourceLang, targetLang, null);
 
 				// Every entry with this source text is removed. If the list is left empty,
 				// SyncGlossaryDictionary deletes the whole dictionary.
 				if (entries.RemoveAll(e => e.SourceText == sourceText) == 0)
 					return (ActionResultStatus.Successful, 0);
 
-				SyncGlossaryDictionary(icx, glossaryId, sourceLang, targetLang, entries);
+				SyncGlossaryDictionary(context, glossaryId, sourceLang, targetLang, entries);
 				break;
 			}
 
 			case DeepLOperation.Value24:
-				icx.SendRequest("DELETE", $"/v3/style_rules/{EscapeId(icx.GetKeyValue("style_id"))}", null, false);
+				context.SendRequest("DELETE", $"/v3/style_rules/{EscapeId(context.GetKeyValue("style_id"))}", null, false);
 				break;
 
 			case DeepLOperation.Value25:
 			{
-				string styleId = icx.GetKeyValue("style_id");
-				JsonObject rules = GetConfiguredRules(icx, styleId);
+				string styleId = context.GetKeyValue("style_id");
+				JsonObject rules = GetConfiguredRules(context, styleId);
 
-				if (rules[icx.GetKeyValue("category")] is not JsonObject categoryRules
-				    || !categoryRules.Remove(icx.GetKeyValue("rule"))) // False means the rule was not defined.
+				if (rules[context.GetKeyValue("category")] is not JsonObject categoryRules
+				    || !categoryRules.Remove(context.GetKeyValue("rule"))) // False means the rule was not defined.
 					return (ActionResultStatus.Successful, 0);
 
-				icx.SendRequest("PUT", $"/v3/style_rules/{EscapeId(styleId)}/configured_rules", rules, false);
+				context.SendRequest("PUT", $"/v3/style_rules/{EscapeId(styleId)}/configured_rules", rules, false);
 				break;
 			}
 
 			case DeepLOperation.Value26:
-				icx.SendRequest("DELETE",
-					$"/v3/style_rules/{EscapeId(icx.GetKeyValue("style_id"))}/custom_instructions/{EscapeId(icx.GetKeyValue("instruction_id"))}",
+				context.SendRequest("DELETE",
+					$"/v3/style_rules/{EscapeId(context.GetKeyValue("style_id"))}/custom_instructions/{EscapeId(context.GetKeyValue("instruction_id"))}",
 					null, false);
 				break;
 
 			case DeepLOperation.Value27:
-				icx.SendRequest("DELETE",
-					$"/v3/translation_memories/{EscapeId(icx.GetKeyValue("translation_memory_id"))}", null, false);
+				context.SendRequest("DELETE",
+					$"/v3/translation_memories/{EscapeId(context.GetKeyValue("translation_memory_id"))}", null, false);
 				break;
 
 			case DeepLOperation.Value32:
-				icx.SendRequest("DELETE", $"/v3/spoken-terms/{EscapeId(icx.GetKeyValue("spoken_terms_id"))}", null, false);
+				context.SendRequest("DELETE", $"/v3/spoken-terms/{EscapeId(context.GetKeyValue("spoken_terms_id"))}", null, false);
 				break;
 
 			case DeepLOperation.Value33:
-				icx.SendRequest("DELETE",
-					$"/v3/spoken-terms/{EscapeId(icx.GetKeyValue("spoken_terms_id"))}/term-lists?lang={EscapeId(icx.GetKeyValue("lang"))}",
+				context.SendRequest("DELETE",
+					$"/v3/spoken-terms/{EscapeId(context.GetKeyValue("spoken_terms_id"))}/term-lists?lang={EscapeId(context.GetKeyValue("lang"))}",
 					null, false);
 				break;
 
 			case DeepLOperation.Value34:
 			{
-				string termId  = icx.GetKeyValue("spoken_terms_id");
-				string termLang = icx.GetKeyValue("lang");
-				string term    = icx.GetKeyValue("term");
+				string termId  = context.GetKeyValue("spoken_terms_id");
+				string termLang = context.GetKeyValue("lang");
+				string term    = context.GetKeyValue("term");
 
 				List<string> termEntries = GetSpokenTermEntries(owner, executionOptions,
-					sqlExecutionStep, icx.TargetObject, termId, termLang, null);
+					sqlExecutionStep, context.TargetObject, termId, termLang, null);
 
 				// The match is ordinal, so terms that differ only in case are kept. All equal
 				// duplicates go.
 				if (termEntries.RemoveAll(f => string.Equals(f, term, StringComparison.Ordinal)) == 0)
 					return (ActionResultStatus.Successful, 0);
 
-				SyncSpokenTermLists(icx, termId, termLang, termEntries);
+				SyncSpokenTermLists(context, termId, termLang, termEntries);
 				break;
 			}
 
@@ -572,12 +572,12 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 			// again.
 			case DeepLOperation.Value38:
 				// Regular API keys cannot be deleted; they are deactivated instead.
-				icx.SendRequest("PUT", "/v2/admin/developer-keys/deactivate",
-					new JsonObject { ["key_id"] = icx.GetKeyValue("key_id") }, true);
+				context.SendRequest("PUT", "/v2/admin/developer-keys/deactivate",
+					new JsonObject { ["key_id"] = context.GetKeyValue("key_id") }, true);
 				break;
 
 			default:
-				throw icx.CreateValidationError("fenladex_dpl_delete_not_supported_par1", new object[] { icx.TargetObject.CallSafeName });
+				throw context.CreateValidationError("fenladex_dpl_delete_not_supported_par1", new object[] { context.TargetObject.CallSafeName });
 		}
 
 		// One row is reported whenever the request was sent. Cases that found nothing returned 0
@@ -593,45 +593,45 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 	/// <summary>
 	/// Rewrites the entries of a glossary dictionary; an empty list removes the dictionary.
 	/// </summary>
-	private static void SyncGlossaryDictionary(RequestContext2 icx, string glossaryId, string sourceLang, string targetLang,
+	private static void SyncGlossaryDictionary(ObjectRequestContext context, string glossaryId, string sourceLang, string targetLang,
 		List<(string, string)> entries)
 	{
 		// An empty list deletes the dictionary instead of sending empty TSV.
 		if (entries.Count == 0)
 		{
-			icx.SendRequest("DELETE",
+			context.SendRequest("DELETE",
 				$"/v3/glossaries/{EscapeId(glossaryId)}/dictionaries?source_lang={EscapeId(sourceLang)}&target_lang={EscapeId(targetLang)}",
 				null, false);
 			return;
 		}
 
-		string tsv = DeepLGlossaryEntries.ToCheckedTsv(icx.GlobalState, icx.ExecutionOptions, entries,
+		string tsv = DeepLGlossaryEntries.ToCheckedTsv(context.GlobalState, context.ExecutionOptions, entries,
 			FormatLanguagePair(glossaryId, sourceLang, targetLang));
-		icx.SendRequest("PUT", $"/v3/glossaries/{EscapeId(glossaryId)}/dictionaries",
+		context.SendRequest("PUT", $"/v3/glossaries/{EscapeId(glossaryId)}/dictionaries",
 			BuildGlossaryBody(sourceLang, targetLang, tsv), false);
 	}
 
 	/// <summary>
 	/// Parses the user-supplied entries and returns them as checked TSV.
 	/// </summary>
-	private static string BuildEntriesTsv(RequestContext2 icx, string what)
+	private static string BuildEntriesTsv(ObjectRequestContext context, string what)
 	{
-		List<(string, string)> entries = DeepLGlossaryEntries.ParseUserEntries(icx.GetParameterValue("entries"),
-			icx.GetParameterValue("entries_format"));
+		List<(string, string)> entries = DeepLGlossaryEntries.ParseUserEntries(context.GetParameterValue("entries"),
+			context.GetParameterValue("entries_format"));
 
-		return DeepLGlossaryEntries.ToCheckedTsv(icx.GlobalState, icx.ExecutionOptions, entries, what);
+		return DeepLGlossaryEntries.ToCheckedTsv(context.GlobalState, context.ExecutionOptions, entries, what);
 	}
 
 	/// <summary>
 	/// Reads a copy of the configured rules of a style rule; an empty object when none are present.
 	/// </summary>
-	private JsonObject GetConfiguredRules(RequestContext2 icx, string styleId)
+	private JsonObject GetConfiguredRules(ObjectRequestContext context, string styleId)
 	{
 		// The clone is taken because callers edit the returned object. The GET is read with cache
 		// settings, so editing the response tree itself could change later reads.
-		JsonObject rules = SendJsonRequest(icx.GlobalState, icx.ExecutionOptions, icx.ExecutionStep, "GET",
+		JsonObject rules = SendJsonRequest(context.GlobalState, context.ExecutionOptions, context.ExecutionStep, "GET",
 			$"/v3/style_rules/{EscapeId(styleId)}", null, false, true,
-			GetCacheSettings2(icx.GlobalState, icx.ExecutionOptions), icx.TargetObject,
+			GetCacheSettings2(context.GlobalState, context.ExecutionOptions), context.TargetObject,
 			null, null, null, true, null)?["configured_rules"]?.DeepClone() as JsonObject;
 
 		if (rules == null)
@@ -643,16 +643,16 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 	/// <summary>
 	/// Rewrites the terms of a spoken term list; the list is removed when no terms remain.
 	/// </summary>
-	private static void SyncSpokenTermLists(RequestContext2 icx, string termId, string termLang, List<string> termEntries)
+	private static void SyncSpokenTermLists(ObjectRequestContext context, string termId, string termLang, List<string> termEntries)
 	{
 		// An empty list deletes the term list for this language instead of sending empty entries.
 		if (termEntries.Count == 0)
 		{
-			icx.SendRequest("DELETE", $"/v3/spoken-terms/{EscapeId(termId)}/term-lists?lang={EscapeId(termLang)}", null, false);
+			context.SendRequest("DELETE", $"/v3/spoken-terms/{EscapeId(termId)}/term-lists?lang={EscapeId(termLang)}", null, false);
 			return;
 		}
 
-		icx.SendRequest("PUT", $"/v3/spoken-terms/{EscapeId(termId)}/term-lists",
+		context.SendRequest("PUT", $"/v3/spoken-terms/{EscapeId(termId)}/term-lists",
 			new JsonObject
 			{
 				["lang"]    = termLang,
@@ -663,24 +663,24 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 	/// <summary>
 	/// JSON for a key usage limits update, or null when no limit is used.
 	/// </summary>
-	private static JsonObject BuildUsageLimits(RequestContext2 icx)
+	private static JsonObject BuildUsageLimits(ObjectRequestContext context)
 	{
 		// null tells callers to skip the limits request when neither limit column is supplied.
-		if (!icx.HasParameter("usage_limit_characters") && !icx.HasParameter("usage_limit_speech_to_text_ms"))
+		if (!context.HasParameter("usage_limit_characters") && !context.HasParameter("usage_limit_speech_to_text_ms"))
 			return null;
 
 		JsonObject limits = new();
-		if (icx.HasParameter("usage_limit_characters"))
+		if (context.HasParameter("usage_limit_characters"))
 		{
-			string characters = icx.GetParameterValue("usage_limit_characters");
+			string characters = context.GetParameterValue("usage_limit_characters");
 			// The value is parsed as JSON, so "500000" is sent as the number 500000. A null value
 			// sends JSON null, and text that is not JSON throws.
 			limits["characters"] = characters != null ? JsonNode.Parse(characters) : null;
 		}
 
-		if (icx.HasParameter("usage_limit_speech_to_text_ms"))
+		if (context.HasParameter("usage_limit_speech_to_text_ms"))
 		{
-			string speechToText = icx.GetParameterValue("usage_limit_speech_to_text_ms");
+			string speechToText = context.GetParameterValue("usage_limit_speech_to_text_ms");
 			limits["speech_to_text_milliseconds"] = speechToText != null ? JsonNode.Parse(speechToText) : null;
 		}
 

@@ -440,7 +440,7 @@ public partial class DeepLProvider
     /// <summary>
     /// Context of a single request on an object of the driver.
     /// </summary>
-    private sealed class RequestContext2
+    private sealed class ObjectRequestContext
     {
       private readonly DeepLProvider
         provider;
@@ -470,7 +470,7 @@ public partial class DeepLProvider
       private readonly ParameterList
         parameters;
 
-      internal RequestContext2(
+      internal ObjectRequestContext(
         DeepLProvider
           provider,
         GlobalState
@@ -620,7 +620,7 @@ public partial class DeepLProvider
         // text tells them apart.
         return
           new ValidationException(GlobalState, ExecutionOptions, "itgendpl020",
-            StringifyFormat.FormatSafe(DeepLProvider.GetTranslation2(GlobalState, ExecutionOptions, problem), arguments));
+            StringifyFormat.FormatSafe(DeepLProvider.GetTranslation(GlobalState, ExecutionOptions, problem), arguments));
       }
 
       /// <summary>

@@ -141,7 +141,7 @@ namespace Draritix.Data.Providers.DeepL
                         request.GlobalState,
                         request.ExecutionOptions,
                         "itgendpl034",
-                        Draritix.Basics.StringifyFormat.FormatSafe(GetTranslation2(request.GlobalState, request.ExecutionOptions, "fenladex_dpl_parameter_required_par1"), "target_lang"));
+                        Draritix.Basics.StringifyFormat.FormatSafe(GetTranslation(request.GlobalState, request.ExecutionOptions, "fenladex_dpl_parameter_required_par1"), "target_lang"));
                 }
 
                 // Each group clones the shared options so its language, glossary and context never

@@ -149,7 +149,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
             {
                 throw new ValidationException(state, executionOptions, "itgendpl031",
                     Draritix.Basics.StringifyFormat.FormatSafe(
-                        GetTranslation2(state, executionOptions, "fenladex_dpl_billed_characters_exceeded_par3"),
+                        GetTranslation(state, executionOptions, "fenladex_dpl_billed_characters_exceeded_par3"),
                         estimate, _billedUsage, CharacterLimit));
             }
 

@@ -375,7 +375,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
                     executionOptions,
                     "itgendpl016",
                     StringifyFormat.FormatSafe(
-                        GetTranslation2(owner, executionOptions, "fenladex_dpl_parameter_required_par1"),
+                        GetTranslation(owner, executionOptions, "fenladex_dpl_parameter_required_par1"),
                         name));
         }
 
@@ -404,7 +404,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
                 executionOptions,
                 "itgendpl033",
                 StringifyFormat.FormatSafe(
-                    GetTranslation2(owner, executionOptions, "fenladex_dpl_parameter_required_par1"),
+                    GetTranslation(owner, executionOptions, "fenladex_dpl_parameter_required_par1"),
                     name));
     }
 

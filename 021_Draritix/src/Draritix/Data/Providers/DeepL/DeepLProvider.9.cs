@@ -76,7 +76,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
         // The rate limit is exceeded; wait and retry.
 
         databaseErrorCode = "itgendpl008";
-        messageBrief      = GetTranslation2(owner, executionOptions, "fenladex_dpl_too_many_requests");
+        messageBrief      = GetTranslation(owner, executionOptions, "fenladex_dpl_too_many_requests");
 
         // Only 429 and 529 set both flags.
         isTransientThrottle = true;
@@ -89,14 +89,14 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
         if (IsManagementEndpoint(url))
         {
           databaseErrorCode = "itgendpl010";
-          messageBrief      = GetTranslation2(owner, executionOptions, "fenladex_dpl_management_rate_exceeded");
+          messageBrief      = GetTranslation(owner, executionOptions, "fenladex_dpl_management_rate_exceeded");
         }
         else
         {
           databaseErrorCode = "itgendpl009";
           // The "u" pattern with the invariant culture gives a fixed, culture-independent form.
           // "?" is shown when usageRefreshedAt has no value.
-          messageBrief      = StringifyFormat.FormatSafe(GetTranslation2(owner, executionOptions, "fenladex_dpl_quota_exhausted_par1"), usageRefreshedAt?.ToString("u", System.Globalization.CultureInfo.InvariantCulture) ?? "?");
+          messageBrief      = StringifyFormat.FormatSafe(GetTranslation(owner, executionOptions, "fenladex_dpl_quota_exhausted_par1"), usageRefreshedAt?.ToString("u", System.Globalization.CultureInfo.InvariantCulture) ?? "?");
         }
 
         // Neither 456 case is flagged as a transient throttle or as exhausted, including the
@@ -107,7 +107,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 
       case 403:
         databaseErrorCode = "itgendpl011";
-        messageBrief      = GetTranslation2(owner, executionOptions, "fenladex_dpl_forbidden");
+        messageBrief      = GetTranslation(owner, executionOptions, "fenladex_dpl_forbidden");
 
         isTransientThrottle = false;
         isExhausted         = false;
@@ -115,7 +115,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 
       case 404:
         databaseErrorCode = "itgendpl012";
-        messageBrief      = GetTranslation2(owner, executionOptions, "fenladex_dpl_not_found");
+        messageBrief      = GetTranslation(owner, executionOptions, "fenladex_dpl_not_found");
 
         isTransientThrottle = false;
         isExhausted         = false;
@@ -123,7 +123,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
 
       case 413:
         databaseErrorCode = "itgendpl014";
-        messageBrief      = GetTranslation2(owner, executionOptions, "fenladex_dpl_request_too_large");
+        messageBrief      = GetTranslation(owner, executionOptions, "fenladex_dpl_request_too_large");
 
         isTransientThrottle = false;
         isExhausted         = false;
@@ -133,7 +133,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
         // The request itself was refused.
 
         databaseErrorCode = "itgendpl013";
-        messageBrief      = GetTranslation2(owner, executionOptions, "fenladex_dpl_request_refused");
+        messageBrief      = GetTranslation(owner, executionOptions, "fenladex_dpl_request_refused");
 
         isTransientThrottle = false;
         isExhausted         = false;
@@ -169,7 +169,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
   /// <summary>
   ///    Translates a message key.
   /// </summary>
-  internal static string GetTranslation2(GlobalState owner, ExecutionOptions executionOptions, string key)
+  internal static string GetTranslation(GlobalState owner, ExecutionOptions executionOptions, string key)
   {
     return ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, key);
   }
@@ -893,13 +893,13 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
     }
     catch (System.Text.Json.JsonException ojie)
     {
-      throw new ValidationException(queryObject.GlobalState, queryObject.ExecutionOptions, "itgendpl017", GetTranslation2(queryObject.GlobalState, queryObject.ExecutionOptions, "fenladex_dpl_text_list_not_json_array"), null, null, null, ojie);
+      throw new ValidationException(queryObject.GlobalState, queryObject.ExecutionOptions, "itgendpl017", GetTranslation(queryObject.GlobalState, queryObject.ExecutionOptions, "fenladex_dpl_text_list_not_json_array"), null, null, null, ojie);
     }
 
     // Valid JSON that is not an array gets its own code, itgendpl036, with the same message.
     if (parsedFilterValue is not JsonArray javArray)
     {
-      throw new ValidationException(queryObject.GlobalState, queryObject.ExecutionOptions, "itgendpl036", GetTranslation2(queryObject.GlobalState, queryObject.ExecutionOptions, "fenladex_dpl_text_list_not_json_array"));
+      throw new ValidationException(queryObject.GlobalState, queryObject.ExecutionOptions, "itgendpl036", GetTranslation(queryObject.GlobalState, queryObject.ExecutionOptions, "fenladex_dpl_text_list_not_json_array"));
     }
 
     var result = new List<DeepLTextElement>(javArray.Count);
@@ -940,7 +940,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
       // position.
       if (text == null)
       {
-        throw new ValidationException(queryObject.GlobalState, queryObject.ExecutionOptions, "itgendpl018", StringifyFormat.FormatSafe(GetTranslation2(queryObject.GlobalState, queryObject.ExecutionOptions, "fenladex_dpl_text_list_element_invalid_par1"), position));
+        throw new ValidationException(queryObject.GlobalState, queryObject.ExecutionOptions, "itgendpl018", StringifyFormat.FormatSafe(GetTranslation(queryObject.GlobalState, queryObject.ExecutionOptions, "fenladex_dpl_text_list_element_invalid_par1"), position));
       }
 
       result.Add(new DeepLTextElement(position, key, text, langTarget, langSource, glossaryId, context));
@@ -1008,7 +1008,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
   /// <summary>
   ///    The request context for a DeepL object, or null when the object is not a DeepL object.
   /// </summary>
-  private RequestContext2 CreateObjectContext(
+  private ObjectRequestContext CreateObjectContext(
     GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, EntityFieldCollection entityFields, QueryObject queryObject, ParameterList parameters)
   {
     var fullyQualifiedName = entityFields.GetFullQualifiedName(owner, executionOptions);
@@ -1029,7 +1029,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
         return null;
     }
 
-    return new RequestContext2(this, owner, executionOptions, sqlExecutionStep, virtualTableOrView, objectDefinition, queryObject, parameters);
+    return new ObjectRequestContext(this, owner, executionOptions, sqlExecutionStep, virtualTableOrView, objectDefinition, queryObject, parameters);
   }
 
   /// <summary>
@@ -1059,7 +1059,7 @@ public partial class DeepLProvider : JsonProviderFromHttpBase
   /// <summary>
   ///    Returns whether the glossary holds a dictionary for the language pair.
   /// </summary>
-  private bool HasLanguagePair(RequestContext2 operation, string glossaryId, string sourceLanguage, string targetLanguage)
+  private bool HasLanguagePair(ObjectRequestContext operation, string glossaryId, string sourceLanguage, string targetLanguage)
   {
     var glossaryDictionaryList = SendJsonRequest(operation.GlobalState, operation.ExecutionOptions, operation.ExecutionStep, "GET", $"/v3/glossaries/{EscapeId(glossaryId)}", null, false, true, GetCacheSettings2(operation.GlobalState, operation.ExecutionOptions),
       operation.TargetObject, null, null, null, true, null);

@@ -301,7 +301,7 @@ public partial class DiscourseProvider
     }
 
   public static StaticThroughputTable StaticThroughputOfDiscourseProvider
-    => StaticThroughputHolder2.Table;
+    => StaticThroughputHolder.Table;
 
   public override StaticThroughputTable StaticThroughput
     => StaticThroughputOfDiscourseProvider;
@@ -580,7 +580,7 @@ public partial class DiscourseProvider
       => false;
     }
 
-  private static class StaticThroughputHolder2
+  private static class StaticThroughputHolder
     {
     internal static readonly StaticThroughputTable Table
       = new StaticThroughputTable(new StaticThroughputFigures(243d, null, null, 219), "Discourse.Native.NATIVEPLATFORMSCALARREQUESTS\t\t\t\t219\nusers\t243.0\t\t\t\n");
