@@ -13,7 +13,7 @@ namespace Draritix.Data.Providers.Brevo;
 /// </summary>
 public partial class BrevoProvider
 {
-  // The tables that the static constructor (BrevoProvider.2.cs) fills.
+  // The tables that the static constructor (BrevoProvider.StaticDefinitions.cs) fills.
   private static readonly (string, string, string, string, string, string)[] TableColumnReferences;
   private static readonly (string, IReadOnlyList<string>, string, string, IReadOnlyList<string>, ForeignKeyKind, string)[] ForeignKeyDefinitions;
   private static readonly ProviderGlossary Glossary;

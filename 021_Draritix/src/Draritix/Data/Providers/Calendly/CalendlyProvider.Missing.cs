@@ -8,7 +8,7 @@ namespace Draritix.Data.Providers.Calendly;
 /// What the Calendly provider uses and no file of its family declares, written from its callers, and the step that nothing
 /// started. No file registers the
 /// Calendly tables (their paths and columns): the provider lists only what its base registers, with the views and code
-/// value tables of CalendlyProvider.3.cs over them; its foreign key lists are empty in CalendlyProvider.4.cs itself.
+/// value tables of CalendlyProvider.ViewsAndAuthentication.cs over them; its foreign key lists are empty in CalendlyProvider.PagingAndRateLimits.cs itself.
 /// </summary>
 public partial class CalendlyProvider
 {

@@ -4,7 +4,7 @@ using Draritix.Basics;
 namespace Draritix.Data.Providers.CbsNl;
 
 /// <summary>
-/// The members of the CBS provider that its listing (GetMetadataForDataContainerAsync, CbsNlProvider.2.cs) calls or its
+/// The members of the CBS provider that its listing (GetMetadataForDataContainerAsync, CbsNlProvider.Listing.cs) calls or its
 /// base holds abstract and that no file declares, written from those callers. No file holds the URLs and names of the
 /// CBS catalogs, nor the reading of a data set's columns (GetMetadataForDataSet): they are declared absent, so the
 /// listing stops at its first request.

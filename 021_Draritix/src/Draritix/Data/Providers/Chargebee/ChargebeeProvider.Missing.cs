@@ -5,7 +5,7 @@ namespace Draritix.Data.Providers.Chargebee
     /// <summary>
     /// The members of the Chargebee provider that its files call and no file declares, written from those callers. No
     /// file registers its tables (the table and resource names of ChargebeeProvider.cs and ChargebeeProvider_FromHttp.cs
-    /// name them, the reading of ChargebeeProvider.3.cs and the filters of ChargebeeProvider_FromHttp.cs serve them):
+    /// name them, the reading of ChargebeeProvider.JsonReading.cs and the filters of ChargebeeProvider_FromHttp.cs serve them):
     /// that registration is absent, so the provider lists no tables.
     /// </summary>
     public partial class ChargebeeProvider

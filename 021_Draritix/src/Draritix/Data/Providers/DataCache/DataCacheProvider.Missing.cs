@@ -283,7 +283,7 @@ public partial class DataCacheProvider
 
     /// <summary>
     /// The session table of the repository: the prefix and "ssn", which its indexes ssn_nk, ssn_n3...
-    /// share (DataCacheProvider.51.cs).
+    /// share (DataCacheProvider.DataModel.V4ToV5.cs).
     /// </summary>
     private string RepositoryName => GetLocalIndexPrefix() + "ssn";
 
@@ -370,9 +370,9 @@ public partial class DataCacheProvider
         Statistics.AddOrUpdate(statisticCode, increment, (_, current) => current + increment);
     }
 
-    // The repository defaults LoadDefinitionsFromDatabaseIntoMemory (DataCacheProvider.12.cs) applies without a settings row
+    // The repository defaults LoadDefinitionsFromDatabaseIntoMemory (DataCacheProvider.EnsureDataModel.cs) applies without a settings row
     // or value: the column defaults of the settings table (lv_overall_active_flag 'Y', lv_ptn_active_flag 'N' in
-    // ParameterizedTableSpecificationV20; index_facts_tables_flag and index_history_tables_flag 'Y' in DataCacheProvider.47.cs).
+    // ParameterizedTableSpecificationV20; index_facts_tables_flag and index_history_tables_flag 'Y' in DataCacheProvider.DataModel.V10ToV11.cs).
     private const bool agit = true;
     private const bool defaultPartitionViewActive = false;
     private const bool agiv = true;
@@ -424,7 +424,7 @@ public partial class DataCacheProvider
 
     /// <summary>
     /// The transaction reference of the event rows RegisterEvents (22.2.cs) writes: they belong to no transaction, so
-    /// the reference is the one the transaction columns default to ('-', DataCacheProvider.24.2.cs).
+    /// the reference is the one the transaction columns default to ('-', DataCacheProvider.TableSpecification.cs).
     /// </summary>
     private string? SessionNumberOf(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep) => "-";
 
@@ -494,7 +494,7 @@ public partial class DataCacheProvider
     // prefix of the facts, as GetLocalIndexPrefix builds the repository's (IsPartitionedFactsTable, 11.2.cs, tries it after the plain one).
     private string table_f_facts_table_prefix() => (EnvironmentPrefixFacts ?? EnvironmentPrefixAll) + ApplicationPrefixFacts;
 
-    // The message codes Refresh (DataCacheProvider.7.2.cs) names by constant: each code is its name.
+    // The message codes Refresh (DataCacheProvider.Refresh.cs) names by constant: each code is its name.
     private static class Errors
     {
         public const string FENLADEX0339 = "fenladex0339";
@@ -502,8 +502,8 @@ public partial class DataCacheProvider
     }
 
     /// <summary>
-    /// Refreshes one obsolete table partition for Refresh (DataCacheProvider.7.2.cs) through RefreshTablePartition, with
-    /// the row's IDs as RefreshTable (DataCacheProvider.5.2.cs) passes them per group, on the alias of the active provider
+    /// Refreshes one obsolete table partition for Refresh (DataCacheProvider.Refresh.cs) through RefreshTablePartition, with
+    /// the row's IDs as RefreshTable (DataCacheProvider.RefreshTable.cs) passes them per group, on the alias of the active provider
     /// of its data container; then flushes the event log as FlushEvents does. Returns the outcome (0 no action, 1 updated,
     /// -1 failed: reported to the manager) and the strategy used (0 smart sampling, 1 trickle loading, 2 default, 3 a
     /// complete copy instead of trickle loading).

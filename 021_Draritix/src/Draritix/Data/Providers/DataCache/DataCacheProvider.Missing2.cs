@@ -22,10 +22,10 @@ public partial class DataCacheProvider
     private string GetMyIncomingMessagesTableName() => GetLocalIndexPrefix() + "my_incoming_messages";
     private string GetIncomingMessageStatisticsTableName() => GetLocalIndexPrefix() + "ime_statistics";
 
-    // The value behind GetPooledSlotLimit (DataCacheProvider.54.cs), which DataCacheProvider.39.cs reads.
+    // The value behind GetPooledSlotLimit (DataCacheProvider.SettingAccessors.cs), which DataCacheProvider.DropPartitionVersions.cs reads.
     private int? pooledSlotLimit;
 
-    // The values behind the plain setting accessors of DataCacheProvider.54.cs, each of the type its
+    // The values behind the plain setting accessors of DataCacheProvider.SettingAccessors.cs, each of the type its
     // accessor pair reads and writes.
     private int? numberSettingA;
     private string? providerLabel;
@@ -60,7 +60,7 @@ public partial class DataCacheProvider
     private bool flagF;
     private bool flagG;
 
-    // The values behind the plain setting accessors of DataCacheProvider.53.cs.
+    // The values behind the plain setting accessors of DataCacheProvider.DataModel.V7ToV9.cs.
     private string? textSettingA;
     private string? textSettingB;
     private string? textSettingC;
@@ -74,7 +74,7 @@ public partial class DataCacheProvider
     private int numberSettingC;
     private int? numberSettingE;
 
-    // The UTC day up to which PurgeObsoletePartitionVersions (DataCacheProvider.33.cs) last purged;
+    // The UTC day up to which PurgeObsoletePartitionVersions (DataCacheProvider.ObsoleteVersionPurge.cs) last purged;
     // it purges once each UTC day.
     private DateTime lastPurgeDateUtc;
 
@@ -100,12 +100,12 @@ public partial class DataCacheProvider
     private string GetOrigSystemGroupColumnName(GlobalState owner, ExecutionOptions executionOptions) => "orig_system_group";
     private string GetOrigSystemReferenceColumnName(GlobalState owner, ExecutionOptions executionOptions) => "orig_system_reference";
 
-    // The column names of the backing tables by table name: GetFieldsInTable (DataCacheProvider.36.2.cs) fills it and
-    // RemoveTableFromCache (DataCacheProvider.38.cs) drops a table from it; cacheLock2 guards the writes.
+    // The column names of the backing tables by table name: GetFieldsInTable (DataCacheProvider.PartitionVersionObsoletion.cs) fills it and
+    // RemoveTableFromCache (DataCacheProvider.SampleAndRemoval.cs) drops a table from it; cacheLock2 guards the writes.
     private readonly Dictionary<string, HashSet<string>> fieldNamesByTable = new Dictionary<string, HashSet<string>>();
     private readonly object cacheLock2 = new object();
 
-    // The internal tables FetchInternal (DataCacheProvider.42.cs) serves: the tables its switch has a loader for.
+    // The internal tables FetchInternal (DataCacheProvider.MessageCountsAndRows.cs) serves: the tables its switch has a loader for.
     private static readonly HashSet<string> agks = new HashSet<string>
     {
         "dc_data_containers", "dc_incoming_messages", "dc_ime_statistics", "dc_my_incoming_messages", "dc_partitions",
@@ -114,13 +114,13 @@ public partial class DataCacheProvider
         "dc_fact_size_statistics", "dc_physical_statistics", "dc_versions", "dc_tpn_states"
     };
 
-    // The characters GenerateRandomText (DataCacheProvider.42.cs) may produce: lower-case letters and digits.
+    // The characters GenerateRandomText (DataCacheProvider.MessageCountsAndRows.cs) may produce: lower-case letters and digits.
     private static readonly HashSet<char> allowedTextCharacters = new HashSet<char>("abcdefghijklmnopqrstuvwxyz0123456789");
 
     /// <summary>
-    /// Running statistics of the facts deletes, beside FactsTablesEnsuredDurationMs (DataCacheProvider.34.cs):
-    /// rows, batches and milliseconds of the database deletes (DataCacheProvider.41.cs) and the number of
-    /// cache files deleted (DataCacheProvider.36.cs).
+    /// Running statistics of the facts deletes, beside FactsTablesEnsuredDurationMs (DataCacheProvider.LoadPartitionResultSet.cs):
+    /// rows, batches and milliseconds of the database deletes (DataCacheProvider.BatchFactsDelete.cs) and the number of
+    /// cache files deleted (DataCacheProvider.FactsOnDisk.cs).
     /// </summary>
     public long FactRowsDeleteRowsCount { get; private set; }
     public int FactRowsDeleteBatchesCount { get; private set; }
@@ -136,7 +136,7 @@ public partial class DataCacheProvider
 
     /// <summary>
     /// Sets the name of the backing database provider (the BackingProvider setting), as
-    /// SetBackingProviderName (DataCacheProvider.54.cs) hands it on.
+    /// SetBackingProviderName (DataCacheProvider.SettingAccessors.cs) hands it on.
     /// </summary>
     private void SetBackingDatabaseDataProviderName(GlobalState owner, ExecutionOptions executionOptions, string value)
     {
@@ -145,10 +145,10 @@ public partial class DataCacheProvider
 
     /// <summary>
     /// Appends the audit values of a repository row write to its parameters, for the columns EnsureMetadataColumns
-    /// (DataCacheProvider.31.cs) adds: the modification's date, user, host and session on every write, and for an insert
+    /// (DataCacheProvider.PartitionViewUpdate.cs) adds: the modification's date, user, host and session on every write, and for an insert
     /// (update false) the creation's as well, whose transaction is the code the string form put in the modification's
     /// transaction column. The user is the database user the backing provider logs on as (the columns' default) and the
-    /// host this machine, the values DataCacheProvider.33.2.cs compares modified_by/modified_at with.
+    /// host this machine, the values DataCacheProvider.FactsOnePartition.cs compares modified_by/modified_at with.
     /// </summary>
     private void AddInsertionParameterss(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider, ParameterList parameters, bool update)
     {
@@ -193,22 +193,22 @@ public partial class DataCacheProvider
     /// </summary>
     private string? TryGetHostName(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => DeviceInfoUtility.GetMachineNameFullWhenAccessible(owner, executionOptions);
 
-    // The labels of the table partition version states (GetStateLabel, DataCacheProvider.45.cs), named as
-    // SetTablePartitionVersionState (DataCacheProvider.30.cs) counts its transitions (count-tpn-to-...).
+    // The labels of the table partition version states (GetStateLabel, DataCacheProvider.CacheEntries.cs), named as
+    // SetTablePartitionVersionState (DataCacheProvider.PartitionVersionState.cs) counts its transitions (count-tpn-to-...).
     private static readonly Dictionary<char, string> agea = new Dictionary<char, string>
     {
         { 'I', "Initializing" }, { 'P', "Prepared" }, { 'S', "Seeding" }, { 'L', "Loading" },
         { 'V', "View creation" }, { 'R', "Ready" }, { 'O', "Obsoleted" }, { 'D', "Dropped" }, { 'E', "Failed" }
     };
 
-    // The labels of the seeding approach codes (GetSeedingApproachLabel, DataCacheProvider.45.cs), as DcTablePartition
+    // The labels of the seeding approach codes (GetSeedingApproachLabel, DataCacheProvider.CacheEntries.cs), as DcTablePartition
     // describes them: 'C' copy, 'T' trickle loading, 'S' smart sampling.
     private static readonly Dictionary<char, string> seedingApproachNames = new Dictionary<char, string>
     {
         { 'C', "Copy" }, { 'T', "Trickle loading" }, { 'S', "Smart sampling" }
     };
 
-    // The setters of DataCacheProvider.54.cs that hand their value on to an Apply/Set method: they store it.
+    // The setters of DataCacheProvider.SettingAccessors.cs that hand their value on to an Apply/Set method: they store it.
     private void ApplyProviderLabel(GlobalState owner, ExecutionOptions executionOptions, string value) => providerLabel = value;
     private void ApplyOrdinalI(GlobalState owner, ExecutionOptions executionOptions, int value) => ordinalI = value;
     private void ApplyFlagB(GlobalState owner, ExecutionOptions executionOptions, bool value) => flagB = value;
@@ -218,12 +218,12 @@ public partial class DataCacheProvider
     private int? GetCacheSlotLimitValue(GlobalState owner, ExecutionOptions executionOptions) => cacheSlotLimit;
     private void SetCacheSlotLimitValue(GlobalState owner, ExecutionOptions executionOptions, int? value) => cacheSlotLimit = value;
 
-    // The counters of MaintainTablePartitionVersionFacts (DataCacheProvider.31.2.cs): fetches that skipped the cache for
+    // The counters of MaintainTablePartitionVersionFacts (DataCacheProvider.PartitionVersionFacts.cs): fetches that skipped the cache for
     // parameters with non-default values (nhh) and fetches that went on to the cache (nhi).
     private long nhh;
     private long nhi;
 
-    // The state of CollectGarbage (DataCacheProvider.31.2.cs): its lock (nhn), the calls since the last forced collection
+    // The state of CollectGarbage (DataCacheProvider.PartitionVersionFacts.cs): its lock (nhn), the calls since the last forced collection
     // (nhm), the moment of the last forced collection (nhl, UTC) and the number of calls (nhk).
     private readonly object nhn = new object();
     private int nhm;

@@ -16,8 +16,8 @@ public partial class DataCacheProvider
     private const string bp = "V023";
 
     // The V2 specifications of the partitions, tables, versions and settings tables (EnsureDataModelV2; the V3-V5
-    // specifications of DataCacheProvider.51.cs build on them). V2 changes the partitions, tables and versions tables
-    // in nothing: each is its V1 specification (DataCacheProvider.42.2.cs), since every column that the code reads from
+    // specifications of DataCacheProvider.DataModel.V4ToV5.cs build on them). V2 changes the partitions, tables and versions tables
+    // in nothing: each is its V1 specification (DataCacheProvider.DataModel.V1.cs), since every column that the code reads from
     // them is declared by V1 or by a later version that adds it (the V3 indexes ptn_dcr_fk/tbe_dcr_fk, V13's sec_*, ...).
     private TableSpecification GetDcPartitionsTableSpecification(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider)
         => InitializeTableLane(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
@@ -34,7 +34,7 @@ public partial class DataCacheProvider
         => ParameterizedTableSpecificationV20(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
 
     // The my incoming messages table has no V1 specification; the only one that builds it from nothing is
-    // CreateWebhookInboxTable (DataCacheProvider.52.cs, mie), the start of its later chain (BuildErrorTable).
+    // CreateWebhookInboxTable (DataCacheProvider.DataModel.V6.cs, mie), the start of its later chain (BuildErrorTable).
     private TableSpecification GetDcMyIncomingMessagesTableSpecification(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider)
         => CreateWebhookInboxTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
 

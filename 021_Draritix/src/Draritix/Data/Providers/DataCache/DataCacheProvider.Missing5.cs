@@ -22,7 +22,7 @@ public partial class DataCacheProvider
     private static readonly string _draritixThumbprintFingerPrint = string.Empty;
 
     // The meaning of each table partition version state, beside its label (agea): what SetTablePartitionVersionState
-    // (DataCacheProvider.30.cs) does on each transition and which versions the fetch serves.
+    // (DataCacheProvider.PartitionVersionState.cs) does on each transition and which versions the fetch serves.
     private static readonly Dictionary<char, string> ageb = new Dictionary<char, string>
     {
         { 'I', "The version is registered; its facts are not loaded yet." },
@@ -36,26 +36,26 @@ public partial class DataCacheProvider
         { 'E', "Loading the version failed." }
     };
 
-    // The rows of the dc_tpn_states table (BuildEntryRows, DataCacheProvider.46.cs): per state its code, label and meaning.
+    // The rows of the dc_tpn_states table (BuildEntryRows, DataCacheProvider.StatisticsRows.cs): per state its code, label and meaning.
     private static IEnumerable<(string, string, string)> TupleEntries
         => agea.Select(state => (state.Key.ToString(), state.Value, ageb[state.Key]));
 
     // The sessions table of the repository, by the repository's prefix as the other repository tables are named
-    // (LoadSessions, DataCacheProvider.44.cs).
+    // (LoadSessions, DataCacheProvider.SessionsAndExports.cs).
     private string MD_DATA_CACHE_SESSIONS_TABLE => GetLocalIndexPrefix() + "sessions";
 
     // The sixth modification column of the repository tables, beside date_modified, modified_by, modified_at,
     // session_modified and transaction_modified: event_modified, which the V25 specifications add to every repository
-    // table (DataCacheProvider.46.2.cs). The handover to a ready version (DataCacheProvider.30.cs) writes the user it
+    // table (DataCacheProvider.DataModel.V24ToV26.cs). The handover to a ready version (DataCacheProvider.PartitionVersionState.cs) writes the user it
     // runs as there.
     private string LAST_PRECEDING_READY_SESSION_COLUMN_NAME(GlobalState owner, ExecutionOptions executionOptions) => "event_modified";
 
-    // The lowest SQL engine version whose data model this provider opens (EnsureDataModel, DataCacheProvider.12.cs): no
+    // The lowest SQL engine version whose data model this provider opens (EnsureDataModel, DataCacheProvider.EnsureDataModel.cs): no
     // file names a lower bound, so every recorded engine version is accepted.
     private Version? DataModelVersionMinimum => new Version(0, 0, 0);
 
     /// <summary>
-    /// The repository write of EnsureColumnsAndAddDecimalParameter (DataCacheProvider.31.cs): the audit values, and the
+    /// The repository write of EnsureColumnsAndAddDecimalParameter (DataCacheProvider.PartitionViewUpdate.cs): the audit values, and the
     /// decimal given as the row's key ("id", decimal: the only decimal that the repository writes pass on).
     /// </summary>
     private void AddInsertionParameterss(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider, ParameterList parameters, bool update, decimal? id)
@@ -64,7 +64,7 @@ public partial class DataCacheProvider
         parameters.Add(owner, executionOptions, CC_METADATA_PRIMARY_KEY_FIELD_NAME, "decimal", id);
     }
 
-    // The day from which the overdue warnings of the repository load (DataCacheProvider.3.2.cs) are counted; reset at
+    // The day from which the overdue warnings of the repository load (DataCacheProvider.LoadDefinitions.cs) are counted; reset at
     // every load.
     private DateTime? warningsResetDateUtc;
 
@@ -169,7 +169,7 @@ public partial class DataCacheProvider
 }
 
 /// <summary>
-/// The view scripts of the repository (views.sql), which EnsureViewsInstalled (DataCacheProvider.20.2.cs) runs by their
+/// The view scripts of the repository (views.sql), which EnsureViewsInstalled (DataCacheProvider.ViewsInstall.cs) runs by their
 /// installation groups. The scripts are not in the first commit: there is no view statement to install.
 /// </summary>
 internal static class DataCacheScripts

@@ -6,7 +6,7 @@ namespace Draritix.Data.Providers.Dropbox;
 
 /// <summary>
 /// What the Dropbox provider needs to be created and no file of its family holds, written from its callers (the
-/// provider registration, which creates it with the context of the call; the column helpers of DropboxProvider.2.2.cs),
+/// provider registration, which creates it with the context of the call; the column helpers of DropboxProvider.MetadataFields.cs),
 /// and what no file holds, declared absent. No file registers the Dropbox tables (the registration that would call
 /// AddFileMetadataFields and AddSharedFolderFields) or names its service URL or OAuth end point: the provider lists only
 /// what its base registers and reads the API URL from its settings.
