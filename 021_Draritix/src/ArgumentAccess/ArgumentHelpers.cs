@@ -21,7 +21,7 @@ namespace ArgumentAccess
         /// <param name="key">Key name.</param>
         /// <param name="throwIfNotFound">When <c>true</c>, throw an exception when the key is not present.</param>
         /// <returns>The value of the key or <c>null</c> when the key is not present and <paramref name="throwIfNotFound"/> is not been set to <c>true</c>.</returns>
-        public static Expression GetArgument(GlobalState aa, ExecutionOptions ab, Dictionary<string, Expression> expressions, string key, [DoesNotReturnIf(true)] bool throwIfNotFound)
+        public static Expression GetArgument(GlobalState owner, ExecutionOptions executionOptions, Dictionary<string, Expression> expressions, string key, [DoesNotReturnIf(true)] bool throwIfNotFound)
         {
             // A null dictionary is treated as every key missing, not as an error.
             if (expressions != null && expressions.TryGetValue(key, out Expression result))
@@ -33,7 +33,7 @@ namespace ArgumentAccess
             // non-null. Only a missing key throws; a key present with a null value returns null.
             if (throwIfNotFound)
             {
-                throw new DraritixSqlException(aa, ab, "itgeneuy053", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(aa, ab, "fenladex_sql_euy053_msg_par1"), key));
+                throw new DraritixSqlException(owner, executionOptions, "itgeneuy053", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_euy053_msg_par1"), key));
             }
 
             return null;
@@ -46,7 +46,7 @@ namespace ArgumentAccess
         /// <param name="key">Key name.</param>
         /// <param name="throwIfNotFound">When <c>true</c>, throw an exception when the key is not present.</param>
         /// <returns>The value of the key or <c>null</c> when the key is not present and <paramref name="throwIfNotFound"/> is not been set to <c>true</c>.</returns>
-        public static object GetArgument(GlobalState aa, ExecutionOptions ab, Dictionary<string, object> arguments, string key, bool throwIfNotFound)
+        public static object GetArgument(GlobalState owner, ExecutionOptions executionOptions, Dictionary<string, object> arguments, string key, bool throwIfNotFound)
         {
             if (arguments != null && arguments.TryGetValue(key, out object result))
             {
@@ -55,7 +55,7 @@ namespace ArgumentAccess
 
             if (throwIfNotFound)
             {
-                throw new DraritixSqlException(aa, ab, "itgeneuy054", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(aa, ab, "fenladex_sql_euy054_msg_par1"), key));
+                throw new DraritixSqlException(owner, executionOptions, "itgeneuy054", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_euy054_msg_par1"), key));
             }
 
             return null;
@@ -64,27 +64,27 @@ namespace ArgumentAccess
         /// <summary>
         /// Missing key, null value and a null conversion result all yield null here.
         /// </summary>
-        internal static T GetOptionalReference<T>(GlobalState aa, ExecutionOptions ab, Dictionary<string, object> arguments, string key) where T : class
+        internal static T GetOptionalReference<T>(GlobalState owner, ExecutionOptions executionOptions, Dictionary<string, object> arguments, string key) where T : class
         {
-            return ConvertReference<T>(aa, ab, arguments, key, false);
+            return ConvertReference<T>(owner, executionOptions, arguments, key, false);
         }
 
-        internal static T? GetOptionalValue<T>(GlobalState aa, ExecutionOptions ab, Dictionary<string, object> arguments, string key) where T : struct
+        internal static T? GetOptionalValue<T>(GlobalState owner, ExecutionOptions executionOptions, Dictionary<string, object> arguments, string key) where T : struct
         {
-            return ConvertValue<T>(aa, ab, arguments, key, false);
+            return ConvertValue<T>(owner, executionOptions, arguments, key, false);
         }
 
         /// <summary>
         /// Returns non-null or throws ValidationException. For string, empty text also counts as
         /// missing.
         /// </summary>
-        internal static T GetRequiredReference<T>(GlobalState aa, ExecutionOptions ab, Dictionary<string, object> arguments, string key) where T : class
+        internal static T GetRequiredReference<T>(GlobalState owner, ExecutionOptions executionOptions, Dictionary<string, object> arguments, string key) where T : class
         {
-            T result = ConvertReference<T>(aa, ab, arguments, key, true);
+            T result = ConvertReference<T>(owner, executionOptions, arguments, key, true);
 
             if (result == null)
             {
-                throw new ValidationException(aa, ab, "itgenpse270", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(aa, ab, "fenladex_sql_pse_req_message_par1"), key), ((ITranslator)Helpers.Translations).GetTranslationOfKey(aa, ab, "fenladex_sql_pse_req_hint"));
+                throw new ValidationException(owner, executionOptions, "itgenpse270", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse_req_message_par1"), key), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse_req_hint"));
             }
 
             return result;
@@ -94,39 +94,39 @@ namespace ArgumentAccess
         /// A missing key and a value that converts to null both end in ValidationException naming
         /// the key.
         /// </summary>
-        internal static T GetRequiredValue<T>(GlobalState aa, ExecutionOptions ab, Dictionary<string, object> arguments, string key) where T : struct
+        internal static T GetRequiredValue<T>(GlobalState owner, ExecutionOptions executionOptions, Dictionary<string, object> arguments, string key) where T : struct
         {
-            T? result = ConvertValue<T>(aa, ab, arguments, key, true);
+            T? result = ConvertValue<T>(owner, executionOptions, arguments, key, true);
 
             if (result == null)
             {
-                throw new ValidationException(aa, ab, "itgenpse267", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(aa, ab, "fenladex_sql_pse_req_message_par1"), key), ((ITranslator)Helpers.Translations).GetTranslationOfKey(aa, ab, "fenladex_sql_pse_req_hint"));
+                throw new ValidationException(owner, executionOptions, "itgenpse267", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse_req_message_par1"), key), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse_req_hint"));
             }
 
             return result.Value;
         }
 
-        internal static T? ConvertValue<T>(GlobalState aa, ExecutionOptions ab, Dictionary<string, object> arguments, string key, bool enforceRequired) where T : struct
+        internal static T? ConvertValue<T>(GlobalState owner, ExecutionOptions executionOptions, Dictionary<string, object> arguments, string key, bool enforceRequired) where T : struct
         {
             // The lookup never throws here. Absence is judged after conversion, so a missing key
             // and a stored null are rejected alike.
-            object val = GetArgument(aa, ab, arguments, key, false);
+            object val = GetArgument(owner, executionOptions, arguments, key, false);
             // T? is requested so a null argument can come back as no value instead of a default
             // such as 0.
-            T? result = DataUtility.ConvertTo<T?>(aa, ab, val);
+            T? result = DataUtility.ConvertTo<T?>(owner, executionOptions, val);
 
             if (enforceRequired && !result.HasValue)
             {
-                throw new ValidationException(aa, ab, "itgenpse250", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(aa, ab, "fenladex_sql_pse_req_message_par1"), key), ((ITranslator)Helpers.Translations).GetTranslationOfKey(aa, ab, "fenladex_sql_pse_req_hint"));
+                throw new ValidationException(owner, executionOptions, "itgenpse250", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse_req_message_par1"), key), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse_req_hint"));
             }
 
             return result;
         }
 
-        internal static T ConvertReference<T>(GlobalState aa, ExecutionOptions ab, Dictionary<string, object> arguments, string key, bool enforceRequired) where T : class
+        internal static T ConvertReference<T>(GlobalState owner, ExecutionOptions executionOptions, Dictionary<string, object> arguments, string key, bool enforceRequired) where T : class
         {
-            object val = GetArgument(aa, ab, arguments, key, false);
-            T result = DataUtility.ConvertTo<T>(aa, ab, val);
+            object val = GetArgument(owner, executionOptions, arguments, key, false);
+            T result = DataUtility.ConvertTo<T>(owner, executionOptions, val);
 
             if (enforceRequired)
             {
@@ -135,7 +135,7 @@ namespace ArgumentAccess
                 {
                     if (!(result is string s) || String.IsNullOrEmpty(s))
                     {
-                        throw new ValidationException(aa, ab, "itgenpse344", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(aa, ab, "fenladex_sql_pse_req_message_par1"), key), ((ITranslator)Helpers.Translations).GetTranslationOfKey(aa, ab, "fenladex_sql_pse_req_hint"));
+                        throw new ValidationException(owner, executionOptions, "itgenpse344", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse_req_message_par1"), key), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse_req_hint"));
                     }
                 }
                 else
@@ -143,7 +143,7 @@ namespace ArgumentAccess
                     // Other reference types fail only on null. An empty collection passes.
                     if (result == null)
                     {
-                        throw new ValidationException(aa, ab, "itgenpse345", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(aa, ab, "fenladex_sql_pse_req_message_par1"), key), ((ITranslator)Helpers.Translations).GetTranslationOfKey(aa, ab, "fenladex_sql_pse_req_hint"));
+                        throw new ValidationException(owner, executionOptions, "itgenpse345", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse_req_message_par1"), key), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_pse_req_hint"));
                     }
                 }
             }

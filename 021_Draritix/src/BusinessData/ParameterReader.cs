@@ -72,7 +72,7 @@ internal sealed class ParameterReader
     /// </summary>
     internal string RequireParameter(string p) {
         string value = GetParameterText(p);
-        return value ?? throw new ValidationException(globalState, executionOptions, "itgendpl035", StringifyFormat.FormatSafe(DeepLProvider.GetTranslation2(globalState, executionOptions, "fenladex_dpl_parameter_required_par1"), p));
+        return value ?? throw new ValidationException(globalState, executionOptions, "itgendpl035", StringifyFormat.FormatSafe(DeepLProvider.GetTranslation(globalState, executionOptions, "fenladex_dpl_parameter_required_par1"), p));
     }
     internal string Translate(string p) => DeepLProvider.GetEqualityFilterValue(globalState, executionOptions, query, p);
 }

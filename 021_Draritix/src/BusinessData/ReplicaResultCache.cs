@@ -590,7 +590,7 @@ internal static class ReplicaResultCache
     /// <summary>
     /// Returns the first value that is neither <c>null</c> nor an empty string.
     /// </summary>
-    private static object So(params object[] values)
+    private static object FirstNonEmpty(params object[] values)
     {
         foreach (object value in values)
         {
@@ -708,7 +708,7 @@ internal static class ReplicaResultCache
             ));
         row.SetValue("gsy_volledige_code", row.GetDecimal("gsy_id"));
         // The row's own language is used first, then the application's, then "en".
-        row.SetValue("lge_code_ult", So(
+        row.SetValue("lge_code_ult", FirstNonEmpty(
             row.GetString("lge_code"),
             row.GetString("apn_lge_code"),
             "en"));
@@ -763,7 +763,7 @@ internal static class ReplicaResultCache
             row.GetString("gsy_description")
             ));
         row.SetValue("gsy_volledige_code", row.GetDecimal("gsy_id"));
-        row.SetValue("lge_code_ult", So(
+        row.SetValue("lge_code_ult", FirstNonEmpty(
             row.GetString("lge_code"),
             row.GetString("apn_lge_code"),
             "en"
@@ -1134,7 +1134,7 @@ internal static class ReplicaResultCache
         row.SetValue("tcn_col_is_identity_flag", columnName != null && columnName == Field(application, "apn_c_identity"));
         row.SetValue("tcn_col_is_partition_flag", columnName != null && columnName == Field(application, "apn_c_partition"));
         // The owning table's icon column takes precedence over the application's.
-        row.SetValue("tcn_col_is_row_icon_flag", columnName != null && columnName == (string)So(Field(ownerTable, "tbe_c_icon"), Field(application, "apn_c_icon")));
+        row.SetValue("tcn_col_is_row_icon_flag", columnName != null && columnName == (string)FirstNonEmpty(Field(ownerTable, "tbe_c_icon"), Field(application, "apn_c_icon")));
 
         string columnPrefix = Field(application, "apn_c_column_prefix");
         // A dynamic column is the application's column prefix followed only by digits. With prefix
@@ -1387,54 +1387,54 @@ internal static class ReplicaResultCache
         // The _ult columns take the view column's own value, then the table column's, then a fixed
         // default. A stored false or 0 counts as a value and stops the fallback; only null and ""
         // fall through.
-        row.SetValue("vcn_confidential_flag_ult", So(Self("vcn_confidential_flag"), Ownr("confidential_flag"),
+        row.SetValue("vcn_confidential_flag_ult", FirstNonEmpty(Self("vcn_confidential_flag"), Ownr("confidential_flag"),
             "Y"));
-        row.SetValue("vcn_conversion_ult", So(Self("vcn_conversion"), Ownr("conversion")));
-        row.SetValue("vcn_data_length_type_ult", So(Self("vcn_data_length_type"),
+        row.SetValue("vcn_conversion_ult", FirstNonEmpty(Self("vcn_conversion"), Ownr("conversion")));
+        row.SetValue("vcn_data_length_type_ult", FirstNonEmpty(Self("vcn_data_length_type"),
             viewColumnIsDataExt ? null : Ownr("data_length_type")));
         row.SetValue("vcn_data_length_ult",
-            So(Self("vcn_data_length"), viewColumnIsDataExt ? null : Ownr("data_length")));
-        row.SetValue("vcn_data_precision_ult", So(Self("vcn_data_precision"),
+            FirstNonEmpty(Self("vcn_data_length"), viewColumnIsDataExt ? null : Ownr("data_length")));
+        row.SetValue("vcn_data_precision_ult", FirstNonEmpty(Self("vcn_data_precision"),
             viewColumnIsDataExt ? null : Ownr("data_precision")));
         row.SetValue("vcn_data_scale_ult",
-            So(Self("vcn_data_scale"), viewColumnIsDataExt ? null : Ownr("data_scale")));
-        row.SetValue("vcn_data_type_ult", So(Self("vcn_data_type"), Ownr("data_type")));
-        row.SetValue("vcn_definition_ult", So(Self("vcn_definition"), Ownr("definition")));
-        row.SetValue("vcn_derived_flag_ult", So(Self("vcn_derived_flag"), Ownr("derived_flag"), "Y"));
-        row.SetValue("vcn_display_control_name_ult", So(Self("vcn_display_control_name"),
+            FirstNonEmpty(Self("vcn_data_scale"), viewColumnIsDataExt ? null : Ownr("data_scale")));
+        row.SetValue("vcn_data_type_ult", FirstNonEmpty(Self("vcn_data_type"), Ownr("data_type")));
+        row.SetValue("vcn_definition_ult", FirstNonEmpty(Self("vcn_definition"), Ownr("definition")));
+        row.SetValue("vcn_derived_flag_ult", FirstNonEmpty(Self("vcn_derived_flag"), Ownr("derived_flag"), "Y"));
+        row.SetValue("vcn_display_control_name_ult", FirstNonEmpty(Self("vcn_display_control_name"),
             viewColumnIsDataExt ? null : Ownr("display_control_name")));
-        row.SetValue("vcn_display_control_opt_ult", So(Self("vcn_display_control_options"),
+        row.SetValue("vcn_display_control_opt_ult", FirstNonEmpty(Self("vcn_display_control_options"),
             viewColumnIsDataExt ? null : Ownr("display_control_options")));
-        row.SetValue("vcn_display_filter_flag_ult", So(Self("vcn_display_filter_flag"),
+        row.SetValue("vcn_display_filter_flag_ult", FirstNonEmpty(Self("vcn_display_filter_flag"),
             Ownr("display_filter_flag"), "N"));
         row.SetValue("vcn_display_length_avg_ult",
-            So(Self("vcn_display_length_avg"), Ownr("display_length_avg")));
+            FirstNonEmpty(Self("vcn_display_length_avg"), Ownr("display_length_avg")));
         row.SetValue("vcn_display_length_sd_ult",
-            So(Self("vcn_display_length_sd"), Ownr("display_length_sd")));
-        row.SetValue("vcn_display_lov_flag_ult", So(Self("vcn_display_lov_flag"), Ownr("display_lov_flag"),
+            FirstNonEmpty(Self("vcn_display_length_sd"), Ownr("display_length_sd")));
+        row.SetValue("vcn_display_lov_flag_ult", FirstNonEmpty(Self("vcn_display_lov_flag"), Ownr("display_lov_flag"),
             "N"));
-        row.SetValue("vcn_display_order_ult", So(Self("vcn_display_order"), Ownr("display_order"),
+        row.SetValue("vcn_display_order_ult", FirstNonEmpty(Self("vcn_display_order"), Ownr("display_order"),
             99999m));
-        row.SetValue("vcn_display_record_flag_ult", So(Self("vcn_display_record_flag"),
+        row.SetValue("vcn_display_record_flag_ult", FirstNonEmpty(Self("vcn_display_record_flag"),
             Ownr("display_record_flag"), "N"));
-        row.SetValue("vcn_display_results_flag_ult", So(Self("vcn_display_results_flag"),
+        row.SetValue("vcn_display_results_flag_ult", FirstNonEmpty(Self("vcn_display_results_flag"),
             Ownr("display_results_flag"), "N"));
-        row.SetValue("vcn_example_ult", So(Self("vcn_example"), Ownr("example")));
-        row.SetValue("vcn_name_ult", So(Self("vcn_name"), Ownr("name")));
-        row.SetValue("vcn_nullable_flag_ult", So(Self("vcn_nullable_flag"), Ownr("nullable_flag"), "N"));
-        row.SetValue("vcn_spell_check_flag_ult", So(Self("vcn_spell_check_flag"),
+        row.SetValue("vcn_example_ult", FirstNonEmpty(Self("vcn_example"), Ownr("example")));
+        row.SetValue("vcn_name_ult", FirstNonEmpty(Self("vcn_name"), Ownr("name")));
+        row.SetValue("vcn_nullable_flag_ult", FirstNonEmpty(Self("vcn_nullable_flag"), Ownr("nullable_flag"), "N"));
+        row.SetValue("vcn_spell_check_flag_ult", FirstNonEmpty(Self("vcn_spell_check_flag"),
             Ownr("spell_check_flag"), "N"));
-        row.SetValue("vcn_user_changeable_flag_ult", So(Self("vcn_user_changeable_flag"),
+        row.SetValue("vcn_user_changeable_flag_ult", FirstNonEmpty(Self("vcn_user_changeable_flag"),
             Ownr("user_changeable_flag"), "N"));
 
         string viewColumnHeader =
-            (string)So(Self("vcn_label_heading"), Ownr("label_heading"));
+            (string)FirstNonEmpty(Self("vcn_label_heading"), Ownr("label_heading"));
 
         string viewColumnPluralLabel =
-            (string)So(Self("vcn_label_plural"),
+            (string)FirstNonEmpty(Self("vcn_label_plural"),
                 Ownr("label_plural"));
         string viewColumnSingularLabel =
-            (string)So(Self("vcn_label_singular"),
+            (string)FirstNonEmpty(Self("vcn_label_singular"),
                 Ownr("label_singular"));
         string pluralPrefix = row.GetString("vcn_label_plural_prefix");
         string singularPrefix = row.GetString("vcn_label_singular_prefix");
@@ -1485,13 +1485,13 @@ internal static class ReplicaResultCache
         // Unlike the _ult columns above, the complete type always falls back to the table column
         // for every part, data extension or not. The casts require the chosen type and length type
         // values to be strings.
-        string viewColumnDataType = (string)So(Self("vcn_data_type"), Ownr("data_type"));
+        string viewColumnDataType = (string)FirstNonEmpty(Self("vcn_data_type"), Ownr("data_type"));
         row.SetValue("vcn_data_type_complete",
             ComposeDataType(viewColumnDataType,
-                Number(So(Self("vcn_data_length"), Ownr("data_length"))),
-                (string)So(Self("vcn_data_length_type"), Ownr("data_length_type")),
-                Number(So(Self("vcn_data_precision"), Ownr("data_precision"))),
-                Number(So(Self("vcn_data_scale"), Ownr("data_scale")))
+                Number(FirstNonEmpty(Self("vcn_data_length"), Ownr("data_length"))),
+                (string)FirstNonEmpty(Self("vcn_data_length_type"), Ownr("data_length_type")),
+                Number(FirstNonEmpty(Self("vcn_data_precision"), Ownr("data_precision"))),
+                Number(FirstNonEmpty(Self("vcn_data_scale"), Ownr("data_scale")))
                 ));
         row.SetValue("vcn_data_type_dotnet",
             TranslateDataTypeToDotnetDataType(viewColumnDataType, row.GetString("vcn_name"),

@@ -9,7 +9,7 @@ internal static class JsonPathLocator
     /// Character offset in <paramref name="json"/> of the line and position a JSON reader reports (both from 1), at
     /// most the length of the text.
     /// </summary>
-    internal static int A(string json, int lineNumber, int linePosition)
+    internal static int GetOffset(string json, int lineNumber, int linePosition)
     {
         int offset = 0;
 

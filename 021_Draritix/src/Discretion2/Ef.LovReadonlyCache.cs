@@ -41,7 +41,7 @@ internal static class CodeValueLookup
 
         // OrderBy is stable, so rows with equal sort order keep their source order. LABEL and
         // OMSCHRIJVING carry the same text.
-        return values.OrderBy(x => x.Row.Number("cwe_sorteer_volgorde"), System.Collections.Generic.Comparer<System.Nullable<decimal>>.Create((left, right) => PicklistRegistry.A(left, right))).Select(x => Draritix.Data.Providers.Dummy.DummyEstateContext.Row(
+        return values.OrderBy(x => x.Row.Number("cwe_sorteer_volgorde"), System.Collections.Generic.Comparer<System.Nullable<decimal>>.Create((left, right) => PicklistRegistry.CompareSortValues(left, right))).Select(x => Draritix.Data.Providers.Dummy.DummyEstateContext.Row(
             ("CODE", x.Row.Text("cwe_code")),
             ("ID", x.Row.Number("cwe_id")),
             ("IKOON_URL", x.Row.Text("cwe_ikoon_url")),

@@ -669,7 +669,7 @@ internal sealed partial class ExpressionEvaluator
     /// </summary>
     private sealed class Tokenizer
     {
-        private readonly string source3;
+        private readonly string source;
 
         private int position;
 
@@ -681,7 +681,7 @@ internal sealed partial class ExpressionEvaluator
         /// <param name="text">Tekst.</param>
         internal Tokenizer(string text)
         {
-            this.source3 = text;
+            this.source = text;
         }
 
         /// <summary>
@@ -714,25 +714,25 @@ internal sealed partial class ExpressionEvaluator
 
         private string ReadToken()
         {
-            while (this.position < this.source3.Length)
+            while (this.position < this.source.Length)
             {
-                char c = this.source3[this.position];
+                char c = this.source[this.position];
 
                 if (char.IsWhiteSpace(c))
                 {
                     this.position++;
                 }
-                else if (c == '/' && this.position + 1 < this.source3.Length && this.source3[this.position + 1] == '*')
+                else if (c == '/' && this.position + 1 < this.source.Length && this.source[this.position + 1] == '*')
                 {
                     // An unclosed block comment swallows the rest of the text.
-                    int end = this.source3.IndexOf("*/", this.position + 2, StringComparison.Ordinal);
-                    this.position = end < 0 ? this.source3.Length : end + 2;
+                    int end = this.source.IndexOf("*/", this.position + 2, StringComparison.Ordinal);
+                    this.position = end < 0 ? this.source.Length : end + 2;
                 }
-                else if (c == '-' && this.position + 1 < this.source3.Length && this.source3[this.position + 1] == '-')
+                else if (c == '-' && this.position + 1 < this.source.Length && this.source[this.position + 1] == '-')
                 {
                     // A line comment ends at the newline, which is consumed with it.
-                    int end = this.source3.IndexOf('\n', this.position);
-                    this.position = end < 0 ? this.source3.Length : end + 1;
+                    int end = this.source.IndexOf('\n', this.position);
+                    this.position = end < 0 ? this.source.Length : end + 1;
                 }
                 else
                 {
@@ -740,12 +740,12 @@ internal sealed partial class ExpressionEvaluator
                 }
             }
 
-            if (this.position >= this.source3.Length)
+            if (this.position >= this.source.Length)
             {
                 return null;
             }
 
-            char first = this.source3[this.position];
+            char first = this.source[this.position];
             int start = this.position;
 
             // String literals keep their surrounding quotes, and doubled quotes stay doubled, so
@@ -755,13 +755,13 @@ internal sealed partial class ExpressionEvaluator
                 StringBuilder literal = new StringBuilder("'");
                 this.position++;
 
-                while (this.position < this.source3.Length)
+                while (this.position < this.source.Length)
                 {
-                    char c = this.source3[this.position++];
+                    char c = this.source[this.position++];
 
                     if (c == '\'')
                     {
-                        if (this.position < this.source3.Length && this.source3[this.position] == '\'')
+                        if (this.position < this.source.Length && this.source[this.position] == '\'')
                         {
                             literal.Append('\'').Append('\'');
                             this.position++;
@@ -787,60 +787,60 @@ internal sealed partial class ExpressionEvaluator
             {
                 // Quoted identifiers are returned with their double quotes, and an unclosed one
                 // takes the rest of the text.
-                int end = this.source3.IndexOf('"', this.position + 1);
-                this.position = end < 0 ? this.source3.Length : end + 1;
-                return this.source3.Substring(start, this.position - start);
+                int end = this.source.IndexOf('"', this.position + 1);
+                this.position = end < 0 ? this.source.Length : end + 1;
+                return this.source.Substring(start, this.position - start);
             }
 
             if (char.IsDigit(first))
             {
                 // Dots are accepted anywhere, so "1.2.3" is a single token.
-                while (this.position < this.source3.Length && (char.IsDigit(this.source3[this.position]) || this.source3[this.position] == '.'))
+                while (this.position < this.source.Length && (char.IsDigit(this.source[this.position]) || this.source[this.position] == '.'))
                 {
                     this.position++;
                 }
 
                 // An exponent is taken only when 'e' is followed by a digit, or by a sign and then
                 // a digit. So "1e" yields "1" and leaves "e" for the next token.
-                if (this.position + 1 < this.source3.Length
-                    && (this.source3[this.position] == 'e' || this.source3[this.position] == 'E')
-                    && (char.IsDigit(this.source3[this.position + 1])
-                        || ((this.source3[this.position + 1] == '-' || this.source3[this.position + 1] == '+')
-                            && this.position + 2 < this.source3.Length
-                            && char.IsDigit(this.source3[this.position + 2]))))
+                if (this.position + 1 < this.source.Length
+                    && (this.source[this.position] == 'e' || this.source[this.position] == 'E')
+                    && (char.IsDigit(this.source[this.position + 1])
+                        || ((this.source[this.position + 1] == '-' || this.source[this.position + 1] == '+')
+                            && this.position + 2 < this.source.Length
+                            && char.IsDigit(this.source[this.position + 2]))))
                 {
                     this.position += 2;
 
-                    while (this.position < this.source3.Length && char.IsDigit(this.source3[this.position]))
+                    while (this.position < this.source.Length && char.IsDigit(this.source[this.position]))
                     {
                         this.position++;
                     }
                 }
 
-                return this.source3.Substring(start, this.position - start);
+                return this.source.Substring(start, this.position - start);
             }
 
             if (char.IsLetter(first) || first == '_')
             {
                 // Identifier characters include '.', '#' and '$', so "t.col" comes back as one
                 // token.
-                while (this.position < this.source3.Length && IsIdentifierChar(this.source3[this.position]))
+                while (this.position < this.source.Length && IsIdentifierChar(this.source[this.position]))
                 {
                     this.position++;
                 }
 
                 // At least one character has been read, so position - 1 is valid here. A trailing
                 // ".*" is folded in, making "t.*" one token.
-                if (this.source3[this.position - 1] == '.' && this.position < this.source3.Length && this.source3[this.position] == '*')
+                if (this.source[this.position - 1] == '.' && this.position < this.source.Length && this.source[this.position] == '*')
                 {
                     this.position++;
                 }
 
-                return this.source3.Substring(start, this.position - start);
+                return this.source.Substring(start, this.position - start);
             }
 
             // Two characters are taken only when two remain, so the read never passes the end.
-            string pair = this.position + 1 < this.source3.Length ? this.source3.Substring(this.position, 2) : string.Empty;
+            string pair = this.position + 1 < this.source.Length ? this.source.Substring(this.position, 2) : string.Empty;
 
             // Only these pairs combine; every other character, including a lone '-', is a
             // one-character token.

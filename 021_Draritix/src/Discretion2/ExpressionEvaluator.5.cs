@@ -404,7 +404,7 @@ internal sealed partial class ExpressionEvaluator
 
         private readonly Expression2 lower;
 
-        private readonly Expression2 upper2;
+        private readonly Expression2 upper;
 
         /// <summary>
         /// For the left and right-handside nodes.
@@ -413,14 +413,14 @@ internal sealed partial class ExpressionEvaluator
         {
             operand = main;
             lower = left;
-            this.upper2 = right;
+            this.upper = right;
         }
 
         protected override string BuildKey() =>
-            operand.Key + " between " + lower.Key + " and " + this.upper2.Key;
+            operand.Key + " between " + lower.Key + " and " + this.upper.Key;
 
         internal override IEnumerable<Expression2> GetChildren() =>
-            new[] { operand, lower, this.upper2 };
+            new[] { operand, lower, this.upper };
 
         internal override object? Evaluate(Environment2 env)
         {
@@ -429,7 +429,7 @@ internal sealed partial class ExpressionEvaluator
             var m = operand.EvaluateChecked(env);
 
             var l = CompareValues(m, lower.EvaluateChecked(env));
-            var r = CompareValues(m, this.upper2.EvaluateChecked(env));
+            var r = CompareValues(m, this.upper.EvaluateChecked(env));
 
             if (!l.HasValue || !r.HasValue) return null;
 

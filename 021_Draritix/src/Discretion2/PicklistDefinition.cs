@@ -8,11 +8,11 @@ namespace Discretion2
         /// <summary>
         /// The name of the picklist view.
         /// </summary>
-        internal readonly string A;
+        internal readonly string Name;
 
         internal PicklistDefinition(string name, string table, bool flag, string columns, string filter, string order)
         {
-            A = name;
+            Name = name;
         }
     }
 }

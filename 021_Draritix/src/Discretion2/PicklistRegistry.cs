@@ -142,7 +142,7 @@ namespace Discretion2 {
     , new PicklistDefinition("bubs_wzd_picklist_r", "bubs_web_zoekwoorden_v", false, "ID=WZD_ID;WZD_ID;WZD_SEQ;CODE=WZD_SEQ;WZD_ZOEKWOORDEN;WZD_LABEL;WSE_ID;WSE_CODE", "", "WZD_LABEL")
     };
 
-    private static readonly System.Lazy<System.Collections.Generic.Dictionary<string, PicklistDefinition>> definitionsByName = new System.Lazy<System.Collections.Generic.Dictionary<string, PicklistDefinition>>(() => definitions.ToDictionary(definition => definition.A, System.StringComparer.OrdinalIgnoreCase));
+    private static readonly System.Lazy<System.Collections.Generic.Dictionary<string, PicklistDefinition>> definitionsByName = new System.Lazy<System.Collections.Generic.Dictionary<string, PicklistDefinition>>(() => definitions.ToDictionary(definition => definition.Name, System.StringComparer.OrdinalIgnoreCase));
 
     /// <summary>
     /// The picklist with this name, ignoring case - or null when there is none.
@@ -155,7 +155,7 @@ namespace Discretion2 {
     /// <summary>
     /// Orders sort values as the replica's database does: ascending, with null after every value.
     /// </summary>
-    internal static int A(decimal? left, decimal? right)
+    internal static int CompareSortValues(decimal? left, decimal? right)
     {
       if (left == null || right == null)
       {

@@ -16,7 +16,7 @@ namespace App.Discretion
  ///     fallbacks.
  ///   </para>
  /// </summary>
- internal static class JsonHelpers2
+ internal static class SmartsheetJsonHelpers
  {
   /// <summary> HTTP verbs. </summary>
   internal const string MethodGet = "GET", MethodPost = "POST", MethodPut = "PUT", MethodDelete = "DELETE";

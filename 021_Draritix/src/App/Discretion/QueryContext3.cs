@@ -3,7 +3,7 @@ namespace App.Discretion;
 /// <summary>
 /// Bundle of inputs for running a query against an endpoint.
 /// </summary>
-internal sealed class QueryContext3
+internal sealed class EndpointQueryContext
 {
     private readonly Draritix.Basics.GlobalState state;
     private readonly Draritix.Basics.ExecutionOptions options;
@@ -17,7 +17,7 @@ internal sealed class QueryContext3
     /// References are stored exactly as passed, without null checks. The bundle cannot be
     /// re-pointed afterwards, but the objects it points to may still change.
     /// </summary>
-    internal QueryContext3(Draritix.Basics.GlobalState state, Draritix.Basics.ExecutionOptions options, Draritix.Basics.SqlExecutionStep sqlExecutionStep, EndpointDefinition endpoint, Draritix.Data.ObjectDefinition definition, Draritix.Data.QueryObject queryObject, Draritix.Data.ParameterList parameters)
+    internal EndpointQueryContext(Draritix.Basics.GlobalState state, Draritix.Basics.ExecutionOptions options, Draritix.Basics.SqlExecutionStep sqlExecutionStep, EndpointDefinition endpoint, Draritix.Data.ObjectDefinition definition, Draritix.Data.QueryObject queryObject, Draritix.Data.ParameterList parameters)
     {
         this.state = state;
         this.options = options;

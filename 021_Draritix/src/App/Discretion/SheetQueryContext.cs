@@ -93,7 +93,7 @@ namespace App.Discretion
     // The translated message gets the parameter name substituted, and the fixed error code
     // identifies a missing required parameter.
     throw new ValidationException(globalState, executionOptions, "itgensmk311", 
-     StringifyFormat.FormatSafe(SmartsheetProvider.GetTranslation3(globalState, executionOptions, "fenladex_smk_parameter_required_par1"), parameterName));
+     StringifyFormat.FormatSafe(SmartsheetProvider.GetTranslation(globalState, executionOptions, "fenladex_smk_parameter_required_par1"), parameterName));
    }
    return text;
   }

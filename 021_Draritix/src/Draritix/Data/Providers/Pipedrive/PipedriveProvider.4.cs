@@ -1076,12 +1076,12 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFil
             return base.FetchDataOnePartition(owner, executionOptions, serviceUrl, partitionCode, basePath, allFieldTypes, objectDefinition, fields, queryObject, parameters, sqlExecutionStep, callSafeNameOverrule, selectFields, namedArrayPool);
         }
 
-        QueryContext3 expectation = new QueryContext3(owner, executionOptions, sqlExecutionStep, tableFunction, objectDefinition, queryObject, parameters);
+        EndpointQueryContext expectation = new EndpointQueryContext(owner, executionOptions, sqlExecutionStep, tableFunction, objectDefinition, queryObject, parameters);
 
         return EnumerateNamedArrays(expectation, allFieldTypes, fields, serviceUrl, partitionCode, selectFields, namedArrayPool);
     }
 
-    List<NamedArray> ToNamedArrays(QueryContext3 expectation, List<JsonObject> objects, List<JsonWalkInfo> fieldTypes, JsonDatabaseColumnDefinitionCollection queryFields, string serviceUrl, string partitionCode, HashSet<string> selectFields, NamedArrayPool namedArrayPool)
+    List<NamedArray> ToNamedArrays(EndpointQueryContext expectation, List<JsonObject> objects, List<JsonWalkInfo> fieldTypes, JsonDatabaseColumnDefinitionCollection queryFields, string serviceUrl, string partitionCode, HashSet<string> selectFields, NamedArrayPool namedArrayPool)
     {
         List<NamedArray> result =
             new List<NamedArray>(objects.Count);
@@ -1152,7 +1152,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFil
     /// </summary>
     /// <param name="expectation">Details of the request.</param>
     /// <returns>Objects read.</returns>
-    IEnumerable<JsonObject> FetchRecords(QueryContext3 expectation)
+    IEnumerable<JsonObject> FetchRecords(EndpointQueryContext expectation)
     {
         // Deal products go through their own enumeration instead of the generic paged request.
         if (String.Equals(expectation.Endpoint.TableName, "DealProducts", StringComparison.Ordinal))
@@ -1169,7 +1169,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFil
     /// </summary>
     /// <param name="expectation">Details of the request.</param>
     /// <returns>Relative request path.</returns>
-    string BuildRequestPath(QueryContext3 expectation)
+    string BuildRequestPath(EndpointQueryContext expectation)
     {
         EndpointDefinition endpoint = expectation.Endpoint;
         string path = endpoint.Method;

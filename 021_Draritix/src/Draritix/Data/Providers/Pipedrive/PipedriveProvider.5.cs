@@ -29,7 +29,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFil
   /// </remarks>
   /// <param name="context">The query context.</param>
   /// <param name="queryParameters">The list to add the query string parameters to.</param>
-  private void BuildFilterQueryParameters(QueryContext3 context, List<string> queryParameters)
+  private void BuildFilterQueryParameters(EndpointQueryContext context, List<string> queryParameters)
     {
     EndpointDefinition endpoint = context.Endpoint;
 
@@ -192,7 +192,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase, IFil
   /// Adds missing function parameters to a record, adds the labels of the
   /// custom fields and flattens nested values.
   /// </summary>
-  private JsonObject NormalizeRecord(QueryContext3 context, JsonObject record)
+  private JsonObject NormalizeRecord(EndpointQueryContext context, JsonObject record)
     {
     EndpointDefinition endpoint = context.Endpoint;
 

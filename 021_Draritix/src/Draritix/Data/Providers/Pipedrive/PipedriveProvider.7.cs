@@ -67,7 +67,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase,
         /// <summary>
         /// Name of the folder of this kind of record.
         /// </summary>
-        public string Name6 => ownerName;
+        public string Name => ownerName;
 
         /// <summary>
         /// Column of a file identifying the record it is attached to.
@@ -156,7 +156,7 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase,
         /// </summary>
         public override IEnumerable<FileTreeItem> ListChildren(GlobalState owner, ExecutionOptions executionOptions, FileTreeNode? folder) => folder?.Kind switch
         {
-            null => OwnerKinds.Select(o => new FileTreeItem(o.Name6, true, KindOwner) { Id = o.IdColumn }),
+            null => OwnerKinds.Select(o => new FileTreeItem(o.Name, true, KindOwner) { Id = o.IdColumn }),
             KindOwner => ListOwnerFolders(owner, executionOptions, FindOwnerKind(owner, executionOptions, folder!)),
             KindRecord => ListRecordFiles(owner, executionOptions, folder!),
             _ => Array.Empty<FileTreeItem>()

@@ -18,7 +18,7 @@ namespace Draritix.Data.Providers.Pipedrive
         /// Fetches the products of all deals, asking for the deal products in batches of deal identifiers.
         /// </summary>
         /// <param name="context">Context in which the request runs.</param>
-        private IEnumerable<JsonObject> EnumerateDealProducts(QueryContext3 context)
+        private IEnumerable<JsonObject> EnumerateDealProducts(EndpointQueryContext context)
         {
             // Get all Pipedrive deal identifiers.
 
@@ -28,7 +28,7 @@ namespace Draritix.Data.Providers.Pipedrive
 
             // The deal listing runs under a copy of the context whose last two values are null,
             // while the product requests below use the caller's context unchanged.
-            foreach (var dealJson in EnumeratePagedResponses(new QueryContext3(context.State,
+            foreach (var dealJson in EnumeratePagedResponses(new EndpointQueryContext(context.State,
                                                                                context.Options,
                                                                                context.Step,
                                                                                context.Endpoint,
@@ -77,7 +77,7 @@ namespace Draritix.Data.Providers.Pipedrive
         /// </summary>
         /// <param name="context">Context in which the request runs.</param>
         /// <param name="firstUrl">URL of the first page.</param>
-        private IEnumerable<JsonObject> EnumeratePagedResponses(QueryContext3 context,
+        private IEnumerable<JsonObject> EnumeratePagedResponses(EndpointQueryContext context,
                                                                 string        firstUrl)
         {
             string? link = firstUrl;
@@ -114,7 +114,7 @@ namespace Draritix.Data.Providers.Pipedrive
         /// </summary>
         /// <param name="context">Context in which the request runs.</param>
         /// <param name="answer">JSON answer.</param>
-        private IEnumerable<JsonObject> EnumerateAnswerFields(QueryContext3 context,
+        private IEnumerable<JsonObject> EnumerateAnswerFields(EndpointQueryContext context,
                                                               JsonNode      answer)
         {
             var definition = context.Endpoint;

@@ -16,7 +16,7 @@ public partial class PipedriveProvider
 {
     /// <summary>
     /// The endpoints that Pipedrive's tables read and write (schema, route, result path, parameters, keys, columns): in no
-    /// file. Only their foreign keys, glossary and custom-field paths (PipedriveProvider.2.cs) and the sample SQL name
+    /// file. Only their foreign keys, glossary and custom-field paths (PipedriveProvider.RelationsAndGlossary.cs) and the sample SQL name
     /// them, so the provider lists no tables of them.
     /// </summary>
     private static readonly EndpointDefinition[] endpointDefinitions = [];
@@ -98,7 +98,7 @@ public partial class PipedriveProvider
     /// <summary>
     /// The rows of an endpoint, a page at a time; an endpoint the user may not read (IsAccessDeniedException) gives none.
     /// </summary>
-    private IEnumerable<NamedArray> EnumerateNamedArrays(QueryContext3 expectation, List<JsonWalkInfo> allFieldTypes, JsonDatabaseColumnDefinitionCollection fields, string serviceUrl, string partitionCode, HashSet<string> selectFields, NamedArrayPool namedArrayPool)
+    private IEnumerable<NamedArray> EnumerateNamedArrays(EndpointQueryContext expectation, List<JsonWalkInfo> allFieldTypes, JsonDatabaseColumnDefinitionCollection fields, string serviceUrl, string partitionCode, HashSet<string> selectFields, NamedArrayPool namedArrayPool)
     {
         List<JsonObject> records = new List<JsonObject>();
         using IEnumerator<JsonObject> enumerator = FetchRecords(expectation).GetEnumerator();

@@ -234,7 +234,7 @@ public partial class PostmanProvider : HttpBasedProvider
                 return
                   (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields,
-                    EnumerateEvents2(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
+                    EnumerateItemGroupEvents(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
               }
 
             case "ItemGroupEventExecs":
@@ -260,7 +260,7 @@ public partial class PostmanProvider : HttpBasedProvider
                 return
                   (ActionResultStatus.Successful, CreateResultSet(
                     owner, executionOptions, fields,
-                    GetVariableRows2(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
+                    GetItemVariableRows(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters)));
               }
 
             case "ItemProtocolProfileBehaviors":

@@ -118,7 +118,7 @@ public partial class PostmanProvider
     /// <returns>
     /// An enumerator that allows for each loop.
     /// </returns>
-    private IEnumerable<ISparseArray> EnumerateEvents2(
+    private IEnumerable<ISparseArray> EnumerateItemGroupEvents(
         GlobalState             owner,
         ExecutionOptions        executionOptions,
         SqlExecutionStep        sqlExecutionStep,

@@ -27,7 +27,7 @@ namespace Draritix.Data.Providers.Postman
     /// <param name="queryObject"><see cref="QueryObject" /> about the query being executed.</param>
     /// <param name="parameters">Parameters for the query.</param>
     /// <returns>Rows with the variables of each item in the collections.</returns>
-    private IEnumerable<ISparseArray> GetVariableRows2(
+    private IEnumerable<ISparseArray> GetItemVariableRows(
       GlobalState owner,
       ExecutionOptions executionOptions,
       SqlExecutionStep sqlExecutionStep,

@@ -5,7 +5,7 @@ namespace Draritix.Data.Providers.Rdw;
 /// <summary>
 /// The members of the RDW provider that its files call or its base holds abstract and that no file declares, written
 /// from those callers. No file holds the RDW table list (the data sets, their URLs and columns): none is registered, so
-/// the provider lists no tables; the foreign keys of RdwNlProvider.2.cs name tables that no file registers.
+/// the provider lists no tables; the foreign keys of RdwNlProvider.ApprovedRelations.cs name tables that no file registers.
 /// </summary>
 public sealed partial class RdwNlProvider
 {

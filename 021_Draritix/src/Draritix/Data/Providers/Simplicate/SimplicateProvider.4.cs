@@ -67,7 +67,7 @@ public partial class SimplicateProvider
             private string sourcePath;
             private string sourceKind;
 
-            public string Name7 =>
+            public string Name =>
                 sourceName;
 
             public string Path =>

@@ -43,7 +43,7 @@ internal sealed class SheetRequestContext(SmartsheetProvider provider, GlobalSta
 
         if (string.IsNullOrEmpty(text))
         {
-            throw new ValidationException(owner, executionOptions, "itgensmk311", StringifyFormat.FormatSafe(SmartsheetProvider.GetTranslation3(owner, executionOptions, "fenladex_smk_parameter_required_par1"), name));
+            throw new ValidationException(owner, executionOptions, "itgensmk311", StringifyFormat.FormatSafe(SmartsheetProvider.GetTranslation(owner, executionOptions, "fenladex_smk_parameter_required_par1"), name));
         }
 
         return text;
@@ -79,5 +79,5 @@ internal sealed class SheetRequestContext(SmartsheetProvider provider, GlobalSta
     /// A refusal with the translated text of the resource, filled with the arguments.
     /// </summary>
     internal ValidationException CreateException(string resourceKey, params object[] arguments)
-        => new ValidationException(owner, executionOptions, "itgensmk321", StringifyFormat.FormatSafe(SmartsheetProvider.GetTranslation3(owner, executionOptions, resourceKey), arguments));
+        => new ValidationException(owner, executionOptions, "itgensmk321", StringifyFormat.FormatSafe(SmartsheetProvider.GetTranslation(owner, executionOptions, resourceKey), arguments));
 }

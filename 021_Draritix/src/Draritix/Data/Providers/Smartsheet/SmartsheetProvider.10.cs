@@ -16,9 +16,9 @@ namespace Draritix.Data.Providers.Smartsheet
         private IEnumerable<JsonObject> GetLocales(SheetQueryContext context)
         {
             JsonNode serverInfo = GetJsonResponse(context, "/serverinfo");
-            foreach (JsonNode locale in JsonHelpers2.GetPropertyArray(serverInfo, "supportedLocales"))
+            foreach (JsonNode locale in SmartsheetJsonHelpers.GetPropertyArray(serverInfo, "supportedLocales"))
             {
-                string code = JsonHelpers2.GetValueText(locale);
+                string code = SmartsheetJsonHelpers.GetValueText(locale);
                 yield return new JsonObject
                 {
                     ["kind"] = "locale",
@@ -40,7 +40,7 @@ namespace Draritix.Data.Providers.Smartsheet
                             {
                                 ["kind"] = formatEntry.Key,
                                 ["code"] = valueIndex.ToString(CultureInfo.InvariantCulture),
-                                ["value"] = formatValue is JsonValue ? JsonHelpers2.GetValueText(formatValue) : formatValue?.ToJsonString()
+                                ["value"] = formatValue is JsonValue ? SmartsheetJsonHelpers.GetValueText(formatValue) : formatValue?.ToJsonString()
                             };
                         }
         }
@@ -54,14 +54,14 @@ namespace Draritix.Data.Providers.Smartsheet
                 yield return new JsonObject
                 {
                     ["sheet_id"] = numericSheetId,
-                    ["share_id"] = JsonHelpers2.GetPropertyString(share, "id"),
-                    ["type"] = JsonHelpers2.GetPropertyString(share, "type"),
-                    ["user_id"] = JsonHelpers2.GetPropertyLong(share, "userId"),
-                    ["group_id"] = JsonHelpers2.GetPropertyLong(share, "groupId"),
-                    ["email"] = JsonHelpers2.GetPropertyString(share, "email"),
-                    ["name"] = JsonHelpers2.GetPropertyString(share, "name"),
-                    ["access_level"] = JsonHelpers2.GetPropertyString(share, "accessLevel"),
-                    ["scope"] = JsonHelpers2.GetPropertyString(share, "scope")
+                    ["share_id"] = SmartsheetJsonHelpers.GetPropertyString(share, "id"),
+                    ["type"] = SmartsheetJsonHelpers.GetPropertyString(share, "type"),
+                    ["user_id"] = SmartsheetJsonHelpers.GetPropertyLong(share, "userId"),
+                    ["group_id"] = SmartsheetJsonHelpers.GetPropertyLong(share, "groupId"),
+                    ["email"] = SmartsheetJsonHelpers.GetPropertyString(share, "email"),
+                    ["name"] = SmartsheetJsonHelpers.GetPropertyString(share, "name"),
+                    ["access_level"] = SmartsheetJsonHelpers.GetPropertyString(share, "accessLevel"),
+                    ["scope"] = SmartsheetJsonHelpers.GetPropertyString(share, "scope")
                 };
         }
 
@@ -83,19 +83,19 @@ namespace Draritix.Data.Providers.Smartsheet
                 if (columnMap == null)
                 {
                     columnMap = new Dictionary<long, (string Name, string Type)>();
-                    foreach (JsonNode column in JsonHelpers2.GetPropertyArray(sheetJson, "columns"))
+                    foreach (JsonNode column in SmartsheetJsonHelpers.GetPropertyArray(sheetJson, "columns"))
                     {
-                        long? columnIdValue = JsonHelpers2.GetPropertyLong(column, "id");
+                        long? columnIdValue = SmartsheetJsonHelpers.GetPropertyLong(column, "id");
                         if (columnIdValue.HasValue)
                         {
                             long key = columnIdValue.GetValueOrDefault();
                             // A repeated column id keeps the last title and type.
-                            columnMap[key] = (Name: JsonHelpers2.GetPropertyString(column, "title"), Type: JsonHelpers2.GetPropertyString(column, "type"));
+                            columnMap[key] = (Name: SmartsheetJsonHelpers.GetPropertyString(column, "title"), Type: SmartsheetJsonHelpers.GetPropertyString(column, "type"));
                         }
                     }
                 }
 
-                JsonArray rowsArray = JsonHelpers2.GetPropertyArray(sheetJson, "rows");
+                JsonArray rowsArray = SmartsheetJsonHelpers.GetPropertyArray(sheetJson, "rows");
                 foreach (JsonNode row in rowsArray)
                 {
                     if (!cellMode)
@@ -104,17 +104,17 @@ namespace Draritix.Data.Providers.Smartsheet
                         continue;
                     }
 
-                    long? rowId = JsonHelpers2.GetPropertyLong(row, "id");
-                    long? rowNumber = JsonHelpers2.GetPropertyLong(row, "rowNumber");
-                    foreach (JsonNode cell in JsonHelpers2.GetPropertyArray(row, "cells"))
+                    long? rowId = SmartsheetJsonHelpers.GetPropertyLong(row, "id");
+                    long? rowNumber = SmartsheetJsonHelpers.GetPropertyLong(row, "rowNumber");
+                    foreach (JsonNode cell in SmartsheetJsonHelpers.GetPropertyArray(row, "cells"))
                     {
-                        string cellValue = JsonHelpers2.GetPropertyString(cell, "value");
-                        string cellFormula = JsonHelpers2.GetPropertyString(cell, "formula");
+                        string cellValue = SmartsheetJsonHelpers.GetPropertyString(cell, "value");
+                        string cellFormula = SmartsheetJsonHelpers.GetPropertyString(cell, "formula");
                         // Cells with neither a value nor a formula are left out, so cell mode
                         // returns only filled cells.
                         if (cellValue != null || cellFormula != null)
                         {
-                            long? columnId = JsonHelpers2.GetPropertyLong(cell, "columnId");
+                            long? columnId = SmartsheetJsonHelpers.GetPropertyLong(cell, "columnId");
                             string Name;
                             string Type;
                             (Name, Type) = ((columnId.HasValue && columnMap.TryGetValue(columnId.GetValueOrDefault(), out var value)) ? value : ((string Name, string Type))default);
@@ -124,7 +124,7 @@ namespace Draritix.Data.Providers.Smartsheet
                 }
 
                 // A missing total counts as 0, so the loop stops after the first page.
-                long totalRowCount = (JsonHelpers2.GetPropertyLong(sheetJson, "totalRowCount") ?? 0);
+                long totalRowCount = (SmartsheetJsonHelpers.GetPropertyLong(sheetJson, "totalRowCount") ?? 0);
                 // Stops on a short page, or once pages of 500 cover the total. For example, with
                 // 1200 rows, page 3 gives 1500 ≥ 1200.
                 if (rowsArray.Count < MAX_ROWS_PER_REQUEST || page * 500L >= totalRowCount)
@@ -137,20 +137,20 @@ namespace Draritix.Data.Providers.Smartsheet
         {
             long numericSheetId = long.Parse(sheetId, CultureInfo.InvariantCulture);
             JsonNode summary = GetJsonResponse(context, string.Concat("/sheets/", UrlEncode(sheetId), "/summary"));
-            foreach (JsonNode field in JsonHelpers2.GetPropertyArray(summary, "fields"))
+            foreach (JsonNode field in SmartsheetJsonHelpers.GetPropertyArray(summary, "fields"))
                 yield return new JsonObject
                 {
                     ["sheet_id"] = numericSheetId,
-                    ["summary_field_id"] = JsonHelpers2.GetPropertyLong(field, "id"),
-                    ["index"] = JsonHelpers2.GetPropertyLong(field, "index"),
-                    ["title"] = JsonHelpers2.GetPropertyString(field, "title"),
-                    ["type"] = JsonHelpers2.GetPropertyString(field, "type"),
-                    ["value"] = JsonHelpers2.GetNestedPropertyString(field, "objectValue", "value") ?? JsonHelpers2.GetPropertyString(field, "objectValue"),
-                    ["display_value"] = JsonHelpers2.GetPropertyString(field, "displayValue"),
-                    ["formula"] = JsonHelpers2.GetPropertyString(field, "formula"),
-                    ["locked"] = JsonHelpers2.GetPropertyBool(field, "locked"),
-                    ["created_at"] = JsonHelpers2.GetPropertyUtcDate(field, "createdAt"),
-                    ["modified_at"] = JsonHelpers2.GetPropertyUtcDate(field, "modifiedAt")
+                    ["summary_field_id"] = SmartsheetJsonHelpers.GetPropertyLong(field, "id"),
+                    ["index"] = SmartsheetJsonHelpers.GetPropertyLong(field, "index"),
+                    ["title"] = SmartsheetJsonHelpers.GetPropertyString(field, "title"),
+                    ["type"] = SmartsheetJsonHelpers.GetPropertyString(field, "type"),
+                    ["value"] = SmartsheetJsonHelpers.GetNestedPropertyString(field, "objectValue", "value") ?? SmartsheetJsonHelpers.GetPropertyString(field, "objectValue"),
+                    ["display_value"] = SmartsheetJsonHelpers.GetPropertyString(field, "displayValue"),
+                    ["formula"] = SmartsheetJsonHelpers.GetPropertyString(field, "formula"),
+                    ["locked"] = SmartsheetJsonHelpers.GetPropertyBool(field, "locked"),
+                    ["created_at"] = SmartsheetJsonHelpers.GetPropertyUtcDate(field, "createdAt"),
+                    ["modified_at"] = SmartsheetJsonHelpers.GetPropertyUtcDate(field, "modifiedAt")
                 };
         }
     }

@@ -1048,7 +1048,7 @@ namespace Draritix.Data.Providers.Smartsheet
                 throw
                     new ValidationException(owner, executionOptions,
                         "itgensmk317",
-                        GetTranslation3(owner, executionOptions, "fenladex_smk_region_invalid_par1").FormatSafe(Region));
+                        GetTranslation(owner, executionOptions, "fenladex_smk_region_invalid_par1").FormatSafe(Region));
             }
 
             // An explicit base URL always wins. The region URL is used only when no base URL, or

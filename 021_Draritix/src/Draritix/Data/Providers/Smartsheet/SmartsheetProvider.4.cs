@@ -87,7 +87,7 @@ public partial class SmartsheetProvider
 
     var user
       =
-      JsonHelpers2.ParseJsonOrNull(
+      SmartsheetJsonHelpers.ParseJsonOrNull(
         responseText
       );
 
@@ -97,7 +97,7 @@ public partial class SmartsheetProvider
 
     var userId
       =
-      JsonHelpers2.GetPropertyLong(
+      SmartsheetJsonHelpers.GetPropertyLong(
         user,
         "id"
       );
@@ -148,7 +148,7 @@ public partial class SmartsheetProvider
     // of a checksum of the token are used instead.
     var userIdUser
       =
-      JsonHelpers2.GetNestedPropertyLong(
+      SmartsheetJsonHelpers.GetNestedPropertyLong(
         JsonRoot,
         "account",
         "id"
@@ -156,7 +156,7 @@ public partial class SmartsheetProvider
 
     var email
       =
-      JsonHelpers2.GetPropertyString(
+      SmartsheetJsonHelpers.GetPropertyString(
         JsonRoot,
         "email"
       );
@@ -437,10 +437,10 @@ public partial class SmartsheetProvider
       =
       payload is null
         ? null
-        : JsonHelpers2.JsonNodeToBytes(payload);
+        : SmartsheetJsonHelpers.JsonNodeToBytes(payload);
 
     return
-      JsonHelpers2.ParseJsonOrNull(
+      SmartsheetJsonHelpers.ParseJsonOrNull(
         SendRequest(
           owner,
           executionOptions,
@@ -570,20 +570,20 @@ public partial class SmartsheetProvider
     // the first 512 characters of the raw text.
     var errorResponse
       =
-      JsonHelpers2.ParseJsonOrNull(
+      SmartsheetJsonHelpers.ParseJsonOrNull(
         responseText
       );
 
     var errorCode
       =
-      JsonHelpers2.GetPropertyString(
+      SmartsheetJsonHelpers.GetPropertyString(
         errorResponse,
         "errorCode"
       );
 
     var errorMessage
       =
-      JsonHelpers2.GetPropertyString(
+      SmartsheetJsonHelpers.GetPropertyString(
         errorResponse,
         "message"
       ) ?? responseText?.CutOutWithEllipsis(512);
@@ -592,7 +592,7 @@ public partial class SmartsheetProvider
 
     var refId
       =
-      JsonHelpers2.GetPropertyString(
+      SmartsheetJsonHelpers.GetPropertyString(
         errorResponse,
         "refId"
       );
@@ -606,7 +606,7 @@ public partial class SmartsheetProvider
     {
       case 401:
         mapped = "itgensmk306";
-        mappedText = StringifyFormat.FormatSafe(GetTranslation3(owner, executionOptions, "fenladex_smk_unauthorized_par1"), Region);
+        mappedText = StringifyFormat.FormatSafe(GetTranslation(owner, executionOptions, "fenladex_smk_unauthorized_par1"), Region);
         break;
 
       case 403:
@@ -615,7 +615,7 @@ public partial class SmartsheetProvider
         if (errorCode is not null)
         {
           mapped = "itgensmk307";
-          mappedText = GetTranslation3(owner, executionOptions, "fenladex_smk_forbidden");
+          mappedText = GetTranslation(owner, executionOptions, "fenladex_smk_forbidden");
         }
         break;
 
@@ -625,7 +625,7 @@ public partial class SmartsheetProvider
         if (errorCode is not null)
         {
           mapped = "itgensmk308";
-          mappedText = GetTranslation3(owner, executionOptions, "fenladex_smk_not_found");
+          mappedText = GetTranslation(owner, executionOptions, "fenladex_smk_not_found");
         }
         break;
 
@@ -633,7 +633,7 @@ public partial class SmartsheetProvider
       // not reported as a credential problem.
       case 429:
         mapped = "itgensmk305";
-        mappedText = GetTranslation3(owner, executionOptions, "fenladex_smk_too_many_requests");
+        mappedText = GetTranslation(owner, executionOptions, "fenladex_smk_too_many_requests");
         isTemporary = true;
         isAuthorizationIndependent = true;
         break;
@@ -644,7 +644,7 @@ public partial class SmartsheetProvider
     if (mapped is null)
     {
       mapped = "itgensmk309";
-      mappedText = GetTranslation3(owner, executionOptions, "fenladex_smk_request_refused");
+      mappedText = GetTranslation(owner, executionOptions, "fenladex_smk_request_refused");
     }
 
     // Missing parts are shown as "-". For example, a 400 with no errorCode and no refId reads "...
@@ -691,7 +691,7 @@ public partial class SmartsheetProvider
   /// <summary>
   /// Translates a key into the user's language.
   /// </summary>
-  internal static string GetTranslation3(
+  internal static string GetTranslation(
     GlobalState       owner,
     ExecutionOptions  executionOptions,
     string            key
@@ -1012,8 +1012,8 @@ public partial class SmartsheetProvider
   {
     var count
       =
-      JsonHelpers2.GetPropertyLong(
-        JsonHelpers2.ParseJsonOrNull(
+      SmartsheetJsonHelpers.GetPropertyLong(
+        SmartsheetJsonHelpers.ParseJsonOrNull(
           answer
         ),
         "totalCount"
@@ -1370,7 +1370,7 @@ public partial class SmartsheetProvider
   {
     var jsonResponse
       =
-      JsonHelpers2.ParseJsonOrNull(
+      SmartsheetJsonHelpers.ParseJsonOrNull(
         answer
       );
 
@@ -1378,7 +1378,7 @@ public partial class SmartsheetProvider
     // rely on receiving a JSON object.
     if (jsonResponse is not JsonObject jsonResponseObject)
     {
-      throw new DraritixSystemException(owner, executionOptions, "itgensmk318", StringifyFormat.FormatSafe(GetTranslation3(owner, executionOptions, "fenladex_smk_answer_not_json_par2"), path, answer?.CutOutWithEllipsis(256) ?? string.Empty));
+      throw new DraritixSystemException(owner, executionOptions, "itgensmk318", StringifyFormat.FormatSafe(GetTranslation(owner, executionOptions, "fenladex_smk_answer_not_json_par2"), path, answer?.CutOutWithEllipsis(256) ?? string.Empty));
     }
 
     // An object that has errorCode or error but no data is treated as a failure even though the
@@ -1390,10 +1390,10 @@ public partial class SmartsheetProvider
       // same order applies to the message.
       string? errorCode
         =
-        JsonHelpers2.GetPropertyString(
+        SmartsheetJsonHelpers.GetPropertyString(
           jsonResponse,
           "errorCode"
-        ) ?? JsonHelpers2.GetNestedPropertyString(
+        ) ?? SmartsheetJsonHelpers.GetNestedPropertyString(
           jsonResponse,
           "error",
           "code"
@@ -1401,16 +1401,16 @@ public partial class SmartsheetProvider
 
       string? errorMessage
         =
-        JsonHelpers2.GetPropertyString(
+        SmartsheetJsonHelpers.GetPropertyString(
           jsonResponse,
           "message"
-        ) ?? JsonHelpers2.GetNestedPropertyString(
+        ) ?? SmartsheetJsonHelpers.GetNestedPropertyString(
           jsonResponse,
           "error",
           "message"
         );
 
-      throw new DraritixSystemException(owner, executionOptions, "itgensmk319", StringifyFormat.FormatSafe(GetTranslation3(owner, executionOptions, "fenladex_smk_error_with_success_par4"), path, errorCode, errorMessage, JsonHelpers2.GetPropertyString(jsonResponse, "refId")));
+      throw new DraritixSystemException(owner, executionOptions, "itgensmk319", StringifyFormat.FormatSafe(GetTranslation(owner, executionOptions, "fenladex_smk_error_with_success_par4"), path, errorCode, errorMessage, SmartsheetJsonHelpers.GetPropertyString(jsonResponse, "refId")));
     }
 
     return
@@ -1444,7 +1444,7 @@ public partial class SmartsheetProvider
       GetPagedData(all, "/sheets", 100)
         .Select(
           row
-            => JsonHelpers2.GetPropertyString(row, "id")
+            => SmartsheetJsonHelpers.GetPropertyString(row, "id")
         )
         .Where(
           id

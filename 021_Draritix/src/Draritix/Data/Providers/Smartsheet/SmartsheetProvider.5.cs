@@ -60,12 +60,12 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase {
 
     /// <summary>Converts a Smartsheet sheet resource to a row.</summary>
     internal static JsonObject MapSheet(JsonNode? sheet) => new JsonObject {
-        ["sheet_id"]     = JsonHelpers2.GetPropertyLong(sheet, "id"),
-        ["name"]         = JsonHelpers2.GetPropertyString(sheet, "name"),
-        ["access_level"] = JsonHelpers2.GetPropertyString(sheet, "accessLevel"),
-        ["permalink"]    = JsonHelpers2.GetPropertyString(sheet, "permalink"),
-        ["created_at"]   = JsonHelpers2.GetPropertyUtcDate(sheet, "createdAt"),
-        ["modified_at"]  = JsonHelpers2.GetPropertyUtcDate(sheet, "modifiedAt")
+        ["sheet_id"]     = SmartsheetJsonHelpers.GetPropertyLong(sheet, "id"),
+        ["name"]         = SmartsheetJsonHelpers.GetPropertyString(sheet, "name"),
+        ["access_level"] = SmartsheetJsonHelpers.GetPropertyString(sheet, "accessLevel"),
+        ["permalink"]    = SmartsheetJsonHelpers.GetPropertyString(sheet, "permalink"),
+        ["created_at"]   = SmartsheetJsonHelpers.GetPropertyUtcDate(sheet, "createdAt"),
+        ["modified_at"]  = SmartsheetJsonHelpers.GetPropertyUtcDate(sheet, "modifiedAt")
     };
 
     /// <summary>Converts a Smartsheet column to a row.</summary>
@@ -73,44 +73,44 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase {
         // Options come out as one text separated by line feeds, and an empty list becomes null
         // rather than an empty string. The Column insert splits the text back on the same
         // separator.
-        JsonArray options = JsonHelpers2.GetPropertyArray(column, "options");
+        JsonArray options = SmartsheetJsonHelpers.GetPropertyArray(column, "options");
 
         // The sheet id arrives as text and must be a plain integer; other text makes long.Parse
         // throw.
         return new JsonObject {
             ["sheet_id"]           = long.Parse(sheetId, CultureInfo.InvariantCulture),
-            ["column_id"]          = JsonHelpers2.GetPropertyLong(column, "id"),
-            ["index"]              = JsonHelpers2.GetPropertyLong(column, "index"),
-            ["title"]              = JsonHelpers2.GetPropertyString(column, "title"),
-            ["type"]               = JsonHelpers2.GetPropertyString(column, "type"),
-            ["primary"]            = JsonHelpers2.GetPropertyBool(column, "primary") ?? false,
-            ["system_column_type"] = JsonHelpers2.GetPropertyString(column, "systemColumnType"),
-            ["formula"]            = JsonHelpers2.GetPropertyString(column, "formula"),
-            ["options"]            = options.Count == 0 ? null : string.Join("\n", options.Select(option => JsonHelpers2.GetValueText(option))),
-            ["symbol"]             = JsonHelpers2.GetPropertyString(column, "symbol"),
-            ["description"]        = JsonHelpers2.GetPropertyString(column, "description"),
-            ["width"]              = JsonHelpers2.GetPropertyLong(column, "width"),
-            ["hidden"]             = JsonHelpers2.GetPropertyBool(column, "hidden"),
-            ["locked"]             = JsonHelpers2.GetPropertyBool(column, "locked"),
-            ["validation"]         = JsonHelpers2.GetPropertyBool(column, "validation"),
-            ["version"]            = JsonHelpers2.GetPropertyLong(column, "version")
+            ["column_id"]          = SmartsheetJsonHelpers.GetPropertyLong(column, "id"),
+            ["index"]              = SmartsheetJsonHelpers.GetPropertyLong(column, "index"),
+            ["title"]              = SmartsheetJsonHelpers.GetPropertyString(column, "title"),
+            ["type"]               = SmartsheetJsonHelpers.GetPropertyString(column, "type"),
+            ["primary"]            = SmartsheetJsonHelpers.GetPropertyBool(column, "primary") ?? false,
+            ["system_column_type"] = SmartsheetJsonHelpers.GetPropertyString(column, "systemColumnType"),
+            ["formula"]            = SmartsheetJsonHelpers.GetPropertyString(column, "formula"),
+            ["options"]            = options.Count == 0 ? null : string.Join("\n", options.Select(option => SmartsheetJsonHelpers.GetValueText(option))),
+            ["symbol"]             = SmartsheetJsonHelpers.GetPropertyString(column, "symbol"),
+            ["description"]        = SmartsheetJsonHelpers.GetPropertyString(column, "description"),
+            ["width"]              = SmartsheetJsonHelpers.GetPropertyLong(column, "width"),
+            ["hidden"]             = SmartsheetJsonHelpers.GetPropertyBool(column, "hidden"),
+            ["locked"]             = SmartsheetJsonHelpers.GetPropertyBool(column, "locked"),
+            ["validation"]         = SmartsheetJsonHelpers.GetPropertyBool(column, "validation"),
+            ["version"]            = SmartsheetJsonHelpers.GetPropertyLong(column, "version")
         };
     }
 
     /// <summary>Converts a Smartsheet row without cells to a row.</summary>
     internal static JsonObject MapRow(long sheetId, JsonNode? row) => new JsonObject {
         ["sheet_id"]        = sheetId,
-        ["row_id"]          = JsonHelpers2.GetPropertyLong(row, "id"),
-        ["row_number"]      = JsonHelpers2.GetPropertyLong(row, "rowNumber"),
-        ["parent_row_id"]   = JsonHelpers2.GetPropertyLong(row, "parentId"),
-        ["sibling_row_id"]  = JsonHelpers2.GetPropertyLong(row, "siblingId"),
-        ["expanded"]        = JsonHelpers2.GetPropertyBool(row, "expanded"),
-        ["locked"]          = JsonHelpers2.GetPropertyBool(row, "locked"),
-        ["filtered_out"]    = JsonHelpers2.GetPropertyBool(row, "filteredOut"),
-        ["in_critical_path"] = JsonHelpers2.GetPropertyBool(row, "inCriticalPath"),
-        ["permalink"]       = JsonHelpers2.GetPropertyString(row, "permaLink") ?? JsonHelpers2.GetPropertyString(row, "permalink"),
-        ["created_at"]      = JsonHelpers2.GetPropertyUtcDate(row, "createdAt"),
-        ["modified_at"]     = JsonHelpers2.GetPropertyUtcDate(row, "modifiedAt")
+        ["row_id"]          = SmartsheetJsonHelpers.GetPropertyLong(row, "id"),
+        ["row_number"]      = SmartsheetJsonHelpers.GetPropertyLong(row, "rowNumber"),
+        ["parent_row_id"]   = SmartsheetJsonHelpers.GetPropertyLong(row, "parentId"),
+        ["sibling_row_id"]  = SmartsheetJsonHelpers.GetPropertyLong(row, "siblingId"),
+        ["expanded"]        = SmartsheetJsonHelpers.GetPropertyBool(row, "expanded"),
+        ["locked"]          = SmartsheetJsonHelpers.GetPropertyBool(row, "locked"),
+        ["filtered_out"]    = SmartsheetJsonHelpers.GetPropertyBool(row, "filteredOut"),
+        ["in_critical_path"] = SmartsheetJsonHelpers.GetPropertyBool(row, "inCriticalPath"),
+        ["permalink"]       = SmartsheetJsonHelpers.GetPropertyString(row, "permaLink") ?? SmartsheetJsonHelpers.GetPropertyString(row, "permalink"),
+        ["created_at"]      = SmartsheetJsonHelpers.GetPropertyUtcDate(row, "createdAt"),
+        ["modified_at"]     = SmartsheetJsonHelpers.GetPropertyUtcDate(row, "modifiedAt")
     };
 
     /// <summary>Converts a Smartsheet cell plus its column context to a row.</summary>
@@ -121,7 +121,7 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase {
                                      string? columnTitle,
                                      string? columnType,
                                      JsonNode? cell) {
-        string? rawValue = JsonHelpers2.GetPropertyString(cell, "value");
+        string? rawValue = SmartsheetJsonHelpers.GetPropertyString(cell, "value");
         decimal? numberValue = null;
         string? dateValue = null;
         bool? boolValue = null;
@@ -148,7 +148,7 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase {
                 case "CHECKBOX":
                     // A checkbox is read back from the node as a boolean, not taken from the
                     // string form.
-                    boolValue = JsonHelpers2.GetPropertyBool(cell, "value");
+                    boolValue = SmartsheetJsonHelpers.GetPropertyBool(cell, "value");
 
                     break;
 
@@ -177,111 +177,111 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase {
             ["column_title"]  = columnTitle,
             ["column_type"]   = columnType,
             ["value"]         = rawValue,
-            ["display_value"] = JsonHelpers2.GetPropertyString(cell, "displayValue") ?? rawValue,
+            ["display_value"] = SmartsheetJsonHelpers.GetPropertyString(cell, "displayValue") ?? rawValue,
             ["value_number"]  = numberValue,
             ["value_date"]    = dateValue,
             ["value_boolean"] = boolValue,
-            ["formula"]       = JsonHelpers2.GetPropertyString(cell, "formula"),
-            ["hyperlink_url"] = JsonHelpers2.GetNestedPropertyString(cell, "hyperlink", "url")
+            ["formula"]       = SmartsheetJsonHelpers.GetPropertyString(cell, "formula"),
+            ["hyperlink_url"] = SmartsheetJsonHelpers.GetNestedPropertyString(cell, "hyperlink", "url")
         };
     }
 
     /// <summary>Converts a Smartsheet workspace to a row.</summary>
     internal static JsonObject MapWorkspace(JsonNode? workspace) => new JsonObject {
-        ["workspace_id"] = JsonHelpers2.GetPropertyLong(workspace, "id"),
-        ["name"]         = JsonHelpers2.GetPropertyString(workspace, "name"),
-        ["access_level"] = JsonHelpers2.GetPropertyString(workspace, "accessLevel"),
-        ["permalink"]    = JsonHelpers2.GetPropertyString(workspace, "permalink")
+        ["workspace_id"] = SmartsheetJsonHelpers.GetPropertyLong(workspace, "id"),
+        ["name"]         = SmartsheetJsonHelpers.GetPropertyString(workspace, "name"),
+        ["access_level"] = SmartsheetJsonHelpers.GetPropertyString(workspace, "accessLevel"),
+        ["permalink"]    = SmartsheetJsonHelpers.GetPropertyString(workspace, "permalink")
     };
 
     /// <summary>Converts a named Smartsheet element (with the given object-id column name) to a row.</summary>
     internal static JsonObject MapNamedElement(JsonNode? element, string idColumnName) => new JsonObject {
-        [idColumnName]   = JsonHelpers2.GetPropertyLong(element, "id"),
-        ["name"]         = JsonHelpers2.GetPropertyString(element, "name"),
-        ["access_level"] = JsonHelpers2.GetPropertyString(element, "accessLevel"),
-        ["permalink"]    = JsonHelpers2.GetPropertyString(element, "permalink"),
-        ["created_at"]   = JsonHelpers2.GetPropertyUtcDate(element, "createdAt"),
-        ["modified_at"]  = JsonHelpers2.GetPropertyUtcDate(element, "modifiedAt")
+        [idColumnName]   = SmartsheetJsonHelpers.GetPropertyLong(element, "id"),
+        ["name"]         = SmartsheetJsonHelpers.GetPropertyString(element, "name"),
+        ["access_level"] = SmartsheetJsonHelpers.GetPropertyString(element, "accessLevel"),
+        ["permalink"]    = SmartsheetJsonHelpers.GetPropertyString(element, "permalink"),
+        ["created_at"]   = SmartsheetJsonHelpers.GetPropertyUtcDate(element, "createdAt"),
+        ["modified_at"]  = SmartsheetJsonHelpers.GetPropertyUtcDate(element, "modifiedAt")
     };
 
     /// <summary>Converts a Smartsheet user to a row.</summary>
     internal static JsonObject MapUser(JsonNode? user) => new JsonObject {
-        ["user_id"]               = JsonHelpers2.GetPropertyLong(user, "id"),
-        ["email"]                 = JsonHelpers2.GetPropertyString(user, "email"),
-        ["name"]                  = JsonHelpers2.GetPropertyString(user, "name") ?? GetUserDisplayName(user),
-        ["first_name"]            = JsonHelpers2.GetPropertyString(user, "firstName"),
-        ["last_name"]             = JsonHelpers2.GetPropertyString(user, "lastName"),
-        ["admin"]                 = JsonHelpers2.GetPropertyBool(user, "admin"),
-        ["group_admin"]           = JsonHelpers2.GetPropertyBool(user, "groupAdmin"),
-        ["licensed_sheet_creator"] = JsonHelpers2.GetPropertyBool(user, "licensedSheetCreator"),
-        ["resource_viewer"]       = JsonHelpers2.GetPropertyBool(user, "resourceViewer"),
-        ["last_login"]            = JsonHelpers2.GetPropertyUtcDate(user, "lastLogin"),
-        ["status"]                = JsonHelpers2.GetPropertyString(user, "status"),
-        ["seat_type"]             = JsonHelpers2.GetPropertyString(user, "seatType")
+        ["user_id"]               = SmartsheetJsonHelpers.GetPropertyLong(user, "id"),
+        ["email"]                 = SmartsheetJsonHelpers.GetPropertyString(user, "email"),
+        ["name"]                  = SmartsheetJsonHelpers.GetPropertyString(user, "name") ?? GetUserDisplayName(user),
+        ["first_name"]            = SmartsheetJsonHelpers.GetPropertyString(user, "firstName"),
+        ["last_name"]             = SmartsheetJsonHelpers.GetPropertyString(user, "lastName"),
+        ["admin"]                 = SmartsheetJsonHelpers.GetPropertyBool(user, "admin"),
+        ["group_admin"]           = SmartsheetJsonHelpers.GetPropertyBool(user, "groupAdmin"),
+        ["licensed_sheet_creator"] = SmartsheetJsonHelpers.GetPropertyBool(user, "licensedSheetCreator"),
+        ["resource_viewer"]       = SmartsheetJsonHelpers.GetPropertyBool(user, "resourceViewer"),
+        ["last_login"]            = SmartsheetJsonHelpers.GetPropertyUtcDate(user, "lastLogin"),
+        ["status"]                = SmartsheetJsonHelpers.GetPropertyString(user, "status"),
+        ["seat_type"]             = SmartsheetJsonHelpers.GetPropertyString(user, "seatType")
     };
 
     private static string? GetUserDisplayName(JsonNode? user) {
         // A missing part concatenates as an empty string, and Trim removes the leftover space, so
         // a first name alone comes out without padding. If both parts are missing, the result is
         // null instead of an empty name.
-        string displayName = (JsonHelpers2.GetPropertyString(user, "firstName") + " " + JsonHelpers2.GetPropertyString(user, "lastName")).Trim();
+        string displayName = (SmartsheetJsonHelpers.GetPropertyString(user, "firstName") + " " + SmartsheetJsonHelpers.GetPropertyString(user, "lastName")).Trim();
 
         return displayName.Length == 0 ? null : displayName;
     }
 
     /// <summary>Converts a Smartsheet group to a row.</summary>
     internal static JsonObject MapGroup(JsonNode? group) => new JsonObject {
-        ["group_id"]       = JsonHelpers2.GetPropertyLong(group, "id"),
-        ["name"]           = JsonHelpers2.GetPropertyString(group, "name"),
-        ["description"]    = JsonHelpers2.GetPropertyString(group, "description"),
-        ["owner_email"]    = JsonHelpers2.GetPropertyString(group, "owner"),
-        ["owner_user_id"]  = JsonHelpers2.GetPropertyLong(group, "ownerId"),
-        ["created_at"]     = JsonHelpers2.GetPropertyUtcDate(group, "createdAt"),
-        ["modified_at"]    = JsonHelpers2.GetPropertyUtcDate(group, "modifiedAt")
+        ["group_id"]       = SmartsheetJsonHelpers.GetPropertyLong(group, "id"),
+        ["name"]           = SmartsheetJsonHelpers.GetPropertyString(group, "name"),
+        ["description"]    = SmartsheetJsonHelpers.GetPropertyString(group, "description"),
+        ["owner_email"]    = SmartsheetJsonHelpers.GetPropertyString(group, "owner"),
+        ["owner_user_id"]  = SmartsheetJsonHelpers.GetPropertyLong(group, "ownerId"),
+        ["created_at"]     = SmartsheetJsonHelpers.GetPropertyUtcDate(group, "createdAt"),
+        ["modified_at"]    = SmartsheetJsonHelpers.GetPropertyUtcDate(group, "modifiedAt")
     };
 
     /// <summary>Converts a Smartsheet contact to a row.</summary>
     internal static JsonObject MapContact(JsonNode? contact) => new JsonObject {
-        ["contact_id"] = JsonHelpers2.GetPropertyString(contact, "id"),
-        ["name"]       = JsonHelpers2.GetPropertyString(contact, "name"),
-        ["email"]      = JsonHelpers2.GetPropertyString(contact, "email")
+        ["contact_id"] = SmartsheetJsonHelpers.GetPropertyString(contact, "id"),
+        ["name"]       = SmartsheetJsonHelpers.GetPropertyString(contact, "name"),
+        ["email"]      = SmartsheetJsonHelpers.GetPropertyString(contact, "email")
     };
 
     /// <summary>Converts a Smartsheet webhook to a row.</summary>
     internal static JsonObject MapWebhook(JsonNode? webhook) {
         // Events are joined with commas; an empty list gives null.
-        JsonArray events = JsonHelpers2.GetPropertyArray(webhook, "events");
+        JsonArray events = SmartsheetJsonHelpers.GetPropertyArray(webhook, "events");
 
         return new JsonObject {
-            ["webhook_id"]       = JsonHelpers2.GetPropertyLong(webhook, "id"),
-            ["name"]             = JsonHelpers2.GetPropertyString(webhook, "name"),
-            ["scope"]            = JsonHelpers2.GetPropertyString(webhook, "scope"),
-            ["scope_object_id"]  = JsonHelpers2.GetPropertyLong(webhook, "scopeObjectId"),
-            ["callback_url"]     = JsonHelpers2.GetPropertyString(webhook, "callbackUrl"),
-            ["events"]           = events.Count == 0 ? null : string.Join(",", events.Select(webhookEvent => JsonHelpers2.GetValueText(webhookEvent))),
-            ["enabled"]          = JsonHelpers2.GetPropertyBool(webhook, "enabled"),
-            ["status"]           = JsonHelpers2.GetPropertyString(webhook, "status"),
-            ["disabled_details"] = JsonHelpers2.GetPropertyString(webhook, "disabledDetails"),
-            ["version"]          = JsonHelpers2.GetPropertyLong(webhook, "version"),
-            ["created_at"]       = JsonHelpers2.GetPropertyUtcDate(webhook, "createdAt"),
-            ["modified_at"]      = JsonHelpers2.GetPropertyUtcDate(webhook, "modifiedAt")
+            ["webhook_id"]       = SmartsheetJsonHelpers.GetPropertyLong(webhook, "id"),
+            ["name"]             = SmartsheetJsonHelpers.GetPropertyString(webhook, "name"),
+            ["scope"]            = SmartsheetJsonHelpers.GetPropertyString(webhook, "scope"),
+            ["scope_object_id"]  = SmartsheetJsonHelpers.GetPropertyLong(webhook, "scopeObjectId"),
+            ["callback_url"]     = SmartsheetJsonHelpers.GetPropertyString(webhook, "callbackUrl"),
+            ["events"]           = events.Count == 0 ? null : string.Join(",", events.Select(webhookEvent => SmartsheetJsonHelpers.GetValueText(webhookEvent))),
+            ["enabled"]          = SmartsheetJsonHelpers.GetPropertyBool(webhook, "enabled"),
+            ["status"]           = SmartsheetJsonHelpers.GetPropertyString(webhook, "status"),
+            ["disabled_details"] = SmartsheetJsonHelpers.GetPropertyString(webhook, "disabledDetails"),
+            ["version"]          = SmartsheetJsonHelpers.GetPropertyLong(webhook, "version"),
+            ["created_at"]       = SmartsheetJsonHelpers.GetPropertyUtcDate(webhook, "createdAt"),
+            ["modified_at"]      = SmartsheetJsonHelpers.GetPropertyUtcDate(webhook, "modifiedAt")
         };
     }
 
     /// <summary>Converts a Smartsheet favorite to a row.</summary>
     internal static JsonObject MapFavorite(JsonNode? favorite) => new JsonObject {
-        ["type"]      = JsonHelpers2.GetPropertyString(favorite, "type"),
-        ["object_id"] = JsonHelpers2.GetPropertyLong(favorite, "objectId")
+        ["type"]      = SmartsheetJsonHelpers.GetPropertyString(favorite, "type"),
+        ["object_id"] = SmartsheetJsonHelpers.GetPropertyLong(favorite, "objectId")
     };
 
     /// <summary>Converts a Smartsheet template to a row.</summary>
     internal static JsonObject MapTemplate(JsonNode? template) => new JsonObject {
-        ["template_id"]  = JsonHelpers2.GetPropertyLong(template, "id"),
-        ["name"]         = JsonHelpers2.GetPropertyString(template, "name"),
-        ["type"]         = JsonHelpers2.GetPropertyString(template, "type"),
-        ["description"]  = JsonHelpers2.GetPropertyString(template, "description"),
-        ["access_level"] = JsonHelpers2.GetPropertyString(template, "accessLevel"),
-        ["locale"]       = JsonHelpers2.GetPropertyString(template, "locale")
+        ["template_id"]  = SmartsheetJsonHelpers.GetPropertyLong(template, "id"),
+        ["name"]         = SmartsheetJsonHelpers.GetPropertyString(template, "name"),
+        ["type"]         = SmartsheetJsonHelpers.GetPropertyString(template, "type"),
+        ["description"]  = SmartsheetJsonHelpers.GetPropertyString(template, "description"),
+        ["access_level"] = SmartsheetJsonHelpers.GetPropertyString(template, "accessLevel"),
+        ["locale"]       = SmartsheetJsonHelpers.GetPropertyString(template, "locale")
     };
 
     #endregion Row conversion functions
@@ -312,7 +312,7 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase {
             rowOrColumn = resultArray[0];
         }
 
-        long? id = JsonHelpers2.GetPropertyLong(rowOrColumn, "id");
+        long? id = SmartsheetJsonHelpers.GetPropertyLong(rowOrColumn, "id");
 
         // A missing id is raised as an error rather than reported as a successful insert without a
         // key. The answer is cut to 512 characters in the message.
@@ -518,7 +518,7 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase {
 
     /// <summary>Determines the index of a new column: at the end of the columns of the sheet.</summary>
     private long CountSheetColumns(SheetRequestContext context, string sheetId) =>
-        JsonHelpers2.GetPropertyArray(SendJsonRequest(context.Owner,
+        SmartsheetJsonHelpers.GetPropertyArray(SendJsonRequest(context.Owner,
                                                       context.ExecutionOptions,
                                                       context.SqlExecutionStep,
                                                       "GET",

@@ -247,7 +247,7 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
                 , rows
             );
 
-            var created = JsonHelpers2.GetPropertyArray(response, "result").Count;
+            var created = SmartsheetJsonHelpers.GetPropertyArray(response, "result").Count;
 
             // A count mismatch stops the whole insert. Rows created by earlier requests stay in
             // the sheet.

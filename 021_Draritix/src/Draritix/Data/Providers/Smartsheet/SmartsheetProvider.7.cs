@@ -41,19 +41,19 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
             {
                 throw new DraritixSystemException(context.GlobalState, context.ExecutionOptions, "itgensmk318",
                     StringifyFormat.FormatSafe(
-                        GetTranslation3(context.GlobalState, context.ExecutionOptions, "fenladex_smk_answer_not_json_par2"),
+                        GetTranslation(context.GlobalState, context.ExecutionOptions, "fenladex_smk_answer_not_json_par2"),
                         url,
                         jsonSourceNode?.ToJsonString().CutOutWithEllipsis(256) ?? string.Empty));
             }
 
-            var itemsFromJsonEndpoint = JsonHelpers2.GetPropertyArray(jsonSourceNode, "data");
+            var itemsFromJsonEndpoint = SmartsheetJsonHelpers.GetPropertyArray(jsonSourceNode, "data");
 
             foreach (var item in itemsFromJsonEndpoint)
             {
                 yield return item;
             }
 
-            var totalPages = JsonHelpers2.GetPropertyLong(jsonSourceNode, "totalPages") ?? 0;
+            var totalPages = SmartsheetJsonHelpers.GetPropertyLong(jsonSourceNode, "totalPages") ?? 0;
 
             // && binds tighter than ||, so this stops on a short page, or once the last reported
             // page is reached while totalPages is not negative. A missing totalPages counts as 0,
@@ -83,13 +83,13 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
                 (lastKey == null ? String.Empty : $"&lastKey={UrlEncode(lastKey)}")
             );
 
-            var itemsFromJsonEndpoint = JsonHelpers2.GetPropertyArray(jsonSourceNode, "data");
+            var itemsFromJsonEndpoint = SmartsheetJsonHelpers.GetPropertyArray(jsonSourceNode, "data");
 
             // Some endpoints return their items under "items" instead. That key is read only when
             // "data" is empty or absent.
             if (itemsFromJsonEndpoint.Count == 0)
             {
-                itemsFromJsonEndpoint = JsonHelpers2.GetPropertyArray(jsonSourceNode, "items");
+                itemsFromJsonEndpoint = SmartsheetJsonHelpers.GetPropertyArray(jsonSourceNode, "items");
             }
 
             foreach (var item in itemsFromJsonEndpoint)
@@ -99,7 +99,7 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
 
             // A missing or empty lastKey ends the loop. Any other value is sent back, URL-encoded,
             // to fetch the next batch of up to 100 items.
-            lastKey = JsonHelpers2.GetPropertyString(jsonSourceNode, "lastKey");
+            lastKey = SmartsheetJsonHelpers.GetPropertyString(jsonSourceNode, "lastKey");
         } while (!String.IsNullOrEmpty(lastKey));
     }
     /// <summary>
@@ -116,16 +116,16 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
             yield return new JsonObject
             {
                 ["sheet_id"] = sheetIdInt64,
-                ["attachment_id"] = JsonHelpers2.GetPropertyLong(item, "id"),
-                ["name"] = JsonHelpers2.GetPropertyString(item, "name"),
-                ["attachment_type"] = JsonHelpers2.GetPropertyString(item, "attachmentType"),
-                ["attachment_sub_type"] = JsonHelpers2.GetPropertyString(item, "attachmentSubType"),
-                ["mime_type"] = JsonHelpers2.GetPropertyString(item, "mimeType"),
-                ["parent_type"] = JsonHelpers2.GetPropertyString(item, "parentType"),
-                ["parent_id"] = JsonHelpers2.GetPropertyLong(item, "parentId"),
-                ["size_in_kb"] = JsonHelpers2.GetPropertyLong(item, "sizeInKb"),
-                ["created_at"] = JsonHelpers2.GetPropertyUtcDate(item, "createdAt"),
-                ["created_by_email"] = JsonHelpers2.GetNestedPropertyString(item, "createdBy", "email"),
+                ["attachment_id"] = SmartsheetJsonHelpers.GetPropertyLong(item, "id"),
+                ["name"] = SmartsheetJsonHelpers.GetPropertyString(item, "name"),
+                ["attachment_type"] = SmartsheetJsonHelpers.GetPropertyString(item, "attachmentType"),
+                ["attachment_sub_type"] = SmartsheetJsonHelpers.GetPropertyString(item, "attachmentSubType"),
+                ["mime_type"] = SmartsheetJsonHelpers.GetPropertyString(item, "mimeType"),
+                ["parent_type"] = SmartsheetJsonHelpers.GetPropertyString(item, "parentType"),
+                ["parent_id"] = SmartsheetJsonHelpers.GetPropertyLong(item, "parentId"),
+                ["size_in_kb"] = SmartsheetJsonHelpers.GetPropertyLong(item, "sizeInKb"),
+                ["created_at"] = SmartsheetJsonHelpers.GetPropertyUtcDate(item, "createdAt"),
+                ["created_by_email"] = SmartsheetJsonHelpers.GetNestedPropertyString(item, "createdBy", "email"),
             };
         }
     }
@@ -142,17 +142,17 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
             yield return new JsonObject
             {
                 ["sheet_id"] = sheetIdInt64,
-                ["automation_rule_id"] = JsonHelpers2.GetPropertyLong(item, "id"),
-                ["name"] = JsonHelpers2.GetPropertyString(item, "name"),
-                ["enabled"] = JsonHelpers2.GetPropertyBool(item, "enabled"),
-                ["action_type"] = JsonHelpers2.GetNestedPropertyString(item, "action", "type"),
-                ["action_frequency"] = JsonHelpers2.GetNestedPropertyString(item, "action", "frequency"),
-                ["disabled_reason"] = JsonHelpers2.GetPropertyString(item, "disabledReason"),
-                ["user_can_modify"] = JsonHelpers2.GetPropertyBool(item, "userCanModify"),
-                ["created_by_email"] = JsonHelpers2.GetNestedPropertyString(item, "createdBy", "email"),
-                ["created_at"] = JsonHelpers2.GetPropertyUtcDate(item, "createdAt"),
-                ["modified_by_email"] = JsonHelpers2.GetNestedPropertyString(item, "modifiedBy", "email"),
-                ["modified_at"] = JsonHelpers2.GetPropertyUtcDate(item, "modifiedAt"),
+                ["automation_rule_id"] = SmartsheetJsonHelpers.GetPropertyLong(item, "id"),
+                ["name"] = SmartsheetJsonHelpers.GetPropertyString(item, "name"),
+                ["enabled"] = SmartsheetJsonHelpers.GetPropertyBool(item, "enabled"),
+                ["action_type"] = SmartsheetJsonHelpers.GetNestedPropertyString(item, "action", "type"),
+                ["action_frequency"] = SmartsheetJsonHelpers.GetNestedPropertyString(item, "action", "frequency"),
+                ["disabled_reason"] = SmartsheetJsonHelpers.GetPropertyString(item, "disabledReason"),
+                ["user_can_modify"] = SmartsheetJsonHelpers.GetPropertyBool(item, "userCanModify"),
+                ["created_by_email"] = SmartsheetJsonHelpers.GetNestedPropertyString(item, "createdBy", "email"),
+                ["created_at"] = SmartsheetJsonHelpers.GetPropertyUtcDate(item, "createdAt"),
+                ["modified_by_email"] = SmartsheetJsonHelpers.GetNestedPropertyString(item, "modifiedBy", "email"),
+                ["modified_at"] = SmartsheetJsonHelpers.GetPropertyUtcDate(item, "modifiedAt"),
             };
         }
     }

@@ -59,7 +59,7 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
     )
     {
       var node = GetJsonResponse(sheet, $"/sheets/{UrlEncode(sheetId)}/columns?includeAll=true");
-      var data = JsonHelpers2.GetPropertyArray(node, "data");
+      var data = SmartsheetJsonHelpers.GetPropertyArray(node, "data");
 
       foreach (var column in data)
       {
@@ -78,14 +78,14 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
       // account and profile fields.
       row.Remove("status");
       row.Remove("seat_type");
-      row["account_id"] = JsonHelpers2.GetNestedPropertyLong(node, "account", "id");
-      row["account_name"] = JsonHelpers2.GetNestedPropertyString(node, "account", "name");
-      row["locale"] = JsonHelpers2.GetPropertyString(node, "locale");
-      row["time_zone"] = JsonHelpers2.GetPropertyString(node, "timeZone");
-      row["company"] = JsonHelpers2.GetPropertyString(node, "company");
-      row["department"] = JsonHelpers2.GetPropertyString(node, "department");
-      row["title"] = JsonHelpers2.GetPropertyString(node, "title");
-      row["role"] = JsonHelpers2.GetPropertyString(node, "role");
+      row["account_id"] = SmartsheetJsonHelpers.GetNestedPropertyLong(node, "account", "id");
+      row["account_name"] = SmartsheetJsonHelpers.GetNestedPropertyString(node, "account", "name");
+      row["locale"] = SmartsheetJsonHelpers.GetPropertyString(node, "locale");
+      row["time_zone"] = SmartsheetJsonHelpers.GetPropertyString(node, "timeZone");
+      row["company"] = SmartsheetJsonHelpers.GetPropertyString(node, "company");
+      row["department"] = SmartsheetJsonHelpers.GetPropertyString(node, "department");
+      row["title"] = SmartsheetJsonHelpers.GetPropertyString(node, "title");
+      row["role"] = SmartsheetJsonHelpers.GetPropertyString(node, "role");
 
       yield return row;
     }
@@ -107,23 +107,23 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
       // an empty string.
       foreach (var currentDiscussion in GetPagedData(sheet, $"/sheets/{UrlEncode(sheetId)}/discussions{(includeComments ? "?include=comments" : null)}", 100))
       {
-        var currentId = JsonHelpers2.GetPropertyLong(currentDiscussion, "id");
+        var currentId = SmartsheetJsonHelpers.GetPropertyLong(currentDiscussion, "id");
 
         if (includeComments)
         {
-          foreach (var currentComment in JsonHelpers2.GetPropertyArray(currentDiscussion, "comments"))
+          foreach (var currentComment in SmartsheetJsonHelpers.GetPropertyArray(currentDiscussion, "comments"))
           {
             yield return
               new JsonObject
               {
                 ["sheet_id"] = sheetNumericId,
                 ["discussion_id"] = currentId,
-                ["comment_id"] = JsonHelpers2.GetPropertyLong(currentComment, "id"),
-                ["text"] = JsonHelpers2.GetPropertyString(currentComment, "text"),
-                ["created_by_name"] = JsonHelpers2.GetNestedPropertyString(currentComment, "createdBy", "name"),
-                ["created_by_email"] = JsonHelpers2.GetNestedPropertyString(currentComment, "createdBy", "email"),
-                ["created_at"] = JsonHelpers2.GetPropertyUtcDate(currentComment, "createdAt"),
-                ["modified_at"] = JsonHelpers2.GetPropertyUtcDate(currentComment, "modifiedAt")
+                ["comment_id"] = SmartsheetJsonHelpers.GetPropertyLong(currentComment, "id"),
+                ["text"] = SmartsheetJsonHelpers.GetPropertyString(currentComment, "text"),
+                ["created_by_name"] = SmartsheetJsonHelpers.GetNestedPropertyString(currentComment, "createdBy", "name"),
+                ["created_by_email"] = SmartsheetJsonHelpers.GetNestedPropertyString(currentComment, "createdBy", "email"),
+                ["created_at"] = SmartsheetJsonHelpers.GetPropertyUtcDate(currentComment, "createdAt"),
+                ["modified_at"] = SmartsheetJsonHelpers.GetPropertyUtcDate(currentComment, "modifiedAt")
               };
           }
         }
@@ -134,14 +134,14 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
             {
               ["sheet_id"] = sheetNumericId,
               ["discussion_id"] = currentId,
-              ["title"] = JsonHelpers2.GetPropertyString(currentDiscussion, "title"),
-              ["parent_type"] = JsonHelpers2.GetPropertyString(currentDiscussion, "parentType"),
-              ["parent_id"] = JsonHelpers2.GetPropertyLong(currentDiscussion, "parentId"),
-              ["comment_count"] = JsonHelpers2.GetPropertyLong(currentDiscussion, "commentCount"),
-              ["read_only"] = JsonHelpers2.GetPropertyBool(currentDiscussion, "readOnly"),
-              ["last_commented_at"] = JsonHelpers2.GetPropertyUtcDate(currentDiscussion, "lastCommentedAt"),
-              ["last_commented_by_email"] = JsonHelpers2.GetNestedPropertyString(currentDiscussion, "lastCommentedUser", "email"),
-              ["created_by_email"] = JsonHelpers2.GetNestedPropertyString(currentDiscussion, "createdBy", "email")
+              ["title"] = SmartsheetJsonHelpers.GetPropertyString(currentDiscussion, "title"),
+              ["parent_type"] = SmartsheetJsonHelpers.GetPropertyString(currentDiscussion, "parentType"),
+              ["parent_id"] = SmartsheetJsonHelpers.GetPropertyLong(currentDiscussion, "parentId"),
+              ["comment_count"] = SmartsheetJsonHelpers.GetPropertyLong(currentDiscussion, "commentCount"),
+              ["read_only"] = SmartsheetJsonHelpers.GetPropertyBool(currentDiscussion, "readOnly"),
+              ["last_commented_at"] = SmartsheetJsonHelpers.GetPropertyUtcDate(currentDiscussion, "lastCommentedAt"),
+              ["last_commented_by_email"] = SmartsheetJsonHelpers.GetNestedPropertyString(currentDiscussion, "lastCommentedUser", "email"),
+              ["created_by_email"] = SmartsheetJsonHelpers.GetNestedPropertyString(currentDiscussion, "createdBy", "email")
             };
         }
       }
@@ -161,14 +161,14 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
           new JsonObject
           {
             ["sheet_id"] = sheetNumericId,
-            ["cross_sheet_reference_id"] = JsonHelpers2.GetPropertyLong(crossSheetRef, "id"),
-            ["name"] = JsonHelpers2.GetPropertyString(crossSheetRef, "name"),
-            ["source_sheet_id"] = JsonHelpers2.GetPropertyLong(crossSheetRef, "sourceSheetId"),
-            ["start_row_id"] = JsonHelpers2.GetPropertyLong(crossSheetRef, "startRowId"),
-            ["end_row_id"] = JsonHelpers2.GetPropertyLong(crossSheetRef, "endRowId"),
-            ["start_column_id"] = JsonHelpers2.GetPropertyLong(crossSheetRef, "startColumnId"),
-            ["end_column_id"] = JsonHelpers2.GetPropertyLong(crossSheetRef, "endColumnId"),
-            ["status"] = JsonHelpers2.GetPropertyString(crossSheetRef, "status")
+            ["cross_sheet_reference_id"] = SmartsheetJsonHelpers.GetPropertyLong(crossSheetRef, "id"),
+            ["name"] = SmartsheetJsonHelpers.GetPropertyString(crossSheetRef, "name"),
+            ["source_sheet_id"] = SmartsheetJsonHelpers.GetPropertyLong(crossSheetRef, "sourceSheetId"),
+            ["start_row_id"] = SmartsheetJsonHelpers.GetPropertyLong(crossSheetRef, "startRowId"),
+            ["end_row_id"] = SmartsheetJsonHelpers.GetPropertyLong(crossSheetRef, "endRowId"),
+            ["start_column_id"] = SmartsheetJsonHelpers.GetPropertyLong(crossSheetRef, "startColumnId"),
+            ["end_column_id"] = SmartsheetJsonHelpers.GetPropertyLong(crossSheetRef, "endColumnId"),
+            ["status"] = SmartsheetJsonHelpers.GetPropertyString(crossSheetRef, "status")
           };
       }
     }

@@ -46,8 +46,8 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
 
                 foreach (var subFolder in GetCursorItems(query, path))
                 {
-                    var resourceType = JsonHelpers2.GetPropertyString(subFolder, "resourceType");
-                    var folderId = JsonHelpers2.GetPropertyLong(subFolder, "id");
+                    var resourceType = SmartsheetJsonHelpers.GetPropertyString(subFolder, "resourceType");
+                    var folderId = SmartsheetJsonHelpers.GetPropertyLong(subFolder, "id");
 
                     if (string.Equals(resourceType, "folder", StringComparison.Ordinal) && folderId is not null)
                     {
@@ -76,11 +76,11 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
                         yield return new JsonObject
                         {
                             ["folder_id"] = folderId,
-                            ["name"] = JsonHelpers2.GetPropertyString(subFolder, "name"),
+                            ["name"] = SmartsheetJsonHelpers.GetPropertyString(subFolder, "name"),
                             ["workspace_id"] = workspaceIdValue,
                             ["parent_folder_id"] = parentFolderId,
                             ["depth"] = depth,
-                            ["permalink"] = JsonHelpers2.GetPropertyString(subFolder, "permalink")
+                            ["permalink"] = SmartsheetJsonHelpers.GetPropertyString(subFolder, "permalink")
                         };
 
                         // This skips the general row, so each item yields exactly one row.
@@ -91,14 +91,14 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
                     {
                         ["resource_type"] = resourceType,
                         ["id"] = folderId,
-                        ["name"] = JsonHelpers2.GetPropertyString(subFolder, "name"),
+                        ["name"] = SmartsheetJsonHelpers.GetPropertyString(subFolder, "name"),
                         ["workspace_id"] = workspaceIdValue,
                         ["parent_folder_id"] = parentFolderId,
                         ["depth"] = depth,
-                        ["access_level"] = JsonHelpers2.GetPropertyString(subFolder, "accessLevel"),
-                        ["permalink"] = JsonHelpers2.GetPropertyString(subFolder, "permalink"),
-                        ["created_at"] = JsonHelpers2.GetPropertyUtcDate(subFolder, "createdAt"),
-                        ["modified_at"] = JsonHelpers2.GetPropertyUtcDate(subFolder, "modifiedAt")
+                        ["access_level"] = SmartsheetJsonHelpers.GetPropertyString(subFolder, "accessLevel"),
+                        ["permalink"] = SmartsheetJsonHelpers.GetPropertyString(subFolder, "permalink"),
+                        ["created_at"] = SmartsheetJsonHelpers.GetPropertyUtcDate(subFolder, "createdAt"),
+                        ["modified_at"] = SmartsheetJsonHelpers.GetPropertyUtcDate(subFolder, "modifiedAt")
                     };
                 }
             }
@@ -127,16 +127,16 @@ public partial class SmartsheetProvider : JsonProviderFromHttpBase
             var group = GetJsonResponse(generalQuery, "/groups/" + UrlEncode(currentGroupId));
             var groupIdValue = long.Parse(currentGroupId, System.Globalization.CultureInfo.InvariantCulture);
 
-            foreach (var member in JsonHelpers2.GetPropertyArray(group, "members"))
+            foreach (var member in SmartsheetJsonHelpers.GetPropertyArray(group, "members"))
             {
                 yield return new JsonObject
                 {
                     ["group_id"] = groupIdValue,
-                    ["user_id"] = JsonHelpers2.GetPropertyLong(member, "id"),
-                    ["email"] = JsonHelpers2.GetPropertyString(member, "email"),
-                    ["name"] = JsonHelpers2.GetPropertyString(member, "name"),
-                    ["first_name"] = JsonHelpers2.GetPropertyString(member, "firstName"),
-                    ["last_name"] = JsonHelpers2.GetPropertyString(member, "lastName")
+                    ["user_id"] = SmartsheetJsonHelpers.GetPropertyLong(member, "id"),
+                    ["email"] = SmartsheetJsonHelpers.GetPropertyString(member, "email"),
+                    ["name"] = SmartsheetJsonHelpers.GetPropertyString(member, "name"),
+                    ["first_name"] = SmartsheetJsonHelpers.GetPropertyString(member, "firstName"),
+                    ["last_name"] = SmartsheetJsonHelpers.GetPropertyString(member, "lastName")
                 };
             }
         }

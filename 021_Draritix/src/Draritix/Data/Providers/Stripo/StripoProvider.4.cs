@@ -374,7 +374,7 @@ public partial class StripoProvider
     private readonly GlobalState globalState;
     private readonly ExecutionOptions executionOptions;
     private readonly SqlExecutionStep sqlStep;
-    private readonly TableKind operation2;
+    private readonly TableKind operation;
     private readonly ObjectDefinition definition;
     private readonly QueryObject query;
     private readonly ParameterList parameters;
@@ -394,7 +394,7 @@ public partial class StripoProvider
       this.globalState = globalState;
       this.executionOptions = executionOptions;
       this.sqlStep = sqlExecutionStep;
-      this.operation2 = operation;
+      this.operation = operation;
       this.definition = definition;
       this.query = keys;
       this.parameters = values;
@@ -408,7 +408,7 @@ public partial class StripoProvider
 
     internal SqlExecutionStep SqlStep => sqlStep;
 
-    internal TableKind Operation => operation2;
+    internal TableKind Operation => operation;
 
     internal ObjectDefinition Definition => definition;
 

@@ -67,7 +67,7 @@ public partial class TeamleaderFocusProvider
 }
 
 /// <summary>
-/// The definitions of the API methods of Teamleader Focus that TeamleaderFocusProvider.2.2.cs lists (API_METHODS,
+/// The definitions of the API methods of Teamleader Focus that TeamleaderFocusProvider.ModelTables.cs lists (API_METHODS,
 /// TABLE_CAPABILITIES, EXTERNAL_PARAMETER_1_INDEPENDENT), written from their callers: each holds what its constructor is
 /// given. What reads them (the registration of the tables and the writes through the methods) is in no file.
 /// </summary>

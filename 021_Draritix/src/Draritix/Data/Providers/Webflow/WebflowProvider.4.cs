@@ -248,7 +248,7 @@ public partial class WebflowProvider : JsonProviderFromHttpWithOAuthBase
         return GetCustomCodeScripts(feature);
 
       case EndpointKind.Page_Script:
-        return GetCustomCodeScripts2(feature);
+        return GetPageCustomCodeScripts(feature);
 
       case EndpointKind.Product:
       case EndpointKind.Product_Sku:

@@ -20,7 +20,7 @@ public
   /// </summary>
   /// <param name="context">Query conditions.</param>
   /// <returns>Rows with custom code scripts.</returns>
-  IEnumerable<JsonObject> GetCustomCodeScripts2(
+  IEnumerable<JsonObject> GetPageCustomCodeScripts(
     SiteContext context
   )
   {

@@ -357,7 +357,7 @@ namespace Draritix.Data.Providers.Swagger.File
                 // Turns the line and position reported by the reader into a character offset into
                 // the payload, so both excerpts are measured from the failing character.
                 var offset
-                    = global::Discretion.JsonPathLocator.A (json, jsonReaderException.LineNumber, jsonReaderException.LinePosition);
+                    = global::Discretion.JsonPathLocator.GetOffset (json, jsonReaderException.LineNumber, jsonReaderException.LinePosition);
 
                 var endPart
                     = offset;

@@ -26,11 +26,11 @@ public abstract partial class SwaggerFileProvider
   /// </summary>
   void
     ISwaggerProvider.AddSourceFields(
-      GlobalState            i,
-      ExecutionOptions       j,
+      GlobalState            owner,
+      ExecutionOptions       executionOptions,
       SqlExecutionStep       sqlExecutionStep,
-      DatabaseColumnDefinitionCollection k,
-      string            l
+      DatabaseColumnDefinitionCollection objectDefinitionFields,
+      string            fullQualifiedTableName
     ) {
     (string ColumnName, string EdmDataType, string FriendlyName, string Documentation)[] fileColumns =
       [(FILE_PATH_COLUMN_NAME, "string", "File Path", "The directory of the file the row was read from."),
@@ -46,21 +46,21 @@ public abstract partial class SwaggerFileProvider
 
     if (!string.IsNullOrEmpty(PartitionCodeColumnName)) {
       DatabaseColumn? partitionCodeField =
-          k.GetDatabaseColumnDefinitionByColumnNameUnsafe(i, j, PartitionCodeColumnName, true);
+          objectDefinitionFields.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, PartitionCodeColumnName, true);
 
       // A partition column the record type already defines is reused. It is taken out here and put
       // back at the front, so it appears once.
       if (partitionCodeField != null) {
-        k.Remove(partitionCodeField);
+        objectDefinitionFields.Remove(partitionCodeField);
       } else {
         var objectDefinitionFieldsToAdd = new DatabaseColumnDefinitionCollection(1);
 
         // The new partition column is built in its own one-slot collection and inserted explicitly
-        // below, so its place in k is set here. Its value is taken per row from the additional
+        // below, so its place in objectDefinitionFields is set here. Its value is taken per row from the additional
         // information under "partition_code".
         partitionCodeField =
             AddField(
-              i, j, sqlExecutionStep, objectDefinitionFieldsToAdd, l, PartitionCodeColumnName,
+              owner, executionOptions, sqlExecutionStep, objectDefinitionFieldsToAdd, fullQualifiedTableName, PartitionCodeColumnName,
               "string", false, null, null, null, null, null, "Partition", null,
               (ownerIn, executionOptionsIn, sqlExecutionStepIn, objectDefinition, value, columnName, additionalInformation, namedArray, fields, field) => SwaggerSchemaImporter.GetAdditionalResultValue(additionalInformation, "partition_code"),
               false, PartitionCodeMaximumLength, "The partition of the row: the first subdirectory under the directory of the connection on the way to the file, or the name of that directory for a file in its root.",
@@ -69,18 +69,18 @@ public abstract partial class SwaggerFileProvider
       }
 
       // Insert it always at the start.
-      k.Insert(position++, partitionCodeField);
+      objectDefinitionFields.Insert(position++, partitionCodeField);
     }
 
     // Add the file information columns at the start of each field definition.
     foreach (var (columnName, edmDataType, friendlyName, documentation) in fileColumns) {
       // The record type's own column wins. The source column is dropped with a warning rather than
       // producing two columns of one name.
-      if (k.HasColumnName(i, j, columnName)) {
+      if (objectDefinitionFields.HasColumnName(owner, executionOptions, columnName)) {
         DraritixTrace.WriteLine
-          ( i
-          , j
-          , $"The record type of '{l}' has a column '{columnName}' of its own, so the source column of that name is left out."
+          ( owner
+          , executionOptions
+          , $"The record type of '{fullQualifiedTableName}' has a column '{columnName}' of its own, so the source column of that name is left out."
           , "itgensgr318"
           , LoggingLevel.Warning
           );
@@ -94,17 +94,17 @@ public abstract partial class SwaggerFileProvider
 
       var field =
         AddField
-          ( i, j, sqlExecutionStep, fieldsToAdd, l, columnName, edmDataType, false, null, null, null, null, null, friendlyName, null
+          ( owner, executionOptions, sqlExecutionStep, fieldsToAdd, fullQualifiedTableName, columnName, edmDataType, false, null, null, null, null, null, friendlyName, null
           , GetNoPseudoColumnValue, false, null, documentation
           , null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, false
           );
 
-      k.Insert(position++, field);
+      objectDefinitionFields.Insert(position++, field);
     }
 
     // Insert shifts the existing columns, so positions are renumbered once at the end to match the
     // new order.
-    k.RenumberPositions(i, j);
+    objectDefinitionFields.RenumberPositions(owner, executionOptions);
   }
 
 
@@ -114,17 +114,17 @@ public abstract partial class SwaggerFileProvider
   /// </summary>
   IEnumerable<IGrouping<string, OpenApiOperationDescription>>
     ISwaggerProvider.GroupOperationsPerSchemaForTable(
-      GlobalState        i,
-      ExecutionOptions   j,
-      SwaggerSpecificationBase k
-    ) => this.GroupOperationsPerSchemaForTable(i, j, k);
+      GlobalState        owner,
+      ExecutionOptions   executionOptions,
+      SwaggerSpecificationBase specification
+    ) => this.GroupOperationsPerSchemaForTable(owner, executionOptions, specification);
 
   IEnumerable<SwaggerOperationGroup>
     ISwaggerProvider.GroupOperationsPerEntity(
-      GlobalState                     i,
-      ExecutionOptions                j,
-      IEnumerable<OpenApiOperationDescription> k
-    ) => GroupOperationsPerEntity(i, j, k);
+      GlobalState                     owner,
+      ExecutionOptions                executionOptions,
+      IEnumerable<OpenApiOperationDescription> operations
+    ) => GroupOperationsPerEntity(owner, executionOptions, operations);
 
 
   IEnumerable<(string responseContentType,
@@ -132,20 +132,20 @@ public abstract partial class SwaggerFileProvider
     string fullQualifiedTableName,
     JsonSchema)>
     ISwaggerProvider.GetResponsesToEnumerate(
-      GlobalState                    i,
-      ExecutionOptions               j,
+      GlobalState                    owner,
+      ExecutionOptions               executionOptions,
       OpenApiOperationDescription selectOperation
-    ) => GetResponsesToEnumerate(i, j, selectOperation);
+    ) => GetResponsesToEnumerate(owner, executionOptions, selectOperation);
 
   string
     ISwaggerProvider.GetBasePath(
-      GlobalState        i,
-      ExecutionOptions   j,
+      GlobalState        owner,
+      ExecutionOptions   executionOptions,
       SwaggerSpecificationBase specification,
-      OpenApiOperationDescription  d,
+      OpenApiOperationDescription  operation,
       OpenApiResponse           response,
       JsonSchema?         responseSchema
-    ) => GetBasePath(i, j, specification, d, response, responseSchema);
+    ) => GetBasePath(owner, executionOptions, specification, operation, response, responseSchema);
 
   bool
     ISwaggerProvider.IsPartitionSpecific(OpenApiOperationDescription selectOperation) =>
@@ -154,127 +154,127 @@ public abstract partial class SwaggerFileProvider
 
   (string fullQualifiedTableName, string localTableName, bool isReference, string dataTypeName)
     ISwaggerProvider.GetTableName(
-      GlobalState        i,
-      ExecutionOptions   j,
-      SwaggerSpecificationBase k,
-      SwaggerOperationGroup    l,
+      GlobalState        owner,
+      ExecutionOptions   executionOptions,
+      SwaggerSpecificationBase specification,
+      SwaggerOperationGroup    operationGroup,
       string            responseContentType,
       string            defaultSchemaName,
       string            path
-    ) => GetTableName(i, j, k, l, responseContentType, defaultSchemaName, path);
+    ) => GetTableName(owner, executionOptions, specification, operationGroup, responseContentType, defaultSchemaName, path);
 
   int
     ISwaggerProvider.GetMaxJsonPathLevelFields(
-      GlobalState          i,
-      ExecutionOptions     j,
+      GlobalState          owner,
+      ExecutionOptions     executionOptions,
       SqlExecutionStep     sqlExecutionStep,
       SwaggerObjectDefinition objectDefinition
-    ) => GetMaxJsonPathLevelFields(i, j, sqlExecutionStep, objectDefinition);
+    ) => GetMaxJsonPathLevelFields(owner, executionOptions, sqlExecutionStep, objectDefinition);
 
 
   JsonDatabaseColumnDefinition
     ISwaggerProvider.AddField(
       GlobalState                  owner,
       ExecutionOptions             executionOptions,
-      SqlExecutionStep             i,
+      SqlExecutionStep             sqlExecutionStep,
       DatabaseColumnDefinitionCollection        objectDefinitionFields,
       string                  fullQualifiedNameForLogging,
       string                  fieldName,
       string                  edmDataType,
-      bool                  j,
-      string?                 k,
-      int?                    l,
-      TextPadding?    n,
-      string?                 o,
-      DataFormat?               p,
-      string?                 q,
-      string?                 r,
-      JsonGetValueDelegate?      s,
-      bool                    t,
-      int?                  u,
-      string?                 v,
-      string?                      w,
-      short?                    x,
-      short?                    y,
-      string?                 z,
-      string?                aa,
-      string?           ab,
-      string?          ac,
-      string?                 ad,
-      bool?                  ae,
-      bool?         af,
-      bool?                 ag,
-      string?     ah,
-      string?        ai,
-      string?                 aj,
-      string?          ak,
-      bool                    al
+      bool                  nullable,
+      string?                 displayControl,
+      int?                    minLength,
+      TextPadding?    minLengthPadding,
+      string?                 sourcePath,
+      DataFormat?               format,
+      string?                 labelSingular,
+      string?                 updatePath,
+      JsonGetValueDelegate?      getValueMethod,
+      bool                    canFilterServerSide,
+      int?                  maximumLength,
+      string?                 description,
+      string?                      example,
+      short?                    precision,
+      short?                    scale,
+      string?                 labelPlural,
+      string?                labelSingularPrefix,
+      string?           labelSingularPostfix,
+      string?          labelPluralPrefix,
+      string?                 labelPluralPostfix,
+      bool?                  userChangeable,
+      bool?         presenceRequiredOnUpdate,
+      bool?                 influencesInsert,
+      string?     sourceAdditionalInfo1,
+      string?        sourceAdditionalInfo2,
+      string?                 sourceAdditionalInfo3,
+      string?          filterName,
+      bool                    derivedValue
     ) =>
       AddField
-        ( owner, executionOptions, i, objectDefinitionFields, fullQualifiedNameForLogging, fieldName, edmDataType, j, k, l, n, o, p, q, r, s, t, u, v, w, x, y, z, aa, ab, ac, ad, ae, af, ag, ah, ai, aj, ak, al
+        ( owner, executionOptions, sqlExecutionStep, objectDefinitionFields, fullQualifiedNameForLogging, fieldName, edmDataType, nullable, displayControl, minLength, minLengthPadding, sourcePath, format, labelSingular, updatePath, getValueMethod, canFilterServerSide, maximumLength, description, example, precision, scale, labelPlural, labelSingularPrefix, labelSingularPostfix, labelPluralPrefix, labelPluralPostfix, userChangeable, presenceRequiredOnUpdate, influencesInsert, sourceAdditionalInfo1, sourceAdditionalInfo2, sourceAdditionalInfo3, filterName, derivedValue
         );
 
 
   string
     ISwaggerProvider.GetPrimaryKeyFieldOfSwaggerOperation(
-      GlobalState      i,
-      ExecutionOptions j,
+      GlobalState      owner,
+      ExecutionOptions executionOptions,
       SqlExecutionStep sqlExecutionStep,
-      SwaggerObjectDefinition k,
-      SwaggerOperationGroup  l,
+      SwaggerObjectDefinition objectDefinition,
+      SwaggerOperationGroup  operationGroup,
       OpenApiResponse  response,
       JsonSchema?        responseSchema,
-      bool   n
-    ) => GetPrimaryKeyFieldOfSwaggerOperation(i, j, sqlExecutionStep, k, l, response, responseSchema, n);
+      bool   isArray
+    ) => GetPrimaryKeyFieldOfSwaggerOperation(owner, executionOptions, sqlExecutionStep, objectDefinition, operationGroup, response, responseSchema, isArray);
 
 
   IEnumerable<IGrouping<string, OpenApiOperationDescription>>
     ISwaggerProvider.GroupOperationsPerSchemaForPackageFunction(
-      GlobalState      i,
-      ExecutionOptions j,
-      SwaggerSpecificationBase k,
-      List<OpenApiOperationDescription> l
-    ) => GroupOperationsPerSchemaForPackageFunction(i, j, k, l);
+      GlobalState      owner,
+      ExecutionOptions executionOptions,
+      SwaggerSpecificationBase specification,
+      List<OpenApiOperationDescription> operations
+    ) => GroupOperationsPerSchemaForPackageFunction(owner, executionOptions, specification, operations);
 
 
   (string Localname, bool WillYieldDataTable, string FullQualifiedName)
     ISwaggerProvider.GetPSqlFunctionName(
-      GlobalState      i,
-      ExecutionOptions j,
-      OpenApiOperationDescription k,
-      string l
-    ) => ThrowPsqlFunctionNotSupported(i, j, k, l);
+      GlobalState      owner,
+      ExecutionOptions executionOptions,
+      OpenApiOperationDescription operation,
+      string packageName
+    ) => ThrowPsqlFunctionNotSupported(owner, executionOptions, operation, packageName);
 
   void
     ISwaggerProvider.SetPackagesForSwaggerActions(
-      GlobalState      i,
-      ExecutionOptions j,
-      PredefinedPackages k
-    ) => ValidatePredefinedPackages(i, j, k);
+      GlobalState      owner,
+      ExecutionOptions executionOptions,
+      PredefinedPackages packages
+    ) => ValidatePredefinedPackages(owner, executionOptions, packages);
 
 
   void
     ISwaggerProvider.AddSwaggerTableFunctionParameter(
-      GlobalState                 i,
-      ExecutionOptions            j,
+      GlobalState                 owner,
+      ExecutionOptions            executionOptions,
       SqlExecutionStep            sqlExecutionStep,
       OpenApiOperationDescription selectOperation,
-      TableFunctionParameterList     k,
-      string                 l,
-      string        n,
-      bool                 o,
+      TableFunctionParameterList     parameters,
+      string                 parameterName,
+      string        edmDataType,
+      bool                 isRequired,
       object?                    defaultValue,
       string?                    documentation,
       string?                    source
     ) => this.AddSwaggerTableFunctionParameter(
-               i,
-               j,
+               owner,
+               executionOptions,
                sqlExecutionStep,
                selectOperation,
-               k,
-               l,
-               n,
-               o,
+               parameters,
+               parameterName,
+               edmDataType,
+               isRequired,
                defaultValue,
                documentation,
                source);
@@ -282,58 +282,58 @@ public abstract partial class SwaggerFileProvider
 
   string
     ISwaggerProvider.GetSwaggerParameterName(
-      GlobalState           i,
-      ExecutionOptions      j,
+      GlobalState           owner,
+      ExecutionOptions      executionOptions,
       OpenApiParameter parameter,
       string          prefix
-    ) => GetSwaggerParameterName(i, j, parameter, prefix);
+    ) => GetSwaggerParameterName(owner, executionOptions, parameter, prefix);
 
   string
     ISwaggerProvider.GetSwaggerParameterName(
-      GlobalState           i,
-      ExecutionOptions      j,
-      JsonSchemaProperty p,
+      GlobalState           owner,
+      ExecutionOptions      executionOptions,
+      JsonSchemaProperty property,
       string          prefix
-    ) => GetSwaggerParameterName(i, j, p, prefix);
+    ) => GetSwaggerParameterName(owner, executionOptions, property, prefix);
 
   bool
     ISwaggerProvider.IsJsonPathToBeDescended(
-      GlobalState          i,
-      ExecutionOptions     j,
-      string?         k,
+      GlobalState          owner,
+      ExecutionOptions     executionOptions,
+      string?         fullQualifiedTableName,
       string fieldPath
-    ) => IsJsonPathToBeDescended(i, j, k, fieldPath);
+    ) => IsJsonPathToBeDescended(owner, executionOptions, fullQualifiedTableName, fieldPath);
 
 
   object?
     ISwaggerProvider.CallSwaggerOperationPSqlFunction(
       GlobalState                owner,
       ExecutionOptions           executionOptions,
-      SqlExecutionStep           i,
-      SparseArrayPool            j,
-      IQueryStatePerExecution    k,
+      SqlExecutionStep           sqlExecutionStep,
+      SparseArrayPool            sparseArrayPool,
+      IQueryStatePerExecution    queryState,
       Dictionary<string, object> arguments,
       IDataProvider              callingProvider,
-      object?                    l
-    ) => ExecutePsqlFunction(owner, executionOptions, i, j, k, arguments, callingProvider, l);
+      object?                    tag
+    ) => ExecutePsqlFunction(owner, executionOptions, sqlExecutionStep, sparseArrayPool, queryState, arguments, callingProvider, tag);
 
 
   void
     ISwaggerProvider.CompleteOperations(
-      GlobalState      i,
-      ExecutionOptions j,
+      GlobalState      owner,
+      ExecutionOptions executionOptions,
       SqlExecutionStep sqlExecutionStep,
-      SwaggerOperationGroup  k
-    ) => CompleteOperations(i, j, sqlExecutionStep, k);
+      SwaggerOperationGroup  operationGroup
+    ) => CompleteOperations(owner, executionOptions, sqlExecutionStep, operationGroup);
 
 
   string
     ISwaggerProvider.GetCatalogNameFromSwaggerSpecification(
-      GlobalState                   i,
-      ExecutionOptions              j,
-      ISwaggerProvider k,
-      SwaggerSpecificationBase      l
-    ) => GetCatalogNameFromSwaggerSpecification(i, j, k, l);
+      GlobalState                   owner,
+      ExecutionOptions              executionOptions,
+      ISwaggerProvider provider,
+      SwaggerSpecificationBase      specification
+    ) => GetCatalogNameFromSwaggerSpecification(owner, executionOptions, provider, specification);
 
   private static readonly string[] SpecificationFileExtensions = [".json", ".yaml", ".yml"];
   private static readonly string[] SpecificationMarkers        = ["swagger", "openapi"];
