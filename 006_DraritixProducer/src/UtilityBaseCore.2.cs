@@ -519,9 +519,10 @@ namespace Draritix.Producer
                             // with neither value reports nothing.
                             if (r.IsSuccess == false)
                             {
-                                // Failures are reported only while C is set, and successes only
-                                // while b is set, so both kinds of message can be switched off.
-                                if (C)
+                                // Failures are reported only while reportFailedSettingsFileReads is set, and
+                                // successes only while reportSuccessfulSettingsFileReads is set, so both kinds
+                                // of message can be switched off.
+                                if (reportFailedSettingsFileReads)
                                 {
                                     // An empty message code from the result falls back to a fixed
                                     // code, so the reported message always has one.
@@ -556,7 +557,7 @@ namespace Draritix.Producer
                                         MessageType.Error, messageCode);
                                 }
                             }
-                            else if (r.IsSuccess == true && this.b)
+                            else if (r.IsSuccess == true && this.reportSuccessfulSettingsFileReads)
                             {
                                 if (String.IsNullOrEmpty(messageCode))
                                 {

@@ -392,13 +392,13 @@ namespace Draritix.Producer
             // Double-checked locking: the first test skips taking the lock once the check has run,
             // and the test inside the lock stops two threads from both running it. The work is
             // done at most once per instance.
-            if (!e)
+            if (!earlyCompatibilityChecked)
             {
-                lock (bkm)
+                lock (earlyCompatibilityLock)
                 {
-                    if (!e)
+                    if (!earlyCompatibilityChecked)
                     {
-                        e = true;
+                        earlyCompatibilityChecked = true;
 
                         DraritixTrace.WriteLine(owner, executionOptions, "Early check compatibility.", "itgenube276");
                     }

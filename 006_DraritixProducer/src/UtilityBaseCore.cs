@@ -312,11 +312,11 @@ namespace Draritix.Producer
         private bool? bkh;
         private bool? bki;
         private string bkk;
-        private readonly object bkm = new();
-        private bool e;
-        // Whether failed (C) and successful (b) reads of settings files are reported; nothing sets them, so neither is.
-        private bool C;
-        private bool b;
+        private readonly object earlyCompatibilityLock = new();
+        private bool earlyCompatibilityChecked;
+        // Whether failed and successful reads of settings files are reported; nothing sets them, so neither is.
+        private bool reportFailedSettingsFileReads;
+        private bool reportSuccessfulSettingsFileReads;
         #endregion
 
         /// <summary>

@@ -21,19 +21,19 @@ public static class SiteLanguage
     /// <summary>
     /// The language of the current execution context.
     /// </summary>
-    private static readonly AsyncLocal<string> A = new AsyncLocal<string>();
+    private static readonly AsyncLocal<string> currentLanguage = new AsyncLocal<string>();
 
     /// <summary>
     /// The current language; English when none has been set.
     /// </summary>
-    public static string Current => A.Value ?? "en";
+    public static string Current => currentLanguage.Value ?? "en";
 
     /// <summary>
     /// Sets the current language for this execution context and returns it.
     /// </summary>
     public static string Use(string language)
     {
-        A.Value = language;
+        currentLanguage.Value = language;
 
         return language;
     }

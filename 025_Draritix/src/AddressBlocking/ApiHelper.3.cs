@@ -20,7 +20,7 @@ internal sealed partial class
   /// Gets the application's model.
   /// </summary>
   /// <returns>The application's model.</returns>
-  internal static async Task<ApplicationModel?> GetApplication2(
+  internal static async Task<ApplicationModel?> GetApplication(
     GlobalState                owner,
     ExecutionOptions           executionOptions,
     ServerConfig?              config,

@@ -8,7 +8,7 @@ public class CursorResultSource
   /// <summary>
   /// Number of rows sent to the client.
   /// </summary>
-  public int A;
+  public int RowsSent;
 
   /// <summary>
   /// Number of rows that a positioned update changed.

@@ -100,7 +100,7 @@ namespace Draritix.UniversalSQL.Server
                 DraritixRequestFilteringMiddlewareExtensions.SetFromConfig(options, LifecycleLogger.owner, LifecycleLogger.executionOptions, config.RequestFiltering);
             }
 
-            internal void ConfigureAttackPrevention2(AttackPreventionMiddlewareOptions options)
+            internal void ConfigureAttackPrevention(AttackPreventionMiddlewareOptions options)
             {
                 // The last argument tells whether the admin pages are configured.
                 Startup.ConfigureAttackPrevention(LifecycleLogger.owner, LifecycleLogger.executionOptions, options, config, admin != null);

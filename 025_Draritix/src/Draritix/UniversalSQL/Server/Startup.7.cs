@@ -82,7 +82,7 @@ public partial class Startup
 
                 if (null != statistics)
                 {
-                    statistics.A(DateTime.UtcNow);
+                    statistics.DropEndedConnections(DateTime.UtcNow);
 
                     busyDataContextKeys = statistics.Snapshot()
                                                     .Where(c => c.IsBusy)

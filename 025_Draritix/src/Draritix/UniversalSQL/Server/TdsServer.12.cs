@@ -163,11 +163,11 @@ public partial class TdsServer: IDisposable
 
             // The count lives on cursorRowCount, so it keeps growing across fetch calls; the log
             // fires at 10,000, 20,000 and so on in total, not per batch.
-            cursorRowCount.A++;
+            cursorRowCount.RowsSent++;
 
-            if (cursorRowCount.A % 10000 == 0)
+            if (cursorRowCount.RowsSent % 10000 == 0)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Draritix UniversalSQL returned {cursorRowCount.A:N0} rows so far.", "itgenusr100", LoggingLevel.Info, null, null, null, cursorRowCount.A, LoggingTags.UniversalSqlServerTags);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Draritix UniversalSQL returned {cursorRowCount.RowsSent:N0} rows so far.", "itgenusr100", LoggingLevel.Info, null, null, null, cursorRowCount.RowsSent, LoggingTags.UniversalSqlServerTags);
             }
         }
     }

@@ -18,7 +18,7 @@ public partial class TdsServer
     /// <summary>
     /// Produces the tokens of a cursor fetch, starting at the requested row.
     /// </summary>
-    private async IAsyncEnumerable<Token> CursorTokenEnumerator2(
+    private async IAsyncEnumerable<Token> CursorFetchTokens(
         GlobalState owner,
         ExecutionOptions executionOptions,
         SqlExecutionStep sqlExecutionStep,

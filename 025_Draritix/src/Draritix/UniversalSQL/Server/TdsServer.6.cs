@@ -204,7 +204,7 @@ public partial class TdsServer : IDisposable
             yield return token;
           }
 
-          yield return new DoneInProcToken(DoneStatus.More | DoneStatus.Count, 193, (ulong) fetchRequest.A);
+          yield return new DoneInProcToken(DoneStatus.More | DoneStatus.Count, 193, (ulong) fetchRequest.RowsSent);
 
           yield return new ReturnStatusToken(0);
         }

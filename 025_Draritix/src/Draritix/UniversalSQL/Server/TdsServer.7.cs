@@ -223,7 +223,7 @@ namespace Draritix.UniversalSQL.Server
                         yield return new DoneInProcToken(
                           DoneStatus.More | DoneStatus.Count,
                           193,
-                          (ulong)resultSource.A);
+                          (ulong)resultSource.RowsSent);
 
                         yield return new ReturnStatusToken(0);
                       }
@@ -251,7 +251,7 @@ namespace Draritix.UniversalSQL.Server
                       yield return new DoneInProcToken(
                         DoneStatus.More | DoneStatus.Count,
                         193,
-                        (ulong)resultSource.A);
+                        (ulong)resultSource.RowsSent);
 
                       yield return new ReturnStatusToken(0);
 
@@ -264,7 +264,7 @@ namespace Draritix.UniversalSQL.Server
                       int otherStart =
                         scrollOption.RowNumber - nrows - nrows;
 
-                      await foreach (Token token in CursorTokenEnumerator2(
+                      await foreach (Token token in CursorFetchTokens(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -280,7 +280,7 @@ namespace Draritix.UniversalSQL.Server
                       yield return new DoneInProcToken(
                         DoneStatus.More | DoneStatus.Count,
                         193,
-                        (ulong)resultSource.A);
+                        (ulong)resultSource.RowsSent);
 
                       yield return new ReturnStatusToken(0);
 
@@ -298,7 +298,7 @@ namespace Draritix.UniversalSQL.Server
                       int lastStart =
                         scrollOption.EstimateTotalRowsAvailable(int.MaxValue);
 
-                      await foreach (Token token in CursorTokenEnumerator2(
+                      await foreach (Token token in CursorFetchTokens(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -314,7 +314,7 @@ namespace Draritix.UniversalSQL.Server
                       yield return new DoneInProcToken(
                         DoneStatus.More | DoneStatus.Count,
                         193,
-                        (ulong)resultSource.A);
+                        (ulong)resultSource.RowsSent);
 
                       yield return new ReturnStatusToken(0);
 
@@ -339,7 +339,7 @@ namespace Draritix.UniversalSQL.Server
                           1;
                       }
 
-                      await foreach (Token token in CursorTokenEnumerator2(
+                      await foreach (Token token in CursorFetchTokens(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -355,7 +355,7 @@ namespace Draritix.UniversalSQL.Server
                       yield return new DoneInProcToken(
                         DoneStatus.More | DoneStatus.Count,
                         193,
-                        (ulong)resultSource.A);
+                        (ulong)resultSource.RowsSent);
 
                       yield return new ReturnStatusToken(0);
 
@@ -366,7 +366,7 @@ namespace Draritix.UniversalSQL.Server
                       int relativeStart =
                         scrollOption.RowNumber + rowNumber.GetValueOrDefault();
 
-                      await foreach (Token token in CursorTokenEnumerator2(
+                      await foreach (Token token in CursorFetchTokens(
                         owner,
                         executionOptions,
                         sqlExecutionStep,
@@ -382,7 +382,7 @@ namespace Draritix.UniversalSQL.Server
                       yield return new DoneInProcToken(
                         DoneStatus.More | DoneStatus.Count,
                         193,
-                        (ulong)resultSource.A);
+                        (ulong)resultSource.RowsSent);
 
                       yield return new ReturnStatusToken(0);
 

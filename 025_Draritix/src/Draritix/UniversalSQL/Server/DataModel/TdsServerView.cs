@@ -94,7 +94,7 @@ public class TdsServerView
   /// <summary>
   /// The create view statement of a view under the schema it is shown in, from its public source.
   /// </summary>
-  public static string A(GlobalState owner, ExecutionOptions executionOptions, string schemaName, string viewName, string publicSourceDefinition)
+  public static string GetCreateStatement(GlobalState owner, ExecutionOptions executionOptions, string schemaName, string viewName, string publicSourceDefinition)
     => $"create view [{schemaName}].[{viewName}] as{Environment.NewLine}{publicSourceDefinition}";
 
   public static string GetUrn(GlobalState owner, ExecutionOptions executionOptions, string serverName, string databaseName, string schemaName, string viewName)

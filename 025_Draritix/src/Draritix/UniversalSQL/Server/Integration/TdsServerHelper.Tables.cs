@@ -145,7 +145,7 @@ public abstract partial class TdsServerHelper
             SourceDefinition =
               string.IsNullOrWhiteSpace(objectDefinition.PublicSourceDefinition)
                 ? null
-                : TdsServerView.A(owner, executionOptions, tableName, objectDefinition.TableName, objectDefinition.PublicSourceDefinition)
+                : TdsServerView.GetCreateStatement(owner, executionOptions, tableName, objectDefinition.TableName, objectDefinition.PublicSourceDefinition)
           };
 
           yield return usedTable;

@@ -50,7 +50,7 @@ public class ServerConnectionStatisticsList
   /// Drops the ended connections older than ended_connection_minutes, and the oldest ended ones
   /// beyond ended_connections_kept.
   /// </summary>
-  public void A(DateTime nowUtc)
+  public void DropEndedConnections(DateTime nowUtc)
   {
     var ended = connections.Values.Where(c => !c.Active).OrderByDescending(c => c.EndUtc ?? c.LastActivityUtc).ToList();
 
