@@ -87,7 +87,7 @@ namespace Draritix.Deploy.Runtime
     }
 
     /// <summary>
-    /// The kernel calls of SystemUtility.2.cs, which NativeMethods declares.
+    /// The kernel calls of SystemUtility.UserDiscovery.cs, which NativeMethods declares.
     /// </summary>
     internal static class Kernel
     {

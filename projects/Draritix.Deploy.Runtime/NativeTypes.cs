@@ -1,5 +1,5 @@
 // The types of the native calls in 005's SystemUtility that no file of the first commit holds. The version call
-// of SystemUtility.3.cs names the structure 'al' and the call 'A' (obfuscated names): they are bound to these.
+// of SystemUtility.InputValidation.cs names the structure 'al' and the call 'A' (obfuscated names): they are bound to these.
 global using al = Draritix.Deploy.Runtime.OSVERSIONINFOEXW;
 using System.Runtime.InteropServices;
 

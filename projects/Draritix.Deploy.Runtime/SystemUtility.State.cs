@@ -1,4 +1,4 @@
-// The state of 005's SystemUtility that no file of the first commit declares. SystemUtility.2.cs, .3.cs and .4.cs
+// The state of 005's SystemUtility that no file of the first commit declares. SystemUtility.UserDiscovery.cs, .3.cs and .4.cs
 // read it under the short (obfuscated) names; where SystemUtility.cs declares the same value under its readable
 // name, the short name stands for that field, so both name one value.
 using System.Collections.Concurrent;
@@ -21,7 +21,7 @@ namespace Draritix.Deploy.Runtime
         private static PhoneNumbers.PhoneNumberUtil pz { get => s_phoneNumberUtil; set => s_phoneNumberUtil = value; }
 
         // The explicitly allowed, disallowed and disallowed-country patterns that the e-mail validation of
-        // SystemUtility.3.cs checks, under the same locks.
+        // SystemUtility.InputValidation.cs checks, under the same locks.
         private static object nh => emailAddressPatternsLock;
         private static EmailAddressPatterns np => allowedEmailAddressPatterns;
         private static EmailAddressPatterns nq => disallowedEmailAddressPatterns;
