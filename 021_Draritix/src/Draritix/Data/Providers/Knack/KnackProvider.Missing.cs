@@ -10,7 +10,7 @@ namespace Draritix.Data.Providers.Knack
     /// <summary>
     /// The members of the Knack provider that its files call and no file declares, written from those callers: the two
     /// forms of AddColumn (a column of its own, and the columns of a Knack field), the scenes of the application, the
-    /// file view of its file and image fields (the tree of KnackProvider.6.cs: tables, records, files) and the types
+    /// file view of its file and image fields (the tree of KnackProvider.FileTreeSource.cs: tables, records, files) and the types
     /// that tree reads.
     /// </summary>
     public partial class KnackProvider
@@ -21,7 +21,7 @@ namespace Draritix.Data.Providers.Knack
         private const string ObjectsSchemaName = "Objects";
 
         /// <summary>
-        /// The mark (SourceAdditionalInfo1) of the columns of a file or image field, as KnackProvider.4.cs sets it.
+        /// The mark (SourceAdditionalInfo1) of the columns of a file or image field, as KnackProvider.FieldColumns.cs sets it.
         /// </summary>
         private const string FileUploadType = "fileupload";
 

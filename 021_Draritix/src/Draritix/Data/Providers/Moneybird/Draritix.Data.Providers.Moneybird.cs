@@ -41,13 +41,13 @@ namespace Draritix.Data.Providers.Moneybird {
                 s => NestJsonObject(
                     "sales_invoice_sending",
                     BuildJsonObject(
-                        ("delivery_method", ToJsonString2(s.GetOptionalChoice("delivery_method", salesInvoiceDeliveryMethods))),
+                        ("delivery_method", ToJsonString(s.GetOptionalChoice("delivery_method", salesInvoiceDeliveryMethods))),
                         ("sending_scheduled", ToJsonBoolean(s.GetOptionalBool("sending_scheduled"))),
                         ("deliver_ubl", ToJsonBoolean(s.GetOptionalBool("deliver_ubl"))),
                         ("mergeable", ToJsonBoolean(s.GetOptionalBool("mergeable"))),
-                        ("email_address", ToJsonString2(s.GetOptionalString("email_address"))),
-                        ("email_message", ToJsonString2(s.GetOptionalString("email_message"))),
-                        ("invoice_date", ToJsonString2(s.GetOptionalDate("invoice_date"))))),
+                        ("email_address", ToJsonString(s.GetOptionalString("email_address"))),
+                        ("email_message", ToJsonString(s.GetOptionalString("email_message"))),
+                        ("invoice_date", ToJsonString(s.GetOptionalDate("invoice_date"))))),
                 CreateStringParameter(globalState, executionOptions, "sales_invoice_id", true, "The sales invoice to send."),
                 CreateStringParameter(globalState, executionOptions, "delivery_method", false, "Email, Peppol or Manual; the delivery method of the contact when absent."),
                 CreateStringParameter(globalState, executionOptions, "email_address", false, "The address to send to by e-mail, instead of the address of the contact."),
@@ -73,14 +73,14 @@ namespace Draritix.Data.Providers.Moneybird {
                 p => new JsonObject() {
                     ["sales_invoice_reminders"] = new JsonArray(
                         BuildJsonObject(
-                            ("contact_id", ToJsonString2(p.GetRequiredString("contact_id"))),
-                            ("workflow_id", ToJsonString2(p.GetRequiredString("workflow_id"))),
-                            ("document_style_id", ToJsonString2(p.GetRequiredString("document_style_id"))),
-                            ("identity_id", ToJsonString2(p.GetRequiredString("identity_id"))),
+                            ("contact_id", ToJsonString(p.GetRequiredString("contact_id"))),
+                            ("workflow_id", ToJsonString(p.GetRequiredString("workflow_id"))),
+                            ("document_style_id", ToJsonString(p.GetRequiredString("document_style_id"))),
+                            ("identity_id", ToJsonString(p.GetRequiredString("identity_id"))),
                             ("sales_invoice_ids", p.GetRequiredJsonArray("sales_invoice_ids")),
-                            ("reminder_text", ToJsonString2(p.GetOptionalString("reminder_text"))),
-                            ("delivery_method", ToJsonString2(p.GetOptionalChoice("delivery_method", estimateDeliveryMethods))),
-                            ("email_address", ToJsonString2(p.GetOptionalString("email_address")))))
+                            ("reminder_text", ToJsonString(p.GetOptionalString("reminder_text"))),
+                            ("delivery_method", ToJsonString(p.GetOptionalChoice("delivery_method", estimateDeliveryMethods))),
+                            ("email_address", ToJsonString(p.GetOptionalString("email_address")))))
                 },
                 CreateStringParameter(globalState, executionOptions, "contact_id", true, "The contact to remind."),
                 CreateStringParameter(globalState, executionOptions, "workflow_id", true, "The workflow of the sales invoices."),
@@ -116,7 +116,7 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Books the open amount as a dubious debt.",
                 "PATCH",
                 t => "/sales_invoices/" + t.GetEscapedString("sales_invoice_id") + "/mark_as_dubious",
-                u => BuildJsonObject(("dubious_date", ToJsonString2(u.GetOptionalDate("dubious_date")))),
+                u => BuildJsonObject(("dubious_date", ToJsonString(u.GetOptionalDate("dubious_date")))),
                 CreateStringParameter(globalState, executionOptions, "sales_invoice_id", true, "The sales invoice."),
                 CreateDateTimeParameter(globalState, executionOptions, "dubious_date", false, "The date of the booking; today when absent."));
 
@@ -131,7 +131,7 @@ namespace Draritix.Data.Providers.Moneybird {
                 "Books the open amount as uncollectible.",
                 "PATCH",
                 v => "/sales_invoices/" + v.GetEscapedString("sales_invoice_id") + "/mark_as_uncollectible",
-                w => BuildJsonObject(("uncollectible_date", ToJsonString2(w.GetOptionalDate("uncollectible_date"))), ("book_method", ToJsonString2(w.GetOptionalChoice("book_method", new string[] { "revenue" })))),
+                w => BuildJsonObject(("uncollectible_date", ToJsonString(w.GetOptionalDate("uncollectible_date"))), ("book_method", ToJsonString(w.GetOptionalChoice("book_method", new string[] { "revenue" })))),
                 CreateStringParameter(globalState, executionOptions, "sales_invoice_id", true, "The sales invoice."),
                 CreateDateTimeParameter(globalState, executionOptions, "uncollectible_date", false, "The date of the booking; today when absent."),
                 CreateStringParameter(globalState, executionOptions, "book_method", false, "revenue to book the amount against the revenue."));
@@ -181,17 +181,17 @@ namespace Draritix.Data.Providers.Moneybird {
                 ab => "/sales_invoices/" + ab.GetEscapedString("sales_invoice_id") + "/payments",
                 ac => new JsonObject {
                     ["payment"] = BuildJsonObject(
-                        ("payment_date", ToJsonString2(ac.GetRequiredDate("payment_date"))),
-                        ("price", ToJsonString2(ac.GetRequiredAmount("price"))),
-                        ("price_base", ToJsonString2(ac.GetOptionalAmount("price_base"))),
-                        ("financial_account_id", ToJsonString2(ac.GetOptionalString("financial_account_id"))),
-                        ("financial_mutation_id", ToJsonString2(ac.GetOptionalString("financial_mutation_id"))),
-                        ("transaction_identifier", ToJsonString2(ac.GetOptionalString("transaction_identifier"))),
-                        ("manual_payment_action", ToJsonString2(ac.GetOptionalChoice(
+                        ("payment_date", ToJsonString(ac.GetRequiredDate("payment_date"))),
+                        ("price", ToJsonString(ac.GetRequiredAmount("price"))),
+                        ("price_base", ToJsonString(ac.GetOptionalAmount("price_base"))),
+                        ("financial_account_id", ToJsonString(ac.GetOptionalString("financial_account_id"))),
+                        ("financial_mutation_id", ToJsonString(ac.GetOptionalString("financial_mutation_id"))),
+                        ("transaction_identifier", ToJsonString(ac.GetOptionalString("transaction_identifier"))),
+                        ("manual_payment_action", ToJsonString(ac.GetOptionalChoice(
                             "manual_payment_action",
                             new string[] { "private_payment", "payment_without_proof", "cash_payment", "rounding_error", "bank_transfer", "balance_settlement", "invoices_settlement" }))),
-                        ("ledger_account_id", ToJsonString2(ac.GetOptionalString("ledger_account_id"))),
-                        ("invoice_id", ToJsonString2(ac.GetOptionalString("invoice_id"))))
+                        ("ledger_account_id", ToJsonString(ac.GetOptionalString("ledger_account_id"))),
+                        ("invoice_id", ToJsonString(ac.GetOptionalString("invoice_id"))))
                 },
                 CreateStringParameter(globalState, executionOptions, "sales_invoice_id", true, "The sales invoice paid."),
                 CreateDateTimeParameter(globalState, executionOptions, "payment_date", true, "The date of the payment."),
@@ -264,9 +264,9 @@ namespace Draritix.Data.Providers.Moneybird {
                 am => NestJsonObject(
                     "estimate_sending",
                     BuildJsonObject(
-                        ("delivery_method", ToJsonString2(am.GetOptionalChoice("delivery_method", estimateDeliveryMethods))),
-                        ("email_address", ToJsonString2(am.GetOptionalString("email_address"))),
-                        ("email_message", ToJsonString2(am.GetOptionalString("email_message"))),
+                        ("delivery_method", ToJsonString(am.GetOptionalChoice("delivery_method", estimateDeliveryMethods))),
+                        ("email_address", ToJsonString(am.GetOptionalString("email_address"))),
+                        ("email_message", ToJsonString(am.GetOptionalString("email_message"))),
                         ("sign_online", ToJsonBoolean(am.GetOptionalBool("sign_online"))))),
                 CreateStringParameter(globalState, executionOptions, "estimate_id", true, "The estimate to send."),
                 CreateStringParameter(globalState, executionOptions, "delivery_method", false, "Email or Manual; the delivery method of the contact when absent."),
@@ -298,7 +298,7 @@ namespace Draritix.Data.Providers.Moneybird {
                 "PATCH",
                 ao => "/financial_mutations/" + ao.GetEscapedString("financial_mutation_id") + "/link_booking",
                 ap => BuildJsonObject(
-                    ("booking_type", ToJsonString2(ap.GetRequiredChoice(
+                    ("booking_type", ToJsonString(ap.GetRequiredChoice(
                         "booking_type",
                         new string[] {
                             "SalesInvoice",
@@ -314,12 +314,12 @@ namespace Draritix.Data.Providers.Moneybird {
                             "Payment",
                             "VatDocument"
                         }))),
-                    ("booking_id", ToJsonString2(ap.GetOptionalString("booking_id"))),
-                    ("price_base", ToJsonString2(ap.GetOptionalAmount("price_base"))),
-                    ("price", ToJsonString2(ap.GetOptionalAmount("price"))),
-                    ("description", ToJsonString2(ap.GetOptionalString("description"))),
-                    ("payment_batch_identifier", ToJsonString2(ap.GetOptionalString("payment_batch_identifier"))),
-                    ("project_id", ToJsonString2(ap.GetOptionalString("project_id"))),
+                    ("booking_id", ToJsonString(ap.GetOptionalString("booking_id"))),
+                    ("price_base", ToJsonString(ap.GetOptionalAmount("price_base"))),
+                    ("price", ToJsonString(ap.GetOptionalAmount("price"))),
+                    ("description", ToJsonString(ap.GetOptionalString("description"))),
+                    ("payment_batch_identifier", ToJsonString(ap.GetOptionalString("payment_batch_identifier"))),
+                    ("project_id", ToJsonString(ap.GetOptionalString("project_id"))),
                     ("mark_open_sepa_transaction_as_paid", ToJsonBoolean(ap.GetOptionalBool("mark_open_sepa_transaction_as_paid")))),
                 CreateStringParameter(globalState, executionOptions, "financial_mutation_id", true, "The bank mutation."),
                 CreateStringParameter(globalState, executionOptions, "booking_type", true, "SalesInvoice, Document, LedgerAccount, PaymentTransactionBatch, PurchaseTransaction, NewPurchaseInvoice, NewReceipt, PaymentTransaction, PurchaseTransactionBatch, ExternalSalesInvoice, Payment or VatDocument."),
@@ -445,7 +445,7 @@ namespace Draritix.Data.Providers.Moneybird {
                 ba => new JsonObject {
                     ["sales_invoice"] = BuildJsonObject(
                         ("details_attributes", ba.GetJsonItems("details")),
-                        ("invoice_date", ToJsonString2(ba.GetOptionalDate("invoice_date"))))
+                        ("invoice_date", ToJsonString(ba.GetOptionalDate("invoice_date"))))
                 },
                 CreateStringParameter(globalState, executionOptions, "subscription_id", true, "The subscription."),
                 CreateStringParameter(globalState, executionOptions, "details", true, "The lines as a JSON array of objects with, for example, description, price, amount, tax_rate_id and ledger_account_id."),

@@ -67,7 +67,7 @@ public partial class MoneybirdProvider : JsonProviderFromHttpWithOAuthBase, IFil
         private readonly ObjectDefinition  objectDefinition;
         private readonly QueryObject       keys;
         private readonly ParameterList?    parameters;
-        private readonly string?           partitionCode2;
+        private readonly string?           partitionCode;
 
         internal RequestContext
         (MoneybirdProvider provider
@@ -88,7 +88,7 @@ public partial class MoneybirdProvider : JsonProviderFromHttpWithOAuthBase, IFil
             this.objectDefinition = objectDefinition;
             this.keys             = keys;
             this.parameters       = values;
-            this.partitionCode2   = partitionCode;
+            this.partitionCode    = partitionCode;
         }
 
         internal MoneybirdProvider Provider => provider;
@@ -107,7 +107,7 @@ public partial class MoneybirdProvider : JsonProviderFromHttpWithOAuthBase, IFil
 
         internal ParameterList? Parameters => parameters;
 
-        internal string? PartitionCode => partitionCode2;
+        internal string? PartitionCode => partitionCode;
 
         /// <summary>
         /// Names match case-insensitively. This is false when there is no parameter list.

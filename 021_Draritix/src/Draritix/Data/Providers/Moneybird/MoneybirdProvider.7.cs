@@ -402,7 +402,7 @@ namespace Draritix.Data.Providers.Moneybird
                 params AttachmentVariant[] generated)
             {
                 this.Kind = kind;
-                this.Name3 = name;
+                this.TableName = name;
                 this.Path = path;
                 this.Label = label;
                 this.IsNested = isNested;
@@ -413,7 +413,7 @@ namespace Draritix.Data.Providers.Moneybird
                 this.GeneratedFields = generated; }
             public String Kind { get; }
 
-            public String Name3 { get; }
+            public String TableName { get; }
 
             public String Path { get; }
 

@@ -302,7 +302,7 @@ public partial class MoneybirdProvider
 
     private (TableDescriptor subject, ObjectDefinition definition) ResolveDocumentKindObject(GlobalState globalState, ExecutionOptions executionOptions, DocumentKind documentKind)
     {
-      return ResolveTableObject(globalState, executionOptions, documentKind.Name3);
+      return ResolveTableObject(globalState, executionOptions, documentKind.TableName);
     }
 
     private (TableDescriptor subject, ObjectDefinition definition) ResolveTableObject(GlobalState globalState, ExecutionOptions executionOptions, string tableName)

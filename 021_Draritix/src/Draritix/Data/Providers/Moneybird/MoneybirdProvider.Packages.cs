@@ -66,7 +66,7 @@ public partial class MoneybirdProvider
     /// <summary>
     /// Null stays null so that BuildJsonObject drops the field.
     /// </summary>
-    private static JsonNode ToJsonString2(string value) =>
+    private static JsonNode ToJsonString(string value) =>
         value == null ? null : JsonValue.Create(value);
 
     /// <summary>

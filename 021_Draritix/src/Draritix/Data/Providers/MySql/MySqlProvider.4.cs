@@ -555,7 +555,7 @@ public partial class
         {
             foreach (var serverMessage in eventArgs.errors)
             {
-                DraritixTrace.WriteLine(ambientState, fs_
+                DraritixTrace.WriteLine(ambientState, messageExecutionOptions
                                   , $"MySQL server message with level '{serverMessage.Level}', code '{serverMessage.Code}' and message '{serverMessage.Message}'."
                                   , "itgenmsr090"
                                   , LoggingLevel.Debug
@@ -565,13 +565,13 @@ public partial class
                 // Every server message is registered as Information whatever its level; the level
                 // and the numeric code are kept as reported.
                 var registeredMessage =
-                    new DatabaseMessage(ambientState, fs_
+                    new DatabaseMessage(ambientState, messageExecutionOptions
                                       , DatabaseMessageType.Print
                                       , serverMessage.Level
                                       , serverMessage.Code.ToString()
                                       , serverMessage.Message);
 
-                RegisterDatabaseMessage(ambientState, fs_, registeredMessage);
+                RegisterDatabaseMessage(ambientState, messageExecutionOptions, registeredMessage);
             }
         }
     }

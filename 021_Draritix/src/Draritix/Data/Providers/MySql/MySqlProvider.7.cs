@@ -23,7 +23,7 @@ public partial class MySqlProvider
   /// <summary>
   /// Execution options of the server messages, which arrive without caller context.
   /// </summary>
-  private static ExecutionOptions fs_ => ExecutionOptions.Current;
+  private static ExecutionOptions messageExecutionOptions => ExecutionOptions.Current;
 
   private static readonly Guid GroupMySqlDefaultId = new Guid("0f4b8c26-93d1-4e7a-b5c2-71a9e3d64f08");
 

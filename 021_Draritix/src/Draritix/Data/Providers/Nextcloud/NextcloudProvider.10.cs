@@ -260,7 +260,7 @@ public partial class NextcloudProvider: SwaggerHttpProvider, IFileManagementProv
         private readonly bool isFixed;
         private readonly string filter;
         private readonly string sort;
-        private readonly string name2;
+        private readonly string name;
         private readonly string path;
 
         /// <summary>
@@ -277,7 +277,7 @@ public partial class NextcloudProvider: SwaggerHttpProvider, IFileManagementProv
             string alias       = null,
             string description = null)
         {
-            this.name2 = name;
+            this.name = name;
             this.path = path;
             this.filter = filter;
             this.sort = sort;
@@ -289,13 +289,13 @@ public partial class NextcloudProvider: SwaggerHttpProvider, IFileManagementProv
         }
 
         public string Alias => this.alias;
-        public string Description3 => this.description;
+        public string Description => this.description;
         public bool IsRequired => this.isRequired;
         public bool IsCacheable => this.isCacheable;
         public bool IsFixed => this.isFixed;
         public string Filter => this.filter;
         public string Sort => this.sort;
-        public string Name4 => this.name2;
+        public string Name => this.name;
         public string Path => this.path;
     }
 

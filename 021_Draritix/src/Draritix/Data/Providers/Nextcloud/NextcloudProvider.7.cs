@@ -39,17 +39,17 @@ namespace Draritix.Data.Providers.Nextcloud
             string providerProperties,
             NamedArrayPool pool)
         {
-            // An empty Name4 means the answer itself is the container. A NULL root with a
-            // non-empty Name4 also ends in the no-array branch below.
-            var navigationToken = string.IsNullOrEmpty(keyedMap.Name4)
+            // An empty Name means the answer itself is the container. A NULL root with a
+            // non-empty Name also ends in the no-array branch below.
+            var navigationToken = string.IsNullOrEmpty(keyedMap.Name)
                 ? root
-                : root?[keyedMap.Name4];
+                : root?[keyedMap.Name];
 
             var navigationArray = navigationToken as JArray;
 
             if (navigationArray == null)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Nextcloud answered no array at '{keyedMap.Name4}' for '{schemaName}'.", "itgenncl021", LoggingLevel.Debug);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Nextcloud answered no array at '{keyedMap.Name}' for '{schemaName}'.", "itgenncl021", LoggingLevel.Debug);
 
                 return (0L, 0L);
             }
@@ -113,16 +113,16 @@ namespace Draritix.Data.Providers.Nextcloud
             string providerProperties,
             NamedArrayPool pool)
         {
-            // An empty Name4 means the answer itself is the keyed map.
-            var navigationToken = string.IsNullOrEmpty(keyedMap.Name4)
+            // An empty Name means the answer itself is the keyed map.
+            var navigationToken = string.IsNullOrEmpty(keyedMap.Name)
                 ? root
-                : (root as JObject)?[keyedMap.Name4];
+                : (root as JObject)?[keyedMap.Name];
 
             var navigationObject = navigationToken as JObject;
 
             if (navigationObject == null)
             {
-                DraritixTrace.WriteLine(owner, executionOptions, $"Nextcloud answered no keyed map at '{keyedMap.Name4}' for '{schemaName}'.", "itgenncl016", LoggingLevel.Debug);
+                DraritixTrace.WriteLine(owner, executionOptions, $"Nextcloud answered no keyed map at '{keyedMap.Name}' for '{schemaName}'.", "itgenncl016", LoggingLevel.Debug);
 
                 return (0L, 0L);
             }
@@ -299,11 +299,11 @@ namespace Draritix.Data.Providers.Nextcloud
                 throw new DraritixSystemException(owner, executionOptions, "itgenagg100", $"Nextcloud answered status {statusCode} to a request of a count by probing offsets.");
             }
 
-            // The data is read below OcsDataKey, and then below Name4 when that is set, the same
+            // The data is read below OcsDataKey, and then below Name when that is set, the same
             // container the rows are read from.
             var data = root.SelectToken(OcsDataKey);
 
-            var container = string.IsNullOrEmpty(keyedMap.Name4) ? data : data?[keyedMap.Name4];
+            var container = string.IsNullOrEmpty(keyedMap.Name) ? data : data?[keyedMap.Name];
 
             // An object container counts its properties and an array container counts its
             // elements, which fits both the keyed map and the object array routes.

@@ -189,7 +189,7 @@ public partial class NextcloudProvider:
   }
 
   /// <summary>
-  /// Sends one JSON property to a route built from the tag. The property is named by Description3,
+  /// Sends one JSON property to a route built from the tag. The property is named by Description,
   /// or "value" if that is not set. For example, Alias "x/{0}/y" with routeValue "a b" and
   /// bodyValue "v" posts {"value":"v"} to "x/a%20b/y". Caching is switched off for the write.
   /// </summary>
@@ -211,7 +211,7 @@ public partial class NextcloudProvider:
 
     var json = new Dictionary<string, object>
     {
-      [routeTag.Description3 ?? "value"] = bodyValue
+      [routeTag.Description ?? "value"] = bodyValue
     };
 
     var serialized = JsonConvert.SerializeObject(json);

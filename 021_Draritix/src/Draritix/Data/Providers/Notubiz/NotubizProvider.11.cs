@@ -115,7 +115,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
       ParameterReader notubiz)
     {
         long? organisationId = NotubizProvider.ParsePartitionId(notubiz);
-        foreach (JsonNode folderDocumentResource in this.EnumerateFolders2(notubiz))
+        foreach (JsonNode folderDocumentResource in this.EnumerateFolderNodes(notubiz))
         {
             long? folderId = NotubizJson.GetLong(folderDocumentResource, "id");
             JsonNode attributes = NotubizJson.Get(folderDocumentResource, "attributes");

@@ -73,7 +73,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
   private const string RegisterSliceNote = @" Read per register in slices of 500 entries by id: a register of 10 000 entries takes 20 requests. A filter on module_id, on id or on main_date is passed to Notubiz." + OneRequestPerOrganisationHint;
 
   private PartitionCollection Partitions;
-  private Draritix.Data.Providers.FileManagement.FileManagementTree? FileTree;
+  private Draritix.Data.Providers.FileManagement.FileManagementTree? fileTree;
 
   /// <summary>
   /// The cost notes quote 200 events per request and slices of 500 entries; keep those texts in

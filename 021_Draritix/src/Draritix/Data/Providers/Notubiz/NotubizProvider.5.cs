@@ -491,17 +491,17 @@ namespace Draritix.Data.Providers.Notubiz;
       }
 
       /// <summary>
-      /// The file tree is created on first use and kept in FileTree; every file operation below
+      /// The file tree is created on first use and kept in fileTree; every file operation below
       /// goes to it.
       /// </summary>
-      private FileManagementTree FileTree2 => FileTree ??= new(new NotubizFileTreeSource(this));
+      private FileManagementTree FileTree => fileTree ??= new(new NotubizFileTreeSource(this));
 
       /// <inheritdoc />
       public IReadOnlyList<FileManagementEntry> ListFolder(GlobalState owner,
                                                            ExecutionOptions executionOptions,
                                                            string folderPath)
       {
-         return FileTree2.ListFolder(owner, executionOptions, folderPath);
+         return FileTree.ListFolder(owner, executionOptions, folderPath);
       }
 
       /// <inheritdoc />
@@ -512,7 +512,7 @@ namespace Draritix.Data.Providers.Notubiz;
                              long offset,
                              int length)
       {
-         return FileTree2.ReadFile(owner, executionOptions, filePath, version, offset, length);
+         return FileTree.ReadFile(owner, executionOptions, filePath, version, offset, length);
       }
 
       /// <inheritdoc />
@@ -524,7 +524,7 @@ namespace Draritix.Data.Providers.Notubiz;
                                            byte[] data,
                                            bool newVersion)
       {
-         return FileTree2.WriteFile(owner, executionOptions, filePath, offset, size, data, newVersion);
+         return FileTree.WriteFile(owner, executionOptions, filePath, offset, size, data, newVersion);
       }
 
       /// <inheritdoc />
@@ -532,7 +532,7 @@ namespace Draritix.Data.Providers.Notubiz;
                                               ExecutionOptions executionOptions,
                                               string folderPath)
       {
-         return FileTree2.CreateFolder(owner, executionOptions, folderPath);
+         return FileTree.CreateFolder(owner, executionOptions, folderPath);
       }
 
       /// <inheritdoc />
@@ -540,7 +540,7 @@ namespace Draritix.Data.Providers.Notubiz;
                          ExecutionOptions executionOptions,
                          string path)
       {
-         FileTree2.Delete(owner, executionOptions, path);
+         FileTree.Delete(owner, executionOptions, path);
       }
 
       /// <inheritdoc />
@@ -549,7 +549,7 @@ namespace Draritix.Data.Providers.Notubiz;
                                       string sourcePath,
                                       string targetPath)
       {
-         return FileTree2.Move(owner, executionOptions, sourcePath, targetPath);
+         return FileTree.Move(owner, executionOptions, sourcePath, targetPath);
       }
 
       /// <inheritdoc />
@@ -557,14 +557,14 @@ namespace Draritix.Data.Providers.Notubiz;
                                               ExecutionOptions executionOptions,
                                               string cursor)
       {
-         return FileTree2.GetChanges(owner, executionOptions, cursor);
+         return FileTree.GetChanges(owner, executionOptions, cursor);
       }
 
       /// <inheritdoc />
       public bool IsReadOnly(GlobalState owner,
                              ExecutionOptions executionOptions)
       {
-         return FileTree2.IsReadOnly;
+         return FileTree.IsReadOnly;
       }
 
       /// <inheritdoc />
@@ -572,7 +572,7 @@ namespace Draritix.Data.Providers.Notubiz;
                                   ExecutionOptions executionOptions,
                                   string path)
       {
-         return FileTree2.GetWebAddress(owner, executionOptions, path);
+         return FileTree.GetWebAddress(owner, executionOptions, path);
       }
 
       /// <summary>

@@ -379,12 +379,12 @@ public partial class NotubizProvider
         // Years run from the most recent one down to the first year with events.
         private IEnumerable<FileTreeItem> ListYearFolders(FileTreeNode folder)
         {
-            // Under a Gremium the years are "Year" folders. Everywhere else they use kind F.
-            string yearKind = folder.Kind == "Gremium" ? "Year" : F;
+            // Under a Gremium the years are "Year" folders. Everywhere else they use the kind ModuleYear.
+            string yearKind = folder.Kind == "Gremium" ? "Year" : ModuleYearKind;
 
             // Both end years are included. Nothing is listed when EventsFromDate falls in a later
             // year than EffectiveEventsToDate.
-            for (int year = ruv.EffectiveEventsToDate.Year; year >= ruv.EventsFromDate.Year; year--)
+            for (int year = provider.EffectiveEventsToDate.Year; year >= provider.EventsFromDate.Year; year--)
             {
                 yield return new FileTreeItem(year.ToString(System.Globalization.CultureInfo.InvariantCulture), true, yearKind)
                              {

@@ -201,25 +201,25 @@ public partial class NotubizProvider
     /// <summary>
     /// The file tree of the provider: the organisations (the partitions), their gremia with the years and meetings of the
     /// events, the documents of a meeting and of its agenda items and its transcript, and the registers with the entries
-    /// of a year. The kinds are those the listings of NotubizProvider.7.cs give their items; the names of the kinds they
+    /// of a year. The kinds are those the listings of NotubizProvider.FileTreeSource.cs give their items; the names of the kinds they
     /// name by constant are those of NotubizProvider.Files.cs (Module, ModuleYear, ModuleItem, Transcript).
     /// </summary>
     internal sealed partial class NotubizFileTreeSource
     {
         private const string ModuleKind = "Module";
-        private const string F = "ModuleYear";
+        private const string ModuleYearKind = "ModuleYear";
         private const string ModuleItemKind = "ModuleItem";
         private const string TranscriptKind = "Transcript";
         private const string TranscriptFileName = "transcript.srt";
         private const string OrganisationKind = "Organisation";
 
         /// <summary>The provider whose tables the listings read.</summary>
-        private readonly NotubizProvider ruv;
+        private readonly NotubizProvider provider;
 
         public NotubizFileTreeSource(NotubizProvider provider)
             : base(provider, "Notubiz")
         {
-            ruv = provider;
+            this.provider = provider;
         }
 
         public override IEnumerable<FileTreeItem> ListChildren(GlobalState owner, ExecutionOptions executionOptions, FileTreeNode folder)
@@ -243,7 +243,7 @@ public partial class NotubizProvider
                     return ListMeetingContents(owner, executionOptions, folder);
                 case "Registers":
                     return ListModules(owner, executionOptions, folder);
-                case F:
+                case ModuleYearKind:
                     return ListModuleItems(owner, executionOptions, folder);
                 // An agenda item and an entry of a register carry their documents on the item (Tag).
                 case "AgendaItem":

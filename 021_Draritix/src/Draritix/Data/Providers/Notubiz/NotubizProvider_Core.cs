@@ -96,7 +96,7 @@ public partial class NotubizProvider
         }
     }
     
-    internal IEnumerable<JsonNode> EnumerateFolders2(ParameterReader cn)
+    internal IEnumerable<JsonNode> EnumerateFolderNodes(ParameterReader cn)
     {
         var organisatieId = GetOrganisationCode(cn);
         var paginanummer = 1;

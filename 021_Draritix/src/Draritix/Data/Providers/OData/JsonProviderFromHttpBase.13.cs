@@ -879,7 +879,7 @@ namespace Draritix.Data.Providers.OData
             {
                 // startPos is used as a character offset into json. The line and position come
                 // from the Newtonsoft exception.
-                var startPos = global::Discretion.JsonPathLocator.A(json, jex.LineNumber, jex.LinePosition);
+                var startPos = global::Discretion.JsonPathLocator.GetOffset(json, jex.LineNumber, jex.LinePosition);
 
                 var firstPos = startPos;
                 // The faulting part is at most 400 characters from the start offset. For a 1000

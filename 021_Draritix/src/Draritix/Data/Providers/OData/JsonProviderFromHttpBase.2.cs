@@ -446,8 +446,8 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
     /// <summary>
     /// Static fields are shared by every instance of every subclass.
     /// </summary>
-    private static int? cachedMaxPartitionWorkers;
-    private static int? cachedMaxConcurrentRequests;
+    private static int? rowCountProbePageSizeOverride;
+    private static int? rowCountProbePagesOverride;
     /// <summary>
     /// Each thread sees its own value, starting as null.
     /// </summary>

@@ -372,8 +372,8 @@ namespace Draritix.Data.Providers.OData
         protected virtual int RowCountProbeInitialPages
             => 5;
 
-        internal static int? RowCountProbePageSizeOverride { get => cachedMaxPartitionWorkers; set => cachedMaxPartitionWorkers = value; }
-        internal static int? RowCountProbePagesOverride { get => cachedMaxConcurrentRequests; set => cachedMaxConcurrentRequests = value; }
+        internal static int? RowCountProbePageSizeOverride { get => rowCountProbePageSizeOverride; set => rowCountProbePageSizeOverride = value; }
+        internal static int? RowCountProbePagesOverride { get => rowCountProbePagesOverride; set => rowCountProbePagesOverride = value; }
 
         /// <summary>
         /// The page size and the allowed number of parallel probes by offset of a relation.

@@ -228,11 +228,11 @@ namespace Draritix.Data.Providers.OData
         }
 
         /// <summary>
-        /// Returns null while Database or DataContainer is unset, and otherwise returns rbq.
+        /// Returns null while Database or DataContainer is unset, and otherwise returns logOnClientId.
         /// </summary>
         string ISupportsOAuth.GetClientId(
-            GlobalState i,
-            ExecutionOptions j,
+            GlobalState owner,
+            ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep)
         {
             var database = Database;
@@ -249,16 +249,15 @@ namespace Draritix.Data.Providers.OData
                 return null;
             }
 
-            var clientId = this.rbq;
-            return clientId;
+            return this.logOnClientId;
         }
 
         /// <summary>
-        /// Returns null while Database or DataContainer is unset, and otherwise returns rbr.
+        /// Returns null while Database or DataContainer is unset, and otherwise returns logOnRedirectUrl.
         /// </summary>
         string ISupportsOAuth.GetRedirectUrl(
-            GlobalState i,
-            ExecutionOptions j,
+            GlobalState owner,
+            ExecutionOptions executionOptions,
             SqlExecutionStep sqlExecutionStep)
         {
             var database = Database;
@@ -275,8 +274,7 @@ namespace Draritix.Data.Providers.OData
                 return null;
             }
 
-            var redirectUrl = this.rbr;
-            return redirectUrl;
+            return this.logOnRedirectUrl;
         }
 
 #endregion
@@ -607,7 +605,7 @@ namespace Draritix.Data.Providers.OData
         /// Selects the code-grant or implicit wording of the fallback log-on messages and is passed
         /// on to OAuthException.
         /// </summary>
-        public bool IsUsingCodeGrantFlow => !String.IsNullOrEmpty(rbk);
+        public bool IsUsingCodeGrantFlow => !String.IsNullOrEmpty(codeGrantFlowCode);
 
         public override ODataErrorProcessingInstructions GetErrorFromResponseContent(
             GlobalState owner,
@@ -994,7 +992,7 @@ namespace Draritix.Data.Providers.OData
                     null,
                     null,
                     null,
-                    rbq);
+                    logOnClientId);
             }
 
             // From here on the provider does not support OAuth, so the result is a plain

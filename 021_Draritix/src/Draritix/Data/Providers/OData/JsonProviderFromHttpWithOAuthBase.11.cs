@@ -52,14 +52,14 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase
       var oauthToken = GetOAuthToken(owner, executionOptions);
 
       // The client id key is always written: the token's client id when it is non-empty, otherwise
-      // rbq.
+      // logOnClientId.
       if (!string.IsNullOrEmpty(oauthToken?.ClientId))
       {
         ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exception-client-id", oauthToken.ClientId);
       }
       else
       {
-        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exception-client-id", rbq);
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exception-client-id", logOnClientId);
       }
 
       // Unlike the refresh-token count above, this count is added only when it is non-zero.

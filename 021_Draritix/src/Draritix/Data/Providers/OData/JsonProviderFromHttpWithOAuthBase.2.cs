@@ -190,8 +190,8 @@ namespace Draritix.Data.Providers.OData
 
         // This runs only once a token is present. A null result leaves both fields null.
         OAuthInformation oauthInfo = GetOAuthInformation(owner, executionOptions, sqlExecutionStep, GetDatabaseNotNull(owner, executionOptions), GetDataContainerNotNull(owner, executionOptions), null, null, false, true, out _);
-        rbq = oauthInfo?.ClientId;
-        rbr = oauthInfo?.RedirectUrl;
+        logOnClientId = oauthInfo?.ClientId;
+        logOnRedirectUrl = oauthInfo?.RedirectUrl;
       }
 
       // This returns true whenever nothing was thrown, including when OAuth tokens are not used.

@@ -272,7 +272,7 @@ public abstract partial class JsonProviderFromHttpWithOAuthBase : JsonProviderFr
     /// <summary>
     /// Client ID and redirect URL of the OAuth information taken on log on; the code of the code grant flow, if any.
     /// </summary>
-    private string? rbq, rbr, rbk;
+    private string? logOnClientId, logOnRedirectUrl, codeGrantFlowCode;
 
     /// <summary>
     /// Number of changes of the client ID, redirect URL, token URL and pre-expiry refresh settings.

@@ -4,7 +4,7 @@ using Draritix.Data.Providers.OData;
 namespace Draritix.Data.Providers.OpenArch;
 
 /// <summary>
-/// The forms in which the registration of the OpenArch tables (OpenArchProvider.2.cs) declares its tables, columns and
+/// The forms in which the registration of the OpenArch tables (OpenArchProvider.Metadata.cs) declares its tables, columns and
 /// parameters, written from those callers onto the members of the JSON base that do the work.
 /// </summary>
 public partial class OpenArchProvider

@@ -357,7 +357,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
     private const string MotionsKind = "Motions";
     private const string RegisterKind = "Register";
     private const string RegisterYearKind = "RegisterYear";
-    private const string OtherFolderName2 = "Other";
+    private const string OtherKind = "Other";
     private const string SearchResults = "SearchResults";
     private const string DeletedKind = "Deleted";
     private const string DeletedCsvFileName = "_verwijderd_.csv";
@@ -433,7 +433,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
           return ListRegisterYears(owner, executionOptions, folder);
         case RegisterYearKind:
           return ListDocumentsOfYear(owner, executionOptions, folder);
-        case OtherFolderName2:
+        case OtherKind:
           return ListOrganizationDocuments(owner, executionOptions, folder);
         default:
           return [];
@@ -544,7 +544,7 @@ public partial class OpenBesluitvormingProvider : JsonProviderFromHttpBase, IFil
         folders.Add((RegisterFolderName, sourceKey, RegisterFolderName));
         // The label is "Overig" but the kind is "Other", which ListChildren routes to
         // ListOrganizationDocuments.
-        folders.Add((OtherFolderName, sourceKey, OtherFolderName2));
+        folders.Add((OtherFolderName, sourceKey, OtherKind));
 
         cached = (DateTime.UtcNow, folders);
         childrenCache[sourceKey] = cached;

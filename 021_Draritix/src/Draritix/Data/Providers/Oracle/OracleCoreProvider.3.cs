@@ -463,7 +463,7 @@ namespace Draritix.Data.Providers.Oracle
 
                 DraritixTrace.WriteLine(
                     globalState,
-                    ei_,
+                    callbackExecutionOptions,
                     logMessage,
                     messageCode: "itgenora869",
                     loggingLevel: LoggingLevel.Warning,
@@ -473,13 +473,13 @@ namespace Draritix.Data.Providers.Oracle
                 // otherwise Informational.
                 var databaseMessage = new DatabaseMessage(
                     globalState,
-                    ei_,
+                    callbackExecutionOptions,
                     compilationErrorEvidence != null ? DatabaseMessageType.Error : DatabaseMessageType.Notification,
                     e.Source,
                     null,
                     e.Message);
 
-                RegisterDatabaseMessage(globalState, ei_, databaseMessage);
+                RegisterDatabaseMessage(globalState, callbackExecutionOptions, databaseMessage);
                 
                 // Reporting needs the sender as the target, so a null sender skips it even when
                 // compilation errors were detected.

@@ -25,7 +25,7 @@ public partial class OracleCoreProvider
     /// <summary>
     /// Execution options of the driver's callbacks, which get none from a call (see globalState).
     /// </summary>
-    private static ExecutionOptions ei_ => ExecutionOptions.GetDefaultExecutionOptions(globalState);
+    private static ExecutionOptions callbackExecutionOptions => ExecutionOptions.GetDefaultExecutionOptions(globalState);
 
     /// <summary>
     /// Timeout in seconds of a bulk insert.

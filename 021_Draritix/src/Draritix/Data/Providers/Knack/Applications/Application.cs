@@ -85,7 +85,7 @@ namespace Draritix.Data.Providers.Knack.Applications
     }
 
     /// <summary>
-    /// A field of a Knack object, written from its readers (the column definitions of KnackProvider.4.cs).
+    /// A field of a Knack object, written from its readers (the column definitions of KnackProvider.FieldColumns.cs).
     /// </summary>
     public class Field
     {
