@@ -66,7 +66,7 @@ public static partial class CustomerServiceClientUtility
                 requestPayload,
                 request.Iuid,
                 request.DataContainerId,
-                Me(owner, executionOptions),
+                GetUserAgent(owner, executionOptions),
                 true,
                 false,
                 cancellationToken,
@@ -74,7 +74,7 @@ public static partial class CustomerServiceClientUtility
                 false,
                 timeoutMs,
                 "application/json",
-                aqn).ConfigureAwait(false);
+                sharedCookies).ConfigureAwait(false);
 
             // A null or empty response body yields a null result together with status 200.
             AiIssueReportResponseV1 deserialized = string.IsNullOrEmpty(responsePayload)
@@ -262,9 +262,9 @@ public static partial class CustomerServiceClientUtility
     /// </summary>
     public static TimeSpan? UndeliveredSessionIOMaximumAgeOnTrustedNode
     {
-        get => asx;
+        get => undeliveredSessionIOMaximumAge;
 
-        set => asx = value;
+        set => undeliveredSessionIOMaximumAge = value;
     }
 
     /// <summary>
@@ -273,9 +273,9 @@ public static partial class CustomerServiceClientUtility
     /// </summary>
     public static int UndeliveredSessionIOMaximumCountOnTrustedNode
     {
-        get => K;
+        get => undeliveredSessionIOMaximumCount;
 
-        set => K = value;
+        set => undeliveredSessionIOMaximumCount = value;
     }
 
     private static bool HasDeliverableSessionIO
@@ -287,7 +287,7 @@ public static partial class CustomerServiceClientUtility
             DateTime executionDateTimeSafetyMargin = DateTime.UtcNow.AddSeconds(-5);
 
             return
-                asv?
+                sessionIOToDeliver?
                     .Any(
                         newSesssionIO => newSesssionIO.ExecutionDateUtc <= executionDateTimeSafetyMargin) == true;
         }
@@ -305,7 +305,7 @@ public static partial class CustomerServiceClientUtility
         DateTime executionDateTimeSafetyMargin = nowUtc.AddSeconds(-5);
 
         return
-            asv?
+            sessionIOToDeliver?
                 .Where(
                     newSessionIO => newSessionIO.ExecutionDateUtc <= executionDateTimeSafetyMargin);
     }
@@ -322,7 +322,7 @@ public static partial class CustomerServiceClientUtility
         DateTime executionDateTimeSafetyMargin = nowUtc.AddSeconds(-5);
 
         return
-            asv?
+            sessionIOToDeliver?
                 .Where(
                     newSesssionIO => newSesssionIO.ExecutionDateUtc > executionDateTimeSafetyMargin);
     }
@@ -334,15 +334,15 @@ public static partial class CustomerServiceClientUtility
         // This is double-checked initialisation. The flag is set only after the value is stored,
         // so a reader that sees the flag also gets the parsed value. An unset or unparsable
         // variable means false.
-        if (!atd)
+        if (!logIOToFileRealtimeDetermined)
         {
             // Only inspect the environment variable once.
             //
-            lock (ate)
+            lock (logIOToFileRealtimeLock)
             {
-                if (!atd)
+                if (!logIOToFileRealtimeDetermined)
                 {
-                    atc = BaseEnvironmentHelper
+                    logIOToFileRealtime = BaseEnvironmentHelper
                               .GetMostAccurateValueOfEnvironmentVariableAsBoolean(
                                   owner,
                                   executionOptions,
@@ -350,28 +350,28 @@ public static partial class CustomerServiceClientUtility
                                   false,
                                   true)
                           ?? false;
-                    atd = true;
+                    logIOToFileRealtimeDetermined = true;
                 }
             }
         }
 
         // ReSharper disable once InconsistentlySynchronizedField
-        return atc;
+        return logIOToFileRealtime;
     }
 
     private static bool IsLogIOToFile(
         GlobalState owner,
         ExecutionOptions executionOptions)
     {
-        if (!atg)
+        if (!logIOToFileDetermined)
         {
             // Only inspect the environment variable once.
             //
-            lock (ath)
+            lock (logIOToFileLock)
             {
-                if (!atg)
+                if (!logIOToFileDetermined)
                 {
-                    atf = BaseEnvironmentHelper
+                    logIOToFile = BaseEnvironmentHelper
                               .GetMostAccurateValueOfEnvironmentVariableAsBoolean(
                                   owner,
                                   executionOptions,
@@ -379,55 +379,55 @@ public static partial class CustomerServiceClientUtility
                                   false,
                                   true)
                           ?? false;
-                    atg = true;
+                    logIOToFileDetermined = true;
                 }
             }
         }
 
-        return atf;
+        return logIOToFile;
     }
 
     private static string GetLogIOToFileNamePath(
         GlobalState owner,
         ExecutionOptions executionOptions)
     {
-        if (!atj)
+        if (!logIOToFileNamePathDetermined)
         {
-            lock (atk)
+            lock (logIOToFileNamePathLock)
             {
-                if (!atj)
+                if (!logIOToFileNamePathDetermined)
                 {
                     // The variable is read only once. An empty or missing value leaves the path
                     // empty, which turns file appends into no-ops, and the flag still prevents
                     // reading the variable again.
-                    ati = BaseEnvironmentHelper
+                    logIOToFileNamePath = BaseEnvironmentHelper
                         .GetMostAccurateValueOfEnvironmentVariable(
                             owner,
                             executionOptions,
                             "DRARITIX_LOG_IO_TO_FILE_NAME_PATH");
 
-                    if (!string.IsNullOrEmpty(ati))
+                    if (!string.IsNullOrEmpty(logIOToFileNamePath))
                     {
                         // Make file specific for the current process to prevent conflicts due to locking and sharing.
                         //
                         const string fileNameDateTimeFormat = null;
                         const bool fileNameProcessNameReplacement = false;
-                        string location = ati;
+                        string location = logIOToFileNamePath;
                         // The configured location is kept so that the specification can be named
                         // after the unmodified file name. The path actually written to includes
                         // process information.
-                        ati = FileBasicUtility.GetFileNameWithProcessInformation(
+                        logIOToFileNamePath = FileBasicUtility.GetFileNameWithProcessInformation(
                             owner,
                             executionOptions,
                             null,
-                            ati,
+                            logIOToFileNamePath,
                             fileNameDateTimeFormat,
                             null,
                             fileNameProcessNameReplacement);
 
                         // Document the NDJSON format of the session I/O file in its directory. Failures are non-fatal.
                         //
-                        string filePathDirectory = Path.GetDirectoryName(ati);
+                        string filePathDirectory = Path.GetDirectoryName(logIOToFileNamePath);
                         // A path without a directory part skips the specification file entirely.
                         if (!string.IsNullOrEmpty(filePathDirectory))
                         {
@@ -454,12 +454,12 @@ public static partial class CustomerServiceClientUtility
                         }
                     }
 
-                    atj = true;
+                    logIOToFileNamePathDetermined = true;
                 }
             }
         }
 
-        return ati;
+        return logIOToFileNamePath;
     }
 
     private static void AppendToLocalSessionIOFile(
@@ -482,7 +482,7 @@ public static partial class CustomerServiceClientUtility
         {
             // The lock serialises appends within this process. The retries cover conflicts with
             // other processes.
-            lock (atb)
+            lock (localSessionIOFileLock)
             {
                 try
                 {
@@ -527,7 +527,7 @@ public static partial class CustomerServiceClientUtility
         bool? delaySend)
     {
         // Every message goes into the undelivered bag regardless of the file logging mode.
-        asv.Add(
+        sessionIOToDeliver.Add(
             newSessionIO);
 
         // Realtime logging writes each message immediately, prefixed by a newline. Otherwise, when
@@ -547,14 +547,14 @@ public static partial class CustomerServiceClientUtility
         }
         else if (IsLogIOToFile(owner, executionOptions))
         {
-            asw
+            sessionIOForLocalFile
                 .Add(
                     newSessionIO);
         }
 
         // Count the newly added message so the overflow forget is considered on the very next check.
         //
-        Interlocked.Increment(ref k);
+        Interlocked.Increment(ref sessionIORegisteredSinceBound);
 
         // Bound the undelivered session I/O on every registration.
         //
@@ -624,11 +624,11 @@ public static partial class CustomerServiceClientUtility
 
         // The next due time is read once. The compare-exchange below only succeeds when no other
         // caller has moved it in the meantime.
-        long nextCheckDueAtTicks = Interlocked.Read(ref asz);
+        long nextCheckDueAtTicks = Interlocked.Read(ref nextSessionIOBoundCheckTicks);
 
         // Re-check as soon as the number of registered messages could exceed the cap.
         //
-        bool overflowExpected = maximumCount > 0 && Volatile.Read(ref k) >= Math.Max(1000, maximumCount / 2);
+        bool overflowExpected = maximumCount > 0 && Volatile.Read(ref sessionIORegisteredSinceBound) >= Math.Max(1000, maximumCount / 2);
 
         // Outside an expected overflow the check runs at most once per interval, which keeps the
         // cost of the snapshots and sorts off most registrations.
@@ -640,8 +640,8 @@ public static partial class CustomerServiceClientUtility
         // Only one caller performs the check and schedules the next one.
         //
         if (Interlocked.CompareExchange(
-                ref asz,
-                nowUtc.Add(asy).Ticks,
+                ref nextSessionIOBoundCheckTicks,
+                nowUtc.Add(housekeepingInterval).Ticks,
                 nextCheckDueAtTicks)
             != nextCheckDueAtTicks)
         {
@@ -650,14 +650,14 @@ public static partial class CustomerServiceClientUtility
 
         // The messages registered from here on are counted again.
         //
-        Interlocked.Exchange(ref k, 0);
+        Interlocked.Exchange(ref sessionIORegisteredSinceBound, 0);
 
         // Bundling runs even on nodes outside the trusted network. Only the forgetting below
         // depends on the network membership.
         BundleOldestSessionIO(
-            asv);
+            sessionIOToDeliver);
         BundleOldestSessionIO(
-            asw);
+            sessionIOForLocalFile);
 
         // Only nodes within the trusted network forget undelivered session I/O.
         //
@@ -685,13 +685,13 @@ public static partial class CustomerServiceClientUtility
 
         // The fields are reassigned only when a new bag is returned. An unchanged bag keeps its
         // reference.
-        asv = ForgetUndeliveredSessionIO(
-            asv,
+        sessionIOToDeliver = ForgetUndeliveredSessionIO(
+            sessionIOToDeliver,
             currentExecutionDeliveryAllowedAfter,
             maximumCount,
             out previousUndeliveredCount);
-        asw = ForgetUndeliveredSessionIO(
-            asw,
+        sessionIOForLocalFile = ForgetUndeliveredSessionIO(
+            sessionIOForLocalFile,
             currentExecutionDeliveryAllowedAfter,
             maximumCount,
             out int previousUndeliveredCountAllPublishedMessages);
@@ -770,7 +770,7 @@ public static partial class CustomerServiceClientUtility
     {
         // Keep the number of known values bounded to the most recent ones.
         //
-        if (dictionary.Count <= m)
+        if (dictionary.Count <= registeredValuesMaximumCount)
         {
             return;
         }
@@ -808,28 +808,28 @@ public static partial class CustomerServiceClientUtility
         // A repeat of the most recently registered value returns before taking the lock. This
         // check reads the field without the lock, so at worst it falls through to the locked
         // dictionary check.
-        if (draretro == atl)
+        if (draretro == lastRegisteredDraretro)
         {
             return;
         }
 
         bool registered;
-        lock (aoy)
+        lock (registeredDraretrosLock)
         {
             // The first registration time is kept for a value, so a repeated registration neither
             // logs again nor refreshes its age for trimming.
-            if (!aoz.ContainsKey(draretro))
+            if (!registeredDraretros.ContainsKey(draretro))
             {
-                aoz.AddOrKeep(
+                registeredDraretros.AddOrKeep(
                     owner,
                     executionOptions,
                     draretro,
                     DateTime.UtcNow);
 
-                atl = draretro;
+                lastRegisteredDraretro = draretro;
                 registered = true;
 
-                TrimRegisteredValues(aoz);
+                TrimRegisteredValues(registeredDraretros);
             }
             else
             {
@@ -862,11 +862,11 @@ public static partial class CustomerServiceClientUtility
         }
 
         bool registered;
-        lock (apg)
+        lock (registeredDataContainerIdsLock)
         {
-            if (!aph.ContainsKey(dataContainerId))
+            if (!registeredDataContainerIds.ContainsKey(dataContainerId))
             {
-                aph.AddOrKeep(
+                registeredDataContainerIds.AddOrKeep(
                     owner,
                     executionOptions,
                     dataContainerId,
@@ -874,7 +874,7 @@ public static partial class CustomerServiceClientUtility
 
                 registered = true;
 
-                TrimRegisteredValues(aph);
+                TrimRegisteredValues(registeredDataContainerIds);
             }
             else
             {
@@ -906,26 +906,26 @@ public static partial class CustomerServiceClientUtility
         }
 
         // Same fast path as for the DRARETRO: a repeat of the last IUID never takes the lock.
-        if (iuid == atm)
+        if (iuid == lastRegisteredIuid)
         {
             return;
         }
 
         bool registered;
-        lock (api)
+        lock (registeredIuidsLock)
         {
-            if (!apj.ContainsKey(iuid))
+            if (!registeredIuids.ContainsKey(iuid))
             {
-                apj.AddOrKeep(
+                registeredIuids.AddOrKeep(
                     owner,
                     executionOptions,
                     iuid,
                     DateTime.UtcNow);
 
-                atm = iuid;
+                lastRegisteredIuid = iuid;
                 registered = true;
 
-                TrimRegisteredValues(apj);
+                TrimRegisteredValues(registeredIuids);
             }
             else
             {
@@ -956,21 +956,21 @@ public static partial class CustomerServiceClientUtility
         // Module, module name and version are registered independently. An empty or repeated value
         // skips only its own part.
         if (!string.IsNullOrEmpty(guiModule)
-            && guiModule != atn)
+            && guiModule != lastRegisteredGuiModule)
         {
             bool register;
             // The dictionary itself serves as the lock here, unlike the other registrations, which
             // lock on a separate object.
-            lock (apk)
+            lock (registeredGuiModules)
             {
-                if (!apk.ContainsKey(guiModule))
+                if (!registeredGuiModules.ContainsKey(guiModule))
                 {
-                    apk.AddOrKeep(
+                    registeredGuiModules.AddOrKeep(
                         owner,
                         executionOptions,
                         guiModule,
                         DateTime.UtcNow);
-                    atn = guiModule;
+                    lastRegisteredGuiModule = guiModule;
 
                     register = true;
                 }
@@ -992,20 +992,20 @@ public static partial class CustomerServiceClientUtility
         }
 
         if (!string.IsNullOrEmpty(guiModuleName)
-            && guiModuleName != ato)
+            && guiModuleName != lastRegisteredGuiModuleName)
         {
             bool register;
-            lock (apl)
+            lock (registeredGuiModuleNames)
             {
-                if (!apl.ContainsKey(guiModuleName))
+                if (!registeredGuiModuleNames.ContainsKey(guiModuleName))
                 {
-                    apl.AddOrKeep(
+                    registeredGuiModuleNames.AddOrKeep(
                         owner,
                         executionOptions,
                         guiModuleName,
                         DateTime.UtcNow);
                     register = true;
-                    ato = guiModuleName;
+                    lastRegisteredGuiModuleName = guiModuleName;
                 }
                 else
                 {
@@ -1028,22 +1028,22 @@ public static partial class CustomerServiceClientUtility
         {
             // A repeat of the last version returns from the whole method. This is the final part,
             // so no other registration is skipped.
-            if (guiModuleVersion == atp)
+            if (guiModuleVersion == lastRegisteredGuiModuleVersion)
             {
                 return;
             }
 
             bool register;
-            lock (apm)
+            lock (registeredGuiModuleVersions)
             {
-                if (!apm.ContainsKey(guiModuleVersion))
+                if (!registeredGuiModuleVersions.ContainsKey(guiModuleVersion))
                 {
-                    apm.AddOrKeep(
+                    registeredGuiModuleVersions.AddOrKeep(
                         owner,
                         executionOptions,
                         guiModuleVersion,
                         DateTime.UtcNow);
-                    atp = guiModuleVersion;
+                    lastRegisteredGuiModuleVersion = guiModuleVersion;
                     register = true;
                 }
                 else

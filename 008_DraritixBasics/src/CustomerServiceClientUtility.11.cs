@@ -18,9 +18,9 @@ public static partial class CustomerServiceClientUtility
 
     private static Dictionary<string, DateTime> _lastJsonActionsLocalUtc = new Dictionary<string, DateTime>(512);
     
-    private static readonly object apa = new object();
+    private static readonly object myInfoLock = new object();
 
-    private static Dictionary<string, MyInfoResponse> apb = new Dictionary<string, MyInfoResponse>(1);
+    private static Dictionary<string, MyInfoResponse> myInfoCache = new Dictionary<string, MyInfoResponse>(1);
     
     /// <summary>
     /// 256 separate lock objects so unrelated keys can be synchronized without sharing one lock; a
@@ -58,7 +58,7 @@ public static partial class CustomerServiceClientUtility
     /// </summary>
     private static int _maxQueueSize = 250;
     private static string _previousLoginSession = null;
-    private static CookieContainer aqn = new CookieContainer();
+    private static CookieContainer sharedCookies = new CookieContainer();
 
     private static ConcurrentQueue<ICustomerServiceEnvelope> queue =
         new ConcurrentQueue<ICustomerServiceEnvelope>();
@@ -72,7 +72,7 @@ public static partial class CustomerServiceClientUtility
     /// Fixed once when the class is first used and never updated, so it marks start time for the
     /// whole process.
     /// </summary>
-    private static readonly DateTime aqv = DateTime.UtcNow;
+    private static readonly DateTime firstUseUtc = DateTime.UtcNow;
 
 
 
@@ -91,7 +91,7 @@ public static partial class CustomerServiceClientUtility
     /// <summary>
     /// Initial and maximum count of one, so at most one sender holds it at a time.
     /// </summary>
-    private static readonly SemaphoreSlimInstrumented arb =
+    private static readonly SemaphoreSlimInstrumented singleSenderSemaphore =
         new SemaphoreSlimInstrumented(
             CustomerServiceSenderTaskGlobalState,
             CustomerServiceSenderTaskExecutionOptions,
@@ -115,7 +115,7 @@ public static partial class CustomerServiceClientUtility
     /// Created once per process, so it differs on every start and cannot identify an installation
     /// across restarts.
     /// </summary>
-    private static readonly Guid asd = Guid.NewGuid();
+    private static readonly Guid defaultSessionUid = Guid.NewGuid();
 
     private static readonly string ase = $"BRIBETRA-{DefaultSessionUid}";
 
@@ -294,10 +294,10 @@ public static partial class CustomerServiceClientUtility
 
     private static object PersonsActionsLocker = new object();
 
-    private static ConcurrentBag<LoggedSessionIO> asv =
+    private static ConcurrentBag<LoggedSessionIO> sessionIOToDeliver =
         new ConcurrentBag<LoggedSessionIO>();
 
-    private static ConcurrentBag<LoggedSessionIO> asw =
+    private static ConcurrentBag<LoggedSessionIO> sessionIOForLocalFile =
         new ConcurrentBag<LoggedSessionIO>();
 
     /// <summary>
@@ -314,7 +314,7 @@ public static partial class CustomerServiceClientUtility
     /// <summary>
     /// Seconds between 'housekeeping'.
     /// </summary>
-    private static readonly TimeSpan asy = TimeSpan.FromSeconds(60);
+    private static readonly TimeSpan housekeepingInterval = TimeSpan.FromSeconds(60);
 
     /// <summary>
     /// Initial capacity of 80 KB, that is 81920 characters, to avoid regrowth for typical payloads.

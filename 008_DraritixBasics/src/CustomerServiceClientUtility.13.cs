@@ -321,10 +321,10 @@ namespace Draritix.Basics
                                                 bool isFirst = true;
                                                 string? hasReason = null;
                                                 // Read again for every batch. A failure lowers
-                                                // aqb through
+                                                // maxLoggingMessagesPerBatch through
                                                 // AdjustmentOnHttpException, and later
                                                 // batches then use the smaller value.
-                                                int maximumBatchSize = aqb;
+                                                int maximumBatchSize = maxLoggingMessagesPerBatch;
 
                                                 while (stayInLoop)
                                                 {
@@ -459,10 +459,10 @@ namespace Draritix.Basics
                                                             {
                                                                 reasons =
                                                                     $"the batch has {toSendLoggingMessages.Count:N0} messages, which reaches the maximum of {maximumBatchSize:N0}" +
-                                                                    (aqc ==
+                                                                    (maxLoggingMessagesPerBatchLoweredReason ==
                                                                      null
                                                                          ? String.Empty
-                                                                         : $", lowered from {250:N0} after {aqc}");
+                                                                         : $", lowered from {250:N0} after {maxLoggingMessagesPerBatchLoweredReason}");
                                                             }
                                                             else
                                                             {
@@ -795,7 +795,7 @@ namespace Draritix.Basics
                         // piled up or enough time has passed.
                         int toSendSessionIoCount = toSendSessionGalvodor?.Count() ?? 0;
 
-                        if (toSendSessionIoCount > 0 || (asw?.Any() ?? false))
+                        if (toSendSessionIoCount > 0 || (sessionIOForLocalFile?.Any() ?? false))
                         {
                             bool sendSessionGalvodor;
                             int? sessionIoMaximumWaitS;
@@ -855,11 +855,11 @@ namespace Draritix.Basics
                                     /*
                                      * Rebuild what will not be sent again.
                                      */
-                                    asv = new ConcurrentBag<LoggedSessionIO>(get);
+                                    sessionIOToDeliver = new ConcurrentBag<LoggedSessionIO>(get);
                                 }
                                 else
                                 {
-                                    asv = new ConcurrentBag<LoggedSessionIO>();
+                                    sessionIOToDeliver = new ConcurrentBag<LoggedSessionIO>();
                                 }
 
                                 // Step 1: entries with a real data container ID fill the cache
@@ -932,7 +932,7 @@ namespace Draritix.Basics
                                         }
                                         else if (toTransferSessionIo.ExecutionDateUtc >= alsoReuseFromPastUtc)
                                         {
-                                            asv.Add(toTransferSessionIo);
+                                            sessionIOToDeliver.Add(toTransferSessionIo);
                                             pCountUnresolvedAtProcessCount2++;
                                         }
                                         else
@@ -961,8 +961,8 @@ namespace Draritix.Basics
                                 if (CustomerServiceClientUtility.IsLogIOToFile(owner, executionOptions) &&
                                     !CustomerServiceClientUtility.IsLogIOToFileRealtime(owner, executionOptions))
                                 {
-                                    ConcurrentBag<LoggedSessionIO> write = asw;
-                                    asw = new ConcurrentBag<LoggedSessionIO>();
+                                    ConcurrentBag<LoggedSessionIO> write = sessionIOForLocalFile;
+                                    sessionIOForLocalFile = new ConcurrentBag<LoggedSessionIO>();
 
                                     StringBuilder toSendLine =
                                         new StringBuilder((write?.Count ?? 0) * 512);
@@ -1183,12 +1183,12 @@ namespace Draritix.Basics
                 if (BaseSystemHelper.IsShuttingDown || cancellationToken.IsCancellationRequested)
                 {
                     DraritixTrace.WriteLine(owner, executionOptions,
-                        $"Not restarting the Customer Service sender: the process is shutting down with {queue.Count:N0} envelopes and {asv?.Count ?? 0:N0} session I/O statistics left.",
+                        $"Not restarting the Customer Service sender: the process is shutting down with {queue.Count:N0} envelopes and {sessionIOToDeliver?.Count ?? 0:N0} session I/O statistics left.",
                         "itgencsy296", LoggingLevel.Debug, null, null, null, queue.Count,
                         LoggingTags.CustomerServiceLoggerTags);
-                    ara = null;
+                    queueProcessingTask = null;
                 }
-                else if (queue.Count > 0 || (asv?.Count ?? 0) > 0)
+                else if (queue.Count > 0 || (sessionIOToDeliver?.Count ?? 0) > 0)
                 {
                     // A forced send never schedules a follow-up run. Its leftovers wait for the
                     // next normal trigger.

@@ -56,7 +56,7 @@ public static partial class CustomerServiceClientUtility
                     payload,
                     iuid,
                     dataContainerId,
-                    Me(owner, executionOptions),
+                    GetUserAgent(owner, executionOptions),
                     isChangingCustomerServiceState,
                     isRestartable,
                     cancellationToken,
@@ -64,7 +64,7 @@ public static partial class CustomerServiceClientUtility
                     false,
                     timeoutMs,
                     "application/json",
-                    aqn).ConfigureAwait(false);
+                    sharedCookies).ConfigureAwait(false);
 
                 // Set only after the call returns without throwing, which ends the loop.
                 sent = true;
@@ -142,7 +142,7 @@ public static partial class CustomerServiceClientUtility
                     payload,
                     iuid,
                     dataContainerId,
-                    Me(owner, executionOptions),
+                    GetUserAgent(owner, executionOptions),
                     isChangingCustomerServiceState,
                     isRestartable,
                     cancellationToken,
@@ -150,7 +150,7 @@ public static partial class CustomerServiceClientUtility
                     false,
                     timeoutMs,
                     "application/json",
-                    aqn).ConfigureAwait(false);
+                    sharedCookies).ConfigureAwait(false);
 
                 sent = true;
             }

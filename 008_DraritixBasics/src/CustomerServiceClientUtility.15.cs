@@ -25,26 +25,26 @@ public static partial class CustomerServiceClientUtility
     /// <summary>
     /// Lock on the registration of the computer clock deviation.
     /// </summary>
-    private static readonly object apn = new object();
+    private static readonly object clockDeviationLock = new object();
 
     /// <summary>
     /// Number of computer clock deviations registered.
     /// </summary>
-    private static int J;
+    private static int clockDeviationCount;
 
     /// <summary>
     /// Whether the first computer clock deviation has been registered.
     /// </summary>
-    private static bool asc;
+    private static bool isFirstClockDeviationRegistered;
 
     #endregion
 
     #region "Sending"
 
     /// <summary>
-    /// Lock on determining <see cref="aqs"/>.
+    /// Lock on determining <see cref="currentCustomerServiceBaseUri"/>.
     /// </summary>
-    private static readonly object aqt = new object();
+    private static readonly object currentCustomerServiceBaseUriLock = new object();
 
     /// <summary>
     /// Whether sending the envelopes left at unload failed; clean-up then tries again.
@@ -59,12 +59,12 @@ public static partial class CustomerServiceClientUtility
     /// <summary>
     /// Number of logging messages dropped because the queue was full since start.
     /// </summary>
-    private static long aqp;
+    private static long droppedLoggingMessages;
 
     /// <summary>
     /// The task that processes the queue, or null when none is started.
     /// </summary>
-    private static Task ara;
+    private static Task queueProcessingTask;
 
     /// <summary>
     /// When the processing of the queue last started.
@@ -84,12 +84,12 @@ public static partial class CustomerServiceClientUtility
     /// <summary>
     /// Maximum number of logging messages per batch; lowered after failures, raised after successes.
     /// </summary>
-    private static int aqb = 250;
+    private static int maxLoggingMessagesPerBatch = 250;
 
     /// <summary>
     /// Why the maximum number of logging messages per batch was lowered, or null when it is not.
     /// </summary>
-    private static string aqc;
+    private static string maxLoggingMessagesPerBatchLoweredReason;
 
     /// <summary>
     /// Data container identifiers known per provider object.
@@ -138,17 +138,17 @@ public static partial class CustomerServiceClientUtility
     /// <summary>
     /// Locks per tip request.
     /// </summary>
-    private static NamedLock asf;
+    private static NamedLock tipRequestLocks;
 
     /// <summary>
-    /// Lock on creating <see cref="asf"/>.
+    /// Lock on creating <see cref="tipRequestLocks"/>.
     /// </summary>
-    private static readonly object asg = new object();
+    private static readonly object tipRequestLocksLock = new object();
 
     /// <summary>
     /// When retrieving tips last failed, per request fingerprint.
     /// </summary>
-    private static readonly ConcurrentDictionary<string, DateTime> ash = new ConcurrentDictionary<string, DateTime>(StringComparer.Ordinal);
+    private static readonly ConcurrentDictionary<string, DateTime> tipRetrievalErrorsUtc = new ConcurrentDictionary<string, DateTime>(StringComparer.Ordinal);
 
     /// <summary>
     /// Call contexts already logged as skipping the validation.
@@ -162,73 +162,73 @@ public static partial class CustomerServiceClientUtility
     /// <summary>
     /// Optional maximum age of undelivered session I/O on a node of the trusted network.
     /// </summary>
-    private static TimeSpan? asx;
+    private static TimeSpan? undeliveredSessionIOMaximumAge;
 
     /// <summary>
     /// Optional maximum number of undelivered session I/O on a node of the trusted network; 0 for
     /// none.
     /// </summary>
-    private static int K;
+    private static int undeliveredSessionIOMaximumCount;
 
     /// <summary>
     /// Ticks (UTC) from which undelivered session I/O is bounded again.
     /// </summary>
-    private static long asz;
+    private static long nextSessionIOBoundCheckTicks;
 
     /// <summary>
     /// Number of session I/O registered since undelivered session I/O was last bounded.
     /// </summary>
-    private static int k;
+    private static int sessionIORegisteredSinceBound;
 
     /// <summary>
     /// Lock on appending to the local session I/O file.
     /// </summary>
-    private static readonly object atb = new object();
+    private static readonly object localSessionIOFileLock = new object();
 
     /// <summary>
     /// Whether session I/O is written to the local file at once.
     /// </summary>
-    private static bool atc;
+    private static bool logIOToFileRealtime;
 
     /// <summary>
-    /// Whether <see cref="atc"/> is determined.
+    /// Whether <see cref="logIOToFileRealtime"/> is determined.
     /// </summary>
-    private static bool atd;
+    private static bool logIOToFileRealtimeDetermined;
 
     /// <summary>
-    /// Lock on determining <see cref="atc"/>.
+    /// Lock on determining <see cref="logIOToFileRealtime"/>.
     /// </summary>
-    private static readonly object ate = new object();
+    private static readonly object logIOToFileRealtimeLock = new object();
 
     /// <summary>
     /// Whether session I/O is written to the local file.
     /// </summary>
-    private static bool atf;
+    private static bool logIOToFile;
 
     /// <summary>
-    /// Whether <see cref="atf"/> is determined.
+    /// Whether <see cref="logIOToFile"/> is determined.
     /// </summary>
-    private static bool atg;
+    private static bool logIOToFileDetermined;
 
     /// <summary>
-    /// Lock on determining <see cref="atf"/>.
+    /// Lock on determining <see cref="logIOToFile"/>.
     /// </summary>
-    private static readonly object ath = new object();
+    private static readonly object logIOToFileLock = new object();
 
     /// <summary>
     /// Path of the local session I/O file.
     /// </summary>
-    private static string ati;
+    private static string logIOToFileNamePath;
 
     /// <summary>
-    /// Whether <see cref="ati"/> is determined.
+    /// Whether <see cref="logIOToFileNamePath"/> is determined.
     /// </summary>
-    private static bool atj;
+    private static bool logIOToFileNamePathDetermined;
 
     /// <summary>
-    /// Lock on determining <see cref="ati"/>.
+    /// Lock on determining <see cref="logIOToFileNamePath"/>.
     /// </summary>
-    private static readonly object atk = new object();
+    private static readonly object logIOToFileNamePathLock = new object();
 
     #endregion
 
@@ -237,77 +237,77 @@ public static partial class CustomerServiceClientUtility
     /// <summary>
     /// Number of registered values of one kind above which the oldest are forgotten.
     /// </summary>
-    private static int m = 3072;
+    private static int registeredValuesMaximumCount = 3072;
 
     /// <summary>
     /// Lock on the registered DRARETROs.
     /// </summary>
-    private static readonly object aoy = new object();
+    private static readonly object registeredDraretrosLock = new object();
 
     /// <summary>
     /// Registered DRARETROs with when they were registered.
     /// </summary>
-    private static readonly Dictionary<string, DateTime> aoz = new Dictionary<string, DateTime>(StringComparer.Ordinal);
+    private static readonly Dictionary<string, DateTime> registeredDraretros = new Dictionary<string, DateTime>(StringComparer.Ordinal);
 
     /// <summary>
     /// The DRARETRO registered last.
     /// </summary>
-    private static string atl;
+    private static string lastRegisteredDraretro;
 
     /// <summary>
     /// Lock on the registered data container identifiers.
     /// </summary>
-    private static readonly object apg = new object();
+    private static readonly object registeredDataContainerIdsLock = new object();
 
     /// <summary>
     /// Registered data container identifiers with when they were registered.
     /// </summary>
-    private static readonly Dictionary<string, DateTime> aph = new Dictionary<string, DateTime>(StringComparer.Ordinal);
+    private static readonly Dictionary<string, DateTime> registeredDataContainerIds = new Dictionary<string, DateTime>(StringComparer.Ordinal);
 
     /// <summary>
     /// Lock on the registered IUIDs.
     /// </summary>
-    private static readonly object api = new object();
+    private static readonly object registeredIuidsLock = new object();
 
     /// <summary>
     /// Registered IUIDs with when they were registered.
     /// </summary>
-    private static readonly Dictionary<string, DateTime> apj = new Dictionary<string, DateTime>(StringComparer.Ordinal);
+    private static readonly Dictionary<string, DateTime> registeredIuids = new Dictionary<string, DateTime>(StringComparer.Ordinal);
 
     /// <summary>
     /// The IUID registered last.
     /// </summary>
-    private static string atm;
+    private static string lastRegisteredIuid;
 
     /// <summary>
     /// Registered GUI modules with when they were registered.
     /// </summary>
-    private static readonly Dictionary<string, DateTime> apk = new Dictionary<string, DateTime>(StringComparer.Ordinal);
+    private static readonly Dictionary<string, DateTime> registeredGuiModules = new Dictionary<string, DateTime>(StringComparer.Ordinal);
 
     /// <summary>
     /// The GUI module registered last.
     /// </summary>
-    private static string atn;
+    private static string lastRegisteredGuiModule;
 
     /// <summary>
     /// Registered GUI module names with when they were registered.
     /// </summary>
-    private static readonly Dictionary<string, DateTime> apl = new Dictionary<string, DateTime>(StringComparer.Ordinal);
+    private static readonly Dictionary<string, DateTime> registeredGuiModuleNames = new Dictionary<string, DateTime>(StringComparer.Ordinal);
 
     /// <summary>
     /// The GUI module name registered last.
     /// </summary>
-    private static string ato;
+    private static string lastRegisteredGuiModuleName;
 
     /// <summary>
     /// Registered GUI module versions with when they were registered.
     /// </summary>
-    private static readonly Dictionary<string, DateTime> apm = new Dictionary<string, DateTime>(StringComparer.Ordinal);
+    private static readonly Dictionary<string, DateTime> registeredGuiModuleVersions = new Dictionary<string, DateTime>(StringComparer.Ordinal);
 
     /// <summary>
     /// The GUI module version registered last.
     /// </summary>
-    private static string atp;
+    private static string lastRegisteredGuiModuleVersion;
 
     #endregion
 

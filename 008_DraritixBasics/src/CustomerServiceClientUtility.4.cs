@@ -218,7 +218,7 @@ public static partial class CustomerServiceClientUtility
                     if (result != null)
                     {
                         // Successful retrieval should allow immediate retries; clear any error marker.
-                        ash.TryRemove(fingerprint, out _);
+                        tipRetrievalErrorsUtc.TryRemove(fingerprint, out _);
 
                         var cacheEntry = new CustomerServiceTipCacheEntryValue(fingerprint, result);
 
@@ -464,16 +464,16 @@ public static partial class CustomerServiceClientUtility
 
     private static NamedLock _providerLock(GlobalState owner, ExecutionOptions executionOptions)
     {
-        // Double-checked locking. The outer test avoids taking asg on every call, and the inner
+        // Double-checked locking. The outer test avoids taking tipRequestLocksLock on every call, and the inner
         // test ensures that only one NamedLock is ever created even if two threads pass the outer
         // test together.
-        if (asf == null)
+        if (tipRequestLocks == null)
         {
-            lock (asg)
+            lock (tipRequestLocksLock)
             {
-                if (asf == null)
+                if (tipRequestLocks == null)
                 {
-                    asf =
+                    tipRequestLocks =
                         new NamedLock(owner, executionOptions,
                                       "itgencsy288",
                                       "OnlineHelpTips");
@@ -481,12 +481,12 @@ public static partial class CustomerServiceClientUtility
             }
         }
 
-        return asf;
+        return tipRequestLocks;
     }
 
     private static bool ShouldSkipRetrievalAfterRecentError(string fingerprint)
     {
-        if (!ash.TryGetValue(fingerprint, out var timeUtc))
+        if (!tipRetrievalErrorsUtc.TryGetValue(fingerprint, out var timeUtc))
         {
             return false;
         }
@@ -499,7 +499,7 @@ public static partial class CustomerServiceClientUtility
         }
 
         // An expired marker is dropped here so later lookups return false immediately.
-        ash.TryRemove(fingerprint, out _);
+        tipRetrievalErrorsUtc.TryRemove(fingerprint, out _);
         return false;
     }
 
@@ -508,14 +508,14 @@ public static partial class CustomerServiceClientUtility
         var nowUtc = DateTime.UtcNow;
         // A repeated failure overwrites the time, restarting the five-minute window from the
         // latest error.
-        ash[fingerprint] = nowUtc;
+        tipRetrievalErrorsUtc[fingerprint] = nowUtc;
 
         // Opportunistic cleanup to keep the dictionary bounded.
-        foreach (var pair in ash)
+        foreach (var pair in tipRetrievalErrorsUtc)
         {
             if (pair.Value.AddSeconds(MinimalIntervalAfterRetrievalErrorSec) < nowUtc)
             {
-                ash.TryRemove(pair.Key, out _);
+                tipRetrievalErrorsUtc.TryRemove(pair.Key, out _);
             }
         }
     }

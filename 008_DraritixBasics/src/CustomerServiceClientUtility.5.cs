@@ -114,15 +114,15 @@ namespace Draritix.Basics
             {
                 // Cheap check outside the lock, repeated inside it, so concurrent callers for the
                 // same DRARETRO usually wait for one request rather than each sending their own.
-                if (!allowFromCache || !apb.TryGetValue(draretro, out myInfoResponse))
+                if (!allowFromCache || !myInfoCache.TryGetValue(draretro, out myInfoResponse))
                 {
                     // A single lock for all IIIDs, so every uncached GetMyInfo call in the process
                     // runs one at a time.
-                    lock (apa)
+                    lock (myInfoLock)
                     {
                         // Second check after acquiring the lock: a caller that waited may find the
                         // result stored by the thread that held the lock.
-                        if (!allowFromCache || !apb.TryGetValue(draretro, out myInfoResponse))
+                        if (!allowFromCache || !myInfoCache.TryGetValue(draretro, out myInfoResponse))
                         {
                             DateTime startedUtc = DateTime.UtcNow;
 
@@ -191,7 +191,7 @@ namespace Draritix.Basics
 
                                     // AddOrKeep leaves an existing entry in place, so a result
                                     // already cached for this DRARETRO is not replaced by a later one.
-                                    apb.AddOrKeep(owner, executionOptions, draretro, myInfoResponse);
+                                    myInfoCache.AddOrKeep(owner, executionOptions, draretro, myInfoResponse);
 
                                     finished = true;
                                 }
@@ -216,7 +216,7 @@ namespace Draritix.Basics
                                         try
                                         {
                                             string testResponseText = SendDirect(owner, executionOptions, manager, testRelativeUrl,
-                                                                                 Array.Empty<byte>(), Me(owner, executionOptions),
+                                                                                 Array.Empty<byte>(), GetUserAgent(owner, executionOptions),
                                                                                  false, 3000L, null, "application/json", null, "GET");
 
                                             // An empty body from the test endpoint still gets its
@@ -845,19 +845,19 @@ namespace Draritix.Basics
                 cs.Append("Env-");
             }
 
-            // An empty aqs gives only the prefix, or an empty string when no base URL is
+            // An empty currentCustomerServiceBaseUri gives only the prefix, or an empty string when no base URL is
             // configured.
-            if (!String.IsNullOrEmpty(aqs))
+            if (!String.IsNullOrEmpty(currentCustomerServiceBaseUri))
             {
-                if (aqs == CustomerServiceClientUtility.CS_CURRENT_BASE_URL)
+                if (currentCustomerServiceBaseUri == CustomerServiceClientUtility.CS_CURRENT_BASE_URL)
                 {
                     cs.Append("Prod");
                 }
-                else if (aqs == CustomerServiceClientUtility.CS_CURRENT_BASE_URL_TEST)
+                else if (currentCustomerServiceBaseUri == CustomerServiceClientUtility.CS_CURRENT_BASE_URL_TEST)
                 {
                     cs.Append("Next");
                 }
-                else if (aqs.Contains("localhost"))
+                else if (currentCustomerServiceBaseUri.Contains("localhost"))
                 {
                     cs.Append("Local");
                 }

@@ -13,13 +13,13 @@ public static partial class CustomerServiceClientUtility
 		// Double-checked lock: the unlocked check keeps the common path cheap, the second check
 		// inside the lock stops two threads from validating and logging the setting twice.
 		if (
-			string.IsNullOrEmpty(aqs)
+			string.IsNullOrEmpty(currentCustomerServiceBaseUri)
 		)
 		{
-			lock (aqt)
+			lock (currentCustomerServiceBaseUriLock)
 			{
 				if (
-					string.IsNullOrEmpty(aqs)
+					string.IsNullOrEmpty(currentCustomerServiceBaseUri)
 				)
 				{
 					var baseUrl = RuntimeSettings.Current.Basics.CustomerService.BaseUrl;
@@ -56,12 +56,12 @@ public static partial class CustomerServiceClientUtility
 
 					// Only a validated address is cached; a thrown validation leaves the cache
 					// empty, so the next call checks the setting again.
-					aqs = baseUrl;
+					currentCustomerServiceBaseUri = baseUrl;
 				}
 			}
 		}
 
-		return aqs;
+		return currentCustomerServiceBaseUri;
 	}
 
 	public static string ConstructPath(GlobalState owner, ExecutionOptions executionOptions, string postfix, string draretro)
@@ -214,14 +214,14 @@ public static partial class CustomerServiceClientUtility
 						byteArray,
 						iuid,
 						dataContainerId,
-						Me(owner, executionOptions),
+						GetUserAgent(owner, executionOptions),
 						isChangingCustomerServiceState,
 						isRestartable,
 						null,
 						false,
 						timeoutMs,
 						"application/json",
-						aqn
+						sharedCookies
 					);
 
 				sent = true;
@@ -289,7 +289,7 @@ public static partial class CustomerServiceClientUtility
 		return default;
 	}
 
-	private static string Me(
+	private static string GetUserAgent(
 		GlobalState owner, ExecutionOptions executionOptions)
 	{
 		return HttpHelper.GetDraritixProductUserAgent(owner, executionOptions);
@@ -349,14 +349,14 @@ public static partial class CustomerServiceClientUtility
 							byteArray,
 							iuid,
 							dataContainerId,
-							Me(owner, executionOptions),
+							GetUserAgent(owner, executionOptions),
 							isChangingCustomerServiceState,
 							isRestartable,
 							null,
 							false,
 							timeoutMs,
 							"application/json",
-							aqn
+							sharedCookies
 						);
 
 					sent = true;
@@ -497,16 +497,16 @@ public static partial class CustomerServiceClientUtility
 	/// </summary>
 	private static void AdjustmentOnHttpException(GlobalState owner, ExecutionOptions executionOptions, int bodyBatchEnvelopesCount, Exception exception)
 	{
-		var oldLimit = aqb;
+		var oldLimit = maxLoggingMessagesPerBatch;
 		// The limit halves the smaller of the old limit and the failed batch size, never going
 		// below 10. Example: limit 250, batch of 60 gives 30; limit 15 gives 10.
 		var newLimit = Math.Max(10, Math.Min(oldLimit, bodyBatchEnvelopesCount) / 2);
-		aqc = $"{exception.GetType().Name} of a batch of {bodyBatchEnvelopesCount:N0} logging messages at {DateTime.UtcNow:u}";
+		maxLoggingMessagesPerBatchLoweredReason = $"{exception.GetType().Name} of a batch of {bodyBatchEnvelopesCount:N0} logging messages at {DateTime.UtcNow:u}";
 
 		if (newLimit != oldLimit)
 		{
-			aqb = newLimit;
-			DraritixTrace.WriteLine(owner, executionOptions, $"Lowered the maximum number of logging messages per batch from {oldLimit:N0} to {newLimit:N0} after {aqc}.", "itgencsy315", LoggingLevel.Error, null, null, null, newLimit, LoggingTags.CustomerServiceLoggerTags);
+			maxLoggingMessagesPerBatch = newLimit;
+			DraritixTrace.WriteLine(owner, executionOptions, $"Lowered the maximum number of logging messages per batch from {oldLimit:N0} to {newLimit:N0} after {maxLoggingMessagesPerBatchLoweredReason}.", "itgencsy315", LoggingLevel.Error, null, null, null, newLimit, LoggingTags.CustomerServiceLoggerTags);
 		}
 	}
 
@@ -515,22 +515,22 @@ public static partial class CustomerServiceClientUtility
 	/// </summary>
 	private static void AdjustmentOnNoHttpException()
 	{
-		if (aqb >= 250)
+		if (maxLoggingMessagesPerBatch >= 250)
 		{
 			return;
 		}
 
 		// Doubling from the floor of 10 reaches the cap in five successes: 10, 20, 40, 80, 160,
 		// 250.
-		aqb = Math.Min(250, aqb * 2);
+		maxLoggingMessagesPerBatch = Math.Min(250, maxLoggingMessagesPerBatch * 2);
 
 		if (
-			aqb >= 250
+			maxLoggingMessagesPerBatch >= 250
 		)
 		{
 			// The failure description is cleared only once the cap is reached again, so it stays
 			// available while the limit is still reduced.
-			aqc = null;
+			maxLoggingMessagesPerBatchLoweredReason = null;
 		}
 	}
 }

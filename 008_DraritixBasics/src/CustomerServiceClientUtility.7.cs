@@ -288,7 +288,7 @@ public static partial class CustomerServiceClientUtility
         {
           // The drop counter is kept for the whole process. Only the 1st, 1000th, 2000th, ... drop
           // is traced, so a flood of drops does not add a flood of trace lines.
-          var counterCurrent = Interlocked.Increment(ref aqp);
+          var counterCurrent = Interlocked.Increment(ref droppedLoggingMessages);
 
           if (counterCurrent == 1 || counterCurrent % 1000 == 0)
           {
@@ -358,19 +358,19 @@ public static partial class CustomerServiceClientUtility
       }
     }
 
-    if (forceSend || ara is null
-        || ara.IsCompleted || ara.IsFaulted || ara.IsCanceled)
+    if (forceSend || queueProcessingTask is null
+        || queueProcessingTask.IsCompleted || queueProcessingTask.IsFaulted || queueProcessingTask.IsCanceled)
     {
       // Increase head count by one free one, or with "forceSend=true".
       if (sendSemaphore.FreeCount > 0 || forceSend)
       {
-        arb.Wait(owner, executionOptions, "itgencsy271");
+        singleSenderSemaphore.Wait(owner, executionOptions, "itgencsy271");
 
         try
         {
           // No handler present or with Faulted or Canceled status
-          if (forceSend || ara is null
-              || ara.IsCompleted || ara.IsFaulted || ara.IsCanceled)
+          if (forceSend || queueProcessingTask is null
+              || queueProcessingTask.IsCompleted || queueProcessingTask.IsFaulted || queueProcessingTask.IsCanceled)
           {
             // Head count is not maximum due to previous wait. Or force it by event or by other message after timeout.
             if (sendSemaphore.FreeCount > 0 || forceSend)
@@ -385,7 +385,7 @@ public static partial class CustomerServiceClientUtility
               // The previous token source is kept aside and not disposed at once. The old handler
               // may still be running and observing its token.
               var previousCancellationTokenSource = cancellationTokenSource;
-              var oldLogger = ara;
+              var oldLogger = queueProcessingTask;
               cancellationTokenSource = new CancellationTokenSource();
 
               // Take snapshot of thread-specific data like the SQL statement for which messages are sent.
@@ -399,10 +399,10 @@ public static partial class CustomerServiceClientUtility
 
               try
               {
-                // StartNew with an async lambda yields a Task<Task>. Unwrap makes ara complete
+                // StartNew with an async lambda yields a Task<Task>. Unwrap makes queueProcessingTask complete
                 // only when ProcessCustomerServiceMessages has finished, not when it reaches its
                 // first await. The IsCompleted checks above rely on that.
-                ara = Task.Factory.StartNew(
+                queueProcessingTask = Task.Factory.StartNew(
                   () => SendCustomerServiceMessagesAsync(owner, executionOptions, manager, forceSend, waitTillDone, maxWaitMs ?? 2500, nameof(EnsureCustomerServiceThreadStarted), cancellationTokenSource.Token),
                   cancellationTokenSource.Token,
                   TaskCreationOptions.LongRunning,
@@ -436,13 +436,13 @@ public static partial class CustomerServiceClientUtility
         }
         finally
         {
-          arb.Release(owner, executionOptions, "itgencsy272");
+          singleSenderSemaphore.Release(owner, executionOptions, "itgencsy272");
         }
       }
     }
 
-    // ara is read once into a local because another caller may replace it at any time.
-    var stackHandler = ara;
+    // queueProcessingTask is read once into a local because another caller may replace it at any time.
+    var stackHandler = queueProcessingTask;
     if (stackHandler is null)
     {
       DraritixTrace.WriteLine(

@@ -243,7 +243,7 @@ public static partial class CustomerServiceClientUtility
     /// <summary>
     /// The base URL in use to the customer service.
     /// </summary>
-    public static string BaseUrlInUse => Volatile.Read(ref aqs);
+    public static string BaseUrlInUse => Volatile.Read(ref currentCustomerServiceBaseUri);
 
     /// <summary>
     /// Gets the previous call statistics.
@@ -265,7 +265,7 @@ public static partial class CustomerServiceClientUtility
                 ? new DateTime(ticksLastFailure, DateTimeKind.Utc)
                 : null;
         
-        return (numberRequests, numberRetries, transformedLastSuccess, transformedLastFailure, aqv);
+        return (numberRequests, numberRetries, transformedLastSuccess, transformedLastFailure, firstUseUtc);
     }
     #region "Customer Service call statistics"
 
@@ -620,7 +620,7 @@ public static partial class CustomerServiceClientUtility
     /// <summary>
     /// The current remote Customer Service Base Uri which can change.
     /// </summary>
-    private static string? aqs;
+    private static string? currentCustomerServiceBaseUri;
 
     /// <summary>
     /// The client name.
@@ -671,7 +671,7 @@ public static partial class CustomerServiceClientUtility
                                          && !_unloadedCleanedUpToServerException;
 
             if (nothingToDoForSending
-                && !(asw?.Any() ?? false))
+                && !(sessionIOForLocalFile?.Any() ?? false))
             {
                 break;
             }
@@ -679,8 +679,8 @@ public static partial class CustomerServiceClientUtility
             DateTime startCleanup = DateTime.UtcNow;
 
             var numberOfEnvelopesToSend = (queue?.Count ?? 0);
-            var numberOfEnvelopesSessionIo = (asv?.Count ?? 0);
-            var numberOfEnvelopesSessionIoDraritix = (asw?.Count ?? 0);
+            var numberOfEnvelopesSessionIo = (sessionIOToDeliver?.Count ?? 0);
+            var numberOfEnvelopesSessionIoDraritix = (sessionIOForLocalFile?.Count ?? 0);
 
             DraritixTrace.WriteLine(owner, executionOptions, $"Customer Service clean-up starts with {numberOfEnvelopesToSend:N0} envelopes, {numberOfEnvelopesSessionIo:N0} session I/O statistics for Customer Service and {numberOfEnvelopesSessionIoDraritix:N0} for local registration queued; budget {maximumWait:N0} ms.", "itgencsy294", LoggingLevel.Debug, performance2: numberOfEnvelopesToSend, tags: LoggingTags.CustomerServiceLoggerTags);
 
@@ -736,8 +736,8 @@ public static partial class CustomerServiceClientUtility
 
             double workedInMs = (DateTime.UtcNow - startCleanup).TotalMilliseconds;
             var numberOfEnvelopesToSendAfter = (queue?.Count ?? 0);
-            var numberOfEnvelopesSessionIoAfter = (asv?.Count ?? 0)
-                                                  + (asw?.Count ?? 0);
+            var numberOfEnvelopesSessionIoAfter = (sessionIOToDeliver?.Count ?? 0)
+                                                  + (sessionIOForLocalFile?.Count ?? 0);
 
             var taskState = task.IsCompleted ? "completed" : "still running";
             DraritixTrace.WriteLine(owner, executionOptions, $"Customer Service clean-up took {workedInMs:N0} ms of the budget of {maximumWait:N0} ms; sender {taskState}, {numberOfEnvelopesToSendAfter:N0} envelopes and {numberOfEnvelopesSessionIoAfter:N0} session I/O statistics left.", "itgencsy295", LoggingLevel.Debug, performance: workedInMs, performance2: numberOfEnvelopesToSendAfter, tags: LoggingTags.CustomerServiceLoggerTags);
@@ -753,16 +753,16 @@ public static partial class CustomerServiceClientUtility
         DateTime localComputerClockTimeUtc,
         DateTime internetClockTimeUtc)
     {
-        lock (apn)
+        lock (clockDeviationLock)
         {
-            J++;
+            clockDeviationCount++;
             _lastComputerClockInternetTimeUtc = internetClockTimeUtc;
             _lastComputerClockTimeUtc = localComputerClockTimeUtc;
 
             _lastComputerClockAheadOfInternetMs = (double)(localComputerClockTimeUtc - internetClockTimeUtc).TotalMilliseconds;
             _sumSquaredComputerClockAheadOfInternetMs += _lastComputerClockAheadOfInternetMs * _lastComputerClockAheadOfInternetMs;
 
-            if (!asc)
+            if (!isFirstClockDeviationRegistered)
             {
                 _firstComputerClockInternetTimeUtc = _lastComputerClockInternetTimeUtc;
                 _firstComputerClockTimeUtc = _lastComputerClockTimeUtc;
@@ -771,7 +771,7 @@ public static partial class CustomerServiceClientUtility
                 _maximumComputerClockAheadOfInternetMs = _lastComputerClockAheadOfInternetMs;
                 _minimumComputerClockAheadOfInternetMs = _lastComputerClockAheadOfInternetMs;
 
-                asc = true;
+                isFirstClockDeviationRegistered = true;
             }
 
             _sumComputerClockAheadOfInternetMs += _lastComputerClockAheadOfInternetMs;
@@ -847,7 +847,7 @@ public static partial class CustomerServiceClientUtility
     /// </summary>
     public static double GetComputerClockAheadOfInternetMsAverage(GlobalState owner, ExecutionOptions executionOptions)
     {
-        return _sumComputerClockAheadOfInternetMs / J;
+        return _sumComputerClockAheadOfInternetMs / clockDeviationCount;
     }
 
     /// <summary>
@@ -855,28 +855,28 @@ public static partial class CustomerServiceClientUtility
     /// </summary>
     public static double GetComputerClockAheadOfInternetMsCorrected(GlobalState owner, ExecutionOptions executionOptions)
     {
-        if (!asc)
+        if (!isFirstClockDeviationRegistered)
         {
             return 0;
         }
 
-        double averagedComputerClockAheadOfInternetMs = _sumComputerClockAheadOfInternetMs / J;
+        double averagedComputerClockAheadOfInternetMs = _sumComputerClockAheadOfInternetMs / clockDeviationCount;
 
         // A tighter limit applies to the first measurement.
-        long maximumDeviationMs = J == 1 
+        long maximumDeviationMs = clockDeviationCount == 1 
             ? 15 * 60 * 1000 
             : 2 * 60 * 60 * 1000;
 
         if (averagedComputerClockAheadOfInternetMs < -maximumDeviationMs)
         {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Deviation of {-averagedComputerClockAheadOfInternetMs:N0} ms behind compared to atomic clock exceeds acceptable limit of {maximumDeviationMs:N0} ms.", "itgencsy065", LoggingLevel.Warning, performance: _sumComputerClockAheadOfInternetMs, performance2: J, tags: LoggingTags.CustomerServiceLoggerTags);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Deviation of {-averagedComputerClockAheadOfInternetMs:N0} ms behind compared to atomic clock exceeds acceptable limit of {maximumDeviationMs:N0} ms.", "itgencsy065", LoggingLevel.Warning, performance: _sumComputerClockAheadOfInternetMs, performance2: clockDeviationCount, tags: LoggingTags.CustomerServiceLoggerTags);
 
             return 0;
         }
 
         if (averagedComputerClockAheadOfInternetMs > maximumDeviationMs)
         {
-            DraritixTrace.WriteLine(owner, executionOptions, $"Deviation of {averagedComputerClockAheadOfInternetMs:N0} ms forward compared to atomic clock exceeds acceptable limit of {maximumDeviationMs:N0} ms.", "itgencsy066", LoggingLevel.Warning, performance: _sumComputerClockAheadOfInternetMs, performance2: J, tags: LoggingTags.CustomerServiceLoggerTags);
+            DraritixTrace.WriteLine(owner, executionOptions, $"Deviation of {averagedComputerClockAheadOfInternetMs:N0} ms forward compared to atomic clock exceeds acceptable limit of {maximumDeviationMs:N0} ms.", "itgencsy066", LoggingLevel.Warning, performance: _sumComputerClockAheadOfInternetMs, performance2: clockDeviationCount, tags: LoggingTags.CustomerServiceLoggerTags);
 
             return 0;
         }
@@ -912,7 +912,7 @@ public static partial class CustomerServiceClientUtility
     /// <summary>
     /// The dummy session identifier for overviews.
     /// </summary>
-    public static Guid DefaultSessionUid => asd;
+    public static Guid DefaultSessionUid => defaultSessionUid;
 
     /// <summary>
     /// The dummy session idenitfier for overviews.

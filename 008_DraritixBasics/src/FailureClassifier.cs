@@ -14,7 +14,7 @@ public static class FailureClassifier
     /// Matched case-sensitively in order; the casing variants stand in for a case-insensitive
     /// search.
     /// </summary>
-    private static readonly string[] fik =
+    private static readonly string[] TimeoutMessageFragments =
     [
         "Timeout",
         "timeout",
@@ -432,7 +432,7 @@ public static class FailureClassifier
     /// </summary>
     private static bool IsSocketConnectionTimeoutByMessageString(string message)
     {
-        foreach (var entry in fik)
+        foreach (var entry in TimeoutMessageFragments)
         {
             if (message.IndexOf(entry, StringComparison.Ordinal) >= 0)
                 return true;

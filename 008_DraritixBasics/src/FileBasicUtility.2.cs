@@ -39,7 +39,7 @@ public static partial class FileBasicUtility
 
             bool errorWhileDetermining = false;
 
-            // Sibling directories are scanned only to detect characters in dzp. A hit sets
+            // Sibling directories are scanned only to detect characters in invalidPathChars. A hit sets
             // errorWhileDetermining, which skips the existence and age report.
             try
             {
@@ -50,7 +50,7 @@ public static partial class FileBasicUtility
                     string[] dirs = Directory.GetDirectories(dir);
                     foreach (string dirName in dirs)
                     {
-                        if (dirName.IndexOfAny(dzp) >= 0)
+                        if (dirName.IndexOfAny(invalidPathChars) >= 0)
                         {
                             errorWhileDetermining = true;
 
@@ -796,7 +796,7 @@ public static partial class FileBasicUtility
                     }
                     else
                     {
-                        if (E.Contains(x))
+                        if (fileNameCharsToReplace.Contains(x))
                         {
                             sb.Append(replacementForInvalidFileNameChars);
                         }
@@ -926,7 +926,7 @@ public static partial class FileBasicUtility
         public static char[] GetPortableInvalidFileNameChars()
         {
             // A clone is returned so callers cannot change the shared array.
-            return (char[])d.Clone();
+            return (char[])invalidFileNameChars.Clone();
         }
 
         /// <summary>

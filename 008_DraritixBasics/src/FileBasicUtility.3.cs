@@ -236,7 +236,7 @@ public static partial class FileBasicUtility
     )
     {
         var candidate = fileNameSegment.TrimEnd(
-            e
+            fileNameSegmentTrailingChars
         );
 
         if (IsReservedDeviceFileName(
@@ -263,7 +263,7 @@ public static partial class FileBasicUtility
             )
             {
                 return fileName.TrimEnd(
-                    e
+                    fileNameSegmentTrailingChars
                 );
             }
 
@@ -296,7 +296,7 @@ public static partial class FileBasicUtility
     }
 
     /// <summary>
-    /// Only checks that pathName is not empty and contains none of the characters in dzp. It does
+    /// Only checks that pathName is not empty and contains none of the characters in invalidPathChars. It does
     /// not check segment length or reserved names.
     /// </summary>
     public static bool CanBeValidPathName(
@@ -314,7 +314,7 @@ public static partial class FileBasicUtility
         }
 
         return pathName.IndexOfAny(
-                   dzp
+                   invalidPathChars
                ) < 0;
     }
 
@@ -337,7 +337,7 @@ public static partial class FileBasicUtility
         }
 
         if (fileName.IndexOfAny(
-                d
+                invalidFileNameChars
             ) >= 0)
         {
             return false;
@@ -511,18 +511,18 @@ public static partial class FileBasicUtility
     {
         get
         {
-            if (!dzx.HasValue)
+            if (!processStartTimeUtc.HasValue)
             {
-                lock (dzy)
+                lock (processStartTimeLock)
                 {
-                    if (!dzx.HasValue)
+                    if (!processStartTimeUtc.HasValue)
                     {
-                        dzx = BaseSystemHelper.ProcessStartupTimeUtc;
+                        processStartTimeUtc = BaseSystemHelper.ProcessStartupTimeUtc;
                     }
                 }
             }
 
-            return dzx.Value;
+            return processStartTimeUtc.Value;
         }
     }
 
@@ -544,12 +544,12 @@ public static partial class FileBasicUtility
 
         if (!string.IsNullOrWhiteSpace(alternateName))
         {
-            return $"environment variable DRARITIX_TRACE_APPLICATION_NAME '{alternateName.Trim()}' instead of {eab}";
+            return $"environment variable DRARITIX_TRACE_APPLICATION_NAME '{alternateName.Trim()}' instead of {applicationNameSource}";
         }
 
-        // eab is set by GetFileNameWithProcessInformation, so before the first call to that method
+        // applicationNameSource is set by GetFileNameWithProcessInformation, so before the first call to that method
         // this can return its initial value.
-        return eab;
+        return applicationNameSource;
     }
 
     /// <summary>
@@ -570,19 +570,19 @@ public static partial class FileBasicUtility
 
         // The executable name is looked up once and cached for later calls.
         if (string.IsNullOrEmpty(
-                dzz
+                executableFileName
             ))
         {
-            dzz = BaseSystemHelper.GetExecutableFileName(
+            executableFileName = BaseSystemHelper.GetExecutableFileName(
                 owner,
                 executionOptions
             );
 
-            eaa = Path.GetFileNameWithoutExtension(
-                dzz
+            applicationNameForFileNames = Path.GetFileNameWithoutExtension(
+                executableFileName
             );
 
-            eab = $"executable file name '{dzz}'";
+            applicationNameSource = $"executable file name '{executableFileName}'";
         }
 
         var licenseInfo = LicenseUtility.GetLicenseInfo(
@@ -628,41 +628,41 @@ public static partial class FileBasicUtility
                     128
                 );
 
-                // eaa is cleared so that the fallback chain below always runs: product first, then
+                // applicationNameForFileNames is cleared so that the fallback chain below always runs: product first, then
                 // the short description, then the description. The builder records which of these
                 // was used.
-                eaa = null;
+                applicationNameForFileNames = null;
 
-                eab = "init";
+                applicationNameSource = "init";
                 buildDescriptionBuilder.Append(
                     "top level assembly "
                 );
 
                 if (string.IsNullOrEmpty(
-                        eaa
+                        applicationNameForFileNames
                     ))
                 {
-                    eaa = assemblyInformation.Product;
+                    applicationNameForFileNames = assemblyInformation.Product;
                     buildDescriptionBuilder.Append(
                         "product "
                     );
                 }
 
                 if (string.IsNullOrEmpty(
-                        eaa
+                        applicationNameForFileNames
                     ))
                 {
-                    eaa = assemblyInformation.DescriptionShort;
+                    applicationNameForFileNames = assemblyInformation.DescriptionShort;
                     buildDescriptionBuilder.Append(
                         "description short "
                     );
                 }
 
                 if (string.IsNullOrEmpty(
-                        eaa
+                        applicationNameForFileNames
                     ))
                 {
-                    eaa = assemblyInformation.Description;
+                    applicationNameForFileNames = assemblyInformation.Description;
                     buildDescriptionBuilder.Append(
                         "description "
                     );
@@ -673,7 +673,7 @@ public static partial class FileBasicUtility
                 );
 
                 buildDescriptionBuilder.Append(
-                    eaa
+                    applicationNameForFileNames
                 );
 
                 buildDescriptionBuilder.Append(
@@ -720,7 +720,7 @@ public static partial class FileBasicUtility
                     );
                 }
 
-                eab = buildDescriptionBuilder.ToString();
+                applicationNameSource = buildDescriptionBuilder.ToString();
             }
         }
 
@@ -741,7 +741,7 @@ public static partial class FileBasicUtility
 
         // The longer prefixes are removed first, so "Draritix.Producer.Mail" becomes "mail" and
         // not "producer.mail".
-        var applicationName = eaa?.ToLower()
+        var applicationName = applicationNameForFileNames?.ToLower()
                                   .Replace(
                                       "draritix.producer.",
                                       ""
@@ -1020,14 +1020,14 @@ public static partial class FileBasicUtility
     }
 
     /// <summary>
-    /// Keeps everything up to and including the last character in dyy. After that, runs of '-' are
+    /// Keeps everything up to and including the last character in directorySeparators. After that, runs of '-' are
     /// collapsed to one. For example, "x/a--b---c" becomes "x/a-b-c".
     /// </summary>
     private static string CutOutNodeName(
         string nodeNameToCut
     )
     {
-        var currentSeparatorOffset = nodeNameToCut.LastIndexOfAny(dyy);
+        var currentSeparatorOffset = nodeNameToCut.LastIndexOfAny(directorySeparators);
 
         var result = new StringBuilder(
             nodeNameToCut.Length
@@ -1189,7 +1189,7 @@ public static partial class FileBasicUtility
     }
 
     /// <summary>
-    /// Splits the string on dzo and skips empty parts. Each part is split at its first '=', so
+    /// Splits the string on connectionStringSeparators and skips empty parts. Each part is split at its first '=', so
     /// "a=b=c" gives key "a" and value "b=c". A part without '=' gets a null value. Duplicate keys
     /// are handled by AddSafe. Null or empty input gives an empty dictionary.
     /// </summary>
@@ -1206,7 +1206,7 @@ public static partial class FileBasicUtility
             ))
         {
             var split = connectionString.Split(
-                dzo,
+                connectionStringSeparators,
                 StringSplitOptions.RemoveEmptyEntries
             );
 
@@ -1482,8 +1482,6 @@ public static partial class FileBasicUtility
         string?          messageCodeDirectoryToCreate
     )
     {
-        // Issue #11432
-
         var maximumFileNamePathLength = BaseSystemHelper.GetMaximumFileNamePathLength(
             owner,
             executionOptions

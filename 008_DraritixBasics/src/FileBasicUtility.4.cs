@@ -307,7 +307,7 @@ public static partial class FileBasicUtility
             {
               // Writes to the same path are serialized within the process. Other processes are
               // handled only by the retry loop.
-              lock (GetHashLock(dza, path))
+              lock (GetHashLock(filePathLocks, path))
               {
                 File.WriteAllText(path, contents, encoding);
               }

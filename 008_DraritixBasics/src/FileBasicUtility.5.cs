@@ -403,7 +403,7 @@ namespace Draritix.Basics
                         {
                             // The per-path lock serialises writers inside this process. Writers in
                             // other processes are covered only by the IOException retry below.
-                            lock (GetHashLock(dza, path))
+                            lock (GetHashLock(filePathLocks, path))
                             {
                                 System.IO.File.WriteAllBytes(path, contents);
                             }

@@ -66,106 +66,106 @@ public static partial class FileBasicUtility
     /// <summary>
     /// Characters not allowed in a portable file name: NUL to character 31 and &lt;&gt;:"/\|?*.
     /// </summary>
-    private static readonly char[] d = GetInvalidFileNameChars();
+    private static readonly char[] invalidFileNameChars = GetInvalidFileNameChars();
 
     /// <summary>
     /// Characters replaced when normalizing a file name; the same portable set.
     /// </summary>
-    private static readonly char[] E = d;
+    private static readonly char[] fileNameCharsToReplace = invalidFileNameChars;
 
     /// <summary>
     /// Characters a file name segment may not end with.
     /// </summary>
-    private static readonly char[] e = ['.', ' '];
+    private static readonly char[] fileNameSegmentTrailingChars = ['.', ' '];
 
     /// <summary>
     /// Characters not allowed in a portable path: NUL to character 31 and &lt;&gt;"|.
     /// </summary>
-    private static readonly char[] dzp = d.Except([':', '/', '\\', '?', '*']).ToArray();
+    private static readonly char[] invalidPathChars = invalidFileNameChars.Except([':', '/', '\\', '?', '*']).ToArray();
 
     /// <summary>
     /// Separators of the directories in a path.
     /// </summary>
-    private static readonly char[] dyy = ['/', '\\'];
+    private static readonly char[] directorySeparators = ['/', '\\'];
 
     /// <summary>
     /// Separator of the elements of a connection string.
     /// </summary>
-    private static readonly char[] dzo = [';'];
+    private static readonly char[] connectionStringSeparators = [';'];
 
     /// <summary>
     /// White space and the underscore.
     /// </summary>
-    private static readonly char[] dzw = [' ', '\t', '\r', '\n', '\u00a0', '_'];
+    private static readonly char[] whiteSpacesAndUnderscore = [' ', '\t', '\r', '\n', '\u00a0', '_'];
 
     /// <summary>
     /// Default encoding when appending text: UTF-8 without byte order mark.
     /// </summary>
-    private static readonly Encoding dzh = EncodingUtility.Utf8NoBom;
+    private static readonly Encoding defaultAppendEncoding = EncodingUtility.Utf8NoBom;
 
     /// <summary>
     /// Striped locks on file paths.
     /// </summary>
-    private static readonly object[] dza = CreateHashLocks();
+    private static readonly object[] filePathLocks = CreateHashLocks();
 
     /// <summary>
     /// Striped locks on directories.
     /// </summary>
-    private static readonly object[] dzb = CreateHashLocks();
+    private static readonly object[] directoryLocks = CreateHashLocks();
 
     /// <summary>
     /// Total sleep time in milliseconds between retries of appending text.
     /// </summary>
-    private static long dzc;
+    private static long appendSleepMilliseconds;
 
     /// <summary>
     /// Total time in milliseconds spent appending text.
     /// </summary>
-    private static double dzd;
+    private static double appendMilliseconds;
 
     /// <summary>
     /// Number of calls appending text.
     /// </summary>
-    private static long dze;
+    private static long appendCalls;
 
     /// <summary>
     /// Number of characters appended.
     /// </summary>
-    private static long dzf;
+    private static long appendedCharacters;
 
     /// <summary>
     /// Named locks of the directories being created; made on first use.
     /// </summary>
-    private static NamedAsyncReadLock? dzt;
+    private static NamedAsyncReadLock? locksForDirectoryCreation;
 
-    private static readonly object dzu = new();
+    private static readonly object locksForDirectoryCreationLock = new();
 
     /// <summary>
     /// Directories ensured to exist, as passed, with their normalized name.
     /// </summary>
-    private static readonly ConcurrentDictionary<string, string> dzv = new(StringComparer.Ordinal);
+    private static readonly ConcurrentDictionary<string, string> ensuredDirectories = new(StringComparer.Ordinal);
 
     /// <summary>
     /// Start time of the process (UTC), read once.
     /// </summary>
-    private static DateTime? dzx;
+    private static DateTime? processStartTimeUtc;
 
-    private static readonly object dzy = new();
+    private static readonly object processStartTimeLock = new();
 
     /// <summary>
     /// File name of the executable, determined once.
     /// </summary>
-    private static string? dzz;
+    private static string? executableFileName;
 
     /// <summary>
     /// Name of the application used in file names.
     /// </summary>
-    private static string? eaa;
+    private static string? applicationNameForFileNames;
 
     /// <summary>
     /// Description of the source of the application name.
     /// </summary>
-    private static string eab = "unknown source";
+    private static string applicationNameSource = "unknown source";
 
     /// <summary>
     /// Files written as temporary, removed when the process exits.
@@ -446,7 +446,7 @@ public static partial class FileBasicUtility
 
         for (int i = 0; i < characters.Length; i++)
         {
-            if (Array.IndexOf(d, characters[i]) >= 0)
+            if (Array.IndexOf(invalidFileNameChars, characters[i]) >= 0)
             {
                 characters[i] = '_';
             }
@@ -510,7 +510,7 @@ public static partial class FileBasicUtility
                         return false;
                     }
 
-                    lock (GetHashLock(dza, path))
+                    lock (GetHashLock(filePathLocks, path))
                     {
                         File.Delete(path);
                     }

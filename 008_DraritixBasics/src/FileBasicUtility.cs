@@ -75,7 +75,7 @@ public static partial class FileBasicUtility
 
             // A null encoding falls back to the class-wide default before any byte count is
             // computed with it.
-            encoding ??= dzh;
+            encoding ??= defaultAppendEncoding;
             // File URIs are converted first so that the directory, the lock key and the file write
             // all use the same local path.
             fileNamePath = FileUriToLocalPath(
@@ -100,7 +100,7 @@ public static partial class FileBasicUtility
                 try
                 {
                     // Prevent unsynchronized access to lock array; should be full protection.
-                    lock (GetHashLock(dza, fileNamePath))
+                    lock (GetHashLock(filePathLocks, fileNamePath))
                     {
                         File.AppendAllText(fileNamePath, contents, encoding);
                     }
@@ -145,7 +145,7 @@ public static partial class FileBasicUtility
                             null,
                             currentNumberOfRetries);
                         // Running total of sleep time spent on append retries, across all calls.
-                        dzc += sleepInMilliseconds;
+                        appendSleepMilliseconds += sleepInMilliseconds;
                     }
                 }
             } while (sleepAndWait);
@@ -264,12 +264,12 @@ public static partial class FileBasicUtility
         {
             // Statistics are updated in finally, so failed and ignored calls also count as calls
             // and their characters are included in the totals.
-            dze++;
-            dzf += numberOfCharacters;
+            appendCalls++;
+            appendedCharacters += numberOfCharacters;
 
             double timeForAppendingMilliseconds =
                 (DateTime.UtcNow - started).TotalMilliseconds;
-            dzd += timeForAppendingMilliseconds;
+            appendMilliseconds += timeForAppendingMilliseconds;
 
             DraritixTrace.WriteLine(
                 owner,
@@ -286,13 +286,13 @@ public static partial class FileBasicUtility
             // call gives 200 against 9,800, so the summary is written once per 10 seconds of total
             // append time.
             if (timeForAppendingMilliseconds > 10_000 ||
-                (dzd % 10_000) <
-                ((dzd - timeForAppendingMilliseconds) % 10_000))
+                (appendMilliseconds % 10_000) <
+                ((appendMilliseconds - timeForAppendingMilliseconds) % 10_000))
             {
                 DraritixTrace.WriteLine(
                     owner,
                     executionOptions,
-                    $"Cumulative time spent appending is now {dzd:N0} ms in {dze:N0} calls for {dzf:N0} characters.",
+                    $"Cumulative time spent appending is now {appendMilliseconds:N0} ms in {appendCalls:N0} calls for {appendedCharacters:N0} characters.",
                     "itgenfby048",
                     LoggingLevel.Debug);
             }
@@ -311,13 +311,13 @@ public static partial class FileBasicUtility
     {
         // Double-checked creation: the unlocked test avoids taking the lock on every call and the
         // second test under the lock stops two threads from each creating a lock set.
-        if (dzt == null)
+        if (locksForDirectoryCreation == null)
         {
-            lock (dzu)
+            lock (locksForDirectoryCreationLock)
             {
-                if (dzt == null)
+                if (locksForDirectoryCreation == null)
                 {
-                    dzt = new NamedAsyncReadLock(
+                    locksForDirectoryCreation = new NamedAsyncReadLock(
                         owner,
                         executionOptions,
                         "itgenfby096",
@@ -326,7 +326,7 @@ public static partial class FileBasicUtility
             }
         }
 
-        return dzt;
+        return locksForDirectoryCreation;
     }
 
     /// <summary>
@@ -407,7 +407,7 @@ public static partial class FileBasicUtility
         // Matching uses the normalized values while removal uses the keys, since the same
         // directory may be remembered under several spellings.
         foreach (var entry in
-                 dzv)
+                 ensuredDirectories)
         {
             // Ordinal case-insensitive comparison, so on case-sensitive file systems directories
             // differing only in case are forgotten together.
@@ -449,7 +449,7 @@ public static partial class FileBasicUtility
         string directory)
     {
         // Quick exit without creating a lock for a directory that was never remembered.
-        if (!dzv.ContainsKey(directory))
+        if (!ensuredDirectories.ContainsKey(directory))
         {
             return;
         }
@@ -474,7 +474,7 @@ public static partial class FileBasicUtility
         {
             // Entry and its lock are removed while holding that lock, so an ensure call waiting on
             // the same lock does not see a half-removed state.
-            dzv.TryRemove(
+            ensuredDirectories.TryRemove(
                 directory,
                 out _);
             staticLocks.RemoveLock(
@@ -541,7 +541,7 @@ public static partial class FileBasicUtility
         // Keys are the directory strings as passed, not normalized; different spellings of one
         // directory each take the lock and check the disk once.
         if (!string.IsNullOrEmpty(directory) &&
-         !dzv.ContainsKey(
+         !ensuredDirectories.ContainsKey(
              directory))
         {
             SemaphoreSlimInstrumented directoryLock = GetLocksForDirectoryCreation(owner, executionOptions).GetLock(
@@ -560,7 +560,7 @@ public static partial class FileBasicUtility
             {
                 // Rechecked under the per-directory lock because another thread may have
                 // remembered this directory while this one waited.
-                if (!dzv.ContainsKey(
+                if (!ensuredDirectories.ContainsKey(
                         directory))
                 {
                     bool created = EnsureDirectoryExists(
@@ -573,7 +573,7 @@ public static partial class FileBasicUtility
                     // again on a later call.
                     if (created || Directory.Exists(directory))
                     {
-                        dzv.AddOrKeep(
+                        ensuredDirectories.AddOrKeep(
                             owner,
                             executionOptions,
                             directory,
@@ -629,7 +629,7 @@ public static partial class FileBasicUtility
                     // Lock and recheck narrow concurrent creation of the same directory; the
                     // striped hash lock may also serialize unrelated directories that share a
                     // slot.
-                    lock (GetHashLock(dzb, directory))
+                    lock (GetHashLock(directoryLocks, directory))
                     {
                         if (!Directory.Exists(directory))
                         {
@@ -833,7 +833,7 @@ public static partial class FileBasicUtility
     /// </summary>
     public static char[] WhiteSpacesAndUnderscoreArray
     {
-        get => dzw;
+        get => whiteSpacesAndUnderscore;
     }
 
     /// <summary>
@@ -878,9 +878,9 @@ public static partial class FileBasicUtility
                         for (int fiIndex = 0; fiIndex < di.Length; fiIndex++)
                         {
                             // Only sibling directories in the parent are scanned for the
-                            // characters in dzp; the path itself is not checked.
+                            // characters in invalidPathChars; the path itself is not checked.
                             if (di[fiIndex].IndexOfAny(
-                                    dzp) <
+                                    invalidPathChars) <
                                 0)
                             {
                                 continue;

@@ -32,29 +32,29 @@ public static class NdjsonOpenApiMarkdownRenderer
         var info             = root.GetProperty("info");
         var path             = root.GetProperty("paths").GetProperty("/");
         var operation        = path.GetProperty("get");
-        var recordType       = S(info, "x-draritix-record-type");
-        var assemblyName     = S(info, "x-draritix-assembly");
-        var assemblyVersion  = S(info, "x-draritix-assembly-version");
-        var serializer       = S(info, "x-draritix-serializer");
-        var fileNameMask     = S(info, "x-draritix-file-name-mask");
-        var example          = S(info, "x-draritix-connection-string-example");
+        var recordType       = StringProperty(info, "x-draritix-record-type");
+        var assemblyName     = StringProperty(info, "x-draritix-assembly");
+        var assemblyVersion  = StringProperty(info, "x-draritix-assembly-version");
+        var serializer       = StringProperty(info, "x-draritix-serializer");
+        var fileNameMask     = StringProperty(info, "x-draritix-file-name-mask");
+        var example          = StringProperty(info, "x-draritix-connection-string-example");
         // Only a literal JSON true counts; a missing property, false, or the string "true" all
         // render as "every property is written".
         var nullsOmitted     = info.TryGetProperty("x-draritix-nulls-omitted", out var nullsOmittedElement)
                                && nullsOmittedElement.ValueKind == JsonValueKind.True;
-        var tableName        = S(operation, "operationId") ?? string.Empty;
+        var tableName        = StringProperty(operation, "operationId") ?? string.Empty;
         // Only the first tag names the schema part of the table; an empty or missing array gives
         // an empty schema, so the table reads ".Name". A tag that is not a string makes GetString
         // throw InvalidOperationException.
         var tags             = operation.TryGetProperty("tags", out var tagsElement) && tagsElement.GetArrayLength() > 0
                                ? tagsElement[0].GetString() ?? string.Empty
                                : string.Empty;
-        var labelPlural      = S(operation, "x-draritix-label-plural");
-        var description      = S(info, "description");
+        var labelPlural      = StringProperty(operation, "x-draritix-label-plural");
+        var description      = StringProperty(info, "description");
 
         // A JSON resource serves documents and not rows, so the page speaks of the
         // documents instead of the records.
-        var isJson           = string.Equals(S(info, "x-draritix-content-type"), "application/json", StringComparison.Ordinal);
+        var isJson           = string.Equals(StringProperty(info, "x-draritix-content-type"), "application/json", StringComparison.Ordinal);
 
         var md = new List<string>(128);
 
@@ -207,7 +207,7 @@ public static class NdjsonOpenApiMarkdownRenderer
         foreach (var property in properties.EnumerateObject())
         {
             var value = property.Value;
-            var type  = S(value, "type") ?? string.Empty;
+            var type  = StringProperty(value, "type") ?? string.Empty;
 
             // A nested object without "properties" falls through and is listed as a single column
             // of type "object".
@@ -219,13 +219,13 @@ public static class NdjsonOpenApiMarkdownRenderer
 
             // A list nested inside the record is not a column of its own: it is
             // described as a child table.
-            if (type == "array" && value.TryGetProperty("items", out var items) && S(items, "type") == "object")
+            if (type == "array" && value.TryGetProperty("items", out var items) && StringProperty(items, "type") == "object")
             {
                 continue;
             }
 
             var typeText = type;
-            var format   = S(value, "format");
+            var format   = StringProperty(value, "format");
             if (format is not null)
             {
                 typeText += $" / {format}";
@@ -252,7 +252,7 @@ public static class NdjsonOpenApiMarkdownRenderer
 
             // Name, label, description and example are escaped so a "|" or a line break cannot
             // split a row. The type is escaped as well, since it is built from specification text.
-            md.Add($"| `{Escape(namePrefix + property.Name)}` | {Escape(S(value, "title") ?? string.Empty)} | `{Escape(typeText)}` | {(nullable ? "☑" : "☐")} | {Escape(S(value, "description") ?? string.Empty)} | {(example is null ? string.Empty : $"`{Escape(example)}`")} |");
+            md.Add($"| `{Escape(namePrefix + property.Name)}` | {Escape(StringProperty(value, "title") ?? string.Empty)} | `{Escape(typeText)}` | {(nullable ? "☑" : "☐")} | {Escape(StringProperty(value, "description") ?? string.Empty)} | {(example is null ? string.Empty : $"`{Escape(example)}`")} |");
         }
     }
 
@@ -276,7 +276,7 @@ public static class NdjsonOpenApiMarkdownRenderer
         foreach (var property in propertiesElement.EnumerateObject())
         {
             var node = property.Value;
-            var type = S(node, "type") ?? string.Empty;
+            var type = StringProperty(node, "type") ?? string.Empty;
 
             // Only the first character is capitalised, so "paymentLines" becomes "PaymentLines";
             // an empty name is left as it is.
@@ -302,7 +302,7 @@ public static class NdjsonOpenApiMarkdownRenderer
 
             if (node.TryGetProperty("items", out var itemsElement))
             {
-                objectElements = S(itemsElement, "type") == "object";
+                objectElements = StringProperty(itemsElement, "type") == "object";
                 if (itemsElement.TryGetProperty("properties", out var elementProperties))
                 {
                     properties = elementProperties;
@@ -316,7 +316,7 @@ public static class NdjsonOpenApiMarkdownRenderer
             entries.Add(new ChildTableEntry(
                                             name           : $"{parentTable}{parentColumn}{columnName}"
                                           , elementPath    : elementPath
-                                          , label          : S(node, "x-draritix-label-plural") ?? labelScope
+                                          , label          : StringProperty(node, "x-draritix-label-plural") ?? labelScope
                                           , properties     : properties
                                           , objectElements : objectElements));
 
@@ -361,7 +361,7 @@ public static class NdjsonOpenApiMarkdownRenderer
     /// Returns null both when the property is missing and when it is not a string, so a number or
     /// object in a text field is treated as absent.
     /// </summary>
-    private static string? S(JsonElement element, string name)
+    private static string? StringProperty(JsonElement element, string name)
     {
         if (!element.TryGetProperty(name, out var child) || child.ValueKind != JsonValueKind.String)
         {

@@ -17,7 +17,7 @@ public struct UtcOffset
     /// <summary>
     /// Options are fetched lazily on first use, into the field passed by reference.
     /// </summary>
-    private static ExecutionOptions E => ExecutionOptions.GetDefaultExecutionOptionsWithoutWaiting(owner, ref executionOptions);
+    private static ExecutionOptions DefaultExecutionOptions => ExecutionOptions.GetDefaultExecutionOptionsWithoutWaiting(owner, ref executionOptions);
 
     /// <summary>
     /// Constructor from name and offset.
@@ -33,7 +33,7 @@ public struct UtcOffset
         {
             throw new DraritixSystemException(
                 owner,
-                E,
+                DefaultExecutionOptions,
                 "itgenuot001",
                 "Missing name.");
         }

@@ -8,7 +8,7 @@ public static class DecimalTrailingZeroes
     /// Dividing by one with 28 decimal places makes decimal division return the result with the
     /// least scale, removing trailing zeroes.
     /// </summary>
-    private const decimal det = 1.0000000000000000000000000000m;
+    private const decimal OneWith28Decimals = 1.0000000000000000000000000000m;
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public static decimal Strip(
@@ -48,7 +48,7 @@ public static class DecimalTrailingZeroes
         if (span[2] != 0)
         {
             // The significand does not fit in 64 bits; let the decimal division normalize the scale.
-            return value / det;
+            return value / OneWith28Decimals;
         }
 
         var ulongLow = (ulong)(uint)span[0] | (ulong)(uint)span[1] << 32;
@@ -56,7 +56,7 @@ public static class DecimalTrailingZeroes
         if (ulongLow == 0UL)
         {
             // The significand is zero, after all.
-            return value / det;
+            return value / OneWith28Decimals;
         }
 
         // Strip trailing zeroes in base 10, starting at `scale`, stopping when significand no longer divideable.

@@ -253,11 +253,11 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   /// <param name="executionOptions">Defines limitations and choices.</param>
   public List<DatabaseMessage> GetDatabaseMessages(GlobalState? owner, ExecutionOptions executionOptions)
   {
-    lock (bky)
+    lock (databaseMessages)
     {
       // A copy is returned under the lock, so callers can iterate it while new messages keep being
       // registered.
-      return new List<DatabaseMessage>(bky);
+      return new List<DatabaseMessage>(databaseMessages);
     }
   }
 
@@ -273,9 +273,9 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
 
     // Registration can happen on other threads, so appends use the same lock as
     // GetDatabaseMessages.
-    lock (bky)
+    lock (databaseMessages)
     {
-      bky.Add(databaseMessage);
+      databaseMessages.Add(databaseMessage);
     }
 
     string? userId = null;
@@ -370,10 +370,10 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
 
     // The source and the task are published together under one lock, so CancelBackgroundWork and
     // WaitForBackgroundWork always read a matching pair from the latest open.
-    lock (blb)
+    lock (backgroundWorkLock)
     {
-      bkz = backgroundCancellationTokenSource;
-      bla = backgroundTask;
+      backgroundWorkCancellation = backgroundCancellationTokenSource;
+      backgroundWork = backgroundTask;
     }
   }
 
@@ -390,9 +390,9 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
 
     // The reference is copied under the lock and canceled outside it, so a slow cancellation
     // callback never holds up OnAfterOpen publishing a new source.
-    lock (blb)
+    lock (backgroundWorkLock)
     {
-      cancellationTokenSource = bkz;
+      cancellationTokenSource = backgroundWorkCancellation;
     }
 
     if (cancellationTokenSource is null)
@@ -424,9 +424,9 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   {
     Task? backgroundTask;
 
-    lock (blb)
+    lock (backgroundWorkLock)
     {
-      backgroundTask = bla;
+      backgroundTask = backgroundWork;
     }
 
     // No background work ever started counts as finished, so callers can wait without checking
@@ -488,7 +488,7 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
 
     // The queue takes parallel writers without a lock; the order follows the order of enqueueing,
     // and duplicates are kept.
-    blc.Enqueue((objectDefinition, partitionCode));
+    staleImagesServed.Enqueue((objectDefinition, partitionCode));
   }
 
   /// <summary>
@@ -502,7 +502,7 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
 
     // Each dequeue is atomic, so an entry added during draining is either returned now or left for
     // the next drain, never lost or returned twice.
-    while (blc.TryDequeue(out var item))
+    while (staleImagesServed.TryDequeue(out var item))
     {
       result.Add(item);
     }

@@ -21,27 +21,27 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   /// <summary>
   /// Database messages registered on this connection; guarded by itself.
   /// </summary>
-  private readonly List<DatabaseMessage> bky = new List<DatabaseMessage>();
+  private readonly List<DatabaseMessage> databaseMessages = new List<DatabaseMessage>();
 
   /// <summary>
   /// Cancellation of the background work started at the latest open.
   /// </summary>
-  private CancellationTokenSource? bkz;
+  private CancellationTokenSource? backgroundWorkCancellation;
 
   /// <summary>
   /// Background work started at the latest open.
   /// </summary>
-  private Task? bla;
+  private Task? backgroundWork;
 
   /// <summary>
-  /// Guards <see cref="bkz"/> and <see cref="bla"/>, which are published together.
+  /// Guards <see cref="backgroundWorkCancellation"/> and <see cref="backgroundWork"/>, which are published together.
   /// </summary>
-  private readonly object blb = new object();
+  private readonly object backgroundWorkLock = new object();
 
   /// <summary>
   /// Object and partition pairs served stale during the current statement.
   /// </summary>
-  private readonly ConcurrentQueue<(ObjectDefinition, string)> blc = new ConcurrentQueue<(ObjectDefinition, string)>();
+  private readonly ConcurrentQueue<(ObjectDefinition, string)> staleImagesServed = new ConcurrentQueue<(ObjectDefinition, string)>();
 
   private string? userLogOnCode;
 
@@ -341,12 +341,12 @@ public abstract partial class GenericProvider : IDataProvider, DrabeDexProvider,
   /// </summary>
   protected virtual void ResetCache(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
   {
-    lock (bky)
+    lock (databaseMessages)
     {
-      bky.Clear();
+      databaseMessages.Clear();
     }
 
-    blc.Clear();
+    staleImagesServed.Clear();
 
     partitionsCached = null;
     reservedWords = null;

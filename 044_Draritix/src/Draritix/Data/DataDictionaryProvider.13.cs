@@ -16,7 +16,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 {
   IEnumerable<RuntimeSettingValue> EnumerateRuntimeSettingsCurrent()
   {
-    (string, Func<bool>, Type)[] array2 = mdi;
+    (string, Func<bool>, Type)[] array2 = RuntimeSwitches;
     for (int i = 0; i < array2.Length; i++)
     {
       var (text2, func, type) = array2[i];
@@ -77,36 +77,36 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
     // Every date here is UTC, so subtracting dates gives whole days and rows step by exactly one
     // calendar day.
     DateTime baseDate = new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-    var instance = GenericDataComparer.GetComparer(StringComparisonIsCaseSensitive);
-    akh obj = new akh(owner, executionOptions, instance, queryObject, "YEAR_NUMBER");
-    akh obj2 = new akh(owner, executionOptions, instance, queryObject, "DAY_DATE");
-    akh obj3 = new akh(owner, executionOptions, instance, queryObject, "DAY_SINCE_19000101_NUMBER");
-    obj.A<int?>(owner, executionOptions, out var a, out var b);
-    obj2.A<DateTime?>(owner, executionOptions, out var a2, out var b2);
-    obj3.A<long?>(owner, executionOptions, out var a3, out var b3);
-    DateTime from = new DateTime(a ?? 1960, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+    var comparer = GenericDataComparer.GetComparer(StringComparisonIsCaseSensitive);
+    ColumnBounds yearBounds = new ColumnBounds(owner, executionOptions, comparer, queryObject, "YEAR_NUMBER");
+    ColumnBounds dayDateBounds = new ColumnBounds(owner, executionOptions, comparer, queryObject, "DAY_DATE");
+    ColumnBounds dayNumberBounds = new ColumnBounds(owner, executionOptions, comparer, queryObject, "DAY_SINCE_19000101_NUMBER");
+    yearBounds.GetBounds<int?>(owner, executionOptions, out var lowestYear, out var highestYear);
+    dayDateBounds.GetBounds<DateTime?>(owner, executionOptions, out var lowestDayDate, out var highestDayDate);
+    dayNumberBounds.GetBounds<long?>(owner, executionOptions, out var lowestDayNumber, out var highestDayNumber);
+    DateTime from = new DateTime(lowestYear ?? 1960, 1, 1, 0, 0, 0, DateTimeKind.Utc);
     // The upper year bound is made exclusive by moving to 1 January of the following year, so the
     // last requested year is generated in full.
-    DateTime to = new DateTime((b ?? 2060) + 1, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+    DateTime to = new DateTime((highestYear ?? 2060) + 1, 1, 1, 0, 0, 0, DateTimeKind.Utc);
     // A lifted comparison with a null DAY_DATE bound is false, so a missing bound leaves the range
     // from the year bounds unchanged.
-    if (a2 > from)
+    if (lowestDayDate > from)
     {
-      from = a2.Value;
+      from = lowestDayDate.Value;
     }
-    if (b2 < to)
+    if (highestDayDate < to)
     {
-      to = b2.Value;
+      to = highestDayDate.Value;
     }
     // Day numbers count from baseDate, 1 January 1900, so day 0 is that date and day 365 is 1
     // January 1901.
-    if (a3.HasValue && baseDate.AddDays(a3.Value) > from)
+    if (lowestDayNumber.HasValue && baseDate.AddDays(lowestDayNumber.Value) > from)
     {
-      from = baseDate.AddDays(a3.Value);
+      from = baseDate.AddDays(lowestDayNumber.Value);
     }
-    if (b3.HasValue && baseDate.AddDays(b3.Value) > to)
+    if (highestDayNumber.HasValue && baseDate.AddDays(highestDayNumber.Value) > to)
     {
-      to = baseDate.AddDays(b3.Value);
+      to = baseDate.AddDays(highestDayNumber.Value);
     }
     int num;
     int num2 = (num = 0);
@@ -137,8 +137,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
     // The field count of 35 must match the number of values passed and the test table's columns.
     // The nulls fill the columns that have no test value. The unsigned maxima and the IP address
     // texts put each type's edge values into the single row.
-    SparseArray yield2 = SparseArray.CreateWithPooling(owner, executionOptions, 35, sparseArrayPool, (object)"A", (object)(short)24, (object)25, (object)26L, (object)new DateTime(2015, 6, 8, 14, 57, 19, DateTimeKind.Utc), (object)new DateTime(2015, 6, 8, 0, 0, 0, DateTimeKind.Utc), (object)123.4, (object)124.5f, (object)194.79m, (object)DataDictionaryProvider.lyi, (object)DataDictionaryProvider.lyl, (object)null, (object)null, (object)null, (object)null, (object)null, (object)null, (object)null, (object)null, (object)null, (object)null, (object)null, (object)"26", (object)true, (object)null, (object)1065.5712340000005, (object)1065.5712000999600, (object)'A', (object)null, (object)(ushort)65535, (object)uint.MaxValue, (object)ulong.MaxValue, (object)"2001:db8::1", (object)"::ffff:192.0.2.1", (object)null);
-    yield return yield2;
+    yield return SparseArray.CreateWithPooling(owner, executionOptions, 35, sparseArrayPool, (object)"A", (object)(short)24, (object)25, (object)26L, (object)new DateTime(2015, 6, 8, 14, 57, 19, DateTimeKind.Utc), (object)new DateTime(2015, 6, 8, 0, 0, 0, DateTimeKind.Utc), (object)123.4, (object)124.5f, (object)194.79m, (object)DataDictionaryProvider.DualRowGuid, (object)DataDictionaryProvider.DualRowBinary, (object)null, (object)null, (object)null, (object)null, (object)null, (object)null, (object)null, (object)null, (object)null, (object)null, (object)null, (object)"26", (object)true, (object)null, (object)1065.5712340000005, (object)1065.5712000999600, (object)'A', (object)null, (object)(ushort)65535, (object)uint.MaxValue, (object)ulong.MaxValue, (object)"2001:db8::1", (object)"::ffff:192.0.2.1", (object)null);
     yield break;
   }
 }

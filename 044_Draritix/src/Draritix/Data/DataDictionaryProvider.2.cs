@@ -484,30 +484,30 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 
 	internal void AddInternetFetchResult(GlobalState owner, ExecutionOptions executionOptions, InternetFetchResult internetFetchResult)
 	{
-		// Every access to mbv holds the mbw lock, which is what keeps the list consistent across
+		// Every access to internetFetchResults holds the internetFetchResultsLock lock, which is what keeps the list consistent across
 		// threads.
-		lock (mbw)
+		lock (internetFetchResultsLock)
 		{
-			if (mbv.Count >= aO)
+			if (internetFetchResults.Count >= MaximumInternetFetchResults)
 			{
-				// Trims the oldest entries so the list holds at most aO items once the new one is
-				// added. Example: with aO = 5 and 5 items held, 5 - 5 + 1 = 1 item is removed,
-				// leaving room for one. If the count somehow exceeds aO, the extra entries are
+				// Trims the oldest entries so the list holds at most MaximumInternetFetchResults items once the new one is
+				// added. Example: with MaximumInternetFetchResults = 5 and 5 items held, 5 - 5 + 1 = 1 item is removed,
+				// leaving room for one. If the count somehow exceeds MaximumInternetFetchResults, the extra entries are
 				// removed too.
-				mbv.RemoveRange(0, mbv.Count - aO + 1);
+				internetFetchResults.RemoveRange(0, internetFetchResults.Count - MaximumInternetFetchResults + 1);
 			}
 
-			mbv.Add(internetFetchResult);
+			internetFetchResults.Add(internetFetchResult);
 		}
 	}
 
 	private List<InternetFetchResult> GetInternetFetchResults()
 	{
-		lock (mbw)
+		lock (internetFetchResultsLock)
 		{
 			// Returns a copy taken under the lock, so callers can enumerate it while other threads
 			// keep adding results.
-			return new List<InternetFetchResult>(mbv);
+			return new List<InternetFetchResult>(internetFetchResults);
 		}
 	}
 

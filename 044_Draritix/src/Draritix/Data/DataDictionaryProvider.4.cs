@@ -16,13 +16,13 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
     public override PredefinedQueryDefinitions GetViews(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     {
         // Fast path: once the list is built, callers return it without taking the lock.
-        if (mch is null)
+        if (predefinedViews is null)
         {
-            lock (mci)
+            lock (predefinedViewsLock)
             {
                 // Checked again under the lock so that two threads racing past the first check do
                 // not both build and add the views.
-                if (mch is null)
+                if (predefinedViews is null)
                 {
                     string catalogName = MainCatalog;
 
@@ -75,12 +75,12 @@ from   range@datadictionary(1000, intervalMs => 1000, randomBlobSize => 1000)", 
 
                     // Assigned only after every view is added, so other threads never see a partly
                     // filled list through the unlocked check.
-                    mch = result;
+                    predefinedViews = result;
                 }
             }
         }
 
-        return mch;
+        return predefinedViews;
     }
 
     #endregion Override of GenericServiceDataProvider

@@ -56,16 +56,16 @@ namespace Draritix.Data
             bool includeEnsureDataModel = true
         )
         {
-            // Fast path outside the lock: once mcj is true the backing provider has been opened,
-            // so most calls skip locking. mcj is set only after both Initialize and Open succeed.
-            if (!mcj)
+            // Fast path outside the lock: once backingDatabaseOpened is true the backing provider has been opened,
+            // so most calls skip locking. backingDatabaseOpened is set only after both Initialize and Open succeed.
+            if (!backingDatabaseOpened)
             {
-                lock (mck)
+                lock (backingDatabaseOpenLock)
                 {
                     // Checked again inside the lock because another thread may have finished
-                    // opening between the first check and taking mck; without it the provider
+                    // opening between the first check and taking backingDatabaseOpenLock; without it the provider
                     // would be created and opened twice.
-                    if (!mcj)
+                    if (!backingDatabaseOpened)
                     {
                         // With no backing provider name configured, the platform default
                         // "DataDictionaryInMemory" is loaded. If the name is still empty
@@ -130,8 +130,8 @@ namespace Draritix.Data
                                 }
 
                                 // Set only after Open returns without error; any exception above
-                                // leaves mcj false so a later call retries the whole open.
-                                mcj = true;
+                                // leaves backingDatabaseOpened false so a later call retries the whole open.
+                                backingDatabaseOpened = true;
 
                                 return;
                             }
@@ -167,7 +167,7 @@ namespace Draritix.Data
             }
             else
             {
-                // mcj is true but the provider is null; this should not happen and is reported as
+                // backingDatabaseOpened is true but the provider is null; this should not happen and is reported as
                 // a system error instead of a null dereference later.
                 if (BackingDatabaseProvider == null)
                 {
@@ -186,12 +186,12 @@ namespace Draritix.Data
         /// <summary>
         /// Whether the database behind the data dictionary is opened.
         /// </summary>
-        private volatile bool mcj;
+        private volatile bool backingDatabaseOpened;
 
         /// <summary>
         /// Guards the opening of the database behind the data dictionary.
         /// </summary>
-        private readonly object mck = new object();
+        private readonly object backingDatabaseOpenLock = new object();
 
         /// <summary>
         /// Name of the provider of the database behind the data dictionary; null until chosen.
@@ -690,9 +690,9 @@ namespace Draritix.Data
                 case DD_SYSTEM_PARTITION_STATISTICS_UC:
                 case DD_SYSTEM_PARTITION_TAGS_UC:
 
-                    // True when the column name starts with any prefix in mcl, ignoring case. A
+                    // True when the column name starts with any prefix in CompanyColumnPrefixes, ignoring case. A
                     // null column name here would throw.
-                    return Array.Exists(mcl, p => columnName.StartsWith(p, StringComparison.OrdinalIgnoreCase));
+                    return Array.Exists(CompanyColumnPrefixes, p => columnName.StartsWith(p, StringComparison.OrdinalIgnoreCase));
 
                 default:
                     return false;
@@ -753,7 +753,7 @@ namespace Draritix.Data
         }
 
         /// <summary>
-        /// Assigns the foreign keys from mcv and mcw to the system tables found in the container.
+        /// Assigns the foreign keys from SystemTableForeignKeys and SystemTableTextualReferences to the system tables found in the container.
         /// Tables that are not found are skipped.
         /// </summary>
         private void AddForeignKeyDefinitions(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata dataContainer)
@@ -761,8 +761,8 @@ namespace Draritix.Data
             // Names are built from the table, the first source column and the target, with suffix
             // _fk for normal keys and _txt for textual ones. For example, table T, column C and
             // target U give "T_C_U_fk". Item2 must hold at least one column.
-            var candidateReferences = mcv.Select(f => (f.Item1, new ForeignKeyDefinition($"{f.Item1}_{f.Item2[0]}_{f.Item3}_fk", f.Item2, "Draritix", f.Item3, f.Item4, default(KeyGuarantee))))
-                .Concat(mcw.Select(f => (f.Item1, new ForeignKeyDefinition($"{f.Item1}_{f.Item2[0]}_{f.Item3}_txt", f.Item2, "Draritix", f.Item3, f.Item4, default(KeyGuarantee), ForeignKeyKind.Textual, f.Item5))));
+            var candidateReferences = SystemTableForeignKeys.Select(f => (f.Item1, new ForeignKeyDefinition($"{f.Item1}_{f.Item2[0]}_{f.Item3}_fk", f.Item2, "Draritix", f.Item3, f.Item4, default(KeyGuarantee))))
+                .Concat(SystemTableTextualReferences.Select(f => (f.Item1, new ForeignKeyDefinition($"{f.Item1}_{f.Item2[0]}_{f.Item3}_txt", f.Item2, "Draritix", f.Item3, f.Item4, default(KeyGuarantee), ForeignKeyKind.Textual, f.Item5))));
 
             foreach (var byName in candidateReferences.GroupBy(f => f.Item1))
             {

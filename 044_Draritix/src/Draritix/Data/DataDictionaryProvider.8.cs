@@ -31,6 +31,6 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
     
     public override ProviderGlossary GetGlossary(GlobalState owner,ExecutionOptions executionOptions)
     {
-        return mcx;
+        return DataDictionaryGlossary;
     }
 }

@@ -13,13 +13,13 @@ public partial class DataDictionaryProvider
     /// Prefixes of the names of the columns which describe the company of a data container or partition; their values
     /// are masked above the discretion level allowed.
     /// </summary>
-    private static readonly string[] mcl = { "COMPANY_" };
+    private static readonly string[] CompanyColumnPrefixes = { "COMPANY_" };
 
     /// <summary>
     /// The parts of the engine which a test or an incident can switch while the process runs: the name of the
     /// runtime setting, whether the part runs now and the class holding the switch.
     /// </summary>
-    private static readonly (string, Func<bool>, Type)[] mdi =
+    private static readonly (string, Func<bool>, Type)[] RuntimeSwitches =
     {
         ("Draritix.Sql.V1.LayerSkipping.ReadThroughProjectionEnabled", () => !LayerSkipControl.DisableReadThroughProjection, typeof(LayerSkipControl)),
         ("Draritix.Sql.V1.LayerSkipping.PassThroughEnabled", () => !LayerSkipControl.DisablePassThrough, typeof(LayerSkipControl)),
@@ -58,7 +58,7 @@ public partial class DataDictionaryProvider
     /// <summary>
     /// Foreign keys between the system tables: the table, its columns, the table referenced and its columns.
     /// </summary>
-    private static readonly (string, string[], string, string[])[] mcv =
+    private static readonly (string, string[], string, string[])[] SystemTableForeignKeys =
     {
         (DD_SYSTEM_PREEMPTIVE_LOADING_PARTITIONS_UC, new[] { "ID" }, DD_SYSTEM_PREEMPTIVE_LOAD_CANDIDATES_UC, new[] { "ID" }),
         (DD_SYSTEM_PREEMPTIVE_LOAD_HINTS_UC, new[] { "CANDIDATE_ID" }, DD_SYSTEM_PREEMPTIVE_LOAD_CANDIDATES_UC, new[] { "ID" }),
@@ -68,7 +68,7 @@ public partial class DataDictionaryProvider
     /// Textual references between the system tables, by a name rather than a key: the table, its columns, the table
     /// referenced, its columns and a description. None of the tables whose columns are known holds one.
     /// </summary>
-    private static readonly (string, string[], string, string[], string)[] mcw = Array.Empty<(string, string[], string, string[], string)>();
+    private static readonly (string, string[], string, string[], string)[] SystemTableTextualReferences = Array.Empty<(string, string[], string, string[], string)>();
 
     /// <summary>
     /// Sets the primary key on Data Dictionary objects which have none.

@@ -6,12 +6,12 @@ using Draritix.Basics;
 
 namespace Draritix.Data;
 
-// Methods of another version of the data dictionary, moved here unchanged from DataDictionaryProvider.13/.20/.23/.25/.26/.27.cs
+// Methods of another version of the data dictionary, moved here unchanged from DataDictionaryProvider.RuntimeSettings/.DataContainers/.GlossaryAndLanguages/.LocksAndLogging/.RecentErrorsAndFiles/.SqlLocks.cs
 // (each under the name of its file). Nothing calls them, and they are written against members no file declares; the
 // project leaves this file out of the build (Compile Remove).
 public partial class DataDictionaryProvider
 {
-  // From DataDictionaryProvider.13.cs.
+  // From DataDictionaryProvider.RuntimeSettings.cs.
   static IEnumerable<ISparseArray> EnumerateConnections(GlobalState owner, ExecutionOptions executionOptions, IProviderManager manager, SparseArrayPool sparseArrayPool)
   {
     // Only a ConnectionManager exposes the open connections. With any other manager, the table is
@@ -28,7 +28,7 @@ public partial class DataDictionaryProvider
     }
   }
 
-  // From DataDictionaryProvider.20.cs.
+  // From DataDictionaryProvider.DataContainers.cs.
   /// <summary>
   /// Yields one row per table of each accessible data container. The three meta tables produce no
   /// rows.
@@ -152,7 +152,7 @@ public partial class DataDictionaryProvider
     }
   }
 
-  // From DataDictionaryProvider.23.cs.
+  // From DataDictionaryProvider.GlossaryAndLanguages.cs.
   /// <summary>
   /// Rows share an eleven-column layout; rows for languages fill only the leading columns.
   /// </summary>
@@ -306,7 +306,7 @@ public partial class DataDictionaryProvider
     }
   }
 
-  // From DataDictionaryProvider.25.cs.
+  // From DataDictionaryProvider.LocksAndLogging.cs.
     /// <summary>
     /// Returns exactly one row describing the given object definition. The method is written as an
     /// iterator so it fits the same enumerable row contract as the other catalogue tables.
@@ -331,7 +331,7 @@ public partial class DataDictionaryProvider
         ]);
     }
 
-  // From DataDictionaryProvider.26.cs.
+  // From DataDictionaryProvider.RecentErrorsAndFiles.cs.
     /// <summary>
     /// Lists finalized OAuth sign-in flows for each subordinate provider, keyed by the name the
     /// manager registers it under.
@@ -377,7 +377,7 @@ public partial class DataDictionaryProvider
         }
     }
 
-  // From DataDictionaryProvider.27.cs.
+  // From DataDictionaryProvider.SqlLocks.cs.
   /// <summary>
   /// Returns the arguments for the possible parameters of a pseudo-table-valued function.
   /// </summary>

@@ -19,12 +19,12 @@ public partial class DataDictionaryProvider
     /// <summary>
     /// The unique identifier in the single row of the test tables DUAL and DOUBLE.
     /// </summary>
-    private static readonly Guid lyi = new Guid(1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11);
+    private static readonly Guid DualRowGuid = new Guid(1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11);
 
     /// <summary>
     /// The binary value in the single row of the test tables DUAL and DOUBLE.
     /// </summary>
-    private static readonly byte[] lyl = { 0x00, 0x01, 0x7F, 0x80, 0xFF };
+    private static readonly byte[] DualRowBinary = { 0x00, 0x01, 0x7F, 0x80, 0xFF };
 
     /// <summary>
     /// The record types of the products which describe their files through an OpenAPI specification derived at run
@@ -40,7 +40,7 @@ public partial class DataDictionaryProvider
     /// <summary>
     /// The glossary of the data dictionary itself; its sources hold no terms for it.
     /// </summary>
-    private static readonly ProviderGlossary mcx = new ProviderGlossary();
+    private static readonly ProviderGlossary DataDictionaryGlossary = new ProviderGlossary();
 
     /// <summary>
     /// The properties of the active licence contract key and their values, as the licence system lists them for the
@@ -172,12 +172,12 @@ public partial class DataDictionaryProvider
     /// The bounds which the conditions of a query put on one column, as far as they can be read from conditions that
     /// must all hold.
     /// </summary>
-    private sealed class akh
+    private sealed class ColumnBounds
     {
         private readonly GenericDataComparer comparer;
         private readonly SimpleFilter[] filters;
 
-        public akh(GlobalState owner, ExecutionOptions executionOptions, GenericDataComparer comparer, QueryObject queryObject, string columnName)
+        public ColumnBounds(GlobalState owner, ExecutionOptions executionOptions, GenericDataComparer comparer, QueryObject queryObject, string columnName)
         {
             this.comparer = comparer;
 
@@ -196,7 +196,7 @@ public partial class DataDictionaryProvider
         /// The lowest and the highest value the conditions allow, both included; null where no condition bounds the
         /// column on that side.
         /// </summary>
-        public void A<T>(GlobalState owner, ExecutionOptions executionOptions, out T lowest, out T highest)
+        public void GetBounds<T>(GlobalState owner, ExecutionOptions executionOptions, out T lowest, out T highest)
         {
             object low = null;
             object high = null;

@@ -24,27 +24,27 @@ public partial class DataDictionaryProvider
     /// <summary>
     /// Number of recent internet fetches the data dictionary keeps; older ones go first.
     /// </summary>
-    private const int aO = 100;
+    private const int MaximumInternetFetchResults = 100;
 
     /// <summary>
-    /// Recent internet fetches of the session, oldest first. Read and written under <see cref="mbw"/>.
+    /// Recent internet fetches of the session, oldest first. Read and written under <see cref="internetFetchResultsLock"/>.
     /// </summary>
-    private readonly List<InternetFetchResult> mbv = new List<InternetFetchResult>();
+    private readonly List<InternetFetchResult> internetFetchResults = new List<InternetFetchResult>();
 
     /// <summary>
-    /// Lock of <see cref="mbv"/>.
+    /// Lock of <see cref="internetFetchResults"/>.
     /// </summary>
-    private readonly object mbw = new object();
+    private readonly object internetFetchResultsLock = new object();
 
     /// <summary>
     /// The views of the data dictionary once built; null until then. Volatile because it is read without the lock.
     /// </summary>
-    private volatile PredefinedQueryDefinitions mch;
+    private volatile PredefinedQueryDefinitions predefinedViews;
 
     /// <summary>
     /// Lock under which the views are built once.
     /// </summary>
-    private readonly object mci = new object();
+    private readonly object predefinedViewsLock = new object();
 
     /// <summary>
     /// The SQL engine of the session whose data dictionary this is; null when the manager is not a connection manager.

@@ -31,22 +31,22 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
     /// One period of a time zone: from its start up to the start of the next period, with its offset from GMT in
     /// seconds and whether daylight saving time applies.
     /// </summary>
-    private sealed record akf(string Name, string CountryCode, string Abbreviation, DateTime StartUtc, object NextStartUtc, object GmtOffset, object DaylightSavingTime);
+    private sealed record TimeZoneDefinition(string Name, string CountryCode, string Abbreviation, DateTime StartUtc, object NextStartUtc, object GmtOffset, object DaylightSavingTime);
 
     /// <summary>
     /// Lock under which the time zone periods are read once.
     /// </summary>
-    private static readonly object mce = new object();
+    private static readonly object timeZoneDefinitionsLock = new object();
 
     /// <summary>
     /// The time zone periods once read; null until then. Volatile because it is read without the lock.
     /// </summary>
-    private static volatile akf[] mcf;
+    private static volatile TimeZoneDefinition[] timeZoneDefinitions;
 
     /// <summary>
     /// Texts read so far, so that equal texts of the time zone file share one string.
     /// </summary>
-    private struct akn
+    private struct TextInternState
     {
         public Dictionary<string, string> texts;
     }
@@ -54,7 +54,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
     /// <summary>
     /// The string already read with the same text, else the text itself, which is kept for later equal texts.
     /// </summary>
-    private static string A(string text, ref akn state)
+    private static string InternText(string text, ref TextInternState state)
     {
         if (text == null)
             return null;
@@ -67,21 +67,21 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
         return text;
     }
 
-    private static akf[] GetTimeZoneDefinitions(GlobalState owner, ExecutionOptions executionOptions)
+    private static TimeZoneDefinition[] GetTimeZoneDefinitions(GlobalState owner, ExecutionOptions executionOptions)
     {
         // Read once into a local so the null check and the return use the same reference.
-        var cachedTimeZones = mcf;
+        var cachedTimeZones = timeZoneDefinitions;
 
         if (cachedTimeZones != null)
             return cachedTimeZones;
 
-        lock (mce)
+        lock (timeZoneDefinitionsLock)
         {
             // Checked again under the lock because another thread may have filled the cache
             // between the unlocked read and taking the lock. Without this second check the CSV
             // would be parsed twice and the first array replaced.
-            if (mcf != null)
-                return mcf;
+            if (timeZoneDefinitions != null)
+                return timeZoneDefinitions;
 
             // RFC 4180 without a header, comments or trimming; every row has the same number of
             // fields and a line break inside a quoted field is bad data.
@@ -105,7 +105,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 
             var entriesByName = new Dictionary<string, List<(string Name, string CountryCode, string Abbreviation, DateTime StartUtc, int GmtOffset, bool DaylightSavingTime)>>();
 
-            var internState = new akn { texts = new Dictionary<string, string>(StringComparer.Ordinal) };
+            var internState = new TextInternState { texts = new Dictionary<string, string>(StringComparer.Ordinal) };
 
             CsvReader csvReader;
 
@@ -136,9 +136,9 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
 
                     // Each text goes through A with a shared ordinal dictionary, so repeated
                     // names, country codes and abbreviations can share one string instance.
-                    string name = A(record.GetString(0), ref internState);
-                    string countryCode = A(record.GetString(1), ref internState);
-                    string abbreviation = A(record.GetString(2), ref internState);
+                    string name = InternText(record.GetString(0), ref internState);
+                    string countryCode = InternText(record.GetString(1), ref internState);
+                    string abbreviation = InternText(record.GetString(2), ref internState);
                     long? startSeconds = DataUtility.ConvertToLong(owner, executionOptions, record.GetString(3));
                     int? gmtOffset = DataUtility.ConvertToInt32(owner, executionOptions, record.GetString(4));
                     bool? daylightSavingTime = DataUtility.ConvertToBoolean(owner, executionOptions, record.GetString(5));
@@ -172,7 +172,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
             }
 
             // Sized to the total row count because every row becomes exactly one element.
-            var timeZones = new List<akf>(entryCount);
+            var timeZones = new List<TimeZoneDefinition>(entryCount);
 
             foreach (var entries in entriesByName.Values)
             {
@@ -192,7 +192,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
                         ? orderedEntries[index + 1].StartUtc
                         : null;
 
-                    timeZones.Add(new akf(entry.Name
+                    timeZones.Add(new TimeZoneDefinition(entry.Name
                                         , entry.CountryCode
                                         , entry.Abbreviation
                                         , entry.StartUtc
@@ -205,9 +205,9 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
             // Assigned only after the whole array is built, so readers taking the lock-free path
             // never see a partial table. Any exception above leaves the cache empty and the next
             // call parses again.
-            mcf = timeZones.ToArray();
+            timeZoneDefinitions = timeZones.ToArray();
 
-            return mcf;
+            return timeZoneDefinitions;
         }
     }
 

@@ -18,8 +18,8 @@ public sealed class ConnectionActivityTracker : IDisposable
   // Calls originating from prefetching are additionally tracked apart.
   private readonly ConnectionActivityMonitor fetchingAheadMonitor = new ConnectionActivityMonitor();
 
-  private GlobalState       glo;
-  private ExecutionOptions  xeo;
+  private GlobalState       attachedOwner;
+  private ExecutionOptions  attachedExecutionOptions;
 
   /// <summary>
   /// The remote activity of the attached connection managers.
@@ -73,8 +73,8 @@ public sealed class ConnectionActivityTracker : IDisposable
 
       // Only the most recent owner and options are kept; Dispose uses them for logging regardless
       // of which manager they came with.
-      this.glo                         = owner;
-      this.xeo                         = executionOptions;
+      this.attachedOwner               = owner;
+      this.attachedExecutionOptions    = executionOptions;
 
       managers.Add(manager);
       manager.ExternalRequest += ExternalRequest;
@@ -303,12 +303,12 @@ public sealed class ConnectionActivityTracker : IDisposable
         {
           // Failures can only be logged once some Attach has stored an owner and options;
           // otherwise they are dropped silently.
-          if (this.glo != null && this.xeo != null)
+          if (this.attachedOwner != null && this.attachedExecutionOptions != null)
           {
             DraritixTrace.WriteLine
               (
-                this.glo,
-                this.xeo,
+                this.attachedOwner,
+                this.attachedExecutionOptions,
                 $"Detaching from a connection manager failed with: {exc}.",
                 "itgenacm018",
                 LoggingLevel.Error,

@@ -18,7 +18,7 @@ public class PSqlTriggerVariable
   /// breaks this lookup when the type is first used.
   /// </summary>
   private static readonly MethodInfo getVariableValueMethodInfo =
-    ExpressionUtility.A<MethodInfo>(
+    ExpressionUtility.RequireMember<MethodInfo>(
       typeof(PSqlTriggerVariable).GetMethod(nameof(GetVariableValue), BindingFlags.Static | BindingFlags.Public),
       "getVariableValueMethodInfo");
 
@@ -26,7 +26,7 @@ public class PSqlTriggerVariable
   /// Same rule for SetVariableValue: it must stay public and static under this name.
   /// </summary>
   private static readonly MethodInfo setVariableValueMethodInfo =
-    ExpressionUtility.A<MethodInfo>(
+    ExpressionUtility.RequireMember<MethodInfo>(
       typeof(PSqlTriggerVariable).GetMethod(nameof(SetVariableValue), BindingFlags.Static | BindingFlags.Public),
       "setVariableValueMethodInfo");
 

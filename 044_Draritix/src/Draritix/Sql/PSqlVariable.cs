@@ -18,7 +18,7 @@ public class PSqlVariable
   /// name.
   /// </summary>
   private static readonly MethodInfo getVariableValueMethodInfo =
-    ExpressionUtility.A<MethodInfo>(
+    ExpressionUtility.RequireMember<MethodInfo>(
       typeof(PSqlVariable).GetMethod(nameof(GetVariableValue), BindingFlags.Static | BindingFlags.Public),
       "getVariableValueMethodInfo");
 
@@ -26,7 +26,7 @@ public class PSqlVariable
   /// Same rule for SetVariableValue.
   /// </summary>
   private static readonly MethodInfo setVariableValueMethodInfo =
-    ExpressionUtility.A<MethodInfo>(
+    ExpressionUtility.RequireMember<MethodInfo>(
       typeof(PSqlVariable).GetMethod(nameof(SetVariableValue), BindingFlags.Static | BindingFlags.Public),
       "setVariableValueMethodInfo");
 

@@ -26,14 +26,14 @@ public static class DataModelChangeSets
         // Change sets are taken in ordinal order of their code, so the result is ordered by code
         // whatever the order in the specification; a change set without a code sorts first and
         // gets the empty code.
-        foreach (JsonObject? c in product.ChangeSets.OrderBy(c => DataModelWriter.S(c["code"]), StringComparer.Ordinal))
+        foreach (JsonObject? c in product.ChangeSets.OrderBy(c => DataModelWriter.Text(c["code"]), StringComparer.Ordinal))
         {
-            string code = DataModelWriter.S(c["code"]) ?? "";
+            string code = DataModelWriter.Text(c["code"]) ?? "";
 
             // A change set without a phase is treated as 'after_sync'.
-            DataModelChangeSet changeSet = new (code, DataModelWriter.S(c["phase"]) ?? "after_sync")
+            DataModelChangeSet changeSet = new (code, DataModelWriter.Text(c["phase"]) ?? "after_sync")
                                            {
-                                               Description   = DataModelWriter.S(c["description"]),
+                                               Description   = DataModelWriter.Text(c["description"]),
                                                RunOnInstall  =
                                                    ((c["runOnInstall"] as JsonValue)?.GetValueKind() == System.Text.Json.JsonValueKind.True)
                                            };
@@ -42,7 +42,7 @@ public static class DataModelChangeSets
             // refer to), while ChecksumStated keeps what the specification claims; Choose compares
             // the computed one with the register.
             changeSet.Checksum       = DataModelReader.ComputeChangeSetChecksum(c, files, out _);
-            changeSet.ChecksumStated = DataModelWriter.S(c["checksum"]);
+            changeSet.ChecksumStated = DataModelWriter.Text(c["checksum"]);
 
             // Accepted checksums let a change set be edited after it was applied without being
             // reported as changed; entries that are not text are dropped.
@@ -66,10 +66,10 @@ public static class DataModelChangeSets
             // are not objects are ignored, and a missing 'steps' gives a change set without
             // statements.
             foreach (JsonObject? step in (c["steps"] as JsonArray)?.OfType<JsonObject>()
-                                         .OrderBy(s => DataModelWriter.S(s["position"]), StringComparer.Ordinal) ??
+                                         .OrderBy(s => DataModelWriter.Text(s["position"]), StringComparer.Ordinal) ??
                                         Enumerable.Empty<JsonObject>())
             {
-                string position = DataModelWriter.S(step["position"]) ?? "";
+                string position = DataModelWriter.Text(step["position"]) ?? "";
 
                 foreach (DataModelStatement statement in ToStatements(owner, executionOptions, step, context, code))
                 {
@@ -198,14 +198,14 @@ public static class DataModelChangeSets
             // match how PostgreSQL stores them.
             conditions.Add(
                 $"exists (select 1 from information_schema.tables where table_schema = {schemaExpression} and table_name = " +
-                $"{PostgreSqlLiteral(context.T(tableExists["table"]))})");
+                $"{PostgreSqlLiteral(context.ParameterText(tableExists["table"]))})");
         }
 
         if (when["columnExists"] is JsonObject columnExists)
         {
             conditions.Add(
                 $"exists (select 1 from information_schema.columns where table_schema = {schemaExpression} and table_name = " +
-                $"{PostgreSqlLiteral(context.T(columnExists["table"]))} and column_name = {PostgreSqlLiteral(context.T(columnExists["column"]))})");
+                $"{PostgreSqlLiteral(context.ParameterText(columnExists["table"]))} and column_name = {PostgreSqlLiteral(context.ParameterText(columnExists["column"]))})");
         }
 
         if (when["indexExists"] is JsonObject indexExists)
@@ -213,24 +213,24 @@ public static class DataModelChangeSets
             // 'index' wins over 'name' when both are present.
             conditions.Add(
                 $"exists (select 1 from pg_indexes where schemaname = {schemaExpression} and indexname = " +
-                $"{PostgreSqlLiteral(context.T(indexExists["index"] ?? indexExists["name"]))})");
+                $"{PostgreSqlLiteral(context.ParameterText(indexExists["index"] ?? indexExists["name"]))})");
         }
 
         if (when["constraintExists"] is JsonObject constraintExists)
         {
             // The table is optional; without it any table in the schema with that constraint name
             // matches.
-            string table = constraintExists["table"] == null ? "" : " and table_name = " + PostgreSqlLiteral(context.T(constraintExists["table"]));
+            string table = constraintExists["table"] == null ? "" : " and table_name = " + PostgreSqlLiteral(context.ParameterText(constraintExists["table"]));
 
             conditions.Add(
                 $"exists (select 1 from information_schema.table_constraints where constraint_schema = {schemaExpression} and constraint_name = " +
-                $"{PostgreSqlLiteral(context.T(constraintExists["constraint"] ?? constraintExists["name"]))}{table})");
+                $"{PostgreSqlLiteral(context.ParameterText(constraintExists["constraint"] ?? constraintExists["name"]))}{table})");
         }
 
         if (when["rowsExist"] is JsonObject rowsExist)
         {
-            string table = context.T(rowsExist["table"]);
-            string? where = context.U(rowsExist["where"]);
+            string table = context.ParameterText(rowsExist["table"]);
+            string? where = context.PlatformText(rowsExist["where"]);
 
             // Here the table name and the where text are inserted as SQL, not as literals.
             conditions.Add("exists (select 1 from " + (schema == null ? table : schema + "." + table) + (where == null ? "" : " where " + where) + ")");
@@ -238,7 +238,7 @@ public static class DataModelChangeSets
 
         // A custom query is chosen per platform and joined with the other conditions by 'and'; a
         // trailing semicolon is removed so it can be nested.
-        string? allOf = context.U(when["query"]);
+        string? allOf = context.PlatformText(when["query"]);
 
         if (allOf != null)
         {
@@ -261,9 +261,9 @@ public static class DataModelChangeSets
         DataModelContext    context,
         string              changeSetCode)
     {
-        string action = DataModelWriter.S(step["action"]) ?? "";
+        string action = DataModelWriter.Text(step["action"]) ?? "";
 
-        string table     = context.T(step["table"]);
+        string table     = context.ParameterText(step["table"]);
         // Cascade only for a JSON true; it is appended to the drop statements that accept it.
         string cascade   = (step["cascade"] as JsonValue)?.GetValueKind() == System.Text.Json.JsonValueKind.True ? " cascade" : "";
 
@@ -274,19 +274,19 @@ public static class DataModelChangeSets
             case "rename_table":
                 // 'from' falls back to 'table', and likewise for column, index and constraint
                 // below, so either naming works.
-                statements.Add("alter table " + context.T(step["from"] ?? step["table"]) + " rename to " + context.T(step["to"]));
+                statements.Add("alter table " + context.ParameterText(step["from"] ?? step["table"]) + " rename to " + context.ParameterText(step["to"]));
 
                 break;
             case "rename_column":
-                statements.Add($"alter table {table} rename column {context.T(step["from"] ?? step["column"])} to {context.T(step["to"])}");
+                statements.Add($"alter table {table} rename column {context.ParameterText(step["from"] ?? step["column"])} to {context.ParameterText(step["to"])}");
 
                 break;
             case "rename_index":
-                statements.Add("alter index " + context.T(step["from"] ?? step["index"]) + " rename to " + context.T(step["to"]));
+                statements.Add("alter index " + context.ParameterText(step["from"] ?? step["index"]) + " rename to " + context.ParameterText(step["to"]));
 
                 break;
             case "rename_constraint":
-                statements.Add($"alter table {table} rename constraint {context.T(step["from"] ?? step["constraint"])} to {context.T(step["to"])}");
+                statements.Add($"alter table {table} rename constraint {context.ParameterText(step["from"] ?? step["constraint"])} to {context.ParameterText(step["to"])}");
 
                 break;
             case "drop_table":
@@ -294,35 +294,35 @@ public static class DataModelChangeSets
 
                 break;
             case "drop_column":
-                statements.Add($"alter table {table} drop column if exists {context.T(step["column"])}{cascade}");
+                statements.Add($"alter table {table} drop column if exists {context.ParameterText(step["column"])}{cascade}");
 
                 break;
             case "drop_view":
-                statements.Add("drop view if exists " + context.T(step["view"]) + cascade);
+                statements.Add("drop view if exists " + context.ParameterText(step["view"]) + cascade);
 
                 break;
             case "drop_index":
-                statements.Add("drop index if exists " + context.T(step["index"]));
+                statements.Add("drop index if exists " + context.ParameterText(step["index"]));
 
                 break;
             case "drop_constraint":
-                statements.Add($"alter table {table} drop constraint if exists {context.T(step["constraint"])}{cascade}");
+                statements.Add($"alter table {table} drop constraint if exists {context.ParameterText(step["constraint"])}{cascade}");
 
                 break;
             case "drop_sequence":
-                statements.Add("drop sequence if exists " + context.T(step["sequence"]) + cascade);
+                statements.Add("drop sequence if exists " + context.ParameterText(step["sequence"]) + cascade);
 
                 break;
             case "convert_column":
-                string column = context.T(step["column"]);
+                string column = context.ParameterText(step["column"]);
                 // Numbers are narrowed with decimal.ToInt32 and decimal.ToInt16, which throw an
                 // OverflowException for out-of-range values.
                 string type   = DataModelPostgreSqlStatements.GetTypeText(
-                                    DataModelWriter.S(step["dataType"]) ?? "",
+                                    DataModelWriter.Text(step["dataType"]) ?? "",
                                     Number(step["maxLength"]) is decimal maxLength ? (int?)decimal.ToInt32(maxLength) : null,
                                     Number(step["precision"]) is decimal precision ? (short?)decimal.ToInt16(precision) : null,
                                     Number(step["scale"])     is decimal scale     ? (short?)decimal.ToInt16(scale) : null);
-                string? expression = context.U(step["expression"]);
+                string? expression = context.PlatformText(step["expression"]);
 
                 statements.Add($"alter table {table} alter column {column} type {type}{(expression == null ? "" : " using " + expression)}");
 
@@ -335,11 +335,11 @@ public static class DataModelChangeSets
 
                 break;
             case "fill_column":
-                string? where = context.U(step["where"]);
+                string? where = context.PlatformText(step["where"]);
 
                 // Without an expression the column is set to null; without a where text every row
                 // is updated.
-                statements.Add($"update {table} set {context.T(step["column"])} = {context.U(step["expression"]) ?? "null"}{(where == null ? "" : " where " + where)}");
+                statements.Add($"update {table} set {context.ParameterText(step["column"])} = {context.PlatformText(step["expression"]) ?? "null"}{(where == null ? "" : " where " + where)}");
 
                 break;
             case "insert_rows":
@@ -352,7 +352,7 @@ public static class DataModelChangeSets
 
                 break;
             case "update_rows":
-                string? updateWhere = context.U(step["where"]);
+                string? updateWhere = context.PlatformText(step["where"]);
 
                 IEnumerable<string>? set = (step["set"] as JsonObject)?
                                            .Select(q => q.Key + " = " + DataModelPostgreSqlStatements.Literal(DataModelProjection.GetNativeValue(q.Value)));
@@ -362,7 +362,7 @@ public static class DataModelChangeSets
 
                 break;
             case "delete_rows":
-                string? deleteWhere = context.U(step["where"]);
+                string? deleteWhere = context.PlatformText(step["where"]);
 
                 // Without a where text all rows are deleted.
                 statements.Add("delete from " + table + (deleteWhere == null ? "" : " where " + deleteWhere));
@@ -373,13 +373,13 @@ public static class DataModelChangeSets
                 // so its text is not trimmed of a trailing semicolon.
                 return
                 [
-                    new DataModelStatement("postgresql", context.T(step["definition"], "the psql step"), 0, 0)
+                    new DataModelStatement("postgresql", context.RequiredPlatformText(step["definition"], "the psql step"), 0, 0)
                     {
                         IsPsql = true
                     }
                 ];
             case "sql":
-                statements.Add(context.T(step["definition"], "the sql step").Trim().TrimEnd(';'));
+                statements.Add(context.RequiredPlatformText(step["definition"], "the sql step").Trim().TrimEnd(';'));
 
                 break;
             default:
@@ -451,22 +451,22 @@ public static class DataModelChangeSets
         /// <summary>
         /// The text of a node, with the parameters replaced.
         /// </summary>
-        public string T(JsonNode? node)
+        public string ParameterText(JsonNode? node)
         {
-            return Replace(DataModelWriter.S(node) ?? "");
-        } // T.
+            return Replace(DataModelWriter.Text(node) ?? "");
+        } // ParameterText.
 
         /// <summary>
         /// The text for the platform of the product specification from an array of elements per platform,
         /// falling back to 'all'; null when there is none.
         /// </summary>
-        public string? U(JsonNode? node)
+        public string? PlatformText(JsonNode? node)
         {
             JsonObject? chosen = null;
 
             foreach (JsonObject element in (node as JsonArray)?.OfType<JsonObject>() ?? [])
             {
-                string? platform = DataModelWriter.S(element["platform"]);
+                string? platform = DataModelWriter.Text(element["platform"]);
 
                 // An element for the exact platform wins at once; 'all' is only a fallback, and
                 // with several 'all' elements the last one is used.
@@ -488,7 +488,7 @@ public static class DataModelChangeSets
                 return null;
             }
 
-            string? file = DataModelWriter.S(chosen["file"]);
+            string? file = DataModelWriter.Text(chosen["file"]);
 
             if (file != null)
             {
@@ -512,17 +512,17 @@ public static class DataModelChangeSets
                 return Replace(fileText!);
             }
 
-            string? text = DataModelWriter.S(chosen["text"]);
+            string? text = DataModelWriter.Text(chosen["text"]);
 
             return text == null ? null : Replace(text);
-        } // U.
+        } // PlatformText.
 
         /// <summary>
         /// The text for the platform of the product specification, which must be present.
         /// </summary>
-        public string T(JsonNode? node, string what)
+        public string RequiredPlatformText(JsonNode? node, string what)
         {
-            string? text = U(node);
+            string? text = PlatformText(node);
 
             if (text == null)
             {
@@ -542,7 +542,7 @@ public static class DataModelChangeSets
             }
 
             return text;
-        } // T.
+        } // RequiredPlatformText.
 
         private string ReplaceParameter(Match match)
         {

@@ -137,7 +137,7 @@ public static class DataModelRun
         IDataModelFiles files,
         DataModelRunOptions options)
     {
-        // The initial target is PostgreSQL (open issue 15).
+        // The initial target is PostgreSQL.
         if (context.Platform != "postgresql")
         {
             // This check comes before any query, so no other platform ever reaches the runner.

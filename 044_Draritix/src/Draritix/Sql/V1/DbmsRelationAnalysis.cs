@@ -605,37 +605,37 @@ public static class DbmsRelationAnalysis
         ExpressionUtility.CheckParametersMinMaxForFunction(
             owner, executionOptions, manager, "itgenrla016", arguments, 6, 6, "AddStatement");
 
-        var childTable = ExpressionUtility.B(
+        var childTable = ExpressionUtility.StringGetNonOptionalArgument(
             owner,
             executionOptions,
             arguments,
             DbmsRelationAnalysis.ParameterNameChildTable);
 
-        var childColumns = SplitList(ExpressionUtility.B(
+        var childColumns = SplitList(ExpressionUtility.StringGetNonOptionalArgument(
             owner,
             executionOptions,
             arguments,
             DbmsRelationAnalysis.ParameterNameChildColumns));
 
-        var parentTable = ExpressionUtility.B(
+        var parentTable = ExpressionUtility.StringGetNonOptionalArgument(
             owner,
             executionOptions,
             arguments,
             DbmsRelationAnalysis.ParameterNameParentTable);
 
-        var parentColumns = SplitList(ExpressionUtility.B(
+        var parentColumns = SplitList(ExpressionUtility.StringGetNonOptionalArgument(
             owner,
             executionOptions,
             arguments,
             DbmsRelationAnalysis.ParameterNameParentColumns));
 
-        var link = ExpressionUtility.B(
+        var link = ExpressionUtility.StringGetNonOptionalArgument(
             owner,
             executionOptions,
             arguments,
             DbmsRelationAnalysis.ParameterNameLink);
 
-        var quote = ExpressionUtility.B(
+        var quote = ExpressionUtility.StringGetNonOptionalArgument(
             owner,
             executionOptions,
             arguments,

@@ -342,7 +342,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
         // check must come after it.
         if (whereQueryObject != null)
         {
-            this.SubstituteFieldsOnQueryObject(owner, executionOptions, whereQueryObject, ref dataToReturn); // #1328.
+            this.SubstituteFieldsOnQueryObject(owner, executionOptions, whereQueryObject, ref dataToReturn);
         }
 
         if (dataToReturn is EmptyResultSet)
@@ -390,7 +390,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
 
         return new FilterIterator(owner, executionOptions, this.Manager, dataToReturn, filterFunction, condition.GetOriginalText().CleanString(owner, executionOptions), whereQueryObject)
         {
-            RowCapBelowFilterAllowed = whereIsSimpleFiltersOnly && whereQueryObject != null, // #1324, #1329, #1404.
+            RowCapBelowFilterAllowed = whereIsSimpleFiltersOnly && whereQueryObject != null,
             RowCapAboveFilterGuarded = whereConditionsPushedBelowJoins
         };
     }
@@ -469,7 +469,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
 
                 if (sortedWhereTerms != null && sortedWhereTerms.Contains(term.Context.GetText()))
                 {
-                    // Already placed on the basis below the ordering of #1407.
+                    // Already placed on the basis below the ordering.
 
                     pushedTermCount++;
                     continue;
@@ -744,7 +744,7 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
             if (result is ColumnOrderIterator columnOrderIterator && joinChain.Count == 0)
             {
                 // An ordering on top of the joins is passed through, so that the conditions
-                // of the where clause are placed below it. #1407.
+                // of the where clause are placed below it.
 
                 result = columnOrderIterator.Source;
 

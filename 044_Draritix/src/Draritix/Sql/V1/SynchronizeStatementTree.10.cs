@@ -9,7 +9,7 @@ namespace Draritix.Sql.V1
 {
    internal partial class SynchronizeStatementTree
    {
-      private sealed partial class aac
+      private sealed partial class RightBatchWorker
       {
          /// <summary>
          /// Insert a batch of synchronised rows on the right side, within the remaining insert budget.
@@ -63,13 +63,13 @@ namespace Draritix.Sql.V1
             {
                foreach (var (oldRow, newRow, sourceRow) in rowsToInsert)
                {
-                  ISparseArray variableRow = itu.GetVariableRowForTrigger(owner, executionOptions, sparseArrayPool, pSqlVariableRow, beforeInsertOnRightVariableCount);
+                  ISparseArray variableRow = statementTree.GetVariableRowForTrigger(owner, executionOptions, sparseArrayPool, pSqlVariableRow, beforeInsertOnRightVariableCount);
 
                   beforeInsertOnRightProjection.Projection(owner, executionOptions, sqlExecutionStep, sparseArrayPool, queryStatePerExecution, null, variableRow, rightObjectDefinitionFields, oldRow, newRow, leftObjectDefinitionFields, sourceRow);
                }
             }
 
-            ResultSet inputResultSet = new ResultSet(owner, executionOptions, itu.Manager, "itgensql718", QUERY_TREE_TYPE, rightFieldsForInsert.Count, 0L);
+            ResultSet inputResultSet = new ResultSet(owner, executionOptions, statementTree.Manager, "itgensql718", QUERY_TREE_TYPE, rightFieldsForInsert.Count, 0L);
             inputResultSet.Fields = rightFieldsForInsert;
 
             if (hasChangedRightFieldsList)
@@ -123,7 +123,7 @@ namespace Draritix.Sql.V1
             // RegisterFailure returns false and the insert still goes ahead with the same rows.
             try
             {
-               SqlUtility.CheckRows(owner, executionOptions, sqlExecutionStep, itu.Manager, inputResultSet, rightFieldsForInsert, null, true, "insert", rightFullQualifiedName, "itgensse039", SqlUtility.Rst004Mode.Error, true, false, false, true);
+               SqlUtility.CheckRows(owner, executionOptions, sqlExecutionStep, statementTree.Manager, inputResultSet, rightFieldsForInsert, null, true, "insert", rightFullQualifiedName, "itgensse039", SqlUtility.Rst004Mode.Error, true, false, false, true);
             }
             catch (Exception ex)
             {
@@ -138,7 +138,7 @@ namespace Draritix.Sql.V1
             // non-success status into an exception so that it is counted the same way.
             if (maxBatchSizeRows > 1 && budgets.ErrorBudget.ContinueOnErrors)
             {
-               result = itu.InsertBulkIsolated(owner, executionOptions, sqlExecutionStep, rightProvider, entityFieldsForRightInsert, inputResultSet, maxBatchSizeRows, partitionCode, maxBatchRetryCount, retryBatchIntervalMs, retryMaxBatchAcceptableFailedRows, budgets, SyncOperation.InsertRight, changeNumber);
+               result = statementTree.InsertBulkIsolated(owner, executionOptions, sqlExecutionStep, rightProvider, entityFieldsForRightInsert, inputResultSet, maxBatchSizeRows, partitionCode, maxBatchRetryCount, retryBatchIntervalMs, retryMaxBatchAcceptableFailedRows, budgets, SyncOperation.InsertRight, changeNumber);
             }
             else if (maxBatchSizeRows > 1)
             {
@@ -197,7 +197,7 @@ namespace Draritix.Sql.V1
                {
                   using (IEnumerator<ISparseArray> insertRowEnumerator = inputResultSet.Data.GetEnumerator())
                   {
-                     PSqlParallelSpec spec = new PSqlParallelSpec(itu.Manager, null, false, "synchronize insert into '" + rightFullQualifiedName + "'");
+                     PSqlParallelSpec spec = new PSqlParallelSpec(statementTree.Manager, null, false, "synchronize insert into '" + rightFullQualifiedName + "'");
 
                      // All workers share one enumerator. The supplier returns null once the rows
                      // run out, which ends the pool.
@@ -235,7 +235,7 @@ namespace Draritix.Sql.V1
                {
                   foreach (var (oldRow, newRow, sourceRow) in rowsToInsert)
                   {
-                     ISparseArray variableRow = itu.GetVariableRowForTrigger(owner, executionOptions, sparseArrayPool, pSqlVariableRow, afterInsertOnRightVariableCount);
+                     ISparseArray variableRow = statementTree.GetVariableRowForTrigger(owner, executionOptions, sparseArrayPool, pSqlVariableRow, afterInsertOnRightVariableCount);
 
                      afterInsertOnRightProjection.Projection(owner, executionOptions, sqlExecutionStep, sparseArrayPool, queryStatePerExecution, null, variableRow, rightObjectDefinitionFields, oldRow, newRow, leftObjectDefinitionFields, sourceRow);
                   }
@@ -258,7 +258,7 @@ namespace Draritix.Sql.V1
             // the pool is asked to stop.
             if (isTruncated)
             {
-               if (itu.insertMaxRows.Item2)
+               if (statementTree.insertMaxRows.Item2)
                {
                   throw new DraritixSqlException(owner, executionOptions, "itgensse032", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_sse032_msg"));
                }

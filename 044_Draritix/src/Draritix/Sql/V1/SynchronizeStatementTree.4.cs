@@ -126,8 +126,8 @@ internal partial class SynchronizeStatementTree {
         // are the worker's own, not the orchestrator's, so per-row work does not share them across
         // threads.
         // The per-row work holds everything it needs, so one instance serves every row.
-        aaa rowWorker = new() {
-            ito = this, budgets = budgets, identifyingColumnsLeftSide = identifyingColumnsLeftSide, rightRowsIndexed = rightRowsIndexed, rowsToInsert = rowsToInsert,
+        LeftRowWorker rowWorker = new() {
+            statementTree = this, budgets = budgets, identifyingColumnsLeftSide = identifyingColumnsLeftSide, rightRowsIndexed = rightRowsIndexed, rowsToInsert = rowsToInsert,
             allowInsert = allowInsert, allowUpdate = allowUpdate, allFieldsMatch = allFieldsMatch, resolveByColumnsIndexes = resolveByColumnsIndexes,
             matchingFieldsLeftToRight = matchingFieldsLeftToRight, matchingFieldsRightToLeft = matchingFieldsRightToLeft, matchingFieldsLeftToRightMinExcluded = matchingFieldsLeftToRightMinExcluded,
             doNotUpdateFieldsHashSet = doNotUpdateFieldsHashSet, doNotForCompareUpdateFieldsHashSet = doNotForCompareUpdateFieldsHashSet, excludedInsertFieldsHashSet = excludedInsertFieldsHashSet,
@@ -146,7 +146,7 @@ internal partial class SynchronizeStatementTree {
 
         void ProcessSingleLeftRow(ISparseArray leftRow, GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) {
 
-            rowWorker.itr(leftRow, owner, executionOptions, sqlExecutionStep);
+            rowWorker.ProcessLeftRow(leftRow, owner, executionOptions, sqlExecutionStep);
         }
 
         // Left rows are pulled one at a time from a single enumerator. The supplier returns null
@@ -443,8 +443,8 @@ internal partial class SynchronizeStatementTree {
                 partitionCode: null);
 
         // The insert of one batch holds everything it needs, so one instance serves every batch.
-        aac batchWorker = new() {
-            itu = this, budgets = budgets, sparseArrayPool = sparseArrayPool, pSqlVariableRow = pSqlVariableRow, queryStatePerExecution = queryStatePerExecution,
+        RightBatchWorker batchWorker = new() {
+            statementTree = this, budgets = budgets, sparseArrayPool = sparseArrayPool, pSqlVariableRow = pSqlVariableRow, queryStatePerExecution = queryStatePerExecution,
             beforeInsertOnRightProjection = beforeInsertOnRightProjection, beforeInsertOnRightVariableCount = beforeInsertOnRightVariableCount,
             afterInsertOnRightProjection = afterInsertOnRightProjection, afterInsertOnRightVariableCount = afterInsertOnRightVariableCount,
             rightObjectDefinitionFields = rightObjectDefinitionFields, leftObjectDefinitionFields = leftObjectDefinitionFields,

@@ -18,9 +18,9 @@ namespace Draritix.Sql.V1
 {
     internal partial class SynchronizeStatementTree : StatementTree<DraritixSQL.SynchronizeStatementContext>, IPSqlExecutionHost
     {
-        private sealed partial class aaa
+        private sealed partial class LeftRowWorker
         {
-            public SynchronizeStatementTree ito;
+            public SynchronizeStatementTree statementTree;
 
             public SyncBudgets budgets;
 
@@ -113,13 +113,13 @@ namespace Draritix.Sql.V1
             /// right rows, then updated in the chosen direction or queued for insert when no match
             /// exists.
             /// </summary>
-            internal void itr(ISparseArray leftRow, GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+            internal void ProcessLeftRow(ISparseArray leftRow, GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
             {
                 CancellationToken cancellationToken = executionOptions.CancellationToken;
                 cancellationToken.ThrowIfCancellationRequested();
                 // Rows whose identifying key is invalid are counted and skipped. They are never
                 // matched, updated or inserted.
-                if (!ito.CheckRowHasValidIdentifier(owner, executionOptions, leftRow, identifyingColumnsLeftSide, ito.ignoreNullsOnIdentifiedBy))
+                if (!statementTree.CheckRowHasValidIdentifier(owner, executionOptions, leftRow, identifyingColumnsLeftSide, statementTree.ignoreNullsOnIdentifiedBy))
                 {
                     budgets.CountLeftRowWithoutKey();
                     return;
@@ -137,13 +137,13 @@ namespace Draritix.Sql.V1
                     {
                         bool flag;
                         int num;
-                        if (ito.syncDirection == SyncDirection.ToRight)
+                        if (statementTree.syncDirection == SyncDirection.ToRight)
                         {
                             flag = true;
                         }
-                        else if (ito.syncDirection == SyncDirection.BothWays)
+                        else if (statementTree.syncDirection == SyncDirection.BothWays)
                         {
-                            SynchronizeStatementTree.ResolveUsing? resolveUsing = ito.resolveUsing;
+                            SynchronizeStatementTree.ResolveUsing? resolveUsing = statementTree.resolveUsing;
                             SynchronizeStatementTree.ResolveUsing resolveUsing2 = SynchronizeStatementTree.ResolveUsing.Right;
                             if (resolveUsing.HasValue)
                             {
@@ -212,7 +212,7 @@ namespace Draritix.Sql.V1
                                 doNotUpdateFieldsHashSet,
                                 doNotForCompareUpdateFieldsHashSet,
                                 false,
-                                ito.ignoreNullsOnValues);
+                                statementTree.ignoreNullsOnValues);
                             rightProvider2 = rightProvider;
                             leftProvider2 = leftProvider;
                             rightObjectDefinition = this.rightObjectDefinition;
@@ -234,7 +234,7 @@ namespace Draritix.Sql.V1
                                 doNotUpdateFieldsHashSet,
                                 doNotForCompareUpdateFieldsHashSet,
                                 false,
-                                ito.ignoreNullsOnValues);
+                                statementTree.ignoreNullsOnValues);
                             rightProvider2 = leftProvider;
                             leftProvider2 = rightProvider;
                             rightObjectDefinition = this.leftObjectDefinition;
@@ -340,7 +340,7 @@ namespace Draritix.Sql.V1
                                 }
                                 else if (flag == true)
                                 {
-                                    leftRow1 = ito.CreateTargetRowFromSourceRow(
+                                    leftRow1 = statementTree.CreateTargetRowFromSourceRow(
                                         owner,
                                         executionOptions,
                                         sparseArray,
@@ -350,7 +350,7 @@ namespace Draritix.Sql.V1
                                 }
                                 else
                                 {
-                                    leftRow1 = ito.CreateTargetRowFromSourceRow(
+                                    leftRow1 = statementTree.CreateTargetRowFromSourceRow(
                                         owner,
                                         executionOptions,
                                         sparseArray,
@@ -364,7 +364,7 @@ namespace Draritix.Sql.V1
                                 // tested a second time below.
                                 if (this.beforeUpdateOnRightProjection != null)
                                 {
-                                    var variableRow2 = ito.GetVariableRowForTrigger(owner, executionOptions, sparseArrayPool, pSqlVariableRow, beforeUpdateOnRightVariableCount);
+                                    var variableRow2 = statementTree.GetVariableRowForTrigger(owner, executionOptions, sparseArrayPool, pSqlVariableRow, beforeUpdateOnRightVariableCount);
 
                                     this.beforeUpdateOnRightProjection.Projection(
                                         owner,
@@ -379,7 +379,7 @@ namespace Draritix.Sql.V1
                                         leftRow1,
                                         sqlColumnDefinitionCollection2,
                                         sourceTriggerRow: sparseArray);
-                                    (hasChanges, parameterList) = ito.CreateUpdateValues(
+                                    (hasChanges, parameterList) = statementTree.CreateUpdateValues(
                                         owner,
                                         executionOptions,
                                         sqlExecutionStep,
@@ -389,7 +389,7 @@ namespace Draritix.Sql.V1
                                         doNotUpdateFieldsHashSet,
                                         doNotForCompareUpdateFieldsHashSet,
                                         false,
-                                        ito.ignoreNullsOnValues);
+                                        statementTree.ignoreNullsOnValues);
                                 }
 
                                 // The before-update trigger may have removed every difference, in
@@ -398,7 +398,7 @@ namespace Draritix.Sql.V1
                                 {
                                     if (this.insteadOfUpdateOnRightProjection != null)
                                     {
-                                        var outputRow2 = ito.GetVariableRowForTrigger(owner, executionOptions, sparseArrayPool, pSqlVariableRow, insteadOfUpdateOnRightVariableCount);
+                                        var outputRow2 = statementTree.GetVariableRowForTrigger(owner, executionOptions, sparseArrayPool, pSqlVariableRow, insteadOfUpdateOnRightVariableCount);
 
                                         this.insteadOfUpdateOnRightProjection.Projection(
                                             owner,
@@ -436,7 +436,7 @@ namespace Draritix.Sql.V1
                                             owner,
                                             executionOptions,
                                             sqlExecutionStep,
-                                            ito.Manager,
+                                            statementTree.Manager,
                                             leftRow1,
                                             rightObjectDefinition,
                                             0,
@@ -471,7 +471,7 @@ namespace Draritix.Sql.V1
 
                                     if (this.afterUpdateOnRightProjection != null)
                                     {
-                                        var variableRow2 = ito.GetVariableRowForTrigger(owner, executionOptions, sparseArrayPool, pSqlVariableRow, afterUpdateOnRightVariableCount);
+                                        var variableRow2 = statementTree.GetVariableRowForTrigger(owner, executionOptions, sparseArrayPool, pSqlVariableRow, afterUpdateOnRightVariableCount);
 
                                         this.afterUpdateOnRightProjection.Projection(
                                             owner,
@@ -529,8 +529,8 @@ namespace Draritix.Sql.V1
                     // The insert limit is checked against rows already attempted. If a limit is
                     // exceeded, the row is dropped, and an error is raised only when the limit has
                     // elapsed.
-                    if (ito.CheckLimitsExceeded(owner, executionOptions,
-                        ito.insertMaxRows, budgets.RowsInsertAttempted, budgets, out var insertLimitElapsed, out _))
+                    if (statementTree.CheckLimitsExceeded(owner, executionOptions,
+                        statementTree.insertMaxRows, budgets.RowsInsertAttempted, budgets, out var insertLimitElapsed, out _))
                     {
                         if (insertLimitElapsed)
                         {
@@ -557,7 +557,7 @@ namespace Draritix.Sql.V1
                     {
                         // IN -> Out
 
-                        rightRow = ito.CreateTargetRowFromSourceRow(
+                        rightRow = statementTree.CreateTargetRowFromSourceRow(
                             owner,
                             executionOptions,
                             sparseArrayPool,
@@ -599,7 +599,7 @@ namespace Draritix.Sql.V1
                             {
                                 if (beforeInsertOnRightProjection != null)
                                 {
-                                    var variableRow = ito.GetVariableRowForTrigger(owner, executionOptions, sparseArrayPool, pSqlVariableRow, beforeInsertOnRightVariableCount);
+                                    var variableRow = statementTree.GetVariableRowForTrigger(owner, executionOptions, sparseArrayPool, pSqlVariableRow, beforeInsertOnRightVariableCount);
 
                                     beforeInsertOnRightProjection.Projection(
                                         owner,
@@ -616,7 +616,7 @@ namespace Draritix.Sql.V1
                                         sourceTriggerRow: sharedInputRow);
                                 }
 
-                                var outputRow = ito.GetVariableRowForTrigger(owner, executionOptions, sparseArrayPool, pSqlVariableRow, insteadOfInsertOnRightVariableCount);
+                                var outputRow = statementTree.GetVariableRowForTrigger(owner, executionOptions, sparseArrayPool, pSqlVariableRow, insteadOfInsertOnRightVariableCount);
 
                                 insteadOfInsertOnRightProjection.Projection(
                                     owner,
@@ -634,7 +634,7 @@ namespace Draritix.Sql.V1
 
                                 if (afterInsertOnRightProjection != null)
                                 {
-                                    var variableRow = ito.GetVariableRowForTrigger(owner, executionOptions, sparseArrayPool, pSqlVariableRow, afterInsertOnRightVariableCount);
+                                    var variableRow = statementTree.GetVariableRowForTrigger(owner, executionOptions, sparseArrayPool, pSqlVariableRow, afterInsertOnRightVariableCount);
 
                                     afterInsertOnRightProjection.Projection(
                                         owner,
@@ -682,19 +682,19 @@ namespace Draritix.Sql.V1
             /// This adapts the parallel pool's callback signature. The worker context and control
             /// are not used.
             /// </summary>
-            internal void its(ISparseArray leftRow, GlobalState unitOwner, ExecutionOptions unitExecutionOptions, SqlExecutionStep unitSqlExecutionStep, PSqlParallelWorkerContext workerContext, PSqlParallelUnitPoolControl control)
+            internal void ProcessLeftRowInWorker(ISparseArray leftRow, GlobalState unitOwner, ExecutionOptions unitExecutionOptions, SqlExecutionStep unitSqlExecutionStep, PSqlParallelWorkerContext workerContext, PSqlParallelUnitPoolControl control)
             {
-                itr(leftRow, unitOwner, unitExecutionOptions, unitSqlExecutionStep);
+                ProcessLeftRow(leftRow, unitOwner, unitExecutionOptions, unitSqlExecutionStep);
             }
         }
 
-        private sealed partial class aac
+        private sealed partial class RightBatchWorker
         {
             public SyncBudgets budgets;
 
             public ProjectionMeta beforeInsertOnRightProjection;
 
-            public SynchronizeStatementTree itu;
+            public SynchronizeStatementTree statementTree;
 
             public SparseArrayPool sparseArrayPool;
 

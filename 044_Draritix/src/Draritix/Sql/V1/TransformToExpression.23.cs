@@ -401,7 +401,7 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
         {
             var valueParameterExpression = expressions[0];
 
-            // Prevent unwanted cast to date after used for decimals (#2774).
+            // Prevent unwanted cast to date after used for decimals.
 
             valueParameterExpression = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager,
                 valueParameterExpression, typeof(object));
@@ -417,8 +417,6 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
             if (expressions[0].Type == typeof(string))
             {
                 // Other methods support casting to decimal, but sqlFloor does not.
-                // Correct #2917.
-                // Optimized on the way: #79986.
                 valueType = decimal.Zero;
             }
             else

@@ -67,69 +67,69 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     /// returns null at that point rather than failing later when an expression is compiled.
     /// </summary>
     private static readonly ConstructorInfo hashSetOfObjectConstructorInfo =
-        A<ConstructorInfo>(
+        RequireMember<ConstructorInfo>(
             typeof(HashSet<object>).GetConstructor(Type.EmptyTypes),
             nameof(hashSetOfObjectConstructorInfo));
 
     private static readonly MethodInfo hashSetOfObjectAddMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(HashSet<object>).GetMethod(nameof(HashSet<object>.Add)),
             nameof(hashSetOfObjectAddMethodInfo));
 
     private static readonly PropertyInfo lazyValuePropertyInfo =
-        A<PropertyInfo>(
+        RequireMember<PropertyInfo>(
             typeof(Lazy<object>).GetProperty(nameof(Lazy<object>.Value)),
             nameof(lazyValuePropertyInfo));
 
     private static readonly PropertyInfo sparseArrayIndexPropertyInfo =
-        A<PropertyInfo>(
+        RequireMember<PropertyInfo>(
             typeof(ISparseArray).GetProperty("Item"),
             nameof(sparseArrayIndexPropertyInfo));
 
     #endregion
 
     internal static readonly MethodInfo setLastErrorMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
          typeof(TransformToExpression).GetMethod(nameof(SetLastError), BindingFlags.Public | BindingFlags.Static),
             nameof(setLastErrorMethodInfo));
 
     private static readonly MethodInfo BasenameMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Basename), BindingFlags.Public | BindingFlags.Static),
             nameof(BasenameMethodInfo));
 
     private static readonly MethodInfo DecodeBase64MethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(DecodeBase64), BindingFlags.Public | BindingFlags.Static),
             nameof(DecodeBase64MethodInfo));
 
     private static readonly MethodInfo EncodeBase64MethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(EncodeBase64), BindingFlags.Public | BindingFlags.Static),
             nameof(EncodeBase64MethodInfo));
 
     private static readonly MethodInfo RoundMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Round), BindingFlags.Public | BindingFlags.Static),
             nameof(RoundMethodInfo));
 
     private static readonly MethodInfo addExceptionInfoMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(AddExceptionInfo), BindingFlags.Public | BindingFlags.Static),
             nameof(addExceptionInfoMethodInfo));
 
     private static readonly MethodInfo addMonthsGetMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(DataUtility).GetMethod(nameof(DataUtility.AddMonths), BindingFlags.Public | BindingFlags.Static),
             nameof(addMonthsGetMethodInfo));
 
     private static readonly MethodInfo anonymizeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Anonymize), BindingFlags.Public | BindingFlags.Static),
             nameof(anonymizeMethodInfo));
 
     private static readonly MethodInfo asciiToBlobMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(AsciiToBlob), BindingFlags.Public | BindingFlags.Static),
             nameof(asciiToBlobMethodInfo));
 
@@ -139,22 +139,22 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     /// every lookup below that passes a quoted name.
     /// </summary>
     private static readonly MethodInfo betweenMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod("BetweenExtended", BindingFlags.Public | BindingFlags.Static),
             nameof(betweenMethodInfo));
 
     private static readonly MethodInfo bitLengthMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(BitLength), BindingFlags.Public | BindingFlags.Static),
             nameof(bitLengthMethodInfo));
 
     private static readonly MethodInfo ceilMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Ceil), BindingFlags.Public | BindingFlags.Static),
             nameof(ceilMethodInfo));
 
     private static readonly MethodInfo charindexMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(CharIndex), BindingFlags.Public | BindingFlags.Static),
             nameof(charindexMethodInfo));
 
@@ -163,92 +163,92 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     /// passed as object and value types are boxed.
     /// </summary>
     private static readonly MethodInfo compareToMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(System.IComparable).GetMethod("CompareTo"),
             nameof(compareToMethodInfo));
 
     private static readonly MethodInfo convertToUnixEpochMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(DataUtility).GetMethod(nameof(DataUtility.ConvertToUnixEpoch), BindingFlags.Public | BindingFlags.Static),
             nameof(convertToUnixEpochMethodInfo));
 
     private static readonly MethodInfo convertUnixEpochToDateTimeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(DataUtility).GetMethod(nameof(DataUtility.ConvertUnixEpochToDateTime), BindingFlags.Public | BindingFlags.Static),
             nameof(convertUnixEpochToDateTimeMethodInfo));
 
     private static readonly MethodInfo convertNumericToTimeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(ConvertNumericToTime), BindingFlags.Public | BindingFlags.Static),
             nameof(convertNumericToTimeMethodInfo));
 
     private static readonly MethodInfo dateAddMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod("SqlDateAdd", BindingFlags.Public | BindingFlags.Static),
             nameof(dateAddMethodInfo));
 
     private static readonly MethodInfo dateCeilMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Date_Ceil), BindingFlags.Public | BindingFlags.Static),
             nameof(dateCeilMethodInfo));
 
     private static readonly MethodInfo dateFloorMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Date_Floor), BindingFlags.Public | BindingFlags.Static),
             nameof(dateFloorMethodInfo));
 
     private static readonly MethodInfo dateRoundMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Date_Round), BindingFlags.Public | BindingFlags.Static),
             nameof(dateRoundMethodInfo));
 
     private static readonly MethodInfo dateTimeMicroSecondMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(MicroSecond), BindingFlags.Public | BindingFlags.Static),
             nameof(dateTimeMicroSecondMethodInfo));
 
     private static readonly MethodInfo dateTimeQuarterMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Quarter), BindingFlags.Public | BindingFlags.Static),
             nameof(dateTimeQuarterMethodInfo));
 
     private static readonly MethodInfo dateTruncMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Date_Trunc), BindingFlags.Public | BindingFlags.Static),
             nameof(dateTruncMethodInfo));
 
     private static readonly MethodInfo datepartMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Datepart), BindingFlags.Public | BindingFlags.Static),
             nameof(datepartMethodInfo));
 
     private static readonly MethodInfo denseRankMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod("DenseRank", BindingFlags.Public | BindingFlags.Static),
             nameof(denseRankMethodInfo));
 
     private static readonly MethodInfo qrCodeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(QrCode), BindingFlags.Public | BindingFlags.Static),
             nameof(qrCodeMethodInfo));
 
     private static readonly MethodInfo qrCodeEpcMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(QrCodeEpc), BindingFlags.Public | BindingFlags.Static),
             nameof(qrCodeEpcMethodInfo));
 
     private static readonly MethodInfo decodeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Decode), BindingFlags.Public | BindingFlags.Static),
             nameof(decodeMethodInfo));
 
     private static readonly MethodInfo decodeDictionarySeederMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(DecodeDictionarySeeder), BindingFlags.Public | BindingFlags.Static),
             nameof(DecodeDictionarySeeder));
 
     private static readonly MethodInfo divideMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Divide), BindingFlags.Public | BindingFlags.Static),
             nameof(divideMethodInfo));
 
@@ -257,262 +257,262 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     /// affected by other overloads of the same name.
     /// </summary>
     private static readonly MethodInfo doubleIsInifityMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(double).GetMethod("IsInfinity", BindingFlags.Public | BindingFlags.Static, null, new Type[] { typeof(double) }, null),
             nameof(doubleIsInifityMethodInfo));
 
     private static readonly MethodInfo doubleMetaphoneAlternativeTextMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(DoubleMetaphoneAlternativeText), BindingFlags.Public | BindingFlags.Static),
             nameof(doubleMetaphoneAlternativeTextMethodInfo));
 
     private static readonly MethodInfo doubleMetaphoneTextMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(DoubleMetaphoneText), BindingFlags.Public | BindingFlags.Static),
             nameof(doubleMetaphoneTextMethodInfo));
 
     private static readonly MethodInfo equalsExtendedMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod("SqlEquals", BindingFlags.Public | BindingFlags.Static),
             nameof(equalsExtendedMethodInfo));
 
     private static readonly MethodInfo equalsWithInExtendedMethod =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod("SqlEqualsWithInExtended", BindingFlags.Public | BindingFlags.Static),
             nameof(equalsWithInExtendedMethod));
 
     private static readonly MethodInfo equalsWithInOneMemberMethod =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod("SqlEqualsWithInOneMember", BindingFlags.Public | BindingFlags.Static),
             nameof(equalsWithInOneMemberMethod));
 
     private static readonly MethodInfo evaluateInnerSelectStatementScalarMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(EvaluateInnerSelectStatementScalar), BindingFlags.Public | BindingFlags.Static),
             nameof(evaluateInnerSelectStatementScalarMethodInfo));
 
     private static readonly MethodInfo evaluateSelectStatementResultSetMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod("EvaluateSelectStatementResultSet", BindingFlags.Public | BindingFlags.Static),
             nameof(evaluateSelectStatementYieldingRowsMethodInfo));
 
     private static readonly MethodInfo evaluateSelectStatementYieldingRowsMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(EvaluateSelectStatementYieldingRows), BindingFlags.Public | BindingFlags.Static),
             nameof(evaluateSelectStatementYieldingRowsMethodInfo));
 
     private static readonly MethodInfo excelDayGetMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(DataUtility).GetMethod(nameof(DataUtility.GetExcelDay), BindingFlags.Public | BindingFlags.Static),
             nameof(excelDayGetMethodInfo));
 
     private static readonly MethodInfo existsMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Exists), BindingFlags.Public | BindingFlags.Static),
             nameof(existsMethodInfo));
 
     private static readonly MethodInfo floorMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(SqlFloor), BindingFlags.Public | BindingFlags.Static),
             nameof(floorMethodInfo));
 
     private static readonly MethodInfo getFieldValueInSparseArrayFromIndexMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(GetFieldValueInSparseArrayFromIndex), BindingFlags.Public | BindingFlags.Static),
             nameof(getFieldValueInSparseArrayFromIndexMethodInfo));
 
     private static readonly MethodInfo getFieldValueInEnclosingRowMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(GetFieldValueInEnclosingRow), BindingFlags.Public | BindingFlags.Static),
             nameof(getFieldValueInEnclosingRowMethodInfo));
 
     private static readonly MethodInfo getLastErrorCodeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(GetLastErrorCode), BindingFlags.Public | BindingFlags.Static),
             nameof(getLastErrorCodeMethodInfo));
 
     private static readonly MethodInfo clockOffsetLastMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(GetClockOffsetLast), BindingFlags.Public | BindingFlags.Static),
             nameof(clockOffsetLastMethodInfo));
 
     private static readonly MethodInfo clockOffsetAvgMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(GetClockOffsetAvg), BindingFlags.Public | BindingFlags.Static),
             nameof(clockOffsetAvgMethodInfo));
 
     private static readonly MethodInfo getLastErrorMessageMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(GetLastErrorMessage), BindingFlags.Public | BindingFlags.Static),
             nameof(getLastErrorMessageMethodInfo));
 
     private static readonly MethodInfo getLastRowCountMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(GetLastRowCount), BindingFlags.Public | BindingFlags.Static),
             nameof(getLastRowCountMethodInfo));
 
     private static readonly MethodInfo getOrAddNonCorrelatedSubqueryMemoMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(GetOrAddNonCorrelatedSubqueryMemo), BindingFlags.Public | BindingFlags.Static),
             nameof(getOrAddNonCorrelatedSubqueryMemoMethodInfo));
 
     internal static readonly MethodInfo invalidateNonCorrelatedSubqueryMemoMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(InvalidateNonCorrelatedSubqueryMemo), BindingFlags.Public | BindingFlags.Static),
             nameof(invalidateNonCorrelatedSubqueryMemoMethodInfo));
 
     private static readonly MethodInfo gzipMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Gzip), BindingFlags.Public | BindingFlags.Static),
             nameof(gzipMethodInfo));
 
     private static readonly MethodInfo zlibDecompressMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(ZlibDecompress), BindingFlags.Public | BindingFlags.Static),
             nameof(zlibDecompressMethodInfo));
 
     private static readonly MethodInfo zlibCompressMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(ZlibCompress), BindingFlags.Public | BindingFlags.Static),
             nameof(zlibCompressMethodInfo));
 
     private static readonly MethodInfo zstdDecompressMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(ZstdDecompress), BindingFlags.Public | BindingFlags.Static),
             nameof(zstdDecompressMethodInfo));
 
     private static readonly MethodInfo zstdCompressMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(ZstdCompress), BindingFlags.Public | BindingFlags.Static),
             nameof(zstdCompressMethodInfo));
 
     private static readonly MethodInfo httpGetMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(HttpGet), BindingFlags.Public | BindingFlags.Static),
             nameof(httpGetMethodInfo));
 
     private static readonly MethodInfo httpGet_TextMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(HttpGetText), BindingFlags.Public | BindingFlags.Static),
             nameof(httpGet_TextMethodInfo));
 
     private static readonly MethodInfo httpPostMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(HttpPost), BindingFlags.Public | BindingFlags.Static),
             nameof(httpPostMethodInfo));
 
     private static readonly MethodInfo isViesEuVatMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(IsViesEuVat), BindingFlags.Public | BindingFlags.Static),
             nameof(isViesEuVatMethodInfo));
 
     private static readonly MethodInfo viesEuVatAddressMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(ViesEuVatAddress), BindingFlags.Public | BindingFlags.Static),
             nameof(viesEuVatAddressMethodInfo));
 
     private static readonly MethodInfo viesEuVatCountryMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(ViesEuVatCountry), BindingFlags.Public | BindingFlags.Static),
             nameof(viesEuVatCountryMethodInfo));
 
     private static readonly MethodInfo viesEuVatNameMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(ViesEuVatName), BindingFlags.Public | BindingFlags.Static),
             nameof(viesEuVatNameMethodInfo));
 
     private static readonly MethodInfo isBooleanMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(IsBoolean), BindingFlags.Public | BindingFlags.Static),
             nameof(isBooleanMethodInfo));
 
     private static readonly MethodInfo isDateMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(IsDate), BindingFlags.Public | BindingFlags.Static),
             nameof(isDateMethodInfo));
 
     private static readonly MethodInfo isEmailMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(IsEmail), BindingFlags.Public | BindingFlags.Static),
             nameof(isEmailMethodInfo));
 
     private static readonly MethodInfo isEuVatMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(IsEuVat), BindingFlags.Public | BindingFlags.Static),
             nameof(isEuVatMethodInfo));
 
     private static readonly MethodInfo isEuVatReasonMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(IsEuVatReason), BindingFlags.Public | BindingFlags.Static),
             nameof(isEuVatReasonMethodInfo));
 
     private static readonly MethodInfo isGuidMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(IsGuid), BindingFlags.Public | BindingFlags.Static),
             nameof(isGuidMethodInfo));
 
     private static readonly MethodInfo isIbanMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(IsIban), BindingFlags.Public | BindingFlags.Static),
             nameof(isIbanMethodInfo));
 
     private static readonly MethodInfo isPhoneNumberMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(IsPhoneNumber), BindingFlags.Public | BindingFlags.Static),
             nameof(isPhoneNumberMethodInfo));
 
     private static readonly MethodInfo phoneNumberToE164MethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(PhoneNumberToE164), BindingFlags.Public | BindingFlags.Static),
             nameof(phoneNumberToE164MethodInfo));
 
     private static readonly MethodInfo phoneNumberToNationalMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(PhoneNumberToNational), BindingFlags.Public | BindingFlags.Static),
             nameof(phoneNumberToNationalMethodInfo));
 
     private static readonly MethodInfo phoneNumberToInternationalMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(PhoneNumberToInternational), BindingFlags.Public | BindingFlags.Static),
             nameof(phoneNumberToInternationalMethodInfo));
 
     private static readonly MethodInfo phoneNumberTypeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(PhoneNumberType), BindingFlags.Public | BindingFlags.Static),
             nameof(phoneNumberTypeMethodInfo));
 
     private static readonly MethodInfo isNumberMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(IsNumber), BindingFlags.Public | BindingFlags.Static),
             nameof(isNumberMethodInfo));
 
     private static readonly MethodInfo isUriMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(IsUri), BindingFlags.Public | BindingFlags.Static),
             nameof(isUriMethodInfo));
 
     private static readonly MethodInfo LTrimTextMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(LTrimText), BindingFlags.Public | BindingFlags.Static),
             nameof(LTrimTextMethodInfo));
 
     private static readonly MethodInfo LTrimTextHashsetMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod("LTrimTextSeedHashset", BindingFlags.Public | BindingFlags.Static),
             nameof(LTrimTextHashsetMethodInfo));
 
     private static readonly MethodInfo RTrimTextMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(RTrimText), BindingFlags.Public | BindingFlags.Static),
             nameof(RTrimTextMethodInfo));
 
     private static readonly MethodInfo RTrimTextHashsetMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod("RTrimTextSeedHashset", BindingFlags.Public | BindingFlags.Static),
             nameof(RTrimTextHashsetMethodInfo));
 
     private static readonly MethodInfo matchesValueLikeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(MatchesValueLikeOrUnknown), BindingFlags.Public | BindingFlags.Static),
             nameof(matchesValueLikeMethodInfo));
 
@@ -521,37 +521,37 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     /// AmbiguousMatchException. The decimal parameter type picks the single match.
     /// </summary>
     private static readonly MethodInfo mathAbsDecimalMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(Math).GetMethod(nameof(Math.Abs), BindingFlags.Public | BindingFlags.Static, null, new Type[] { typeof(decimal) }, null),
             nameof(mathAbsDecimalMethodInfo));
 
     private static readonly MethodInfo mathAcosDecimalMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(ArcCosine), BindingFlags.Public | BindingFlags.Static),
             nameof(mathAcosDecimalMethodInfo));
 
     private static readonly MethodInfo mathAsinDecimalMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(ArcSine), BindingFlags.Public | BindingFlags.Static),
             nameof(mathAsinDecimalMethodInfo));
 
     private static readonly MethodInfo mathAtan2DecimalMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(DecimalEx).GetMethod(nameof(DecimalEx.ATan2), BindingFlags.Public | BindingFlags.Static),
             nameof(mathAtan2DecimalMethodInfo));
 
     private static readonly MethodInfo mathAtanDecimalMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(DecimalEx).GetMethod(nameof(DecimalEx.ATan), BindingFlags.Public | BindingFlags.Static),
             nameof(mathAtanDecimalMethodInfo));
 
     private static readonly MethodInfo mathCosDecimalMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(DecimalEx).GetMethod(nameof(DecimalEx.Cos)),
             nameof(mathCosDecimalMethodInfo));
 
     private static readonly MethodInfo mathExpDecimalMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Exponent), BindingFlags.Public | BindingFlags.Static),
             nameof(mathExpDecimalMethodInfo));
 
@@ -560,7 +560,7 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     /// state, options and step followed by two decimals.
     /// </summary>
     private static readonly MethodInfo mathLogDecimalMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(
                         nameof(Log),
                         BindingFlags.Public | BindingFlags.Static,
@@ -576,7 +576,7 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
             nameof(mathLogDecimalMethodInfo));
 
     private static readonly MethodInfo mathPowDecimalMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(DecimalEx).GetMethod(nameof(DecimalEx.Pow)),
             nameof(mathPowDecimalMethodInfo));
 
@@ -586,14 +586,14 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     /// Changing the visibility of any of these methods means changing their binding flags as well.
     /// </summary>
     private static readonly MethodInfo mathPowerDecimalMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(
                 nameof(Power),
                 BindingFlags.Static | BindingFlags.NonPublic),
             nameof(mathPowerDecimalMethodInfo));
 
     private static readonly MethodInfo mathRemainderMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Remainder), BindingFlags.Public | BindingFlags.Static),
             nameof(mathRemainderMethodInfo));
 
@@ -602,7 +602,7 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     /// the decimal overload.
     /// </summary>
     private static readonly MethodInfo mathSignDecimalMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(Math).GetMethod(
                 nameof(Math.Sign),
                 BindingFlags.Public | BindingFlags.Static,
@@ -612,250 +612,250 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
             nameof(mathSignDecimalMethodInfo));
 
     private static readonly MethodInfo mathSinDecimalMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(DecimalEx).GetMethod(nameof(DecimalEx.Sin), BindingFlags.Public | BindingFlags.Static),
             nameof(mathSinDecimalMethodInfo));
 
     private static readonly MethodInfo mathSqrtDecimalMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(
             nameof(GetDecimalSqrt), BindingFlags.Static | BindingFlags.Public),
             nameof(mathSqrtDecimalMethodInfo));
 
     private static readonly MethodInfo mathTanDecimalMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(DecimalEx).GetMethod(nameof(DecimalEx.Tan), BindingFlags.Public | BindingFlags.Static),
             nameof(mathTanDecimalMethodInfo));
 
     private static readonly MethodInfo metaphone3AltTextMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(DoubleMetaphoneAlternativeText), BindingFlags.Public | BindingFlags.Static),
             nameof(metaphone3AltTextMethodInfo));
 
     private static readonly MethodInfo metaphone3TextMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(DoubleMetaphoneText), BindingFlags.Public | BindingFlags.Static),
             nameof(metaphone3TextMethodInfo));
 
     private static readonly MethodInfo metaphoneTextMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(MetaphoneText), BindingFlags.Public | BindingFlags.Static),
             nameof(metaphoneTextMethodInfo));
 
     private static readonly MethodInfo minusMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Minus), BindingFlags.Public | BindingFlags.Static),
             nameof(minusMethodInfo));
 
     private static readonly MethodInfo modMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Modulus), BindingFlags.Public | BindingFlags.Static),
             nameof(modMethodInfo));
 
     private static readonly MethodInfo monthsBetweenGetMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(DataUtility).GetMethod(nameof(DataUtility.MonthsBetween), BindingFlags.Public | BindingFlags.Static),
             nameof(monthsBetweenGetMethodInfo));
 
     private static readonly MethodInfo multiplyMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Multiply), BindingFlags.Public | BindingFlags.Static),
             nameof(multiplyMethodInfo));
 
     private static readonly MethodInfo newGuidMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(Guid).GetMethod(nameof(Guid.NewGuid), BindingFlags.Public | BindingFlags.Static, Type.DefaultBinder, Type.EmptyTypes, null),
             nameof(newGuidMethodInfo));
 
     private static readonly MethodInfo newTimeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(NewTime), BindingFlags.Public | BindingFlags.Static),
             nameof(newTimeMethodInfo));
 
     private static readonly MethodInfo normalizeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Normalize), BindingFlags.Public | BindingFlags.Static),
             nameof(normalizeMethodInfo));
 
     private static readonly MethodInfo notBetweenMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod("NotBetweenExtended", BindingFlags.Static | BindingFlags.NonPublic),
             nameof(notBetweenMethodInfo));
 
     private static readonly MethodInfo nullableBooleanGetValueOrDefaultMethodInfo =
         // GetValueOrDefault() method has no arguments, but we need to specify an empty argument array
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(bool?).GetMethod(nameof(Nullable<bool>.GetValueOrDefault), Type.EmptyTypes),
             nameof(nullableBooleanGetValueOrDefaultMethodInfo));
 
     private static readonly MethodInfo nullableDateTimeGetValueOrDefaultMethodInfo =
         // GetValueOrDefault() method has no arguments, but we need to specify an empty argument array
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(DateTime?).GetMethod(nameof(Nullable<DateTime>.GetValueOrDefault), Type.EmptyTypes),
             nameof(nullableDateTimeGetValueOrDefaultMethodInfo));
 
     private static readonly MethodInfo nullableDecimalGetValueOrDefaultMethodInfo =
         // GetValueOrDefault() method has no arguments, but we need to specify an empty argument array
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(decimal?).GetMethod(nameof(Nullable<decimal>.GetValueOrDefault), Type.EmptyTypes),
             nameof(nullableDecimalGetValueOrDefaultMethodInfo));
 
     private static readonly MethodInfo numberToSpeechMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(NumberToSpeech), BindingFlags.Public | BindingFlags.Static),
             nameof(numberToSpeechMethodInfo));
 
     private static readonly MethodInfo octetLengthMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(OctetLength), BindingFlags.Public | BindingFlags.Static),
             nameof(octetLengthMethodInfo));
 
     private static readonly MethodInfo objectExistsMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(ObjectExists), BindingFlags.Public | BindingFlags.Static),
             nameof(objectExistsMethodInfo));
 
     private static readonly MethodInfo padRightMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(PadRight), BindingFlags.Public | BindingFlags.Static),
             nameof(padRightMethodInfo));
 
     private static readonly MethodInfo plusMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(
                 nameof(Plus),
                 BindingFlags.Static | BindingFlags.NonPublic),
             nameof(plusMethodInfo));
 
     private static readonly MethodInfo convertToDateTimeKeepingLocalMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(
                 nameof(ConvertToDateTimeKeepingLocal),
                 BindingFlags.Static | BindingFlags.NonPublic),
             nameof(convertToDateTimeKeepingLocalMethodInfo));
 
     private static readonly MethodInfo quoteIdentMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(QuoteIdent), BindingFlags.Public | BindingFlags.Static),
             nameof(quoteIdentMethodInfo));
 
     private static readonly MethodInfo quoteLiteralMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(QuoteLiteral), BindingFlags.Public | BindingFlags.Static),
             nameof(quoteLiteralMethodInfo));
 
     private static readonly MethodInfo quoteNullableMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(QuoteNullable), BindingFlags.Public | BindingFlags.Static),
             nameof(quoteNullableMethodInfo));
 
     private static readonly MethodInfo raiseErrorMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(RaiseError), BindingFlags.Public | BindingFlags.Static),
             nameof(raiseErrorMethodInfo));
 
     private static readonly MethodInfo randomBlobMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(DataUtility).GetMethod(nameof(DataUtility.RandomBlob), BindingFlags.Public | BindingFlags.Static),
             nameof(randomBlobMethodInfo));
 
     private static readonly MethodInfo randomTextMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(DataUtility).GetMethod(nameof(DataUtility.RandomText), BindingFlags.Public | BindingFlags.Static),
             nameof(randomTextMethodInfo));
 
     private static readonly MethodInfo randomMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Random), BindingFlags.Public | BindingFlags.Static),
             nameof(randomMethodInfo));
 
     private static readonly MethodInfo rankMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Rank), BindingFlags.Public | BindingFlags.Static),
             nameof(rankMethodInfo));
 
     private static readonly MethodInfo readFileAsBinaryMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(ReadFileAsBinary), BindingFlags.Public | BindingFlags.Static),
             nameof(readFileAsBinaryMethodInfo));
 
     private static readonly MethodInfo readFileAsTextMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(ReadFileAsText), BindingFlags.Public | BindingFlags.Static),
             nameof(readFileAsTextMethodInfo));
 
     private static readonly MethodInfo returnPathAsFileReferenceMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(ReturnPathAsFileReference), BindingFlags.Public | BindingFlags.Static),
             nameof(readFileAsBinaryMethodInfo));
 
     private static readonly MethodInfo regexpCountMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(RegexpCount), BindingFlags.Public | BindingFlags.Static),
             nameof(regexpCountMethodInfo));
 
     private static readonly MethodInfo regexpInstrMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(RegexpInstr), BindingFlags.Public | BindingFlags.Static),
             nameof(regexpInstrMethodInfo));
 
     private static readonly MethodInfo regexpLikeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(RegexpLike), BindingFlags.Public | BindingFlags.Static),
             nameof(regexpLikeMethodInfo));
 
     private static readonly MethodInfo regexpReplaceMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(RegexpReplace), BindingFlags.Public | BindingFlags.Static),
             nameof(regexpReplaceMethodInfo));
 
     private static readonly MethodInfo regexpSubstrMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(RegexpSubstr), BindingFlags.Public | BindingFlags.Static),
             nameof(regexpSubstrMethodInfo));
 
     private static readonly MethodInfo repeatMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Repeat), BindingFlags.Public | BindingFlags.Static),
             nameof(repeatMethodInfo));
 
     private static readonly MethodInfo replaceStringMultiMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(ReplaceStringMulti), BindingFlags.Public | BindingFlags.Static),
             nameof(replaceStringMultiMethodInfo));
 
     private static readonly MethodInfo replaceStringSingleMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(ReplaceStringSingle), BindingFlags.Public | BindingFlags.Static),
             nameof(replaceStringSingleMethodInfo));
 
     private static readonly MethodInfo rowNumberMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(RowNumber), BindingFlags.Public | BindingFlags.Static),
             nameof(rowNumberMethodInfo));
 
     private static readonly MethodInfo soundexMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Soundex), BindingFlags.Public | BindingFlags.Static),
             nameof(soundexMethodInfo));
 
     private static readonly MethodInfo splitPartMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(SplitPart), BindingFlags.Public | BindingFlags.Static),
             nameof(splitPartMethodInfo));
 
     private static readonly MethodInfo sqlVariantMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(SqlVariant), BindingFlags.Public | BindingFlags.Static),
             nameof(sqlVariantMethodInfo));
 
     private static readonly MethodInfo stringAsciiMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Ascii), BindingFlags.Public | BindingFlags.Static),
             nameof(stringAsciiMethodInfo));
 
     private static readonly MethodInfo stringChrMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Chr), BindingFlags.Public | BindingFlags.Static),
             nameof(stringChrMethodInfo));
 
@@ -864,7 +864,7 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     /// depend on the server's culture settings.
     /// </summary>
     private static readonly MethodInfo stringCompareToMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(string).GetMethod("CompareTo", [typeof(string)]),
             nameof(stringCompareToMethodInfo));
 
@@ -873,127 +873,127 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     /// ToString, and null elements add nothing to the result.
     /// </summary>
     private static readonly MethodInfo stringConcatMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(string).GetMethod(nameof(string.Concat), [typeof(object[])]),
             nameof(stringConcatMethodInfo));
 
     private static readonly MethodInfo stringCovfefifyMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Covfefify), BindingFlags.Public | BindingFlags.Static),
             nameof(stringCovfefifyMethodInfo));
 
     private static readonly MethodInfo stringCsvDecodeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(CsvDecode), BindingFlags.Public | BindingFlags.Static),
             nameof(stringCsvDecodeMethodInfo));
 
     private static readonly MethodInfo stringCsvEncodeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(CsvEncode), BindingFlags.Public | BindingFlags.Static),
             nameof(stringCsvEncodeMethodInfo));
 
     private static readonly MethodInfo stringHtmlDecodeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(HtmlDecode), BindingFlags.Public | BindingFlags.Static),
             nameof(stringHtmlDecodeMethodInfo));
 
     private static readonly MethodInfo stringHtmlEncodeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(HtmlEncode), BindingFlags.Public | BindingFlags.Static),
             nameof(stringHtmlEncodeMethodInfo));
 
     private static readonly MethodInfo stringInitcapMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Initcap), BindingFlags.Public | BindingFlags.Static),
             nameof(stringInitcapMethodInfo));
 
     private static readonly MethodInfo stringInstrMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Instr), BindingFlags.Public | BindingFlags.Static),
             nameof(stringInstrMethodInfo));
 
     private static readonly MethodInfo stringJsonDecodeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(JsonDecode), BindingFlags.Public | BindingFlags.Static),
             nameof(stringJsonDecodeMethodInfo));
 
     private static readonly MethodInfo stringJsonElementMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(JsonElement), BindingFlags.Public | BindingFlags.Static),
             nameof(stringJsonElementMethodInfo));
 
     private static readonly MethodInfo stringJsonEncodeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(JsonEncode), BindingFlags.Public | BindingFlags.Static),
             nameof(stringJsonEncodeMethodInfo));
 
     private static readonly MethodInfo stringJsonFormatMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(JsonFormat), BindingFlags.Public | BindingFlags.Static),
             nameof(stringJsonFormatMethodInfo));
 
     private static readonly MethodInfo stringLeftMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Left), BindingFlags.Public | BindingFlags.Static),
             nameof(stringLeftMethodInfo));
 
     private static readonly MethodInfo stringLevenshteinMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Levenshtein), BindingFlags.Public | BindingFlags.Static),
             nameof(stringLevenshteinMethodInfo));
 
     private static readonly MethodInfo stringLevenshteinRatioMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(LevenshteinRatio), BindingFlags.Public | BindingFlags.Static),
             nameof(stringLevenshteinRatioMethodInfo));
 
     private static readonly MethodInfo stringTrigramDiceMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(TrigramDice), BindingFlags.Public | BindingFlags.Static),
             nameof(stringTrigramDiceMethodInfo));
 
     private static readonly MethodInfo stringNgramDiceMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(NgramDice), BindingFlags.Public | BindingFlags.Static),
             nameof(stringNgramDiceMethodInfo));
 
     private static readonly MethodInfo stringMd5MethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Md5), BindingFlags.Public | BindingFlags.Static),
             nameof(stringMd5MethodInfo));
 
     private static readonly MethodInfo stringSha1MethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Sha1), BindingFlags.Public | BindingFlags.Static),
             nameof(stringSha1MethodInfo));
 
     private static readonly MethodInfo stringSha256MethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Sha256), BindingFlags.Public | BindingFlags.Static),
             nameof(stringSha256MethodInfo));
 
     private static readonly MethodInfo stringSha384MethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Sha384), BindingFlags.Public | BindingFlags.Static),
             nameof(stringSha384MethodInfo));
 
     private static readonly MethodInfo stringSha512MethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Sha512), BindingFlags.Public | BindingFlags.Static),
             nameof(stringSha512MethodInfo));
 
     private static readonly MethodInfo stringPadLeftMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(PadLeft), BindingFlags.Public | BindingFlags.Static),
             nameof(stringPadLeftMethodInfo));
 
     private static readonly MethodInfo stringReverseMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Reverse), BindingFlags.Public | BindingFlags.Static),
             nameof(stringReverseMethodInfo));
 
     private static readonly MethodInfo stringRightMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Right), BindingFlags.Public | BindingFlags.Static),
             nameof(stringRightMethodInfo));
 
@@ -1002,7 +1002,7 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     /// signature makes this lookup return null.
     /// </summary>
     private static readonly MethodInfo stringToCamelMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(Draritix.Basics.ExtensionMethods).GetMethod(
                 nameof(Draritix.Basics.ExtensionMethods.GetCamelCaseName),
                 BindingFlags.Public | BindingFlags.Static,
@@ -1021,7 +1021,7 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     /// that takes a range.
     /// </summary>
     private static readonly MethodInfo stringToCharArray =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(string).GetMethod(
                 nameof(string.ToCharArray),
                 BindingFlags.Public | BindingFlags.Instance, Type.DefaultBinder, Type.EmptyTypes, null),
@@ -1031,7 +1031,7 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     /// The parameterless ToLower uses the current culture's casing rules.
     /// </summary>
     private static readonly MethodInfo stringToLowerMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(string).GetMethod(
                 nameof(string.ToLower),
                 BindingFlags.Public | BindingFlags.Instance, Type.DefaultBinder, Type.EmptyTypes, null),
@@ -1041,19 +1041,19 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     /// The parameterless ToUpper uses the current culture's casing rules.
     /// </summary>
     private static readonly MethodInfo stringToUpperMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(string).GetMethod(
                 nameof(string.ToUpper),
                 BindingFlags.Public | BindingFlags.Instance, Type.DefaultBinder, Type.EmptyTypes, null),
             nameof(stringToUpperMethodInfo));
 
     private static readonly MethodInfo stringTranslateMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Translate), BindingFlags.Public | BindingFlags.Static),
             nameof(stringTranslateMethodInfo));
 
     private static readonly MethodInfo stringTranslateResourcesMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(TranslateResources), BindingFlags.Public | BindingFlags.Static),
             nameof(stringTranslateResourcesMethodInfo));
 
@@ -1061,7 +1061,7 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     /// When TrimEnd is given a null or empty character array, it removes white space instead.
     /// </summary>
     private static readonly MethodInfo stringTrimEndMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(string).GetMethod(
                 nameof(string.TrimEnd),
                 BindingFlags.Public | BindingFlags.Instance, Type.DefaultBinder, [typeof(char[])], null),
@@ -1071,146 +1071,146 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     /// When TrimStart is given a null or empty character array, it removes white space instead.
     /// </summary>
     private static readonly MethodInfo stringTrimStartMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(string).GetMethod(
                 nameof(string.TrimStart),
                 BindingFlags.Public | BindingFlags.Instance, Type.DefaultBinder, [typeof(char[])], null),
             nameof(stringTrimStartMethodInfo));
 
     private static readonly MethodInfo stringUrlDecodeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(UrlDecode), BindingFlags.Public | BindingFlags.Static),
             nameof(stringUrlDecodeMethodInfo));
 
     private static readonly MethodInfo stringUrlEncodeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(UrlEncode), BindingFlags.Public | BindingFlags.Static),
             nameof(stringUrlEncodeMethodInfo));
 
     private static readonly MethodInfo stringXmlCommentMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(XmlComment), BindingFlags.Public | BindingFlags.Static),
             nameof(stringXmlCommentMethodInfo));
 
     private static readonly MethodInfo stringXmlDecodeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(XmlDecode), BindingFlags.Public | BindingFlags.Static),
             nameof(stringXmlDecodeMethodInfo));
 
     private static readonly MethodInfo stringXmlElementMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(XmlElement), BindingFlags.Public | BindingFlags.Static),
             nameof(stringXmlElementMethodInfo));
 
     private static readonly MethodInfo stringXmlEncodeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(XmlEncode), BindingFlags.Public | BindingFlags.Static),
             nameof(stringXmlEncodeMethodInfo));
 
     private static readonly MethodInfo substringMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Substring), BindingFlags.Public | BindingFlags.Static),
             nameof(substringMethodInfo));
 
     private static readonly MethodInfo cutOutMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(CutOut), BindingFlags.Public | BindingFlags.Static),
             nameof(cutOutMethodInfo));
 
     private static readonly MethodInfo sysContextMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(
                 nameof(SysContext),
                 BindingFlags.Static | BindingFlags.NonPublic),
             nameof(sysContextMethodInfo));
 
     private static readonly MethodInfo toArrayMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(ToArray), BindingFlags.Public | BindingFlags.Static),
             nameof(toArrayMethodInfo));
 
     private static readonly MethodInfo toBinaryMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(ToBinary), BindingFlags.Public | BindingFlags.Static),
             nameof(toBinaryMethodInfo));
 
     private static readonly MethodInfo toBooleanMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod("SqlToBoolean", BindingFlags.Public | BindingFlags.Static),
             nameof(toBooleanMethodInfo));
 
     private static readonly MethodInfo toCharMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(ToChar), BindingFlags.Public | BindingFlags.Static),
             nameof(toCharMethodInfo));
 
     private static readonly MethodInfo toDateDefaultFormatMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod("SqlToDateDefaultFormat", BindingFlags.Public | BindingFlags.Static),
             nameof(toDateDefaultFormatMethodInfo));
 
     private static readonly MethodInfo toDateMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod("SqlToDate", BindingFlags.Public | BindingFlags.Static),
             nameof(toDateMethodInfo));
 
     private static readonly MethodInfo toGuidMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod("SqlToGuid", BindingFlags.Public | BindingFlags.Static),
             nameof(toGuidMethodInfo));
 
     private static readonly MethodInfo toHexMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod("SqlToHex", BindingFlags.Public | BindingFlags.Static),
             nameof(toHexMethodInfo));
 
     private static readonly MethodInfo toNumberMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod("SqlToNumber", BindingFlags.Public | BindingFlags.Static),
             nameof(toNumberMethodInfo));
 
     private static readonly MethodInfo trimMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Trim), BindingFlags.Public | BindingFlags.Static),
             nameof(trimMethodInfo));
 
     private static readonly MethodInfo trimWithCharactersMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(TrimWithCharacters), BindingFlags.Public | BindingFlags.Static),
             nameof(trimWithCharactersMethodInfo));
 
     private static readonly MethodInfo truncMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(SqlTrunc), BindingFlags.Public | BindingFlags.Static),
             nameof(truncMethodInfo));
 
     private static readonly MethodInfo ungzipMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(Ungzip), BindingFlags.Public | BindingFlags.Static),
             nameof(ungzipMethodInfo));
 
     private static readonly MethodInfo unicodeToBlobMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(UnicodeToBlob), BindingFlags.Public | BindingFlags.Static),
             nameof(unicodeToBlobMethodInfo));
 
     private static readonly MethodInfo hexToBlobMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(HexToBlob), BindingFlags.Public | BindingFlags.Static),
             nameof(hexToBlobMethodInfo));
 
     private static readonly MethodInfo blobToTextMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(BlobToText), BindingFlags.Public | BindingFlags.Static),
             nameof(blobToTextMethodInfo));
 
     private static readonly MethodInfo unistrMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(DataUtility).GetMethod(nameof(DataUtility.Unistr), BindingFlags.Public | BindingFlags.Static),
             nameof(unistrMethodInfo));
 
     private static readonly MethodInfo utcOffsetMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(UtcOffset), BindingFlags.Public | BindingFlags.Static),
             nameof(utcOffsetMethodInfo));
 
@@ -1218,47 +1218,47 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     /// This uses the non-generic comparer, so both operands are passed as object.
     /// </summary>
     private static readonly MethodInfo valueComparerCompareMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(IComparer).GetMethod("Compare", [typeof(object), typeof(object)]),
             nameof(valueComparerCompareMethodInfo));
 
     private static readonly MethodInfo xmlFormatMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(XmlUtility).GetMethod(nameof(XmlUtility.XmlFormat)),
             nameof(xmlFormatMethodInfo));
 
     private static readonly MethodInfo xmlTranformMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(DataUtility).GetMethod(nameof(DataUtility.XmlTransform), BindingFlags.Public | BindingFlags.Static),
             nameof(xmlTranformMethodInfo));
 
     private static readonly MethodInfo zeroBlobMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(DataUtility).GetMethod(nameof(DataUtility.ZeroBlob), BindingFlags.Public | BindingFlags.Static),
             nameof(zeroBlobMethodInfo));
 
     private static readonly MethodInfo castBinaryToStringMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(CastBinaryToString), BindingFlags.Public | BindingFlags.Static),
             nameof(castBinaryToStringMethodInfo));
 
     private static readonly MethodInfo getUtcDateSinglePerExecutionMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(GetUtcDateSinglePerExecution), BindingFlags.Public | BindingFlags.Static),
             nameof(getUtcDateSinglePerExecutionMethodInfo));
 
     private static readonly MethodInfo getLocalDateSinglePerExecutionMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(GetLocalDateSinglePerExecution), BindingFlags.Public | BindingFlags.Static),
             nameof(getLocalDateSinglePerExecutionMethodInfo));
 
     private static readonly MethodInfo getUnixEpochSinglePerExecutionMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(GetUnixEpochSinglePerExecution), BindingFlags.Public | BindingFlags.Static),
             nameof(getUnixEpochSinglePerExecutionMethodInfo));
 
     private static readonly MethodInfo binaryConcatMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(BinaryConcat), BindingFlags.Public | BindingFlags.Static),
             nameof(binaryConcatMethodInfo));
 
@@ -1267,12 +1267,12 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     /// each call.
     /// </summary>
     private static readonly PropertyInfo byteArrayLengthPropertyInfo =
-        A<PropertyInfo>(
+        RequireMember<PropertyInfo>(
             typeof(byte[]).GetProperty("Length"),
             nameof(byteArrayLengthPropertyInfo));
 
     private static readonly PropertyInfo stringLengthPropertyInfo =
-        A<PropertyInfo>(
+        RequireMember<PropertyInfo>(
             typeof(string).GetProperty("Length"),
             nameof(stringLengthPropertyInfo));
     #endregion
@@ -2223,17 +2223,17 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     /// appear, so nothing declared earlier in this file can read them during initialization.
     /// </summary>
     private static readonly MethodInfo truncateToDateMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(TruncateToDate), BindingFlags.Public | BindingFlags.Static),
             nameof(truncateToDateMethodInfo));
 
     private static readonly MethodInfo timeOfDayInSecondsMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(TimeOfDayInSeconds), BindingFlags.Public | BindingFlags.Static),
             nameof(timeOfDayInSecondsMethodInfo));
 
     private static readonly MethodInfo greatestOrLeastMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(GreatestOrLeast), BindingFlags.Public | BindingFlags.Static),
             nameof(greatestOrLeastMethodInfo));
 
@@ -2248,19 +2248,19 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     #endregion
 
     private static readonly MethodInfo likePatternMatchesMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(LikePattern).GetMethod(nameof(LikePattern.Matches), BindingFlags.Public | BindingFlags.Instance),
             nameof(likePatternMatchesMethodInfo));
 
     private static readonly MethodInfo matchesValueLikeEscapeMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(LikePattern).GetMethod(
                 nameof(LikePattern.MatchesValueLikeEscape),
                 BindingFlags.Public | BindingFlags.Static),
             nameof(matchesValueLikeEscapeMethodInfo));
 
     private static readonly MethodInfo isTrueValueMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(IsTrueValue), BindingFlags.Public | BindingFlags.Static),
             nameof(isTrueValueMethodInfo));
 
@@ -2346,42 +2346,42 @@ internal partial class TransformToExpression: DraritixSQLBaseVisitor<ExpressionA
     #endregion
 
     private static readonly MethodInfo newUuidV7WithShiftMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(NewUuidV7WithShift), BindingFlags.Public | BindingFlags.Static),
             nameof(newUuidV7WithShiftMethodInfo));
 
     private static readonly MethodInfo newUuidV7MethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(Uuid7Utility).GetMethod(nameof(Uuid7Utility.CreateNew), BindingFlags.Public | BindingFlags.Static),
             nameof(newUuidV7MethodInfo));
 
     private static readonly MethodInfo uuidExtractTimestampMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(UuidExtractTimestamp), BindingFlags.Public | BindingFlags.Static),
             nameof(uuidExtractTimestampMethodInfo));
 
     private static readonly MethodInfo uuidExtractVersionMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(UuidExtractVersion), BindingFlags.Public | BindingFlags.Static),
             nameof(uuidExtractVersionMethodInfo));
 
     private static readonly MethodInfo createVersion1MethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(UuidUtility).GetMethod(nameof(UuidUtility.CreateVersion1), BindingFlags.Public | BindingFlags.Static),
             nameof(createVersion1MethodInfo));
 
     private static readonly MethodInfo createVersion6MethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(UuidUtility).GetMethod(nameof(UuidUtility.CreateVersion6), BindingFlags.Public | BindingFlags.Static),
             nameof(createVersion6MethodInfo));
 
     private static readonly MethodInfo uuidGenerateNameBasedMethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(UuidGenerateNameBased), BindingFlags.Public | BindingFlags.Static),
             nameof(uuidGenerateNameBasedMethodInfo));
 
     private static readonly MethodInfo uuidGenerateVersion8MethodInfo =
-        A<MethodInfo>(
+        RequireMember<MethodInfo>(
             typeof(TransformToExpression).GetMethod(nameof(UuidGenerateVersion8), BindingFlags.Public | BindingFlags.Static),
             nameof(uuidGenerateVersion8MethodInfo));
 
