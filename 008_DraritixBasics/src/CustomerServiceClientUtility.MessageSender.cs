@@ -1236,7 +1236,7 @@ namespace Draritix.Basics
 
                             // Cleared before the trigger, so that
                             // EnsureCustomerServiceThreadStarted can start a new worker.
-                            CustomerServiceClientUtility.ara = null;
+                            CustomerServiceClientUtility.queueProcessingTask = null;
 
                             // If a run started while this one was sleeping, it has taken over, and
                             // starting another run is skipped. A missing start time counts as the
@@ -1293,7 +1293,7 @@ namespace Draritix.Basics
                                 LoggingTags.CustomerServiceLoggerTags
                             ).ConfigureAwait(false);
 
-                            CustomerServiceClientUtility.ara = null;
+                            CustomerServiceClientUtility.queueProcessingTask = null;
 
                             if (
                                 (
@@ -1322,7 +1322,7 @@ namespace Draritix.Basics
                 }
                 else
                 {
-                    CustomerServiceClientUtility.ara = null;
+                    CustomerServiceClientUtility.queueProcessingTask = null;
 
                     // Nothing is left to send, so the worker reference and the restart counter are
                     // reset. The next trigger starts fresh.
