@@ -715,7 +715,7 @@ public partial class EasyflexProvider : SoapProvider, IFileManagementProvider, I
         ExecutionOptions executionOptions,
         SqlExecutionStep? _sqlExecutionStep)
     {
-        return kb_;
+        return cachedFlag;
     }
 
     private void SetCachedFlag(
@@ -723,6 +723,6 @@ public partial class EasyflexProvider : SoapProvider, IFileManagementProvider, I
         ExecutionOptions executionOptions,
         SqlExecutionStep? _sqlExecutionStep, bool cached)
     {
-        kb_ = cached;
+        cachedFlag = cached;
     }
 }

@@ -52,7 +52,7 @@ public partial class EasyflexProvider
   /// <summary>
   /// The cached flag of GetCachedFlag and SetCachedFlag.
   /// </summary>
-  private bool kb_;
+  private bool cachedFlag;
 
   /// <summary>
   /// The rule that shortens the column names of a table (the prefix its service gives every field, such as "wm_bu_").

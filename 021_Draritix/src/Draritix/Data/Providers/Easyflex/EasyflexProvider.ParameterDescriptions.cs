@@ -1,8 +1,8 @@
 namespace Draritix.Data.Providers.Easyflex;
 
 /// <summary>
-/// The descriptions of the data service's parameters under the names that its registration (EasyflexProvider.3.2.cs)
-/// gives them. No file declares these names: EasyflexProvider.3.cs holds description texts of the same parameters under
+/// The descriptions of the data service's parameters under the names that its registration (EasyflexProvider.DataServiceEntities.cs)
+/// gives them. No file declares these names: EasyflexProvider.Constants.cs holds description texts of the same parameters under
 /// other names (ChangedFromDateDescription ...), which are not matched to these one by one here, so each is absent (null:
 /// the parameter has no description). The registration stops before them anyway, at the WSDL of the data service, which
 /// is in no file.

@@ -1,8 +1,8 @@
 namespace Draritix.Data.Providers.Easyflex;
 
 /// <summary>
-/// The schemas and table names of the data service under the names that its registration (EasyflexProvider.3.2.cs) gives
-/// them, which no file declares: they are the names of EasyflexProvider.3.cs under which the same tables stand (by their
+/// The schemas and table names of the data service under the names that its registration (EasyflexProvider.DataServiceEntities.cs) gives
+/// them, which no file declares: they are the names of EasyflexProvider.Constants.cs under which the same tables stand (by their
 /// SQL names, as the paths not descended and the file tree name them).
 /// </summary>
 public partial class EasyflexProvider

@@ -10,7 +10,7 @@ namespace Draritix.Data.Providers.ExactOnline;
 /// <summary>
 /// The HTTP fetch and cache figures of the combined Exact Online provider: those of its enabled sub-providers, summed
 /// (the minimum and maximum fetch times as the least and greatest, the last request seen as the latest). Declared by no
-/// file; written from its caller (ExactOnlineProvider.15.cs), which hands it the enumeration of its sub-providers.
+/// file; written from its caller (ExactOnlineProvider.SubscriptionsAndRoutines.cs), which hands it the enumeration of its sub-providers.
 /// </summary>
 internal sealed class CombinedHttpFetchAndCacheStatistics : IHttpFetchAndCacheStatistics
 {

@@ -3,7 +3,7 @@ using Newtonsoft.Json;
 namespace Draritix.Data.Providers.ExactOnline;
 
 /// <summary>
-/// The body of a 503 answer of the service's front (error and errorId), as ExactOnlineRestProvider.7.cs recognizes and
+/// The body of a 503 answer of the service's front (error and errorId), as ExactOnlineRestProvider.ErrorMessages.cs recognizes and
 /// reads it. Declared by no file; written from its caller.
 /// </summary>
 internal sealed class ExactOnlineAkamaiError

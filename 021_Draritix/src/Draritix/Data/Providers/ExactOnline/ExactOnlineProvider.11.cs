@@ -37,7 +37,7 @@ namespace Draritix.Data.Providers.ExactOnline
         /// <summary>
         /// Fetches all divisions in the Exact client for the given authorization code.
         /// </summary>
-        private Dictionary<int, SystemDivision.Row> GetSystemDivisions2(GlobalState u, ExecutionOptions v, SqlExecutionStep sqlExecutionStep, string authorizationCode, CacheSettings cacheSettings, string dataContainerIdOverrule)
+        private Dictionary<int, SystemDivision.Row> GetSystemDivisions2(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string authorizationCode, CacheSettings cacheSettings, string dataContainerIdOverrule)
         {
             // Starts as the caller's settings, but once a page fails it is replaced by the
             // preferred settings, and those stay in use for every later page of this download.
@@ -59,12 +59,12 @@ namespace Draritix.Data.Providers.ExactOnline
             while (!string.IsNullOrEmpty(relativeUri))
             {
                 DraritixTrace.WriteLine(
-                    u,
-                    v,
+                    owner,
+                    executionOptions,
                     $"Retrieve system divisions page #{pageNumber:N0} from '{relativeUri}'.",
                     "itgeneor371",
                     LoggingLevel.Info,
-                    userName: GetUserInformation(u, v)?.LogOnCode,
+                    userName: GetUserInformation(owner, executionOptions)?.LogOnCode,
                     dataContainerAlias: authorizationCode,
                     parameter1: pageNumber);
 
@@ -73,8 +73,8 @@ namespace Draritix.Data.Providers.ExactOnline
                 try
                 {
                     systemDivisions = RestProvider.GetAndDeserializeJson<SystemDivision.RootObject>(
-                        u,
-                        v,
+                        owner,
+                        executionOptions,
                         sqlExecutionStep,
                         relativeUri,
                         null,
@@ -95,12 +95,12 @@ namespace Draritix.Data.Providers.ExactOnline
                         if (!executionStatistics.FromCache)
                         {
                             DraritixTrace.WriteLine(
-                                u,
-                                v,
+                                owner,
+                                executionOptions,
                                 $"Retrieved page #{pageNumber:N0} of system divisions directly from Exact Online without using caches.",
                                 "itgeneor547",
                                 LoggingLevel.Info,
-                                userName: GetUserInformation(u, v)?.LogOnCode,
+                                userName: GetUserInformation(owner, executionOptions)?.LogOnCode,
                                 dataContainerAlias: authorizationCode,
                                 parameter1: executionStatistics.FromDiskCache,
                                 parameter2: executionStatistics.FromMemoryCache,
@@ -124,11 +124,11 @@ namespace Draritix.Data.Providers.ExactOnline
                     // up to 366 days). This lets a cached copy stand in for a failing live call.
                     try
                     {
-                        localCacheSettings = GetPreferredCacheSettingsForExactOnlineApiCalls(u, v);
+                        localCacheSettings = GetPreferredCacheSettingsForExactOnlineApiCalls(owner, executionOptions);
 
                         systemDivisions = RestProvider.GetAndDeserializeJson<SystemDivision.RootObject>(
-                            u,
-                            v,
+                            owner,
+                            executionOptions,
                             sqlExecutionStep,
                             relativeUri,
                             null,
@@ -151,12 +151,12 @@ namespace Draritix.Data.Providers.ExactOnline
                                 LoggingLevel loggingLevel = LoggingLevel.Error;
 
                                 DraritixTrace.WriteLine(
-                                    u,
-                                    v,
+                                    owner,
+                                    executionOptions,
                                     $"On try 2 retrieved page #{pageNumber:N0} of system divisions directly from Exact Online without using caches.",
                                     "itgeneor548",
                                     loggingLevel,
-                                    userName: GetUserInformation(u, v)?.LogOnCode,
+                                    userName: GetUserInformation(owner, executionOptions)?.LogOnCode,
                                     dataContainerAlias: authorizationCode,
                                     parameter1: executionStatisticsTry2.FromDiskCache,
                                     parameter2: executionStatisticsTry2.FromMemoryCache,
@@ -180,10 +180,10 @@ namespace Draritix.Data.Providers.ExactOnline
 
                         // The inner exception is the first failure, not the retry's own exception.
                         throw new ValidationException(
-                            u,
-                            v,
+                            owner,
+                            executionOptions,
                             "itgeneor231",
-                            translator.GetTranslationOfKey(u, v, "fenladex_sql_eor231_user_message"),
+                            translator.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor231_user_message"),
                             innerException: e);
                     }
                 }
@@ -204,8 +204,8 @@ namespace Draritix.Data.Providers.ExactOnline
                     if (relativeUriNext == relativeUri)
                     {
                         throw new DraritixSystemException(
-                            u,
-                            v,
+                            owner,
+                            executionOptions,
                             "itgeneor114",
                             $"Current download URL '{relativeUri}' and next download URL '{relativeUriNext}' can not be identical.");
                     }
@@ -220,12 +220,12 @@ namespace Draritix.Data.Providers.ExactOnline
                     if (!result.Any())
                     {
                         DraritixTrace.WriteLine(
-                            u,
-                            v,
+                            owner,
+                            executionOptions,
                             $"Found {newCount:N0} system divisions.",
                             "itgeneor732",
                             LoggingLevel.Info,
-                            userName: GetUserInformation(u, v)?.LogOnCode,
+                            userName: GetUserInformation(owner, executionOptions)?.LogOnCode,
                             dataContainerAlias: authorizationCode,
                             parameter1: newCount,
                             parameter2: pageNumber);
@@ -233,12 +233,12 @@ namespace Draritix.Data.Providers.ExactOnline
                     else
                     {
                         DraritixTrace.WriteLine(
-                            u,
-                            v,
+                            owner,
+                            executionOptions,
                             $"Register {newCount:N0} additional system divisions on top of already found {result.Count:N0}.",
                             "itgeneor530",
                             LoggingLevel.Info,
-                            userName: GetUserInformation(u, v)?.LogOnCode,
+                            userName: GetUserInformation(owner, executionOptions)?.LogOnCode,
                             dataContainerAlias: authorizationCode,
                             parameter1: newCount,
                             parameter2: pageNumber);
@@ -256,7 +256,7 @@ namespace Draritix.Data.Providers.ExactOnline
                             // below, which adds row context.
                             if (string.IsNullOrEmpty(row.Label))
                             {
-                                throw new DraritixSystemException(u, v, "itgeneor802", "Label missing.");
+                                throw new DraritixSystemException(owner, executionOptions, "itgeneor802", "Label missing.");
                             }
 
                             if (!string.IsNullOrEmpty(row.Country))
@@ -269,22 +269,22 @@ namespace Draritix.Data.Providers.ExactOnline
                             if (result.ContainsKey(row.Code))
                             {
                                 DraritixTrace.WriteLine(
-                                    u,
-                                    v,
+                                    owner,
+                                    executionOptions,
                                     $"The new system division with code '{row.Code}' and label '{row.Label}' from '{relativeUriThis}' is already included in the {result.Count:N0} so-far registered system divisions.",
                                     "itgeneor531",
                                     LoggingLevel.Failure,
-                                    userName: GetUserInformation(u, v)?.LogOnCode,
+                                    userName: GetUserInformation(owner, executionOptions)?.LogOnCode,
                                     dataContainerAlias: authorizationCode,
                                     parameter1: result.Count,
                                     parameter2: row.Code,
                                     parameter3: row.Label);
 
-                                ignores.AddOrKeep(u, v, row.Code, row.Label);
+                                ignores.AddOrKeep(owner, executionOptions, row.Code, row.Label);
                             }
                             else
                             {
-                                result.AddSafe(u, v, row.Code, row);
+                                result.AddSafe(owner, executionOptions, row.Code, row);
                             }
                         }
                         catch (Exception exceptionInSystemDivision)
@@ -293,20 +293,20 @@ namespace Draritix.Data.Providers.ExactOnline
                             // data before rethrowing. The bare throw keeps the original stack
                             // trace.
                             exceptionInSystemDivision.Data.AddOrKeepUntyped(
-                                u,
-                                v,
+                                owner,
+                                executionOptions,
                                 "draritix-exact-get-system-divisions-division-code",
                                 row.Code);
 
                             exceptionInSystemDivision.Data.AddOrKeepUntyped(
-                                u,
-                                v,
+                                owner,
+                                executionOptions,
                                 "draritix-exact-get-system-divisions-division-label",
                                 row.Label);
 
                             exceptionInSystemDivision.Data.AddOrKeepUntyped(
-                                u,
-                                v,
+                                owner,
+                                executionOptions,
                                 "draritix-exact-get-system-divisions-download-count",
                                 newCount);
 
@@ -322,12 +322,12 @@ namespace Draritix.Data.Providers.ExactOnline
                         ITranslator translator = (ITranslator)Helpers.Translations;
 
                         throw new DraritixSqlException(
-                            u,
-                            v,
+                            owner,
+                            executionOptions,
                             "itgeneor062",
-                            translator.GetTranslationOfKey(u, v, "fenladex_sql_eor062_user_message"),
+                            translator.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor062_user_message"),
                             StringifyFormat.FormatSafe(
-                                translator.GetTranslationOfKey(u, v, "fenladex_sql_eor062_hint_par4"),
+                                translator.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor062_hint_par4"),
                                 ignores.Count,
                                 pageNumber,
                                 newCount,
@@ -337,12 +337,12 @@ namespace Draritix.Data.Providers.ExactOnline
                 else if (systemDivisions != null)
                 {
                     DraritixTrace.WriteLine(
-                        u,
-                        v,
+                        owner,
+                        executionOptions,
                         "No system division data rows were found.",
                         "itgeneor532",
                         LoggingLevel.Info,
-                        userName: GetUserInformation(u, v)?.LogOnCode,
+                        userName: GetUserInformation(owner, executionOptions)?.LogOnCode,
                         dataContainerAlias: authorizationCode);
 
                     // Rows missing from an otherwise present response are treated as the end of
@@ -352,12 +352,12 @@ namespace Draritix.Data.Providers.ExactOnline
                 else
                 {
                     DraritixTrace.WriteLine(
-                        u,
-                        v,
+                        owner,
+                        executionOptions,
                         "No system division data was found.",
                         "itgeneor533",
                         LoggingLevel.Info,
-                        userName: GetUserInformation(u, v)?.LogOnCode,
+                        userName: GetUserInformation(owner, executionOptions)?.LogOnCode,
                         dataContainerAlias: authorizationCode);
 
                     relativeUri = null;
@@ -368,8 +368,8 @@ namespace Draritix.Data.Providers.ExactOnline
             }
 
             DraritixTrace.WriteLine(
-                u,
-                v,
+                owner,
+                executionOptions,
                 $"Retrieved all {result.Count:N0} system division using {pageCountFresh:N0} fresh API calls and {pageCountFromCache:N0} cached API calls.",
                 "itgeneor790",
                 LoggingLevel.Info,
@@ -379,12 +379,12 @@ namespace Draritix.Data.Providers.ExactOnline
         }
 
         private CacheSettings GetPreferredCacheSettingsForExactOnlineApiCalls(
-            GlobalState u,
-            ExecutionOptions v)
+            GlobalState owner,
+            ExecutionOptions executionOptions)
         {
             return PredefinedCacheSettings.AllUserEnabledMax366DaysSettings.ClonePredefinedAndMerge(
-                u,
-                v,
+                owner,
+                executionOptions,
                 CacheType.Temporary,
                 IsPublicDataSource);
         }
@@ -521,13 +521,13 @@ namespace Draritix.Data.Providers.ExactOnline
         /// <summary>
         /// Returns the codes of all divisions whose customer code matches exactly.
         /// </summary>
-        private IEnumerable<int> GetDivisionIdsForCustomer(GlobalState u, ExecutionOptions v, SqlExecutionStep sqlExecutionStep, string customerCode)
+        private IEnumerable<int> GetDivisionIdsForCustomer(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string customerCode)
         {
             if (SystemDivisionRows == null)
             {
                 throw new DraritixSystemException(
-                    u,
-                    v,
+                    owner,
+                    executionOptions,
                     "itgeneor764",
                     "Could not find divisions.");
             }
@@ -548,16 +548,16 @@ namespace Draritix.Data.Providers.ExactOnline
                 var systemDivisionsObject = Authenticator.CurrentMeResult;
 
                 var forcedCacheSettings = PredefinedCacheSettings.AllUserEnabledMax0MinuteSettings.ClonePredefinedAndMerge(
-                    u,
-                    v,
+                    owner,
+                    executionOptions,
                     CacheType.Temporary,
                     IsPublicDataSource);
 
                 // The current division of the signed-in user is passed as the authorization code.
                 // It becomes the string "null"...
                 GetSystemDivisions(
-                    u,
-                    v,
+                    owner,
+                    executionOptions,
                     sqlExecutionStep,
                     null,
                     systemDivisionsObject?.CurrentDivision.ToString(),
@@ -566,13 +566,13 @@ namespace Draritix.Data.Providers.ExactOnline
                 ITranslator translator = (ITranslator)Helpers.Translations;
 
                 throw new ValidationException(
-                    u,
-                    v,
+                    owner,
+                    executionOptions,
                     "itgeneor382",
                     StringifyFormat.FormatSafe(
-                        translator.GetTranslationOfKey(u, v, "fenladex_sql_eor382_user_message_par1"),
+                        translator.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor382_user_message_par1"),
                         customerCode),
-                    translator.GetTranslationOfKey(u, v, "fenladex_sql_eor382_hint"),
+                    translator.GetTranslationOfKey(owner, executionOptions, "fenladex_sql_eor382_hint"),
                     parameter1: customerCode);
             }
 
@@ -582,9 +582,9 @@ namespace Draritix.Data.Providers.ExactOnline
         /// Combines the results of several sub-providers into one status. Any exception wins over
         /// every status.
         /// </summary>
-        private ActionResultStatus AggregateSubProviderStatus(GlobalState u, ExecutionOptions v, List<SubProviderResult> exac)
+        private ActionResultStatus AggregateSubProviderStatus(GlobalState owner, ExecutionOptions executionOptions, List<SubProviderResult> subProviderResults)
         {
-            Exception[] exceptions = exac.Select(aa => aa.Item4)
+            Exception[] exceptions = subProviderResults.Select(aa => aa.Item4)
                    .WhereNotNull()
                    .ToArray();
 
@@ -612,14 +612,14 @@ namespace Draritix.Data.Providers.ExactOnline
                 }
 
                 ErrorConstants.ThrowOneOrMoreExceptions(
-                    u,
-                    v,
+                    owner,
+                    executionOptions,
                     exceptions);
             }
 
             // Only distinct statuses count. For example, Success, Success, Success gives a single
             // Success.
-            var resultStatuses = exac
+            var resultStatuses = subProviderResults
                 .Select(af => af.Item2)
                 .Distinct()
                 .ToList();
@@ -628,8 +628,8 @@ namespace Draritix.Data.Providers.ExactOnline
             if (resultStatuses.Count == 0)
             {
                 throw new DraritixSystemException(
-                    u,
-                    v,
+                    owner,
+                    executionOptions,
                     "itgeneor010",
                     "Can not determine ultimate status of action executed on sub providers.");
             }
@@ -648,8 +648,8 @@ namespace Draritix.Data.Providers.ExactOnline
             if (nonExceptions.Count == 0)
             {
                 throw new DraritixSystemException(
-                    u,
-                    v,
+                    owner,
+                    executionOptions,
                     "itgeneor011",
                     "Can not determine ultimate status of action executed on sub providers.");
             }
@@ -664,13 +664,13 @@ namespace Draritix.Data.Providers.ExactOnline
             string nonEmptyURNsExceptions =
                 StringifyFormat.JoinNull(
                     ", ",
-                    exac
+                    subProviderResults
                         .Select(ah => $"{ah.Item1}: {ah.Item2}")
                         .Distinct());
 
             throw new DraritixSystemException(
-                u,
-                v,
+                owner,
+                executionOptions,
                 "itgeneor882",
                 "The sub providers report different end statuses: " + nonEmptyURNsExceptions + ".");
         }

@@ -228,7 +228,7 @@ namespace Draritix.Data.Providers.ExactOnline
             }
         }
 
-        internal int? GetDivisionCode(GlobalState u, ExecutionOptions v, AdditionalResultInformation additionalResultInformation)
+        internal int? GetDivisionCode(GlobalState owner, ExecutionOptions executionOptions, AdditionalResultInformation additionalResultInformation)
         {
             // Unboxing to int? succeeds only when the stored object is a boxed int or null. A
             // boxed long or a string makes this cast throw InvalidCastException. Comparing with
@@ -240,7 +240,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     : null;
         }
 
-        internal string GetDivisionName(GlobalState u, ExecutionOptions v, AdditionalResultInformation additionalResultInformation)
+        internal string GetDivisionName(GlobalState owner, ExecutionOptions executionOptions, AdditionalResultInformation additionalResultInformation)
         {
             // The string cast returns null for a stored null and throws InvalidCastException for
             // any non-string value. The same rule holds for the other string getters below.
@@ -250,7 +250,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     : null;
         }
 
-        internal string GetDivisionLabel(GlobalState u, ExecutionOptions v, AdditionalResultInformation additionalResultInformation)
+        internal string GetDivisionLabel(GlobalState owner, ExecutionOptions executionOptions, AdditionalResultInformation additionalResultInformation)
         {
             return
                 additionalResultInformation?.TryGetValue(DivisionLabelColumn, out var value) == true
@@ -258,7 +258,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     : null;
         }
 
-        internal string GetDivisionCompanyName(GlobalState u, ExecutionOptions v, AdditionalResultInformation additionalResultInformation)
+        internal string GetDivisionCompanyName(GlobalState owner, ExecutionOptions executionOptions, AdditionalResultInformation additionalResultInformation)
         {
             return
                 additionalResultInformation?.TryGetValue(DivisionCompanyNameColumn, out var value) == true
@@ -266,7 +266,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     : null;
         }
 
-        internal string GetDivisionOwnerCompanyName(GlobalState u, ExecutionOptions v, AdditionalResultInformation additionalResultInformation)
+        internal string GetDivisionOwnerCompanyName(GlobalState owner, ExecutionOptions executionOptions, AdditionalResultInformation additionalResultInformation)
         {
             return
                 additionalResultInformation?.TryGetValue(DivisionOwnerCompanyNameColumn, out var value) == true
@@ -274,7 +274,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     : null;
         }
 
-        internal string GetDivisionOwnerCompanyCode(GlobalState u, ExecutionOptions v, AdditionalResultInformation additionalResultInformation)
+        internal string GetDivisionOwnerCompanyCode(GlobalState owner, ExecutionOptions executionOptions, AdditionalResultInformation additionalResultInformation)
         {
             return
                 additionalResultInformation?.TryGetValue(DivisionOwnerCompanyCodeColumn, out var value) == true
@@ -282,7 +282,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     : null;
         }
 
-        internal string GetDivisionCompanyIbanNumber(GlobalState u, ExecutionOptions v, AdditionalResultInformation additionalResultInformation)
+        internal string GetDivisionCompanyIbanNumber(GlobalState owner, ExecutionOptions executionOptions, AdditionalResultInformation additionalResultInformation)
         {
             return
                 additionalResultInformation?.TryGetValue(DivisionCompanyIbanNumberColumn, out var value) == true
@@ -290,7 +290,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     : null;
         }
 
-        internal string GetDivisionCompanyCocNumber(GlobalState u, ExecutionOptions v, AdditionalResultInformation additionalResultInformation)
+        internal string GetDivisionCompanyCocNumber(GlobalState owner, ExecutionOptions executionOptions, AdditionalResultInformation additionalResultInformation)
         {
             return
                 additionalResultInformation?.TryGetValue(DivisionCompanyCocNumberColumn, out var value) == true
@@ -298,7 +298,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     : null;
         }
 
-        internal string GetDivisionCompanyWageTaxNumber(GlobalState u, ExecutionOptions v, AdditionalResultInformation additionalResultInformation)
+        internal string GetDivisionCompanyWageTaxNumber(GlobalState owner, ExecutionOptions executionOptions, AdditionalResultInformation additionalResultInformation)
         {
             return
                 additionalResultInformation?.TryGetValue(DivisionCompanyWageTaxNumberColumn, out var value) == true
@@ -306,7 +306,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     : null;
         }
 
-        internal string GetDivisionCompanyVatNumber(GlobalState u, ExecutionOptions v, AdditionalResultInformation additionalResultInformation)
+        internal string GetDivisionCompanyVatNumber(GlobalState owner, ExecutionOptions executionOptions, AdditionalResultInformation additionalResultInformation)
         {
             return
                 additionalResultInformation?.TryGetValue(DivisionCompanyVatNumberColumn, out var value) == true
@@ -314,7 +314,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     : null;
         }
 
-        internal string GetDivisionCompanyRsinNumber(GlobalState u, ExecutionOptions v, AdditionalResultInformation additionalResultInformation)
+        internal string GetDivisionCompanyRsinNumber(GlobalState owner, ExecutionOptions executionOptions, AdditionalResultInformation additionalResultInformation)
         {
             return
                 additionalResultInformation?.TryGetValue(DivisionCompanyRsinNumberColumn, out var value) == true
@@ -327,7 +327,7 @@ namespace Draritix.Data.Providers.ExactOnline
         /// division code. Each cast must match the type the column is filled with, or the getter
         /// throws.
         /// </summary>
-        internal long? GetDivisionShortName(GlobalState u, ExecutionOptions v, AdditionalResultInformation additionalResultInformation)
+        internal long? GetDivisionShortName(GlobalState owner, ExecutionOptions executionOptions, AdditionalResultInformation additionalResultInformation)
         {
             return
                 additionalResultInformation?.TryGetValue(DivisionShortNameColumn, out var value) == true
@@ -338,17 +338,17 @@ namespace Draritix.Data.Providers.ExactOnline
         internal void GetDivisionInformation(
             GlobalState owner,
             ExecutionOptions executionOptions,
-            Basics.SqlExecutionStep u,
-            AdditionalResultInformation v,
+            Basics.SqlExecutionStep sqlExecutionStep,
+            AdditionalResultInformation additionalResultInformation,
             out int? administrationCode,
             out string administrationName,
             out string administrationLabel)
         {
             // Each column is read on its own, so a missing column sets only its own output to
             // null. A present column holding the wrong type throws on the cast.
-            if (v != null)
+            if (additionalResultInformation != null)
             {
-                if (v.TryGetValue(DivisionCodeColumn, out var divisionObject))
+                if (additionalResultInformation.TryGetValue(DivisionCodeColumn, out var divisionObject))
                 {
                     administrationCode = (int?)divisionObject;
                 }
@@ -357,7 +357,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     administrationCode = null;
                 }
 
-                if (v.TryGetValue(DivisionNameColumn, out var nameObject))
+                if (additionalResultInformation.TryGetValue(DivisionNameColumn, out var nameObject))
                 {
                     administrationName = (string)nameObject;
                 }
@@ -366,7 +366,7 @@ namespace Draritix.Data.Providers.ExactOnline
                     administrationName = null;
                 }
 
-                if (v.TryGetValue(DivisionLabelColumn, out var labelObject))
+                if (additionalResultInformation.TryGetValue(DivisionLabelColumn, out var labelObject))
                 {
                     administrationLabel = (string)labelObject;
                 }
@@ -388,7 +388,7 @@ namespace Draritix.Data.Providers.ExactOnline
             if (!administrationCode.HasValue)
             {
                 var (administrationPartitionStatus, administrationPartitionInfo) =
-                    GetPartitionsCached(owner, executionOptions, u, false, true);
+                    GetPartitionsCached(owner, executionOptions, sqlExecutionStep, false, true);
 
                 // A failed status and a null info object are treated the same as having no
                 // selection.
@@ -412,7 +412,7 @@ namespace Draritix.Data.Providers.ExactOnline
                         RestProvider
                             .GetPartitionInfo(
                                 owner, executionOptions,
-                                u,
+                                sqlExecutionStep,
                                 true
                             );
 
@@ -466,13 +466,13 @@ namespace Draritix.Data.Providers.ExactOnline
         /// <summary>
         /// Gets the Division information from the additional result information.
         /// </summary>
-        /// <param name="u">Owner of object.</param>
-        /// <param name="v">Execution options.</param>
+        /// <param name="owner">Owner of object.</param>
+        /// <param name="executionOptions">Execution options.</param>
         /// <param name="additionalResultInformation">Additional result information.</param>
         /// <returns>Customer (OwnerOrganizationId) if present.</returns>
         private Guid? GetOwnerCompanyGuid(
-            GlobalState u,
-            ExecutionOptions v,
+            GlobalState owner,
+            ExecutionOptions executionOptions,
             AdditionalResultInformation additionalResultInformation)
         {
             // A missing metadata object and an absent column both give null. Callers treat that as
@@ -485,7 +485,7 @@ namespace Draritix.Data.Providers.ExactOnline
             if (additionalResultInformation.TryGetValue(DivisionOwnerCompanyGuidColumn, out var id))
             {
                 // The stored object goes through the GUID conversion whatever its runtime type.
-                return DataUtility.ConvertToGuid(u, v, id);
+                return DataUtility.ConvertToGuid(owner, executionOptions, id);
             }
 
             return null;
@@ -753,7 +753,7 @@ namespace Draritix.Data.Providers.ExactOnline
         /// </summary>
         /// <param name="owner">Owner of requests and child objects.</param>
         /// <param name="executionOptions">How to execute, e.g. culture.</param>
-        /// <param name="u">Step in an execution plan this method belongs to.</param>
+        /// <param name="sqlExecutionStep">Step in an execution plan this method belongs to.</param>
         /// <param name="action">Name of the action</param>
         /// <param name="ioStart">Time of start of well-defined I/O action</param>
         /// <param name="ioPreparationTime">Time preparation of well-defined I/O action</param>
@@ -786,7 +786,7 @@ namespace Draritix.Data.Providers.ExactOnline
         /// <param name="publishApiChanges">When an API call is made in this step. Must it be higher than the stored value (false)? Is it allowed to be the same (true)? null for do not check.</param>
         /// <param name="publishDataChanges">When a modification is made in this step. Must it be higher than the stored value (false)? Is it allowed to be the same (true)? null for do not check.</param>
         /// <returns>Logged session I/O</returns>
-        public LoggedSessionIO RegisterSessionIO(GlobalState owner, ExecutionOptions executionOptions, Basics.SqlExecutionStep u,
+        public LoggedSessionIO RegisterSessionIO(GlobalState owner, ExecutionOptions executionOptions, Basics.SqlExecutionStep sqlExecutionStep,
                                                         string action,
                                                         DateTime ioStart, double ioPreparationTime, double ioExecutionTime, double ioWaitTime, double ioTotalTime,
                                                         bool serverSideCached,
@@ -819,7 +819,7 @@ namespace Draritix.Data.Providers.ExactOnline
                 RestProvider
                     .RegisterSessionIO(
                         owner, executionOptions,
-                        u,
+                        sqlExecutionStep,
                         action,
                         ioStart, ioPreparationTime, ioExecutionTime, ioWaitTime, ioTotalTime,
                         serverSideCached,
@@ -909,7 +909,7 @@ namespace Draritix.Data.Providers.ExactOnline
         /// <summary>
         /// Register I/O statistisch
         /// </summary>
-        public void RegisterSessionIOStatistics(GlobalState u, ExecutionOptions v,
+        public void RegisterSessionIOStatistics(GlobalState owner, ExecutionOptions executionOptions,
                                                        string action,
                                                        DateTime ioStart, double ioTotalTime,
                                                        long? n, long? o,
@@ -919,7 +919,7 @@ namespace Draritix.Data.Providers.ExactOnline
             // Forwarded as is, with the same positional rule as RegisterSessionIO.
             RestProvider
                 .RegisterSessionIOStatistics(
-                    u, v,
+                    owner, executionOptions,
                     action,
                     ioStart, ioTotalTime,
                     n, o,
@@ -994,9 +994,9 @@ namespace Draritix.Data.Providers.ExactOnline
         /// </summary>
         /// <param name="owner">Owner of requests and child objects.</param>
         /// <param name="executionOptions">How to execute, e.g. culture.</param>
-        /// <param name="u">Execution step</param>
+        /// <param name="sqlExecutionStep">Execution step</param>
         /// <returns>OAuth client ID if present or <c>null</c> when not present.</returns>
-        string ISupportsOAuth.GetClientId(GlobalState owner, ExecutionOptions executionOptions, Basics.SqlExecutionStep u)
+        string ISupportsOAuth.GetClientId(GlobalState owner, ExecutionOptions executionOptions, Basics.SqlExecutionStep sqlExecutionStep)
         {
             // The lookup below needs both the database and the data container. Without either,
             // null is returned and the REST provider is not called.
@@ -1016,7 +1016,7 @@ namespace Draritix.Data.Providers.ExactOnline
             var oAuthInformation =
                 RestProvider
                     .GetOAuthInformation(
-                        owner, executionOptions, u,
+                        owner, executionOptions, sqlExecutionStep,
                         Database, DataContainer,
                         null, null, false, true, out var decErrors);
 
@@ -1032,9 +1032,9 @@ namespace Draritix.Data.Providers.ExactOnline
         /// </summary>
         /// <param name="owner">Owner of requests and child objects.</param>
         /// <param name="executionOptions">How to execute, e.g. culture.</param>
-        /// <param name="u">Execution step</param>
+        /// <param name="sqlExecutionStep">Execution step</param>
         /// <returns>OAuth redirect URI if present or <c>null</c> when not present.</returns>
-        string ISupportsOAuth.GetRedirectUrl(GlobalState owner, ExecutionOptions executionOptions, Basics.SqlExecutionStep u)
+        string ISupportsOAuth.GetRedirectUrl(GlobalState owner, ExecutionOptions executionOptions, Basics.SqlExecutionStep sqlExecutionStep)
         {
             // Same preconditions as GetClientId: no database or no container gives null without a
             // REST call.
@@ -1053,7 +1053,7 @@ namespace Draritix.Data.Providers.ExactOnline
             var oAuthInformation =
                 RestProvider
                     .GetOAuthInformation(
-                        owner, executionOptions, u,
+                        owner, executionOptions, sqlExecutionStep,
                         Database, DataContainer,
                         null, null, false, true, out var decErrors);
 
@@ -1093,37 +1093,37 @@ namespace Draritix.Data.Providers.ExactOnline
         /// <summary>
         /// Sets the OAuth token.
         /// </summary>
-        /// <param name="u">Owner of requests and child objects.</param>
-        /// <param name="v">How to execute, e.g. culture.</param>
+        /// <param name="owner">Owner of requests and child objects.</param>
+        /// <param name="executionOptions">How to execute, e.g. culture.</param>
         /// <param name="sqlExecutionStep">Step in an execution plan this method belongs to.</param>
         /// <param name="token">Token</param>
-        void ISupportsOAuth.SetOAuthToken(GlobalState u, ExecutionOptions v, Basics.SqlExecutionStep sqlExecutionStep, OAuthToken token)
+        void ISupportsOAuth.SetOAuthToken(GlobalState owner, ExecutionOptions executionOptions, Basics.SqlExecutionStep sqlExecutionStep, OAuthToken token)
         {
             // A non-null token is handed on together with the execution step.
             if (token != null)
             {
-                RestProvider.SetOAuthToken(u, v, sqlExecutionStep, token);
+                RestProvider.SetOAuthToken(owner, executionOptions, sqlExecutionStep, token);
             }
             else
             {
                 // A null token clears both the access token and the refresh token, so neither
                 // stays on the REST connection.
-                RestProvider.SetOAuthToken(u, v, (OAuthToken)null);
-                RestProvider.SetOAuthRefreshToken(u, v, null);
+                RestProvider.SetOAuthToken(owner, executionOptions, (OAuthToken)null);
+                RestProvider.SetOAuthRefreshToken(owner, executionOptions, null);
             }
         }
 
         /// <summary>
         /// Returns whether the OAuth token from exact is available.
         /// </summary>
-        /// <param name="u">Owner of requests and child objects.</param>
-        /// <param name="v">How to execute, e.g. culture.</param>
+        /// <param name="owner">Owner of requests and child objects.</param>
+        /// <param name="executionOptions">How to execute, e.g. culture.</param>
         /// <param name="sqlExecutionStep">Step in an execution plan this method belongs to.</param>
         /// <returns>Whether the OAuth token from exact is available.</returns>
-        internal bool HasOAuthToken(GlobalState u, ExecutionOptions v, Basics.SqlExecutionStep sqlExecutionStep)
+        internal bool HasOAuthToken(GlobalState owner, ExecutionOptions executionOptions, Basics.SqlExecutionStep sqlExecutionStep)
         {
             // True only while the REST connection holds a token.
-            return RestProvider.GetOAuthToken(u, v) != null;
+            return RestProvider.GetOAuthToken(owner, executionOptions) != null;
         }
 
         /// <summary>

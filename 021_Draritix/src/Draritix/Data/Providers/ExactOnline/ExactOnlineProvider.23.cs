@@ -419,14 +419,14 @@ public partial class ExactOnlineProvider :
   )
   {
     // On a development workstation this returns 32 before the brand and freemium caps are applied.
-    // The trace message is written only once per instance, because khq is set after the first
+    // The trace message is written only once per instance, because unlimitedParallelRequestsTraced is set after the first
     // write.
     if (LicenseUtility.RunsOnDraritixDevelopmentWorkstation(owner, executionOptions))
     {
-      if (!khq)
+      if (!unlimitedParallelRequestsTraced)
       {
         DraritixTrace.WriteLine(owner, executionOptions, "No limit on parallel requests since running on a development work station.", "itgeneor487");
-        khq = true;
+        unlimitedParallelRequestsTraced = true;
       }
 
       return MaxParallelNativeCallRequests;

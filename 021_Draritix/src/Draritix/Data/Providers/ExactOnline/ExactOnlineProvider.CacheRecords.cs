@@ -2,7 +2,7 @@ namespace Draritix.Data.Providers.ExactOnline;
 
 // The element types of four caches of the combined provider that no file declares and no code reads or fills
 // (globalCustomerAccountsCached, virtualBlobStorageFilesAndFoldersStableLabel and ...VersioningApi in
-// ExactOnlineProvider.22.cs, DivisionCache in ExactOnlineProvider.23.cs): declared without members, as nothing
+// ExactOnlineProvider.ConstructorAndOpen.cs, DivisionCache in ExactOnlineProvider.AuthenticationAndSql.cs): declared without members, as nothing
 // calls one.
 
 /// <summary>A customer account in the cache of the accountant's customers.</summary>

@@ -7,8 +7,8 @@ using Draritix.Basics;
 namespace Draritix.Data.Providers.ExactOnline;
 
 // The combined provider's metadata of its sub-providers, as its fragments read it, declared by no file; written from
-// its callers: the definitions that InitializeLazyMetadata (ExactOnlineProvider.12.cs) registers on first use,
-// loaded by EnsureMetadataLoaded (ExactOnlineProvider.15.cs).
+// its callers: the definitions that InitializeLazyMetadata (ExactOnlineProvider.Execution.cs) registers on first use,
+// loaded by EnsureMetadataLoaded (ExactOnlineProvider.SubscriptionsAndRoutines.cs).
 public partial class ExactOnlineProvider
 {
   /// <summary>
@@ -22,13 +22,13 @@ public partial class ExactOnlineProvider
   }
 }
 
-// The registration of the sub-providers' metadata (RegisterDataContainerMetadata of ExactOnlineProvider.10.2.cs) records
+// The registration of the sub-providers' metadata (RegisterDataContainerMetadata of ExactOnlineProvider.ViewsAndObjectMetadata.cs) records
 // one result per sub-provider and logs them, in a type and method no file declares; written from that caller.
 public partial class ExactOnlineProvider
 {
   /// <summary>
   /// Forgets the metadata of the sub-providers and the combined definitions, so both are registered again on next use
-  /// (ExactOnlineProvider.11.2.cs).
+  /// (ExactOnlineProvider.RecordInformation.cs).
   /// </summary>
   private void ResetDataContainerMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
   {
@@ -44,7 +44,7 @@ public partial class ExactOnlineProvider
   }
 
   /// <summary>
-  /// The sub-providers that exist, REST, XML and premium, for the merge of their attributes (ExactOnlineProvider.22.cs):
+  /// The sub-providers that exist, REST, XML and premium, for the merge of their attributes (ExactOnlineProvider.ConstructorAndOpen.cs):
   /// each gives the attributes it registered when it was initialized, as a provider base registers its attributes once
   /// (asked again, it would register them twice).
   /// </summary>

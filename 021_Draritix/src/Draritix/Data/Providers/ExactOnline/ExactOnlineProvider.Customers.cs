@@ -6,7 +6,7 @@ using Discretion2;
 namespace Draritix.Data.Providers.ExactOnline;
 
 // The combined provider's customers under the name its fragments and its XML provider read them (Customers),
-// declared by no file: the customers found by the division listing, ConnectionsById (ExactOnlineProvider.11.cs).
+// declared by no file: the customers found by the division listing, ConnectionsById (ExactOnlineProvider.SystemCustomers.cs).
 public partial class ExactOnlineProvider
 {
   /// <summary>
@@ -19,18 +19,18 @@ public partial class ExactOnlineProvider
 public partial class ExactOnlineProvider
 {
   /// <summary>
-  /// Whether the note that a development workstation has no limit on parallel requests was traced (ExactOnlineProvider.23.cs).
+  /// Whether the note that a development workstation has no limit on parallel requests was traced (ExactOnlineProvider.AuthenticationAndSql.cs).
   /// </summary>
-  private bool khq;
+  private bool unlimitedParallelRequestsTraced;
 
   /// <summary>
   /// Whether the licence allows connecting to the premium subscription and its database, set when the provider closes
-  /// (ExactOnlineProvider.7.2.cs).
+  /// (ExactOnlineProvider.Divisions.cs).
   /// </summary>
   private bool khl;
 }
 
-// The providers the combined provider is made of, as AddProviderPropertiesToException reads them (ExactOnlineProvider.12.2.cs),
+// The providers the combined provider is made of, as AddProviderPropertiesToException reads them (ExactOnlineProvider.DocumentsAndWebhooks.cs),
 // declared by no file: written from that caller.
 public partial class ExactOnlineProvider
 {
@@ -56,8 +56,8 @@ public partial class ExactOnlineProvider
   }
 }
 
-// The combined provider's initialization in its constructor, before its sub-providers are created (ExactOnlineProvider.22.cs),
-// declared by no file. It is not the Initialize of ExactOnlineProvider.4.cs, which needs the manager and the sub-providers.
+// The combined provider's initialization in its constructor, before its sub-providers are created (ExactOnlineProvider.ConstructorAndOpen.cs),
+// declared by no file. It is not the Initialize of ExactOnlineProvider.Initialization.cs, which needs the manager and the sub-providers.
 public partial class ExactOnlineProvider
 {
   /// <summary>
@@ -68,8 +68,8 @@ public partial class ExactOnlineProvider
   }
 }
 
-// The status of the sub-providers' streamed results (ExactOnlineProvider.14.cs), for which no file declares the
-// aggregation: written from that caller on the aggregation of ExactOnlineProvider.12.cs, which reads only the
+// The status of the sub-providers' streamed results (ExactOnlineProvider.Passthrough.cs), for which no file declares the
+// aggregation: written from that caller on the aggregation of ExactOnlineProvider.Execution.cs, which reads only the
 // statuses and the exceptions.
 public partial class ExactOnlineProvider
 {
@@ -81,7 +81,7 @@ public partial class ExactOnlineProvider
 }
 
 // The names and descriptions the REST provider's category listing takes from a source it calls "Cc" beside the system
-// divisions (ExactOnlineRestProvider.17.cs), which no file fills or names: declared absent (null, so the listing holds
+// divisions (ExactOnlineRestProvider.BackupDivisions.cs), which no file fills or names: declared absent (null, so the listing holds
 // the system divisions' names and descriptions alone, none flagged as coming from that source).
 public partial class ExactOnlineProvider
 {
@@ -92,7 +92,7 @@ public partial class ExactOnlineProvider
   internal List<string> OriginCcDivisionDescriptions => null;
 }
 
-// The XML provider hands its reauthentication to the combined provider (ExactOnlineXmlProvider.7.cs), whose OAuth
+// The XML provider hands its reauthentication to the combined provider (ExactOnlineXmlProvider.Authentication.cs), whose OAuth
 // token is its REST provider's; written from that caller.
 public partial class ExactOnlineProvider
 {

@@ -383,8 +383,7 @@ public partial class ExactOnlineRestProvider : ODataV2WithOAuthProviderBase, IDo
     string input = DataBasicUtility.ConvertToString(owner, executionOptions, value) ?? string.Empty;
     string[] array = input.Split(new char[6] { ',', ';', ' ', '\r', '\n', '\t' }, StringSplitOptions.RemoveEmptyEntries);
     List<Guid> list = new List<Guid>(array.Length);
-    string[] array2 = array;
-    foreach (string text in array2)
+    foreach (string text in array)
     {
       if (!Guid.TryParse(text, out var result) || result == Guid.Empty)
       {

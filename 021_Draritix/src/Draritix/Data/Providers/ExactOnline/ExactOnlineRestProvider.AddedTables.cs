@@ -6,7 +6,7 @@ using Draritix.Basics;
 using Draritix.Data.Providers.OData;
 
 // The readers of the REST provider's added application tables that GetDataForAddedApplicationTables
-// (ExactOnlineRestProvider.6.cs) routes to and no file holds (the only incremental reader is that of the older version
+// (ExactOnlineRestProvider.ResponseValidation.cs) routes to and no file holds (the only incremental reader is that of the older version
 // of the provider, ExactOnlineRestProvider.10.2.cs, on another signature): declared absent. Such a table fails with the
 // routing's own error for a table without logic (itgeneor827); no hard-coded list is held, so those tables go to the base.
 public partial class ExactOnlineRestProvider
@@ -33,7 +33,7 @@ public partial class ExactOnlineRestProvider
     => throw CreateMissingTableLogicException(owner, executionOptions, sqlExecutionStep, objectDefinition);
 
   /// <summary>
-  /// The contents of a division's backup in a slot (ExactOnlineRestProvider.17.cs): no file holds its download (the
+  /// The contents of a division's backup in a slot (ExactOnlineRestProvider.BackupDivisions.cs): no file holds its download (the
   /// backup tables are among those never accessible in EolLicenseConstraints), so it is refused as the other tables
   /// without their logic are.
   /// </summary>
@@ -55,7 +55,7 @@ public partial class ExactOnlineRestProvider
   private IEnumerable<NamedArray> GetDataForAddedApplicationTableIncrementalLocked(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectDefinition objectDefinition, QueryObject queryObject, JsonDatabaseColumnDefinitionCollection allFields, string partitionCode, ParameterList parameters, string selectionCriteria, string expandSelectedFields, int entityTypeId, HashSet<string> selectFields, bool forceReload, List<EventLogEntry>? eventLogEntries, NamedArrayPool namedArrayPool, SparseArrayPool sparseArrayPool, NamedArrayRowConverter rowConverter)
     => throw CreateMissingTableLogicException(owner, executionOptions, sqlExecutionStep, objectDefinition);
 
-  // The names of the incremental tables whose requested fields are expanded (ExactOnlineRestProvider.6.cs): no file
+  // The names of the incremental tables whose requested fields are expanded (ExactOnlineRestProvider.ResponseValidation.cs): no file
   // holds them, declared absent (no table matches).
   private const string StorageLocationStockPositionsIncrementalTable = null;
   private const string ContactsIncrementalTable = null;
@@ -85,7 +85,7 @@ public partial class ExactOnlineRestProvider
   private const string ShopOrderSubOrdersIncrementalTable = null;
   private const string PurchaseItemPricesIncrementalTable = null;
 
-  // The steps of the REST metadata registration after its table and column checks (ExactOnlineRestProvider.4.cs): the
+  // The steps of the REST metadata registration after its table and column checks (ExactOnlineRestProvider.ContainerMetadata.cs): the
   // navigation properties, manual objects, dependants, actions and complex types are added by code that no file holds,
   // declared absent (nothing is added). The checks before them stop the registration while 27 of its generated table
   // registrations are absent (itgeneor551).

@@ -9,7 +9,7 @@ using Draritix.Basics;
 
 // The REST provider's fields, constants and settings that its fragments read and no file declares, written from their
 // callers. Names the files give elsewhere: the division column (Division, as every generated registration names it),
-// the schemas Incremental and Sync (ExactOnlineRestProvider.10.cs), the parameter SalesOrderIDs (.10.cs). What no file
+// the schemas Incremental and Sync (ExactOnlineRestProvider.ServerSideFilters.cs), the parameter SalesOrderIDs (.ServerSideFilters.cs). What no file
 // gives is declared absent: the correlation header and the note on lookups are empty, no user thumbnail is read, no
 // object is unavailable, and the throughput figures are the provider base's defaults without per-object lines.
 public partial class ExactOnlineRestProvider
@@ -61,7 +61,7 @@ public partial class ExactOnlineRestProvider
   {
   }
 
-  // The service's error texts that the error handling of ExactOnlineRestProvider.7.cs maps to its own messages: no
+  // The service's error texts that the error handling of ExactOnlineRestProvider.ErrorMessages.cs maps to its own messages: no
   // file holds them, declared absent (no text is mapped; the NUL character never stands in a service's message).
   private static readonly Dictionary<string, (string, string, string)> _trivialMappings = new Dictionary<string, (string, string, string)>();
   private static readonly Dictionary<string, (string, string, string)> _trivialMappingsSimpleContains = new Dictionary<string, (string, string, string)>();
@@ -108,8 +108,8 @@ public partial class ExactOnlineRestProvider
   internal Exact.Web.Api.Models.CurrentMe.Result GetCustomerUser(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep) => _currentUser;
 
   /// <summary>
-  /// The division columns of a partition specific table (ExactOnlineRestProvider.12.cs): the division's name, label,
-  /// short name, owner company and company details, under the names of the combined provider (ExactOnlineProvider.23.cs),
+  /// The division columns of a partition specific table (ExactOnlineRestProvider.DivisionNameColumns.cs): the division's name, label,
+  /// short name, owner company and company details, under the names of the combined provider (ExactOnlineProvider.AuthenticationAndSql.cs),
   /// each read from the information on the division that a read hands on with its rows, under the same name.
   /// </summary>
   private void AddDivisionFields(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata dataContainerMetadata, ObjectDefinition objectDefinition)
@@ -147,7 +147,7 @@ public partial class ExactOnlineRestProvider
   }
 
   /// <summary>
-  /// The other name under which an object can be registered as unavailable (ExactOnlineRestProvider.15.cs): no file gives
+  /// The other name under which an object can be registered as unavailable (ExactOnlineRestProvider.Selectors.cs): no file gives
   /// one, so its own name.
   /// </summary>
   private static string GetAlternateObjectName(string name) => name;

@@ -5,7 +5,7 @@ using System;
 using Draritix.Basics;
 
 // The REST provider's constructor, identity and OAuth settings, declared by no file; written from their callers:
-// the combined provider creates it with itself (ExactOnlineProvider.22.cs) and the fragments read that combined
+// the combined provider creates it with itself (ExactOnlineProvider.ConstructorAndOpen.cs) and the fragments read that combined
 // provider as exactOnlineProvider; its name is the KnownProviders name ExactOnlineRest; its discovery group is the
 // combined provider's (Exact); the OAuth end point, client and redirect come from EolLicenseConstraints, which
 // holds them per Exact Online country, unless the connection gives its own client.
@@ -106,7 +106,7 @@ public partial class ExactOnlineRestProvider
   }
 }
 
-// Members the combined provider hands on to its REST provider (ExactOnlineProvider.15.cs) that no file declares.
+// Members the combined provider hands on to its REST provider (ExactOnlineProvider.SubscriptionsAndRoutines.cs) that no file declares.
 public partial class ExactOnlineRestProvider
 {
   /// <summary>
@@ -130,7 +130,7 @@ public partial class ExactOnlineRestProvider
   }
 
   /// <summary>
-  /// Registers an I/O that is done already with its figures only (ExactOnlineProvider.17.cs): a successful I/O of the
+  /// Registers an I/O that is done already with its figures only (ExactOnlineProvider.DivisionInformation.cs): a successful I/O of the
   /// action on the partition, its time on the clock, bytes received and sent, round trips and rows, in the form of
   /// <see cref="GenericProvider.RegisterSessionIO"/>.
   /// </summary>
@@ -141,7 +141,7 @@ public partial class ExactOnlineRestProvider
 
   /// <summary>
   /// The database data type of a column with its length, or its precision and scale, as a definition writes it (for
-  /// example varchar2(80) or number(12, 2)) (ExactOnlineProvider.17.cs).
+  /// example varchar2(80) or number(12, 2)) (ExactOnlineProvider.DivisionInformation.cs).
   /// </summary>
   public string GetDatabaseDataTypeComplete(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DatabaseColumn field)
   {
@@ -164,13 +164,13 @@ public partial class ExactOnlineRestProvider
   }
 
   /// <summary>
-  /// Sets the information on the user that the combined provider read at its open (ExactOnlineProvider.6.cs).
+  /// Sets the information on the user that the combined provider read at its open (ExactOnlineProvider.OnAfterOpen.cs).
   /// </summary>
   internal void SetUserInformationDirect(GlobalState owner, ExecutionOptions executionOptions, UserInformation userInformation)
     => SetUserInformation(owner, executionOptions, userInformation);
 
   /// <summary>
-  /// Whether the ID of the data container is being set (ExactOnlineProvider.3.cs): the base sets it at once when it is
+  /// Whether the ID of the data container is being set (ExactOnlineProvider.UserAndRateLimits.cs): the base sets it at once when it is
   /// given (SetDataContainerId), so never.
   /// </summary>
   public bool IsDataContainerIdSetting => false;

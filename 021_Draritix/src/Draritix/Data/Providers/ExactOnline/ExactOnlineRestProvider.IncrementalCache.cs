@@ -4,7 +4,7 @@ using Draritix.Basics;
 
 namespace Draritix.Data.Providers.ExactOnline;
 
-// Where the REST provider keeps the chunks of its incremental images (ExactOnlineRestProvider.15.cs, .18.cs), which no
+// Where the REST provider keeps the chunks of its incremental images (ExactOnlineRestProvider.Selectors.cs, .EntityTypes.cs), which no
 // file declares; written from their callers: a chunk is a disk cache file (read by HttpWorker.TryGetHttpFromDiskCacheFromFile,
 // written by MemorizeInHttpDiskCacheToFile) in the folder of the incremental cache settings, named by the provider's
 // result cache ID with the chunk's postfix; its data file records the name relative to that folder.

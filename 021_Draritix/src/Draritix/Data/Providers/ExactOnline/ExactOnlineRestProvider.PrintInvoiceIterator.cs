@@ -6,7 +6,7 @@ using Draritix.Basics;
 
 namespace Draritix.Data.Providers.ExactOnline
 {
-    // The enumeration of the invoice print's rows (ExactOnlineRestProvider.15.cs declares the iterator, its state,
+    // The enumeration of the invoice print's rows (ExactOnlineRestProvider.Selectors.cs declares the iterator, its state,
     // thread and Dispose): the rows are those of InvoiceSendContext.PrintInvoice, read when enumerated. Written
     // from the declaration, as no file holds the rest.
     public partial class ExactOnlineRestProvider

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using Draritix.Data.Providers.OData;
 
 // The two records of the REST provider's key lookups, declared by no file; written from their callers
-// (ExactOnlineRestProvider.10.cs, .22.cs, .24.cs and .Contexts.cs).
+// (ExactOnlineRestProvider.ServerSideFilters.cs, .InFilterValues.cs, .24.cs and .Contexts.cs).
 public partial class ExactOnlineRestProvider
 {
   /// <summary>
@@ -32,7 +32,7 @@ public partial class ExactOnlineRestProvider
   }
 }
 
-// The conversion of a column's values to its declared type while rows are read (ExactOnlineRestProvider.6.cs and
-// .15.cs), declared by no file; written from its callers. ColumnType is the type a value that needs no conversion
+// The conversion of a column's values to its declared type while rows are read (ExactOnlineRestProvider.ResponseValidation.cs and
+// .Selectors.cs), declared by no file; written from its callers. ColumnType is the type a value that needs no conversion
 // has (null: always converted).
 internal sealed record ColumnCorrection(string ColumnName, System.Func<object, object> DataConversion, System.Type ColumnType);

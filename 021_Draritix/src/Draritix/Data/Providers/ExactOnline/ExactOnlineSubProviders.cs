@@ -6,7 +6,7 @@ namespace Draritix.Data.Providers.ExactOnline;
 
 /// <summary>
 /// What the combined Exact Online provider asks of each of its sub-providers and that neither IConnectionDataProvider
-/// nor a provider base of the build declares (ExactOnlineProvider.9.2.cs, .15.cs): declared absent, as no file
+/// nor a provider base of the build declares (ExactOnlineProvider.PartitionSelection.cs, .SubscriptionsAndRoutines.cs): declared absent, as no file
 /// holds a sub-provider's own answer.
 /// </summary>
 internal static class ExactOnlineSubProviders

@@ -123,12 +123,12 @@ namespace Draritix.Data.Providers.ExactOnline
             ExecutionStatistics executionStatistics,
             Exception ex)
         {
-            // The base class adds its properties first, then the row number held in lxy is added.
+            // The base class adds its properties first, then the row number held in connectionRowNumber is added.
             base.AddProviderPropertiesToException(owner, executionOptions, sqlExecutionStep, executionStatistics, ex);
 
             try
             {
-                ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exactonline-connection-row-number", lxy);
+                ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-exactonline-connection-row-number", connectionRowNumber);
             }
             catch(Exception iege)
             {

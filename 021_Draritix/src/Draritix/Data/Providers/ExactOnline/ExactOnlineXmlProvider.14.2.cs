@@ -253,12 +253,12 @@ namespace Draritix.Data.Providers.ExactOnline
                                     severity = "Fatal Error";
                                     failed   = true;
 
-                                    // A fatal message whose text contains any entry of lya counts
+                                    // A fatal message whose text contains any entry of noAccessMessageTexts counts
                                     // as a no-access error instead of a fatal error. Each fatal
                                     // message adds to exactly one of the two counters, so their
-                                    // sum is the number of type 3 messages. If lya is empty, every
+                                    // sum is the number of type 3 messages. If noAccessMessageTexts is empty, every
                                     // type 3 message counts as fatal.
-                                    if (lya.Where(x => messageText.Contains(x)).Any())
+                                    if (noAccessMessageTexts.Where(x => messageText.Contains(x)).Any())
                                     {
                                         countNoAccessErrors++;
                                         lastNoAccessErrorUtc     = dateUtc;

@@ -468,7 +468,7 @@ namespace Draritix.Data.Providers.ExactOnline
             
             // This limiter is appended after the inherited ones, so the result always holds at
             // least one entry, and it sits last in the order.
-            defaults.Add(lxd);
+            defaults.Add(XmlUploadRateLimit);
             
             // A new list is built on each call, so a caller that changes the returned sequence
             // does not affect what later calls return.

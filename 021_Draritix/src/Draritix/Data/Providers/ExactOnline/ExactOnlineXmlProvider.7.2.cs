@@ -86,7 +86,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                 // This delay runs once per call, before the first attempt. The per-attempt delay
                 // inside the loop is counted separately and subtracted from the network time.
-                lxd.DelayWhenNecessary(owner, executionOptions, sqlExecutionStep, objectDefinition, partitionCode, true, $"transaction ID {transactionId:N0}, fragment number {fragmentNumber:N0}/{totalFragmentCount:N0}");
+                XmlUploadRateLimit.DelayWhenNecessary(owner, executionOptions, sqlExecutionStep, objectDefinition, partitionCode, true, $"transaction ID {transactionId:N0}, fragment number {fragmentNumber:N0}/{totalFragmentCount:N0}");
 
                 DateTime tsPostStart = DateTime.UtcNow;
                 var sbOnePage = new StringBuilder(100);
@@ -450,7 +450,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
                         // Slot use is registered on every attempt, but always with the start time
                         // of the whole post, not the start of this attempt.
-                        lxd.RegisterSlotUse(owner, executionOptions, tsPostStart);
+                        XmlUploadRateLimit.RegisterSlotUse(owner, executionOptions, tsPostStart);
 
                         long durationMs = (long)(DateTime.UtcNow - tsRequestStarted).TotalMilliseconds;
 

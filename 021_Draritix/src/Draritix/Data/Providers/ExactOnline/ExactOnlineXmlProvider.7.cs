@@ -611,7 +611,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
   /// <returns>The result of the load.</returns>
   protected override bool GetData(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, SparseArrayPool sparseArrayPool, string? requestedTableNameName, QueryObject queryObject, ParameterList? parameters, bool needsFilter, [NotNullWhen(true)] out YieldedResultSet? resultSet)
   {
-    acco = 0;
+    lastRowNumber = 0;
 
     return base.GetData(owner, executionOptions, sqlExecutionStep, sparseArrayPool, requestedTableNameName, queryObject, parameters, needsFilter, out resultSet);
   }

@@ -7,7 +7,7 @@ using Draritix.Basics;
 
 namespace Draritix.Data.Providers.ExactOnline;
 
-// Members of the XML provider's added application tables (ExactOnlineXmlProvider.10.2.cs) that no file declares,
+// Members of the XML provider's added application tables (ExactOnlineXmlProvider.AddedTableData.cs) that no file declares,
 // written from their callers: the select columns of its reads of the XML tables and the division code column that
 // they read and filter on. The column lists of the time transactions and project planning lines (with their
 // employment organizations) are in no file: declared absent, as empty lists, so those tables read no columns.
@@ -129,7 +129,7 @@ public partial class ExactOnlineXmlProvider
 
   /// <summary>
   /// Absent: the columns of the source entities that the composed time transaction tables leave out
-  /// (ExactOnlineXmlProvider.11.2.cs), which no file lists.
+  /// (ExactOnlineXmlProvider.AddedTableFields.cs), which no file lists.
   /// </summary>
   private static readonly string[] _initialTimeTransactionIgnoreFields = null;
 
@@ -237,8 +237,8 @@ internal static class ExactOnlineListExtensions
 }
 
 /// <summary>
-/// A customer of the signed-in user as the row of the table AllAdministrationCustomers (ExactOnlineXmlProvider.10.2.cs),
-/// in the order of its columns (ExactOnlineXmlProvider.11.2.cs): ID, CODE, NAME, DIVISION_CNT, DIVISION_CNT_INACTIVE,
+/// A customer of the signed-in user as the row of the table AllAdministrationCustomers (ExactOnlineXmlProvider.AddedTableData.cs),
+/// in the order of its columns (ExactOnlineXmlProvider.AddedTableFields.cs): ID, CODE, NAME, DIVISION_CNT, DIVISION_CNT_INACTIVE,
 /// DIVISION_CNT_ACTIVE, DIVISION_CNT_ARCHIVED, DIVISION_CNT_MAIN, DIVISION_FIRST_CODE, DIVISION_FIRST_DESCRIPTION,
 /// DIVISION_FIRST_INACTIVE, DIVISION_FIRST_ACTIVE, DIVISION_FIRST_ARCHIVED. Declared by no file; written from its callers.
 /// </summary>
@@ -260,7 +260,7 @@ internal static class CustomerAdministrationColumns
 }
 
 /// <summary>
-/// The last part of a column's source path, as the XML upload sorts its fields by it (ExactOnlineXmlProvider.10.cs),
+/// The last part of a column's source path, as the XML upload sorts its fields by it (ExactOnlineXmlProvider.SendInsertUpdate.cs),
 /// declared by no file: written from that caller.
 /// </summary>
 internal static class ExactOnlineSourcePathExtensions

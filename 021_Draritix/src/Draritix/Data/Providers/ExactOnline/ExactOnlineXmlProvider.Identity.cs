@@ -31,6 +31,6 @@ public partial class ExactOnlineXmlProvider
   public ExactOnlineXmlProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
     : this(owner, executionOptions, sqlExecutionStep, new ExactOnlineProvider(owner, executionOptions, sqlExecutionStep))
   {
-    acbo.TakeSubProvider(this);
+    combinedExactOnlineProvider.TakeSubProvider(this);
   }
 }

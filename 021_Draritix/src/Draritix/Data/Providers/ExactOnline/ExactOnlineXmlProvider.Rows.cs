@@ -6,9 +6,9 @@ using Draritix.Basics;
 namespace Draritix.Data.Providers.ExactOnline;
 
 // The XML provider's read of the rows of one service request (GetRowsDataFromWebServiceCore, called by
-// ExactOnlineXmlProvider.13.cs), declared by no file; written from its caller on the members the provider has: the answer
-// of the request's URL through its Get (ExactOnlineXmlProvider.6.cs), its messages checked by FailOnAnswerWithErrors
-// (ExactOnlineXmlProvider.14.2.cs) and its rows read by XmlUtility.ProcessData, as the other XML providers read theirs.
+// ExactOnlineXmlProvider.WebServiceRows.cs), declared by no file; written from its caller on the members the provider has: the answer
+// of the request's URL through its Get (ExactOnlineXmlProvider.HttpGet.cs), its messages checked by FailOnAnswerWithErrors
+// (ExactOnlineXmlProvider.AnswerErrors.cs) and its rows read by XmlUtility.ProcessData, as the other XML providers read theirs.
 public partial class ExactOnlineXmlProvider
 {
   private IEnumerable<ISparseArray> GetRowsDataFromWebServiceCore(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, SparseArrayPool sparseArrayPool, ServiceRequest serviceRequest, string topic, XmlObjectDefinition objectDefinition, XmlDatabaseColumnDefinitionCollection allFields, QueryObject queryObject, ParameterList parameters, SharedResultSetObjects sharedObjects)

@@ -2,8 +2,8 @@ using Draritix.Basics;
 
 namespace Draritix.Data.Providers.ExactOnline;
 
-// The XML provider's own settings (ExactOnlineXmlProvider.5.cs registers them as provider attributes with these
-// getters and setters; ExactOnlineXmlProvider.7.cs reads which answers with errors are ignored), declared by no
+// The XML provider's own settings (ExactOnlineXmlProvider.ProviderAttributes.cs registers them as provider attributes with these
+// getters and setters; ExactOnlineXmlProvider.Authentication.cs reads which answers with errors are ignored), declared by no
 // file; written from their callers.
 public partial class ExactOnlineXmlProvider
 {

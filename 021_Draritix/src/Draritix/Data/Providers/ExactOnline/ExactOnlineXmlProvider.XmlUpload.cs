@@ -3,7 +3,7 @@ using System.Threading;
 
 namespace Draritix.Data.Providers.ExactOnline;
 
-// The records of the XML provider's uploads (ExactOnlineXmlProvider.2.cs, and its lists in ExactOnlineXmlProvider.cs)
+// The records of the XML provider's uploads (ExactOnlineXmlProvider.Insert.cs, and its lists in ExactOnlineXmlProvider.cs)
 // and its transaction numbering, declared by no file; written from their callers. The names are those the callers
 // use (they shadow Discretion2's EmployeeRecord and DivisionRecord inside the provider).
 public partial class ExactOnlineXmlProvider
@@ -33,8 +33,8 @@ public partial class ExactOnlineXmlProvider
     public string payload;
     public string topic;
 
-    // The row of the table UploadXMLTopics (ExactOnlineXmlProvider.10.2.cs), in the order of its columns
-    // (ExactOnlineXmlProvider.11.2.cs): TRANSACTION_ID, TOPIC, PAYLOAD, DIVISION_CODE, ORIG_SYSTEM_REFERENCE,
+    // The row of the table UploadXMLTopics (ExactOnlineXmlProvider.AddedTableData.cs), in the order of its columns
+    // (ExactOnlineXmlProvider.AddedTableFields.cs): TRANSACTION_ID, TOPIC, PAYLOAD, DIVISION_CODE, ORIG_SYSTEM_REFERENCE,
     // ORIG_SYSTEM_GROUP, FRAGMENT_PAYLOAD_FLAG, FRAGMENT_MAX_SIZE_CHARACTERS, FRAGMENT_MAX_SIZE_ELEMENTS,
     // FRAGMENT_PRE_LOAD_DELAY_MS, FRAGMENT_POST_LOAD_DELAY_MS, DRY_RUN.
     public object Column0() => transactieIndicatie;
@@ -76,8 +76,8 @@ public partial class ExactOnlineXmlProvider
     public long rowsNoAccessErrorsInFragment;
     public long rowsFatalErrorsInFragment;
 
-    // The row of the table UploadXMLTopicFragments (ExactOnlineXmlProvider.10.2.cs), in the order of its columns
-    // (ExactOnlineXmlProvider.11.2.cs): TRANSACTION_ID, FRAGMENT_NUMBER, TOPIC, PAYLOAD, PAYLOAD_NODE_COUNT,
+    // The row of the table UploadXMLTopicFragments (ExactOnlineXmlProvider.AddedTableData.cs), in the order of its columns
+    // (ExactOnlineXmlProvider.AddedTableFields.cs): TRANSACTION_ID, FRAGMENT_NUMBER, TOPIC, PAYLOAD, PAYLOAD_NODE_COUNT,
     // PAYLOAD_LENGTH, SUCCESSFUL, RESULT, RESULT_ERRORS, DIVISION_CODE, ORIG_SYSTEM_REFERENCE, ORIG_SYSTEM_GROUP,
     // DATE_STARTED_UTC, DATE_ENDED_UTC, PAYLOAD_RETRY_FAILED, COUNT_SUCCESS, COUNT_WARNING, COUNT_NORMAL_ERROR,
     // COUNT_NO_ACCESS_ERROR, COUNT_FATAL_ERROR.

@@ -904,6 +904,6 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase {
 		}
 		// This is the only assignment of the link in this constructor, and it runs only after the
 		// null check has passed.
-		acbo = combinedProvider;
+		combinedExactOnlineProvider = combinedProvider;
 	}
 }

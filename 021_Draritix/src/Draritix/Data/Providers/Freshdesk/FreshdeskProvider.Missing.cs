@@ -9,12 +9,12 @@ namespace Draritix.Data.Providers.Freshdesk;
 /// <summary>
 /// What the Freshdesk provider uses and no file of its family declares, written from its callers, and what no file holds,
 /// declared absent: no file registers the Freshdesk tables (the registration that would call AddTicketFields,
-/// AddCompanyFields, AddStatsFields and the custom fields; FreshdeskProvider.2.cs names them).
+/// AddCompanyFields, AddStatsFields and the custom fields; FreshdeskProvider.ViewsAndDomains.cs names them).
 /// </summary>
 public partial class FreshdeskProvider
 {
     /// <summary>
-    /// Adds a column in the form the ticket columns name its arguments (FreshdeskProvider.3.cs): the JSON path it is read
+    /// Adds a column in the form the ticket columns name its arguments (FreshdeskProvider.FieldsAndDiscovery.cs): the JSON path it is read
     /// from, its label and its documentation. A column of a related object (the requester, the company: descriptor names its
     /// property) reads as null when the object is absent, as the base reads every missing path, which is what
     /// nullWhenRelatedPropertyIsNull asks; descriptions is given by no caller.

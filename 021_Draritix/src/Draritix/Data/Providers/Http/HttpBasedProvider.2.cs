@@ -153,9 +153,9 @@ public abstract partial class
     /// </summary>
     protected int downloadErrorJsonExceptionMaxTries
     {
-        // Reads jfc directly. The setter below writes it as given, with no range check.
-        get => jfc;
-        set => jfc = value;
+        // Reads errorJsonExceptionMaxTries directly. The setter below writes it as given, with no range check.
+        get => errorJsonExceptionMaxTries;
+        set => errorJsonExceptionMaxTries = value;
     }
 
     /// <summary>
@@ -163,12 +163,12 @@ public abstract partial class
     /// </summary>
     protected long downloadErrorJsonExceptionSleepInitialMs
     {
-        // Reads jfd directly. The four invalid JSON settings live in jfc, jfd, jfe and jff. They
+        // Reads errorJsonExceptionSleepInitialMs directly. The four invalid JSON settings live in errorJsonExceptionMaxTries, errorJsonExceptionSleepInitialMs, errorJsonExceptionSleepMaxMs and errorJsonExceptionSleepMultiplicator. They
         // are not kept in invalidJsonSleepInitialMs or invalidJsonSleepMaxMs, which start at 5000
         // and 10000.
-        get => jfd;
+        get => errorJsonExceptionSleepInitialMs;
         // The stored value is in milliseconds and held as a long.
-        set => jfd = value;
+        set => errorJsonExceptionSleepInitialMs = value;
     }
 
     /// <summary>
@@ -176,9 +176,9 @@ public abstract partial class
     /// </summary>
     protected long downloadErrorJsonExceptionSleepMaxMs
     {
-        // Reads jfe directly. It is the ceiling paired with the starting pause in jfd.
-        get => jfe;
-        set => jfe = value;
+        // Reads errorJsonExceptionSleepMaxMs directly. It is the ceiling paired with the starting pause in errorJsonExceptionSleepInitialMs.
+        get => errorJsonExceptionSleepMaxMs;
+        set => errorJsonExceptionSleepMaxMs = value;
     }
 
     /// <summary>
@@ -186,10 +186,10 @@ public abstract partial class
     /// </summary>
     protected double downloadErrorJsonExceptionSleepMultiplicator
     {
-        // Reads jff directly. With a multiply-and-cap growth, a factor of 1 keeps every pause at
+        // Reads errorJsonExceptionSleepMultiplicator directly. With a multiply-and-cap growth, a factor of 1 keeps every pause at
         // the starting value.
-        get => jff;
-        set => jff = value;
+        get => errorJsonExceptionSleepMultiplicator;
+        set => errorJsonExceptionSleepMultiplicator = value;
     }
 
     /// <summary>

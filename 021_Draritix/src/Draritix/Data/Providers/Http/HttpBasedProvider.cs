@@ -17,51 +17,51 @@ namespace Draritix.Data.Providers.Http
         GenericConnectionDataProvider, IHttpBasedProvider
     {
         private const int jbm = 256;
-        private int jfc;
-        private long jfd;
-        private long jfe;
-        private double jff;
+        private int errorJsonExceptionMaxTries;
+        private long errorJsonExceptionSleepInitialMs;
+        private long errorJsonExceptionSleepMaxMs;
+        private double errorJsonExceptionSleepMultiplicator;
         private DateTime jfs;
         private long jfv;
         private double jfw;
-        private int jbs = 2;
-        private long jcn = 10 * 1000;
-        private long jco = 10 * 1000;
-        private long jdd = 500;
-        private long jde = 10 * 1000;
-        private long jdf = 10 * 1000;
-        private long jdg = 10 * 1000;
-        private long jdh = 10 * 1000;
-        private long jdj = 10 * 1000;
-        private long jdk = 10 * 1000;
-        private long jdl = 10 * 1000;
-        private long jdn = 5 * 60 * 1000;
-        private long jdm = 5 * 60 * 1000;
-        private long jdo = 5 * 60 * 1000;
-        private long jdp = 5 * 1000;
-        private long jdq = 5 * 60 * 1000;
-        private long jdr = 5 * 60 * 1000;
-        private long jds = 5 * 60 * 1000;
-        private long jdt = 5 * 60 * 1000;
-        private long jdu = 30 * 1000;
-        private long jdv = 5 * 60 * 1000;
-        private long jdw = 5 * 60 * 1000;
-        private long jdx = 5 * 60 * 1000;
-        private double jdy = 2;
-        private double jdz = 2;
-        private double jea = 2;
-        private double jeb = 2;
-        private double jec = 2;
-        private double jed = 2;
-        private double jee = 2;
-        private double jef = 2;
-        private double jeg = 2;
-        private double jeh = 2;
-        private double jei = 2;
-        private int jeo = 10;
-        private int jep = 30;
-        private int jeq = 3;
-        private int jer = 3;
+        private int errorOAuthExceptionMaxTries = 2;
+        private long errorInternalServerErrorSleepInitialMs = 10 * 1000;
+        private long errorServerUnavailableSleepInitialMs = 10 * 1000;
+        private long errorBadRequestSleepInitialMs = 500;
+        private long errorUnprocessableEntitySleepInitialMs = 10 * 1000;
+        private long errorBadGatewaySleepInitialMs = 10 * 1000;
+        private long errorGatewayTimeoutSleepInitialMs = 10 * 1000;
+        private long errorForbiddenSleepInitialMs = 10 * 1000;
+        private long errorUnauthorizedSleepInitialMs = 10 * 1000;
+        private long errorNotImplementedSleepInitialMs = 10 * 1000;
+        private long errorNotFoundSleepInitialMs = 10 * 1000;
+        private long errorInternalServerErrorSleepMaxMs = 5 * 60 * 1000;
+        private long errorServerUnavailableSleepMaxMs = 5 * 60 * 1000;
+        private long errorBadGatewaySleepMaxMs = 5 * 60 * 1000;
+        private long errorBadRequestSleepMaxMs = 5 * 1000;
+        private long errorUnprocessableEntitySleepMaxMs = 5 * 60 * 1000;
+        private long errorGatewayTimeoutSleepMaxMs = 5 * 60 * 1000;
+        private long errorForbiddenSleepMaxMs = 5 * 60 * 1000;
+        private long errorRequestTimeoutSleepMaxMs = 5 * 60 * 1000;
+        private long errorTimeoutSleepMaxMs = 30 * 1000;
+        private long errorUnauthorizedSleepMaxMs = 5 * 60 * 1000;
+        private long errorNotImplementedSleepMaxMs = 5 * 60 * 1000;
+        private long errorNotFoundSleepMaxMs = 5 * 60 * 1000;
+        private double errorServerUnavailableSleepMultiplicator = 2;
+        private double errorBadGatewaySleepMultiplicator = 2;
+        private double errorBadRequestSleepMultiplicator = 2;
+        private double errorUnprocessableEntitySleepMultiplicator = 2;
+        private double errorGatewayTimeoutSleepMultiplicator = 2;
+        private double errorForbiddenSleepMultiplicator = 2;
+        private double errorRequestTimeoutSleepMultiplicator = 2;
+        private double errorTimeoutSleepMultiplicator = 2;
+        private double errorUnauthorizedSleepMultiplicator = 2;
+        private double errorNotImplementedSleepMultiplicator = 2;
+        private double errorNotFoundSleepMultiplicator = 2;
+        private int errorInternalServerErrorMaxTries = 10;
+        private int errorServerUnavailableMaxTries = 30;
+        private int errorBadGatewayMaxTries = 3;
+        private int errorBadRequestMaxTries = 3;
 
         /// <summary>
         ///     Called to get the error instructions relative to the current data provider for an HTTP web response.
@@ -125,11 +125,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jbs;
+                return errorOAuthExceptionMaxTries;
             }
             set
             {
-                jbs = value;
+                errorOAuthExceptionMaxTries = value;
             }
         }
 
@@ -576,11 +576,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jcn;
+                return errorInternalServerErrorSleepInitialMs;
             }
             set
             {
-                jcn = value;
+                errorInternalServerErrorSleepInitialMs = value;
             }
         }
 
@@ -594,11 +594,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jco;
+                return errorServerUnavailableSleepInitialMs;
             }
             set
             {
-                jco = value;
+                errorServerUnavailableSleepInitialMs = value;
             }
         }
 
@@ -611,11 +611,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jdd;
+                return errorBadRequestSleepInitialMs;
             }
             set
             {
-                jdd = value;
+                errorBadRequestSleepInitialMs = value;
             }
         }
 
@@ -623,11 +623,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jde;
+                return errorUnprocessableEntitySleepInitialMs;
             }
             set
             {
-                jde = value;
+                errorUnprocessableEntitySleepInitialMs = value;
             }
         }
 
@@ -635,11 +635,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jdf;
+                return errorBadGatewaySleepInitialMs;
             }
             set
             {
-                jdf = value;
+                errorBadGatewaySleepInitialMs = value;
             }
         }
 
@@ -647,11 +647,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jdg;
+                return errorGatewayTimeoutSleepInitialMs;
             }
             set
             {
-                jdg = value;
+                errorGatewayTimeoutSleepInitialMs = value;
             }
         }
 
@@ -659,11 +659,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jdh;
+                return errorForbiddenSleepInitialMs;
             }
             set
             {
-                jdh = value;
+                errorForbiddenSleepInitialMs = value;
             }
         }
 
@@ -682,11 +682,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jdj;
+                return errorUnauthorizedSleepInitialMs;
             }
             set
             {
-                jdj = value;
+                errorUnauthorizedSleepInitialMs = value;
             }
         }
 
@@ -694,11 +694,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jdk;
+                return errorNotImplementedSleepInitialMs;
             }
             set
             {
-                jdk = value;
+                errorNotImplementedSleepInitialMs = value;
             }
         }
 
@@ -710,11 +710,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jdl;
+                return errorNotFoundSleepInitialMs;
             }
             set
             {
-                jdl = value;
+                errorNotFoundSleepInitialMs = value;
             }
         }
 
@@ -726,11 +726,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jdn;
+                return errorInternalServerErrorSleepMaxMs;
             }
             set
             {
-                jdn = value;
+                errorInternalServerErrorSleepMaxMs = value;
             }
         }
 
@@ -738,11 +738,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jdm;
+                return errorServerUnavailableSleepMaxMs;
             }
             set
             {
-                jdm = value;
+                errorServerUnavailableSleepMaxMs = value;
             }
         }
 
@@ -750,11 +750,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jdo;
+                return errorBadGatewaySleepMaxMs;
             }
             set
             {
-                jdo = value;
+                errorBadGatewaySleepMaxMs = value;
             }
         }
 
@@ -762,11 +762,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jdp;
+                return errorBadRequestSleepMaxMs;
             }
             set
             {
-                jdp = value;
+                errorBadRequestSleepMaxMs = value;
             }
         }
 
@@ -774,11 +774,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jdq;
+                return errorUnprocessableEntitySleepMaxMs;
             }
             set
             {
-                jdq = value;
+                errorUnprocessableEntitySleepMaxMs = value;
             }
         }
 
@@ -786,11 +786,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jdr;
+                return errorGatewayTimeoutSleepMaxMs;
             }
             set
             {
-                jdr = value;
+                errorGatewayTimeoutSleepMaxMs = value;
             }
         }
 
@@ -798,11 +798,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jds;
+                return errorForbiddenSleepMaxMs;
             }
             set
             {
-                jds = value;
+                errorForbiddenSleepMaxMs = value;
             }
         }
 
@@ -810,11 +810,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jdt;
+                return errorRequestTimeoutSleepMaxMs;
             }
             set
             {
-                jdt = value;
+                errorRequestTimeoutSleepMaxMs = value;
             }
         }
 
@@ -822,11 +822,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jdu;
+                return errorTimeoutSleepMaxMs;
             }
             set
             {
-                jdu = value;
+                errorTimeoutSleepMaxMs = value;
             }
         }
 
@@ -834,11 +834,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jdv;
+                return errorUnauthorizedSleepMaxMs;
             }
             set
             {
-                jdv = value;
+                errorUnauthorizedSleepMaxMs = value;
             }
         }
 
@@ -846,11 +846,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jdw;
+                return errorNotImplementedSleepMaxMs;
             }
             set
             {
-                jdw = value;
+                errorNotImplementedSleepMaxMs = value;
             }
         }
 
@@ -858,11 +858,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jdx;
+                return errorNotFoundSleepMaxMs;
             }
             set
             {
-                jdx = value;
+                errorNotFoundSleepMaxMs = value;
             }
         }
 
@@ -875,11 +875,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jdy;
+                return errorServerUnavailableSleepMultiplicator;
             }
             set
             {
-                jdy = value;
+                errorServerUnavailableSleepMultiplicator = value;
             }
         }
 
@@ -887,11 +887,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jdz;
+                return errorBadGatewaySleepMultiplicator;
             }
             set
             {
-                jdz = value;
+                errorBadGatewaySleepMultiplicator = value;
             }
         }
 
@@ -899,11 +899,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jea;
+                return errorBadRequestSleepMultiplicator;
             }
             set
             {
-                jea = value;
+                errorBadRequestSleepMultiplicator = value;
             }
         }
 
@@ -911,11 +911,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jeb;
+                return errorUnprocessableEntitySleepMultiplicator;
             }
             set
             {
-                jeb = value;
+                errorUnprocessableEntitySleepMultiplicator = value;
             }
         }
 
@@ -923,11 +923,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jec;
+                return errorGatewayTimeoutSleepMultiplicator;
             }
             set
             {
-                jec = value;
+                errorGatewayTimeoutSleepMultiplicator = value;
             }
         }
 
@@ -935,11 +935,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jed;
+                return errorForbiddenSleepMultiplicator;
             }
             set
             {
-                jed = value;
+                errorForbiddenSleepMultiplicator = value;
             }
         }
 
@@ -947,11 +947,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jee;
+                return errorRequestTimeoutSleepMultiplicator;
             }
             set
             {
-                jee = value;
+                errorRequestTimeoutSleepMultiplicator = value;
             }
         }
 
@@ -959,11 +959,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jef;
+                return errorTimeoutSleepMultiplicator;
             }
             set
             {
-                jef = value;
+                errorTimeoutSleepMultiplicator = value;
             }
         }
 
@@ -971,11 +971,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jeg;
+                return errorUnauthorizedSleepMultiplicator;
             }
             set
             {
-                jeg = value;
+                errorUnauthorizedSleepMultiplicator = value;
             }
         }
 
@@ -983,11 +983,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jeh;
+                return errorNotImplementedSleepMultiplicator;
             }
             set
             {
-                jeh = value;
+                errorNotImplementedSleepMultiplicator = value;
             }
         }
 
@@ -995,11 +995,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jei;
+                return errorNotFoundSleepMultiplicator;
             }
             set
             {
-                jei = value;
+                errorNotFoundSleepMultiplicator = value;
             }
         }
 
@@ -1010,11 +1010,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jeo;
+                return errorInternalServerErrorMaxTries;
             }
             set
             {
-                jeo = value;
+                errorInternalServerErrorMaxTries = value;
             }
         }
 
@@ -1022,11 +1022,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jep;
+                return errorServerUnavailableMaxTries;
             }
             set
             {
-                jep = value;
+                errorServerUnavailableMaxTries = value;
             }
         }
 
@@ -1034,11 +1034,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jeq;
+                return errorBadGatewayMaxTries;
             }
             set
             {
-                jeq = value;
+                errorBadGatewayMaxTries = value;
             }
         }
 
@@ -1046,11 +1046,11 @@ namespace Draritix.Data.Providers.Http
         {
             get
             {
-                return jer;
+                return errorBadRequestMaxTries;
             }
             set
             {
-                jer = value;
+                errorBadRequestMaxTries = value;
             }
         }
 

@@ -67,7 +67,7 @@ public static partial class HttpWorker
     {
         self.DelayBeforeRequestWhenRequired(owner, executionOptions, sqlExecutionStep, url, partitionCode, objectDefinition);
 
-        // The callers have written the body into the request stream already (HttpWorker.12.cs, HttpWorker.13.cs); requestBody is only shown.
+        // The callers have written the body into the request stream already (HttpWorker.PostText.cs, HttpWorker.PostBytes.cs); requestBody is only shown.
 
         ExecutionStatistics executionStatistics;
         T payload;

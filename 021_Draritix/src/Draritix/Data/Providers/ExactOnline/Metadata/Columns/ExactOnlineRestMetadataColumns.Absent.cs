@@ -2,7 +2,7 @@ namespace Draritix.Data.Providers.ExactOnline.Metadata.Columns;
 
 using Draritix.Basics;
 
-// The generated registrations of the REST provider's tables and columns that ExactOnlineRestProvider.4.cs calls and
+// The generated registrations of the REST provider's tables and columns that ExactOnlineRestProvider.ContainerMetadata.cs calls and
 // that no file holds (27 of its 38 calls): declared absent. Each registers nothing, so the REST provider's metadata
 // holds only the tables of the registrations that stand (Documents, Licence, OfficeApp, OpeningBalance, Webhooks,
 // BankGateway, ContinuousMonitoring, CustomFields, Purchase, Sales, SalesEntry), fewer than the 60 its own check asks

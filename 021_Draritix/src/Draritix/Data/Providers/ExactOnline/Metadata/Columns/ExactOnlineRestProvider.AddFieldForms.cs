@@ -19,7 +19,7 @@ public partial class ExactOnlineRestProvider
     => AddField(owner, executionOptions, sqlExecutionStep, objectDefinition, fieldName, edmDataType, nullable, minLengthPadding: textPadding, sourcePath: jsonPath, format: dataFormat, getValue: getter,
                 canFilterServerSide: isQueryable, maxLength: length, documentation: description, precision: numericPrecision, scale: numericScale);
 
-  /// <summary>AddField as ExactOnlineRestMetadataColumns.2.2.cs calls it.</summary>
+  /// <summary>AddField as ExactOnlineRestMetadataColumns.Documents.cs calls it.</summary>
   internal JsonDatabaseColumnDefinition AddField(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectDefinition objectDefinition, string fieldName, string nativeType,
     bool value_ProposeByRootTableColumn, object queryTableName, int? characterMaximumLength, TextPadding? textPadding, string description, DataFormat? dataFormat, object timestampFormat, object currencyCode,
     JsonGetValueDelegate getValue, bool isSearchByOnly, object positionOrdinal, object scaleLog, object defaultAggregationMethod, object maximumAggregationMethod, string nativeName, object nativeGroupName,
@@ -30,7 +30,7 @@ public partial class ExactOnlineRestProvider
     => AddField(owner, executionOptions, sqlExecutionStep, objectDefinition, nativeName ?? fieldName, nativeType, value_ProposeByRootTableColumn, minLengthPadding: textPadding, format: dataFormat, getValue: getValue,
                 canFilterServerSide: isSearchByOnly, maxLength: characterMaximumLength, documentation: description ?? nullability, precision: nativePrecision, scale: nativeScale);
 
-  /// <summary>AddField as ExactOnlineRestMetadataColumns.3.cs calls it.</summary>
+  /// <summary>AddField as ExactOnlineRestMetadataColumns.Licence.cs calls it.</summary>
   internal JsonDatabaseColumnDefinition AddField(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectDefinition objectDefinition, string fieldName, string edmDataType,
     bool readable, object alias, int? maximumLength, TextPadding? textPadding, object columnDefaultValue, DataFormat? dataFormat, string description, JsonGetValueDelegate jsonGetValue, bool isRequired,
     int? sourceMaximumLength, string readDescription, object updateDescription, object domainIdentifier, object minimumBound, object maximumBound, object sqlDbType, short? numericPrecision, short? numericScale,
@@ -46,7 +46,7 @@ public partial class ExactOnlineRestProvider
     => AddField(owner, executionOptions, sqlExecutionStep, objectDefinition, fieldName, type, isKeyValue, format: format, labelSingular: defaultLabel, getValue: getValueDelegate,
                 canFilterServerSide: showInDefaultSelect, maxLength: length ?? width, userChangeable: !isReadOnly);
 
-  /// <summary>AddField as ExactOnlineRestMetadataColumns.4.cs calls it.</summary>
+  /// <summary>AddField as ExactOnlineRestMetadataColumns.OpeningBalance.cs calls it.</summary>
   internal JsonDatabaseColumnDefinition AddField(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectDefinition objectDefinition, string fieldName, string edmDataType, bool nullable,
     object format, int? width, TextPadding? padding, object defaultValue, DataFormat? dataFormat, string description, object pseudoQuery, object makeValue, bool selectable, int? ordinalPosition, string remarks,
     object gltype, short? aggregateSequence, short? aggregateDefaultValue, object displayNameLabelKey, object referred, object pseudoQueryLabelKey, object descriptionLabelKey, object valueMapping, bool? insertable,
@@ -54,7 +54,7 @@ public partial class ExactOnlineRestProvider
     => AddField(owner, executionOptions, sqlExecutionStep, objectDefinition, fieldName, edmDataType, isNullable ?? nullable, minLengthPadding: padding, format: dataFormat, canFilterServerSide: selectable,
                 maxLength: width, documentation: description ?? remarks, userChangeable: updatable, influencesInsert: insertable);
 
-  /// <summary>AddField as ExactOnlineRestMetadataColumns.5.cs calls it.</summary>
+  /// <summary>AddField as ExactOnlineRestMetadataColumns.Webhooks.cs calls it.</summary>
   internal JsonDatabaseColumnDefinition AddField(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ObjectDefinition objectDefinition, string name, string apiTypeName,
     bool isString, object customTag, int? characterMaximumLength, TextPadding? textPadding, string description, DataFormat? dataFormat, object getFieldValueDelegate, object setFieldValueDelegate,
     JsonGetValueDelegate getJsonValueDelegate, bool isApiInsertable, int? apiMaxLength, string apiDescription, object apiDefault, short? precision, short? scale, object mapping, object mappingOutputsOfFunctions,

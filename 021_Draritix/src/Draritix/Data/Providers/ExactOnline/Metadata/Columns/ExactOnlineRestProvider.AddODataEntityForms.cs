@@ -32,7 +32,7 @@ public partial class ExactOnlineRestProvider
     => AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, schemaName, tableName, type, defaultLabel, getRelativeUrl, getMetadataRelativeUrl, null, supportsPaginationOverride,
                       defaultSort, fieldSelectionMethod, null, null, null, null, null, serviceUrlForInsert: postRelativeUrl, canInsert: postRelativeUrl != null);
 
-  /// <summary>AddODataEntity as ExactOnlineRestMetadataColumns.2.2.cs calls it.</summary>
+  /// <summary>AddODataEntity as ExactOnlineRestMetadataColumns.Documents.cs calls it.</summary>
   internal ODataObjectDefinition AddODataEntity(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata dataContainerMetadata, string catalogName,
     string schemaName, string objectName, string objectKind, string objectDescription, string oDataRelativeName, string metadataRelativeName, ServerSideFilters responseToken, bool elementaryTypingSignalled,
     string keyLeadingColumnName, ODataFieldSelectionMethod oDataFieldSelectionMethod, object filterColumnNames, long apiRateLimit, int predicateCacheTimeoutSeconds, int predicateCacheRefreshIntervalSeconds,
@@ -42,7 +42,7 @@ public partial class ExactOnlineRestProvider
     => AddODataEntity(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, schemaName, objectName, objectKind, objectDescription, oDataRelativeName, metadataRelativeName, responseToken,
                       elementaryTypingSignalled, keyLeadingColumnName, oDataFieldSelectionMethod, null, null, null, null, null, canInsert: supportsInsertSelect);
 
-  /// <summary>AddODataEntity as ExactOnlineRestMetadataColumns.5.cs calls it.</summary>
+  /// <summary>AddODataEntity as ExactOnlineRestMetadataColumns.Webhooks.cs calls it.</summary>
   internal ODataObjectDefinition AddODataEntity(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata dataContainerMetadata, string catalogName, string schemaName,
     string tableName, string typeName, string label, string url, string metadataUrl, ServerSideFilters @namespace, bool hasDefaultInserts, string primaryKeyColumns, ODataFieldSelectionMethod fieldSelectionMethod,
     object hasDescribeColumns, long maxPageSize, int cacheExpiration, int batchSize, int delay, object hasFieldsByCrossJoin, object shouldWait, object deltaIdentifierMethod, object hasRefreshMerge,
@@ -59,7 +59,7 @@ public partial class ExactOnlineRestProvider
                       serviceUrl.Contains("{division}"), overrideKeyColumn, suppressFieldSelectionForOData ? ODataFieldSelectionMethod.NotAllowed : selectionMethod, null,
                       staticAvgLatencyMs, staticAvgFullScanRowsPerMinute, staticAvgPointQueryRowsPerMinute, staticAvgPointWriteRowsPerMinute);
 
-  /// <summary>AddODataEntity in the positional order of ExactOnlineRestMetadataColumns.3.cs, .4.cs, .6.cs and .Rules.cs.</summary>
+  /// <summary>AddODataEntity in the positional order of ExactOnlineRestMetadataColumns.Licence.cs, .OpeningBalance.cs, .BankGateway.cs and .Rules.cs.</summary>
   internal ODataObjectDefinition AddODataEntity(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata dataContainerMetadata, string catalogName, string schemaName,
     string tableName, string tableType, string labelPlural, string serviceUrl, string metadataUrl, string responseToken, bool isPartitionSpecific, string primaryKeyField, ODataFieldSelectionMethod fieldSelectionMethod,
     string defaultFilter, long apiRateLimit, int cacheTimeoutSeconds, int cacheRefreshIntervalSeconds, int columnNamesCacheTimeoutSeconds, int? pageSize, double? staticAverageAccessLatencyMs,
