@@ -6,7 +6,7 @@ namespace Draritix.Data;
 
 /// <summary>
 /// A provider's own default limits where the licence sets none, and the check of a new maximum discretion level, as the
-/// Exact Online provider reads them from its REST provider (ExactOnlineProvider.3.cs, .21.cs, .23.cs); declared by no
+/// Exact Online provider reads them from its REST provider (ExactOnlineProvider.UserAndRateLimits.cs, .21.cs, .23.cs); declared by no
 /// file, written from those callers.
 /// </summary>
 public abstract partial class GenericProvider
@@ -34,7 +34,7 @@ public abstract partial class GenericProvider
 
   /// <summary>
   /// Partitions a freemium product may use at a time when the licence sets no number: one, as a freemium licence has
-  /// one parallel request (ExactOnlineProvider.23.cs).
+  /// one parallel request (ExactOnlineProvider.AuthenticationAndSql.cs).
   /// </summary>
   public virtual int DefaultMaxUsablePartitionsFreemiumProduct => 1;
 
