@@ -6,7 +6,7 @@ namespace Draritix.Data;
 
 /// <summary>
 /// A provider's own default limits where the licence sets none, and the check of a new maximum discretion level, as the
-/// Exact Online provider reads them from its REST provider (ExactOnlineProvider.UserAndRateLimits.cs, .21.cs, .23.cs); declared by no
+/// Exact Online provider reads them from its REST provider (ExactOnlineProvider.UserAndRateLimits.cs, .DocumentRecords.cs, .AuthenticationAndSql.cs); declared by no
 /// file, written from those callers.
 /// </summary>
 public abstract partial class GenericProvider

@@ -7,7 +7,7 @@ namespace Draritix.Producer.Control
     /// The action procedures' passthrough DML on an object's entity fields, which the hooks' mediator (HookMediator.2.cs)
     /// calls and which no version of the action procedures in the build holds (044's connection manager runs SQL text
     /// only); written from those calls, each refuses with its message, which the mediator reports as it reports any
-    /// failure of the call. The synchronisation (SyncToDatabaseForm.Upload.cs and .5.cs) runs its upload and download in a
+    /// failure of the call. The synchronisation (SyncToDatabaseForm.Upload.cs and .Download.cs) runs its upload and download in a
     /// transaction of the current data context's connection manager, and re-fetches a row by its key after a conflict
     /// (refused as the DML above).
     /// </summary>

@@ -1,4 +1,4 @@
-// The state of 005's SystemUtility that no file of the first commit declares. SystemUtility.UserDiscovery.cs, .3.cs and .4.cs
+// The state of 005's SystemUtility that no file of the first commit declares. SystemUtility.UserDiscovery.cs, .InputValidation.cs and .BestIpAddress.cs
 // read it under the short (obfuscated) names; where SystemUtility.cs declares the same value under its readable
 // name, the short name stands for that field, so both name one value.
 using System.Collections.Concurrent;

@@ -465,7 +465,7 @@ public partial class DataCacheProvider
     }
 
     // The column names longer than 26 characters that the repository's table specifications hold (the settings and data
-    // container columns of DataCacheProvider.Model.cs, 44.2.cs, DataCacheProvider20.cs): EnsureColumnExists (25.2.cs) lets them pass.
+    // container columns of DataCacheProvider.Model.cs, .DataModel.V14ToV16.cs, DataCacheProvider20.cs): EnsureColumnExists (.EnsureTableColumns.cs) lets them pass.
     private static readonly HashSet<string> ngz = new HashSet<string> { "lv_overall_view_name_prefix", "lv_overall_view_name_postfix" };
 
     // How long after its refresh finished a failed table partition version is purged (PurgeTablePartitions, 11.2.cs); no
