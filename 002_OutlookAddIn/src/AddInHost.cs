@@ -19,13 +19,13 @@ internal sealed partial class AddInHost
 	{
 		get
 		{
-			return cv;
+			return addInInstance;
 		}
 		set
 		{
-			if (cv == null)
+			if (addInInstance == null)
 			{
-				cv = value;
+				addInInstance = value;
 				return;
 			}
 			throw new System.NotSupportedException();
@@ -36,13 +36,13 @@ internal sealed partial class AddInHost
 	{
 		get
 		{
-			return cw;
+			return officeFactory;
 		}
 		set
 		{
-			if (cw == null)
+			if (officeFactory == null)
 			{
-				cw = value;
+				officeFactory = value;
 				return;
 			}
 			throw new System.NotSupportedException();
@@ -55,7 +55,7 @@ internal sealed partial class AddInHost
 		{
 			if (ribbons == null)
 			{
-				ribbons = new ActionsRibbonCollection(((Microsoft.Office.Tools.Factory)cw).GetRibbonFactory());
+				ribbons = new ActionsRibbonCollection(((Microsoft.Office.Tools.Factory)officeFactory).GetRibbonFactory());
 			}
 			return ribbons;
 		}

@@ -3,15 +3,15 @@ using System.Collections.Generic;
 
 internal sealed class ItemFormRegionCollection : FormRegionCollectionBase
 {
-	internal A.a FormRegion
+	internal ItemFormRegion FormRegion
 	{
 		get
 		{
 			foreach (IFormRegion item in this)
 			{
-				if (((object)item).GetType() == typeof(A.a))
+				if (item.GetType() == typeof(ItemFormRegion))
 				{
-					return (A.a)(object)item;
+					return (ItemFormRegion)item;
 				}
 			}
 			return null;

@@ -81,7 +81,7 @@ public class DatabaseCache
 
     // On a miss the layout is loaded from the database before any nesting level is created, so a
     // failing load leaves no empty entries behind.
-    GenericScreenLayout result0 = LoadColumnInfo(owner, executionOptions, controlType, application, module);
+    GenericScreenLayout layout = LoadColumnInfo(owner, executionOptions, controlType, application, module);
 
     if (!columnInfoCache.TryGetValue(controlType, out applications))
     {
@@ -96,10 +96,10 @@ public class DatabaseCache
     }
 
     // Both levels above already exist here, so this only adds the leaf entry for the module.
-    modules.AddSafe(owner, executionOptions, module, result0);
+    modules.AddSafe(owner, executionOptions, module, layout);
 
     // The caller gets a clone here too; the instance just stored stays private to the cache.
-    return result0.Clone();
+    return layout.Clone();
   }
 
   /// <summary>

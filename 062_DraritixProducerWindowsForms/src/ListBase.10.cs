@@ -51,15 +51,15 @@ namespace Draritix.Producer.Windows.Forms
             }
             else
             {
-                dlc.Text = textSnapshot;
+                refreshSplitButton.Text = textSnapshot;
             }
         }
 
         private void showAddSeperatorIfNeeded(ContextMenuStrip menu, bool enableContextMenu)
         {
-            // dmv is reset first, so it stays null whenever no paste item is added and
+            // pasteMenuItem is reset first, so it stays null whenever no paste item is added and
             // EnsurePasteListMenuItemUpToDate then leaves the menu alone.
-            dmv                         = null;
+            pasteMenuItem                         = null;
 
             string? functionCode        = this.FunctionCode;
 
@@ -77,9 +77,9 @@ namespace Draritix.Producer.Windows.Forms
 
             EventHandler clickHandler = (object? o, EventArgs l) =>
                 {
-                    // dmw is read when the item is clicked, not when it is created, so the paste
+                    // pasteTargetCell is read when the item is clicked, not when it is created, so the paste
                     // uses the cell recorded by the last EnsurePasteListMenuItemUpToDate call.
-                    PasteTextFromClipboard(null, dmw);
+                    PasteTextFromClipboard(null, pasteTargetCell);
                 };
 
             // Registering the handler together with its removal allows it to be unhooked later
@@ -93,7 +93,7 @@ namespace Draritix.Producer.Windows.Forms
 
             menu.Items.Add(menuItemTsmi1);
 
-            dmv                         = menuItemTsmi1;
+            pasteMenuItem                         = menuItemTsmi1;
         }
 
 
@@ -101,13 +101,13 @@ namespace Draritix.Producer.Windows.Forms
         {
             // The cell is stored even when there is no paste item, and null means the paste is
             // anchored on the row.
-            dmw                         = cellOrNullForRow;
+            pasteTargetCell                         = cellOrNullForRow;
 
-            if (dmv != null)
+            if (pasteMenuItem != null)
             {
                 // The item is enabled only while the clipboard holds text; a locked clipboard
                 // reads as false.
-                dmv.Enabled             = doesClipboardContainText();
+                pasteMenuItem.Enabled             = doesClipboardContainText();
             }
         }
 
@@ -180,9 +180,9 @@ namespace Draritix.Producer.Windows.Forms
         /// </summary>
         private bool isClipboardPasteAllowed()
         {
-            // The working data source dla is required as well as the grid, matching the
+            // The working data source ultraDataSource is required as well as the grid, matching the
             // preconditions in PasteText.
-            if (UltraGrid == null || dla == null)
+            if (UltraGrid == null || ultraDataSource == null)
             {
                 return false;
             }
@@ -222,7 +222,7 @@ namespace Draritix.Producer.Windows.Forms
         public ListPasteOutcome PasteText(Draritix.Basics.GlobalState owner, ExecutionOptions executionOptions, string text, UltraGridCell? anchorCell)
         {
             UltraGrid?                  ultraGridOrDefault         = UltraGrid;
-            UltraDataSource?            ultraDataSourceWorkingOrDefault = dla;
+            UltraDataSource?            ultraDataSourceWorkingOrDefault = ultraDataSource;
             T0?                         collectionOrDefault        = Collection;
             string?                     functionCode               = FunctionCode;
 
@@ -558,7 +558,7 @@ namespace Draritix.Producer.Windows.Forms
         {
             #region Housekeeping: Context Menu Strip
 
-            dlb?.Dispose();
+            listToolStrip?.Dispose();
 
             #endregion
         }

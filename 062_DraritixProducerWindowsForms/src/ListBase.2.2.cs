@@ -104,10 +104,10 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
             UltraGrid.Selected.Rows.Clear();
 
             // The grid selection is cleared before this check, so assigning null or assigning
-            // while dle is empty leaves nothing selected rather than keeping the old selection.
+            // while rowCollection is empty leaves nothing selected rather than keeping the old selection.
             if (null == toSelect ||
-                null == dle ||
-                0 == dle.Count)
+                null == rowCollection ||
+                0 == rowCollection.Count)
             {
                 // Nothing to select.
                 return;
@@ -115,7 +115,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
 
             // Rows are matched by primary key value, not by reference, so an entity instance from
             // another collection or fetch still selects the grid row that holds the same record.
-            DatabaseColumn dc = dle.Factory.EntityFields.GetPrimaryKeyField(ownerClass, executionOptionsClass);
+            DatabaseColumn dc = rowCollection.Factory.EntityFields.GetPrimaryKeyField(ownerClass, executionOptionsClass);
 
             Object wanted = toSelect.GetFieldValue(ownerClass, executionOptionsClass, dc);
 
@@ -129,7 +129,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
 
                     if (null != udta)
                     {
-                        Object current = dle[udta.Index].GetFieldValue(ownerClass, executionOptionsClass, dc);
+                        Object current = rowCollection[udta.Index].GetFieldValue(ownerClass, executionOptionsClass, dc);
 
                         // Equals is called on the wanted key, so a null key on a grid entity just
                         // fails to match; key types must compare by value (e.g. boxed Int32 5
@@ -253,14 +253,14 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
 
             if (null == toSelect ||
                 0 == toSelect.Count ||
-                null == dle ||
-                0 == dle.Count)
+                null == rowCollection ||
+                0 == rowCollection.Count)
             {
                 // Nothing to select.
                 return;
             }
 
-            DatabaseColumn dc = dle.Factory.EntityFields.GetPrimaryKeyField(ownerClass, executionOptionsClass);
+            DatabaseColumn dc = rowCollection.Factory.EntityFields.GetPrimaryKeyField(ownerClass, executionOptionsClass);
 
             // Keys are gathered into a dictionary so each grid row is checked in constant time;
             // AddSafe is used so entities sharing a key do not abort the loop.
@@ -342,7 +342,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
 
         set
         {
-            dlo = value;
+            enableAdd = value;
         }
     }
 
@@ -363,13 +363,13 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
         {
             // With no explicit setting the entity metadata decides; an explicit true can never
             // enable editing the metadata disallows, while an explicit false always disables it.
-            if (!dlp.HasValue)
+            if (!enableEdit.HasValue)
             {
                 return Factory.EntityFields.CanUpdate;
             }
 
             // Only if possible editing can be enabled.
-            if (dlp.GetValueOrDefault() && Factory.EntityFields.CanUpdate)
+            if (enableEdit.GetValueOrDefault() && Factory.EntityFields.CanUpdate)
             {
                 return true;
             }
@@ -379,7 +379,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
 
         set
         {
-            dlp = value;
+            enableEdit = value;
         }
     }
 
@@ -400,12 +400,12 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
         {
             // Same rule as EnableEdit: unset follows CanDelete, an explicit value can only narrow
             // it.
-            if (!dlq.HasValue)
+            if (!enableDelete.HasValue)
             {
                 return Factory.EntityFields.CanDelete;
             }
 
-            if (dlq.GetValueOrDefault() && Factory.EntityFields.CanDelete)
+            if (enableDelete.GetValueOrDefault() && Factory.EntityFields.CanDelete)
             {
                 return true;
             }
@@ -415,7 +415,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
 
         set
         {
-            dlq = value;
+            enableDelete = value;
         }
     }
 
@@ -436,12 +436,12 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
     {
         get
         {
-            return dlr;
+            return disableAutoSave;
         }
 
         set
         {
-            dlr = value;
+            disableAutoSave = value;
         }
     }
 
@@ -465,12 +465,12 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
     {
         get
         {
-            return dls;
+            return preventAddToolbars;
         }
 
         set
         {
-            dls = value;
+            preventAddToolbars = value;
         }
     }
 
@@ -482,12 +482,12 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
     {
         get
         {
-            return dlt;
+            return preventPaging;
         }
 
         set
         {
-            dlt = value;
+            preventPaging = value;
         }
     }
 
@@ -495,12 +495,12 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
     {
         get
         {
-            return dlu;
+            return customToolStripButtonCollection;
         }
 
         private set
         {
-            dlu = value;
+            customToolStripButtonCollection = value;
         }
     }
 
@@ -513,12 +513,12 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
     {
         get
         {
-            return dlv;
+            return customContextMenuItemCollection;
         }
 
         private set
         {
-            dlv = value;
+            customContextMenuItemCollection = value;
         }
     }
 
@@ -531,12 +531,12 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
     {
         get
         {
-            return dlw;
+            return versionToolStripMenuItem;
         }
 
         private set
         {
-            dlw = value;
+            versionToolStripMenuItem = value;
         }
     }
 
@@ -549,12 +549,12 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
     {
         get
         {
-            return dlx;
+            return lastFetchedVersionRowPK;
         }
 
         private set
         {
-            dlx = value;
+            lastFetchedVersionRowPK = value;
         }
     }
 

@@ -49,35 +49,35 @@ namespace Draritix.Producer.Windows.Forms
                     out allowEdit,
                     out generallyAllowView);
 
-                if (dkw)
+                if (mustInitialize)
                 {
                     UtilityBase.Current.RaiseAddInEvent(ownerClass, executionOptionsClass, "BEFORE_INITIALIZE", FunctionCode, this, null, null);
                     Controls.Clear();
 
-                    dmr = new BackgroundWorker();
-                    dmr.DoWork += _backgroundWorker_DoWork;
-                    dmr.RunWorkerCompleted += _backgroundWorker_RunWorkerCompleted;
+                    applyRefreshWorker = new BackgroundWorker();
+                    applyRefreshWorker.DoWork += _backgroundWorker_DoWork;
+                    applyRefreshWorker.RunWorkerCompleted += _backgroundWorker_RunWorkerCompleted;
 
-                    dmq = new BackgroundWorker();
-                    dmq.WorkerSupportsCancellation = true;
-                    dmq.DoWork += Worker_DoWork;
-                    dmq.RunWorkerCompleted += _aTimer_Elapsed;
+                    refreshWaitWorker = new BackgroundWorker();
+                    refreshWaitWorker.WorkerSupportsCancellation = true;
+                    refreshWaitWorker.DoWork += Worker_DoWork;
+                    refreshWaitWorker.RunWorkerCompleted += _aTimer_Elapsed;
 
                     new Infragistics.Win.UltraWinToolTip.UltraToolTipManager(components) { ContainingControl = this };
-                    dlf = new Infragistics.Win.ToolTip(this) { ToolTipTextStyle = ToolTipTextStyle.Formatted, DisplayStyle = ToolTipDisplayStyle.Office2007 };
+                    gridToolTip = new Infragistics.Win.ToolTip(this) { ToolTipTextStyle = ToolTipTextStyle.Formatted, DisplayStyle = ToolTipDisplayStyle.Office2007 };
 
-                    dla = new UltraDataSource();
-                    dla.CellDataUpdated += UltraGrid_CellDataUpdated;
-                    dla.RowAdding += UltraDataSource_RowAdding;
-                    dla.RowDeleting += UltraDataSource_RowDeleting;
-                    dla.RowEndEdit += UltraGrid_AfterRowUpdate;
-                    dla.RowCancelEdit += UltraGrid_CancelRowEditMode;
-                    dla.CellDataRequested += UltraGrid_CellDataRequested;
+                    ultraDataSource = new UltraDataSource();
+                    ultraDataSource.CellDataUpdated += UltraGrid_CellDataUpdated;
+                    ultraDataSource.RowAdding += UltraDataSource_RowAdding;
+                    ultraDataSource.RowDeleting += UltraDataSource_RowDeleting;
+                    ultraDataSource.RowEndEdit += UltraGrid_AfterRowUpdate;
+                    ultraDataSource.RowCancelEdit += UltraGrid_CancelRowEditMode;
+                    ultraDataSource.CellDataRequested += UltraGrid_CellDataRequested;
 
                     CreateControls();
                 }
 
-                if (dlg)
+                if (userRightsChanged)
                 {
                     // The custom button lists are emptied before InitializeDocument runs. A
                     // rebuild therefore starts from empty lists instead of adding to the previous
@@ -87,8 +87,8 @@ namespace Draritix.Producer.Windows.Forms
                 }
 
                 // The document, column captions, toolbar and context menu are rebuilt on first
-                // setup (dkw) and whenever dlg is set.
-                if (dkw || dlg)
+                // setup (mustInitialize) and whenever userRightsChanged is set.
+                if (mustInitialize || userRightsChanged)
                 {
                     InitializeDocument();
 
@@ -146,25 +146,25 @@ namespace Draritix.Producer.Windows.Forms
 
                     // The tool strip is created once and reused on rebuilds. Its release is
                     // registered only when it is first created.
-                    if (dlb == null)
+                    if (listToolStrip == null)
                     {
-                        dlb = new ToolStrip();
+                        listToolStrip = new ToolStrip();
                         RegisterEventHandler(
                             null,
                             ListBase_Disposed);
                     }
 
-                    dlb.Stretch = true;
+                    listToolStrip.Stretch = true;
                     // The items are cleared so that a rebuild does not add every button a second
                     // time. The title label is always the first item.
-                    dlb.Items.Clear();
-                    dlb.Items.Add(new ToolStripLabel(BaseTitle));
+                    listToolStrip.Items.Clear();
+                    listToolStrip.Items.Add(new ToolStripLabel(BaseTitle));
 
                     if (CustomToolStripButtons != null)
                     {
                         foreach (var tsi in CustomToolStripButtons)
                         {
-                            dlb.Items.Add(tsi);
+                            listToolStrip.Items.Add(tsi);
                         }
                     }
 
@@ -226,7 +226,7 @@ namespace Draritix.Producer.Windows.Forms
                                         Draritix.Producer.Data.DataContext.Current.Translations.fenladex_open_add_details_supertip,
                                         detailsForm.FunctionCode,
                                         addToolMenuItem);
-                                    dlb.Items.Add(addToolMenuItem);
+                                    listToolStrip.Items.Add(addToolMenuItem);
                                 }
                                 else
                                 {
@@ -288,7 +288,7 @@ namespace Draritix.Producer.Windows.Forms
                                         detailsForm.FunctionCode,
                                         addToolMenuItem);
 
-                                    dlb.Items.Add(addToolMenuItem);
+                                    listToolStrip.Items.Add(addToolMenuItem);
                                 }
 
                                 var editMenuItem = new ToolStripMenuItem(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_edit_button, Resources.edit_16);
@@ -340,7 +340,7 @@ namespace Draritix.Producer.Windows.Forms
                                 var menuItems = UtilityBase.Current.GetMenusByFunction(ownerClass, executionOptionsClass, FunctionCode);
                                 if (menuItems != null && menuItems.Count > 0)
                                 {
-                                    WindowsUIHelper.AddSeperatorIfNeeded(dlb);
+                                    WindowsUIHelper.AddSeperatorIfNeeded(listToolStrip);
 
                                     var reportToolStripMenuItem =
                                         new ToolStripDropDownButton(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_reports, Resources.report_16);
@@ -360,7 +360,7 @@ namespace Draritix.Producer.Windows.Forms
                                             executionOptionsClass,
                                             "fenladex_run_report");
 
-                                    dlb.Items.Add(reportToolStripMenuItem);
+                                    listToolStrip.Items.Add(reportToolStripMenuItem);
 
                                     AddReportingMenuItems(ownerClass, executionOptionsClass, menuItems, reportToolStripMenuItem, null);
 
@@ -421,7 +421,7 @@ namespace Draritix.Producer.Windows.Forms
                                     "fenladex_audit",
                                     auditToolMenuItem);
 
-                                dlb.Items.Add(auditToolMenuItem);
+                                listToolStrip.Items.Add(auditToolMenuItem);
                             }
 
                             if (!HoldsUnsavedRows && UtilityBase.Current.IsUserPrivileged(ownerClass, executionOptionsClass, "fenladex_history"))
@@ -444,22 +444,22 @@ namespace Draritix.Producer.Windows.Forms
                                     "fenladex_history",
                                     historyToolStripButton);
 
-                                dlb.Items.Add(historyToolStripButton);
+                                listToolStrip.Items.Add(historyToolStripButton);
                             }
 
                             {
                                 // The refresh split button is created on every rebuild and is
                                 // hidden, not left out, without the fenladex_refresh right.
-                                dlc = new ToolStripSplitButton(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_refresh_button, Resources.refresh_16);
+                                refreshSplitButton = new ToolStripSplitButton(Draritix.Producer.Data.DataContext.Current.Translations.fenladex_refresh_button, Resources.refresh_16);
 
-                                dlc.ToolTipText = WindowsUIHelper.AddTipTextWithFunction(
+                                refreshSplitButton.ToolTipText = WindowsUIHelper.AddTipTextWithFunction(
                                     ownerClass,
                                     executionOptionsClass,
                                     Draritix.Producer.Data.DataContext.Current.Translations.fenladex_refresh_supertip,
                                     "fenladex_refresh",
-                                    dlc);
+                                    refreshSplitButton);
 
-                                dlc.Visible =
+                                refreshSplitButton.Visible =
                                     UtilityBase.Current.IsUserPrivileged(
                                         ownerClass,
                                         executionOptionsClass,
@@ -468,11 +468,11 @@ namespace Draritix.Producer.Windows.Forms
                                 var tsbRefreshEventHandler = new EventHandler(OnPauseMenu);
 
                                 RegisterEventHandler(
-                                    () => { dlc.Click += tsbRefreshEventHandler; },
-                                    () => { dlc.Click -= tsbRefreshEventHandler; });
+                                    () => { refreshSplitButton.Click += tsbRefreshEventHandler; },
+                                    () => { refreshSplitButton.Click -= tsbRefreshEventHandler; });
                             }
 
-                            // The interval entries and the cache menu are added before dlc is
+                            // The interval entries and the cache menu are added before refreshSplitButton is
                             // placed on the tool strip at the end of this group.
                             AddRefreshMenuItem(10);
 
@@ -486,10 +486,10 @@ namespace Draritix.Producer.Windows.Forms
 
                             updateImages();
 
-                            dlb.Items.Add(dlc);
+                            listToolStrip.Items.Add(refreshSplitButton);
 
                             // Export data in grid to Excel sheet.
-                            UltraGridExtensionMethods.AddExportMenu(UltraGrid, ownerClass, executionOptionsClass, this, dlb, getResultSetPrivate);
+                            UltraGridExtensionMethods.AddExportMenu(UltraGrid, ownerClass, executionOptionsClass, this, listToolStrip, getResultSetPrivate);
 
                             // The help button is added only with the fenladex_help right. Its cleanup
                             // action is registered only when one is returned.
@@ -499,7 +499,7 @@ namespace Draritix.Producer.Windows.Forms
                                     ownerClass,
                                     executionOptionsClass,
                                     ParentForm,
-                                    dlb,
+                                    listToolStrip,
                                     HelpTopic,
                                     out Action helpAction);
 
@@ -585,12 +585,12 @@ namespace Draritix.Producer.Windows.Forms
                             contextMenu.Items.Add(VersionToolStripMenuItem);
                         }
 
-                        UtilityBase.Current.AddDesignButton(ownerClass, executionOptionsClass, this, dlb, Factory.EntityFields);
+                        UtilityBase.Current.AddDesignButton(ownerClass, executionOptionsClass, this, listToolStrip, Factory.EntityFields);
 
-                        // dkw is cleared only after all setup above has run. If an exception is
-                        // thrown before this line, dkw stays true and the next Activate runs the
+                        // mustInitialize is cleared only after all setup above has run. If an exception is
+                        // thrown before this line, mustInitialize stays true and the next Activate runs the
                         // whole setup again, including Controls.Clear.
-                        dkw = false;
+                        mustInitialize = false;
 
                         UtilityBase.Current.RaiseAddInEvent(ownerClass, executionOptionsClass, "AFTER_INITIALIZE", FunctionCode, this, null, null);
                     }
@@ -599,7 +599,7 @@ namespace Draritix.Producer.Windows.Forms
                 // The data source must be set before activation can go on. This check comes after
                 // the toolbar and menus are built, so they exist even when this throws. The
                 // exception is handled by the catch below and is not passed to the caller.
-                if (!dky)
+                if (!isDataSourceSet)
                 {
                     throw new ValidationException(
                         ownerClass,
@@ -608,7 +608,7 @@ namespace Draritix.Producer.Windows.Forms
                         Draritix.Producer.Data.DataContext.Current.Translations.fenladex_datasource_not_set_on_listbase.FormatSafe(GetType().ToString()));
                 }
 
-                if (dkx)
+                if (mustBindGrid)
                 {
                     UtilityBase.Current.RaiseAddInEvent(ownerClass, executionOptionsClass, "BEFORE_ACTIVATE", FunctionCode, this, null, Collection);
 
@@ -620,16 +620,16 @@ namespace Draritix.Producer.Windows.Forms
 
                     // The row count is reset before it is set again, so rows from an earlier
                     // source are not kept.
-                    dla.Rows.SetCount(0);
+                    ultraDataSource.Rows.SetCount(0);
 
                     // Initial dataset; start to see if rows available.
                     if (Collection != null)
                     {
                         if (!Collection.IsCountKnown)
                         {
-                            // dmd is set to -1 before the fetch calls and before BackgroundCheck
+                            // readAheadRowIndex is set to -1 before the fetch calls and before BackgroundCheck
                             // starts.
-                            dmd = -1; // Kick off background processing.
+                            readAheadRowIndex = -1; // Kick off background processing.
 
                             // At least 100 rows are fetched up front and read-ahead is started for
                             // 200 more. Collection.Count below may then hold only the rows known
@@ -642,7 +642,7 @@ namespace Draritix.Producer.Windows.Forms
 
                         // The data source is given Collection.Count rows. Cell values are supplied
                         // on demand through DataSourceCellDataRequested.
-                        dla.Rows.SetCount(Collection.Count);
+                        ultraDataSource.Rows.SetCount(Collection.Count);
                     }
 
                     // Large result sets need a rowsizing method that does NOT require
@@ -658,9 +658,9 @@ namespace Draritix.Producer.Windows.Forms
                         UltraGrid.EndUpdate();
                     }
 
-                    // dkx is cleared only after the grid has been bound. A failure above leaves
-                    // dkx set, so the next call binds again.
-                    dkx = false;
+                    // mustBindGrid is cleared only after the grid has been bound. A failure above leaves
+                    // mustBindGrid set, so the next call binds again.
+                    mustBindGrid = false;
 
                     // Select the first row.
                     if (UltraGrid.Rows.Count > 0)
@@ -673,11 +673,11 @@ namespace Draritix.Producer.Windows.Forms
                 // Provide the toolstrip to the panel.
                 if (DocumentManager != null
                     && DocumentManager.DefaultToolStripPanel != null
-                    && (!DocumentManager.DefaultToolStripPanel.Controls.Contains(dlb))
-                    && dlb != null && dlb.Items.Count > 0
+                    && (!DocumentManager.DefaultToolStripPanel.Controls.Contains(listToolStrip))
+                    && listToolStrip != null && listToolStrip.Items.Count > 0
                     && !PreventAddToolbars)
                 {
-                    DocumentManager.DefaultToolStripPanel.Controls.Add(dlb);
+                    DocumentManager.DefaultToolStripPanel.Controls.Add(listToolStrip);
                 }
 
                 // More rows have been fetched than Count reports, so the grid row count is out of
@@ -687,7 +687,7 @@ namespace Draritix.Producer.Windows.Forms
                 {
                     UltraGrid.Selected.Rows.Clear();
 
-                    dla.Rows.SetCount(0);
+                    ultraDataSource.Rows.SetCount(0);
 
                     RefreshContent(ownerClass, executionOptionsClass);
                 }
@@ -703,8 +703,8 @@ namespace Draritix.Producer.Windows.Forms
 
                 UltraGrid.Rows.ExpandAll(false);
 
-                // dkz is set only when activation completes without an exception.
-                dkz = true;
+                // isActivated is set only when activation completes without an exception.
+                isActivated = true;
 
                 UtilityBase.Current.RaiseAddInEvent(ownerClass, executionOptionsClass, "AFTER_ACTIVATE", FunctionCode, this, null, Collection);
             }

@@ -28,7 +28,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI>: AdvancedControl, 
                 helpFetchAll();
 
                 var columns =
-                    dla.Band.Columns.All.Cast<Infragistics.Win.UltraWinDataSource.UltraDataColumn>().Select(l => l.Key)
+                    ultraDataSource.Band.Columns.All.Cast<Infragistics.Win.UltraWinDataSource.UltraDataColumn>().Select(l => l.Key)
                         .ToArray();
 
                 foreach (var column in columns)
@@ -40,12 +40,12 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI>: AdvancedControl, 
 
                 // Heavy part: reading in SparseArray.
 
-                var limit = dla.Rows.Count;
+                var limit = ultraDataSource.Rows.Count;
                 // Also checks the live row count, so the loop stops early if the rows shrink while
                 // cells are read.
-                for (var rowIndex = 0; rowIndex < limit && rowIndex < dla.Rows.Count; rowIndex++)
+                for (var rowIndex = 0; rowIndex < limit && rowIndex < ultraDataSource.Rows.Count; rowIndex++)
                 {
-                    var row = dla.Rows[rowIndex];
+                    var row = ultraDataSource.Rows[rowIndex];
                     var sparse = SparseArray.CreateWithPooling(ownerClass, executionOptionsClass, columns.Length, pool);
 
                     var columnCounter = 0;
@@ -95,11 +95,11 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI>: AdvancedControl, 
         }
 
         // Adjust the recordset in UWG.
-        if (dla.Rows.Count != Collection.Count)
+        if (ultraDataSource.Rows.Count != Collection.Count)
         {
             // Resizes the grid rows to match the collection, so the export below reads every
             // fetched record.
-            dla.Rows.SetCount(Collection.Count);
+            ultraDataSource.Rows.SetCount(Collection.Count);
         }
     }
 }

@@ -31,7 +31,7 @@ namespace Draritix.Producer.Windows.Forms
         private void VisualizeGridOnUltraGridCore(UltraGrid l, DisplayColumnDefinitionCollection displayColumnDefinitions, EntityFieldCollection containedFields, string rowDescriptionSourcesCommaSeparated)
         {
             UltraGridBand gridBand = l.DisplayLayout.Bands[0];
-            UltraDataSource ds = dla;
+            UltraDataSource ds = ultraDataSource;
 
             foreach ( DisplayColumnDefinition columnDefinition in displayColumnDefinitions.Values )
             {
@@ -535,13 +535,13 @@ namespace Draritix.Producer.Windows.Forms
             if (Collection != null && Collection.HasMoreRows)
             {
                 // Prevent many updates in a second.
-                if ((DateTime.UtcNow - dmf).TotalMilliseconds < 1000)
+                if ((DateTime.UtcNow - lastTitleRefreshUtc).TotalMilliseconds < 1000)
                 {
                     return;
                 }
             }
 
-            dmf = DateTime.UtcNow;
+            lastTitleRefreshUtc = DateTime.UtcNow;
 
             RefreshTitle();
         }
@@ -550,14 +550,14 @@ namespace Draritix.Producer.Windows.Forms
         {
             // The timer is created once and reused, so the tick handler is attached only a single
             // time; later calls just restart it with its 200 ms interval.
-            if (dmc == null)
+            if (readAheadTimer == null)
             {
-                dmc = new Timer();
-                dmc.Interval = 200;
-                dmc.Tick += OnReadAheadTimerTick;
+                readAheadTimer = new Timer();
+                readAheadTimer.Interval = 200;
+                readAheadTimer.Tick += OnReadAheadTimerTick;
             }
 
-            dmc.Start();
+            readAheadTimer.Start();
         }
 
 

@@ -38,33 +38,33 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
                 // The timer stops itself once the control is gone or the full count is known, so
                 // no further ticks touch a disposed grid or a finished collection.
                 if (IsDisposed || Collection == null || Collection.IsCountKnown) {
-                    dmc?.Stop();
+                    readAheadTimer?.Stop();
                     return;
                 }
 
                 // A completed background read is merged first, so the grid row count and the
                 // display reflect the new rows before HasMoreRows is checked.
                 if (Collection.TryTakeOverReadAhead()) {
-                    dla.Rows.SetCount(Collection.Count);
+                    ultraDataSource.Rows.SetCount(Collection.Count);
                     RefreshTitleOptionalRateLimited();
                 }
 
                 if (!Collection.HasMoreRows) {
-                    dmc?.Stop();
+                    readAheadTimer?.Stop();
                     return;
                 }
 
-                // Read ahead only once the position stored in dmd is within 200 rows of the loaded
+                // Read ahead only once the position stored in readAheadRowIndex is within 200 rows of the loaded
                 // count, and then request 200 more. For example, with 1000 rows loaded, reading
-                // starts once dmd reaches 800.
-                if (dmd >= Collection.Count - 200L) {
+                // starts once readAheadRowIndex reaches 800.
+                if (readAheadRowIndex >= Collection.Count - 200L) {
                     Collection.BeginReadAhead(ownerClass, executionOptionsClass, 200L);
                 }
             }
             catch (Exception ex) {
                 // The timer is stopped before the error is reported, so a failing read is not
                 // retried and reported again on every tick.
-                dmc?.Stop();
+                readAheadTimer?.Stop();
                 ex.Data.AddOrKeepUntyped(ownerClass, executionOptionsClass, "draritix-exception-gui-module", FunctionCode);
                 ApplicationErrorHelper.HandleUnexpectedException(ownerClass, executionOptionsClass, null, ex, false, null, false);
             }
@@ -95,8 +95,8 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
 
                 Controls.Add(UltraGrid);
 
-                UltraGrid.DataSource = dla;
-                dla.Band.Columns.Clear();
+                UltraGrid.DataSource = ultraDataSource;
+                ultraDataSource.Band.Columns.Clear();
 
                 UltraGrid.BeginUpdate();
 
@@ -244,15 +244,15 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
                 // once per 10 seconds, and the flag passed on is true at most once per 60 seconds.
                 // Anything in between is dropped silently, because this event fires for every
                 // visible row.
-                bool expectedExceptionOccurred = (dmi == null || dmi.Value < DateTime.UtcNow.AddSeconds(-10));
-                bool expectedExceptionOccurred30 = (dmj == null || dmj.Value < DateTime.UtcNow.AddSeconds(-60));
+                bool expectedExceptionOccurred = (lastErrorReportUtc == null || lastErrorReportUtc.Value < DateTime.UtcNow.AddSeconds(-10));
+                bool expectedExceptionOccurred30 = (lastErrorPopupUtc == null || lastErrorPopupUtc.Value < DateTime.UtcNow.AddSeconds(-60));
 
                 if (expectedExceptionOccurred30 || expectedExceptionOccurred) {
                     if(expectedExceptionOccurred30) {
-                        dmj = DateTime.UtcNow;
+                        lastErrorPopupUtc = DateTime.UtcNow;
                     }
 
-                    dmi = DateTime.UtcNow;
+                    lastErrorReportUtc = DateTime.UtcNow;
 
                     ex.Data.AddOrKeepUntyped(ownerClass, executionOptionsClass, "draritix-exception-gui-module", FunctionCode);
 
@@ -499,7 +499,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
                 if (enableEdit2) {
                     // Only rows already fetched are saved, since rows that were never read cannot
                     // have changed. Without the privilege, this still returns true.
-                    foreach (T1 item in dle.FetchedRows) {
+                    foreach (T1 item in rowCollection.FetchedRows) {
                         SavePrimary(ownerClass, executionOptionsClass, item);
                     }
                 }

@@ -65,9 +65,9 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
     /// </summary>
     public void PrefetchCount()
     {
-        // The background fetch runs only while dle is still null; once it is set, later calls do
+        // The background fetch runs only while rowCollection is still null; once it is set, later calls do
         // nothing.
-        if (dle == null)
+        if (rowCollection == null)
         {
             // Prefetch a background task.
 
@@ -274,8 +274,8 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
         {
             try
             {
-                // Without dle the count is unknown, so the title shows a dash, e.g. "Orders (-)".
-                if (dle == null)
+                // Without rowCollection the count is unknown, so the title shows a dash, e.g. "Orders (-)".
+                if (rowCollection == null)
                 {
                     return StringifyFormat.FormatSafe("{0} (-)", BaseTitle);
                 }
@@ -283,8 +283,8 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
                 // When the count is only an estimate and more rows exist, a plus sign marks it as
                 // a lower bound, e.g. 1,000 fetched rows give "Orders (1,000+)". Otherwise the
                 // count is shown as exact, e.g. "Orders (1,000)".
-                if (!dle.IsCountKnown &&
-                    dle.HasMoreRows)
+                if (!rowCollection.IsCountKnown &&
+                    rowCollection.HasMoreRows)
                 {
                     return StringifyFormat.FormatSafe("{0} ({1:N0}+)", BaseTitle, RowCount);
                 }
@@ -685,16 +685,16 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
           () => { refreshMenuItem.Click += refreshEHandler; }
           , () => { refreshMenuItem.Click -= refreshEHandler; });
 
-        dlc.DropDownItems.Add(refreshMenuItem);
+        refreshSplitButton.DropDownItems.Add(refreshMenuItem);
     }
 
     private void UltraDataSource_RowAdding(object sender, Infragistics.Win.UltraWinDataSource.RowAddingEventArgs e)
     {
         try
         {
-            // Keeps dle in step with the grid by inserting a fresh entity at the same index. On
+            // Keeps rowCollection in step with the grid by inserting a fresh entity at the same index. On
             // failure the grid add is cancelled so the two cannot drift apart.
-            dle.Insert(e.Index, Factory.CreateEntity(ownerClass, executionOptionsClass, null));
+            rowCollection.Insert(e.Index, Factory.CreateEntity(ownerClass, executionOptionsClass, null));
         }
         catch (Exception exception)
         {
@@ -710,7 +710,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
     {
         try
         {
-            T1 entity = dle[e.Row.Index];
+            T1 entity = rowCollection[e.Row.Index];
 
             // New entities were never stored, so only existing ones are deleted in the database.
             // The row is then removed locally in either case.
@@ -719,12 +719,12 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
                 entity.Delete(ownerClass, executionOptionsClass);
             }
 
-            dle.RemoveAt(e.Row.Index);
+            rowCollection.RemoveAt(e.Row.Index);
         }
         catch (Exception exception)
         {
             // Cancelling keeps the grid row when the delete or the removal throws, so the grid
-            // still matches dle.
+            // still matches rowCollection.
             e.Cancel = true;
 
             exception.Data.AddOrKeepUntyped(ownerClass, executionOptionsClass, "draritix-exception-gui-module", FunctionCode);

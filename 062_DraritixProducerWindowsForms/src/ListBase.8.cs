@@ -145,7 +145,7 @@ namespace Draritix.Producer.Windows.Forms
         {
           // Track the highest row index the grid has asked for while the total count is still
           // unknown; only the maximum is kept, never a lower index.
-          dmd = Math.Max(dmd, rowIndex);
+          readAheadRowIndex = Math.Max(readAheadRowIndex, rowIndex);
 
           // Fetch more rows once the grid reaches the last 10 loaded rows. With 500 rows loaded, a
           // request for index 490 or higher fetches up to 700 rows and starts a read-ahead of 200
@@ -161,7 +161,7 @@ namespace Draritix.Producer.Windows.Forms
             // fetch that added nothing causes no repaint.
             if (this.Collection.Count != oldCount)
             {
-              dla.Rows.SetCount(this.Collection.Count);
+              ultraDataSource.Rows.SetCount(this.Collection.Count);
               
               RefreshData();
             }
@@ -274,8 +274,8 @@ namespace Draritix.Producer.Windows.Forms
         // A repeat is reported when more than 10 seconds have passed since the last reported
         // error. A popup is shown only when more than 60 seconds have passed since the last popup,
         // so a failing column does not flood the user with one popup per cell.
-        var firstError = !dmi.HasValue || dmi.Value < DateTime.UtcNow.AddSeconds(-10);
-        var exceptionLast = !dmj.HasValue || dmj.Value < DateTime.UtcNow.AddSeconds(-60);
+        var firstError = !lastErrorReportUtc.HasValue || lastErrorReportUtc.Value < DateTime.UtcNow.AddSeconds(-10);
+        var exceptionLast = !lastErrorPopupUtc.HasValue || lastErrorPopupUtc.Value < DateTime.UtcNow.AddSeconds(-60);
 
         // Errors within 10 seconds of the previous report are only logged above; they are not
         // reported again.
@@ -283,10 +283,10 @@ namespace Draritix.Producer.Windows.Forms
         {
           if (exceptionLast)
           {
-            dmj = DateTime.UtcNow;
+            lastErrorPopupUtc = DateTime.UtcNow;
           }
 
-          dmi = DateTime.UtcNow;
+          lastErrorReportUtc = DateTime.UtcNow;
 
           ex.Data.AddOrKeepUntyped(this.ownerClass, this.executionOptionsClass, "draritix-exception-gui-module", this.FunctionCode);
           ApplicationErrorHelper.HandleUnexpectedException(this.ownerClass, this.executionOptionsClass, null, ex, showErrorToUser: exceptionLast);
@@ -306,7 +306,7 @@ namespace Draritix.Producer.Windows.Forms
       var instanceId
         = modifiedEntity.GetFieldValue(this.ownerClass, this.executionOptionsClass, this.Collection.Factory.EntityFields.GetPrimaryKeyField(this.ownerClass, this.executionOptionsClass));
 
-      if (dmk.TryGetValue(rowIndex, out var originalKey))
+      if (originalRowKeys.TryGetValue(rowIndex, out var originalKey))
       {
         // Keys of different runtime types always count as different, so the comparer is never
         // asked to compare values of different types.
@@ -322,13 +322,13 @@ namespace Draritix.Producer.Windows.Forms
           // to gain one. Its recorded key is updated instead of being reported.
           if(instanceId != null && originalKey == null)
           {
-            dmk[rowIndex] = instanceId;
+            originalRowKeys[rowIndex] = instanceId;
           }
           else
           {
             // The error popup is shown until the user answers Yes to suppressing it; after that,
             // mismatches are only traced.
-            if (!dmm.GetValueOrDefault())
+            if (!suppressKeyMismatchErrors.GetValueOrDefault())
             {
               var ex
                 = new DraritixSystemException(
@@ -349,9 +349,9 @@ namespace Draritix.Producer.Windows.Forms
 
             // The suppression question is asked at most once, because any answer gives the field a
             // value.
-            if (!dmm.HasValue)
+            if (!suppressKeyMismatchErrors.HasValue)
             {
-              dmm
+              suppressKeyMismatchErrors
                 = GenericUIHelper.AskQuestionYesNo(
                     this.ownerClass, this.executionOptionsClass,
                     null,
@@ -363,20 +363,20 @@ namespace Draritix.Producer.Windows.Forms
           }
 
           // The recorded keys are dumped to the trace only once, on the first mismatch.
-          if (dml)
+          if (rowKeysChanged)
           {
-            foreach (var kvp in dmk)
+            foreach (var kvp in originalRowKeys)
             {
               TraceDebug(this.ownerClass, this.executionOptionsClass, kvp.Key + ":" + kvp.Value, "itgenlbe026");
             }
 
-            this.dml = false;
+            this.rowKeysChanged = false;
           }
         }
       }
       else
       {
-        dmk.AddSafe(this.ownerClass, this.executionOptionsClass, rowIndex, instanceId);
+        originalRowKeys.AddSafe(this.ownerClass, this.executionOptionsClass, rowIndex, instanceId);
       }
     }
 
@@ -420,8 +420,8 @@ namespace Draritix.Producer.Windows.Forms
                 // rebuild all rows against the refreshed collection.
                 if (reportErrors)
                 {
-                  this.dla.Rows.SetCount(0);
-                  this.dla.Rows.SetCount(this.Collection.Count);
+                  this.ultraDataSource.Rows.SetCount(0);
+                  this.ultraDataSource.Rows.SetCount(this.Collection.Count);
 
                   var newEx
                     = new DraritixSystemException(
@@ -521,7 +521,7 @@ namespace Draritix.Producer.Windows.Forms
           {
             // The tooltip is hidden first, so moving between headers never leaves an old text
             // showing.
-            this.dlf.Hide();
+            this.gridToolTip.Hide();
 
             if (columnHeader.Column != null)
             {                
@@ -537,13 +537,13 @@ namespace Draritix.Producer.Windows.Forms
 
                 if (!string.IsNullOrEmpty(tooltip))
                 {
-                  this.dlf.ToolTipText = tooltip;
+                  this.gridToolTip.ToolTipText = tooltip;
 
-                  this.dlf.TopMargin = 3;
-                  this.dlf.LeftMargin = 3;
-                  this.dlf.RightMargin = 10;
+                  this.gridToolTip.TopMargin = 3;
+                  this.gridToolTip.LeftMargin = 3;
+                  this.gridToolTip.RightMargin = 10;
 
-                  this.dlf.Show();
+                  this.gridToolTip.Show();
                 }
               }
             }
@@ -561,10 +561,10 @@ namespace Draritix.Producer.Windows.Forms
     {
       try
       {
-        if (this.dlf != null
-            && this.dlf.IsVisible)
+        if (this.gridToolTip != null
+            && this.gridToolTip.IsVisible)
         {
-          this.dlf.Hide();
+          this.gridToolTip.Hide();
         }
       }
       catch (Exception ex)
@@ -591,7 +591,7 @@ namespace Draritix.Producer.Windows.Forms
         {
           if (this.EnableAdd)
           {
-            this.dla.AllowAdd = true;
+            this.ultraDataSource.AllowAdd = true;
             this.UltraGrid.DisplayLayout.Override.AllowAddNew = AllowAddNew.FixedAddRowOnBottom;
           }
 
@@ -608,8 +608,8 @@ namespace Draritix.Producer.Windows.Forms
           this.UltraGrid.DisplayLayout.Override.AllowUpdate = DefaultableBoolean.False;
           this.UltraGrid.DisplayLayout.Override.AllowDelete = DefaultableBoolean.False;
 
-          this.dla.AllowAdd = false;
-          this.dla.AllowDelete = false;
+          this.ultraDataSource.AllowAdd = false;
+          this.ultraDataSource.AllowDelete = false;
         }
 
         // Row selectors show row numbers, and their width is set to fit them.
@@ -650,7 +650,7 @@ namespace Draritix.Producer.Windows.Forms
       if (itemActivatedEventHandler != null)
         itemActivatedEventHandler((object) this, new ItemActivatedEventArgs<T1>(entity));
 
-      ItemActivatedEventHandler itemActivatedEventHandler2 = this.dmp;
+      ItemActivatedEventHandler itemActivatedEventHandler2 = this.itemActivatedHandler;
       if (itemActivatedEventHandler2 != null)
         itemActivatedEventHandler2((object) this, new ItemActivatedEventArgs(entity));
     }

@@ -51,10 +51,10 @@ namespace Draritix.Producer.Windows.Forms
             preserveOriginalAction = !args.PreserveOriginalAction;
          }
 
-         if (dmo != null)
+         if (itemSelectedHandler != null)
          {
             var args = new ItemSelectedEventArgs((IEntity)item);
-            dmo(this, args);
+            itemSelectedHandler(this, args);
             // When the typed handler did not run, GetValueOrDefault(true) lets this handler alone
             // decide.
             preserveOriginalAction = preserveOriginalAction.GetValueOrDefault(true) && !args.PreserveOriginalAction;
@@ -207,7 +207,7 @@ namespace Draritix.Producer.Windows.Forms
       protected void OnDataSourceChanged()
       {
          // A new empty dictionary replaces the old one before listeners are notified.
-         dmk = new Dictionary<long, Object>();
+         originalRowKeys = new Dictionary<long, Object>();
 
          if (DataSourceChanged != null)
             DataSourceChanged(this, EventArgs.Empty);
@@ -220,8 +220,8 @@ namespace Draritix.Producer.Windows.Forms
          {
             try
             {
-               if (dle != null && !DisableAutoSave)
-                  foreach (var entity in dle.FetchedRows)
+               if (rowCollection != null && !DisableAutoSave)
+                  foreach (var entity in rowCollection.FetchedRows)
                   {
                      // Only new or dirty records are saved, and only when they have a primary key
                      // or no natural key.
@@ -244,13 +244,13 @@ namespace Draritix.Producer.Windows.Forms
 
             // Saving comes first so that a failed save returns before the toolbar is removed and
             // the timer stopped.
-            if (DocumentManager != null && DocumentManager.DefaultToolStripPanel != null && dlb != null)
-               DocumentManager.DefaultToolStripPanel.Controls.Remove(dlb);
+            if (DocumentManager != null && DocumentManager.DefaultToolStripPanel != null && listToolStrip != null)
+               DocumentManager.DefaultToolStripPanel.Controls.Remove(listToolStrip);
 
             // Stopping the timer here keeps a countdown from refreshing a screen that is no longer
             // shown.
-            dmc?.Stop();
-            dkz = false;
+            readAheadTimer?.Stop();
+            isActivated = false;
          }
          catch (Exception x)
          {
@@ -280,8 +280,8 @@ namespace Draritix.Producer.Windows.Forms
       /// </summary>
       protected IDocumentManager DocumentManager
       {
-         get { return dmn; }
-         private set { dmn = value; }
+         get { return currentDocumentManager; }
+         private set { currentDocumentManager = value; }
       }
 
       /// <inheritdoc />
@@ -312,7 +312,7 @@ namespace Draritix.Producer.Windows.Forms
                }
             }
 
-            dkx = true;
+            mustBindGrid = true;
 
             OnDataSourceChanged();
 
@@ -320,26 +320,26 @@ namespace Draritix.Producer.Windows.Forms
             // it is restored after the reload.
             var selectedRows = SelectedRows;
 
-            if (dla != null)
+            if (ultraDataSource != null)
             {
                UltraGrid?.BeginUpdate();
                try
                {
                   // The row count is set to zero before the collection refreshes, so the grid does
                   // not read rows that are being replaced.
-                  dla.Rows.SetCount(0);
+                  ultraDataSource.Rows.SetCount(0);
 
-                  if (dle != null)
+                  if (rowCollection != null)
                   {
                      // Unsaved rows would be lost by a refresh, so in that case the existing rows
                      // are only shown again.
                      if (!HoldsUnsavedRows)
                      {
                         // Refresh Collection, which also refreshed rows in view.
-                        dle.Refresh(owner, executionOptions);
+                        rowCollection.Refresh(owner, executionOptions);
                      }
 
-                     dla.Rows.SetCount(dle.Count);
+                     ultraDataSource.Rows.SetCount(rowCollection.Count);
                   }
                }
                finally
@@ -349,7 +349,7 @@ namespace Draritix.Producer.Windows.Forms
             }
 
             // This re-runs activation when the screen was active; Deactivate clears the flag.
-            if (dkz)
+            if (isActivated)
                Activate();
 
             if (selectedRows != null && selectedRows.Count > 0)
@@ -402,8 +402,8 @@ namespace Draritix.Producer.Windows.Forms
       /// </summary>
       event ItemSelectedEventHandler IListBase.ItemSelected
       {
-         add { dmo += value; }
-         remove { dmo -= value; }
+         add { itemSelectedHandler += value; }
+         remove { itemSelectedHandler -= value; }
       }
 
       /// <summary>
@@ -411,8 +411,8 @@ namespace Draritix.Producer.Windows.Forms
       /// </summary>
       event ItemActivatedEventHandler IListBase.ItemActivated
       {
-         add { dmp += value; }
-         remove { dmp -= value; }
+         add { itemActivatedHandler += value; }
+         remove { itemActivatedHandler -= value; }
       }
 
       #endregion
@@ -421,8 +421,8 @@ namespace Draritix.Producer.Windows.Forms
       [Description("Whether the content is being refreshed.")]
       public bool IsRefreshing
       {
-         get { return dms; }
-         protected set { dms = value; }
+         get { return refreshInProgress; }
+         protected set { refreshInProgress = value; }
 
       }
 
@@ -436,31 +436,31 @@ namespace Draritix.Producer.Windows.Forms
       [Description("The time between refreshes in seconds.")]
       public int RefreshInterval
       {
-         get { return dmu; }
+         get { return refreshIntervalSeconds; }
          set
          {
-            dmu = value;
+            refreshIntervalSeconds = value;
             // Resetting the deadline makes the next timer tick refresh immediately rather than
             // waiting out the old interval.
-            dmt = DateTime.MinValue;
+            nextRefreshUtc = DateTime.MinValue;
 
             try
             {
-               if (dlc != null)
+               if (refreshSplitButton != null)
                {
                   updateImages();
 
                   // A running wait is cancelled instead of restarted; the cancelled completion
                   // resets the deadline and applies the new interval.
-                  if (dmq.IsBusy)
+                  if (refreshWaitWorker.IsBusy)
                   {
-                     dmq.CancelAsync();
+                     refreshWaitWorker.CancelAsync();
                   }
-                  else if (dmu > 0)
+                  else if (refreshIntervalSeconds > 0)
                   {
-                     dmq.RunWorkerAsync();
+                     refreshWaitWorker.RunWorkerAsync();
                   }
-                  else if (dmu == 0)
+                  else if (refreshIntervalSeconds == 0)
                   {
                      IsRefreshing = true;
 
@@ -489,7 +489,7 @@ namespace Draritix.Producer.Windows.Forms
 
       private void updateImages()
       {
-         var itemsCollection = dlc.DropDownItems;
+         var itemsCollection = refreshSplitButton.DropDownItems;
 
          foreach (ToolStripMenuItem item in itemsCollection)
          {
@@ -507,14 +507,14 @@ namespace Draritix.Producer.Windows.Forms
          try
          {
             // Execution after RefreshInterval seconds.
-            dmt = DateTime.UtcNow.AddSeconds(dmu);
+            nextRefreshUtc = DateTime.UtcNow.AddSeconds(refreshIntervalSeconds);
 
             // A worker can only be started with a created handle, because the refresh is later
             // marshalled with Invoke.
-            if (!dmq.IsBusy
+            if (!refreshWaitWorker.IsBusy
                 && IsHandleCreated)
             {
-               dmq.RunWorkerAsync();
+               refreshWaitWorker.RunWorkerAsync();
             }
             else
             {
@@ -532,12 +532,12 @@ namespace Draritix.Producer.Windows.Forms
       {
          try
          {
-            var canApply = !dmr.IsBusy &&
+            var canApply = !applyRefreshWorker.IsBusy &&
                            IsHandleCreated;
 
             if (canApply)
             {
-               dmr.RunWorkerAsync();
+               applyRefreshWorker.RunWorkerAsync();
             }
             else
             {
@@ -562,7 +562,7 @@ namespace Draritix.Producer.Windows.Forms
          // With a positive interval each finished refresh starts the next wait, which makes the
          // refresh repeat.
          if (RefreshInterval > 0 &&
-             !dmq.IsBusy)
+             !refreshWaitWorker.IsBusy)
             WaitForApplyRefresh();
       }
 
@@ -600,10 +600,10 @@ namespace Draritix.Producer.Windows.Forms
       {
          // A cancelled wait resets the deadline so the refresh below is applied at once.
          if (e.Cancelled)
-            dmt = DateTime.MinValue;
+            nextRefreshUtc = DateTime.MinValue;
 
          // The deadline is checked on every tick; the refresh runs only once it has passed.
-         if (DateTime.UtcNow > dmt)
+         if (DateTime.UtcNow > nextRefreshUtc)
          {
             DraritixTrace.WriteLine(ownerClass, executionOptionsClass, "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), this.Name, "Waiting done. Apply filter..."), "itgenlbe034");
 
@@ -620,7 +620,7 @@ namespace Draritix.Producer.Windows.Forms
 
             // The remaining time is shown as minutes and seconds, e.g. 90 seconds remaining gives
             // "(01:30)" after the button label.
-            var remainingTime = dmt - DateTime.UtcNow;
+            var remainingTime = nextRefreshUtc - DateTime.UtcNow;
 
             setReadState(
                StringifyFormat.FormatSafe(
@@ -630,12 +630,12 @@ namespace Draritix.Producer.Windows.Forms
 
             // The wait continues in another worker run until the deadline passes; with an interval
             // of zero no new run is started.
-            if (!dmq.IsBusy
+            if (!refreshWaitWorker.IsBusy
                 && IsHandleCreated
                 && RefreshInterval > 0)
             {
                DraritixTrace.WriteLine(ownerClass, executionOptionsClass, "{0} | {1} | {2}".FormatSafe(DateTime.UtcNow.ToString("hh:mm:ss.fff"), this.Name, "Waiting done. Keep still waiting..."), "itgenlbe036");
-               dmq.RunWorkerAsync();
+               refreshWaitWorker.RunWorkerAsync();
             }
             else
             {

@@ -18,59 +18,59 @@ namespace Draritix.Producer.Windows.Forms
   {
     // Set-up state of the control: the first activation's set-up still to run (until it completes), the grid still to be
     // bound, activation completed, and the flags that the activation reads.
-    private bool dkw = true;
-    private bool dkx;
-    private bool dky;
-    private bool dkz;
-    private bool dlg;
+    private bool mustInitialize = true;
+    private bool mustBindGrid;
+    private bool isDataSourceSet;
+    private bool isActivated;
+    private bool userRightsChanged;
 
     // The controls and components that the list creates when it is first activated.
-    private UltraDataSource dla;
-    private ToolStrip dlb;
-    private ToolStripSplitButton dlc;
-    private Infragistics.Win.ToolTip dlf;
-    private System.Windows.Forms.Timer dmc;
-    private BackgroundWorker dmq;
-    private BackgroundWorker dmr;
+    private UltraDataSource ultraDataSource;
+    private ToolStrip listToolStrip;
+    private ToolStripSplitButton refreshSplitButton;
+    private Infragistics.Win.ToolTip gridToolTip;
+    private System.Windows.Forms.Timer readAheadTimer;
+    private BackgroundWorker refreshWaitWorker;
+    private BackgroundWorker applyRefreshWorker;
 
     // The rows that the list holds.
-    private T0 dle;
+    private T0 rowCollection;
 
     // The values of the list's properties (EnableAdd, EnableEdit, EnableDelete, DisableAutoSave, PreventAddToolbars,
     // PreventPaging, CustomToolStripButtons, CustomContextMenuButtons, VersionToolStripMenuItem, LastFetchedVersionRowPK,
     // DocumentManager, IsRefreshing, RefreshInterval).
-    private bool dlo;
-    private bool? dlp;
-    private bool? dlq;
-    private bool dlr;
-    private bool dls;
-    private bool dlt;
-    private ToolStripButtonCollection dlu;
-    private ContextMenuItemCollection dlv;
-    private ToolStripMenuItem dlw;
-    private object dlx;
-    private IDocumentManager dmn;
-    private bool dms;
-    private int dmu;
+    private bool enableAdd;
+    private bool? enableEdit;
+    private bool? enableDelete;
+    private bool disableAutoSave;
+    private bool preventAddToolbars;
+    private bool preventPaging;
+    private ToolStripButtonCollection customToolStripButtonCollection;
+    private ContextMenuItemCollection customContextMenuItemCollection;
+    private ToolStripMenuItem versionToolStripMenuItem;
+    private object lastFetchedVersionRowPK;
+    private IDocumentManager currentDocumentManager;
+    private bool refreshInProgress;
+    private int refreshIntervalSeconds;
 
     // The untyped selection and activation events of IListBase.
-    private ItemSelectedEventHandler dmo;
-    private ItemActivatedEventHandler dmp;
+    private ItemSelectedEventHandler itemSelectedHandler;
+    private ItemActivatedEventHandler itemActivatedHandler;
 
     // Fetching and refreshing: the row position read ahead from, the last refresh and its next time, the last errors.
-    private long dmd;
-    private DateTime dmf;
-    private DateTime dmt;
-    private DateTime? dmi;
-    private DateTime? dmj;
+    private long readAheadRowIndex;
+    private DateTime lastTitleRefreshUtc;
+    private DateTime nextRefreshUtc;
+    private DateTime? lastErrorReportUtc;
+    private DateTime? lastErrorPopupUtc;
 
     // Saving: the original keys of the rows being edited, whether they changed, and the answer to suppressing key mismatch errors.
-    private Dictionary<long, object> dmk = new Dictionary<long, object>();
-    private bool dml;
-    private bool? dmm;
+    private Dictionary<long, object> originalRowKeys = new Dictionary<long, object>();
+    private bool rowKeysChanged;
+    private bool? suppressKeyMismatchErrors;
 
     // The paste menu item of the grid's context menu, and the cell (or none, for the row) that it pastes into.
-    private ToolStripMenuItem dmv;
-    private UltraGridCell dmw;
+    private ToolStripMenuItem pasteMenuItem;
+    private UltraGridCell pasteTargetCell;
   }
 }

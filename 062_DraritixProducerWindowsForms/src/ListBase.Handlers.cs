@@ -48,7 +48,7 @@ namespace Draritix.Producer.Windows.Forms
     /// </summary>
     private void UpdateAccessOnUserRight()
     {
-      dlg = true;
+      userRightsChanged = true;
     }
 
     /// <summary>

@@ -197,9 +197,9 @@ namespace Draritix.Producer.Windows.Forms
             // are dropped, so a later Unfold never pops a layer that changes nothing.
             if (this.foldedNodeIds.Remove(nodeId))
             {
-                foreach (List<long> list2 in this.foldLayers)
+                foreach (List<long> foldLayer in this.foldLayers)
                 {
-                    list2.Remove(nodeId);
+                    foldLayer.Remove(nodeId);
                 }
                 this.foldLayers.RemoveAll((List<long> list) => list.Count == 0);
             }
@@ -409,11 +409,11 @@ namespace Draritix.Producer.Windows.Forms
             if (node.IsOverPartitions)
             {
                 // At least 1, so a total of 0 divides safely and all three fractions come out 0.
-                long num9 = Math.Max(1L, node.PartitionsTotal);
+                long partitionsTotal = Math.Max(1L, node.PartitionsTotal);
                 card.PartitionsText = (node.Kind == ProgressOperatorKind.TableFunction) ? ProgressDescriptor.FormatPartitions(owner, executionOptions, node.PartitionsTotal) : (node.IsOverFiles ? ProgressDescriptor.FormatPartitions(owner, executionOptions, node.PartitionsDone, node.PartitionsTotal, node.PartitionsActive) : ProgressDescriptor.FormatPartitions(owner, executionOptions, node.PartitionsDone, node.PartitionsActive, node.PartitionsQueued, node.PartitionsTotal));
-                card.PartitionsDoneFraction = ((double) node.PartitionsDone / (double) num9);
-                card.PartitionsActiveFraction = ((double) node.PartitionsActive / (double) num9);
-                card.PartitionsFailedFraction = ((double) node.PartitionsFailed / (double) num9);
+                card.PartitionsDoneFraction = ((double) node.PartitionsDone / (double) partitionsTotal);
+                card.PartitionsActiveFraction = ((double) node.PartitionsActive / (double) partitionsTotal);
+                card.PartitionsFailedFraction = ((double) node.PartitionsFailed / (double) partitionsTotal);
             }
             else
             {
@@ -426,13 +426,13 @@ namespace Draritix.Producer.Windows.Forms
             card.FilePhaseText = ProgressDescriptor.FormatFilePhase(owner, executionOptions, node);
             // At least 1 ms, for the same reason. Each share is capped at 1: for example, 1,500 ms
             // of CPU within 1,000 ms elapsed shows as 1.0.
-            double num12 = Math.Max(1.0, (double) node.ElapsedMs);
-            card.CpuFraction = Math.Min(1.0, (node.DurationCpuMs ?? 0.0) / num12);
-            card.IoFraction = Math.Min(1.0, (node.DurationIoMs ?? 0.0) / num12);
-            card.SleepFraction = Math.Min(1.0, ((double) node.DurationSleepBufferMs) / num12);
-            card.LimiterFraction = Math.Min(1.0, ((double) node.DurationSleepLimiterMs) / num12);
-            card.RefusedFraction = Math.Min(1.0, ((double) node.DurationSleepRefusedMs) / num12);
-            card.PacedFraction = Math.Min(1.0, ((double) node.DurationSleepPacedMs) / num12);
+            double elapsedMs = Math.Max(1.0, (double) node.ElapsedMs);
+            card.CpuFraction = Math.Min(1.0, (node.DurationCpuMs ?? 0.0) / elapsedMs);
+            card.IoFraction = Math.Min(1.0, (node.DurationIoMs ?? 0.0) / elapsedMs);
+            card.SleepFraction = Math.Min(1.0, ((double) node.DurationSleepBufferMs) / elapsedMs);
+            card.LimiterFraction = Math.Min(1.0, ((double) node.DurationSleepLimiterMs) / elapsedMs);
+            card.RefusedFraction = Math.Min(1.0, ((double) node.DurationSleepRefusedMs) / elapsedMs);
+            card.PacedFraction = Math.Min(1.0, ((double) node.DurationSleepPacedMs) / elapsedMs);
             ConnectionActivityBand band = GetActivityBand(owner, executionOptions, node);
             card.RingBrush = CreateBrush(ConnectionActivityPalette.GetColorOfBand(band));
             // Only the two busiest bands tint the card, at 10% opacity; any other band leaves it
@@ -554,26 +554,26 @@ namespace Draritix.Producer.Windows.Forms
                         // The number of siblings sharing this parent. With one child, the eye and
                         // label sit near the parent end. With several, they sit near the child
                         // end, since the edges meet at the parent and would overlap there.
-                        int num2 = snapshot.Nodes.Count<ProgressNode>((ProgressNode j) => j.ParentId == node.ParentId);
+                        int siblingCount = snapshot.Nodes.Count<ProgressNode>((ProgressNode j) => j.ParentId == node.ParentId);
                         // The direction that points along the edge, away from the chosen end,
                         // follows from which side the parent lies on.
-                        double num3 = parentAtLowerPosition ? -1 : 1;
+                        double direction = parentAtLowerPosition ? -1 : 1;
                         // The eye sits 22 units in from the parent end, or 14 units in from the
                         // child end.
-                        link.EyePosition = columnsBeside ? ((num2 <= 1) ? new Point((double) (link.Target.X - (num3 * 22.0)), (double) link.Target.Y) : new Point((double) (link.Source.X + (num3 * 14.0)), (double) link.Source.Y)) : ((num2 <= 1) ? new Point((double) link.Target.X, (double) (link.Target.Y - (num3 * 22.0))) : new Point((double) link.Source.X, (double) (link.Source.Y + (num3 * 14.0))));
+                        link.EyePosition = columnsBeside ? ((siblingCount <= 1) ? new Point((double) (link.Target.X - (direction * 22.0)), (double) link.Target.Y) : new Point((double) (link.Source.X + (direction * 14.0)), (double) link.Source.Y)) : ((siblingCount <= 1) ? new Point((double) link.Target.X, (double) (link.Target.Y - (direction * 22.0))) : new Point((double) link.Source.X, (double) (link.Source.Y + (direction * 14.0))));
                         // The label sits further along the edge than the eye: 52 units from the
                         // parent end, or 40 from the child end.
-                        double num4 = (num2 > 1) ? 40 : 52;
-                        ProgressGraphNodeViewModel labelCard = (num2 > 1) ? card : card2;
+                        double labelOffset = (siblingCount > 1) ? 40 : 52;
+                        ProgressGraphNodeViewModel labelCard = (siblingCount > 1) ? card : card2;
                         if (columnsBeside)
                         {
-                            double num5 = (num2 <= 1) ? (link.Target.X - (num3 * num4)) : (link.Source.X + (num3 * num4));
-                            link.LabelPosition = new Point(num5, (double) (labelCard.Location.Y - 16.0));
+                            double labelX = (siblingCount <= 1) ? (link.Target.X - (direction * labelOffset)) : (link.Source.X + (direction * labelOffset));
+                            link.LabelPosition = new Point(labelX, (double) (labelCard.Location.Y - 16.0));
                         }
                         else
                         {
-                            double num6 = (num2 <= 1) ? (link.Target.Y - (num3 * num4)) : (link.Source.Y + (num3 * num4));
-                            link.LabelPosition = new Point((double) ((num2 <= 1) ? link.Target.X : link.Source.X), num6);
+                            double labelY = (siblingCount <= 1) ? (link.Target.Y - (direction * labelOffset)) : (link.Source.Y + (direction * labelOffset));
+                            link.LabelPosition = new Point((double) ((siblingCount <= 1) ? link.Target.X : link.Source.X), labelY);
                         }
                         Connections.Add(link);
                         // UpdateLabel marks an edge as seen only when the link has text, so an

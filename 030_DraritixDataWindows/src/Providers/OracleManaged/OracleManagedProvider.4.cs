@@ -318,8 +318,8 @@ namespace Draritix.Data.Windows.Providers.OracleManaged
             @"bulk-insert-timeout-sec", null, "{res:fenladex_pae_bulk_insert_timeout_sec_desc}", null,
             (GlobalState gsOwner, ExecutionOptions emExecutionOptions, SqlExecutionStep _sqlExecutionStep) =>
               300,
-            GetStoredCounter, // getter
-            SetStoredCounter // setter
+            GetBulkCopyTimeoutSeconds, // getter
+            SetBulkCopyTimeoutSeconds // setter
           )
         );
 

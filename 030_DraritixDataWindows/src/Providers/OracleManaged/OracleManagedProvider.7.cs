@@ -18,13 +18,13 @@ public partial class OracleManagedProvider : AnsiSqlProviderBaseAutoResolve
   /// Accessor pair for the bulk copy timeout in seconds; the owner, options and step arguments are
   /// not read, so the value is shared by every caller of this provider instance.
   /// </summary>
-  private int GetStoredCounter(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
+  private int GetBulkCopyTimeoutSeconds(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep)
   {
     return
       this.BulkCopyTimeoutSeconds;
   }
 
-  private void SetStoredCounter(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, int value)
+  private void SetBulkCopyTimeoutSeconds(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep _sqlExecutionStep, int value)
   {
     this.BulkCopyTimeoutSeconds = value;
   }
