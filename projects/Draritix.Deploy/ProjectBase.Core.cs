@@ -1,5 +1,5 @@
 // The core of 052's ProjectBase that no file of the first commit holds, written from its callers: the project
-// types, ProjectBase.2.cs to .4.cs and Nuget/Package.cs.
+// types, ProjectBase.WixProject.cs, .PackagesAndGuids.cs, .Build.cs and Nuget/Package.cs.
 using System.Collections.Generic;
 using System.Linq;
 using Draritix.Deploy.Runtime;

@@ -110,7 +110,7 @@ namespace Draritix.Deploy
     }
 }
 
-// Namespaces of WixSharp that 052's ProjectBase.2.cs and .4.cs import and of which they use nothing; declared here,
+// Namespaces of WixSharp that 052's ProjectBase.WixProject.cs and .Build.cs import and of which they use nothing; declared here,
 // empty, for the imports to bind.
 namespace WixSharp.CommonTasks
 {

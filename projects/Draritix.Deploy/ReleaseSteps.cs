@@ -1,5 +1,5 @@
 // The release steps of 052's ProjectBase.Build that no file of the first commit holds, written from their callers
-// (ProjectBase.3.cs and .4.cs): git, the S3 upload, the Chocolatey package, the anti-virus parties and the
+// (ProjectBase.PackagesAndGuids.cs and .Build.cs): git, the S3 upload, the Chocolatey package, the anti-virus parties and the
 // announcement of a release.
 using System;
 using System.Collections.Generic;
