@@ -85,7 +85,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
                   owner
                   , executionOptions
                   , sqlExecutionStep
-                  , (ObjectDefinition) ent
+                  , ent
                   , (EntityFieldCollection) dctFileFieldCollection)
                .Where(i => i.TBL_ACTIVE)
                .Where(i => !i.DBF_VIRT)
@@ -163,7 +163,7 @@ public partial class AccountViewProvider : GenericConnectionDataProvider
                owner
                , executionOptions
                , sqlExecutionStep
-               , (ObjectDefinition) ent2
+               , ent2
                , (EntityFieldCollection) dctFieldFieldCollection)
                .ToArray();
 

@@ -39,7 +39,7 @@ namespace Draritix.Data.Providers.AccountView
             // lookup.
             int? dataTypeLength = (FIELD_TYPE != "M") ? FIELD_LEN : (short?) null;
             int? length = dataTypeLength != null
-                ? (int?)dataTypeLength
+                ? dataTypeLength
                 : (int?)null;
             short? decimals = FIELD_DEC;
 

@@ -357,7 +357,7 @@ public partial class ActiveCampaignProvider: JsonProviderFromHttpBase
 
         // The reset moment is always set one second from now. No reset header is read, which
         // matches the one-second window used for the slots.
-        RateLimitInfo info = new RateLimitInfo(
+        return new RateLimitInfo(
             owner,
             executionOptions,
             1,
@@ -377,8 +377,6 @@ public partial class ActiveCampaignProvider: JsonProviderFromHttpBase
             objectDefinition,
             remoteCorrelationIds
         );
-
-        return info;
     }
 
     void UpdateSlotbasedRateLimit(GlobalState owner, ExecutionOptions executionOptions, long? hourlyRateLimit)

@@ -487,9 +487,7 @@ namespace Draritix.Data.Providers.ActiveCampaign
                 serviceBaseUrl += "/";
             }
 
-            string serviceUrl = $"{serviceBaseUrl}{valObject}";
-
-            return serviceUrl;
+            return $"{serviceBaseUrl}{valObject}";
         }
 
         /// <summary>

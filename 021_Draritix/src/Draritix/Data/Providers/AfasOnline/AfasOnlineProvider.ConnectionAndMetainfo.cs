@@ -446,9 +446,7 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
       return null;
     }
 
-    var userLogOnCode = match.Groups["user"].Value;
-
-    return userLogOnCode;
+    return match.Groups["user"].Value;
   }
 
   /// <summary>

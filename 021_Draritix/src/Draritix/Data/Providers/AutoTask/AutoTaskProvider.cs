@@ -160,10 +160,8 @@ public partial class AutoTaskProvider
   )
   {
     // The file of the setting swagger-specification-file comes first; the embedded specification is read without it.
-    var result = base.GetSwaggerSpecificationOverride(owner, executionOptions, sqlExecutionStep, connectionAttributes)
+    return base.GetSwaggerSpecificationOverride(owner, executionOptions, sqlExecutionStep, connectionAttributes)
       ?? LAZY_SWAGGER_SPECIFICATIONS.GetValue(owner, executionOptions);
-
-    return result;
   }
 
   protected override void RegisterDataContainerMetadata(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IConnection connection, DataContainerMetadata dataContainerMetadata)
@@ -191,7 +189,7 @@ public partial class AutoTaskProvider
 
     // Operations already added and every POST ".../query" operation are left out. The rest are
     // grouped by their first tag, and operations without a tag share a null key.
-    var result = swaggerSpecification.SwaggerDocument.Operations
+    return swaggerSpecification.SwaggerDocument.Operations
       .Where(i => !operationsAlreadyAddedHashset.Contains((i.Path, i.Method)))
       .Where(i => !(
         string.Equals(
@@ -204,8 +202,6 @@ public partial class AutoTaskProvider
       ))
       .Where(i => GetIncludeOperationForPackageFunction(owner, executionOptions, i))
       .GroupBy(i => i.Operation.Tags.FirstOrDefault());
-
-    return result;
   }
 
   protected override IEnumerable<SwaggerOperationGroup> GroupOperationsPerEntity(GlobalState owner, ExecutionOptions executionOptions, IEnumerable<OpenApiOperationDescription> operations)

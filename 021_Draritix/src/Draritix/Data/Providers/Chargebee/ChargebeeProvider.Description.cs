@@ -454,9 +454,7 @@ public partial class ChargebeeProvider
          kindRequest = Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_chargebee_incorrect_credentials_hint");
       }
 
-      var result = new ValidationException(owner, executionOptions, messageCode, errorMessage, kindRequest, url: url, partitionCode: partitionCode, tableName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), innerException: e);
-
-      return result;
+      return new ValidationException(owner, executionOptions, messageCode, errorMessage, kindRequest, url: url, partitionCode: partitionCode, tableName: objectDefinition?.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep), innerException: e);
    }
 
    protected override void AddAuthenticationToRequest(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep, IDraritixHttpRequest request)

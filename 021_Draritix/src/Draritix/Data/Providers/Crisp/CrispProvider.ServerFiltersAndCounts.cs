@@ -398,7 +398,7 @@ namespace Draritix.Data.Providers.Crisp {
         return;
       }
 
-      parameters.Add(owner, executionOptions, parameterName, "datetime", (object)value, null, false, false);
+      parameters.Add(owner, executionOptions, parameterName, "datetime", value, null, false, false);
     }
 
     /// <summary>

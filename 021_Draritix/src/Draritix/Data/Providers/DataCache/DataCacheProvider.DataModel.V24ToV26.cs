@@ -51,7 +51,7 @@ namespace Draritix.Data.Providers.DataCache
                         owner,
                         executionOptions,
                         "itgendch729",
-                        "Provider of type '" + ((object) backingDatabaseProvider).GetType().FullName + "' is not supported.");
+                        "Provider of type '" + backingDatabaseProvider.GetType().FullName + "' is not supported.");
             }
             // Settings are executed one at a time in list order on the calling thread.
             foreach (DataCacheProvider.RepositoryAction setting in settings)
@@ -94,7 +94,7 @@ namespace Draritix.Data.Providers.DataCache
                         owner,
                         executionOptions,
                         "itgendch728",
-                        "Provider of type '" + ((object) backingDatabaseProvider).GetType().FullName + "' is not supported.");
+                        "Provider of type '" + backingDatabaseProvider.GetType().FullName + "' is not supported.");
             }
             foreach (DataCacheProvider.RepositoryAction setting in settings)
                 setting.Execute(owner, executionOptions, backingDatabaseProvider, this, sqlExecutionStep);
@@ -313,7 +313,7 @@ namespace Draritix.Data.Providers.DataCache
                         owner,
                         executionOptions,
                         "itgendch735",
-                        "Provider of type '" + ((object) backingDatabaseProvider).GetType().FullName + "' is not supported.");
+                        "Provider of type '" + backingDatabaseProvider.GetType().FullName + "' is not supported.");
             }
             foreach (DataCacheProvider.RepositoryAction setting in settings)
                 setting.Execute(owner, executionOptions, backingDatabaseProvider, this, sqlExecutionStep);
@@ -350,7 +350,7 @@ namespace Draritix.Data.Providers.DataCache
                         owner,
                         executionOptions,
                         "itgendch736",
-                        "Provider of type '" + ((object) backingDatabaseProvider).GetType().FullName + "' is not supported.");
+                        "Provider of type '" + backingDatabaseProvider.GetType().FullName + "' is not supported.");
             }
             // All lists are empty for V25, so nothing is executed here for any engine.
             foreach (DataCacheProvider.RepositoryAction setting in settings)

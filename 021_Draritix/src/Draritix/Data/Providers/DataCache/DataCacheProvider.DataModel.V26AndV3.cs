@@ -179,17 +179,13 @@ namespace Draritix.Data.Providers.DataCache
         private TableSpecification GetDcIncomingMessageStatisticsTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
             // Unchanged in V26; the V25 specification is returned without additions.
-            TableSpecification result = GetDcIncomingMessageStatisticsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-
-            return result;
+            return GetDcIncomingMessageStatisticsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
         }
 
         [System.Reflection.Obfuscation(Exclude = true, Feature = "renaming")]
         private TableSpecification GetDcMyIncomingMessagesTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
-            TableSpecification result = GetDcMyIncomingMessagesTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-
-            return result;
+            return GetDcMyIncomingMessagesTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
         }
 
 
@@ -197,26 +193,20 @@ namespace Draritix.Data.Providers.DataCache
         [System.Reflection.Obfuscation(Exclude = true, Feature = "renaming")]
         private TableSpecification GetDcTablePartitionVersionsTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
-            TableSpecification result = GetDcTablePartitionVersionsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-
-            return result;
+            return GetDcTablePartitionVersionsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
         }
 
 
         [System.Reflection.Obfuscation(Exclude = true, Feature = "renaming")]
         private TableSpecification GetDcSettingsTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
-            TableSpecification result = GetDcSettingsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-
-            return result;
+            return GetDcSettingsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
         }
 
         [System.Reflection.Obfuscation(Exclude = true, Feature = "renaming")]
         private TableSpecification GetDcVersionsTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
-            TableSpecification result = GetDcVersionsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-
-            return result;
+            return GetDcVersionsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
         }
 
         [System.Reflection.Obfuscation(Exclude = true, Feature = "renaming")]

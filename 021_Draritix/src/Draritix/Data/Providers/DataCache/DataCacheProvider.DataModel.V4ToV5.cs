@@ -37,9 +37,9 @@ namespace Draritix.Data.Providers.DataCache
             EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "physical_memory_load", "int32", (int? )null, (short? )null, (short? )null, true, (string)null, (string)null, ReleaseVersion, (string)null, "Physical memory load (%).", (string)null);
             // These names are appended to the index list built for V25. A name already present in
             // that list would give two indexes with one name.
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "ssn_n3", false, (IEnumerable<string>)new string[1] { (string)"process_label" }));
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "ssn_n4", false, (IEnumerable<string>)new string[1] { (string)"machine_name" }));
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "ssn_n5", false, (IEnumerable<string>)new string[1] { (string)"date_start" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "ssn_n3", false, (IEnumerable<string>)new string[1] { "process_label" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "ssn_n4", false, (IEnumerable<string>)new string[1] { "machine_name" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "ssn_n5", false, (IEnumerable<string>)new string[1] { "date_start" }));
             return tableSpecification;
         }
 
@@ -49,8 +49,8 @@ namespace Draritix.Data.Providers.DataCache
         private TableSpecification GetDcEventLogTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
             TableSpecification tableSpecification = GetDcEventLogTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "elg_tpt_fk", false, (IEnumerable<string>)new string[1] { (string)"tpt_id" }));
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "elg_ptn_fk", false, (IEnumerable<string>)new string[1] { (string)"ptn_id" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "elg_tpt_fk", false, (IEnumerable<string>)new string[1] { "tpt_id" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "elg_ptn_fk", false, (IEnumerable<string>)new string[1] { "ptn_id" }));
             return tableSpecification;
         }
 
@@ -60,7 +60,7 @@ namespace Draritix.Data.Providers.DataCache
         private TableSpecification GetDcIncomingMessagesTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
             TableSpecification tableSpecification = GetDcIncomingMessagesTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "imc_n4", false, (IEnumerable<string>)new string[1] { (string)"data_container_id" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "imc_n4", false, (IEnumerable<string>)new string[1] { "data_container_id" }));
             return tableSpecification;
         }
 
@@ -72,7 +72,7 @@ namespace Draritix.Data.Providers.DataCache
         private TableSpecification GetDcPartitionsTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
             TableSpecification tableSpecification = GetDcPartitionsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "ptn_dcr_fk", false, (IEnumerable<string>)new string[1] { (string)"dcr_id" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "ptn_dcr_fk", false, (IEnumerable<string>)new string[1] { "dcr_id" }));
             return tableSpecification;
         }
 
@@ -83,8 +83,8 @@ namespace Draritix.Data.Providers.DataCache
         private TableSpecification GetDcTablePartitionsTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
             TableSpecification tableSpecification = GetDcTablePartitionsTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tpt_ptn_fk", false, (IEnumerable<string>)new string[1] { (string)"ptn_id" }));
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tpt_tbe_fk", false, (IEnumerable<string>)new string[1] { (string)"tbe_id" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tpt_ptn_fk", false, (IEnumerable<string>)new string[1] { "ptn_id" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tpt_tbe_fk", false, (IEnumerable<string>)new string[1] { "tbe_id" }));
             return tableSpecification;
         }
 
@@ -95,8 +95,8 @@ namespace Draritix.Data.Providers.DataCache
         private TableSpecification GetDcTablesTableSpecificationV26(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase provider)
         {
             TableSpecification tableSpecification = GetDcTablesTableSpecificationV25(owner, executionOptions, sqlExecutionStep, provider);
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tbe_dcr_fk", false, (IEnumerable<string>)new string[1] { (string)"dcr_id" }));
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tbe_n1", false, (IEnumerable<string>)new string[1] { (string)"call_safe_name" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tbe_dcr_fk", false, (IEnumerable<string>)new string[1] { "dcr_id" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tbe_n1", false, (IEnumerable<string>)new string[1] { "call_safe_name" }));
             return tableSpecification;
         }
 
@@ -113,7 +113,7 @@ namespace Draritix.Data.Providers.DataCache
             // The fixed "V003" keeps this column's version stamp constant across releases. The V26
             // columns instead pass ReleaseVersion, which follows the current release.
             EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "date_occurred_server_local", "datetime", (int? )null, (short? )null, (short? )null, true, (string)null, (string)null, "V003", (string)null, (string)null, (string)null);
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "ime_n9", false, (IEnumerable<string>)new string[1] { (string)"date_occurred_server_local" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "ime_n9", false, (IEnumerable<string>)new string[1] { "date_occurred_server_local" }));
             return tableSpecification;
         }
 
@@ -168,7 +168,7 @@ namespace Draritix.Data.Providers.DataCache
             // The fixed "V004" ties the column's version stamp to model V4 regardless of the
             // current ReleaseVersion.
             EnsureColumnExists(owner, executionOptions, sqlExecutionStep, provider, tableSpecification, "date_metadata_is_droppable", "datetime", (int? )null, (short? )null, (short? )null, true, (string)null, (string)null, "V004", (string)null, (string)null, (string)null);
-            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tpn_n3", false, (IEnumerable<string>)new string[1] { (string)"date_metadata_is_droppable" }));
+            tableSpecification.Indexes.Add(new IndexSpecification(owner, executionOptions, GetLocalIndexPrefix() + "tpn_n3", false, (IEnumerable<string>)new string[1] { "date_metadata_is_droppable" }));
             return tableSpecification;
         }
 

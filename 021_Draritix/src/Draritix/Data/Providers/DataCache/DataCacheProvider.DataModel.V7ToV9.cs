@@ -9,9 +9,7 @@ namespace Draritix.Data.Providers.DataCache {
     /// all three.
     /// </summary>
     private TableSpecification BuildBaseTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = GetV5LegacyTableSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return GetV5LegacyTableSpecification(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     /// <summary>
@@ -164,45 +162,31 @@ namespace Draritix.Data.Providers.DataCache {
     }
 
     private TableSpecification BuildSessionTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = CreateCoreTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return CreateCoreTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     private TableSpecification BuildSnapshotTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = CreateSecondaryTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return CreateSecondaryTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     private TableSpecification BuildStatisticsTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = CreateWebhookInboxTableEntry(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return CreateWebhookInboxTableEntry(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     private TableSpecification BuildHistoryTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = CreateWebhookInboxTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return CreateWebhookInboxTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     private TableSpecification BuildJournalTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = CreatePartitionTableEntry(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return CreatePartitionTableEntry(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     private TableSpecification BuildLookupTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = CreatePartitionTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return CreatePartitionTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     private TableSpecification BuildIndexTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = CreatePartitionVersionTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return CreatePartitionVersionTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     private TableSpecification BuildOverallViewTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
@@ -220,15 +204,11 @@ namespace Draritix.Data.Providers.DataCache {
     }
 
     private TableSpecification BuildViewTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = CreateMessageReceiptTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return CreateMessageReceiptTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     private TableSpecification BuildAuditTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = BuildBaseTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return BuildBaseTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     /// <summary>
@@ -375,45 +355,31 @@ namespace Draritix.Data.Providers.DataCache {
     /// source.
     /// </summary>
     private TableSpecification BuildQueueTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = BuildSessionTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return BuildSessionTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     private TableSpecification BuildCounterTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = BuildSnapshotTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return BuildSnapshotTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     private TableSpecification BuildMetricTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = BuildStatisticsTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return BuildStatisticsTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     private TableSpecification BuildSummaryTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = BuildHistoryTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return BuildHistoryTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     private TableSpecification BuildSampleTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = BuildJournalTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return BuildJournalTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     private TableSpecification BuildCheckpointTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = BuildLookupTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return BuildLookupTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     private TableSpecification BuildPartitionTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = BuildIndexTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return BuildIndexTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     /// <summary>
@@ -439,15 +405,11 @@ namespace Draritix.Data.Providers.DataCache {
     }
 
     private TableSpecification BuildRecordTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = BuildViewTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return BuildViewTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     private TableSpecification BuildTokenTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = BuildAuditTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return BuildAuditTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     /// <summary>
@@ -592,9 +554,7 @@ namespace Draritix.Data.Providers.DataCache {
     /// the matching table of all three versions.
     /// </summary>
     private TableSpecification BuildLinkTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = BuildQueueTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return BuildQueueTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     /// <summary>
@@ -602,39 +562,27 @@ namespace Draritix.Data.Providers.DataCache {
     /// counterpart, the counter table, is passed 10.
     /// </summary>
     private TableSpecification BuildRangeTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = BuildCounterTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return BuildCounterTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     private TableSpecification BuildSlotTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = BuildMetricTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return BuildMetricTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     private TableSpecification BuildBucketTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = BuildSummaryTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return BuildSummaryTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     private TableSpecification BuildEventTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = BuildSampleTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return BuildSampleTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     private TableSpecification BuildQuotaTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = BuildCheckpointTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return BuildCheckpointTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     private TableSpecification BuildCursorTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = BuildPartitionTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return BuildPartitionTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     /// <summary>
@@ -642,9 +590,7 @@ namespace Draritix.Data.Providers.DataCache {
     /// history_table_md5 through BuildTableMd5Table.
     /// </summary>
     private TableSpecification BuildVersionTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = BuildTableMd5Table(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return BuildTableMd5Table(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     /// <summary>
@@ -664,9 +610,7 @@ namespace Draritix.Data.Providers.DataCache {
     }
 
     private TableSpecification BuildStateTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, AnsiSqlProviderBase backingDatabaseProvider) {
-      var result = BuildTokenTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
-
-      return result;
+      return BuildTokenTable(owner, executionOptions, sqlExecutionStep, backingDatabaseProvider);
     }
 
     /// <summary>

@@ -57,9 +57,7 @@ public partial class DataCacheProvider
     
     // The result is whatever DropTablePartitionVersions returns. An empty selection is still
     // passed on.
-    var result = DropTablePartitionVersions(owner, executionOptions, sqlExecutionStep, tablePartitionVersionSelection, null, "change to dropped", null);
-    
-    return result;
+    return DropTablePartitionVersions(owner, executionOptions, sqlExecutionStep, tablePartitionVersionSelection, null, "change to dropped", null);
   }
 
   /// <summary>

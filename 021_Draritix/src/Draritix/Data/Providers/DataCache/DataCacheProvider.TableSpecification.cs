@@ -702,7 +702,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
 
     // The table provider name comes from GetTableProviderName, not from the backing provider
     // resolved above.
-    TableSpecification result =
+    return
       new TableSpecification(
         Name,
         schemaName,
@@ -715,7 +715,5 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         primaryKeyColumnScale,
         context
         );
-
-    return result;
   }
 }

@@ -803,12 +803,10 @@ public partial class DataCacheProvider : GenericServiceDataProvider
           parameterList,
           true);
 
-      (ActionResultStatus status, long rowCount) result = backingDatabaseProvider.Update(owner,
+      return backingDatabaseProvider.Update(owner,
           executionOptions,
           sqlExecutionStep, fields, queryObject, parameterList, bookmark
       );
-
-      return result;
     }
     catch (Exception e)
     {

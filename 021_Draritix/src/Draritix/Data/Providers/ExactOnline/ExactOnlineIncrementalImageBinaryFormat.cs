@@ -747,8 +747,8 @@ namespace Draritix.Data.Providers.ExactOnline
                     ConvertedNamedArray namedArray = pool?.Get(owner, executionOptions) as ConvertedNamedArray
                         ?? new ConvertedNamedArray();
 
-                    ((NamedArray) namedArray).Clear();
-                    ((NamedArray) namedArray)[primaryKey] = primaryKeyValue;
+                    namedArray.Clear();
+                    namedArray[primaryKey] = primaryKeyValue;
                     namedArray.ConvertedRow = visible;
 
                     result.Add(namedArray);

@@ -53,12 +53,10 @@ namespace Draritix.Data.Providers.ExactOnline
                 return null;
 
             // A missing or null Created value stays null rather than being converted.
-            var result = valueRead is null
+            return valueRead is null
                 ? null
                 : (object) ((DateTime) valueRead)
                 .AddSeconds(-1 * this.GetSessionTimeUtcOffsetSeconds(owner, executionOptions));
-
-            return result;
         }
 
         private object GetCustomerCooperationsDivisionName(GlobalState owner, ExecutionOptions executionOptions, JsonValueRef token)

@@ -86,7 +86,7 @@ public partial class ExactOnlineRestProvider
 
         // The division code serves as both the partition key and the customer partition key. The
         // id comes from HID.
-        var result =
+        return
             new Partition(
                 owner,
                 executionOptions,
@@ -141,8 +141,6 @@ public partial class ExactOnlineRestProvider
                 companyCurrencyCode: division.Currency,
                 companyLegalForm: FormatBusinessType(division.BusinessTypeCode, division.BusinessTypeDescription)
             );
-
-        return result;
     }
     
     private static string FormatBusinessType(string businessTypeCode, string businessTypeDescription)

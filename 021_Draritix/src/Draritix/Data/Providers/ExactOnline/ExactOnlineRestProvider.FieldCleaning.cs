@@ -568,10 +568,8 @@ public partial class ExactOnlineRestProvider:
   {
     // Documents are read through the engine's own SQL on EolDmsDocuments, so the usual query
     // processing applies.
-    var result = Manager.PassthroughSqlActionTable(owner, executionOptions, sqlExecutionStep, "select * from EolDmsDocuments", new ParameterList(), dataContainerAlias: null, callSafeNameOverrule: null)
+    return Manager.PassthroughSqlActionTable(owner, executionOptions, sqlExecutionStep, "select * from EolDmsDocuments", new ParameterList(), dataContainerAlias: null, callSafeNameOverrule: null)
       .MapTo<EolDmsDocument>(owner, executionOptions, sqlExecutionStep);
-
-    return result;
   }
 
   /// <summary>
@@ -590,9 +588,7 @@ public partial class ExactOnlineRestProvider:
 
     // AttachmentFromUrl takes precedence over Attachment when both are present. The id is bound as
     // a guid parameter, not put into the SQL text.
-    var result = (byte[])Manager.PassthroughSqlActionScalar(owner, executionOptions, sqlExecutionStep, "select coalesce(AttachmentFromUrl, Attachment) from DocumentAttachmentFiles where ID = :id", parameters, dataContainerAlias: null, callSafeNameOverrule: null);
-
-    return result;
+    return (byte[])Manager.PassthroughSqlActionScalar(owner, executionOptions, sqlExecutionStep, "select coalesce(AttachmentFromUrl, Attachment) from DocumentAttachmentFiles where ID = :id", parameters, dataContainerAlias: null, callSafeNameOverrule: null);
   }
 
   /// <summary>
@@ -612,9 +608,7 @@ public partial class ExactOnlineRestProvider:
   public IEnumerable<IDmsTemplate> GetTemplates(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
   {
     // Templates are read from the same EolDmsDocuments table as documents.
-    var result = Manager.PassthroughSqlActionTable(owner, executionOptions, sqlExecutionStep, "select * from EolDmsDocuments", new ParameterList(), dataContainerAlias: null, callSafeNameOverrule: null)
+    return Manager.PassthroughSqlActionTable(owner, executionOptions, sqlExecutionStep, "select * from EolDmsDocuments", new ParameterList(), dataContainerAlias: null, callSafeNameOverrule: null)
       .MapTo<EolDmsDocument>(owner, executionOptions, sqlExecutionStep);
-
-    return result;
   }
 }

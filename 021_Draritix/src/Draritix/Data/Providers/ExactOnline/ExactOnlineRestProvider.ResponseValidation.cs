@@ -140,7 +140,7 @@ public partial class ExactOnlineRestProvider
                     executionOptions,
                     exactErrorBit);
 
-                ValidationException exceptionToThrow =
+                return
                     new ValidationException(
                         owner,
                         executionOptions,
@@ -148,8 +148,6 @@ public partial class ExactOnlineRestProvider
                         messageToUser,
                         hintToUser,
                         innerException: originalException);
-
-                return exceptionToThrow;
             }
         }
         else

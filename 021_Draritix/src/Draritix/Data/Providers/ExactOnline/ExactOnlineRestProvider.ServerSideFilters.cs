@@ -388,7 +388,7 @@ public partial class ExactOnlineRestProvider : ODataV2WithOAuthProviderBase, IDo
       if (!Guid.TryParse(text, out var result) || result == Guid.Empty)
       {
         // The message names the bad token.
-        throw new ValidationException(owner, executionOptions, "itgeneor937", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_eol_invoice_sales_orders_ids_par1").FormatSafe((object)text));
+        throw new ValidationException(owner, executionOptions, "itgeneor937", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_eol_invoice_sales_orders_ids_par1").FormatSafe(text));
       }
 
       if (!list.Contains(result))
@@ -400,7 +400,7 @@ public partial class ExactOnlineRestProvider : ODataV2WithOAuthProviderBase, IDo
     if (list.Count == 0)
     {
       // The message names the whole input, because no token was found.
-      throw new ValidationException(owner, executionOptions, "itgeneor937", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_eol_invoice_sales_orders_ids_par1").FormatSafe((object)input));
+      throw new ValidationException(owner, executionOptions, "itgeneor937", Helpers.Translations.GetTranslationOfKey(owner, executionOptions, "fenladex_eol_invoice_sales_orders_ids_par1").FormatSafe(input));
     }
 
     return list.ToArray();

@@ -741,9 +741,7 @@ namespace Draritix.Data.Providers.ExactOnline
 
             // Topics is returned whether or not the reply failed, and is null when absent. Callers
             // must check ex before using the result.
-            XmlElement topics = document.DocumentElement?["Topics"];
-
-            return topics;
+            return document.DocumentElement?["Topics"];
         }
 
     }

@@ -112,7 +112,7 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
         // refreshed token.
         AddAuthenticationToRequest(owner, executionOptions, sqlExecutionStep, request);
 
-        byte[] bytes = HttpWorker.DoRequestBytes(
+        return HttpWorker.DoRequestBytes(
           owner,
           executionOptions,
           sqlExecutionStep,
@@ -137,8 +137,6 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
           publicQueryParameters: null,
           out executionStatistics,
           out var _);
-
-        return bytes;
       }
       catch (Exception e) when (e.IsSelfOrInnerOAuthException())
       {
@@ -218,13 +216,11 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
         "Use of the Exact Online XML provider is only supported with the combined Exact Online REST and XML provider.");
     }
 
-    var result =
+    return
       _combinedProvider.Reauthenticate(
         owner,
         executionOptions,
         sqlExecutionStep);
-
-    return result;
   }
 
   /// <inheritdoc />

@@ -275,8 +275,6 @@ public partial class ExactOnlineXmlProvider : XmlProviderFromHttpBase
       return false;
     }
 
-    var result = restrictedTableNames.Contains(url);
-
-    return result;
+    return restrictedTableNames.Contains(url);
   }
 }

@@ -82,10 +82,10 @@ public partial class ExactOnlineXmlProvider
     // DATE_STARTED_UTC, DATE_ENDED_UTC, PAYLOAD_RETRY_FAILED, COUNT_SUCCESS, COUNT_WARNING, COUNT_NORMAL_ERROR,
     // COUNT_NO_ACCESS_ERROR, COUNT_FATAL_ERROR.
     public object Column0() => transactieIndicatie;
-    public object Column1() => (long)fragmentSequence;
+    public object Column1() => fragmentSequence;
     public object Column2() => topic;
     public object Column3() => fragmentPayload;
-    public object Column4() => (long)elementCount;
+    public object Column4() => elementCount;
     public object Column5() => fragmentPayload?.Length;
     public object Column6() => isSuccess;
     public object Column7() => response;

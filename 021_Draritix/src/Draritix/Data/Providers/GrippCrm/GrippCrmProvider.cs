@@ -149,9 +149,7 @@ public partial class GrippCrmProvider
     SqlExecutionStep sqlExecutionStep)
   {
     // The base attributes are returned unchanged.
-    var result = base.GetProviderAttributes(owner, executionOptions, sqlExecutionStep);
-
-    return result;
+    return base.GetProviderAttributes(owner, executionOptions, sqlExecutionStep);
   }
 
   #region DOCUMENTATION

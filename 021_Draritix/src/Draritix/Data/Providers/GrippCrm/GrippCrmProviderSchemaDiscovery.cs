@@ -211,7 +211,7 @@ public partial class GrippCrmProvider
     string labelPlural,
     string basePath)
   {
-    var result = AddGrippCrmEntity(
+    return AddGrippCrmEntity(
       owner,
       eo,
       sqlExecutionStep,
@@ -235,8 +235,6 @@ public partial class GrippCrmProvider
       STATIC_AVG_POINT_WRITE_ROWS_PER_MINUTE,
       basePath,
       parentEntity.TableFunctionParameters);
-
-    return result;
   }
 
   /// <summary>

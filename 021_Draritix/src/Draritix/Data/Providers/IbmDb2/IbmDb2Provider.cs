@@ -845,9 +845,7 @@ namespace Draritix.Data.Providers.IbmDb2
                 throw new DraritixSystemException(owner, executionOptions, "itgenidr003", "Missing connection.");
             }
 
-            var result = new PartitionInfo(owner, executionOptions, Manager, this, null, null);
-
-            return result;
+            return new PartitionInfo(owner, executionOptions, Manager, this, null, null);
         }
 
         /// <inheritdoc />

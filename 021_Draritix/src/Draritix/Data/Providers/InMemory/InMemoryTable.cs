@@ -399,7 +399,7 @@ namespace Draritix.Data.Providers.InMemory
             {
                 if (failIfExists)
                 {
-                    throw new ValidationException(owner, executionOptions, "itgenisr096", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_isr096_user_message_par2"), (object)index.Name, TableName), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_isr096_hint"), null, index.Name, null, false, null, null, null, null, null, null, null, null, null, null, null, null, null);
+                    throw new ValidationException(owner, executionOptions, "itgenisr096", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_isr096_user_message_par2"), index.Name, TableName), ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_sql_isr096_hint"), null, index.Name, null, false, null, null, null, null, null, null, null, null, null, null, null, null, null);
                 }
                 // false means an index of this name, compared case-insensitively, already existed
                 // and nothing changed.

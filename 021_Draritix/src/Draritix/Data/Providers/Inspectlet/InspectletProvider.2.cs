@@ -2554,7 +2554,7 @@ public class InspectletProvider
         {
             // A number or numeric text is accepted: '12345' gives 12345. Text such as 'abc', or a
             // value beyond the Int64 range, gives false rather than an error.
-            sessionId = Convert.ToInt64((object)sessionFilters[0].Value, CultureInfo.InvariantCulture);
+            sessionId = Convert.ToInt64(sessionFilters[0].Value, CultureInfo.InvariantCulture);
             return true;
         }
         catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException)
@@ -3464,23 +3464,23 @@ public class InspectletProvider
                         // Bounds on the number of pages become seslength_start and seslength_end
                         // after the loop. A null value leaves the bound unset without counting the
                         // filter.
-                        lengthStart = lengthStart ?? ((object)atomicFilter.Value == null
+                        lengthStart = lengthStart ?? (atomicFilter.Value == null
                             ? (long?)null
-                            : Convert.ToInt64((object)atomicFilter.Value, CultureInfo.InvariantCulture));
+                            : Convert.ToInt64(atomicFilter.Value, CultureInfo.InvariantCulture));
                         break;
                     case CompareOperator.LessThan:
                     case CompareOperator.LessThanOrEqual:
-                        lengthEnd = lengthEnd ?? ((object)atomicFilter.Value == null
+                        lengthEnd = lengthEnd ?? (atomicFilter.Value == null
                             ? (long?)null
-                            : Convert.ToInt64((object)atomicFilter.Value, CultureInfo.InvariantCulture));
+                            : Convert.ToInt64(atomicFilter.Value, CultureInfo.InvariantCulture));
                         break;
                     case CompareOperator.Between:
-                        lengthStart = lengthStart ?? ((object)atomicFilter.Value == null
+                        lengthStart = lengthStart ?? (atomicFilter.Value == null
                             ? (long?)null
-                            : Convert.ToInt64((object)atomicFilter.Value, CultureInfo.InvariantCulture));
-                        lengthEnd = lengthEnd ?? ((object)atomicFilter.Value2 == null
+                            : Convert.ToInt64(atomicFilter.Value, CultureInfo.InvariantCulture));
+                        lengthEnd = lengthEnd ?? (atomicFilter.Value2 == null
                             ? (long?)null
-                            : Convert.ToInt64((object)atomicFilter.Value2, CultureInfo.InvariantCulture));
+                            : Convert.ToInt64(atomicFilter.Value2, CultureInfo.InvariantCulture));
                         break;
                     default:
                         untranslatableFilterCount += 1;
@@ -3495,23 +3495,23 @@ public class InspectletProvider
                     case CompareOperator.MoreThanOrEqual:
                         // Bounds on the duration in seconds become sestime_start and sestime_end
                         // after the loop.
-                        timeStart = timeStart ?? ((object)atomicFilter.Value == null
+                        timeStart = timeStart ?? (atomicFilter.Value == null
                             ? (long?)null
-                            : Convert.ToInt64((object)atomicFilter.Value, CultureInfo.InvariantCulture));
+                            : Convert.ToInt64(atomicFilter.Value, CultureInfo.InvariantCulture));
                         break;
                     case CompareOperator.LessThan:
                     case CompareOperator.LessThanOrEqual:
-                        timeEnd = timeEnd ?? ((object)atomicFilter.Value == null
+                        timeEnd = timeEnd ?? (atomicFilter.Value == null
                             ? (long?)null
-                            : Convert.ToInt64((object)atomicFilter.Value, CultureInfo.InvariantCulture));
+                            : Convert.ToInt64(atomicFilter.Value, CultureInfo.InvariantCulture));
                         break;
                     case CompareOperator.Between:
-                        timeStart = timeStart ?? ((object)atomicFilter.Value == null
+                        timeStart = timeStart ?? (atomicFilter.Value == null
                             ? (long?)null
-                            : Convert.ToInt64((object)atomicFilter.Value, CultureInfo.InvariantCulture));
-                        timeEnd = timeEnd ?? ((object)atomicFilter.Value2 == null
+                            : Convert.ToInt64(atomicFilter.Value, CultureInfo.InvariantCulture));
+                        timeEnd = timeEnd ?? (atomicFilter.Value2 == null
                             ? (long?)null
-                            : Convert.ToInt64((object)atomicFilter.Value2, CultureInfo.InvariantCulture));
+                            : Convert.ToInt64(atomicFilter.Value2, CultureInfo.InvariantCulture));
                         break;
                     default:
                         untranslatableFilterCount += 1;

@@ -691,7 +691,7 @@ namespace Draritix.Data.Providers.Matomo
                     owner, executionOptions,
                     CacheType.Temporary, IsPublicDataSource);
 
-            var result =
+            return
                 PostFormUrlEncoded(
                     owner,
                     executionOptions,
@@ -714,8 +714,6 @@ namespace Draritix.Data.Providers.Matomo
                     null,
                     callSafeNameOverrule,
                     true);
-
-            return result;
         }
 
         private void LoadServerVersion(

@@ -245,7 +245,7 @@ namespace Draritix.Data.Providers.Moneybird
             string value;
             if (connectionAttributes.TryGetValue(owner, executionOptions, usePersonalApiTokenOption, out value) && !string.IsNullOrEmpty(value))
             {
-                return DataUtility.ConvertToBoolean(owner, executionOptions, (object)value).GetValueOrDefault();
+                return DataUtility.ConvertToBoolean(owner, executionOptions, value).GetValueOrDefault();
             }
 
             return false;
@@ -346,14 +346,14 @@ namespace Draritix.Data.Providers.Moneybird
             // An empty administration_id is not null, so it skips the fallbacks and fails here.
             if (string.IsNullOrEmpty(administration))
             {
-                throw new ValidationException(arguments.State, arguments.Options, "itgenmbd045", StringifyFormat.FormatSafe(Translate(arguments.State, arguments.Options, "fenladex_mbd_pkg_administration_required_par1", "Name the administration in the parameter administration_id of {0}, or select one administration with use."), (object)("moneybird." + arguments.ResourceName)), null, null, null);
+                throw new ValidationException(arguments.State, arguments.Options, "itgenmbd045", StringifyFormat.FormatSafe(Translate(arguments.State, arguments.Options, "fenladex_mbd_pkg_administration_required_par1", "Name the administration in the parameter administration_id of {0}, or select one administration with use."), "moneybird." + arguments.ResourceName), null, null, null);
             }
 
             // The match is ordinal and case-sensitive against the ids read at open time.
             if (!Administrations.Any((JsonObject candidate) =>
                 string.Equals(JsonNodeHelpers.GetPropertyText(candidate, "id"), administration, StringComparison.Ordinal)))
             {
-                throw new ValidationException(arguments.State, arguments.Options, "itgenmbd054", StringifyFormat.FormatSafe(Translate(arguments.State, arguments.Options, "fenladex_mbd_pkg_administration_unknown_par2", "The administration '{0}' is not one of the administrations of this connection; use one of: {1}."), (object)administration, string.Join(", ", Administrations.Select((JsonObject known) => JsonNodeHelpers.GetPropertyText(known, "id")))), null, null, null);
+                throw new ValidationException(arguments.State, arguments.Options, "itgenmbd054", StringifyFormat.FormatSafe(Translate(arguments.State, arguments.Options, "fenladex_mbd_pkg_administration_unknown_par2", "The administration '{0}' is not one of the administrations of this connection; use one of: {1}."), administration, string.Join(", ", Administrations.Select((JsonObject known) => JsonNodeHelpers.GetPropertyText(known, "id")))), null, null, null);
             }
 
             return administration;

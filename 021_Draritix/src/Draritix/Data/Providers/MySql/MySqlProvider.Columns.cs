@@ -246,10 +246,8 @@ public partial class MySqlProvider : AnsiSqlProviderBase
             +
             BuildForeignKeyDeleteClause("update", foreignKeySpecification.OnUpdate);
 
-        string result =
+        return
             this.BuildEnsureConstraintScript(owner, executionOptions, tableName, standardizedFkName, "FOREIGN KEY", createForeignKey);
-
-        return result;
     }
 
     string BuildCheckConstraintScript(in GlobalState owner,
@@ -265,10 +263,8 @@ public partial class MySqlProvider : AnsiSqlProviderBase
         string createCheck =
             $"alter /* {"itgenmsr100"} */ table {escapedTableName} add constraint {escapedCheckName} check ({checkConstraintSpecification.Expression})";
 
-        string result =
+        return
             BuildEnsureConstraintScript(owner, executionOptions, tableName, standardizedCheckName, "CHECK", createCheck);
-
-        return result;
     }
 
     /// <summary>

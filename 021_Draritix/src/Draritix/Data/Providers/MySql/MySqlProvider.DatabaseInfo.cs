@@ -384,7 +384,7 @@ namespace Draritix.Data.Providers.MySql
             {
                 try
                 {
-                    ActionResultStatus resultStatus = PassthroughSqlAction(
+                    return PassthroughSqlAction(
                                                                     owner,
                                                                     executionOptions,
                                                                     sqlExecutionStep,
@@ -392,8 +392,6 @@ namespace Draritix.Data.Providers.MySql
                                                                     parameters,
                                                                     $"{standardizedTableName}.{standardizedColumnName}"
                                                                 ).Item1;
-
-                    return resultStatus;
                 }
                 finally
                 {
