@@ -1,4 +1,4 @@
-// Members of the data cache provider that the fragments numbered 30 and up use and no fragment declares,
+// Members of the data cache provider that its local index tables, settings and later fragments use and no fragment declares,
 // written from their callers (the members that DataCacheProvider.Missing.cs does not hold).
 using System;
 using System.Collections.Generic;
