@@ -100,9 +100,7 @@ namespace Draritix.Business.Windows.Forms
           return null;
         }
 
-        Draritix.Data.QueryObject result = new Draritix.Data.QueryObject();
-
-        return result;
+        return new Draritix.Data.QueryObject();
       }
       catch (Exception e)
       {

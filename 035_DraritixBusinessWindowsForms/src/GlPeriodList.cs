@@ -120,9 +120,7 @@ namespace Draritix.Business.Windows.Forms {
                     return null;
                 }
 
-                QueryObject result = new QueryObject();
-
-                return result;
+                return new QueryObject();
             } catch (Exception ex) {
                 ApplicationErrorHelper.HandleUnexpectedException(
                     owner,

@@ -96,8 +96,7 @@ namespace Draritix.Business.Windows.Forms
 			{
 				if (source == null) return null;
 				if (source.id == null) return null;
-				QueryObject queryObject = new QueryObject();
-				return queryObject;
+				return new QueryObject();
 			}
 			catch (Exception ex)
 			{

@@ -153,8 +153,7 @@ namespace Draritix.Producer.Composition
     /// <returns></returns>
     protected override ISummaryBaseForm CreateSummaryForm()
     {
-      DmsTemplatesSummary form = new DmsTemplatesSummary();
-      return form;
+      return new DmsTemplatesSummary();
     }
 
     /// <summary>
@@ -163,8 +162,7 @@ namespace Draritix.Producer.Composition
     /// <returns></returns>
     protected override IDetailsEditBaseForm CreateAddEditForm()
     {
-      DmsTemplatesDetails form = new DmsTemplatesDetails();
-      return form;
+      return new DmsTemplatesDetails();
     }
 
     /// <summary>

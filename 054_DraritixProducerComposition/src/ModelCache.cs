@@ -66,9 +66,7 @@ namespace Draritix.Producer.Composition
           && Settings.models != null
           && Settings.models.Count > 0)
         {
-          var settingsModel = Settings.models[0];
-
-          return settingsModel;
+          return Settings.models[0];
         }
         else
         {

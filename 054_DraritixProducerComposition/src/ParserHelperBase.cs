@@ -111,9 +111,7 @@ namespace Draritix.Producer.Composition
       // the result only after it returns.
       docParser.Process(this);
 
-      string result = Print(_currentTree);
-
-      return result;
+      return Print(_currentTree);
     }
 
     /// <summary>
@@ -830,9 +828,7 @@ namespace Draritix.Producer.Composition
 
       ProcessTemplateNodeRecursive(ref baseMasterId, ref prefixSequenceId, ref postfixSequenceId, document, parentNode, tagPositions, processedBuilder);
 
-      string result = processedBuilder.ToString();
-
-      return result;
+      return processedBuilder.ToString();
     }
 
     public void ForeachStart(int endForeachStartTag, int startForeachEndTag, int numberOfRows)

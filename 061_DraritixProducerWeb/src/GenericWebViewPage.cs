@@ -788,9 +788,7 @@ namespace Draritix.Producer.Web
         {
             Dictionary<string, string> dummy;
 
-            MvcHtmlString result = new MvcHtmlString(this.GenericDisplay(model, column, row, out dummy));
-
-            return result;
+            return new MvcHtmlString(this.GenericDisplay(model, column, row, out dummy));
         }
 
         private string GenericDisplay(

@@ -169,7 +169,7 @@ namespace Draritix.Producer.Windows.Forms
             {
                 // The null-conditional allows for no current Item; the workbench then receives a
                 // null application code.
-                TranslationWorkbenchForm.OpenFor(this, ownerClass, executionOptionsClass, (string)Item?.apn_code);
+                TranslationWorkbenchForm.OpenFor(this, ownerClass, executionOptionsClass, Item?.apn_code);
             }
             catch (Exception ex)
             {

@@ -205,8 +205,7 @@ namespace Draritix.Producer.Windows.Forms
             m_cellDefinitions = new Lazy<DetailsCellDefinitionCollection>(
                 () =>
                 {
-                    DetailsCellDefinitionCollection retval = GetCellDefinitions();
-                    return retval;
+                    return GetCellDefinitions();
                 });
 
             CustomToolStripButtons =

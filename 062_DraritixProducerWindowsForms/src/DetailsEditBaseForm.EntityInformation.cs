@@ -787,10 +787,10 @@ public class DetailsEditBaseForm<T0, E, F, EF, R, EI, DB> : AdvancedForm, IDataS
       do
       {
         combined = current;
-        var next = (TitleChangedEventHandler)System.Delegate.Combine((Delegate)combined, (Delegate)value);
+        var next = (TitleChangedEventHandler)System.Delegate.Combine(combined, value);
         current = System.Threading.Interlocked.CompareExchange(ref _titleChangedEventHandler, next, combined);
       }
-      while (!System.Object.ReferenceEquals((object)current, (object)combined));
+      while (!System.Object.ReferenceEquals(current, combined));
     }
     remove
     {
@@ -800,10 +800,10 @@ public class DetailsEditBaseForm<T0, E, F, EF, R, EI, DB> : AdvancedForm, IDataS
       do
       {
         combined = current;
-        var next = (TitleChangedEventHandler)System.Delegate.Remove((Delegate)combined, (Delegate)value);
+        var next = (TitleChangedEventHandler)System.Delegate.Remove(combined, value);
         current = System.Threading.Interlocked.CompareExchange(ref _titleChangedEventHandler, next, combined);
       }
-      while (!System.Object.ReferenceEquals((object)current, (object)combined));
+      while (!System.Object.ReferenceEquals(current, combined));
     }
   }
 

@@ -1045,7 +1045,7 @@ namespace Draritix.Producer.Windows.Forms
       {
         get
         {
-          return (object)GetValue(ValueProperty);
+          return GetValue(ValueProperty);
         }
         set
         {

@@ -648,11 +648,11 @@ namespace Draritix.Producer.Windows.Forms
       // the check and the call does not cause a null call.
       ItemActivatedEventHandler<T1> itemActivatedEventHandler = this.ItemActivated;
       if (itemActivatedEventHandler != null)
-        itemActivatedEventHandler((object) this, new ItemActivatedEventArgs<T1>(entity));
+        itemActivatedEventHandler(this, new ItemActivatedEventArgs<T1>(entity));
 
       ItemActivatedEventHandler itemActivatedEventHandler2 = this.itemActivatedHandler;
       if (itemActivatedEventHandler2 != null)
-        itemActivatedEventHandler2((object) this, new ItemActivatedEventArgs(entity));
+        itemActivatedEventHandler2(this, new ItemActivatedEventArgs(entity));
     }
   }
 }

@@ -91,8 +91,7 @@ public abstract partial class ListBase<T0, T1, T2, EF, R, EI> : AdvancedControl,
             }
 
             #endregion Retrieve the selected row from the grid; prefer active one.
-            T1 toReturn = this.Collection[toReturnUltraDataRow.Index];
-            return toReturn;
+            return this.Collection[toReturnUltraDataRow.Index];
         }
 
         protected set

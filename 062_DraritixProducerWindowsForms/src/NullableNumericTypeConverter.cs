@@ -31,9 +31,7 @@ namespace Draritix.Producer.Windows.Forms
       {
         if (value is ulong)
         {
-          var v = (ulong)value;
-
-          return v;
+          return (ulong)value;
         }
 
         // For nullable targets, null, UnsetValue and the disconnected item all map to null.
@@ -61,9 +59,7 @@ namespace Draritix.Producer.Windows.Forms
       {
         if (value is ulong)
         {
-          var v = (ulong)value;
-
-          return v;
+          return (ulong)value;
         }
 
         // For non-nullable targets, null and UnsetValue map to boxed int 0 rather than a value of
@@ -90,9 +86,7 @@ namespace Draritix.Producer.Windows.Forms
      {
        if (value is uint)
        {
-         var v = (uint)value;
-
-         return v;
+         return (uint)value;
        }
 
        if (value == null)
@@ -117,9 +111,7 @@ namespace Draritix.Producer.Windows.Forms
      {
        if (value is uint)
        {
-         var v = (uint)value;
-
-         return v;
+         return (uint)value;
        }
 
        if (value == null)
@@ -144,9 +136,7 @@ namespace Draritix.Producer.Windows.Forms
       {
         if (value is ushort)
         {
-          var v = (ushort)value;
-
-          return v;
+          return (ushort)value;
         }
 
         if (value == null)
@@ -171,9 +161,7 @@ namespace Draritix.Producer.Windows.Forms
       {
         if (value is ushort)
         {
-          var v = (ushort)value;
-
-          return v;
+          return (ushort)value;
         }
 
         if (value == null)
@@ -198,9 +186,7 @@ namespace Draritix.Producer.Windows.Forms
      {
        if (value is long)
        {
-         var v = (long)value;
-
-         return v;
+         return (long)value;
        }
 
        if (value == null)
@@ -225,9 +211,7 @@ namespace Draritix.Producer.Windows.Forms
      {
        if (value is long)
        {
-         var v = (long)value;
-
-         return v;
+         return (long)value;
        }
 
        if (value == null)
@@ -252,9 +236,7 @@ namespace Draritix.Producer.Windows.Forms
      {
        if (value is int)
        {
-         var v = (int)value;
-
-         return v;
+         return (int)value;
        }
 
        if (value == null)
@@ -279,9 +261,7 @@ namespace Draritix.Producer.Windows.Forms
      {
        if (value is int)
        {
-         var v = (int)value;
-
-         return v;
+         return (int)value;
        }
 
        if (value == null)
@@ -306,9 +286,7 @@ namespace Draritix.Producer.Windows.Forms
       {
         if (value is short)
         {
-          var v = (short)value;
-
-          return v;
+          return (short)value;
         }
 
         if (value == null)
@@ -333,9 +311,7 @@ namespace Draritix.Producer.Windows.Forms
       {
         if (value is short)
         {
-          var v = (short)value;
-
-          return v;
+          return (short)value;
         }
 
         if (value == null)
@@ -360,9 +336,7 @@ namespace Draritix.Producer.Windows.Forms
      {
        if (value is decimal)
        {
-         var v = (decimal)value;
-
-         return v;
+         return (decimal)value;
        }
 
        if (value == null)
@@ -387,9 +361,7 @@ namespace Draritix.Producer.Windows.Forms
      {
        if (value is decimal)
        {
-         var v = (decimal)value;
-
-         return v;
+         return (decimal)value;
        }
 
        if (value == null)
@@ -414,9 +386,7 @@ namespace Draritix.Producer.Windows.Forms
       {
         if (value is float)
         {
-          var v = (float)value;
-
-          return v;
+          return (float)value;
         }
 
         if (value == null)
@@ -441,9 +411,7 @@ namespace Draritix.Producer.Windows.Forms
       {
         if (value is float)
         {
-          var v = (float)value;
-
-          return v;
+          return (float)value;
         }
 
         if (value == null)
@@ -468,9 +436,7 @@ namespace Draritix.Producer.Windows.Forms
      {
        if (value is double)
        {
-         var v = (double)value;
-
-         return v;
+         return (double)value;
        }
 
        if (value == null)
@@ -495,9 +461,7 @@ namespace Draritix.Producer.Windows.Forms
      {
        if (value is double)
        {
-         var v = (double)value;
-
-         return v;
+         return (double)value;
        }
 
        if (value == null)
@@ -522,9 +486,7 @@ namespace Draritix.Producer.Windows.Forms
       {
         if (value is bool)
         {
-          var v = (bool)value;
-
-          return v;
+          return (bool)value;
         }
 
         if (value == null)
@@ -550,9 +512,7 @@ namespace Draritix.Producer.Windows.Forms
       {
         if (value is bool)
         {
-          var v = (bool)value;
-
-          return v;
+          return (bool)value;
         }
 
         if (value == null)
@@ -577,9 +537,7 @@ namespace Draritix.Producer.Windows.Forms
       {
         if (value is DateTime)
         {
-          var v = (DateTime)value;
-
-          return v;
+          return (DateTime)value;
         }
 
         if (value == null)
@@ -604,9 +562,7 @@ namespace Draritix.Producer.Windows.Forms
      {
        if (value is DateTime)
        {
-         var v = (DateTime)value;
-
-         return v;
+         return (DateTime)value;
        }
 
        if (value == null)

@@ -186,8 +186,8 @@ namespace Draritix.Producer.Windows.Forms
             /// <returns>Best match index or -1.</returns>
             public static int match(string text, string pattern, int loc)
             {
-                Trace.Assert((object)text != null, "Text must not be null.");
-                Trace.Assert((object)pattern != null, "Pattern must not be null.");
+                Trace.Assert(text != null, "Text must not be null.");
+                Trace.Assert(pattern != null, "Pattern must not be null.");
 
                 // set boundaries on loc. Within confines of (0, text.Length)
                 loc = Math.Max(0, Math.Min(loc, text.Length));
@@ -229,8 +229,8 @@ namespace Draritix.Producer.Windows.Forms
             /// <returns>Best match index or -1.</returns>
             protected static int match_bitap(String text, String pattern, int loc)
             {
-                Trace.Assert((object)text != null, "Text must not be null.");
-                Trace.Assert((object)pattern != null, "Pattern must not be null.");
+                Trace.Assert(text != null, "Text must not be null.");
+                Trace.Assert(pattern != null, "Pattern must not be null.");
 
                 // Initialise the alphabet.
                 Dictionary<char, int> s = match_alphabet(pattern);
@@ -379,7 +379,7 @@ namespace Draritix.Producer.Windows.Forms
 
             private static double match_bitapScore(int e, int x, int loc, String pattern)
             {
-                Trace.Assert((object)pattern != null, "Pattern must not be null.");
+                Trace.Assert(pattern != null, "Pattern must not be null.");
 
                 // One error in a 4-character pattern gives 0.25.
                 float accuracy = (float)e / (float)pattern.Length;
@@ -403,7 +403,7 @@ namespace Draritix.Producer.Windows.Forms
             /// <returns>Hash of character locations.</returns>
             protected static Dictionary<char, int> match_alphabet(String pattern)
             {
-                Trace.Assert((object)pattern != null, "Pattern must not be null.");
+                Trace.Assert(pattern != null, "Pattern must not be null.");
 
                 Dictionary<char, int> s = new Dictionary<char, int>();
 
@@ -441,7 +441,7 @@ namespace Draritix.Producer.Windows.Forms
             /// <returns>Number of changes.</returns>
             public static int diffLevenshtein(IList<EditBlock> leb)
             {
-                Trace.Assert((object)leb != null, "List of EditBlock must not be null.");
+                Trace.Assert(leb != null, "List of EditBlock must not be null.");
 
                 int levenshtein = 0;
                 foreach (var editBlock in leb)
@@ -494,8 +494,8 @@ namespace Draritix.Producer.Windows.Forms
 		public PatchLoader(IEntity baseApplication, PatchSaveFormat patchSaveFormat)
             : this()
         {
-            Trace.Assert((object)baseApplication != (object)null, "Base application is queried; it must not be null.");
-            Trace.Assert((object)patchSaveFormat != (object)null, "Patch save format must not be null.");
+            Trace.Assert(baseApplication != null, "Base application is queried; it must not be null.");
+            Trace.Assert(patchSaveFormat != null, "Patch save format must not be null.");
 
             // Only this constructor sets baseApplication, which FindRebasedEntity reads for every
             // natural-key field.
@@ -586,7 +586,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <param name="entity">Entity to be recursively deleted.</param>
         private void DeepDelete(IEntity entity)
         {
-            Trace.Assert((object)entity != (object)null, "Entity must not be null.");
+            Trace.Assert(entity != null, "Entity must not be null.");
 
             foreach (var x in entity.Factory.Relations.Values)
             {
@@ -639,8 +639,8 @@ namespace Draritix.Producer.Windows.Forms
         /// <returns>The pacthed value for a field</returns>
         private Tuple<string, bool> PatchValue(string prepatchValue, List<PatchChangeSet> lpcs, IEntity entity)
         {
-            Trace.Assert((object)prepatchValue != (object)null, "Value to patch must not be null.");
-            Trace.Assert((object)entity != (object)null, "Entity to patch must not be null.");
+            Trace.Assert(prepatchValue != null, "Value to patch must not be null.");
+            Trace.Assert(entity != null, "Entity to patch must not be null.");
 
             // With no change sets, the result text is empty, not prepatchValue.
             if (lpcs == null || lpcs.Count == 0)
@@ -777,7 +777,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <returns>Location in the changed text.</returns>
         private int DiffXIndex(List<PatchChange> diffs, int loc)
         {
-            Trace.Assert((object)diffs != (object)null, "List of differences must not be null.");
+            Trace.Assert(diffs != null, "List of differences must not be null.");
 
             int chars1 = 0, chars2 = 0, last_chars1 = 0, last_chars2 = 0;
             PatchChange lastDelta = null;
@@ -827,7 +827,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <returns></returns>
         private IEntity FindRebasedEntity(PatchEntity pentity)
         {
-            Trace.Assert((object)pentity != (object)null, "Entity to find must not be null.");
+            Trace.Assert(pentity != null, "Entity to find must not be null.");
 
             // using Factory, take all nodes of said type from factory
             IFactory factory = Draritix.Producer.Data.DataContext.Current.GetFactory(pentity.entityType);
@@ -853,8 +853,7 @@ namespace Draritix.Producer.Windows.Forms
                 }
             }
 
-            var node = factory.FetchSingle(foIdentity);
-            return node;
+            return factory.FetchSingle(foIdentity);
         }
 
         /// <summary>
@@ -866,7 +865,7 @@ namespace Draritix.Producer.Windows.Forms
         /// <returns></returns>
         private Type StringToType(string typeString)
         {
-            Trace.Assert((object)typeString != (object)null, "String type must not be null.");
+            Trace.Assert(typeString != null, "String type must not be null.");
 
             // Matching is case-insensitive. Any unrecognized name yields typeof(object).
             switch (typeString.ToLower())

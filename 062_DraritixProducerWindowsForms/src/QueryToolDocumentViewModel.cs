@@ -455,9 +455,7 @@ public class QueryToolDocumentViewModel:
                 true;
         }
 
-        var document = new QueryToolDocumentViewModel(owner, executionOptions, title, content, path, hasChanged);
-
-        return document;
+        return new QueryToolDocumentViewModel(owner, executionOptions, title, content, path, hasChanged);
     }
 
     /// <summary>

@@ -325,8 +325,7 @@ namespace Draritix.Producer.Windows.Forms
 
         protected virtual bool GetEnablePrivacyMode(GlobalState owner, ExecutionOptions executionOptions)
         {
-            bool enablePrivacyMode = ProductUserSettings.GetCurrent(owner, executionOptions).EnablePrivacyMode;
-            return enablePrivacyMode;
+            return ProductUserSettings.GetCurrent(owner, executionOptions).EnablePrivacyMode;
         }
 
         /// <summary>

@@ -798,9 +798,7 @@ namespace Draritix.Producer.Composition.RepositoryV6
             try
             {
                 stringReader = new System.IO.StringReader(xml);
-                var x = ((icn_hooks_v)(Serializer.Deserialize(System.Xml.XmlReader.Create(stringReader))));
-                var xx = (icn_hooks_v)x;
-                return xx;
+                return ((icn_hooks_v)(Serializer.Deserialize(System.Xml.XmlReader.Create(stringReader))));
             }
             finally
             {

@@ -78,8 +78,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
         /// </returns>
         protected override ISummaryBaseForm CreateSummaryForm()
         {
-            DatasetRowSummaryForm summaryForm = new DatasetRowSummaryForm();
-            return summaryForm;
+            return new DatasetRowSummaryForm();
         }
         
         /// <summary>
@@ -91,8 +90,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
         /// </returns>
         protected override IDetailsEditBaseForm CreateAddEditForm()
         {
-            DatasetRowEditForm editForm = new DatasetRowEditForm();
-            return editForm;
+            return new DatasetRowEditForm();
         }
         
         /// <summary>

@@ -68,8 +68,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
         /// </returns>
         protected override ISummaryBaseForm CreateSummaryForm()
         {
-            FunctionSummaryForm summaryForm = new FunctionSummaryForm();
-            return summaryForm;
+            return new FunctionSummaryForm();
         }
         
         /// <summary>
@@ -81,8 +80,7 @@ namespace Draritix.Producer.Windows.Forms.Lists
         /// </returns>
         protected override IDetailsEditBaseForm CreateAddEditForm()
         {
-            FunctionEditForm editForm = new FunctionEditForm();
-            return editForm;
+            return new FunctionEditForm();
         }
         
         /// <summary>

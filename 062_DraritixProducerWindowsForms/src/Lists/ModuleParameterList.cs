@@ -50,14 +50,12 @@ namespace Draritix.Producer.Windows.Forms.Lists
 
         protected override ISummaryBaseForm CreateSummaryForm()
         {
-            ISummaryBaseForm result = new ModuleParameterSummaryForm();
-            return result;
+            return new ModuleParameterSummaryForm();
         }
 
         protected override IDetailsEditBaseForm CreateAddEditForm()
         {
-            IDetailsEditBaseForm result = new ModuleParameterEditForm();
-            return result;
+            return new ModuleParameterEditForm();
         }
 
         protected override void InitializeDocument()

@@ -47,14 +47,12 @@ namespace Draritix.Producer.Windows.Forms.Lists
 
         protected override ISummaryBaseForm CreateSummaryForm()
         {
-            ISummaryBaseForm result = new PreferencesSummaryForm();
-            return result;
+            return new PreferencesSummaryForm();
         }
 
         protected override IDetailsEditBaseForm CreateAddEditForm()
         {
-            IDetailsEditBaseForm result = new PreferencesEditForm();
-            return result;
+            return new PreferencesEditForm();
         }
 
         protected override void InitializeDocument()

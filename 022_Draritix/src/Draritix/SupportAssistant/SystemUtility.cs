@@ -152,9 +152,7 @@ internal static partial class SystemUtility
         {
             var s = new ManagementObjectSearcher(new WqlObjectQuery(sqlStatement));
 
-            var managementObjectCollection = s.Get();
-
-            return managementObjectCollection;
+            return s.Get();
         }
         catch (UnauthorizedAccessException)
         {

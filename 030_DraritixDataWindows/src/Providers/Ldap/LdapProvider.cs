@@ -478,9 +478,7 @@ namespace Draritix.Data.Windows.Providers.Ldap
         return (ActionResultStatus.Successful, usr, recordsAffected);
       }
 
-      var result = base.FetchInternal(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters, fetchSingle, fetchCountFirst, pagingSteps, fetchCount);
-
-      return result;
+      return base.FetchInternal(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, parameters, fetchSingle, fetchCountFirst, pagingSteps, fetchCount);
     }
 
     /// <summary>

@@ -479,7 +479,7 @@ namespace Draritix.Producer.Office
             {
               try
               {
-                int majorOfficeVersion = (int)officeVersion.Major;
+                int majorOfficeVersion = officeVersion.Major;
 
                 DraritixTrace.WriteLine(owner, executionOptions, "Check whether Microsoft Office major version {0:N0} has been certified for use with this program.".FormatSafe(majorOfficeVersion), "itgenuty925");
 

@@ -545,14 +545,14 @@ namespace Draritix.Office.Starter
 
       DraritixTrace.WriteLine( "Execute Initialize method of add-in.", "itgenosr051" );
       // Initialize is a non-public instance method and runs before FinishInitialization.
-      mi1.Invoke( (object)val, (object[])null );
+      mi1.Invoke( val, (object[])null );
       DraritixTrace.WriteLine( "Initialized ThisAddIn.", "itgenosr052" );
 
       // FinishInitialization is optional. An add-in without it is still started.
       if (mi2 != null)
       {
         DraritixTrace.WriteLine( "Execute FinishInitialization method of add-in.", "itgenosr053" );
-        mi2.Invoke( (object)val, (object[])null );
+        mi2.Invoke( val, (object[])null );
         DraritixTrace.WriteLine( "Finished Initialization ThisAddIn.", "itgenosr054" );
       }
       else
